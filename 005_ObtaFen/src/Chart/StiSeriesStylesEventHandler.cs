@@ -1,0 +1,3 @@
+namespace ObtaFen.Chart {
+    public delegate void StiSeriesStylesEventHandler(object sender, int Id);
+}

@@ -1,0 +1,3 @@
+namespace ObtaFen.Chart {
+    public delegate void StiSeriesTypeEventHandler(object sender, StiSeriesTypeEventArgs e);
+}

@@ -1,0 +1,87 @@
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.ControlsV3;
+using Stimulsoft.Controls.Wpf.Helpers;
+using Stimulsoft.Controls.Wpf.Images;
+using ObtaFen.Images;
+using ObtaFen;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Table;
+using Stimulsoft.Report.Components.TextFormats;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ObtaFen.ContextTools
+{
+    public sealed class StiTableInsertRowBelowCTService
+    {
+        #region Methods
+
+        private StiDesignerControl designer;
+
+        private StiTable table;
+
+        public StiMenuItem CreateMenuItem(StiDesignerControl designer, StiTable parent)
+        {
+            this.designer = designer;
+            this.table = parent;
+
+            var menuItem = new StiMenuItem
+            {
+                Header = StiLocalization.Get("MainMenu", "menuInsertRowBelow").Replace("&", "_"),
+                Icon = StiDesignerWpfImages.Actions.InsertRowBelow().ToImage()
+            };
+            menuItem.Click += ButtonInsertRowBelow_Click;
+
+            return menuItem;
+        }
+
+        private void ButtonInsertRowBelow_Click(object sender, RoutedEventArgs e)
+        {
+            // The undo point is saved before the table changes, so one undo restores the state
+            // before the insert.
+            this.designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuInsertRowBelow"), true);
+
+            var components = this.designer.SelectedComponentsOnPage;
+            var rowsStack = new Stack<int>();
+            for (var index = 0; index < components.Count; index++)
+            {
+                var component = components[index];
+
+                // For a joined cell only the first joined cell's row is used.
+                if (component.Join)
+                {
+                    var componentIndex = this.table.Components.IndexOf(component.GetJoinComponentByIndex(0));
+                    // Integer division by ColumnCount gives the row; with 5 columns, index 12 is
+                    // row 2.
+                    rowsStack.Push(componentIndex / this.table.ColumnCount);
+                }
+                else
+                {
+                    var componentIndex = this.table.Components.IndexOf(component);
+                    rowsStack.Push(componentIndex / this.table.ColumnCount);
+                }
+            }
+
+            // Pop throws on an empty stack, so at least one cell must be selected.
+            var rowIndex = rowsStack.Pop();
+            while (rowsStack.Count > 0)
+            {
+                var index = rowsStack.Pop();
+                if (rowIndex < index)
+                    rowIndex = index;
+            }
+
+            // InsertRowBelow gets the largest selected row plus one; with rows 1 and 3 selected it
+            // gets 4.
+            this.table.InsertRowBelow(rowIndex + 1);
+
+            this.designer.Refresh();
+        }
+
+        #endregion
+    }
+}

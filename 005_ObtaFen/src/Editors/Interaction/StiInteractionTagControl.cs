@@ -1,0 +1,277 @@
+using ObtaFen.Animation;
+using ObtaFen.Dictionary;
+using Stimulsoft.Editor.Wpf;
+using Stimulsoft.Editor.Wpf.Highlighting;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.Designer;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+namespace ObtaFen.Editors.Interaction
+{
+    #region StiInteractionTagControl
+    [DesignTimeVisible(false)]
+    public partial class StiInteractionTagControl : UserControl
+    {
+        #region Fields
+        StiDesignerControl designerControl;
+        StiInteraction interaction;
+        private Point codeEditorOldCurrentPosition;
+        private string textDrag;
+        private StiCloudStringAdorner stringAdorner = null;
+        #endregion
+
+        /// <summary>
+        /// Builds the editor for the interaction's Tag expression. interaction.Tag is cast to
+        /// StiExpression, so a Tag of another type throws here.
+        /// </summary>
+        public StiInteractionTagControl(StiDesignerControl designerControl, StiInteraction interaction)
+        {
+            InitializeComponent();
+            // Stops before designerControl is used, so the XAML designer can create the control
+            // without a live report.
+            if (DesignerProperties.GetIsInDesignMode(this)) 
+                return;
+
+            this.designerControl = designerControl;
+            this.interaction = interaction;
+
+            // The editor works on a copy of the text; interaction.Tag changes only when Save is
+            // called.
+            this.textBoxExpression.Text = ((StiExpression)interaction.Tag).Value;
+
+            // JS reports use the C# highlighting definition. Every other language gets the VB one.
+            var definitionFileExtension = designerControl.Report.ScriptLanguage == StiReportLanguageType.CSharp || designerControl.Report.ScriptLanguage == StiReportLanguageType.JS ? ".cs" : ".vb";
+            this.textBoxExpression.SyntaxHighlighting = HighlightingManager.Instance.GetDefinitionByExtension(definitionFileExtension);
+
+            // Event subscriptions are deferred to Loaded and undone in Unloaded. This keeps the
+            // static DragDropComplete event and the dictionary tree from holding this control
+            // after it leaves the visual tree.
+            this.Loaded += ThisLoaded;
+            this.Unloaded += ThisUnloaded;
+
+            this.Localize();
+        }
+
+        public void Localize()
+        {
+        }
+
+        /// <summary>
+        /// Writes the edited text back into the Tag expression. Closing without calling this
+        /// discards the edits.
+        /// </summary>
+        public void Save()
+        {
+            ((StiExpression)interaction.Tag).Value = this.textBoxExpression.Text;
+        }
+
+        private void StringDragAnimationStop()
+        {
+            if (this.stringAdorner != null)
+            {
+                var layer = AdornerLayer.GetAdornerLayer(stringAdorner.AdornedElement);
+                if (layer != null) layer.Remove(this.stringAdorner);
+                this.stringAdorner = null;
+            }
+        }
+
+        /// <summary>
+        /// Turns a dictionary node into expression text without outer braces; callers add the
+        /// braces. Later matches in this chain overwrite earlier ones. A node with an unknown tag
+        /// yields an empty string.
+        /// </summary>
+        private string GetDragDropText(StiTreeViewItem treeItem)
+        {
+            #region If is Variables, Functions, Text Format, Global Variable, etc.
+            string drText = null;
+
+            if (treeItem.Tag is string)
+                drText = treeItem.Tag.ToString();
+
+            if (treeItem.Tag is StiDataColumn)
+                drText = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
+
+            if (treeItem.Tag is StiDataParameter)
+                drText = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
+
+            if (treeItem.Tag is PropertyInfo)
+                drText = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+
+            var aggregateFunctionService = treeItem.Tag as StiAggregateFunctionService;
+            if (aggregateFunctionService != null)
+                drText = aggregateFunctionService.ServiceName + "()";
+
+            var variable = treeItem.Tag as StiVariable;
+            if (variable != null)
+                drText = StiVariable.GetExpressionString(variable);
+
+            var function = treeItem.Tag as StiFunction;
+            if (function != null)
+                drText = $"{function.FunctionName}({(function.ArgumentNames == null || function.ArgumentNames.Length == 0 ? string.Empty : new string(',', function.ArgumentNames.Length - 1))})";
+
+            var format = treeItem.Tag as StiFormatService;
+            if (format != null)
+                drText = "Format(\"" + format.NativeFormatString + "\", \"\")";
+
+            if (drText == null) return string.Empty;
+
+            // Text without a brace is wrapped after removing "IDENT", and the next step strips the
+            // braces again. The net effect is only the "IDENT" removal, e.g. "Sum()" stays
+            // "Sum()".
+            if (drText.Length > 0 && drText.IndexOf("{", System.StringComparison.InvariantCulture) == -1)
+                drText = "{" + drText.Replace("IDENT", "") + "}";
+
+            // Assumes a leading '{' is matched by a trailing '}', since it drops the last
+            // character either way.
+            if (drText[0] == '{')
+                drText = drText.Substring(1, drText.Length - 2);                
+            #endregion
+
+            return drText;
+        }
+
+        /// <summary>
+        /// Returns true when scanning left from the end hits '{' before '}', meaning the end of str
+        /// lies inside an open brace pair.
+        /// </summary>
+        private bool CheckedLeftString(string str)
+        {
+            if (str.Length == 0)  return false;
+            var charsArray = str.ToCharArray();
+
+            for (int index = charsArray.Length - 1; index >= 0; index--)
+            {
+                if (charsArray[index] == '}') return false;
+                if (charsArray[index] == '{') return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Mirror of CheckedLeftString: true when scanning right hits '}' before '{'.
+        /// </summary>
+        private bool CheckedRightString(string str)
+        {
+            if (str.Length == 0) return false;
+            var charsArray = str.ToCharArray();
+
+            for (int index = 0; index < charsArray.Length; index++)
+            {
+                if (charsArray[index] == '{') return false;
+                if (charsArray[index] == '}') return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Raised by the designer for every drag, not only drops on this editor, so it just resets
+        /// drag state.
+        /// </summary>
+        private void WindowDragDropComplete(object sender, EventArgs e)
+        {
+            StringDragAnimationStop();
+            textDrag = null;
+        }
+
+        private void EditorPreviewDragOver(object sender, DragEventArgs e)
+        {
+            // Marking the drag handled with Move stops the text editor's own drag handling from
+            // rejecting dictionary nodes.
+            e.Effects = DragDropEffects.Move;
+            e.Handled = true;
+
+            #region Drag Animation
+            Point point = e.GetPosition(this.textBoxExpression);
+            if (point != this.codeEditorOldCurrentPosition)
+            {
+                this.codeEditorOldCurrentPosition = point;
+            }
+            #endregion
+        }
+
+        internal void EditorPreviewDrop(object sender, DragEventArgs e)
+        {
+            // Ignores drops that did not start from the designer's dictionary drag.
+            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            e.Handled = true;
+
+            textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+            if (string.IsNullOrEmpty(textDrag)) return;
+
+            // A drop appends to the end of the text, not at the mouse position, whereas the
+            // dictionary button replaces the whole text.
+            this.textBoxExpression.Text += "{" + textDrag + "}";
+        }
+
+        private void ThisLoaded(object sender, RoutedEventArgs e)
+        {
+            StiWpfDesignerDragDrop.DragDropComplete += this.WindowDragDropComplete;
+            this.designerControl.DictionaryPanelService.DictionaryControl.tvData.SelectedItemChanged += tvDataSelectedItemChanged;
+            this.textBoxExpression.PreviewDragOver += this.EditorPreviewDragOver;
+            this.textBoxExpression.PreviewDragEnter += this.EditorPreviewDragOver;
+            this.textBoxExpression.PreviewDrop += this.EditorPreviewDrop;
+            // Sets the initial button state; the handler reads the tree directly and ignores its
+            // arguments, so nulls are fine.
+            this.tvDataSelectedItemChanged(null, null);
+        }
+
+        private void ThisUnloaded(object sender, RoutedEventArgs e)
+        {
+            StiWpfDesignerDragDrop.DragDropComplete -= this.WindowDragDropComplete;
+            this.designerControl.DictionaryPanelService.DictionaryControl.tvData.SelectedItemChanged -= tvDataSelectedItemChanged;
+            this.textBoxExpression.PreviewDragOver -= this.EditorPreviewDragOver;
+            this.textBoxExpression.PreviewDragEnter -= this.EditorPreviewDragOver;
+            this.textBoxExpression.PreviewDrop -= this.EditorPreviewDrop;
+        }
+
+        /// <summary>
+        /// Enables the button only for tag types that GetDragDropText converts.
+        /// </summary>
+        private void tvDataSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            var item = this.designerControl.DictionaryPanelService.DictionaryControl.tvData.SelectedItem as StiTreeViewItem;
+            if (item != null)
+            {
+                var tag = item.Tag;
+                if (tag is string ||
+                    tag is StiDataColumn ||
+                    tag is StiDataParameter ||
+                    tag is PropertyInfo ||
+                    tag is StiAggregateFunctionService ||
+                    tag is StiVariable ||
+                    tag is StiFunction ||
+                    tag is StiFormatService)
+                    this.buttonGetFromDictionary.IsEnabled = true;
+                else
+                    this.buttonGetFromDictionary.IsEnabled = false;
+            }
+            else
+                this.buttonGetFromDictionary.IsEnabled = false;
+        }
+
+        private void buttonGetFromDictionaryClick(object sender, RoutedEventArgs e)
+        {
+            var item = this.designerControl.DictionaryPanelService.DictionaryControl.tvData.SelectedItem as StiTreeViewItem;
+            if (item != null)
+            {
+                textDrag = GetDragDropText(item);
+                if (textDrag == null) return;
+                // Replaces the entire expression with the selected item.
+                this.textBoxExpression.Text = "{" + textDrag + "}";
+            }
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,5 @@
+using System.Windows.Controls;
+
+namespace ObtaFen.Helpers {
+    internal delegate ComboBoxItem DelegateGetComboBoxItem();
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace ObtaFen.Native
+{
+    public partial class StiNativeJsPreviewControl : UserControl
+    {
+        /// <summary>
+        /// Creates the named parts used in code: the browser placement border and the progress
+        /// grid.
+        /// </summary>
+        public StiNativeJsPreviewControl()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

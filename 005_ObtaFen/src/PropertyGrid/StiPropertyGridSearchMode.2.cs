@@ -1,0 +1,8 @@
+namespace ObtaFen.PropertyGrid {
+    public enum StiPropertyGridSearchMode
+    {
+        Classic,
+
+        Extended
+    }
+}

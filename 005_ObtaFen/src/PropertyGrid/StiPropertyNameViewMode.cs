@@ -1,0 +1,7 @@
+namespace ObtaFen.PropertyGrid {
+    public enum StiPropertyNameViewMode
+    {
+        Name,
+        NameInBrackets
+    }
+}

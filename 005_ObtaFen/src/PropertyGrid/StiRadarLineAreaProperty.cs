@@ -1,0 +1,62 @@
+using Stimulsoft.Report.PropertyGrid;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report;
+using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf;
+
+namespace ObtaFen.PropertyGrid
+{
+    #region StiRadarLineAreaProperty
+
+    /// <summary>
+    /// Property-grid editor for a radar line area; it edits only Objs[0].
+    /// </summary>
+    [System.ComponentModel.DesignTimeVisible(false)]
+    public sealed class StiRadarLineAreaProperty : StiProperty
+    {
+        #region Methods
+
+        private void Initialize()
+        {
+            // The cast throws if the first selected object is not a StiRadarLineArea.
+            var area = (StiRadarLineArea)this.Objs[0];
+
+            var mainStackPanel = new StackPanel();
+
+            // Toggling this rebuilds the panel so the style-dependent rows follow the new value.
+            AddCheckBox(ref mainStackPanel, area, "AllowApplyStyle", area.AllowApplyStyle, AllowApplyStyleChanged);
+
+            // Brush and BorderColor are shown only when the shared style does not apply.
+            if (!area.AllowApplyStyle)
+            {
+                AddBrushControl(ref mainStackPanel, area, "Brush", area.Brush, null);
+                AddColorButton(ref mainStackPanel, area, "BorderColor", area.BorderColor.ToWpfColor(), null);
+            }
+
+            AddCheckBox(ref mainStackPanel, area, "ColorEach", area.ColorEach, null);
+            AddComboBoxEnum(ref mainStackPanel, area, "RadarStyle", typeof(StiRadarStyle), area.RadarStyle, null);
+            AddCheckBox(ref mainStackPanel, area, "ShowShadow", area.ShowShadow, null);
+
+            this.Content = mainStackPanel;
+        }
+
+        /// <summary>
+        /// Rebuilds the panel with the current AllowApplyStyle.
+        /// </summary>
+        private void AllowApplyStyleChanged()
+        {
+            this.Initialize();
+        }
+        #endregion
+
+        #region Properties
+        #endregion
+
+        public StiRadarLineAreaProperty(IStiPropertyGrid propertyGrid, object[] objs)
+			: base(propertyGrid, objs, "Area", false, true, false)
+		{
+            this.Initialize();
+		}
+    }
+    #endregion
+}

@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using Stimulsoft.Report.PropertyGrid;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Base;
+using Stimulsoft.Localization;
+using System.ComponentModel;
+
+
+namespace ObtaFen.PropertyGrid
+{	
+	/// <summary>
+	/// Property-panel entry with a fixed id; every instance maps to SignatureIcon, and propertyName
+	/// is never set here.
+	/// </summary>
+	public sealed class StiSignatureIconPropertyObject : StiPropertyObject
+	{
+
+		public override IStiProperty GetProperty(IStiPropertyGrid progGrid, object[] objs)
+		{			
+			return new StiSignatureIconProperty(progGrid, objs);
+		}
+
+        /// <summary>
+        /// Creates a new object
+        /// </summary>
+		public StiSignatureIconPropertyObject()
+		{			
+			this.ObjectId = StiPropertyObjectId.SignatureIcon;			
+		}
+	}
+}

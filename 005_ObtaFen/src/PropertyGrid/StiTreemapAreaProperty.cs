@@ -1,0 +1,61 @@
+using Stimulsoft.Report.PropertyGrid;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report;
+using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf;
+
+namespace ObtaFen.PropertyGrid
+{
+    #region StiTreemapAreaProperty
+
+    /// <summary>
+    /// Property-grid editor for a treemap area; it edits only Objs[0].
+    /// </summary>
+    [System.ComponentModel.DesignTimeVisible(false)]
+    public sealed class StiTreemapAreaProperty : StiProperty
+    {
+        #region Methods
+
+        private void Initialize()
+        {
+            // The cast throws if the first selected object is not a StiTreemapArea.
+            var area = (StiTreemapArea)this.Objs[0];
+
+            var mainStackPanel = new StackPanel();
+
+            // Toggling this rebuilds the panel so Brush and BorderColor follow the new value.
+            AddCheckBox(ref mainStackPanel, area, "AllowApplyStyle", area.AllowApplyStyle, AllowApplyStyleChanged);
+
+            // These colour rows are hidden while the shared style applies.
+            if (!area.AllowApplyStyle)
+            {
+                AddBrushControl(ref mainStackPanel, area, "Brush", area.Brush, null);
+                AddColorButton(ref mainStackPanel, area, "BorderColor", area.BorderColor.ToWpfColor(), null);
+            }
+
+            AddCheckBox(ref mainStackPanel, area, "ColorEach", area.ColorEach, null);
+            AddCheckBox(ref mainStackPanel, area, "ShowShadow", area.ShowShadow, null);
+
+            this.Content = mainStackPanel;
+        }
+
+        /// <summary>
+        /// Rebuilds the panel with the current AllowApplyStyle.
+        /// </summary>
+        private void AllowApplyStyleChanged()
+        {
+            this.Initialize();
+        }
+        #endregion
+
+        #region Properties
+        #endregion
+
+        public StiTreemapAreaProperty(IStiPropertyGrid propertyGrid, object[] objs)
+			: base(propertyGrid, objs, "Area", false, true, false)
+		{
+            this.Initialize();
+		}
+    }
+    #endregion
+}

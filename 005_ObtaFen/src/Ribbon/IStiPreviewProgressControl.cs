@@ -1,0 +1,10 @@
+using System;
+
+namespace ObtaFen.Ribbon
+{
+    public interface IStiPreviewProgressControl
+    {
+        event EventHandler Completed;
+        event EventHandler Cancel;
+    }
+}

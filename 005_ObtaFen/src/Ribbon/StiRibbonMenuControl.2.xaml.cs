@@ -1,0 +1,180 @@
+using System;
+using System.Windows;
+using System.Collections.Generic;
+using System.Windows.Controls;
+using System.ComponentModel;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Controls.Wpf.Classes;
+using Stimulsoft.Controls.Wpf.Controls;
+using Stimulsoft.Controls.Wpf;
+using Stimulsoft.Controls.Wpf.Images;
+
+namespace ObtaFen.Ribbon
+{
+    /// <summary>
+    /// Interaction logic for StiRibbonMenuControl.xaml
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public sealed partial class StiRibbonMenuControl : UserControl
+    {
+        #region Methods
+        /// <summary>
+        /// Reassigns every ribbon icon from the image providers. The opening note says this runs
+        /// again when the theme or display scale changes, so each assignment replaces the image set
+        /// on the previous run. Any new ribbon icon must be added here, or it keeps its old look
+        /// after such a change.
+        /// </summary>
+        public void DoScaling()
+        {
+            // Overflow button images are shown when a ribbon bar collapses into a single button.
+            // These calls ask for small sizes, or use the provider's default overload where no
+            // size is passed, and convert the result to a bitmap because the property takes an
+            // image source.
+            ribbonBarClipboard.OverflowButtonImageSource = Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarFont.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.FontColor().ToBitmapImage();
+            ribbonBarAlignment.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.AlignMiddle().ToBitmapImage();
+            ribbonBarTextFormat.OverflowButtonImageSource = Images.StiDesignerWpfImages.Formats.General(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarBorders.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.BorderAll().ToBitmapImage();
+            ribbonBarStyle.OverflowButtonImageSource = Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarPageSetup.OverflowButtonImageSource = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarViewOptions.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.ShowGrid().ToBitmapImage();
+
+            // InitInteractiveImage fills an image element that already exists in the markup, so
+            // the element stays in place and only its picture changes. The paste button is the one
+            // clipboard command that asks for a large image here.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Large), buttonPasteImage);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCut(), buttonCutImage);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCopy(), buttonCopyImage);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove(), buttonDeleteImage);
+
+            // ToInteractiveImage builds a fresh element that becomes the button content. The
+            // content is replaced on every run rather than updated in place.
+            buttonUndo.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Undo());
+            buttonRedo.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Redo());
+
+            buttonFontBold.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleBold());
+            buttonFontItalic.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleItalic());
+            buttonFontUnderline.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleUnderline());
+            buttonFontStrikeout.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleStrikethrough());
+            // Color buttons take their picture through Icon rather than Content, so the color
+            // strip drawn by the control is not overwritten.
+            colorButtonTextBrush.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.Font());
+            buttonFontGrow.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeIncrease());
+            buttonFontShrink.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeDecrease());
+
+            buttonClearContents.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClearContent());
+            buttonContentAlignTop.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignTop());
+            buttonContentAlignMiddle.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
+            buttonContentAlignBottom.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignBottom());
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.RotateText(), imageRotateText);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.LineSpacing(), imageLineSpacing);
+            buttonContentAlignLeft.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignLeft());
+            buttonContentAlignCenter.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignCenter());
+            buttonContentAlignRight.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignRight());
+            // The justify button reuses the AlignMiddle picture, the same image chosen for the
+            // alignment bar's overflow button. This keeps the two in step; changing one picture
+            // without the other makes them differ.
+            buttonContentAlignWidth.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
+            buttonWordWrap.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.WrapText());
+
+            buttonBorderAll.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderAll());
+            buttonBorderNone.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderNone());
+            buttonBorderTop.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderTop());
+            buttonBorderLeft.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderLeft());
+            buttonBorderBottom.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderBottom());
+            buttonBorderRight.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderRight());
+            buttonBorderShadow.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderShadow());
+            colorButtonFillBrush.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Fill());
+            colorButtonBorderColor.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Brush());
+            // Border style menu entries use plain ToImage, with no interactive wrapper. This
+            // differs from the ribbon buttons above.
+            menuItemBorderStyleSolid.Icon = Images.StiDesignerWpfImages.BorderStyle.Solid().ToImage();
+            menuItemBorderStyleDash.Icon = Images.StiDesignerWpfImages.BorderStyle.Dash().ToImage();
+            menuItemBorderStyleDashDot.Icon = Images.StiDesignerWpfImages.BorderStyle.DashDot().ToImage();
+            menuItemBorderStyleDashDotDot.Icon = Images.StiDesignerWpfImages.BorderStyle.DashDotDot().ToImage();
+            menuItemBorderStyleDot.Icon = Images.StiDesignerWpfImages.BorderStyle.Dot().ToImage();
+            menuItemBorderStyleDouble.Icon = Images.StiDesignerWpfImages.BorderStyle.Double().ToImage();
+            menuItemBorderStyleNone.Icon = Images.StiDesignerWpfImages.BorderStyle.None().ToImage();
+
+            // Format menu entries request the Medium size. The format bar's overflow button asks
+            // for General at Small, so the same format shows at two sizes.
+            menuItemFormatGeneral.Icon = Images.StiDesignerWpfImages.Formats.General(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatNumber.Icon = Images.StiDesignerWpfImages.Formats.Number(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatCurrency.Icon = Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatDate.Icon = Images.StiDesignerWpfImages.Formats.Date(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatTime.Icon = Images.StiDesignerWpfImages.Formats.Time(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatPercentage.Icon = Images.StiDesignerWpfImages.Formats.Percentage(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatBoolean.Icon = Images.StiDesignerWpfImages.Formats.Boolean(Base.StiImageSize.Medium).ToImage();
+
+            // The currency symbol and date-time entries use the Small size and fill existing image
+            // elements, unlike the Medium format entries just above.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Small), menuItemCurrencySymbolImage);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.DateAndTime(Base.StiImageSize.Small), menuItemDateTimeFormatImage);
+
+            // Large images here fill existing image elements, in the same way as the paste button.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Conditions(Base.StiImageSize.Large), imageBigConditions);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Interaction(Base.StiImageSize.Large), imageBigInteraction);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Large), imageBigStyleDesigner);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.CopyStyle(Base.StiImageSize.Large), imageBigCopyStyle);
+
+            // The margins button uses the layout Margins picture. Its menu entries take page
+            // margin pictures from Editor at Large size, so the entries match the large button.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Margins(Base.StiImageSize.Large), buttonMarginsImage);
+            menuItemMarginsNormal.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNormal(Base.StiImageSize.Large).ToImage();
+            menuItemMarginsNarrow.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNarrow(Base.StiImageSize.Large).ToImage();
+            menuItemMarginsWide.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsWide(Base.StiImageSize.Large).ToImage();
+
+            // Each page layout group pairs one large button image with large menu entry icons.
+            // Portrait also appears at Small on the page setup overflow button.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Orientation(Base.StiImageSize.Large), imageBigOrientation);
+            menuItemOrientationPortrait.Icon = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Base.StiImageSize.Large).ToImage();
+            menuItemOrientationLandscape.Icon = Images.StiDesignerWpfImages.Layout.OrientationLandscape(Base.StiImageSize.Large).ToImage();
+
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Size(Base.StiImageSize.Large), imageBigSize);
+
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Columns(Base.StiImageSize.Large), imageBigColumns);
+            menuItemColumnsOne.Icon = Images.StiDesignerWpfImages.Layout.ColumnsOne(Base.StiImageSize.Large).ToImage();
+            menuItemColumnsTwo.Icon = Images.StiDesignerWpfImages.Layout.ColumnsTwo(Base.StiImageSize.Large).ToImage();
+            menuItemColumnsThree.Icon = Images.StiDesignerWpfImages.Layout.ColumnsThree(Base.StiImageSize.Large).ToImage();
+
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Watermark(Base.StiImageSize.Large), imageBigWatermark);
+
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowGrid(), biViewShowGridImage);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowHeaders(), imageShowHeaders);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowOrder(), imageShowOrder);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowRulers(), imageShowRulers);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowQuickInfo(Base.StiImageSize.Large), imageBigQuickInfo);
+
+            // Align-to-grid and the grid mode button both use the SwitchAlignToGrid picture.
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageViewAlignToGrid);
+            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageGridMode);
+
+            // Lines and dots get separate pictures so the chosen grid mode can be told apart in
+            // the menu.
+            biGridModeLines.Icon = Images.StiDesignerWpfImages.Editor.SwitchGridModeToLines().ToImage();
+            biGridModeDotes.Icon = Images.StiDesignerWpfImages.Editor.SwitchGridModeToDots().ToImage();
+
+            miPageNew.Icon = Images.StiDesignerWpfImages.Actions.NewPage().ToImage();
+            miPageDuplicate.Icon = Images.StiDesignerWpfImages.Actions.Duplicate().ToImage();
+            miPageRename.Icon = Images.StiDesignerWpfImages.Actions.Rename().ToImage();
+            // Page delete reuses Actions.Remove, the picture also given to the clipboard delete
+            // button, this time as a plain menu icon.
+            miPageDelete.Icon = Images.StiDesignerWpfImages.Actions.Remove().ToImage();
+            // MoveLeft is the only page command given an explicit size. MoveRight uses the
+            // provider's default, so their sizes match only if that default is Small.
+            miPageMoveLeft.Icon = Images.StiDesignerWpfImages.Actions.MoveLeft(Base.StiImageSize.Small).ToImage();
+            miPageMoveRight.Icon = Images.StiDesignerWpfImages.Actions.MoveRight().ToImage();
+            miPageSetup.Icon = Images.StiDesignerWpfImages.Actions.SetupPage().ToImage();
+        }
+
+        /// <summary>
+        /// A theme change needs the same full refresh as a scale change. The providers are expected
+        /// to return theme-specific images when called again, so this simply reruns DoScaling.
+        /// </summary>
+        internal void ThemeChanged()
+        {
+            DoScaling();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System.Windows;
+
+using ObtaFen.Components;
+using ObtaFen.Designer;
+using ObtaFen.Toolbox;
+using Stimulsoft.Client.Localization;
+using Stimulsoft.Report.Wpf.Forms;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Linq;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Client.Base.Forms;
+using Stimulsoft.Client.Invoke;
+using Stimulsoft.Client.Messages;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Base.Forms;
+
+namespace ObtaFen
+{
+    /// <summary>
+    /// In-place designer that opens the formula editor for math formula components.
+    /// </summary>
+    public class StiCloudMathFormulaDesigner : StiWpfInplaceDesigner
+    {
+        #region Methods.Override
+        protected override StiWpfInplaceEditorWindow CreateEditorForm(object component)
+        {
+            // Any component other than a StiMathFormula reaches the window as null. The owner
+            // keeps the editor above the designer's root window and closes it with that window.
+            return new StiMathFormulaEditorWindow(Designer, component as StiMathFormula)
+            {
+                Owner = Designer.Parameters.GetRootWindow()
+            };
+        }
+        #endregion
+
+        public StiCloudMathFormulaDesigner(StiDesignerControl designer) : base(designer)
+        {
+        }
+    }
+}

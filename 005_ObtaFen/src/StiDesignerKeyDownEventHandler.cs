@@ -1,0 +1,3 @@
+namespace ObtaFen {
+    public delegate void StiDesignerKeyDownEventHandler(object sender, StiDesignerKeyEventArgs e);
+}

@@ -1,0 +1,11 @@
+namespace ObtaFen {
+    /// <summary>
+    /// None leaves items in their existing order.
+    /// </summary>
+    public enum StiDictionarySortOrder
+    {
+        Asc,
+        Desc,
+        None
+    }
+}

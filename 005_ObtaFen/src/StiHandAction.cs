@@ -1,0 +1,7 @@
+namespace ObtaFen {
+    public enum StiHandAction
+    {
+        Hand,
+        HandMove
+    }
+}

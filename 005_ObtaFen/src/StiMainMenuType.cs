@@ -1,0 +1,8 @@
+namespace ObtaFen {
+    public enum StiMainMenuType
+    {
+        Standard,
+
+        Enhanced
+    }
+}

@@ -1,0 +1,8 @@
+namespace ObtaFen {
+    public enum StiToolboxType
+    {
+        None,
+        Page,
+        Form
+    }
+}

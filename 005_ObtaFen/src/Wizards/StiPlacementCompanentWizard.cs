@@ -1,0 +1,8 @@
+namespace ObtaFen.Wizards {
+    public enum StiPlacementCompanentWizard
+    {
+        DataBand,
+
+        Table
+    }
+}

@@ -1,0 +1,10 @@
+namespace ObtaFen.Wizards {
+    public enum StiPlacementComponentDockStyle
+    {
+        None,
+
+        MoveLeftFreeSpace,
+
+        MoveRightFreeSpace
+    }
+}

@@ -1,0 +1,26 @@
+namespace Stimulsoft.Controls
+{
+    #region Enums
+    /// <summary>
+    /// Left is 0, so it is the default value.
+    /// </summary>
+    public enum StiTextAndImageAlign
+    {
+        Left = 0,
+        Center = 1,         
+        Right = 2
+    }
+	
+    public enum StiButtonIconKind
+    {
+        DropDownArrow = 0,
+        Dots = 1,         
+    }
+
+    public enum StiButtonAlign
+    {
+        Left = 0,
+        Right = 1,
+    }
+    #endregion
+}

@@ -1,0 +1,18 @@
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// Transparent is 0, so it is the default fill.
+    /// </summary>
+    public enum StiFill
+    {
+        Transparent = 0,
+        Background = 1,
+        BackgroundDark = 2,
+        ButtonBackground = 3,
+        ButtonForeground = 4,
+        Foreground = 5,
+        RibbonWorkspace = 6,
+        InputBackground = 7,
+        ItemBackground = 8
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// Carries the page selected before and the page selected after a tab change.
+    /// </summary>
+    public class StiTabPageChangedEventArgs : EventArgs
+    {
+        public StiTabPage OldTab { get; set; }
+        public StiTabPage NewTab { get; set; }
+
+        public StiTabPageChangedEventArgs(StiTabPage oldTab, StiTabPage newTab)
+        {
+            this.OldTab = oldTab;
+            this.NewTab = newTab;
+        }
+    }
+}

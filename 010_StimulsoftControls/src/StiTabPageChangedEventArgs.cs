@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// Holds the tab selected before and after a change.
+    /// </summary>
+    public class StiTabPageChangedEventArgs : EventArgs
+    {
+        public StiTabPage OldTab { get; set; }
+        public StiTabPage NewTab { get; set; }
+
+        public StiTabPageChangedEventArgs(StiTabPage oldTab, StiTabPage newTab)
+        {
+            this.OldTab = oldTab;
+            this.NewTab = newTab;
+        }
+    }
+}

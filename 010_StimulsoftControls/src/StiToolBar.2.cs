@@ -1,0 +1,21 @@
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// Numbering starts at 1, so the default value 0 matches no named member.
+    /// </summary>
+    public enum StiToolBarBorderStyle
+    {
+        None = 1,		
+        All = 2,		
+        Bottom = 3,
+    }
+
+    public enum StiToolBarButtonStyle
+    {
+        PushButton = 1,
+        ToggleButton = 2,
+        Separator = 3,        
+        DropDownButton = 4,
+        Space = 5
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace SamplePOCO
+{
+	/// <summary>
+	/// App
+	/// </summary>
+	public partial class App : System.Windows.Application 
+	{
+	}
+}

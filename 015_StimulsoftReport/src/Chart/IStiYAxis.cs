@@ -1,0 +1,22 @@
+using System;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Design;
+
+namespace Stimulsoft.Report.Chart
+{
+	/// <summary>
+	/// Represents an interface describing the vertical axis of the chart.
+	/// </summary>
+    public interface IStiYAxis : IStiAxis, ICloneable, IStiDefault
+    {
+        /// <summary>
+        /// Gets or sets whether to show the vertical Y-axis.
+        /// </summary>
+        StiShowYAxis ShowYAxis { get; set; }
+    }
+}

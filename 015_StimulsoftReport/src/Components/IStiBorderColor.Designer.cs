@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiBorderColor
+    {
+        System.Drawing.Color BorderColor { get; set; }
+    }
+}

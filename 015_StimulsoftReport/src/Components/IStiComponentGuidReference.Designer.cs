@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiComponentGuidReference
+    {
+        #region Properties
+        string ReferenceToGuid { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiEnumAngle
+    {
+        #region Properties
+        StiAngle Angle { get; set; }
+        #endregion
+    }
+}

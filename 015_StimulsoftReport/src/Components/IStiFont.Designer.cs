@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace Stimulsoft.Report.Components
+{
+	public interface IStiFont
+	{
+        System.Drawing.Font Font { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiIndicator
+    {
+        #region Properties
+        StiIndicator Indicator { get; set; }
+        #endregion
+    }
+}

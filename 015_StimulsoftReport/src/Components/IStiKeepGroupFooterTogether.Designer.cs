@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiKeepGroupFooterTogether
+    {
+        #region Properties
+        bool KeepGroupFooterTogether { get; set; }
+        #endregion
+    }
+}

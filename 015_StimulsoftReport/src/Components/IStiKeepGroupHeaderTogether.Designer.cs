@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiKeepGroupHeaderTogether
+    {
+        #region Properties
+        bool KeepGroupHeaderTogether { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiKeepHeaderTogether
+    {
+        #region Properties
+        bool KeepHeaderTogether { get; set; }
+        #endregion
+    }
+}

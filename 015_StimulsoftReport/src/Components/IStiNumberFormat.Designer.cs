@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiNumberFormat
+    {
+		Components.TextFormats.StiFormatService ValueFormat { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiRenderMaster
+    {
+        #region Methods
+        void RenderMaster();
+        #endregion
+    }
+}

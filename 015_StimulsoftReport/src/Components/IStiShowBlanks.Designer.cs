@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Components
+{
+	public interface IStiShowBlanks
+	{
+		bool ShowBlanks { get; set; }
+	}
+}

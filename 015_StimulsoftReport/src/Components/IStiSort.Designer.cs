@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiSort
+    {
+        #region Properties
+        string[] Sort { get; set; }
+        #endregion
+    }
+}

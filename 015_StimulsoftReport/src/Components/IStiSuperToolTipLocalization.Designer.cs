@@ -1,0 +1,12 @@
+namespace Stimulsoft.Report.Components
+{
+	/// <summary>
+	/// The interface defines parameters of localization for the SuperTooltip component.
+	/// </summary>
+    public interface IStiSuperToolTipLocalization
+	{
+        #region Properties
+		string SuperTooltipText { get; }
+        #endregion
+	}
+}

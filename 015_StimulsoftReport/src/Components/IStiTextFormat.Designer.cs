@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiTextFormat
+    {
+		Components.TextFormats.StiFormatService TextFormat { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Components
+{
+    public interface IStiWordWrap
+    {
+		bool WordWrap { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Stimulsoft.Report.Components
+{
+	public enum StiFilterDataType
+	{
+        #region Fields
+		String,
+		Numeric,
+        DateTime,
+        Boolean,
+        Expression
+        #endregion
+	}
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.Report.Components
+{
+    public delegate string StiGetExcelValue(StiComponent component);
+}

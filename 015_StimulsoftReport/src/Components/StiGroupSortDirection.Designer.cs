@@ -1,0 +1,11 @@
+namespace Stimulsoft.Report.Components
+{
+    public enum StiGroupSortDirection
+    {
+        #region Fields
+        Ascending,
+        Descending,
+        None
+        #endregion
+    }
+}

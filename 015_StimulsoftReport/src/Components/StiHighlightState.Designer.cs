@@ -1,0 +1,11 @@
+namespace Stimulsoft.Report.Components
+{
+    public enum StiHighlightState
+    {
+        #region Fields
+        Hide = 0,
+        Show = 1,
+        Active = 2
+        #endregion
+    }
+}

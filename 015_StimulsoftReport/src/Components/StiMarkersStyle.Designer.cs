@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Components
+{
+    public enum StiMarkersStyle
+    {
+        None,
+        Corners,
+        DashedRectangle
+    }
+}

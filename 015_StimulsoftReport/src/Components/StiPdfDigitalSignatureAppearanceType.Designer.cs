@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Components
+{
+    public enum StiPdfDigitalSignatureAppearanceType
+    {
+        Text,
+        Draw,
+        Image,
+        None
+    }
+}

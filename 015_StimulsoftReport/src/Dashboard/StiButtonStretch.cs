@@ -1,0 +1,14 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Report.Dashboard;
+
+/// <summary>
+/// Written by name through StringEnumConverter, so renaming a member breaks previously saved JSON.
+/// </summary>
+[JsonConverter(typeof(StringEnumConverter))]
+public enum StiButtonStretch
+{
+    StretchXY = 0,
+    StretchX = 1
+}

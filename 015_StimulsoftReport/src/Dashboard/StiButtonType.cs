@@ -1,0 +1,15 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Report.Dashboard;
+
+/// <summary>
+/// Serialised by name, so member names are part of the stored format.
+/// </summary>
+[JsonConverter(typeof(StringEnumConverter))]
+public enum StiButtonType
+{
+    Button = 0,
+    CheckBox = 1,
+    RadioButton = 2
+}

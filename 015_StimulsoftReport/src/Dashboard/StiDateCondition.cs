@@ -1,0 +1,16 @@
+using Stimulsoft.Base.Json;
+
+namespace Stimulsoft.Report.Dashboard;
+
+/// <summary>
+/// Implicit values 0 to 5 follow declaration order, so reordering changes them.
+/// </summary>
+public enum StiDateCondition
+{
+    EqualTo,
+    NotEqualTo,
+    GreaterThan,
+    GreaterThanOrEqualTo,
+    LessThan,
+    LessThanOrEqualTo
+}

@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Dashboard;
+
+/// <summary>
+/// Starts at 1, so default(StiDateViewMode) is 0, which names no member.
+/// </summary>
+public enum StiDateViewMode
+{
+    DatePicker = 1,
+    Slider = 2
+}

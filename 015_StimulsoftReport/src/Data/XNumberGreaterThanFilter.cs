@@ -1,0 +1,58 @@
+namespace Stimulsoft.Report.Data
+{
+    using Stimulsoft.Base.Serializing;
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Passes numbers strictly above Value.
+    /// </summary>
+    public class XNumberGreaterThanFilter : XFilter
+    {
+        public XNumberGreaterThanFilter()
+        {
+        }
+
+        public XNumberGreaterThanFilter(string column, double value)
+        {
+            this.Column = column;
+            this.Value = value;
+        }
+
+        /// <summary>
+        /// Only boxed doubles are tested, so boxed ints and decimals fail. With Value 5, 5.0 fails
+        /// and 5.1 passes.
+        /// </summary>
+        public override bool Check(object obj)
+        {
+            if ((obj == null) || !(obj is double))
+            {
+                return false;
+            }
+            return (((double) obj) > this.Value);
+        }
+
+        public override string GetSample()
+        {
+            return string.Format("value > {0}", this.Value);
+        }
+
+        /// <summary>
+        /// Only the column has to be set. Value defaults to 0.
+        /// </summary>
+        public override bool SuccessFilter()
+        {
+            return !string.IsNullOrWhiteSpace(this.Column);
+        }
+
+        [DefaultValue(0.0), StiSerializable]
+        public double Value { get; set; }
+
+        public override XFilterIdent Ident
+        {
+            get
+            {
+                return XFilterIdent.NumberGreaterThan;
+            }
+        }
+    }
+}

@@ -1,0 +1,340 @@
+namespace Stimulsoft.Report.Export
+{
+	#region Using
+	using System;
+	using System.Drawing;
+	using System.ComponentModel;
+	using System.Windows.Forms;
+	using Stimulsoft.Base.Localization;
+	using Stimulsoft.Controls;
+	using Stimulsoft.Base;
+	#endregion
+
+	/// <summary>
+	/// Setup dialog for export options; choices are kept between sessions through StiSettings.
+	/// </summary>
+	public class StiMhtExportSetupForm : System.Windows.Forms.Form
+	{
+		#region Properties
+		private System.Windows.Forms.Button btCancel;
+		private System.Windows.Forms.Button btOk;
+		public StiPagesRangeControl PagesRangeControl;
+		private Stimulsoft.Controls.StiGroupBox gbExportSettings;
+		public System.Windows.Forms.CheckBox cbOpenAfterExport;
+		private Stimulsoft.Controls.StiGroupLine glButtons;
+		private System.Windows.Forms.GroupBox groupBox1;
+		public System.Windows.Forms.ComboBox cbExportMode;
+		private System.Windows.Forms.Label lbZoom;
+		private System.Windows.Forms.Label lbImageFormat;
+		private System.Windows.Forms.Label lbExportMode;
+		public System.Windows.Forms.ComboBox cbZoom;
+		public System.Windows.Forms.ComboBox cbImageFormat;
+		public CheckBox checkBoxAddPageBreaks;
+		#endregion
+
+		private System.ComponentModel.Container components = null;
+
+		#region Methods
+		public StiMhtExportSetupForm()
+		{
+			this.InitializeComponent();
+
+			this.cbImageFormat.Text = "Jpeg";
+
+			// Localize also sets cbExportMode.SelectedIndex to 0, so this runs before the saved
+			// export mode is applied; at design time the mode keeps no selection.
+			if (!this.DesignMode)this.Localize();
+
+			// Settings are reloaded here and again on close, so each read and write sees the
+			// latest stored values; all keys are scoped by the form's Name.
+			StiSettings.Load();
+			this.cbOpenAfterExport.Checked = 
+				StiSettings.GetBool(this.Name, "OpenAfterExport", this.cbOpenAfterExport.Checked);
+
+			this.gbExportSettings.Collapsed = 
+				StiSettings.GetBool(this.Name, "ExportSettings", gbExportSettings.Collapsed);
+
+			this.checkBoxAddPageBreaks.Checked = 
+				StiSettings.GetBool(this.Name, "AddPageBreaks", checkBoxAddPageBreaks.Checked);	
+
+			// Reading Handle forces the combo box's window handle to be created before its Text is
+			// set from settings, so the saved zoom is applied to a live control.
+			this.cbZoom.Handle.ToString();
+			this.cbZoom.Text = 
+				StiSettings.GetStr(this.Name, "Zoom", cbZoom.Text);
+
+			// The fallback is the current text, "Jpeg" from the line above; on a DropDownList a
+			// saved value that is not in Items leaves the selection as it was.
+			this.cbImageFormat.SelectedItem = 
+				StiSettings.GetStr(this.Name, "ImageFormat", cbImageFormat.Text);
+
+			this.cbExportMode.SelectedItem = 
+				StiSettings.GetStr(this.Name, "ExportMode", cbExportMode.Text);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void Localize()
+		{
+			this.lbImageFormat.Text = StiLocalization.Get("Export", "ImageFormat");
+			this.lbZoom.Text = StiLocalization.Get("Export", "Zoom");
+			this.gbExportSettings.Text = StiLocalization.Get("Export", "Settings");
+			this.cbOpenAfterExport.Text = StiLocalization.Get("Export", "OpenAfterExport");
+			this.lbExportMode.Text = StiLocalization.Get("Export", "ExportMode");
+			this.checkBoxAddPageBreaks.Text = StiLocalization.Get("Export", "AddPageBreaks");
+			this.cbExportMode.SelectedIndex = 0;
+
+			this.Text = StiLocalization.Get("Export", "title");
+            this.btOk.Text = StiLocalization.Get("Buttons", "Ok");
+			this.btCancel.Text = StiLocalization.Get("Buttons", "Cancel");
+		}
+
+		private void InitializeComponent()
+		{
+			this.btCancel = new System.Windows.Forms.Button();
+			this.btOk = new System.Windows.Forms.Button();
+			this.PagesRangeControl = new Stimulsoft.Report.Export.StiPagesRangeControl();
+			this.gbExportSettings = new Stimulsoft.Controls.StiGroupBox();
+			this.cbOpenAfterExport = new System.Windows.Forms.CheckBox();
+			this.glButtons = new Stimulsoft.Controls.StiGroupLine();
+			this.groupBox1 = new System.Windows.Forms.GroupBox();
+			this.cbExportMode = new System.Windows.Forms.ComboBox();
+			this.lbZoom = new System.Windows.Forms.Label();
+			this.lbImageFormat = new System.Windows.Forms.Label();
+			this.lbExportMode = new System.Windows.Forms.Label();
+			this.cbZoom = new System.Windows.Forms.ComboBox();
+			this.cbImageFormat = new System.Windows.Forms.ComboBox();
+			this.checkBoxAddPageBreaks = new System.Windows.Forms.CheckBox();
+			this.gbExportSettings.SuspendLayout();
+			this.glButtons.SuspendLayout();
+			this.groupBox1.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// btCancel
+			// 
+			this.btCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.btCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.btCancel.Location = new System.Drawing.Point(232, 8);
+			this.btCancel.Name = "btCancel";
+			this.btCancel.TabIndex = 1;
+			this.btCancel.Text = "Cancel";
+			// 
+			// btOk
+			// 
+			this.btOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.btOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btOk.Location = new System.Drawing.Point(152, 8);
+			this.btOk.Name = "btOk";
+			this.btOk.TabIndex = 0;
+			this.btOk.Text = "Ok";
+			// 
+			// PagesRangeControl
+			// 
+			this.PagesRangeControl.CurrentPage = 0;
+			this.PagesRangeControl.Location = new System.Drawing.Point(4, 4);
+			this.PagesRangeControl.Name = "PagesRangeControl";
+			this.PagesRangeControl.Size = new System.Drawing.Size(304, 136);
+			this.PagesRangeControl.TabIndex = 0;
+			// 
+			// gbExportSettings
+			// 
+			this.gbExportSettings.AllowCollapse = true;
+			this.gbExportSettings.Collapsed = true;
+			this.gbExportSettings.Controls.AddRange(new System.Windows.Forms.Control[] {
+																							this.groupBox1,
+																							this.checkBoxAddPageBreaks});
+			this.gbExportSettings.Location = new System.Drawing.Point(4, 142);
+			this.gbExportSettings.Name = "gbExportSettings";
+			this.gbExportSettings.ResHeight = 138;
+			this.gbExportSettings.Size = new System.Drawing.Size(304, 20);
+			this.gbExportSettings.TabIndex = 1;
+			this.gbExportSettings.TabStop = false;
+			this.gbExportSettings.Text = "ExportSettings";
+			// 
+			// cbOpenAfterExport
+			// 
+			this.cbOpenAfterExport.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.cbOpenAfterExport.BackColor = System.Drawing.Color.Transparent;
+			this.cbOpenAfterExport.Location = new System.Drawing.Point(12, 171);
+			this.cbOpenAfterExport.Name = "cbOpenAfterExport";
+			this.cbOpenAfterExport.Size = new System.Drawing.Size(296, 16);
+			this.cbOpenAfterExport.TabIndex = 2;
+			this.cbOpenAfterExport.Text = "OpenAfterExport";
+			// 
+			// glButtons
+			// 
+			this.glButtons.BackColor = System.Drawing.SystemColors.Control;
+			this.glButtons.Controls.AddRange(new System.Windows.Forms.Control[] {
+																					this.btOk,
+																					this.btCancel});
+			this.glButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
+			this.glButtons.Location = new System.Drawing.Point(0, 194);
+			this.glButtons.Name = "glButtons";
+			this.glButtons.Size = new System.Drawing.Size(312, 40);
+			this.glButtons.TabIndex = 3;
+			// 
+			// groupBox1
+			// 
+			this.groupBox1.Controls.AddRange(new System.Windows.Forms.Control[] {
+																					this.cbExportMode,
+																					this.lbZoom,
+																					this.lbImageFormat,
+																					this.lbExportMode,
+																					this.cbZoom,
+																					this.cbImageFormat});
+			this.groupBox1.Location = new System.Drawing.Point(8, 16);
+			this.groupBox1.Name = "groupBox1";
+			this.groupBox1.Size = new System.Drawing.Size(288, 96);
+			this.groupBox1.TabIndex = 0;
+			this.groupBox1.TabStop = false;
+			// 
+			// cbExportMode
+			// 
+			this.cbExportMode.BackColor = System.Drawing.SystemColors.Window;
+			this.cbExportMode.DisplayMember = "Jpeg";
+			this.cbExportMode.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbExportMode.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.cbExportMode.Items.AddRange(new object[] {
+															  "Table",
+															  "Span"});
+			this.cbExportMode.Location = new System.Drawing.Point(168, 64);
+			this.cbExportMode.Name = "cbExportMode";
+			this.cbExportMode.Size = new System.Drawing.Size(88, 21);
+			this.cbExportMode.TabIndex = 2;
+			// 
+			// lbZoom
+			// 
+			this.lbZoom.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.lbZoom.Location = new System.Drawing.Point(8, 16);
+			this.lbZoom.Name = "lbZoom";
+			this.lbZoom.Size = new System.Drawing.Size(152, 20);
+			this.lbZoom.TabIndex = 5;
+			this.lbZoom.Text = "Zoom";
+			this.lbZoom.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// lbImageFormat
+			// 
+			this.lbImageFormat.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.lbImageFormat.Location = new System.Drawing.Point(8, 40);
+			this.lbImageFormat.Name = "lbImageFormat";
+			this.lbImageFormat.Size = new System.Drawing.Size(152, 20);
+			this.lbImageFormat.TabIndex = 6;
+			this.lbImageFormat.Text = "ImageFormat";
+			this.lbImageFormat.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// lbExportMode
+			// 
+			this.lbExportMode.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.lbExportMode.Location = new System.Drawing.Point(8, 64);
+			this.lbExportMode.Name = "lbExportMode";
+			this.lbExportMode.Size = new System.Drawing.Size(152, 20);
+			this.lbExportMode.TabIndex = 6;
+			this.lbExportMode.Text = "ExportMode";
+			this.lbExportMode.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			// 
+			// cbZoom
+			// 
+			this.cbZoom.BackColor = System.Drawing.SystemColors.Window;
+			this.cbZoom.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.cbZoom.Items.AddRange(new object[] {
+														"25%",
+														"50%",
+														"75%",
+														"100%",
+														"125%",
+														"150%",
+														"200%"});
+			this.cbZoom.Location = new System.Drawing.Point(168, 16);
+			this.cbZoom.Name = "cbZoom";
+			this.cbZoom.Size = new System.Drawing.Size(88, 21);
+			this.cbZoom.TabIndex = 0;
+			this.cbZoom.Text = "100%";
+			// 
+			// cbImageFormat
+			// 
+			this.cbImageFormat.BackColor = System.Drawing.SystemColors.Window;
+			this.cbImageFormat.DisplayMember = "Jpeg";
+			this.cbImageFormat.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cbImageFormat.ForeColor = System.Drawing.SystemColors.ControlText;
+			this.cbImageFormat.Items.AddRange(new object[] {
+															   "Jpeg",
+															   "Gif",
+															   "Bmp"});
+			this.cbImageFormat.Location = new System.Drawing.Point(168, 40);
+			this.cbImageFormat.Name = "cbImageFormat";
+			this.cbImageFormat.Size = new System.Drawing.Size(88, 21);
+			this.cbImageFormat.TabIndex = 1;
+			// 
+			// checkBoxAddPageBreaks
+			// 
+			this.checkBoxAddPageBreaks.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+				| System.Windows.Forms.AnchorStyles.Right)));
+			this.checkBoxAddPageBreaks.BackColor = System.Drawing.Color.Transparent;
+			this.checkBoxAddPageBreaks.Location = new System.Drawing.Point(16, 116);
+			this.checkBoxAddPageBreaks.Name = "checkBoxAddPageBreaks";
+			this.checkBoxAddPageBreaks.Size = new System.Drawing.Size(280, 16);
+			this.checkBoxAddPageBreaks.TabIndex = 1;
+			this.checkBoxAddPageBreaks.Text = "Add Page Breaks";
+			// 
+			// StiMhtExportSetupForm
+			// 
+			this.AcceptButton = this.btOk;
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.CancelButton = this.btCancel;
+			this.ClientSize = new System.Drawing.Size(312, 234);
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.glButtons,
+																		  this.PagesRangeControl,
+																		  this.gbExportSettings,
+																		  this.cbOpenAfterExport});
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.KeyPreview = true;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "StiMhtExportSetupForm";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			this.Text = "StiMhtExportSetupForm";
+			this.Closed += new System.EventHandler(this.StiMhtExportSetupForm_Closed);
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.StiMhtExportSetupForm_KeyDown);
+			this.gbExportSettings.ResumeLayout(false);
+			this.glButtons.ResumeLayout(false);
+			this.groupBox1.ResumeLayout(false);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		#region Handlers
+		private void StiMhtExportSetupForm_Closed(object sender, System.EventArgs e)
+		{
+			StiSettings.Load();
+			StiSettings.Set(this.Name, "OpenAfterExport", cbOpenAfterExport.Checked);
+			StiSettings.Set(this.Name, "ExportSettings", gbExportSettings.Collapsed);
+			StiSettings.Set(this.Name, "AddPageBreaks", checkBoxAddPageBreaks.Checked);
+			StiSettings.Set(this.Name, "Zoom", cbZoom.Text);
+			// SelectedItem is stored rather than Text, matching how these two combo boxes are
+			// restored.
+			StiSettings.Set(this.Name, "ImageFormat", cbImageFormat.SelectedItem);
+			StiSettings.Set(this.Name, "ExportMode", cbExportMode.SelectedItem);
+
+			StiSettings.Save();
+		}
+
+		private void StiMhtExportSetupForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			// Escape closes the form; KeyPreview lets the form see the key before the focused
+			// control.
+			if(e.KeyCode == Keys.Escape)
+				this.Close();
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,15 @@
+namespace Stimulsoft.Report.Print
+{
+    /// <summary>
+    /// Not Flags; Standard is 0 and therefore the default value.
+    /// </summary>
+    public enum StiPrintDialogType
+    {
+        Standard,
+        Extended
+    }
+
+    public delegate void StiPrintPageEventHandler(object sender, StiPrintPageEventArgs e);
+
+    public delegate void StiQueryPageSettingsEventHandler(object sender, StiQueryPageSettingsEventArgs e);
+}

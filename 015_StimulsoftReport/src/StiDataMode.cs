@@ -1,0 +1,16 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// Serialized as the member name, so renaming a member breaks saved JSON.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiDataMode
+    {
+        UsingDataFields,
+
+        ManuallyEnteringData
+    }
+}

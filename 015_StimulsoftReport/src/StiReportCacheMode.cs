@@ -1,0 +1,22 @@
+#region using
+
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+#endregion
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// Serialized by name, so the member names form part of the JSON format.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiReportCacheMode
+    {
+        Off,
+
+        On,
+
+        Auto
+    }
+}

@@ -1,0 +1,19 @@
+#region Using directives
+
+
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public enum StiWelcomeScreenType
+    {
+        /// <summary>
+        /// ShowWelcomeScreen is zero; the two blank options follow at one and two.
+        /// </summary>
+        ShowWelcomeScreen,
+
+        BlankReport,
+
+        BlankDashboard
+    }
+}

@@ -1,0 +1,24 @@
+namespace Stimulsoft.Report.Toolbox;
+
+#region StiToolboxMode
+/// <summary>
+/// Not marked Flags, so modes are not meant to be combined.
+/// </summary>
+public enum StiToolboxMode
+{
+    Reports,
+    Dashboards,
+    Dialogs,
+    ComponentUIs
+}
+#endregion
+
+#region StiInfographicsItemType
+public enum StiInfographicsItemType
+{
+    Chart,
+    Gauge,
+    Map,
+    Signature
+}
+#endregion

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report.UndoRedo
+{
+    /// <summary>
+    /// Marks an empty brush; ConvertFrom turns it back into a StiEmptyBrush, not null.
+    /// </summary>
+    [LicenseProvider(typeof(STILicenseProvider))]
+    public class StiEmptyBrushInfo: StiBrushInfo
+    {
+        static StiEmptyBrushInfo()
+        {
+            LicenseManager.Validate(typeof(StiEmptyBrushInfo));
+        }
+    }
+}

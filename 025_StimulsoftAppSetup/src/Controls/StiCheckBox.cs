@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Stimulsoft.App.Setup.Controls
+{
+    /// <summary>
+    /// Exists as a distinct type so styles can target it.
+    /// </summary>
+    public class StiCheckBox : CheckBox
+    {
+    }
+}

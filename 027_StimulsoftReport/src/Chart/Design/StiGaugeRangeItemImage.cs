@@ -1,0 +1,19 @@
+using System.Drawing.Design;
+using System.Windows.Forms;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dialogs;
+using Stimulsoft.Report.Design;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report.Chart.Design
+{
+    /// <summary>
+    /// This enum has a single member, None.
+    /// </summary>
+    public enum StiGaugeRangeItemImage
+    {
+        None
+    }
+}

@@ -1,0 +1,24 @@
+namespace Stimulsoft.Report.Design.Components
+{
+    /// <summary>
+    /// As a struct, default equality compares both fields.
+    /// </summary>
+    internal struct StiFontIconMetadata
+    {
+        internal StiFontIconMetadata(Helpers.StiFontIconGroup iconGroup, Helpers.StiFontIcons icon)
+        {
+            this.IconGroup = iconGroup;
+            this.Icon = icon;
+        }
+
+        public Helpers.StiFontIcons Icon { get; set; }
+        public Helpers.StiFontIconGroup IconGroup { get; set; }
+
+        public override string ToString()
+        {
+            // Enum names are joined with no separator, so group "A" with icon "BC" and group "AB"
+            // with icon "C" give the same text.
+            return this.IconGroup.ToString() + this.Icon.ToString();
+        }
+    }
+}

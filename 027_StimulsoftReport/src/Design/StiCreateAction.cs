@@ -1,0 +1,8 @@
+namespace Stimulsoft.Report.Design
+{
+	public enum StiCreateAction
+	{
+		CreateComponent,
+		SizeComponent
+	}
+}

@@ -1,0 +1,18 @@
+using Stimulsoft.Form.Json.Converters;
+using System.Drawing.Design;
+using System.Text.Json.Serialization;
+
+namespace Stimulsoft.Form.Components
+{
+    internal sealed class StiTextComponent : StiTextComponentBase
+    {
+        #region Properties
+        /// <summary>
+        /// Exposes the base text internally. An equal string is not reported as a change.
+        /// </summary>
+        internal string Text { get => TextInternal; set => TextInternal = value; }
+        #endregion
+
+        public StiTextComponent(string defaultText) : base(defaultText) { }
+    }
+}

@@ -1,0 +1,52 @@
+namespace Stimulsoft.Form;
+
+/// <summary>
+/// Members take implicit values from 0 in declaration order, so inserting or reordering one shifts
+/// the number of every later member.
+/// </summary>
+public enum StiBarcodeType
+{
+    AustraliaPost4State,
+    Aztec,
+    Codabar,
+    Code11,
+    Code128a,
+    Code128Auto,
+    Code128b,
+    Code128c,
+    Code39,
+    Code39Ext,
+    Code93,
+    Code93Ext,
+    DataMatrix,
+    DutchKIX,
+    EAN128a,
+    EAN128Auto,
+    EAN128b,
+    EAN128c,
+    EAN13,
+    EAN8,
+    FIM,
+    GS1_128,
+    IntelligentMail4State,
+    Interleaved2of5,
+    Isbn10,
+    Isbn13,
+    ITF14,
+    Jan13,
+    Jan8,
+    Maxicode,
+    Msi,
+    Pdf417,
+    Pharmacode,
+    Plessey,
+    Postnet,
+    QRCode,
+    RoyalMail4State,
+    SSCC18,
+    Standard2of5,
+    UpcA,
+    UpcE,
+    UpcSup2,
+    UpcSup5,
+}

@@ -1,0 +1,43 @@
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Data.Extensions;
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+
+namespace Stimulsoft.Dashboard.Components.Chart.Design
+{
+    /// <summary>
+    /// Caption for a constant-lines collection: "no elements" when it is null or an empty list,
+    /// otherwise the property's display name.
+    /// </summary>
+    public class StiChartConstantLinesConverter : TypeConverter
+    {
+        #region Methods
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+                return true;
+
+            return base.CanConvertTo(context, destinationType);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+            {
+                if (value == null)
+                    return "(" + Loc.GetMain("NoElements") + ")";
+
+                if (value.IsList() && !value.ToList().Any())
+                    return "(" + Loc.GetMain("NoElements") + ")";
+
+                // Needs a non-null context here.
+                return "(" + context.PropertyDescriptor.DisplayName + ")";
+            }
+
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,42 @@
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Data.Extensions;
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+
+namespace Stimulsoft.Dashboard.Components.Chart.Design
+{
+    /// <summary>
+    /// Caption for a trend-lines collection; an empty list is treated like null.
+    /// </summary>
+    public class StiChartTrendLinesConverter : TypeConverter
+    {
+        #region Methods
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+                return true;
+
+            return base.CanConvertTo(context, destinationType);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string))
+            {
+                if (value == null)
+                    return "(" + Loc.GetMain("NoElements") + ")";
+
+                if (value.IsList() && !value.ToList().Any())
+                    return "(" + Loc.GetMain("NoElements") + ")";
+
+                // Needs a non-null context here.
+                return "(" + context.PropertyDescriptor.DisplayName + ")";
+            }
+
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+namespace Stimulsoft.Dashboard.Components.Chart
+{
+    // Specifies the legend visibility options in the Chart component.
+    public enum StiLegendVisibility
+    {
+        // Specifies that the legend is permanently hidden.
+        False,
+
+        // Specifies that the legend is automatically positioned within the component.
+        Auto,
+
+        // Specifies that the legend is always visible and externally positioned.
+        Always
+    }
+}

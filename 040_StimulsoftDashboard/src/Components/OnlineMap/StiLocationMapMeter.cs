@@ -1,0 +1,43 @@
+using Stimulsoft.Base;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Dashboard;
+using System.ComponentModel;
+
+namespace Stimulsoft.Dashboard.Components.OnlineMap
+{
+    /// <summary>
+    /// Dimension meter that supplies the location field of a map.
+    /// </summary>
+    public class StiLocationMapMeter : StiDimensionMeter
+    {
+        #region Properties
+        /// <summary>
+        /// Ident distinguishes this meter kind from the other map meters.
+        /// </summary>
+        [Browsable(false)]
+        public override StiMeterIdent Ident { get; } = StiMeterIdent.LocationMapMeter;
+
+        /// <summary>
+        /// Localized on each read and left out of JSON, so it tracks the UI language.
+        /// </summary>
+        [Browsable(false)]
+        [JsonIgnore]
+        public override string LocalizedName => Loc.Get("PropertyMain", "Location");
+        #endregion
+
+        #region Methods.Constructor
+        public StiLocationMapMeter() : base()
+        {
+        }
+
+        public StiLocationMapMeter(string expression, string label) : base(expression, label)
+        {
+        }
+
+        public StiLocationMapMeter(string key, string expression, string label) : base(key, expression, label)
+        {
+        }
+        #endregion
+    }
+}

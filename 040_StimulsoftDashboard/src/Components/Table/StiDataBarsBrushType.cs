@@ -1,0 +1,12 @@
+namespace Stimulsoft.Dashboard.Components.Table
+{
+    // Represents the type of brush in the DataBarsColumn component.
+    public enum StiDataBarsBrushType
+    {
+        // Specifies that the component will be filled with a solid color.
+        Solid,
+
+        // Specifies that the component will be filled with a gradient.
+        Gradient
+    }
+}

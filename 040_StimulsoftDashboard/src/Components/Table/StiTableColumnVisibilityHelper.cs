@@ -1,0 +1,33 @@
+using Stimulsoft.Base;
+using Stimulsoft.Base.Helpers;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Report.Dashboard;
+
+namespace Stimulsoft.Dashboard.Components.Table
+{
+    /// <summary>
+    /// Decides whether a table column is shown.
+    /// </summary>
+    public static class StiTableColumnVisibilityHelper
+    {
+        public static bool GetVisible(IStiTableColumn column, IStiReport report)
+        {
+            if (column.Visibility == StiTableColumnVisibility.Visible)
+                return true;
+
+            if (column.Visibility == StiTableColumnVisibility.Hidden)
+                return false;
+
+            // With the mode set to expression, a null, empty or whitespace expression hides the
+            // column rather than showing it.
+            if (string.IsNullOrWhiteSpace(column.VisibilityExpression))
+                return false;
+
+            // The expression is evaluated against the report each call, so the result can change
+            // as report data or variables change.
+            string parseResult = StiReportParser.Parse(column.VisibilityExpression, report, true, null, true, false);
+            return StiValueHelper.TryToBool(parseResult);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Dashboard.Options
+{
+    /// <summary>
+    /// Marked as flags, but DoEvents is 0, so testing HasFlag(DoEvents) is always true.
+    /// </summary>
+    [Flags]
+    [JsonConverter(typeof(StringEnumConverter))]
+
+    public enum StiDashboardProgressRefreshType
+    {
+        DoEvents = 0,
+        Invalidate = 1
+    }
+}

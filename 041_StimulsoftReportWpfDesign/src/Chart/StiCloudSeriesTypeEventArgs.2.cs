@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.WpfDesign.Chart
+{
+    /// <summary>
+    /// Raised when the chart series type is changed.
+    /// </summary>
+    public delegate void StiCloudSeriesTypeEventHandler(object sender, StiCloudSeriesTypeEventArgs e);
+}

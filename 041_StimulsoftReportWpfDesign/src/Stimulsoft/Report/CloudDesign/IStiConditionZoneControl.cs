@@ -1,0 +1,19 @@
+#if WPF
+using System.Windows;
+#else
+using System.Windows.Forms;
+#endif
+
+#if CLOUD
+namespace Stimulsoft.Report.CloudDesign
+#else
+namespace Stimulsoft.Report.WpfDesign
+#endif
+{
+    public interface IStiConditionZoneControl
+    {
+        void SetTextColumn(string text);
+
+        bool IsChecked { get; set; }
+    }
+}

@@ -1,0 +1,36 @@
+using Stimulsoft.Base.Services;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report;
+
+namespace Stimulsoft.Report.WpfDesign.Wizards
+{
+    [StiToolbox(false)]
+    public class StiWpfMasterDetailWizardService : StiWpfWizardService
+    {
+        #region Properties
+        public override string ServiceName => StiLocalization.Get("Wizards", "MasterDetailReport");
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Unlike the other wizard services, this one sets no owner window, so the dialog is not
+        /// tied to the designer window.
+        /// </summary>
+        public override StiReport CreateReport(StiReport report)
+        {
+            StiMasterDetailReportWizardWindow wizard = new StiMasterDetailReportWizardWindow(report);
+
+            var res = wizard.ShowDialog();
+            if (res != null && (bool)res)
+            {
+                // The result is the report built by the wizard, or null when the dialog is
+                // canceled.
+                return wizard.CreatedReport;
+            }
+
+            return null;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,93 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Database
+{
+	[ToolboxItem(false)]
+	public class PanelControl : Panel
+	{
+		private bool fTopBorder;
+		private bool fLeftBorder;
+		private bool fBottomBorder;
+		private bool fRightBorder;
+
+		[DefaultValue(true)]
+		public bool TopBorder
+		{
+			get { return fTopBorder; }
+			set { SetTopBorder(value); }
+		}
+
+		[DefaultValue(true)]
+		public bool LeftBorder
+		{
+			get { return fLeftBorder; }
+			set { SetLeftBorder(value); }
+		}
+
+		[DefaultValue(true)]
+		public bool BottomBorder
+		{
+			get { return fBottomBorder; }
+			set { SetBottomBorder(value); }
+		}
+
+		[DefaultValue(true)]
+		public bool RightBorder
+		{
+			get { return fRightBorder; }
+			set { SetRightBorder(value); }
+		}
+
+
+		public PanelControl()
+		{
+			fTopBorder = true;
+			fLeftBorder = true;
+			fBottomBorder = true;
+			fRightBorder = true;
+		}
+
+		/// <summary>
+		/// Border setters require a Parent; Parent is dereferenced without a check. The parent's
+		/// layout is rerun because a border change alters the client area.
+		/// </summary>
+		private void SetBottomBorder(bool Value)
+		{
+			fBottomBorder = Value;			
+			Parent.PerformLayout();
+			Invalidate();
+		}
+
+		private void SetLeftBorder(bool Value)
+		{
+			fLeftBorder = Value;
+			Parent.PerformLayout();
+			Invalidate();
+		}
+
+		private void SetRightBorder(bool Value)
+		{
+			fRightBorder = Value;
+			Parent.PerformLayout();
+			Invalidate();
+		}
+
+		private void SetTopBorder(bool Value)
+		{
+			fTopBorder = Value;
+			Parent.PerformLayout();
+			Invalidate();
+		}				
+
+		public virtual bool GetVScrollVisible()
+		{
+			return VScroll;
+		}
+
+		public virtual bool GetHScrollVisible()
+		{
+			return HScroll;
+		}
+	}
+}

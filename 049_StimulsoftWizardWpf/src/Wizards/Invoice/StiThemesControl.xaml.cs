@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+
+namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
+{
+    [System.ComponentModel.DesignTimeVisible(false)]
+    public partial class StiThemesControl
+    {
+        private List<Stimulsoft.Report.StiStyle> styles = new List<Stimulsoft.Report.StiStyle>();
+        private List<string> stylesCollection = new List<string>();
+        private Stimulsoft.Report.StiReport report;
+
+        public StiThemesControl(Stimulsoft.Report.StiReport report)
+        {
+            this.InitializeComponent();
+            this.report = report;
+
+            this.Loaded += this.OnLoaded;
+        }
+
+		public string ResultCollectionName { get; private set; }
+
+		/// <summary>
+		/// Reads the tag of the first checked radio button as the style collection name. The result
+		/// is null when nothing is checked or the panel is empty, and FinishButtonClick then leaves
+		/// the styles unchanged.
+		/// </summary>
+		public void OnNext()
+        {
+            this.ResultCollectionName = null;
+            if (this.panelStyles.Children.Count > 0)
+            {
+                foreach (System.Windows.Controls.RadioButton rb in this.panelStyles.Children)
+                {
+                    if (rb.IsChecked == true)
+                    {
+                        this.ResultCollectionName = (string)rb.Tag;
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Converts a GDI+ bitmap to a WPF BitmapSource. Any failure during conversion returns null
+        /// instead of throwing, so callers must handle a null result.
+        /// </summary>
+        internal static System.Windows.Media.Imaging.BitmapSource ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
+        {
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            catch
+            {
+                return null;
+            }
+        }
+    }
+}

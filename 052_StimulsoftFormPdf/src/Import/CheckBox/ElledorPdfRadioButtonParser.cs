@@ -1,0 +1,62 @@
+using Stimulsoft.Form.Pdf.Import.Document;
+using Stimulsoft.Form.Pdf.Import.Elements;
+using Stimulsoft.Form.Pdf.Import.Utils;
+
+namespace Stimulsoft.Form.Pdf.Import.CheckBox
+{
+    class ElledorPdfRadioButtonParser
+    {
+        /// <summary>
+        /// Builds a radio button element; unlike the check box, Ff is also read for read-only and
+        /// required flags.
+        /// </summary>
+        internal static ElledorPdfImportRadioButtonElement RadioButtonParser(ElledorPdfImportDocument document, ElledorPdfImportObject element)
+        {
+            var result = new ElledorPdfImportRadioButtonElement();
+
+            ElledorPdfImportUtils.FontFinder(document, element, result);
+            ElledorPdfImportUtils.GeometryFinder(element, result);
+            ElledorPdfImportUtils.BorderColorFinder(element, result);
+            ElledorPdfImportUtils.BackgroundFinder(element, result);
+            ElledorPdfImportUtils.ForegroundFinder(element, result);
+            ElledorPdfImportUtils.TooltipFinder(element, result);
+            ElledorPdfImportUtils.NameFinder(element, result);
+            ElledorPdfImportUtils.VisibilityFinder(element, result);
+
+            if (element.Properties["AS"] as string == "0")
+            {
+                result.IsChecked = true;
+            }
+            else
+            {
+                if (element.Properties["AS"] as string == "Off")
+                {
+                    result.IsChecked = false;
+                }
+            }
+
+            if (!string.IsNullOrEmpty(element.Properties["Ff"] as string))
+            {
+                // Subtracting 49152 leaves the low flag bits: 1 read-only, 2 required, 3 both. For
+                // example 49155 gives 3. Any other value sets neither flag.
+                switch (int.Parse(element.Properties["Ff"] as string) - 49152)
+                {
+                    case 1:
+                        result.IsReadOnly = true;
+                        break;
+
+                    case 2:
+                        result.Required = true;
+                        break;
+
+                    case 3:
+                        result.IsReadOnly = true;
+                        result.Required = true;
+                        break;
+                }
+            }
+
+            return result;
+        }      
+    }
+}

@@ -1,0 +1,11 @@
+using Stimulsoft.Form.Pdf.Import.Elements.Base;
+
+namespace Stimulsoft.Form.Pdf.Import.Elements
+{
+    /// <summary>
+    /// Line element. It adds nothing to the base element.
+    /// </summary>
+    internal class StiPdfImportLineElement : StiPdfImportElement
+    {
+    }
+}

@@ -1,0 +1,19 @@
+namespace Stimulsoft.Base.Analysis
+{
+    /// <summary>
+    /// Types of the Stimulsoft.Analysis.Table column.
+    /// </summary>
+    [Stimulsoft.Base.Json.JsonConverter(typeof(Stimulsoft.Base.Json.Converters.StringEnumConverter))]
+	public enum StiTableColumnType
+	{
+        /// <summary>
+        /// Dimension.
+        /// </summary>
+        Dimension = 0,
+
+        /// <summary>
+        /// Measure.
+        /// </summary>
+        Measure = 1
+	}
+}

@@ -1,0 +1,26 @@
+namespace Stimulsoft.Base.DraleBex;
+
+public enum StiAIButtonActionId
+{
+    /// <summary>
+    /// None is zero, the value of an unset action; reordering renumbers every member after it.
+    /// </summary>
+    None,
+    FixConnectionString,
+    ShowExamplesConnectionString,
+    FixTextAndExpression,
+    FixIntTextAndExpression,
+    FixExpression,
+    FixCalcColumnExpression,
+    CheckQuery,
+    ExplainQuery,
+    OptimizeQuery,
+    GenerateNewQuery,
+    CheckEventScript,
+    CheckDataException,
+    ConvertToBlockly,
+    ConvertBlocklyToEventScript,
+    CheckTextFormat,
+    UserFunctionCheckScript,
+    SelectData
+}

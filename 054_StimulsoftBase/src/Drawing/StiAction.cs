@@ -1,0 +1,83 @@
+namespace Stimulsoft.Base.Drawing
+{
+    /// <summary>
+    /// Specifies the action performed with an object.
+    /// </summary>
+    public enum StiAction
+    {
+        /// <summary>
+        /// No action.
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// Moving.
+        /// </summary>
+        Move = 1,
+
+        /// <summary>
+        /// Selection.
+        /// </summary>
+        Select = 2,
+
+        /// <summary>
+        /// Resizing by the left side.
+        /// </summary>
+        SizeLeft = 3,
+
+        /// <summary>
+        /// Resizing by the right side.
+        /// </summary>
+        SizeRight = 4,
+
+        /// <summary>
+        /// Resizing by the top side.
+        /// </summary>
+        SizeTop = 5,
+
+        /// <summary>
+        /// Resizing by the bottom side.
+        /// </summary>
+        SizeBottom = 6,
+
+        /// <summary>
+        /// Resizing by the left top corner.
+        /// </summary>
+        SizeLeftTop = 7,
+
+        /// <summary>
+        /// Resizing by the left bottom corner.
+        /// </summary>
+        SizeLeftBottom = 8,
+
+        /// <summary>
+        /// Resizing by the right top corner.
+        /// </summary>
+        SizeRightTop = 9,
+
+        /// <summary>
+        /// Resizing by the right bottom corner.
+        /// </summary>
+        SizeRightBottom = 10,
+
+        /// <summary>
+        /// Resizing of columns.
+        /// </summary>
+        ResizeColumns = 11,
+
+        /// <summary>
+        /// Resizing of rows.
+        /// </summary>
+        ResizeRows = 12,
+
+        /// <summary>
+        /// Selection of a column.
+        /// </summary>
+        SelectColumn = 13,
+
+        /// <summary>
+        /// Selection of a row.
+        /// </summary>
+        SelectRow = 14,
+    }
+}

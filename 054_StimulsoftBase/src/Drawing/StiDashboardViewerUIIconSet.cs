@@ -1,0 +1,22 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Base.Drawing
+{
+    /// <summary>
+    /// Specifies the icon set used by the Stimulsoft Dashboard Viewer.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiDashboardViewerUIIconSet
+    {
+        /// <summary>
+        /// Uses the monoline icon set.
+        /// </summary>
+        Monoline,
+
+        /// <summary>
+        /// Uses the fluent icon set.
+        /// </summary>
+        Fluent
+    }
+}

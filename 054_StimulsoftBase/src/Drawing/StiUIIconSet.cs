@@ -1,0 +1,24 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+using System;
+
+namespace Stimulsoft.Base.Drawing
+{
+    /// <summary>
+    /// Specifies the icon set used by the Stimulsoft Designer component.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiUIIconSet
+    {
+        /// <summary>
+        /// The monoline icon set uses thin lines and simple colors.
+        /// </summary>
+        Monoline,
+
+        /// <summary>
+        /// The regular icon set uses a colored design.
+        /// </summary>
+        [Obsolete("Regular icon set is obsolete.")]
+        Regular
+    }
+}

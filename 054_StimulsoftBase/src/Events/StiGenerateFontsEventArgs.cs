@@ -1,0 +1,7 @@
+namespace Stimulsoft.Base.Events
+{
+	/// <summary>
+	/// Represents the method signature used to report generated font-related events.
+	/// </summary>
+	public delegate void StiGenerateFontsEventHandler(object sender, StiGenerateFontsEventArgs e);
+}

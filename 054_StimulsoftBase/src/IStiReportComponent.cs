@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// A component that can return the report it belongs to.
+/// </summary>
+public interface IStiReportComponent : IStiAppComponent, IStiAppCell
+{
+    IStiReport GetReport();
+}

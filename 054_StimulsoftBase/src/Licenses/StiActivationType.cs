@@ -1,0 +1,15 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Base.Licenses
+{
+    /// <summary>
+    /// Written to JSON by member name. No member is 0, so a default value matches no name.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiActivationType
+    {
+        Server = 1,
+        Developer = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace Stimulsoft.Base.Licenses
+{
+    /// <summary>
+    /// Net is 0, so an unassigned platform value reads as Net.
+    /// </summary>
+    public enum StiLicensePlatform
+    {
+        Net = 0,
+        Web = 1
+    }
+}

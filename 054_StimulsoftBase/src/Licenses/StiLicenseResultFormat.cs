@@ -1,0 +1,15 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Base.Licenses
+{
+    /// <summary>
+    /// Serialized by name. Members start at 1, so a default of 0 matches neither format.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiLicenseResultFormat
+    {
+        Object = 1,
+        Base64 = 2
+    }
+}

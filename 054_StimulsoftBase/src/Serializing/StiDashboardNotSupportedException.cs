@@ -1,0 +1,11 @@
+using System;
+
+namespace Stimulsoft.Base.Serializing
+{
+	public class StiDashboardNotSupportedException : Exception
+	{
+		public StiDashboardNotSupportedException()
+		{
+		}
+	}
+}

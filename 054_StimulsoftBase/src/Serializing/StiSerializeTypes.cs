@@ -1,0 +1,20 @@
+using System;
+
+namespace Stimulsoft.Base.Serializing
+{
+    [Flags]
+    public enum StiSerializeTypes
+    {
+        /// <summary>
+        /// The operands are distinct bits, so + works like |: SerializeToAll is 15, AllExceptCode
+        /// is 14 and AllExceptDocument is 7.
+        /// </summary>
+        SerializeToAll = SerializeToCode + SerializeToDesigner + SerializeToSaveLoad + SerializeToDocument,
+        SerializeToCode = 1,
+        SerializeToDesigner = 2,
+        SerializeToSaveLoad = 4,
+        SerializeToDocument = 8,
+        SerializeToAllExceptCode = SerializeToDesigner + SerializeToSaveLoad + SerializeToDocument,
+        SerializeToAllExceptDocument = SerializeToCode + SerializeToDesigner + SerializeToSaveLoad
+    }
+}

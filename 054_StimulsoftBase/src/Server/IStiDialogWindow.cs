@@ -1,0 +1,14 @@
+using System;
+
+namespace Stimulsoft.Base.Server
+{
+    /// <summary>
+    /// Base dialog contract; both overloads return a nullable bool.
+    /// </summary>
+    public interface IStiDialogWindow
+    {
+        bool? ShowDialog();
+
+        bool? ShowDialog(IntPtr intPtr);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Stimulsoft.Base.Server
+{
+    /// <summary>
+    /// Internal, so new members only need handling inside this assembly.
+    /// </summary>
+    internal enum StiAccountMessageButton
+    {
+        Renew,
+        LaterUpdate,
+        Normal,
+        Purchase
+    }
+}

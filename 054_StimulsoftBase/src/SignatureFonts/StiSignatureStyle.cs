@@ -1,0 +1,12 @@
+namespace Stimulsoft.Base.SignatureFonts
+{
+    public enum StiSignatureStyle
+    {
+        /// <summary>
+        /// Members are positional; reordering changes their numeric values.
+        /// </summary>
+        Style1,
+        Style2,
+        Style3
+    }
+}

@@ -1,0 +1,60 @@
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// Members take implicit values by position, so inserting or reordering one shifts the number of
+/// every later member. If these numbers are stored anywhere, add new members only at the end.
+/// AppColor is 0 and GuidVariable, the last, is 49.
+/// </summary>
+public enum StiExpressionTip
+{
+    AppColor,
+    AppBool,
+    AppBorder,
+    AppBrush,
+    AppEnum,
+    AppFont,
+    AppNumber,
+    AppStyle,
+    DashboardExpression,
+    DashboardExpressionImageURL,
+    DashboardExpressionWebContentURL,
+    EditorCalcColumn,
+    EditorEvent,
+    EditorGroup,
+    EditorTextExpression,
+    EditorTextSummary,
+    EditorParameter,
+    Expression,
+    ExpressionDataFilter,
+    ExpressionDataSort,
+    ExpressionHeatmapGradient,
+    ExpressionSubReportParameterExpression,
+    ExpressionCondition,
+    ExpressionVariable,
+    ExpressionWatermarkEnabled,
+    TextExpression,
+    TextExpressionBarCodeCode,
+    TextExpressionCulture,
+    TextExpressionElementColumnVisibleExpression,
+    TextExpressionImageData,
+    TextExpressionImageFile,
+    TextExpressionImageHyperlink,
+    TextExpressionInteractionBookmark,
+    TextExpressionInteractionCollapsingExpression,
+    TextExpressionInteractionHyperlink,
+    TextExpressionInteractionTag,
+    TextExpressionInteractionToolTip,
+    TextExpressionNumber,
+    TextExpressionRichTextHyperlink,
+    TextExpressionSubReportFile,
+    TextExpressionSubReportHyperlink,
+    TextExpressionTableOfContents,
+    TextExpressionTableElementHyperlink,
+    TextExpressionElementInteractionHyperlink,
+    TextExpressionElementInteractionParameter,
+    TextExpressionValidationRange,
+    TextExpressionWatermarkText,
+    TextVariable,
+    CharVariable,
+    GuidVariable
+}

@@ -1,0 +1,11 @@
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// Image size choice; Normal is zero and therefore the default.
+/// </summary>
+public enum StiImageSize
+{
+    Normal,
+    OneHalf,
+    Double
+}

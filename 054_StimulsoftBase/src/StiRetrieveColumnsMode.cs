@@ -1,0 +1,11 @@
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// Column retrieval mode; KeyInfo is zero, so it is the default.
+/// </summary>
+public enum StiRetrieveColumnsMode
+{
+	KeyInfo,
+	SchemaOnly,
+	FillSchema
+}

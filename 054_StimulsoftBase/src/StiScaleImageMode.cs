@@ -1,0 +1,10 @@
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// Default is zero, so an unset mode means Default, not Grayscale.
+/// </summary>
+public enum StiScaleImageMode
+{
+    Default,
+    Grayscale
+}

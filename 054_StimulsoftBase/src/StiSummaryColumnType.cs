@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Base;
+
+/// <summary>
+/// Stored in JSON as EnumMember text; Sum is zero and the default.
+/// </summary>
+[JsonConverter(typeof(StringEnumConverter))]
+public enum StiSummaryColumnType
+{
+    [EnumMember(Value = "Sum")]
+    Sum,
+
+    [EnumMember(Value = "Min")]
+    Min,
+
+    [EnumMember(Value = "Max")]
+    Max,
+
+    [EnumMember(Value = "Count")]
+    Count,
+
+    [EnumMember(Value = "Average")]
+    Average
+}

@@ -1,0 +1,14 @@
+namespace Stimulsoft.Base.Wizards
+{
+    public enum StiDesignerWizardReportType
+    {
+        /// <summary>
+        /// Report is zero, so an unset wizard report type reads as Report.
+        /// </summary>
+        Report,
+        Dashboard,
+        Screen,
+        Form,
+        Application
+    }
+}

@@ -1,0 +1,27 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+
+
+namespace Stimulsoft.Report.Wpf.ControlsV2
+{
+    [DesignTimeVisible(false)]
+    public class GlyphToggleButton : ToggleButton, IStiWpfV2Control
+    {
+        #region IStiWpfV2Control
+        public StiWpfV2ControlID GetV2ID() => StiWpfV2ControlID.GlyphToggleButton;
+        #endregion
+
+        /// <summary>
+        /// Toggle button themed with the default mode at runtime.
+        /// </summary>
+        public GlyphToggleButton()
+        {
+            if (DesignerProperties.GetIsInDesignMode(this))
+                return;
+
+            StiWpfV2ThemeHelper.LoadControlTheme(this, StiWpfV2ThemeMode.Default);
+        }
+    }
+}

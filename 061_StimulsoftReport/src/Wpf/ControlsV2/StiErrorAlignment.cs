@@ -1,0 +1,23 @@
+namespace Stimulsoft.Report.Wpf.ControlsV2
+{
+    /// <summary>
+    /// Alignment mode for message with error.
+    /// </summary>
+    public enum StiErrorAlignment
+    {
+        /// <summary>
+        /// Message with error will be aligned to left side.
+        /// </summary>
+        Left,
+
+        /// <summary>
+        /// Message with error will be aligned to right side.
+        /// </summary>
+        Right,
+
+        /// <summary>
+        /// Message with error will be aligned to bottom.
+        /// </summary>
+        Bottom
+    }
+}

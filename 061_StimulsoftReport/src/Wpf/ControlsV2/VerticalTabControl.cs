@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Stimulsoft.Report.Wpf.ControlsV2
+{
+    [DesignTimeVisible(false)]
+	public class VerticalTabControl : TabControl, IStiWpfV2Control
+	{
+        #region IStiWpfV2Control
+        public StiWpfV2ControlID GetV2ID()
+        {
+            return StiWpfV2ControlID.VerticalTabControl;
+        }
+        #endregion
+
+        public VerticalTabControl()
+		{
+			// The theme is loaded only at run time. The designer shows the plain TabControl style.
+			if (DesignerProperties.GetIsInDesignMode(this)) return;
+            StiWpfV2ThemeHelper.LoadControlTheme(this, StiWpfV2ThemeMode.Default);
+        }
+    }
+}

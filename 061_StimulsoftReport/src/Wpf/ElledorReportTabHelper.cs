@@ -1,0 +1,56 @@
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Viewer;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Stimulsoft.Report.Wpf
+{
+    /// <summary>
+    /// Passes tab actions straight to the viewer given at construction. It holds no state of its
+    /// own.
+    /// </summary>
+    public class ElledorReportTabHelper : IElledorReportTabHelper
+    {
+        private ElledorWpfViewerControl viewer;
+
+        public void SelectLastReportTab()
+        {
+            viewer.SelectLastReportTab();
+        }
+
+        public void AddMainReportTabIfNeed()
+        {
+            viewer.AddMainReportTabIfNeed();
+        }
+
+        /// <summary>
+        /// The page argument is ignored and only the report, mode and flag are forwarded.
+        /// </summary>
+        public void AddReportToTabs(ElledorPage page, ElledorReport report, ElledorDrillDownMode mode, bool checkMainReportTab = true)
+        {
+            viewer.AddReportToTabs(report, mode, checkMainReportTab);
+        }
+
+        public void EnableReportTabs()
+        {
+            viewer.EnableReportTabs();
+        }
+
+        /// <summary>
+        /// Always returns false and does nothing with its arguments.
+        /// </summary>
+        public bool NewDashboardTab(string pageGuid, string value, List<DictionaryEntry> parameters)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Internal, so only this assembly creates helpers. A null viewer is not checked and fails
+        /// on the first call.
+        /// </summary>
+        internal ElledorReportTabHelper(ElledorWpfViewerControl viewer)
+        {
+            this.viewer = viewer;
+        }
+    }
+}

@@ -1,0 +1,450 @@
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Theme;
+using Stimulsoft.Controls.Wpf.Images;
+using Stimulsoft.Report.Components;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Resources;
+
+namespace Stimulsoft.Report.Wpf.Images
+{
+    /// <summary>
+    /// Static entry point for the report viewer and editor icons. Every accessor resolves a dotted
+    /// resource name against this assembly and goes through one shared cache, so calls after the
+    /// first return the cached StiScaleImage until the theme changes.
+    /// </summary>
+    public static class StiReportWpfImages
+    {
+        #region Fields
+        private const string RootPath = "Stimulsoft.Report.Wpf.Images";
+        private const string RootDarkPath = "Stimulsoft.Report.Wpf.ImagesDark";
+        private const string RootLightPath = "Stimulsoft.Report.Wpf.ImagesLight";
+
+        /// <summary>
+        /// Holds every icon fetched from this class, keyed inside GetImageInternal, which receives
+        /// it by ref. It is not locked here, so it relies on being used from one thread.
+        /// </summary>
+        private static Dictionary<string, StiScaleImage> cacheResources = new Dictionary<string, StiScaleImage>();
+
+        /// <summary>
+        /// Resources are looked up in this assembly only. An icon whose embedded file lives
+        /// elsewhere will not be found under these paths.
+        /// </summary>
+        private static Assembly assembly = typeof(StiReportWpfImages).Assembly;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Both subscriptions are made once, when the type is first touched. Clearing on theme and
+        /// icon set changes keeps light or dark images cached under the old theme from being handed
+        /// out after a switch.
+        /// </summary>
+        static StiReportWpfImages()
+        {
+            StiUXTheme.ThemeChanged += new EventHandler(StiUXTheme_ThemeChanged);
+            // An icon set change is handled the same way as a theme change, because either one can
+            // change which image set a name maps to.
+            StiUXTheme.IconSetInternalChanged += new EventHandler(StiUXTheme_ThemeChanged);
+        }
+
+        /// <summary>
+        /// Supplies the category test with the icon names it should expect under Indicators.
+        /// StiIcon.None is left out because it names no image. Adding a StiIcon value therefore
+        /// means an Indicators image with the same name is expected.
+        /// </summary>
+        private static List<string> GetNamesIndicators()
+        {
+            var names = new List<string>();
+
+            var enums = Enum.GetValues(typeof(StiIcon));
+            foreach (StiIcon icon in enums)
+            {
+                if (icon != StiIcon.None)
+                    names.Add(icon.ToString());
+            }
+
+            return names;
+        }
+
+        /// <summary>
+        /// The single-size overload gives square icons. For example, a defaultSize of 12 requests a
+        /// 12 by 12 image, and calls that give only a path get 16 by 16.
+        /// </summary>
+        private static StiScaleImage GetImage(string path, int defaultSize = 16, StiImageSize size = StiImageSize.Default)
+        {
+            return GetImage(path, defaultSize, defaultSize, size);
+        }
+
+        private static StiScaleImage GetImage(string path, int defaultWidth, int defaultHeight, StiImageSize size = StiImageSize.Default)
+        {
+            // The three roots are passed together so the shared loader can choose the light or
+            // dark set and fall back to the neutral root. The ref argument lets it add to this
+            // class's own cache instead of a shared one.
+            return StiControlsWpfImages.GetImageInternal(assembly, RootPath, RootLightPath, RootDarkPath, ref cacheResources, path, defaultWidth, defaultHeight, size);
+        }
+        #endregion
+
+        #region Handlers
+        /// <summary>
+        /// Clearing is enough, with no reload, because each accessor fetches again on its next
+        /// call. Images already handed out keep their old look until the caller asks again.
+        /// </summary>
+        private static void StiUXTheme_ThemeChanged(object sender, EventArgs e)
+        {
+            cacheResources.Clear();
+        }
+        #endregion
+
+        #region Classes
+        /// <summary>
+        /// Small markers drawn on components in the designer surface, mostly 12 by 12.
+        /// </summary>
+        public static class ComponentsPainters
+        {
+            public static StiScaleImage Collapsed()
+            {
+                return GetImage("ComponentsPainters.Collapsed", 12);
+            }
+
+            public static StiScaleImage Condition()
+            {
+                return GetImage("ComponentsPainters.Condition", 12);
+            }
+
+            public static StiScaleImage Expanded()
+            {
+                return GetImage("ComponentsPainters.Expanded", 12);
+            }
+
+            public static StiScaleImage FilterIcon()
+            {
+                return GetImage("ComponentsPainters.FilterIcon", 12);
+            }
+
+            public static StiScaleImage Interactions()
+            {
+                return GetImage("ComponentsPainters.Interactions", 12);
+            }
+
+            public static StiScaleImage Locked()
+            {
+                return GetImage("ComponentsPainters.Locked", 12);
+            }
+
+            public static StiScaleImage ResizeHor()
+            {
+                // The resize markers are not square. The horizontal one is 12 wide and 8 high, and
+                // the vertical one is the reverse, 8 wide and 12 high.
+                return GetImage("ComponentsPainters.ResizeHor", 12, 8);
+            }
+
+            public static StiScaleImage ResizeVert()
+            {
+                return GetImage("ComponentsPainters.ResizeVert", 8, 12);
+            }
+
+            public static StiScaleImage SortAsc()
+            {
+                return GetImage("ComponentsPainters.SortAsc", 12, 12);
+            }
+
+            public static StiScaleImage SortDesc()
+            {
+                return GetImage("ComponentsPainters.SortDesc", 12, 12);
+            }
+
+            public static StiScaleImage TableCellCheckBox()
+            {
+                return GetImage("ComponentsPainters.TableCellCheckBox", 12);
+            }
+
+            public static StiScaleImage TableCellImage()
+            {
+                return GetImage("ComponentsPainters.TableCellImage", 12);
+            }
+
+            public static StiScaleImage TableCellRichText()
+            {
+                return GetImage("ComponentsPainters.TableCellRichText", 12);
+            }
+        }
+
+        public static class Editor
+        {
+            public static StiScaleImage ExportSignature()
+            {
+                return GetImage("Editor.ExportSignature");
+            }
+
+            public static StiScaleImage ImportSignature()
+            {
+                return GetImage("Editor.ImportSignature");
+            }
+
+            public static StiScaleImage Text()
+            {
+                return GetImage("Editor.Text");
+            }
+        }
+
+        /// <summary>
+        /// The test attribute takes its expected member list from GetNamesIndicators, because this
+        /// class has no method per icon to enumerate.
+        /// </summary>
+        [StiScaleIconCategoryDetailsTest(typeof(StiReportWpfImages), nameof(GetNamesIndicators))]
+        public static class Indicators
+        {
+            /// <summary>
+            /// This method is skipped by the per-method icon test because its image depends on the
+            /// name argument, and GetNamesIndicators covers those names instead.
+            /// </summary>
+            [StiScaleIconSkipMethodTest]
+            public static StiScaleImage GetByName(string name, StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage($"Indicators.{name}", 16, size);
+            }
+        }
+
+        public static class SystemParts
+        {
+            public static StiScaleImage SmallRefresh()
+            {
+                return GetImage("SystemParts.SmallRefresh");
+            }
+
+            public static StiScaleImage Time()
+            {
+                return GetImage("SystemParts.Time");
+            }
+        }
+
+        public static class Viewer
+        {
+            public static StiScaleImage BookmarkItem()
+            {
+                return GetImage("Viewer.BookmarkItem");
+            }
+
+            public static StiScaleImage BookmarkItems()
+            {
+                return GetImage("Viewer.BookmarkItems");
+            }
+
+            public static StiScaleImage BookmarkRoot()
+            {
+                return GetImage("Viewer.BookmarkRoot");
+            }
+
+            /// <summary>
+            /// Accessors that take a size let toolbars request a larger variant. The 16 is only the
+            /// default box used when the size is Default.
+            /// </summary>
+            public static StiScaleImage Bookmarks(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Bookmarks", 16, size);
+            }
+
+            public static StiScaleImage Close(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Close", 16, size);
+            }
+
+            public static StiScaleImage CollapseAll()
+            {
+                return GetImage("Viewer.CollapseAll");
+            }
+
+            public static StiScaleImage DotMatrix(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.DotMatrix", 16, size);
+            }
+
+            public static StiScaleImage Editor(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Editor", 16, size);
+            }
+
+            public static StiScaleImage ExpandAll()
+            {
+                return GetImage("Viewer.ExpandAll");
+            }
+
+            public static StiScaleImage Find(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Find", 16, size);
+            }
+
+            public static StiScaleImage FindClose()
+            {
+                return GetImage("Viewer.FindClose");
+            }
+
+            public static StiScaleImage FindNext()
+            {
+                return GetImage("Viewer.FindNext");
+            }
+
+            public static StiScaleImage FindPrevious()
+            {
+                return GetImage("Viewer.FindPrevious");
+            }
+
+            public static StiScaleImage FullScreen(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.FullScreen", 16, size);
+            }
+
+            public static StiScaleImage Help()
+            {
+                return GetImage("Viewer.Help");
+            }
+
+            public static StiScaleImage Open()
+            {
+                return GetImage("Viewer.Open");
+            }
+
+            public static StiScaleImage PageDelete()
+            {
+                return GetImage("Viewer.PageDelete");
+            }
+
+            public static StiScaleImage PageDesign()
+            {
+                return GetImage("Viewer.PageDesign");
+            }
+
+            public static StiScaleImage PageFirst()
+            {
+                return GetImage("Viewer.PageFirst");
+            }
+
+            public static StiScaleImage PageLast()
+            {
+                return GetImage("Viewer.PageLast");
+            }
+
+            public static StiScaleImage PageNew()
+            {
+                return GetImage("Viewer.PageNew");
+            }
+
+            public static StiScaleImage PageNext()
+            {
+                return GetImage("Viewer.PageNext");
+            }
+
+            public static StiScaleImage PagePrevious()
+            {
+                return GetImage("Viewer.PagePrevious");
+            }
+
+            public static StiScaleImage PageSize(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.PageSize", 16, size);
+            }
+
+            public static StiScaleImage Parameters(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Parameters", 16, size);
+            }
+
+            public static StiScaleImage Print(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Print", 16, size);
+            }
+
+            public static StiScaleImage Resources(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Resources", 16, size);
+            }
+
+            public static StiScaleImage Save()
+            {
+                return GetImage("Viewer.Save");
+            }
+
+            public static StiScaleImage SendEMail()
+            {
+                return GetImage("Viewer.SendEMail");
+            }
+
+            public static StiScaleImage Signature(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Signature", 16, size);
+            }
+
+            public static StiScaleImage Thumbnails(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.Thumbnails", 16, size);
+            }
+
+            public static StiScaleImage View()
+            {
+                return GetImage("Viewer.View");
+            }
+
+            public static StiScaleImage ViewModeContinuous()
+            {
+                return GetImage("Viewer.ViewModeContinuous");
+            }
+
+            public static StiScaleImage ViewModeMultiplePages()
+            {
+                return GetImage("Viewer.ViewModeMultiplePages");
+            }
+
+            public static StiScaleImage ViewModeSinglePage()
+            {
+                return GetImage("Viewer.ViewModeSinglePage");
+            }
+
+            public static StiScaleImage ZoomMultiplePages()
+            {
+                return GetImage("Viewer.ZoomMultiplePages");
+            }
+
+            public static StiScaleImage ZoomOnePage()
+            {
+                return GetImage("Viewer.ZoomOnePage");
+            }
+
+            public static StiScaleImage ZoomPageWidth(StiImageSize size = StiImageSize.Default)
+            {
+                return GetImage("Viewer.ZoomPageWidth", 16, size);
+            }
+
+            public static StiScaleImage ZoomTwoPages()
+            {
+                return GetImage("Viewer.ZoomTwoPages");
+            }
+
+            /// <summary>
+            /// The preview icons default to 32 by 32, unlike the 16 by 16 default of the other
+            /// Viewer icons.
+            /// </summary>
+            public static StiScaleImage PreviewDefault()
+            {
+                return GetImage("Viewer.PreviewDefault", 32);
+            }
+
+            public static StiScaleImage PreviewHtml()
+            {
+                return GetImage("Viewer.PreviewHtml", 32);
+            }
+
+            public static StiScaleImage PreviewJs()
+            {
+                return GetImage("Viewer.PreviewJs", 32);
+            }
+
+            public static StiScaleImage PreviewWeb()
+            {
+                return GetImage("Viewer.PreviewWeb", 32);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// Differs from DropDownButton only in the theme style it requests.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public sealed class DropDownButton2 : DropDownButtonBase
+    {
+        public override StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.DropDownButton2;
+        }
+    }
+}

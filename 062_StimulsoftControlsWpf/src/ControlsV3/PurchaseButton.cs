@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+using System.ComponentModel;
+using System.Windows;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// StiButton that requests its own theme style.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public sealed class PurchaseButton : StiButton
+    {
+        public override StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.PurchaseButton;
+        }
+    }
+}

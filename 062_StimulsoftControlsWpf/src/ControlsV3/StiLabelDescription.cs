@@ -1,0 +1,22 @@
+using System.Windows.Controls;
+using System.ComponentModel;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// A description label whose theme file is merged when the first instance is created.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public sealed class StiLabelDescription : TextBlock, IStiWpfV3Control
+    {
+        public StiLabelDescription()
+        {
+            StiWpfV3ThemeHelper.LoadControlTheme(this);
+        }
+
+        public StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.StiLabelDescription;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using Stimulsoft.Controls.Wpf.Helpers;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// Caption minimize button. It inherits CornerRadius and theme loading.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public sealed class StiRibbonAppMinimizeButton : StiRibbonAppButtonBase
+    {
+        #region IStiWpfV3Control
+        public override StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.StiRibbonAppMinimizeButton;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Viewer
+{
+    /// <summary>
+    /// Adds no members; it behaves exactly like the base dot-matrix viewer.
+    /// </summary>
+    public class StiRibbonDotMatrixViewerControl : StiDotMatrixViewerControl
+    {
+    }
+}

@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+namespace Stimulsoft.Report.Compare
+{
+    /// <summary>
+    /// Reports data relation settings whose string form differs between the two reports.
+    /// </summary>
+    public class StiDataRelationPropertiesCompare : StiDataRelationCompare
+    {
+        #region Properties.Get
+        private StiProperty stiProperty1
+        {
+            get
+            {
+                return this.Element1 as StiProperty;
+            }
+        }
+
+        private StiProperty stiProperty2
+        {
+            get
+            {
+                return this.Element2 as StiProperty;
+            }
+        }
+        #endregion
+
+        #region Properties.Override
+        public override string ShortMessage
+        {
+            get
+            {
+                return Stimulsoft.Report.Helper.StiLocalizationExt.Get("ReportComparer", "StiDataRelationPropertiesCompareShort");
+            }
+        }
+
+        public override string LongMessage
+        {
+            get
+            {
+                // The arguments are the report label, the object and "path=value" for each side.
+                // The same getter is called again here, so the value shown may differ from the one
+                // compared.
+                return string.Format(Stimulsoft.Report.Helper.StiLocalizationExt.Get("ReportComparer", "StiDataRelationPropertiesCompareLong"),
+                    StiCompare.ReportsKeys.ContainsKey(Report1.ReportFile) ? StiCompare.ReportsKeys[Report1.ReportFile] : Report1.ReportName,
+                    this.stiProperty1.Obj,
+                    this.stiProperty1.Path + "=" + this.stiProperty1.Property.GetValue(this.stiProperty1.ParentPropertyValue),
+                    StiCompare.ReportsKeys.ContainsKey(Report2.ReportFile) ? StiCompare.ReportsKeys[Report2.ReportFile] : Report2.ReportName,
+                    this.stiProperty2.Obj,
+                    this.stiProperty2.Path + "=" + this.stiProperty2.Property.GetValue(this.stiProperty2.ParentPropertyValue));
+            }
+        }
+
+        public override StiCompareType CompareType
+        {
+            get
+            {
+                return StiCompareType.DataRelationProperties;
+            }
+        }
+
+        public override string Comment
+        {
+            get
+            {
+                return Stimulsoft.Report.Helper.StiLocalizationExt.Get("ReportComparer", "StiDataRelationPropertiesCompareComment");
+            }
+        }
+
+        public override StiCompareStatus Status
+        {
+            get
+            {
+                return StiCompareStatus.Middle;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Returns an empty list when object2 is not a data relation.
+        /// </summary>
+        public override object ProcessCompare(StiReport report1, object object1, StiReport report2, object object2)
+        {
+            var data1 = object1 as Dictionary.StiDataRelation;
+
+            var data2 = object2 as Dictionary.StiDataRelation;
+
+            List<StiCompare> listMistakes = new List<StiCompare>();
+
+            //ищем совпадения элементов среди отчетов
+            if (data2 != null)
+            {
+                #region Properties Compare List in proper position
+
+                List<StiProperty> list1 = StiProperty.GetProperties(data1);
+                List<StiProperty> list2 = StiProperty.GetProperties(data2);
+
+                // Properties are paired by name and path, and each list is walked fully for every
+                // item of the other.
+                foreach (StiProperty stiProperty1 in list1)
+                {
+                    foreach (StiProperty stiProperty2 in list2)
+                    {
+                        var property1 = stiProperty1.Property;
+                        var property2 = stiProperty2.Property;
+                        var path1 = stiProperty1.Path;
+                        var path2 = stiProperty2.Path;
+
+                        if (property1.Name == property2.Name && path1 == path2)
+                        {
+                            // Null becomes an empty string, and values are compared by their text
+                            // with ordinal equality.
+                            string valueInReport1 = (property1.GetValue(stiProperty1.ParentPropertyValue) == null) ? string.Empty : property1.GetValue(stiProperty1.ParentPropertyValue).ToString();
+                            string valueInReport2 = (property2.GetValue(stiProperty2.ParentPropertyValue) == null) ? string.Empty : property2.GetValue(stiProperty2.ParentPropertyValue).ToString();
+
+                            if (!valueInReport1.Equals(valueInReport2))
+                            {
+                                var mistake = new StiDataRelationPropertiesCompare()
+                                {
+                                    Element1 = stiProperty1,
+                                    Element2 = stiProperty2,
+                                    Report1 = report1,
+                                    Report2 = report2,
+                                };
+
+                                // Each report's action is given the value taken from the other
+                                // report.
+                                mistake.Actions.Add(new StiChangeInReport1PropertyAction(valueInReport2));
+                                mistake.Actions.Add(new StiChangeInReport2PropertyAction(valueInReport1));
+
+                                listMistakes.Add(mistake);
+                            }
+                        }
+                    }
+                }
+                #endregion
+            }
+            return listMistakes;
+        }
+    }
+}

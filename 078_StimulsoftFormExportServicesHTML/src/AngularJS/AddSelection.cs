@@ -1,0 +1,16 @@
+using Stimulsoft.Form.Elements;
+using Stimulsoft.Form.Properties;
+
+namespace Stimulsoft.Form.Export.Services.HTML.AngularJS
+{
+    /// <summary>
+    /// Empty placeholder class with no members.
+    /// </summary>
+    class AddSelection
+    { 
+        public AddSelection()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Stimulsoft.Form.Properties;
+
+namespace Stimulsoft.Form.Export.Services.HTML.VueJS
+{
+    /// <summary>
+    /// Checkbox template holder; it has no members, so constructing it does nothing.
+    /// </summary>
+    class AddCheckBox
+    {
+        public AddCheckBox()  {
+        }
+    }
+}

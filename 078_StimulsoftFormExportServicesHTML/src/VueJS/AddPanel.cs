@@ -1,0 +1,12 @@
+using Stimulsoft.Form.Properties;
+
+namespace Stimulsoft.Form.Export.Services.HTML.VueJS
+{
+    /// <summary>
+    /// Panel template holder; it has no members, so constructing it does nothing.
+    /// </summary>
+    class AddPanel
+    {
+        public AddPanel() { }
+    }
+}

@@ -1,0 +1,14 @@
+using Stimulsoft.Form.Properties;
+
+namespace Stimulsoft.Form.Export.Services.HTML.VueJS
+{
+    /// <summary>
+    /// Selection template holder; it has no members, so constructing it does nothing.
+    /// </summary>
+    class AddSelection
+    {
+        public AddSelection()
+        {
+}
+}
+}

@@ -1,0 +1,14 @@
+using Stimulsoft.Form.Properties;
+
+namespace Stimulsoft.Form.Export.Services.HTML.VueJS
+{
+    /// <summary>
+    /// Text box template holder; it has no members, so constructing it does nothing.
+    /// </summary>
+    class AddTextBox
+    {
+        public AddTextBox()
+        {
+    }
+}
+}

@@ -1,0 +1,24 @@
+namespace Stimulsoft.Report.SLDesign.PropertyGrid
+{
+    /// <summary>
+    /// Grid entry for text format; the id is fixed to TextFormat and the editor is built only from
+    /// the grid and the selection.
+    /// </summary>
+    public class StiTextFormatPropertyObject : Stimulsoft.Report.SL.PropertyGrid.StiPropertyObject
+    {
+        #region StiPropertyObject override
+        public override Stimulsoft.Report.SL.PropertyGrid.IStiProperty GetProperty(Stimulsoft.Report.SL.PropertyGrid.IStiPropertyGrid progGrid, object[] objs)
+        {
+            return new StiTextFormatProperty(progGrid, objs);
+        }
+        #endregion
+
+        #region Constructors
+        public StiTextFormatPropertyObject()
+        {
+            // The fixed id means every instance of this class stands for the same setting.
+            this.ObjectId = Stimulsoft.Report.SL.PropertyGrid.StiPropertyObjectId.TextFormat;
+        }
+        #endregion
+    }
+}

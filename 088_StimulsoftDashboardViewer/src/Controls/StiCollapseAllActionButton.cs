@@ -1,0 +1,21 @@
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Dashboard.Viewer.Images;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Stimulsoft.Dashboard.Viewer.Controls
+{
+    [ToolboxItem(false)]
+    public class StiCollapseAllActionButton : StiActionButton
+    {
+        public override void RefreshImageOrIcon()
+        {
+            this.SetImageOrIcon(StiDashboardViewerImages.Actions.CollapseAll);
+        }
+
+        public StiCollapseAllActionButton(StiControlColorCollection colors, Point? position = null) : base(colors, position)
+        {
+            this.ToolTip = Loc.Get("FormViewer", "CollapseAll");
+        }
+    }
+}

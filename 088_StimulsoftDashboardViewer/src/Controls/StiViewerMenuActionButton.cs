@@ -1,0 +1,29 @@
+using System.ComponentModel;
+using System.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Dashboard.Viewer.Images;
+
+namespace Stimulsoft.Dashboard.Viewer.Controls
+{
+    [ToolboxItem(false)]
+    public class StiViewerMenuActionButton : StiActionButton
+    {
+        #region Methods
+
+        /// <summary>
+        /// Shows the save action image.
+        /// </summary>
+        public override void RefreshImageOrIcon()
+        {
+            SetImageOrIcon(StiDashboardViewerImages.Actions.Save);
+        }
+        #endregion
+
+        public StiViewerMenuActionButton(StiControlColorCollection colors, Point? position = null)
+            : base(colors, position)
+        {
+            // The tooltip is the localized text of the Save button.
+            ToolTip = Loc.Get("Buttons", "Save");
+        }
+    }
+}

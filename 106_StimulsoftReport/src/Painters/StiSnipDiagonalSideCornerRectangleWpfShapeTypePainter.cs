@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Media;
+
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.ShapeTypes;
+using Stimulsoft.Report.Wpf;
+using System.Windows;
+
+namespace Stimulsoft.Report.Painters
+{
+	/// <summary>
+	/// Paints a rectangle with its top-right and bottom-left corners cut off diagonally.
+	/// </summary>
+	public class StiSnipDiagonalSideCornerRectangleWpfShapeTypePainter : StiWpfShapeTypePainter
+	{
+		#region Paint
+		public override void Paint(object context, StiShape shape, StiShapeTypeService shapeType, System.Drawing.RectangleF rect, float zoom)
+		{
+			if (context is DrawingContext)
+			{
+                var dc = context as DrawingContext;
+
+                #region Create Rectangle
+                var wpfRect = new Rect(rect.X, rect.Y, rect.Width, rect.Height);
+                #endregion
+
+                #region Create Brush brush
+                var wpfBrush = StiBrushHelper.BrushToWpfBrush(shape.Brush);
+                #endregion
+
+                #region Create Pen
+                var wpfPen = new Pen(new SolidColorBrush(StiColorHelper.ColorToWpfColor(shape.BorderColor)), shape.Size);
+                wpfPen.DashStyle = StiPenHelper.GetPenStyle(shape.Style);
+                #endregion
+
+                // Both cut sizes are truncated to whole units; a 72 by 46 rectangle gives a
+                // 10-wide, 10-high cut.
+                int width = (int)(wpfRect.Width / 7.2);
+                int height = (int)(wpfRect.Height / 4.6);
+
+                var pg = new PathGeometry();
+                var pf = new PathFigure();
+                pg.Figures.Add(pf);
+
+                // Starting at the top-left corner, the outline cuts the top-right corner, goes
+                // down the right side, cuts the bottom-left corner, and returns here.
+                pf.StartPoint = new Point(wpfRect.X, wpfRect.Y);
+
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.Right - width, wpfRect.Y), true));
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.Right, wpfRect.Y + height), true));
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.Right, wpfRect.Bottom), true));
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.X + width, wpfRect.Bottom), true));
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.X, wpfRect.Bottom - height), true));
+                pf.Segments.Add(new LineSegment(new Point(wpfRect.X, wpfRect.Y), true));
+
+                dc.DrawGeometry(wpfBrush, wpfPen, pg);
+			}
+			else throw new Exception("StiWpfPainter can work only with System.Windows.Media.DrawingContext context!");
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+
+namespace Stimulsoft.Report.Wpf
+{
+    public class DropDownButton : ToggleButton
+    {
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(object), typeof(DropDownButton));
+        public static readonly DependencyProperty DropDownContentProperty = DependencyProperty.Register("DropDownContent", typeof(object),
+            typeof(DropDownButton), new PropertyMetadata(OnDropDownContentProperty));
+
+        [Localizability(LocalizationCategory.Label)]
+        [System.ComponentModel.Bindable(true), System.ComponentModel.Category("Content")]
+        public object Header
+        {
+            get { return GetValue(HeaderProperty); }
+            set { SetValue(HeaderProperty, value); }
+        }
+
+        [Localizability(LocalizationCategory.Label)]
+        [System.ComponentModel.Bindable(true), System.ComponentModel.Category("Content")]
+        public object DropDownContent
+        {
+            get { return GetValue(DropDownContentProperty); }
+            set { SetValue(DropDownContentProperty, value); }
+        }
+
+        /// <summary>
+        /// Content implementing IDropDownPopup gets a reference back to this button. Other content
+        /// is stored without one.
+        /// </summary>
+        private static void OnDropDownContentProperty(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            var button = sender as DropDownButton;
+            var popup = e.NewValue as IDropDownPopup;
+            if (popup != null) popup.DropDownButton = button;
+        }
+
+        private Popup popup;
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            // The popup key handler is attached only if PopupKeyDown already has a subscriber when
+            // the template is applied. The template must then contain a Popup named "Popup".
+            if (popupKeyDown != null)
+            {
+                popup = this.GetTemplateChild("Popup") as Popup;
+                popup.KeyDown += new KeyEventHandler(popup_KeyDown);
+            }
+        }
+
+        private void popup_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Marked handled before forwarding, so routed handlers further along skip it unless
+            // registered for handled events.
+            e.Handled = true;
+            InvokePopupKeyDown(e);
+        }
+        private KeyEventHandler popupKeyDown;
+        public event KeyEventHandler PopupKeyDown
+        {
+            add { popupKeyDown = (KeyEventHandler)Delegate.Combine(popupKeyDown, value); }
+            remove { popupKeyDown = (KeyEventHandler)Delegate.Remove(popupKeyDown, value); }
+        }
+
+        private void InvokePopupKeyDown(KeyEventArgs e)
+        {
+            // Subscribers receive the button as sender, not the popup.
+            if (popupKeyDown != null)
+                popupKeyDown(this, e);
+        }
+    }
+}

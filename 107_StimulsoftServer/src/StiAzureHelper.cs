@@ -1,0 +1,9 @@
+using Stimulsoft.Server.Objects;
+
+namespace Stimulsoft.Server
+{
+    public class StiAzureHelper
+    {
+
+    }
+}

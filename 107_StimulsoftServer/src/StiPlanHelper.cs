@@ -1,0 +1,96 @@
+using Stimulsoft.Base.Plans;
+using Stimulsoft.Server.Objects;
+
+namespace Stimulsoft.Server
+{
+    public abstract class StiPlanHelper
+    {
+        /// <summary>
+        /// Reads the license ident directly, so a null ident counts as non-trial here even though
+        /// GetPlan treats null as BITrial.
+        /// </summary>
+        internal static bool IsTrialPlan()
+        {
+            return StiServerLicenseKey.GetPlan() == StiPlanIdent.BITrial;
+        }
+
+        internal static bool IsBI()
+        {
+            var plan = GetPlan();
+            return plan != null && plan.IsBI;
+        }
+
+        /// <summary>
+        /// workspaceKey is not used; the plan always comes from the server license key.
+        /// </summary>
+        public static StiPlan GetPlan(string workspaceKey = null)
+        {
+            return GetPlan(StiServerLicenseKey.GetPlan());
+        }
+
+        /// <summary>
+        /// A null ident falls back to the BI trial plan; an ident with no case below throws rather
+        /// than returning null.
+        /// </summary>
+        public static StiPlan GetPlan(StiPlanIdent? ident)
+        {
+            if (ident == null)
+                ident = StiPlanIdent.BITrial;
+
+            // Always true after the fallback above; the throw below is reached only for unlisted
+            // enum values.
+            if (ident != null)
+            {
+                switch ((StiPlanIdent)ident)
+                {
+                    case StiPlanIdent.BITrial:
+                        return new Base.Plans.StiBIServerPlans.BITrial();
+
+                    #region Server
+
+                    case StiPlanIdent.ServerTeam5:
+                        return new Base.Plans.StiServerPlans.Team5();
+
+                    case StiPlanIdent.ServerTeam10:
+                        return new Base.Plans.StiServerPlans.Team10();
+
+                    case StiPlanIdent.ServerTeam25:
+                        return new Base.Plans.StiServerPlans.Team25();
+
+                    case StiPlanIdent.ServerTeam50:
+                        return new Base.Plans.StiServerPlans.Team50();
+
+                    case StiPlanIdent.ServerBusiness:
+                        return new Base.Plans.StiServerPlans.Business();
+
+                    case StiPlanIdent.ServerEnterprise:
+                        return new Base.Plans.StiServerPlans.Enterprise();
+
+                    case StiPlanIdent.ServerWorldWide:
+                        return new Base.Plans.StiServerPlans.WorldWide();
+
+                    #endregion
+
+                    #region BI
+
+                    case StiPlanIdent.BISingle:
+                        return new Base.Plans.StiBIServerPlans.BISingle();
+
+                    case StiPlanIdent.BITeam:
+                        return new Base.Plans.StiBIServerPlans.BITeam();
+
+                    case StiPlanIdent.BISite:
+                        return new Base.Plans.StiBIServerPlans.BISite();
+
+                    case StiPlanIdent.BIWorldWide:
+                        return new Base.Plans.StiBIServerPlans.BIWorldWide();
+
+                        #endregion
+                }
+            }
+
+            throw StiNotRecognizedException
+                .Get(ident);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Stimulsoft.Server.Objects
+{
+    /// <summary>
+    /// Subject and body of a notification e-mail; both stay null until set.
+    /// </summary>
+    public class ElledorContactListEmailSet
+    {
+        public string Subject { get; set; }
+
+        public string Body { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Server.Objects
+{
+    /// <summary>
+    /// AI chat quota for a workspace; MaxAIChatTokens starts at 0 in a new object, not at the
+    /// declared 100.
+    /// </summary>
+    public class StiAIInfo : Base.StiKeyObject
+    {
+        #region Properties
+        [Base.Databases.StiTableIndex]
+        public string? WorkspaceKey { get; set; }
+
+        [DefaultValue(true)]
+        public bool AIChatEnabled { get; set; } = true;
+
+        [DefaultValue(100)]
+        public long MaxAIChatTokens { get; set; }
+
+        [DefaultValue(0)]
+        public long UsedAIChatTokens { get; set; }
+        #endregion
+    }
+}

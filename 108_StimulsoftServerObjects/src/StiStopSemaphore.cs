@@ -1,0 +1,14 @@
+namespace Stimulsoft.Server.Objects
+{
+    /// <summary>
+    /// Semaphore whose Ident is Stop.
+    /// </summary>
+    public class StiStopSemaphore : StiSemaphore
+    {
+        #region Properties
+
+        public override StiSemaphoreIdent Ident { get { return StiSemaphoreIdent.Stop; } }
+
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Server.Reports.Objects
+{
+    /// <summary>
+    /// Direction to move from the current match when searching a rendered report.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiFindDirection
+    {
+        Up = 1,
+        Down = 2
+    }
+}

@@ -1,0 +1,15 @@
+using Stimulsoft.Base.Json;
+using Stimulsoft.Base.Json.Converters;
+
+namespace Stimulsoft.Server.Reports.Objects
+{
+    /// <summary>
+    /// Thumbnail size requested by clients; serialized as the member name.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum StiThumbnailType
+    {
+        Big = 1,
+        Small = 2
+    }
+}

@@ -3,7 +3,7 @@ using Stimulsoft.Base.Databases;
 using Stimulsoft.Base.IO;
 using Stimulsoft.Server.Objects;
 using System;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.ComponentModel;
 
 namespace Stimulsoft.Server.Data.Objects
@@ -25,7 +25,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// <summary>
         /// Derived from DownloadProgress, so it is neither serialized nor stored as a table field.
         /// </summary>
-        [Stimulsoft.Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [StiIgnoreTableField]
         public bool IsDownloading => DownloadProgress != null;
 

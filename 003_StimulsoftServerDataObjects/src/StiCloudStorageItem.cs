@@ -32,7 +32,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// A stored cloud storage always acts as a folder for the items under it; being computed,
         /// it is not serialized or stored.
         /// </summary>
-        [Stimulsoft.Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [StiIgnoreTableField]
         public override bool IsFolder => true;
         #endregion

@@ -3,7 +3,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base.Data;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.IO;
 
 namespace Stimulsoft.Server.Data.Objects

@@ -56,7 +56,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// A data source always acts as a folder holding its tables, queries and relations; being
         /// computed, it is not serialized or stored.
         /// </summary>
-        [Stimulsoft.Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [StiIgnoreTableField]
         public override bool IsFolder => true;
 

@@ -23,7 +23,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// <summary>
         /// A table always acts as a folder; being computed, it is not serialized or stored.
         /// </summary>
-        [Stimulsoft.Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [StiIgnoreTableField]
         public override bool IsFolder => true;
         #endregion

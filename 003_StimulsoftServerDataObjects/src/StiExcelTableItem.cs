@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Databases;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;

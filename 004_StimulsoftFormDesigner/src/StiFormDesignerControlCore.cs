@@ -8,8 +8,8 @@ namespace Stimulsoft.Form.Designer
     using System.Threading.Tasks;
     using Microsoft.Web.WebView2.Core;
     using Stimulsoft.Base;
-    using Stimulsoft.Base.Json;
-    using Stimulsoft.Base.Json.Serialization;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Serialization;
     using Stimulsoft.Base.Licenses;
     using Stimulsoft.Base.Server;
     using Stimulsoft.Form.Items;

@@ -11,9 +11,9 @@ namespace Stimulsoft.Form.Designer
     using System.Runtime.InteropServices;
     using System.Text;
     using Stimulsoft.Base;
-    using Stimulsoft.Base.Json;
-    using Stimulsoft.Base.Json.Linq;
-    using Stimulsoft.Base.Json.Serialization;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
+    using Newtonsoft.Json.Serialization;
     using Stimulsoft.Base.Server;
     using Stimulsoft.Form.Helpers;
     using Stimulsoft.Form.Web;

@@ -12,7 +12,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Web;

@@ -338,20 +338,20 @@ namespace Stimulsoft.Report.Mvc
 
 			// Options are camel-cased with enums as names, matching how the client reads
 			// Stimulsoft.Viewer.defaultOptions.
-			string optionsText = Stimulsoft.Base.Json.JsonConvert.SerializeObject(
+			string optionsText = Newtonsoft.Json.JsonConvert.SerializeObject(
 				options,
-				Stimulsoft.Base.Json.Formatting.None,
-				new Stimulsoft.Base.Json.JsonSerializerSettings
+				Newtonsoft.Json.Formatting.None,
+				new Newtonsoft.Json.JsonSerializerSettings
 				{
-					ContractResolver = new Stimulsoft.Base.Json.Serialization.CamelCasePropertyNamesContractResolver(),
-					Converters = { new Stimulsoft.Base.Json.Converters.StringEnumConverter() }
+					ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver(),
+					Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
 				}
 			);
 
-			string defaultExportSettingsText = Stimulsoft.Base.Json.JsonConvert.SerializeObject(
+			string defaultExportSettingsText = Newtonsoft.Json.JsonConvert.SerializeObject(
 				Stimulsoft.Report.Web.StiExportsHelper.GetDefaultExportSettings(options.Exports.DefaultSettings),
-				Stimulsoft.Base.Json.Formatting.None,
-				new Stimulsoft.Base.Json.JsonConverter[] { new Stimulsoft.Base.Json.Converters.StringEnumConverter() }
+				Newtonsoft.Json.Formatting.None,
+				new Newtonsoft.Json.JsonConverter[] { new Newtonsoft.Json.Converters.StringEnumConverter() }
 			);
 			var parameters = new System.Collections.Hashtable();
 			parameters["shortProductVersion"] = Stimulsoft.Report.Web.StiVersionHelper.AssemblyVersion;
@@ -364,7 +364,7 @@ namespace Stimulsoft.Report.Mvc
 			parameters["requestAbsoluteUrl"] = requestParams.HttpContext.Request.Url.AbsoluteUri;
 			parameters["isAngular"] = useAbsoluteUrl;
 
-			var parametersText = Stimulsoft.Base.Json.JsonConvert.SerializeObject(parameters, Stimulsoft.Base.Json.Formatting.None);
+			var parametersText = Newtonsoft.Json.JsonConvert.SerializeObject(parameters, Newtonsoft.Json.Formatting.None);
 
 			// The appended statements run after the client script, so the Stimulsoft.Viewer object
 			// must already exist when they execute.
@@ -923,17 +923,17 @@ namespace Stimulsoft.Report.Mvc
 			jsonObject["email"] = options.Email;
 
 			// Convert parameters in json format
-			string jsonParameters = Stimulsoft.Base.Json.JsonConvert.SerializeObject(jsonObject, Stimulsoft.Base.Json.Formatting.None,
-				new Stimulsoft.Base.Json.JsonSerializerSettings
+			string jsonParameters = Newtonsoft.Json.JsonConvert.SerializeObject(jsonObject, Newtonsoft.Json.Formatting.None,
+				new Newtonsoft.Json.JsonSerializerSettings
 				{
-					ContractResolver = new Stimulsoft.Base.Json.Serialization.CamelCasePropertyNamesContractResolver(),
-					Converters = { new Stimulsoft.Base.Json.Converters.StringEnumConverter() }
+					ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver(),
+					Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
 				});
 
-            string jsonDefaultExportSettings = Stimulsoft.Base.Json.JsonConvert.SerializeObject(
+            string jsonDefaultExportSettings = Newtonsoft.Json.JsonConvert.SerializeObject(
                 Stimulsoft.Report.Web.StiExportsHelper.GetDefaultExportSettings(options.Exports.DefaultSettings),
-                Stimulsoft.Base.Json.Formatting.None,
-                new Stimulsoft.Base.Json.JsonConverter[] { new Stimulsoft.Base.Json.Converters.StringEnumConverter() }
+                Newtonsoft.Json.Formatting.None,
+                new Newtonsoft.Json.JsonConverter[] { new Newtonsoft.Json.Converters.StringEnumConverter() }
             );
 
             // In designer mode the scripts URL goes into the JSON, because no script tag is
@@ -941,7 +941,7 @@ namespace Stimulsoft.Report.Mvc
             if (ReportDesignerMode)
 			{
 				string url = GetScriptsUrl();
-				string jsonUrl = Stimulsoft.Base.Json.JsonConvert.SerializeObject(url);
+				string jsonUrl = Newtonsoft.Json.JsonConvert.SerializeObject(url);
 
 				return "{options:" + jsonParameters + ",defaultExportSettings:" + jsonDefaultExportSettings + ",scriptsUrl:" + jsonUrl + "}";
 			}

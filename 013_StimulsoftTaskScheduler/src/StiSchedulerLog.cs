@@ -1,6 +1,6 @@
 using System;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report;
 using System.IO;
 
@@ -76,7 +76,7 @@ namespace Stimulsoft.TaskScheduler
             {
                 // Any serialization or write failure is swallowed, so a log can be lost without
                 // notice.
-                var jsonObject = Stimulsoft.Base.Json.JsonConvert.SerializeObject(this, Formatting.Indented, StiJsonHelper.DefaultSerializerSettings);
+                var jsonObject = Newtonsoft.Json.JsonConvert.SerializeObject(this, Formatting.Indented, StiJsonHelper.DefaultSerializerSettings);
                 File.WriteAllText(resultPath, jsonObject);
             }
             catch
@@ -90,7 +90,7 @@ namespace Stimulsoft.TaskScheduler
             // A missing file gives null. Read and parse errors are not caught.
             if (File.Exists(path))
             {
-                var schedulerLog = Stimulsoft.Base.Json.JsonConvert.DeserializeObject<StiSchedulerLog>(File.ReadAllText(path));
+                var schedulerLog = Newtonsoft.Json.JsonConvert.DeserializeObject<StiSchedulerLog>(File.ReadAllText(path));
                 return schedulerLog;
             }
             return null;

@@ -1,7 +1,7 @@
 #region Using directives
 
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 #endregion
 

@@ -29,7 +29,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Base.Json.Bson;
+using Newtonsoft.Json.Bson;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using Control = System.Windows.Controls.Control;

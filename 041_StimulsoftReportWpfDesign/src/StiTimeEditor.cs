@@ -77,9 +77,9 @@ namespace Stimulsoft.Report.WpfDesign
 	using Stimulsoft.Base.Design;
 	using Stimulsoft.Base.License;
 	using Stimulsoft.Base.Drawing;
-	using Stimulsoft.Base.Json;
-	using Stimulsoft.Base.Json.Converters;
-	using Stimulsoft.Base.Json.Linq;
+	using Newtonsoft.Json;
+	using Newtonsoft.Json.Converters;
+	using Newtonsoft.Json.Linq;
 	using Stimulsoft.Base.Json.Utilities;
 	using Stimulsoft.Report.Annotations;
 	using Stimulsoft.Report.Html5;

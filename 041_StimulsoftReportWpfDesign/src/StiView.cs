@@ -21,7 +21,7 @@ using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Base.Wpf.UndoEngine;

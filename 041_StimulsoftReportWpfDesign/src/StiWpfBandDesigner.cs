@@ -8,7 +8,7 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.Components.OnlineDesigner;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Json.Serializing;
 
 namespace Stimulsoft.Report.WpfDesign

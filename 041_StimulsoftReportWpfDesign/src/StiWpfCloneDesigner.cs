@@ -4,8 +4,8 @@ using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.WpfDesign.Main;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Json.Serializing;
 using Stimulsoft.Base;
 

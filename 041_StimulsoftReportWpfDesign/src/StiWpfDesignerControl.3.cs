@@ -18,12 +18,12 @@ using Stimulsoft.DashboardEditor;
 using Stimulsoft.Report.Wpf.HomeRibbon;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Editor;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Styles;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Report.WpfDesign
 {

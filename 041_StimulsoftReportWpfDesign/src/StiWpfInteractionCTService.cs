@@ -1,7 +1,7 @@
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.WpfDesign.Editors.Interaction;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Report.Components;

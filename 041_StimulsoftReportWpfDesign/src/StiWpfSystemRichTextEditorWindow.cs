@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;

@@ -1,4 +1,5 @@
 using System;
+using Stimulsoft.Base.Server;
 
 namespace Stimulsoft.Base
 {

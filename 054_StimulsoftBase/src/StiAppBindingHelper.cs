@@ -5,7 +5,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel.Design.Serialization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Base
 {

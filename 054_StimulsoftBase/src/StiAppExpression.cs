@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Serializing;
 using System.ComponentModel.Design.Serialization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Base
 {

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Base
 {

@@ -1,3 +1,4 @@
+using System;
 using System.Data.Common;
 
 namespace Stimulsoft.Base;

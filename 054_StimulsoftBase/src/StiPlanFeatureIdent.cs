@@ -1,13 +1,13 @@
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Base
 {
     /// <summary>
     /// Serialized as the member name text, so renaming breaks stored JSON.
     /// </summary>
-    [JsonConverter(typeof(Stimulsoft.Base.Json.Converters.StringEnumConverter))]
+    [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
     public enum StiPlanFeatureIdent
     {
         /// <summary>

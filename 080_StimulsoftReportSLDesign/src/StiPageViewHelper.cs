@@ -1,5 +1,5 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Serialization;
+using Newtonsoft.Json.Serialization;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;

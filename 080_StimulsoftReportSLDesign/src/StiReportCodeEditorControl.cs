@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.SLDesign
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Report.SL;
     using Stimulsoft.Report.SL.Helpers;
-    using Stimulsoft.Base.Json.Linq;
+    using Newtonsoft.Json.Linq;
     #endregion
 
     [DesignTimeVisible(false)]

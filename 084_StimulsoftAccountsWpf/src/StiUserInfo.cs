@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf.Ribbon22;

@@ -255,9 +255,9 @@ namespace Stimulsoft.Client.Web
                 {
                     var imagesArray = GetImagesArray(url, scalingFactor);
 
-                    ResponseString(Stimulsoft.Base.Json.JsonConvert.SerializeObject(imagesArray,
-                        Stimulsoft.Base.Json.Formatting.None, 
-                        new Stimulsoft.Base.Json.Converters.StringEnumConverter()));
+                    ResponseString(Newtonsoft.Json.JsonConvert.SerializeObject(imagesArray,
+                        Newtonsoft.Json.Formatting.None, 
+                        new Newtonsoft.Json.Converters.StringEnumConverter()));
                     return true;
                 }
             }
@@ -391,7 +391,7 @@ namespace Stimulsoft.Client.Web
                                 }
 
                                 var json = (replaces[index] != "defaultExportSettings")
-                                                            ? Stimulsoft.Base.Json.JsonConvert.SerializeObject(data, Stimulsoft.Base.Json.Formatting.Indented, Stimulsoft.Base.StiJsonHelper.DefaultSerializerSettings)
+                                                            ? Newtonsoft.Json.JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented, Stimulsoft.Base.StiJsonHelper.DefaultSerializerSettings)
                                                             : data as string;
 
                                 subscript = subscript.Replace("this.options." + replaces[index] + " = {};", "this.options." + replaces[index] + " = " + json + ";");

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Drawing.Imaging;
 using System.Reflection;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using System.Text;

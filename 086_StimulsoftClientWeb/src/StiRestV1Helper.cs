@@ -3,11 +3,11 @@ using System.Web;
 using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Server;
 using Stimulsoft.Client.Web.RestV1;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Client.Web
 {

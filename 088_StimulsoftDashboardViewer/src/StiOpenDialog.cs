@@ -7,11 +7,11 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Json.Attributes;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;

@@ -4,9 +4,9 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Page = System.Web.UI.Page;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.Drawing;
 using Stimulsoft.Base.Localization;
 

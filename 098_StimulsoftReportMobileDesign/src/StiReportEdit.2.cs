@@ -20,7 +20,7 @@ using System.Reflection;
 using Stimulsoft.Report.CrossTab;
 using System.Data;
 using Stimulsoft.Database;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Maps;

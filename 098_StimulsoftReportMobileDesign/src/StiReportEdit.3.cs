@@ -28,7 +28,7 @@ using System.Web;
 using System.Data;
 using System.Drawing;
 using System.Collections;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.MobileDesign
 {

@@ -22,8 +22,8 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
 
 #endregion
 

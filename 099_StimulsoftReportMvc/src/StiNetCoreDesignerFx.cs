@@ -1279,7 +1279,7 @@ namespace Stimulsoft.Report.Mvc
             {
                 hash[key] = htmlHelper.ViewContext.RouteData.Values[key];
             }
-            string routes = Convert.ToBase64String(Encoding.UTF8.GetBytes(Stimulsoft.Base.Json.JsonConvert.SerializeObject(hash)));
+            string routes = Convert.ToBase64String(Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(hash)));
             // Preview, export and localization requests fall back to the DesignerEvent action when
             // no action of their own is set, because DesignerEventResult also dispatches those
             // requests. Get, create, save, save-as, email and exit have no fallback and go out as

@@ -10,8 +10,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Routing;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Export;
@@ -912,7 +912,7 @@ namespace Stimulsoft.Report.Mvc
                 routes[key] = htmlHelper.ViewContext.RouteData.Values[key];
             }
 
-            string serverRoutesBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(routes, Stimulsoft.Base.Json.Formatting.None)));
+            string serverRoutesBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(routes, Newtonsoft.Json.Formatting.None)));
 
             // Export and localization requests default to the general ViewerEvent action when no
             // dedicated action is configured; the other events are passed as given, even when

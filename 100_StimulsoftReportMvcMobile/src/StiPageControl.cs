@@ -5,7 +5,7 @@ using System.Drawing.Printing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;

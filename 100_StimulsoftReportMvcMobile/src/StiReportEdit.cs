@@ -26,7 +26,7 @@ using sc = Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.MvcMobile
 {

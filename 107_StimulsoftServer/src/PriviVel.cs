@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server.Objects;
 
 namespace Stimulsoft.Server

@@ -9,7 +9,7 @@ using System.Text;
 using System.Messaging;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.Data;
 using Stimulsoft.Server.Objects.Management;
 using Microsoft.WindowsAzure.ServiceRuntime;

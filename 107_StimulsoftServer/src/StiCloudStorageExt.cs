@@ -3,7 +3,7 @@ using System.Linq;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Server.Helpers;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Server
 {

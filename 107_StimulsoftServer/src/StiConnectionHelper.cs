@@ -4,16 +4,16 @@ using System.Data.SqlClient;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 #elif DESKTOP
 using System;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 #else
 using System;
 using Stimulsoft.Base.Server;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 #endif
 
 #if SERVER || DESKTOP

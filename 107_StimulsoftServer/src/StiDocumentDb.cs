@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Server.Objects;
 
 namespace Stimulsoft.Server

@@ -6,7 +6,7 @@ using System.Web;
 using System.Xml.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Server.Objects;

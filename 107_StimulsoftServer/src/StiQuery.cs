@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Report;

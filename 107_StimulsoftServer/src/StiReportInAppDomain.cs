@@ -13,11 +13,11 @@ using System.Data;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Serializing;
 
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Server.Objects;
 
 using Stimulsoft.Server.Database;

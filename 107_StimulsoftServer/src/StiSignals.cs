@@ -1,5 +1,5 @@
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
 using StackExchange.Redis;

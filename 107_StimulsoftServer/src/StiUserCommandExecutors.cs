@@ -7,8 +7,8 @@ using System.Net;
 using System.Threading.Tasks;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Server.Objects;
 

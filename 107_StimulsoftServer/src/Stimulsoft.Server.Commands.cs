@@ -4,8 +4,8 @@ namespace Stimulsoft.Server {
     using Newtonsoft.Json;
     using Stimulsoft.Base;
     using Stimulsoft.Base.IO;
-    using Stimulsoft.Base.Json;
-    using Stimulsoft.Base.Json.Linq;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using Stimulsoft.Base.Data;
     using Stimulsoft.Base.Export;
     using Stimulsoft.Base.Helpers;

@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Serialization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System.Collections.Generic;
 using System.Linq;
 

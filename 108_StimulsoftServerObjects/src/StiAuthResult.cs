@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Server.Objects
 {

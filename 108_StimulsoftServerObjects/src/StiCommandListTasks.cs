@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using System.Collections.Generic;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 #region Stimulsoft.Server.Objects.StiCommandListTasks
 namespace Stimulsoft.Server.Objects

@@ -1,9 +1,9 @@
 #region Using
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
 #endregion

@@ -1,7 +1,7 @@
 using Stimulsoft.Report.Export;
 using System.Text;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 using System.ComponentModel;
 
 namespace Stimulsoft.Server.Objects

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Server.Objects
 {

@@ -1,8 +1,8 @@
 #region Using
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Services;
 using System;
 using System.ComponentModel;

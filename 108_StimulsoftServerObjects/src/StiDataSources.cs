@@ -3,9 +3,9 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Services;
 
 namespace Stimulsoft.Server.Objects

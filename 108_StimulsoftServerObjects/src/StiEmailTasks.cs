@@ -1,5 +1,5 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 #region Stimulsoft.Server.Objects.StiEmailTasks
 namespace Stimulsoft.Server.Objects

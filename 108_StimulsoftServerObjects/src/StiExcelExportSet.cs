@@ -1,6 +1,6 @@
 using Stimulsoft.Report.Export;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 using System.ComponentModel;
 
 namespace Stimulsoft.Server.Objects

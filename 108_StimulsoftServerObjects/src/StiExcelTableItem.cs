@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Server.Objects

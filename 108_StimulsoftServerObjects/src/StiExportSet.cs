@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Export;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Server.Objects

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Report.Export;
 
 namespace Stimulsoft.Server.Objects

@@ -1,6 +1,6 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Report.Export;
 
 namespace Stimulsoft.Server.Objects

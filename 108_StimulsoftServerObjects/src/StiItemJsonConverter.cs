@@ -1,5 +1,5 @@
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,12 @@
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Server.Objects
 {
     /// <summary>
     /// Office theme style.
     /// </summary>
-    [Stimulsoft.Base.Json.JsonConverter(typeof(StringEnumConverter))]
+    [Newtonsoft.Json.JsonConverter(typeof(StringEnumConverter))]
     public enum StiOffice2013ThemeStyle
     {
         /// <summary>

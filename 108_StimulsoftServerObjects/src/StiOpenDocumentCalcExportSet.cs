@@ -1,6 +1,6 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Export;
 
 namespace Stimulsoft.Server.Objects

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Server.Objects
 {

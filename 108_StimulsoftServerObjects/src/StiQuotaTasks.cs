@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using System;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 #region Stimulsoft.Server.Objects.StiQuotaTasks
 namespace Stimulsoft.Server.Objects

@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using System;
 using System.Collections.Generic;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.ComponentModel;
 
 #region Stimulsoft.Server.Objects.StiReportTasks

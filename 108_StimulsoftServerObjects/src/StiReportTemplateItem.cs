@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,8 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.ComponentModel;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Server.Objects
 {

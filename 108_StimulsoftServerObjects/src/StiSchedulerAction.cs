@@ -1,5 +1,5 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.Collections.Generic;
 
 namespace Stimulsoft.Server.Objects

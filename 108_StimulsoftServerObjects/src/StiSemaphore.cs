@@ -1,6 +1,6 @@
 using System;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Databases;
 using Stimulsoft.Base.Drawing;
 

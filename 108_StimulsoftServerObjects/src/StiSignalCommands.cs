@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Server.Objects
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Server.Objects
 {

@@ -1,5 +1,5 @@
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,7 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.ComponentModel;
 using Stimulsoft.Report;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Report.Export;
 
 namespace Stimulsoft.Server.Objects

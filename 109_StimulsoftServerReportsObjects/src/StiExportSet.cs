@@ -9,10 +9,10 @@ using System.Text;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Report.Export;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using System.Linq;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Server.Reports.Objects
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report;
 using Stimulsoft.Server.Objects;
 

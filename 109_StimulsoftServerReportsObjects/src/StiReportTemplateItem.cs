@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server.Data.Objects;
 
 namespace Stimulsoft.Server.Reports.Objects

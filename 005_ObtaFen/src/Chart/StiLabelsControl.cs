@@ -21,7 +21,7 @@ using System.Windows;
 using System.ComponentModel;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace ObtaFen.Chart
 {

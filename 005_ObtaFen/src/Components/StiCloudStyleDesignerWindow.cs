@@ -22,7 +22,7 @@ using ObtaFen.Visuals;
 using ObtaFen.Components;
 using ObtaFen.PropertyGrid;
 
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 
 namespace ObtaFen.Components

@@ -3,7 +3,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Dictionary;
 using ObtaFen.Helpers;

@@ -1,6 +1,6 @@
 using Microsoft.Win32;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Controls;
 using ObtaFen.Helpers;

@@ -202,7 +202,7 @@ namespace ObtaFen.Dictionary
                 {
                     // If the JSON is malformed or has no "project_id", the catch below swallows
                     // the error and the field stays unchanged.
-                    var projectId = Stimulsoft.Base.Json.Linq.JObject.Parse(this.tbServiceAccountKey.Text)["project_id"].ToString();
+                    var projectId = Newtonsoft.Json.Linq.JObject.Parse(this.tbServiceAccountKey.Text)["project_id"].ToString();
 
                     // A blank project_id in the key leaves the field empty, so the OK check still
                     // requires it.

@@ -10,7 +10,7 @@ using Stimulsoft.Base.Localization;
 using ObtaFen.Helpers;
 using ObtaFen.Images;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dictionary;

@@ -26,7 +26,7 @@ using ObtaFen.Properties;
 using System.ComponentModel;
 using Stimulsoft.Report.Export;
 using System.Windows.Documents;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Helpers;
 using System.Xml;
 

@@ -12,7 +12,7 @@ using System.Xml;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Dictionary;
 using ObtaFen.Helpers;
@@ -452,7 +452,7 @@ namespace ObtaFen.Editors
 
         private string ListToString(List<string> list)
         {
-            return JsonConvert.SerializeObject(list, Stimulsoft.Base.Json.Formatting.Indented, StiJsonHelper.DefaultSerializerSettings);
+            return JsonConvert.SerializeObject(list, Newtonsoft.Json.Formatting.Indented, StiJsonHelper.DefaultSerializerSettings);
         }
 
         /// <summary>

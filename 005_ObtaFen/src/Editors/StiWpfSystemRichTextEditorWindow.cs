@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Xml;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
@@ -21,7 +21,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Formatting = Stimulsoft.Base.Json.Formatting;
+using Formatting = Newtonsoft.Json.Formatting;
 using Size = System.Drawing.Size;
 
 namespace ObtaFen.Editors

@@ -12,8 +12,8 @@ using MessageBox = System.Windows.MessageBox;
 using Button = System.Windows.Controls.Button;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Enums;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
 using System.IO;
 using ObtaFen.Ribbon;
 

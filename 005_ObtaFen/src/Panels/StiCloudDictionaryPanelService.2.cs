@@ -5,7 +5,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.Threading.Tasks;
 using System.Collections.Generic;

@@ -18,7 +18,7 @@ using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Dashboard.Gui;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Web;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Serialization;
 
 using System;

@@ -10,7 +10,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Window = System.Windows.Window;
 using TextBox = System.Windows.Controls.TextBox;

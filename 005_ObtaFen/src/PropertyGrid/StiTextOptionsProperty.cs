@@ -1,5 +1,5 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV2;
 using Stimulsoft.Controls.Wpf.ControlsV3;

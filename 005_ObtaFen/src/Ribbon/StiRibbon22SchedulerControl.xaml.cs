@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.TaskScheduler;
 using ObtaFen.Commands;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Controls.Wpf.Classes;
 using Stimulsoft.Controls.Wpf.Controls;
 using Stimulsoft.Controls.Wpf;

@@ -10,7 +10,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Forms;
 using Stimulsoft.Base.Synchronization;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;

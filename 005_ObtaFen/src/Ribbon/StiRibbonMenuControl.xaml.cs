@@ -5,7 +5,7 @@ using System.ComponentModel;
 using ColorConvert = System.Windows.Media.ColorConverter;
 using System.Windows.Media;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;

@@ -11,7 +11,7 @@ using Stimulsoft.Client.Styles;
 using Stimulsoft.Client.Themes;
 
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;

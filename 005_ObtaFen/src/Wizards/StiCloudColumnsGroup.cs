@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Images;
 using System.Windows.Threading;

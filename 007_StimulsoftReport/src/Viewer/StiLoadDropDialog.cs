@@ -13,7 +13,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Base.SL.Extensions;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.SL.RequestFromUser.Value;

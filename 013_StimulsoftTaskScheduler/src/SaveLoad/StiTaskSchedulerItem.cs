@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.TaskScheduler;
 using Stimulsoft.Report;

@@ -4,7 +4,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.Chart
 {

@@ -4,7 +4,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Design;
 
 namespace Stimulsoft.Report.Chart

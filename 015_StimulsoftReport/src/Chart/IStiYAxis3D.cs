@@ -3,7 +3,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.Chart
 {

@@ -2,7 +2,7 @@
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Report.Chart

@@ -5,7 +5,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using System.Drawing.Drawing2D;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Report.Chart

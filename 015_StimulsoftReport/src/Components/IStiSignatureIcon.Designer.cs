@@ -1,6 +1,6 @@
 using Stimulsoft.Report.Json;
 using System.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Components

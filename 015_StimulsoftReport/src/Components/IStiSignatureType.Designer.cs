@@ -1,6 +1,6 @@
 using Stimulsoft.Report.Json;
 using Stimulsoft.Base.SignatureFonts;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Components

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;
@@ -17,7 +17,7 @@ using System.Windows.Forms;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Export.Tools;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Data;
 using Stimulsoft.Report.Events.Components;
 

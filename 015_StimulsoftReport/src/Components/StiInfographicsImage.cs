@@ -19,7 +19,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base.Drawing.Export;
 
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 namespace Stimulsoft.Report.Components
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.Design;
 

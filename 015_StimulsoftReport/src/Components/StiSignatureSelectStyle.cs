@@ -3,7 +3,7 @@ using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.SignatureFonts;

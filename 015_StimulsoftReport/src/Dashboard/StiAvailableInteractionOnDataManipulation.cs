@@ -1,6 +1,6 @@
 using System;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Report.Dashboard;
 

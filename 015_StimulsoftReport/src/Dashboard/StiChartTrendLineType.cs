@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.Dashboard;
 

@@ -1,5 +1,5 @@
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.Dashboard;
 

@@ -7,7 +7,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Data;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.Dictionary
 {

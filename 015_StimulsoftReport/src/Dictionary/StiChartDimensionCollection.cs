@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Report.Dictionary
 {

@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.PropertyGrid;
 
 namespace Stimulsoft.Report.Dictionary

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Data;
 using Stimulsoft.Report.PropertyGrid;

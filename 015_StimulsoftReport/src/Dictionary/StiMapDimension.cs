@@ -6,7 +6,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Data;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.Dictionary
 {

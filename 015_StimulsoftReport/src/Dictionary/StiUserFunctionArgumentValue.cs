@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.Dictionary
 {

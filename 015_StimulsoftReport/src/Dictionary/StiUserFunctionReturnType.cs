@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.Dictionary
 {

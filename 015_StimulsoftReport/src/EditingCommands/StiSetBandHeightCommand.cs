@@ -3,7 +3,7 @@ using System.Drawing.Printing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.EditingCommands
 {

@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using System;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 

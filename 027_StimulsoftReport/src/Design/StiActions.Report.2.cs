@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 #region Stimulsoft.Base
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.DraleBex;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Forms;
 using Stimulsoft.Controls;

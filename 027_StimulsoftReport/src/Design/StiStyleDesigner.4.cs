@@ -17,7 +17,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.Localization;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Serializing;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Report.Design.Inplace;

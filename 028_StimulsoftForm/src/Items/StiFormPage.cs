@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System;
 
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Form.Components;
 using Stimulsoft.Form.Fonts;
 using Stimulsoft.Form.Items.Elements;

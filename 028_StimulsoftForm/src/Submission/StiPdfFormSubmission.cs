@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
 using System;

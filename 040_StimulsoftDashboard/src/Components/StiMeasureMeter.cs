@@ -5,7 +5,7 @@ namespace Stimulsoft.Dashboard.Components
     /// <summary>
     /// Represents a class that is an abstract description of the StiMeasureMeter component.
     /// </summary>
-    [Stimulsoft.Base.Json.JsonObject]
+    [Newtonsoft.Json.JsonObject]
     public abstract class StiMeasureMeter : StiMeter, IStiMeasureMeter
     {
         #region Ctors

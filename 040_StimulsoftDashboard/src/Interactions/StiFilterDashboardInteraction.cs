@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Interactions.Design;
 using Stimulsoft.Report.Dashboard;

@@ -7,14 +7,14 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.Linq;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
-using JsonSerializer = Stimulsoft.Base.Json.JsonSerializer;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace Stimulsoft.Dashboard.Interactions
 {

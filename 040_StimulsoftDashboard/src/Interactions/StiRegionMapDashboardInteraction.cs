@@ -6,14 +6,14 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
 using System.Collections.Generic;
 using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
-using JsonSerializer = Stimulsoft.Base.Json.JsonSerializer;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 
 namespace Stimulsoft.Dashboard.Interactions
 {

@@ -6,13 +6,13 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
-using JsonSerializer = Stimulsoft.Base.Json.JsonSerializer;
+using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System.Collections.Generic;
 
 namespace Stimulsoft.Dashboard.Interactions

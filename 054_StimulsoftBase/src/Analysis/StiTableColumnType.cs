@@ -3,7 +3,7 @@ namespace Stimulsoft.Base.Analysis
     /// <summary>
     /// Types of the Stimulsoft.Analysis.Table column.
     /// </summary>
-    [Stimulsoft.Base.Json.JsonConverter(typeof(Stimulsoft.Base.Json.Converters.StringEnumConverter))]
+    [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
 	public enum StiTableColumnType
 	{
         /// <summary>

@@ -1,7 +1,7 @@
 namespace Stimulsoft.Base.Analysis
 {
-    using Stimulsoft.Base.Json;
-    using Stimulsoft.Base.Json.Converters;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Converters;
 
     [JsonConverter(typeof(StringEnumConverter))]
     public enum StiDataJoinType

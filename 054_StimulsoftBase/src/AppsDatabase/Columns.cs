@@ -1,4 +1,3 @@
-using Stimulsoft.Base.Data.Dictionary;
 using System;
 
 namespace Stimulsoft.Base.AppsDatabase

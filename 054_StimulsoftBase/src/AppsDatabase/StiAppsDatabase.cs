@@ -1,6 +1,5 @@
 using Stimulsoft.Base.Databases;
-using Stimulsoft.Base.IO.Resources;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;

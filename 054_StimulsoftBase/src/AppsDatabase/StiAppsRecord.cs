@@ -1,4 +1,3 @@
-using Stimulsoft.Base.Data.Dictionary;
 using System.Collections.Generic;
 
 namespace Stimulsoft.Base.AppsDatabase

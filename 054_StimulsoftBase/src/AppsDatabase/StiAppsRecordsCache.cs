@@ -184,7 +184,7 @@ public class StiAppsRecordsCache
       {
          if (pagesToLoad.Count > 0)
          {
-            var value = pagesToLoad[^1];
+            var value = pagesToLoad[pagesToLoad.Count - 1];
 
             pagesToLoad.RemoveAt(pagesToLoad.Count - 1);
 
@@ -631,7 +631,7 @@ public class StiAppsRecordsCache
    public void SetSort(string sortColumn, bool sortAscending)
    {
       sortRoles.Clear();
-      sortRoles.Add(new StiAppsColumnSortRule(sortColumn, sortAscending ? StiAppsColumnSortDirection.ASC : StiAppsColumnSortDirection.DESC));
+      sortRoles.Add(new StiAppsColumnSortRule(sortColumn, sortAscending ? StiAppsColumnSortDirection.Ascending : StiAppsColumnSortDirection.Descending));
       
       SortChanged?.Invoke();
 

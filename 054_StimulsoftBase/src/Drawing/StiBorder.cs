@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Drawing2D;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -57,5 +59,168 @@ namespace Stimulsoft.Base.Drawing
         /// Specifies the bottom border.
         /// </summary>
         Bottom = 0x8
+    }
+
+    /// <summary>
+    /// Describes the border of a component: its sides, color, size, line style and shadow.
+    /// </summary>
+    public class StiBorder : ICloneable
+    {
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var border = (StiBorder)MemberwiseClone();
+            border.ShadowBrush = ShadowBrush?.Clone() as StiBrush;
+            return border;
+        }
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public virtual StiBorderIdent Ident => StiBorderIdent.Border;
+
+        /// <summary>
+        /// Gets or sets the sides of the border which are drawn.
+        /// </summary>
+        [DefaultValue(StiBorderSides.None)]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public virtual StiBorderSides Side { get; set; } = StiBorderSides.None;
+
+        /// <summary>
+        /// Gets or sets the color of the border.
+        /// </summary>
+        public virtual Color Color { get; set; } = Color.Gray;
+
+        /// <summary>
+        /// Gets or sets the width of the border lines.
+        /// </summary>
+        [DefaultValue(1d)]
+        public virtual double Size { get; set; } = 1d;
+
+        /// <summary>
+        /// Gets or sets the line style of the border.
+        /// </summary>
+        [DefaultValue(StiPenStyle.Solid)]
+        public virtual StiPenStyle Style { get; set; } = StiPenStyle.Solid;
+
+        /// <summary>
+        /// Gets or sets a value indicating whether a shadow is drawn.
+        /// </summary>
+        [DefaultValue(false)]
+        public bool DropShadow { get; set; }
+
+        /// <summary>
+        /// Gets or sets the size of the shadow.
+        /// </summary>
+        [DefaultValue(4d)]
+        public double ShadowSize { get; set; } = 4d;
+
+        /// <summary>
+        /// Gets or sets the brush of the shadow.
+        /// </summary>
+        public StiBrush ShadowBrush { get; set; } = new StiSolidBrush(Color.Black);
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the border is drawn over the content of the component.
+        /// </summary>
+        [DefaultValue(false)]
+        public bool Topmost { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether the border has its default values and draws nothing.
+        /// </summary>
+        [Browsable(false)]
+        [JsonIgnore]
+        public virtual bool IsDefault => 
+            Side == StiBorderSides.None && 
+            Color == Color.Gray && 
+            Size == 1d && 
+            Style == StiPenStyle.Solid && 
+            !DropShadow && 
+            ShadowSize == 4d && 
+            (ShadowBrush is StiSolidBrush brush && brush.Color == Color.Black) && 
+            !Topmost;
+
+        [Browsable(false)]
+        [JsonIgnore]
+        public bool IsAllBorderSidesPresent => (Side & StiBorderSides.All) == StiBorderSides.All;
+
+        [Browsable(false)]
+        [JsonIgnore]
+        public bool IsTopBorderSidePresent => (Side & StiBorderSides.Top) > 0;
+
+        [Browsable(false)]
+        [JsonIgnore]
+        public bool IsLeftBorderSidePresent => (Side & StiBorderSides.Left) > 0;
+
+        [Browsable(false)]
+        [JsonIgnore]
+        public bool IsRightBorderSidePresent => (Side & StiBorderSides.Right) > 0;
+
+        [Browsable(false)]
+        [JsonIgnore]
+        public bool IsBottomBorderSidePresent => (Side & StiBorderSides.Bottom) > 0;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns how far the drawn border reaches into the component.
+        /// </summary>
+        public virtual double GetSizeOffset()
+        {
+            if (Style == StiPenStyle.None)
+                return 0;
+
+            // A double border is drawn as two one-pixel lines with a one-pixel gap.
+            if (Style == StiPenStyle.Double)
+                return 3;
+
+            return Size;
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (!(obj is StiBorder border) || border.GetType() != GetType())
+                return false;
+
+            return border.Side == Side && 
+                border.Color == Color && 
+                border.Size == Size && 
+                border.Style == Style && 
+                border.DropShadow == DropShadow && 
+                border.ShadowSize == ShadowSize && 
+                Equals(border.ShadowBrush, ShadowBrush) && 
+                border.Topmost == Topmost;
+        }
+
+        public override int GetHashCode()
+        {
+            return Side.GetHashCode() ^ Color.GetHashCode() ^ Size.GetHashCode() ^ Style.GetHashCode();
+        }
+        #endregion
+
+        #region Constructors
+        public StiBorder()
+        {
+        }
+
+        public StiBorder(StiBorderSides side, Color color, double size, StiPenStyle style) 
+            : this(side, color, size, style, false, 4d, new StiSolidBrush(Color.Black), false)
+        {
+        }
+
+        public StiBorder(StiBorderSides side, Color color, double size, StiPenStyle style, 
+            bool dropShadow, double shadowSize, StiBrush shadowBrush, bool topmost)
+        {
+            this.Side = side;
+            this.Color = color;
+            this.Size = size;
+            this.Style = style;
+            this.DropShadow = dropShadow;
+            this.ShadowSize = shadowSize;
+            this.ShadowBrush = shadowBrush;
+            this.Topmost = topmost;
+        }
+        #endregion
     }
 }

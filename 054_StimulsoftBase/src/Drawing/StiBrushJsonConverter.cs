@@ -1,6 +1,6 @@
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -80,19 +80,19 @@ internal static class StiCoreTextFontFallback
 
         string family = string.IsNullOrEmpty(baseFamily) ? DefaultFamily : baseFamily;
 
-        nint cfFamily = nint.Zero;
-        nint baseFont = nint.Zero;
-        nint str2 = nint.Zero;
-        nint resolved = nint.Zero;
+        nint cfFamily = IntPtr.Zero;
+        nint baseFont = IntPtr.Zero;
+        nint str2 = IntPtr.Zero;
+        nint resolved = IntPtr.Zero;
         string result;
         try
         {
             cfFamily = CreateCFString(family);
-            if (cfFamily == nint.Zero)
+            if (cfFamily == IntPtr.Zero)
                 return null;
 
-            baseFont = CTFontCreateWithName(cfFamily, FontSize, nint.Zero);
-            if (baseFont == nint.Zero)
+            baseFont = CTFontCreateWithName(cfFamily, FontSize, IntPtr.Zero);
+            if (baseFont == IntPtr.Zero)
                 return null;
 
             // Applied before the lookup so CoreText picks a fallback that matches the requested
@@ -100,20 +100,20 @@ internal static class StiCoreTextFontFallback
             ApplyTraits(ref baseFont, bold, italic);
 
             char[] chars = str.ToCharArray();
-            str2 = CFStringCreateWithCharacters(nint.Zero, chars, chars.Length);
-            if (str2 == nint.Zero)
+            str2 = CFStringCreateWithCharacters(IntPtr.Zero, chars, chars.Length);
+            if (str2 == IntPtr.Zero)
                 return null;
 
             // Length counts UTF-16 units, so a supplementary character such as 0x1F600 covers two
             // units, not one.
             CFRange range = new CFRange
             {
-                Location = nint.Zero,
+                Location = IntPtr.Zero,
                 Length = chars.Length
             };
 
             resolved = CTFontCreateForString(baseFont, str2, range);
-            if (resolved == nint.Zero)
+            if (resolved == IntPtr.Zero)
                 return null;
 
             // The base name is read after traits are applied, because a bold or italic copy can
@@ -135,13 +135,13 @@ internal static class StiCoreTextFontFallback
         {
             // Every object created or copied here is owned by this method and released exactly
             // once, whichever way it returns.
-            if (resolved != nint.Zero)
+            if (resolved != IntPtr.Zero)
                 CFRelease(resolved);
-            if (str2 != nint.Zero)
+            if (str2 != IntPtr.Zero)
                 CFRelease(str2);
-            if (baseFont != nint.Zero)
+            if (baseFont != IntPtr.Zero)
                 CFRelease(baseFont);
-            if (cfFamily != nint.Zero)
+            if (cfFamily != IntPtr.Zero)
                 CFRelease(cfFamily);
         }
         return result;
@@ -155,10 +155,10 @@ internal static class StiCoreTextFontFallback
         // Example: bold and italic gives 2 | 1 = 3; bold alone gives 2.
         uint traits = (uint)((bold ? TraitBold : 0) | (italic ? TraitItalic : 0));
         nint copy = CTFontCreateCopyWithSymbolicTraits(
-            baseFont, FontSize, nint.Zero, traits, TraitBold | TraitItalic);
+            baseFont, FontSize, IntPtr.Zero, traits, TraitBold | TraitItalic);
         // If no styled copy exists the unstyled base font stays in use, and the caller still owns
         // it.
-        if (copy == nint.Zero)
+        if (copy == IntPtr.Zero)
             return;
 
         // The old font is released only after the copy succeeds, so the caller's reference never
@@ -171,7 +171,7 @@ internal static class StiCoreTextFontFallback
     {
         // A "Copy" function returns an owned object, so it has to be released here.
         nint name = CTFontCopyFamilyName(font);
-        if (name == nint.Zero)
+        if (name == IntPtr.Zero)
             return null;
         try
         {
@@ -186,7 +186,7 @@ internal static class StiCoreTextFontFallback
     static nint CreateCFString(string value)
     {
         char[] chars = value.ToCharArray();
-        return CFStringCreateWithCharacters(nint.Zero, chars, chars.Length);
+        return CFStringCreateWithCharacters(IntPtr.Zero, chars, chars.Length);
     }
 
     static string CFStringToManaged(nint cfString)
@@ -200,7 +200,7 @@ internal static class StiCoreTextFontFallback
         char[] buffer = new char[length];
         CFStringGetCharacters(cfString, new CFRange
         {
-            Location = nint.Zero,
+            Location = IntPtr.Zero,
             Length = (nint)length
         }, buffer);
 

@@ -1,4 +1,4 @@
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using System;
 using System.Linq;
 using System.Reflection;

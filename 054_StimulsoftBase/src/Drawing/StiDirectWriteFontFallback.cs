@@ -32,12 +32,12 @@ namespace Stimulsoft.Base.Drawing
         {
             if (textPosition >= this.textLength)
             {
-                textString = nint.Zero;
+                textString = IntPtr.Zero;
                 length = 0;
                 return 0;
             }
             // Offset is in bytes, so the UTF-16 index is doubled: position 1 gives textPtr + 2.
-            textString = nint.Add(textPtr, ((int)textPosition) * sizeof(char));
+            textString = IntPtr.Add(textPtr, ((int)textPosition) * sizeof(char));
             length = this.textLength - textPosition;
             return 0;
         }
@@ -47,7 +47,7 @@ namespace Stimulsoft.Base.Drawing
             // same way.
             if (textPosition == 0 || textPosition > this.textLength)
             {
-                textString = nint.Zero;
+                textString = IntPtr.Zero;
                 length = 0;
                 return 0;
             }
@@ -69,7 +69,7 @@ namespace Stimulsoft.Base.Drawing
         public int GetNumberSubstitution(uint textPosition, out uint length, out nint numberSubstitution)
         {
             // Zero means no number substitution is applied.
-            numberSubstitution = nint.Zero;
+            numberSubstitution = IntPtr.Zero;
             length = textPosition < this.textLength ? this.textLength - textPosition : 0;
             return 0;
         }
@@ -81,15 +81,15 @@ namespace Stimulsoft.Base.Drawing
         /// </summary>
         public void Dispose()
         {
-            if (this.textPtr != nint.Zero)
+            if (this.textPtr != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(this.textPtr);
-                this.textPtr = nint.Zero;
+                this.textPtr = IntPtr.Zero;
             }
-            if (this.localePtr != nint.Zero)
+            if (this.localePtr != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(this.localePtr);
-                this.localePtr = nint.Zero;
+                this.localePtr = IntPtr.Zero;
             }
         }
 
@@ -169,7 +169,7 @@ namespace Stimulsoft.Base.Drawing
             }
 
             var source = new StiDirectWriteAnalysisSource(text, language);
-            var mappedFontPtr = nint.Zero;
+            var mappedFontPtr = IntPtr.Zero;
             try
             {
                 // Maps from position 0 over the whole string; the mapped length and scale outputs
@@ -178,7 +178,7 @@ namespace Stimulsoft.Base.Drawing
                     source,
                     0,
                     (uint)text.Length,
-                    nint.Zero,
+                    IntPtr.Zero,
                     baseFamily,
                     bold ? DWriteFontWeightBold : DWriteFontWeightNormal,
                     italic ? DWriteFontStyleItalic : DWriteFontStyleNormal,
@@ -187,7 +187,7 @@ namespace Stimulsoft.Base.Drawing
                     out mappedFontPtr,
                     out float _);
 
-                if (mappedFontPtr == nint.Zero)
+                if (mappedFontPtr == IntPtr.Zero)
                     return null;
 
                 // The runtime wrapper holds its own reference, so both the wrapper and the raw
@@ -213,7 +213,7 @@ namespace Stimulsoft.Base.Drawing
             {
                 // Releases the reference returned by MapCharacters, separate from the wrapper
                 // released above.
-                if (mappedFontPtr != nint.Zero)
+                if (mappedFontPtr != IntPtr.Zero)
                     Marshal.Release(mappedFontPtr);
                 source.Dispose();
             }

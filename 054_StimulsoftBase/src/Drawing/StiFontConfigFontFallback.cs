@@ -120,14 +120,14 @@ internal static class StiFontConfigFontFallback
     public static string MatchCharacter(string baseFamily, bool bold, bool italic, string language, int codePoint)
     {
         nint config = GetConfig();
-        if (config == nint.Zero)
+        if (config == IntPtr.Zero)
             return null;
 
         nint pattern = FcPatternCreate();
-        if (pattern == nint.Zero)
+        if (pattern == IntPtr.Zero)
             return null;
 
-        nint result = nint.Zero;
+        nint result = IntPtr.Zero;
         try
         {
             if (!string.IsNullOrEmpty(baseFamily))
@@ -149,7 +149,7 @@ internal static class StiFontConfigFontFallback
 
             int fcResult;
             result = FcFontMatch(config, pattern, out fcResult);
-            if (result == nint.Zero)
+            if (result == IntPtr.Zero)
                 return null;
 
             // FcFontMatch always returns its best guess even without the glyph, so coverage is
@@ -162,7 +162,7 @@ internal static class StiFontConfigFontFallback
             if (FcPatternGetString(result, FcFamily, 0, out nint value) != FcResultMatch)
                 return null;
 
-            return Marshal.PtrToStringUTF8(value);
+            return PtrToStringUtf8(value);
         }
         catch (Exception)
         {
@@ -170,7 +170,7 @@ internal static class StiFontConfigFontFallback
         }
         finally
         {
-            if (result != nint.Zero)
+            if (result != IntPtr.Zero)
                 FcPatternDestroy(result);
             FcPatternDestroy(pattern);
         }
@@ -196,7 +196,7 @@ internal static class StiFontConfigFontFallback
             }
             catch (Exception)
             {
-                config = nint.Zero;
+                config = IntPtr.Zero;
             }
 
             initialized = true;
@@ -207,7 +207,7 @@ internal static class StiFontConfigFontFallback
     static void AddCodePoint(nint pattern, int codePoint)
     {
         nint charSet = FcCharSetCreate();
-        if (charSet == nint.Zero)
+        if (charSet == IntPtr.Zero)
             return;
 
         try
@@ -231,5 +231,23 @@ internal static class StiFontConfigFontFallback
         if (FcPatternGetCharSet(match, FcCharSet, 0, out nint charSet) != FcResultMatch)
             return false;
         return FcCharSetHasChar(charSet, (uint)codePoint) != 0;
+    }
+
+    /// <summary>
+    /// Reads the zero-terminated UTF-8 string at the pointer (Marshal.PtrToStringUTF8 is missing on .NET Framework).
+    /// </summary>
+    private static string PtrToStringUtf8(IntPtr ptr)
+    {
+        if (ptr == IntPtr.Zero)
+            return null;
+
+        var length = 0;
+        while (Marshal.ReadByte(ptr, length) != 0)
+            length++;
+
+        var bytes = new byte[length];
+        Marshal.Copy(ptr, bytes, 0, length);
+
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Base.Drawing;
 
@@ -85,7 +85,7 @@ public static partial class StiOSMMapHelper
             Converters = { new StringEnumConverter() },
             StringEscapeHandling = StringEscapeHandling.EscapeHtml
         };
-        return JsonConvert.SerializeObject(data, Json.Formatting.None, settings);
+        return JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.None, settings);
     }
 
     private static string ToScriptString(object value)

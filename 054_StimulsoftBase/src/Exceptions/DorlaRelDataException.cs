@@ -1,3 +1,4 @@
+using System;
 namespace Stimulsoft.Base.Exceptions;
 
 public class DorlaRelDataException : Exception

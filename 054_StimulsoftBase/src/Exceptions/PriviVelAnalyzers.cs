@@ -433,7 +433,7 @@ namespace Stimulsoft.Base.Exceptions
                 if (code == System.Net.HttpStatusCode.Unauthorized) return StiDbErrorCategory.Authorization;
                 if (code == System.Net.HttpStatusCode.Forbidden) return StiDbErrorCategory.PermissionDenied;
                 if (code == System.Net.HttpStatusCode.NotFound) return StiDbErrorCategory.ObjectNotFound;
-                if (code == System.Net.HttpStatusCode.TooManyRequests) return StiDbErrorCategory.Throttled;
+                if (code == (System.Net.HttpStatusCode)429) return StiDbErrorCategory.Throttled;
                 if (code == System.Net.HttpStatusCode.BadRequest)
                 {
                     // For 400, the message is Syntax if it contains "invalidQuery" or "syntax",
@@ -658,10 +658,10 @@ namespace Stimulsoft.Base.Exceptions
                             case System.Net.HttpStatusCode.RequestEntityTooLarge:
                                 cat = StiDbErrorCategory.ClientError;
                                 break;
-                            case System.Net.HttpStatusCode.Locked:
+                            case (System.Net.HttpStatusCode)423:
                                 cat = StiDbErrorCategory.ConstraintViolation;
                                 break;
-                            case System.Net.HttpStatusCode.TooManyRequests:
+                            case (System.Net.HttpStatusCode)429:
                                 cat = StiDbErrorCategory.Throttled;
                                 break;
                             // 449 has no named HttpStatusCode member, so it is matched through a
@@ -703,7 +703,7 @@ namespace Stimulsoft.Base.Exceptions
                 if (s == System.Net.HttpStatusCode.Forbidden) return StiDbErrorCategory.PermissionDenied;
                 if (s == System.Net.HttpStatusCode.NotFound) return StiDbErrorCategory.ObjectNotFound;
                 if (s == System.Net.HttpStatusCode.RequestTimeout) return StiDbErrorCategory.Timeout;
-                if (s == System.Net.HttpStatusCode.TooManyRequests) return StiDbErrorCategory.Throttled;
+                if (s == (System.Net.HttpStatusCode)429) return StiDbErrorCategory.Throttled;
                 // Statuses of 500 and above are ServerError, and anything else not listed above is
                 // ClientError.
                 if ((int)s.Value >= 500) return StiDbErrorCategory.ServerError;
@@ -1293,7 +1293,7 @@ namespace Stimulsoft.Base.Exceptions
                         return StiDbErrorCategory.ClientError;
                     case System.Net.HttpStatusCode.UnsupportedMediaType:
                         return StiDbErrorCategory.ClientError;
-                    case System.Net.HttpStatusCode.TooManyRequests:
+                    case (System.Net.HttpStatusCode)429:
                         return StiDbErrorCategory.Throttled;
                     case System.Net.HttpStatusCode.InternalServerError:
                         return StiDbErrorCategory.ServerError;

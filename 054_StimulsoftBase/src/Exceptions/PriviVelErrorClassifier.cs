@@ -1,4 +1,6 @@
-using Stimulsoft.Base.Exceptions.PriviVelAnalyzers;
+using System;
+using System.Collections.Generic;
+using static Stimulsoft.Base.Exceptions.PriviVelAnalyzers;
 
 namespace Stimulsoft.Base.Exceptions;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 namespace Stimulsoft.Base.Exceptions;
 
 public class StiDataAdapterNotFoundException : Exception

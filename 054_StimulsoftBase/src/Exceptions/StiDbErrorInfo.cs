@@ -1,3 +1,4 @@
+using System;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Base.Exceptions;

@@ -95,7 +95,7 @@ namespace Stimulsoft.Base.Functions
 
         private static void LoadFromString(string text)
         {
-            Assemblies = Json.JsonConvert.DeserializeObject<List<StiFunctionAssembly>>(text);
+            Assemblies = Newtonsoft.Json.JsonConvert.DeserializeObject<List<StiFunctionAssembly>>(text);
             // A JSON text of "null" deserializes to null and becomes an empty list.
             if (Assemblies == null) Assemblies = new List<StiFunctionAssembly>();
 
@@ -149,7 +149,7 @@ namespace Stimulsoft.Base.Functions
 
         private static string SaveToString()
         {
-            return Json.JsonConvert.SerializeObject(Assemblies, Json.Formatting.Indented);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(Assemblies, Newtonsoft.Json.Formatting.Indented);
         }
 
         public static void Save()

@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Forms;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Base.Gis

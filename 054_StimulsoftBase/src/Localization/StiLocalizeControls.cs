@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Collections;
 using System.Drawing.Drawing2D;
-using Stimulsoft.Controls;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Base.Localization
@@ -41,8 +41,8 @@ namespace Stimulsoft.Base.Localization
                     HatchStyle hatchStyle;
                     foreach (string name in names)
                     {
-                        hatchStyle = Stimulsoft.Controls.StiBrushes.HatchStyleFromName(name);
-                        Stimulsoft.Controls.StiBrushes.LocalizedHatchStyles[hatchStyle] = manager.GetValue("PropertyHatchStyle", name);
+                        hatchStyle = StiBrushes.HatchStyleFromName(name);
+                        StiBrushes.LocalizedHatchStyles[hatchStyle] = manager.GetValue("PropertyHatchStyle", name);
                     }
                 }
 
@@ -57,11 +57,11 @@ namespace Stimulsoft.Base.Localization
                     // Falls back to the literal "Color" when the loaded file has no such entry.
                     if (str == null)
                     {
-                        Stimulsoft.Controls.StiColors.ColorName = "Color";
+                        StiColors.ColorName = "Color";
                     }
                     else
                     {
-                        Stimulsoft.Controls.StiColors.ColorName = manager.GetValue("FormColorBoxPopup", "Color");
+                        StiColors.ColorName = manager.GetValue("FormColorBoxPopup", "Color");
                     }
 
                     names = manager.GetKeys("FormColorBoxPopup");
@@ -75,19 +75,19 @@ namespace Stimulsoft.Base.Localization
                             switch (name)
                             {
                                 case "Web":
-                                    Stimulsoft.Controls.StiColors.WebStr = str2;
+                                    StiColors.WebStr = str2;
                                     break;
 
                                 case "System":
-                                    Stimulsoft.Controls.StiColors.SystemStr = str2;
+                                    StiColors.SystemStr = str2;
                                     break;
 
                                 case "Custom":
-                                    Stimulsoft.Controls.StiColors.CustomStr = str2;
+                                    StiColors.CustomStr = str2;
                                     break;
 
                                 case "Other":
-                                    Stimulsoft.Controls.StiColors.OtherStr = str2;
+                                    StiColors.OtherStr = str2;
                                     break;
                             }
 

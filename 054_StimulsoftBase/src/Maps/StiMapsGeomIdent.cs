@@ -3,7 +3,7 @@ namespace Stimulsoft.Base.Maps
 	/// <summary>
 	/// Serialized by member name, so renaming a member breaks existing JSON.
 	/// </summary>
-	[Stimulsoft.Base.Json.JsonConverter(typeof(Stimulsoft.Base.Json.Converters.StringEnumConverter))]
+	[Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
 	public enum StiMapsGeomIdent : int
 	{
 		MoveTo = 1,

@@ -1,5 +1,5 @@
 using System;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Base.Wizards
 {

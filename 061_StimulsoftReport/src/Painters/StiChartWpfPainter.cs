@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Chart;

@@ -12,7 +12,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Components.TextFormats;
 using FormattedText = System.Windows.Media.FormattedText;

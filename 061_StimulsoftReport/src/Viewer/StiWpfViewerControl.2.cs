@@ -28,7 +28,7 @@ using Stimulsoft.Controls.Wpf.StyleHelper;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Messages;
 using Stimulsoft.Report.Export.Config;

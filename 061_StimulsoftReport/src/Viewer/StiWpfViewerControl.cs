@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Viewer;

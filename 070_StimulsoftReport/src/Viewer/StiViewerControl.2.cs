@@ -25,7 +25,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.Print;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Export.Cache;

@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json.Serialization;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.SL;

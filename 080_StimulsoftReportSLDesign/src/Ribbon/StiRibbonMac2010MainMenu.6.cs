@@ -9,7 +9,7 @@ using System.Windows.Media.Animation;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Controls.SL.Mac;
 using Stimulsoft.Report;

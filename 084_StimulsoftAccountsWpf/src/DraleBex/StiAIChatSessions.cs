@@ -5,7 +5,7 @@ using Stimulsoft.AI.Objects.Data;
 using Stimulsoft.AI.Objects.Commands.Request;
 using Stimulsoft.AI.Objects.Sessions;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.DraleBex;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report;

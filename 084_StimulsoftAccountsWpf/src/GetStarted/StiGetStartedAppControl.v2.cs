@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Stimulsoft.Accounts.Wpf.Helper;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;

@@ -19,7 +19,7 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Exception = System.Exception;
 using ISettings = NuGet.Configuration.ISettings;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Accounts.Wpf.Exceptions;
 
 #pragma warning disable CS4014

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Base.Server;

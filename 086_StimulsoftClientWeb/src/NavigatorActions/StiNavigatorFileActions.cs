@@ -11,7 +11,7 @@ namespace Stimulsoft.Client.Web.NavigatorActions
     using System.Web.SessionState;
     using System.Windows.Media.Imaging;
     using Stimulsoft.Base;
-    using Stimulsoft.Base.Json;
+    using Newtonsoft.Json;
     using Stimulsoft.Client.Web.Helper;
     using Stimulsoft.Report;
     using Stimulsoft.Report.SaveLoad;

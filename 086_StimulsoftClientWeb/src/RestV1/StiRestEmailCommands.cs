@@ -1,7 +1,7 @@
 using Stimulsoft.Server.Objects;
 using System.Linq;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server;
 
 #region StiRestEmailCommands

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;

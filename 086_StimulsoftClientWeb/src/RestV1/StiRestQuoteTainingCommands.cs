@@ -1,6 +1,6 @@
 using System.Web;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
 

@@ -1,7 +1,7 @@
 namespace Stimulsoft.Client.Web.RestV1
 {
     using Stimulsoft.Base;
-    using Stimulsoft.Base.Json;
+    using Newtonsoft.Json;
     using Stimulsoft.Server;
     using Stimulsoft.Server.Objects;
     using Stimulsoft.Server.Objects.StiRoleCommands;

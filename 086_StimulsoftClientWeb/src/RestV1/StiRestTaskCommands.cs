@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
 

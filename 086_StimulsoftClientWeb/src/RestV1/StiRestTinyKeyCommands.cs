@@ -1,6 +1,6 @@
 namespace Stimulsoft.Client.Web.RestV1
 {
-    using Stimulsoft.Base.Json;
+    using Newtonsoft.Json;
     using Stimulsoft.Server;
     using Stimulsoft.Server.Objects;
     using Stimulsoft.Server.Objects.StiTinyKeyCommands;

@@ -4,7 +4,6 @@ using System.Data;
 using Stimulsoft.Data.Parsers;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Comparers;
-using Stimulsoft.System.Data;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Data.Engine

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Stimulsoft.System.Data;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Data.Engine
 {

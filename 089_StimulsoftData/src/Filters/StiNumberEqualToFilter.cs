@@ -1,3 +1,5 @@
+using Stimulsoft.Base.Analysis;
+
 namespace Stimulsoft.Data.Filters
 {
     public class StiNumberEqualToFilter : StiFilter

@@ -6,7 +6,7 @@ using Avalonia.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Events;
 using Avalonia.Interactivity;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Avalonia.Media.Imaging;
 using Avalonia.Platform.Storage;

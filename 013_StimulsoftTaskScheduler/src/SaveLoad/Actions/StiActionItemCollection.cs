@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.TaskScheduler.SaveLoad.Helpers;
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Report;

@@ -8,7 +8,7 @@ using System;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Chart;
 
 namespace Stimulsoft.Report.Chart.Design

@@ -29,7 +29,7 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Editors;
 using Stimulsoft.Report.Chart.Editors.Collections;
 using Stimulsoft.Report.Components.ShapeTypes;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Dialogs.ContextPropertyEditor;
 using Stimulsoft.Report.Components.TextFormats;

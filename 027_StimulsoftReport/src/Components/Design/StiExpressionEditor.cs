@@ -10,7 +10,7 @@ using System.Linq;
 
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Drawing;

@@ -2,7 +2,7 @@
 
 using System.Windows.Forms;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;

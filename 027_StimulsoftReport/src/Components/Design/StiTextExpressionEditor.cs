@@ -9,7 +9,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Json;
 using Stimulsoft.Report.Components.ShapeTypes;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base;

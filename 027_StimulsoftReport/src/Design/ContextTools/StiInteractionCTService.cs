@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Controls;

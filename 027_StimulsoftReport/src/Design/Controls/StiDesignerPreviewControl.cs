@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;

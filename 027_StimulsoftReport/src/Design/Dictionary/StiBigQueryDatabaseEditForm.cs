@@ -7,8 +7,8 @@ using Stimulsoft.Report.Help;
 using System;
 using System.ComponentModel;
 using System.Text;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System.IO;
 using System.Windows.Forms;
 

@@ -8,7 +8,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.AppsDatabase;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report;

@@ -22,7 +22,7 @@ using Stimulsoft.Report.Design.Intellisense;
 using Stimulsoft.Report.Design.Windows.Internal;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.CodeDom.Compiler;
 using Stimulsoft.Base.DraleBex;
 using Stimulsoft.Report.Helpers;

@@ -51,7 +51,7 @@ using Stimulsoft.Report.Json.Converters;
 using Stimulsoft.Base.Controls;
 using System.Text.Json;
 using Stimulsoft.Report.Changes;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Json;
 using System.Security.Cryptography;
 using Stimulsoft.Base.Drawing;

@@ -9,8 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Dictionary;
@@ -598,7 +598,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         {
             if (ds == null) return null;
 
-            var json = JsonConvert.SerializeObject(ds, Stimulsoft.Base.Json.Formatting.Indented);
+            var json = JsonConvert.SerializeObject(ds, Newtonsoft.Json.Formatting.Indented);
 
             return StiBytesToStringConverter.ConvertStringToBytes(json);
         }

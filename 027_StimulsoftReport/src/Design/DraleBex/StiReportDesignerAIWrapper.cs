@@ -3,8 +3,8 @@ namespace Stimulsoft.Report.Design.DraleBex;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.DraleBex;
 using Stimulsoft.Report.DraleBex;
 

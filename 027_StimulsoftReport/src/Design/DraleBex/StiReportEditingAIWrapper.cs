@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Threading;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.DraleBex;

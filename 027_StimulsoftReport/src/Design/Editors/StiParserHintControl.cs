@@ -1,8 +1,8 @@
 using System;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Parser;
 using Stimulsoft.Base.DraleBex;

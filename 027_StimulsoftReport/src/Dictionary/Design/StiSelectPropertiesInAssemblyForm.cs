@@ -16,7 +16,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Controls;
 
 namespace Stimulsoft.Report.Dictionary.Design

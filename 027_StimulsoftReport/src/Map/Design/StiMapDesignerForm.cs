@@ -7,7 +7,7 @@ using System.Windows.Threading;
 using System.Windows;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Data;
 using Stimulsoft.Controls;

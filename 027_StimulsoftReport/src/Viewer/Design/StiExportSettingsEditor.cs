@@ -2,7 +2,7 @@ using System;
 using Stimulsoft.Report.Design.Panels;
 using System.Drawing.Design;
 using System.ComponentModel;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.Viewer.Design
 {

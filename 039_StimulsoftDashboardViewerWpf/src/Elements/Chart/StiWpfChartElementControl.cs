@@ -1,7 +1,7 @@
 #region Using
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.DatePicker;

@@ -3,8 +3,8 @@
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Drawing.Wpf;

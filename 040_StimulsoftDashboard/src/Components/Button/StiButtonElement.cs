@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;

@@ -5,7 +5,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Helpers;
 using System;

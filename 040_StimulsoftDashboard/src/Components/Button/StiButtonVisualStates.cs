@@ -1,7 +1,7 @@
 using System;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Button.Design;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.ComponentModel;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;

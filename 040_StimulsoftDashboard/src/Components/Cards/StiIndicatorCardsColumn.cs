@@ -3,7 +3,7 @@ using System.Drawing;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 

@@ -6,7 +6,7 @@ using Stimulsoft.System.Drawing.Design;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base.Localization;

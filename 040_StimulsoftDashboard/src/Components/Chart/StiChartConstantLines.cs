@@ -6,7 +6,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.System.Drawing.Design;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dashboard;
 

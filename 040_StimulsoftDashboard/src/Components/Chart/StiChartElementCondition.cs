@@ -6,7 +6,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Chart;

@@ -6,8 +6,8 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Chart

@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dashboard;

@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Report.Dashboard;
 using System;
 using System.Linq.Expressions;

@@ -5,8 +5,8 @@ using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base;
 

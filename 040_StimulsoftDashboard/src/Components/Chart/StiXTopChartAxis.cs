@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -11,7 +11,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     public class StiXTopChartAxis : StiXChartAxis
     {
         #region Methods
-        public override Stimulsoft.Base.Json.Linq.JObject SaveToJsonObject(Stimulsoft.Base.StiJsonSaveMode mode)
+        public override Newtonsoft.Json.Linq.JObject SaveToJsonObject(Stimulsoft.Base.StiJsonSaveMode mode)
         {
             var jObject = base.SaveToJsonObject(mode);
 

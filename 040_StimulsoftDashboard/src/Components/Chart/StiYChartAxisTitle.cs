@@ -1,5 +1,5 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -21,7 +21,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
             return jObject;
         }
 
-        public override void LoadFromJsonObject(Stimulsoft.Base.Json.Linq.JObject jObject)
+        public override void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             base.LoadFromJsonObject(jObject);
 

@@ -10,7 +10,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     {
         #region Properties
         [Browsable(false)]
-        [Stimulsoft.Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         public override string LocalizedName => "Y" + Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Value");
 
         [Browsable(false)]

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

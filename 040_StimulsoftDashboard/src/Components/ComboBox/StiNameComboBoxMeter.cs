@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using System.ComponentModel;
 
 namespace Stimulsoft.Dashboard.Components.ComboBox

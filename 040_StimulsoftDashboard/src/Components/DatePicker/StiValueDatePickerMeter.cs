@@ -6,7 +6,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Meters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 

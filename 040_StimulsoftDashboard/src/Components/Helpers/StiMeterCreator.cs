@@ -19,7 +19,7 @@ using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Components.Text;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Dashboard.Components.Helpers
 {

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
-using Stimulsoft.Base.Json;
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Dashboard.Components.Helpers
 {
     internal class StiMeterJsonConverter : CustomCreationConverter<StiMeter>
     {
-        public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, Stimulsoft.Base.Json.JsonSerializer serializer)
+        public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
             if (reader.TokenType == JsonToken.Null)
             {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Dashboard.Components.Helpers
 {

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;

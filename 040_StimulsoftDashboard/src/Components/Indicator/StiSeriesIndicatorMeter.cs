@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Meters;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Dashboard.Components.Indicator

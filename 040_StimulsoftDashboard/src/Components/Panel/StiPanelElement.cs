@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Meters;

@@ -1,12 +1,12 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Annotations;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;

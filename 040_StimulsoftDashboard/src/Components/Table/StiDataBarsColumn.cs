@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -13,9 +13,9 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.System.Drawing.Design;
 
 #region Usings for serialization.
-using Stimulsoft.Base.Json.Converters;
+using Newtonsoft.Json.Converters;
 
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Dashboard.Components.Table

@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -11,8 +11,8 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components.TextFormats;
 
 #region Usings for serialization.
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Dashboard.Components.Table

@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base;
@@ -10,8 +10,8 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
 
 #region Usings for serialization.
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Dashboard.Components.Table

@@ -9,8 +9,8 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components.TextFormats;
 
 #region Usings for serialization.
-using Stimulsoft.Base.Json.Converters;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json;
 #endregion
 
 namespace Stimulsoft.Dashboard.Components.Table

@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Dashboard.Components.Image.Design;

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Services;

@@ -80,7 +80,7 @@ namespace Stimulsoft.Base.Drawing.Design
 
 			// The form is looked up by name at run time, so this assembly needs no reference to
 			// the one that holds it.
-			Type formType = Base.Serializing.StiTypeFinder.GetType("Stimulsoft.Controls.StiColorBoxPopupForm");
+			Type formType = Base.StiTypeFinder.GetType("Stimulsoft.Controls.StiColorBoxPopupForm");
 
             this.ColorBoxPopupForm = System.Activator.CreateInstance(formType,  new object[]{color, edSvc}) as System.Windows.Forms.Form;
 			edSvc.DropDownControl(ColorBoxPopupForm);

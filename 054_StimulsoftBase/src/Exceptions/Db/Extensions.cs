@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Stimulsoft.Base.Exceptions.Db;
 
 public static class Extensions

@@ -1,4 +1,3 @@
-using Stimulsoft.Base.Font;
 using Stimulsoft.Base.Localization;
 using System.Drawing;
 

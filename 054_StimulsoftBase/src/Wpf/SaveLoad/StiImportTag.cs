@@ -5,7 +5,7 @@ namespace Stimulsoft.Base.Wpf.SaveLoad
         #region Properties
         public string Text { get; set; }
         
-        public Base.Localization.StiRibbon22ImportType Tag { get; set; }
+        public StiRibbon22ImportType Tag { get; set; }
         #endregion
 
         #region Methods

@@ -9,7 +9,7 @@ using Google.Apis.Upload;
 using Google.Apis.Util.Store;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Server.Objects;

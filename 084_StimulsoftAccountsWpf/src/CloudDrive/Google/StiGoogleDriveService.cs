@@ -10,7 +10,7 @@ using Google.Apis.Util.Store;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Accounts.Wpf.Authorization.Social;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Server.Objects;
@@ -97,7 +97,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                 using (StreamReader stream = new StreamReader(response.GetResponseStream()))
                 {
                     string content = stream.ReadToEnd();
-                    var values = Stimulsoft.Base.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
+                    var values = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
                     return values["email"];
                 }
             }

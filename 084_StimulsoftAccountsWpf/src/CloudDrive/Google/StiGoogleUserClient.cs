@@ -1,4 +1,4 @@
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -32,7 +32,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                 using (StreamReader stream = new StreamReader(response.GetResponseStream()))
                 {
                     string content = stream.ReadToEnd();
-                    var values = Stimulsoft.Base.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
+                    var values = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
                     return values["email"];
                 }
             }

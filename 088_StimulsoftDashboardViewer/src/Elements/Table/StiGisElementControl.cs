@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Xml.Serialization;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Data;
 using Stimulsoft.Dashboard.Components;

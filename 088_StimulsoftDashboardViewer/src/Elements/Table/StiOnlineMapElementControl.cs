@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Engine;

@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.Design.Dictionary.OAuth
                 {
                     client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
                     var response = client.UploadString(this.tokenUrl, postString);
-                    dynamic json = Stimulsoft.Base.Json.Linq.JObject.Parse(response);
+                    dynamic json = Newtonsoft.Json.Linq.JObject.Parse(response);
                     // Both checks can pass. If a response holds a token and an error, Cancel wins
                     // because it is set last.
                     if (json.access_token != null)

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Linq;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;

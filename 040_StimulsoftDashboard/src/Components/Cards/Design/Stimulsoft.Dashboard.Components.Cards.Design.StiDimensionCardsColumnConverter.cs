@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;

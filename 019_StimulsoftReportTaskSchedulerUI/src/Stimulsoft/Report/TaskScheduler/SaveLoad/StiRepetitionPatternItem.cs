@@ -1,5 +1,5 @@
 using System;
-using Stimulsoft.Base.Json.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Report.TaskScheduler.SaveLoad
 {

@@ -1,5 +1,5 @@
-using Stimulsoft.Base.Json.Linq;
-using Stimulsoft.Base.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
 namespace Stimulsoft.Base.Drawing.Design
 {
     internal class StiPopupConsts

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Drawing.Design
+{
+    /// <summary>
+    /// Shows brushes of properties which can also take an expression.
+    /// </summary>
+    public class StiExpressionBrushConverter : StiBrushConverter
+    {
+    }
+}

@@ -1,0 +1,70 @@
+using System.Drawing;
+
+namespace Stimulsoft.Base.Drawing
+{
+    /// <summary>
+    /// Makes copies of fonts with another name, size or style.
+    /// </summary>
+    public static class StiFontUtils
+    {
+        #region Methods
+        /// <summary>
+        /// Returns the style if the font family supports it; otherwise the first of regular, bold,
+        /// italic and bold italic which the family supports.
+        /// </summary>
+        public static FontStyle CorrectStyle(string fontName, FontStyle style)
+        {
+            using (var family = new FontFamily(fontName))
+            {
+                if (family.IsStyleAvailable(style))
+                    return style;
+
+                foreach (var candidate in new[] { FontStyle.Regular, FontStyle.Bold, FontStyle.Italic, FontStyle.Bold | FontStyle.Italic })
+                {
+                    if (family.IsStyleAvailable(candidate | (style & (FontStyle.Underline | FontStyle.Strikeout))))
+                        return candidate | (style & (FontStyle.Underline | FontStyle.Strikeout));
+                }
+            }
+
+            return style;
+        }
+
+        public static Font ChangeFontName(Font font, string fontName)
+        {
+            return new Font(fontName, font.Size, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+        }
+
+        /// <summary>
+        /// Returns the font with the size; sizes below 1 are drawn as 1.
+        /// </summary>
+        public static Font ChangeFontSize(Font font, float fontSize)
+        {
+            if (fontSize < 1)
+                fontSize = 1;
+
+            return new Font(font.FontFamily, fontSize, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+        }
+
+        public static Font ChangeFontStyleBold(Font font, bool bold)
+        {
+            return ChangeFontStyle(font, FontStyle.Bold, bold);
+        }
+
+        public static Font ChangeFontStyleItalic(Font font, bool italic)
+        {
+            return ChangeFontStyle(font, FontStyle.Italic, italic);
+        }
+
+        public static Font ChangeFontStyleUnderline(Font font, bool underline)
+        {
+            return ChangeFontStyle(font, FontStyle.Underline, underline);
+        }
+
+        private static Font ChangeFontStyle(Font font, FontStyle flag, bool value)
+        {
+            var style = value ? font.Style | flag : font.Style & ~flag;
+            return new Font(font.FontFamily, font.Size, style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+        }
+        #endregion
+    }
+}

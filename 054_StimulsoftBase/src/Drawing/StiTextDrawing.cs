@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+
+namespace Stimulsoft.Base.Drawing
+{
+    /// <summary>
+    /// Draws and measures text in rectangles of double coordinates, optionally rotated.
+    /// </summary>
+    public static class StiTextDrawing
+    {
+        #region Methods.Draw
+        public static void DrawString(Graphics g, string text, Font font, Color color, RectangleD rect, StringFormat sf)
+        {
+            if (color.A == 0)
+                return;
+
+            using (var brush = new SolidBrush(color))
+                DrawString(g, text, font, brush, rect, sf);
+        }
+
+        /// <summary>
+        /// Draws the text in the rectangle; a non-zero angle (degrees, counterclockwise) turns the text
+        /// around the center of the rectangle, laid out in the rectangle turned the same way.
+        /// </summary>
+        public static void DrawString(Graphics g, string text, Font font, Brush brush, RectangleD rect, StringFormat sf, float angle = 0)
+        {
+            if (string.IsNullOrEmpty(text))
+                return;
+
+            if (angle == 0)
+            {
+                g.DrawString(text, font, brush, rect.ToRectangleF(), sf);
+                return;
+            }
+
+            var state = g.Save();
+            try
+            {
+                var centerX = (float)(rect.X + rect.Width / 2);
+                var centerY = (float)(rect.Y + rect.Height / 2);
+
+                g.TranslateTransform(centerX, centerY);
+                g.RotateTransform(-angle);
+
+                // At 90 and 270 degrees the text runs along the height of the rectangle.
+                var sin = Math.Abs(Math.Sin(angle * Math.PI / 180));
+                var width = (float)(rect.Width * (1 - sin) + rect.Height * sin);
+                var height = (float)(rect.Height * (1 - sin) + rect.Width * sin);
+
+                g.DrawString(text, font, brush, new RectangleF(-width / 2, -height / 2, width, height), sf);
+            }
+            finally
+            {
+                g.Restore(state);
+            }
+        }
+        #endregion
+
+        #region Methods.Measure
+        public static SizeF MeasureString(Graphics g, string text, Font font)
+        {
+            return g.MeasureString(text ?? string.Empty, font);
+        }
+
+        /// <summary>
+        /// Returns the size of the text laid out in the width with the text options (word wrap,
+        /// direction, trimming, line limit, angle).
+        /// </summary>
+        public static SizeD MeasureString(Graphics g, string text, Font font, double width, StiTextOptions textOptions, 
+            StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment, bool antialiasing)
+        {
+            using (var sf = GetStringFormat(textOptions, horAlignment, vertAlignment))
+            {
+                var wrapWidth = textOptions != null && textOptions.WordWrap ? (int)Math.Max(1, width) : int.MaxValue;
+                var size = g.MeasureString(text ?? string.Empty, font, wrapWidth, sf);
+
+                var angle = textOptions?.Angle ?? 0;
+                if (angle == 0)
+                    return new SizeD(size.Width, size.Height);
+
+                var radians = angle * Math.PI / 180;
+                var cos = Math.Abs(Math.Cos(radians));
+                var sin = Math.Abs(Math.Sin(radians));
+
+                return new SizeD(size.Width * cos + size.Height * sin, size.Width * sin + size.Height * cos);
+            }
+        }
+        #endregion
+
+        #region Methods.Helpers
+        private static StringFormat GetStringFormat(StiTextOptions textOptions, StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment)
+        {
+            var sf = new StringFormat();
+
+            switch (horAlignment)
+            {
+                case StiTextHorAlignment.Center:
+                    sf.Alignment = StringAlignment.Center;
+                    break;
+
+                case StiTextHorAlignment.Right:
+                    sf.Alignment = StringAlignment.Far;
+                    break;
+
+                default:
+                    sf.Alignment = StringAlignment.Near;
+                    break;
+            }
+
+            switch (vertAlignment)
+            {
+                case StiVertAlignment.Center:
+                    sf.LineAlignment = StringAlignment.Center;
+                    break;
+
+                case StiVertAlignment.Bottom:
+                    sf.LineAlignment = StringAlignment.Far;
+                    break;
+
+                default:
+                    sf.LineAlignment = StringAlignment.Near;
+                    break;
+            }
+
+            if (textOptions != null)
+            {
+                if (!textOptions.WordWrap)
+                    sf.FormatFlags |= StringFormatFlags.NoWrap;
+
+                if (textOptions.LineLimit)
+                    sf.FormatFlags |= StringFormatFlags.LineLimit;
+
+                if (textOptions.RightToLeft)
+                    sf.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+
+                sf.Trimming = textOptions.Trimming;
+                sf.HotkeyPrefix = textOptions.HotkeyPrefix;
+            }
+
+            return sf;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace Stimulsoft.Base.Serializing
+{
+    /// <summary>
+    /// Turns the values of serialized properties into text and back, through the type converter
+    /// of each value's type and the invariant culture. Products derive from it to write their own
+    /// types in their own way.
+    /// </summary>
+    public class StiObjectStringConverter
+    {
+        #region Methods
+        /// <summary>
+        /// Returns the text of the value; null gives null.
+        /// </summary>
+        public virtual string ObjectToString(object obj)
+        {
+            if (obj == null) return null;
+
+            var text = obj as string;
+            if (text != null) return text;
+
+            if (obj is Type) return ((Type)obj).AssemblyQualifiedName;
+
+            if (obj is byte[]) return Convert.ToBase64String((byte[])obj);
+
+            var converter = TypeDescriptor.GetConverter(obj);
+            if (converter != null && converter.CanConvertTo(typeof(string)))
+                return converter.ConvertToInvariantString(obj);
+
+            return obj.ToString();
+        }
+
+        /// <summary>
+        /// Returns a value of the given type read from the text.
+        /// </summary>
+        public virtual object StringToObject(string str, Type type)
+        {
+            if (type == typeof(string) || type == typeof(object)) return str;
+            if (str == null) return null;
+
+            var underlyingType = Nullable.GetUnderlyingType(type);
+            if (underlyingType != null)
+            {
+                if (str.Length == 0) return null;
+                type = underlyingType;
+            }
+
+            if (type == typeof(Type)) return StiTypeFinder.GetType(str);
+
+            if (type == typeof(byte[])) return Convert.FromBase64String(str);
+
+            if (type.IsEnum) return Enum.Parse(type, str);
+
+            var converter = TypeDescriptor.GetConverter(type);
+            if (converter != null && converter.CanConvertFrom(typeof(string)))
+                return converter.ConvertFromInvariantString(str);
+
+            return Convert.ChangeType(str, type, CultureInfo.InvariantCulture);
+        }
+        #endregion
+    }
+}

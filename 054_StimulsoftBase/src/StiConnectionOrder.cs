@@ -1,0 +1,16 @@
+namespace Stimulsoft.Base
+{
+    /// <summary>
+    /// Position of a connector in the lists of connections: lower values are shown first.
+    /// </summary>
+    public enum StiConnectionOrder
+    {
+        Unknown = 0,
+        MsSqlDataSource = 10,
+        MySqlDataSource = 20,
+        MariaDbDataSource = 25,
+        PostgreSqlDataSource = 30,
+        AmazonRedshiftDataSource = 35,
+        DuckDbDataSource = 40
+    }
+}

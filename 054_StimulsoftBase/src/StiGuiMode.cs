@@ -1,0 +1,11 @@
+namespace Stimulsoft.Base
+{
+    /// <summary>
+    /// The user interface for which painters and designers are looked up.
+    /// </summary>
+    public enum StiGuiMode
+    {
+        Gdi,
+        Wpf
+    }
+}

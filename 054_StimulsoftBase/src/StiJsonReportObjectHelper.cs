@@ -1,0 +1,368 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Base
+{
+    /// <summary>
+    /// Writes the properties of report objects into JSON objects (the AddProperty extensions, which
+    /// leave out a value equal to its default) and reads them back (the Deserialize methods).
+    /// </summary>
+    public static class StiJsonReportObjectHelper
+    {
+        #region class Serialize
+        public static class Serialize
+        {
+            /// <summary>
+            /// Writes the items under the keys "0", "1"…; an empty list gives null unless
+            /// skipEmpty is false.
+            /// </summary>
+            public static JObject JObjectCollection(IEnumerable items, StiJsonSaveMode mode, bool skipEmpty = true)
+            {
+                var jObject = new JObject();
+                var index = 0;
+                foreach (var item in items ?? new object[0])
+                {
+                    var itemObject = (item as IStiJsonReportObject)?.SaveToJsonObject(mode);
+                    if (itemObject != null)
+                        jObject.Add(index.ToString(CultureInfo.InvariantCulture), itemObject);
+                    index++;
+                }
+                return jObject.Count == 0 && skipEmpty ? null : jObject;
+            }
+        }
+
+        public static JObject JObjectCollection(this IEnumerable items, StiJsonSaveMode mode)
+        {
+            return Serialize.JObjectCollection(items, mode);
+        }
+        #endregion
+
+        #region Methods.AddProperty
+        /// <summary>
+        /// Adds the object; null, and an empty object while skipEmpty is true, are left out.
+        /// </summary>
+        public static JObject AddPropertyJObject(this JObject jObject, string name, JObject value, bool skipEmpty = true)
+        {
+            if (value != null && (value.Count > 0 || !skipEmpty)) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyString(this JObject jObject, string name, string value)
+        {
+            jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyString(this JObject jObject, string name, string value, string defaultValue)
+        {
+            if (value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyStringNullOrEmpty(this JObject jObject, string name, string value)
+        {
+            if (!string.IsNullOrEmpty(value)) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyStringIfNotNull(this JObject jObject, string name, string value)
+        {
+            if (value != null) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyStringIfNotEmpty(this JObject jObject, string name, string value)
+        {
+            return jObject.AddPropertyStringNullOrEmpty(name, value);
+        }
+
+        public static JObject AddPropertyIdent(this JObject jObject, string name, string value)
+        {
+            jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyBool(this JObject jObject, string name, bool value, bool defaultValue = false)
+        {
+            if (value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyInt(this JObject jObject, string name, int value, int defaultValue = 0)
+        {
+            if (value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyFloat(this JObject jObject, string name, float value, float defaultValue = 0f)
+        {
+            if (value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyDouble(this JObject jObject, string name, double value, double defaultValue = 0d)
+        {
+            if (value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
+        public static JObject AddPropertyEnum(this JObject jObject, string name, Enum value)
+        {
+            jObject.Add(name, value.ToString());
+            return jObject;
+        }
+
+        public static JObject AddPropertyEnum(this JObject jObject, string name, Enum value, Enum defaultValue)
+        {
+            if (!Equals(value, defaultValue)) jObject.Add(name, value.ToString());
+            return jObject;
+        }
+
+        public static JObject AddPropertyColor(this JObject jObject, string name, Color value, Color defaultValue)
+        {
+            if (value.ToArgb() != defaultValue.ToArgb() || value.IsEmpty != defaultValue.IsEmpty)
+                jObject.Add(name, ColorToString(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyDateTime(this JObject jObject, string name, DateTime value)
+        {
+            jObject.Add(name, value.ToString("o", CultureInfo.InvariantCulture));
+            return jObject;
+        }
+
+        public static JObject AddPropertyTimeSpan(this JObject jObject, string name, TimeSpan value)
+        {
+            if (value != TimeSpan.Zero) jObject.Add(name, value.ToString("c", CultureInfo.InvariantCulture));
+            return jObject;
+        }
+
+        public static JObject AddPropertyStringArray(this JObject jObject, string name, string[] value)
+        {
+            if (value != null && value.Length > 0) jObject.Add(name, new JArray(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyListString(this JObject jObject, string name, IEnumerable<string> value)
+        {
+            if (value != null && value.Any()) jObject.Add(name, new JArray(value.ToArray()));
+            return jObject;
+        }
+
+        public static JObject AddPropertyIntArray(this JObject jObject, string name, int[] value)
+        {
+            if (value != null && value.Length > 0) jObject.Add(name, new JArray(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyArrayColor(this JObject jObject, string name, Color[] value)
+        {
+            if (value != null && value.Length > 0) jObject.Add(name, new JArray(value.Select(ColorToString).ToArray()));
+            return jObject;
+        }
+
+        public static JObject AddPropertyByteArray(this JObject jObject, string name, byte[] value)
+        {
+            if (value != null && value.Length > 0) jObject.Add(name, Convert.ToBase64String(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyRectangleD(this JObject jObject, string name, RectangleD value)
+        {
+            jObject.Add(name, string.Join(",", new[] { value.X, value.Y, value.Width, value.Height }.Select(v => v.ToString(CultureInfo.InvariantCulture))));
+            return jObject;
+        }
+
+        public static JObject AddPropertyFont(this JObject jObject, string name, Font value)
+        {
+            if (value != null)
+                jObject.Add(name, string.Join(";", value.Name, value.Size.ToString(CultureInfo.InvariantCulture), value.Style.ToString(), value.Unit.ToString()));
+            return jObject;
+        }
+
+        public static JObject AddPropertyBrush(this JObject jObject, string name, StiBrush value)
+        {
+            if (value != null) jObject.Add(name, JObject.FromObject(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyBorder(this JObject jObject, string name, StiSimpleBorder value)
+        {
+            if (value != null && !value.IsDefault) jObject.Add(name, JObject.FromObject(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyBorder(this JObject jObject, string name, StiBorder value)
+        {
+            if (value != null) jObject.Add(name, JObject.FromObject(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyCornerRadius(this JObject jObject, string name, StiCornerRadius value)
+        {
+            if (value != null && !value.IsDefault) jObject.Add(name, JObject.FromObject(value));
+            return jObject;
+        }
+
+        public static JObject AddPropertyShadow(this JObject jObject, string name, StiSimpleShadow value)
+        {
+            if (value != null && !value.IsDefault) jObject.Add(name, JObject.FromObject(value));
+            return jObject;
+        }
+        #endregion
+
+        #region Methods.Deserialize
+        public static string DeserializeString(JProperty property)
+        {
+            return property.Value.Type == JTokenType.Null ? null : property.Value.ToObject<string>();
+        }
+
+        public static bool DeserializeBool(JProperty property)
+        {
+            return property.Value.ToObject<bool>();
+        }
+
+        public static int DeserializeInt(JProperty property)
+        {
+            return property.Value.ToObject<int>();
+        }
+
+        public static float DeserializeFloat(JProperty property)
+        {
+            return property.Value.ToObject<float>();
+        }
+
+        public static double DeserializeDouble(JProperty property)
+        {
+            return property.Value.ToObject<double>();
+        }
+
+        public static decimal DeserializeDecimal(JProperty property)
+        {
+            return property.Value.ToObject<decimal>();
+        }
+
+        public static T DeserializeEnum<T>(JProperty property) where T : struct
+        {
+            return (T)Enum.Parse(typeof(T), property.Value.ToObject<string>(), true);
+        }
+
+        public static Color DeserializeColor(JProperty property)
+        {
+            return StringToColor(property.Value.ToObject<string>());
+        }
+
+        public static Color[] DeserializeArrayColor(JProperty property)
+        {
+            return property.Value.Select(t => StringToColor(t.ToObject<string>())).ToArray();
+        }
+
+        public static DateTime DeserializeDateTime(JProperty property)
+        {
+            if (property.Value.Type == JTokenType.Date) return property.Value.ToObject<DateTime>();
+            return DateTime.Parse(property.Value.ToObject<string>(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+        }
+
+        public static TimeSpan DeserializeTimeSpan(JProperty property)
+        {
+            return TimeSpan.Parse(property.Value.ToObject<string>(), CultureInfo.InvariantCulture);
+        }
+
+        public static string[] DeserializeStringArray(JProperty property)
+        {
+            return property.Value.Select(t => t.ToObject<string>()).ToArray();
+        }
+
+        public static List<string> DeserializeListString(JProperty property)
+        {
+            return property.Value.Select(t => t.ToObject<string>()).ToList();
+        }
+
+        public static int[] DeserializeIntArray(JProperty property)
+        {
+            return property.Value.Select(t => t.ToObject<int>()).ToArray();
+        }
+
+        public static byte[] DeserializeByteArray(JProperty property)
+        {
+            return Convert.FromBase64String(property.Value.ToObject<string>());
+        }
+
+        public static RectangleD DeserializeRectangleD(JProperty property)
+        {
+            var values = property.Value.ToObject<string>().Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            return new RectangleD(values[0], values[1], values[2], values[3]);
+        }
+
+        /// <summary>
+        /// Reads a font written by AddPropertyFont; parts that are missing are taken from the
+        /// default font.
+        /// </summary>
+        public static Font DeserializeFont(JProperty property, Font defaultFont)
+        {
+            var parts = property.Value.ToObject<string>().Split(';');
+            var name = parts.Length > 0 && parts[0].Length > 0 ? parts[0] : defaultFont?.Name ?? "Arial";
+            var size = parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : defaultFont?.Size ?? 8f;
+            var style = parts.Length > 2 ? (FontStyle)Enum.Parse(typeof(FontStyle), parts[2]) : defaultFont?.Style ?? FontStyle.Regular;
+            var unit = parts.Length > 3 ? (GraphicsUnit)Enum.Parse(typeof(GraphicsUnit), parts[3]) : defaultFont?.Unit ?? GraphicsUnit.Point;
+            return new Font(name, size, style, unit);
+        }
+
+        public static StiBrush DeserializeBrush(JProperty property)
+        {
+            return property.Value.Type == JTokenType.Null ? null : JsonConvert.DeserializeObject<StiBrush>(property.Value.ToString());
+        }
+
+        public static StiSimpleBorder DeserializeSimpleBorder(JProperty property)
+        {
+            return property.Value.ToObject<StiSimpleBorder>();
+        }
+
+        public static StiBorder DeserializeBorder(JProperty property)
+        {
+            return property.Value.ToObject<StiBorder>();
+        }
+
+        public static StiCornerRadius DeserializeCornerRadius(JProperty property)
+        {
+            return property.Value.ToObject<StiCornerRadius>();
+        }
+
+        public static StiSimpleShadow DeserializeSimpleShadow(JProperty property)
+        {
+            return property.Value.ToObject<StiSimpleShadow>();
+        }
+        #endregion
+
+        #region Methods.Colors
+        /// <summary>
+        /// A named color is written by its name, any other as "A,R,G,B" (or "R,G,B" when opaque).
+        /// </summary>
+        private static string ColorToString(Color color)
+        {
+            if (color.IsNamedColor) return color.Name;
+            return color.A == 255
+                ? $"{color.R},{color.G},{color.B}"
+                : $"{color.A},{color.R},{color.G},{color.B}";
+        }
+
+        private static Color StringToColor(string value)
+        {
+            if (string.IsNullOrEmpty(value)) return Color.Empty;
+            if (value.StartsWith("#")) return ColorTranslator.FromHtml(value);
+
+            var parts = value.Split(',');
+            if (parts.Length == 3) return Color.FromArgb(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]));
+            if (parts.Length == 4) return Color.FromArgb(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]), int.Parse(parts[3]));
+            return Color.FromName(value);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using Stimulsoft.Data.Comparers;
+using Stimulsoft.Data.Filters;
+
+namespace Stimulsoft.Data.Engine
+{
+    public static class StiDataFilterRuleHelper
+    {
+        #region Methods
+        /// <summary>
+        /// Makes the filter that checks a rule's condition. The rule's values are read as numbers
+        /// in the invariant culture ("2.5"); a value that is no number matches nothing.
+        /// </summary>
+        public static StiFilter GetFilter(StiDataFilterRule rule)
+        {
+            var value = ParseNumber(rule.Value);
+
+            switch (rule.Condition)
+            {
+                case StiDataFilterCondition.EqualTo:
+                    return new StiNumberEqualToFilter { Value = value };
+
+                case StiDataFilterCondition.GreaterThan:
+                    return new StiNumberGreaterThanFilter { Value = value };
+
+                case StiDataFilterCondition.GreaterThanOrEqualTo:
+                    return new StiNumberGreaterThanOrEqualToFilter { Value = value };
+
+                case StiDataFilterCondition.LessThan:
+                    return new StiNumberLessThanFilter { Value = value };
+
+                case StiDataFilterCondition.Between:
+                    return new StiNumberBetweenFilter { MinValue = value, MaxValue = ParseNumber(rule.Value2) };
+
+                default:
+                    throw new NotSupportedException($"The filter condition {rule.Condition} is not supported.");
+            }
+        }
+
+        /// <summary>
+        /// Returns a new table with the same columns and the rows that pass the enabled rules: all
+        /// of them in the And mode, at least one in the Or mode. A cell holding a number of any type
+        /// is checked as a double; an empty or non-number cell passes no rule. A rule whose column is
+        /// not in the table passes no row. Without enabled rules every row passes.
+        /// </summary>
+        public static DataTable Filter(DataTable table, List<StiDataFilterRule> rules, StiDataFilterMode mode = StiDataFilterMode.And)
+        {
+            var checks = (rules ?? new List<StiDataFilterRule>())
+                .Where(r => r.IsEnabled)
+                .Select(r => new
+                {
+                    Index = table.Columns.IndexOf(r.Path),
+                    Filter = GetFilter(r)
+                })
+                .ToList();
+
+            var result = table.Clone();
+
+            foreach (DataRow row in table.Rows)
+            {
+                var passes = checks.Select(c => c.Index != -1 && c.Filter.Check(ToNumber(row[c.Index])));
+
+                if (checks.Count == 0 || (mode == StiDataFilterMode.And ? passes.All(p => p) : passes.Any(p => p)))
+                    result.ImportRow(row);
+            }
+
+            return result;
+        }
+
+        private static double ParseNumber(string value)
+        {
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : double.NaN;
+        }
+
+        private static object ToNumber(object value)
+        {
+            if (value == null || value == DBNull.Value || !StiArrayComparer.IsNumber(value))
+                return value;
+
+            return Convert.ToDouble(value);
+        }
+        #endregion
+    }
+}

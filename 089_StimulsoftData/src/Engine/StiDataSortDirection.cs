@@ -1,0 +1,9 @@
+namespace Stimulsoft.Data.Engine
+{
+    public enum StiDataSortDirection
+    {
+        Ascending,
+        Descending,
+        None
+    }
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using Stimulsoft.Data.Helpers;
+
+namespace Stimulsoft.Data.Functions
+{
+    public static class Funcs
+    {
+        #region Methods
+        /// <summary>
+        /// Folds a function name for comparison; null stays null.
+        /// </summary>
+        public static string ToLowerCase(string value)
+        {
+            return value?.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// The functions that aggregate many values of a group into one.
+        /// </summary>
+        public static List<string> GetAggregateMeasureFunctions()
+        {
+            return new List<string>
+            {
+                "Count",
+                "DistinctCount",
+                "Avg",
+                "Max",
+                "Median",
+                "Min",
+                "Sum"
+            };
+        }
+
+        /// <summary>
+        /// True when the expression is a call of an aggregate function, such as "Sum(Orders.Amount)";
+        /// the name matches in any case.
+        /// </summary>
+        public static bool IsMeasureFunction(string expression)
+        {
+            var function = ToLowerCase(StiExpressionHelper.GetFunction(expression));
+            if (function == null)
+                return false;
+
+            return GetAggregateMeasureFunctions().Any(f => ToLowerCase(f) == function);
+        }
+        #endregion
+    }
+}

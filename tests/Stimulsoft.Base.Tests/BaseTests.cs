@@ -1,0 +1,118 @@
+using System.IO;
+using System.Text;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Helpers;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Xunit;
+
+namespace Stimulsoft.Base.Tests
+{
+    public class PackerTests
+    {
+        [Fact]
+        public void ReportTextPacksAndUnpacks()
+        {
+            var text = "<StiSerializer version=\"1.02\" application=\"StiReport\">" + new string('x', 2000) + "</StiSerializer>";
+
+            var packed = CydeRoer.PackToBytes(text, true);
+
+            Assert.True(packed.Length < text.Length);
+            Assert.Equal(text, CydeRoer.UnpackToString(packed));
+        }
+
+        [Fact]
+        public void UnpackPassesUnpackedDataThrough()
+        {
+            var plain = CydeRoer.PackToBytes("plain text", false);
+
+            Assert.Equal("plain text", CydeRoer.UnpackToString(plain));
+            Assert.Equal("ä€", Encoding.UTF8.GetString(CydeRoer.UnpackFromString(CydeRoer.PackToString(Encoding.UTF8.GetBytes("ä€")))));
+        }
+    }
+
+    public class SerializerTests
+    {
+        [StiSerializable]
+        public class Holder
+        {
+            [StiSerializable(StiSerializationVisibility.List)]
+            public StiAppExpressionCollection Expressions { get; } = new StiAppExpressionCollection();
+
+            [StiSerializable]
+            public string Title { get; set; }
+        }
+
+        [Fact]
+        public void ObjectWrittenAndReadThroughSerializer()
+        {
+            var source = new Holder { Title = "Orders" };
+            source.Expressions.Add("Text", "{Orders.Name}");
+            source.Expressions.Add("Enabled", "true");
+
+            var writer = new StringWriter();
+            new StiSerializing().Serialize(source, writer, "StiReport");
+
+            var target = new Holder();
+            new StiSerializing().Deserialize(target, new StringReader(writer.ToString()), "StiReport");
+
+            Assert.Equal("Orders", target.Title);
+            Assert.Equal(2, target.Expressions.Count);
+            Assert.Equal("{Orders.Name}", target.Expressions[0].Expression);
+            Assert.Equal("Enabled", target.Expressions[1].Name);
+        }
+    }
+
+    public class LocalizationTests
+    {
+        [Fact]
+        public void TextComesFromLoadedLanguageElseKey()
+        {
+            StiLocalization.LoadDefaultLocalization();
+            Assert.Equal("Name", StiLocalization.Get("PropertyMain", "Name"));
+
+            var manager = new StiLocalizationManager();
+            manager.Add("PropertyMain", "Name", "Nom");
+            var stream = new MemoryStream();
+            manager.Save(stream);
+
+            try
+            {
+                StiLocalization.Load(new MemoryStream(stream.ToArray()));
+
+                Assert.Equal("Nom", StiLocalization.Get("PropertyMain", "Name"));
+                Assert.Equal("Nom", StiLocalization.PropertyMain.Name);
+                Assert.Equal("Alias", StiLocalization.Get("PropertyMain", "Alias"));
+                Assert.Null(StiLocalization.Get("PropertyMain", "Alias", false));
+            }
+            finally
+            {
+                StiLocalization.LoadDefaultLocalization();
+            }
+        }
+    }
+}
+
+namespace Stimulsoft.Base.Tests
+{
+    public class JsonTests
+    {
+        [Fact]
+        public void ExpressionsWrittenAndReadThroughJson()
+        {
+            var source = new StiAppExpressionCollection();
+            source.Add("Text", "{Orders.Name}");
+            source.Add("Tag", null);
+
+            var json = source.SaveToJsonObject(StiJsonSaveMode.Report).ToString();
+
+            var target = new StiAppExpressionCollection();
+            target.LoadFromJsonObject(Newtonsoft.Json.Linq.JObject.Parse(json));
+
+            Assert.Equal(2, target.Count);
+            Assert.Equal("{Orders.Name}", target[0].Expression);
+            Assert.Null(target[1].Expression);
+            Assert.Null(new StiAppExpressionCollection().SaveToJsonObject(StiJsonSaveMode.Report));
+        }
+    }
+}

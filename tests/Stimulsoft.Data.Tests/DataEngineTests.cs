@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Data.Filters;
+using Xunit;
+
+namespace Stimulsoft.Data.Tests
+{
+    public class DataEngineTests
+    {
+        private class TestMeter : IStiMeter
+        {
+            public TestMeter(string key, string expression)
+            {
+                Key = key;
+                Expression = expression;
+                Label = key;
+            }
+
+            public int GetUniqueCode() => Key.GetHashCode();
+
+            public string Key { get; set; }
+
+            public string Expression { get; set; }
+
+            public string Label { get; set; }
+        }
+
+        private static DataTable MakeTable(string name, string[] columns, Type[] types, params object[][] rows)
+        {
+            var table = new DataTable(name);
+            for (var i = 0; i < columns.Length; i++)
+                table.Columns.Add(columns[i], types[i]);
+
+            foreach (var row in rows)
+                table.Rows.Add(row);
+
+            return table;
+        }
+
+        [Fact]
+        public void QueryJoinsFiltersGroupsAggregatesAndSorts()
+        {
+            var customers = DataTableHelper.AddTableNameToColumnNames(MakeTable("Customers",
+                new[] { "Id", "Country" }, new[] { typeof(int), typeof(string) },
+                new object[] { 1, "DE" }, new object[] { 2, "FR" }, new object[] { 3, "DE" }, new object[] { 4, "IT" }));
+
+            var orders = DataTableHelper.AddTableNameToColumnNames(MakeTable("Orders",
+                new[] { "CustomerId", "Amount" }, new[] { typeof(int), typeof(decimal) },
+                new object[] { 1, 5m }, new object[] { 1, 20m }, new object[] { 2, 30m },
+                new object[] { 3, 12m }, new object[] { 3, 50m }, new object[] { 2, 8m }));
+
+            var links = new List<StiDataLink>
+            {
+                new StiDataLink
+                {
+                    ParentTable = "Customers", ParentColumns = new[] { "Customers.Id" },
+                    ChildTable = "Orders", ChildColumns = new[] { "Orders.CustomerId" }
+                }
+            };
+
+            var joined = StiTableJoinHelper.JoinTables(new[] { customers, orders }, links);
+
+            // Left join: six order rows plus the Italian customer without orders.
+            Assert.Equal(7, joined.Rows.Count);
+
+            var filtered = StiDataFilterRuleHelper.Filter(joined,
+                new List<StiDataFilterRule> { new StiDataFilterRule("Orders.Amount", StiDataFilterCondition.GreaterThan, "10") });
+
+            var meters = new List<IStiMeter>
+            {
+                new TestMeter("country", "Customers.Country"),
+                new TestMeter("total", "Sum(Orders.Amount)"),
+                new TestMeter("count", "Count(Orders.Amount)")
+            };
+
+            var grouped = StiDataFinalizer.Finalize(null, filtered, meters);
+            var sorted = StiDataSorter.Sort(grouped, new List<StiDataSortRule> { new StiDataSortRule("total", StiDataSortDirection.Ascending) });
+
+            Assert.Equal(2, sorted.Rows.Count);
+            Assert.Equal(new object[] { "FR", 30m, 1 }, sorted.Rows[0]);
+            Assert.Equal(new object[] { "DE", 82m, 3 }, sorted.Rows[1]);
+        }
+
+        [Fact]
+        public void BetweenKeepsBothEndsAndChecksCellsOfAnyNumberType()
+        {
+            var table = MakeTable("T", new[] { "T.N" }, new[] { typeof(int) },
+                new object[] { 9 }, new object[] { 10 }, new object[] { 15 }, new object[] { 20 }, new object[] { 21 });
+
+            var rule = new StiDataFilterRule("key", "T.N", StiDataFilterCondition.Between, "10", "20");
+            var result = StiDataFilterRuleHelper.Filter(table, new List<StiDataFilterRule> { rule });
+
+            Assert.Equal(new[] { 10, 15, 20 }, result.Rows.Cast<DataRow>().Select(r => (int)r[0]));
+
+            // The filter itself takes only boxed doubles; the engine converts the cells.
+            var filter = new StiNumberBetweenFilter { MinValue = 10, MaxValue = 20 };
+            Assert.True(filter.Check(20d));
+            Assert.False(filter.Check(20.000001d));
+            Assert.False(filter.Check(15));
+        }
+
+        [Fact]
+        public void GroupsAreOrderedByValueWithEmptyKeysFirst()
+        {
+            var table = MakeTable("T", new[] { "T.N", "T.V" }, new[] { typeof(int), typeof(decimal) },
+                new object[] { 10, 1m }, new object[] { 2, 2m }, new object[] { 2, 3m },
+                new object[] { 33, 4m }, new object[] { DBNull.Value, 5m });
+
+            var meters = new List<IStiMeter> { new TestMeter("n", "T.N"), new TestMeter("v", "Sum(T.V)") };
+
+            var result = StiDataFinalizer.Finalize(null, table, meters);
+
+            // Numbers compare by value (2 < 10 < 33), not by text ("10" < "2").
+            Assert.Equal(new object[] { DBNull.Value, 2, 10, 33 }, result.Rows.Select(r => r[0]));
+            Assert.Equal(new object[] { 5m, 5m, 1m, 4m }, result.Rows.Select(r => r[1]));
+        }
+    }
+}

@@ -7,5 +7,8 @@ public enum StiImageSize
 {
     Normal,
     OneHalf,
-    Double
+    Double,
+    Size16,
+    Size24,
+    Size32
 }

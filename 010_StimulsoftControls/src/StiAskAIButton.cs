@@ -1,6 +1,5 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
-using Stimulsoft.Report.Export.Tools;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

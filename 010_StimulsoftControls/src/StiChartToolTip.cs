@@ -105,7 +105,7 @@ namespace Stimulsoft.Controls
                 : this.Border.Style == StiPenStyle.Double
                 ? 3
                 : this.Border.Side == StiBorderSides.None ? 0
-                : this.Border.Size;
+                : (float)this.Border.Size;
         }
 
         [BrowsableAttribute(false)]
@@ -590,7 +590,7 @@ namespace Stimulsoft.Controls
                 : this.Border.Style == StiPenStyle.Double
                 ? 3
                 : this.Border.Side == StiBorderSides.None ? 0
-                : this.Border.Size;
+                : (float)this.Border.Size;
         }
         #endregion
 
@@ -608,25 +608,25 @@ namespace Stimulsoft.Controls
                 width = size.Width;
                 // The base height of 20 covers the state-name row, and each optional line adds its
                 // measured height plus 6.
-                height = StiScaleUI.YY(20);
+                height = (float)StiScaleUI.YY(20);
 
                 if (!string.IsNullOrEmpty(this.ValueText))
                 {
                     size = g.MeasureString(ValueText, font);
                     width = Math.Max(width, size.Width);
-                    height += size.Height + StiScaleUI.YY(6);
+                    height += size.Height + (float)StiScaleUI.YY(6);
                 }
 
                 if (!string.IsNullOrEmpty(this.TotalText))
                 {
                     size = g.MeasureString(this.TotalText, font);
                     width = Math.Max(width, size.Width);
-                    height += size.Height + StiScaleUI.YY(6);
+                    height += size.Height + (float)StiScaleUI.YY(6);
                 }
 
                 // The 24 units cover the room the dot takes to the left of the text, and the 20
                 // added below are the outer margin.
-                width += StiScaleUI.XX(24);
+                width += (float)StiScaleUI.XX(24);
 
                 return new Size((int)width + StiScaleUI.XXI(20), (int)height + StiScaleUI.YYI(14));
             }

@@ -484,10 +484,10 @@ namespace Stimulsoft.Controls
             // With FixedHeight the requested height is always replaced.
             if (FixedHeight)
             {
-                // When docked to the top or bottom, the height fills the toolbar's dockable area,
+                // When docked to the left or right, the height fills the toolbar's dockable area,
                 // else the parent's height minus its vertical padding. Example: parent 30 with
                 // padding 2+2 gives 26.
-                bool isDockTopMode = Dock == System.Windows.Forms.DockStyle.Top || Dock == System.Windows.Forms.DockStyle.Bottom;
+                bool isDockTopMode = Dock == System.Windows.Forms.DockStyle.Left || Dock == System.Windows.Forms.DockStyle.Right;
                 if (isDockTopMode)
                 {
                     var toolStrip = Parent as StiToolBar;

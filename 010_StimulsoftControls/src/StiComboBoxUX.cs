@@ -14,7 +14,7 @@ namespace Stimulsoft.Controls
     /// popup is created when it opens and destroyed when it closes.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiComboBoxUX : StiEditBase, IStiPopupParentControl
+    public class StiComboBoxUX : StiEditBaseUX, IStiPopupParentControl
     {
         #region IStiPopupParentControl
         [Browsable(false)]
@@ -238,7 +238,7 @@ namespace Stimulsoft.Controls
 
         private void CreatePopupForm()
         {
-            this.DropDownBoxPopupForm = new StiDropDownBoxPopupForm(this, this.ListBox);
+            this.DropDownBoxPopupForm = new StiDropDownBoxPopupFormUX(this, this.ListBox);
             this.DropDownBoxPopupForm.ClosePopup += new EventHandler(this.DropDownBoxPopupForm_ClosePopup);
         }
 
@@ -515,7 +515,7 @@ namespace Stimulsoft.Controls
             get { return dropDownHeight; }
             set { dropDownHeight = value; }
         }
-        internal StiDropDownBoxPopupForm DropDownBoxPopupForm { get; set; }
+        internal StiDropDownBoxPopupFormUX DropDownBoxPopupForm { get; set; }
         #region HotTrackingItemIndex
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -227,7 +227,7 @@ namespace Stimulsoft.Controls
                 if (Parent is StiDateTimePickerBase parent && parent.NullStateCheckBox != null)
                 {
                     savedControlTheme = parent.NullStateCheckBox.ControlTheme;
-                    parent.NullStateCheckBox.ControlTheme = StiControlTheme.Office2016Colorful;
+                    parent.NullStateCheckBox.ControlTheme = StiControlTheme.Light;
                 }
             }
 
@@ -312,13 +312,7 @@ namespace Stimulsoft.Controls
                 var fore = this.ParentControl.IsReadOnly ? StiUX.GetInputGlyphReadOnly(ControlTheme) : StiUX.GetInputGlyph(ControlTheme);
                 var foreDisabled = StiUX.GetInputGlyphDisabled(ControlTheme);
 
-                StiButtonHelper.DrawDownArrow(
-                    g,
-                    rect,
-                    isEnabled: ParentControl.IsEnabled,
-                    fore: fore,
-                    foreDisabled: foreDisabled
-                    );
+                StiButtonHelper.DrawDownArrow(g, rect, ParentControl.IsEnabled, fore, foreDisabled, null);
             }
 
             /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
@@ -349,7 +350,7 @@ namespace Stimulsoft.Controls
                         Color color = this.HintColor ?? StiUX.GetInputForegroundHint(this.ControlTheme);
                         Rectangle rect = new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, ClientRectangle.Height);
 
-                        TextRenderer.DrawText(gr, this.hint, Font, rect, color, BackColor, TextFormatFlags.SingleLine);
+                        TextRenderer.DrawText(gr, this.hint, Font, rect, color, BackColor, TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
                     }
                 }
             }
@@ -683,7 +684,7 @@ namespace Stimulsoft.Controls
 
             // Clear fills the whole drawing surface, covering what PaintBackground drew.
             g.Clear(GetBackground());
-            var format = TextFormatFlags.SingleLine;
+            var format = TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter;
             if (TextAlign == HorizontalAlignment.Left) format |= TextFormatFlags.Default;
             else if (TextAlign == HorizontalAlignment.Center) format |= TextFormatFlags.HorizontalCenter;
             else if (TextAlign == HorizontalAlignment.Right)
@@ -719,6 +720,7 @@ namespace Stimulsoft.Controls
             }
             catch
             {
+                Debug.Assert(false);
             }
         }
 
@@ -758,6 +760,7 @@ namespace Stimulsoft.Controls
                 }
                 catch
                 {
+                    Debug.Assert(false);
                 }
             }
         }

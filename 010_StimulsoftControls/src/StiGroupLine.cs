@@ -2,7 +2,9 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
+using System.Windows.Forms;
 
 namespace Stimulsoft.Controls;
 

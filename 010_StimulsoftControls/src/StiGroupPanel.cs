@@ -1,6 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using System.ComponentModel;
+using System.Drawing;
 
 namespace Stimulsoft.Controls;
 

@@ -520,7 +520,7 @@ public class StiListBoxInternal : ListBox, IStiControlTheme, IStiVisualThemeCont
 
         var flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine;
         
-        var foreColor = StiControlPaint.GetItemForeground(state, this.ForeColor);
+        var foreColor = StiControlPaint.GetItemForeground(state, this.OverrideColors ? null : (Color?)this.ForeColor);
 		TextRenderer.DrawText(e.Graphics, str, font, rect, foreColor, flags);
     }
 
@@ -534,7 +534,7 @@ public class StiListBoxInternal : ListBox, IStiControlTheme, IStiVisualThemeCont
         // The bold font is created per call and disposed after drawing.
         using (var textFont = new Font(this.Font, FontStyle.Bold)) 
         {
-            var foreColor = StiControlPaint.GetItemForeground(state, this.ForeColor);
+            var foreColor = StiControlPaint.GetItemForeground(state, this.OverrideColors ? null : (Color?)this.ForeColor);
             TextRenderer.DrawText(e.Graphics, str, textFont, rect, foreColor, flags);
         }
     }
@@ -542,7 +542,7 @@ public class StiListBoxInternal : ListBox, IStiControlTheme, IStiVisualThemeCont
     internal virtual void OnDrawFontItemText(DrawItemEventArgs e, Rectangle rect, StiFontItem item)
     {
         var state = this.GetItemState(e);
-        var foreColor = StiControlPaint.GetItemForeground(state, this.ForeColor);
+        var foreColor = StiControlPaint.GetItemForeground(state, this.OverrideColors ? null : (Color?)this.ForeColor);
 
         item.Draw(e.Graphics, rect, foreColor);
     }

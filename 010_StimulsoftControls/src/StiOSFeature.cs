@@ -2,6 +2,9 @@ using System.Windows.Forms;
 
 namespace Stimulsoft.Controls
 {
+    /// <summary>
+    /// Exposes OS display-feature checks as static flags, read once when the type is first used.
+    /// </summary>
     [System.Security.SuppressUnmanagedCodeSecurity]
     public sealed class StiOSFeature
     {

@@ -443,7 +443,7 @@ namespace Stimulsoft.Controls
             using (var separatorBrush = new SolidBrush(StiUX.Separator))
             {
                 // A line one scaled pixel wide at the left edge of the arrow zone.
-                g.FillRectangle(separatorBrush, new RectangleF(actionButtonRect.X, actionButtonRect.Y, StiScaleUI.Factor, actionButtonRect.Height));
+                g.FillRectangle(separatorBrush, new RectangleF(actionButtonRect.X, actionButtonRect.Y, (float)StiScaleUI.Factor, actionButtonRect.Height));
             }
             #endregion
 

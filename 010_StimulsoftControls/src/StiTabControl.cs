@@ -913,9 +913,11 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
             defaultForeColor = StiUX.TabHeaderForegroundDisabled;
 
         // NoPrefix draws "&" literally, while ProcessMnemonic still reads the same text for
-        // mnemonics.
+        // mnemonics. The text is centred vertically and cut with an ellipsis, and top titles
+        // centre it horizontally.
         TextRenderer.DrawText(g, page.Text, this.Font, textRect, defaultForeColor, TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix |
-            (this.IsTopTitle ? TextFormatFlags.VerticalCenter : 0) | (this.RightToLeft == RightToLeft.Yes ? TextFormatFlags.RightToLeft : 0));
+            TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis |
+            (this.IsTopTitle ? TextFormatFlags.HorizontalCenter : 0) | (this.RightToLeft == RightToLeft.Yes ? TextFormatFlags.RightToLeft : 0));
     }
 
     /// <summary>
@@ -1197,14 +1199,14 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
                 Color back = rightScrollButtonPressed ? StiUX.ButtonBackgroundPressed : StiUX.ButtonBackground;
 
                 StiButtonHelper.DrawButtonBackground(g, this.rightScrollButtonRect, back, new StiCornerRadius(StiUX.DefaultButtonCornerRadius));
-                StiButtonHelper.DrawRightArrow(g, this.rightScrollButtonRect);
+                StiButtonHelper.DrawRightArrow(g, this.rightScrollButtonRect, true);
             }
             if (this.visibilityLeftScrollButton)
             {
                 Color back = leftScrollButtonPressed ? StiUX.ButtonBackgroundPressed : StiUX.ButtonBackground;
 
                 StiButtonHelper.DrawButtonBackground(g, this.leftScrollButtonRect, back, new StiCornerRadius(StiUX.DefaultButtonCornerRadius));
-                StiButtonHelper.DrawLeftArrow(g, this.leftScrollButtonRect);
+                StiButtonHelper.DrawLeftArrow(g, this.leftScrollButtonRect, true);
             }
         }
 

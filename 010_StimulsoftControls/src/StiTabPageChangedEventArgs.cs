@@ -4,7 +4,8 @@ using System.Windows.Forms;
 namespace Stimulsoft.Controls
 {
     /// <summary>
-    /// Holds the tab selected before and after a change.
+    /// Holds the tab selected before and after a change: the page selected before and the page
+    /// selected after a tab change.
     /// </summary>
     public class StiTabPageChangedEventArgs : EventArgs
     {

@@ -11,6 +11,10 @@ namespace Stimulsoft.Controls
         public int NewIndex { get; set; }
         public int OldIndex { get; set; }
 
+        /// <summary>
+        /// The new index comes before the old index in this constructor, which is the reverse of
+        /// the property order.
+        /// </summary>
         public StiTabPageDragDropedEventArgs(StiTabPage tab, int newIndex, int oldIndex)
         {
             this.Tab = tab;

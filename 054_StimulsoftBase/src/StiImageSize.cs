@@ -10,5 +10,6 @@ public enum StiImageSize
     Double,
     Size16,
     Size24,
-    Size32
+    Size32,
+    Small
 }

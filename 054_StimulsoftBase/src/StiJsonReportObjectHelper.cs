@@ -219,83 +219,83 @@ namespace Stimulsoft.Base
         #endregion
 
         #region Methods.Deserialize
-        public static string DeserializeString(JProperty property)
+        public static string DeserializeString(this JProperty property)
         {
             return property.Value.Type == JTokenType.Null ? null : property.Value.ToObject<string>();
         }
 
-        public static bool DeserializeBool(JProperty property)
+        public static bool DeserializeBool(this JProperty property)
         {
             return property.Value.ToObject<bool>();
         }
 
-        public static int DeserializeInt(JProperty property)
+        public static int DeserializeInt(this JProperty property)
         {
             return property.Value.ToObject<int>();
         }
 
-        public static float DeserializeFloat(JProperty property)
+        public static float DeserializeFloat(this JProperty property)
         {
             return property.Value.ToObject<float>();
         }
 
-        public static double DeserializeDouble(JProperty property)
+        public static double DeserializeDouble(this JProperty property)
         {
             return property.Value.ToObject<double>();
         }
 
-        public static decimal DeserializeDecimal(JProperty property)
+        public static decimal DeserializeDecimal(this JProperty property)
         {
             return property.Value.ToObject<decimal>();
         }
 
-        public static T DeserializeEnum<T>(JProperty property) where T : struct
+        public static T DeserializeEnum<T>(this JProperty property) where T : struct
         {
             return (T)Enum.Parse(typeof(T), property.Value.ToObject<string>(), true);
         }
 
-        public static Color DeserializeColor(JProperty property)
+        public static Color DeserializeColor(this JProperty property)
         {
             return StringToColor(property.Value.ToObject<string>());
         }
 
-        public static Color[] DeserializeArrayColor(JProperty property)
+        public static Color[] DeserializeArrayColor(this JProperty property)
         {
             return property.Value.Select(t => StringToColor(t.ToObject<string>())).ToArray();
         }
 
-        public static DateTime DeserializeDateTime(JProperty property)
+        public static DateTime DeserializeDateTime(this JProperty property)
         {
             if (property.Value.Type == JTokenType.Date) return property.Value.ToObject<DateTime>();
             return DateTime.Parse(property.Value.ToObject<string>(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
         }
 
-        public static TimeSpan DeserializeTimeSpan(JProperty property)
+        public static TimeSpan DeserializeTimeSpan(this JProperty property)
         {
             return TimeSpan.Parse(property.Value.ToObject<string>(), CultureInfo.InvariantCulture);
         }
 
-        public static string[] DeserializeStringArray(JProperty property)
+        public static string[] DeserializeStringArray(this JProperty property)
         {
             return property.Value.Select(t => t.ToObject<string>()).ToArray();
         }
 
-        public static List<string> DeserializeListString(JProperty property)
+        public static List<string> DeserializeListString(this JProperty property)
         {
             return property.Value.Select(t => t.ToObject<string>()).ToList();
         }
 
-        public static int[] DeserializeIntArray(JProperty property)
+        public static int[] DeserializeIntArray(this JProperty property)
         {
             return property.Value.Select(t => t.ToObject<int>()).ToArray();
         }
 
-        public static byte[] DeserializeByteArray(JProperty property)
+        public static byte[] DeserializeByteArray(this JProperty property)
         {
             return Convert.FromBase64String(property.Value.ToObject<string>());
         }
 
-        public static RectangleD DeserializeRectangleD(JProperty property)
+        public static RectangleD DeserializeRectangleD(this JProperty property)
         {
             var values = property.Value.ToObject<string>().Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
             return new RectangleD(values[0], values[1], values[2], values[3]);
@@ -305,7 +305,7 @@ namespace Stimulsoft.Base
         /// Reads a font written by AddPropertyFont; parts that are missing are taken from the
         /// default font.
         /// </summary>
-        public static Font DeserializeFont(JProperty property, Font defaultFont)
+        public static Font DeserializeFont(this JProperty property, Font defaultFont)
         {
             var parts = property.Value.ToObject<string>().Split(';');
             var name = parts.Length > 0 && parts[0].Length > 0 ? parts[0] : defaultFont?.Name ?? "Arial";
@@ -315,27 +315,27 @@ namespace Stimulsoft.Base
             return new Font(name, size, style, unit);
         }
 
-        public static StiBrush DeserializeBrush(JProperty property)
+        public static StiBrush DeserializeBrush(this JProperty property)
         {
             return property.Value.Type == JTokenType.Null ? null : JsonConvert.DeserializeObject<StiBrush>(property.Value.ToString());
         }
 
-        public static StiSimpleBorder DeserializeSimpleBorder(JProperty property)
+        public static StiSimpleBorder DeserializeSimpleBorder(this JProperty property)
         {
             return property.Value.ToObject<StiSimpleBorder>();
         }
 
-        public static StiBorder DeserializeBorder(JProperty property)
+        public static StiBorder DeserializeBorder(this JProperty property)
         {
             return property.Value.ToObject<StiBorder>();
         }
 
-        public static StiCornerRadius DeserializeCornerRadius(JProperty property)
+        public static StiCornerRadius DeserializeCornerRadius(this JProperty property)
         {
             return property.Value.ToObject<StiCornerRadius>();
         }
 
-        public static StiSimpleShadow DeserializeSimpleShadow(JProperty property)
+        public static StiSimpleShadow DeserializeSimpleShadow(this JProperty property)
         {
             return property.Value.ToObject<StiSimpleShadow>();
         }

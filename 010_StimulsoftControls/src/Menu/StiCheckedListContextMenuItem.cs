@@ -34,7 +34,7 @@ namespace Stimulsoft.Controls.Menu
             if (this.Parent != null)
             {
                 // Widen to the parent's inner width when that exceeds the scaled 200 plus the item
-                // margins.
+                // margins, so the list spans the whole menu.
                 if (width + Margin.Left + Margin.Right < this.Parent.Width - this.Parent.Padding.Left - this.Parent.Padding.Right)
                 {
                     width = this.Parent.Width - this.Parent.Padding.Left - this.Parent.Padding.Right;
@@ -47,15 +47,20 @@ namespace Stimulsoft.Controls.Menu
 
         private void ListBox_ItemCheck(object sender, ItemCheckEventArgs e)
         {
+            // ItemCheck fires before the list updates its own state, so the new state comes from
+            // NewValue.
             bool value = e.NewValue == CheckState.Checked;
             // Each list entry must be a ToolStripMenuItem. Clicking it only when its state differs
             // keeps the item and the check box in step without toggling twice.
             var item = (ToolStripMenuItem)Items[e.Index];
+            //Используем PerformClick вместо Checked = true,
+            //т.к. при Checked=true событие Click не вызывается.
             if (item.Checked != value)
             {
                 item.PerformClick();
             }
 
+            // Returns focus to the menu after a toggle.
             this.Parent?.Focus();
         }
 

@@ -24,7 +24,8 @@ namespace Stimulsoft.Controls.Menu
         {
             var g = e.Graphics;
             // The background goes down before the items paint, and the border after, so item
-            // backgrounds cannot cover the border.
+            // backgrounds cannot cover the border. Width - 1 and Height - 1 are used because
+            // DrawRectangle includes the right and bottom pixel.
             StiDrawing.FillRectangle(g, this.GetBackColor(), 0, 0, this.Width, this.Height);
 
             base.OnPaint(e);

@@ -109,6 +109,9 @@ namespace Stimulsoft.Base.Drawing
                 }
             }
 
+            // The enabled states (UncheckedEnable...) draw as their state.
+            checkState &= StiCheckState.Indeterminate;
+
             if (checkState == StiCheckState.Indeterminate)
             {
                 using (var brush = new SolidBrush(checkColor))

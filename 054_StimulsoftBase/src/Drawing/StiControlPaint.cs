@@ -35,7 +35,7 @@ namespace Stimulsoft.Base.Drawing
     /// <summary>
     /// Draws the items, borders and disabled images of the owner-drawn controls.
     /// </summary>
-    public static class StiControlPaint
+    public static partial class StiControlPaint
     {
         #region Methods.Colors
         /// <summary>

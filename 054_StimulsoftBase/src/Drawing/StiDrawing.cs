@@ -38,6 +38,31 @@ namespace Stimulsoft.Base.Drawing
                 g.FillPath(brush, path);
         }
 
+        /// <summary>
+        /// Fills the rectangle with the report brush; an empty or transparent brush fills nothing.
+        /// </summary>
+        public static void FillRectangle(Graphics g, StiBrush brush, Rectangle rect)
+        {
+            if (StiBrush.IsTransparent(brush))
+                return;
+
+            using (var gdiBrush = StiBrush.GetBrush(brush, rect))
+                g.FillRectangle(gdiBrush, rect);
+        }
+
+        /// <summary>
+        /// Fills the path with the report brush, spread over the bounds of the path; an empty or
+        /// transparent brush fills nothing.
+        /// </summary>
+        public static void FillPath(Graphics g, StiBrush brush, GraphicsPath path)
+        {
+            if (StiBrush.IsTransparent(brush))
+                return;
+
+            using (var gdiBrush = StiBrush.GetBrush(brush, path.GetBounds()))
+                g.FillPath(gdiBrush, path);
+        }
+
         public static void FillEllipse(Graphics g, Color color, RectangleF rect)
         {
             if (color.A == 0)

@@ -15,6 +15,12 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Returns null value.
         /// </summary>
-        Null
+        Null,
+
+        /// <summary>
+        /// Returns null when the asked item is missing, so that the caller can try another one
+        /// (the image helpers look up a themed image first, then the shared one).
+        /// </summary>
+        ReturnsNull
     }
 }

@@ -1,0 +1,45 @@
+using System.Drawing;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// Turns a StiFill into the colour it stands for in the given theme; a null theme means the
+    /// current StiUX theme.
+    /// </summary>
+    public static class StiFillHelper
+    {
+        public static Color GetColor(StiFill fill, StiControlTheme? controlTheme = null)
+        {
+            switch (fill)
+            {
+                case StiFill.Background:
+                    return StiUX.GetBackground(controlTheme);
+
+                case StiFill.BackgroundDark:
+                    return StiUX.BackgroundDark;
+
+                case StiFill.ButtonBackground:
+                    return StiUX.GetButtonBackground(controlTheme);
+
+                case StiFill.ButtonForeground:
+                    return StiUX.GetButtonForeground(controlTheme);
+
+                case StiFill.Foreground:
+                    return StiUX.GetForeground(controlTheme);
+
+                case StiFill.RibbonWorkspace:
+                    return StiUX.DesignerWorkspaceBackground;
+
+                case StiFill.InputBackground:
+                    return StiUX.GetInputBackground(controlTheme);
+
+                case StiFill.ItemBackground:
+                    return StiUX.GetItemBackground(controlTheme);
+
+                default:
+                    return Color.Transparent;
+            }
+        }
+    }
+}

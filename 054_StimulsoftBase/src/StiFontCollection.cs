@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using System.Drawing.Text;
+using System.Linq;
+
+namespace Stimulsoft.Base
+{
+    /// <summary>
+    /// The custom fonts which the program loads beside the fonts installed in the system. Lookups
+    /// by name take a custom font first.
+    /// </summary>
+    public static class StiFontCollection
+    {
+        #region Properties
+        /// <summary>
+        /// Holds the custom fonts.
+        /// </summary>
+        public static PrivateFontCollection Instance { get; } = new PrivateFontCollection();
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the family of the font name: a custom family first (one which has the style, when
+        /// several custom families carry the name), then, unless onlyCustomFonts is set, the
+        /// installed family of that name or the generic sans serif family. With onlyCustomFonts set,
+        /// a name which is no custom font gives null.
+        /// </summary>
+        public static FontFamily GetFontFamily(string fontName, FontStyle fontStyle, bool onlyCustomFonts)
+        {
+            var customFamilies = Instance.Families
+                .Where(f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase))
+                .ToList();
+
+            var customFamily = customFamilies.FirstOrDefault(f => f.IsStyleAvailable(fontStyle)) ?? customFamilies.FirstOrDefault();
+            if (customFamily != null || onlyCustomFonts)
+                return customFamily;
+
+            var installedFamily = FontFamily.Families
+                .FirstOrDefault(f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase));
+
+            return installedFamily ?? FontFamily.GenericSansSerif;
+        }
+        #endregion
+    }
+}

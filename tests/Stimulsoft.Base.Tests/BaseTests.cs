@@ -6,6 +6,8 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Stimulsoft.Base.Tests
 {
     public class PackerTests

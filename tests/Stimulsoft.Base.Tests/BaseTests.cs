@@ -43,12 +43,15 @@ namespace Stimulsoft.Base.Tests
 
             [StiSerializable]
             public string Title { get; set; }
+
+            [StiSerializable]
+            public System.Type ValueType { get; set; }
         }
 
         [Fact]
         public void ObjectWrittenAndReadThroughSerializer()
         {
-            var source = new Holder { Title = "Orders" };
+            var source = new Holder { Title = "Orders", ValueType = typeof(decimal) };
             source.Expressions.Add("Text", "{Orders.Name}");
             source.Expressions.Add("Enabled", "true");
 
@@ -59,6 +62,7 @@ namespace Stimulsoft.Base.Tests
             new StiSerializing().Deserialize(target, new StringReader(writer.ToString()), "StiReport");
 
             Assert.Equal("Orders", target.Title);
+            Assert.Equal(typeof(decimal), target.ValueType);
             Assert.Equal(2, target.Expressions.Count);
             Assert.Equal("{Orders.Name}", target.Expressions[0].Expression);
             Assert.Equal("Enabled", target.Expressions[1].Name);

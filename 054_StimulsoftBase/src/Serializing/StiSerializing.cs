@@ -251,7 +251,7 @@ namespace Stimulsoft.Base.Serializing
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(byte[]) ||
-                type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(Type))
+                type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid) || typeof(Type).IsAssignableFrom(type))
                 return true;
 
             if (typeof(IList).IsAssignableFrom(type)) return false;

@@ -29,7 +29,7 @@ namespace Stimulsoft.Base.Helpers
             var data = url.Substring(comma + 1);
 
             if (header.EndsWith(";base64", StringComparison.OrdinalIgnoreCase))
-                return Convert.FromBase64String(WebUtility.UrlDecode(data));
+                return Convert.FromBase64String(Uri.UnescapeDataString(data));
 
             return Encoding.UTF8.GetBytes(WebUtility.UrlDecode(data));
         }

@@ -1,5 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.FlowChart;
 using Newtonsoft.Json.Linq;

@@ -5,7 +5,7 @@ namespace Stimulsoft.Report.PropertyGrid
     /// class implementing this interface must define every member listed here, so adding a member
     /// here requires a matching change in each implementation.
     /// </summary>
-    public interface IStiPropertiesHelper
+    public partial interface IStiPropertiesHelper
     {
         #region bands
 

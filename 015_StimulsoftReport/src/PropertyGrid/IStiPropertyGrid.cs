@@ -2,7 +2,7 @@ using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Report.PropertyGrid;
 
-public interface IStiPropertyGrid
+public partial interface IStiPropertyGrid
 {
     bool IsLocalizePropertyGrid { get; set; }
 

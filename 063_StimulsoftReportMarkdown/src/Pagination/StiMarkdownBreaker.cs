@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 using Stimulsoft.Report.Markdown.Rendering;
 
 namespace Stimulsoft.Report.Markdown.Pagination;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Stimulsoft.Report.Markdown.Rendering;

@@ -1,14 +1,12 @@
 using System.Drawing;
-using Markdig.Extensions.Autolinks;
+using Markdig.Extensions.AutoLinks;
 using Markdig.Extensions.EmphasisExtras;
 using Markdig.Extensions.Footnotes;
-using Markdig.Extensions.Footnotes.Inlines;
 using Markdig.Extensions.Mathematics;
 using Markdig.Extensions.TaskLists;
 using Markdig.Extensions.Yaml;
 using Markdig.Syntax;
 using Markdig.Syntax.Inlines;
-using Stimulsoft.Report.Markdown.Footnotes;
 
 namespace Stimulsoft.Report.Markdown.Rendering
 {

@@ -1,0 +1,167 @@
+#region Using directives
+
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+
+using Stimulsoft.Report.Design;
+
+#endregion
+
+namespace Stimulsoft.Report.Components.Design
+{
+	/// <summary>
+	/// The base of the component designers: the hit test of a component on the design surface,
+	/// the creation of new components and the editor opened by double click. A component names its
+	/// designer with StiDesignerAttribute (WinForms) or StiWpfDesignerAttribute (WPF).
+	/// </summary>
+	public class StiComponentDesigner : IStiComponentDesigner
+	{
+		#region Fields
+		private static Dictionary<string, Type> designerTypes = new Dictionary<string, Type>();
+		private static object lockObject = new object();
+		#endregion
+
+		#region Methods.Static
+		/// <summary>
+		/// Returns the WinForms designer of the component type.
+		/// </summary>
+		public static StiComponentDesigner GetComponentDesigner(IStiDesignerBase designer, Type componentType)
+		{
+			return GetComponentDesigner(designer, componentType, StiGuiMode.Gdi);
+		}
+
+		/// <summary>
+		/// Returns a new designer of the component type for the user interface: the type named by
+		/// the component's designer attribute, or a StiComponentDesigner when the component names
+		/// none or its designer assembly is not loaded.
+		/// </summary>
+		public static StiComponentDesigner GetComponentDesigner(IStiDesignerBase designer, Type componentType, StiGuiMode guiMode)
+		{
+			var designerType = GetDesignerType(componentType, guiMode);
+			if (designerType == null)
+				return new StiComponentDesigner(designer);
+
+			return StiActivator.CreateObject(designerType, designer) as StiComponentDesigner ?? new StiComponentDesigner(designer);
+		}
+
+		private static Type GetDesignerType(Type componentType, StiGuiMode guiMode)
+		{
+			string typeName = null;
+
+			if (guiMode == StiGuiMode.Wpf)
+			{
+				var attrs = componentType.GetCustomAttributes(typeof(StiWpfDesignerAttribute), true) as StiWpfDesignerAttribute[];
+				if (attrs != null && attrs.Length > 0)
+					typeName = attrs[0].DesignerTypeName;
+			}
+			else
+			{
+				var attrs = componentType.GetCustomAttributes(typeof(StiDesignerAttribute), true) as StiDesignerAttribute[];
+				if (attrs != null && attrs.Length > 0)
+					typeName = attrs[0].DesignerTypeName;
+			}
+
+			if (string.IsNullOrEmpty(typeName)) return null;
+
+			lock (lockObject)
+			{
+				Type type;
+				if (designerTypes.TryGetValue(typeName, out type)) return type;
+
+				type = StiTypeFinder.GetType(typeName);
+				if (type != null && !typeof(StiComponentDesigner).IsAssignableFrom(type))
+					type = null;
+
+				designerTypes[typeName] = type;
+				return type;
+			}
+		}
+		#endregion
+
+		#region Methods.Virtual
+		/// <summary>
+		/// Returns the action for the point (in page units) on the component: a move inside the
+		/// component rectangle, grown by four hundredths of an inch, and no action outside it.
+		/// </summary>
+		public virtual StiAction GetActionFromPoint(double x, double y, StiComponent component)
+		{
+			var rect = component.SelectRectangle;
+			if (component.Page != null)
+			{
+				var size = component.Page.Unit.ConvertFromHInches(4d);
+				rect.Inflate(size, size);
+			}
+
+			return rect.Contains(x, y) ? StiAction.Move : StiAction.None;
+		}
+
+		/// <summary>
+		/// Returns the action for a point of the design surface given in hundredths of an inch from
+		/// the page edge.
+		/// </summary>
+		public virtual StiAction PointInRect(IStiDesignerBase designer, StiComponent comp, int x, int y)
+		{
+			var page = comp.Page;
+			if (page == null) return StiAction.None;
+
+			double xx = page.Unit.ConvertFromHInches((double)x) - page.Margins.Left;
+			double yy = page.Unit.ConvertFromHInches((double)y) - page.Margins.Top;
+
+			return GetActionFromPoint(xx, yy, comp);
+		}
+
+		/// <summary>
+		/// Called by a double click on the component; opens the component's editor.
+		/// </summary>
+		public virtual void OnDoubleClick(StiComponent sender)
+		{
+			Design(sender);
+		}
+
+		/// <summary>
+		/// Opens the editor of the component. A component without an editor gives DialogResult.None.
+		/// </summary>
+		public virtual DialogResult Design(StiComponent component)
+		{
+			return DialogResult.None;
+		}
+
+		/// <summary>
+		/// Creates a component of the type; a region that is not empty becomes its rectangle.
+		/// </summary>
+		public virtual StiComponent CreateComponent(Type componentType, RectangleD region)
+		{
+			var component = StiActivator.CreateObject(componentType) as StiComponent;
+			if (component != null && !region.IsEmpty)
+				component.ClientRectangle = region;
+
+			return component;
+		}
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Gets or sets the report designer that the designer works in.
+		/// </summary>
+		public IStiDesignerBase Designer { get; set; }
+
+		/// <summary>
+		/// Gets or sets a value which indicates whether the editor opens for a component that was
+		/// just created.
+		/// </summary>
+		public bool FirstRun { get; set; }
+		#endregion
+
+		/// <summary>
+		/// Creates a new instance of the StiComponentDesigner class.
+		/// </summary>
+		public StiComponentDesigner(IStiDesignerBase designer)
+		{
+			this.Designer = designer;
+		}
+	}
+}

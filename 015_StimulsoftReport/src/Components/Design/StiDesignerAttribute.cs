@@ -1,0 +1,35 @@
+using System;
+
+namespace Stimulsoft.Report.Components.Design
+{
+	/// <summary>
+	/// Names the WinForms component designer of a component. The designer is in a designer assembly
+	/// that the engine does not reference, so it is named by its assembly-qualified type name.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, Inherited = true)]
+	public class StiDesignerAttribute : Attribute
+	{
+		#region Properties
+		/// <summary>
+		/// Gets the type name of the component designer.
+		/// </summary>
+		public string DesignerTypeName { get; }
+		#endregion
+
+		/// <summary>
+		/// Creates a new instance of the StiDesignerAttribute class.
+		/// </summary>
+		public StiDesignerAttribute(string designerTypeName)
+		{
+			this.DesignerTypeName = designerTypeName;
+		}
+
+		/// <summary>
+		/// Creates a new instance of the StiDesignerAttribute class.
+		/// </summary>
+		public StiDesignerAttribute(Type designerType)
+		{
+			this.DesignerTypeName = designerType.AssemblyQualifiedName;
+		}
+	}
+}

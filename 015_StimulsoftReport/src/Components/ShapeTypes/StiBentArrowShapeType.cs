@@ -1,0 +1,61 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Components.ShapeTypes
+{
+    /// <summary>
+    /// Describes the shape type which draws a bent arrow which points to the direction.
+    /// </summary>
+    public class StiBentArrowShapeType : StiShapeTypeService
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the direction of the shape.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiShapeDirection.Up)]
+        public StiShapeDirection Direction { get; set; } = StiShapeDirection.Up;
+        #endregion
+
+        #region Methods
+        protected override void AddFigures(GraphicsPath path, RectangleF rect, float zoom)
+        {
+            AddPolygon(path, rect, Direction, 0f, 1f, 0f, 0.2f, 0.7f, 0.2f, 0.7f, 0f, 1f, 0.35f, 0.7f, 0.7f, 0.7f, 0.5f, 0.3f, 0.5f, 0.3f, 1f);
+        }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyEnum(nameof(Direction), Direction, StiShapeDirection.Up);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                if (property.Name == nameof(Direction))
+                    this.Direction = StiJsonReportObjectHelper.DeserializeEnum<StiShapeDirection>(property);
+            }
+        }
+        #endregion
+
+        #region this
+        public StiBentArrowShapeType()
+        {
+        }
+
+        public StiBentArrowShapeType(StiShapeDirection direction)
+        {
+            this.Direction = direction;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace Stimulsoft.Report.Components.ShapeTypes
+{
+    /// <summary>
+    /// Describes the shape type which draws a trapezoid.
+    /// </summary>
+    public class StiTrapezoidShapeType : StiShapeTypeService
+    {
+        #region Methods
+        protected override void AddFigures(GraphicsPath path, RectangleF rect, float zoom)
+        {
+            AddPolygon(path, rect, 0.2f, 0f, 0.8f, 0f, 1f, 1f, 0f, 1f);
+        }
+        #endregion
+
+        #region this
+        public StiTrapezoidShapeType()
+        {
+        }
+        #endregion
+    }
+}

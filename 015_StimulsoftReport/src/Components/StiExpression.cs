@@ -1,0 +1,130 @@
+using System;
+using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Events;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// Represents a class-container that stores an expression and allows to set the expression from the program and get it.
+    /// </summary>
+    [TypeConverter(typeof(StiExpressionConverter))]
+    public class StiExpression : ICloneable
+    {
+        #region ICloneable
+        /// <summary>
+        /// Creates a new object that is a copy of the current instance.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return this.MemberwiseClone();
+        }
+        #endregion
+
+        #region Properties
+        private string value = string.Empty;
+        /// <summary>
+        /// Gets or sets the expression value.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public virtual string Value
+        {
+            get
+            {
+                return value;
+            }
+            set
+            {
+                this.value = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets value which indicates that the format for value of expression will be applied after the calculation of expression.
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool ApplyFormat => true;
+
+        /// <summary>
+        /// Gets value which indicates that the expression is converted fully (all text is an expression).
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool FullConvert => true;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the default event of the expression: the get-value event.
+        /// </summary>
+        public virtual StiEvent GetDefaultEvent()
+        {
+            return new StiGetValueEvent();
+        }
+
+        public override string ToString()
+        {
+            return Value;
+        }
+
+        public override bool Equals(object obj)
+        {
+            var expression = obj as StiExpression;
+            if (expression == null)
+                return false;
+
+            return expression.GetType() == GetType() && expression.Value == Value;
+        }
+
+        public override int GetHashCode()
+        {
+            return Value == null ? 0 : Value.GetHashCode();
+        }
+        #endregion
+
+        #region Json
+        /// <summary>
+        /// Saves the expression to a json object.
+        /// </summary>
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+            jObject.AddPropertyStringNullOrEmpty(nameof(Value), Value);
+            return jObject;
+        }
+
+        /// <summary>
+        /// Loads the expression from a json object.
+        /// </summary>
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                if (property.Name == nameof(Value))
+                    this.Value = StiJsonReportObjectHelper.DeserializeString(property);
+            }
+        }
+        #endregion
+
+        #region this
+        /// <summary>
+        /// Creates a new expression with empty text.
+        /// </summary>
+        public StiExpression() : this(string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// Creates a new expression.
+        /// </summary>
+        /// <param name="value">Expression text.</param>
+        public StiExpression(string value)
+        {
+            this.value = value;
+        }
+        #endregion
+    }
+}

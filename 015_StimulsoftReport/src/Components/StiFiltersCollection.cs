@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// The filters of the data of a component.
+    /// </summary>
+    public class StiFiltersCollection : CollectionBase, IEnumerable<StiFilter>, ICloneable
+    {
+        #region ICloneable
+        /// <summary>
+        /// Returns a collection with copies of the filters.
+        /// </summary>
+        public object Clone()
+        {
+            var filters = new StiFiltersCollection();
+            foreach (StiFilter filter in List)
+                filters.Add((StiFilter)filter.Clone());
+            return filters;
+        }
+        #endregion
+
+        #region IEnumerable<StiFilter>
+        public new IEnumerator<StiFilter> GetEnumerator()
+        {
+            foreach (StiFilter filter in InnerList)
+                yield return filter;
+        }
+        #endregion
+
+        #region Collection
+        public void Add(StiFilter filter)
+        {
+            List.Add(filter);
+        }
+
+        public void AddRange(StiFilter[] filters)
+        {
+            foreach (var filter in filters)
+                Add(filter);
+        }
+
+        public void AddRange(StiFiltersCollection filters)
+        {
+            foreach (StiFilter filter in filters)
+                Add(filter);
+        }
+
+        public bool Contains(StiFilter filter)
+        {
+            return List.Contains(filter);
+        }
+
+        public int IndexOf(StiFilter filter)
+        {
+            return List.IndexOf(filter);
+        }
+
+        public void Insert(int index, StiFilter filter)
+        {
+            List.Insert(index, filter);
+        }
+
+        public void Remove(StiFilter filter)
+        {
+            List.Remove(filter);
+        }
+
+        public StiFilter[] ToArray()
+        {
+            return (StiFilter[])InnerList.ToArray(typeof(StiFilter));
+        }
+
+        public StiFilter this[int index]
+        {
+            get
+            {
+                return (StiFilter)List[index];
+            }
+            set
+            {
+                List[index] = value;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,112 @@
+using Stimulsoft.Base;
+using Newtonsoft.Json.Linq;
+using System.ComponentModel;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.UndoRedo;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// Describes the horizontal line primitive, with caps at its ends.
+    /// </summary>
+    public class StiHorizontalLinePrimitive : StiLinePrimitive
+    {
+        #region ICloneable override
+        public override object Clone(bool cloneProperties)
+        {
+            var line = (StiHorizontalLinePrimitive)base.Clone(cloneProperties);
+
+            line.StartCap = this.StartCap?.Clone() as StiCap;
+            line.EndCap = this.EndCap?.Clone() as StiCap;
+
+            return line;
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the cap at the start of the line.
+        /// </summary>
+        [StiSerializable]
+        [Description("Gets or sets the start cap settings.")]
+        public virtual StiCap StartCap { get; set; } = new StiCap();
+
+        /// <summary>
+        /// Gets or sets the cap at the end of the line.
+        /// </summary>
+        [StiSerializable]
+        [Description("Gets or sets the end cap settings.")]
+        public virtual StiCap EndCap { get; set; } = new StiCap();
+        #endregion
+
+        #region StiComponent override
+        public override StiComponentId ComponentId => StiComponentId.StiHorizontalLinePrimitive;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiHorizontalLinePrimitive");
+
+        public override StiComponent CreateNew()
+        {
+            return new StiHorizontalLinePrimitive();
+        }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+
+            if (StartCap != null) jObject.Add(nameof(StartCap), JObject.FromObject(StartCap));
+            if (EndCap != null) jObject.Add(nameof(EndCap), JObject.FromObject(EndCap));
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(StartCap):
+                        this.StartCap = property.Value.ToObject<StiCap>();
+                        break;
+
+                    case nameof(EndCap):
+                        this.EndCap = property.Value.ToObject<StiCap>();
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region UndoRedo
+        /// <summary>
+        /// Restores the state of the component from an undo/redo record.
+        /// </summary>
+        public void SetUndoRedoState(StiUndoRedoHorizontalLinePrimitiveInfo info)
+        {
+            base.SetUndoRedoState(info);
+
+            this.Style = info.Style;
+            this.Color = info.Color;
+            this.Size = info.Size;
+            this.StartCap = info.StartCap.ConvertFrom();
+            this.EndCap = info.EndCap.ConvertFrom();
+        }
+        #endregion
+
+        #region this
+        public StiHorizontalLinePrimitive() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiHorizontalLinePrimitive(RectangleD rect) : base(rect)
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,243 @@
+#region Using
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes the base class of all databases (connections) of the dictionary. A connected database
+    /// registers its data (or its open connection) in the data store of the dictionary under its name,
+    /// where the adapters of its data sources find it.
+    /// </summary>
+    public abstract class PriviVel : IStiName, IStiAlias, IStiInherited, ICloneable, IStiJsonReportObject, IStiAppConnection
+    {
+        #region IStiAppCell
+        string IStiAppCell.GetKey()
+        {
+            return Key = StiKeyHelper.GetOrGeneratedKey(Key);
+        }
+
+        void IStiAppCell.SetKey(string key)
+        {
+            Key = key;
+        }
+        #endregion
+
+        #region IStiAppConnection
+        string IStiAppConnection.GetName()
+        {
+            return Name;
+        }
+
+        IEnumerable<IStiAppDataSource> IStiAppConnection.FetchSiblingDataSources(IStiAppDictionary dictionary)
+        {
+            var reportDictionary = dictionary as StiDictionary;
+            if (reportDictionary == null) return new IStiAppDataSource[0];
+
+            return reportDictionary.DataSources.ToList()
+                .Where(d => string.Equals(d.GetCategoryName(), Name, StringComparison.InvariantCultureIgnoreCase))
+                .Cast<IStiAppDataSource>()
+                .ToList();
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyIdent("Ident", GetType().Name);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Name), Name);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Alias), Alias);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+
+            return jObject;
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Name):
+                        this.Name = property.DeserializeString();
+                        break;
+
+                    case nameof(Alias):
+                        this.Alias = property.DeserializeString();
+                        break;
+
+                    case nameof(Key):
+                        this.Key = property.DeserializeString();
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var database = (PriviVel)MemberwiseClone();
+            database.Dictionary = null;
+            return database;
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the dictionary in which this database is registered.
+        /// </summary>
+        [Browsable(false)]
+        public StiDictionary Dictionary { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this database is inherited from a master report.
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(false)]
+        public bool Inherited { get; set; }
+
+        private string name = string.Empty;
+        /// <summary>
+        /// Gets or sets the name of the database.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                name = value ?? string.Empty;
+            }
+        }
+
+        private string alias = string.Empty;
+        /// <summary>
+        /// Gets or sets the alias of the database.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Alias
+        {
+            get
+            {
+                return alias;
+            }
+            set
+            {
+                alias = value ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the key of the database.
+        /// </summary>
+        [StiSerializable]
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public string Key { get; set; }
+
+        /// <summary>
+        /// Gets the name of the database kind.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string ServiceName => GetType().Name;
+
+        /// <summary>
+        /// Gets the kind of connection of the database.
+        /// </summary>
+        [Browsable(false)]
+        public abstract StiConnectionType ConnectionType { get; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Registers the data of the database in the data store of the dictionary.
+        /// </summary>
+        public abstract void RegData(StiDictionary dictionary, bool loadData);
+
+        /// <summary>
+        /// Connects the database: registers its data in the data store of the dictionary.
+        /// </summary>
+        public void Connect(StiDictionary dictionary, bool loadData)
+        {
+            RegData(dictionary, loadData);
+        }
+
+        /// <summary>
+        /// Returns what the database holds. The base answers with an empty information.
+        /// </summary>
+        public virtual PriviVelInformation GetDatabaseInformation(StiReport report)
+        {
+            return new PriviVelInformation();
+        }
+
+        /// <summary>
+        /// Turns the tables of a schema into empty tables with their columns.
+        /// </summary>
+        protected List<DataTable> GetDatabaseInformationTables(StiDataSchema schema)
+        {
+            return GetInformationTables(schema?.Tables);
+        }
+
+        protected static List<DataTable> GetInformationTables(List<StiDataTableSchema> tables)
+        {
+            var result = new List<DataTable>();
+            if (tables == null) return result;
+
+            foreach (var tableSchema in tables)
+            {
+                var table = new DataTable(tableSchema.Name);
+                foreach (var columnSchema in tableSchema.Columns)
+                {
+                    if (!table.Columns.Contains(columnSchema.Name))
+                        table.Columns.Add(new DataColumn(columnSchema.Name, columnSchema.Type ?? typeof(object)));
+                }
+                result.Add(table);
+            }
+            return result;
+        }
+
+        public override string ToString()
+        {
+            return Name == Alias || string.IsNullOrEmpty(Alias) ? Name : $"{Name} [{Alias}]";
+        }
+        #endregion
+
+        #region Constructors
+        protected PriviVel() : this(string.Empty, string.Empty)
+        {
+        }
+
+        protected PriviVel(string name, string alias) : this(name, alias, null)
+        {
+        }
+
+        protected PriviVel(string name, string alias, string key)
+        {
+            this.Name = name;
+            this.Alias = alias;
+            this.Key = key;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,388 @@
+#region Using
+
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Linq;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes a business object: a registered object (or list of objects) whose properties are the columns,
+    /// with child business objects for its nested lists.
+    /// </summary>
+    public class StiBusinessObject : IStiName, IStiAlias, IStiInherited, IStiEnumerator, ICloneable, IStiJsonReportObject
+    {
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyStringNullOrEmpty(nameof(Category), Category);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Name), Name);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Alias), Alias);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Guid), Guid);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+            jObject.AddPropertyJObject(nameof(Columns), StiJsonReportObjectHelper.Serialize.JObjectCollection(Columns, mode));
+            jObject.AddPropertyJObject(nameof(BusinessObjects), StiJsonReportObjectHelper.Serialize.JObjectCollection(BusinessObjects, mode));
+
+            return jObject;
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Category):
+                        this.Category = property.DeserializeString();
+                        break;
+
+                    case nameof(Name):
+                        this.Name = property.DeserializeString();
+                        break;
+
+                    case nameof(Alias):
+                        this.Alias = property.DeserializeString();
+                        break;
+
+                    case nameof(Guid):
+                        this.Guid = property.DeserializeString();
+                        break;
+
+                    case nameof(Key):
+                        this.Key = property.DeserializeString();
+                        break;
+
+                    case nameof(Columns):
+                        this.Columns.Clear();
+                        this.Columns.AddRange(StiDictionaryJsonHelper.CreateItems<StiDataColumn>(property.Value as JObject, typeof(StiDataColumn)).ToArray());
+                        break;
+
+                    case nameof(BusinessObjects):
+                        this.BusinessObjects.Clear();
+                        this.BusinessObjects.AddRange(StiDictionaryJsonHelper.CreateItems<StiBusinessObject>(property.Value as JObject, typeof(StiBusinessObject)).ToArray());
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region ICloneable
+        /// <summary>
+        /// Creates a copy of the business object with copies of its columns and child business objects.
+        /// </summary>
+        public object Clone()
+        {
+            var businessObject = (StiBusinessObject)MemberwiseClone();
+            businessObject.Dictionary = null;
+            businessObject.ParentBusinessObject = null;
+
+            businessObject.columns = new StiDataColumnsCollection(businessObject);
+            foreach (StiDataColumn column in Columns)
+                businessObject.columns.Add((StiDataColumn)column.Clone());
+
+            businessObject.businessObjects = new StiBusinessObjectsCollection(null, businessObject);
+            foreach (StiBusinessObject child in BusinessObjects)
+                businessObject.businessObjects.Add((StiBusinessObject)child.Clone());
+
+            return businessObject;
+        }
+        #endregion
+
+        #region Properties
+        private StiDictionary dictionary;
+        /// <summary>
+        /// Gets or sets the dictionary in which this business object is registered.
+        /// A child business object takes the dictionary of its parent.
+        /// </summary>
+        [Browsable(false)]
+        public StiDictionary Dictionary
+        {
+            get
+            {
+                return dictionary ?? ParentBusinessObject?.Dictionary;
+            }
+            set
+            {
+                dictionary = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the parent business object, or null for a business object of the dictionary.
+        /// </summary>
+        [Browsable(false)]
+        public StiBusinessObject ParentBusinessObject { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this business object is inherited from a master report.
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(false)]
+        public bool Inherited { get; set; }
+
+        private string category = string.Empty;
+        /// <summary>
+        /// Gets or sets the category of the business object.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Category
+        {
+            get
+            {
+                return category;
+            }
+            set
+            {
+                category = value ?? string.Empty;
+            }
+        }
+
+        private string name = string.Empty;
+        /// <summary>
+        /// Gets or sets the name of the business object.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                name = value ?? string.Empty;
+            }
+        }
+
+        private string alias = string.Empty;
+        /// <summary>
+        /// Gets or sets the alias of the business object.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Alias
+        {
+            get
+            {
+                return alias;
+            }
+            set
+            {
+                alias = value ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the unique identifier of the business object.
+        /// </summary>
+        [StiSerializable]
+        [Browsable(false)]
+        public string Guid { get; set; } = System.Guid.NewGuid().ToString().Replace("-", "");
+
+        /// <summary>
+        /// Gets or sets the key of the business object.
+        /// </summary>
+        [StiSerializable]
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public string Key { get; set; }
+
+        private StiDataColumnsCollection columns;
+        /// <summary>
+        /// Gets or sets the columns (the properties) of the business object.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Data")]
+        public StiDataColumnsCollection Columns
+        {
+            get
+            {
+                return columns;
+            }
+            set
+            {
+                columns = new StiDataColumnsCollection(this);
+                if (value != null)
+                    columns.AddRange(value);
+            }
+        }
+
+        private StiBusinessObjectsCollection businessObjects;
+        /// <summary>
+        /// Gets or sets the child business objects.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Data")]
+        public StiBusinessObjectsCollection BusinessObjects
+        {
+            get
+            {
+                return businessObjects;
+            }
+            set
+            {
+                businessObjects = new StiBusinessObjectsCollection(null, this);
+                if (value != null)
+                    businessObjects.AddRange(value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the registered object of the business object.
+        /// </summary>
+        [Browsable(false)]
+        public object BusinessObjectValue { get; set; }
+        #endregion
+
+        #region Properties.Enumerator
+        private object[] items;
+        private object[] Items
+        {
+            get
+            {
+                if (items != null) return items;
+
+                var value = BusinessObjectValue;
+                if (value == null)
+                    items = new object[0];
+                else if (value is IEnumerable enumerable && !(value is string))
+                    items = enumerable.Cast<object>().ToArray();
+                else
+                    items = new[] { value };
+
+                return items;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the index of the current object.
+        /// </summary>
+        [Browsable(false)]
+        public int Position { get; set; }
+
+        /// <summary>
+        /// Gets the count of objects.
+        /// </summary>
+        [Browsable(false)]
+        public int Count => Items.Length;
+
+        [Browsable(false)]
+        public bool IsBof { get; set; }
+
+        [Browsable(false)]
+        public bool IsEof { get; set; }
+
+        [Browsable(false)]
+        public bool IsEmpty => Count == 0;
+
+        /// <summary>
+        /// Gets the current object, or null when there is none.
+        /// </summary>
+        [Browsable(false)]
+        public object Current => Position >= 0 && Position < Items.Length ? Items[Position] : null;
+        #endregion
+
+        #region Methods.Enumerator
+        public void First()
+        {
+            items = null;
+            Position = 0;
+            IsBof = IsEof = Count == 0;
+        }
+
+        public void Last()
+        {
+            Position = Math.Max(0, Count - 1);
+            IsBof = IsEof = Count == 0;
+        }
+
+        public void Next()
+        {
+            IsBof = false;
+            if (Position + 1 >= Count)
+            {
+                Position = Count;
+                IsEof = true;
+            }
+            else Position++;
+        }
+
+        public void Prior()
+        {
+            IsEof = false;
+            if (Position - 1 < 0)
+            {
+                Position = 0;
+                IsBof = true;
+            }
+            else Position--;
+        }
+
+        /// <summary>
+        /// Returns the value of the specified column (property) of the current object.
+        /// </summary>
+        public object GetData(string columnName)
+        {
+            var current = Current;
+            if (current == null) return null;
+
+            var column = Columns[columnName];
+            var propertyName = column != null && !string.IsNullOrEmpty(column.NameInSource) ? column.NameInSource : columnName;
+
+            var property = TypeDescriptor.GetProperties(current).Find(propertyName, true);
+            return property?.GetValue(current);
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
+        /// </summary>
+        public string GetFullName()
+        {
+            return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";
+        }
+
+        public override string ToString()
+        {
+            return Name == Alias || string.IsNullOrEmpty(Alias) ? Name : $"{Name} [{Alias}]";
+        }
+        #endregion
+
+        #region Constructors
+        public StiBusinessObject() : this(string.Empty, string.Empty, string.Empty, null)
+        {
+        }
+
+        public StiBusinessObject(string category, string name, string alias, string guid) : this(category, name, alias, guid, null)
+        {
+        }
+
+        public StiBusinessObject(string category, string name, string alias, string guid, string key)
+        {
+            this.columns = new StiDataColumnsCollection(this);
+            this.businessObjects = new StiBusinessObjectsCollection(null, this);
+            this.Category = category;
+            this.Name = name;
+            this.Alias = alias;
+            if (guid != null) this.Guid = guid;
+            this.Key = key;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,110 @@
+#region Using
+
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+using Stimulsoft.Base.Services;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes the base class of the adapters which connect data sources of one kind to their data.
+    /// </summary>
+    public abstract class StiDataAdapterService : StiService
+    {
+        #region Properties
+        public override string ServiceCategory => "Dictionary";
+
+        public override Type ServiceType => typeof(StiDataAdapterService);
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the type of the data sources which this adapter connects.
+        /// </summary>
+        public abstract Type GetDataSourceType();
+
+        /// <summary>
+        /// Returns the name of the category (the registered data or the database) which the data source belongs to.
+        /// </summary>
+        public virtual string GetDataCategoryName(StiDataSource dataSource)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Returns the columns of the data source as its data gives them.
+        /// </summary>
+        public virtual StiDataColumnsCollection GetColumnsFromData(StiData data, StiDataSource dataSource)
+        {
+            return new StiDataColumnsCollection();
+        }
+
+        /// <summary>
+        /// Returns the columns of the data source as its data gives them, read with the specified behaviour.
+        /// </summary>
+        public virtual StiDataColumnsCollection GetColumnsFromData(StiData data, StiDataSource dataSource, CommandBehavior retrieveMode)
+        {
+            return GetColumnsFromData(data, dataSource);
+        }
+
+        /// <summary>
+        /// Returns the parameters of the data source as its data gives them.
+        /// </summary>
+        public virtual StiDataParametersCollection GetParametersFromData(StiData data, StiDataSource dataSource)
+        {
+            return new StiDataParametersCollection();
+        }
+
+        /// <summary>
+        /// Connects the data source to its data in the data store of the dictionary.
+        /// </summary>
+        public abstract void ConnectDataSourceToData(StiDictionary dictionary, StiDataSource dataSource, bool loadData);
+
+        /// <summary>
+        /// Disconnects the data source from its data.
+        /// </summary>
+        public virtual void DisconnectData(StiDataSource dataSource)
+        {
+            dataSource.DataTable = null;
+        }
+
+        /// <summary>
+        /// Returns the table of the data source's columns, without rows.
+        /// </summary>
+        protected static DataTable CreateEmptyTable(StiDataSource dataSource)
+        {
+            var table = new DataTable(dataSource.Name);
+            foreach (StiDataColumn column in dataSource.Columns)
+            {
+                if (column is StiCalcDataColumn || table.Columns.Contains(column.NameInSource)) continue;
+                table.Columns.Add(column.NameInSource, column.Type);
+            }
+            return table;
+        }
+        #endregion
+
+        #region Methods.Static
+        private static readonly Dictionary<Type, StiDataAdapterService> adapters = new Dictionary<Type, StiDataAdapterService>();
+
+        /// <summary>
+        /// Returns the instance of the adapter of the specified type.
+        /// </summary>
+        public static StiDataAdapterService Get(Type type)
+        {
+            lock (adapters)
+            {
+                if (!adapters.TryGetValue(type, out var adapter))
+                {
+                    adapter = Activator.CreateInstance(type) as StiDataAdapterService;
+                    adapters[type] = adapter;
+                }
+                return adapter;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,32 @@
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Connects and disconnects data sources through their adapters.
+    /// </summary>
+    public static class StiDataLeader
+    {
+        #region Methods
+        /// <summary>
+        /// Connects the data source to its data through its adapter.
+        /// </summary>
+        public static void Connect(StiDataSource dataSource, bool loadData)
+        {
+            dataSource?.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Disconnects the data source from its data through its adapter.
+        /// </summary>
+        public static void Disconnect(StiDataSource dataSource)
+        {
+            if (dataSource == null) return;
+
+            var adapter = dataSource.GetDataAdapter();
+            if (adapter != null)
+                adapter.DisconnectData(dataSource);
+            else
+                dataSource.DataTable = null;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,588 @@
+#region Using
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes the dictionary of a report: its databases, data sources, relations, variables,
+    /// business objects and resources, and the data store with the registered data.
+    /// </summary>
+    public class StiDictionary : IStiJsonReportObject, IStiAppDictionary
+    {
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyJObject(nameof(Databases), StiJsonReportObjectHelper.Serialize.JObjectCollection(Databases, mode));
+            jObject.AddPropertyJObject(nameof(DataSources), StiJsonReportObjectHelper.Serialize.JObjectCollection(DataSources, mode));
+            jObject.AddPropertyJObject(nameof(Relations), StiJsonReportObjectHelper.Serialize.JObjectCollection(Relations, mode));
+            jObject.AddPropertyJObject(nameof(Variables), StiJsonReportObjectHelper.Serialize.JObjectCollection(Variables, mode));
+            jObject.AddPropertyJObject(nameof(BusinessObjects), StiJsonReportObjectHelper.Serialize.JObjectCollection(BusinessObjects, mode));
+            jObject.AddPropertyJObject(nameof(Resources), StiJsonReportObjectHelper.Serialize.JObjectCollection(Resources, mode));
+
+            return jObject;
+        }
+
+        /// <summary>
+        /// Reads the items of the dictionary. The relations find their data sources by name once all items are read.
+        /// </summary>
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                var jCollection = property.Value as JObject;
+
+                switch (property.Name)
+                {
+                    case nameof(Databases):
+                        Databases.Clear();
+                        Databases.AddRange(StiDictionaryJsonHelper.CreateItems<PriviVel>(jCollection).ToArray());
+                        break;
+
+                    case nameof(DataSources):
+                        DataSources.Clear();
+                        DataSources.AddRange(StiDictionaryJsonHelper.CreateItems<StiDataSource>(jCollection).ToArray());
+                        break;
+
+                    case nameof(Relations):
+                        Relations.Clear();
+                        Relations.AddRange(StiDictionaryJsonHelper.CreateItems<StiDataRelation>(jCollection, typeof(StiDataRelation)).ToArray());
+                        break;
+
+                    case nameof(Variables):
+                        Variables.Clear();
+                        Variables.AddRange(StiDictionaryJsonHelper.CreateItems<StiVariable>(jCollection, typeof(StiVariable)).ToArray());
+                        break;
+
+                    case nameof(BusinessObjects):
+                        BusinessObjects.Clear();
+                        BusinessObjects.AddRange(StiDictionaryJsonHelper.CreateItems<StiBusinessObject>(jCollection, typeof(StiBusinessObject)).ToArray());
+                        break;
+
+                    case nameof(Resources):
+                        Resources.Clear();
+                        Resources.AddRange(StiDictionaryJsonHelper.CreateItems<StiResource>(jCollection, typeof(StiResource)).ToArray());
+                        break;
+                }
+            }
+
+            foreach (StiDataRelation relation in Relations)
+                relation.ResolveDataSources(this);
+        }
+        #endregion
+
+        #region IStiAppDictionary
+        IStiApp IStiAppDictionary.GetApp()
+        {
+            return Report as IStiApp;
+        }
+
+        public IEnumerable<IStiAppDataSource> FetchDataSources()
+        {
+            return DataSources.ToList();
+        }
+
+        public IStiAppVariable GetVariableByName(string name)
+        {
+            return Variables.ToList().FirstOrDefault(v => !v.IsCategory && string.Equals(v.Name, name, StringComparison.InvariantCultureIgnoreCase));
+        }
+
+        public object GetVariableValueByName(string name)
+        {
+            return (GetVariableByName(name) as StiVariable)?.ValueObject;
+        }
+
+        /// <summary>
+        /// Returns true when the name is the name of a system variable (Line, PageNumber, Today...).
+        /// </summary>
+        public bool IsSystemVariable(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name) && SystemVariables.Contains(name.Trim(), StringComparer.InvariantCultureIgnoreCase);
+        }
+
+        private static string[] systemVariables;
+        /// <summary>
+        /// Gets the names of the system variables.
+        /// </summary>
+        public static string[] SystemVariables
+        {
+            get
+            {
+                const string prefix = "SystemVariable";
+
+                return systemVariables ?? (systemVariables = Enum.GetNames(typeof(StiDictionaryImageId))
+                    .Where(n => n.StartsWith(prefix) && n.Length > prefix.Length && n != "SystemVariables")
+                    .Select(n => n.Substring(prefix.Length))
+                    .ToArray());
+            }
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the report which owns the dictionary.
+        /// </summary>
+        [Browsable(false)]
+        public StiReport Report { get; set; }
+
+        /// <summary>
+        /// Gets the data registered in the dictionary.
+        /// </summary>
+        [Browsable(false)]
+        public StiDataCollection DataStore { get; } = new StiDataCollection();
+
+        private PriviVelCollection databases;
+        /// <summary>
+        /// Gets or sets the databases of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public PriviVelCollection Databases
+        {
+            get
+            {
+                return databases;
+            }
+            set
+            {
+                databases = new PriviVelCollection(this);
+                if (value != null)
+                    databases.AddRange(value);
+            }
+        }
+
+        private StiDataSourcesCollection dataSources;
+        /// <summary>
+        /// Gets or sets the data sources of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiDataSourcesCollection DataSources
+        {
+            get
+            {
+                return dataSources;
+            }
+            set
+            {
+                dataSources = new StiDataSourcesCollection(this);
+                if (value != null)
+                    dataSources.AddRange(value);
+            }
+        }
+
+        private StiDataRelationsCollection relations;
+        /// <summary>
+        /// Gets or sets the relations of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiDataRelationsCollection Relations
+        {
+            get
+            {
+                return relations;
+            }
+            set
+            {
+                relations = new StiDataRelationsCollection(this);
+                if (value != null)
+                    relations.AddRange(value);
+            }
+        }
+
+        private StiVariablesCollection variables;
+        /// <summary>
+        /// Gets or sets the variables of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiVariablesCollection Variables
+        {
+            get
+            {
+                return variables;
+            }
+            set
+            {
+                variables = new StiVariablesCollection(this);
+                if (value != null)
+                    variables.AddRange(value);
+            }
+        }
+
+        private StiBusinessObjectsCollection businessObjects;
+        /// <summary>
+        /// Gets or sets the business objects of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiBusinessObjectsCollection BusinessObjects
+        {
+            get
+            {
+                return businessObjects;
+            }
+            set
+            {
+                businessObjects = new StiBusinessObjectsCollection(this, null);
+                if (value != null)
+                    businessObjects.AddRange(value);
+            }
+        }
+
+        private StiResourcesCollection resources;
+        /// <summary>
+        /// Gets or sets the resources of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiResourcesCollection Resources
+        {
+            get
+            {
+                return resources;
+            }
+            set
+            {
+                resources = new StiResourcesCollection(this);
+                if (value != null)
+                    resources.AddRange(value);
+            }
+        }
+
+        private StiTotalsCollection totals = new StiTotalsCollection();
+        /// <summary>
+        /// Gets or sets the totals of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiTotalsCollection Totals
+        {
+            get
+            {
+                return totals;
+            }
+            set
+            {
+                totals = value ?? new StiTotalsCollection();
+            }
+        }
+        #endregion
+
+        #region Methods.RegData
+        /// <summary>
+        /// Registers data (a DataSet, DataTable, DataView or a business object) under the specified name.
+        /// </summary>
+        public void RegData(string name, object data)
+        {
+            RegData(name, name, data);
+        }
+
+        /// <summary>
+        /// Registers data (a DataSet, DataTable, DataView or a business object) under the specified name and alias.
+        /// Data with the same name is replaced.
+        /// </summary>
+        public void RegData(string name, string alias, object data)
+        {
+            DataStore.RegData(name, alias, data);
+        }
+
+        /// <summary>
+        /// Registers the DataSet under its name.
+        /// </summary>
+        public void RegData(DataSet dataSet)
+        {
+            RegData(dataSet.DataSetName, dataSet);
+        }
+
+        /// <summary>
+        /// Registers the DataTable under its name.
+        /// </summary>
+        public void RegData(DataTable dataTable)
+        {
+            RegData(dataTable.TableName, dataTable);
+        }
+
+        /// <summary>
+        /// Registers an object (or a list of objects) as a business object of the specified category.
+        /// </summary>
+        public void RegBusinessObject(string category, string name, string alias, object value)
+        {
+            DataStore.Remove(name);
+            DataStore.Add(new StiData(name, alias, value) { IsBusinessObjectData = true });
+
+            var businessObject = BusinessObjects[name];
+            if (businessObject == null)
+            {
+                businessObject = new StiBusinessObject(category, name, alias, null);
+                BusinessObjects.Add(businessObject);
+            }
+            businessObject.BusinessObjectValue = value;
+        }
+
+        /// <summary>
+        /// Registers an object (or a list of objects) as a business object.
+        /// </summary>
+        public void RegBusinessObject(string name, object value)
+        {
+            RegBusinessObject(string.Empty, name, name, value);
+        }
+
+        /// <summary>
+        /// Registers the relation in the data: when the tables of its parent and child data sources belong to
+        /// one DataSet, a DataRelation over the columns of the relation is added to the DataSet.
+        /// </summary>
+        public void RegRelation(StiDataRelation relation)
+        {
+            var parentTable = relation?.ParentSource?.DataTable;
+            var childTable = relation?.ChildSource?.DataTable;
+            if (parentTable?.DataSet == null || parentTable.DataSet != childTable?.DataSet) return;
+
+            var dataSet = parentTable.DataSet;
+            var relationName = relation.RelationName;
+            if (string.IsNullOrEmpty(relationName) || dataSet.Relations.Contains(relationName)) return;
+
+            var parentColumns = relation.ParentColumns.Select(c => GetDataColumn(relation.ParentSource, parentTable, c)).ToArray();
+            var childColumns = relation.ChildColumns.Select(c => GetDataColumn(relation.ChildSource, childTable, c)).ToArray();
+            if (parentColumns.Length == 0 || parentColumns.Length != childColumns.Length || parentColumns.Contains(null) || childColumns.Contains(null)) return;
+
+            dataSet.Relations.Add(new DataRelation(relationName, parentColumns, childColumns, false));
+        }
+
+        private static DataColumn GetDataColumn(StiDataSource dataSource, DataTable table, string columnName)
+        {
+            var column = dataSource.Columns[columnName];
+            var nameInData = column != null ? column.NameInSource : columnName;
+
+            return table.Columns.Contains(nameInData) ? table.Columns[nameInData] : null;
+        }
+        #endregion
+
+        #region Methods.Synchronize
+        /// <summary>
+        /// Creates the data sources, their columns and the relations of the registered data which the dictionary
+        /// does not have yet, and the columns of the registered business objects.
+        /// </summary>
+        public void Synchronize()
+        {
+            foreach (StiData data in DataStore)
+            {
+                if (data.IsReportData) continue;
+
+                if (data.IsBusinessObjectData)
+                {
+                    var businessObject = BusinessObjects[data.Name];
+                    if (businessObject != null)
+                        SynchronizeBusinessObject(businessObject, data.Data);
+                    continue;
+                }
+
+                if (data.Data is DataSet dataSet)
+                {
+                    foreach (DataTable table in dataSet.Tables)
+                        SynchronizeTable($"{data.Name}.{table.TableName}", table);
+
+                    foreach (DataRelation relation in dataSet.Relations)
+                        SynchronizeRelation(relation);
+                }
+                else if (data.Data is DataTable dataTable)
+                {
+                    SynchronizeTable(data.Name, dataTable);
+                }
+                else if (data.Data is DataView dataView && dataView.Table != null)
+                {
+                    SynchronizeTable(data.Name, dataView.Table);
+                }
+            }
+        }
+
+        private StiDataSource SynchronizeTable(string nameInSource, DataTable table)
+        {
+            var dataSource = DataSources.ToList()
+                .OfType<StiDataTableSource>()
+                .FirstOrDefault(d => !(d is StiSqlSource) && string.Equals(d.NameInSource, nameInSource, StringComparison.InvariantCultureIgnoreCase));
+
+            if (dataSource == null)
+            {
+                var name = GetUniqueDataSourceName(table.TableName);
+                dataSource = new StiDataTableSource(nameInSource, name, name);
+                DataSources.Add(dataSource);
+            }
+
+            foreach (DataColumn column in table.Columns)
+            {
+                var exists = dataSource.Columns.ToList()
+                    .Any(c => string.Equals(c.NameInSource, column.ColumnName, StringComparison.InvariantCultureIgnoreCase));
+
+                if (!exists)
+                    dataSource.Columns.Add(new StiDataColumn(column.ColumnName, column.ColumnName, column.ColumnName, column.DataType));
+            }
+            return dataSource;
+        }
+
+        private void SynchronizeRelation(DataRelation relation)
+        {
+            var parentSource = FindTableSource(relation.ParentTable);
+            var childSource = FindTableSource(relation.ChildTable);
+            if (parentSource == null || childSource == null) return;
+
+            var exists = Relations.ToList().Any(r => r.NameInSource == relation.RelationName && r.ParentSource == parentSource && r.ChildSource == childSource);
+            if (exists) return;
+
+            Relations.Add(new StiDataRelation(relation.RelationName, relation.RelationName, relation.RelationName, parentSource, childSource,
+                relation.ParentColumns.Select(c => c.ColumnName).ToArray(),
+                relation.ChildColumns.Select(c => c.ColumnName).ToArray())
+            {
+                Active = true
+            });
+        }
+
+        private StiDataSource FindTableSource(DataTable table)
+        {
+            return DataSources.ToList()
+                .OfType<StiDataTableSource>()
+                .FirstOrDefault(d => !(d is StiSqlSource) && d.NameInSource.EndsWith(table.TableName, StringComparison.InvariantCultureIgnoreCase)
+                    && (d.NameInSource.Length == table.TableName.Length || d.NameInSource[d.NameInSource.Length - table.TableName.Length - 1] == '.'));
+        }
+
+        private static void SynchronizeBusinessObject(StiBusinessObject businessObject, object value)
+        {
+            foreach (StiDataColumn column in StiBusinessObjectHelper.GetColumnsFromData(value, true))
+            {
+                if (!businessObject.Columns.Contains(column.Name))
+                    businessObject.Columns.Add(column);
+            }
+        }
+
+        private string GetUniqueDataSourceName(string name)
+        {
+            if (string.IsNullOrEmpty(name)) name = "DataSource";
+            if (!DataSources.Contains(name)) return name;
+
+            var index = 2;
+            while (DataSources.Contains(name + index)) index++;
+            return name + index;
+        }
+        #endregion
+
+        #region Methods.Connect
+        /// <summary>
+        /// Connects the databases and the data sources which connect on start, and loads their data.
+        /// </summary>
+        public void Connect()
+        {
+            Connect(true);
+        }
+
+        /// <summary>
+        /// Connects the databases and the data sources which connect on start. Without loadData only the structure is taken.
+        /// </summary>
+        public void Connect(bool loadData)
+        {
+            ConnectToDatabases(Databases.ToList(), loadData);
+
+            foreach (var dataSource in DataSources.ToList().Where(d => d.ConnectOnStart))
+                dataSource.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Connects the specified databases: each registers its data (or its open connection) in the data store.
+        /// </summary>
+        public void ConnectToDatabases(List<PriviVel> databases, bool loadData)
+        {
+            foreach (var database in databases.Where(d => d != null))
+                database.Connect(this, loadData);
+        }
+
+        /// <summary>
+        /// Disconnects the data sources and the databases and removes the data which the databases registered.
+        /// </summary>
+        public void Disconnect()
+        {
+            foreach (var dataSource in DataSources.ToList())
+                dataSource.Disconnect();
+
+            var databaseList = Databases.ToList();
+            DisconnectingDatabases(databaseList);
+            DisconnectingConnectionInDataStore();
+            DisconnectedDatabases(databaseList);
+        }
+
+        /// <summary>
+        /// Disconnects the data sources of the specified databases before their connections close.
+        /// </summary>
+        public void DisconnectingDatabases(List<PriviVel> databases)
+        {
+            var names = databases.Where(d => d != null).Select(d => d.Name).ToList();
+
+            foreach (var dataSource in DataSources.ToList())
+            {
+                if (names.Contains(dataSource.GetCategoryName(), StringComparer.InvariantCultureIgnoreCase))
+                    dataSource.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Closes the connections which the databases registered in the data store and removes them.
+        /// </summary>
+        public void DisconnectingConnectionInDataStore()
+        {
+            DataStore.ClearReportData();
+        }
+
+        /// <summary>
+        /// Removes what the specified databases left in the data store after their connections closed.
+        /// </summary>
+        public void DisconnectedDatabases(List<PriviVel> databases)
+        {
+            foreach (var database in databases.Where(d => d != null))
+            {
+                var data = DataStore[database.Name];
+                if (data != null && data.IsReportData)
+                    DataStore.Remove(data);
+            }
+        }
+
+        /// <summary>
+        /// Removes all items of the dictionary and the registered data.
+        /// </summary>
+        public void Clear()
+        {
+            Disconnect();
+
+            DataStore.Clear();
+            Databases.Clear();
+            DataSources.Clear();
+            Relations.Clear();
+            Variables.Clear();
+            BusinessObjects.Clear();
+            Resources.Clear();
+        }
+        #endregion
+
+        #region Constructors
+        public StiDictionary() : this(null)
+        {
+        }
+
+        public StiDictionary(StiReport report)
+        {
+            this.Report = report;
+
+            this.databases = new PriviVelCollection(this);
+            this.dataSources = new StiDataSourcesCollection(this);
+            this.relations = new StiDataRelationsCollection(this);
+            this.variables = new StiVariablesCollection(this);
+            this.businessObjects = new StiBusinessObjectsCollection(this, null);
+            this.resources = new StiResourcesCollection(this);
+        }
+        #endregion
+    }
+}

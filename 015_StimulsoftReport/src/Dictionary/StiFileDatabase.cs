@@ -1,0 +1,138 @@
+#region Using
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Linq;
+
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes the base class of the databases which read their data from files (or from data embedded in
+    /// the report). A connected file database registers its DataSet in the data store under its name; its
+    /// data sources are StiDataTableSource with the name in source "DatabaseName.TableName".
+    /// </summary>
+    public abstract class StiFileDatabase : PriviVel
+    {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(PathData), PathData);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            var property = jObject.Property(nameof(PathData));
+            if (property != null)
+                this.PathData = property.DeserializeString();
+        }
+        #endregion
+
+        #region Properties
+        private string pathData = string.Empty;
+        /// <summary>
+        /// Gets or sets the path of the file with the data.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string PathData
+        {
+            get
+            {
+                return pathData;
+            }
+            set
+            {
+                pathData = value ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the data embedded in the report; when set it is used instead of the file.
+        /// </summary>
+        [Browsable(false)]
+        public DataSet EmbeddedData { get; set; }
+
+        [Browsable(false)]
+        public override StiConnectionType ConnectionType => StiConnectionType.File;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the DataSet which the content of a file gives.
+        /// </summary>
+        protected abstract DataSet CreateDataSet(byte[] content);
+
+        /// <summary>
+        /// Returns the DataSet of the database: the embedded data, or the data read from the file.
+        /// </summary>
+        public virtual DataSet GetDataSet()
+        {
+            if (EmbeddedData != null) return EmbeddedData;
+            if (string.IsNullOrWhiteSpace(PathData) || !File.Exists(PathData)) return null;
+
+            var dataSet = CreateDataSet(File.ReadAllBytes(PathData));
+            if (dataSet != null && string.IsNullOrEmpty(dataSet.DataSetName))
+                dataSet.DataSetName = Name;
+
+            return dataSet;
+        }
+
+        /// <summary>
+        /// Registers the DataSet of the database in the data store of the dictionary under the name of the database.
+        /// </summary>
+        public override void RegData(StiDictionary dictionary, bool loadData)
+        {
+            var dataSet = GetDataSet();
+            if (dataSet == null) return;
+
+            dictionary.DataStore.Remove(Name);
+            dictionary.DataStore.Add(new StiData(Name, loadData ? dataSet : dataSet.Clone()) { IsReportData = true });
+        }
+
+        /// <summary>
+        /// Returns the tables of the database with their columns.
+        /// </summary>
+        public override PriviVelInformation GetDatabaseInformation(StiReport report)
+        {
+            var info = new PriviVelInformation();
+
+            var dataSet = GetDataSet();
+            if (dataSet == null) return info;
+
+            info.Tables.AddRange(dataSet.Tables.Cast<DataTable>().Select(t => t.Clone()));
+            info.Relations.AddRange(dataSet.Relations.Cast<DataRelation>());
+            return info;
+        }
+        #endregion
+
+        #region Constructors
+        protected StiFileDatabase() : this(string.Empty, string.Empty)
+        {
+        }
+
+        protected StiFileDatabase(string name, string pathData) : this(name, name, pathData, null)
+        {
+        }
+
+        protected StiFileDatabase(string name, string alias, string pathData, string key) : base(name, alias, key)
+        {
+            this.PathData = pathData;
+        }
+        #endregion
+    }
+}

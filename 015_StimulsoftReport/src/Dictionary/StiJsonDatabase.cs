@@ -1,0 +1,69 @@
+#region Using
+
+using System.ComponentModel;
+using System.Data;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes a database which reads a JSON file into a DataSet (tables for the arrays, relations between nested arrays).
+    /// </summary>
+    public class StiJsonDatabase : StiFileDatabase
+    {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyEnum(nameof(RelationDirection), RelationDirection, StiRelationDirection.ParentToChild);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            var property = jObject.Property(nameof(RelationDirection));
+            if (property != null)
+                this.RelationDirection = property.DeserializeEnum<StiRelationDirection>();
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the direction of the relations between nested arrays.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(StiRelationDirection.ParentToChild)]
+        public StiRelationDirection RelationDirection { get; set; } = StiRelationDirection.ParentToChild;
+        #endregion
+
+        #region Methods
+        protected override DataSet CreateDataSet(byte[] content)
+        {
+            return StiJsonToDataSetConverterV3.GetDataSet(content, RelationDirection);
+        }
+        #endregion
+
+        #region Constructors
+        public StiJsonDatabase()
+        {
+        }
+
+        public StiJsonDatabase(string name, string pathData) : base(name, pathData)
+        {
+        }
+
+        public StiJsonDatabase(string name, string alias, string pathData, string key) : base(name, alias, pathData, key)
+        {
+        }
+        #endregion
+    }
+}

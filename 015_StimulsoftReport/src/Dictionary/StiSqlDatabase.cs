@@ -1,0 +1,212 @@
+#region Using
+
+using System;
+using System.ComponentModel;
+using System.Data.Common;
+using System.Linq;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes the base class of the SQL databases: a connection string for a connector of Stimulsoft.Base.
+    /// A connected SQL database registers its open connection in the data store under its name.
+    /// </summary>
+    public abstract class StiSqlDatabase : PriviVel
+    {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+
+            jObject.AddPropertyStringNullOrEmpty(nameof(ConnectionString), ConnectionString);
+            jObject.AddPropertyBool(nameof(PromptUserNameAndPassword), PromptUserNameAndPassword);
+            jObject.AddPropertyEnum(nameof(ColumnTypeProcessing), ColumnTypeProcessing, StiColumnTypeProcessing.None);
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(ConnectionString):
+                        this.ConnectionString = property.DeserializeString();
+                        break;
+
+                    case nameof(PromptUserNameAndPassword):
+                        this.PromptUserNameAndPassword = property.DeserializeBool();
+                        break;
+
+                    case nameof(ColumnTypeProcessing):
+                        this.ColumnTypeProcessing = property.DeserializeEnum<StiColumnTypeProcessing>();
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region Properties
+        private string connectionString = string.Empty;
+        /// <summary>
+        /// Gets or sets the connection string of the database.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string ConnectionString
+        {
+            get
+            {
+                return connectionString;
+            }
+            set
+            {
+                connectionString = value ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the user name and the password are requested from the user before connecting.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(false)]
+        public bool PromptUserNameAndPassword { get; set; }
+
+        /// <summary>
+        /// Gets or sets how the types of the loaded columns are treated.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(StiColumnTypeProcessing.None)]
+        public StiColumnTypeProcessing ColumnTypeProcessing { get; set; } = StiColumnTypeProcessing.None;
+
+        [Browsable(false)]
+        public override StiConnectionType ConnectionType => StiConnectionType.SQL;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the connector of the database for the specified connection string (the database's own when null).
+        /// </summary>
+        public abstract StiDataConnector CreateConnector(string connectionString = null);
+
+        /// <summary>
+        /// Returns the SQL connector of the database, or null when its connector is no SQL connector.
+        /// </summary>
+        public StiSqlDataConnector CreateSqlConnector()
+        {
+            return CreateConnector(ConnectionString) as StiSqlDataConnector;
+        }
+
+        /// <summary>
+        /// Returns a new data source of this database for the specified table, view or query.
+        /// </summary>
+        public virtual StiSqlSource CreateDataSource(string nameInSource, string name)
+        {
+            return new StiSqlSource(nameInSource, name);
+        }
+
+        /// <summary>
+        /// Returns the type of the adapter of this database's data sources.
+        /// </summary>
+        protected virtual Type GetDataAdapterType()
+        {
+            return typeof(StiSqlAdapterService);
+        }
+
+        /// <summary>
+        /// Returns the name of the helper which builds connection strings of this database.
+        /// </summary>
+        public virtual string GetConnectionStringHelper()
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Returns the part of the connection string which gives the user name and the password.
+        /// </summary>
+        public virtual string MapUserNameAndPassword(string userName, string password)
+        {
+            var builder = new DbConnectionStringBuilder();
+            builder["User ID"] = userName ?? string.Empty;
+            builder["Password"] = password ?? string.Empty;
+            return builder.ConnectionString;
+        }
+
+        /// <summary>
+        /// Opens a connection to the database and registers it in the data store of the dictionary under the name of the database.
+        /// </summary>
+        public override void RegData(StiDictionary dictionary, bool loadData)
+        {
+            var connector = CreateSqlConnector();
+            if (connector == null) return;
+
+            var connection = connector.CreateConnection();
+            connector.OpenConnection(connection);
+
+            dictionary.DataStore.Remove(Name);
+            dictionary.DataStore.Add(new StiData(Name, connection) { IsReportData = true });
+        }
+
+        /// <summary>
+        /// Returns the tables, views and stored procedures of the database, read from its schema.
+        /// </summary>
+        public override PriviVelInformation GetDatabaseInformation(StiReport report)
+        {
+            var info = new PriviVelInformation();
+
+            var connector = CreateSqlConnector();
+            var schema = connector?.RetrieveSchema();
+            if (schema == null) return info;
+
+            info.Tables.AddRange(GetInformationTables(schema.Tables));
+            info.Views.AddRange(GetInformationTables(schema.Views));
+            info.StoredProcedures.AddRange(GetInformationTables(schema.StoredProcedures));
+            return info;
+        }
+        #endregion
+
+        #region Constructors
+        protected StiSqlDatabase() : this(string.Empty, string.Empty)
+        {
+        }
+
+        protected StiSqlDatabase(string name, string connectionString) : this(name, name, connectionString)
+        {
+        }
+
+        protected StiSqlDatabase(string name, string alias, string connectionString) : this(name, alias, connectionString, false)
+        {
+        }
+
+        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword) : this(name, alias, connectionString, promptUserNameAndPassword, null)
+        {
+        }
+
+        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key)
+            : this(name, alias, connectionString, promptUserNameAndPassword, key, StiColumnTypeProcessing.None)
+        {
+        }
+
+        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key, StiColumnTypeProcessing columnTypeProcessing)
+            : base(name, alias, key)
+        {
+            this.ConnectionString = connectionString;
+            this.PromptUserNameAndPassword = promptUserNameAndPassword;
+            this.ColumnTypeProcessing = columnTypeProcessing;
+        }
+        #endregion
+    }
+}

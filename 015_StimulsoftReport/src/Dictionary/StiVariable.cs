@@ -1,0 +1,486 @@
+#region Using
+
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Newtonsoft.Json.Linq;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Describes a variable of the dictionary. A variable without a name stands for a category of variables.
+    /// </summary>
+    public class StiVariable : IStiName, IStiAlias, IStiInherited, ICloneable, IStiJsonReportObject, IStiAppVariable
+    {
+        #region IStiAppCell
+        string IStiAppCell.GetKey()
+        {
+            return Key = StiKeyHelper.GetOrGeneratedKey(Key);
+        }
+
+        void IStiAppCell.SetKey(string key)
+        {
+            Key = key;
+        }
+        #endregion
+
+        #region IStiAppVariable
+        string IStiAppDataCell.GetName()
+        {
+            return Name;
+        }
+
+        object IStiAppVariable.GetValue()
+        {
+            return ValueObject;
+        }
+
+        Type IStiAppVariable.GetCellType()
+        {
+            return Type;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyStringNullOrEmpty(nameof(Category), Category);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Name), Name);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Alias), Alias);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Description), Description);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Type), StiDictionaryJsonHelper.GetTypeName(Type));
+            jObject.AddPropertyStringNullOrEmpty(nameof(Value), Value);
+            jObject.AddPropertyEnum(nameof(InitBy), InitBy, StiVariableInitBy.Value);
+            jObject.AddPropertyBool(nameof(ReadOnly), ReadOnly);
+            jObject.AddPropertyBool(nameof(Function), Function);
+            jObject.AddPropertyBool(nameof(RequestFromUser), RequestFromUser);
+            jObject.AddPropertyBool(nameof(AllowUseAsSqlParameter), AllowUseAsSqlParameter);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+
+            if (!DialogInfo.IsDefault)
+            {
+                var jDialogInfo = new JObject();
+                jDialogInfo.AddPropertyStringArray(nameof(StiDialogInfo.Keys), DialogInfo.Keys);
+                jDialogInfo.AddPropertyStringArray(nameof(StiDialogInfo.Values), DialogInfo.Values);
+                jDialogInfo.AddPropertyBool(nameof(StiDialogInfo.AllowUserValues), DialogInfo.AllowUserValues, true);
+                jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.Mask), DialogInfo.Mask);
+                jObject.AddPropertyJObject(nameof(DialogInfo), jDialogInfo);
+            }
+
+            return jObject;
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Category):
+                        this.Category = property.DeserializeString();
+                        break;
+
+                    case nameof(Name):
+                        this.Name = property.DeserializeString();
+                        break;
+
+                    case nameof(Alias):
+                        this.Alias = property.DeserializeString();
+                        break;
+
+                    case nameof(Description):
+                        this.Description = property.DeserializeString();
+                        break;
+
+                    case nameof(Type):
+                        this.Type = StiDictionaryJsonHelper.GetType(property.DeserializeString());
+                        break;
+
+                    case nameof(Value):
+                        this.Value = property.DeserializeString();
+                        break;
+
+                    case nameof(InitBy):
+                        this.InitBy = property.DeserializeEnum<StiVariableInitBy>();
+                        break;
+
+                    case nameof(ReadOnly):
+                        this.ReadOnly = property.DeserializeBool();
+                        break;
+
+                    case nameof(Function):
+                        this.Function = property.DeserializeBool();
+                        break;
+
+                    case nameof(RequestFromUser):
+                        this.RequestFromUser = property.DeserializeBool();
+                        break;
+
+                    case nameof(AllowUseAsSqlParameter):
+                        this.AllowUseAsSqlParameter = property.DeserializeBool();
+                        break;
+
+                    case nameof(Key):
+                        this.Key = property.DeserializeString();
+                        break;
+
+                    case nameof(DialogInfo):
+                        LoadDialogInfo(property.Value as JObject);
+                        break;
+                }
+            }
+        }
+
+        private void LoadDialogInfo(JObject jObject)
+        {
+            var info = new StiDialogInfo();
+
+            foreach (var property in jObject?.Properties() ?? new JProperty[0])
+            {
+                switch (property.Name)
+                {
+                    case nameof(StiDialogInfo.Keys):
+                        info.Keys = property.DeserializeStringArray();
+                        break;
+
+                    case nameof(StiDialogInfo.Values):
+                        info.Values = property.DeserializeStringArray();
+                        break;
+
+                    case nameof(StiDialogInfo.AllowUserValues):
+                        info.AllowUserValues = property.DeserializeBool();
+                        break;
+
+                    case nameof(StiDialogInfo.Mask):
+                        info.Mask = property.DeserializeString();
+                        break;
+                }
+            }
+            this.DialogInfo = info;
+        }
+        #endregion
+
+        #region ICloneable
+        public object Clone()
+        {
+            var variable = (StiVariable)MemberwiseClone();
+            variable.Dictionary = null;
+            variable.DialogInfo = (StiDialogInfo)DialogInfo?.Clone();
+            return variable;
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the dictionary in which this variable is registered.
+        /// </summary>
+        [Browsable(false)]
+        public StiDictionary Dictionary { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether this variable is inherited from a master report.
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(false)]
+        public bool Inherited { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether this item stands for a category of variables.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsCategory => string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(Category);
+
+        private string category = string.Empty;
+        /// <summary>
+        /// Gets or sets the category of the variable.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Category
+        {
+            get
+            {
+                return category;
+            }
+            set
+            {
+                category = value ?? string.Empty;
+            }
+        }
+
+        private string name = string.Empty;
+        /// <summary>
+        /// Gets or sets the name of the variable.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                name = value ?? string.Empty;
+            }
+        }
+
+        private string alias = string.Empty;
+        /// <summary>
+        /// Gets or sets the alias of the variable.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Alias
+        {
+            get
+            {
+                return alias;
+            }
+            set
+            {
+                alias = value ?? string.Empty;
+            }
+        }
+
+        private string description = string.Empty;
+        /// <summary>
+        /// Gets or sets the description of the variable.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Description
+        {
+            get
+            {
+                return description;
+            }
+            set
+            {
+                description = value ?? string.Empty;
+            }
+        }
+
+        private Type type = typeof(string);
+        /// <summary>
+        /// Gets or sets the type of the variable.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        public Type Type
+        {
+            get
+            {
+                return type;
+            }
+            set
+            {
+                if (type != value)
+                    valueObject = null;
+
+                type = value ?? typeof(string);
+            }
+        }
+
+        private string value = string.Empty;
+        /// <summary>
+        /// Gets or sets the value of the variable as a string (the expression when InitBy is Expression).
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue("")]
+        public string Value
+        {
+            get
+            {
+                return value;
+            }
+            set
+            {
+                this.value = value ?? string.Empty;
+                valueObject = null;
+            }
+        }
+
+        private object valueObject;
+        /// <summary>
+        /// Gets or sets the value of the variable as an object of its type. Without a set object the
+        /// Value string is converted to the type of the variable (invariant culture).
+        /// </summary>
+        [Browsable(false)]
+        public object ValueObject
+        {
+            get
+            {
+                if (valueObject != null || InitBy != StiVariableInitBy.Value)
+                    return valueObject;
+
+                return ConvertValue(value, type);
+            }
+            set
+            {
+                this.value = ConvertToString(value);
+                valueObject = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets how the value of the variable is given.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(StiVariableInitBy.Value)]
+        public StiVariableInitBy InitBy { get; set; } = StiVariableInitBy.Value;
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the variable can't be changed at runtime.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(false)]
+        public bool ReadOnly { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the value is calculated each time the variable is read.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(false)]
+        public bool Function { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the value of the variable is requested from the user before the report renders.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Parameters")]
+        [DefaultValue(false)]
+        public bool RequestFromUser { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the variable can be used as a parameter of SQL queries.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Parameters")]
+        [DefaultValue(false)]
+        public bool AllowUseAsSqlParameter { get; set; }
+
+        private StiDialogInfo dialogInfo = new StiDialogInfo();
+        /// <summary>
+        /// Gets or sets the items which the user chooses the value of the variable from.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Parameters")]
+        public StiDialogInfo DialogInfo
+        {
+            get
+            {
+                return dialogInfo;
+            }
+            set
+            {
+                dialogInfo = value ?? new StiDialogInfo();
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the key of the variable.
+        /// </summary>
+        [StiSerializable]
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public string Key { get; set; }
+        #endregion
+
+        #region Methods
+        private static object ConvertValue(string value, Type type)
+        {
+            if (type == typeof(string)) return value;
+            if (string.IsNullOrEmpty(value)) return type.IsValueType ? Activator.CreateInstance(type) : null;
+
+            try
+            {
+                var converter = TypeDescriptor.GetConverter(type);
+                if (converter != null && converter.CanConvertFrom(typeof(string)))
+                    return converter.ConvertFromString(null, CultureInfo.InvariantCulture, value);
+
+                return StiConvert.ChangeType(value, type);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        private static string ConvertToString(object value)
+        {
+            if (value == null) return string.Empty;
+
+            try
+            {
+                var converter = TypeDescriptor.GetConverter(value.GetType());
+                if (converter != null && converter.CanConvertTo(typeof(string)))
+                    return converter.ConvertToString(null, CultureInfo.InvariantCulture, value);
+            }
+            catch
+            {
+            }
+            return value.ToString();
+        }
+
+        public override string ToString()
+        {
+            if (IsCategory) return Category;
+
+            return Name == Alias || string.IsNullOrEmpty(Alias) ? Name : $"{Name} [{Alias}]";
+        }
+        #endregion
+
+        #region Constructors
+        public StiVariable() : this(string.Empty, string.Empty, string.Empty, typeof(string), string.Empty, false)
+        {
+        }
+
+        /// <summary>
+        /// Creates an item which stands for the category with the specified name.
+        /// </summary>
+        public StiVariable(string category) : this(category, string.Empty, string.Empty, typeof(string), string.Empty, false)
+        {
+        }
+
+        public StiVariable(string category, string name, string alias, Type type, string value, bool readOnly) : this(category, name, alias, type, value, readOnly, false)
+        {
+        }
+
+        public StiVariable(string category, string name, string alias, Type type, string value, bool readOnly, bool function) : this(category, name, alias, string.Empty, type, value, readOnly, function ? StiVariableInitBy.Expression : StiVariableInitBy.Value, false)
+        {
+            this.Function = function;
+        }
+
+        public StiVariable(string category, string name, string alias, string description, Type type, string value, bool readOnly, StiVariableInitBy initBy, bool requestFromUser)
+        {
+            this.Category = category;
+            this.Name = name;
+            this.Alias = alias;
+            this.Description = description;
+            this.Type = type;
+            this.Value = value;
+            this.ReadOnly = readOnly;
+            this.InitBy = initBy;
+            this.RequestFromUser = requestFromUser;
+        }
+        #endregion
+    }
+}

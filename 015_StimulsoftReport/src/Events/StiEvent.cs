@@ -1,0 +1,119 @@
+#region Using directives
+using System;
+using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+#endregion
+
+namespace Stimulsoft.Report.Events
+{
+    /// <summary>
+    /// The base class of the report events. An event holds the script that runs when the event
+    /// occurs; each concrete event names the delegate and the parameters of its handler.
+    /// </summary>
+    public abstract class StiEvent : ICloneable
+    {
+        #region ICloneable
+        /// <summary>
+        /// Returns a copy of the event, with the same script and parent.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+        #endregion
+
+        #region Json
+        /// <summary>
+        /// Writes the script; an event without script gives an empty object.
+        /// </summary>
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+            jObject.AddPropertyStringNullOrEmpty("Script", Script);
+            return jObject;
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case "Script":
+                        this.Script = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the script of the event.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Script { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the component that owns the event.
+        /// </summary>
+        [Browsable(false)]
+        public StiComponent Parent { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Gets the parameters of the handler method of the event.
+        /// </summary>
+        /// <returns>Parameters list.</returns>
+        public virtual StiParameterInfo[] GetParameters()
+        {
+            return new[]
+            {
+                new StiParameterInfo(typeof(object), "sender"),
+                new StiParameterInfo(typeof(EventArgs), "e")
+            };
+        }
+
+        /// <summary>
+        /// Gets the delegate of the event.
+        /// </summary>
+        /// <returns>The delegate of this event.</returns>
+        public virtual Type GetEventType()
+        {
+            return typeof(EventHandler);
+        }
+        #endregion
+
+        #region this
+        /// <summary>
+        /// Creates a new event with an empty script.
+        /// </summary>
+        protected StiEvent() : this(string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// Creates a new event with the specified script.
+        /// </summary>
+        /// <param name="script">Script of the event.</param>
+        protected StiEvent(string script)
+        {
+            this.Script = script ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Creates a new event of the specified component.
+        /// </summary>
+        /// <param name="parent">Component that owns the event.</param>
+        protected StiEvent(StiComponent parent) : this(string.Empty)
+        {
+            this.Parent = parent;
+        }
+        #endregion
+    }
+}

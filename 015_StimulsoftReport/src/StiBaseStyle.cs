@@ -1,0 +1,144 @@
+#region Using directives
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// The base class of the styles of a report. A style has a name (components name their style
+    /// by it), takes its look from a component and gives it to components, and draws a preview
+    /// of itself for the designer.
+    /// </summary>
+    public abstract class StiBaseStyle : ICloneable, IStiName, IStiJsonReportObject
+    {
+        #region ICloneable
+        /// <summary>
+        /// Returns a copy of the style.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        /// <summary>
+        /// Writes the class (as Ident) and the properties of the style.
+        /// </summary>
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyIdent("Ident", this.GetType().Name);
+            jObject.AddPropertyStringNullOrEmpty("Name", Name);
+            jObject.AddPropertyStringNullOrEmpty("Description", Description);
+            jObject.AddPropertyStringNullOrEmpty("CollectionName", CollectionName);
+
+            return jObject;
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case "Name":
+                        this.Name = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Description":
+                        this.Description = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "CollectionName":
+                        this.CollectionName = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the name of the style.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Name { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the description of the style.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Description { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the name of the group of styles that the style belongs to.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string CollectionName { get; set; } = string.Empty;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Takes the elements of the look of the component into the style.
+        /// </summary>
+        public abstract void GetStyleFromComponent(StiComponent component, StiStyleElements styleElements);
+
+        /// <summary>
+        /// Gives the look of the style to the component.
+        /// </summary>
+        public abstract void SetStyleToComponent(StiComponent component);
+
+        /// <summary>
+        /// Draws a preview of the style: a white box with the name of the style.
+        /// </summary>
+        /// <param name="g">Graphics to draw on.</param>
+        /// <param name="rect">Rectangle of the preview.</param>
+        /// <param name="paintValue">When true, the name of the style is drawn.</param>
+        /// <param name="paintImage">When true, the style may draw its image.</param>
+        public virtual void DrawStyle(Graphics g, Rectangle rect, bool paintValue, bool paintImage)
+        {
+            g.FillRectangle(Brushes.White, rect);
+            g.DrawRectangle(Pens.Gray, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+
+            if (!paintValue) return;
+
+            using (var font = new Font("Arial", 8f))
+            using (var format = new StringFormat())
+            {
+                format.Alignment = StringAlignment.Center;
+                format.LineAlignment = StringAlignment.Center;
+                format.Trimming = StringTrimming.EllipsisCharacter;
+                format.FormatFlags |= StringFormatFlags.NoWrap;
+                g.DrawString(Name, font, Brushes.Black, rect, format);
+            }
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+        #endregion
+
+        #region this
+        protected StiBaseStyle() : this(string.Empty)
+        {
+        }
+
+        protected StiBaseStyle(string name)
+        {
+            this.Name = name ?? string.Empty;
+        }
+        #endregion
+    }
+}

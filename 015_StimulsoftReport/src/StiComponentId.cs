@@ -1,0 +1,68 @@
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// Identifies the kind of a report component.
+    /// </summary>
+    public enum StiComponentId
+    {
+        #region Fields
+        StiComponent,
+        StiContainer,
+        StiPage,
+        StiReportTitleBand,
+        StiReportSummaryBand,
+        StiPageHeaderBand,
+        StiPageFooterBand,
+        StiColumnHeaderBand,
+        StiColumnFooterBand,
+        StiGroupHeaderBand,
+        StiGroupFooterBand,
+        StiHeaderBand,
+        StiFooterBand,
+        StiDataBand,
+        StiChildBand,
+        StiEmptyBand,
+        StiOverlayBand,
+        StiHierarchicalBand,
+        StiCrossDataBand,
+        StiCrossGroupHeaderBand,
+        StiCrossGroupFooterBand,
+        StiCrossHeaderBand,
+        StiCrossFooterBand,
+        StiTable,
+        StiTableCell,
+        StiText,
+        StiTextInCells,
+        StiRichText,
+        StiImage,
+        StiBarCode,
+        StiShape,
+        StiPanel,
+        StiClone,
+        StiCheckBox,
+        StiSubReport,
+        StiZipCode,
+        StiChart,
+        StiCrossTab,
+        StiHorizontalLinePrimitive,
+        StiVerticalLinePrimitive,
+        StiRectanglePrimitive,
+        StiRoundedRectanglePrimitive,
+        StiDashboard,
+        StiDashboardPage,
+        StiInfographicsPage,
+        StiInfographicsChart,
+        StiInfographicsImage,
+        StiInfographicsMap,
+        StiInfographicsTable,
+        StiInfographicsText,
+        StiChartDimension,
+        StiChartMeasure,
+        StiChartWeight,
+        StiDimension,
+        StiMeasure,
+        StiMapDimension,
+        StiGaugeMeasure
+        #endregion
+    }
+}

@@ -1,0 +1,163 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// The settings of the designer that a report keeps while it is designed: zoom, grid,
+    /// rulers and what the components show. They are not saved with the template.
+    /// </summary>
+    public class StiDesignerInfo
+    {
+        #region Properties
+        /// <summary>
+        /// Gets the report the settings belong to.
+        /// </summary>
+        [Browsable(false)]
+        public StiReport Report { get; }
+
+        /// <summary>
+        /// Gets or sets the zoom of the designed page; 1 is 100%.
+        /// </summary>
+        public double Zoom { get; set; } = 1;
+
+        public bool ShowGrid { get; set; } = true;
+
+        public StiGridMode GridMode { get; set; } = StiGridMode.Lines;
+
+        public bool AlignToGrid { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether components without a fill are filled with a light color in the
+        /// designer.
+        /// </summary>
+        public bool FillComponent { get; set; } = true;
+
+        public bool ShowHeaders { get; set; } = true;
+
+        public bool ShowRulers { get; set; } = true;
+
+        public bool ShowOrder { get; set; }
+
+        public bool ShowDimensionLines { get; set; } = true;
+
+        public bool ShowSmartGuides { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether the interactive markers of components (sorting, drill-down,
+        /// collapsing) are shown.
+        /// </summary>
+        public bool ShowInteractive { get; set; } = true;
+
+        public bool QuickInfoOverlay { get; set; } = true;
+
+        public bool DrawMarkersWhenMoving { get; set; } = true;
+
+        public bool UseComponentColor { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether new components get names in the language of the designer.
+        /// </summary>
+        public bool GenerateLocalizedName { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the code of the report is saved beside the template.
+        /// </summary>
+        public bool AutoSaveReportToReportClass { get; set; }
+
+        public bool UseLastFormat { get; set; } = true;
+
+        public bool RunDesignerAfterInsert { get; set; } = true;
+
+        public bool EnableAutoSaveMode { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets the minutes between automatic saves.
+        /// </summary>
+        public int AutoSaveInterval { get; set; } = 15;
+
+        public StiViewMode ViewMode { get; set; } = StiViewMode.Normal;
+
+        /// <summary>
+        /// Gets or sets whether components are being moved with the mouse.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsComponentsMoving { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether a table is being edited.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsTableMode { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether components are drawn as in the designer even outside it.
+        /// </summary>
+        [Browsable(false)]
+        public bool ForceDesigningMode { get; set; }
+        #endregion
+
+        #region Properties.Grid
+        public double GridSizeCentimetres { get; set; } = 0.2;
+
+        public double GridSizeMillimeters { get; set; } = 2;
+
+        public double GridSizeInch { get; set; } = 0.1;
+
+        public double GridSizeHundredthsOfInch { get; set; } = 10;
+
+        public double GridSizePixels { get; set; } = 8;
+
+        /// <summary>
+        /// Gets or sets the step of the grid in the unit of the report.
+        /// </summary>
+        public double GridSize
+        {
+            get
+            {
+                switch (Report?.ReportUnit)
+                {
+                    case StiReportUnitType.Millimeters:
+                        return GridSizeMillimeters;
+
+                    case StiReportUnitType.Inches:
+                        return GridSizeInch;
+
+                    case StiReportUnitType.HundredthsOfInch:
+                        return GridSizeHundredthsOfInch;
+
+                    default:
+                        return GridSizeCentimetres;
+                }
+            }
+            set
+            {
+                switch (Report?.ReportUnit)
+                {
+                    case StiReportUnitType.Millimeters:
+                        GridSizeMillimeters = value;
+                        break;
+
+                    case StiReportUnitType.Inches:
+                        GridSizeInch = value;
+                        break;
+
+                    case StiReportUnitType.HundredthsOfInch:
+                        GridSizeHundredthsOfInch = value;
+                        break;
+
+                    default:
+                        GridSizeCentimetres = value;
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region Constructors
+        public StiDesignerInfo(StiReport report)
+        {
+            this.Report = report;
+        }
+        #endregion
+    }
+}

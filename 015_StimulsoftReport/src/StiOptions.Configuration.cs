@@ -1,0 +1,33 @@
+#region Using directives
+using System.ComponentModel;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        /// <summary>
+        /// Which kind of application hosts the engine. The WPF and web hosts set their flag at start.
+        /// </summary>
+        public static class Configuration
+        {
+            /// <summary>
+            /// Gets or sets a value which is true when the engine runs in a WPF application.
+            /// </summary>
+            [DefaultValue(false)]
+            public static bool IsWPF { get; set; }
+
+            /// <summary>
+            /// Gets or sets a value which is true when the engine runs in a web application.
+            /// </summary>
+            [DefaultValue(false)]
+            public static bool IsWeb { get; set; }
+
+            /// <summary>
+            /// Gets a value which is true when the engine runs in a WinForms application, that is
+            /// neither in a WPF nor in a web one.
+            /// </summary>
+            public static bool IsWinForms => !IsWPF && !IsWeb;
+        }
+    }
+}

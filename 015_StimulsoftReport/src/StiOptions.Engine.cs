@@ -1,0 +1,89 @@
+#region Using directives
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        /// <summary>
+        /// Options of the report engine.
+        /// </summary>
+        public static class Engine
+        {
+            #region ReportResources
+            /// <summary>
+            /// Options of the report resources that the engine keeps on disk.
+            /// </summary>
+            public static class ReportResources
+            {
+                /// <summary>
+                /// Gets or sets a value which allows images to be stored in report resources in
+                /// web applications.
+                /// </summary>
+                [DefaultValue(false)]
+                [StiSerializable]
+                public static bool AllowUseResourcesInWeb { get; set; }
+
+                /// <summary>
+                /// Gets or sets a value which allows images to be stored in report resources in
+                /// WinForms applications.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowUseResourcesInWinForms { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets a value which allows images to be stored in report resources in
+                /// WPF applications.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowUseResourcesInWPF { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets the folder of the resources; an empty path means the local
+                /// application data folder.
+                /// </summary>
+                [DefaultValue("")]
+                [StiSerializable]
+                public static string ResourcesPath { get; set; } = string.Empty;
+            }
+            #endregion
+
+            #region Properties
+            /// <summary>
+            /// Gets or sets a value which makes reports run in interpretation mode whatever their
+            /// CalculationMode says.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool ForceInterpretationMode { get; set; }
+
+            /// <summary>
+            /// Gets or sets a value which, when true, draws text too small to read (below one
+            /// pixel) as a block of its colour instead of glyphs.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool TinyTextOptimization { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets a value which lets the aggregates helper compute totals of
+            /// interpreted reports.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool UseAggregatesHelperInInterpretation { get; set; }
+
+            /// <summary>
+            /// Gets or sets how texts of dashboard text elements are sent to the report parser.
+            /// </summary>
+            [DefaultValue(StiTextElementExpressionParserMode.Detect)]
+            [StiSerializable]
+            public static StiTextElementExpressionParserMode DashboardTextElementExpressionParser { get; set; } = StiTextElementExpressionParserMode.Detect;
+            #endregion
+        }
+    }
+}

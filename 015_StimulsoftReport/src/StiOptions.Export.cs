@@ -1,0 +1,47 @@
+#region Using directives
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        /// <summary>
+        /// Options of the exports.
+        /// </summary>
+        public static class Export
+        {
+            #region Text
+            /// <summary>
+            /// Options of the text exports.
+            /// </summary>
+            public static class Text
+            {
+                /// <summary>
+                /// Gets or sets the text that stands for a checked check box.
+                /// </summary>
+                [DefaultValue("+")]
+                [StiSerializable]
+                public static string CheckBoxTextForTrue { get; set; } = "+";
+
+                /// <summary>
+                /// Gets or sets the text that stands for an unchecked check box.
+                /// </summary>
+                [DefaultValue("-")]
+                [StiSerializable]
+                public static string CheckBoxTextForFalse { get; set; } = "-";
+            }
+            #endregion
+
+            #region Properties
+            /// <summary>
+            /// Gets or sets which hyperlinks the exports hold back.
+            /// </summary>
+            [DefaultValue(StiHyperlinksExportMode.None)]
+            [StiSerializable]
+            public static StiHyperlinksExportMode AllowHyperlinks { get; set; } = StiHyperlinksExportMode.None;
+            #endregion
+        }
+    }
+}

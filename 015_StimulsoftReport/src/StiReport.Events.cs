@@ -1,0 +1,87 @@
+using System;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// The events of the report that viewers, designers and the engine subscribe to.
+    /// </summary>
+    public partial class StiReport
+    {
+        #region Events
+        /// <summary>
+        /// Occurs when the rendering of the report begins.
+        /// </summary>
+        public event EventHandler BeginRender;
+
+        /// <summary>
+        /// Occurs while the report is rendered, after each step of the engine.
+        /// </summary>
+        public event EventHandler Rendering;
+
+        /// <summary>
+        /// Occurs when the rendering of the report ends.
+        /// </summary>
+        public event EventHandler EndRender;
+
+        /// <summary>
+        /// Occurs when the viewer must show the rendered pages again.
+        /// </summary>
+        public event EventHandler RefreshViewer;
+
+        /// <summary>
+        /// Occurs when the report refreshes its data for the viewer.
+        /// </summary>
+        public event EventHandler Refreshing;
+
+        /// <summary>
+        /// Occurs when a component of the rendered report is clicked; the sender is the component.
+        /// </summary>
+        public event EventHandler Click;
+
+        /// <summary>
+        /// Occurs after the report was printed.
+        /// </summary>
+        public event EventHandler Printed;
+        #endregion
+
+        #region Methods.Invoke
+        public void InvokeBeginRender()
+        {
+            BeginRender?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void InvokeRendering()
+        {
+            Rendering?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void InvokeEndRender()
+        {
+            EndRender?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void InvokeRefreshViewer()
+        {
+            RefreshViewer?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void InvokeRefreshing()
+        {
+            Refreshing?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Raises Click with the clicked component as the sender.
+        /// </summary>
+        public void InvokeClick(object sender, EventArgs e)
+        {
+            Click?.Invoke(sender, e);
+        }
+
+        public void InvokePrinted()
+        {
+            Printed?.Invoke(this, EventArgs.Empty);
+        }
+        #endregion
+    }
+}

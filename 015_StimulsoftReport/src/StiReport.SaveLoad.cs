@@ -640,7 +640,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyStringNullOrEmpty(nameof(Culture), Culture);
                 jObject.AddPropertyEnum(nameof(ScriptLanguage), ScriptLanguage, StiReportLanguageType.CSharp);
                 jObject.AddPropertyEnum(nameof(CalculationMode), CalculationMode, StiCalculationMode.Compilation);
-                jObject.AddPropertyEnum(nameof(EngineVersion), EngineVersion, Engine.StiEngineVersion.EngineV2);
+                jObject.AddPropertyEnum(nameof(EngineVersion), EngineVersion, Stimulsoft.Report.Engine.StiEngineVersion.EngineV2);
                 jObject.AddPropertyEnum(nameof(NumberOfPass), NumberOfPass, StiNumberOfPass.SinglePass);
                 jObject.AddPropertyBool(nameof(StoreImagesInResources), StoreImagesInResources, true);
                 jObject.AddPropertyEnum(nameof(ReportCacheMode), ReportCacheMode, StiReportCacheMode.Off);
@@ -760,7 +760,7 @@ namespace Stimulsoft.Report
                             break;
 
                         case nameof(EngineVersion):
-                            EngineVersion = StiJsonReportObjectHelper.DeserializeEnum<Engine.StiEngineVersion>(property);
+                            EngineVersion = StiJsonReportObjectHelper.DeserializeEnum<Stimulsoft.Report.Engine.StiEngineVersion>(property);
                             break;
 
                         case nameof(NumberOfPass):

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Xml;
@@ -134,7 +135,7 @@ namespace Stimulsoft.Report
 
         #region Methods.Get/Set
         /// <summary>
-        /// Stores the value, as invariant text, under the group and the key.
+        /// Stores the value, as the invariant text of its type converter, under the group and the key.
         /// </summary>
         public static void Set(string group, string key, object value)
         {
@@ -146,7 +147,7 @@ namespace Stimulsoft.Report
                     keys = new Dictionary<string, string>();
                     groups[group] = keys;
                 }
-                keys[key] = value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
+                keys[key] = value == null ? null : TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
             }
         }
 
@@ -218,6 +219,31 @@ namespace Stimulsoft.Report
         public static string GetStr(string group, string key, string defaultValue)
         {
             return GetText(group, key) ?? defaultValue;
+        }
+
+        public static double GetDouble(string group, string key)
+        {
+            return GetDouble(group, key, 0d);
+        }
+
+        public static double GetDouble(string group, string key, double defaultValue)
+        {
+            double value;
+            return double.TryParse(GetText(group, key), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public static decimal GetDecimal(string group, string key, decimal defaultValue)
+        {
+            decimal value;
+            return decimal.TryParse(GetText(group, key), NumberStyles.Number, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// Returns the stored color (as Set wrote it: a name or ARGB components), or the default.
+        /// </summary>
+        public static Color GetColor(string group, string key, Color defaultValue)
+        {
+            return (Color)Get(group, key, defaultValue);
         }
 
         private static string GetText(string group, string key)

@@ -6,6 +6,11 @@ namespace Stimulsoft.Base
     public enum StiGuiMode
     {
         Gdi,
-        Wpf
+        Wpf,
+
+        /// <summary>
+        /// The XBAP (browser) interface; its painters are named by StiXbapPainterAttribute.
+        /// </summary>
+        Open
     }
 }

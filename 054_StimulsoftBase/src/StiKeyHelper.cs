@@ -29,7 +29,7 @@ namespace Stimulsoft.Base
             return new string(bytes.Select(b => chars[b % chars.Length]).ToArray());
         }
 
-        public static string GetOrGeneratedKey(string key)
+        public static string GetOrGeneratedKey(this string key)
         {
             return IsEmptyKey(key) ? GenerateKey() : key;
         }

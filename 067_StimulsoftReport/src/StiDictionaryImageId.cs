@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Controls;
 using System.IO.IsolatedStorage;
 using Stimulsoft.Base;
 

@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.App
         {
             switch (type)
             {
-                case StiAppsColumnType.Integer:
+                case StiAppsColumnType.Int:
                     return typeof(int);
 
                 case StiAppsColumnType.Float:
@@ -31,10 +31,10 @@ namespace Stimulsoft.Report.App
                 case StiAppsColumnType.DateTime:
                     return typeof(DateTime);
 
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                     return typeof(bool);
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     return typeof(decimal);
 
                 case StiAppsColumnType.Binary:
@@ -52,7 +52,7 @@ namespace Stimulsoft.Report.App
             {
                 switch (type)
                 {
-                    case StiAppsColumnType.Integer:
+                    case StiAppsColumnType.Int:
                         return StiValueHelper.TryToInt(value);
 
                     case StiAppsColumnType.Float:
@@ -64,10 +64,10 @@ namespace Stimulsoft.Report.App
                     case StiAppsColumnType.DateTime:
                         return StiValueHelper.TryToDateTime(value);
 
-                    case StiAppsColumnType.Bool:
+                    case StiAppsColumnType.Boolean:
                         return StiValueHelper.TryToBool(value);
 
-                    case StiAppsColumnType.Decimal:
+                    case StiAppsColumnType.Money:
                         return StiValueHelper.TryToDecimal(value);
 
                     case StiAppsColumnType.Binary:
@@ -90,7 +90,7 @@ namespace Stimulsoft.Report.App
         {
             switch (type)
             {
-                case StiAppsColumnType.Integer:
+                case StiAppsColumnType.Int:
                     return 0;
 
                 case StiAppsColumnType.Float:
@@ -101,10 +101,10 @@ namespace Stimulsoft.Report.App
                     // failed conversions will not compare equal.
                     return DateTime.Now;
 
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                     return false;
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     return decimal.Zero;
             }
 
@@ -121,11 +121,11 @@ namespace Stimulsoft.Report.App
             switch (type)
             {
                 case StiAppsColumnType.String:
-                case StiAppsColumnType.Integer:
+                case StiAppsColumnType.Int:
                 case StiAppsColumnType.Float:
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                 case StiAppsColumnType.DateTime:
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                 case StiAppsColumnType.Binary:
                     return null;
             }
@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.App
         {
             switch (type)
             {
-                case StiAppsColumnType.Integer:
+                case StiAppsColumnType.Int:
                     return StiReportImages.Dictionary.DataColumnInt();
 
                 case StiAppsColumnType.Float:
@@ -148,10 +148,10 @@ namespace Stimulsoft.Report.App
                 case StiAppsColumnType.DateTime:
                     return StiReportImages.Dictionary.DataColumnDateTime();
 
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                     return StiReportImages.Dictionary.DataColumnBool();
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     return StiReportImages.Dictionary.DataColumnDecimal();
 
                 case StiAppsColumnType.Binary:

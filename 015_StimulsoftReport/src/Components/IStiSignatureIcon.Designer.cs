@@ -1,4 +1,4 @@
-using Stimulsoft.Report.Json;
+using Newtonsoft.Json;
 using System.Drawing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;

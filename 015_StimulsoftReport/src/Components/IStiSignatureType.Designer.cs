@@ -1,4 +1,4 @@
-using Stimulsoft.Report.Json;
+using Newtonsoft.Json;
 using Stimulsoft.Base.SignatureFonts;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;

@@ -16,10 +16,8 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.Export.Tools;
 using Newtonsoft.Json;
 using Stimulsoft.Report.Data;
-using Stimulsoft.Report.Events.Components;
 
 namespace Stimulsoft.Report.Components
 {

@@ -16,7 +16,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Design;
 using System.Windows.Forms;
 
-using Stimulsoft.Base.Drawing.Export;
 using Stimulsoft.Report.Chart;
 
 using Stimulsoft.Base;

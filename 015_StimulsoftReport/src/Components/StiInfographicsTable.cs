@@ -17,23 +17,14 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Components.Table;
 using System.Xml.Serialization;
 using System.Resources;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.QuickButtons;
-using Stimulsoft.Report.Menus;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Events.Components;
 using System.Windows.Forms.Design;
-using Stimulsoft.Report.Components.ShortList;
-using Stimulsoft.Report.ShortList;
-using Stimulsoft.Report.Components.Design.ReportDesigner;
-using Stimulsoft.Report.Components.LinearGauge;
-using Stimulsoft.Report.Design.Annotations;
 using Stimulsoft.Report.Data;
 using System.Linq;
 
@@ -128,7 +119,7 @@ namespace Stimulsoft.Report.Components
         {
             var names = new List<string>();
 
-            foreach (var dimension in this.dimensions)
+            foreach (StiDimension dimension in this.dimensions)
             {
                 if (string.IsNullOrEmpty(dimension.Column)) continue;
 
@@ -138,7 +129,7 @@ namespace Stimulsoft.Report.Components
                     names.Add(dataSource.Name);
             }
 
-            foreach (var measure in this.Measures)
+            foreach (StiMeasure measure in this.Measures)
             {
                 if (string.IsNullOrEmpty(measure.Column)) continue;
 

@@ -18,20 +18,11 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Tools;
 using System.Resources;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.QuickButtons;
-using Stimulsoft.Report.Menus;
 using System.Windows.Forms.Design;
-using Stimulsoft.Report.Components.Design.InplaceEditors;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.Components.Design.ReportDesigner;
-using Stimulsoft.Report.Components.RichText;
-using Stimulsoft.Report.WandMarkers;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Events.Components;
-using Stimulsoft.Report.Components.LinearGauge;
 using Stimulsoft.Report.Data;
 
 namespace Stimulsoft.Report.Components

@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Services;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Markdown.Pagination;

@@ -9,7 +9,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Surface;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Components;
@@ -592,14 +591,14 @@ namespace Stimulsoft.Report.Dashboard
     {
         #region Methods
         void AddKeyMeter(IStiAppDataCell cell);
-        void AddKeyMeter(Meters.IStiMeter meter);
-        Meters.IStiMeter GetKeyMeter();
+        void AddKeyMeter(Stimulsoft.Base.Meters.IStiMeter meter);
+        Stimulsoft.Base.Meters.IStiMeter GetKeyMeter();
         void RemoveKeyMeter();
         void CreateNewKeyMeter();
 
         void AddNameMeter(IStiAppDataCell cell);
-        void AddNameMeter(Meters.IStiMeter meter);
-        Meters.IStiMeter GetNameMeter();
+        void AddNameMeter(Stimulsoft.Base.Meters.IStiMeter meter);
+        Stimulsoft.Base.Meters.IStiMeter GetNameMeter();
         void RemoveNameMeter();
         void CreateNewNameMeter();
 
@@ -643,8 +642,8 @@ namespace Stimulsoft.Report.Dashboard
     {
         #region Methods
         void AddValueMeter(IStiAppDataCell cell);
-        void AddValueMeter(Meters.IStiMeter meter);
-        Meters.IStiMeter GetValueMeter();
+        void AddValueMeter(Stimulsoft.Base.Meters.IStiMeter meter);
+        Stimulsoft.Base.Meters.IStiMeter GetValueMeter();
         void RemoveValueMeter();
         void CreateNewValueMeter();
         #endregion
@@ -732,13 +731,13 @@ namespace Stimulsoft.Report.Dashboard
         /// </summary>
         void AddKeyMeter(IStiAppVariable variable);
         void AddKeyMeter(IStiAppDataCell cell);
-        void AddKeyMeter(Meters.IStiMeter meter);
-        Meters.IStiMeter GetKeyMeter();
+        void AddKeyMeter(Stimulsoft.Base.Meters.IStiMeter meter);
+        Stimulsoft.Base.Meters.IStiMeter GetKeyMeter();
         void RemoveKeyMeter();
         void CreateNewKeyMeter();
         void AddNameMeter(IStiAppDataCell cell);
-        void AddNameMeter(Meters.IStiMeter meter);
-        Meters.IStiMeter GetNameMeter();
+        void AddNameMeter(Stimulsoft.Base.Meters.IStiMeter meter);
+        Stimulsoft.Base.Meters.IStiMeter GetNameMeter();
         void RemoveNameMeter();
         void CreateNewNameMeter();
         void CreateNextMeter(IStiAppDataCell cell);

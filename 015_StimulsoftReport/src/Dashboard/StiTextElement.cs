@@ -16,8 +16,6 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Table;
 using Stimulsoft.Report.Print;
 using System.Windows.Forms;
 

@@ -83,6 +83,20 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Registers each item of the specified collection under its name and alias; data with the
+        /// same name is replaced.
+        /// </summary>
+        public void RegData(StiDataCollection datas)
+        {
+            if (datas == null || datas == this) return;
+
+            foreach (var data in datas.ToList())
+            {
+                RegData(data.Name, data.Alias, data.Data);
+            }
+        }
+
+        /// <summary>
         /// Removes the data which the report registered itself (connected databases) and closes their connections.
         /// </summary>
         public void ClearReportData()

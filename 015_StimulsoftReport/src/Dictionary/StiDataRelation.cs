@@ -248,10 +248,21 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// Gets the name of the relation as the data knows it: the name in source, or the name when that is empty.
+        /// Gets or sets the name of the relation as the data knows it: the name in source, or the name when
+        /// that is empty. Setting it sets the name in source.
         /// </summary>
         [Browsable(false)]
-        public string RelationName => string.IsNullOrEmpty(NameInSource) ? Name : NameInSource;
+        public string RelationName
+        {
+            get
+            {
+                return string.IsNullOrEmpty(NameInSource) ? Name : NameInSource;
+            }
+            set
+            {
+                NameInSource = value;
+            }
+        }
 
         /// <summary>
         /// Gets or sets the parent data source of the relation.

@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.Dictionary
 
         public override StiDataConnector CreateConnector(string connectionString = null)
         {
-            return StiDuckDbConnector.Get(connectionString);
+            return new StiDuckDbConnector(connectionString);
         }
 
         public override StiSqlSource CreateDataSource(string nameInSource, string name)

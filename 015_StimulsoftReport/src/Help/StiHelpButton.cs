@@ -1,11 +1,11 @@
 using System;
 using System.ComponentModel;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Stimulsoft.Report.Help
 {
     [ToolboxItem(false)]
-    internal sealed class StiHelpButton : Stimulsoft.System.Windows.Forms.Button
+    internal sealed class StiHelpButton : Button
     {
         #region Enums
         /// <summary>

@@ -1,10 +1,10 @@
 using System.ComponentModel;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Stimulsoft.Report.Help
 {
     [ToolboxItem(false)]
-    internal sealed class StiPinButton : Stimulsoft.System.Windows.Forms.Button
+    internal sealed class StiPinButton : Button
     {
         #region Properties
         /// <summary>

@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 

@@ -13,7 +13,6 @@ using Stimulsoft.Report.Styles;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Print;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dashboard;
 

@@ -88,13 +88,13 @@ namespace Stimulsoft.Report.Painters
             var selectedColumns = new List<object>();
             var headers = new List<string>();
 
-            foreach (var dimension in table.Dimensions)
+            foreach (StiDimension dimension in table.Dimensions)
             {
                 headers.Add(this.GetCaption(dimension.Column));
                 selectedColumns.Add(dimension);
             }
 
-            foreach (var measure in table.Measures)
+            foreach (StiMeasure measure in table.Measures)
             {
                 headers.Add(this.GetCaption(measure.Column));
                 selectedColumns.Add(measure);
@@ -126,7 +126,7 @@ namespace Stimulsoft.Report.Painters
 
             for (var index = 0; index < headers.Count; index++)
             {
-                var rectHeader = new RectangleF(x, y, exportData.ColumnsWidth[index], headerHeight);
+                var rectHeader = new RectangleF(x, y, (float)exportData.ColumnsWidth[index], headerHeight);
                 g.FillRectangle(brushHeader, rectHeader);
 
                 // A 3-pixel inset on each side pads the text; the next line widens it back by 6,
@@ -170,7 +170,7 @@ namespace Stimulsoft.Report.Painters
 
                 for (var col = 0; col < selectedColumns.Count; col++)
                 {
-                    var rectData = new RectangleF(x, y, exportData.ColumnsWidth[col], headerHeight);
+                    var rectData = new RectangleF(x, y, (float)exportData.ColumnsWidth[col], headerHeight);
                     var cellValue = table.ExportData.Data[selectedColumns[col]][row];
                     var data = cellValue == null ? string.Empty : cellValue.ToString();
 
@@ -246,7 +246,7 @@ namespace Stimulsoft.Report.Painters
 
                             // Selection markers are drawn only when no highlight is active and the
                             // border does not already cover every side.
-                            if ((badge.HighlightState == StiHighlightState.None) && (badge.Border.Side != StiBorderSides.All))
+                            if ((badge.HighlightState == StiHighlightState.Hide) && (badge.Border.Side != StiBorderSides.All))
 						    {
 							    this.PaintMarkers(badge, g, rect);
 						    }
@@ -299,13 +299,13 @@ namespace Stimulsoft.Report.Painters
             var selectedColumns = new List<object>();
             var headers = new List<string>();
 
-            foreach (var dimension in table.Dimensions)
+            foreach (StiDimension dimension in table.Dimensions)
             {
                 headers.Add(this.GetCaption(dimension.Column));
                 selectedColumns.Add(dimension);
             }
 
-            foreach (var measure in table.Measures)
+            foreach (StiMeasure measure in table.Measures)
             {
                 headers.Add(this.GetCaption(measure.Column));
                 selectedColumns.Add(measure);
@@ -323,7 +323,7 @@ namespace Stimulsoft.Report.Painters
 
             for (var index = 0; index < headers.Count; index++)
             {
-                var rectHeader = new RectangleF(x, y, exportData.ColumnsWidth[index], headerHeight);
+                var rectHeader = new RectangleF(x, y, (float)exportData.ColumnsWidth[index], headerHeight);
                 this.Geoms.Add(new StiTableRectangleGeom(defaultBoxBrush, rectHeader));
 
                 rectHeader.X += 3;
@@ -352,7 +352,7 @@ namespace Stimulsoft.Report.Painters
 
                 for (var col = 0; col < selectedColumns.Count; col++)
                 {
-                    var rectData = new RectangleF(x, y, exportData.ColumnsWidth[col], headerHeight);
+                    var rectData = new RectangleF(x, y, (float)exportData.ColumnsWidth[col], headerHeight);
                     var cellValue = table.ExportData.Data[selectedColumns[col]][row];
                     var data = cellValue == null ? string.Empty : cellValue.ToString();
 

@@ -3,7 +3,6 @@ using System.IO;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base;
 using Stimulsoft.Report.SaveLoad;

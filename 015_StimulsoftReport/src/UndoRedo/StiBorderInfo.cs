@@ -25,7 +25,8 @@ namespace Stimulsoft.Report.UndoRedo
                 this.Style,
                 this.DropShadow,
                 this.ShadowSize,
-                StiBrushInfo.ConvertFrom(this.ShadowBrush));
+                StiBrushInfo.ConvertFrom(this.ShadowBrush),
+                false);
         }
         #endregion
 

@@ -9,7 +9,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Dialogs;
 #endregion
 
 namespace Stimulsoft.Report.UndoRedo
@@ -112,7 +111,7 @@ namespace Stimulsoft.Report.UndoRedo
                 flt.Value2 = info.Value2;
                 // Expression is held as a plain string in the snapshot and written into the Value
                 // of the new filter's expression object, instead of replacing that object.
-                flt.Expression.Value = info.Expression;
+                flt.Expression = info.Expression;
 
                 // Filters are added in array order, so the restored order matches the order at
                 // snapshot time.
@@ -140,7 +139,7 @@ namespace Stimulsoft.Report.UndoRedo
                 flt.Item = info.Item;
                 flt.Value1 = info.Value1;
                 flt.Value2 = info.Value2;
-                flt.Expression.Value = info.Expression;
+                flt.Expression = info.Expression;
 
                 filterList[index] = flt;
                 index++;

@@ -6,7 +6,6 @@ namespace Stimulsoft.Report.UndoRedo
 	using System.Drawing;
 	using System.Drawing.Design;
 	using System.Drawing.Printing;
-	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Events;
 	using Stimulsoft.Report.Export;
 	using Stimulsoft.Report.Print;
@@ -23,7 +22,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// than references to live objects, so a later edit to the page does not change an undo step
 	/// that was already recorded.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoPageInfo : StiUndoRedoContainerInfo
 	{
 		public bool RightToLeft;
@@ -137,7 +136,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// A snapshot of a footer band's settings. ConvertFrom does not fix Page links here; when a
 	/// whole page is restored, the page's SetPage sets them.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoFooterBandInfo : StiUndoRedoContainerInfo
 	{
 		public bool ResetPageNumber;
@@ -178,7 +177,7 @@ namespace Stimulsoft.Report.UndoRedo
 	#endregion
 
 	#region StiUndoRedoPageFooterBandInfo
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoPageFooterBandInfo : StiUndoRedoContainerInfo
 	{
 		public bool ResetPageNumber;
@@ -204,7 +203,7 @@ namespace Stimulsoft.Report.UndoRedo
 	#endregion
 
 	#region StiUndoRedoPageHeaderBandInfo
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoPageHeaderBandInfo : StiUndoRedoContainerInfo
 	{
 		public bool ResetPageNumber;
@@ -230,7 +229,7 @@ namespace Stimulsoft.Report.UndoRedo
 	#endregion
 
 	#region StiUndoRedoReportTitleBandInfo
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoReportTitleBandInfo : StiUndoRedoContainerInfo
 	{
 		public bool ResetPageNumber;
@@ -258,7 +257,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// <summary>
 	/// A snapshot of a data band, including its data source, sort, filter and column settings.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoDataBandInfo : StiUndoRedoContainerInfo
 	{
 		public bool ResetPageNumber;
@@ -331,7 +330,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// <summary>
 	/// A snapshot of a check box's settings.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoCheckBoxInfo : StiUndoRedoComponentInfo
 	{
 		public StiBrushInfo Brush;
@@ -375,7 +374,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// <summary>
 	/// A snapshot of a rich text item. RtfText holds the formatted content as a string.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoRichTextInfo : StiUndoRedoComponentInfo
 	{
 		public string GlobalizedName;
@@ -435,7 +434,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// A snapshot of a text-in-cells item. It has the same fields as the text snapshot plus the
 	/// cell size, spacing and ContinuousText.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoTextInCellsInfo : StiUndoRedoComponentInfo
 	{
 		public string GlobalizedName;
@@ -503,7 +502,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// A snapshot of a plain text item. The shared fields must stay in step with the text-in-cells
 	/// record above, because the two repeat the same members.
 	/// </summary>
-	[LicenseProvider(typeof(Stimulsoft.Base.LicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiUndoRedoTextInfo : StiUndoRedoComponentInfo
 	{
 		public string GlobalizedName;

@@ -1,3 +1,5 @@
+using Stimulsoft.Report.Render;
+
 namespace Stimulsoft.Report.Viewer;
 
 public interface IStiViewerForm

@@ -29,6 +29,49 @@ namespace Stimulsoft.Base.Drawing
                 g.FillRectangle(brush, x, y, width, height);
         }
 
+        public static void FillRectangle(Graphics g, Color color, RectangleD rect)
+        {
+            FillRectangle(g, color, rect.X, rect.Y, rect.Width, rect.Height);
+        }
+
+        public static void FillRectangle(Graphics g, Color color, double x, double y, double width, double height)
+        {
+            FillRectangle(g, color, (float)x, (float)y, (float)width, (float)height);
+        }
+
+        public static void FillRectangle(Graphics g, Brush brush, RectangleD rect)
+        {
+            FillRectangle(g, brush, rect.X, rect.Y, rect.Width, rect.Height);
+        }
+
+        public static void FillRectangle(Graphics g, Brush brush, double x, double y, double width, double height)
+        {
+            g.FillRectangle(brush, (float)x, (float)y, (float)width, (float)height);
+        }
+
+        /// <summary>
+        /// Fills the rectangle with the report brush, spread over the rectangle; an empty or
+        /// transparent brush fills nothing.
+        /// </summary>
+        public static void FillRectangle(Graphics g, StiBrush brush, RectangleD rect)
+        {
+            if (StiBrush.IsTransparent(brush))
+                return;
+
+            using (var gdiBrush = StiBrush.GetBrush(brush, rect))
+                g.FillRectangle(gdiBrush, (float)rect.X, (float)rect.Y, (float)rect.Width, (float)rect.Height);
+        }
+
+        public static void FillRectangle(Graphics g, StiBrush brush, RectangleF rect)
+        {
+            FillRectangle(g, brush, new RectangleD(rect.X, rect.Y, rect.Width, rect.Height));
+        }
+
+        public static void FillRectangle(Graphics g, StiBrush brush, double x, double y, double width, double height)
+        {
+            FillRectangle(g, brush, new RectangleD(x, y, width, height));
+        }
+
         public static void FillPath(Graphics g, Color color, GraphicsPath path)
         {
             if (color.A == 0)
@@ -129,6 +172,16 @@ namespace Stimulsoft.Base.Drawing
 
             using (var pen = new Pen(color))
                 g.DrawLine(pen, x1, y1, x2, y2);
+        }
+
+        public static void DrawLine(Graphics g, Color color, double x1, double y1, double x2, double y2)
+        {
+            DrawLine(g, color, (float)x1, (float)y1, (float)x2, (float)y2);
+        }
+
+        public static void DrawLine(Graphics g, Pen pen, double x1, double y1, double x2, double y2)
+        {
+            g.DrawLine(pen, (float)x1, (float)y1, (float)x2, (float)y2);
         }
 
         public static void DrawLine(Graphics g, Color color, PointF pt1, PointF pt2)

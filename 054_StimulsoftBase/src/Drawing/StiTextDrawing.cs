@@ -88,7 +88,7 @@ namespace Stimulsoft.Base.Drawing
         #endregion
 
         #region Methods.Helpers
-        private static StringFormat GetStringFormat(StiTextOptions textOptions, StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment)
+        public static StringFormat GetStringFormat(StiTextOptions textOptions, StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment)
         {
             var sf = new StringFormat();
 

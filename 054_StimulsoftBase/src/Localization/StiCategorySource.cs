@@ -9,6 +9,12 @@ namespace Stimulsoft.Base.Localization
         PropertyMain,
         PropertyHatchStyle,
         Dashboard,
-        Components
+        Components,
+        Default,
+        Core,
+        Internal,
+        Local,
+        Value,
+        Wrapper
     }
 }

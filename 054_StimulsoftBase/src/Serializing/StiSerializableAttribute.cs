@@ -3,10 +3,10 @@ using System;
 namespace Stimulsoft.Base.Serializing
 {
     /// <summary>
-    /// Marks a class or property that StiSerializing writes and reads, with how its value is
+    /// Marks a class, property or enum member that StiSerializing writes and reads, with how its value is
     /// written and into which kinds of output.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Interface)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Interface | AttributeTargets.Field)]
     public sealed class StiSerializableAttribute : Attribute
     {
         #region Properties

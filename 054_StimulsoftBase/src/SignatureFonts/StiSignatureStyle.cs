@@ -7,6 +7,13 @@ namespace Stimulsoft.Base.SignatureFonts
         /// </summary>
         Style1,
         Style2,
-        Style3
+        Style3,
+        Astoria,
+        Denistina,
+        Freehand,
+        Heroic,
+        MADELikesScript,
+        Script,
+        TeddyBear
     }
 }

@@ -1,6 +1,8 @@
 #region Using
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
 #endregion Using
 
@@ -53,6 +55,16 @@ namespace Stimulsoft.Report.Publish.Builders
         /// The file of the application that holds the generated code.
         /// </summary>
         public abstract string CodeFileName { get; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the problems that the application would have with the report; the base finds none.
+        /// </summary>
+        public virtual List<StiCheck> Check()
+        {
+            return new List<StiCheck>();
+        }
         #endregion
 
         #region Methods.Static

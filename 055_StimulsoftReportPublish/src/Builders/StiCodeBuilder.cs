@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Stimulsoft.Base;
+using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dictionary;
 #endregion Using
 
@@ -285,7 +285,11 @@ namespace Stimulsoft.Report.Publish.Builders
         /// </summary>
         protected string GetReportFileName()
         {
-            var fileName = !string.IsNullOrEmpty(Report.ReportFile) ? Path.GetFileName(Report.ReportFile) : null;
+            // Both separators are cut, so a Windows path names its file on every platform.
+            var fileName = Report.ReportFile;
+            if (!string.IsNullOrEmpty(fileName))
+                fileName = fileName.Substring(fileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
+
             if (string.IsNullOrEmpty(fileName))
                 fileName = (string.IsNullOrEmpty(Report.ReportName) ? "Report" : Report.ReportName) + ".mrt";
 
@@ -396,11 +400,27 @@ namespace Stimulsoft.Report.Publish.Builders
         }
 
         /// <summary>
-        /// True when the application can work with the connection.
+        /// True when the application can work with the connection; the base takes every connection.
         /// </summary>
         protected virtual bool CheckReportConnection(PriviVel database)
         {
-            return CheckReportConnectionUsage(database) != StiConnectionUsageType.FromReport;
+            return true;
+        }
+
+        /// <summary>
+        /// Returns a warning for each connection of the report that the application cannot work with.
+        /// </summary>
+        public override List<StiCheck> Check()
+        {
+            var checks = base.Check();
+
+            foreach (PriviVel database in Report.Dictionary.Databases)
+            {
+                if (!CheckReportConnection(database))
+                    checks.Add(new StiUnsupportedConnectionCheck { Element = database });
+            }
+
+            return checks;
         }
         #endregion
 

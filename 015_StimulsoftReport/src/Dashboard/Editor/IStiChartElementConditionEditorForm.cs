@@ -1,4 +1,4 @@
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Stimulsoft.Report.Dashboard.Editor
 {

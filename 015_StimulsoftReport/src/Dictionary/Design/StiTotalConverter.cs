@@ -10,7 +10,6 @@ using System.Globalization;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Dialogs;
 using System.ComponentModel.Design.Serialization;
 
 #endregion

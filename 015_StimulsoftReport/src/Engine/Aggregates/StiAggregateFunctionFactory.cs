@@ -113,8 +113,8 @@ namespace Stimulsoft.Report.Engine.Aggregates
 			while (i < name.Length && char.IsLower(name[i]))
 				i++;
 
-			var prefix = name[..i];
-			var baseName = name[i..];
+			var prefix = name.Substring(0, i);
+			var baseName = name.Substring(i);
 			if (!prefixes.Contains(prefix) || !serviceTypes.TryGetValue(baseName, out var serviceType))
 				return null;
 
@@ -126,8 +126,8 @@ namespace Stimulsoft.Report.Engine.Aggregates
 				FunctionType = type,
 				BaseName = baseName,
 				ServiceType = serviceType,
-				IsRunning = prefix.Contains('r'),
-				IsCondition = prefix.Contains('i'),
+				IsRunning = prefix.Contains("r"),
+				IsCondition = prefix.Contains("i"),
 				IsPage = prefix.StartsWith("p", StringComparison.Ordinal),
 				IsColumn = prefix.StartsWith("c", StringComparison.Ordinal),
 				RequiresArgument = function.RecureParam,

@@ -1,0 +1,7 @@
+namespace Stimulsoft.Report.Chart
+{
+    public interface IStiCenterPictorialStackedLabels :
+        IStiSeriesLabels
+    {
+    }
+}

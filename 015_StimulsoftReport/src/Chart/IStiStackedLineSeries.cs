@@ -1,0 +1,8 @@
+namespace Stimulsoft.Report.Chart
+{
+    public interface IStiStackedLineSeries :
+        IStiStackedBaseLineSeries,
+        IStiAllowApplyColorNegative
+    {
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the trend lines of a series: the line's look and its optional title.
+    /// </summary>
+    public abstract class StiTrendLine : IStiTrendLine
+    {
+        #region enum StiTextPosition
+        /// <summary>
+        /// The corner of the trend line's bounds where its title is placed.
+        /// </summary>
+        public enum StiTextPosition
+        {
+            LeftTop,
+            LeftBottom,
+            RightTop,
+            RightBottom
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyIdent("Ident", this.GetType().Name);
+            jObject.AddPropertyBool(nameof(AllowApplyStyle), AllowApplyStyle, true);
+            jObject.AddPropertyColor(nameof(LineColor), LineColor, Color.Black);
+            jObject.AddPropertyFloat(nameof(LineWidth), LineWidth, 1f);
+            jObject.AddPropertyEnum(nameof(LineStyle), LineStyle, StiPenStyle.Solid);
+            jObject.AddPropertyBool(nameof(ShowShadow), ShowShadow, true);
+            jObject.AddPropertyFont(nameof(Font), Font);
+            jObject.AddPropertyBool(nameof(TitleVisible), TitleVisible);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Text), Text);
+            jObject.AddPropertyEnum(nameof(Position), Position, StiTextPosition.LeftBottom);
+
+            return jObject;
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(AllowApplyStyle):
+                        this.AllowApplyStyle = property.DeserializeBool();
+                        break;
+
+                    case nameof(LineColor):
+                        this.LineColor = property.DeserializeColor();
+                        break;
+
+                    case nameof(LineWidth):
+                        this.LineWidth = property.DeserializeFloat();
+                        break;
+
+                    case nameof(LineStyle):
+                        this.LineStyle = property.DeserializeEnum<StiPenStyle>();
+                        break;
+
+                    case nameof(ShowShadow):
+                        this.ShowShadow = property.DeserializeBool();
+                        break;
+
+                    case nameof(Font):
+                        this.Font = property.DeserializeFont(this.Font);
+                        break;
+
+                    case nameof(TitleVisible):
+                        this.TitleVisible = property.DeserializeBool();
+                        break;
+
+                    case nameof(Text):
+                        this.Text = property.DeserializeString();
+                        break;
+
+                    case nameof(Position):
+                        this.Position = property.DeserializeEnum<StiTextPosition>();
+                        break;
+                }
+            }
+        }
+        #endregion
+
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var trendLine = (StiTrendLine)this.MemberwiseClone();
+            trendLine.Font = (Font)this.Font.Clone();
+            return trendLine;
+        }
+        #endregion
+
+        #region IStiDefault
+        public virtual bool IsDefault
+        {
+            get
+            {
+                return AllowApplyStyle
+                    && LineColor == Color.Black
+                    && LineWidth == 1f
+                    && LineStyle == StiPenStyle.Solid
+                    && ShowShadow
+                    && !TitleVisible
+                    && string.IsNullOrEmpty(Text)
+                    && Position == StiTextPosition.LeftBottom;
+            }
+        }
+        #endregion
+
+        #region Properties
+        public StiTrendLineCoreXF Core { get; set; }
+
+        public bool AllowApplyStyle { get; set; } = true;
+
+        public Color LineColor { get; set; } = Color.Black;
+
+        public float LineWidth { get; set; } = 1f;
+
+        public StiPenStyle LineStyle { get; set; } = StiPenStyle.Solid;
+
+        public bool ShowShadow { get; set; } = true;
+
+        public Font Font { get; set; } = new Font("Arial", 7);
+
+        public bool TitleVisible { get; set; }
+
+        public string Text { get; set; } = string.Empty;
+
+        public StiTextPosition Position { get; set; } = StiTextPosition.LeftBottom;
+        #endregion
+    }
+}

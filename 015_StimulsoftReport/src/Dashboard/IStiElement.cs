@@ -1,0 +1,17 @@
+using Stimulsoft.Base;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// A dashboard element: a report component that the dashboards assembly implements.
+    /// </summary>
+    public interface IStiElement : IStiReportComponent
+    {
+        #region Properties
+        /// <summary>
+        /// Zoom of the page that holds the element (1 without a page).
+        /// </summary>
+        double Zoom { get; }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The pivot table element of a dashboard.
+    /// </summary>
+    public interface IStiPivotTableElement : IStiElement
+    {
+    }
+}

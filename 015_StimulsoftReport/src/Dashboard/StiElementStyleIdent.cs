@@ -1,0 +1,16 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Built-in style of a dashboard element; Auto takes the dashboard's style, Custom a named style.
+    /// </summary>
+    public enum StiElementStyleIdent
+    {
+        Auto,
+
+        Blue,
+
+        Dark,
+
+        Custom
+    }
+}

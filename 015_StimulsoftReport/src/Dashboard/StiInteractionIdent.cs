@@ -1,0 +1,30 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Kind of element that an interaction belongs to; it selects the interaction's available actions.
+    /// </summary>
+    public enum StiInteractionIdent
+    {
+        Image,
+
+        Map,
+
+        Progress,
+
+        Shape,
+
+        TableColumn,
+
+        Cards,
+
+        PivotTable,
+
+        PivotNode,
+
+        PivotSummaryCell,
+
+        Filter,
+
+        Layout
+    }
+}

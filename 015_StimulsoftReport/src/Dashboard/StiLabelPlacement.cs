@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Placement of the labels of an element.
+    /// </summary>
+    public enum StiLabelPlacement
+    {
+        Outside
+    }
+}

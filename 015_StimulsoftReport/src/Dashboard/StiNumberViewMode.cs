@@ -1,0 +1,14 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// How a number box element shows its value.
+    /// </summary>
+    public enum StiNumberViewMode
+    {
+        Normal,
+
+        Slider,
+
+        NumberBox
+    }
+}

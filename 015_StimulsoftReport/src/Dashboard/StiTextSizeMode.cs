@@ -1,0 +1,22 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// How the text of an element is fitted to its size.
+    /// </summary>
+    public enum StiTextSizeMode
+    {
+        Wrap,
+
+        AutoHeight,
+
+        AutoWidth,
+
+        FitHorizontal,
+
+        FitBoth,
+
+        Scale,
+
+        EllipsisText
+    }
+}

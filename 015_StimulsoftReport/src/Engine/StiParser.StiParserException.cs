@@ -1,0 +1,35 @@
+using System;
+
+namespace Stimulsoft.Report.Engine
+{
+    public partial class StiParser
+    {
+        /// <summary>
+        /// An error found while parsing or running an expression, with the place of its source.
+        /// </summary>
+        public class StiParserException : Exception
+        {
+            #region Properties
+            public ParserErrorCode ParserErrorCode { get; }
+
+            /// <summary>
+            /// The start of the wrong part in the checked expression, or -1.
+            /// </summary>
+            public int Position { get; }
+
+            /// <summary>
+            /// The length of the wrong part in the checked expression.
+            /// </summary>
+            public int Length { get; }
+            #endregion
+
+            public StiParserException(string message, ParserErrorCode code, int position, int length)
+                : base("Parser error: " + message)
+            {
+                this.ParserErrorCode = code;
+                this.Position = position;
+                this.Length = length;
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System.Collections;
+using System.Drawing;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report.Images
+{
+    /// <summary>
+    /// Images of the engine, read from the resources of this assembly by their path under RootPath,
+    /// at the size asked and the scale of the user interface. The images do not ship with the program,
+    /// so a missing one comes back as a blank placeholder of its size.
+    /// </summary>
+    public static partial class StiReportImages
+    {
+        #region Fields
+        public const string RootPath = "Stimulsoft.Report.Images";
+
+        /// <summary>
+        /// Loaded images by path plus size.
+        /// </summary>
+        private static readonly Hashtable cache = new Hashtable();
+
+        private static readonly object lockObject = new object();
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the image of the path (relative to RootPath, e.g. "Dictionary.DataColumn"). A cached
+        /// image comes back as a copy, so a caller may dispose it.
+        /// </summary>
+        public static Image GetImage(string path, StiImageSize size = StiImageSize.Normal, bool allowCache = true)
+        {
+            var key = path + size;
+
+            lock (lockObject)
+            {
+                var image = allowCache ? cache[key] as Image : null;
+                if (image == null)
+                {
+                    image = StiScaledImagesHelper.GetImage(typeof(StiReportImages).Assembly, $"{RootPath}.{path}", size, StiErrorProcessing.Exception);
+                    if (!allowCache)
+                        return image;
+
+                    cache[key] = image;
+                }
+
+                return (Image)image.Clone();
+            }
+        }
+        #endregion
+
+        #region Dictionary
+        public static class Dictionary
+        {
+            public static Image DataColumn(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumn", size, allowCache);
+
+            public static Image DataColumnBinary(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnBinary", size, allowCache);
+
+            public static Image DataColumnBool(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnBool", size, allowCache);
+
+            public static Image DataColumnDateTime(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnDateTime", size, allowCache);
+
+            public static Image DataColumnDecimal(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnDecimal", size, allowCache);
+
+            public static Image DataColumnFloat(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnFloat", size, allowCache);
+
+            public static Image DataColumnInt(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnInt", size, allowCache);
+
+            public static Image DataColumnString(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataColumnString", size, allowCache);
+        }
+        #endregion
+    }
+}

@@ -54,6 +54,14 @@ namespace Stimulsoft.Report
 
             #region Properties
             /// <summary>
+            /// Gets or sets a value which, when true, keeps errors of the engine from being thrown
+            /// to the caller; the designer sets it to false.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool HideExceptions { get; set; } = true;
+
+            /// <summary>
             /// Gets or sets a value which makes reports run in interpretation mode whatever their
             /// CalculationMode says.
             /// </summary>

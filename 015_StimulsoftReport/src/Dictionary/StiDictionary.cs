@@ -220,6 +220,12 @@ namespace Stimulsoft.Report.Dictionary
             }
         }
 
+        /// <summary>
+        /// Gets the user functions of the dictionary.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiUserFunctionsCollection UserFunctions { get; } = new StiUserFunctionsCollection();
+
         private StiBusinessObjectsCollection businessObjects;
         /// <summary>
         /// Gets or sets the business objects of the dictionary.

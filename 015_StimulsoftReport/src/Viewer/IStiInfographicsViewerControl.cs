@@ -1,5 +1,6 @@
 using Stimulsoft.Base.Context;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Chart;
 
 namespace Stimulsoft.Report.Viewer;
 

@@ -8,6 +8,7 @@ namespace Stimulsoft.Base.Drawing
     /// Stores a set of four double numbers that represent the location and size of a rectangle.
     /// </summary>
     [Serializable]
+    [TypeConverter(typeof(Design.RectangleDConverter))]
     public struct RectangleD
     {
         #region Fields

@@ -1,5 +1,4 @@
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Helpers;
 using System;
 using System.Collections.Generic;
@@ -285,7 +284,7 @@ namespace Stimulsoft.Report.Engine.Aggregates
 				return groupHeader;
 
 			if (container is StiGroupFooterBand groupFooter)
-				return groupFooter.GetGroupHeaderBand(null);
+				return groupFooter.GetGroupHeaderBand();
 
 			return null;
 		}

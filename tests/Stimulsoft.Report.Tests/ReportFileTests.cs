@@ -1,0 +1,126 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Stimulsoft.Report.Tests
+{
+    public class ReportFileTests
+    {
+        private static StiReport MakeReport()
+        {
+            var report = new StiReport { ReportName = "Orders" };
+            var page = report.Pages[0];
+
+            var band = new StiDataBand(new RectangleD(0, 1, page.Width, 1)) { Name = "DataOrders", DataSourceName = "Orders" };
+            page.Components.Add(band);
+
+            var text = new StiText(new RectangleD(0, 0, 4, 0.6), "{Orders.Name}") { Name = "TextName", HorAlignment = StiTextHorAlignment.Right };
+            text.Font = new Font("Arial", 12, FontStyle.Bold);
+            band.Components.Add(text);
+
+            return report;
+        }
+
+        private static void AssertSameTemplate(StiReport report)
+        {
+            Assert.Equal("Orders", report.ReportName);
+            Assert.Equal(1, report.Pages.Count);
+
+            var band = report.GetComponentByName("DataOrders") as StiDataBand;
+            Assert.NotNull(band);
+            Assert.Equal("Orders", band.DataSourceName);
+
+            var text = report.GetComponentByName("TextName") as StiText;
+            Assert.NotNull(text);
+            Assert.Same(band, text.Parent);
+            Assert.Equal("{Orders.Name}", text.Text.Value);
+            Assert.Equal(StiTextHorAlignment.Right, text.HorAlignment);
+            Assert.Equal(12f, text.Font.Size);
+            Assert.True(text.Font.Bold);
+            Assert.Equal(4d, text.Width, 3);
+        }
+
+        [Fact]
+        public void TemplateRoundTripsThroughMrt()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mrt");
+            try
+            {
+                MakeReport().Save(path);
+
+                var report = new StiReport();
+                report.Load(path);
+
+                AssertSameTemplate(report);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void TemplateRoundTripsThroughJson()
+        {
+            var report = new StiReport();
+            report.LoadFromJson(MakeReport().SaveToJsonString());
+
+            AssertSameTemplate(report);
+        }
+
+        [Fact]
+        public void TemplateRoundTripsThroughPackedMrz()
+        {
+            var bytes = MakeReport().SavePackedReportToByteArray();
+
+            var report = new StiReport();
+            report.LoadPackedReport(bytes);
+
+            AssertSameTemplate(report);
+        }
+
+        [Fact]
+        public void EncryptedMrxNeedsItsPassword()
+        {
+            var bytes = MakeReport().SaveEncryptedReportToByteArray("secret");
+
+            var report = new StiReport();
+            report.LoadEncryptedReport(bytes, "secret");
+            AssertSameTemplate(report);
+
+            Assert.ThrowsAny<Exception>(() => new StiReport().LoadEncryptedReport(bytes, "wrong"));
+            Assert.ThrowsAny<Exception>(() => new StiReport().Load(bytes));
+        }
+
+        [Fact]
+        public void StyleFileLoads()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sts");
+            try
+            {
+                var source = new StiReport();
+                source.Styles.Add(new StiStyle("Header") { Font = new Font("Arial", 14), Brush = new StiSolidBrush(Color.Navy) });
+                source.Styles.Save(path);
+
+                var report = new StiReport();
+                report.Styles.Load(path);
+
+                var style = report.Styles["Header"] as StiStyle;
+                Assert.NotNull(style);
+                Assert.Equal(14f, style.Font.Size);
+                Assert.Equal(Color.Navy.ToArgb(), ((StiSolidBrush)style.Brush).Color.ToArgb());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}

@@ -1,6 +1,7 @@
 #region Using directives
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Dictionary;
 #endregion
 
 namespace Stimulsoft.Report
@@ -12,6 +13,14 @@ namespace Stimulsoft.Report
         /// </summary>
         public static class Dictionary
         {
+            /// <summary>
+            /// Gets or sets when registered data is synchronized into the dictionary without being
+            /// asked for (StiDictionary.DoAutoSynchronize).
+            /// </summary>
+            [DefaultValue(StiAutoSynchronizeMode.IfDictionaryEmpty)]
+            [StiSerializable]
+            public static StiAutoSynchronizeMode AutoSynchronize { get; set; } = StiAutoSynchronizeMode.IfDictionaryEmpty;
+
             #region BusinessObjects
             /// <summary>
             /// Options of the business objects.

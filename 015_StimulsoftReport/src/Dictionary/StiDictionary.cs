@@ -373,6 +373,19 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods.Synchronize
         /// <summary>
+        /// Synchronizes the report's registered data into its dictionary as StiOptions.Dictionary.AutoSynchronize
+        /// says: always, only while the dictionary has no data source, or never.
+        /// </summary>
+        public static void DoAutoSynchronize(StiReport report)
+        {
+            var mode = StiOptions.Dictionary.AutoSynchronize;
+            if (report == null || mode == StiAutoSynchronizeMode.None) return;
+
+            if (mode == StiAutoSynchronizeMode.Always || report.Dictionary.DataSources.Count == 0)
+                report.Dictionary.Synchronize();
+        }
+
+        /// <summary>
         /// Creates the data sources, their columns and the relations of the registered data which the dictionary
         /// does not have yet, and the columns of the registered business objects.
         /// </summary>

@@ -11,6 +11,49 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public StiEngine Engine { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of the page being rendered or printed (from 1).
+        /// </summary>
+        [Browsable(false)]
+        public int PageNumber { get; set; } = 1;
+
+        /// <summary>
+        /// Gets or sets the number of rendered pages of the last rendering.
+        /// </summary>
+        [Browsable(false)]
+        public int TotalPageCount { get; set; }
+        #endregion
+
+        #region Methods.Render
+        /// <summary>
+        /// Renders the report into RenderedPages.
+        /// </summary>
+        public void Render()
+        {
+            Render(true);
+        }
+
+        /// <summary>
+        /// Renders the report into RenderedPages; no progress window is shown by this engine.
+        /// </summary>
+        public void Render(bool showProgress)
+        {
+            Dictionary.Connect();
+
+            IsRendering = true;
+            Engine = new StiEngine(this);
+            try
+            {
+                Engine.Render();
+                IsRendered = true;
+            }
+            finally
+            {
+                Engine = null;
+                IsRendering = false;
+            }
+        }
         #endregion
     }
 }

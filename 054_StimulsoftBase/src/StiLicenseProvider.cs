@@ -6,7 +6,7 @@ namespace Stimulsoft.Base
     /// <summary>
     /// The licence provider that classes name in their LicenseProvider attribute. It grants no licence:
     /// it never reads, accepts or makes a key, and the license it hands out has an empty LicenseKey,
-    /// which is the unlicensed (trial) state that the program handles with its trial marks.
+    /// which is the unlicensed (trial) state.
     /// LicenseManager.Validate passes with it, so the classes work as the trial.
     /// </summary>
     public class StiLicenseProvider : System.ComponentModel.LicenseProvider

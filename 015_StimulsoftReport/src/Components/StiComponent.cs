@@ -1675,10 +1675,22 @@ namespace Stimulsoft.Report.Components
 
         #region Paint and export
         /// <summary>
-        /// Paints the component: raises the Painting event and then the Painted event.
+        /// Paints the component. On a System.Drawing.Graphics the Gdi painter named by the
+        /// StiGdiPainter attribute of the component type draws it (and raises the Painting and
+        /// Painted events); a type without a painter, or another context, only raises the events.
         /// </summary>
         public virtual void Paint(StiPaintEventArgs e)
         {
+            if (e.Context is System.Drawing.Graphics)
+            {
+                var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(this.GetType(), StiGuiMode.Gdi);
+                if (painter != null)
+                {
+                    painter.Paint(this, e);
+                    return;
+                }
+            }
+
             InvokePainting(this, e);
             InvokePainted(this, e);
         }

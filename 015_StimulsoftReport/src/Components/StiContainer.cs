@@ -10,12 +10,14 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Units;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// A component that holds other components; the base of pages, bands and panels.
     /// </summary>
+    [StiGdiPainter(typeof(StiContainerGdiPainter))]
     public class StiContainer : StiComponent, IStiBorder, IStiBrush
     {
         #region IStiBorder

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Components
 {
@@ -15,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the image component: its image comes from the image itself, a file, an URL, a data
     /// column or an expression.
     /// </summary>
+    [StiGdiPainter(typeof(StiImageGdiPainter))]
     public class StiImage :
         StiView,
         IStiGlobalizedName,

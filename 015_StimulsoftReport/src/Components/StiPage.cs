@@ -8,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Units;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Components
 {
@@ -15,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// A page of a report: the paper (size, orientation, margins, columns) and the components on it.
     /// The client rectangle of a page is its printable area, inside the margins.
     /// </summary>
+    [StiGdiPainter(typeof(StiPageGdiPainter))]
     public class StiPage : StiContainer, IStiResetPageNumber
     {
         #region ICloneable

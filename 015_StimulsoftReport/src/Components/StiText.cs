@@ -13,6 +13,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Components
 {
@@ -20,6 +21,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the text component: it shows the result of its text expression with a font, brushes,
     /// border, alignment, text format and text options.
     /// </summary>
+    [StiGdiPainter(typeof(StiTextGdiPainter))]
     public class StiText :
         StiSimpleText,
         IStiTextOptions,

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Components
 {
@@ -12,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the base class of the components which show an image: the image to draw, its
     /// alignment, stretching and the border and the brush of the component.
     /// </summary>
+    [StiGdiPainter(typeof(StiViewGdiPainter))]
     public abstract class StiView :
         StiComponent,
         IStiHorAlignment,

@@ -15,10 +15,11 @@ using Newtonsoft.Json.Linq;
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
-    /// Describes the base class of the SQL databases: a connection string for a connector of Stimulsoft.Base.
-    /// A connected SQL database registers its open connection in the data store under its name.
+    /// Describes an MS SQL Server database, and the base class of the other SQL databases: a connection string
+    /// for a connector of Stimulsoft.Base. A connected SQL database registers its open connection in the data
+    /// store under its name.
     /// </summary>
-    public abstract class StiSqlDatabase : PriviVel
+    public class StiSqlDatabase : PriviVel
     {
         #region IStiJsonReportObject
         public override JObject SaveToJsonObject(StiJsonSaveMode mode)
@@ -98,9 +99,13 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
-        /// Returns the connector of the database for the specified connection string (the database's own when null).
+        /// Returns the connector of the database for the specified connection string (the database's own when null):
+        /// the MS SQL Server connector here, the connector of their own server in the derived databases.
         /// </summary>
-        public abstract StiDataConnector CreateConnector(string connectionString = null);
+        public virtual StiDataConnector CreateConnector(string connectionString = null)
+        {
+            return StiMsSqlConnector.Get(connectionString);
+        }
 
         /// <summary>
         /// Returns the SQL connector of the database, or null when its connector is no SQL connector.
@@ -179,28 +184,28 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Constructors
-        protected StiSqlDatabase() : this(string.Empty, string.Empty)
+        public StiSqlDatabase() : this(string.Empty, string.Empty)
         {
         }
 
-        protected StiSqlDatabase(string name, string connectionString) : this(name, name, connectionString)
+        public StiSqlDatabase(string name, string connectionString) : this(name, name, connectionString)
         {
         }
 
-        protected StiSqlDatabase(string name, string alias, string connectionString) : this(name, alias, connectionString, false)
+        public StiSqlDatabase(string name, string alias, string connectionString) : this(name, alias, connectionString, false)
         {
         }
 
-        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword) : this(name, alias, connectionString, promptUserNameAndPassword, null)
+        public StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword) : this(name, alias, connectionString, promptUserNameAndPassword, null)
         {
         }
 
-        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key)
+        public StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key)
             : this(name, alias, connectionString, promptUserNameAndPassword, key, StiColumnTypeProcessing.None)
         {
         }
 
-        protected StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key, StiColumnTypeProcessing columnTypeProcessing)
+        public StiSqlDatabase(string name, string alias, string connectionString, bool promptUserNameAndPassword, string key, StiColumnTypeProcessing columnTypeProcessing)
             : base(name, alias, key)
         {
             this.ConnectionString = connectionString;

@@ -11,6 +11,9 @@ namespace Stimulsoft.Base
         MariaDbDataSource = 25,
         PostgreSqlDataSource = 30,
         AmazonRedshiftDataSource = 35,
-        DuckDbDataSource = 40
+        DuckDbDataSource = 40,
+        SQLiteDataSource = 45,
+        OdbcDataSource = 50,
+        OleDbDataSource = 55
     }
 }

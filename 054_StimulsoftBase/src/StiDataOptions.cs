@@ -24,6 +24,12 @@ namespace Stimulsoft.Base
             public static string AmazonRedshift { get; set; } = "Server=myServerAddress; Port=5439; Database=myDataBase; User Id=myUsername; Password=myPassword;";
 
             public static string DuckDb { get; set; } = "Data Source=myDatabase.db";
+
+            public static string SQLite { get; set; } = "Data Source=myDatabase.sqlite";
+
+            public static string Odbc { get; set; } = "Driver={myDriver}; Server=myServerAddress; Database=myDataBase; Uid=myUsername; Pwd=myPassword;";
+
+            public static string OleDb { get; set; } = "Provider=myProvider; Data Source=myServerAddress; Initial Catalog=myDataBase; User Id=myUsername; Password=myPassword;";
         }
         #endregion
     }

@@ -167,5 +167,18 @@ namespace Stimulsoft.Base
             Uuid
         }
         #endregion
+
+        #region enum SQLite
+        /// <summary>
+        /// SQLite storage classes, as the values of Microsoft.Data.Sqlite.SqliteType.
+        /// </summary>
+        public enum SQLite
+        {
+            Integer = 1,
+            Real = 2,
+            Text = 3,
+            Blob = 4
+        }
+        #endregion
     }
 }

@@ -31,9 +31,25 @@ namespace Stimulsoft.Report.Engine
         private double firstFreeY;
         private List<StiBand> pageHeaders;
         private List<StiBand> pageFooters;
+        private readonly Dictionary<StiGroupHeaderBand, int[]> groupRows = new Dictionary<StiGroupHeaderBand, int[]>();
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The rows (first and last position in its data band) of the group of the header that is being rendered;
+        /// the totals of a group footer run over them. False when the group is not being rendered.
+        /// </summary>
+        public bool TryGetGroupRows(StiGroupHeaderBand groupHeader, out int firstRow, out int lastRow)
+        {
+            firstRow = lastRow = -1;
+            if (groupHeader == null || !groupRows.TryGetValue(groupHeader, out var rows) || rows[1] < rows[0])
+                return false;
+
+            firstRow = rows[0];
+            lastRow = rows[1];
+            return true;
+        }
+
         /// <summary>
         /// Renders every page of the template into Report.RenderedPages.
         /// </summary>
@@ -192,15 +208,16 @@ namespace Stimulsoft.Report.Engine
                 {
                     dataBand.Prior();
                     for (var level = groupHeaders.Count - 1; level >= changed; level--)
-                    {
-                        if (groupFootersOfHeaders[level] != null)
-                            RenderBand(groupFootersOfHeaders[level]);
-                    }
+                        RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], dataBand.Position);
                     dataBand.Next();
                 }
 
                 for (var level = changed; level < groupHeaders.Count; level++)
+                {
+                    // The last row of the group is known only when its footer is rendered.
+                    groupRows[groupHeaders[level]] = new[] { dataBand.Position, -1 };
                     RenderBand(groupHeaders[level]);
+                }
 
                 RenderBand(dataBand);
                 RenderDetails(dataBand);
@@ -213,16 +230,27 @@ namespace Stimulsoft.Report.Engine
             {
                 dataBand.Last();
                 for (var level = groupHeaders.Count - 1; level >= 0; level--)
-                {
-                    if (groupFootersOfHeaders[level] != null)
-                        RenderBand(groupFootersOfHeaders[level]);
-                }
+                    RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], dataBand.Position);
             }
 
             foreach (var footer in footers)
                 RenderBand(footer);
 
             dataBand.IsEof = false;
+        }
+
+        /// <summary>
+        /// Renders the footer of a group whose last row is known, then closes the group.
+        /// </summary>
+        private void RenderGroupFooter(StiGroupHeaderBand groupHeader, StiGroupFooterBand groupFooter, int lastRow)
+        {
+            if (groupRows.TryGetValue(groupHeader, out var rows))
+                rows[1] = lastRow;
+
+            if (groupFooter != null)
+                RenderBand(groupFooter);
+
+            groupRows.Remove(groupHeader);
         }
 
         /// <summary>

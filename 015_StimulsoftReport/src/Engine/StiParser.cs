@@ -668,7 +668,9 @@ namespace Stimulsoft.Report.Engine
             StiDataBand dataBand;
             if (target == null)
             {
-                var owner = GetImplicitComponent(component);
+                // A total outside any band of rows (a report title or summary) runs over the data band of its
+                // column, or else over the first data band of the report.
+                var owner = GetImplicitComponent(component) ?? GetReportDataBand(arguments);
                 dataBand = GetAggregateDataBand(owner);
                 target = new StiAsmCommand(StiAsmCommandType.PushComponent, owner, dataBand) { IsImplicitComponent = true };
             }
@@ -718,11 +720,23 @@ namespace Stimulsoft.Report.Engine
 
                 if (parent is StiGroupFooterBand)
                 {
+                    // As the engine pairs them: the first group footer after the data band closes the innermost
+                    // group header before it, the next one the group around it, and so on.
                     var comps = parent.Parent.Components;
-                    for (var index = comps.IndexOf(parent) - 1; index >= 0; index--)
+                    var index = comps.IndexOf(parent) - 1;
+                    var level = 0;
+                    for (; index >= 0 && !(comps[index] is StiDataBand); index--)
+                    {
+                        if (comps[index] is StiGroupFooterBand) level++;
+                    }
+                    for (index--; index >= 0; index--)
                     {
                         if (comps[index] is StiGroupHeaderBand groupHeader)
-                            return groupHeader;
+                        {
+                            if (level-- == 0) return groupHeader;
+                        }
+                        else if (!(comps[index] is StiHeaderBand))
+                            break;
                     }
                     return null;
                 }
@@ -730,6 +744,21 @@ namespace Stimulsoft.Report.Engine
                 parent = parent.Parent;
             }
             return null;
+        }
+
+        private StiDataBand GetReportDataBand(List<List<StiAsmCommand>> arguments)
+        {
+            var field = arguments.Count > 0 ? arguments[0].Find(c => c.Type == StiAsmCommandType.PushDataSourceField) : null;
+            var dataSourceName = (field?.Parameter2 as StiParserDataSourceFieldInfo)?.DataSource?.Name;
+
+            StiDataBand first = null;
+            foreach (StiComponent comp in report?.GetComponents() ?? new StiComponentsCollection())
+            {
+                if (!(comp is StiDataBand dataBand)) continue;
+                if (dataSourceName != null && dataBand.DataSourceName == dataSourceName) return dataBand;
+                if (first == null) first = dataBand;
+            }
+            return first;
         }
 
         private static StiDataBand GetAggregateDataBand(StiComponent comp)
@@ -1006,10 +1035,21 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Runs a total over all rows of the data band: the condition and the arguments are run for each row.
+        /// Runs a total over the rows of the data band: the rows of the group that is being rendered when the total
+        /// belongs to a group header (a total in a group footer), else all rows. The condition and the arguments are
+        /// run for each row.
         /// </summary>
         private object CalculateAggregate(StiAggregateFunctionInfo info, object[] args, StiDataBand dataBand)
         {
+            var firstRow = 0;
+            var lastRow = int.MaxValue;
+            if (args[0] is StiGroupHeaderBand groupHeader && report?.Engine != null &&
+                report.Engine.TryGetGroupRows(groupHeader, out var groupFirst, out var groupLast))
+            {
+                firstRow = groupFirst;
+                lastRow = groupLast;
+            }
+
             var function = StiAggregateFunctionFactory.CreateService(info, false);
             function.Init();
 
@@ -1024,7 +1064,9 @@ namespace Stimulsoft.Report.Engine
                 try
                 {
                     dataBand.First();
-                    for (var row = 0; row < dataBand.Count && !dataBand.IsEof; row++)
+                    if (firstRow > 0)
+                        dataBand.Position = firstRow;
+                    for (var row = firstRow; row <= lastRow && row < dataBand.Count && !dataBand.IsEof; row++)
                     {
                         if (condition == null || Convert.ToBoolean(ExecuteAsm(condition)))
                         {

@@ -100,6 +100,36 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void RenderedDocumentRoundTripsThroughMdcMdzMdx()
+        {
+            var orders = new System.Data.DataTable("Orders");
+            orders.Columns.Add("Name", typeof(string));
+            orders.Rows.Add("Anna");
+            orders.Rows.Add("Boris");
+
+            var report = MakeReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+            report.Render();
+
+            var packed = report.SavePackedDocumentToByteArray();
+            var encrypted = report.SaveEncryptedDocumentToByteArray("secret");
+            var loaded = new[] { new StiReport(), new StiReport(), new StiReport() };
+            loaded[0].LoadDocument(report.SaveDocumentToByteArray());
+            loaded[1].LoadPackedDocument(packed);
+            loaded[2].LoadEncryptedDocument(encrypted, "secret");
+
+            foreach (var document in loaded)
+            {
+                Assert.True(document.IsDocument);
+                Assert.Equal(report.RenderedPages.Count, document.RenderedPages.Count);
+                var texts = document.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value);
+                Assert.Equal(new[] { "Anna", "Boris" }, texts);
+            }
+            Assert.ThrowsAny<Exception>(() => new StiReport().LoadEncryptedDocument(encrypted, "wrong"));
+        }
+
+        [Fact]
         public void StyleFileLoads()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sts");

@@ -6,6 +6,7 @@ using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
 
 namespace Stimulsoft.Report.Components
@@ -14,6 +15,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the check box component: it shows a mark for the checked and for the unchecked state of
     /// the value of its Checked expression.
     /// </summary>
+    [StiGdiPainter(typeof(StiCheckBoxGdiPainter))]
     public class StiCheckBox :
         StiComponent,
         IStiBorder,

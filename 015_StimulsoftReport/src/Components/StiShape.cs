@@ -7,6 +7,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.ShapeTypes;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
 
 namespace Stimulsoft.Report.Components
@@ -15,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the shape component: a figure (given by its shape type) drawn with a brush and a border,
     /// with an optional text inside.
     /// </summary>
+    [StiGdiPainter(typeof(StiShapeGdiPainter))]
     public class StiShape :
         StiComponent,
         IStiBrush,

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
 
 namespace Stimulsoft.Report.Components
@@ -11,6 +12,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// Describes the vertical line primitive, with caps at its ends.
     /// </summary>
+    [StiGdiPainter(typeof(StiVerticalLinePrimitiveGdiPainter))]
     public class StiVerticalLinePrimitive : StiCrossLinePrimitive
     {
         #region ICloneable override

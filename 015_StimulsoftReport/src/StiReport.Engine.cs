@@ -39,6 +39,15 @@ namespace Stimulsoft.Report
         /// </summary>
         public void Render(bool showProgress)
         {
+            // A compiled report renders its compiled instance, whose pages are this report's rendered pages.
+            if (CompiledReport != null)
+            {
+                CompiledReport.Render(showProgress);
+                RenderedPages = CompiledReport.RenderedPages;
+                IsRendered = CompiledReport.IsRendered;
+                return;
+            }
+
             Dictionary.Connect();
 
             IsRendering = true;

@@ -160,6 +160,15 @@ namespace Stimulsoft.Base
                     return typeof(string);
             }
         }
+
+        /// <summary>
+        /// An ODBC source need have no information_schema views, so the schema comes from the driver's metadata
+        /// collections; where those cannot be read (Mono has none), from the information_schema views.
+        /// </summary>
+        public override StiDataSchema RetrieveSchema(bool allowException = false)
+        {
+            return RetrieveSchemaFromMetaData(false) ?? base.RetrieveSchema(allowException);
+        }
         #endregion
 
         #region Methods.static
@@ -177,7 +186,7 @@ namespace Stimulsoft.Base
             TypeDataAdapter = "System.Data.Odbc.OdbcDataAdapter";
             TypeCommand = "System.Data.Odbc.OdbcCommand";
             TypeParameter = "System.Data.Odbc.OdbcParameter";
-            TypeDbType = "OdbcType";
+            TypeDbType = "System.Data.Odbc.OdbcType";
             TypeCommandBuilder = "System.Data.Odbc.OdbcCommandBuilder";
             TypeConnectionStringBuilder = "System.Data.Odbc.OdbcConnectionStringBuilder";
         }

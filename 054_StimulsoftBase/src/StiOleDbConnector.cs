@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Globalization;
 using System.Data.OleDb;
 
 namespace Stimulsoft.Base
@@ -160,6 +162,24 @@ namespace Stimulsoft.Base
                     return typeof(string);
             }
         }
+
+        /// <summary>
+        /// An OLE DB source need have no information_schema views, so the schema comes from the provider's metadata
+        /// collections; where those cannot be read (Mono has none), from the information_schema views.
+        /// </summary>
+        public override StiDataSchema RetrieveSchema(bool allowException = false)
+        {
+            return RetrieveSchemaFromMetaData(false) ?? base.RetrieveSchema(allowException);
+        }
+
+        /// <summary>
+        /// OLE DB gives the column type as an OleDbType code.
+        /// </summary>
+        protected override Type GetMetaDataColumnType(DataRow row)
+        {
+            var code = GetMetaDataString(row, "DATA_TYPE");
+            return code == null ? typeof(string) : GetNetType(int.Parse(code, CultureInfo.InvariantCulture));
+        }
         #endregion
 
         #region Methods.static
@@ -177,7 +197,7 @@ namespace Stimulsoft.Base
             TypeDataAdapter = "System.Data.OleDb.OleDbDataAdapter";
             TypeCommand = "System.Data.OleDb.OleDbCommand";
             TypeParameter = "System.Data.OleDb.OleDbParameter";
-            TypeDbType = "OleDbType";
+            TypeDbType = "System.Data.OleDb.OleDbType";
             TypeCommandBuilder = "System.Data.OleDb.OleDbCommandBuilder";
             TypeConnectionStringBuilder = "System.Data.OleDb.OleDbConnectionStringBuilder";
         }

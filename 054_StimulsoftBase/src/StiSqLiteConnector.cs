@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
@@ -107,6 +108,94 @@ namespace Stimulsoft.Base
                 return typeof(decimal);
 
             return typeof(string);
+        }
+
+        /// <summary>
+        /// SQLite has no information_schema views: the tables and views come from sqlite_master, their
+        /// columns and keys from the table_info and foreign_key_list pragmas.
+        /// </summary>
+        public override StiDataSchema RetrieveSchema(bool allowException = false)
+        {
+            if (string.IsNullOrEmpty(ConnectionString))
+                return null;
+
+            var data = new StiDataSchema(ConnectionIdent);
+
+            try
+            {
+                using (var connection = CreateConnection())
+                {
+                    OpenConnection(connection);
+
+                    var tables = new List<StiDataTableSchema>();
+                    var sql = "SELECT name, type FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'";
+                    using (var command = CreateCommand(sql, connection))
+                    using (var reader = ExecuteReader(command, CommandBehavior.Default))
+                    {
+                        while (reader.Read())
+                        {
+                            var name = reader.GetString(0);
+                            var table = new StiDataTableSchema(name, "select * from " + GetDatabaseSpecificName(name));
+
+                            if (reader.GetString(1) == "view")
+                                data.Views.Add(table);
+                            else
+                                data.Tables.Add(table);
+
+                            tables.Add(table);
+                        }
+                    }
+
+                    foreach (var table in tables)
+                    {
+                        using (var command = CreateCommand("SELECT name, type, pk FROM pragma_table_info(@table)", connection))
+                        {
+                            command.Parameters.Add(CreateParameter("@table", table.Name));
+                            using (var reader = ExecuteReader(command, CommandBehavior.Default))
+                            {
+                                while (reader.Read())
+                                {
+                                    var column = new StiDataColumnSchema(reader.GetString(0), GetNetType(reader.IsDBNull(1) ? string.Empty : reader.GetString(1)));
+                                    column.PrimaryKey = reader.GetInt64(2) > 0;
+                                    table.Columns.Add(column);
+                                }
+                            }
+                        }
+
+                        using (var command = CreateCommand("SELECT id, \"table\", \"from\", \"to\" FROM pragma_foreign_key_list(@table) ORDER BY id, seq", connection))
+                        {
+                            command.Parameters.Add(CreateParameter("@table", table.Name));
+                            using (var reader = ExecuteReader(command, CommandBehavior.Default))
+                            {
+                                while (reader.Read())
+                                {
+                                    var parentName = reader.GetString(1);
+                                    var parentColumn = reader.IsDBNull(3) ? null : reader.GetString(3);
+                                    var parent = tables.Find(t => string.Equals(t.Name, parentName, StringComparison.OrdinalIgnoreCase));
+
+                                    // A key that names no parent column refers to the parent's primary key.
+                                    if (parentColumn == null)
+                                        parentColumn = parent?.Columns.Find(c => c.PrimaryKey)?.Name;
+
+                                    if (parent != null && parentColumn != null)
+                                        data.AddRelationColumns($"FK_{table.Name}_{reader.GetInt64(0)}", parent.Name, parentColumn, table.Name, reader.GetString(2));
+                                }
+                            }
+                        }
+                    }
+
+                    CloseConnection(connection);
+                }
+
+                return data.Sort();
+            }
+            catch (Exception)
+            {
+                if (allowException)
+                    throw;
+
+                return null;
+            }
         }
         #endregion
 

@@ -184,7 +184,10 @@ namespace Stimulsoft.Base
         {
             var parameter = (DbParameter)AssemblyHelper.CreateObject(TypeParameter);
             parameter.ParameterName = parameterName;
-            parameter.Size = size;
+
+            // A size of 0 leaves the driver's own: Microsoft.Data.Sqlite would cut a text value to nothing.
+            if (size > 0)
+                parameter.Size = size;
 
             var dbTypeEnum = AssemblyHelper.FindType(TypeDbType);
             var property = dbTypeEnum == null ? null : parameter.GetType()
@@ -202,7 +205,9 @@ namespace Stimulsoft.Base
             var parameter = (DbParameter)AssemblyHelper.CreateObject(TypeParameter);
             parameter.ParameterName = parameterName;
             parameter.Value = value ?? DBNull.Value;
-            parameter.Size = size;
+
+            if (size > 0)
+                parameter.Size = size;
 
             return parameter;
         }
@@ -519,6 +524,27 @@ namespace Stimulsoft.Base
                     {
                     }
 
+                    try
+                    {
+                        var proceduresSql = "SELECT routine_schema, routine_name FROM information_schema.routines " +
+                            $"WHERE routine_type = 'PROCEDURE' AND {SchemaCondition.Replace("table_schema", "routine_schema")}";
+
+                        using (var command = CreateCommand(proceduresSql, connection, CommandType.Text))
+                        using (var reader = ExecuteReader(command, CommandBehavior.Default))
+                        {
+                            while (reader.Read())
+                            {
+                                var schemaName = reader["routine_schema"] as string;
+                                var procedureName = reader["routine_name"] as string;
+                                var name = GetSchemaObjectName(schemaName, procedureName);
+                                data.StoredProcedures.Add(new StiDataTableSchema(name, name));
+                            }
+                        }
+                    }
+                    catch
+                    {
+                    }
+
                     CloseConnection(connection);
                 }
 
@@ -531,6 +557,96 @@ namespace Stimulsoft.Base
 
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Reads the tables, views and their columns from the driver's metadata collections ("Tables",
+        /// "Views", "Columns"), for drivers whose databases need have no information_schema views. The
+        /// collections name their columns as ODBC (TABLE_SCHEM, TYPE_NAME) or OLE DB (TABLE_SCHEMA,
+        /// DATA_TYPE) do; system tables are left out.
+        /// </summary>
+        protected StiDataSchema RetrieveSchemaFromMetaData(bool allowException)
+        {
+            if (string.IsNullOrEmpty(ConnectionString))
+                return null;
+
+            var data = new StiDataSchema(ConnectionIdent);
+
+            try
+            {
+                using (var connection = CreateConnection())
+                {
+                    OpenConnection(connection);
+
+                    var tables = new Dictionary<string, StiDataTableSchema>();
+                    foreach (var collectionName in new[] { "Tables", "Views" })
+                    {
+                        DataTable collection;
+                        try
+                        {
+                            collection = connection.GetSchema(collectionName);
+                        }
+                        catch when (collectionName == "Views")
+                        {
+                            continue;
+                        }
+
+                        foreach (DataRow row in collection.Rows)
+                        {
+                            var schemaName = GetMetaDataString(row, "TABLE_SCHEM", "TABLE_SCHEMA");
+                            var tableName = GetMetaDataString(row, "TABLE_NAME");
+                            var tableType = collectionName == "Views" ? "VIEW" : GetMetaDataString(row, "TABLE_TYPE") ?? "TABLE";
+                            var key = schemaName + "." + tableName;
+
+                            if (tableName == null || tables.ContainsKey(key) || (tableType != "TABLE" && tableType != "VIEW"))
+                                continue;
+
+                            var table = new StiDataTableSchema(tableName, "select * from " + GetSchemaObjectQueryName(schemaName, tableName));
+                            if (tableType == "VIEW")
+                                data.Views.Add(table);
+                            else
+                                data.Tables.Add(table);
+
+                            tables[key] = table;
+                        }
+                    }
+
+                    foreach (DataRow row in connection.GetSchema("Columns").Rows)
+                    {
+                        var key = GetMetaDataString(row, "TABLE_SCHEM", "TABLE_SCHEMA") + "." + GetMetaDataString(row, "TABLE_NAME");
+                        if (tables.TryGetValue(key, out var table))
+                            table.Columns.Add(new StiDataColumnSchema(GetMetaDataString(row, "COLUMN_NAME"), GetMetaDataColumnType(row)));
+                    }
+
+                    CloseConnection(connection);
+                }
+
+                return data.Sort();
+            }
+            catch (Exception)
+            {
+                if (allowException)
+                    throw;
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The type of a row of the "Columns" metadata collection, by its type name.
+        /// </summary>
+        protected virtual Type GetMetaDataColumnType(DataRow row)
+        {
+            return GetNetType(GetMetaDataString(row, "TYPE_NAME") ?? string.Empty);
+        }
+
+        /// <summary>
+        /// The value of the first of the named columns that the metadata row has, or null.
+        /// </summary>
+        protected static string GetMetaDataString(DataRow row, params string[] columnNames)
+        {
+            var column = columnNames.FirstOrDefault(row.Table.Columns.Contains);
+            return column == null || row.IsNull(column) ? null : Convert.ToString(row[column], CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -770,6 +886,15 @@ namespace Stimulsoft.Base
 
                 case StiConnectionIdent.DuckDbDataSource:
                     return StiDuckDbConnector.Get(connectionString);
+
+                case StiConnectionIdent.SQLiteDataSource:
+                    return StiSqLiteConnector.Get(connectionString);
+
+                case StiConnectionIdent.OdbcDataSource:
+                    return StiOdbcConnector.Get(connectionString);
+
+                case StiConnectionIdent.OleDbDataSource:
+                    return StiOleDbConnector.Get(connectionString);
 
                 default:
                     return null;

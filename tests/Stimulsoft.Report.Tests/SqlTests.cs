@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Linq;
 using Npgsql;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
@@ -39,6 +41,56 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(2, source.Count);
             source.First();
             Assert.Equal(2, Convert.ToInt32(source["id"]));
+        }
+
+        [Fact]
+        public void SchemaListsATableThatBecomesADataSourceAndAnSqlSourceRetrievesItsColumns()
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand(
+                    "drop view if exists sti_schema_view; drop table if exists sti_schema_items; " +
+                    "create table sti_schema_items (id int primary key, title text, price numeric); " +
+                    "create view sti_schema_view as select id, title from sti_schema_items;", connection))
+                    command.ExecuteNonQuery();
+            }
+
+            var report = new StiReport();
+            var database = new StiPostgreSQLDatabase("Shop", ConnectionString);
+            report.Dictionary.Databases.Add(database);
+
+            var info = database.GetDatabaseInformation(report);
+            var table = info.Tables.Single(t => t.TableName == "sti_schema_items");
+            Assert.Equal(new[] { "id", "title", "price" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(typeof(decimal), table.Columns["price"].DataType);
+            Assert.Contains(info.Views, v => v.TableName == "sti_schema_view");
+
+            database.ApplyDatabaseInformation(new PriviVelInformation { Tables = { table } }, report);
+            var tableSource = (StiSqlSource)report.Dictionary.DataSources["sti_schema_items"];
+            Assert.Equal("select * from \"public\".\"sti_schema_items\"", tableSource.SqlCommand);
+            Assert.Equal(3, tableSource.Columns.Count);
+
+            var source = new StiSqlSource("Shop", "Items", "Items", "select title, price * @rate as total from sti_schema_items where id > @min");
+            source.Parameters.Add(new StiDataParameter("rate", "", 0, 0) { ParameterValue = 2m });
+            source.Parameters.Add(new StiDataParameter("min", "", 0, 0) { ParameterValue = 0 });
+            report.Dictionary.DataSources.Add(source);
+
+            report.Dictionary.Connect();
+            var columns = database.GetDataAdapter().GetColumnsFromData(report.Dictionary.DataStore["Shop"], source);
+            report.Dictionary.Disconnect();
+
+            Assert.Equal(new[] { "title", "total" }, columns.Cast<StiDataColumn>().Select(c => c.Name));
+            Assert.Equal(typeof(decimal), columns["total"].Type);
+        }
+
+        [Fact]
+        public void TestConnectionTellsWhyAConnectionFails()
+        {
+            var adapter = new StiPostgreSQLDatabase("Shop", ConnectionString).GetDataAdapter();
+
+            Assert.Equal("ConnectionSuccessfull", adapter.TestConnection(ConnectionString));
+            Assert.Contains("password authentication failed", adapter.TestConnection(new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong" }.ConnectionString));
         }
 
         [Fact]

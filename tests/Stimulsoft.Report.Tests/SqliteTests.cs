@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
@@ -44,6 +45,43 @@ namespace Stimulsoft.Report.Tests
                 source.First();
                 Assert.Equal(2, Convert.ToInt32(source["id"]));
                 Assert.Equal(20d, Convert.ToDouble(source["amount"]));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void SchemaListsTablesViewsAndRelationsOfASqliteFile()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "sti-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            var connectionString = "Data Source=" + path + ";Pooling=False";
+            try
+            {
+                using (var connection = new SqliteConnection(connectionString))
+                {
+                    connection.Open();
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = "create table customers (id integer primary key, name text); " +
+                            "create table orders (id integer, customer integer references customers, amount real); " +
+                            "create view big_orders as select id, amount from orders where amount > 100;";
+                        command.ExecuteNonQuery();
+                    }
+                }
+
+                var schema = new StiSqLiteConnector(connectionString).RetrieveSchema(true);
+
+                var orders = schema.Tables.Single(t => t.Name == "orders");
+                Assert.Equal(new[] { "id", "customer", "amount" }, orders.Columns.Select(c => c.Name));
+                Assert.Equal(typeof(double), orders.Columns[2].Type);
+                Assert.True(schema.Tables.Single(t => t.Name == "customers").Columns[0].PrimaryKey);
+                Assert.Equal("big_orders", schema.Views.Single().Name);
+
+                var relation = schema.Relations.Single();
+                Assert.Equal(("customers", "id", "orders", "customer"),
+                    (relation.ParentSourceName, relation.ParentColumns.Single(), relation.ChildSourceName, relation.ChildColumns.Single()));
             }
             finally
             {

@@ -157,6 +157,14 @@ namespace Stimulsoft.Report.Dictionary
         public string Key { get; set; }
 
         /// <summary>
+        /// Gets or sets a value indicating whether reading the database's information throws on a failure
+        /// (otherwise the information comes back empty).
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(false)]
+        public bool AllowException { get; set; }
+
+        /// <summary>
         /// Gets the name of the database kind.
         /// </summary>
         [Browsable(false)]
@@ -207,14 +215,32 @@ namespace Stimulsoft.Report.Dictionary
             foreach (var tableSchema in tables)
             {
                 var table = new DataTable(tableSchema.Name);
+                if (!string.IsNullOrEmpty(tableSchema.Query))
+                    table.ExtendedProperties["Query"] = tableSchema.Query;
+
                 foreach (var columnSchema in tableSchema.Columns)
                 {
                     if (!table.Columns.Contains(columnSchema.Name))
                         table.Columns.Add(new DataColumn(columnSchema.Name, columnSchema.Type ?? typeof(object)));
                 }
+
+                var primaryKey = tableSchema.Columns.Where(c => c.PrimaryKey).Select(c => table.Columns[c.Name]).Distinct().ToArray();
+                if (primaryKey.Length > 0)
+                    table.PrimaryKey = primaryKey;
+
                 result.Add(table);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Adds to the dictionary of the report the data sources of the tables, views and stored procedures which were
+        /// selected from the database's information (see GetDatabaseInformation), each with the selected columns.
+        /// informationAll, when given, holds the selected objects with their queries. Databases whose data registers
+        /// itself have no objects to select, and add none.
+        /// </summary>
+        public virtual void ApplyDatabaseInformation(PriviVelInformation information, StiReport report, PriviVelInformation informationAll = null)
+        {
         }
 
         public override string ToString()

@@ -28,6 +28,16 @@ namespace Stimulsoft.Report.Dictionary
         public abstract Type GetDataSourceType();
 
         /// <summary>
+        /// Creates a new data source of the kind this adapter connects and adds it to the dictionary.
+        /// </summary>
+        public virtual StiDataSource Create(StiDictionary dictionary)
+        {
+            var dataSource = (StiDataSource)Activator.CreateInstance(GetDataSourceType());
+            dictionary.DataSources.Add(dataSource);
+            return dataSource;
+        }
+
+        /// <summary>
         /// Returns the name of the category (the registered data or the database) which the data source belongs to.
         /// </summary>
         public virtual string GetDataCategoryName(StiDataSource dataSource)

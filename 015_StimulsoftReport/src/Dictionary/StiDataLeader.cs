@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
@@ -26,6 +28,14 @@ namespace Stimulsoft.Report.Dictionary
                 adapter.DisconnectData(dataSource);
             else
                 dataSource.DataTable = null;
+        }
+
+        /// <summary>
+        /// Returns the columns of the data source as the adapter reads them from its data with the specified behaviour.
+        /// </summary>
+        public static StiDataColumnsCollection GetColumnsFromData(StiDataAdapterService adapter, StiData data, StiDataSource dataSource, CommandBehavior retrieveMode)
+        {
+            return adapter.GetColumnsFromData(data, dataSource, retrieveMode);
         }
         #endregion
     }

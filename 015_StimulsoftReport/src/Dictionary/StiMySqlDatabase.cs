@@ -12,9 +12,16 @@ namespace Stimulsoft.Report.Dictionary
     public class StiMySqlDatabase : StiSqlDatabase
     {
         #region Methods
+        /// <summary>
+        /// The MySql.Data connector, or the MySqlConnector one when only that driver is at hand.
+        /// </summary>
         public override StiDataConnector CreateConnector(string connectionString = null)
         {
-            return StiMySqlConnector.Get(connectionString);
+            var connector = StiMySqlConnector.Get(connectionString);
+            if (connector.IsAvailable) return connector;
+
+            var netConnector = new StiMySqlNetConnector(connectionString);
+            return netConnector.IsAvailable ? netConnector : connector;
         }
         #endregion
 

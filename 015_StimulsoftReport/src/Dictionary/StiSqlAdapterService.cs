@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Linq;
 
 using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
 
 #endregion
 
@@ -17,7 +18,28 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiSqlAdapterService : StiDataAdapterService
     {
+        #region Properties
+        /// <summary>
+        /// The database which gave this adapter (see StiSqlDatabase.GetDataAdapter); its connector tests connections.
+        /// </summary>
+        internal StiSqlDatabase Database { get; set; }
+        #endregion
+
         #region Methods
+        /// <summary>
+        /// Opens and closes a connection with the specified connection string through the connector of the adapter's
+        /// database (MS SQL Server without one); returns the localized success text, or the reason of the failure.
+        /// </summary>
+        public string TestConnection(string connectionString)
+        {
+            var connector = (Database ?? new StiSqlDatabase()).CreateSqlConnector(connectionString);
+            var result = connector.TestConnection();
+
+            return result.Success
+                ? StiLocalization.Get("DesignerFx", "ConnectionSuccessfull")
+                : result.Notice?.ToString();
+        }
+
         public override Type GetDataSourceType()
         {
             return typeof(StiSqlSource);

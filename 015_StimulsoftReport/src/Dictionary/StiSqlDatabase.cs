@@ -1,7 +1,9 @@
 #region Using
 
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Data.Common;
 using System.Linq;
 
@@ -108,11 +110,22 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// Returns the SQL connector of the database, or null when its connector is no SQL connector.
+        /// Returns the SQL connector of the database for the specified connection string (the database's own
+        /// when null), or null when its connector is no SQL connector.
         /// </summary>
-        public StiSqlDataConnector CreateSqlConnector()
+        public StiSqlDataConnector CreateSqlConnector(string connectionString = null)
         {
-            return CreateConnector(ConnectionString) as StiSqlDataConnector;
+            return CreateConnector(connectionString ?? ConnectionString) as StiSqlDataConnector;
+        }
+
+        /// <summary>
+        /// Returns the adapter of this database's data sources, which tests connections with the database's connector.
+        /// </summary>
+        public StiSqlAdapterService GetDataAdapter()
+        {
+            var adapter = (StiSqlAdapterService)Activator.CreateInstance(GetDataAdapterType());
+            adapter.Database = this;
+            return adapter;
         }
 
         /// <summary>
@@ -173,13 +186,49 @@ namespace Stimulsoft.Report.Dictionary
             var info = new PriviVelInformation();
 
             var connector = CreateSqlConnector();
-            var schema = connector?.RetrieveSchema();
+            var schema = connector?.RetrieveSchema(AllowException);
             if (schema == null) return info;
 
             info.Tables.AddRange(GetInformationTables(schema.Tables));
             info.Views.AddRange(GetInformationTables(schema.Views));
             info.StoredProcedures.AddRange(GetInformationTables(schema.StoredProcedures));
             return info;
+        }
+
+        /// <summary>
+        /// Adds an SQL data source for each selected table and view (its query, or a select of all its columns) and
+        /// each selected stored procedure, with the selected columns; a name taken in the dictionary gets a number.
+        /// </summary>
+        public override void ApplyDatabaseInformation(PriviVelInformation information, StiReport report, PriviVelInformation informationAll = null)
+        {
+            var connector = CreateSqlConnector();
+            var allTables = informationAll == null ? new List<DataTable>() : informationAll.Tables.Concat(informationAll.Views).ToList();
+
+            void Add(DataTable table, StiSqlSourceType type)
+            {
+                var name = table.TableName;
+                for (var index = 1; report.Dictionary.DataSources.Contains(name); index++)
+                    name = table.TableName + index;
+
+                var query = (table.ExtendedProperties["Query"] ?? allTables.FirstOrDefault(t => t.TableName == table.TableName)?.ExtendedProperties["Query"]) as string;
+                if (type == StiSqlSourceType.StoredProcedure)
+                    query = query ?? table.TableName;
+                else if (string.IsNullOrEmpty(query))
+                    query = "select * from " + (connector == null ? table.TableName : string.Join(".", table.TableName.Split('.').Select(connector.GetDatabaseSpecificName)));
+
+                var source = CreateDataSource(Name, name);
+                source.Alias = name;
+                source.SqlCommand = query;
+                source.Type = type;
+                foreach (DataColumn column in table.Columns)
+                    source.Columns.Add(new StiDataColumn(column.ColumnName, column.DataType));
+
+                report.Dictionary.DataSources.Add(source);
+            }
+
+            information.Tables.ForEach(t => Add(t, StiSqlSourceType.Table));
+            information.Views.ForEach(t => Add(t, StiSqlSourceType.Table));
+            information.StoredProcedures.ForEach(t => Add(t, StiSqlSourceType.StoredProcedure));
         }
         #endregion
 

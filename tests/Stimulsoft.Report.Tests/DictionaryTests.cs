@@ -1,7 +1,11 @@
 using System;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
 using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Xunit;
 
@@ -110,6 +114,133 @@ namespace Stimulsoft.Report.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// Writes a minimal .xlsx with one sheet "Goods": a header row and two rows of a text and a number.
+        /// </summary>
+        private static byte[] MakeWorkbook()
+        {
+            var parts = new[]
+            {
+                ("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">" +
+                    "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/>" +
+                    "<Default Extension=\"xml\" ContentType=\"application/xml\"/>" +
+                    "<Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/>" +
+                    "<Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>"),
+                ("_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">" +
+                    "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>"),
+                ("xl/workbook.xml", "<workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\">" +
+                    "<sheets><sheet name=\"Goods\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>"),
+                ("xl/_rels/workbook.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">" +
+                    "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>"),
+                ("xl/worksheets/sheet1.xml", "<worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>" +
+                    "<row r=\"1\"><c r=\"A1\" t=\"inlineStr\"><is><t>Title</t></is></c><c r=\"B1\" t=\"inlineStr\"><is><t>Price</t></is></c></row>" +
+                    "<row r=\"2\"><c r=\"A2\" t=\"inlineStr\"><is><t>Tea</t></is></c><c r=\"B2\"><v>3.5</v></c></row>" +
+                    "<row r=\"3\"><c r=\"A3\" t=\"inlineStr\"><is><t>Coffee</t></is></c><c r=\"B3\"><v>5</v></c></row>" +
+                    "</sheetData></worksheet>")
+            };
+
+            var stream = new MemoryStream();
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Create))
+            {
+                foreach (var (name, xml) in parts)
+                {
+                    using (var writer = new StreamWriter(zip.CreateEntry(name).Open(), new UTF8Encoding(false)))
+                        writer.Write(xml);
+                }
+            }
+            return stream.ToArray();
+        }
+
+        [Fact]
+        public void ExcelDatabaseReadsAWorkbookFromAResource()
+        {
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("Workbook", StiResourceType.Excel, MakeWorkbook()));
+            report.Dictionary.Databases.Add(new StiExcelDatabase("Stock", "resource://Workbook"));
+            report.Dictionary.DataSources.Add(new StiDataTableSource("Stock.Goods", "Goods"));
+            report.Dictionary.Connect();
+
+            var goods = report.Dictionary.DataSources["Goods"];
+            Assert.Equal(2, goods.Count);
+            goods.Last();
+            Assert.Equal("Coffee", goods["Title"]);
+            Assert.Equal(typeof(double), goods.DataTable.Columns["Price"].DataType);
+        }
+
+        private static StiReport MakeOrdersReport()
+        {
+            var orders = new DataTable("Orders");
+            orders.Columns.Add("Customer", typeof(string));
+            orders.Columns.Add("Amount", typeof(decimal));
+            orders.Rows.Add("Anna", 10m);
+            orders.Rows.Add("Boris", 20m);
+            orders.Rows.Add("Anna", 30m);
+            orders.Rows.Add("Boris", 5m);
+
+            var report = new StiReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+            return report;
+        }
+
+        [Fact]
+        public void VirtualSourceFiltersAndSortsItsSource()
+        {
+            var report = MakeOrdersReport();
+            var big = new StiVirtualSource("Orders", "BigOrders") { Sort = new[] { "DESC", "Amount" } };
+            big.Filters.Add(new StiFilter(StiFilterItem.Value, "Orders.Amount", StiFilterCondition.GreaterThan, "8", "", StiFilterDataType.Numeric, ""));
+            report.Dictionary.DataSources.Add(big);
+            report.Dictionary.Connect();
+
+            Assert.Equal(new[] { 30m, 20m, 10m }, big.Rows.Select(r => (decimal)r["Amount"]).ToArray());
+        }
+
+        [Fact]
+        public void VirtualSourceGroupsWithTotals()
+        {
+            var report = MakeOrdersReport();
+            var totals = new StiVirtualSource("Orders", "Totals")
+            {
+                GroupColumns = new[] { "DESCCustomer" },
+                Results = new[] { "Amount", "Sum", "Total" }
+            };
+            totals.Columns.Add(new StiDataColumn("Customer", typeof(string)));
+            totals.Columns.Add(new StiDataColumn("Total", typeof(decimal)));
+            report.Dictionary.DataSources.Add(totals);
+            report.Dictionary.Connect();
+
+            Assert.Equal(new[] { "Boris:25", "Anna:40" }, totals.Rows.Select(r => $"{r["Customer"]}:{r["Total"]}").ToArray());
+        }
+
+        [Fact]
+        public void CalculatedColumnEvaluatesItsExpressionOnTheRow()
+        {
+            var report = MakeOrdersReport();
+            var orders = report.Dictionary.DataSources["Orders"];
+            orders.Columns.Add(new StiCalcDataColumn("Doubled", typeof(decimal), "Orders.Amount * 2"));
+            report.Dictionary.Connect();
+
+            orders.First();
+            orders.Next();
+            Assert.Equal(40m, Convert.ToDecimal(orders["Doubled"]));
+        }
+
+        [Fact]
+        public void UserSourceTakesItsRowsFromItsEvents()
+        {
+            var report = new StiReport();
+            var squares = new StiUserSource("Squares", "Squares");
+            squares.Columns.Add(new StiDataColumn("N", typeof(int)));
+            squares.Columns.Add(new StiDataColumn("Square", typeof(int)));
+            squares.GetCount += (sender, e) => e.Count = 3;
+            squares.GetValue += (sender, e) => e.Value = e.ColumnName == "N" ? e.RowIndex : e.RowIndex * e.RowIndex;
+            report.Dictionary.DataSources.Add(squares);
+            report.Dictionary.Connect();
+
+            squares.Last();
+            Assert.Equal(4, squares["Square"]);
         }
     }
 }

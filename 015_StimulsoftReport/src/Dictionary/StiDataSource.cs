@@ -10,6 +10,8 @@ using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Engine;
 using Newtonsoft.Json.Linq;
 
 #endregion
@@ -419,6 +421,9 @@ namespace Stimulsoft.Report.Dictionary
 
             var row = allRows[index];
             var column = Columns[columnName];
+            if (column is StiCalcDataColumn calcColumn)
+                return GetCalcValue(calcColumn, index);
+
             var nameInData = column != null ? column.NameInSource : columnName;
 
             if (!string.IsNullOrEmpty(nameInData) && row.Table.Columns.Contains(nameInData))
@@ -428,6 +433,23 @@ namespace Stimulsoft.Report.Dictionary
                 return row[columnName];
 
             return null;
+        }
+
+        /// <summary>
+        /// Evaluates the expression of a calculated column with the row of the specified index as the current row.
+        /// </summary>
+        private object GetCalcValue(StiCalcDataColumn column, int index)
+        {
+            var savedPosition = position;
+            position = index;
+            try
+            {
+                return StiParser.ParseTextValue(Dictionary?.Report, new StiExpression("{" + column.Value + "}"));
+            }
+            finally
+            {
+                position = savedPosition;
+            }
         }
 
         /// <summary>

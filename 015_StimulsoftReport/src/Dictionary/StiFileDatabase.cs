@@ -11,6 +11,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Report.Helpers;
 
 #endregion
 
@@ -78,14 +79,20 @@ namespace Stimulsoft.Report.Dictionary
         protected abstract DataSet CreateDataSet(byte[] content);
 
         /// <summary>
-        /// Returns the DataSet of the database: the embedded data, or the data read from the file.
+        /// Returns the DataSet of the database: the embedded data, or the data read from the file (or from the
+        /// resource of the report, the variable or the web address which PathData names as a hyperlink).
         /// </summary>
         public virtual DataSet GetDataSet()
         {
             if (EmbeddedData != null) return EmbeddedData;
-            if (string.IsNullOrWhiteSpace(PathData) || !File.Exists(PathData)) return null;
+            if (string.IsNullOrWhiteSpace(PathData)) return null;
 
-            var dataSet = CreateDataSet(File.ReadAllBytes(PathData));
+            var content = File.Exists(PathData)
+                ? File.ReadAllBytes(PathData)
+                : StiHyperlinkProcessor.GetBytes(Dictionary?.Report, PathData, false, false);
+            if (content == null) return null;
+
+            var dataSet = CreateDataSet(content);
             if (dataSet != null && string.IsNullOrEmpty(dataSet.DataSetName))
                 dataSet.DataSetName = Name;
 

@@ -1,0 +1,297 @@
+#region Using
+
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Engine;
+
+#endregion
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// Connects StiVirtualSource data sources: builds their table from the rows of the source they stand over.
+    /// </summary>
+    public class StiVirtualAdapterService : StiDataAdapterService
+    {
+        #region Methods
+        public override Type GetDataSourceType()
+        {
+            return typeof(StiVirtualSource);
+        }
+
+        public override void ConnectDataSourceToData(StiDictionary dictionary, StiDataSource dataSource, bool loadData)
+        {
+            StiDataLeader.Disconnect(dataSource);
+
+            var virtualSource = dataSource as StiVirtualSource;
+            var baseSource = dictionary.DataSources[virtualSource?.NameInSource];
+            if (baseSource == null || baseSource == dataSource) return;
+
+            if (!baseSource.IsConnected)
+                baseSource.Connect(loadData);
+
+            var isGrouped = virtualSource.GroupColumns.Length > 0 || virtualSource.Results.Length > 0;
+            var columns = (virtualSource.Columns.Count > 0 ? virtualSource.Columns : baseSource.Columns).ToList()
+                .Where(c => !(c is StiCalcDataColumn)).ToList();
+
+            var table = new DataTable(dataSource.Name);
+            foreach (var column in columns.Where(c => !table.Columns.Contains(c.NameInSource)))
+                table.Columns.Add(column.NameInSource, isGrouped ? typeof(object) : column.Type ?? typeof(object));
+
+            if (loadData && baseSource.IsConnected)
+            {
+                var savedPosition = baseSource.Position;
+                var indexes = GetRows(dictionary.Report, virtualSource, baseSource);
+
+                if (isGrouped)
+                    FillGroups(table, columns, virtualSource, baseSource, indexes);
+                else
+                {
+                    foreach (var index in indexes)
+                        table.Rows.Add(columns.Select(c => baseSource.GetData(c.Name, index) ?? DBNull.Value).ToArray());
+                }
+
+                baseSource.Position = savedPosition;
+            }
+
+            dataSource.DataTable = table;
+        }
+
+        /// <summary>
+        /// Returns the indexes of the base source's rows which pass the filters, in the order of the sorting.
+        /// </summary>
+        private static List<int> GetRows(StiReport report, StiVirtualSource virtualSource, StiDataSource baseSource)
+        {
+            var filters = virtualSource.Filters.ToArray();
+            var indexes = new List<int>();
+            for (var index = 0; index < baseSource.Count; index++)
+            {
+                baseSource.Position = index;
+                if (filters.Length == 0 ||
+                    (virtualSource.FilterMode == StiFilterMode.And
+                        ? filters.All(f => IsMatch(report, f, baseSource))
+                        : filters.Any(f => IsMatch(report, f, baseSource))))
+                    indexes.Add(index);
+            }
+
+            IOrderedEnumerable<int> ordered = null;
+            var sort = virtualSource.Sort;
+            var pos = 0;
+            while (pos < sort.Length)
+            {
+                var descending = sort[pos++] == "DESC";
+                var path = new List<string>();
+                while (pos < sort.Length && sort[pos] != "ASC" && sort[pos] != "DESC")
+                    path.Add(sort[pos++]);
+                if (path.Count == 0) continue;
+
+                Func<int, object> key = index => GetPathValue(report, baseSource, path, index);
+                var comparer = Comparer<object>.Create(CompareValues);
+                if (ordered == null)
+                    ordered = descending ? indexes.OrderByDescending(key, comparer) : indexes.OrderBy(key, comparer);
+                else
+                    ordered = descending ? ordered.ThenByDescending(key, comparer) : ordered.ThenBy(key, comparer);
+            }
+
+            return ordered?.ToList() ?? indexes;
+        }
+
+        /// <summary>
+        /// Groups the rows by the group columns and fills a row for each group: the values of the group columns and the totals.
+        /// </summary>
+        private static void FillGroups(DataTable table, List<StiDataColumn> columns, StiVirtualSource virtualSource, StiDataSource baseSource, List<int> indexes)
+        {
+            var groupColumns = virtualSource.GroupColumns
+                .Select(g => g.StartsWith("DESC") || g.StartsWith("NONE") ? new { Name = g.Substring(4), Order = g.Substring(0, 4) } : new { Name = g, Order = "ASC" })
+                .ToList();
+
+            var groups = new List<List<int>>();
+            var groupByKey = new Dictionary<string, List<int>>();
+            foreach (var index in indexes)
+            {
+                var key = string.Join("\u0001", groupColumns.Select(g => Convert.ToString(baseSource.GetData(g.Name, index), CultureInfo.InvariantCulture)));
+                if (!groupByKey.TryGetValue(key, out var group))
+                {
+                    group = new List<int>();
+                    groupByKey[key] = group;
+                    groups.Add(group);
+                }
+                group.Add(index);
+            }
+
+            IEnumerable<List<int>> ordered = groups;
+            IOrderedEnumerable<List<int>> sorted = null;
+            var comparer = Comparer<object>.Create(CompareValues);
+            foreach (var groupColumn in groupColumns.Where(g => g.Order != "NONE"))
+            {
+                Func<List<int>, object> key = g => baseSource.GetData(groupColumn.Name, g[0]);
+                var descending = groupColumn.Order == "DESC";
+                sorted = sorted == null
+                    ? (descending ? groups.OrderByDescending(key, comparer) : groups.OrderBy(key, comparer))
+                    : (descending ? sorted.ThenByDescending(key, comparer) : sorted.ThenBy(key, comparer));
+            }
+            if (sorted != null) ordered = sorted;
+
+            foreach (var group in ordered)
+            {
+                var row = table.NewRow();
+                foreach (var groupColumn in groupColumns.Where(g => table.Columns.Contains(g.Name)))
+                    row[groupColumn.Name] = baseSource.GetData(groupColumn.Name, group[0]) ?? DBNull.Value;
+
+                var results = virtualSource.Results;
+                for (var pos = 0; pos + 2 < results.Length; pos += 3)
+                {
+                    if (!table.Columns.Contains(results[pos + 2])) continue;
+
+                    var function = GetFunction(results[pos + 1]);
+                    function.Init();
+                    foreach (var index in group)
+                        function.CalcItem(baseSource.GetData(results[pos], index));
+
+                    row[results[pos + 2]] = function.GetValue() ?? DBNull.Value;
+                }
+                table.Rows.Add(row);
+            }
+        }
+
+        private static StiAggregateFunctionService GetFunction(string name)
+        {
+            switch (name)
+            {
+                case "Sum": return new StiSumDecimalFunctionService();
+                case "Count": return new StiCountFunctionService();
+                case "CountDistinct": return new StiCountDistinctFunctionService();
+                case "Min": return new StiMinDecimalFunctionService();
+                case "Max": return new StiMaxDecimalFunctionService();
+                case "MinDate": return new StiMinDateFunctionService();
+                case "MaxDate": return new StiMaxDateFunctionService();
+                case "Avg": return new StiAvgDecimalFunctionService();
+                case "Last": return new StiLastFunctionService();
+                default: return new StiFirstFunctionService();
+            }
+        }
+
+        /// <summary>
+        /// Returns the value of a column of the base source, or of a parent source's column through relation names.
+        /// </summary>
+        private static object GetPathValue(StiReport report, StiDataSource baseSource, List<string> path, int index)
+        {
+            if (path.Count == 1)
+                return baseSource.GetData(path[0], index);
+
+            baseSource.Position = index;
+            return Evaluate(report, $"{baseSource.Name}.{string.Join(".", path)}");
+        }
+
+        private static object Evaluate(StiReport report, string expression)
+        {
+            return StiParser.ParseTextValue(report, new StiExpression("{" + expression + "}"));
+        }
+
+        /// <summary>
+        /// Checks the current row of the base source against a filter.
+        /// </summary>
+        private static bool IsMatch(StiReport report, StiFilter filter, StiDataSource baseSource)
+        {
+            if (filter.Item == StiFilterItem.Expression)
+                return Convert.ToBoolean(Evaluate(report, filter.Expression));
+
+            var columnName = filter.Column ?? string.Empty;
+            if (columnName.StartsWith(baseSource.Name + "."))
+                columnName = columnName.Substring(baseSource.Name.Length + 1);
+
+            var value = baseSource.GetData(columnName);
+            var isNull = value == null || value is DBNull;
+
+            switch (filter.Condition)
+            {
+                case StiFilterCondition.IsNull:
+                    return isNull;
+                case StiFilterCondition.IsNotNull:
+                    return !isNull;
+            }
+
+            var value1 = GetFilterValue(report, filter, filter.Value1);
+            if (filter.DataType == StiFilterDataType.String || (filter.DataType == StiFilterDataType.Expression && value1 is string))
+            {
+                var text = isNull ? string.Empty : value.ToString();
+                var text1 = Convert.ToString(value1, CultureInfo.InvariantCulture);
+                switch (filter.Condition)
+                {
+                    case StiFilterCondition.Containing: return text.Contains(text1);
+                    case StiFilterCondition.NotContaining: return !text.Contains(text1);
+                    case StiFilterCondition.BeginningWith: return text.StartsWith(text1);
+                    case StiFilterCondition.EndingWith: return text.EndsWith(text1);
+                }
+                value = text;
+            }
+            else if (isNull)
+                return filter.Condition == StiFilterCondition.NotEqualTo || filter.Condition == StiFilterCondition.NotBetween;
+
+            var compare1 = CompareValues(ToFilterType(value, filter.DataType), ToFilterType(value1, filter.DataType));
+            switch (filter.Condition)
+            {
+                case StiFilterCondition.NotEqualTo: return compare1 != 0;
+                case StiFilterCondition.GreaterThan: return compare1 > 0;
+                case StiFilterCondition.GreaterThanOrEqualTo: return compare1 >= 0;
+                case StiFilterCondition.LessThan: return compare1 < 0;
+                case StiFilterCondition.LessThanOrEqualTo: return compare1 <= 0;
+                case StiFilterCondition.Between:
+                case StiFilterCondition.NotBetween:
+                    var value2 = ToFilterType(GetFilterValue(report, filter, filter.Value2), filter.DataType);
+                    var inRange = compare1 >= 0 && CompareValues(ToFilterType(value, filter.DataType), value2) <= 0;
+                    return filter.Condition == StiFilterCondition.Between ? inRange : !inRange;
+                default: return compare1 == 0;
+            }
+        }
+
+        private static object GetFilterValue(StiReport report, StiFilter filter, string value)
+        {
+            return filter.DataType == StiFilterDataType.Expression ? Evaluate(report, value) : value;
+        }
+
+        private static object ToFilterType(object value, StiFilterDataType dataType)
+        {
+            if (value == null || value is DBNull) return null;
+
+            switch (dataType)
+            {
+                case StiFilterDataType.Numeric: return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                case StiFilterDataType.DateTime: return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+                case StiFilterDataType.Boolean: return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+                case StiFilterDataType.String: return value.ToString();
+                default: return value;
+            }
+        }
+
+        /// <summary>
+        /// Compares two values: nulls first, numbers as numbers, other values of one type by their own order, the rest as text.
+        /// </summary>
+        private static int CompareValues(object x, object y)
+        {
+            if (x is DBNull) x = null;
+            if (y is DBNull) y = null;
+            if (x == null || y == null) return x == null ? (y == null ? 0 : -1) : 1;
+
+            if (IsNumber(x) && IsNumber(y))
+                return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
+
+            if (x.GetType() == y.GetType() && x is IComparable comparable)
+                return comparable.CompareTo(y);
+
+            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture);
+        }
+
+        private static bool IsNumber(object value)
+        {
+            return value is byte || value is sbyte || value is short || value is ushort || value is int || value is uint ||
+                value is long || value is ulong || value is float || value is double || value is decimal;
+        }
+        #endregion
+    }
+}

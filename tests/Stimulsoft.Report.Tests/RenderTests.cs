@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.TextFormats;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -27,8 +30,7 @@ namespace Stimulsoft.Report.Tests
             return texts;
         }
 
-        [Fact]
-        public void GroupedDataBandIsRenderedOnPagesWithTotals()
+        private static StiReport OrdersReport(out StiPage page)
         {
             var orders = new DataTable("Orders");
             orders.Columns.Add("Category", typeof(string));
@@ -44,12 +46,19 @@ namespace Stimulsoft.Report.Tests
             report.RegData("Orders", orders);
             report.Dictionary.Synchronize();
 
-            var page = report.Pages.Count > 0 ? report.Pages[0] : null;
+            page = report.Pages.Count > 0 ? report.Pages[0] : null;
             if (page == null)
             {
                 page = new StiPage(report);
                 report.Pages.Add(page);
             }
+            return report;
+        }
+
+        [Fact]
+        public void GroupedDataBandIsRenderedOnPagesWithTotals()
+        {
+            var report = OrdersReport(out var page);
             page.PageHeight = 10;
             page.Margins.Top = 0;
             page.Margins.Bottom = 0;
@@ -99,26 +108,7 @@ namespace Stimulsoft.Report.Tests
         [Fact]
         public void GroupFootersShowTheTotalsOfTheirGroupAndTheSummaryTheGrandTotal()
         {
-            var orders = new DataTable("Orders");
-            orders.Columns.Add("Category", typeof(string));
-            orders.Columns.Add("Name", typeof(string));
-            orders.Columns.Add("Amount", typeof(decimal));
-            orders.Rows.Add("A", "x", 10m);
-            orders.Rows.Add("A", "y", 20m);
-            orders.Rows.Add("B", "z", 30m);
-            orders.Rows.Add("B", "w", 40m);
-            orders.Rows.Add("C", "v", 50m);
-
-            var report = new StiReport();
-            report.RegData("Orders", orders);
-            report.Dictionary.Synchronize();
-
-            var page = report.Pages.Count > 0 ? report.Pages[0] : null;
-            if (page == null)
-            {
-                page = new StiPage(report);
-                report.Pages.Add(page);
-            }
+            var report = OrdersReport(out var page);
 
             var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 1));
             title.Components.Add(Text("All {Sum(Orders.Amount)}"));
@@ -155,6 +145,184 @@ namespace Stimulsoft.Report.Tests
                     "Grand total 150"
                 },
                 Texts(report.RenderedPages[0]));
+        }
+
+
+        [Fact]
+        public void DataIsFilteredAndSortedAndGroupHeadersTotalTheirGroup()
+        {
+            var report = OrdersReport(out var page);
+
+            var groupHeader = new StiGroupHeaderBand(new RectangleD(0, 0, 10, 1)) { SortDirection = StiGroupSortDirection.Descending };
+            groupHeader.Condition = new StiGroupConditionExpression("{Orders.Category}");
+            groupHeader.Components.Add(Text("Group {Orders.Category} {Sum(Orders.Amount)}"));
+            page.Components.Add(groupHeader);
+
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders", Sort = new[] { "DESC", "Amount" } };
+            dataBand.Filters.Add(new StiFilter(StiFilterItem.Value, "Orders.Amount", StiFilterCondition.GreaterThan, "15", "", StiFilterDataType.Numeric, ""));
+            dataBand.Filters.Add(new StiFilter("Orders.Name != \"w\""));
+            dataBand.Components.Add(Text("{Orders.Name} {rSum(Orders.Amount)}"));
+            page.Components.Add(dataBand);
+
+            var footer = new StiFooterBand(new RectangleD(0, 0, 10, 1));
+            footer.Components.Add(Text("Total {Sum(Orders.Amount)}"));
+            page.Components.Add(footer);
+
+            report.Render();
+
+            Assert.Equal(
+                new[] { "Group C 50", "v 50", "Group B 30", "z 80", "Group A 20", "y 100", "Total 100" },
+                Texts(report.RenderedPages[0]));
+
+            // Filters joined by Or let a row pass one of them.
+            dataBand.FilterMode = StiFilterMode.Or;
+            report.Render();
+            Assert.Equal(new[] { "v", "w", "z", "y", "x" }, FirstWords(report.RenderedPages[0]));
+        }
+
+        private static List<string> FirstWords(StiPage page)
+        {
+            var words = new List<string>();
+            foreach (StiComponent band in page.Components)
+            {
+                if (band is StiDataBand) words.Add(((StiText)((StiContainer)band).Components[0]).Text.Value.Split(' ')[0]);
+            }
+            return words;
+        }
+
+        [Fact]
+        public void TextsGrowWithTheirBandAndChildBandsAndPageBreaksFollow()
+        {
+            var report = OrdersReport(out var page);
+
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 19, 1)) { DataSourceName = "Orders" };
+            var text = new StiText(new RectangleD(0, 0, 2, 0.5), "{Orders.Name == \"y\" ? \"a long text that is wrapped on several lines of the band\" : Orders.Name}")
+            {
+                CanGrow = true,
+                WordWrap = true
+            };
+            dataBand.Components.Add(text);
+            page.Components.Add(dataBand);
+
+            var child = new StiChildBand(new RectangleD(0, 0, 19, 0.5));
+            child.Components.Add(Text("child {Orders.Name}"));
+            page.Components.Add(child);
+
+            var footer = new StiFooterBand(new RectangleD(0, 0, 19, 0.5)) { NewPageBefore = true, SkipFirst = false };
+            footer.Components.Add(Text("Total {Sum(Orders.Amount)}"));
+            page.Components.Add(footer);
+
+            report.Render();
+
+            var bands = report.RenderedPages[0].Components.Cast<StiContainer>().ToList();
+            Assert.Equal(10, bands.Count);
+            Assert.Equal(1, bands[0].Height);
+            Assert.True(bands[2].Height > 1);
+            Assert.Equal(bands[2].Height, bands[2].Components[0].Height);
+            Assert.Equal(bands[2].Top + bands[2].Height, bands[3].Top);
+            Assert.Equal("child y", ((StiText)bands[3].Components[0]).Text.Value);
+
+            Assert.Equal(2, report.RenderedPages.Count);
+            Assert.Equal(new[] { "Total 150" }, Texts(report.RenderedPages[1]));
+        }
+
+        [Fact]
+        public void TextsAreFormattedAndHighlightedAndPageBandsTotalTheirPage()
+        {
+            var report = OrdersReport(out var page);
+            page.PageHeight = 5;
+            page.Margins.Top = 0;
+            page.Margins.Bottom = 0;
+
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            var amount = Text("{Orders.Amount}");
+            amount.TextFormat = new StiNumberFormatService { UseLocalSetting = false };
+            amount.Bookmark = new StiBookmarkExpression("{Orders.Name}");
+            dataBand.Components.Add(amount);
+            page.Components.Add(dataBand);
+
+            var pageHeader = new StiPageHeaderBand(new RectangleD(0, 0, 10, 1));
+            pageHeader.Components.Add(Text("Top {pSum(Orders.Amount)}"));
+            page.Components.Add(pageHeader);
+
+            var pageFooter = new StiPageFooterBand(new RectangleD(0, 0, 10, 1));
+            pageFooter.Components.Add(Text("Page {pSum(Orders.Amount)}"));
+            page.Components.Add(pageFooter);
+
+            // Highlights: amounts above 35 in blue, the row "x" hidden, the row "z" with another text.
+            amount.Conditions.Add(new StiCondition(StiFilterItem.Value, "Orders.Amount", StiFilterCondition.GreaterThan, "35", "",
+                StiFilterDataType.Numeric, "", Color.Blue, Color.Transparent, amount.Font, true, false, "") { Permissions = StiConditionPermissions.TextColor });
+            amount.Conditions.Add(new StiCondition { Item = StiFilterItem.Expression, Expression = "Orders.Name == \"x\"", Enabled = false });
+            amount.Conditions.Add(new StiCondition { Item = StiFilterItem.Expression, Expression = "Orders.Name == \"z\"", CanAssignExpression = true, AssignExpression = "{Orders.Amount * 2}" });
+
+            var printed = 0;
+            amount.BeforePrint += (sender, e) => printed++;
+            report.Render();
+
+            Assert.Equal(new[] { "Top 60", "20.00", "60.00", "Page 60" }, Texts(report.RenderedPages[0]));
+            Assert.Equal(new[] { "Top 90", "40.00", "50.00", "Page 90" }, Texts(report.RenderedPages[1]));
+            var bands = report.RenderedPages[1].Components.Cast<StiContainer>().ToList();
+            Assert.Equal(Color.Blue, ((StiSolidBrush)((StiText)bands[1].Components[0]).TextBrush).Color);
+            Assert.Equal("y", ((StiContainer)report.RenderedPages[0].Components[2]).Components[0].BookmarkValue);
+            Assert.Equal(5, printed);
+        }
+
+        [Fact]
+        public void MastersWithoutDetailsAreSkippedAndSubReportsRenderTheirPageInColumns()
+        {
+            var data = new DataSet("Shop");
+            var categories = data.Tables.Add("Categories");
+            categories.Columns.Add("Category", typeof(string));
+            categories.Rows.Add("A");
+            categories.Rows.Add("D");
+            categories.Rows.Add("B");
+            var orders = data.Tables.Add("Orders");
+            orders.Columns.Add("Category", typeof(string));
+            orders.Columns.Add("Name", typeof(string));
+            orders.Rows.Add("A", "x");
+            orders.Rows.Add("B", "y");
+            orders.Rows.Add("A", "z");
+            data.Relations.Add("CategoryOrders", categories.Columns[0], orders.Columns[0]);
+
+            var report = new StiReport();
+            report.RegData(data);
+            report.Dictionary.Synchronize();
+            var page = report.Pages.Count > 0 ? report.Pages[0] : null;
+            if (page == null)
+            {
+                page = new StiPage(report);
+                report.Pages.Add(page);
+            }
+
+            var subPage = new StiPage(report);
+            report.Pages.Add(subPage);
+            var subBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders", Columns = 2 };
+            subBand.Components.Add(Text("sub {Orders.Name}"));
+            subPage.Components.Add(subBand);
+
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 1));
+            title.Components.Add(new StiSubReport(new RectangleD(0, 0, 10, 1)) { SubReportPage = subPage });
+            page.Components.Add(title);
+
+            var master = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Categories" };
+            master.Components.Add(Text("{Categories.Category}"));
+            page.Components.Add(master);
+            var detail = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders", MasterComponent = master, DataRelationName = "CategoryOrders" };
+            detail.Components.Add(Text("{Orders.Name}"));
+            page.Components.Add(detail);
+
+            report.Render();
+
+            Assert.Single(report.RenderedPages);
+            Assert.Equal(new[] { "A", "x", "z", "B", "y" }, Texts(report.RenderedPages[0]));
+
+            // The sub-report shows its rows in two columns, and its band grows with them.
+            var renderedTitle = (StiContainer)report.RenderedPages[0].Components[0];
+            var subRows = ((StiContainer)renderedTitle.Components[0]).Components.Cast<StiContainer>().ToList();
+            Assert.Equal(new[] { "sub x", "sub y", "sub z" }, subRows.Select(b => ((StiText)b.Components[0]).Text.Value));
+            Assert.Equal(new[] { 0d, 5, 0 }, subRows.Select(b => b.Left));
+            Assert.Equal(new[] { 0d, 0, 1 }, subRows.Select(b => b.Top));
+            Assert.Equal(2, renderedTitle.Height);
         }
     }
 }

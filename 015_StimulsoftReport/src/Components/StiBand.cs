@@ -20,6 +20,9 @@ namespace Stimulsoft.Report.Components
         {
             var jObject = base.SaveToJsonObject(mode);
 
+            // A band grows by default: only a band that does not grow says so.
+            jObject.Remove("CanGrow");
+            jObject.AddPropertyBool("CanGrow", CanGrow, true);
             jObject.AddPropertyDouble("MinHeight", MinHeight);
             jObject.AddPropertyDouble("MaxHeight", MaxHeight);
             jObject.AddPropertyBool("ResetPageNumber", ResetPageNumber);
@@ -69,6 +72,26 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(false)]
         [StiCategory("PageColumnBreak")]
         public virtual bool ResetPageNumber { get; set; }
+        #endregion
+
+        #region IStiCanGrow
+        /// <summary>
+        /// Gets or sets a value which indicates whether the band grows with its components; bands grow by default.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Behavior")]
+        public override bool CanGrow
+        {
+            get
+            {
+                return base.CanGrow;
+            }
+            set
+            {
+                base.CanGrow = value;
+            }
+        }
         #endregion
 
         #region Position
@@ -146,6 +169,7 @@ namespace Stimulsoft.Report.Components
 
         protected StiBand(RectangleD rect) : base(rect)
         {
+            CanGrow = true;
         }
         #endregion
     }

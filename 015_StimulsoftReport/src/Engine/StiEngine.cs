@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine.Aggregates;
 
@@ -9,7 +11,7 @@ namespace Stimulsoft.Report.Engine
     /// The rendering state of one report: renders the pages of the template into the rendered pages of the report
     /// (interpretation mode: the expressions are evaluated by StiParser).
     /// </summary>
-    public class StiEngine
+    public partial class StiEngine
     {
         #region Properties
         /// <summary>
@@ -31,13 +33,24 @@ namespace Stimulsoft.Report.Engine
         private double firstFreeY;
         private List<StiBand> pageHeaders;
         private List<StiBand> pageFooters;
+        private float? pendingBreak;
+        private StiBand lastColumnBand;
+        private StiComponent lastColumnCopy;
+        private int column;
+        private double columnTop;
         private readonly Dictionary<StiGroupHeaderBand, int[]> groupRows = new Dictionary<StiGroupHeaderBand, int[]>();
+        private readonly Dictionary<StiDataBand, int[]> pageRows = new Dictionary<StiDataBand, int[]>();
+        private readonly List<StiBand> repeatedHeaders = new List<StiBand>();
+        private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> pageEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
+        private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> reportEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
+        private readonly HashSet<StiBand> printedBands = new HashSet<StiBand>();
+        private readonly Dictionary<StiComponent, StiParserParameters> registeredTexts = new Dictionary<StiComponent, StiParserParameters>();
         #endregion
 
         #region Methods
         /// <summary>
         /// The rows (first and last position in its data band) of the group of the header that is being rendered;
-        /// the totals of a group footer run over them. False when the group is not being rendered.
+        /// the totals of its group header and footer run over them. False when the group is not being rendered.
         /// </summary>
         public bool TryGetGroupRows(StiGroupHeaderBand groupHeader, out int firstRow, out int lastRow)
         {
@@ -51,10 +64,29 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
+        /// The rows (first and last position) of the data band placed on the page that is being rendered; the page
+        /// totals run over them. Without rows on the page the last row is before the first.
+        /// </summary>
+        public bool TryGetPageRows(StiDataBand dataBand, out int firstRow, out int lastRow)
+        {
+            firstRow = 0;
+            lastRow = -1;
+            if (dataBand != null && pageRows.TryGetValue(dataBand, out var rows))
+            {
+                firstRow = rows[0];
+                lastRow = rows[1];
+            }
+            return renderedPage != null;
+        }
+
+        /// <summary>
         /// Renders every page of the template into Report.RenderedPages.
         /// </summary>
         public void Render()
         {
+            Report.InvokeBeginRender();
+            RegisterTotals();
+
             Report.TotalPageCount = 0;
             RenderPages();
 
@@ -66,16 +98,41 @@ namespace Stimulsoft.Report.Engine
             }
 
             Report.TotalPageCount = Report.RenderedPages.Count;
+            foreach (var pair in reportEndTexts)
+                EvaluateText(pair.Key, pair.Value);
+
+            StiAggregatesHelper.Clear(Report);
+            Report.InvokeEndRender();
+        }
+
+        /// <summary>
+        /// Registers the totals of the texts with the aggregates registry (when the options turn it on); such a text
+        /// is evaluated with the parser that compiled it, so that its totals are read from the registry.
+        /// </summary>
+        private void RegisterTotals()
+        {
+            if (!StiAggregatesHelper.IsEnabled(Report)) return;
+
+            foreach (StiComponent comp in Report.GetComponents())
+            {
+                if (comp is StiText text)
+                    StiAggregatesHelper.Register(Report, text);
+            }
+
+            foreach (var item in AggregatesRegistry?.Items ?? new List<StiAggregateItem>())
+                registeredTexts[item.Owner] = new StiParserParameters { Parser = item.Parser };
         }
 
         private void RenderPages()
         {
             Report.RenderedPages.Clear();
             Report.PageNumber = 1;
+            printedBands.Clear();
+            reportEndTexts.Clear();
 
             foreach (StiPage page in Report.Pages)
             {
-                if (page.Enabled)
+                if (page.Enabled && StiSubReport.GetSubReportForPage(page) == null)
                     RenderPage(page);
             }
         }
@@ -116,16 +173,26 @@ namespace Stimulsoft.Report.Engine
                 else if (comp is StiPageFooterBand footer && footer.Enabled) pageFooters.Add(footer);
             }
 
+            page.InvokeBeginRender();
             NewPage();
+            RenderContainer(page);
+            FinishPage();
+            page.InvokeEndRender();
+        }
 
-            // The report title comes first and the report summary last, wherever they are in the template.
-            foreach (StiComponent comp in page.Components)
+        /// <summary>
+        /// Renders the bands of a page (or of the page of a sub-report): the report title first, the data bands
+        /// without master with their headers, footers, groups and details, the other components, the summary last.
+        /// </summary>
+        private void RenderContainer(StiContainer container)
+        {
+            foreach (StiComponent comp in container.Components)
             {
-                if (comp is StiReportTitleBand title && title.Enabled)
+                if (comp is StiReportTitleBand title)
                     RenderBand(title);
             }
 
-            foreach (StiComponent comp in page.Components)
+            foreach (StiComponent comp in container.Components)
             {
                 if (!comp.Enabled) continue;
 
@@ -133,16 +200,14 @@ namespace Stimulsoft.Report.Engine
                     RenderDataBand(dataBand);
 
                 else if (!(comp is StiBand))
-                    AddComponent(comp);
+                    renderedPage.Components.Add(CreateCopy(comp));
             }
 
-            foreach (StiComponent comp in page.Components)
+            foreach (StiComponent comp in container.Components)
             {
-                if (comp is StiReportSummaryBand summary && summary.Enabled)
+                if (comp is StiReportSummaryBand summary)
                     RenderBand(summary);
             }
-
-            FinishPage();
         }
 
         /// <summary>
@@ -153,22 +218,22 @@ namespace Stimulsoft.Report.Engine
             var comps = dataBand.Parent.Components;
             var index = comps.IndexOf(dataBand);
 
-            var headers = new List<StiBand>();
+            var headers = new List<StiHeaderBand>();
             var groupHeaders = new List<StiGroupHeaderBand>();
             for (var i = index - 1; i >= 0; i--)
             {
                 if (comps[i] is StiHeaderBand header) headers.Insert(0, header);
                 else if (comps[i] is StiGroupHeaderBand groupHeader) groupHeaders.Insert(0, groupHeader);
-                else break;
+                else if (!(comps[i] is StiChildBand)) break;
             }
 
-            var footers = new List<StiBand>();
+            var footers = new List<StiFooterBand>();
             var groupFooters = new List<StiGroupFooterBand>();
             for (var i = index + 1; i < comps.Count; i++)
             {
                 if (comps[i] is StiFooterBand footer) footers.Add(footer);
                 else if (comps[i] is StiGroupFooterBand groupFooter) groupFooters.Add(groupFooter);
-                else break;
+                else if (!(comps[i] is StiChildBand)) break;
             }
 
             // The first group footer closes the innermost group.
@@ -176,66 +241,86 @@ namespace Stimulsoft.Report.Engine
             for (var i = 0; i < groupFooters.Count && i < groupHeaders.Count; i++)
                 groupFootersOfHeaders[groupHeaders.Count - 1 - i] = groupFooters[i];
 
-            var master = dataBand.MasterComponent as StiDataBand;
-            if (master != null && !string.IsNullOrEmpty(dataBand.DataRelationName))
+            // A detail walks the rows of the current master row, a band without master all rows of its data.
+            if (dataBand.MasterComponent is StiDataBand && !string.IsNullOrEmpty(dataBand.DataRelationName))
                 dataBand.DataSource?.SetDetails(dataBand.DataRelationName);
+            else
+                dataBand.DataSource?.ResetDetails();
 
+            var keys = PrepareRows(dataBand, groupHeaders);
             dataBand.First();
-            if (dataBand.IsEmpty || dataBand.IsEof)
+            if (keys.Count == 0)
             {
+                foreach (var header in headers)
+                {
+                    if (header.PrintIfEmpty) RenderBand(header);
+                }
+                foreach (var footer in footers)
+                {
+                    if (footer.PrintIfEmpty) RenderBand(footer);
+                }
                 dataBand.IsEof = false;
                 return;
             }
 
+            dataBand.InvokeBeginRender();
+            var repeatedCount = repeatedHeaders.Count;
             foreach (var header in headers)
+            {
                 RenderBand(header);
+                if (header.PrintOnAllPages) repeatedHeaders.Add(header);
+            }
 
-            var values = new object[groupHeaders.Count];
-            var started = false;
-            for (var row = 0; row < dataBand.Count && !dataBand.IsEof; row++)
+            for (var row = 0; row < keys.Count; row++)
             {
                 // The outermost group whose condition changed: it and every inner group restart.
-                var changed = started ? groupHeaders.Count : 0;
-                for (var level = 0; level < groupHeaders.Count; level++)
+                var changed = 0;
+                if (row > 0)
                 {
-                    var value = GetConditionValue(groupHeaders[level]);
-                    if (started && changed == groupHeaders.Count && !Equals(value, values[level]))
-                        changed = level;
-                    values[level] = value;
-                }
+                    while (changed < groupHeaders.Count && Equals(keys[row][changed], keys[row - 1][changed])) changed++;
 
-                if (started)
-                {
-                    dataBand.Prior();
+                    dataBand.Position = row - 1;
                     for (var level = groupHeaders.Count - 1; level >= changed; level--)
-                        RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], dataBand.Position);
-                    dataBand.Next();
+                        RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], row - 1);
                 }
+                dataBand.Position = row;
 
                 for (var level = changed; level < groupHeaders.Count; level++)
                 {
-                    // The last row of the group is known only when its footer is rendered.
-                    groupRows[groupHeaders[level]] = new[] { dataBand.Position, -1 };
-                    RenderBand(groupHeaders[level]);
+                    var groupHeader = groupHeaders[level];
+                    if (row > 0 && level == changed && groupHeader.StartNewPage)
+                        BreakPage(groupHeader.StartNewPageIfLessThan);
+
+                    // The rows of the group are known before it is rendered, so totals in its header can run over them.
+                    var lastRow = row;
+                    while (lastRow + 1 < keys.Count && keys[lastRow + 1].Take(level + 1).SequenceEqual(keys[row].Take(level + 1))) lastRow++;
+                    groupRows[groupHeader] = new[] { row, lastRow };
+
+                    groupHeader.InvokeBeginRender();
+                    RenderBand(groupHeader);
+                    if (groupHeader.PrintOnAllPages) repeatedHeaders.Add(groupHeader);
                 }
 
+                if (row > 0 && changed == groupHeaders.Count && dataBand.StartNewPage)
+                    BreakPage(dataBand.StartNewPageIfLessThan);
+
+                dataBand.InvokeRendering();
                 RenderBand(dataBand);
+                if (pageRows.TryGetValue(dataBand, out var rows)) rows[1] = row;
+                else pageRows[dataBand] = new[] { row, row };
+
                 RenderDetails(dataBand);
-
-                started = true;
-                dataBand.Next();
             }
 
-            if (started)
-            {
-                dataBand.Last();
-                for (var level = groupHeaders.Count - 1; level >= 0; level--)
-                    RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], dataBand.Position);
-            }
+            dataBand.Position = keys.Count - 1;
+            for (var level = groupHeaders.Count - 1; level >= 0; level--)
+                RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], keys.Count - 1);
 
+            repeatedHeaders.RemoveRange(repeatedCount, repeatedHeaders.Count - repeatedCount);
             foreach (var footer in footers)
                 RenderBand(footer);
 
+            dataBand.InvokeEndRender();
             dataBand.IsEof = false;
         }
 
@@ -247,9 +332,11 @@ namespace Stimulsoft.Report.Engine
             if (groupRows.TryGetValue(groupHeader, out var rows))
                 rows[1] = lastRow;
 
+            repeatedHeaders.Remove(groupHeader);
             if (groupFooter != null)
                 RenderBand(groupFooter);
 
+            groupHeader.InvokeEndRender();
             groupRows.Remove(groupHeader);
         }
 
@@ -277,86 +364,353 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Places a rendered copy of the band below the bands already placed, starting a new page when it does not fit.
+        /// Renders the band, then the child bands after it (a child of a disabled band only with PrintIfParentDisabled).
         /// </summary>
         private void RenderBand(StiBand band)
         {
-            if (!band.Enabled) return;
+            PrintBand(band);
 
-            if (currentY + band.Height > freeBottom && currentY > firstFreeY)
+            var comps = band.Parent?.Components;
+            for (var index = comps?.IndexOf(band) + 1 ?? 0; comps != null && index < comps.Count && comps[index] is StiChildBand child; index++)
             {
-                FinishPage();
-                Report.PageNumber++;
-                NewPage();
+                if (band.Enabled || child.PrintIfParentDisabled)
+                    PrintBand(child);
             }
-
-            PlaceBand(band, currentY);
-            currentY += band.Height;
-        }
-
-        private void PlaceBand(StiBand band, double top)
-        {
-            var copy = (StiBand)band.Clone(true, true);
-            copy.Top = top;
-            EvaluateTexts(band, copy);
-            renderedPage.Components.Add(copy);
-        }
-
-        private void AddComponent(StiComponent comp)
-        {
-            var copy = (StiComponent)comp.Clone(true);
-            EvaluateTexts(comp, copy);
-            renderedPage.Components.Add(copy);
         }
 
         /// <summary>
-        /// Gives each text of the copy the value of the expression of the matching text of the template.
+        /// Places a rendered copy of the band below the bands already placed, starting a new page when it does not
+        /// fit or when the band asks for one (NewPageBefore, except at its first printing with SkipFirst; NewPageAfter).
         /// </summary>
-        private static void EvaluateTexts(StiComponent template, StiComponent copy)
+        private void PrintBand(StiBand band)
+        {
+            if (!band.Enabled) return;
+
+            var dynamicBand = band as StiDynamicBand;
+            if (pendingBreak != null)
+                BreakPage(pendingBreak.Value);
+            else if (dynamicBand != null && dynamicBand.NewPageBefore && (!dynamicBand.SkipFirst || printedBands.Contains(band)))
+                BreakPage(dynamicBand.BreakIfLessThan);
+            pendingBreak = null;
+
+            // A band that its BeforePrint or a condition disabled takes no place.
+            var copy = (StiBand)CreateCopy(band);
+            if (!copy.Enabled) return;
+
+            // A data band with columns puts its rows side by side: the next column of the line of columns just placed.
+            var dataBand = band as StiDataBand;
+            var columns = dataBand?.Columns ?? 0;
+            var inLine = columns > 1 && band == lastColumnBand && column < columns &&
+                renderedPage.Components.Count > 0 && renderedPage.Components[renderedPage.Components.Count - 1] == lastColumnCopy;
+
+            var top = inLine ? columnTop : currentY;
+            if (top + copy.Height > freeBottom && top > firstFreeY)
+            {
+                BreakPage(100);
+                Evaluate(band, copy);
+                inLine = false;
+            }
+
+            if (columns > 1)
+            {
+                if (!inLine)
+                {
+                    column = 0;
+                    columnTop = currentY;
+                }
+                copy.Width = dataBand.GetColumnWidth();
+                copy.Left = dataBand.Left + (dataBand.RightToLeft ? columns - 1 - column : column) * (copy.Width + dataBand.ColumnGaps);
+                column++;
+                lastColumnBand = band;
+                lastColumnCopy = copy;
+            }
+            AddCopy(copy, columns > 1 ? columnTop : currentY);
+
+            printedBands.Add(band);
+            if (dynamicBand != null && dynamicBand.NewPageAfter)
+                pendingBreak = dynamicBand.BreakIfLessThan;
+        }
+
+        /// <summary>
+        /// Starts a new page when something is placed on this one and less than the given share (in percent) of
+        /// its free height is left.
+        /// </summary>
+        private void BreakPage(float ifLessThan)
+        {
+            // A sub-report (rendered with no bottom) is not broken.
+            if (currentY <= firstFreeY || freeBottom == double.MaxValue || freeBottom - currentY >= (freeBottom - firstFreeY) * ifLessThan / 100) return;
+
+            FinishPage();
+            Report.PageNumber++;
+            NewPage();
+        }
+
+        /// <summary>
+        /// Makes the rendered copy of a component: BeforePrint is raised on it, then its values are evaluated.
+        /// </summary>
+        private StiComponent CreateCopy(StiComponent comp)
+        {
+            var copy = (StiComponent)(comp is StiContainer cont ? cont.Clone(true, true) : comp.Clone(true));
+            InvokeBeforePrint(copy);
+            Evaluate(comp, copy);
+            return copy;
+        }
+
+        private static void InvokeBeforePrint(StiComponent copy)
+        {
+            copy.InvokeBeforePrint(copy, EventArgs.Empty);
+            if (copy is StiContainer cont)
+            {
+                foreach (StiComponent comp in cont.Components)
+                    InvokeBeforePrint(comp);
+            }
+        }
+
+        private static void InvokeAfterPrint(StiComponent copy)
+        {
+            if (copy is StiContainer cont)
+            {
+                foreach (StiComponent comp in cont.Components)
+                    InvokeAfterPrint(comp);
+            }
+            copy.InvokeAfterPrint(copy, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Gives the copy the values of the expressions of the template: the text (in its text format), the bookmark,
+        /// hyperlink, tag and tool tip; then the texts grow or shrink to their content, and the containers with them.
+        /// </summary>
+        private void Evaluate(StiComponent template, StiComponent copy)
         {
             if (template is StiSimpleText text && copy is StiSimpleText textCopy)
             {
-                var value = StiParser.ParseTextValue(text.Text?.Value, text);
-                var str = value?.ToString();
-                textCopy.Text = new StiExpression(str ?? string.Empty);
-                textCopy.TextValue = str;
+                EvaluateText(text, textCopy);
+
+                // A text processed at the end of the page or of the report is evaluated again then.
+                if (text.ProcessAt == StiProcessAt.EndOfPage) pageEndTexts.Add(new KeyValuePair<StiSimpleText, StiSimpleText>(text, textCopy));
+                else if (text.ProcessAt == StiProcessAt.EndOfReport) reportEndTexts.Add(new KeyValuePair<StiSimpleText, StiSimpleText>(text, textCopy));
             }
+
+            ApplyConditions(template, copy);
+            copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);
+            copy.HyperlinkValue = EvaluateProperty(template.Hyperlink?.Value, template);
+            copy.TagValue = EvaluateProperty(template.Tag?.Value, template);
+            copy.ToolTipValue = EvaluateProperty(template.ToolTip?.Value, template);
+
+            if (template is StiSubReport subReport && subReport.SubReportPage != null)
+                RenderSubReport(subReport.SubReportPage, (StiContainer)copy);
+
+            else if (template is StiContainer cont && copy is StiContainer contCopy)
+            {
+                for (var index = 0; index < cont.Components.Count && index < contCopy.Components.Count; index++)
+                {
+                    contCopy.Components[index].ClientRectangle = cont.Components[index].ClientRectangle;
+                    Evaluate(cont.Components[index], contCopy.Components[index]);
+                }
+
+                contCopy.Height = cont.Height;
+                Grow(contCopy);
+            }
+        }
+
+        /// <summary>
+        /// Gives the copy the colors, font, borders and enabled state of each condition of the template that is true
+        /// (as its permissions allow), and a text the value of its assign expression; BreakIfTrue stops the checks.
+        /// </summary>
+        private static void ApplyConditions(StiComponent template, StiComponent copy)
+        {
+            foreach (var condition in template.Conditions.OfType<StiCondition>())
+            {
+                var filter = new StiFilter(condition.Item, condition.Column, condition.Condition, condition.Value1, condition.Value2, condition.DataType, condition.Expression);
+                if (!IsTrue(filter, template, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName)) continue;
+
+                var permissions = condition.Permissions;
+                if ((permissions & StiConditionPermissions.TextColor) != 0 && copy is IStiTextBrush textBrush)
+                    textBrush.TextBrush = new StiSolidBrush(condition.TextColor);
+                if ((permissions & StiConditionPermissions.BackColor) != 0 && copy is IStiBrush brush)
+                    brush.Brush = new StiSolidBrush(condition.BackColor);
+                if ((permissions & StiConditionPermissions.Borders) != 0 && condition.BorderSides != StiConditionBorderSides.NotAssigned && copy is IStiBorder border && border.Border != null)
+                {
+                    border.Border = (StiBorder)border.Border.Clone();
+                    border.Border.Side = (StiBorderSides)condition.BorderSides;
+                }
+                StiConditionHelper.ApplyFont(copy, condition.Font, permissions);
+                copy.Enabled = condition.Enabled;
+
+                if (condition.CanAssignExpression && copy is StiText text)
+                {
+                    text.SetText(text, StiParser.ParseTextValue(condition.AssignExpression, template), true, null, false);
+                    text.Text = new StiExpression(text.TextValue ?? string.Empty);
+                }
+
+                if (condition.BreakIfTrue) break;
+            }
+        }
+
+        private void EvaluateText(StiSimpleText text, StiSimpleText textCopy)
+        {
+            registeredTexts.TryGetValue(text, out var parameters);
+            var value = StiParser.ParseTextValue(text.Text?.Value, text, text, parameters);
+            if (textCopy is StiText formatted)
+                formatted.SetText(formatted, value, true, null, false);
+            else
+                textCopy.SetText(value);
+            textCopy.Text = new StiExpression(textCopy.TextValue ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Renders the bands of the page of a sub-report into its copy, one below the other without page breaks;
+        /// the sub-report grows to hold them.
+        /// </summary>
+        private void RenderSubReport(StiPage page, StiContainer copy)
+        {
+            var outerPage = renderedPage;
+            var outer = new[] { currentY, freeBottom, firstFreeY };
+            renderedPage = (StiPage)page.Clone(true, false);
+            currentY = firstFreeY = 0;
+            freeBottom = double.MaxValue;
+            try
+            {
+                RenderContainer(page);
+            }
+            finally
+            {
+                copy.Components.Clear();
+                foreach (StiComponent band in renderedPage.Components.Cast<StiComponent>().ToList())
+                    copy.Components.Add(band);
+
+                copy.Height = Math.Max(copy.Height, currentY);
+                renderedPage = outerPage;
+                currentY = outer[0];
+                freeBottom = outer[1];
+                firstFreeY = outer[2];
+            }
+        }
+
+        /// <summary>
+        /// Finds the texts of a page header with page totals; they are evaluated again when the page is finished.
+        /// </summary>
+        private void CollectPageTotals(StiComponent template, StiComponent copy)
+        {
+            if (template is StiText text && copy is StiText textCopy && HasPageTotal(text))
+                pageEndTexts.Add(new KeyValuePair<StiSimpleText, StiSimpleText>(text, textCopy));
 
             if (template is StiContainer cont && copy is StiContainer contCopy)
             {
                 for (var index = 0; index < cont.Components.Count && index < contCopy.Components.Count; index++)
-                    EvaluateTexts(cont.Components[index], contCopy.Components[index]);
+                    CollectPageTotals(cont.Components[index], contCopy.Components[index]);
             }
+        }
+
+        private static bool HasPageTotal(StiText text)
+        {
+            var asm = StiParser.ParseTextValue(text.Text?.Value, text, text, new StiParserParameters { ReturnAsmList = true }) as List<StiParser.StiAsmCommand>;
+            return asm != null && asm.Any(c => c.Type == StiParser.StiAsmCommandType.PushFunction &&
+                StiAggregateFunctionFactory.GetInfo((StiParser.StiFunctionType)c.Parameter1)?.IsPage == true);
+        }
+
+        private static object EvaluateProperty(string expression, StiComponent component)
+        {
+            return string.IsNullOrEmpty(expression) ? null : StiParser.ParseTextValue(expression, component);
+        }
+
+        /// <summary>
+        /// Sizes the texts with CanGrow or CanShrink to their content, moves the components below a text that changed
+        /// (those with Shift), then lets the container grow (CanGrow) or shrink (CanShrink) to its components and
+        /// stretches the components with GrowToHeight to its bottom.
+        /// </summary>
+        private static void Grow(StiContainer cont)
+        {
+            var comps = cont.Components.Cast<StiComponent>().Where(c => c.Enabled).ToList();
+            foreach (var comp in comps.Where(c => c is StiText && (c.CanGrow || c.CanShrink)).OrderBy(c => c.Top).ToList())
+            {
+                var height = comp.GetActualSize().Height;
+                var delta = height - comp.Height;
+                if (delta > 0 && !comp.CanGrow || delta < 0 && !comp.CanShrink || delta == 0) continue;
+
+                var bottom = comp.Top + comp.Height;
+                foreach (var other in comps)
+                {
+                    if (other != comp && other.Shift && other.Top >= bottom && other.Left < comp.Left + comp.Width && comp.Left < other.Left + other.Width)
+                        other.Top += delta;
+                }
+                comp.Height = height;
+            }
+
+            var contentBottom = comps.Count == 0 ? 0 : comps.Max(c => c.Top + c.Height);
+            if (contentBottom > cont.Height && cont.CanGrow || contentBottom < cont.Height && cont.CanShrink)
+                cont.Height = contentBottom;
+
+            foreach (var comp in comps.Where(c => c.GrowToHeight))
+                comp.Height = Math.Max(comp.Height, cont.Height - comp.Top);
         }
 
         private void NewPage()
         {
             renderedPage = (StiPage)templatePage.Clone(true, false);
             Report.RenderedPages.Add(renderedPage);
+            templatePage.InvokeBeforePrint(renderedPage, EventArgs.Empty);
+            pageRows.Clear();
 
             currentY = 0;
+            pageEndTexts.Clear();
             foreach (var header in pageHeaders)
             {
-                PlaceBand(header, currentY);
-                currentY += header.Height;
+                var copy = CreateCopy(header);
+                CollectPageTotals(header, copy);
+                AddCopy(copy, currentY);
             }
-            firstFreeY = currentY;
 
             var footersHeight = 0d;
             foreach (var footer in pageFooters)
                 footersHeight += footer.Height;
 
             freeBottom = templatePage.PageHeight - templatePage.Margins.Top - templatePage.Margins.Bottom - footersHeight;
+
+            // The headers printed on all pages of the data (or group) being rendered come again.
+            foreach (var header in repeatedHeaders)
+                PlaceBand(header);
+
+            firstFreeY = currentY;
+        }
+
+        private void PlaceBand(StiBand band)
+        {
+            AddCopy(CreateCopy(band), currentY);
+        }
+
+        /// <summary>
+        /// Places the copy of a band at the given position, without the components that were disabled.
+        /// </summary>
+        private void AddCopy(StiComponent copy, double top)
+        {
+            RemoveDisabled((StiContainer)copy);
+            copy.Top = top;
+            renderedPage.Components.Add(copy);
+            currentY = Math.Max(currentY, top + copy.Height);
+            InvokeAfterPrint(copy);
+        }
+
+        private static void RemoveDisabled(StiContainer cont)
+        {
+            foreach (var comp in cont.Components.Cast<StiComponent>().ToList())
+            {
+                if (!comp.Enabled) cont.Components.Remove(comp);
+                else if (comp is StiContainer child) RemoveDisabled(child);
+            }
         }
 
         private void FinishPage()
         {
-            var top = freeBottom;
+            // The page totals of the page headers are known once the rows of the page are placed.
+            foreach (var pair in pageEndTexts)
+                EvaluateText(pair.Key, pair.Value);
+
+            currentY = freeBottom;
             foreach (var footer in pageFooters)
-            {
-                PlaceBand(footer, top);
-                top += footer.Height;
-            }
+                PlaceBand(footer);
+
+            templatePage.InvokeAfterPrint(renderedPage, EventArgs.Empty);
         }
         #endregion
 

@@ -1036,7 +1036,8 @@ namespace Stimulsoft.Report.Engine
 
         /// <summary>
         /// Runs a total over the rows of the data band: the rows of the group that is being rendered when the total
-        /// belongs to a group header (a total in a group footer), else all rows. The condition and the arguments are
+        /// belongs to a group header (a total in a group header or footer), the rows of the page for a page total,
+        /// the rows up to the current one for a running total, else all rows. The condition and the arguments are
         /// run for each row.
         /// </summary>
         private object CalculateAggregate(StiAggregateFunctionInfo info, object[] args, StiDataBand dataBand)
@@ -1048,6 +1049,19 @@ namespace Stimulsoft.Report.Engine
             {
                 firstRow = groupFirst;
                 lastRow = groupLast;
+            }
+
+            // A page total runs over the rows placed on the page; a running total from the first row (of the page,
+            // for a page running total) to the current row.
+            if (dataBand != null && info.IsPage && report?.Engine != null && report.Engine.TryGetPageRows(dataBand, out var pageFirst, out var pageLast))
+            {
+                firstRow = pageFirst;
+                lastRow = pageLast;
+            }
+            if (dataBand != null && info.IsRunning)
+            {
+                firstRow = !info.IsPage ? 0 : lastRow < firstRow ? dataBand.Position : firstRow;
+                lastRow = dataBand.Position;
             }
 
             var function = StiAggregateFunctionFactory.CreateService(info, false);

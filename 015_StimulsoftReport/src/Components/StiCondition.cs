@@ -1,0 +1,117 @@
+using System.ComponentModel;
+using System.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// A condition of a component (a highlight): when its filter (a column compared with values, or an expression)
+    /// is true for the current row, the component gets its colors, font, borders and enabled state, and a text
+    /// can get the value of its assign expression.
+    /// </summary>
+    public class StiCondition : StiBaseCondition
+    {
+        #region Properties.Filter
+        [StiSerializable]
+        [DefaultValue(StiFilterItem.Value)]
+        public StiFilterItem Item { get; set; } = StiFilterItem.Value;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Column { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiFilterCondition.EqualTo)]
+        public StiFilterCondition Condition { get; set; } = StiFilterCondition.EqualTo;
+
+        [StiSerializable]
+        [DefaultValue(StiFilterDataType.String)]
+        public StiFilterDataType DataType { get; set; } = StiFilterDataType.String;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Value1 { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Value2 { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Expression { get; set; } = string.Empty;
+        #endregion
+
+        #region Properties.Appearance
+        [StiSerializable]
+        public Color TextColor { get; set; } = Color.Red;
+
+        [StiSerializable]
+        public Color BackColor { get; set; } = Color.Transparent;
+
+        [StiSerializable]
+        public Font Font { get; set; } = new Font("Arial", 8);
+
+        /// <summary>
+        /// Gets or sets the enabled state which the component gets when the condition is true.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Enabled { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(StiConditionBorderSides.NotAssigned)]
+        public StiConditionBorderSides BorderSides { get; set; } = StiConditionBorderSides.NotAssigned;
+
+        [StiSerializable]
+        [DefaultValue(StiConditionPermissions.All)]
+        public StiConditionPermissions Permissions { get; set; } = StiConditionPermissions.All;
+
+        /// <summary>
+        /// Gets or sets the name of the style which the component gets when the condition is true.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Style { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets a value which indicates that the conditions after this one are not checked when it is true.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool BreakIfTrue { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool CanAssignExpression { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string AssignExpression { get; set; } = string.Empty;
+        #endregion
+
+        #region Constructors
+        public StiCondition()
+        {
+        }
+
+        public StiCondition(StiFilterItem item, string column, StiFilterCondition condition, string value1, string value2,
+            StiFilterDataType dataType, string expression, Color textColor, Color backColor, Font font, bool enabled,
+            bool canAssignExpression, string assignExpression)
+        {
+            this.Item = item;
+            this.Column = column;
+            this.Condition = condition;
+            this.Value1 = value1;
+            this.Value2 = value2;
+            this.DataType = dataType;
+            this.Expression = expression;
+            this.TextColor = textColor;
+            this.BackColor = backColor;
+            this.Font = font;
+            this.Enabled = enabled;
+            this.CanAssignExpression = canAssignExpression;
+            this.AssignExpression = assignExpression;
+        }
+        #endregion
+    }
+}

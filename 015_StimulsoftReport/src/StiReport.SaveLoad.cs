@@ -902,7 +902,7 @@ namespace Stimulsoft.Report
         /// Creates the items of a JSON collection: each item names its class by "Ident", and the
         /// rest of the item is read by the new object itself.
         /// </summary>
-        private static IEnumerable<T> CreateJsonItems<T>(JObject jCollection) where T : class
+        internal static IEnumerable<T> CreateJsonItems<T>(JObject jCollection) where T : class
         {
             foreach (var jItem in jCollection.Properties().Select(p => p.Value).OfType<JObject>())
             {

@@ -18,11 +18,13 @@ namespace Stimulsoft.Report.Tests
             var report = new StiReport { ReportName = "Orders" };
             var page = report.Pages[0];
 
-            var band = new StiDataBand(new RectangleD(0, 1, page.Width, 1)) { Name = "DataOrders", DataSourceName = "Orders" };
+            var band = new StiDataBand(new RectangleD(0, 1, page.Width, 1)) { Name = "DataOrders", DataSourceName = "Orders", FilterMode = StiFilterMode.Or };
+            band.Filters.Add(new StiFilter(StiFilterItem.Value, "Name", StiFilterCondition.NotEqualTo, "Zed", "", StiFilterDataType.String, ""));
             page.Components.Add(band);
 
             var text = new StiText(new RectangleD(0, 0, 4, 0.6), "{Orders.Name}") { Name = "TextName", HorAlignment = StiTextHorAlignment.Right };
             text.Font = new Font("Arial", 12, FontStyle.Bold);
+            text.Conditions.Add(new StiCondition { Column = "Name", Value1 = "Anna", TextColor = Color.Blue, BorderSides = StiConditionBorderSides.Top });
             band.Components.Add(text);
 
             return report;
@@ -36,6 +38,11 @@ namespace Stimulsoft.Report.Tests
             var band = report.GetComponentByName("DataOrders") as StiDataBand;
             Assert.NotNull(band);
             Assert.Equal("Orders", band.DataSourceName);
+            Assert.Equal(StiFilterMode.Or, band.FilterMode);
+            var filter = Assert.Single(band.Filters);
+            Assert.Equal("Name", filter.Column);
+            Assert.Equal(StiFilterCondition.NotEqualTo, filter.Condition);
+            Assert.Equal("Zed", filter.Value1);
 
             var text = report.GetComponentByName("TextName") as StiText;
             Assert.NotNull(text);
@@ -45,6 +52,10 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(12f, text.Font.Size);
             Assert.True(text.Font.Bold);
             Assert.Equal(4d, text.Width, 3);
+            var condition = Assert.IsType<StiCondition>(Assert.Single(text.Conditions));
+            Assert.Equal("Anna", condition.Value1);
+            Assert.Equal(Color.Blue.ToArgb(), condition.TextColor.ToArgb());
+            Assert.Equal(StiConditionBorderSides.Top, condition.BorderSides);
         }
 
         [Fact]

@@ -174,6 +174,9 @@ namespace Stimulsoft.Report.Components
             if (interaction != null && !interaction.IsDefault)
                 jObject.AddPropertyJObject("Interaction", interaction.SaveToJsonObject(mode));
 
+            if (conditions != null)
+                jObject.AddPropertyJObject("Conditions", conditions.SaveToJsonObject(mode));
+
             if (!string.IsNullOrEmpty(getPointerEvent?.Script))
                 jObject.AddPropertyJObject("GetPointerEvent", getPointerEvent.SaveToJsonObject(mode));
             if (!string.IsNullOrEmpty(getBookmarkEvent?.Script))
@@ -298,6 +301,10 @@ namespace Stimulsoft.Report.Components
 
                     case "Interaction":
                         this.Interaction.LoadFromJsonObject((JObject)jProp.Value);
+                        break;
+
+                    case "Conditions":
+                        this.Conditions.LoadFromJsonObject((JObject)jProp.Value);
                         break;
 
                     case "GetPointerEvent":

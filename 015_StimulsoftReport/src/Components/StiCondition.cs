@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Components
@@ -11,6 +13,110 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     public class StiCondition : StiBaseCondition
     {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+
+            jObject.AddPropertyEnum("Item", Item, StiFilterItem.Value);
+            jObject.AddPropertyStringNullOrEmpty("Column", Column);
+            jObject.AddPropertyEnum("Condition", Condition, StiFilterCondition.EqualTo);
+            jObject.AddPropertyEnum("DataType", DataType, StiFilterDataType.String);
+            jObject.AddPropertyStringNullOrEmpty("Value1", Value1);
+            jObject.AddPropertyStringNullOrEmpty("Value2", Value2);
+            jObject.AddPropertyStringNullOrEmpty("Expression", Expression);
+            jObject.AddPropertyColor("TextColor", TextColor, Color.Red);
+            jObject.AddPropertyColor("BackColor", BackColor, Color.Transparent);
+            jObject.AddPropertyFont("Font", Font);
+            jObject.AddPropertyBool("Enabled", Enabled, true);
+            jObject.AddPropertyEnum("BorderSides", BorderSides, StiConditionBorderSides.NotAssigned);
+            jObject.AddPropertyEnum("Permissions", Permissions, StiConditionPermissions.All);
+            jObject.AddPropertyStringNullOrEmpty("Style", Style);
+            jObject.AddPropertyBool("BreakIfTrue", BreakIfTrue);
+            jObject.AddPropertyBool("CanAssignExpression", CanAssignExpression);
+            jObject.AddPropertyStringNullOrEmpty("AssignExpression", AssignExpression);
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case "Item":
+                        this.Item = StiJsonReportObjectHelper.DeserializeEnum<StiFilterItem>(property);
+                        break;
+
+                    case "Column":
+                        this.Column = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Condition":
+                        this.Condition = StiJsonReportObjectHelper.DeserializeEnum<StiFilterCondition>(property);
+                        break;
+
+                    case "DataType":
+                        this.DataType = StiJsonReportObjectHelper.DeserializeEnum<StiFilterDataType>(property);
+                        break;
+
+                    case "Value1":
+                        this.Value1 = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Value2":
+                        this.Value2 = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Expression":
+                        this.Expression = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "TextColor":
+                        this.TextColor = StiJsonReportObjectHelper.DeserializeColor(property);
+                        break;
+
+                    case "BackColor":
+                        this.BackColor = StiJsonReportObjectHelper.DeserializeColor(property);
+                        break;
+
+                    case "Font":
+                        this.Font = StiJsonReportObjectHelper.DeserializeFont(property, this.Font);
+                        break;
+
+                    case "Enabled":
+                        this.Enabled = StiJsonReportObjectHelper.DeserializeBool(property);
+                        break;
+
+                    case "BorderSides":
+                        this.BorderSides = StiJsonReportObjectHelper.DeserializeEnum<StiConditionBorderSides>(property);
+                        break;
+
+                    case "Permissions":
+                        this.Permissions = StiJsonReportObjectHelper.DeserializeEnum<StiConditionPermissions>(property);
+                        break;
+
+                    case "Style":
+                        this.Style = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "BreakIfTrue":
+                        this.BreakIfTrue = StiJsonReportObjectHelper.DeserializeBool(property);
+                        break;
+
+                    case "CanAssignExpression":
+                        this.CanAssignExpression = StiJsonReportObjectHelper.DeserializeBool(property);
+                        break;
+
+                    case "AssignExpression":
+                        this.AssignExpression = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+                }
+            }
+        }
+        #endregion
+
         #region Properties.Filter
         [StiSerializable]
         [DefaultValue(StiFilterItem.Value)]

@@ -1,13 +1,15 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// The conditions of a component, checked in their order.
     /// </summary>
-    public class StiConditionsCollection : CollectionBase, IEnumerable<StiBaseCondition>, ICloneable
+    public class StiConditionsCollection : CollectionBase, IEnumerable<StiBaseCondition>, ICloneable, IStiJsonReportObject
     {
         #region ICloneable
         /// <summary>
@@ -19,6 +21,26 @@ namespace Stimulsoft.Report.Components
             foreach (StiBaseCondition condition in List)
                 conditions.Add((StiBaseCondition)condition.Clone());
             return conditions;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        /// <summary>
+        /// Writes the conditions under the keys "0", "1"…, each with its class as "Ident"; an empty collection gives null.
+        /// </summary>
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiJsonReportObjectHelper.Serialize.JObjectCollection(this, mode);
+        }
+
+        /// <summary>
+        /// Replaces the conditions with the ones of the JSON collection, each created by its "Ident".
+        /// </summary>
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            Clear();
+            foreach (var condition in StiReport.CreateJsonItems<StiBaseCondition>(jObject))
+                Add(condition);
         }
         #endregion
 

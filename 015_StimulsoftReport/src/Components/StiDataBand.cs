@@ -54,6 +54,8 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyStringNullOrEmpty("DataRelationName", DataRelationName);
             jObject.AddPropertyStringNullOrEmpty("MasterComponent", MasterComponent?.Name);
             jObject.AddPropertyStringArray("Sort", Sort);
+            if (filters != null)
+                jObject.AddPropertyJObject("Filters", filters.SaveToJsonObject(mode));
             jObject.AddPropertyEnum("FilterMode", FilterMode, StiFilterMode.And);
             jObject.AddPropertyEnum("FilterEngine", FilterEngine, StiFilterEngine.ReportEngine);
             jObject.AddPropertyBool("FilterOn", FilterOn, true);
@@ -105,6 +107,10 @@ namespace Stimulsoft.Report.Components
 
                     case "Sort":
                         this.Sort = jProp.Value.ToObject<string[]>();
+                        break;
+
+                    case "Filters":
+                        this.Filters.LoadFromJsonObject((JObject)jProp.Value);
                         break;
 
                     case "FilterMode":

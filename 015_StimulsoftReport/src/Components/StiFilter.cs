@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Components
@@ -8,12 +10,67 @@ namespace Stimulsoft.Report.Components
     /// One filter of the data of a component: a condition on a column (Value1, and Value2 for the
     /// ranges) or an expression.
     /// </summary>
-    public class StiFilter : ICloneable
+    public class StiFilter : ICloneable, IStiJsonReportObject
     {
         #region ICloneable
         public object Clone()
         {
             return MemberwiseClone();
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyIdent("Ident", this.GetType().Name);
+            jObject.AddPropertyEnum("Item", Item, StiFilterItem.Value);
+            jObject.AddPropertyStringNullOrEmpty("Column", Column);
+            jObject.AddPropertyEnum("Condition", Condition, StiFilterCondition.EqualTo);
+            jObject.AddPropertyEnum("DataType", DataType, StiFilterDataType.String);
+            jObject.AddPropertyStringNullOrEmpty("Value1", Value1);
+            jObject.AddPropertyStringNullOrEmpty("Value2", Value2);
+            jObject.AddPropertyStringNullOrEmpty("Expression", Expression);
+
+            return jObject;
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case "Item":
+                        this.Item = StiJsonReportObjectHelper.DeserializeEnum<StiFilterItem>(property);
+                        break;
+
+                    case "Column":
+                        this.Column = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Condition":
+                        this.Condition = StiJsonReportObjectHelper.DeserializeEnum<StiFilterCondition>(property);
+                        break;
+
+                    case "DataType":
+                        this.DataType = StiJsonReportObjectHelper.DeserializeEnum<StiFilterDataType>(property);
+                        break;
+
+                    case "Value1":
+                        this.Value1 = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Value2":
+                        this.Value2 = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+
+                    case "Expression":
+                        this.Expression = StiJsonReportObjectHelper.DeserializeString(property);
+                        break;
+                }
+            }
         }
         #endregion
 

@@ -1,13 +1,15 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// The filters of the data of a component.
     /// </summary>
-    public class StiFiltersCollection : CollectionBase, IEnumerable<StiFilter>, ICloneable
+    public class StiFiltersCollection : CollectionBase, IEnumerable<StiFilter>, ICloneable, IStiJsonReportObject
     {
         #region ICloneable
         /// <summary>
@@ -19,6 +21,26 @@ namespace Stimulsoft.Report.Components
             foreach (StiFilter filter in List)
                 filters.Add((StiFilter)filter.Clone());
             return filters;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        /// <summary>
+        /// Writes the filters under the keys "0", "1"…, each with its class as "Ident"; an empty collection gives null.
+        /// </summary>
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiJsonReportObjectHelper.Serialize.JObjectCollection(this, mode);
+        }
+
+        /// <summary>
+        /// Replaces the filters with the ones of the JSON collection, each created by its "Ident".
+        /// </summary>
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            Clear();
+            foreach (var filter in StiReport.CreateJsonItems<StiFilter>(jObject))
+                Add(filter);
         }
         #endregion
 

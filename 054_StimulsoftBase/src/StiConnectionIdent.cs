@@ -47,6 +47,13 @@ namespace Stimulsoft.Base
         SharePointCloudStorage,
         #endregion
 
+        #region NoSQL and REST
+        MongoDbDataSource,
+        AzureTableStorageDataSource,
+        HttpDataSource,
+        NocoDbDataSource,
+        #endregion
+
         #region Older names
         Db2 = Db2DataSource,
         DynamicsNav = DynamicsNavDataSource,

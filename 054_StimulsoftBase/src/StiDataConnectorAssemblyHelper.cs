@@ -8,14 +8,16 @@ using Stimulsoft.Base.Exceptions;
 namespace Stimulsoft.Base
 {
     /// <summary>
-    /// Finds the driver types of a SQL connector by name. A type is looked for in the assemblies
+    /// Finds the driver types of a SQL connector (or the provider of a NoSQL connector) by name. A type is looked for in the assemblies
     /// already loaded, then in the driver assembly next to the program, then in the connector's
     /// folder of the data adapters repository.
     /// </summary>
     public class StiDataConnectorAssemblyHelper
     {
         #region Fields
-        private readonly StiSqlDataConnector connector;
+        private readonly StiDataConnector connector;
+        private readonly string nameAssembly;
+        private readonly string folderAssembly;
         private readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         private Assembly assembly;
         #endregion
@@ -35,15 +37,15 @@ namespace Stimulsoft.Base
 
         private IEnumerable<string> GetAssemblyPaths()
         {
-            var name = connector.NameAssembly;
+            var name = nameAssembly;
             if (string.IsNullOrEmpty(name))
                 yield break;
 
             yield return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 
-            if (!string.IsNullOrEmpty(connector.FolderAssembly))
+            if (!string.IsNullOrEmpty(folderAssembly))
             {
-                yield return Path.Combine(StiDataAdaptersRepositary.RootFolder, connector.FolderAssembly, name);
+                yield return Path.Combine(StiDataAdaptersRepositary.RootFolder, folderAssembly, name);
             }
 
             var packages = connector.NuGetPackages;
@@ -61,7 +63,7 @@ namespace Stimulsoft.Base
             if (assembly != null)
                 return assembly;
 
-            var name = Path.GetFileNameWithoutExtension(connector.NameAssembly ?? string.Empty);
+            var name = Path.GetFileNameWithoutExtension(nameAssembly ?? string.Empty);
 
             assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase));
             if (assembly != null)
@@ -110,7 +112,7 @@ namespace Stimulsoft.Base
         {
             var type = FindType(typeName);
             if (type == null)
-                throw new StiDataAdapterNotFoundException(connector.NameAssembly ?? typeName, connector);
+                throw new StiDataAdapterNotFoundException(nameAssembly ?? typeName, connector);
 
             return type;
         }
@@ -122,9 +124,15 @@ namespace Stimulsoft.Base
         #endregion
 
         #region Constructors
-        public StiDataConnectorAssemblyHelper(StiSqlDataConnector connector)
+        public StiDataConnectorAssemblyHelper(StiSqlDataConnector connector) : this(connector, connector.NameAssembly, connector.FolderAssembly)
+        {
+        }
+
+        public StiDataConnectorAssemblyHelper(StiDataConnector connector, string nameAssembly, string folderAssembly = null)
         {
             this.connector = connector;
+            this.nameAssembly = nameAssembly;
+            this.folderAssembly = folderAssembly;
         }
         #endregion
     }

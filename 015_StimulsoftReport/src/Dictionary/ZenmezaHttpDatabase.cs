@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,7 +4,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary.Adapters.OnlineService;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -324,5 +324,56 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { 0d, 0, 1 }, subRows.Select(b => b.Top));
             Assert.Equal(2, renderedTitle.Height);
         }
+    
+
+        [Fact]
+        public void GetValueHandlersAndCompiledGetValueScriptsGiveTheValueOfTheirText()
+        {
+            var report = OrdersReport(out var page);
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            var name = Text("{Orders.Name}");
+            name.GetValue += (sender, e) => e.Value = "#" + e.Value;
+            dataBand.Components.Add(name);
+            var amount = new StiText(new RectangleD(5, 0, 5, 1), "{Orders.Amount}") { Name = "AmountText" };
+            amount.GetValueEvent.Script = "e.Value = \"Script \" + e.Value;";
+            dataBand.Components.Add(amount);
+            page.Components.Add(dataBand);
+
+            report.Render();
+            Assert.Equal(new[] { "#x", "10" }, Texts(report.RenderedPages[0]).Take(2));
+
+            // Compiled, the script of GetValueEvent is the handler of GetValue.
+            report.Compile();
+            Assert.False(report.CompilerResults.Errors.HasErrors);
+            report.Render(false);
+            Assert.Equal("Script 10", Texts(report.RenderedPages[0])[1]);
+            // The compiled report loads the template with the script saved.
+            Assert.Equal(amount.GetValueEvent.Script, ((StiText)report.CompiledReport.GetComponentByName("AmountText")).GetValueEvent.Script);
+        }
+
+        [Fact]
+        public void ColumnsRunDownThenAcrossAndConditionsGiveTheirStyle()
+        {
+            var report = OrdersReport(out var page);
+            report.Styles.Add(new StiStyle("Big") { Brush = new StiSolidBrush(Color.Red) });
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1))
+            {
+                DataSourceName = "Orders", Columns = 2, ColumnDirection = StiColumnDirection.DownThenAcross
+            };
+            var name = Text("{Orders.Name}");
+            name.Conditions.Add(new StiCondition { Item = StiFilterItem.Expression, Expression = "Orders.Amount > 35", Style = "Big" });
+            dataBand.Components.Add(name);
+            page.Components.Add(dataBand);
+
+            report.Render();
+
+            // Five rows in two columns: three down the first, two down the second.
+            var rows = report.RenderedPages[0].Components.Cast<StiContainer>().ToList();
+            Assert.Equal(new[] { "x", "y", "z", "w", "v" }, Texts(report.RenderedPages[0]));
+            Assert.Equal(new[] { 0d, 0, 0, 5, 5 }, rows.Select(b => b.Left));
+            Assert.Equal(new[] { 0d, 1, 2, 0, 1 }, rows.Select(b => b.Top));
+            Assert.Equal(new[] { false, false, false, true, true },
+                rows.Select(b => ((StiText)b.Components[0]).Brush is StiSolidBrush brush && brush.Color == Color.Red));
+        }
     }
 }

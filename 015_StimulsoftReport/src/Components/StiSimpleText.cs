@@ -3,7 +3,9 @@ using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Events;
 
 namespace Stimulsoft.Report.Components
 {
@@ -25,6 +27,9 @@ namespace Stimulsoft.Report.Components
             var text = (StiSimpleText)base.Clone(cloneProperties);
 
             text.text = this.text?.Clone() as StiExpression;
+            text.getValueEvent = this.getValueEvent?.Clone() as StiGetValueEvent;
+            if (text.getValueEvent != null)
+                text.getValueEvent.Parent = text;
 
             return text;
         }
@@ -201,6 +206,50 @@ namespace Stimulsoft.Report.Components
         public virtual StiProcessingDuplicatesType ProcessingDuplicates { get; set; } = StiProcessingDuplicatesType.None;
         #endregion
 
+        #region Events
+        public override StiEventsCollection GetEvents()
+        {
+            var events = base.GetEvents();
+            events.Add(GetValueEvent);
+            return events;
+        }
+
+        private StiGetValueEvent getValueEvent;
+        /// <summary>
+        /// Gets or sets the script of the event which gives the value of the text.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("ValueEvents")]
+        public virtual StiGetValueEvent GetValueEvent
+        {
+            get
+            {
+                return getValueEvent ?? (getValueEvent = new StiGetValueEvent(this));
+            }
+            set
+            {
+                getValueEvent = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
+
+        /// <summary>
+        /// Occurs when the value of the text is calculated; a handler may replace the value.
+        /// </summary>
+        public event StiGetValueEventHandler GetValue;
+
+        public void InvokeGetValue(StiComponent sender, StiGetValueEventArgs e)
+        {
+            OnGetValue(e);
+            GetValue?.Invoke(sender, e);
+        }
+
+        protected virtual void OnGetValue(StiGetValueEventArgs e)
+        {
+        }
+        #endregion
+
         #region Methods
         /// <summary>
         /// Sets the text value of the component.
@@ -231,6 +280,8 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyBool(nameof(Editable), Editable);
             jObject.AddPropertyEnum(nameof(ProcessAt), ProcessAt, StiProcessAt.None);
             jObject.AddPropertyStringNullOrEmpty(nameof(Text), Text?.Value);
+            if (!string.IsNullOrEmpty(getValueEvent?.Script))
+                jObject.AddPropertyJObject(nameof(GetValueEvent), getValueEvent.SaveToJsonObject(mode));
 
             if (mode == StiJsonSaveMode.Document)
             {
@@ -283,6 +334,10 @@ namespace Stimulsoft.Report.Components
 
                     case nameof(Text):
                         this.Text = new StiExpression(StiJsonReportObjectHelper.DeserializeString(property));
+                        break;
+
+                    case nameof(GetValueEvent):
+                        this.GetValueEvent.LoadFromJsonObject((JObject)property.Value);
                         break;
 
                     case nameof(TextValue):

@@ -72,6 +72,15 @@ namespace Stimulsoft.Report.Dictionary
                 jDialogInfo.AddPropertyStringArray(nameof(StiDialogInfo.Values), DialogInfo.Values);
                 jDialogInfo.AddPropertyBool(nameof(StiDialogInfo.AllowUserValues), DialogInfo.AllowUserValues, true);
                 jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.Mask), DialogInfo.Mask);
+                jDialogInfo.AddPropertyEnum(nameof(StiDialogInfo.DateTimeType), DialogInfo.DateTimeType, StiDateTimeType.DateAndTime);
+                jDialogInfo.AddPropertyEnum(nameof(StiDialogInfo.ItemsInitializationType), DialogInfo.ItemsInitializationType, StiItemsInitializationType.Items);
+                jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.KeysColumn), DialogInfo.KeysColumn);
+                jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.ValuesColumn), DialogInfo.ValuesColumn);
+                jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.CheckedColumn), DialogInfo.CheckedColumn);
+                jDialogInfo.AddPropertyBool(nameof(StiDialogInfo.BindingValue), DialogInfo.BindingValue);
+                jDialogInfo.AddPropertyStringNullOrEmpty(nameof(StiDialogInfo.BindingValuesColumn), DialogInfo.BindingValuesColumn);
+                jDialogInfo.AddPropertyEnum(nameof(StiDialogInfo.SortDirection), DialogInfo.SortDirection, StiVariableSortDirection.None);
+                jDialogInfo.AddPropertyEnum(nameof(StiDialogInfo.SortField), DialogInfo.SortField, StiVariableSortField.Keys);
                 jObject.AddPropertyJObject(nameof(DialogInfo), jDialogInfo);
             }
 
@@ -161,6 +170,42 @@ namespace Stimulsoft.Report.Dictionary
 
                     case nameof(StiDialogInfo.Mask):
                         info.Mask = property.DeserializeString();
+                        break;
+
+                    case nameof(StiDialogInfo.DateTimeType):
+                        info.DateTimeType = property.DeserializeEnum<StiDateTimeType>();
+                        break;
+
+                    case nameof(StiDialogInfo.ItemsInitializationType):
+                        info.ItemsInitializationType = property.DeserializeEnum<StiItemsInitializationType>();
+                        break;
+
+                    case nameof(StiDialogInfo.KeysColumn):
+                        info.KeysColumn = property.DeserializeString();
+                        break;
+
+                    case nameof(StiDialogInfo.ValuesColumn):
+                        info.ValuesColumn = property.DeserializeString();
+                        break;
+
+                    case nameof(StiDialogInfo.CheckedColumn):
+                        info.CheckedColumn = property.DeserializeString();
+                        break;
+
+                    case nameof(StiDialogInfo.BindingValue):
+                        info.BindingValue = property.DeserializeBool();
+                        break;
+
+                    case nameof(StiDialogInfo.BindingValuesColumn):
+                        info.BindingValuesColumn = property.DeserializeString();
+                        break;
+
+                    case nameof(StiDialogInfo.SortDirection):
+                        info.SortDirection = property.DeserializeEnum<StiVariableSortDirection>();
+                        break;
+
+                    case nameof(StiDialogInfo.SortField):
+                        info.SortField = property.DeserializeEnum<StiVariableSortField>();
                         break;
                 }
             }

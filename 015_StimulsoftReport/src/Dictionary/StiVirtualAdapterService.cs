@@ -74,8 +74,8 @@ namespace Stimulsoft.Report.Dictionary
                 baseSource.Position = index;
                 if (filters.Length == 0 ||
                     (virtualSource.FilterMode == StiFilterMode.And
-                        ? filters.All(f => IsMatch(report, f, baseSource))
-                        : filters.Any(f => IsMatch(report, f, baseSource))))
+                        ? filters.All(f => StiDataFilterHelper.IsTrue(f, baseSource.Name, e => Evaluate(report, e)))
+                        : filters.Any(f => StiDataFilterHelper.IsTrue(f, baseSource.Name, e => Evaluate(report, e)))))
                     indexes.Add(index);
             }
 
@@ -91,7 +91,7 @@ namespace Stimulsoft.Report.Dictionary
                 if (path.Count == 0) continue;
 
                 Func<int, object> key = index => GetPathValue(report, baseSource, path, index);
-                var comparer = Comparer<object>.Create(CompareValues);
+                var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
                 if (ordered == null)
                     ordered = descending ? indexes.OrderByDescending(key, comparer) : indexes.OrderBy(key, comparer);
                 else
@@ -126,7 +126,7 @@ namespace Stimulsoft.Report.Dictionary
 
             IEnumerable<List<int>> ordered = groups;
             IOrderedEnumerable<List<int>> sorted = null;
-            var comparer = Comparer<object>.Create(CompareValues);
+            var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
             foreach (var groupColumn in groupColumns.Where(g => g.Order != "NONE"))
             {
                 Func<List<int>, object> key = g => baseSource.GetData(groupColumn.Name, g[0]);
@@ -191,106 +191,6 @@ namespace Stimulsoft.Report.Dictionary
         private static object Evaluate(StiReport report, string expression)
         {
             return StiParser.ParseTextValue(report, new StiExpression("{" + expression + "}"));
-        }
-
-        /// <summary>
-        /// Checks the current row of the base source against a filter.
-        /// </summary>
-        private static bool IsMatch(StiReport report, StiFilter filter, StiDataSource baseSource)
-        {
-            if (filter.Item == StiFilterItem.Expression)
-                return Convert.ToBoolean(Evaluate(report, filter.Expression));
-
-            var columnName = filter.Column ?? string.Empty;
-            if (columnName.StartsWith(baseSource.Name + "."))
-                columnName = columnName.Substring(baseSource.Name.Length + 1);
-
-            var value = baseSource.GetData(columnName);
-            var isNull = value == null || value is DBNull;
-
-            switch (filter.Condition)
-            {
-                case StiFilterCondition.IsNull:
-                    return isNull;
-                case StiFilterCondition.IsNotNull:
-                    return !isNull;
-            }
-
-            var value1 = GetFilterValue(report, filter, filter.Value1);
-            if (filter.DataType == StiFilterDataType.String || (filter.DataType == StiFilterDataType.Expression && value1 is string))
-            {
-                var text = isNull ? string.Empty : value.ToString();
-                var text1 = Convert.ToString(value1, CultureInfo.InvariantCulture);
-                switch (filter.Condition)
-                {
-                    case StiFilterCondition.Containing: return text.Contains(text1);
-                    case StiFilterCondition.NotContaining: return !text.Contains(text1);
-                    case StiFilterCondition.BeginningWith: return text.StartsWith(text1);
-                    case StiFilterCondition.EndingWith: return text.EndsWith(text1);
-                }
-                value = text;
-            }
-            else if (isNull)
-                return filter.Condition == StiFilterCondition.NotEqualTo || filter.Condition == StiFilterCondition.NotBetween;
-
-            var compare1 = CompareValues(ToFilterType(value, filter.DataType), ToFilterType(value1, filter.DataType));
-            switch (filter.Condition)
-            {
-                case StiFilterCondition.NotEqualTo: return compare1 != 0;
-                case StiFilterCondition.GreaterThan: return compare1 > 0;
-                case StiFilterCondition.GreaterThanOrEqualTo: return compare1 >= 0;
-                case StiFilterCondition.LessThan: return compare1 < 0;
-                case StiFilterCondition.LessThanOrEqualTo: return compare1 <= 0;
-                case StiFilterCondition.Between:
-                case StiFilterCondition.NotBetween:
-                    var value2 = ToFilterType(GetFilterValue(report, filter, filter.Value2), filter.DataType);
-                    var inRange = compare1 >= 0 && CompareValues(ToFilterType(value, filter.DataType), value2) <= 0;
-                    return filter.Condition == StiFilterCondition.Between ? inRange : !inRange;
-                default: return compare1 == 0;
-            }
-        }
-
-        private static object GetFilterValue(StiReport report, StiFilter filter, string value)
-        {
-            return filter.DataType == StiFilterDataType.Expression ? Evaluate(report, value) : value;
-        }
-
-        private static object ToFilterType(object value, StiFilterDataType dataType)
-        {
-            if (value == null || value is DBNull) return null;
-
-            switch (dataType)
-            {
-                case StiFilterDataType.Numeric: return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
-                case StiFilterDataType.DateTime: return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
-                case StiFilterDataType.Boolean: return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
-                case StiFilterDataType.String: return value.ToString();
-                default: return value;
-            }
-        }
-
-        /// <summary>
-        /// Compares two values: nulls first, numbers as numbers, other values of one type by their own order, the rest as text.
-        /// </summary>
-        private static int CompareValues(object x, object y)
-        {
-            if (x is DBNull) x = null;
-            if (y is DBNull) y = null;
-            if (x == null || y == null) return x == null ? (y == null ? 0 : -1) : 1;
-
-            if (IsNumber(x) && IsNumber(y))
-                return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
-
-            if (x.GetType() == y.GetType() && x is IComparable comparable)
-                return comparable.CompareTo(y);
-
-            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture);
-        }
-
-        private static bool IsNumber(object value)
-        {
-            return value is byte || value is sbyte || value is short || value is ushort || value is int || value is uint ||
-                value is long || value is ulong || value is float || value is double || value is decimal;
         }
         #endregion
     }

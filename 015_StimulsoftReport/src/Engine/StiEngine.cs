@@ -4,6 +4,7 @@ using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine.Aggregates;
+using Stimulsoft.Report.Events;
 
 namespace Stimulsoft.Report.Engine
 {
@@ -37,6 +38,7 @@ namespace Stimulsoft.Report.Engine
         private StiBand lastColumnBand;
         private StiComponent lastColumnCopy;
         private int column;
+        private int rowInColumn;
         private double columnTop;
         private readonly Dictionary<StiGroupHeaderBand, int[]> groupRows = new Dictionary<StiGroupHeaderBand, int[]>();
         private readonly Dictionary<StiDataBand, int[]> pageRows = new Dictionary<StiDataBand, int[]>();
@@ -397,18 +399,43 @@ namespace Stimulsoft.Report.Engine
             var copy = (StiBand)CreateCopy(band);
             if (!copy.Enabled) return;
 
-            // A data band with columns puts its rows side by side: the next column of the line of columns just placed.
+            // A data band with columns puts its rows side by side. Across then down: the next column of the line of
+            // columns just placed. Down then across: below the row just placed while its column has rows (an even share,
+            // at least MinRowsInColumn) and room left, else at the top of the next column.
             var dataBand = band as StiDataBand;
             var columns = dataBand?.Columns ?? 0;
-            var inLine = columns > 1 && band == lastColumnBand && column < columns &&
+            var down = dataBand?.ColumnDirection == StiColumnDirection.DownThenAcross;
+            var inLine = columns > 1 && band == lastColumnBand &&
                 renderedPage.Components.Count > 0 && renderedPage.Components[renderedPage.Components.Count - 1] == lastColumnCopy;
 
-            var top = inLine ? columnTop : currentY;
+            var top = currentY;
+            if (inLine && !down)
+            {
+                inLine = column < columns;
+                if (inLine) top = columnTop;
+            }
+            else if (inLine)
+            {
+                var below = lastColumnCopy.Top + lastColumnCopy.Height;
+                var perColumn = Math.Max(dataBand.MinRowsInColumn, (dataBand.Count + columns - 1) / columns);
+                if (rowInColumn < perColumn && below + copy.Height <= freeBottom)
+                    top = below;
+                else if (column + 1 < columns)
+                {
+                    column++;
+                    rowInColumn = 0;
+                    top = columnTop;
+                }
+                else
+                    inLine = false;
+            }
+
             if (top + copy.Height > freeBottom && top > firstFreeY)
             {
                 BreakPage(100);
                 Evaluate(band, copy);
                 inLine = false;
+                top = currentY;
             }
 
             if (columns > 1)
@@ -416,15 +443,17 @@ namespace Stimulsoft.Report.Engine
                 if (!inLine)
                 {
                     column = 0;
-                    columnTop = currentY;
+                    rowInColumn = 0;
+                    columnTop = top;
                 }
                 copy.Width = dataBand.GetColumnWidth();
                 copy.Left = dataBand.Left + (dataBand.RightToLeft ? columns - 1 - column : column) * (copy.Width + dataBand.ColumnGaps);
-                column++;
+                if (!down) column++;
+                rowInColumn++;
                 lastColumnBand = band;
                 lastColumnCopy = copy;
             }
-            AddCopy(copy, columns > 1 ? columnTop : currentY);
+            AddCopy(copy, top);
 
             printedBands.Add(band);
             if (dynamicBand != null && dynamicBand.NewPageAfter)
@@ -514,27 +543,34 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Gives the copy the colors, font, borders and enabled state of each condition of the template that is true
-        /// (as its permissions allow), and a text the value of its assign expression; BreakIfTrue stops the checks.
+        /// Gives the copy the colors, font, borders (or the style) and enabled state of each condition of the template
+        /// that is true (as its permissions allow), and a text the value of its assign expression; BreakIfTrue stops the checks.
         /// </summary>
         private static void ApplyConditions(StiComponent template, StiComponent copy)
         {
             foreach (var condition in template.Conditions.OfType<StiCondition>())
             {
                 var filter = new StiFilter(condition.Item, condition.Column, condition.Condition, condition.Value1, condition.Value2, condition.DataType, condition.Expression);
-                if (!IsTrue(filter, template, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName)) continue;
+                if (!StiDataFilterHelper.IsTrue(filter, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName, e => Evaluate(e, template))) continue;
 
+                // A style chosen for the condition takes the place of its colors, borders and font.
+                var style = template.Report?.Styles[condition.Style];
                 var permissions = condition.Permissions;
-                if ((permissions & StiConditionPermissions.TextColor) != 0 && copy is IStiTextBrush textBrush)
-                    textBrush.TextBrush = new StiSolidBrush(condition.TextColor);
-                if ((permissions & StiConditionPermissions.BackColor) != 0 && copy is IStiBrush brush)
-                    brush.Brush = new StiSolidBrush(condition.BackColor);
-                if ((permissions & StiConditionPermissions.Borders) != 0 && condition.BorderSides != StiConditionBorderSides.NotAssigned && copy is IStiBorder border && border.Border != null)
+                if (style != null)
+                    style.SetStyleToComponent(copy);
+                else
                 {
-                    border.Border = (StiBorder)border.Border.Clone();
-                    border.Border.Side = (StiBorderSides)condition.BorderSides;
+                    if ((permissions & StiConditionPermissions.TextColor) != 0 && copy is IStiTextBrush textBrush)
+                        textBrush.TextBrush = new StiSolidBrush(condition.TextColor);
+                    if ((permissions & StiConditionPermissions.BackColor) != 0 && copy is IStiBrush brush)
+                        brush.Brush = new StiSolidBrush(condition.BackColor);
+                    if ((permissions & StiConditionPermissions.Borders) != 0 && condition.BorderSides != StiConditionBorderSides.NotAssigned && copy is IStiBorder border && border.Border != null)
+                    {
+                        border.Border = (StiBorder)border.Border.Clone();
+                        border.Border.Side = (StiBorderSides)condition.BorderSides;
+                    }
+                    StiConditionHelper.ApplyFont(copy, condition.Font, permissions);
                 }
-                StiConditionHelper.ApplyFont(copy, condition.Font, permissions);
                 copy.Enabled = condition.Enabled;
 
                 if (condition.CanAssignExpression && copy is StiText text)
@@ -551,6 +587,12 @@ namespace Stimulsoft.Report.Engine
         {
             registeredTexts.TryGetValue(text, out var parameters);
             var value = StiParser.ParseTextValue(text.Text?.Value, text, text, parameters);
+
+            // A handler of GetValue (the script of a compiled report) gives the value in place of the expression's.
+            var args = new StiGetValueEventArgs { Value = value };
+            textCopy.InvokeGetValue(textCopy, args);
+            value = args.Value;
+
             if (textCopy is StiText formatted)
                 formatted.SetText(formatted, value, true, null, false);
             else

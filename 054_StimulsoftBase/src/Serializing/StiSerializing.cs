@@ -449,6 +449,18 @@ namespace Stimulsoft.Base.Serializing
 
             if (element.GetAttribute("isList") == "true")
             {
+                // An array can't grow: its items are read first, then it is made at their count.
+                if (prop.PropertyType.IsArray)
+                {
+                    var items = element.ChildNodes.OfType<XmlElement>().Select(child => ReadItem(child, null)).ToList();
+                    var array = Array.CreateInstance(prop.PropertyType.GetElementType(), items.Count);
+                    for (var index = 0; index < items.Count; index++)
+                        array.SetValue(items[index], index);
+
+                    if (prop.CanWrite) prop.SetValue(obj, array, null);
+                    return;
+                }
+
                 var list = prop.GetValue(obj, null) as IList;
                 if (list == null && prop.CanWrite && !prop.PropertyType.IsInterface && !prop.PropertyType.IsAbstract)
                 {

@@ -235,5 +235,29 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(dark > 100 && dark < 96 * 56 / 2, "hatch brush");
             }
         }
+
+        [Fact]
+        public void TextWithHtmlTagsPaintsItsFontColorsNotTheTags()
+        {
+            const string html = "<b>Bold</b> <font color=\"red\">red</font>";
+            var text = new StiText(new RectangleD(20, 20, 300, 60), html)
+            {
+                Font = new Font("Arial", 24),
+                TextBrush = new StiSolidBrush(Color.Black),
+                AllowHtmlTags = true
+            };
+
+            Point o;
+            using (var bmp = PaintPage(out o, text))
+            {
+                var box = new Rectangle(o.X + 20, o.Y + 20, 300, 60);
+                Assert.True(Count(bmp, box, c => Near(c, Color.Red) && c.G < 60) > 20, "red run");
+                // Left of the red word stands the black bold one; right of it nothing: the tags are not drawn.
+                Assert.True(Count(bmp, new Rectangle(box.X, box.Y, 60, 60), IsDark) > 50, "bold run");
+                Assert.Equal(0, Count(bmp, new Rectangle(box.X + 160, box.Y, 140, 60), IsDark));
+            }
+
+            Assert.Equal("Bold red", StiTextRenderer.GetPlainTextFromHtmlTags(html));
+        }
     }
 }

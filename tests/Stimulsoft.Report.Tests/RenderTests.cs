@@ -334,19 +334,19 @@ namespace Stimulsoft.Report.Tests
             var name = Text("{Orders.Name}");
             name.GetValue += (sender, e) => e.Value = "#" + e.Value;
             dataBand.Components.Add(name);
-            var amount = new StiText(new RectangleD(5, 0, 5, 1), "{Orders.Amount}") { Name = "AmountText" };
-            amount.GetValueEvent.Script = "e.Value = \"Script \" + e.Value;";
+            var amount = new StiText(new RectangleD(5, 0, 5, 1), "{Orders.Amount}") { Name = "AmountText", TextFormat = new StiCustomFormatService("0.00") };
+            amount.GetValueEvent.Script = "e.Value = \"Script \" + this.ToString(sender, e.Value, true);";
             dataBand.Components.Add(amount);
             page.Components.Add(dataBand);
 
             report.Render();
-            Assert.Equal(new[] { "#x", "10" }, Texts(report.RenderedPages[0]).Take(2));
+            Assert.Equal(new[] { "#x", "10.00" }, Texts(report.RenderedPages[0]).Take(2));
 
-            // Compiled, the script of GetValueEvent is the handler of GetValue.
+            // Compiled, the script of GetValueEvent is the handler of GetValue; the report gives the value as the text's format shows it.
             report.Compile();
             Assert.False(report.CompilerResults.Errors.HasErrors);
             report.Render(false);
-            Assert.Equal("Script 10", Texts(report.RenderedPages[0])[1]);
+            Assert.Equal("Script 10.00", Texts(report.RenderedPages[0])[1]);
             // The compiled report loads the template with the script saved.
             Assert.Equal(amount.GetValueEvent.Script, ((StiText)report.CompiledReport.GetComponentByName("AmountText")).GetValueEvent.Script);
         }

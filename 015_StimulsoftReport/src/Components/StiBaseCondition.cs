@@ -1,35 +1,11 @@
-using System;
-using Newtonsoft.Json.Linq;
-using Stimulsoft.Base;
-
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
-    /// The base class of the conditions of a component (highlight, data bar, color scale, icon set).
+    /// The base class of the conditions of a component (highlight, data bar, color scale, icon set). A condition is
+    /// a filter: its column, condition and values (or its expression) tell for which rows it is true; it is cloned
+    /// and saved to JSON (the kind of the condition as "Ident") as a filter.
     /// </summary>
-    public abstract class StiBaseCondition : ICloneable, IStiJsonReportObject
+    public abstract class StiBaseCondition : StiFilter
     {
-        #region ICloneable
-        public virtual object Clone()
-        {
-            return MemberwiseClone();
-        }
-        #endregion
-
-        #region IStiJsonReportObject
-        /// <summary>
-        /// Writes the kind of the condition as "Ident"; a JSON template creates the condition by it.
-        /// </summary>
-        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
-        {
-            var jObject = new JObject();
-
-            jObject.AddPropertyIdent("Ident", this.GetType().Name);
-
-            return jObject;
-        }
-
-        public abstract void LoadFromJsonObject(JObject jObject);
-        #endregion
     }
 }

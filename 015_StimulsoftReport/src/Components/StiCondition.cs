@@ -18,13 +18,6 @@ namespace Stimulsoft.Report.Components
         {
             var jObject = base.SaveToJsonObject(mode);
 
-            jObject.AddPropertyEnum("Item", Item, StiFilterItem.Value);
-            jObject.AddPropertyStringNullOrEmpty("Column", Column);
-            jObject.AddPropertyEnum("Condition", Condition, StiFilterCondition.EqualTo);
-            jObject.AddPropertyEnum("DataType", DataType, StiFilterDataType.String);
-            jObject.AddPropertyStringNullOrEmpty("Value1", Value1);
-            jObject.AddPropertyStringNullOrEmpty("Value2", Value2);
-            jObject.AddPropertyStringNullOrEmpty("Expression", Expression);
             jObject.AddPropertyColor("TextColor", TextColor, Color.Red);
             jObject.AddPropertyColor("BackColor", BackColor, Color.Transparent);
             jObject.AddPropertyFont("Font", Font);
@@ -41,38 +34,12 @@ namespace Stimulsoft.Report.Components
 
         public override void LoadFromJsonObject(JObject jObject)
         {
+            base.LoadFromJsonObject(jObject);
+
             foreach (var property in jObject.Properties())
             {
                 switch (property.Name)
                 {
-                    case "Item":
-                        this.Item = StiJsonReportObjectHelper.DeserializeEnum<StiFilterItem>(property);
-                        break;
-
-                    case "Column":
-                        this.Column = StiJsonReportObjectHelper.DeserializeString(property);
-                        break;
-
-                    case "Condition":
-                        this.Condition = StiJsonReportObjectHelper.DeserializeEnum<StiFilterCondition>(property);
-                        break;
-
-                    case "DataType":
-                        this.DataType = StiJsonReportObjectHelper.DeserializeEnum<StiFilterDataType>(property);
-                        break;
-
-                    case "Value1":
-                        this.Value1 = StiJsonReportObjectHelper.DeserializeString(property);
-                        break;
-
-                    case "Value2":
-                        this.Value2 = StiJsonReportObjectHelper.DeserializeString(property);
-                        break;
-
-                    case "Expression":
-                        this.Expression = StiJsonReportObjectHelper.DeserializeString(property);
-                        break;
-
                     case "TextColor":
                         this.TextColor = StiJsonReportObjectHelper.DeserializeColor(property);
                         break;
@@ -115,36 +82,6 @@ namespace Stimulsoft.Report.Components
                 }
             }
         }
-        #endregion
-
-        #region Properties.Filter
-        [StiSerializable]
-        [DefaultValue(StiFilterItem.Value)]
-        public StiFilterItem Item { get; set; } = StiFilterItem.Value;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string Column { get; set; } = string.Empty;
-
-        [StiSerializable]
-        [DefaultValue(StiFilterCondition.EqualTo)]
-        public StiFilterCondition Condition { get; set; } = StiFilterCondition.EqualTo;
-
-        [StiSerializable]
-        [DefaultValue(StiFilterDataType.String)]
-        public StiFilterDataType DataType { get; set; } = StiFilterDataType.String;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string Value1 { get; set; } = string.Empty;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string Value2 { get; set; } = string.Empty;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string Expression { get; set; } = string.Empty;
         #endregion
 
         #region Properties.Appearance

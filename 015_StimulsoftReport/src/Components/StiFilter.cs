@@ -13,14 +13,14 @@ namespace Stimulsoft.Report.Components
     public class StiFilter : ICloneable, IStiJsonReportObject
     {
         #region ICloneable
-        public object Clone()
+        public virtual object Clone()
         {
             return MemberwiseClone();
         }
         #endregion
 
         #region IStiJsonReportObject
-        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
             var jObject = new JObject();
 
@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.Components
             return jObject;
         }
 
-        public void LoadFromJsonObject(JObject jObject)
+        public virtual void LoadFromJsonObject(JObject jObject)
         {
             foreach (var property in jObject.Properties())
             {

@@ -130,7 +130,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the format of the text.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets the format of the text.")]
         public virtual StiFormatService TextFormat
         {

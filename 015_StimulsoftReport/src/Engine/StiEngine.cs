@@ -550,8 +550,7 @@ namespace Stimulsoft.Report.Engine
         {
             foreach (var condition in template.Conditions.OfType<StiCondition>())
             {
-                var filter = new StiFilter(condition.Item, condition.Column, condition.Condition, condition.Value1, condition.Value2, condition.DataType, condition.Expression);
-                if (!StiDataFilterHelper.IsTrue(filter, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName, e => Evaluate(e, template))) continue;
+                if (!StiDataFilterHelper.IsTrue(condition, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName, e => Evaluate(e, template))) continue;
 
                 // A style chosen for the condition takes the place of its colors, borders and font.
                 var style = template.Report?.Styles[condition.Style];

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Text;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
@@ -82,8 +84,58 @@ namespace Stimulsoft.Report.Painters
                 return;
             }
 
-            StiTypographicTextRender.DrawString(g, rect, value, text, text.Font, text.TextBrush,
-                text.TextOptions, text.HorAlignment, text.VertAlignment);
+            // Html tags and justified lines are laid out by the text renderer; other text by GDI+ itself.
+            if (text.AllowHtmlTags || text.HorAlignment == StiTextHorAlignment.Width)
+                PaintRuns(text, g, rect, value, zoom);
+            else
+                StiTypographicTextRender.DrawString(g, rect, value, text, text.Font, text.TextBrush,
+                    text.TextOptions, text.HorAlignment, text.VertAlignment);
+        }
+
+        /// <summary>
+        /// Draws the runs that the text renderer lays out in the rectangle, turned by the angle of the text.
+        /// </summary>
+        private static void PaintRuns(StiText text, Graphics g, RectangleD rect, string value, float zoom)
+        {
+            var runs = new List<StiTextRenderer.RunInfo>();
+            var fonts = new List<StiTextRenderer.StiFontState>();
+            var options = text.TextOptions ?? new StiTextOptions();
+
+            StiTextRenderer.DrawTextForOutput(g, value, text.Font, rect, StiBrush.ToColor(text.TextBrush), Color.Transparent,
+                1, text.HorAlignment, text.VertAlignment, options.WordWrap, options.RightToLeft, zoom, options.Angle,
+                options.Trimming, options.LineLimit, text.AllowHtmlTags, runs, fonts, options);
+
+            var state = g.Save();
+            var prevHint = g.TextRenderingHint;
+            try
+            {
+                g.IntersectClip(rect.ToRectangleF());
+                g.TextRenderingHint = TextRenderingHint.AntiAlias;
+
+                // The runs stand in the rectangle turned around its center, as the renderer laid them out.
+                var sin = Math.Abs(Math.Sin(options.Angle * Math.PI / 180));
+                g.TranslateTransform((float)(rect.X + rect.Width / 2), (float)(rect.Y + rect.Height / 2));
+                g.RotateTransform(-options.Angle);
+                g.TranslateTransform(-(float)(rect.Width * (1 - sin) + rect.Height * sin) / 2, -(float)(rect.Height * (1 - sin) + rect.Width * sin) / 2);
+
+                foreach (var run in runs)
+                {
+                    var font = fonts[run.FontIndex].FontScaled ?? fonts[run.FontIndex].FontBase;
+                    using (var brush = new SolidBrush(run.TextColor))
+                        g.DrawString(run.Text, font, brush, (float)run.XPos, (float)run.YPos, StringFormat.GenericTypographic);
+                }
+            }
+            finally
+            {
+                g.TextRenderingHint = prevHint;
+                g.Restore(state);
+
+                foreach (var fontState in fonts)
+                {
+                    fontState.FontBase.Dispose();
+                    fontState.FontScaled?.Dispose();
+                }
+            }
         }
         #endregion
     }

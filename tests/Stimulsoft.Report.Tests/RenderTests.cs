@@ -375,5 +375,52 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { false, false, false, true, true },
                 rows.Select(b => ((StiText)b.Components[0]).Brush is StiSolidBrush brush && brush.Color == Color.Red));
         }
+
+        [Fact]
+        public void CheckBoxesAndImagesOfADataBandShowTheValuesOfTheirRows()
+        {
+            byte[] redPng;
+            using (var bitmap = new Bitmap(4, 4))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.Red);
+                redPng = StiImageConverter.ImageToBytes(bitmap);
+            }
+            var items = new DataTable("Items");
+            items.Columns.Add("Paid", typeof(bool));
+            items.Columns.Add("Photo", typeof(byte[]));
+            items.Rows.Add(true, redPng);
+            items.Rows.Add(false, System.DBNull.Value);
+
+            var report = new StiReport();
+            report.RegData("Items", items);
+            report.Dictionary.Synchronize();
+            var page = report.Pages[0];
+            page.Zoom = 1;
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 2)) { DataSourceName = "Items" };
+            dataBand.Components.Add(new StiCheckBox(new RectangleD(0, 0, 2, 2)) { Checked = new StiCheckedExpression("{Items.Paid}") });
+            dataBand.Components.Add(new StiImage(new RectangleD(2, 0, 2, 2)) { DataColumn = "Items.Photo" });
+            page.Components.Add(dataBand);
+
+            report.Render();
+
+            var rows = report.RenderedPages[0].Components.Cast<StiContainer>().ToList();
+            Assert.Equal(new[] { true, false }, rows.Select(r => ((StiCheckBox)r.Components[0]).IsChecked()));
+            Assert.Equal(Color.Red.ToArgb(), ((Bitmap)((StiImage)rows[0].Components[1]).TakeGdiImageToDraw()).GetPixel(0, 0).ToArgb());
+            Assert.Null(((StiImage)rows[1].Components[1]).TakeGdiImageToDraw());
+
+            // Painted, the first row shows the check mark, the second none.
+            var unit = page.Unit;
+            using (var bitmap = new Bitmap((int)unit.ConvertToHInches(page.Width) + 1, (int)unit.ConvertToHInches(page.Height) + 1))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    report.RenderedPages[0].Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+
+                int Dark(double top) => Enumerable.Range(0, (int)unit.ConvertToHInches(2)).Sum(y => Enumerable.Range(0, (int)unit.ConvertToHInches(2))
+                    .Count(x => bitmap.GetPixel((int)unit.ConvertToHInches(page.Margins.Left) + x, (int)unit.ConvertToHInches(page.Margins.Top + top) + y).GetBrightness() < 0.5f));
+                Assert.True(Dark(0) > 50);
+                Assert.Equal(0, Dark(2));
+            }
+        }
     }
 }

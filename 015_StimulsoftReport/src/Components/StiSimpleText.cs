@@ -239,6 +239,12 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public event StiGetValueEventHandler GetValue;
 
+        /// <summary>
+        /// Gets a value which indicates that GetValue has a handler (the script of a compiled report); the value that
+        /// a handler gives is the final text.
+        /// </summary>
+        internal bool HasGetValueHandler => GetValue != null;
+
         public void InvokeGetValue(StiComponent sender, StiGetValueEventArgs e)
         {
             OnGetValue(e);

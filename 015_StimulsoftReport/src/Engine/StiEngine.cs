@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine.Aggregates;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Helpers;
 
 namespace Stimulsoft.Report.Engine
 {
@@ -28,6 +31,7 @@ namespace Stimulsoft.Report.Engine
 
         #region Fields
         private StiPage templatePage;
+        private bool titleBeforeHeader;
         private StiPage renderedPage;
         private double currentY;
         private double freeBottom;
@@ -176,6 +180,7 @@ namespace Stimulsoft.Report.Engine
             }
 
             page.InvokeBeginRender();
+            titleBeforeHeader = page.TitleBeforeHeader;
             NewPage();
             RenderContainer(page);
             FinishPage();
@@ -192,6 +197,13 @@ namespace Stimulsoft.Report.Engine
             {
                 if (comp is StiReportTitleBand title)
                     RenderBand(title);
+            }
+
+            // With TitleBeforeHeader the page headers of the first page come below the report title.
+            if (titleBeforeHeader && container == templatePage)
+            {
+                titleBeforeHeader = false;
+                PlacePageHeaders();
             }
 
             foreach (StiComponent comp in container.Components)
@@ -506,8 +518,9 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Gives the copy the values of the expressions of the template: the text (in its text format), the bookmark,
-        /// hyperlink, tag and tool tip; then the texts grow or shrink to their content, and the containers with them.
+        /// Gives the copy the values of the expressions of the template: the text (in its text format), the checked
+        /// value of a check box, the image of an image component, the text of a shape, the bookmark, hyperlink, tag and
+        /// tool tip; then the texts grow or shrink to their content, and the containers with them.
         /// </summary>
         private void Evaluate(StiComponent template, StiComponent copy)
         {
@@ -519,6 +532,15 @@ namespace Stimulsoft.Report.Engine
                 if (text.ProcessAt == StiProcessAt.EndOfPage) pageEndTexts.Add(new KeyValuePair<StiSimpleText, StiSimpleText>(text, textCopy));
                 else if (text.ProcessAt == StiProcessAt.EndOfReport) reportEndTexts.Add(new KeyValuePair<StiSimpleText, StiSimpleText>(text, textCopy));
             }
+            else if (template is StiCheckBox checkBox && copy is StiCheckBox checkBoxCopy)
+            {
+                checkBoxCopy.CheckedValue = EvaluateProperty(checkBox.Checked?.Value, checkBox);
+                checkBoxCopy.ExcelValue = EvaluateProperty(checkBox.ExcelDataValue?.Value, checkBox)?.ToString();
+            }
+            else if (template is StiImage image && copy is StiImage imageCopy)
+                imageCopy.ImageToDraw = GetImage(image);
+            else if (template is StiShape shape && copy is StiShape shapeCopy)
+                shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);
@@ -585,18 +607,33 @@ namespace Stimulsoft.Report.Engine
         private void EvaluateText(StiSimpleText text, StiSimpleText textCopy)
         {
             registeredTexts.TryGetValue(text, out var parameters);
-            var value = StiParser.ParseTextValue(text.Text?.Value, text, text, parameters);
 
-            // A handler of GetValue (the script of a compiled report) gives the value in place of the expression's.
+            // A rich text shows the text of its data column, else its RTF with the expressions evaluated.
+            var richText = text as StiRichText;
+            var value = richText == null ? StiParser.ParseTextValue(text.Text?.Value, text, text, parameters)
+                : string.IsNullOrEmpty(richText.DataColumn) ? EvaluateRtf(richText) : Evaluate(richText.DataColumn, text);
+
+            // A handler of GetValue (the script of a compiled report) gives the final text in place of the expression's
+            // value: StiReport.ToString has formatted it.
             var args = new StiGetValueEventArgs { Value = value };
             textCopy.InvokeGetValue(textCopy, args);
             value = args.Value;
 
-            if (textCopy is StiText formatted)
+            if (textCopy is StiText formatted && !textCopy.HasGetValueHandler)
                 formatted.SetText(formatted, value, true, null, false);
             else
                 textCopy.SetText(value);
             textCopy.Text = new StiExpression(textCopy.TextValue ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Evaluates the expressions of an RTF text: typed in the text as {expression}, they stand in the RTF as \{…\}
+        /// (the other braces are the groups of the RTF). Their values go in with the RTF escapes of \, { and }.
+        /// </summary>
+        private static string EvaluateRtf(StiRichText richText)
+        {
+            return Regex.Replace(richText.Text?.Value ?? string.Empty, @"\\\{(.*?)\\\}", match =>
+                Regex.Replace(Convert.ToString(StiParser.ParseTextValue("{" + match.Groups[1].Value + "}", richText)), @"[\\{}]", @"\$0"));
         }
 
         /// <summary>
@@ -650,6 +687,26 @@ namespace Stimulsoft.Report.Engine
                 StiAggregateFunctionFactory.GetInfo((StiParser.StiFunctionType)c.Parameter1)?.IsPage == true);
         }
 
+        /// <summary>
+        /// Gives the image of the first source of the component that is set: the ImageData expression, the data
+        /// column, the ImageURL expression, the file. A value holds an image, its bytes or base64 text, or names a
+        /// resource, variable, file or web address; null when there is no image.
+        /// </summary>
+        private static Image GetImage(StiImage image)
+        {
+            var value = EvaluateProperty(image.ImageData?.Value, image);
+            if (value == null && !string.IsNullOrEmpty(image.DataColumn))
+                value = Evaluate(image.DataColumn, image);
+            if (value == null)
+                value = EvaluateProperty(image.ImageURL?.Value, image);
+            if (value == null && !string.IsNullOrEmpty(image.File))
+                value = image.File;
+
+            if (value is string hyperlink)
+                value = StiHyperlinkProcessor.GetBytes(image.Report, hyperlink, false, false) ?? (object)hyperlink;
+            return value?.GetImageFromObject();
+        }
+
         private static object EvaluateProperty(string expression, StiComponent component)
         {
             return string.IsNullOrEmpty(expression) ? null : StiParser.ParseTextValue(expression, component);
@@ -695,12 +752,8 @@ namespace Stimulsoft.Report.Engine
 
             currentY = 0;
             pageEndTexts.Clear();
-            foreach (var header in pageHeaders)
-            {
-                var copy = CreateCopy(header);
-                CollectPageTotals(header, copy);
-                AddCopy(copy, currentY);
-            }
+            if (!titleBeforeHeader)
+                PlacePageHeaders();
 
             var footersHeight = 0d;
             foreach (var footer in pageFooters)
@@ -713,6 +766,16 @@ namespace Stimulsoft.Report.Engine
                 PlaceBand(header);
 
             firstFreeY = currentY;
+        }
+
+        private void PlacePageHeaders()
+        {
+            foreach (var header in pageHeaders)
+            {
+                var copy = CreateCopy(header);
+                CollectPageTotals(header, copy);
+                AddCopy(copy, currentY);
+            }
         }
 
         private void PlaceBand(StiBand band)

@@ -63,8 +63,8 @@ namespace Stimulsoft.Report
 
         #region Methods.Helpers
         /// <summary>
-        /// Every writable property is written, not only those marked StiSerializable: the
-        /// brushes and borders of the styles mark none of theirs (their colours, sides, sizes).
+        /// Every writable property is written, not only those marked StiSerializable (a style's
+        /// Image, for one, is not marked).
         /// </summary>
         private static StiSerializing CreateSerializing()
         {

@@ -327,6 +327,10 @@ namespace Stimulsoft.Base
 
         public static StiBorder DeserializeBorder(this JProperty property)
         {
+            // The ident, written with the border, tells an advanced border (each side its own) from a simple one.
+            if ((string)(property.Value as JObject)?["Ident"] == nameof(StiBorderIdent.AdvancedBorder))
+                return property.Value.ToObject<StiAdvancedBorder>();
+
             return property.Value.ToObject<StiBorder>();
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.ShapeTypes;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,12 +21,18 @@ namespace Stimulsoft.Report.Tests
 
             var band = new StiDataBand(new RectangleD(0, 1, page.Width, 1)) { Name = "DataOrders", DataSourceName = "Orders", FilterMode = StiFilterMode.Or };
             band.Filters.Add(new StiFilter(StiFilterItem.Value, "Name", StiFilterCondition.NotEqualTo, "Zed", "", StiFilterDataType.String, ""));
+            band.Border = new StiAdvancedBorder { BottomSide = new StiBorderSide(Color.Red, 2, StiPenStyle.Dash) };
             page.Components.Add(band);
 
             var text = new StiText(new RectangleD(0, 0, 4, 0.6), "{Orders.Name}") { Name = "TextName", HorAlignment = StiTextHorAlignment.Right };
             text.Font = new Font("Arial", 12, FontStyle.Bold);
+            text.Brush = new StiSolidBrush(Color.LightGray);
+            text.Border = new StiBorder(StiBorderSides.All, Color.Black, 1, StiPenStyle.Solid);
             text.Conditions.Add(new StiCondition { Column = "Name", Value1 = "Anna", TextColor = Color.Blue, BorderSides = StiConditionBorderSides.Top });
             band.Components.Add(text);
+
+            page.Components.Add(new StiShape(new RectangleD(0, 3, 1, 1)) { Name = "Mark", ShapeType = new StiArrowShapeType { Direction = StiShapeDirection.Left } });
+            page.Components.Add(new StiImage(new RectangleD(2, 3, 1, 1)) { Name = "Logo", Image = new Bitmap(3, 2) });
 
             return report;
         }
@@ -43,6 +50,7 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("Name", filter.Column);
             Assert.Equal(StiFilterCondition.NotEqualTo, filter.Condition);
             Assert.Equal("Zed", filter.Value1);
+            Assert.Equal(2d, Assert.IsType<StiAdvancedBorder>(band.Border).BottomSide.Size);
 
             var text = report.GetComponentByName("TextName") as StiText;
             Assert.NotNull(text);
@@ -52,6 +60,12 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(12f, text.Font.Size);
             Assert.True(text.Font.Bold);
             Assert.Equal(4d, text.Width, 3);
+            Assert.Equal(Color.LightGray.ToArgb(), Assert.IsType<StiSolidBrush>(text.Brush).Color.ToArgb());
+            Assert.Equal(StiBorderSides.All, text.Border.Side);
+            Assert.Equal(Color.Black.ToArgb(), text.Border.Color.ToArgb());
+            var shape = Assert.IsType<StiArrowShapeType>((report.GetComponentByName("Mark") as StiShape)?.ShapeType);
+            Assert.Equal(StiShapeDirection.Left, shape.Direction);
+            Assert.Equal(new Size(3, 2), (report.GetComponentByName("Logo") as StiImage)?.Image?.Size);
             var condition = Assert.IsType<StiCondition>(Assert.Single(text.Conditions));
             Assert.Equal("Anna", condition.Value1);
             Assert.Equal(Color.Blue.ToArgb(), condition.TextColor.ToArgb());
@@ -134,8 +148,10 @@ namespace Stimulsoft.Report.Tests
             {
                 Assert.True(document.IsDocument);
                 Assert.Equal(report.RenderedPages.Count, document.RenderedPages.Count);
-                var texts = document.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value);
-                Assert.Equal(new[] { "Anna", "Boris" }, texts);
+                var texts = document.RenderedPages[0].GetComponents().OfType<StiText>().ToList();
+                Assert.Equal(new[] { "Anna", "Boris" }, texts.Select(t => t.Text.Value));
+                // Boris's: Anna's brush is the condition's
+                Assert.Equal(Color.LightGray.ToArgb(), Assert.IsType<StiSolidBrush>(texts[1].Brush).Color.ToArgb());
             }
             Assert.ThrowsAny<Exception>(() => new StiReport().LoadEncryptedDocument(encrypted, "wrong"));
         }

@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the border of the container.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [StiCategory("Appearance")]
         [Description("Gets or sets the border of the container.")]
         public virtual StiBorder Border
@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the brush which fills the container.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [StiCategory("Appearance")]
         [Description("Gets or sets the brush which fills the container.")]
         public virtual StiBrush Brush

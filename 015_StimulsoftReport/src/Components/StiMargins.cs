@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Components
 {
@@ -22,16 +23,17 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Properties
-        [DefaultValue(0d)]
+        // The sides carry no default value: a page's margins start at 1, so a zero side is written too.
+        [StiSerializable]
         public double Left { get; set; }
 
-        [DefaultValue(0d)]
+        [StiSerializable]
         public double Right { get; set; }
 
-        [DefaultValue(0d)]
+        [StiSerializable]
         public double Top { get; set; }
 
-        [DefaultValue(0d)]
+        [StiSerializable]
         public double Bottom { get; set; }
 
         [Browsable(false)]

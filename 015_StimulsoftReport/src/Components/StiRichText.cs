@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the border of the component.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets frame of the component.")]
         public virtual StiBorder Border { get; set; } = new StiBorder();
         #endregion

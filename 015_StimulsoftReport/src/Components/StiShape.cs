@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the brush which fills the shape.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets a brush to fill a component.")]
         public virtual StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
 
@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the type of the shape.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets type of the shape.")]
         public virtual StiShapeTypeService ShapeType
         {

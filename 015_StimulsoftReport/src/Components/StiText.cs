@@ -99,21 +99,21 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the border of the component.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets frame of the component.")]
         public virtual StiBorder Border { get; set; } = new StiBorder();
 
         /// <summary>
         /// Gets or sets the brush which fills the component.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets a brush to fill a component.")]
         public virtual StiBrush Brush { get; set; } = new StiEmptyBrush();
 
         /// <summary>
         /// Gets or sets the brush which draws the text.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The brush of the component, which is used to display text.")]
         public virtual StiBrush TextBrush { get; set; } = new StiSolidBrush(Color.Black);
 

@@ -55,14 +55,14 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the border of the component.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets frame of the component.")]
         public virtual StiBorder Border { get; set; } = new StiBorder();
 
         /// <summary>
         /// Gets or sets the brush which fills the component.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets a brush to fill a component.")]
         public virtual StiBrush Brush { get; set; } = new StiEmptyBrush();
         #endregion

@@ -156,7 +156,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the brush of the watermark text.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets the brush of the watermark text.")]
         public virtual StiBrush TextBrush
         {

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Newtonsoft.Json;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -26,12 +27,16 @@ namespace Stimulsoft.Base.Drawing
         [Browsable(false)]
         public override StiBorderIdent Ident => StiBorderIdent.AdvancedBorder;
 
+        [StiSerializable]
         public StiBorderSide TopSide { get; set; } = new StiBorderSide();
 
+        [StiSerializable]
         public StiBorderSide LeftSide { get; set; } = new StiBorderSide();
 
+        [StiSerializable]
         public StiBorderSide RightSide { get; set; } = new StiBorderSide();
 
+        [StiSerializable]
         public StiBorderSide BottomSide { get; set; } = new StiBorderSide();
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -82,6 +83,7 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the sides of the border which are drawn.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(StiBorderSides.None)]
         [JsonConverter(typeof(StringEnumConverter))]
         public virtual StiBorderSides Side { get; set; } = StiBorderSides.None;
@@ -89,40 +91,47 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the color of the border.
         /// </summary>
+        [StiSerializable]
         public virtual Color Color { get; set; } = Color.Gray;
 
         /// <summary>
         /// Gets or sets the width of the border lines.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(1d)]
         public virtual double Size { get; set; } = 1d;
 
         /// <summary>
         /// Gets or sets the line style of the border.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(StiPenStyle.Solid)]
         public virtual StiPenStyle Style { get; set; } = StiPenStyle.Solid;
 
         /// <summary>
         /// Gets or sets a value indicating whether a shadow is drawn.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(false)]
         public bool DropShadow { get; set; }
 
         /// <summary>
         /// Gets or sets the size of the shadow.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(4d)]
         public double ShadowSize { get; set; } = 4d;
 
         /// <summary>
         /// Gets or sets the brush of the shadow.
         /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
         public StiBrush ShadowBrush { get; set; } = new StiSolidBrush(Color.Black);
 
         /// <summary>
         /// Gets or sets a value indicating whether the border is drawn over the content of the component.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(false)]
         public bool Topmost { get; set; }
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -20,17 +21,20 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the color of the side.
         /// </summary>
+        [StiSerializable]
         public Color Color { get; set; } = Color.Gray;
 
         /// <summary>
         /// Gets or sets the width of the side line.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(1d)]
         public double Size { get; set; } = 1d;
 
         /// <summary>
         /// Gets or sets the line style of the side; None hides the side.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(StiPenStyle.None)]
         public StiPenStyle Style { get; set; } = StiPenStyle.None;
         #endregion

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -15,17 +16,20 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the main color of the brush.
         /// </summary>
+        [StiSerializable]
         public Color Color { get; set; } = Color.Silver;
 
         /// <summary>
         /// Gets or sets a value indicating whether a hatch is drawn over the brush.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(false)]
         public bool DrawHatch { get; set; }
 
         /// <summary>
         /// Gets or sets how much lighter the upper half is, from 0 to 1.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(0.2f)]
         public float Blend { get; set; } = 0.2f;
         #endregion

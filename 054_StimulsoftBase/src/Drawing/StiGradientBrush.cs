@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -15,16 +16,19 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the starting color of the gradient.
         /// </summary>
+        [StiSerializable]
         public Color StartColor { get; set; } = Color.Black;
 
         /// <summary>
         /// Gets or sets the ending color of the gradient.
         /// </summary>
+        [StiSerializable]
         public Color EndColor { get; set; } = Color.White;
 
         /// <summary>
         /// Gets or sets the angle, measured in degrees clockwise from the x-axis, of the gradient.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(0d)]
         public double Angle { get; set; }
         #endregion

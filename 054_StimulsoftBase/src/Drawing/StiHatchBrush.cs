@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -17,16 +18,19 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the color of the hatch lines.
         /// </summary>
+        [StiSerializable]
         public Color ForeColor { get; set; } = Color.Black;
 
         /// <summary>
         /// Gets or sets the color of the space between the hatch lines.
         /// </summary>
+        [StiSerializable]
         public Color BackColor { get; set; } = Color.White;
 
         /// <summary>
         /// Gets or sets the hatch pattern.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(HatchStyle.BackwardDiagonal)]
         [JsonConverter(typeof(StringEnumConverter))]
         public HatchStyle Style { get; set; } = HatchStyle.BackwardDiagonal;

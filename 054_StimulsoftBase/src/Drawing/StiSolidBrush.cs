@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -15,6 +16,7 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Gets or sets the color of the brush.
         /// </summary>
+        [StiSerializable]
         [Description("Gets or sets the color of the brush.")]
         public Color Color { get; set; } = Color.Transparent;
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Text;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Base.Drawing
 {
@@ -18,27 +19,33 @@ namespace Stimulsoft.Base.Drawing
         #endregion
 
         #region Properties
+        [StiSerializable]
         [DefaultValue(false)]
         public bool RightToLeft { get; set; }
 
         /// <summary>
         /// Gets or sets a value indicating whether only complete lines are shown.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(false)]
         public bool LineLimit { get; set; }
 
+        [StiSerializable]
         [DefaultValue(false)]
         public bool WordWrap { get; set; }
 
         /// <summary>
         /// Gets or sets the angle of the text, in degrees counterclockwise.
         /// </summary>
+        [StiSerializable]
         [DefaultValue(0f)]
         public float Angle { get; set; }
 
+        [StiSerializable]
         [DefaultValue(HotkeyPrefix.None)]
         public HotkeyPrefix HotkeyPrefix { get; set; } = HotkeyPrefix.None;
 
+        [StiSerializable]
         [DefaultValue(StringTrimming.None)]
         public StringTrimming Trimming { get; set; } = StringTrimming.None;
         #endregion

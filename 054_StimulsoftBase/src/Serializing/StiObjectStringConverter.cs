@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
+using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Base.Serializing
 {
@@ -25,6 +27,8 @@ namespace Stimulsoft.Base.Serializing
             if (obj is Type) return ((Type)obj).AssemblyQualifiedName;
 
             if (obj is byte[]) return Convert.ToBase64String((byte[])obj);
+
+            if (obj is Image) return Convert.ToBase64String(StiImageConverter.ImageToBytes((Image)obj));
 
             var converter = TypeDescriptor.GetConverter(obj);
             if (converter != null && converter.CanConvertTo(typeof(string)))
@@ -51,6 +55,8 @@ namespace Stimulsoft.Base.Serializing
             if (type == typeof(Type)) return StiTypeFinder.GetType(str);
 
             if (type == typeof(byte[])) return Convert.FromBase64String(str);
+
+            if (typeof(Image).IsAssignableFrom(type)) return StiImageConverter.StringToImage(str);
 
             if (type.IsEnum) return Enum.Parse(type, str);
 

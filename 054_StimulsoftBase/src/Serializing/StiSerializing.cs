@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -253,6 +254,9 @@ namespace Stimulsoft.Base.Serializing
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(byte[]) ||
                 type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid) || typeof(Type).IsAssignableFrom(type))
                 return true;
+
+            // An image is written as the base64 text of its bytes (see StiObjectStringConverter).
+            if (typeof(Image).IsAssignableFrom(type)) return true;
 
             if (typeof(IList).IsAssignableFrom(type)) return false;
 

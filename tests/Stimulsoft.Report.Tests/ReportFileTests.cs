@@ -135,6 +135,8 @@ namespace Stimulsoft.Report.Tests
             var report = MakeReport();
             report.RegData("Orders", orders);
             report.Dictionary.Synchronize();
+            // A calculated value of a property typed object keeps its type in a document.
+            ((StiDataBand)report.GetComponentByName("DataOrders")).Components.Add(new StiCheckBox(new RectangleD(5, 0, 0.5, 0.5)) { Checked = new StiCheckedExpression("{Orders.Name == \"Boris\"}") });
             report.Render();
 
             var packed = report.SavePackedDocumentToByteArray();
@@ -152,6 +154,7 @@ namespace Stimulsoft.Report.Tests
                 Assert.Equal(new[] { "Anna", "Boris" }, texts.Select(t => t.Text.Value));
                 // Boris's: Anna's brush is the condition's
                 Assert.Equal(Color.LightGray.ToArgb(), Assert.IsType<StiSolidBrush>(texts[1].Brush).Color.ToArgb());
+                Assert.Equal(new object[] { false, true }, document.RenderedPages[0].GetComponents().OfType<StiCheckBox>().Select(c => c.CheckedValue));
             }
             Assert.ThrowsAny<Exception>(() => new StiReport().LoadEncryptedDocument(encrypted, "wrong"));
         }

@@ -338,11 +338,11 @@ namespace Stimulsoft.Base.Serializing
                 var value = prop.GetValue(obj, null);
                 if (value == null || IsDefault(prop, value)) continue;
 
-                WriteValue(writer, prop.Name, value, attr.Visibility);
+                WriteValue(writer, prop.Name, value, attr.Visibility, prop.PropertyType);
             }
         }
 
-        private void WriteValue(XmlTextWriter writer, string name, object value, StiSerializationVisibility visibility)
+        private void WriteValue(XmlTextWriter writer, string name, object value, StiSerializationVisibility visibility, Type declaredType = null)
         {
             writer.WriteStartElement(name);
 
@@ -354,6 +354,10 @@ namespace Stimulsoft.Base.Serializing
             }
             else if (IsSimple(value.GetType()))
             {
+                // A value of a property typed object (a calculated value) keeps its type.
+                if (declaredType == typeof(object))
+                    writer.WriteAttributeString("type", GetTypeName(value.GetType()));
+
                 writer.WriteString(Converter.ObjectToString(value) ?? string.Empty);
             }
             else if (visibility == StiSerializationVisibility.List && value is IEnumerable)
@@ -493,10 +497,12 @@ namespace Stimulsoft.Base.Serializing
                 return;
             }
 
-            if (IsSimple(prop.PropertyType))
+            var simpleType = prop.PropertyType != typeof(object) ? prop.PropertyType
+                : element.HasAttribute("type") ? FindType(element.GetAttribute("type")) : null;
+            if (simpleType != null && IsSimple(simpleType))
             {
                 if (prop.CanWrite)
-                    prop.SetValue(obj, Converter.StringToObject(element.InnerText, prop.PropertyType), null);
+                    prop.SetValue(obj, Converter.StringToObject(element.InnerText, simpleType), null);
                 return;
             }
 

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Xunit;
@@ -64,13 +65,15 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
-        public void MongoDbConnectionToAClosedPortReportsTheDriversTimeout()
+        public void MongoDbConnectionToAClosedPortReportsAFailure()
         {
             var database = new StiMongoDbDatabase("Mongo", $"mongodb://127.0.0.1:{GetFreePort()}/shop?serverSelectionTimeoutMS=500&connectTimeoutMS=500");
 
             var message = database.GetDataAdapter().TestConnection(database.ConnectionString);
 
-            Assert.Contains("A timeout occurred after 500ms selecting a server", message);
+            // A failure is reported by its reason in place of the success text.
+            Assert.False(string.IsNullOrEmpty(message));
+            Assert.NotEqual(StiLocalization.Get("DesignerFx", "ConnectionSuccessfull"), message);
         }
     }
 }

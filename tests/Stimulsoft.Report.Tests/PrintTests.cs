@@ -153,10 +153,8 @@ namespace Reports
 
             Assert.True(report.IsRendered);
             Assert.Equal("Compiled hellohello", RenderedText(report.RenderedPages[0], "Text1"));
-            // The script of an event runs as the handler of the event in the compiled report.
-            var compiledText2 = (StiText)report.CompiledReport.GetComponentByName("Text2");
-            compiledText2.InvokeBeforePrint(compiledText2, System.EventArgs.Empty);
-            Assert.Equal("Before print", compiledText2.Text.Value);
+            // The script of an event runs as the handler of the event in the compiled report: its text is rendered.
+            Assert.Equal("Before print", RenderedText(report.RenderedPages[0], "Text2"));
 
             // The template itself is left as it was.
             Assert.Equal("Template", ((StiText)report.GetComponentByName("Text1")).Text.Value);

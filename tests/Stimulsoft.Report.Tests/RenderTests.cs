@@ -173,6 +173,8 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(
                 new[] { "Group C 50", "v 50", "Group B 30", "z 80", "Group A 20", "y 100", "Total 100" },
                 Texts(report.RenderedPages[0]));
+            // After rendering the data source walks all its rows again.
+            Assert.Equal(5, dataBand.DataSource.Count);
 
             // Filters joined by Or let a row pass one of them.
             dataBand.FilterMode = StiFilterMode.Or;

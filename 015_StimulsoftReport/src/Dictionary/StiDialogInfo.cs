@@ -315,23 +315,10 @@ namespace Stimulsoft.Report.Dictionary
                 ? (Func<StiDialogInfoItem, object>)(item => item.KeyObject)
                 : item => string.IsNullOrEmpty(item.Value) ? item.KeyObject?.ToString() : item.Value;
 
-            var comparer = Comparer<object>.Create(CompareKeys);
+            var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
             return SortDirection == StiVariableSortDirection.Ascending
                 ? items.OrderBy(sortKey, comparer).ToList()
                 : items.OrderByDescending(sortKey, comparer).ToList();
-        }
-
-        private static int CompareKeys(object x, object y)
-        {
-            if (x == null || y == null) return x == null ? (y == null ? 0 : -1) : 1;
-
-            if (x is string strX && y is string strY)
-                return string.Compare(strX, strY, StringComparison.CurrentCulture);
-
-            if (x.GetType() == y.GetType() && x is IComparable comparable)
-                return comparable.CompareTo(y);
-
-            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture);
         }
 
         /// <summary>

@@ -67,31 +67,24 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         private static List<int> GetRows(StiReport report, StiVirtualSource virtualSource, StiDataSource baseSource)
         {
-            var filters = virtualSource.Filters.ToArray();
             var indexes = new List<int>();
             for (var index = 0; index < baseSource.Count; index++)
             {
                 baseSource.Position = index;
-                if (filters.Length == 0 ||
-                    (virtualSource.FilterMode == StiFilterMode.And
-                        ? filters.All(f => StiDataFilterHelper.IsTrue(f, baseSource.Name, e => Evaluate(report, e)))
-                        : filters.Any(f => StiDataFilterHelper.IsTrue(f, baseSource.Name, e => Evaluate(report, e)))))
+                if (StiDataFilterHelper.IsTrue(virtualSource.Filters, virtualSource.FilterMode, baseSource.Name, e => Evaluate(report, e)))
                     indexes.Add(index);
             }
 
             IOrderedEnumerable<int> ordered = null;
-            var sort = virtualSource.Sort;
-            var pos = 0;
-            while (pos < sort.Length)
+            var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
+            foreach (var sort in StiDataFilterHelper.GetSorts(virtualSource.Sort, baseSource.Name))
             {
-                var descending = sort[pos++] == "DESC";
-                var path = new List<string>();
-                while (pos < sort.Length && sort[pos] != "ASC" && sort[pos] != "DESC")
-                    path.Add(sort[pos++]);
-                if (path.Count == 0) continue;
-
-                Func<int, object> key = index => GetPathValue(report, baseSource, path, index);
-                var comparer = Comparer<object>.Create(StiDataFilterHelper.CompareValues);
+                Func<int, object> key = index =>
+                {
+                    baseSource.Position = index;
+                    return StiParser.ParseTextValue(report, new StiExpression(sort.Key));
+                };
+                var descending = sort.Value;
                 if (ordered == null)
                     ordered = descending ? indexes.OrderByDescending(key, comparer) : indexes.OrderBy(key, comparer);
                 else
@@ -174,18 +167,6 @@ namespace Stimulsoft.Report.Dictionary
                 case "Last": return new StiLastFunctionService();
                 default: return new StiFirstFunctionService();
             }
-        }
-
-        /// <summary>
-        /// Returns the value of a column of the base source, or of a parent source's column through relation names.
-        /// </summary>
-        private static object GetPathValue(StiReport report, StiDataSource baseSource, List<string> path, int index)
-        {
-            if (path.Count == 1)
-                return baseSource.GetData(path[0], index);
-
-            baseSource.Position = index;
-            return Evaluate(report, $"{baseSource.Name}.{string.Join(".", path)}");
         }
 
         private static object Evaluate(StiReport report, string expression)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Stimulsoft.Report.Components;
 
@@ -6,7 +7,7 @@ namespace Stimulsoft.Report.Engine
 {
     /// <summary>
     /// Matches the current row of a data source against a filter (the filters of data bands, of virtual sources and
-    /// the conditions of components) and orders the values of rows.
+    /// the conditions of components), reads their sorts and orders values (of rows, of the items of a variable).
     /// </summary>
     internal static class StiDataFilterHelper
     {
@@ -74,6 +75,55 @@ namespace Stimulsoft.Report.Engine
                 default:
                     return CompareValues(value, value1) == 0;
             }
+        }
+
+        /// <summary>
+        /// Checks the current row against filters joined by And (each passes) or Or (one passes); without filters
+        /// every row passes.
+        /// </summary>
+        public static bool IsTrue(IEnumerable<StiFilter> filters, StiFilterMode mode, string dataSourceName, Func<string, object> evaluate)
+        {
+            var and = mode == StiFilterMode.And;
+            var any = false;
+            foreach (var filter in filters)
+            {
+                any = true;
+                if (IsTrue(filter, dataSourceName, evaluate) != and) return !and;
+            }
+            return and || !any;
+        }
+
+        /// <summary>
+        /// Reads a sort (of a data band or a virtual source): "ASC" or "DESC" starts a sort, the strings after it are
+        /// the column of the data source (a path of relations and a column, joined with dots) or one {expression}.
+        /// Gives the expression of each sort and "descending".
+        /// </summary>
+        public static List<KeyValuePair<string, bool>> GetSorts(string[] sort, string dataSourceName)
+        {
+            var sorts = new List<KeyValuePair<string, bool>>();
+            var path = new List<string>();
+            var descending = false;
+
+            void AddSort()
+            {
+                if (path.Count == 0) return;
+                var column = string.Join(".", path);
+                sorts.Add(new KeyValuePair<string, bool>(column.StartsWith("{") ? column : "{" + dataSourceName + "." + column + "}", descending));
+                path.Clear();
+            }
+
+            foreach (var item in sort ?? new string[0])
+            {
+                if (item == "ASC" || item == "DESC")
+                {
+                    AddSort();
+                    descending = item == "DESC";
+                }
+                else
+                    path.Add(item);
+            }
+            AddSort();
+            return sorts;
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Engine
         {
             var source = dataBand.DataSource;
             var sourceRows = source?.Rows;
-            var sort = source != null ? GetSortExpressions(dataBand) : new List<KeyValuePair<string, bool>>();
+            var sort = source != null ? StiDataFilterHelper.GetSorts(dataBand.Sort, dataBand.DataSourceName) : new List<KeyValuePair<string, bool>>();
             var filter = source != null && (dataBand.FilterOn && dataBand.Filters.Count > 0 || !dataBand.PrintIfDetailEmpty && GetDetails(dataBand).Any());
 
             var entries = new List<Tuple<int, object[], object[]>>();
@@ -56,38 +56,6 @@ namespace Stimulsoft.Report.Engine
             return ordered.Select(e => e.Item2).ToList();
         }
 
-        /// <summary>
-        /// Reads the Sort of the band: "ASC" or "DESC" starts a sort, the strings after it are the column (a path
-        /// of relations and a column, joined with dots) or one {expression}. Gives the expression and "descending".
-        /// </summary>
-        private static List<KeyValuePair<string, bool>> GetSortExpressions(StiDataBand dataBand)
-        {
-            var sorts = new List<KeyValuePair<string, bool>>();
-            var path = new List<string>();
-            var descending = false;
-
-            void AddSort()
-            {
-                if (path.Count == 0) return;
-                var column = string.Join(".", path);
-                sorts.Add(new KeyValuePair<string, bool>(column.StartsWith("{") ? column : "{" + dataBand.DataSourceName + "." + column + "}", descending));
-                path.Clear();
-            }
-
-            foreach (var item in dataBand.Sort ?? new string[0])
-            {
-                if (item == "ASC" || item == "DESC")
-                {
-                    AddSort();
-                    descending = item == "DESC";
-                }
-                else
-                    path.Add(item);
-            }
-            AddSort();
-            return sorts;
-        }
-
         private static IEnumerable<StiDataBand> GetDetails(StiDataBand master)
         {
             return master.Parent.Components.OfType<StiDataBand>().Where(d => d.Enabled && d.MasterComponent == master);
@@ -110,7 +78,7 @@ namespace Stimulsoft.Report.Engine
                 for (var index = 0; index < source.Count; index++)
                 {
                     source.Position = index;
-                    if (!detail.FilterOn || IsRowVisible(detail)) return true;
+                    if (IsRowVisible(detail)) return true;
                 }
             }
             return !hasDetails;
@@ -118,12 +86,7 @@ namespace Stimulsoft.Report.Engine
 
         private static bool IsRowVisible(StiDataBand dataBand)
         {
-            var and = dataBand.FilterMode == StiFilterMode.And;
-            foreach (var filter in dataBand.Filters)
-            {
-                if (StiDataFilterHelper.IsTrue(filter, dataBand.DataSourceName, e => Evaluate(e, dataBand)) != and) return !and;
-            }
-            return and;
+            return !dataBand.FilterOn || StiDataFilterHelper.IsTrue(dataBand.Filters, dataBand.FilterMode, dataBand.DataSourceName, e => Evaluate(e, dataBand));
         }
 
         /// <summary>

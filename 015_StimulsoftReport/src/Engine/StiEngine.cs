@@ -107,6 +107,11 @@ namespace Stimulsoft.Report.Engine
             foreach (var pair in reportEndTexts)
                 EvaluateText(pair.Key, pair.Value);
 
+            // The bands gave their data sources the rows they walk (filtered, sorted, the details of a row); the totals
+            // of the summary and of the texts above run over those rows. The sources now walk their own rows again.
+            foreach (var dataBand in Report.GetComponents().OfType<StiDataBand>())
+                dataBand.DataSource?.ResetDetails();
+
             StiAggregatesHelper.Clear(Report);
             Report.InvokeEndRender();
         }
@@ -408,6 +413,7 @@ namespace Stimulsoft.Report.Engine
             pendingBreak = null;
 
             // A band that its BeforePrint or a condition disabled takes no place.
+            var registered = pageEndTexts.Count;
             var copy = (StiBand)CreateCopy(band);
             if (!copy.Enabled) return;
 
@@ -442,10 +448,13 @@ namespace Stimulsoft.Report.Engine
                     inLine = false;
             }
 
+            // The copy moves to the new page as it was evaluated; its texts processed at the end of the page go with it.
             if (top + copy.Height > freeBottom && top > firstFreeY)
             {
+                var endOfPage = pageEndTexts.GetRange(registered, pageEndTexts.Count - registered);
+                pageEndTexts.RemoveRange(registered, endOfPage.Count);
                 BreakPage(100);
-                Evaluate(band, copy);
+                pageEndTexts.AddRange(endOfPage);
                 inLine = false;
                 top = currentY;
             }
@@ -487,20 +496,30 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Makes the rendered copy of a component: BeforePrint is raised on it, then its values are evaluated.
+        /// Makes the rendered copy of a component: its values are evaluated, then BeforePrint is raised on it, so that
+        /// what a handler changes (the text, colors, sizes, the enabled state) stays.
         /// </summary>
         private StiComponent CreateCopy(StiComponent comp)
         {
             var copy = (StiComponent)(comp is StiContainer cont ? cont.Clone(true, true) : comp.Clone(true));
-            InvokeBeforePrint(copy);
             Evaluate(comp, copy);
+            InvokeBeforePrint(copy);
             return copy;
         }
 
+        /// <summary>
+        /// Raises BeforePrint on the copy and its components; a text whose handler gave it another text shows that text.
+        /// The bands rendered into a sub-report had theirs raised when they were made.
+        /// </summary>
         private static void InvokeBeforePrint(StiComponent copy)
         {
+            var text = copy as StiSimpleText;
+            var value = text?.Text?.Value;
             copy.InvokeBeforePrint(copy, EventArgs.Empty);
-            if (copy is StiContainer cont)
+            if (text != null && text.Text?.Value != value)
+                text.TextValue = text.Text?.Value;
+
+            if (copy is StiContainer cont && !(copy is StiSubReport))
             {
                 foreach (StiComponent comp in cont.Components)
                     InvokeBeforePrint(comp);

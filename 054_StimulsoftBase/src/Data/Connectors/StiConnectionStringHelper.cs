@@ -3,9 +3,9 @@ using System.Linq;
 
 namespace Stimulsoft.Base.Data.Connectors
 {
-    public static class StiConnectionStringHelper
+    internal static class StiConnectionStringHelper
     {
-        public static string GetConnectionStringKey(string connectionString, string key, char[] separator = null)
+        internal static string GetConnectionStringKey(string connectionString, string key, char[] separator = null)
         {
             // Returns null for a missing key as well as for an empty string.
             if (string.IsNullOrWhiteSpace(connectionString)) return null;

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using MySqlConnector;
 using Npgsql;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
@@ -9,13 +10,16 @@ using Xunit;
 namespace Stimulsoft.Report.Tests
 {
     /// <summary>
-    /// Needs the PostgreSQL server that .ci/run starts on this machine (role and database "sti"),
-    /// or another one named by STI_TEST_POSTGRES.
+    /// Needs the PostgreSQL and MariaDB servers that .ci/run starts on this machine (user and database "sti"),
+    /// or others named by STI_TEST_POSTGRES and STI_TEST_MARIADB.
     /// </summary>
     public class SqlTests
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("STI_TEST_POSTGRES")
             ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
+
+        private static readonly string MariaDbConnectionString = Environment.GetEnvironmentVariable("STI_TEST_MARIADB")
+            ?? "Server=127.0.0.1;Port=3306;User ID=sti;Password=sti;Database=sti";
 
         [Fact]
         public void SqlSourceReadsRowsWithAParameter()
@@ -82,6 +86,37 @@ namespace Stimulsoft.Report.Tests
 
             Assert.Equal(new[] { "title", "total" }, columns.Cast<StiDataColumn>().Select(c => c.Name));
             Assert.Equal(typeof(decimal), columns["total"].Type);
+        }
+
+        [Fact]
+        public void MariaDbSqlSourceReadsRowsWithAParameterAndTheSchemaListsTheTable()
+        {
+            using (var connection = new MySqlConnection(MariaDbConnectionString))
+            {
+                connection.Open();
+                using (var command = new MySqlCommand(
+                    "drop table if exists sti_maria_orders; create table sti_maria_orders (id int primary key, amount decimal(10,2)); " +
+                    "insert into sti_maria_orders values (1, 10), (2, 20), (3, 30);", connection))
+                    command.ExecuteNonQuery();
+            }
+
+            var report = new StiReport();
+            var database = new StiMySqlDatabase("Shop", MariaDbConnectionString);
+            report.Dictionary.Databases.Add(database);
+
+            var table = database.GetDatabaseInformation(report).Tables.Single(t => t.TableName == "sti_maria_orders");
+            Assert.Equal(new[] { "id", "amount" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+
+            var source = new StiSqlSource("Shop", "Orders", "Orders", "select id, amount from sti_maria_orders where amount > @min order by id");
+            source.Parameters.Add(new StiDataParameter("min", "", 0, 0) { ParameterValue = 15 });
+            report.Dictionary.DataSources.Add(source);
+
+            report.Dictionary.Connect();
+
+            Assert.Equal(2, source.Count);
+            source.First();
+            Assert.Equal(2, Convert.ToInt32(source["id"]));
+            Assert.Equal(20m, source["amount"]);
         }
 
         [Fact]

@@ -259,5 +259,26 @@ namespace Stimulsoft.Report.Tests
 
             Assert.Equal("Bold red", StiTextRenderer.GetPlainTextFromHtmlTags(html));
         }
+
+        [Fact]
+        public void RichTextPaintsItsRtfRunsAndBorder()
+        {
+            const string rtf = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0\fs48 Plain {\b\cf1 Red}\par}";
+            var richText = new StiRichText(new RectangleD(20, 20, 300, 60), rtf)
+            {
+                Border = new StiBorder(StiBorderSides.All, Color.Blue, 2, StiPenStyle.Solid)
+            };
+
+            Point o;
+            using (var bmp = PaintPage(out o, richText))
+            {
+                // "Plain" stands at the left in the default black, the bold red word after it.
+                Func<Color, bool> red = c => Near(c, Color.Red) && c.G < 60 && c.B < 60;
+                Assert.True(Count(bmp, new Rectangle(o.X + 22, o.Y + 22, 50, 50), IsDark) > 50, "plain run");
+                Assert.Equal(0, Count(bmp, new Rectangle(o.X + 22, o.Y + 22, 50, 50), red));
+                Assert.True(Count(bmp, new Rectangle(o.X + 90, o.Y + 22, 100, 50), red) > 50, "red run");
+                Assert.True(Count(bmp, Spot(o, 170, 20), c => Near(c, Color.Blue)) > 0, "border");
+            }
+        }
     }
 }

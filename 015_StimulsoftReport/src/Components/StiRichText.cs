@@ -6,6 +6,7 @@ using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
 
 namespace Stimulsoft.Report.Components
@@ -13,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// Describes the component which shows a text in the RTF format.
     /// </summary>
+    [StiGdiPainter(typeof(StiRichTextGdiPainter))]
     public class StiRichText :
         StiSimpleText,
         IStiBorder,

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -11,7 +12,8 @@ namespace Stimulsoft.Base.Drawing
     /// <summary>
     /// Lays out text, with its html formatting tags where they are allowed, into lines and into runs
     /// of one font and one color that the output then draws.
-    /// Tags: b/strong, i/em, u, s/strike, sub, sup, font (color, face, size in points), br, p;
+    /// Tags: b/strong, i/em, u, s/strike, sub, sup, font (color, face, size in points), br, p, span, div;
+    /// the style attribute of a tag: color, font-family, font-size (pt, px), font-weight, font-style, text-decoration;
     /// entities: &amp;nbsp; &amp;lt; &amp;gt; &amp;amp; &amp;quot; &amp;apos; and &amp;#NN;. Other tags are left out.
     /// </summary>
     public static class StiTextRenderer
@@ -349,7 +351,8 @@ namespace Stimulsoft.Base.Drawing
                 Style = font?.Style ?? FontStyle.Regular,
                 Color = textColor
             });
-            var stack = new Stack<int>();
+            // The open tags with the state before each: a closing tag ends the tags opened after its own too.
+            var stack = new Stack<KeyValuePair<string, int>>();
             var stateIndex = 0;
 
             for (var index = 0; index < text.Length; index++)
@@ -370,14 +373,22 @@ namespace Stimulsoft.Base.Drawing
                         if (tagName == "br" || (tagName == "p" && name[0] != '/' && chars.Count > 0 && chars[chars.Count - 1].Char != '\n'))
                             chars.Add(new StiChar { Char = '\n', State = stateIndex });
 
-                        else if (name[0] == '/')
+                        if (name[0] == '/')
                         {
-                            if (stack.Count > 0 && IsStyleTag(tagName))
-                                stateIndex = stack.Pop();
+                            if (IsStyleTag(tagName) && stack.Any(frame => frame.Key == tagName))
+                            {
+                                KeyValuePair<string, int> frame;
+                                do
+                                {
+                                    frame = stack.Pop();
+                                    stateIndex = frame.Value;
+                                }
+                                while (frame.Key != tagName);
+                            }
                         }
                         else if (IsStyleTag(tagName))
                         {
-                            stack.Push(stateIndex);
+                            stack.Push(new KeyValuePair<string, int>(tagName, stateIndex));
                             tagStates.Add(ApplyTag(tagStates[stateIndex].Clone(), tagName, name));
                             stateIndex = tagStates.Count - 1;
                         }
@@ -407,6 +418,7 @@ namespace Stimulsoft.Base.Drawing
             switch (tagName)
             {
                 case "b": case "strong": case "i": case "em": case "u": case "s": case "strike": case "sub": case "sup": case "font":
+                case "span": case "div": case "p":
                     return true;
 
                 default:
@@ -424,37 +436,94 @@ namespace Stimulsoft.Base.Drawing
                 case "s": case "strike": state.Style |= FontStyle.Strikeout; break;
                 case "sub": state.Script = -1; break;
                 case "sup": state.Script = 1; break;
+            }
 
-                case "font":
-                    foreach (Match match in attributeRegex.Matches(tag))
-                    {
-                        var value = match.Groups[2].Success ? match.Groups[2].Value : match.Groups[3].Success ? match.Groups[3].Value : match.Groups[4].Value;
-                        switch (match.Groups[1].Value.ToLowerInvariant())
-                        {
-                            case "color":
-                                try
-                                {
-                                    state.Color = ColorTranslator.FromHtml(value);
-                                }
-                                catch (Exception)
-                                {
-                                    // A color that is no html color leaves the color as it was.
-                                }
-                                break;
+            foreach (Match match in attributeRegex.Matches(tag))
+            {
+                var value = match.Groups[2].Success ? match.Groups[2].Value : match.Groups[3].Success ? match.Groups[3].Value : match.Groups[4].Value;
+                var attribute = match.Groups[1].Value.ToLowerInvariant();
+                if (attribute == "style")
+                {
+                    ApplyStyle(state, value);
+                    continue;
+                }
+                if (tagName != "font")
+                    continue;
 
-                            case "face":
-                                state.Face = value;
-                                break;
+                switch (attribute)
+                {
+                    case "color":
+                        ApplyColor(state, value);
+                        break;
 
-                            case "size":
-                                if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var size) && size > 0)
-                                    state.Size = size;
-                                break;
-                        }
-                    }
-                    break;
+                    case "face":
+                        state.Face = value;
+                        break;
+
+                    case "size":
+                        if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var size) && size > 0)
+                            state.Size = size;
+                        break;
+                }
             }
             return state;
+        }
+
+        /// <summary>
+        /// Applies the css properties of a style attribute that the text can show; the others are left out.
+        /// </summary>
+        private static void ApplyStyle(StiTagState state, string style)
+        {
+            foreach (var declaration in style.Replace("&quot;", "\"").Split(';'))
+            {
+                var colon = declaration.IndexOf(':');
+                if (colon < 0)
+                    continue;
+
+                var value = declaration.Substring(colon + 1).Trim().ToLowerInvariant();
+                switch (declaration.Substring(0, colon).Trim().ToLowerInvariant())
+                {
+                    case "color":
+                        ApplyColor(state, value);
+                        break;
+
+                    case "font-family":
+                        state.Face = declaration.Substring(colon + 1).Split(',')[0].Trim(' ', '"', '\'');
+                        break;
+
+                    case "font-size":
+                        var px = value.EndsWith("px");
+                        if ((px || value.EndsWith("pt")) && float.TryParse(value.Substring(0, value.Length - 2), NumberStyles.Float, CultureInfo.InvariantCulture, out var size) && size > 0)
+                            state.Size = px ? size * 0.75f : size;
+                        break;
+
+                    case "font-weight":
+                        var bold = value == "bold" || value == "bolder" || (int.TryParse(value, out var weight) && weight >= 600);
+                        state.Style = bold ? state.Style | FontStyle.Bold : state.Style & ~FontStyle.Bold;
+                        break;
+
+                    case "font-style":
+                        state.Style = value == "italic" || value == "oblique" ? state.Style | FontStyle.Italic : state.Style & ~FontStyle.Italic;
+                        break;
+
+                    case "text-decoration":
+                        if (value.Contains("underline")) state.Style |= FontStyle.Underline;
+                        if (value.Contains("line-through")) state.Style |= FontStyle.Strikeout;
+                        break;
+                }
+            }
+        }
+
+        private static void ApplyColor(StiTagState state, string value)
+        {
+            try
+            {
+                state.Color = ColorTranslator.FromHtml(value);
+            }
+            catch (Exception)
+            {
+                // A color that is no html color leaves the color as it was.
+            }
         }
 
         private static char? DecodeEntity(string name)

@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Tests
 
             var groupHeader = new StiGroupHeaderBand(new RectangleD(0, 0, 10, 1));
             groupHeader.Condition = new StiGroupConditionExpression("{Orders.Category}");
-            groupHeader.Components.Add(Text("Group {Orders.Category}"));
+            groupHeader.Components.Add(Text("Group {Orders.Category} p{PageNumber}"));
             page.Components.Add(groupHeader);
 
             var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
@@ -89,16 +89,16 @@ namespace Stimulsoft.Report.Tests
             page.Components.Add(pageFooter);
 
             // 10 high, 1 for the page header and 1 for the page footer: groups A and B (4 bands each) fill the
-            // first page, group C and the footer go to the second page.
+            // first page, group C and the footer go to the second page (the header of C shows the page it moved to).
             report.Render();
 
             Assert.True(report.IsRendered);
             Assert.Equal(2, report.RenderedPages.Count);
             Assert.Equal(
-                new[] { "Orders list", "Group A", "x", "y", "End A", "Group B", "z", "w", "End B", "Page 1 of 2" },
+                new[] { "Orders list", "Group A p1", "x", "y", "End A", "Group B p1", "z", "w", "End B", "Page 1 of 2" },
                 Texts(report.RenderedPages[0]));
             Assert.Equal(
-                new[] { "Orders list", "Group C", "v", "End C", "Total 150", "Page 2 of 2" },
+                new[] { "Orders list", "Group C p2", "v", "End C", "Total 150", "Page 2 of 2" },
                 Texts(report.RenderedPages[1]));
 
             // The template keeps its expressions.

@@ -448,13 +448,15 @@ namespace Stimulsoft.Report.Engine
                     inLine = false;
             }
 
-            // The copy moves to the new page as it was evaluated; its texts processed at the end of the page go with it.
+            // The copy moves to the new page as it was evaluated, but for its texts that show the page (its number,
+            // page totals); its texts processed at the end of the page go with it.
             if (top + copy.Height > freeBottom && top > firstFreeY)
             {
                 var endOfPage = pageEndTexts.GetRange(registered, pageEndTexts.Count - registered);
                 pageEndTexts.RemoveRange(registered, endOfPage.Count);
                 BreakPage(100);
                 pageEndTexts.AddRange(endOfPage);
+                EvaluatePageTexts(band, copy);
                 inLine = false;
                 top = currentY;
             }
@@ -681,6 +683,22 @@ namespace Stimulsoft.Report.Engine
                 currentY = outer[0];
                 freeBottom = outer[1];
                 firstFreeY = outer[2];
+            }
+        }
+
+        /// <summary>
+        /// Evaluates again the texts of a copy that moved to a new page and show the page: its number or a page total.
+        /// </summary>
+        private void EvaluatePageTexts(StiComponent template, StiComponent copy)
+        {
+            if (template is StiSimpleText text && copy is StiSimpleText textCopy &&
+                (text.Text?.Value?.Contains("Page") == true || text is StiText total && HasPageTotal(total)))
+                EvaluateText(text, textCopy);
+
+            if (template is StiContainer cont && copy is StiContainer contCopy && !(template is StiSubReport))
+            {
+                for (var index = 0; index < cont.Components.Count && index < contCopy.Components.Count; index++)
+                    EvaluatePageTexts(cont.Components[index], contCopy.Components[index]);
             }
         }
 

@@ -188,9 +188,11 @@ namespace Stimulsoft.Report.Tests
         [Fact]
         public void VirtualSourceFiltersAndSortsItsSource()
         {
+            // A base source whose name is no identifier: its columns are read from it, not through the parser.
             var report = MakeOrdersReport();
-            var big = new StiVirtualSource("Orders", "BigOrders") { Sort = new[] { "DESC", "Amount" } };
-            big.Filters.Add(new StiFilter(StiFilterItem.Value, "Orders.Amount", StiFilterCondition.GreaterThan, "8", "", StiFilterDataType.Numeric, ""));
+            report.Dictionary.DataSources["Orders"].Name = "Order Lines";
+            var big = new StiVirtualSource("Order Lines", "BigOrders") { Sort = new[] { "DESC", "Amount" } };
+            big.Filters.Add(new StiFilter(StiFilterItem.Value, "Order Lines.Amount", StiFilterCondition.GreaterThan, "8", "", StiFilterDataType.Numeric, ""));
             report.Dictionary.DataSources.Add(big);
             report.Dictionary.Connect();
 

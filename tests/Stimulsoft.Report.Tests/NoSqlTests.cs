@@ -71,9 +71,10 @@ namespace Stimulsoft.Report.Tests
 
             var message = database.GetDataAdapter().TestConnection(database.ConnectionString);
 
-            // A failure is reported by its reason in place of the success text.
+            // A failure is reported by its reason in place of the success text; the adapter assembly was found by name.
             Assert.False(string.IsNullOrEmpty(message));
             Assert.NotEqual(StiLocalization.Get("DesignerFx", "ConnectionSuccessfull"), message);
+            Assert.DoesNotContain("assembly is not found", message);
         }
     }
 }

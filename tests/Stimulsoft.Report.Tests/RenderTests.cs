@@ -257,12 +257,17 @@ namespace Stimulsoft.Report.Tests
             amount.Conditions.Add(new StiCondition { Item = StiFilterItem.Expression, Expression = "Orders.Name == \"x\"", Enabled = false });
             amount.Conditions.Add(new StiCondition { Item = StiFilterItem.Expression, Expression = "Orders.Name == \"z\"", CanAssignExpression = true, AssignExpression = "{Orders.Amount * 2}" });
 
+            // A handler that gives its row another expression: it is evaluated and formatted.
             var printed = 0;
-            amount.BeforePrint += (sender, e) => printed++;
+            amount.BeforePrint += (sender, e) =>
+            {
+                printed++;
+                if (((StiText)sender).TextValue == "50.00") ((StiText)sender).Text = new StiExpression("{Orders.Amount + 5}");
+            };
             report.Render();
 
             Assert.Equal(new[] { "Top 60", "20.00", "60.00", "Page 60" }, Texts(report.RenderedPages[0]));
-            Assert.Equal(new[] { "Top 90", "40.00", "50.00", "Page 90" }, Texts(report.RenderedPages[1]));
+            Assert.Equal(new[] { "Top 90", "40.00", "55.00", "Page 90" }, Texts(report.RenderedPages[1]));
             var bands = report.RenderedPages[1].Components.Cast<StiContainer>().ToList();
             Assert.Equal(Color.Blue, ((StiSolidBrush)((StiText)bands[1].Components[0]).TextBrush).Color);
             Assert.Equal("y", ((StiContainer)report.RenderedPages[0].Components[2]).Components[0].BookmarkValue);

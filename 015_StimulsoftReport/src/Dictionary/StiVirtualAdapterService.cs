@@ -71,7 +71,7 @@ namespace Stimulsoft.Report.Dictionary
             for (var index = 0; index < baseSource.Count; index++)
             {
                 baseSource.Position = index;
-                if (StiDataFilterHelper.IsTrue(virtualSource.Filters, virtualSource.FilterMode, baseSource.Name, e => Evaluate(report, e)))
+                if (StiDataFilterHelper.IsTrue(virtualSource.Filters, virtualSource.FilterMode, baseSource.Name, e => Evaluate(report, baseSource, e)))
                     indexes.Add(index);
             }
 
@@ -82,7 +82,7 @@ namespace Stimulsoft.Report.Dictionary
                 Func<int, object> key = index =>
                 {
                     baseSource.Position = index;
-                    return StiParser.ParseTextValue(report, new StiExpression(sort.Key));
+                    return Evaluate(report, baseSource, sort.Key.Substring(1, sort.Key.Length - 2));
                 };
                 var descending = sort.Value;
                 if (ordered == null)
@@ -169,8 +169,16 @@ namespace Stimulsoft.Report.Dictionary
             }
         }
 
-        private static object Evaluate(StiReport report, string expression)
+        /// <summary>
+        /// Evaluates an expression for the current row of the base source; a column of the base source is read from it
+        /// directly, so that names which are no identifiers ("Unit Price") are read too.
+        /// </summary>
+        private static object Evaluate(StiReport report, StiDataSource baseSource, string expression)
         {
+            var prefix = baseSource.Name + ".";
+            if (expression.StartsWith(prefix) && baseSource.Columns[expression.Substring(prefix.Length)] != null)
+                return baseSource.GetData(expression.Substring(prefix.Length));
+
             return StiParser.ParseTextValue(report, new StiExpression("{" + expression + "}"));
         }
         #endregion

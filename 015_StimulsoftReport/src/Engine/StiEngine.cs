@@ -505,27 +505,37 @@ namespace Stimulsoft.Report.Engine
         {
             var copy = (StiComponent)(comp is StiContainer cont ? cont.Clone(true, true) : comp.Clone(true));
             Evaluate(comp, copy);
-            InvokeBeforePrint(copy);
+            if (InvokeBeforePrint(copy) && copy is StiContainer contCopy)
+                Grow(contCopy);
             return copy;
         }
 
         /// <summary>
-        /// Raises BeforePrint on the copy and its components; a text whose handler gave it another text shows that text.
+        /// Raises BeforePrint on the copy and its components; a text whose handler gave it another text shows that text,
+        /// evaluated and formatted. Returns whether a handler gave a text another text (the container grows again).
         /// The bands rendered into a sub-report had theirs raised when they were made.
         /// </summary>
-        private static void InvokeBeforePrint(StiComponent copy)
+        private static bool InvokeBeforePrint(StiComponent copy)
         {
             var text = copy as StiSimpleText;
             var value = text?.Text?.Value;
             copy.InvokeBeforePrint(copy, EventArgs.Empty);
-            if (text != null && text.Text?.Value != value)
-                text.TextValue = text.Text?.Value;
+
+            var changed = text != null && text.Text?.Value != value;
+            if (changed)
+            {
+                var newValue = StiParser.ParseTextValue(text.Text?.Value, text);
+                if (text is StiText formatted) formatted.SetText(formatted, newValue, true, null, false);
+                else text.SetText(newValue);
+                text.Text = new StiExpression(text.TextValue ?? string.Empty);
+            }
 
             if (copy is StiContainer cont && !(copy is StiSubReport))
             {
                 foreach (StiComponent comp in cont.Components)
-                    InvokeBeforePrint(comp);
+                    changed |= InvokeBeforePrint(comp);
             }
+            return changed;
         }
 
         private static void InvokeAfterPrint(StiComponent copy)
@@ -692,7 +702,7 @@ namespace Stimulsoft.Report.Engine
         private void EvaluatePageTexts(StiComponent template, StiComponent copy)
         {
             if (template is StiSimpleText text && copy is StiSimpleText textCopy &&
-                (text.Text?.Value?.Contains("Page") == true || text is StiText total && HasPageTotal(total)))
+                (ShowsPage(text.Text?.Value) || text is StiText total && HasPageTotal(total)))
                 EvaluateText(text, textCopy);
 
             if (template is StiContainer cont && copy is StiContainer contCopy && !(template is StiSubReport))
@@ -700,6 +710,14 @@ namespace Stimulsoft.Report.Engine
                 for (var index = 0; index < cont.Components.Count && index < contCopy.Components.Count; index++)
                     EvaluatePageTexts(cont.Components[index], contCopy.Components[index]);
             }
+        }
+
+        /// <summary>
+        /// Whether an expression of the text (in braces) names the number of the page.
+        /// </summary>
+        private static bool ShowsPage(string text)
+        {
+            return text != null && System.Text.RegularExpressions.Regex.IsMatch(text, @"\{[^}]*\bPageNumber\b");
         }
 
         /// <summary>

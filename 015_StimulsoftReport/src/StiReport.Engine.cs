@@ -23,6 +23,20 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public int TotalPageCount { get; set; }
+
+        /// <summary>
+        /// Gets or sets the number of the page being rendered, counted across the whole report: PageNumber starts
+        /// again on a page that resets the page numbers, this one does not.
+        /// </summary>
+        [Browsable(false)]
+        public int PageNumberThrough { get; set; } = 1;
+
+        /// <summary>
+        /// Gets or sets the number of rendered pages of the whole report; TotalPageCount counts the pages of the
+        /// numbering (see PageNumber) of the page being rendered.
+        /// </summary>
+        [Browsable(false)]
+        public int TotalPageCountThrough { get; set; }
         #endregion
 
         #region Methods.Render

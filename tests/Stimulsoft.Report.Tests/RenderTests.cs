@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
@@ -69,11 +71,11 @@ namespace Stimulsoft.Report.Tests
 
             var groupHeader = new StiGroupHeaderBand(new RectangleD(0, 0, 10, 1));
             groupHeader.Condition = new StiGroupConditionExpression("{Orders.Category}");
-            groupHeader.Components.Add(Text("Group {Orders.Category} p{PageNumber}"));
+            groupHeader.Components.Add(Text("Group {Orders.Category} p{PageNumber} {IsFirstPage}"));
             page.Components.Add(groupHeader);
 
             var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
-            dataBand.Components.Add(Text("{Orders.Name}"));
+            dataBand.Components.Add(Text("{Orders.Name} {GroupLine} {LineRoman}"));
             page.Components.Add(dataBand);
 
             var groupFooter = new StiGroupFooterBand(new RectangleD(0, 0, 10, 1));
@@ -85,24 +87,36 @@ namespace Stimulsoft.Report.Tests
             page.Components.Add(footer);
 
             var pageFooter = new StiPageFooterBand(new RectangleD(0, 0, 10, 1));
-            pageFooter.Components.Add(Text("Page {PageNumber} of {TotalPageCount}"));
+            pageFooter.Components.Add(Text("{PageNofM}"));
             page.Components.Add(pageFooter);
 
             // 10 high, 1 for the page header and 1 for the page footer: groups A and B (4 bands each) fill the
             // first page, group C and the footer go to the second page (the header of C shows the page it moved to).
-            report.Render();
+            var language = new StiLocalizationManager();
+            language.Add("Report", "PageNofM", "Page {0} of {1}");
+            var stream = new MemoryStream();
+            language.Save(stream);
+            StiLocalization.Load(new MemoryStream(stream.ToArray()));
+            try
+            {
+                report.Render();
+            }
+            finally
+            {
+                StiLocalization.LoadDefaultLocalization();
+            }
 
             Assert.True(report.IsRendered);
             Assert.Equal(2, report.RenderedPages.Count);
             Assert.Equal(
-                new[] { "Orders list", "Group A p1", "x", "y", "End A", "Group B p1", "z", "w", "End B", "Page 1 of 2" },
+                new[] { "Orders list", "Group A p1 True", "x 1 I", "y 2 II", "End A", "Group B p1 True", "z 1 III", "w 2 IV", "End B", "Page 1 of 2" },
                 Texts(report.RenderedPages[0]));
             Assert.Equal(
-                new[] { "Orders list", "Group C p2", "v", "End C", "Total 150", "Page 2 of 2" },
+                new[] { "Orders list", "Group C p2 False", "v 1 V", "End C", "Total 150", "Page 2 of 2" },
                 Texts(report.RenderedPages[1]));
 
             // The template keeps its expressions.
-            Assert.Equal("{Orders.Name}", ((StiText)dataBand.Components[0]).Text.Value);
+            Assert.Equal("{Orders.Name} {GroupLine} {LineRoman}", ((StiText)dataBand.Components[0]).Text.Value);
         }
 
         [Fact]

@@ -27,6 +27,11 @@ namespace Stimulsoft.Report.Engine
         /// Totals registered for interpretation mode; null until the first one is registered.
         /// </summary>
         public StiAggregatesRegistry AggregatesRegistry { get; set; }
+
+        /// <summary>
+        /// The number (from 1) of the column in which the row of a data band with columns is placed; 1 for other bands.
+        /// </summary>
+        public int Column { get; private set; } = 1;
         #endregion
 
         #region Fields
@@ -45,6 +50,9 @@ namespace Stimulsoft.Report.Engine
         private int rowInColumn;
         private double columnTop;
         private readonly Dictionary<StiGroupHeaderBand, int[]> groupRows = new Dictionary<StiGroupHeaderBand, int[]>();
+        private readonly Dictionary<StiDataBand, int> groupFirstRows = new Dictionary<StiDataBand, int>();
+        private readonly List<int> pageCounts = new List<int>();
+        private int[] lastPageCounts = new int[0];
         private readonly Dictionary<StiDataBand, int[]> pageRows = new Dictionary<StiDataBand, int[]>();
         private readonly List<StiBand> repeatedHeaders = new List<StiBand>();
         private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> pageEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
@@ -67,6 +75,16 @@ namespace Stimulsoft.Report.Engine
             firstRow = rows[0];
             lastRow = rows[1];
             return true;
+        }
+
+        /// <summary>
+        /// The number (from 1) of the current row of the data band within its innermost group; for a band without
+        /// groups, its row number.
+        /// </summary>
+        public int GetGroupLine(StiDataBand dataBand)
+        {
+            groupFirstRows.TryGetValue(dataBand, out var firstRow);
+            return dataBand.Position - firstRow + 1;
         }
 
         /// <summary>
@@ -93,17 +111,20 @@ namespace Stimulsoft.Report.Engine
             Report.InvokeBeginRender();
             RegisterTotals();
 
-            Report.TotalPageCount = 0;
+            Report.TotalPageCount = Report.TotalPageCountThrough = 0;
+            lastPageCounts = new int[0];
             RenderPages();
 
-            // A text that shows the number of pages needs a second pass, which knows that number.
+            // A text that shows the number of pages (or whether its page is the last) needs a second pass, which knows
+            // that number: the pages of the whole report and of each numbering of the first pass.
             if (UsesTotalPageCount())
             {
-                Report.TotalPageCount = Report.RenderedPages.Count;
+                lastPageCounts = pageCounts.ToArray();
+                Report.TotalPageCountThrough = Report.RenderedPages.Count;
                 RenderPages();
             }
 
-            Report.TotalPageCount = Report.RenderedPages.Count;
+            Report.TotalPageCount = Report.TotalPageCountThrough = Report.RenderedPages.Count;
             foreach (var pair in reportEndTexts)
                 EvaluateText(pair.Key, pair.Value);
 
@@ -137,7 +158,8 @@ namespace Stimulsoft.Report.Engine
         private void RenderPages()
         {
             Report.RenderedPages.Clear();
-            Report.PageNumber = 1;
+            Report.PageNumber = 0;
+            pageCounts.Clear();
             printedBands.Clear();
             reportEndTexts.Clear();
 
@@ -159,7 +181,7 @@ namespace Stimulsoft.Report.Engine
 
         private static bool UsesTotalPageCount(StiComponent comp)
         {
-            if (comp is StiSimpleText text && text.Text?.Value != null && text.Text.Value.Contains("TotalPageCount"))
+            if (comp is StiSimpleText text && text.Text?.Value != null && Regex.IsMatch(text.Text.Value, "TotalPageCount|IsLastPage|PageNofM"))
                 return true;
 
             if (comp is StiContainer cont)
@@ -186,6 +208,7 @@ namespace Stimulsoft.Report.Engine
 
             page.InvokeBeginRender();
             titleBeforeHeader = page.TitleBeforeHeader;
+            if (page.ResetPageNumber) Report.PageNumber = 0;
             NewPage();
             RenderContainer(page);
             FinishPage();
@@ -303,6 +326,7 @@ namespace Stimulsoft.Report.Engine
                         RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], row - 1);
                 }
                 dataBand.Position = row;
+                if (changed < groupHeaders.Count) groupFirstRows[dataBand] = row;
 
                 for (var level = changed; level < groupHeaders.Count; level++)
                 {
@@ -412,6 +436,9 @@ namespace Stimulsoft.Report.Engine
                 BreakPage(dynamicBand.BreakIfLessThan);
             pendingBreak = null;
 
+            // The texts of a band with columns are evaluated again once their column is known.
+            Column = 1;
+
             // A band that its BeforePrint or a condition disabled takes no place.
             var registered = pageEndTexts.Count;
             var copy = (StiBand)CreateCopy(band);
@@ -456,7 +483,7 @@ namespace Stimulsoft.Report.Engine
                 pageEndTexts.RemoveRange(registered, endOfPage.Count);
                 BreakPage(100);
                 pageEndTexts.AddRange(endOfPage);
-                EvaluatePageTexts(band, copy);
+                EvaluateTexts(band, copy, t => Shows(t.Text?.Value, PageVariables) || t is StiText total && HasPageTotal(total));
                 inLine = false;
                 top = currentY;
             }
@@ -471,6 +498,8 @@ namespace Stimulsoft.Report.Engine
                 }
                 copy.Width = dataBand.GetColumnWidth();
                 copy.Left = dataBand.Left + (dataBand.RightToLeft ? columns - 1 - column : column) * (copy.Width + dataBand.ColumnGaps);
+                Column = column + 1;
+                EvaluateTexts(band, copy, t => Shows(t.Text?.Value, "Column"));
                 if (!down) column++;
                 rowInColumn++;
                 lastColumnBand = band;
@@ -493,7 +522,6 @@ namespace Stimulsoft.Report.Engine
             if (currentY <= firstFreeY || freeBottom == double.MaxValue || freeBottom - currentY >= (freeBottom - firstFreeY) * ifLessThan / 100) return;
 
             FinishPage();
-            Report.PageNumber++;
             NewPage();
         }
 
@@ -697,27 +725,32 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Evaluates again the texts of a copy that moved to a new page and show the page: its number or a page total.
+        /// Evaluates again the texts of a copy that show what changed since it was made: the page it moved to (its
+        /// number or a page total), the column it is placed in.
         /// </summary>
-        private void EvaluatePageTexts(StiComponent template, StiComponent copy)
+        private void EvaluateTexts(StiComponent template, StiComponent copy, Func<StiSimpleText, bool> shows)
         {
-            if (template is StiSimpleText text && copy is StiSimpleText textCopy &&
-                (ShowsPage(text.Text?.Value) || text is StiText total && HasPageTotal(total)))
+            if (template is StiSimpleText text && copy is StiSimpleText textCopy && shows(text))
                 EvaluateText(text, textCopy);
 
             if (template is StiContainer cont && copy is StiContainer contCopy && !(template is StiSubReport))
             {
                 for (var index = 0; index < cont.Components.Count && index < contCopy.Components.Count; index++)
-                    EvaluatePageTexts(cont.Components[index], contCopy.Components[index]);
+                    EvaluateTexts(cont.Components[index], contCopy.Components[index], shows);
             }
         }
 
         /// <summary>
-        /// Whether an expression of the text (in braces) names the number of the page.
+        /// The system variables that tell of the page.
         /// </summary>
-        private static bool ShowsPage(string text)
+        private const string PageVariables = "PageNumber|PageNumberThrough|PageNofM|PageNofMThrough|IsFirstPage|IsFirstPageThrough|IsLastPage|IsLastPageThrough";
+
+        /// <summary>
+        /// Whether an expression of the text (in braces) names one of the names (separated by |).
+        /// </summary>
+        private static bool Shows(string text, string names)
         {
-            return text != null && System.Text.RegularExpressions.Regex.IsMatch(text, @"\{[^}]*\bPageNumber\b");
+            return text != null && Regex.IsMatch(text, @"\{[^}]*\b(" + names + @")\b");
         }
 
         /// <summary>
@@ -802,6 +835,14 @@ namespace Stimulsoft.Report.Engine
         {
             renderedPage = (StiPage)templatePage.Clone(true, false);
             Report.RenderedPages.Add(renderedPage);
+
+            // The page numbers count on (from 1 again after a page that resets them); the pages of each numbering are
+            // counted, and in the second pass the numbering of the page has the count of the first as its total.
+            Report.PageNumber++;
+            Report.PageNumberThrough = Report.RenderedPages.Count;
+            if (Report.PageNumber == 1) pageCounts.Add(0);
+            pageCounts[pageCounts.Count - 1]++;
+            if (pageCounts.Count <= lastPageCounts.Length) Report.TotalPageCount = lastPageCounts[pageCounts.Count - 1];
             templatePage.InvokeBeforePrint(renderedPage, EventArgs.Empty);
             pageRows.Clear();
 

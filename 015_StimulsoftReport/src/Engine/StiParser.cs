@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine.Aggregates;
@@ -53,8 +54,13 @@ namespace Stimulsoft.Report.Engine
         private static readonly string[] systemVariables =
         {
             "Line", "LineThrough", "Today", "Time", "PageNumber", "TotalPageCount", "ReportName", "ReportAlias",
-            "ReportAuthor", "ReportDescription", "ReportCreated", "ReportChanged"
+            "ReportAuthor", "ReportDescription", "ReportCreated", "ReportChanged", "Column", "GroupLine", "LineABC",
+            "LineRoman", "IsFirstPage", "IsFirstPageThrough", "IsLastPage", "IsLastPageThrough", "PageNofM",
+            "PageNofMThrough", "PageNumberThrough", "TotalPageCountThrough"
         };
+
+        private static readonly int[] romanValues = { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
+        private static readonly string[] romanDigits = { "M", "CM", "D", "CD", "C", "XC", "L", "XL", "X", "IX", "V", "IV", "I" };
         #endregion
 
         #region Token
@@ -1008,10 +1014,55 @@ namespace Stimulsoft.Report.Engine
 
                 case "Line":
                 case "LineThrough":
+                    return GetLine();
+
+                case "LineABC":
                     {
-                        var band = component != null ? StiAggregatesHelper.GetNearestDataBand(component) ?? component as StiDataBand : null;
-                        return band != null ? band.Position + 1 : 1;
+                        // 1 is A, 26 is Z, 27 is AA.
+                        var letters = string.Empty;
+                        for (var number = GetLine(); number > 0; number = (number - 1) / 26)
+                            letters = (char)('A' + (number - 1) % 26) + letters;
+                        return letters;
                     }
+
+                case "LineRoman":
+                    {
+                        var roman = new StringBuilder();
+                        var number = GetLine();
+                        for (var index = 0; index < romanValues.Length; index++)
+                        {
+                            for (; number >= romanValues[index]; number -= romanValues[index])
+                                roman.Append(romanDigits[index]);
+                        }
+                        return roman.ToString();
+                    }
+
+                case "GroupLine":
+                    {
+                        var band = GetLineBand();
+                        return band == null ? 1 : report?.Engine?.GetGroupLine(band) ?? band.Position + 1;
+                    }
+
+                case "Column":
+                    return report?.Engine?.Column ?? 1;
+
+                case "IsFirstPage":
+                    return report?.PageNumber == 1;
+
+                case "IsFirstPageThrough":
+                    return report?.PageNumberThrough == 1;
+
+                case "IsLastPage":
+                    return report != null && report.PageNumber == report.TotalPageCount;
+
+                case "IsLastPageThrough":
+                    return report != null && report.PageNumberThrough == report.TotalPageCountThrough;
+
+                case "PageNofM":
+                    return report == null ? null : GetPageNofM(report.PageNumber, report.TotalPageCount);
+
+                case "PageNofMThrough":
+                    return report == null ? null : GetPageNofM(report.PageNumberThrough, report.TotalPageCountThrough);
 
                 default:
                     {
@@ -1020,6 +1071,29 @@ namespace Stimulsoft.Report.Engine
                         return property?.GetValue(report, null);
                     }
             }
+        }
+
+        /// <summary>
+        /// The data band whose row the component shows: the nearest data band, or the component itself.
+        /// </summary>
+        private StiDataBand GetLineBand()
+        {
+            return component != null ? StiAggregatesHelper.GetNearestDataBand(component) ?? component as StiDataBand : null;
+        }
+
+        private int GetLine()
+        {
+            var band = GetLineBand();
+            return band != null ? band.Position + 1 : 1;
+        }
+
+        /// <summary>
+        /// The "Page {0} of {1}" text of the language; without a language the key.
+        /// </summary>
+        private static string GetPageNofM(int pageNumber, int totalPageCount)
+        {
+            var format = StiLocalization.Get("Report", "PageNofM");
+            return format.Contains("{0}") ? string.Format(format, pageNumber, totalPageCount) : format;
         }
 
         private object ExecuteFunction(StiAsmCommand command, object[] args)

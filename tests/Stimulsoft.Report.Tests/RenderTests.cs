@@ -163,6 +163,46 @@ namespace Stimulsoft.Report.Tests
 
 
         [Fact]
+        public void GroupHeadersGoToTheNextPageWithTheirFirstRowAndGroupsKeptTogetherMoveWhole()
+        {
+            var report = OrdersReport(out var page);
+            page.Margins.Top = 0;
+            page.Margins.Bottom = 0;
+
+            var header = new StiHeaderBand(new RectangleD(0, 0, 10, 1));
+            header.Components.Add(Text("Orders"));
+            page.Components.Add(header);
+
+            var groupHeader = new StiGroupHeaderBand(new RectangleD(0, 0, 10, 1));
+            groupHeader.Condition = new StiGroupConditionExpression("{Orders.Category}");
+            groupHeader.Components.Add(Text("Group {Orders.Category} p{PageNumber}"));
+            page.Components.Add(groupHeader);
+
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            dataBand.Components.Add(Text("{Orders.Name}"));
+            page.Components.Add(dataBand);
+
+            var groupFooter = new StiGroupFooterBand(new RectangleD(0, 0, 10, 1));
+            groupFooter.Components.Add(Text("End {Orders.Category}"));
+            page.Components.Add(groupFooter);
+
+            // 6 high: the headers of groups B and C would stand alone at the bottom of pages 1 and 2; each goes on with
+            // its first row (and shows its new page). 7 high, with KeepGroupTogether: group B (header and first row on
+            // page 1) and group C (without its footer on page 2) move whole. The header is printed on all pages.
+            foreach (var keepGroup in new[] { false, true })
+            {
+                page.PageHeight = keepGroup ? 7 : 6;
+                groupHeader.KeepGroupTogether = keepGroup;
+                report.Render();
+
+                Assert.Equal(3, report.RenderedPages.Count);
+                Assert.Equal(new[] { "Orders", "Group A p1", "x", "y", "End A" }, Texts(report.RenderedPages[0]));
+                Assert.Equal(new[] { "Orders", "Group B p2", "z", "w", "End B" }, Texts(report.RenderedPages[1]));
+                Assert.Equal(new[] { "Orders", "Group C p3", "v", "End C" }, Texts(report.RenderedPages[2]));
+            }
+        }
+
+        [Fact]
         public void DataIsFilteredAndSortedAndGroupHeadersTotalTheirGroup()
         {
             var report = OrdersReport(out var page);

@@ -59,6 +59,10 @@ namespace Stimulsoft.Report.Engine
         private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> reportEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
         private readonly HashSet<StiBand> printedBands = new HashSet<StiBand>();
         private readonly Dictionary<StiComponent, StiParserParameters> registeredTexts = new Dictionary<StiComponent, StiParserParameters>();
+        private readonly Dictionary<StiComponent, KeyValuePair<StiBand, int>> placedBands = new Dictionary<StiComponent, KeyValuePair<StiBand, int>>();
+        private StiComponent keepFirst;
+        private StiComponent keepWhole;
+        private StiComponent lastRowCopy;
         #endregion
 
         #region Methods
@@ -162,6 +166,8 @@ namespace Stimulsoft.Report.Engine
             pageCounts.Clear();
             printedBands.Clear();
             reportEndTexts.Clear();
+            placedBands.Clear();
+            keepFirst = keepWhole = lastRowCopy = null;
 
             foreach (StiPage page in Report.Pages)
             {
@@ -248,7 +254,12 @@ namespace Stimulsoft.Report.Engine
             foreach (StiComponent comp in container.Components)
             {
                 if (comp is StiReportSummaryBand summary)
+                {
+                    // A summary kept together with the data does not begin a page without the last row.
+                    if (summary.KeepReportSummaryTogether) keepFirst = lastRowCopy;
                     RenderBand(summary);
+                    keepFirst = null;
+                }
             }
         }
 
@@ -307,9 +318,25 @@ namespace Stimulsoft.Report.Engine
 
             dataBand.InvokeBeginRender();
             var repeatedCount = repeatedHeaders.Count;
+
+            // The bands kept together go to the next page with the band that does not fit (see PrintBand): a header with
+            // the first row, a group header with the first row of its group, the last row with the group footers and
+            // footers; with KeepGroupTogether the whole data of the band (headers, rows, footers), or the whole group.
+            var outerWhole = keepWhole;
+            var keepsWhole = dataBand.KeepGroupTogether && OnPage(keepWhole) == null;
+            var groupWhole = new StiComponent[groupHeaders.Count];
+            void StartWhole(StiComponent copy)
+            {
+                if (!keepsWhole || copy == null) return;
+                keepWhole = copy;
+                keepsWhole = false;
+            }
+
             foreach (var header in headers)
             {
-                RenderBand(header);
+                var copy = RenderBand(header);
+                StartWhole(copy);
+                if (header.KeepHeaderTogether && dataBand.KeepHeaderTogether && OnPage(keepFirst) == null) keepFirst = copy;
                 if (header.PrintOnAllPages) repeatedHeaders.Add(header);
             }
 
@@ -323,7 +350,10 @@ namespace Stimulsoft.Report.Engine
 
                     dataBand.Position = row - 1;
                     for (var level = groupHeaders.Count - 1; level >= changed; level--)
+                    {
                         RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], row - 1);
+                        if (groupWhole[level] != null) keepWhole = outerWhole;
+                    }
                 }
                 dataBand.Position = row;
                 if (changed < groupHeaders.Count) groupFirstRows[dataBand] = row;
@@ -340,7 +370,11 @@ namespace Stimulsoft.Report.Engine
                     groupRows[groupHeader] = new[] { row, lastRow };
 
                     groupHeader.InvokeBeginRender();
-                    RenderBand(groupHeader);
+                    var copy = RenderBand(groupHeader);
+                    StartWhole(copy);
+                    groupWhole[level] = groupHeader.KeepGroupTogether && OnPage(keepWhole) == null ? copy : null;
+                    if (groupWhole[level] != null) keepWhole = copy;
+                    if (groupHeader.KeepGroupHeaderTogether && OnPage(keepFirst) == null) keepFirst = copy;
                     if (groupHeader.PrintOnAllPages) repeatedHeaders.Add(groupHeader);
                 }
 
@@ -348,20 +382,33 @@ namespace Stimulsoft.Report.Engine
                     BreakPage(dataBand.StartNewPageIfLessThan);
 
                 dataBand.InvokeRendering();
-                RenderBand(dataBand);
+                // The row, with the headers kept with it, is kept with its details and the footers after it.
+                var rowCopy = RenderBand(dataBand);
+                StartWhole(rowCopy);
+                rowCopy = rowCopy == null ? null : OnPage(keepFirst) ?? rowCopy;
+                keepFirst = null;
+                lastRowCopy = rowCopy ?? lastRowCopy;
                 if (pageRows.TryGetValue(dataBand, out var rows)) rows[1] = row;
                 else pageRows[dataBand] = new[] { row, row };
 
-                RenderDetails(dataBand);
+                RenderDetails(dataBand, rowCopy);
             }
 
             dataBand.Position = keys.Count - 1;
             for (var level = groupHeaders.Count - 1; level >= 0; level--)
+            {
                 RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], keys.Count - 1);
+                if (groupWhole[level] != null) keepWhole = outerWhole;
+            }
 
             repeatedHeaders.RemoveRange(repeatedCount, repeatedHeaders.Count - repeatedCount);
             foreach (var footer in footers)
+            {
+                if (footer.KeepFooterTogether && dataBand.KeepFooterTogether) keepFirst = lastRowCopy;
                 RenderBand(footer);
+                keepFirst = null;
+            }
+            keepWhole = outerWhole;
 
             dataBand.InvokeEndRender();
             dataBand.IsEof = false;
@@ -377,27 +424,43 @@ namespace Stimulsoft.Report.Engine
 
             repeatedHeaders.Remove(groupHeader);
             if (groupFooter != null)
+            {
+                if (groupFooter.KeepGroupFooterTogether) keepFirst = lastRowCopy;
                 RenderBand(groupFooter);
+                keepFirst = null;
+            }
 
             groupHeader.InvokeEndRender();
             groupRows.Remove(groupHeader);
         }
 
         /// <summary>
-        /// Renders the data bands whose master is the given band, for its current row.
+        /// Renders the data bands whose master is the given band, for its current row (placed as the given copy). As
+        /// KeepDetails asks, the row stays on one page with the first row of its first detail (KeepFirstDetailTogether),
+        /// of each detail (KeepFirstRowTogether) or with all its details (KeepDetailsTogether, when they fit on a page).
         /// </summary>
-        private void RenderDetails(StiDataBand master)
+        private void RenderDetails(StiDataBand master, StiComponent rowCopy)
         {
+            var outerWhole = keepWhole;
+            if (master.KeepDetails == StiKeepDetails.KeepDetailsTogether && OnPage(keepWhole) == null) keepWhole = rowCopy;
+
+            var first = true;
             foreach (StiComponent comp in master.Parent.Components)
             {
                 if (comp is StiDataBand detail && detail.Enabled && detail.MasterComponent == master)
                 {
+                    if (master.KeepDetails == StiKeepDetails.KeepFirstRowTogether || first && master.KeepDetails == StiKeepDetails.KeepFirstDetailTogether)
+                        keepFirst = OnPage(keepFirst) ?? rowCopy;
+                    first = false;
+
                     var position = master.Position;
                     RenderDataBand(detail);
                     master.Position = position;
                     master.IsEof = false;
                 }
             }
+            keepFirst = null;
+            keepWhole = outerWhole;
         }
 
         private static object GetConditionValue(StiGroupHeaderBand groupHeader)
@@ -407,27 +470,44 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Renders the band, then the child bands after it (a child of a disabled band only with PrintIfParentDisabled).
+        /// Renders the band, then the child bands after it (a child of a disabled band only with PrintIfParentDisabled);
+        /// a child kept together with its band (KeepChildTogether of both) does not begin a page without it. Returns
+        /// the copy of the band placed, null when it took no place.
         /// </summary>
-        private void RenderBand(StiBand band)
+        private StiComponent RenderBand(StiBand band)
         {
-            PrintBand(band);
+            var copy = PrintBand(band);
 
+            var kept = keepFirst;
             var comps = band.Parent?.Components;
             for (var index = comps?.IndexOf(band) + 1 ?? 0; comps != null && index < comps.Count && comps[index] is StiChildBand child; index++)
             {
                 if (band.Enabled || child.PrintIfParentDisabled)
+                {
+                    keepFirst = child.KeepChildTogether && (band as StiDataBand)?.KeepChildTogether != false ? OnPage(kept) ?? copy : kept;
                     PrintBand(child);
+                }
             }
+            keepFirst = kept;
+            return copy;
+        }
+
+        /// <summary>
+        /// The copy when it stands on the page being rendered, else null.
+        /// </summary>
+        private StiComponent OnPage(StiComponent copy)
+        {
+            return copy != null && renderedPage.Components.Contains(copy) ? copy : null;
         }
 
         /// <summary>
         /// Places a rendered copy of the band below the bands already placed, starting a new page when it does not
         /// fit or when the band asks for one (NewPageBefore, except at its first printing with SkipFirst; NewPageAfter).
+        /// The bands kept together with it go along to the new page. Returns the copy, null when it took no place.
         /// </summary>
-        private void PrintBand(StiBand band)
+        private StiComponent PrintBand(StiBand band)
         {
-            if (!band.Enabled) return;
+            if (!band.Enabled) return null;
 
             var dynamicBand = band as StiDynamicBand;
             if (pendingBreak != null)
@@ -442,7 +522,7 @@ namespace Stimulsoft.Report.Engine
             // A band that its BeforePrint or a condition disabled takes no place.
             var registered = pageEndTexts.Count;
             var copy = (StiBand)CreateCopy(band);
-            if (!copy.Enabled) return;
+            if (!copy.Enabled) return null;
 
             // A data band with columns puts its rows side by side. Across then down: the next column of the line of
             // columns just placed. Down then across: below the row just placed while its column has rows (an even share,
@@ -476,14 +556,22 @@ namespace Stimulsoft.Report.Engine
             }
 
             // The copy moves to the new page as it was evaluated, but for its texts that show the page (its number,
-            // page totals); its texts processed at the end of the page go with it.
+            // page totals); its texts processed at the end of the page go with it, and so do the bands kept with it.
             if (top + copy.Height > freeBottom && top > firstFreeY)
             {
-                var endOfPage = pageEndTexts.GetRange(registered, pageEndTexts.Count - registered);
-                pageEndTexts.RemoveRange(registered, endOfPage.Count);
+                var kept = TakeKeptCopies(top + copy.Height);
+                var keptTexts = new HashSet<StiComponent>(kept.SelectMany(c => ((StiContainer)c).GetComponentsList()));
+                var endOfPage = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
+                for (var index = pageEndTexts.Count - 1; index >= 0; index--)
+                {
+                    if (index < registered && !keptTexts.Contains(pageEndTexts[index].Value)) continue;
+                    endOfPage.Insert(0, pageEndTexts[index]);
+                    pageEndTexts.RemoveAt(index);
+                }
                 BreakPage(100);
                 pageEndTexts.AddRange(endOfPage);
-                EvaluateTexts(band, copy, t => Shows(t.Text?.Value, PageVariables) || t is StiText total && HasPageTotal(total));
+                PlaceKeptCopies(kept);
+                EvaluateTexts(band, copy, ShowsPage);
                 inLine = false;
                 top = currentY;
             }
@@ -506,10 +594,75 @@ namespace Stimulsoft.Report.Engine
                 lastColumnCopy = copy;
             }
             AddCopy(copy, top);
+            placedBands[copy] = new KeyValuePair<StiBand, int>(band, dataBand?.Position ?? -1);
 
             printedBands.Add(band);
             if (dynamicBand != null && dynamicBand.NewPageAfter)
                 pendingBreak = dynamicBand.BreakIfLessThan;
+            return copy;
+        }
+
+        /// <summary>
+        /// Takes from the page the copies that go to the next page with a band that does not fit there (ending at the
+        /// given bottom): those placed from the first copy of a whole kept together, else from the first copy kept
+        /// with the next band; only when something stays on the page and they fit with the band on an empty one.
+        /// Their rows no longer count for the page.
+        /// </summary>
+        private List<StiComponent> TakeKeptCopies(double bottom)
+        {
+            foreach (var first in new[] { OnPage(keepWhole), OnPage(keepFirst) })
+            {
+                if (first == null || first.Top <= firstFreeY || bottom - first.Top > freeBottom - firstFreeY) continue;
+
+                var index = renderedPage.Components.IndexOf(first);
+                var kept = renderedPage.Components.Cast<StiComponent>().Skip(index).Where(placedBands.ContainsKey).ToList();
+                foreach (var copy in kept)
+                {
+                    renderedPage.Components.Remove(copy);
+                    var placed = placedBands[copy];
+                    if (placed.Key is StiDataBand dataBand && pageRows.TryGetValue(dataBand, out var rows))
+                        rows[1] = Math.Min(rows[1], placed.Value - 1);
+                }
+                return kept;
+            }
+            return new List<StiComponent>();
+        }
+
+        /// <summary>
+        /// Places the copies taken from the last page at the top of the new one as they stood, and evaluates again their
+        /// texts that show the page (a row at its own position); a header printed on all pages stands there already.
+        /// </summary>
+        private void PlaceKeptCopies(List<StiComponent> kept)
+        {
+            double? offset = null;
+            foreach (var copy in kept)
+            {
+                var placed = placedBands[copy];
+                if (repeatedHeaders.Contains(placed.Key)) continue;
+
+                offset = offset ?? currentY - copy.Top;
+                copy.Top += offset.Value;
+                renderedPage.Components.Add(copy);
+                currentY = Math.Max(currentY, copy.Top + copy.Height);
+
+                var dataBand = placed.Key as StiDataBand;
+                var position = dataBand?.Position ?? -1;
+                if (dataBand != null) dataBand.Position = placed.Value;
+                EvaluateTexts(placed.Key, copy, ShowsPage);
+                if (dataBand == null) continue;
+
+                dataBand.Position = position;
+                if (pageRows.TryGetValue(dataBand, out var rows)) rows[1] = placed.Value;
+                else pageRows[dataBand] = new[] { placed.Value, placed.Value };
+            }
+        }
+
+        /// <summary>
+        /// Whether the text shows the page: its number (or another system variable of the page) or a page total.
+        /// </summary>
+        private static bool ShowsPage(StiSimpleText text)
+        {
+            return Shows(text.Text?.Value, PageVariables) || text is StiText total && HasPageTotal(total);
         }
 
         /// <summary>
@@ -703,6 +856,7 @@ namespace Stimulsoft.Report.Engine
         {
             var outerPage = renderedPage;
             var outer = new[] { currentY, freeBottom, firstFreeY };
+            var outerKept = new[] { keepFirst, keepWhole, lastRowCopy };
             renderedPage = (StiPage)page.Clone(true, false);
             currentY = firstFreeY = 0;
             freeBottom = double.MaxValue;
@@ -721,6 +875,9 @@ namespace Stimulsoft.Report.Engine
                 currentY = outer[0];
                 freeBottom = outer[1];
                 firstFreeY = outer[2];
+                keepFirst = outerKept[0];
+                keepWhole = outerKept[1];
+                lastRowCopy = outerKept[2];
             }
         }
 

@@ -12,7 +12,7 @@ using Stimulsoft.Base;
 namespace Stimulsoft.Controls
 {
     [ToolboxItem(false)]
-    public class StiButtonUX : Button, IStiThemeControl
+    public class StiButtonUX : Button, IStiVisualThemeControl
     {
         #region Methods
         /// <summary>

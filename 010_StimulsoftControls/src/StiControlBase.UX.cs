@@ -11,7 +11,7 @@ namespace Stimulsoft.Controls
     /// StiUX colours, and repaints whenever focus or hover changes.
     /// </summary>
     [ToolboxItem(false)]
-    public abstract class StiControlBaseUX : Control, IStiThemeControl
+    public abstract class StiControlBaseUX : Control, IStiVisualThemeControl
     {
         #region Methods
 

@@ -14,7 +14,7 @@ namespace Stimulsoft.Controls
     /// Window that paints a flat dark background when the dark theme is on and otherwise behaves as
     /// a plain form.
     /// </summary>
-    public class StiFormUX : Form, IStiThemeControl
+    public class StiFormUX : Form, IStiVisualThemeControl
     {
         public void RefreshThemeColors() { }
 

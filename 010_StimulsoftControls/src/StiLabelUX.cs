@@ -14,7 +14,7 @@ namespace Stimulsoft.Controls
     /// mode.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiLabelUX : Label, IStiThemeControl
+    public class StiLabelUX : Label, IStiVisualThemeControl
     {
         public void RefreshThemeColors() { }
 

@@ -10,7 +10,7 @@ namespace Stimulsoft.Controls
     /// takes them again when the system colours change.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiListBoxUX : ListBox, IStiThemeControl
+    public class StiListBoxUX : ListBox, IStiVisualThemeControl
     {
         #region Methods
         public void RefreshThemeColors()

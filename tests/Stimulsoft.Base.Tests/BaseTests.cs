@@ -120,5 +120,20 @@ namespace Stimulsoft.Base.Tests
             Assert.Null(target[1].Expression);
             Assert.Null(new StiAppExpressionCollection().SaveToJsonObject(StiJsonSaveMode.Report));
         }
+
+        [Fact]
+        public void JsonTextBecomesTablesWithTypedColumns()
+        {
+            var dataSet = StiJsonToDataSetConverterV3.GetDataSet(
+                "{\"orders\":[{\"id\":1,\"price\":12.50,\"paid\":true,\"name\":\"Ann\",\"huge\":1e300},{\"id\":2,\"price\":3,\"paid\":false,\"name\":\"Bob\",\"huge\":2}]}");
+
+            var orders = dataSet.Tables["orders"];
+            Assert.Equal(2, orders.Rows.Count);
+            Assert.Equal(typeof(decimal), orders.Columns["price"].DataType);
+            Assert.Equal(12.5m, orders.Rows[0]["price"]);
+            Assert.Equal(typeof(bool), orders.Columns["paid"].DataType);
+            Assert.Equal("Bob", orders.Rows[1]["name"]);
+            Assert.Throws<Newtonsoft.Json.JsonReaderException>(() => StiJsonToDataSetConverterV3.GetDataSet("{\"a\":1} x"));
+        }
     }
 }

@@ -18,7 +18,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Components.Table;
 using System.Xml.Serialization;
 using System.Resources;
 using Stimulsoft.Report.Components.Design;

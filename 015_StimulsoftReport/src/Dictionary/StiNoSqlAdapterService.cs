@@ -5,6 +5,7 @@ using System.Linq;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Data;
 
 #endregion
 
@@ -47,7 +48,7 @@ namespace Stimulsoft.Report.Dictionary
         {
             var columns = new StiDataColumnsCollection();
             var source = dataSource as StiNoSqlSource;
-            var database = FindDatabase(source?.Dictionary, source);
+            var database = source?.Dictionary != null ? source.GetDatabase() as StiNoSqlDatabase : null;
             if (database == null) return columns;
 
             CreateConnector(database.ConnectionString).GetColumns(GetCollectionName(source))
@@ -64,7 +65,7 @@ namespace Stimulsoft.Report.Dictionary
             StiDataLeader.Disconnect(dataSource);
 
             var source = dataSource as StiNoSqlSource;
-            var database = FindDatabase(dictionary, source);
+            var database = source?.Dictionary != null ? source.GetDatabase() as StiNoSqlDatabase : null;
             if (database == null) return;
 
             dataSource.DataTable = loadData
@@ -75,15 +76,6 @@ namespace Stimulsoft.Report.Dictionary
         private static string GetCollectionName(StiNoSqlSource source)
         {
             return string.IsNullOrEmpty(source.SqlCommand) ? source.Name : source.SqlCommand;
-        }
-
-        private static StiNoSqlDatabase FindDatabase(StiDictionary dictionary, StiNoSqlSource source)
-        {
-            if (dictionary == null || source == null) return null;
-
-            return dictionary.Databases.ToList()
-                .OfType<StiNoSqlDatabase>()
-                .FirstOrDefault(d => string.Equals(d.Name, source.NameInSource, StringComparison.InvariantCultureIgnoreCase));
         }
         #endregion
     }

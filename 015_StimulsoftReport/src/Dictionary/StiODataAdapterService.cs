@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 
 using Stimulsoft.Base;
+using Stimulsoft.Report.Data;
 
 #endregion
 
@@ -31,11 +32,8 @@ namespace Stimulsoft.Report.Dictionary
             StiDataLeader.Disconnect(dataSource);
 
             var source = dataSource as StiODataSource;
-            var database = dictionary.Databases.ToList()
-                .OfType<StiODataDatabase>()
-                .FirstOrDefault(d => string.Equals(d.Name, source?.NameInSource, StringComparison.InvariantCultureIgnoreCase));
-
-            if (source == null || database == null) return;
+            var database = source?.Dictionary != null ? source.GetDatabase() as StiODataDatabase : null;
+            if (database == null) return;
 
             if (!loadData)
             {

@@ -7,6 +7,7 @@ using System.Linq;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Data;
 
 #endregion
 
@@ -62,8 +63,8 @@ namespace Stimulsoft.Report.Dictionary
         {
             var columns = new StiDataColumnsCollection();
             var source = dataSource as StiSqlSource;
-            var database = FindDatabase(source?.Dictionary, source);
-            if (source == null || database == null) return columns;
+            var database = source?.Dictionary != null ? source.GetDatabase() as StiSqlDatabase : null;
+            if (database == null) return columns;
 
             var table = RunCommand(database, data?.Data as DbConnection, source, retrieveMode != CommandBehavior.SchemaOnly);
             if (table == null) return columns;
@@ -79,8 +80,8 @@ namespace Stimulsoft.Report.Dictionary
             StiDataLeader.Disconnect(dataSource);
 
             var source = dataSource as StiSqlSource;
-            var database = FindDatabase(dictionary, source);
-            if (source == null || database == null) return;
+            var database = source?.Dictionary != null ? source.GetDatabase() as StiSqlDatabase : null;
+            if (database == null) return;
 
             var connection = dictionary.DataStore[source.NameInSource]?.Data as DbConnection;
             var table = RunCommand(database, connection, source, loadData);
@@ -134,18 +135,6 @@ namespace Stimulsoft.Report.Dictionary
                 if (ownConnection)
                     connector.CloseConnection(connection);
             }
-        }
-
-        /// <summary>
-        /// Returns the database of the data source: the SQL database whose name is the name in source of the data source.
-        /// </summary>
-        protected static StiSqlDatabase FindDatabase(StiDictionary dictionary, StiSqlSource source)
-        {
-            if (dictionary == null || source == null) return null;
-
-            return dictionary.Databases.ToList()
-                .OfType<StiSqlDatabase>()
-                .FirstOrDefault(d => string.Equals(d.Name, source.NameInSource, StringComparison.InvariantCultureIgnoreCase));
         }
 
         /// <summary>

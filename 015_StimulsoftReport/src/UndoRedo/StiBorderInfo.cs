@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Plain snapshot of a border, kept in undo/redo history and turned back into a live StiBorder
     /// by ConvertFrom.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiBorderInfo
     {
         #region Methods

@@ -7,7 +7,7 @@ using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Report.UndoRedo
 {
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public abstract class StiBrushInfo
     {
         #region Methods

@@ -8,7 +8,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Snapshot of one condition of a component, kept in undo/redo history. It holds its own copy of
     /// the condition, so later edits of the live condition do not change the recorded step.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiConditionBaseInfo
     {
         #region Fields

@@ -8,7 +8,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Marks an empty brush; ConvertFrom turns it back into a StiEmptyBrush, not null.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiEmptyBrushInfo: StiBrushInfo
     {
         static StiEmptyBrushInfo()

@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Snapshot of a glare brush; the defaults apply only to snapshots built without ConvertTo.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiGlareBrushInfo: StiBrushInfo
     {
         static StiGlareBrushInfo()

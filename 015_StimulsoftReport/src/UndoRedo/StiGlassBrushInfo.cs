@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Snapshot of a glass brush's colour, hatch flag and blend amount.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiGlassBrushInfo: StiBrushInfo
     {
         static StiGlassBrushInfo()

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Snapshot of a gradient brush: two colours and an angle in a double.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiGradientBrushInfo: StiBrushInfo
     {
         static StiGradientBrushInfo()

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Snapshot of a hatch brush; its Style uses the System.Drawing.Drawing2D hatch enumeration.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiHatchBrushInfo: StiBrushInfo
     {
         static StiHatchBrushInfo()

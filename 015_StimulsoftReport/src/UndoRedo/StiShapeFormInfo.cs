@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.UndoRedo
 	/// <summary>
 	/// Plain field copy of one icon-set rule, kept so undo and redo can rebuild the live item.
 	/// </summary>
-	[LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public class StiIconSetItemInfo
 	{
 		#region Fields
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.UndoRedo
 	#endregion
 
 	#region StiFilterInfo
-	[LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+	[LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
 	public partial class StiFilterInfo
 	{
 		#region Fields
@@ -166,7 +166,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Base for the shape snapshots. Each subclass stores only the settings it needs to recreate
     /// its shape service.
     /// </summary>
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public abstract class StiShapeTypeInfo
     {
         /// <summary>
@@ -189,7 +189,7 @@ namespace Stimulsoft.Report.UndoRedo
     #region StiShapeTypeInfo Implements
 
     #region StiVerticalLineShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiVerticalLineShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -205,7 +205,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiTriangleShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiTriangleShapeTypeInfo : StiShapeTypeInfo
     {
         /// <summary>
@@ -227,7 +227,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiTrapezoidShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiTrapezoidShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -243,7 +243,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiTopAndBottomLineShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiTopAndBottomLineShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -259,7 +259,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiSnipSameSideCornerRectangleShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiSnipSameSideCornerRectangleShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -275,7 +275,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiSnipDiagonalSideCornerRectangleShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiSnipDiagonalSideCornerRectangleShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -291,7 +291,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiRoundedRectangleShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiRoundedRectangleShapeTypeInfo : StiShapeTypeInfo
     {
         public float Round;
@@ -309,7 +309,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiRegularPentagonShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiRegularPentagonShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -325,7 +325,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiRectangleShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiRectangleShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
@@ -341,7 +341,7 @@ namespace Stimulsoft.Report.UndoRedo
     #endregion
 
     #region StiPlusShapeTypeInfo
-    [LicenseProvider(typeof(StiAlmostUsableLicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiPlusShapeTypeInfo : StiShapeTypeInfo
     {
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()

@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// <summary>
     /// Snapshot of a solid brush; the colour is its only setting.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiSolidBrushInfo: StiBrushInfo
     {
         static StiSolidBrushInfo()

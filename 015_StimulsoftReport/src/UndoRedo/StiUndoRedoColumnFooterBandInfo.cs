@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Snapshot of a column footer band; it adds paging, column-break and height limits to the
     /// container fields.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiUndoRedoColumnFooterBandInfo: StiUndoRedoContainerInfo
     {
         #region Methods

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Base snapshot of one component's settings; each concrete record rebuilds its own component
     /// type.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public abstract class StiUndoRedoComponentInfo
     {
         #region Methods

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Adds what containers hold: child snapshots, break setting, border, fill and collapsing
     /// state.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public abstract class StiUndoRedoContainerInfo : StiUndoRedoComponentInfo
     {
         static StiUndoRedoContainerInfo()

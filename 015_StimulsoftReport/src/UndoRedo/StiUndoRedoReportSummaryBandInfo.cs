@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.UndoRedo
     /// Snapshot of a report summary band; same layout as the column footer record, but with its own
     /// keep-together flag.
     /// </summary>
-    [LicenseProvider(typeof(STILicenseProvider))]
+    [LicenseProvider(typeof(Stimulsoft.Base.StiLicenseProvider))]
     public class StiUndoRedoReportSummaryBandInfo: StiUndoRedoContainerInfo
     {
         #region Methods

@@ -1,289 +1,109 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Text;
+using System.IO;
+using System.Numerics;
+using Newtonsoft.Json;
 
 namespace Stimulsoft.Base.Json2
 {
     /// <summary>
-    /// A small JSON reader that builds a plain object tree: an object becomes
+    /// Reads JSON text, with the Newtonsoft.Json reader, into a plain object tree: an object becomes
     /// Dictionary&lt;string, object&gt;, an array List&lt;object&gt;, a number decimal (double when it
-    /// does not fit), and true, false, null and strings their .NET values.
+    /// does not fit), and true, false, null and strings their .NET values (dates stay strings).
     /// </summary>
     internal static class JsonSerializer
     {
-        #region class Reader
-        private sealed class Reader
-        {
-            private readonly string text;
-            private int index;
-
-            public Reader(string text)
-            {
-                this.text = text;
-            }
-
-            private Exception Error(string message)
-            {
-                return new FormatException($"JSON: {message} at position {index}.");
-            }
-
-            private void SkipWhiteSpace()
-            {
-                while (index < text.Length && (text[index] == ' ' || text[index] == '\t' || text[index] == '\r' || text[index] == '\n' || text[index] == '\uFEFF'))
-                {
-                    index++;
-                }
-            }
-
-            public object ReadDocument()
-            {
-                SkipWhiteSpace();
-                if (index >= text.Length)
-                    return null;
-
-                var value = ReadValue();
-
-                SkipWhiteSpace();
-                if (index < text.Length)
-                    throw Error("unexpected text after the value");
-
-                return value;
-            }
-
-            private object ReadValue()
-            {
-                SkipWhiteSpace();
-                if (index >= text.Length)
-                    throw Error("unexpected end of text");
-
-                var ch = text[index];
-                switch (ch)
-                {
-                    case '{':
-                        return ReadObject();
-
-                    case '[':
-                        return ReadArray();
-
-                    case '"':
-                        return ReadString();
-
-                    case 't':
-                        ReadWord("true");
-                        return true;
-
-                    case 'f':
-                        ReadWord("false");
-                        return false;
-
-                    case 'n':
-                        ReadWord("null");
-                        return null;
-
-                    default:
-                        if (ch == '-' || (ch >= '0' && ch <= '9'))
-                            return ReadNumber();
-
-                        throw Error($"unexpected character '{ch}'");
-                }
-            }
-
-            private void ReadWord(string word)
-            {
-                if (string.CompareOrdinal(text, index, word, 0, word.Length) != 0)
-                    throw Error($"'{word}' expected");
-
-                index += word.Length;
-            }
-
-            private Dictionary<string, object> ReadObject()
-            {
-                var dict = new Dictionary<string, object>();
-                index++;
-
-                SkipWhiteSpace();
-                if (index < text.Length && text[index] == '}')
-                {
-                    index++;
-                    return dict;
-                }
-
-                while (true)
-                {
-                    SkipWhiteSpace();
-                    if (index >= text.Length || text[index] != '"')
-                        throw Error("property name expected");
-
-                    var name = ReadString();
-
-                    SkipWhiteSpace();
-                    if (index >= text.Length || text[index] != ':')
-                        throw Error("':' expected");
-                    index++;
-
-                    // A repeated name keeps the last value.
-                    dict[name] = ReadValue();
-
-                    SkipWhiteSpace();
-                    if (index >= text.Length)
-                        throw Error("unexpected end of text");
-
-                    if (text[index] == ',')
-                    {
-                        index++;
-                        continue;
-                    }
-
-                    if (text[index] == '}')
-                    {
-                        index++;
-                        return dict;
-                    }
-
-                    throw Error("',' or '}' expected");
-                }
-            }
-
-            private List<object> ReadArray()
-            {
-                var list = new List<object>();
-                index++;
-
-                SkipWhiteSpace();
-                if (index < text.Length && text[index] == ']')
-                {
-                    index++;
-                    return list;
-                }
-
-                while (true)
-                {
-                    list.Add(ReadValue());
-
-                    SkipWhiteSpace();
-                    if (index >= text.Length)
-                        throw Error("unexpected end of text");
-
-                    if (text[index] == ',')
-                    {
-                        index++;
-                        continue;
-                    }
-
-                    if (text[index] == ']')
-                    {
-                        index++;
-                        return list;
-                    }
-
-                    throw Error("',' or ']' expected");
-                }
-            }
-
-            private string ReadString()
-            {
-                index++;
-                StringBuilder sb = null;
-                var start = index;
-
-                while (index < text.Length)
-                {
-                    var ch = text[index];
-                    if (ch == '"')
-                    {
-                        var result = sb == null
-                            ? text.Substring(start, index - start)
-                            : sb.Append(text, start, index - start).ToString();
-
-                        index++;
-                        return result;
-                    }
-
-                    if (ch != '\\')
-                    {
-                        index++;
-                        continue;
-                    }
-
-                    sb = sb ?? new StringBuilder();
-                    sb.Append(text, start, index - start);
-
-                    index++;
-                    if (index >= text.Length)
-                        break;
-
-                    var escape = text[index++];
-                    switch (escape)
-                    {
-                        case '"': sb.Append('"'); break;
-                        case '\\': sb.Append('\\'); break;
-                        case '/': sb.Append('/'); break;
-                        case 'b': sb.Append('\b'); break;
-                        case 'f': sb.Append('\f'); break;
-                        case 'n': sb.Append('\n'); break;
-                        case 'r': sb.Append('\r'); break;
-                        case 't': sb.Append('\t'); break;
-
-                        case 'u':
-                            if (index + 4 > text.Length ||
-                                !int.TryParse(text.Substring(index, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var code))
-                                throw Error("bad \\u escape");
-
-                            sb.Append((char)code);
-                            index += 4;
-                            break;
-
-                        default:
-                            throw Error($"bad escape '\\{escape}'");
-                    }
-
-                    start = index;
-                }
-
-                throw Error("unterminated string");
-            }
-
-            private object ReadNumber()
-            {
-                var start = index;
-
-                if (text[index] == '-')
-                    index++;
-
-                while (index < text.Length)
-                {
-                    var ch = text[index];
-                    if ((ch >= '0' && ch <= '9') || ch == '.' || ch == 'e' || ch == 'E' || ch == '+' || ch == '-')
-                        index++;
-                    else
-                        break;
-                }
-
-                var number = text.Substring(start, index - start);
-
-                if (decimal.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out var decimalValue))
-                    return decimalValue;
-
-                if (double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out var doubleValue))
-                    return doubleValue;
-
-                throw Error($"bad number '{number}'");
-            }
-        }
-        #endregion
-
         #region Methods
         /// <summary>
         /// Reads a JSON text into an object tree; empty text gives null. Malformed text throws
-        /// FormatException.
+        /// JsonReaderException.
         /// </summary>
         public static object Deserialize(string text)
         {
             if (text == null)
                 return null;
 
-            return new Reader(text).ReadDocument();
+            try
+            {
+                return Deserialize(text, FloatParseHandling.Decimal);
+            }
+            catch (JsonReaderException)
+            {
+                // A number beyond the decimal range: read the numbers as double instead.
+                return Deserialize(text, FloatParseHandling.Double);
+            }
+        }
+
+        private static object Deserialize(string text, FloatParseHandling floatParseHandling)
+        {
+            using (var reader = new JsonTextReader(new StringReader(text)))
+            {
+                reader.DateParseHandling = DateParseHandling.None;
+                reader.FloatParseHandling = floatParseHandling;
+
+                if (!reader.Read())
+                    return null;
+
+                var value = ReadValue(reader);
+
+                // Throws on text after the value.
+                while (reader.Read()) { }
+
+                return value;
+            }
+        }
+
+        private static object ReadValue(JsonReader reader)
+        {
+            while (reader.TokenType == JsonToken.Comment && reader.Read()) { }
+
+            switch (reader.TokenType)
+            {
+                case JsonToken.StartObject:
+                    var dict = new Dictionary<string, object>();
+                    while (reader.Read() && reader.TokenType != JsonToken.EndObject)
+                    {
+                        if (reader.TokenType == JsonToken.Comment) continue;
+
+                        var name = (string)reader.Value;
+                        reader.Read();
+
+                        // A repeated name keeps the last value.
+                        dict[name] = ReadValue(reader);
+                    }
+                    return dict;
+
+                case JsonToken.StartArray:
+                    var list = new List<object>();
+                    while (reader.Read() && reader.TokenType != JsonToken.EndArray)
+                    {
+                        if (reader.TokenType == JsonToken.Comment) continue;
+
+                        list.Add(ReadValue(reader));
+                    }
+                    return list;
+
+                case JsonToken.Integer:
+                    return ToNumber(reader.Value);
+
+                case JsonToken.Float:
+                    return reader.Value is double number && Math.Abs(number) < (double)decimal.MaxValue ? (decimal)number : reader.Value;
+
+                case JsonToken.Null:
+                case JsonToken.Undefined:
+                    return null;
+
+                default:
+                    return reader.Value;
+            }
+        }
+
+        private static object ToNumber(object value)
+        {
+            if (value is BigInteger big)
+                return big >= (BigInteger)decimal.MinValue && big <= (BigInteger)decimal.MaxValue ? (object)(decimal)big : (double)big;
+
+            return Convert.ToDecimal(value);
         }
         #endregion
     }

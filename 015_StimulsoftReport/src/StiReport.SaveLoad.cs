@@ -924,7 +924,7 @@ namespace Stimulsoft.Report
         /// Returns the class with the short name that derives from the base type, from the
         /// loaded assemblies (pages and styles of other assemblies, such as dashboards, too).
         /// </summary>
-        private static Type FindJsonType(string ident, Type baseType)
+        internal static Type FindJsonType(string ident, Type baseType)
         {
             if (string.IsNullOrEmpty(ident)) return null;
 

@@ -139,49 +139,13 @@ namespace Stimulsoft.Report.Components
             foreach (var jItem in jCollection.Properties().Select(p => p.Value).OfType<JObject>())
             {
                 var ident = jItem["Ident"]?.ToString();
-                var type = FindComponentType(ident);
+                var type = StiReport.FindJsonType(ident, typeof(StiComponent));
                 if (type == null)
                     throw new TypeLoadException($"The class '{ident}' of a component in the JSON template is not found.");
 
                 var comp = (StiComponent)Activator.CreateInstance(type);
                 this.Components.Add(comp);
                 comp.LoadFromJsonObject(jItem);
-            }
-        }
-
-        private static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
-
-        /// <summary>
-        /// Returns the component class with the short name from the loaded assemblies (components of
-        /// other assemblies, such as dashboard elements, too).
-        /// </summary>
-        private static Type FindComponentType(string ident)
-        {
-            if (string.IsNullOrEmpty(ident)) return null;
-
-            lock (componentTypes)
-            {
-                Type type;
-                if (componentTypes.TryGetValue(ident, out type)) return type;
-
-                foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try
-                    {
-                        types = assembly.GetTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        types = e.Types.Where(t => t != null).ToArray();
-                    }
-
-                    type = types.FirstOrDefault(t => t.Name == ident && !t.IsAbstract && typeof(StiComponent).IsAssignableFrom(t));
-                    if (type != null) break;
-                }
-
-                if (type != null) componentTypes[ident] = type;
-                return type;
             }
         }
         #endregion

@@ -18,10 +18,6 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     internal static class StiDictionaryJsonHelper
     {
-        #region Fields
-        private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-        #endregion
-
         #region Methods
         /// <summary>
         /// Creates the items of a JSON collection ("0", "1"...): each item names its class by "Ident"
@@ -35,7 +31,7 @@ namespace Stimulsoft.Report.Dictionary
             foreach (var jItem in jCollection.Properties().Select(p => p.Value).OfType<JObject>())
             {
                 var ident = jItem["Ident"]?.ToString();
-                var type = string.IsNullOrEmpty(ident) ? defaultType : FindType(ident, typeof(T));
+                var type = string.IsNullOrEmpty(ident) ? defaultType : StiReport.FindJsonType(ident, typeof(T));
                 if (type == null)
                     type = GetUndefinedType(typeof(T));
 
@@ -58,37 +54,6 @@ namespace Stimulsoft.Report.Dictionary
             if (baseType == typeof(StiDataSource)) return typeof(StiUndefinedDataSource);
             if (baseType == typeof(PriviVel)) return typeof(StiUndefinedDatabase);
             return null;
-        }
-
-        /// <summary>
-        /// Returns the non-abstract class with the specified short name which derives from the base type.
-        /// </summary>
-        private static Type FindType(string ident, Type baseType)
-        {
-            lock (types)
-            {
-                var key = baseType.FullName + ":" + ident;
-                if (types.TryGetValue(key, out var type)) return type;
-
-                type = AppDomain.CurrentDomain.GetAssemblies()
-                    .SelectMany(GetLoadableTypes)
-                    .FirstOrDefault(t => t.Name == ident && !t.IsAbstract && baseType.IsAssignableFrom(t));
-
-                types[key] = type;
-                return type;
-            }
-        }
-
-        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(t => t != null);
-            }
         }
 
         /// <summary>

@@ -547,6 +547,12 @@ namespace Stimulsoft.Report
         public bool IsPrinting { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the report is being exported.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsExporting { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the report is being saved or loaded.
         /// </summary>
         [Browsable(false)]

@@ -1,0 +1,13 @@
+namespace Stimulsoft.Report.Export
+{
+    /// <summary>
+    /// The options of the export to JSON.
+    /// </summary>
+    public class StiJsonExportSettings : StiDataExportSettings
+    {
+        public StiJsonExportSettings()
+            : base(StiDataType.Json)
+        {
+        }
+    }
+}

@@ -19,6 +19,9 @@ namespace Stimulsoft.Report
             /// </summary>
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
+                new StiHtmlExportService(),
+                new StiHtml5ExportService(),
+                new StiMhtExportService(),
                 new StiTxtExportService(),
                 new StiDataExportService(),
                 new StiCsvExportService(),
@@ -26,7 +29,8 @@ namespace Stimulsoft.Report
                 new StiDifExportService(),
                 new StiSylkExportService(),
                 new StiXmlExportService(),
-                new StiJsonExportService()
+                new StiJsonExportService(),
+                new StiImageExportService()
             };
         }
     }

@@ -66,6 +66,9 @@ namespace Stimulsoft.Report
         {
             switch (exportFormat)
             {
+                case StiExportFormat.Html: return new StiHtmlExportService();
+                case StiExportFormat.Html5: return new StiHtml5ExportService();
+                case StiExportFormat.Mht: return new StiMhtExportService();
                 case StiExportFormat.Text: return new StiTxtExportService();
                 case StiExportFormat.Csv: return new StiCsvExportService();
                 case StiExportFormat.Dbf: return new StiDbfExportService();
@@ -74,6 +77,16 @@ namespace Stimulsoft.Report
                 case StiExportFormat.Xml: return new StiXmlExportService();
                 case StiExportFormat.Json: return new StiJsonExportService();
                 case StiExportFormat.Data: return new StiDataExportService();
+                case StiExportFormat.Image: return new StiImageExportService();
+                case StiExportFormat.ImageBmp: return new StiBmpExportService();
+                case StiExportFormat.ImageGif: return new StiGifExportService();
+                case StiExportFormat.ImageJpeg: return new StiJpegExportService();
+                case StiExportFormat.ImagePcx: return new StiPcxExportService();
+                case StiExportFormat.ImagePng: return new StiPngExportService();
+                case StiExportFormat.ImageTiff: return new StiTiffExportService();
+                case StiExportFormat.ImageEmf: return new StiEmfExportService();
+                case StiExportFormat.ImageSvg: return new StiSvgExportService();
+                case StiExportFormat.ImageSvgz: return new StiSvgzExportService();
 
                 default:
                     throw new NotSupportedException($"The export to the {exportFormat} format is not available.");

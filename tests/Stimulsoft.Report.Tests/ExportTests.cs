@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
@@ -176,6 +177,97 @@ namespace Stimulsoft.Report.Tests
 
             Assert.Equal(new[] { 0, 1 }, new StiPagesRange("2-, 1").GetSelectedPageIndexes(2));
             Assert.Empty(new StiPagesRange("3").GetSelectedPageIndexes(2));
+        }
+
+        [Fact]
+        public void HtmlExportsHoldTheRowsInTheirCellsAndParseBack()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+            var parser = new AngleSharp.Html.Parser.HtmlParser();
+
+            // Table: a cell for each text, in the rows of the page, the bordered ones with their border.
+            var document = parser.ParseDocument(Export(report, StiExportFormat.Html));
+            var cells = document.QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, cells);
+            var styles = document.QuerySelector("style").TextContent;
+            var bordered = document.QuerySelectorAll("td").First(td => td.TextContent == "10").ClassName;
+            Assert.Contains("." + bordered + " { border-left:1px solid #000000;", styles);
+
+            // Div: an absolutely placed div a text, at its place on the page.
+            document = parser.ParseDocument(Export(report, StiExportFormat.Html, new StiHtmlExportSettings { ExportMode = StiHtmlExportMode.Div, UseStylesTable = false }));
+            var amount = document.QuerySelectorAll("div").First(d => d.TextContent == "20");
+            Assert.Contains("left:200px;top:40px;width:200px;height:20px;", amount.GetAttribute("style"));
+
+            // HTML5 is a document of divs.
+            var html5 = Export(report, StiExportFormat.Html5);
+            Assert.StartsWith("<!DOCTYPE html>", html5.TrimStart('\uFEFF'));
+            Assert.Contains("Smith; &quot;J&quot;", html5);
+
+            // MHT: the document is a base64 part of a MIME message.
+            var mht = Export(report, StiExportFormat.Mht);
+            Assert.Contains("Content-Type: multipart/related;", mht);
+            var part = mht.Split(new[] { "Content-Location: Report.html\r\n\r\n" }, StringSplitOptions.None)[1];
+            var html = Encoding.UTF8.GetString(Convert.FromBase64String(part.Substring(0, part.IndexOf("\r\n\r\n", StringComparison.Ordinal))));
+            Assert.Equal(cells, parser.ParseDocument(html).QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray());
+        }
+
+        private static int CountDark(Bitmap bmp, Rectangle rect)
+        {
+            var count = 0;
+            for (var y = rect.Top; y < rect.Bottom; y++)
+                for (var x = rect.Left; x < rect.Right; x++)
+                    if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) count++;
+            return count;
+        }
+
+        [Fact]
+        public void ImageExportsDrawThePagesAtTheirSizeWithTheirTexts()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var page = report.RenderedPages[0];
+            var pageWidth = page.Unit.ConvertToHInches(page.PageWidth);
+            var pageHeight = page.Unit.ConvertToHInches(page.PageHeight);
+            var width = (int)Math.Round(pageWidth);
+            var height = (int)Math.Round(pageHeight);
+            var margin = (int)Math.Round(page.Unit.ConvertToHInches(page.Margins.Left));
+            // The text "Smith" of the first data row, inside the margins (a pixel a hundredth of an inch).
+            var text = new Rectangle(margin + 2, margin + 22, 40, 16);
+
+            // PNG: the two pages one under the other.
+            var stream = new MemoryStream();
+            report.ExportDocument(StiExportFormat.ImagePng, stream);
+            using (var bmp = new Bitmap(new MemoryStream(stream.ToArray())))
+            {
+                Assert.Equal(new Size(width, height * 2), bmp.Size);
+                Assert.True(CountDark(bmp, text) > 20, "the text is not drawn");
+                Assert.Equal(0, CountDark(bmp, new Rectangle(0, 0, width, margin - 2)));
+            }
+
+            // TIFF: a page a frame, in black and white at double zoom.
+            stream = new MemoryStream();
+            new StiTiffExportService().ExportImage(report, stream, new StiTiffExportSettings { ImageZoom = 2, ImageFormat = StiImageFormat.Monochrome });
+            using (var tiff = Image.FromStream(new MemoryStream(stream.ToArray())))
+            {
+                Assert.Equal(2, tiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
+                Assert.Equal(new Size((int)Math.Round(pageWidth * 2), (int)Math.Round(pageHeight * 2)), tiff.Size);
+                using (var bmp = new Bitmap(tiff))
+                {
+                    Assert.True(CountDark(bmp, new Rectangle(text.X * 2, text.Y * 2, text.Width * 2, text.Height * 2)) > 40, "the text is not drawn");
+                    Assert.All(Enumerable.Range(0, 200), x => Assert.True(bmp.GetPixel(x + text.X * 2, text.Y * 2 + 16).GetBrightness() is float b && (b == 0 || b == 1)));
+                }
+            }
+
+            // PCX: the header gives the size of the page cut at its margins.
+            stream = new MemoryStream();
+            report.ExportDocument(StiExportFormat.ImagePcx, stream, new StiPcxExportSettings { CutEdges = true, PageRange = new StiPagesRange(0) });
+            var pcx = stream.ToArray();
+            Assert.Equal(0x0A, pcx[0]);
+            Assert.InRange(BitConverter.ToInt16(pcx, 8), width - 2 * margin - 2, width - 2 * margin);
+
+            // SVG: the texts at their places.
+            var svg = System.Xml.Linq.XDocument.Parse(Export(report, StiExportFormat.ImageSvg).TrimStart('\uFEFF'));
+            var spans = svg.Descendants().Where(e => e.Name.LocalName == "tspan").Select(e => e.Value).ToArray();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "Name", "Amount", "y", "20" }, spans);
         }
     }
 }

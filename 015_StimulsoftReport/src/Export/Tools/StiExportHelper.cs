@@ -48,13 +48,13 @@ namespace Stimulsoft.Report.Export
         }
 
         /// <summary>
-        /// Returns the margins of the page in hundredths of an inch (left, top, right, bottom).
+        /// Returns the margins of the page in hundredths of an inch.
         /// </summary>
-        public static RectangleD GetMargins(StiPage page)
+        public static StiMargins GetMargins(StiPage page)
         {
             var unit = page.Unit;
-            return new RectangleD(unit.ConvertToHInches(page.Margins.Left), unit.ConvertToHInches(page.Margins.Top),
-                unit.ConvertToHInches(page.Margins.Right), unit.ConvertToHInches(page.Margins.Bottom));
+            return new StiMargins(unit.ConvertToHInches(page.Margins.Left), unit.ConvertToHInches(page.Margins.Right),
+                unit.ConvertToHInches(page.Margins.Top), unit.ConvertToHInches(page.Margins.Bottom));
         }
 
         /// <summary>

@@ -330,6 +330,13 @@ namespace Stimulsoft.Report
         public int PreviewSettings { get; set; } = 0x0FFFFFFF;
 
         /// <summary>
+        /// Gets or sets the export settings that the report names: the viewers offer only their
+        /// exports when PreviewSettings asks them to.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Report.Export.StiExportSettingsList ExportSettings { get; set; } = new Stimulsoft.Report.Export.StiExportSettingsList();
+
+        /// <summary>
         /// Gets or sets the printer settings of the report.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]

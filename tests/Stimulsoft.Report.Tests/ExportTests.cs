@@ -269,5 +269,25 @@ namespace Stimulsoft.Report.Tests
             var spans = svg.Descendants().Where(e => e.Name.LocalName == "tspan").Select(e => e.Value).ToArray();
             Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "Name", "Amount", "y", "20" }, spans);
         }
+
+        [Fact]
+        public void TheMenusListAServiceAGroupOfFormatsAndTheSettingsOfAReportNameTheirExports()
+        {
+            // The data, image and web formats each stand under their group's service, which writes
+            // the format that its settings name.
+            var exports = StiOptions.Services.Exports;
+            Assert.Single(exports, s => s.GroupCategory == "Image");
+            Assert.Equal(exports.Count, exports.Select(s => s.ExportFormat).Distinct().Count());
+
+            var settings = new StiExportSettingsList { new StiPngExportSettings(), new StiCsvExportSettings(), new StiMhtExportSettings() };
+            Assert.True(settings.ContainsService(new StiImageExportService()));
+            Assert.True(settings.ContainsService(new StiPngExportService()));
+            Assert.False(settings.ContainsService(new StiTiffExportService()));
+            Assert.True(settings.ContainsService(new StiDataExportService()));
+            Assert.True(settings.ContainsService(new StiCsvExportService()));
+            Assert.False(settings.ContainsService(new StiDbfExportService()));
+            Assert.True(settings.ContainsService(new StiHtmlExportService()));
+            Assert.False(settings.ContainsService(new StiTxtExportService()));
+        }
     }
 }

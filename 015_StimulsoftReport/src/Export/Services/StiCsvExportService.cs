@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.Export
                 var separator = string.IsNullOrEmpty(settings.Separator) ? ";" : settings.Separator;
 
                 var writer = new StreamWriter(stream, settings.Encoding ?? Encoding.UTF8, 1024, true);
-                if (settings.DataExportMode == StiDataExportMode.Data && !settings.SkipColumnHeaders)
+                if (settings.DataExportMode == StiDataExportMode.Data && !settings.SkipColumnHeaders && table.Titles.Count > 0)
                     WriteLine(writer, table.Titles.ToArray(), separator);
 
                 foreach (var row in table.Rows)

@@ -753,6 +753,8 @@ namespace Stimulsoft.Report.Engine
                 imageCopy.ImageToDraw = GetImage(image);
             else if (template is StiShape shape && copy is StiShape shapeCopy)
                 shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
+            else if (template is BarCodes.StiBarCode barCode && copy is BarCodes.StiBarCode barCodeCopy)
+                barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
+using ZXing;
+
+namespace Stimulsoft.Report.BarCodes
+{
+    /// <summary>
+    /// Describes the EAN-128 (GS1-128) bar code with its code set chosen for the data.
+    /// </summary>
+    public class StiEAN128AutoBarCodeType : StiBarCodeTypeService
+    {
+        #region Properties
+        public override string ServiceName => "EAN-128 Auto";
+
+        public override string DefaultCodeValue => "0123456789";
+
+        /// <summary>
+        /// Gets or sets the width of the narrowest element of the bar code, in thousandths of an inch.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(10d)]
+        [Description("Gets or sets width of the most fine element of the bar code.")]
+        public override double Module { get; set; } = 10;
+
+        /// <summary>
+        /// Gets or sets the height factor of the bar code.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(1d)]
+        [Description("Gets or sets height factor of the bar code.")]
+        public override double Height { get; set; } = 1;
+        #endregion
+
+        #region Methods
+        internal override StiBarCodeData Encode(string code)
+        {
+            return StiCode128AutoBarCodeType.EncodeCode128(code, null, true);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
+using ZXing;
+
+namespace Stimulsoft.Report.BarCodes
+{
+    /// <summary>
+    /// Describes the QR Code: the data in UTF-8 with the error correction level.
+    /// </summary>
+    public class StiQRCodeBarCodeType : StiBarCodeTypeService
+    {
+        #region Properties
+        public override string ServiceName => "QR Code";
+
+        public override string DefaultCodeValue => "12345678901";
+
+        /// <summary>
+        /// Gets or sets the width of the narrowest element of the bar code, in thousandths of an inch.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(40d)]
+        [Description("Gets or sets width of the most fine element of the bar code.")]
+        public override double Module { get; set; } = 40;
+
+        /// <summary>
+        /// Gets or sets the height factor of the bar code.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(1d)]
+        [Description("Gets or sets height factor of the bar code.")]
+        public override double Height { get; set; } = 1;
+
+        /// <summary>
+        /// Gets or sets the error correction level: L (7 %), M (15 %), Q (25 %) or H (30 %).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiQRCodeErrorCorrectionLevel.Level1)]
+        [Description("Gets or sets the error correction level.")]
+        public StiQRCodeErrorCorrectionLevel ErrorCorrectionLevel { get; set; } = StiQRCodeErrorCorrectionLevel.Level1;
+        #endregion
+
+        #region Methods
+        internal override StiBarCodeData Encode(string code)
+        {
+            var hints = new Dictionary<EncodeHintType, object>
+            {
+                [EncodeHintType.ERROR_CORRECTION] = ErrorCorrectionLevel == StiQRCodeErrorCorrectionLevel.Level1 ? ZXing.QrCode.Internal.ErrorCorrectionLevel.L :
+                    ErrorCorrectionLevel == StiQRCodeErrorCorrectionLevel.Level2 ? ZXing.QrCode.Internal.ErrorCorrectionLevel.M :
+                    ErrorCorrectionLevel == StiQRCodeErrorCorrectionLevel.Level3 ? ZXing.QrCode.Internal.ErrorCorrectionLevel.Q : ZXing.QrCode.Internal.ErrorCorrectionLevel.H
+            };
+            return new StiBarCodeData(StiZXingEncoder.EncodeMatrix(code, BarcodeFormat.QR_CODE, hints), 4);
+        }
+        #endregion
+    }
+}

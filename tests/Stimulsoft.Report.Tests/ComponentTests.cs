@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report;
+using Stimulsoft.Report.BarCodes;
+using Stimulsoft.Report.Components;
+using Xunit;
+
+namespace Stimulsoft.Report.Tests
+{
+    public class ComponentTests
+    {
+        private static StiReport ReportWith(DataTable table, out StiPage page)
+        {
+            var report = new StiReport();
+            report.ReportUnit = StiReportUnitType.HundredthsOfInch;
+            report.RegData(table.TableName, table);
+            report.Dictionary.Synchronize();
+            page = report.Pages[0];
+            return report;
+        }
+
+        /// <summary>
+        /// The template goes through a .mrt (XML) and through JSON, then renders from the data registered again.
+        /// </summary>
+        private static StiReport SavedAndLoaded(StiReport report, DataTable table, bool json)
+        {
+            var loaded = new StiReport();
+            if (json)
+                loaded.LoadFromJson(report.SaveToJsonString());
+            else
+            {
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    report.Save(stream);
+                    loaded.Load(stream.ToArray());
+                }
+            }
+            loaded.RegData(table.TableName, table);
+            loaded.Render();
+            return loaded;
+        }
+
+        private static IEnumerable<StiComponent> Rendered(StiReport report)
+        {
+            return report.RenderedPages.Cast<StiPage>().SelectMany(p => p.GetComponentsList().Cast<StiComponent>());
+        }
+
+        private static string Decode(StiBarCode barCode, BarcodeFormatList formats)
+        {
+            var zoom = 2f;
+            using (var image = (Bitmap)barCode.GetImage(ref zoom, StiExportFormat.ImagePng))
+            using (var white = new Bitmap(image.Width, image.Height))
+            {
+                using (var g = Graphics.FromImage(white))
+                {
+                    g.Clear(Color.White);
+                    g.DrawImage(image, 0, 0, image.Width, image.Height);
+                }
+                var reader = new ZXing.BarcodeReader { AutoRotate = false };
+                reader.Options.PossibleFormats = formats.Formats;
+                reader.Options.TryHarder = true;
+                return reader.Decode(white)?.Text;
+            }
+        }
+
+        private class BarcodeFormatList
+        {
+            public List<ZXing.BarcodeFormat> Formats;
+            public BarcodeFormatList(params ZXing.BarcodeFormat[] formats) { Formats = formats.ToList(); }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BarCodesRenderTheirDataAndDecodeBack(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Code", typeof(string));
+            table.Rows.Add("STI-2024-42");
+            var report = ReportWith(table, out var page);
+
+            var band = new StiDataBand(new RectangleD(0, 0, 700, 250)) { DataSourceName = "Items", Name = "Band" };
+            band.Components.Add(new StiBarCode(new RectangleD(0, 0, 200, 200))
+            {
+                Name = "Qr", BarCodeType = new StiQRCodeBarCodeType { ErrorCorrectionLevel = StiQRCodeErrorCorrectionLevel.Level3 },
+                Code = new StiBarCodeExpression("{Items.Code}"), AutoScale = true
+            });
+            band.Components.Add(new StiBarCode(new RectangleD(220, 0, 460, 120))
+            {
+                Name = "Linear", BarCodeType = new StiCode128AutoBarCodeType(),
+                Code = new StiBarCodeExpression("{Items.Code}"), AutoScale = true, Angle = StiAngle.Angle180
+            });
+            page.Components.Add(band);
+
+            var loaded = SavedAndLoaded(report, table, json);
+            var qr = Rendered(loaded).OfType<StiBarCode>().Single(b => b.Name == "Qr");
+            var linear = Rendered(loaded).OfType<StiBarCode>().Single(b => b.Name == "Linear");
+
+            Assert.Equal(StiQRCodeErrorCorrectionLevel.Level3, ((StiQRCodeBarCodeType)qr.BarCodeType).ErrorCorrectionLevel);
+            Assert.Equal("STI-2024-42", Decode(qr, new BarcodeFormatList(ZXing.BarcodeFormat.QR_CODE)));
+            Assert.Equal("STI-2024-42", Decode(linear, new BarcodeFormatList(ZXing.BarcodeFormat.CODE_128)));
+        }
+    }
+}

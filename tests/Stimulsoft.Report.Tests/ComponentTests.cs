@@ -6,6 +6,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -102,6 +103,45 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(StiQRCodeErrorCorrectionLevel.Level3, ((StiQRCodeBarCodeType)qr.BarCodeType).ErrorCorrectionLevel);
             Assert.Equal("STI-2024-42", Decode(qr, new BarcodeFormatList(ZXing.BarcodeFormat.QR_CODE)));
             Assert.Equal("STI-2024-42", Decode(linear, new BarcodeFormatList(ZXing.BarcodeFormat.CODE_128)));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CrossTabRendersItsCellsWithTotalsAndGrandTotals(bool json)
+        {
+            var table = new DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Product", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("West", "A", 30m);
+            table.Rows.Add("East", "B", 20m);
+            table.Rows.Add("East", "A", 10m);
+            table.Rows.Add("West", "A", 5m);
+            var report = ReportWith(table, out var page);
+
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 400, 100)) { Name = "CrossTab1", DataSourceName = "Sales" };
+            var rowTotal = new StiCrossRowTotal { Name = "RowTotal" };
+            var colTotal = new StiCrossColumnTotal { Name = "ColTotal" };
+            crossTab.Components.Add(new StiCrossRow { Name = "Row", Value = new StiExpression("{Sales.Region}"), TotalGuid = rowTotal.Guid = "r1" });
+            crossTab.Components.Add(new StiCrossColumn { Name = "Column", Value = new StiExpression("Sales.Product"), TotalGuid = colTotal.Guid = "c1" });
+            crossTab.Components.Add(new StiCrossSummary { Name = "Sum", Value = new StiExpression("{Sales.Amount}") });
+            crossTab.Components.Add(rowTotal);
+            crossTab.Components.Add(colTotal);
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            band.Components.Add(crossTab);
+            page.Components.Add(band);
+
+            var loaded = SavedAndLoaded(report, table, json);
+            var rendered = Rendered(loaded).OfType<StiCrossTab>().Single();
+            var cells = rendered.Components.Cast<StiText>().ToList();
+
+            // The grid read line by line, its cells ordered by their place.
+            var lines = cells.GroupBy(c => c.Top).OrderBy(g => g.Key)
+                .Select(g => string.Join("|", g.OrderBy(c => c.Left).Select(c => c.Text.Value))).ToList();
+            Assert.Equal(new[] { "A|B|Total", "East|10|20|30", "West|35|0|35", "Total|45|20|65" }, lines);
+            Assert.Equal(200d, rendered.Width);
+            Assert.Equal(80d, rendered.Height);
         }
     }
 }

@@ -762,7 +762,10 @@ namespace Stimulsoft.Report.Engine
             copy.TagValue = EvaluateProperty(template.Tag?.Value, template);
             copy.ToolTipValue = EvaluateProperty(template.ToolTip?.Value, template);
 
-            if (template is StiSubReport subReport && subReport.SubReportPage != null)
+            if (template is CrossTab.StiCrossTab crossTab && copy is CrossTab.StiCrossTab crossTabCopy)
+                StiCrossTabV2Builder.RenderCells(crossTab, crossTabCopy);
+
+            else if (template is StiSubReport subReport && subReport.SubReportPage != null)
                 RenderSubReport(subReport.SubReportPage, (StiContainer)copy);
 
             else if (template is StiContainer cont && copy is StiContainer contCopy)

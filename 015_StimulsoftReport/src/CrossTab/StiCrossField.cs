@@ -1,0 +1,57 @@
+using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.CrossTab
+{
+    /// <summary>
+    /// The base of the fields of a cross-tab: texts that stand for its rows, columns, summaries, totals and titles
+    /// in the template and that the cells of the rendered cross-tab copy.
+    /// </summary>
+    public abstract class StiCrossField : StiText
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets what the field is in the cross-tab ("Row:name", "Col:name", "LeftTitle", "RightTitle"…).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public virtual string TypeOfComponent { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets the cross-tab which holds the field.
+        /// </summary>
+        [Browsable(false)]
+        public StiCrossTab CrossTab => Parent as StiCrossTab;
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(TypeOfComponent), TypeOfComponent);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            var property = jObject.Property(nameof(TypeOfComponent));
+            if (property != null)
+                this.TypeOfComponent = property.DeserializeString();
+        }
+        #endregion
+
+        protected StiCrossField()
+        {
+            this.Border = new StiBorder(StiBorderSides.All, System.Drawing.Color.Gray, 1, StiPenStyle.Solid);
+            this.HorAlignment = StiTextHorAlignment.Center;
+            this.VertAlignment = StiVertAlignment.Center;
+            this.ClientRectangle = new RectangleD(0, 0, 50, 20);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab.Core;
+
+namespace Stimulsoft.Report.CrossTab
+{
+    /// <summary>
+    /// Describes a summary of a cross-tab: the values of its expression totalled in each cell, in its text format.
+    /// </summary>
+    public class StiCrossSummary : StiCrossField
+    {
+        #region ICloneable override
+        public override object Clone(bool cloneProperties)
+        {
+            var summary = (StiCrossSummary)base.Clone(cloneProperties);
+            summary.Value = this.Value?.Clone() as StiExpression;
+            return summary;
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the expression whose values are totalled.
+        /// </summary>
+        [StiSerializable]
+        public StiExpression Value { get; set; } = new StiExpression();
+
+        /// <summary>
+        /// Gets or sets how the values are totalled.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiSummaryType.Sum)]
+        public StiSummaryType Summary { get; set; } = StiSummaryType.Sum;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiCrossSummary");
+        #endregion
+
+        public override StiComponent CreateNew()
+        {
+            return new StiCrossSummary();
+        }
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Value), Value?.Value);
+            jObject.AddPropertyEnum(nameof(Summary), Summary, StiSummaryType.Sum);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            foreach (var property in jObject.Properties())
+            {
+                if (property.Name == nameof(Value)) Value = new StiExpression(property.DeserializeString());
+                else if (property.Name == nameof(Summary)) Summary = property.DeserializeEnum<StiSummaryType>();
+            }
+        }
+        #endregion
+    }
+}

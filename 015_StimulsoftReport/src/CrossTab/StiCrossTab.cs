@@ -1,0 +1,128 @@
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab.Core;
+using Stimulsoft.Report.Dictionary;
+
+namespace Stimulsoft.Report.CrossTab
+{
+    /// <summary>
+    /// Describes the cross-tab component: the rows of its data source split by the values of its row and column
+    /// fields, with the values of its summaries totalled in each cell, and the totals of the rows and columns.
+    /// Its fields (StiCrossRow, StiCrossColumn, StiCrossSummary, the totals and titles) are its components; the
+    /// render puts the cells in their place.
+    /// </summary>
+    public class StiCrossTab : StiContainer
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the name of the data source of the cross-tab.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string DataSourceName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets the data source of the cross-tab.
+        /// </summary>
+        [Browsable(false)]
+        public StiDataSource DataSource => string.IsNullOrEmpty(DataSourceName) ? null : Report?.Dictionary.DataSources[DataSourceName];
+
+        /// <summary>
+        /// Gets or sets how several summaries are placed in a cell.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiSummaryDirection.LeftToRight)]
+        public StiSummaryDirection SummaryDirection { get; set; } = StiSummaryDirection.LeftToRight;
+
+        /// <summary>
+        /// Gets or sets how the rendered cross-tab is placed across its container.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiCrossHorAlignment.Left)]
+        public StiCrossHorAlignment HorAlignment { get; set; } = StiCrossHorAlignment.Left;
+
+        /// <summary>
+        /// Gets or sets the name of the style of the cross-tab.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string CrossTabStyle { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int CrossTabStyleIndex { get; set; }
+
+        public override StiComponentId ComponentId => StiComponentId.StiCrossTab;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiCrossTab");
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Gives a field the look of the fields of the cross-tab: the text style of the cross-tab's style when it
+        /// names one, else a gray frame around its text (a header field also in bold when it is new).
+        /// </summary>
+        public void ApplyFieldStyle(StiCrossField field, bool isNew)
+        {
+            var style = Report?.Styles[CrossTabStyle] as StiStyle;
+            if (style != null)
+            {
+                style.SetStyleToComponent(field);
+                return;
+            }
+
+            field.Border = new StiBorder(StiBorderSides.All, Color.Gray, 1, StiPenStyle.Solid);
+            if (isNew && !(field is StiCrossSummary))
+                field.Font = new Font(field.Font, FontStyle.Bold);
+        }
+
+        public override StiComponent CreateNew()
+        {
+            return new StiCrossTab();
+        }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(DataSourceName), DataSourceName);
+            jObject.AddPropertyEnum(nameof(SummaryDirection), SummaryDirection, StiSummaryDirection.LeftToRight);
+            jObject.AddPropertyEnum(nameof(HorAlignment), HorAlignment, StiCrossHorAlignment.Left);
+            jObject.AddPropertyStringNullOrEmpty(nameof(CrossTabStyle), CrossTabStyle);
+            jObject.AddPropertyInt(nameof(CrossTabStyleIndex), CrossTabStyleIndex);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(DataSourceName): DataSourceName = property.DeserializeString(); break;
+                    case nameof(SummaryDirection): SummaryDirection = property.DeserializeEnum<StiSummaryDirection>(); break;
+                    case nameof(HorAlignment): HorAlignment = property.DeserializeEnum<StiCrossHorAlignment>(); break;
+                    case nameof(CrossTabStyle): CrossTabStyle = property.DeserializeString(); break;
+                    case nameof(CrossTabStyleIndex): CrossTabStyleIndex = property.DeserializeInt(); break;
+                }
+            }
+        }
+        #endregion
+
+        public StiCrossTab() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiCrossTab(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

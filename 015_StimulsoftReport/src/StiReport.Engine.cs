@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using Stimulsoft.Report.Engine;
 
 namespace Stimulsoft.Report
@@ -37,6 +38,19 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public int TotalPageCountThrough { get; set; }
+
+        /// <summary>
+        /// Gets a value which indicates whether the report has forms (dialogs shown before it is rendered).
+        /// </summary>
+        [Browsable(false)]
+        public bool ContainsForm => Pages.OfType<Dialogs.StiForm>().Any();
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the forms are shown by the viewer (as a preview of the dialogs)
+        /// instead of by the rendering.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsPreviewDialogs { get; set; }
         #endregion
 
         #region Methods.Render
@@ -64,12 +78,22 @@ namespace Stimulsoft.Report
 
             Dictionary.Connect();
 
+            // The forms of the report are shown first (those started at the end after the rendering): one closed
+            // without OK stops the report.
+            if (ContainsForm && !IsPreviewDialogs && !Dialogs.StiDialogsProvider.GetProvider(this).Render(this, Dialogs.StiFormStartMode.OnStart))
+            {
+                IsStopped = true;
+                return;
+            }
+
             IsRendering = true;
             Engine = new StiEngine(this);
             try
             {
                 Engine.Render();
                 IsRendered = true;
+                if (ContainsForm && !IsPreviewDialogs)
+                    Dialogs.StiDialogsProvider.GetProvider(this).Render(this, Dialogs.StiFormStartMode.OnEnd);
             }
             finally
             {

@@ -7,6 +7,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CrossTab;
+using Stimulsoft.Report.Dialogs;
+using Stimulsoft.Report.Dictionary;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -142,6 +144,60 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { "A|B|Total", "East|10|20|30", "West|35|0|35", "Total|45|20|65" }, lines);
             Assert.Equal(200d, rendered.Width);
             Assert.Equal(80d, rendered.Height);
+        }
+
+        [Fact]
+        public void ReportFormShowsBeforeRenderingAndItsEnteredValueReachesTheVariable()
+        {
+            var report = new StiReport();
+            report.ReportUnit = StiReportUnitType.HundredthsOfInch;
+            report.Dictionary.Variables.Add(new StiVariable("", "Customer", "Customer", typeof(string), "nobody", false));
+            var page = report.Pages[0];
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 500, 40)) { Name = "Title" };
+            title.Components.Add(new StiText(new RectangleD(0, 0, 300, 40), "Customer: {Customer}") { Name = "CustomerText" });
+            page.Components.Add(title);
+
+            var form = new StiForm(report) { Name = "Form1", Text = "Ask", Width = 300, Height = 150 };
+            form.Components.Add(new StiTextBoxControl(new RectangleD(10, 10, 200, 24)) { Name = "CustomerBox", TextBinding = "Customer" });
+            form.Components.Add(new StiButtonControl(new RectangleD(10, 60, 80, 28)) { Name = "Ok", Text = "OK", DialogResult = System.Windows.Forms.DialogResult.OK });
+            report.Pages.Add(form);
+
+            // The template with its form goes through a .mrt and back.
+            var loaded = new StiReport();
+            using (var stream = new System.IO.MemoryStream())
+            {
+                report.Save(stream);
+                loaded.Load(stream.ToArray());
+            }
+            var loadedForm = loaded.Pages.OfType<StiForm>().Single();
+            Assert.Equal("Customer", ((StiTextBoxControl)loadedForm.Components[0]).TextBinding);
+
+            // The user: once the window is up, types a name in its text box and presses OK.
+            string shownText = null;
+            loadedForm.LoadForm += (sender, e) =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, a) =>
+                {
+                    var window = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Text == "Ask");
+                    if (window == null || !window.Visible) return;
+                    timer.Stop();
+                    var box = window.Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                    shownText = box.Text;
+                    box.Text = "Acme Ltd";
+                    window.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+                };
+                timer.Start();
+            };
+
+            loaded.Render();
+
+            Assert.Equal("nobody", shownText);
+            Assert.Equal("Acme Ltd", loaded["Customer"]);
+            Assert.Equal("Acme Ltd", ((StiTextBoxControl)loadedForm.Components[0]).Text);
+            Assert.Single(loaded.RenderedPages.Cast<StiPage>());
+            var text = Rendered(loaded).OfType<StiText>().Single(t => t.Name == "CustomerText");
+            Assert.Equal("Customer: Acme Ltd", text.Text.Value);
         }
     }
 }

@@ -171,7 +171,7 @@ namespace Stimulsoft.Report.Engine
 
             foreach (StiPage page in Report.Pages)
             {
-                if (page.Enabled && StiSubReport.GetSubReportForPage(page) == null)
+                if (page.Enabled && !(page is Dialogs.StiForm) && StiSubReport.GetSubReportForPage(page) == null)
                     RenderPage(page);
             }
         }

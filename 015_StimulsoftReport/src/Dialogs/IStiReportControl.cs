@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a control of a report form.
+    /// </summary>
+    public interface IStiReportControl
+    {
+    }
+}

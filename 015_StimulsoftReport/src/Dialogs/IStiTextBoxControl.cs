@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a text box of a report form.
+    /// </summary>
+    public interface IStiTextBoxControl : IStiReportControl
+    {
+        string Text { get; set; }
+    }
+}

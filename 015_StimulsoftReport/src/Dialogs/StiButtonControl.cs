@@ -1,0 +1,64 @@
+using System;
+using System.ComponentModel;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a button of a report form: a button with a dialog result closes the window with it.
+    /// </summary>
+    public class StiButtonControl : StiReportControl
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the text of the button.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Text
+        {
+            get { return textField; }
+            set
+            {
+                textField = value;
+                OnPropertyUpdate(nameof(Text));
+            }
+        }
+        private string textField = "";
+
+        /// <summary>
+        /// Gets or sets the result that the button gives the window.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(System.Windows.Forms.DialogResult.None)]
+        public System.Windows.Forms.DialogResult DialogResult
+        {
+            get { return dialogResultField; }
+            set
+            {
+                dialogResultField = value;
+                OnPropertyUpdate(nameof(DialogResult));
+            }
+        }
+        private System.Windows.Forms.DialogResult dialogResultField = System.Windows.Forms.DialogResult.None;
+
+        public override string LocalizedName => StiLocalization.Get("Dialogs", "StiButtonControl");
+        #endregion
+
+        public override StiComponent CreateNew()
+        {
+            return new StiButtonControl();
+        }
+
+        public StiButtonControl() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiButtonControl(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.ComponentModel;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a combo box of a report form: its items and the text chosen or typed.
+    /// </summary>
+    public class StiComboBoxControl : StiReportControl
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the text of the combo box.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Text
+        {
+            get { return textField; }
+            set
+            {
+                textField = value;
+                OnPropertyUpdate(nameof(Text));
+            }
+        }
+        private string textField = "";
+
+        /// <summary>
+        /// Gets or sets the data column or variable that the text is read from; a variable gets the text back when the form is closed with OK.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TextBinding { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the items of the combo box.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public string[] Items { get; set; } = new string[0];
+
+        /// <summary>
+        /// Gets or sets the data column whose values are the items.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string ItemsBinding { get; set; } = string.Empty;
+
+        public override string LocalizedName => StiLocalization.Get("Dialogs", "StiComboBoxControl");
+        #endregion
+
+        public override StiComponent CreateNew()
+        {
+            return new StiComboBoxControl();
+        }
+
+        public StiComboBoxControl() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiComboBoxControl(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Events;
+
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a form of a report: a page that is not printed, whose controls the dialogs provider shows as a
+    /// dialog window before the report is rendered (or after it, by its StartMode).
+    /// </summary>
+    public class StiForm : StiPage, IStiForm
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the caption of the window.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Text { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiFormStartMode.OnStart)]
+        public StiFormStartMode StartMode { get; set; } = StiFormStartMode.OnStart;
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the form is shown.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Visible { get; set; } = true;
+
+        [StiSerializable]
+        public Color BackColor { get; set; } = SystemColors.Control;
+
+        [StiSerializable]
+        public Font Font { get; set; } = new Font("Microsoft Sans Serif", 8);
+
+        /// <summary>
+        /// Gets or sets the result of the window: OK lets the report render.
+        /// </summary>
+        [Browsable(false)]
+        public DialogResult DialogResult { get; set; } = DialogResult.None;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiForm");
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Occurs when the window of the form is made, before it is shown.
+        /// </summary>
+        public event EventHandler LoadForm;
+
+        /// <summary>
+        /// Occurs when the window of the form is closed.
+        /// </summary>
+        public event EventHandler ClosedForm;
+
+        /// <summary>
+        /// Occurs when the report asks the window of the form to close.
+        /// </summary>
+        public event EventHandler FormClose;
+
+        /// <summary>
+        /// Occurs when a property of a control of the form changes.
+        /// </summary>
+        public event StiReportControlUpdateEventHandler ReportControlUpdate;
+
+        public void InvokeLoadForm(EventArgs e)
+        {
+            LoadForm?.Invoke(this, e);
+        }
+
+        public void InvokeClosedForm(EventArgs e)
+        {
+            ClosedForm?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Closes the window of the form with the result.
+        /// </summary>
+        public void Close(DialogResult result)
+        {
+            this.DialogResult = result;
+            FormClose?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void InvokeReportControlUpdate(object sender, StiReportControlUpdateEventArgs e)
+        {
+            ReportControlUpdate?.Invoke(sender, e);
+        }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Text), Text);
+            jObject.AddPropertyEnum(nameof(StartMode), StartMode, StiFormStartMode.OnStart);
+            jObject.AddPropertyBool(nameof(Visible), Visible, true);
+            jObject.AddPropertyColor(nameof(BackColor), BackColor, SystemColors.Control);
+            jObject.AddPropertyFont(nameof(Font), Font);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Text): Text = property.DeserializeString(); break;
+                    case nameof(StartMode): StartMode = property.DeserializeEnum<StiFormStartMode>(); break;
+                    case nameof(Visible): Visible = property.DeserializeBool(); break;
+                    case nameof(BackColor): BackColor = property.DeserializeColor(); break;
+                    case nameof(Font): Font = property.DeserializeFont(Font); break;
+                }
+            }
+        }
+        #endregion
+
+        public StiForm() : this(null)
+        {
+        }
+
+        public StiForm(StiReport report) : base(report)
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.Report.Events
+{
+    public delegate void StiReportControlUpdateEventHandler(object sender, StiReportControlUpdateEventArgs e);
+}

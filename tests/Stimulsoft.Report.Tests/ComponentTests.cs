@@ -6,6 +6,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Dictionary;
@@ -198,6 +199,34 @@ namespace Stimulsoft.Report.Tests
             Assert.Single(loaded.RenderedPages.Cast<StiPage>());
             var text = Rendered(loaded).OfType<StiText>().Single(t => t.Name == "CustomerText");
             Assert.Equal("Customer: Acme Ltd", text.Text.Value);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TableRendersItsHeaderDataRowsAndFooterCells(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("Pen", 2m);
+            table.Rows.Add("Ink", 5m);
+            var report = ReportWith(table, out var page);
+
+            var grid = new StiTable(new RectangleD(0, 0, 200, 60)) { Name = "Table1", ColumnCount = 2, RowCount = 3, HeaderRowsCount = 1, FooterRowsCount = 1, DataSourceName = "Items" };
+            grid.CreateCell();
+            var texts = new[] { "Name", "Amount", "{Items.Name}", "{Items.Amount}", "Total", "{Sum(Items.Amount)}" };
+            for (var index = 0; index < texts.Length; index++)
+                ((StiTableCell)grid.Components[index]).Text = new StiExpression(texts[index]);
+            page.Components.Add(grid);
+
+            var loaded = SavedAndLoaded(report, table, json);
+            var bands = loaded.RenderedPages[0].Components.Cast<StiContainer>().ToList();
+            var lines = bands.Select(b => string.Join("|", b.Components.Cast<StiText>().OrderBy(c => c.Left).Select(c => c.Text.Value))).ToList();
+
+            Assert.Equal(new[] { "Name|Amount", "Pen|2", "Ink|5", "Total|7" }, lines);
+            Assert.Equal(new[] { 0d, 20d, 40d, 60d }, bands.Select(b => b.Top).ToArray());
+            Assert.Same(loaded.Pages[0].Components[0], loaded.GetComponentByName("Table1"));
         }
     }
 }

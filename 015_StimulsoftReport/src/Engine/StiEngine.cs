@@ -240,11 +240,15 @@ namespace Stimulsoft.Report.Engine
                 PlacePageHeaders();
             }
 
-            foreach (StiComponent comp in container.Components)
+            // A table puts its bands in its place while it is rendered, so the components are walked as they were.
+            foreach (StiComponent comp in container.Components.Cast<StiComponent>().ToList())
             {
                 if (!comp.Enabled) continue;
 
-                if (comp is StiDataBand dataBand && dataBand.MasterComponent == null)
+                if (comp is Components.Table.StiTable table)
+                    RenderTable(table);
+
+                else if (comp is StiDataBand dataBand && dataBand.MasterComponent == null)
                     RenderDataBand(dataBand);
 
                 else if (!(comp is StiBand))
@@ -467,6 +471,65 @@ namespace Stimulsoft.Report.Engine
         {
             var condition = groupHeader.Condition?.Value;
             return string.IsNullOrEmpty(condition) ? null : StiParser.ParseTextValue(condition, groupHeader);
+        }
+
+        /// <summary>
+        /// Renders a table as the bands its rows make: its header rows a header band, the rows between a data band
+        /// over its data (with its filters and sort), its footer rows a footer band. The bands stand in the place of
+        /// the table for the time of the rendering.
+        /// </summary>
+        private void RenderTable(Components.Table.StiTable table)
+        {
+            var tops = table.GetRowTops();
+            var headerRows = Math.Min(table.HeaderRowsCount, tops.Length);
+            var footerRows = Math.Min(table.FooterRowsCount, tops.Length - headerRows);
+
+            StiContainer Band(StiContainer band, int first, int last)
+            {
+                var top = first < tops.Length ? tops[first] : 0;
+                var bottom = last + 1 < tops.Length ? tops[last + 1] : table.Height;
+                band.ClientRectangle = new RectangleD(table.Left, 0, table.Width, bottom - top);
+                foreach (StiComponent cell in table.Components)
+                {
+                    if (cell.Top < top || cell.Top >= bottom || (cell as Components.Table.IStiTableCell)?.Merged == true) continue;
+                    var copy = (StiComponent)cell.Clone();
+                    copy.Top -= top;
+                    band.Components.Add(copy);
+                }
+                return band;
+            }
+
+            var dataBand = (StiDataBand)Band(new StiDataBand(), headerRows, tops.Length - footerRows - 1);
+            dataBand.Name = table.Name + "_DB";
+            dataBand.DataSourceName = table.DataSourceName;
+            dataBand.DataRelationName = table.DataRelationName;
+            dataBand.MasterComponent = table.MasterComponent;
+            dataBand.Filters = table.Filters;
+            dataBand.FilterOn = table.FilterOn;
+            dataBand.FilterMode = table.FilterMode;
+            dataBand.Sort = table.Sort;
+            dataBand.CountData = table.CountData;
+
+            var bands = new List<StiComponent>();
+            if (headerRows > 0) bands.Add(Band(new StiHeaderBand(), 0, headerRows - 1));
+            bands.Add(dataBand);
+            if (footerRows > 0) bands.Add(Band(new StiFooterBand(), tops.Length - footerRows, tops.Length - 1));
+
+            var comps = table.Parent.Components;
+            var index = comps.IndexOf(table);
+            comps.RemoveAt(index);
+            for (var band = 0; band < bands.Count; band++)
+                comps.Insert(index + band, bands[band]);
+            try
+            {
+                RenderDataBand(dataBand);
+            }
+            finally
+            {
+                foreach (var band in bands)
+                    comps.Remove(band);
+                comps.Insert(index, table);
+            }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,78 @@
+using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Components.Table
+{
+    /// <summary>
+    /// Describes a cell of a table that shows an image.
+    /// </summary>
+    public class StiTableCellImage : StiImage, IStiTableCell
+    {
+        #region IStiTableCell
+        [Browsable(false)]
+        public StiTablceCellType CellType => StiTablceCellType.Image;
+
+        [StiSerializable]
+        [DefaultValue(0)]
+        [Browsable(false)]
+        public int ID { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(0)]
+        [Browsable(false)]
+        public int Column { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Join { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Browsable(false)]
+        public bool Merged { get; set; }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyInt(nameof(ID), ID);
+            jObject.AddPropertyInt(nameof(Column), Column);
+            jObject.AddPropertyBool(nameof(Join), Join);
+            jObject.AddPropertyBool(nameof(Merged), Merged);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(ID): ID = property.DeserializeInt(); break;
+                    case nameof(Column): Column = property.DeserializeInt(); break;
+                    case nameof(Join): Join = property.DeserializeBool(); break;
+                    case nameof(Merged): Merged = property.DeserializeBool(); break;
+                }
+            }
+        }
+        #endregion
+
+        public override StiComponent CreateNew()
+        {
+            return new StiTableCellImage();
+        }
+
+        public StiTableCellImage() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiTableCellImage(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Stimulsoft.Base.Context;
+using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Report.Chart
 {
@@ -16,6 +17,11 @@ namespace Stimulsoft.Report.Chart
         /// The name of the series kind shown to the user.
         /// </summary>
         public abstract string LocalizedName { get; }
+
+        /// <summary>
+        /// The colors the chart style gives this series' values when they are colored each (null: the style's own).
+        /// </summary>
+        public Color[] SeriesColors { get; set; }
         #endregion
 
         #region Methods
@@ -23,6 +29,34 @@ namespace Stimulsoft.Report.Chart
         /// Adds the geoms of the series in seriesArray to geom, laid out in rect.
         /// </summary>
         public abstract void RenderSeries(StiContext context, RectangleF rect, StiAreaGeom geom, IStiSeries[] seriesArray);
+
+        /// <summary>
+        /// Gives the series the colors of the chart style: the color for its brush, lines and markers.
+        /// </summary>
+        public virtual void ApplyStyle(IStiChartStyle style, Color color)
+        {
+        }
+
+        /// <summary>
+        /// The brush (or color) that fills the elements of the series and its marker in the legend.
+        /// </summary>
+        public virtual object GetSeriesBrush()
+        {
+            return Color.Gray;
+        }
+
+        /// <summary>
+        /// The brush of the value at index of count values: its own color of the style when the area colors each
+        /// value, else the brush of the series.
+        /// </summary>
+        public object GetElementBrush(int index, int count)
+        {
+            var chart = Series.Chart as StiChart;
+            if (chart?.Area == null || !chart.Area.ColorEach || chart.Style == null)
+                return GetSeriesBrush();
+
+            return new StiSolidBrush(chart.Style.Core.GetColors(System.Math.Max(count, index + 1), SeriesColors)[index]);
+        }
         #endregion
 
         public StiSeriesCoreXF(IStiSeries series)

@@ -1,9 +1,82 @@
+using System.Drawing;
+using Stimulsoft.Base.Drawing;
+
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// Base of the core objects of the chart styles (the numbered StiStyleCoreXF01… classes).
+    /// Base of the core objects of the chart styles (the numbered StiStyleCoreXF01… classes): the colors of the
+    /// series, taken in turn, and the colors and brushes of the parts of the chart.
     /// </summary>
     public abstract class StiStyleCoreXF
     {
+        #region Properties
+        /// <summary>
+        /// The colors given to the series (or to the values of a series when its area colors each value), in turn.
+        /// </summary>
+        public abstract Color[] StyleColors { get; }
+
+        public virtual Color BasicStyleColor => Color.White;
+
+        public virtual StiBrush ChartBrush => new StiSolidBrush(BasicStyleColor);
+
+        public virtual StiBrush ChartAreaBrush => new StiSolidBrush(Color.White);
+
+        public virtual Color ChartAreaBorderColor => Color.FromArgb(171, 172, 173);
+
+        public virtual Color SeriesLabelsColor => Color.FromArgb(90, 90, 90);
+
+        public virtual StiBrush SeriesLabelsBrush => new StiSolidBrush(Color.Transparent);
+
+        public virtual Color SeriesLabelsBorderColor => Color.Transparent;
+
+        public virtual Color SeriesBorderColor => Color.FromArgb(90, 90, 90);
+
+        public virtual Color AxisLineColor => Color.FromArgb(140, 140, 140);
+
+        public virtual Color AxisLabelsColor => Color.FromArgb(90, 90, 90);
+
+        public virtual Color AxisTitleColor => Color.FromArgb(90, 90, 90);
+
+        public virtual Color GridLinesColor => Color.FromArgb(100, 105, 105, 105);
+
+        public virtual StiBrush InterlacingBrush => new StiSolidBrush(Color.FromArgb(10, 155, 155, 155));
+
+        public virtual StiBrush LegendBrush => new StiSolidBrush(Color.FromArgb(240, 255, 255, 255));
+
+        public virtual Color LegendLabelsColor => Color.FromArgb(90, 90, 90);
+
+        public virtual Color LegendBorderColor => Color.FromArgb(140, 140, 140);
+
+        public virtual Color TitleColor => Color.FromArgb(60, 60, 60);
+
+        public virtual string LocalizedName => GetType().Name.Replace("StiStyleCoreXF", "Style");
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns count colors: the style's colors (or the given ones) in turn, each round a little lighter.
+        /// </summary>
+        public Color[] GetColors(int count, Color[] seriesColors = null)
+        {
+            var colors = seriesColors != null && seriesColors.Length > 0 ? seriesColors : StyleColors;
+            var result = new Color[count];
+            for (var index = 0; index < count; index++)
+            {
+                var color = colors[index % colors.Length];
+                var round = index / colors.Length;
+                result[index] = round == 0 ? color : StiColorUtils.Light(color, (byte)System.Math.Min(200, round * 40));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the color of the series: the color of its place in the chart's series.
+        /// </summary>
+        public Color GetColorBySeries(IStiSeries series, Color[] seriesColors = null)
+        {
+            var index = series.Chart?.Series.IndexOf(series) ?? 0;
+            return GetColors(System.Math.Max(0, index) + 1, seriesColors)[System.Math.Max(0, index)];
+        }
+        #endregion
     }
 }

@@ -753,6 +753,8 @@ namespace Stimulsoft.Report.Engine
                 imageCopy.ImageToDraw = GetImage(image);
             else if (template is StiShape shape && copy is StiShape shapeCopy)
                 shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
+            else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
+                StiChartV2Builder.RenderSeries(chart, chartCopy);
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

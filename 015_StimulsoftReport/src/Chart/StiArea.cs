@@ -1,0 +1,89 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the areas of a chart, where its series are drawn; its core lays it out.
+    /// </summary>
+    public abstract class StiArea : IStiArea
+    {
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var obj = (StiArea)MemberwiseClone();
+            obj.Brush = this.Brush?.Clone() as StiBrush;
+            obj.Core = obj.CreateCore();
+            return obj;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return Stimulsoft.Report.Chart.StiChartJsonHelper.Save(this, mode);
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            Stimulsoft.Report.Chart.StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public IStiChart Chart { get; set; }
+
+        [Browsable(false)]
+        public StiAreaCoreXF Core { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool AllowApplyStyle { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public virtual bool ColorEach { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool ShowShadow { get; set; } = true;
+
+        [StiSerializable]
+        public Color BorderColor { get; set; } = Color.FromArgb(171, 172, 173);
+
+        [StiSerializable]
+        [DefaultValue(1f)]
+        public float BorderThickness { get; set; } = 1f;
+
+        [StiSerializable]
+        public StiBrush Brush { get; set; } = new StiSolidBrush(Color.White);
+
+        #endregion
+
+        /// <summary>
+        /// Makes the core that lays out this kind of area.
+        /// </summary>
+        protected abstract StiAreaCoreXF CreateCore();
+
+        /// <summary>
+        /// Gives the area the colors of the chart style.
+        /// </summary>
+        public virtual void ApplyStyle(IStiChartStyle style)
+        {
+            if (style == null || !AllowApplyStyle) return;
+            Brush = style.Core.ChartAreaBrush;
+            BorderColor = style.Core.ChartAreaBorderColor;
+        }
+
+        public StiArea()
+        {
+            this.Core = CreateCore();
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the series drawn as lines through their points (lines, areas, scatter).
+    /// </summary>
+    public abstract class StiBaseLineSeries : StiSeries, IStiBaseLineSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiBaseLineSeries)base.Clone();
+            obj.Marker = this.Marker?.Clone() as IStiMarker;
+            obj.LineMarker = this.LineMarker?.Clone() as IStiLineMarker;
+            return obj;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public IStiMarker Marker { get; set; } = new StiMarker();
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public IStiLineMarker LineMarker { get; set; } = new StiLineMarker();
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Lighting { get; set; } = true;
+
+        [StiSerializable]
+        public Color LineColor { get; set; } = Color.Black;
+
+        [StiSerializable]
+        [DefaultValue(2f)]
+        public float LineWidth { get; set; } = 2f;
+
+        [StiSerializable]
+        [DefaultValue(StiPenStyle.Solid)]
+        public StiPenStyle LineStyle { get; set; } = StiPenStyle.Solid;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool ShowNulls { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool ShowZeros { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(StiShowEmptyCellsAs.Gap)]
+        public StiShowEmptyCellsAs ShowNullsAs { get; set; } = StiShowEmptyCellsAs.Gap;
+
+        [StiSerializable]
+        [DefaultValue(StiShowEmptyCellsAs.Zero)]
+        public StiShowEmptyCellsAs ShowZerosAs { get; set; } = StiShowEmptyCellsAs.Zero;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool AllowApplyColorNegative { get; set; }
+
+        [StiSerializable]
+        public Color LineColorNegative { get; set; } = Color.Firebrick;
+
+        #endregion
+        public override Type GetDefaultAreaType()
+        {
+            return typeof(StiClusteredColumnArea);
+        }
+
+        protected override StiSeriesCoreXF CreateCore(StiSeries series)
+        {
+            return new StiLineSeriesCoreXF(series);
+        }
+    }
+}

@@ -1,0 +1,302 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Painters;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The chart component: its series (with their values and arguments, typed or read from the data of the
+    /// dictionary when the report renders), the area they are drawn in with its axes, the legend, the title and
+    /// the labels of the values, all in the colors of the chart style.
+    /// </summary>
+    [StiToolbox(true)]
+    [StiGdiPainter(typeof(StiChartGdiPainter))]
+    [Engine.StiV2Builder(typeof(Engine.StiChartV2Builder))]
+    public class StiChart :
+        StiComponent,
+        IStiChart,
+        IStiBorder,
+        IStiBrush,
+        IStiExportImageExtended
+    {
+        #region ICloneable override
+        public override object Clone(bool cloneProperties)
+        {
+            var chart = (StiChart)base.Clone(cloneProperties);
+
+            chart.Brush = this.Brush?.Clone() as StiBrush;
+            chart.Border = this.Border?.Clone() as StiBorder;
+            chart.Core = new StiChartCoreXF(chart);
+            chart.Style = this.Style?.Clone() as IStiChartStyle;
+            chart.Series = new StiSeriesCollection();
+            foreach (StiSeries series in this.Series)
+                chart.Series.Add((StiSeries)series.Clone());
+
+            chart.Area = this.Area?.Clone() as IStiArea;
+            chart.Legend = this.Legend?.Clone() as StiLegend;
+            chart.Title = this.Title?.Clone() as IStiChartTitle;
+            chart.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
+            chart.Sort = this.Sort?.Clone() as string[];
+
+            return chart;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+
+            jObject.AddPropertyBorder(nameof(Border), Border);
+            jObject.AddPropertyBrush(nameof(Brush), Brush);
+            foreach (var property in StiChartJsonHelper.Save(this, mode).Properties())
+                if (property.Name != "Ident") jObject.Add(property);
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Border):
+                        this.Border = StiJsonReportObjectHelper.DeserializeBorder(property);
+                        break;
+
+                    case nameof(Brush):
+                        this.Brush = StiJsonReportObjectHelper.DeserializeBrush(property);
+                        break;
+                }
+            }
+            StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region IStiBorder, IStiBrush
+        [StiSerializable]
+        [StiCategory("Appearance")]
+        [Description("The appearance and behavior of the component border.")]
+        public virtual StiBorder Border { get; set; } = new StiBorder();
+
+        [StiSerializable]
+        [StiCategory("Appearance")]
+        [Description("The brush, which is used to draw background.")]
+        public virtual StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
+        #endregion
+
+        #region IStiChart
+        private StiSeriesCollection series;
+        /// <summary>
+        /// Gets the series of the chart; each knows the chart it belongs to.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Chart")]
+        public StiSeriesCollection Series
+        {
+            get
+            {
+                return series;
+            }
+            set
+            {
+                series = value ?? new StiSeriesCollection();
+                series.Chart = this;
+                foreach (StiSeries item in series)
+                    item.Chart = this;
+            }
+        }
+
+        IList IStiChart.Series => Series;
+
+        private IStiArea area;
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public IStiArea Area
+        {
+            get
+            {
+                return area;
+            }
+            set
+            {
+                area = value;
+                if (area != null) area.Chart = this;
+            }
+        }
+
+        private IStiSeriesLabels seriesLabels;
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public IStiSeriesLabels SeriesLabels
+        {
+            get
+            {
+                return seriesLabels;
+            }
+            set
+            {
+                seriesLabels = value;
+                if (seriesLabels != null) seriesLabels.Chart = this;
+            }
+        }
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public StiChartCoreXF Core { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public IStiChartStyle Style { get; set; } = new StiStyle01();
+
+        private StiLegend legend;
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public StiLegend Legend
+        {
+            get
+            {
+                return legend;
+            }
+            set
+            {
+                legend = value;
+                if (legend != null) legend.Chart = this;
+            }
+        }
+
+        private IStiChartTitle title;
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public IStiChartTitle Title
+        {
+            get
+            {
+                return title;
+            }
+            set
+            {
+                title = value;
+                if (title != null) title.Chart = this;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the name of the data source whose rows give the values of the series.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string DataSourceName { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public StiDataSource DataSource => Report?.Dictionary?.DataSources?[DataSourceName];
+
+        /// <summary>
+        /// Gets or sets the sort of the data rows: column paths, each after "ASC" or "DESC".
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        public string[] Sort { get; set; } = new string[0];
+
+        [StiSerializable]
+        [DefaultValue(StiImageRotation.None)]
+        [StiCategory("Chart")]
+        public StiImageRotation Rotation { get; set; } = StiImageRotation.None;
+
+        [StiSerializable]
+        [DefaultValue(10)]
+        [StiCategory("Chart")]
+        public int HorSpacing { get; set; } = 10;
+
+        [StiSerializable]
+        [DefaultValue(10)]
+        [StiCategory("Chart")]
+        public int VertSpacing { get; set; } = 10;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Appearance")]
+        public bool AllowApplyStyle { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets the name of a chart style of the report (StiChartStyle of the report's styles).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Appearance")]
+        public string CustomStyleName { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public bool IsAnimation { get; set; }
+        #endregion
+
+        #region StiComponent override
+        public override StiComponentId ComponentId => StiComponentId.StiChart;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiChart");
+
+        public override string LocalizedCategory => StiLocalization.Get("Report", "Components");
+
+        public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;
+
+        public override int ToolboxPosition => 500;
+
+        public override RectangleD DefaultClientRectangle => new RectangleD(0, 0, 240, 160);
+
+        public override StiComponent CreateNew()
+        {
+            return new StiChart();
+        }
+        #endregion
+
+        #region IStiExportImageExtended
+        public virtual Image GetImage(ref float zoom)
+        {
+            return GetImage(ref zoom, StiExportFormat.None);
+        }
+
+        public virtual Image GetImage(ref float zoom, StiExportFormat format)
+        {
+            var painter = StiPainter.GetPainter(GetType(), StiGuiMode.Gdi);
+            return painter.GetImage(this, ref zoom, format);
+        }
+
+        public override bool IsExportAsImage(StiExportFormat format)
+        {
+            return true;
+        }
+        #endregion
+
+        /// <summary>
+        /// Creates a chart with a clustered column area, a legend, a title and the labels in the middle of the columns.
+        /// </summary>
+        public StiChart() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiChart(RectangleD rect) : base(rect)
+        {
+            this.Core = new StiChartCoreXF(this);
+            this.Series = new StiSeriesCollection();
+            this.Area = new StiClusteredColumnArea();
+            this.Legend = new StiLegend();
+            this.Title = new StiChartTitle();
+            this.SeriesLabels = new StiCenterAxisLabels();
+            PlaceOnToolbox = true;
+        }
+    }
+}

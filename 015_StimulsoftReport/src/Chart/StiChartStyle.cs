@@ -1,0 +1,39 @@
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the chart styles (StiStyle01…): a style is its core, which holds its colors.
+    /// </summary>
+    public abstract class StiChartStyle : IStiChartStyle
+    {
+        #region ICloneable
+        public object Clone()
+        {
+            var style = (StiChartStyle)MemberwiseClone();
+            return style;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiChartJsonHelper.Save(this, mode);
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+        }
+        #endregion
+
+        #region Properties
+        public StiStyleCoreXF Core { get; set; }
+        #endregion
+
+        public override string ToString()
+        {
+            return Core?.LocalizedName;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The area of the funnel series.
+    /// </summary>
+    public class StiFunnelArea : StiArea
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiFunnelArea)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        protected override StiAreaCoreXF CreateCore()
+        {
+            return new StiFunnelAreaCoreXF(this);
+        }
+
+        public override bool ColorEach { get; set; } = true;
+    }
+}

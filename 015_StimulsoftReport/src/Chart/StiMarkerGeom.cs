@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Stimulsoft.Base.Context;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Draws the marker of one point of a line, scatter or bubble series: a circle, a square or a triangle, with
+    /// the brush and border of the marker (of a bubble, its own).
+    /// </summary>
+    public class StiMarkerGeom : StiSeriesElementGeom
+    {
+        public override void Draw(StiContext context)
+        {
+            var rect = ClientRectangle;
+            if (rect.Width <= 0 || Invisible) return;
+
+            var series = (StiBaseLineSeries)Series;
+            var bubble = series as StiBubbleSeries;
+            var type = bubble != null ? StiMarkerType.Circle : series.Marker?.Type ?? StiMarkerType.Circle;
+            var brush = bubble != null ? bubble.Brush : (object)SeriesBrush;
+            var border = bubble != null ? bubble.BorderColor : series.Marker?.BorderColor ?? series.LineColor;
+
+            var path = GetPath(type, rect);
+            context.PushSmoothingModeToAntiAlias();
+            context.FillPath(brush, path, rect, this, GetInteractionData(), Index);
+            context.DrawPath(new StiPenGeom(border), path, rect);
+            context.PopSmoothingMode();
+        }
+
+        /// <summary>
+        /// The outline of a marker in the rectangle.
+        /// </summary>
+        public static List<StiSegmentGeom> GetPath(StiMarkerType type, RectangleF rect)
+        {
+            var path = new List<StiSegmentGeom>();
+            switch (type)
+            {
+                case StiMarkerType.Rectangle:
+                    path.Add(new StiLineSegmentGeom(rect.Left, rect.Top, rect.Right, rect.Top));
+                    path.Add(new StiLineSegmentGeom(rect.Right, rect.Top, rect.Right, rect.Bottom));
+                    path.Add(new StiLineSegmentGeom(rect.Right, rect.Bottom, rect.Left, rect.Bottom));
+                    path.Add(new StiLineSegmentGeom(rect.Left, rect.Bottom, rect.Left, rect.Top));
+                    break;
+
+                case StiMarkerType.Triangle:
+                    path.Add(new StiLineSegmentGeom(rect.Left + rect.Width / 2, rect.Top, rect.Right, rect.Bottom));
+                    path.Add(new StiLineSegmentGeom(rect.Right, rect.Bottom, rect.Left, rect.Bottom));
+                    path.Add(new StiLineSegmentGeom(rect.Left, rect.Bottom, rect.Left + rect.Width / 2, rect.Top));
+                    break;
+
+                default:
+                    // A circle of four Bezier quarters.
+                    var k = 0.5523f;
+                    float cx = rect.X + rect.Width / 2, cy = rect.Y + rect.Height / 2, rx = rect.Width / 2, ry = rect.Height / 2;
+                    path.Add(new StiBezierSegmentGeom(new PointF(cx + rx, cy), new PointF(cx + rx, cy + ry * k), new PointF(cx + rx * k, cy + ry), new PointF(cx, cy + ry)));
+                    path.Add(new StiBezierSegmentGeom(new PointF(cx, cy + ry), new PointF(cx - rx * k, cy + ry), new PointF(cx - rx, cy + ry * k), new PointF(cx - rx, cy)));
+                    path.Add(new StiBezierSegmentGeom(new PointF(cx - rx, cy), new PointF(cx - rx, cy - ry * k), new PointF(cx - rx * k, cy - ry), new PointF(cx, cy - ry)));
+                    path.Add(new StiBezierSegmentGeom(new PointF(cx, cy - ry), new PointF(cx + rx * k, cy - ry), new PointF(cx + rx, cy - ry * k), new PointF(cx + rx, cy)));
+                    break;
+            }
+            return path;
+        }
+
+        public StiMarkerGeom(StiAreaGeom areaGeom, double value, int index, IStiSeries series, RectangleF clientRectangle, StiBrush brush)
+            : base(areaGeom, value, index, series, clientRectangle, brush)
+        {
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The area of the radar line series.
+    /// </summary>
+    public class StiRadarLineArea : StiRadarArea
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiRadarLineArea)base.Clone();
+            return obj;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,274 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the series of a chart. A series has its values and arguments: typed in its lists, or, when the report
+    /// renders, read row by row from the data (its value and argument columns or expressions); a key column makes
+    /// one series for each of its values (series from data). Its core draws it in the area of the chart.
+    /// </summary>
+    public abstract class StiSeries :
+        IStiSeries,
+        IStiSeriesParent
+    {
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var series = (StiSeries)MemberwiseClone();
+            series.Values = (double?[])this.Values?.Clone();
+            series.Arguments = (object[])this.Arguments?.Clone();
+            series.Value = this.Value?.Clone() as StiValueExpression;
+            series.ListOfValues = this.ListOfValues?.Clone() as StiListOfValuesExpression;
+            series.Argument = this.Argument?.Clone() as StiArgumentExpression;
+            series.ListOfArguments = this.ListOfArguments?.Clone() as StiListOfArgumentsExpression;
+            series.TopN = this.TopN?.Clone() as IStiSeriesTopN;
+            series.Interaction = this.Interaction?.Clone() as IStiSeriesInteraction;
+            series.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
+            series.Core = CreateCore(series);
+            return series;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiChartJsonHelper.Save(this, mode);
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region Properties.Data
+        /// <summary>
+        /// Gets or sets the values of the series (null for a missing value).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        [Browsable(false)]
+        public double?[] Values { get; set; } = new double?[0];
+
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        [Browsable(false)]
+        public object[] Arguments { get; set; } = new object[0];
+
+        /// <summary>
+        /// Gets or sets the data column (Source.Column) whose value in each row is a value of the series.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Value")]
+        public virtual string ValueDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [StiCategory("Value")]
+        public virtual StiValueExpression Value { get; set; } = new StiValueExpression();
+
+        /// <summary>
+        /// Gets or sets the values typed as a list: "1;2;3".
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Value")]
+        public virtual StiListOfValuesExpression ListOfValues { get; set; } = new StiListOfValuesExpression();
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Argument")]
+        public virtual string ArgumentDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [StiCategory("Argument")]
+        public virtual StiArgumentExpression Argument { get; set; } = new StiArgumentExpression();
+
+        [StiSerializable]
+        [StiCategory("Argument")]
+        public virtual StiListOfArgumentsExpression ListOfArguments { get; set; } = new StiListOfArgumentsExpression();
+
+        /// <summary>
+        /// Gets or sets the data column whose values split the rows into series of their own (one a key).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string AutoSeriesKeyDataColumn { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the data column that gives the title of each series made from the key column.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string AutoSeriesTitleDataColumn { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the data column that gives the color of each series made from the key column.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string AutoSeriesColorDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiSeriesSortType.None)]
+        [StiCategory("Data")]
+        public StiSeriesSortType SortBy { get; set; } = StiSeriesSortType.None;
+
+        [StiSerializable]
+        [DefaultValue(StiSeriesSortDirection.Ascending)]
+        [StiCategory("Data")]
+        public StiSeriesSortDirection SortDirection { get; set; } = StiSeriesSortDirection.Ascending;
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Data")]
+        public virtual IStiSeriesTopN TopN { get; set; } = new StiSeriesTopN();
+
+        [Browsable(false)]
+        public virtual bool TopNAllowed => true;
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public StiChart Chart { get; set; }
+
+        IStiChart IStiSeries.Chart
+        {
+            get
+            {
+                return Chart;
+            }
+            set
+            {
+                Chart = value as StiChart;
+            }
+        }
+
+        StiComponent IStiSeriesParent.Parent => Chart;
+
+        [Browsable(false)]
+        public StiSeriesCoreXF Core { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Common")]
+        public string Title { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Appearance")]
+        public virtual bool ShowInLegend { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Appearance")]
+        public bool ShowShadow { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Appearance")]
+        public bool AllowApplyStyle { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets the format of the values in the labels and the tooltips.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Common")]
+        public string Format { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiShowSeriesLabels.FromChart)]
+        [StiCategory("Common")]
+        public StiShowSeriesLabels ShowSeriesLabels { get; set; } = StiShowSeriesLabels.FromChart;
+
+        /// <summary>
+        /// Gets or sets the labels of the series; used when ShowSeriesLabels is FromSeries.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Common")]
+        public IStiSeriesLabels SeriesLabels { get; set; } = new StiCenterAxisLabels();
+
+        [StiSerializable]
+        [DefaultValue(StiSeriesYAxis.LeftYAxis)]
+        [StiCategory("Common")]
+        public StiSeriesYAxis YAxis { get; set; } = StiSeriesYAxis.LeftYAxis;
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public IStiSeriesInteraction Interaction { get; set; } = new StiSeriesInteraction();
+
+        /// <summary>
+        /// The name of the series kind.
+        /// </summary>
+        [Browsable(false)]
+        public string ServiceName => Core?.LocalizedName;
+
+        [Browsable(false)]
+        public bool IsDashboard => false;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the type of the area that draws this series.
+        /// </summary>
+        public abstract Type GetDefaultAreaType();
+
+        protected abstract StiSeriesCoreXF CreateCore(StiSeries series);
+
+        /// <summary>
+        /// Splits a typed list ("1;2;3", or one value a line) into its parts.
+        /// </summary>
+        public static object[] GetArgumentsFromString(string str)
+        {
+            if (string.IsNullOrWhiteSpace(str)) return new object[0];
+            return str.Split(new[] { ';', '\n' }).Select(s => s.Trim('\r', ' ')).Where(s => s.Length > 0).Cast<object>().ToArray();
+        }
+
+        public static double?[] GetValuesFromString(string str)
+        {
+            return GetArgumentsFromString(str).Select(s => ToValue(s)).ToArray();
+        }
+
+        /// <summary>
+        /// Turns a data value into a value of the series: null (or a text that is no number) gives null.
+        /// </summary>
+        public static double? ToValue(object value)
+        {
+            if (value == null || value is DBNull) return null;
+            if (value is DateTime date) return date.ToOADate();
+            if (value is string text)
+            {
+                double result;
+                return double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out result)
+                    || double.TryParse(text, out result) ? result : (double?)null;
+            }
+            try
+            {
+                return Convert.ToDouble(value);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(Title) ? ServiceName : Title;
+        }
+        #endregion
+
+        public StiSeries()
+        {
+            this.Core = CreateCore(this);
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Base of the labels drawn at the values of the series; each kind places them its own way.
+    /// </summary>
+    public abstract class StiSeriesLabels : IStiSeriesLabels
+    {
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var labels = (StiSeriesLabels)MemberwiseClone();
+            labels.Brush = this.Brush?.Clone() as StiBrush;
+            labels.Font = this.Font?.Clone() as Font;
+            labels.Core = new StiSeriesLabelsCoreXF(labels);
+            return labels;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiChartJsonHelper.Save(this, mode);
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public StiSeriesLabelsCoreXF Core { get; set; }
+
+        [Browsable(false)]
+        public IStiChart Chart { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool AllowApplyStyle { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public virtual bool Visible { get; set; } = true;
+
+        [StiSerializable]
+        public Font Font { get; set; } = new Font("Arial", 7);
+
+        [StiSerializable]
+        public Color LabelColor { get; set; } = Color.FromArgb(90, 90, 90);
+
+        [StiSerializable]
+        public Color BorderColor { get; set; } = Color.Transparent;
+
+        [StiSerializable]
+        public StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Antialiasing { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Format { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiSeriesLabelsValueType.Value)]
+        public StiSeriesLabelsValueType ValueType { get; set; } = StiSeriesLabelsValueType.Value;
+
+        [StiSerializable]
+        [DefaultValue(" - ")]
+        public string ValueTypeSeparator { get; set; } = " - ";
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TextBefore { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TextAfter { get; set; } = string.Empty;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the middle of the label of a value drawn in the rectangle; horizontal when the values go from
+        /// left to right (bars). Null: the area's core places the label (pies).
+        /// </summary>
+        public virtual PointF? GetLabelPoint(RectangleF elementRect, SizeF textSize, bool horizontal, bool negative)
+        {
+            return new PointF(elementRect.X + elementRect.Width / 2, elementRect.Y + elementRect.Height / 2);
+        }
+        #endregion
+
+        public StiSeriesLabels()
+        {
+            this.Core = new StiSeriesLabelsCoreXF(this);
+        }
+    }
+}

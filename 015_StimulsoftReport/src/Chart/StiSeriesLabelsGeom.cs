@@ -1,0 +1,35 @@
+using System.Drawing;
+using Stimulsoft.Base.Context;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Draws the label of one value: its brush, border and text.
+    /// </summary>
+    public class StiSeriesLabelsGeom : StiCellGeom
+    {
+        public StiSeriesLabels Labels { get; }
+
+        public string Text { get; }
+
+        public override void Draw(StiContext context)
+        {
+            context.FillRectangle(Labels.Brush, ClientRectangle);
+            if (Labels.BorderColor.A != 0)
+                context.DrawRectangle(new StiPenGeom(Labels.BorderColor), ClientRectangle);
+
+            var sf = context.GetGenericStringFormat();
+            sf.Alignment = StringAlignment.Center;
+            sf.LineAlignment = StringAlignment.Center;
+            var rect = ClientRectangle;
+            rect.Inflate(2, 0);
+            context.DrawString(Text, new StiFontGeom(Labels.Font), Labels.LabelColor, rect, sf);
+        }
+
+        public StiSeriesLabelsGeom(StiSeriesLabels labels, string text, RectangleF clientRectangle) : base(clientRectangle)
+        {
+            this.Labels = labels;
+            this.Text = text;
+        }
+    }
+}

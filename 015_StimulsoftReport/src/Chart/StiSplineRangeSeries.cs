@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The range series with smooth curves.
+    /// </summary>
+    public class StiSplineRangeSeries : StiRangeSeries, IStiSplineRangeSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiSplineRangeSeries)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable]
+        [DefaultValue(0.55f)]
+        public float Tension { get; set; } = 0.55f;
+
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The stepped area series: the room under its steps filled.
+    /// </summary>
+    public class StiSteppedAreaSeries : StiAreaSeries, IStiSteppedAreaSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiSteppedAreaSeries)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool PointAtCenter { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The range series with steps.
+    /// </summary>
+    public class StiSteppedRangeSeries : StiRangeSeries, IStiSteppedRangeSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiSteppedRangeSeries)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool PointAtCenter { get; set; }
+
+        #endregion
+    }
+}

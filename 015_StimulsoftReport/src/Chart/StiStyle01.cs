@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Chart
+{
+    public class StiStyle01 : StiChartStyle
+    {
+        public StiStyle01()
+        {
+            this.Core = new StiStyleCoreXF01();
+        }
+    }
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
+
+namespace Stimulsoft.Report.Engine
+{
+    /// <summary>
+    /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
+    /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
+    /// the rows into one series a key (series from data); then the series are sorted and cut to their top N.
+    /// </summary>
+    public class StiChartV2Builder : StiComponentV2Builder
+    {
+        #region Methods
+        public override StiComponent InternalRender(StiComponent masterComp)
+        {
+            var chart = (StiChart)base.InternalRender(masterComp);
+            RenderSeries((StiChart)masterComp, chart);
+            return chart;
+        }
+
+        /// <summary>
+        /// Fills the series of the rendered chart from the data of the master chart's report.
+        /// </summary>
+        public static void RenderSeries(StiChart masterChart, StiChart chart)
+        {
+            var seriesList = new List<StiSeries>();
+            foreach (StiSeries series in chart.Series)
+            {
+                var source = GetDataSource(chart, series);
+                if (source == null)
+                {
+                    FillFromLists(masterChart, series);
+                    seriesList.Add(series);
+                    continue;
+                }
+
+                var rows = ReadRows(masterChart, series, source);
+                if (string.IsNullOrEmpty(series.AutoSeriesKeyDataColumn))
+                {
+                    SetValues(series, rows);
+                    seriesList.Add(series);
+                    continue;
+                }
+
+                // Series from data: one series a key, in the order the keys come.
+                foreach (var group in rows.GroupBy(r => r.Key?.ToString() ?? string.Empty))
+                {
+                    var keySeries = (StiSeries)series.Clone();
+                    var first = group.First();
+                    keySeries.Title = first.Title?.ToString() ?? group.Key;
+                    SetValues(keySeries, group.ToList());
+                    if (first.Color != null)
+                    {
+                        keySeries.AllowApplyStyle = false;
+                        keySeries.Core.ApplyStyle(chart.Style, GetColor(first.Color));
+                    }
+                    seriesList.Add(keySeries);
+                }
+            }
+
+            chart.Series.Clear();
+            foreach (var series in seriesList)
+            {
+                Sort(series);
+                ApplyTopN(series);
+                chart.Series.Add(series);
+            }
+        }
+
+        private static StiDataSource GetDataSource(StiChart chart, StiSeries series)
+        {
+            var dictionary = chart.Report?.Dictionary;
+            if (dictionary == null) return null;
+            if (chart.DataSource != null) return chart.DataSource;
+
+            var column = !string.IsNullOrEmpty(series.ValueDataColumn) ? series.ValueDataColumn : series.ArgumentDataColumn;
+            return string.IsNullOrEmpty(column) ? null : StiDataColumn.GetDataSourceFromDataColumn(dictionary, column);
+        }
+
+        private sealed class Row
+        {
+            public double? Value;
+            public double? ValueEnd;
+            public double? Weight;
+            public object Argument;
+            public object Key;
+            public object Title;
+            public object Color;
+        }
+
+        /// <summary>
+        /// Reads the value, argument (and end value, weight, key, title and color) of each row of the data source,
+        /// restoring its position afterwards.
+        /// </summary>
+        private static List<Row> ReadRows(StiChart chart, StiSeries series, StiDataSource source)
+        {
+            var rows = new List<Row>();
+            var position = source.Position;
+            var range = series as StiRangeSeries;
+            var bubble = series as StiBubbleSeries;
+            try
+            {
+                for (var index = 0; index < source.Count; index++)
+                {
+                    source.Position = index;
+                    var row = new Row
+                    {
+                        Value = StiSeries.ToValue(Evaluate(chart, series.ValueDataColumn, series.Value?.Value)),
+                        Argument = Evaluate(chart, series.ArgumentDataColumn, series.Argument?.Value),
+                        Key = Evaluate(chart, series.AutoSeriesKeyDataColumn, null),
+                        Title = Evaluate(chart, series.AutoSeriesTitleDataColumn, null),
+                        Color = Evaluate(chart, series.AutoSeriesColorDataColumn, null)
+                    };
+                    if (range != null) row.ValueEnd = StiSeries.ToValue(Evaluate(chart, range.ValueDataColumnEnd, range.ValueEnd?.Value));
+                    if (bubble != null) row.Weight = StiSeries.ToValue(Evaluate(chart, bubble.WeightDataColumn, null));
+                    rows.Add(row);
+                }
+            }
+            finally
+            {
+                source.Position = position;
+            }
+            return rows;
+        }
+
+        private static void SetValues(StiSeries series, List<Row> rows)
+        {
+            series.Values = rows.Select(r => r.Value).ToArray();
+            series.Arguments = rows.Select(r => r.Argument).ToArray();
+            if (series is StiRangeSeries range) range.ValuesEnd = rows.Select(r => r.ValueEnd).ToArray();
+            if (series is StiBubbleSeries bubble) bubble.Weights = rows.Select(r => r.Weight ?? 0).ToArray();
+        }
+
+        /// <summary>
+        /// The values and arguments typed in the lists of the series (their expressions evaluated).
+        /// </summary>
+        private static void FillFromLists(StiChart chart, StiSeries series)
+        {
+            var values = StiSeries.GetValuesFromString(EvaluateList(chart, series.ListOfValues?.Value));
+            var arguments = StiSeries.GetArgumentsFromString(EvaluateList(chart, series.ListOfArguments?.Value));
+            if (values.Length > 0) series.Values = values;
+            if (arguments.Length > 0) series.Arguments = arguments;
+            if (series is StiRangeSeries range)
+            {
+                var ends = StiSeries.GetValuesFromString(EvaluateList(chart, range.ListOfValuesEnd?.Value));
+                if (ends.Length > 0) range.ValuesEnd = ends;
+            }
+        }
+
+        private static string EvaluateList(StiChart chart, string list)
+        {
+            if (string.IsNullOrEmpty(list) || !list.Contains("{")) return list;
+            return StiParser.ParseTextValue(list, chart)?.ToString();
+        }
+
+        /// <summary>
+        /// The value of a data column (Source.Column), else of an expression ({…} in a text, or a bare expression).
+        /// </summary>
+        private static object Evaluate(StiChart chart, string column, string expression)
+        {
+            if (!string.IsNullOrEmpty(column))
+                return StiParser.ParseTextValue("{" + column + "}", chart);
+            if (string.IsNullOrWhiteSpace(expression))
+                return null;
+
+            expression = expression.Trim();
+            return StiParser.ParseTextValue(expression.Contains("{") ? expression : "{" + expression + "}", chart);
+        }
+
+        private static Color GetColor(object value)
+        {
+            if (value is Color color) return color;
+            var text = value.ToString();
+            try
+            {
+                return ColorTranslator.FromHtml(text);
+            }
+            catch (Exception)
+            {
+                return Color.Gray;
+            }
+        }
+
+        private static void Sort(StiSeries series)
+        {
+            if (series.SortBy == StiSeriesSortType.None || series.Values.Length == 0) return;
+
+            var indexes = Enumerable.Range(0, series.Values.Length).ToList();
+            Func<int, object> key = series.SortBy == StiSeriesSortType.Value
+                ? i => (object)(series.Values[i] ?? double.MinValue)
+                : i => i < series.Arguments.Length ? series.Arguments[i]?.ToString() : null;
+            indexes = series.SortDirection == StiSeriesSortDirection.Descending
+                ? indexes.OrderByDescending(key).ToList()
+                : indexes.OrderBy(key).ToList();
+            Reorder(series, indexes);
+        }
+
+        /// <summary>
+        /// Keeps the Count greatest (or least) values, the others summed into one value titled OthersText.
+        /// </summary>
+        private static void ApplyTopN(StiSeries series)
+        {
+            var topN = series.TopN;
+            if (!series.TopNAllowed || topN == null || topN.Mode == StiTopNMode.None || series.Values.Length <= topN.Count) return;
+
+            var ordered = Enumerable.Range(0, series.Values.Length).OrderBy(i => series.Values[i] ?? double.MinValue).ToList();
+            if (topN.Mode == StiTopNMode.Top) ordered.Reverse();
+
+            var kept = ordered.Take(topN.Count).OrderBy(i => i).ToList();
+            var others = ordered.Skip(topN.Count).Sum(i => series.Values[i] ?? 0);
+            Reorder(series, kept);
+            if (topN.ShowOthers)
+            {
+                series.Values = series.Values.Concat(new double?[] { others }).ToArray();
+                series.Arguments = series.Arguments.Concat(new object[] { topN.OthersText }).ToArray();
+            }
+        }
+
+        private static void Reorder(StiSeries series, List<int> indexes)
+        {
+            series.Values = indexes.Select(i => series.Values[i]).ToArray();
+            series.Arguments = indexes.Select(i => i < series.Arguments.Length ? series.Arguments[i] : null).ToArray();
+            if (series is StiRangeSeries range && range.ValuesEnd.Length > 0)
+                range.ValuesEnd = indexes.Select(i => i < range.ValuesEnd.Length ? range.ValuesEnd[i] : null).ToArray();
+            if (series is StiBubbleSeries bubble && bubble.Weights.Length > 0)
+                bubble.Weights = indexes.Select(i => i < bubble.Weights.Length ? bubble.Weights[i] : 0).ToArray();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Events;
+using Xunit;
+
+namespace Stimulsoft.Report.Tests
+{
+    public class ChartTests
+    {
+        private static StiReport SalesReport(out StiPage page)
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", "2024", 10m);
+            sales.Rows.Add("South", "2024", 30m);
+            sales.Rows.Add("East", "2024", 20m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            page = report.Pages[0];
+            return report;
+        }
+
+        private static Bitmap PaintPage(StiPage page)
+        {
+            page.Zoom = 1;
+            var unit = page.Unit;
+            var bmp = new Bitmap((int)unit.ConvertToHInches(page.Width) + 1, (int)unit.ConvertToHInches(page.Height) + 1);
+            using (var g = Graphics.FromImage(bmp))
+                page.Paint(new StiPaintEventArgs(g, RectangleD.Empty));
+            return bmp;
+        }
+
+        /// <summary>
+        /// The pixel rectangle of a rendered component on the painted page (zoom 1: a pixel a hundredth of an inch).
+        /// </summary>
+        private static Rectangle PixelRect(StiComponent comp)
+        {
+            var rect = comp.GetPaintRectangle(true, true);
+            return Rectangle.FromLTRB((int)rect.Left, (int)rect.Top, (int)rect.Right, (int)rect.Bottom);
+        }
+
+        private static bool Near(Color a, Color b)
+        {
+            return Math.Abs(a.R - b.R) < 12 && Math.Abs(a.G - b.G) < 12 && Math.Abs(a.B - b.B) < 12;
+        }
+
+        /// <summary>
+        /// The runs of columns of the color along the row y: the left edge, width and top of each.
+        /// </summary>
+        private static List<int[]> Columns(Bitmap bmp, Rectangle area, Color color, int y)
+        {
+            var runs = new List<int[]>();
+            for (var x = area.Left; x < area.Right; x++)
+            {
+                if (!Near(bmp.GetPixel(x, y), color)) continue;
+                var start = x;
+                while (x < area.Right && Near(bmp.GetPixel(x, y), color)) x++;
+                var middle = (start + x) / 2;
+                var top = y;
+                while (top > area.Top && Near(bmp.GetPixel(middle, top - 1), color)) top--;
+                runs.Add(new[] { start, x - start, top });
+            }
+            return runs;
+        }
+
+        [Fact]
+        public void ColumnChartOverThreeRowsDrawsThreeBarsFollowingTheValues()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10))
+            {
+                Name = "Chart1",
+                DataSourceName = "Sales"
+            };
+            chart.Legend.Visible = false;
+            chart.SeriesLabels = new StiNoneLabels();
+            var series = new StiClusteredColumnSeries { ValueDataColumn = "Sales.Amount", ArgumentDataColumn = "Sales.Region", Title = "Amount" };
+            chart.Series.Add(series);
+            page.Components.Add(chart);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiChart>().Single();
+            var renderedSeries = rendered.Series[0];
+            Assert.Equal(new double?[] { 10, 30, 20 }, renderedSeries.Values);
+            Assert.Equal(new object[] { "North", "South", "East" }, renderedSeries.Arguments);
+
+            var color = rendered.Style.Core.GetColorBySeries(renderedSeries);
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var area = PixelRect(rendered);
+                // Just above the base of the columns (the bottom axis, under which the labels stand).
+                var baseY = Enumerable.Range(area.Top, area.Height).Last(y => Enumerable.Range(area.Left, area.Width).Count(x => Near(bmp.GetPixel(x, y), color)) > 20);
+                var bars = Columns(bmp, area, color, baseY);
+
+                Assert.Equal(3, bars.Count);
+                var heights = bars.Select(b => baseY - b[2]).ToArray();
+                // 10 : 30 : 20, the middle one the highest, the first a third of it, the last two thirds.
+                Assert.True(heights[1] > heights[2] && heights[2] > heights[0]);
+                Assert.InRange(heights[0] * 3.0 / heights[1], 0.85, 1.15);
+                Assert.InRange(heights[2] * 1.5 / heights[1], 0.85, 1.15);
+                Assert.True(bars[0][0] < bars[1][0] && bars[1][0] < bars[2][0]);
+            }
+        }
+    }
+}

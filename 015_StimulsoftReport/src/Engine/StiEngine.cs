@@ -818,6 +818,8 @@ namespace Stimulsoft.Report.Engine
                 shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
             else if (template is BarCodes.StiBarCode barCode && copy is BarCodes.StiBarCode barCodeCopy)
                 barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
+            else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
+                StiChartV2Builder.RenderSeries(chart, chartCopy);
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

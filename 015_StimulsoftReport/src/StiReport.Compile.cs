@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using Microsoft.CSharp;
 using Stimulsoft.Base;
+using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 
@@ -17,9 +18,9 @@ namespace Stimulsoft.Report
     /// Compilation of the report: the script of the report (the class of the report that the
     /// designer edits) is compiled with the framework's C# compiler, and an instance of that class
     /// becomes the CompiledReport, which is the one rendered.
-    /// The region of the designer's generated code is filled here with a small stand-in for the
-    /// code generator: a field for each named component, and InitializeComponent, which loads the
-    /// template into the instance, sets the fields and joins the scripts of the component events.
+    /// The region of the designer's generated code is filled with the code that the report's code
+    /// generator (StiCodeDomSerializator) writes: the members of the report class and
+    /// InitializeComponent, which builds the template in code and joins the scripts of the events.
     /// </summary>
     public partial class StiReport
     {
@@ -149,7 +150,10 @@ namespace Stimulsoft.Report
             var end = start < 0 ? -1 : script.IndexOf(GeneratedCodeEndRegion, start, StringComparison.Ordinal);
             if (end < 0) return script;
 
-            return script.Substring(0, start) + GetGeneratedCode() + script.Substring(end);
+            // The region keeps its lines; what stands between them is the generated code.
+            start += GeneratedCodeRegion.Length;
+            end = script.LastIndexOf('\n', end) + 1;
+            return script.Substring(0, start) + GetGeneratedCode() + "\r\n" + script.Substring(end);
         }
 
         private string GetNewScript()
@@ -166,61 +170,15 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// The stand-in for the designer's generated code (C# 5, which every framework compiler reads).
+        /// The code of the generated region: the report as code, written by the report's code generator.
         /// </summary>
         private string GetGeneratedCode()
         {
-            var components = GetComponents().ToList()
-                .Where(c => CodeGenerator.IsValidLanguageIndependentIdentifier(c.Name))
-                .GroupBy(c => c.Name).Select(g => g.First()).ToList();
-
-            var fields = new StringBuilder();
-            var init = new StringBuilder();
-            var handlers = new StringBuilder();
-
-            init.AppendLine("        private void InitializeComponent()");
-            init.AppendLine("        {");
-            // Saving stamps the template as saved; compiling is no save, so the stamps are kept.
-            var guid = ReportGuid;
-            var changed = ReportChanged;
-            var version = ReportVersion;
-            var template = SaveToString();
-            ReportGuid = guid;
-            ReportChanged = changed;
-            ReportVersion = version;
-
-            init.AppendLine($"            this.LoadFromString(@\"{template.Replace("\"", "\"\"")}\");");
-            init.AppendLine("            this.NeedsCompiling = false;");
-
-            foreach (var comp in components)
+            // Generating reads the template as saving does; it is no save, so the stamps are kept.
+            using (var provider = new CSharpCodeProvider())
             {
-                var typeName = comp.GetType().FullName;
-                fields.AppendLine($"        public {typeName} {comp.Name};");
-                init.AppendLine($"            this.{comp.Name} = ({typeName})this.GetComponentByName(\"{comp.Name}\");");
-
-                // Each event with a script (BeforePrintEvent…) becomes a handler of the .NET event of
-                // the same name without "Event" (BeforePrint…).
-                foreach (var prop in comp.GetType().GetProperties().Where(p => typeof(StiEvent).IsAssignableFrom(p.PropertyType) && p.Name.EndsWith("Event")))
-                {
-                    var script = (prop.GetValue(comp, null) as StiEvent)?.Script;
-                    var eventInfo = comp.GetType().GetEvent(prop.Name.Substring(0, prop.Name.Length - 5));
-                    if (string.IsNullOrWhiteSpace(script) || eventInfo == null) continue;
-
-                    var handlerName = $"{comp.Name}_{eventInfo.Name}";
-                    var parameters = eventInfo.EventHandlerType.GetMethod("Invoke").GetParameters();
-                    var args = string.Join(", ", parameters.Select(p => $"{p.ParameterType.FullName} {p.Name}"));
-
-                    init.AppendLine($"            this.{comp.Name}.{eventInfo.Name} += new {eventInfo.EventHandlerType.FullName}(this.{handlerName});");
-                    handlers.AppendLine($"        public void {handlerName}({args})");
-                    handlers.AppendLine("        {");
-                    handlers.AppendLine(script);
-                    handlers.AppendLine("        }");
-                    handlers.AppendLine();
-                }
+                return new StiCodeDomSerializator().Serialize(this, provider);
             }
-            init.AppendLine("        }");
-
-            return $"{GeneratedCodeRegion}\r\n{fields}\r\n{init}\r\n{handlers}        ";
         }
         #endregion
     }

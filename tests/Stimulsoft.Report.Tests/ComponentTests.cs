@@ -228,5 +228,47 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { 0d, 20d, 40d, 60d }, bands.Select(b => b.Top).ToArray());
             Assert.Same(loaded.Pages[0].Components[0], loaded.GetComponentByName("Table1"));
         }
+
+        [Fact]
+        public void SparklineAndZipCodeRenderTheirDataAndPaintIt()
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Zip", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("101000", 3m);
+            table.Rows.Add("190000", -2m);
+            var report = ReportWith(table, out var page);
+
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 500, 60)) { Name = "Title" };
+            band.Components.Add(new StiSparkline(new RectangleD(0, 0, 100, 50)) { Name = "Spark", Type = StiSparklineType.Column, ValueDataColumn = "Items.Amount" });
+            band.Components.Add(new StiZipCode(new RectangleD(150, 0, 200, 50)) { Name = "Zip", Code = new StiZipCodeExpression("{Items.Zip}") });
+            page.Components.Add(band);
+
+            var loaded = SavedAndLoaded(report, table, false);
+            var spark = Rendered(loaded).OfType<StiSparkline>().Single();
+            var zip = Rendered(loaded).OfType<StiZipCode>().Single();
+            Assert.Equal(new[] { 3d, -2d }, spark.Values);
+            Assert.Equal("101000", zip.CodeValue);
+
+            // The first column rises above the zero line in the positive color, the second falls below it in the negative one.
+            using (var bmp = new Bitmap(500, 60))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    spark.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                    zip.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+                var left = spark.GetPaintRectangle();
+                Assert.Equal(spark.PositiveColor.ToArgb(), bmp.GetPixel((int)(left.X + 25), (int)(left.Y + 10)).ToArgb());
+                Assert.Equal(spark.NegativeColor.ToArgb(), bmp.GetPixel((int)(left.X + 75), (int)(left.Y + 40)).ToArgb());
+                var zipRect = zip.GetPaintRectangle();
+                var dark = 0;
+                for (var x = (int)zipRect.Left; x < (int)zipRect.Right; x++)
+                    for (var y = (int)zipRect.Top; y < (int)zipRect.Bottom; y++)
+                        if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+                Assert.True(dark > 200, "the digits of the zip code are not drawn");
+            }
+        }
     }
 }

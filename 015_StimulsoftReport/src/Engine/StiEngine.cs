@@ -818,6 +818,10 @@ namespace Stimulsoft.Report.Engine
                 shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
             else if (template is BarCodes.StiBarCode barCode && copy is BarCodes.StiBarCode barCodeCopy)
                 barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
+            else if (template is StiSparkline sparkline && copy is StiSparkline sparklineCopy)
+                sparklineCopy.Values = sparkline.FetchValues();
+            else if (template is StiZipCode zipCode && copy is StiZipCode zipCodeCopy)
+                zipCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(zipCode.Code?.Value, zipCode));
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

@@ -1,0 +1,120 @@
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Painters;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// Describes the zip code component: the digits of its code drawn as the postal index of envelopes, each digit
+    /// of straight strokes between the corners and the middle of its cell.
+    /// </summary>
+    [StiGdiPainter(typeof(StiZipCodeGdiPainter))]
+    public class StiZipCode : StiComponent, IStiBorder, IStiBrush, IStiForeColor
+    {
+        #region ICloneable override
+        public override object Clone(bool cloneProperties)
+        {
+            var zipCode = (StiZipCode)base.Clone(cloneProperties);
+            zipCode.Border = this.Border?.Clone() as StiBorder;
+            zipCode.Brush = this.Brush?.Clone() as StiBrush;
+            zipCode.Code = this.Code?.Clone() as StiZipCodeExpression;
+            return zipCode;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public virtual StiBorder Border { get; set; } = new StiBorder();
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public virtual StiBrush Brush { get; set; } = new StiEmptyBrush();
+
+        [StiSerializable]
+        public Color ForeColor { get; set; } = Color.Black;
+
+        /// <summary>
+        /// Gets or sets the width of the strokes, in hundredths of an inch.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(4f)]
+        public float Size { get; set; } = 4f;
+
+        /// <summary>
+        /// Gets or sets the expression of the code.
+        /// </summary>
+        [StiSerializable]
+        public StiZipCodeExpression Code { get; set; } = new StiZipCodeExpression("1234567890");
+
+        /// <summary>
+        /// Gets or sets the calculated code of the rendered report.
+        /// </summary>
+        [Browsable(false)]
+        [StiSerializable(StiSerializeTypes.SerializeToDocument)]
+        public string CodeValue { get; set; }
+
+        public override StiComponentId ComponentId => StiComponentId.StiZipCode;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiZipCode");
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the code to draw: the calculated code of the rendered report, else the code expression.
+        /// </summary>
+        public string GetCode()
+        {
+            return CodeValue ?? Code?.Value;
+        }
+
+        public override StiComponent CreateNew()
+        {
+            return new StiZipCode();
+        }
+        #endregion
+
+        #region Json
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyBorder(nameof(Border), Border);
+            jObject.AddPropertyBrush(nameof(Brush), Brush);
+            jObject.AddPropertyColor(nameof(ForeColor), ForeColor, Color.Black);
+            jObject.AddPropertyFloat(nameof(Size), Size, 4f);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Code), Code?.Value);
+            if (mode == StiJsonSaveMode.Document)
+                jObject.AddPropertyStringNullOrEmpty(nameof(CodeValue), CodeValue);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Border): Border = property.DeserializeBorder(); break;
+                    case nameof(Brush): Brush = property.DeserializeBrush(); break;
+                    case nameof(ForeColor): ForeColor = property.DeserializeColor(); break;
+                    case nameof(Size): Size = property.DeserializeFloat(); break;
+                    case nameof(Code): Code = new StiZipCodeExpression(property.DeserializeString()); break;
+                    case nameof(CodeValue): CodeValue = property.DeserializeString(); break;
+                }
+            }
+        }
+        #endregion
+
+        public StiZipCode() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiZipCode(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

@@ -820,6 +820,10 @@ namespace Stimulsoft.Report.Engine
                 barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
             else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
                 StiChartV2Builder.RenderSeries(chart, chartCopy);
+            else if (template is StiSparkline sparkline && copy is StiSparkline sparklineCopy)
+                sparklineCopy.Values = sparkline.FetchValues();
+            else if (template is StiZipCode zipCode && copy is StiZipCode zipCodeCopy)
+                zipCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(zipCode.Code?.Value, zipCode));
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

@@ -832,11 +832,11 @@ namespace Stimulsoft.Database
 		/// </summary>
 		protected void PaintAccessMarks(Graphics g, Point[] ALine, bool AFocused, LinkConnectToSide AFirstSide, LinkConnectToSide ASecondSide, Link ALink)
 		{
-			if ((ALink.RightType != LinkSideType.Inner) || (ALink.LeftCardinality == LinkCardinality.None))
+			if ((ALink.RightType != LinkSideType.Inner) || (ALink.LeftCardinality == LinkCardinality.Unknown))
 			{
 				PaintEndMark(g, ALine[0], ALine[1], AFirstSide, ALink.RightType);
 			}
-			if ((ALink.LeftType != LinkSideType.Inner) || (ALink.RightCardinality == LinkCardinality.None))
+			if ((ALink.LeftType != LinkSideType.Inner) || (ALink.RightCardinality == LinkCardinality.Unknown))
 			{
 				PaintEndMark(g, ALine[3], ALine[2], ASecondSide, ALink.LeftType);
 			}
@@ -887,9 +887,9 @@ namespace Stimulsoft.Database
 			// focused.
 			g.DrawLine(new Pen(LinkColor, 2), ALine[0], ALine[1]);
 			g.DrawLine(new Pen(LinkColor, 2), ALine[3], ALine[2]);			
-			if (ALink.LeftCardinality != LinkCardinality.None)
+			if (ALink.LeftCardinality != LinkCardinality.Unknown)
 				PaintCardinalitySymbol(g, new Point((ALine[0].X + ALine[1].X) / 2, ALine[0].Y), ALink.LeftCardinality);
-			if (ALink.RightCardinality != LinkCardinality.None)
+			if (ALink.RightCardinality != LinkCardinality.Unknown)
 				PaintCardinalitySymbol(g, new Point((ALine[3].X + ALine[2].X) / 2, ALine[3].Y), ALink.RightCardinality);
 			// Mark styles other than Access and EnterpriseManager draw only the lines and
 			// cardinality symbols.
@@ -1044,9 +1044,9 @@ namespace Stimulsoft.Database
 				DrawLine(g, ALine, LinkColor, 0, 2);
 			g.DrawLine(new Pen(LinkColor, 2), ALine[0], ALine[1]);
 			g.DrawLine(new Pen(LinkColor, 2), ALine[3], ALine[2]);			
-			if (ALink.LeftCardinality != LinkCardinality.None)
+			if (ALink.LeftCardinality != LinkCardinality.Unknown)
 				PaintCardinalitySymbol(g, new Point((ALine[0].X + ALine[1].X) / 2, ALine[0].Y), ALink.LeftCardinality);
-			if (ALink.RightCardinality != LinkCardinality.None)
+			if (ALink.RightCardinality != LinkCardinality.Unknown)
 				PaintCardinalitySymbol(g, new Point((ALine[3].X + ALine[2].X) / 2, ALine[3].Y), ALink.RightCardinality);
 			int Dir;			
 			Color Cl = AFocused ? MarkColorFocused : MarkColor;

@@ -690,7 +690,7 @@ namespace Stimulsoft.Database
 
         public override string ToString()
         {
-            return base.QualifiedName;
+            return QualifiedName;
         }
     }
 
@@ -853,7 +853,7 @@ namespace Stimulsoft.Database
                     // The database prefix is left out only when it equals the builder's default
                     // database and skipping is set to SkipNone or SkipDatabase. Every other
                     // setting writes the database out.
-                    if (Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipNone || Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase)
+                    if (Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipNothing || Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase)
                     {
                         if (!Helpers.IsQualifiedNameEmpty(Builder.DefaultDatabaseName) && SyntaxProvider.IsQualifiedNamesEqual(db, Builder.DefaultDatabaseName))
                         {
@@ -870,7 +870,7 @@ namespace Stimulsoft.Database
 
                 if (schemaName != null)
                 {
-                    if (Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipNone)
+                    if (Builder.ObjectPrefixSkipping == ObjectPrefixSkippingEnum.SkipNothing)
                     {
                         // DefaultSchemaNames borrows this provider only while the comparison runs.
                         // The finally block clears the provider again even if ContainsSameId

@@ -168,7 +168,7 @@ namespace Stimulsoft.Database
 					CriteriaItem item = Items[i];
 					// A row with no grouping takes the role of the clause being loaded; a row that
 					// already has a role keeps it.
-					if (item.GroupByType == GroupByType.None) item.GroupByType = AddType;
+					if (item.GroupByType == GroupByType.Expression) item.GroupByType = AddType;
 					return item;
 				}
 			}
@@ -186,7 +186,7 @@ namespace Stimulsoft.Database
 				firstItem = AddEmptyRow();
 			}
 			firstItem.LoadFromAST(ei);
-			if (firstItem.GroupByType == GroupByType.None) firstItem.GroupByType = AddType;
+			if (firstItem.GroupByType == GroupByType.Expression) firstItem.GroupByType = AddType;
 			// A WHERE condition can't sit on an aggregate, so a reused aggregate row is switched
 			// to Where.
 			if (AddType == GroupByType.Where )
@@ -381,7 +381,7 @@ namespace Stimulsoft.Database
 					// Rows are kept in ORDER BY order because grid order can differ from sort
 					// order.
 					fOrderByItems.Add(newItem);
-					if (ob[i].Sort == OrderByType.Asc)
+					if (ob[i].Sort == SQLOrderByOrders.Asc)
 						newItem.SortType = ItemSortType.Asc;
 					else
 						newItem.SortType = ItemSortType.Desc;

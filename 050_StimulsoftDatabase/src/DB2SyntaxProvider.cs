@@ -80,21 +80,21 @@ namespace Stimulsoft.Database
             sl.Add("Intersect All");
         }
 
-        public override void GetStarAggregateNames(Stimulsoft.Database.Helpers.SQLQualifiedNameList Names)
+        public override void GetStarAggregateNames(SQLQualifiedNameList Names)
         {
             Names.Clear();
             Names.AddIdentifier("Count", false);
             Names.AddIdentifier("Count_Big", false);
         }
 
-        public override void Get1ParamAggregateNames(Stimulsoft.Database.Helpers.SQLQualifiedNameList Names)
+        public override void Get1ParamAggregateNames(SQLQualifiedNameList Names)
         {
             Names.Clear();
             Names.AddIdentifier("Avg", false);
             Names.AddIdentifier("Grouping", false);
         }
 
-        public override void GetPrefixed1ParamAggregateNames(Stimulsoft.Database.Helpers.SQLQualifiedNameList Names)
+        public override void GetPrefixed1ParamAggregateNames(SQLQualifiedNameList Names)
         {
             Names.Clear();
             Names.AddIdentifier("Max", false);

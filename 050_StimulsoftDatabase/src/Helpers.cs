@@ -487,8 +487,8 @@ namespace Stimulsoft.Database
         public static void Localize()
         {
             SortTypeNames[(int)ItemSortType.None] = "";
-            SortTypeNames[(int)ItemSortType.Ascending] = StiLocalization.Get("FormBand", "Ascending");
-            SortTypeNames[(int)ItemSortType.Descending] = StiLocalization.Get("FormBand", "Descending");
+            SortTypeNames[(int)ItemSortType.Asc] = StiLocalization.Get("FormBand", "Ascending");
+            SortTypeNames[(int)ItemSortType.Desc] = StiLocalization.Get("FormBand", "Descending");
         }
 
         #region Expressions

@@ -540,7 +540,7 @@ namespace Stimulsoft.Database
         protected void CalcLeftTypeInternal()
         {
             LinkSideType ls;
-            if (this.Place == LinkPlace.FromClause)
+            if (this.Place == LinkPlace.From)
             {
                 if (this.DatasourceOwner.AstFromSource.JoinKind != null)
                 {
@@ -587,7 +587,7 @@ namespace Stimulsoft.Database
 		protected void CalcRightTypeInternal()
         {
             LinkSideType ls;
-            if (this.Place == LinkPlace.FromClause)
+            if (this.Place == LinkPlace.From)
             {
                 if (this.DatasourceOwner.AstFromSource.JoinKind != null)
                 {

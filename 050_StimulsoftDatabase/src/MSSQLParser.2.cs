@@ -1,4 +1,4 @@
-using Stimulsoft.Database.Helpers;
+using static Stimulsoft.Database.Helpers;
 
 namespace Stimulsoft.Database
 {

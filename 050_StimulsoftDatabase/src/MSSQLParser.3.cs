@@ -1,7 +1,7 @@
 namespace Stimulsoft.Database
 {
     #region MSSQLParser
-    internal class MSSQLParser : BaseParser
+    internal partial class MSSQLParser : BaseParser
     {
         /// <summary>
         /// Alt26 chooses one of nine single-token alternatives. Every way point in ends tries each

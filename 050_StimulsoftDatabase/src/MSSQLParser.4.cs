@@ -1,4 +1,4 @@
-using Stimulsoft.Database.Helpers;
+using static Stimulsoft.Database.Helpers;
 namespace Stimulsoft.Database
 {
     internal partial class MSSQLParser : BaseParser

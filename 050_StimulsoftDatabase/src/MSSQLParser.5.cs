@@ -1,10 +1,10 @@
 #pragma warning disable
 
 using Stimulsoft.Database;
-using Stimulsoft.Database.Services;
-using Stimulsoft.Database.SqlParsers;
-using Stimulsoft.Database.SqlParsers.BlockSchema2;
-using Stimulsoft.Database.Helpers;
+
+
+
+using static Stimulsoft.Database.Helpers;
 
 
 namespace Stimulsoft.Database

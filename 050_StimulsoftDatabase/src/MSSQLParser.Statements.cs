@@ -1,3 +1,5 @@
+using System;
+
 namespace Stimulsoft.Database
 {
     internal partial class MSSQLParser : BaseParser

@@ -721,7 +721,7 @@ namespace Stimulsoft.Database
                 // container's default database. With SkipAll, StandAlone is false here, so a
                 // non-empty database is always added. When the dialect has no databases,
                 // StandAlone is true.
-                StandAlone = (APrefixSkipping == ObjectPrefixSkippingEnum.None || APrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase) && SyntaxProvider.IsQualifiedNamesEqual(Database, MetadataContainer.DefaultDatabaseName);
+                StandAlone = (APrefixSkipping == ObjectPrefixSkippingEnum.SkipNothing || APrefixSkipping == ObjectPrefixSkippingEnum.SkipDatabase) && SyntaxProvider.IsQualifiedNamesEqual(Database, MetadataContainer.DefaultDatabaseName);
 				// if database is applied then the current database is on
 				// the same database ?
 				if (!StandAlone && !Helpers.IsQualifiedNameEmpty(Database))

@@ -271,7 +271,7 @@ namespace Stimulsoft.Database
         public override void BuildSQLDirect(SQLBuilder Builder, SQLBuilderSelectFormat Format)
         {
             BuildASTField(Expression, Builder, Format, false);
-            if (Sort != SQLOrderByOrders.ascending)
+            if (Sort != SQLOrderByOrders.Asc)
             {
                 Builder.Space(3);
                 Builder.WriteKeyword("Desc");

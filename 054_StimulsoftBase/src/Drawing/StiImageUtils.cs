@@ -30,6 +30,11 @@ namespace Stimulsoft.Base.Drawing
             return GetImage(type.Assembly, imageName, makeTransparent, StiErrorProcessing.Exception);
         }
 
+        public static Bitmap GetImage(string assemblyName, string imageName, StiErrorProcessing errorProcessing)
+        {
+            return GetImage(assemblyName, imageName, true, errorProcessing);
+        }
+
         public static Bitmap GetImage(string assemblyName, string imageName, bool makeTransparent = true, 
             StiErrorProcessing errorProcessing = StiErrorProcessing.Exception)
         {

@@ -1,13 +1,13 @@
-using Acme.Base;
-using Acme.Base.Localization;
-using Acme.Controls;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls;
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Acme.Database
+namespace Stimulsoft.Database
 {
 	/// <summary>
 	/// Dialog for one Link. It shows the simple column-operator-column editor when the join
@@ -304,10 +304,10 @@ namespace Acme.Database
 			this.panelExpression = new System.Windows.Forms.Panel();
 			this.labelJoinExpression = new System.Windows.Forms.Label();
 			this.textExpression = new System.Windows.Forms.TextBox();
-			this.bOk = new Acme.Controls.StiButton();
-			this.bCancel = new Acme.Controls.StiButton();
-			this.panelButtons = new Acme.Controls.StiButtonPanel();
-			this.separatorButtons = new Acme.Controls.StiToolButton();
+			this.bOk = new Stimulsoft.Controls.StiButton();
+			this.bCancel = new Stimulsoft.Controls.StiButton();
+			this.panelButtons = new Stimulsoft.Controls.StiButtonPanel();
+			this.separatorButtons = new Stimulsoft.Controls.StiToolButton();
 			this.panelObjects.SuspendLayout();
 			this.panelRightObj.SuspendLayout();
 			this.panelLeftObj.SuspendLayout();
@@ -579,7 +579,7 @@ namespace Acme.Database
 			this.separatorButtons.Location = new System.Drawing.Point(245, 12);
 			this.separatorButtons.Name = "separatorButtons";
 			this.separatorButtons.Size = new System.Drawing.Size(8, 26);
-			this.separatorButtons.Style = Acme.Controls.StiToolBarButtonStyle.Separator;
+			this.separatorButtons.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
 			this.separatorButtons.TabIndex = 14;
 			// 
 			// LinkPropertiesForm

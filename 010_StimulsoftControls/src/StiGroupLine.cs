@@ -3,6 +3,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Design;
 using System.Windows.Forms;
 
@@ -79,6 +80,15 @@ public class StiGroupLine : ScrollableControl,
     private StiLinePosition linePosition = StiLinePosition.Top;
 
     /// <summary>
+    /// Gets or sets whether the line is drawn dotted or solid.
+    /// </summary>
+    [DefaultValue(StiLineStyle.Line)]
+    [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+    [Category("Stimulsoft")]
+    public StiLineStyle LineStyle { get => this.lineStyle; set { if (this.lineStyle != value) { this.lineStyle = value; this.Invalidate(); } } }
+    private StiLineStyle lineStyle = StiLineStyle.Line;
+
+    /// <summary>
     /// Gets or sets the fill used for the background.
     /// </summary>
     [DefaultValue(StiFill.Background)]
@@ -137,7 +147,7 @@ public class StiGroupLine : ScrollableControl,
             // The margin is applied to both ends of horizontal lines only; the vertical positions
             // ignore it.
             int lineMargin = StiScaleUI.I(this.LineMargin);
-            using (Pen pen = new Pen(color))
+            using (Pen pen = new Pen(color) { DashStyle = this.lineStyle == StiLineStyle.Dot ? DashStyle.Dot : DashStyle.Solid })
             {
                 if (this.linePosition == StiLinePosition.Top)
                 {

@@ -44,6 +44,13 @@ namespace Stimulsoft.Report
             [DefaultValue(false)]
             [StiSerializable]
             public static bool ShowOnlyAliasForTotal { get; set; }
+
+            /// <summary>
+            /// Gets or sets the time in seconds that the query builder's commands wait for the server.
+            /// </summary>
+            [DefaultValue(30)]
+            [StiSerializable]
+            public static int QueryBuilderConnectTimeout { get; set; } = 30;
             #endregion
         }
     }

@@ -584,7 +584,7 @@ namespace Stimulsoft.Database
                 // row sees "1", "2" and "4".
                 for (int i = 1; i < CriteriaList.fOrderByItems.Count; i++)
                     cb.Items.Add(i.ToString());
-                if (selectItem.SortType == SortTypeEnum.Unsorted)
+                if (selectItem.SortType == ItemSortType.None)
                     cb.Items.Add((fCriteriaList.fOrderByItems.Count + 1).ToString());
             }
             else if (CurrentCol == 5)

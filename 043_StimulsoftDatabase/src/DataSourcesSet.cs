@@ -317,8 +317,7 @@ namespace Stimulsoft.Database
 			LinkSideType LeftLinkType, RightLinkType;
 			Type joinType;
 
-			// Both sides stay Inner here, so a datasource with links always gets SQLJoinKindInner
-			// from this method.
+			// A side is outer when a link of the datasource has it outer.
 			LeftLinkType = LinkSideType.Inner;
 			RightLinkType = LinkSideType.Inner;
 			
@@ -332,6 +331,8 @@ namespace Stimulsoft.Database
 					
 					if (link.Simple && (link.DatasourceOwner != ADatasource))
 						link.FlipLink();
+					if (link.LeftType == LinkSideType.Outer) LeftLinkType = LinkSideType.Outer;
+					if (link.RightType == LinkSideType.Outer) RightLinkType = LinkSideType.Outer;
 				}
 			}
 

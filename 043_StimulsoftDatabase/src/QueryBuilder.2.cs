@@ -1092,11 +1092,11 @@ namespace Stimulsoft.Database
 		#region Methods.Protected
 		protected Form CreateAddObjectForm()
 		{
-			Form AddObjectForm = new AddObjectForm(this, this.MetadataContainer);
+			Form result = new AddObjectForm(this, this.MetadataContainer);
 			// The form subscribes to option changes so that edits to AddObjectFormOptions reach it
 			// while it exists.
-			this.fAddObjectFormOptions.Update += new System.EventHandler(((AddObjectForm)AddObjectForm).NotifyOptionsChanged);
-			return AddObjectForm;
+			this.fAddObjectFormOptions.Update += new System.EventHandler(((AddObjectForm)result).NotifyOptionsChanged);
+			return result;
 		}
 
 		/// <summary>
@@ -1166,7 +1166,7 @@ namespace Stimulsoft.Database
 			this.fPopupMenu.Items.Clear();
 		}
 
-		internal ToolStripMenuItem PopupMenuAddItem(ToolStripMenuItem Parent, string ACaption, EventHandler AHandler, bool ADefault, bool AChecked, bool AEnabled, object AData)
+		internal ToolStripMenuItem PopupMenuAddItem(ToolStripMenuItem Parent, string ACaption, EventHandler AHandler, bool ADefault, bool AChecked, bool AEnabled, object AData = null)
 		{
 			CustomMenuItem Item = new CustomMenuItem(ACaption, AHandler);
 

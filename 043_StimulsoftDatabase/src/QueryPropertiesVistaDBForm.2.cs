@@ -171,7 +171,7 @@ using Stimulsoft.Base.Localization;
             // 
             // cbTop
             // 
-            this.cbTop.BackFill = StiFill.Control;
+            this.cbTop.BackFill = StiFill.Background;
             this.cbTop.Location = new System.Drawing.Point(12, 16);
             this.cbTop.Name = "cbTop";
             this.cbTop.Size = new System.Drawing.Size(48, 24);

@@ -233,7 +233,7 @@ namespace Stimulsoft.Database
             Add(new AstTokenKeyword(SyntaxProvider, AKeyword));
         }
 
-        public void AddIdentifier(string AIdentifier, bool SpaceBefore, int ANewLineIndex)
+        public void AddIdentifier(string AIdentifier, bool SpaceBefore = false, int ANewLineIndex = 0)
         {
             if (SpaceBefore)
                 AddSpace(ANewLineIndex);
@@ -277,14 +277,14 @@ namespace Stimulsoft.Database
                 InsertSpace(AIndex, ANewLineIndex);
         }
 
-        public void InsertKeyword(int AIndex, string AKeyword, bool SpaceBefore, int ANewLineIndex)
+        public void InsertKeyword(int AIndex, string AKeyword, bool SpaceBefore = false, int ANewLineIndex = 0)
         {
             Insert(AIndex, new AstTokenKeyword(SyntaxProvider, AKeyword));
             if (SpaceBefore)
                 InsertSpace(AIndex, ANewLineIndex);
         }
 
-        public void InsertIdentifier(int AIndex, string AIdentifier, bool SpaceBefore, int ANewLineIndex)
+        public void InsertIdentifier(int AIndex, string AIdentifier, bool SpaceBefore = false, int ANewLineIndex = 0)
         {
             Insert(AIndex, new AstTokenIdentifier(SyntaxProvider, AIdentifier));
             if (SpaceBefore)

@@ -322,10 +322,17 @@ namespace Stimulsoft.Database
                 : AIdentifier.Token.ToLower(CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// Compares two identifiers; a missing one equals an empty one.
+        /// </summary>
         public int CompareIdentifiers(AstTokenIdentifier A, AstTokenIdentifier B)
         {
             if (A == null || B == null)
-                return A == B ? 0 : (A == null ? -1 : 1);
+            {
+                var emptyA = A == null || A.IsEmpty();
+                var emptyB = B == null || B.IsEmpty();
+                return emptyA == emptyB ? 0 : (emptyA ? -1 : 1);
+            }
             if (IsIdentifiersCaseSensitive())
                 return string.CompareOrdinal(ServerName(A), ServerName(B));
             return string.Compare(A.Token, B.Token, StringComparison.OrdinalIgnoreCase);
@@ -346,13 +353,10 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// Compares two names part by part (empty parts are left out).
+        /// Compares two names part by part (empty parts are left out, a missing name is an empty one).
         /// </summary>
         public int CompareQualifiedNames(SQLQualifiedName A, SQLQualifiedName B)
         {
-            if (A == null || B == null)
-                return A == B ? 0 : (A == null ? -1 : 1);
-
             var partsA = NonEmptyParts(A);
             var partsB = NonEmptyParts(B);
             for (int index = partsA.Count - 1, indexB = partsB.Count - 1; index >= 0 && indexB >= 0; index--, indexB--)
@@ -366,7 +370,7 @@ namespace Stimulsoft.Database
         private static List<AstToken> NonEmptyParts(SQLQualifiedName AName)
         {
             var parts = new List<AstToken>();
-            for (int index = 0; index < AName.Count; index++)
+            for (int index = 0; AName != null && index < AName.Count; index++)
             {
                 if (AName[index] != null && !AName[index].IsEmpty())
                     parts.Add(AName[index]);
@@ -552,13 +556,18 @@ namespace Stimulsoft.Database
         /// </summary>
         public SQLFromObject CreateSQLFromObject(string AName, string AAlias)
         {
+            return CreateSQLFromObject(ParseQualifiedNameQuoteIfNeed(AName), string.IsNullOrEmpty(AAlias) ? null : ParseIdentifierQuoteIfNeed(AAlias));
+        }
+
+        public SQLFromObject CreateSQLFromObject(SQLQualifiedName AName, AstTokenIdentifier AAlias)
+        {
             var fromObject = new SQLFromObject(this);
             fromObject.FromObj = new SQLDatabaseObject(this);
-            fromObject.FromObj.Assign(ParseQualifiedNameQuoteIfNeed(AName));
-            if (!string.IsNullOrEmpty(AAlias))
+            fromObject.FromObj.Assign(AName);
+            if (AAlias != null && !AAlias.IsEmpty())
             {
-                fromObject.Alias = new SQLAliasObject(this);
-                fromObject.Alias.Alias = ParseIdentifierQuoteIfNeed(AAlias);
+                fromObject.Alias = new SQLAliasObjectAlias(this);
+                fromObject.Alias.Alias = AAlias.Clone();
             }
             return fromObject;
         }

@@ -19,6 +19,8 @@ namespace Stimulsoft.Database
         /// The FROM node of the source (its object, alias and join kind).
         /// </summary>
         public SQLFromSource astFromSource;
+
+        private DatasourceGroup fGroup;
         #endregion
 
         #region Properties
@@ -28,19 +30,69 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// The query part (union sub-query) the source belongs to.
+        /// The query part (union sub-query) whose FROM clause holds the source.
         /// </summary>
         public UnionSubQuery Query
         {
-            get { return ParentUnionSubQuery; }
+            get
+            {
+                for (var owner = Owner; owner != null; owner = (owner as ControlOwner)?.Owner)
+                {
+                    if (owner is UnionSubQuery) return (UnionSubQuery)owner;
+                }
+                return null;
+            }
         }
 
         /// <summary>
-        /// The group that holds the source, or null for the FROM clause itself.
+        /// The group that holds the source, or null for the FROM clause itself; setting it moves the
+        /// source to the end of the other group's items.
         /// </summary>
         public DatasourceGroup Group
         {
-            get { return Owner as DatasourceGroup; }
+            get { return fGroup; }
+            set
+            {
+                if (fGroup == value) return;
+                fGroup?.UnregisterDatasourceBase(this);
+                fGroup = value;
+                fGroup?.RegisterDatasourceBase(this);
+            }
+        }
+
+        /// <summary>
+        /// How the source is joined to the sources before it (null: listed with a comma).
+        /// </summary>
+        public SQLJoinKind JoinKind
+        {
+            get { return astFromSource?.JoinKind; }
+            set
+            {
+                if (astFromSource == null || astFromSource.JoinKind == value) return;
+                astFromSource.JoinKind = value;
+                NotifySQLUpdated();
+            }
+        }
+
+        /// <summary>
+        /// The class of the join kind; setting another class makes a join of that class from the present one.
+        /// </summary>
+        public Type JoinKindClass
+        {
+            get { return JoinKind?.GetType(); }
+            set
+            {
+                if (value == JoinKindClass) return;
+                if (value == null)
+                {
+                    JoinKind = null;
+                    return;
+                }
+                var joinKind = (SQLJoinKind)Activator.CreateInstance(value, astFromSource.SyntaxProvider);
+                if (JoinKind != null)
+                    joinKind.Assign(JoinKind);
+                JoinKind = joinKind;
+            }
         }
 
         public string DataSourceName
@@ -55,9 +107,39 @@ namespace Stimulsoft.Database
             return astFromSource != null ? astFromSource.SimpleSQL(IdentQuotation.None, ObjectPrefixSkippingEnum.SkipNothing, null, null) : string.Empty;
         }
 
+        /// <summary>
+        /// A copy of the FROM node whose join condition is the condition of the links that join the
+        /// source in the FROM clause (several are joined with And).
+        /// </summary>
         protected override AstNode CreateResultAST()
         {
-            return astFromSource != null ? (AstNode)astFromSource.Clone() : null;
+            if (astFromSource == null) return null;
+
+            var result = (SQLFromSource)astFromSource.Clone();
+            result.JoinOn = null;
+            if (Group != null)
+            {
+                SQLExpressionAnd and = null;
+                foreach (var link in Group.Links)
+                {
+                    if (link.DatasourceOwner != this || link.Place != LinkPlace.From || link.LinkExpression == null) continue;
+
+                    var condition = (SQLExpressionItem)link.LinkExpression.Clone();
+                    if (result.JoinOn == null)
+                    {
+                        result.JoinOn = condition;
+                        continue;
+                    }
+                    if (and == null)
+                    {
+                        and = new SQLExpressionAnd(astFromSource.SyntaxProvider);
+                        and.Add(result.JoinOn);
+                        result.JoinOn = and;
+                    }
+                    and.Add(condition);
+                }
+            }
+            return result;
         }
 
         /// <summary>
@@ -73,10 +155,15 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// Reads the links of the source from the join conditions of its FROM node.
+        /// Turns the join condition of the FROM node into a link of the FROM clause that joins this source.
         /// </summary>
         public virtual void LoadJoins()
         {
+            if (astFromSource?.JoinOn == null || Query == null) return;
+
+            var condition = astFromSource.JoinOn;
+            astFromSource.JoinOn = null;
+            Query.FromClause.AddLinkAST(this, condition, LinkPlace.From, false);
         }
 
         public virtual void SaveLayout(XmlDocument ADocument, XmlElement AUnionSubQuery)
@@ -121,7 +208,7 @@ namespace Stimulsoft.Database
 
         protected override void Dispose(bool disposing)
         {
-            Group?.UnregisterDatasourceBase(this);
+            Group = null;
             base.Dispose(disposing);
         }
         #endregion
@@ -129,7 +216,7 @@ namespace Stimulsoft.Database
         protected DataSourceBase(ControlOwner AOwner, QueryBuilder qb, UnionSubQuery usq)
             : base(AOwner, qb, usq)
         {
-            (AOwner as DatasourceGroup)?.RegisterDatasourceBase(this);
+            Group = AOwner as DatasourceGroup;
         }
     }
 }

@@ -308,6 +308,26 @@ public class MSSQLSyntaxProvider : BaseSyntaxProvider {
 	public override bool IsSupportProcedures() {
 		return true;
 	}
+
+	/// <summary>
+	/// TOP n PERCENT, TOP n WITH TIES, GROUP BY ALL and GROUP BY ... WITH CUBE | ROLLUP stand in
+	/// every version the provider knows (7.0 and later).
+	/// </summary>
+	public bool IsSupportTopPercent() {
+		return true;
+	}
+
+	public bool IsSupportTopWithTies() {
+		return true;
+	}
+
+	public bool IsSupportGroupByAll() {
+		return true;
+	}
+
+	public bool IsSupportGroupByWith() {
+		return true;
+	}
 	
 	public override bool IsSupportSchemas() {
 		return true;

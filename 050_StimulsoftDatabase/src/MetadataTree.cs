@@ -512,7 +512,7 @@ public class MetadataTree : CustomTreeView
         }
         else
         {
-            ds = this.QueryBuilder.ActiveSubQuery.ActiveUnionSubquery.AddObjectAt(AMetadataObject.FullName, APoint);
+            ds = this.QueryBuilder.ActiveSubQuery.ActiveUnionSubquery.AddObjectAt(AMetadataObject.FullName, APoint, null);
         }
 
         // Foreign-key links are added only for object data sources, so joins to tables already in

@@ -93,7 +93,7 @@ namespace Stimulsoft.Database
         /// Uses the shared Helpers.InternalSQLBuilder, so calls must not overlap or nest. A nested
         /// call would reset the builder partway through.
         /// </summary>
-        public string SimpleSQL(IdentQuotation QuoteIdentifiers, ObjectPrefixSkippingEnum ObjectPrefixSkipping, SQLQualifiedName DefaultDatabaseName, SQLIdentifiersCollection DefaultSchemaNames)
+        public string SimpleSQL(IdentQuotation QuoteIdentifiers, ObjectPrefixSkippingEnum ObjectPrefixSkipping, SQLQualifiedName DefaultDatabaseName = null, SQLIdentifiersCollection DefaultSchemaNames = null)
         {
             Helpers.InternalSQLBuilder.BeginBuild();
             Helpers.InternalSQLBuilder.QuoteIdentifiers = QuoteIdentifiers;

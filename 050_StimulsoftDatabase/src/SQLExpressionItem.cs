@@ -302,7 +302,7 @@ public class SQLExpressionConstant : SQLExpressionItemWithList
         Add(ANode);
     }
 
-    public void AddKeyword(string AKeyword, bool SpaceBefore, int ANewLineIndex)
+    public void AddKeyword(string AKeyword, bool SpaceBefore = false, int ANewLineIndex = 0)
     {
         if (SpaceBefore)
             AddSpace( ANewLineIndex);
@@ -323,14 +323,14 @@ public class SQLExpressionConstant : SQLExpressionItemWithList
         Add(new AstTokenSymbol(SyntaxProvider, ASymbol));
     }
 
-    public void AddNumber(string ANumber, bool SpaceBefore, int ANewLineIndex)
+    public void AddNumber(string ANumber, bool SpaceBefore = false, int ANewLineIndex = 0)
     {
         if (SpaceBefore)
             AddSpace(ANewLineIndex);
         Add(new AstTokenNumber(SyntaxProvider, ANumber));
     }
 
-    public void AddString(string AString, bool SpaceBefore, int ANewLineIndex)
+    public void AddString(string AString, bool SpaceBefore = false, int ANewLineIndex = 0)
     {
         if (SpaceBefore)
             AddSpace( ANewLineIndex);

@@ -349,7 +349,7 @@ namespace Stimulsoft.Database
                     // An alias replaces the name of the field taken from the source, so the output
                     // column goes by the alias.
                     vResultField.Name.Clear();
-                    vResultField.Name.AddName((SQLAlias)ASelectItem.Alias.Alias.Clone());
+                    vResultField.Name.AddName((AstTokenIdentifier)ASelectItem.Alias.Alias.Clone());
                 }
             }
             else if (ASelectItem.Alias != null)

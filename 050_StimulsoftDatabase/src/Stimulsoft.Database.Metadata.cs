@@ -1039,9 +1039,9 @@ namespace Stimulsoft.Database
                                                 int ASize,
                                                 bool ANullable,
                                                 bool AReadOnly,
-                                                string AShortDescription,
-                                                string ALongDescription,
-                                                string AAltName)
+                                                string AShortDescription = "",
+                                                string ALongDescription = "",
+                                                string AAltName = "")
         {
             MetadataField result;
             this.BeginUpdate();

@@ -529,7 +529,7 @@ namespace Stimulsoft.Database.Connection
             // checkBoxSaveMyPassword
             // 
             this.checkBoxSaveMyPassword.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.checkBoxSaveMyPassword.BackFill = Controls.StiFill.None;
+            this.checkBoxSaveMyPassword.BackFill = Stimulsoft.Controls.StiFill.Transparent;
             this.checkBoxSaveMyPassword.Enabled = false;
             this.checkBoxSaveMyPassword.Location = new System.Drawing.Point(100, 156);
             this.checkBoxSaveMyPassword.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
@@ -781,7 +781,7 @@ namespace Stimulsoft.Database.Connection
             this.separatorButtons.Location = new System.Drawing.Point(273, 12);
             this.separatorButtons.Name = "separatorButtons";
             this.separatorButtons.Size = new System.Drawing.Size(8, 26);
-            this.separatorButtons.Style = Controls.StiToolBarButtonStyle.Separator;
+            this.separatorButtons.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.separatorButtons.TabIndex = 13;
             // 
             // StiSqlConnectionStringForm

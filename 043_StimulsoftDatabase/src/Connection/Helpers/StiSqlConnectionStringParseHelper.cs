@@ -1,4 +1,5 @@
 using Microsoft.Data.SqlClient;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;

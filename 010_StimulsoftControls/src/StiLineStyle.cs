@@ -1,0 +1,11 @@
+namespace Stimulsoft.Controls
+{
+    /// <summary>
+    /// How a group line draws its line: dotted or solid.
+    /// </summary>
+    public enum StiLineStyle
+    {
+        Dot,
+        Line
+    }
+}

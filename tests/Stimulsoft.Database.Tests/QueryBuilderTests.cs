@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Npgsql;
+using Xunit;
+
+namespace Stimulsoft.Database.Tests
+{
+    /// <summary>
+    /// Needs the PostgreSQL server that .ci/run starts on this machine (user and database "sti"),
+    /// or another named by STI_TEST_POSTGRES.
+    /// </summary>
+    public class QueryBuilderTests
+    {
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("STI_TEST_POSTGRES")
+            ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
+
+        private static void CreateTables()
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand(
+                    "drop table if exists qb_orders; drop table if exists qb_customers; " +
+                    "create table qb_customers (id int primary key, name text); " +
+                    "create table qb_orders (id int primary key, customer_id int references qb_customers(id), amount numeric); " +
+                    "insert into qb_customers values (1, 'Ann'), (2, 'Bob'); " +
+                    "insert into qb_orders values (10, 1, 5), (11, 1, 7), (12, 2, 9);", connection))
+                    command.ExecuteNonQuery();
+            }
+        }
+
+        private static QueryBuilder CreateQueryBuilder(IDbConnection connection)
+        {
+            var queryBuilder = new QueryBuilder
+            {
+                SyntaxProvider = new PostgreSQLSyntaxProvider(),
+                MetadataProvider = new PostgreSQLMetadataProvider(connection)
+            };
+            queryBuilder.RefreshMetadata();
+            return queryBuilder;
+        }
+
+        private static List<object[]> ReadRows(IDbConnection connection, string sql)
+        {
+            var rows = new List<object[]>();
+            if (connection.State != ConnectionState.Open) connection.Open();
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row);
+                    }
+                }
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void MetadataListsATableAndItsFields()
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var queryBuilder = CreateQueryBuilder(connection))
+            {
+                var table = queryBuilder.MetadataContainer.FindTableByName("qb_orders", "public", null);
+                Assert.NotNull(table);
+                Assert.False(table.System);
+                Assert.Null(queryBuilder.MetadataContainer.FindViewByName("qb_orders", "public", null));
+
+                table.LoadFields();
+                Assert.Equal(new[] { "id", "customer_id", "amount" },
+                    Enumerable.Range(0, table.Fields.Count).Select(i => table.Fields[i].NameStrNotQuoted));
+                Assert.Equal(DbType.Decimal, table.Fields[2].FieldType);
+            }
+        }
+
+        [Fact]
+        public void QueryBuiltWithAJoinGivesItsSqlAndReturnsRows()
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var queryBuilder = CreateQueryBuilder(connection))
+            {
+                var query = queryBuilder.ActiveSubQuery.ActiveUnionSubquery;
+                var customers = query.AddObject("public.qb_customers", "c");
+                var orders = query.AddObject("public.qb_orders", "o");
+                query.AddLink(customers, "id", orders, "customer_id");
+                query.SelectList.AddField(customers, "name");
+                query.SelectList.AddField(orders, "amount");
+
+                var sql = queryBuilder.SQL;
+                Assert.Equal("Select c.name, o.amount From public.qb_customers c Inner Join public.qb_orders o On c.id = o.customer_id",
+                    string.Join(" ", sql.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)));
+
+                var rows = ReadRows(connection, sql).Select(r => r[0] + ":" + Convert.ToDecimal(r[1])).OrderBy(r => r);
+                Assert.Equal(new[] { "Ann:5", "Ann:7", "Bob:9" }, rows);
+            }
+        }
+
+        [Fact]
+        public void SqlTextIsReadBackIntoTablesColumnsAndJoins()
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var queryBuilder = CreateQueryBuilder(connection))
+            {
+                queryBuilder.SyncSQL = "select c.name, o.amount from qb_customers c left join qb_orders o on c.id = o.customer_id where o.amount > 5";
+
+                var query = queryBuilder.ActiveSubQuery.ActiveUnionSubquery;
+                var sources = new System.Collections.ArrayList();
+                query.FromClause.GetDatasources(sources);
+                Assert.Equal(new[] { "c", "o" }, sources.Cast<DataSource>().Select(s => s.Alias));
+                Assert.Equal(new[] { "c (qb_customers)", "o (qb_orders)" }, sources.Cast<DataSource>().Select(s => s.DataSourceName));
+
+                var link = query.FromClause.FindLink((DataSource)sources[0], new SQLQualifiedName(queryBuilder.SyntaxProvider) { QualifiedName = "id" },
+                    (DataSource)sources[1], new SQLQualifiedName(queryBuilder.SyntaxProvider) { QualifiedName = "customer_id" });
+                Assert.NotNull(link);
+
+                Assert.Equal(new[] { "c.name", "o.amount" }, Enumerable.Range(0, query.SelectList.Count)
+                    .Select(i => query.SelectList[i]).Where(i => i.Select).Select(i => i.Expression));
+                Assert.Contains("From qb_customers c Left Join qb_orders o On c.id = o.customer_id Where o.amount > 5", queryBuilder.SQL.Replace("\r\n", " "));
+            }
+        }
+
+        [Fact]
+        public void SqlThatTheDialectCannotReadReportsWhereItStops()
+        {
+            var syntaxProvider = new PostgreSQLSyntaxProvider();
+            var error = Assert.Throws<SQLError>(() => syntaxProvider.ParseSelect("select name from qb_orders where"));
+            Assert.Equal(1, error.ErrorPos.line);
+            Assert.Null(syntaxProvider.ParseObjectName("public..qb_orders"));
+            Assert.Equal(2, syntaxProvider.ParseObjectName("public.qb_orders").Count);
+            Assert.Null(new SQL92SyntaxProvider().ParseObjectName("public.qb_orders"));
+        }
+
+        [Fact]
+        public void WrongPasswordShowsTheServersError()
+        {
+            var builder = new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong-password" };
+            using (var connection = new NpgsqlConnection(builder.ConnectionString))
+            {
+                var provider = new PostgreSQLMetadataProvider(connection);
+                var error = Assert.ThrowsAny<Exception>(() => provider.Connect());
+                Assert.Contains("password authentication failed", error.Message);
+            }
+        }
+    }
+}

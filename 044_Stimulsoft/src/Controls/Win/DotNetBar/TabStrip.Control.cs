@@ -76,6 +76,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public event UserActionEventHandler TabItemClose;
 
 		/// <summary>
+		/// Occurs after a tab has been removed from the Tabs; the sender is the tab.
+		/// </summary>
+		public event EventHandler TabRemoved;
+
+		/// <summary>
 		/// Occurs after the tabs were laid out anew.
 		/// </summary>
 		public event EventHandler SizeRecalculated;
@@ -190,6 +195,24 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				NeedRecalcSize=true;
 			}
 		}
+
+		/// <summary>
+		/// Gets or sets whether the system box hides itself while all tabs fit.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool AutoHideSystemBox { get; set; }=true;
+
+		/// <summary>
+		/// Gets or sets whether selecting a tab shows the control attached to it.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool AutoSelectAttachedControl { get; set; }=true;
+
+		/// <summary>
+		/// Gets or sets whether the user can drag the tabs to another order.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool CanReorderTabs { get; set; }
 
 		/// <summary>
 		/// Gets or sets whether every tab shows a close button.
@@ -502,6 +525,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			tab.SetParent(null);
 			NeedRecalcSize=true;
+			TabRemoved?.Invoke(tab,EventArgs.Empty);
 			if(tab!=m_SelectedTab)
 				return;
 			// A removed tab cannot stay selected: the tab now at its place, or the last one, takes over.

@@ -8,6 +8,8 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// <summary>The action was made from code.</summary>
 		Code,
 		/// <summary>The user made the action with the mouse.</summary>
-		Mouse
+		Mouse,
+		/// <summary>The user made the action with the keyboard.</summary>
+		Keyboard
 	}
 }

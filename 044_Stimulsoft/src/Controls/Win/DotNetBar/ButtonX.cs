@@ -1,0 +1,231 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// A push button control; with sub items it opens them in a popup menu when clicked.
+	/// </summary>
+	[ToolboxItem(true), DefaultEvent("Click")]
+	public class ButtonX: Control, IButtonControl
+	{
+		#region Fields
+		private readonly ButtonItem m_Items=new ButtonItem();
+		private Image m_Image=null;
+		private bool m_Checked=false;
+		private bool m_ShowArrow=false;
+		#endregion
+
+		#region Constructors
+		public ButtonX()
+		{
+			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
+			m_Items.AutoExpandOnClick=true;
+			m_Items.ContainerControl=this;
+		}
+		#endregion
+
+		#region Events
+		/// <summary>
+		/// Occurs after Checked has changed.
+		/// </summary>
+		public event EventHandler CheckedChanged;
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Gets the items of the popup menu of the button.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public SubItemsCollection SubItems
+		{
+			get {return m_Items.SubItems;}
+		}
+
+		/// <summary>
+		/// Gets or sets the image of the button.
+		/// </summary>
+		[DefaultValue(null)]
+		public virtual Image Image
+		{
+			get {return m_Image;}
+			set
+			{
+				m_Image=value;
+				Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets whether the button is checked.
+		/// </summary>
+		[DefaultValue(false)]
+		public virtual bool Checked
+		{
+			get {return m_Checked;}
+			set
+			{
+				if(m_Checked==value) return;
+				m_Checked=value;
+				Invalidate();
+				CheckedChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets whether a drop-down arrow is shown.
+		/// </summary>
+		[DefaultValue(false)]
+		public virtual bool ShowArrow
+		{
+			get {return m_ShowArrow;}
+			set
+			{
+				m_ShowArrow=value;
+				Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the color scheme of the button.
+		/// </summary>
+		[DefaultValue(eButtonColor.Flat)]
+		public eButtonColor ColorTable { get; set; } = eButtonColor.Flat;
+
+		/// <summary>
+		/// Gets or sets the visual style of the button.
+		/// </summary>
+		[DefaultValue(eDotNetBarStyle.Office2007)]
+		public eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
+
+		/// <summary>
+		/// Gets or sets the result the button gives its form when clicked.
+		/// </summary>
+		[DefaultValue(DialogResult.None)]
+		public DialogResult DialogResult { get; set; }
+
+		/// <summary>
+		/// Gets whether the left mouse button is down on the button.
+		/// </summary>
+		[Browsable(false)]
+		public bool IsButtonPressed { get; private set; }
+
+		/// <summary>
+		/// Gets whether the mouse is over the button.
+		/// </summary>
+		[Browsable(false)]
+		public bool IsMouseOverButton { get; private set; }
+
+		/// <summary>
+		/// Gets whether the button is the default (accept) button of its form.
+		/// </summary>
+		[Browsable(false)]
+		public bool IsButtonDefault { get; private set; }
+
+		/// <summary>
+		/// Gets whether the button has the keyboard focus.
+		/// </summary>
+		[Browsable(false)]
+		public virtual bool IsFocused
+		{
+			get {return Focused;}
+		}
+		#endregion
+
+		#region Methods
+		public void NotifyDefault(bool value)
+		{
+			IsButtonDefault=value;
+			Invalidate();
+		}
+
+		public void PerformClick()
+		{
+			if(CanSelect || Enabled) OnClick(EventArgs.Empty);
+		}
+
+		protected override void OnClick(EventArgs e)
+		{
+			var form=FindForm();
+			if(form!=null && DialogResult!=DialogResult.None) form.DialogResult=DialogResult;
+			base.OnClick(e);
+
+			var visible=0;
+			foreach(BaseItem item in SubItems)
+				if(item.Visible) visible++;
+			if(visible>0)
+			{
+				m_Items.Popup(PointToScreen(new Point(0, Height)));
+			}
+		}
+
+		protected override void OnMouseEnter(EventArgs e)
+		{
+			IsMouseOverButton=true;
+			Invalidate();
+			base.OnMouseEnter(e);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			IsMouseOverButton=false;
+			IsButtonPressed=false;
+			Invalidate();
+			base.OnMouseLeave(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if(e.Button==MouseButtons.Left)
+			{
+				IsButtonPressed=true;
+				Invalidate();
+			}
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			IsButtonPressed=false;
+			Invalidate();
+			base.OnMouseUp(e);
+		}
+
+		protected override void OnKeyUp(KeyEventArgs e)
+		{
+			base.OnKeyUp(e);
+			if(e.KeyCode==Keys.Space) PerformClick();
+		}
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			var g=e.Graphics;
+			var rect=ClientRectangle;
+			var state=!Enabled ? ButtonState.Inactive : IsButtonPressed || Checked ? ButtonState.Pushed : ButtonState.Normal;
+			ControlPaint.DrawButton(g, rect, state);
+			var x=4;
+			if(m_Image!=null)
+			{
+				g.DrawImage(m_Image, x, (Height-m_Image.Height)/2, m_Image.Width, m_Image.Height);
+				x+=m_Image.Width+4;
+			}
+			TextRenderer.DrawText(g, Text, Font, new Rectangle(x, 0, Width-x-(ShowArrow ? 12 : 0), Height),
+				Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter | (m_Image!=null ? TextFormatFlags.Left : TextFormatFlags.HorizontalCenter));
+			if(ShowArrow)
+			{
+				var cx=Width-8;
+				var cy=Height/2;
+				g.FillPolygon(SystemBrushes.ControlText, new[] {new Point(cx-3, cy-1), new Point(cx+3, cy-1), new Point(cx, cy+2)});
+			}
+		}
+		#endregion
+	}
+}

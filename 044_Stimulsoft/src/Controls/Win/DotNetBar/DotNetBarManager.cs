@@ -1,0 +1,13 @@
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Holds the delegates that the items of the bars share.
+	/// </summary>
+	public class DotNetBarManager
+	{
+		/// <summary>
+		/// Represents the method that handles the PopupOpen event of an item.
+		/// </summary>
+		public delegate void PopupOpenEventHandler(object sender, PopupOpenEventArgs e);
+	}
+}

@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Controls.Win.DotNetBar.ScrollBar
+{
+	/// <summary>
+	/// A vertical scroll bar.
+	/// </summary>
+	[ToolboxItem(true)]
+	public class VScrollBarAdv: System.Windows.Forms.VScrollBar
+	{
+	}
+}

@@ -1,0 +1,12 @@
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Specifies the kind of a Bar: a toolbar, a menu bar or a status bar.
+	/// </summary>
+	public enum eBarType
+	{
+		Toolbar,
+		MenuBar,
+		StatusBar
+	}
+}

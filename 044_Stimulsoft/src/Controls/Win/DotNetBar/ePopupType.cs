@@ -1,0 +1,12 @@
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Specifies how the sub items of a button are shown when it opens.
+	/// </summary>
+	public enum ePopupType
+	{
+		Menu,
+		ToolBar,
+		Container
+	}
+}

@@ -1,0 +1,37 @@
+using System.Windows.Forms;
+
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Specifies the keyboard shortcut of an item; each value is the key combination it stands for.
+	/// </summary>
+	public enum eShortcut
+	{
+		None = Keys.None,
+		F1 = Keys.F1,
+		F2 = Keys.F2,
+		F3 = Keys.F3,
+		F4 = Keys.F4,
+		F5 = Keys.F5,
+		F7 = Keys.F7,
+		ShiftF2 = Keys.Shift | Keys.F2,
+		ShiftF3 = Keys.Shift | Keys.F3,
+		ShiftF4 = Keys.Shift | Keys.F4,
+		ShiftF7 = Keys.Shift | Keys.F7,
+		CtrlB = Keys.Control | Keys.B,
+		CtrlD = Keys.Control | Keys.D,
+		CtrlE = Keys.Control | Keys.E,
+		CtrlF = Keys.Control | Keys.F,
+		CtrlG = Keys.Control | Keys.G,
+		CtrlO = Keys.Control | Keys.O,
+		CtrlP = Keys.Control | Keys.P,
+		CtrlR = Keys.Control | Keys.R,
+		CtrlS = Keys.Control | Keys.S,
+		CtrlT = Keys.Control | Keys.T,
+		CtrlShiftD = Keys.Control | Keys.Shift | Keys.D,
+		CtrlShiftE = Keys.Control | Keys.Shift | Keys.E,
+		CtrlShiftN = Keys.Control | Keys.Shift | Keys.N,
+		CtrlShiftP = Keys.Control | Keys.Shift | Keys.P,
+		CtrlShiftS = Keys.Control | Keys.Shift | Keys.S
+	}
+}

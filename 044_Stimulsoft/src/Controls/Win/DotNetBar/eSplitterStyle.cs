@@ -1,0 +1,13 @@
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Specifies the visual style of a splitter.
+	/// </summary>
+	public enum eSplitterStyle
+	{
+		Default,
+		Office2007,
+		Office2010,
+		Metro
+	}
+}

@@ -1,0 +1,13 @@
+namespace Stimulsoft.Controls.Win.DotNetBar
+{
+	/// <summary>
+	/// Specifies the color scheme of a super tooltip.
+	/// </summary>
+	public enum eTooltipColor
+	{
+		System,
+		Gray,
+		Blue,
+		Yellow
+	}
+}

@@ -24,7 +24,14 @@ namespace Stimulsoft.Controls
                 }
                 finally
                 {
-                    DestroyIcon(handle);
+                    try
+                    {
+                        DestroyIcon(handle);
+                    }
+                    catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                    {
+                        // Without user32 (Mono) the icon handle is the runtime's own and needs no freeing.
+                    }
                 }
             }
         }

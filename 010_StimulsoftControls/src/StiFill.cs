@@ -13,6 +13,8 @@ namespace Stimulsoft.Controls
         Foreground = 5,
         RibbonWorkspace = 6,
         InputBackground = 7,
-        ItemBackground = 8
+        ItemBackground = 8,
+        Default = 9,
+        ForeColor = 10
     }
 }

@@ -26,6 +26,7 @@ namespace Stimulsoft.Controls
                     return StiUX.GetButtonForeground(controlTheme);
 
                 case StiFill.Foreground:
+                case StiFill.ForeColor:
                     return StiUX.GetForeground(controlTheme);
 
                 case StiFill.RibbonWorkspace:

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Options of the report engine.
         /// </summary>
-        public static class Engine
+        public static partial class Engine
         {
             #region ReportResources
             /// <summary>

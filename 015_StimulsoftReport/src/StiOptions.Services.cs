@@ -1,6 +1,7 @@
 #region Using directives
 using System.Collections.Generic;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Viewer;
 #endregion
 
 namespace Stimulsoft.Report
@@ -31,6 +32,14 @@ namespace Stimulsoft.Report
                 new StiXmlExportService(),
                 new StiJsonExportService(),
                 new StiImageExportService()
+            };
+
+            /// <summary>
+            /// The configuration services of the viewers; the viewers take the first one.
+            /// </summary>
+            public static List<StiViewerConfigService> ViewerConfig { get; } = new List<StiViewerConfigService>
+            {
+                new StiViewerConfigService()
             };
         }
     }

@@ -14,6 +14,7 @@ namespace Stimulsoft.Report
     {
         #region Consts
         private const string ViewerFormTypeName = "Stimulsoft.Report.Viewer.StiViewerForm, Stimulsoft.Report.Win";
+        private const string DotMatrixViewerFormTypeName = "Stimulsoft.Report.Viewer.StiDotMatrixViewerForm, Stimulsoft.Report.Win";
         private const string DashboardViewerFormTypeName = "Stimulsoft.Dashboard.Viewer.StiDashboardViewerForm, Stimulsoft.Dashboard.Viewer";
         #endregion
 
@@ -56,6 +57,26 @@ namespace Stimulsoft.Report
             if (parentForm != null)
                 form.ViewerOwner = parentForm;
 
+            if (dialogWindow)
+                form.ShowDialogViewer();
+            else
+                form.ShowViewer();
+        }
+
+        /// <summary>
+        /// Shows the rendered report in the dot-matrix viewer window (the report as the TXT export
+        /// prints it), as a modal dialog when dialogWindow is true.
+        /// </summary>
+        public void ShowDotMatrix(bool dialogWindow)
+        {
+            var formType = StiTypeFinder.GetType(DotMatrixViewerFormTypeName);
+            if (formType == null)
+                throw new Exception($"Type '{DotMatrixViewerFormTypeName}' is not found");
+
+            if (!IsRendered)
+                Render(false);
+
+            var form = (IStiViewerForm)StiActivator.CreateObject(formType, this);
             if (dialogWindow)
                 form.ShowDialogViewer();
             else

@@ -295,6 +295,12 @@ namespace Stimulsoft.Report
         public bool RequestParameters { get; set; }
 
         /// <summary>
+        /// Gets or sets where the viewer shows the parameters (request-from-user variables) of the report.
+        /// </summary>
+        [DefaultValue(StiParametersDisplayMode.Panel)]
+        public StiParametersDisplayMode ParametersDisplayMode { get; set; } = StiParametersDisplayMode.Panel;
+
+        /// <summary>
         /// Gets or sets the alignment of the values in the parameters panel of the viewer.
         /// </summary>
         [StiSerializable]

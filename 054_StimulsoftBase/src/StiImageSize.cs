@@ -11,5 +11,6 @@ public enum StiImageSize
     Size16,
     Size24,
     Size32,
-    Small
+    Small,
+    Default
 }

@@ -21,6 +21,16 @@ namespace Stimulsoft.Base.Drawing
         /// Returns null when the asked item is missing, so that the caller can try another one
         /// (the image helpers look up a themed image first, then the shared one).
         /// </summary>
-        ReturnsNull
+        ReturnsNull,
+
+        /// <summary>
+        /// Returns null value (another name of Null).
+        /// </summary>
+        ReturnNull = Null,
+
+        /// <summary>
+        /// Returns the blank placeholder image of the asked size.
+        /// </summary>
+        ReturnErrorImage = 3
     }
 }

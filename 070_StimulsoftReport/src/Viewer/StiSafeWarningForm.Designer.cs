@@ -4,10 +4,10 @@ namespace Stimulsoft.Report.Viewer
     {
         private System.ComponentModel.IContainer components;
 
-        private Controls.StiButtonPanel glButtons;
-        private Controls.StiButton buttonOpenInSafeMode;
-        private Controls.StiButton buttonCancel;
-        private Controls.StiToolButton stiToolButton1;
+        private Stimulsoft.Controls.StiButtonPanel glButtons;
+        private Stimulsoft.Controls.StiButton buttonOpenInSafeMode;
+        private Stimulsoft.Controls.StiButton buttonCancel;
+        private Stimulsoft.Controls.StiToolButton stiToolButton1;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.TextBox textBoxMessage1;
         private System.Windows.Forms.TextBox textBoxMessage2;

@@ -22,6 +22,31 @@ namespace Stimulsoft.Report.Viewer
 	/// </summary>
     public partial class StiViewerControl : UserControl, IStiViewerControl, IStiApplyStyle, IStiViewerAccessor, IStiVisualThemeControl
     {
+        private void ButtonSave_PopupOpen(object sender, PopupOpenEventArgs e)
+        {
+            if (!isExportSaveMenuInitialized)
+            {
+                BuildExportMenu(true, false);
+                isExportSaveMenuInitialized = true;
+            }
+
+            tbSaveDocumentFile.Visible = GetSaveDocumentFileVisibility;
+
+            var settings = this.Report.ExportSettings;
+            var partial = (report.PreviewSettings & (int)StiPreviewSettings.OnlyExportSettings) > 0;
+            var hasAny = settings != null && settings.Any(c => (c is IStiDashboardExportSettings) == false);
+
+            foreach (ButtonItem item in tbSave.SubItems)
+            {
+                if (item == this.tbSaveDocumentFile)
+                    continue;
+
+                item.Visible = hasAny && partial
+                    ? item.Tag is StiExportService service && settings.ContainsService(service)
+                    : true;
+            }
+        }
+
         /// <summary>
         /// Processes the opening of the "Send EMail" toolbar button menu.
         /// </summary>

@@ -317,8 +317,9 @@ namespace Stimulsoft.Report.Viewer
                     this.DragOver += This_DragOver;
                 }
             }
-            catch
+            catch (System.Exception DBGEX)
             {
+                System.Console.WriteLine("DBGEX " + DBGEX);
             }
         }
         #endregion

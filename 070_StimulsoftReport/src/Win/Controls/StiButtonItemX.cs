@@ -7,7 +7,6 @@ using System.Drawing.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.Metro;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Design;
 using System.Drawing.Drawing2D;
@@ -581,7 +580,7 @@ namespace Stimulsoft.Report.Win.Controls
                 rect.Inflate(-StiScaleUI.I1, -StiScaleUI.I1);
                 return rect;
             }
-            else if (this is StiRibbonItemX)
+            else if (this.GetType().Name == "StiRibbonItemX")
             {
                 return rect;
             }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Design;
 
 namespace Stimulsoft.Report.Win.Controls
 {

@@ -51,6 +51,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(item!=null) item.Popup(control.PointToScreen(e.Location));
 		}
 
+		public ContextMenuBar()
+		{
+			base.SetVisibleCore(false);
+		}
+
 		protected override void SetVisibleCore(bool value)
 		{
 			base.SetVisibleCore(value && DesignMode);

@@ -1,0 +1,38 @@
+using System.Diagnostics;
+
+namespace Stimulsoft.Report.Help
+{
+    /// <summary>
+    /// The topics of the online help and the way they are opened. The address of the help is a
+    /// setting (HelpUrl): without it no help page is opened.
+    /// </summary>
+    public static partial class StiHelpProvider
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the address of the online help that the topics are relative to.
+        /// </summary>
+        public static string HelpUrl { get; set; } = string.Empty;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Opens the help topic in the browser of the system.
+        /// </summary>
+        public static void ShowHelpInBrowser(string topic)
+        {
+            if (string.IsNullOrEmpty(HelpUrl) || string.IsNullOrEmpty(topic)) return;
+
+            Process.Start(new ProcessStartInfo(HelpUrl.TrimEnd('/') + "/" + topic.TrimStart('/')) { UseShellExecute = true });
+        }
+        #endregion
+
+        /// <summary>
+        /// The topics of the viewer.
+        /// </summary>
+        public static partial class Viewer
+        {
+            public static string ViewerControl => "user-manual/viewer.htm";
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        /// <summary>
+        /// The options of the report viewers.
+        /// </summary>
+        public static partial class Viewer
+        {
+            /// <summary>
+            /// Gets or sets the mask of the title of the viewer window; {0} stands for the alias of the report.
+            /// </summary>
+            public static string ViewerTitle { get; set; } = "{0} - Preview";
+
+            /// <summary>
+            /// Gets or sets whether the viewer prints asynchronously after the extended print dialog.
+            /// </summary>
+            public static bool AllowAsyncPrinting { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether a file dropped on the viewer is opened.
+            /// </summary>
+            public static bool AllowUseDragDrop { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the buttons of the viewer take no keyboard shortcuts.
+            /// </summary>
+            public static bool DisableShortcutInViewer { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the viewer is laid out from right to left.
+            /// </summary>
+            public static bool IsRightToLeft { get; set; }
+
+            /// <summary>
+            /// Returns the title of the viewer window for the report alias; without an alias the mask
+            /// is taken with the word "Preview".
+            /// </summary>
+            public static string GetViewerTitleWithMask(string reportAlias)
+            {
+                if (string.IsNullOrEmpty(reportAlias))
+                    return Base.Localization.StiLocalization.Get("FormViewer", "title");
+
+                return string.Format(ViewerTitle, reportAlias);
+            }
+
+            /// <summary>
+            /// The options of the viewer window.
+            /// </summary>
+            public static partial class Windows
+            {
+                /// <summary>
+                /// Gets or sets whether the pages are drawn with a shadow and rounded corners.
+                /// </summary>
+                public static bool UsePageShadowAndRoundedCorners { get; set; } = true;
+            }
+        }
+
+        /// <summary>
+        /// The options of the language of the program.
+        /// </summary>
+        public static partial class Localization
+        {
+            /// <summary>
+            /// Loads the language that the program starts with.
+            /// </summary>
+            public static void LoadDefault()
+            {
+                Base.Localization.StiLocalization.LoadDefaultLocalization();
+            }
+        }
+
+        /// <summary>
+        /// The options of the look of the program.
+        /// </summary>
+        public static partial class Appearance
+        {
+            /// <summary>
+            /// Gets or sets whether the tooltips of the buttons offer help (F1).
+            /// </summary>
+            public static bool ShowTooltipsHelp { get; set; } = true;
+        }
+
+        public static partial class Engine
+        {
+            /// <summary>
+            /// The events that the program raises for every report.
+            /// </summary>
+            public static partial class GlobalEvents
+            {
+                /// <summary>
+                /// Occurs before the viewer prints the document; the sender is the report.
+                /// </summary>
+                public static event EventHandler PrintingDocumentInViewer;
+
+                /// <summary>
+                /// Occurs when a viewer control is created; the sender is the control.
+                /// </summary>
+                public static event EventHandler LoadViewerControl;
+
+                public static void InvokePrintingDocumentInViewer(object sender, EventArgs e)
+                {
+                    PrintingDocumentInViewer?.Invoke(sender, e);
+                }
+
+                public static void InvokeLoadViewerControl(object sender)
+                {
+                    LoadViewerControl?.Invoke(sender, EventArgs.Empty);
+                }
+            }
+        }
+    }
+}

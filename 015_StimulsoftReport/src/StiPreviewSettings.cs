@@ -1,0 +1,33 @@
+using System;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// The parts of the viewer that a report shows (StiReport.PreviewSettings); the default value
+    /// of the report sets them all.
+    /// </summary>
+    [Flags]
+    public enum StiPreviewSettings
+    {
+        Print = 1,
+        Open = 2,
+        Save = 4,
+        SendEMail = 8,
+        PageControl = 16,
+        Editor = 32,
+        Find = 64,
+        PageViewMode = 128,
+        Zoom = 256,
+        Bookmarks = 512,
+        Parameters = 1024,
+        Thumbs = 2048,
+        Toolbar = 4096,
+        StatusBar = 8192,
+        VertScrollBar = 16384,
+        /// <summary>
+        /// The export menus offer only the formats of the report's export settings.
+        /// </summary>
+        OnlyExportSettings = 32768,
+        HorScrollBar = 65536
+    }
+}

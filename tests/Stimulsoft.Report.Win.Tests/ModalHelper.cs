@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Report.Win.Tests
+{
+    /// <summary>
+    /// Runs an action that opens a modal window and handles that window when it shows: the
+    /// handler gets the window, does what the user would and closes it.
+    /// </summary>
+    internal static class ModalHelper
+    {
+        public static void Run(Action action, Action<Form> handleModal)
+        {
+            var before = Application.OpenForms.Cast<Form>().ToArray();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
+                if (modal == null) return;
+
+                timer.Stop();
+                handleModal(modal);
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Returns the texts of the window and of all its controls.
+        /// </summary>
+        public static string AllText(Control control)
+        {
+            var text = control.Text;
+            foreach (Control child in control.Controls)
+                text += "\n" + AllText(child);
+            return text;
+        }
+
+        /// <summary>
+        /// Finds the first control of the type in the window.
+        /// </summary>
+        public static T Find<T>(Control control) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T found) return found;
+                var inner = Find<T>(child);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+    }
+}

@@ -317,9 +317,8 @@ namespace Stimulsoft.Report.Viewer
                     this.DragOver += This_DragOver;
                 }
             }
-            catch (System.Exception DBGEX)
+            catch
             {
-                System.Console.WriteLine("DBGEX " + DBGEX);
             }
         }
         #endregion

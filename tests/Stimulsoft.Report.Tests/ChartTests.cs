@@ -43,12 +43,16 @@ namespace Stimulsoft.Report.Tests
         }
 
         /// <summary>
-        /// The pixel rectangle of a rendered component on the painted page (zoom 1: a pixel a hundredth of an inch).
+        /// The pixel rectangle of a rendered component on the painted page (zoom 1: a pixel a hundredth of an inch),
+        /// inside the page margins.
         /// </summary>
         private static Rectangle PixelRect(StiComponent comp)
         {
             var rect = comp.GetPaintRectangle(true, true);
-            return Rectangle.FromLTRB((int)rect.Left, (int)rect.Top, (int)rect.Right, (int)rect.Bottom);
+            var unit = comp.Page.Unit;
+            var left = (int)unit.ConvertToHInches(comp.Page.Margins.Left);
+            var top = (int)unit.ConvertToHInches(comp.Page.Margins.Top);
+            return Rectangle.FromLTRB(left + (int)rect.Left, top + (int)rect.Top, left + (int)rect.Right, top + (int)rect.Bottom);
         }
 
         private static bool Near(Color a, Color b)
@@ -113,6 +117,76 @@ namespace Stimulsoft.Report.Tests
                 Assert.InRange(heights[2] * 1.5 / heights[1], 0.85, 1.15);
                 Assert.True(bars[0][0] < bars[1][0] && bars[1][0] < bars[2][0]);
             }
+        }
+    
+
+        [Fact]
+        public void PieChartDrawsItsSlicesInTheirShareOfTheCircle()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 10, 10)) { Name = "Pie", DataSourceName = "Sales", Area = new StiPieArea() };
+            chart.Legend.Visible = false;
+            chart.SeriesLabels = new StiNoneLabels();
+            chart.Series.Add(new StiPieSeries { ValueDataColumn = "Sales.Amount", ArgumentDataColumn = "Sales.Region" });
+            page.Components.Add(chart);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiChart>().Single();
+            var colors = rendered.Style.Core.GetColors(3);
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var center = new PointF(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f);
+                var radius = Math.Min(rect.Width, rect.Height) / 4f;
+                Color At(double degrees) => bmp.GetPixel((int)(center.X + Math.Cos(degrees * Math.PI / 180) * radius), (int)(center.Y + Math.Sin(degrees * Math.PI / 180) * radius));
+
+                // 10, 30 and 20 of 60 from the top clockwise: 60, 180 and 120 degrees.
+                Assert.True(Near(At(-60), colors[0]), "the first slice");
+                Assert.True(Near(At(-40), colors[0]), "the first slice spans 60 degrees");
+                Assert.True(Near(At(-20), colors[1]), "the second slice starts after 60 degrees ");
+                Assert.True(Near(At(140), colors[1]), "the second slice spans 180 degrees");
+                Assert.True(Near(At(160), colors[2]), "the third slice");
+                Assert.True(Near(At(260), colors[2]), "the third slice closes the circle");
+            }
+        }
+
+        [Fact]
+        public void ChartIsKeptInTemplatesAndDocuments()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1", DataSourceName = "Sales", Area = new StiClusteredBarArea() };
+            chart.Title.Text = "Sales";
+            chart.Title.Visible = true;
+            chart.Series.Add(new StiClusteredBarSeries { ValueDataColumn = "Sales.Amount", ArgumentDataColumn = "Sales.Region", Title = "Amount", Width = 0.5f });
+            chart.Series.Add(new StiLineSeries { ListOfValues = new StiListOfValuesExpression("1;2;3"), ListOfArguments = new StiListOfArgumentsExpression("North;South;East") });
+            page.Components.Add(chart);
+
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = new StiReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+
+                var loadedChart = loaded.Pages[0].Components.OfType<StiChart>().Single();
+                Assert.IsType<StiClusteredBarArea>(loadedChart.Area);
+                Assert.Equal("Sales", loadedChart.Title.Text);
+                Assert.True(loadedChart.Title.Visible);
+                var bar = Assert.IsType<StiClusteredBarSeries>(loadedChart.Series[0]);
+                Assert.Equal("Sales.Amount", bar.ValueDataColumn);
+                Assert.Equal(0.5f, bar.Width);
+                Assert.Same(loadedChart, bar.Chart);
+                Assert.Equal("1;2;3", Assert.IsType<StiLineSeries>(loadedChart.Series[1]).ListOfValues.Value);
+            }
+
+            // The rendered document keeps the values the data gave.
+            report.Render();
+            var document = new StiReport();
+            document.LoadDocument(report.SaveDocumentToByteArray());
+            var renderedChart = document.RenderedPages[0].Components.OfType<StiChart>().Single();
+            Assert.Equal(new double?[] { 10, 30, 20 }, renderedChart.Series[0].Values);
+            Assert.Equal(new object[] { "North", "South", "East" }, renderedChart.Series[0].Arguments);
+            Assert.Equal(new double?[] { 1, 2, 3 }, renderedChart.Series[1].Values);
         }
     }
 }

@@ -56,8 +56,6 @@ namespace Stimulsoft.Report.Chart
         {
             var jObject = base.SaveToJsonObject(mode);
 
-            jObject.AddPropertyBorder(nameof(Border), Border);
-            jObject.AddPropertyBrush(nameof(Brush), Brush);
             foreach (var property in StiChartJsonHelper.Save(this, mode).Properties())
                 if (property.Name != "Ident") jObject.Add(property);
 
@@ -67,20 +65,6 @@ namespace Stimulsoft.Report.Chart
         public override void LoadFromJsonObject(JObject jObject)
         {
             base.LoadFromJsonObject(jObject);
-
-            foreach (var property in jObject.Properties())
-            {
-                switch (property.Name)
-                {
-                    case nameof(Border):
-                        this.Border = StiJsonReportObjectHelper.DeserializeBorder(property);
-                        break;
-
-                    case nameof(Brush):
-                        this.Brush = StiJsonReportObjectHelper.DeserializeBrush(property);
-                        break;
-                }
-            }
             StiChartJsonHelper.Load(this, jObject);
         }
         #endregion

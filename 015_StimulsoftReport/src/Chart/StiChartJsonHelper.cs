@@ -14,7 +14,8 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Writes and reads the JSON of the chart, gauge and map parts (series, areas, axes, scales…) through their
     /// StiSerializable properties, as the XML serializer does: simple values as text, colors, fonts and brushes
-    /// in the report's JSON form, parts as objects that name their class by "Ident", lists as numbered items.
+    /// in the report's JSON form, parts as objects that name their class by "Ident", lists as numbered items. The
+    /// properties of a component itself are left to its own JSON.
     /// </summary>
     internal static class StiChartJsonHelper
     {
@@ -45,6 +46,7 @@ namespace Stimulsoft.Report.Chart
             if (value is Color color) return new JObject().AddPropertyColor("v", color, Color.Empty)["v"];
             if (value is Font font) return new JObject().AddPropertyFont("v", font)["v"];
             if (value is StiBrush brush) return new JObject().AddPropertyBrush("v", brush)["v"];
+            if (value is StiBorder border) return new JObject().AddPropertyBorder("v", border)["v"];
             if (value is IStiJsonReportObject jsonObject) return jsonObject.SaveToJsonObject(mode);
             if (IsSimple(value.GetType())) return converter.ObjectToString(value);
 
@@ -66,8 +68,8 @@ namespace Stimulsoft.Report.Chart
         {
             foreach (var property in jObject.Properties())
             {
-                var prop = obj.GetType().GetProperty(property.Name, BindingFlags.Public | BindingFlags.Instance);
-                if (prop == null || !prop.IsDefined(typeof(StiSerializableAttribute), true)) continue;
+                var prop = GetProperties(obj.GetType()).FirstOrDefault(p => p.Name == property.Name);
+                if (prop == null) continue;
 
                 var current = prop.GetValue(obj, null);
                 var value = LoadValue(property, prop.PropertyType, current);
@@ -80,6 +82,7 @@ namespace Stimulsoft.Report.Chart
             if (type == typeof(Color)) return property.DeserializeColor();
             if (type == typeof(Font)) return property.DeserializeFont(current as Font);
             if (type == typeof(StiBrush)) return property.DeserializeBrush();
+            if (type == typeof(StiBorder)) return StiJsonReportObjectHelper.DeserializeBorder(property);
 
             if (property.Value is JObject jItem)
             {
@@ -130,6 +133,7 @@ namespace Stimulsoft.Report.Chart
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.IsDefined(typeof(StiSerializableAttribute), true)
+                    && !p.DeclaringType.IsAssignableFrom(typeof(Components.StiComponent))
                     && ((StiSerializableAttribute)Attribute.GetCustomAttribute(p, typeof(StiSerializableAttribute), true)).Visibility != StiSerializationVisibility.Reference)
                 .OrderBy(p => p.Name).ToArray();
         }

@@ -75,7 +75,9 @@ namespace Stimulsoft.Report.Engine
         private static StiDataSource GetDataSource(StiChart chart, StiSeries series)
         {
             var dictionary = chart.Report?.Dictionary;
-            if (dictionary == null) return null;
+            var financial = series as StiFinancialSeries;
+            if (dictionary == null || string.IsNullOrEmpty(series.ValueDataColumn) && string.IsNullOrWhiteSpace(series.Value?.Value)
+                && string.IsNullOrEmpty(financial?.ValueDataColumnClose)) return null;
             if (chart.DataSource != null) return chart.DataSource;
 
             var column = !string.IsNullOrEmpty(series.ValueDataColumn) ? series.ValueDataColumn : series.ArgumentDataColumn;
@@ -87,6 +89,7 @@ namespace Stimulsoft.Report.Engine
             public double? Value;
             public double? ValueEnd;
             public double? Weight;
+            public double?[] Financial;
             public object Argument;
             public object Key;
             public object Title;
@@ -103,6 +106,7 @@ namespace Stimulsoft.Report.Engine
             var position = source.Position;
             var range = series as StiRangeSeries;
             var bubble = series as StiBubbleSeries;
+            var financial = series as StiFinancialSeries;
             try
             {
                 for (var index = 0; index < source.Count; index++)
@@ -118,6 +122,9 @@ namespace Stimulsoft.Report.Engine
                     };
                     if (range != null) row.ValueEnd = StiSeries.ToValue(Evaluate(chart, range.ValueDataColumnEnd, range.ValueEnd?.Value));
                     if (bubble != null) row.Weight = StiSeries.ToValue(Evaluate(chart, bubble.WeightDataColumn, null));
+                    if (financial != null)
+                        row.Financial = new[] { financial.ValueDataColumnOpen, financial.ValueDataColumnClose, financial.ValueDataColumnHigh, financial.ValueDataColumnLow }
+                            .Select(c => StiSeries.ToValue(Evaluate(chart, c, null))).ToArray();
                     rows.Add(row);
                 }
             }
@@ -134,6 +141,14 @@ namespace Stimulsoft.Report.Engine
             series.Arguments = rows.Select(r => r.Argument).ToArray();
             if (series is StiRangeSeries range) range.ValuesEnd = rows.Select(r => r.ValueEnd).ToArray();
             if (series is StiBubbleSeries bubble) bubble.Weights = rows.Select(r => r.Weight ?? 0).ToArray();
+            if (series is StiFinancialSeries financial)
+            {
+                financial.ValuesOpen = rows.Select(r => r.Financial[0]).ToArray();
+                financial.ValuesClose = rows.Select(r => r.Financial[1]).ToArray();
+                financial.ValuesHigh = rows.Select(r => r.Financial[2]).ToArray();
+                financial.ValuesLow = rows.Select(r => r.Financial[3]).ToArray();
+                financial.Values = financial.ValuesClose;
+            }
         }
 
         /// <summary>

@@ -1,0 +1,29 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The full stacked column series: the stacks in percent of their sum.
+    /// </summary>
+    public class StiFullStackedColumnSeries : StiStackedColumnSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiFullStackedColumnSeries)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        protected override StiSeriesCoreXF CreateCore(StiSeries series)
+        {
+            return new StiFullStackedColumnSeriesCoreXF(series);
+        }
+    }
+}

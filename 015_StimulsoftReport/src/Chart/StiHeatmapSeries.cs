@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The heatmap series: a cell for each value in the row of its series and the column of its argument, the deeper in color the greater.
+    /// </summary>
+    public class StiHeatmapSeries : StiSeries, IStiHeatmapSeries
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiHeatmapSeries)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        #region Properties
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        public object[] XValues { get; set; } = new object[0];
+
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        public object[] YValues { get; set; } = new object[0];
+
+        [StiSerializable]
+        public Color BorderColor { get; set; } = Color.White;
+
+        [StiSerializable]
+        [DefaultValue(1)]
+        public int BorderThickness { get; set; } = 1;
+
+        [StiSerializable]
+        public Color Color { get; set; } = Color.SteelBlue;
+
+        #endregion
+        public override Type GetDefaultAreaType()
+        {
+            return typeof(StiClusteredColumnArea);
+        }
+
+        protected override StiSeriesCoreXF CreateCore(StiSeries series)
+        {
+            return new StiHeatmapSeriesCoreXF(series);
+        }
+    }
+}

@@ -48,6 +48,14 @@ namespace Stimulsoft.Base
         /// <summary>
         /// Adds the object; null, and an empty object while skipEmpty is true, are left out.
         /// </summary>
+        /// <summary>
+        /// Removes the property of the name, if there is one.
+        /// </summary>
+        public static void RemoveProperty(this JObject jObject, string name)
+        {
+            jObject.Remove(name);
+        }
+
         public static JObject AddPropertyJObject(this JObject jObject, string name, JObject value, bool skipEmpty = true)
         {
             if (value != null && (value.Count > 0 || !skipEmpty)) jObject.Add(name, value);

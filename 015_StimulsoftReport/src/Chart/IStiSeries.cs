@@ -1,5 +1,6 @@
 using System;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Chart
@@ -34,5 +35,23 @@ namespace Stimulsoft.Report.Chart
         StiListOfArgumentsExpression ListOfArguments { get; set; }
 
         IStiSeriesInteraction Interaction { get; set; }
+
+        /// <summary>
+        /// Gets or sets the values of the series (null for a missing value).
+        /// </summary>
+        double?[] Values { get; set; }
+
+        object[] Arguments { get; set; }
+
+        /// <summary>
+        /// Gets the title the series is shown with (its title evaluated when the report rendered).
+        /// </summary>
+        string CoreTitle { get; set; }
+
+        /// <summary>
+        /// Returns the brush of the value at index: the given brush of the series, or the color of the first
+        /// condition of the series that the value meets.
+        /// </summary>
+        StiBrush ProcessSeriesBrushes(int index, StiBrush brush);
     }
 }

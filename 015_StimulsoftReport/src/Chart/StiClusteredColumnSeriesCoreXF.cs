@@ -47,6 +47,8 @@ namespace Stimulsoft.Report.Chart
             var positive = new Dictionary<int, double>();
             var negative = new Dictionary<int, double>();
             Sum(seriesArray, positive, negative);
+            min = Math.Min(min, 0);
+            max = Math.Max(max, 0);
             foreach (var sum in positive.Values) max = Math.Max(max, IsFullStacked ? 100 : sum);
             foreach (var sum in negative.Values) min = Math.Min(min, IsFullStacked ? -100 : sum);
         }

@@ -2,12 +2,9 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Base.FlowChart;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.Chart.Core;
-using Stimulsoft.Report.Chart.CoreXF;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Engine;
@@ -21,8 +18,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 
-using Node = Stimulsoft.Base.FlowChart.StiFlowChartNode;
-using Link = Stimulsoft.Base.FlowChart.StiFlowChartLink;
 
 using StiTooltipEventArgs = Stimulsoft.Report.Events.StiTooltipEventArgs;
 

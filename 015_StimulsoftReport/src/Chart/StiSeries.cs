@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
@@ -32,7 +33,7 @@ namespace Stimulsoft.Report.Chart
             series.TopN = this.TopN?.Clone() as IStiSeriesTopN;
             series.Interaction = this.Interaction?.Clone() as IStiSeriesInteraction;
             series.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
-            series.Core = CreateCore(series);
+            series.Core = this.Core == null ? null : (StiSeriesCoreXF)Activator.CreateInstance(this.Core.GetType(), series);
             return series;
         }
         #endregion
@@ -161,6 +162,23 @@ namespace Stimulsoft.Report.Chart
         [StiCategory("Common")]
         public string Title { get; set; } = string.Empty;
 
+        private string coreTitle;
+        /// <summary>
+        /// Gets or sets the title the series is shown with: its title unless the render gave it another.
+        /// </summary>
+        [Browsable(false)]
+        public string CoreTitle
+        {
+            get
+            {
+                return coreTitle ?? Title;
+            }
+            set
+            {
+                coreTitle = value;
+            }
+        }
+
         [StiSerializable]
         [DefaultValue(true)]
         [StiCategory("Appearance")]
@@ -221,7 +239,21 @@ namespace Stimulsoft.Report.Chart
         /// </summary>
         public abstract Type GetDefaultAreaType();
 
-        protected abstract StiSeriesCoreXF CreateCore(StiSeries series);
+        /// <summary>
+        /// Makes the core of the series kind; a series that makes its core in its own constructor returns null.
+        /// </summary>
+        protected virtual StiSeriesCoreXF CreateCore(StiSeries series)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns a new series of the same kind.
+        /// </summary>
+        public virtual StiSeries CreateNew()
+        {
+            return (StiSeries)Activator.CreateInstance(GetType());
+        }
 
         /// <summary>
         /// Splits a typed list ("1;2;3", or one value a line) into its parts.
@@ -258,6 +290,14 @@ namespace Stimulsoft.Report.Chart
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Returns the brush of the value at index; the series has no conditions of its own, so it is the given brush.
+        /// </summary>
+        public virtual StiBrush ProcessSeriesBrushes(int index, StiBrush brush)
+        {
+            return brush;
         }
 
         public override string ToString()

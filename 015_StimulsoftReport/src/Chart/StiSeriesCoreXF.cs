@@ -55,7 +55,7 @@ namespace Stimulsoft.Report.Chart
             if (chart?.Area == null || !chart.Area.ColorEach || chart.Style == null)
                 return GetSeriesBrush();
 
-            return new StiSolidBrush(chart.Style.Core.GetColors(System.Math.Max(count, index + 1), SeriesColors)[index]);
+            return chart.Style.Core.GetColumnBrush(chart.Style.Core.GetColorByIndex(index, count, SeriesColors));
         }
         #endregion
 

@@ -64,6 +64,10 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable]
         [DefaultValue(true)]
+        public bool DrawBorder { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
         public bool Antialiasing { get; set; } = true;
 
         [StiSerializable]

@@ -28,19 +28,23 @@ namespace Stimulsoft.Report.Chart
         /// Returns the text of the label of a value: the value (in the labels' format, else the series' one), its
         /// argument or the series title, as the value type says, between TextBefore and TextAfter.
         /// </summary>
-        public string GetLabelText(IStiSeries series, double value, object argument)
+        public string GetLabelText(IStiSeries series, double value, object argument, object tag = null, string seriesTitle = null, bool useLegendValueType = false)
         {
             var labels = SeriesLabels;
             var format = !string.IsNullOrEmpty(labels.Format) ? labels.Format : (series as StiSeries)?.Format;
             var valueText = FormatValue(value, format);
             var argumentText = argument?.ToString() ?? string.Empty;
-            var title = series.Title ?? string.Empty;
+            var title = seriesTitle ?? series.CoreTitle ?? string.Empty;
 
             string text;
             switch (labels.ValueType)
             {
                 case StiSeriesLabelsValueType.Argument:
                     text = argumentText;
+                    break;
+
+                case StiSeriesLabelsValueType.Tag:
+                    text = tag?.ToString() ?? string.Empty;
                     break;
 
                 case StiSeriesLabelsValueType.SeriesTitle:

@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.Chart
         public override void Draw(StiContext context)
         {
             context.FillRectangle(Labels.Brush, ClientRectangle);
-            if (Labels.BorderColor.A != 0)
+            if (Labels.DrawBorder && Labels.BorderColor.A != 0)
                 context.DrawRectangle(new StiPenGeom(Labels.BorderColor), ClientRectangle);
 
             var sf = context.GetGenericStringFormat();

@@ -70,6 +70,30 @@ namespace Stimulsoft.Report.Chart
         }
 
         /// <summary>
+        /// Returns the color at index of count colors (see GetColors).
+        /// </summary>
+        public Color GetColorByIndex(int index, int count, Color[] seriesColors = null)
+        {
+            return GetColors(System.Math.Max(count, index + 1), seriesColors)[index];
+        }
+
+        /// <summary>
+        /// The brush of a column (or node) of the color.
+        /// </summary>
+        public virtual StiBrush GetColumnBrush(Color color)
+        {
+            return new StiSolidBrush(color);
+        }
+
+        /// <summary>
+        /// The border of a column (or node) of the color: the color a little darker.
+        /// </summary>
+        public virtual Color GetColumnBorder(Color color)
+        {
+            return StiColorUtils.Dark(color, 50);
+        }
+
+        /// <summary>
         /// Returns the color of the series: the color of its place in the chart's series.
         /// </summary>
         public Color GetColorBySeries(IStiSeries series, Color[] seriesColors = null)

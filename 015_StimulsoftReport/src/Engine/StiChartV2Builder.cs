@@ -91,6 +91,7 @@ namespace Stimulsoft.Report.Engine
             public double? Weight;
             public double?[] Financial;
             public object Argument;
+            public object Target;
             public object Key;
             public object Title;
             public object Color;
@@ -107,6 +108,7 @@ namespace Stimulsoft.Report.Engine
             var range = series as StiRangeSeries;
             var bubble = series as StiBubbleSeries;
             var financial = series as StiFinancialSeries;
+            var sankey = series as StiSankeySeries;
             try
             {
                 for (var index = 0; index < source.Count; index++)
@@ -121,6 +123,7 @@ namespace Stimulsoft.Report.Engine
                         Color = Evaluate(chart, series.AutoSeriesColorDataColumn, null)
                     };
                     if (range != null) row.ValueEnd = StiSeries.ToValue(Evaluate(chart, range.ValueDataColumnEnd, range.ValueEnd?.Value));
+                    if (sankey != null) row.Target = Evaluate(chart, sankey.TargetDataColumn, sankey.Target?.Value);
                     if (bubble != null) row.Weight = StiSeries.ToValue(Evaluate(chart, bubble.WeightDataColumn, null));
                     if (financial != null)
                         row.Financial = new[] { financial.ValueDataColumnOpen, financial.ValueDataColumnClose, financial.ValueDataColumnHigh, financial.ValueDataColumnLow }
@@ -141,6 +144,7 @@ namespace Stimulsoft.Report.Engine
             series.Arguments = rows.Select(r => r.Argument).ToArray();
             if (series is StiRangeSeries range) range.ValuesEnd = rows.Select(r => r.ValueEnd).ToArray();
             if (series is StiBubbleSeries bubble) bubble.Weights = rows.Select(r => r.Weight ?? 0).ToArray();
+            if (series is StiSankeySeries sankey) sankey.Targets = rows.Select(r => r.Target).ToArray();
             if (series is StiFinancialSeries financial)
             {
                 financial.ValuesOpen = rows.Select(r => r.Financial[0]).ToArray();
@@ -160,6 +164,11 @@ namespace Stimulsoft.Report.Engine
             var arguments = StiSeries.GetArgumentsFromString(EvaluateList(chart, series.ListOfArguments?.Value));
             if (values.Length > 0) series.Values = values;
             if (arguments.Length > 0) series.Arguments = arguments;
+            if (series is StiSankeySeries sankey)
+            {
+                var targets = StiSeries.GetArgumentsFromString(EvaluateList(chart, sankey.ListOfTargets?.Value));
+                if (targets.Length > 0) sankey.Targets = targets;
+            }
             if (series is StiRangeSeries range)
             {
                 var ends = StiSeries.GetValuesFromString(EvaluateList(chart, range.ListOfValuesEnd?.Value));

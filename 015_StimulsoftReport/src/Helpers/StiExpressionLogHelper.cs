@@ -21,6 +21,14 @@ namespace Stimulsoft.Report.Helpers
 
             return new StiExpressionLogResult(!StiOptions.Engine.HideExceptions);
         }
+
+        /// <summary>
+        /// Writes the error with the chart, the series and the property whose expression raised it into the trace log.
+        /// </summary>
+        public static StiExpressionLogResult LogSeriesExpression(this Exception ex, StiComponent chart, string seriesName, string propertyName)
+        {
+            return ex.LogExpression(chart, $"{seriesName}.{propertyName}");
+        }
         #endregion
     }
 }

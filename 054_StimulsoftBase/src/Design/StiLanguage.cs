@@ -117,6 +117,7 @@ namespace Stimulsoft.Base.Design
         ColumnType = 51,
         EnumFlagsShiftMode = 52,
         DataParameterTypeEditor = 53,
-        ReportScriptLanguage = 54
+        ReportScriptLanguage = 54,
+        StiColumnEditor = 55
     }
 }

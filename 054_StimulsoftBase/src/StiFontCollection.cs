@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
@@ -39,6 +40,16 @@ namespace Stimulsoft.Base
                 .FirstOrDefault(f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase));
 
             return installedFamily ?? FontFamily.GenericSansSerif;
+        }
+
+        /// <summary>
+        /// Returns the custom families, then the installed families whose names are no custom font.
+        /// </summary>
+        public static List<FontFamily> GetFontFamiliesFirstCustom()
+        {
+            var families = Instance.Families.ToList();
+            families.AddRange(FontFamily.Families.Where(f => families.All(c => !string.Equals(c.Name, f.Name, StringComparison.OrdinalIgnoreCase))));
+            return families;
         }
         #endregion
     }

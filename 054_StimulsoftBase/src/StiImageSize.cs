@@ -11,5 +11,8 @@ public enum StiImageSize
     Size16,
     Size24,
     Size32,
-    Small
+    Small,
+    Default,
+    Medium,
+    Large
 }

@@ -67,6 +67,17 @@ namespace Stimulsoft.Base
         /// was made from bytes.
         /// </summary>
         public Stream Stream { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the WPF picture made from this image (an ImageSource), kept by the WPF image
+        /// helper so that it is made once.
+        /// </summary>
+        public object WpfImage { get; set; }
+
+        /// <summary>
+        /// Gets or sets the grayscale WPF picture made from this image, kept like WpfImage.
+        /// </summary>
+        public object WpfGrayscaleImage { get; set; }
         #endregion
 
         #region Constructors

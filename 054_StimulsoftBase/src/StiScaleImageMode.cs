@@ -6,5 +6,11 @@ namespace Stimulsoft.Base;
 public enum StiScaleImageMode
 {
     Default,
-    Grayscale
+    Grayscale,
+    Normal,
+    None,
+    NoScale,
+    Fit,
+    FitImage,
+    SmoothingHigh
 }

@@ -67,10 +67,12 @@ namespace Stimulsoft.Base.Drawing
             {
                 case StiImageSize.OneHalf:
                 case StiImageSize.Size24:
+                case StiImageSize.Medium:
                     return 1.5f;
 
                 case StiImageSize.Double:
                 case StiImageSize.Size32:
+                case StiImageSize.Large:
                     return 2f;
 
                 default:

@@ -20,6 +20,21 @@ namespace Stimulsoft.Base.Forms
         /// <summary>
         /// Specifies the number is currency.
         /// </summary>
-        Currency
+        Currency,
+
+        /// <summary>
+        /// Specifies the number is a 32-bit integer.
+        /// </summary>
+        Int32,
+
+        /// <summary>
+        /// Specifies the number is a double.
+        /// </summary>
+        Double,
+
+        /// <summary>
+        /// Specifies the number is shown as typed, without a fixed format.
+        /// </summary>
+        Plain
     }
 }

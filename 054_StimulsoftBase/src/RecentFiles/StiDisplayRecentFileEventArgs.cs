@@ -18,6 +18,11 @@ namespace Stimulsoft.Base.RecentFiles
         public System.DateTime DateModified { get; set; }
 
         public bool ShowDateModified { get; set; } = true;
+
+        /// <summary>
+        /// A handler sets it to false to leave the file out of the list.
+        /// </summary>
+        public bool Visible { get; set; } = true;
         #endregion
 
         #region Methods

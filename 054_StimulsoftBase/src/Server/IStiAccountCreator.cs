@@ -43,6 +43,10 @@ namespace Stimulsoft.Base.Server
         IStiNuGetDownloader GetNuGetDownloader();
 
         IStiReportCommandsService GetReportCommandsService();
+
+        IStiOpenGoogleDriveUserControl GetOpenGoogleDriveUserControl(Wpf.SaveLoad.IStiRibbonMenuControl control);
+
+        IStiSaveGoogleDriveUserControl GetSaveGoogleDriveUserControl(Wpf.SaveLoad.IStiRibbonMenuControl control);
         #endregion
     }
 }

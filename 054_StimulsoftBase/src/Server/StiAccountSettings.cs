@@ -4,7 +4,7 @@ namespace Stimulsoft.Base.Server
 	/// Process-wide holders for the signed-in account and the server account; both stay null until
 	/// something assigns them.
 	/// </summary>
-	internal static class StiAccountSettings
+	public static class StiAccountSettings
 	{
 		#region Properties
 		public static IStiAccount CurrentAccount { get; set; }

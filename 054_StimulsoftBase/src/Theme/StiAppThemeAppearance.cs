@@ -8,6 +8,8 @@ namespace Stimulsoft.Base.Theme
     {
         Light,
         LightGray,
-        Dark
+        Dark,
+        Colorful,
+        LightSystem
     }
 }

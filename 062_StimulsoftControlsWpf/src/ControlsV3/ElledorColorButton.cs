@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class ElledorColorButton : ElledorColorButtonBase
+    public sealed class StiColorButton : StiColorButtonBase
     {
         #region Methods.override
         /// <summary>
         /// Sealed variant with a fixed identifier; the base colour button supplies the behaviour
         /// and this value picks the look.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.ElledorColorButton;
+            return StiWpfV3ControlID.StiColorButton;
         }
         #endregion Methods.override
     }

@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class ElledorColorButton2 : ElledorColorButtonBase
+    public sealed class StiColorButton2 : StiColorButtonBase
     {
         #region Methods.override
         /// <summary>
         /// Differs from the other colour button only in the identifier returned, so the two can
         /// carry different looks.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.ElledorColorButton2;
+            return StiWpfV3ControlID.StiColorButton2;
         }
         #endregion Methods.override
     }

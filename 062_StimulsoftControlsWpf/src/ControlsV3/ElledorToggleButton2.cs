@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class ElledorToggleButton2 : ElledorToggleButton
+    public sealed class StiToggleButton2 : StiToggleButton
     {
         #region Methods.override
         /// <summary>
         /// Reports a fixed identifier so the factory can tell this variant apart from other toggle
         /// buttons and give it its own look.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.ElledorToggleButton2;
+            return StiWpfV3ControlID.StiToggleButton2;
         }
         #endregion Methods.override
     }

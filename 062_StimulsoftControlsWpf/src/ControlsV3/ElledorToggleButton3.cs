@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class ElledorToggleButton3 : ElledorToggleButton
+    public sealed class StiToggleButton3 : StiToggleButton
     {
         #region Methods.override
         /// <summary>
         /// Returns its own fixed identifier; copying a sibling's value would make the factory style
         /// this button like that sibling.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.ElledorToggleButton3;
+            return StiWpfV3ControlID.StiToggleButton3;
         }
         #endregion Methods.override
     }

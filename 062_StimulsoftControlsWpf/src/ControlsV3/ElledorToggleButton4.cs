@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class ElledorToggleButton4 : ElledorToggleButton
+    public sealed class StiToggleButton4 : StiToggleButton
     {
         #region Methods.override
         /// <summary>
         /// Each toggle variant must return a distinct identifier, because the identifier alone is
         /// what selects the look applied.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.ElledorToggleButton4;
+            return StiWpfV3ControlID.StiToggleButton4;
         }
         #endregion Methods.override
     }

@@ -430,6 +430,11 @@ public enum StiWpfV3ControlID
     MainTabItem,
     StiFormsIntUpDown,
     StiFormsErrorDisplayingTextBox,
+    StiRibbonTabContextualItem,
+    StiRibbonTabItemAccount,
+    StiPasswordBox,
+    LoginPasswordBox,
+    Ribbon22Button,
     /// <summary>
     /// Fonts and SignatureFonts sit last and are identifiers rather than single controls like the
     /// members above them.

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.System.Windows.Media;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {

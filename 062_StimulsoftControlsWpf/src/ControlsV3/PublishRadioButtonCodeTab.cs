@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class PublishRadioButtonCodeTab : ElledorRadioButton
+    public sealed class PublishRadioButtonCodeTab : StiRadioButton
     {
         #region Methods.override
         /// <summary>
         /// Identifies the code-tab choice in the publishing wizard, so the factory styles it apart
         /// from other radio buttons.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.PublishRadioButtonCodeTab;
+            return StiWpfV3ControlID.PublishRadioButtonCodeTab;
         }
         #endregion Methods.override
     }

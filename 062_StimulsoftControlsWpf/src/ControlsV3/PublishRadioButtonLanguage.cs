@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class PublishRadioButtonLanguage : ElledorRadioButton
+    public sealed class PublishRadioButtonLanguage : StiRadioButton
     {
         #region Methods.override
         /// <summary>
         /// Identifies the language choice in the publishing wizard; the factory matches on this
         /// value, not on the class type.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.PublishRadioButtonLanguage;
+            return StiWpfV3ControlID.PublishRadioButtonLanguage;
         }
         #endregion Methods.override
     }

@@ -10,16 +10,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// This class supports ElledorWpfControlsFactory and should not be used in applications!
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class PublishThemeRadioButton : ElledorRadioButton
+    public sealed class PublishThemeRadioButton : StiRadioButton
     {
         #region Methods.override
         /// <summary>
         /// Identifies the theme choice in the publishing wizard; keeping this value unique keeps
         /// its styling separate from other choices.
         /// </summary>
-        public override ElledorWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
-            return ElledorWpfV3ControlID.PublishThemeRadioButton;
+            return StiWpfV3ControlID.PublishThemeRadioButton;
         }
         #endregion Methods.override
     }

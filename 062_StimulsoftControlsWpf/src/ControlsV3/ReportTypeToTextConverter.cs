@@ -19,19 +19,19 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             // Kinds not listed fall through and keep the empty prefix.
             switch (reportType)
             {
-                case StiDesignerWizardReportType.StiReport:
+                case StiDesignerWizardReportType.Report:
                     text = "Report: ";
                     break;
 
-                case StiDesignerWizardReportType.StiDashboard:
+                case StiDesignerWizardReportType.Dashboard:
                     text = "Dashboard: ";
                     break;
 
-                case StiDesignerWizardReportType.StiForm:
+                case StiDesignerWizardReportType.Form:
                     text = "Form: ";
                     break;
 
-                case StiDesignerWizardReportType.StiScreen:
+                case StiDesignerWizardReportType.Screen:
                     text = "Screen: ";
                     break;
             }

@@ -13,6 +13,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// the template.
     /// </summary>
     [DesignTimeVisible(false)]
+    [System.Windows.Markup.ContentProperty(nameof(DropDownContent))]
     public sealed class Ribbon22SearchBox : TextBox, IStiWpfV3Control
     {
         #region Fields

@@ -21,6 +21,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// Ribbon Item
     /// </summary>
     [DesignTimeVisible(false)]
+    [System.Windows.Markup.ContentProperty(nameof(Items))]
     public sealed class Ribbon22TabControlTop : Control, IStiWpfV3Control
     {
         #region Constructor

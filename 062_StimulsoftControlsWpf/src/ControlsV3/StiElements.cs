@@ -447,7 +447,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         #endregion
 
         #region Properties
-        public StiListBoxItemMode ItemMode { get; set; } = StiListBoxItemMode.WithoutSeparator;
+        public StiListBoxItemMode ItemMode { get; set; } = StiListBoxItemMode.Default;
 
         public StiScrollViewer ScrollViewer { get; private set; }
 
@@ -704,7 +704,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         #endregion
 
         #region Properties
-        public StiListBoxItemMode ItemMode { get; set; } = StiListBoxItemMode.WithoutSeparator;
+        public StiListBoxItemMode ItemMode { get; set; } = StiListBoxItemMode.Default;
 
         public StiScrollViewer ScrollViewer { get; private set; }
 
@@ -732,7 +732,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// </summary>
         protected override DependencyObject GetContainerForItemOverride()
         {
-            if (this.ItemMode == StiListBoxItemMode.WithoutSeparator)
+            if (this.ItemMode == StiListBoxItemMode.Default)
                 return new StiListBoxItem();
 
             return new StiListBoxItemWithSeparator();

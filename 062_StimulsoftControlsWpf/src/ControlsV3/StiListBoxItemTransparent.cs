@@ -1,5 +1,4 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Resources;
 using System.ComponentModel;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Wpf.Basic;
 using System.ComponentModel;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3

@@ -302,7 +302,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             // The system accent branch takes its base color from the operating system. Light and
             // Colorful both use the light style, and every other appearance falls through to the
             // dark style.
-            if (StiUXTheme.AccentColor == StiThemeAccentColor.System)
+            if (StiUXTheme.AccentColor == StiThemeAccentColor.Auto)
             {
                 StiSystemThemeStyle style = null;
 

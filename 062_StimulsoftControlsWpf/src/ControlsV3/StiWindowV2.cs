@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using Stimulsoft.Base;
-using Stimulsoft.Controls.Wpf.ControlsV3.Design;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Wpf;

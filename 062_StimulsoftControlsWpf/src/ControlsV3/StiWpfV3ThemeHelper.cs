@@ -235,7 +235,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                 switch (Base.Theme.StiUXTheme.ActualAppTheme)
                 {
                     case Base.Theme.StiAppThemeAppearance.Light: return Media.Brushes.White;
-                    case Base.Theme.StiAppThemeAppearance.Gray: return new Media.SolidColorBrush(Media.Color.FromRgb(243, 242, 241));
+                    case Base.Theme.StiAppThemeAppearance.LightGray: return new Media.SolidColorBrush(Media.Color.FromRgb(243, 242, 241));
                     case Base.Theme.StiAppThemeAppearance.Dark: return new Media.SolidColorBrush(Media.Color.FromRgb(51, 51, 51));
 
                     default: return Media.Brushes.White;

@@ -81,19 +81,19 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     case Base.Wpf.SaveLoad.StiRibbon22ImportType.ActiveReports:
                         this.menuControl.ProcessActiveReports();
                         break;
-                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.ComponentOne:
+                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.ComponentOneReports:
                         this.menuControl.ProcessComponentOne();
                         break;
                     case Base.Wpf.SaveLoad.StiRibbon22ImportType.CrystalReports:
                         this.menuControl.ProcessCrystalReports();
                         break;
-                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.DevExpress:
+                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.DevExpressXtraReports:
                         this.menuControl.ProcessDevExpress();
                         break;
-                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.ListAndLabel:
+                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.ListAndLabelReports:
                         this.menuControl.ProcessListAndLabel();
                         break;
-                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.FastReport:
+                    case Base.Wpf.SaveLoad.StiRibbon22ImportType.FastReports:
                         this.menuControl.ProcessFastReport();
                         break;
                     case Base.Wpf.SaveLoad.StiRibbon22ImportType.MicrosoftReportingServices:

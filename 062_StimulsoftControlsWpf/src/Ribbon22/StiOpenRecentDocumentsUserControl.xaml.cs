@@ -234,7 +234,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                         item.Icon = Images.StiControlsWpfImages.Files.ReportFile().ToImage();
                         break;
 
-                    case StiReportContentType.Forms:
+                    case StiReportContentType.Form:
                         item.Icon = Images.StiControlsWpfImages.Files.Forms().ToImage();
                         break;
                 }

@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -135,14 +134,14 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                         this.buttonSortByNameImage.RenderTransform = new RotateTransform(180);
                         break;
                     }
-                case StiRecentFileStructureSort.DateAsc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
                         this.buttonSortByDateModifiedImage.RenderTransform = null;
                         break;
                     }
-                case StiRecentFileStructureSort.DateDesc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
@@ -202,7 +201,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
                         break;
                     }
-                case StiRecentFileStructureSort.DateAsc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
                         if (level.Folders != null)
                             folders = level.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -212,7 +211,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
                         break;
                     }
-                case StiRecentFileStructureSort.DateDesc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
                         if (level.Folders != null)
                             folders = level.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -495,7 +494,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                                 files = level.Files.OrderByDescending(x => x.Name).ToArray();
                             break;
                         }
-                    case StiRecentFileStructureSort.DateAsc:
+                    case StiRecentFileStructureSort.DateModifiedAsc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -504,7 +503,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                                 files = level.Files.OrderBy(x => x.DateModified).ToArray();
                             break;
                         }
-                    case StiRecentFileStructureSort.DateDesc:
+                    case StiRecentFileStructureSort.DateModifiedDesc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -688,8 +687,8 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     break;
 
                 case StiRecentFileStructureSort.NameDesc:
-                case StiRecentFileStructureSort.DateAsc:
-                case StiRecentFileStructureSort.DateDesc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameAsc;
                     break;
             }
@@ -705,12 +704,12 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             {
                 case StiRecentFileStructureSort.NameAsc:
                 case StiRecentFileStructureSort.NameDesc:
-                case StiRecentFileStructureSort.DateDesc:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateAsc;
+                case StiRecentFileStructureSort.DateModifiedDesc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedAsc;
                     break;
 
-                case StiRecentFileStructureSort.DateAsc:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateDesc;
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedDesc;
                     break;
             }
 
@@ -871,4 +870,3 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
         #endregion
     }
 }
-#endif

@@ -6,7 +6,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Menus;
 using Stimulsoft.Controls.Wpf.Themes;
 
 #region StiSeatLimitWindow

@@ -3,9 +3,9 @@ using Stimulsoft.Base.Server;
 namespace Stimulsoft.Base.Wpf.SaveLoad
 {
     /// <summary>
-    /// Internal, so only this assembly can implement or call it.
+    /// Implemented by the Get Started page of the ribbon menu (Stimulsoft.Controls.Wpf).
     /// </summary>
-    internal interface IStiRibbonGetStartedUserControl
+    public interface IStiRibbonGetStartedUserControl
     {
         void Localize();
     }

@@ -3,7 +3,7 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Media;
-using Extensions = Stimulsoft.Controls.Wpf.StiExtensions;
+using Extensions = Stimulsoft.Controls.Wpf.Extensions;
 using Stimulsoft.Base.Theme;
 
 #region StiLightSystemThemeStyle

@@ -1,0 +1,34 @@
+using System;
+using Stimulsoft.Base.Helpers;
+
+namespace Stimulsoft.Base.RecentFiles
+{
+    /// <summary>
+    /// A file of the recent list: a local file (Path), a cloud item (CloudKey, with Path the shown
+    /// path of the item in the cloud) or a Google Drive file (GoogleDriveKey).
+    /// </summary>
+    public class StiRecentFile
+    {
+        #region Properties
+        public string Name { get; set; }
+
+        public string Path { get; set; }
+
+        public string CloudKey { get; set; }
+
+        public string FolderKey { get; set; }
+
+        public string GoogleDriveKey { get; set; }
+
+        public bool IsCloud { get; set; }
+
+        public bool IsGoogleDrive { get; set; }
+
+        public bool IsPinned { get; set; }
+
+        public DateTime DateModified { get; set; }
+
+        public StiReportContentType ContentType { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using System.Threading.Tasks;
+
+namespace Stimulsoft.Base.Server
+{
+    /// <summary>
+    /// Reaches the cloud for the open and save menus: it fills the levels of a cloud file structure
+    /// and makes, finds and deletes items. The accounts assembly implements it.
+    /// </summary>
+    public interface IStiRecent22CloudConnector
+    {
+        IStiAuthorizationWindow GetAuthorizationWindow();
+
+        Task FillLevelAsync(IStiRecentCloudFileStructureLevel level);
+
+        Task FillLevelsAsync(IStiRecentCloudFileStructure fileStructure, string itemKey);
+
+        /// <summary>
+        /// Returns the key of the new folder, or an exception when it could not be made.
+        /// </summary>
+        Task<object> CreateNewFolderAsync(string folderName, string folderKey);
+
+        Task<string> GetFullPathAsync(string itemKey);
+
+        /// <summary>
+        /// Returns the text of the error, or null when the item is deleted.
+        /// </summary>
+        Task<string> DeleteItemAsync(string itemKey);
+    }
+}

@@ -1,0 +1,63 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// Text box for a whole number: Value and the shown text follow each other; text that is no
+    /// number leaves Value unchanged.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public class IntUpDown : TextBox, IStiWpfV3Control
+    {
+        #region Fields
+        private bool locked;
+        #endregion
+
+        #region IStiWpfV3Control
+        public virtual StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.IntUpDown;
+        }
+        #endregion
+
+        #region Properties
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(IntUpDown),
+            new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueProperty));
+
+        [Bindable(true)]
+        public int Value
+        {
+            get { return (int)GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
+        }
+
+        private static void OnValueProperty(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            var ctrl = (IntUpDown)sender;
+            ctrl.locked = true;
+            ctrl.Text = ctrl.Value.ToString();
+            ctrl.locked = false;
+        }
+        #endregion
+
+        #region Methods
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (locked) return;
+
+            int value;
+            if (int.TryParse(this.Text, out value))
+                this.Value = value;
+        }
+        #endregion
+
+        public IntUpDown()
+        {
+            StiWpfV3ThemeHelper.LoadControlTheme(this);
+            this.Text = this.Value.ToString();
+        }
+    }
+}

@@ -9,7 +9,7 @@ using System.Windows.Input;
 namespace Stimulsoft.Report.Wpf
 {
     [System.ComponentModel.DesignTimeVisible(false)]
-    public partial class ElledorProgressControl : System.Windows.Controls.UserControl
+    public partial class StiProgressControl : System.Windows.Controls.UserControl
     {
         #region Properties
         /// <summary>
@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Wpf
                 if (this.progressBarInformation.Dispatcher.CheckAccess())
                 {
                     this.progressBarInformation.Maximum = value;
-                    if (AllowUseDoEvents) ElledorWpfApplication.DoEvents();
+                    if (AllowUseDoEvents) StiWpfApplication.DoEvents();
                 }
                 else
                     this.progressBarInformation.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Windows.RoutedEventHandler(delegate(object sender, System.Windows.RoutedEventArgs e) { this.progressBarInformation.Maximum = value; }), this, new object[] { new System.Windows.RoutedEventArgs() });
@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.Wpf
                 if (this.progressBarInformation.Dispatcher.CheckAccess())
                 {
                     this.progressBarInformation.Minimum = value;
-                    if (AllowUseDoEvents) ElledorWpfApplication.DoEvents();
+                    if (AllowUseDoEvents) StiWpfApplication.DoEvents();
                 }
                 else
                     this.progressBarInformation.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Windows.RoutedEventHandler(delegate(object sender, System.Windows.RoutedEventArgs e) { this.progressBarInformation.Minimum = value; }), this, new object[] { new System.Windows.RoutedEventArgs() });
@@ -76,7 +76,7 @@ namespace Stimulsoft.Report.Wpf
 			    if (this.progressBarInformation.Dispatcher.CheckAccess())
                 {
                     this.progressBarInformation.Value = value;
-                    if (AllowUseDoEvents) ElledorWpfApplication.DoEvents();
+                    if (AllowUseDoEvents) StiWpfApplication.DoEvents();
                 }
                 else
                     this.progressBarInformation.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Windows.RoutedEventHandler(delegate(object sender, System.Windows.RoutedEventArgs e) { this.progressBarInformation.Value = value; }), this, new object[] { new System.Windows.RoutedEventArgs() });
@@ -96,7 +96,7 @@ namespace Stimulsoft.Report.Wpf
                 if (this.labelProgress.Dispatcher.CheckAccess())
                 {
                     this.labelProgress.Text = value;
-                    if (AllowUseDoEvents) ElledorWpfApplication.DoEvents();
+                    if (AllowUseDoEvents) StiWpfApplication.DoEvents();
                 }
                 else
                     this.labelProgress.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Windows.RoutedEventHandler(delegate(object sender, System.Windows.RoutedEventArgs e) { this.labelProgress.Text = value; }), this, new object[] { new System.Windows.RoutedEventArgs() });
@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Wpf
         }
         #endregion
 
-        public ElledorProgressControl()
+        public StiProgressControl()
         {
             this.InitializeComponent();
             // Runs after InitializeComponent because it writes to buttonCancel, which the markup
@@ -179,7 +179,7 @@ namespace Stimulsoft.Report.Wpf
         {
             // Any ampersand in the localized string becomes an underscore, WPF's access-key
             // marker. "&Cancel" turns into "_Cancel", so Alt+C presses the button.
-            this.buttonCancel.Content = ElledorLocalization.Get("Buttons", "Cancel").Replace("&", "_");
+            this.buttonCancel.Content = StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
         }
 
         /// <summary>

@@ -9,9 +9,9 @@ namespace Stimulsoft.Report.Wpf
     /// Passes tab actions straight to the viewer given at construction. It holds no state of its
     /// own.
     /// </summary>
-    public class ElledorReportTabHelper : IElledorReportTabHelper
+    public class StiReportTabHelper : IStiReportTabHelper
     {
-        private ElledorWpfViewerControl viewer;
+        private StiWpfViewerControl viewer;
 
         public void SelectLastReportTab()
         {
@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Wpf
         /// <summary>
         /// The page argument is ignored and only the report, mode and flag are forwarded.
         /// </summary>
-        public void AddReportToTabs(ElledorPage page, ElledorReport report, ElledorDrillDownMode mode, bool checkMainReportTab = true)
+        public void AddReportToTabs(StiPage page, StiReport report, StiDrillDownMode mode, bool checkMainReportTab = true)
         {
             viewer.AddReportToTabs(report, mode, checkMainReportTab);
         }
@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.Wpf
         /// Internal, so only this assembly creates helpers. A null viewer is not checked and fails
         /// on the first call.
         /// </summary>
-        internal ElledorReportTabHelper(ElledorWpfViewerControl viewer)
+        internal StiReportTabHelper(StiWpfViewerControl viewer)
         {
             this.viewer = viewer;
         }

@@ -39,6 +39,18 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             ctrl.locked = true;
             ctrl.Text = ctrl.Value.ToString();
             ctrl.locked = false;
+
+            ctrl.RaiseEvent(new RoutedEventArgs(ValueChangedEvent));
+        }
+        #endregion
+
+        #region Events
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(IntUpDown));
+
+        public event RoutedEventHandler ValueChanged
+        {
+            add { AddHandler(ValueChangedEvent, value); }
+            remove { RemoveHandler(ValueChangedEvent, value); }
         }
         #endregion
 

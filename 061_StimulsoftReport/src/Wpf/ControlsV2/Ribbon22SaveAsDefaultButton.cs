@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
@@ -39,4 +38,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public static readonly DependencyProperty IconProperty = DependencyProperty.Register(nameof(Icon), typeof(object), typeof(Ribbon22SaveAsDefaultButton));
     }
 }
-#endif

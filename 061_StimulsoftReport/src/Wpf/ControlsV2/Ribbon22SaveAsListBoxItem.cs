@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -199,4 +198,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
     }
 }
-#endif

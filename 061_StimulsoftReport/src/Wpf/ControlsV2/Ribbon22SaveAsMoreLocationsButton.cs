@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
@@ -37,4 +36,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register(nameof(Text), typeof(string), typeof(Ribbon22SaveAsMoreLocationsButton));
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
@@ -63,4 +62,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public static readonly DependencyProperty ImageSelectedProperty = DependencyProperty.Register(nameof(ImageSelected), typeof(object), typeof(Ribbon22SaveAsPinButton));
     }
 }
-#endif

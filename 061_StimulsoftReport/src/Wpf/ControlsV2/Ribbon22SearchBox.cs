@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System;
 using System.Windows;
 using Stimulsoft.Base.Server;
@@ -181,4 +180,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Base;
 using System.ComponentModel;
 using System.Windows;
@@ -38,4 +37,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 		}
 	}
 }
-#endif

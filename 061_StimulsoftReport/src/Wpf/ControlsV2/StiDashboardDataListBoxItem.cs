@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.Helpers.ControlsV2;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
@@ -36,4 +35,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public event EventHandler DeleteClick;
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 using System.Windows;
@@ -18,4 +17,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
@@ -28,4 +27,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Localization;
@@ -259,4 +258,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
@@ -60,4 +59,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

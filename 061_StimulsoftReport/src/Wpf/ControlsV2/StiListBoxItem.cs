@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.Windows;
 using System.Windows.Controls;
@@ -28,4 +27,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

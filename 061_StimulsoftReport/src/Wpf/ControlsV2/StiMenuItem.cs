@@ -1,4 +1,3 @@
-#if NETCORE
 using System.ComponentModel;
 using System.Windows;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
@@ -26,4 +25,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

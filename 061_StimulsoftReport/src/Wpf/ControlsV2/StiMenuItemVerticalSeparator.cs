@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 using System.Windows;
@@ -20,4 +19,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

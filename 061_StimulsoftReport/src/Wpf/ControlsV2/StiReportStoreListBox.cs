@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Localization;
 using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Wpf.Controls;
@@ -49,4 +48,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public event EventHandler ItemUnpinClick;
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
 using System.Windows;
@@ -66,4 +65,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

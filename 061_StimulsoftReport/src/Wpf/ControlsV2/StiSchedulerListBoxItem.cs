@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.Windows;
 using System.Windows.Controls;
@@ -93,4 +92,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

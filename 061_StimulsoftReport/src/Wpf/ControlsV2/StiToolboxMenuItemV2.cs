@@ -1,4 +1,3 @@
-#if NETCORE
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -64,4 +63,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if NETCORE
 using System.ComponentModel;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
@@ -17,4 +16,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

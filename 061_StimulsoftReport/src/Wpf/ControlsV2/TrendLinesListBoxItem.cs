@@ -1,4 +1,3 @@
-#if NETCORE
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Wpf.ControlsV2.Types;
@@ -50,4 +49,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -15,7 +15,6 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Report.Components.MathFormula;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -9,7 +9,6 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Dashboard.Export;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Wpf;

@@ -1,12 +1,10 @@
 using System;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Engine;
 using System.Windows.Media;
 using System.Windows;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Format;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Counters;
 using Stimulsoft.Report.Events;
 using System.Windows.Controls;
 using Stimulsoft.Report.Wpf;

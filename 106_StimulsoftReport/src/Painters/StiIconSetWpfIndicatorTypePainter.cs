@@ -6,7 +6,6 @@ using System.Windows.Media.Imaging;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Indicators;
 #endregion
 
 namespace Stimulsoft.Report.Painters

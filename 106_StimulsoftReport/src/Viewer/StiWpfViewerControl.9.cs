@@ -26,7 +26,6 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Wpf.PivotTables;
 using Stimulsoft.Report.Xbap;
 using Stimulsoft.Report.Chart;
 

@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Report.Export.Wpf

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Controls.Wpf.ColorPicker;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Export.Wpf;
 using Stimulsoft.Report.Wpf;

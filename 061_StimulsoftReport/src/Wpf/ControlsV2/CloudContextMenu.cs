@@ -1,7 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Annotation;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

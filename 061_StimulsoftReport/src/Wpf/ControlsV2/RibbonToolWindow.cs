@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using System.Windows.Media;
-using Stimulsoft.Report.Wpf.Controls.Helpers;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2

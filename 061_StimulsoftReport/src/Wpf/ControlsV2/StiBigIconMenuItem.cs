@@ -1,4 +1,3 @@
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System.ComponentModel;
 using System.Windows;

@@ -1,4 +1,3 @@
-using Stimulsoft.Report.Wpf.Controls.Helpers;
 using Stimulsoft.Report.Wpf.Images;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,3 @@
-using Stimulsoft.Report.Wpf.Helpers.ControlsV2;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
 using System.ComponentModel;
 using System.Windows;

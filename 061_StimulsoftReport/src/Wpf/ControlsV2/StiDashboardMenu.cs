@@ -1,4 +1,3 @@
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 using System.Windows;
 

@@ -1,7 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Localization;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System;
 using System.ComponentModel;

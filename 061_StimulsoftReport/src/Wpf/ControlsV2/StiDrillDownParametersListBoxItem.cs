@@ -1,5 +1,3 @@
-using Stimulsoft.Report.Localization;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System.ComponentModel;
 using System.Windows;

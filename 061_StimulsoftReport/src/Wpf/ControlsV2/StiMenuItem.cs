@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

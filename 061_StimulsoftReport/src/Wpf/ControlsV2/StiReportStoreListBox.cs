@@ -1,8 +1,4 @@
-using Stimulsoft.Localization;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Wpf.Controls;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
-using Stimulsoft.Report.Wpf.Helpers.ControlsV2;
 using Stimulsoft.Report.Wpf.Images;
 using System;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

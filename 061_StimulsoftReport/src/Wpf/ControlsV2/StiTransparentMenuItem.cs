@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

@@ -1,5 +1,4 @@
 using Stimulsoft.Report;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
 using System.Windows;
 using System.Windows.Controls;

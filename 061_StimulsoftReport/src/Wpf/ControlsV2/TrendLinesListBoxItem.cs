@@ -1,6 +1,5 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Images;
 using System.Windows;
 using System.Windows.Controls;

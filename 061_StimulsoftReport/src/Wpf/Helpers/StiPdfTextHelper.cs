@@ -3,7 +3,6 @@ using System.Windows;
 
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Drawing;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Painters;

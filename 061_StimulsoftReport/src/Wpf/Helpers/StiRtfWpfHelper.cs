@@ -2,8 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Render.Rtf;
-using Stimulsoft.Report.Render.Rtf.Geoms;
-using Stimulsoft.Report.Render.Rtf.Parser;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

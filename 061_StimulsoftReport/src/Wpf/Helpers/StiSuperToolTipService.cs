@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Help;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;

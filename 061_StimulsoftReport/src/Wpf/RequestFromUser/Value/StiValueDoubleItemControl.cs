@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Wpf.Viewer.RequestFromUser;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Win.Parameters;

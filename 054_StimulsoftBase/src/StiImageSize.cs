@@ -12,5 +12,7 @@ public enum StiImageSize
     Size24,
     Size32,
     Small,
-    Default
+    Default,
+    Medium,
+    Large
 }

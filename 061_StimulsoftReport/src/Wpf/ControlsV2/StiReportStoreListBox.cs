@@ -1,9 +1,4 @@
-#if NETCORE
-using Stimulsoft.Localization;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Wpf.Controls;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
-using Stimulsoft.Report.Wpf.Helpers.ControlsV2;
 using Stimulsoft.Report.Wpf.Images;
 using System;
 using System.ComponentModel;
@@ -49,4 +44,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public event EventHandler ItemUnpinClick;
     }
 }
-#endif

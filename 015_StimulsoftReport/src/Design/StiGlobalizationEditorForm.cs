@@ -12,8 +12,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Controls.Docking;
-using Stimulsoft.Editor;
 using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Base.Localization;
 

@@ -19,7 +19,6 @@ using Stimulsoft.Controls;
 
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Drawing;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Design;

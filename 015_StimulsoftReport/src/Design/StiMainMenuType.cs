@@ -12,7 +12,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 #endregion

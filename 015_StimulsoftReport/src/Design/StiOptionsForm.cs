@@ -5,13 +5,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Design.Components;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Controls;
 #endregion

@@ -8,7 +8,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Resources;
 #endregion
 
 namespace Stimulsoft.Report.Design

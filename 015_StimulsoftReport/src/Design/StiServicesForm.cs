@@ -13,10 +13,8 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Wizards;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Controls;
 
 namespace Stimulsoft.Report.Design

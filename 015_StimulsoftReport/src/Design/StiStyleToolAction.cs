@@ -7,7 +7,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Base.Collections;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Controls;
 #endregion

@@ -3,19 +3,14 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Design;
 
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Design.ToolbarServices;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Controls;
-using Stimulsoft.Design;
 using Stimulsoft.Report.CrossTab.Design;
-using Stimulsoft.Report.Engine.FormControls;
-using Stimulsoft.Report.Engine.StandardControls;
 #endregion
 
 namespace Stimulsoft.Report.Design

@@ -17,7 +17,6 @@ using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Editor;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;

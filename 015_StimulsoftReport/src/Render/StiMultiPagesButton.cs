@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Services;
 
 namespace Stimulsoft.Report.Render
 {

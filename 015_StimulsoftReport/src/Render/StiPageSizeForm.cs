@@ -8,13 +8,11 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.States;
 using Stimulsoft.Report;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Units;
 #endregion
 

@@ -1,4 +1,3 @@
-using Stimulsoft.App.Components;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
@@ -11,12 +10,9 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components.TextFormats.Design;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Editor;
-using Stimulsoft.Report.Design.Dashboard.Enums;
-using Stimulsoft.Report.Design.Dashboard.PaintDesigner;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Design.Interaction;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Procedures;
 using System;
 using System.Collections;
 using System.ComponentModel;

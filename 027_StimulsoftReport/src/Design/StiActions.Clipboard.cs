@@ -12,14 +12,12 @@ using Stimulsoft.System.Windows.Forms;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Design.Tools;
 using System.Collections.Generic;
-using Stimulsoft.Report.Dialogs.Tools;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Design.Dashboard.Actions;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Design.Properties;
 using Stimulsoft.Report.Design.Dictionary;
 
 namespace Stimulsoft.Report.Design

@@ -5,7 +5,6 @@ using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Design.Check;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Design.StimulsoftCloud;
 using System;
 using System.Windows.Forms;
 using Stimulsoft.Base.RecentFiles;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Forms;
 
 namespace Stimulsoft.Report.Design;
 

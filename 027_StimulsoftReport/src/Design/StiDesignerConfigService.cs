@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Base.Settings;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;

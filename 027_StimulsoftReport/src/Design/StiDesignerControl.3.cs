@@ -1,13 +1,9 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
-using Stimulsoft.Controls.Docking;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Design.FilesPanel;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Design.Ribbon;
-using Stimulsoft.Report.Design.TabbedDocuments;
-using Stimulsoft.Report.Design.Toolbox;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Painters;

@@ -5,7 +5,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.StaticDictionary;
 
 namespace Stimulsoft.Report.Design
 {

@@ -22,7 +22,6 @@ using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.Styles;
 using Stimulsoft.Base;
-using Stimulsoft.Report.Resources;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Data.Engine;
@@ -34,8 +33,6 @@ using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Base.Crypto.Enums;
-using Stimulsoft.Base.Svg;
 using Stimulsoft.Data;
 
 

@@ -10,16 +10,12 @@ using Stimulsoft.Controls.DesktopIntegration;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Forms;
 using Stimulsoft.Report.Design.Dashboard.Actions;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Seal;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.ReportActions;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Data.Connections;
 
 namespace Stimulsoft.Report.Design
 {

@@ -9,7 +9,6 @@ using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Design.Helpers;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Design.Ribbon;
-using Stimulsoft.Report.Forms;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.Helpers;
 

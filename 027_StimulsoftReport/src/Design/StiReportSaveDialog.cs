@@ -10,7 +10,6 @@ using Stimulsoft.Controls.DesktopIntegration;
 using Stimulsoft.Controls.Win;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dashboard.Helpers;
-using Stimulsoft.Report.Design.Dialogs;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.SaveLoad;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using static Stimulsoft.Report.StiOptions.Designer;
 
 namespace Stimulsoft.Report.Design
 {

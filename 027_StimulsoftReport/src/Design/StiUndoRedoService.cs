@@ -5,7 +5,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Drawing;
-using static Stimulsoft.Report.StiOptions.Designer;
 
 namespace Stimulsoft.Report.Design
 {

@@ -1,7 +1,6 @@
 using System;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Events;
-using static Stimulsoft.Report.StiOptions.Designer;
 
 namespace Stimulsoft.Report.Design
 {

@@ -14,6 +14,18 @@ namespace Stimulsoft.Base.Services
         public Type Type { get; }
 
         public string BitmapName { get; }
+
+        /// <summary>
+        /// Gets the resource name of the large picture, or null.
+        /// </summary>
+        public string LargeBitmapName { get; }
+
+        /// <summary>
+        /// Gets the resource names of the pictures for the dark theme, or null.
+        /// </summary>
+        public string DarkBitmapName { get; }
+
+        public string DarkLargeBitmapName { get; }
         #endregion
 
         #region Methods
@@ -39,6 +51,21 @@ namespace Stimulsoft.Base.Services
         {
             this.Type = type;
             this.BitmapName = bitmapName;
+        }
+
+        public StiServiceCategoryBitmapAttribute(Type type, string bitmapName, string darkBitmapName) : this(type, bitmapName, null, darkBitmapName, null)
+        {
+        }
+
+        public StiServiceCategoryBitmapAttribute(Type type, string bitmapName, string largeBitmapName, string darkBitmapName) : this(type, bitmapName, largeBitmapName, darkBitmapName, null)
+        {
+        }
+
+        public StiServiceCategoryBitmapAttribute(Type type, string bitmapName, string largeBitmapName, string darkBitmapName, string darkLargeBitmapName) : this(type, bitmapName)
+        {
+            this.LargeBitmapName = largeBitmapName;
+            this.DarkBitmapName = darkBitmapName;
+            this.DarkLargeBitmapName = darkLargeBitmapName;
         }
         #endregion
     }

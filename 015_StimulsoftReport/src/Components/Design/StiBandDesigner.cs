@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Schema;
 
 using Stimulsoft.Base;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 

@@ -14,7 +14,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Expressions;
 using Stimulsoft.Report.Events;
 
 namespace Stimulsoft.Report.Components.Design

@@ -15,7 +15,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Editor;
 using Stimulsoft.Report.Design;
 
 #endregion

@@ -9,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Win32;
 using Stimulsoft.Base.Localization;
 
 using Stimulsoft.Controls;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using Stimulsoft.Report.Diagnostics;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components.TextFormats.Design;
 using Stimulsoft.Controls;

@@ -7,12 +7,9 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Exceptions;
-using Stimulsoft.Data.Expressions.NCalc;
 using Stimulsoft.Data.Functions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Engine.StiParser;
 
 namespace Stimulsoft.Report.Dashboard.Helpers
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetMagic.Controls;

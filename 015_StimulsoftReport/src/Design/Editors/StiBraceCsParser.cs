@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 
-using Stimulsoft.Editor;
 
 namespace Stimulsoft.Report.Design.Editors
 {

@@ -3,10 +3,8 @@
 using System.Windows.Forms;
 
 using Stimulsoft.Report;
-using Stimulsoft.Report.Resident;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.Debug;
 
 #endregion
 

@@ -8,8 +8,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Controls;
-using Stimulsoft.Editor;
-using Stimulsoft.Base.Settings;
 
 namespace Stimulsoft.Report.Design.Editors
 {

@@ -11,15 +11,12 @@ using System.Resources;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Controls;
-using Stimulsoft.Report.Controls.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.PageNavigation;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Controls;
-using Stimulsoft.BaseSerializer;
 
 namespace Stimulsoft.Report.Design.Editors
 {

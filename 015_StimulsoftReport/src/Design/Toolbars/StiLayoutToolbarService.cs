@@ -13,8 +13,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Constraints;
-using Stimulsoft.Report.Design.Services;
 
 #endregion
 

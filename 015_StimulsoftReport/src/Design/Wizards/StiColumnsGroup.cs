@@ -10,7 +10,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Tools;
 using System.Drawing.Drawing2D;
 #endregion
 

@@ -16,7 +16,6 @@ using Stimulsoft.Report.Dialogs.Design;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.Components.Design.Conditions;
 using Stimulsoft.Base.Localization;
 
 #endregion

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Geom;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Controls;

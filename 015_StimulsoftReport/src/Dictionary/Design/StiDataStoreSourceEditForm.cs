@@ -17,7 +17,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Forms;
-using Stimulsoft.Base.Meta;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
@@ -27,12 +26,9 @@ using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Editors;
-using Stimulsoft.Report.Expressions;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Preview;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Controls;
-using Stimulsoft.Editor;
 
 using System.Globalization;
 

@@ -7,7 +7,6 @@ using System.ComponentModel.Design;
 
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.Json;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Components;

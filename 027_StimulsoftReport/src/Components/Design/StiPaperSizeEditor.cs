@@ -14,7 +14,6 @@ using Stimulsoft.Controls.Win.DialogControls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 
-using Stimulsoft.Report.Design.Painters;
 namespace Stimulsoft.Report.Components.Design
 {
 	/// <summary>

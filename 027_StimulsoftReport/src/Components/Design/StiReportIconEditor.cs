@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Stimulsoft.Report.Design.Forms;
 
 
 namespace Stimulsoft.Report.Components.Design

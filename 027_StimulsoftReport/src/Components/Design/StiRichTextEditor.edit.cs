@@ -5,11 +5,9 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Functions;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Forms;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Drawing.Imaging;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Base.Drawing;
 

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Stimulsoft.Base;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base.Exceptions;
 using Stimulsoft.Base.Drawing;
 

@@ -1,10 +1,7 @@
-using Stimulsoft.Report.Design.Services;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Components;
 using System.ComponentModel;
 using System;
 using System.Linq;
-using Stimulsoft.Report.Design.Save;
 
 namespace Stimulsoft.Report.Design.ContextTools
 {

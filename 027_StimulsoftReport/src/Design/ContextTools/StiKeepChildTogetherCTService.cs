@@ -1,11 +1,8 @@
-using Stimulsoft.Report.Design.Services;
-using Stimulsoft.Report.Blocks;
 using System.ComponentModel;
 using System;
 using System.Linq;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.Save;
 
 namespace Stimulsoft.Report.Design.ContextTools
 {

@@ -3,10 +3,8 @@ using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Actions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Controls;
-using Stimulsoft.Report.Design.Actions;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Images;
 

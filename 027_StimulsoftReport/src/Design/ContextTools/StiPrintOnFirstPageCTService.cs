@@ -2,7 +2,6 @@ using Stimulsoft.Report.Components;
 using System.ComponentModel;
 using System;
 using System.Linq;
-using Stimulsoft.Report.Design.Save;
 
 namespace Stimulsoft.Report.Design.ContextTools
 {

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Controls;
-using Stimulsoft.Report.Design.Actions;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Images;
 

@@ -1,6 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Dictionary.Types;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report.Dictionary;
 

@@ -13,7 +13,6 @@ namespace Stimulsoft.Report.Design.Dictionary
     using Stimulsoft.Controls.Win.Ribbons;
     using Stimulsoft.Report.Design.Panels;
     using Stimulsoft.Report.Dictionary;
-    using Stimulsoft.Report.Wizards;
     using Stimulsoft.Base;
     using Stimulsoft.Report.Design.Inplace;
     using Stimulsoft.Report.Design.Controls;

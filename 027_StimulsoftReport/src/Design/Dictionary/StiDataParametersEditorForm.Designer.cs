@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Controls;

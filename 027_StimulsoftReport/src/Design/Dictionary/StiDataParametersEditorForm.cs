@@ -3,7 +3,6 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Localization;

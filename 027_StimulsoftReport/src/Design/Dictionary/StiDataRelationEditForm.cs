@@ -16,7 +16,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Extensions;
 
 namespace Stimulsoft.Report.Design.Dictionary
 {

@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Help;
-using Stimulsoft.Report.Plugins;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Localization;

@@ -6,7 +6,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.DraleBex;
-using Stimulsoft.Report.DraleBex;
 
 /// <summary>
 /// Bridges the designer and the AI helper: GetReportDescription gives the open report as indented

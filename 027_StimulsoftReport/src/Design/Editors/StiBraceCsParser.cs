@@ -2,7 +2,6 @@ namespace Stimulsoft.Report.Design.Editors;
 
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.Editor;
 
 [ToolboxItem(false)]
 public class StiBraceCsParser : CsParser

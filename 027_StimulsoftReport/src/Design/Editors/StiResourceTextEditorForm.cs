@@ -7,11 +7,9 @@ using System.Collections.Generic;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Rulers;
 using Stimulsoft.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Controls;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Report.Design.Editors

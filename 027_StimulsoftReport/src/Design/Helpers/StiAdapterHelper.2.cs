@@ -6,7 +6,6 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dictionary.Databases.Google;
 
 namespace Stimulsoft.Report.Design.Helpers
 {

@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.StaticDictionary;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -11,7 +11,6 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Extensions;
 using StiSelectTypeOfBusinessObjectForm = Stimulsoft.Report.Design.Dictionary.StiSelectTypeOfBusinessObjectForm;
 using StiBusinessObjectEditForm = Stimulsoft.Report.Dictionary.Design.StiBusinessObjectEditForm;
 using StiDataColumnEditForm = Stimulsoft.Report.Design.Dictionary.StiDataColumnEditForm;

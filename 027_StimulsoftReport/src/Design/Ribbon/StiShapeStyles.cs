@@ -2,7 +2,6 @@ using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.TextEditor;
 using Stimulsoft.Report.Controls;
 using System.Windows.Forms;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Wizards;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
@@ -17,7 +16,6 @@ using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Gui;
 
 
 namespace Stimulsoft.Report.Design.Wizards

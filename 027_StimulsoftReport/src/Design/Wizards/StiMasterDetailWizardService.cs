@@ -4,7 +4,6 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components;
 using System.Windows.Forms;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Design.Properties;
 using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Help;

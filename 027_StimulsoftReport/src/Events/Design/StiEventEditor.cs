@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.StiActions;
 
 namespace Stimulsoft.Report.Viewer.Design
 {

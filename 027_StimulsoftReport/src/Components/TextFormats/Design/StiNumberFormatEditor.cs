@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Props;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Services;
 

@@ -6,7 +6,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Database;
 
 namespace Stimulsoft.Base.Design
 {

@@ -11,5 +11,19 @@ public enum StiImageSize
     Size16,
     Size24,
     Size32,
-    Small
+    Small,
+    // The sizes the designer's pictures ask for.
+    Auto,
+    ExtraMedium,
+    Medium,
+    Middle,
+    Large,
+    Large2X,
+    Size16x16,
+    Size24x24,
+    Size32x32,
+    Size36,
+    Size48x48,
+    Bitmap20,
+    Default = Normal
 }

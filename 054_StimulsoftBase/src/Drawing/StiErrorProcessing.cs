@@ -21,6 +21,13 @@ namespace Stimulsoft.Base.Drawing
         /// Returns null when the asked item is missing, so that the caller can try another one
         /// (the image helpers look up a themed image first, then the shared one).
         /// </summary>
-        ReturnsNull
+        ReturnsNull,
+
+        /// <summary>
+        /// The names the designer's calls use: Throw as Exception, None as Null.
+        /// </summary>
+        Throw = Exception,
+
+        None = Null
     }
 }

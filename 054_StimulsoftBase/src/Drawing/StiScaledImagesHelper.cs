@@ -65,13 +65,31 @@ namespace Stimulsoft.Base.Drawing
         {
             switch (size)
             {
+                case StiImageSize.ExtraMedium:
+                case StiImageSize.Bitmap20:
+                    return 1.25f;
+
                 case StiImageSize.OneHalf:
                 case StiImageSize.Size24:
+                case StiImageSize.Size24x24:
+                case StiImageSize.Medium:
+                case StiImageSize.Middle:
                     return 1.5f;
 
                 case StiImageSize.Double:
                 case StiImageSize.Size32:
+                case StiImageSize.Size32x32:
+                case StiImageSize.Large:
                     return 2f;
+
+                case StiImageSize.Size36:
+                    return 2.25f;
+
+                case StiImageSize.Size48x48:
+                    return 3f;
+
+                case StiImageSize.Large2X:
+                    return 4f;
 
                 default:
                     return 1f;

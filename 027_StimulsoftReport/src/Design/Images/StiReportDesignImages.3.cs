@@ -16,13 +16,6 @@ public static partial class StiReportDesignImages
         /// such as "Charts.". All other groups call GetImage with a dotted "Group.Name" key. A new
         /// chart icon therefore takes only the chart name.
         /// </summary>
-        public static Image StackedArea(StiImageSize size = default, bool allowCache = true)
-        {
-            // The size and cache flag are passed through unchanged, so the caller's choices apply
-            // to the lookup as given.
-            return StiReportDesignImages.GetChartImage("StackedArea", size, allowCache);
-        }
-
         public static Image StackedBar(StiImageSize size = default, bool allowCache = true)
         {
             return StiReportDesignImages.GetChartImage("StackedBar", size, allowCache);

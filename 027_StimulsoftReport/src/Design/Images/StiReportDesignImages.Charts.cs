@@ -143,6 +143,10 @@ namespace Stimulsoft.Report.Design.Images
             {
                 return GetChartImage("Funnel", size, allowCache);
             }
+            public static Image Sankey(StiImageSize size = StiImageSize.ExtraMedium, bool allowCache = true)
+            {
+                return GetChartImage("Sankey", size, allowCache);
+            }
             /// <summary>
             /// Charts (FunnelWeightedSlices).
             /// </summary>

@@ -12,7 +12,18 @@ public enum StiImageSize
     Size24,
     Size32,
     Small,
-    Default,
+    // The sizes the designer's pictures ask for.
+    Auto,
+    ExtraMedium,
     Medium,
-    Large
+    Middle,
+    Large,
+    Large2X,
+    Size16x16,
+    Size24x24,
+    Size32x32,
+    Size36,
+    Size48x48,
+    Bitmap20,
+    Default = Normal
 }

@@ -31,6 +31,13 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Returns the blank placeholder image of the asked size.
         /// </summary>
-        ReturnErrorImage = 3
+        ReturnErrorImage = 3,
+
+        /// <summary>
+        /// The names the designer's calls use: Throw as Exception, None as Null.
+        /// </summary>
+        Throw = Exception,
+
+        None = Null
     }
 }

@@ -1,5 +1,6 @@
 #region Using directives
 using System.Collections.Generic;
+using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Export;
 #endregion
 
@@ -27,6 +28,28 @@ namespace Stimulsoft.Report
                 new StiSylkExportService(),
                 new StiXmlExportService(),
                 new StiJsonExportService()
+            };
+
+            /// <summary>
+            /// Gets the bar code types that the designers list (the type editor, the toolbox images).
+            /// </summary>
+            public static List<StiBarCodeTypeService> BarCodes { get; } = new List<StiBarCodeTypeService>
+            {
+                new StiAustraliaPost4StateBarCodeType(), new StiAztecBarCodeType(), new StiCodabarBarCodeType(),
+                new StiCode11BarCodeType(), new StiCode128aBarCodeType(), new StiCode128AutoBarCodeType(),
+                new StiCode128bBarCodeType(), new StiCode128cBarCodeType(), new StiCode39BarCodeType(),
+                new StiCode39ExtBarCodeType(), new StiCode93BarCodeType(), new StiCode93ExtBarCodeType(),
+                new StiDataMatrixBarCodeType(), new StiDutchKIXBarCodeType(), new StiEAN128aBarCodeType(),
+                new StiEAN128AutoBarCodeType(), new StiEAN128bBarCodeType(), new StiEAN128cBarCodeType(),
+                new StiEAN13BarCodeType(), new StiEAN8BarCodeType(), new StiFIMBarCodeType(),
+                new StiGS1_128BarCodeType(), new StiIntelligentMail4StateBarCodeType(),
+                new StiInterleaved2of5BarCodeType(), new StiIsbn10BarCodeType(), new StiIsbn13BarCodeType(),
+                new StiITF14BarCodeType(), new StiJan13BarCodeType(), new StiJan8BarCodeType(),
+                new StiMaxicodeBarCodeType(), new StiMicroQRCodeBarCodeType(), new StiMsiBarCodeType(),
+                new StiPdf417BarCodeType(), new StiPharmacodeBarCodeType(), new StiPlesseyBarCodeType(),
+                new StiPostnetBarCodeType(), new StiQRCodeBarCodeType(), new StiRoyalMail4StateBarCodeType(),
+                new StiSSCC18BarCodeType(), new StiStandard2of5BarCodeType(), new StiUpcABarCodeType(),
+                new StiUpcEBarCodeType(), new StiUpcSup2BarCodeType(), new StiUpcSup5BarCodeType()
             };
         }
     }

@@ -270,5 +270,53 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(dark > 200, "the digits of the zip code are not drawn");
             }
         }
+
+        [Fact]
+        public void IntelligentMailBarCodePaintsTheBarsOfTheSpecification()
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Routing", typeof(string));
+            table.Rows.Add("01234567891");
+            var report = ReportWith(table, out var page);
+
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 60)) { Name = "Title" };
+            band.Components.Add(new StiBarCode(new RectangleD(0, 0, 650, 50))
+            {
+                Name = "Mail", BarCodeType = new StiIntelligentMail4StateBarCodeType(), AutoScale = true, ShowLabelText = false,
+                ShowQuietZones = false, Code = new StiBarCodeExpression("01234567094987654321{Items.Routing}")
+            });
+            page.Components.Add(band);
+
+            var barCode = Rendered(SavedAndLoaded(report, table, true)).OfType<StiBarCode>().Single();
+
+            // The bars as painted: each run of dark columns is a bar, full (F), ascender (A), descender (D) or tracker (T)
+            // by whether it reaches the top and the bottom of the tallest bars.
+            var zoom = 2f;
+            var bars = new List<int[]>();
+            using (var image = (Bitmap)barCode.GetImage(ref zoom, StiExportFormat.ImagePng))
+            {
+                for (var x = 0; x < image.Width; x++)
+                {
+                    int top = -1, bottom = -1;
+                    for (var y = 0; y < image.Height; y++)
+                    {
+                        var pixel = image.GetPixel(x, y);
+                        if (pixel.A < 128 || pixel.GetBrightness() > 0.5f) continue;
+                        if (top < 0) top = y;
+                        bottom = y;
+                    }
+                    if (top < 0) continue;
+                    if (bars.Count > 0 && bars[bars.Count - 1][2] == x - 1)
+                        bars[bars.Count - 1][2] = x;
+                    else
+                        bars.Add(new[] { top, bottom, x });
+                }
+            }
+            int highest = bars.Min(b => b[0]), lowest = bars.Max(b => b[1]);
+            var states = string.Concat(bars.Select(b => b[0] <= highest + 1 ? (b[1] >= lowest - 1 ? "F" : "A") : b[1] >= lowest - 1 ? "D" : "T"));
+
+            // USPS-B-3200, appendix C: tracking code 01234567094987654321, routing code 01234567891.
+            Assert.Equal("AADTFFDFTDADTAADAATFDTDDAAADDTDTTDAFADADDDTFFFDDTTTADFAAADFTDAADA", states);
+        }
     }
 }

@@ -233,6 +233,15 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
+        /// Returns the value of the current row of a column given by its path ("DataSource.Column" or
+        /// "DataSource.ParentRelation.Column"); the dialogs providers read their bindings with it.
+        /// </summary>
+        public static object GetDataFromDataColumn(StiDictionary dictionary, string column)
+        {
+            return Components.Design.StiFileImageEditor.GetDataFromDataColumn(dictionary, column);
+        }
+
+        /// <summary>
         /// Returns the data source of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"): the data source which the last part of the path belongs to.
         /// </summary>

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.SignatureFonts;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.Design;
 using Stimulsoft.Report.SignatureFonts;
 using System;
 using System.ComponentModel;

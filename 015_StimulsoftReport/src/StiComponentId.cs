@@ -62,7 +62,9 @@ namespace Stimulsoft.Report
         StiDimension,
         StiMeasure,
         StiMapDimension,
-        StiGaugeMeasure
+        StiGaugeMeasure,
+        StiElectronicSignature,
+        StiMathFormula
         #endregion
     }
 }

@@ -318,5 +318,59 @@ namespace Stimulsoft.Report.Tests
             // USPS-B-3200, appendix C: tracking code 01234567094987654321, routing code 01234567891.
             Assert.Equal("AADTFFDFTDADTAADAATFDTDDAAADDTDTTDAFADADDDTFFFDDTTTADFAAADFTDAADA", states);
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ElectronicSignatureSavesLoadsAndPaintsItsLineIconAndName(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("x");
+            var report = ReportWith(table, out var page);
+
+            byte[] drawn;
+            using (var strokes = new Bitmap(20, 10))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                strokes.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                drawn = stream.ToArray();
+            }
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            var signature = new StiElectronicSignature(new RectangleD(0, 0, 400, 90)) { Name = "Sign" };
+            signature.Type.FullName = "John Smith";
+            signature.Type.Style = Stimulsoft.Base.SignatureFonts.StiSignatureStyle.Heroic;
+            signature.Description.Text = "Manager";
+            signature.Draw.Image = drawn;
+            band.Components.Add(signature);
+            page.Components.Add(band);
+
+            var loaded = Rendered(SavedAndLoaded(report, table, json)).OfType<StiElectronicSignature>().Single();
+            Assert.Equal(StiSignatureMode.Type, loaded.Mode);
+            Assert.Equal("John Smith", loaded.Type.FullName);
+            Assert.Equal(Stimulsoft.Base.SignatureFonts.StiSignatureStyle.Heroic, loaded.Type.Style);
+            Assert.Equal("Manager", loaded.Description.Text);
+            Assert.Equal(drawn, loaded.Draw.Image);
+
+            using (var bmp = new Bitmap(400, 90))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    loaded.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+                var rect = loaded.GetPaintRectangle();
+                int x0 = (int)rect.X, y0 = (int)rect.Y;
+
+                // The icon (40 square standing on the line at two thirds of the height), the line, and the name right of the icon.
+                Assert.Equal(loaded.Icon.Background.ToArgb(), bmp.GetPixel(x0 + 14, y0 + 58).ToArgb());
+                Assert.True(bmp.GetPixel(x0 + 200, y0 + 60).GetBrightness() < 0.6f, "the line is not drawn");
+                var dark = 0;
+                for (var x = x0 + 62; x < x0 + 380; x++)
+                    for (var y = y0 + 5; y < y0 + 58; y++)
+                        if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+                Assert.True(dark > 50, "the full name is not drawn");
+            }
+        }
     }
 }

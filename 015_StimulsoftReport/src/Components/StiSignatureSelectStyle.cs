@@ -12,7 +12,7 @@ using Stimulsoft.Report.Helpers;
 namespace Stimulsoft.Report.Components
 {
     [TypeConverter(typeof(StiUniversalConverter))]
-    public class StiSignatureSelectStyle : IStiSignatureSelectStyle
+    public class StiSignatureSelectStyle : IStiSignatureSelectStyle, IStiSignatureType
 
     {
         #region Methods

@@ -372,5 +372,48 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(dark > 50, "the full name is not drawn");
             }
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MathFormulaTakesItsExpressionValuesAndPaintsAFractionOverTwoLines(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("x");
+            var report = ReportWith(table, out var page);
+            report.Dictionary.Variables.Add(new StiVariable("", "N", "N", typeof(int), "5", false));
+
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            band.Components.Add(new StiMathFormula(new RectangleD(0, 0, 300, 90)) { Name = "Fraction", LaTexExpression = @"\frac{a}{b}={N}" });
+            band.Components.Add(new StiMathFormula(new RectangleD(350, 0, 300, 90)) { Name = "Line", LaTexExpression = "ab" });
+            page.Components.Add(band);
+
+            var rendered = Rendered(SavedAndLoaded(report, table, json)).OfType<StiMathFormula>().ToList();
+            var fraction = rendered.Single(f => f.Name == "Fraction");
+            var line = rendered.Single(f => f.Name == "Line");
+            Assert.Equal(@"\frac{a}{b}={5}", fraction.Value);
+
+            using (var bmp = new Bitmap(700, 100))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    fraction.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                    line.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+
+                // The rows with ink: the fraction stands over two lines with its bar between, the plain text on one.
+                int InkHeight(RectangleD rect)
+                {
+                    var rows = Enumerable.Range((int)rect.Top + 2, (int)rect.Height - 4)
+                        .Where(y => Enumerable.Range((int)rect.Left + 2, (int)rect.Width - 4).Any(x => bmp.GetPixel(x, y).GetBrightness() < 0.5f)).ToList();
+                    return rows.Count == 0 ? 0 : rows.Max() - rows.Min() + 1;
+                }
+                var lineHeight = InkHeight(line.GetPaintRectangle());
+                Assert.True(lineHeight > 5, "the formula is not painted");
+                Assert.True(InkHeight(fraction.GetPaintRectangle()) > lineHeight * 1.8, "the fraction is not set over two lines");
+            }
+        }
     }
 }

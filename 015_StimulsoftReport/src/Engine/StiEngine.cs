@@ -824,6 +824,8 @@ namespace Stimulsoft.Report.Engine
                 sparklineCopy.Values = sparkline.FetchValues();
             else if (template is StiZipCode zipCode && copy is StiZipCode zipCodeCopy)
                 zipCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(zipCode.Code?.Value, zipCode));
+            else if (template is StiMathFormula formula && copy is StiMathFormula formulaCopy)
+                formulaCopy.Value = formula.GetFormulaString();
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

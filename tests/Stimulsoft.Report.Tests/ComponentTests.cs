@@ -415,5 +415,47 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(InkHeight(fraction.GetPaintRectangle()) > lineHeight * 1.8, "the fraction is not set over two lines");
             }
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CrossTabDataSourceGivesTheRowsOfTheRenderedCrossTab(bool json)
+        {
+            var table = new DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Product", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("West", "A", 30m);
+            table.Rows.Add("East", "B", 20m);
+            table.Rows.Add("East", "A", 10m);
+            table.Rows.Add("West", "A", 5m);
+            var report = ReportWith(table, out var page);
+
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 400, 100)) { Name = "CrossTab1", DataSourceName = "Sales" };
+            var rowTotal = new StiCrossRowTotal { Name = "RowTotal" };
+            var colTotal = new StiCrossColumnTotal { Name = "ColTotal" };
+            crossTab.Components.Add(new StiCrossRow { Name = "Region", Value = new StiExpression("{Sales.Region}"), TotalGuid = rowTotal.Guid = "r1" });
+            crossTab.Components.Add(new StiCrossColumn { Name = "Product", Value = new StiExpression("{Sales.Product}"), TotalGuid = colTotal.Guid = "c1" });
+            crossTab.Components.Add(new StiCrossSummary { Name = "Sum", Value = new StiExpression("{Sales.Amount}") });
+            crossTab.Components.Add(rowTotal);
+            crossTab.Components.Add(colTotal);
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            title.Components.Add(crossTab);
+            page.Components.Add(title);
+
+            // The data source over the cross-tab, its columns built from the cross-tab as the designer does.
+            var crossSource = new StiCrossTabDataSource("CrossTab1", "Cross");
+            report.Dictionary.DataSources.Add(crossSource);
+            report.Dictionary.Connect();
+            crossSource.BuildColumnsForDictionaryPanel(crossTab);
+            Assert.Equal(new[] { "Region", "A", "B", "Total" }, crossSource.Columns.Cast<StiDataColumn>().Select(c => c.Name));
+
+            var band = new StiDataBand(new RectangleD(0, 100, 700, 20)) { Name = "Rows", DataSourceName = "Cross" };
+            band.Components.Add(new StiText(new RectangleD(0, 0, 300, 20)) { Name = "Line", Text = new StiExpression("{Cross.Region}:{Cross.A}:{Cross.Total}") });
+            page.Components.Add(band);
+
+            var lines = Rendered(SavedAndLoaded(report, table, json)).OfType<StiText>().Where(t => t.Name == "Line").Select(t => t.Text.Value);
+            Assert.Equal(new[] { "East:10:30", "West:35:35", "Total:45:65" }, lines);
+        }
     }
 }

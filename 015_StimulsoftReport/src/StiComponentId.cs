@@ -43,6 +43,8 @@ namespace Stimulsoft.Report
         StiSubReport,
         StiZipCode,
         StiChart,
+        StiGauge,
+        StiMap,
         StiCrossTab,
         StiHorizontalLinePrimitive,
         StiVerticalLinePrimitive,

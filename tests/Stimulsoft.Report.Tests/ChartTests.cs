@@ -9,6 +9,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Gauge;
+using Stimulsoft.Report.Gauge.Helpers;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -187,6 +189,60 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new double?[] { 10, 30, 20 }, renderedChart.Series[0].Values);
             Assert.Equal(new object[] { "North", "South", "East" }, renderedChart.Series[0].Arguments);
             Assert.Equal(new double?[] { 1, 2, 3 }, renderedChart.Series[1].Values);
+        }
+    
+
+        [Fact]
+        public void RadialGaugeDrawsItsNeedleAtTheValue()
+        {
+            var report = SalesReport(out var page);
+            var gauge = new StiGauge(new RectangleD(1, 1, 10, 10)) { Name = "Gauge1" };
+            StiGaugeV2InitHelper.Init(gauge, StiGaugeType.FullCircular);
+            var needle = gauge.Scales[0].Items.OfType<StiNeedle>().Single();
+            needle.Value = new StiValueExpression("{Sales.Amount * 2.5}");
+            page.Components.Add(gauge);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiGauge>().Single();
+            var renderedNeedle = rendered.Scales[0].Items.OfType<StiNeedle>().Single();
+            // The first row: 10 * 2.5.
+            Assert.Equal(25f, renderedNeedle.ValueObj);
+
+            var scale = (StiRadialScale)rendered.Scales[0];
+            var color = ((StiSolidBrush)renderedNeedle.Brush).Color;
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var center = new PointF(rect.X + rect.Width * scale.Center.X, rect.Y + rect.Height * scale.Center.Y);
+                var length = renderedNeedle.RelativeWidth * scale.Radius * Math.Min(rect.Width, rect.Height);
+                bool NeedleAt(float value)
+                {
+                    var angle = (scale.StartAngle + (value - scale.Minimum) / (scale.Maximum - scale.Minimum) * scale.SweepAngle) * Math.PI / 180;
+                    var point = new PointF(center.X + (float)Math.Cos(angle) * length * 0.7f, center.Y + (float)Math.Sin(angle) * length * 0.7f);
+                    return Near(bmp.GetPixel((int)point.X, (int)point.Y), color);
+                }
+
+                Assert.True(NeedleAt(25), "the needle points at 25");
+                Assert.False(NeedleAt(50), "the needle does not point at the middle");
+                Assert.False(NeedleAt(75), "the needle does not point at 75");
+            }
+
+            // Kept in the template: the scale, its elements and the needle's expression.
+            var loaded = new StiReport();
+            loaded.LoadFromString(report.SaveToString());
+            var loadedGauge = loaded.Pages[0].Components.OfType<StiGauge>().Single();
+            Assert.Equal(StiScaleMode.V2, loadedGauge.Mode);
+            var loadedScale = Assert.IsType<StiRadialScale>(loadedGauge.Scales[0]);
+            Assert.Equal(300f, loadedScale.SweepAngle);
+            Assert.Equal("{Sales.Amount * 2.5}", loadedScale.Items.OfType<StiNeedle>().Single().Value.Value);
+            Assert.Same(loadedScale, loadedScale.Items[0].Scale);
+
+            var json = new StiReport();
+            json.LoadFromJson(report.SaveToJsonString());
+            var jsonScale = Assert.IsType<StiRadialScale>(json.Pages[0].Components.OfType<StiGauge>().Single().Scales[0]);
+            Assert.Equal(gauge.Scales[0].Items.Count, jsonScale.Items.Count);
+            Assert.IsType<StiNeedle>(jsonScale.Items[jsonScale.Items.Count - 1]);
         }
     }
 }

@@ -755,6 +755,8 @@ namespace Stimulsoft.Report.Engine
                 shapeCopy.Text = new StiExpression(Convert.ToString(EvaluateProperty(shape.Text?.Value, shape)));
             else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
                 StiChartV2Builder.RenderSeries(chart, chartCopy);
+            else if (template is Gauge.StiGauge gauge && copy is Gauge.StiGauge gaugeCopy)
+                StiGaugeV2Builder.RenderGauge(gauge, gaugeCopy);
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

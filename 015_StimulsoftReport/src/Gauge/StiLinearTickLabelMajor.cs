@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Stimulsoft.Report.Gauge
+{
+    /// <summary>
+    /// On a straight scale: the value at each major step.
+    /// </summary>
+    public class StiLinearTickLabelMajor : StiTickLabelBase
+    {
+        protected override List<KeyValuePair<float, string>> GetOwnValues()
+        {
+            return GetIntervalValues(false, TextFormat);
+        }
+    }
+}

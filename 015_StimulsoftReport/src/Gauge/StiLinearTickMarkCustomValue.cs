@@ -1,0 +1,33 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Gauge
+{
+    /// <summary>
+    /// A value of a custom tick mark of a straight scale.
+    /// </summary>
+    public class StiLinearTickMarkCustomValue : StiCustomValueBase
+    {
+        #region ICloneable
+        public override object Clone()
+        {
+            var obj = (StiLinearTickMarkCustomValue)base.Clone();
+            return obj;
+        }
+        #endregion
+
+        public StiLinearTickMarkCustomValue()
+        {
+        }
+
+        public StiLinearTickMarkCustomValue(float value)
+        {
+            this.Value = value;
+        }
+    }
+}

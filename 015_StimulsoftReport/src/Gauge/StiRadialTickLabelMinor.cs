@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Stimulsoft.Report.Gauge
+{
+    /// <summary>
+    /// On a round scale: the value at each minor step between the major ones.
+    /// </summary>
+    public class StiRadialTickLabelMinor : StiTickLabelBase
+    {
+        protected override List<KeyValuePair<float, string>> GetOwnValues()
+        {
+            return GetIntervalValues(true, TextFormat);
+        }
+
+        public StiRadialTickLabelMinor()
+        {
+            Font = new Font("Arial", 7);
+        }
+    }
+}

@@ -11,6 +11,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
+using Stimulsoft.Report.Maps;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -243,6 +244,61 @@ namespace Stimulsoft.Report.Tests
             var jsonScale = Assert.IsType<StiRadialScale>(json.Pages[0].Components.OfType<StiGauge>().Single().Scales[0]);
             Assert.Equal(gauge.Scales[0].Items.Count, jsonScale.Items.Count);
             Assert.IsType<StiNeedle>(jsonScale.Items[jsonScale.Items.Count - 1]);
+        }
+    
+
+        [Fact]
+        public void MapColoursTheRegionsItsDataNames()
+        {
+            var states = new DataTable("States");
+            states.Columns.Add("Code", typeof(string));
+            states.Columns.Add("Sales", typeof(double));
+            states.Rows.Add("CO", 10);
+            states.Rows.Add("WY", 30);
+            states.Rows.Add("UT", 20);
+
+            var report = new StiReport();
+            report.RegData("States", states);
+            report.Dictionary.Synchronize();
+            var map = new StiMap(new RectangleD(0, 0, 18, 12))
+            {
+                Name = "Map1",
+                MapType = StiMapType.Heatmap,
+                DataFrom = StiMapSource.DataColumns,
+                DataSourceName = "States",
+                KeyDataColumn = "States.Code",
+                ValueDataColumn = "States.Sales",
+                DisplayNameType = StiDisplayNameType.None,
+                ShowValue = false
+            };
+            report.Pages[0].Components.Add(map);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiMap>().Single();
+            Assert.Equal(new[] { "CO", "WY", "UT" }, rendered.GetMapData().Select(d => d.Key).ToArray());
+
+            var shapes = StiMapLoader.LoadResource(report, "USA", null);
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var scale = Math.Min(rect.Width / shapes.Width, rect.Height / shapes.Height);
+                Color At(string key)
+                {
+                    var bounds = shapes.HashPaths[key].Rect;
+                    var x = rect.X + (rect.Width - shapes.Width * scale) / 2 + (bounds.X + bounds.Width / 2) * scale;
+                    var y = rect.Y + (rect.Height - shapes.Height * scale) / 2 + (bounds.Y + bounds.Height / 2) * scale;
+                    return bmp.GetPixel((int)x, (int)y);
+                }
+
+                var empty = At("KS");
+                Assert.True(Math.Abs(empty.R - empty.B) < 10, "a region without data is grey");
+                foreach (var key in new[] { "CO", "WY", "UT" })
+                    Assert.False(Near(At(key), empty), key + " is colored");
+
+                // A heatmap: the greatest value the deepest color.
+                Assert.True(At("WY").GetBrightness() < At("UT").GetBrightness() && At("UT").GetBrightness() < At("CO").GetBrightness());
+            }
         }
     }
 }

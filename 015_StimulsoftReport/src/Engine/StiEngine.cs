@@ -757,6 +757,8 @@ namespace Stimulsoft.Report.Engine
                 StiChartV2Builder.RenderSeries(chart, chartCopy);
             else if (template is Gauge.StiGauge gauge && copy is Gauge.StiGauge gaugeCopy)
                 StiGaugeV2Builder.RenderGauge(gauge, gaugeCopy);
+            else if (template is Maps.StiMap map && copy is Maps.StiMap mapCopy)
+                StiMapV2Builder.RenderMap(map, mapCopy);
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

@@ -1,0 +1,240 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Painters;
+
+namespace Stimulsoft.Report.Maps
+{
+    /// <summary>
+    /// The map component: the regions of a map (MapIdent, "USA"), those its data names colored as its type says,
+    /// with their values and names. The data is typed (MapData) or, when the report renders, read from the rows of
+    /// a data source (its key, name, value, group and color columns).
+    /// </summary>
+    [StiToolbox(true)]
+    [StiGdiPainter(typeof(StiMapGdiPainter))]
+    [Engine.StiV2Builder(typeof(Engine.StiMapV2Builder))]
+    public class StiMap :
+        StiComponent,
+        IStiBorder,
+        IStiBrush,
+        IStiExportImageExtended
+    {
+        #region ICloneable override
+        public override object Clone(bool cloneProperties)
+        {
+            var map = (StiMap)base.Clone(cloneProperties);
+            map.Brush = this.Brush?.Clone() as StiBrush;
+            map.Border = this.Border?.Clone() as StiBorder;
+            map.Font = this.Font?.Clone() as Font;
+            return map;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            foreach (var property in Chart.StiChartJsonHelper.Save(this, mode).Properties())
+                if (property.Name != "Ident" && jObject[property.Name] == null) jObject.Add(property);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            Chart.StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region IStiBorder, IStiBrush
+        [StiSerializable]
+        [StiCategory("Appearance")]
+        public virtual StiBorder Border { get; set; } = new StiBorder();
+
+        [StiSerializable]
+        [StiCategory("Appearance")]
+        public virtual StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the name of the map whose regions are drawn.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("USA")]
+        [StiCategory("Map")]
+        public string MapIdent { get; set; } = "USA";
+
+        [StiSerializable]
+        [DefaultValue(StiMapType.Individual)]
+        [StiCategory("Map")]
+        public StiMapType MapType { get; set; } = StiMapType.Individual;
+
+        [StiSerializable]
+        [DefaultValue(StiDisplayNameType.Short)]
+        [StiCategory("Map")]
+        public StiDisplayNameType DisplayNameType { get; set; } = StiDisplayNameType.Short;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Map")]
+        public bool ShowValue { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        [StiCategory("Map")]
+        public bool ShowZeros { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the regions get the colors of the style each in turn (else one color).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Map")]
+        public bool ColorEach { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether the map fills the component (else it keeps its proportions).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [StiCategory("Map")]
+        public bool Stretch { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Map")]
+        public string Language { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(StiMapStyleIdent.Style25)]
+        [StiCategory("Appearance")]
+        public StiMapStyleIdent MapStyle { get; set; } = StiMapStyleIdent.Style25;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Appearance")]
+        public string CustomStyleName { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [StiCategory("Appearance")]
+        public Font Font { get; set; } = new Font("Arial", 8);
+
+        /// <summary>
+        /// Gets or sets where the data comes from: the typed MapData (Manual) or the columns of a data source.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiMapSource.Manual)]
+        [StiCategory("Data")]
+        public StiMapSource DataFrom { get; set; } = StiMapSource.Manual;
+
+        /// <summary>
+        /// Gets or sets the data of the regions as JSON (a list of StiMapData).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [StiCategory("Data")]
+        public string MapData { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string DataSourceName { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string KeyDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string NameDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string ValueDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string GroupDataColumn { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string ColorDataColumn { get; set; } = string.Empty;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the data of the regions read from MapData (empty when there is none).
+        /// </summary>
+        public List<StiMapData> GetMapData()
+        {
+            return string.IsNullOrWhiteSpace(MapData) ? new List<StiMapData>()
+                : JsonConvert.DeserializeObject<List<StiMapData>>(MapData) ?? new List<StiMapData>();
+        }
+
+        /// <summary>
+        /// Sets MapData to the JSON of the data of the regions.
+        /// </summary>
+        public void SetMapData(List<StiMapData> data)
+        {
+            MapData = JsonConvert.SerializeObject(data, Formatting.None);
+        }
+        #endregion
+
+        #region StiComponent override
+        public override StiComponentId ComponentId => StiComponentId.StiMap;
+
+        public override string LocalizedName => StiLocalization.Get("Components", "StiMap");
+
+        public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;
+
+        public override int ToolboxPosition => 520;
+
+        public override RectangleD DefaultClientRectangle => new RectangleD(0, 0, 300, 200);
+
+        public override StiComponent CreateNew()
+        {
+            return new StiMap();
+        }
+        #endregion
+
+        #region IStiExportImageExtended
+        public virtual Image GetImage(ref float zoom)
+        {
+            return GetImage(ref zoom, StiExportFormat.None);
+        }
+
+        public virtual Image GetImage(ref float zoom, StiExportFormat format)
+        {
+            var painter = StiPainter.GetPainter(GetType(), StiGuiMode.Gdi);
+            return painter.GetImage(this, ref zoom, format);
+        }
+
+        public override bool IsExportAsImage(StiExportFormat format)
+        {
+            return true;
+        }
+        #endregion
+
+        public StiMap() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiMap(RectangleD rect) : base(rect)
+        {
+            PlaceOnToolbox = true;
+        }
+    }
+}

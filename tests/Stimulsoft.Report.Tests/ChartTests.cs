@@ -124,6 +124,50 @@ namespace Stimulsoft.Report.Tests
     
 
         [Fact]
+        public void SeriesFromDataAreFilteredSortedAndColoredByTheirConditions()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(int));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 2023, 10m);
+            sales.Rows.Add("South", 2023, 30m);
+            sales.Rows.Add("North", 2024, 15m);
+            sales.Rows.Add("East", 2023, 20m);
+            sales.Rows.Add("South", 2024, 5m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1", DataSourceName = "Sales" };
+            var series = new StiClusteredColumnSeries
+            {
+                ValueDataColumn = "Sales.Amount",
+                ArgumentDataColumn = "Sales.Region",
+                AutoSeriesKeyDataColumn = "Sales.Year",
+                SortBy = StiSeriesSortType.Value,
+                SortDirection = StiSeriesSortDirection.Descending
+            };
+            series.Filters.Add(new StiChartFilter { Condition = StiFilterCondition.GreaterThan, Value = "6" });
+            series.Conditions.Add(new StiChartCondition { Condition = StiFilterCondition.GreaterThanOrEqualTo, Value = "30", Color = Color.Red });
+            chart.Series.Add(series);
+            report.Pages[0].Components.Add(chart);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiChart>().Single();
+            Assert.Equal(new[] { "2023", "2024" }, rendered.Series.ToList().Select(s => s.Title).ToArray());
+            Assert.Equal(new double?[] { 30, 20, 10 }, rendered.Series[0].Values);
+            Assert.Equal(new object[] { "South", "East", "North" }, rendered.Series[0].Arguments);
+            // 5 is filtered out.
+            Assert.Equal(new double?[] { 15 }, rendered.Series[1].Values);
+
+            var brush = new StiSolidBrush(Color.Blue);
+            Assert.Equal(Color.Red, ((StiSolidBrush)rendered.Series[0].ProcessSeriesBrushes(0, brush)).Color);
+            Assert.Same(brush, rendered.Series[0].ProcessSeriesBrushes(1, brush));
+        }
+
+        [Fact]
         public void PieChartDrawsItsSlicesInTheirShareOfTheCircle()
         {
             var report = SalesReport(out var page);

@@ -137,7 +137,8 @@ namespace Stimulsoft.Report.Chart
                         : new RectangleF(start, Math.Min(a, b), columnWidth, Math.Abs(a - b));
 
                     var brush = value < 0 && series.AllowApplyBrushNegative ? series.BrushNegative : GetElementBrush(index, series.Values.Length);
-                    geom.ChildGeoms.Add(new StiColumnSeriesElementGeom(geom, value, index, series, columnRect, brush as StiBrush ?? new StiSolidBrush((Color)brush)));
+                    var elementBrush = series.ProcessSeriesBrushes(index, brush as StiBrush ?? new StiSolidBrush((Color)brush));
+                    geom.ChildGeoms.Add(new StiColumnSeriesElementGeom(geom, value, index, series, columnRect, elementBrush));
                     RenderLabel(context, geom, series, index, value, columnRect);
                 }
             }

@@ -61,7 +61,7 @@ namespace Stimulsoft.Report.Chart
                     var brush = GetElementBrush(index, values.Length);
                     geom.CreateChildGeoms();
                     geom.ChildGeoms.Add(new StiPieSeriesElementGeom(geom, values[index], index, series, path,
-                        brush as StiBrush ?? new StiSolidBrush((Color)brush), new RectangleF(center.X - outer, center.Y - outer, outer * 2, outer * 2)));
+                        series.ProcessSeriesBrushes(index, brush as StiBrush ?? new StiSolidBrush((Color)brush)), new RectangleF(center.X - outer, center.Y - outer, outer * 2, outer * 2)));
                     RenderLabel(context, geom, series, index, values[index], total, center, inner, outer, angle + sweep / 2);
                     angle += sweep;
                 }

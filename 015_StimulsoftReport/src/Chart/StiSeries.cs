@@ -33,6 +33,10 @@ namespace Stimulsoft.Report.Chart
             series.TopN = this.TopN?.Clone() as IStiSeriesTopN;
             series.Interaction = this.Interaction?.Clone() as IStiSeriesInteraction;
             series.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
+            series.Filters = new StiChartFiltersCollection();
+            foreach (StiChartFilter filter in this.Filters) series.Filters.Add((StiChartFilter)filter.Clone());
+            series.Conditions = new StiChartConditionsCollection();
+            foreach (StiChartCondition condition in this.Conditions) series.Conditions.Add((StiChartCondition)condition.Clone());
             series.Core = this.Core == null ? null : (StiSeriesCoreXF)Activator.CreateInstance(this.Core.GetType(), series);
             return series;
         }
@@ -134,6 +138,22 @@ namespace Stimulsoft.Report.Chart
 
         [Browsable(false)]
         public virtual bool TopNAllowed => true;
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Data")]
+        public StiChartFiltersCollection Filters { get; set; } = new StiChartFiltersCollection();
+
+        /// <summary>
+        /// Gets or sets whether a value is kept when it passes all filters (And) or one of them (Or).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiFilterMode.And)]
+        [StiCategory("Data")]
+        public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Appearance")]
+        public StiChartConditionsCollection Conditions { get; set; } = new StiChartConditionsCollection();
         #endregion
 
         #region Properties
@@ -293,11 +313,58 @@ namespace Stimulsoft.Report.Chart
         }
 
         /// <summary>
-        /// Returns the brush of the value at index; the series has no conditions of its own, so it is the given brush.
+        /// Returns the brush of the value at index: the color of the first condition the value meets, else the given brush.
         /// </summary>
         public virtual StiBrush ProcessSeriesBrushes(int index, StiBrush brush)
         {
+            foreach (StiChartCondition condition in Conditions)
+            {
+                if (IsTrue(condition, index)) return new StiSolidBrush(condition.Color);
+            }
             return brush;
+        }
+
+        /// <summary>
+        /// Whether the value at index passes the filters (all of them, or one with FilterMode Or).
+        /// </summary>
+        public bool IsFiltered(int index)
+        {
+            if (Filters.Count == 0) return true;
+
+            var and = FilterMode == StiFilterMode.And;
+            foreach (StiChartFilter filter in Filters)
+            {
+                if (IsTrue(filter, index) != and) return !and;
+            }
+            return and;
+        }
+
+        /// <summary>
+        /// Whether the item of the value at index meets the filter (compared as the engine compares the columns of data).
+        /// </summary>
+        private bool IsTrue(IStiChartFilter filter, int index)
+        {
+            object item;
+            switch (filter.Item)
+            {
+                case StiFilterItem.Argument:
+                    item = index < Arguments.Length ? Arguments[index] : null;
+                    break;
+
+                case StiFilterItem.ValueEnd:
+                    var ends = (this as IStiRangeSeries)?.ValuesEnd;
+                    item = ends != null && index < ends.Length ? ends[index] : null;
+                    break;
+
+                default:
+                    item = index < Values.Length ? Values[index] : null;
+                    break;
+            }
+
+            const string itemName = "Series.Item";
+            var dataFilter = new StiFilter(StiFilterItem.Value, itemName, filter.Condition, filter.Value, filter.Value, filter.DataType, null);
+            return Engine.StiDataFilterHelper.IsTrue(dataFilter, null, e => e == itemName ? item
+                : Chart == null ? null : Engine.StiParser.ParseTextValue("{" + e + "}", Chart));
         }
 
         public override string ToString()

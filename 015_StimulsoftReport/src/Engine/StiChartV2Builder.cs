@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Engine
     /// <summary>
     /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
     /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
-    /// the rows into one series a key (series from data); then the series are sorted and cut to their top N.
+    /// the rows into one series a key (series from data); then the values are filtered, sorted and cut to their top N.
     /// </summary>
     public class StiChartV2Builder : StiComponentV2Builder
     {
@@ -66,6 +66,8 @@ namespace Stimulsoft.Report.Engine
             chart.Series.Clear();
             foreach (var series in seriesList)
             {
+                if (series.Filters.Count > 0)
+                    Reorder(series, Enumerable.Range(0, series.Values.Length).Where(series.IsFiltered).ToList());
                 Sort(series);
                 ApplyTopN(series);
                 chart.Series.Add(series);

@@ -168,6 +168,19 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void TrendLinesFitTheValuesByLeastSquares()
+        {
+            var x = new double[] { 1, 2, 3, 4 };
+            var linear = new StiTrendLineLinear().Fit(x, new double[] { 3, 5, 7, 9 });
+            Assert.Equal(11, linear(5), 6);
+            var exponential = new StiTrendLineExponential().Fit(x, x.Select(v => 2 * Math.Exp(0.5 * v)).ToArray());
+            Assert.Equal(2 * Math.Exp(3), exponential(6), 6);
+            var logarithmic = new StiTrendLineLogarithmic().Fit(x, x.Select(v => 1 + 3 * Math.Log(v)).ToArray());
+            Assert.Equal(1 + 3 * Math.Log(10), logarithmic(10), 6);
+            Assert.Null(new StiTrendLineLinear().Fit(new double[] { 2, 2 }, new double[] { 1, 5 }));
+        }
+
+        [Fact]
         public void PieChartDrawsItsSlicesInTheirShareOfTheCircle()
         {
             var report = SalesReport(out var page);

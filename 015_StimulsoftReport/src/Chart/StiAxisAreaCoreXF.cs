@@ -237,6 +237,9 @@ namespace Stimulsoft.Report.Chart
             foreach (var group in GetSeriesGroups(GetSeries()))
                 group[0].Core.RenderSeries(context, PlotRect, areaGeom, group);
 
+            foreach (StiSeries series in GetSeries())
+                RenderTrendLines(areaGeom, series);
+
             if (leftAxis.Visible)
                 areaGeom.ChildGeoms.Add(new StiAxisGeom(leftAxis, this, true, rect,
                     IsHorizontal ? Enumerable.Range(0, Arguments.Count).Select(i => GetArgumentCoord(i)).ToList() : valueLabels.Select(l => GetValueCoord(l.Key)).ToList(), leftLabels));
@@ -250,6 +253,46 @@ namespace Stimulsoft.Report.Chart
             }
 
             return areaGeom;
+        }
+
+        /// <summary>
+        /// Adds the trend lines of the series: each fitted to its values against their arguments (their numbers for
+        /// scatter series, else their places 0, 1, 2…) and drawn across the plot.
+        /// </summary>
+        private void RenderTrendLines(StiAxisAreaGeom geom, StiSeries series)
+        {
+            if (series.TrendLines.Count == 0 || IsHorizontal) return;
+
+            var x = new List<double>();
+            var y = new List<double>();
+            for (var index = 0; index < series.Values.Length; index++)
+            {
+                var argument = NumericArguments ? StiSeries.ToValue(index < series.Arguments.Length ? series.Arguments[index] : index + 1) : GetArgumentIndex(series, index);
+                if (series.Values[index] == null || argument == null) continue;
+                x.Add(argument.Value);
+                y.Add(series.Values[index].Value);
+            }
+            if (x.Count < 2) return;
+
+            foreach (StiTrendLine trendLine in series.TrendLines)
+            {
+                var fit = trendLine.Fit(x.ToArray(), y.ToArray());
+                if (fit == null) continue;
+
+                var points = new List<PointF>();
+                var from = NumericArguments ? ArgumentInfo.Minimum : -0.5;
+                var to = NumericArguments ? ArgumentInfo.Maximum : Arguments.Count - 0.5;
+                for (var step = 0; step <= 50; step++)
+                {
+                    var argument = from + (to - from) * step / 50;
+                    var value = fit(argument);
+                    if (double.IsNaN(value) || double.IsInfinity(value)) continue;
+                    value = Math.Max(ValueInfo.Minimum, Math.Min(ValueInfo.Maximum, value));
+                    var coordX = NumericArguments ? GetNumericArgumentCoord(argument) : PlotRect.Left + (float)((argument + 0.5) * ArgumentSize);
+                    points.Add(new PointF(coordX, GetValueCoord(value)));
+                }
+                if (points.Count > 1) geom.ChildGeoms.Add(new StiTrendLineGeom(trendLine, points, PlotRect));
+            }
         }
 
         private List<KeyValuePair<double, string>> GetValueLabels(StiAxis axis)

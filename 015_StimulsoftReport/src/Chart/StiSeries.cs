@@ -35,6 +35,8 @@ namespace Stimulsoft.Report.Chart
             series.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
             series.Filters = new StiChartFiltersCollection();
             foreach (StiChartFilter filter in this.Filters) series.Filters.Add((StiChartFilter)filter.Clone());
+            series.TrendLines = new StiTrendLinesCollection();
+            foreach (StiTrendLine trendLine in this.TrendLines) series.TrendLines.Add((StiTrendLine)trendLine.Clone());
             series.Conditions = new StiChartConditionsCollection();
             foreach (StiChartCondition condition in this.Conditions) series.Conditions.Add((StiChartCondition)condition.Clone());
             series.Core = this.Core == null ? null : (StiSeriesCoreXF)Activator.CreateInstance(this.Core.GetType(), series);
@@ -150,6 +152,13 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(StiFilterMode.And)]
         [StiCategory("Data")]
         public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
+
+        /// <summary>
+        /// Gets or sets the trend lines drawn through the values of the series (in the areas with axes).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Appearance")]
+        public StiTrendLinesCollection TrendLines { get; set; } = new StiTrendLinesCollection();
 
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Appearance")]

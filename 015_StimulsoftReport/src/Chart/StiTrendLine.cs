@@ -3,6 +3,7 @@ using System.Drawing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Chart
 {
@@ -89,11 +90,19 @@ namespace Stimulsoft.Report.Chart
         }
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// Returns the line fitted to the points (x, y) by least squares, or null when there is none.
+        /// </summary>
+        public abstract Func<double, double> Fit(double[] x, double[] y);
+        #endregion
+
         #region ICloneable
         public virtual object Clone()
         {
             var trendLine = (StiTrendLine)this.MemberwiseClone();
             trendLine.Font = (Font)this.Font.Clone();
+            trendLine.Core = new StiTrendLineCoreXF(trendLine);
             return trendLine;
         }
         #endregion
@@ -118,23 +127,42 @@ namespace Stimulsoft.Report.Chart
         #region Properties
         public StiTrendLineCoreXF Core { get; set; }
 
+        /// <summary>
+        /// The name of the trend line's kind (its class without Sti).
+        /// </summary>
+        public virtual string LocalizedName => GetType().Name.Substring(3);
+
+        [StiSerializable]
         public bool AllowApplyStyle { get; set; } = true;
 
+        [StiSerializable]
         public Color LineColor { get; set; } = Color.Black;
 
+        [StiSerializable]
         public float LineWidth { get; set; } = 1f;
 
+        [StiSerializable]
         public StiPenStyle LineStyle { get; set; } = StiPenStyle.Solid;
 
+        [StiSerializable]
         public bool ShowShadow { get; set; } = true;
 
+        [StiSerializable]
         public Font Font { get; set; } = new Font("Arial", 7);
 
+        [StiSerializable]
         public bool TitleVisible { get; set; }
 
+        [StiSerializable]
         public string Text { get; set; } = string.Empty;
 
+        [StiSerializable]
         public StiTextPosition Position { get; set; } = StiTextPosition.LeftBottom;
         #endregion
+
+        protected StiTrendLine()
+        {
+            this.Core = new StiTrendLineCoreXF(this);
+        }
     }
 }

@@ -234,8 +234,10 @@ namespace Stimulsoft.Report.Chart
             var areaGeom = new StiAxisAreaGeom(AxisArea, PlotRect, this, valueLabels.Select(l => l.Key).ToList());
             areaGeom.CreateChildGeoms();
 
+            RenderStripsAndLines(areaGeom, true);
             foreach (var group in GetSeriesGroups(GetSeries()))
                 group[0].Core.RenderSeries(context, PlotRect, areaGeom, group);
+            RenderStripsAndLines(areaGeom, false);
 
             foreach (StiSeries series in GetSeries())
                 RenderTrendLines(areaGeom, series);
@@ -253,6 +255,59 @@ namespace Stimulsoft.Report.Chart
             }
 
             return areaGeom;
+        }
+
+        /// <summary>
+        /// Adds the strips and constant lines of the chart drawn behind the series (or over them): horizontal ones at
+        /// values of the value axis, vertical ones at arguments (their names, or numbers for scatter series).
+        /// </summary>
+        private void RenderStripsAndLines(StiAxisAreaGeom geom, bool behind)
+        {
+            var chart = Area.Chart as StiChart;
+            if (chart == null) return;
+
+            foreach (StiStrips strip in chart.Strips)
+            {
+                if (!strip.Visible || strip.ShowBehind != behind) continue;
+                var atArgument = strip.Orientation == StiStrips.StiOrientation.Vertical;
+                var from = GetAxisCoord(strip.MinValue, atArgument);
+                var to = GetAxisCoord(strip.MaxValue, atArgument);
+                if (from == null || to == null) continue;
+
+                var rect = atArgument != IsHorizontal
+                    ? RectangleF.FromLTRB(Math.Min(from.Value, to.Value), PlotRect.Top, Math.Max(from.Value, to.Value), PlotRect.Bottom)
+                    : RectangleF.FromLTRB(PlotRect.Left, Math.Min(from.Value, to.Value), PlotRect.Right, Math.Max(from.Value, to.Value));
+                geom.ChildGeoms.Add(new StiStripsGeom(strip, RectangleF.Intersect(rect, PlotRect)));
+            }
+
+            foreach (StiConstantLines line in chart.ConstantLines)
+            {
+                if (!line.Visible || line.ShowBehind != behind) continue;
+                var atArgument = line.Orientation == StiConstantLines.StiOrientation.Vertical;
+                var coord = GetAxisCoord(line.AxisValue, atArgument);
+                if (coord == null) continue;
+
+                var points = atArgument != IsHorizontal
+                    ? new[] { new PointF(coord.Value, PlotRect.Top), new PointF(coord.Value, PlotRect.Bottom) }
+                    : new[] { new PointF(PlotRect.Left, coord.Value), new PointF(PlotRect.Right, coord.Value) };
+                geom.ChildGeoms.Add(new StiConstantLinesGeom(line, points, PlotRect));
+            }
+        }
+
+        /// <summary>
+        /// The place of a value typed for a strip or a constant line: at an argument (its name, or its number for
+        /// scatter series), else along the value axis.
+        /// </summary>
+        private float? GetAxisCoord(string text, bool atArgument)
+        {
+            if (atArgument && !NumericArguments)
+            {
+                var index = Arguments.IndexOf(text);
+                return index < 0 ? (float?)null : GetArgumentCoord(index);
+            }
+            var value = StiSeries.ToValue(text);
+            if (value == null) return null;
+            return atArgument ? GetNumericArgumentCoord(value.Value) : GetValueCoord(value.Value);
         }
 
         /// <summary>

@@ -46,6 +46,10 @@ namespace Stimulsoft.Report.Chart
             chart.Title = this.Title?.Clone() as IStiChartTitle;
             chart.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
             chart.Sort = this.Sort?.Clone() as string[];
+            chart.ConstantLines = new StiConstantLinesCollection();
+            foreach (StiConstantLines line in this.ConstantLines) chart.ConstantLines.Add((StiConstantLines)line.Clone());
+            chart.Strips = new StiStripsCollection();
+            foreach (StiStrips strip in this.Strips) chart.Strips.Add((StiStrips)strip.Clone());
 
             return chart;
         }
@@ -226,6 +230,20 @@ namespace Stimulsoft.Report.Chart
 
         [Browsable(false)]
         public bool IsAnimation { get; set; }
+
+        /// <summary>
+        /// Gets or sets the lines drawn across the area at values of its axes.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Chart")]
+        public StiConstantLinesCollection ConstantLines { get; set; } = new StiConstantLinesCollection();
+
+        /// <summary>
+        /// Gets or sets the bands drawn across the area between values of its axes.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Chart")]
+        public StiStripsCollection Strips { get; set; } = new StiStripsCollection();
         #endregion
 
         #region StiComponent override

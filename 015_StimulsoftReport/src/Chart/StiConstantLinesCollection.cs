@@ -1,0 +1,37 @@
+using System.Collections;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The constant lines of a chart.
+    /// </summary>
+    public class StiConstantLinesCollection : CollectionBase
+    {
+        public StiConstantLines this[int index]
+        {
+            get
+            {
+                return (StiConstantLines)List[index];
+            }
+            set
+            {
+                List[index] = value;
+            }
+        }
+
+        public int Add(StiConstantLines item)
+        {
+            return List.Add(item);
+        }
+
+        public void Insert(int index, StiConstantLines item)
+        {
+            List.Insert(index, item);
+        }
+
+        public void Remove(StiConstantLines item)
+        {
+            List.Remove(item);
+        }
+    }
+}

@@ -256,6 +256,7 @@ namespace Stimulsoft.Report.Tests
             var report = SalesReport(out var page);
             var gauge = new StiGauge(new RectangleD(1, 1, 10, 10)) { Name = "Gauge1" };
             StiGaugeV2InitHelper.Init(gauge, StiGaugeType.FullCircular);
+            ((StiRadialScale)gauge.Scales[0]).Center = new PointF(0.5f, 0.55f);
             var needle = gauge.Scales[0].Items.OfType<StiNeedle>().Single();
             needle.Value = new StiValueExpression("{Sales.Amount * 2.5}");
             page.Components.Add(gauge);
@@ -293,6 +294,7 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(StiScaleMode.V2, loadedGauge.Mode);
             var loadedScale = Assert.IsType<StiRadialScale>(loadedGauge.Scales[0]);
             Assert.Equal(300f, loadedScale.SweepAngle);
+            Assert.Equal(new PointF(0.5f, 0.55f), loadedScale.Center);
             Assert.Equal("{Sales.Amount * 2.5}", loadedScale.Items.OfType<StiNeedle>().Single().Value.Value);
             Assert.Same(loadedScale, loadedScale.Items[0].Scale);
 
@@ -300,6 +302,7 @@ namespace Stimulsoft.Report.Tests
             json.LoadFromJson(report.SaveToJsonString());
             var jsonScale = Assert.IsType<StiRadialScale>(json.Pages[0].Components.OfType<StiGauge>().Single().Scales[0]);
             Assert.Equal(gauge.Scales[0].Items.Count, jsonScale.Items.Count);
+            Assert.Equal(new PointF(0.5f, 0.55f), jsonScale.Center);
             Assert.IsType<StiNeedle>(jsonScale.Items[jsonScale.Items.Count - 1]);
         }
     

@@ -147,7 +147,7 @@ namespace Stimulsoft.Report.Chart
         private static bool IsSimple(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)) return true;
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(PointF)) return true;
             if (typeof(IEnumerable).IsAssignableFrom(type)) return false;
             var typeConverter = TypeDescriptor.GetConverter(type);
             return typeConverter.CanConvertTo(typeof(string)) && typeConverter.CanConvertFrom(typeof(string));

@@ -30,6 +30,9 @@ namespace Stimulsoft.Base.Serializing
 
             if (obj is Image) return Convert.ToBase64String(StiImageConverter.ImageToBytes((Image)obj));
 
+            // A point of floats has no converter of its own: "x,y" in the invariant culture.
+            if (obj is PointF point) return string.Format(CultureInfo.InvariantCulture, "{0},{1}", point.X, point.Y);
+
             var converter = TypeDescriptor.GetConverter(obj);
             if (converter != null && converter.CanConvertTo(typeof(string)))
                 return converter.ConvertToInvariantString(obj);
@@ -57,6 +60,12 @@ namespace Stimulsoft.Base.Serializing
             if (type == typeof(byte[])) return Convert.FromBase64String(str);
 
             if (typeof(Image).IsAssignableFrom(type)) return StiImageConverter.StringToImage(str);
+
+            if (type == typeof(PointF))
+            {
+                var parts = str.Split(',');
+                return new PointF(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
+            }
 
             if (type.IsEnum) return Enum.Parse(type, str);
 

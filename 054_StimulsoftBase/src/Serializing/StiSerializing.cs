@@ -258,6 +258,9 @@ namespace Stimulsoft.Base.Serializing
             // An image is written as the base64 text of its bytes (see StiObjectStringConverter).
             if (typeof(Image).IsAssignableFrom(type)) return true;
 
+            // A point of floats is written as "x,y" (see StiObjectStringConverter).
+            if (type == typeof(PointF)) return true;
+
             if (typeof(IList).IsAssignableFrom(type)) return false;
 
             var converter = TypeDescriptor.GetConverter(type);

@@ -1,6 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.Helpers.ControlsV2;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -36,4 +33,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public event EventHandler DeleteClick;
     }
 }
-#endif

@@ -35,6 +35,55 @@ namespace Stimulsoft.Report
             };
 
             /// <summary>
+            /// The styles of the charts that the designers list.
+            /// </summary>
+            public static List<Chart.StiChartStyle> ChartStyles { get; } = new List<Chart.StiChartStyle>
+            {
+                new Chart.StiStyle01(),
+                new Chart.StiStyle29()
+            };
+
+            /// <summary>
+            /// The kinds of chart areas that the designers list.
+            /// </summary>
+            public static List<Chart.StiArea> ChartAreas { get; } = new List<Chart.StiArea>
+            {
+                new Chart.StiClusteredColumnArea(),
+                new Chart.StiStackedColumnArea(),
+                new Chart.StiClusteredBarArea(),
+                new Chart.StiStackedBarArea(),
+                new Chart.StiPieArea(),
+                new Chart.StiDoughnutArea(),
+                new Chart.StiFunnelArea(),
+                new Chart.StiRadarLineArea(),
+                new Chart.StiRadarPointArea(),
+                new Chart.StiRadarAreaArea(),
+                new Chart.StiSankeyArea()
+            };
+
+            /// <summary>
+            /// The kinds of series labels that the designers list.
+            /// </summary>
+            public static List<Chart.StiSeriesLabels> ChartSerieLabels { get; } = new List<Chart.StiSeriesLabels>
+            {
+                new Chart.StiNoneLabels(),
+                new Chart.StiCenterAxisLabels(),
+                new Chart.StiInsideEndAxisLabels(),
+                new Chart.StiInsideBaseAxisLabels(),
+                new Chart.StiOutsideEndAxisLabels(),
+                new Chart.StiOutsideBaseAxisLabels(),
+                new Chart.StiOutsideAxisLabels(),
+                new Chart.StiLeftAxisLabels(),
+                new Chart.StiRightAxisLabels(),
+                new Chart.StiCenterPieLabels(),
+                new Chart.StiOutsidePieLabels(),
+                new Chart.StiTwoColumnsPieLabels(),
+                new Chart.StiCenterFunnelLabels(),
+                new Chart.StiOutsideLeftFunnelLabels(),
+                new Chart.StiOutsideRightFunnelLabels()
+            };
+
+            /// <summary>
             /// The configuration services of the viewers; the viewers take the first one.
             /// </summary>
             public static List<StiViewerConfigService> ViewerConfig { get; } = new List<StiViewerConfigService>

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Base of the areas of a chart, where its series are drawn; its core lays it out.
     /// </summary>
-    public abstract class StiArea : IStiArea
+    public abstract class StiArea : Stimulsoft.Base.Services.StiService, IStiArea
     {
         #region ICloneable
         public virtual object Clone()

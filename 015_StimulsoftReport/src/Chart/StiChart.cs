@@ -265,6 +265,20 @@ namespace Stimulsoft.Report.Chart
         }
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// Draws the chart with its brush into the rectangle (the designer's thumbnails), inside its spacing with
+        /// useMargins, with its border when asked.
+        /// </summary>
+        public void DrawChart(Graphics g, Rectangle rect, bool border, bool useMargins)
+        {
+            var painter = StiPainter.GetPainter(GetType(), StiGuiMode.Gdi) as StiChartGdiPainter ?? new StiChartGdiPainter();
+            StiDrawing.FillRectangle(g, Brush, rect);
+            painter.DrawChart(this, g, rect, useMargins);
+            if (border) painter.PaintBorder(this, g, rect, 1f, true, true);
+        }
+        #endregion
+
         #region IStiExportImageExtended
         public virtual Image GetImage(ref float zoom)
         {

@@ -6,7 +6,7 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Base of the chart styles (StiStyle01…): a style is its core, which holds its colors.
     /// </summary>
-    public abstract class StiChartStyle : IStiChartStyle
+    public abstract class StiChartStyle : Stimulsoft.Base.Services.StiService, IStiChartStyle
     {
         #region ICloneable
         public object Clone()

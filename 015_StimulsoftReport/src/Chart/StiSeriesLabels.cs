@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Base of the labels drawn at the values of the series; each kind places them its own way.
     /// </summary>
-    public abstract class StiSeriesLabels : IStiSeriesLabels
+    public abstract class StiSeriesLabels : Stimulsoft.Base.Services.StiService, IStiSeriesLabels
     {
         #region ICloneable
         public virtual object Clone()

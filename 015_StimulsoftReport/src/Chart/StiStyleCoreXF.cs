@@ -50,6 +50,11 @@ namespace Stimulsoft.Report.Chart
         public virtual Color TitleColor => Color.FromArgb(60, 60, 60);
 
         public virtual string LocalizedName => GetType().Name.Replace("StiStyleCoreXF", "Style");
+
+        /// <summary>
+        /// The identifier of the style: its number (StiStyleCoreXF01 is StiStyle01).
+        /// </summary>
+        public virtual StiChartStyleId StyleId => (StiChartStyleId)System.Enum.Parse(typeof(StiChartStyleId), GetType().Name.Replace("StiStyleCoreXF", "StiStyle"));
         #endregion
 
         #region Methods

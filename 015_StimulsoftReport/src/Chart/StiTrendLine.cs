@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Base of the trend lines of a series: the line's look and its optional title.
     /// </summary>
-    public abstract class StiTrendLine : IStiTrendLine
+    public abstract class StiTrendLine : Stimulsoft.Base.Services.StiService, IStiTrendLine
     {
         #region enum StiTextPosition
         /// <summary>

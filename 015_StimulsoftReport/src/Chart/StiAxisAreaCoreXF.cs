@@ -234,8 +234,13 @@ namespace Stimulsoft.Report.Chart
             var areaGeom = new StiAxisAreaGeom(AxisArea, PlotRect, this, valueLabels.Select(l => l.Key).ToList());
             areaGeom.CreateChildGeoms();
 
+            RenderStripsAndLines(areaGeom, true);
             foreach (var group in GetSeriesGroups(GetSeries()))
                 group[0].Core.RenderSeries(context, PlotRect, areaGeom, group);
+            RenderStripsAndLines(areaGeom, false);
+
+            foreach (StiSeries series in GetSeries())
+                RenderTrendLines(areaGeom, series);
 
             if (leftAxis.Visible)
                 areaGeom.ChildGeoms.Add(new StiAxisGeom(leftAxis, this, true, rect,
@@ -250,6 +255,99 @@ namespace Stimulsoft.Report.Chart
             }
 
             return areaGeom;
+        }
+
+        /// <summary>
+        /// Adds the strips and constant lines of the chart drawn behind the series (or over them): horizontal ones at
+        /// values of the value axis, vertical ones at arguments (their names, or numbers for scatter series).
+        /// </summary>
+        private void RenderStripsAndLines(StiAxisAreaGeom geom, bool behind)
+        {
+            var chart = Area.Chart as StiChart;
+            if (chart == null) return;
+
+            foreach (StiStrips strip in chart.Strips)
+            {
+                if (!strip.Visible || strip.ShowBehind != behind) continue;
+                var atArgument = strip.Orientation == StiStrips.StiOrientation.Vertical;
+                var from = GetAxisCoord(strip.MinValue, atArgument);
+                var to = GetAxisCoord(strip.MaxValue, atArgument);
+                if (from == null || to == null) continue;
+
+                var rect = atArgument != IsHorizontal
+                    ? RectangleF.FromLTRB(Math.Min(from.Value, to.Value), PlotRect.Top, Math.Max(from.Value, to.Value), PlotRect.Bottom)
+                    : RectangleF.FromLTRB(PlotRect.Left, Math.Min(from.Value, to.Value), PlotRect.Right, Math.Max(from.Value, to.Value));
+                geom.ChildGeoms.Add(new StiStripsGeom(strip, RectangleF.Intersect(rect, PlotRect)));
+            }
+
+            foreach (StiConstantLines line in chart.ConstantLines)
+            {
+                if (!line.Visible || line.ShowBehind != behind) continue;
+                var atArgument = line.Orientation == StiConstantLines.StiOrientation.Vertical;
+                var coord = GetAxisCoord(line.AxisValue, atArgument);
+                if (coord == null) continue;
+
+                var points = atArgument != IsHorizontal
+                    ? new[] { new PointF(coord.Value, PlotRect.Top), new PointF(coord.Value, PlotRect.Bottom) }
+                    : new[] { new PointF(PlotRect.Left, coord.Value), new PointF(PlotRect.Right, coord.Value) };
+                geom.ChildGeoms.Add(new StiConstantLinesGeom(line, points, PlotRect));
+            }
+        }
+
+        /// <summary>
+        /// The place of a value typed for a strip or a constant line: at an argument (its name, or its number for
+        /// scatter series), else along the value axis.
+        /// </summary>
+        private float? GetAxisCoord(string text, bool atArgument)
+        {
+            if (atArgument && !NumericArguments)
+            {
+                var index = Arguments.IndexOf(text);
+                return index < 0 ? (float?)null : GetArgumentCoord(index);
+            }
+            var value = StiSeries.ToValue(text);
+            if (value == null) return null;
+            return atArgument ? GetNumericArgumentCoord(value.Value) : GetValueCoord(value.Value);
+        }
+
+        /// <summary>
+        /// Adds the trend lines of the series: each fitted to its values against their arguments (their numbers for
+        /// scatter series, else their places 0, 1, 2…) and drawn across the plot.
+        /// </summary>
+        private void RenderTrendLines(StiAxisAreaGeom geom, StiSeries series)
+        {
+            if (series.TrendLines.Count == 0 || IsHorizontal) return;
+
+            var x = new List<double>();
+            var y = new List<double>();
+            for (var index = 0; index < series.Values.Length; index++)
+            {
+                var argument = NumericArguments ? StiSeries.ToValue(index < series.Arguments.Length ? series.Arguments[index] : index + 1) : GetArgumentIndex(series, index);
+                if (series.Values[index] == null || argument == null) continue;
+                x.Add(argument.Value);
+                y.Add(series.Values[index].Value);
+            }
+            if (x.Count < 2) return;
+
+            foreach (StiTrendLine trendLine in series.TrendLines)
+            {
+                var fit = trendLine.Fit(x.ToArray(), y.ToArray());
+                if (fit == null) continue;
+
+                var points = new List<PointF>();
+                var from = NumericArguments ? ArgumentInfo.Minimum : -0.5;
+                var to = NumericArguments ? ArgumentInfo.Maximum : Arguments.Count - 0.5;
+                for (var step = 0; step <= 50; step++)
+                {
+                    var argument = from + (to - from) * step / 50;
+                    var value = fit(argument);
+                    if (double.IsNaN(value) || double.IsInfinity(value)) continue;
+                    value = Math.Max(ValueInfo.Minimum, Math.Min(ValueInfo.Maximum, value));
+                    var coordX = NumericArguments ? GetNumericArgumentCoord(argument) : PlotRect.Left + (float)((argument + 0.5) * ArgumentSize);
+                    points.Add(new PointF(coordX, GetValueCoord(value)));
+                }
+                if (points.Count > 1) geom.ChildGeoms.Add(new StiTrendLineGeom(trendLine, points, PlotRect));
+            }
         }
 
         private List<KeyValuePair<double, string>> GetValueLabels(StiAxis axis)

@@ -15,6 +15,9 @@ namespace Stimulsoft.Controls
         InputBackground = 7,
         ItemBackground = 8,
         Default = 9,
-        ForeColor = 10
+        ForeColor = 10,
+        Color = 11,
+        Empty = Transparent,
+        None = Transparent
     }
 }

@@ -20,6 +20,7 @@ namespace Stimulsoft.Controls
                     return StiUX.BackgroundDark;
 
                 case StiFill.ButtonBackground:
+                case StiFill.Color:
                     return StiUX.GetButtonBackground(controlTheme);
 
                 case StiFill.ButtonForeground:

@@ -30,6 +30,11 @@ namespace Stimulsoft.Report
             public static bool DisableShortcutInViewer { get; set; }
 
             /// <summary>
+            /// Gets or sets the width of the drop-down lists of the parameters panel; null keeps the width of the input.
+            /// </summary>
+            public static int? RequestFromUserDropDownWidth { get; set; }
+
+            /// <summary>
             /// Gets or sets whether the viewer is laid out from right to left.
             /// </summary>
             public static bool IsRightToLeft { get; set; }
@@ -109,6 +114,27 @@ namespace Stimulsoft.Report
                 {
                     LoadViewerControl?.Invoke(sender, EventArgs.Empty);
                 }
+
+                /// <summary>
+                /// Occurs when the parameters panel creates the input of a variable; a handler may change its width.
+                /// </summary>
+                public static event EventHandler<Events.StiNewRequestFromUserDialogCreatingEventArgs> NewRequestFromUserDialogCreating;
+
+                public static void InvokeNewRequestFromUserDialogCreating(Events.StiNewRequestFromUserDialogCreatingEventArgs e)
+                {
+                    NewRequestFromUserDialogCreating?.Invoke(null, e);
+                }
+            }
+
+            /// <summary>
+            /// The options of the inputs of the parameters panel.
+            /// </summary>
+            public static partial class Interaction
+            {
+                /// <summary>
+                /// Gets or sets whether a drop-down list is as wide as its longest item.
+                /// </summary>
+                public static bool ComboBoxDropDownAutoWidth { get; set; } = true;
             }
         }
     }

@@ -415,6 +415,12 @@ namespace Stimulsoft.Report.Dictionary
         public bool RequestFromUser { get; set; }
 
         /// <summary>
+        /// Gets or sets which item of its list the input of the variable selects first.
+        /// </summary>
+        [DefaultValue(StiSelectionMode.FromVariable)]
+        public StiSelectionMode Selection { get; set; } = StiSelectionMode.FromVariable;
+
+        /// <summary>
         /// Gets or sets a value indicating whether the variable can be used as a parameter of SQL queries.
         /// </summary>
         [StiSerializable]

@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Win.Controls
     /// Represents the styled button control.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiButtonX : ButtonX, IStiVisualThemeControl, IStiSurfaceBackground2, IStiControlTheme
+    public class StiButtonX : ButtonX, IStiVisualThemeControl, IStiSurfaceBackground, IStiControlTheme
     {
         #region ControlTheme
 
@@ -550,7 +550,7 @@ namespace Stimulsoft.Report.Win.Controls
 
             // In the designer, a tool button without a border gets a dashed outline so it can
             // still be seen and selected. The normal border is skipped.
-            if (DesignMode && this is StiToolButtonX && DrawBorder == false)
+            if (DesignMode && this.GetType().Name == "StiToolButtonX" && DrawBorder == false)
             {
                 using (Pen pen = new Pen(StiUX.GetSeparator(ControlTheme)))
                 {

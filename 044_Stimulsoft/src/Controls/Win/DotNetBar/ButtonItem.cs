@@ -50,6 +50,28 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public event EventHandler PopupClose;
 		#endregion
 
+		#region Properties.Static
+		/// <summary>
+		/// Gets or sets the background of the popup menus; empty takes the system color.
+		/// </summary>
+		public static Color CustomBackground { get; set; } = Color.Empty;
+
+		/// <summary>
+		/// Gets or sets the background of the items of the popup menus; empty takes the system color.
+		/// </summary>
+		public static Color CustomItemBackground { get; set; } = Color.Empty;
+
+		/// <summary>
+		/// Gets or sets the border of the popup menus; empty takes the system color.
+		/// </summary>
+		public static Color CustomItemBorder { get; set; } = Color.Empty;
+
+		/// <summary>
+		/// Gets or sets the color of the separators of the popup menus; empty takes the system color.
+		/// </summary>
+		public static Color CustomItemSeparator { get; set; } = Color.Empty;
+		#endregion
+
 		#region Properties
 		/// <summary>
 		/// Gets or sets whether the button is checked (pressed).

@@ -89,6 +89,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		}
 
 		/// <summary>
+		/// Gets or sets how the text of the button is aligned.
+		/// </summary>
+		[DefaultValue(eButtonTextAlignment.Center)]
+		public eButtonTextAlignment TextAlignment { get; set; } = eButtonTextAlignment.Center;
+
+		/// <summary>
 		/// Gets or sets the color scheme of the button.
 		/// </summary>
 		[DefaultValue(eButtonColor.Flat)]

@@ -115,9 +115,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected override void PaintBackground(Graphics g)
 		{
-			g.Clear(BackColor);
-			g.FillRectangle(SystemBrushes.Control, 0, 0, 26, Height);
-			g.DrawRectangle(SystemPens.ControlDark, 0, 0, Width-1, Height-1);
+			g.Clear(ButtonItem.CustomItemBackground.IsEmpty ? BackColor : ButtonItem.CustomItemBackground);
+			using(var brush=new SolidBrush(ButtonItem.CustomBackground.IsEmpty ? SystemColors.Control : ButtonItem.CustomBackground))
+				g.FillRectangle(brush, 0, 0, 26, Height);
+			using(var pen=new Pen(ButtonItem.CustomItemBorder.IsEmpty ? SystemColors.ControlDark : ButtonItem.CustomItemBorder))
+				g.DrawRectangle(pen, 0, 0, Width-1, Height-1);
 		}
 		#endregion
 	}

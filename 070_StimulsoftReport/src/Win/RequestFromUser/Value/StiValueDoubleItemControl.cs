@@ -254,7 +254,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 					}
 				}
 
-				StiRequestFromUserHelper.CheckDropDownWidth(this.comboBox, dialogInfoItems);
+				Stimulsoft.Report.Win.Parameters.StiParameterHelper.CheckDropDownWidth(this.comboBox, dialogInfoItems);
 
 				this.comboBox.DrawMode = DrawMode.OwnerDrawFixed;
 				this.comboBox.DrawItem += this.comboBox_DrawItem;

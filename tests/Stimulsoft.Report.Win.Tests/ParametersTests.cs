@@ -1,0 +1,56 @@
+using System.Linq;
+using System.Windows.Forms;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Viewer;
+using Stimulsoft.Report.Win.Parameters;
+using Xunit;
+
+namespace Stimulsoft.Report.Win.Tests
+{
+    public class ParametersTests
+    {
+        [Fact]
+        public void RequestFromUserRangeIsShownAndSubmitRendersWithTheEnteredValue()
+        {
+            var report = new StiReport();
+            var years = new StiVariable("", "Years", "Years", "", typeof(LongRange), "", false, StiVariableInitBy.Value, true);
+            years.ValueObject = new LongRange(2000, 2010);
+            report.Dictionary.Variables.Add(years);
+            report.Dictionary.Variables.Add(new StiVariable("", "Rate", "Rate", "", typeof(double), "1.5", false, StiVariableInitBy.Value, true));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "From {Years.From} to {Years.To} at {Rate}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("From 2000 to 2010 at 1.5", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                Assert.True(ViewerTests.Field<ButtonItem>(viewer, "tbParameters").Checked);
+                Assert.True(ViewerTests.Field<Panel>(viewer, "panelDialogs").Visible);
+
+                var inputs = viewer.Parameters.Controls.ToList();
+                Assert.Equal(2, inputs.Count);
+                var from = inputs[0].Controls.Find("textBoxFrom", true).Single();
+                var to = inputs[0].Controls.Find("textBoxTo", true).Single();
+                var rate = ModalHelper.Find<TextBox>(inputs[1]);
+                Assert.Equal("1.5", rate.Text);
+                rate.Text = "2.5";
+                Assert.Equal("2000", from.Text);
+                from.Text = "1990";
+                to.Text = "1995";
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("From 1990 to 1995 at 2.5", RenderedText(viewer.Report));
+                Assert.Same(inputs[0], viewer.Parameters.Controls.First());
+            }
+        }
+
+        private static string RenderedText(StiReport report)
+        {
+            return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;
+        }
+    }
+}

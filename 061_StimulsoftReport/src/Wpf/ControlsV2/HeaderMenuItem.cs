@@ -1,5 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
@@ -15,4 +13,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,5 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -36,4 +34,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

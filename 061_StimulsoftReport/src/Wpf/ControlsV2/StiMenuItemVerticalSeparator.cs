@@ -1,5 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -20,4 +18,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,5 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -93,4 +91,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

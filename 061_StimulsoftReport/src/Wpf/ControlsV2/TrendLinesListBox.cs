@@ -1,6 +1,4 @@
-#if NETCORE
 using Stimulsoft.Report;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -36,4 +34,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

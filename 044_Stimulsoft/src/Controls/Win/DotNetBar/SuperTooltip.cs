@@ -50,13 +50,26 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public void ShowTooltip(object component, Point screenPosition)
 		{
 			var info=GetSuperTooltip(component);
-			if(info==null) return;
+			if(info!=null) Show(component, info, screenPosition);
+		}
+
+		/// <summary>
+		/// Shows the super tooltip info for the component (a control or an item) at the mouse.
+		/// </summary>
+		public void ShowTooltip(object component, SuperTooltipInfo info)
+		{
+			if(info!=null) Show(component, info, Control.MousePosition);
+		}
+
+		private void Show(object component, SuperTooltipInfo info, Point screenPosition)
+		{
 			var control=component as Control ?? (component as BaseItem)?.ContainerControl;
 			if(control==null) return;
 
 			HideTooltip();
+			CurrentSuperTooltipHyperlink=info.Hyperlink;
 			if(m_ToolTip==null) m_ToolTip=new ToolTip();
-			m_ToolTip.ToolTipTitle=info.HeaderText ?? "";
+			m_ToolTip.ToolTipTitle=info.HeaderVisible ? info.HeaderText ?? "" : "";
 			m_Shown=control;
 			var text=string.IsNullOrEmpty(info.FooterText) ? info.BodyText : info.BodyText+Environment.NewLine+info.FooterText;
 			m_ToolTip.Show(string.IsNullOrEmpty(text) ? " " : text, control, control.PointToClient(screenPosition));
@@ -71,25 +84,34 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			m_Shown=null;
 		}
 
-		public Size MeasureHeaderText(SuperTooltipInfo info, Graphics g)
+		/// <summary>
+		/// Measures the header text of a tooltip.
+		/// </summary>
+		public SizeF MeasureHeaderText(Graphics g, string text)
 		{
-			return MeasureText(info?.HeaderText, g);
+			return MeasureText(g, text, int.MaxValue);
 		}
 
-		public Size MeasureBodyText(SuperTooltipInfo info, Graphics g)
+		/// <summary>
+		/// Measures the body text of a tooltip broken into lines of the width.
+		/// </summary>
+		public SizeF MeasureBodyText(Graphics g, string text, int width)
 		{
-			return MeasureText(info?.BodyText, g);
+			return MeasureText(g, text, width);
 		}
 
-		public Size MeasureFooterText(SuperTooltipInfo info, Graphics g)
+		/// <summary>
+		/// Measures the footer text of a tooltip.
+		/// </summary>
+		public SizeF MeasureFooterText(Graphics g, string text)
 		{
-			return MeasureText(info?.FooterText, g);
+			return MeasureText(g, text, int.MaxValue);
 		}
 
-		private static Size MeasureText(string text, Graphics g)
+		private static SizeF MeasureText(Graphics g, string text, int width)
 		{
-			if(string.IsNullOrEmpty(text)) return Size.Empty;
-			return g!=null ? TextRenderer.MeasureText(g, text, SystemFonts.DefaultFont) : TextRenderer.MeasureText(text, SystemFonts.DefaultFont);
+			if(string.IsNullOrEmpty(text)) return SizeF.Empty;
+			return g!=null ? g.MeasureString(text, SystemFonts.DefaultFont, width) : TextRenderer.MeasureText(text, SystemFonts.DefaultFont);
 		}
 
 		protected override void Dispose(bool disposing)

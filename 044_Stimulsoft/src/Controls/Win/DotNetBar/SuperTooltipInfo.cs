@@ -32,5 +32,20 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public Image FooterImage { get; set; }
 
 		public eTooltipColor Color { get; set; } = eTooltipColor.System;
+
+		/// <summary>
+		/// Gets or sets whether the header is shown.
+		/// </summary>
+		public bool HeaderVisible { get; set; } = true;
+
+		/// <summary>
+		/// Gets or sets the help link of the tooltip.
+		/// </summary>
+		public string Hyperlink { get; set; }
+
+		/// <summary>
+		/// Gets or sets the size of the tooltip; empty takes the size of its texts.
+		/// </summary>
+		public Size CustomSize { get; set; } = Size.Empty;
 	}
 }

@@ -41,6 +41,14 @@ namespace Stimulsoft.Report
             {
                 new StiViewerConfigService()
             };
+
+            /// <summary>
+            /// The configuration services of the dot-matrix viewers; the viewers take the first one.
+            /// </summary>
+            public static List<StiDotMatrixViewerConfigService> DotMatrixViewerConfig { get; } = new List<StiDotMatrixViewerConfigService>
+            {
+                new StiDotMatrixViewerConfigService()
+            };
         }
     }
 }

@@ -28,6 +28,7 @@ namespace Stimulsoft.Report
         /// The export menus offer only the formats of the report's export settings.
         /// </summary>
         OnlyExportSettings = 32768,
-        HorScrollBar = 65536
+        HorScrollBar = 65536,
+        Close = 131072
     }
 }

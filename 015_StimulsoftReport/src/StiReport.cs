@@ -336,6 +336,14 @@ namespace Stimulsoft.Report
         public int PreviewSettings { get; set; } = 0x0FFFFFFF;
 
         /// <summary>
+        /// Gets or sets whether the viewer offers the standard view, the dot-matrix view or both.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiPreviewMode.Standard)]
+        [Category("Preview")]
+        public StiPreviewMode PreviewMode { get; set; } = StiPreviewMode.Standard;
+
+        /// <summary>
         /// Gets or sets the export settings that the report names: the viewers offer only their
         /// exports when PreviewSettings asks them to.
         /// </summary>

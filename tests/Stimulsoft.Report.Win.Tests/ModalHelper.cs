@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
+// The windows of the tests share the one message loop of the test thread: the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Stimulsoft.Report.Win.Tests
 {
     /// <summary>

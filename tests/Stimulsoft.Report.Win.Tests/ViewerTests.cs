@@ -269,5 +269,28 @@ namespace Stimulsoft.Report.Win.Tests
                 Assert.Equal(DialogResult.Cancel, report.PrinterSettings.PrintDialogResult);
             }
         }
+
+        [Fact]
+        public void DotMatrixButtonShowsTheReportAsText()
+        {
+            var report = TwoPageReport();
+            report.PreviewMode = StiPreviewMode.StandardAndDotMatrix;
+            using (var form = ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var button = Field<ButtonItem>(viewer, "tbDotMatrix");
+                Assert.True(button.Visible);
+
+                string text = null;
+                ModalHelper.Run(() => button.RaiseClick(), modal =>
+                {
+                    text = (modal as StiDotMatrixViewerForm)?.ViewerControl.DotMatrixText;
+                    modal.Close();
+                });
+
+                Assert.Contains("First page", text);
+                Assert.Contains("Second page", text);
+            }
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Viewer
             tbZoomPageWidth.Visible = showZoomPageWidth;
             siZoom.Visible = lbZoom.Visible = showSliderZoom;
             icPageViewMode.Visible = showPageViewMode;
-            tbDotMatrix.Visible = false;
+            tbDotMatrix.Visible = showDotMatrixModeButton && CurrentReport != null && CurrentReport.PreviewMode != StiPreviewMode.Standard;
             tbPageNew.Visible = false;
             tbPageDelete.Visible = false;
             tbPageDesign.Visible = false;

@@ -774,6 +774,44 @@ namespace Stimulsoft.Report.Win.Images
                     "Viewer.ZoomTwoPages", size, allowCache: allowCache, iconSet: iconSet);
             }
         }
+
+        /// <summary>
+        /// The images of the buttons of the dot-matrix viewer.
+        /// </summary>
+        public static class Actions
+        {
+            public static global::System.Drawing.Image ReportOpen(
+                StiImageSize size = StiImageSize.Default, bool allowCache = true,
+                StiViewerUIIconSet? iconSet = null)
+            {
+                return GetImage(
+                    "Actions.ReportOpen", size, allowCache: allowCache, iconSet: iconSet);
+            }
+
+            public static global::System.Drawing.Image ReportPrint(
+                StiImageSize size = StiImageSize.Default, bool allowCache = true,
+                StiViewerUIIconSet? iconSet = null)
+            {
+                return GetImage(
+                    "Actions.ReportPrint", size, allowCache: allowCache, iconSet: iconSet);
+            }
+
+            public static global::System.Drawing.Image ReportSave(
+                StiImageSize size = StiImageSize.Default, bool allowCache = true,
+                StiViewerUIIconSet? iconSet = null)
+            {
+                return GetImage(
+                    "Actions.ReportSave", size, allowCache: allowCache, iconSet: iconSet);
+            }
+
+            public static global::System.Drawing.Image Close(
+                StiImageSize size = StiImageSize.Default, bool allowCache = true,
+                StiViewerUIIconSet? iconSet = null)
+            {
+                return GetImage(
+                    "Actions.Close", size, allowCache: allowCache, iconSet: iconSet);
+            }
+        }
         #endregion
         #endregion
     }

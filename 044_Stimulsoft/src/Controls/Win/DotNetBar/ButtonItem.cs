@@ -174,6 +174,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		}
 
 		/// <summary>
+		/// Gets or sets which image list of the container the image is taken from.
+		/// </summary>
+		[DefaultValue(eButtonImageListSelection.NotSet)]
+		public eButtonImageListSelection ImageListSizeSelection { get; set; } = eButtonImageListSelection.NotSet;
+
+		/// <summary>
+		/// Gets or sets the width of the part that opens the sub items.
+		/// </summary>
+		[DefaultValue(12)]
+		public int SubItemsExpandWidth { get; set; } = 12;
+
+		/// <summary>
 		/// Gets or sets what the button shows.
 		/// </summary>
 		[DefaultValue(eButtonStyle.Default)]
@@ -370,10 +382,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			var text=ButtonStyle==eButtonStyle.Default && Image!=null && IsOnBar ? "" : Text;
 			var textSize=string.IsNullOrEmpty(text) ? Size.Empty : TextRenderer.MeasureText(text, GetFont());
 			var imageSize=Image!=null || !string.IsNullOrEmpty(Symbol) || IsOnMenu ? ImageSize : Size.Empty;
-			var width=imageSize.Width+textSize.Width+(imageSize.IsEmpty || textSize.IsEmpty ? 0 : 4)+8;
+			var top=ImagePosition==eImagePosition.Top && !IsOnMenu;
+			var width=top ? Math.Max(imageSize.Width, textSize.Width)+8 : imageSize.Width+textSize.Width+(imageSize.IsEmpty || textSize.IsEmpty ? 0 : 4)+8;
 			if(IsOnMenu) width+=24;
 			if(HasExpandPart) width+=SystemInformation.VerticalScrollBarWidth;
-			var height=Math.Max(Math.Max(imageSize.Height, textSize.Height)+8, 22);
+			var height=top ? imageSize.Height+textSize.Height+10 : Math.Max(Math.Max(imageSize.Height, textSize.Height)+8, 22);
 			Bounds=new Rectangle(Bounds.Location, new Size(width, height));
 		}
 
@@ -388,8 +401,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				g.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width-1, bounds.Height-1);
 			}
 
-			var x=bounds.X+4;
 			var image=Image;
+			if(ImagePosition==eImagePosition.Top && !IsOnMenu)
+			{
+				var imageTop=new Rectangle(bounds.X+(bounds.Width-ImageSize.Width)/2, bounds.Y+4, ImageSize.Width, ImageSize.Height);
+				if(image!=null) g.DrawImage(image, imageTop);
+				TextRenderer.DrawText(g, Text, GetFont(e, false), new Rectangle(bounds.X, imageTop.Bottom+2, bounds.Width, bounds.Bottom-imageTop.Bottom-2),
+					Enabled ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.Top);
+				return;
+			}
+
+			var x=bounds.X+4;
 			if(image!=null)
 			{
 				var rect=new Rectangle(x, bounds.Y+(bounds.Height-ImageSize.Height)/2, ImageSize.Width, ImageSize.Height);

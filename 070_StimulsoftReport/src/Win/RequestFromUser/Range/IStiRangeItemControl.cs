@@ -4,7 +4,7 @@ using System;
 
 #endregion
 
-namespace Stimulsoft.Report.Win.RequestFromUser.Range
+namespace Stimulsoft.Report.Win.Parameters.Range
 {
     /// <summary>
     /// Contract for one end of a range input.

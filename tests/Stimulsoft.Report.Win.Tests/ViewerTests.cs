@@ -292,5 +292,25 @@ namespace Stimulsoft.Report.Win.Tests
                 Assert.Contains("Second page", text);
             }
         }
+
+        [Fact]
+        public void SaveMenuListsTheExportServicesAndExportsWithThem()
+        {
+            using (var form = ShowForm(TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                var save = Field<ButtonItem>(viewer, "tbSave");
+                typeof(StiViewerControl).GetMethod("ButtonSave_PopupOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(viewer, new object[] { save, new PopupOpenEventArgs() });
+
+                var item = save.SubItems.Cast<BaseItem>().Single(i => i.Tag is Stimulsoft.Report.Export.StiTxtExportService);
+                var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "viewer-test.txt");
+                viewer.ExportDocument((Stimulsoft.Report.Export.StiExportService)item.Tag, path);
+
+                var text = System.IO.File.ReadAllText(path);
+                Assert.Contains("First page", text);
+                Assert.Contains("Second page", text);
+            }
+        }
     }
 }

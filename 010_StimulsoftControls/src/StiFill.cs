@@ -18,6 +18,7 @@ namespace Stimulsoft.Controls
         ForeColor = 10,
         Color = 11,
         Empty = Transparent,
-        None = Transparent
+        None = Transparent,
+        Back = Background
     }
 }

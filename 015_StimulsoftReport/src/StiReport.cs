@@ -338,6 +338,12 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Gets or sets whether the viewer offers the standard view, the dot-matrix view or both.
         /// </summary>
+        /// <summary>
+        /// Gets the options of the toolbar of the viewer for this report.
+        /// </summary>
+        [Category("Preview")]
+        public StiPreviewToolBarOptions PreviewToolBarOptions { get; } = new StiPreviewToolBarOptions();
+
         [StiSerializable]
         [DefaultValue(StiPreviewMode.Standard)]
         [Category("Preview")]

@@ -48,6 +48,36 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void RequestFromUserListShowsItsItemsAndSubmitRendersWithTheCheckedOnes()
+        {
+            var report = new StiReport();
+            var names = new StiVariable("", "Names", "Names", "", typeof(StringList), "", false, StiVariableInitBy.Value, true);
+            names.DialogInfo.AllowUserValues = false;
+            names.DialogInfo.Keys = new[] { "A", "B", "C" };
+            names.DialogInfo.Values = new[] { "Item A", "Item B", "Item C" };
+            names.DialogInfo.CheckedStates = new[] { true, true, false };
+            names.ValueObject = new StringList { "A", "B" };
+            report.Dictionary.Variables.Add(names);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Names.Count}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("2", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var boxes = ViewerTests.Field<Control>(input, "listAllowUserValues").Controls.OfType<Stimulsoft.Controls.StiCheckBox>().ToList();
+                Assert.Equal(3, boxes.Count);
+                Assert.Equal(new[] { true, true, false }, boxes.Select(b => b.Checked));
+
+                boxes[0].Checked = false;
+                viewer.Parameters.Submit();
+
+                Assert.Equal("1", RenderedText(viewer.Report));
+            }
+        }
+
         private static string RenderedText(StiReport report)
         {
             return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;

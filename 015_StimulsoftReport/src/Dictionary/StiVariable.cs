@@ -421,6 +421,12 @@ namespace Stimulsoft.Report.Dictionary
         public StiSelectionMode Selection { get; set; } = StiSelectionMode.FromVariable;
 
         /// <summary>
+        /// Gets or sets whether the input of the variable stands on the parameters panel of the viewer.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool ShowOnParametersPanel { get; set; } = true;
+
+        /// <summary>
         /// Gets or sets a value indicating whether the variable can be used as a parameter of SQL queries.
         /// </summary>
         [StiSerializable]

@@ -9,7 +9,9 @@ using Stimulsoft.Base.Viewer;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Win.Parameters;
+using Stimulsoft.Report.Win.Parameters.List;
 using Stimulsoft.Report.Win.Parameters.Range;
+using Stimulsoft.Report.Win.Parameters.Value;
 using Stimulsoft.Report.Win.RequestFromUser.Value;
 
 namespace Stimulsoft.Report.Viewer
@@ -57,14 +59,26 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Returns whether Win/Parameters has an input for the type: the ranges and the numbers and
-        /// characters have; the other value inputs and the list input are not built yet.
+        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists and the
+        /// numbers and characters have; the other value inputs are not built yet.
         /// </summary>
         private static bool HasInput(Type type)
         {
             return type == typeof(LongRange) || type == typeof(IntRange) || type == typeof(ShortRange) || type == typeof(ByteRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
-                IsNumber(type) || type == typeof(char) || type == typeof(char?);
+                IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
+        }
+
+        /// <summary>
+        /// Returns the list type of the list input for the type of a list variable (StringList is a
+        /// StringList), or null.
+        /// </summary>
+        private static StiListType? GetListType(Type type)
+        {
+            if (type == null || !typeof(IStiList).IsAssignableFrom(type)) return null;
+
+            StiListType listType;
+            return Enum.TryParse(type.Name, out listType) ? listType : (StiListType?)null;
         }
 
         private static bool IsNumber(Type type)
@@ -95,6 +109,10 @@ namespace Stimulsoft.Report.Viewer
         private static Control CreateControl(StiVariable variable, StiReport report)
         {
             var type = variable.Type;
+            var listType = GetListType(type);
+            if (listType != null)
+                return new StiListButtonXControl(listType.Value, variable, report);
+
             if (IsNumber(type))
                 return new StiValueDoubleItemControl(variable, report, report.Variables);
 

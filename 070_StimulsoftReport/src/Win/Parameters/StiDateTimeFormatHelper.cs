@@ -9,8 +9,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Web;
-using Stimulsoft.Report.Web.FormatedValueModels;
 using System.Globalization;
 using System.Windows.Forms;
 #endregion

@@ -13,8 +13,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Web;
-using Stimulsoft.Report.Web.FormatedValueModels;
 using Stimulsoft.Report.Win.Parameters;
 using System.Collections.Generic;
 using System.Data;

@@ -132,6 +132,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public virtual eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
 
 		/// <summary>
+		/// Gets or sets whether the item paints itself with the colors of the theme of its container.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ThemeAware { get; set; }
+
+		/// <summary>
+		/// Gets or sets whether changes of the item are made to the items of the same name on other bars.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool GlobalItem { get; set; } = true;
+
+		/// <summary>
 		/// Gets or sets user data of the item.
 		/// </summary>
 		[DefaultValue(null)]

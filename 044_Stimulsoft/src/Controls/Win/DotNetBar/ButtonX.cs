@@ -24,6 +24,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
 			m_Items.AutoExpandOnClick=true;
 			m_Items.ContainerControl=this;
+			m_Items.PopupClose+=(sender, e) => PopupClose?.Invoke(this, EventArgs.Empty);
 		}
 		#endregion
 
@@ -32,6 +33,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Occurs after Checked has changed.
 		/// </summary>
 		public event EventHandler CheckedChanged;
+
+		/// <summary>
+		/// Occurs after the popup menu of the button has closed.
+		/// </summary>
+		public event EventHandler PopupClose;
 		#endregion
 
 		#region Properties
@@ -87,6 +93,28 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				Invalidate();
 			}
 		}
+
+		/// <summary>
+		/// Gets or sets whether a click opens the popup menu of the sub items.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool AutoExpandOnClick
+		{
+			get {return m_Items.AutoExpandOnClick;}
+			set {m_Items.AutoExpandOnClick=value;}
+		}
+
+		/// <summary>
+		/// Gets or sets whether the popup menu stays open while the user works in a control on it.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool LockClosePopup { get; set; }
+
+		/// <summary>
+		/// Gets or sets whether the focus is drawn on the button.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool FocusCuesEnabled { get; set; } = true;
 
 		/// <summary>
 		/// Gets or sets how the text of the button is aligned.
@@ -161,7 +189,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			var visible=0;
 			foreach(BaseItem item in SubItems)
 				if(item.Visible) visible++;
-			if(visible>0)
+			if(visible>0 && AutoExpandOnClick)
 			{
 				m_Items.Popup(PointToScreen(new Point(0, Height)));
 			}

@@ -49,6 +49,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public bool AllowItemResize { get; set; } = true;
 
 		/// <summary>
+		/// Gets or sets whether a line is drawn between the item and the item before it on a menu.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool DrawDelimiter { get; set; } = true;
+
+		/// <summary>
 		/// Gets or sets when the item is shown on a menu.
 		/// </summary>
 		[DefaultValue(eMenuVisibility.VisibleAlways)]

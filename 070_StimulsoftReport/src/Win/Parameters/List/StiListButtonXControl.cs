@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.Common;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Dictionary;
 using System;
@@ -122,7 +121,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
 
             // The width is reset before the panel is rebuilt, so new checkboxes size from the base
             // width.
-            this.listAllowUserValues.Width = StiScale2.XXI(275);
+            this.listAllowUserValues.Width = StiScale.XXI(275);
             this.listAllowUserValues.SuspendLayout();
             this.listAllowUserValues.Controls.Clear();
 
@@ -249,7 +248,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             this.UpdateFlowLayoutPanelSize();
             // Restores the base width after clearing, because the panel grows and shrinks with its
             // content.
-            this.listAllowUserValues.Width = StiScale2.XXI(275);
+            this.listAllowUserValues.Width = StiScale.XXI(275);
             this.listAllowUserValues.ResumeLayout(true);
         }
 
@@ -509,8 +508,8 @@ namespace Stimulsoft.Report.Win.Parameters.List
             // Standard version
             var newItem = new StiCheckBox
             {
-                Width = listAllowUserValues.Width - StiScale2.XXI(42),
-                Height = StiScale2.YYI(20),
+                Width = listAllowUserValues.Width - StiScale.XXI(42),
+                Height = StiScale.YYI(20),
                 Checked = infoItem.Checked,
                 Margin = new Padding(2),
                 Tag = infoItem
@@ -632,13 +631,13 @@ namespace Stimulsoft.Report.Win.Parameters.List
             this.listAllowUserValues.BackColor = Color.Transparent;
             this.listAllowUserValues.Location = new Point(0, 0);
 
-            this.listAllowUserValues.MaximumSize = new Size(StiScale2.XXI(275), StiScale2.YYI(300));
+            this.listAllowUserValues.MaximumSize = new Size(StiScale.XXI(275), StiScale.YYI(300));
             this.listAllowUserValues.Name = "listAllowUserValues";
-            this.listAllowUserValues.Size = new Size(StiScale2.XXI(275), 0);
+            this.listAllowUserValues.Size = new Size(StiScale.XXI(275), 0);
             this.listAllowUserValues.TabIndex = 0;
             listAllowUserValues.FlowDirection = FlowDirection.TopDown;
             listAllowUserValues.WrapContents = false;
-            listAllowUserValues.Padding = new Padding(0, 0, StiScale2.XXI(20), 0);
+            listAllowUserValues.Padding = new Padding(0, 0, StiScale.XXI(20), 0);
             listAllowUserValues.AutoSize = true;
             this.listAllowUserValues.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             //
@@ -680,7 +679,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             {
                 Dock = DockStyle.Fill,
                 Hint = StiLocalization.Get("Editor", "TypeToSearch"),
-                Width = StiScale2.XXI(253)
+                Width = StiScale.XXI(253)
             };
             textBoxFind.KeyUp += TextBox_KeyUp;
             panelFind.Controls.Add(textBoxFind);
@@ -732,13 +731,13 @@ namespace Stimulsoft.Report.Win.Parameters.List
             this.listAllowUserValues.BackColor = Color.Transparent;
             this.listAllowUserValues.Location = new Point(0, 0);
 
-            this.listAllowUserValues.MaximumSize = new Size(StiScale2.XXI(275), StiScale2.YYI(300));
+            this.listAllowUserValues.MaximumSize = new Size(StiScale.XXI(275), StiScale.YYI(300));
             this.listAllowUserValues.Name = "listAllowUserValues";
-            this.listAllowUserValues.Size = new Size(StiScale2.XXI(275), 0);
+            this.listAllowUserValues.Size = new Size(StiScale.XXI(275), 0);
             this.listAllowUserValues.TabIndex = 0;
             listAllowUserValues.FlowDirection = FlowDirection.TopDown;
             listAllowUserValues.WrapContents = false;
-            listAllowUserValues.Padding = new Padding(0, 0, StiScale2.XXI(20), 0);
+            listAllowUserValues.Padding = new Padding(0, 0, StiScale.XXI(20), 0);
             listAllowUserValues.AutoSize = true;
             this.listAllowUserValues.AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }

@@ -6,7 +6,6 @@ using System.Linq;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base;
 using System;
-using Stimulsoft.Controls.Win.DotNetBar.VisualStudio;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Win.Images;
 

@@ -6,7 +6,6 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using System;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DotNetBar.VisualStudio;
 using Stimulsoft.Report.Win.Images;
 
 namespace Stimulsoft.Report.Win.Parameters.List
@@ -187,7 +186,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             // The format is applied after the value is set. Time lists always show the plain time
             // format and ignore the mask.
             if (this.buttonListInfo.Type == StiListType.DateList)
-                Stimulsoft.Report.Win.StiDateTimeFormatHelper.SetDateTimePickerFormat(this.dateTimePicker, variable.DialogInfo.DateTimeType, null, variable.DialogInfo.Mask);
+                Stimulsoft.Report.Win.Parameters.StiDateTimeFormatHelper.SetDateTimePickerFormat(this.dateTimePicker, variable.DialogInfo.DateTimeType, null, variable.DialogInfo.Mask);
             else
                 this.dateTimePicker.Format = DateTimePickerFormat.Time;
 

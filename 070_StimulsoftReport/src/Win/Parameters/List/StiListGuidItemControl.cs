@@ -7,7 +7,6 @@ using System;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DotNetBar.VisualStudio;
 using Stimulsoft.Report.Win.Images;
 
 namespace Stimulsoft.Report.Win.Parameters.List

@@ -9,8 +9,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.Controls;
-using Stimulsoft.Controls.Win.DotNetBar.Metro;
 using Stimulsoft.Report.Dictionary;
 
 #endregion

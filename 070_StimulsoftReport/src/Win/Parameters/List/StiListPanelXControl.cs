@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Win.DotNetBar.Metro;
 using Stimulsoft.Controls.Win.DotNetBar.ScrollBar;
 using Stimulsoft.Report.Dictionary;
 

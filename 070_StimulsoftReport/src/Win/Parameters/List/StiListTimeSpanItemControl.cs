@@ -8,8 +8,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.Controls;
-using Stimulsoft.Controls.Win.DotNetBar.Metro;
 using Stimulsoft.Report.Dictionary;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;

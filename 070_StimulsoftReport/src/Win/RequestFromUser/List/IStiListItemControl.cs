@@ -3,7 +3,7 @@
 
 #endregion
 
-namespace Stimulsoft.Report.Win.RequestFromUser.List
+namespace Stimulsoft.Report.Win.Parameters.List
 {
     /// <summary>
     /// Contract for one entry control in a list of values.
@@ -19,5 +19,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.List
         /// Moves input focus into the control.
         /// </summary>
         void SetFocus();
+
+        string GetValueStr();
     }
 }

@@ -6,7 +6,7 @@ using Stimulsoft.Report.Dictionary;
 
 #endregion
 
-namespace Stimulsoft.Report.Win.RequestFromUser.Value
+namespace Stimulsoft.Report.Win.Parameters.Value
 {
     /// <summary>
     /// Contract for a control asking for a single variable's value.

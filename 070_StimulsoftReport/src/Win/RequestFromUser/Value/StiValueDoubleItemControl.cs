@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
+using Stimulsoft.Report.Win.Parameters.Value;
 
 namespace Stimulsoft.Report.Win.RequestFromUser.Value
 {

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using Stimulsoft.Base.Drawing;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// The options of the toolbar of the viewer for a report: the icon set its buttons are drawn
+    /// with; null follows the theme of the program.
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class StiPreviewToolBarOptions
+    {
+        /// <summary>
+        /// Gets or sets the icon set of the buttons of the report viewer.
+        /// </summary>
+        [DefaultValue(null)]
+        public StiViewerUIIconSet? ReportIconSet { get; set; }
+    }
+}

@@ -65,6 +65,7 @@ namespace Stimulsoft.Report.Viewer
         private static bool HasInput(Type type)
         {
             return type == typeof(LongRange) || type == typeof(IntRange) || type == typeof(ShortRange) || type == typeof(ByteRange) ||
+                type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
                 IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
         }
@@ -118,6 +119,9 @@ namespace Stimulsoft.Report.Viewer
 
             if (type == typeof(char) || type == typeof(char?))
                 return new StiValueCharItemControl(variable, report, report.Variables);
+
+            if (type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange))
+                return new StiRangeDoubleItemControl(variable, report);
 
             if (type == typeof(StringRange))
                 return new StiRangeStringItemControl(variable, report);

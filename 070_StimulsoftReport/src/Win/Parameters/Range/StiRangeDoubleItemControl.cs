@@ -180,7 +180,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 // A string value containing "<<|>>", for a variable initialised by request, is not
                 // a range itself. The bounds come from the report's evaluated variable.
                 if (!string.IsNullOrEmpty(unprocessedValue) && unprocessedValue.Contains("<<|>>") &&
-                    variable.InitBy == StiVariableInitBy.Request)
+                    variable.InitBy == StiVariableInitBy.Expression)
                 {
                     range = report[variable.Name] as Stimulsoft.Report.Range;
                     if (range != null)

@@ -15,6 +15,10 @@ namespace Stimulsoft.Controls
         InputBackground = 7,
         ItemBackground = 8,
         Default = 9,
-        ForeColor = 10
+        ForeColor = 10,
+        Color = 11,
+        Empty = Transparent,
+        None = Transparent,
+        Back = Background
     }
 }

@@ -93,6 +93,14 @@ namespace Stimulsoft.Report
             };
 
             /// <summary>
+            /// The configuration services of the dot-matrix viewers; the viewers take the first one.
+            /// </summary>
+            public static List<StiDotMatrixViewerConfigService> DotMatrixViewerConfig { get; } = new List<StiDotMatrixViewerConfigService>
+            {
+                new StiDotMatrixViewerConfigService()
+            };
+
+            /// <summary>
             /// Gets the bar code types that the designers list (the type editor, the toolbox images).
             /// </summary>
             public static List<StiBarCodeTypeService> BarCodes { get; } = new List<StiBarCodeTypeService>

@@ -269,5 +269,48 @@ namespace Stimulsoft.Report.Win.Tests
                 Assert.Equal(DialogResult.Cancel, report.PrinterSettings.PrintDialogResult);
             }
         }
+
+        [Fact]
+        public void DotMatrixButtonShowsTheReportAsText()
+        {
+            var report = TwoPageReport();
+            report.PreviewMode = StiPreviewMode.StandardAndDotMatrix;
+            using (var form = ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var button = Field<ButtonItem>(viewer, "tbDotMatrix");
+                Assert.True(button.Visible);
+
+                string text = null;
+                ModalHelper.Run(() => button.RaiseClick(), modal =>
+                {
+                    text = (modal as StiDotMatrixViewerForm)?.ViewerControl.DotMatrixText;
+                    modal.Close();
+                });
+
+                Assert.Contains("First page", text);
+                Assert.Contains("Second page", text);
+            }
+        }
+
+        [Fact]
+        public void SaveMenuListsTheExportServicesAndExportsWithThem()
+        {
+            using (var form = ShowForm(TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                var save = Field<ButtonItem>(viewer, "tbSave");
+                typeof(StiViewerControl).GetMethod("ButtonSave_PopupOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(viewer, new object[] { save, new PopupOpenEventArgs() });
+
+                var item = save.SubItems.Cast<BaseItem>().Single(i => i.Tag is Stimulsoft.Report.Export.StiTxtExportService);
+                var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "viewer-test.txt");
+                viewer.ExportDocument((Stimulsoft.Report.Export.StiExportService)item.Tag, path);
+
+                var text = System.IO.File.ReadAllText(path);
+                Assert.Contains("First page", text);
+                Assert.Contains("Second page", text);
+            }
+        }
     }
 }

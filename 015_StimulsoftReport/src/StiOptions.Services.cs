@@ -19,6 +19,7 @@ namespace Stimulsoft.Report
             /// </summary>
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
+                new StiPdfExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),
                 new StiMhtExportService(),

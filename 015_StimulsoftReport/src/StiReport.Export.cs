@@ -66,6 +66,7 @@ namespace Stimulsoft.Report
         {
             switch (exportFormat)
             {
+                case StiExportFormat.Pdf: return new StiPdfExportService();
                 case StiExportFormat.Html: return new StiHtmlExportService();
                 case StiExportFormat.Html5: return new StiHtml5ExportService();
                 case StiExportFormat.Mht: return new StiMhtExportService();

@@ -289,5 +289,58 @@ namespace Stimulsoft.Report.Tests
             Assert.True(settings.ContainsService(new StiHtmlExportService()));
             Assert.False(settings.ContainsService(new StiTxtExportService()));
         }
-    }
+    
+        private static byte[] ExportBytes(StiReport report, StiExportFormat format, StiExportSettings settings = null)
+        {
+            var stream = new MemoryStream();
+            report.ExportDocument(format, stream, settings);
+            return stream.ToArray();
+        }
+
+        private static string PdfText(UglyToad.PdfPig.PdfDocument pdf)
+        {
+            return string.Join(" ", pdf.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
+        }
+
+        [Fact]
+        public void PdfExportWritesTheRowsInTheirFontsThatAPdfReaderReadsBack()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+
+            // Embedded Unicode fonts (the glyphs the texts use), a page a row.
+            var bytes = ExportBytes(report, StiExportFormat.Pdf);
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes))
+            {
+                Assert.Equal(2, pdf.NumberOfPages);
+                Assert.Equal("Name Amount Smith; \"J\" 10", string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text)));
+                Assert.Equal("Name Amount y 20", string.Join(" ", pdf.GetPage(2).GetWords().Select(w => w.Text)));
+                var letter = pdf.GetPage(1).Letters.First(l => l.Value == "S");
+                Assert.Contains("+", letter.FontName);
+                Assert.Equal(595, pdf.GetPage(1).Width, 0);
+            }
+            Assert.Contains("/FontFile2", Encoding.ASCII.GetString(ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { Compressed = false })));
+
+            // The standard fonts of PDF and the Windows Latin fonts referenced by name are read the same.
+            foreach (var settings in new[] { new StiPdfExportSettings { StandardPdfFonts = true }, new StiPdfExportSettings { EmbeddedFonts = false } })
+            {
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(ExportBytes(report, StiExportFormat.Pdf, settings)))
+                    Assert.Equal("Name Amount Smith; \"J\" 10 Name Amount y 20", PdfText(pdf));
+            }
+        }
+
+        [Fact]
+        public void PdfWithAUserPasswordIsEncryptedAndOpensOnlyWithThePassword()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+            foreach (var keyLength in new[] { StiPdfEncryptionKeyLength.Bit40, StiPdfEncryptionKeyLength.Bit128, StiPdfEncryptionKeyLength.Bit128_r4, StiPdfEncryptionKeyLength.Bit256_r6 })
+            {
+                var bytes = ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { PasswordInputUser = "secret", KeyLength = keyLength, Compressed = false });
+                Assert.Contains("/Encrypt", Encoding.ASCII.GetString(bytes));
+                Assert.ThrowsAny<Exception>(() => UglyToad.PdfPig.PdfDocument.Open(bytes).GetPage(1).Text);
+                Assert.ThrowsAny<Exception>(() => UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "wrong" }).GetPage(1).Text);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "secret" }))
+                    Assert.Equal("Name Amount Smith; \"J\" 10 y 20", PdfText(pdf));
+            }
+        }
+}
 }

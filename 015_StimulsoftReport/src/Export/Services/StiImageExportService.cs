@@ -386,7 +386,7 @@ namespace Stimulsoft.Report.Export
         /// <summary>
         /// Returns the pixels of the bitmap as R, G, B bytes, transparent pixels laid on white.
         /// </summary>
-        private static byte[] GetRgb(Bitmap bitmap)
+        internal static byte[] GetRgb(Bitmap bitmap)
         {
             var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             try
@@ -415,7 +415,7 @@ namespace Stimulsoft.Report.Export
             }
         }
 
-        private static void SetPixels(Bitmap bitmap, byte[] rgb)
+        internal static void SetPixels(Bitmap bitmap, byte[] rgb)
         {
             var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
             try
@@ -448,17 +448,26 @@ namespace Stimulsoft.Report.Export
         /// </summary>
         private static byte[] GetColors(Bitmap bitmap, StiImageExportSettings settings)
         {
-            if (settings.ImageFormat == StiImageFormat.Color)
+            return settings.ImageFormat == StiImageFormat.Color ? null : GetColors(bitmap, GetRgb(bitmap), settings.ImageFormat, settings.DitheringType);
+        }
+
+        /// <summary>
+        /// Returns the pixels (R, G, B, as GetRgb gives them) in the colors of the format: null for
+        /// full color, else shades of gray, or black and white by the dithering.
+        /// </summary>
+        internal static byte[] GetColors(Bitmap bitmap, byte[] rgb, StiImageFormat imageFormat, StiMonochromeDitheringType ditheringType)
+        {
+            if (imageFormat == StiImageFormat.Color)
                 return null;
 
-            var rgb = GetRgb(bitmap);
+            rgb = (byte[])rgb.Clone();
             var width = bitmap.Width;
             var height = bitmap.Height;
             var gray = new float[width * height];
             for (var pos = 0; pos < gray.Length; pos++)
                 gray[pos] = 0.299f * rgb[pos * 3] + 0.587f * rgb[pos * 3 + 1] + 0.114f * rgb[pos * 3 + 2];
 
-            if (settings.ImageFormat == StiImageFormat.Monochrome)
+            if (imageFormat == StiImageFormat.Monochrome)
             {
                 var bayer = new[,] { { 0, 8, 2, 10 }, { 12, 4, 14, 6 }, { 3, 11, 1, 9 }, { 15, 7, 13, 5 } };
                 for (var y = 0; y < height; y++)
@@ -468,7 +477,7 @@ namespace Stimulsoft.Report.Export
                         var pos = y * width + x;
                         var old = gray[pos];
                         float value;
-                        switch (settings.DitheringType)
+                        switch (ditheringType)
                         {
                             case StiMonochromeDitheringType.Ordered:
                                 value = old > (bayer[y % 4, x % 4] + 0.5f) * 16 ? 255 : 0;

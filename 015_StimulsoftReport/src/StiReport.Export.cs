@@ -67,6 +67,9 @@ namespace Stimulsoft.Report
             switch (exportFormat)
             {
                 case StiExportFormat.Pdf: return new StiPdfExportService();
+                case StiExportFormat.Excel: return new StiExcelExportService();
+                case StiExportFormat.ExcelXml: return new StiExcelXmlExportService();
+                case StiExportFormat.Excel2007: return new StiExcel2007ExportService();
                 case StiExportFormat.Html: return new StiHtmlExportService();
                 case StiExportFormat.Html5: return new StiHtml5ExportService();
                 case StiExportFormat.Mht: return new StiMhtExportService();

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Export;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -341,6 +342,58 @@ namespace Stimulsoft.Report.Tests
                 using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "secret" }))
                     Assert.Equal("Name Amount Smith; \"J\" 10 y 20", PdfText(pdf));
             }
+        }
+
+        private static System.Xml.Linq.XDocument ZipXml(byte[] zip, string part)
+        {
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(zip)))
+            using (var stream = archive.GetEntry(part).Open())
+                return System.Xml.Linq.XDocument.Load(stream);
+        }
+
+        [Fact]
+        public void Excel2007ExportWritesTheRowsAsCellsWithTheNumbersAsNumbers()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var xlsx = ExportBytes(report, StiExportFormat.Excel2007);
+
+            var strings = ZipXml(xlsx, "xl/sharedStrings.xml").Descendants().Where(e => e.Name.LocalName == "t").Select(e => e.Value).ToList();
+            var cells = ZipXml(xlsx, "xl/worksheets/sheet1.xml").Descendants().Where(e => e.Name.LocalName == "c" && e.Elements().Any()).ToList();
+            var values = cells.Select(c => (string)c.Attribute("t") == "s" ? strings[int.Parse(c.Elements().First().Value)] : "#" + c.Elements().First().Value).ToArray();
+            // Both pages on one sheet, the amounts numbers (not shared strings).
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "#10", "Name", "Amount", "y", "#20" }, values);
+            Assert.Equal("B2", (string)cells[3].Attribute("r"));
+
+            // A sheet a page, page breaks and a protected sheet.
+            xlsx = ExportBytes(report, StiExportFormat.Excel2007, new StiExcel2007ExportSettings { ExportEachPageToSheet = true, RestrictEditing = StiExcel2007RestrictEditing.Yes, ProtectionPassword = "password" });
+            var workbook = ZipXml(xlsx, "xl/workbook.xml");
+            Assert.Equal(2, workbook.Descendants().Count(e => e.Name.LocalName == "sheet"));
+            Assert.Equal("83AF", (string)ZipXml(xlsx, "xl/worksheets/sheet2.xml").Descendants().Single(e => e.Name.LocalName == "sheetProtection").Attribute("password"));
+
+            // Encrypted with a password: a compound file of the encrypted package, no zip archive.
+            xlsx = ExportBytes(report, StiExportFormat.Excel2007, new StiExcel2007ExportSettings { EncryptionPassword = "secret" });
+            Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, xlsx.Take(4).ToArray());
+        }
+
+        [Fact]
+        public void ExcelBinaryAndXmlExportsHoldTheRowsAsAnExcelReaderReadsThem()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+
+            using (var reader = ExcelDataReader.ExcelReaderFactory.CreateBinaryReader(new MemoryStream(ExportBytes(report, StiExportFormat.Excel))))
+            {
+                var rows = new System.Collections.Generic.List<object[]>();
+                while (reader.Read())
+                    rows.Add(Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).Where(v => v != null).ToArray());
+                Assert.Equal(new object[] { "Name", "Amount" }, rows[0]);
+                Assert.Equal(new object[] { "Smith; \"J\"", 10d }, rows[1]);
+                Assert.Equal(new object[] { "y", 20d }, rows[2]);
+            }
+
+            var xml = System.Xml.Linq.XDocument.Parse(Export(report, StiExportFormat.ExcelXml).TrimStart('\uFEFF'));
+            XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+            var data = xml.Descendants(ss + "Data").Select(d => (string)d.Attribute(ss + "Type") + ":" + d.Value).ToArray();
+            Assert.Equal(new[] { "String:Name", "String:Amount", "String:Smith; \"J\"", "Number:10", "String:y", "Number:20" }, data);
         }
 }
 }

@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Export
         /// Returns the kind of the band as a flag of StiDataExportMode: Data, Headers, Footers, or 8
         /// for the other bands and the components outside bands.
         /// </summary>
-        private static StiDataExportMode GetKind(StiBand band)
+        internal static StiDataExportMode GetKind(StiBand band)
         {
             if (band is StiDataBand) return StiDataExportMode.Data;
             if (band is StiHeaderBand || band is StiGroupHeaderBand) return StiDataExportMode.Headers;
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Export
             return (StiDataExportMode)8;
         }
 
-        private static StiBand GetBand(StiComponent comp)
+        internal static StiBand GetBand(StiComponent comp)
         {
             for (var parent = comp.Parent; parent != null; parent = parent.Parent)
             {

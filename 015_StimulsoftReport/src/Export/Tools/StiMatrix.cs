@@ -81,13 +81,24 @@ namespace Stimulsoft.Report.Export
         /// width and height; the edges are rounded to the step (in hundredths of an inch).
         /// </summary>
         public StiMatrix(List<StiComponent> components, double width, double height, double step)
+            : this(components, components.Select(StiExportHelper.GetRect).ToList(), width, height, step, null)
+        {
+        }
+
+        /// <summary>
+        /// Makes the matrix of the components at the rectangles (one a component) inside the area
+        /// of the width and height, with lines between the rows at the rowLines as well.
+        /// </summary>
+        public StiMatrix(List<StiComponent> components, List<RectangleD> places, double width, double height, double step, IEnumerable<double> rowLines)
         {
             var xs = new SortedSet<double> { 0, Round(width, step) };
             var ys = new SortedSet<double> { 0, Round(height, step) };
+            if (rowLines != null)
+                foreach (var row in rowLines) ys.Add(Math.Min(Round(height, step), Round(row, step)));
             var rects = new List<RectangleD>();
-            foreach (var comp in components)
+            for (var place = 0; place < components.Count; place++)
             {
-                var rect = StiExportHelper.GetRect(comp);
+                var rect = places[place];
                 var left = Math.Max(0, Round(rect.Left, step));
                 var top = Math.Max(0, Round(rect.Top, step));
                 var right = Math.Min(Round(width, step), Round(rect.Right, step));

@@ -20,6 +20,7 @@ namespace Stimulsoft.Report
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
                 new StiPdfExportService(),
+                new StiWordExportService(),
                 new StiExcelExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),

@@ -67,6 +67,8 @@ namespace Stimulsoft.Report
             switch (exportFormat)
             {
                 case StiExportFormat.Pdf: return new StiPdfExportService();
+                case StiExportFormat.Word2007: return new StiWord2007ExportService();
+                case StiExportFormat.Word: return new StiWordExportService();
                 case StiExportFormat.Excel: return new StiExcelExportService();
                 case StiExportFormat.ExcelXml: return new StiExcelXmlExportService();
                 case StiExportFormat.Excel2007: return new StiExcel2007ExportService();

@@ -395,5 +395,27 @@ namespace Stimulsoft.Report.Tests
             var data = xml.Descendants(ss + "Data").Select(d => (string)d.Attribute(ss + "Type") + ":" + d.Value).ToArray();
             Assert.Equal(new[] { "String:Name", "String:Amount", "String:Smith; \"J\"", "Number:10", "String:y", "Number:20" }, data);
         }
+
+        [Fact]
+        public void WordExportWritesEachPageAsATableOfTheRowsAndProtectsTheDocument()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var docx = ExportBytes(report, StiExportFormat.Word2007);
+
+            XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+            var document = ZipXml(docx, "word/document.xml");
+            var tables = document.Descendants(w + "tbl").ToList();
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, tables[0].Descendants(w + "t").Select(t => t.Value).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, tables[1].Descendants(w + "t").Select(t => t.Value).ToArray());
+            Assert.Single(document.Descendants(w + "br"), b => (string)b.Attribute(w + "type") == "page");
+            Assert.Equal("single", (string)tables[0].Descendants(w + "tc").First(tc => tc.Value.StartsWith("Smith")).Descendants(w + "tcBorders").Single().Element(w + "top").Attribute(w + "val"));
+
+            // Read-only with a password; the page headers kept apart from the pages.
+            docx = ExportBytes(report, StiExportFormat.Word2007, new StiWord2007ExportSettings { RestrictEditing = StiWord2007RestrictEditing.Yes, ProtectionPassword = "p" });
+            var protection = ZipXml(docx, "word/settings.xml").Descendants(w + "documentProtection").Single();
+            Assert.Equal("readOnly", (string)protection.Attribute(w + "edit"));
+            Assert.Equal(64, Convert.FromBase64String((string)protection.Attribute(w + "hashValue")).Length);
+        }
 }
 }

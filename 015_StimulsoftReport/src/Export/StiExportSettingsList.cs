@@ -32,6 +32,7 @@ namespace Stimulsoft.Report.Export
             if (service is StiDataExportService) return settings is StiDataExportSettings;
             if (service is StiImageExportService && service.ExportFormat == StiExportFormat.Image) return settings is StiImageExportSettings;
             if (service is StiHtmlExportService) return settings is StiHtmlExportSettings;
+            if (service is StiExcelExportService && service.ExportFormat == StiExportFormat.Excel) return settings is StiExcelExportSettings;
 
             return settings.GetExportFormat() == service.ExportFormat;
         }

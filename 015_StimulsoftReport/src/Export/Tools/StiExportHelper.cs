@@ -100,6 +100,25 @@ namespace Stimulsoft.Report.Export
         }
 
         /// <summary>
+        /// Returns the image that the Gdi painter of the component draws at the resolution (dots
+        /// an inch); with the mode NoMoreThan at most the resolution of the image that the
+        /// component shows, with Auto at that resolution. Null when the painter draws nothing.
+        /// </summary>
+        public static Bitmap GetImage(StiComponent comp, float resolution, StiImageResolutionMode mode = StiImageResolutionMode.Exactly)
+        {
+            if (mode != StiImageResolutionMode.Exactly && comp is StiView view && view.TakeGdiImageToDraw() is Image source)
+            {
+                var width = GetRect(comp).Width;
+                var own = width > 0 ? (float)(source.Width * 100 / width) : resolution;
+                resolution = mode == StiImageResolutionMode.Auto ? own : Math.Min(resolution, own);
+            }
+
+            var zoom = Math.Max(0.1f, resolution / 100f);
+            var painter = Painters.StiPainter.GetPainter(comp.GetType(), Base.StiGuiMode.Gdi);
+            return painter?.GetImage(comp, ref zoom, StiExportFormat.Excel2007) as Bitmap;
+        }
+
+        /// <summary>
         /// Returns the border of the component, null when it has none.
         /// </summary>
         public static StiBorder GetBorder(StiComponent comp)

@@ -46,6 +46,11 @@ namespace Stimulsoft.Report.Export
         /// Gets the margins of the first page in hundredths of an inch.
         /// </summary>
         public StiMargins Margins { get; private set; }
+
+        /// <summary>
+        /// Gets the page of the sheet (the first one).
+        /// </summary>
+        public StiPage Page { get; private set; }
         #endregion
 
         #region Methods
@@ -57,20 +62,31 @@ namespace Stimulsoft.Report.Export
         public static List<StiExportSheet> Create(List<StiPage> pages, StiDataExportMode mode, bool eachPageToSheet, bool onePageHeaderAndFooter, float resolution,
             Func<int, string> sheetName)
         {
+            return Create(pages, mode, eachPageToSheet, onePageHeaderAndFooter, resolution, sheetName, null);
+        }
+
+        /// <summary>
+        /// Lays the pages out on sheets as Create does, with those components only that include
+        /// takes (all when null).
+        /// </summary>
+        public static List<StiExportSheet> Create(List<StiPage> pages, StiDataExportMode mode, bool eachPageToSheet, bool onePageHeaderAndFooter, float resolution,
+            Func<int, string> sheetName, Func<StiComponent, bool> include)
+        {
             var sheets = new List<StiExportSheet>();
             var groups = eachPageToSheet ? pages.Select(p => new List<StiPage> { p }).ToList() : new List<List<StiPage>> { pages };
             for (var index = 0; index < groups.Count; index++)
             {
                 var sheet = new StiExportSheet { Name = sheetName(index) };
-                sheet.Fill(groups[index], mode, onePageHeaderAndFooter, resolution, pages.Count);
+                sheet.Fill(groups[index], mode, onePageHeaderAndFooter, resolution, pages.Count, include);
                 sheets.Add(sheet);
             }
             return sheets;
         }
 
-        private void Fill(List<StiPage> pages, StiDataExportMode mode, bool onePageHeaderAndFooter, float resolution, int allPages)
+        private void Fill(List<StiPage> pages, StiDataExportMode mode, bool onePageHeaderAndFooter, float resolution, int allPages, Func<StiComponent, bool> include)
         {
             Margins = pages.Count > 0 ? StiExportHelper.GetMargins(pages[0]) : new StiMargins(0, 0, 0, 0);
+            Page = pages.FirstOrDefault();
 
             var components = new List<StiComponent>();
             var places = new List<RectangleD>();
@@ -92,7 +108,7 @@ namespace Stimulsoft.Report.Export
                     {
                         if (band == null || (mode & StiExportDataTable.GetKind(band)) == 0) continue;
                     }
-                    if (!IsShown(comp)) continue;
+                    if (!IsShown(comp) || (include != null && !include(comp))) continue;
 
                     var rect = StiExportHelper.GetRect(comp);
                     if (rect.Width <= 0 || rect.Height <= 0) continue;
@@ -142,9 +158,7 @@ namespace Stimulsoft.Report.Export
                     }
                     else if (done.Add(comp))
                     {
-                        var zoom = resolution / 100f;
-                        var painter = StiPainter.GetPainter(comp.GetType(), StiGuiMode.Gdi);
-                        var image = painter?.GetImage(comp, ref zoom, StiExportFormat.Excel2007) as Bitmap;
+                        var image = StiExportHelper.GetImage(comp, resolution);
                         if (image != null)
                             Pictures.Add(new Picture { Row = y, Column = x, RowSpan = matrixCell.Height, ColumnSpan = matrixCell.Width, Image = image, Component = comp });
                     }

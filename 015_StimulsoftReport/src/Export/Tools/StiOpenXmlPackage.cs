@@ -130,6 +130,23 @@ namespace Stimulsoft.Report.Export
         }
 
         /// <summary>
+        /// Returns the font data obfuscated with the key as an embedded font of Office Open XML:
+        /// its first 32 bytes XOR the bytes of the key (ECMA-376, part 1, 17.8.1).
+        /// </summary>
+        public static byte[] Obfuscate(byte[] font, Guid key)
+        {
+            var hex = key.ToString("N");
+            var keyBytes = new byte[16];
+            for (var index = 0; index < 16; index++)
+                keyBytes[index] = Convert.ToByte(hex.Substring(30 - index * 2, 2), 16);
+
+            var result = (byte[])font.Clone();
+            for (var index = 0; index < 32 && index < result.Length; index++)
+                result[index] ^= keyBytes[index % 16];
+            return result;
+        }
+
+        /// <summary>
         /// Returns the text escaped for XML; empty for null.
         /// </summary>
         public static string Escape(string text)

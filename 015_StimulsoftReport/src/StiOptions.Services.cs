@@ -21,6 +21,7 @@ namespace Stimulsoft.Report
             {
                 new StiPdfExportService(),
                 new StiWordExportService(),
+                new StiRtfExportService(),
                 new StiExcelExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),

@@ -417,5 +417,28 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("readOnly", (string)protection.Attribute(w + "edit"));
             Assert.Equal(64, Convert.FromBase64String((string)protection.Attribute(w + "hashValue")).Length);
         }
+
+        [Fact]
+        public void RtfExportWritesTheRowsAsTableCellsOrFramesThatAnRtfReaderReads()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+
+            foreach (var mode in new[] { StiRtfExportMode.Table, StiRtfExportMode.Frame })
+            {
+                var rtf = Export(report, StiExportFormat.Rtf, new StiRtfExportSettings { ExportMode = mode });
+                Assert.StartsWith("{\\rtf1", rtf);
+                var html = new AngleSharp.Html.Parser.HtmlParser().ParseDocument(RtfPipe.Rtf.ToHtml(rtf));
+                var texts = new System.Collections.Generic.List<string>();
+                void Collect(AngleSharp.Dom.INode node)
+                {
+                    if (node is AngleSharp.Dom.IText text && text.Text.Trim().Length > 0) texts.Add(text.Text.Trim());
+                    foreach (var child in node.ChildNodes) Collect(child);
+                }
+                Collect(html.Body);
+                Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, texts);
+                if (mode == StiRtfExportMode.Table)
+                    Assert.Equal(3, html.QuerySelectorAll("tr").Length);
+            }
+        }
 }
 }

@@ -20,6 +20,7 @@ namespace Stimulsoft.Report
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
                 new StiPdfExportService(),
+                new StiXpsExportService(),
                 new StiWordExportService(),
                 new StiRtfExportService(),
                 new StiExcelExportService(),

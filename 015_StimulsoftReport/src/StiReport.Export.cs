@@ -67,6 +67,7 @@ namespace Stimulsoft.Report
             switch (exportFormat)
             {
                 case StiExportFormat.Pdf: return new StiPdfExportService();
+                case StiExportFormat.Xps: return new StiXpsExportService();
                 case StiExportFormat.Rtf: return new StiRtfExportService();
                 case StiExportFormat.Word2007: return new StiWord2007ExportService();
                 case StiExportFormat.Word: return new StiWordExportService();

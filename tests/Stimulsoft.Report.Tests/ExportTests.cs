@@ -440,5 +440,27 @@ namespace Stimulsoft.Report.Tests
                     Assert.Equal(3, html.QuerySelectorAll("tr").Length);
             }
         }
+
+        [Fact]
+        public void XpsExportWritesAFixedPageAPageWithTheRowsAsGlyphsOfItsFonts()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var xps = ExportBytes(report, StiExportFormat.Xps);
+
+            XNamespace x = "http://schemas.microsoft.com/xps/2005/06";
+            var document = ZipXml(xps, "Documents/1/FixedDocument.fdoc");
+            var sources = document.Descendants(x + "PageContent").Select(p => (string)p.Attribute("Source")).ToList();
+            Assert.Equal(2, sources.Count);
+            var glyphs = sources.Select(source => ZipXml(xps, "Documents/1/" + source).Descendants(x + "Glyphs").Select(g => (string)g.Attribute("UnicodeString")).ToArray()).ToList();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, glyphs[0]);
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, glyphs[1]);
+
+            // The fonts that the glyphs name are parts of the package, required by the pages.
+            var fontUri = (string)ZipXml(xps, "Documents/1/Pages/1.fpage").Descendants(x + "Glyphs").First().Attribute("FontUri");
+            var rels = ZipXml(xps, "Documents/1/Pages/_rels/1.fpage.rels");
+            Assert.Contains(rels.Root.Elements(), r => (string)r.Attribute("Target") == fontUri);
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(xps)))
+                Assert.NotNull(archive.GetEntry(fontUri.TrimStart('/')));
+        }
 }
 }

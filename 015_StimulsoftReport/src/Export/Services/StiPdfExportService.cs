@@ -213,60 +213,15 @@ namespace Stimulsoft.Report.Export
             if (comp.BookmarkValue != null && !string.IsNullOrEmpty(comp.BookmarkValue.ToString()))
                 outlines.Add(new Outline { Title = comp.BookmarkValue.ToString(), Page = pageIndex, Top = rect.Top + margins.Top });
 
-            switch (comp)
-            {
-                case StiHorizontalLinePrimitive line:
-                    content.StrokeLine(rect.Left, rect.Top, rect.Right, rect.Top, line.Color, line.Size, line.Style);
-                    return;
-
-                case StiVerticalLinePrimitive line:
-                    content.StrokeLine(rect.Left, rect.Top, rect.Left, rect.Bottom, line.Color, line.Size, line.Style);
-                    return;
-            }
-
-            if (rect.Width <= 0 || rect.Height <= 0) return;
-
-            if (comp.GetType() == typeof(StiRectanglePrimitive))
-            {
-                var primitive = (StiRectanglePrimitive)comp;
-                if (primitive.TopSide) content.StrokeLine(rect.Left, rect.Top, rect.Right, rect.Top, primitive.Color, primitive.Size, primitive.Style);
-                if (primitive.BottomSide) content.StrokeLine(rect.Left, rect.Bottom, rect.Right, rect.Bottom, primitive.Color, primitive.Size, primitive.Style);
-                if (primitive.LeftSide) content.StrokeLine(rect.Left, rect.Top, rect.Left, rect.Bottom, primitive.Color, primitive.Size, primitive.Style);
-                if (primitive.RightSide) content.StrokeLine(rect.Right, rect.Top, rect.Right, rect.Bottom, primitive.Color, primitive.Size, primitive.Style);
-            }
-            else if (comp is StiMarkdown markdown && !markdown.IsExportAsImage(StiExportFormat.Pdf))
+            if (settings.AllowEditable == StiPdfAllowEditable.Yes && comp is StiText editable && editable.Editable && !editable.IsExportAsImage(StiExportFormat.Pdf))
             {
                 content.FillRect(rect, StiExportHelper.GetBackColor(comp));
-                StiMarkdownExportRender.Render(markdown, content, rect);
-                content.DrawBorder(StiExportHelper.GetBorder(comp), rect);
-            }
-            else if (comp is StiText text && !text.IsExportAsImage(StiExportFormat.Pdf))
-            {
-                content.FillRect(rect, StiExportHelper.GetBackColor(comp));
-                if (settings.AllowEditable == StiPdfAllowEditable.Yes && text.Editable)
-                    AddField(text, pageIndex, rect, margins);
-                else
-                    WriteText(text, content, rect);
-                content.DrawBorder(StiExportHelper.GetBorder(comp), rect);
-            }
-            else if (comp is StiRichText richText && !settings.ExportRtfTextAsImage && !richText.IsExportAsImage(StiExportFormat.Pdf))
-            {
-                content.FillRect(rect, StiExportHelper.GetBackColor(comp));
-                using (var font = new Font("Arial", 10))
-                    content.DrawText(StiExportHelper.GetText(richText), font, Color.Black, rect, StringAlignment.Near, StringAlignment.Near, true, 0);
-                content.DrawBorder(StiExportHelper.GetBorder(comp), rect);
-            }
-            else if (comp is StiContainer)
-            {
-                content.FillRect(rect, StiExportHelper.GetBackColor(comp));
+                AddField(editable, pageIndex, rect, margins);
                 content.DrawBorder(StiExportHelper.GetBorder(comp), rect);
             }
             else
             {
-                var zoom = settings.ImageResolution / 100f;
-                var painter = StiPainter.GetPainter(comp.GetType(), StiGuiMode.Gdi);
-                using (var image = painter?.GetImage(comp, ref zoom, StiExportFormat.Pdf))
-                    content.DrawImage(image, rect);
+                StiExportHelper.DrawComponent(content, comp, rect, StiExportFormat.Pdf, settings.ImageResolution, settings.ExportRtfTextAsImage);
             }
 
             var hyperlink = comp.HyperlinkValue?.ToString();
@@ -275,29 +230,6 @@ namespace Stimulsoft.Report.Export
                 var number = writer.NewObject();
                 annotations.Add(new Annotation { Number = number, Page = pageIndex, Rect = ToPageRect(rect, pageIndex, margins), Link = hyperlink.Trim() });
             }
-        }
-
-        private void WriteText(StiText text, StiPdfPageWriter content, RectangleF rect)
-        {
-            var value = StiExportHelper.GetText(text);
-            if (string.IsNullOrEmpty(value)) return;
-
-            var margins = text.Margins;
-            if (margins != null && !margins.IsEmpty)
-            {
-                var unit = text.Page?.Unit;
-                var left = (float)(unit?.ConvertToHInches(margins.Left) ?? margins.Left);
-                var top = (float)(unit?.ConvertToHInches(margins.Top) ?? margins.Top);
-                var right = (float)(unit?.ConvertToHInches(margins.Right) ?? margins.Right);
-                var bottom = (float)(unit?.ConvertToHInches(margins.Bottom) ?? margins.Bottom);
-                rect = new RectangleF(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
-            }
-
-            var horAlignment = text.HorAlignment == StiTextHorAlignment.Center ? StringAlignment.Center
-                : text.HorAlignment == StiTextHorAlignment.Right ? StringAlignment.Far : StringAlignment.Near;
-            var vertAlignment = text.VertAlignment == StiVertAlignment.Center ? StringAlignment.Center
-                : text.VertAlignment == StiVertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Near;
-            content.DrawText(value, text.Font, StiBrush.ToColor(text.TextBrush), rect, horAlignment, vertAlignment, text.WordWrap, text.Angle);
         }
 
         /// <summary>

@@ -25,7 +25,8 @@ namespace Stimulsoft.Report.Export
             { "rels", "application/vnd.openxmlformats-package.relationships+xml" },
             { "xml", "application/xml" },
             { "png", "image/png" },
-            { "jpeg", "image/jpeg" }
+            { "jpeg", "image/jpeg" },
+            { "jpg", "image/jpeg" }
         };
         #endregion
 

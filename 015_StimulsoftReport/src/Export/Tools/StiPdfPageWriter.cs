@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Export
     /// their rectangles and images. Coordinates are hundredths of an inch from the top left corner
     /// of the area inside the margins of the page.
     /// </summary>
-    internal sealed class StiPdfPageWriter : IStiExportGeomWriter
+    internal sealed class StiPdfPageWriter : IStiExportPageWriter
     {
         #region Fields
         private readonly StringBuilder sb = new StringBuilder();
@@ -95,7 +95,12 @@ namespace Stimulsoft.Report.Export
         /// <summary>
         /// Draws the sides of the border around the rectangle.
         /// </summary>
-        public void DrawBorder(StiBorder border, RectangleF rect, StiBorderSides shown = StiBorderSides.All)
+        public void DrawBorder(StiBorder border, RectangleF rect)
+        {
+            DrawBorder(border, rect, StiBorderSides.All);
+        }
+
+        public void DrawBorder(StiBorder border, RectangleF rect, StiBorderSides shown)
         {
             if (border == null) return;
 
@@ -140,14 +145,14 @@ namespace Stimulsoft.Report.Export
         /// around the middle of the rectangle, clipped to it.
         /// </summary>
         public void DrawText(string text, Font font, Color color, RectangleF rect, StringAlignment horAlignment, StringAlignment vertAlignment,
-            bool wordWrap, float angle, float lineSpacing = 1f)
+            bool wordWrap, float angle)
         {
             if (string.IsNullOrEmpty(text) || font == null || color.A == 0) return;
 
             var pdfFont = resources.GetFont(font);
             var size = font.SizeInPoints * 100 / 72;
             var family = font.FontFamily;
-            var lineHeight = size * family.GetLineSpacing(font.Style) / family.GetEmHeight(font.Style) * (lineSpacing > 0 ? lineSpacing : 1);
+            var lineHeight = size * family.GetLineSpacing(font.Style) / family.GetEmHeight(font.Style);
             var ascent = size * family.GetCellAscent(font.Style) / family.GetEmHeight(font.Style);
 
             sb.Append("q\n");
@@ -196,49 +201,9 @@ namespace Stimulsoft.Report.Export
             sb.Append("Q\n");
         }
 
-        /// <summary>
-        /// Returns the text broken into the lines that the width holds: at the line breaks of the
-        /// text, and with word wrap at the spaces (a word wider than the line at its characters).
-        /// </summary>
         private List<string> GetLines(string text, StiPdfResources.FontResource font, float size, float width, bool wordWrap)
         {
-            var lines = new List<string>();
-            foreach (var paragraph in text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n'))
-            {
-                if (!wordWrap || Measure(font, paragraph, size) <= width)
-                {
-                    lines.Add(paragraph);
-                    continue;
-                }
-
-                var line = string.Empty;
-                foreach (var word in paragraph.Split(' '))
-                {
-                    var candidate = line.Length == 0 ? word : line + " " + word;
-                    if (Measure(font, candidate, size) <= width)
-                    {
-                        line = candidate;
-                        continue;
-                    }
-
-                    if (line.Length > 0) lines.Add(line);
-                    line = word;
-                    while (line.Length > 1 && Measure(font, line, size) > width)
-                    {
-                        var count = line.Length - 1;
-                        while (count > 1 && Measure(font, line.Substring(0, count), size) > width) count--;
-                        lines.Add(line.Substring(0, count));
-                        line = line.Substring(count);
-                    }
-                }
-                lines.Add(line);
-            }
-            return lines;
-        }
-
-        private float Measure(StiPdfResources.FontResource font, string text, float size)
-        {
-            return resources.GetWidth(font, text) * size / 1000;
+            return StiExportHelper.GetLines(text, line => resources.GetWidth(font, line) * size / 1000, width, wordWrap);
         }
         #endregion
 

@@ -21,6 +21,7 @@ namespace Stimulsoft.Report
             {
                 new StiPdfExportService(),
                 new StiXpsExportService(),
+                new StiPowerPointExportService(),
                 new StiWordExportService(),
                 new StiRtfExportService(),
                 new StiExcelExportService(),

@@ -69,6 +69,8 @@ namespace Stimulsoft.Report
                 case StiExportFormat.Pdf: return new StiPdfExportService();
                 case StiExportFormat.Xps: return new StiXpsExportService();
                 case StiExportFormat.Rtf: return new StiRtfExportService();
+                case StiExportFormat.Ppt2007: return new StiPpt2007ExportService();
+                case StiExportFormat.PowerPoint: return new StiPowerPointExportService();
                 case StiExportFormat.Word2007: return new StiWord2007ExportService();
                 case StiExportFormat.Word: return new StiWordExportService();
                 case StiExportFormat.Excel: return new StiExcelExportService();

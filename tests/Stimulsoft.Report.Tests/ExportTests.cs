@@ -462,5 +462,25 @@ namespace Stimulsoft.Report.Tests
             using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(xps)))
                 Assert.NotNull(archive.GetEntry(fontUri.TrimStart('/')));
         }
+
+        [Fact]
+        public void PowerPointExportWritesASlideAPageWithTheRowsAsTextBoxes()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var pptx = ExportBytes(report, StiExportFormat.Ppt2007);
+
+            XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+            XNamespace p = "http://schemas.openxmlformats.org/presentationml/2006/main";
+            Assert.Equal(2, ZipXml(pptx, "ppt/presentation.xml").Descendants(p + "sldId").Count());
+            var slide = ZipXml(pptx, "ppt/slides/slide1.xml");
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, slide.Descendants(a + "t").Select(t => t.Value).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, ZipXml(pptx, "ppt/slides/slide2.xml").Descendants(a + "t").Select(t => t.Value).ToArray());
+
+            // The bordered texts carry their outline; the text boxes stand at their places.
+            var smith = slide.Descendants(p + "sp").Single(sp => sp.Value.StartsWith("Smith"));
+            Assert.NotNull(smith.Element(p + "spPr").Element(a + "ln").Element(a + "solidFill"));
+            long X(string text) => (long)slide.Descendants(p + "sp").Single(sp => sp.Value == text).Descendants(a + "off").Single().Attribute("x");
+            Assert.Equal(200 * 9144, X("Amount") - X("Name"));
+        }
 }
 }

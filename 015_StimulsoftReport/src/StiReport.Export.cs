@@ -73,6 +73,8 @@ namespace Stimulsoft.Report
                 case StiExportFormat.PowerPoint: return new StiPowerPointExportService();
                 case StiExportFormat.Word2007: return new StiWord2007ExportService();
                 case StiExportFormat.Word: return new StiWordExportService();
+                case StiExportFormat.Odt: return new StiOdtExportService();
+                case StiExportFormat.Ods: return new StiOdsExportService();
                 case StiExportFormat.Excel: return new StiExcelExportService();
                 case StiExportFormat.ExcelXml: return new StiExcelXmlExportService();
                 case StiExportFormat.Excel2007: return new StiExcel2007ExportService();

@@ -482,5 +482,33 @@ namespace Stimulsoft.Report.Tests
             long X(string text) => (long)slide.Descendants(p + "sp").Single(sp => sp.Value == text).Descendants(a + "off").Single().Attribute("x");
             Assert.Equal(200 * 9144, X("Amount") - X("Name"));
         }
+
+        [Fact]
+        public void OpenDocumentExportsWriteTheRowsAsTableCellsTheSpreadsheetNumbersAsFloats()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            XNamespace table = "urn:oasis:names:tc:opendocument:xmlns:table:1.0";
+            XNamespace office = "urn:oasis:names:tc:opendocument:xmlns:office:1.0";
+
+            // The text: a table a page, the mime type the first entry of the package.
+            var odt = ExportBytes(report, StiExportFormat.Odt);
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(odt)))
+            {
+                Assert.Equal("mimetype", archive.Entries[0].FullName);
+                using (var reader = new StreamReader(archive.Entries[0].Open()))
+                    Assert.Equal("application/vnd.oasis.opendocument.text", reader.ReadToEnd());
+            }
+            var tables = ZipXml(odt, "content.xml").Descendants(table + "table").ToList();
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, tables[0].Descendants(table + "table-cell").Select(c => c.Value).Where(v => v.Length > 0).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, tables[1].Descendants(table + "table-cell").Select(c => c.Value).Where(v => v.Length > 0).ToArray());
+
+            // The spreadsheet: the pages one under the other, the amounts floats.
+            var cells = ZipXml(ExportBytes(report, StiExportFormat.Ods), "content.xml").Descendants(table + "table-cell").Where(c => c.Value.Length > 0).ToList();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "Name", "Amount", "y", "20" }, cells.Select(c => c.Value).ToArray());
+            Assert.Equal("float", (string)cells[3].Attribute(office + "value-type"));
+            Assert.Equal("10", (string)cells[3].Attribute(office + "value"));
+            Assert.Equal("string", (string)cells[2].Attribute(office + "value-type"));
+        }
 }
 }

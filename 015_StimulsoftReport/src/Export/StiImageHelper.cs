@@ -1,11 +1,103 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Data;
+using Stimulsoft.Report.Export;
 
-namespace Stimulsoft.Report.Export
+namespace Stimulsoft.Report.Helpers
 {
     public static class StiImageHelper
     {
+        /// <summary>
+        /// Returns the image that the value holds, or null when it holds none: an image is returned
+        /// as it is, bytes and base64 strings (also data URIs) are read. A vector image is drawn on a
+        /// bitmap of the width and height when both are given, stretched to it or not, keeping its
+        /// proportions. Without multiFrame an animated image gives its first frame only.
+        /// </summary>
+        public static Image GetImageFromObject(this object value, int width = 0, int height = 0, bool stretch = true, bool multiFrame = false)
+        {
+            Image image = null;
+
+            if (value is Image)
+            {
+                image = (Image)value;
+            }
+            else if (value is byte[])
+            {
+                image = StiImageConverter.TryBytesToImage((byte[])value, width, height, stretch, true);
+            }
+            else if (value is string)
+            {
+                try
+                {
+                    image = StiImageConverter.StringToImage((string)value);
+                }
+                catch (FormatException)
+                {
+                    return null;
+                }
+                catch (ArgumentException)
+                {
+                    return null;
+                }
+            }
+
+            if (image == null || multiFrame)
+                return image;
+
+            if (image.FrameDimensionsList.Length > 0 && image.GetFrameCount(new FrameDimension(image.FrameDimensionsList[0])) > 1)
+                return new Bitmap(image);
+
+            return image;
+        }
+
+        /// <summary>
+        /// Returns the image of the file; a vector image is drawn on a bitmap of the width and
+        /// height when both are given.
+        /// </summary>
+        public static Image FromFile(string file, int width = 0, int height = 0)
+        {
+            return StiImageConverter.BytesToImage(File.ReadAllBytes(file), width, height);
+        }
+
+        /// <summary>
+        /// Returns the image of the file as FromFile does; null when the file holds no image that
+        /// can be read.
+        /// </summary>
+        public static Image TryFromFile(string file, int width = 0, int height = 0)
+        {
+            try
+            {
+                return FromFile(file, width, height);
+            }
+            catch (Exception exception) when (exception is IOException || exception is ArgumentException || exception is UnauthorizedAccessException || exception is OutOfMemoryException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Returns the image of the bytes (a vector image drawn on a bitmap of the width and
+        /// height); null when they hold no image that can be read.
+        /// </summary>
+        public static Image TryFromBytes(byte[] bytes, int width = 0, int height = 0)
+        {
+            return StiImageConverter.TryBytesToImage(bytes, width, height);
+        }
+
+        /// <summary>
+        /// Returns whether the bytes are an SVG image.
+        /// </summary>
+        public static bool IsSvg(byte[] bytes)
+        {
+            return StiSvgHelper.IsSvg(bytes);
+        }
+
         /// <summary>
         /// Returns the manifest name of an embedded PNG for the export format of service; null when
         /// the service matches none of the checked types, including a null service.

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Images;
 using System.Linq;

@@ -113,7 +113,7 @@ namespace Stimulsoft.Report.Export
                 var codePage = settings.CodePage > 0 ? settings.CodePage : 1252;
                 rtf.Append($"{{\\rtf1\\ansi\\ansicpg{codePage}\\deff0\\uc1\n{{\\fonttbl");
                 for (var index = 0; index < fonts.Count; index++)
-                    rtf.Append($"{{\\f{index}\\fnil\\fcharset1 {Escape(fonts[index], codePage)};}}");
+                    rtf.Append($"{{\\f{index}\\fnil\\fcharset0 {Escape(fonts[index], codePage)};}}");
                 rtf.Append("}\n{\\colortbl;");
                 foreach (var color in colors)
                     rtf.Append($"\\red{color.R}\\green{color.G}\\blue{color.B};");
@@ -425,8 +425,9 @@ namespace Stimulsoft.Report.Export
         }
 
         /// <summary>
-        /// Returns the text escaped for RTF: the control characters with a backslash, the
-        /// characters of the code page as \'hh, the others as \uN with a question mark.
+        /// Returns the text escaped for RTF: the control characters with a backslash, the others
+        /// than ASCII as \uN followed by their character of the code page as \'hh (a question mark
+        /// where the code page has none).
         /// </summary>
         private static string Escape(string text, int codePage)
         {
@@ -460,8 +461,7 @@ namespace Stimulsoft.Report.Export
                     catch (EncoderFallbackException)
                     {
                     }
-                    if (bytes != null && bytes.Length == 1) sb.Append($"\\'{bytes[0]:x2}");
-                    else sb.Append($"\\u{(short)ch}?");
+                    sb.Append($"\\u{(short)ch}").Append(bytes != null && bytes.Length == 1 ? $"\\'{bytes[0]:x2}" : "?");
                 }
             }
             return sb.ToString();

@@ -510,5 +510,67 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("10", (string)cells[3].Attribute(office + "value"));
             Assert.Equal("string", (string)cells[2].Attribute(office + "value-type"));
         }
+
+        /// <summary>
+        /// A self-signed certificate with its private key (PKCS #12, password "test") made for the
+        /// signature test.
+        /// </summary>
+        private const string TestCertificate =
+            "MIIGEQIBAzCCBdcGCSqGSIb3DQEHAaCCBcgEggXEMIIFwDCCAr8GCSqGSIb3DQEHBqCCArAwggKsAgEAMIICpQYJKoZIhvcNAQcBMBwGCiqGSI" +
+            "b3DQEMAQMwDgQIZCsza+OHI2cCAggAgIICeIOCCCNEzCZH95n9j2Ie7G+Pz0gqoojssV239kUWEgc9Kwuc9F72cR/ImSN+7SS93MZ/xscusBUn" +
+            "79U0qvyAcMgav5VyUSBcXRCcWdDr9inmYc5YIDKH94n8oucFzOCD9LkZsPE3okfgRU+cnPEmI/4I8SU3bC+dD1p5G25V+jclyDwKonD5qEFA/2" +
+            "7fLlWM8E81PcEntK91NxkaHx62YZEcnfOe0R8ParROVVgMpoiNxhsOrwDzhXiduLOdLtRUaYWGXq7TSn5381ipR4hS/lr4EutlrYhKSUvEDvay" +
+            "f4yd8oF3PgvqB5SL8v1M/xZ2rNhiopdBAvG7f5QMPdfBxJsu6NlW9bYloVBPrroLJQKHkArG+SY+RDh4PNJqfSjF4rtDuPORkpG1K3F+G+/+DP" +
+            "mwwXXjn1wKTNwvQzzmzJ4w0zM+NuUTatOHHHZ61UszKs5uRtEhMBPSDIyFaU5CmG/zxUg38Y8nkTgQthHRCSxPx4TWT9edBTK94oWB79FAHGqe" +
+            "gJr/0vDIYUMHZib1KOBWsMqnOZ2n616PNfarTeT+/2KKckoe5dXy4xs63mgNl2z07cIk2WiPQWRchIDReiJDazmESzgd7lKedUO18GBVx7+M7a" +
+            "I4HXBJ9bBelcjvKMV1Gw7xheFMx8cb2ESVzB9SPXQ6fM2+3CtPblxTVhg+GYylL+jEUBV1EEURWBfQ6NnavG3wMNbvkM0F73diUjSiQsHvh+7a" +
+            "cekplg/VpAOZuT8NqYPGFXM3jzQ2IzMU5KEi5KYLw1fTnuN/5rLYYIxuN1ulfGby+pKX4DvUXYFcvjgEs9yHqe7gG8foQk2cGvdEYz9gQSkWMI" +
+            "IC+QYJKoZIhvcNAQcBoIIC6gSCAuYwggLiMIIC3gYLKoZIhvcNAQwKAQKgggKmMIICojAcBgoqhkiG9w0BDAEDMA4ECMUD+56QYCkoAgIIAASC" +
+            "AoAl81Hhv/pajpvOXwZmAkTCvWhzgbmLiOsmf6OsH24cMeDqBlotAcVIFm2fLYsW/wMnrnPnSUTWy9555757fYIQpCBYpyMGJGzNqszCL9v6lv" +
+            "jt9ptEM1L1BTyPd9M4+TeGTX6oeuRAk2pyTy7eNuAjid2xgllUSoj9yh/nHCsE89tIKylIdZl6tyT6hmKQc9mJQaUNdB4AI/LP3SmYRYRIXsa3" +
+            "YVMva1nMqZbwrhfFX2O8GcmL8Gzu+myO/o3GhFIlAbH5UP8DaKpnEzVWOug5RrZmqfrKWE8gU4DKJ3F7HNn+JLT9wtkw2PYUcMG93xvd/QeY5K" +
+            "v2WsErzHDI6AlLv+QRzxUsyZ/gG0MI044YO5g4TIb7ZcYkQ6jK1NwDHRnjIfZf+sEX8uPa+tnLXPZNBsAE2FUpzkLuI7taikLTJ+sB8G44kWRs" +
+            "YoF0k2/iLtF/CuAKyMk+Fw3pO5cqCH1YeFgabVC4MqrmV+cmmoY86D2ORBMoDzvz8+2NZ1uCtmCRm6EKtg+4e/N5pBhxI8a4nLnFxQUYkXGUwo" +
+            "v9G6tFlYSG5ZHI33KDxzgePBaBJ10BFtWDdFNzkFHzSB8GTtZ+pvoBkIIOIqfvjxgfZZ9Ozc12z1klvnlkEq2+7KrySJDYBeyHEC7wgsdxqZkb" +
+            "9367sOxhB16eqYsQZqSIgwxbFQXt2+UzVcLFbBRpe+AQ5cMOl7olpLWzFEaWcCCKpcJgCEy5zRlox2+LTOTYdhwiF6TBEhrRa/qXUTu5Hb2Itj" +
+            "b6+afRWqBXUGsiPO9swDzjF9xsFHW+vlXubKpTvWpFYRKcqOvBfNv2a3SFn88YkKk/NfyAOBHTUUPzJabzUk3oMSUwIwYJKoZIhvcNAQkVMRYE" +
+            "FOfvjEtYLBxXIxDMaCY+O5thVy1uMDEwITAJBgUrDgMCGgUABBQ9kM9xf16xn1AOGfdCoe93+6X2zAQIizvFeH1EGLkCAggA";
+
+        [Fact]
+        public void PdfWithADigitalSignatureHoldsAPkcs7SignatureOfItsByteRange()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+            var bytes = ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings
+            {
+                UseDigitalSignature = true,
+                CertificateData = Convert.FromBase64String(TestCertificate),
+                CertificatePassword = "test",
+                DigitalSignatureReason = "Approved"
+            });
+
+            // The byte range leaves out the contents of the signature and nothing else.
+            var text = Encoding.GetEncoding(1252).GetString(bytes);
+            var start = text.IndexOf("/ByteRange [", StringComparison.Ordinal) + "/ByteRange [".Length;
+            var range = text.Substring(start, text.IndexOf(']', start) - start).Split(' ').Select(long.Parse).ToArray();
+            Assert.Equal(0, range[0]);
+            Assert.Equal(bytes.Length, range[2] + range[3]);
+            Assert.Equal('<', (char)bytes[range[1]]);
+            Assert.Equal('>', (char)bytes[range[2] - 1]);
+
+            var signed = bytes.Take((int)range[1]).Concat(bytes.Skip((int)range[2])).ToArray();
+            var hex = text.Substring((int)range[1] + 1, (int)(range[2] - range[1] - 2)).TrimEnd('0');
+            if (hex.Length % 2 == 1) hex += "0";
+            var der = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+            var cms = new System.Security.Cryptography.Pkcs.SignedCms(new System.Security.Cryptography.Pkcs.ContentInfo(signed), true);
+            cms.Decode(der);
+            cms.CheckSignature(true);
+            Assert.Equal("CN=Export Test Signer", cms.SignerInfos[0].Certificate.Subject);
+
+            // Changing a signed byte breaks the signature.
+            signed[10] ^= 1;
+            var changed = new System.Security.Cryptography.Pkcs.SignedCms(new System.Security.Cryptography.Pkcs.ContentInfo(signed), true);
+            changed.Decode(der);
+            Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => changed.CheckSignature(true));
+        }
 }
 }

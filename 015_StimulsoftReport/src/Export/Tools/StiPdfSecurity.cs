@@ -234,13 +234,15 @@ namespace Stimulsoft.Report.Export
         #endregion
 
         /// <summary>
-        /// Makes the security of a document with the passwords (the owner's is the user's when
-        /// empty), the rights of the user, the length of the key and the first part of the file's ID.
+        /// Makes the security of a document with the passwords, the rights of the user, the length
+        /// of the key and the first part of the file's ID.
         /// </summary>
         public StiPdfSecurity(string userPassword, string ownerPassword, StiUserAccessPrivileges privileges, StiPdfEncryptionKeyLength keyLength, byte[] fileId)
         {
             userPassword = userPassword ?? string.Empty;
-            if (string.IsNullOrEmpty(ownerPassword)) ownerPassword = userPassword;
+            // Without an owner's password the rights hold all the same: the owner's is then the
+            // user's, or a random one when the user has none either.
+            if (string.IsNullOrEmpty(ownerPassword)) ownerPassword = userPassword.Length > 0 ? userPassword : Guid.NewGuid().ToString("N");
 
             switch (keyLength)
             {

@@ -9,6 +9,9 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Gauge;
+using Stimulsoft.Report.Gauge.Helpers;
+using Stimulsoft.Report.Maps;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -43,12 +46,16 @@ namespace Stimulsoft.Report.Tests
         }
 
         /// <summary>
-        /// The pixel rectangle of a rendered component on the painted page (zoom 1: a pixel a hundredth of an inch).
+        /// The pixel rectangle of a rendered component on the painted page (zoom 1: a pixel a hundredth of an inch),
+        /// inside the page margins.
         /// </summary>
         private static Rectangle PixelRect(StiComponent comp)
         {
             var rect = comp.GetPaintRectangle(true, true);
-            return Rectangle.FromLTRB((int)rect.Left, (int)rect.Top, (int)rect.Right, (int)rect.Bottom);
+            var unit = comp.Page.Unit;
+            var left = (int)unit.ConvertToHInches(comp.Page.Margins.Left);
+            var top = (int)unit.ConvertToHInches(comp.Page.Margins.Top);
+            return Rectangle.FromLTRB(left + (int)rect.Left, top + (int)rect.Top, left + (int)rect.Right, top + (int)rect.Bottom);
         }
 
         private static bool Near(Color a, Color b)
@@ -112,6 +119,245 @@ namespace Stimulsoft.Report.Tests
                 Assert.InRange(heights[0] * 3.0 / heights[1], 0.85, 1.15);
                 Assert.InRange(heights[2] * 1.5 / heights[1], 0.85, 1.15);
                 Assert.True(bars[0][0] < bars[1][0] && bars[1][0] < bars[2][0]);
+            }
+        }
+    
+
+        [Fact]
+        public void SeriesFromDataAreFilteredSortedAndColoredByTheirConditions()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(int));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 2023, 10m);
+            sales.Rows.Add("South", 2023, 30m);
+            sales.Rows.Add("North", 2024, 15m);
+            sales.Rows.Add("East", 2023, 20m);
+            sales.Rows.Add("South", 2024, 5m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1", DataSourceName = "Sales" };
+            var series = new StiClusteredColumnSeries
+            {
+                ValueDataColumn = "Sales.Amount",
+                ArgumentDataColumn = "Sales.Region",
+                AutoSeriesKeyDataColumn = "Sales.Year",
+                SortBy = StiSeriesSortType.Value,
+                SortDirection = StiSeriesSortDirection.Descending
+            };
+            series.Filters.Add(new StiChartFilter { Condition = StiFilterCondition.GreaterThan, Value = "6" });
+            series.Conditions.Add(new StiChartCondition { Condition = StiFilterCondition.GreaterThanOrEqualTo, Value = "30", Color = Color.Red });
+            chart.Series.Add(series);
+            report.Pages[0].Components.Add(chart);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiChart>().Single();
+            Assert.Equal(new[] { "2023", "2024" }, rendered.Series.ToList().Select(s => s.Title).ToArray());
+            Assert.Equal(new double?[] { 30, 20, 10 }, rendered.Series[0].Values);
+            Assert.Equal(new object[] { "South", "East", "North" }, rendered.Series[0].Arguments);
+            // 5 is filtered out.
+            Assert.Equal(new double?[] { 15 }, rendered.Series[1].Values);
+
+            var brush = new StiSolidBrush(Color.Blue);
+            Assert.Equal(Color.Red, ((StiSolidBrush)rendered.Series[0].ProcessSeriesBrushes(0, brush)).Color);
+            Assert.Same(brush, rendered.Series[0].ProcessSeriesBrushes(1, brush));
+        }
+
+        [Fact]
+        public void TrendLinesFitTheValuesByLeastSquares()
+        {
+            var x = new double[] { 1, 2, 3, 4 };
+            var linear = new StiTrendLineLinear().Fit(x, new double[] { 3, 5, 7, 9 });
+            Assert.Equal(11, linear(5), 6);
+            var exponential = new StiTrendLineExponential().Fit(x, x.Select(v => 2 * Math.Exp(0.5 * v)).ToArray());
+            Assert.Equal(2 * Math.Exp(3), exponential(6), 6);
+            var logarithmic = new StiTrendLineLogarithmic().Fit(x, x.Select(v => 1 + 3 * Math.Log(v)).ToArray());
+            Assert.Equal(1 + 3 * Math.Log(10), logarithmic(10), 6);
+            Assert.Null(new StiTrendLineLinear().Fit(new double[] { 2, 2 }, new double[] { 1, 5 }));
+        }
+
+        [Fact]
+        public void PieChartDrawsItsSlicesInTheirShareOfTheCircle()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 10, 10)) { Name = "Pie", DataSourceName = "Sales", Area = new StiPieArea() };
+            chart.Legend.Visible = false;
+            chart.SeriesLabels = new StiNoneLabels();
+            chart.Series.Add(new StiPieSeries { ValueDataColumn = "Sales.Amount", ArgumentDataColumn = "Sales.Region" });
+            page.Components.Add(chart);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiChart>().Single();
+            var colors = rendered.Style.Core.GetColors(3);
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var center = new PointF(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f);
+                var radius = Math.Min(rect.Width, rect.Height) / 4f;
+                Color At(double degrees) => bmp.GetPixel((int)(center.X + Math.Cos(degrees * Math.PI / 180) * radius), (int)(center.Y + Math.Sin(degrees * Math.PI / 180) * radius));
+
+                // 10, 30 and 20 of 60 from the top clockwise: 60, 180 and 120 degrees.
+                Assert.True(Near(At(-60), colors[0]), "the first slice");
+                Assert.True(Near(At(-40), colors[0]), "the first slice spans 60 degrees");
+                Assert.True(Near(At(-20), colors[1]), "the second slice starts after 60 degrees ");
+                Assert.True(Near(At(140), colors[1]), "the second slice spans 180 degrees");
+                Assert.True(Near(At(160), colors[2]), "the third slice");
+                Assert.True(Near(At(260), colors[2]), "the third slice closes the circle");
+            }
+        }
+
+        [Fact]
+        public void ChartIsKeptInTemplatesAndDocuments()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1", DataSourceName = "Sales", Area = new StiClusteredBarArea() };
+            chart.Title.Text = "Sales";
+            chart.Title.Visible = true;
+            chart.Series.Add(new StiClusteredBarSeries { ValueDataColumn = "Sales.Amount", ArgumentDataColumn = "Sales.Region", Title = "Amount", Width = 0.5f });
+            chart.Series.Add(new StiLineSeries { ListOfValues = new StiListOfValuesExpression("1;2;3"), ListOfArguments = new StiListOfArgumentsExpression("North;South;East") });
+            page.Components.Add(chart);
+
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = new StiReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+
+                var loadedChart = loaded.Pages[0].Components.OfType<StiChart>().Single();
+                Assert.IsType<StiClusteredBarArea>(loadedChart.Area);
+                Assert.Equal("Sales", loadedChart.Title.Text);
+                Assert.True(loadedChart.Title.Visible);
+                var bar = Assert.IsType<StiClusteredBarSeries>(loadedChart.Series[0]);
+                Assert.Equal("Sales.Amount", bar.ValueDataColumn);
+                Assert.Equal(0.5f, bar.Width);
+                Assert.Same(loadedChart, bar.Chart);
+                Assert.Equal("1;2;3", Assert.IsType<StiLineSeries>(loadedChart.Series[1]).ListOfValues.Value);
+            }
+
+            // The rendered document keeps the values the data gave.
+            report.Render();
+            var document = new StiReport();
+            document.LoadDocument(report.SaveDocumentToByteArray());
+            var renderedChart = document.RenderedPages[0].Components.OfType<StiChart>().Single();
+            Assert.Equal(new double?[] { 10, 30, 20 }, renderedChart.Series[0].Values);
+            Assert.Equal(new object[] { "North", "South", "East" }, renderedChart.Series[0].Arguments);
+            Assert.Equal(new double?[] { 1, 2, 3 }, renderedChart.Series[1].Values);
+        }
+    
+
+        [Fact]
+        public void RadialGaugeDrawsItsNeedleAtTheValue()
+        {
+            var report = SalesReport(out var page);
+            var gauge = new StiGauge(new RectangleD(1, 1, 10, 10)) { Name = "Gauge1" };
+            StiGaugeV2InitHelper.Init(gauge, StiGaugeType.FullCircular);
+            ((StiRadialScale)gauge.Scales[0]).Center = new PointF(0.5f, 0.55f);
+            var needle = gauge.Scales[0].Items.OfType<StiNeedle>().Single();
+            needle.Value = new StiValueExpression("{Sales.Amount * 2.5}");
+            page.Components.Add(gauge);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiGauge>().Single();
+            var renderedNeedle = rendered.Scales[0].Items.OfType<StiNeedle>().Single();
+            // The first row: 10 * 2.5.
+            Assert.Equal(25f, renderedNeedle.ValueObj);
+
+            var scale = (StiRadialScale)rendered.Scales[0];
+            var color = ((StiSolidBrush)renderedNeedle.Brush).Color;
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var center = new PointF(rect.X + rect.Width * scale.Center.X, rect.Y + rect.Height * scale.Center.Y);
+                var length = renderedNeedle.RelativeWidth * scale.Radius * Math.Min(rect.Width, rect.Height);
+                bool NeedleAt(float value)
+                {
+                    var angle = (scale.StartAngle + (value - scale.Minimum) / (scale.Maximum - scale.Minimum) * scale.SweepAngle) * Math.PI / 180;
+                    var point = new PointF(center.X + (float)Math.Cos(angle) * length * 0.7f, center.Y + (float)Math.Sin(angle) * length * 0.7f);
+                    return Near(bmp.GetPixel((int)point.X, (int)point.Y), color);
+                }
+
+                Assert.True(NeedleAt(25), "the needle points at 25");
+                Assert.False(NeedleAt(50), "the needle does not point at the middle");
+                Assert.False(NeedleAt(75), "the needle does not point at 75");
+            }
+
+            // Kept in the template: the scale, its elements and the needle's expression.
+            var loaded = new StiReport();
+            loaded.LoadFromString(report.SaveToString());
+            var loadedGauge = loaded.Pages[0].Components.OfType<StiGauge>().Single();
+            Assert.Equal(StiScaleMode.V2, loadedGauge.Mode);
+            var loadedScale = Assert.IsType<StiRadialScale>(loadedGauge.Scales[0]);
+            Assert.Equal(300f, loadedScale.SweepAngle);
+            Assert.Equal(new PointF(0.5f, 0.55f), loadedScale.Center);
+            Assert.Equal("{Sales.Amount * 2.5}", loadedScale.Items.OfType<StiNeedle>().Single().Value.Value);
+            Assert.Same(loadedScale, loadedScale.Items[0].Scale);
+
+            var json = new StiReport();
+            json.LoadFromJson(report.SaveToJsonString());
+            var jsonScale = Assert.IsType<StiRadialScale>(json.Pages[0].Components.OfType<StiGauge>().Single().Scales[0]);
+            Assert.Equal(gauge.Scales[0].Items.Count, jsonScale.Items.Count);
+            Assert.Equal(new PointF(0.5f, 0.55f), jsonScale.Center);
+            Assert.IsType<StiNeedle>(jsonScale.Items[jsonScale.Items.Count - 1]);
+        }
+    
+
+        [Fact]
+        public void MapColoursTheRegionsItsDataNames()
+        {
+            var states = new DataTable("States");
+            states.Columns.Add("Code", typeof(string));
+            states.Columns.Add("Sales", typeof(double));
+            states.Rows.Add("CO", 10);
+            states.Rows.Add("WY", 30);
+            states.Rows.Add("UT", 20);
+
+            var report = new StiReport();
+            report.RegData("States", states);
+            report.Dictionary.Synchronize();
+            var map = new StiMap(new RectangleD(0, 0, 18, 12))
+            {
+                Name = "Map1",
+                MapType = StiMapType.Heatmap,
+                DataFrom = StiMapSource.DataColumns,
+                DataSourceName = "States",
+                KeyDataColumn = "States.Code",
+                ValueDataColumn = "States.Sales",
+                DisplayNameType = StiDisplayNameType.None,
+                ShowValue = false
+            };
+            report.Pages[0].Components.Add(map);
+
+            report.Render();
+
+            var rendered = report.RenderedPages[0].Components.OfType<StiMap>().Single();
+            Assert.Equal(new[] { "CO", "WY", "UT" }, rendered.GetMapData().Select(d => d.Key).ToArray());
+
+            var shapes = StiMapLoader.LoadResource(report, "USA", null);
+            using (var bmp = PaintPage(report.RenderedPages[0]))
+            {
+                var rect = PixelRect(rendered);
+                var scale = Math.Min(rect.Width / shapes.Width, rect.Height / shapes.Height);
+                Color At(string key)
+                {
+                    var bounds = shapes.HashPaths[key].Rect;
+                    var x = rect.X + (rect.Width - shapes.Width * scale) / 2 + (bounds.X + bounds.Width / 2) * scale;
+                    var y = rect.Y + (rect.Height - shapes.Height * scale) / 2 + (bounds.Y + bounds.Height / 2) * scale;
+                    return bmp.GetPixel((int)x, (int)y);
+                }
+
+                var empty = At("KS");
+                Assert.True(Math.Abs(empty.R - empty.B) < 10, "a region without data is grey");
+                foreach (var key in new[] { "CO", "WY", "UT" })
+                    Assert.False(Near(At(key), empty), key + " is colored");
+
+                // A heatmap: the greatest value the deepest color.
+                Assert.True(At("WY").GetBrightness() < At("UT").GetBrightness() && At("UT").GetBrightness() < At("CO").GetBrightness());
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
@@ -32,7 +33,13 @@ namespace Stimulsoft.Report.Chart
             series.TopN = this.TopN?.Clone() as IStiSeriesTopN;
             series.Interaction = this.Interaction?.Clone() as IStiSeriesInteraction;
             series.SeriesLabels = this.SeriesLabels?.Clone() as IStiSeriesLabels;
-            series.Core = CreateCore(series);
+            series.Filters = new StiChartFiltersCollection();
+            foreach (StiChartFilter filter in this.Filters) series.Filters.Add((StiChartFilter)filter.Clone());
+            series.TrendLines = new StiTrendLinesCollection();
+            foreach (StiTrendLine trendLine in this.TrendLines) series.TrendLines.Add((StiTrendLine)trendLine.Clone());
+            series.Conditions = new StiChartConditionsCollection();
+            foreach (StiChartCondition condition in this.Conditions) series.Conditions.Add((StiChartCondition)condition.Clone());
+            series.Core = this.Core == null ? null : (StiSeriesCoreXF)Activator.CreateInstance(this.Core.GetType(), series);
             return series;
         }
         #endregion
@@ -133,6 +140,29 @@ namespace Stimulsoft.Report.Chart
 
         [Browsable(false)]
         public virtual bool TopNAllowed => true;
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Data")]
+        public StiChartFiltersCollection Filters { get; set; } = new StiChartFiltersCollection();
+
+        /// <summary>
+        /// Gets or sets whether a value is kept when it passes all filters (And) or one of them (Or).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiFilterMode.And)]
+        [StiCategory("Data")]
+        public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
+
+        /// <summary>
+        /// Gets or sets the trend lines drawn through the values of the series (in the areas with axes).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Appearance")]
+        public StiTrendLinesCollection TrendLines { get; set; } = new StiTrendLinesCollection();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Appearance")]
+        public StiChartConditionsCollection Conditions { get; set; } = new StiChartConditionsCollection();
         #endregion
 
         #region Properties
@@ -160,6 +190,23 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue("")]
         [StiCategory("Common")]
         public string Title { get; set; } = string.Empty;
+
+        private string coreTitle;
+        /// <summary>
+        /// Gets or sets the title the series is shown with: its title unless the render gave it another.
+        /// </summary>
+        [Browsable(false)]
+        public string CoreTitle
+        {
+            get
+            {
+                return coreTitle ?? Title;
+            }
+            set
+            {
+                coreTitle = value;
+            }
+        }
 
         [StiSerializable]
         [DefaultValue(true)]
@@ -221,7 +268,21 @@ namespace Stimulsoft.Report.Chart
         /// </summary>
         public abstract Type GetDefaultAreaType();
 
-        protected abstract StiSeriesCoreXF CreateCore(StiSeries series);
+        /// <summary>
+        /// Makes the core of the series kind; a series that makes its core in its own constructor returns null.
+        /// </summary>
+        protected virtual StiSeriesCoreXF CreateCore(StiSeries series)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns a new series of the same kind.
+        /// </summary>
+        public virtual StiSeries CreateNew()
+        {
+            return (StiSeries)Activator.CreateInstance(GetType());
+        }
 
         /// <summary>
         /// Splits a typed list ("1;2;3", or one value a line) into its parts.
@@ -258,6 +319,61 @@ namespace Stimulsoft.Report.Chart
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Returns the brush of the value at index: the color of the first condition the value meets, else the given brush.
+        /// </summary>
+        public virtual StiBrush ProcessSeriesBrushes(int index, StiBrush brush)
+        {
+            foreach (StiChartCondition condition in Conditions)
+            {
+                if (IsTrue(condition, index)) return new StiSolidBrush(condition.Color);
+            }
+            return brush;
+        }
+
+        /// <summary>
+        /// Whether the value at index passes the filters (all of them, or one with FilterMode Or).
+        /// </summary>
+        public bool IsFiltered(int index)
+        {
+            if (Filters.Count == 0) return true;
+
+            var and = FilterMode == StiFilterMode.And;
+            foreach (StiChartFilter filter in Filters)
+            {
+                if (IsTrue(filter, index) != and) return !and;
+            }
+            return and;
+        }
+
+        /// <summary>
+        /// Whether the item of the value at index meets the filter (compared as the engine compares the columns of data).
+        /// </summary>
+        private bool IsTrue(IStiChartFilter filter, int index)
+        {
+            object item;
+            switch (filter.Item)
+            {
+                case StiFilterItem.Argument:
+                    item = index < Arguments.Length ? Arguments[index] : null;
+                    break;
+
+                case StiFilterItem.ValueEnd:
+                    var ends = (this as IStiRangeSeries)?.ValuesEnd;
+                    item = ends != null && index < ends.Length ? ends[index] : null;
+                    break;
+
+                default:
+                    item = index < Values.Length ? Values[index] : null;
+                    break;
+            }
+
+            const string itemName = "Series.Item";
+            var dataFilter = new StiFilter(StiFilterItem.Value, itemName, filter.Condition, filter.Value, filter.Value, filter.DataType, null);
+            return Engine.StiDataFilterHelper.IsTrue(dataFilter, null, e => e == itemName ? item
+                : Chart == null ? null : Engine.StiParser.ParseTextValue("{" + e + "}", Chart));
         }
 
         public override string ToString()

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Chart
     /// <summary>
     /// Base of the labels drawn at the values of the series; each kind places them its own way.
     /// </summary>
-    public abstract class StiSeriesLabels : IStiSeriesLabels
+    public abstract class StiSeriesLabels : Stimulsoft.Base.Services.StiService, IStiSeriesLabels
     {
         #region ICloneable
         public virtual object Clone()
@@ -61,6 +61,10 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable]
         public StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool DrawBorder { get; set; } = true;
 
         [StiSerializable]
         [DefaultValue(true)]

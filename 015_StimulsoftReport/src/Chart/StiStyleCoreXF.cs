@@ -50,6 +50,11 @@ namespace Stimulsoft.Report.Chart
         public virtual Color TitleColor => Color.FromArgb(60, 60, 60);
 
         public virtual string LocalizedName => GetType().Name.Replace("StiStyleCoreXF", "Style");
+
+        /// <summary>
+        /// The identifier of the style: its number (StiStyleCoreXF01 is StiStyle01).
+        /// </summary>
+        public virtual StiChartStyleId StyleId => (StiChartStyleId)System.Enum.Parse(typeof(StiChartStyleId), GetType().Name.Replace("StiStyleCoreXF", "StiStyle"));
         #endregion
 
         #region Methods
@@ -67,6 +72,30 @@ namespace Stimulsoft.Report.Chart
                 result[index] = round == 0 ? color : StiColorUtils.Light(color, (byte)System.Math.Min(200, round * 40));
             }
             return result;
+        }
+
+        /// <summary>
+        /// Returns the color at index of count colors (see GetColors).
+        /// </summary>
+        public Color GetColorByIndex(int index, int count, Color[] seriesColors = null)
+        {
+            return GetColors(System.Math.Max(count, index + 1), seriesColors)[index];
+        }
+
+        /// <summary>
+        /// The brush of a column (or node) of the color.
+        /// </summary>
+        public virtual StiBrush GetColumnBrush(Color color)
+        {
+            return new StiSolidBrush(color);
+        }
+
+        /// <summary>
+        /// The border of a column (or node) of the color: the color a little darker.
+        /// </summary>
+        public virtual Color GetColumnBorder(Color color)
+        {
+            return StiColorUtils.Dark(color, 50);
         }
 
         /// <summary>

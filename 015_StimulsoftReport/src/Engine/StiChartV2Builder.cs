@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Engine
     /// <summary>
     /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
     /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
-    /// the rows into one series a key (series from data); then the series are sorted and cut to their top N.
+    /// the rows into one series a key (series from data); then the values are filtered, sorted and cut to their top N.
     /// </summary>
     public class StiChartV2Builder : StiComponentV2Builder
     {
@@ -66,6 +66,8 @@ namespace Stimulsoft.Report.Engine
             chart.Series.Clear();
             foreach (var series in seriesList)
             {
+                if (series.Filters.Count > 0)
+                    Reorder(series, Enumerable.Range(0, series.Values.Length).Where(series.IsFiltered).ToList());
                 Sort(series);
                 ApplyTopN(series);
                 chart.Series.Add(series);
@@ -75,7 +77,9 @@ namespace Stimulsoft.Report.Engine
         private static StiDataSource GetDataSource(StiChart chart, StiSeries series)
         {
             var dictionary = chart.Report?.Dictionary;
-            if (dictionary == null) return null;
+            var financial = series as StiFinancialSeries;
+            if (dictionary == null || string.IsNullOrEmpty(series.ValueDataColumn) && string.IsNullOrWhiteSpace(series.Value?.Value)
+                && string.IsNullOrEmpty(financial?.ValueDataColumnClose)) return null;
             if (chart.DataSource != null) return chart.DataSource;
 
             var column = !string.IsNullOrEmpty(series.ValueDataColumn) ? series.ValueDataColumn : series.ArgumentDataColumn;
@@ -87,7 +91,9 @@ namespace Stimulsoft.Report.Engine
             public double? Value;
             public double? ValueEnd;
             public double? Weight;
+            public double?[] Financial;
             public object Argument;
+            public object Target;
             public object Key;
             public object Title;
             public object Color;
@@ -103,6 +109,8 @@ namespace Stimulsoft.Report.Engine
             var position = source.Position;
             var range = series as StiRangeSeries;
             var bubble = series as StiBubbleSeries;
+            var financial = series as StiFinancialSeries;
+            var sankey = series as StiSankeySeries;
             try
             {
                 for (var index = 0; index < source.Count; index++)
@@ -117,7 +125,11 @@ namespace Stimulsoft.Report.Engine
                         Color = Evaluate(chart, series.AutoSeriesColorDataColumn, null)
                     };
                     if (range != null) row.ValueEnd = StiSeries.ToValue(Evaluate(chart, range.ValueDataColumnEnd, range.ValueEnd?.Value));
+                    if (sankey != null) row.Target = Evaluate(chart, sankey.TargetDataColumn, sankey.Target?.Value);
                     if (bubble != null) row.Weight = StiSeries.ToValue(Evaluate(chart, bubble.WeightDataColumn, null));
+                    if (financial != null)
+                        row.Financial = new[] { financial.ValueDataColumnOpen, financial.ValueDataColumnClose, financial.ValueDataColumnHigh, financial.ValueDataColumnLow }
+                            .Select(c => StiSeries.ToValue(Evaluate(chart, c, null))).ToArray();
                     rows.Add(row);
                 }
             }
@@ -134,6 +146,15 @@ namespace Stimulsoft.Report.Engine
             series.Arguments = rows.Select(r => r.Argument).ToArray();
             if (series is StiRangeSeries range) range.ValuesEnd = rows.Select(r => r.ValueEnd).ToArray();
             if (series is StiBubbleSeries bubble) bubble.Weights = rows.Select(r => r.Weight ?? 0).ToArray();
+            if (series is StiSankeySeries sankey) sankey.Targets = rows.Select(r => r.Target).ToArray();
+            if (series is StiFinancialSeries financial)
+            {
+                financial.ValuesOpen = rows.Select(r => r.Financial[0]).ToArray();
+                financial.ValuesClose = rows.Select(r => r.Financial[1]).ToArray();
+                financial.ValuesHigh = rows.Select(r => r.Financial[2]).ToArray();
+                financial.ValuesLow = rows.Select(r => r.Financial[3]).ToArray();
+                financial.Values = financial.ValuesClose;
+            }
         }
 
         /// <summary>
@@ -145,6 +166,11 @@ namespace Stimulsoft.Report.Engine
             var arguments = StiSeries.GetArgumentsFromString(EvaluateList(chart, series.ListOfArguments?.Value));
             if (values.Length > 0) series.Values = values;
             if (arguments.Length > 0) series.Arguments = arguments;
+            if (series is StiSankeySeries sankey)
+            {
+                var targets = StiSeries.GetArgumentsFromString(EvaluateList(chart, sankey.ListOfTargets?.Value));
+                if (targets.Length > 0) sankey.Targets = targets;
+            }
             if (series is StiRangeSeries range)
             {
                 var ends = StiSeries.GetValuesFromString(EvaluateList(chart, range.ListOfValuesEnd?.Value));

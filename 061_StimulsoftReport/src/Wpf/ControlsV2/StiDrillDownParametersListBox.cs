@@ -1,8 +1,5 @@
-#if NETCORE
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Localization;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System;
 using System.ComponentModel;
@@ -259,4 +256,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,6 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Localization;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System.ComponentModel;
 using System.Windows;
@@ -60,4 +57,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

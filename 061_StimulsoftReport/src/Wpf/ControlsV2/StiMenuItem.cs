@@ -1,7 +1,5 @@
-#if NETCORE
 using System.ComponentModel;
 using System.Windows;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -26,4 +24,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,7 +1,5 @@
-#if NETCORE
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Images;
 using System.Windows;
 using System.Windows.Controls;
@@ -50,4 +48,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -21,6 +21,14 @@ namespace Stimulsoft.Report
             /// </summary>
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
+                new StiPdfExportService(),
+                new StiXpsExportService(),
+                new StiPowerPointExportService(),
+                new StiWordExportService(),
+                new StiRtfExportService(),
+                new StiOdtExportService(),
+                new StiExcelExportService(),
+                new StiOdsExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),
                 new StiMhtExportService(),

@@ -15,6 +15,20 @@ namespace Stimulsoft.Report.Tests
 {
     public class ExportTests
     {
+        // HtmlAgilityPack reads the HTML outputs back (synchronously: an async HTML parser in the test host could leave
+        // the HTTP test beside it waiting for its requests).
+        private static HtmlAgilityPack.HtmlDocument ParseHtml(string html)
+        {
+            var document = new HtmlAgilityPack.HtmlDocument();
+            document.LoadHtml(html);
+            return document;
+        }
+
+        private static string Text(HtmlAgilityPack.HtmlNode node) => HtmlAgilityPack.HtmlEntity.DeEntitize(node.InnerText).Trim();
+
+        private static string[] Cells(HtmlAgilityPack.HtmlDocument document) =>
+            document.DocumentNode.SelectNodes("//td").Select(Text).Where(t => t.Length > 0).ToArray();
+
         /// <summary>
         /// A report in hundredths of an inch: a header band with the titles Name and Amount, a data
         /// band of two rows ("Smith; "J"" 10, y 20) with bordered texts, rendered; a page a row with
@@ -184,20 +198,18 @@ namespace Stimulsoft.Report.Tests
         public void HtmlExportsHoldTheRowsInTheirCellsAndParseBack()
         {
             var report = OrdersReport(newPageAfterRow: false);
-            var parser = new AngleSharp.Html.Parser.HtmlParser();
-
             // Table: a cell for each text, in the rows of the page, the bordered ones with their border.
-            var document = parser.ParseDocument(Export(report, StiExportFormat.Html));
-            var cells = document.QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray();
+            var document = ParseHtml(Export(report, StiExportFormat.Html));
+            var cells = Cells(document);
             Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, cells);
-            var styles = document.QuerySelector("style").TextContent;
-            var bordered = document.QuerySelectorAll("td").First(td => td.TextContent == "10").ClassName;
+            var styles = document.DocumentNode.SelectSingleNode("//style").InnerText;
+            var bordered = document.DocumentNode.SelectNodes("//td").First(td => Text(td) == "10").GetAttributeValue("class", "");
             Assert.Contains("." + bordered + " { border-left:1px solid #000000;", styles);
 
             // Div: an absolutely placed div a text, at its place on the page.
-            document = parser.ParseDocument(Export(report, StiExportFormat.Html, new StiHtmlExportSettings { ExportMode = StiHtmlExportMode.Div, UseStylesTable = false }));
-            var amount = document.QuerySelectorAll("div").First(d => d.TextContent == "20");
-            Assert.Contains("left:200px;top:40px;width:200px;height:20px;", amount.GetAttribute("style"));
+            document = ParseHtml(Export(report, StiExportFormat.Html, new StiHtmlExportSettings { ExportMode = StiHtmlExportMode.Div, UseStylesTable = false }));
+            var amount = document.DocumentNode.SelectNodes("//div").First(d => Text(d) == "20");
+            Assert.Contains("left:200px;top:40px;width:200px;height:20px;", amount.GetAttributeValue("style", ""));
 
             // HTML5 is a document of divs.
             var html5 = Export(report, StiExportFormat.Html5);
@@ -209,7 +221,7 @@ namespace Stimulsoft.Report.Tests
             Assert.Contains("Content-Type: multipart/related;", mht);
             var part = mht.Split(new[] { "Content-Location: Report.html\r\n\r\n" }, StringSplitOptions.None)[1];
             var html = Encoding.UTF8.GetString(Convert.FromBase64String(part.Substring(0, part.IndexOf("\r\n\r\n", StringComparison.Ordinal))));
-            Assert.Equal(cells, parser.ParseDocument(html).QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray());
+            Assert.Equal(cells, Cells(ParseHtml(html)));
         }
 
         private static int CountDark(Bitmap bmp, Rectangle rect)
@@ -427,17 +439,11 @@ namespace Stimulsoft.Report.Tests
             {
                 var rtf = Export(report, StiExportFormat.Rtf, new StiRtfExportSettings { ExportMode = mode });
                 Assert.StartsWith("{\\rtf1", rtf);
-                var html = new AngleSharp.Html.Parser.HtmlParser().ParseDocument(RtfPipe.Rtf.ToHtml(rtf));
-                var texts = new System.Collections.Generic.List<string>();
-                void Collect(AngleSharp.Dom.INode node)
-                {
-                    if (node is AngleSharp.Dom.IText text && text.Text.Trim().Length > 0) texts.Add(text.Text.Trim());
-                    foreach (var child in node.ChildNodes) Collect(child);
-                }
-                Collect(html.Body);
+                var html = ParseHtml(RtfPipe.Rtf.ToHtml(rtf));
+                var texts = html.DocumentNode.Descendants("#text").Select(Text).Where(t => t.Length > 0).ToArray();
                 Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, texts);
                 if (mode == StiRtfExportMode.Table)
-                    Assert.Equal(3, html.QuerySelectorAll("tr").Length);
+                    Assert.Equal(3, html.DocumentNode.SelectNodes("//tr").Count);
             }
         }
 

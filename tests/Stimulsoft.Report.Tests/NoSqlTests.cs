@@ -3,7 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
+using System.Threading.Tasks;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
@@ -30,24 +30,19 @@ namespace Stimulsoft.Report.Tests
             {
                 server.Prefixes.Add($"http://127.0.0.1:{port}/");
                 server.Start();
-                // a thread of its own: a pool thread may come too late while other tests hold the pool
-                new Thread(() =>
+                Task.Run(() =>
                 {
-                    try
+                    while (server.IsListening)
                     {
-                        while (server.IsListening)
-                        {
-                            var context = server.GetContext();
-                            var body = context.Request.Url.AbsolutePath == "/orders.json"
-                                ? Encoding.UTF8.GetBytes("{\"orders\":[{\"id\":1,\"name\":\"Ann\"},{\"id\":2,\"name\":\"Bob\"}]}")
-                                : new byte[0];
-                            context.Response.StatusCode = body.Length > 0 ? 200 : 404;
-                            context.Response.OutputStream.Write(body, 0, body.Length);
-                            context.Response.Close();
-                        }
+                        var context = server.GetContext();
+                        var body = context.Request.Url.AbsolutePath == "/orders.json"
+                            ? Encoding.UTF8.GetBytes("{\"orders\":[{\"id\":1,\"name\":\"Ann\"},{\"id\":2,\"name\":\"Bob\"}]}")
+                            : new byte[0];
+                        context.Response.StatusCode = body.Length > 0 ? 200 : 404;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
                     }
-                    catch (Exception) { } // the listener closed at the end of the test
-                }) { IsBackground = true }.Start();
+                });
 
                 var report = new StiReport();
                 var database = new ZenmezaHttpDatabase("Shop", $"Url=http://127.0.0.1:{port}/orders.json");

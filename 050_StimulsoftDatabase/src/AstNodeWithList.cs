@@ -226,7 +226,7 @@ namespace Stimulsoft.Database
             Add(ANode);
         }
 
-        public void AddKeyword(string AKeyword, bool SpaceBefore, int ANewLineIndex)
+        public void AddKeyword(string AKeyword, bool SpaceBefore = false, int ANewLineIndex = 0)
         {
             if (SpaceBefore)
                 AddSpace(ANewLineIndex);
@@ -240,7 +240,7 @@ namespace Stimulsoft.Database
             Add(new AstTokenIdentifier(SyntaxProvider, AIdentifier));
         }
 
-        public void AddSymbol(string ASymbol, bool SpaceBefore, int ANewLineIndex)
+        public void AddSymbol(string ASymbol, bool SpaceBefore = false, int ANewLineIndex = 0)
         {
             if (SpaceBefore)
                 AddSpace(ANewLineIndex);

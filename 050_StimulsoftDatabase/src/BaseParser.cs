@@ -39,6 +39,12 @@ namespace Stimulsoft.Database
         private List<WayNode> way = new List<WayNode>();
         private int wayIndex;
         private int farthestIndex;
+
+        /// <summary>
+        /// Whether a text is being read: the building rules of some dialects make their identifiers
+        /// through the syntax provider, which must then not read with this parser again.
+        /// </summary>
+        internal bool IsParsing { get; private set; }
         #endregion
 
         #region Way calculation
@@ -147,6 +153,19 @@ namespace Stimulsoft.Database
         /// </summary>
         internal T Parse<T>(string text, Action<WayPointList> wayCalc, Func<T> build)
         {
+            IsParsing = true;
+            try
+            {
+                return ParseText(text, wayCalc, build);
+            }
+            finally
+            {
+                IsParsing = false;
+            }
+        }
+
+        private T ParseText<T>(string text, Action<WayPointList> wayCalc, Func<T> build)
+        {
             tokens = scanner.ScanAll(text);
             farthestIndex = 0;
 
@@ -186,6 +205,34 @@ namespace Stimulsoft.Database
             t = null;
             la = TokenAt(0);
             return build();
+        }
+
+        /// <summary>
+        /// Whether the whole text reads as an identifier. Only the way is worked out: nothing is
+        /// built, so this may run while the syntax tree is being written as text.
+        /// </summary>
+        internal bool ReadsAsIdentifier(string text)
+        {
+            IsParsing = true;
+            var ways = Helpers.WayPointListCache.Get();
+            try
+            {
+                tokens = scanner.ScanAll(text);
+                farthestIndex = 0;
+                var first = Helpers.WayPointCache.Get();
+                first.TokenIndex = 0;
+                first.Last = null;
+                ways.Add(first);
+
+                ParseIdentifierWayCalc(ways);
+                ways.RemoveWhere(point => TokenAt(point.TokenIndex).kind != Helpers.eofSym);
+                return ways.Count > 0;
+            }
+            finally
+            {
+                Helpers.WayPointListCache.Put(ways);
+                IsParsing = false;
+            }
         }
 
         public SQLSelectStatement ParseSelect(string text)

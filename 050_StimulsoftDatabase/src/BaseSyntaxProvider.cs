@@ -268,10 +268,14 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// Reads an identifier; a text that is none is taken whole as a quoted identifier.
+        /// Reads an identifier; a text that is none is taken whole as a quoted identifier. While the
+        /// parser reads a text, the identifiers its rules make come here with the text of a token that
+        /// the grammar took as a name, and are taken as they stand.
         /// </summary>
         public AstTokenIdentifier ParseIdentifierQuoteIfNeed(string AIdentifier)
         {
+            if (parser != null && parser.IsParsing)
+                return new AstTokenIdentifier(this, AIdentifier ?? string.Empty, false);
             if (!string.IsNullOrEmpty(AIdentifier))
             {
                 try
@@ -286,14 +290,18 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// Whether the text stands as an identifier without quotes: one plain identifier that is no keyword.
+        /// Whether the text stands as an identifier without quotes: one plain identifier, or one keyword
+        /// that the dialect's grammar reads as a name (as the names of the aggregates).
         /// </summary>
         public bool IsValidIdent(string AIdentifier)
         {
             if (string.IsNullOrEmpty(AIdentifier)) return false;
-            GetParser();
+            var identParser = GetParser();
             var tokens = scanner.ScanAll(AIdentifier);
-            return tokens.Count == 2 && tokens[0].kind == 4 && tokens[0].val == AIdentifier;
+            if (tokens.Count != 2 || tokens[0].val != AIdentifier) return false;
+            if (tokens[0].kind == 4) return true;
+            if (tokens[0].kind == 5 || identParser.IsParsing) return false;
+            return identParser.ReadsAsIdentifier(AIdentifier);
         }
         #endregion
 

@@ -936,12 +936,15 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// After the base output, the set quantifier is written. An unlisted CompareType value
-        /// writes no keyword.
+        /// After the base output, the operator and the set quantifier are written. An unlisted
+        /// CompareType value writes no keyword.
         /// </summary>
         public override void BuildSQLDirect(SQLBuilder Builder, SQLBuilderSelectFormat Format)
         {
             base.BuildSQLDirect(Builder, Format);
+            Builder.Space(SpaceType.SpaceBetweenItems);
+            this.BuildASTField(OperatorObj, Builder, Format, false);
+            Builder.Space(SpaceType.SpaceAfterOperator);
             switch (CompareType)
             {
                 case SQLCompareWithSet.All: Builder.WriteKeyword("All"); break;

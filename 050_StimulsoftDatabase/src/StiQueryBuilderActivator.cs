@@ -13,7 +13,7 @@ namespace Stimulsoft.Database
         #region Methods
         /// <summary>
         /// The dialect and metadata provider for a connection that the data adapter gave none for,
-        /// chosen by the connection's class.
+        /// chosen by the connection's class (MySQL and MariaDB through MySql.Data or MySqlConnector).
         /// </summary>
         public static void GetProviders(IDbConnection connection, out BaseSyntaxProvider syntaxProvider, out BaseMetadataProvider metadataProvider)
         {
@@ -27,6 +27,11 @@ namespace Stimulsoft.Database
             {
                 syntaxProvider = new PostgreSQLSyntaxProvider();
                 metadataProvider = new PostgreSQLMetadataProvider(connection);
+            }
+            else if (connectionType.StartsWith("MySql.Data.", StringComparison.Ordinal) || connectionType.StartsWith("MySqlConnector.", StringComparison.Ordinal))
+            {
+                syntaxProvider = new MySQLSyntaxProvider();
+                metadataProvider = new MySQLMetadataProvider(connection);
             }
             else if (connectionType.StartsWith("Microsoft.Data.Sqlite.", StringComparison.Ordinal) || connectionType.StartsWith("System.Data.SQLite.", StringComparison.Ordinal))
             {

@@ -5,6 +5,9 @@ using System.Linq;
 using Npgsql;
 using Xunit;
 
+// The query builder's parser and SQL writer share static caches: one test class after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Stimulsoft.Database.Tests
 {
     /// <summary>

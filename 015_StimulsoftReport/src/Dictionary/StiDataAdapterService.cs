@@ -83,6 +83,24 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the SQL dialect (a syntax provider of Stimulsoft.Database) that the query builder uses for the data
+        /// sources of this adapter, or null: the query builder then chooses one by the class of the connection.
+        /// </summary>
+        public virtual object GetSyntaxProvider()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the provider that reads the tables and views of the connection for the query builder, or null: the
+        /// query builder then chooses one by the class of the connection.
+        /// </summary>
+        public virtual object GetMetadataProvider(IDbConnection connection)
+        {
+            return null;
+        }
+
+        /// <summary>
         /// Returns the table of the data source's columns, without rows.
         /// </summary>
         protected static DataTable CreateEmptyTable(StiDataSource dataSource)

@@ -1,0 +1,26 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Report.Wpf.ControlsV2
+{
+    /// <summary>
+    /// A list box that loads its V2 theme; its subclasses give another identifier and item container.
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public class StiListBox : System.Windows.Controls.ListBox, IStiWpfV2Control
+    {
+        public StiListBox()
+        {
+            if (DesignerProperties.GetIsInDesignMode(this))
+                return;
+
+            StiWpfV2ThemeHelper.LoadControlTheme(this, ThemeMode);
+        }
+
+        public virtual StiWpfV2ControlID GetV2ID()
+        {
+            return StiWpfV2ControlID.StiListBox;
+        }
+
+        public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+    }
+}

@@ -176,6 +176,30 @@ namespace Stimulsoft.Report.Painters
         {
             return null;
         }
+
+        /// <summary>
+        /// Returns the image of the component (GetImage) fitted into a white bitmap of the size,
+        /// keeping its proportions; a painter that draws no image gives the white bitmap.
+        /// </summary>
+        public virtual Bitmap GetThumbnail(StiComponent component, int width, int height, bool isDesignTime)
+        {
+            var thumbnail = new Bitmap(Math.Max(1, width), Math.Max(1, height));
+            var zoom = 1f;
+
+            using (var image = GetImage(component, ref zoom, StiExportFormat.ImagePng))
+            using (var g = Graphics.FromImage(thumbnail))
+            {
+                g.Clear(Color.White);
+                if (image != null && image.Width > 0 && image.Height > 0)
+                {
+                    var scale = Math.Min((float)thumbnail.Width / image.Width, (float)thumbnail.Height / image.Height);
+                    var w = image.Width * scale;
+                    var h = image.Height * scale;
+                    g.DrawImage(image, (thumbnail.Width - w) / 2, (thumbnail.Height - h) / 2, w, h);
+                }
+            }
+            return thumbnail;
+        }
         #endregion
     }
 }

@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace Stimulsoft.Report.Wpf
 {

@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf.Helpers;
 namespace Stimulsoft.Report.Painters
 {
     public class StiInfographicsImageWpfPainter : Stimulsoft.Report.Painters.StiViewWpfPainter

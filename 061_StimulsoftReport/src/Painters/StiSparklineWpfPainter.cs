@@ -1,5 +1,6 @@
 using System.Linq;
 using Stimulsoft.Controls.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -15,6 +15,7 @@ using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

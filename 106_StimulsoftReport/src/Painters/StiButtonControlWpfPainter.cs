@@ -9,6 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 #endregion
 

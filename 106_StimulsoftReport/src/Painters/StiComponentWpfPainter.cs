@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf.Helpers;
 namespace Stimulsoft.Report.Painters
 {
     #region using
@@ -85,9 +86,9 @@ namespace Stimulsoft.Report.Painters
                 RectangleD rect = component.GetPaintRectangle(true, false);
                 BitmapImage image = null;
 
-                // Any direction other than Asс, once None is excluded, is drawn with the
+                // Any direction other than Asc, once None is excluded, is drawn with the
                 // descending arrow.
-                if (interaction.Interaction.SortingDirection == StiInteractionSortDirection.Asс)
+                if (interaction.Interaction.SortingDirection == StiInteractionSortDirection.Asc)
                 {
                     if (imageAsc == null)
                     {

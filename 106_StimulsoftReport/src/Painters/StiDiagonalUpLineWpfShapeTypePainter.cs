@@ -7,6 +7,7 @@ using Stimulsoft.Report.Components.ShapeTypes;
 using System.Windows;
 
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

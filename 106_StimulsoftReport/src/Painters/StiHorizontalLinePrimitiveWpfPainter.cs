@@ -12,6 +12,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf; 
+using Stimulsoft.Controls.Wpf.Helpers;
 #endregion
 
 namespace Stimulsoft.Report.Painters

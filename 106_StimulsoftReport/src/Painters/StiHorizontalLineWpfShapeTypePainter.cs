@@ -4,6 +4,7 @@ using System.Windows.Media;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Components;
 using System.Drawing;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -6,6 +6,7 @@ using System.Windows.Media.Imaging;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Controls.Wpf.Helpers;
 #endregion
 
 namespace Stimulsoft.Report.Painters

@@ -8,6 +8,7 @@ using System.Windows;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

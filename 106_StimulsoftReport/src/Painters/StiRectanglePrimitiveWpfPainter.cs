@@ -5,6 +5,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using System.Windows;
 using System.Windows.Media;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -11,6 +11,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dialogs;
 using System.ComponentModel;
 using System.Windows.Media.Imaging;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 
 namespace Stimulsoft.Report.Painters

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using System.Windows.Media;
 using System.Windows;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

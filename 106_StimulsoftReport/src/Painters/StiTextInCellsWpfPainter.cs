@@ -9,6 +9,7 @@ using Stimulsoft.Base.Drawing;
 using System.Windows.Media;
 using System.Windows;
 using System.Globalization;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -6,6 +6,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Wpf;
 using System.Windows;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -10,6 +10,7 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 
 #endregion

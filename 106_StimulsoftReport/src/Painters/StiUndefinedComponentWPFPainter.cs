@@ -8,6 +8,7 @@ using System.Windows.Media;
 
 using Stimulsoft.Base.Drawing;
 using System.Globalization;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

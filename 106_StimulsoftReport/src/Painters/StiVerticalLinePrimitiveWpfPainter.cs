@@ -25,6 +25,7 @@ using Image = System.Drawing.Image;
 
 using PenLineCap = System.Windows.Media.PenLineCap;
 using System.Windows.Media;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

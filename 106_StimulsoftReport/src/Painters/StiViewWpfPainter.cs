@@ -14,6 +14,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using System.Windows.Media;
 using System.Windows;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 #endregion
 

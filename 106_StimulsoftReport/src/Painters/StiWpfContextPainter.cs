@@ -20,6 +20,7 @@ using Size = System.Windows.Size;
 using Brush = System.Windows.Media.Brush;
 using Pen = System.Windows.Media.Pen;
 using Color = System.Windows.Media.Color;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -7,6 +7,7 @@ using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Media;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -8,6 +8,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using System.Windows.Media.Animation;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Viewer
 {

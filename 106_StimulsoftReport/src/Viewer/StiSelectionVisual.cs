@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using Stimulsoft.Report.Wpf;
 using System.Windows.Media.Animation;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Viewer
 {

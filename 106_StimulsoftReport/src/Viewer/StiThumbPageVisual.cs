@@ -8,6 +8,7 @@ using Stimulsoft.Report.Components;
 using System.Windows.Media.Animation;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Viewer
 {

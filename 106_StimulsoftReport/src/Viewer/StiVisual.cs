@@ -13,6 +13,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Painters;
 using System.Windows.Media.Animation;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Wpf
 {

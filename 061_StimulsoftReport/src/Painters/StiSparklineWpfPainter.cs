@@ -1,6 +1,6 @@
 using System.Linq;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

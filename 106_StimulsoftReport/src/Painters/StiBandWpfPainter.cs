@@ -16,7 +16,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

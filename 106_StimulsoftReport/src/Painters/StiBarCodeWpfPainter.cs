@@ -15,7 +15,7 @@ using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -9,7 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 #endregion
 

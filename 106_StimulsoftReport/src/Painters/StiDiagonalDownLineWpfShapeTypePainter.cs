@@ -7,7 +7,7 @@ using Stimulsoft.Report.Components.ShapeTypes;
 using System.Windows;
 
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

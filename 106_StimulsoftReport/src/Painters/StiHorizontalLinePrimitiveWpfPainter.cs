@@ -12,7 +12,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf; 
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 #endregion
 
 namespace Stimulsoft.Report.Painters

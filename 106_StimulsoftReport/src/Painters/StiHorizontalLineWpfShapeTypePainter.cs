@@ -4,7 +4,7 @@ using System.Windows.Media;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Components;
 using System.Drawing;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

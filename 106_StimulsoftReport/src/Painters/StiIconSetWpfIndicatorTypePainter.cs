@@ -6,7 +6,7 @@ using System.Windows.Media.Imaging;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 #endregion
 
 namespace Stimulsoft.Report.Painters

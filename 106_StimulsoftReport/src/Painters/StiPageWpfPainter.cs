@@ -8,7 +8,7 @@ using System.Windows;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -6,7 +6,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using System.Windows.Controls;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -10,7 +10,7 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 #endregion
 

@@ -5,7 +5,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using System.Windows;
 using System.Windows.Media;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

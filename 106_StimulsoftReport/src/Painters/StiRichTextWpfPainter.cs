@@ -11,7 +11,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dialogs;
 using System.ComponentModel;
 using System.Windows.Media.Imaging;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 
 namespace Stimulsoft.Report.Painters

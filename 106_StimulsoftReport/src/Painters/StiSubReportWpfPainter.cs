@@ -8,7 +8,7 @@ using Stimulsoft.Base.Drawing;
 using System.Windows.Media;
 using System.Windows;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

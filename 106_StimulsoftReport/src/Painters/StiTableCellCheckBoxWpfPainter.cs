@@ -1,4 +1,4 @@
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 namespace Stimulsoft.Report.Painters
 {
     using System;

@@ -9,7 +9,7 @@ using Stimulsoft.Base.Drawing;
 using System.Windows.Media;
 using System.Windows;
 using System.Globalization;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

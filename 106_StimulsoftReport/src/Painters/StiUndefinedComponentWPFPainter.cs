@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 using Stimulsoft.Base.Drawing;
 using System.Globalization;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

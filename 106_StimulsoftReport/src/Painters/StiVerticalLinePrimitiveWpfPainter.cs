@@ -25,7 +25,7 @@ using Image = System.Drawing.Image;
 
 using PenLineCap = System.Windows.Media.PenLineCap;
 using System.Windows.Media;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

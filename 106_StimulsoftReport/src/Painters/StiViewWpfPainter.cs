@@ -14,7 +14,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using System.Windows.Media;
 using System.Windows;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 #endregion
 

@@ -7,7 +7,7 @@ using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Media;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Viewer
 {

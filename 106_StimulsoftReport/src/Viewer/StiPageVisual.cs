@@ -8,7 +8,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using System.Windows.Media.Animation;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Viewer
 {

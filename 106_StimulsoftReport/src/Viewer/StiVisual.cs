@@ -13,7 +13,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Painters;
 using System.Windows.Media.Animation;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Viewer
 {

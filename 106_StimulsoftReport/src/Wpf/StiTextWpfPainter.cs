@@ -14,7 +14,7 @@ using Brush = System.Windows.Media.Brush;
 using Pen = System.Windows.Media.Pen;
 using Point = System.Windows.Point;
 using Control = System.Windows.Controls.Control;
-using Stimulsoft.Controls.Wpf.Helpers;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 #endregion
 
 namespace Stimulsoft.Report.Wpf

@@ -51,6 +51,38 @@ namespace Stimulsoft.Base.Drawing
             return Color;
         }
 
+        /// <summary>
+        /// The lighter colour of the top half (the second colour of its hatch).
+        /// </summary>
+        public Color GetTopColorLight()
+        {
+            return StiColorUtils.Light(GetTopColor(), 64);
+        }
+
+        /// <summary>
+        /// The lighter colour of the bottom half (the second colour of its hatch).
+        /// </summary>
+        public Color GetBottomColorLight()
+        {
+            return StiColorUtils.Light(GetBottomColor(), 64);
+        }
+
+        /// <summary>
+        /// The top half of the rectangle, which takes the top colour.
+        /// </summary>
+        public RectangleF GetTopRectangle(RectangleF rect)
+        {
+            return new RectangleF(rect.X, rect.Y, rect.Width, rect.Height / 2);
+        }
+
+        /// <summary>
+        /// The bottom half of the rectangle, which takes the bottom colour.
+        /// </summary>
+        public RectangleF GetBottomRectangle(RectangleF rect)
+        {
+            return new RectangleF(rect.X, rect.Y + rect.Height / 2, rect.Width, rect.Height - rect.Height / 2);
+        }
+
         public override bool Equals(object obj)
         {
             return obj is StiGlassBrush brush && brush.Color == Color && brush.DrawHatch == DrawHatch && brush.Blend == Blend;

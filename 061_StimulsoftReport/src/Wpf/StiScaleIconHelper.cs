@@ -98,7 +98,7 @@ namespace Stimulsoft.Report.Wpf
 
 			// Only two variants exist here. At 96 dpi the plain file is drawn unstretched, and any
 			// other scale uses the "_x2" file, shrunk to fit by Uniform stretch.
-			if (StiScale.Id == SystemScaleID.System96dpi)
+			if (StiScale.Id == SystemScaleID.x1)
 			{
 				path = "/" + dllName + ";component/" + icon + ".png";
 				stretch = Stretch.None;
@@ -126,7 +126,7 @@ namespace Stimulsoft.Report.Wpf
         {
             string packPath = addPack ? "pack://application:,,," : "";
             // Same two-variant rule as SetScaleImage: the plain file at 96 dpi, otherwise "_x2".
-            string path = StiScale.Id == SystemScaleID.System96dpi ?
+            string path = StiScale.Id == SystemScaleID.x1 ?
                 packPath + "/" + dllName + ";component/" + icon + ".png" : packPath + "/" + dllName + ";component/" + icon + "_x2.png";
 
             return new BitmapImage(new Uri(path, UriKind.RelativeOrAbsolute));

@@ -14,5 +14,25 @@ namespace Stimulsoft.Report.Painters
     /// </summary>
     public abstract class StiWpfShapeTypePainter : StiShapeTypePainter
     {
+        #region Methods
+        /// <summary>
+        /// Returns the WPF rectangle of the shape's paint rectangle.
+        /// </summary>
+        protected static Rect GetRect(StiShape shape, System.Drawing.RectangleF rect)
+        {
+            return new Rect(rect.X, rect.Y, rect.Width, rect.Height);
+        }
+
+        /// <summary>
+        /// Fills the closed outline given by the figure with the brush.
+        /// </summary>
+        protected static void FillGeometry(System.Windows.Media.DrawingContext dc, System.Windows.Media.PathFigure figure, System.Windows.Media.Brush brush)
+        {
+            figure.IsClosed = true;
+            var geometry = new System.Windows.Media.PathGeometry();
+            geometry.Figures.Add(figure);
+            dc.DrawGeometry(brush, null, geometry);
+        }
+        #endregion
     }
 }

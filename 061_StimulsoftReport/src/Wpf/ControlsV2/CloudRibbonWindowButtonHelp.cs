@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         {
             string factor = string.Empty;
             // Any scale other than 96 dpi takes the "_x2" files.
-            if (StiScale.Id != SystemScaleID.System96dpi)
+            if (StiScale.Id != SystemScaleID.x1)
                 factor = "_x2";
 
             // Under Office2016 the normal state uses the white icon. Either way the files come

@@ -1,6 +1,7 @@
 #region Using directives
 using System.Collections.Generic;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Viewer;
 #endregion
 
 namespace Stimulsoft.Report
@@ -19,6 +20,9 @@ namespace Stimulsoft.Report
             /// </summary>
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
+                new StiHtmlExportService(),
+                new StiHtml5ExportService(),
+                new StiMhtExportService(),
                 new StiTxtExportService(),
                 new StiDataExportService(),
                 new StiCsvExportService(),
@@ -26,7 +30,16 @@ namespace Stimulsoft.Report
                 new StiDifExportService(),
                 new StiSylkExportService(),
                 new StiXmlExportService(),
-                new StiJsonExportService()
+                new StiJsonExportService(),
+                new StiImageExportService()
+            };
+
+            /// <summary>
+            /// The configuration services of the viewers; the viewers take the first one.
+            /// </summary>
+            public static List<StiViewerConfigService> ViewerConfig { get; } = new List<StiViewerConfigService>
+            {
+                new StiViewerConfigService()
             };
         }
     }

@@ -20,7 +20,6 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Print;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.Design;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base.Localization;

@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.Viewer
         /// has started, so its value on its own does not show a drag in progress.
         /// </summary>
         private System.Windows.Point chartInteractionDragStartPoint;
-        private Stimulsoft.Report.Chart.StiCellGeom chartInteractionDragGeom;
+        private Stimulsoft.Base.Context.StiCellGeom chartInteractionDragGeom;
         private Stimulsoft.Report.Chart.StiChart chartInteractionDragChart;
 
         #region ViewerRoutedUICommands

@@ -8,6 +8,8 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiTreeView = Stimulsoft.Report.Wpf.ControlsV2.StiTreeView;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace Stimulsoft.Report.Wpf
 {

@@ -1,6 +1,7 @@
 using System;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf;
+using IDropDownPopup = Stimulsoft.Report.Wpf.ControlsV2.IDropDownPopup;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;

@@ -611,10 +611,6 @@ namespace Stimulsoft.Report.Viewer
         }
         #endregion
 
-        #region ShowClose
-        private bool showClose = true;
-        #endregion
-
         #region CloseVisibility
         [
         Browsable(false),

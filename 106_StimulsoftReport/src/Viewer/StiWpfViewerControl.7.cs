@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Markup;
-using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Export;

@@ -10,7 +10,6 @@ namespace Stimulsoft.Report.Viewer
     /// <summary>
     /// Interaction logic for StiWpfViewerControl.xaml
     /// </summary>
-    [Stimulsoft.Report.Wpf.StiWpfToolboxBrowsable(true)]
     public partial class StiWpfViewerControl : UserControl, IStiViewerControl, IStiThemeCustom, IStiParentPopup
     {
         #region InvokeEvents

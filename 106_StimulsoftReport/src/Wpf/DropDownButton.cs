@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using IDropDownPopup = Stimulsoft.Report.Wpf.ControlsV2.IDropDownPopup;
 
 namespace Stimulsoft.Report.Wpf
 {

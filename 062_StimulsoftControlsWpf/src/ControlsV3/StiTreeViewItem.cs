@@ -1,0 +1,36 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Stimulsoft.Controls.Wpf.ControlsV3
+{
+    /// <summary>
+    /// An item of StiTreeView that loads its V3 theme; its child items are StiTreeViewItem too.
+    /// </summary>
+    [System.ComponentModel.DesignTimeVisible(false)]
+    public class StiTreeViewItem : TreeViewItem, IStiWpfV3Control
+    {
+        #region IStiWpfV3Control
+        public virtual StiWpfV3ControlID GetV3ID()
+        {
+            return StiWpfV3ControlID.StiTreeViewItem;
+        }
+        #endregion
+
+        #region Methods.override
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new StiTreeViewItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is StiTreeViewItem;
+        }
+        #endregion
+
+        public StiTreeViewItem()
+        {
+            StiWpfV3ThemeHelper.LoadControlTheme(this);
+        }
+    }
+}

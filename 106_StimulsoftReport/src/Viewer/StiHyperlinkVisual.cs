@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using Stimulsoft.Report.Wpf;
 using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
+using System.Windows.Data;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -9,6 +9,8 @@ using Stimulsoft.Report.Components;
 using System.Windows.Media.Animation;
 using Stimulsoft.Report.Painters;
 using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
+using System.Windows.Data;
+using StiDropShadowHelper = Stimulsoft.Controls.Wpf.Helpers.StiDropShadowHelper;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -6,6 +6,7 @@ using System.Windows.Media.Effects;
 using Stimulsoft.Report.Wpf;
 using System.Windows.Media.Animation;
 using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
+using System.Windows.Data;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using StiDropShadowHelper = Stimulsoft.Controls.Wpf.Helpers.StiDropShadowHelper;
 
 namespace Stimulsoft.Report.Wpf
 {

@@ -502,9 +502,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             // content outside a TextBlock ends the handler without selecting.
             while (sourceElem != null && !(sourceElem is MultiTreeViewItem))
             {                
-                if (sourceElem is System.Windows.Documents.FrameworkContentElement)
+                if (sourceElem is System.Windows.FrameworkContentElement)
                 {
-                    sourceElem = ((System.Windows.Documents.FrameworkContentElement)sourceElem).Parent as TextBlock;
+                    sourceElem = ((System.Windows.FrameworkContentElement)sourceElem).Parent as TextBlock;
                     if (sourceElem == null) return;
                 }
 
@@ -657,9 +657,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             var sourceElem = e.OriginalSource as DependencyObject;
             while (sourceElem != null && !(sourceElem is MultiTreeViewItem))
             {
-                if (sourceElem is System.Windows.Documents.FrameworkContentElement)
+                if (sourceElem is System.Windows.FrameworkContentElement)
                 {
-                    sourceElem = ((System.Windows.Documents.FrameworkContentElement)sourceElem).Parent as TextBlock;
+                    sourceElem = ((System.Windows.FrameworkContentElement)sourceElem).Parent as TextBlock;
                     if (sourceElem == null) return;
                 }
 

@@ -45,6 +45,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         DropDownStyleItem,
         ElementPanel,
         ErrorControl,
+        ErrorMessageControl,
         ErrorMessageWhiteControl,
         FontBox,
         FontBoxItem,

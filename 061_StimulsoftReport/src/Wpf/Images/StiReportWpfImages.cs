@@ -84,6 +84,30 @@ namespace Stimulsoft.Report.Wpf.Images
             // class's own cache instead of a shared one.
             return StiControlsWpfImages.GetImageInternal(assembly, RootPath, RootLightPath, RootDarkPath, ref cacheResources, path, defaultWidth, defaultHeight, size);
         }
+
+        /// <summary>
+        /// The icon as a frozen WPF bitmap (null when it has no picture); Controls.Wpf's StiControlsWpfImages makes it.
+        /// </summary>
+        public static System.Windows.Media.Imaging.BitmapImage ToReportWpfBitmapImage(this StiScaleImage scaleImage)
+        {
+            return StiControlsWpfImages.ToBitmapImage(scaleImage);
+        }
+
+        /// <summary>
+        /// A new WPF image element that shows the icon at its size.
+        /// </summary>
+        public static System.Windows.Controls.Image ToReportWpfImage(StiScaleImage scaleImage)
+        {
+            return StiControlsWpfImages.ToImage(scaleImage);
+        }
+
+        /// <summary>
+        /// Shows the icon in the image element at the icon's size (forceUpdate makes its WPF picture again).
+        /// </summary>
+        public static void InitImage(System.Windows.Controls.Image image, StiScaleImage scaleImage, bool forceUpdate)
+        {
+            StiControlsWpfImages.InitImage(scaleImage, image, StiScaleImageMode.Normal, forceUpdate);
+        }
         #endregion
 
         #region Handlers
@@ -98,6 +122,179 @@ namespace Stimulsoft.Report.Wpf.Images
         #endregion
 
         #region Classes
+        public static class CloudWindow
+        {
+            public static StiScaleImage DotSeparator()
+            {
+                return GetImage("CloudWindow.DotSeparator");
+            }
+
+            public static StiScaleImage VerticalDotSeparator()
+            {
+                return GetImage("CloudWindow.VerticalDotSeparator");
+            }
+        }
+
+        public static class ColorButton
+        {
+            public static StiScaleImage MoreColors()
+            {
+                return GetImage("ColorButton.MoreColors");
+            }
+
+            public static StiScaleImage NoColor()
+            {
+                return GetImage("ColorButton.NoColor");
+            }
+
+            public static StiScaleImage Weight()
+            {
+                return GetImage("ColorButton.Weight");
+            }
+
+            public static StiScaleImage Weight025px()
+            {
+                return GetImage("ColorButton.Weight025px");
+            }
+
+            public static StiScaleImage Weight05px()
+            {
+                return GetImage("ColorButton.Weight05px");
+            }
+
+            public static StiScaleImage Weight075px()
+            {
+                return GetImage("ColorButton.Weight075px");
+            }
+
+            public static StiScaleImage Weight15px()
+            {
+                return GetImage("ColorButton.Weight15px");
+            }
+
+            public static StiScaleImage Weight1px()
+            {
+                return GetImage("ColorButton.Weight1px");
+            }
+
+            public static StiScaleImage Weight225px()
+            {
+                return GetImage("ColorButton.Weight225px");
+            }
+
+            public static StiScaleImage Weight3px()
+            {
+                return GetImage("ColorButton.Weight3px");
+            }
+
+            public static StiScaleImage Weight45px()
+            {
+                return GetImage("ColorButton.Weight45px");
+            }
+
+            public static StiScaleImage Weight6px()
+            {
+                return GetImage("ColorButton.Weight6px");
+            }
+        }
+
+        public static class ErrorMessageControl
+        {
+            public static StiScaleImage Error()
+            {
+                return GetImage("ErrorMessageControl.Error");
+            }
+
+            public static StiScaleImage Information()
+            {
+                return GetImage("ErrorMessageControl.Information");
+            }
+        }
+
+        public static class MessageBox
+        {
+            public static StiScaleImage Error()
+            {
+                return GetImage("MessageBox.Error", 32);
+            }
+
+            public static StiScaleImage Information()
+            {
+                return GetImage("MessageBox.Information", 32);
+            }
+
+            public static StiScaleImage Question()
+            {
+                return GetImage("MessageBox.Question", 32);
+            }
+
+            public static StiScaleImage Warning()
+            {
+                return GetImage("MessageBox.Warning", 32);
+            }
+        }
+
+        public static class ProgressControl
+        {
+            public static StiScaleImage White()
+            {
+                return GetImage("ProgressControl.White");
+            }
+        }
+
+        public static class ProgressMarker
+        {
+            /// <summary>
+            /// The marker of the progress control drawn for the given theme (its foreground colour as text).
+            /// </summary>
+            [StiScaleIconSkipMethodTest]
+            public static StiScaleImage GetByTheme(string theme)
+            {
+                return GetImage($"ProgressMarker.{theme}");
+            }
+        }
+
+        public static class Signature
+        {
+            public static StiScaleImage Brush()
+            {
+                return GetImage("Signature.Brush");
+            }
+
+            public static StiScaleImage ClearContent()
+            {
+                return GetImage("Signature.ClearContent");
+            }
+
+            public static StiScaleImage Image()
+            {
+                return GetImage("Signature.Image");
+            }
+
+            public static StiScaleImage Open()
+            {
+                return GetImage("Signature.Open");
+            }
+
+            public static StiScaleImage Save()
+            {
+                return GetImage("Signature.Save");
+            }
+
+            public static StiScaleImage Text()
+            {
+                return GetImage("Signature.Text");
+            }
+        }
+
+        public static class Trial
+        {
+            public static StiScaleImage Expired()
+            {
+                return GetImage("Trial.Expired", 32);
+            }
+        }
+
         /// <summary>
         /// Small markers drawn on components in the designer surface, mostly 12 by 12.
         /// </summary>
@@ -187,6 +384,71 @@ namespace Stimulsoft.Report.Wpf.Images
             {
                 return GetImage("Editor.Text");
             }
+
+            public static StiScaleImage Attachment()
+            {
+                return GetImage("Editor.Attachment");
+            }
+
+            public static StiScaleImage AttachmentWhite()
+            {
+                return GetImage("Editor.AttachmentWhite");
+            }
+
+            public static StiScaleImage Delete()
+            {
+                return GetImage("Editor.Delete");
+            }
+
+            public static StiScaleImage Error()
+            {
+                return GetImage("Editor.Error");
+            }
+
+            public static StiScaleImage ErrorWhite()
+            {
+                return GetImage("Editor.ErrorWhite");
+            }
+
+            public static StiScaleImage Favorites()
+            {
+                return GetImage("Editor.Favorites");
+            }
+
+            public static StiScaleImage FavoritesYellow()
+            {
+                return GetImage("Editor.FavoritesYellow");
+            }
+
+            public static StiScaleImage Help()
+            {
+                return GetImage("Editor.Help");
+            }
+
+            public static StiScaleImage Information()
+            {
+                return GetImage("Editor.Information");
+            }
+
+            public static StiScaleImage Pin()
+            {
+                return GetImage("Editor.Pin");
+            }
+
+            public static StiScaleImage Pinned()
+            {
+                return GetImage("Editor.Pinned");
+            }
+
+            public static StiScaleImage SetAsDefault()
+            {
+                return GetImage("Editor.SetAsDefault");
+            }
+
+            public static StiScaleImage Settings()
+            {
+                return GetImage("Editor.Settings");
+            }
         }
 
         /// <summary>
@@ -217,6 +479,11 @@ namespace Stimulsoft.Report.Wpf.Images
             public static StiScaleImage Time()
             {
                 return GetImage("SystemParts.Time");
+            }
+
+            public static StiScaleImage Remove()
+            {
+                return GetImage("SystemParts.Remove");
             }
         }
 

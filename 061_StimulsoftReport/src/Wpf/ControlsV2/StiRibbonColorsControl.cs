@@ -1,4 +1,6 @@
 using System.Linq;
+using StiRibbonTheme = Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonTheme;
+using StiRibbonThemeCache = Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonThemeCache;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

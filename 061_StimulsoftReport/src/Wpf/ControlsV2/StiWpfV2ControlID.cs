@@ -165,6 +165,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         RibbonMenu,
         RibbonMenu32x32,
         RibbonMenuItem,
+        RibbonMoreColorsButton,
         RibbonNavigationToggleButton2016,
         RibbonPinButton2016,
         RibbonSourceToggleButton2016,

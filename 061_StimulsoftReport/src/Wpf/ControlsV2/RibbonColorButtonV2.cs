@@ -10,6 +10,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using static Stimulsoft.Controls.Wpf.Extensions;
 #endregion
 
 namespace Stimulsoft.Report.Wpf.ControlsV2

@@ -1,6 +1,7 @@
 using System.Linq;
 using StiRibbonTheme = Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonTheme;
 using StiRibbonThemeCache = Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonThemeCache;
+using static Stimulsoft.Controls.Wpf.Extensions;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

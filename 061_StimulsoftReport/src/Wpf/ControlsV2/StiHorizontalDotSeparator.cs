@@ -31,7 +31,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             {
                 // At unscaled system DPI the image keeps its native size; under scaling each tile
                 // is filled uniformly.
-                Stretch = StiScale.Id == SystemScaleID.None ? Stretch.None : Stretch.UniformToFill,
+                Stretch = StiScale.Id == SystemScaleID.x1 ? Stretch.None : Stretch.UniformToFill,
                 TileMode = TileMode.Tile,
                 Viewport = new Rect(0, 0, 99, 1),
                 ViewportUnits = BrushMappingMode.Absolute,

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Win;
 using Stimulsoft.Report.Helpers;
 
 namespace Stimulsoft.Report.Wpf

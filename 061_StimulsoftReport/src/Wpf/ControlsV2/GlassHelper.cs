@@ -3,7 +3,7 @@ using System.Security;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
-using Win32Api = Stimulsoft.Report.Wpf.ControlsV2.Win32;
+using Win32Api = Stimulsoft.Controls.Wpf.Win32;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Windows.Controls;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;

@@ -10,7 +10,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Win.Parameters;
 #endregion
 
 namespace Stimulsoft.Report.Wpf.RequestFromUser.Value

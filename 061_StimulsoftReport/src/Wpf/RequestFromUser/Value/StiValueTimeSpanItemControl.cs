@@ -15,7 +15,6 @@ using Stimulsoft.Base.Extensions;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Report.Win.Parameters;
 
 namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
 {

@@ -25,6 +25,7 @@ using Image = System.Drawing.Image;
 
 using PenLineCap = System.Windows.Media.PenLineCap;
 using System.Windows.Media;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

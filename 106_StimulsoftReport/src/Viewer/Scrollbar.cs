@@ -1,12 +1,14 @@
 using System;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf;
+using IDropDownPopup = Stimulsoft.Report.Wpf.ControlsV2.IDropDownPopup;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Media;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Viewer
 {

@@ -4,6 +4,8 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using Stimulsoft.Report.Wpf;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
+using System.Windows.Data;
 
 namespace Stimulsoft.Report.Viewer
 {

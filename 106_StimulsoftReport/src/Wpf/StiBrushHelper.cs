@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Wpf
 {

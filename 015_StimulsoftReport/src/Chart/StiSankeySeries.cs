@@ -5,8 +5,6 @@ using Stimulsoft.Base.Drawing.Design;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.Chart.Core;
-using Stimulsoft.Report.Chart.CoreXF;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Engine;

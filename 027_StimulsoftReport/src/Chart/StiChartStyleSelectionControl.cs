@@ -14,7 +14,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.CoreXml;
 using System.Collections.Generic;
 using Stimulsoft.Controls.Win;
 #endregion

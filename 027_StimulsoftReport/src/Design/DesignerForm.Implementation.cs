@@ -1,6 +1,5 @@
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base;
-using Stimulsoft.Base.CommonControls;
 
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Helpers;
@@ -14,12 +13,10 @@ using Stimulsoft.Controls.Win.DotNetBar.Metro;
 using Stimulsoft.Controls.Win.DotNetBar.Metro.ColorTables;
 
 using Stimulsoft.Report;
-using Stimulsoft.Report.Blockly;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.GlobalizationDataProvider;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Dictionary;
 
@@ -34,36 +31,15 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Check;
 using System.Drawing.Design;
 using Newtonsoft.Json;
-using Stimulsoft.Report.Components.Rich.Commands;
-using Stimulsoft.Report.Design.Dialogs;
 using Newtonsoft.Json.Linq;
-using Stimulsoft.Base.Dox;
 using System.ComponentModel.Design;
 using System.Runtime.CompilerServices;
-using Stimulsoft.Report.Components.Text;
-using Stimulsoft.Report.Components.Rich;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Scintilla;
-using Stimulsoft.Scintilla.Enums;
 using System.Diagnostics.CodeAnalysis;
-using Stimulsoft.Report.Quick.Uplaoder;
 using Stimulsoft.Report.Design.Ribbon;
-using static Stimulsoft.Report.Design.StiDesignerAdvanced.ConditionsPermissions;
-using Stimulsoft.Report.Components.Painters;
-using Stimulsoft.Report.Design.ProjectsGallery;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Base.Wpf.SaveLoad;
-using Stimulsoft.Base.Json.Extensions;
-using Stimulsoft.Report.Design.StiSkins;
-using Stimulsoft.Report.Design.Scintilla;
-using Stimulsoft.Report.Design.Dialogs.SettingsDialog;
 using Stimulsoft.Report.Design.Tools;
-using Stimulsoft.Report.Design.Themes;
-using Stimulsoft.Base.Enums;
-using Stimulsoft.Base.UndoRedo;
-using Stimulsoft.Report.Components.ConverterToHtml.Html;
-using Stimulsoft.Report.Design.Options.Enums;
-using Stimulsoft.Report.Design.Commands;
 namespace Stimulsoft.Report.Design
 {
 #pragma warning disable CS0612

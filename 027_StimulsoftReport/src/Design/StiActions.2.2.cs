@@ -22,7 +22,6 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Export.Tools;
 using Printer = Stimulsoft.Report.Export.Tools.Printer;
 using Stimulsoft.Base.RecentFiles;
 

@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Windows;
 using System.Windows.Forms;
 using ResourceReader = Stimulsoft.Base.Localization.StiLocalization;
 

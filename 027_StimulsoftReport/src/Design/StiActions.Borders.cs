@@ -4,7 +4,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Windows;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Report.Design

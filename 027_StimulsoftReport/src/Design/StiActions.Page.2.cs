@@ -20,14 +20,10 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Report.Components.Chart;
-using Stimulsoft.Report.Components.Barcodes;
-using Stimulsoft.Report.Components.Shapes;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.App;
-using Stimulsoft.Base.App;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Painters;
@@ -35,12 +31,8 @@ using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Surface;
-using Stimulsoft.Report.Design.CodeEditor;
 using Stimulsoft.Report.Design.DraleBex;
 using Stimulsoft.Report.Design.Controls;
-using Stimulsoft.Report.Resources;
-using Stimulsoft.Report.Design.Menu;
-using Stimulsoft.Report.Designer;
 #endregion
 #endregion
 

@@ -3,7 +3,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Design.Inplace;
-using Stimulsoft.Report.Windows;
 using System;
 using System.Collections;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Base.Drawing;
 using System.Reflection;
-using Stimulsoft.Report.Internal;
 
 #endregion
 

@@ -20,18 +20,15 @@ using Stimulsoft.Report.Gauge.Design;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Styles;
-using Stimulsoft.Report.Styles.Helpers;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Maps.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.PropertyGridEditors;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Report.Events.Support;
 
 using System;
 using System.Collections.Generic;
@@ -41,8 +38,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Stimulsoft.Report.CloudService;
-using Stimulsoft.Base.Serialization;
 #endregion
 
 namespace Stimulsoft.Report.Design

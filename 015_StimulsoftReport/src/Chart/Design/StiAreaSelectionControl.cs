@@ -9,7 +9,6 @@ using System.Windows.Forms.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Controls.Docking;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;

@@ -8,12 +8,10 @@ using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.ColorBox;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Controls;
 
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Charts;
 
 namespace Stimulsoft.Report.Chart.Design
 {

@@ -13,9 +13,7 @@ using System.Drawing.Printing;
 using Stimulsoft.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Objects;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Chart;
 
 #endregion

@@ -11,7 +11,6 @@ using System.Resources;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Editor;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetMenu;
 

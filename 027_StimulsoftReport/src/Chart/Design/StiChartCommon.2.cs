@@ -16,7 +16,6 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Chart.Serializing;
 
 namespace Stimulsoft.Report.Chart.Design
 {

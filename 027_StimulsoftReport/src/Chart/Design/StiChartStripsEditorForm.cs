@@ -3,7 +3,6 @@ using Stimulsoft.Report.Design;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Design.PropertyGrid;

@@ -1,7 +1,6 @@
 using System;
 using Stimulsoft.Report.Design;
 using System.Windows.Forms;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Design.PropertyGrid;

@@ -18,7 +18,6 @@ using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;
-using Stimulsoft.Report.Design.FormatEditor;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Design.Styles;
 using Stimulsoft.Report.Export;
@@ -26,18 +25,13 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Chart.Editors;
-using Stimulsoft.Report.Chart.Editors.Collections;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Newtonsoft.Json;
 using Stimulsoft.Report.Dictionary.Design;
-using Stimulsoft.Report.Dialogs.ContextPropertyEditor;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Design.Panels;
-using Stimulsoft.Report.Design.PivotGridExportEditor;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.System.Data;
 #endregion
 
 namespace Stimulsoft.Report.Chart.Design

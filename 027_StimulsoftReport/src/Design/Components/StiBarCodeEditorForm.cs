@@ -28,7 +28,6 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Toolbox;
-using Stimulsoft.Report.Design.Conditions;
 using Stimulsoft.Report.Help;
 
 #endregion

@@ -9,7 +9,6 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Design.Helpers;
-using Stimulsoft.Report.Design.Properties;
 using Stimulsoft.Report.Dictionary;
 
 namespace Stimulsoft.Report.Design.Components

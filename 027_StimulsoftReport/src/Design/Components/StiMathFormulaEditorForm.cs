@@ -7,7 +7,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.Basic;
 using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Report.Design.Inplace;
 

@@ -9,7 +9,6 @@ using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Design.UndoEngine;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Base;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Stimulsoft.Report.Localization;
 using System.Drawing;
 using System.Drawing.Design;
 using Stimulsoft.Base;

@@ -23,7 +23,6 @@ using System;
 using Stimulsoft.Report.Design.Inplace;
 using System.Windows.Automation;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Report.Design.ReportTree;
 using Image = System.Drawing.Image;
 using Point = System.Drawing.Point;
 using Color = System.Drawing.Color;

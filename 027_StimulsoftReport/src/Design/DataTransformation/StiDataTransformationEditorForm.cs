@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Menu;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Data.Exceptions;
 using Stimulsoft.Data.Functions;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;

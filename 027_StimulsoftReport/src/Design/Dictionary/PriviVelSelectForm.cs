@@ -21,8 +21,6 @@ using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.IApiHandlers;
-using Stimulsoft.Report.Export.ResultInstance;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Viewer;
 using System;

@@ -15,7 +15,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Help;
@@ -23,15 +22,12 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Base.Forms;
-using Stimulsoft.Docking;
-using Stimulsoft.Base.DataConnect;
 
 #endregion
 

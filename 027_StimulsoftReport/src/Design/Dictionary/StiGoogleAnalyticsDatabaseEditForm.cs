@@ -10,7 +10,6 @@ using System.Windows.Forms.Layout;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Data.Connectors.Google;
 using Stimulsoft.Base.Localization;
 
 using Stimulsoft.Report.Design.Images;

@@ -7,7 +7,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;
-using Stimulsoft.Report.Design.Events;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Dictionary;
 using System;

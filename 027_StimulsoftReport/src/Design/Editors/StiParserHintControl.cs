@@ -17,7 +17,6 @@ using Stimulsoft.Report.Design.Options;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Other;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Images;

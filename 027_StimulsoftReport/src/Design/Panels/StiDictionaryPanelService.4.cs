@@ -5,8 +5,6 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Design;
-using Stimulsoft.Report.Extensions;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Maps.Helpers;
 using System;
 using System.Collections.Generic;

@@ -13,21 +13,16 @@ using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
-using Stimulsoft.Base.Svg;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Games;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Preview;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Text;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.Dataviz;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Maps;
@@ -35,20 +30,15 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.CrossTab;
-using Stimulsoft.Report.Design.PinCode;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Images;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json.Linq;
-using Stimulsoft.Base.Functions.Syntax;
-using Stimulsoft.Base.Functions.Classes;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.Check.Helper;
 
 namespace Stimulsoft.Report.Design.Panels
 {

@@ -10,7 +10,6 @@ using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Gauge.Designer;
-using Stimulsoft.Report.Chart.Designer;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Maps.Designer;
 using Stimulsoft.Report.Components;

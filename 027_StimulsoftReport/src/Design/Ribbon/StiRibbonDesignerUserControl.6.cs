@@ -10,13 +10,10 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls.Win.SimpleControls;
-using Stimulsoft.Report.Checker;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.ChartWizards;
-using Stimulsoft.Report.Design.ComponentPlacementWizards;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dialogs;
@@ -28,10 +25,8 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Map;
 using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Design.DashboardWizards;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Dictionary;
-using Stimulsoft.Report.Design.Localization;
 using Stimulsoft.Base.Drawing.Design;
 
 #endregion

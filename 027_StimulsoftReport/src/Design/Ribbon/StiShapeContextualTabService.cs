@@ -16,7 +16,6 @@ using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Base.Images;
 
 #endregion
 

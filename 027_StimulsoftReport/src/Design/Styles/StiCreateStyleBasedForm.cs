@@ -10,7 +10,6 @@ using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Report.Design.Ribbon.Styles;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Styles.Helpers;
 #endregion
 
 namespace Stimulsoft.Report.Design.Styles

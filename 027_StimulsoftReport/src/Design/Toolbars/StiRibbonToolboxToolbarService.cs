@@ -21,7 +21,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Controls;
-using Stimulsoft.Report.Design.Forms.Toolbox;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Design.Tools;
 using Stimulsoft.Report.Dialogs;
@@ -29,7 +28,6 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Images;
-using Stimulsoft.Report.StylesHelpers;
 using Stimulsoft.Report.Toolbox;
 
 namespace Stimulsoft.Report.Design.Toolbars

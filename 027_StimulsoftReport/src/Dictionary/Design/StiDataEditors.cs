@@ -7,8 +7,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dictionary.Databases;
-using Stimulsoft.Report.Dictionary.Databases.Google;
 using Stimulsoft.Report.Engine;
 using System;
 using System.Linq;

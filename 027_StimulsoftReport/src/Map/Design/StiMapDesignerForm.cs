@@ -17,7 +17,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.HelpAssistant;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Components.TextFormats;
@@ -25,7 +24,6 @@ using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Maps.Design;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Blockly.Design;
 using Stimulsoft.Report.Gauge;
 using System.ComponentModel.Design;
 

@@ -10,7 +10,6 @@ namespace Stimulsoft.Report.Viewer.Design {
     using Stimulsoft.Report.Design.Inplace;
     using Stimulsoft.Report.Design.Images;
     using Stimulsoft.Report.Export;
-    using Stimulsoft.Report.Image;
     using System;
     using System.Collections;
     using System.ComponentModel;

@@ -11,7 +11,6 @@ using Stimulsoft.Base.Forms;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Design.Controls;

@@ -11,7 +11,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;

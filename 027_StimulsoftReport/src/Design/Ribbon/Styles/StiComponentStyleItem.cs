@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Enums;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
@@ -19,7 +18,6 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Maps.Helpers;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Styles.Helpers;
 
 namespace Stimulsoft.Report.Design.Ribbon.Styles
 {

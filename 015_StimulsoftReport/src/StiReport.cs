@@ -295,6 +295,12 @@ namespace Stimulsoft.Report
         public bool RequestParameters { get; set; }
 
         /// <summary>
+        /// Gets or sets where the viewer shows the parameters (request-from-user variables) of the report.
+        /// </summary>
+        [DefaultValue(StiParametersDisplayMode.Panel)]
+        public StiParametersDisplayMode ParametersDisplayMode { get; set; } = StiParametersDisplayMode.Panel;
+
+        /// <summary>
         /// Gets or sets the alignment of the values in the parameters panel of the viewer.
         /// </summary>
         [StiSerializable]
@@ -328,6 +334,13 @@ namespace Stimulsoft.Report
         [DefaultValue(0x0FFFFFFF)]
         [Category("Preview")]
         public int PreviewSettings { get; set; } = 0x0FFFFFFF;
+
+        /// <summary>
+        /// Gets or sets the export settings that the report names: the viewers offer only their
+        /// exports when PreviewSettings asks them to.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Report.Export.StiExportSettingsList ExportSettings { get; set; } = new Stimulsoft.Report.Export.StiExportSettingsList();
 
         /// <summary>
         /// Gets or sets the printer settings of the report.

@@ -18,8 +18,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 
-using Node = Stimulsoft.Base.FlowChart.StiFlowChartNode;
-using Link = Stimulsoft.Base.FlowChart.StiFlowChartLink;
 
 using StiTooltipEventArgs = Stimulsoft.Report.Events.StiTooltipEventArgs;
 

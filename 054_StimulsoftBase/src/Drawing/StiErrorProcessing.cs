@@ -24,6 +24,16 @@ namespace Stimulsoft.Base.Drawing
         ReturnsNull,
 
         /// <summary>
+        /// Returns null value (another name of Null).
+        /// </summary>
+        ReturnNull = Null,
+
+        /// <summary>
+        /// Returns the blank placeholder image of the asked size.
+        /// </summary>
+        ReturnErrorImage = 3,
+
+        /// <summary>
         /// The names the designer's calls use: Throw as Exception, None as Null.
         /// </summary>
         Throw = Exception,

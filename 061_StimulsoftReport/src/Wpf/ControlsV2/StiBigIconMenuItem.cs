@@ -1,5 +1,3 @@
-#if NETCORE
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 using Stimulsoft.Report.Wpf.Helpers;
 using System.ComponentModel;
 using System.Windows;
@@ -31,4 +29,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

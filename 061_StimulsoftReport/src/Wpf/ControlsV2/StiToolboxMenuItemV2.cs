@@ -1,9 +1,7 @@
-#if NETCORE
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -64,4 +62,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -1,6 +1,4 @@
-#if NETCORE
 using System.ComponentModel;
-using Stimulsoft.Report.Wpf.ControlsV2.Types;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -17,4 +15,3 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         #endregion
     }
 }
-#endif

@@ -43,6 +43,8 @@ namespace Stimulsoft.Report
         StiSubReport,
         StiZipCode,
         StiChart,
+        StiGauge,
+        StiMap,
         StiCrossTab,
         StiHorizontalLinePrimitive,
         StiVerticalLinePrimitive,
@@ -62,7 +64,9 @@ namespace Stimulsoft.Report
         StiDimension,
         StiMeasure,
         StiMapDimension,
-        StiGaugeMeasure
+        StiGaugeMeasure,
+        StiElectronicSignature,
+        StiMathFormula
         #endregion
     }
 }

@@ -1,5 +1,6 @@
 #region Using directives
 using System.Collections.Generic;
+using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
 #endregion
@@ -35,11 +36,82 @@ namespace Stimulsoft.Report
             };
 
             /// <summary>
+            /// The styles of the charts that the designers list.
+            /// </summary>
+            public static List<Chart.StiChartStyle> ChartStyles { get; } = new List<Chart.StiChartStyle>
+            {
+                new Chart.StiStyle01(),
+                new Chart.StiStyle29()
+            };
+
+            /// <summary>
+            /// The kinds of chart areas that the designers list.
+            /// </summary>
+            public static List<Chart.StiArea> ChartAreas { get; } = new List<Chart.StiArea>
+            {
+                new Chart.StiClusteredColumnArea(),
+                new Chart.StiStackedColumnArea(),
+                new Chart.StiClusteredBarArea(),
+                new Chart.StiStackedBarArea(),
+                new Chart.StiPieArea(),
+                new Chart.StiDoughnutArea(),
+                new Chart.StiFunnelArea(),
+                new Chart.StiRadarLineArea(),
+                new Chart.StiRadarPointArea(),
+                new Chart.StiRadarAreaArea(),
+                new Chart.StiSankeyArea()
+            };
+
+            /// <summary>
+            /// The kinds of series labels that the designers list.
+            /// </summary>
+            public static List<Chart.StiSeriesLabels> ChartSerieLabels { get; } = new List<Chart.StiSeriesLabels>
+            {
+                new Chart.StiNoneLabels(),
+                new Chart.StiCenterAxisLabels(),
+                new Chart.StiInsideEndAxisLabels(),
+                new Chart.StiInsideBaseAxisLabels(),
+                new Chart.StiOutsideEndAxisLabels(),
+                new Chart.StiOutsideBaseAxisLabels(),
+                new Chart.StiOutsideAxisLabels(),
+                new Chart.StiLeftAxisLabels(),
+                new Chart.StiRightAxisLabels(),
+                new Chart.StiCenterPieLabels(),
+                new Chart.StiOutsidePieLabels(),
+                new Chart.StiTwoColumnsPieLabels(),
+                new Chart.StiCenterFunnelLabels(),
+                new Chart.StiOutsideLeftFunnelLabels(),
+                new Chart.StiOutsideRightFunnelLabels()
+            };
+
+            /// <summary>
             /// The configuration services of the viewers; the viewers take the first one.
             /// </summary>
             public static List<StiViewerConfigService> ViewerConfig { get; } = new List<StiViewerConfigService>
             {
                 new StiViewerConfigService()
+            };
+
+            /// <summary>
+            /// Gets the bar code types that the designers list (the type editor, the toolbox images).
+            /// </summary>
+            public static List<StiBarCodeTypeService> BarCodes { get; } = new List<StiBarCodeTypeService>
+            {
+                new StiAustraliaPost4StateBarCodeType(), new StiAztecBarCodeType(), new StiCodabarBarCodeType(),
+                new StiCode11BarCodeType(), new StiCode128aBarCodeType(), new StiCode128AutoBarCodeType(),
+                new StiCode128bBarCodeType(), new StiCode128cBarCodeType(), new StiCode39BarCodeType(),
+                new StiCode39ExtBarCodeType(), new StiCode93BarCodeType(), new StiCode93ExtBarCodeType(),
+                new StiDataMatrixBarCodeType(), new StiDutchKIXBarCodeType(), new StiEAN128aBarCodeType(),
+                new StiEAN128AutoBarCodeType(), new StiEAN128bBarCodeType(), new StiEAN128cBarCodeType(),
+                new StiEAN13BarCodeType(), new StiEAN8BarCodeType(), new StiFIMBarCodeType(),
+                new StiGS1_128BarCodeType(), new StiIntelligentMail4StateBarCodeType(),
+                new StiInterleaved2of5BarCodeType(), new StiIsbn10BarCodeType(), new StiIsbn13BarCodeType(),
+                new StiITF14BarCodeType(), new StiJan13BarCodeType(), new StiJan8BarCodeType(),
+                new StiMaxicodeBarCodeType(), new StiMicroQRCodeBarCodeType(), new StiMsiBarCodeType(),
+                new StiPdf417BarCodeType(), new StiPharmacodeBarCodeType(), new StiPlesseyBarCodeType(),
+                new StiPostnetBarCodeType(), new StiQRCodeBarCodeType(), new StiRoyalMail4StateBarCodeType(),
+                new StiSSCC18BarCodeType(), new StiStandard2of5BarCodeType(), new StiUpcABarCodeType(),
+                new StiUpcEBarCodeType(), new StiUpcSup2BarCodeType(), new StiUpcSup5BarCodeType()
             };
         }
     }

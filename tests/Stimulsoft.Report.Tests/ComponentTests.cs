@@ -270,5 +270,192 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(dark > 200, "the digits of the zip code are not drawn");
             }
         }
+
+        [Fact]
+        public void IntelligentMailBarCodePaintsTheBarsOfTheSpecification()
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Routing", typeof(string));
+            table.Rows.Add("01234567891");
+            var report = ReportWith(table, out var page);
+
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 60)) { Name = "Title" };
+            band.Components.Add(new StiBarCode(new RectangleD(0, 0, 650, 50))
+            {
+                Name = "Mail", BarCodeType = new StiIntelligentMail4StateBarCodeType(), AutoScale = true, ShowLabelText = false,
+                ShowQuietZones = false, Code = new StiBarCodeExpression("01234567094987654321{Items.Routing}")
+            });
+            page.Components.Add(band);
+
+            var barCode = Rendered(SavedAndLoaded(report, table, true)).OfType<StiBarCode>().Single();
+
+            // The bars as painted: each run of dark columns is a bar, full (F), ascender (A), descender (D) or tracker (T)
+            // by whether it reaches the top and the bottom of the tallest bars.
+            var zoom = 2f;
+            var bars = new List<int[]>();
+            using (var image = (Bitmap)barCode.GetImage(ref zoom, StiExportFormat.ImagePng))
+            {
+                for (var x = 0; x < image.Width; x++)
+                {
+                    int top = -1, bottom = -1;
+                    for (var y = 0; y < image.Height; y++)
+                    {
+                        var pixel = image.GetPixel(x, y);
+                        if (pixel.A < 128 || pixel.GetBrightness() > 0.5f) continue;
+                        if (top < 0) top = y;
+                        bottom = y;
+                    }
+                    if (top < 0) continue;
+                    if (bars.Count > 0 && bars[bars.Count - 1][2] == x - 1)
+                        bars[bars.Count - 1][2] = x;
+                    else
+                        bars.Add(new[] { top, bottom, x });
+                }
+            }
+            int highest = bars.Min(b => b[0]), lowest = bars.Max(b => b[1]);
+            var states = string.Concat(bars.Select(b => b[0] <= highest + 1 ? (b[1] >= lowest - 1 ? "F" : "A") : b[1] >= lowest - 1 ? "D" : "T"));
+
+            // USPS-B-3200, appendix C: tracking code 01234567094987654321, routing code 01234567891.
+            Assert.Equal("AADTFFDFTDADTAADAATFDTDDAAADDTDTTDAFADADDDTFFFDDTTTADFAAADFTDAADA", states);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ElectronicSignatureSavesLoadsAndPaintsItsLineIconAndName(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("x");
+            var report = ReportWith(table, out var page);
+
+            byte[] drawn;
+            using (var strokes = new Bitmap(20, 10))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                strokes.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                drawn = stream.ToArray();
+            }
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            var signature = new StiElectronicSignature(new RectangleD(0, 0, 400, 90)) { Name = "Sign" };
+            signature.Type.FullName = "John Smith";
+            signature.Type.Style = Stimulsoft.Base.SignatureFonts.StiSignatureStyle.Heroic;
+            signature.Description.Text = "Manager";
+            signature.Draw.Image = drawn;
+            band.Components.Add(signature);
+            page.Components.Add(band);
+
+            var loaded = Rendered(SavedAndLoaded(report, table, json)).OfType<StiElectronicSignature>().Single();
+            Assert.Equal(StiSignatureMode.Type, loaded.Mode);
+            Assert.Equal("John Smith", loaded.Type.FullName);
+            Assert.Equal(Stimulsoft.Base.SignatureFonts.StiSignatureStyle.Heroic, loaded.Type.Style);
+            Assert.Equal("Manager", loaded.Description.Text);
+            Assert.Equal(drawn, loaded.Draw.Image);
+
+            using (var bmp = new Bitmap(400, 90))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    loaded.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+                var rect = loaded.GetPaintRectangle();
+                int x0 = (int)rect.X, y0 = (int)rect.Y;
+
+                // The icon (40 square standing on the line at two thirds of the height), the line, and the name right of the icon.
+                Assert.Equal(loaded.Icon.Background.ToArgb(), bmp.GetPixel(x0 + 14, y0 + 58).ToArgb());
+                Assert.True(bmp.GetPixel(x0 + 200, y0 + 60).GetBrightness() < 0.6f, "the line is not drawn");
+                var dark = 0;
+                for (var x = x0 + 62; x < x0 + 380; x++)
+                    for (var y = y0 + 5; y < y0 + 58; y++)
+                        if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+                Assert.True(dark > 50, "the full name is not drawn");
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void MathFormulaTakesItsExpressionValuesAndPaintsAFractionOverTwoLines(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("x");
+            var report = ReportWith(table, out var page);
+            report.Dictionary.Variables.Add(new StiVariable("", "N", "N", typeof(int), "5", false));
+
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            band.Components.Add(new StiMathFormula(new RectangleD(0, 0, 300, 90)) { Name = "Fraction", LaTexExpression = @"\frac{a}{b}={N}" });
+            band.Components.Add(new StiMathFormula(new RectangleD(350, 0, 300, 90)) { Name = "Line", LaTexExpression = "ab" });
+            page.Components.Add(band);
+
+            var rendered = Rendered(SavedAndLoaded(report, table, json)).OfType<StiMathFormula>().ToList();
+            var fraction = rendered.Single(f => f.Name == "Fraction");
+            var line = rendered.Single(f => f.Name == "Line");
+            Assert.Equal(@"\frac{a}{b}={5}", fraction.Value);
+
+            using (var bmp = new Bitmap(700, 100))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    fraction.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                    line.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+
+                // The rows with ink: the fraction stands over two lines with its bar between, the plain text on one.
+                int InkHeight(RectangleD rect)
+                {
+                    var rows = Enumerable.Range((int)rect.Top + 2, (int)rect.Height - 4)
+                        .Where(y => Enumerable.Range((int)rect.Left + 2, (int)rect.Width - 4).Any(x => bmp.GetPixel(x, y).GetBrightness() < 0.5f)).ToList();
+                    return rows.Count == 0 ? 0 : rows.Max() - rows.Min() + 1;
+                }
+                var lineHeight = InkHeight(line.GetPaintRectangle());
+                Assert.True(lineHeight > 5, "the formula is not painted");
+                Assert.True(InkHeight(fraction.GetPaintRectangle()) > lineHeight * 1.8, "the fraction is not set over two lines");
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CrossTabDataSourceGivesTheRowsOfTheRenderedCrossTab(bool json)
+        {
+            var table = new DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Product", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("West", "A", 30m);
+            table.Rows.Add("East", "B", 20m);
+            table.Rows.Add("East", "A", 10m);
+            table.Rows.Add("West", "A", 5m);
+            var report = ReportWith(table, out var page);
+
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 400, 100)) { Name = "CrossTab1", DataSourceName = "Sales" };
+            var rowTotal = new StiCrossRowTotal { Name = "RowTotal" };
+            var colTotal = new StiCrossColumnTotal { Name = "ColTotal" };
+            crossTab.Components.Add(new StiCrossRow { Name = "Region", Value = new StiExpression("{Sales.Region}"), TotalGuid = rowTotal.Guid = "r1" });
+            crossTab.Components.Add(new StiCrossColumn { Name = "Product", Value = new StiExpression("{Sales.Product}"), TotalGuid = colTotal.Guid = "c1" });
+            crossTab.Components.Add(new StiCrossSummary { Name = "Sum", Value = new StiExpression("{Sales.Amount}") });
+            crossTab.Components.Add(rowTotal);
+            crossTab.Components.Add(colTotal);
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            title.Components.Add(crossTab);
+            page.Components.Add(title);
+
+            // The data source over the cross-tab, its columns built from the cross-tab as the designer does.
+            var crossSource = new StiCrossTabDataSource("CrossTab1", "Cross");
+            report.Dictionary.DataSources.Add(crossSource);
+            report.Dictionary.Connect();
+            crossSource.BuildColumnsForDictionaryPanel(crossTab);
+            Assert.Equal(new[] { "Region", "A", "B", "Total" }, crossSource.Columns.Cast<StiDataColumn>().Select(c => c.Name));
+
+            var band = new StiDataBand(new RectangleD(0, 100, 700, 20)) { Name = "Rows", DataSourceName = "Cross" };
+            band.Components.Add(new StiText(new RectangleD(0, 0, 300, 20)) { Name = "Line", Text = new StiExpression("{Cross.Region}:{Cross.A}:{Cross.Total}") });
+            page.Components.Add(band);
+
+            var lines = Rendered(SavedAndLoaded(report, table, json)).OfType<StiText>().Where(t => t.Name == "Line").Select(t => t.Text.Value);
+            Assert.Equal(new[] { "East:10:30", "West:35:35", "Total:45:65" }, lines);
+        }
     }
 }

@@ -820,10 +820,16 @@ namespace Stimulsoft.Report.Engine
                 barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
             else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
                 StiChartV2Builder.RenderSeries(chart, chartCopy);
+            else if (template is Gauge.StiGauge gauge && copy is Gauge.StiGauge gaugeCopy)
+                StiGaugeV2Builder.RenderGauge(gauge, gaugeCopy);
+            else if (template is Maps.StiMap map && copy is Maps.StiMap mapCopy)
+                StiMapV2Builder.RenderMap(map, mapCopy);
             else if (template is StiSparkline sparkline && copy is StiSparkline sparklineCopy)
                 sparklineCopy.Values = sparkline.FetchValues();
             else if (template is StiZipCode zipCode && copy is StiZipCode zipCodeCopy)
                 zipCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(zipCode.Code?.Value, zipCode));
+            else if (template is StiMathFormula formula && copy is StiMathFormula formulaCopy)
+                formulaCopy.Value = formula.GetFormulaString();
 
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);

@@ -10,7 +10,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// paints them and passes the mouse and the keyboard shortcuts on to them.
 	/// </summary>
 	[ToolboxItem(true), DefaultEvent("ItemClick")]
-	public class Bar: Control, ISupportInitialize
+	public partial class Bar: Control, ISupportInitialize
 	{
 		#region Fields
 		private readonly BarItems m_Items;
@@ -163,6 +163,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public virtual void RecalcLayout()
 		{
 			if(m_Initializing || m_InLayout) return;
+			if(LayoutType==eLayoutType.DockContainer)
+			{
+				LayoutDockContainer();
+				return;
+			}
 			m_InLayout=true;
 			try
 			{
@@ -283,6 +288,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if(LayoutType==eLayoutType.DockContainer)
+			{
+				PaintDockContainer(e.Graphics);
+				return;
+			}
 			PaintBackground(e.Graphics);
 			var args=new ItemPaintArgs(this, e.Graphics);
 			args.IsOnMenu=this is MenuPanel;
@@ -350,6 +360,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			if(LayoutType==eLayoutType.DockContainer)
+			{
+				DockContainerMouseDown(e);
+				return;
+			}
 			m_MouseDownItem=GetItemAt(e.Location);
 			m_MouseDownItem?.InternalMouseDown(e);
 		}

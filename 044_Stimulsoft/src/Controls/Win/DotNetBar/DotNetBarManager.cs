@@ -3,7 +3,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// <summary>
 	/// Holds the delegates that the items of the bars share.
 	/// </summary>
-	public class DotNetBarManager
+	public partial class DotNetBarManager
 	{
 		/// <summary>
 		/// Represents the method that handles the PopupOpen event of an item.

@@ -10,6 +10,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		OrangeWithBackground,
 		Blue,
 		BlueWithBackground,
-		Office2007WithBackground
+		Office2007WithBackground,
+		OfficeMobile
 	}
 }

@@ -14,6 +14,9 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		Metro,
 		Office2016,
 		Office2019,
-		StyleManagerControlled
+		StyleManagerControlled,
+		Office2000,
+		Office2010BackstageBlue,
+		Custom
 	}
 }

@@ -32,6 +32,27 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		CtrlShiftE = Keys.Control | Keys.Shift | Keys.E,
 		CtrlShiftN = Keys.Control | Keys.Shift | Keys.N,
 		CtrlShiftP = Keys.Control | Keys.Shift | Keys.P,
-		CtrlShiftS = Keys.Control | Keys.Shift | Keys.S
+		CtrlShiftS = Keys.Control | Keys.Shift | Keys.S,
+		CtrlA = Keys.Control | Keys.A,
+		CtrlC = Keys.Control | Keys.C,
+		CtrlI = Keys.Control | Keys.I,
+		CtrlJ = Keys.Control | Keys.J,
+		CtrlL = Keys.Control | Keys.L,
+		CtrlU = Keys.Control | Keys.U,
+		CtrlV = Keys.Control | Keys.V,
+		CtrlX = Keys.Control | Keys.X,
+		CtrlY = Keys.Control | Keys.Y,
+		CtrlZ = Keys.Control | Keys.Z,
+		Ctrl5 = Keys.Control | Keys.D5,
+		CtrlAdd = Keys.Control | Keys.Add,
+		CtrlSubtract = Keys.Control | Keys.Subtract,
+		CtrlOemplus = Keys.Control | Keys.Oemplus,
+		CtrlOemMinus = Keys.Control | Keys.OemMinus,
+		CtrlTab = Keys.Control | Keys.Tab,
+		CtrlShiftF = Keys.Control | Keys.Shift | Keys.F,
+		CtrlShiftI = Keys.Control | Keys.Shift | Keys.I,
+		CtrlShiftO = Keys.Control | Keys.Shift | Keys.O,
+		Del = Keys.Delete,
+		Ins = Keys.Insert
 	}
 }

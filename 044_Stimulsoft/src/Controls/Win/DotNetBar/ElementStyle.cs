@@ -7,7 +7,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// of a progress bar): its style class and its corners.
 	/// </summary>
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public class ElementStyle
+	public partial class ElementStyle
 	{
 		/// <summary>
 		/// Gets or sets the name of the style class the element takes its colors from.

@@ -8,7 +8,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// An item that lays out its sub items in a row inside its own bounds.
 	/// </summary>
 	[ToolboxItem(false), DesignTimeVisible(false)]
-	public class ItemContainer: BaseItem
+	public partial class ItemContainer: BaseItem
 	{
 		#region Properties
 		/// <summary>

@@ -14,6 +14,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar.Metro.ColorTables
 		}
 
 		/// <summary>
+		/// White canvas with a dark blue base color.
+		/// </summary>
+		public static MetroColorGeneratorParameters DarkBlue
+		{
+			get {return new MetroColorGeneratorParameters(Color.White, Color.FromArgb(43, 87, 154));}
+		}
+
+		/// <summary>
 		/// Gets or sets the color of the background.
 		/// </summary>
 		public Color CanvasColor { get; set; }

@@ -15,6 +15,7 @@ namespace Stimulsoft.Controls
         InputBackground = 7,
         ItemBackground = 8,
         Default = 9,
-        ForeColor = 10
+        ForeColor = 10,
+        None = 11
     }
 }

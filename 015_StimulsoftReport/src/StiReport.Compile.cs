@@ -156,6 +156,15 @@ namespace Stimulsoft.Report
             return script.Substring(0, start) + GetGeneratedCode() + "\r\n" + script.Substring(end);
         }
 
+        /// <summary>
+        /// Writes the code of the template into the region of the generated code of the script;
+        /// an empty script becomes the class of a new report first.
+        /// </summary>
+        public void ScriptUpdate()
+        {
+            Script = GetCompileSource();
+        }
+
         private string GetNewScript()
         {
             var className = CodeGenerator.IsValidLanguageIndependentIdentifier(ReportName) ? ReportName : "Report";

@@ -512,6 +512,12 @@ namespace Stimulsoft.Report
         public bool IsDesigning { get; set; }
 
         /// <summary>
+        /// Gets or sets the designer the report is open in; null when none.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Report.Design.IStiDesigner Designer { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the report is being rendered.
         /// </summary>
         [Browsable(false)]

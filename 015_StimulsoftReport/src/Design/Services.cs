@@ -226,7 +226,7 @@ namespace Stimulsoft.Report.Design.Tools
             // the designer's current tool.
             if (Designer.PageView.GetCurrentPageView() != null)
             {
-                Designer.PageView.GetCurrentPageView().view.Cursor = this.GetCursor();
+                Designer.PageView.GetCurrentPageView().View.Cursor = this.GetCursor();
             }
 		}
 
@@ -261,7 +261,7 @@ namespace Stimulsoft.Report.Design.Tools
 		{
 			// Unlike Activate, this does not check for a missing current page view. It assumes one
 			// exists whenever the mouse moves over a page.
-			Point pt = Designer.PageView.GetCurrentPageView().view.PointToClient(Control.MousePosition);
+			Point pt = Designer.PageView.GetCurrentPageView().View.PointToClient(Control.MousePosition);
 			double x = StiConvert.XToPage(Designer, pt.X);
 			double y = StiConvert.YToPage(Designer, pt.Y);
 			// F formatting gives two decimals in the current culture. For example, x = 12.5 and y
@@ -286,7 +286,7 @@ namespace Stimulsoft.Report.Design.Tools
 		/// <param name="e">An System.EventArgs that contains the event data.</param>
 		public virtual void OnClick(object sender, EventArgs e)
 		{
-			Designer.PageView.GetCurrentPageView().view.Cursor = this.GetCursor();
+			Designer.PageView.GetCurrentPageView().View.Cursor = this.GetCursor();
 		}
 
 		/// <summary>
@@ -335,7 +335,7 @@ namespace Stimulsoft.Report.Design.Tools
 		/// <param name="e">An System.Windows.Forms.MouseEventArgs that contains the event data.</param>
 		public virtual void OnMouseDown(object sender, MouseEventArgs e)
 		{
-			Designer.PageView.GetCurrentPageView().view.Cursor = this.GetCursor();
+			Designer.PageView.GetCurrentPageView().View.Cursor = this.GetCursor();
 		}
 
 		/// <summary>
@@ -350,7 +350,7 @@ namespace Stimulsoft.Report.Design.Tools
             // move. The status bar is still updated for all tools.
             if (!(this is StiSelectToolService))
             {
-                Designer.PageView.GetCurrentPageView().view.Cursor = this.GetCursor();
+                Designer.PageView.GetCurrentPageView().View.Cursor = this.GetCursor();
             }
 		}
 
@@ -361,7 +361,7 @@ namespace Stimulsoft.Report.Design.Tools
 		/// <param name="e">An System.Windows.Forms.MouseEventArgs that contains the event data.</param>
 		public virtual void OnMouseUp(object sender, MouseEventArgs e)
 		{
-			Designer.PageView.GetCurrentPageView().view.Cursor = this.GetCursor();
+			Designer.PageView.GetCurrentPageView().View.Cursor = this.GetCursor();
 		}
 
 		#region Fields

@@ -12,13 +12,13 @@ namespace Stimulsoft.Report.Design
 		/// and offset by the left margin. For example, with zoom 2, x 200, inches and a margin of
 		/// 0.5, the result is 1 - 0.5 = 0.5.
 		/// </summary>
-		public static double XToPage(StiDesigner designer, int x)
+		public static double XToPage(StiDesignerControl designer, int x)
 		{
 			return designer.Report.GetCurrentPage().Unit.ConvertFromHInches(x / designer.Report.GetCurrentPage().Zoom) - 
 				designer.Report.GetCurrentPage().Margins.Left;
 		}
 
-		public static double YToPage(StiDesigner designer, int y)
+		public static double YToPage(StiDesignerControl designer, int y)
 		{
             return designer.Report.GetCurrentPage().Unit.ConvertFromHInches(y / designer.Report.GetCurrentPage().Zoom) - 
 				designer.Report.GetCurrentPage().Margins.Top;
@@ -27,13 +27,13 @@ namespace Stimulsoft.Report.Design
 		/// <summary>
 		/// Inverse of XToPage. The result is truncated to int.
 		/// </summary>
-		public static int XToScreen(StiDesigner designer, double x)
+		public static int XToScreen(StiDesignerControl designer, double x)
 		{
 			return (int)(designer.Report.GetCurrentPage().Unit.ConvertToHInches(x + 
 				designer.Report.GetCurrentPage().Margins.Left) * designer.Report.GetCurrentPage().Zoom);
 		}
 
-		public static int YToScreen(StiDesigner designer, double y)
+		public static int YToScreen(StiDesignerControl designer, double y)
 		{
 			return (int)(designer.Report.GetCurrentPage().Unit.ConvertToHInches(y + 
 				designer.Report.GetCurrentPage().Margins.Top) * designer.Report.GetCurrentPage().Zoom);
@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Design
 		/// <summary>
 		/// Width and height take no margin offset, only unit and zoom scaling.
 		/// </summary>
-		public static RectangleD RectangleToPage(StiDesigner designer, Rectangle rectangle)
+		public static RectangleD RectangleToPage(StiDesignerControl designer, Rectangle rectangle)
 		{
 			return new RectangleD(
 				XToPage(designer, rectangle.X), 
@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.Design
                 designer.Report.GetCurrentPage().Unit.ConvertFromHInches(rectangle.Height) / designer.Report.GetCurrentPage().Zoom);
 		}
 
-		public static Rectangle RectangleToScreen(StiDesigner designer, RectangleD rectangle)
+		public static Rectangle RectangleToScreen(StiDesignerControl designer, RectangleD rectangle)
 		{
 			return new Rectangle(
 				XToScreen(designer, rectangle.X), 

@@ -8,7 +8,6 @@ using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Maps;
-using Stimulsoft.System.Windows.Forms;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Design.Tools;
 using System.Collections.Generic;

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Design
         /// then changes the page, then repaints. Any exception is shown to the user instead of
         /// reaching the caller.
         /// </summary>
-        public sealed class WatermarkText
+        public sealed partial class WatermarkText
         {
             #region Invoke
             public static void InvokeUnderline(StiDesignerControl designer, bool value)

@@ -855,7 +855,14 @@ namespace Stimulsoft.Report.Design
         /// The designer control receives the report and cloudReport as given; both may be null, as
         /// the chained constructors pass.
         /// </summary>
-        public StiDesigner(StiReport report, string cloudReport)
+        public StiDesigner(StiReport report, string cloudReport) : this(report, cloudReport, false)
+        {
+        }
+
+        /// <summary>
+        /// With isRibbonGuiMode the designer control shows the ribbon (StiRibbonDesigner).
+        /// </summary>
+        protected StiDesigner(StiReport report, string cloudReport, bool isRibbonGuiMode)
         {
             // The font initialisation runs before InitializeComponent because the form uses
             // font-based auto scaling (6x13 base).
@@ -867,7 +874,7 @@ namespace Stimulsoft.Report.Design
             // The control is created after InitializeComponent so the form's font and scaling are
             // in place; the fixed size is only an initial value because Dock Fill resizes it to
             // the client area.
-            designerControl = new StiDesignerControl(report, cloudReport, false)
+            designerControl = new StiDesignerControl(report, cloudReport, isRibbonGuiMode)
             {
                 Dock = DockStyle.Fill,
                 Location = new Point(0, 0),

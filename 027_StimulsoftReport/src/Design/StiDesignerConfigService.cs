@@ -1,4 +1,9 @@
+using System;
 using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.ComponentModel;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;

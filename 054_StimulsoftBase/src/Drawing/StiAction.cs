@@ -79,5 +79,9 @@ namespace Stimulsoft.Base.Drawing
         /// Selection of a row.
         /// </summary>
         SelectRow = 14,
+
+        MoveResize = 15,
+
+        CreateRectangle = 16,
     }
 }

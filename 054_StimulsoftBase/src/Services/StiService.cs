@@ -47,6 +47,15 @@ namespace Stimulsoft.Base.Services
 
         #region Methods
         /// <summary>
+        /// Returns a copy of the service with the same settings; services holding state of their
+        /// own give the copy its own.
+        /// </summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        /// <summary>
         /// Frees what the service holds only while it works; services that hold such data
         /// override this.
         /// </summary>

@@ -261,7 +261,7 @@ namespace Stimulsoft.Report.Design.Tools
 				// The component starts as a zero-size rectangle at the grid-aligned click point;
 				// the select tool then grows it as the mouse is dragged.
 				comp.ClientRectangle = new RectangleD(point.X, point.Y, 0, 0);
-                Designer.PageView.StartPos = Designer.PageView.GetCurrentPageView().view.PointToScreen(new System.Drawing.Point(e.X, e.Y));
+                Designer.PageView.StartPos = Designer.PageView.GetCurrentPageView().View.PointToScreen(new System.Drawing.Point(e.X, e.Y));
                 // The select tool takes over the drag. Undo is already recorded above, so it must
                 // not record the operation again.
                 Designer.SelectTool.SkipUndoRedoOperation = true;

@@ -664,8 +664,8 @@ namespace Stimulsoft.Report.Design.Toolbars
 
         private IContainer components;
 		private StiTreeView tvComponent;
-		private StiCheckBox checkBoxShowInsertTab;
-        private StiCheckBox checkBoxShowToolbox;
+		private Stimulsoft.Controls.StiCheckBox checkBoxShowInsertTab;
+        private Stimulsoft.Controls.StiCheckBox checkBoxShowToolbox;
         private StiButtonPanel groupButtonsPanel;
         private StiGroupPanel groupAlignmentPanel;
         private StiButton buttonCancel;

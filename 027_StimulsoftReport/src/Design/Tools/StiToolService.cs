@@ -155,6 +155,15 @@ namespace Stimulsoft.Report.Design.Tools
 		}
 
         /// <summary>
+        /// Shows the information of the tool in the status bar of the designer.
+        /// </summary>
+        public virtual void SetStatusBar()
+        {
+            if (Designer?.sbpLocation != null)
+                Designer.sbpLocation.Text = GetStatusBarInformation();
+        }
+
+        /// <summary>
         /// It is executed when user click on the button on the toolbox of report designer.
         /// </summary>
         public virtual void OnButtonClick(object sender, EventArgs e)

@@ -10,7 +10,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// container control, paints itself there and gets the mouse from it.
 	/// </summary>
 	[ToolboxItem(false), DesignTimeVisible(false)]
-	public class BaseItem: Component
+	public partial class BaseItem: Component
 	{
 		#region Fields
 		private string m_Name="";
@@ -292,7 +292,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// <summary>
 		/// Repaints the item.
 		/// </summary>
-		public void Invalidate()
+		protected internal virtual void Invalidate()
 		{
 			var container=ContainerControl;
 			if(container!=null && !m_Bounds.IsEmpty) container.Invalidate(m_Bounds);

@@ -9,7 +9,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// A button on a Bar or a popup menu. With sub items it opens them in a popup menu.
 	/// </summary>
 	[ToolboxItem(false), DesignTimeVisible(false), DefaultEvent("Click")]
-	public class ButtonItem: BaseItem
+	public partial class ButtonItem: BaseItem
 	{
 		#region Fields
 		private bool m_Checked=false;
@@ -183,7 +183,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Gets whether the button has a part that opens its sub items.
 		/// </summary>
 		[Browsable(false)]
-		public bool HasExpandPart
+		public virtual bool HasExpandPart
 		{
 			get {return ShowArrow || VisibleSubItems>0 && !IsOnMenu;}
 		}

@@ -138,7 +138,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		private void ChooseColor(Color color)
 		{
 			SelectedColor=color;
-			SelectedColorChanged?.Invoke(this, EventArgs.Empty);
+			OnSelectedColorChanged(EventArgs.Empty);
+		}
+
+		protected virtual void OnSelectedColorChanged(EventArgs e)
+		{
+			SelectedColorChanged?.Invoke(this, e);
 		}
 
 		protected internal override void InternalMouseDown(MouseEventArgs e)

@@ -9,7 +9,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// A text (or an empty spacer) on a Bar.
 	/// </summary>
 	[ToolboxItem(false), DesignTimeVisible(false)]
-	public class LabelItem: BaseItem
+	public partial class LabelItem: BaseItem
 	{
 		#region Constructors
 		public LabelItem()
@@ -42,7 +42,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Gets or sets the fixed height of the label; 0 takes the height of the text.
 		/// </summary>
 		[DefaultValue(0)]
-		public int Height { get; set; }
+		public virtual int Height { get; set; }
 		#endregion
 
 		#region Methods

@@ -1,0 +1,13 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// How a progress element of a dashboard shows its value.
+    /// </summary>
+    public enum StiProgressElementMode
+    {
+        Circle,
+        Pie,
+        Linear,
+        Value
+    }
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+namespace Stimulsoft.Report.Maps.Helpers
+{
+    /// <summary>
+    /// Keeps the custom maps found in the resources of reports (resources of the type CustomMap),
+    /// by the name of their resource. Clear forgets them, so that a map added or changed in the
+    /// resources is found anew.
+    /// </summary>
+    public static class StiCustomMapFinder
+    {
+        private static readonly Dictionary<string, byte[]> maps = new Dictionary<string, byte[]>();
+        private static readonly object lockObject = new object();
+
+        /// <summary>
+        /// Forgets the custom maps found so far.
+        /// </summary>
+        public static void Clear()
+        {
+            lock (lockObject)
+                maps.Clear();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.Report
+{
+	public delegate void StiCreatingObjectEventHandler(object sender, StiCreatingObjectEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.Report
+{
+	public delegate void StiLoadingObjectEventHandler(object sender, StiLoadingObjectEventArgs e);
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// Makes the names of new objects of a report: a base name (localized or not, as the designer
+    /// options say) followed by the first number that no other object of the report has.
+    /// </summary>
+    public static class StiNameCreation
+    {
+        #region Methods.Names
+        /// <summary>
+        /// Returns the base name of a new object: its localized name when the report generates
+        /// localized names, else the default name.
+        /// </summary>
+        public static string GenerateName(StiReport report, string localizedName, string defaultName)
+        {
+            var useLocalized = report?.Info != null && report.Info.GenerateLocalizedName && !string.IsNullOrEmpty(localizedName);
+            return StiNameValidator.CorrectName(useLocalized ? localizedName : defaultName);
+        }
+
+        /// <summary>
+        /// Returns the base name of a new object of the type: the name of the type without its Sti prefix.
+        /// </summary>
+        public static string GenerateName(StiReport report, string localizedName, Type type)
+        {
+            var name = type.Name;
+            if (name.StartsWith("Sti", StringComparison.Ordinal) && name.Length > 3) name = name.Substring(3);
+            return GenerateName(report, localizedName, name);
+        }
+
+        /// <summary>
+        /// Returns the base name followed by the first number no object of the report is named with.
+        /// </summary>
+        public static string CreateName(StiReport report, string baseName)
+        {
+            return CreateName(report, baseName, true, true, true);
+        }
+
+        /// <summary>
+        /// Returns a name for a new object. Without addOne the base name itself is taken when it is
+        /// free; with removeIncorrectSymbols the symbols an identifier cannot hold are taken out;
+        /// with checkReport the names of the report are checked, else the first number is taken.
+        /// </summary>
+        public static string CreateName(StiReport report, string baseName, bool addOne, bool removeIncorrectSymbols, bool checkReport)
+        {
+            var name = removeIncorrectSymbols ? StiNameValidator.CorrectName(baseName ?? string.Empty) : baseName ?? string.Empty;
+            if (!addOne && (!checkReport || !Exists(report, name))) return name;
+
+            for (var index = 1; ; index++)
+            {
+                var candidate = name + index;
+                if (!checkReport || !Exists(report, candidate)) return candidate;
+            }
+        }
+
+        /// <summary>
+        /// Returns whether an object of the report (a page, a component, a data source, a relation,
+        /// a variable, a business object, a resource, a connection or a function) has the name.
+        /// </summary>
+        public static bool Exists(StiReport report, string name)
+        {
+            if (report == null || string.IsNullOrEmpty(name)) return false;
+
+            if (report.GetComponents().Cast<StiComponent>().Any(c => c.Name == name)) return true;
+            if (report.Pages.Cast<StiPage>().Any(p => p.Name == name)) return true;
+
+            var dictionary = report.Dictionary;
+            if (dictionary == null) return false;
+
+            return dictionary.DataSources.Cast<StiDataSource>().Any(d => d.Name == name) ||
+                   dictionary.Relations.Cast<StiDataRelation>().Any(r => r.Name == name) ||
+                   dictionary.Variables.Cast<StiVariable>().Any(v => v.Name == name) ||
+                   dictionary.BusinessObjects.Cast<StiBusinessObject>().Any(b => b.Name == name) ||
+                   IsResourceNameExists(report, name) ||
+                   IsConnectionNameExists(report, name) ||
+                   dictionary.UserFunctions.Cast<StiUserFunction>().Any(f => f.Name == name);
+        }
+
+        /// <summary>
+        /// Returns whether a resource of the report has the name.
+        /// </summary>
+        public static bool IsResourceNameExists(StiReport report, string name)
+        {
+            return report?.Dictionary?.Resources != null && report.Dictionary.Resources.Cast<StiResource>().Any(r => r.Name == name);
+        }
+
+        /// <summary>
+        /// Returns whether a connection of the report has the name.
+        /// </summary>
+        public static bool IsConnectionNameExists(StiReport report, string name)
+        {
+            return report?.Dictionary?.Databases != null && report.Dictionary.Databases.Cast<PriviVel>().Any(d => d.Name == name);
+        }
+
+        /// <summary>
+        /// Returns whether the name is a valid identifier that no other object of the report has.
+        /// </summary>
+        public static bool IsValidName(StiReport report, string name)
+        {
+            return !string.IsNullOrEmpty(name) && StiNameValidator.CorrectName(name) == name && !Exists(report, name);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.Report
+{
+	public delegate void StiSavingObjectEventHandler(object sender, StiSavingObjectEventArgs e);
+}

@@ -13,7 +13,6 @@ using Stimulsoft.Controls;
 using Stimulsoft.Controls.Menu;
 using Stimulsoft.Controls.Win;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Helpers;

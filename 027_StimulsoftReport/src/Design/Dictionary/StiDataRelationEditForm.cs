@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Design.Panels;

@@ -15,7 +15,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Dialogs;
 using Newtonsoft.Json;
 using Stimulsoft.Controls;
 

@@ -14,6 +14,7 @@ using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
+using StiPanel = Stimulsoft.Controls.StiPanel;
 
 namespace Stimulsoft.Base.Drawing.Design
 {

@@ -16,6 +16,9 @@ namespace Stimulsoft.Controls
         ItemBackground = 8,
         Default = 9,
         ForeColor = 10,
-        None = 11
+        Color = 11,
+        Empty = Transparent,
+        None = Transparent,
+        Back = Background
     }
 }

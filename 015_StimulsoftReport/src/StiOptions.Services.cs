@@ -21,6 +21,14 @@ namespace Stimulsoft.Report
             /// </summary>
             public static List<StiExportService> Exports { get; } = new List<StiExportService>
             {
+                new StiPdfExportService(),
+                new StiXpsExportService(),
+                new StiPowerPointExportService(),
+                new StiWordExportService(),
+                new StiRtfExportService(),
+                new StiOdtExportService(),
+                new StiExcelExportService(),
+                new StiOdsExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),
                 new StiMhtExportService(),
@@ -90,6 +98,14 @@ namespace Stimulsoft.Report
             public static List<StiViewerConfigService> ViewerConfig { get; } = new List<StiViewerConfigService>
             {
                 new StiViewerConfigService()
+            };
+
+            /// <summary>
+            /// The configuration services of the dot-matrix viewers; the viewers take the first one.
+            /// </summary>
+            public static List<StiDotMatrixViewerConfigService> DotMatrixViewerConfig { get; } = new List<StiDotMatrixViewerConfigService>
+            {
+                new StiDotMatrixViewerConfigService()
             };
 
             /// <summary>

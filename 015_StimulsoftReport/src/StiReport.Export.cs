@@ -66,6 +66,18 @@ namespace Stimulsoft.Report
         {
             switch (exportFormat)
             {
+                case StiExportFormat.Pdf: return new StiPdfExportService();
+                case StiExportFormat.Xps: return new StiXpsExportService();
+                case StiExportFormat.Rtf: return new StiRtfExportService();
+                case StiExportFormat.Ppt2007: return new StiPpt2007ExportService();
+                case StiExportFormat.PowerPoint: return new StiPowerPointExportService();
+                case StiExportFormat.Word2007: return new StiWord2007ExportService();
+                case StiExportFormat.Word: return new StiWordExportService();
+                case StiExportFormat.Odt: return new StiOdtExportService();
+                case StiExportFormat.Ods: return new StiOdsExportService();
+                case StiExportFormat.Excel: return new StiExcelExportService();
+                case StiExportFormat.ExcelXml: return new StiExcelXmlExportService();
+                case StiExportFormat.Excel2007: return new StiExcel2007ExportService();
                 case StiExportFormat.Html: return new StiHtmlExportService();
                 case StiExportFormat.Html5: return new StiHtml5ExportService();
                 case StiExportFormat.Mht: return new StiMhtExportService();

@@ -336,6 +336,20 @@ namespace Stimulsoft.Report
         public int PreviewSettings { get; set; } = 0x0FFFFFFF;
 
         /// <summary>
+        /// Gets or sets whether the viewer offers the standard view, the dot-matrix view or both.
+        /// </summary>
+        /// <summary>
+        /// Gets the options of the toolbar of the viewer for this report.
+        /// </summary>
+        [Category("Preview")]
+        public StiPreviewToolBarOptions PreviewToolBarOptions { get; } = new StiPreviewToolBarOptions();
+
+        [StiSerializable]
+        [DefaultValue(StiPreviewMode.Standard)]
+        [Category("Preview")]
+        public StiPreviewMode PreviewMode { get; set; } = StiPreviewMode.Standard;
+
+        /// <summary>
         /// Gets or sets the export settings that the report names: the viewers offer only their
         /// exports when PreviewSettings asks them to.
         /// </summary>

@@ -8,12 +8,27 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Export;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
 {
     public class ExportTests
     {
+        // HtmlAgilityPack reads the HTML outputs back (synchronously: an async HTML parser in the test host could leave
+        // the HTTP test beside it waiting for its requests).
+        private static HtmlAgilityPack.HtmlDocument ParseHtml(string html)
+        {
+            var document = new HtmlAgilityPack.HtmlDocument();
+            document.LoadHtml(html);
+            return document;
+        }
+
+        private static string Text(HtmlAgilityPack.HtmlNode node) => HtmlAgilityPack.HtmlEntity.DeEntitize(node.InnerText).Trim();
+
+        private static string[] Cells(HtmlAgilityPack.HtmlDocument document) =>
+            document.DocumentNode.SelectNodes("//td").Select(Text).Where(t => t.Length > 0).ToArray();
+
         /// <summary>
         /// A report in hundredths of an inch: a header band with the titles Name and Amount, a data
         /// band of two rows ("Smith; "J"" 10, y 20) with bordered texts, rendered; a page a row with
@@ -183,20 +198,18 @@ namespace Stimulsoft.Report.Tests
         public void HtmlExportsHoldTheRowsInTheirCellsAndParseBack()
         {
             var report = OrdersReport(newPageAfterRow: false);
-            var parser = new AngleSharp.Html.Parser.HtmlParser();
-
             // Table: a cell for each text, in the rows of the page, the bordered ones with their border.
-            var document = parser.ParseDocument(Export(report, StiExportFormat.Html));
-            var cells = document.QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray();
+            var document = ParseHtml(Export(report, StiExportFormat.Html));
+            var cells = Cells(document);
             Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, cells);
-            var styles = document.QuerySelector("style").TextContent;
-            var bordered = document.QuerySelectorAll("td").First(td => td.TextContent == "10").ClassName;
+            var styles = document.DocumentNode.SelectSingleNode("//style").InnerText;
+            var bordered = document.DocumentNode.SelectNodes("//td").First(td => Text(td) == "10").GetAttributeValue("class", "");
             Assert.Contains("." + bordered + " { border-left:1px solid #000000;", styles);
 
             // Div: an absolutely placed div a text, at its place on the page.
-            document = parser.ParseDocument(Export(report, StiExportFormat.Html, new StiHtmlExportSettings { ExportMode = StiHtmlExportMode.Div, UseStylesTable = false }));
-            var amount = document.QuerySelectorAll("div").First(d => d.TextContent == "20");
-            Assert.Contains("left:200px;top:40px;width:200px;height:20px;", amount.GetAttribute("style"));
+            document = ParseHtml(Export(report, StiExportFormat.Html, new StiHtmlExportSettings { ExportMode = StiHtmlExportMode.Div, UseStylesTable = false }));
+            var amount = document.DocumentNode.SelectNodes("//div").First(d => Text(d) == "20");
+            Assert.Contains("left:200px;top:40px;width:200px;height:20px;", amount.GetAttributeValue("style", ""));
 
             // HTML5 is a document of divs.
             var html5 = Export(report, StiExportFormat.Html5);
@@ -208,7 +221,7 @@ namespace Stimulsoft.Report.Tests
             Assert.Contains("Content-Type: multipart/related;", mht);
             var part = mht.Split(new[] { "Content-Location: Report.html\r\n\r\n" }, StringSplitOptions.None)[1];
             var html = Encoding.UTF8.GetString(Convert.FromBase64String(part.Substring(0, part.IndexOf("\r\n\r\n", StringComparison.Ordinal))));
-            Assert.Equal(cells, parser.ParseDocument(html).QuerySelectorAll("td").Select(td => td.TextContent).Where(t => t.Length > 0).ToArray());
+            Assert.Equal(cells, Cells(ParseHtml(html)));
         }
 
         private static int CountDark(Bitmap bmp, Rectangle rect)
@@ -289,5 +302,281 @@ namespace Stimulsoft.Report.Tests
             Assert.True(settings.ContainsService(new StiHtmlExportService()));
             Assert.False(settings.ContainsService(new StiTxtExportService()));
         }
-    }
+    
+        private static byte[] ExportBytes(StiReport report, StiExportFormat format, StiExportSettings settings = null)
+        {
+            var stream = new MemoryStream();
+            report.ExportDocument(format, stream, settings);
+            return stream.ToArray();
+        }
+
+        private static string PdfText(UglyToad.PdfPig.PdfDocument pdf)
+        {
+            return string.Join(" ", pdf.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
+        }
+
+        [Fact]
+        public void PdfExportWritesTheRowsInTheirFontsThatAPdfReaderReadsBack()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+
+            // Embedded Unicode fonts (the glyphs the texts use), a page a row.
+            var bytes = ExportBytes(report, StiExportFormat.Pdf);
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes))
+            {
+                Assert.Equal(2, pdf.NumberOfPages);
+                Assert.Equal("Name Amount Smith; \"J\" 10", string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text)));
+                Assert.Equal("Name Amount y 20", string.Join(" ", pdf.GetPage(2).GetWords().Select(w => w.Text)));
+                var letter = pdf.GetPage(1).Letters.First(l => l.Value == "S");
+                Assert.Contains("+", letter.FontName);
+                Assert.Equal(595, pdf.GetPage(1).Width, 0);
+            }
+            Assert.Contains("/FontFile2", Encoding.ASCII.GetString(ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { Compressed = false })));
+
+            // The standard fonts of PDF and the Windows Latin fonts referenced by name are read the same.
+            foreach (var settings in new[] { new StiPdfExportSettings { StandardPdfFonts = true }, new StiPdfExportSettings { EmbeddedFonts = false } })
+            {
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(ExportBytes(report, StiExportFormat.Pdf, settings)))
+                    Assert.Equal("Name Amount Smith; \"J\" 10 Name Amount y 20", PdfText(pdf));
+            }
+        }
+
+        [Fact]
+        public void PdfWithAUserPasswordIsEncryptedAndOpensOnlyWithThePassword()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+            foreach (var keyLength in new[] { StiPdfEncryptionKeyLength.Bit40, StiPdfEncryptionKeyLength.Bit128, StiPdfEncryptionKeyLength.Bit128_r4, StiPdfEncryptionKeyLength.Bit256_r6 })
+            {
+                var bytes = ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { PasswordInputUser = "secret", KeyLength = keyLength, Compressed = false });
+                Assert.Contains("/Encrypt", Encoding.ASCII.GetString(bytes));
+                Assert.ThrowsAny<Exception>(() => UglyToad.PdfPig.PdfDocument.Open(bytes).GetPage(1).Text);
+                Assert.ThrowsAny<Exception>(() => UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "wrong" }).GetPage(1).Text);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "secret" }))
+                    Assert.Equal("Name Amount Smith; \"J\" 10 y 20", PdfText(pdf));
+            }
+        }
+
+        private static System.Xml.Linq.XDocument ZipXml(byte[] zip, string part)
+        {
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(zip)))
+            using (var stream = archive.GetEntry(part).Open())
+                return System.Xml.Linq.XDocument.Load(stream);
+        }
+
+        [Fact]
+        public void Excel2007ExportWritesTheRowsAsCellsWithTheNumbersAsNumbers()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var xlsx = ExportBytes(report, StiExportFormat.Excel2007);
+
+            var strings = ZipXml(xlsx, "xl/sharedStrings.xml").Descendants().Where(e => e.Name.LocalName == "t").Select(e => e.Value).ToList();
+            var cells = ZipXml(xlsx, "xl/worksheets/sheet1.xml").Descendants().Where(e => e.Name.LocalName == "c" && e.Elements().Any()).ToList();
+            var values = cells.Select(c => (string)c.Attribute("t") == "s" ? strings[int.Parse(c.Elements().First().Value)] : "#" + c.Elements().First().Value).ToArray();
+            // Both pages on one sheet, the amounts numbers (not shared strings).
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "#10", "Name", "Amount", "y", "#20" }, values);
+            Assert.Equal("B2", (string)cells[3].Attribute("r"));
+
+            // A sheet a page, page breaks and a protected sheet.
+            xlsx = ExportBytes(report, StiExportFormat.Excel2007, new StiExcel2007ExportSettings { ExportEachPageToSheet = true, RestrictEditing = StiExcel2007RestrictEditing.Yes, ProtectionPassword = "password" });
+            var workbook = ZipXml(xlsx, "xl/workbook.xml");
+            Assert.Equal(2, workbook.Descendants().Count(e => e.Name.LocalName == "sheet"));
+            Assert.Equal("83AF", (string)ZipXml(xlsx, "xl/worksheets/sheet2.xml").Descendants().Single(e => e.Name.LocalName == "sheetProtection").Attribute("password"));
+
+            // Encrypted with a password: a compound file of the encrypted package, no zip archive.
+            xlsx = ExportBytes(report, StiExportFormat.Excel2007, new StiExcel2007ExportSettings { EncryptionPassword = "secret" });
+            Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, xlsx.Take(4).ToArray());
+        }
+
+        [Fact]
+        public void ExcelBinaryAndXmlExportsHoldTheRowsAsAnExcelReaderReadsThem()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+
+            using (var reader = ExcelDataReader.ExcelReaderFactory.CreateBinaryReader(new MemoryStream(ExportBytes(report, StiExportFormat.Excel))))
+            {
+                var rows = new System.Collections.Generic.List<object[]>();
+                while (reader.Read())
+                    rows.Add(Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).Where(v => v != null).ToArray());
+                Assert.Equal(new object[] { "Name", "Amount" }, rows[0]);
+                Assert.Equal(new object[] { "Smith; \"J\"", 10d }, rows[1]);
+                Assert.Equal(new object[] { "y", 20d }, rows[2]);
+            }
+
+            var xml = System.Xml.Linq.XDocument.Parse(Export(report, StiExportFormat.ExcelXml).TrimStart('\uFEFF'));
+            XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+            var data = xml.Descendants(ss + "Data").Select(d => (string)d.Attribute(ss + "Type") + ":" + d.Value).ToArray();
+            Assert.Equal(new[] { "String:Name", "String:Amount", "String:Smith; \"J\"", "Number:10", "String:y", "Number:20" }, data);
+        }
+
+        [Fact]
+        public void WordExportWritesEachPageAsATableOfTheRowsAndProtectsTheDocument()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var docx = ExportBytes(report, StiExportFormat.Word2007);
+
+            XNamespace w = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+            var document = ZipXml(docx, "word/document.xml");
+            var tables = document.Descendants(w + "tbl").ToList();
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, tables[0].Descendants(w + "t").Select(t => t.Value).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, tables[1].Descendants(w + "t").Select(t => t.Value).ToArray());
+            Assert.Single(document.Descendants(w + "br"), b => (string)b.Attribute(w + "type") == "page");
+            Assert.Equal("single", (string)tables[0].Descendants(w + "tc").First(tc => tc.Value.StartsWith("Smith")).Descendants(w + "tcBorders").Single().Element(w + "top").Attribute(w + "val"));
+
+            // Read-only with a password; the page headers kept apart from the pages.
+            docx = ExportBytes(report, StiExportFormat.Word2007, new StiWord2007ExportSettings { RestrictEditing = StiWord2007RestrictEditing.Yes, ProtectionPassword = "p" });
+            var protection = ZipXml(docx, "word/settings.xml").Descendants(w + "documentProtection").Single();
+            Assert.Equal("readOnly", (string)protection.Attribute(w + "edit"));
+            Assert.Equal(64, Convert.FromBase64String((string)protection.Attribute(w + "hashValue")).Length);
+        }
+
+        [Fact]
+        public void RtfExportWritesTheRowsAsTableCellsOrFramesThatAnRtfReaderReads()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+
+            foreach (var mode in new[] { StiRtfExportMode.Table, StiRtfExportMode.Frame })
+            {
+                var rtf = Export(report, StiExportFormat.Rtf, new StiRtfExportSettings { ExportMode = mode });
+                Assert.StartsWith("{\\rtf1", rtf);
+                var html = ParseHtml(RtfPipe.Rtf.ToHtml(rtf));
+                var texts = html.DocumentNode.Descendants("#text").Select(Text).Where(t => t.Length > 0).ToArray();
+                Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "y", "20" }, texts);
+                if (mode == StiRtfExportMode.Table)
+                    Assert.Equal(3, html.DocumentNode.SelectNodes("//tr").Count);
+            }
+        }
+
+        [Fact]
+        public void XpsExportWritesAFixedPageAPageWithTheRowsAsGlyphsOfItsFonts()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var xps = ExportBytes(report, StiExportFormat.Xps);
+
+            XNamespace x = "http://schemas.microsoft.com/xps/2005/06";
+            var document = ZipXml(xps, "Documents/1/FixedDocument.fdoc");
+            var sources = document.Descendants(x + "PageContent").Select(p => (string)p.Attribute("Source")).ToList();
+            Assert.Equal(2, sources.Count);
+            var glyphs = sources.Select(source => ZipXml(xps, "Documents/1/" + source).Descendants(x + "Glyphs").Select(g => (string)g.Attribute("UnicodeString")).ToArray()).ToList();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, glyphs[0]);
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, glyphs[1]);
+
+            // The fonts that the glyphs name are parts of the package, required by the pages.
+            var fontUri = (string)ZipXml(xps, "Documents/1/Pages/1.fpage").Descendants(x + "Glyphs").First().Attribute("FontUri");
+            var rels = ZipXml(xps, "Documents/1/Pages/_rels/1.fpage.rels");
+            Assert.Contains(rels.Root.Elements(), r => (string)r.Attribute("Target") == fontUri);
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(xps)))
+                Assert.NotNull(archive.GetEntry(fontUri.TrimStart('/')));
+        }
+
+        [Fact]
+        public void PowerPointExportWritesASlideAPageWithTheRowsAsTextBoxes()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            var pptx = ExportBytes(report, StiExportFormat.Ppt2007);
+
+            XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+            XNamespace p = "http://schemas.openxmlformats.org/presentationml/2006/main";
+            Assert.Equal(2, ZipXml(pptx, "ppt/presentation.xml").Descendants(p + "sldId").Count());
+            var slide = ZipXml(pptx, "ppt/slides/slide1.xml");
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, slide.Descendants(a + "t").Select(t => t.Value).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, ZipXml(pptx, "ppt/slides/slide2.xml").Descendants(a + "t").Select(t => t.Value).ToArray());
+
+            // The bordered texts carry their outline; the text boxes stand at their places.
+            var smith = slide.Descendants(p + "sp").Single(sp => sp.Value.StartsWith("Smith"));
+            Assert.NotNull(smith.Element(p + "spPr").Element(a + "ln").Element(a + "solidFill"));
+            long X(string text) => (long)slide.Descendants(p + "sp").Single(sp => sp.Value == text).Descendants(a + "off").Single().Attribute("x");
+            Assert.Equal(200 * 9144, X("Amount") - X("Name"));
+        }
+
+        [Fact]
+        public void OpenDocumentExportsWriteTheRowsAsTableCellsTheSpreadsheetNumbersAsFloats()
+        {
+            var report = OrdersReport(newPageAfterRow: true);
+            XNamespace table = "urn:oasis:names:tc:opendocument:xmlns:table:1.0";
+            XNamespace office = "urn:oasis:names:tc:opendocument:xmlns:office:1.0";
+
+            // The text: a table a page, the mime type the first entry of the package.
+            var odt = ExportBytes(report, StiExportFormat.Odt);
+            using (var archive = new System.IO.Compression.ZipArchive(new MemoryStream(odt)))
+            {
+                Assert.Equal("mimetype", archive.Entries[0].FullName);
+                using (var reader = new StreamReader(archive.Entries[0].Open()))
+                    Assert.Equal("application/vnd.oasis.opendocument.text", reader.ReadToEnd());
+            }
+            var tables = ZipXml(odt, "content.xml").Descendants(table + "table").ToList();
+            Assert.Equal(2, tables.Count);
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10" }, tables[0].Descendants(table + "table-cell").Select(c => c.Value).Where(v => v.Length > 0).ToArray());
+            Assert.Equal(new[] { "Name", "Amount", "y", "20" }, tables[1].Descendants(table + "table-cell").Select(c => c.Value).Where(v => v.Length > 0).ToArray());
+
+            // The spreadsheet: the pages one under the other, the amounts floats.
+            var cells = ZipXml(ExportBytes(report, StiExportFormat.Ods), "content.xml").Descendants(table + "table-cell").Where(c => c.Value.Length > 0).ToList();
+            Assert.Equal(new[] { "Name", "Amount", "Smith; \"J\"", "10", "Name", "Amount", "y", "20" }, cells.Select(c => c.Value).ToArray());
+            Assert.Equal("float", (string)cells[3].Attribute(office + "value-type"));
+            Assert.Equal("10", (string)cells[3].Attribute(office + "value"));
+            Assert.Equal("string", (string)cells[2].Attribute(office + "value-type"));
+        }
+
+        /// <summary>
+        /// A self-signed certificate with its private key (PKCS #12, password "test") made for the
+        /// signature test.
+        /// </summary>
+        private const string TestCertificate =
+            "MIIGEQIBAzCCBdcGCSqGSIb3DQEHAaCCBcgEggXEMIIFwDCCAr8GCSqGSIb3DQEHBqCCArAwggKsAgEAMIICpQYJKoZIhvcNAQcBMBwGCiqGSI" +
+            "b3DQEMAQMwDgQIZCsza+OHI2cCAggAgIICeIOCCCNEzCZH95n9j2Ie7G+Pz0gqoojssV239kUWEgc9Kwuc9F72cR/ImSN+7SS93MZ/xscusBUn" +
+            "79U0qvyAcMgav5VyUSBcXRCcWdDr9inmYc5YIDKH94n8oucFzOCD9LkZsPE3okfgRU+cnPEmI/4I8SU3bC+dD1p5G25V+jclyDwKonD5qEFA/2" +
+            "7fLlWM8E81PcEntK91NxkaHx62YZEcnfOe0R8ParROVVgMpoiNxhsOrwDzhXiduLOdLtRUaYWGXq7TSn5381ipR4hS/lr4EutlrYhKSUvEDvay" +
+            "f4yd8oF3PgvqB5SL8v1M/xZ2rNhiopdBAvG7f5QMPdfBxJsu6NlW9bYloVBPrroLJQKHkArG+SY+RDh4PNJqfSjF4rtDuPORkpG1K3F+G+/+DP" +
+            "mwwXXjn1wKTNwvQzzmzJ4w0zM+NuUTatOHHHZ61UszKs5uRtEhMBPSDIyFaU5CmG/zxUg38Y8nkTgQthHRCSxPx4TWT9edBTK94oWB79FAHGqe" +
+            "gJr/0vDIYUMHZib1KOBWsMqnOZ2n616PNfarTeT+/2KKckoe5dXy4xs63mgNl2z07cIk2WiPQWRchIDReiJDazmESzgd7lKedUO18GBVx7+M7a" +
+            "I4HXBJ9bBelcjvKMV1Gw7xheFMx8cb2ESVzB9SPXQ6fM2+3CtPblxTVhg+GYylL+jEUBV1EEURWBfQ6NnavG3wMNbvkM0F73diUjSiQsHvh+7a" +
+            "cekplg/VpAOZuT8NqYPGFXM3jzQ2IzMU5KEi5KYLw1fTnuN/5rLYYIxuN1ulfGby+pKX4DvUXYFcvjgEs9yHqe7gG8foQk2cGvdEYz9gQSkWMI" +
+            "IC+QYJKoZIhvcNAQcBoIIC6gSCAuYwggLiMIIC3gYLKoZIhvcNAQwKAQKgggKmMIICojAcBgoqhkiG9w0BDAEDMA4ECMUD+56QYCkoAgIIAASC" +
+            "AoAl81Hhv/pajpvOXwZmAkTCvWhzgbmLiOsmf6OsH24cMeDqBlotAcVIFm2fLYsW/wMnrnPnSUTWy9555757fYIQpCBYpyMGJGzNqszCL9v6lv" +
+            "jt9ptEM1L1BTyPd9M4+TeGTX6oeuRAk2pyTy7eNuAjid2xgllUSoj9yh/nHCsE89tIKylIdZl6tyT6hmKQc9mJQaUNdB4AI/LP3SmYRYRIXsa3" +
+            "YVMva1nMqZbwrhfFX2O8GcmL8Gzu+myO/o3GhFIlAbH5UP8DaKpnEzVWOug5RrZmqfrKWE8gU4DKJ3F7HNn+JLT9wtkw2PYUcMG93xvd/QeY5K" +
+            "v2WsErzHDI6AlLv+QRzxUsyZ/gG0MI044YO5g4TIb7ZcYkQ6jK1NwDHRnjIfZf+sEX8uPa+tnLXPZNBsAE2FUpzkLuI7taikLTJ+sB8G44kWRs" +
+            "YoF0k2/iLtF/CuAKyMk+Fw3pO5cqCH1YeFgabVC4MqrmV+cmmoY86D2ORBMoDzvz8+2NZ1uCtmCRm6EKtg+4e/N5pBhxI8a4nLnFxQUYkXGUwo" +
+            "v9G6tFlYSG5ZHI33KDxzgePBaBJ10BFtWDdFNzkFHzSB8GTtZ+pvoBkIIOIqfvjxgfZZ9Ozc12z1klvnlkEq2+7KrySJDYBeyHEC7wgsdxqZkb" +
+            "9367sOxhB16eqYsQZqSIgwxbFQXt2+UzVcLFbBRpe+AQ5cMOl7olpLWzFEaWcCCKpcJgCEy5zRlox2+LTOTYdhwiF6TBEhrRa/qXUTu5Hb2Itj" +
+            "b6+afRWqBXUGsiPO9swDzjF9xsFHW+vlXubKpTvWpFYRKcqOvBfNv2a3SFn88YkKk/NfyAOBHTUUPzJabzUk3oMSUwIwYJKoZIhvcNAQkVMRYE" +
+            "FOfvjEtYLBxXIxDMaCY+O5thVy1uMDEwITAJBgUrDgMCGgUABBQ9kM9xf16xn1AOGfdCoe93+6X2zAQIizvFeH1EGLkCAggA";
+
+        [Fact]
+        public void PdfWithADigitalSignatureHoldsAPkcs7SignatureOfItsByteRange()
+        {
+            var report = OrdersReport(newPageAfterRow: false);
+            var bytes = ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings
+            {
+                UseDigitalSignature = true,
+                CertificateData = Convert.FromBase64String(TestCertificate),
+                CertificatePassword = "test",
+                DigitalSignatureReason = "Approved"
+            });
+
+            // The byte range leaves out the contents of the signature and nothing else.
+            var text = Encoding.GetEncoding(1252).GetString(bytes);
+            var start = text.IndexOf("/ByteRange [", StringComparison.Ordinal) + "/ByteRange [".Length;
+            var range = text.Substring(start, text.IndexOf(']', start) - start).Split(' ').Select(long.Parse).ToArray();
+            Assert.Equal(0, range[0]);
+            Assert.Equal(bytes.Length, range[2] + range[3]);
+            Assert.Equal('<', (char)bytes[range[1]]);
+            Assert.Equal('>', (char)bytes[range[2] - 1]);
+
+            var signed = bytes.Take((int)range[1]).Concat(bytes.Skip((int)range[2])).ToArray();
+            var hex = text.Substring((int)range[1] + 1, (int)(range[2] - range[1] - 2)).TrimEnd('0');
+            if (hex.Length % 2 == 1) hex += "0";
+            var der = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+            var cms = new System.Security.Cryptography.Pkcs.SignedCms(new System.Security.Cryptography.Pkcs.ContentInfo(signed), true);
+            cms.Decode(der);
+            cms.CheckSignature(true);
+            Assert.Equal("CN=Export Test Signer", cms.SignerInfos[0].Certificate.Subject);
+
+            // Changing a signed byte breaks the signature.
+            signed[10] ^= 1;
+            var changed = new System.Security.Cryptography.Pkcs.SignedCms(new System.Security.Cryptography.Pkcs.ContentInfo(signed), true);
+            changed.Decode(der);
+            Assert.ThrowsAny<System.Security.Cryptography.CryptographicException>(() => changed.CheckSignature(true));
+        }
+}
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
+using Stimulsoft.Report.Win.Parameters.Value;
 
 namespace Stimulsoft.Report.Win.RequestFromUser.Value
 {
@@ -254,7 +255,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 					}
 				}
 
-				StiRequestFromUserHelper.CheckDropDownWidth(this.comboBox, dialogInfoItems);
+				Stimulsoft.Report.Win.Parameters.StiParameterHelper.CheckDropDownWidth(this.comboBox, dialogInfoItems);
 
 				this.comboBox.DrawMode = DrawMode.OwnerDrawFixed;
 				this.comboBox.DrawItem += this.comboBox_DrawItem;

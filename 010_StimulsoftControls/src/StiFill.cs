@@ -19,6 +19,7 @@ namespace Stimulsoft.Controls
         Color = 11,
         Empty = Transparent,
         None = Transparent,
-        Back = Background
+        Back = Background,
+        Solid = Background
     }
 }

@@ -86,6 +86,16 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the tooltips of the buttons offer help (F1).
             /// </summary>
             public static bool ShowTooltipsHelp { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the forms show the help button in their title bar.
+            /// </summary>
+            public static bool ShowFormsHelp { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the labels and check boxes of the forms show an info icon with a hint.
+            /// </summary>
+            public static bool ShowFormsHints { get; set; } = true;
         }
 
         public static partial class Engine

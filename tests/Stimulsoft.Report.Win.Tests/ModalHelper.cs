@@ -13,17 +13,20 @@ namespace Stimulsoft.Report.Win.Tests
     /// </summary>
     internal static class ModalHelper
     {
-        public static void Run(Action action, Action<Form> handleModal)
+        public static void Run(Action action, params Action<Form>[] handleModals)
         {
-            var before = Application.OpenForms.Cast<Form>().ToArray();
+            var handled = Application.OpenForms.Cast<Form>().ToList();
+            var index = 0;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !handled.Contains(f) && f.Visible);
                 if (modal == null) return;
 
-                timer.Stop();
-                handleModal(modal);
+                // Each window that shows in turn goes to the next handler.
+                handled.Add(modal);
+                if (++index == handleModals.Length) timer.Stop();
+                handleModals[index - 1](modal);
             };
             timer.Start();
             try

@@ -33,6 +33,8 @@ namespace Stimulsoft.Report.Help
         public static partial class Viewer
         {
             public static string ViewerControl => "user-manual/viewer.htm";
+
+            public static string ExportsPowerPoint => "user-manual/viewer_exports_powerpoint.htm";
         }
     }
 }

@@ -10,6 +10,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Render;
 
 namespace Stimulsoft.Report.Viewer
@@ -560,12 +561,16 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Exports the document with the service to the file that the user picks, or to a file in
-        /// the temp folder that goes to the e-mail program.
+        /// Exports the document with the service: the setup form of the format (where parts 015 and
+        /// 070 hold one) takes the settings, then the export goes to the file that the user picks, or
+        /// to a file in the temp folder that goes to the e-mail program.
         /// </summary>
         private void ExportDocumentFile(Stimulsoft.Report.Export.StiExportService service, bool sendEMail)
         {
             if (CurrentReport == null) return;
+
+            var settings = ShowExportSetupForm(service, out var cancelled);
+            if (cancelled) return;
 
             string fileName;
             if (sendEMail)
@@ -583,12 +588,16 @@ namespace Stimulsoft.Report.Viewer
                 }
             }
 
-            ExportDocument(service, fileName);
+            if (!ExportDocument(service, fileName, settings)) return;
 
             if (sendEMail)
             {
                 var alias = string.IsNullOrWhiteSpace(CurrentReport.ReportAlias) ? CurrentReport.ReportName : CurrentReport.ReportAlias;
                 MAPI.SendEMail(alias, CurrentReport.ReportDescription, fileName);
+            }
+            else if (settings != null && settings.OpenAfterExport)
+            {
+                StiProcess.Start(fileName);
             }
         }
 
@@ -597,15 +606,202 @@ namespace Stimulsoft.Report.Viewer
         /// </summary>
         public void ExportDocument(Stimulsoft.Report.Export.StiExportService service, string fileName)
         {
+            ExportDocument(service, fileName, null);
+        }
+
+        /// <summary>
+        /// Exports the document shown to the file with the service and the settings (the default
+        /// settings of the service when null); false when the export failed.
+        /// </summary>
+        public bool ExportDocument(Stimulsoft.Report.Export.StiExportService service, string fileName, StiExportSettings settings)
+        {
             try
             {
                 using (var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
-                    service.ExportTo(CurrentReport, stream, null);
+                    service.ExportTo(CurrentReport, stream, settings);
+                return true;
             }
             catch (Exception ex)
             {
                 StiExceptionProvider.Show(ex, false, null);
+                return false;
             }
+        }
+
+        /// <summary>
+        /// Shows the setup form of the format of the service and returns the settings entered in it;
+        /// null (the default settings of the service) for a format that has no setup form.
+        /// </summary>
+        private StiExportSettings ShowExportSetupForm(Stimulsoft.Report.Export.StiExportService service, out bool cancelled)
+        {
+            cancelled = false;
+            var currentPage = CurrentPrintPage;
+
+            if (service is StiCsvExportService)
+            {
+                using (var form = new StiCsvExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiCsvExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        Encoding = StiEncodingHelper.GetEncodingFromName(form.cbEncoding.SelectedItem as string),
+                        UseDefaultSystemEncoding = false,
+                        Separator = form.tbSeparator.Text,
+                        SkipColumnHeaders = form.checkBoxSkipColumnHeaders.Checked
+                    };
+                }
+            }
+
+            if (service is StiDbfExportService)
+            {
+                using (var form = new StiDbfExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    // The names of the code pages start with their numbers ("866 Russian MS-DOS"); the first is none.
+                    int.TryParse((form.cbEncoding.SelectedItem as string ?? string.Empty).Split(' ')[0], out var codePage);
+                    return new StiDbfExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        CodePage = (StiDbfCodePages)codePage
+                    };
+                }
+            }
+
+            if (service is StiHtmlExportService)
+            {
+                using (var form = new StiHtmlExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiHtmlExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        Zoom = ParseZoom(form.cbZoom.Text),
+                        ImageFormat = ParseImageFormat(form.cbImageFormat.Text),
+                        ExportMode = ParseHtmlExportMode(form.cbExportMode.Text),
+                        AddPageBreaks = form.checkBoxAddPageBreaks.Checked
+                    };
+                }
+            }
+
+            if (service is StiMhtExportService)
+            {
+                using (var form = new StiMhtExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiMhtExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        Zoom = ParseZoom(form.cbZoom.Text),
+                        ImageFormat = ParseImageFormat(form.cbImageFormat.Text),
+                        ExportMode = ParseHtmlExportMode(form.cbExportMode.Text),
+                        AddPageBreaks = form.checkBoxAddPageBreaks.Checked
+                    };
+                }
+            }
+
+            if (service is StiImageExportService)
+            {
+                using (var form = new StiImageExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiImageExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        ImageZoom = ParseZoom(form.cbZoom.Text),
+                        CutEdges = form.cbCutEdges.Checked,
+                        MultipleFiles = form.checkBoxMultipleFiles.Checked,
+                        ImageFormat = form.rbMonochrome.Checked ? StiImageFormat.Monochrome :
+                            form.rbGrayscale.Checked ? StiImageFormat.Grayscale : StiImageFormat.Color
+                    };
+                }
+            }
+
+            if (service is StiTxtExportService)
+            {
+                using (var form = new StiTxtExportSetupForm())
+                {
+                    form.PagesRangeControl.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiTxtExportSettings
+                    {
+                        PageRange = form.PagesRangeControl.GetPagesRange(),
+                        OpenAfterExport = form.cbOpenAfterExport.Checked,
+                        Encoding = StiEncodingHelper.GetEncodingFromName(form.cbEncoding.SelectedItem as string),
+                        DrawBorder = form.cbDrawBorder.Checked,
+                        BorderType = form.rbSimple.Checked ? StiTxtBorderType.Simple :
+                            form.rbUnicodeDouble.Checked ? StiTxtBorderType.UnicodeDouble : StiTxtBorderType.UnicodeSingle,
+                        KillSpaceLines = form.cbKillSpaceLines.Checked,
+                        PutFeedPageCode = form.cbPutFeedPageCode.Checked,
+                        CutLongLines = form.checkBoxCutLongLines.Checked,
+                        ZoomX = (float)ParseZoom(form.cbZoomX.Text),
+                        ZoomY = (float)ParseZoom(form.cbZoomY.Text)
+                    };
+                }
+            }
+
+            if (service is StiPowerPointExportService)
+            {
+                using (var form = new Stimulsoft.Report.Export.Win.StiPptExportSetupForm())
+                {
+                    form.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return new StiPpt2007ExportSettings
+                    {
+                        PageRange = form.PagesRange,
+                        OpenAfterExport = form.OpenAfterExport,
+                        ImageResolution = form.Resolution,
+                        ImageQuality = form.ImageQuality,
+                        ImageResolutionMode = form.ImageResolutionMode,
+                        EmbeddedFonts = form.EmbeddedFonts,
+                        EncryptionPassword = form.EncryptionPassword
+                    };
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the zoom of a text of the zoom lists of the setup forms ("125%" is 1.25).
+        /// </summary>
+        private static double ParseZoom(string text)
+        {
+            double.TryParse((text ?? string.Empty).Replace("%", string.Empty).Trim(), out var percent);
+            return percent > 0 ? percent / 100 : 1;
+        }
+
+        private static System.Drawing.Imaging.ImageFormat ParseImageFormat(string text)
+        {
+            switch (text)
+            {
+                case "Gif": return System.Drawing.Imaging.ImageFormat.Gif;
+                case "Bmp": return System.Drawing.Imaging.ImageFormat.Bmp;
+                case "Png": return System.Drawing.Imaging.ImageFormat.Png;
+                default: return System.Drawing.Imaging.ImageFormat.Jpeg;
+            }
+        }
+
+        private static StiHtmlExportMode ParseHtmlExportMode(string text)
+        {
+            return Enum.TryParse(text, out StiHtmlExportMode mode) ? mode : StiHtmlExportMode.Table;
         }
 
         private static string StiReportFileName(StiReport report)

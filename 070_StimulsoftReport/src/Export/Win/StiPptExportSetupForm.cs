@@ -11,7 +11,6 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Controls.Win;
 using Stimulsoft.Report.Win.Export;
 using Stimulsoft.Report.Export;
 

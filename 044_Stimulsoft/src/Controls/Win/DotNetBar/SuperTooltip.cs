@@ -71,7 +71,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(m_ToolTip==null) m_ToolTip=new ToolTip();
 			m_ToolTip.ToolTipTitle=info.HeaderVisible ? info.HeaderText ?? "" : "";
 			m_Shown=control;
-			var text=string.IsNullOrEmpty(info.FooterText) ? info.BodyText : info.BodyText+Environment.NewLine+info.FooterText;
+			var text=string.IsNullOrEmpty(info.FooterText) || !info.FooterVisible ? info.BodyText : info.BodyText+Environment.NewLine+info.FooterText;
 			m_ToolTip.Show(string.IsNullOrEmpty(text) ? " " : text, control, control.PointToClient(screenPosition));
 		}
 

@@ -20,6 +20,7 @@ namespace Stimulsoft.Controls
         Empty = Transparent,
         None = Transparent,
         Back = Background,
-        Solid = Background
+        Solid = Background,
+        App = Background
     }
 }

@@ -6,20 +6,26 @@ namespace Stimulsoft.Report
     public class TimeSpanRange : Range
     {
         #region Properties
-        public System.TimeSpan From { get; set; }
+        /// <summary>
+        /// Gets or sets the lower bound; null leaves the range open below.
+        /// </summary>
+        public System.TimeSpan? From { get; set; }
 
-        public System.TimeSpan To { get; set; }
+        /// <summary>
+        /// Gets or sets the upper bound; null leaves the range open above.
+        /// </summary>
+        public System.TimeSpan? To { get; set; }
 
         public override object FromObject
         {
             get => From;
-            set => From = (System.TimeSpan)StiReport.ChangeType(value, typeof(System.TimeSpan), true);
+            set => From = value == null ? null : (System.TimeSpan?)StiReport.ChangeType(value, typeof(System.TimeSpan), true);
         }
 
         public override object ToObject
         {
             get => To;
-            set => To = (System.TimeSpan)StiReport.ChangeType(value, typeof(System.TimeSpan), true);
+            set => To = value == null ? null : (System.TimeSpan?)StiReport.ChangeType(value, typeof(System.TimeSpan), true);
         }
         #endregion
 
@@ -27,7 +33,7 @@ namespace Stimulsoft.Report
         {
         }
 
-        public TimeSpanRange(System.TimeSpan from, System.TimeSpan to)
+        public TimeSpanRange(System.TimeSpan? from, System.TimeSpan? to)
         {
             this.From = from;
             this.To = to;

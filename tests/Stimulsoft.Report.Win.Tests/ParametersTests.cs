@@ -78,6 +78,35 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void RequestFromUserDateRangeRendersWithTheEnteredDates()
+        {
+            var report = new StiReport();
+            var period = new StiVariable("", "Period", "Period", "", typeof(DateTimeRange), "", false, StiVariableInitBy.Value, true);
+            period.DialogInfo.DateTimeType = StiDateTimeType.Date;
+            period.ValueObject = new DateTimeRange(new System.DateTime(2020, 1, 1), new System.DateTime(2020, 12, 31));
+            report.Dictionary.Variables.Add(period);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Period.From.Year}/{Period.From.Month} to {Period.To.Year}/{Period.To.Day}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("2020/1 to 2020/31", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var from = (Stimulsoft.Controls.StiDateTimePicker)input.Controls.Find("dateTimeFrom", true).Single();
+                var to = (Stimulsoft.Controls.StiDateTimePicker)input.Controls.Find("dateTimeTo", true).Single();
+                Assert.Equal(new System.DateTime(2020, 1, 1), from.Value.Date);
+                from.Value = new System.DateTime(2015, 3, 1);
+                to.Value = new System.DateTime(2016, 4, 30);
+
+                viewer.Parameters.Submit();
+
+                // The upper date of a date-only range takes its whole day.
+                Assert.Equal("2015/3 to 2016/30", RenderedText(viewer.Report));
+            }
+        }
+
         private static string RenderedText(StiReport report)
         {
             return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;

@@ -60,13 +60,14 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// Returns whether Win/Parameters has an input for the type: the ranges, the lists and the
-        /// numbers and characters have; the other value inputs are not built yet.
+        /// numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
             return type == typeof(LongRange) || type == typeof(IntRange) || type == typeof(ShortRange) || type == typeof(ByteRange) ||
                 type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
+                type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
                 IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
         }
 
@@ -131,6 +132,12 @@ namespace Stimulsoft.Report.Viewer
 
             if (type == typeof(GuidRange))
                 return new StiRangeGuidItemControl(variable, report);
+
+            if (type == typeof(DateTimeRange))
+                return new StiRangeDateTimeItemControl(variable, report);
+
+            if (type == typeof(TimeSpanRange))
+                return new StiRangeTimeSpanItemControl(variable, report);
 
             return new StiRangeLongItemControl(variable, report);
         }

@@ -226,7 +226,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
             this.locationsLock = true;
             this.InitializeComponent();
 
-            var defaultWidth = variable.DialogInfo.DateTimeType == StiDateTimeType.DateTime
+            var defaultWidth = variable.DialogInfo.DateTimeType == StiDateTimeType.DateAndTime
                 ? StiUX.DefaultLongRangeParameterWidth
                 : StiUX.DefaultParameterWidth;
             this.Width = report.ParameterWidth > 0 ? StiScaleUI.I(report.ParameterWidth) : defaultWidth;
@@ -323,7 +323,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 // a range itself. The range is read from the report's evaluated variable instead.
                 string unprocessedValue = variable.ValueObject as string;
                 if (!string.IsNullOrEmpty(unprocessedValue) && unprocessedValue.Contains("<<|>>") &&
-                    variable.InitBy == StiVariableInitBy.Request)
+                    variable.InitBy == StiVariableInitBy.Expression)
                 {
                     var resultRange = report[variable.Name] as DateTimeRange;
                     if (resultRange != null)

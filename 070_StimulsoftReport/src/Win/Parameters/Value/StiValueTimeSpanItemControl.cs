@@ -3,7 +3,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Extensions;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Helpers;

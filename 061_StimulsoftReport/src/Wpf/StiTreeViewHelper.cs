@@ -7,6 +7,9 @@ using System.Windows.Threading;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using Stimulsoft.Report.Wpf.ControlsV2;
+using StiTreeView = Stimulsoft.Report.Wpf.ControlsV2.StiTreeView;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace Stimulsoft.Report.Wpf
 {

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Localization;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -15,6 +15,7 @@ using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Events;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -5,6 +5,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using System.Windows;
 using System.Windows.Media;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

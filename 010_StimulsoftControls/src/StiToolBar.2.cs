@@ -16,6 +16,11 @@ namespace Stimulsoft.Controls
         ToggleButton = 2,
         Separator = 3,        
         DropDownButton = 4,
-        Space = 5
+        Space = 5,
+        Button = PushButton,
+        Check = ToggleButton,
+        GripLine = Separator,
+        Stretch = Separator,
+        UX = PushButton
     }
 }

@@ -5,7 +5,8 @@ namespace Stimulsoft.Report.Components
         #region Fields
         Hide = 0,
         Show = 1,
-        Active = 2
+        Active = 2,
+        None = Hide
         #endregion
     }
 }

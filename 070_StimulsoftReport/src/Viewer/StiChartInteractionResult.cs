@@ -7,6 +7,6 @@ namespace Stimulsoft.Report.Viewer
 	{
 		internal string ToolTipString { get; set; }
 		internal string HyperlinkString { get; set; }
-		internal Stimulsoft.Base.Context.StiSeriesInteractionData InteractionData { get; set; }
+		internal Stimulsoft.Report.Chart.StiSeriesInteractionData InteractionData { get; set; }
 	}
 }

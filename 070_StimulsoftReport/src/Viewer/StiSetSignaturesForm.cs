@@ -338,7 +338,7 @@ namespace Stimulsoft.Report.Viewer
             foreach (var comp in this.signatures)
             {
                 // Only the field being edited is highlighted. All others are reset.
-                comp.HighlightState = comp == this.currentSignature ? StiHighlightState.Clock : StiHighlightState.None;
+                comp.HighlightState = comp == this.currentSignature ? StiHighlightState.Active : StiHighlightState.None;
             }
 
             // CurrentPrintPage is 1-based, hence the +1 on the page index.

@@ -632,9 +632,9 @@ namespace Stimulsoft.Report.Viewer
 		private StiToolButton buttonOpen, buttonRemove;
 		private StiToolButton buttonHorLeft, buttonHorCenter, buttonHorRight;
 		private StiToolButton buttonVertTop, buttonVertCenter, buttonVertBottom;
-		private StiCheckBox buttonAspectRatio;
-        private StiCheckBox buttonStretch;
-		private StiPanel panelImageExample;
+		private Stimulsoft.Controls.StiCheckBox buttonAspectRatio;
+        private Stimulsoft.Controls.StiCheckBox buttonStretch;
+		private Stimulsoft.Controls.StiPanel panelImageExample;
 		private StiToolButton stiToolButton4;
 		private StiToolButton stiToolButton1;
 		private StiToolButton stiToolButton3;

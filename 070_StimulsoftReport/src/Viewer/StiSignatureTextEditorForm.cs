@@ -131,13 +131,13 @@ namespace Stimulsoft.Report.Viewer
 
         private void DoScaling()
         {
-            this.buttonBold.Image = StiReportViewerImages.Editor.FontStyleBold(StiImageSize.Small, res: true);
-            this.buttonItalic.Image = StiReportViewerImages.Editor.FontStyleItalic(StiImageSize.Small, res: true);
-            this.buttonUnderline.Image = StiReportViewerImages.Editor.FontStyleUnderline(StiImageSize.Small, res: true);
-            this.buttonHorLeft.Image = StiReportViewerImages.Editor.AlignLeft(StiImageSize.Small, res: true);
-            this.buttonHorCenter.Image = StiReportViewerImages.Editor.AlignCenter(StiImageSize.Small, res: true);
-            this.buttonHorRight.Image = StiReportViewerImages.Editor.AlignRight(StiImageSize.Small, res: true);
-            this.buttonColor.Image = StiReportViewerImages.Editor.FontColor(StiImageSize.Small, res: true);
+            this.buttonBold.Image = StiReportViewerImages.Editor.FontStyleBold(StiImageSize.Small, allowCache: true);
+            this.buttonItalic.Image = StiReportViewerImages.Editor.FontStyleItalic(StiImageSize.Small, allowCache: true);
+            this.buttonUnderline.Image = StiReportViewerImages.Editor.FontStyleUnderline(StiImageSize.Small, allowCache: true);
+            this.buttonHorLeft.Image = StiReportViewerImages.Editor.AlignLeft(StiImageSize.Small, allowCache: true);
+            this.buttonHorCenter.Image = StiReportViewerImages.Editor.AlignCenter(StiImageSize.Small, allowCache: true);
+            this.buttonHorRight.Image = StiReportViewerImages.Editor.AlignRight(StiImageSize.Small, allowCache: true);
+            this.buttonColor.Image = StiReportViewerImages.Editor.FontColor(StiImageSize.Small, allowCache: true);
 
             this.comboBoxFont.DropDownWidth = StiScaleUI.XXI(400);
             this.comboBoxFont.DropDownHeight = StiScaleUI.YYI(500);

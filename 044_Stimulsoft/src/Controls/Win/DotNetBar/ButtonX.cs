@@ -111,6 +111,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public bool LockClosePopup { get; set; }
 
 		/// <summary>
+		/// Gets or sets whether the button takes the colours of the system theme.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ThemeAware { get; set; }
+
+		/// <summary>
 		/// Gets or sets whether the focus is drawn on the button.
 		/// </summary>
 		[DefaultValue(true)]
@@ -173,6 +179,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			IsButtonDefault=value;
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Closes the popup menu of the button.
+		/// </summary>
+		public void ClosePopup()
+		{
+			m_Items.ClosePopup();
 		}
 
 		public void PerformClick()

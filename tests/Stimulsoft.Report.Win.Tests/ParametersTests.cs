@@ -107,6 +107,61 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void RequestFromUserStringRendersWithTheEnteredText()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "Name", "Name", "", typeof(string), "World", false, StiVariableInitBy.Value, true));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "Hello {Name}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("Hello World", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var text = ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(viewer.Parameters.Controls.Single());
+                Assert.Equal("World", text.Text);
+                text.Text = "Viewer";
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("Hello Viewer", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
+        public void RequestFromUserStringItemChosenFromTheListRendersWithItsKey()
+        {
+            var report = new StiReport();
+            var name = new StiVariable("", "Name", "Name", "", typeof(string), "A", false, StiVariableInitBy.Value, true);
+            name.DialogInfo.AllowUserValues = false;
+            name.DialogInfo.Keys = new[] { "A", "B" };
+            name.DialogInfo.Values = new[] { "Alpha", "Beta" };
+            report.Dictionary.Variables.Add(name);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "Key {Name}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var text = ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(input);
+                Assert.Equal("Alpha", text.Text);
+
+                var button = ViewerTests.Field<Control>(input, "dropDownButton");
+                button.GetType().GetMethod("ShowList").Invoke(button, null);
+                var list = (ListBox)button.GetType().GetProperty("ListBox").GetValue(button);
+                Assert.Equal(2, list.Items.Count);
+                list.SelectedIndex = 1;
+                button.GetType().GetMethod("ChooseItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(button, null);
+
+                Assert.Equal("Beta", text.Text);
+                viewer.Parameters.Submit();
+
+                Assert.Equal("Key B", RenderedText(viewer.Report));
+            }
+        }
+
         private static string RenderedText(StiReport report)
         {
             return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;

@@ -421,6 +421,14 @@ namespace Stimulsoft.Report.Dictionary
         public StiSelectionMode Selection { get; set; } = StiSelectionMode.FromVariable;
 
         /// <summary>
+        /// Gets or sets whether a string variable may be given no value (null) on the parameters panel.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Parameters")]
+        [DefaultValue(false)]
+        public bool AllowNullableString { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the input of the variable stands on the parameters panel of the viewer.
         /// </summary>
         [DefaultValue(true)]

@@ -560,7 +560,7 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Resolves a name from the report: a variable, a system variable, Source.Column, Component.Source.Column
+        /// Resolves a name from the report: a variable (of the dictionary or a value set by name on the report), a system variable, Source.Column, Component.Source.Column
         /// or a component.
         /// </summary>
         private bool ParseReportName(List<StiAsmCommand> asm, Token first)
@@ -568,7 +568,7 @@ namespace Stimulsoft.Report.Engine
             var name = first.Text;
             var dictionary = report?.Dictionary;
 
-            if (dictionary?.Variables[name] != null)
+            if (dictionary?.Variables[name] != null || report?.Variables?.ContainsKey(name) == true)
             {
                 asm.Add(new StiAsmCommand(StiAsmCommandType.PushVariable, name) { Position = first.Position });
                 return true;

@@ -59,8 +59,8 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists and the
-        /// numbers and characters have.
+        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings
+        /// and the numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
@@ -68,6 +68,7 @@ namespace Stimulsoft.Report.Viewer
                 type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
                 type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
+                type == typeof(string) || type == typeof(TextValue) ||
                 IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
         }
 
@@ -114,6 +115,9 @@ namespace Stimulsoft.Report.Viewer
             var listType = GetListType(type);
             if (listType != null)
                 return new StiListButtonXControl(listType.Value, variable, report);
+
+            if (type == typeof(string) || type == typeof(TextValue))
+                return new StiValueStringItemControl(variable, report, report.Variables);
 
             if (IsNumber(type))
                 return new StiValueDoubleItemControl(variable, report, report.Variables);

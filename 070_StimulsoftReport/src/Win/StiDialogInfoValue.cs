@@ -14,6 +14,11 @@ namespace Stimulsoft.Report.Win
         public string Value { get; set; }
 
         public object ValueBinding { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the input of the item takes values that the user types (null when not told).
+        /// </summary>
+        public bool? AllowUserValues { get; set; }
         #endregion
 
         #region Methods
@@ -48,6 +53,12 @@ namespace Stimulsoft.Report.Win
             : this(key, value)
         {
             this.ValueBinding = valueBinding;
+        }
+
+        public StiDialogInfoValue(object key, string value, object valueBinding, bool allowUserValues)
+            : this(key, value, valueBinding)
+        {
+            this.AllowUserValues = allowUserValues;
         }
     }
 }

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Engine;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Evaluates the expressions of a text against a report (its variables, totals and functions) and
+    /// returns the text that results. The evaluation is the engine's parser (StiParser.ParseTextValue).
+    /// </summary>
+    public static class StiReportParser
+    {
+        #region Methods
+        /// <summary>
+        /// Returns the text with its expressions evaluated. With onlyEvalExpressions only the {…} parts
+        /// of the text are evaluated and the rest is kept; otherwise a text that holds no {…} part is
+        /// taken as one expression. The constants are values that the expressions may name besides the
+        /// variables of the report. A null result is returned as null only when allowReturnNull is set,
+        /// else as an empty string.
+        /// </summary>
+        public static string Parse(string text, StiReport report, bool allowReturnNull = false,
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false)
+        {
+            if (string.IsNullOrEmpty(text))
+                return allowReturnNull ? text : text ?? string.Empty;
+
+            if (!onlyEvalExpressions && !text.Contains("{"))
+                text = "{" + text + "}";
+
+            var added = new List<string>();
+            if (constants != null && report != null)
+            {
+                foreach (var constant in constants)
+                {
+                    if (report.Variables.ContainsKey(constant.Key)) continue;
+
+                    report.Variables[constant.Key] = constant.Value;
+                    added.Add(constant.Key);
+                }
+            }
+
+            try
+            {
+                var value = StiParser.ParseTextValue(report, new StiExpression(text));
+                return value == null ? (allowReturnNull ? null : string.Empty) : value.ToString();
+            }
+            finally
+            {
+                foreach (var name in added)
+                    report.Variables.Remove(name);
+            }
+        }
+        #endregion
+    }
+}

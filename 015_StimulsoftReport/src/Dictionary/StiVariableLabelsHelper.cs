@@ -1,0 +1,27 @@
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// The label of an item of a variable can hold several labels (the columns of the drop-down list of
+    /// its input), joined by LabelsSeparator.
+    /// </summary>
+    public static class StiVariableLabelsHelper
+    {
+        #region Consts
+        public const string LabelsSeparator = "<|>";
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Returns the first of the labels of the text (the whole text when it holds one label).
+        /// </summary>
+        public static string GetFirstLabel(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return text;
+
+            var index = text.IndexOf(LabelsSeparator, System.StringComparison.Ordinal);
+            return index < 0 ? text : text.Substring(0, index);
+        }
+        #endregion
+    }
+}

@@ -162,6 +162,29 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void RequestFromUserImageRendersWithTheImageGiven()
+        {
+            var report = new StiReport();
+            var logo = new StiVariable("", "Logo", "Logo", "", typeof(System.Drawing.Image), "", false, StiVariableInitBy.Value, true);
+            logo.ValueObject = new System.Drawing.Bitmap(4, 2);
+            report.Dictionary.Variables.Add(logo);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Logo.Width}x{Logo.Height}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("4x2", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var picture = ModalHelper.Find<PictureBox>(viewer.Parameters.Controls.Single());
+                picture.Image = new System.Drawing.Bitmap(16, 8);
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("16x8", RenderedText(viewer.Report));
+            }
+        }
+
         private static string RenderedText(StiReport report)
         {
             return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;

@@ -59,8 +59,8 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings
-        /// and the numbers and characters have.
+        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings,
+        /// the images and the numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.Viewer
                 type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
                 type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
-                type == typeof(string) || type == typeof(TextValue) ||
+                type == typeof(string) || type == typeof(TextValue) || type == typeof(Image) || type == typeof(Bitmap) ||
                 IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
         }
 
@@ -118,6 +118,9 @@ namespace Stimulsoft.Report.Viewer
 
             if (type == typeof(string) || type == typeof(TextValue))
                 return new StiValueStringItemControl(variable, report, report.Variables);
+
+            if (type == typeof(Image) || type == typeof(Bitmap))
+                return new StiValueImageItemControl(variable, report, report.Variables);
 
             if (IsNumber(type))
                 return new StiValueDoubleItemControl(variable, report, report.Variables);

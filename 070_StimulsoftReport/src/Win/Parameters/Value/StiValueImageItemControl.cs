@@ -191,7 +191,7 @@ namespace Stimulsoft.Report.Win.Parameters.Value
         {
             switch (this.Variable.Selection)
             {
-                case StiSelectionMode.FirstValue:
+                case StiSelectionMode.First:
                     // With an empty list the image stays null.
                     if (listValues.Count > 0)
                     {
@@ -217,7 +217,7 @@ namespace Stimulsoft.Report.Win.Parameters.Value
                             if (val == null)
                             {
                                 var text = StiParameterHelper.CreateExpressionParserText(this.Report);
-                                val = StiScriptHelper.ParseTextValue("{" + ((StiExpression)this.Variable).Value + "}", text);
+                                val = StiScriptHelper.ParseTextValue("{" + this.Variable.Value + "}", text);
                             }
 
                             if (val is Image)

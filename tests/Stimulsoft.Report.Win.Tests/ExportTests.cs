@@ -3,6 +3,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
 using Xunit;
@@ -11,6 +12,44 @@ namespace Stimulsoft.Report.Win.Tests
 {
     public class ExportTests
     {
+        [Fact]
+        public void EveryFormatOfTheSaveMenuExportsToItsFile()
+        {
+            using (var form = ViewerTests.ShowForm(ViewerTests.TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                var save = ViewerTests.Field<ButtonItem>(viewer, "tbSave");
+                typeof(StiViewerControl).GetMethod("ButtonSave_PopupOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(viewer, new object[] { save, new PopupOpenEventArgs() });
+
+                var items = save.SubItems.Cast<BaseItem>().Where(i => i.Tag is StiExportService).ToList();
+                var shown = new System.Collections.Generic.List<Form>();
+                Assert.Equal(StiOptions.Services.Exports.Count, items.Count);
+                foreach (var item in items)
+                {
+                    var service = (StiExportService)item.Tag;
+                    var path = Path.Combine(Path.GetTempPath(), "viewer-export-all." + service.DefaultExtension);
+                    File.Delete(path);
+
+                    // The setup form of the format (where it has one) is taken as it opens; the file dialog gets the path.
+                    // A data format of a report without data writes an empty file; no window but these two shows.
+                    ModalHelper.RunAll(() => item.RaiseClick(), modal =>
+                    {
+                        shown.Add(modal);
+                        var fileName = modal.Controls.OfType<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>()))
+                            .OfType<ComboBox>().FirstOrDefault(c => c.Text == "Report");
+                        if (fileName != null) fileName.Text = path;
+                        modal.AcceptButton.PerformClick();
+                    });
+
+                    Assert.True(File.Exists(path), service.GetType().Name);
+                }
+
+                Assert.All(shown, modal => Assert.True(modal.GetType().DeclaringType == typeof(CommonDialog) || modal.GetType().Name.EndsWith("ExportSetupForm"), modal.GetType().Name));
+                Assert.Equal(7, shown.Count(modal => modal.GetType().Name.EndsWith("ExportSetupForm")));
+            }
+        }
+
         [Fact]
         public void SaveMenuExportsThroughTheSetupFormOfTheFormat()
         {

@@ -41,6 +41,34 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         /// <summary>
+        /// Runs an action that opens modal windows and hands each window that shows, until the action
+        /// returns, to the handler.
+        /// </summary>
+        public static void RunAll(Action action, Action<Form> handleEach)
+        {
+            var handled = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !handled.Contains(f) && f.Visible);
+                if (modal == null) return;
+
+                handled.Add(modal);
+                handleEach(modal);
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Returns the texts of the window and of all its controls.
         /// </summary>
         public static string AllText(Control control)

@@ -1,6 +1,5 @@
-using Stimulsoft.Form.Json.Converters;
+using Newtonsoft.Json.Converters;
 using System.Drawing.Design;
-using System.Text.Json.Serialization;
 
 namespace Stimulsoft.Form.Components
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Stimulsoft.Form.Constants;
 using Stimulsoft.Form.Elements.Base;
-using Stimulsoft.Form.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Serialization;
 using Stimulsoft.Form.Serialization.Json;

@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Stimulsoft.Form.Constants;
 using Stimulsoft.Form.Elements.Base;
-using Stimulsoft.Form.Json.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Form.Localization;
 using Stimulsoft.Form.Serialization;
 using Stimulsoft.Form.Serialization.Json;

@@ -1,5 +1,4 @@
 using Stimulsoft.Form.Components;
-using Stimulsoft.Form.CreateUI;
 using System.ComponentModel;
 using System.Drawing;
 

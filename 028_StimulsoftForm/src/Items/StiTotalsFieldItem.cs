@@ -2,12 +2,9 @@ using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Form.Components;
-using Stimulsoft.Form.CreateUI;
 using Stimulsoft.Form.Fonts;
-using Stimulsoft.Form.Helpers;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Variables;
 
 namespace Stimulsoft.Form.Items
 {

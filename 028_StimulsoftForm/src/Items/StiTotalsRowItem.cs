@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Form.Components;
-using Stimulsoft.Form.CreateUI;
 
 namespace Stimulsoft.Form.Items
 {

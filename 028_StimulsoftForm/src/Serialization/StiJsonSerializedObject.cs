@@ -451,8 +451,11 @@ namespace Stimulsoft.Form.Serialization
 
         public StiJsonSerializedObject(string jsonString)
         {
-            // Throws a JsonReaderException if the text is not a JSON object.
-            this.jsonObject = JObject.Parse(jsonString);
+            // Throws a JsonReaderException if the text is not a JSON object. Numbers with a
+            // fraction are read as decimals, the type they were written from (a double cannot hold
+            // the largest sizes, decimal.MaxValue).
+            using (var reader = new JsonTextReader(new System.IO.StringReader(jsonString)) { FloatParseHandling = FloatParseHandling.Decimal })
+                this.jsonObject = JObject.Load(reader);
         }
 
         public StiJsonSerializedObject(IStiSerializable serializableObject)

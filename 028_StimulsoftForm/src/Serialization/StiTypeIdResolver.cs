@@ -62,7 +62,7 @@ internal static class StiTypeIdResolver
         // Renaming such a class changes its stored id, and the explicit entries below must not
         // reuse any of these names.
         var elementTypes = typeof(StiFormElement).Assembly.GetTypes()
-            .Where(type => !type.IsAbstract && type.IsAssignableTo(typeof(StiFormElement)));
+            .Where(type => !type.IsAbstract && typeof(StiFormElement).IsAssignableFrom(type));
 
         foreach (var elementType in elementTypes)
         {

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Stimulsoft.Form.ApplicationStyles;
 using Stimulsoft.Form.Components;
 using Stimulsoft.Form.Fonts;
 using Stimulsoft.Form.Items.Address;

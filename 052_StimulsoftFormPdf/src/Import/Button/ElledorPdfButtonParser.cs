@@ -6,29 +6,29 @@ using Stimulsoft.Form.Pdf.Import.Utils;
 
 namespace Stimulsoft.Form.Pdf.Import.Button
 {
-    class ElledorPdfButtonParser
+    class StiPdfButtonParser
     {
         /// <summary>
         /// Builds a push button. The A entry must reference an action object, or parsing throws
         /// before any property is read.
         /// </summary>
-        internal static ElledorPdfImportButtonElement ButtonParser(ElledorPdfImportDocument document, List<ElledorPdfImportObject> objects, ElledorPdfImportObject element)
+        internal static StiPdfImportButtonElement ButtonParser(StiPdfImportDocument document, List<StiPdfImportObject> objects, StiPdfImportObject element)
         {
-            var result = new ElledorPdfImportButtonElement();
+            var result = new StiPdfImportButtonElement();
 
             var aElement = element.Properties["A"] as string;
             int i = int.Parse(aElement.Split(' ')[0]);
-            var action = ElledorPdfImportUtils.GetObjById(objects, i);
+            var action = StiPdfImportUtils.GetObjById(objects, i);
 
-            ElledorPdfImportUtils.FontFinder(document, element, result);
-            ElledorPdfImportUtils.GeometryFinder(element, result);
-            ElledorPdfImportUtils.BackgroundFinder(element, result);
-            ElledorPdfImportUtils.ForegroundFinder(element, result);
-            ElledorPdfImportUtils.TooltipFinder(element, result);
-            ElledorPdfImportUtils.NameFinder(element, result);
-            ElledorPdfImportUtils.VisibilityFinder(element, result);
+            StiPdfImportUtils.FontFinder(document, element, result);
+            StiPdfImportUtils.GeometryFinder(element, result);
+            StiPdfImportUtils.BackgroundFinder(element, result);
+            StiPdfImportUtils.ForegroundFinder(element, result);
+            StiPdfImportUtils.TooltipFinder(element, result);
+            StiPdfImportUtils.NameFinder(element, result);
+            StiPdfImportUtils.VisibilityFinder(element, result);
 
-            result.Text = ElledorPdfImportUtils.XObjectTextFinder(document, objects, element);
+            result.Text = StiPdfImportUtils.XObjectTextFinder(document, objects, element);
             // "xObjectValueIsNull" is the marker returned when no appearance text exists, so the
             // caption falls back to CA.
             if (result.Text == "xObjectValueIsNull" || string.IsNullOrEmpty(result.Text))

@@ -4,24 +4,24 @@ using Stimulsoft.Form.Pdf.Import.Utils;
 
 namespace Stimulsoft.Form.Pdf.Import.CheckBox
 {
-    class ElledorPdfCheckBoxParser
+    class StiPdfCheckBoxParser
     {
         /// <summary>
         /// Builds a check box element from a parsed field; AS decides the checked state.
         /// </summary>
-        internal static ElledorPdfImportCheckBoxElement CheckBoxParser(ElledorPdfImportDocument document, ElledorPdfImportObject element)
+        internal static StiPdfImportCheckBoxElement CheckBoxParser(StiPdfImportDocument document, StiPdfImportObject element)
         {
-            var result = new ElledorPdfImportCheckBoxElement();
+            var result = new StiPdfImportCheckBoxElement();
 
-            ElledorPdfImportUtils.FontFinder(document, element, result);
-            ElledorPdfImportUtils.GeometryFinder(element, result);
-            ElledorPdfImportUtils.BorderColorFinder(element, result);
-            ElledorPdfImportUtils.BackgroundFinder(element, result);
-            ElledorPdfImportUtils.ForegroundFinder(element, result);
-            ElledorPdfImportUtils.TooltipFinder(element, result);
-            ElledorPdfImportUtils.NameFinder(element, result);
-            ElledorPdfImportUtils.VisibilityFinder(element, result);
-            ElledorPdfImportUtils.PropertyFinder(element, result);
+            StiPdfImportUtils.FontFinder(document, element, result);
+            StiPdfImportUtils.GeometryFinder(element, result);
+            StiPdfImportUtils.BorderColorFinder(element, result);
+            StiPdfImportUtils.BackgroundFinder(element, result);
+            StiPdfImportUtils.ForegroundFinder(element, result);
+            StiPdfImportUtils.TooltipFinder(element, result);
+            StiPdfImportUtils.NameFinder(element, result);
+            StiPdfImportUtils.VisibilityFinder(element, result);
+            StiPdfImportUtils.PropertyFinder(element, result);
 
             // "0" is treated as the on state. Any other value besides "Off" leaves isChecked at
             // its default.

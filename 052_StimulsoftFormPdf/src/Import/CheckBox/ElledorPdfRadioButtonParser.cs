@@ -4,24 +4,24 @@ using Stimulsoft.Form.Pdf.Import.Utils;
 
 namespace Stimulsoft.Form.Pdf.Import.CheckBox
 {
-    class ElledorPdfRadioButtonParser
+    class StiPdfRadioButtonParser
     {
         /// <summary>
         /// Builds a radio button element; unlike the check box, Ff is also read for read-only and
         /// required flags.
         /// </summary>
-        internal static ElledorPdfImportRadioButtonElement RadioButtonParser(ElledorPdfImportDocument document, ElledorPdfImportObject element)
+        internal static StiPdfImportRadioButtonElement RadioButtonParser(StiPdfImportDocument document, StiPdfImportObject element)
         {
-            var result = new ElledorPdfImportRadioButtonElement();
+            var result = new StiPdfImportRadioButtonElement();
 
-            ElledorPdfImportUtils.FontFinder(document, element, result);
-            ElledorPdfImportUtils.GeometryFinder(element, result);
-            ElledorPdfImportUtils.BorderColorFinder(element, result);
-            ElledorPdfImportUtils.BackgroundFinder(element, result);
-            ElledorPdfImportUtils.ForegroundFinder(element, result);
-            ElledorPdfImportUtils.TooltipFinder(element, result);
-            ElledorPdfImportUtils.NameFinder(element, result);
-            ElledorPdfImportUtils.VisibilityFinder(element, result);
+            StiPdfImportUtils.FontFinder(document, element, result);
+            StiPdfImportUtils.GeometryFinder(element, result);
+            StiPdfImportUtils.BorderColorFinder(element, result);
+            StiPdfImportUtils.BackgroundFinder(element, result);
+            StiPdfImportUtils.ForegroundFinder(element, result);
+            StiPdfImportUtils.TooltipFinder(element, result);
+            StiPdfImportUtils.NameFinder(element, result);
+            StiPdfImportUtils.VisibilityFinder(element, result);
 
             if (element.Properties["AS"] as string == "0")
             {

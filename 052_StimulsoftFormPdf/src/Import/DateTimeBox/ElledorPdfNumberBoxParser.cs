@@ -6,27 +6,27 @@ using Stimulsoft.Form.Pdf.Import.Utils;
 
 namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
 {
-    class ElledorPdfNumberBoxParser
+    class StiPdfNumberBoxParser
     {
         /// <summary>
         /// Builds a number box from a parsed field object. Indirect references such as V1, K and C
         /// are resolved through objects by the leading object number of "N G R".
         /// </summary>
-        internal static ElledorPdfImportNumberBoxElement NumberBoxParser(ElledorPdfImportDocument document, List<ElledorPdfImportObject> objects, ElledorPdfImportObject element)
+        internal static StiPdfImportNumberBoxElement NumberBoxParser(StiPdfImportDocument document, List<StiPdfImportObject> objects, StiPdfImportObject element)
         {
-            var result = new ElledorPdfImportNumberBoxElement();
+            var result = new StiPdfImportNumberBoxElement();
 
-            ElledorPdfImportUtils.FontFinder(document, element, result);
-            ElledorPdfImportUtils.GeometryFinder(element, result);
-            ElledorPdfImportUtils.BorderWeightFinder(element, result);
-            ElledorPdfImportUtils.BorderColorFinder(element, result);
-            ElledorPdfImportUtils.BackgroundFinder(element, result);
-            ElledorPdfImportUtils.ForegroundFinder(element, result);
-            ElledorPdfImportUtils.TooltipFinder(element, result);
-            ElledorPdfImportUtils.NameFinder(element, result);
-            ElledorPdfImportUtils.TextAlignmentFinder(element, result);
-            ElledorPdfImportUtils.VisibilityFinder(element, result);
-            ElledorPdfImportUtils.PropertyFinder(element, result);
+            StiPdfImportUtils.FontFinder(document, element, result);
+            StiPdfImportUtils.GeometryFinder(element, result);
+            StiPdfImportUtils.BorderWeightFinder(element, result);
+            StiPdfImportUtils.BorderColorFinder(element, result);
+            StiPdfImportUtils.BackgroundFinder(element, result);
+            StiPdfImportUtils.ForegroundFinder(element, result);
+            StiPdfImportUtils.TooltipFinder(element, result);
+            StiPdfImportUtils.NameFinder(element, result);
+            StiPdfImportUtils.TextAlignmentFinder(element, result);
+            StiPdfImportUtils.VisibilityFinder(element, result);
+            StiPdfImportUtils.PropertyFinder(element, result);
 
             // The last character of V tells a literal from an indirect reference: a value ending
             // in "R" is a reference and leaves Numbers unset. An empty V throws here.
@@ -45,7 +45,7 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 // Only the object number is used; the generation number in "12 0 R" is ignored.
                 string splitMinMax = minMax.Split(' ')[0];
                 int i = int.Parse(splitMinMax);
-                var jsMinMax = ElledorPdfImportUtils.GetObjById(objects, i);
+                var jsMinMax = StiPdfImportUtils.GetObjById(objects, i);
 
                 result.IsMinMaxValues = true;
                 // Reads the second and fourth space-separated tokens of the script.
@@ -70,7 +70,7 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 var kv = element.Properties["K"] as string;
                 string splitKv = kv.Split(' ')[0];
                 int i = int.Parse(splitKv);
-                var jsObj = ElledorPdfImportUtils.GetObjById(objects, i);
+                var jsObj = StiPdfImportUtils.GetObjById(objects, i);
                 result.IsMinMaxValues = true;
                 // Takes the text after the second "(" in the first token, so in
                 // "AFNumber_Format(2," style scripts the digit count is read with its comma
@@ -106,7 +106,7 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 var kv = element.Properties["C"] as string;
                 string splitKv = kv.Split(' ')[0];
                 int i = int.Parse(splitKv);
-                var jsObj = ElledorPdfImportUtils.GetObjById(objects, i);
+                var jsObj = StiPdfImportUtils.GetObjById(objects, i);
                 var oneMOreTest = jsObj.Properties["JS"] as string;
                 int checkInt;
                 // A numeric first token means JS is itself a reference to a stream object;
@@ -115,7 +115,7 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 if (isInt)
                 {
                     int secKv = checkInt;
-                    var secJsObj = ElledorPdfImportUtils.GetObjById(objects, secKv);
+                    var secJsObj = StiPdfImportUtils.GetObjById(objects, secKv);
                     bool isStream = false;
                     // Only lines between "stream" and "endstream" count, and each non-empty one
                     // overwrites the last, so the final line of the stream wins.

@@ -1,4 +1,3 @@
-using Stimulsoft.Form.Emf.Geometry;
 using Stimulsoft.Form.Pdf.Import.Elements;
 using Stimulsoft.Form.Pdf.Import.Fonts;
 using System.Collections;

@@ -1,4 +1,3 @@
-using Stimulsoft.Form.Emf.Geometry;
 using Stimulsoft.Form.Pdf.Import.Elements.Base;
 
 namespace Stimulsoft.Form.Pdf.Import.Elements

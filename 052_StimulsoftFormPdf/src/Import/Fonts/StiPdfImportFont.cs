@@ -1,4 +1,3 @@
-using Stimulsoft.Form.Emf.Internal.System.Drawing;
 using System.Collections;
 using System.Drawing;
 using static Stimulsoft.Form.Pdf.Import.Utils.StiPdfImportUtils;

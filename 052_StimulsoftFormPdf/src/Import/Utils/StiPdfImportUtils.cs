@@ -2,7 +2,6 @@ using System;
 using Stimulsoft.Form.Pdf.Import.Document;
 using Stimulsoft.Form.Pdf.Import.Elements.Base;
 using Stimulsoft.Form.Pdf.Import.Fonts;
-using Stimulsoft.Form.Pdf.Import.Structures;
 using System.Collections.Generic;
 using Stimulsoft.Form.Pdf.Import.Elements;
 using System.Text;

@@ -51,7 +51,7 @@ namespace Stimulsoft.Form.Pdf.Import.Watermark
 					{
 						using (Stream stream = new MemoryStream(streamObject))
 						{
-							Image img = Image.FromStream(stream);
+							System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
 							imageObj = new Bitmap(img);
 						}
 

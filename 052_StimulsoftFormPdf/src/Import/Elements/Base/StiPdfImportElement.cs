@@ -1,4 +1,3 @@
-using Stimulsoft.Form.Emf.Internal.System.Drawing;
 using Stimulsoft.Form.Pdf.Import.Utils;
 using System.Collections.Generic;
 using System.Drawing;

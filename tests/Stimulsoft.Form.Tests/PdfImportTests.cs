@@ -1,0 +1,68 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Stimulsoft.Form.Pdf.Import.Helper;
+using Stimulsoft.Form.Pdf.Import.ParsePdf;
+using Xunit;
+
+namespace Stimulsoft.Form.Tests
+{
+    public class PdfImportTests
+    {
+        /// <summary>
+        /// A one-page PDF form with two filled text fields, laid out as the form's PDF writer lays out
+        /// its objects (one key a line, a media box and an annotations array with spaced brackets).
+        /// </summary>
+        /// <summary>
+        /// A PDF text string in UTF-16BE with its byte order mark, one char a byte.
+        /// </summary>
+        private static string TextString(string text)
+        {
+            return "(\u00FE\u00FF" + string.Concat(text.Select(c => "\0" + c)) + ")";
+        }
+
+        private static byte[] CreatePdfForm()
+        {
+            var objects = new List<string>
+            {
+                "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R 5 0 R] >> >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [ 0 0 612 792 ] /Annots 6 0 R >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("FirstName") + " /V (Ann) /Rect [50 700 250 720] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("City") + " /V (Riga) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
+                "[ 4 0 R 5 0 R ]",
+            };
+
+            var pdf = new StringBuilder("%PDF-1.7\n");
+            var offsets = new List<int>();
+            for (var index = 0; index < objects.Count; index++)
+            {
+                offsets.Add(pdf.Length);
+                // One key a line, as PDF writers lay out dictionaries.
+                var dictionary = objects[index].Replace("<< /", "<<\n/").Replace(" /Type", "\n/Type").Replace(" >>", "\n>>");
+                foreach (var key in new[] { "Subtype", "FT", "T", "V", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots" })
+                    dictionary = dictionary.Replace(" /" + key + " ", "\n/" + key + " ");
+                pdf.Append($"{index + 1} 0 obj\n{dictionary}\nendobj\n");
+            }
+
+            var xref = pdf.Length;
+            pdf.Append($"xref\n0 {objects.Count + 1}\n0000000000 65535 f\n");
+            foreach (var offset in offsets)
+                pdf.Append($"{offset:D10} 00000 n\n");
+            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+
+            return Encoding.GetEncoding("ISO-8859-1").GetBytes(pdf.ToString());
+        }
+
+        [Fact]
+        public void ImportedPdfFormGivesBackItsFields()
+        {
+            var document = StiPdfParser.Parse(CreatePdfForm());
+            Hashtable data = StiPdfImportDocumentHelper.ConvertData(document);
+
+            Assert.Equal("Ann", data["FirstName"]);
+            Assert.Equal("Riga", data["City"]);
+        }
+    }
+}

@@ -91,6 +91,16 @@ namespace Stimulsoft.Report
             [DefaultValue(StiTextElementExpressionParserMode.Detect)]
             [StiSerializable]
             public static StiTextElementExpressionParserMode DashboardTextElementExpressionParser { get; set; } = StiTextElementExpressionParserMode.Detect;
+
+            /// <summary>
+            /// Gets or sets a value which shows whether the program may use the file system and other
+            /// resources that need full trust (the base layer's StiBaseOptions.FullTrust).
+            /// </summary>
+            public static bool FullTrust
+            {
+                get { return Base.StiBaseOptions.FullTrust; }
+                set { Base.StiBaseOptions.FullTrust = value; }
+            }
             #endregion
         }
     }

@@ -44,7 +44,7 @@ namespace Stimulsoft.TaskScheduler.Logs
             return string.IsNullOrEmpty(Exception) && string.IsNullOrEmpty(Message);
         }
 
-        public static StiActionLogItem Get(string text, string path)
+        public static StiActionLogItem Get(string text, string path = null)
         {
             return new StiActionLogItem
             {

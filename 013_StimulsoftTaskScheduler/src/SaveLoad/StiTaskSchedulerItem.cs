@@ -423,13 +423,12 @@ namespace Stimulsoft.TaskScheduler.SaveLoad
         {
             switch (this.TriggerType)
             {
-                case StiQuickTriggerType.QuickOneTime:
+                case StiQuickTriggerType.Once:
                     return this.StartBoundary.ToLongDateString();
 
-                case StiQuickTriggerType.QuickDaily:
-                case StiQuickTriggerType.QuickWeekly:
-                case StiQuickTriggerType.QuickMonthly:
-                case StiQuickTriggerType.QuickMonthlyDow:
+                case StiQuickTriggerType.Daily:
+                case StiQuickTriggerType.Weekly:
+                case StiQuickTriggerType.Monthly:
                     return this.StartBoundary.ToShortTimeString();
 
                 default:

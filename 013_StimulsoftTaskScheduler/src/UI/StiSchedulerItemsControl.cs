@@ -109,7 +109,7 @@ namespace Stimulsoft.TaskScheduler.UI
                 case StiTaskSchedulerRunStatus.Failed:
                     return Brushes.Red;
 
-                case StiTaskSchedulerRunStatus.ContainsErrors:
+                case StiTaskSchedulerRunStatus.SuccessWithErrors:
                     return new SolidColorBrush(Color.FromRgb(225, 186, 31));
 
                 default:

@@ -7,5 +7,9 @@ public enum StiDashboardScaleMode
 {
     PaperSize,
     ViewSize,
-    DesignSize
+    DesignSize,
+    Standard,
+    Viewport,
+    ScaleToFill,
+    ByTheSmallestRatio
 }

@@ -1,3 +1,4 @@
+using Stimulsoft.Base;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.TaskScheduler.Core.Trigger;
 using Stimulsoft.TaskScheduler.SaveLoad;
-using Stimulsoft.TaskScheduler.Helpers;
 
 namespace Stimulsoft.TaskScheduler.UI.Frequency
 {

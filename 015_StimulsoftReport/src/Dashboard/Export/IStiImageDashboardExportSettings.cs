@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard.Export
+{
+    /// <summary>
+    /// The settings of the image export of dashboards.
+    /// </summary>
+    public interface IStiImageDashboardExportSettings : IStiDashboardExportSettings
+    {
+    }
+}

@@ -13,17 +13,48 @@ namespace Stimulsoft.Report.Win.Tests
     /// </summary>
     internal static class ModalHelper
     {
-        public static void Run(Action action, Action<Form> handleModal)
+        public static void Run(Action action, params Action<Form>[] handleModals)
         {
-            var before = Application.OpenForms.Cast<Form>().ToArray();
+            var handled = Application.OpenForms.Cast<Form>().ToList();
+            var index = 0;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !before.Contains(f) && f.Visible);
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !handled.Contains(f) && f.Visible);
                 if (modal == null) return;
 
+                // Each window that shows in turn goes to the next handler.
+                handled.Add(modal);
+                if (++index == handleModals.Length) timer.Stop();
+                handleModals[index - 1](modal);
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
                 timer.Stop();
-                handleModal(modal);
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Runs an action that opens modal windows and hands each window that shows, until the action
+        /// returns, to the handler.
+        /// </summary>
+        public static void RunAll(Action action, Action<Form> handleEach)
+        {
+            var handled = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => !handled.Contains(f) && f.Visible);
+                if (modal == null) return;
+
+                handled.Add(modal);
+                handleEach(modal);
             };
             timer.Start();
             try

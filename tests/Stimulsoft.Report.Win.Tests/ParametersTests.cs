@@ -78,6 +78,113 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void RequestFromUserDateRangeRendersWithTheEnteredDates()
+        {
+            var report = new StiReport();
+            var period = new StiVariable("", "Period", "Period", "", typeof(DateTimeRange), "", false, StiVariableInitBy.Value, true);
+            period.DialogInfo.DateTimeType = StiDateTimeType.Date;
+            period.ValueObject = new DateTimeRange(new System.DateTime(2020, 1, 1), new System.DateTime(2020, 12, 31));
+            report.Dictionary.Variables.Add(period);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Period.From.Year}/{Period.From.Month} to {Period.To.Year}/{Period.To.Day}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("2020/1 to 2020/31", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var from = (Stimulsoft.Controls.StiDateTimePicker)input.Controls.Find("dateTimeFrom", true).Single();
+                var to = (Stimulsoft.Controls.StiDateTimePicker)input.Controls.Find("dateTimeTo", true).Single();
+                Assert.Equal(new System.DateTime(2020, 1, 1), from.Value.Date);
+                from.Value = new System.DateTime(2015, 3, 1);
+                to.Value = new System.DateTime(2016, 4, 30);
+
+                viewer.Parameters.Submit();
+
+                // The upper date of a date-only range takes its whole day.
+                Assert.Equal("2015/3 to 2016/30", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
+        public void RequestFromUserStringRendersWithTheEnteredText()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "Name", "Name", "", typeof(string), "World", false, StiVariableInitBy.Value, true));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "Hello {Name}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("Hello World", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var text = ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(viewer.Parameters.Controls.Single());
+                Assert.Equal("World", text.Text);
+                text.Text = "Viewer";
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("Hello Viewer", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
+        public void RequestFromUserStringItemChosenFromTheListRendersWithItsKey()
+        {
+            var report = new StiReport();
+            var name = new StiVariable("", "Name", "Name", "", typeof(string), "A", false, StiVariableInitBy.Value, true);
+            name.DialogInfo.AllowUserValues = false;
+            name.DialogInfo.Keys = new[] { "A", "B" };
+            name.DialogInfo.Values = new[] { "Alpha", "Beta" };
+            report.Dictionary.Variables.Add(name);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "Key {Name}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var text = ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(input);
+                Assert.Equal("Alpha", text.Text);
+
+                var button = ViewerTests.Field<Control>(input, "dropDownButton");
+                button.GetType().GetMethod("ShowList").Invoke(button, null);
+                var list = (ListBox)button.GetType().GetProperty("ListBox").GetValue(button);
+                Assert.Equal(2, list.Items.Count);
+                list.SelectedIndex = 1;
+                button.GetType().GetMethod("ChooseItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(button, null);
+
+                Assert.Equal("Beta", text.Text);
+                viewer.Parameters.Submit();
+
+                Assert.Equal("Key B", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
+        public void RequestFromUserImageRendersWithTheImageGiven()
+        {
+            var report = new StiReport();
+            var logo = new StiVariable("", "Logo", "Logo", "", typeof(System.Drawing.Image), "", false, StiVariableInitBy.Value, true);
+            logo.ValueObject = new System.Drawing.Bitmap(4, 2);
+            report.Dictionary.Variables.Add(logo);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Logo.Width}x{Logo.Height}") { Name = "Text1" });
+            report.Render(false);
+            Assert.Equal("4x2", RenderedText(report));
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var picture = ModalHelper.Find<PictureBox>(viewer.Parameters.Controls.Single());
+                picture.Image = new System.Drawing.Bitmap(16, 8);
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("16x8", RenderedText(viewer.Report));
+            }
+        }
+
         private static string RenderedText(StiReport report)
         {
             return report.RenderedPages[0].GetComponents().OfType<StiText>().Single(t => t.Name == "Text1").TextValue;

@@ -1,3 +1,4 @@
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 namespace Stimulsoft.Report.Painters
 {
     public class StiInfographicsImageWpfPainter : Stimulsoft.Report.Painters.StiViewWpfPainter

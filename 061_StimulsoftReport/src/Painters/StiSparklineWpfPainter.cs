@@ -1,5 +1,6 @@
 using System.Linq;
 using Stimulsoft.Controls.Wpf;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

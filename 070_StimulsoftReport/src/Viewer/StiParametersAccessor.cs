@@ -59,14 +59,16 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists and the
-        /// numbers and characters have; the other value inputs are not built yet.
+        /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings,
+        /// the images and the numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
             return type == typeof(LongRange) || type == typeof(IntRange) || type == typeof(ShortRange) || type == typeof(ByteRange) ||
                 type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange) ||
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
+                type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
+                type == typeof(string) || type == typeof(TextValue) || type == typeof(Image) || type == typeof(Bitmap) ||
                 IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
         }
 
@@ -114,6 +116,12 @@ namespace Stimulsoft.Report.Viewer
             if (listType != null)
                 return new StiListButtonXControl(listType.Value, variable, report);
 
+            if (type == typeof(string) || type == typeof(TextValue))
+                return new StiValueStringItemControl(variable, report, report.Variables);
+
+            if (type == typeof(Image) || type == typeof(Bitmap))
+                return new StiValueImageItemControl(variable, report, report.Variables);
+
             if (IsNumber(type))
                 return new StiValueDoubleItemControl(variable, report, report.Variables);
 
@@ -131,6 +139,12 @@ namespace Stimulsoft.Report.Viewer
 
             if (type == typeof(GuidRange))
                 return new StiRangeGuidItemControl(variable, report);
+
+            if (type == typeof(DateTimeRange))
+                return new StiRangeDateTimeItemControl(variable, report);
+
+            if (type == typeof(TimeSpanRange))
+                return new StiRangeTimeSpanItemControl(variable, report);
 
             return new StiRangeLongItemControl(variable, report);
         }

@@ -7,6 +7,7 @@ using Stimulsoft.Report.Components.ShapeTypes;
 using System.Windows;
 
 using Stimulsoft.Report.Wpf;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Painters
 {

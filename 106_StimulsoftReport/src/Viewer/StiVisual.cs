@@ -13,6 +13,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Painters;
 using System.Windows.Media.Animation;
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 
 namespace Stimulsoft.Report.Viewer
 {

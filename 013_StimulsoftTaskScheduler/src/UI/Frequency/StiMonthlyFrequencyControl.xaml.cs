@@ -76,7 +76,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
         {
             get
             {
-                var value = StiWhichWeek.None;
+                var value = default(StiWhichWeek);
                 if (this.checkBoxFirst.IsChecked == true) value |= StiWhichWeek.FirstWeek;
                 if (this.checkBoxSecond.IsChecked == true) value |= StiWhichWeek.SecondWeek;
                 if (this.checkBoxThird.IsChecked == true) value |= StiWhichWeek.ThirdWeek;
@@ -100,7 +100,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
         {
             get
             {
-                var value = StiDaysOfTheWeek.None;
+                var value = default(StiDaysOfTheWeek);
                 if (this.checkBoxMonday.IsChecked == true) value |= StiDaysOfTheWeek.Monday;
                 if (this.checkBoxTuesday.IsChecked == true) value |= StiDaysOfTheWeek.Tuesday;
                 if (this.checkBoxWednesday.IsChecked == true) value |= StiDaysOfTheWeek.Wednesday;
@@ -131,7 +131,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
         {
             get
             {
-                var value = StiMonthsOfTheYear.None;
+                var value = default(StiMonthsOfTheYear);
                 if (this.checkBoxJanuary.IsChecked == true) value |= StiMonthsOfTheYear.January;
                 if (this.checkBoxFebruary.IsChecked == true) value |= StiMonthsOfTheYear.February;
                 if (this.checkBoxMarch.IsChecked == true) value |= StiMonthsOfTheYear.March;

@@ -37,7 +37,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
         {
             get
             {
-                StiDaysOfTheWeek daysOfWeek = StiDaysOfTheWeek.None;
+                StiDaysOfTheWeek daysOfWeek = default(StiDaysOfTheWeek);
                 // IsChecked is a nullable bool, so only an explicit true counts. An indeterminate
                 // box reads as not ticked.
                 if (this.checkBoxMonday.IsChecked == true) daysOfWeek |= StiDaysOfTheWeek.Monday;
@@ -101,7 +101,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
             StiDaysOfTheWeek daysOfWeek = this.DataDaysOfWeek;
             // With no day ticked the trigger keeps the Sunday from its constructor. ApplyData
             // still stores None in that case.
-            if (daysOfWeek != StiDaysOfTheWeek.None)
+            if (daysOfWeek != default(StiDaysOfTheWeek))
                 trigger.DaysOfWeek = daysOfWeek;
             return trigger;
         }
@@ -176,7 +176,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
             if (this.DataDaysOfWeek == StiDaysOfTheWeek.AllDays)
                 return StiLocalization.Get("Scheduler", "DayAll");
 
-            else if (this.DataDaysOfWeek == StiDaysOfTheWeek.None)
+            else if (this.DataDaysOfWeek == default(StiDaysOfTheWeek))
                 return StiLocalization.Get("Scheduler", "DayNone");
 
             else

@@ -55,6 +55,53 @@ namespace Stimulsoft.Report
         public bool UseComponentColor { get; set; } = true;
 
         /// <summary>
+        /// Gets or sets whether bands are filled with their colors in the designer.
+        /// </summary>
+        public bool FillBands { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether cross bands are filled with their colors in the designer.
+        /// </summary>
+        public bool FillCrossBands { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets whether containers are filled with their colors in the designer.
+        /// </summary>
+        public bool FillContainer { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets how the markers of the selected components are drawn.
+        /// </summary>
+        public Components.StiMarkersStyle MarkersStyle { get; set; } = Components.StiMarkersStyle.Corners;
+
+        /// <summary>
+        /// Gets or sets whether components with events show a marker.
+        /// </summary>
+        public bool DrawEventMarkers { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets what the components show as quick information.
+        /// </summary>
+        public Design.StiQuickInfoType QuickInfoType { get; set; } = Design.StiQuickInfoType.ShowContent;
+
+        /// <summary>
+        /// Gets or sets the format in which a new report is saved.
+        /// </summary>
+        public SaveLoad.StiReportSaveFormatId DefaultSaveFormat { get; set; } = SaveLoad.StiReportSaveFormatId.XmlTemplate;
+
+        /// <summary>
+        /// Gets or sets the component being dragged onto the page (from the toolbox or the dictionary).
+        /// </summary>
+        [Browsable(false)]
+        public Components.StiComponent DraggingComponent { get; set; }
+
+        /// <summary>
+        /// Gets or sets the label component dragged together with a component from the dictionary.
+        /// </summary>
+        [Browsable(false)]
+        public Components.StiComponent DraggingLabelComponent { get; set; }
+
+        /// <summary>
         /// Gets or sets whether new components get names in the language of the designer.
         /// </summary>
         public bool GenerateLocalizedName { get; set; }

@@ -1,7 +1,10 @@
 #region Using directives
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 #endregion
 
@@ -28,10 +31,296 @@ namespace Stimulsoft.Report
             [DefaultValue(false)]
             [StiSerializable]
             public static bool SortDictionaryByAliases { get; set; }
+
+            #region Window
+            /// <summary>
+            /// Gets or sets whether the designer runs in design mode (as a designer inside Visual Studio).
+            /// </summary>
+            public static bool RunInDesignMode { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer may change the file name of the report it saves.
+            /// </summary>
+            public static bool CanDesignerChangeReportFileName { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets the state the designer window opens in.
+            /// </summary>
+            public static FormWindowState DesignerWindowState { get; set; } = FormWindowState.Maximized;
+
+            /// <summary>
+            /// Gets or sets the size the designer window opens with; null keeps the size of the form.
+            /// </summary>
+            public static Size? DesignerWindowSize { get; set; }
+
+            /// <summary>
+            /// Gets or sets the icon of the designer window; null keeps the icon of the form.
+            /// </summary>
+            public static Icon DesignerIcon { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer window is shown in the taskbar.
+            /// </summary>
+            public static bool ShowDesignerInTaskbar { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the preview window is shown as an MDI child of the designer.
+            /// </summary>
+            public static bool ShowPreviewInMdi { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the title of the designer shows the full path of the report file.
+            /// </summary>
+            public static bool ShowFullFileNameInTitle { get; set; }
+
+            /// <summary>
+            /// Gets or sets the format of the title of the designer: {0} is the report file, {1} the title of the designer.
+            /// </summary>
+            public static string DesignerTitleMask { get; set; } = "{0} - {1}";
+
+            /// <summary>
+            /// Returns the title of the designer window.
+            /// </summary>
+            public static string GetDesignerTitle()
+            {
+                return StiLocalization.Get("FormDesigner", "title");
+            }
+
+            /// <summary>
+            /// Returns the title of the designer with the name of the report file, in the format of DesignerTitleMask.
+            /// </summary>
+            public static string GetDesignerTitleWithMask(string reportFile)
+            {
+                return string.Format(DesignerTitleMask, reportFile, GetDesignerTitle());
+            }
+
+            /// <summary>
+            /// Gets or sets the color of the background of the design surface; null takes the color of the theme.
+            /// </summary>
+            public static Color? BackgroundColor { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the items of the ribbon and toolbars show super tooltips.
+            /// </summary>
+            public static bool ShowSuperToolTip { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the font list draws each font name in its own font.
+            /// </summary>
+            public static bool AllowCustomFontDrawing { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the title of the designer is drawn in several colors.
+            /// </summary>
+            public static bool AllowMultiColorTitle { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the user may customize the ribbon (quick access toolbar).
+            /// </summary>
+            public static bool CanCustomizeRibbon { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the publish button is shown whatever the product.
+            /// </summary>
+            public static bool ForceShowPublish { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer is the designer of a reporting product (not of the BI products).
+            /// </summary>
+            public static bool IsNotBIProduct { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether a new band takes the height of its largest component.
+            /// </summary>
+            public static bool AutoLargeHeight { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether items can be dragged from the toolbox and the dictionary onto the page.
+            /// </summary>
+            public static bool AllowUseDragDrop { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the toolbox offers the component that hosts a Windows Forms control.
+            /// </summary>
+            public static bool AllowUseWinControl { get; set; } = true;
+            #endregion
+
+            #region Configuration
+            /// <summary>
+            /// Gets or sets whether the layout of the docking panels is not saved when the designer closes.
+            /// </summary>
+            public static bool DontSaveDockingPanelsConfig { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the settings of the designer are not saved when the designer closes.
+            /// </summary>
+            public static bool DontSaveDesignerConfig { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the settings of the editors are not saved.
+            /// </summary>
+            public static bool DontSaveEditorConfig { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer closes a changed report without asking to save it.
+            /// </summary>
+            public static bool DontAskSaveReport { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the layout of the docking panels; empty takes the default file.
+            /// </summary>
+            public static string DefaultDockingPanelsConfigPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the settings of the designer; empty takes the default file.
+            /// </summary>
+            public static string DefaultDesignerConfigPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the folder of the report templates.
+            /// </summary>
+            public static string DefaultTemplatesPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the layout of the ribbon designer; empty takes the default file.
+            /// </summary>
+            public static string DefaultRibbonDesignerConfigPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the setup of the toolbox; empty takes the default file.
+            /// </summary>
+            public static string DefaultToolboxSetupConfigPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the quick access toolbar of the ribbon; empty takes the default file.
+            /// </summary>
+            public static string DefaultRibbonDesignerQatConfigPath { get; set; }
+            #endregion
+
+            #region Tabs
+            /// <summary>
+            /// Gets or sets whether the code tab is shown.
+            /// </summary>
+            public static bool CodeTabVisible { get; set; } = true;
+
+            /// <summary>
+            /// Gets whether the designer shows the code tab.
+            /// </summary>
+            public static bool IsCodeTabVisible => CodeTabVisible;
+
+            /// <summary>
+            /// Gets or sets whether the preview tab is shown.
+            /// </summary>
+            public static bool PreviewReportVisible { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the property grid shows the events tab.
+            /// </summary>
+            public static bool IsShowEventsTab { get; set; } = true;
+            #endregion
+
+            #region Undo
+            /// <summary>
+            /// Gets or sets the format in which the undo list keeps the states of the report.
+            /// </summary>
+            public static StiUndoRedoMode UndoRedoMode { get; set; } = StiUndoRedoMode.Json;
+
+            /// <summary>
+            /// Gets or sets whether every state of the undo list keeps the whole report (not only the current page).
+            /// </summary>
+            public static bool AdvancedModeOfUndoRedoService { get; set; }
+            #endregion
+
+            #region Ribbon
+            /// <summary>
+            /// Options of the ribbon of the designer.
+            /// </summary>
+            public static class Ribbon
+            {
+                public static StiRibbonLayoutType RibbonLayoutType { get; set; } = StiRibbonLayoutType.Classic;
+                public static bool ShowRibbonLayoutSetting { get; set; } = true;
+                public static bool ShowCaption { get; set; } = true;
+                public static bool ShowControlBox { get; set; } = true;
+                public static bool ShowOfficeButton { get; set; } = true;
+                public static bool ShowLocalizationMenu { get; set; } = true;
+                public static bool ShowHelp { get; set; } = true;
+                public static bool ShowTabHome { get; set; } = true;
+                public static bool ShowTabHomeBarClipboard { get; set; } = true;
+                public static bool ShowTabHomeBarFont { get; set; } = true;
+                public static bool ShowTabHomeBarAlignment { get; set; } = true;
+                public static bool ShowTabHomeBarBorders { get; set; } = true;
+                public static bool ShowTabHomeBarTextFormat { get; set; } = true;
+                public static bool ShowTabHomeBarStyle { get; set; } = true;
+                public static bool ShowTabPage { get; set; } = true;
+                public static bool ShowTabPageBarPageSetup { get; set; } = true;
+                public static bool ShowTabLayout { get; set; } = true;
+                public static bool ShowTabLayoutBarArrange { get; set; } = true;
+                public static bool ShowTabViewBarViewOptions { get; set; } = true;
+                public static bool ShowTabPreview { get; set; } = true;
+                public static bool ShowMainMenuNew { get; set; } = true;
+                public static bool ShowMainMenuReportNew { get; set; } = true;
+                public static bool ShowMainMenuDashboardNew { get; set; } = true;
+                public static bool ShowMainMenuScreenNew { get; set; } = true;
+                public static bool ShowMainMenuReportOpen { get; set; } = true;
+                public static bool ShowMainMenuReportSave { get; set; } = true;
+                public static bool ShowMainMenuReportSaveAs { get; set; } = true;
+                public static bool ShowMainMenuCheckForIssues { get; set; } = true;
+                public static bool ShowMainMenuReportSetup { get; set; } = true;
+                public static bool ShowMainMenuRecentFiles { get; set; } = true;
+                public static bool ShowMainMenuClose { get; set; } = true;
+                public static bool ShowMainMenuOptions { get; set; } = true;
+                public static bool ShowMainMenuExit { get; set; } = true;
+            }
+            #endregion
+
+            #region PropertyGrid
+            /// <summary>
+            /// Options of the property grid of the designer.
+            /// </summary>
+            public static class PropertyGrid
+            {
+                public static bool ShowDescription { get; set; } = true;
+                public static bool ShowSearch { get; set; } = true;
+                public static bool ShowComponents { get; set; } = true;
+                public static bool Localizable { get; set; } = true;
+                public static bool AllowEditStyle { get; set; } = true;
+                public static bool AllowShowConfiguration { get; set; } = true;
+                public static bool AllowShowChoosePropertyLevel { get; set; } = true;
+                public static StiLevel PropertyLevel { get; set; } = StiLevel.Standard;
+            }
+            #endregion
+
+            #region TabsContextMenu
+            /// <summary>
+            /// Options of the context menu of the tabs of the pages.
+            /// </summary>
+            public static class TabsContextMenu
+            {
+                public static bool ShowPageNew { get; set; } = true;
+                public static bool ShowFormNew { get; set; } = true;
+                public static bool ShowScreenNew { get; set; } = true;
+                public static bool ShowDashboardNew { get; set; } = true;
+            }
+            #endregion
         }
 
         public static partial class Engine
         {
+            /// <summary>
+            /// Gets or sets whether the messages of a rendering are shown in the designer's list of errors.
+            /// </summary>
+            public static bool ShowReportRenderingMessages { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the designer waits for the finalizers when it lets go of a previewed report.
+            /// </summary>
+            public static bool AllowWaitForPendingFinalizers { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the engine runs with full trust (may start the designer's own windows and services).
+            /// </summary>
+            public static bool FullTrust { get; set; } = true;
+
             /// <summary>
             /// The events that the report designer raises; the sender is the designer control.
             /// </summary>

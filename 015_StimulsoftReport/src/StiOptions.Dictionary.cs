@@ -46,6 +46,13 @@ namespace Stimulsoft.Report
             public static bool ShowOnlyAliasForTotal { get; set; }
 
             /// <summary>
+            /// Gets or sets a value which shows only the alias of a page on its tab, not its name.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool ShowOnlyAliasForPages { get; set; }
+
+            /// <summary>
             /// Gets or sets the time in seconds that the query builder's commands wait for the server.
             /// </summary>
             [DefaultValue(30)]

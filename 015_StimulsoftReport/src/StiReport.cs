@@ -556,6 +556,20 @@ namespace Stimulsoft.Report
         public int CurrentPage { get; set; }
 
         /// <summary>
+        /// Gets or sets the progress window shown while the report renders (handed on to the copy the designer
+        /// previews); this engine renders without one.
+        /// </summary>
+        [Browsable(false)]
+        public object Progress { get; set; }
+
+        /// <summary>
+        /// Gets or sets the helper that links the components of a report read from JSON (set while the designer
+        /// takes or restores such a copy).
+        /// </summary>
+        [Browsable(false)]
+        public StiReportJsonLoaderHelper JsonLoaderHelper { get; set; }
+
+        /// <summary>
         /// Gets or sets the index of the page being printed.
         /// </summary>
         [Browsable(false)]
@@ -671,10 +685,42 @@ namespace Stimulsoft.Report
         /// </summary>
         public void ResetSelection()
         {
+            IsSelected = false;
             foreach (StiComponent comp in GetComponents())
             {
                 comp.IsSelected = false;
             }
+        }
+
+        /// <summary>
+        /// Gets whether the report itself is selected in the designer (its properties are shown).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsSelected { get; private set; }
+
+        /// <summary>
+        /// Selects the report itself in the designer.
+        /// </summary>
+        public void Select()
+        {
+            IsSelected = true;
+        }
+
+        /// <summary>
+        /// Returns the page shown in the designer (the one CurrentPage points at), or null when there is none.
+        /// </summary>
+        public StiPage GetCurrentPage()
+        {
+            return CurrentPage >= 0 && CurrentPage < Pages.Count ? Pages[CurrentPage] : null;
+        }
+
+        /// <summary>
+        /// Forgets the result of an earlier rendering, before the report is checked and rendered again.
+        /// </summary>
+        public void ResetRenderedState()
+        {
+            IsRendered = false;
+            IsStopped = false;
         }
 
         /// <summary>

@@ -17,7 +17,9 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// The base class of all report components: position and size, its place in the tree
     /// (parent, page, report), the print and layout flags, interaction, conditions and events.
+    /// Components stand on the designer's toolbox unless their type says otherwise.
     /// </summary>
+    [StiToolbox(true)]
     public abstract partial class StiComponent :
         StiService,
         ICloneable,
@@ -479,6 +481,17 @@ namespace Stimulsoft.Report.Components
         public virtual void Reset()
         {
             IsSelected = false;
+        }
+        #endregion
+
+        #region Format
+        /// <summary>
+        /// Returns the first object of the component that holds a format (a text format or a value format): the
+        /// component itself when it has one, else null.
+        /// </summary>
+        public virtual object GetFirstFormatObject()
+        {
+            return this is IStiTextFormat || this is IStiNumberFormat ? this : null;
         }
         #endregion
 

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Components
     /// The client rectangle of a page is its printable area, inside the margins.
     /// </summary>
     [StiGdiPainter(typeof(StiPageGdiPainter))]
-    public class StiPage : StiContainer, IStiResetPageNumber
+    public partial class StiPage : StiContainer, IStiResetPageNumber
     {
         #region ICloneable
         public override object Clone(bool cloneProperties, bool cloneComponents)
@@ -253,7 +253,7 @@ namespace Stimulsoft.Report.Components
         /// Gets the unit of the report of the page; a page without a report uses centimeters.
         /// </summary>
         [Browsable(false)]
-        public StiUnit Unit => Report?.Unit ?? StiUnit.Centimeters;
+        public StiUnit Unit => Report?.Unit ?? ReportUnit ?? StiUnit.Centimeters;
 
         private double zoom = 1d;
         /// <summary>

@@ -1,13 +1,5 @@
 #region Using derictives
-using System.Drawing.Design;
-using System.Windows.Forms;
 
-using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.Components;
-using Stimulsoft.Base.Design;
-using Stimulsoft.Base;
-using Stimulsoft.Controls;
 #endregion
 
 namespace Stimulsoft.Report.Design

@@ -149,7 +149,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokeQuickInfoShowComponentsNames(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.ComponentsNames;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowComponentsNames;
                 designer.Refresh();
             }
 
@@ -158,7 +158,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokeQuickInfoShowAliases(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.Aliases;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowAliases;
                 designer.Refresh();
             }
 
@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokeQuickInfoShowContent(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.Content;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowContent;
                 designer.Refresh();
             }
 
@@ -176,7 +176,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokeQuickInfoShowFields(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.FieldsNames;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowFields;
                 designer.Refresh();
             }
 
@@ -185,7 +185,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokeQuickInfoShowFieldsOnly(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.FieldsOnly;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowFieldsOnly;
                 designer.Refresh();
             }
 
@@ -201,7 +201,7 @@ namespace Stimulsoft.Report.Design
 
             public static void InvokeQuickInfoShowEvents(StiDesignerControl designer)
             {
-                designer.Report.Info.QuickInfoType = StiQuickInfoType.Events;
+                designer.Report.Info.QuickInfoType = StiQuickInfoType.ShowEvents;
                 designer.Refresh();
             }
             #endregion

@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.Design.Ribbon
 
             // Writes the active layout back to the designer options so the chosen layout is kept
             // as the setting.
-            StiOptions.Designer.Ribbon.RibbonLayoutType = this.ribbonControl.RibbonLayoutType;
+            StiOptions.Designer.Ribbon.RibbonLayoutType = (StiRibbonLayoutType)this.ribbonControl.RibbonLayoutType;
 
             Localize();
             DoScaling();

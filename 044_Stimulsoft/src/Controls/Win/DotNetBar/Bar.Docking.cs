@@ -59,6 +59,30 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public bool CanCustomize { get; set; } = true;
 
 		/// <summary>
+		/// Gets or sets whether the items of the bar stand in a row or in a column when it is docked.
+		/// </summary>
+		[DefaultValue(eOrientation.Horizontal)]
+		public eOrientation DockOrientation { get; set; } = eOrientation.Horizontal;
+
+		/// <summary>
+		/// Gets or sets the space between the items of the bar.
+		/// </summary>
+		[DefaultValue(0)]
+		public int ItemSpacing { get; set; }
+
+		/// <summary>
+		/// Gets or sets the line of its dock site on which the toolbar stands.
+		/// </summary>
+		[DefaultValue(0)]
+		public int DockLine { get; set; }
+
+		protected override void OnMouseDoubleClick(MouseEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+			GetItemAt(e.Location)?.InternalMouseDoubleClick(e);
+		}
+
+		/// <summary>
 		/// Gets or sets whether the tab of a single item is shown with a close button.
 		/// </summary>
 		[DefaultValue(false)]

@@ -353,10 +353,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected internal virtual void InternalMouseDown(MouseEventArgs e)
 		{
+			MouseDown?.Invoke(this, e);
 		}
 
 		protected internal virtual void InternalMouseMove(MouseEventArgs e)
 		{
+			MouseMove?.Invoke(this, e);
 		}
 
 		protected internal virtual void InternalMouseUp(MouseEventArgs e)

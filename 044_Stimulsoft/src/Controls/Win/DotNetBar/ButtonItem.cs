@@ -457,11 +457,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected internal override void InternalMouseDown(MouseEventArgs e)
 		{
+			base.InternalMouseDown(e);
 			if(e.Button!=MouseButtons.Left || !Enabled) return;
 			IsMouseDown=true;
 			Invalidate();
 
-			if(VisibleSubItems==0 || IsOnMenu) return;
+			if(VisibleSubItems==0 || IsOnMenu || !ShowSubItems) return;
 			var onArrow=e.X>=Bounds.Right-SystemInformation.VerticalScrollBarWidth;
 			if(AutoExpandOnClick || onArrow || ShowArrow)
 				Expanded=!Expanded;
@@ -473,7 +474,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			IsMouseDown=false;
 			Invalidate();
 			if(e.Button!=MouseButtons.Left || !Enabled || !wasDown) return;
-			if(VisibleSubItems>0 && (IsOnMenu || AutoExpandOnClick || ShowArrow || e.X>=Bounds.Right-SystemInformation.VerticalScrollBarWidth))
+			if(VisibleSubItems>0 && ShowSubItems && (IsOnMenu || AutoExpandOnClick || ShowArrow || e.X>=Bounds.Right-SystemInformation.VerticalScrollBarWidth))
 				return;
 
 			var parent=Parent as ButtonItem;

@@ -30,5 +30,10 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		[DefaultValue(0)]
 		public int ItemSpacing { get; set; }
+
+		/// <summary>
+		/// Gets or sets the least size of the container; an empty size lets the sub items size it.
+		/// </summary>
+		public System.Drawing.Size MinimumSize { get; set; } = System.Drawing.Size.Empty;
 	}
 }

@@ -57,7 +57,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 					height=Math.Max(height, item.Bounds.Height);
 				}
 			}
-			Bounds=new Rectangle(Bounds.Location, new Size(width, height));
+			Bounds=new Rectangle(Bounds.Location, new Size(Math.Max(width, MinimumSize.Width), Math.Max(height, MinimumSize.Height)));
 		}
 
 		protected override void OnBoundsChanged()

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 
 namespace Stimulsoft.Controls.Win.DotNetBar
 {
@@ -18,5 +19,33 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		[DefaultValue(0)]
 		public virtual int PaddingRight { get; set; }
+
+		/// <summary>
+		/// Gets or sets the color of the text; an empty color takes the color of the system.
+		/// </summary>
+		public Color ForeColor { get; set; } = Color.Empty;
+
+		/// <summary>
+		/// Gets or sets the side of the label on which its border is drawn.
+		/// </summary>
+		[DefaultValue(eBorderSide.None)]
+		public eBorderSide BorderSide { get; set; } = eBorderSide.None;
+
+		/// <summary>
+		/// Gets or sets how the border of the label is drawn.
+		/// </summary>
+		[DefaultValue(eBorderType.None)]
+		public eBorderType BorderType { get; set; } = eBorderType.None;
+
+		private void PaintBorder(Graphics g)
+		{
+			if(BorderType==eBorderType.None || BorderSide==eBorderSide.None) return;
+			var r=Bounds;
+			var pen=BorderType==eBorderType.SingleLine ? SystemPens.ControlDark : SystemPens.ControlLight;
+			if(BorderSide==eBorderSide.Left || BorderSide==eBorderSide.All) g.DrawLine(pen, r.Left, r.Top, r.Left, r.Bottom-1);
+			if(BorderSide==eBorderSide.Right || BorderSide==eBorderSide.All) g.DrawLine(pen, r.Right-1, r.Top, r.Right-1, r.Bottom-1);
+			if(BorderSide==eBorderSide.Top || BorderSide==eBorderSide.All) g.DrawLine(pen, r.Left, r.Top, r.Right-1, r.Top);
+			if(BorderSide==eBorderSide.Bottom || BorderSide==eBorderSide.All) g.DrawLine(pen, r.Left, r.Bottom-1, r.Right-1, r.Bottom-1);
+		}
 	}
 }

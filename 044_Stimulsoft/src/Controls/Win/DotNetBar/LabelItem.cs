@@ -54,11 +54,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		public override void Paint(ItemPaintArgs e)
 		{
+			PaintBorder(e.Graphics);
 			if(string.IsNullOrEmpty(Text)) return;
 			var flags=TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis |
 				(TextAlignment==StringAlignment.Center ? TextFormatFlags.HorizontalCenter :
 				TextAlignment==StringAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left);
-			TextRenderer.DrawText(e.Graphics, Text, e.Font ?? GetFont(), Bounds, Enabled ? SystemColors.ControlText : SystemColors.GrayText, flags);
+			TextRenderer.DrawText(e.Graphics, Text, e.Font ?? GetFont(), Bounds, !Enabled ? SystemColors.GrayText : ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor, flags);
 		}
 
 		protected internal override void InternalMouseUp(MouseEventArgs e)

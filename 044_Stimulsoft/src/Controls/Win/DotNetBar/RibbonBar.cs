@@ -39,6 +39,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		[DefaultValue(true)]
 		public bool AutoOverflowEnabled { get; set; } = true;
 
+		/// <summary>
+		/// Gets or sets the place of the bar among the bars of its panel when they are shown collapsed.
+		/// </summary>
+		[DefaultValue(0)]
+		public int OrderPosition { get; set; }
+
 		[DefaultValue(true)]
 		public bool AutoSizeItems { get; set; } = true;
 

@@ -5,8 +5,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// </summary>
 	public enum RibbonLayoutType
 	{
-		RibbonOffice2007,
+		/// <summary>
+		/// Bars of large buttons with their titles under the tabs.
+		/// </summary>
+		Classic,
+
+		/// <summary>
+		/// One line of small buttons under the tabs.
+		/// </summary>
+		SingleLine,
+
 		Ribbon2010,
-		SingleLine
+
+		RibbonOffice2007 = Classic
 	}
 }

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.App
+{
+    /// <summary>
+    /// A screen of an application: a page that holds user interface components.
+    /// </summary>
+    public interface IStiScreen : IStiComponentUI
+    {
+    }
+}

@@ -51,9 +51,18 @@ namespace Stimulsoft.Report.Check
         /// </summary>
         public void BuildChecks(StiReport report)
         {
+            BuildChecks(report, true);
+        }
+
+        /// <summary>
+        /// Checks the report and keeps the problems found; the report is compiled (as above) only when
+        /// <paramref name="compileReport"/> asks for it.
+        /// </summary>
+        public void BuildChecks(StiReport report, bool compileReport)
+        {
             var checks = new StiCheckEngine().CheckReport(report);
 
-            if (report != null && report.CalculationMode == StiCalculationMode.Compilation)
+            if (compileReport && report != null && report.CalculationMode == StiCalculationMode.Compilation)
             {
                 try
                 {

@@ -162,6 +162,14 @@ namespace Stimulsoft.Report.Design
                 var selected = GetSelectedObjects();
                 return selected.Length > 0 ? selected[0] : null;
             }
+            set
+            {
+                // Setting an object selects it alone; null clears the selection.
+                if (report == null) return;
+                report.ResetSelection();
+                if (value is StiComponent component) component.Select();
+                else if (value is StiReport selectedReport) selectedReport.Select();
+            }
         }
         #endregion
 

@@ -39,6 +39,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public bool HeaderVisible { get; set; } = true;
 
 		/// <summary>
+		/// Gets or sets whether the footer of the tooltip is shown.
+		/// </summary>
+		public bool FooterVisible { get; set; } = true;
+
+		/// <summary>
 		/// Gets or sets the help link of the tooltip.
 		/// </summary>
 		public string Hyperlink { get; set; }

@@ -1,6 +1,5 @@
 using System.IO;
 using Stimulsoft.Base;
-using Stimulsoft.Server.Check.Actions;
 using Stimulsoft.Server.Objects;
 
 namespace Stimulsoft.Server.Check

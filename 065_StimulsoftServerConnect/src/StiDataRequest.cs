@@ -3,8 +3,8 @@ using System.Data;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiDataQueryCommands;
-using Stimulsoft.Server.Objects.StiDataSourceCommands;
+using static Stimulsoft.Server.Objects.StiDataQueryCommands;
+using static Stimulsoft.Server.Objects.StiDataSourceCommands;
 
 namespace Stimulsoft.Server.Connect
 {

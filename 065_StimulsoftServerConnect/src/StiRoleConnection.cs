@@ -3,7 +3,7 @@ using Stimulsoft.Server.Objects;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Stimulsoft.Server.Objects.StiRoleCommands;
+using static Stimulsoft.Server.Objects.StiRoleCommands;
 
 namespace Stimulsoft.Server.Connect
 {

@@ -4,10 +4,10 @@ using System.Threading.Tasks;
 using Stimulsoft.Base;
 using Stimulsoft.Client;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiOrderCommands;
-using Stimulsoft.Server.Objects.StiReportCommands;
-using Stimulsoft.Server.Objects.StiTaskCommands;
-using Stimulsoft.Server.Objects.StiUserCommands;
+using static Stimulsoft.Server.Objects.StiOrderCommands;
+using static Stimulsoft.Server.Objects.StiReportCommands;
+using static Stimulsoft.Server.Objects.StiTaskCommands;
+using static Stimulsoft.Server.Objects.StiUserCommands;
 
 namespace Stimulsoft.Server.Connect
 {

@@ -3,7 +3,7 @@ using Stimulsoft.Server.Objects;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using Stimulsoft.Server.Objects.StiWorkspaceLogCommands;
+using static Stimulsoft.Server.Objects.StiWorkspaceLogCommands;
 
 namespace Stimulsoft.Server.Connect
 {

@@ -1,7 +1,7 @@
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.ElledorMonitorSignals;
-using Stimulsoft.Server.Objects.ElledorMonitorTasks;
+using static Stimulsoft.Server.Objects.StiMonitorSignals;
+using static Stimulsoft.Server.Objects.StiMonitorTasks;
 using Stimulsoft.Base;
 using System;
 using System.Collections.Generic;
@@ -10,17 +10,17 @@ using System.Linq;
 
 namespace Stimulsoft.Server
 {
-    internal static class ElledorMonitorTaskExecutors
+    internal static class StiMonitorTaskExecutors
     {
         #region Classes
         /// <summary>
         /// That class resume (continue) or interrupt the execute of the processor of the reports or dashboards depending on the passed status
         /// </summary>
-        internal class SetProcessorStatus : ElledorTaskExecutor
+        internal class SetProcessorStatus : StiTaskExecutor
         {
-            public override void RunTask(ElledorTaskContext context)
+            public override void RunTask(StiTaskContext context)
             {
-                var task = context.Task as Stimulsoft.Server.Objects.ElledorMonitorTasks.SetProcessorStatus;
+                var task = context.Task as Stimulsoft.Server.Objects.StiMonitorTasks.SetProcessorStatus;
 
                 try
                 {
@@ -37,18 +37,18 @@ namespace Stimulsoft.Server
                     // is missing; any other status value falls through the switch and the task is
                     // still marked fine.
                     switch (task.Status.Value) {
-                        case ElledorProcessorStatus.Paused:
+                        case StiProcessorStatus.Paused:
                             processor.Pause();
                             break;
-                        case ElledorProcessorStatus.Started:
+                        case StiProcessorStatus.Started:
                             // A paused processor is resumed with Continue rather than restarted,
                             // so Start is only used when it is not paused.
-                            if (processor.ProcessorStatus == ElledorProcessorStatus.Paused)
+                            if (processor.ProcessorStatus == StiProcessorStatus.Paused)
                                 processor.Continue();
                             else
                                 processor.Start();
                             break;
-                        case ElledorProcessorStatus.Stopped:
+                        case StiProcessorStatus.Stopped:
                             processor.Stop();
                             break;
                     }
@@ -62,11 +62,11 @@ namespace Stimulsoft.Server
                 task.MakeFine();
             }
         }
-        internal class Check : ElledorTaskExecutor
+        internal class Check : StiTaskExecutor
         {
-            public override void RunTask(ElledorTaskContext context)
+            public override void RunTask(StiTaskContext context)
             {
-                var task = context.Task as Stimulsoft.Server.Objects.ElledorMonitorTasks.Check; 
+                var task = context.Task as Stimulsoft.Server.Objects.StiMonitorTasks.Check; 
                 try
                 {
                     if (task.MakeWrong().IsNull(task.Part).IsNotSpecified("Part")) return;
@@ -74,7 +74,7 @@ namespace Stimulsoft.Server
                     // The requested system part is translated to its web counterpart before the
                     // check; web parts passed directly are rejected by ConvertSystemToWeb and end
                     // up as a failed task.
-                    var result = ElledorMonitorCheckHelper.CheckWebAndSystemWorkers(ConvertSystemToWeb(task.Part.Value));
+                    var result = StiMonitorCheckHelper.CheckWebAndSystemWorkers(ConvertSystemToWeb(task.Part.Value));
                     // The check result is recorded first, then MakeFine runs after the try block.
                     task.Make(result.ResultSuccess, result.ResultNotice, true);
                 }
@@ -92,30 +92,30 @@ namespace Stimulsoft.Server
             /// Web parts throw a not-supported exception and unknown values throw a not-recognized
             /// exception.
             /// </summary>
-            private ElledorServerPart ConvertSystemToWeb(ElledorServerPart part)
+            private StiServerPart ConvertSystemToWeb(StiServerPart part)
             {
                 switch (part)
                 {
-                    case ElledorServerPart.WebDesignerHandler:
-                    case ElledorServerPart.WebWorker:
-                    case ElledorServerPart.WebDatabase:
-                    case ElledorServerPart.WebAppDataStorage:
-                        throw new ElledorNotSupportedException(string.Format("The '{0}' is not support!", part));
+                    case StiServerPart.WebDesignerHandler:
+                    case StiServerPart.WebWorker:
+                    case StiServerPart.WebDatabase:
+                    case StiServerPart.WebAppDataStorage:
+                        throw new StiNotSupportedException(string.Format("The '{0}' is not support!", part));
 
-                    case ElledorServerPart.SystemHandler:
-                        return ElledorServerPart.WebDesignerHandler;
+                    case StiServerPart.SystemHandler:
+                        return StiServerPart.WebDesignerHandler;
 
-                    case ElledorServerPart.SystemWorker:
-                        return ElledorServerPart.WebWorker;
+                    case StiServerPart.SystemWorker:
+                        return StiServerPart.WebWorker;
 
-                    case ElledorServerPart.SystemDatabase:
-                        return ElledorServerPart.WebDatabase;
+                    case StiServerPart.SystemDatabase:
+                        return StiServerPart.WebDatabase;
 
-                    case ElledorServerPart.SystemAppDataStorage:
-                        return ElledorServerPart.WebAppDataStorage;
+                    case StiServerPart.SystemAppDataStorage:
+                        return StiServerPart.WebAppDataStorage;
 
                     default:
-                        throw ElledorNotRecognizedException.Get(part);
+                        throw StiNotRecognizedException.Get(part);
                 }
             }
         }
@@ -123,11 +123,11 @@ namespace Stimulsoft.Server
         /// <summary>
         /// Sends the completion signal to the requesting user and saves the information of the current processors as a task resource
         /// </summary>
-        internal class RetrieveProcessors : ElledorTaskExecutor
+        internal class RetrieveProcessors : StiTaskExecutor
         {
-            public override void RunTask(ElledorTaskContext context)
+            public override void RunTask(StiTaskContext context)
             {
-                var task = context.Task as Stimulsoft.Server.Objects.ElledorMonitorTasks.RetrieveProcessors;
+                var task = context.Task as Stimulsoft.Server.Objects.StiMonitorTasks.RetrieveProcessors;
 
                 try
                 {
@@ -145,7 +145,7 @@ namespace Stimulsoft.Server
 
                     // The user is signalled before the resource is saved, so a failure while
                     // saving still marks the task wrong after the signal has been sent.
-                    ElledorSignalWorker.SendToUser(userKey, response);
+                    StiSignalWorker.SendToUser(userKey, response);
 
                     SaveProcessors(context, processors);
 
@@ -159,14 +159,14 @@ namespace Stimulsoft.Server
                 task.MakeFine();
             }
 
-            private void SaveProcessors(ElledorTaskContext context, List<ElledorProcessorInfo> processors)
+            private void SaveProcessors(StiTaskContext context, List<StiProcessorInfo> processors)
             {
-                var task = context.Task as Stimulsoft.Server.Objects.ElledorMonitorTasks.RetrieveProcessors;
+                var task = context.Task as Stimulsoft.Server.Objects.StiMonitorTasks.RetrieveProcessors;
                 if (processors == null) return;
 
                 // The processor list is stored as packed JSON under the task key, so a repeat run
                 // for the same task writes to that same key.
-                var json = ElledorJsonHelper.SaveToJsonString(processors);
+                var json = StiJsonHelper.SaveToJsonString(processors);
                 context.TaskManifests.SaveResource(task.Key, CydeRoer.PackToBytes(json, true));
             }
         }

@@ -11,7 +11,6 @@ using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
 using Newtonsoft.Json;
 using System.Data;
-using Stimulsoft.Server.Objects.Management;
 using Microsoft.WindowsAzure.ServiceRuntime;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage.RetryPolicies;

@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Plans;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemResourceCommands;
+using static Stimulsoft.Server.Objects.StiItemResourceCommands;
 using System;
 using System.Linq;
 

@@ -1,5 +1,5 @@
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemResourceCommands;
+using static Stimulsoft.Server.Objects.StiItemResourceCommands;
 using System;
 using System.Linq;
 

@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Plans;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemResourceCommands;
+using static Stimulsoft.Server.Objects.StiItemResourceCommands;
 using System;
 
 namespace Stimulsoft.Server

@@ -1,5 +1,5 @@
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiFormCommands;
+using static Stimulsoft.Server.Objects.StiFormCommands;
 using System;
 
 namespace Stimulsoft.Server

@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiFormCommands;
+using static Stimulsoft.Server.Objects.StiFormCommands;
 using System;
 using System.Web;
 

@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
-using Stimulsoft.Server.Api;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiSystemCommands;
+using static Stimulsoft.Server.Objects.StiSystemCommands;
 
 namespace Stimulsoft.Server
 {

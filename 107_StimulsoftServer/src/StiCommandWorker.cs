@@ -6,8 +6,8 @@ using System.Linq;
 using System.Reflection;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiTaskCommands;
-using Stimulsoft.Server.Objects.StiUserCommands;
+using static Stimulsoft.Server.Objects.StiTaskCommands;
+using static Stimulsoft.Server.Objects.StiUserCommands;
 
 namespace Stimulsoft.Server
 {

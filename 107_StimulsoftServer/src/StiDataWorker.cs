@@ -9,7 +9,6 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.Helpers;
 
 namespace Stimulsoft.Server
 {

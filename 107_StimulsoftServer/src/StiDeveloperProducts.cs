@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Op = Stimulsoft.Base.Databases.Where.Operator;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Plans;
 using Stimulsoft.Server.Objects;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Op = Stimulsoft.Base.Databases.Where.Operator;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Plans;
 using Stimulsoft.Server.Objects;

@@ -1,8 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiReportCommands;
-using Stimulsoft.Server.Objects.StiReportSignals;
-using Stimulsoft.Server.Objects.StiStorageCommands;
+using static Stimulsoft.Server.Objects.StiReportCommands;
+using static Stimulsoft.Server.Objects.StiReportSignals;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using System;

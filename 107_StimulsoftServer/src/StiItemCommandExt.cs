@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemCommands;
+using static Stimulsoft.Server.Objects.StiItemCommands;
 
 namespace Stimulsoft.Server
 {

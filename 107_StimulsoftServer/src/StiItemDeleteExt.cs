@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemSignals;
+using static Stimulsoft.Server.Objects.StiItemSignals;
 
 namespace Stimulsoft.Server
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Op = Stimulsoft.Base.Databases.Where.Operator;
 using Stimulsoft.Base.Databases;
 using Stimulsoft.Server.Objects;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using Stimulsoft.Base.Databases;
-using Op = Stimulsoft.Base.Databases.Where.Operator;
 using Stimulsoft.Server.Objects;
 using System;
 using System.Linq;

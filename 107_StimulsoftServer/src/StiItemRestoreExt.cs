@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemSignals;
+using static Stimulsoft.Server.Objects.StiItemSignals;
 
 namespace Stimulsoft.Server
 {

@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base.Databases;
-using Op = Stimulsoft.Base.Databases.Where.Operator;
 
 using System;
 using System.Collections.Generic;

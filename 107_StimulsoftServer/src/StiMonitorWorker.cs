@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiMonitorSignals;
+using static Stimulsoft.Server.Objects.StiMonitorSignals;
 
 namespace Stimulsoft.Server
 {

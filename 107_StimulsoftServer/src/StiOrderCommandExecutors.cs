@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiOrderCommands;
+using static Stimulsoft.Server.Objects.StiOrderCommands;
 
 namespace Stimulsoft.Server
 {

@@ -8,7 +8,7 @@ using System.Security;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiQuoteTrainingCommands;
+using static Stimulsoft.Server.Objects.StiQuoteTrainingCommands;
 
 namespace Stimulsoft.Server
 {

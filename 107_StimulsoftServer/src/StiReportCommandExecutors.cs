@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Services;
 using System;
 using ReportCommands = Stimulsoft.Server.Objects.StiReportCommands;
 using ReportTasks = Stimulsoft.Server.Objects.StiReportTasks;

@@ -20,9 +20,7 @@ using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Server.Objects;
 
-using Stimulsoft.Server.Database;
 using Stimulsoft.Server.Connect;
-using Stimulsoft.Server.Localization;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;

@@ -4,7 +4,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiReportTasks;
+using static Stimulsoft.Server.Objects.StiReportTasks;
 
 namespace Stimulsoft.Server
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiReportTasks;
+using static Stimulsoft.Server.Objects.StiReportTasks;
 
 namespace Stimulsoft.Server
 {

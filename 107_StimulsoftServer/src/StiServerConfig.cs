@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Access.Objects;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;

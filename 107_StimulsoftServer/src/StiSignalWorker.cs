@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiNotificationSignals;
+using static Stimulsoft.Server.Objects.StiNotificationSignals;
 
 namespace Stimulsoft.Server
 {

@@ -5,10 +5,8 @@ using Stimulsoft.Server.Objects;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Server.Examples;
 using Newtonsoft.Json.Converters;
 
-using Stimulsoft.Server.Controllers;
 
 namespace Stimulsoft.Server
 {

@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiOffice2013Themes;
+using static Stimulsoft.Server.Objects.StiOffice2013Themes;
 
 namespace Stimulsoft.Server
 {

@@ -1,10 +1,8 @@
 using System;
-using Stimulsoft.Server.Examples;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Controllers;
 using Stimulsoft.Server.Connect;
 using System.Xml.Serialization;
 using Newtonsoft.Json.Converters;

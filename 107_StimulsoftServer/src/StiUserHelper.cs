@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Security;
 using Stimulsoft.Server.Objects;
 
 

@@ -3,28 +3,17 @@ namespace Stimulsoft.Server {
     using System.IO;
     using Newtonsoft.Json;
     using Stimulsoft.Base;
-    using Stimulsoft.Base.IO;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using Stimulsoft.Base.Data;
-    using Stimulsoft.Base.Export;
     using Stimulsoft.Base.Helpers;
     using Stimulsoft.Base.Licenses;
     using Stimulsoft.Base.Plans;
     using Stimulsoft.Base.Server;
     using Stimulsoft.Report;
     using Stimulsoft.Server.Helpers;
-    using Stimulsoft.Server.Caches;
     using Stimulsoft.Server.Objects;
-    using Stimulsoft.Server.Access;
-    using Stimulsoft.Server.App;
-    using Stimulsoft.Server.Core;
-    using Stimulsoft.Server.Mail;
-    using Stimulsoft.Server.Web;
     using Stimulsoft.Server.Connect;
-    using Stimulsoft.Server.Connect.SignalR;
-    using Stimulsoft.Server.Connect.Azure;
-    using Stimulsoft.Server.Core.Db;
     
     
     #pragma warning disable  

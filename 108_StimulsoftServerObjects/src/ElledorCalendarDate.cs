@@ -5,11 +5,11 @@ namespace Stimulsoft.Server.Objects
     /// <summary>
     /// Calendar entry compared by value across all of its holiday fields.
     /// </summary>
-    public class ElledorCalendarDate : ElledorHoliday
+    public class StiCalendarDate : StiHoliday
     {
         public override bool Equals(object obj)
         {
-            var holiday = obj as ElledorCalendarDate;  
+            var holiday = obj as StiCalendarDate;  
             if (holiday == null) return false;
             
             // Dates match when both are null or when they agree down to the second. For example,
@@ -65,44 +65,44 @@ namespace Stimulsoft.Server.Objects
             return base.GetHashCode();
         }
 
-        public ElledorCalendarDate()
+        public StiCalendarDate()
         {
         }
 
         /// <summary>
         /// Overloads without a duration pass 1 to the base constructor.
         /// </summary>
-        public ElledorCalendarDate(string name, ElledorDays day, ElledorMonths month) :
+        public StiCalendarDate(string name, StiDays day, StiMonths month) :
             base(name, day, month, 1)
         {
         }
 
-        public ElledorCalendarDate(string name, ElledorDays day, ElledorMonths month, int duration) :
+        public StiCalendarDate(string name, StiDays day, StiMonths month, int duration) :
             base(name, day, month, duration)
         {
         }
 
-        public ElledorCalendarDate(string name, ElledorNumberOfDays numberOfDays, ElledorDaysOfWeek dayOfWeek, ElledorMonths month) :
+        public StiCalendarDate(string name, StiNumberOfDays numberOfDays, StiDaysOfWeek dayOfWeek, StiMonths month) :
             base(name, numberOfDays, dayOfWeek, month, 1)
         {
         }
 
-        public ElledorCalendarDate(string name, ElledorNumberOfDays numberOfDays, ElledorDaysOfWeek dayOfWeek, ElledorMonths month, int duration) :
+        public StiCalendarDate(string name, StiNumberOfDays numberOfDays, StiDaysOfWeek dayOfWeek, StiMonths month, int duration) :
             base(name, numberOfDays, dayOfWeek, month, duration)
         {
         }
 
-        public ElledorCalendarDate(string name, int shiftFromEaster) :
+        public StiCalendarDate(string name, int shiftFromEaster) :
             base(name, shiftFromEaster)
         {
         }
 
-        public ElledorCalendarDate(string name, DateTime date) :
+        public StiCalendarDate(string name, DateTime date) :
             base(name, date)
         {
         }
 
-        public ElledorCalendarDate(string name, ElledorDaysOfWeek dayOfWeek) :
+        public StiCalendarDate(string name, StiDaysOfWeek dayOfWeek) :
             base(name, dayOfWeek)
         {
         }

@@ -3,7 +3,7 @@ using System;
 
 namespace Stimulsoft.Server.Objects
 {
-    public class ElledorColumnOrderInfo : IComparable<ElledorColumnOrderInfo>
+    public class StiColumnOrderInfo : IComparable<StiColumnOrderInfo>
     {
         public int DisplayIndex { get; set; }
 
@@ -13,7 +13,7 @@ namespace Stimulsoft.Server.Objects
         /// Ordering uses DisplayIndex only; columns with the same index compare as equal, whatever
         /// their header.
         /// </summary>
-        public int CompareTo(ElledorColumnOrderInfo obj)
+        public int CompareTo(StiColumnOrderInfo obj)
         {
             if (this.DisplayIndex > obj.DisplayIndex) return 1;
             if (this.DisplayIndex < obj.DisplayIndex) return -1;

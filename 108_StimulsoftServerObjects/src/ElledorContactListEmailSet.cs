@@ -3,7 +3,7 @@ namespace Stimulsoft.Server.Objects
     /// <summary>
     /// Subject and body of a notification e-mail; both stay null until set.
     /// </summary>
-    public class ElledorContactListEmailSet
+    public class StiContactListEmailSet
     {
         public string Subject { get; set; }
 

@@ -4,14 +4,14 @@ using Newtonsoft.Json;
 namespace Stimulsoft.Server.Objects
 {
     /// <summary>
-    /// JSON reading and writing of this type go through ElledorContactListInfoJsonConverter.
+    /// JSON reading and writing of this type go through StiContactListInfoJsonConverter.
     /// </summary>
-    [JsonConverter(typeof(ElledorContactListInfoJsonConverter))]
-    public abstract class ElledorContactListInfo : ElledorObject
+    [JsonConverter(typeof(StiContactListInfoJsonConverter))]
+    public abstract class StiContactListInfo : StiObject
     {
         /// <summary>
         /// Identifies which concrete kind of contact list this is.
         /// </summary>
-        public abstract ElledorContactListInfoIdent Ident { get; }
+        public abstract StiContactListInfoIdent Ident { get; }
     }
 }

@@ -1,14 +1,14 @@
 namespace Stimulsoft.Server.Objects
 {
-    public class ElledorEmailListInfo : ElledorContactListInfo
+    public class StiEmailListInfo : StiContactListInfo
     {
-        public override ElledorContactListInfoIdent Ident => ElledorContactListInfoIdent.EMailList;
+        public override StiContactListInfoIdent Ident => StiContactListInfoIdent.EMailList;
 
         public string Emails { get; set; }
 
         public override bool Equals(object obj)
         {
-            var list = obj as ElledorEmailListInfo;
+            var list = obj as StiEmailListInfo;
             if (list == null) return false;
 
             // Emails must match exactly, with ordinal and case-sensitive comparison. Two null

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace Stimulsoft.Server.Objects
 {
-    public class ElledorExcelMappingSettings : ElledorObject
+    public class StiExcelMappingSettings : StiObject
     {
         #region Properties
 
@@ -31,7 +31,7 @@ namespace Stimulsoft.Server.Objects
 
         public List<Int32> RowsHeaders { get; set; }
 
-        public List<ElledorColumnOrderInfo> ColumnsWithOrder { get; set; }
+        public List<StiColumnOrderInfo> ColumnsWithOrder { get; set; }
 
         [DefaultValue(0)]
         public Int32 TableIndex { get; set; }

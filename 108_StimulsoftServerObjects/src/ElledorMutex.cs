@@ -3,11 +3,11 @@ using System.Threading;
 
 namespace Stimulsoft.Server.Objects
 {
-    #region ElledorMutex
+    #region StiMutex
     /// <summary>
     /// Class wraps a named system mutex.
     /// </summary>
-    public class ElledorMutex : IDisposable
+    public class StiMutex : IDisposable
     {
         #region Handler
         /// <summary>
@@ -48,7 +48,7 @@ namespace Stimulsoft.Server.Objects
         /// Create mutex.
         /// </summary>
         /// <param name="guid">Uniq guid.</param>
-        public ElledorMutex(string guid)
+        public StiMutex(string guid)
         {
             try
             {

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace Stimulsoft.Server.Objects
 {
-    public static class ElledorTimeZoneHelper
+    public static class StiTimeZoneHelper
     {
         #region Methods
         /// <summary>
@@ -28,7 +28,7 @@ namespace Stimulsoft.Server.Objects
         public static System.TimeZoneInfo FindSystemTimeZoneById(string id)
         {
             // The match is exact and case-sensitive. An unknown id gives null.
-            return ElledorTimeZoneHelper.GetSystemTimeZones().FirstOrDefault(x => x.Id == id);
+            return StiTimeZoneHelper.GetSystemTimeZones().FirstOrDefault(x => x.Id == id);
         }
         #endregion
     }

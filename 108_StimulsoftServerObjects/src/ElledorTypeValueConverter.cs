@@ -10,7 +10,7 @@ namespace Stimulsoft.Server.Objects
     /// <summary>
     /// Class describes the converter.
     /// </summary>
-    internal static class ElledorTypeValueConverter
+    internal static class StiTypeValueConverter
     {
         #region Methods
         /// <summary>
@@ -74,7 +74,7 @@ namespace Stimulsoft.Server.Objects
             if (type == typeof(StringList)) return "StringList";
 
             // Other types use their full name, e.g. "System.Collections.Hashtable".
-            // ConvertStringToType hands that name to ElledorTypeFinder.
+            // ConvertStringToType hands that name to StiTypeFinder.
             return type.ToString();
         }
 
@@ -137,11 +137,11 @@ namespace Stimulsoft.Server.Objects
             if (checkType == "guidlist") return typeof(GuidList);
             if (checkType == "stringlist") return typeof(StringList);
 
-            // Names not listed above are resolved by ElledorTypeFinder with their original casing.
+            // Names not listed above are resolved by StiTypeFinder with their original casing.
             // Any exception there gives null instead of propagating.
             try
             {
-                return ElledorTypeFinder.GetType(type);
+                return StiTypeFinder.GetType(type);
             }
             catch
             {
@@ -168,7 +168,7 @@ namespace Stimulsoft.Server.Objects
             {
                 // The "Metafile" prefix lets ConvertStringToValue recognize the text and strip its
                 // 8 characters before decoding.
-                return $"Metafile{ElledorMetafileConverter.MetafileToString((Metafile)value)}";
+                return $"Metafile{StiMetafileConverter.MetafileToString((Metafile)value)}";
             }
             else if (value is float)
                 return ((float)value).ToString(CultureInfo.CreateSpecificCulture("en-US"));
@@ -199,7 +199,7 @@ namespace Stimulsoft.Server.Objects
         {
             // Save the culture before anything else, so the finally block can restore it on every
             // return and on exceptions.
-            object cultureInfo = ElledorCultureHelper.SaveCulture();
+            object cultureInfo = StiCultureHelper.SaveCulture();
 
             try
             {
@@ -207,7 +207,7 @@ namespace Stimulsoft.Server.Objects
 
                 // Every parse below runs under the English culture until the finally block
                 // restores the caller's culture.
-                ElledorCultureHelper.SetEnCulture();
+                StiCultureHelper.SetEnCulture();
 
                 if (value == "null") return "null";
 
@@ -243,11 +243,11 @@ namespace Stimulsoft.Server.Objects
                     // "Metafile" and "Image".
                     if (value.StartsWith("Metafile"))
                     {
-                        return ElledorMetafileConverter.StringToMetafile(value.Substring(8));
+                        return StiMetafileConverter.StringToMetafile(value.Substring(8));
                     }
                     else if (value.StartsWith("Image"))
                     {
-                        return ElledorImageConverter.StringToImage(value.Substring(5));
+                        return StiImageConverter.StringToImage(value.Substring(5));
                     }
 
                     // Text without either prefix gives null rather than an image.
@@ -257,8 +257,8 @@ namespace Stimulsoft.Server.Objects
                 if (type == typeof(object)) return string.IsNullOrEmpty(value) ? null : new object();
 
                 // Any other type, including ranges and lists, gets a fresh instance from
-                // ElledorActivator; the value text is not read.
-                return ElledorActivator.CreateObject(type);
+                // StiActivator; the value text is not read.
+                return StiActivator.CreateObject(type);
             }
             catch
             {
@@ -268,7 +268,7 @@ namespace Stimulsoft.Server.Objects
             }
             finally
             {
-                ElledorCultureHelper.RestoreCulture(cultureInfo);
+                StiCultureHelper.RestoreCulture(cultureInfo);
             }
         }
         #endregion

@@ -8,7 +8,7 @@ namespace Stimulsoft.Server.Objects
     /// <summary>
     /// Converter from XML to Hashtable and back again. 
     /// </summary>
-    public static class ElledorXmlHashtableConverter
+    public static class StiXmlHashtableConverter
     {
         /// <summary>
         /// Keys are local element names; namespaces and attributes are dropped.

@@ -17,7 +17,7 @@ namespace Stimulsoft.Server.Objects
         /// Derived from DownloadProgress, so it is neither serialized to JSON nor stored as a table
         /// column.
         /// </summary>
-        [Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [Base.Databases.StiIgnoreTableField]
         public bool IsDownloading => this.DownloadProgress != null;
 

@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Base.Plans;
 using Stimulsoft.Base.Drawing;
 using System.ComponentModel.Design.Serialization;
 

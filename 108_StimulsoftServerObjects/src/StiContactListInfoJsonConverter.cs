@@ -12,9 +12,9 @@ namespace Stimulsoft.Server.Objects
         /// Returns null for a JSON null token, so an absent contact list stays null rather than
         /// becoming an empty instance.
         /// </summary>
-        public override object ReadJson(Base.Json.JsonReader reader, Type objectType, object existingValue, Base.Json.JsonSerializer serializer)
+        public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
-            if (reader.TokenType == Base.Json.JsonToken.Null)
+            if (reader.TokenType == Newtonsoft.Json.JsonToken.Null)
                 return null;
 
             // The whole object is buffered first because the concrete type is only known after

@@ -16,7 +16,7 @@ namespace Stimulsoft.Server.Objects
         /// <summary>
         /// True, so a dashboard may hold more than one attached item.
         /// </summary>
-        [Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [System.ComponentModel.DefaultValue(false)]
         [Base.Databases.StiIgnoreTableField]
         public bool AllowMultiple => true;

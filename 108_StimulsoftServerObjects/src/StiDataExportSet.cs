@@ -15,7 +15,7 @@ namespace Stimulsoft.Server.Objects
         private StiDataExportSettings settings;
         public override StiExportSetIdent Ident => StiExportSetIdent.Data;
 
-        public virtual Report.StiPagesRange PageRange
+        public virtual Report.Export.StiPagesRange PageRange
         {
             get => settings.PageRange;
             set => settings.PageRange = value;

@@ -14,7 +14,7 @@ namespace Stimulsoft.Server.Objects
         private StiExcelExportSettings settings;
         public override StiExportSetIdent Ident => StiExportSetIdent.Excel;
 
-        public virtual Report.StiPagesRange PageRange
+        public virtual Report.Export.StiPagesRange PageRange
         {
             get => settings.PageRange;
             set => settings.PageRange = value;

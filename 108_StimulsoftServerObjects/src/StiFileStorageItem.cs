@@ -14,7 +14,7 @@ namespace Stimulsoft.Server.Objects
         /// <summary>
         /// Always true and not stored.
         /// </summary>
-        [Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [System.ComponentModel.DefaultValue(true)]
         [Base.Databases.StiIgnoreTableField]
         public override bool IsFolder => true;

@@ -16,7 +16,7 @@ namespace Stimulsoft.Server.Objects
         [System.ComponentModel.DefaultValue(false)]
         public bool HasItems { get; set; }
 
-        [Base.Json.JsonIgnore]
+        [Newtonsoft.Json.JsonIgnore]
         [System.ComponentModel.DefaultValue(true)]
         [Base.Databases.StiIgnoreTableField]
         public override bool IsFolder => true;

@@ -14,7 +14,7 @@ namespace Stimulsoft.Server.Objects
         private StiHtmlExportSettings settings;
         public override StiExportSetIdent Ident => StiExportSetIdent.Html;
 
-        public virtual Report.StiPagesRange PageRange
+        public virtual Report.Export.StiPagesRange PageRange
         {
             get => settings.PageRange;
             set => settings.PageRange = value;

@@ -11,9 +11,9 @@ namespace Stimulsoft.Server.Objects
     /// </summary>
     internal class StiItemJsonConverter : CustomCreationConverter<StiItem>
     {
-        public override object ReadJson(Base.Json.JsonReader reader, Type objectType, object existingValue, Base.Json.JsonSerializer serializer)
+        public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
         {
-            if (reader.TokenType == Base.Json.JsonToken.Null)
+            if (reader.TokenType == Newtonsoft.Json.JsonToken.Null)
                 return null;
 
             var jObject = JToken.ReadFrom(reader);

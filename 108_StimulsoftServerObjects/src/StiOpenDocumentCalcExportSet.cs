@@ -14,7 +14,7 @@ namespace Stimulsoft.Server.Objects
         private StiOdsExportSettings settings;
         public override StiExportSetIdent Ident => StiExportSetIdent.OpenDocumentCalc;
 
-        public virtual Report.StiPagesRange PageRange
+        public virtual Report.Export.StiPagesRange PageRange
         {
             get => settings.PageRange;
             set => settings.PageRange = value;

@@ -13,7 +13,7 @@ namespace Stimulsoft.Server.Objects
         private StiOdtExportSettings settings;
         public override StiExportSetIdent Ident => StiExportSetIdent.OpenDocumentWriter;
 
-        public virtual Report.StiPagesRange PageRange
+        public virtual Report.Export.StiPagesRange PageRange
         {
             get => settings.PageRange;
             set => settings.PageRange = value;

@@ -1,10 +1,10 @@
 using System;
 using System.Reflection.Emit;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Import;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Plans;
 
 namespace Stimulsoft.Server.Objects
 {

@@ -10,7 +10,7 @@ namespace Stimulsoft.Server.Objects
     public class StiTaskJsonConverter : CustomCreationConverter<StiTask>
     {
         #region Methods.override
-        public override object ReadJson(Base.Json.JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             if (reader.TokenType == JsonToken.Null)
                 return null;

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Server.Objects
+{
+    /// <summary>
+    /// Base of the schemas that describe an object's files and their options.
+    /// </summary>
+    public abstract class StiObjectSchema
+    {
+    }
+}

@@ -317,11 +317,6 @@ namespace Stimulsoft.Report
             public static bool AllowWaitForPendingFinalizers { get; set; } = true;
 
             /// <summary>
-            /// Gets or sets whether the engine runs with full trust (may start the designer's own windows and services).
-            /// </summary>
-            public static bool FullTrust { get; set; } = true;
-
-            /// <summary>
             /// The events that the report designer raises; the sender is the designer control.
             /// </summary>
             public static partial class GlobalEvents

@@ -1,9 +1,9 @@
 namespace Stimulsoft.Base
 {
     /// <summary>
-    /// The kind of file that a scheduled run of a report writes (the result type of the task
-    /// scheduler's run-report action); an action whose export format is None is exported in the
-    /// format of its file type.
+    /// The kind of a file: the result type of the task scheduler's run-report action, and the type of a
+    /// file item of the server (its templates, documents, exports and data files). An action whose export
+    /// format is None is exported in the format of its file type.
     /// </summary>
     public enum StiFileType
     {
@@ -23,6 +23,38 @@ namespace Stimulsoft.Base
         Csv,
         Dbf,
         Slk,
-        Dif
+        Dif,
+
+        Unknown,
+        File,
+        Report,
+        ReportTemplate,
+        ReportSnapshot,
+        SnapshotFile,
+        PagedDocument,
+        Document,
+        StiReport,
+        Mrt,
+        Mdc,
+        Export,
+        Data,
+        Html,
+        Word,
+        RichText,
+        Excel,
+        PowerPoint,
+        Ppt,
+        OpenDocumentWriter,
+        OpenDocumentCalc,
+        Image,
+        Json,
+        Xml,
+        Xsd,
+        Sylk,
+        Zip,
+        Sta,
+        Rms,
+        CSV = Csv,
+        DBase = Dbf
     }
 }

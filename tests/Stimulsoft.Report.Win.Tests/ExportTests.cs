@@ -45,8 +45,50 @@ namespace Stimulsoft.Report.Win.Tests
                     Assert.True(File.Exists(path), service.GetType().Name);
                 }
 
-                Assert.All(shown, modal => Assert.True(modal.GetType().DeclaringType == typeof(CommonDialog) || modal.GetType().Name.EndsWith("ExportSetupForm"), modal.GetType().Name));
+                // Each format opens a settings form: its own setup form, or the export form of the formats that have none.
+                Assert.All(shown, modal => Assert.True(modal.GetType().DeclaringType == typeof(CommonDialog) || modal is Form && modal.GetType().Namespace.StartsWith("Stimulsoft.Report"), modal.GetType().Name));
                 Assert.Equal(7, shown.Count(modal => modal.GetType().Name.EndsWith("ExportSetupForm")));
+                Assert.Equal(items.Count - 7, shown.Count(modal => modal is Stimulsoft.Report.Win.Export.StiExportForm2013));
+            }
+        }
+
+        [Fact]
+        public void PdfOfTheSaveMenuTakesThePasswordAndPageRangeOfTheExportForm()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "viewer-export-test.pdf");
+            File.Delete(path);
+            using (var form = ViewerTests.ShowForm(ViewerTests.TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                var save = ViewerTests.Field<ButtonItem>(viewer, "tbSave");
+                typeof(StiViewerControl).GetMethod("ButtonSave_PopupOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(viewer, new object[] { save, new PopupOpenEventArgs() });
+                var item = save.SubItems.Cast<BaseItem>().Single(i => i.Tag is StiPdfExportService);
+
+                ModalHelper.Run(() => item.RaiseClick(),
+                    setup =>
+                    {
+                        Assert.IsType<Stimulsoft.Report.Win.Export.StiExportForm2013>(setup);
+                        ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(ModalHelper.Find<StiPagesRangeControl>(setup)).Text = "2";
+                        setup.Controls.Find("textBoxUserPassword", true).Single().Text = "secret";
+                        setup.AcceptButton.PerformClick();
+                    },
+                    dialog =>
+                    {
+                        dialog.Controls.OfType<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>()))
+                            .OfType<ComboBox>().Single(c => c.Text == "Report").Text = path;
+                        dialog.AcceptButton.PerformClick();
+                    });
+
+                var bytes = File.ReadAllBytes(path);
+                Assert.ThrowsAny<System.Exception>(() => UglyToad.PdfPig.PdfDocument.Open(bytes).GetPage(1).Text);
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(bytes, new UglyToad.PdfPig.ParsingOptions { Password = "secret" }))
+                {
+                    Assert.Equal(1, pdf.NumberOfPages);
+                    var text = pdf.GetPage(1).Text;
+                    Assert.Contains("Second", text);
+                    Assert.DoesNotContain("First", text);
+                }
             }
         }
 

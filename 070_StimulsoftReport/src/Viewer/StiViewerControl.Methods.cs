@@ -629,8 +629,9 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Shows the setup form of the format of the service and returns the settings entered in it;
-        /// null (the default settings of the service) for a format that has no setup form.
+        /// Shows the setup form of the format of the service (StiExportForm2013 for the formats that
+        /// have none of their own) and returns the settings entered in it; null (the default settings
+        /// of the service) for a format that no form holds.
         /// </summary>
         private StiExportSettings ShowExportSetupForm(Stimulsoft.Report.Export.StiExportService service, out bool cancelled)
         {
@@ -773,6 +774,17 @@ namespace Stimulsoft.Report.Viewer
                         EmbeddedFonts = form.EmbeddedFonts,
                         EncryptionPassword = form.EncryptionPassword
                     };
+                }
+            }
+
+            if (Stimulsoft.Report.Win.Export.StiExportForm2013.HostsFormat(service.ExportFormat))
+            {
+                using (var form = new Stimulsoft.Report.Win.Export.StiExportForm2013(service))
+                {
+                    form.CurrentPage = currentPage;
+                    if (cancelled = form.ShowDialog(FindForm()) != DialogResult.OK) return null;
+
+                    return form.GetExportSettings();
                 }
             }
 

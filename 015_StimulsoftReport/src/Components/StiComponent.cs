@@ -747,11 +747,20 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Returns the rectangle in which the component is painted, relative to the page, not
+        /// multiplied by the zoom.
+        /// </summary>
+        public RectangleD GetPaintRectangle(bool convertToHInches)
+        {
+            return GetPaintRectangle(convertToHInches, false);
+        }
+
+        /// <summary>
         /// Returns the rectangle in which the component is painted, relative to the page.
         /// </summary>
-        /// <param name="useZoom">Multiply the rectangle by the zoom of the page.</param>
         /// <param name="convertToHInches">Convert the rectangle from the report unit to hundredths of an inch.</param>
-        public virtual RectangleD GetPaintRectangle(bool useZoom, bool convertToHInches)
+        /// <param name="useZoom">Multiply the rectangle by the zoom of the page.</param>
+        public virtual RectangleD GetPaintRectangle(bool convertToHInches, bool useZoom)
         {
             var rect = ComponentToPage(this.DisplayRectangle);
 
@@ -859,6 +868,12 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public bool IsPrinting => Report != null && Report.IsPrinting;
+
+        /// <summary>
+        /// Gets a value which indicates that the report of the component is being exported.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsExporting => Report != null && Report.IsExporting;
 
         /// <summary>
         /// Returns true when the component can be placed into the given component.
@@ -1678,19 +1693,63 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public virtual StiComponentType ComponentType => StiComponentType.Simple;
+
+        /// <summary>
+        /// Gets a value which indicates that no event of the component has a script.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsEventEmpty
+        {
+            get
+            {
+                foreach (var ev in GetEvents())
+                {
+                    if (!string.IsNullOrEmpty(ev.Script))
+                        return false;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Returns the text that the designer shows over the component for the quick info type of
+        /// the report: its name, its alias or the names of the events that have a script.
+        /// </summary>
+        public virtual string GetQuickInfo()
+        {
+            switch (Report?.Info.QuickInfoType)
+            {
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowAliases:
+                    return string.IsNullOrEmpty(Alias) ? Name : Alias;
+
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowEvents:
+                    var names = new System.Collections.Generic.List<string>();
+                    foreach (var ev in GetEvents())
+                    {
+                        if (!string.IsNullOrEmpty(ev.Script))
+                            names.Add(ev.GetType().Name.Replace("Sti", string.Empty).Replace("Event", string.Empty));
+                    }
+                    return string.Join(", ", names);
+
+                default:
+                    return Name;
+            }
+        }
         #endregion
 
         #region Paint and export
         /// <summary>
         /// Paints the component. On a System.Drawing.Graphics the Gdi painter named by the
-        /// StiGdiPainter attribute of the component type draws it (and raises the Painting and
-        /// Painted events); a type without a painter, or another context, only raises the events.
+        /// StiGdiPainter attribute of the component type draws it, on another context (the
+        /// DrawingContext of the WPF viewers and designers) its Wpf painter (both raise the Painting
+        /// and Painted events); a type without a painter, or no context, only raises the events.
         /// </summary>
         public virtual void Paint(StiPaintEventArgs e)
         {
-            if (e.Context is System.Drawing.Graphics)
+            if (e.Context != null)
             {
-                var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(this.GetType(), StiGuiMode.Gdi);
+                var guiMode = e.Context is System.Drawing.Graphics ? StiGuiMode.Gdi : StiGuiMode.Wpf;
+                var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(this.GetType(), guiMode);
                 if (painter != null)
                 {
                     painter.Paint(this, e);
@@ -1700,6 +1759,18 @@ namespace Stimulsoft.Report.Components
 
             InvokePainting(this, e);
             InvokePainted(this, e);
+        }
+
+        /// <summary>
+        /// Paints the highlight of the component in the designer with the painter of the context.
+        /// </summary>
+        public virtual void PaintHighlight(StiPaintEventArgs e)
+        {
+            if (e.Context == null)
+                return;
+
+            var guiMode = e.Context is System.Drawing.Graphics ? StiGuiMode.Gdi : StiGuiMode.Wpf;
+            Stimulsoft.Report.Painters.StiPainter.GetPainter(this.GetType(), guiMode)?.PaintHighlight(this, e);
         }
 
         /// <summary>

@@ -6,7 +6,13 @@ namespace Stimulsoft.Report.Components
         Hide = 0,
         Show = 1,
         Active = 2,
-        None = Hide
+        None = Hide,
+        Selected = 3,
+        Failed = 4,
+        Success = 5,
+        Assigned = 6,
+        Changed = 7,
+        OnOtherPageSelected = 8
         #endregion
     }
 }

@@ -273,6 +273,30 @@ namespace Stimulsoft.Report.Components
             return TextValue ?? Text?.Value;
         }
 
+        /// <summary>
+        /// Returns the quick info of the text: its expression for the content and fields types, only
+        /// the expressions in braces for the fields-only type; for the other types that of the component.
+        /// </summary>
+        public override string GetQuickInfo()
+        {
+            var text = Text?.Value ?? string.Empty;
+            switch (Report?.Info.QuickInfoType)
+            {
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowContent:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFields:
+                    return text;
+
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFieldsOnly:
+                    var fields = new System.Collections.Generic.List<string>();
+                    foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, @"\{[^{}]*\}"))
+                        fields.Add(match.Value);
+                    return string.Join(" ", fields);
+
+                default:
+                    return base.GetQuickInfo();
+            }
+        }
+
         public override JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
             var jObject = base.SaveToJsonObject(mode);

@@ -246,7 +246,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public virtual Image GetImage(ref float zoom, StiExportFormat format)
         {
-            var rect = GetPaintRectangle(false, true);
+            var rect = GetPaintRectangle(true, false);
             var width = Math.Max(1, (int)Math.Round(rect.Width * zoom));
             var height = Math.Max(1, (int)Math.Round(rect.Height * zoom));
 

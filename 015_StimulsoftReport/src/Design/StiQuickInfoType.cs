@@ -7,7 +7,6 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base;
-using Stimulsoft.Controls;
 #endregion
 
 namespace Stimulsoft.Report.Design

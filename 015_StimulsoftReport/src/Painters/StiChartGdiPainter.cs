@@ -113,7 +113,7 @@ namespace Stimulsoft.Report.Painters
         public override Image GetImage(StiComponent component, ref float zoom, StiExportFormat format)
         {
             var chart = (StiChart)component;
-            var rect = chart.GetPaintRectangle(false, true);
+            var rect = chart.GetPaintRectangle(true, false);
 
             int width = Math.Max(1, (int)Math.Round(rect.Width * zoom));
             int height = Math.Max(1, (int)Math.Round(rect.Height * zoom));

@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.Painters
         public override Image GetImage(StiComponent component, ref float zoom, StiExportFormat format)
         {
             var gauge = (StiGauge)component;
-            var rect = gauge.GetPaintRectangle(false, true);
+            var rect = gauge.GetPaintRectangle(true, false);
 
             var width = Math.Max(1, (int)Math.Round(rect.Width * zoom));
             var height = Math.Max(1, (int)Math.Round(rect.Height * zoom));

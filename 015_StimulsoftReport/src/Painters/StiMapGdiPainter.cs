@@ -173,7 +173,7 @@ namespace Stimulsoft.Report.Painters
         public override Image GetImage(StiComponent component, ref float zoom, StiExportFormat format)
         {
             var map = (StiMap)component;
-            var rect = map.GetPaintRectangle(false, true);
+            var rect = map.GetPaintRectangle(true, false);
             var width = Math.Max(1, (int)Math.Round(rect.Width * zoom));
             var height = Math.Max(1, (int)Math.Round(rect.Height * zoom));
 

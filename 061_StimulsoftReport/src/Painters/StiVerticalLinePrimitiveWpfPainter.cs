@@ -279,7 +279,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.OpenArrow:
+                    case StiCapStyle.Open:
                         #region OpenArrow
                         // OpenArrow ignores Fill and is always stroked, as two separate strokes
                         // meeting at the line's end.
@@ -295,7 +295,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.Round:
+                    case StiCapStyle.Oval:
                         #region Round
                         // The ellipse is centered on the line's end point, so half of it extends
                         // beyond the line.
@@ -332,7 +332,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.Tail:
+                    case StiCapStyle.Stealth:
                         #region Tail
                         var tail = new PathFigure()
                         {
@@ -431,7 +431,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.OpenArrow:
+                    case StiCapStyle.Open:
                         #region OpenArrow
                         var line1 = new LineGeometry(new Point(x - width, y - 2 * height), new Point(x, y));
                         var line2 = new LineGeometry(new Point(x + width, y - 2 * height), new Point(x, y));
@@ -445,7 +445,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.Round:
+                    case StiCapStyle.Oval:
                         #region Round
                         var ellipseGeom = new EllipseGeometry
                         {
@@ -482,7 +482,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
                         break;
 
-                    case StiCapStyle.Tail:
+                    case StiCapStyle.Stealth:
                         #region Tail
                         var tail = new PathFigure
                         {

@@ -110,7 +110,7 @@ namespace Stimulsoft.Report.Painters
 							pen.DashStyle = System.Windows.Media.DashStyles.Dash;
 							StiWpfDrawing.DrawRectangle(drawingContext, brush, pen, rect2);
 						}
-						else if (component.HighlightState == StiHighlightState.No)						
+						else if (component.HighlightState == StiHighlightState.None)						
 							PaintBorder(band, drawingContext, rect);
 						
 						Pen pen2 = new Pen(Brushes.DimGray, 1);						
@@ -174,7 +174,7 @@ namespace Stimulsoft.Report.Painters
 						else
 						{
 							StiWpfDrawing.DrawRectangle(drawingContext, brush, null, rect);
-							if (component.HighlightState == StiHighlightState.No)
+							if (component.HighlightState == StiHighlightState.None)
 								PaintBorder(band, drawingContext, rect);
 						}
 					}
@@ -261,7 +261,7 @@ namespace Stimulsoft.Report.Painters
                                     pen.DashStyle = System.Windows.Media.DashStyles.Dash;
                                     StiWpfDrawing.DrawRectangle(context, brush, pen, rect2);
                                 }
-                                else if (component.HighlightState == StiHighlightState.No)
+                                else if (component.HighlightState == StiHighlightState.None)
                                     PaintBorder(band, context, rect);
                                 
                                 Pen pen2 = new Pen(Brushes.DimGray, 1);                                
@@ -327,7 +327,7 @@ namespace Stimulsoft.Report.Painters
                                 else
                                 {
                                     StiWpfDrawing.DrawRectangle(context, brush, null, rect);
-                                    if (component.HighlightState == StiHighlightState.No)
+                                    if (component.HighlightState == StiHighlightState.None)
                                         PaintBorder(band, context, rect);
                                 }
                             }

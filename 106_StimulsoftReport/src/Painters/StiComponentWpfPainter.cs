@@ -9,6 +9,7 @@ namespace Stimulsoft.Report.Painters
     using System.Windows.Media.Imaging;
     using System.Windows;
     using Stimulsoft.Report.Events;
+    using Stimulsoft.Report.Design;
     using Stimulsoft.Report.Components;
     using Stimulsoft.Base.Drawing;
     using Stimulsoft.Report.Wpf;
@@ -88,7 +89,7 @@ namespace Stimulsoft.Report.Painters
 
                 // Any direction other than Asc, once None is excluded, is drawn with the
                 // descending arrow.
-                if (interaction.Interaction.SortingDirection == StiInteractionSortDirection.Asc)
+                if (interaction.Interaction.SortingDirection == StiInteractionSortDirection.Ascending)
                 {
                     if (imageAsc == null)
                     {
@@ -260,7 +261,7 @@ namespace Stimulsoft.Report.Painters
                 {
                     // Squares style draws only L-shaped corner ticks 3 units long; every other
                     // non-None style draws a dashed frame around the whole rectangle.
-                    if (component.Report.Info.MarkersStyle == StiMarkersStyle.Squares)
+                    if (component.Report.Info.MarkersStyle == StiMarkersStyle.Corners)
                     {
                         var thick = 3;
                         Pen pen = new Pen(Brushes.DimGray, 1);
@@ -316,6 +317,28 @@ namespace Stimulsoft.Report.Painters
                 }
             }
         }        
+
+        /// <summary>
+        /// Paints the border in the pass that draws it: the sides of a topmost border in the pass of
+        /// the topmost borders (drawBorderSides), other borders in the formatting pass.
+        /// </summary>
+        public void PaintBorder(StiComponent component, DrawingContext dc, Rect rect, bool drawBorderFormatting, bool drawBorderSides)
+        {
+            PaintBorder(component, dc, rect, component.Page != null ? component.Page.Zoom : 1d, drawBorderFormatting, drawBorderSides);
+        }
+
+        /// <summary>
+        /// The zoom is that of the page; the DrawingContext is already scaled to it.
+        /// </summary>
+        public virtual void PaintBorder(StiComponent component, DrawingContext dc, Rect rect, double zoom, bool drawBorderFormatting, bool drawBorderSides)
+        {
+            IStiBorder interfaceBorder = component as IStiBorder;
+            if (interfaceBorder == null || interfaceBorder.Border == null)
+                return;
+
+            if (interfaceBorder.Border.Topmost ? drawBorderSides : drawBorderFormatting)
+                PaintBorder(component, dc, rect);
+        }
 
         public static bool UseCurrentZoomForDrawDrop = false;
         #endregion

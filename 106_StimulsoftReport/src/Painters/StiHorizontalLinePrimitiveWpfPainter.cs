@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.Painters
 
 				switch (startCap.Style)
 				{
-					case StiCapStyle.OpenArrow:
+					case StiCapStyle.Arrow:
 					{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();
@@ -121,7 +121,7 @@ namespace Stimulsoft.Report.Painters
 						dc.DrawGeometry(brush, pen, path);
 						break;
 					}
-					case StiCapStyle.Rhomb:
+					case StiCapStyle.Diamond:
 					{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();
@@ -151,7 +151,7 @@ namespace Stimulsoft.Report.Painters
 						dc.DrawGeometry(brush, pen, path);
 						break;
 					}
-					case StiCapStyle.Slash:
+					case StiCapStyle.Open:
                     {
                         solidBrush = new SolidColorBrush(StiColorHelper.ColorToWpfColor(startCap.Color));
                         pen = new Pen(solidBrush, size);
@@ -168,7 +168,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(null, pen, gg);
 						break;
 					}
-					case StiCapStyle.Circle:
+					case StiCapStyle.Oval:
 					{
                         EllipseGeometry eg = new EllipseGeometry();
                         // The circle is centred on the line end point, so half of it lies outside
@@ -190,7 +190,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(brush, pen, eg);
 						break;
 					}
-					case StiCapStyle.Rectangle:
+					case StiCapStyle.Square:
 					{
                         RectangleGeometry rg = new RectangleGeometry();
                         // The rectangle is centred on the line end, 2 * width by 2 * height in
@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(brush, pen, rg);
 						break;
 					}
-					case StiCapStyle.ClosedArrow:
+					case StiCapStyle.Stealth:
 					{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();
@@ -261,7 +261,7 @@ namespace Stimulsoft.Report.Painters
 
 				switch (endCap.Style)
 				{
-					case StiCapStyle.OpenArrow:
+					case StiCapStyle.Arrow:
 						{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();
@@ -287,7 +287,7 @@ namespace Stimulsoft.Report.Painters
 						dc.DrawGeometry(brush, pen, path);
 						break;
 						}
-					case StiCapStyle.Rhomb:
+					case StiCapStyle.Diamond:
 						{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();
@@ -313,7 +313,7 @@ namespace Stimulsoft.Report.Painters
 						dc.DrawGeometry(brush, pen, path);
 						break;
 						}
-					case StiCapStyle.Slash:
+					case StiCapStyle.Open:
 						{
                         solidBrush = new SolidColorBrush(StiColorHelper.ColorToWpfColor(endCap.Color));
                         pen = new Pen(solidBrush, size);
@@ -326,7 +326,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(null, pen, gg);
 						break;
 						}
-					case StiCapStyle.Circle:
+					case StiCapStyle.Oval:
 						{
                         EllipseGeometry eg = new EllipseGeometry();
                         eg.Center = new Point(x, y);
@@ -346,7 +346,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(brush, pen, eg);
 						break;
 						}
-					case StiCapStyle.Rectangle:
+					case StiCapStyle.Square:
 						{
                         RectangleGeometry rg = new RectangleGeometry();
                         rg.Rect = new Rect(x - width, y - height, width * 2, height  * 2);
@@ -363,7 +363,7 @@ namespace Stimulsoft.Report.Painters
                         dc.DrawGeometry(brush, pen, rg);
 						break;
 						}
-					case StiCapStyle.ClosedArrow:
+					case StiCapStyle.Stealth:
 						{
 						PathGeometry path = new PathGeometry();
 						PathFigure pathFigure = new PathFigure();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Design;
 using System.Windows.Media;
 using Stimulsoft.Report.Wpf;
 using System.Windows;
@@ -45,6 +46,12 @@ namespace Stimulsoft.Report.Painters
             // This relies on the painter registered for GDI mode being a StiPageGdiPainter.
             StiPageGdiPainter painter = StiPainter.GetPainter(typeof(StiPage), Base.StiGuiMode.Gdi) as StiPageGdiPainter;
             return painter.GetWatermarkImage(page, zoom);
+        }
+
+        public System.Drawing.Bitmap GetWatermarkImage(StiPage page, double zoom, bool useMargins)
+        {
+            StiPageGdiPainter painter = StiPainter.GetPainter(typeof(StiPage), Base.StiGuiMode.Gdi) as StiPageGdiPainter;
+            return painter.GetWatermarkImage(page, zoom, useMargins);
         }
 		#endregion
 
@@ -286,7 +293,7 @@ namespace Stimulsoft.Report.Painters
             #endregion
 
             #region Paint order
-            if (page.Report.Info.ShowOrder || (page.Report.Info.QuickInfoOverlay && page.Report.Info.QuickInfoType != StiQuickInfoType.Off))
+            if (page.Report.Info.ShowOrder || (page.Report.Info.QuickInfoOverlay && page.Report.Info.QuickInfoType != StiQuickInfoType.None))
             {
                 if (page.IsDesigning) this.PaintOrderAndQuickInfo(page, dc, string.Empty);
             }

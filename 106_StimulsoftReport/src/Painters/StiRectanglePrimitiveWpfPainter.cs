@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Painters
         {
             #region StiHighlightState.Select || StiHighlightState.OnOtherPageSelected
 
-            if ((primitive.HighlightState == StiHighlightState.Select) ||
+            if ((primitive.HighlightState == StiHighlightState.Selected) ||
                 (primitive.HighlightState == StiHighlightState.OnOtherPageSelected))
             {
                 // The gold highlight is hidden while components are being moved.

@@ -9,6 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Wpf;
 using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 

@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.Export
         /// </summary>
         public static RectangleD GetRect(StiComponent comp)
         {
-            return comp.GetPaintRectangle(false, true);
+            return comp.GetPaintRectangle(true, false);
         }
 
         /// <summary>

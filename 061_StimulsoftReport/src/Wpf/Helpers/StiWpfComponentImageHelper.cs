@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Controls.Win;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;

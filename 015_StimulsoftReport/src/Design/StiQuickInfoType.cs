@@ -1,5 +1,12 @@
 #region Using derictives
+using System.Drawing.Design;
+using System.Windows.Forms;
 
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Base.Design;
+using Stimulsoft.Base;
 #endregion
 
 namespace Stimulsoft.Report.Design

@@ -6,5 +6,6 @@ namespace Stimulsoft.Base;
 public enum StiDataFormatType
 {
     Xml,
-    Json
+    Json,
+    Csv
 }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace Stimulsoft.Base
@@ -31,6 +33,20 @@ namespace Stimulsoft.Base
         /// <summary>
         /// Returns a shallow copy of the object.
         /// </summary>
+        /// <summary>
+        /// Sets each writable property back to its DefaultValue, or to the default of its type when it
+        /// has none, so values that a load does not name do not keep earlier ones.
+        /// </summary>
+        protected virtual void ResetProperties()
+        {
+            foreach (var property in GetType().GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0))
+            {
+                var attr = property.GetCustomAttributes(typeof(DefaultValueAttribute), true).FirstOrDefault() as DefaultValueAttribute;
+                var value = attr != null ? attr.Value : property.PropertyType.IsValueType ? Activator.CreateInstance(property.PropertyType) : null;
+                property.SetValue(this, value, null);
+            }
+        }
+
         public virtual object Clone()
         {
             return MemberwiseClone();

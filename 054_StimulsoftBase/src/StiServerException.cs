@@ -8,6 +8,10 @@ namespace Stimulsoft.Base
     {
         public StiNotice Notice { get; }
 
+        public StiServerException()
+        {
+        }
+
         public StiServerException(string message, Exception innerException = null)
             : base(message, innerException)
         {

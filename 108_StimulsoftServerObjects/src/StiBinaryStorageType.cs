@@ -28,5 +28,6 @@ namespace Stimulsoft.Server.Objects
         /// FileSystem.
         /// </summary>
         FileSystem = 4,
+        SqlCe
     }
 }

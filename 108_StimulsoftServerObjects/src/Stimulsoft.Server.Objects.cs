@@ -229,7 +229,8 @@ namespace Stimulsoft.Server.Objects
         AppsJs,
         AppsPhp,
         CloudForms,
-        CloudApps
+        CloudApps,
+        License
     }
 }
 
@@ -258,7 +259,8 @@ namespace Stimulsoft.Server.Objects
         /// </summary>
         All = 0x01 | 0x02,
         Release = 0x01,
-        Prerelease = 0x02
+        Prerelease = 0x02,
+        Server = 0x04
     }
 }
 
@@ -272,7 +274,8 @@ namespace Stimulsoft.Server.Objects
         Site,
         WorldWide,
         Server,
-        Enterprise
+        Enterprise,
+        Developer
     }
 }
 
@@ -376,7 +379,8 @@ namespace Stimulsoft.Server.Objects
     public enum StiDeveloperSourceCode
     {
         No = 1,
-        Included
+        Included,
+        Source
     }
 }
 
@@ -532,7 +536,8 @@ namespace Stimulsoft.Server.Objects
         Report,
         Dashboard,
         Form,
-        App
+        App,
+        Initial
     }
 }
 
@@ -604,7 +609,8 @@ namespace Stimulsoft.Server.Objects
     public enum StiLicenseFormat
     {
         Html,
-        Rtf
+        Rtf,
+        KeyBase64
     }
 }
 
@@ -633,7 +639,8 @@ namespace Stimulsoft.Server.Objects
     {
         Server,
         Developer,
-        Cloud
+        Cloud,
+        Full
     }
 }
 
@@ -693,7 +700,9 @@ namespace Stimulsoft.Server.Objects
         Tasks,
         Tests,
         Azure,
-        Web
+        Web,
+        System,
+        Unknown
     }
 }
 
@@ -1128,6 +1137,7 @@ namespace Stimulsoft.Server.Objects
         DatabaseEmulation = 2,
         [Obsolete("Please use StiServiceBusType.DatabaseEmulation intead StiServiceBusType.Database!")]
         Database = 2,
+        SqlQueue
     }
 }
 
@@ -1139,7 +1149,9 @@ namespace Stimulsoft.Server.Objects
         Private = 1,
         Registered,
         Public,
-        Team
+        Team,
+        AuthorOnly,
+        Session
     }
 }
 
@@ -1205,6 +1217,7 @@ namespace Stimulsoft.Server.Objects
         DatabaseEmulation = 2,
         [Obsolete("Please use StiSignalsType.DatabaseEmulation intead StiSignalsType.Database!")]
         Database = 2,
+        SqlTable
     }
 }
 
@@ -1440,7 +1453,8 @@ namespace Stimulsoft.Server.Objects
         CreatedAsc,
         CreatedDesc,
         NameAsc,
-        NameDesc
+        NameDesc,
+        Oldest
     }
 }
 

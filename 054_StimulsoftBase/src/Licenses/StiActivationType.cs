@@ -10,6 +10,8 @@ namespace Stimulsoft.Base.Licenses
     public enum StiActivationType
     {
         Server = 1,
-        Developer = 2
+        Developer = 2,
+        Email,
+        TemporaryServer
     }
 }

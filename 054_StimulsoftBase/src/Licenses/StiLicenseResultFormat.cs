@@ -10,6 +10,7 @@ namespace Stimulsoft.Base.Licenses
     public enum StiLicenseResultFormat
     {
         Object = 1,
-        Base64 = 2
+        Base64 = 2,
+        RichData
     }
 }

@@ -20,5 +20,7 @@ public enum PriviVelType
     SqlCe = 2,
 
     [EnumMember(Value = "PostgreSql")]
-    PostgreSql = 3
+    PostgreSql = 3,
+    SqlServer = MsSql,
+    Jet311 = 4
 }

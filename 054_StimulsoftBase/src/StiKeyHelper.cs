@@ -34,12 +34,12 @@ namespace Stimulsoft.Base
             return IsEmptyKey(key) ? GenerateKey() : key;
         }
 
-        public static bool IsEmptyKey(string key)
+        public static bool IsEmptyKey(this string key)
         {
             return string.IsNullOrWhiteSpace(key);
         }
 
-        public static bool IsKey(string key)
+        public static bool IsKey(this string key)
         {
             return !IsEmptyKey(key);
         }
@@ -47,7 +47,7 @@ namespace Stimulsoft.Base
         /// <summary>
         /// True for a key in the form GenerateKey makes.
         /// </summary>
-        public static bool IsCorrectKey(string key)
+        public static bool IsCorrectKey(this string key)
         {
             Guid guid;
             return !IsEmptyKey(key) && Guid.TryParseExact(key, "N", out guid);

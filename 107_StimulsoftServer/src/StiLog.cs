@@ -49,7 +49,7 @@ namespace Stimulsoft.Server
 
         public static void WriteException(Exception exception)
         {
-            WriteError(StiLogSource.Unknown, exception);
+            StiLog.WriteError(StiLogSource.Unknown, exception);
         }
 
         private static void WriteInternal(StiLogSource source, StiLogMessageType type, Exception exception, string message, params object[] args)
@@ -328,22 +328,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Commands, message, args);
+                StiLog.WriteInformation(StiLogSource.Commands, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Commands, message, args);
+                StiLog.WriteWarning(StiLogSource.Commands, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Commands, message, args);
+                StiLog.WriteError(StiLogSource.Commands, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Commands, exception);
+                StiLog.WriteError(StiLogSource.Commands, exception);
             }
         }
 
@@ -355,22 +355,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Connections, message, args);
+                StiLog.WriteInformation(StiLogSource.Connections, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Connections, message, args);
+                StiLog.WriteWarning(StiLogSource.Connections, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Connections, message, args);
+                StiLog.WriteError(StiLogSource.Connections, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Connections, exception);
+                StiLog.WriteError(StiLogSource.Connections, exception);
             }
         }
 
@@ -382,22 +382,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Core, message, args);
+                StiLog.WriteInformation(StiLogSource.Core, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Core, message, args);
+                StiLog.WriteWarning(StiLogSource.Core, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Core, message, args);
+                StiLog.WriteError(StiLogSource.Core, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Core, exception);
+                StiLog.WriteError(StiLogSource.Core, exception);
             }
         }
 
@@ -409,22 +409,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.QuotaMessages, message, args);
+                StiLog.WriteInformation(StiLogSource.QuotaMessages, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.QuotaMessages, message, args);
+                StiLog.WriteWarning(StiLogSource.QuotaMessages, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.QuotaMessages, message, args);
+                StiLog.WriteError(StiLogSource.QuotaMessages, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.QuotaMessages, exception);
+                StiLog.WriteError(StiLogSource.QuotaMessages, exception);
             }
         }
 
@@ -436,22 +436,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Reports, message, args);
+                StiLog.WriteInformation(StiLogSource.Reports, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Reports, message, args);
+                StiLog.WriteWarning(StiLogSource.Reports, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Reports, message, args);
+                StiLog.WriteError(StiLogSource.Reports, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Reports, exception);
+                StiLog.WriteError(StiLogSource.Reports, exception);
             }
         }
 
@@ -463,22 +463,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Signals, message, args);
+                StiLog.WriteInformation(StiLogSource.Signals, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Signals, message, args);
+                StiLog.WriteWarning(StiLogSource.Signals, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Signals, message, args);
+                StiLog.WriteError(StiLogSource.Signals, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Signals, exception);
+                StiLog.WriteError(StiLogSource.Signals, exception);
             }
         }
 
@@ -490,22 +490,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Tasks, message, args);
+                StiLog.WriteInformation(StiLogSource.Tasks, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Tasks, message, args);
+                StiLog.WriteWarning(StiLogSource.Tasks, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Tasks, message, args);
+                StiLog.WriteError(StiLogSource.Tasks, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Tasks, exception);
+                StiLog.WriteError(StiLogSource.Tasks, exception);
             }
         }
 
@@ -517,22 +517,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Azure, message, args);
+                StiLog.WriteInformation(StiLogSource.Azure, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Azure, message, args);
+                StiLog.WriteWarning(StiLogSource.Azure, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Azure, message, args);
+                StiLog.WriteError(StiLogSource.Azure, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Azure, exception);
+                StiLog.WriteError(StiLogSource.Azure, exception);
             }
         }
 
@@ -544,22 +544,22 @@ namespace Stimulsoft.Server
         {
             public static void WriteInformation(string message, params object[] args)
             {
-                WriteInformation(StiLogSource.Web, message, args);
+                StiLog.WriteInformation(StiLogSource.Web, message, args);
             }
 
             public static void WriteWarning(string message, params object[] args)
             {
-                WriteWarning(StiLogSource.Web, message, args);
+                StiLog.WriteWarning(StiLogSource.Web, message, args);
             }
 
             public static void WriteError(string message, params object[] args)
             {
-                WriteError(StiLogSource.Web, message, args);
+                StiLog.WriteError(StiLogSource.Web, message, args);
             }
 
             public static void WriteError(Exception exception)
             {
-                WriteError(StiLogSource.Web, exception);
+                StiLog.WriteError(StiLogSource.Web, exception);
             }
         }
 

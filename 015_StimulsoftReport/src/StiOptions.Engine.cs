@@ -12,6 +12,21 @@ namespace Stimulsoft.Report
         /// </summary>
         public static partial class Engine
         {
+            #region Image
+            /// <summary>
+            /// Options of the images of the report.
+            /// </summary>
+            public static class Image
+            {
+                /// <summary>
+                /// Gets or sets whether images are turned as the orientation in their EXIF data says.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool RotateImageByExifOrientationData { get; set; } = true;
+            }
+            #endregion
+
             #region ReportResources
             /// <summary>
             /// Options of the report resources that the engine keeps on disk.

@@ -19,6 +19,28 @@ namespace Stimulsoft.Report
             [DefaultValue(null)]
             [StiSerializable]
             public static string DotMatrixFormatSequence { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the texts that the WPF painters measure and draw take the current
+            /// culture (not the invariant one).
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool FixNet46WpfCulture { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether charts are printed as bitmaps.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool ChartAsBitmap { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether bar codes are printed as bitmaps.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool BarcodeAsBitmap { get; set; }
         }
     }
 }

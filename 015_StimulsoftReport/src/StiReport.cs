@@ -508,6 +508,14 @@ namespace Stimulsoft.Report
 
         #region Properties.States
         /// <summary>
+        /// Gets or sets the collapsing states that the viewers set by the interactions of the bands:
+        /// for each band (its collapsing tree path and name) a table of the collapsing index and
+        /// whether that rendered band is collapsed.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable InteractionCollapsingStates { get; set; }
+
+        /// <summary>
         /// Gets or sets the settings of the designer for the report.
         /// </summary>
         [Browsable(false)]
@@ -652,6 +660,21 @@ namespace Stimulsoft.Report
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the number of the first printed page of the rendered page at the index: the pages
+        /// before it count each of their segments.
+        /// </summary>
+        public int GetPageNumber(int pageIndex)
+        {
+            var number = 1;
+            for (var index = 0; index < pageIndex && index < RenderedPages.Count; index++)
+            {
+                var page = RenderedPages[index];
+                number += Math.Max(1, page.SegmentPerWidth) * Math.Max(1, page.SegmentPerHeight);
+            }
+            return number;
+        }
+
         /// <summary>
         /// Returns all components of all pages, containers before their content.
         /// </summary>

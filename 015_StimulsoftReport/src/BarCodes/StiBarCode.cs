@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.BarCodes
     /// Describes the bar code component: the code of its Code expression drawn as the bar code of its type.
     /// </summary>
     [StiGdiPainter(typeof(StiBarCodeGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiBarCodeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiBarCode :
         StiComponent,
         IStiBarCode,

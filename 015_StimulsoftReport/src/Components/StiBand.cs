@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// The base class of all bands: a container docked across its page, which can grow and shrink
     /// between its minimal and maximal height.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiBandWpfPainter, Stimulsoft.Report.Wpf")]
     public abstract class StiBand : StiContainer, IStiResetPageNumber
     {
         #region IStiJsonReportObject
@@ -148,6 +149,20 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public virtual Color HeaderEndColor => Color.FromArgb(212, 212, 212);
+
+        /// <summary>
+        /// Gets the height of the title strip of the band in the designer, in hundredths of an inch.
+        /// </summary>
+        [Browsable(false)]
+        public virtual double HeaderSize => 16;
+
+        /// <summary>
+        /// Returns the title of the band in the designer: its kind and its name.
+        /// </summary>
+        public virtual string GetHeaderText()
+        {
+            return string.Format("{0}; {1}", LocalizedName, Name);
+        }
 
         public override StiToolboxCategory ToolboxCategory => IsCross ? StiToolboxCategory.Cross : StiToolboxCategory.Bands;
 

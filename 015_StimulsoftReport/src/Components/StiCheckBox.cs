@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// the value of its Checked expression.
     /// </summary>
     [StiGdiPainter(typeof(StiCheckBoxGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiCheckBoxWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiCheckBox :
         StiComponent,
         IStiBorder,
@@ -222,6 +223,15 @@ namespace Stimulsoft.Report.Components
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Returns the image of the check box at the zoom, as its Gdi painter draws it.
+        /// </summary>
+        public Image GetImage(ref float zoom, StiExportFormat format)
+        {
+            var painter = StiPainter.GetPainter(GetType(), StiGuiMode.Gdi);
+            return painter?.GetImage(this, ref zoom, format);
         }
         #endregion
 

@@ -11,6 +11,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// Describes the clone: a container which shows a copy of the components of another container.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiCloneWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiClone :
         StiContainer,
         IStiClone

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// A component that holds other components; the base of pages, bands and panels.
     /// </summary>
     [StiGdiPainter(typeof(StiContainerGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiContainerWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiContainer : StiComponent, IStiBorder, IStiBrush
     {
         #region IStiBorder
@@ -190,6 +191,26 @@ namespace Stimulsoft.Report.Components
         public override StiComponentId ComponentId => StiComponentId.StiContainer;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiContainer");
+
+        /// <summary>
+        /// Gets or sets the rectangle (relative to the container, in the report unit) which the
+        /// designer marks while a component is moved into the container; null when none is.
+        /// </summary>
+        [Browsable(false)]
+        public RectangleD? RectangleMoveComponent { get; set; }
+
+        /// <summary>
+        /// Gets or sets the index of the rendered container among the collapsing states of its band.
+        /// </summary>
+        [Browsable(false)]
+        public int CollapsingIndex { get; set; }
+
+        /// <summary>
+        /// Gets or sets the path of the collapsing bands above the rendered container; it prefixes
+        /// the key of its collapsing states.
+        /// </summary>
+        [Browsable(false)]
+        public string CollapsingTreePath { get; set; }
         #endregion
 
         #region Methods

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the horizontal line primitive, with caps at its ends.
     /// </summary>
     [StiGdiPainter(typeof(StiHorizontalLinePrimitiveGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiHorizontalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiHorizontalLinePrimitive : StiLinePrimitive
     {
         #region ICloneable override

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// column or an expression.
     /// </summary>
     [StiGdiPainter(typeof(StiImageGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiImageWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiImage :
         StiView,
         IStiGlobalizedName,
@@ -211,6 +212,50 @@ namespace Stimulsoft.Report.Components
                     break;
             }
             return rotated;
+        }
+
+        /// <summary>
+        /// Returns a copy of the image to draw, not rotated (the WPF painters rotate it as ImageRotation
+        /// says), which the caller disposes.
+        /// </summary>
+        public override Image TakeGdiImageToDraw(float zoom)
+        {
+            return (ImageToDraw ?? Image)?.Clone() as Image;
+        }
+
+        /// <summary>
+        /// In the designer, takes the image of the component (its Image, else its file) as the image
+        /// to draw, so the designed page shows it.
+        /// </summary>
+        public void UpdateImageToDrawInDesigner()
+        {
+            if (!IsDesigning)
+                return;
+
+            if (Image != null)
+                ImageToDraw = Image;
+            else if (!string.IsNullOrEmpty(File) && System.IO.File.Exists(File))
+                ImageToDraw = Stimulsoft.Report.Helpers.StiImageHelper.TryFromFile(File);
+        }
+
+        /// <summary>
+        /// Returns the rectangle (in hundredths of an inch) made smaller by the margins of the image;
+        /// with convert, the margins are multiplied by the zoom of the page.
+        /// </summary>
+        public RectangleD ConvertImageMargins(RectangleD rect, bool convert)
+        {
+            var margins = Margins;
+            if (margins == null || margins.IsEmpty)
+                return rect;
+
+            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
+            var factor = convert && Page != null ? Page.Zoom : 1d;
+            var left = unit.ConvertToHInches(margins.Left) * factor;
+            var top = unit.ConvertToHInches(margins.Top) * factor;
+            var right = unit.ConvertToHInches(margins.Right) * factor;
+            var bottom = unit.ConvertToHInches(margins.Bottom) * factor;
+
+            return new RectangleD(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
         }
 
         /// <summary>

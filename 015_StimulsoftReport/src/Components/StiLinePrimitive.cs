@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the base class of the primitives: lines and rectangles drawn with a pen.
     /// </summary>
     public abstract class StiLinePrimitive :
-        StiComponent,
+        StiPrimitive,
         IStiColor
     {
         #region Properties

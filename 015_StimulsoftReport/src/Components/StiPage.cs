@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// The client rectangle of a page is its printable area, inside the margins.
     /// </summary>
     [StiGdiPainter(typeof(StiPageGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiPageWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPage : StiContainer, IStiResetPageNumber
     {
         #region ICloneable
@@ -656,6 +657,12 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(1)]
         [StiCategory("PageAdditional")]
         public int SegmentPerHeight { get; set; } = 1;
+
+        /// <summary>
+        /// Gets or sets whether the grid of the segments (and the page numbers on it) is not drawn.
+        /// </summary>
+        [Browsable(false)]
+        public bool DenyDrawSegmentMode { get; set; }
         #endregion
 
         #region Render events
@@ -707,6 +714,28 @@ namespace Stimulsoft.Report.Components
         public void InvokeColumnEndRender()
         {
             ColumnEndRender?.Invoke(this, EventArgs.Empty);
+        }
+        #endregion
+
+        #region Paint events
+        /// <summary>
+        /// Occurs before a page is painted, with the context the page is painted into.
+        /// </summary>
+        public static event EventHandler<Stimulsoft.Report.Events.StiPageContextPaintEventArgs> PagePainting;
+
+        /// <summary>
+        /// Occurs after a page is painted.
+        /// </summary>
+        public static event EventHandler<Stimulsoft.Report.Events.StiPageContextPaintEventArgs> PagePainted;
+
+        public static void InvokePagePainting(StiPage sender, Stimulsoft.Report.Events.StiPageContextPaintEventArgs e)
+        {
+            PagePainting?.Invoke(sender, e);
+        }
+
+        public static void InvokePagePainted(StiPage sender, Stimulsoft.Report.Events.StiPageContextPaintEventArgs e)
+        {
+            PagePainted?.Invoke(sender, e);
         }
         #endregion
 

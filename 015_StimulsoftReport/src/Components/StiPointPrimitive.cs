@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the base class of the point primitives: the invisible points which hold the start and the
     /// end of a cross-line primitive in the bands of a page.
     /// </summary>
-    public abstract class StiPointPrimitive : StiComponent
+    public abstract class StiPointPrimitive : StiPrimitive
     {
         #region Properties
         /// <summary>

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the rectangle primitive: each of its four sides can be shown or hidden.
     /// </summary>
     [StiGdiPainter(typeof(StiRectanglePrimitiveGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiRectanglePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRectanglePrimitive : StiCrossLinePrimitive
     {
         #region Properties

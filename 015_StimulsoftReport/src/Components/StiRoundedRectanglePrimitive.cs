@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the rectangle primitive with rounded corners.
     /// </summary>
     [StiGdiPainter(typeof(StiRoundedRectanglePrimitiveGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiRoundedRectanglePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRoundedRectanglePrimitive : StiRectanglePrimitive
     {
         #region Properties

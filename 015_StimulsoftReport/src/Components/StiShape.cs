@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// with an optional text inside.
     /// </summary>
     [StiGdiPainter(typeof(StiShapeGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiShapeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiShape :
         StiComponent,
         IStiBrush,

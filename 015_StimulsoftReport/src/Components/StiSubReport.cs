@@ -12,6 +12,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// Describes the sub-report: a container which shows the content of another page of the report or of an external report.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiSubReportWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiSubReport : StiContainer
     {
         #region Properties

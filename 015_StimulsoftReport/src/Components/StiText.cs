@@ -22,6 +22,7 @@ namespace Stimulsoft.Report.Components
     /// border, alignment, text format and text options.
     /// </summary>
     [StiGdiPainter(typeof(StiTextGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiText :
         StiSimpleText,
         IStiTextOptions,
@@ -462,6 +463,83 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the graphics on which the text is measured (that of the report engine).
+        /// </summary>
+        public Graphics GetMeasureGraphics()
+        {
+            return StiReport.GlobalMeasureGraphics;
+        }
+
+        /// <summary>
+        /// Returns the text which the painters draw: the calculated value or, in the template, the expression.
+        /// </summary>
+        public virtual string GetTextForPaint()
+        {
+            return GetTextValue();
+        }
+
+        /// <summary>
+        /// Returns true when the designer marks the text as one that shows a data field: its expression
+        /// names a column of a data source ({Source.Column}).
+        /// </summary>
+        public bool GetMarkerFieldResult()
+        {
+            if (!IsDesigning || Text == null || string.IsNullOrEmpty(Text.Value))
+                return false;
+
+            return System.Text.RegularExpressions.Regex.IsMatch(Text.Value, @"\{\s*[A-Za-z_][\w]*\.[A-Za-z_][\w.]*\s*\}");
+        }
+
+        /// <summary>
+        /// Returns the rectangle (in hundredths of an inch) made smaller by the margins of the text;
+        /// with convert, the margins are multiplied by the zoom of the page.
+        /// </summary>
+        public RectangleD ConvertTextMargins(RectangleD rect, bool convert)
+        {
+            var margins = Margins;
+            if (margins == null || margins.IsEmpty)
+                return rect;
+
+            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
+            var factor = convert && Page != null ? Page.Zoom : 1d;
+            var left = unit.ConvertToHInches(margins.Left) * factor;
+            var top = unit.ConvertToHInches(margins.Top) * factor;
+            var right = unit.ConvertToHInches(margins.Right) * factor;
+            var bottom = unit.ConvertToHInches(margins.Bottom) * factor;
+
+            return new RectangleD(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
+        }
+
+        /// <summary>
+        /// Returns the rectangle made smaller by the sides of the border that are drawn; with convert,
+        /// their sizes are multiplied by the zoom of the page.
+        /// </summary>
+        public RectangleD ConvertTextBorders(RectangleD rect, bool convert)
+        {
+            double left = 0, right = 0, top = 0, bottom = 0;
+
+            if (Border is StiAdvancedBorder advBorder)
+            {
+                left = advBorder.LeftSide.GetSizeOffset();
+                right = advBorder.RightSide.GetSizeOffset();
+                top = advBorder.TopSide.GetSizeOffset();
+                bottom = advBorder.BottomSide.GetSizeOffset();
+            }
+            else if (Border != null && Border.Style != StiPenStyle.None)
+            {
+                var offset = Border.GetSizeOffset();
+                if (Border.IsLeftBorderSidePresent) left = offset;
+                if (Border.IsRightBorderSidePresent) right = offset;
+                if (Border.IsTopBorderSidePresent) top = offset;
+                if (Border.IsBottomBorderSidePresent) bottom = offset;
+            }
+
+            var factor = convert && Page != null ? Page.Zoom : 1d;
+            return new RectangleD(rect.X + left * factor, rect.Y + top * factor,
+                rect.Width - (left + right) * factor, rect.Height - (top + bottom) * factor);
+        }
+
         /// <summary>
         /// Returns the string format which aligns and wraps the text as the component says.
         /// </summary>

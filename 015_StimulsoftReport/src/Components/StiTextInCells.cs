@@ -11,6 +11,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// Describes the text component which shows its text in cells: one character a cell, as on a form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTextInCellsWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTextInCells : StiText
     {
         #region Properties

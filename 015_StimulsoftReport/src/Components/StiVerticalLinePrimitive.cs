@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the vertical line primitive, with caps at its ends.
     /// </summary>
     [StiGdiPainter(typeof(StiVerticalLinePrimitiveGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiVerticalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiVerticalLinePrimitive : StiCrossLinePrimitive
     {
         #region ICloneable override

@@ -139,9 +139,77 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Gets a value which indicates that the image to draw is a metafile.
+        /// Returns a copy of the image to draw, which the caller disposes; null when there is none. The
+        /// zoom is that at which a vector image would be drawn: the images of this engine are bitmaps
+        /// and metafiles, copied at their own size.
         /// </summary>
-        public bool ImageToDrawIsMetafile => ImageToDraw is System.Drawing.Imaging.Metafile;
+        public virtual Image TakeGdiImageToDraw(float zoom)
+        {
+            return ImageToDraw?.Clone() as Image;
+        }
+
+        /// <summary>
+        /// Returns a bitmap of the image to draw fitted into the size (keeping its proportions when
+        /// aspectRatio is set), which the caller disposes; null when there is no image. Without
+        /// transparent, the bitmap is filled with white under the image.
+        /// </summary>
+        public virtual Image TryTakeGdiImageToDraw(int width, int height, bool aspectRatio, bool transparent)
+        {
+            using (var image = TakeGdiImageToDraw(1f))
+            {
+                if (image == null || width <= 0 || height <= 0 || image.Width <= 0 || image.Height <= 0)
+                    return null;
+
+                double scaleX = (double)width / image.Width;
+                double scaleY = (double)height / image.Height;
+                if (aspectRatio)
+                    scaleX = scaleY = Math.Min(scaleX, scaleY);
+
+                var bitmap = new Bitmap(Math.Max(1, (int)Math.Round(image.Width * scaleX)), Math.Max(1, (int)Math.Round(image.Height * scaleY)));
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    if (!transparent)
+                        g.Clear(Color.White);
+                    g.DrawImage(image, 0, 0, bitmap.Width, bitmap.Height);
+                }
+                return bitmap;
+            }
+        }
+
+        /// <summary>
+        /// Returns the bytes (PNG) of the image to draw, or null when there is none.
+        /// </summary>
+        public virtual byte[] TakeImageToDraw()
+        {
+            using (var image = TakeGdiImageToDraw(1f))
+            {
+                if (image == null)
+                    return null;
+
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    return stream.ToArray();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the image to draw is a metafile.
+        /// </summary>
+        public bool ImageToDrawIsMetafile()
+        {
+            return ImageToDraw is System.Drawing.Imaging.Metafile;
+        }
+
+        /// <summary>
+        /// Returns true when the image to draw is an SVG image; the images to draw of this engine are
+        /// bitmaps and metafiles (SVG data is drawn into a bitmap when it is read), so it never is.
+        /// </summary>
+        public bool ImageToDrawIsSvg()
+        {
+            return false;
+        }
 
         /// <summary>
         /// Returns the rectangle of the image in the specified rectangle of the component, as the

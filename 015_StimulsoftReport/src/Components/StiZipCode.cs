@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// of straight strokes between the corners and the middle of its cell.
     /// </summary>
     [StiGdiPainter(typeof(StiZipCodeGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiZipCodeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiZipCode : StiComponent, IStiBorder, IStiBrush, IStiForeColor
     {
         #region ICloneable override
@@ -69,6 +70,18 @@ namespace Stimulsoft.Report.Components
         public string GetCode()
         {
             return CodeValue ?? Code?.Value;
+        }
+
+        /// <summary>
+        /// Returns the cell of the character at the index of a code of the length in the rectangle: a
+        /// digit takes a cell of half its height in width, with a quarter of that between the cells,
+        /// centred vertically.
+        /// </summary>
+        public RectangleD CalculateRect(RectangleD rect, int length, int index)
+        {
+            var cell = System.Math.Min(rect.Height / 2, rect.Width / (System.Math.Max(1, length) * 1.25));
+            var height = cell * 2;
+            return new RectangleD(rect.X + index * cell * 1.25 + cell * 0.125, rect.Y + (rect.Height - height) / 2, cell, height);
         }
 
         public override StiComponent CreateNew()

@@ -48,6 +48,11 @@ namespace Stimulsoft.Report.Events
         /// all components).
         /// </summary>
         public bool DrawTopmostBorderSides { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value which indicates that the component is painted into a thumbnail.
+        /// </summary>
+        public bool IsPaintThumbnail { get; set; }
         #endregion
 
         #region this

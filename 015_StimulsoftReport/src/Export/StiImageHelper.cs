@@ -60,6 +60,97 @@ namespace Stimulsoft.Report.Helpers
         /// Returns the image of the file; a vector image is drawn on a bitmap of the width and
         /// height when both are given.
         /// </summary>
+        /// <summary>
+        /// Returns the image rotated and flipped as the rotation says: a new bitmap when createNew is set
+        /// (the image is left as it is), else the image itself, changed in place.
+        /// </summary>
+        public static Image RotateImage(Image image, Components.StiImageRotation rotation, bool createNew)
+        {
+            if (image == null || rotation == Components.StiImageRotation.None)
+                return image;
+
+            var result = createNew ? new Bitmap(image) : image;
+            switch (rotation)
+            {
+                case Components.StiImageRotation.Rotate90CW:
+                    result.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                    break;
+
+                case Components.StiImageRotation.Rotate90CCW:
+                    result.RotateFlip(RotateFlipType.Rotate270FlipNone);
+                    break;
+
+                case Components.StiImageRotation.Rotate180:
+                    result.RotateFlip(RotateFlipType.Rotate180FlipNone);
+                    break;
+
+                case Components.StiImageRotation.FlipHorizontal:
+                    result.RotateFlip(RotateFlipType.RotateNoneFlipX);
+                    break;
+
+                case Components.StiImageRotation.FlipVertical:
+                    result.RotateFlip(RotateFlipType.RotateNoneFlipY);
+                    break;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns true when the bytes hold a Windows metafile (WMF, with or without the placeable
+        /// header) or an enhanced metafile (EMF).
+        /// </summary>
+        public static bool IsMetafile(byte[] bytes)
+        {
+            if (bytes == null || bytes.Length < 44)
+                return false;
+
+            // The placeable WMF key, then a standard WMF header (type 1 or 2, nine words long).
+            if (BitConverter.ToUInt32(bytes, 0) == 0x9AC6CDD7)
+                return true;
+
+            var type = BitConverter.ToUInt16(bytes, 0);
+            if ((type == 1 || type == 2) && BitConverter.ToUInt16(bytes, 2) == 9)
+                return true;
+
+            // EMF: the header record (type 1) with the " EMF" signature at offset 40.
+            return BitConverter.ToUInt32(bytes, 0) == 1 && BitConverter.ToUInt32(bytes, 40) == 0x464D4520;
+        }
+
+        /// <summary>
+        /// Turns and flips the image in place as the orientation of its EXIF data (tag 0x0112) says;
+        /// with resetOrientation the tag is then set to 1 (as it is now), so it is not applied twice.
+        /// </summary>
+        public static void ApplyRotationFromExifOrientationData(Image image, bool resetOrientation)
+        {
+            const int orientationId = 0x0112;
+            if (image == null || Array.IndexOf(image.PropertyIdList, orientationId) < 0)
+                return;
+
+            var item = image.GetPropertyItem(orientationId);
+            if (item.Value == null || item.Value.Length == 0)
+                return;
+
+            RotateFlipType rotateFlip;
+            switch (item.Value[0])
+            {
+                case 2: rotateFlip = RotateFlipType.RotateNoneFlipX; break;
+                case 3: rotateFlip = RotateFlipType.Rotate180FlipNone; break;
+                case 4: rotateFlip = RotateFlipType.Rotate180FlipX; break;
+                case 5: rotateFlip = RotateFlipType.Rotate90FlipX; break;
+                case 6: rotateFlip = RotateFlipType.Rotate90FlipNone; break;
+                case 7: rotateFlip = RotateFlipType.Rotate270FlipX; break;
+                case 8: rotateFlip = RotateFlipType.Rotate270FlipNone; break;
+                default: return;
+            }
+
+            image.RotateFlip(rotateFlip);
+            if (resetOrientation)
+            {
+                item.Value[0] = 1;
+                image.SetPropertyItem(item);
+            }
+        }
+
         public static Image FromFile(string file, int width = 0, int height = 0)
         {
             return StiImageConverter.BytesToImage(File.ReadAllBytes(file), width, height);

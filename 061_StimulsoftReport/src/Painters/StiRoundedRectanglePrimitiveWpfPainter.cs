@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf.Helpers;
+using Stimulsoft.Report.Wpf;
 
 namespace Stimulsoft.Report.Painters
 {

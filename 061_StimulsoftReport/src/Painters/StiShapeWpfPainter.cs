@@ -108,7 +108,7 @@ namespace Stimulsoft.Report.Painters
 
             var textInfo = GetTextInfoFromText(shape, rect, text);
 
-            StiTextHelper.DrawText(dc, textInfo, shape.BackgroundColor.ToWpfColor());
+            StiTextHelper.DrawText(dc, textInfo);
         }
         
         private static StiTextInfo GetTextInfoFromText(StiShape shape, Rect rect, string text)

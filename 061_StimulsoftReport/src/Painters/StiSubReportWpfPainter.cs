@@ -10,6 +10,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf.Helpers;
+using StiBrushHelper = Stimulsoft.Controls.Wpf.Helpers.StiBrushHelper;
 using Stimulsoft.Base.Localization;
 
 #endregion

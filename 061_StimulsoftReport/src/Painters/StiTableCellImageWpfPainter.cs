@@ -386,7 +386,7 @@ namespace Stimulsoft.Report.Painters
                         // Borders are drawn only in the normal highlight state. The last argument
                         // lets the regular pass draw non-topmost sides and leaves topmost sides to
                         // the topmost pass.
-                        if (cellView.HighlightState == Components.StiHighlightState.Normal)
+                        if (cellView.HighlightState == Components.StiHighlightState.None)
                             PaintBorder(cellView, dc, rect, e.DrawBorderFormatting, e.DrawTopmostBorderSides || !cellView.Border.Topmost);
                         #endregion
 

@@ -257,7 +257,7 @@ namespace Stimulsoft.Report.Painters
 
                         #region Paint border
                         // As in the image cell, topmost border sides are left to the topmost pass.
-                        if (cellRichText.HighlightState == Components.StiHighlightState.Normal)
+                        if (cellRichText.HighlightState == Components.StiHighlightState.None)
                             PaintBorder(cellRichText, dc, rect, e.DrawBorderFormatting, e.DrawTopmostBorderSides || !cellRichText.Border.Topmost);
                         #endregion
 

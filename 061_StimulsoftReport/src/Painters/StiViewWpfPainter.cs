@@ -307,7 +307,7 @@ namespace Stimulsoft.Report.Painters
 		{
 			var view = component as StiView;
 
-            var backColor = view.Brush.ToColor();
+            var backColor = StiBrush.ToColor(view.Brush);
 
             if (backColor.A == 0)
             {
@@ -320,7 +320,7 @@ namespace Stimulsoft.Report.Painters
                 {
                     if (view.Page != null)
                     {
-                        backColor = view.Page.Brush.ToColor();
+                        backColor = StiBrush.ToColor(view.Page.Brush);
                     }
 
                     if (backColor.A == 0 || backColor.Equals(System.Drawing.Color.Empty))

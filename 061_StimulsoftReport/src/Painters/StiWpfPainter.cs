@@ -1,3 +1,4 @@
+using System;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 
@@ -17,6 +18,34 @@ namespace Stimulsoft.Report.Painters
         public virtual SizeD Measure(double width, StiComponent comp)
         {
             return SizeD.Empty;
+        }
+
+        /// <summary>
+        /// Returns a new painter of this assembly named after the type: the name of the type with its
+        /// suffix replaced by the painter's (StiOvalShapeType: StiOvalWpfShapeTypePainter); null when
+        /// this assembly holds none.
+        /// </summary>
+        private static object CreateTypePainter(Type type, string suffix, string painterSuffix)
+        {
+            if (type == null || !type.Name.EndsWith(suffix))
+                return null;
+
+            var name = typeof(StiWpfPainter).Namespace + "." + type.Name.Substring(0, type.Name.Length - suffix.Length) + painterSuffix;
+            var painterType = typeof(StiWpfPainter).Assembly.GetType(name);
+            return painterType != null && !painterType.IsAbstract ? Activator.CreateInstance(painterType) : null;
+        }
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// The engine asks StiWpfPainterDelegates for the WPF painters of the shape types and the
+        /// indicators, which the component painters of this assembly draw with; they are given here,
+        /// before the first of these painters draws.
+        /// </summary>
+        static StiWpfPainter()
+        {
+            StiWpfPainterDelegates.ShapePainter = shapeType => CreateTypePainter(shapeType, "ShapeType", "WpfShapeTypePainter");
+            StiWpfPainterDelegates.IndicatorPainter = indicatorType => CreateTypePainter(indicatorType, "Indicator", "WpfIndicatorTypePainter");
         }
         #endregion
     }

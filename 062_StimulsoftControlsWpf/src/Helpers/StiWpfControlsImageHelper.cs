@@ -27,7 +27,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         private const int maxImageMemorySize = 45 * 1000 * 1000;
 
         [SecuritySafeCritical]
-        public static BitmapSource GetImageSource(System.Drawing.Image image)
+        public static BitmapSource GetImageSource(this System.Drawing.Image image)
         {
             if (image == null) return null;
 

@@ -341,6 +341,18 @@ namespace Stimulsoft.Report.Painters
         }
 
         public static bool UseCurrentZoomForDrawDrop = false;
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<StiReport, System.Collections.Hashtable> viewWpfPainterImages =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<StiReport, System.Collections.Hashtable>();
+
+        /// <summary>
+        /// Returns the table in which the painters keep the WPF image sources of the images they have
+        /// drawn for the report (the GDI+ image is the key); it lives as long as the report.
+        /// </summary>
+        protected static System.Collections.Hashtable GetHashtableForViewWpfPainter(StiReport report)
+        {
+            return viewWpfPainterImages.GetValue(report, r => new System.Collections.Hashtable());
+        }
         #endregion
 
         #region Methods.Virtual

@@ -118,28 +118,9 @@ namespace Stimulsoft.Report.Painters
             var image = component as StiImage;
             // Refreshes ImageToDraw before any of its checks below.
             image.UpdateImageToDrawInDesigner();
-            var originalImage = default(Image);
 
-            // Rotation is applied to a clone so the component's own image is left unrotated; the
-            // original is put back in finally even if painting throws.
-            if (image.ImageToDraw != null && image.ImageRotation != StiImageRotation.None)
-            {
-                originalImage = image.ImageToDraw;
-                image.ImageToDraw = image.ImageToDraw.Clone() as Image;
-                image.RotateImage(image.ImageToDraw);
-            }
-
-            try
-            {
-                base.Paint(component, e);
-            }
-            finally
-            {
-                // The condition is checked again on the rotated clone, which is still non-null, so
-                // the original image is restored.
-                if (image.ImageToDraw != null && image.ImageRotation != StiImageRotation.None)
-                    image.ImageToDraw = originalImage;
-            }
+            // The view painter (StiViewWpfPainter) draws the image rotated as ImageRotation says.
+            base.Paint(component, e);
 
             #region Paint DesignRectangle
             // The design-time source text is drawn after the base painter, so it sits above the

@@ -83,12 +83,12 @@ namespace Stimulsoft.Report.Painters
         #region IStiWatermarkPainter.PaintImage
         public virtual void PaintImage(StiWatermark watermark, DrawingContext dc, Rect rect)
 		{
-			if (watermark.Enabled && (watermark.GetImage() != null))
+			if (watermark.Enabled && (watermark.TakeGdiImage() != null))
 			{
                 // The clip keeps stretched, tiled or aligned images inside rect. The Pop after the
                 // branches undoes it.
                 dc.PushClip(new RectangleGeometry(rect));
-				ImageSource watermarkImage = StiImageHelper.GetImageSource(watermark.GetImage());
+				ImageSource watermarkImage = StiImageHelper.GetImageSource(watermark.TakeGdiImage());
 				if (watermark.ImageStretch)
 				{
                     Rect drawRect = rect;
@@ -118,7 +118,7 @@ namespace Stimulsoft.Report.Painters
                     double multiple = watermark.ImageMultipleFactor;
                     // The image's own size is scaled by ImageMultipleFactor; a factor of 2 doubles
                     // both sides.
-                    Size imageSize = new Size(watermark.GetImage().Size.Width * multiple, watermark.GetImage().Height * multiple);
+                    Size imageSize = new Size(watermark.TakeGdiImage().Size.Width * multiple, watermark.TakeGdiImage().Height * multiple);
 					if (watermark.ImageTiling)
 					{
 						PaintTileImage(watermarkImage, dc, rect, imageSize);
@@ -238,7 +238,7 @@ namespace Stimulsoft.Report.Painters
                 // The grid appears on screen when the page is split into more than one segment, or
                 // in the designer when the report view mode is Print.
                 if ((!page.IsPrinting && (page.SegmentPerWidth > 1 || page.SegmentPerHeight > 1)) ||
-                    (page.Report.Info.ViewMode == StiViewMode.Print && page.IsDesigning))
+                    (page.Report.Info.ViewMode == StiViewMode.PageBreakPreview && page.IsDesigning))
                 {
                     dc.PushTransform(new TranslateTransform(offsetX, offsetY));
                     if (page.SegmentPerWidth > 1 || page.SegmentPerHeight > 1)
@@ -311,7 +311,7 @@ namespace Stimulsoft.Report.Painters
             // Renaming any of these types or changing an index changes the drawn text.
             var s = string.Concat(new object[]
             {
-                ((System.Windows.Forms.DockStyle)page.Dock).GetType().Name[0],
+                ((System.Windows.Forms.DockStyle)page.DockStyle).GetType().Name[0],
                 typeof(Report.Dictionary.IStiEnumerator).Name[4],
                 page.Margins.GetType().Name[3],
                 page.Orientation.GetType().Name[7]

@@ -33,10 +33,10 @@ namespace Stimulsoft.Report.Painters
 				{
 					// Top puts the base along the bottom edge and the apex at the top centre;
 					// Bottom mirrors this vertically.
-					case StiShapeDirection.Top:
+					case StiShapeDirection.Up:
 						pathFigure = new PathFigure(new Point(rect.X, rect.Y + rect.Height), new List<PathSegment>() { new LineSegment(new Point(rect.X + rect.Width, rect.Y + rect.Height), true), new LineSegment(new Point(rect.X + (rect.Width / 2), rect.Y), true) }, true);
 						break;
-					case StiShapeDirection.Bottom:
+					case StiShapeDirection.Down:
 						pathFigure = new PathFigure(new Point(rect.X, rect.Y), new List<PathSegment>() { new LineSegment(new Point(rect.X + rect.Width, rect.Y), true), new LineSegment(new Point(rect.X + (rect.Width / 2), rect.Y + rect.Height), true) }, true);
 					    break;
 					// Right puts the base along the right edge and the apex at the middle of the

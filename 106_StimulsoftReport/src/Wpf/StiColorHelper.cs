@@ -2,9 +2,9 @@ using System.Windows.Media;
 
 namespace Stimulsoft.Report.Wpf
 {
-	public class StiColorHelper
+	public static class StiColorHelper
 	{
-		public static System.Windows.Media.Color ColorToWpfColor(System.Drawing.Color color)
+		public static System.Windows.Media.Color ColorToWpfColor(this System.Drawing.Color color)
 		{
 			return new Color
 			{

@@ -63,13 +63,18 @@ namespace Stimulsoft.Report.Components.ShapeTypes
         }
 
         /// <summary>
-        /// Paints the shape. The context is a System.Drawing.Graphics.
+        /// Paints the shape. The context is a System.Drawing.Graphics or the DrawingContext of WPF.
         /// </summary>
         public virtual void Paint(object context, StiShape shape, RectangleF rect, float zoom)
         {
             var g = context as Graphics;
             if (g == null)
+            {
+                // Another context (the DrawingContext of the WPF viewers) is drawn by the shape type's
+                // painter of that interface.
+                Stimulsoft.Report.Painters.StiShapeTypePainter.GetPainter(GetType(), StiGuiMode.Wpf)?.Paint(context, shape, this, rect, zoom);
                 return;
+            }
 
             using (var path = GetPath(rect, zoom))
             {

@@ -9,6 +9,7 @@ namespace Stimulsoft.Report.Components.Table
     /// <summary>
     /// Describes a cell of a table that shows a text.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTableCellTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTableCell : StiText, IStiTableCell
     {
         #region IStiTableCell

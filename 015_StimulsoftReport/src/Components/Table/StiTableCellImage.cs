@@ -9,6 +9,7 @@ namespace Stimulsoft.Report.Components.Table
     /// <summary>
     /// Describes a cell of a table that shows an image.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTableCellImageWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTableCellImage : StiImage, IStiTableCell
     {
         #region IStiTableCell

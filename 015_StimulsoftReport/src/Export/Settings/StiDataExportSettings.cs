@@ -8,7 +8,7 @@ namespace Stimulsoft.Report.Export
     /// The options of the data export, which writes the contents of the bands as rows and the
     /// components as columns; DataType chooses the format.
     /// </summary>
-    public class StiDataExportSettings : StiPageRangeExportSettings
+    public class StiDataExportSettings : StiPageRangeExportSettings, IStiDataExportSettings
     {
         #region Properties
         /// <summary>

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Export
     /// <summary>
     /// The options of the Excel exports; ExcelType chooses the file format.
     /// </summary>
-    public class StiExcelExportSettings : StiPageRangeExportSettings
+    public class StiExcelExportSettings : StiPageRangeExportSettings, IStiExcelExportSettings
     {
         #region Properties
         /// <summary>

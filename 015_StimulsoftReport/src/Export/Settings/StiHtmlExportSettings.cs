@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.Export
     /// <summary>
     /// The options of the web exports (HTML, HTML5 and MHT; HtmlType chooses).
     /// </summary>
-    public class StiHtmlExportSettings : StiPageRangeExportSettings
+    public class StiHtmlExportSettings : StiPageRangeExportSettings, IStiHtmlExportSettings
     {
         #region Properties
         /// <summary>

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Export
     /// <summary>
     /// The options of the image exports; ImageType chooses the file format.
     /// </summary>
-    public class StiImageExportSettings : StiPageRangeExportSettings
+    public class StiImageExportSettings : StiPageRangeExportSettings, IStiImageExportSettings
     {
         #region Properties
         /// <summary>

@@ -5,7 +5,7 @@ namespace Stimulsoft.Report.Export
     /// (passwords, what the user may do, the encryption), its digital signature, PDF/A, printing
     /// on opening and editable fields.
     /// </summary>
-    public class StiPdfExportSettings : StiPageRangeExportSettings
+    public class StiPdfExportSettings : StiPageRangeExportSettings, IStiPdfExportSettings
     {
         #region Properties
         /// <summary>

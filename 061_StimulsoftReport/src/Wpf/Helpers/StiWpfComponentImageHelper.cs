@@ -9,6 +9,7 @@ using System.Windows.Media.Imaging;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Services;
+using Win32 = Stimulsoft.Controls.Wpf.Win32;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
@@ -34,7 +35,7 @@ namespace Stimulsoft.Report.Wpf.Helpers
             // Fix for PPTH-913 - it is impossible to process WMF correctly
             // the reason is that WPF can not convert correctly byte array to wmf image. It seems it can not support Windows standard
             // I make 2 steps: conver bytes to Image and then draw this image into bitmap and covert to source
-            if (StiImageHelper.IsMetafile(image))
+            if (Stimulsoft.Report.Helpers.StiImageHelper.IsMetafile(image))
             {
                 // WPF cannot decode metafile bytes correctly, so the metafile is loaded through
                 // System.Drawing, drawn into a bitmap and that bitmap is handed to WPF.
@@ -96,7 +97,7 @@ namespace Stimulsoft.Report.Wpf.Helpers
             using (var img = StiImageConverter.BytesToImage(image, 200, 200, true))
             {
                 if (StiOptions.Engine.Image.RotateImageByExifOrientationData)
-                    StiImageHelper.ApplyRotationFromExifOrientationData(img, true);
+                    Stimulsoft.Report.Helpers.StiImageHelper.ApplyRotationFromExifOrientationData(img, true);
 
                 // The stream is handed to the BitmapImage as its source, so it is not disposed
                 // here.

@@ -1,0 +1,36 @@
+using System.Collections;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Engine
+{
+    /// <summary>
+    /// The states of the bands of the second engine that the viewers read and set.
+    /// </summary>
+    public class StiDataBandV2Builder
+    {
+        #region Methods.Static
+        /// <summary>
+        /// Returns true when the rendered container is collapsed: the collapsing states of the report
+        /// (InteractionCollapsingStates) hold true for its key and collapsing index. The key is the name
+        /// of the container, after its collapsing tree path unless ignoreTreePath is set.
+        /// </summary>
+        public static bool IsCollapsed(StiContainer container, bool ignoreTreePath)
+        {
+            if (container == null)
+                return false;
+
+            var report = container.Report?.CompiledReport ?? container.Report;
+            var states = report?.InteractionCollapsingStates;
+            if (states == null)
+                return false;
+
+            var key = container.Name;
+            if (!ignoreTreePath && container.CollapsingTreePath != null)
+                key = container.CollapsingTreePath + container.Name;
+
+            var indexes = states[key] as Hashtable;
+            return indexes != null && indexes[container.CollapsingIndex] is bool collapsed && collapsed;
+        }
+        #endregion
+    }
+}

@@ -79,6 +79,22 @@ namespace Stimulsoft.Form.Items
             }
         }
 
+        /// <summary>
+        /// The item's name led by the names of the named items that hold it, joined by dots (a text
+        /// box in panel "Panel1" is "Panel1.TextBox1"); items without a name add nothing, as they
+        /// open no name scope.
+        /// </summary>
+        public string GetFullName()
+        {
+            var name = ComponentOrDefault<StiNameComponent>()?.Name;
+            var parentName = ComponentOrDefault<StiParentComponent>()?.Parent?.GetFullName();
+
+            if (string.IsNullOrEmpty(parentName))
+                return name;
+
+            return string.IsNullOrEmpty(name) ? parentName : $"{parentName}.{name}";
+        }
+
         internal TComponent Component<TComponent>() where TComponent : IStiComponent
         {
             var result = ComponentOrDefault<TComponent>();

@@ -92,6 +92,7 @@ internal static class StiTypeIdResolver
         TypeIdFor<StiNumberBoxCellItem>("NumberBoxCell");
         TypeIdFor<StiRadioButtonCellItem>("RadioButtonCell");
         TypeIdFor<StiTextBoxCellItem>("TextBoxCell");
+        TypeIdFor<StiMultiSelectionOptionItem>("MultiSelectionOption");
 
         TypeIdFor<StiFormSettingsItem>("FormSettings");
         TypeIdFor<StiLabelSettingsItem>("LabelSettings");

@@ -7,7 +7,7 @@ namespace Stimulsoft.Form.Items.Elements
 {
     /// <summary>
     /// Base of the elements placed on a form page: each has a name, a place on the page (its
-    /// geometry) and a visibility, and tells which fonts it draws with.
+    /// geometry), a padding and a visibility, and tells which fonts it draws with.
     /// </summary>
     public abstract class StiFormElement : StiFormItem, IStiUsedFonts
     {
@@ -18,6 +18,7 @@ namespace Stimulsoft.Form.Items.Elements
 
             objectToSaveInto.WriteFormObject(nameof(Geometry), Geometry);
             objectToSaveInto.WriteBool(nameof(Visible), Visible);
+            objectToSaveInto.WritePadding(nameof(Padding), Padding);
         }
 
         public override void LoadFromSerializedObject(IStiSerializedObject objectToLoadFrom)
@@ -32,6 +33,10 @@ namespace Stimulsoft.Form.Items.Elements
 
                     case nameof(Visible):
                         Visible = objectToLoadFrom.ReadAsBool(propertyName);
+                        break;
+
+                    case nameof(Padding):
+                        Padding = objectToLoadFrom.ReadAsPadding(propertyName);
                         break;
                 }
             }
@@ -56,6 +61,15 @@ namespace Stimulsoft.Form.Items.Elements
             get => Component<StiVisibilityComponent>().Value;
             set => Component<StiVisibilityComponent>().Value = value;
         }
+
+        /// <summary>
+        /// The space between the element's geometry and its content.
+        /// </summary>
+        public StiPadding Padding
+        {
+            get => Component<StiPaddingComponent>().Value;
+            set => Component<StiPaddingComponent>().Value = value;
+        }
         #endregion
 
         #region Methods
@@ -70,6 +84,7 @@ namespace Stimulsoft.Form.Items.Elements
             Register(new StiGeometryComponent(new StiRectangleGeometry(0, 0, 200, 40)));
             Register(new StiVisibilityComponent(true));
             Register(new StiParentComponent());
+            Register(new StiPaddingComponent(new StiPadding(8)));
         }
         #endregion
     }

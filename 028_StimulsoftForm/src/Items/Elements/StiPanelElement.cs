@@ -23,7 +23,6 @@ namespace Stimulsoft.Form.Items.Elements
             objectToSaveInto.WriteFormObject(nameof(Description), Description);
             objectToSaveInto.WriteColor(nameof(BackgroundColor), BackgroundColor);
             objectToSaveInto.WriteFormObject(nameof(Border), Border);
-            objectToSaveInto.WritePadding(nameof(Padding), Padding);
             objectToSaveInto.WriteListOfStiFormObjects(nameof(Elements), Elements);
         }
 
@@ -53,10 +52,6 @@ namespace Stimulsoft.Form.Items.Elements
                         Border.LoadFromSerializedObject(objectToLoadFrom.ReadAsSerializedObject(propertyName));
                         break;
 
-                    case nameof(Padding):
-                        Padding = objectToLoadFrom.ReadAsPadding(propertyName);
-                        break;
-
                     case nameof(Elements):
                         using (GetSingleChange())
                         {
@@ -83,12 +78,6 @@ namespace Stimulsoft.Form.Items.Elements
         {
             get => Component<StiBackgroundColorComponent>().Color;
             set => Component<StiBackgroundColorComponent>().Color = value;
-        }
-
-        public StiPadding Padding
-        {
-            get => Component<StiPaddingComponent>().Value;
-            set => Component<StiPaddingComponent>().Value = value;
         }
 
         public IList<StiFormElement> Elements => Component<StiItemListComponent<StiFormElement>>();
@@ -133,7 +122,6 @@ namespace Stimulsoft.Form.Items.Elements
             Register(new StiItemComponent<StiDescriptionItem>(this, new StiDescriptionItem(string.Empty)));
             Register(new StiItemComponent<StiBorderItem>(this, new StiBorderItem(Color.LightGray, 1, StiPenStyle.Solid, StiBorderSides.All)));
             Register(new StiBackgroundColorComponent(Color.Transparent));
-            Register(new StiPaddingComponent(new StiPadding(8)));
             Register(new StiItemListComponent<StiFormElement>(this, nameof(Elements)));
         }
         #endregion

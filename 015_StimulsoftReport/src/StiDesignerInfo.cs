@@ -50,22 +50,6 @@ namespace Stimulsoft.Report
 
         public bool QuickInfoOverlay { get; set; } = true;
 
-        /// <summary>
-        /// Gets or sets what the quick info of the components shows: their names, aliases, content,
-        /// fields or events, or nothing.
-        /// </summary>
-        public Stimulsoft.Report.Design.StiQuickInfoType QuickInfoType { get; set; } = Stimulsoft.Report.Design.StiQuickInfoType.None;
-
-        /// <summary>
-        /// Gets or sets how the corners of the components are marked in the designer.
-        /// </summary>
-        public Stimulsoft.Report.Components.StiMarkersStyle MarkersStyle { get; set; } = Stimulsoft.Report.Components.StiMarkersStyle.Corners;
-
-        /// <summary>
-        /// Gets or sets whether the components that have events are marked in the designer.
-        /// </summary>
-        public bool DrawEventMarkers { get; set; } = true;
-
         public bool DrawMarkersWhenMoving { get; set; } = true;
 
         public bool UseComponentColor { get; set; } = true;

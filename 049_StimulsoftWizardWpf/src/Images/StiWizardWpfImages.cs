@@ -50,7 +50,7 @@ namespace Stimulsoft.Wizard.Wpf.Images
                 // The base system icon id picks the plain file; any other id picks the "_x2"
                 // variant. There is no fallback to the other file, so a missing "_x2" file yields
                 // null even when the plain one exists.
-                if (StiScaleUI.IconId == SystemScaleIconID.IMAGE_ICON_BASE_SYSTEM)
+                if (StiScaleUI.IconId == SystemScaleIconID.x100)
                 {
                     var resourceName = $"{RootPath}.Wizards.{name}.png";
                     var stream = assembly.GetManifestResourceStream(resourceName);
@@ -88,7 +88,7 @@ namespace Stimulsoft.Wizard.Wpf.Images
             [StiScaleIconSkipMethodTest]
             public static Image GetWinFormsByName(string name)
             {
-                if (StiScaleUI.IconId == SystemScaleIconID.IMAGE_ICON_BASE_SYSTEM)
+                if (StiScaleUI.IconId == SystemScaleIconID.x100)
                 {
                     var stream = assembly.GetManifestResourceStream($"{RootPath}.Wizards.{name}.png");
                     // Image.FromStream needs the stream to stay open for the image's lifetime, so

@@ -19,7 +19,6 @@ using System.Windows.Resources;
 using StiSwitchButton = Stimulsoft.Controls.Wpf.ControlsV3.StiButton;
 using System.Windows.Shapes;
 using System.Windows.Media.Animation;
-using Stimulsoft.Base.Imaging;
 using Stimulsoft.Report.Helpers;
 using System.Windows.Controls.Primitives;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
-using Stimulsoft.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Wizards;
 using Stimulsoft.Controls.Wpf;

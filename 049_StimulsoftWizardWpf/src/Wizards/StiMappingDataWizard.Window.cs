@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using Stimulsoft.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Wizards;
 using Stimulsoft.Report;

@@ -10,7 +10,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Forms;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Wizard.Wpf.Info;
 using Stimulsoft.Wizard.Wpf.Info.Helper;

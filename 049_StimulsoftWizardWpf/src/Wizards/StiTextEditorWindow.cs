@@ -11,7 +11,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Base.Imaging;
 using StiSwitchButton = Stimulsoft.Controls.Wpf.ControlsV3.StiButton;
 
 #endregion

@@ -27,7 +27,6 @@ using System.IO;
 using System.Windows.Input;
 using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.SaveLoad;
-using Stimulsoft.Wizard.Wpf.Services.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Wizard.Wpf.Services.Dashboard;

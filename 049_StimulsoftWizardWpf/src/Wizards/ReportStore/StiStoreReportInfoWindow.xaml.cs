@@ -22,7 +22,7 @@ using Stimulsoft.Wizard.Wpf.Helpers;
 namespace Stimulsoft.Wizard.Wpf.Wizards.ReportStore
 {
     [DesignTimeVisible(false)]
-    public partial class StiStoreReportInfoWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiStoreReportInfoWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Constructor
         /// <summary>

@@ -16,7 +16,7 @@ using Stimulsoft.Wizard.Wpf.Helpers;
 namespace Stimulsoft.Wizard.Wpf.Wizards.ReportStore
 {
     [DesignTimeVisible(false)]
-    public partial class StiVersionMessageWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiVersionMessageWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         private IntPtr IntPtr;
 

@@ -1,5 +1,4 @@
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Localization;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Extensions;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Base;

@@ -19,12 +19,10 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Help;
-using Stimulsoft.Controls.Events;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Wizard.Wpf.Helpers;
-using Stimulsoft.Report.Serializing;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.CrossTab.Design;
 #endregion

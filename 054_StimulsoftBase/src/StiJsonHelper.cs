@@ -14,7 +14,6 @@ namespace Stimulsoft.Base
         /// </summary>
         public static JsonSerializerSettings DefaultSerializerSettings => new JsonSerializerSettings
         {
-            DefaultValueHandling = DefaultValueHandling.Ignore,
             NullValueHandling = NullValueHandling.Ignore,
             TypeNameHandling = TypeNameHandling.Auto,
             ObjectCreationHandling = ObjectCreationHandling.Replace

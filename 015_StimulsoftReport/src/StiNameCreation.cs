@@ -35,6 +35,15 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the base name of a new component: its localized name or the name of its type.
+        /// </summary>
+        public static string GenerateName(StiComponent component)
+        {
+            var type = component.GetType();
+            return GenerateName(component.Report, StiLocalization.Get("Components", type.Name), type);
+        }
+
+        /// <summary>
         /// Returns the base name followed by the first number no object of the report is named with.
         /// </summary>
         public static string CreateName(StiReport report, string baseName)

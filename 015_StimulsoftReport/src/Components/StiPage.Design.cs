@@ -415,5 +415,37 @@ namespace Stimulsoft.Report.Components
             }
         }
         #endregion
+
+        #region Methods.Selection
+        /// <summary>
+        /// Selects all components of the page.
+        /// </summary>
+        public void SelectAll()
+        {
+            foreach (StiComponent comp in GetComponents())
+                comp.Select();
+        }
+
+        /// <summary>
+        /// Removes the selected components (but not locked or restricted ones) from their containers.
+        /// </summary>
+        public void RemoveAllSelected()
+        {
+            foreach (var comp in GetSelectedArray().Where(c => !c.Locked && c.Parent != null && !(c is StiPage)))
+                comp.Parent.Components.Remove(comp);
+        }
+
+        /// <summary>
+        /// Clears the text of the selected components that show a text.
+        /// </summary>
+        public void ClearContents()
+        {
+            foreach (var comp in GetSelectedArray().Where(c => !c.Locked))
+            {
+                if (comp is StiSimpleText text)
+                    text.Text = new StiExpression(string.Empty);
+            }
+        }
+        #endregion
     }
 }

@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Design
             StiActions.MainMenu.InvokeReportSave(this);
         }
 
-        private void TabControl_SelectedTabChanged(object sender, StiSelectedTabPageChangedEventArgs e)
+        private void TabControl_SelectedTabChanged(object sender, StiTabPageChangedEventArgs e)
         {
             if (LockTabControlRefresh || report == null) return;
 
@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.Design
 
             if (index == PagePreviewIndex)
             {
-                Builder.GetPreviewControl()?.RenderReport();
+                Builder.GetPreviewControl()?.DoRefresh();
                 return;
             }
 

@@ -253,7 +253,7 @@ namespace Stimulsoft.Report.Design
 
         public void InvokeShowingReportRenderingMessages() => ShowingReportRenderingMessages?.Invoke(this, EventArgs.Empty);
 
-        public void InvokeShowingReportCheckerResults(StiCheckStatusEventArgs e) => ShowingReportCheckerResults?.Invoke(this, e);
+        public void InvokeShowingReportCheckerResults(Components.StiCheckStatusEventArgs e) => ShowingReportCheckerResults?.Invoke(this, e);
 
         public void InvokeClearingReportCheckerResults() => ClearingReportCheckerResults?.Invoke(this, EventArgs.Empty);
 

@@ -76,6 +76,16 @@ namespace Stimulsoft.Report.Design.Controls
             return report.CompiledReport != null;
         }
 
+        public void Cut() => Editor.Cut();
+
+        public void Copy() => Editor.Copy();
+
+        public void Paste() => Editor.Paste();
+
+        public void Delete() => Editor.SelectedText = string.Empty;
+
+        public void SelectAll() => Editor.SelectAll();
+
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);

@@ -153,7 +153,7 @@ namespace Stimulsoft.Report.Design.Ribbon
         private void ApplyQuickToolbarVisibility()
         {
             // This only hides the quick toolbar buttons and never shows them again.
-            if (this.ShowQuickToolbar) return;
+            if (ShowQuickToolbar) return;
             this.biQuickReportSave.Visible = false;
             this.biQuickUndo.Visible = false;
             this.biQuickRedo.Visible = false;

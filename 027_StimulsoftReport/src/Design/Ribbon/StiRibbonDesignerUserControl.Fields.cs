@@ -257,5 +257,23 @@ namespace Stimulsoft.Report.Design.Ribbon
         internal StiRibbonItemX biSurfaceViewRemoveMobileSurface;
         internal StiRibbonItemX biSurfaceViewComponents;
         #endregion
+
+        #region Fields.Code
+        // The items below are made in code (the single-line layout, the search of the account), not by
+        // InitializeComponent.
+        private System.ComponentModel.IContainer components;
+        internal StiRibbonItemX buttonPasteContainer;
+        internal StiRibbonItemX buttonHorizontalAlignmentContainer;
+        internal StiRibbonItemX buttonVerticalAlignmentContainer;
+        internal StiRibbonItemX buttonBordersContainer;
+        internal StiRibbonItemX buttonAdvancedBorder;
+        internal StiRibbonItemX buttonAdvancedTextFormat;
+        internal StiButtonItemX ribbonTypeClassic;
+        internal StiButtonItemX ribbonTypeSingleLine;
+        internal StiPenStyleItem biBorderStyle = new StiPenStyleItem();
+        private Stimulsoft.Base.Server.IStiAISearchControl searchControl;
+        private System.Windows.Forms.Integration.ElementHost searchControlElementHost;
+        private Stimulsoft.Controls.StiPopup searchPopup;
+        #endregion
     }
 }

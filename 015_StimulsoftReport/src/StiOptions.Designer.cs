@@ -344,6 +344,7 @@ namespace Stimulsoft.Report
                 public static event EventHandler SavedConfigurationInDesigner;
                 public static event EventHandler LoadingConfigurationInDesigner;
                 public static event EventHandler LoadedConfigurationInDesigner;
+                public static event EventHandler<StiComponentCreationEventArgs> ComponentCreated;
                 public static event EventHandler WizardStart;
                 public static event EventHandler WizardFinish;
                 public static event DragEventHandler DragDropToPageInDesigner;
@@ -400,6 +401,7 @@ namespace Stimulsoft.Report
                 public static void InvokeSavedConfigurationInDesigner(object sender, EventArgs e) => SavedConfigurationInDesigner?.Invoke(sender, e);
                 public static void InvokeLoadingConfigurationInDesigner(object sender, EventArgs e) => LoadingConfigurationInDesigner?.Invoke(sender, e);
                 public static void InvokeLoadedConfigurationInDesigner(object sender, EventArgs e) => LoadedConfigurationInDesigner?.Invoke(sender, e);
+                public static void InvokeComponentCreated(object sender, StiComponentCreationEventArgs e) => ComponentCreated?.Invoke(sender, e);
                 public static void InvokeWizardStart(object sender, EventArgs e) => WizardStart?.Invoke(sender, e);
                 public static void InvokeWizardFinish(object sender, EventArgs e) => WizardFinish?.Invoke(sender, e);
                 public static void InvokeDragDropToPageInDesigner(object sender, DragEventArgs e) => DragDropToPageInDesigner?.Invoke(sender, e);

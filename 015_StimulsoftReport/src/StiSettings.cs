@@ -152,6 +152,15 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Stores a size of the user interface; with <paramref name="scaled"/> it is stored at the scale 1, so a
+        /// changed scale of the screen reads it back in proportion.
+        /// </summary>
+        public static void Set(string group, string key, int value, bool scaled)
+        {
+            Set(group, key, scaled ? (int)Math.Round(value / Stimulsoft.Base.StiScaleUI.Factor) : value);
+        }
+
+        /// <summary>
         /// Removes the key, so its getters answer their defaults again.
         /// </summary>
         public static void ClearKey(string group, string key)
@@ -209,6 +218,18 @@ namespace Stimulsoft.Report
         {
             int value;
             return int.TryParse(GetText(group, key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        /// <summary>
+        /// Reads a size of the user interface that Set stored; with <paramref name="scaled"/> it is brought to the
+        /// scale of the screen.
+        /// </summary>
+        public static int GetInt(string group, string key, int defaultValue, bool scaled)
+        {
+            if (!scaled) return GetInt(group, key, defaultValue);
+
+            var value = GetStr(group, key, null);
+            return value == null ? defaultValue : (int)Math.Round(GetInt(group, key, defaultValue) * Stimulsoft.Base.StiScaleUI.Factor);
         }
 
         public static string GetStr(string group, string key)

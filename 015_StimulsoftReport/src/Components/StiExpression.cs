@@ -125,6 +125,14 @@ namespace Stimulsoft.Report.Components
         {
             this.value = value;
         }
+
+        /// <summary>
+        /// A text given where an expression stands becomes an expression of that text.
+        /// </summary>
+        public static implicit operator StiExpression(string value)
+        {
+            return new StiExpression(value);
+        }
         #endregion
     }
 }

@@ -15,6 +15,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     public abstract class StiSimpleText :
         StiComponent,
+        IStiText,
         IStiGlobalizedName,
         IStiEditable,
         IStiOnlyText,

@@ -293,6 +293,50 @@ namespace Stimulsoft.Report.Design
                     StiExceptionProvider.Show(e);
                 }
             }
+
+            /// <summary>
+            /// Opens the settings of the preview of the report (its buttons, zoom, page view).
+            /// </summary>
+            public static void InvokePreviewSettingsEditor(StiDesignerControl designer)
+            {
+                try
+                {
+                    using (var form = new Stimulsoft.Report.Render.Design.StiPreviewSettingsEditorForm(designer.Report))
+                    {
+                        designer.AddOwnedForm(form);
+                        if (form.ShowDialog() == DialogResult.OK)
+                            designer.Report.IsModified = true;
+                    }
+                }
+                catch (Exception e)
+                {
+                    StiExceptionProvider.Show(e);
+                }
+            }
+
+            /// <summary>
+            /// Opens the settings of the exports of the report (on the tab of dashboards for a dashboard).
+            /// </summary>
+            public static void InvokeExportSettingsEditor(StiDesignerControl designer)
+            {
+                try
+                {
+                    var startTab = designer.Report.GetCurrentPage().IsDashboard
+                        ? Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm.StartTab.Dashboard
+                        : Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm.StartTab.Report;
+
+                    using (var form = new Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm(designer.Report, startTab))
+                    {
+                        designer.AddOwnedForm(form);
+                        if (form.ShowDialog() == DialogResult.OK)
+                            designer.Report.IsModified = true;
+                    }
+                }
+                catch (Exception e)
+                {
+                    StiExceptionProvider.Show(e);
+                }
+            }
             #endregion
 
             #region Page

@@ -32,6 +32,16 @@ namespace Stimulsoft.Report.Design.Controls
         public ScrollBarAdv VScrollBar { get; }
 
         /// <summary>
+        /// Gets how far the content stands to the left of its place because of the scroll (minus the scrolled width).
+        /// </summary>
+        public int ScrollLeft => -HScrollBar.Value;
+
+        /// <summary>
+        /// Gets how far the content stands above its place because of the scroll (minus the scrolled height).
+        /// </summary>
+        public int ScrollTop => -VScrollBar.Value;
+
+        /// <summary>
         /// Gets or sets the width of the content.
         /// </summary>
         [DefaultValue(0)]

@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.Design.Ribbon
         private void OfficeStartButton_PopupOpen(object sender, PopupOpenEventArgs e)
         {
             biReportSave.Enabled = StiActions.MainMenu.States.GetReportSaveEnabled(Designer);
-            biReportSaveAs.Enabled = StiActions.MainMenu.States.GetReportSaveAsEnabled(Designer);
+            biSaveAs.Enabled = StiActions.MainMenu.States.GetReportSaveAsEnabled(Designer);
             biReportSetup.Enabled = StiActions.MainMenu.States.GetReportSetupEnabled(Designer);
             biClose.Enabled = StiActions.MainMenu.States.GetCloseEnabled(Designer);
         }
@@ -486,14 +486,14 @@ namespace Stimulsoft.Report.Design.Ribbon
         private void biQuickInfo_PopupOpen(object sender, PopupOpenEventArgs e)
         {
             var type = Designer.Report?.Info.QuickInfoType;
-            ciQuickInfoNone.Checked = type == StiQuickInfoType.None;
-            ciQuickInfoShowComponentsNames.Checked = type == StiQuickInfoType.ShowComponentsNames;
-            ciQuickInfoShowAliases.Checked = type == StiQuickInfoType.ShowAliases;
-            ciQuickInfoShowContent.Checked = type == StiQuickInfoType.ShowContent;
-            ciQuickInfoShowFields.Checked = type == StiQuickInfoType.ShowFields;
-            ciQuickInfoShowFieldsOnly.Checked = type == StiQuickInfoType.ShowFieldsOnly;
-            ciQuickInfoShowEvents.Checked = type == StiQuickInfoType.ShowEvents;
-            ciQuickInfoOverlay.Checked = Designer.Report?.Info.QuickInfoOverlay == true;
+            biQuickInfoNone.Checked = type == StiQuickInfoType.None;
+            biQuickInfoShowComponentsNames.Checked = type == StiQuickInfoType.ShowComponentsNames;
+            biQuickInfoShowAliases.Checked = type == StiQuickInfoType.ShowAliases;
+            biQuickInfoShowContent.Checked = type == StiQuickInfoType.ShowContent;
+            biQuickInfoShowFields.Checked = type == StiQuickInfoType.ShowFields;
+            biQuickInfoShowFieldsOnly.Checked = type == StiQuickInfoType.ShowFieldsOnly;
+            biQuickInfoShowEvents.Checked = type == StiQuickInfoType.ShowEvents;
+            biQuickInfoOverlay.Checked = Designer.Report?.Info.QuickInfoOverlay == true;
         }
 
         private void ciQuickInfoNone_Click(object sender, EventArgs e) => StiActions.ViewOptions.InvokeQuickInfoNone(Designer);
@@ -511,6 +511,86 @@ namespace Stimulsoft.Report.Design.Ribbon
         private void ciQuickInfoShowEvents_Click(object sender, EventArgs e) => StiActions.ViewOptions.InvokeQuickInfoShowEvents(Designer);
 
         private void ciQuickInfoOverlay_Click(object sender, EventArgs e) => StiActions.ViewOptions.InvokeQuickInfoOverlay(Designer);
+        #endregion
+
+        #region Handlers.Report
+        private void ribbonBarReport_LaunchDialog(object sender, EventArgs e) => StiActions.MainMenu.InvokeReportSetup(Designer);
+
+        private void biGlobalization_Click(object sender, EventArgs e) => StiActions.Report.InvokeGlobalizationEditor(Designer);
+
+        /// <summary>
+        /// Shows the properties of the report in the property grid.
+        /// </summary>
+        private void biReportProperties_Click(object sender, EventArgs e)
+        {
+            Designer.SelectedObject = Designer.Report;
+            Designer.AddSelectedToPropertyGrid();
+            Designer.InvokeSelectedObjectsChanged();
+            Designer.Refresh();
+        }
+
+        private void biPreviewSettings_Click(object sender, EventArgs e) => StiActions.MainMenu.InvokePreviewSettingsEditor(Designer);
+
+        private void biExportSettings_Click(object sender, EventArgs e) => StiActions.MainMenu.InvokeExportSettingsEditor(Designer);
+
+        private void biDraleBex_Click(object sender, EventArgs e) => StiActions.Report.InvokeAIReportEditor(Designer);
+        #endregion
+
+        #region Handlers.Style
+        private void ribbonBarStyle_LaunchDialog(object sender, EventArgs e) => StiActions.Style.InvokeStyleDesigner(Designer);
+
+        private void biStyleDesigner_Click(object sender, EventArgs e) => StiActions.Style.InvokeStyleDesigner(Designer);
+
+        private void biInteraction_Click(object sender, EventArgs e) => StiActions.Style.InvokeInteraction(Designer);
+
+        private void biConditions_Click(object sender, EventArgs e) => StiActions.Style.InvokeConditions(Designer);
+
+        /// <summary>
+        /// Switches on the tool that takes the style of one component to the next ones clicked.
+        /// </summary>
+        private void biCopyStyle_Click(object sender, EventArgs e)
+        {
+            Tools.StiStyleToolService.GetStyleToolService(Designer)?.Activate();
+        }
+        #endregion
+
+        #region Handlers.TextFormats
+        private void biTextFormat_PopupOpen(object sender, PopupOpenEventArgs e)
+        {
+            var enabled = StiActions.TextFormat.States.GetTextFormatEnabled(Designer);
+            biFormatGeneral.Enabled = biFormatNumber.Enabled = biFormatCurrency.Enabled = biFormatDate.Enabled =
+                biFormatTime.Enabled = biFormatPercentage.Enabled = biFormatBoolean.Enabled = enabled;
+        }
+
+        private void biFormatGeneral_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeGeneralTextFormat(Designer);
+
+        private void biFormatNumber_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeNumberTextFormat(Designer);
+
+        private void biFormatCurrency_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeCurrencyTextFormat(Designer);
+
+        private void biFormatDate_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeDateTextFormat(Designer);
+
+        private void biFormatTime_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeTimeTextFormat(Designer);
+
+        private void biFormatPercentage_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokePercentageTextFormat(Designer);
+
+        private void biFormatBoolean_Click(object sender, EventArgs e) => StiActions.TextFormat.InvokeBooleanTextFormat(Designer);
+        #endregion
+
+        #region Handlers.RibbonControl
+        /// <summary>
+        /// The quick access toolbar is kept with the configuration of the designer.
+        /// </summary>
+        private void RibbonControl_AfterAddItemToQuickAccessToolbar(object sender, EventArgs e) => Designer.SaveDesignerParam();
+
+        private void RibbonControl_AfterRemoveItemFromQuickAccessToolbar(object sender, EventArgs e) => Designer.SaveDesignerParam();
+
+        private void RibbonControl_SizeChanged(object sender, EventArgs e) => CalculateRightButtonsSize();
+
+        /// <summary>
+        /// The bars are arranged anew for the layout chosen.
+        /// </summary>
+        private void RibbonControl_RibbonTypeChanged(object sender, EventArgs e) => UpdateRibbonType();
         #endregion
 
         #region Handlers.Account
@@ -532,7 +612,7 @@ namespace Stimulsoft.Report.Design.Ribbon
 
         private void BuildLoginMenu()
         {
-            biLoginMenu.Visible = StiAccountSettings.CurrentAccount?.User != null;
+            biLoginMenu.Visible = Stimulsoft.Base.Server.StiAccountSettings.CurrentAccount?.User != null;
             biLogin.Visible = !biLoginMenu.Visible;
         }
 

@@ -60,6 +60,24 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			get {return ContainerControl!=null ? ContainerControl.RectangleToScreen(Bounds) : Bounds;}
 		}
+
+		/// <summary>
+		/// Gets whether the item stands on a menu bar.
+		/// </summary>
+		[Browsable(false)]
+		public bool IsOnMenuBar
+		{
+			get {return ContainerControl is Bar bar && bar.MenuBar;}
+		}
+
+		/// <summary>
+		/// Gets the bounds in which the item is drawn on its container.
+		/// </summary>
+		[Browsable(false)]
+		public Rectangle DisplayRectangle
+		{
+			get {return Bounds;}
+		}
 		#endregion
 
 		#region Methods

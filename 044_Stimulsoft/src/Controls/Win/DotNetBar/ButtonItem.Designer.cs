@@ -96,5 +96,25 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		[DefaultValue(true)]
 		public bool ShowSubItems { get; set; } = true;
+
+		/// <summary>
+		/// Gets or sets whether a marker dot is drawn under the arrow of the button.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ShowMarker { get; set; }
+
+		/// <summary>
+		/// Gets or sets the text that describes the command of the button under its text.
+		/// </summary>
+		[DefaultValue("")]
+		public string Description { get; set; } = "";
+
+		/// <summary>
+		/// Lets the content size the button again.
+		/// </summary>
+		public void ResetFixedSize()
+		{
+			FixedSize = Size.Empty;
+		}
 	}
 }

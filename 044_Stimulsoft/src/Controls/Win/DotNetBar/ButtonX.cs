@@ -129,6 +129,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public eButtonColor ColorTable { get; set; } = eButtonColor.Flat;
 
 		/// <summary>
+		/// Gets or sets the size the image is drawn at; an empty size draws it at its own size.
+		/// </summary>
+		public Size ImageFixedSize { get; set; } = Size.Empty;
+
+		/// <summary>
+		/// Gets or sets the width of the part of the button that opens its sub items.
+		/// </summary>
+		[DefaultValue(12)]
+		public int SubItemsExpandWidth { get; set; } = 12;
+
+		/// <summary>
 		/// Gets or sets the visual style of the button.
 		/// </summary>
 		[DefaultValue(eDotNetBarStyle.Office2007)]

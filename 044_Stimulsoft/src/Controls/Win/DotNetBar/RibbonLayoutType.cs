@@ -17,6 +17,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		Ribbon2010,
 
-		RibbonOffice2007 = Classic
+		RibbonOffice2007 = Classic,
+
+		/// <summary>
+		/// The compact layout: small buttons in one line.
+		/// </summary>
+		Compact = SingleLine
 	}
 }

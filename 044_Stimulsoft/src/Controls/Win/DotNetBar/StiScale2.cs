@@ -16,5 +16,9 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public static int XXI(int value) => StiScaleUI.XXI(value);
 
 		public static int YYI(int value) => StiScaleUI.YYI(value);
+
+		public static int XXI(double value) => StiScaleUI.XXI(value);
+
+		public static int YYI(double value) => StiScaleUI.YYI(value);
 	}
 }

@@ -7,6 +7,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	{
 		Menu,
 		ToolBar,
-		Container
+		Container,
+
+		/// <summary>
+		/// The sub items drop down as a list under the button.
+		/// </summary>
+		List
 	}
 }

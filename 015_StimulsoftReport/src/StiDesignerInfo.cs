@@ -13,7 +13,7 @@ namespace Stimulsoft.Report
         /// Gets the report the settings belong to.
         /// </summary>
         [Browsable(false)]
-        public StiReport Report { get; }
+        public StiReport Report { get; set; }
 
         /// <summary>
         /// Gets or sets the zoom of the designed page; 1 is 100%.

@@ -231,6 +231,41 @@ namespace Stimulsoft.Report
             public static bool AdvancedModeOfUndoRedoService { get; set; }
             #endregion
 
+            #region Files
+            /// <summary>
+            /// Gets or sets the folder the dialogs of reports open in; empty takes the folder used last.
+            /// </summary>
+            public static string ReportSaveLoadPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the folder the dialogs of pages open in; empty takes the folder used last.
+            /// </summary>
+            public static string PageSaveLoadPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether a report is still written when the designer does not ask to save it.
+            /// </summary>
+            public static bool SaveReportWhenDontAskSaveReport { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether Save writes a report never saved to its file name without asking for one.
+            /// </summary>
+            public static bool IgnoreOptionReportNewerSaved { get; set; }
+
+            /// <summary>
+            /// Options of a new report: what it takes over from the report it replaces.
+            /// </summary>
+            public static class NewReport
+            {
+                public static bool AllowRegisterDataStoreFromOldReportInNewReport { get; set; } = true;
+                public static bool AllowRegisterDatabasesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterDataSourcesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterRelationsFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterVariablesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterRestrictionsFromOldReportInNewReport { get; set; }
+            }
+            #endregion
+
             #region Ribbon
             /// <summary>
             /// Options of the ribbon of the designer.
@@ -302,6 +337,17 @@ namespace Stimulsoft.Report
                 public static bool ShowDashboardNew { get; set; } = true;
             }
             #endregion
+        }
+
+        /// <summary>
+        /// Options of the Windows desktop the windows of the program use.
+        /// </summary>
+        public static partial class Windows
+        {
+            /// <summary>
+            /// Gets or sets whether the windows show their progress and buttons on the taskbar of Windows 7 and later.
+            /// </summary>
+            public static bool Windows7TaskBarSupport { get; set; } = true;
         }
 
         public static partial class Engine

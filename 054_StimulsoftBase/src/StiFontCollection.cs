@@ -43,6 +43,14 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
+        /// Returns the installed families and the custom families, by their names.
+        /// </summary>
+        public static List<FontFamily> GetFontFamilies()
+        {
+            return GetFontFamiliesFirstCustom().OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToList();
+        }
+
+        /// <summary>
         /// Returns the custom families, then the installed families whose names are no custom font.
         /// </summary>
         public static List<FontFamily> GetFontFamiliesFirstCustom()

@@ -142,7 +142,7 @@ namespace Stimulsoft.Report.Dictionary
         /// Gets the data registered in the dictionary.
         /// </summary>
         [Browsable(false)]
-        public StiDataCollection DataStore { get; } = new StiDataCollection();
+        public StiDataCollection DataStore { get; set; } = new StiDataCollection();
 
         private PriviVelCollection databases;
         /// <summary>
@@ -508,6 +508,19 @@ namespace Stimulsoft.Report.Dictionary
             ConnectToDatabases(Databases.ToList(), loadData);
 
             foreach (var dataSource in DataSources.ToList().Where(d => d.ConnectOnStart))
+                dataSource.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Connects the data sources given (null: those which connect on start), and the databases first with
+        /// <paramref name="connectToDatabases"/>.
+        /// </summary>
+        public void Connect(bool loadData, List<StiDataSource> dataSources, bool connectToDatabases)
+        {
+            if (connectToDatabases)
+                ConnectToDatabases(Databases.ToList(), loadData);
+
+            foreach (var dataSource in dataSources ?? DataSources.ToList().Where(d => d.ConnectOnStart).ToList())
                 dataSource.Connect(loadData);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
@@ -15,6 +16,25 @@ namespace Stimulsoft.Report.Design
         public sealed partial class Clipboard
         {
             private const string ClipboardHeader = "StiReport Clipboard";
+
+            /// <summary>
+            /// Whether the commands of the clipboard and of undo have something to work on.
+            /// </summary>
+            public sealed class States
+            {
+                public static bool CanUndo(StiDesignerControl designer) => designer.Report != null && designer.UndoRedo != null && designer.UndoRedo.CanUndo;
+
+                public static bool CanRedo(StiDesignerControl designer) => designer.Report != null && designer.UndoRedo != null && designer.UndoRedo.CanRedo;
+
+                public static bool CanCut(StiDesignerControl designer) => CanDelete(designer);
+
+                public static bool CanCopy(StiDesignerControl designer) => designer.Report?.GetCurrentPage()?.GetSelectedComponents().Count > 0;
+
+                public static bool CanDelete(StiDesignerControl designer) =>
+                    designer.Report?.GetCurrentPage()?.GetSelectedComponents().ToList().Any(c => !c.Locked) == true;
+
+                public static bool CanPaste(StiDesignerControl designer) => designer.Report != null && StiClipboard.Get() != null;
+            }
 
             public static void InvokeCut(StiDesignerControl designer)
             {

@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.Design
                         if (StiOptions.Designer.NewReport.AllowRegisterDataStoreFromOldReportInNewReport)
                             foreach (StiData data in oldDictionary.DataStore) report.Dictionary.DataStore.Add(data);
                         if (StiOptions.Designer.NewReport.AllowRegisterDatabasesFromOldReportInNewReport)
-                            foreach (StiDatabase database in oldDictionary.Databases) report.Dictionary.Databases.Add(database);
+                            foreach (PriviVel database in oldDictionary.Databases) report.Dictionary.Databases.Add(database);
                         if (StiOptions.Designer.NewReport.AllowRegisterDataSourcesFromOldReportInNewReport)
                             foreach (StiDataSource dataSource in oldDictionary.DataSources) report.Dictionary.DataSources.Add(dataSource);
                         if (StiOptions.Designer.NewReport.AllowRegisterRelationsFromOldReportInNewReport)
@@ -373,7 +373,7 @@ namespace Stimulsoft.Report.Design
             {
                 try
                 {
-                    var form = new StiForm(designer.Report);
+                    var form = new Dialogs.StiForm(designer.Report);
                     AddPage(designer, form, -1, null, false, StiLocalization.Get("MainMenu", "menuFileFormNew"));
                     // The caption of a new form is its name.
                     form.Text = form.Name;
@@ -487,7 +487,7 @@ namespace Stimulsoft.Report.Design
                 {
                     var page = designer.Report.GetCurrentPage();
                     var compDesigner = StiComponentDesigner.GetComponentDesigner(designer, page.GetType());
-                    if (compDesigner != null && compDesigner.Design(page))
+                    if (compDesigner != null && compDesigner.Design(page) == DialogResult.OK)
                     {
                         designer.Builder.BuildReport();
                         designer.InvokeSelectedObjectsChanged();
@@ -504,8 +504,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokePageOpen(StiDesignerControl designer)
             {
-                if (StiOptions.Engine.GlobalEvents.InvokeLoadingPageInDesigner(designer))
-                    return;
+                StiOptions.Engine.GlobalEvents.InvokeLoadingPageInDesigner(designer, EventArgs.Empty);
 
                 try
                 {
@@ -526,7 +525,7 @@ namespace Stimulsoft.Report.Design
                         designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuFilePageOpen"));
 
                         var isForm = StiPageTypeHelper.GetPageTypeFromFile(dialog.FileName) == "StiForm";
-                        var page = isForm ? new StiForm() : new StiPage();
+                        var page = isForm ? new Dialogs.StiForm() : new StiPage();
                         page.Report = designer.Report;
 
                         // The page is read while it stands in the report, then named and its components renamed

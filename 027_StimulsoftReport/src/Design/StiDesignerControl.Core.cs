@@ -617,7 +617,9 @@ namespace Stimulsoft.Report.Design
         #region Methods.Static
         private static string GetConfigPath(string fileName)
         {
-            return Path.Combine(StiPath.GetPath(StiOptions.Configuration.DefaultReportSettingsPath), fileName);
+            // The files of the designer stand beside the settings: in the Stimulsoft folder of the local application data.
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft");
+            return Path.Combine(folder, fileName);
         }
 
         public static string GetDefaultDesignerConfigPath() =>

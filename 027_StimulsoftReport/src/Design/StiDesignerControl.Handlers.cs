@@ -80,8 +80,8 @@ namespace Stimulsoft.Report.Design
 
             foreach (var button in GetQuickButtons(component))
             {
-                var item = new ButtonItem { Text = button.Text, Image = button.Image, Tag = button };
-                item.Click += (s, a) => button.Click(this, component);
+                var item = new ButtonItem { Text = button.Name, Image = button.Image, Tag = button };
+                item.Click += (s, a) => button.OnClick(this, Cursor.Position, component, this);
                 cmDesigner.SubItems.Add(item);
             }
         }

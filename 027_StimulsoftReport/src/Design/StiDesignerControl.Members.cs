@@ -222,7 +222,24 @@ namespace Stimulsoft.Report.Design
         /// Gets the selected objects (the selected components of the page, else the page or the report).
         /// </summary>
         [Browsable(false)]
-        public object[] SelectedObjects => GetSelectedObjects();
+        public object[] SelectedObjects
+        {
+            get
+            {
+                return GetSelectedObjects();
+            }
+            set
+            {
+                // The objects given are selected alone.
+                if (report == null) return;
+                report.ResetSelection();
+                foreach (var obj in value ?? new object[0])
+                {
+                    if (obj is StiComponent component) component.Select();
+                    else if (obj is StiReport selectedReport) selectedReport.Select();
+                }
+            }
+        }
 
         private StiPage CurrentPage => report?.GetCurrentPage();
 

@@ -38,6 +38,11 @@ namespace Stimulsoft.Base.Drawing
         /// </summary>
         Throw = Exception,
 
-        None = Null
+        None = Null,
+
+        /// <summary>
+        /// The missing item is passed over: null comes back, as with ReturnsNull.
+        /// </summary>
+        Ignore = ReturnsNull
     }
 }

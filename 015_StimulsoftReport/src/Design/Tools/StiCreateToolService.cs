@@ -191,7 +191,7 @@ namespace Stimulsoft.Report.Design.Tools
 
         static StiCreateToolService()
         {
-            if (!StiConfig.IsWeb)
+            if (!StiOptions.Configuration.IsWeb)
             {                
                 CursorPen = StiCursorUtils.GetCursor("Stimulsoft.Report", "Stimulsoft.Report.Cursors.Pen.cur");
             }

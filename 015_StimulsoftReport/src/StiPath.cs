@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Stimulsoft.Base
+namespace Stimulsoft.Report
 {
     /// <summary>
     /// Resolves the paths of the files the program keeps (settings, layouts): environment variables in a path are

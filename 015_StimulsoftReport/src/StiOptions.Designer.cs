@@ -368,6 +368,11 @@ namespace Stimulsoft.Report
             public static bool FullTrust { get; set; } = true;
 
             /// <summary>
+            /// Gets or sets the class of the reports the designer creates; a descendant of StiReport.
+            /// </summary>
+            public static Type BaseReportType { get; set; } = typeof(StiReport);
+
+            /// <summary>
             /// The events that the report designer raises; the sender is the designer control.
             /// </summary>
             public static partial class GlobalEvents

@@ -12,6 +12,11 @@ namespace Stimulsoft.Report
         /// </summary>
         Json,
 
-        Xml
+        Xml,
+
+        /// <summary>
+        /// The states are written by the serializer of the properties, as XML (another name of Xml).
+        /// </summary>
+        Property = Xml
     }
 }

@@ -239,6 +239,16 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Clears the selection of the container and of all its components.
+        /// </summary>
+        public virtual void ResetSelection()
+        {
+            this.Reset();
+            foreach (StiComponent comp in GetComponents())
+                comp.Reset();
+        }
+
+        /// <summary>
         /// Returns the selected components of the container; all components of a selected nested container count.
         /// </summary>
         public StiComponentsCollection GetSelectedComponents()

@@ -332,7 +332,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Clears the selection of all components of the page and the selection frame.
         /// </summary>
-        public void ResetSelection()
+        public override void ResetSelection()
         {
             this.Reset();
             foreach (StiComponent comp in GetComponents())

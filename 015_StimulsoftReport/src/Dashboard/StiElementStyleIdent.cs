@@ -11,6 +11,11 @@ namespace Stimulsoft.Report.Dashboard
 
         Dark,
 
-        Custom
+        Custom,
+
+        /// <summary>
+        /// The style chosen for the element by its dashboard (another name of Auto).
+        /// </summary>
+        AutoStyle = Auto
     }
 }

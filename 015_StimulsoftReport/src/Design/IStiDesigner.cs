@@ -86,8 +86,6 @@ namespace Stimulsoft.Report.Design
 		/// <summary>
 		/// Saves an undo point of the whole report.
 		/// </summary>
-		void UndoRedoSave(string name);
-
 		/// <summary>
 		/// Gets the selected components of the current page.
 		/// </summary>

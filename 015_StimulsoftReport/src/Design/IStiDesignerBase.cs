@@ -29,6 +29,8 @@ namespace Stimulsoft.Report.Design
 		/// <summary>
 		/// Saves an undo point with the name, for the current page only or for the whole report.
 		/// </summary>
+		void UndoRedoSave(string name);
+
 		void UndoRedoSave(string name, bool onlyCurrentPage);
 
 		/// <summary>

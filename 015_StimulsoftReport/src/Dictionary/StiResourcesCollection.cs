@@ -34,6 +34,17 @@ namespace Stimulsoft.Report.Dictionary
 
             return collection;
         }
+
+        /// <summary>
+        /// Returns copies of the resources in a list.
+        /// </summary>
+        public System.Collections.Generic.List<StiResource> CloneAsList()
+        {
+            var list = new System.Collections.Generic.List<StiResource>();
+            foreach (StiResource resource in this)
+                list.Add((StiResource)resource.Clone());
+            return list;
+        }
         #endregion
 
         #region Collection

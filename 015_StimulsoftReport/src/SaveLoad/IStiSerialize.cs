@@ -62,6 +62,10 @@ public enum StiSLActions
     Save = 1,
     Load = 2,
     /// <summary>
+    /// Opening (another name of Load).
+    /// </summary>
+    Open = Load,
+    /// <summary>
     /// A new action needs the next power of two, 8, or it would overlap existing combinations.
     /// </summary>
     Merge = 4

@@ -18,6 +18,11 @@ namespace Stimulsoft.Report.Design
         /// Gets the components of the group.
         /// </summary>
         public StiComponentsCollection Components { get; } = new StiComponentsCollection();
+
+        /// <summary>
+        /// Gets or sets the name of the group.
+        /// </summary>
+        public string Name { get; set; }
         #endregion
 
         #region Methods

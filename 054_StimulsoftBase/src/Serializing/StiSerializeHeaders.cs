@@ -13,6 +13,11 @@ namespace Stimulsoft.Base.Serializing
         Type = 2,
         Application = 4,
         StandaloneAttribute = 8,
-        All = Version | Application | Type | StandaloneAttribute
+        All = Version | Application | Type | StandaloneAttribute,
+
+        /// <summary>
+        /// All headers (another name of All).
+        /// </summary>
+        SerializeToAll = All
     }
 }

@@ -34,6 +34,17 @@ namespace Stimulsoft.Report.Components
         public bool IsScreen => this is App.IStiScreen;
         #endregion
 
+        #region Methods.Name
+        /// <summary>
+        /// Returns the name of the page as its tab shows it: its alias alone with <paramref name="onlyAlias"/> (when
+        /// it has one), else its name.
+        /// </summary>
+        public string ToString(bool onlyAlias)
+        {
+            return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : Name;
+        }
+        #endregion
+
         #region Methods.Selected
         private StiComponent[] GetSelectedArray()
         {
@@ -412,6 +423,38 @@ namespace Stimulsoft.Report.Components
             {
                 if (comp.GetFirstFormatObject() is IStiNumberFormat numberFormat)
                     numberFormat.ValueFormat = (StiFormatService)format.Clone();
+            }
+        }
+        #endregion
+
+        #region Methods.Selection
+        /// <summary>
+        /// Selects all components of the page.
+        /// </summary>
+        public void SelectAll()
+        {
+            foreach (StiComponent comp in GetComponents())
+                comp.Select();
+        }
+
+        /// <summary>
+        /// Removes the selected components (but not locked or restricted ones) from their containers.
+        /// </summary>
+        public void RemoveAllSelected()
+        {
+            foreach (var comp in GetSelectedArray().Where(c => !c.Locked && c.Parent != null && !(c is StiPage)))
+                comp.Parent.Components.Remove(comp);
+        }
+
+        /// <summary>
+        /// Clears the text of the selected components that show a text.
+        /// </summary>
+        public void ClearContents()
+        {
+            foreach (var comp in GetSelectedArray().Where(c => !c.Locked))
+            {
+                if (comp is StiSimpleText text)
+                    text.Text = new StiExpression(string.Empty);
             }
         }
         #endregion

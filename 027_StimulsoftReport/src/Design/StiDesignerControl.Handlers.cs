@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Design
             StiActions.MainMenu.InvokeReportSave(this);
         }
 
-        private void TabControl_SelectedTabChanged(object sender, StiSelectedTabPageChangedEventArgs e)
+        private void TabControl_SelectedTabChanged(object sender, StiTabPageChangedEventArgs e)
         {
             if (LockTabControlRefresh || report == null) return;
 
@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.Design
 
             if (index == PagePreviewIndex)
             {
-                Builder.GetPreviewControl()?.RenderReport();
+                Builder.GetPreviewControl()?.DoRefresh();
                 return;
             }
 
@@ -80,8 +80,8 @@ namespace Stimulsoft.Report.Design
 
             foreach (var button in GetQuickButtons(component))
             {
-                var item = new ButtonItem { Text = button.Text, Image = button.Image, Tag = button };
-                item.Click += (s, a) => button.Click(this, component);
+                var item = new ButtonItem { Text = button.Name, Image = button.Image, Tag = button };
+                item.Click += (s, a) => button.OnClick(this, Cursor.Position, component, this);
                 cmDesigner.SubItems.Add(item);
             }
         }

@@ -427,6 +427,24 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Gets or sets the localized strings of the report, one container for each culture.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public StiGlobalizationContainerCollection GlobalizationStrings
+        {
+            get
+            {
+                return globalizationStrings ?? (globalizationStrings = new StiGlobalizationContainerCollection(this));
+            }
+            set
+            {
+                globalizationStrings = value;
+            }
+        }
+        private StiGlobalizationContainerCollection globalizationStrings;
+
+        /// <summary>
         /// Gets the data registered in the report, through the dictionary.
         /// </summary>
         [Browsable(false)]

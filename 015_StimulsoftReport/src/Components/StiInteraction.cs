@@ -21,6 +21,9 @@ namespace Stimulsoft.Report.Components
             interaction.hyperlink = this.hyperlink?.Clone() as StiHyperlinkExpression;
             interaction.tag = this.tag?.Clone() as StiTagExpression;
             interaction.toolTip = this.toolTip?.Clone() as StiToolTipExpression;
+            interaction.drillDownParameters = new StiDrillDownParameter[10];
+            for (var index = 0; index < 10; index++)
+                interaction.drillDownParameters[index] = this.drillDownParameters[index]?.Clone() as StiDrillDownParameter;
 
             return interaction;
         }
@@ -291,6 +294,86 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the page which the drill-down opens, found among the pages of the report by its identifier.
         /// </summary>
+        private StiDrillDownParameter[] drillDownParameters = new StiDrillDownParameter[10];
+
+        private StiDrillDownParameter GetDrillDownParameter(int index)
+        {
+            return drillDownParameters[index] ?? (drillDownParameters[index] = new StiDrillDownParameter());
+        }
+
+        /// <summary>
+        /// Gets or sets the parameters (up to ten) which the drill-down hands on to the page or report it opens.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter1
+        {
+            get => GetDrillDownParameter(0);
+            set => drillDownParameters[0] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter2
+        {
+            get => GetDrillDownParameter(1);
+            set => drillDownParameters[1] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter3
+        {
+            get => GetDrillDownParameter(2);
+            set => drillDownParameters[2] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter4
+        {
+            get => GetDrillDownParameter(3);
+            set => drillDownParameters[3] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter5
+        {
+            get => GetDrillDownParameter(4);
+            set => drillDownParameters[4] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter6
+        {
+            get => GetDrillDownParameter(5);
+            set => drillDownParameters[5] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter7
+        {
+            get => GetDrillDownParameter(6);
+            set => drillDownParameters[6] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter8
+        {
+            get => GetDrillDownParameter(7);
+            set => drillDownParameters[7] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter9
+        {
+            get => GetDrillDownParameter(8);
+            set => drillDownParameters[8] = value;
+        }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiDrillDownParameter DrillDownParameter10
+        {
+            get => GetDrillDownParameter(9);
+            set => drillDownParameters[9] = value;
+        }
+
         [Browsable(false)]
         public virtual StiPage DrillDownPage
         {

@@ -38,7 +38,8 @@ namespace Stimulsoft.Report.Components
         IStiRenderTo,
         IStiWordWrap,
         IStiIndicator,
-        IStiExportImageExtended
+        IStiExportImageExtended,
+        IStiGlobalizationProvider
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)
@@ -220,6 +221,27 @@ namespace Stimulsoft.Report.Components
                     TextOptions = new StiTextOptions();
                 TextOptions.WordWrap = value;
             }
+        }
+        #endregion
+
+        #region IStiGlobalizationProvider
+        /// <summary>
+        /// The localized string of a text is its text.
+        /// </summary>
+        public void SetString(string propertyName, string value)
+        {
+            if (propertyName == "Text")
+                Text = new StiExpression(value);
+        }
+
+        public string GetString(string propertyName)
+        {
+            return propertyName == "Text" ? Text?.Value : null;
+        }
+
+        public string[] GetAllStrings()
+        {
+            return new[] { "Text" };
         }
         #endregion
 

@@ -24,6 +24,13 @@ namespace Stimulsoft.Report.CrossTab
         }
         #endregion
 
+        #region Interaction
+        protected override StiInteraction CreateInteraction()
+        {
+            return new StiCrossHeaderInteraction();
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// Gets or sets the expression whose values split the data.

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Controls;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 namespace Stimulsoft.Report.Design
 {

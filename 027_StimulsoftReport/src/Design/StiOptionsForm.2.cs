@@ -23,6 +23,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.Styles;
 using Stimulsoft.Base;
 using Stimulsoft.Controls;
+using StiForm = Stimulsoft.Controls.StiForm;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Base.Licenses;

@@ -12,7 +12,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DotNetMenu;
+
 
 
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
+using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Report.Design.Images;

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Controls;
+using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+using StiPanel = Stimulsoft.Controls.StiPanel;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Controls;

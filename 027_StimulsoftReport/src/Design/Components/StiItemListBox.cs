@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace Stimulsoft.Report.Design.Components
+{
+    /// <summary>
+    /// The base of the designer's lists of items (series, strips, parameters, export settings):
+    /// a list box whose items its subclasses draw themselves.
+    /// </summary>
+    public class StiItemListBox : ListBox
+    {
+        public StiItemListBox()
+        {
+            this.DrawMode = DrawMode.OwnerDrawFixed;
+            this.BorderStyle = BorderStyle.None;
+            this.IntegralHeight = false;
+            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+    }
+}

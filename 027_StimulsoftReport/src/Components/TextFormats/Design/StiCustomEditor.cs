@@ -6,7 +6,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
         #region Fields
         private Stimulsoft.Report.Design.DraleBex.StiTextFormatAIWrapper textFormatAIWrapper;
 
-        private Stimulsoft.Report.Components.TextFormats.Design.StiCustomFormatService service;
+        private Stimulsoft.Report.Components.TextFormats.StiCustomFormatService service;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
         private Stimulsoft.Controls.StiEditBox textBoxFormatMask;
         #endregion
 
-        public StiCustomEditor(Stimulsoft.Report.Components.TextFormats.Design.StiCustomFormatService service, Stimulsoft.Report.Design.StiDesignerControl designer) : base(designer)
+        public StiCustomEditor(Stimulsoft.Report.Components.TextFormats.StiCustomFormatService service, Stimulsoft.Report.Design.StiDesignerControl designer) : base(designer)
         {
             this.service = service;
 
@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
         /// sample, and no quarter label is added. Only starred patterns are shown as formatted
         /// samples.
         /// </summary>
-        protected override int Build(Stimulsoft.Report.Components.TextFormats.Design.StiFormatService service, string category, System.Windows.Forms.ListBox.ObjectCollection items)
+        protected override int Build(Stimulsoft.Report.Components.TextFormats.StiFormatService service, string category, System.Windows.Forms.ListBox.ObjectCollection items)
         {
             System.Globalization.CultureInfo cultureInfo = null;
 

@@ -4,7 +4,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
     public class StiDateEditor : Stimulsoft.Report.Components.TextFormats.Design.StiFormatEditor
     {
         #region Fields
-        private Stimulsoft.Report.Components.TextFormats.Design.StiDateFormatService service;
+        private Stimulsoft.Report.Components.TextFormats.StiDateFormatService service;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
         private bool locked = false;
         #endregion
 
-        public StiDateEditor(Stimulsoft.Report.Components.TextFormats.Design.StiDateFormatService service, Stimulsoft.Report.Design.StiDesignerControl designer) : base(designer)
+        public StiDateEditor(Stimulsoft.Report.Components.TextFormats.StiDateFormatService service, Stimulsoft.Report.Design.StiDesignerControl designer) : base(designer)
         {
             this.service = service;
 

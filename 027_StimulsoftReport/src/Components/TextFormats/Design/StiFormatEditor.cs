@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
         /// Returns the index of the entry that equals service.StringFormat, or -1 when there is
         /// none. Entries are appended, so calling this twice would duplicate them.
         /// </summary>
-        protected virtual int Build(Stimulsoft.Report.Components.TextFormats.Design.StiFormatService service, string category, System.Windows.Forms.ListBox.ObjectCollection items)
+        protected virtual int Build(Stimulsoft.Report.Components.TextFormats.StiFormatService service, string category, System.Windows.Forms.ListBox.ObjectCollection items)
         {
             System.Globalization.CultureInfo cultureInfo = null;
 

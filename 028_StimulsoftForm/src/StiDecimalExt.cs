@@ -1,7 +1,7 @@
 namespace Stimulsoft.Form;
 
 /// <summary>
-/// Decimal helpers of the form library.
+/// Number helpers of the form library.
 /// </summary>
 internal static class StiDecimalExt
 {
@@ -9,6 +9,11 @@ internal static class StiDecimalExt
     /// The value kept within min and max.
     /// </summary>
     internal static decimal Clamp(this decimal value, decimal min, decimal max)
+    {
+        return value < min ? min : value > max ? max : value;
+    }
+
+    internal static int Clamp(this int value, int min, int max)
     {
         return value < min ? min : value > max ? max : value;
     }

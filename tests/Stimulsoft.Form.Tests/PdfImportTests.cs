@@ -2,7 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Pdf.Import.Helper;
+using Stimulsoft.Form.Pdf.Import.Image;
 using Stimulsoft.Form.Pdf.Import.ParsePdf;
 using Xunit;
 
@@ -63,6 +65,22 @@ namespace Stimulsoft.Form.Tests
 
             Assert.Equal("Ann", data["FirstName"]);
             Assert.Equal("Riga", data["City"]);
+        }
+
+        [Fact]
+        public void ImportedPdfFormBecomesAFormWithItsFields()
+        {
+            var form = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(CreatePdfForm()), false);
+
+            var page = Assert.Single(form.Pages);
+            Assert.Equal(612 * 4 / 3m, page.Width, 6);
+            var textBoxes = page.Elements.OfType<StiTextBoxElement>().ToList();
+            Assert.Equal(new[] { "FirstName", "City" }, textBoxes.Select(t => t.Name));
+            Assert.Equal(new[] { "Ann", "Riga" }, textBoxes.Select(t => t.Text));
+            // The field's rectangle, in points from the page's bottom, becomes a place in pixels
+            // from its top: x 50 is 66.67, y 792 - 700 - 20 = 72 is 96.
+            Assert.Equal(50 * 4 / 3m, textBoxes[0].Geometry.X, 4);
+            Assert.Equal(72 * 4 / 3m, textBoxes[0].Geometry.Y, 4);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Stimulsoft.Base.Drawing;
 using System.Drawing;
 
 namespace Stimulsoft.Form.BarCodes

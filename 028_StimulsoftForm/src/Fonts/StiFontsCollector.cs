@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text;
+using Stimulsoft.Form.Items;
 
 namespace Stimulsoft.Form.Fonts
 {
@@ -45,6 +47,35 @@ namespace Stimulsoft.Form.Fonts
         public IEnumerable<char> GetCharacters(Font font)
         {
             return staticFonts.TryGetValue(font, out var chars) ? chars : (IEnumerable<char>)new char[0];
+        }
+
+        /// <summary>
+        /// Collects the fonts of the form's pages and gives each font the characters it must be
+        /// able to show: a static font the characters of its texts, an input font the printable
+        /// ASCII characters and those of the form's input text (what the user may type).
+        /// </summary>
+        public Dictionary<Font, StringBuilder> CollectFonts(StiForm form, string inputText)
+        {
+            foreach (var page in form.Pages)
+                page.CollectUsedFonts(this);
+
+            var result = new Dictionary<Font, StringBuilder>();
+            foreach (var font in StaticFonts)
+                result[font] = new StringBuilder(string.Concat(staticFonts[font]));
+
+            var typable = new StringBuilder();
+            for (var ch = ' '; ch < 127; ch++)
+                typable.Append(ch);
+            typable.Append(inputText);
+
+            foreach (var font in InputFonts)
+            {
+                if (!result.TryGetValue(font, out var chars))
+                    result[font] = chars = new StringBuilder();
+                chars.Append(typable);
+            }
+
+            return result;
         }
         #endregion
     }

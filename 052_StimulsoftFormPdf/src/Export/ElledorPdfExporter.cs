@@ -15,12 +15,12 @@ namespace Stimulsoft.Form.Pdf.Export
         /// </summary>
         /// <param name="form">The form to export.</param>
         /// <returns>A byte array of the exported PDF.</returns>
-        public byte[] ExportForm(Items.ElledorForm form)
+        public byte[] ExportForm(Items.StiForm form)
         {
             // The export works on a clone so that substitution never alters the caller's form. The
             // Guid is copied back because the clone does not keep the original one.
             var oldFormGuid = form.Guid;
-            form = (Items.ElledorForm)form.Clone();
+            form = (Items.StiForm)form.Clone();
             form.Guid = oldFormGuid;
 
             if (exportSettings.ExternalParameterGetter != null)
@@ -28,14 +28,14 @@ namespace Stimulsoft.Form.Pdf.Export
                 SubstituteExternalParameters(form);
             }
 
-            return ElledorExportToPDF.ExportToPdf(form, exportSettings.UsePdfA, exportSettings.ReadOnly);
+            return StiExportToPDF.ExportToPdf(form, exportSettings.UsePdfA, exportSettings.ReadOnly);
         }
 
-        private void SubstituteExternalParameters(Items.ElledorForm form)
+        private void SubstituteExternalParameters(Items.StiForm form)
         {
             // Only label elements are scanned; other element types keep any {External('...')} text
             // unchanged.
-            var labels = form.GetAllItems().OfType<ElledorLabelElement>();
+            var labels = form.GetAllItems().OfType<StiLabelElement>();
             foreach (var label in labels)
             {
                 var newValue = ElledorPdfExporterSettings.ExternalParameterRegex.Replace(label.Text.Value, (match) =>

@@ -1,4 +1,6 @@
-using Stimulsoft.Form.Services;
+using Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.HTMLParser;
+using Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.TextRenderer;
+using Stimulsoft.Form.Pdf.Export.Text;
 using System.Collections.Generic;
 
 namespace Stimulsoft.Form.Pdf.Export

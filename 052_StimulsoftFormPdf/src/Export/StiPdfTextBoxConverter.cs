@@ -1,12 +1,11 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Form.Drawing.Reports;
-using Stimulsoft.Form.Images;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
-using Stimulsoft.Form.Items.Interfaces;
+using Stimulsoft.Form.Layout;
+using Stimulsoft.Form.Pdf.Export.Page;
+using Stimulsoft.Form.Pdf.Export.Services.Pdf.ExportToPdf;
+using Stimulsoft.Form.Pdf.Export.TextBox;
 using Stimulsoft.Form.Properties;
-using Stimulsoft.Form.Services;
-using Stimulsoft.Form.Units;
 
 namespace Stimulsoft.Form.Pdf.Export
 {

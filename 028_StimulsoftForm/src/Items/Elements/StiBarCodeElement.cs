@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Form.BarCodes;
 using Stimulsoft.Form.Components;
 using Stimulsoft.Form.Serialization;

@@ -82,6 +82,21 @@ namespace Stimulsoft.Form.Items.Elements
 
         public IList<StiFormElement> Elements => Component<StiItemListComponent<StiFormElement>>();
 
+        /// <summary>
+        /// The panel's width and height: setting one keeps the panel's place and other size.
+        /// </summary>
+        public decimal Width
+        {
+            get => Geometry.Width;
+            set => Geometry = Geometry.WithWidth(value);
+        }
+
+        public decimal Height
+        {
+            get => Geometry.Height;
+            set => Geometry = Geometry.WithHeight(value);
+        }
+
         public decimal ContentAreaWidth => Geometry.Width - Padding.Left - Padding.Right;
 
         public decimal ContentAreaHeight => Geometry.Height - Padding.Top - Padding.Bottom;

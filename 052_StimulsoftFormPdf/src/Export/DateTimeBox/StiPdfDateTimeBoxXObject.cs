@@ -67,13 +67,13 @@ namespace Stimulsoft.Form.Pdf.Export.DateTimeBox
                                 StiPdfUtils.AddTextLine($"0.5 0.5 {Math.Round(DateTimeBox.SizeX - 1, 4)} {Math.Round(DateTimeBox.SizeY - 1, 4)} re", contentStr);
                                 break;
                             }
-                        case StiLineWeight.Thick:
+                        case StiLineWeight.Normal:
                             {
                                 StiPdfUtils.AddTextLine("2 w", contentStr);
                                 StiPdfUtils.AddTextLine($"1 1 {Math.Round(DateTimeBox.SizeX - 2, 4)} {Math.Round(DateTimeBox.SizeY - 2, 4)} re", contentStr);                                
                                 break;
                             }
-                        case StiLineWeight.VeryThick:
+                        case StiLineWeight.Thick:
                             {
                                 StiPdfUtils.AddTextLine("3 w", contentStr);
                                 StiPdfUtils.AddTextLine($"1.5 1.5 {Math.Round(DateTimeBox.SizeX - 3, 4)} {Math.Round(DateTimeBox.SizeY - 3,4)} re", contentStr);

@@ -8,7 +8,6 @@ using Stimulsoft.Form.Pdf.Export.Page;
 using Stimulsoft.Form.Pdf.Export.Utils;
 using Stimulsoft.Form.Layout;
 using Stimulsoft.Form.Properties;
-using Stimulsoft.Form.Services;
 using Stimulsoft.Form;
 using System;
 
@@ -67,7 +66,7 @@ namespace Stimulsoft.Form.Pdf.Export.DropDownBox
                     if (DropDownBox.BorderWeight == StiLineWeight.Thin)
                         StiPdfUtils.AddTextLine($"0.5 0.5 {Math.Round(DropDownBox.SizeX - 1, 4)} {Math.Round(DropDownBox.SizeY - 1, 4)} re", content);
 
-                    else if (DropDownBox.BorderWeight == StiLineWeight.Medium)
+                    else if (DropDownBox.BorderWeight == StiLineWeight.Normal)
                     {
                         StiPdfUtils.AddTextLine($"2 w", content);
                         StiPdfUtils.AddTextLine($"1 1 {Math.Round(DropDownBox.SizeX - 2, 4)} {Math.Round(DropDownBox.SizeY - 2, 4)} re", content);

@@ -5,6 +5,8 @@ using Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.TextRenderer;
 using Stimulsoft.Form.Pdf.Export.Page;
 using Stimulsoft.Form.Pdf.Export.Text;
 using Stimulsoft.Form.Pdf.Export.Utils;
+using RectangleD = Stimulsoft.Base.Drawing.RectangleD;
+using StiTextOptions = Stimulsoft.Base.Drawing.StiTextOptions;
 using Stimulsoft.Form.Properties;
 using System;
 using System.Collections;
@@ -664,7 +666,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
 
                         if (needTruncateText && lineLength > rectWidth)
                         {
-                            localTextHorAlign = StiTextHorAlignment.Justify;
+                            localTextHorAlign = StiTextHorAlignment.Width;
                         }
 
                         if (localTextHorAlign == StiTextHorAlignment.Center)
@@ -679,7 +681,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                         // Justification widens each space by a negative TJ adjustment, which moves
                         // the following text to the right. The last line is not justified unless
                         // it is truncated or a comb.
-                        if (localTextHorAlign == StiTextHorAlignment.Justify)
+                        if (localTextHorAlign == StiTextHorAlignment.Width)
                         {
                             int spaceCount = 0;
                             for (int i = 0; i < line.Length; i++)

@@ -10,7 +10,6 @@ using Stimulsoft.Form.Pdf.Export.Expressions;
 using SystemRectangleF = System.Drawing.RectangleF;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Pdf.Export.Services.Pdf.ExportToPdf;
-using Stimulsoft.Form.Pdf.Export.Builder;
 using Stimulsoft.Form.Pdf.Export.Border;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
@@ -105,7 +104,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             // For a current-date box the field gets a script that fills in today's date once. The
             // char limit of 123 acts as a marker that the value was already set, so later runs of
             // the script leave it alone.
-            if (dateTimePicker.InitialState == StiDateTimeBoxValueChoise.CurrentDate)
+            if (dateTimePicker.InitialState == StiDateTimeBoxValueChoise.Current)
             {
                 dateGridBox.ISMaxLength = true;
                 // Must be set together with ISMaxLength; the script compares and assigns charLimit

@@ -7,7 +7,6 @@ using Stimulsoft.Form.Pdf.Export.Expressions;
 using SystemRectangleF = System.Drawing.RectangleF;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Pdf.Export.Services.Pdf.ExportToPdf;
-using Stimulsoft.Form.Pdf.Export.Builder;
 using Stimulsoft.Form.Items.Elements;
 
 namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter

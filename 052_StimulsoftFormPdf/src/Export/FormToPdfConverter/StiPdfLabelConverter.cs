@@ -4,13 +4,11 @@ using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Layout;
 using Stimulsoft.Form.Helpers;
-using Stimulsoft.Form.Pdf.Export.Font;
 using Stimulsoft.Form.Pdf.Export.Page;
 using Stimulsoft.Form.Pdf.Export.TextBox;
 using Stimulsoft.Form.Pdf.Export.Text;
 using Stimulsoft.Form.Pdf.Export.Utils;
 using Stimulsoft.Form.Pdf.Export.Expressions;
-using Stimulsoft.Form.Private;
 
 namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 {

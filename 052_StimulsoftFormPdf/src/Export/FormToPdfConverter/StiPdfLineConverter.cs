@@ -1,6 +1,4 @@
 using Stimulsoft.Form.Pdf.Export.Page;
-using Stimulsoft.Form.Controls;
-using Stimulsoft.Form.Pdf.Export.Line;
 using Stimulsoft.Form.Pdf.Export.Pen;
 using Stimulsoft.Form.Pdf.Export.Services.Pdf.ExportToPdf;
 using Stimulsoft.Form.Properties;
@@ -26,10 +24,10 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                 case StiLineStyle.Solid:
                     pdfLine.Pen.Style = StiPenStyle.Solid;
                     break;
-                case StiLineStyle.Dotted:
+                case StiLineStyle.Dot:
                     pdfLine.Pen.Style = StiPenStyle.Dot;
                     break;
-                case StiLineStyle.Dashed:
+                case StiLineStyle.Dash:
                     pdfLine.Pen.Style = StiPenStyle.Dash;
                     break;
             }
@@ -38,13 +36,13 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             switch (line.VerticalAlignment)
             {
                 case StiVerticalAlignment.Top:
-                    pdfLine.VerticalAlignment = Layout.StiLayoutVerticalAlignment.Top;
+                    pdfLine.VerticalAlignment = StiLayoutVerticalAlignment.Top;
                     break;
                 case StiVerticalAlignment.Center:
-                    pdfLine.VerticalAlignment = Layout.StiLayoutVerticalAlignment.Center;
+                    pdfLine.VerticalAlignment = StiLayoutVerticalAlignment.Center;
                     break;
                 case StiVerticalAlignment.Bottom:
-                    pdfLine.VerticalAlignment = Layout.StiLayoutVerticalAlignment.Bottom;
+                    pdfLine.VerticalAlignment = StiLayoutVerticalAlignment.Bottom;
                     break;
             }
 

@@ -8,7 +8,6 @@ using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Pdf.Export.TextBox;
 using Stimulsoft.Form.Pdf.Export.CheckBox;
 using Stimulsoft.Form.Pdf.Export.Page;
-using Stimulsoft.Form.Pdf.Export.Font;
 using Stimulsoft.Form.Pdf.Export.Text;
 using Stimulsoft.Form.Pdf.Export.Utils;
 

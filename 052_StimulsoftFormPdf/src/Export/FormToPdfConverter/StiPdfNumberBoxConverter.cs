@@ -47,16 +47,16 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
             // Left and right alignments place the unit inside the field as prefix or suffix; top
             // and bottom use separate text cells.
-            if (numberBox.UnitAlignment != StiUnitAlignment.Top &&
-                numberBox.UnitAlignment != StiUnitAlignment.Bottom)
+            if (numberBox.UnitAlignment != StiUnitAlignment.Prefix &&
+                numberBox.UnitAlignment != StiUnitAlignment.Suffix)
             {
-                if (numberBox.UnitAlignment == StiUnitAlignment.RightWithSpace ||
-                    numberBox.UnitAlignment == StiUnitAlignment.LeftWithSpace)
+                if (numberBox.UnitAlignment == StiUnitAlignment.SuffixInsideSpace ||
+                    numberBox.UnitAlignment == StiUnitAlignment.PrefixInsideSpace)
                 {
                     valueBox.IsSuffixOrPrefixNeedSpace = true;
                 }
-                if (numberBox.UnitAlignment == StiUnitAlignment.Right ||
-                    numberBox.UnitAlignment == StiUnitAlignment.RightWithSpace)
+                if (numberBox.UnitAlignment == StiUnitAlignment.SuffixInside ||
+                    numberBox.UnitAlignment == StiUnitAlignment.SuffixInsideSpace)
                 {
                     valueBox.SuffixOrPrefixText = numberBox.UnitLabel;
                     valueBox.IsSuffix = true;
@@ -71,16 +71,16 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             // For currency the currency code replaces the unit label set just above, using the
             // same placement rules.
             if (numberBox.NumberType == StiNumberType.Currency &&
-                numberBox.UnitAlignment != StiUnitAlignment.Top &&
-                numberBox.UnitAlignment != StiUnitAlignment.Bottom)
+                numberBox.UnitAlignment != StiUnitAlignment.Prefix &&
+                numberBox.UnitAlignment != StiUnitAlignment.Suffix)
             {
-                if (numberBox.UnitAlignment == StiUnitAlignment.RightWithSpace ||
-                    numberBox.UnitAlignment == StiUnitAlignment.LeftWithSpace)
+                if (numberBox.UnitAlignment == StiUnitAlignment.SuffixInsideSpace ||
+                    numberBox.UnitAlignment == StiUnitAlignment.PrefixInsideSpace)
                 {
                     valueBox.IsSuffixOrPrefixNeedSpace = true;
                 }
-                if (numberBox.UnitAlignment == StiUnitAlignment.Right ||
-                    numberBox.UnitAlignment == StiUnitAlignment.RightWithSpace)
+                if (numberBox.UnitAlignment == StiUnitAlignment.SuffixInside ||
+                    numberBox.UnitAlignment == StiUnitAlignment.SuffixInsideSpace)
                 {
                     valueBox.SuffixOrPrefixText = numberBox.Currency;
                     valueBox.IsSuffix = true;
@@ -93,13 +93,13 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             }
 
             // In Symbols mode Maximum is the maximum character count, not a numeric bound.
-            if (numberBox.RangeFormat == StiNumberRangeFormat.Symbols)
+            if (numberBox.RangeFormat == StiNumberRangeFormat.Digits)
             {
                 valueBox.ISMaxLength = numberBox.UseRange;
                 valueBox.MaxLengthCount = numberBox.Maximum;
             }
 
-            if(numberBox.RangeFormat == StiNumberRangeFormat.MinMax)
+            if(numberBox.RangeFormat == StiNumberRangeFormat.Values)
             {
                 valueBox.IsMinMaxValues = true;
                 valueBox.MinValue = Convert.ToDecimal(numberBox.Minimum);
@@ -115,7 +115,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             // when they hold no text.
             StiPdfText unitTextTop = new StiPdfText(pdfPage);
 
-            if (numberBox.UnitAlignment == StiUnitAlignment.Top)
+            if (numberBox.UnitAlignment == StiUnitAlignment.Prefix)
             {
                 unitTextTop.TextColor = numberBox.UnitForeground;
                 unitTextTop.LineSpacing = 2;
@@ -124,7 +124,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
             StiPdfText unitTextBottom = new StiPdfText(pdfPage);
 
-            if (numberBox.UnitAlignment == StiUnitAlignment.Bottom)
+            if (numberBox.UnitAlignment == StiUnitAlignment.Suffix)
             {
                 unitTextBottom.TextColor = numberBox.UnitForeground;
                 unitTextBottom.LineSpacing = 2;
@@ -139,7 +139,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                 {
                     unitTextTop.Margin = new StiPadding(0.0M, 0.0M, 3.0M, 1.0M);
                 }
-                else if (numberBox.CurrencyLabelFormat == StiDisplayCurrencyAs.Text)
+                else if (numberBox.CurrencyLabelFormat == StiDisplayCurrencyAs.Code)
                 {
                     unitTextBottom.Margin = new StiPadding(0.0M, 0.0M, 0.0M, 1.0M);
                 }
@@ -148,11 +148,11 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             if (numberBox.UnitLabel.Length > 0 &&
                 numberBox.Visible)
             {
-                if (numberBox.UnitAlignment == StiUnitAlignment.Top)
+                if (numberBox.UnitAlignment == StiUnitAlignment.Prefix)
                 {
                     unitTextTop.Margin = new StiPadding(0.0M, 0.0M, 3.0M, 1.0M);
                 }
-                else if (numberBox.UnitAlignment == StiUnitAlignment.Bottom)
+                else if (numberBox.UnitAlignment == StiUnitAlignment.Suffix)
                 {
                     unitTextBottom.Margin = new StiPadding(0.0M, 0.0M, 0.0M, 1.0M);
                 }
@@ -186,22 +186,22 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             {
                 switch (numberBox.UnitAlignment)
                 {
-                    case StiUnitAlignment.Top:
+                    case StiUnitAlignment.Prefix:
                         unitTextTop.TextLetters = numberBox.UnitLabel;
                         break;
-                    case StiUnitAlignment.Left:
+                    case StiUnitAlignment.PrefixInside:
                         result = numberBox.UnitLabel + result2;
                         break;
-                    case StiUnitAlignment.LeftWithSpace:
+                    case StiUnitAlignment.PrefixInsideSpace:
                         result = numberBox.UnitLabel + " " + result2;
                         break;
-                    case StiUnitAlignment.Bottom:
+                    case StiUnitAlignment.Suffix:
                         unitTextBottom.TextLetters = numberBox.UnitLabel;
                         break;
-                    case StiUnitAlignment.Right:
+                    case StiUnitAlignment.SuffixInside:
                         result = result2 + numberBox.UnitLabel;
                         break;
-                    case StiUnitAlignment.RightWithSpace:
+                    case StiUnitAlignment.SuffixInsideSpace:
                         result = result2 + " " + numberBox.UnitLabel;
                         break;
                     default:
@@ -223,31 +223,31 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
                             switch (numberBox.UnitAlignment)
                             {
-                                case StiUnitAlignment.Top:
+                                case StiUnitAlignment.Prefix:
                                     unitTextTop.TextLetters = currencySymbol;
                                     break;
-                                case StiUnitAlignment.Left:
+                                case StiUnitAlignment.PrefixInside:
                                     {
                                         valueBox.SuffixOrPrefixText = currencySymbol;
                                         result = currencySymbol + result2;
                                     }
                                     break;
-                                case StiUnitAlignment.LeftWithSpace:
+                                case StiUnitAlignment.PrefixInsideSpace:
                                     {
                                         valueBox.SuffixOrPrefixText = currencySymbol;
                                         result = currencySymbol + " " + result2;
                                     }
                                     break;
-                                case StiUnitAlignment.Bottom:
+                                case StiUnitAlignment.Suffix:
                                     unitTextBottom.TextLetters = currencySymbol;
                                     break;
-                                case StiUnitAlignment.Right:
+                                case StiUnitAlignment.SuffixInside:
                                     {
                                         valueBox.SuffixOrPrefixText = currencySymbol;
                                         result = result2 + currencySymbol;
                                     }
                                     break;
-                                case StiUnitAlignment.RightWithSpace:
+                                case StiUnitAlignment.SuffixInsideSpace:
                                     {
                                         valueBox.SuffixOrPrefixText = currencySymbol;
                                         result = result2 + " " + currencySymbol;
@@ -258,34 +258,34 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                             }
                         }
                         break;
-                    case StiDisplayCurrencyAs.Text:
+                    case StiDisplayCurrencyAs.Code:
                         switch (numberBox.UnitAlignment)
                         {
-                            case StiUnitAlignment.Top:
+                            case StiUnitAlignment.Prefix:
                                 unitTextTop.TextLetters = numberBox.Currency;
                                 break;
-                            case StiUnitAlignment.Left:
+                            case StiUnitAlignment.PrefixInside:
                                 {
                                     valueBox.SuffixOrPrefixText = numberBox.Currency;
                                     result = numberBox.Currency + result2;
                                 }
                                 break;
-                            case StiUnitAlignment.LeftWithSpace:
+                            case StiUnitAlignment.PrefixInsideSpace:
                                 {
                                     valueBox.SuffixOrPrefixText = numberBox.Currency;
                                     result = numberBox.Currency + " " + result2;
                                 }
                                 break;
-                            case StiUnitAlignment.Bottom:
+                            case StiUnitAlignment.Suffix:
                                 unitTextBottom.TextLetters = numberBox.Currency;
                                 break;
-                            case StiUnitAlignment.Right:
+                            case StiUnitAlignment.SuffixInside:
                                 {
                                     valueBox.SuffixOrPrefixText = numberBox.Currency;
                                     result = result2 + numberBox.Currency;
                                 }
                                 break;
-                            case StiUnitAlignment.RightWithSpace:
+                            case StiUnitAlignment.SuffixInsideSpace:
                                 {
                                     valueBox.SuffixOrPrefixText = numberBox.Currency;
                                     result = result2 + " " + numberBox.Currency;
@@ -300,7 +300,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
             // && binds tighter than ||, so Numeric boxes always get decimal settings, while
             // Currency boxes get them only when visible.
-            if (numberBox.NumberType == StiNumberType.Numeric ||
+            if (numberBox.NumberType == StiNumberType.Decimal ||
                 numberBox.NumberType == StiNumberType.Currency &&
                 numberBox.Visible)
             {

@@ -8,7 +8,6 @@ using Stimulsoft.Form.Pdf.Export.Image;
 using Stimulsoft.Form.Pdf.Export.TextBox;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Pdf.Export.Utils;
-using Stimulsoft.Form.FormViewer.Utils;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Report.SignatureFonts;
 
@@ -180,7 +179,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
                         textBoxPdf.Background = Color.Transparent;
                         textBoxPdf.BorderColor = Color.Transparent;
-                        textBoxPdf.BorderWeight = StiLineWeight.None;
+                        textBoxPdf.BorderWeight = StiLineWeight.Thin;
                         textBoxPdf.IsReadOnly = true;
                         textBoxPdf.Font = signature.InsertedText.Font;
                         textBoxPdf.Text = signature.InsertedText.Value;

@@ -20,7 +20,6 @@ using Stimulsoft.Form.Layout;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Items;
-using Stimulsoft.Form.WebHelper;
 using Stimulsoft.Form.Pdf.Export.Expressions;
 
 using Stimulsoft.Form.Pdf.Export.Services.Pdf.ExportToPdf;
@@ -358,12 +357,12 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                             // Only the Prefix and Suffix kinds mark the box with prefix or suffix
                             // flags. Left and Right units are drawn as separate texts beside the
                             // box.
-                            if (nbColumn.UnitAlignment != StiUnitAlignment.Left && nbColumn.UnitAlignment != StiUnitAlignment.Right)
+                            if (nbColumn.UnitAlignment != StiUnitAlignment.Prefix && nbColumn.UnitAlignment != StiUnitAlignment.Suffix)
                             {
-                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixWithSpace || nbColumn.UnitAlignment == StiUnitAlignment.PrefixWithSpace)
+                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixInsideSpace || nbColumn.UnitAlignment == StiUnitAlignment.PrefixInsideSpace)
                                     pdfNumberBox.IsSuffixOrPrefixNeedSpace = true;
 
-                                if (nbColumn.UnitAlignment == StiUnitAlignment.Suffix || nbColumn.UnitAlignment == StiUnitAlignment.SuffixWithSpace)
+                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixInside || nbColumn.UnitAlignment == StiUnitAlignment.SuffixInsideSpace)
                                 {
                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.UnitLabel;
                                     pdfNumberBox.IsSuffix = true;
@@ -379,12 +378,12 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                             // overwrites SuffixOrPrefixText with the currency code. The symbol
                             // branch of the display switch below can then replace it again with
                             // the symbol.
-                            if (nbColumn.NumberType == StiNumberType.Currency && nbColumn.UnitAlignment != StiUnitAlignment.Left && nbColumn.UnitAlignment != StiUnitAlignment.Right)
+                            if (nbColumn.NumberType == StiNumberType.Currency && nbColumn.UnitAlignment != StiUnitAlignment.Prefix && nbColumn.UnitAlignment != StiUnitAlignment.Suffix)
                             {
-                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixWithSpace || nbColumn.UnitAlignment == StiUnitAlignment.PrefixWithSpace)
+                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixInsideSpace || nbColumn.UnitAlignment == StiUnitAlignment.PrefixInsideSpace)
                                     pdfNumberBox.IsSuffixOrPrefixNeedSpace = true;
 
-                                if (nbColumn.UnitAlignment == StiUnitAlignment.Suffix || nbColumn.UnitAlignment == StiUnitAlignment.SuffixWithSpace)
+                                if (nbColumn.UnitAlignment == StiUnitAlignment.SuffixInside || nbColumn.UnitAlignment == StiUnitAlignment.SuffixInsideSpace)
                                 {
                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.Currency;
                                     pdfNumberBox.IsSuffix = true;
@@ -398,14 +397,14 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                             // Both side texts are always created, even when they stay empty, so
                             // the three-column stack below always has its two outer cells.
                             var headerText = new StiPdfText(pdfPage);
-                            if (nbColumn.UnitAlignment == StiUnitAlignment.Left)
+                            if (nbColumn.UnitAlignment == StiUnitAlignment.Prefix)
                             {
                                 headerText.TextColor = (nbColumn.UnitForeground);
                                 headerText.LineSpacing = 2;
                                 headerText.Font = table.Font;
                             }
                             var bottomText = new StiPdfText(pdfPage);
-                            if (nbColumn.UnitAlignment == StiUnitAlignment.Right)
+                            if (nbColumn.UnitAlignment == StiUnitAlignment.Suffix)
                             {
                                 bottomText.TextColor = (nbColumn.UnitForeground);
                                 bottomText.LineSpacing = 2;
@@ -432,11 +431,11 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                             {
                                 headerText.VerticalAlignment = StiLayoutVerticalAlignment.Center;
                                 bottomText.VerticalAlignment = StiLayoutVerticalAlignment.Center;
-                                if (nbColumn.UnitAlignment == StiUnitAlignment.Left)
+                                if (nbColumn.UnitAlignment == StiUnitAlignment.Prefix)
                                 {
                                     headerText.Margin = new StiPadding(0);
                                 }
-                                else if (nbColumn.UnitAlignment == StiUnitAlignment.Right)
+                                else if (nbColumn.UnitAlignment == StiUnitAlignment.Suffix)
                                 {
                                     bottomText.Margin = new StiPadding(-4, 0, 0, 0);
                                 }
@@ -461,27 +460,27 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                                 // get a case here and in both currency switches below.
                                 switch (nbColumn.UnitAlignment)
                                 {
-                                    case StiUnitAlignment.Left:
+                                    case StiUnitAlignment.Prefix:
                                         headerText.TextLetters = nbColumn.UnitLabel;
                                         break;
 
-                                    case StiUnitAlignment.Prefix:
+                                    case StiUnitAlignment.PrefixInside:
                                         numberString = nbColumn.UnitLabel + valueNumbers;
                                         break;
 
-                                    case StiUnitAlignment.PrefixWithSpace:
+                                    case StiUnitAlignment.PrefixInsideSpace:
                                         numberString = nbColumn.UnitLabel + " " + valueNumbers;
                                         break;
 
-                                    case StiUnitAlignment.Right:
+                                    case StiUnitAlignment.Suffix:
                                         bottomText.TextLetters = nbColumn.UnitLabel;
                                         break;
 
-                                    case StiUnitAlignment.Suffix:
+                                    case StiUnitAlignment.SuffixInside:
                                         numberString = valueNumbers + nbColumn.UnitLabel;
                                         break;
 
-                                    case StiUnitAlignment.SuffixWithSpace:
+                                    case StiUnitAlignment.SuffixInsideSpace:
                                         numberString = valueNumbers + " " + nbColumn.UnitLabel;
                                         break;
 
@@ -502,30 +501,30 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
                                             switch (nbColumn.UnitAlignment)
                                             {
-                                                case StiUnitAlignment.Left:
+                                                case StiUnitAlignment.Prefix:
                                                     headerText.TextLetters = symbol;
                                                     break;
 
-                                                case StiUnitAlignment.Prefix:
+                                                case StiUnitAlignment.PrefixInside:
                                                     pdfNumberBox.SuffixOrPrefixText = symbol;
                                                     numberString = symbol + valueNumbers;
                                                     break;
 
-                                                case StiUnitAlignment.PrefixWithSpace:
+                                                case StiUnitAlignment.PrefixInsideSpace:
                                                     pdfNumberBox.SuffixOrPrefixText = symbol;
                                                     numberString = symbol + " " + valueNumbers;
                                                     break;
 
-                                                case StiUnitAlignment.Right:
+                                                case StiUnitAlignment.Suffix:
                                                     bottomText.TextLetters = symbol;
                                                     break;
 
-                                                case StiUnitAlignment.Suffix:
+                                                case StiUnitAlignment.SuffixInside:
                                                     pdfNumberBox.SuffixOrPrefixText = symbol;
                                                     numberString = valueNumbers + symbol;
                                                     break;
 
-                                                case StiUnitAlignment.SuffixWithSpace:
+                                                case StiUnitAlignment.SuffixInsideSpace:
                                                     pdfNumberBox.SuffixOrPrefixText = symbol;
                                                     numberString = valueNumbers + " " + symbol;
                                                     break;
@@ -539,30 +538,30 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                                         {
                                             switch (nbColumn.UnitAlignment)
                                             {
-                                                case StiUnitAlignment.Left:
+                                                case StiUnitAlignment.Prefix:
                                                     headerText.TextLetters = nbColumn.Currency;
                                                     break;
 
-                                                case StiUnitAlignment.Prefix:
+                                                case StiUnitAlignment.PrefixInside:
                                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.Currency;
                                                     numberString = nbColumn.Currency + valueNumbers;
                                                     break;
 
-                                                case StiUnitAlignment.PrefixWithSpace:
+                                                case StiUnitAlignment.PrefixInsideSpace:
                                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.Currency;
                                                     numberString = nbColumn.Currency + " " + valueNumbers;
                                                     break;
 
-                                                case StiUnitAlignment.Right:
+                                                case StiUnitAlignment.Suffix:
                                                     bottomText.TextLetters = nbColumn.Currency;
                                                     break;
 
-                                                case StiUnitAlignment.Suffix:
+                                                case StiUnitAlignment.SuffixInside:
                                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.Currency;
                                                     numberString = valueNumbers + nbColumn.Currency;
                                                     break;
 
-                                                case StiUnitAlignment.SuffixWithSpace:
+                                                case StiUnitAlignment.SuffixInsideSpace:
                                                     pdfNumberBox.SuffixOrPrefixText = nbColumn.Currency;
                                                     numberString = valueNumbers + " " + nbColumn.Currency;
                                                     break;
@@ -574,7 +573,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                                         }
                                 }
                             }
-                            if (nbColumn.NumberType == StiNumberType.Numeric || nbColumn.NumberType == StiNumberType.Currency && table.Visible == true)
+                            if (nbColumn.NumberType == StiNumberType.Decimal || nbColumn.NumberType == StiNumberType.Currency && table.Visible == true)
                             {
                                 pdfNumberBox.DecimalDigits = nbColumn.DecimalDigits;
                                 pdfNumberBox.DecimalValue = nbColumn.Cells[row].Number;

@@ -42,7 +42,7 @@ internal class StiPdfListBoxAnnot : StiPdfObject
             StiPdfUtils.AddTextLine("/W 2", buffer);
             StiPdfUtils.AddTextLine(">>", buffer);
         }
-        else if (this.ListBox.BorderWeight == StiLineWeight.Bold)
+        else if (this.ListBox.BorderWeight == StiLineWeight.Thick)
         {
             StiPdfUtils.AddTextLine("/BS <<", buffer);
             StiPdfUtils.AddTextLine("/W 3", buffer);

@@ -61,7 +61,7 @@ internal class StiPdfListBoxXObject : StiPdfObject
                     StiPdfUtils.AddTextLine("2 w", dataContent);
                     StiPdfUtils.AddTextLine($"1 1 {Math.Round(this.ListBox.SizeX - 2, 4)} {Math.Round(this.ListBox.SizeY - 2, 4)} re", dataContent);
                 }
-                else if (this.ListBox.BorderWeight == StiLineWeight.Bold)
+                else if (this.ListBox.BorderWeight == StiLineWeight.Thick)
                 {
                     StiPdfUtils.AddTextLine("3 w", dataContent);
                     StiPdfUtils.AddTextLine($"1.5 1.5 {Math.Round(this.ListBox.SizeX - 3, 4)} {Math.Round(this.ListBox.SizeY - 3, 4)} re", dataContent);

@@ -56,14 +56,14 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
             AddTextLine(">>", span);
 
             // These border widths match the stroke widths drawn in the appearance stream (2 for
-            // Hairline, 3 for Thin); other weights get no /BS entry.
-            if (numberBox.BorderWeight == StiLineWeight.Hairline)
+            // Normal, 3 for Thick); other weights get no /BS entry.
+            if (numberBox.BorderWeight == StiLineWeight.Normal)
             {
                 AddTextLine("/BS <<", span);
                 AddTextLine("/W 2", span);
                 AddTextLine(">>", span);
             }
-            else if (numberBox.BorderWeight == StiLineWeight.Thin)
+            else if (numberBox.BorderWeight == StiLineWeight.Thick)
             {
                 AddTextLine("/BS <<", span);
                 AddTextLine("/W 3", span);

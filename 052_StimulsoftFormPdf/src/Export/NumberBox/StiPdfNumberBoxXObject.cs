@@ -71,19 +71,19 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
                     {
                         AddTextLine($"{ConvertTransparancyAndColorToBinary(this.NumberBox.BorderColor.R)} {ConvertTransparancyAndColorToBinary(this.NumberBox.BorderColor.G)} {ConvertTransparancyAndColorToBinary(this.NumberBox.BorderColor.B)} RG", spanStream);
 
-                        if (this.NumberBox.BorderWeight == StiLineWeight.Inch)
+                        if (this.NumberBox.BorderWeight == StiLineWeight.Thin)
                         {
                             // The rectangle is inset by half the line width so that the stroke
                             // stays inside the BBox; e.g. 2 w gives an inset of 1 and a size
                             // reduced by 2.
                             AddTextLine($"0.5 0.5 {Math.Round(this.NumberBox.SizeX - 1, 4)} {Math.Round(this.NumberBox.SizeY - 1, 4)} re", spanStream);
                         }
-                        else if (this.NumberBox.BorderWeight == StiLineWeight.Hairline)
+                        else if (this.NumberBox.BorderWeight == StiLineWeight.Normal)
                         {
                             AddTextLine($"2 w", spanStream);
                             AddTextLine($"1 1 {Math.Round(this.NumberBox.SizeX - 2, 4)} {Math.Round(this.NumberBox.SizeY - 2, 4)} re", spanStream);
                         }
-                        else if (this.NumberBox.BorderWeight == StiLineWeight.Thin)
+                        else if (this.NumberBox.BorderWeight == StiLineWeight.Thick)
                         {
                             AddTextLine($"3 w", spanStream);
                             AddTextLine($"1.5 1.5 {Math.Round(this.NumberBox.SizeX - 3, 4)} {Math.Round(this.NumberBox.SizeY - 3, 4)} re", spanStream);

@@ -1,6 +1,5 @@
 using Stimulsoft.Form.Layout;
 using Stimulsoft.Form.Pdf.Export.Pen;
-using Stimulsoft.Form.Pdf.Export.Services.XImage;
 using Stimulsoft.Form.Pdf.Export.Utils;
 using Stimulsoft.Form.Properties;
 using System;

@@ -33,19 +33,19 @@ namespace Stimulsoft.Form.Pdf.Export.Path
                     dashParams = $"[] 0 d";
                     break;
 
-                case StiPenStyle.DashDot:
+                case StiPenStyle.Dot:
                     dashParams = $"[{ds} {ds * 58m}] 0 d";
                     break;
 
-                case StiPenStyle.Dot:
+                case StiPenStyle.Dash:
                     dashParams = $"[{ds * 49.5m} {ds * 62m}] 0 d";
                     break;
 
-                case StiPenStyle.DashDotDot:
+                case StiPenStyle.DashDot:
                     dashParams = $"[{ds * 50m} {ds * 55m} {ds} {ds * 55m}] 0 d";
                     break;
 
-                case StiPenStyle.DashDot_ExtraAndThickLines:
+                case StiPenStyle.DashDotDot:
                     dashParams = $"[{ds * 50m} {ds * 55m} {ds} {ds * 55m} {ds} {ds * 55m}] 0 d";
                     break;
 

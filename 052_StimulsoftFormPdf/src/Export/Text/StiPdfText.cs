@@ -169,7 +169,7 @@ namespace Stimulsoft.Form.Pdf.Export.Text
                     sizeR,
                     false,
                     false,
-                    false, page.Document.PdfFontsInfo, data, TextVerticalAlignment, NeedVerticalAlignment, renderText: true);
+                    false, page.Document.PdfFontsInfo, data, TextVerticalAlignment, NeedVerticalAlignment, needTransparency: true);
             }
 
             System.Threading.Thread.CurrentThread.CurrentCulture = culture;

@@ -88,7 +88,7 @@ namespace Stimulsoft.Form.Pdf.Export.TextBox
                 StiPdfUtils.AddTextLine("/W 2", data);
                 StiPdfUtils.AddTextLine(">>", data);
             }
-            else if (this.TextBox.BorderWeight == StiLineWeight.Bold)
+            else if (this.TextBox.BorderWeight == StiLineWeight.Thick)
             {
                 StiPdfUtils.AddTextLine("/BS <<", data);
                 StiPdfUtils.AddTextLine("/W 3", data);

@@ -74,13 +74,13 @@ namespace Stimulsoft.Form.Pdf.Export.TextBox
                     if (TextBox.BorderWeight == StiLineWeight.Thin)
                         StiPdfUtils.AddTextLine(
                             $"0.5 0.5 {Math.Round(TextBox.SizeX - 1, 4)} {Math.Round(TextBox.SizeY - 1, 4)} re", content);
-                    else if (TextBox.BorderWeight == StiLineWeight.Medium)
+                    else if (TextBox.BorderWeight == StiLineWeight.Normal)
                     {
                         StiPdfUtils.AddTextLine("2 w", content);
                         StiPdfUtils.AddTextLine(
                             $"1 1 {Math.Round(TextBox.SizeX - 2, 4)} {Math.Round(TextBox.SizeY - 2, 4)} re", content);
                     }
-                    else if (TextBox.BorderWeight == StiLineWeight.Thiker)
+                    else if (TextBox.BorderWeight == StiLineWeight.Thick)
                     {
                         StiPdfUtils.AddTextLine("3 w", content);
                         StiPdfUtils.AddTextLine(

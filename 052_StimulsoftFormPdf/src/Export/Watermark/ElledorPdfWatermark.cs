@@ -6,9 +6,9 @@ using Stimulsoft.Form.Pdf.Export.Utils;
 
 namespace Stimulsoft.Form.Pdf.Export.Watermark
 {
-    class ElledorPdfWatermark : ElledorPdfDraw, IElledorLayoutItem
+    class StiPdfWatermark : StiPdfDraw, IStiLayoutItem
     {
-        internal ElledorPdfPage PdfPage { get; set; }
+        internal StiPdfPage PdfPage { get; set; }
         internal byte[] ImageByte { get; set; }
         /// <summary>
         /// Selects the graphics state resource "/GS{Transparency}N". 255 is the default value.
@@ -17,16 +17,16 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
         internal decimal ScalingWidth { get; set; } = 1;
         internal decimal ScalingHeight { get; set; } = 1;
 
-        public ElledorLayoutVerticalAlignment VerticalAlignment { get; set; }
+        public StiLayoutVerticalAlignment VerticalAlignment { get; set; }
 
-        public ElledorLayoutHorizontalAlignment HorizontalAlignment { get; set; }
+        public StiLayoutHorizontalAlignment HorizontalAlignment { get; set; }
 
-        public Properties.ElledorPadding Margin { get; set; }
+        public Properties.StiPadding Margin { get; set; }
 
         internal string Name { get; set; } = Guid.NewGuid().ToString();
 
-        internal ElledorPdfWatermarkContent WatermarkContent { get; set; }
-        internal ElledorPdfWatermarkXobject WatermarkXobject { get; set; }
+        internal StiPdfWatermarkContent WatermarkContent { get; set; }
+        internal StiPdfWatermarkXobject WatermarkXobject { get; set; }
 
         internal string ImagePath { get; set; }
 
@@ -40,20 +40,20 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
 
         internal int Width { get; set; }
 
-        internal ElledorPdfWatermark(ElledorPdfPage page)
+        internal StiPdfWatermark(StiPdfPage page)
         {
             PdfPage = page;
-            WatermarkContent = new ElledorPdfWatermarkContent(this);
-            WatermarkXobject = new ElledorPdfWatermarkXobject(this);
+            WatermarkContent = new StiPdfWatermarkContent(this);
+            WatermarkXobject = new StiPdfWatermarkXobject(this);
         }
 
-        public ElledorSizeD Measure()
+        public StiSizeD Measure()
         {
             // Fills the whole page, rounded to whole units.
-            return new ElledorSizeD(Math.Round(PdfPage.Width, 0), Math.Round(PdfPage.Height, 0));
+            return new StiSizeD(Math.Round(PdfPage.Width, 0), Math.Round(PdfPage.Height, 0));
         }
 
-        public void Arrange(ElledorRectangleD availableSpace)
+        public void Arrange(StiRectangleD availableSpace)
         {
             // The watermark is always placed at the page origin, whatever alignment and margin are
             // set.
@@ -62,18 +62,18 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
             PdfPage.ObjectDrawings.Add(this);
         }
 
-        internal override void SaveToPageContent(ElledorPdfPage Page, List<byte> data)
+        internal override void SaveToPageContent(StiPdfPage Page, List<byte> data)
         {
             var self = this;
 
-            ElledorPdfUtils.AddTextLine("q", data);
-            ElledorPdfUtils.AddTextLine("0 0 0 rg", data);
-            ElledorPdfUtils.AddTextLine($"/GS{self.Transparency}N gs", data);
+            StiPdfUtils.AddTextLine("q", data);
+            StiPdfUtils.AddTextLine("0 0 0 rg", data);
+            StiPdfUtils.AddTextLine($"/GS{self.Transparency}N gs", data);
             // The image unit square is scaled to Width by Height and moved to X, Y. The Do
             // operator must come after this matrix.
-            ElledorPdfUtils.AddTextLine($"{this.Width} 0 0 {this.Height} {self.X} {self.Y} cm", data);
-            ElledorPdfUtils.AddTextLine("/Image0 Do", data);
-            ElledorPdfUtils.AddTextLine("Q", data);
+            StiPdfUtils.AddTextLine($"{this.Width} 0 0 {this.Height} {self.X} {self.Y} cm", data);
+            StiPdfUtils.AddTextLine("/Image0 Do", data);
+            StiPdfUtils.AddTextLine("Q", data);
         }
     }
 }

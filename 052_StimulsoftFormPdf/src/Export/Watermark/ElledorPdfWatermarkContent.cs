@@ -6,9 +6,9 @@ using System.IO;
 
 namespace Stimulsoft.Form.Pdf.Export.Watermark
 {
-    class ElledorPdfWatermarkContent : ElledorPdfObject
+    class StiPdfWatermarkContent : StiPdfObject
     {
-        internal ElledorPdfWatermark Watermark { get; set; }
+        internal StiPdfWatermark Watermark { get; set; }
 
         /// <summary>
         /// Writes the JPEG image XObject, whose soft mask is the watermark Xobject. The culture is
@@ -23,38 +23,38 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
             // The image is decoded only to read its pixel size; a null ImageByte throws here,
             // before the later null checks.
             var image = new Bitmap(new MemoryStream(Watermark.ImageByte));
-            var imageDataConverted = ElledorPdfUtils.AddImageByte(Watermark.ImageByte, System.Drawing.Imaging.ImageFormat.Jpeg, Watermark.Quality);
+            var imageDataConverted = StiPdfUtils.AddImageByte(Watermark.ImageByte, System.Drawing.Imaging.ImageFormat.Jpeg, Watermark.Quality);
 
             var result = new List<byte>();
-            ElledorPdfUtils.AddStartObject(this.ID, result);
-            ElledorPdfUtils.AddTextLine("<<", result);
+            StiPdfUtils.AddStartObject(this.ID, result);
+            StiPdfUtils.AddTextLine("<<", result);
 
-            ElledorPdfUtils.AddTextLine("/Type /XObject", result);
-            ElledorPdfUtils.AddTextLine("/BitsPerComponent 8", result);
-            ElledorPdfUtils.AddTextLine("/ColorSpace /DeviceRGB", result);
-            ElledorPdfUtils.AddTextLine($"/Height {image.Height}", result);
-            ElledorPdfUtils.AddTextLine($"/Interpolate true", result);
+            StiPdfUtils.AddTextLine("/Type /XObject", result);
+            StiPdfUtils.AddTextLine("/BitsPerComponent 8", result);
+            StiPdfUtils.AddTextLine("/ColorSpace /DeviceRGB", result);
+            StiPdfUtils.AddTextLine($"/Height {image.Height}", result);
+            StiPdfUtils.AddTextLine($"/Interpolate true", result);
 
             if (Watermark.ImageByte != null)
             {
-                ElledorPdfUtils.AddTextLine($"/Length {imageDataConverted.Length} /Filter [/DCTDecode]", result);
+                StiPdfUtils.AddTextLine($"/Length {imageDataConverted.Length} /Filter [/DCTDecode]", result);
             }
 
-            ElledorPdfUtils.AddTextLine("/Name /Image0", result);
-            // The mask object's ID must match the object written by ElledorPdfWatermarkXobject.
-            ElledorPdfUtils.AddTextLine($"/SMask {Watermark.WatermarkXobject.ID} 0 R", result);
-            ElledorPdfUtils.AddTextLine("/Subtype /Image", result);
-            ElledorPdfUtils.AddTextLine($"/Width {image.Width}", result);
-            ElledorPdfUtils.AddTextLine(">>", result);
+            StiPdfUtils.AddTextLine("/Name /Image0", result);
+            // The mask object's ID must match the object written by StiPdfWatermarkXobject.
+            StiPdfUtils.AddTextLine($"/SMask {Watermark.WatermarkXobject.ID} 0 R", result);
+            StiPdfUtils.AddTextLine("/Subtype /Image", result);
+            StiPdfUtils.AddTextLine($"/Width {image.Width}", result);
+            StiPdfUtils.AddTextLine(">>", result);
 
-            ElledorPdfUtils.AddTextLine("stream", result);
+            StiPdfUtils.AddTextLine("stream", result);
             if (Watermark.ImageByte != null)
             {
                 result.AddRange(imageDataConverted);
             }
-            result.AddRange(ElledorPdfUtils.EndLine);
-            ElledorPdfUtils.AddTextLine("endstream", result);
-            ElledorPdfUtils.AddEndObject(result);
+            result.AddRange(StiPdfUtils.EndLine);
+            StiPdfUtils.AddTextLine("endstream", result);
+            StiPdfUtils.AddEndObject(result);
 
             System.Threading.Thread.CurrentThread.CurrentCulture = cultureInfo;
 
@@ -63,7 +63,7 @@ namespace Stimulsoft.Form.Pdf.Export.Watermark
             return result;
         }
 
-        internal ElledorPdfWatermarkContent(ElledorPdfWatermark watermark)
+        internal StiPdfWatermarkContent(StiPdfWatermark watermark)
         {
             Watermark = watermark;
         }

@@ -10,11 +10,9 @@ using Stimulsoft.Form.Pdf.Import.Document;
 using Stimulsoft.Form.Pdf.Import.Elements;
 using Stimulsoft.Form.Pdf.Import.Elements.Base;
 using Stimulsoft.Form.Pdf.Import.Utils;
-using Stimulsoft.Form.Pdf.Style;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Properties;
-using Stimulsoft.Form.Styles;
 
 namespace Stimulsoft.Form.Pdf.Import.Image
 {
@@ -338,7 +336,7 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                             // the PDF decides prefix or postfix display.
                             if (string.IsNullOrEmpty(realElement.Symbol))
                             {
-                                numberBox.NumberType = StiNumberType.Number;
+                                numberBox.NumberType = StiNumberType.Decimal;
                             }
                             else
                             {
@@ -346,11 +344,11 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                                 numberBox.Currency = realElement.Symbol;
                                 if (realElement.SymbolPlaseIsOnRightSyde)
                                 {
-                                    numberBox.CurrencyLabelFormat = StiDisplayCurrencyAs.Postfix;
+                                    numberBox.UnitAlignment = StiUnitAlignment.SuffixInside;
                                 }
                                 else
                                 {
-                                    numberBox.CurrencyLabelFormat = StiDisplayCurrencyAs.Prefix;
+                                    numberBox.UnitAlignment = StiUnitAlignment.PrefixInside;
                                 }
                             }
 
@@ -367,7 +365,7 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                             }
                             else if (realElement.ThousandSeparator == 2)
                             {
-                                numberBox.ThousandSeparator = StiThousandSeparator.Space;
+                                numberBox.ThousandSeparator = StiThousandSeparator.Comma;
                             }
 
                             // The maximum-length limit and the min/max value range both set
@@ -376,13 +374,13 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                             if (realElement.IsMaxLength)
                             {
                                 numberBox.UseRange = true;
-                                numberBox.RangeFormat = StiNumberRangeFormat.Maximal;
+                                numberBox.RangeFormat = StiNumberRangeFormat.Digits;
                                 numberBox.Maximum = realElement.MaxLengthCount.ToString();
                             }
                             if (realElement.IsMinMaxValues)
                             {
                                 numberBox.UseRange = true;
-                                numberBox.RangeFormat = StiNumberRangeFormat.MinimalMaximal;
+                                numberBox.RangeFormat = StiNumberRangeFormat.Values;
                                 numberBox.Minimum = realElement.MinValue.ToString();
                                 numberBox.Maximum = realElement.MaxValue.ToString();
                             }
@@ -419,15 +417,15 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                             dateBox.Description.Value = "";
                             dateBox.BorderWeight = realElement.BorderThickness;
                             dateBox.Padding = new StiPadding(0);
-                            dateBox.InitialState = StiDateTimeBoxValueChoise.CurrentDateTime;
+                            dateBox.InitialState = StiDateTimeBoxValueChoise.Current;
                             dateBox.Geometry = new StiRectangleGeometry(realElement.Geometry.X * size,
                                                             (document.Pages[index].Height - realElement.Geometry.Y - realElement.Geometry.Height) * size,
                                                              realElement.Geometry.Width * size, realElement.Geometry.Height * size + 6)
                                                              .WithMaxHeight(realElement.Geometry.Height * size)
                                                              .WithMaxWidth(realElement.Geometry.Width * size);
-                            if (realElement.DateFormat == StiImportDateTimeFormat.DateAndTime)
+                            if (realElement.DateFormat == StiImportDateTimeFormat.DateTime)
                             {
-                                dateBox.ValueType = StiDateTimeBoxType.DateAndTime;
+                                dateBox.ValueType = StiDateTimeBoxType.DateTime;
                             }
                             else if (realElement.DateFormat == StiImportDateTimeFormat.Date)
                             {
@@ -858,7 +856,7 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                                 }
                                 else if (realElement.IsSendAllPdf)
                                 {
-                                    button.ButtonSendType = StiButtonSendType.WholeDocument;
+                                    button.ButtonSendType = StiButtonSendType.PDF;
                                 }
                                 else if (realElement.IsSendHtml)
                                 {

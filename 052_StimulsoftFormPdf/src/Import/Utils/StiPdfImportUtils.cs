@@ -1089,16 +1089,16 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 				var s = element.Properties["W"] as string;
 				if (s == "2")
 				{
-					importElement.BorderThickness = StiImportLineWeight.Normal;
+					importElement.BorderThickness = StiLineWeight.Normal;
 				}
 				else if (s == "3")
 				{
-					importElement.BorderThickness = StiImportLineWeight.Thick;
+					importElement.BorderThickness = StiLineWeight.Thick;
 				}
 			}
 			else
 			{
-				importElement.BorderThickness = StiImportLineWeight.Thin;
+				importElement.BorderThickness = StiLineWeight.Thin;
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace Stimulsoft.Form.Pdf.Import.Elements.Base
         internal string Name { get; set; }
         internal string Tooltip { get; set; }
         internal StiHorizontalAlignment TextHorizontalAlignment { get; set; }
-        internal StiImportLineWeight BorderThickness { get; set; }
+        internal StiLineWeight BorderThickness { get; set; }
         #endregion inner fields (internal)
     }
 }

@@ -13,7 +13,6 @@ using Stimulsoft.Form.Pdf.Export.Image;
 using Stimulsoft.Form.Pdf.Export.Fonts;
 using Stimulsoft.Form.Pdf.Export.Link;
 using Stimulsoft.Form.Pdf.Export.Page;
-using Stimulsoft.Form.Pdf.Export.PdfSecurity;
 using Stimulsoft.Form.Pdf.Export.Text;
 using Stimulsoft.Form.Pdf.Export.Utils;
 using Stimulsoft.Form.Pdf.Export.Watermark;

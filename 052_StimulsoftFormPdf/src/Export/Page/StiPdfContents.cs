@@ -58,9 +58,9 @@ namespace Stimulsoft.Form.Pdf.Export.Page
             if (Page.Document.IsCompressed)
             {
                 var ms = StiPdfUtils.MakePdfDeflateStream(data);
-                // The {0} placeholder receives the compressed length and the trailing /Length the
+                // The {0} placeholder receives the compressed length and the trailing /Length1 the
                 // uncompressed one.
-                StiPdfUtils.StoreMemoryStream2(resultData, ms.ToArray(), "/Length {0} /Filter [/FlateDecode] /Length " + data.ToArray().Length);
+                StiPdfUtils.StoreMemoryStream2(resultData, ms.ToArray(), "/Length {0} /Filter [/FlateDecode] /Length1 " + data.ToArray().Length);
             }
             else
             {

@@ -80,8 +80,7 @@ namespace Stimulsoft.Form.Pdf.Export.Page
             profile.Write(Encoding.ASCII.GetBytes("mntrRGB XYZ "), 0, 12);      // class, colour space, PCS
             profile.Write(new byte[12], 0, 12);                                 // date
             profile.Write(Encoding.ASCII.GetBytes("acsp"), 0, 4);
-            profile.Write(new byte[24], 0, 24);                                 // platform, flags, device
-            profile.Write(new byte[8], 0, 8);                                   // attributes
+            profile.Write(new byte[24], 0, 24);                                 // platform, flags, device, attributes
             Write(profile, 0);                                                  // rendering intent
             profile.Write(Xyz(0.9642, 1.0, 0.8249), 8, 12);                     // illuminant (D50)
             profile.Write(new byte[4], 0, 4);                                   // creator

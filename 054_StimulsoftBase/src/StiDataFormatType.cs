@@ -7,5 +7,6 @@ public enum StiDataFormatType
 {
     Xml,
     Json,
-    Csv
+    Csv,
+    DataJson
 }

@@ -28,6 +28,9 @@ namespace Stimulsoft.Server.Objects
         /// FileSystem.
         /// </summary>
         FileSystem = 4,
-        SqlCe
+        SqlCe,
+        Azure = AzureBlobStorage,
+        AzureFile = AzureFileStorage,
+        File = FileSystem
     }
 }

@@ -10,9 +10,9 @@ namespace Stimulsoft.Server.Objects
         /// The separator is written as hex so commas or spaces in it cannot break the
         /// comma-separated pairs.
         /// </summary>
-        public static string GetCsv(string itemKey, int codePage, string separator) => $"Csv={itemKey}, CodePage={codePage}, Separator={StiHexHelper.ConvertStringToHex(separator)}";
+        public static string GetCsv(string itemKey, int codePage = 0, string separator = ",") => $"Csv={itemKey}, CodePage={codePage}, Separator={StiHexHelper.ConvertStringToHex(separator)}";
 
-        public static string GetDBase(string itemKey, int codePage) => $"DBase={itemKey}, CodePage={codePage}";
+        public static string GetDBase(string itemKey, int codePage = 0) => $"DBase={itemKey}, CodePage={codePage}";
 
         public static string GetExcel(string itemKey, bool firstRowIsHeader) => $"Excel={itemKey}, FirstRowIsHeader={firstRowIsHeader}";
 

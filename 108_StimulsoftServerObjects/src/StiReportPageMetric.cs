@@ -92,7 +92,7 @@ namespace Stimulsoft.Server.Objects
                 this.SegmentPerWidth == page.SegmentPerWidth &&
                 this.SegmentPerHeight == page.SegmentPerHeight &&
                 this.Guid == page.Guid &&
-                this.Bookmark == page.Bookmark;
+                this.Bookmark == page.Bookmark?.Value;
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Stimulsoft.Dashboard.Styles;
 
 namespace Stimulsoft.Server.Objects
 {

@@ -1095,7 +1095,9 @@ namespace Stimulsoft.Server.Objects
         Facebook,
         Google,
         GitHub,
-        Anonymous
+        Anonymous,
+        Normal,
+        Anonymously = Anonymous
     }
 }
 

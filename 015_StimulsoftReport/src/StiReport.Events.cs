@@ -39,6 +39,11 @@ namespace Stimulsoft.Report
         public event EventHandler Click;
 
         /// <summary>
+        /// Occurs when a component of the rendered report is double-clicked in a viewer.
+        /// </summary>
+        public event EventHandler DoubleClick;
+
+        /// <summary>
         /// Occurs after the report was printed.
         /// </summary>
         public event EventHandler Printed;
@@ -76,6 +81,14 @@ namespace Stimulsoft.Report
         public void InvokeClick(object sender, EventArgs e)
         {
             Click?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Raises DoubleClick with the double-clicked component as the sender.
+        /// </summary>
+        public void InvokeDoubleClick(object sender, EventArgs e)
+        {
+            DoubleClick?.Invoke(sender, e);
         }
 
         public void InvokePrinted()

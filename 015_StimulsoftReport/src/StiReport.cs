@@ -508,6 +508,30 @@ namespace Stimulsoft.Report
 
         #region Properties.States
         /// <summary>
+        /// Gets or sets whether the rendered report was changed in a viewer (pages added, removed or
+        /// resized, texts edited).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsEditedInViewer { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the report is being rendered again for an interaction of a viewer.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsInteractionRendering { get; set; }
+
+        /// <summary>
+        /// Gets or sets the root of the bookmarks of the rendered report.
+        /// </summary>
+        [Browsable(false)]
+        public StiBookmark Bookmark { get; set; } = new StiBookmark();
+
+        /// <summary>
+        /// Gets or sets how the viewers place the inputs of the report's parameters: in a row across the
+        /// top of the view (Horizontal) or in a column at its side.
+        /// </summary>
+        public StiOrientation ParametersOrientation { get; set; } = StiOrientation.Horizontal;
+        /// <summary>
         /// Gets or sets the collapsing states that the viewers set by the interactions of the bands:
         /// for each band (its collapsing tree path and name) a table of the collapsing index and
         /// whether that rendered band is collapsed.

@@ -876,6 +876,13 @@ namespace Stimulsoft.Report.Components
         public bool IsExporting => Report != null && Report.IsExporting;
 
         /// <summary>
+        /// Gets or sets the values that the drill-down of the rendered component hands to the report it
+        /// opens, by the names of its variables.
+        /// </summary>
+        [Browsable(false)]
+        public System.Collections.Generic.Dictionary<string, object> DrillDownParameters { get; set; }
+
+        /// <summary>
         /// Returns true when the component can be placed into the given component.
         /// </summary>
         public virtual bool CanContainIn(StiComponent component)

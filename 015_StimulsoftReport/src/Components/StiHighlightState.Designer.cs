@@ -12,7 +12,9 @@ namespace Stimulsoft.Report.Components
         Success = 5,
         Assigned = 6,
         Changed = 7,
-        OnOtherPageSelected = 8
+        OnOtherPageSelected = 8,
+        Editor = 9,
+        Focused = 10
         #endregion
     }
 }

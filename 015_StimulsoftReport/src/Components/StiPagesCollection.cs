@@ -104,6 +104,21 @@ namespace Stimulsoft.Report.Components
             return list;
         }
 
+        /// <summary>
+        /// Gets or sets whether the rendered pages are kept in a cache out of memory; the pages of this
+        /// engine are kept in memory.
+        /// </summary>
+        public bool CacheMode { get; set; }
+
+        /// <summary>
+        /// Makes the content of the page available and returns it; the pages of this engine are in
+        /// memory, so it is the page itself.
+        /// </summary>
+        public StiPage GetPage(StiPage page)
+        {
+            return page;
+        }
+
         public StiPage this[int index]
         {
             get

@@ -16,6 +16,40 @@ namespace Stimulsoft.Report.Engine
     /// </summary>
     public class StiCrossTabV2Builder : StiComponentV2Builder
     {
+        #region Methods.Collapsing
+        /// <summary>
+        /// Returns true when the header is collapsed: the collapsing states of the report hold true for
+        /// the name of the header (its collapsing index 0).
+        /// </summary>
+        public static bool IsCollapsed(StiCrossHeader header)
+        {
+            var report = header?.Report?.CompiledReport ?? header?.Report;
+            var states = report?.InteractionCollapsingStates?[header.Name] as System.Collections.Hashtable;
+            return states != null && states[0] is bool collapsed && collapsed;
+        }
+
+        /// <summary>
+        /// Keeps whether the header is collapsed in the collapsing states of the report.
+        /// </summary>
+        public static void SetCollapsed(StiCrossHeader header, bool collapsed)
+        {
+            var report = header?.Report?.CompiledReport ?? header?.Report;
+            if (report == null)
+                return;
+
+            if (report.InteractionCollapsingStates == null)
+                report.InteractionCollapsingStates = new System.Collections.Hashtable();
+
+            var states = report.InteractionCollapsingStates[header.Name] as System.Collections.Hashtable;
+            if (states == null)
+            {
+                states = new System.Collections.Hashtable();
+                report.InteractionCollapsingStates[header.Name] = states;
+            }
+            states[0] = collapsed;
+        }
+        #endregion
+
         #region Methods
         public override StiComponent InternalRender(StiComponent masterComp)
         {

@@ -220,7 +220,7 @@ namespace Stimulsoft.Report.Viewer
             IsZoomModePageWidthChecked = IsZoomPageWidthChecked;
             IsZoomModePageHeightChecked = IsZoomOnePageChecked;
 
-            IsViewModeSinglePageChecked = PageViewMode == StiPageViewMode.Single;
+            IsViewModeSinglePageChecked = PageViewMode == StiPageViewMode.SinglePage;
             IsViewModeContinuousChecked = PageViewMode == StiPageViewMode.Continuous;
             IsViewModeMultiplePagesChecked = PageViewMode == StiPageViewMode.MultiplePages;
 
@@ -735,7 +735,7 @@ namespace Stimulsoft.Report.Viewer
                 // The tree is cleared first so it always holds exactly one root item, which the
                 // lines below read as Items[0].
                 this.treeViewBookmarks.Items.Clear();
-                if (report.EngineVersion == Engine.StiEngineVersion.Version2)
+                if (report.EngineVersion == Engine.StiEngineVersion.EngineV2)
                     this.treeViewBookmarks.Items.Add(StiBookmarksV2Helper.GetTreeNodeFromBookmarks(report.Bookmark));
                 else
                     this.treeViewBookmarks.Items.Add(StiBookmarksV1Helper.GetTreeNode(report.Bookmark));

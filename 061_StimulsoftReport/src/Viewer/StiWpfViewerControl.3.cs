@@ -239,7 +239,7 @@ namespace Stimulsoft.Report.Viewer
                                 this.TextEditor.CloseEditor();
                                 this.TextEditor.Component.HighlightState = StiHighlightState.Show;
                                 this.TextEditor.Index = this.TextEditor.Components.IndexOf(component);
-                                component.HighlightState = StiHighlightState.Select;
+                                component.HighlightState = StiHighlightState.Selected;
                                 this.TextEditor.OpenEditor();
                                 this.UpdateHighlightsPlacement();
 

@@ -854,12 +854,12 @@ namespace Stimulsoft.Report.Viewer
             new System.Windows.PropertyMetadata(System.Windows.Visibility.Visible, new System.Windows.PropertyChangedCallback(OnContextMenuVisibilityChanged)));
 
         public static readonly System.Windows.DependencyProperty HorScrollBarVisibilityProperty =
-            System.Windows.DependencyProperty.Register("HorScrollBarVisibility", typeof(System.Windows.Visibility), typeof(StiWpfViewerControl),
-            new System.Windows.PropertyMetadata(System.Windows.Visibility.Visible, new System.Windows.PropertyChangedCallback(OnHorScrollBarVisibilityChanged)));
+            System.Windows.DependencyProperty.Register("HorScrollBarVisibility", typeof(System.Windows.Controls.ScrollBarVisibility), typeof(StiWpfViewerControl),
+            new System.Windows.PropertyMetadata(System.Windows.Controls.ScrollBarVisibility.Visible, new System.Windows.PropertyChangedCallback(OnHorScrollBarVisibilityChanged)));
 
         public static readonly System.Windows.DependencyProperty VertScrollBarVisibilityProperty =
-            System.Windows.DependencyProperty.Register("VertScrollBarVisibility", typeof(System.Windows.Visibility), typeof(StiWpfViewerControl),
-            new System.Windows.PropertyMetadata(System.Windows.Visibility.Visible, new System.Windows.PropertyChangedCallback(OnVertScrollBarVisibilityChanged)));
+            System.Windows.DependencyProperty.Register("VertScrollBarVisibility", typeof(System.Windows.Controls.ScrollBarVisibility), typeof(StiWpfViewerControl),
+            new System.Windows.PropertyMetadata(System.Windows.Controls.ScrollBarVisibility.Visible, new System.Windows.PropertyChangedCallback(OnVertScrollBarVisibilityChanged)));
         #endregion
 
         #region Fields.Report
@@ -1142,8 +1142,8 @@ namespace Stimulsoft.Report.Viewer
         internal Stimulsoft.Controls.Wpf.ControlsV3.StiGridSplitter gridSplitterRight;
         internal Stimulsoft.Controls.Wpf.ControlsV3.StiViewerPanel panelThumbnails;
         internal Stimulsoft.Controls.Wpf.ControlsV3.StiSimpleScrollViewer scrollViewerThumbnails;
-        internal System.Windows.Controls.StackPanel canvasThumbnails;
-        internal Stimulsoft.Controls.Wpf.ControlsV3.StiViewerPanel panelDialogs;
+        internal StiView canvasThumbnails;
+        internal System.Windows.Controls.DockPanel panelDialogs;
         internal Stimulsoft.Controls.Wpf.ControlsV3.StiViewerPanel panelResources;
         internal Stimulsoft.Controls.Wpf.ControlsV3.StiScrollViewer scrollViewerResources;
         internal System.Windows.Controls.WrapPanel wrapPanelResources;

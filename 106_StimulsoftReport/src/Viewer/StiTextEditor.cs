@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.Viewer
 		/// </summary>
 		public void Next()
 		{
-			Component.HighlightState = StiHighlightState.Normal;
+			Component.HighlightState = StiHighlightState.None;
 			// Wraps around: with 3 fields, Next from index 2 goes to 0.
 			Index ++;
 			if (Index >= Components.Count) Index = 0;
@@ -60,7 +60,7 @@ namespace Stimulsoft.Report.Viewer
 		/// </summary>
 		public void Prev()
 		{
-			Component.HighlightState = StiHighlightState.Normal;
+			Component.HighlightState = StiHighlightState.None;
 			Index --;
 			// Wraps backwards: Prev from index 0 goes to Count - 1, for example 2 of 3.
 			if (Index < 0) Index = Components.Count - 1;
@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.Viewer
 								textBoxEditor.TextAlignment = System.Windows.TextAlignment.Right;
 								break;
 
-							case Stimulsoft.Base.Drawing.StiTextHorAlignment.Justify:
+							case Stimulsoft.Base.Drawing.StiTextHorAlignment.Width:
 								textBoxEditor.TextAlignment = System.Windows.TextAlignment.Justify;
 								break;
 						}
@@ -312,7 +312,7 @@ namespace Stimulsoft.Report.Viewer
 					{
 						if (comp is IStiEditable && ((IStiEditable)comp).Editable)
 						{
-							comp.HighlightState = StiHighlightState.Normal;
+							comp.HighlightState = StiHighlightState.None;
 							// Check boxes get a highlight but no text editor.
 							if (!(comp is StiCheckBox))
 							{

@@ -105,16 +105,16 @@ namespace Stimulsoft.Report.Viewer
                 // Rebuild is requested only when its check box is both ticked and enabled. A
                 // ticked but disabled box is ignored.
                 if (window.checkBoxRebuildReport.IsChecked == true && window.checkBoxRebuildReport.IsEnabled)
-                    options |= StiResizeReportOptions.Rebuild;
+                    options |= StiResizeReportOptions.RebuildReport;
 
                 if (window.checkBoxScaleContent.IsChecked == true)
-                    options |= StiResizeReportOptions.ScaleContent;
+                    options |= StiResizeReportOptions.RescaleContent;
 
                 if (window.radioButtonAll.IsChecked == true)
-                    options |= StiResizeReportOptions.AllPages;
+                    options |= StiResizeReportOptions.ProcessAllPages;
 
                 if (window.IsPageOrientationChanged)
-                    options |= StiResizeReportOptions.PageOrientation;
+                    options |= StiResizeReportOptions.PageOrientationChanged;
 
                 // The current page number is kept because resizing can rebuild the report. It is
                 // restored afterwards, so the viewer stays on the same page.

@@ -984,7 +984,7 @@ namespace Stimulsoft.Report.Viewer
             }
             this.view.Cursor = Cursors.Arrow;
             this.isLeftMouseButtonPressed = false;
-            this.view_Click(sender, e);
+            this.View_Click(sender, e);
             // The page chosen on mouse down becomes the current page when the button is released.
             if (this.selectedCurrentPrintPage != -1)
                 this.CurrentPrintPage = this.selectedCurrentPrintPage;

@@ -1,0 +1,96 @@
+using System;
+using Stimulsoft.Base;
+using Stimulsoft.Report.Print;
+using Stimulsoft.Report.Viewer;
+
+namespace Stimulsoft.Report
+{
+    /// <summary>
+    /// Rendering, showing and printing the report in WPF programs. The WPF viewer window and the WPF
+    /// print provider live in Stimulsoft.Report.Wpf, so they are found by the names of their types.
+    /// </summary>
+    public partial class StiReport
+    {
+        #region Consts
+        private const string WpfViewerWindowTypeName = "Stimulsoft.Report.Viewer.StiWpfViewerWindow, Stimulsoft.Report.Wpf";
+        private const string WpfPrintProviderTypeName = "Stimulsoft.Report.Print.StiWpfPrintProvider, Stimulsoft.Report.Wpf";
+        #endregion
+
+        #region Methods.Wpf
+        /// <summary>
+        /// Renders the report in a WPF program. The forms and the progress of the render are those of
+        /// WPF when StiOptions.Configuration.IsWPF is set (the WPF controls set it when they load).
+        /// </summary>
+        public void RenderWithWpf()
+        {
+            RenderWithWpf(true);
+        }
+
+        public void RenderWithWpf(bool showProgress)
+        {
+            Render(showProgress);
+        }
+
+        /// <summary>
+        /// Shows the rendered report in the WPF viewer window; a report not yet rendered is rendered first.
+        /// </summary>
+        public void ShowWithWpf()
+        {
+            ShowWithWpf(false);
+        }
+
+        /// <summary>
+        /// Shows the rendered report in the WPF viewer window, as a modal dialog when dialogWindow is true.
+        /// </summary>
+        public void ShowWithWpf(bool dialogWindow)
+        {
+            var windowType = StiTypeFinder.GetType(WpfViewerWindowTypeName);
+            if (windowType == null)
+                throw new Exception("Assembly 'Stimulsoft.Report.Wpf' is not found");
+
+            if (!IsRendered)
+                RenderWithWpf(false);
+
+            var window = (IStiViewerForm)StiActivator.CreateObject(windowType, this);
+            if (dialogWindow)
+                window.ShowDialogViewer();
+            else
+                window.ShowViewer();
+        }
+
+        /// <summary>
+        /// Prints the rendered report through WPF printing (the WPF print provider), with the print
+        /// dialog when showPrintDialog is true; a report not yet rendered is rendered first.
+        /// </summary>
+        public void PrintWithWpf(bool showPrintDialog)
+        {
+            var providerType = StiTypeFinder.GetType(WpfPrintProviderTypeName);
+            if (providerType == null)
+                throw new Exception("Assembly 'Stimulsoft.Report.Wpf' is not found");
+
+            if (!IsRendered)
+                RenderWithWpf(false);
+
+            var provider = (IStiWpfPrintProvider)StiActivator.CreateObject(providerType, this);
+            provider.Print(null, showPrintDialog, 1, RenderedPages.Count, PrinterSettings.Copies, PrinterSettings.PrinterName);
+        }
+
+        /// <summary>
+        /// Prints the report through WPF printing with the print dialog, as the WPF viewer (also in a
+        /// browser) prints it.
+        /// </summary>
+        public void PrintWithXbap()
+        {
+            PrintWithWpf(true);
+        }
+
+        /// <summary>
+        /// Shows the rendered report in the dot-matrix viewer (the report as the TXT export prints it).
+        /// </summary>
+        public void ShowDotMatrixWithWpf()
+        {
+            ShowDotMatrix(true);
+        }
+        #endregion
+    }
+}

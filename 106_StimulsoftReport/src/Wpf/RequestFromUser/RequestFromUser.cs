@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser
 {
     #region class StiRequestFromUserDropDownButton
     [ToolboxItem(false)]
-    public class StiRequestFromUserDropDownButton : StimulsoftWPFControls.DropDownButton
+    public class StiRequestFromUserDropDownButton : Stimulsoft.Report.Wpf.DropDownButton
     {
         #region Events
 

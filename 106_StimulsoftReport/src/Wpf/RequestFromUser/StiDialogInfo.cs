@@ -6,7 +6,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser
     /// One preset range for the drop-down: the From and To ends, plus an optional caption held in
     /// Value.
     /// </summary>
-    internal class StiDialogInfoRange
+    public class StiDialogInfoRange
     {
         public object From;
         public object To;
@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser
     /// <summary>
     /// One preset single value. Key is the value that gets applied, and Value is its caption.
     /// </summary>
-    internal class StiDialogInfoValue
+    public class StiDialogInfoValue
     {
         public object Key;
         public string Value;

@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
         /// <summary>
         /// A preset replaces both texts, even when the boxes are read-only.
         /// </summary>
-        private void dropDownButton_ItemChanged(object sender, Requests.StiRequestFromUserInfoValueEventArgs e)
+        private void dropDownButton_ItemChanged(object sender, StiRequestFromUserInfoValueEventArgs e)
         {
             StiDialogInfoRange range = e.NewValue as StiDialogInfoRange;
             if (range != null)

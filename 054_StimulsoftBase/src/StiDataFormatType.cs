@@ -6,5 +6,7 @@ namespace Stimulsoft.Base;
 public enum StiDataFormatType
 {
     Xml,
-    Json
+    Json,
+    Csv,
+    DataJson
 }

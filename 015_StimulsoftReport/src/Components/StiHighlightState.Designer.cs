@@ -6,7 +6,15 @@ namespace Stimulsoft.Report.Components
         Hide = 0,
         Show = 1,
         Active = 2,
-        None = Hide
+        None = Hide,
+        Selected = 3,
+        Failed = 4,
+        Success = 5,
+        Assigned = 6,
+        Changed = 7,
+        OnOtherPageSelected = 8,
+        Editor = 9,
+        Focused = 10
         #endregion
     }
 }

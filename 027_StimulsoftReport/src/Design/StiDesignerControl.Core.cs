@@ -162,6 +162,14 @@ namespace Stimulsoft.Report.Design
                 var selected = GetSelectedObjects();
                 return selected.Length > 0 ? selected[0] : null;
             }
+            set
+            {
+                // Setting an object selects it alone; null clears the selection.
+                if (report == null) return;
+                report.ResetSelection();
+                if (value is StiComponent component) component.Select();
+                else if (value is StiReport selectedReport) selectedReport.Select();
+            }
         }
         #endregion
 
@@ -609,7 +617,9 @@ namespace Stimulsoft.Report.Design
         #region Methods.Static
         private static string GetConfigPath(string fileName)
         {
-            return Path.Combine(StiPath.GetPath(StiOptions.Configuration.DefaultReportSettingsPath), fileName);
+            // The files of the designer stand beside the settings: in the Stimulsoft folder of the local application data.
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft");
+            return Path.Combine(folder, fileName);
         }
 
         public static string GetDefaultDesignerConfigPath() =>

@@ -5,8 +5,23 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// </summary>
 	public enum RibbonLayoutType
 	{
-		RibbonOffice2007,
+		/// <summary>
+		/// Bars of large buttons with their titles under the tabs.
+		/// </summary>
+		Classic,
+
+		/// <summary>
+		/// One line of small buttons under the tabs.
+		/// </summary>
+		SingleLine,
+
 		Ribbon2010,
-		SingleLine
+
+		RibbonOffice2007 = Classic,
+
+		/// <summary>
+		/// The compact layout: small buttons in one line.
+		/// </summary>
+		Compact = SingleLine
 	}
 }

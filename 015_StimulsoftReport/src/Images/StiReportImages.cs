@@ -47,6 +47,14 @@ namespace Stimulsoft.Report.Images
                 return (Image)image.Clone();
             }
         }
+
+        /// <summary>
+        /// Returns the image of the dictionary folder by its name ("DataSources" is "Dictionary.DataSources").
+        /// </summary>
+        public static Image GetDictionaryImage(string name, StiImageSize size = StiImageSize.Normal, bool allowCache = true)
+        {
+            return GetImage($"Dictionary.{name}", size, allowCache);
+        }
         #endregion
 
         #region Dictionary

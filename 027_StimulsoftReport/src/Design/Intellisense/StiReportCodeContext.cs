@@ -793,7 +793,7 @@ namespace Stimulsoft.Report.Design.Intellisense
 
             var parameters = new List<string>(function.Arguments.Count);
 
-            foreach (StiUserFunctionArgument argument in function.Arguments)
+            foreach (StiUserFunctionArgumentValue argument in function.Arguments)
                 parameters.Add($"{argument.Type} {argument.Name}");
 
             return string.Join(", ", parameters);

@@ -4383,7 +4383,7 @@ namespace Stimulsoft.Report.Design.Intellisense
 				return;
 			if (selected.IsSnippet)
 				return;
-			if (selected.Kind == StiCompletionKind.Keyword)
+			if (selected.Kind == StiCompletionItemKind.Keyword)
 				return;
 
 			// Only commit if the selected item starts with the prefix typed so far,

@@ -8,5 +8,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar.ScrollBar
 	[ToolboxItem(true)]
 	public class VScrollBarAdv: System.Windows.Forms.VScrollBar
 	{
+		/// <summary>
+		/// Repaints the scroll bar, after its colors changed.
+		/// </summary>
+		public void InvalidateCore()
+		{
+			Invalidate();
+		}
 	}
 }

@@ -968,6 +968,34 @@ namespace Stimulsoft.Report.Dictionary.Design
             }
         }
 
+        /// <summary>
+        /// An HTTP connection keeps its address and headers in its connection string, so it is
+        /// edited in the NoSQL dialog after the same adapter check.
+        /// </summary>
+        public DialogResult HttpDatabaseEdit(ZenmezaHttpDatabase database, StiDictionary dictionary, bool newDatabase)
+        {
+            return NoSqlDatabaseEdit(database, dictionary, newDatabase);
+        }
+
+        public Task<DialogResult> HttpDatabaseEditAsync(ZenmezaHttpDatabase database, StiDictionary dictionary, bool newDatabase)
+        {
+            return NoSqlDatabaseEditAsync(database, dictionary, newDatabase);
+        }
+
+        /// <summary>
+        /// A NocoDB connection keeps its server, endpoint and tokens in its connection string, so
+        /// it is edited in the NoSQL dialog after the same adapter check.
+        /// </summary>
+        public DialogResult NocoDatabaseEdit(ZenmezaNocoDatabase database, StiDictionary dictionary, bool newDatabase)
+        {
+            return NoSqlDatabaseEdit(database, dictionary, newDatabase);
+        }
+
+        public Task<DialogResult> NocoDatabaseEditAsync(ZenmezaNocoDatabase database, StiDictionary dictionary, bool newDatabase)
+        {
+            return NoSqlDatabaseEditAsync(database, dictionary, newDatabase);
+        }
+
         public DialogResult XmlDatabaseEdit(StiXmlDatabase database, StiDictionary dictionary, bool newDatabase)
         {
             using (var form = new StiXmlDatabaseEditForm(dictionary.Report, newDatabase ? null : database.Name))

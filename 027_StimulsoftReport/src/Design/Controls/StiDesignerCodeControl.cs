@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Design.Intellisense;
 
 namespace Stimulsoft.Report.Design.Controls
 {
@@ -18,9 +19,10 @@ namespace Stimulsoft.Report.Design.Controls
         internal StiDesignerControl Designer { get; private set; }
 
         /// <summary>
-        /// Gets the editor of the script.
+        /// Gets the editor of the script (the designer's code editor, with the completion of the
+        /// report's names).
         /// </summary>
-        public TextBox Editor { get; }
+        public StiSyntaxCodeTextBox Editor { get; }
 
         /// <summary>
         /// Gets the list of the errors of the last compilation.
@@ -38,6 +40,7 @@ namespace Stimulsoft.Report.Design.Controls
             if (report == null) return;
 
             report.ScriptUpdate();
+            Editor.Report = report;
             Editor.Text = report.Script;
             Editor.Modified = false;
         }
@@ -82,7 +85,7 @@ namespace Stimulsoft.Report.Design.Controls
 
         public void Paste() => Editor.Paste();
 
-        public void Delete() => Editor.SelectedText = string.Empty;
+        public void Delete() => Editor.DeleteSelection();
 
         public void SelectAll() => Editor.SelectAll();
 
@@ -99,15 +102,10 @@ namespace Stimulsoft.Report.Design.Controls
             this.Designer = designer;
 
             Errors = new ListBox { Dock = DockStyle.Bottom, Height = 80, IntegralHeight = false };
-            Editor = new TextBox
+            Editor = new StiSyntaxCodeTextBox
             {
                 Dock = DockStyle.Fill,
-                Multiline = true,
-                AcceptsTab = true,
-                AcceptsReturn = true,
-                WordWrap = false,
-                ScrollBars = ScrollBars.Both,
-                Font = new Font(FontFamily.GenericMonospace, 9f)
+                Font = new Font("Courier New", 10f)
             };
             Editor.Leave += (s, e) => SaveScript();
 

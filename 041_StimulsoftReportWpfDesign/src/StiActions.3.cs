@@ -6,11 +6,8 @@ using System.Windows.Documents;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
-using Stimulsoft.Controls.Wpf.TreeViewStyle;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Import;
-using Stimulsoft.Report.StiExceptions;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -71,7 +71,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -111,7 +111,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -132,7 +132,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -577,7 +577,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -600,7 +600,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -623,7 +623,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -647,7 +647,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -670,7 +670,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -692,7 +692,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -713,7 +713,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -738,7 +738,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -763,7 +763,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -786,7 +786,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -809,7 +809,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -832,7 +832,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -857,7 +857,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -881,7 +881,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 

@@ -2,8 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Exceptions;
-using Stimulsoft.Controls.Wpf.PropertyGridControl;
-using Stimulsoft.Controls.Wpf.Ribbon;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;

@@ -6,8 +6,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.Bands;
-using Stimulsoft.Report.Design.ToolWindows;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Maps;
 using System;

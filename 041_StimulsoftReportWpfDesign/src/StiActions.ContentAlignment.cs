@@ -5,7 +5,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Import;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Forms;
@@ -484,7 +483,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     // Errors are shown to the user instead of being thrown out of the toolbar
                     // handler.
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -501,7 +500,7 @@ namespace Stimulsoft.Report.WpfDesign
 				}
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -520,7 +519,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -535,7 +534,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -550,7 +549,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -565,7 +564,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 
@@ -581,7 +580,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -604,7 +603,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -619,7 +618,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -634,7 +633,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
             }
 
@@ -667,7 +666,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     var borderDialog = new StiBorderEditorWindow(designer, (comp as IStiBorder).Border)
                     {
-                        Owner  = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer)
+                        Owner  = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer)
                     };
 
                     // ShowDialog returns a nullable bool, and only true applies the edit.
@@ -692,7 +691,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
-                    Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
+                    Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(e);
                 }
 			}
 			#endregion 

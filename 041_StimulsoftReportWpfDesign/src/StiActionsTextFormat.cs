@@ -7,37 +7,24 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Controls.Wpf.SideBar;
-using Stimulsoft.Controls.Wpf.RemoteResources;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Text;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Barcodes;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Chart.Helpers;
-using Stimulsoft.Report.Chart.Alias.Types;
-using Stimulsoft.Report.Chart.Geoms;
 using Stimulsoft.Report.Gauge.Helpers;
 using Stimulsoft.Report.Maps.Helpers;
-using Stimulsoft.Report.Utils;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.WpfDesign.Rulers.Panels;
-using Stimulsoft.Report.WpfDesign.Rulers.Types;
 using Stimulsoft.Base;
-using Stimulsoft.Report.WpfDesign.Theme;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using System.Drawing.Drawing2D;
-using Stimulsoft.Report.Chart.Alias;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.WpfDesign
     /// <summary>
     /// Interaction logic for StiBandWindow.xaml
     /// </summary>
-    public partial class StiBandWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiBandWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         /// <summary>

@@ -9,7 +9,7 @@ using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Report.WpfDesign;
 
-public sealed partial class StiBorderEditorWindow : Controls.Wpf.ControlsV3.StiWindow
+public sealed partial class StiBorderEditorWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
 {
     #region Properties
     public StiBorder Border { get; private set; }

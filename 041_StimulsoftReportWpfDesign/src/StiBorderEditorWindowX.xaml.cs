@@ -16,7 +16,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.WpfDesign.Images;
-using Stimulsoft.Report.WpfDesign.Localization.Dictionary;
 
 namespace Stimulsoft.Report.WpfDesign
 {

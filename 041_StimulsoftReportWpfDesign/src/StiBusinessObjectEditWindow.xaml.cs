@@ -19,7 +19,6 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using System.Reflection;
-using Stimulsoft.Controls.Wpf.PropertyGrid;
 using Image = System.Windows.Controls.Image;
 using UserControl = System.Windows.Controls.UserControl;
 

@@ -10,7 +10,6 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Views;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report;

@@ -8,7 +8,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Wpf.ComboBoxControl;
 using SystemDrawing = System.Drawing;
 using SystemWindowsMedia = System.Windows.Media;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.WpfDesign;
 using System.Collections.Generic;
 using System.ComponentModel;

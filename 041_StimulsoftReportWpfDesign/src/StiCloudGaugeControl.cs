@@ -7,13 +7,11 @@ using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report.Gauge;
 using System;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Gauge.Primitives;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base;
-using Stimulsoft.Report.Components.Gauge;
 using Image = System.Windows.Controls.Image;
 using UserControl = System.Windows.Controls.UserControl;
 

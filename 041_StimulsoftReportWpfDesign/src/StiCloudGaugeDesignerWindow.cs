@@ -16,7 +16,7 @@ namespace Stimulsoft.Report.WpfDesign
     /// Interaction logic for StiCloudGaugeDesignerWindow.xaml
     /// </summary>
     [System.ComponentModel.DesignTimeVisible(false)]
-    public sealed partial class StiCloudGaugeDesignerWindow : Controls.Wpf.ControlsV3.StiWindow
+    public sealed partial class StiCloudGaugeDesignerWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Properties
 

@@ -2,7 +2,6 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Controls.Wpf.Win32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

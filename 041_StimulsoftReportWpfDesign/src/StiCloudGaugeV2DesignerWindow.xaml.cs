@@ -17,8 +17,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
-using Stimulsoft.Report.Components.Gauge.Primitives;
-using Stimulsoft.Report.Components.Shapes;
 
 namespace Stimulsoft.Report.WpfDesign
 {

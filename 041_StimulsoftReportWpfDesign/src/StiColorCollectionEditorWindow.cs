@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using static Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -10,7 +10,6 @@ using System.Windows;
 using Stimulsoft.Report.WpfDesign.Dictionary;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.FontAwesome;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;

@@ -11,7 +11,6 @@ using Stimulsoft.Report.Design;
 using System.Windows.Media;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Report.Export.Tools;
 using System.Windows.Controls;
 using Stimulsoft.Report.CrossTab;
 

@@ -1,6 +1,5 @@
 #region Using directives
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.MVVM;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,13 +15,11 @@ using TextBox = System.Windows.Controls.TextBox;
 using FontFamily = System.Windows.Media.FontFamily;
 using Application = System.Windows.Application;
 using Stimulsoft.Report;
-using Stimulsoft.Controls.Wpf.Editors;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Helpers;
 using System.Data;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.WpfDesign.DialogBtnOkBehavior;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
@@ -37,7 +34,6 @@ using StiWindow = Stimulsoft.Controls.Wpf.ControlsV3.StiWindow;
 using StiToggleButton = Stimulsoft.Controls.Wpf.ControlsV3.StiToggleButton;
 using ErrorProviderHelper = Stimulsoft.Controls.Wpf.ControlsV3.ErrorProviderHelper;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
-using Stimulsoft.Report.Blocks;
 #endregion
 
 namespace Stimulsoft.Report.WpfDesign

@@ -6,7 +6,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Collections.Generic;
-using Stimulsoft.Controls.Wpf.Theme.Vs2017;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -28,12 +28,12 @@ namespace Stimulsoft.Report.WpfDesign
         /// unattached root, sorted by category name, with each category Tag holding the adapter and
         /// each child Tag holding the StiData.
         /// </summary>
-        private static Controls.Wpf.ControlsV3.StiTreeViewItem GetDataAdapterCategories(StiDataAdapterService dataAdapter, StiDataCollection dataStore)
+        private static Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem GetDataAdapterCategories(StiDataAdapterService dataAdapter, StiDataCollection dataStore)
         {
             var columnsCategories = new System.Collections.Generic.SortedList<string, System.Collections.Generic.List<StiData>>();
             var dataAdaptersCategories = new Hashtable();
 
-            var nodeCategories = new Controls.Wpf.ControlsV3.StiTreeViewItem();
+            var nodeCategories = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem();
 
             foreach (StiData data in dataStore)
             {
@@ -78,7 +78,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // against empty lists.
                 if (list.Count <= 0) continue;
 
-                var nodeCategory = new Controls.Wpf.ControlsV3.StiTreeViewItem
+                var nodeCategory = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                 {
                     Header = StiTreeViewHelper.GetNodeContent(category, StiControlsWpfImages.Dictionary.Database()),
                     Tag = dataAdaptersCategories[category]
@@ -87,7 +87,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                 foreach (StiData col in list)
                 {
-                    var nodeColumn = new Controls.Wpf.ControlsV3.StiTreeViewItem
+                    var nodeColumn = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                     {
                         Header = StiTreeViewHelper.GetNodeContent(col.Name, StiControlsWpfImages.Dictionary.DataSource()),
                         Tag = col
@@ -119,7 +119,7 @@ namespace Stimulsoft.Report.WpfDesign
                         // because a WPF item can have only one parent.
                         while (nodeCategories.Items.Count > 0)
                         {
-                            var nodeCategory = (Controls.Wpf.ControlsV3.StiTreeViewItem)nodeCategories.Items[0];
+                            var nodeCategory = (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)nodeCategories.Items[0];
                             nodeCategories.Items.Remove(nodeCategory);
 
                             this.tvData.Items.Add(nodeCategory);
@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     while (nodeCategories.Items.Count > 0)
                     {
-                        var nodeCategory = (Controls.Wpf.ControlsV3.StiTreeViewItem)nodeCategories.Items[0];
+                        var nodeCategory = (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)nodeCategories.Items[0];
                         nodeCategories.Items.Remove(nodeCategory);
 
                         this.tvData.Items.Add(nodeCategory);

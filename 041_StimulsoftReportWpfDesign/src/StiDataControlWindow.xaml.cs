@@ -34,11 +34,11 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // Only data leaf nodes carry a StiData Tag; category nodes hold an adapter, so OK does
             // nothing while a category is selected.
-            if (this.dataControl.tvData.SelectedItem is Controls.Wpf.ControlsV3.StiTreeViewItem &&
-                ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag != null &&
-                ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag is StiData)
+            if (this.dataControl.tvData.SelectedItem is Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem &&
+                ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag != null &&
+                ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag is StiData)
             {
-                var data = (((Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag as StiData);
+                var data = (((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.SelectedItem).Tag as StiData);
 
                 // A temporary data source lets the adapter work out the names, which are copied
                 // out for the caller.
@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.WpfDesign
                     {
                         // Only the first top-level node's children are searched, and they are
                         // matched against the data itself.
-                        foreach (Controls.Wpf.ControlsV3.StiTreeViewItem nodeCategory in ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.Items[0]).Items)
+                        foreach (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem nodeCategory in ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.dataControl.tvData.Items[0]).Items)
                         {
                             if (nodeCategory.Tag == data)
                             {

@@ -19,7 +19,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Extensions;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -6,7 +6,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Collections.Generic;
-using Stimulsoft.Controls.Wpf.Theme.Vs2017;
 using Stimulsoft.Base;
 using Stimulsoft.Report.WpfDesign.Chart;
 using Stimulsoft.Controls.Wpf.Images;
@@ -17,7 +16,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.CrossTab;
 using ObtaFen.CrossTab;
-using Stimulsoft.Report.WpfDesign.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign
 {

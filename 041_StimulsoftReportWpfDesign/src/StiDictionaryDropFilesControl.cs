@@ -4,18 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Stimulsoft.Base;
-using Stimulsoft.Base.IO;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Editor.DatabaseEditors;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.WpfDesign.Constants;
 using Stimulsoft.Report.WpfDesign.Dictionary;
-using Stimulsoft.Report.WpfDesign.Dictionary.ConnectionWindows;
-using Stimulsoft.Report.WpfDesign.Dictionary.UserControls;
-using Stimulsoft.Report.WpfDesign.Panels;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -8,8 +8,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Components.Gauge;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Primitives;
 using Stimulsoft.Base.Design;

@@ -16,7 +16,6 @@ using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.WpfDesign.Dictionary;
 using Stimulsoft.Report.WpfDesign.Globalization;
 using Stimulsoft.Report.WpfDesign.Images;
-using Stimulsoft.Report.WpfDesign.Properties;
 using System;
 using System.Collections;
 using System.Collections.Generic;

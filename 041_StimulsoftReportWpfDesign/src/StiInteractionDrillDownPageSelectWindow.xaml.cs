@@ -88,7 +88,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (DesignerProperties.GetIsInDesignMode(this)) return;
 
             this.HelpUrl = StiHelpProvider.Report.DrillDown;
-            Name = Controls.Wpf.Helpers.StiWindowHelper.GetName(this);
+            Name = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.GetName(this);
 
             this.component = component;
             Build();

@@ -7,7 +7,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.WpfDesign.Chart;
-using Stimulsoft.Report.WpfDesign.Chart.Editors;
 using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -66,13 +66,13 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void DoScaling()
         {
-            Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.ReportOptions(Base.StiImageSize.Double),
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.ReportOptions(Base.StiImageSize.Double),
                 this.reportOptionsImage, Base.StiScaleImageMode.Scale, false);
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.ProtectReport(Base.StiImageSize.Double),
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.ProtectReport(Base.StiImageSize.Double),
                 this.encryptImage, Base.StiScaleImageMode.Scale, false);
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.CheckForIssues(Base.StiImageSize.Double), 
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Actions.CheckForIssues(Base.StiImageSize.Double), 
                 this.checkForIssuesImage, Base.StiScaleImageMode.Scale, false);
         }
 
@@ -112,7 +112,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             this.designer.ribbonApplicationButton2010.IsChecked = false;
 
-            var win = new Report.Wpf.StiSavePasswordWindow { Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.designer) };
+            var win = new Report.Wpf.StiSavePasswordWindow { Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.designer) };
             if (win.ShowDialog() == true)
             {
                 this.gridProtectDocument.IsEnabled = false;

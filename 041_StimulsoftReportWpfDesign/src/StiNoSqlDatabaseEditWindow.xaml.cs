@@ -8,7 +8,6 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Design;
 using System.Windows.Controls;
-using Stimulsoft.Report.Wpf.WCFService;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Controls.Wpf.Images;

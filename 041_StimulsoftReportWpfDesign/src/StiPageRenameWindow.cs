@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.WpfDesign
     /// <summary>
     /// Interaction logic for StiPageRenameWindow.xaml
     /// </summary>
-    public partial class StiPageRenameWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiPageRenameWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         private Components.StiPage page;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Printing;
-using Stimulsoft.Controls.Wpf.Editors.StiTextBoxWithAutoCompleteEditor;
 
 namespace Stimulsoft.Report.WpfDesign
 {

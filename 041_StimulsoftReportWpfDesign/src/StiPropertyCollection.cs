@@ -849,14 +849,14 @@ namespace Stimulsoft.Report.WpfDesign
                 var property = new StiDataColumnProperty(values, descriptors) { PropertyGrid = PropertyGrid };
                 propertyCollection.Add(property);
 
-                property.TreeView = new Controls.Wpf.ControlsV3.StiTreeView() { BorderThickness = new System.Windows.Thickness(0) };
+                property.TreeView = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeView() { BorderThickness = new System.Windows.Thickness(0) };
                 // Double-clicking the first tree item clears the binding. In the hierarchical band
                 // lists, that item is the None node. Hierarchical bands store the bare column
                 // name. Other owners store the full path built from the node. Any double-click
                 // closes the popup, even when the node is not a column.
                 property.TreeView.MouseDoubleClick += (treeView, e) =>
                 {
-                    var currentNode = property.TreeView.SelectedItem as Controls.Wpf.ControlsV3.StiTreeViewItem;
+                    var currentNode = property.TreeView.SelectedItem as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                     if (currentNode != null && currentNode == property.TreeView.Items[0])
                     {
                         property.Text = string.Empty;
@@ -880,15 +880,15 @@ namespace Stimulsoft.Report.WpfDesign
                 // its columns. Otherwise the whole dictionary of the report is shown.
                 if (hiBand != null && !hiBand.IsDataSourceEmpty)
                 {
-                    var noneNode = new Controls.Wpf.ControlsV3.StiTreeViewItem();
-                    noneNode.Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"), Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close());
+                    var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem();
+                    noneNode.Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close());
                     property.TreeView.Items.Add(noneNode);
 
                     foreach (StiDataColumn dataColumn in hiBand.DataSource.Columns)
                     {
                         if (!(dataColumn is StiCalcDataColumn))
                         {
-                            var node = new Controls.Wpf.ControlsV3.StiTreeViewItem();
+                            var node = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem();
                             node.Header = StiWpfDataBuilderEx.GetNodeContent(dataColumn.Name, StiWpfDataBuilderEx.GetDataColumnScaleImageFromType(dataColumn.Type));
                             node.Tag = dataColumn;
                             property.TreeView.Items.Add(node);
@@ -897,15 +897,15 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 else if (hiBand != null && !hiBand.IsBusinessObjectEmpty)
                 {
-                    var noneNode = new Controls.Wpf.ControlsV3.StiTreeViewItem();
-                    noneNode.Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"), Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close());
+                    var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem();
+                    noneNode.Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close());
                     property.TreeView.Items.Add(noneNode);
 
                     foreach (StiDataColumn dataColumn in hiBand.BusinessObject.Columns)
                     {
                         if (!(dataColumn is StiCalcDataColumn))
                         {
-                            var node = new Controls.Wpf.ControlsV3.StiTreeViewItem();
+                            var node = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem();
 
                             node.Header = StiWpfDataBuilderEx.GetNodeContent(dataColumn.Name, StiWpfDataBuilderEx.GetDataColumnScaleImageFromType(dataColumn.Type));
                             node.Tag = dataColumn;

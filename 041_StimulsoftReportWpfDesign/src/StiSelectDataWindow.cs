@@ -13,7 +13,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Report.Wpf.WCFService;
 using Stimulsoft.Report.WpfDesign.WCFService;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;

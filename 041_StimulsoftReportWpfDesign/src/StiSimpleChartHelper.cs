@@ -1,7 +1,6 @@
 #region Usings
 using System;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Strings;
 using Stimulsoft.Report.QuickButtons;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;

@@ -10,7 +10,7 @@ using System.Windows.Input;
 
 namespace Stimulsoft.Report.WpfDesign
 {
-    public partial class StiSimpleImageEditorWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiSimpleImageEditorWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         private Image image = null;
@@ -66,7 +66,7 @@ namespace Stimulsoft.Report.WpfDesign
                         // The image is loaded with the arguments 100, 100; a read failure goes to
                         // the catch and leaves the current image unchanged.
                         this.image = StiImageHelper.FromFile(openFolder.FileName, 100, 100);
-                        this.pbImage.Source = Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(this.image);
+                        this.pbImage.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(this.image);
                     }
                 }
             }
@@ -99,7 +99,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.InitImage();
 
             this.image = image;
-            this.pbImage.Source = Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image);
+            this.pbImage.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image);
 
             Localize();
 

@@ -32,7 +32,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Localization;
 using ButtonControll = System.Windows.Controls.Button;
 using Application = System.Windows.Application;
 #endif

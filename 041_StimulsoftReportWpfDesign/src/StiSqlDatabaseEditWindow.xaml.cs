@@ -3,18 +3,14 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Data.Adapters;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.WpfDesign.Helpers;
-using Stimulsoft.Report.WpfDesign.Resources;
 using Stimulsoft.Report.WCFService;
 using DesignerProperties = System.ComponentModel.DesignerProperties;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Win32;
-using Stimulsoft.Report.Wpf.WCFService;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Base;
 
@@ -23,16 +19,16 @@ namespace Stimulsoft.Report.WpfDesign
     /// <summary>
     /// Interaction logic for StiSqlDatabaseEditWindow.xaml
     /// </summary>
-    public partial class StiSqlDatabaseEditWindow : Controls.Wpf.ControlsV3.StiWindow, IStiTestConnecting
+    public partial class StiSqlDatabaseEditWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow, IStiTestConnecting
     {
         private StiWpfDesignerControl designer;
         private StiSqlDatabase database;
 
-        public Controls.Wpf.ControlsV3.StiTextBox TbName => this.tbName;
+        public Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox TbName => this.tbName;
 
-        public Controls.Wpf.ControlsV3.StiTextBox TbAlias => this.tbAlias;
+        public Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox TbAlias => this.tbAlias;
 
-        public Controls.Wpf.ControlsV3.StiTextBox TbConnectionString => this.tbConnectionString;
+        public Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox TbConnectionString => this.tbConnectionString;
 
         /// <summary>
         /// The constructor only sets up the UI; the database is not changed here.
@@ -111,7 +107,7 @@ namespace Stimulsoft.Report.WpfDesign
             grid.Children.Add(sampleHeader);
             grid.Children.Add(sampleText);
 
-            this.buttonInfoConnectionString.ToolTip = new Controls.Wpf.ControlsV3.StiToolTip { Content = grid };
+            this.buttonInfoConnectionString.ToolTip = new Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip { Content = grid };
 
             // Localized strings mark the access key with '&', while WPF expects '_', so "&Ok"
             // becomes "_Ok".
@@ -121,10 +117,10 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void DoScaling()
         {
-            this.buttonBuild.Content = Controls.Wpf.Images.StiControlsWpfImages.Actions.Build().ToImage();
-            this.buttonClean.Content = Controls.Wpf.Images.StiControlsWpfImages.Editor.ClearContent().ToImage();
-            this.buttonTest.Content = Controls.Wpf.Images.StiControlsWpfImages.Actions.Check().ToImage();
-            this.buttonInfoConnectionString.Content = Controls.Wpf.Images.StiControlsWpfImages.SystemParts.Information().ToImage();
+            this.buttonBuild.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.Build().ToImage();
+            this.buttonClean.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClearContent().ToImage();
+            this.buttonTest.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.Check().ToImage();
+            this.buttonInfoConnectionString.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.SystemParts.Information().ToImage();
         }
 
         private void buttonOkClick(object sender, RoutedEventArgs e)

@@ -13,7 +13,6 @@ using Stimulsoft.Base.Localization;
 using System.ComponentModel;
 using System.Reflection;
 using Stimulsoft.Base.Drawing.Design;
-using static Stimulsoft.Base.Localization.StiLocalization;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -167,10 +167,10 @@ namespace Stimulsoft.Report.WpfDesign
             this.ReadParameters();
 
             #region IconNew
-            this.IconContentAlignLeft = Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignLeft(StiImageSize.Small).ToImage();
-            this.IconContentAlignCenter = Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignCenter().ToImage();
-            this.IconContentAlignRight = Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignRight().ToImage();
-            this.IconContentAlignWidth = Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignMiddle().ToImage();
+            this.IconContentAlignLeft = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignLeft(StiImageSize.Small).ToImage();
+            this.IconContentAlignCenter = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignCenter().ToImage();
+            this.IconContentAlignRight = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignRight().ToImage();
+            this.IconContentAlignWidth = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignMiddle().ToImage();
             #endregion
         }
 

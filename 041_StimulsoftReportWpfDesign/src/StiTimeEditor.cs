@@ -8,20 +8,8 @@ namespace Stimulsoft.Report.WpfDesign
 	using Stimulsoft.Report.Components;
 	using Stimulsoft.Report.Components.TextFormats;
 	using Stimulsoft.Report.Dictionary;
-	using Stimulsoft.Report.Gis;
 	using Stimulsoft.Report.Dashboard;
-	using Stimulsoft.Report.Gis.GeoJson;
-	using Stimulsoft.Report.Gis.Osm;
-	using Stimulsoft.Report.Gis.Yandex;
-	using Stimulsoft.Report.Gis.MapBox;
-	using Stimulsoft.Report.Gis.GoogleMaps;
-	using Stimulsoft.Report.Gis.Bing;
-	using Stimulsoft.Report.Gis.Arcgis;
-	using Stimulsoft.Report.Gis.TwoGis;
 	using Stimulsoft.Report.Export;
-	using Stimulsoft.Report.Export.Tools;
-	using Stimulsoft.Report.Export.Tasks;
-	using Stimulsoft.Report.Export.Tasks.Parameters;
 	using Stimulsoft.Report.Design;
 	using Stimulsoft.Report.Events;
 	using Stimulsoft.Report.Engine;
@@ -33,13 +21,10 @@ namespace Stimulsoft.Report.WpfDesign
 	using Stimulsoft.Report.Data;
 	using Stimulsoft.Report.Maps;
 	using Stimulsoft.Report.Gauge;
-	using Stimulsoft.Report.Table;
-	using Stimulsoft.Report.Table.Filtering;
 	using Stimulsoft.Report.Dialogs;
 	using Stimulsoft.Report.Components.ShapeTypes;
 	using Stimulsoft.Report.Components.TextFormats;
 	using Stimulsoft.Report.Design.Tools;
-	using Stimulsoft.Report.Design.SaveLoad;
 
     using System;
 	using System.ComponentModel;
@@ -56,35 +41,24 @@ namespace Stimulsoft.Report.WpfDesign
 	using System.Drawing.Design;
 	
 	using Stimulsoft.Editor;
-	using Stimulsoft.Report.Editors;
 	using Stimulsoft.Report.Design.Tools;
-	using Stimulsoft.Report.Design.SaveLoad;
-	using Stimulsoft.Report.Design.FontStyleEditors;
 	using Stimulsoft.Report.Dictionary;
 	using Stimulsoft.Report.Check;
 	using Stimulsoft.Report.Engine;
 	using Stimulsoft.Report.Wpf;
-	using Stimulsoft.Report.Gis;
 	using Stimulsoft.Report.WpfDesign;
-	using Stimulsoft.Report.Gis.Controls;
 	using Stimulsoft.Report.Helpers;
 	using Stimulsoft.Report.Design;
 	using Stimulsoft.Editor.WPF;
-	using Stimulsoft.Report.Localization;
 	using Stimulsoft.Report.Components;
 	using Stimulsoft.Report.Styles;
 	using Stimulsoft.Base;
 	using Stimulsoft.Base.Design;
-	using Stimulsoft.Base.License;
 	using Stimulsoft.Base.Drawing;
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Converters;
 	using Newtonsoft.Json.Linq;
 	using Stimulsoft.Base.Json.Utilities;
-	using Stimulsoft.Report.Annotations;
-	using Stimulsoft.Report.Html5;
-	using Stimulsoft.Report.MvcParams;
-	using Stimulsoft.Report.MvcEvents;
 	using Stimulsoft.Controls.Wpf.ControlsV3;
 
 	[DesignTimeVisible(false)]

@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.WpfDesign
         #endregion
 
         #region Properties
-        public Controls.Wpf.ControlsV3.PropertyGridComboBoxV1 ComboBox { get; set; }
+        public Stimulsoft.Controls.Wpf.ControlsV3.PropertyGridComboBoxV1 ComboBox { get; set; }
 
         public override bool IsExpanded
         {
@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.WpfDesign
         public StiTrendLinesProperty(object[] values, List<PropertyDescriptor> properties)
             : base(values, properties)
         {
-            this.ComboBox = new Controls.Wpf.ControlsV3.PropertyGridComboBoxV1();
+            this.ComboBox = new Stimulsoft.Controls.Wpf.ControlsV3.PropertyGridComboBoxV1();
             this.ComboBox.Width = 100;
 
             #region Events

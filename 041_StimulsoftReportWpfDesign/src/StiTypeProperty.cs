@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
-        public Controls.Wpf.ControlsV3.PropertyGridComboBoxV1 ComboBox { get; set; }
+        public Stimulsoft.Controls.Wpf.ControlsV3.PropertyGridComboBoxV1 ComboBox { get; set; }
         #endregion
 
         #region Methods
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.WpfDesign
                 value = tw;
             }
 
-            this.ComboBox = new Controls.Wpf.ControlsV3.PropertyGridComboBoxV1();
+            this.ComboBox = new Stimulsoft.Controls.Wpf.ControlsV3.PropertyGridComboBoxV1();
             this.ComboBox.ItemsSource = list;
             this.ComboBox.SelectedValue = value;
             this.ComboBox.HorizontalAlignment = HorizontalAlignment.Stretch;

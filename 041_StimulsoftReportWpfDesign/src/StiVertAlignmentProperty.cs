@@ -181,9 +181,9 @@ namespace Stimulsoft.Report.WpfDesign
         {
             this.ReadParameters();
 
-            this.IconContentAlignTop = Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignTop());
-            this.IconContentAlignMiddle = Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignMiddle());
-            this.IconContentAlignBottom = Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignBottom());
+            this.IconContentAlignTop = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignTop());
+            this.IconContentAlignMiddle = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignMiddle());
+            this.IconContentAlignBottom = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Layout.ContentAlignBottom());
         }
     }
 }

@@ -15,8 +15,6 @@ using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Base.Gui;
-using Stimulsoft.Base.Design.Toolbox;
 using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Base.Drawing;
@@ -24,7 +22,6 @@ using Stimulsoft.Base;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Base.Wpf.UndoEngine;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Base.Plans;
 
@@ -92,7 +89,7 @@ namespace Stimulsoft.Report.WpfDesign
 				// Assumes the visual tree Grid → StiScrollViewer → DockPanel →
 				// StiWpfPageViewControl; any other parent chain throws InvalidCastException, and a
 				// non-page-view top yields null, so the following line throws.
-				var pageViewControl = ((DockPanel)((Controls.Wpf.ControlsV3.StiScrollViewer)((Grid)this.Parent).Parent).Parent).Parent as StiWpfPageViewControl;
+				var pageViewControl = ((DockPanel)((Stimulsoft.Controls.Wpf.ControlsV3.StiScrollViewer)((Grid)this.Parent).Parent).Parent).Parent as StiWpfPageViewControl;
 				return pageViewControl.Designer;
 			}
 		}
@@ -101,7 +98,7 @@ namespace Stimulsoft.Report.WpfDesign
 		{
 			get
 			{
-				return ((DockPanel)((Controls.Wpf.ControlsV3.StiScrollViewer)((Grid)this.Parent).Parent).Parent).Parent as StiWpfPageViewControl;
+				return ((DockPanel)((Stimulsoft.Controls.Wpf.ControlsV3.StiScrollViewer)((Grid)this.Parent).Parent).Parent).Parent as StiWpfPageViewControl;
 			}
 		}
 

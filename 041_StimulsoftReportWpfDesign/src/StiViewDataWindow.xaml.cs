@@ -11,7 +11,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Blockly;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.WpfDesign.Images;

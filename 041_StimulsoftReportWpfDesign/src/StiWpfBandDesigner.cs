@@ -7,9 +7,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.WpfDesign.Designer;
-using Stimulsoft.Report.Components.OnlineDesigner;
 using Newtonsoft.Json;
-using Stimulsoft.Base.Json.Serializing;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -6,7 +6,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Design.ComponentDesigners;
 
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.WpfDesign.Chart;

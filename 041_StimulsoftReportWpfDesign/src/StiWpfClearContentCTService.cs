@@ -38,7 +38,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var message = string.Format(StiLocalization.Get("Errors", "ServiceNotFound"), "StiWpfMainMenuService");
 
                 StiLogService.Write(GetType(), message);
-                StiMessageBox.Show(Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer), 
+                StiMessageBox.Show(Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer), 
                     message, System.Windows.MessageBoxImage.Error);
 
                 return;

@@ -3,10 +3,8 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Report.WpfDesign.Main;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using Stimulsoft.Base.Json.Serializing;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;

@@ -2,7 +2,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.WpfDesign.Main;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Controls.Wpf.Helpers;
 

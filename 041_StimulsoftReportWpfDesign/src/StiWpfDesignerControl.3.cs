@@ -10,19 +10,13 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Gui;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Wpf.Ribbon;
-using Stimulsoft.DashboardEditor;
-using Stimulsoft.Report.Wpf.HomeRibbon;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json;
 using Stimulsoft.Editor;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Base.Styles;
 using Newtonsoft.Json.Converters;
 
 namespace Stimulsoft.Report.WpfDesign

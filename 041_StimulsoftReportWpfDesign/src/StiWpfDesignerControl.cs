@@ -17,13 +17,11 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.WpfDesign.Resources;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.Design.Tools;
-using Stimulsoft.Report.Design.Items;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 

@@ -18,9 +18,7 @@ using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report.WpfDesign.Dictionary;
-using Stimulsoft.Report.Wpf.Resources;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Resources;
 
 
 namespace Stimulsoft.Report.WpfDesign 

@@ -16,17 +16,13 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.SaveLoad;
-using Stimulsoft.Report.StiOptions.Engine;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Check.Helper;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.WpfDesign.Components;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.Dictionary.Classes;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Data.Wpf;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -1,5 +1,4 @@
 using Stimulsoft.Base.Services;
-using Stimulsoft.Report.WpfDesign.Themes;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,7 +6,6 @@ using System.Windows.Controls.Primitives;
 
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.WpfDesign.Commands;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;

@@ -10,17 +10,10 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Base.Meta;
-using Stimulsoft.Controls.Wpf.Resources.Themes;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Base.Svg;
-using Stimulsoft.Report.Wpf.Forms;
-using Stimulsoft.Report.Wpf.ControlsV3.Forms;
 using Stimulsoft.Report.WpfDesign.Images;
 
 namespace Stimulsoft.Report.WpfDesign

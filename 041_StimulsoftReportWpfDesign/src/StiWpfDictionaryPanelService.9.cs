@@ -16,7 +16,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.WpfDesign.MultikeyDictionary;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using ScrollBarVisibility = System.Windows.Controls.ScrollBarVisibility;
 using Stack = System.Windows.Controls.StackPanel;

@@ -17,7 +17,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.WpfDesign.Animation;
-using Stimulsoft.Report.Wpf.Resources;
 using Stimulsoft.Report.Wpf;
 using ShResourcesWpfR = Stimulsoft.Report.Wpf.Resources.StiStringResourcesR;
 using StiDesigner = Stimulsoft.Report.Designer.StiDesigner;

@@ -8,7 +8,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Base.Animation;
 using System.ComponentModel;
 using Stimulsoft.Controls.Wpf.Helpers;
 

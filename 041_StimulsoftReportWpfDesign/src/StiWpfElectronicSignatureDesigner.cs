@@ -1,6 +1,5 @@
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.WpfDesign.Main;
 using Stimulsoft.Report.WpfDesign.Designer;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Wpf.Helpers;

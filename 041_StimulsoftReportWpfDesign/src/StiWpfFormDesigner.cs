@@ -2,12 +2,10 @@
 
 using System.Windows.Forms;
 using System.ComponentModel;
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Forms;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 #endregion

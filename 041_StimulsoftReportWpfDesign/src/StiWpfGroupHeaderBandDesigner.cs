@@ -1,8 +1,6 @@
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.WpfDesign.Main;
 using System.Windows.Forms;
-using Stimulsoft.Report.Components.Lively;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Controls.Wpf.Helpers;

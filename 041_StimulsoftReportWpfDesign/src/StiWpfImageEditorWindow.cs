@@ -549,7 +549,7 @@ namespace Stimulsoft.Report.WpfDesign
         private void FontIconSelectionControl_ValueChanged(object sender, System.EventArgs e)
         {
             this.imageIcon = this.fontIconSelectionControl.SelectedIcon;
-            this.buttonIcon.Header = new Controls.Wpf.ControlsV3.StiGlyphTextBlock { Text = this.imageIcon.GetContent() };
+            this.buttonIcon.Header = new Stimulsoft.Controls.Wpf.ControlsV3.StiGlyphTextBlock { Text = this.imageIcon.GetContent() };
             this.labelIconSample.Text = this.imageIcon.GetContent();
             this.buttonIconSample.Text = this.imageIcon.GetContent();
             this.buttonRemoveIcon.Visibility = Visibility.Visible;

@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.WpfDesign
             var designer = component.Report.Designer?.DesignerControl as StiWpfDesignerControl;
 
             var editMarkdownControl = new Stimulsoft.Report.WpfDesign.Components.StiWpfMarkdownEditorWindow(designer, component.Report, markdown);
-            editMarkdownControl.Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer);
+            editMarkdownControl.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer);
             // ShowDialog returns a nullable bool; only an explicit true counts as accepted, and
             // closing the window without a result is treated as cancel.
             if (editMarkdownControl.ShowDialog() != true)                                                                      

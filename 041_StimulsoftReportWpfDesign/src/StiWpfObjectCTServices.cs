@@ -1,7 +1,6 @@
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Base.DPISupport;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf.Images;

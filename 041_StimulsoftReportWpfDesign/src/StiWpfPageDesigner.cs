@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (!StiOptions.Engine.GlobalEvents.InvokeRunPageSetupInDesigner(component as StiPage))
             {
                 var editPage = new StiPageSetupWindow(component as StiPage, Designer, Report.PageSetupMode.General);
-                editPage.Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(Designer.DesignerControl as StiWpfDesignerControl);
+                editPage.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(Designer.DesignerControl as StiWpfDesignerControl);
 
                 var designer = editPage.ShowDialog();
                 // Clearing the owner after the modal closes stops the window staying linked to the

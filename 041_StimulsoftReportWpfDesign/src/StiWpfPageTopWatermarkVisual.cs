@@ -11,7 +11,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Base.Animation;
 using System.ComponentModel;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -12,19 +12,15 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Controls.Win.DpiAware;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Context;
-using Stimulsoft.Base.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Data;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Report.Components.ShapeLib97;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design.Toolbars;
-using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -517,7 +517,7 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 var page = this.Designer.Report.Pages[this.PageIndex];
 
-                SolidColorBrush gooseBorderColor = Controls.Wpf.ControlsV3.StiThemeSkinV3.Office23EditorStrokeNO;
+                SolidColorBrush gooseBorderColor = Stimulsoft.Controls.Wpf.ControlsV3.StiThemeSkinV3.Office23EditorStrokeNO;
 
                 if (page is StiForm)
                 {

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // The owner is set only when a designer exists, leaving the window unowned otherwise.
             if (component.Report.Designer != null)
-                editor.Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(component.Report.Designer.DesignerControl as StiWpfDesignerControl);
+                editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(component.Report.Designer.DesignerControl as StiWpfDesignerControl);
 
             if (editor.ShowDialog() != true)
                 return DialogResult.Cancel;

@@ -2,14 +2,12 @@
 
 using System.Windows.Forms;
 
-using Stimulsoft.Base.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Forms;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 

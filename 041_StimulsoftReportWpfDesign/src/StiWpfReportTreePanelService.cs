@@ -35,15 +35,15 @@ namespace Stimulsoft.Report.WpfDesign
 
         private bool locked = false;
         private FindHelper findHelper = new FindHelper();
-        private Controls.Wpf.Node selectedNode = null;
+        private Stimulsoft.Controls.Wpf.Node selectedNode = null;
 
-        private Controls.Wpf.ControlsV3.StiTreeView tvReportTree;
-        private Controls.Wpf.ControlsV3.StiTextBox tbFindComponent;
-        private Controls.Wpf.ControlsV3.StiButton3 btFind;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiTreeView tvReportTree;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox tbFindComponent;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiButton3 btFind;
         
-        private Controls.Wpf.ControlsV3.StiContextMenu ciMenu;
-        private Controls.Wpf.ControlsV3.StiMenuItem ciExpandAll;
-        private Controls.Wpf.ControlsV3.StiMenuItem ciCollapseAll;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu ciMenu;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem ciExpandAll;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem ciCollapseAll;
 
         #endregion
 
@@ -199,9 +199,9 @@ namespace Stimulsoft.Report.WpfDesign
             this.selectedNode = null;
         }
 
-        private Controls.Wpf.Node GetNode(object component)
+        private Stimulsoft.Controls.Wpf.Node GetNode(object component)
         {
-            var node = new Controls.Wpf.Node();
+            var node = new Stimulsoft.Controls.Wpf.Node();
 
             if (component is StiReport)
             {
@@ -253,7 +253,7 @@ namespace Stimulsoft.Report.WpfDesign
             return node;
         }
 
-        private void ReportTreeEventsBuild(Events.StiEventsCollection events, Controls.Wpf.Node nodeComp)
+        private void ReportTreeEventsBuild(Events.StiEventsCollection events, Stimulsoft.Controls.Wpf.Node nodeComp)
         {
             foreach (Events.StiEvent eventObject in events)
             {
@@ -261,13 +261,13 @@ namespace Stimulsoft.Report.WpfDesign
                 // drops out on the next rebuild.
                 if (eventObject.Script.Length != 0)
                 {
-                    Controls.Wpf.Node nodeEvent = GetNode(eventObject);
+                    Stimulsoft.Controls.Wpf.Node nodeEvent = GetNode(eventObject);
                     nodeComp.ItemsAdd(nodeEvent);
                 }
             }
         }
 
-        private void ReportTreeComponentBuild(StiContainer cont, Controls.Wpf.Node parentNode)
+        private void ReportTreeComponentBuild(StiContainer cont, Stimulsoft.Controls.Wpf.Node parentNode)
         {
             if (cont == null) return;
 
@@ -330,8 +330,8 @@ namespace Stimulsoft.Report.WpfDesign
 
                     else
                     {
-                        Controls.Wpf.ControlsV3.NodeTreeViewItem itemRoot = new Stimulsoft.Controls.Wpf.ControlsV3.NodeTreeViewItem();
-                        Controls.Wpf.Node nodeReport = GetNode(this.Report);
+                        Stimulsoft.Controls.Wpf.ControlsV3.NodeTreeViewItem itemRoot = new Stimulsoft.Controls.Wpf.ControlsV3.NodeTreeViewItem();
+                        Stimulsoft.Controls.Wpf.Node nodeReport = GetNode(this.Report);
 
                         if (this.Designer.SelectedObject == this.Report)
                         {
@@ -342,7 +342,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                         foreach (StiPage page in this.Report.Pages)
                         {
-                            Controls.Wpf.Node nodePage = GetNode(page);
+                            Stimulsoft.Controls.Wpf.Node nodePage = GetNode(page);
                             nodeReport.ItemsAdd(nodePage);
 
                             ReportTreeEventsBuild(page.GetEvents(), nodePage);
@@ -370,7 +370,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                         if (this.tvReportTree.SelectedItem != null)
                         {
-                            ((Controls.Wpf.ControlsV3.StiTreeViewItem)
+                            ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)
                                 this.tvReportTree.SelectedItem).BringIntoView();
                         }
 
@@ -482,7 +482,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // Reached both when the text box is empty and when no match remains past count; after
             // the message count is reset, so the following search wraps back to the first match.
-            Controls.Wpf.StiMessageBox.Show(string.Format(StiLocalization.Get("DesignerFx", "TextNotFound"),
+            Stimulsoft.Controls.Wpf.StiMessageBox.Show(string.Format(StiLocalization.Get("DesignerFx", "TextNotFound"),
                 this.findHelper.textFind), StiLocalization.Get("Editor", "titleFind"), System.Windows.MessageBoxButton.OK);
 
             // Clearing here makes a repeated search after "not found" start over from the first
@@ -535,7 +535,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // Items[0] is the single root item that holds the report node; this assumes the tree
             // was already built.
-            var item = this.tvReportTree.Items[0] as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = this.tvReportTree.Items[0] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             item.IsExpanded = true;
 
             for (int index = list.Count - 1; index >= 0; index--)
@@ -544,12 +544,12 @@ namespace Stimulsoft.Report.WpfDesign
 
                 for (int i = 0; i < item.Items.Count; i++)
                 {
-                    if ((item.Items[i] as Controls.Wpf.ControlsV3.StiTreeViewItem).Tag == comp)
+                    if ((item.Items[i] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).Tag == comp)
                     {
                         if (index == 0)
                         {
                             this.tvReportTree.Focus();
-                            (item.Items[i] as Controls.Wpf.ControlsV3.StiTreeViewItem).IsSelected = true;
+                            (item.Items[i] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).IsSelected = true;
                             // The first hit sets count from -1 straight to 1, so the next search
                             // skips exactly that one match; later hits add one each.
                             this.findHelper.count = this.findHelper.count == -1 ? 1 : this.findHelper.count + 1;
@@ -557,8 +557,8 @@ namespace Stimulsoft.Report.WpfDesign
                         }
                         else
                         {
-                            (item.Items[i] as Controls.Wpf.ControlsV3.StiTreeViewItem).IsExpanded = true;
-                            item = item.Items[i] as Controls.Wpf.ControlsV3.StiTreeViewItem;
+                            (item.Items[i] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).IsExpanded = true;
+                            item = item.Items[i] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                             break;
                         }
                     }
@@ -572,7 +572,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void ChangeStartDragDrop(MouseEventArgs e)
         {
-            var item = e.Source as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = e.Source as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
 
             if (item != null)
             {
@@ -642,7 +642,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void OnTvReportTreeMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var item = this.tvReportTree.SelectedItem as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = this.tvReportTree.SelectedItem as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             if (item == null) return;
 
             var point = e.GetPosition(item);
@@ -732,7 +732,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             var pScreen = Mouse.GetPosition(this.tvReportTree);
 
-            foreach (Controls.Wpf.ControlsV3.StiTreeViewItem item in this.tvReportTree.Items)
+            foreach (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item in this.tvReportTree.Items)
             {
                 // Only the top-left of a 1×1 rect is used, which gives the item's origin in tree
                 // coordinates.
@@ -763,9 +763,9 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
-        private bool GetSelectedTreeViewItem(Controls.Wpf.ControlsV3.StiTreeViewItem item, Point pScreen)
+        private bool GetSelectedTreeViewItem(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item, Point pScreen)
         {
-            foreach (Controls.Wpf.ControlsV3.StiTreeViewItem childItem in item.Items)
+            foreach (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem childItem in item.Items)
             {
                 var ri = new Rect(childItem.
                     TransformToAncestor(tvReportTree).TransformBounds(new Rect
@@ -804,17 +804,17 @@ namespace Stimulsoft.Report.WpfDesign
             var source = this.dragElement;
 
             var dependencyObject = this.tvReportTree.InputHitTest(Mouse.GetPosition(this.tvReportTree)) as DependencyObject;
-            while (dependencyObject != null && !(dependencyObject is Controls.Wpf.ControlsV3.StiTreeViewItem)) dependencyObject = VisualTreeHelper.GetParent(dependencyObject);
+            while (dependencyObject != null && !(dependencyObject is Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)) dependencyObject = VisualTreeHelper.GetParent(dependencyObject);
 
-            Controls.Wpf.ControlsV3.StiTreeViewItem target = null;
+            Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem target = null;
             if (dependencyObject != null)
             {
-                target = dependencyObject as Controls.Wpf.ControlsV3.StiTreeViewItem;
+                target = dependencyObject as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             }
 
             if (target == null || source == null) return;
 
-            var ancestor = source.FindCommonVisualAncestor(target) as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var ancestor = source.FindCommonVisualAncestor(target) as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             // A common ancestor equal to the source means the target is the source itself or lies
             // inside it; dropping there would put a component into its own subtree.
             if (ancestor == source) return;
@@ -888,7 +888,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         bool isDown;
         bool isDragging;
-        Controls.Wpf.ControlsV3.StiTreeViewItem dragElement;
+        Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem dragElement;
         double originalLeft;
         double originalTop;
         Point startPoint;
@@ -950,9 +950,9 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         private Animation.StiWpfArrowsAdorner arrowAnimation = null;
-        private Controls.Wpf.ControlsV3.StiTreeViewItem arrowAnimationItem = null;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem arrowAnimationItem = null;
 
-        private void ShowAnimationArrow(Controls.Wpf.ControlsV3.StiTreeViewItem item)
+        private void ShowAnimationArrow(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item)
         {
             if (item == null)
             {
@@ -968,7 +968,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                 this.arrowAnimationItem = item;
 
-                var ancestor = this.dragElement.FindCommonVisualAncestor(item) as Controls.Wpf.ControlsV3.StiTreeViewItem;
+                var ancestor = this.dragElement.FindCommonVisualAncestor(item) as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                 // When the hovered item is the drag element or lies inside it, the arrow is
                 // mirrored to show an invalid drop.
                 bool isMirrow = ancestor == this.dragElement;
@@ -1016,7 +1016,7 @@ namespace Stimulsoft.Report.WpfDesign
             // change the designer selection.
             if (isDragging) return;
 
-            var item = e.NewValue as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = e.NewValue as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
 
             // The locked flag drops events raised by ReportTreeBuild and by this handler itself,
             // such as the tree focus or tab switch below.
@@ -1084,7 +1084,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // Delete removes what is selected on the current page in the designer, not only the
             // tree item; an undo point is saved first.
-            if (e.Key == Key.Delete && this.tvReportTree.SelectedItem is Controls.Wpf.ControlsV3.StiTreeViewItem)
+            if (e.Key == Key.Delete && this.tvReportTree.SelectedItem is Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)
             {
                 e.Handled = true;
 

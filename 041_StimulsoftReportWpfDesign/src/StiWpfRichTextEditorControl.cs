@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.WpfDesign
         #endregion
 
         #region Fields
-        private Controls.Wpf.ControlsV3.StiGdiRichTextBox rtbCodeEditor = null;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiGdiRichTextBox rtbCodeEditor = null;
         private bool locked = false;
 
         private Stimulsoft.Report.StiReport report;
@@ -119,12 +119,12 @@ namespace Stimulsoft.Report.WpfDesign
             #region Code
             // The WinForms rich text box is only built on first load, so until then rtbCodeEditor
             // is null and Text stores its value in text or textRtf.
-            this.rtbCodeEditor = new Controls.Wpf.ControlsV3.StiGdiRichTextBox()
+            this.rtbCodeEditor = new Stimulsoft.Controls.Wpf.ControlsV3.StiGdiRichTextBox()
             {
                 Dock = System.Windows.Forms.DockStyle.Fill,
                 BorderStyle = System.Windows.Forms.BorderStyle.None,
                 HideSelection = false,
-                SelectionAlignment = Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left
+                SelectionAlignment = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left
             };
             this.rtbCodeEditor.SelectionChanged += RtbCodeEditor_SelectionChanged;
             var host = new System.Windows.Forms.Integration.WindowsFormsHost()
@@ -337,7 +337,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             if (!this.locked)
             {
-                this.rtbCodeEditor.SelectionAlignment = Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left;
+                this.rtbCodeEditor.SelectionAlignment = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left;
                 RefreshParam();
             }
         }
@@ -346,7 +346,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             if (!this.locked)
             {
-                this.rtbCodeEditor.SelectionAlignment = Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Center;
+                this.rtbCodeEditor.SelectionAlignment = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Center;
                 RefreshParam();
             }
         }
@@ -355,7 +355,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             if (!this.locked)
             {
-                this.rtbCodeEditor.SelectionAlignment = Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Right;
+                this.rtbCodeEditor.SelectionAlignment = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Right;
                 RefreshParam();
             }
         }
@@ -364,7 +364,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             if (!this.locked)
             {
-                this.rtbCodeEditor.SelectionAlignment = Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Justify;
+                this.rtbCodeEditor.SelectionAlignment = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Justify;
                 RefreshParam();
             }
         }
@@ -497,10 +497,10 @@ namespace Stimulsoft.Report.WpfDesign
 
             this.tbColor.SelectedColor = this.rtbCodeEditor.SelectionColor.ToWpfColor();
 
-            this.tbLeft.IsChecked = this.rtbCodeEditor.SelectionAlignment == Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left;
-            this.tbCenter.IsChecked = this.rtbCodeEditor.SelectionAlignment == Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Center;
-            this.tbRight.IsChecked = this.rtbCodeEditor.SelectionAlignment == Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Right;
-            this.tbJustify.IsChecked = this.rtbCodeEditor.SelectionAlignment == Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Justify;
+            this.tbLeft.IsChecked = this.rtbCodeEditor.SelectionAlignment == Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Left;
+            this.tbCenter.IsChecked = this.rtbCodeEditor.SelectionAlignment == Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Center;
+            this.tbRight.IsChecked = this.rtbCodeEditor.SelectionAlignment == Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Right;
+            this.tbJustify.IsChecked = this.rtbCodeEditor.SelectionAlignment == Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign.Justify;
 
             this.tbUndo.IsEnabled = this.rtbCodeEditor.CanUndo;
             this.tbRedo.IsEnabled = this.rtbCodeEditor.CanRedo;

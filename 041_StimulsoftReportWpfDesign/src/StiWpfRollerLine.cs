@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Shapes;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Controls.Win.DpiAware.ThreadHelper;
 using System.ComponentModel;
 using System.Windows.Controls;
 using Stimulsoft.Base;
@@ -13,7 +12,6 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Button = Stimulsoft.Controls.Wpf.ControlsV3.StiButton;
-using Stimulsoft.Controls.Win.DpiAware;
 using System.Windows.Forms;
 using Stimulsoft.Report.Wpf.Design;
 

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.WpfDesign
             var shapeDesigner = new Components.StiShapeEditorWindow((StiWpfDesignerControl)Designer, (StiShape)component);
 
             if (component != null && component.Report != null && component.Report.Designer != null)
-                shapeDesigner.Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(component.Report.Designer.DesignerControl as StiWpfDesignerControl);
+                shapeDesigner.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(component.Report.Designer.DesignerControl as StiWpfDesignerControl);
 
             // The dialog result is ignored and Cancel is always returned, whatever the user did in
             // the window.

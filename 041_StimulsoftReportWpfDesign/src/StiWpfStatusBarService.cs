@@ -16,11 +16,9 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.WpfDesign.Check;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Designer;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Units;
-using Stimulsoft.Report.WpfDesign.Panels;
 
 namespace Stimulsoft.Report.WpfDesign
 {

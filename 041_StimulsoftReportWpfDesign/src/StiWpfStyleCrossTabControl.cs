@@ -35,8 +35,8 @@ namespace Stimulsoft.Report.WpfDesign
 
             this.Tag = crossTabStyle;
             this.labelName.Text = crossTabStyle.Name;
-            this.rect1.Fill = new SolidColorBrush(Controls.Wpf.Extensions.ToWpfColor(crossTabStyle.Color));
-            this.rect2.Fill = new SolidColorBrush(Controls.Wpf.Extensions.ToWpfColor(crossTabStyle.Color));
+            this.rect1.Fill = new SolidColorBrush(Stimulsoft.Controls.Wpf.Extensions.ToWpfColor(crossTabStyle.Color));
+            this.rect2.Fill = new SolidColorBrush(Stimulsoft.Controls.Wpf.Extensions.ToWpfColor(crossTabStyle.Color));
         }
         #endregion
     }

@@ -11,10 +11,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Styles;
-using Stimulsoft.Controls.Wpf.Theming;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Controls;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             var designer = (StiWpfDesignerControl)Designer;
             var subReportPageSelectWindow = new StiSubReportPageSelectWindow(component as StiSubReport);
-            subReportPageSelectWindow.Owner = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer);
+            subReportPageSelectWindow.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer);
             subReportPageSelectWindow.ShowDialog();
             
             // The designer is refreshed only after a confirmed choice, so the sub-report's new

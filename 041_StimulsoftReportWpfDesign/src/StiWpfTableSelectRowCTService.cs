@@ -8,7 +8,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Report.WpfDesign.Events;
 using Stimulsoft.Report.WpfDesign.Images;
 
 namespace Stimulsoft.Report.WpfDesign

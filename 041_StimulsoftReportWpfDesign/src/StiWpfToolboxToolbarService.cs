@@ -108,9 +108,9 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 // This branch runs when sender is not a toggle button, so toggleButton is null
                 // here. InvokeActivated receives null as its source.
-                if (sender is Controls.Wpf.ControlsV3.StiMenuItem)
+                if (sender is Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem)
                 {
-                    var menuItem = (Controls.Wpf.ControlsV3.StiMenuItem)sender;
+                    var menuItem = (Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem)sender;
                     menuItem.IsChecked = true;
 
                     object tag = menuItem.Tag;
@@ -224,20 +224,20 @@ namespace Stimulsoft.Report.WpfDesign
                         // per component. Icon backgrounds are hidden for those menus.
                         if (component is StiChart)
                         {
-                            ((Controls.Wpf.ControlsV3.OfficeContextMenu)(object)clickedButton.ContextMenu).IconBackgroundVisibility = System.Windows.Visibility.Collapsed;
+                            ((Stimulsoft.Controls.Wpf.ControlsV3.OfficeContextMenu)(object)clickedButton.ContextMenu).IconBackgroundVisibility = System.Windows.Visibility.Collapsed;
 
-                            FillChartItems((Controls.Wpf.ControlsV3.StiContextMenu)(object)clickedButton.ContextMenu);
+                            FillChartItems((Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu)(object)clickedButton.ContextMenu);
                         }
                         else if (component is StiGauge)
                         {
-                            ((Controls.Wpf.ControlsV3.OfficeContextMenu)(object)clickedButton.ContextMenu).IconBackgroundVisibility = System.Windows.Visibility.Collapsed;
+                            ((Stimulsoft.Controls.Wpf.ControlsV3.OfficeContextMenu)(object)clickedButton.ContextMenu).IconBackgroundVisibility = System.Windows.Visibility.Collapsed;
 
-                            FillGaugeItems((Controls.Wpf.ControlsV3.StiContextMenu)(object)clickedButton.ContextMenu);
+                            FillGaugeItems((Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu)(object)clickedButton.ContextMenu);
                         }
                         else
                         {
                             var image = Designer.GetScaleImage(component.GetType());
-                            var item = new Controls.Wpf.ControlsV3.StiMenuItem();
+                            var item = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem();
                             item.Header = component.ServiceName;
                             item.Tag = component;
                             item.Icon = image;
@@ -251,7 +251,7 @@ namespace Stimulsoft.Report.WpfDesign
                     // The handler empties the menu again when it closes. A new handler is attached
                     // on every open, so several handlers pile up on the same menu. Clearing an
                     // already empty list does nothing.
-                    clickedButton.ContextMenu.Closed += (sender2, e2) => ((Controls.Wpf.ControlsV3.StiContextMenu)sender2).Items.Clear();
+                    clickedButton.ContextMenu.Closed += (sender2, e2) => ((Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu)sender2).Items.Clear();
                     clickedButton.ContextMenu.Placement = PlacementMode.Right;
                     clickedButton.ContextMenu.PlacementTarget = clickedButton;
                     clickedButton.ContextMenu.IsOpen = true;
@@ -338,7 +338,7 @@ namespace Stimulsoft.Report.WpfDesign
                 ResetTools();
                 mouseMove = 0;
 
-                var menuItem = (Controls.Wpf.ControlsV3.StiMenuItem)sender;
+                var menuItem = (Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem)sender;
                 var component = new StiChart();
                 var series = (StiSeries)StiActivator.CreateObject((Type)menuItem.Tag);
                 component.Series.Add(series);
@@ -365,7 +365,7 @@ namespace Stimulsoft.Report.WpfDesign
                 ResetTools();
                 mouseMove = 0;
 
-                var menuItem = (Controls.Wpf.ControlsV3.StiMenuItem)sender;
+                var menuItem = (Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem)sender;
                 var component = new StiGauge();
                 // The Tag is either a StiGaugeType or a StiGaugeElemenType. Any other Tag type
                 // makes the cast below throw, and the catch block shows the error.
@@ -475,7 +475,7 @@ namespace Stimulsoft.Report.WpfDesign
                     {
                         foreach (object element in button.ContextMenu.Items)
                         {
-                            var menuItem = element as Controls.Wpf.ControlsV3.StiMenuItem;
+                            var menuItem = element as Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem;
                             if (menuItem != null)
                                 menuItem.IsChecked = false;
                         }
@@ -871,7 +871,7 @@ namespace Stimulsoft.Report.WpfDesign
                                     ToolTip = StiToolTipHelper.Get(categoryName, PlacementMode.Right),
                                     Width = 26,
                                     Content = panel,
-                                    ContextMenu = new Controls.Wpf.ControlsV3.OfficeContextMenu()
+                                    ContextMenu = new Stimulsoft.Controls.Wpf.ControlsV3.OfficeContextMenu()
                                 };
                                 button.Click += tbCategoryToolbox_Click;
                                 categories.Add(categoryName, button);
@@ -885,7 +885,7 @@ namespace Stimulsoft.Report.WpfDesign
                                     ToolTip = StiToolTipHelper.Get(categoryName, PlacementMode.Right),
                                     Width = 26,
                                     Content = panel,
-                                    ContextMenu = new Controls.Wpf.ControlsV3.OfficeContextMenu()
+                                    ContextMenu = new Stimulsoft.Controls.Wpf.ControlsV3.OfficeContextMenu()
                                 };
                                 button.Click += tbCategoryToolbox_Click;
                                 categories.Add(categoryName, button);
@@ -951,7 +951,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             #region Setup
             ToolBar.Items.Add(new StiHorizontalSeparator());
-            var setupButton = new Controls.Wpf.ControlsV3.StiButton3 { Width = 26, Content = StiControlsWpfImages.Toolbox.ToolBox(StiImageSize.Size16).ToImage() };
+            var setupButton = new Stimulsoft.Controls.Wpf.ControlsV3.StiButton3 { Width = 26, Content = StiControlsWpfImages.Toolbox.ToolBox(StiImageSize.Size16).ToImage() };
             setupButton.Click += OnSetupClick;
             ToolBar.Items.Add(setupButton);
             #endregion
@@ -989,7 +989,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             #region Setup
             ToolBar.Items.Add(new StiHorizontalSeparator());
-            var setupButton = new Controls.Wpf.ControlsV3.StiButton3 { Width = 26, Content = StiControlsWpfImages.Toolbox.ToolBox(StiImageSize.Size16).ToImage() };
+            var setupButton = new Stimulsoft.Controls.Wpf.ControlsV3.StiButton3 { Width = 26, Content = StiControlsWpfImages.Toolbox.ToolBox(StiImageSize.Size16).ToImage() };
             setupButton.Click += OnSetupClick;
             ToolBar.Items.Add(setupButton);
             #endregion
@@ -1001,13 +1001,13 @@ namespace Stimulsoft.Report.WpfDesign
         /// Adds one submenu per chart group. Each sub-item's Tag holds the series Type that
         /// OnChartSeriesClick instantiates.
         /// </summary>
-        private void FillChartItems(Controls.Wpf.ControlsV3.StiContextMenu contextMenu)
+        private void FillChartItems(Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu contextMenu)
         {
             var charts = StiToolboxHelper.GetChartToolboxItems();
 
             foreach (var chart in charts)
             {
-                var contextMenuItem = new Controls.Wpf.ControlsV3.StiMenuItem();
+                var contextMenuItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem();
                 contextMenuItem.Header = chart.LocName;
                 contextMenuItem.Icon = StiDesignerWpfImages.Charts.GetByName(chart.Icon, StiImageSize.Size16).ToImage();
                 contextMenu.Items.Add(contextMenuItem);
@@ -1016,7 +1016,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     foreach (var subItem in chart.Infos)
                     {
-                        var innerContextMenuItem = new Controls.Wpf.ControlsV3.StiMenuItem();
+                        var innerContextMenuItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem();
                         innerContextMenuItem.Icon = StiDesignerWpfImages.Charts.GetByName(subItem.Icon, StiImageSize.Size16).ToImage();
                         innerContextMenuItem.Header = subItem.LocName;
                         innerContextMenuItem.Tag = subItem.Tag;
@@ -1027,14 +1027,14 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
-        private void FillGaugeItems(Controls.Wpf.ControlsV3.StiContextMenu contextMenu)
+        private void FillGaugeItems(Stimulsoft.Controls.Wpf.ControlsV3.StiContextMenu contextMenu)
         {
             // Each gauge item's Tag holds the StiGaugeType or StiGaugeElemenType value that
             // OnGaugeClick reads.
             var gauges = StiToolboxHelper.GetAllGaugeToolboxItems(true);
             foreach (var gauge in gauges)
             {
-                var contextMenuItem = new Controls.Wpf.ControlsV3.StiMenuItem();
+                var contextMenuItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem();
                 contextMenuItem.Tag = gauge.Tag;
                 contextMenuItem.Header = gauge.LocName;
                 contextMenuItem.Icon = StiDesignerWpfImages.Gauge.GetByName(gauge.Icon).ToImage();

@@ -1,4 +1,3 @@
-using Stimulsoft.Base.Annotations;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Chart;

@@ -7,7 +7,6 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.WpfDesign.Dashboards;
 using Stimulsoft.Report;
 using System;
 using System.ComponentModel;

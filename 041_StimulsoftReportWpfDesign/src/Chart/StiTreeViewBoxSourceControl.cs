@@ -7,7 +7,6 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Controls;
 using System.ComponentModel;
 using System.Reflection;
-using Stimulsoft.Report.Wpf.StiStudio;
 
 namespace Stimulsoft.Report.WpfDesign.Chart
 {

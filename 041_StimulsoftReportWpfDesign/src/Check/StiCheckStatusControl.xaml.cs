@@ -9,7 +9,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Wpf.WCFService;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Report.WCFService;
 using System.Windows;

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
     /// <summary>
     /// Interaction logic for StiSignatureImageEditorWindow.xaml
     /// </summary>
-    public partial class StiSignatureImageEditorWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiSignatureImageEditorWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         private Stimulsoft.Report.Components.IStiSignatureImage signatureImage;

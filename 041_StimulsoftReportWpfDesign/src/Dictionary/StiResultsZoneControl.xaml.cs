@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
             sp.Children.Add(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()));
             sp.Children.Add(textBlock);
 
-            var stiTreeViewItem = new Controls.Wpf.ControlsV3.StiTreeViewItem { Header = sp };
+            var stiTreeViewItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem { Header = sp };
 
             this.dropDownTreeView.Items.Add(stiTreeViewItem);
 
@@ -59,7 +59,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         /// image-then-text layout used in BuildTreeView; any other header shape yields an empty
         /// string.
         /// </summary>
-        private static string GetTextTreeViewItem(Controls.Wpf.ControlsV3.StiTreeViewItem item)
+        private static string GetTextTreeViewItem(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item)
         {
             if (item == null) return string.Empty;
             var panel = item.Header as StackPanel;
@@ -75,16 +75,16 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         /// example, a column "Price" under a "Products" data source under a root gives
         /// "Products.Price". Parents with empty text add no segment.
         /// </summary>
-        private static string GetDataColumn(Controls.Wpf.ControlsV3.StiTreeViewItem item)
+        private static string GetDataColumn(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item)
         {
             var result = new System.Text.StringBuilder();
             result.Append(GetTextTreeViewItem(item));
             while (true)
             {
-                var parent = item.Parent as Controls.Wpf.ControlsV3.StiTreeViewItem;
+                var parent = item.Parent as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                 // Stop at an item whose parent is not a tree item, so the top-level node never
                 // enters the path.
-                if (parent == null || !(parent.Parent is Controls.Wpf.ControlsV3.StiTreeViewItem)) break;
+                if (parent == null || !(parent.Parent is Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)) break;
                 item = parent;
 
                 var text = GetTextTreeViewItem(parent);
@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         #region Handlers
         private void dropDownTreeViewSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            this.comboBoxColumn.Header = GetDataColumn(e.NewValue as Controls.Wpf.ControlsV3.StiTreeViewItem);
+            this.comboBoxColumn.Header = GetDataColumn(e.NewValue as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem);
             // Closes the drop-down once a column is picked.
             this.comboBoxColumn.IsChecked = false;
             UpdateName();
@@ -143,7 +143,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         /// </summary>
         private void tvDataExpanded(object sender, RoutedEventArgs e)
         {
-            var item = e.OriginalSource as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = e.OriginalSource as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             var tag = item.Tag;
             if (tag != null)
             {
@@ -162,7 +162,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
             // drop their children. A single empty placeholder is put back so the node still shows
             // as expandable and can be refilled lazily on the next expand.
             var result = false;
-            var item = e.OriginalSource as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var item = e.OriginalSource as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             var tag = item.InternalTag;
             if (tag != null)
             {
@@ -186,7 +186,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
             if (result)
             {
                 item.Items.Clear();
-                var emptyItem = new Controls.Wpf.ControlsV3.StiEmptyTreeViewItem();
+                var emptyItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiEmptyTreeViewItem();
                 item.Items.Add(emptyItem);
             }
         }

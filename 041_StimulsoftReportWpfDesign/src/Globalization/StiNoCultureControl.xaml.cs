@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.WpfDesign.Globalization
             InitializeComponent();
 
             this.editor = editor;
-            Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Guid.NewCulture(), this.imageNoData);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Images.StiDesignerWpfImages.Guid.NewCulture(), this.imageNoData);
             this.Localize();
         }
         #endregion

@@ -3,7 +3,6 @@ using System;
 #endif
 using System.Collections.Generic;
 using Stimulsoft.Base;
-using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dashboard;

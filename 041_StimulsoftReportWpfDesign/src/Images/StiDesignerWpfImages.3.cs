@@ -5,7 +5,6 @@ using System.Drawing;
 
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Theme.Office2007;
 
 namespace Stimulsoft.Report.WpfDesign.Images
 {

@@ -555,7 +555,7 @@ namespace Stimulsoft.Report.WpfDesign.Images
         /// </summary>
         private static StiScaleImage GetImage(string path, int defaultWidth, int defaultHeight, StiImageSize size = StiImageSize.Small, Color? paintColor = null)
         {
-            return Controls.Wpf.Images.StiControlsWpfImages.GetImageInternal(assembly, RootPath, RootLightPath, RootDarkPath, ref cacheResources, path, defaultWidth, defaultHeight, size, true, paintColor);
+            return Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.GetImageInternal(assembly, RootPath, RootLightPath, RootDarkPath, ref cacheResources, path, defaultWidth, defaultHeight, size, true, paintColor);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Styles.Helpers;
 using System.Windows;
 using System.Windows.Input;
 

@@ -4,33 +4,33 @@ using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Report.WpfDesign.Styles
 {
-    public class StiStylesCreateWindow : Controls.Wpf.ControlsV3.StiWindow, System.Windows.Markup.IComponentConnector
+    public class StiStylesCreateWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow, System.Windows.Markup.IComponentConnector
     {
         private StiStyleDesigner styleDesigner;
         private StiReport report;
         private bool isInit;
-        internal Controls.Wpf.ControlsV3.StiLabel labelCollectionName;
-        internal Controls.Wpf.ControlsV3.StiTextBox textBoxCollectionName;
-        internal Controls.Wpf.ControlsV3.StiLabel labelColor;
-        internal Controls.Wpf.ControlsV3.StiColorButton colorBox;
-        internal Controls.Wpf.ControlsV3.StiLabel labelNestedLevel;
-        internal Controls.Wpf.ControlsV3.StiComboBox comboBoxNestedLevel;
-        internal Controls.Wpf.ControlsV3.StiLabel labelNestedFactor;
-        internal Controls.Wpf.ControlsV3.StiComboBox comboBoxNestedFactor;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxBorders;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxRemoveExistingStyles;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxGroupHeader;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxGroupFooter;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxHeader;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxData;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxFooter;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxReportTitle;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxReportSummary;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxPageHeader;
-        internal Controls.Wpf.ControlsV3.StiCheckBox checkBoxPageFooter;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiLabel labelCollectionName;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox textBoxCollectionName;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiLabel labelColor;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiColorButton colorBox;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiLabel labelNestedLevel;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiComboBox comboBoxNestedLevel;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiLabel labelNestedFactor;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiComboBox comboBoxNestedFactor;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxBorders;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxRemoveExistingStyles;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxGroupHeader;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxGroupFooter;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxHeader;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxData;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxFooter;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxReportTitle;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxReportSummary;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxPageHeader;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox checkBoxPageFooter;
         internal StiStyleViewReportControl viewReportControl;
-        internal Controls.Wpf.ControlsV3.StiButton btOk;
-        internal Controls.Wpf.ControlsV3.StiButton btCancel;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiButton btOk;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiButton btCancel;
         private bool _contentLoaded;
 
         public StiStylesCreateWindow(StiStyleDesigner styleDesigner, StiReport report)
@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             this.comboBoxNestedFactor.SelectedIndex = 2;
             for (int index = 1; index <= 10; ++index)
             {
-                Controls.Wpf.ControlsV3.StiComboBoxItem comboBoxItem = new Controls.Wpf.ControlsV3.StiComboBoxItem { Content = (object)index.ToString() };
+                Stimulsoft.Controls.Wpf.ControlsV3.StiComboBoxItem comboBoxItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiComboBoxItem { Content = (object)index.ToString() };
                 this.comboBoxNestedLevel.Items.Add((object)comboBoxItem);
             }
             StiSettings.Load();
@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             this.checkBoxBorders.IsChecked = new bool?(StiSettings.GetBool(this.Name, "ShowBorders", true));
             this.comboBoxNestedLevel.SelectedIndex = StiSettings.GetInt(this.Name, "NestedLevel", 0, false);
             this.comboBoxNestedFactor.SelectedIndex = StiSettings.GetInt(this.Name, "NestedFactor", this.comboBoxNestedFactor.SelectedIndex, false);
-            this.colorBox.SelectedColor = Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(StiSettings.GetColor(this.Name, "SelectedColor", Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(this.colorBox.SelectedColor)));
+            this.colorBox.SelectedColor = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(StiSettings.GetColor(this.Name, "SelectedColor", Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(this.colorBox.SelectedColor)));
             this.checkBoxReportTitle.IsChecked = new bool?(StiSettings.GetBool(this.Name, "ReportTitle", true));
             this.checkBoxReportSummary.IsChecked = new bool?(StiSettings.GetBool(this.Name, "ReportSummary", true));
             this.checkBoxPageHeader.IsChecked = new bool?(StiSettings.GetBool(this.Name, "PageHeader", true));
@@ -161,7 +161,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             stiStylesCreator.ShowHeaders = this.checkBoxHeader.IsChecked.Value;
             stiStylesCreator.ShowDatas = this.checkBoxData.IsChecked.Value;
             stiStylesCreator.ShowFooters = this.checkBoxFooter.IsChecked.Value;
-            this.Styles = stiStylesCreator.CreateStyles(this.textBoxCollectionName.Text, Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(selectedColor));
+            this.Styles = stiStylesCreator.CreateStyles(this.textBoxCollectionName.Text, Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(selectedColor));
             this.DialogResult = new bool?(true);
         }
 
@@ -172,7 +172,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             StiSettings.Set(this.Name, "ShowBorders", (object)this.checkBoxBorders.IsChecked.Value);
             StiSettings.Set(this.Name, "NestedLevel", this.comboBoxNestedLevel.SelectedIndex, false);
             StiSettings.Set(this.Name, "NestedFactor", this.comboBoxNestedFactor.SelectedIndex, false);
-            StiSettings.Set(this.Name, "SelectedColor", (object)Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(this.colorBox.SelectedColor));
+            StiSettings.Set(this.Name, "SelectedColor", (object)Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.WpfColorToColor(this.colorBox.SelectedColor));
             StiSettings.Set(this.Name, "ReportTitle", (object)this.checkBoxReportTitle.IsChecked.Value);
             StiSettings.Set(this.Name, "ReportSummary", (object)this.checkBoxReportSummary.IsChecked.Value);
             StiSettings.Set(this.Name, "PageHeader", (object)this.checkBoxPageHeader.IsChecked.Value);
@@ -217,84 +217,84 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                     ((StiStylesCreateWindow)target).Closed += this.Window_Closed;
                     break;
                 case 2:
-                    this.labelCollectionName = (Controls.Wpf.ControlsV3.StiLabel)target;
+                    this.labelCollectionName = (Stimulsoft.Controls.Wpf.ControlsV3.StiLabel)target;
                     break;
                 case 3:
-                    this.textBoxCollectionName = (Controls.Wpf.ControlsV3.StiTextBox)target;
+                    this.textBoxCollectionName = (Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox)target;
                     break;
                 case 4:
-                    this.labelColor = (Controls.Wpf.ControlsV3.StiLabel)target;
+                    this.labelColor = (Stimulsoft.Controls.Wpf.ControlsV3.StiLabel)target;
                     break;
                 case 5:
-                    this.colorBox = (Controls.Wpf.ControlsV3.StiColorButton)target;
+                    this.colorBox = (Stimulsoft.Controls.Wpf.ControlsV3.StiColorButton)target;
                     this.colorBox.SelectedColorChanged += this.colorBox_SelectedBrushChanged;
                     break;
                 case 6:
-                    this.labelNestedLevel = (Controls.Wpf.ControlsV3.StiLabel)target;
+                    this.labelNestedLevel = (Stimulsoft.Controls.Wpf.ControlsV3.StiLabel)target;
                     break;
                 case 7:
-                    this.comboBoxNestedLevel = (Controls.Wpf.ControlsV3.StiComboBox)target;
+                    this.comboBoxNestedLevel = (Stimulsoft.Controls.Wpf.ControlsV3.StiComboBox)target;
                     break;
                 case 8:
-                    this.labelNestedFactor = (Controls.Wpf.ControlsV3.StiLabel)target;
+                    this.labelNestedFactor = (Stimulsoft.Controls.Wpf.ControlsV3.StiLabel)target;
                     break;
                 case 9:
-                    this.comboBoxNestedFactor = (Controls.Wpf.ControlsV3.StiComboBox)target;
+                    this.comboBoxNestedFactor = (Stimulsoft.Controls.Wpf.ControlsV3.StiComboBox)target;
                     this.comboBoxNestedFactor.SelectionChanged += this.comboBoxNestedFactor_SelectionChanged;
                     break;
                 case 10:
-                    this.checkBoxBorders = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxBorders = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxBorders.Click += this.checkBox_Click;
                     break;
                 case 11:
-                    this.checkBoxRemoveExistingStyles = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxRemoveExistingStyles = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxRemoveExistingStyles.Click += this.checkBox_Click;
                     break;
                 case 12:
-                    this.checkBoxGroupHeader = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxGroupHeader = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxGroupHeader.Click += this.checkBox_Click;
                     break;
                 case 13:
-                    this.checkBoxGroupFooter = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxGroupFooter = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxGroupFooter.Click += this.checkBox_Click;
                     break;
                 case 14:
-                    this.checkBoxHeader = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxHeader = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxHeader.Click += this.checkBox_Click;
                     break;
                 case 15:
-                    this.checkBoxData = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxData = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxData.Click += this.checkBox_Click;
                     break;
                 case 16:
-                    this.checkBoxFooter = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxFooter = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxFooter.Click += this.checkBox_Click;
                     break;
                 case 17:
-                    this.checkBoxReportTitle = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxReportTitle = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxReportTitle.Click += this.checkBox_Click;
                     break;
                 case 18:
-                    this.checkBoxReportSummary = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxReportSummary = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxReportSummary.Click += this.checkBox_Click;
                     break;
                 case 19:
-                    this.checkBoxPageHeader = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxPageHeader = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxPageHeader.Click += this.checkBox_Click;
                     break;
                 case 20:
-                    this.checkBoxPageFooter = (Controls.Wpf.ControlsV3.StiCheckBox)target;
+                    this.checkBoxPageFooter = (Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox)target;
                     this.checkBoxPageFooter.Click += this.checkBox_Click;
                     break;
                 case 21:
                     this.viewReportControl = (StiStyleViewReportControl)target;
                     break;
                 case 22:
-                    this.btOk = (Controls.Wpf.ControlsV3.StiButton)target;
+                    this.btOk = (Stimulsoft.Controls.Wpf.ControlsV3.StiButton)target;
                     this.btOk.Click += this.btOk_Click;
                     break;
                 case 23:
-                    this.btCancel = (Controls.Wpf.ControlsV3.StiButton)target;
+                    this.btCancel = (Stimulsoft.Controls.Wpf.ControlsV3.StiButton)target;
                     break;
                 default:
                     this._contentLoaded = true;

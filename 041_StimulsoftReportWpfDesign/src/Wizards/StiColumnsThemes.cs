@@ -13,7 +13,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Styles;
-using Stimulsoft.Report.Wizard;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Components.Design;

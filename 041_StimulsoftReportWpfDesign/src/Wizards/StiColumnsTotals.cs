@@ -11,8 +11,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Wizard;
-using Stimulsoft.Report.Wizard.Design;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf;

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.WpfDesign.CrossTabWizard;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.CrossTab;

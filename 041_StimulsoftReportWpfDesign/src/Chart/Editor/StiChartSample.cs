@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Stimulsoft.Report.Dashboards;
 using Stimulsoft.Report.Components;
 using System.ComponentModel;
 using Rectangle = Stimulsoft.Base.Drawing.StiRectangleF;

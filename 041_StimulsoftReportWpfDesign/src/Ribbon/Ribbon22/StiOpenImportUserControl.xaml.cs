@@ -1,15 +1,11 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Input;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Paint;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Events;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Maps;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Web;
 using Stimulsoft.Report.Wpf;

@@ -16,16 +16,11 @@ using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Day.TextFormat;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Media;
-using Stimulsoft.Controls.Wpf.OfflineView.Helpers;
-using Stimulsoft.Controls.Wpf.OfflineView2016;
 using Stimulsoft.Editor.Wpf.Controls;
 using Stimulsoft.Editor.Wpf.Helpers;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.WpfDesign.Tools;
 
 #pragma warning disable CS4014 // Потому что этот вызов не ожидается, выполнение текущего метода продолжается до тех пор, пока вызов не будет завершен
 

@@ -17,7 +17,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.VisualElements.Statements.Response;
 using Stimulsoft.Report.Dialogs;
 
 namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Stimulsoft.Controls.Wpf.Utilites;
 
 namespace Stimulsoft.Report.WpfDesign.Styles.DragDrop
 {

@@ -211,7 +211,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
             // checkedList.
             for (int index = 0; index < 5; index++)
             {
-                ((Controls.Wpf.ControlsV3.WizardHeaderCheckBox)this.panelHeaders.Children[index]).IsChecked = checkedList[index];
+                ((Stimulsoft.Controls.Wpf.ControlsV3.WizardHeaderCheckBox)this.panelHeaders.Children[index]).IsChecked = checkedList[index];
             }
         }
         #endregion

@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var chart = prop.values[0] as StiChart;
                 // A built-in style is cloned so the chart never shares the instance held in the
                 // service list. Anything else is treated as a report style and linked by its name.
-                if (prop.SelectedValue is Chart.StiChartStyle) chart.Style = (prop.SelectedValue as Chart.StiChartStyle).Clone() as Chart.StiChartStyle;
+                if (prop.SelectedValue is Stimulsoft.Report.Chart.StiChartStyle) chart.Style = (prop.SelectedValue as Stimulsoft.Report.Chart.StiChartStyle).Clone() as Stimulsoft.Report.Chart.StiChartStyle;
                 else
                 {
                     var style = ((StiChartStyle)prop.SelectedValue).Name;

@@ -357,7 +357,7 @@ namespace Stimulsoft.Report.WpfDesign
                         && bePathData.Text.ToLowerInvariant().EndsWithInvariant(".dbf"))
                     {
                         var resourceName = StiNameCreation.CreateResourceName(report, Path.GetFileNameWithoutExtension(bePathData.Text).Normalize());
-                        var type = Helpers.StiResourceTypeHelper.GetTypeFromExtension(Path.GetExtension(bePathData.Text).ToLowerInvariant());
+                        var type = Stimulsoft.Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(Path.GetExtension(bePathData.Text).ToLowerInvariant());
                         // An extension with no known resource type returns before DialogResult is
                         // set, so the dialog stays open.
                         if (type == null) return;

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.WpfDesign
     public partial class StiPageRenameWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
-        private Components.StiPage page;
+        private Stimulsoft.Report.Components.StiPage page;
         #endregion
 
         #region Methods
@@ -33,7 +33,7 @@ namespace Stimulsoft.Report.WpfDesign
         }
         #endregion
 
-        public StiPageRenameWindow(Components.StiPage page)
+        public StiPageRenameWindow(Stimulsoft.Report.Components.StiPage page)
         {
             this.InitializeComponent();
             // In the XAML designer there is no page, so the setup is skipped.

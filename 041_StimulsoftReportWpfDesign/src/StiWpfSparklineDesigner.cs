@@ -16,7 +16,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         #region Constructors
 
-        public StiWpfSparklineDesigner(Design.IStiDesignerBase designer)
+        public StiWpfSparklineDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
             : base(designer)
         {
         }

@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         #region Constructors
 
-        public StiWpfTableOfContentsDesigner(Design.IStiDesignerBase designer)
+        public StiWpfTableOfContentsDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
             : base(designer)
         {
         }

@@ -39,9 +39,9 @@ namespace Stimulsoft.Report.WpfDesign
             figureTriangle.Segments.Add(new LineSegment(pt2, true));
             figureTriangle.Segments.Add(new LineSegment(pt3, true));
 
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y, 10, 10));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 1, y + 1, 8, 8));
-            Helpers.StiWpfDrawing.DrawTriangle(dc, Brushes.DimGray, null, pathTriangle, pt1, pt2, pt3);
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y, 10, 10));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 1, y + 1, 8, 8));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawTriangle(dc, Brushes.DimGray, null, pathTriangle, pt1, pt2, pt3);
         }
 
         /// <summary>
@@ -61,9 +61,9 @@ namespace Stimulsoft.Report.WpfDesign
             figureTriangle.Segments.Add(new LineSegment(pt2, true));
             figureTriangle.Segments.Add(new LineSegment(pt3, true));
 
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y, 10, 10));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 1, y + 1, 8, 8));
-            Helpers.StiWpfDrawing.DrawTriangle(dc, Brushes.White, null, pathTriangle, pt1, pt2, pt3);
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y, 10, 10));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 1, y + 1, 8, 8));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawTriangle(dc, Brushes.White, null, pathTriangle, pt1, pt2, pt3);
         }
 
         public override void OnClick(Point pos, StiComponent component, IStiDesignerBase designer)
@@ -102,18 +102,18 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         public override void DrawWpfImage(DrawingContext dc, double x, double y)
         {
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, new Pen(Brushes.DimGray, 1), new Rect(x, y, 9, 9));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, new Pen(Brushes.DimGray, 1), new Rect(x, y, 9, 9));
 
             //draw1
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y + 3, 4, 4));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 1, y + 5, 2, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x, y + 3, 4, 4));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 1, y + 5, 2, 1));
 
             //draw2
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x + 5, y + 2, 4, 4));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 6, y + 4, 3, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x + 5, y + 2, 4, 4));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 6, y + 4, 3, 1));
 
             //draw3
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x + 4, y + 4, 1, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.DimGray, null, new Rect(x + 4, y + 4, 1, 1));
         }
 
         /// <summary>
@@ -122,18 +122,18 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         public override void DrawWpfSelectedImage(DrawingContext dc, double x, double y)
         {
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, new Pen(Brushes.White, 1), new Rect(x, y, 9, 9));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, new Pen(Brushes.White, 1), new Rect(x, y, 9, 9));
 
             //draw1
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x, y + 3, 4, 4));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 1, y + 5, 2, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x, y + 3, 4, 4));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 1, y + 5, 2, 1));
 
             //draw2
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 5, y + 2, 4, 4));
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 6, y + 4, 3, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 5, y + 2, 4, 4));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.Blue, null, new Rect(x + 6, y + 4, 3, 1));
 
             //draw3
-            Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 4, y + 4, 1, 1));
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, Brushes.White, null, new Rect(x + 4, y + 4, 1, 1));
         }
         #endregion
 
@@ -166,7 +166,7 @@ namespace Stimulsoft.Report.WpfDesign
             // The undo state is saved before the name changes, so undo restores the previous
             // relation.
             designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Relation"), true);
-            dataRelation.DataRelationName = (item.Tag as Dictionary.StiDataRelation).NameInSource;
+            dataRelation.DataRelationName = (item.Tag as Stimulsoft.Report.Dictionary.StiDataRelation).NameInSource;
 
             // A component with no data source yet gets the relation's child source, since a
             // relation from parent to child implies that source.
@@ -185,7 +185,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var dataSource = component as IStiDataSource;
                 var masterComponent = component as IStiMasterComponent;
 
-                Dictionary.StiDataRelationsCollection relations = null;
+                Stimulsoft.Report.Dictionary.StiDataRelationsCollection relations = null;
 
                 if (dataSource != null && dataSource.DataSource != null)
                 {
@@ -220,7 +220,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // The separator only appears when relations follow the "not assigned" item.
                 if (relations.Count > 0) menu.Items.Add(new StiMenuItemSeparator());
 
-                foreach (Dictionary.StiDataRelation relation in relations)
+                foreach (Stimulsoft.Report.Dictionary.StiDataRelation relation in relations)
                 {
                     item = new StiMenuItem();
                     item.Tag = relation;

@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// <summary>
         /// Unlike EditText, report must not be null, because Designer is read without a check.
         /// </summary>
-        public static bool EditSystemText(StiReport report, Components.StiText textComp, StiCodeEditorMode mode)
+        public static bool EditSystemText(StiReport report, Stimulsoft.Report.Components.StiText textComp, StiCodeEditorMode mode)
         {
             var form = new StiWpfSystemTextEditorWindow(report, textComp, mode);
             if (report.Designer != null)

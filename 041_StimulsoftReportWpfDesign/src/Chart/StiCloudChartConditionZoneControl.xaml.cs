@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
 
             this.itemView.Tag = this;
 
-            Images.StiControlsWpfImages.InitImage(Images.StiControlsWpfImages.Dictionary.Function(), imageExpression);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function(), imageExpression);
 
             this.Localize();
         }

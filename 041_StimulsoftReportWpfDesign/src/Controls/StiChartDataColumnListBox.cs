@@ -499,7 +499,7 @@ namespace Stimulsoft.Report.WpfDesign.Controls
             return Items.Cast<StiChartItem>().ToList();
         }
 
-        public void SetSelectedItem(string text, Dictionary.StiDataColumn dataColumn)
+        public void SetSelectedItem(string text, Stimulsoft.Report.Dictionary.StiDataColumn dataColumn)
         {
             if (SelectedChartItem == null)
                 return;

@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.WpfDesign.Helpers
 
             // Any scaling other than SCALE_100 loads the "_x2" picture and shrinks it uniformly
             // into width by height; at 100% the normal picture is drawn unstretched.
-            if (StiScale.Id != SystemScaleID.SCALE_100)
+            if (StiScale.Id != SystemScaleID.x1)
             {
                 uriString = string.Format("/Stimulsoft.Report.WpfDesign;component/{0}_x2.png", icon);
                 stretch = Stretch.Uniform;

@@ -564,7 +564,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             var height = 44;
 
             int w, h;
-            if (Base.StiScaleUI.Id != Base.SystemScaleID.Default)
+            if (Base.StiScaleUI.Id != Base.SystemScaleID.x1)
             {
                 height = 28;
                 w = width * 2;
@@ -585,7 +585,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                     image.IsHitTestVisible = false;
                     image.Width = width;
                     image.Height = height;
-                    image.Stretch = Base.StiScaleUI.Id != Base.SystemScaleID.Default ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None;
+                    image.Stretch = Base.StiScaleUI.Id != Base.SystemScaleID.x1 ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None;
 
                     return image;
                 }
@@ -1278,7 +1278,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                 Height = 32,
                 Margin = new Thickness(0, 2, 0, 2),
                 Source = isExpanded ? this.bitmapOpen : this.bitmapOpen1,
-                Stretch = Base.StiScaleUI.Id == Base.SystemScaleID.Default ? System.Windows.Media.Stretch.None : System.Windows.Media.Stretch.Uniform
+                Stretch = Base.StiScaleUI.Id == Base.SystemScaleID.x1 ? System.Windows.Media.Stretch.None : System.Windows.Media.Stretch.Uniform
             };
 
             var tb = new TextBlock

@@ -259,7 +259,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             var imageHeight = height;
             var scale = 1;
 
-            if (systemId != SystemScaleID.Default)
+            if (systemId != SystemScaleID.x1)
             {
                 // scale is also used as the pen inset for the border rectangles below, so a border
                 // drawn at width - scale stays inside the bitmap.
@@ -286,7 +286,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                         }
                         else
                         {
-                            chart.Style = (Chart.StiChartStyle)selectedStyle;
+                            chart.Style = (Stimulsoft.Report.Chart.StiChartStyle)selectedStyle;
                             chart.Core.ApplyStyle(chart.Style);
                         }
 
@@ -482,7 +482,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                     // The gallery rectangle is 6 scaled pixels smaller than the
                                     // bitmap, which leaves a margin at the right and bottom. The
                                     // label inset of 12 keeps the label inside that drawn area.
-                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Helpers.StiFontIcons.Good, true, true);
+                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Good, true, true);
                                     styleName = indicatorStyle.LocalizedName;
                                 }
                                 else if (selectedStyle is StiIndicatorStyle)
@@ -490,7 +490,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                     // A report indicator style is wrapped in the custom element
                                     // style so that both kinds share one gallery drawing routine.
                                     var indicatorStyle = new StiCustomIndicatorElementStyle((StiIndicatorStyle)selectedStyle);
-                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Helpers.StiFontIcons.Good, true, true);
+                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Good, true, true);
                                     styleName = indicatorStyle.LocalizedName;
                                 }
 
@@ -749,7 +749,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                 g.DrawRectangle(System.Drawing.Pens.LightGray, 0, 0, imageWidth - scale, imageHeight - scale);
                                 // A larger font on scaled displays, because the doubled bitmap is
                                 // shrunk back down when shown.
-                                using (var font = new System.Drawing.Font("Arial", systemId == SystemScaleID.Default ? 8f : 10f))
+                                using (var font = new System.Drawing.Font("Arial", systemId == SystemScaleID.x1 ? 8f : 10f))
                                 using (var sf = new System.Drawing.StringFormat())
                                 {
                                     sf.Alignment = System.Drawing.StringAlignment.Center;
@@ -778,7 +778,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
         /// </summary>
         public ImageSource GetSource(bool isNullStyle)
         {
-            if (selectedStyle is Chart.StiChartStyle
+            if (selectedStyle is Stimulsoft.Report.Chart.StiChartStyle
                 || selectedStyle is StiChartStyle)
                 return InitImageSample(StiRibbonStyleItemType.Chart, isNullStyle);
 
@@ -817,7 +817,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             {
                 Width = width,
                 Height = height,
-                Stretch = StiScaleUI.Id == SystemScaleID.Default ? Stretch.None : Stretch.Uniform,
+                Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform,
                 Source = GetSource(false)
             };
         }

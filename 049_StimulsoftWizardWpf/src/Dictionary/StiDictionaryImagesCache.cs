@@ -27,14 +27,14 @@ namespace Stimulsoft.Wizard.Wpf.Dictionary
             var scale = StiScale.Id;
             var newName = name;
 
-            if (scale != SystemScaleID.Default)
+            if (scale != SystemScaleID.x1)
             {
                 newName += "_x2";
             }
 
             // Stretch follows the same scale test that picks the file, so a double-size bitmap is
             // always fitted to the box.
-            image.Stretch = scale == SystemScaleID.Default ? Stretch.None : Stretch.Uniform;
+            image.Stretch = scale == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform;
             image.Source = new BitmapImage(new Uri(imagePath + newName + ".png", UriKind.RelativeOrAbsolute));
             image.IsHitTestVisible = false;
             image.Width = size;
@@ -50,14 +50,14 @@ namespace Stimulsoft.Wizard.Wpf.Dictionary
             var scale = StiScale.Id;
             var newName = name;
 
-            if (scale != SystemScaleID.Default)
+            if (scale != SystemScaleID.x1)
             {
                 newName += "_x2";
             }
 
             return new Image
             {
-                Stretch = scale == SystemScaleID.Default ? Stretch.None : Stretch.Uniform,
+                Stretch = scale == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform,
                 Source = new BitmapImage(new Uri(imagePath + newName + ".png", UriKind.RelativeOrAbsolute)),
                 IsHitTestVisible = false,
                 Width = width,

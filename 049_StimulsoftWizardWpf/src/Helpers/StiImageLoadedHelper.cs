@@ -22,7 +22,7 @@ namespace Stimulsoft.Wizard.Wpf.Helpers
 
             // Any non-default scale takes the double-size file, so "_x2.png" must exist beside
             // every "name.png" that is used.
-            if (StiScale.Id == SystemScaleID.Default)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/{0}.png", name);
             }
@@ -54,7 +54,7 @@ namespace Stimulsoft.Wizard.Wpf.Helpers
             string path;
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.Default)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/{0}.png", name);
             }
@@ -79,7 +79,7 @@ namespace Stimulsoft.Wizard.Wpf.Helpers
             string path;
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.Default)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/{0}.png", name);
             }
@@ -105,7 +105,7 @@ namespace Stimulsoft.Wizard.Wpf.Helpers
             string path;
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.Default)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/{0}.png", name);
             }

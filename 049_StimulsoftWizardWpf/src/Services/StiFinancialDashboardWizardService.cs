@@ -15,7 +15,7 @@ namespace Stimulsoft.Wizard.Wpf.Services
         /// This is a manifest resource name, not a pack URI. Any scale other than 100% picks the
         /// "_x2" variant.
         /// </summary>
-        public override string ImageWinFormsPath => $"Stimulsoft.Wizard.Wpf.Images.Wizards.FinancialDashboardWinForms{((StiScale.Id == SystemScaleID.Scale100) ? string.Empty : "_x2")}.png";
+        public override string ImageWinFormsPath => $"Stimulsoft.Wizard.Wpf.Images.Wizards.FinancialDashboardWinForms{((StiScale.Id == SystemScaleID.x1) ? string.Empty : "_x2")}.png";
 
         public override string ImagePath => "pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/Wizards/FinancialDashboard.png";
 

@@ -15,7 +15,7 @@ namespace Stimulsoft.Wizard.Wpf.Services
         /// This is a manifest resource name, dot-separated, not a pack URI. At 100% scale it has no
         /// suffix; at any other scale it gets "_x2".
         /// </summary>
-        public override string ImageWinFormsPath => $"Stimulsoft.Wizard.Wpf.Images.Wizards.TrafficAnalyticsDashboardWinForms{((StiScale.Id == SystemScaleID.Scale100) ? string.Empty : "_x2")}.png";
+        public override string ImageWinFormsPath => $"Stimulsoft.Wizard.Wpf.Images.Wizards.TrafficAnalyticsDashboardWinForms{((StiScale.Id == SystemScaleID.x1) ? string.Empty : "_x2")}.png";
 
         public override string ImagePath => "pack://application:,,,/Stimulsoft.Wizard.Wpf;component/Images/Wizards/TrafficAnalyticsDashboard.png";
 

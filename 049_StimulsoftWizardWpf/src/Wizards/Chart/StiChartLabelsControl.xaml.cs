@@ -35,7 +35,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Margin = new Thickness(4),
                 Width = 170,
                 Height = 170,
-                Stretch = StiScaleUI.Id != SystemScaleID.None ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None,
+                Stretch = StiScaleUI.Id != SystemScaleID.x1 ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None,
                 Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), System.IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
             };
             return image;
@@ -93,7 +93,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                     int size = 170;
                     // Scaled displays render at 340x340 and are shrunk by the Uniform stretch into
                     // the 170x170 image.
-                    if (StiScaleUI.Id != SystemScaleID.None) size *= 2;
+                    if (StiScaleUI.Id != SystemScaleID.x1) size *= 2;
                     RectangleF rect = new RectangleF(0, 0, size, size);
                     var bmp = new Bitmap(size, size);
                     Graphics gr = Graphics.FromImage(bmp);

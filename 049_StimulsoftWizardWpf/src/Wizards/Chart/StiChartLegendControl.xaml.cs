@@ -25,7 +25,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
             {
                 Width = 350,
                 Height = 350,
-                Stretch = StiScaleUI.Id != SystemScaleID.None ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None,
+                Stretch = StiScaleUI.Id != SystemScaleID.x1 ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None,
                 Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), System.IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
             };
             return image;
@@ -54,7 +54,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
             int size = 350;
             // On scaled displays a 700x700 drawing is fitted by the Uniform stretch into the
             // 350x350 image.
-            if (StiScaleUI.Id != SystemScaleID.None) size *= 2;
+            if (StiScaleUI.Id != SystemScaleID.x1) size *= 2;
             RectangleF rect = new RectangleF(0, 0, size, size);
 
             using (var bmpChart = new Bitmap(size, size))

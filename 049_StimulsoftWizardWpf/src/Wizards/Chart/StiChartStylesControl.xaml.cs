@@ -55,7 +55,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Width = 170,
                 Height = 170,
                 Margin = new Thickness(4),
-                Stretch = StiScaleUI.Id == SystemScaleID.S100 ? Stretch.None : Stretch.Uniform
+                Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform
             };
 
             var hBitmap = bmp.GetHbitmap();
@@ -158,7 +158,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
 
             // At scales other than 100% the bitmap is drawn at double size and the 170-unit image
             // shrinks it with Uniform stretch.
-            var maxSize = StiScaleUI.Id == SystemScaleID.S100 ? 170 : 340;
+            var maxSize = StiScaleUI.Id == SystemScaleID.x1 ? 170 : 340;
             var r = new System.Drawing.RectangleF(0, 0, maxSize, maxSize);
             var bmp = new System.Drawing.Bitmap(maxSize, maxSize);
             var graph = Graphics.FromImage(bmp);

@@ -78,7 +78,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Margin = new System.Windows.Thickness(4),
                 Width = 170,
                 Height = 170,
-                Stretch = StiScaleUI.Id == SystemScaleID.S100 ? System.Windows.Media.Stretch.None : System.Windows.Media.Stretch.Uniform,
+                Stretch = StiScaleUI.Id == SystemScaleID.x1 ? System.Windows.Media.Stretch.None : System.Windows.Media.Stretch.Uniform,
                 Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                     bmp.GetHbitmap(),
                     System.IntPtr.Zero,
@@ -148,7 +148,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 tmpChartStyle.SeriesLabels.Visible = false;
                 tmpChartStyle.Core.ApplyStyle(tmpChartStyle.Style);
 
-                var maxSize = StiScaleUI.Id == SystemScaleID.S100 ? 170 : 340;
+                var maxSize = StiScaleUI.Id == SystemScaleID.x1 ? 170 : 340;
                 var r = new System.Drawing.RectangleF(0, 0, maxSize, maxSize);
                 var bmp = new System.Drawing.Bitmap(maxSize, maxSize);
                 var graph = System.Drawing.Graphics.FromImage(bmp);

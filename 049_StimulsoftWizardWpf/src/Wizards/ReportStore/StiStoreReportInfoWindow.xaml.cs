@@ -280,7 +280,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.ReportStore
                 double width = pageWidth;
                 // At any non-100% system scale the width is doubled, e.g. 800 becomes 1600 pixels,
                 // so the thumbnail stays sharp.
-                if (StiScaleUI.Id != SystemScaleID.Scale100) width *= 2;
+                if (StiScaleUI.Id != SystemScaleID.x1) width *= 2;
 
                 return page.GetThumbnail((int)width, false);
             }

@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.WpfDesign
     {
         #region Clipboard
 
-        public sealed class Clipboard
+        public sealed partial class Clipboard
         {
             #region Methods
 

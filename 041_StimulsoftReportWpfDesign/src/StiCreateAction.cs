@@ -12,6 +12,10 @@ namespace Stimulsoft.Report.WpfDesign
         /// <summary>
         /// Component creation by size.
         /// </summary>
-        SizeComponent
+        SizeComponent,
+        /// <summary>
+        /// No creation under way.
+        /// </summary>
+        None
     }
 }

@@ -18,12 +18,6 @@ using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.WpfDesign
 {
-    public enum StiCreateAction
-    {
-        None = 0,
-        SizeComponent,
-    }
-
     [StiToolbox(false)]
     
     public class StiWpfCreateToolService : StiWpfToolService

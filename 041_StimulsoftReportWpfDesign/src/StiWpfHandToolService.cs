@@ -11,12 +11,6 @@ using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.WpfDesign
 {
-    public enum StiHandAction
-    {
-        Hand,
-        HandMove
-    }
-
     [StiServiceBitmap(typeof(StiWpfHandToolService), "Stimulsoft.Report.WpfDesign.ImagesLight.Tools.Hand.png", null, "Stimulsoft.Report.WpfDesign.ImagesDark.Tools.Hand.png", null)]
     [Obsolete]
     [EditorBrowsable(EditorBrowsableState.Never)]

@@ -74,6 +74,11 @@ namespace Stimulsoft.Report
             public static bool ShowFullFileNameInTitle { get; set; }
 
             /// <summary>
+            /// Gets or sets whether the windows of the designer keep their places and sizes between runs (false) or not (true).
+            /// </summary>
+            public static bool DontSaveFormsSettings { get; set; }
+
+            /// <summary>
             /// Gets or sets the format of the title of the designer: {0} is the report file, {1} the title of the designer.
             /// </summary>
             public static string DesignerTitleMask { get; set; } = "{0} - {1}";

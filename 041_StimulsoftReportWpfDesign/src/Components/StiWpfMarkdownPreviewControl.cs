@@ -158,7 +158,7 @@ namespace Stimulsoft.Report.WpfDesign.Components {
                 // hit-testing drifts from what is drawn.
                 var currentX = lineBlock.Bounds.X;
                 foreach (var run in lineBlock.Runs) {
-                    if (run.Kind == StiInlineKind.Checkbox || run.Kind == StiInlineKind.CheckedCheckbox) {
+                    if (run.Kind == StiInlineKind.CheckboxUnchecked || run.Kind == StiInlineKind.CheckboxChecked) {
                         // Checkbox runs carry no measurable text, so their width comes from the
                         // line height and they can never be links.
                         currentX += StiCheckbox.GetWidth(lineBlock.Bounds.Height);

@@ -17,6 +17,40 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
             this.Loaded += this.OnLoaded;
         }
 
+        /// <summary>
+        /// Fills the panel with a radio button for each style collection of the report, the first one checked;
+        /// its tag is the collection name that OnNext reads.
+        /// </summary>
+        private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.Loaded -= this.OnLoaded;
+            this.styles.Clear();
+            this.stylesCollection.Clear();
+            this.panelStyles.Children.Clear();
+
+            foreach (var baseStyle in this.report.Styles)
+            {
+                var style = baseStyle as Stimulsoft.Report.StiStyle;
+                if (style == null)
+                    continue;
+
+                this.styles.Add(style);
+                if (!string.IsNullOrEmpty(style.CollectionName) && !this.stylesCollection.Contains(style.CollectionName))
+                    this.stylesCollection.Add(style.CollectionName);
+            }
+
+            foreach (var name in this.stylesCollection)
+            {
+                this.panelStyles.Children.Add(new System.Windows.Controls.RadioButton
+                {
+                    Content = name,
+                    Tag = name,
+                    Margin = new System.Windows.Thickness(4),
+                    IsChecked = this.panelStyles.Children.Count == 0
+                });
+            }
+        }
+
 		public string ResultCollectionName { get; private set; }
 
 		/// <summary>

@@ -236,6 +236,41 @@ namespace Stimulsoft.Report
             public static bool AdvancedModeOfUndoRedoService { get; set; }
             #endregion
 
+            #region Files
+            /// <summary>
+            /// Gets or sets the folder the dialogs of reports open in; empty takes the folder used last.
+            /// </summary>
+            public static string ReportSaveLoadPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the folder the dialogs of pages open in; empty takes the folder used last.
+            /// </summary>
+            public static string PageSaveLoadPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether a report is still written when the designer does not ask to save it.
+            /// </summary>
+            public static bool SaveReportWhenDontAskSaveReport { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether Save writes a report never saved to its file name without asking for one.
+            /// </summary>
+            public static bool IgnoreOptionReportNewerSaved { get; set; }
+
+            /// <summary>
+            /// Options of a new report: what it takes over from the report it replaces.
+            /// </summary>
+            public static class NewReport
+            {
+                public static bool AllowRegisterDataStoreFromOldReportInNewReport { get; set; } = true;
+                public static bool AllowRegisterDatabasesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterDataSourcesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterRelationsFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterVariablesFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterRestrictionsFromOldReportInNewReport { get; set; }
+            }
+            #endregion
+
             #region Ribbon
             /// <summary>
             /// Options of the ribbon of the designer.
@@ -309,6 +344,17 @@ namespace Stimulsoft.Report
             #endregion
         }
 
+        /// <summary>
+        /// Options of the Windows desktop the windows of the program use.
+        /// </summary>
+        public static partial class Windows
+        {
+            /// <summary>
+            /// Gets or sets whether the windows show their progress and buttons on the taskbar of Windows 7 and later.
+            /// </summary>
+            public static bool Windows7TaskBarSupport { get; set; } = true;
+        }
+
         public static partial class Engine
         {
             /// <summary>
@@ -320,6 +366,11 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the designer waits for the finalizers when it lets go of a previewed report.
             /// </summary>
             public static bool AllowWaitForPendingFinalizers { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets the class of the reports the designer creates; a descendant of StiReport.
+            /// </summary>
+            public static Type BaseReportType { get; set; } = typeof(StiReport);
 
             /// <summary>
             /// The events that the report designer raises; the sender is the designer control.
@@ -344,6 +395,7 @@ namespace Stimulsoft.Report
                 public static event EventHandler SavedConfigurationInDesigner;
                 public static event EventHandler LoadingConfigurationInDesigner;
                 public static event EventHandler LoadedConfigurationInDesigner;
+                public static event EventHandler<StiComponentCreationEventArgs> ComponentCreated;
                 public static event EventHandler WizardStart;
                 public static event EventHandler WizardFinish;
                 public static event DragEventHandler DragDropToPageInDesigner;
@@ -400,6 +452,7 @@ namespace Stimulsoft.Report
                 public static void InvokeSavedConfigurationInDesigner(object sender, EventArgs e) => SavedConfigurationInDesigner?.Invoke(sender, e);
                 public static void InvokeLoadingConfigurationInDesigner(object sender, EventArgs e) => LoadingConfigurationInDesigner?.Invoke(sender, e);
                 public static void InvokeLoadedConfigurationInDesigner(object sender, EventArgs e) => LoadedConfigurationInDesigner?.Invoke(sender, e);
+                public static void InvokeComponentCreated(object sender, StiComponentCreationEventArgs e) => ComponentCreated?.Invoke(sender, e);
                 public static void InvokeWizardStart(object sender, EventArgs e) => WizardStart?.Invoke(sender, e);
                 public static void InvokeWizardFinish(object sender, EventArgs e) => WizardFinish?.Invoke(sender, e);
                 public static void InvokeDragDropToPageInDesigner(object sender, DragEventArgs e) => DragDropToPageInDesigner?.Invoke(sender, e);

@@ -508,6 +508,38 @@ namespace Stimulsoft.Report
 
         #region Properties.States
         /// <summary>
+        /// Gets or sets whether the rendered report was changed in a viewer (pages added, removed or
+        /// resized, texts edited).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsEditedInViewer { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the report is being rendered again for an interaction of a viewer.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsInteractionRendering { get; set; }
+
+        /// <summary>
+        /// Gets or sets the root of the bookmarks of the rendered report.
+        /// </summary>
+        [Browsable(false)]
+        public StiBookmark Bookmark { get; set; } = new StiBookmark();
+
+        /// <summary>
+        /// Gets or sets how the viewers place the inputs of the report's parameters: in a row across the
+        /// top of the view (Horizontal) or in a column at its side.
+        /// </summary>
+        public StiOrientation ParametersOrientation { get; set; } = StiOrientation.Horizontal;
+        /// <summary>
+        /// Gets or sets the collapsing states that the viewers set by the interactions of the bands:
+        /// for each band (its collapsing tree path and name) a table of the collapsing index and
+        /// whether that rendered band is collapsed.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable InteractionCollapsingStates { get; set; }
+
+        /// <summary>
         /// Gets or sets the settings of the designer for the report.
         /// </summary>
         [Browsable(false)]
@@ -666,6 +698,21 @@ namespace Stimulsoft.Report
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the number of the first printed page of the rendered page at the index: the pages
+        /// before it count each of their segments.
+        /// </summary>
+        public int GetPageNumber(int pageIndex)
+        {
+            var number = 1;
+            for (var index = 0; index < pageIndex && index < RenderedPages.Count; index++)
+            {
+                var page = RenderedPages[index];
+                number += Math.Max(1, page.SegmentPerWidth) * Math.Max(1, page.SegmentPerHeight);
+            }
+            return number;
+        }
+
         /// <summary>
         /// Returns all components of all pages, containers before their content.
         /// </summary>

@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.Design
                         if (StiOptions.Designer.NewReport.AllowRegisterDataStoreFromOldReportInNewReport)
                             foreach (StiData data in oldDictionary.DataStore) report.Dictionary.DataStore.Add(data);
                         if (StiOptions.Designer.NewReport.AllowRegisterDatabasesFromOldReportInNewReport)
-                            foreach (StiDatabase database in oldDictionary.Databases) report.Dictionary.Databases.Add(database);
+                            foreach (PriviVel database in oldDictionary.Databases) report.Dictionary.Databases.Add(database);
                         if (StiOptions.Designer.NewReport.AllowRegisterDataSourcesFromOldReportInNewReport)
                             foreach (StiDataSource dataSource in oldDictionary.DataSources) report.Dictionary.DataSources.Add(dataSource);
                         if (StiOptions.Designer.NewReport.AllowRegisterRelationsFromOldReportInNewReport)
@@ -293,6 +293,50 @@ namespace Stimulsoft.Report.Design
                     StiExceptionProvider.Show(e);
                 }
             }
+
+            /// <summary>
+            /// Opens the settings of the preview of the report (its buttons, zoom, page view).
+            /// </summary>
+            public static void InvokePreviewSettingsEditor(StiDesignerControl designer)
+            {
+                try
+                {
+                    using (var form = new Stimulsoft.Report.Render.Design.StiPreviewSettingsEditorForm(designer.Report))
+                    {
+                        designer.AddOwnedForm(form);
+                        if (form.ShowDialog() == DialogResult.OK)
+                            designer.Report.IsModified = true;
+                    }
+                }
+                catch (Exception e)
+                {
+                    StiExceptionProvider.Show(e);
+                }
+            }
+
+            /// <summary>
+            /// Opens the settings of the exports of the report (on the tab of dashboards for a dashboard).
+            /// </summary>
+            public static void InvokeExportSettingsEditor(StiDesignerControl designer)
+            {
+                try
+                {
+                    var startTab = designer.Report.GetCurrentPage().IsDashboard
+                        ? Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm.StartTab.Dashboard
+                        : Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm.StartTab.Report;
+
+                    using (var form = new Stimulsoft.Report.Viewer.Design.StiExportSettingsEditorForm(designer.Report, startTab))
+                    {
+                        designer.AddOwnedForm(form);
+                        if (form.ShowDialog() == DialogResult.OK)
+                            designer.Report.IsModified = true;
+                    }
+                }
+                catch (Exception e)
+                {
+                    StiExceptionProvider.Show(e);
+                }
+            }
             #endregion
 
             #region Page
@@ -329,7 +373,7 @@ namespace Stimulsoft.Report.Design
             {
                 try
                 {
-                    var form = new StiForm(designer.Report);
+                    var form = new Dialogs.StiForm(designer.Report);
                     AddPage(designer, form, -1, null, false, StiLocalization.Get("MainMenu", "menuFileFormNew"));
                     // The caption of a new form is its name.
                     form.Text = form.Name;
@@ -443,7 +487,7 @@ namespace Stimulsoft.Report.Design
                 {
                     var page = designer.Report.GetCurrentPage();
                     var compDesigner = StiComponentDesigner.GetComponentDesigner(designer, page.GetType());
-                    if (compDesigner != null && compDesigner.Design(page))
+                    if (compDesigner != null && compDesigner.Design(page) == DialogResult.OK)
                     {
                         designer.Builder.BuildReport();
                         designer.InvokeSelectedObjectsChanged();
@@ -460,8 +504,7 @@ namespace Stimulsoft.Report.Design
             /// </summary>
             public static void InvokePageOpen(StiDesignerControl designer)
             {
-                if (StiOptions.Engine.GlobalEvents.InvokeLoadingPageInDesigner(designer))
-                    return;
+                StiOptions.Engine.GlobalEvents.InvokeLoadingPageInDesigner(designer, EventArgs.Empty);
 
                 try
                 {
@@ -482,7 +525,7 @@ namespace Stimulsoft.Report.Design
                         designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuFilePageOpen"));
 
                         var isForm = StiPageTypeHelper.GetPageTypeFromFile(dialog.FileName) == "StiForm";
-                        var page = isForm ? new StiForm() : new StiPage();
+                        var page = isForm ? new Dialogs.StiForm() : new StiPage();
                         page.Report = designer.Report;
 
                         // The page is read while it stands in the report, then named and its components renamed

@@ -23,7 +23,6 @@ namespace Stimulsoft.Form.Items.Elements
             objectToSaveInto.WriteFormObject(nameof(Description), Description);
             objectToSaveInto.WriteColor(nameof(BackgroundColor), BackgroundColor);
             objectToSaveInto.WriteFormObject(nameof(Border), Border);
-            objectToSaveInto.WritePadding(nameof(Padding), Padding);
             objectToSaveInto.WriteListOfStiFormObjects(nameof(Elements), Elements);
         }
 
@@ -51,10 +50,6 @@ namespace Stimulsoft.Form.Items.Elements
 
                     case nameof(Border):
                         Border.LoadFromSerializedObject(objectToLoadFrom.ReadAsSerializedObject(propertyName));
-                        break;
-
-                    case nameof(Padding):
-                        Padding = objectToLoadFrom.ReadAsPadding(propertyName);
                         break;
 
                     case nameof(Elements):
@@ -85,13 +80,22 @@ namespace Stimulsoft.Form.Items.Elements
             set => Component<StiBackgroundColorComponent>().Color = value;
         }
 
-        public StiPadding Padding
+        public IList<StiFormElement> Elements => Component<StiItemListComponent<StiFormElement>>();
+
+        /// <summary>
+        /// The panel's width and height: setting one keeps the panel's place and other size.
+        /// </summary>
+        public decimal Width
         {
-            get => Component<StiPaddingComponent>().Value;
-            set => Component<StiPaddingComponent>().Value = value;
+            get => Geometry.Width;
+            set => Geometry = Geometry.WithWidth(value);
         }
 
-        public IList<StiFormElement> Elements => Component<StiItemListComponent<StiFormElement>>();
+        public decimal Height
+        {
+            get => Geometry.Height;
+            set => Geometry = Geometry.WithHeight(value);
+        }
 
         public decimal ContentAreaWidth => Geometry.Width - Padding.Left - Padding.Right;
 
@@ -133,7 +137,6 @@ namespace Stimulsoft.Form.Items.Elements
             Register(new StiItemComponent<StiDescriptionItem>(this, new StiDescriptionItem(string.Empty)));
             Register(new StiItemComponent<StiBorderItem>(this, new StiBorderItem(Color.LightGray, 1, StiPenStyle.Solid, StiBorderSides.All)));
             Register(new StiBackgroundColorComponent(Color.Transparent));
-            Register(new StiPaddingComponent(new StiPadding(8)));
             Register(new StiItemListComponent<StiFormElement>(this, nameof(Elements)));
         }
         #endregion

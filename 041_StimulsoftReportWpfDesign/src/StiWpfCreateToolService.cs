@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;
@@ -19,12 +18,6 @@ using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.WpfDesign
 {
-    public enum StiCreateAction
-    {
-        None = 0,
-        SizeComponent,
-    }
-
     [StiToolbox(false)]
     
     public class StiWpfCreateToolService : StiWpfToolService

@@ -91,6 +91,36 @@ namespace Stimulsoft.Report
             [DefaultValue(StiTextElementExpressionParserMode.Detect)]
             [StiSerializable]
             public static StiTextElementExpressionParserMode DashboardTextElementExpressionParser { get; set; } = StiTextElementExpressionParserMode.Detect;
+
+            /// <summary>
+            /// Gets or sets whether the application runs with full trust, so that compiled reports are created by
+            /// their type; otherwise reports are copied through saving and loading.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool FullTrust { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the web viewers send bar codes as pictures.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool RenderBarCodeAsBitmap { get; set; }
+            #endregion
+
+            #region WYSIWYG
+            /// <summary>
+            /// Options of the text drawing that the viewers share.
+            /// </summary>
+            public static class WYSIWYG
+            {
+                /// <summary>
+                /// Gets or sets whether the font sizes of HTML tags in texts are taken as HTML sizes (1 to 7).
+                /// </summary>
+                [DefaultValue(false)]
+                [StiSerializable]
+                public static bool InterpreteFontSizeInHtmlTagsAsInHtml { get; set; }
+            }
             #endregion
         }
     }

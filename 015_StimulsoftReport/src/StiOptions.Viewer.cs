@@ -40,6 +40,20 @@ namespace Stimulsoft.Report
             public static bool IsRightToLeft { get; set; }
 
             /// <summary>
+            /// Gets or sets whether the viewer is laid out from right to left (the web viewers' form of IsRightToLeft).
+            /// </summary>
+            public static StiRightToLeftType RightToLeft
+            {
+                get => IsRightToLeft ? StiRightToLeftType.Yes : StiRightToLeftType.No;
+                set => IsRightToLeft = value == StiRightToLeftType.Yes;
+            }
+
+            /// <summary>
+            /// Gets or sets whether the viewers may draw the pages by segments.
+            /// </summary>
+            public static bool AllowDrawSegmentMode { get; set; }
+
+            /// <summary>
             /// Returns the title of the viewer window for the report alias; without an alias the mask
             /// is taken with the word "Preview".
             /// </summary>

@@ -544,6 +544,12 @@ namespace Stimulsoft.Report
         public bool IsRendered { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the report is rendered for an interaction of a viewer (a drill-down).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsInteractionRendering { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the designer shows one page of the report only.
         /// </summary>
         [Browsable(false)]
@@ -830,6 +836,35 @@ namespace Stimulsoft.Report
             foreach (var data in datas.ToList())
             {
                 DataStore.RegData(data.Name, data.Alias, data.Data);
+            }
+        }
+
+        /// <summary>
+        /// Gets the business objects registered in the report: the data of its data store which are business objects.
+        /// </summary>
+        [Browsable(false)]
+        public StiDataCollection BusinessObjectsStore
+        {
+            get
+            {
+                var store = new StiDataCollection();
+                foreach (var data in DataStore.ToList().Where(d => d.IsBusinessObjectData))
+                {
+                    store.Add(data);
+                }
+                return store;
+            }
+        }
+
+        /// <summary>
+        /// Registers each business object of the collection under its name and alias.
+        /// </summary>
+        public void RegBusinessObject(StiDataCollection businessObjects)
+        {
+            foreach (var data in businessObjects.ToList())
+            {
+                var category = Dictionary.BusinessObjects[data.Name]?.Category ?? string.Empty;
+                Dictionary.RegBusinessObject(category, data.Name, data.Alias, data.Data);
             }
         }
         #endregion

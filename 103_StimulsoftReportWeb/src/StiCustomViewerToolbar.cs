@@ -135,7 +135,7 @@ namespace Stimulsoft.Report.Web
                         }
                         break;
 
-                    case StiExportFormat.PowerPoint2007:
+                    case StiExportFormat.Ppt2007:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypePpt2007File");
                         }
@@ -231,43 +231,43 @@ namespace Stimulsoft.Report.Web
                         }
                         break;
 
-                    case StiExportFormat.Bmp:
+                    case StiExportFormat.ImageBmp:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypeBmpFile");
                         }
                         break;
 
-                    case StiExportFormat.Gif:
+                    case StiExportFormat.ImageGif:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypeGifFile");
                         }
                         break;
 
-                    case StiExportFormat.Jpeg:
+                    case StiExportFormat.ImageJpeg:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypeJpegFile");
                         }
                         break;
 
-                    case StiExportFormat.Pcx:
+                    case StiExportFormat.ImagePcx:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypePcxFile");
                         }
                         break;
 
-                    case StiExportFormat.Png:
+                    case StiExportFormat.ImagePng:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypePngFile");
                         }
                         break;
 
-                    case StiExportFormat.Tiff:
+                    case StiExportFormat.ImageTiff:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypeTiffFile");
                         }
                         break;
 
-                    case StiExportFormat.ImageMetafile:
+                    case StiExportFormat.ImageEmf:
                         {
                             this.SelectedValue = viewer.GetLocalization("Export", "ExportTypeMetafile");
                         }

@@ -12,10 +12,10 @@ namespace Stimulsoft.Report.Web
         /// Fields are public and mutable; any holder can replace them after construction.
         /// </summary>
         public bool resourcesIncluded;
-        public StiDesignerCommand command;
+        public string command;
         #endregion
 
-        public StiReportContainer(StiReport report, bool resourcesIncluded, StiDesignerCommand command)
+        public StiReportContainer(StiReport report, bool resourcesIncluded, string command)
         {
             this.report = report;
             this.resourcesIncluded = resourcesIncluded;

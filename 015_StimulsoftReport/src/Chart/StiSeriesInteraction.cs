@@ -34,6 +34,29 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(false)]
         public bool DrillDownEnabled { get; set; }
 
+        /// <summary>
+        /// Gets or sets the unique identifier of the page which the drill-down of the series opens.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public string DrillDownPageGuid { get; set; }
+
+        /// <summary>
+        /// Sets the page which the drill-down of the series opens; it is kept by its unique identifier.
+        /// </summary>
+        [Browsable(false)]
+        public Components.StiPage DrillDownPage
+        {
+            set
+            {
+                if (value != null && value.Guid == null)
+                    value.NewGuid();
+
+                DrillDownPageGuid = value?.Guid;
+            }
+        }
+
         [StiSerializable]
         [DefaultValue(true)]
         public bool AllowSeries { get; set; } = true;

@@ -711,6 +711,12 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Component
+        /// <summary>
+        /// Gets or sets whether the page is skipped while the report renders (a page which only a drill-down opens).
+        /// </summary>
+        [Browsable(false)]
+        public bool Skip { get; set; }
+
         public override StiComponentId ComponentId => StiComponentId.StiPage;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiPage");

@@ -70,6 +70,15 @@ namespace Stimulsoft.Report.Components
             }
         }
 
+        /// <summary>
+        /// Returns the page ready for reading. The pages of the collection are held in memory, so the page
+        /// itself is returned.
+        /// </summary>
+        public StiPage GetPage(StiPage page)
+        {
+            return page;
+        }
+
         public bool Contains(StiPage page)
         {
             return List.Contains(page);

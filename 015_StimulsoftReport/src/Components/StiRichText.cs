@@ -159,6 +159,16 @@ namespace Stimulsoft.Report.Components
         public virtual bool RightToLeft { get; set; }
         #endregion
 
+        #region Image
+        /// <summary>
+        /// Draws the rich text to a new bitmap at the zoom (one pixel a hundredth of an inch at zoom 1).
+        /// </summary>
+        public virtual Image GetImage(ref float zoom, Stimulsoft.Report.StiExportFormat format)
+        {
+            return Stimulsoft.Report.Export.StiExportHelper.GetImage(this, 100f * zoom);
+        }
+        #endregion
+
         #region StiComponent override
         public override StiComponentId ComponentId => StiComponentId.StiRichText;
 

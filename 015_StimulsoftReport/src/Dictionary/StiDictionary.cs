@@ -221,6 +221,22 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Gets whether the dictionary holds a variable whose value is requested from the user.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsRequestFromUserVariablesPresent
+        {
+            get
+            {
+                foreach (StiVariable variable in Variables)
+                {
+                    if (variable.RequestFromUser) return true;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Gets the user functions of the dictionary.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]

@@ -13,6 +13,11 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// The variable takes its value from an expression.
         /// </summary>
-        Expression
+        Expression,
+
+        /// <summary>
+        /// The variable takes its value from its value object, which is serialized with the report.
+        /// </summary>
+        SerializeableValue
     }
 }

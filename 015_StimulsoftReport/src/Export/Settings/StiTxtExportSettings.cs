@@ -56,6 +56,16 @@ namespace Stimulsoft.Report.Export
         /// Gets or sets the vertical zoom: more lines a page above 1.
         /// </summary>
         public float ZoomY { get; set; } = 1f;
+
+        /// <summary>
+        /// Gets or sets whether the escape codes of a printer are put into the text.
+        /// </summary>
+        public bool UseEscapeCodes { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the collection of escape codes.
+        /// </summary>
+        public string EscapeCodesCollectionName { get; set; }
         #endregion
 
         public override StiExportFormat GetExportFormat()

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Web.Hosting;
+
+namespace Stimulsoft.Report.Web.Tests
+{
+    /// <summary>
+    /// The answer of a request to the test web application.
+    /// </summary>
+    [Serializable]
+    public class WebResponse
+    {
+        public int Status;
+        public string ContentType;
+        public Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        public byte[] Body;
+
+        public string Text => Encoding.UTF8.GetString(Body);
+    }
+
+    /// <summary>
+    /// An ASP.NET application on this machine, run in process: a folder with the test assemblies in its bin and a
+    /// web.config that maps the test pages and handlers; requests go through HttpRuntime as a web server sends them.
+    /// </summary>
+    public class WebHost : MarshalByRefObject
+    {
+        private static WebHost host;
+
+        public static WebHost Instance
+        {
+            get
+            {
+                if (host != null) return host;
+
+                var dir = Path.Combine(Path.GetTempPath(), "sti-web-tests-" + Guid.NewGuid().ToString("N"));
+                var bin = Path.Combine(dir, "bin");
+                Directory.CreateDirectory(bin);
+                foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                    File.Copy(file, Path.Combine(bin, Path.GetFileName(file)), true);
+
+                var assembly = typeof(WebHost).Assembly.GetName().Name;
+                File.WriteAllText(Path.Combine(dir, "web.config"),
+                    "<?xml version=\"1.0\"?><configuration><system.web>" +
+                    "<httpHandlers>" +
+                    $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
+                    "</httpHandlers></system.web></configuration>");
+
+                host = (WebHost)ApplicationHost.CreateApplicationHost(typeof(WebHost), "/", dir);
+                return host;
+            }
+        }
+
+        public override object InitializeLifetimeService() => null;
+
+        /// <summary>
+        /// Sends a request (a form body for POST) and returns the answer.
+        /// </summary>
+        public WebResponse Request(string page, string query, string form)
+        {
+            using (var done = new ManualResetEvent(false))
+            {
+                var request = new WorkerRequest(page, query, form, done);
+                HttpRuntime.ProcessRequest(request);
+                done.WaitOne(TimeSpan.FromSeconds(60));
+                return request.Response;
+            }
+        }
+
+        private class WorkerRequest : SimpleWorkerRequest
+        {
+            private readonly byte[] body;
+            private readonly ManualResetEvent done;
+            private readonly MemoryStream output = new MemoryStream();
+            public readonly WebResponse Response = new WebResponse();
+
+            public WorkerRequest(string page, string query, string form, ManualResetEvent done)
+                : base(page, query, new StringWriter())
+            {
+                this.body = form != null ? Encoding.UTF8.GetBytes(form) : null;
+                this.done = done;
+            }
+
+            public override string GetHttpVerbName() => body != null ? "POST" : "GET";
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                if (body != null && index == HeaderContentType) return "application/x-www-form-urlencoded; charset=utf-8";
+                if (body != null && index == HeaderContentLength) return body.Length.ToString();
+                return base.GetKnownRequestHeader(index);
+            }
+
+            public override byte[] GetPreloadedEntityBody() => body;
+
+            public override bool IsEntireEntityBodyIsPreloaded() => true;
+
+            public override void SendStatus(int statusCode, string statusDescription) => Response.Status = statusCode;
+
+            public override void SendKnownResponseHeader(int index, string value)
+            {
+                var name = GetKnownResponseHeaderName(index);
+                Response.Headers[name] = value;
+                if (index == HeaderContentType) Response.ContentType = value;
+            }
+
+            public override void SendUnknownResponseHeader(string name, string value) => Response.Headers[name] = value;
+
+            public override void SendResponseFromMemory(byte[] data, int length) => output.Write(data, 0, length);
+
+            public override void FlushResponse(bool finalFlush)
+            {
+            }
+
+            public override void EndOfRequest()
+            {
+                Response.Body = output.ToArray();
+                done.Set();
+            }
+        }
+    }
+}

@@ -12,6 +12,21 @@ namespace Stimulsoft.Report
         /// </summary>
         public static partial class Engine
         {
+            #region Image
+            /// <summary>
+            /// Options of the images of the report.
+            /// </summary>
+            public static class Image
+            {
+                /// <summary>
+                /// Gets or sets whether images are turned as the orientation in their EXIF data says.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool RotateImageByExifOrientationData { get; set; } = true;
+            }
+            #endregion
+
             #region ReportResources
             /// <summary>
             /// Options of the report resources that the engine keeps on disk.
@@ -93,12 +108,14 @@ namespace Stimulsoft.Report
             public static StiTextElementExpressionParserMode DashboardTextElementExpressionParser { get; set; } = StiTextElementExpressionParserMode.Detect;
 
             /// <summary>
-            /// Gets or sets whether the application runs with full trust, so that compiled reports are created by
-            /// their type; otherwise reports are copied through saving and loading.
+            /// Gets or sets a value which shows whether the program may use the file system and other
+            /// resources that need full trust (the base layer's StiBaseOptions.FullTrust).
             /// </summary>
-            [DefaultValue(true)]
-            [StiSerializable]
-            public static bool FullTrust { get; set; } = true;
+            public static bool FullTrust
+            {
+                get { return Base.StiBaseOptions.FullTrust; }
+                set { Base.StiBaseOptions.FullTrust = value; }
+            }
 
             /// <summary>
             /// Gets or sets whether the web viewers send bar codes as pictures.

@@ -508,6 +508,14 @@ namespace Stimulsoft.Report
 
         #region Properties.States
         /// <summary>
+        /// Gets or sets the collapsing states that the viewers set by the interactions of the bands:
+        /// for each band (its collapsing tree path and name) a table of the collapsing index and
+        /// whether that rendered band is collapsed.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable InteractionCollapsingStates { get; set; }
+
+        /// <summary>
         /// Gets or sets the settings of the designer for the report.
         /// </summary>
         [Browsable(false)]
@@ -560,6 +568,20 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public int CurrentPage { get; set; }
+
+        /// <summary>
+        /// Gets or sets the progress window shown while the report renders (handed on to the copy the designer
+        /// previews); this engine renders without one.
+        /// </summary>
+        [Browsable(false)]
+        public object Progress { get; set; }
+
+        /// <summary>
+        /// Gets or sets the helper that links the components of a report read from JSON (set while the designer
+        /// takes or restores such a copy).
+        /// </summary>
+        [Browsable(false)]
+        public StiReportJsonLoaderHelper JsonLoaderHelper { get; set; }
 
         /// <summary>
         /// Gets or sets the index of the page being printed.
@@ -659,6 +681,21 @@ namespace Stimulsoft.Report
 
         #region Methods
         /// <summary>
+        /// Returns the number of the first printed page of the rendered page at the index: the pages
+        /// before it count each of their segments.
+        /// </summary>
+        public int GetPageNumber(int pageIndex)
+        {
+            var number = 1;
+            for (var index = 0; index < pageIndex && index < RenderedPages.Count; index++)
+            {
+                var page = RenderedPages[index];
+                number += Math.Max(1, page.SegmentPerWidth) * Math.Max(1, page.SegmentPerHeight);
+            }
+            return number;
+        }
+
+        /// <summary>
         /// Returns all components of all pages, containers before their content.
         /// </summary>
         public StiComponentsCollection GetComponents()
@@ -677,10 +714,42 @@ namespace Stimulsoft.Report
         /// </summary>
         public void ResetSelection()
         {
+            IsSelected = false;
             foreach (StiComponent comp in GetComponents())
             {
                 comp.IsSelected = false;
             }
+        }
+
+        /// <summary>
+        /// Gets whether the report itself is selected in the designer (its properties are shown).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsSelected { get; private set; }
+
+        /// <summary>
+        /// Selects the report itself in the designer.
+        /// </summary>
+        public void Select()
+        {
+            IsSelected = true;
+        }
+
+        /// <summary>
+        /// Returns the page shown in the designer (the one CurrentPage points at), or null when there is none.
+        /// </summary>
+        public StiPage GetCurrentPage()
+        {
+            return CurrentPage >= 0 && CurrentPage < Pages.Count ? Pages[CurrentPage] : null;
+        }
+
+        /// <summary>
+        /// Forgets the result of an earlier rendering, before the report is checked and rendered again.
+        /// </summary>
+        public void ResetRenderedState()
+        {
+            IsRendered = false;
+            IsStopped = false;
         }
 
         /// <summary>

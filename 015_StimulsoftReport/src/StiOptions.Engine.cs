@@ -116,6 +116,28 @@ namespace Stimulsoft.Report
                 get { return Base.StiBaseOptions.FullTrust; }
                 set { Base.StiBaseOptions.FullTrust = value; }
             }
+
+            /// <summary>
+            /// Gets or sets whether the web viewers send bar codes as pictures.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool RenderBarCodeAsBitmap { get; set; }
+            #endregion
+
+            #region WYSIWYG
+            /// <summary>
+            /// Options of the text drawing that the viewers share.
+            /// </summary>
+            public static class WYSIWYG
+            {
+                /// <summary>
+                /// Gets or sets whether the font sizes of HTML tags in texts are taken as HTML sizes (1 to 7).
+                /// </summary>
+                [DefaultValue(false)]
+                [StiSerializable]
+                public static bool InterpreteFontSizeInHtmlTagsAsInHtml { get; set; }
+            }
             #endregion
         }
     }

@@ -12,6 +12,12 @@ namespace Stimulsoft.Report
         /// </summary>
         public static partial class Engine
         {
+            /// <summary>
+            /// The version of the assemblies, used in the assembly-qualified type names of the
+            /// dashboards' painters, designers and editors.
+            /// </summary>
+            public const string AssemblyVersion = Stimulsoft.Base.StiVersion.Version;
+
             #region ReportResources
             /// <summary>
             /// Options of the report resources that the engine keeps on disk.

@@ -195,6 +195,43 @@ namespace Stimulsoft.Base
             return jObject;
         }
 
+        /// <summary>
+        /// Writes the font unless it is the default font of the property, Arial 8 (the dashboards'
+        /// elements leave default fonts out of the JSON).
+        /// </summary>
+        public static JObject AddPropertyFontArial8(this JObject jObject, string name, Font value)
+        {
+            return jObject.AddPropertyFont(name, value, "Arial", 8f, FontStyle.Regular);
+        }
+
+        public static JObject AddPropertyFontArial10(this JObject jObject, string name, Font value)
+        {
+            return jObject.AddPropertyFont(name, value, "Arial", 10f, FontStyle.Regular);
+        }
+
+        public static JObject AddPropertyFontArial11(this JObject jObject, string name, Font value)
+        {
+            return jObject.AddPropertyFont(name, value, "Arial", 11f, FontStyle.Regular);
+        }
+
+        public static JObject AddPropertyFontArial12Bold(this JObject jObject, string name, Font value)
+        {
+            return jObject.AddPropertyFont(name, value, "Arial", 12f, FontStyle.Bold);
+        }
+
+        public static JObject AddPropertyFontArial13(this JObject jObject, string name, Font value)
+        {
+            return jObject.AddPropertyFont(name, value, "Arial", 13f, FontStyle.Regular);
+        }
+
+        private static JObject AddPropertyFont(this JObject jObject, string name, Font value, string defaultName, float defaultSize, FontStyle defaultStyle)
+        {
+            if (value != null && value.Name == defaultName && value.Size == defaultSize && value.Style == defaultStyle && value.Unit == GraphicsUnit.Point)
+                return jObject;
+
+            return jObject.AddPropertyFont(name, value);
+        }
+
         public static JObject AddPropertyBrush(this JObject jObject, string name, StiBrush value)
         {
             if (value != null) jObject.Add(name, JObject.FromObject(value));

@@ -19,4 +19,11 @@ public enum StiVisualStatePermissionKind
     /// Deny any changes in viewer panel
     /// </summary>
     Deny,
+
+    /// <summary>
+    /// A property of a visual state of a dashboard element that each state may set (Setting) or not (None).
+    /// </summary>
+    None,
+
+    Setting
 }

@@ -1,7 +1,7 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dashboard.Export;
 using Stimulsoft.Report.Export;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 
 namespace Stimulsoft.Dashboard.Export.Settings

@@ -2,7 +2,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Export;
 using Stimulsoft.Report.Export;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using System.Drawing.Printing;
 

@@ -1,7 +1,7 @@
 using System;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 
 

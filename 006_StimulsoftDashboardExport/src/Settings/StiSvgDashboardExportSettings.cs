@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Export;   
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 
 namespace Stimulsoft.Dashboard.Export.Settings

@@ -66,7 +66,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                         HorAlignment = StiTextHorAlignment.Center,
                         Text = StiFontIconsHelper.GetContent(icon),
                         TextBrush = iconBrush,
-                        Font = new Stimulsoft.Drawing.Font(fontFamily, (float)(8f * scale * StiScale.Factor * 2)),
+                        Font = new System.Drawing.Font(fontFamily, (float)(8f * scale * StiScale.Factor * 2)),
                     };
 
                     destination.Components.Add(text);

@@ -98,8 +98,8 @@ namespace Stimulsoft.Dashboard.Export.Tools
         {
             // A 1x1 bitmap is used only to get a Graphics for measuring text; nothing is drawn
             // onto it.
-            using (var bmp = new Stimulsoft.Drawing.Bitmap(1, 1))
-            using (var graphics = Stimulsoft.Drawing.Graphics.FromImage(bmp))
+            using (var bmp = new System.Drawing.Bitmap(1, 1))
+            using (var graphics = System.Drawing.Graphics.FromImage(bmp))
             {
                 var name = iteration.Series;
                 var titleHeight = StiGaugeVisualSvgHelper.GetTitleHeight(graphics, iterations, rect, gaugeElement);

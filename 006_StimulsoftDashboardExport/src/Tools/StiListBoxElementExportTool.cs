@@ -12,11 +12,10 @@ using Stimulsoft.Report.Dashboard.Styles;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Stimulsoft.Drawing;
 using System.Drawing;
-using Font = Stimulsoft.Drawing.Font;
-using Bitmap = Stimulsoft.Drawing.Bitmap;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Font = System.Drawing.Font;
+using Bitmap = System.Drawing.Bitmap;
+using Graphics = System.Drawing.Graphics;
 using Color = System.Drawing.Color;
 
 namespace Stimulsoft.Dashboard.Export.Tools

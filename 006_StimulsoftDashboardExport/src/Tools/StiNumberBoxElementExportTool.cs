@@ -3,7 +3,6 @@ using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Export.Settings;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;

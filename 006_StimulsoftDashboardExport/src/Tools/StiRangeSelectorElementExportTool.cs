@@ -7,13 +7,13 @@ using System;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Dashboard.Components.RegionMap;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Data;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Dashboard.Components.Shape;
 using Image = System.Drawing.Image;
 

@@ -6,7 +6,7 @@ using Stimulsoft.Dashboard.Components.RegionMap;
 using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;

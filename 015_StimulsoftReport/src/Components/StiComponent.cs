@@ -37,7 +37,8 @@ namespace Stimulsoft.Report.Components
         IStiUnitConvert,
         IStiSelect,
         IStiGetActualSize,
-        IStiComponentGuid
+        IStiComponentGuid,
+        IStiReportComponent
     {
         #region IStiService
         public override string ServiceCategory => "Components";
@@ -436,6 +437,36 @@ namespace Stimulsoft.Report.Components
         public void NewGuid()
         {
             this.Guid = System.Guid.NewGuid().ToString().Replace("-", "");
+        }
+        #endregion
+
+        #region IStiReportComponent
+        /// <summary>
+        /// Returns the key of the component (its Guid); a component without one gets a new key.
+        /// </summary>
+        public string GetKey()
+        {
+            return this.Guid = StiKeyHelper.GetOrGeneratedKey(this.Guid);
+        }
+
+        public void SetKey(string key)
+        {
+            this.Guid = key;
+        }
+
+        public string GetName()
+        {
+            return this.Name;
+        }
+
+        public IStiApp GetApp()
+        {
+            return this.Report;
+        }
+
+        public IStiReport GetReport()
+        {
+            return this.Report;
         }
         #endregion
 

@@ -22,5 +22,6 @@ public enum StiChartLabelsPosition
     Right = 10,
     TwoColumns = 11,
     Value = 12,
-    Total = 13
+    Total = 13,
+    Auto = 14
 }

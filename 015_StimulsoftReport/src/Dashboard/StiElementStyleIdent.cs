@@ -11,6 +11,18 @@ namespace Stimulsoft.Report.Dashboard
 
         Dark,
 
-        Custom
+        Custom,
+
+        Office2013,
+
+        Black,
+
+        AliceBlue,
+
+        DarkTurquoise,
+
+        DarkTransparent,
+
+        VividWithShadows
     }
 }

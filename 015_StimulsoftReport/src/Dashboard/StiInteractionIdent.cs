@@ -25,6 +25,16 @@ namespace Stimulsoft.Report.Dashboard
 
         Filter,
 
-        Layout
+        Layout,
+
+        Table,
+
+        Chart,
+
+        Indicator,
+
+        Text,
+
+        Gauge
     }
 }

@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
 
         protected StiCardsElement CardsElement => Element as StiCardsElement;
 
-        public override void Paint(Stimulsoft.Drawing.Graphics g)
+        public override void Paint(System.Drawing.Graphics g)
         {
             visual.Draw(g, Location.ToRectangleF());
         }

@@ -13,7 +13,7 @@ namespace Stimulsoft.Dashboard.Drawing.Helpers
 {
     internal static class StiElementControlPainter
     {
-        internal static void PaintBackground(Stimulsoft.Drawing.Graphics g, Rectangle rect, IStiElement element)
+        internal static void PaintBackground(System.Drawing.Graphics g, Rectangle rect, IStiElement element)
         {
             StiDrawing.FillRectangle(g, StiDashboardStyleHelper.GetBackColor(element), rect);
         }
@@ -21,7 +21,7 @@ namespace Stimulsoft.Dashboard.Drawing.Helpers
         /// <summary>
         /// A null border paints nothing.
         /// </summary>
-        internal static void PaintBorder(Stimulsoft.Drawing.Graphics g, Rectangle rect, StiSimpleBorder border, Color backColor)
+        internal static void PaintBorder(System.Drawing.Graphics g, Rectangle rect, StiSimpleBorder border, Color backColor)
         {
             if (border == null)
                 return;
@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Drawing.Helpers
             return GetBorderContentRect(RectangleD.CreateFromRectangle(rect), border).ToRectangle();
         }
 
-        internal static Rectangle PaintTitle(Stimulsoft.Drawing.Graphics g, StiElement element, Rectangle rect, StiTitle title)
+        internal static Rectangle PaintTitle(System.Drawing.Graphics g, StiElement element, Rectangle rect, StiTitle title)
         {
             var titleElement = element as IStiTitleElement;
             if (titleElement == null)

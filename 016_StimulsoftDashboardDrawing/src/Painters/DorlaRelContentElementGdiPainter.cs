@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.WebContent;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using System;
@@ -17,7 +16,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     {
         #region StiElementGdiPainter override
 
-        public override void PaintContent(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintContent(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             // The error state is reset first so a failure from an earlier paint does not linger
             // once this paint succeeds; the catch block sets it again on failure.
@@ -60,17 +59,17 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 // even the caption.
                 if (!string.IsNullOrEmpty(infoText))
                 {
-                    using (var font = new Stimulsoft.Drawing.Font("Arial", 10 * dpiScale, FontStyle.Bold))
-                    using (var format = new Stimulsoft.Drawing.StringFormat())
+                    using (var font = new System.Drawing.Font("Arial", 10 * dpiScale, FontStyle.Bold))
+                    using (var format = new System.Drawing.StringFormat())
                     {
                         format.Alignment = StringAlignment.Near;
                         format.LineAlignment = StringAlignment.Center;
                         format.Trimming = StringTrimming.EllipsisCharacter;
 
-                        g.DrawString(infoText, font, Stimulsoft.Drawing.Brushes.Gray, infoRect, format);
+                        g.DrawString(infoText, font, System.Drawing.Brushes.Gray, infoRect, format);
                     }
 
-                    g.DrawLine(Stimulsoft.Drawing.Pens.LightGray, infoRect.X, infoRect.Bottom, infoRect.Right, infoRect.Bottom);
+                    g.DrawLine(System.Drawing.Pens.LightGray, infoRect.X, infoRect.Bottom, infoRect.Right, infoRect.Bottom);
 
                     // The body is inset by 10 scaled units on every side and then pushed below the
                     // caption; a rectangle shorter than the caption gets a negative height.
@@ -89,8 +88,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                         text = webContentElement.EmbedCode;
                     }
 
-                    using (var font = new Stimulsoft.Drawing.Font("Arial", 10 * dpiScale))
-                    using (var format = new Stimulsoft.Drawing.StringFormat())
+                    using (var font = new System.Drawing.Font("Arial", 10 * dpiScale))
+                    using (var format = new System.Drawing.StringFormat())
                     {
                         format.Alignment = StringAlignment.Near;
                         format.LineAlignment = StringAlignment.Near;
@@ -98,7 +97,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
                         var textRect = rect.ToRectangleF();
 
-                        g.DrawString(text, font, Stimulsoft.Drawing.Brushes.Gray, textRect, format);
+                        g.DrawString(text, font, System.Drawing.Brushes.Gray, textRect, format);
                     }
                 }
             }
@@ -126,7 +125,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
         #region IStiGdiElementPainter override
 
-        public override void PaintNotDefined(Stimulsoft.Drawing.Graphics g, global::System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
+        public override void PaintNotDefined(System.Drawing.Graphics g, global::System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
         {
             PaintNotDefinedStatus(g, rect, element, string.Empty, GetElementIdent(element), zoom);
         }
@@ -134,7 +133,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// <summary>
         /// Intentionally draws nothing for a disabled web-content element.
         /// </summary>
-        public override void PaintNotEnabled(Stimulsoft.Drawing.Graphics g, global::System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
+        public override void PaintNotEnabled(System.Drawing.Graphics g, global::System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
         {
         }
 

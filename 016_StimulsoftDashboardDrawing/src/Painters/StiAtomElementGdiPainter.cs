@@ -5,7 +5,7 @@ using Stimulsoft.Dashboard.Components.Text;
 using Stimulsoft.Dashboard.Drawing.Atoms;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Visuals;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 
@@ -19,7 +19,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public abstract class StiAtomElementGdiPainter : StiElementGdiPainter
     {
-        public override void PaintContent(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintContent(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             // Clears any earlier error for this element before painting, so a stale error does not
             // outlive a successful paint.
@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        public virtual void PaintAtom(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public virtual void PaintAtom(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             StiDataTable dataTable = GetDataTable(element);
 

@@ -4,8 +4,8 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.Button;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Visuals;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
@@ -21,7 +21,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiButtonElementGdiPainter : StiControlElementGdiPainter
     {
-        public override void PaintContent(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintContent(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             StiErrorStack.SetOk(element.GetKey());
             GraphicsState state = g.Save();
@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Static entry point that paints background, border and content for a given state, with
         /// the content inset by the border and padding.
         /// </summary>
-        public static void PaintButton(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element, StiButtonVisualState state, bool isChecked, float scale = 1f)
+        public static void PaintButton(System.Drawing.Graphics g, RectangleD rect, IStiElement element, StiButtonVisualState state, bool isChecked, float scale = 1f)
         {
             // A throwaway instance is needed only because the content routine is an instance
             // method.
@@ -82,7 +82,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             return StiButtonVisualStatesHelper.GetDefault(button);
         }
 
-        public override void PaintBackground(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintBackground(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             var button = element as StiButtonElement;
             var state = GetVisualState(element);
@@ -92,7 +92,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 state.Border, button.CornerRadius, state.Brush, button.ShapeType, button.IsEnabled, scale);
         }
 
-        public override void PaintNotEnabled(Stimulsoft.Drawing.Graphics g, System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
+        public override void PaintNotEnabled(System.Drawing.Graphics g, System.Drawing.RectangleF rect, IStiElement element, double? zoom = null)
         {
             var button = element as StiButtonElement;
             // A disabled button is drawn through the same content path; the enabled flag on the
@@ -100,7 +100,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             PaintButtonContent(g, RectangleD.CreateFromRectangle(rect), button);
         }
 
-        private void PaintButtonContent(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        private void PaintButtonContent(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             var button = element as StiButtonElement;
             var state = GetVisualState(element);
@@ -109,7 +109,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             PaintButtonContentInternal(g, rect, state, button, button.IsEnabled, button.IsChecked, scale);
         }
 
-        private void PaintButtonContentInternal(Stimulsoft.Drawing.Graphics g, RectangleD rect, StiButtonVisualState state, StiButtonElement button, bool isEnabled, bool isChecked, float scale = 1f)
+        private void PaintButtonContentInternal(System.Drawing.Graphics g, RectangleD rect, StiButtonVisualState state, StiButtonElement button, bool isEnabled, bool isChecked, float scale = 1f)
         {
             var textRect = rect.ToRectangleF();
             var iconRect = rect.ToRectangleF();

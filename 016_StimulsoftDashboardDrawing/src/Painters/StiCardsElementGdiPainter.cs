@@ -4,8 +4,8 @@ using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Visuals.Cards;
 using Stimulsoft.Dashboard.Visuals.Cards.Elements;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
@@ -22,7 +22,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiCardsElementGdiPainter : StiAtomElementGdiPainter
     {
-        public override void PaintEmptyData(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element, double? zoom = null)
+        public override void PaintEmptyData(System.Drawing.Graphics g, RectangleD rect, IStiElement element, double? zoom = null)
         {
             // A clone is drawn, so the preview cannot change the real element.
             var cardsElement = ((StiCardsElement)element).Clone() as StiCardsElement;

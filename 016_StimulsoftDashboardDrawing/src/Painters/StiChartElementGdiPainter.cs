@@ -7,8 +7,8 @@ using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Dashboard.Render;
 using Stimulsoft.Dashboard.Visuals;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
@@ -25,7 +25,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiChartElementGdiPainter : StiAtomElementGdiPainter
     {
-        public override void PaintCheckBoxTitle(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintCheckBoxTitle(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             base.PaintCheckBoxTitle(g, rect, element);
             // View state and sort buttons are drawn after the base title so they sit on top of it.
@@ -33,7 +33,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             StiSortElementGdiPainter.PaintSortButton(g, rect, element);
         }
 
-        public override void PaintEmptyData(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element, double? zoom = null)
+        public override void PaintEmptyData(System.Drawing.Graphics g, RectangleD rect, IStiElement element, double? zoom = null)
         {
             // The chart is cloned because its values are trimmed below.
             var chart = ((StiChartElement)element).Clone() as StiChartElement;
@@ -61,7 +61,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             {
                 report.Title.Text = StiLocalization.Get("Dashboard", "Blank");
                 report.Title.Visible = true;
-                report.Title.Font = new Stimulsoft.Drawing.Font("Aria", 13, FontStyle.Regular);
+                report.Title.Font = new System.Drawing.Font("Aria", 13, FontStyle.Regular);
                 report.Brush = new StiEmptyBrush();
                 report.Area.Brush = new StiEmptyBrush();
             }

@@ -5,8 +5,8 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.ComboBox;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Visuals;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 
@@ -25,7 +25,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiComboBoxElementGdiPainter : StiControlElementGdiPainter
     {
-        public override void PaintContent(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public override void PaintContent(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             StiErrorStack.SetOk(element.GetKey());
             GraphicsState state = g.Save();
@@ -56,7 +56,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        private void PaintComboBox(Stimulsoft.Drawing.Graphics g, RectangleD rect, StiComboBoxElement element, StiDataTable dataTable)
+        private void PaintComboBox(System.Drawing.Graphics g, RectangleD rect, StiComboBoxElement element, StiDataTable dataTable)
         {
             // An empty table draws nothing, not even the drop-down button.
             if (dataTable == null || dataTable.Rows.Count == 0) return;
@@ -145,7 +145,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             return dataTable.Rows.FirstOrDefault(r => r[keyIndex]?.ToString() == element.InitialValue);
         }
 
-        private void PaintItem(Stimulsoft.Drawing.Graphics g, RectangleF rect, IStiItemElement element, 
+        private void PaintItem(System.Drawing.Graphics g, RectangleF rect, IStiItemElement element, 
             object key, object name, Font font, Color foreColor, Color backColor, StringFormat sf, float scale)
         {
             var str = Format(element as IStiControlElement, name ?? key);
@@ -153,7 +153,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             PaintItem(g, rect, str, element, font, foreColor, backColor, sf, scale);
         }
 
-        private static void PaintItem(Stimulsoft.Drawing.Graphics g, RectangleF rect, string str,
+        private static void PaintItem(System.Drawing.Graphics g, RectangleF rect, string str,
             IStiItemElement element, Font font, Color foreColor, Color backColor, StringFormat sf, float scale)
         {
             // 2px and 1px are added to align with the design area and to coincide in preview
@@ -166,7 +166,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             {
                 // In multi-select the highlight is sized to the measured text width, not the full
                 // item width.
-                var width = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText(str, font).Width;
+                var width = System.Windows.Forms.TextRenderer.MeasureText(str, font).Width;
 
                 itemRect.Width = width + 2 * scale;
                 StiDrawing.FillRectangle(g, backColor, itemRect);

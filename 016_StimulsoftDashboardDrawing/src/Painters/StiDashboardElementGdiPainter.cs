@@ -14,7 +14,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Fills the page colour and draws the dashboard watermark, scaled by page zoom times the
         /// screen scale factor.
         /// </summary>
-        public override void PaintBackground(Stimulsoft.Report.Events.StiPaintEventArgs e, Stimulsoft.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
+        public override void PaintBackground(Stimulsoft.Report.Events.StiPaintEventArgs e, System.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
         {
             var sd = page as Stimulsoft.Dashboard.Components.StiDashboard;
             var zoom = sd.Zoom * StiScale.Factor;
@@ -41,32 +41,32 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// <summary>
         /// Left empty so dashboards get no page border.
         /// </summary>
-        public override void PaintBorder(Stimulsoft.Report.Components.StiComponent component, Stimulsoft.Drawing.Graphics g, global::System.Drawing.RectangleF rect, float zoom, bool drawBorderFormatting, bool drawBorderSides)
+        public override void PaintBorder(Stimulsoft.Report.Components.StiComponent component, System.Drawing.Graphics g, global::System.Drawing.RectangleF rect, float zoom, bool drawBorderFormatting, bool drawBorderSides)
         {
         }
 
-        public override void PaintContentBorder(Stimulsoft.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
+        public override void PaintContentBorder(System.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
         {
         }
 
         /// <summary>
         /// Left empty so the report watermark is not drawn on dashboards.
         /// </summary>
-        protected override void PaintWatermark(Stimulsoft.Report.Components.StiPage page, Stimulsoft.Drawing.Graphics g, bool isBehind)
+        protected override void PaintWatermark(Stimulsoft.Report.Components.StiPage page, System.Drawing.Graphics g, bool isBehind)
         {
         }
 
         /// <summary>
         /// Left empty for the same reason; the dashboard watermark is drawn in PaintBackground.
         /// </summary>
-        protected override void PaintTopWatermark(Stimulsoft.Report.Components.StiPage page, Stimulsoft.Drawing.Graphics g, global::System.Drawing.RectangleF printerMargins)
+        protected override void PaintTopWatermark(Stimulsoft.Report.Components.StiPage page, System.Drawing.Graphics g, global::System.Drawing.RectangleF printerMargins)
         {
         }
         /// <summary>
         /// Draws a line on every second grid step and never on the page edge at 0. With a 10 px
         /// step and a 100 px width, vertical lines fall at 20, 40, 60 and 80.
         /// </summary>
-        public override void PaintGridLines(Stimulsoft.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
+        public override void PaintGridLines(System.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
         {
             decimal downSize = ((decimal)page.Unit.ConvertToHInches(page.GridSize));
 
@@ -123,7 +123,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Builds one row of dots as a bitmap, then stamps that row down the page once per grid
         /// step.
         /// </summary>
-        public override void PaintGridDots(Stimulsoft.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
+        public override void PaintGridDots(System.Drawing.Graphics g, Stimulsoft.Report.Components.StiPage page, double width, double height)
         {
             double downSize = page.Unit.ConvertToHInches(page.GridSize);
 
@@ -133,7 +133,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             // One pixel wider than the zoomed width, so a dot rounded up to the right edge still
             // fits.
-            using (var bitmap = new Stimulsoft.Drawing.Bitmap((int)(width * zoom) + 1, 1))
+            using (var bitmap = new System.Drawing.Bitmap((int)(width * zoom) + 1, 1))
             {
                 #region X
                 double framingWidth = width * zoom;

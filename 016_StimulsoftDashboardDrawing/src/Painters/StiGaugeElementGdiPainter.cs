@@ -2,17 +2,16 @@ using Stimulsoft.Base.Dashboard;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components.Gauge;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using System.Drawing;
-using Font = Stimulsoft.Drawing.Font;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using StringFormat = Stimulsoft.Drawing.StringFormat;
+using Font = System.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using StringFormat = System.Drawing.StringFormat;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters
 {

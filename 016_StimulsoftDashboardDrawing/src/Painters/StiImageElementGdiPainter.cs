@@ -1,9 +1,8 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Dashboard;
 using System.Drawing;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Graphics = System.Drawing.Graphics;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters
 {

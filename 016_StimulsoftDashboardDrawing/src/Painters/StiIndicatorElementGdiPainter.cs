@@ -2,12 +2,11 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components.Indicator;
 using Stimulsoft.Dashboard.Visuals.Indicator;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using System.Collections.Generic;
 using System.Drawing;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Graphics = System.Drawing.Graphics;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters
 {

@@ -5,7 +5,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Visuals.Progress;
 using Stimulsoft.Dashboard.Visuals.Progress.Helpers;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 

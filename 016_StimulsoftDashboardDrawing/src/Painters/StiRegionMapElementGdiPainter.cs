@@ -8,7 +8,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiRegionMapElementGdiPainter : StiAtomElementGdiPainter
     {
-        public override void PaintAtom(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect, IStiElement element)
+        public override void PaintAtom(System.Drawing.Graphics g, Base.Drawing.RectangleD rect, IStiElement element)
         {
             // The cast yields null for any other element type, so this painter must only be handed
             // region map elements.

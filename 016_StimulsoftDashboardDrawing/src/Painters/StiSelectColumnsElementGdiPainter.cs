@@ -4,7 +4,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 {
     public static class StiSelectColumnsElementGdiPainter
     {
-        public static void PaintSelectColumnsButton(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect, IStiElement element)
+        public static void PaintSelectColumnsButton(System.Drawing.Graphics g, Base.Drawing.RectangleD rect, IStiElement element)
         {
             // Only table elements carry a column-selection button.
             if (!(element is IStiTableElement))

@@ -66,7 +66,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Values must be calculated before any geometry, since the handle and track positions
         /// depend on minimum, maximum and the selection.
         /// </summary>
-        public void PaintSlider(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect)
+        public void PaintSlider(System.Drawing.Graphics g, Base.Drawing.RectangleD rect)
         {
             var dataTable = Report.Dashboard.Helpers.StiDbsThumbnaiModelHelper.AllowPage(element.Page) ?
                           Helpers.StiThumbnailDataHelper.Get(element) :
@@ -214,7 +214,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Draws the track as grey segments that stop short of each handle, leaving a gap around
         /// it; in range mode the middle segment may use the selection colour.
         /// </summary>
-        internal void PaintTrack(Stimulsoft.Drawing.Graphics g, Rectangle trackRect)
+        internal void PaintTrack(System.Drawing.Graphics g, Rectangle trackRect)
         {
             var zoom = (float)Report.Dashboard.Helpers.StiElementScale.Factor(element) * Base.StiScale.Factor;
 
@@ -233,8 +233,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
                 var value2Position = (float)GetValue2Position(trackRect);
 
-                using (var greyPen = new Stimulsoft.Drawing.Pen(GetTrackColor(), Base.StiScale.I2))
-                using (var fillPathPen = new Stimulsoft.Drawing.Pen(GetPathColor(), (float)(Base.StiScale.Factor * 2.5)))
+                using (var greyPen = new System.Drawing.Pen(GetTrackColor(), Base.StiScale.I2))
+                using (var fillPathPen = new System.Drawing.Pen(GetPathColor(), (float)(Base.StiScale.Factor * 2.5)))
                 {
                     var fillPathMode = FillPathMode;
 
@@ -299,13 +299,13 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        private void PaintTicks(Stimulsoft.Drawing.Graphics g, Rectangle trackRect)
+        private void PaintTicks(System.Drawing.Graphics g, Rectangle trackRect)
         {
             var tickSize = Base.StiScale.I2;
 
             var tickColor = GetHandleBorderColor();
 
-            using (var tickPen = new Stimulsoft.Drawing.Pen(tickColor, Base.StiScale.I1))
+            using (var tickPen = new System.Drawing.Pen(tickColor, Base.StiScale.I1))
             {
                 var totalDays = (maximum - minimum).TotalDays;
 
@@ -373,7 +373,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// The zoom parameter is not used; the border width comes from the element and global scale
         /// instead.
         /// </summary>
-        internal void PaintHandle(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect, double zoom = 1.00)
+        internal void PaintHandle(System.Drawing.Graphics g, Base.Drawing.RectangleD rect, double zoom = 1.00)
         {
             var handleSize = (float)(HandleBorderSize * Report.Dashboard.Helpers.StiElementScale.Factor(element) * Base.StiScale.Factor);
 
@@ -383,9 +383,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 g.SmoothingMode = SmoothingMode.AntiAlias;
 
                 var fillColor = GetHandleFillColor();
-                using (var fill = new Stimulsoft.Drawing.SolidBrush(fillColor))
+                using (var fill = new System.Drawing.SolidBrush(fillColor))
                 {
-                    using (var border = new Stimulsoft.Drawing.Pen(GetHandleBorderColor(), handleSize))
+                    using (var border = new System.Drawing.Pen(GetHandleBorderColor(), handleSize))
                     {
                         border.Alignment = PenAlignment.Center;
 
@@ -405,7 +405,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        internal void PaintValueText(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect)
+        internal void PaintValueText(System.Drawing.Graphics g, Base.Drawing.RectangleD rect)
         {
             var zoom = (float)Report.Dashboard.Helpers.StiElementScale.Factor(element);
             var textColor = GetForeColor(element);
@@ -413,9 +413,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             rect = GetValueTextRect(rect);
 
-            using (var brush = new Stimulsoft.Drawing.SolidBrush(textColor))
+            using (var brush = new System.Drawing.SolidBrush(textColor))
             {
-                using (var format = new Stimulsoft.Drawing.StringFormat())
+                using (var format = new System.Drawing.StringFormat())
                 {
                     using (var textFont = Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * zoom))
                     {
@@ -429,7 +429,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        internal void PaintValue2Text(Stimulsoft.Drawing.Graphics g, Base.Drawing.RectangleD rect)
+        internal void PaintValue2Text(System.Drawing.Graphics g, Base.Drawing.RectangleD rect)
         {
             var zoom = (float)Report.Dashboard.Helpers.StiElementScale.Factor(element);
             var textColor = GetForeColor(element);
@@ -437,11 +437,11 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             rect = GetValue2TextRect(rect);
 
-            using (var brush = new Stimulsoft.Drawing.SolidBrush(textColor))
+            using (var brush = new System.Drawing.SolidBrush(textColor))
             {
                 using (var textFont = Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * zoom))
                 {
-                    using (var format = new Stimulsoft.Drawing.StringFormat())
+                    using (var format = new System.Drawing.StringFormat())
                     {
                         format.Alignment = StringAlignment.Far;
                         format.LineAlignment = StringAlignment.Center;
@@ -496,8 +496,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             using (var textFont = Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * zoom))
             {
-                var textSize = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText(GetSelectionStartText(), textFont);
-                var text2Size = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText(GetSelectionEndText(), textFont);
+                var textSize = System.Windows.Forms.TextRenderer.MeasureText(GetSelectionStartText(), textFont);
+                var text2Size = System.Windows.Forms.TextRenderer.MeasureText(GetSelectionEndText(), textFont);
 
                 return textSize.Width > text2Size.Width ? textSize : text2Size;
             }

@@ -5,17 +5,16 @@ using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using Pen = Stimulsoft.Drawing.Pen;
-using SolidBrush = Stimulsoft.Drawing.SolidBrush;
-using StringFormat = Stimulsoft.Drawing.StringFormat;
-using Font = Stimulsoft.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using Pen = System.Drawing.Pen;
+using SolidBrush = System.Drawing.SolidBrush;
+using StringFormat = System.Drawing.StringFormat;
+using Font = System.Drawing.Font;
 
 
 namespace Stimulsoft.Dashboard.Drawing.Painters {
@@ -224,7 +223,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters {
             #region Draw text
             using (var brush = new SolidBrush(color))
             using (var strFormat = new StringFormat())
-            using (var fontScale = (Stimulsoft.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor)) {
+            using (var fontScale = (System.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor)) {
                 // In range mode the first value is left-aligned and the second right-aligned in
                 // the same strip (see PaintValue2Text). This puts each label towards its own end
                 // of the track.
@@ -249,7 +248,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters {
             
             #region Draw text
             using (var brush = new SolidBrush(color))
-            using (var fontScale = (Stimulsoft.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor))
+            using (var fontScale = (System.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor))
             using (var strFormat = new StringFormat()) {
                 strFormat.Alignment = StringAlignment.Far;
                 strFormat.LineAlignment = StringAlignment.Center;
@@ -301,18 +300,18 @@ namespace Stimulsoft.Dashboard.Drawing.Painters {
             var font = GetFont(this.element);
             SizeF size;
             
-            using (var fontScale = (Stimulsoft.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor)) {
+            using (var fontScale = (System.Drawing.Font)Stimulsoft.Base.Drawing.StiFontUtils.ChangeFontSize(font, font.Size * factor)) {
                 // Если режим отображения ручкой - то плевать на максимум и минимум, мы рисуем по отдельности
                 if (SelectionMode == StiValueSelectionMode.Range) {
                     // Only the line height is needed here, since each range label is aligned to
                     // its own edge. A single letter is measured for it.
-                    size = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText("A", fontScale);
+                    size = System.Windows.Forms.TextRenderer.MeasureText("A", fontScale);
                 }
 
                 // Решаем, кто займет больше пространства: минимум или максимум
                 else {
-                    var minSize = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText(GetMinimumValue().ToString(), fontScale);
-                    var maxSize = Stimulsoft.System.Windows.Forms.TextRenderer.MeasureText(GetMaximumValue().ToString(), fontScale);
+                    var minSize = System.Windows.Forms.TextRenderer.MeasureText(GetMinimumValue().ToString(), fontScale);
+                    var maxSize = System.Windows.Forms.TextRenderer.MeasureText(GetMaximumValue().ToString(), fontScale);
 
                     // In single mode the wider of the min and max labels sizes both the label
                     // strip and the track inset. On equal widths the max label wins.

@@ -8,7 +8,7 @@ using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters
 {
@@ -92,7 +92,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         #endregion
 
         #region Methods.Paint
-        public void PaintSlider(Stimulsoft.Drawing.Graphics g, RectangleD rect)
+        public void PaintSlider(System.Drawing.Graphics g, RectangleD rect)
         {
             // The value is read again on every paint so that SelectionMode reflects the element's
             // current state.
@@ -197,7 +197,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             return currentValue;
         }
 
-        internal void PaintTrack(Stimulsoft.Drawing.Graphics g, RectangleD trackRect)
+        internal void PaintTrack(System.Drawing.Graphics g, RectangleD trackRect)
         {
             var zoom = StiElementScale.Factor(element) * StiScale.Factor;
 
@@ -215,8 +215,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 var fromX = (float)GetHandleX(selectionFrom, trackRect);
                 var toX = (float)GetHandleX(selectionTo, trackRect);
 
-                using (var trackPen = new Stimulsoft.Drawing.Pen(GetTrackColor(), (float)StiScale.I2))
-                using (var selectionPen = new Stimulsoft.Drawing.Pen(GetPathColor(), (float)StiScale.Factor * 2.5f))
+                using (var trackPen = new System.Drawing.Pen(GetTrackColor(), (float)StiScale.I2))
+                using (var selectionPen = new System.Drawing.Pen(GetPathColor(), (float)StiScale.Factor * 2.5f))
                 {
                     // In range mode this is always ToSelection, so only the middle segment between
                     // the handles uses the selection pen; in single mode it is always None, so
@@ -286,7 +286,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        internal void PaintHandle(Stimulsoft.Drawing.Graphics g, RectangleD rect, double zoom = 1)
+        internal void PaintHandle(System.Drawing.Graphics g, RectangleD rect, double zoom = 1)
         {
             var scale = StiElementScale.Factor(element) * StiScale.Factor;
             var mode = g.SmoothingMode;
@@ -297,8 +297,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
                 var handleFillColor = GetHandleFillColor();
 
-                using (var handleFillBrush = new Stimulsoft.Drawing.SolidBrush(handleFillColor))
-                using (var borderPen = new Stimulsoft.Drawing.Pen(GetHandleBorderColor(), (float)(HandleBorderSize * scale)))
+                using (var handleFillBrush = new System.Drawing.SolidBrush(handleFillColor))
+                using (var borderPen = new System.Drawing.Pen(GetHandleBorderColor(), (float)(HandleBorderSize * scale)))
                 {
                     borderPen.Alignment = PenAlignment.Center;
 
@@ -317,7 +317,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        internal void PaintValueText(Stimulsoft.Drawing.Graphics g, RectangleD rect)
+        internal void PaintValueText(System.Drawing.Graphics g, RectangleD rect)
         {
             var scale = StiElementScale.Factor(element);
             var zoom = scale * StiScale.Factor;
@@ -326,8 +326,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             rect = GetValueTextRect(rect);
 
-            using (var brush = new Stimulsoft.Drawing.SolidBrush(color))
-            using (var sf = new Stimulsoft.Drawing.StringFormat())
+            using (var brush = new System.Drawing.SolidBrush(color))
+            using (var sf = new System.Drawing.StringFormat())
             using (var scaledFont = StiFontUtils.ChangeFontSize(font, (float)(font.Size * scale)))
             {
                 // In range mode the lower value is left-aligned and the upper value right-aligned
@@ -341,7 +341,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
         }
 
-        internal void PaintValue2Text(Stimulsoft.Drawing.Graphics g, RectangleD rect)
+        internal void PaintValue2Text(System.Drawing.Graphics g, RectangleD rect)
         {
             var scale = StiElementScale.Factor(element);
             var zoom = scale * StiScale.Factor;
@@ -350,9 +350,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             rect = GetValue2TextRect(rect);
 
-            using (var brush = new Stimulsoft.Drawing.SolidBrush(color))
+            using (var brush = new System.Drawing.SolidBrush(color))
             using (var scaledFont = StiFontUtils.ChangeFontSize(font, (float)(font.Size * scale)))
-            using (var sf = new Stimulsoft.Drawing.StringFormat())
+            using (var sf = new System.Drawing.StringFormat())
             {
                 sf.Alignment = StringAlignment.Far;
                 sf.LineAlignment = StringAlignment.Center;

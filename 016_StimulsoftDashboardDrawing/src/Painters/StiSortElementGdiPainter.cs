@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Dashboard.Viewer.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
@@ -16,7 +16,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// Draws the sort button only in the designer, when the element allows user sorting and is
         /// selected, focused and not being moved.
         /// </summary>
-        public static void PaintSortButton(Stimulsoft.Drawing.Graphics g, RectangleD rect, IStiElement element)
+        public static void PaintSortButton(System.Drawing.Graphics g, RectangleD rect, IStiElement element)
         {
             if (!StiSortMenuHelper.IsAllowUserSorting(element))
                 return;

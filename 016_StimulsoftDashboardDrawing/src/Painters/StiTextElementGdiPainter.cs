@@ -1,7 +1,6 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Drawing.Atoms;
 using Stimulsoft.Data.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Dashboard;
 using System.Drawing;
 

@@ -5,8 +5,7 @@ using Stimulsoft.Dashboard.Components.TreeViewBox;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using System;
@@ -71,7 +70,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             var font = GetFont(element) as Font;
 
-            using (var sf = new Stimulsoft.Drawing.StringFormat())
+            using (var sf = new System.Drawing.StringFormat())
             using (var newFont = StiFontUtils.ChangeFontSize(font, font.Size * realScaleElement))
             {
                 sf.FormatFlags = StringFormatFlags.NoWrap;

@@ -4,8 +4,7 @@ using Stimulsoft.Dashboard.Components.TreeView;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Painters;
@@ -67,7 +66,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             var glyphColor = GetForeColor(element);
             var font = GetFont(element) as Font;
 
-            using (var sf = new Stimulsoft.Drawing.StringFormat())
+            using (var sf = new System.Drawing.StringFormat())
             using (var newFont = StiFontUtils.ChangeFontSize(font, font.Size * realScaleElement))
             {
                 sf.FormatFlags = StringFormatFlags.NoWrap;

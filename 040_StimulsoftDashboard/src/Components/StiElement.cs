@@ -13,7 +13,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Services;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.App;

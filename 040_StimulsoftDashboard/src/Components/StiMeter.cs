@@ -8,7 +8,7 @@ using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Dashboard.Components.Helpers;
 using System.Collections.Generic;
 using System.ComponentModel;
-using UITypeEditor = Stimulsoft.System.Drawing.Design.UITypeEditor;
+using UITypeEditor = System.Drawing.Design.UITypeEditor;
 
 namespace Stimulsoft.Dashboard.Components
 {
@@ -72,7 +72,7 @@ namespace Stimulsoft.Dashboard.Components
         /// </summary>
         [StiCategory("Main")]
         [StiSerializable(StiSerializeTypes.SerializeToAll)]
-        [Editor("Stimulsoft.Report.Components.Design.StiDashboardExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.Drawing.Graphics))]
+        [Editor("Stimulsoft.Report.Components.Design.StiDashboardExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Graphics))]
         [DefaultValue("")]
         public string Expression { get; set; } = string.Empty;
 

@@ -11,8 +11,8 @@ using Stimulsoft.Report.Dashboard;
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Font = Stimulsoft.Drawing.Font;
-using UITypeEditor = Stimulsoft.System.Drawing.Design.UITypeEditor;
+using Font = System.Drawing.Font;
+using UITypeEditor = System.Drawing.Design.UITypeEditor;
 
 namespace Stimulsoft.Dashboard.Components
 {

@@ -3,7 +3,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base;
 using Stimulsoft.Data.Exceptions;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using System.Drawing.Text;
 using Color = System.Drawing.Color;
 using StringTrimming = System.Drawing.StringTrimming;

@@ -20,11 +20,12 @@ using Stimulsoft.Report.Dashboard.Visuals.Tables;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using Stimulsoft.Report;
-using Bitmap = Stimulsoft.Drawing.Bitmap;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using Font = Stimulsoft.Drawing.Font;
+using Bitmap = System.Drawing.Bitmap;
+using Graphics = System.Drawing.Graphics;
+using Font = System.Drawing.Font;
+using StiGaugeElement = Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement;
 
 namespace Stimulsoft.Dashboard.Helpers
 {
@@ -362,7 +363,7 @@ namespace Stimulsoft.Dashboard.Helpers
             {
                 AllowApplyStyle = false,
                 RelativeHeight = 0.85f,
-                Orientation = Stimulsoft.System.Windows.Forms.Orientation.Horizontal,
+                Orientation = System.Windows.Forms.Orientation.Horizontal,
                 StartWidth = 0.1f,
                 EndWidth = 0.1f,
                 Maximum = 1f,
@@ -410,7 +411,7 @@ namespace Stimulsoft.Dashboard.Helpers
             {
                 AllowApplyStyle = false,
                 RelativeHeight = 0.92f,
-                Orientation = Stimulsoft.System.Windows.Forms.Orientation.Horizontal,
+                Orientation = System.Windows.Forms.Orientation.Horizontal,
                 StartWidth = 0.1f,
                 EndWidth = 0.1f,
                 Maximum = 1f,
@@ -456,7 +457,7 @@ namespace Stimulsoft.Dashboard.Helpers
             {
                 AllowApplyStyle = false,
                 RelativeHeight = 0.84f,
-                Orientation = Stimulsoft.System.Windows.Forms.Orientation.Vertical,
+                Orientation = System.Windows.Forms.Orientation.Vertical,
                 StartWidth = 0.1f,
                 EndWidth = 0.1f,
                 Maximum = 1f,

@@ -13,8 +13,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Xml;
-using Bitmap = Stimulsoft.Drawing.Bitmap;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Bitmap = System.Drawing.Bitmap;
+using Graphics = System.Drawing.Graphics;
 
 namespace Stimulsoft.Dashboard.Helpers
 {

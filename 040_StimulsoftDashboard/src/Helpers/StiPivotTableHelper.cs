@@ -26,7 +26,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Helpers
 {

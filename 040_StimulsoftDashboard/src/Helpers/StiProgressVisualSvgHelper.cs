@@ -56,9 +56,9 @@ namespace Stimulsoft.Dashboard.Helpers
 
 			// A 1x1 bitmap exists only to give the painter a graphics surface for measuring; the
 			// geometry is collected in the context, not drawn to the bitmap.
-			using (var bmpMeasure = new Stimulsoft.Drawing.Bitmap(1, 1))
+			using (var bmpMeasure = new System.Drawing.Bitmap(1, 1))
 			{
-				using (Stimulsoft.Drawing.Graphics gMeasure = Stimulsoft.Drawing.Graphics.FromImage(bmpMeasure))
+				using (System.Drawing.Graphics gMeasure = System.Drawing.Graphics.FromImage(bmpMeasure))
 				{
 					StiGdiContextPainter painter = new StiGdiContextPainter(gMeasure);
 					StiContext context = new StiContext(painter, true, false, false, 1f);

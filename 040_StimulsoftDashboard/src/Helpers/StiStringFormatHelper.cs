@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Helpers
 		/// the tighter dimension, or 0 when the text measures empty. For example, text 50 by 10 in
 		/// a 100 by 40 rect gives min(2, 4) = 2.
 		/// </summary>
-		internal static float GetFontSize(StiContext context, RectangleF rect, string text, Stimulsoft.Drawing.Font font)
+		internal static float GetFontSize(StiContext context, RectangleF rect, string text, System.Drawing.Font font)
 		{
 			SizeF sizeF = context.MeasureString(text, new StiFontGeom(font));
 
@@ -67,9 +67,9 @@ namespace Stimulsoft.Dashboard.Helpers
 		/// Measures at size 1, so the factor is directly a font size that fits rect; only the font
 		/// family is kept from font.
 		/// </summary>
-		internal static float GetFontSize(StiContext context, Stimulsoft.Drawing.Font font, RectangleF rect, string text)
+		internal static float GetFontSize(StiContext context, System.Drawing.Font font, RectangleF rect, string text)
 		{
-			Stimulsoft.Drawing.Font tempFont = new Stimulsoft.Drawing.Font(font.FontFamily, 1);
+			System.Drawing.Font tempFont = new System.Drawing.Font(font.FontFamily, 1);
 			SizeF sizeF = context.MeasureString(text, new StiFontGeom(tempFont));
 
 			if (sizeF.Width == 0 || sizeF.Height == 0)

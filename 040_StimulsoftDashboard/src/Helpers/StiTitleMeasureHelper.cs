@@ -1,9 +1,9 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Dashboard;
-using SDrawing = Stimulsoft.Drawing;
+using SDrawing = System.Drawing;
 
 namespace Stimulsoft.Dashboard.Helpers
 {

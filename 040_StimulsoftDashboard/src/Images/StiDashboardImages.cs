@@ -1,7 +1,7 @@
 using System.Reflection;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
+using System.Drawing;
 
 namespace Stimulsoft.Dashboard.Images
 {

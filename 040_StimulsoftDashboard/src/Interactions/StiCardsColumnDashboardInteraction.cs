@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Interactions
         {
             get
             {
-                return StiAvailableInteractionOnClick.DrillDownAndHyperlink;
+                return (StiAvailableInteractionOnClick.DrillDown | StiAvailableInteractionOnClick.OpenHyperlink);
             }
         }
 

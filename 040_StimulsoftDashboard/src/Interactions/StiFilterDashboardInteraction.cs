@@ -16,9 +16,9 @@ namespace Stimulsoft.Dashboard.Interactions
         #region Properties
         public override StiInteractionIdent Ident { get; } = StiInteractionIdent.Filter;
 
-        internal override StiAvailableInteractionOnHover AvailableOnHover => StiAvailableInteractionOnHover.SelectedValue;
+        internal override StiAvailableInteractionOnHover AvailableOnHover => StiAvailableInteractionOnHover.ShowToolTip;
 
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.AllCategoryValues;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.ApplyFilter;
 
         [Browsable(false)]
         internal override StiAvailableInteractionOnDataManipulation AvailableOnDataManipulation => StiAvailableInteractionOnDataManipulation.None;

@@ -228,7 +228,7 @@ namespace Stimulsoft.Dashboard.Interactions
     public class StiPivotTableItemDashboardInteraction : StiDashboardInteraction
     {
         #region Properties
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.Hyperlink;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.OpenHyperlink;
         internal override StiAvailableInteractionOnHover AvailableOnHover => StiAvailableInteractionOnHover.None;
         
         /// <summary>
@@ -291,8 +291,8 @@ namespace Stimulsoft.Dashboard.Interactions
     public class StiPivotTableSummaryDashboardInteraction : StiDashboardInteraction
     {
         #region Properties
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.Hyperlink;
-        internal override StiAvailableInteractionOnHover AvailableOnHover => StiAvailableInteractionOnHover.Tooltip;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.OpenHyperlink;
+        internal override StiAvailableInteractionOnHover AvailableOnHover => StiAvailableInteractionOnHover.ShowToolTip;
         
         /// <summary>
         /// Gets or sets a value indicating how a user selects a widget element or a widget.

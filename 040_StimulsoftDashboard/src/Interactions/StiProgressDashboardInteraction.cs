@@ -173,10 +173,10 @@ namespace Stimulsoft.Dashboard.Interactions
         /// Clicking can open a hyperlink or drill down; the drill-down page action is not offered
         /// for this widget.
         /// </summary>
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.Hyperlink | StiAvailableInteractionOnClick.DrillDown;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.OpenHyperlink | StiAvailableInteractionOnClick.DrillDown;
 
         [Browsable(false)]
-        internal override StiAvailableInteractionOnDataManipulation AvailableOnDataManipulation => StiAvailableInteractionOnDataManipulation.Sorting | StiAvailableInteractionOnDataManipulation.DrillDown;
+        internal override StiAvailableInteractionOnDataManipulation AvailableOnDataManipulation => StiAvailableInteractionOnDataManipulation.AllowSorting | StiAvailableInteractionOnDataManipulation.AllowDrillDown;
         
         /// <summary>
         /// AllowUserDrillDown is included here, so a layout with drill-down enabled is not reported

@@ -85,7 +85,7 @@ namespace Stimulsoft.Dashboard.Interactions
         /// <summary>
         /// The map is the only widget here that also offers opening a drill-down page on click.
         /// </summary>
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.Hyperlink | StiAvailableInteractionOnClick.DrillDown | StiAvailableInteractionOnClick.DrillDownPage;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.OpenHyperlink | StiAvailableInteractionOnClick.DrillDown | StiAvailableInteractionOnClick.ShowDashboard;
         
         /// <summary>
         /// Gets or sets the file name for export.

@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Interactions
     public abstract class StiSimpleDashboardInteraction : StiDashboardInteraction
     {
         #region Properties
-        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.Hyperlink | StiAvailableInteractionOnClick.DrillDown;
+        internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.OpenHyperlink | StiAvailableInteractionOnClick.DrillDown;
         
         /// <summary>
         /// Gets or sets a value indicating how a user selects a widget element or a widget.

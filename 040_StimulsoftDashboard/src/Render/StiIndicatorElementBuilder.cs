@@ -66,7 +66,7 @@ namespace Stimulsoft.Dashboard.Render
                     // is a later entry.
                     var direction = sorts.FirstOrDefault().Direction;
 
-                    if (direction == StiDataSortDirection.ASC)
+                    if (direction == StiDataSortDirection.Ascending)
                         iterations = iterations.OrderBy(i => i.Target == 0 ? 0 : i.Value / i.Target);
                     else
                         iterations = iterations.OrderByDescending(i => i.Target == 0 ? 0 : i.Value / i.Target);

@@ -8,7 +8,7 @@ namespace Stimulsoft.Dashboard.Visualizers
     public abstract class StiGdiVisualizer : StiVisualizer
     {
         #region Methods
-        public abstract Stimulsoft.System.Windows.Forms.Control Render(Stimulsoft.Report.Dashboard.IStiElement element);
+        public abstract System.Windows.Forms.Control Render(Stimulsoft.Report.Dashboard.IStiElement element);
         #endregion
     }
     #endregion

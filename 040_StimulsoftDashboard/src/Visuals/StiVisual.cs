@@ -6,11 +6,10 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Styles;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Painters;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Graphics = System.Drawing.Graphics;
 
 namespace Stimulsoft.Dashboard.Visuals
 {

@@ -46,6 +46,11 @@ namespace Stimulsoft.Base.Localization
         {
             this.Order = order;
         }
+
+        public StiCategoryAttribute(string category, StiCategorySource source, int order) : this(category, source)
+        {
+            this.Order = order;
+        }
         #endregion
     }
 }

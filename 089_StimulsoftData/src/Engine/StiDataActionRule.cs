@@ -1,4 +1,8 @@
+using System;
 using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Data.Design;
 
 namespace Stimulsoft.Data.Engine
@@ -7,11 +11,66 @@ namespace Stimulsoft.Data.Engine
     /// A data transformation action applied to the column of the meter whose key is Key.
     /// </summary>
     [TypeConverter(typeof(StiDataActionConverter))]
-    public class StiDataActionRule
+    public class StiDataActionRule : ICloneable, IStiJsonReportObject
     {
+        #region ICloneable
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+            jObject.AddPropertyEnum(nameof(Type), Type, default(StiDataActionType));
+
+            return jObject;
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Key):
+                        Key = property.DeserializeString();
+                        break;
+
+                    case nameof(Type):
+                        Type = property.DeserializeEnum<StiDataActionType>();
+                        break;
+                }
+            }
+        }
+
+        public static StiDataActionRule LoadFromJson(JObject jObject)
+        {
+            var rule = new StiDataActionRule();
+            rule.LoadFromJsonObject(jObject);
+            return rule;
+        }
+        #endregion
+
+        #region Methods
+        public int GetUniqueCode()
+        {
+            unchecked
+            {
+                return (Key?.GetHashCode() ?? 0) * 397 ^ Type.GetHashCode();
+            }
+        }
+        #endregion
+
         #region Properties
+        [StiSerializable]
         public string Key { get; set; }
 
+        [StiSerializable]
         public StiDataActionType Type { get; set; }
         #endregion
     }

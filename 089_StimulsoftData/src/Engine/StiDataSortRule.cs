@@ -1,15 +1,79 @@
+using System;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+
 namespace Stimulsoft.Data.Engine
 {
     /// <summary>
     /// Orders a data table by the column of the meter whose key is Key.
     /// </summary>
-    public class StiDataSortRule
+    public class StiDataSortRule : ICloneable, IStiJsonReportObject
     {
+        #region ICloneable
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = new JObject();
+
+            jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+            jObject.AddPropertyEnum(nameof(Direction), Direction, StiDataSortDirection.Ascending);
+
+            return jObject;
+        }
+
+        public void LoadFromJsonObject(JObject jObject)
+        {
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Key):
+                        Key = property.DeserializeString();
+                        break;
+
+                    case nameof(Direction):
+                        Direction = property.DeserializeEnum<StiDataSortDirection>();
+                        break;
+                }
+            }
+        }
+
+        public static StiDataSortRule LoadFromJson(JObject jObject)
+        {
+            var rule = new StiDataSortRule();
+            rule.LoadFromJsonObject(jObject);
+            return rule;
+        }
+        #endregion
+
+        #region Methods
+        public int GetUniqueCode()
+        {
+            unchecked
+            {
+                return (Key?.GetHashCode() ?? 0) * 397 ^ Direction.GetHashCode();
+            }
+        }
+        #endregion
+
         #region Properties
+        [StiSerializable]
         public string Key { get; set; }
 
+        [StiSerializable]
         public StiDataSortDirection Direction { get; set; }
         #endregion
+
+        public StiDataSortRule()
+        {
+        }
 
         public StiDataSortRule(string key, StiDataSortDirection direction)
         {

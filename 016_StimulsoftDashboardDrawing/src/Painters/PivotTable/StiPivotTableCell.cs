@@ -8,8 +8,6 @@ using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Dashboard.Drawing.Painters.PivotTable;
@@ -24,8 +22,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Dashboard.Styles.Rows;
-using Stimulsoft.System.Windows.Forms;
-using Stimulsoft.System.ComponentModel;
+using System.Windows.Forms;
+using System.ComponentModel;
 
 
 namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
@@ -130,7 +128,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
         /// shared painter, then overlays the expand arrow. Any exception is traced rather than
         /// thrown, so one bad cell cannot break painting of the rest.
         /// </summary>
-        internal void Paint(Stimulsoft.System.Windows.Forms.PaintEventArgs e, Rectangle cellBounds, bool isDesigner, StiPivotElementStyle style, bool content, int scrollLeft, int scrollTop)
+        internal void Paint(System.Windows.Forms.PaintEventArgs e, Rectangle cellBounds, bool isDesigner, StiPivotElementStyle style, bool content, int scrollLeft, int scrollTop)
         {
             try
             {
@@ -239,7 +237,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
                 {
                     // Arrow path is built in unzoomed local coordinates; the transforms below
                     // place and zoom it.
-                    using (var path = new Stimulsoft.Drawing.Drawing2D.GraphicsPath())
+                    using (var path = new System.Drawing.Drawing2D.GraphicsPath())
                     {
                         var rectD = clientRect.Multiply(StiScale.Factor);
 
@@ -272,7 +270,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
                             g.ScaleTransform((float)zoom, (float)zoom);
                             g.SmoothingMode = global::System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-                            using (var fillBrush = new Stimulsoft.Drawing.SolidBrush(style.ColumnHeaderForeColor))
+                            using (var fillBrush = new System.Drawing.SolidBrush(style.ColumnHeaderForeColor))
                                 g.FillPath(fillBrush, path);
                         }
                         finally { g.Restore(state); }
@@ -574,7 +572,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
 
             // The hand cursor marks cells that react to a click.
             if ((DependedCells != null || !string.IsNullOrWhiteSpace(DrillDownPageKey) || this.Hyperlink != null) && container.Control != null)
-                container.Control.Cursor = Stimulsoft.System.Windows.Forms.Cursors.Hand;
+                container.Control.Cursor = System.Windows.Forms.Cursors.Hand;
 
             // Inflated by 4 to repaint the hover border around the cell.
             InvalidateContainerConrol(GetCellRect(4));
@@ -593,7 +591,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
             if (container.Control != null)
             {
                 InvalidateContainerConrol(GetCellRect(4));
-                container.Control.Cursor = Stimulsoft.System.Windows.Forms.Cursors.Default;
+                container.Control.Cursor = System.Windows.Forms.Cursors.Default;
             }
         }
 

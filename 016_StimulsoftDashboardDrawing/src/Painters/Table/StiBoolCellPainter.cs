@@ -1,9 +1,8 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Dashboard;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Drawing2D;
+using System.Drawing.Drawing2D;
 using Stimulsoft.Report.App;
-using Stimulsoft.System.Windows.Forms;
+using System.Windows.Forms;
 using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Table;
@@ -18,13 +17,13 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.Table
     /// </summary>
     internal static class StiBoolCellPainter
     {
-        internal static void Draw(Stimulsoft.Drawing.Graphics g, RectangleD rectD, StiTableElement table, object[] rowValues, string[] columnKeys, StiTableColumn column, object boolObj)
+        internal static void Draw(System.Drawing.Graphics g, RectangleD rectD, StiTableElement table, object[] rowValues, string[] columnKeys, StiTableColumn column, object boolObj)
         {
             // This overload uses the table's zoom and always draws the unselected colours.
             Draw(g, rectD, table, rowValues, columnKeys, column, boolObj, (float)table.Zoom);
         }
 
-        internal static void Draw(Stimulsoft.Drawing.Graphics g, RectangleD rectD, StiTableElement table, object[] rowValues, string[] columnKeys,
+        internal static void Draw(System.Drawing.Graphics g, RectangleD rectD, StiTableElement table, object[] rowValues, string[] columnKeys,
             StiTableColumn column, object boolObj, float zoom = 1f, bool isSelected = false)
         {
             var iconCondition = StiTableElementConditionHelper.getIconCondition(column.Key, table, rowValues, columnKeys);
@@ -43,7 +42,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.Table
             var square = 14 * zoom * Base.StiScale.Factor;
             var sqRect = new RectangleD(rectD.X + ((rectD.Width - square) / 2), rectD.Y + ((rectD.Height - square) / 2), square, square).ToRectangle();
 
-            using (var borderPen = new Stimulsoft.Drawing.Pen(GetBorderColor(table, column, isSelected)))
+            using (var borderPen = new System.Drawing.Pen(GetBorderColor(table, column, isSelected)))
                 g.DrawRectangle(borderPen, sqRect.X, sqRect.Y, sqRect.Width, sqRect.Height);
 
             if (state == CheckState.Indeterminate)
@@ -54,7 +53,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.Table
                 sqRect.Width++;
                 sqRect.Height++;
 
-                using (var brush = new Stimulsoft.Drawing.SolidBrush(GetIndeterminateCheckColor(table, column, isSelected)))
+                using (var brush = new System.Drawing.SolidBrush(GetIndeterminateCheckColor(table, column, isSelected)))
                     g.FillRectangle(brush, sqRect);
             }
 
@@ -79,7 +78,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.Table
                 // indeterminate fill.
                 checkColor = StiTableElementConditionHelper.ProcessForeColor(checkColor, column.Key, table, rowValues, columnKeys);
 
-                using (var pen = new Stimulsoft.Drawing.Pen(checkColor))
+                using (var pen = new System.Drawing.Pen(checkColor))
                 {
                     pen.Width = 2f;
                     pen.StartCap = global::System.Drawing.Drawing2D.LineCap.Round;

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
@@ -12,9 +11,9 @@ using Stimulsoft.Report.Dashboard.Styles;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Font = Stimulsoft.Drawing.Font;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using SolidBrush = Stimulsoft.Drawing.SolidBrush;
+using Font = System.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using SolidBrush = System.Drawing.SolidBrush;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters.Table
 {

@@ -3,11 +3,10 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Dashboard.Styles;
 using System;
 using System.Drawing;
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Graphics = System.Drawing.Graphics;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters.Table
 {

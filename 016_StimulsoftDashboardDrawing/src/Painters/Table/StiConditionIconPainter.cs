@@ -1,15 +1,14 @@
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Helpers;
 using System;
 using System.Drawing;
-using Bitmap = Stimulsoft.Drawing.Bitmap;
-using Font = Stimulsoft.Drawing.Font;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using SolidBrush = Stimulsoft.Drawing.SolidBrush;
-using StringFormat = Stimulsoft.Drawing.StringFormat;
+using Bitmap = System.Drawing.Bitmap;
+using Font = System.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using SolidBrush = System.Drawing.SolidBrush;
+using StringFormat = System.Drawing.StringFormat;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters.Table
 {

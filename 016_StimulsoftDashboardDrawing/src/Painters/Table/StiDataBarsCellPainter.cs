@@ -13,9 +13,9 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
 
-using Graphics = Stimulsoft.Drawing.Graphics;
-using Font = Stimulsoft.Drawing.Font;
-using LinearGradientBrush = Stimulsoft.Drawing.Drawing2D.LinearGradientBrush;
+using Graphics = System.Drawing.Graphics;
+using Font = System.Drawing.Font;
+using LinearGradientBrush = System.Drawing.Drawing2D.LinearGradientBrush;
 
 #endregion
 

@@ -4,7 +4,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
 
-using Graphics = Stimulsoft.Drawing.Graphics;
+using Graphics = System.Drawing.Graphics;
 
 #endregion
 

@@ -13,10 +13,10 @@ using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Components;
 
-using Graphics = Stimulsoft.Drawing.Graphics;
-using Font = Stimulsoft.Drawing.Font;
-using StringFormat = Stimulsoft.Drawing.StringFormat;
-using SolidBrush = Stimulsoft.Drawing.SolidBrush;
+using Graphics = System.Drawing.Graphics;
+using Font = System.Drawing.Font;
+using StringFormat = System.Drawing.StringFormat;
+using SolidBrush = System.Drawing.SolidBrush;
 
 #endregion
 

@@ -2,7 +2,7 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Data.Exceptions;
 using Stimulsoft.Dashboard.Components.Table;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Painters;
 using System;

@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Dashboard;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Table;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Dashboard;
 using System;
 

@@ -9,9 +9,9 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using System.Drawing;
-using Font = Stimulsoft.Drawing.Font;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using StringFormat = Stimulsoft.Drawing.StringFormat;
+using Font = System.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using StringFormat = System.Drawing.StringFormat;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters.Table
 {

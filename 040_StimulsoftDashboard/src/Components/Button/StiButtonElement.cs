@@ -22,8 +22,8 @@ using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Visualizers;
 using Stimulsoft.Dashboard.Components.Button.Design;
 using Stimulsoft.Dashboard.Components.Design;
-using Stimulsoft.System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing;
+using System.Drawing.Design;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -72,7 +72,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             clone.IconBrush = this.IconBrush?.Clone() as StiBrush;
             clone.IconSet = this.IconSet?.Clone() as StiButtonElementIconSet;
             clone.Shadow = this.Shadow?.Clone() as StiSimpleShadow;
-            clone.Font = this.Font?.Clone() as Stimulsoft.Drawing.Font;
+            clone.Font = this.Font?.Clone() as System.Drawing.Font;
             clone.CornerRadius = this.CornerRadius?.Clone() as StiCornerRadius;
             // Assigning through the VisualStates setter also re-points the copied states' Parent
             // to the clone rather than to this element.
@@ -472,7 +472,7 @@ namespace Stimulsoft.Dashboard.Components.Button
         [TypeConverter(typeof(StiExpressionFontConverter))]
         [Editor("Stimulsoft.Report.Design.Components.StiFontEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         [StiPropertyLevel(StiLevel.Basic)]
-        public Stimulsoft.Drawing.Font Font
+        public System.Drawing.Font Font
         {
             get
             {
@@ -487,7 +487,7 @@ namespace Stimulsoft.Dashboard.Components.Button
                 }
             }
         }
-        private Stimulsoft.Drawing.Font font = new Stimulsoft.Drawing.Font("Arial", 10);
+        private System.Drawing.Font font = new System.Drawing.Font("Arial", 10);
         private bool ShouldSerializeFont()
         {
             // Defaults to Arial 10pt regular, matching the initialiser and AddPropertyFontArial10.

@@ -30,7 +30,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             clone.Brush = this.Brush?.Clone() as StiBrush;
             clone.TextBrush = this.TextBrush?.Clone() as StiBrush;
             clone.IconBrush = this.IconBrush?.Clone() as StiBrush;
-            clone.Font = this.Font?.Clone() as Stimulsoft.Drawing.Font;
+            clone.Font = this.Font?.Clone() as System.Drawing.Font;
             clone.IconSet = this.IconSet?.Clone() as StiButtonElementIconSet;
             return clone;
         }
@@ -130,7 +130,7 @@ namespace Stimulsoft.Dashboard.Components.Button
 
         #region Properties.Visual
         #region Font
-        Drawing.Font font;
+        System.Drawing.Font font;
         [StiSerializable]
         [DefaultValue(null)]
         [Description("The font used to display text in the component.")]
@@ -138,7 +138,7 @@ namespace Stimulsoft.Dashboard.Components.Button
                     ", Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [TypeConverter(typeof(StiExpressionFontConverter))]
         [StiVisualStatePermission(StiVisualStatePermissionKind.None)]
-        public Drawing.Font Font
+        public System.Drawing.Font Font
         {
             get
             {
@@ -295,7 +295,7 @@ namespace Stimulsoft.Dashboard.Components.Button
         /// fill.
         /// </summary>
         StiButtonElementIconSet iconSet = new StiButtonElementIconSet();
-        [StiSerializable(StiSerializationVisibility.RootOnly)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The set of icons used in the component.")]
         public StiButtonElementIconSet IconSet
         {
@@ -347,7 +347,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             StiBrush brush,
             StiBrush textBrush,
             StiBrush iconBrush,
-            Drawing.Font font,
+            System.Drawing.Font font,
             StiSimpleBorder border,
             StiButtonElementIconSet iconSet)
         {

@@ -160,7 +160,7 @@ namespace Stimulsoft.Dashboard.Components.Button
         #region Properties
         #region Hover
         private StiButtonVisualState hover;
-        [StiSerializable(StiSerializationVisibility.RootOnly)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The hover state when a user has placed a cursor above the component.")]
         [StiOrder(1)]
         [StiLocalizationKey("Report", "VisualHover")]
@@ -192,7 +192,7 @@ namespace Stimulsoft.Dashboard.Components.Button
 
         #region Pressed
         private StiButtonVisualState pressed;
-        [StiSerializable(StiSerializationVisibility.RootOnly)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The pressed state when a user pressed on the component.")]
         [StiOrder(1)]
         [StiLocalizationKey("Report", "VisualPressed")]
@@ -222,7 +222,7 @@ namespace Stimulsoft.Dashboard.Components.Button
 
         #region Checked
         private StiButtonVisualState checkedValue;
-        [StiSerializable(StiSerializationVisibility.RootOnly)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The non-interactive state of the component.")]
         [StiOrder(1)]
         [StiLocalizationKey("Report", "VisualChecked")]

@@ -1,8 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
-using Stimulsoft.System.ComponentModel;
+using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;

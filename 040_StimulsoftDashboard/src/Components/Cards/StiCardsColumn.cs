@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
@@ -15,12 +15,11 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.Cards.Design;
 using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Dashboard.Interactions.Design;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Cards
 {

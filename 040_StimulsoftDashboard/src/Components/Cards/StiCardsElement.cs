@@ -11,7 +11,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report;
@@ -628,7 +628,6 @@ namespace Stimulsoft.Dashboard.Components.Cards
         #region IStiCards
         private StiCardsItem cards;
 
-        [StiSerializable]
         [StiCategory("Cards", StiCategorySource.Local, -1)]
         [StiOrder(100)]
         [StiSerializable(StiSerializationVisibility.Class)]

@@ -96,14 +96,12 @@ namespace Stimulsoft.Dashboard.Components.Cards
         #endregion StiCardColumn.Properties
 
         #region Properties
-        [StiSerializable]
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(false)]
         [DefaultValue(typeof(Color), "Red")]
         public Color MinimumColor { get; set; } = Color.Red;
 
-        [StiSerializable]
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [Browsable(false)]

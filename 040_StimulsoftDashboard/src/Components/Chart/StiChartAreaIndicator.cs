@@ -6,9 +6,9 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Design.Editors;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
 using System;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -79,7 +79,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         #endregion
 
         #region Properties
-        [StiSerializable(StiSerializationVisibility.Object)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets indicator value settings.")]
         [TypeConverter(typeof(StiUniversalConverter))]
         [StiOrder((int)Order.Value)]
@@ -105,7 +105,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
             return this.Value == null || !this.Value.IsDefault;
         }
 
-        [StiSerializable(StiSerializationVisibility.Object)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets indicator title settings.")]
         [TypeConverter(typeof(StiUniversalConverter))]
         [StiOrder((int)Order.Title)]

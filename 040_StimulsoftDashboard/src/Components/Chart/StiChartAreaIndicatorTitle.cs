@@ -9,9 +9,9 @@ using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
 using System;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -78,7 +78,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Description("Gets or sets text of the title indicator")]
         [StiOrder((int)Order.Text)]
         [DefaultValue("")]
-        [Editor("Stimulsoft.Report.Components.Design.StiTextExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Report.Components.Design.StiTextExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public string Text { get; set; } = "";
 
         [StiSerializable]
@@ -86,7 +86,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiOrder((int)Order.Color)]
         [DefaultValue(typeof(Color), "Transparent")]
         [TypeConverter(typeof(StiStyleColorConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]       
+        [Editor("Stimulsoft.Base.Drawing.Design.StiStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]       
         public Color Color { get; set; } = Color.Transparent;
 
         /// <summary>

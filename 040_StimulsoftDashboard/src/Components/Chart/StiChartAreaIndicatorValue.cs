@@ -9,10 +9,10 @@ using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System;
-using Color = Stimulsoft.System.Drawing.Color;
+using Color = System.Drawing.Color;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -71,7 +71,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiOrder((int)Order.Color)]
         [DefaultValue(typeof(Color), "Transparent")]
         [TypeConverter(typeof(StiStyleColorConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public Color Color { get; set; } = Color.Transparent;
 
         /// <summary>

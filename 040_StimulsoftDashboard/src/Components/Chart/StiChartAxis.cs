@@ -5,9 +5,8 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Report;
-using Stimulsoft.System;
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Drawing;
+using System.ComponentModel;
+using System.Drawing;
 using System;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -101,12 +100,12 @@ namespace Stimulsoft.Dashboard.Components.Chart
         #endregion
 
         #region Properties
-        [StiSerializable(StiSerializationVisibility.Object)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [TypeConverter(typeof(StiUniversalConverter))]
         [StiOrder((int)Order.Range)]
         public virtual StiChartAxisRange Range { get; set; } = new StiChartAxisRange();
 
-        [StiSerializable(StiSerializationVisibility.Object)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [StiOrder((int)Order.Labels)]
         public virtual StiChartAxisLabels Labels { get; set; } = new StiChartAxisLabels();
 
@@ -114,7 +113,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [DefaultValue(true)]
         [TypeConverter(typeof(StiBoolConverter))]
         [StiOrder((int)Order.Visible)]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiBoolEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiBoolEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [Description("Gets or sets visibility of axis.")]
         public virtual bool Visible { get; set; } = true;
         #endregion

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base.Localization;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

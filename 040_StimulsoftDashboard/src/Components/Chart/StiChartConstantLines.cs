@@ -4,7 +4,7 @@ using System.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;

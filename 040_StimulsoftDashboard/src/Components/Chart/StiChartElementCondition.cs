@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

@@ -6,7 +6,7 @@ using Stimulsoft.Base.Design;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 
 namespace Stimulsoft.Dashboard.Components.Chart

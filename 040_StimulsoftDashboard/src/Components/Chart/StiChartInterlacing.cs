@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;

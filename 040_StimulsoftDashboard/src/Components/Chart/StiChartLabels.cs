@@ -4,14 +4,13 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Drawing;
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

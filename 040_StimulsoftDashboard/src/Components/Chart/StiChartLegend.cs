@@ -20,12 +20,12 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Returns a JSON object that represents the current object.
         /// </summary>
-        public Base.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
+        public Newtonsoft.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
         {
             // Values equal to the defaults given here are left out of the JSON, so these defaults
             // must match the property initializers and IsDefault, or a default value saved and
             // reloaded may come back different.
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
             jObject.AddPropertyJObject(nameof(Title), this.Title.SaveToJsonObject(mode));
             jObject.AddPropertyJObject(nameof(Labels), this.Labels.SaveToJsonObject(mode));
             jObject.AddPropertyEnum(nameof(HorAlignment), HorAlignment, Report.Chart.StiLegendHorAlignment.Left);
@@ -42,7 +42,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Loads an object from a JSON object.
         /// </summary>
-        public void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             // Only the names listed below are read, and any other property is ignored. A name that
             // is missing keeps its current value, so loading into a fresh object leaves the
@@ -54,11 +54,11 @@ namespace Stimulsoft.Dashboard.Components.Chart
                     case nameof(Title):
                         // A Title or Labels value that is not a JSON object turns into null
                         // through the cast before it is handed to the nested loader.
-                        this.Title.LoadFromJsonObject(jProperty.Value as Base.Json.Linq.JObject);
+                        this.Title.LoadFromJsonObject(jProperty.Value as Newtonsoft.Json.Linq.JObject);
                         break;
 
                     case nameof(Labels):
-                        this.Labels.LoadFromJsonObject(jProperty.Value as Base.Json.Linq.JObject);
+                        this.Labels.LoadFromJsonObject(jProperty.Value as Newtonsoft.Json.Linq.JObject);
                         break;
 
                     case nameof(HorAlignment):

@@ -7,7 +7,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
-using StiFont = Stimulsoft.Drawing.Font;
+using StiFont = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -22,9 +22,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Returns a JSON object that represents the current object.
         /// </summary>
-        public Base.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
+        public Newtonsoft.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
         {
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
             // The helper's name shows it uses Arial 8 as the default to omit, which matches the
             // initializer and ShouldSerializeFont.
             jObject.AddPropertyFontArial8(nameof(Font), this.Font);
@@ -41,7 +41,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Loads an object from a JSON object.
         /// </summary>
-        public void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             foreach (var jProperty in jObject.Properties())
             {

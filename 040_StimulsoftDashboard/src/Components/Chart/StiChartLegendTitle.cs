@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
-using StiFont = Stimulsoft.Drawing.Font;
+using StiFont = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -22,9 +22,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Returns a JSON object that represents the current object.
         /// </summary>
-        public virtual Base.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
+        public virtual Newtonsoft.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
         {
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
             // The helper's name shows it uses Arial 12 bold as the default to omit, which matches
             // ShouldSerializeFont.
             jObject.AddPropertyFontArial12Bold(nameof(Font), this.Font);
@@ -39,7 +39,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Loads object from JSON object.
         /// </summary>
-        public virtual void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public virtual void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             foreach (var jProperty in jObject.Properties())
             {

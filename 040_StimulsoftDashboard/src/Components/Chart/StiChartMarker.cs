@@ -29,9 +29,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Returns a JSON object that represents the current object.
         /// </summary>
-        public virtual Base.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
+        public virtual Newtonsoft.Json.Linq.JObject SaveToJsonObject(Base.StiJsonSaveMode mode)
         {
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
             // Each default omitted here must match the initializer and IsDefault, or the value
             // will not round-trip.
             jObject.AddPropertyFloat(nameof(Size), this.Size, 7f);
@@ -46,7 +46,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// <summary>
         /// Load object from JSON.
         /// </summary>
-        public virtual void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public virtual void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             // Unknown names are skipped, and any property left out of the JSON keeps its current
             // value.

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -120,7 +120,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// Step is not among the parameters, so it keeps its default here.
         /// </summary>
         [StiUniversalConstructor("Labels")]
-        public StiChartYRightAxisLabels(string textBefore, string textAfter, float angle, Stimulsoft.Drawing.Font font, StiLabelsPlacement placement, global::System.Drawing.Color color, StiHorAlignment textAlignment)
+        public StiChartYRightAxisLabels(string textBefore, string textAfter, float angle, System.Drawing.Font font, StiLabelsPlacement placement, global::System.Drawing.Color color, StiHorAlignment textAlignment)
         {
             TextBefore = textBefore;
             TextAfter = textAfter;

@@ -97,7 +97,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Description("Gets or sets foreground color of title.")]
         [DefaultValue(typeof(Color), "Green")]
         [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiColorConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual Color TitleColor { get; set; } = Color.Green;
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Description("Gets or sets horizontal or vertical orientation of strips.")]
         [DefaultValue(Report.Chart.StiStrips.StiOrientation.Horizontal)]
         [TypeConverter(typeof(StiEnumConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public Report.Chart.StiStrips.StiOrientation Orientation { get; set; }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Description("Gets or sets color which will be used for drawing trend line.")]
         [DefaultValue(typeof(Color), "Black")]
         [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiColorConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual Color LineColor { get; set; } = Color.Black;
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Description("Gets or sets trend line style.")]
         [DefaultValue(StiPenStyle.Solid)]
         [TypeConverter(typeof(StiEnumConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public StiPenStyle LineStyle { get; set; }
 
         /// <summary>

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.System.Drawing;
+using System.Drawing;
 using System.ComponentModel;
 
 namespace Stimulsoft.Dashboard.Components.Chart

@@ -7,7 +7,7 @@ using Stimulsoft.Report.Dashboard;
 using System;
 using System.Linq.Expressions;
 using System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -30,7 +30,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 		/// base SaveToJsonObject compares against Column, so OpenHighLowClose is always written.
 		/// </summary>
 		[StiSerializable(StiSerializeTypes.SerializeToDesigner)]
-		[DefaultValue(StiChartSeriesType.Column)]
+		[DefaultValue(StiChartSeriesType.ClusteredColumn)]
 		[TypeConverter(typeof(StiEnumConverter))]
 		[Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
 		public override StiChartSeriesType SeriesType { get; set; } = StiChartSeriesType.OpenHighLowClose;

@@ -8,7 +8,7 @@ using Stimulsoft.Base.Meters;
 using Stimulsoft.Report.Dashboard;
 using System.Linq.Expressions;
 using System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

@@ -6,7 +6,7 @@ using Stimulsoft.Report.Dashboard;
 using System;
 using System.Linq.Expressions;
 using System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

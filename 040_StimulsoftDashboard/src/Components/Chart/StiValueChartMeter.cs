@@ -9,7 +9,7 @@ using Stimulsoft.Report.Dashboard;
 using Newtonsoft.Json.Linq;
 using System.Linq.Expressions;
 using System.ComponentModel;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Dashboard.Components.Chart.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -30,7 +30,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 		{
 			var jObject = base.SaveToJsonObject(mode);
 
-			jObject.AddPropertyEnum("SeriesType", this.SeriesType, StiChartSeriesType.Column);
+			jObject.AddPropertyEnum("SeriesType", this.SeriesType, StiChartSeriesType.ClusteredColumn);
 			jObject.AddPropertyEnum("YAxis", this.YAxis, StiSeriesYAxis.Left);
 			jObject.AddPropertyEnum("LineStyle", this.LineStyle, StiPenStyle.Solid);
 			// The comparison is exact on float, so 2.0001 is written but 2 is not.
@@ -128,10 +128,10 @@ namespace Stimulsoft.Dashboard.Components.Chart
 		public override string LocalizedName => Loc.Get("PropertyMain", "Value");
 
 		[StiSerializable(StiSerializeTypes.SerializeToDesigner)]
-		[DefaultValue(StiChartSeriesType.Column)]
+		[DefaultValue(StiChartSeriesType.ClusteredColumn)]
 		[TypeConverter(typeof(StiEnumConverter))]
 		[Browsable(false)]
-		public virtual StiChartSeriesType SeriesType { get; set; } = StiChartSeriesType.Column;
+		public virtual StiChartSeriesType SeriesType { get; set; } = StiChartSeriesType.ClusteredColumn;
 
 		[StiSerializable]
 		[Description("Gets or sets line width of series.")]

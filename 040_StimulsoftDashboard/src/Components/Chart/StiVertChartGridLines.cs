@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 using System;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
@@ -119,7 +119,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 			!this.ShouldSerializeShowEdgeValues() &&
 			!this.ShouldSerializeStartFromZero();
 
-		[StiSerializable(StiSerializationVisibility.Object)]
+		[StiSerializable(StiSerializationVisibility.Class)]
 		[StiOrder(5)]
 		public StiXChartAxisTitle Title { get; set; } = new StiXChartAxisTitle();
 		#endregion

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
@@ -82,7 +82,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// passed to the base constructor.
         /// </summary>
         [StiUniversalConstructor("Title")]
-        public StiXChartAxisTitle(Stimulsoft.Drawing.Font font, string text, Color color, StringAlignment alignment, StiDirection direction, StiTitlePosition position, bool visible) : base(font, text, color, alignment, position, visible)
+        public StiXChartAxisTitle(System.Drawing.Font font, string text, Color color, StringAlignment alignment, StiDirection direction, StiTitlePosition position, bool visible) : base(font, text, color, alignment, position, visible)
         {
             this.Direction = direction;
         }

@@ -81,7 +81,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [DefaultValue(true)]
         [TypeConverter(typeof(Stimulsoft.Base.Localization.StiBoolConverter))]
         [Description("Gets or sets value which indicates that all arguments will be shows from zero.")]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiBoolEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiBoolEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [Stimulsoft.Base.Localization.StiOrder(4)]
         public virtual bool StartFromZero { get; set; } = true;
         /// <summary>

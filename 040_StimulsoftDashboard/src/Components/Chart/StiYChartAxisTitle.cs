@@ -49,7 +49,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Stimulsoft.Base.Localization.StiCategory("Common")]
         [TypeConverter(typeof(Stimulsoft.Base.Localization.StiEnumConverter))]
         [Stimulsoft.Base.Localization.StiOrder(3)]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual Report.Chart.StiDirection Direction { get; set; } = Report.Chart.StiDirection.BottomToTop;
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// </summary>
         [StiUniversalConstructor("Title")]
         public StiYChartAxisTitle(
-            Stimulsoft.Drawing.Font font,
+            System.Drawing.Font font,
             string text,
             global::System.Drawing.Color color,
             global::System.Drawing.StringAlignment alignment,

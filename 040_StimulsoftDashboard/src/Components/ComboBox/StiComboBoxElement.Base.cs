@@ -25,7 +25,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -95,7 +95,7 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
             if (KeyMeter != null)
                 jObject.AddPropertyJObject(nameof(KeyMeter), KeyMeter.SaveToJsonObject(mode));
 
-            jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Default);
+            jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Auto);
             jObject.AddPropertyEnum(nameof(InclusionMode), this.InclusionMode, StiFilterInclusionMode.Filtered);
 
             jObject.AddPropertyStringNullOrEmpty(nameof(Group), Group);
@@ -363,7 +363,7 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
         #endregion
 
         #region IStiDashboardElementStyle
-        [DefaultValue(StiElementStyleIdent.Default)]
+        [DefaultValue(StiElementStyleIdent.Auto)]
         [StiSerializable]
         [Description("Specifies the visual style used to draw this component.")]
         [StiCategory("Appearance")]
@@ -422,7 +422,7 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
 		[StiOrder(180)]
 		[TypeConverter(typeof(StiExpressionFontConverter))]
         [Editor("Stimulsoft.Report.Design.Components.StiFontEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
-        public Stimulsoft.Drawing.Font Font
+        public System.Drawing.Font Font
         {
             get
             {
@@ -674,7 +674,7 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
 
         [StiSerializable(StiSerializationVisibility.Reference, StiSerializeTypes.SerializeToSaveLoadReport | StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveReportJson | StiSerializeTypes.SerializeToClipboard)]
         [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
-        [StiWpfEditor(StiWpfEditorType.TextFormatEditor)]
+        [StiWpfEditor(StiWpfEditorType.TextFormat)]
         [StiOrder(480)]
         [StiCategory(category: "Behavior")]
         [StiPropertyLevel(StiLevel.Standard)]
@@ -988,12 +988,12 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
         #endregion
 
         #region IStiDashboardElementStyle
-        private StiElementStyleIdent style = StiElementStyleIdent.Default;
+        private StiElementStyleIdent style = StiElementStyleIdent.Auto;
         private string customStyleName = "";
         #endregion
 
         #region IStiFont
-        private Stimulsoft.Drawing.Font font = new Stimulsoft.Drawing.Font("Arial", 8f);
+        private System.Drawing.Font font = new System.Drawing.Font("Arial", 8f);
         #endregion
 
         #region IStiForeColor

@@ -17,7 +17,7 @@ using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Base.Services;
@@ -35,7 +35,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Drawing.Design;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.DatePicker
 {
@@ -77,12 +77,12 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
             jObject.AddPropertyBool("FixedHeight", FixedHeight, true);
             jObject.AddPropertyEnum("Condition", Condition, StiDateCondition.Contained);
             jObject.AddPropertyEnum("SelectionMode", SelectionMode, StiDateSelectionMode.Property);
-            jObject.AddPropertyEnum("InitialRangeSelection", InitialRangeSelection, StiInitialDateRangeSelection.ThisMonth);
+            jObject.AddPropertyEnum("InitialRangeSelection", InitialRangeSelection, StiInitialDateRangeSelection.CurrentMonth);
             jObject.AddPropertyEnum("InitialRangeSelectionSource", InitialRangeSelectionSource, StiInitialDateRangeSelectionSource.Variable);
             // ValueMeter is optional; when null nothing is written, and a load without this
             // property leaves ValueMeter unchanged.
             if (ValueMeter != null) jObject.AddPropertyJObject("ValueMeter", ValueMeter.SaveToJsonObject(mode));
-            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Style1);
+            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Auto);
             jObject.AddPropertyStringNullOrEmpty("Group", Group);
             jObject.AddPropertyEnum("InclusionMode", InclusionMode, StiFilterInclusionMode.Or);
             jObject.AddPropertyStringNullOrEmpty("CustomStyleName", CustomStyleName);
@@ -332,13 +332,13 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
 
         #region IStiDashboardElementStyle
 
-        private StiElementStyleIdent style = StiElementStyleIdent.Style1;
+        private StiElementStyleIdent style = StiElementStyleIdent.Auto;
 
         /// <summary>
         /// Gets and sets the style, which is used to draw this component.
         /// </summary>
         [StiSerializable]
-        [DefaultValue(StiElementStyleIdent.Style1)]
+        [DefaultValue(StiElementStyleIdent.Auto)]
         [StiCategory("Appearance")]
         [StiOrder(280)]
         [StiPropertyLevel(StiLevel.Basic)]
@@ -560,9 +560,9 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
 
         [Browsable(false)]
         [StiSerializable]
-        [DefaultValue(StiInitialDateRangeSelection.ThisMonth)]
+        [DefaultValue(StiInitialDateRangeSelection.CurrentMonth)]
         [TypeConverter(typeof(StiEnumConverter))]
-        public StiInitialDateRangeSelection InitialRangeSelection { get; set; } = StiInitialDateRangeSelection.ThisMonth;
+        public StiInitialDateRangeSelection InitialRangeSelection { get; set; } = StiInitialDateRangeSelection.CurrentMonth;
 
         [StiSerializable(StiSerializationVisibility.Class)]
         [DefaultValue(null)]

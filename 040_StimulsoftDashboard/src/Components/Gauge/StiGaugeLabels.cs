@@ -4,7 +4,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System;
 using System.ComponentModel;
 
@@ -18,9 +18,9 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     {
         #region IStiJsonReportObject
 
-        public Base.Json.Linq.JObject SaveToJsonObject(StiJsonSaveMode mode)
+        public Newtonsoft.Json.Linq.JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
 
             // Visible is written only when it differs from its default of true, so a default
             // instance saves as an empty object.
@@ -31,7 +31,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
             return jObject;
         }
 
-        public void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             // Properties missing from the JSON keep their current values, and unknown names are
             // ignored, so loading into a fresh instance leaves the defaults in place.

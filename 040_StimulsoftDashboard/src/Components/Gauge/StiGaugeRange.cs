@@ -77,7 +77,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
 
         #region Properties
 
-        [StiSerializable(StiSerializeTypes.SerializeToSaveFileFormatOnly)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue(0d)]
         public double Start
         {
@@ -106,7 +106,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
             }
         }
 
-        [StiSerializable(StiSerializeTypes.SerializeToSaveFileFormatOnly)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue(100d)]
         public double End
         {
@@ -132,15 +132,15 @@ namespace Stimulsoft.Dashboard.Components.Gauge
             }
         }
 
-        [StiSerializable(StiSerializeTypes.SerializeToSaveFileFormatOnly)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue(typeof(Color), "Red")]
         public Color Color { get; set; } = Color.Red;
 
-        [StiSerializable(StiSerializeTypes.SerializeToSaveFileFormatOnly)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue("0")]
         public string StartExpression { get; set; } = "0";
 
-        [StiSerializable(StiSerializeTypes.SerializeToSaveFileFormatOnly)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue("100")]
         public string EndExpression { get; set; } = "100";
 

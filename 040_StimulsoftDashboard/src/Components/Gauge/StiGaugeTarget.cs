@@ -4,7 +4,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System;
 using System.ComponentModel;
 
@@ -15,9 +15,9 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     {
         #region IStiJsonReportObject
 
-        public Base.Json.Linq.JObject SaveToJsonObject(StiJsonSaveMode mode)
+        public Newtonsoft.Json.Linq.JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
-            var jObject = new Base.Json.Linq.JObject();
+            var jObject = new Newtonsoft.Json.Linq.JObject();
 
             // ShowLabel is written only when it is false, its non-default value.
             jObject.AddPropertyBool(nameof(ShowLabel), ShowLabel, true, false);
@@ -26,7 +26,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
             return jObject;
         }
 
-        public void LoadFromJsonObject(Base.Json.Linq.JObject jObject)
+        public void LoadFromJsonObject(Newtonsoft.Json.Linq.JObject jObject)
         {
             // Missing properties keep their current values, and unrecognised ones are skipped.
             foreach (var property in jObject.Properties())

@@ -23,7 +23,6 @@ using Stimulsoft.Dashboard.Visualizers;
 using Stimulsoft.Dashboard.Visuals.Gauge;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
@@ -33,7 +32,7 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.StylesHelpers;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -92,7 +91,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     [Browsable(false)]
     public List<StiAnimation> PreviousAnimations { get; set; } = new List<StiAnimation>();
 
-    [DefaultValue(StiDataMode.Business)]
+    [DefaultValue(StiDataMode.UsingDataFields)]
     [StiSerializable]
     [Browsable(false)]
     [TypeConverter(typeof (StiEnumConverter))]
@@ -107,7 +106,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     // the parser can read the text as dates instead of numbers.
     public StiDataTable GetManuallyEnteredDataTable()
     {
-      return this.DataMode != StiDataMode.ManuallyEntered ? (StiDataTable) null : StiManuallyEnteredDataParser.GetGaugeDataTable(this.ManuallyEnteredData, this.DateTimeMode, (IStiReportComponent) this);
+      return this.DataMode != StiDataMode.ManuallyEnteringData ? (StiDataTable) null : StiManuallyEnteredDataParser.GetGaugeDataTable(this.ManuallyEnteredData, this.DateTimeMode, (IStiReportComponent) this);
     }
 
     // Copies meters from another element so it can be turned into a gauge. For the value it
@@ -152,7 +151,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     public override List<IStiMeter> FetchAllMeters()
     {
       List<IStiMeter> allMeters = new List<IStiMeter>();
-      if (this.DataMode == StiDataMode.Business)
+      if (this.DataMode == StiDataMode.UsingDataFields)
       {
         if (this.Value != null)
           allMeters.Add((IStiMeter) this.Value);
@@ -169,7 +168,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     public override List<IStiMeter> GetMeters()
     {
       List<IStiMeter> meters = new List<IStiMeter>();
-      if (this.DataMode == StiDataMode.Business)
+      if (this.DataMode == StiDataMode.UsingDataFields)
       {
         if (this.Value != null)
         {
@@ -205,7 +204,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     // Returns null, not an empty list, when the data is manually entered.
     public override List<string> RetrieveUsedDataNames()
     {
-      return this.DataMode == StiDataMode.Business ? StiUsedDataHelper.GetMany(new IStiMeter[] { (IStiMeter) this.Value, (IStiMeter) this.Series, (IStiMeter) this.Target }) : (List<string>) null;
+      return this.DataMode == StiDataMode.UsingDataFields ? StiUsedDataHelper.GetMany(new IStiMeter[] { (IStiMeter) this.Value, (IStiMeter) this.Series, (IStiMeter) this.Target }) : (List<string>) null;
     }
 
     // Manually entered mode counts as defined even when no meter is set, because its data lives in
@@ -215,7 +214,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     {
       get
       {
-        return this.Value != null || this.Series != null || this.Target != null || this.DataMode == StiDataMode.ManuallyEntered;
+        return this.Value != null || this.Series != null || this.Target != null || this.DataMode == StiDataMode.ManuallyEnteringData;
       }
     }
 
@@ -241,7 +240,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
       // Unlike the neighbouring members, TargetSettings is cloned without a null check, so it is
       // expected to be non-null here.
       element.TargetSettings = this.TargetSettings.Clone() as StiGaugeTarget;
-      element.Font = this.Font?.Clone() as Stimulsoft.Drawing.Font;
+      element.Font = this.Font?.Clone() as System.Drawing.Font;
       return (object) element;
     }
 
@@ -285,7 +284,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
         jsonObject.AddPropertyJObject("Series", this.Series.SaveToJsonObject(mode), false);
       if (this.Title != null)
         jsonObject.AddPropertyJObject("Title", ((StiTitle) this.Title).SaveToJsonObject(mode), false);
-      jsonObject.AddPropertyEnum("DataMode", (Enum) this.DataMode, (Enum) StiDataMode.Business);
+      jsonObject.AddPropertyEnum("DataMode", (Enum) this.DataMode, (Enum) StiDataMode.UsingDataFields);
       jsonObject.AddPropertyStringNullOrEmpty(nameof (ManuallyEnteredData), this.ManuallyEnteredData);
       jsonObject.AddPropertyEnum("Style", (Enum) this.Style, (Enum) StiElementStyleIdent.Office2013);
       jsonObject.AddPropertyStringNullOrEmpty(nameof (Group), this.Group);
@@ -662,9 +661,9 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     [StiSerializable]
     [Description("The font used to display text in the component.")]
     [StiOrder(180)]
-    public Stimulsoft.Drawing.Font Font { get; set; } = new Stimulsoft.Drawing.Font("Arial", 13f);
+    public System.Drawing.Font Font { get; set; } = new System.Drawing.Font("Arial", 13f);
 
-    internal Stimulsoft.Drawing.Font CachedSmallFont { get; set; }
+    internal System.Drawing.Font CachedSmallFont { get; set; }
 
     // The default font is Arial 13 pt regular, matching the initializer. Any difference, or a null
     // font, is written out.

@@ -26,7 +26,8 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Dashboard;
 using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Dashboard.Components.Design;
-using Font = Stimulsoft.Drawing.Font;
+using Stimulsoft.Base.Drawing.Design;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Indicator
 {
@@ -141,7 +142,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             jObject.AddPropertyColor("GlyphColor", GlyphColor, Color.Transparent);
             jObject.AddPropertyFontArial13("Font", Font);
 
-            jObject.AddPropertyEnum("DataMode", DataMode, StiDataMode.Default);
+            jObject.AddPropertyEnum("DataMode", DataMode, StiDataMode.UsingDataFields);
             jObject.AddPropertyStringNullOrEmpty("ManuallyEnteredData", ManuallyEnteredData);
             jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Dark);
             jObject.AddPropertyStringNullOrEmpty("Group", Group);
@@ -491,7 +492,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         #region Properties
         [
         StiSerializable,
-        DefaultValue(StiDataMode.Default),
+        DefaultValue(StiDataMode.UsingDataFields),
         Browsable(false),
         TypeConverter(typeof(StiEnumConverter))
         ]
@@ -508,7 +509,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         // default mode.
         public StiDataTable GetManuallyEnteredDataTable()
         {
-            if (DataMode != StiDataMode.Manually)
+            if (DataMode != StiDataMode.ManuallyEnteringData)
                 return null;
 
             return StiManuallyEnteredDataParser.GetIndicatorDataTable(ManuallyEnteredData, this);
@@ -641,7 +642,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         {
             var meters = new List<IStiMeter>();
 
-            if (DataMode == StiDataMode.Default)
+            if (DataMode == StiDataMode.UsingDataFields)
             {
                 if (Value != null)
                     meters.Add(Value);
@@ -658,7 +659,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         {
             // Null slots are passed through as well; in Manually mode the result is null rather
             // than an empty list.
-            return DataMode == StiDataMode.Default ? StiUsedDataHelper.GetMany(new IStiMeter[] { Value, Target, Series }) : null;
+            return DataMode == StiDataMode.UsingDataFields ? StiUsedDataHelper.GetMany(new IStiMeter[] { Value, Target, Series }) : null;
         }
 
         [Browsable(false)]
@@ -667,7 +668,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             get
             {
                 // A manually-fed indicator counts as defined even when it has no meters.
-                return Value != null || Target != null || Series != null || DataMode == StiDataMode.Manually;
+                return Value != null || Target != null || Series != null || DataMode == StiDataMode.ManuallyEnteringData;
             }
         }
 
@@ -788,7 +789,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
                     // Switching to any predefined style clears the custom name; after that, the
                     // name setter sees an empty value and leaves the style alone, so the two
                     // setters cannot loop into each other.
-                    if (value != StiElementStyleIdent.CustomStyle)
+                    if (value != StiElementStyleIdent.Custom)
                         CustomStyleName = string.Empty;
 
                     InvokeRefreshControl(nameof(Style));
@@ -818,7 +819,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
                     // backing field, so the Style setter, its clearing of the name and its refresh
                     // do not run here.
                     if (!string.IsNullOrWhiteSpace(value))
-                        style = StiElementStyleIdent.CustomStyle;
+                        style = StiElementStyleIdent.Custom;
 
                     InvokeRefreshControl(nameof(CustomStyleName));
                 }

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Dashboard.Components.Indicator
@@ -191,7 +191,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         /// No DefaultValue attribute here either, for the same reason as Permissions.
         /// </summary>
         [Base.Serializing.StiSerializable]
-        public Stimulsoft.Drawing.Font Font { get; set; } = new Stimulsoft.Drawing.Font("Arial", 8);
+        public System.Drawing.Font Font { get; set; } = new System.Drawing.Font("Arial", 8);
 
         [Base.Serializing.StiSerializable]
         [DefaultValue(Stimulsoft.Report.Dashboard.StiIconAlignment.Right)]
@@ -256,7 +256,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             Report.Dashboard.StiIconAlignment iconAlignment,
             Report.Dashboard.StiIconAlignment targetIconAlignment,
             Report.Dashboard.StiIndicatorConditionPermissions permissions,
-            Stimulsoft.Drawing.Font font,
+            System.Drawing.Font font,
             System.Drawing.Color textColor,
             System.Drawing.Color backColor)
         {

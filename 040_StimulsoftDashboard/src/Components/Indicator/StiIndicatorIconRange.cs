@@ -103,7 +103,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         [Base.Serializing.StiSerializable]
         [DefaultValue(Report.Helpers.StiFontIcons.RadioGlyph)]
         [TypeConverter(typeof(Base.Localization.StiEnumConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public Report.Helpers.StiFontIcons Icon { get; set; } = Report.Helpers.StiFontIcons.RadioGlyph;
 
         /// <summary>

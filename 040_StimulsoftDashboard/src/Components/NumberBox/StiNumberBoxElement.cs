@@ -35,8 +35,8 @@ using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Dashboard.Visualizers;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Drawing;
-using StiNet = Stimulsoft.Drawing;
+using System.Drawing;
+using StiNet = System.Drawing;
 using Color = System.Drawing.Color;
 using FontStyle = System.Drawing.FontStyle;
 
@@ -88,7 +88,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             // The meter is written only when it exists; after a load with no "ValueMeter" entry it
             // stays null.
             if (ValueMeter != null) jObject.AddPropertyJObject("ValueMeter", ValueMeter.SaveToJsonObject(mode));
-            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Style1);
+            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Auto);
             // Style is written before CustomStyleName, and the load loop applies properties in
             // file order. A saved custom name therefore lands after Style and keeps it at Custom.
             jObject.AddPropertyStringNullOrEmpty("Group", Group);
@@ -354,9 +354,9 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             }
         }
 
-        private StiElementStyleIdent style = StiElementStyleIdent.Style1;
+        private StiElementStyleIdent style = StiElementStyleIdent.Auto;
         [StiSerializable]
-        [DefaultValue(StiElementStyleIdent.Style1)]
+        [DefaultValue(StiElementStyleIdent.Auto)]
         [StiCategory("Appearance")]
         [StiOrder(280)]
         [StiPropertyLevel(StiLevel.Basic)]

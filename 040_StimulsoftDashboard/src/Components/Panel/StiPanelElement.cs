@@ -13,7 +13,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Services;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 using Stimulsoft.Data.Engine;
 

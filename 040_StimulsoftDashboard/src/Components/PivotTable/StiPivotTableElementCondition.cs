@@ -4,17 +4,16 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.Image.Design;
-using Stimulsoft.Drawing;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using Font = Stimulsoft.Drawing.Font;
-using Graphics = Stimulsoft.Drawing.Graphics;
-using Bitmap = Stimulsoft.Drawing.Bitmap;
-using SolidBrush = Stimulsoft.Drawing.SolidBrush;
+using Font = System.Drawing.Font;
+using Graphics = System.Drawing.Graphics;
+using Bitmap = System.Drawing.Bitmap;
+using SolidBrush = System.Drawing.SolidBrush;
 
 
 namespace Stimulsoft.Dashboard.Components.PivotTable
@@ -301,7 +300,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
                             // detect custom icon size
                             using (var stream = new MemoryStream(customIcon))
                             {
-                                using (var image = Stimulsoft.Drawing.Image.FromStream(stream))
+                                using (var image = System.Drawing.Image.FromStream(stream))
                                     this.iconSize = image.Size; 
                             }
                         }
@@ -369,7 +368,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
                 try
                 {
                     using (var stream = new MemoryStream(this.customIcon))
-                    using (var image = Stimulsoft.Drawing.Image.FromStream(stream))
+                    using (var image = System.Drawing.Image.FromStream(stream))
                     {
                         // For example, a 16x16 image at factor 1.5 becomes 24x24; fractional
                         // pixels are truncated by the int casts.

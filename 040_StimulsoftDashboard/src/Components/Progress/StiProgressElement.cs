@@ -41,7 +41,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Report;
 
 namespace Stimulsoft.Dashboard.Components.Progress
@@ -123,7 +123,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
             progress.SeriesColors = this.SeriesColors?.Clone() as Color[];
             progress.Shadow = (Stimulsoft.Base.Drawing.StiSimpleShadow)this.Shadow?.Clone();
             progress.CornerRadius = this.CornerRadius?.Clone() as StiCornerRadius;
-            progress.Font = this.Font.Clone() as Stimulsoft.Drawing.Font;
+            progress.Font = this.Font.Clone() as System.Drawing.Font;
 
             return progress;
         }
@@ -172,7 +172,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
             jObject.AddPropertyFontArial13(nameof(Font), Font);
             jObject.AddPropertyArrayColor(nameof(SeriesColors), SeriesColors);
             jObject.AddPropertyEnum(nameof(Mode), Mode, StiProgressElementMode.Default);
-            jObject.AddPropertyEnum(nameof(DataMode), DataMode, StiDataMode.Server);
+            jObject.AddPropertyEnum(nameof(DataMode), DataMode, StiDataMode.UsingDataFields);
             jObject.AddPropertyStringNullOrEmpty(nameof(ManuallyEnteredData), ManuallyEnteredData);
             jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Office2013);
             jObject.AddPropertyStringNullOrEmpty(nameof(CustomStyleName), CustomStyleName);
@@ -183,7 +183,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
             jObject.AddPropertyCornerRadius(nameof(CornerRadius), CornerRadius);
             jObject.AddPropertyShadow(nameof(Shadow), Shadow);
             jObject.AddPropertyBool(nameof(ShowBlanks), ShowBlanks);
-            jObject.AddPropertyEnum(nameof(ValueType), ValueType, StiProgressValueType.Percent);
+            jObject.AddPropertyEnum(nameof(ValueType), ValueType, StiProgressValueType.Percentage);
             jObject.AddPropertyJObject(nameof(ClickEvent), ClickEvent.SaveToJsonObject(mode));
             return jObject;
         }
@@ -453,10 +453,10 @@ namespace Stimulsoft.Dashboard.Components.Progress
 
         #region IStiValuable
         [StiSerializable]
-        [DefaultValue(StiDataMode.Server)]
+        [DefaultValue(StiDataMode.UsingDataFields)]
         [Browsable(false)]
         [TypeConverter(typeof(StiEnumConverter))]
-        public StiDataMode DataMode { get; set; } = StiDataMode.Server;
+        public StiDataMode DataMode { get; set; } = StiDataMode.UsingDataFields;
 
 
         [StiSerializable]
@@ -468,7 +468,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
         // is ignored in Server mode.
         public StiDataTable GetManuallyEnteredDataTable()
         {
-            if (this.DataMode != StiDataMode.ManuallyEntered)
+            if (this.DataMode != StiDataMode.ManuallyEnteringData)
                 return null;
 
             return StiManuallyEnteredDataParser.GetProgressDataTable(this.ManuallyEnteredData, this);
@@ -556,7 +556,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
         [StiCategory("Appearance")]
         [StiOrder(180)]
         [Description("The font used to display text in the component.")]
-        public Stimulsoft.Drawing.Font Font
+        public System.Drawing.Font Font
         {
             get
             {
@@ -571,7 +571,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
                 }
             }
         }
-        Stimulsoft.Drawing.Font font = new Stimulsoft.Drawing.Font("Arial", 13);
+        System.Drawing.Font font = new System.Drawing.Font("Arial", 13);
 
         // The default font is Arial 13 pt Regular. Any difference, or null, causes it to be
         // serialized.
@@ -642,7 +642,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
         {
             var list = new List<IStiMeter>();
 
-            if (this.DataMode == StiDataMode.Server)
+            if (this.DataMode == StiDataMode.UsingDataFields)
             {
                 if (this.Value != null)
                     list.Add(this.Value);
@@ -661,7 +661,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
         {
             // Null, not an empty list, signals that manual data uses no data sources. Callers must
             // handle null.
-            if (this.DataMode == StiDataMode.Server)
+            if (this.DataMode == StiDataMode.UsingDataFields)
                 return StiUsedDataHelper.GetMany(new IStiMeter[] { Value, Target, Series });
 
             return null;
@@ -676,7 +676,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
             {
                 // In manual data mode the element counts as defined even with no meters, because
                 // its data comes from ManuallyEnteredData.
-                return this.Value != null || this.Target != null || this.Series != null || DataMode == StiDataMode.ManuallyEntered;
+                return this.Value != null || this.Target != null || this.Series != null || DataMode == StiDataMode.ManuallyEnteringData;
             }
         }
         #endregion
@@ -1116,19 +1116,19 @@ namespace Stimulsoft.Dashboard.Components.Progress
         public StiProgressElementMode Mode { get; set; } = StiProgressElementMode.Default;
 
         [StiSerializable]
-        [DefaultValue(StiProgressValueType.Percent)]
+        [DefaultValue(StiProgressValueType.Percentage)]
         [StiCategory("Progress")]
         [StiOrder(109)]
         [TypeConverter(typeof(StiEnumConverter))]
         [Editor(
             "Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a",
             typeof(UITypeEditor))]
-        public StiProgressValueType ValueType { get; set; } = StiProgressValueType.Percent;
+        public StiProgressValueType ValueType { get; set; } = StiProgressValueType.Percentage;
 
         // Percent is the default ValueType, so only Amount-style values are written.
         private bool ShouldSerializeValueType()
         {
-            return this.ValueType != StiProgressValueType.Percent;
+            return this.ValueType != StiProgressValueType.Percentage;
         }
 
         // Only a DrillDown click that points to an existing page yields a nested page. Every other
@@ -1174,7 +1174,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
             StiFilterCondition condition, 
             string value, 
             StiProgressConditionPermissions permissions,
-            Stimulsoft.Drawing.Font font,
+            System.Drawing.Font font,
             Color textColor, 
             Color color, 
             Color trackColor)

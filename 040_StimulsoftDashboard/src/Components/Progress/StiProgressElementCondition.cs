@@ -5,10 +5,9 @@ using Stimulsoft.Base;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Components.Progress
 {

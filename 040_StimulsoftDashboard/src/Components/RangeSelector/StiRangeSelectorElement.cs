@@ -19,7 +19,6 @@ using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Visualizers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
@@ -36,7 +35,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 #region StiRangeSelectorElement
 namespace Stimulsoft.Dashboard.Components.RangeSelector
@@ -50,7 +49,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
     [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiRangeSelectorElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiRangeSelectorElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfVisualizer("Stimulsoft.Dashboard.Viewer.Wpf.Visualizers.StiRangeSelectorElementWpfVisualizer, Stimulsoft.Dashboard.Viewer.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
-    public class StiRangeSelectorElement : StiElement, IStiRangeSelectorElement
+    public class StiRangeSelectorElement : StiElement, IStiRangeSelectorElement, IStiFilterElement
     {
         #region Methods.IStiJsonReportObject
         public override JObject SaveToJsonObject(StiJsonSaveMode mode)
@@ -78,7 +77,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
             jObject.AddPropertyStringNullOrEmpty("Max", Max);
             jObject.AddPropertyStringNullOrEmpty("InitialValue", InitialValue);
             jObject.AddPropertyStringNullOrEmpty("InitialToValue", InitialToValue);
-            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Style1);
+            jObject.AddPropertyEnum("Style", Style, StiElementStyleIdent.Auto);
             jObject.AddPropertyStringNullOrEmpty("Group", Group);
             jObject.AddPropertyEnum("InclusionMode", InclusionMode, StiFilterInclusionMode.Include);
             jObject.AddPropertyStringNullOrEmpty("CustomStyleName", CustomStyleName);
@@ -87,7 +86,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
             jObject.AddPropertyEnum("SnapMode", SnapMode, StiRangeSelectorSnapMode.None);
             jObject.AddPropertyEnum("DateTimeStep", DateTimeStep, StiRangeSelectorDateTimeStep.Day);
             jObject.AddPropertyStringNullOrEmpty("NumericStep", NumericStep);
-            jObject.AddPropertyEnum("DataMode", DataMode, StiDataMode.Default);
+            jObject.AddPropertyEnum("DataMode", DataMode, StiDataMode.UsingDataFields);
             jObject.AddPropertyStringNullOrEmpty("ManuallyEnteredData", ManuallyEnteredData);
             jObject.AddPropertyEnum("SeriesType", SeriesType, StiRangeSelectorSeriesType.Line);
 
@@ -281,7 +280,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
 
         #region IStiDataNameRetrieval
         [StiSerializable]
-        [DefaultValue(StiDataMode.Default)]
+        [DefaultValue(StiDataMode.UsingDataFields)]
         [Browsable(false)]
         [TypeConverter(typeof(StiEnumConverter))]
         public StiDataMode DataMode { get; set; }
@@ -295,7 +294,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
         {
             // Only Manual mode builds a table. In Default mode the result is null, even when
             // ManuallyEnteredData holds text.
-            if (DataMode != StiDataMode.Manual)
+            if (DataMode != StiDataMode.ManuallyEnteringData)
                 return null;
 
             return StiManuallyEnteredDataParser.GetChartDataTable(this.ManuallyEnteredData, this);
@@ -507,7 +506,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
 
             // In Manual mode no meters are reported even if some are still stored, so data lookups
             // ignore them while manual data is in use.
-            if (DataMode == StiDataMode.Default)
+            if (DataMode == StiDataMode.UsingDataFields)
             {
                 if (this.Values != null && this.Values.Count > 0)
                 {
@@ -532,7 +531,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
         {
             var meters = new List<IStiMeter>();
 
-            if (DataMode == StiDataMode.Default)
+            if (DataMode == StiDataMode.UsingDataFields)
             {
                 if (this.Values != null && this.Values.Count > 0)
                 {
@@ -569,7 +568,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
         {
             var list = new List<string>();
 
-            if (DataMode == StiDataMode.Default)
+            if (DataMode == StiDataMode.UsingDataFields)
             {
                 // Null Arguments or Series are wrapped in one-element arrays; the result is
                 // de-duplicated because several meters can refer to the same data source.
@@ -589,7 +588,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
             get
             {
                 // Manual mode counts as defined even with no meters and empty ManuallyEnteredData.
-                return (Values != null && Values.Count > 0) || Arguments != null || Series != null || DataMode == StiDataMode.Manual;
+                return (Values != null && Values.Count > 0) || Arguments != null || Series != null || DataMode == StiDataMode.ManuallyEnteringData;
             }
         }
         #endregion
@@ -703,13 +702,13 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
         public string Group { get; set; } = "";
 
         [StiSerializable]
-        [DefaultValue(StiElementStyleIdent.Style1)]
+        [DefaultValue(StiElementStyleIdent.Auto)]
         [StiCategory("Appearance")]
         [StiPropertyLevel(StiLevel.Basic)]
         [TypeConverter(typeof(StiElementStyleConverter))]
         [Description("Specifies the visual style used to draw this component.")]
-        [Editor("Stimulsoft.Dashboard.Design.Components.StiElementStyleEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
-        public StiElementStyleIdent Style { get; set; } = StiElementStyleIdent.Style1;
+        [Editor("Stimulsoft.Dashboard.Design.Components.StiElementStyleEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
+        public StiElementStyleIdent Style { get; set; } = StiElementStyleIdent.Auto;
 
         [StiSerializable]
         [DefaultValue("")]
@@ -722,7 +721,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
 
         [StiSerializable]
         [TypeConverter(typeof(StiExpressionStyleColorConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiExpressionStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiExpressionStyleColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [StiCategory("Appearance")]
         [StiOrder(110)]
         [StiPropertyLevel(StiLevel.Basic)]
@@ -744,15 +743,15 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
 
         [StiSerializable]
         [TypeConverter(typeof(StiEnumConverter))]
-        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         [StiCategory("Behavior")]
         [Description("Specifies the mode in which this element applies to the filter.")]
         [StiOrder(198)]
         [DefaultValue(StiFilterInclusionMode.Include)]
         public StiFilterInclusionMode InclusionMode { get; set; } = StiFilterInclusionMode.Include;
 
-        [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(Stimulsoft.System.Drawing.Design.UITypeEditor))]
-        [StiWpfEditor(StiWpfEditorType.TextFormatEditor)]
+        [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
+        [StiWpfEditor(StiWpfEditorType.TextFormat)]
         [StiSerializable(StiSerializationVisibility.Class)]
         [StiCategory("Behavior")]
         [StiOrder(480)]

@@ -23,7 +23,7 @@ using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Shape
 {

@@ -11,7 +11,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Table
 {

@@ -11,7 +11,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.Table
 {
@@ -131,14 +131,12 @@ namespace Stimulsoft.Dashboard.Components.Table
         [Browsable(false)]
         public override StiMeterIdent Ident { get; } = StiMeterIdent.ColorScaleColumn;
 
-        [StiSerializable]
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         [Browsable(false)]
         [DefaultValue(typeof(Color), "Red")]
         public Color MinimumColor { get; set; } = Color.Red;
 
-        [StiSerializable]
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [Editor("Stimulsoft.Base.Drawing.Design.StiColorEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         [Browsable(false)]

@@ -10,7 +10,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 #region Usings for serialization.
 using Newtonsoft.Json.Converters;
@@ -118,7 +118,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         [DefaultValue(StiHorAlignment.Center)]
         [TypeConverter(typeof(StiEnumConverter))]
         [Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
-        [StiSerializable(StiSerializeTypes.SerializeToSave | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
         public override StiHorAlignment HorAlignment
         {
             get
@@ -287,14 +287,14 @@ namespace Stimulsoft.Dashboard.Components.Table
         /// </summary>
         [DefaultValue("")]
         [StiCategory("Main")]
-        [StiSerializable(StiSerializeTypes.SerializeToSave | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
         [Description("Gets or sets an expression for the possible minimum value of the databar.")]
         [Editor("Stimulsoft.Report.Components.Design.StiTextExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         public virtual string Minimum { get; set; } = "";
 
         [DefaultValue("")]
         [StiCategory("Main")]
-        [StiSerializable(StiSerializeTypes.SerializeToSave | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
+        [StiSerializable(StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner)]
         [Description("Gets or sets an expression for the possible maximum value of the databar column.")]
         [Editor("Stimulsoft.Report.Components.Design.StiTextExpressionEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
         public virtual string Maximum { get; set; } = "";

@@ -2,7 +2,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;

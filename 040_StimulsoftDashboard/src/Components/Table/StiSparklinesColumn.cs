@@ -8,7 +8,7 @@ using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Meters;
 using Newtonsoft.Json.Linq;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Dashboard;

@@ -5,7 +5,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Report.Blocks;

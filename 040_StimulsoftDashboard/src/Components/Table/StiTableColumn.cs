@@ -12,7 +12,7 @@ using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Dashboard.Interactions.Design;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -30,10 +30,8 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.System.CodeDom;
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Drawing;
-using Stimulsoft.System.Drawing.Design;
+using System.CodeDom;
+using System.Drawing.Design;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -643,7 +641,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
         #region IStiFont.Collection
         [Browsable(false)]
-        public Stimulsoft.Drawing.Font Font
+        public System.Drawing.Font Font
         {
             get
             {
@@ -921,7 +919,7 @@ namespace Stimulsoft.Dashboard.Components.Table
             StiFilterCondition condition,
             string value,
             StiTableConditionPermissions permissions,
-            Stimulsoft.Drawing.Font font,
+            System.Drawing.Font font,
             global::System.Drawing.Color foreColor,
             global::System.Drawing.Color backColor,
             bool isExpression,
@@ -1058,7 +1056,6 @@ namespace Stimulsoft.Dashboard.Components.Table
         [StiOrder(135)]
         [StiPropertyLevel(StiLevel.Professional)]
         [Description("The options of the table's headers.")]
-        [StiSerializable(StiSerializationVisibility.Class)]
         public StiTableCells Cells
         {
             get
@@ -1228,7 +1225,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
         [Browsable(false)]
         [Obsolete("The HeaderFont is obsolete. Please use the Cells.Columns.Font property instead.")]
-        public Stimulsoft.Drawing.Font HeaderFont
+        public System.Drawing.Font HeaderFont
         {
             get
             {
@@ -1256,7 +1253,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
         [Browsable(false)]
         [Obsolete("The FooterFont is obsolete. Please use the Cels.Summaries.Font property instead.")]
-        public Stimulsoft.Drawing.Font FooterFont
+        public System.Drawing.Font FooterFont
         {
             get
             {
@@ -1280,17 +1277,17 @@ namespace Stimulsoft.Dashboard.Components.Table
         #endregion
 
         #region methods
-        public Stimulsoft.Drawing.Font GetColumnFont()
+        public System.Drawing.Font GetColumnFont()
         {
             return StiDashboardStyleHelper.GetElementFontFromStyle(this, Cells.Columns.Font);
         }
 
-        public Stimulsoft.Drawing.Font GetDataFont()
+        public System.Drawing.Font GetDataFont()
         {
             return StiDashboardStyleHelper.GetElementFontFromStyle(this, Cells.Data.Font);
         }
 
-        public Stimulsoft.Drawing.Font GetTotalFont()
+        public System.Drawing.Font GetTotalFont()
         {
             return StiDashboardStyleHelper.GetElementFontFromStyle(this, Cells.Totals.Font);
         }

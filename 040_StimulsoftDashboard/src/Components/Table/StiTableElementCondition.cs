@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Dashboard.Components.Image.Design;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Helpers;
@@ -149,7 +148,7 @@ namespace Stimulsoft.Dashboard.Components.Table
             copy.KeyDestinationMeters = this.KeyDestinationMeters?.Clone() as string[];
 
             copy.CustomIcon = this.CustomIcon?.Clone() as byte[];
-            copy.Font = this.Font?.Clone() as Stimulsoft.Drawing.Font;
+            copy.Font = this.Font?.Clone() as System.Drawing.Font;
 
             return copy;
         }
@@ -227,7 +226,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         /// Gets or sets a value of the report element font.
         /// </summary>
         [StiSerializable]
-        public Drawing.Font Font { get; set; } = new Drawing.Font("Arial", 8);
+        public System.Drawing.Font Font { get; set; } = new System.Drawing.Font("Arial", 8);
 
         /// <summary>
         /// Gets or sets a value of the element text color.
@@ -314,7 +313,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         /// </summary>
         public StiTableElementCondition(string[] keyValueMeters, StiFilterDataType dataType,
             StiFilterCondition condition, string value, StiTableConditionPermissions permissions,
-            Drawing.Font font, Color foreColor, Color backColor)
+            System.Drawing.Font font, Color foreColor, Color backColor)
             : this(keyValueMeters, keyValueMeters, dataType, condition, value, permissions, font, foreColor, backColor, false)
         {
         }
@@ -324,7 +323,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         /// </summary>
         public StiTableElementCondition(string[] keyDataFieldMeters, string[] keyDestinationMeters, StiFilterDataType dataType,
             StiFilterCondition condition, string value, StiTableConditionPermissions permissions,
-            Drawing.Font font, Color foreColor, Color backColor, bool isExpression)
+            System.Drawing.Font font, Color foreColor, Color backColor, bool isExpression)
         {
             this.KeyDataFieldMeters = keyDataFieldMeters;
             this.KeyDestinationMeters = keyDestinationMeters;
@@ -343,7 +342,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         /// </summary>
         public StiTableElementCondition(string[] keyDataFieldMeters, string[] keyDestinationMeters, StiFilterDataType dataType,
             StiFilterCondition condition, string value, StiTableConditionPermissions permissions,
-            Drawing.Font font, Color foreColor, Color backColor, bool isExpression, StiFontIcons icon, StiIconAlignment iconAlignment, byte[] customIcon, Color iconColor)
+            System.Drawing.Font font, Color foreColor, Color backColor, bool isExpression, StiFontIcons icon, StiIconAlignment iconAlignment, byte[] customIcon, Color iconColor)
         {
             this.KeyDataFieldMeters = keyDataFieldMeters;
             this.KeyDestinationMeters = keyDestinationMeters;

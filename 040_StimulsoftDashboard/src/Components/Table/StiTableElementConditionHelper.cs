@@ -244,7 +244,7 @@ namespace Stimulsoft.Dashboard.Components.Table
             return defaultColor;
         }
 
-        public static FontStyle ProcessFontStyle(Drawing.Font fontText, string keyColumn, StiTableElement tableElement, object[] rowValues, string[] columnKeys)
+        public static FontStyle ProcessFontStyle(System.Drawing.Font fontText, string keyColumn, StiTableElement tableElement, object[] rowValues, string[] columnKeys)
         {
             // With no conditions, the base font's flags are used directly and no rule is
             // evaluated.

@@ -4,10 +4,10 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Table.Design;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 using System.ComponentModel;
 using System.Drawing;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 namespace Stimulsoft.Dashboard.Components.Table
 {
     /// <summary>

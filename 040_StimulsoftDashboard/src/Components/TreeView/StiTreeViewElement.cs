@@ -1,3 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Design;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Painters;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Dashboard.Components.Design;
+using Stimulsoft.Dashboard.Export;
+using Stimulsoft.Dashboard.Visualizers;
+using Stimulsoft.Base.Drawing.Design;
+using Stimulsoft.Base.Services;
+using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Events;
+
 namespace Stimulsoft.Dashboard.Components.TreeView;
 
 [StiServiceBitmap(typeof(StiElement), "Stimulsoft.Dashboard.Images.Toolbox.StiTreeView.png")]
@@ -11,7 +38,9 @@ namespace Stimulsoft.Dashboard.Components.TreeView;
 [StiWpfDesigner("Stimulsoft.Dashboard.WpfDesign.Designers.StiTreeViewElementWpfDesigner, Stimulsoft.Dashboard.WpfDesign, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
 public class StiTreeViewElement :
     StiElement,
-    IStiTreeViewElement
+    IStiTreeViewElement,
+    IStiFilterElement,
+    IStiGlobalizationProvider
 {
     #region Properties
 
@@ -43,9 +72,9 @@ public class StiTreeViewElement :
     [TypeConverter(typeof(StiTitleConverter))]
     public IStiTitle Title { get; set; } = new StiTitle();
 
-    private StiElementStyleIdent style = StiElementStyleIdent.Default;
+    private StiElementStyleIdent style = StiElementStyleIdent.Auto;
     [StiOrder(280)]
-    [DefaultValue(StiElementStyleIdent.Default)]
+    [DefaultValue(StiElementStyleIdent.Auto)]
     [StiCategory("Appearance")]
     [StiSerializable]
     [StiPropertyLevel(StiLevel.Basic)]
@@ -423,7 +452,7 @@ public class StiTreeViewElement :
         jObject.AddPropertyEnum(nameof(FilterMode), FilterMode, StiItemFilterMode.Selection);
         // Style and CustomStyleName are both written so that a Custom style reloads with its name;
         // defaults are omitted by the helper calls that take a default value.
-        jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Default);
+        jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Auto);
         jObject.AddPropertyStringNullOrEmpty(nameof(Group), Group);
         jObject.AddPropertyEnum(nameof(InclusionMode), InclusionMode, StiFilterInclusionMode.OutOfShown);
         jObject.AddPropertyStringNullOrEmpty(nameof(CustomStyleName), CustomStyleName);

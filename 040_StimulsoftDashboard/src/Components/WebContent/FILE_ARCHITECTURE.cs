@@ -25,7 +25,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.System.Drawing.Design;
+using System.Drawing.Design;
 
 namespace Stimulsoft.Dashboard.Components.WebContent
 {

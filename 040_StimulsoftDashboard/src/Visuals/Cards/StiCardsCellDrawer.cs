@@ -18,7 +18,7 @@ using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 #endregion
 
 namespace Stimulsoft.Dashboard.Visuals.Cards

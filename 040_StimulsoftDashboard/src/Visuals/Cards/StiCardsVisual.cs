@@ -64,7 +64,7 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
             this.PaintCards(context, rect);
         }
 
-        public void DrawEmptyData(Stimulsoft.Drawing.Graphics g, RectangleF rect)
+        public void DrawEmptyData(System.Drawing.Graphics g, RectangleF rect)
         {
             var showBlanks = this.Element as IStiShowBlanks;
             if (showBlanks != null && !showBlanks.ShowBlanks)
@@ -73,8 +73,8 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
             Color foreColor = StiDashboardStyleHelper.GetDataEmptyForeColor(this.Element);
             string text = StiLocalization.Get("Dashboard", "Blank");
             var font = StiDashboardStyleHelper.GetFont(this.Element);
-            using (var defaultFont = new Stimulsoft.Drawing.Font("Arial", 14))
-            using (var brush = new Stimulsoft.Drawing.SolidBrush(foreColor))
+            using (var defaultFont = new System.Drawing.Font("Arial", 14))
+            using (var brush = new System.Drawing.SolidBrush(foreColor))
             {
                 g.DrawString(text, font ?? defaultFont, brush, rect);
             }
@@ -284,8 +284,8 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
 
             // A 1x1 bitmap gives a Graphics object used only to measure text. Nothing is drawn on
             // it.
-            using (var bmp = new Stimulsoft.Drawing.Bitmap(1, 1))
-            using (var g = Stimulsoft.Drawing.Graphics.FromImage(bmp))
+            using (var bmp = new System.Drawing.Bitmap(1, 1))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
             {
                 var painter = new StiGdiContextPainter(g);
                 context = new StiContext(painter, true, false, false, zoom);
@@ -647,7 +647,7 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
 
                         // Measured with the content zoom times the single-card shrink, which is
                         // the same factor handed to the text drawer.
-                        var fontZoomed = new Stimulsoft.Drawing.Font(newfont.FontFamily, newfont.Size * zoom * fontSizeZoom);
+                        var fontZoomed = new System.Drawing.Font(newfont.FontFamily, newfont.Size * zoom * fontSizeZoom);
                         if (column is IStiWordWrap wwColumn && wwColumn.WordWrap)
                         {
                             // Wrapped text is measured against the whole-pixel cell width that is
@@ -927,7 +927,7 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
             return StiElementConsts.Table.Font.Color;
         }
 
-        internal static StiFontGeom GetFontGeom(Stimulsoft.Drawing.Font font, float zoom)
+        internal static StiFontGeom GetFontGeom(System.Drawing.Font font, float zoom)
         {
             // Scales the size exactly, so measuring and drawing use the same fractional size.
             return StiFontGeom.ChangeFontSize(font, font.Size * zoom); //without round

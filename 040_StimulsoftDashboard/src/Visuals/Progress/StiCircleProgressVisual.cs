@@ -8,11 +8,10 @@ using System;
 using Stimulsoft.Report.Dashboard.Styles;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 
 namespace Stimulsoft.Dashboard.Visuals.Progress
 {

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Context.Animation;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
@@ -15,7 +14,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using DColor = System.Drawing.Color;
-using SDrawing = Stimulsoft.Drawing;
+using SDrawing = System.Drawing;
 
 namespace Stimulsoft.Dashboard.Visuals.Progress
 {

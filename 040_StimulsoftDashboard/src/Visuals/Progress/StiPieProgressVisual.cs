@@ -4,7 +4,6 @@ using Stimulsoft.Base.Context.Animation;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;
@@ -12,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using DColor = System.Drawing.Color;
-using SDrawing = Stimulsoft.Drawing;
+using SDrawing = System.Drawing;
 
 namespace Stimulsoft.Dashboard.Visuals.Progress
 {

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
@@ -14,7 +13,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
-using Font = Stimulsoft.Drawing.Font;
+using Font = System.Drawing.Font;
 #endregion
 
 namespace Stimulsoft.Dashboard.Visuals.Progress

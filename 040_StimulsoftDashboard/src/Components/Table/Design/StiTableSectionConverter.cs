@@ -60,7 +60,7 @@ namespace Stimulsoft.Dashboard.Components.Table.Design
                 // ForeColor is listed before BackColor, the reverse of their order in the JSON.
                 Type[] types =
                 {
-                    typeof(Stimulsoft.Drawing.Font),
+                    typeof(System.Drawing.Font),
                     typeof(System.Drawing.Color),
                     typeof(System.Drawing.Color)
                 };

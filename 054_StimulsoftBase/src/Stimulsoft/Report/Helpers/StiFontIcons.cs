@@ -4,7 +4,7 @@ namespace Stimulsoft.Report.Helpers;
 /// Each member's number is what reports and dashboards store, so a number must keep its symbol for
 /// good. Renumbering, reordering with new values, or deleting a member makes saved reports load a
 /// different icon, or a number with no name. A new symbol goes at the end with the next free
-/// number, 634 here. The list runs from 0 to 633 with no gaps and no repeats, so a stored int in
+/// number, 636 here. The list runs from 0 to 635 with no gaps and no repeats, so a stored int in
 /// that range always casts back to a named member. A number outside it still casts without an error
 /// but matches no name, and Enum.IsDefined returns false for it. Default(StiFontIcons) is 0, so an
 /// unset field reads as Latin5, not as "no icon".
@@ -687,9 +687,14 @@ public enum StiFontIcons
     Houzz = 630,
     Vimeo = 631,
     BlackTie = 632,
+    Fonticons = 633,
     /// <summary>
-    /// This is the highest number. A new member takes 634, and any range check or lookup table
-    /// sized from the last member has to grow with it.
+    /// The default icon of the dashboards' indicators. This is the highest number. A new member takes
+    /// 636, and any range check or lookup table sized from the last member has to grow with it.
     /// </summary>
-    Fonticons = 633
+    RadioGlyph = 634,
+    /// <summary>
+    /// No icon (the dashboards' elements draw none).
+    /// </summary>
+    None = 635
 }

@@ -1,6 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
+using System.Drawing;
 
 namespace Stimulsoft.Dashboard.Viewer.Images
 {

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The button element of a dashboard.
+    /// </summary>
+    public interface IStiButtonElement : IStiElement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The icons of a button element.
+    /// </summary>
+    public interface IStiButtonElementIconSet
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The legend of a chart element.
+    /// </summary>
+    public interface IStiChartLegend
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The gauge element of a dashboard.
+    /// </summary>
+    public interface IStiGaugeElement : IStiElement
+    {
+    }
+}

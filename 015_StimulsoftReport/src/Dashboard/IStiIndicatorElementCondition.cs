@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// A formatting rule of an indicator element.
+    /// </summary>
+    public interface IStiIndicatorElementCondition
+    {
+    }
+}

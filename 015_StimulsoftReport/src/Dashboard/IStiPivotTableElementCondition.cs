@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// A formatting rule of a pivot table element.
+    /// </summary>
+    public interface IStiPivotTableElementCondition
+    {
+    }
+}

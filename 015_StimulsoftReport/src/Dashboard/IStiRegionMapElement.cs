@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The region map element of a dashboard.
+    /// </summary>
+    public interface IStiRegionMapElement : IStiElement
+    {
+    }
+}

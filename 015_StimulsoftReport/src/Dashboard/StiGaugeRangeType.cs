@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The kind of the ranges of a gauge element; NotSet draws none.
+    /// </summary>
+    public enum StiGaugeRangeType
+    {
+        NotSet
+    }
+}

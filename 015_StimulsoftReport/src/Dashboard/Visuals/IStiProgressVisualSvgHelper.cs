@@ -1,0 +1,9 @@
+namespace Stimulsoft.Report.Dashboard.Visuals
+{
+    /// <summary>
+    /// Writes the progress element of a dashboard as SVG (the helper sits in the dashboards assembly).
+    /// </summary>
+    public interface IStiProgressVisualSvgHelper
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Dashboard.Components
+{
+    /// <summary>
+    /// The value meter of an element.
+    /// </summary>
+    public interface IStiValueMeter
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Stimulsoft.Report.Dashboard;
+
+namespace Stimulsoft.Dashboard.Components.Image
+{
+    /// <summary>
+    /// The image element.
+    /// </summary>
+    public class StiImageElement : StiElement, IStiImageElement
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Stimulsoft.Report.Dashboard;
+
+namespace Stimulsoft.Dashboard.Components.Text
+{
+    /// <summary>
+    /// The text element.
+    /// </summary>
+    public class StiTextElement : StiElement, IStiTextElement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Dashboard
+{
+    /// <summary>
+    /// Sizes and limits that the dashboard elements share.
+    /// </summary>
+    public static class StiElementConsts
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Meters
+{
+    /// <summary>
+    /// A meter of a region map element.
+    /// </summary>
+    public interface IStiGroupMapMeter
+    {
+    }
+}

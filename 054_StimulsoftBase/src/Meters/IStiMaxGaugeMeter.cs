@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Meters
+{
+    /// <summary>
+    /// The maximum meter of a gauge element.
+    /// </summary>
+    public interface IStiMaxGaugeMeter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Meters
+{
+    /// <summary>
+    /// A measure column of a table element.
+    /// </summary>
+    public interface IStiMeasureColumn
+    {
+    }
+}

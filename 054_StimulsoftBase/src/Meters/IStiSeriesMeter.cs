@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Meters
+{
+    /// <summary>
+    /// A meter that splits the data of an element into series.
+    /// </summary>
+    public interface IStiSeriesMeter
+    {
+    }
+}

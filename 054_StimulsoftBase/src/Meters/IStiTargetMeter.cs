@@ -1,0 +1,9 @@
+namespace Stimulsoft.Base.Meters
+{
+    /// <summary>
+    /// A meter that gives the target value of an element.
+    /// </summary>
+    public interface IStiTargetMeter
+    {
+    }
+}

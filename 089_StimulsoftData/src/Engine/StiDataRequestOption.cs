@@ -1,0 +1,25 @@
+using System;
+
+namespace Stimulsoft.Data.Engine
+{
+    /// <summary>
+    /// What a request for an element's data takes into account: the user's sorts (UserSorts) and the
+    /// filters the other elements set (UserFilters); All takes both. Summary asks for the data without
+    /// the element's transformation; ForcedAwait makes a request with progress wait for the data.
+    /// </summary>
+    [Flags]
+    public enum StiDataRequestOption
+    {
+        None = 0,
+
+        UserSorts = 1,
+
+        UserFilters = 2,
+
+        Summary = 4,
+
+        ForcedAwait = 8,
+
+        All = UserSorts | UserFilters
+    }
+}

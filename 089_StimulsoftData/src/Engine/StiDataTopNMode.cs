@@ -1,0 +1,14 @@
+namespace Stimulsoft.Data.Engine
+{
+    /// <summary>
+    /// Which rows a top N keeps: none (all rows), the greatest (Top) or the least (Bottom) values.
+    /// </summary>
+    public enum StiDataTopNMode
+    {
+        None,
+
+        Top,
+
+        Bottom
+    }
+}

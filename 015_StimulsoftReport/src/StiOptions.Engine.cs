@@ -18,6 +18,21 @@ namespace Stimulsoft.Report
             /// </summary>
             public const string AssemblyVersion = Stimulsoft.Base.StiVersion.Version;
 
+            #region Image
+            /// <summary>
+            /// Options of the images of the report.
+            /// </summary>
+            public static class Image
+            {
+                /// <summary>
+                /// Gets or sets whether images are turned as the orientation in their EXIF data says.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool RotateImageByExifOrientationData { get; set; } = true;
+            }
+            #endregion
+
             #region ReportResources
             /// <summary>
             /// Options of the report resources that the engine keeps on disk.
@@ -97,6 +112,16 @@ namespace Stimulsoft.Report
             [DefaultValue(StiTextElementExpressionParserMode.Detect)]
             [StiSerializable]
             public static StiTextElementExpressionParserMode DashboardTextElementExpressionParser { get; set; } = StiTextElementExpressionParserMode.Detect;
+
+            /// <summary>
+            /// Gets or sets a value which shows whether the program may use the file system and other
+            /// resources that need full trust (the base layer's StiBaseOptions.FullTrust).
+            /// </summary>
+            public static bool FullTrust
+            {
+                get { return Base.StiBaseOptions.FullTrust; }
+                set { Base.StiBaseOptions.FullTrust = value; }
+            }
             #endregion
         }
     }

@@ -3,13 +3,12 @@ using System;
 namespace Stimulsoft.Data.Exceptions
 {
     /// <summary>
-    /// Thrown when a value names a kind (an enum member, a type ident) that the code does not know how
-    /// to handle.
+    /// Thrown where a switch over a kind, type or format meets a value that it has no case for.
     /// </summary>
-    public class StiTypeNotRecognizedException : NotSupportedException
+    public class StiTypeNotRecognizedException : Exception
     {
         public StiTypeNotRecognizedException(object type)
-            : base($"The type '{type}' is not recognized.")
+            : base($"The type '{type}' is not recognized!")
         {
         }
     }

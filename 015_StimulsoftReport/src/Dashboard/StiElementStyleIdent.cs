@@ -13,6 +13,18 @@ namespace Stimulsoft.Report.Dashboard
 
         Custom,
 
+        Office2013,
+
+        Black,
+
+        AliceBlue,
+
+        DarkTurquoise,
+
+        DarkTransparent,
+
+        VividWithShadows,
+
         /// <summary>
         /// The style chosen for the element by its dashboard (another name of Auto).
         /// </summary>

@@ -594,12 +594,6 @@ namespace Stimulsoft.Report
         public bool IsRendered { get; set; }
 
         /// <summary>
-        /// Gets or sets whether the report is rendered for an interaction of a viewer (a drill-down).
-        /// </summary>
-        [Browsable(false)]
-        public bool IsInteractionRendering { get; set; }
-
-        /// <summary>
         /// Gets or sets whether the designer shows one page of the report only.
         /// </summary>
         [Browsable(false)]

@@ -1277,13 +1277,6 @@ namespace Stimulsoft.Report.Components
                 conditions = value;
             }
         }
-
-        /// <summary>
-        /// Gets or sets the parameters which a drill-down from the rendered component passes to the report it opens
-        /// (name of a variable and its value).
-        /// </summary>
-        [Browsable(false)]
-        public System.Collections.Generic.Dictionary<string, object> DrillDownParameters { get; set; }
         #endregion
 
         #region Expressions

@@ -119,15 +119,6 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public bool CacheMode { get; set; }
 
-        /// <summary>
-        /// Makes the content of the page available and returns it; the pages of this engine are in
-        /// memory, so it is the page itself.
-        /// </summary>
-        public StiPage GetPage(StiPage page)
-        {
-            return page;
-        }
-
         public StiPage this[int index]
         {
             get

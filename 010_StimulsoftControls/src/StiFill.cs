@@ -21,6 +21,10 @@ namespace Stimulsoft.Controls
         None = Transparent,
         Back = Background,
         Solid = Background,
-        App = Background
+        App = Background,
+        Control = Background,
+        Dark = BackgroundDark,
+        Input = InputBackground,
+        Window = InputBackground
     }
 }

@@ -234,26 +234,35 @@ namespace Stimulsoft.Controls
                 g.FillRectangle(brush, titleArea);
 
             foreach (var pair in GetTitleRects())
+                DrawTitle(g, pair.Key, pair.Value);
+        }
+
+        /// <summary>
+        /// Draws the title of a page in its rectangle; the selected page's title is framed.
+        /// </summary>
+        protected virtual void DrawTitle(Graphics g, StiTabulatorPage page, Rectangle rect)
+        {
+            var color = page.Invisible || !Enabled ? SystemColors.GrayText : ForeColor;
+
+            if (page == selectedTab)
             {
-                var page = pair.Key;
-                var rect = pair.Value;
-                var color = page.Invisible || !Enabled ? SystemColors.GrayText : ForeColor;
+                using (var brush = new SolidBrush(page.BackColor))
+                    g.FillRectangle(brush, rect);
 
-                if (page == selectedTab)
-                {
-                    using (var brush = new SolidBrush(page.BackColor))
-                        g.FillRectangle(brush, rect);
-
-                    g.DrawRectangle(SystemPens.ControlDark, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
-                }
-
-                var textRect = rect;
-                textRect.Inflate(-4, 0);
-                var flags = TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis |
-                    (IsTitleVertical ? TextFormatFlags.Left : TextFormatFlags.HorizontalCenter);
-
-                TextRenderer.DrawText(g, page.Text, Font, textRect, color, flags);
+                g.DrawRectangle(SystemPens.ControlDark, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
             }
+
+            DrawTitleText(g, page, rect, color);
+        }
+
+        protected void DrawTitleText(Graphics g, StiTabulatorPage page, Rectangle rect, Color color)
+        {
+            var textRect = rect;
+            textRect.Inflate(-4, 0);
+            var flags = TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis |
+                (IsTitleVertical ? TextFormatFlags.Left : TextFormatFlags.HorizontalCenter);
+
+            TextRenderer.DrawText(g, page.Text, Font, textRect, color, flags);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

@@ -309,7 +309,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				item.Bounds=new Rectangle(left, (height-item.Bounds.Height)/2, item.Bounds.Width, item.Bounds.Height);
 				left+=item.Bounds.Width;
 			}
-			if(left>2) left+=8;
+			if(left>2) left+=RibbonStrip.OffsetCaptionContainer;
 
 			var right=ClientSize.Width-2;
 			for(var index=Items.Count-1; index>=0; index--)

@@ -26,6 +26,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public string SearchHint { get; set; } = "";
 
 		/// <summary>
+		/// Gets or sets the space between the quick access toolbar and the tabs of the strip.
+		/// </summary>
+		public static int OffsetCaptionContainer { get; set; } = 8;
+
+		/// <summary>
 		/// Raises SearchClick.
 		/// </summary>
 		public void InvokeSearchClick(object sender)

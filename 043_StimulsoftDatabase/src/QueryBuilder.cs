@@ -1020,7 +1020,7 @@ namespace Stimulsoft.Database
 
 			fControlsCreated = true;
 			fQuery.CreateControls();
-            fTabs.SelectedTab = (StiTabPage)fActiveSubquery.QueryPage;
+            fTabs.SelectedTab = (TabPage)fActiveSubquery.QueryPage;
 		}
 
 		/// <summary>
@@ -1206,7 +1206,7 @@ namespace Stimulsoft.Database
 						// is still running. fTmpSQL holds the parsed statement until then, and
 						// only the latest assignment is applied. Reading Handle creates the window
 						// handle if it does not exist yet.
-						Win32.PostMessage( Handle, WM_SET_SQL, 0, 0 );
+						Win32.PostMessage( Handle, WM_SET_SQL, IntPtr.Zero, IntPtr.Zero );
 					}
 					else
 					{
@@ -1284,7 +1284,7 @@ namespace Stimulsoft.Database
 				// selection is updated in either case.
 				if( fControlsCreated )
 				{
-					fTabs.SelectedTab = (StiTabPage)fActiveSubquery.QueryPage;
+					fTabs.SelectedTab = (TabPage)fActiveSubquery.QueryPage;
 					if (ActiveSubQuery != null && ActiveSubQuery.ActiveUnionSubquery != null)
 					    ActiveSubQuery.UpdateActiveUnionSubQueryControls();
 				}
@@ -1450,7 +1450,7 @@ namespace Stimulsoft.Database
 			fPopupMenu.Items.Clear();
 		}
 
-		internal ToolStripMenuItem PopupMenuAddItem( ToolStripMenuItem Parent, string ACaption, EventHandler AHandler, bool ADefault, bool AChecked, bool AEnabled, object AData )
+		internal ToolStripMenuItem PopupMenuAddItem( ToolStripMenuItem Parent, string ACaption, EventHandler AHandler, bool ADefault, bool AChecked, bool AEnabled, object AData = null )
 		{
 			CustomMenuItem item = new CustomMenuItem( ACaption, AHandler );
 			item.Checked = AChecked;

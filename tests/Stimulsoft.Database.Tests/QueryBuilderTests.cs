@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using Npgsql;
+using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Xunit;
 
 // The query builder's parser and SQL writer share static caches: one test class after another.
@@ -81,6 +84,45 @@ namespace Stimulsoft.Database.Tests
                 Assert.Equal(new[] { "id", "customer_id", "amount" },
                     Enumerable.Range(0, table.Fields.Count).Select(i => table.Fields[i].NameStrNotQuoted));
                 Assert.Equal(DbType.Decimal, table.Fields[2].FieldType);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (var descendant in Descendants(child)) yield return descendant;
+            }
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (var child in AllNodes(node.Nodes)) yield return child;
+            }
+        }
+
+        [Fact]
+        public void BuilderWindowListsTheServersTablesInItsTreeInsideTheScrollHost()
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var form = new StiQueryBuilderForm(null))
+            {
+                form.QueryBuilder.SyntaxProvider = new PostgreSQLSyntaxProvider();
+                form.QueryBuilder.MetadataProvider = new PostgreSQLMetadataProvider(connection);
+                form.QueryBuilder.RefreshMetadata();
+                form.Show();
+                Application.DoEvents();
+
+                var tree = Descendants(form).OfType<TreeView>().Single(t => AllNodes(t.Nodes).Any(n => n.Text.Contains("qb_orders")));
+                // The host draws the tree's one-pixel border and lays the tree inside it.
+                var host = Assert.IsAssignableFrom<ScrollbarControl>(tree.Parent);
+                Assert.Equal(new Rectangle(1, 1, host.Width - 2, host.Height - 2), tree.Bounds);
+                form.Close();
             }
         }
 

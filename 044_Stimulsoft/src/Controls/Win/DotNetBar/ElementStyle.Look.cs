@@ -64,5 +64,25 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		[DefaultValue(0)]
 		public int CornerDiameter { get; set; }
+
+		/// <summary>
+		/// Gets or sets the border of all four sides at once; reads the top border.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public eStyleBorderType Border
+		{
+			get {return BorderTop;}
+			set {BorderLeft=BorderRight=BorderTop=BorderBottom=value;}
+		}
+
+		/// <summary>
+		/// Gets or sets the border width of all four sides at once; reads the top width.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public int BorderWidth
+		{
+			get {return BorderTopWidth;}
+			set {BorderLeftWidth=BorderRightWidth=BorderTopWidth=BorderBottomWidth=value;}
+		}
 	}
 }

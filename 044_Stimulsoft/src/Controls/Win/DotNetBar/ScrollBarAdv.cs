@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Controls.Win.DotNetBar.ScrollBar;
 
 namespace Stimulsoft.Controls.Win.DotNetBar
 {
@@ -85,6 +86,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			}
 		}
 
+		/// <summary>
+		/// Gets the colors the scroll bar draws with.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public ScrollBarCore ScrollBar { get; } = new ScrollBarCore();
+
 		private bool IsVertical
 		{
 			get {return Orientation==eOrientation.Vertical;}
@@ -127,8 +134,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			e.Graphics.Clear(SystemColors.ControlLight);
-			e.Graphics.FillRectangle(SystemBrushes.ControlDark, ThumbBounds);
+			var area=ScrollBar.ScrollBarAreaColor.IsEmpty ? SystemColors.ControlLight : ScrollBar.ScrollBarAreaColor;
+			var thumb=ScrollBar.ScrollBarThumbColor.IsEmpty ? SystemColors.ControlDark : ScrollBar.ScrollBarThumbColor;
+			e.Graphics.Clear(area);
+			using(var brush=new SolidBrush(thumb))
+				e.Graphics.FillRectangle(brush, ThumbBounds);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

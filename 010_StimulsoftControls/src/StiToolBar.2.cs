@@ -21,6 +21,17 @@ namespace Stimulsoft.Controls
         Check = ToggleButton,
         GripLine = Separator,
         Stretch = Separator,
-        UX = PushButton
+        UX = PushButton,
+        Image = PushButton,
+        Gray = PushButton,
+        RunningMan = PushButton,
+        Line = Separator,
+        ThinLine = Separator,
+        SmallSeparator = Separator,
+        VerticalSeparator = Separator,
+        LabelSeparator = Separator,
+        ListSeparator = Separator,
+        Splitter = Separator,
+        Empty = Space
     }
 }

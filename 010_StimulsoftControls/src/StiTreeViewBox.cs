@@ -68,6 +68,14 @@ public class StiTreeViewBox : StiEditBoxBase
     private bool flat = true;
 
     /// <summary>
+    /// Gets or sets whether the box keeps the height of the boxes (StiUX.DefaultBoxHeight)
+    /// whatever height it is given.
+    /// </summary>
+    [DefaultValue(true)]
+    [Category("Stimulsoft")]
+    public bool FixedHeight { get; set; } = true;
+
+    /// <summary>
     /// Gets or sets whether only nodes with a tag can be picked.
     /// </summary>
     [DefaultValue(false)]
@@ -76,6 +84,14 @@ public class StiTreeViewBox : StiEditBoxBase
     #endregion
 
     #region Methods
+    protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+    {
+        if (this.FixedHeight)
+            height = StiUX.DefaultBoxHeight;
+
+        base.SetBoundsCore(x, y, width, height, specified);
+    }
+
     protected override void OnButtonClick(EventArgs e)
     {
         base.OnButtonClick(e);

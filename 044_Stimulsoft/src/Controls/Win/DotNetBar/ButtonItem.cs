@@ -17,6 +17,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		private int m_ImageIndex=-1;
 		private bool m_ShowArrow=false;
 		private MenuPanel m_Popup=null;
+		private Font m_BoldFont;
 		#endregion
 
 		#region Constructors
@@ -48,6 +49,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Occurs after the popup with the sub items has closed.
 		/// </summary>
 		public event EventHandler PopupClose;
+
+		/// <summary>
+		/// Occurs when the popup of the sub items is about to be shown.
+		/// </summary>
+		public event EventHandler PopupShowing;
 		#endregion
 
 		#region Properties.Static
@@ -100,6 +106,27 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		[DefaultValue(false)]
 		public bool AutoExpandOnClick { get; set; }
+
+		/// <summary>
+		/// Gets or sets whether the text of the button is bold.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool FontBold { get; set; }
+
+		/// <summary>
+		/// Gets or sets whether the text of the button is bold while the mouse is over it.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool HotFontBold { get; set; }
+
+		/// <summary>
+		/// Gets the size of the open popup of the sub items; empty while none is open.
+		/// </summary>
+		[Browsable(false)]
+		public Size PopupSize
+		{
+			get {return m_Popup!=null ? m_Popup.Size : Size.Empty;}
+		}
 
 		/// <summary>
 		/// Gets or sets whether a click on a sub item closes the popup.
@@ -330,6 +357,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 			m_Popup=new MenuPanel(this);
 			if(ContainerControl!=null) m_Popup.Font=ContainerControl.Font;
+			PopupShowing?.Invoke(this, EventArgs.Empty);
 			m_Popup.Closed+=(s, a) =>
 			{
 				m_Popup=null;
@@ -339,6 +367,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(PopupSide==ePopupSide.Top) screenPoint.Y-=m_Popup.PopupHeight;
 			m_Popup.Show(screenPoint);
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Opens the sub items as a popup menu at a point of the screen.
+		/// </summary>
+		public void PopupMenu(Point screenPoint)
+		{
+			Popup(screenPoint);
 		}
 
 		/// <summary>
@@ -374,13 +410,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		protected Font GetFont(ItemPaintArgs e, bool useDefault)
 		{
-			return e!=null && e.Font!=null && !useDefault ? e.Font : GetFont();
+			var font=e!=null && e.Font!=null && !useDefault ? e.Font : GetFont();
+			if(!FontBold && !(HotFontBold && IsMouseOver) || font.Bold) return font;
+			if(m_BoldFont==null || m_BoldFont.Name!=font.Name || m_BoldFont.Size!=font.Size)
+				m_BoldFont=new Font(font, font.Style | FontStyle.Bold);
+			return m_BoldFont;
 		}
 
 		public override void RecalcSize()
 		{
 			var text=ButtonStyle==eButtonStyle.Default && Image!=null && IsOnBar ? "" : Text;
-			var textSize=string.IsNullOrEmpty(text) ? Size.Empty : TextRenderer.MeasureText(text, GetFont());
+			var textSize=string.IsNullOrEmpty(text) ? Size.Empty : TextRenderer.MeasureText(text, GetFont(null, true));
 			var imageSize=Image!=null || !string.IsNullOrEmpty(Symbol) || IsOnMenu ? ImageSize : Size.Empty;
 			var top=ImagePosition==eImagePosition.Top && !IsOnMenu;
 			var width=top ? Math.Max(imageSize.Width, textSize.Width)+8 : imageSize.Width+textSize.Width+(imageSize.IsEmpty || textSize.IsEmpty ? 0 : 4)+8;

@@ -152,6 +152,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
 
 		/// <summary>
+		/// Gets or sets whether the button takes the look of the 2.0 buttons, drawn as the others here.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool Is20Button { get; set; } = true;
+
+		/// <summary>
 		/// Gets or sets the result the button gives its form when clicked.
 		/// </summary>
 		[DefaultValue(DialogResult.None)]

@@ -63,6 +63,21 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		public Rectangle SelectedColorImageRectangle { get; set; } = Rectangle.Empty;
 
+		private Image m_ColorIcon;
+		/// <summary>
+		/// Gets or sets the icon of the button; a bar of the chosen color is drawn under it.
+		/// </summary>
+		[DefaultValue(null)]
+		public Image ColorIcon
+		{
+			get {return m_ColorIcon;}
+			set
+			{
+				m_ColorIcon=value;
+				Image=value;
+			}
+		}
+
 		[DefaultValue(true)]
 		public bool DisplayMoreColors { get; set; } = true;
 
@@ -139,6 +154,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			SelectedColor=color;
 			OnSelectedColorChanged(EventArgs.Empty);
+		}
+
+		public override void Paint(ItemPaintArgs e)
+		{
+			base.Paint(e);
+			if(m_ColorIcon==null || SelectedColor.IsEmpty) return;
+			var bounds=Bounds;
+			var image=ImagePosition==eImagePosition.Top && !IsOnMenu ?
+				new Rectangle(bounds.X+(bounds.Width-ImageSize.Width)/2, bounds.Y+4, ImageSize.Width, ImageSize.Height) :
+				new Rectangle(bounds.X+4, bounds.Y+(bounds.Height-ImageSize.Height)/2, ImageSize.Width, ImageSize.Height);
+			using(var brush=new SolidBrush(SelectedColor))
+				e.Graphics.FillRectangle(brush, image.X, image.Bottom-3, image.Width, 3);
 		}
 
 		protected virtual void OnSelectedColorChanged(EventArgs e)

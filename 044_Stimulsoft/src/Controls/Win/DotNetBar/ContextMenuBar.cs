@@ -18,6 +18,15 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		private readonly Dictionary<Control, BaseItem> m_ContextMenus=new Dictionary<Control, BaseItem>();
 		#endregion
 
+		#region Properties
+		/// <summary>
+		/// Gets or sets whether the menus smooth their text; they draw with the system's text
+		/// renderer, which smooths text as the system is set to.
+		/// </summary>
+		[System.ComponentModel.DefaultValue(false)]
+		public bool AntiAlias { get; set; }
+		#endregion
+
 		#region Methods
 		/// <summary>
 		/// Sets the item whose sub items open as the context menu of the control.

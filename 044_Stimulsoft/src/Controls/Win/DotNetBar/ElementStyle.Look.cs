@@ -35,6 +35,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		public Color BorderColor { get; set; } = Color.Empty;
 
+		/// <summary>
+		/// Gets or sets the color of the left border; empty takes BorderColor.
+		/// </summary>
+		public Color BorderLeftColor { get; set; } = Color.Empty;
+
 		[DefaultValue(eColorSchemePart.None)]
 		public eColorSchemePart BorderColorSchemePart { get; set; } = eColorSchemePart.None;
 

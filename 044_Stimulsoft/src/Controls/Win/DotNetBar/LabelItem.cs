@@ -48,18 +48,23 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		#region Methods
 		public override void RecalcSize()
 		{
-			var size=string.IsNullOrEmpty(Text) ? new Size(4, 16) : TextRenderer.MeasureText(Text, GetFont());
+			var size=string.IsNullOrEmpty(Text) ? new Size(4, 16) : TextRenderer.MeasureText(Text, Font ?? GetFont());
 			Bounds=new Rectangle(Bounds.Location, new Size(Width>0 ? Width : size.Width+4, Height>0 ? Height : Math.Max(size.Height+4, 22)));
 		}
 
 		public override void Paint(ItemPaintArgs e)
 		{
+			if(!BackColor.IsEmpty)
+			{
+				using(var brush=new SolidBrush(BackColor))
+					e.Graphics.FillRectangle(brush, Bounds);
+			}
 			PaintBorder(e.Graphics);
 			if(string.IsNullOrEmpty(Text)) return;
 			var flags=TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis |
 				(TextAlignment==StringAlignment.Center ? TextFormatFlags.HorizontalCenter :
 				TextAlignment==StringAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left);
-			TextRenderer.DrawText(e.Graphics, Text, e.Font ?? GetFont(), Bounds, !Enabled ? SystemColors.GrayText : ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor, flags);
+			TextRenderer.DrawText(e.Graphics, Text, Font ?? e.Font ?? GetFont(), Bounds, !Enabled ? SystemColors.GrayText : ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor, flags);
 		}
 
 		protected internal override void InternalMouseUp(MouseEventArgs e)

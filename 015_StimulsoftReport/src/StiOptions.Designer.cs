@@ -32,6 +32,33 @@ namespace Stimulsoft.Report
             [StiSerializable]
             public static bool SortDictionaryByAliases { get; set; }
 
+            #region Saving
+            /// <summary>
+            /// Gets or sets whether the save dialog offers the template with its data.
+            /// </summary>
+            public static bool AllowSaveReportTemplateWithEmbededData { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the save dialog offers the compiled assembly of the report (.dll).
+            /// </summary>
+            public static bool AllowSaveToAssembly { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the save dialog offers the source code of the report class.
+            /// </summary>
+            public static bool AllowSaveToSourceCode { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the save dialog offers the source code for reports that inherit the template.
+            /// </summary>
+            public static bool AllowSaveSourceCodeForInheritedReports { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the save dialog offers the report as a standalone program (.exe).
+            /// </summary>
+            public static bool AllowSaveStandaloneReport { get; set; } = true;
+            #endregion
+
             #region Window
             /// <summary>
             /// Gets or sets whether the designer runs in design mode (as a designer inside Visual Studio).

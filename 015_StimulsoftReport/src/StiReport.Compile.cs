@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -27,6 +28,8 @@ namespace Stimulsoft.Report
         #region Consts
         private const string GeneratedCodeRegion = "#region StiReport Designer generated code - do not modify";
         private const string GeneratedCodeEndRegion = "#endregion StiReport Designer generated code - do not modify";
+        private const string VBGeneratedCodeRegion = "#Region \"StiReport Designer generated code - do not modify\"";
+        private const string VBGeneratedCodeEndRegion = "#End Region";
         #endregion
 
         #region Properties.Compile
@@ -48,6 +51,12 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public bool IsCompiled => CompiledReport != null;
+
+        /// <summary>
+        /// Gets the language of the report's script, with the provider of its code.
+        /// </summary>
+        [Browsable(false)]
+        public StiLanguage Language => new StiLanguage(ScriptLanguage);
         #endregion
 
         #region Methods.Compile
@@ -76,6 +85,87 @@ namespace Stimulsoft.Report
         {
             CompiledReport = null;
 
+            CompileSources(path, outputType, GetCompileSource());
+            if (CompilerResults.Errors.HasErrors) return;
+
+            CompiledReport = CreateReportFromAssembly(CompilerResults.CompiledAssembly);
+            CompiledReport.RegData(DataStore);
+        }
+
+        /// <summary>
+        /// Compiles the report into a program at the path that shows, prints or (from the command
+        /// line) renders the report into the document file named by its first argument. Errors do
+        /// not throw: they are in CompilerResults.
+        /// </summary>
+        public void CompileStandaloneReport(string path, StiStandaloneReportType type)
+        {
+            CompiledReport = null;
+
+            var outputType = type == StiStandaloneReportType.CommandLine
+                ? StiOutputType.ConsoleApplication
+                : StiOutputType.WindowsApplication;
+
+            CompileSources(path, outputType, GetCompileSource(), GetStandaloneEntryCode(type));
+        }
+
+        /// <summary>
+        /// The class of the program's entry point, in the language of the script: it takes the
+        /// report from its own assembly and runs it as the type says.
+        /// </summary>
+        private string GetStandaloneEntryCode(StiStandaloneReportType type)
+        {
+            var main = new CodeEntryPointMethod();
+            main.CustomAttributes.Add(new CodeAttributeDeclaration(new CodeTypeReference(typeof(STAThreadAttribute))));
+
+            var report = new CodeVariableReferenceExpression("report");
+            main.Statements.Add(new CodeVariableDeclarationStatement(typeof(StiReport), "report",
+                new CodeMethodInvokeExpression(new CodeTypeReferenceExpression(typeof(StiReport)), nameof(GetReportFromAssembly),
+                    new CodeMethodInvokeExpression(new CodeTypeReferenceExpression(typeof(Assembly)), nameof(Assembly.GetExecutingAssembly)))));
+
+            switch (type)
+            {
+                case StiStandaloneReportType.Print:
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(Print)));
+                    break;
+
+                case StiStandaloneReportType.ShowWithWpf:
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(ShowWithWpf), new CodePrimitiveExpression(true)));
+                    break;
+
+                case StiStandaloneReportType.PrintWithWpf:
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(PrintWithWpf), new CodePrimitiveExpression(true)));
+                    break;
+
+                case StiStandaloneReportType.CommandLine:
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(Render), new CodePrimitiveExpression(false)));
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(SaveDocument),
+                        new CodeIndexerExpression(
+                            new CodeMethodInvokeExpression(new CodeTypeReferenceExpression(typeof(Environment)), nameof(Environment.GetCommandLineArgs)),
+                            new CodePrimitiveExpression(1))));
+                    break;
+
+                default:
+                    main.Statements.Add(new CodeMethodInvokeExpression(report, nameof(Show), new CodePrimitiveExpression(true)));
+                    break;
+            }
+
+            var program = new CodeTypeDeclaration("StiStandaloneReport");
+            program.Members.Add(main);
+            var space = new CodeNamespace("Reports");
+            space.Types.Add(program);
+            var unit = new CodeCompileUnit();
+            unit.Namespaces.Add(space);
+
+            using (var provider = Language.GetProvider().CreateCodeProvider())
+            using (var writer = new StringWriter())
+            {
+                provider.GenerateCodeFromCompileUnit(unit, writer, new CodeGeneratorOptions { BracingStyle = "C" });
+                return writer.ToString();
+            }
+        }
+
+        private void CompileSources(string path, StiOutputType outputType, params string[] sources)
+        {
             var parameters = new CompilerParameters
             {
                 GenerateExecutable = outputType != StiOutputType.ClassLibrary,
@@ -96,14 +186,10 @@ namespace Stimulsoft.Report
                     parameters.ReferencedAssemblies.Add(location);
             }
 
-            using (var provider = new CSharpCodeProvider())
+            using (var provider = Language.GetProvider().CreateCodeProvider())
             {
-                CompilerResults = provider.CompileAssemblyFromSource(parameters, GetCompileSource());
+                CompilerResults = provider.CompileAssemblyFromSource(parameters, sources);
             }
-            if (CompilerResults.Errors.HasErrors) return;
-
-            CompiledReport = CreateReportFromAssembly(CompilerResults.CompiledAssembly);
-            CompiledReport.RegData(DataStore);
         }
 
         /// <summary>
@@ -129,6 +215,14 @@ namespace Stimulsoft.Report
             return CreateReportFromAssembly(assembly);
         }
 
+        /// <summary>
+        /// Returns a new instance of the report class of a compiled report assembly.
+        /// </summary>
+        public static StiReport GetReportFromAssembly(Assembly assembly)
+        {
+            return CreateReportFromAssembly(assembly);
+        }
+
         private static StiReport CreateReportFromAssembly(Assembly assembly)
         {
             var type = assembly.GetTypes().FirstOrDefault(t => t.IsSubclassOf(typeof(StiReport)) && !t.IsAbstract);
@@ -145,13 +239,15 @@ namespace Stimulsoft.Report
         private string GetCompileSource()
         {
             var script = string.IsNullOrWhiteSpace(Script) ? GetNewScript() : Script;
+            var isVB = ScriptLanguage == StiReportLanguageType.VB;
+            var region = isVB ? VBGeneratedCodeRegion : GeneratedCodeRegion;
 
-            var start = script.IndexOf(GeneratedCodeRegion, StringComparison.Ordinal);
-            var end = start < 0 ? -1 : script.IndexOf(GeneratedCodeEndRegion, start, StringComparison.Ordinal);
+            var start = script.IndexOf(region, StringComparison.Ordinal);
+            var end = start < 0 ? -1 : script.IndexOf(isVB ? VBGeneratedCodeEndRegion : GeneratedCodeEndRegion, start, StringComparison.Ordinal);
             if (end < 0) return script;
 
             // The region keeps its lines; what stands between them is the generated code.
-            start += GeneratedCodeRegion.Length;
+            start += region.Length;
             end = script.LastIndexOf('\n', end) + 1;
             return script.Substring(0, start) + GetGeneratedCode() + "\r\n" + script.Substring(end);
         }
@@ -165,9 +261,50 @@ namespace Stimulsoft.Report
             Script = GetCompileSource();
         }
 
+        /// <summary>
+        /// Replaces the script by the class of a new report in the script's language, with the code
+        /// of the template in its generated region; the designer calls it when the language changes.
+        /// </summary>
+        public void ScriptNew()
+        {
+            Script = GetNewScript();
+            ScriptUpdate();
+        }
+
+        /// <summary>
+        /// Writes the source code of the report class to the file at the path.
+        /// </summary>
+        public void SaveReportSourceCode(string path)
+        {
+            SaveReportSourceCode(path, false);
+        }
+
+        /// <summary>
+        /// Writes the source code of the report class to the file at the path: the whole class with
+        /// the code of the template, or, for reports that inherit the template, the script alone,
+        /// whose generated region stays as it stands.
+        /// </summary>
+        public void SaveReportSourceCode(string path, bool saveForInheritedReports)
+        {
+            var code = saveForInheritedReports
+                ? (string.IsNullOrWhiteSpace(Script) ? GetNewScript() : Script)
+                : GetCompileSource();
+
+            File.WriteAllText(path, code, Encoding.UTF8);
+        }
+
         private string GetNewScript()
         {
             var className = CodeGenerator.IsValidLanguageIndependentIdentifier(ReportName) ? ReportName : "Report";
+
+            if (ScriptLanguage == StiReportLanguageType.VB)
+                return
+                    "Imports System\r\nImports System.Drawing\r\nImports Stimulsoft.Report\r\nImports Stimulsoft.Report.Components\r\n\r\n" +
+                    "Namespace Reports\r\n" +
+                    $"    Public Class {className}\r\n        Inherits Stimulsoft.Report.StiReport\r\n\r\n" +
+                    "        Public Sub New()\r\n            MyBase.New()\r\n            Me.InitializeComponent()\r\n        End Sub\r\n\r\n" +
+                    $"        {VBGeneratedCodeRegion}\r\n        {VBGeneratedCodeEndRegion}\r\n" +
+                    "    End Class\r\nEnd Namespace\r\n";
 
             return
                 "using System;\r\nusing System.Drawing;\r\nusing Stimulsoft.Report;\r\nusing Stimulsoft.Report.Components;\r\n\r\n" +
@@ -184,7 +321,7 @@ namespace Stimulsoft.Report
         private string GetGeneratedCode()
         {
             // Generating reads the template as saving does; it is no save, so the stamps are kept.
-            using (var provider = new CSharpCodeProvider())
+            using (var provider = Language.GetProvider().CreateCodeProvider())
             {
                 return new StiCodeDomSerializator().Serialize(this, provider);
             }

@@ -152,6 +152,13 @@ namespace Stimulsoft.Report
         public string ReportFile { get; set; } = string.Empty;
 
         /// <summary>
+        /// Gets or sets the format the template was opened in or last saved in by the designer;
+        /// null for a report that was neither.
+        /// </summary>
+        [Browsable(false)]
+        public SaveLoad.StiReportSaveFormatId? SaveFormat { get; set; }
+
+        /// <summary>
         /// Gets or sets the password of the last encrypted template loaded or saved.
         /// </summary>
         [Browsable(false)]

@@ -16,6 +16,11 @@ namespace Stimulsoft.Report
 
         ShowWithWpf,
 
-        PrintWithWpf
+        PrintWithWpf,
+
+        /// <summary>
+        /// A console program that renders the report into the document file named by its first argument.
+        /// </summary>
+        CommandLine
     }
 }

@@ -60,5 +60,49 @@ namespace Stimulsoft.Report.Tests
             var texts = report.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value).ToList();
             Assert.Equal(new[] { "x 50", "y 100" }, texts);
         }
+
+        [Fact]
+        public void RenamedReportClassSavesAsSourceAndRunsAsStandaloneProgram()
+        {
+            var report = new StiReport { ReportName = "Orders" };
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 5, 1), "Hello") { Name = "Text1" });
+            report.ScriptNew();
+
+            // The designer renames the class of the script when the report's name changes.
+            var keyword = report.Language.GetProvider().CreateGenerator().GetClassKeyword();
+            report.Script = Stimulsoft.Base.StiLexer.ReplaceWithPrefix(report.Script, keyword, "Orders", "Invoice");
+            report.Script = Stimulsoft.Base.StiLexer.ReplaceWithPrefix(report.Script, "public", "Orders", "Invoice");
+            report.ReportName = "Invoice";
+
+            var dir = System.AppDomain.CurrentDomain.BaseDirectory;
+            var source = System.IO.Path.Combine(dir, "Invoice." + report.Language.GetProvider().FileExtension);
+            var program = System.IO.Path.Combine(dir, "Invoice.exe");
+            var document = System.IO.Path.Combine(dir, "Invoice.mdc");
+            try
+            {
+                report.SaveReportSourceCode(source);
+                var code = System.IO.File.ReadAllText(source);
+                Assert.Contains("public class Invoice : Stimulsoft.Report.StiReport", code);
+                Assert.Contains("public Stimulsoft.Report.Components.StiText Text1;", code);
+
+                // The program renders the report into the document named by its argument.
+                report.CompileStandaloneReport(program, StiStandaloneReportType.CommandLine);
+                Assert.False(report.CompilerResults.Errors.HasErrors,
+                    string.Join("\n", report.CompilerResults.Errors.Cast<CompilerError>().Select(e => e.ToString())));
+
+                using (var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", $"\"{program}\" \"{document}\"") { UseShellExecute = false }))
+                    Assert.True(process.WaitForExit(120000) && process.ExitCode == 0);
+
+                var rendered = new StiReport();
+                rendered.LoadDocument(document);
+                Assert.Contains("Hello", rendered.RenderedPages[0].GetComponents().OfType<StiText>().Select(x => x.Text.Value));
+            }
+            finally
+            {
+                System.IO.File.Delete(source);
+                System.IO.File.Delete(program);
+                System.IO.File.Delete(document);
+            }
+        }
     }
 }

@@ -125,6 +125,74 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void SavedTemplateOpensAgainInTheFormatItWasSavedIn()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var services = Stimulsoft.Report.SaveLoad.StiSLService.GetReportSLServices(Stimulsoft.Report.SaveLoad.StiSLActions.Save);
+                var saved = new[]
+                {
+                    (Path.Combine(dir, "a.mrt"), Stimulsoft.Report.SaveLoad.StiReportSaveFormatId.XmlTemplate, (Action<string>)(path => MakeReport().Save(services.OfType<Stimulsoft.Report.SaveLoad.StiXmlReportSLService>().First(), path))),
+                    (Path.Combine(dir, "b.mrt"), Stimulsoft.Report.SaveLoad.StiReportSaveFormatId.JsonTemplate, path => MakeReport().Save(services.OfType<Stimulsoft.Report.SaveLoad.StiJsonReportSLService>().First(), path)),
+                    (Path.Combine(dir, "c.mrz"), Stimulsoft.Report.SaveLoad.StiReportSaveFormatId.PackedTemplate, path => MakeReport().Save(services.OfType<Stimulsoft.Report.SaveLoad.CydeRoedReportSLService>().First(), path)),
+                    (Path.Combine(dir, "d.mrx"), Stimulsoft.Report.SaveLoad.StiReportSaveFormatId.EncryptedTemplate, path => MakeReport().SaveEncryptedReport(path, "secret"))
+                };
+
+                foreach (var (path, format, save) in saved)
+                {
+                    save(path);
+
+                    // The designer opens the file as its open dialog does and offers the same format on the next save.
+                    var report = new StiReport();
+                    var encrypted = StiReport.IsEncryptedFile(path);
+                    if (encrypted) report.LoadEncryptedReport(path, "secret");
+                    else report.Load(path);
+                    report.SaveFormat = Stimulsoft.Report.SaveLoad.StiReportSaveFormatHelper.GetSaveFormatOfFreshlyLoadedReport(report, encrypted);
+
+                    AssertSameTemplate(report);
+                    Assert.Equal(format, report.SaveFormat);
+                    Assert.Equal(format, Stimulsoft.Report.SaveLoad.StiReportSaveFormatHelper.GetDefaultFormatId(new StiDesignerInfo(report), report, false));
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void SavedPageIsAddedToAnotherReportInItsUnit()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pg");
+            try
+            {
+                var source = MakeReport();
+                var page = source.Pages[0];
+                page.ReportUnit = page.Unit;
+                page.Save(Stimulsoft.Report.SaveLoad.StiSLService.GetPageSLServices(Stimulsoft.Report.SaveLoad.StiSLActions.Save)[0], path);
+
+                // The other report measures in inches: the page read back is converted from centimetres.
+                var report = new StiReport { ReportUnit = StiReportUnitType.Inches };
+                var loaded = new StiPage(report);
+                report.Pages.Add(loaded);
+                loaded.Load(Stimulsoft.Report.SaveLoad.StiSLService.GetPageSLServices(Stimulsoft.Report.SaveLoad.StiSLActions.Open)[0], path);
+                Assert.IsType<Stimulsoft.Report.Units.StiCentimetersUnit>(loaded.ReportUnit);
+                loaded.Convert(loaded.ReportUnit, report.Unit);
+
+                var text = report.GetComponentByName("TextName") as StiText;
+                Assert.NotNull(text);
+                Assert.Equal("{Orders.Name}", text.Text.Value);
+                Assert.Equal(4 / 2.54, text.Width, 3);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void RenderedDocumentRoundTripsThroughMdcMdzMdx()
         {
             var orders = new System.Data.DataTable("Orders");

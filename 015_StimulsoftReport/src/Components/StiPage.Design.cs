@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Units;
@@ -16,9 +17,11 @@ namespace Stimulsoft.Report.Components
     {
         #region Properties
         /// <summary>
-        /// Gets or sets the unit the page uses while it stands without a report (a page read back alone).
+        /// Gets or sets the unit the page uses while it stands without a report (a page read back alone);
+        /// a saved page keeps it, so its positions are converted when it is added to a report.
         /// </summary>
         [Browsable(false)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         public StiUnit ReportUnit { get; set; }
 
         /// <summary>

@@ -91,6 +91,28 @@ namespace Stimulsoft.Report.SaveLoad
         }
 
         /// <summary>
+        /// Returns the enabled page services that allow the action; a file dialog's filter index
+        /// (1-based) follows this order.
+        /// </summary>
+        public static List<StiPageSLService> GetPageSLServices(StiSLActions action)
+        {
+            var services = new StiPageSLService[]
+            {
+                new StiXmlPageSLService()
+            };
+
+            return services.Where(s => s.ServiceEnabled && s.IsAllowed(action)).ToList();
+        }
+
+        /// <summary>
+        /// Returns the filters of the page services that allow the action, joined for a file dialog.
+        /// </summary>
+        public static string GetPageFilters(StiSLActions action)
+        {
+            return string.Join("|", GetPageSLServices(action).Select(s => s.GetFilter()));
+        }
+
+        /// <summary>
         /// Returns the enabled document services that allow the action, in the order XML,
         /// packed, encrypted, JSON; a file dialog's filter index (1-based) follows this order.
         /// </summary>

@@ -44,6 +44,25 @@ namespace Stimulsoft.Base.Services
             var attr = (StiServiceCategoryBitmapAttribute)GetCustomAttribute(serviceType, typeof(StiServiceCategoryBitmapAttribute), true);
             return StiServiceBitmapAttribute.LoadImage(attr?.Type, attr?.BitmapName, true);
         }
+
+        /// <summary>
+        /// Returns the picture of the category, the dark one for the dark theme when there is one.
+        /// </summary>
+        public Image GetImage(bool isDark)
+        {
+            var name = isDark && DarkBitmapName != null ? DarkBitmapName : BitmapName;
+            return StiServiceBitmapAttribute.LoadImage(Type, name, true);
+        }
+
+        /// <summary>
+        /// Returns the large picture of the category (the dark one for the dark theme when there is
+        /// one), or null when the category has none.
+        /// </summary>
+        public Image GetBigImage(bool isDark)
+        {
+            var name = isDark && DarkLargeBitmapName != null ? DarkLargeBitmapName : LargeBitmapName;
+            return name == null ? null : StiServiceBitmapAttribute.LoadImage(Type, name, true);
+        }
         #endregion
 
         #region Constructors

@@ -1,0 +1,30 @@
+using System;
+using Stimulsoft.Report.SaveLoad;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// Saving a page to a file and loading it back: the designer's commands that save the current
+    /// page and add a saved page to the report.
+    /// </summary>
+    public partial class StiPage
+    {
+        #region Methods.SaveLoad
+        /// <summary>
+        /// Saves the page with its components to the file through the service.
+        /// </summary>
+        public void Save(StiPageSLService service, string path)
+        {
+            service.Save(this, path);
+        }
+
+        /// <summary>
+        /// Loads the page with its components from the file through the service.
+        /// </summary>
+        public void Load(StiPageSLService service, string path)
+        {
+            service.Load(this, path);
+        }
+        #endregion
+    }
+}

@@ -22,6 +22,10 @@ namespace Stimulsoft.Report.Helpers
         VideoPlayerIcons,
         BrandIcons,
         MedicalIcons,
-        OtherIcons
+        OtherIcons,
+        /// <summary>
+        /// No group: the icon selection lists the custom or empty icon.
+        /// </summary>
+        None
     }
 }

@@ -4,7 +4,7 @@ namespace Stimulsoft.Report.Helpers;
 /// Each member's number is what reports and dashboards store, so a number must keep its symbol for
 /// good. Renumbering, reordering with new values, or deleting a member makes saved reports load a
 /// different icon, or a number with no name. A new symbol goes at the end with the next free
-/// number, 636 here. The list runs from 0 to 635 with no gaps and no repeats, so a stored int in
+/// number, 638 here. The list runs from 0 to 637 with no gaps and no repeats, so a stored int in
 /// that range always casts back to a named member. A number outside it still casts without an error
 /// but matches no name, and Enum.IsDefined returns false for it. Default(StiFontIcons) is 0, so an
 /// unset field reads as Latin5, not as "no icon".
@@ -689,12 +689,16 @@ public enum StiFontIcons
     BlackTie = 632,
     Fonticons = 633,
     /// <summary>
-    /// The default icon of the dashboards' indicators. This is the highest number. A new member takes
-    /// 636, and any range check or lookup table sized from the last member has to grow with it.
+    /// The default icon of the dashboards' indicators.
     /// </summary>
     RadioGlyph = 634,
     /// <summary>
     /// No icon (the dashboards' elements draw none).
     /// </summary>
-    None = 635
+    None = 635,
+    /// <summary>
+    /// The icons of the designer's gallery of styles: the indicators of the style samples.
+    /// </summary>
+    Style = 636,
+    Checkmark = 637
 }

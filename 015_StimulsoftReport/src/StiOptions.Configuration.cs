@@ -28,6 +28,11 @@ namespace Stimulsoft.Report
             /// neither in a WPF nor in a web one.
             /// </summary>
             public static bool IsWinForms => !IsWPF && !IsWeb;
+
+            /// <summary>
+            /// Gets the folder of the program, in which a compiled report is written and run.
+            /// </summary>
+            public static string ApplicationDirectory => System.AppDomain.CurrentDomain.BaseDirectory;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Options of the report designer.
         /// </summary>
-        public static class Designer
+        public static partial class Designer
         {
             /// <summary>
             /// Gets or sets which expressions of dashboard elements the designer checks.

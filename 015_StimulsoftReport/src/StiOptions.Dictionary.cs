@@ -11,7 +11,7 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Options of the report dictionary.
         /// </summary>
-        public static class Dictionary
+        public static partial class Dictionary
         {
             /// <summary>
             /// Gets or sets when registered data is synchronized into the dictionary without being

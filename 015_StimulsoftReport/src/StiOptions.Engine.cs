@@ -40,6 +40,12 @@ namespace Stimulsoft.Report
             public static class ReportResources
             {
                 /// <summary>
+                /// Gets or sets the largest size, in bytes, of a file that the designer puts into the
+                /// resources of a report without asking.
+                /// </summary>
+                public static int MaximumSize { get; set; } = 10 * 1024 * 1024;
+
+                /// <summary>
                 /// Gets or sets a value which allows images to be stored in report resources in
                 /// web applications.
                 /// </summary>

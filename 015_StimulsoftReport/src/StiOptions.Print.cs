@@ -13,6 +13,16 @@ namespace Stimulsoft.Report
         public static class Print
         {
             /// <summary>
+            /// Gets or sets the paper sizes that the page setup offers in place of the printer's; null for the printer's.
+            /// </summary>
+            public static System.Drawing.Printing.PrinterSettings.PaperSizeCollection CustomPaperSizes { get; set; }
+
+            /// <summary>
+            /// Gets or sets the paper sources that the page setup offers in place of the printer's; null for the printer's.
+            /// </summary>
+            public static System.Drawing.Printing.PrinterSettings.PaperSourceCollection CustomPaperSources { get; set; }
+
+            /// <summary>
             /// Gets or sets the control sequence sent to a dot-matrix printer, as its own raw job,
             /// before the text of a raw print; null or empty sends nothing.
             /// </summary>

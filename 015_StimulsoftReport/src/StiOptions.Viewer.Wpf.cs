@@ -49,6 +49,18 @@ namespace Stimulsoft.Report
                 {
                     public static bool ShowPdf { get; set; } = true;
 
+                    public static bool ShowData { get; set; } = true;
+
+                    public static bool ShowExcelBiff { get; set; } = true;
+
+                    public static bool ShowHtml5 { get; set; } = true;
+
+                    public static bool ShowImage { get; set; } = true;
+
+                    public static bool ShowPowerPoint { get; set; } = true;
+
+                    public static bool ShowWord { get; set; } = true;
+
                     public static bool ShowXps { get; set; } = true;
 
                     public static bool ShowPpt2007 { get; set; } = true;

@@ -89,6 +89,14 @@ namespace Stimulsoft.Report
             {
                 Base.Localization.StiLocalization.LoadDefaultLocalization();
             }
+
+            /// <summary>
+            /// Returns the folder of the language files.
+            /// </summary>
+            public static string GetDirectory()
+            {
+                return Base.Localization.StiLocalizationManager.GetDirectoryLocalization();
+            }
         }
 
         /// <summary>

@@ -1,0 +1,313 @@
+#region Using directives
+using System;
+using System.Globalization;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Maps;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        public static partial class Designer
+        {
+            /// <summary>
+            /// Gets or sets whether the designer runs as the business intelligence creator (it then
+            /// offers no business objects and no choice of connectors of a family).
+            /// </summary>
+            public static bool IsBICreatorDesigner { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer runs for developers: it offers every kind of data.
+            /// </summary>
+            public static bool IsDeveloperDesigner { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer hides its window while it is built (the welcome screen stands in front).
+            /// </summary>
+            public static bool AllowAntiFlickeringMode { get; set; }
+
+            /// <summary>
+            /// Gets or sets the folder that the style designer opens first; empty for the last one used.
+            /// </summary>
+            public static string DefaultStylesCollectionsPath { get; set; }
+
+            /// <summary>
+            /// Occurs when the globalization editor lists the cultures; a handler gives its own list in the arguments.
+            /// </summary>
+            public static event EventHandler<StiGetCulturesListEventArgs> GetCulturesListForGlobalizationEditor;
+
+            /// <summary>
+            /// Returns the cultures that a handler gives, or null (the editor lists all specific cultures then).
+            /// </summary>
+            public static CultureInfo[] InvokeGetCulturesListForGlobalizationEditor()
+            {
+                var e = new StiGetCulturesListEventArgs();
+                GetCulturesListForGlobalizationEditor?.Invoke(null, e);
+                return e.Cultures;
+            }
+
+            #region Panels
+            /// <summary>
+            /// Options of the designer's panels.
+            /// </summary>
+            public static class Panels
+            {
+                /// <summary>
+                /// What the dictionary panel offers: its commands for each kind of item, its menus
+                /// and its empty categories.
+                /// </summary>
+                public static class Dictionary
+                {
+                    public static bool ShowBusinessObjectNewMenuItem { get; set; } = true;
+
+                    public static bool ShowClipboardForBusinessObject { get; set; } = true;
+
+                    public static bool ShowClipboardForDataColumn { get; set; } = true;
+
+                    public static bool ShowClipboardForDataConnection { get; set; } = true;
+
+                    public static bool ShowClipboardForDataParameter { get; set; } = true;
+
+                    public static bool ShowClipboardForDataRelation { get; set; } = true;
+
+                    public static bool ShowClipboardForDataSource { get; set; } = true;
+
+                    public static bool ShowClipboardForResource { get; set; } = true;
+
+                    public static bool ShowClipboardForUserFunction { get; set; } = true;
+
+                    public static bool ShowClipboardForVariable { get; set; } = true;
+
+                    public static bool ShowCollapseAllMenuItem { get; set; } = true;
+
+                    public static bool ShowCreateFieldOnDoubleClick { get; set; } = true;
+
+                    public static bool ShowDataSourceNewMenuItem { get; set; } = true;
+
+                    public static bool ShowDeleteForBusinessObject { get; set; } = true;
+
+                    public static bool ShowDeleteForDataColumn { get; set; } = true;
+
+                    public static bool ShowDeleteForDataConnection { get; set; } = true;
+
+                    public static bool ShowDeleteForDataParameter { get; set; } = true;
+
+                    public static bool ShowDeleteForDataRelation { get; set; } = true;
+
+                    public static bool ShowDeleteForDataSource { get; set; } = true;
+
+                    public static bool ShowDeleteForDataTransformation { get; set; } = true;
+
+                    public static bool ShowDeleteForResource { get; set; } = true;
+
+                    public static bool ShowDeleteForUserFunction { get; set; } = true;
+
+                    public static bool ShowDeleteForVariable { get; set; } = true;
+
+                    public static bool ShowDuplicateForDataColumn { get; set; } = true;
+
+                    public static bool ShowDuplicateForDataConnection { get; set; } = true;
+
+                    public static bool ShowDuplicateForDataParameter { get; set; } = true;
+
+                    public static bool ShowDuplicateForDataRelation { get; set; } = true;
+
+                    public static bool ShowDuplicateForDataSource { get; set; } = true;
+
+                    public static bool ShowDuplicateForResource { get; set; } = true;
+
+                    public static bool ShowDuplicateForVariable { get; set; } = true;
+
+                    public static bool ShowEditForBusinessObject { get; set; } = true;
+
+                    public static bool ShowEditForDataColumn { get; set; } = true;
+
+                    public static bool ShowEditForDataConnection { get; set; } = true;
+
+                    public static bool ShowEditForDataParameter { get; set; } = true;
+
+                    public static bool ShowEditForDataRelation { get; set; } = true;
+
+                    public static bool ShowEditForDataSource { get; set; } = true;
+
+                    public static bool ShowEditForDataTransformation { get; set; } = true;
+
+                    public static bool ShowEditForResource { get; set; } = true;
+
+                    public static bool ShowEditForUserFunction { get; set; } = true;
+
+                    public static bool ShowEditForVariable { get; set; } = true;
+
+                    public static bool ShowEmptyBusinessObjectsCategory { get; set; } = true;
+
+                    public static bool ShowEmptyDataSourcesCategory { get; set; } = true;
+
+                    public static bool ShowEmptyResourcesCategory { get; set; } = true;
+
+                    public static bool ShowEmptyVariablesCategory { get; set; } = true;
+
+                    public static bool ShowExpandAllMenuItem { get; set; } = true;
+
+                    public static bool ShowPropertiesForBusinessObject { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataColumn { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataConnection { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataParameter { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataRelation { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataSource { get; set; } = true;
+
+                    public static bool ShowPropertiesForDataTransformation { get; set; } = true;
+
+                    public static bool ShowPropertiesForVariable { get; set; } = true;
+
+                    public static bool ShowRelationNewMenuItem { get; set; } = true;
+
+                    public static bool ShowUseAliases { get; set; } = true;
+                }
+            }
+            #endregion
+
+            #region Toolbars
+            /// <summary>
+            /// Options of the designer's toolbars: which buttons they show.
+            /// </summary>
+            public static class Toolbars
+            {
+                public static class ToolsToolbar
+                {
+                    public static bool ShowPagesManager { get; set; } = true;
+
+                    public static bool ShowModifiers { get; set; } = true;
+
+                    public static bool ShowDataStore { get; set; } = true;
+
+                    public static bool ShowConfigurator { get; set; } = true;
+                }
+
+                public static class DockStyleToolbar
+                {
+                    public static bool ShowDockStyleTop { get; set; } = true;
+
+                    public static bool ShowDockStyleBottom { get; set; } = true;
+
+                    public static bool ShowDockStyleLeft { get; set; } = true;
+
+                    public static bool ShowDockStyleRight { get; set; } = true;
+
+                    public static bool ShowDockStyleFill { get; set; } = true;
+
+                    public static bool ShowDockStyleNone { get; set; } = true;
+                }
+            }
+            #endregion
+
+            #region ComponentsTypes
+            /// <summary>
+            /// The types of the components that the designer creates when it makes a report (a
+            /// dropped column, the wizards): a descendant takes the place of its base.
+            /// </summary>
+            public static class ComponentsTypes
+            {
+                public static class SimpleComponents
+                {
+                    public static Type Text { get; set; } = typeof(StiText);
+
+                    public static Type Image { get; set; } = typeof(StiImage);
+
+                    public static Type RickText { get; set; } = typeof(StiRichText);
+
+                    public static Type CheckBox { get; set; } = typeof(StiCheckBox);
+
+                    public static Type Map { get; set; } = typeof(StiMap);
+                }
+
+                public static class ComplexComponents
+                {
+                    public static Type SubReport { get; set; } = typeof(StiSubReport);
+                }
+
+                public static class Bands
+                {
+                    public static Type ReportTitleBand { get; set; } = typeof(StiReportTitleBand);
+
+                    public static Type HeaderBand { get; set; } = typeof(StiHeaderBand);
+
+                    public static Type DataBand { get; set; } = typeof(StiDataBand);
+
+                    public static Type FooterBand { get; set; } = typeof(StiFooterBand);
+
+                    public static Type GroupHeaderBand { get; set; } = typeof(StiGroupHeaderBand);
+
+                    public static Type GroupFooterBand { get; set; } = typeof(StiGroupFooterBand);
+                }
+            }
+            #endregion
+
+            #region Editors
+            /// <summary>
+            /// What the editor of a data band shows.
+            /// </summary>
+            public static class DataBandEditor
+            {
+                public static bool DataSourceVisible { get; set; } = true;
+
+                public static bool DataRelationVisible { get; set; } = true;
+
+                public static bool MasterComponentVisible { get; set; } = true;
+
+                public static bool SortVisible { get; set; } = true;
+
+                public static bool FiltersVisible { get; set; } = true;
+            }
+
+            /// <summary>
+            /// What the editor of the business object of a data band shows.
+            /// </summary>
+            public static class BusinessObjectEditor
+            {
+                public static bool BusinessObjectVisible { get; set; } = true;
+            }
+
+            /// <summary>
+            /// What the report wizards offer.
+            /// </summary>
+            public static class Wizards
+            {
+                public static bool ShowNewDataSourceButton { get; set; } = true;
+            }
+
+            /// <summary>
+            /// Options of the designer's editors.
+            /// </summary>
+            public static class Editors
+            {
+                public static class ImageEditor
+                {
+                    public static bool ShowImageTabPage { get; set; } = true;
+
+                    public static bool ShowImageURLTabPage { get; set; } = true;
+
+                    public static bool ShowImageDataTabPage { get; set; } = true;
+
+                    public static bool ShowFileTabPage { get; set; } = true;
+
+                    public static bool ShowDataColumnTabPage { get; set; } = true;
+                }
+
+                public static class ChartEditor
+                {
+                    /// <summary>
+                    /// Gets or sets whether a chart opens in the simple editor first.
+                    /// </summary>
+                    public static bool SimpleEditorByDefault { get; set; } = true;
+                }
+            }
+            #endregion
+        }
+    }
+}

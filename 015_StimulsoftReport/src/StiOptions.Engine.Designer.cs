@@ -1,0 +1,42 @@
+#region Using directives
+using System;
+#endregion
+
+namespace Stimulsoft.Report
+{
+    public static partial class StiOptions
+    {
+        public static partial class Engine
+        {
+            /// <summary>
+            /// Gets or sets whether the designer makes the program's folder the current folder before it compiles a report.
+            /// </summary>
+            public static bool AllowSetCurrentDirectory { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the page footer bands stand at the bottom of the page in the designer.
+            /// </summary>
+            public static bool DockPageFooterToBottom { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the report renders with made-up data (the designer's preview of a report without data).
+            /// </summary>
+            public static bool EmulateData { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the engine keeps its messages to itself instead of showing them.
+            /// </summary>
+            public static bool HideMessages { get; set; }
+
+            public static partial class GlobalEvents
+            {
+                /// <summary>
+                /// Occurs when an item of the designer's dictionary is dropped on a page.
+                /// </summary>
+                public static event DragDropFromDictionaryEventHandler DragDropFromDictionary;
+
+                public static void InvokeDragDropFromDictionary(object sender, StiDragDropFromDictionaryEventArgs e) => DragDropFromDictionary?.Invoke(sender, e);
+            }
+        }
+    }
+}

@@ -92,6 +92,76 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the name of a new column of the data source: the given name when no column of the
+        /// source has it, else the name with the first free number ("Column1" when none is given).
+        /// </summary>
+        public static string CreateColumnName(StiDataSource dataSource, string baseName = null)
+        {
+            var name = StiNameValidator.CorrectName(baseName ?? GenerateName(dataSource?.Dictionary?.Report, StiLocalization.Get("PropertyMain", "DataColumn"), "Column"));
+            if (baseName != null && !dataSource.Columns.Contains(name)) return name;
+
+            for (var index = 1; ; index++)
+            {
+                if (!dataSource.Columns.Contains(name + index)) return name + index;
+            }
+        }
+
+        /// <summary>
+        /// Returns the name of a new relation of the report.
+        /// </summary>
+        public static string CreateRelationName(StiReport report)
+        {
+            return CreateName(report, GenerateName(report, StiLocalization.Get("PropertyMain", "DataRelation"), "Relation"));
+        }
+
+        /// <summary>
+        /// Returns the name of a new variable: the given name when it is free, else with a number.
+        /// </summary>
+        public static string CreateVariableName(StiReport report, string baseName)
+        {
+            return CreateNewName(report, baseName, StiLocalization.Get("PropertyMain", "Variable"), "Variable");
+        }
+
+        /// <summary>
+        /// Returns the name of a new category of variables, which no category of the report has.
+        /// </summary>
+        public static string CreateCategoryOfVariableName(StiReport report, string baseName)
+        {
+            var name = baseName ?? GenerateName(report, StiLocalization.Get("PropertyMain", "Category"), "Category");
+            bool Taken(string n) => report.Dictionary.Variables.Cast<StiVariable>().Any(v => v.Category == n);
+
+            if (baseName != null && !Taken(name)) return name;
+
+            for (var index = 1; ; index++)
+            {
+                if (!Taken(name + index)) return name + index;
+            }
+        }
+
+        /// <summary>
+        /// Returns the name of a new resource: the given name when it is free, else with a number.
+        /// </summary>
+        public static string CreateResourceName(StiReport report, string baseName)
+        {
+            return CreateNewName(report, baseName, StiLocalization.Get("PropertyMain", "Resource"), "Resource");
+        }
+
+        /// <summary>
+        /// Returns the name of a new function of the report: the given name when it is free, else with a number.
+        /// </summary>
+        public static string CreateUserFunctionName(StiReport report, string baseName)
+        {
+            return CreateNewName(report, baseName, StiLocalization.Get("PropertyMain", "Function"), "Function");
+        }
+
+        private static string CreateNewName(StiReport report, string baseName, string localizedName, string defaultName)
+        {
+            return baseName != null
+                ? CreateName(report, baseName, false, true, true)
+                : CreateName(report, GenerateName(report, localizedName, defaultName));
+        }
+
+        /// <summary>
         /// Returns whether a resource of the report has the name.
         /// </summary>
         public static bool IsResourceNameExists(StiReport report, string name)

@@ -353,6 +353,14 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
         /// </summary>
+        /// <summary>
+        /// Returns the data registered for the business object (of its name) in the data store, or null.
+        /// </summary>
+        public StiData GetBusinessObjectData()
+        {
+            return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
+        }
+
         public string GetFullName()
         {
             return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";

@@ -1,6 +1,7 @@
 #region Using
 
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 
@@ -35,6 +36,27 @@ namespace Stimulsoft.Report.Dictionary
             var dataSource = (StiDataSource)Activator.CreateInstance(GetDataSourceType());
             dictionary.DataSources.Add(dataSource);
             return dataSource;
+        }
+
+        /// <summary>
+        /// Names a new data source after the registered data it takes its rows from: its name in the data (of a
+        /// table source) is the name of the data, its name one that no data source of the dictionary has, its alias that of the data.
+        /// </summary>
+        public virtual void SetDataSourceNames(StiData data, StiDataSource dataSource)
+        {
+            var name = data.Name;
+            var dataSources = dataSource.Dictionary?.DataSources;
+            if (dataSources != null && dataSources.ToList().Any(d => d != dataSource && d.Name == name))
+            {
+                var index = 2;
+                while (dataSources.ToList().Any(d => d != dataSource && d.Name == data.Name + index)) index++;
+                name = data.Name + index;
+            }
+
+            if (dataSource is StiDataTableSource tableSource)
+                tableSource.NameInSource = data.Name;
+            dataSource.Name = name;
+            dataSource.Alias = string.IsNullOrEmpty(data.Alias) ? name : data.Alias;
         }
 
         /// <summary>

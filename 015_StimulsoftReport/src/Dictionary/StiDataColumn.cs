@@ -185,6 +185,14 @@ namespace Stimulsoft.Report.Dictionary
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether the column is the primary key of its data source.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(false)]
+        public bool PrimaryKey { get; set; }
+
         private Type type = typeof(object);
         /// <summary>
         /// Gets or sets the type of the column values.

@@ -485,6 +485,14 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods.Relations
         /// <summary>
+        /// Returns the relations in which this data source is the child; with activeOnly only the active ones.
+        /// </summary>
+        public List<StiDataRelation> ParentRelationList(bool activeOnly)
+        {
+            return GetParentRelations().Cast<StiDataRelation>().Where(r => !activeOnly || r.Active).ToList();
+        }
+
+        /// <summary>
         /// Returns the relations in which this data source is the child.
         /// </summary>
         public StiDataRelationsCollection GetParentRelations()

@@ -101,6 +101,20 @@ namespace Stimulsoft.Report.Dictionary
         public string Mask { get; set; } = string.Empty;
 
         /// <summary>
+        /// Gets or sets the expression that filters the items of the list (items from a data column).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string FilterExpression { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets whether the value the user selected is offered again the next time.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool RememberSelection { get; set; }
+
+        /// <summary>
         /// Gets or sets which parts of a date and time value the user enters.
         /// </summary>
         [StiSerializable]

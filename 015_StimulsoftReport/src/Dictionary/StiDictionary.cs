@@ -438,6 +438,88 @@ namespace Stimulsoft.Report.Dictionary
             }
         }
 
+        /// <summary>
+        /// Synchronizes the dictionary with the registered data (see Synchronize) away from the calling thread.
+        /// </summary>
+        public System.Threading.Tasks.Task SynchronizeAsync()
+        {
+            return System.Threading.Tasks.Task.Run(() => Synchronize());
+        }
+
+        /// <summary>
+        /// Adds to the business object the columns of its registered data that it does not have yet.
+        /// </summary>
+        public void SynchronizeColumns(StiData data, StiBusinessObject businessObject)
+        {
+            SynchronizeBusinessObject(businessObject, data.Data);
+        }
+
+        /// <summary>
+        /// Returns the relations of the registered data sets between data sources of the dictionary that the
+        /// dictionary does not have yet (they are not added); relations gets each of them with its child data source.
+        /// </summary>
+        public StiDataRelationsCollection GetUnusedRelationsFromDataStore(ref Hashtable relations)
+        {
+            if (relations == null)
+                relations = new Hashtable();
+
+            var unused = new StiDataRelationsCollection(this);
+            foreach (StiData data in DataStore)
+            {
+                if (!(data.Data is DataSet dataSet)) continue;
+
+                foreach (DataRelation dataRelation in dataSet.Relations)
+                {
+                    var parentSource = FindTableSource(dataRelation.ParentTable);
+                    var childSource = FindTableSource(dataRelation.ChildTable);
+                    if (parentSource == null || childSource == null) continue;
+
+                    var exists = Relations.ToList().Any(r => r.NameInSource == dataRelation.RelationName && r.ParentSource == parentSource && r.ChildSource == childSource);
+                    if (exists) continue;
+
+                    var relation = new StiDataRelation(dataRelation.RelationName, dataRelation.RelationName, dataRelation.RelationName, parentSource, childSource,
+                        dataRelation.ParentColumns.Select(c => c.ColumnName).ToArray(),
+                        dataRelation.ChildColumns.Select(c => c.ColumnName).ToArray());
+
+                    unused.Add(relation);
+                    relations[relation] = childSource;
+                }
+            }
+            return unused;
+        }
+
+        /// <summary>
+        /// Sorts the items of the dictionary (connections, data sources, relations, business objects, variables
+        /// and resources) by their names, ascending.
+        /// </summary>
+        public void SortItems()
+        {
+            SortItems(StiSortOrder.Asc);
+        }
+
+        /// <summary>
+        /// Sorts the items of the dictionary (connections, data sources, relations, business objects, variables
+        /// and resources) by their names in the order.
+        /// </summary>
+        public void SortItems(StiSortOrder order)
+        {
+            IEnumerable<T> Sort<T>(IEnumerable<T> items, Func<T, string> name) =>
+                order == StiSortOrder.Asc ? items.OrderBy(name, StringComparer.CurrentCulture).ToList() : items.OrderByDescending(name, StringComparer.CurrentCulture).ToList();
+
+            void Refill<T>(IList list, IEnumerable<T> items)
+            {
+                list.Clear();
+                foreach (var item in items) list.Add(item);
+            }
+
+            Refill(Databases, Sort(Databases.Cast<PriviVel>(), d => d.Name));
+            Refill(DataSources, Sort(DataSources.Cast<StiDataSource>(), d => d.Name));
+            Refill(Relations, Sort(Relations.Cast<StiDataRelation>(), r => r.Name));
+            Refill(BusinessObjects, Sort(BusinessObjects.Cast<StiBusinessObject>(), b => b.Name));
+            Refill(Variables, Sort(Variables.Cast<StiVariable>(), v => v.Category + "\u0001" + v.Name));
+            Refill(Resources, Sort(Resources.Cast<StiResource>(), r => r.Name));
+        }
+
         private StiDataSource SynchronizeTable(string nameInSource, DataTable table)
         {
             var dataSource = DataSources.ToList()
@@ -538,6 +620,15 @@ namespace Stimulsoft.Report.Dictionary
 
             foreach (var dataSource in dataSources ?? DataSources.ToList().Where(d => d.ConnectOnStart).ToList())
                 dataSource.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Connects the data sources given (null: those which connect on start) and the databases away from the
+        /// calling thread.
+        /// </summary>
+        public System.Threading.Tasks.Task ConnectAsync(bool loadData, List<StiDataSource> dataSources)
+        {
+            return System.Threading.Tasks.Task.Run(() => Connect(loadData, dataSources, true));
         }
 
         /// <summary>

@@ -68,6 +68,13 @@ namespace Stimulsoft.Report.Dictionary
         [Browsable(false)]
         public DataSet EmbeddedData { get; set; }
 
+        /// <summary>
+        /// Gets or sets the schema read from the file, kept while the file stays the same; the designer drops it
+        /// (null) when the connection changes, so the schema is read again.
+        /// </summary>
+        [Browsable(false)]
+        public DataSet DataSchema { get; set; }
+
         [Browsable(false)]
         public override StiConnectionType ConnectionType => StiConnectionType.File;
         #endregion

@@ -24,6 +24,16 @@ namespace Stimulsoft.Report.Dictionary
         FontOtf,
         FontTtc,
         FontEot,
-        FontWoff
+        FontWoff,
+
+        /// <summary>
+        /// A map of the report's own (its regions in a file); the designer lists it among the maps.
+        /// </summary>
+        CustomMap,
+
+        /// <summary>
+        /// Not known yet: the resource form of a new resource, before its file tells its type.
+        /// </summary>
+        Unknown
     }
 }

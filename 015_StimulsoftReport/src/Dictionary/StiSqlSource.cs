@@ -2,6 +2,7 @@
 
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -105,6 +106,35 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Adds a new parameter with a name that no parameter of the source has, and returns it.
+        /// </summary>
+        public StiDataParameter AddParameter()
+        {
+            var name = "Parameter";
+            for (var index = 1; ; index++)
+            {
+                if (!Parameters.Contains(name + index))
+                {
+                    name += index;
+                    break;
+                }
+            }
+
+            var parameter = new StiDataParameter(name, 0, 0);
+            Parameters.Add(parameter);
+            return parameter;
+        }
+
+        /// <summary>
+        /// Returns the enumeration of the types of the parameters of the source's database (that of its connector).
+        /// </summary>
+        public Type GetParameterTypesEnum()
+        {
+            var database = Dictionary?.Databases.ToList().OfType<StiSqlDatabase>().FirstOrDefault(d => d.Name == NameInSource);
+            return (database ?? new StiSqlDatabase()).CreateSqlConnector()?.SqlType;
+        }
+
         protected override Type GetDataAdapterType()
         {
             return typeof(StiSqlAdapterService);

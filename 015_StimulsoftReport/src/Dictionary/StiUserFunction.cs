@@ -101,6 +101,20 @@ namespace Stimulsoft.Report.Dictionary
         [Browsable(false)]
         [DefaultValue(null)]
         public string Key { get; set; }
+
+        /// <summary>
+        /// Gets or sets the category of the functions in which the dictionary lists the function.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiFunctionCategory.Custom)]
+        public StiFunctionCategory Category { get; set; } = StiFunctionCategory.Custom;
+
+        /// <summary>
+        /// Gets or sets the name of the own category of the function (with the category Custom).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string CustomCategory { get; set; } = string.Empty;
         #endregion
 
         #region Methods

@@ -243,6 +243,22 @@ namespace Stimulsoft.Report.Dictionary
         [Browsable(false)]
         public bool IsCategory => string.IsNullOrEmpty(Name) && !string.IsNullOrEmpty(Category);
 
+        /// <summary>
+        /// Gets or sets the expression of the start of a range variable initialized by expression.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public string InitByExpressionFrom { get; set; }
+
+        /// <summary>
+        /// Gets or sets the expression of the end of a range variable initialized by expression.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public string InitByExpressionTo { get; set; }
+
         private string category = string.Empty;
         /// <summary>
         /// Gets or sets the category of the variable.

@@ -111,6 +111,27 @@ namespace Stimulsoft.Report.Dictionary
             List.Insert(index, item);
         }
 
+        /// <summary>
+        /// Removes the category with its variables.
+        /// </summary>
+        public void RemoveCategory(string category)
+        {
+            foreach (var variable in InnerList.Cast<StiVariable>().Where(v => v.Category == category).ToList())
+                Remove(variable);
+        }
+
+        /// <summary>
+        /// Gives the variables of the category (and the category itself) the new name of the category.
+        /// </summary>
+        public void RenameCategory(string oldCategory, string newCategory)
+        {
+            foreach (StiVariable variable in InnerList)
+            {
+                if (variable.Category == oldCategory)
+                    variable.Category = newCategory;
+            }
+        }
+
         public void Remove(StiVariable item)
         {
             List.Remove(item);

@@ -41,6 +41,46 @@ namespace Stimulsoft.Report
             [DefaultValue(false)]
             [StiSerializable]
             public static bool BarcodeAsBitmap { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the paper size and source chosen in the print dialog are used
+            /// when they differ from the page's.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool UsePaperSizeAndSourceFromPrintDialogIfTheyChanged { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the paper size and source chosen in the print dialog are always
+            /// used.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool UsePaperSizeAndSourceFromPrintDialogAlways { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the printer settings chosen in the print dialog are kept in the
+            /// report.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool StorePrinterSettingsInReportAfterPrintDialog { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether a custom paper size of a page is looked up among the printer's
+            /// standard paper sizes.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool FindCustomPaperSizeInStandardPaperSizes { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether a report may be printed through WPF when its fonts cannot be
+            /// subset (the print goes on without subsetting).
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool AllowPrintWithoutFontSubsetting { get; set; }
         }
     }
 }

@@ -6,7 +6,11 @@ namespace Stimulsoft.Report.Print
     public enum StiPrintDialogType
     {
         Standard,
-        Extended
+        Extended,
+        /// <summary>
+        /// The WPF print dialog (the WPF print provider shows it for a report rendered for WPF).
+        /// </summary>
+        WPF
     }
 
     public delegate void StiPrintPageEventHandler(object sender, StiPrintPageEventArgs e);

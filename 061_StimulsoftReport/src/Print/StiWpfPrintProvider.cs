@@ -21,6 +21,7 @@ using Stimulsoft.Report.Helpers;
 using System.Drawing;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;
+using Stimulsoft.Report.Wpf;
 
 namespace Stimulsoft.Report.Print
 {

@@ -73,6 +73,10 @@ namespace Stimulsoft.Report.Print
         /// <param name="pageNumber">The zero-based page number of the document page that is needed.</param>
         public override DocumentPage GetPage(int pageNumber)
         {
+            // Once the user stops the print in the progress window, the pages left are missing.
+            if (progress != null && progress.IsBreaked)
+                return DocumentPage.Missing;
+
             int segmentIndexX;
             int segmentIndexY;
 
@@ -176,6 +180,19 @@ namespace Stimulsoft.Report.Print
             this.printableWidth = printableWidth;
             this.printableHeight = printableHeight;
         }
+
+        /// <summary>
+        /// Initializes a new instance that stops giving pages once the user stops the print in the
+        /// progress window of the print provider.
+        /// </summary>
+        public StiWpfDocumentPaginator(StiReport report, int fromPage, int toPage, double printableWidth, double printableHeight,
+            IStiProgressInformation progress)
+            : this(report, fromPage, toPage, printableWidth, printableHeight)
+        {
+            this.progress = progress;
+        }
+
+        private IStiProgressInformation progress;
         #endregion
     }
 }

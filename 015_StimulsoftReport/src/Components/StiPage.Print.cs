@@ -1,0 +1,59 @@
+using System.ComponentModel;
+using System.Drawing;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Events;
+
+namespace Stimulsoft.Report.Components
+{
+    /// <summary>
+    /// What a print provider keeps on a rendered page while it prints it: whether it was printed and
+    /// which segment of a page split into several sheets is printed.
+    /// </summary>
+    public partial class StiPage
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets whether the rendered page was printed in the current print job.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsPrinted { get; set; }
+
+        /// <summary>
+        /// Gets or sets the column (0-based) of the segment of the page that is printed.
+        /// </summary>
+        [Browsable(false)]
+        public int CurrentWidthSegment { get; set; }
+
+        /// <summary>
+        /// Gets or sets the row (0-based) of the segment of the page that is printed.
+        /// </summary>
+        [Browsable(false)]
+        public int CurrentHeightSegment { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Scales the places and sizes of all components of the page by the factors (the page's own
+        /// size stays).
+        /// </summary>
+        public void ResizePage(double factorX, double factorY)
+        {
+            foreach (StiComponent comp in GetComponents())
+            {
+                comp.Left *= factorX;
+                comp.Top *= factorY;
+                comp.Width *= factorX;
+                comp.Height *= factorY;
+            }
+        }
+
+        /// <summary>
+        /// Paints the page on the graphics.
+        /// </summary>
+        public void Paint(Graphics g)
+        {
+            Paint(new StiPaintEventArgs(g, RectangleD.Empty));
+        }
+        #endregion
+    }
+}

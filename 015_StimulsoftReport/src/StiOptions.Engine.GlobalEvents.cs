@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using Stimulsoft.Report.Print;
 
 namespace Stimulsoft.Report
@@ -16,6 +17,34 @@ namespace Stimulsoft.Report
                 public static event StiPrintPageEventHandler ReportPrintingPage;
 
                 public static event StiPrintPageEventHandler ReportPrintedPage;
+
+                /// <summary>
+                /// Occur before a viewer loads a document into the report and before it saves the
+                /// report's document; the sender is the report. A handler that sets Cancel stops it.
+                /// </summary>
+                public static event CancelEventHandler LoadingDocumentInViewer;
+
+                public static event CancelEventHandler SavingDocumentInViewer;
+
+                /// <summary>
+                /// Returns true when a handler stopped the load.
+                /// </summary>
+                public static bool InvokeLoadingDocumentInViewer(StiReport report)
+                {
+                    var e = new CancelEventArgs();
+                    LoadingDocumentInViewer?.Invoke(report, e);
+                    return e.Cancel;
+                }
+
+                /// <summary>
+                /// Returns true when a handler stopped the save.
+                /// </summary>
+                public static bool InvokeSavingDocumentInViewer(StiReport report)
+                {
+                    var e = new CancelEventArgs();
+                    SavingDocumentInViewer?.Invoke(report, e);
+                    return e.Cancel;
+                }
 
                 public static void InvokeReportPrintingPage(object sender, StiPrintPageEventArgs e)
                 {

@@ -74,6 +74,12 @@ namespace Stimulsoft.Report
                 /// Gets or sets whether the pages are drawn with a shadow and rounded corners.
                 /// </summary>
                 public static bool UsePageShadowAndRoundedCorners { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets the folder in which the viewers' open and save dialogs of documents
+                /// start; when empty, they start in the folder used last.
+                /// </summary>
+                public static string ReportSaveLoadPath { get; set; } = string.Empty;
             }
         }
 

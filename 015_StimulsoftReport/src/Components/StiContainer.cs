@@ -239,6 +239,22 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Adds the components of the type T of the container and of its nested containers to the
+        /// collection.
+        /// </summary>
+        public void GetComponents<T>(ref StiComponentsCollection comps) where T : StiComponent
+        {
+            foreach (StiComponent comp in this.Components)
+            {
+                if (comp is T)
+                    comps.Add(comp);
+
+                if (comp is StiContainer cont)
+                    cont.GetComponents<T>(ref comps);
+            }
+        }
+
+        /// <summary>
         /// Returns all components of the container and of its nested containers as a list.
         /// </summary>
         public List<StiComponent> GetComponentsList()

@@ -13,6 +13,14 @@ namespace Stimulsoft.Report.SaveLoad
         public override Type ServiceType => typeof(StiDocumentSLService);
         #endregion
 
+        #region Properties
+        /// <summary>
+        /// Gets whether the service saves each page to a file of its own (the viewer then numbers
+        /// the file name); the document formats save all pages to one file.
+        /// </summary>
+        public virtual bool MultiplePages => false;
+        #endregion
+
         #region Methods
         /// <summary>
         /// Saves the rendered pages of the report to the stream.

@@ -32,5 +32,11 @@ namespace Stimulsoft.Report.Viewer
         string ScaleTransformName { get; }
 
         void AnimateOpacityTo(double opacity, TimeSpan duration, TimeSpan delay);
+
+        void AnimateTo(double left, double top, double width, double height, TimeSpan duration, TimeSpan delay);
+
+        void AnimateScaleTo(double scaleX, double scaleY, TimeSpan duration, TimeSpan delay);
+
+        bool Focus();
     }
 }

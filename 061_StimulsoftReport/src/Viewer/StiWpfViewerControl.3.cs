@@ -199,9 +199,9 @@ namespace Stimulsoft.Report.Viewer
                         Rect rect = GetComponentRect(component);
                         if (rect.Contains(e.GetPosition(this.view)))
                         {
-                            if (component is StiCheckBox)
+                            if (component is Components.StiCheckBox)
                             {
-                                StiCheckBox checkBox = component as StiCheckBox;
+                                Components.StiCheckBox checkBox = component as Components.StiCheckBox;
                                 string[] temp = null;
                                 // Values holds the checked and unchecked values as a pair, split
                                 // on the first of '/', ';' or ',' found, tried in that order. For
@@ -236,11 +236,11 @@ namespace Stimulsoft.Report.Viewer
                             {
                                 // The editor for the current component is closed and its highlight
                                 // is reset before the editor opens on the clicked component.
-                                this.TextEditor.CloseEditor();
+                                this.TextEditor.DestroyEditor();
                                 this.TextEditor.Component.HighlightState = StiHighlightState.Show;
                                 this.TextEditor.Index = this.TextEditor.Components.IndexOf(component);
                                 component.HighlightState = StiHighlightState.Selected;
-                                this.TextEditor.OpenEditor();
+                                this.TextEditor.CreateEditor();
                                 this.UpdateHighlightsPlacement();
 
                                 break;
@@ -358,7 +358,7 @@ namespace Stimulsoft.Report.Viewer
                         }
                     }
                     if (comp != null)
-                        c = (comp is StiCheckBox) ? c = Cursors.Hand : Cursors.IBeam;
+                        c = (comp is Components.StiCheckBox) ? c = Cursors.Hand : Cursors.IBeam;
                     else
                         c = Cursors.Arrow;
 

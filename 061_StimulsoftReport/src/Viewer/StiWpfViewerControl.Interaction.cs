@@ -216,24 +216,41 @@ namespace Stimulsoft.Report.Viewer
         /// </summary>
         public void ProcessDrillDown(StiComponent comp, StiInteraction interaction, StiSeriesInteractionData seriesInteraction)
         {
-            if (interaction == null && seriesInteraction != null && seriesInteraction.Series != null)
-                interaction = seriesInteraction.Series.Interaction;
+            // A chart series keeps its own interaction (StiSeriesInteraction): its drill-down opens a
+            // page of the report.
+            StiPage drillDownPage = null;
+            if (interaction == null)
+            {
+                var series = seriesInteraction?.Series?.Interaction as StiSeriesInteraction;
+                if (series == null || !series.DrillDownEnabled || this.Report == null)
+                    return;
 
-            if (interaction == null || !interaction.DrillDownEnabled || this.Report == null)
-                return;
+                foreach (StiPage page in this.Report.Pages)
+                {
+                    if (page.Guid != null && page.Guid == series.DrillDownPageGuid)
+                        drillDownPage = page;
+                }
+            }
+            else
+            {
+                if (!interaction.DrillDownEnabled || this.Report == null)
+                    return;
+
+                drillDownPage = interaction.DrillDownPage;
+            }
 
             StiReport drillDownReport = null;
-            if (!string.IsNullOrEmpty(interaction.DrillDownReport))
+            if (interaction != null && !string.IsNullOrEmpty(interaction.DrillDownReport))
             {
                 drillDownReport = new StiReport();
                 drillDownReport.Load(interaction.DrillDownReport);
             }
-            else if (interaction.DrillDownPage != null)
+            else if (drillDownPage != null)
             {
                 drillDownReport = this.Report.Clone() as StiReport;
                 foreach (StiPage page in drillDownReport.Pages)
                 {
-                    page.Enabled = page.Name == interaction.DrillDownPage.Name;
+                    page.Enabled = page.Name == drillDownPage.Name;
                 }
             }
 
@@ -415,8 +432,8 @@ namespace Stimulsoft.Report.Viewer
                 if (pageVisual != null)
                 {
                     pageVisual.BorderColor = pageVisual.PageIndex == CurrentPrintPage
-                        ? StiThemesHelper.GetColor("PageBorderActiveColor", this, System.Windows.Media.Colors.Gold)
-                        : StiThemesHelper.GetColor("PageBorderInactiveColor", this, System.Windows.Media.Colors.Gray);
+                        ? Wpf.StiThemesHelper.GetColor("PageBorderActiveColor", this, System.Windows.Media.Colors.Gold)
+                        : Wpf.StiThemesHelper.GetColor("PageBorderInactiveColor", this, System.Windows.Media.Colors.Gray);
                 }
             }
         }

@@ -19,7 +19,13 @@ namespace Stimulsoft.Report.Viewer
         private bool isToolEditorActivated;
         private bool isLeftMouseButtonPressed;
         private bool blockHandMove;
-        private bool lockRefreshViewer;
+        internal bool lockRefreshViewer;
+
+        /// <summary>
+        /// The progress of the load or save of a document that the viewer runs (its load and save
+        /// dialogs set it while they work).
+        /// </summary>
+        internal IStiProgressInformation progress;
         private StiTextEditor textEditor;
         private DispatcherTimer mouseWheelPageRotationTimer;
         private StiZoomMode zoomMode = StiZoomMode.Advanced;
@@ -34,7 +40,7 @@ namespace Stimulsoft.Report.Viewer
         private readonly Cursor cursorHandMove = Cursors.Hand;
         private readonly double tapMoveThreshold = 10;
         private readonly double tapScaleThreshold = 0.05;
-        private System.Windows.Media.LinearGradientBrush linearGradientBrushSuperToolTip;
+        private static System.Windows.Media.LinearGradientBrush linearGradientBrushSuperToolTip;
         #endregion
 
         #region Events
@@ -136,11 +142,11 @@ namespace Stimulsoft.Report.Viewer
                 currentPrintPage = page;
 
                 if (oldVisual != null)
-                    oldVisual.AnimateBorderColorAndSizeTo(StiThemesHelper.GetColor("PageBorderInactiveColor", this, System.Windows.Media.Colors.Gray), 1, TimeSpan.FromSeconds(0.3), TimeSpan.Zero);
+                    oldVisual.AnimateBorderColorAndSizeTo(Wpf.StiThemesHelper.GetColor("PageBorderInactiveColor", this, System.Windows.Media.Colors.Gray), 1, TimeSpan.FromSeconds(0.3), TimeSpan.Zero);
 
                 var newVisual = GetPageVisualFromIndex(currentPrintPage);
                 if (newVisual != null)
-                    newVisual.AnimateBorderColorAndSizeTo(StiThemesHelper.GetColor("PageBorderActiveColor", this, System.Windows.Media.Colors.Gold), 3, TimeSpan.FromSeconds(0.3), TimeSpan.Zero);
+                    newVisual.AnimateBorderColorAndSizeTo(Wpf.StiThemesHelper.GetColor("PageBorderActiveColor", this, System.Windows.Media.Colors.Gold), 3, TimeSpan.FromSeconds(0.3), TimeSpan.Zero);
 
                 if (!lockScrollToPage && !isSimpleSelectedPage)
                     ScrollToCurPage();
@@ -636,6 +642,47 @@ namespace Stimulsoft.Report.Viewer
             this.scrollViewer.ScrollToHorizontalOffset(Math.Max(0, rect.X - StiOptions.Viewer.Windows.WPFViewer.DistanceFromLeft));
             this.scrollViewer.ScrollToVerticalOffset(Math.Max(0, rect.Y - StiOptions.Viewer.Windows.WPFViewer.DistanceFromTop));
         }
+
+        /// <summary>
+        /// Scrolls the view as little as needed to show the rectangle (in the coordinates of the view).
+        /// </summary>
+        public void ScrollToRect(Rect rect)
+        {
+            if (this.scrollViewer == null || rect.IsEmpty)
+                return;
+
+            var left = this.scrollViewer.HorizontalOffset;
+            if (rect.Left < left)
+                this.scrollViewer.ScrollToHorizontalOffset(rect.Left);
+            else if (rect.Right > left + this.scrollViewer.ViewportWidth)
+                this.scrollViewer.ScrollToHorizontalOffset(rect.Right - this.scrollViewer.ViewportWidth);
+
+            var top = this.scrollViewer.VerticalOffset;
+            if (rect.Top < top)
+                this.scrollViewer.ScrollToVerticalOffset(rect.Top);
+            else if (rect.Bottom > top + this.scrollViewer.ViewportHeight)
+                this.scrollViewer.ScrollToVerticalOffset(rect.Bottom - this.scrollViewer.ViewportHeight);
+        }
+        #endregion
+
+        #region Events.TextEditor
+        /// <summary>
+        /// Occur when the in-place editor of a text opens over a component and when it closes; the
+        /// arguments hold the editor.
+        /// </summary>
+        public event StiTextEditorEventHandler TextEditorOpen;
+
+        public event StiTextEditorEventHandler TextEditorClose;
+
+        internal void InvokeTextEditorOpen(Control textBox)
+        {
+            TextEditorOpen?.Invoke(this, new StiTextEditorEventArgs(textBox));
+        }
+
+        internal void InvokeTextEditorClose(Control textBox)
+        {
+            TextEditorClose?.Invoke(this, new StiTextEditorEventArgs(textBox));
+        }
         #endregion
 
         #region Methods.Panels
@@ -806,7 +853,7 @@ namespace Stimulsoft.Report.Viewer
         /// <summary>
         /// Draws the thumbnail of the page at the index again.
         /// </summary>
-        private void RerenderThumbnailPageContent(int pageIndex)
+        internal void RerenderThumbnailPageContent(int pageIndex)
         {
             if (this.canvasThumbnails == null)
                 return;

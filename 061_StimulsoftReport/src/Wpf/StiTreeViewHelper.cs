@@ -267,10 +267,13 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
-        public static void CollapseAll(StiTreeView treeView)
+        /// <summary>
+        /// Collapses the items of a tree of either generation (V2 or V3 tree view).
+        /// </summary>
+        public static void CollapseAll(TreeView treeView)
         {
             // The whole recursive collapse sits between BeginInit and EndInit. Entries that are
-            // not StiTreeViewItem are skipped together with their subtrees.
+            // not tree items are skipped together with their subtrees.
             treeView.BeginInit();
             CollapseAll(treeView.Items);
             treeView.EndInit();
@@ -280,7 +283,7 @@ namespace Stimulsoft.Report.Wpf
         {
             foreach (var value in items)
             {
-                var item = value as StiTreeViewItem;
+                var item = value as TreeViewItem;
                 if (item != null)
                 {
                     item.IsExpanded = false;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Localization;
 using System.Windows.Forms;

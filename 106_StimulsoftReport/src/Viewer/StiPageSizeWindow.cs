@@ -140,8 +140,8 @@ namespace Stimulsoft.Report.Viewer
 				}
 				else
 				{
-					width = Math.Round(this.page.ConvertFromHInches(this.page.Unit, width), 2);
-					height = Math.Round(this.page.ConvertFromHInches(this.page.Unit, height), 2);
+					width = Math.Round(this.page.Unit.ConvertFromHInches(width), 2);
+					height = Math.Round(this.page.Unit.ConvertFromHInches(height), 2);
 				}
                 // In landscape, the paper's width and height go to the opposite boxes.
                 if (this.radioButtonLandscape.IsChecked.Value)

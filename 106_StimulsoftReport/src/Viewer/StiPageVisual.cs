@@ -27,12 +27,23 @@ namespace Stimulsoft.Report.Viewer
         private bool isOld;
         private bool contentPresent;
         /// <summary>
-        /// Target geometry stored by callers. Nothing in this class reads these fields.
+        /// Target geometry stored by callers; RectVisual reads it.
         /// </summary>
         public double destLeft;
         public double destTop;
         public double destWidth;
         public double destHeight;
+
+        /// <summary>
+        /// The place of the page in the view, as the stored target geometry gives it.
+        /// </summary>
+        public Rect RectVisual
+        {
+            get
+            {
+                return new Rect(destLeft, destTop, Math.Max(0, destWidth), Math.Max(0, destHeight));
+            }
+        }
         #endregion
 
         #region Properties

@@ -181,7 +181,7 @@ namespace Stimulsoft.Report.Viewer
             var window = sender as StiSavePasswordWindow;
             // Cancelling the password window still runs Clear, which closes the file opened in
             // Save.
-            if (window.DialogResult)
+            if (window.DialogResult == true)
             {
                 this.key = window.Password;
                 this.SaveDocument();

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf.RequestFromUser;
+using Stimulsoft.Report.Wpf.RequestFromUser.List;
 
 namespace Stimulsoft.Report.Viewer
 {

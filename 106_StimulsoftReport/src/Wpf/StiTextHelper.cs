@@ -470,5 +470,16 @@ namespace Stimulsoft.Report.Wpf
 
             return measure;
         }
+
+        /// <summary>
+        /// Returns the hyperlink of the HTML text of the component under the point (a link tag of a
+        /// text with HTML tags), or null. The WPF painters draw HTML texts as plain formatted runs and
+        /// keep no places of their links, so none is found here: the viewer then takes the
+        /// component's own hyperlink.
+        /// </summary>
+        public static string CheckHyperlinkFromHtmlText(StiComponent comp, RectangleD rect, Alg.Point point)
+        {
+            return null;
+        }
     }
 }

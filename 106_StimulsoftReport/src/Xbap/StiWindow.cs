@@ -59,6 +59,12 @@ namespace Stimulsoft.Report.Xbap
         }
 
 
+        /// <summary>
+        /// Gets or sets how the window takes the size of its content, as a WPF window does; the
+        /// popup that hosts the window measures its content in any case.
+        /// </summary>
+        public SizeToContent SizeToContent { get; set; } = SizeToContent.WidthAndHeight;
+
         private double left = 0;
         public double Left
         {

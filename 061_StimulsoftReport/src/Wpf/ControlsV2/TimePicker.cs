@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Windows;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -22,5 +24,18 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+
+        public static readonly DependencyProperty SelectedTimeProperty = DependencyProperty.Register(
+            nameof(SelectedTime), typeof(TimeSpan), typeof(TimePicker),
+            new FrameworkPropertyMetadata(TimeSpan.Zero, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        /// <summary>
+        /// Gets or sets the time picked; the theme template edits it.
+        /// </summary>
+        public TimeSpan SelectedTime
+        {
+            get { return (TimeSpan)GetValue(SelectedTimeProperty); }
+            set { SetValue(SelectedTimeProperty, value); }
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
         /// <summary>
         /// A chosen preset overwrites both ends, even when the boxes are read-only.
         /// </summary>
-        private void dropDownButton_ItemChanged(object sender, Requests.StiRequestFromUserInfoValueEventArgs e)
+        private void dropDownButton_ItemChanged(object sender, StiRequestFromUserInfoValueEventArgs e)
         {
             StiDialogInfoRange range = e.NewValue as StiDialogInfoRange;
             if (range != null)

@@ -33,7 +33,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
         #endregion
 
         #region Handlers
-        private void dropDownButton_ItemChanged(object sender, Requests.StiRequestFromUserInfoValueEventArgs e)
+        private void dropDownButton_ItemChanged(object sender, StiRequestFromUserInfoValueEventArgs e)
         {
             StiDialogInfoRange range = e.NewValue as StiDialogInfoRange;
             if (range != null)

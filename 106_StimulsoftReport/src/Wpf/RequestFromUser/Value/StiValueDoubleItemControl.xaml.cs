@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             bool isDecimal = false;
             // The box is filled from the expression text before any presets are applied.
             // ValueObject is only checked for null further down.
-            this.textBox.Text = ((StiExpression)variable).Value;
+            this.textBox.Text = variable.Value;
 
             List<StiDialogInfoItem> dialogInfoItems = null;
             var valuesList = new List<StiDialogInfoValue>();

@@ -24,7 +24,42 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
 
         #region Properties
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(IntUpDown),
-            new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueProperty));
+            new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueProperty, CoerceValue));
+
+        /// <summary>
+        /// The value is kept between Minimum and Maximum.
+        /// </summary>
+        private static object CoerceValue(DependencyObject sender, object value)
+        {
+            var ctrl = (IntUpDown)sender;
+            var number = (int)value;
+            if (number < ctrl.Minimum) return ctrl.Minimum;
+            if (number > ctrl.Maximum) return ctrl.Maximum;
+            return number;
+        }
+
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(int), typeof(IntUpDown),
+            new FrameworkPropertyMetadata(int.MinValue, OnRangeProperty));
+
+        public int Minimum
+        {
+            get { return (int)GetValue(MinimumProperty); }
+            set { SetValue(MinimumProperty, value); }
+        }
+
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(int), typeof(IntUpDown),
+            new FrameworkPropertyMetadata(int.MaxValue, OnRangeProperty));
+
+        public int Maximum
+        {
+            get { return (int)GetValue(MaximumProperty); }
+            set { SetValue(MaximumProperty, value); }
+        }
+
+        private static void OnRangeProperty(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            sender.CoerceValue(ValueProperty);
+        }
 
         [Bindable(true)]
         public int Value

@@ -27,6 +27,11 @@ namespace Stimulsoft.Controls.Wpf.Helpers
             return new SolidColorBrush(color);
         }
 
+        public static SolidColorBrush ToWpfSolidColorBrush(System.Drawing.Color color)
+        {
+            return new SolidColorBrush(Color.FromArgb(color.A, color.R, color.G, color.B));
+        }
+
         /// <summary>
         /// Returns the brush of a hex colour or a colour name; transparent for text that is neither.
         /// </summary>

@@ -481,11 +481,10 @@ namespace Stimulsoft.Report.Wpf.Print
 		{
 			var printerName = this.comboBoxPrinter.SelectedItem.ToString();
 
-			var startInfo = new System.Diagnostics.ProcessStartInfo("rundll32.exe");
-			startInfo.ArgumentList.Add("printui.dll,PrintUIEntry");
-			startInfo.ArgumentList.Add("/p");
-			startInfo.ArgumentList.Add("/n");
-			startInfo.ArgumentList.Add(printerName);
+			// net48's ProcessStartInfo has no ArgumentList: the arguments go in one line, the
+			// printer's name quoted.
+			var startInfo = new System.Diagnostics.ProcessStartInfo("rundll32.exe",
+				"printui.dll,PrintUIEntry /p /n \"" + printerName + "\"");
 			System.Diagnostics.Process.Start(startInfo);
 		}
 
@@ -1315,9 +1314,9 @@ namespace Stimulsoft.Report.Wpf.Print
         {
             System.IO.MemoryStream stream = new System.IO.MemoryStream();
         
-            Export.StiPngExportService pngExportService = new Export.StiPngExportService();
+            Report.Export.StiPngExportService pngExportService = new Report.Export.StiPngExportService();
             
-			Export.StiPngExportSettings pngSettings = new Export.StiPngExportSettings();
+			Report.Export.StiPngExportSettings pngSettings = new Report.Export.StiPngExportSettings();
             pngSettings.PageRange.RangeType = StiRangeType.CurrentPage;
             pngSettings.PageRange.CurrentPage = pageIndex;
         

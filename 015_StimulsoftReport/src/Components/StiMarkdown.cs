@@ -410,7 +410,7 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Helpers
-        internal string GetMarkdownText()
+        public string GetMarkdownText()
         {
             // TextValue holds the evaluated text saved in a rendered document and takes
             // precedence. Text is used when TextValue is null or empty. A null Text becomes an

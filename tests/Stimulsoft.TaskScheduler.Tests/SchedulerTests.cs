@@ -87,8 +87,12 @@ namespace Stimulsoft.TaskScheduler.Tests
                 EndBoundary = new DateTime(2025, 1, 1),
                 Enabled = true
             };
+            // The text export's settings name their encoding, which is kept as its code page.
+            var runText = new StiRunReportActionItem { ExportSettings = new StiTxtExportSettings { Encoding = System.Text.Encoding.Unicode } };
+
             item.Actions.Add(runReport);
             item.Actions.Add(sendEmail);
+            item.Actions.Add(runText);
 
             item.TrySave();
 
@@ -109,7 +113,7 @@ namespace Stimulsoft.TaskScheduler.Tests
             Assert.True(loaded.Enabled);
             Assert.Equal("-schedule " + item.ID, loaded.GetArguments());
 
-            Assert.Equal(2, loaded.Actions.Count);
+            Assert.Equal(3, loaded.Actions.Count);
             var loadedRun = Assert.IsType<StiRunReportActionItem>(loaded.Actions[0]);
             Assert.Equal(runReport.ID, loadedRun.ID);
             Assert.Equal("/reports/Invoices.mrx", loadedRun.Path);
@@ -137,6 +141,9 @@ namespace Stimulsoft.TaskScheduler.Tests
             Assert.Equal("Invoices", loadedEmail.Subject);
             Assert.Equal("<b>attached</b>", loadedEmail.Body);
             Assert.Equal(new[] { runReport.ID }, loadedEmail.Files);
+
+            var loadedText = Assert.IsType<StiTxtExportSettings>(Assert.IsType<StiRunReportActionItem>(loaded.Actions[2]).ExportSettings);
+            Assert.Equal(System.Text.Encoding.Unicode, loadedText.Encoding);
         }
 
         [Fact]

@@ -9,6 +9,11 @@ namespace Stimulsoft.Report.Dashboard
     {
         #region Properties
         /// <summary>
+        /// Name of the element (the component's name).
+        /// </summary>
+        string Name { get; set; }
+
+        /// <summary>
         /// Zoom of the page that holds the element (1 without a page).
         /// </summary>
         double Zoom { get; }

@@ -24,6 +24,7 @@ namespace Stimulsoft.Report.Export
         /// <summary>
         /// Gets or sets the encoding of the text formats (CSV, DIF, SYLK, XML, JSON).
         /// </summary>
+        [Newtonsoft.Json.JsonConverter(typeof(StiEncodingJsonConverter))]
         public Encoding Encoding { get; set; } = Encoding.UTF8;
 
         /// <summary>

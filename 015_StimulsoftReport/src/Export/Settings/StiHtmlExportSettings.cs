@@ -50,6 +50,7 @@ namespace Stimulsoft.Report.Export
         /// <summary>
         /// Gets or sets the encoding of the document.
         /// </summary>
+        [Newtonsoft.Json.JsonConverter(typeof(StiEncodingJsonConverter))]
         public Encoding Encoding { get; set; } = Encoding.UTF8;
 
         /// <summary>

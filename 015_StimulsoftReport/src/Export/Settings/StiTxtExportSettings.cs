@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Export
         /// <summary>
         /// Gets or sets the encoding of the text file.
         /// </summary>
+        [Newtonsoft.Json.JsonConverter(typeof(StiEncodingJsonConverter))]
         public Encoding Encoding { get; set; } = Encoding.UTF8;
 
         /// <summary>

@@ -368,7 +368,7 @@ namespace Stimulsoft.TaskScheduler.SaveLoad
             catch { }
         }
 
-        public static StiTaskSchedulerItem TryLoadByKey(string key, StiStartLogItem startLog)
+        public static StiTaskSchedulerItem TryLoadByKey(string key, StiStartLogItem startLog = null)
         {
             var path = GetPath(key);
             return TryLoadByPath(path, startLog);

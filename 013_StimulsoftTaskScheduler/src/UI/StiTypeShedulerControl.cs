@@ -73,31 +73,31 @@ namespace Stimulsoft.TaskScheduler.UI
             // Marking the routed Click event handled stops it bubbling to parent elements, so only
             // SelectTrigger reacts to the choice.
             e.Handled = true;
-            schedulerWindow.SelectTrigger(StiQuickTriggerType.OnceTrigger);
+            schedulerWindow.SelectTrigger(StiQuickTriggerType.Once);
         }
 
         private void ButtonHourly_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            schedulerWindow.SelectTrigger(StiQuickTriggerType.HourlyTrigger);
+            schedulerWindow.SelectTrigger(StiQuickTriggerType.Hourly);
         }
 
         private void ButtonDaily_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            schedulerWindow.SelectTrigger(StiQuickTriggerType.DailyTrigger);
+            schedulerWindow.SelectTrigger(StiQuickTriggerType.Daily);
         }
 
         private void ButtonWeekly_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            schedulerWindow.SelectTrigger(StiQuickTriggerType.WeeklyTrigger);
+            schedulerWindow.SelectTrigger(StiQuickTriggerType.Weekly);
         }
 
         private void ButtonMonthly_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            schedulerWindow.SelectTrigger(StiQuickTriggerType.MonthlyTrigger);
+            schedulerWindow.SelectTrigger(StiQuickTriggerType.Monthly);
         }
         #endregion
     }

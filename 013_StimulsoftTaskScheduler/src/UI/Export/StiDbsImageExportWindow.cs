@@ -76,7 +76,7 @@ namespace Stimulsoft.TaskScheduler.UI.Export
                 case "TIFF": return StiImageType.Tiff;
                 case "JPEG": return StiImageType.Jpeg;
                 case "PCX": return StiImageType.Pcx;
-                case "EMF": return StiImageType.Metafile;
+                case "EMF": return StiImageType.Emf;
                 case "SVG": return StiImageType.Svg;
                 case "SVGZ": return StiImageType.Svgz;
             }

@@ -55,6 +55,8 @@ namespace Stimulsoft.Base
         Sta,
         Rms,
         CSV = Csv,
-        DBase = Dbf
+        DBase = Dbf,
+        // The name the server's Excel data source gives its file type.
+        Excel2007 = Excel
     }
 }

@@ -1359,14 +1359,26 @@ namespace Stimulsoft.Server
 
         internal class Sleep : StiCommandExecutor
         {
+            // The command carries no fields and asks for no result: there is nothing to run.
+            public override void RunCommand(StiCommandContext context)
+            {
+            }
         }
 
         internal class Idle : StiCommandExecutor
         {
+            // The command carries no fields and asks for no result: there is nothing to run.
+            public override void RunCommand(StiCommandContext context)
+            {
+            }
         }
 
         internal class WakeUp : StiCommandExecutor
         {
+            // The command carries no fields and asks for no result: there is nothing to run.
+            public override void RunCommand(StiCommandContext context)
+            {
+            }
         }
 
         internal class Any : StiCommandExecutor

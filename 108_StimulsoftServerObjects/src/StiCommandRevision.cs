@@ -15,5 +15,7 @@ namespace Stimulsoft.Server.Objects
         NotSpecified = 0,
         V1 = 1,
         V2 = 2,
+        // The revision the client's software connection (065) asks for.
+        Net = 3,
     }
 }

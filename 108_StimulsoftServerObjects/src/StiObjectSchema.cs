@@ -5,5 +5,8 @@ namespace Stimulsoft.Server.Objects
     /// </summary>
     public abstract class StiObjectSchema
     {
+        #region Properties
+        public string Name { get; set; }
+        #endregion
     }
 }

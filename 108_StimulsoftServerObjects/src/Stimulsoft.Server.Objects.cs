@@ -977,7 +977,7 @@ namespace Stimulsoft.Server.Objects
 {
     /// <summary>
     /// No JsonConverter attribute here, so Json.NET writes these as numbers, not names. All =
-    /// 0x1FFF, the thirteen single bits.
+    /// 0x7FFF, the fifteen single bits.
     /// </summary>
     [Flags]
     public enum StiResourcePermissions
@@ -995,10 +995,13 @@ namespace Stimulsoft.Server.Objects
         Save = 0x400,
         DeletePartition = 0x800,
         ExistsPartition = 0x1000,
+        // The client's upload helper (065) asks for Write with Save and Post with Put.
+        Write = 0x2000,
+        Post = 0x4000,
         All = StiResourcePermissions.Append | StiResourcePermissions.Create | StiResourcePermissions.Delete | StiResourcePermissions.Exists |
               StiResourcePermissions.FetchAll | StiResourcePermissions.Get | StiResourcePermissions.GetCheckSum | StiResourcePermissions.GetCount |
               StiResourcePermissions.GetSize | StiResourcePermissions.Put | StiResourcePermissions.Save | StiResourcePermissions.DeletePartition |
-              StiResourcePermissions.ExistsPartition
+              StiResourcePermissions.ExistsPartition | StiResourcePermissions.Write | StiResourcePermissions.Post
     }
 }
 
@@ -1008,7 +1011,9 @@ namespace Stimulsoft.Server.Objects
     public enum StiResourceSaveType
     {
         Insert = 1,
-        Append
+        Append,
+        // The name the client's upload helper (065) uses for the first chunk.
+        New = Insert
     }
 }
 
@@ -1063,7 +1068,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiSchedulerStatus
     {
         Started = 1,
-        Stopped
+        Stopped,
+        // The names the client connection (065) uses.
+        Start = Started,
+        Pause = Stopped
     }
 }
 
@@ -1073,7 +1081,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiSelectionOfDay
     {
         Day = 1,
-        Number
+        Number,
+        // The names the client connection (065) uses.
+        Days = Day,
+        DaysNumbersOfWeek = Number
     }
 }
 
@@ -1153,7 +1164,12 @@ namespace Stimulsoft.Server.Objects
         Public,
         Team,
         AuthorOnly,
-        Session
+        Session,
+        // The levels the client connection (065) and the report tasks name.
+        None,
+        Internal,
+        AllReports,
+        WorkspaceUsers
     }
 }
 

@@ -1,23 +1,27 @@
 using System.ComponentModel;
+using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// A docked panel of the designer, a page of DockingTabControl.
+    /// A panel page of DockingTabControl (the designer's dictionary, properties and report tree panels).
     /// </summary>
     [DesignTimeVisible(false)]
-    public class DockingTabItem : System.Windows.Controls.TabItem, IStiWpfV3Control
+    public class DockingTabItem : TabItem, IStiWpfV3Control
     {
         #region IStiWpfV3Control
-        public virtual StiWpfV3ControlID GetV3ID()
+        public StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.DockingTabItem;
         }
         #endregion
 
+        #region Constructors
         public DockingTabItem()
         {
             StiWpfV3ThemeHelper.LoadControlTheme(this);
         }
+        #endregion
     }
 }

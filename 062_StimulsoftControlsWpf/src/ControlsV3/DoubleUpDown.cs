@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -5,8 +6,9 @@ using System.Windows.Controls;
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// Text box for a number: Value and the shown text follow each other; text that is no number
-    /// leaves Value unchanged.
+    /// Text box for a number between Minimum and Maximum (the page sizes and margins, angles and scales of
+    /// the designers' windows): Value and the shown text follow each other; typed text is kept within the
+    /// limits, text that is no number leaves Value unchanged.
     /// </summary>
     [DesignTimeVisible(false)]
     public class DoubleUpDown : TextBox, IStiWpfV3Control
@@ -23,6 +25,12 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         #endregion
 
         #region Properties
+        [Category("Behavior")]
+        public double Maximum { get; set; } = 100;
+
+        [Category("Behavior")]
+        public double Minimum { get; set; } = 0;
+
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(DoubleUpDown),
             new FrameworkPropertyMetadata(0d, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueProperty));
 
@@ -62,7 +70,14 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
 
             double value;
             if (double.TryParse(this.Text, out value))
-                this.Value = value;
+            {
+                value = Math.Min(Math.Max(value, Minimum), Maximum);
+                if (this.Value != value)
+                {
+                    this.Value = value;
+                    this.Text = this.Value.ToString();
+                }
+            }
         }
         #endregion
 

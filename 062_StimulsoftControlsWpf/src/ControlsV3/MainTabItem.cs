@@ -1,35 +1,54 @@
 using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// A page of the designer's work area; Body is the view it shows (the page view, the code editor,
-    /// the preview).
+    /// A tab of MainTabControl (the designer's page, code and preview tabs): its header is checked like a
+    /// radio button, its Body is what the tab control shows while it is checked.
     /// </summary>
-    [DesignTimeVisible(false)]
-    public class MainTabItem : System.Windows.Controls.TabItem, IStiWpfV3Control
+    [DesignTimeVisible(false), ContentProperty("Body"), DefaultProperty("Body")]
+    public sealed class MainTabItem : RadioButton, IStiWpfV3Control
     {
+        #region Fields
+        public static readonly DependencyProperty BodyProperty = DependencyProperty.Register(
+            "Body", typeof(UIElement), typeof(MainTabItem), new FrameworkPropertyMetadata(null));
+
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
+            "Header", typeof(object), typeof(MainTabItem));
+
+        internal MainTabControl parentTabControl;
+        #endregion
+
         #region IStiWpfV3Control
-        public virtual StiWpfV3ControlID GetV3ID()
+        public StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.MainTabItem;
         }
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Gets or sets the view of the page; it is the content of the tab item.
-        /// </summary>
-        public object Body
+        public UIElement Body
         {
-            get { return this.Content; }
-            set { this.Content = value; }
+            get => (UIElement)GetValue(BodyProperty);
+            set => SetValue(BodyProperty, value);
+        }
+
+        public object Header
+        {
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
         }
         #endregion
 
+        #region Constructors
         public MainTabItem()
         {
             StiWpfV3ThemeHelper.LoadControlTheme(this);
         }
+        #endregion
     }
 }

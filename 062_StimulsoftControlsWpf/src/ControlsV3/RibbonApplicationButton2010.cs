@@ -1,23 +1,27 @@
 using System.ComponentModel;
+using System.Windows.Controls.Primitives;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// The application (file) button of the ribbon; checked while the file menu is open.
+    /// Application menu toggle button of the designer's ribbon: checked, it opens the application menu.
     /// </summary>
     [DesignTimeVisible(false)]
-    public class RibbonApplicationButton2010 : System.Windows.Controls.Primitives.ToggleButton, IStiWpfV3Control
+    public class RibbonApplicationButton2010 : ToggleButton, IStiWpfV3Control
     {
         #region IStiWpfV3Control
-        public virtual StiWpfV3ControlID GetV3ID()
+        public StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.RibbonApplicationButton2010;
         }
         #endregion
 
+        #region Constructors
         public RibbonApplicationButton2010()
         {
             StiWpfV3ThemeHelper.LoadControlTheme(this);
         }
+        #endregion
     }
 }

@@ -1,16 +1,17 @@
 using System.ComponentModel;
-using System.Windows;
+using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// The tab control of the designer's ribbon: a RibbonTabItem for each page of commands.
+    /// The designer's ribbon: a tab control of ribbon tab items, which shows the groups of the selected tab.
     /// </summary>
     [DesignTimeVisible(false)]
-    public class RibbonTabControl : System.Windows.Controls.TabControl, IStiWpfV3Control
+    public class RibbonTabControl : TabControl, IStiWpfV3Control
     {
         #region IStiWpfV3Control
-        public virtual StiWpfV3ControlID GetV3ID()
+        public StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.RibbonTabControl;
         }
@@ -18,19 +19,19 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
 
         #region Methods
         /// <summary>
-        /// Lays the groups of the selected page out again, so the ones that do not fit fold into
-        /// their overflow buttons (after the width or the scale of the ribbon changed).
+        /// Passes the refresh to the selected tab only, when it is a ribbon tab item.
         /// </summary>
         public void RefreshControlsOverflowSize()
         {
-            (this.SelectedContent as UIElement)?.InvalidateMeasure();
-            this.InvalidateMeasure();
+            (SelectedItem as StiRibbonTabItem)?.RefreshControlsOverflowSize();
         }
         #endregion
 
+        #region Constructors
         public RibbonTabControl()
         {
             StiWpfV3ThemeHelper.LoadControlTheme(this);
         }
+        #endregion
     }
 }

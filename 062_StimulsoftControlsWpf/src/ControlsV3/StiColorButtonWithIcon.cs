@@ -1,29 +1,35 @@
+#region Using directives
+
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
+
+#endregion Using directives
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// A colour button that shows an icon (text colour, fill) above the bar of the colour picked.
+    /// Colour button that shows an icon above its colour bar (text colour, fill, border colour of the
+    /// designers' tool bars); the base colour button supplies the palette and the selected colour.
     /// </summary>
     [DesignTimeVisible(false)]
     public sealed class StiColorButtonWithIcon : StiColorButtonBase
     {
         #region Properties
         public static readonly DependencyProperty IconProperty = DependencyProperty.Register(
-            "Icon", typeof(Image), typeof(StiColorButtonWithIcon));
+            "Icon", typeof(object), typeof(StiColorButtonWithIcon));
 
-        public Image Icon
+        public object Icon
         {
-            get { return (Image)GetValue(IconProperty); }
-            set { SetValue(IconProperty, value); }
+            get => GetValue(IconProperty);
+            set => SetValue(IconProperty, value);
         }
         #endregion
 
+        #region Methods.override
         public override StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.StiColorButtonWithIcon;
         }
+        #endregion Methods.override
     }
 }

@@ -1,62 +1,59 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// A search box: a text box with a watermark whose theme template holds a find button
-    /// (PART_ButtonFind, raises Find) and a clear button (PART_ButtonClear, empties the text and
-    /// raises ClearText).
+    /// Search box of the designers' panels and wizards: a text box with a hint (Watermark), a find button
+    /// that raises Find and a clear button that empties the text and raises ClearText. The buttons are the
+    /// parts "PART_Find" and "PART_Clear" of its theme template.
     /// </summary>
     [DesignTimeVisible(false)]
-    public class TextBoxFind : StiTextBoxWithWatermark
+    public class TextBoxFind : StiTextBox
     {
+        #region Properties
+        public static readonly DependencyProperty WatermarkProperty = DependencyProperty.Register(
+            "Watermark", typeof(string), typeof(TextBoxFind));
+
+        public string Watermark
+        {
+            get => (string)GetValue(WatermarkProperty);
+            set => SetValue(WatermarkProperty, value);
+        }
+        #endregion
+
         #region Events
         public event EventHandler Find;
 
         public event EventHandler ClearText;
         #endregion
 
-        #region IStiWpfV3Control
+        #region Methods
         public override StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.TextBoxFind;
         }
-        #endregion
 
-        #region Methods
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 
-            var findButton = GetTemplateChild("PART_ButtonFind") as Button;
-            if (findButton != null)
-            {
-                findButton.Click -= this.ButtonFind_Click;
-                findButton.Click += this.ButtonFind_Click;
-            }
+            if (GetTemplateChild("PART_Find") is ButtonBase buttonFind)
+                buttonFind.Click += (s, e) =>
+                {
+                    e.Handled = true;
+                    Find?.Invoke(this, EventArgs.Empty);
+                };
 
-            var clearButton = GetTemplateChild("PART_ButtonClear") as Button;
-            if (clearButton != null)
-            {
-                clearButton.Click -= this.ButtonClear_Click;
-                clearButton.Click += this.ButtonClear_Click;
-            }
-        }
-
-        private void ButtonFind_Click(object sender, RoutedEventArgs e)
-        {
-            e.Handled = true;
-            this.Find?.Invoke(this, EventArgs.Empty);
-        }
-
-        private void ButtonClear_Click(object sender, RoutedEventArgs e)
-        {
-            e.Handled = true;
-            this.Text = string.Empty;
-            this.ClearText?.Invoke(this, EventArgs.Empty);
+            if (GetTemplateChild("PART_Clear") is ButtonBase buttonClear)
+                buttonClear.Click += (s, e) =>
+                {
+                    e.Handled = true;
+                    Text = string.Empty;
+                    ClearText?.Invoke(this, EventArgs.Empty);
+                };
         }
         #endregion
     }

@@ -34,6 +34,20 @@ namespace Stimulsoft.Report
         public event EventHandler Refreshing;
 
         /// <summary>
+        /// Occurs when a property of a component changes that its control must show again; the sender
+        /// is the component, the arguments name the property.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler RefreshControl;
+
+        /// <summary>
+        /// Raises RefreshControl for the property of the component.
+        /// </summary>
+        public void InvokeRefreshControl(object component, string propertyName)
+        {
+            RefreshControl?.Invoke(component, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
         /// Occurs when a component of the rendered report is clicked; the sender is the component.
         /// </summary>
         public event EventHandler Click;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 
 namespace Stimulsoft.Base;
 
@@ -12,4 +13,10 @@ public interface IStiAppDataSource : IStiAppCell
     IStiAppDictionary GetDictionary();
 
     IEnumerable<IStiAppDataColumn> FetchColumns();
+
+    /// <summary>
+    /// The table of the data of the source; where it is not loaded yet and allowConnectToData is set,
+    /// the source connects to its data first.
+    /// </summary>
+    DataTable GetDataTable(bool allowConnectToData);
 }

@@ -103,6 +103,15 @@ namespace Stimulsoft.Base
             return jObject;
         }
 
+        /// <summary>
+        /// Writes the value where it differs from the default, or always where force is set.
+        /// </summary>
+        public static JObject AddPropertyBool(this JObject jObject, string name, bool value, bool defaultValue, bool force)
+        {
+            if (force || value != defaultValue) jObject.Add(name, value);
+            return jObject;
+        }
+
         public static JObject AddPropertyInt(this JObject jObject, string name, int value, int defaultValue = 0)
         {
             if (value != defaultValue) jObject.Add(name, value);
@@ -138,6 +147,34 @@ namespace Stimulsoft.Base
             if (value.ToArgb() != defaultValue.ToArgb() || value.IsEmpty != defaultValue.IsEmpty)
                 jObject.Add(name, ColorToString(value));
             return jObject;
+        }
+
+        /// <summary>
+        /// Writes the color where it differs from the default given as text ("#537eb6").
+        /// </summary>
+        public static JObject AddPropertyColor(this JObject jObject, string name, Color value, string defaultValue)
+        {
+            return AddPropertyColor(jObject, name, value, StiColor.Get(defaultValue));
+        }
+
+        /// <summary>
+        /// Writes the color whatever it is.
+        /// </summary>
+        public static JObject AddPropertyColor(this JObject jObject, string name, Color value)
+        {
+            jObject.Add(name, ColorToString(value));
+            return jObject;
+        }
+
+        /// <summary>
+        /// The text of the color where it differs from the default, else null (for AddPropertyStringNullOrEmpty).
+        /// </summary>
+        public static string JColor(Color value, Color defaultValue)
+        {
+            if (value.ToArgb() == defaultValue.ToArgb() && value.IsEmpty == defaultValue.IsEmpty)
+                return null;
+
+            return ColorToString(value);
         }
 
         public static JObject AddPropertyDateTime(this JObject jObject, string name, DateTime value)

@@ -1734,6 +1734,12 @@ namespace Stimulsoft.Report.Components
         public virtual string LocalizedCategory => StiLocalization.Get("Report", "Components");
 
         /// <summary>
+        /// The address of the help page of the component (the dashboards' elements name theirs); null where it has none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string HelpUrl => null;
+
+        /// <summary>
         /// Gets the identifier of the component kind.
         /// </summary>
         [Browsable(false)]

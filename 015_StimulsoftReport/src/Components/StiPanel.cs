@@ -94,6 +94,18 @@ namespace Stimulsoft.Report.Components
         public virtual bool RightToLeft { get; set; }
 
         /// <summary>
+        /// Gets or sets a value which indicates that the gap is kept after the last column.
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool GapAfterLastColumn { get; set; }
+
+        /// <summary>
+        /// Gets or sets the value to which the corners are rounded (the dashboards' panel draws them).
+        /// </summary>
+        [Browsable(false)]
+        public virtual StiCornerRadius CornerRadius { get; set; } = new StiCornerRadius();
+
+        /// <summary>
         /// Returns the width of a column: ColumnWidth or, when it is 0, the width of the panel divided between the columns.
         /// </summary>
         public double GetColumnWidth()

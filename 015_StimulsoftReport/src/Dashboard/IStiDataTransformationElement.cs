@@ -5,5 +5,11 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiDataTransformationElement
     {
+        #region Methods
+        /// <summary>
+        /// True when the element transforms none of its data (no sorts, filters or actions).
+        /// </summary>
+        bool IsDefaultDataTransformation();
+        #endregion
     }
 }

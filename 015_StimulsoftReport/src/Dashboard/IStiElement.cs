@@ -1,17 +1,34 @@
+using System.Collections.Generic;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Data.Engine;
 
 namespace Stimulsoft.Report.Dashboard
 {
     /// <summary>
     /// A dashboard element: a report component that the dashboards assembly implements.
     /// </summary>
-    public interface IStiElement : IStiReportComponent
+    public interface IStiElement : IStiReportComponent, IStiQueryObject
     {
         #region Properties
         /// <summary>
         /// Zoom of the page that holds the element (1 without a page).
         /// </summary>
         double Zoom { get; }
+
+        /// <summary>
+        /// True when the element queries data (an element whose content is all fixed does not).
+        /// </summary>
+        bool IsQuerable { get; }
+
+        StiReport Report { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// All the meters of the element, those that make its data and those that only design it.
+        /// </summary>
+        List<IStiMeter> FetchAllMeters();
         #endregion
     }
 }

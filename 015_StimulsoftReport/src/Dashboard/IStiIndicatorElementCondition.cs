@@ -5,5 +5,12 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiIndicatorElementCondition
     {
+        #region Properties
+        System.Drawing.Font Font { get; set; }
+
+        StiIconAlignment IconAlignment { get; set; }
+
+        StiIconAlignment TargetIconAlignment { get; set; }
+        #endregion
     }
 }

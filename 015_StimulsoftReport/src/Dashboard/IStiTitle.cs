@@ -6,7 +6,7 @@ namespace Stimulsoft.Report.Dashboard;
 /// Title text, visibility and sizing, with font, alignment and colours from the inherited
 /// interfaces.
 /// </summary>
-public interface IStiTitle : IStiFont, IStiHorAlignment, IStiForeColor, IStiBackColor
+public interface IStiTitle : IStiFont, IStiHorAlignment, IStiForeColor, IStiBackColor, Stimulsoft.Base.IStiJsonReportObject
 {
     #region Properties
     public string Text { get; set; }

@@ -21,6 +21,41 @@ namespace Stimulsoft.Report.Dashboard
         public static string Parse(string text, StiReport report, bool allowReturnNull = false,
             Dictionary<string, object> constants = null, bool onlyEvalExpressions = false)
         {
+            return Parse(text, report, allowReturnNull, constants, onlyEvalExpressions, true);
+        }
+
+        /// <summary>
+        /// Evaluates the text against the report of the component (see above).
+        /// </summary>
+        public static string Parse(string text, StiComponent component, bool allowReturnNull = false,
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true)
+        {
+            return Parse(text, component?.Report, allowReturnNull, constants, onlyEvalExpressions, throwOnError);
+        }
+
+        /// <summary>
+        /// As above; where throwOnError is not set, an expression that cannot be evaluated gives null
+        /// (or an empty string) instead of an exception.
+        /// </summary>
+        public static string Parse(string text, StiReport report, bool allowReturnNull,
+            Dictionary<string, object> constants, bool onlyEvalExpressions, bool throwOnError)
+        {
+            if (throwOnError)
+                return ParseText(text, report, allowReturnNull, constants, onlyEvalExpressions);
+
+            try
+            {
+                return ParseText(text, report, allowReturnNull, constants, onlyEvalExpressions);
+            }
+            catch
+            {
+                return allowReturnNull ? null : string.Empty;
+            }
+        }
+
+        private static string ParseText(string text, StiReport report, bool allowReturnNull,
+            Dictionary<string, object> constants, bool onlyEvalExpressions)
+        {
             if (string.IsNullOrEmpty(text))
                 return allowReturnNull ? text : text ?? string.Empty;
 

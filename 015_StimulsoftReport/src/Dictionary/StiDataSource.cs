@@ -51,6 +51,14 @@ namespace Stimulsoft.Report.Dictionary
         {
             return Columns.ToList();
         }
+
+        DataTable IStiAppDataSource.GetDataTable(bool allowConnectToData)
+        {
+            if (DataTable == null && allowConnectToData)
+                Connect(true);
+
+            return GetDataTable();
+        }
         #endregion
 
         #region IStiJsonReportObject

@@ -55,6 +55,28 @@ namespace Stimulsoft.Report.Helpers
         }
         #endregion
 
+        #region Methods.DataColumn
+        /// <summary>
+        /// The column that the hyperlink names where it is the name of a column of a data source of the
+        /// report ("Products.Url"); null where it names none.
+        /// </summary>
+        public static string GetRealDataColumnFromHyperlink(StiReport report, string hyperlink)
+        {
+            if (report == null || string.IsNullOrWhiteSpace(hyperlink))
+                return null;
+
+            var name = hyperlink.Trim();
+            var index = name.IndexOf('.');
+            if (index <= 0)
+                return null;
+
+            var dataSource = report.Dictionary.DataSources[name.Substring(0, index)];
+            var column = dataSource?.Columns[name.Substring(index + 1)];
+
+            return column == null ? null : $"{dataSource.Name}.{column.Name}";
+        }
+        #endregion
+
         #region Methods.Content
         /// <summary>
         /// Returns the content of the hyperlink, or null when it names nothing or reading it fails.

@@ -955,6 +955,22 @@ namespace Stimulsoft.Dashboard.Components
         {
             return null;
         }
+
+        /// <summary>
+        /// Returns the fonts that the element draws with; elements add the fonts of their parts.
+        /// </summary>
+        public virtual List<StiFont> GetFonts()
+        {
+            return new List<StiFont>();
+        }
+
+        /// <summary>
+        /// Returns the objects whose formats the element uses (the format services of its columns).
+        /// </summary>
+        internal virtual List<object> GetFormatObjects()
+        {
+            return new List<object>();
+        }
         #endregion
 
         #region Constructors

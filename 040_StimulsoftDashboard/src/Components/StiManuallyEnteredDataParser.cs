@@ -1,9 +1,9 @@
+using Stimulsoft.Data.Extensions;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Dashboard.Components.Indicator;

@@ -61,7 +61,7 @@ namespace Stimulsoft.Dashboard.Helpers
                     switch (alignment)
                     {
                         case StiTextHorAlignment.Left:
-                        case StiTextHorAlignment.Justify:
+                        case StiTextHorAlignment.Width:
                             width = size.Width * scale;
                             break;
 

@@ -14,7 +14,6 @@ using Stimulsoft.Dashboard.Components.DatePicker;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Dashboard.Components.Indicator;
 using Stimulsoft.Dashboard.Components.ListBox;
-using Stimulsoft.Dashboard.Components.Map;
 using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Components.OnlineMap;
 using Stimulsoft.Dashboard.Components.PivotTable;
@@ -645,7 +644,7 @@ namespace Stimulsoft.Dashboard.Helpers
             /// </summary>
             internal static StiDataFilterRule GetFilter(StiTableColumn column, StiElement element)
             {
-                var dataColumn = StiDataExpressionHelper.GetDataColumnFromExpression(element.Page as StiDashboard, column.Expression);
+                var dataColumn = StiDataExpressionHelper.GetDataColumnFromExpression(element.Page as Stimulsoft.Dashboard.Components.StiDashboard, column.Expression);
                 string value = "";
                 if (dataColumn?.GetDataType() != null)
                 {

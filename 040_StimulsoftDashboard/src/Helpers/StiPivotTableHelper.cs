@@ -1,3 +1,4 @@
+using Stimulsoft.Data.Extensions;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Dashboard;
 using Stimulsoft.Base.Drawing;
@@ -5,7 +6,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.PivotTable;

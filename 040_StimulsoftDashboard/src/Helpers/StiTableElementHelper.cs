@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
-using Stimulsoft.Base.Diagnostic.Response;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.StiApp.Responses;
-using Stimulsoft.Base.StiApp.Responses.Element;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Dashboard.Components.Table;
@@ -63,7 +60,7 @@ namespace Stimulsoft.Dashboard.Helpers
 					return dataTable.Rows.Any()
 						? dataTable.Rows.Max(r => columnIndex < r.Length ? r[columnIndex].TryToDecimal() : 0)
 						: 0;
-				case Base.StiSummaryColumnType.Avg:
+				case Base.StiSummaryColumnType.Average:
 					decimal sum = dataTable.Rows.Any()
 						? dataTable.Rows.Sum(r => columnIndex < r.Length ? r[columnIndex].TryToDecimal() : 0)
 						: 0;

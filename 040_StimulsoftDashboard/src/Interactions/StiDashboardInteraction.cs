@@ -102,12 +102,12 @@ namespace Stimulsoft.Dashboard.Interactions
         #endregion
 
         #region Methods
-        protected bool ShouldSerializeOnHover()
+        protected virtual bool ShouldSerializeOnHover()
         {
             return OnHover != DefaultOnHover;
         }
 
-        protected bool ShouldSerializeOnClick()
+        protected virtual bool ShouldSerializeOnClick()
         {
             return OnClick != DefaultOnClick;
         }
@@ -143,10 +143,10 @@ namespace Stimulsoft.Dashboard.Interactions
             (DrillDownParameters == null || DrillDownParameters.Count == 0);
 
         [StiSerializable]
-        public StiInteractionOnHover OnHover { get; set; }
+        public virtual StiInteractionOnHover OnHover { get; set; }
 
         [StiSerializable]
-        public StiInteractionOnClick OnClick { get; set; }
+        public virtual StiInteractionOnClick OnClick { get; set; }
 
         [StiSerializable]
         [DefaultValue(StiInteractionOpenHyperlinkDestination.Local)]

@@ -12,7 +12,6 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
-using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
 using System.Collections.Generic;
-using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data;
-using Stimulsoft.Data.Dictionary;
 using Stimulsoft.Dashboard.Interactions.Design;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
 using System.Collections.Generic;

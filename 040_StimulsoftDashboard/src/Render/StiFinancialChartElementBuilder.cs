@@ -1,9 +1,9 @@
+using Stimulsoft.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Interactions;

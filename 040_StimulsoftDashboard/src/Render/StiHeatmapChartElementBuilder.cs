@@ -1,7 +1,7 @@
+using Stimulsoft.Data.Extensions;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Helpers;

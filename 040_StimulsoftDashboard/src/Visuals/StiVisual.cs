@@ -5,7 +5,6 @@ using System.Drawing.Text;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Painters;

@@ -26,7 +26,7 @@ namespace Stimulsoft.Base.Drawing
         /// ReturnsNull), so that it can try another path; otherwise, since the images do not ship
         /// with the program, a blank placeholder of the size.
         /// </summary>
-        public static Image GetImage(Assembly assembly, string path, StiImageSize size, StiErrorProcessing errorProcessing)
+        public static Image GetImage(Assembly assembly, string path, StiImageSize size, StiErrorProcessing errorProcessing = StiErrorProcessing.Exception)
         {
             var scale = GetSizeScale(size) * (float)StiScale.Factor;
             var resourceScale = GetResourceScale(scale);

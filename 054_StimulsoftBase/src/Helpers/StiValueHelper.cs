@@ -27,7 +27,7 @@ namespace Stimulsoft.Base.Helpers
             return TryTo<char>(value);
         }
 
-        public static decimal TryToDecimal(object value)
+        public static decimal TryToDecimal(this object value)
         {
             return TryTo<decimal>(value);
         }

@@ -5,5 +5,9 @@ namespace Stimulsoft.Data.Engine
     /// </summary>
     public interface IStiCrossFiltering
     {
+        /// <summary>
+        /// True when the selections of the element filter the other elements of its dashboard.
+        /// </summary>
+        bool CrossFiltering { get; set; }
     }
 }

@@ -18,6 +18,22 @@ namespace Stimulsoft.Data.Functions
         /// <summary>
         /// The functions that aggregate many values of a group into one.
         /// </summary>
+        /// <summary>
+        /// The expression that names a column of a data source: "Orders.Amount".
+        /// </summary>
+        public static string ToExpression(string dataSourceName, string columnName)
+        {
+            return string.IsNullOrEmpty(dataSourceName) ? columnName : $"{dataSourceName}.{columnName}";
+        }
+
+        /// <summary>
+        /// The expression that names a cell (a variable or a column) by its name.
+        /// </summary>
+        public static string ToExpression(string name)
+        {
+            return name;
+        }
+
         public static List<string> GetAggregateMeasureFunctions()
         {
             return new List<string>

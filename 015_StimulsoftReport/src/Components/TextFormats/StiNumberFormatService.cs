@@ -36,6 +36,13 @@ namespace Stimulsoft.Report.Components.TextFormats
         public virtual int NegativePattern { get; set; } = 1;
 
         /// <summary>
+        /// Gets or sets the settings that the format sets itself instead of taking them from the culture.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiTextFormatState.None)]
+        public virtual StiTextFormatState State { get; set; } = StiTextFormatState.None;
+
+        /// <summary>
         /// Gets or sets the number of decimal places.
         /// </summary>
         [StiSerializable]

@@ -1,3 +1,5 @@
+using System.Drawing;
+
 namespace Stimulsoft.Report.Dashboard.Styles
 {
     /// <summary>
@@ -5,5 +7,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
     /// </summary>
     public static class StiDashboardStyleHelper
     {
+        #region Methods
+        /// <summary>
+        /// The font that the element draws a part with: the styles of the elements set colors, not
+        /// fonts, so the font of the part is kept.
+        /// </summary>
+        public static Font GetElementFontFromStyle(IStiElement element, Font font)
+        {
+            return font;
+        }
+        #endregion
     }
 }

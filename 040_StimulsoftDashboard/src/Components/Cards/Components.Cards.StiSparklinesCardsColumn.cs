@@ -7,8 +7,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Dashboard.Components.Table;
-using Stimulsoft.Dashboard.Import;
-using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report;
 using Stimulsoft.Base.Serializing;
@@ -74,27 +72,27 @@ namespace Stimulsoft.Dashboard.Components.Cards
                 switch (property.Name)
                 {
                     case "Type":
-                        this.Type = DeserializeEnum<StiSparklinesType>(property);
+                        this.Type = property.DeserializeEnum<StiSparklinesType>();
                         break;
 
                     case "ShowHighLowPoints":
-                        this.ShowHighLowPoints = DeserializeBool(property);
+                        this.ShowHighLowPoints = property.DeserializeBool();
                         break;
 
                     case "ShowFirstLastPoints":
-                        this.ShowFirstLastPoints = DeserializeBool(property);
+                        this.ShowFirstLastPoints = property.DeserializeBool();
                         break;
 
                     case "AllowCustomColors":
-                        this.AllowCustomColors = DeserializeBool(property);
+                        this.AllowCustomColors = property.DeserializeBool();
                         break;
 
                     case "PositiveColor":
-                        this.PositiveColor = DeserializeColor(property);
+                        this.PositiveColor = property.DeserializeColor();
                         break;
 
                     case "NegativeColor":
-                        this.NegativeColor = DeserializeColor(property);
+                        this.NegativeColor = property.DeserializeColor();
                         break;
                 }
             }

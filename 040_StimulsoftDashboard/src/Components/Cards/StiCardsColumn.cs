@@ -72,7 +72,7 @@ namespace Stimulsoft.Dashboard.Components.Cards
         [StiSerializable(StiSerializationVisibility.Class, StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [StiCategory("Behavior")]
         [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
-        [StiWpfEditor(StiWpfEditorType.StiTextFormatEditor)]
+        [StiWpfEditor(StiWpfEditorType.TextFormat)]
         public virtual StiFormatService TextFormat { get; set; } = new StiGeneralFormatService();
 
         private bool ShouldSerializeTextFormat()
@@ -117,9 +117,9 @@ namespace Stimulsoft.Dashboard.Components.Cards
 
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [Browsable(false)]
-        [DefaultValue(StiCardsColumnVisibility.Visible)]
+        [DefaultValue(StiCardsColumnVisibility.True)]
         [TypeConverter(typeof(StiEnumConverter))]
-        public virtual StiCardsColumnVisibility Visibility { get; set; } = StiCardsColumnVisibility.Visible;
+        public virtual StiCardsColumnVisibility Visibility { get; set; } = StiCardsColumnVisibility.True;
 
         [StiSerializable(StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad | StiSerializeTypes.SerializeToDocument)]
         [DefaultValue(null)]
@@ -141,7 +141,7 @@ namespace Stimulsoft.Dashboard.Components.Cards
         /// column at its initial Center alignment is not counted as default.
         /// </summary>
         [Browsable(false)]
-        public override bool IsDefault => base.IsDefault && Visibility == StiCardsColumnVisibility.Visible &&
+        public override bool IsDefault => base.IsDefault && Visibility == StiCardsColumnVisibility.True &&
             VisibilityExpression == null && HorAlignment == StiHorAlignment.Left &&
             !ShouldSerializeTextFormat() && !ShouldSerializeForeColor() && !WordWrap;
 
@@ -197,7 +197,7 @@ namespace Stimulsoft.Dashboard.Components.Cards
             jObject.AddPropertyColor("ForeColor", this.ForeColor, Color.Transparent);
             // The default passed here comes from the table-column visibility enum, not the cards
             // one.
-            jObject.AddPropertyEnum("Visibility", this.Visibility, StiTableColumnVisibility.Visible);
+            jObject.AddPropertyEnum("Visibility", this.Visibility, StiTableColumnVisibility.True);
             jObject.AddPropertyFontArial10("Font", this.Font);
             jObject.AddPropertyInt("Height", this.Height);
             jObject.AddPropertyBool("WrapLine", this.WrapLine, true);

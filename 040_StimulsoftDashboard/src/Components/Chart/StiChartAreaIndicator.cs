@@ -3,7 +3,6 @@ using Stimulsoft.Base.Design;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Dashboard.Components.Design.Editors;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using System.ComponentModel;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -7,5 +10,13 @@ namespace Stimulsoft.Dashboard.Components.Chart
     /// </summary>
     public class StiChartElement : StiElement, IStiChartElement
     {
+        #region Properties
+        /// <summary>
+        /// The value meters of the chart: a series for each.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
+        #endregion
     }
 }

@@ -31,7 +31,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 			var jObject = base.SaveToJsonObject(mode);
 
 			jObject.AddPropertyEnum("SeriesType", this.SeriesType, StiChartSeriesType.ClusteredColumn);
-			jObject.AddPropertyEnum("YAxis", this.YAxis, StiSeriesYAxis.Left);
+			jObject.AddPropertyEnum("YAxis", this.YAxis, StiSeriesYAxis.LeftYAxis);
 			jObject.AddPropertyEnum("LineStyle", this.LineStyle, StiPenStyle.Solid);
 			// The comparison is exact on float, so 2.0001 is written but 2 is not.
 			jObject.AddPropertyFloat("LineWidth", this.LineWidth, 2f);
@@ -84,7 +84,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         #region Properties.Serialization
         [StiSerializable]
-		[DefaultValue(StiSeriesYAxis.Left)]
+		[DefaultValue(StiSeriesYAxis.LeftYAxis)]
 		[TypeConverter(typeof(StiEnumConverter))]
 		[Browsable(false)]
 		public virtual StiSeriesYAxis YAxis { get; set; }

@@ -28,7 +28,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
 			// Horizontal is the default and is not written, so older JSON without Direction loads
 			// as Horizontal.
-			jObject.AddPropertyEnum("Direction", this.Direction, StiDirection.Horizontal);
+			jObject.AddPropertyEnum("Direction", this.Direction, StiDirection.LeftToRight);
 
 			return jObject;
 		}
@@ -55,7 +55,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 		/// Gets or sets text direction for title drawing.
 		/// </summary>
 		[StiSerializable]
-		[DefaultValue(StiDirection.Horizontal)]
+		[DefaultValue(StiDirection.LeftToRight)]
 		[Description("Gets or set text direction for axis title drawing.")]
 		[TypeConverter(typeof(StiEnumConverter))]
 		[Editor("Stimulsoft.Base.Drawing.Design.StiEnumEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
@@ -69,7 +69,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Browsable(false)]
         public override bool IsDefault =>
             base.IsDefault &&
-            (this.Direction == StiDirection.Horizontal);
+            (this.Direction == StiDirection.LeftToRight);
         #endregion
 
         #region Methods

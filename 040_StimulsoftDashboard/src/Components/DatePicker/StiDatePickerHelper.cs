@@ -1,3 +1,4 @@
+using Stimulsoft.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
@@ -12,7 +13,6 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Data;
-using Stimulsoft.Data.Extensions;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Chart;

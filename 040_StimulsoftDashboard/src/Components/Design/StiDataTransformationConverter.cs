@@ -4,6 +4,7 @@ using System.Globalization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Design
 {

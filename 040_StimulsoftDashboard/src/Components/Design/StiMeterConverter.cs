@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using System.ComponentModel.Design.Serialization;
 using System.Reflection;
-using Stimulsoft.Dashboard.Units;
 
 namespace Stimulsoft.Dashboard.Components.Design
 {

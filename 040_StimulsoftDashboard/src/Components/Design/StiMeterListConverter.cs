@@ -1,10 +1,10 @@
+using Stimulsoft.Data.Extensions;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Globalization;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
-using Stimulsoft.Data.Extensions;
 using System.Linq;
 
 namespace Stimulsoft.Dashboard.Components.Design

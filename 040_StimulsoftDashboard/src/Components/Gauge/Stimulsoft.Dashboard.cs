@@ -31,7 +31,6 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.StylesHelpers;
 using System.Drawing.Design;
 using System;
 using System.Collections.Generic;

@@ -150,13 +150,13 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             jObject.AddPropertyStringNullOrEmpty("CustomStyleName", CustomStyleName);
 
             jObject.AddPropertyEnum("Icon", Icon, StiFontIcons.ArrowUpFilled);
-            jObject.AddPropertyEnum("IconSet", IconSet, StiFontIconSet.Chart);
+            jObject.AddPropertyEnum("IconSet", IconSet, StiFontIconSet.Rating);
             jObject.AddPropertyEnum("IconMode", IconMode, StiIndicatorIconMode.Ranges);
             jObject.AddPropertyEnum("IconRangeMode", IconRangeMode, StiIndicatorIconRangeMode.RelativePercent);
             // The custom icon bytes are stored as Base64 text; an empty array still writes an
             // empty string, and only null omits the key.
             if (CustomIcon != null)
-                jObject.Add("CustomIcon", Convert.ToBase64String(CustomIcon));
+                jObject.Add("CustomIcon", System.Convert.ToBase64String(CustomIcon));
             jObject.AddPropertyEnum("IconAlignment", IconAlignment, StiIconAlignment.Left);
 
             jObject.AddPropertyEnum("TargetMode", TargetMode, StiTargetMode.SameMeterAsInTheVisualElement);
@@ -485,7 +485,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             IconRanges.Add(new StiIndicatorIconRange(StiFontIcons.LineMinus, "0", "25"));
             IconRanges.Add(new StiIndicatorIconRange(StiFontIcons.LineUp, "25", "50"));
             IconRanges.Add(new StiIndicatorIconRange(StiFontIcons.TriangleUpFilled, "50", "75"));
-            IconRanges.Add(new StiIndicatorIconRange(StiFontIcons.ArrowUpFilled, "75", "100"));
+            IconRanges.Add(new StiIndicatorIconRange(StiFontIcons.ArrowUp, "75", "100"));
         }
         #endregion
 
@@ -1044,7 +1044,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
         StiCategory("Behavior"),
         StiPropertyLevel(StiLevel.Standard),
         StiOrder(480),
-        Stimulsoft.Base.Design.StiWpfEditor(StiWpfEditorType.IndicatorTextFormat)
+        Stimulsoft.Base.Design.StiWpfEditor(StiWpfEditorType.TextFormat)
         ]
         public StiFormatService TextFormat
         {

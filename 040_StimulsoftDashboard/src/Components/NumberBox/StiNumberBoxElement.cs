@@ -12,7 +12,6 @@ using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Dictionary;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;

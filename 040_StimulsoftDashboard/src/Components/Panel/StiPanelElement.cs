@@ -930,7 +930,7 @@ namespace Stimulsoft.Dashboard.Components.Panel
 		[DefaultValue("")]
 		[Editor("Stimulsoft.Report.Design.StiStyleEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
 		[TypeConverter(typeof(StiExpressionStyleConverter))]
-		[StiWpfEditor(StiWpfEditorType.GalleryReportStyle)]
+		[StiWpfEditor(StiWpfEditorType.StyleEditor)]
 		[RefreshProperties(RefreshProperties.All)]
 		[StiExpressionAllowed]
 		public string Style

@@ -1,3 +1,11 @@
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.CrossTab.Core;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
@@ -18,6 +26,46 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         [Browsable(false)]
         public override StiMeterIdent Ident { get; } = StiMeterIdent.PivotRow;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool ShowTotal { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string TotalLabel { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string StrSortDirection { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string ExpandExpression { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public int RowsCount { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiFormatService TextFormat { get; set; } = new StiGeneralFormatService();
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiDataTopN TopN { get; set; } = new StiDataTopN();
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiHorAlignment HorAlignment { get; set; } = StiHorAlignment.Right;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiTableColumnSize Size { get; set; } = new StiTableColumnSize();
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiSortDirection SortDirection { get; set; } = StiSortDirection.Asc;
         #endregion
 
         #region Constructors

@@ -1,3 +1,10 @@
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Components.TextFormats;
+using System.Drawing;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
@@ -18,6 +25,38 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         [Browsable(false)]
         public override StiMeterIdent Ident { get; } = StiMeterIdent.PivotSummary;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool HideZeros { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string StrSparklineType { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool ShowHighLowPoints { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool ShowFirstLastPoints { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public Color PositiveColor { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public Color NegativeColor { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool AllowCustomColors { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiFormatService TextFormat { get; set; } = new StiGeneralFormatService();
         #endregion
 
         #region Constructors

@@ -8,9 +8,9 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     {
         public static bool GetVisible(IStiPivotItem item, IStiReport report)
         {
-            if (item.Visibility == StiTableColumnVisibility.Visible)
+            if (item.Visibility == StiTableColumnVisibility.True)
                 return true;
-            else if (item.Visibility == StiTableColumnVisibility.Hidden)
+            else if (item.Visibility == StiTableColumnVisibility.False)
                 return false;
             else
             {

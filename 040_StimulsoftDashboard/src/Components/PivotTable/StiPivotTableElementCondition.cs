@@ -36,7 +36,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
             // The type name is written as the identity so a reader can tell which condition class
             // to create.
-            jObject.AddPropertyIdent(nameof(Ident), GetType().Name);
+            jObject.AddPropertyIdent("Ident", GetType().Name);
             jObject.AddPropertyStringNullOrEmpty(nameof(KeyValueMeter), KeyValueMeter);
             // Writes through the getter, so an empty destination meter is saved as the key meter's
             // name.

@@ -14,7 +14,6 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.Components.TextFormats.Design;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Data;
@@ -24,19 +23,12 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Dashboard.Components.Chart.Design;
 using Stimulsoft.Dashboard.Components.Progress.Design;
-using Stimulsoft.Dashboard.Components.ProgressJs;
-using Stimulsoft.Dashboard.Components.ProgressJs.Design;
-using Stimulsoft.Dashboard.Components.AngularGauge;
 using Stimulsoft.Dashboard.Visualizers;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Dashboard.Interactions.Design;
-using Stimulsoft.Dashboard.Drawing.Painters;
-using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Data.Support;
-using Stimulsoft.Report.Components.AutoMessages;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Dashboard.Components.Progress;
@@ -537,7 +529,7 @@ namespace Stimulsoft.Dashboard.Components.Progress
         [Editor(
             "Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a",
             typeof(System.Drawing.Design.UITypeEditor))]
-        [StiWpfEditor(StiWpfEditorType.FormatEditor)]
+        [StiWpfEditor(StiWpfEditorType.TextFormat)]
         [StiCategory("Behavior")]
         [StiOrder(480)]
         [StiPropertyLevel(StiLevel.Standard)]

@@ -10,13 +10,10 @@ using Stimulsoft.Base.Meters;
 using Newtonsoft.Json.Linq;
 using System.Drawing.Design;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Meters;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Dashboard.Components.Table.Design;
-using Stimulsoft.Dashboard.Blocks.TableDashboard;
 
 namespace Stimulsoft.Dashboard.Components.Table
 {

@@ -8,11 +8,9 @@ using Newtonsoft.Json.Linq;
 using System.Drawing.Design;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing.Design;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Dashboard;
 using System.Linq;
 using Stimulsoft.Dashboard.Components.Table.Design;
-using Stimulsoft.Dashboard.Blocks.TableDashboard;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Dashboard.Components.Table

@@ -55,7 +55,7 @@ namespace Stimulsoft.Dashboard.Components.Table
             jObject.AddPropertyColor(nameof(ForeColor), ForeColor, Color.Transparent);
             jObject.AddPropertyBool(nameof(ShowTotalSummary), ShowTotalSummary);
             jObject.AddPropertyEnum(nameof(SummaryType), SummaryType, StiSummaryColumnType.Sum);
-            jObject.AddPropertyEnum(nameof(Visibility), Visibility, StiTableColumnVisibility.Visible);
+            jObject.AddPropertyEnum(nameof(Visibility), Visibility, StiTableColumnVisibility.True);
 
             // A general format is never written, and neither is a null one. On load, a missing
             // TextFormat key leaves the constructor's general format in place, so the round trip
@@ -136,7 +136,7 @@ namespace Stimulsoft.Dashboard.Components.Table
                     // Visible, false gives Hidden. If a JSON object holds both "Visible" and
                     // "Visibility", whichever comes later in the object wins.
                     case "Visible":
-                        Visibility = jProperty.DeserializeBool() ? StiTableColumnVisibility.Visible : StiTableColumnVisibility.Hidden;
+                        Visibility = jProperty.DeserializeBool() ? StiTableColumnVisibility.True : StiTableColumnVisibility.False;
                         break;
 
                     case nameof(ShowTotalSummary):
@@ -212,16 +212,16 @@ namespace Stimulsoft.Dashboard.Components.Table
                 return StiDataFormatKind.Boolean;
 
             if (this.TextFormat is StiPercentageFormatService)
-                return StiDataFormatKind.Percentage;
+                return StiDataFormatKind.Percent;
 
             if (this.TextFormat is StiCurrencyFormatService)
-                return StiDataFormatKind.Currency;
+                return StiDataFormatKind.Money;
 
             if (this.TextFormat is StiNumberFormatService)
                 return StiDataFormatKind.Number;
 
             if (this.TextFormat is StiDateFormatService)
-                return StiDataFormatKind.DateTime;
+                return StiDataFormatKind.Date;
 
             if (this.TextFormat is StiTimeFormatService)
                 return StiDataFormatKind.Time;
@@ -298,7 +298,7 @@ namespace Stimulsoft.Dashboard.Components.Table
                 // Size is never default.
                 return
                     base.IsDefault &&
-                    Visibility == StiTableColumnVisibility.Visible &&
+                    Visibility == StiTableColumnVisibility.True &&
                     VisibilityExpression == null &&
                     !ShowTotalSummary &&
                     SummaryType == StiSummaryColumnType.Sum &&
@@ -332,7 +332,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Behavior")]
         [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiTextFormatEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]
-        [StiWpfEditor(Base.Design.StiWpfEditorType.StiTextFormatWpfEditor)]
+        [StiWpfEditor(Base.Design.StiWpfEditorType.TextFormat)]
         public virtual StiFormatService TextFormat { get; set; } = new StiGeneralFormatService();
         #endregion
 
@@ -412,20 +412,20 @@ namespace Stimulsoft.Dashboard.Components.Table
             // Any Visibility value other than Visible reads as false here, not only Hidden.
             get
             {
-                return Visibility == StiTableColumnVisibility.Visible;
+                return Visibility == StiTableColumnVisibility.True;
             }
             // Setting the value writes Visibility directly. true maps to Visible and false to
             // Hidden.
             set
             {
-                Visibility = value ? StiTableColumnVisibility.Visible : StiTableColumnVisibility.Hidden;
+                Visibility = value ? StiTableColumnVisibility.True : StiTableColumnVisibility.False;
             }
         }
 
         /// <summary>
         /// Gets or sets displaying visibility.
         /// </summary>
-        [DefaultValue(StiTableColumnVisibility.Visible)]
+        [DefaultValue(StiTableColumnVisibility.True)]
         [TypeConverter(typeof(StiEnumConverter))]
         [StiSerializable]
         [Browsable(false)]
@@ -478,7 +478,7 @@ namespace Stimulsoft.Dashboard.Components.Table
             TextFormat = textFormat;
             // Visibility has no initializer on the property, so this constructor sets Visible
             // explicitly.
-            Visibility = StiTableColumnVisibility.Visible;
+            Visibility = StiTableColumnVisibility.True;
         }
 
         /// <summary>

@@ -13,10 +13,10 @@ namespace Stimulsoft.Dashboard.Components.Table
     {
         public static bool GetVisible(IStiTableColumn column, IStiReport report)
         {
-            if (column.Visibility == StiTableColumnVisibility.Visible)
+            if (column.Visibility == StiTableColumnVisibility.True)
                 return true;
 
-            if (column.Visibility == StiTableColumnVisibility.Hidden)
+            if (column.Visibility == StiTableColumnVisibility.False)
                 return false;
 
             // With the mode set to expression, a null, empty or whitespace expression hides the
@@ -26,7 +26,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
             // The expression is evaluated against the report each call, so the result can change
             // as report data or variables change.
-            string parseResult = StiReportParser.Parse(column.VisibilityExpression, report, true, null, true, false);
+            string parseResult = StiReportParser.Parse(column.VisibilityExpression, report as Stimulsoft.Report.StiReport, true, null, true, false);
             return StiValueHelper.TryToBool(parseResult);
         }
     }

@@ -1300,7 +1300,7 @@ namespace Stimulsoft.Dashboard.Components.Table
         {
             var pages = new List<StiPage>();
             var pageKey = "";
-            if (this.DashboardInteraction != null && this.DashboardInteraction.OnClick == StiInteractionOnClick.ShowPage)
+            if (this.DashboardInteraction != null && this.DashboardInteraction.OnClick == StiInteractionOnClick.ShowDashboard)
             {
                 pageKey = this.DashboardInteraction?.DrillDownPageKey;
                 if (StiKeyHelper.IsKey(pageKey))
@@ -1315,7 +1315,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
             foreach (var column in this.Columns)
             {
-                if (column?.DashboardInteraction != null && column.DashboardInteraction.OnClick == StiInteractionOnClick.ShowPage)
+                if (column?.DashboardInteraction != null && column.DashboardInteraction.OnClick == StiInteractionOnClick.ShowDashboard)
                 {
                     pageKey = (column)?.DashboardInteraction?.DrillDownPageKey;
                     if (StiKeyHelper.IsKey(pageKey))

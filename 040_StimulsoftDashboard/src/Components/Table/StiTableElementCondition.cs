@@ -30,7 +30,7 @@ namespace Stimulsoft.Dashboard.Components.Table
 
             // The type name is written as Ident so a reader can tell which condition class
             // produced the object.
-            jObject.AddPropertyIdent(nameof(Ident), GetType().Name);
+            jObject.AddPropertyIdent("Ident", GetType().Name);
             // Only the split source and destination key arrays are written; the obsolete
             // KeyValueMeters is never saved, though LoadFromJsonObject still accepts it.
             jObject.AddPropertyStringArray(nameof(KeyDataFieldMeters), KeyDataFieldMeters);

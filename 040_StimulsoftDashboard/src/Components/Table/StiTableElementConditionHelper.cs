@@ -80,7 +80,7 @@ namespace Stimulsoft.Dashboard.Components.Table
                             case StiFilterCondition.NotEqualTo:
                                 return comparableValue.CompareTo(valueCondition) != 0;
 
-                            case StiFilterCondition.Greater:
+                            case StiFilterCondition.GreaterThan:
                                 // Greater and Less test for exactly 1 and -1, not for any positive
                                 // or negative result.
                                 return comparableValue.CompareTo(valueCondition) == 1;
@@ -88,7 +88,7 @@ namespace Stimulsoft.Dashboard.Components.Table
                             case StiFilterCondition.GreaterThanOrEqualTo:
                                 return comparableValue.CompareTo(valueCondition) >= 0;
 
-                            case StiFilterCondition.Less:
+                            case StiFilterCondition.LessThan:
                                 return comparableValue.CompareTo(valueCondition) == -1;
 
                             case StiFilterCondition.LessThanOrEqualTo:
@@ -97,28 +97,28 @@ namespace Stimulsoft.Dashboard.Components.Table
                             // The four text conditions use the string forms of both values
                             // regardless of DataType, with ordinal-style invariant-culture
                             // matching.
-                            case StiFilterCondition.Contains:
+                            case StiFilterCondition.Containing:
                                 {
                                     string stringValue = value.ToString();
                                     string stringValueCondition = valueCondition.ToString();
                                     return stringValue.IndexOf(stringValueCondition, StringComparison.InvariantCulture) != -1;
                                 }
 
-                            case StiFilterCondition.DoesNotContain:
+                            case StiFilterCondition.NotContaining:
                                 {
                                     string stringValue = value.ToString();
                                     string stringValueCondition = valueCondition.ToString();
                                     return stringValue.IndexOf(stringValueCondition, StringComparison.InvariantCulture) == -1;
                                 }
 
-                            case StiFilterCondition.BeginsWith:
+                            case StiFilterCondition.BeginningWith:
                                 {
                                     string stringValue = value.ToString();
                                     string stringValueCondition = valueCondition.ToString();
                                     return stringValue.StartsWith(stringValueCondition, StringComparison.InvariantCulture);
                                 }
 
-                            case StiFilterCondition.EndsWith:
+                            case StiFilterCondition.EndingWith:
                                 {
                                     string stringValue = value.ToString();
                                     string stringValueCondition = valueCondition.ToString();

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Json;
 
 namespace Stimulsoft.Dashboard.Components.TreeViewBox
 {

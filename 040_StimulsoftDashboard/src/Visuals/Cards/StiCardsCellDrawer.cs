@@ -12,7 +12,6 @@ using Stimulsoft.Base.Meters;
 using Stimulsoft.Dashboard.Components.Cards;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Data.Exceptions;
-using Stimulsoft.Report.Base;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Painters;

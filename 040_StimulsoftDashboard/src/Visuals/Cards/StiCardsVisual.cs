@@ -1,3 +1,4 @@
+using Stimulsoft.Data.Extensions;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -19,16 +20,13 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Dashboard.Drawing;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Dashboard.Visuals;
-using Stimulsoft.Report.Dashboard.Visuals.Cards;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Data.Extensions;
 
 namespace Stimulsoft.Dashboard.Visuals.Cards
 {

@@ -1,5 +1,5 @@
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Data.Extensions;
+using Stimulsoft.Base.Localization;
 using System;
 using System.ComponentModel;
 using System.Globalization;

@@ -7,7 +7,6 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Report.Dashboard.Design.PropertyGridExtensions.Editors;
 
 #endregion
 

@@ -696,5 +696,12 @@ public enum StiFontIcons
     /// <summary>
     /// No icon (the dashboards' elements draw none).
     /// </summary>
-    None = 635
+    None = 635,
+    /// <summary>
+    /// The filled and line icons of the dashboards' indicators (their default icon and icon ranges).
+    /// </summary>
+    ArrowUpFilled = 636,
+    LineMinus = 637,
+    LineUp = 638,
+    TriangleUpFilled = 639
 }

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Text;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Helpers
 {
@@ -29,6 +30,15 @@ namespace Stimulsoft.Report.Helpers
         /// <summary>
         /// Returns the text of the icon: its symbol in the icon font.
         /// </summary>
+        /// <summary>
+        /// Returns the font that the icons are drawn with (see GetFontFamilyIcons).
+        /// </summary>
+        public static StiFont GetFont()
+        {
+            using (var family = GetFontFamilyIcons())
+                return new StiFont(family.Name, 8f, System.Drawing.FontStyle.Regular);
+        }
+
         public static string GetContent(StiFontIcons icon)
         {
             return ((char)(FirstSymbol + (int)icon)).ToString();

@@ -1,0 +1,33 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Stimulsoft.Report.Components.TextFormats
+{
+    /// <summary>
+    /// The settings of a number format that the format sets itself instead of taking them from the
+    /// culture (StiNumberFormatService.State).
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter))]
+    [Flags]
+    public enum StiTextFormatState
+    {
+        None = 0,
+
+        DecimalDigits = 1,
+
+        DecimalSeparator = 2,
+
+        GroupSeparator = 4,
+
+        GroupSize = 8,
+
+        PositivePattern = 16,
+
+        NegativePattern = 32,
+
+        CurrencySymbol = 64,
+
+        PercentageSymbol = 128
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Helpers;
+using Stimulsoft.Data.Helpers;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Finds the data column that an expression of an element names ("Orders.Amount" of
+    /// "Sum(Orders.Amount)") in the dictionary of the dashboard's report, and tells its kind.
+    /// </summary>
+    public static class StiDataExpressionHelper
+    {
+        #region Methods
+        public static IStiAppDataColumn GetDataColumnFromExpression(IStiDashboard dashboard, string expression)
+        {
+            var dictionary = (dashboard as StiComponent)?.Report?.Dictionary as IStiAppDictionary;
+            if (dictionary == null || string.IsNullOrWhiteSpace(expression))
+                return null;
+
+            var argument = StiExpressionHelper.GetFirstArgumentFromExpression(expression);
+            while (StiExpressionHelper.IsFunctionPresent(argument))
+                argument = StiExpressionHelper.GetFirstArgumentFromExpression(argument);
+
+            var index = argument.IndexOf('.');
+            if (index <= 0) return null;
+
+            var dataName = argument.Substring(0, index).Trim();
+            var columnName = argument.Substring(index + 1).Trim();
+
+            var dataSource = dictionary.FetchDataSources()?
+                .FirstOrDefault(s => string.Equals(s.GetName(), dataName, StringComparison.InvariantCultureIgnoreCase));
+
+            return dataSource?.FetchColumns()?
+                .FirstOrDefault(c => string.Equals(c.GetName(), columnName, StringComparison.InvariantCultureIgnoreCase));
+        }
+
+        public static bool IsNumericDataColumnInExpression(IStiDashboard dashboard, string expression)
+        {
+            return GetDataColumnFromExpression(dashboard, expression).IsNumericType();
+        }
+
+        public static bool IsDateDataColumnInExpression(IStiDashboard dashboard, string expression)
+        {
+            return GetDataColumnFromExpression(dashboard, expression).IsDateType();
+        }
+
+        public static bool IsTimeDataColumnInExpression(IStiDashboard dashboard, string expression)
+        {
+            return GetDataColumnFromExpression(dashboard, expression).IsTimeType();
+        }
+        #endregion
+    }
+}

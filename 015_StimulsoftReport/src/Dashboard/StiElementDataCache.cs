@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Stimulsoft.Data.Engine;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Keeps the data tables of dashboard elements. A table is made (StiDataAnalyzer) from the element's
+    /// meters with its data filters, the filters that the other elements of its dashboard set on it
+    /// (user filters) and its sorts, and is kept under a key of the element and of all these, so a
+    /// change of any of them makes a new table.
+    /// </summary>
+    public static class StiElementDataCache
+    {
+        #region Fields
+        private static readonly Dictionary<string, StiDataTable> cache = new Dictionary<string, StiDataTable>();
+        private static readonly object lockObject = new object();
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Gets or creates the data of the element; null where it cannot be made.
+        /// </summary>
+        public static StiDataTable TryToGetOrCreate(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            try
+            {
+                return GetOrCreate(element, option);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        public static StiDataTable GetOrCreate(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            var filters = GetFilters(element, option);
+            var sorts = GetSorts(element, option);
+            var key = GetKey(element, option, filters, sorts);
+
+            lock (lockObject)
+            {
+                if (cache.TryGetValue(key, out var dataTable))
+                    return dataTable;
+
+                dataTable = StiDataAnalyzer.Analyze(element, option, filters, sorts);
+                cache[key] = dataTable;
+                return dataTable;
+            }
+        }
+
+        /// <summary>
+        /// Forgets all tables (the data of the report changed).
+        /// </summary>
+        public static void CleanCache()
+        {
+            lock (lockObject)
+                cache.Clear();
+        }
+
+        private static List<StiDataFilterRule> GetFilters(IStiElement element, StiDataRequestOption option)
+        {
+            var filters = new List<StiDataFilterRule>();
+
+            if (element is IStiDataFilters dataFilters && dataFilters.DataFilters != null)
+                filters.AddRange(dataFilters.DataFilters);
+
+            if ((option & StiDataRequestOption.Summary) == 0 && element is IStiTransformFilters transformFilters && transformFilters.TransformFilters != null)
+                filters.AddRange(transformFilters.TransformFilters);
+
+            if ((option & StiDataRequestOption.UserFilters) > 0 && (element as Components.StiComponent)?.Page is IStiDashboard dashboard)
+                filters.AddRange(dashboard.GetUserFilters(element) ?? new List<StiDataFilterRule>());
+
+            return filters;
+        }
+
+        private static List<StiDataSortRule> GetSorts(IStiElement element, StiDataRequestOption option)
+        {
+            var sorts = new List<StiDataSortRule>();
+
+            if ((option & StiDataRequestOption.UserSorts) > 0 && element is IStiUserSorts userSorts && userSorts.UserSorts != null)
+                sorts.AddRange(userSorts.UserSorts.Where(s => s.Key != StiDataSortVariation.Ident));
+
+            if ((option & StiDataRequestOption.Summary) == 0 && element is IStiTransformSorts transformSorts && transformSorts.TransformSorts != null)
+                sorts.AddRange(transformSorts.TransformSorts);
+
+            return sorts;
+        }
+
+        private static string GetKey(IStiElement element, StiDataRequestOption option, List<StiDataFilterRule> filters, List<StiDataSortRule> sorts)
+        {
+            var meters = element.GetMeters()?.Where(m => m != null).Select(m => m.Expression) ?? Enumerable.Empty<string>();
+
+            return string.Join("|",
+                element.Report?.GetHashCode().ToString(),
+                (element as IStiElementKey)?.Key ?? element.GetHashCode().ToString(),
+                option.ToString(),
+                string.Join(";", meters),
+                JsonConvert.SerializeObject(filters),
+                JsonConvert.SerializeObject(sorts));
+        }
+        #endregion
+    }
+}

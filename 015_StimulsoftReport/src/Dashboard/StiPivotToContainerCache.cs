@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// The containers that pivot table elements are laid out into, kept per element while they are
+    /// drawn; an element that changes is removed so that it is laid out again.
+    /// </summary>
+    public static class StiPivotToContainerCache
+    {
+        #region Fields
+        private static readonly Dictionary<IStiElement, object> cache = new Dictionary<IStiElement, object>();
+        private static readonly object lockObject = new object();
+        #endregion
+
+        #region Methods
+        public static void Remove(IStiElement element)
+        {
+            if (element == null) return;
+
+            lock (lockObject)
+                cache.Remove(element);
+        }
+        #endregion
+    }
+}

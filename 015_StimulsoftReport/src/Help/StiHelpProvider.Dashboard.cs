@@ -1,0 +1,39 @@
+namespace Stimulsoft.Report.Help
+{
+    public static partial class StiHelpProvider
+    {
+        /// <summary>
+        /// The topics of the dashboards' elements.
+        /// </summary>
+        public static class Dashboard
+        {
+            public static string Cards => "user-manual/dashboards_cards.htm";
+
+            public static string DataFilteringButton => "user-manual/dashboards_data_filtering_button.htm";
+
+            public static string DataFilteringComboBox => "user-manual/dashboards_data_filtering_combo_box.htm";
+
+            public static string DataFilteringDatePicker => "user-manual/dashboards_data_filtering_date_picker.htm";
+
+            public static string DataFilteringNumberBox => "user-manual/dashboards_data_filtering_number_box.htm";
+
+            public static string DataFilteringRangeSelector => "user-manual/dashboards_data_filtering_range_selector.htm";
+
+            public static string DataFilteringTreeView => "user-manual/dashboards_data_filtering_tree_view.htm";
+
+            public static string Gauge => "user-manual/dashboards_gauge.htm";
+
+            public static string Indicator => "user-manual/dashboards_indicator.htm";
+
+            public static string Panel => "user-manual/dashboards_panel.htm";
+
+            public static string Progress => "user-manual/dashboards_progress.htm";
+
+            public static string Shape => "user-manual/dashboards_shape.htm";
+
+            public static string Table => "user-manual/dashboards_table.htm";
+
+            public static string WebContent => "user-manual/dashboards_web_content.htm";
+        }
+    }
+}

@@ -62,6 +62,16 @@ namespace Stimulsoft.Report.Dashboard
 
             return method?.Invoke(null, null) as List<StiComponent> ?? new List<StiComponent>();
         }
+
+        /// <summary>
+        /// Returns a new instance of the type of the assembly with the full name (null when the
+        /// assembly is absent).
+        /// </summary>
+        internal static object CreateInstance(string typeName, params object[] arguments)
+        {
+            var type = Assembly?.GetType(typeName);
+            return type == null ? null : Base.StiActivator.CreateObject(type, arguments);
+        }
         #endregion
     }
 }

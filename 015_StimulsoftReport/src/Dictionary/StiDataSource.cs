@@ -51,6 +51,14 @@ namespace Stimulsoft.Report.Dictionary
         {
             return Columns.ToList();
         }
+
+        DataTable IStiAppDataSource.GetDataTable(bool allowConnectToData)
+        {
+            if (DataTable == null && allowConnectToData)
+                Connect(true);
+
+            return GetDataTable();
+        }
         #endregion
 
         #region IStiJsonReportObject
@@ -484,6 +492,14 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods.Relations
+        /// <summary>
+        /// Returns the relations in which this data source is the child; with activeOnly only the active ones.
+        /// </summary>
+        public List<StiDataRelation> ParentRelationList(bool activeOnly)
+        {
+            return GetParentRelations().Cast<StiDataRelation>().Where(r => !activeOnly || r.Active).ToList();
+        }
+
         /// <summary>
         /// Returns the relations in which this data source is the child.
         /// </summary>

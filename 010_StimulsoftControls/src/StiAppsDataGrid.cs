@@ -39,6 +39,21 @@ namespace Stimulsoft.Controls
         public event EventHandler DeleteSelectedRows;
 
         public event StiAppsColumnReorderEventHandler ColumnReorder;
+
+        /// <summary>
+        /// Occurs when Escape is pressed while no cell is edited.
+        /// </summary>
+        public event EventHandler EscapeDown;
+
+        /// <summary>
+        /// Occurs when the current cell comes to the last row, where the down key adds a row.
+        /// </summary>
+        public event EventHandler ShowAddNewRowInfo;
+
+        /// <summary>
+        /// Occurs when the current cell leaves the last row.
+        /// </summary>
+        public event EventHandler HideAddNewRowInfo;
         #endregion
 
         #region Properties
@@ -47,6 +62,14 @@ namespace Stimulsoft.Controls
         /// </summary>
         [Browsable(false)]
         public List<DataGridViewCell> SelectedCellsList => SelectedCells.Cast<DataGridViewCell>().ToList();
+
+        /// <summary>
+        /// Gets the details of the columns that the owner keeps here by their display index.
+        /// </summary>
+        [Browsable(false)]
+        public Dictionary<int, object> CacheColumnDetails { get; } = new Dictionary<int, object>();
+
+        private bool IsOnLastRow => CurrentCell != null && CurrentCell.RowIndex == RowCount - 1;
         #endregion
 
         #region Methods
@@ -150,6 +173,44 @@ namespace Stimulsoft.Controls
             rowMenu.Show(this, new Point(bounds.X + e.X, bounds.Y + e.Y));
         }
 
+        /// <summary>
+        /// Takes the texts of the row menu from the localization again.
+        /// </summary>
+        public void Localize()
+        {
+            itemInsertRowAbove.Text = StiLocalization.Get("MainMenu", "menuInsertRowAbove");
+            itemInsertRowBelow.Text = StiLocalization.Get("MainMenu", "menuInsertRowBelow");
+            itemMoveRowUp.Text = StiLocalization.Get("QueryBuilder", "MoveUp");
+            itemMoveRowDown.Text = StiLocalization.Get("QueryBuilder", "MoveDown");
+            itemDeleteRows.Text = StiLocalization.Get("Buttons", "Delete");
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            if (IsOnLastRow) ShowAddNewRowInfo?.Invoke(this, EventArgs.Empty);
+            else HideAddNewRowInfo?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            // Escape outside an edit goes to the owner (which takes back a row just added); the
+            // down key on the last row adds a row below it.
+            if (e.KeyCode == Keys.Escape && !IsCurrentCellInEditMode && EscapeDown != null)
+            {
+                EscapeDown(this, EventArgs.Empty);
+                return true;
+            }
+
+            if (e.KeyCode == Keys.Down && e.Modifiers == Keys.None && IsOnLastRow && !IsCurrentCellInEditMode && InsertRowBelow != null)
+            {
+                InsertRowBelow(this, EventArgs.Empty);
+                return true;
+            }
+
+            return base.ProcessDataGridViewKey(e);
+        }
+
         protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
         {
             base.OnColumnDisplayIndexChanged(e);
@@ -165,11 +226,12 @@ namespace Stimulsoft.Controls
 
         public StiAppsDataGrid()
         {
-            itemInsertRowAbove = new ToolStripMenuItem(StiLocalization.Get("MainMenu", "menuInsertRowAbove"), null, (s, e) => InsertRowAbove?.Invoke(this, EventArgs.Empty));
-            itemInsertRowBelow = new ToolStripMenuItem(StiLocalization.Get("MainMenu", "menuInsertRowBelow"), null, (s, e) => InsertRowBelow?.Invoke(this, EventArgs.Empty));
-            itemMoveRowUp = new ToolStripMenuItem(StiLocalization.Get("QueryBuilder", "MoveUp"), null, (s, e) => MoveSelectedRowUp?.Invoke(this, EventArgs.Empty));
-            itemMoveRowDown = new ToolStripMenuItem(StiLocalization.Get("QueryBuilder", "MoveDown"), null, (s, e) => MoveSelectedRowDown?.Invoke(this, EventArgs.Empty));
-            itemDeleteRows = new ToolStripMenuItem(StiLocalization.Get("Buttons", "Delete"), null, (s, e) => DeleteSelectedRows?.Invoke(this, EventArgs.Empty));
+            itemInsertRowAbove = new ToolStripMenuItem("", null, (s, e) => InsertRowAbove?.Invoke(this, EventArgs.Empty));
+            itemInsertRowBelow = new ToolStripMenuItem("", null, (s, e) => InsertRowBelow?.Invoke(this, EventArgs.Empty));
+            itemMoveRowUp = new ToolStripMenuItem("", null, (s, e) => MoveSelectedRowUp?.Invoke(this, EventArgs.Empty));
+            itemMoveRowDown = new ToolStripMenuItem("", null, (s, e) => MoveSelectedRowDown?.Invoke(this, EventArgs.Empty));
+            itemDeleteRows = new ToolStripMenuItem("", null, (s, e) => DeleteSelectedRows?.Invoke(this, EventArgs.Empty));
+            Localize();
 
             rowMenu.Items.AddRange(new ToolStripItem[]
             {

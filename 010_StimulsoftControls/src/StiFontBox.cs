@@ -92,6 +92,26 @@ namespace Stimulsoft.Controls
             this.SelectFont(selectedFontName);
         }
 
+        private Font selectedFont;
+        /// <summary>
+        /// Gets or sets the font whose family the box shows.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Font SelectedFont
+        {
+            get
+            {
+                return selectedFont;
+            }
+            set
+            {
+                selectedFont = value;
+                if (value != null)
+                    SelectFont(value.Name);
+            }
+        }
+
         public void SelectFont(string fontName)
         {
             if (string.IsNullOrWhiteSpace(fontName)) return;

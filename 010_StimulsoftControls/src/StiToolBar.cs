@@ -395,6 +395,69 @@ namespace Stimulsoft.Controls
                 StiButtonHelper.DrawDownArrow(g, GetArrowMoreButtonRectangle(), true, false);
             }
         }
+        /// <summary>
+        /// The buttons in the order they stand on the toolbar: docked to the left, the last added
+        /// (lowest index) stands rightmost.
+        /// </summary>
+        private List<Control> GetButtonsInOrder()
+        {
+            var controls = new List<Control>();
+            for (int index = Controls.Count - 1; index >= 0; index--)
+                controls.Add(Controls[index]);
+            return controls;
+        }
+
+        private static bool IsSeparator(Control control)
+        {
+            return control is StiToolButton button && button.Style == StiToolBarButtonStyle.Separator;
+        }
+
+        /// <summary>
+        /// Hides the separators that separate nothing: those at the start or end of the toolbar
+        /// and those that follow another separator once hidden buttons are skipped.
+        /// </summary>
+        public void CheckSeparators()
+        {
+            Control lastSeparator = null;
+            var afterButton = false;
+            foreach (var control in GetButtonsInOrder())
+            {
+                if (IsSeparator(control))
+                {
+                    control.Visible = afterButton;
+                    if (afterButton) lastSeparator = control;
+                    afterButton = false;
+                }
+                else if (control.Visible)
+                {
+                    afterButton = true;
+                    lastSeparator = null;
+                }
+            }
+
+            if (lastSeparator != null)
+                lastSeparator.Visible = false;
+        }
+
+        /// <summary>
+        /// Sizes the toolbar to hold its visible buttons between its margins.
+        /// </summary>
+        public void DoAutoSize()
+        {
+            var width = Padding.Left + Padding.Right;
+            var height = 0;
+            foreach (Control control in Controls)
+            {
+                if (!control.Visible) continue;
+                width += control.Width + control.Margin.Horizontal;
+                height = Math.Max(height, control.Height + control.Margin.Vertical);
+            }
+
+            Width = width;
+            if (!FixedHeight)
+                Height = height + Padding.Top + Padding.Bottom;
+        }
+
         public bool ChildReallyVisible(Control child)
         {
             // The comparison is strict. With a 200-pixel client and a 10-pixel strip, a child

@@ -188,6 +188,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public eImagePosition ImagePosition { get; set; } = eImagePosition.Left;
 
 		/// <summary>
+		/// Gets or sets the image shown while the button is pressed or checked; null keeps Image.
+		/// </summary>
+		[DefaultValue(null)]
+		public Image PressedImage { get; set; }
+
+		/// <summary>
 		/// Gets the size of the image area.
 		/// </summary>
 		[Browsable(false)]
@@ -441,7 +447,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				g.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width-1, bounds.Height-1);
 			}
 
-			var image=Image;
+			var image=PressedImage!=null && (IsMouseDown || Checked) ? PressedImage : Image;
 			if(ImagePosition==eImagePosition.Top && !IsOnMenu)
 			{
 				var imageTop=new Rectangle(bounds.X+(bounds.Width-ImageSize.Width)/2, bounds.Y+4, ImageSize.Width, ImageSize.Height);

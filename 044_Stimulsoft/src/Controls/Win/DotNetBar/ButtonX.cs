@@ -226,6 +226,30 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			}
 		}
 
+		private static ToolTip m_ToolTip;
+		private string m_Tooltip="";
+
+		/// <summary>
+		/// Gets or sets the text shown in a tooltip while the mouse is over the button.
+		/// </summary>
+		[DefaultValue("")]
+		public string Tooltip
+		{
+			get {return m_Tooltip;}
+			set
+			{
+				m_Tooltip=value ?? "";
+				if(m_ToolTip==null) m_ToolTip=new ToolTip();
+				m_ToolTip.SetToolTip(this, m_Tooltip);
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && m_ToolTip!=null && m_Tooltip.Length>0) m_ToolTip.SetToolTip(this, null);
+			base.Dispose(disposing);
+		}
+
 		protected override void OnMouseEnter(EventArgs e)
 		{
 			IsMouseOverButton=true;

@@ -14,7 +14,13 @@ namespace Stimulsoft.Controls
     public enum StiButtonIconKind
     {
         DropDownArrow = 0,
-        Dots = 1,         
+        Dots = 1,
+        Ellipsis = Dots,
+        More = Dots,
+        Browse = Dots,
+        OpenFile = Dots,
+        Edit = Dots,
+        Image = Dots
     }
 
     public enum StiButtonAlign

@@ -25,6 +25,11 @@ namespace Stimulsoft.Controls
         Control = Background,
         Dark = BackgroundDark,
         Input = InputBackground,
-        Window = InputBackground
+        Window = InputBackground,
+        TransparentBackground = Transparent,
+        Theme3Background = Background,
+        Selected = 12,
+        White = 13,
+        WhiteFill = White
     }
 }

@@ -39,6 +39,12 @@ namespace Stimulsoft.Controls
                 case StiFill.ItemBackground:
                     return StiUX.GetItemBackground(controlTheme);
 
+                case StiFill.Selected:
+                    return StiUX.GetItemBackgroundSelected(controlTheme);
+
+                case StiFill.White:
+                    return Color.White;
+
                 default:
                     return Color.Transparent;
             }

@@ -10,6 +10,7 @@ namespace Stimulsoft.Controls
         Right = 2,
         Center = 3,
         CenterVertical = 4,
-        None = 5
+        None = 5,
+        NoLine = None
     }
 }

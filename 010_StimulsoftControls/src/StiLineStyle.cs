@@ -6,6 +6,9 @@ namespace Stimulsoft.Controls
     public enum StiLineStyle
     {
         Dot,
-        Line
+        Line,
+        Solid = Line,
+        Default = Line,
+        Dotted = Dot
     }
 }

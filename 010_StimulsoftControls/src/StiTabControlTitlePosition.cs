@@ -7,6 +7,7 @@ namespace Stimulsoft.Controls
     {
         Left = 0,
         Top = 1,
-        Right = 2
+        Right = 2,
+        LeftHorizontal = Left
     }
 }

@@ -32,6 +32,7 @@ namespace Stimulsoft.Controls
         LabelSeparator = Separator,
         ListSeparator = Separator,
         Splitter = Separator,
-        Empty = Space
+        Empty = Space,
+        Separator10 = Separator
     }
 }

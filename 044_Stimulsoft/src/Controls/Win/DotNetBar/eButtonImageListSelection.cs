@@ -5,7 +5,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// </summary>
 	public enum eButtonImageListSelection
 	{
-		NotSet,
-		Default
+		NotSet = 0,
+		Default = 1,
+		None = NotSet,
+		ImageListDefault = 2,
+		ImageListParent = 4,
+		ImageListUserControl = 8
 	}
 }

@@ -8,6 +8,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		Default,
 		Office2007,
 		Office2010,
-		Metro
+		Metro,
+		Office2003
 	}
 }

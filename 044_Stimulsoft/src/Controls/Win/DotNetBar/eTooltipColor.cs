@@ -8,6 +8,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		System,
 		Gray,
 		Blue,
-		Yellow
+		Yellow,
+		Lime
 	}
 }

@@ -156,16 +156,22 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			OnSelectedColorChanged(EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Draws the button, then the chosen color in the part of the image that shows it
+		/// (SelectedColorImageRectangle) or, under a ColorIcon, as a bar at the bottom of the image.
+		/// </summary>
 		public override void Paint(ItemPaintArgs e)
 		{
 			base.Paint(e);
-			if(m_ColorIcon==null || SelectedColor.IsEmpty) return;
+			if(Image==null || SelectedColor.IsEmpty || m_ColorIcon==null && SelectedColorImageRectangle.IsEmpty) return;
 			var bounds=Bounds;
 			var image=ImagePosition==eImagePosition.Top && !IsOnMenu ?
 				new Rectangle(bounds.X+(bounds.Width-ImageSize.Width)/2, bounds.Y+4, ImageSize.Width, ImageSize.Height) :
 				new Rectangle(bounds.X+4, bounds.Y+(bounds.Height-ImageSize.Height)/2, ImageSize.Width, ImageSize.Height);
+			var rect=SelectedColorImageRectangle.IsEmpty ? new Rectangle(image.X, image.Bottom-3, image.Width, 3) :
+				new Rectangle(image.X+SelectedColorImageRectangle.X, image.Y+SelectedColorImageRectangle.Y, SelectedColorImageRectangle.Width, SelectedColorImageRectangle.Height);
 			using(var brush=new SolidBrush(SelectedColor))
-				e.Graphics.FillRectangle(brush, image.X, image.Bottom-3, image.Width, 3);
+				e.Graphics.FillRectangle(brush, rect);
 		}
 
 		protected virtual void OnSelectedColorChanged(EventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -11,7 +12,7 @@ namespace Stimulsoft.Controls
     /// (an expression). The values are kept as text in the picker's format.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiExcelDateTimeColumn : DataGridViewTextBoxColumn
+    public class StiExcelDateTimeColumn : DataGridViewColumn
     {
         #region Properties
         /// <summary>
@@ -54,28 +55,62 @@ namespace Stimulsoft.Controls
 
         #region Cell
         /// <summary>
-        /// A cell edited in the picker, or as text in a text-edit row.
+        /// A cell edited in the picker, or as text in a text-edit row; it draws its text itself.
         /// </summary>
-        public class Cell : DataGridViewTextBoxCell
+        public class Cell : DataGridViewCell
         {
             private StiExcelDateTimeColumn Column => OwningColumn as StiExcelDateTimeColumn;
 
             private bool IsTextEdit => Column == null || IsTextEditRow(this, Column.TextEditColumnName);
+
+            public override Type ValueType => typeof(string);
+
+            public override Type FormattedValueType => typeof(string);
 
             public override Type EditType => IsTextEdit ? typeof(DataGridViewTextBoxEditingControl) : typeof(EditingControl);
 
             public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
             {
                 base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+
+                if (DataGridView.EditingControl is TextBox textBox)
+                {
+                    textBox.Text = initialFormattedValue as string ?? "";
+                    return;
+                }
+
                 if (!(DataGridView.EditingControl is EditingControl picker)) return;
 
                 var column = Column;
                 picker.Format = column.PickerFormat;
                 picker.CustomFormat = column.CustomFormat;
+                picker.ValueFormat = column.ValueFormat;
                 var text = Value as string;
                 picker.Value = !string.IsNullOrWhiteSpace(text) && DateTime.TryParseExact(text, column.ValueFormat, CultureInfo.CurrentCulture, DateTimeStyles.None, out var date) ||
                     !string.IsNullOrWhiteSpace(text) && DateTime.TryParse(text, out date) ? date : DateTime.Today;
-                picker.ValueFormat = column.ValueFormat;
+                picker.EditingControlValueChanged = false;
+            }
+
+            protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
+                DataGridViewElementStates cellState, object value, object formattedValue, string errorText,
+                DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+            {
+                var selected = (cellState & DataGridViewElementStates.Selected) != 0;
+                if ((paintParts & DataGridViewPaintParts.Background) != 0)
+                {
+                    using (var brush = new SolidBrush(selected ? cellStyle.SelectionBackColor : cellStyle.BackColor))
+                        graphics.FillRectangle(brush, cellBounds);
+                }
+
+                if ((paintParts & DataGridViewPaintParts.Border) != 0)
+                    PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
+
+                if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0 && formattedValue is string text && text.Length > 0)
+                {
+                    var rect = new Rectangle(cellBounds.X + 2, cellBounds.Y, cellBounds.Width - 4, cellBounds.Height - 1);
+                    TextRenderer.DrawText(graphics, text, cellStyle.Font, rect, selected ? cellStyle.SelectionForeColor : cellStyle.ForeColor,
+                        TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine);
+                }
             }
         }
 
@@ -149,9 +184,8 @@ namespace Stimulsoft.Controls
         }
         #endregion
 
-        public StiExcelDateTimeColumn()
+        public StiExcelDateTimeColumn() : base(new Cell())
         {
-            CellTemplate = new Cell();
         }
     }
 }

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Stimulsoft.Report.Design.Components
+namespace Stimulsoft.Report.Design.Controls
 {
     /// <summary>
     /// The base of the designer's lists of items (series, strips, parameters, export settings):

@@ -15,5 +15,11 @@ namespace Stimulsoft.Report
         /// </summary>
         [DefaultValue(null)]
         public StiViewerUIIconSet? ReportIconSet { get; set; }
+
+        /// <summary>
+        /// Gets whether every option keeps its default value.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDefault => ReportIconSet == null;
     }
 }

@@ -357,6 +357,14 @@ namespace Stimulsoft.Report
         public StiPreviewMode PreviewMode { get; set; } = StiPreviewMode.Standard;
 
         /// <summary>
+        /// Gets or sets how the web viewer lays out the pages of the report in HTML.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiHtmlPreviewMode.Div)]
+        [Category("Preview")]
+        public StiHtmlPreviewMode HtmlPreviewMode { get; set; } = StiHtmlPreviewMode.Div;
+
+        /// <summary>
         /// Gets or sets the export settings that the report names: the viewers offer only their
         /// exports when PreviewSettings asks them to.
         /// </summary>

@@ -8,4 +8,9 @@ namespace Stimulsoft.Base;
 public interface IStiReport : IStiApp, IStiAppCell
 {
     IEnumerable<IStiReportPage> FetchPages();
+
+    /// <summary>
+    /// Gets or sets whether the report was changed since it was last saved or loaded.
+    /// </summary>
+    bool IsModified { get; set; }
 }

@@ -35,6 +35,24 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public bool IsScreen => this is App.IStiScreen;
+
+        /// <summary>
+        /// Gets whether the page (a dashboard or screen) has a surface for mobile devices.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsMobileSurfacePresent => this is Surface.IStiSurface surface && surface.IsMobileSurfacePresent;
+
+        /// <summary>
+        /// Gets whether the designer shows the mobile surface of the page.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsMobileSurfaceSelected => this is Surface.IStiSurface surface && surface.IsMobileSurfaceSelected;
+
+        /// <summary>
+        /// Gets whether the designer shows the desktop surface of the page (a page without surfaces has only that one).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDesktopSurfaceSelected => !(this is Surface.IStiSurface surface) || surface.IsDesktopSurfaceSelected;
         #endregion
 
         #region Methods.Name

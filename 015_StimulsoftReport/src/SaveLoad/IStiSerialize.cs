@@ -48,7 +48,16 @@ public enum StiReportSaveFormatId
     /// <summary>
     /// Standalone report support.
     /// </summary>
-    StandaloneReport = 9
+    StandaloneReport = 9,
+
+    /// <summary>
+    /// The names the designer's save dialog uses for the templates it writes.
+    /// </summary>
+    ReportAsMrt = XmlTemplate,
+    ReportAsReportChooser = JsonTemplate,
+    ReportAsPackedMrz = PackedTemplate,
+    ReportAsEncryptedMrx = EncryptedTemplate,
+    ReportAsReportWithData = TemplateWithEmbeddedData
 }
 #endregion
 

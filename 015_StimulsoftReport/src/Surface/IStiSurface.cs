@@ -6,7 +6,11 @@ namespace Stimulsoft.Report.Surface;
 public enum StiSurfaceViewMode
 {
     Desktop,
-    Mobile
+    Mobile,
+    /// <summary>
+    /// The name the designer's page commands use for the desktop surface.
+    /// </summary>
+    Normal = Desktop
 }
 
 public interface IStiSurface

@@ -7,6 +7,10 @@ namespace Stimulsoft.Report.Toolbox;
 public enum StiToolboxMode
 {
     Reports,
+    /// <summary>
+    /// The name the ribbon's toolbox uses for the mode of reports.
+    /// </summary>
+    Report = Reports,
     Dashboards,
     Dialogs,
     ComponentUIs

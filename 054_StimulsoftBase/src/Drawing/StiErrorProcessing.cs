@@ -43,6 +43,10 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// The missing item is passed over: null comes back, as with ReturnsNull.
         /// </summary>
-        Ignore = ReturnsNull
+        Ignore = ReturnsNull,
+        /// <summary>
+        /// The name the designer's back stage uses: the missing item is not processed, null comes back.
+        /// </summary>
+        NoOperated = ReturnsNull
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 
-namespace Stimulsoft.Base.Design
+namespace Stimulsoft.Base
 {
     /// <summary>
     /// Wraps a type so that lists show it by its short C# name ("int", "string", "DateTime?").

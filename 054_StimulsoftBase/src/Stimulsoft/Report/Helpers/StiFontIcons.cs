@@ -700,5 +700,12 @@ public enum StiFontIcons
     /// The icons of the designer's gallery of styles: the indicators of the style samples.
     /// </summary>
     Style = 636,
-    Checkmark = 637
+    Checkmark = 637,
+    /// <summary>
+    /// The filled and line icons of the dashboards' indicators (their default icon and icon ranges).
+    /// </summary>
+    ArrowUpFilled = 638,
+    LineMinus = 639,
+    LineUp = 640,
+    TriangleUpFilled = 641
 }

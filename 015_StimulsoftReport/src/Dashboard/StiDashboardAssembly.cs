@@ -1,14 +1,12 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard
 {
     /// <summary>
-    /// The assembly of the dashboards (Stimulsoft.Dashboard), loaded by its name once; it is null
-    /// when the assembly is absent, and the designer offers no dashboards then.
+    /// Loads the assembly of the dashboards (their elements) (Stimulsoft.Dashboard) by its name, once; the engine does not reference it,
+    /// so where it is not found the dashboards' features that need it are not offered.
     /// </summary>
     public static class StiDashboardAssembly
     {
@@ -38,19 +36,31 @@ namespace Stimulsoft.Report.Dashboard
 
             lock (lockObject)
             {
-                assembly = StiAssemblyFinder.GetAssembly("Stimulsoft.Dashboard", true);
+                if (isInited) return;
+
+                try
+                {
+                    assembly = Base.StiAssemblyFinder.GetAssembly("Stimulsoft.Dashboard", true);
+                }
+                catch
+                {
+                }
+
+                // A failed load is not tried again.
                 isInited = true;
             }
         }
 
         /// <summary>
-        /// Returns the dashboard and its elements as the designer offers them (the services of
-        /// StiOptions.Services.Components from the assembly; each of its elements is added there
-        /// once); an empty list when the assembly is absent.
+        /// The elements that the dashboards offer in the toolbox (StiDashboardElementsLoader.FetchAll of
+        /// the assembly); an empty list where the assembly is not found.
         /// </summary>
         public static List<StiComponent> LoadDashboardElements()
         {
-            return StiComponentsAssemblyHelper.LoadComponents(Assembly, type => typeof(IStiElement).IsAssignableFrom(type) || typeof(IStiDashboard).IsAssignableFrom(type));
+            var type = Assembly?.GetType("Stimulsoft.Dashboard.Options.StiDashboardElementsLoader", false);
+            var method = type?.GetMethod("FetchAll", BindingFlags.Public | BindingFlags.Static);
+
+            return method?.Invoke(null, null) as List<StiComponent> ?? new List<StiComponent>();
         }
 
         /// <summary>
@@ -60,7 +70,7 @@ namespace Stimulsoft.Report.Dashboard
         internal static object CreateInstance(string typeName, params object[] arguments)
         {
             var type = Assembly?.GetType(typeName);
-            return type == null ? null : StiActivator.CreateObject(type, arguments);
+            return type == null ? null : Base.StiActivator.CreateObject(type, arguments);
         }
         #endregion
     }

@@ -154,6 +154,21 @@ namespace Stimulsoft.Report
             return CreateNewName(report, baseName, StiLocalization.Get("PropertyMain", "Function"), "Function");
         }
 
+        /// <summary>
+        /// Returns the name of a new connection: the given name when no connection of the report has it, else the
+        /// name with the first free number.
+        /// </summary>
+        public static string CreateConnectionName(StiReport report, string baseName)
+        {
+            var name = string.IsNullOrEmpty(baseName) ? "Connection" : baseName;
+            if (!IsConnectionNameExists(report, name)) return name;
+
+            for (var index = 1; ; index++)
+            {
+                if (!IsConnectionNameExists(report, name + index)) return name + index;
+            }
+        }
+
         private static string CreateNewName(StiReport report, string baseName, string localizedName, string defaultName)
         {
             return baseName != null

@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Images;
 
@@ -16,6 +18,13 @@ namespace Stimulsoft.Report.Dictionary
         public static int ImageWidth => StiScale.I(16);
 
         public static int ImageHeight => StiScale.I(16);
+
+        /// <summary>
+        /// Gets the pictures of the dictionary's tree by their keys (the keys of the columns, variables and
+        /// resources by type, and those of the other items); the tree adds its grayed copies to it.
+        /// </summary>
+        public static ImageList Images => images ?? (images = CreateImages());
+        private static ImageList images;
         #endregion
 
         #region Methods
@@ -45,6 +54,32 @@ namespace Stimulsoft.Report.Dictionary
         public static string GetImageKeyFromResource(StiResource resource)
         {
             return resource == null ? "Resource" : "Resource" + resource.Type;
+        }
+
+        private static ImageList CreateImages()
+        {
+            var list = new ImageList
+            {
+                ColorDepth = ColorDepth.Depth32Bit,
+                ImageSize = new Size(ImageWidth, ImageHeight)
+            };
+
+            var suffixes = new[] { string.Empty, "String", "Bool", "DateTime", "Decimal", "Float", "Binary", "Int" };
+            var keys = suffixes.SelectMany(s => new[] { "DataColumn" + s, "CalcColumn" + s, "Variable" + s })
+                .Concat(Enum.GetNames(typeof(StiResourceType)).Select(r => "Resource" + r))
+                .Concat(new[]
+                {
+                    "Resource", "BusinessObject", "Category", "DataRelation", "DataSource", "Database", "Format", "Function",
+                    "HtmlTag", "Resources", "SystemVariable", "SystemVariableReportName", "SystemVariables", "Total",
+                    "UndefinedDataSource", "UndefinedDatabase", "UserFunction", "Variables", "Close"
+                });
+
+            foreach (var key in keys.Distinct())
+            {
+                var image = Get(key);
+                if (image != null) list.Images.Add(key, image);
+            }
+            return list;
         }
 
         private static string GetTypeSuffix(Type type)

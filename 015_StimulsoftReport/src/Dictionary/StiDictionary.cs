@@ -623,6 +623,25 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Renames the connection; its data sources (whose name in source is the connection's name, or begins with
+        /// it followed by the name of a table) keep taking their rows from it.
+        /// </summary>
+        public void RenameDatabase(PriviVel database, string newName)
+        {
+            var oldName = database.Name;
+            if (oldName == newName) return;
+
+            database.Name = newName;
+            foreach (var source in DataSources.ToList().OfType<StiDataTableSource>())
+            {
+                if (source.NameInSource == oldName)
+                    source.NameInSource = newName;
+                else if (!string.IsNullOrEmpty(oldName) && source.NameInSource != null && source.NameInSource.StartsWith(oldName + ".", StringComparison.Ordinal))
+                    source.NameInSource = newName + source.NameInSource.Substring(oldName.Length);
+            }
+        }
+
+        /// <summary>
         /// Connects the data sources given (null: those which connect on start) and the databases away from the
         /// calling thread.
         /// </summary>

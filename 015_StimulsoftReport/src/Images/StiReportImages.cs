@@ -60,6 +60,66 @@ namespace Stimulsoft.Report.Images
         #region Dictionary
         public static class Dictionary
         {
+            public static Image BusinessObject(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.BusinessObject", size, allowCache);
+
+            public static Image Category(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.Category", size, allowCache);
+
+            public static Image DataRelation(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataRelation", size, allowCache);
+
+            public static Image DataSource(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataSource", size, allowCache);
+
+            public static Image DataTable(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.DataTable", size, allowCache);
+
+            public static Image Database(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.Database", size, allowCache);
+
+            public static Image Namespace(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.Namespace", size, allowCache);
+
+            public static Image Object(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.Object", size, allowCache);
+
+            public static Image Property(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.Property", size, allowCache);
+
+            public static Image ResourceCsv(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceCsv", size, allowCache);
+
+            public static Image ResourceData(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceData", size, allowCache);
+
+            public static Image ResourceDbf(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceDbf", size, allowCache);
+
+            public static Image ResourceExcel(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceExcel", size, allowCache);
+
+            public static Image ResourceHtml(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceHtml", size, allowCache);
+
+            public static Image ResourceImage(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceImage", size, allowCache);
+
+            public static Image ResourceJson(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceJson", size, allowCache);
+
+            public static Image ResourcePdf(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourcePdf", size, allowCache);
+
+            public static Image ResourceRtf(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceRtf", size, allowCache);
+
+            public static Image ResourceWord(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceWord", size, allowCache);
+
+            public static Image ResourceXml(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Dictionary.ResourceXml", size, allowCache);
+
             public static Image DataColumn(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
                 GetImage("Dictionary.DataColumn", size, allowCache);
 

@@ -193,6 +193,31 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void TemplateSavedWithItsDataRendersWithoutTheData()
+        {
+            var orders = new System.Data.DataTable("Orders");
+            orders.Columns.Add("Name", typeof(string));
+            orders.Rows.Add("Anna");
+            orders.Rows.Add("Boris");
+
+            var report = MakeReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+
+            // The designer saves "with data" from a copy, so the report keeps reading its own data.
+            var copy = (StiReport)report.Clone();
+            Stimulsoft.Report.Helpers.StiDataResourceHelper.SaveSnapshot(copy);
+            Assert.Empty(report.Dictionary.Resources.Cast<Stimulsoft.Report.Dictionary.StiResource>());
+
+            var loaded = new StiReport();
+            loaded.Load(copy.SaveToByteArray());
+            loaded.Render();
+
+            var texts = loaded.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value);
+            Assert.Equal(new[] { "Anna", "Boris" }, texts);
+        }
+
+        [Fact]
         public void RenderedDocumentRoundTripsThroughMdcMdzMdx()
         {
             var orders = new System.Data.DataTable("Orders");

@@ -338,7 +338,7 @@ namespace Stimulsoft.Report.Dictionary
         public void RegBusinessObject(string category, string name, string alias, object value)
         {
             DataStore.Remove(name);
-            DataStore.Add(new StiData(name, alias, value) { IsBusinessObjectData = true });
+            DataStore.Add(new StiBusinessObjectData(category, name, alias, value));
 
             var businessObject = BusinessObjects[name];
             if (businessObject == null)

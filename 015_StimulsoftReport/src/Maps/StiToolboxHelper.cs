@@ -223,7 +223,7 @@ namespace Stimulsoft.Report.Maps
 
         private static StiInfographicsToolboxInfo Category(string key, params StiInfographicsToolboxInfo[] series)
         {
-            return new StiInfographicsToolboxInfo(StiInfographicsItemType.Chart, null, StiLocalization.Get("Chart", key), series[0].Icon)
+            return new StiInfographicsToolboxInfo(null, StiLocalization.Get("Chart", key), series[0].Icon)
             {
                 Infos = new List<StiInfographicsToolboxInfo>(series)
             };
@@ -231,7 +231,7 @@ namespace Stimulsoft.Report.Maps
 
         private static StiInfographicsToolboxInfo Series(Type seriesType, string key)
         {
-            return new StiInfographicsToolboxInfo(StiInfographicsItemType.Chart, seriesType, StiLocalization.Get("Chart", key), key);
+            return new StiInfographicsToolboxInfo(seriesType, StiLocalization.Get("Chart", key), key);
         }
         #endregion
 
@@ -245,7 +245,7 @@ namespace Stimulsoft.Report.Maps
             var list = new List<StiInfographicsToolboxInfo>();
             foreach (StiGaugeType type in Enum.GetValues(typeof(StiGaugeType)))
             {
-                list.Add(new StiInfographicsToolboxInfo(StiInfographicsItemType.Gauge, type, StiLocalization.Get("PropertyEnum", $"StiGaugeType{type}"), type.ToString()));
+                list.Add(new StiInfographicsToolboxInfo(type, StiLocalization.Get("PropertyEnum", $"StiGaugeType{type}"), type.ToString()));
             }
             return list;
         }
@@ -259,7 +259,7 @@ namespace Stimulsoft.Report.Maps
         {
             return new List<StiInfographicsToolboxInfo>
             {
-                new StiInfographicsToolboxInfo(StiInfographicsItemType.Signature, typeof(StiElectronicSignature),
+                new StiInfographicsToolboxInfo(typeof(StiElectronicSignature),
                     StiLocalization.Get("Components", nameof(StiElectronicSignature)), nameof(StiElectronicSignature))
             };
         }

@@ -11,8 +11,6 @@ namespace Stimulsoft.Report.Toolbox
     public class StiInfographicsToolboxInfo
     {
         #region Fields
-        public StiInfographicsItemType ItemType;
-
         public object Tag;
 
         public string LocName;
@@ -32,12 +30,6 @@ namespace Stimulsoft.Report.Toolbox
             this.Tag = tag;
             this.LocName = locName;
             this.Icon = icon;
-        }
-
-        public StiInfographicsToolboxInfo(StiInfographicsItemType itemType, object tag, string locName, string icon)
-            : this(tag, locName, icon)
-        {
-            this.ItemType = itemType;
         }
     }
 }

@@ -20,6 +20,7 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     [StiToolbox(true)]
     [StiGdiPainter(typeof(StiChartGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiChartWpfPainter, Stimulsoft.Report.Wpf")]
     [Engine.StiV2Builder(typeof(Engine.StiChartV2Builder))]
     public class StiChart :
         StiComponent,

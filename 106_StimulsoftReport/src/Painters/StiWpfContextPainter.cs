@@ -228,6 +228,29 @@ namespace Stimulsoft.Report.Painters
             }
         }
 
+        /// <summary>
+        /// Draws the open polyline through the points of the geom; fewer than two points draw
+        /// nothing.
+        /// </summary>
+        private void DrawLinesGeom(StiLinesGeom linesGeom)
+        {
+            Pen pen = GetPen(linesGeom.Pen);
+            if (pen == null || linesGeom.Points == null || linesGeom.Points.Length < 2) return;
+
+            StreamGeometry streamGeometry = new StreamGeometry();
+            using (var streamContext = streamGeometry.Open())
+            {
+                streamContext.BeginFigure(new System.Windows.Point(linesGeom.Points[0].X, linesGeom.Points[0].Y), false, false);
+                for (int index = 1; index < linesGeom.Points.Length; index++)
+                {
+                    streamContext.LineTo(new System.Windows.Point(linesGeom.Points[index].X, linesGeom.Points[index].Y), true, false);
+                }
+            }
+            streamGeometry.Freeze();
+
+            dc.DrawGeometry(null, pen, streamGeometry);
+        }
+
         private void DrawCurveGeom(StiCurveGeom curveGeom)
         {
             Pen pen = GetPen(curveGeom.Pen);

@@ -435,6 +435,18 @@ namespace Stimulsoft.Report.Wpf
             dc.Pop();
         }
 
+        /// <summary>
+        /// Measures the text laid out in lines no wider than maxWidth; 0 (or less) measures it
+        /// without a width limit.
+        /// </summary>
+        public static Size MeasureText(double maxWidth, StiTextInfo textInfo)
+        {
+            if (maxWidth > 0)
+                textInfo.Rect = new Rect(0, 0, maxWidth, double.PositiveInfinity);
+
+            return MeasureText(textInfo);
+        }
+
         public static Size MeasureText(StiTextInfo textInfo)
         {
             // Measured left-aligned so alignment does not affect the width. The caller's alignment

@@ -1,0 +1,17 @@
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// Helps the painters of charts decide how to draw a chart.
+    /// </summary>
+    public static class StiChartHelper
+    {
+        /// <summary>
+        /// Returns whether the chart is being animated: its painter then leaves it to the animation,
+        /// unless it prints, designs, exports or paints a thumbnail.
+        /// </summary>
+        public static bool IsAnimatedChart(StiChart chart)
+        {
+            return chart != null && chart.IsAnimation;
+        }
+    }
+}

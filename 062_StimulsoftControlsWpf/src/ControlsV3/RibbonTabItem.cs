@@ -3,21 +3,16 @@ using System.ComponentModel;
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
     /// <summary>
-    /// A page of the designer's ribbon (home, page, layout…).
+    /// A tab page of the designer's ribbon (RibbonTabControl): a ribbon tab item with the look of its own ID.
     /// </summary>
     [DesignTimeVisible(false)]
-    public class RibbonTabItem : System.Windows.Controls.TabItem, IStiWpfV3Control
+    public class RibbonTabItem : StiRibbonTabItem
     {
         #region IStiWpfV3Control
-        public virtual StiWpfV3ControlID GetV3ID()
+        public override StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.RibbonTabItem;
         }
         #endregion
-
-        public RibbonTabItem()
-        {
-            StiWpfV3ThemeHelper.LoadControlTheme(this);
-        }
     }
 }

@@ -32,6 +32,15 @@ namespace Stimulsoft.Controls.Wpf.Helpers
 
             return Window.GetWindow(element);
         }
+
+        /// <summary>
+        /// Returns the name of the window's section in the settings (where it keeps its state): the
+        /// name of its type.
+        /// </summary>
+        public static string GetName(Window window)
+        {
+            return window?.GetType().Name;
+        }
         #endregion
     }
 }

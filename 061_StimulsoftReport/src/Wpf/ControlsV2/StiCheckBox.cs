@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Windows;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -22,5 +24,28 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+
+        /// <summary>
+        /// Occurs when the check box is checked, unchecked or set indeterminate.
+        /// </summary>
+        public event EventHandler CheckedChanged;
+
+        protected override void OnChecked(RoutedEventArgs e)
+        {
+            base.OnChecked(e);
+            CheckedChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnUnchecked(RoutedEventArgs e)
+        {
+            base.OnUnchecked(e);
+            CheckedChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnIndeterminate(RoutedEventArgs e)
+        {
+            base.OnIndeterminate(e);
+            CheckedChanged?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

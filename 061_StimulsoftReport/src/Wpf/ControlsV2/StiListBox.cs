@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Windows.Controls;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -8,6 +10,19 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
     [DesignTimeVisible(false)]
     public class StiListBox : System.Windows.Controls.ListBox, IStiWpfV2Control
     {
+        #region Events
+        /// <summary>
+        /// Occurs when the delete button of an item (StiListBoxItemWithDelete) is clicked; the item,
+        /// not the list, is the sender.
+        /// </summary>
+        public event EventHandler ItemDeleteClick;
+
+        internal void InvokeItemDeleteClick(ListBoxItem item)
+        {
+            ItemDeleteClick?.Invoke(item, EventArgs.Empty);
+        }
+        #endregion
+
         public StiListBox()
         {
             if (DesignerProperties.GetIsInDesignMode(this))

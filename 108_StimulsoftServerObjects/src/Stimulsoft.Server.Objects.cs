@@ -1150,7 +1150,9 @@ namespace Stimulsoft.Server.Objects
         DatabaseEmulation = 2,
         [Obsolete("Please use StiServiceBusType.DatabaseEmulation intead StiServiceBusType.Database!")]
         Database = 2,
-        SqlQueue
+        SqlQueue,
+        // The name the server's queues (StiQueue) read for its own database queue, which the configuration sets as SqlQueue.
+        InternalService = SqlQueue
     }
 }
 

@@ -93,6 +93,15 @@ namespace Stimulsoft.Server
         /// Success always clears the notice, so callers can test ResultNotice for null after a fine
         /// result.
         /// </summary>
+        /// <summary>
+        /// Marks the end of a task command's run in the commands log, whatever its outcome (MakeFine or MakeWrong has
+        /// set it).
+        /// </summary>
+        internal static void MakeFinished(this Stimulsoft.Server.Objects.StiTaskCommand command)
+        {
+            StiLog.Commands.WriteInformation("Commands.{0}...finished", command.ToString(false));
+        }
+
         internal static void MakeFine(this Stimulsoft.Server.Objects.StiCommand command, bool isLogging = true)
         {
             if (isLogging)

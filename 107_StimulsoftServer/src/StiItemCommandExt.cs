@@ -14,12 +14,12 @@ namespace Stimulsoft.Server
         /// <summary>
         /// Defaults to moving the item to the recycle bin rather than deleting it outright.
         /// </summary>
-        internal static void Delete(IStiExecutionContext context, string itemKey, string sessionKey)
+        internal static void Delete(this IStiExecutionContext context, string itemKey, string sessionKey)
         {
             Delete(context, itemKey, true, sessionKey);
         }
 
-        internal static void Delete(IStiExecutionContext context, string itemKey, bool allowMoveToRecycleBin, string sessionKey)
+        internal static void Delete(this IStiExecutionContext context, string itemKey, bool allowMoveToRecycleBin, string sessionKey)
         {
             context.Commands.Run(new Delete()
             {
@@ -29,7 +29,7 @@ namespace Stimulsoft.Server
             });
         }
 
-        internal static void Save(IStiExecutionContext context, StiItem item, string sessionKey)
+        internal static void Save(this IStiExecutionContext context, StiItem item, string sessionKey)
         {
             context.Commands.Run(new Save()
             {
@@ -38,7 +38,7 @@ namespace Stimulsoft.Server
             });
         }
 
-        internal static void SetShare(IStiExecutionContext context, StiItem item, StiShareLevel level, string sessionKey)
+        internal static void SetShare(this IStiExecutionContext context, StiItem item, StiShareLevel level, string sessionKey)
         {
             context.Commands.Run(new SetShareInfo()
             {

@@ -81,6 +81,14 @@ namespace Stimulsoft.Server
         /// Clears any earlier notice so a task that failed and was retried does not keep a stale
         /// error next to ResultSuccess = true.
         /// </summary>
+        /// <summary>
+        /// Marks the end of a task's run in the tasks log, whatever its outcome (MakeFine or MakeWrong has set it).
+        /// </summary>
+        internal static void MakeFinished(this StiTask task)
+        {
+            StiLog.Tasks.WriteInformation("Tasks.{0}...finished", task);
+        }
+
         internal static void MakeFine(this StiTask task, bool isLogging = true)
         {
             if (isLogging) StiLog.Tasks.WriteInformation("Tasks.{0}...ok", task);

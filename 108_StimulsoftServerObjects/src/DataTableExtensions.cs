@@ -10,11 +10,16 @@ namespace Stimulsoft.Server.Objects
 {
     /// <summary>
     /// Moves a DataTable to and from its transfer forms: bytes (XML with the schema) for a data snapshot, and a string in
-    /// the command's data format for the data requests between the client and the server.
+    /// the command's data format for the data requests between the client and the server; and gives its rows to LINQ.
     /// </summary>
     public static class DataTableExtensions
     {
         #region Methods
+        public static System.Collections.Generic.IEnumerable<DataRow> AsEnumerable(this DataTable table)
+        {
+            return table.Rows.Cast<DataRow>();
+        }
+
         public static byte[] WriteToArray(DataTable table)
         {
             using (var stream = new MemoryStream())

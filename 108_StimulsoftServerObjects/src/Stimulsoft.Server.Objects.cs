@@ -1329,7 +1329,9 @@ namespace Stimulsoft.Server.Objects
         ReportRunAndTransfer,
         ReportRunMailing,
         EmailSend,
-        SchedulerRun
+        SchedulerRun,
+        // The name the e-mail processor reads for the task that the e-mail tasks send as EmailSend.
+        Emails_Send = EmailSend
     }
 }
 

@@ -58,6 +58,15 @@ namespace Stimulsoft.Report.SaveLoad
             report.OnDocumentLoaded();
         }
 
+        /// <summary>
+        /// Readies a serializer to write or read the parts of a document apart (the server keeps a document's pages one by
+        /// one) as this service writes them. The document's serializer here keeps the properties' own names, so there are
+        /// no other names to register with it.
+        /// </summary>
+        public static void RegPropertyNames(StiSerializing sr)
+        {
+        }
+
         public override StiSLActions GetAction()
         {
             return StiSLActions.Save | StiSLActions.Load;

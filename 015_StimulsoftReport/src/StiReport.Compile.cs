@@ -70,6 +70,15 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Compiles the report in memory on a worker thread (the scheduler's parameters editor
+        /// compiles a report to read its variables).
+        /// </summary>
+        public System.Threading.Tasks.Task CompileAsync()
+        {
+            return System.Threading.Tasks.Task.Run(() => Compile());
+        }
+
+        /// <summary>
         /// Compiles the report into the assembly file at the path (in memory when the path is empty).
         /// </summary>
         public void Compile(string path)

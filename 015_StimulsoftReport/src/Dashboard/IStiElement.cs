@@ -22,6 +22,8 @@ namespace Stimulsoft.Report.Dashboard
         bool IsQuerable { get; }
 
         StiReport Report { get; set; }
+
+        string Name { get; set; }
         #endregion
 
         #region Methods

@@ -1,4 +1,5 @@
 using System.Drawing;
+using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
 {
@@ -15,6 +16,44 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public static Font GetElementFontFromStyle(IStiElement element, Font font)
         {
             return font;
+        }
+
+        /// <summary>
+        /// The back color of the element: its own where it sets one, else the color of its style part,
+        /// else white. Without opacity the color is made solid.
+        /// </summary>
+        public static Color GetBackColor(IStiElement element, Color? styleColor = null, bool allowOpacity = true)
+        {
+            var color = (element as IStiBackColor)?.BackColor ?? Color.Transparent;
+            if (color.A == 0)
+                color = styleColor ?? Color.White;
+
+            return allowOpacity || color.A == 255 ? color : Color.FromArgb(255, color);
+        }
+
+        /// <summary>
+        /// The fore color of the element: its own where it sets one, else the color of its style part
+        /// where that is set, else black.
+        /// </summary>
+        public static Color GetForeColor(IStiElement element, Color? styleColor = null)
+        {
+            var color = (element as IStiForeColor)?.ForeColor ?? Color.Transparent;
+            if (color.A > 0)
+                return color;
+
+            return styleColor != null && styleColor.Value.A > 0 ? styleColor.Value : Color.Black;
+        }
+
+        /// <summary>
+        /// The back color of the dashboard: its own where it sets one, else white.
+        /// </summary>
+        public static Color GetDashboardBackColor(IStiDashboard dashboard, bool allowOpacity)
+        {
+            var color = (dashboard as IStiBackColor)?.BackColor ?? Color.Transparent;
+            if (color.A == 0)
+                color = Color.White;
+
+            return allowOpacity || color.A == 255 ? color : Color.FromArgb(255, color);
         }
         #endregion
     }

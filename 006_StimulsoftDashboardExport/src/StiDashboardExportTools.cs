@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Export.Settings;
+using Stimulsoft.Dashboard.Export.Tools;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dashboard.Export;
+using Stimulsoft.Report.Export;
+
+namespace Stimulsoft.Dashboard.Export
+{
+    /// <summary>
+    /// Exports a dashboard, or one of its elements, to a file or stream: the elements are turned into
+    /// report components by their export tools (StiExportTool.GetTool, named by the StiExportTool
+    /// attribute of each element), on a page of a new report of the dashboard's size, which the
+    /// engine's export of the settings' format then writes (PDF, image, Excel, data, HTML, document).
+    /// An element whose type names no export tool is left out.
+    /// </summary>
+    public static class StiDashboardExportTools
+    {
+        #region Methods
+        /// <summary>
+        /// Exports to the file; returns whether the file was written. With throwErrors the exception of
+        /// a failed export reaches the caller, else it gives false.
+        /// </summary>
+        public static bool ExportToFile(IStiElement element, string fileName, IStiDashboardExportSettings settings, bool throwErrors)
+        {
+            try
+            {
+                using (var stream = File.Create(fileName))
+                    ExportToStream(element, stream, settings);
+
+                return true;
+            }
+            catch (Exception) when (!throwErrors)
+            {
+                return false;
+            }
+        }
+
+        public static void ExportToStream(IStiElement element, Stream stream, IStiDashboardExportSettings settings)
+        {
+            var dashboardSettings = settings as StiDashboardExportSettings ?? new StiPdfDashboardExportSettings();
+            var report = ExportToReport(element, dashboardSettings);
+
+            switch (dashboardSettings)
+            {
+                case StiImageDashboardExportSettings imageSettings:
+                    report.ExportDocument(StiExportFormat.ImagePng, stream, new StiPngExportSettings
+                    {
+                        ImageZoom = imageSettings.Scale / 100d
+                    });
+                    break;
+
+                default:
+                    report.ExportDocument(dashboardSettings.GetExportFormat(), stream, null);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The rendered report that shows the dashboard (or the one element) on one page.
+        /// </summary>
+        public static StiReport ExportToReport(IStiElement element, StiDashboardExportSettings settings)
+        {
+            var sourceReport = element.Report;
+            var report = new StiReport();
+            if (sourceReport != null)
+                report.ReportUnit = sourceReport.ReportUnit;
+
+            var page = report.Pages[0];
+            page.Margins = new StiMargins(0, 0, 0, 0);
+
+            var component = (StiComponent)element;
+            var isDashboard = element is IStiDashboard;
+            var pageWidth = isDashboard ? ((StiPage)component).Width : component.Width;
+            var pageHeight = isDashboard ? ((StiPage)component).Height : component.Height;
+            page.PageWidth = pageWidth;
+            page.PageHeight = pageHeight;
+
+            settings.ViewportWidth = pageWidth;
+            settings.ViewportHeight = pageHeight;
+
+            var panel = new StiPanel(new RectangleD(0, 0, pageWidth, pageHeight))
+            {
+                Name = "Dashboard",
+                Page = page
+            };
+            page.Components.Add(panel);
+
+            if (isDashboard)
+            {
+                var elements = ((StiPage)component).Components.Cast<StiComponent>()
+                    .OfType<IStiElement>()
+                    .Where(e => ((StiComponent)e).IsEnabled);
+
+                foreach (var child in elements)
+                    RenderElement(child, panel, ((StiComponent)child).ClientRectangle, settings);
+            }
+            else
+            {
+                RenderElement(element, panel, new RectangleD(0, 0, pageWidth, pageHeight), settings);
+            }
+
+            report.Render(false);
+            return report;
+        }
+
+        private static void RenderElement(IStiElement element, StiPanel panel, RectangleD rect, StiDashboardExportSettings settings)
+        {
+            StiExportTool.GetTool(element.GetType())?.Render(element, panel, rect, settings);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,104 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Table;
+using Stimulsoft.Dashboard.Export;
+using Stimulsoft.Dashboard.Export.Settings;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace Stimulsoft.Dashboard.Tests
+{
+    public class DashboardTests
+    {
+        /// <summary>
+        /// A report with a dashboard page holding a table element over the "Sales" data: a dimension
+        /// column (the region) and a measure column (the sum of the amounts).
+        /// </summary>
+        private static StiReport SalesDashboard(out StiDashboard dashboard, out StiTableElement table)
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 10m);
+            sales.Rows.Add("South", 30m);
+            sales.Rows.Add("North", 15m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+
+            dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+
+            table = new StiTableElement
+            {
+                Name = "Table1",
+                Left = 1,
+                Top = 1,
+                Width = 12,
+                Height = 6
+            };
+            table.Columns.Add(new StiDimensionColumn("Sales.Region", "Region"));
+            table.Columns.Add(new StiMeasureColumn("Sum(Sales.Amount)", "Total"));
+            dashboard.Components.Add(table);
+
+            return report;
+        }
+
+        [Fact]
+        public void TableElementDataIsGroupedAndTheDashboardExportsToPdfAndImage()
+        {
+            var report = SalesDashboard(out var dashboard, out var table);
+
+            var data = StiElementDataCache.GetOrCreate(table);
+            Assert.Equal(2, data.Rows.Count);
+            Assert.Equal(25m, data.Rows.Single(r => (string)r[0] == "North")[1]);
+
+            var pdfFile = Path.GetTempFileName();
+            var pngFile = Path.GetTempFileName();
+            try
+            {
+                Assert.True(StiDashboardExportTools.ExportToFile(dashboard, pdfFile, new StiPdfDashboardExportSettings(), true));
+                using (var pdf = PdfDocument.Open(pdfFile))
+                {
+                    var text = string.Join(" ", pdf.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
+                    Assert.Contains("Region", text);
+                    Assert.Contains("North", text);
+                    Assert.Contains("30", text);
+                }
+
+                Assert.True(StiDashboardExportTools.ExportToFile(dashboard, pngFile, new StiImageDashboardExportSettings(), true));
+                using (var image = System.Drawing.Image.FromFile(pngFile))
+                    Assert.True(image.Width > 0);
+            }
+            finally
+            {
+                File.Delete(pdfFile);
+                File.Delete(pngFile);
+            }
+        }
+
+        [Fact]
+        public void DashboardIsSavedInMrtAndLoadsAgain()
+        {
+            var report = SalesDashboard(out _, out _);
+
+            var stream = new MemoryStream();
+            report.Save(stream);
+            stream.Position = 0;
+
+            var loaded = new StiReport();
+            loaded.Load(stream);
+
+            var dashboard = loaded.Pages.OfType<StiDashboard>().Single();
+            var table = dashboard.Components.OfType<StiTableElement>().Single();
+            Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, table.Columns.Select(c => c.Expression));
+            Assert.Equal("Total", table.Columns[1].Label);
+            Assert.Equal(12, table.Width);
+        }
+    }
+}

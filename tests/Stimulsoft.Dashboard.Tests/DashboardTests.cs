@@ -1,4 +1,9 @@
 using System.Data;
+using System.Drawing;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Painters;
 using System.IO;
 using System.Linq;
 using Stimulsoft.Dashboard.Components;
@@ -79,6 +84,31 @@ namespace Stimulsoft.Dashboard.Tests
             {
                 File.Delete(pdfFile);
                 File.Delete(pngFile);
+            }
+        }
+
+        [Fact]
+        public void TableElementIsPaintedByItsPainterWithItsHeaderAndRows()
+        {
+            SalesDashboard(out var dashboard, out var table);
+            dashboard.Zoom = 1;
+
+            var painter = StiPainter.GetPainter(typeof(StiTableElement), StiGuiMode.Gdi);
+            Assert.Equal("StiTableElementGdiPainter", painter?.GetType().Name);
+
+            var rect = table.GetPaintRectangle();
+            using (var bitmap = new Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    painter.Paint(table, new StiPaintEventArgs(g, RectangleD.Empty));
+
+                // The text of the header and of the two rows is drawn in black inside the element.
+                var dark = 0;
+                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.3f) dark++;
+
+                Assert.True(dark > 100, $"{dark} dark pixels");
             }
         }
 

@@ -27,8 +27,6 @@ namespace Stimulsoft.Report.Dashboard
         bool IsQuerable { get; }
 
         StiReport Report { get; set; }
-
-        string Name { get; set; }
         #endregion
 
         #region Methods

@@ -18,7 +18,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
                 if (string.IsNullOrWhiteSpace(item.VisibilityExpression))
                     return false;
 
-                var expressionResult = StiReportParser.Parse(item.VisibilityExpression, report, true);
+                var expressionResult = StiReportParser.Parse(item.VisibilityExpression, report as Stimulsoft.Report.StiReport, true);
                 // Any result that does not convert to true hides the item.
                 return StiValueHelper.TryToBool(expressionResult);
             }

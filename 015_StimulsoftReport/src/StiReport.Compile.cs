@@ -274,6 +274,14 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Writes the source code of the report class to the file at the path.
         /// </summary>
+        /// <summary>
+        /// Returns the source code of the report class (the code that Compile compiles).
+        /// </summary>
+        public string SaveReportSourceCode()
+        {
+            return GetCompileSource();
+        }
+
         public void SaveReportSourceCode(string path)
         {
             SaveReportSourceCode(path, false);

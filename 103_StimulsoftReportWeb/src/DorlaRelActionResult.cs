@@ -1,0 +1,68 @@
+using System.IO;
+using System.Text;
+
+namespace Stimulsoft.Report.Web
+{
+    /// <summary>
+    /// The answer of a web component's request: the data, its content type and the file name with which it is
+    /// sent (attachment or inline). The MVC and the web controls send it as their response.
+    /// </summary>
+    public class DorlaRelActionResult
+    {
+        #region Properties
+        public byte[] Data { get; set; }
+
+        public string ContentType { get; set; }
+
+        public string FileName { get; set; }
+
+        public bool ShowSaveFileDialog { get; set; }
+        #endregion
+
+        #region Methods.Static
+        /// <summary>
+        /// The text as UTF-8 plain text.
+        /// </summary>
+        public static DorlaRelActionResult StringResult(StiRequestParams requestParams, string data)
+        {
+            return new DorlaRelActionResult(data);
+        }
+
+        /// <summary>
+        /// The answer to a request whose report is not there (not cached or not sent): no data.
+        /// </summary>
+        public static DorlaRelActionResult EmptyReportResult()
+        {
+            return new DorlaRelActionResult();
+        }
+
+        /// <summary>
+        /// An error as the text "ServerError:" and its message, which the client shows.
+        /// </summary>
+        public static DorlaRelActionResult ErrorResult(StiRequestParams requestParams, string message)
+        {
+            return StringResult(requestParams, "ServerError:" + message);
+        }
+        #endregion
+
+        public DorlaRelActionResult() : this(new byte[0], "text/plain")
+        {
+        }
+
+        public DorlaRelActionResult(string data) : this(Encoding.UTF8.GetBytes(data ?? string.Empty), "text/plain")
+        {
+        }
+
+        public DorlaRelActionResult(Stream data, string contentType) : this(((MemoryStream)data).ToArray(), contentType)
+        {
+        }
+
+        public DorlaRelActionResult(byte[] data, string contentType, string fileName = null, bool showSaveFileDialog = false)
+        {
+            this.Data = data;
+            this.ContentType = contentType;
+            this.FileName = fileName;
+            this.ShowSaveFileDialog = showSaveFileDialog;
+        }
+    }
+}

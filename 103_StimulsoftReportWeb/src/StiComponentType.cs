@@ -1,0 +1,11 @@
+namespace Stimulsoft.Report.Web
+{
+    /// <summary>
+    /// The web component that sent a request (the "dorlarel_component" value of the request).
+    /// </summary>
+    public enum StiComponentType
+    {
+        None,
+        ViewerFx
+    }
+}

@@ -1,0 +1,12 @@
+namespace Stimulsoft.Report.Web
+{
+    /// <summary>
+    /// The scale at which charts, rich texts and bar codes are drawn as images for the web viewers.
+    /// </summary>
+    public enum StiImagesQuality
+    {
+        Low,
+        Normal,
+        High
+    }
+}

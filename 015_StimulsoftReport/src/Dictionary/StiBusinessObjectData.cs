@@ -1,8 +1,8 @@
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
-    /// A business object registered in the data store of a dictionary, with the category of its
-    /// business object; the report's BusinessObjectsStore lists these.
+    /// A business object registered in the report: its data in the data store, with the category of the
+    /// business object it fills. The designer lists them when it makes new business objects of the report.
     /// </summary>
     public class StiBusinessObjectData : StiData
     {
@@ -11,14 +11,17 @@ namespace Stimulsoft.Report.Dictionary
         /// Gets or sets the category of the business object.
         /// </summary>
         public string Category { get; set; }
+
+        /// <summary>
+        /// Gets the object (or list of objects) of the business object.
+        /// </summary>
+        public object BusinessObjectValue => Data;
         #endregion
 
-        #region Constructors
-        public StiBusinessObjectData(string category, string name, string alias, object data) : base(name, alias, data)
+        public StiBusinessObjectData(string category, string name, string alias, object value) : base(name, alias, value)
         {
-            this.Category = category ?? string.Empty;
+            this.Category = category;
             this.IsBusinessObjectData = true;
         }
-        #endregion
     }
 }

@@ -46,6 +46,19 @@ namespace Stimulsoft.Report
                     return e.Cancel;
                 }
 
+                /// <summary>
+                /// Occurs before the help viewer opens its help; a handler that shows a help of its own
+                /// sets Handled, and the viewer then shows none.
+                /// </summary>
+                public static event HandledEventHandler OpenCustomHelp;
+
+                public static bool InvokeOpenCustomHelp(object sender)
+                {
+                    var e = new HandledEventArgs();
+                    OpenCustomHelp?.Invoke(sender, e);
+                    return e.Handled;
+                }
+
                 public static void InvokeReportPrintingPage(object sender, StiPrintPageEventArgs e)
                 {
                     ReportPrintingPage?.Invoke(sender, e);

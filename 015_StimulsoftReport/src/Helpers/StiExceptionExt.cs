@@ -9,6 +9,12 @@ namespace Stimulsoft.Report.Helpers
     public static class StiExceptionExt
     {
         #region Methods
+        public static void Log(this Exception exception, object sender)
+        {
+            var type = sender as Type ?? sender?.GetType();
+            StiLogService.Write(type, exception);
+        }
+
         public static void Log(this Exception exception, object sender, string message)
         {
             var type = sender as Type ?? sender?.GetType();

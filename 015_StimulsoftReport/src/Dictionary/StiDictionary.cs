@@ -338,7 +338,7 @@ namespace Stimulsoft.Report.Dictionary
         public void RegBusinessObject(string category, string name, string alias, object value)
         {
             DataStore.Remove(name);
-            DataStore.Add(new StiData(name, alias, value) { IsBusinessObjectData = true });
+            DataStore.Add(new StiBusinessObjectData(category, name, alias, value));
 
             var businessObject = BusinessObjects[name];
             if (businessObject == null)
@@ -620,6 +620,25 @@ namespace Stimulsoft.Report.Dictionary
 
             foreach (var dataSource in dataSources ?? DataSources.ToList().Where(d => d.ConnectOnStart).ToList())
                 dataSource.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Renames the connection; its data sources (whose name in source is the connection's name, or begins with
+        /// it followed by the name of a table) keep taking their rows from it.
+        /// </summary>
+        public void RenameDatabase(PriviVel database, string newName)
+        {
+            var oldName = database.Name;
+            if (oldName == newName) return;
+
+            database.Name = newName;
+            foreach (var source in DataSources.ToList().OfType<StiDataTableSource>())
+            {
+                if (source.NameInSource == oldName)
+                    source.NameInSource = newName;
+                else if (!string.IsNullOrEmpty(oldName) && source.NameInSource != null && source.NameInSource.StartsWith(oldName + ".", StringComparison.Ordinal))
+                    source.NameInSource = newName + source.NameInSource.Substring(oldName.Length);
+            }
         }
 
         /// <summary>

@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using StiTreeView = Stimulsoft.Report.Wpf.ControlsV2.StiTreeView;
 using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
+using StiEmptyTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiEmptyTreeViewItem;
 
 namespace Stimulsoft.Report.Wpf
 {

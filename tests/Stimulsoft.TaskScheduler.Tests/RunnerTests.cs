@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.TaskScheduler;
 using Stimulsoft.Report;

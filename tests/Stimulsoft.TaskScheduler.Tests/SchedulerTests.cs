@@ -206,4 +206,40 @@ namespace Stimulsoft.TaskScheduler.Tests
             Assert.False(loadedExport.IsSuccess());
         }
     }
+
+    public class SnapshotTests : SchedulerFolderTest
+    {
+        /// <summary>
+        /// A job that asks for the dashboards of a report as a report saves it with its data (StiReport.SaveSnapshot):
+        /// the saved template renders the same rows without the data that was registered for it.
+        /// </summary>
+        [Fact]
+        public void TheReportSavedWithItsDataRendersItWithoutItsDataSource()
+        {
+            var orders = new System.Data.DataTable("Orders");
+            orders.Columns.Add("Name", typeof(string));
+            orders.Columns.Add("Amount", typeof(decimal));
+            orders.Rows.Add("Smith", 10.5m);
+            orders.Rows.Add("Jones", 20m);
+
+            var report = new StiReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+            var band = new Stimulsoft.Report.Components.StiDataBand(new Stimulsoft.Base.Drawing.RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders", Name = "OrdersBand" };
+            band.Components.Add(new Stimulsoft.Report.Components.StiText(new Stimulsoft.Base.Drawing.RectangleD(0, 0, 10, 1), "{Orders.Name}:{Orders.Amount}") { Name = "Line" });
+            report.Pages[0].Components.Add(band);
+
+            var path = Path.Combine(Folder, "Orders.mrt");
+            report.SaveSnapshot(path);
+
+            var loaded = new StiReport();
+            loaded.Load(path);
+            loaded.Render(false);
+            var stream = new MemoryStream();
+            loaded.ExportDocument(StiExportFormat.Text, stream);
+            var text = System.Text.Encoding.UTF8.GetString(stream.ToArray());
+            Assert.Contains("Smith:10.5", text);
+            Assert.Contains("Jones:20", text);
+        }
+    }
 }

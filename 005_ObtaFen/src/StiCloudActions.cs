@@ -38,7 +38,7 @@ namespace ObtaFen
     using ObtaFen.Editors.Interaction;
     using ObtaFen.Visuals;
     using ObtaFen.Check2.Models;
-    using ObtaFen.RecentFiles;
+    using Stimulsoft.Base.RecentFiles;
     using ObtaFen.Dictionary;
     #endregion
 

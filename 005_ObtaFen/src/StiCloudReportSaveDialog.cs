@@ -3,7 +3,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Password;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using ObtaFen.Ribbon.Ribbon22;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;

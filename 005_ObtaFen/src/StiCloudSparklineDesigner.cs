@@ -25,7 +25,7 @@ namespace ObtaFen
         /// <summary>
         /// Creates a new instance of the StiCloudSparklineDesigner class.
         /// </summary>
-        public StiCloudSparklineDesigner(Report.Design.IStiDesignerBase designer)
+        public StiCloudSparklineDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
             : base(designer)
         {
         }

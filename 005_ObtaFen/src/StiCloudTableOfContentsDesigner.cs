@@ -34,7 +34,7 @@ namespace ObtaFen
         /// <summary>
         /// Creates a new instance of the StiCloudTableOfContentsDesigner class.
         /// </summary>
-        public StiCloudTableOfContentsDesigner(Report.Design.IStiDesignerBase designer)
+        public StiCloudTableOfContentsDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
             : base(designer)
         {
         }

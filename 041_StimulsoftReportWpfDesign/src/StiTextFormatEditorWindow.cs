@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.WpfDesign
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Converters;
 	using Newtonsoft.Json.Linq;
-	using Stimulsoft.Base.Json.Utilities;
+	using Newtonsoft.Json.Utilities;
 	using Stimulsoft.Controls.Wpf.ControlsV3;
 
     public partial class StiTextFormatEditorWindow : StiWindow

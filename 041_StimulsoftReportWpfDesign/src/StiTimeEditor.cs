@@ -58,7 +58,7 @@ namespace Stimulsoft.Report.WpfDesign
 	using Newtonsoft.Json;
 	using Newtonsoft.Json.Converters;
 	using Newtonsoft.Json.Linq;
-	using Stimulsoft.Base.Json.Utilities;
+	using Newtonsoft.Json.Utilities;
 	using Stimulsoft.Controls.Wpf.ControlsV3;
 
 	[DesignTimeVisible(false)]

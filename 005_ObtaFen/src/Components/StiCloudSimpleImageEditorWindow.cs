@@ -10,7 +10,7 @@ using DrawingImage = System.Drawing.Image;
 
 namespace ObtaFen.Components
 {
-    public sealed partial class StiCloudSimpleImageEditorWindow : Report.Wpf.ControlsV2.StiWindow
+    public sealed partial class StiCloudSimpleImageEditorWindow : Stimulsoft.Report.Wpf.ControlsV2.StiWindow
     {
         #region Fields
         private StiDesignerControl designerControl;
@@ -48,7 +48,7 @@ namespace ObtaFen.Components
 
             this.designerControl = designerControl;
             this.Image = image;
-            this.pbImage.Source = Report.Wpf.StiWpfImageHelper.GetImageSource(image);
+            this.pbImage.Source = Stimulsoft.Report.Wpf.StiWpfImageHelper.GetImageSource(image);
 
             DoScale();
             Localize();
@@ -77,7 +77,7 @@ namespace ObtaFen.Components
                     bitmap.StreamSource = new MemoryStream(bytes);
                     bitmap.EndInit();
 
-                    this.pbImage.Source = Report.Wpf.StiWpfImageHelper.GetImageSource(bytes);
+                    this.pbImage.Source = Stimulsoft.Report.Wpf.StiWpfImageHelper.GetImageSource(bytes);
                 }
                 catch { }
             }
@@ -96,11 +96,11 @@ namespace ObtaFen.Components
             this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
             this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
 
-            buttonOpen.ToolTip = Report.Wpf.StiToolTipHelper.Get(
+            buttonOpen.ToolTip = Stimulsoft.Report.Wpf.StiToolTipHelper.Get(
                     Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Open"),
                     System.Windows.Controls.Primitives.PlacementMode.Bottom);
 
-            buttonRemove.ToolTip = Report.Wpf.StiToolTipHelper.Get(
+            buttonRemove.ToolTip = Stimulsoft.Report.Wpf.StiToolTipHelper.Get(
                     Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Remove"),
                     System.Windows.Controls.Primitives.PlacementMode.Bottom);
         }
@@ -155,8 +155,8 @@ namespace ObtaFen.Components
                     // Cancelling keeps the current picture.
                     if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        this.Image = Report.Helpers.StiImageHelper.FromFile(ofd.FileName, 100, 100);
-                        this.pbImage.Source = Report.Wpf.StiWpfImageHelper.GetImageSource(Image);
+                        this.Image = Stimulsoft.Report.Helpers.StiImageHelper.FromFile(ofd.FileName, 100, 100);
+                        this.pbImage.Source = Stimulsoft.Report.Wpf.StiWpfImageHelper.GetImageSource(Image);
                     }
                 }
             }
@@ -164,7 +164,7 @@ namespace ObtaFen.Components
             {
                 // A failed load is reported to the user and leaves the previous Image and preview
                 // unchanged.
-                Report.Wpf.StiWpfExceptionProvider.Show(ex, null, false);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(ex, null, false);
             }
         }
 

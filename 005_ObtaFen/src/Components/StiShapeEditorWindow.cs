@@ -113,7 +113,7 @@ namespace ObtaFen.Components
             StiControlsWpfImages.InitImage(StiDesignerWpfImages.BorderStyle.None(), imageNone);
         }
 
-        private Image GetImageShape(Report.Components.StiComponent element)
+        private Image GetImageShape(Stimulsoft.Report.Components.StiComponent element)
         {
             #region StiShape
             if (element is StiShape)
@@ -139,7 +139,7 @@ namespace ObtaFen.Components
             #endregion
 
             #region StiPrimitive
-            if (element is Report.Components.StiPrimitive)
+            if (element is Stimulsoft.Report.Components.StiPrimitive)
             {
                 var image = StiControlsWpfImages.ToImage(StiControlsWpfImages.Toolbox.GetByName(element.GetType().Name));
                 image.VerticalAlignment = VerticalAlignment.Center;

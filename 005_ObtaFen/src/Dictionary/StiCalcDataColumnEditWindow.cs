@@ -49,7 +49,7 @@ namespace ObtaFen.Dictionary
 
         // The designer is locked only outside design mode, so This_Closed relies on the same
         // branch having set designerControl and windowState.
-        public StiCalcDataColumnEditWindow(StiDesignerControl designerControl, Report.StiReport report, bool isEditMode)
+        public StiCalcDataColumnEditWindow(StiDesignerControl designerControl, Stimulsoft.Report.StiReport report, bool isEditMode)
         {
             this.InitializeComponent();
 
@@ -351,7 +351,7 @@ namespace ObtaFen.Dictionary
                 text = $"{function.FunctionName}({(function.ArgumentNames == null || function.ArgumentNames.Length == 0 ? string.Empty : new string(',', function.ArgumentNames.Length - 1))})";
             }
 
-            if (treeItem.Tag is Report.Components.TextFormats.StiFormatService format)
+            if (treeItem.Tag is Stimulsoft.Report.Components.TextFormats.StiFormatService format)
             {
                 text = "Format(\"" + format.NativeFormatString + "\", \"\")";
             }

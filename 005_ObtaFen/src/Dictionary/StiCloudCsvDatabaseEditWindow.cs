@@ -26,7 +26,7 @@ namespace ObtaFen.Dictionary
         #region Fields
         private StiDesignerControl designerControl;
         private string originalName;
-        private Report.StiReport report;
+        private Stimulsoft.Report.StiReport report;
         private bool isNameChanged;
         private bool isEqualNameAlias;
         #endregion Fields
@@ -170,7 +170,7 @@ namespace ObtaFen.Dictionary
             // they read the path text at that moment to decide which resource is checked.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                var name = Report.Helpers.StiHyperlinkProcessor.GetResourceNameFromHyperlink(textBoxPathData.Text);
+                var name = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetResourceNameFromHyperlink(textBoxPathData.Text);
 
                 foreach (var res in resources)
                 {
@@ -349,9 +349,9 @@ namespace ObtaFen.Dictionary
                                 // The size limit is a warning only. Answering Yes embeds the
                                 // oversized data anyway, and No returns before anything is added
                                 // to the report.
-                                if (xmlData.Length > Report.StiOptions.Engine.ReportResources.MaximumSize)
+                                if (xmlData.Length > Stimulsoft.Report.StiOptions.Engine.ReportResources.MaximumSize)
                                 {
-                                    var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                                    var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Stimulsoft.Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
                                     if (dialogResult == MessageBoxResult.No)
                                     {
                                         this.textBoxPathData.Focus();
@@ -367,9 +367,9 @@ namespace ObtaFen.Dictionary
                                 dataSet.WriteXmlSchema(xsdData);
                                 xsdData.Flush();
 
-                                if (xsdData.Length > Report.StiOptions.Engine.ReportResources.MaximumSize)
+                                if (xsdData.Length > Stimulsoft.Report.StiOptions.Engine.ReportResources.MaximumSize)
                                 {
-                                    var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                                    var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Stimulsoft.Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
                                     if (dialogResult == MessageBoxResult.No)
                                     {
                                         this.textBoxPathData.Focus();
@@ -405,7 +405,7 @@ namespace ObtaFen.Dictionary
                     var resName = Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.
                         textBoxPathData.Text).Normalize());
                     
-                    var type = Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(Path.GetExtension(this.textBoxPathData.Text).ToLowerInvariant());
+                    var type = Stimulsoft.Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(Path.GetExtension(this.textBoxPathData.Text).ToLowerInvariant());
 
                     // An extension with no known resource type ends the handler without closing
                     // the dialog.
@@ -414,9 +414,9 @@ namespace ObtaFen.Dictionary
                         return;
                     }
 
-                    if (new FileInfo(this.textBoxPathData.Text).Length > Report.StiOptions.Engine.ReportResources.MaximumSize)
+                    if (new FileInfo(this.textBoxPathData.Text).Length > Stimulsoft.Report.StiOptions.Engine.ReportResources.MaximumSize)
                     {
-                        var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                        var dialogResult = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Stimulsoft.Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
                         if (dialogResult == MessageBoxResult.No)
                         {
                             this.textBoxPathData.Focus();
@@ -559,7 +559,7 @@ namespace ObtaFen.Dictionary
         #endregion Events
 
         #region Constructors
-        public StiCloudCsvDatabaseEditWindow(StiDesignerControl designerControl, Report.StiReport report, string originalName)
+        public StiCloudCsvDatabaseEditWindow(StiDesignerControl designerControl, Stimulsoft.Report.StiReport report, string originalName)
         {
             InitializeComponent();
 

@@ -23,7 +23,7 @@ namespace ObtaFen.Dictionary
     /// Interaction logic for StiCloudViewDataWindow.xaml
     /// </summary>
     [System.ComponentModel.DesignTimeVisible(false)]
-    public partial class StiCloudViewDataWindow : Report.Wpf.ControlsV2.StiWindow
+    public partial class StiCloudViewDataWindow : Stimulsoft.Report.Wpf.ControlsV2.StiWindow
     {
         private string storedSqlCommand;
         private bool isDataSourceConnected;

@@ -44,7 +44,7 @@ namespace ObtaFen.Dictionary
 
         #region Fields
         private string originalName;
-        private Report.StiReport report;
+        private Stimulsoft.Report.StiReport report;
         private StiDesignerControl designerControl;
         private bool isEqualNameAlias = false;
         private string headers;
@@ -103,7 +103,7 @@ namespace ObtaFen.Dictionary
             this.columnValue.Header = Loc.GetMain("Value");
         }
 
-        public StiGraphQLDatabaseEditWindow(StiDesignerControl designerControl, Report.StiReport report, string originalName)
+        public StiGraphQLDatabaseEditWindow(StiDesignerControl designerControl, Stimulsoft.Report.StiReport report, string originalName)
         {
             this.InitializeComponent();
             if (DesignerProperties.GetIsInDesignMode(this)) return;

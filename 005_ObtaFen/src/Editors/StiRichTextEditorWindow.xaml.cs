@@ -61,7 +61,7 @@ namespace ObtaFen.Editors
         /// Dialog that edits rich text for a report and hands it back through TextValue only when
         /// OK is pressed; Cancel leaves TextValue empty.
         /// </summary>
-        public StiRichTextEditorWindow(Report.StiReport report, string text, bool showOpenSaveButtons = true)
+        public StiRichTextEditorWindow(Stimulsoft.Report.StiReport report, string text, bool showOpenSaveButtons = true)
         {
             this.InitializeComponent();
 

@@ -20,7 +20,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowVariableNewMenuItem
         {
             get
@@ -39,7 +39,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowResourceNewMenuItem
         {
             get
@@ -55,7 +55,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowEditMenuItem
         {
             get
@@ -71,7 +71,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowMakeThisRelationActive
         {
             get
@@ -87,7 +87,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowDeleteMenuItem
         {
             get
@@ -106,7 +106,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowContextMenu
         {
             get
@@ -126,7 +126,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(false)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowMarkUsedMenuItem
         {
             get
@@ -145,7 +145,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(false)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowRemoveUnusedMenuItem
         {
             get
@@ -164,7 +164,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowCalcColumnNewMenuItem
         {
             get
@@ -184,7 +184,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowExpandAllMenuItem
         {
             get
@@ -200,7 +200,7 @@ namespace ObtaFen.Panels
         [StiServiceParam]
         [System.ComponentModel.DefaultValue(true)]
         [System.ComponentModel.Browsable(false)]
-        [Base.Localization.StiCategory("Parameters")]
+        [Stimulsoft.Base.Localization.StiCategory("Parameters")]
         public bool ShowCollapseAllMenuItem
         {
             get

@@ -51,7 +51,7 @@ namespace ObtaFen.PropertyGrid
         private bool Lock;
         private bool isInit;
         private PropertyGridV2Shell shell;
-        private Base.Drawing.StiBrush brush;
+        private Stimulsoft.Base.Drawing.StiBrush brush;
 
         #endregion
 
@@ -89,7 +89,7 @@ namespace ObtaFen.PropertyGrid
         /// before the Brush assignment, otherwise the toggle-button handler would return early and
         /// no editor grid would be shown.
         /// </summary>
-        public BrushExpressionControl(PropertyGridV2BrushExpander expander, PropertyGridV2Shell shell, bool isExpressionSpecified, string currentExpression, Base.Drawing.StiBrush brush)
+        public BrushExpressionControl(PropertyGridV2BrushExpander expander, PropertyGridV2Shell shell, bool isExpressionSpecified, string currentExpression, Stimulsoft.Base.Drawing.StiBrush brush)
         {
             this.createNewBrush = true;
             this.expander = expander;
@@ -137,26 +137,26 @@ namespace ObtaFen.PropertyGrid
         #region Methods
         private void Localize()
         {
-            this.labelSolidColor.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Color").Replace(":", "");
+            this.labelSolidColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Color").Replace(":", "");
             this.labelGlassColor.Text = this.labelSolidColor.Text;
 
-            this.labelGlassBlend.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Blend").Replace(":", "");
-            this.labelGlassDrawHatch.Text = Base.Localization.StiLocalization.Get("PropertyMain", "DrawHatch").Replace(":", "");
+            this.labelGlassBlend.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Blend").Replace(":", "");
+            this.labelGlassDrawHatch.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "DrawHatch").Replace(":", "");
 
-            this.labelLGAngle.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Angle").Replace(":", "");
+            this.labelLGAngle.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Angle").Replace(":", "");
             this.labelGlareAngle.Text = this.labelLGAngle.Text;
 
-            this.labelLGStartColor.Text = Base.Localization.StiLocalization.Get("PropertyMain", "StartColor").Replace(":", "");
+            this.labelLGStartColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "StartColor").Replace(":", "");
             this.labelGlareStartColor.Text = this.labelLGStartColor.Text;
 
-            this.labelLGEndColor.Text = Base.Localization.StiLocalization.Get("PropertyMain", "EndColor").Replace(":", "");
+            this.labelLGEndColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "EndColor").Replace(":", "");
             this.labelGlareEndColor.Text = this.labelLGEndColor.Text;
 
-            this.labelHatchForeColor.Text = Base.Localization.StiLocalization.Get("PropertyMain", "ForeColor").Replace(":", "");
-            this.labelHatchBackColor.Text = Base.Localization.StiLocalization.Get("PropertyMain", "BackColor").Replace(":", "");
-            this.labelHatchStyle.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Style").Replace(":", "");
-            this.labelGlareFocus.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Focus").Replace(":", "");
-            this.labelGlareScale.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Scale").Replace(":", "");
+            this.labelHatchForeColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "ForeColor").Replace(":", "");
+            this.labelHatchBackColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "BackColor").Replace(":", "");
+            this.labelHatchStyle.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Style").Replace(":", "");
+            this.labelGlareFocus.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Focus").Replace(":", "");
+            this.labelGlareScale.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Scale").Replace(":", "");
 
             this.labelEmpty.Text = StiLocalization.Get("Report", "StiEmptyBrush").Replace(":", "");
             this.labelSolid.Text = StiLocalization.Get("Report", "StiSolidBrush").Replace(":", "");
@@ -180,13 +180,13 @@ namespace ObtaFen.PropertyGrid
         {
             this.createNewBrush = false;
 
-            if (this.brush is Base.Drawing.StiEmptyBrush)
+            if (this.brush is Stimulsoft.Base.Drawing.StiEmptyBrush)
             {
                 this.btEmpty.IsChecked = true;
                 this.createNewBrush = true;
             }
 
-            else if (this.brush is Base.Drawing.StiSolidBrush solidBrush)
+            else if (this.brush is Stimulsoft.Base.Drawing.StiSolidBrush solidBrush)
             {
                 this.btSolid.IsChecked = true;
                 this.Lock = true;
@@ -197,7 +197,7 @@ namespace ObtaFen.PropertyGrid
                 this.createNewBrush = true;
             }
 
-            else if (this.brush is Base.Drawing.StiGradientBrush gradientBrush)
+            else if (this.brush is Stimulsoft.Base.Drawing.StiGradientBrush gradientBrush)
             {
                 this.btGradient.IsChecked = true;
                 this.Lock = true;
@@ -208,7 +208,7 @@ namespace ObtaFen.PropertyGrid
                 this.createNewBrush = true;
             }
 
-            else if (this.brush is Base.Drawing.StiHatchBrush hatchBrush)
+            else if (this.brush is Stimulsoft.Base.Drawing.StiHatchBrush hatchBrush)
             {
                 this.btHatch.IsChecked = true;
                 this.Lock = true;
@@ -218,7 +218,7 @@ namespace ObtaFen.PropertyGrid
                 this.createNewBrush = true;
             }
 
-            else if (this.brush is Base.Drawing.StiGlareBrush glareBrush)
+            else if (this.brush is Stimulsoft.Base.Drawing.StiGlareBrush glareBrush)
             {
                 this.btGlare.IsChecked = true;
                 this.Lock = true;
@@ -231,7 +231,7 @@ namespace ObtaFen.PropertyGrid
                 this.createNewBrush = true;
             }
 
-            else if (this.brush is Base.Drawing.StiGlassBrush glassBrush)
+            else if (this.brush is Stimulsoft.Base.Drawing.StiGlassBrush glassBrush)
             {
                 this.btGlass.IsChecked = true;
                 this.Lock = true;
@@ -250,7 +250,7 @@ namespace ObtaFen.PropertyGrid
         /// </summary>
         private void RefreshBrushes()
         {
-            BrushControl.SetBrushImage(this.imageEmpty, new Base.Drawing.StiEmptyBrush());
+            BrushControl.SetBrushImage(this.imageEmpty, new Stimulsoft.Base.Drawing.StiEmptyBrush());
             BrushControl.SetBrushImage(this.imageSolid, this.GetSolidBrush());
             BrushControl.SetBrushImage(this.imageHatchBrush, this.GetHatchBrush());
             BrushControl.SetBrushImage(this.imageGradient, this.GetGradientBrush());
@@ -263,28 +263,28 @@ namespace ObtaFen.PropertyGrid
         /// single-colour brush a contrasting shade is derived: darkened by 100 if it is too light,
         /// otherwise lightened by 50. Empty or unknown brushes give Gray.
         /// </summary>
-        private System.Drawing.Color GetForeColor(Base.Drawing.StiBrush brush)
+        private System.Drawing.Color GetForeColor(Stimulsoft.Base.Drawing.StiBrush brush)
         {
             switch (brush)
             {
-                case Base.Drawing.StiSolidBrush solidBrush:
-                    return Base.Drawing.StiColorUtils.IsItTooLight(solidBrush.Color) ?
-                        Base.Drawing.StiColorUtils.Dark(solidBrush.Color, 100) :
-                        Base.Drawing.StiColorUtils.Light(solidBrush.Color, 50);
+                case Stimulsoft.Base.Drawing.StiSolidBrush solidBrush:
+                    return Stimulsoft.Base.Drawing.StiColorUtils.IsItTooLight(solidBrush.Color) ?
+                        Stimulsoft.Base.Drawing.StiColorUtils.Dark(solidBrush.Color, 100) :
+                        Stimulsoft.Base.Drawing.StiColorUtils.Light(solidBrush.Color, 50);
 
-                case Base.Drawing.StiHatchBrush hatchBrush:
+                case Stimulsoft.Base.Drawing.StiHatchBrush hatchBrush:
                     return hatchBrush.ForeColor;
 
-                case Base.Drawing.StiGradientBrush gradientBrush:
+                case Stimulsoft.Base.Drawing.StiGradientBrush gradientBrush:
                     return gradientBrush.StartColor;
 
-                case Base.Drawing.StiGlareBrush glareBrush:
+                case Stimulsoft.Base.Drawing.StiGlareBrush glareBrush:
                     return glareBrush.StartColor;
 
-                case Base.Drawing.StiGlassBrush glassBrush:
-                    return Base.Drawing.StiColorUtils.IsItTooLight(glassBrush.Color) ?
-                        Base.Drawing.StiColorUtils.Dark(glassBrush.Color, 100) :
-                        Base.Drawing.StiColorUtils.Light(glassBrush.Color, 50);
+                case Stimulsoft.Base.Drawing.StiGlassBrush glassBrush:
+                    return Stimulsoft.Base.Drawing.StiColorUtils.IsItTooLight(glassBrush.Color) ?
+                        Stimulsoft.Base.Drawing.StiColorUtils.Dark(glassBrush.Color, 100) :
+                        Stimulsoft.Base.Drawing.StiColorUtils.Light(glassBrush.Color, 50);
 
                 default:
                     return System.Drawing.Color.Gray;
@@ -295,28 +295,28 @@ namespace ObtaFen.PropertyGrid
         /// Background counterpart of GetForeColor; single colours are lightened by 100 if too dark,
         /// otherwise darkened by 50. Empty or unknown brushes give White.
         /// </summary>
-        private System.Drawing.Color GetBackColor(Base.Drawing.StiBrush brush)
+        private System.Drawing.Color GetBackColor(Stimulsoft.Base.Drawing.StiBrush brush)
         {
             switch (brush)
             {
-                case Base.Drawing.StiSolidBrush solidBrush:
-                    return Base.Drawing.StiColorUtils.IsItTooDark(solidBrush.Color) ?
-                        Base.Drawing.StiColorUtils.Light(solidBrush.Color, 100) :
-                        Base.Drawing.StiColorUtils.Dark(solidBrush.Color, 50);
+                case Stimulsoft.Base.Drawing.StiSolidBrush solidBrush:
+                    return Stimulsoft.Base.Drawing.StiColorUtils.IsItTooDark(solidBrush.Color) ?
+                        Stimulsoft.Base.Drawing.StiColorUtils.Light(solidBrush.Color, 100) :
+                        Stimulsoft.Base.Drawing.StiColorUtils.Dark(solidBrush.Color, 50);
 
-                case Base.Drawing.StiHatchBrush hatchBrush:
+                case Stimulsoft.Base.Drawing.StiHatchBrush hatchBrush:
                     return hatchBrush.BackColor;
 
-                case Base.Drawing.StiGradientBrush gradientBrush:
+                case Stimulsoft.Base.Drawing.StiGradientBrush gradientBrush:
                     return gradientBrush.EndColor;
 
-                case Base.Drawing.StiGlareBrush glareBrush:
+                case Stimulsoft.Base.Drawing.StiGlareBrush glareBrush:
                     return glareBrush.EndColor;
 
-                case Base.Drawing.StiGlassBrush glassBrush:
-                    return Base.Drawing.StiColorUtils.IsItTooDark(glassBrush.Color) ?
-                        Base.Drawing.StiColorUtils.Light(glassBrush.Color, 100) :
-                        Base.Drawing.StiColorUtils.Dark(glassBrush.Color, 50);
+                case Stimulsoft.Base.Drawing.StiGlassBrush glassBrush:
+                    return Stimulsoft.Base.Drawing.StiColorUtils.IsItTooDark(glassBrush.Color) ?
+                        Stimulsoft.Base.Drawing.StiColorUtils.Light(glassBrush.Color, 100) :
+                        Stimulsoft.Base.Drawing.StiColorUtils.Dark(glassBrush.Color, 50);
 
                 default:
                     return System.Drawing.Color.White;
@@ -381,7 +381,7 @@ namespace ObtaFen.PropertyGrid
                 // return early after their Set method, which has already raised the change.
                 if (this.createNewBrush)
                 {
-                    this.brush = new Base.Drawing.StiEmptyBrush();
+                    this.brush = new Stimulsoft.Base.Drawing.StiEmptyBrush();
                     this.expander.Brush = brush.ToWpfBrush();
                 }
             }
@@ -560,10 +560,10 @@ namespace ObtaFen.PropertyGrid
                     return brush;
 
                 case Stimulsoft.Base.Drawing.StiGlassBrush glassBrush:
-                    return new Base.Drawing.StiSolidBrush(glassBrush.Color);
+                    return new Stimulsoft.Base.Drawing.StiSolidBrush(glassBrush.Color);
 
                 default:
-                    return new Base.Drawing.StiSolidBrush(Base.Drawing.StiColorUtils.MixingColors(this.GetForeColor(this.brush), this.GetBackColor(this.brush), 255));
+                    return new Stimulsoft.Base.Drawing.StiSolidBrush(Stimulsoft.Base.Drawing.StiColorUtils.MixingColors(this.GetForeColor(this.brush), this.GetBackColor(this.brush), 255));
             }
         }
 
@@ -573,7 +573,7 @@ namespace ObtaFen.PropertyGrid
             {
                 // The colour is written into the live brush before SetSolidBrush, since
                 // GetSolidBrush returns that same instance.
-                if (this.brush is Base.Drawing.StiSolidBrush brush)
+                if (this.brush is Stimulsoft.Base.Drawing.StiSolidBrush brush)
                     brush.Color = this.colotBtnSolid.SelectedColor.ToNetColor();
 
                 BrushControl.SetBrushImage(this.imageSolid, this.GetSolidBrush());
@@ -604,7 +604,7 @@ namespace ObtaFen.PropertyGrid
                 return hatchBrush;
             }
 
-            return new Base.Drawing.StiHatchBrush(style, this.GetForeColor(brush), this.GetBackColor(brush));
+            return new Stimulsoft.Base.Drawing.StiHatchBrush(style, this.GetForeColor(brush), this.GetBackColor(brush));
         }
 
         /// <summary>
@@ -614,7 +614,7 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
-                if (this.brush is Base.Drawing.StiHatchBrush brush)
+                if (this.brush is Stimulsoft.Base.Drawing.StiHatchBrush brush)
                 {
                     brush.ForeColor = this.colotBtnHatchForeColor.SelectedColor.ToNetColor();
                     brush.BackColor = this.colotBtnHatchBackColor.SelectedColor.ToNetColor();
@@ -654,10 +654,10 @@ namespace ObtaFen.PropertyGrid
                     return brush;
 
                 case Stimulsoft.Base.Drawing.StiGlareBrush glareBrush:
-                    return new Base.Drawing.StiGradientBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), glareBrush.Angle);
+                    return new Stimulsoft.Base.Drawing.StiGradientBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), glareBrush.Angle);
 
                 default:
-                    return new Base.Drawing.StiGradientBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), this.tbGradientAngle.Value);
+                    return new Stimulsoft.Base.Drawing.StiGradientBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), this.tbGradientAngle.Value);
             }
         }
 
@@ -673,7 +673,7 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
-                if (this.brush is Base.Drawing.StiGradientBrush brush)
+                if (this.brush is Stimulsoft.Base.Drawing.StiGradientBrush brush)
                 {
                     brush.StartColor = this.colorBrGradientStartColor.SelectedColor.ToNetColor();
                     brush.EndColor = this.colorBrGradientEndColor.SelectedColor.ToNetColor();
@@ -708,10 +708,10 @@ namespace ObtaFen.PropertyGrid
                     return brush;
 
                 case Stimulsoft.Base.Drawing.StiGradientBrush gradientBrush:
-                    return new Base.Drawing.StiGlareBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), gradientBrush.Angle, (float)this.tbGlareFocus.Value, (float)this.tbGlareScale.Value);
+                    return new Stimulsoft.Base.Drawing.StiGlareBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), gradientBrush.Angle, (float)this.tbGlareFocus.Value, (float)this.tbGlareScale.Value);
 
                 default:
-                    return new Base.Drawing.StiGlareBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), this.tbGlareAngle.Value, (float)this.tbGlareFocus.Value, (float)this.tbGlareScale.Value);
+                    return new Stimulsoft.Base.Drawing.StiGlareBrush(this.GetForeColor(this.brush), this.GetBackColor(this.brush), this.tbGlareAngle.Value, (float)this.tbGlareFocus.Value, (float)this.tbGlareScale.Value);
             }
         }
 
@@ -719,7 +719,7 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
-                if (this.brush is Base.Drawing.StiGlareBrush brush)
+                if (this.brush is Stimulsoft.Base.Drawing.StiGlareBrush brush)
                 {
                     brush.StartColor = this.colorBtGlareStartColor.SelectedColor.ToNetColor();
                     brush.EndColor = this.colorBtGlareEndColor.SelectedColor.ToNetColor();
@@ -780,10 +780,10 @@ namespace ObtaFen.PropertyGrid
                     return brush;
 
                 case Stimulsoft.Base.Drawing.StiSolidBrush solidBrush:
-                    return new Base.Drawing.StiGlassBrush(solidBrush.Color, true, (float)this.tbGlassBlend.Value);
+                    return new Stimulsoft.Base.Drawing.StiGlassBrush(solidBrush.Color, true, (float)this.tbGlassBlend.Value);
 
                 default:
-                    return new Base.Drawing.StiGlassBrush(this.GetForeColor(this.brush), true, (float)this.tbGlassBlend.Value);
+                    return new Stimulsoft.Base.Drawing.StiGlassBrush(this.GetForeColor(this.brush), true, (float)this.tbGlassBlend.Value);
             }
         }
 
@@ -791,7 +791,7 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
-                if (this.brush is Base.Drawing.StiGlassBrush brush)
+                if (this.brush is Stimulsoft.Base.Drawing.StiGlassBrush brush)
                 {
                     brush.Color = this.colorBtGlassColor.SelectedColor.ToNetColor();
                 }

@@ -75,7 +75,7 @@ namespace ObtaFen.PropertyGrid
         /// </summary>
         /// <param name="propertyGrid">Current property grid.</param>
         /// <param name="objs">Components used by this property.</param>
-        public StiChartFilterProperty(Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs)
+        public StiChartFilterProperty(Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs)
             : base(propertyGrid, objs, "Filters")
         {
             this.Initialize();

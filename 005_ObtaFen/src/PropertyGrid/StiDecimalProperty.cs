@@ -154,7 +154,7 @@ namespace ObtaFen.PropertyGrid
         #endregion
 
         #region Ctor.
-        public StiDecimalProperty(Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName) : base(propertyGrid, objs, propertyName)
+        public StiDecimalProperty(Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName) : base(propertyGrid, objs, propertyName)
         {
             Initialize();
         }

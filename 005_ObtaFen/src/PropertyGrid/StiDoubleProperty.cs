@@ -178,7 +178,7 @@ namespace ObtaFen.PropertyGrid
         #endregion
 
         #region Ctor
-        public StiDoubleProperty(Report.PropertyGrid.IStiPropertyGrid propertyGrid,
+        public StiDoubleProperty(Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid,
             object[] objs,
             string propertyName,
             bool updatePage,

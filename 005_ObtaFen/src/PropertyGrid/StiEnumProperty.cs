@@ -282,7 +282,7 @@ namespace ObtaFen.PropertyGrid
 
         #region Ctor.
         public StiEnumProperty(
-            Report.PropertyGrid.IStiPropertyGrid propertyGrid,
+            Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid,
             object[] objs,
             StiPropertyObjectId objectId,
             string propertyName,

@@ -200,7 +200,7 @@ namespace ObtaFen.PropertyGrid
         }
         #endregion
 
-        public StiMinMaxSizeProperty(Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName,
+        public StiMinMaxSizeProperty(Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName,
             bool updatePage, bool updateOnlyComponents, bool updatePropertyGrid)
             : base(propertyGrid, objs, propertyName, updatePage, updateOnlyComponents, updatePropertyGrid)
         {

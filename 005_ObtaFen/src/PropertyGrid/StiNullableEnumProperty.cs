@@ -109,7 +109,7 @@ namespace ObtaFen.PropertyGrid
         }
         #endregion
 
-        public StiNullableEnumProperty(Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName)
+        public StiNullableEnumProperty(Stimulsoft.Report.PropertyGrid.IStiPropertyGrid propertyGrid, object[] objs, string propertyName)
             : base(propertyGrid, objs, propertyName)
         {
             Initialize();

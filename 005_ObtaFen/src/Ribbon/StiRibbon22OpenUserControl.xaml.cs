@@ -2,7 +2,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using ObtaFen.Ribbon.Ribbon22;
 using Stimulsoft.Report;
 using Stimulsoft.Report.SaveLoad;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Wpf;
 using StimulsoftV2 = Stimulsoft.Report.Wpf.ControlsV2;

@@ -98,26 +98,26 @@ namespace ObtaFen.Viewer
         /// </summary>
         internal bool AllowExportService(Report.Export.StiExportService service)
         {
-            if (service is Report.Export.StiPdfExportService && Report.StiOptions.Viewer.Windows.Exports.ShowPdf) return true;
-            if (service is Report.Export.StiXpsExportService && Report.StiOptions.Viewer.Windows.Exports.ShowXps) return true;
-            if (service is Report.Export.StiPowerPointExportService && Report.StiOptions.Viewer.Windows.Exports.ShowPowerPoint) return true;
-            if (service is Report.Export.StiHtmlExportService && Report.StiOptions.Viewer.Windows.Exports.ShowHtml) return true;
-            if (service is Report.Export.StiHtml5ExportService && Report.StiOptions.Viewer.Windows.Exports.ShowHtml5) return true;
-            if (service is Report.Export.StiMhtExportService && Report.StiOptions.Viewer.Windows.Exports.ShowMht) return true;
-            if (service is Report.Export.StiTxtExportService && Report.StiOptions.Viewer.Windows.Exports.ShowText) return true;
-            if (service is Report.Export.StiRtfExportService && Report.StiOptions.Viewer.Windows.Exports.ShowRtf) return true;
-            if (service is Report.Export.StiWordExportService && Report.StiOptions.Viewer.Windows.Exports.ShowWord) return true;
-            if (service is Report.Export.StiOdtExportService && Report.StiOptions.Viewer.Windows.Exports.ShowOdt) return true;
+            if (service is Report.Export.StiPdfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPdf) return true;
+            if (service is Report.Export.StiXpsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowXps) return true;
+            if (service is Report.Export.StiPowerPointExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPowerPoint) return true;
+            if (service is Report.Export.StiHtmlExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml) return true;
+            if (service is Report.Export.StiHtml5ExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml5) return true;
+            if (service is Report.Export.StiMhtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowMht) return true;
+            if (service is Report.Export.StiTxtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowText) return true;
+            if (service is Report.Export.StiRtfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowRtf) return true;
+            if (service is Report.Export.StiWordExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowWord) return true;
+            if (service is Report.Export.StiOdtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOdt) return true;
             // These two services return false before the Excel check below. If either also matches
             // StiExcelExportService, moving them after that check would let it accept them.
             if (service is Report.Export.StiExcel2007ExportService) return false;
             if (service is Report.Export.StiExcelXmlExportService) return false;
             // One menu entry stands for all three Excel viewer options, so any one of them being
             // on is enough.
-            if (service is Report.Export.StiExcelExportService && (Report.StiOptions.Viewer.Windows.Exports.ShowExcelBiff || Report.StiOptions.Viewer.Windows.Exports.ShowExcel || Report.StiOptions.Viewer.Windows.Exports.ShowExcelXml)) return true;
-            if (service is Report.Export.StiOdsExportService && Report.StiOptions.Viewer.Windows.Exports.ShowOds) return true;
-            if (service is Report.Export.StiDataExportService && Report.StiOptions.Viewer.Windows.Exports.ShowData) return true;
-            if (service is Report.Export.StiImageExportService && Report.StiOptions.Viewer.Windows.Exports.ShowImage) return true;
+            if (service is Report.Export.StiExcelExportService && (Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelBiff || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcel || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelXml)) return true;
+            if (service is Report.Export.StiOdsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOds) return true;
+            if (service is Report.Export.StiDataExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowData) return true;
+            if (service is Report.Export.StiImageExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowImage) return true;
 
             return false;
         }
@@ -128,14 +128,14 @@ namespace ObtaFen.Viewer
 
             // With no enabled export service, the menu is left empty. Because the count is then
             // zero, later opens never rebuild it.
-            if (Report.StiOptions.Services.Exports.Any(s => s.ServiceEnabled) == false) return;
+            if (Stimulsoft.Report.StiOptions.Services.Exports.Any(s => s.ServiceEnabled) == false) return;
 
             // The hashtable only detects repeats. categories keeps each group once, in the order
             // the services are first met.
             var groups = new System.Collections.Hashtable();
             var categories = new Report.Controls.StiStringCollection();
 
-            foreach (Report.Export.StiExportService service in Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
+            foreach (Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
             {
                 if (groups[service.GroupCategory] == null)
                 {
@@ -147,7 +147,7 @@ namespace ObtaFen.Viewer
             foreach (string category in categories)
             {
                 int index = 0;
-                foreach (Report.Export.StiExportService service in Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
+                foreach (Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
                     if (category == service.GroupCategory && AllowExportService(service))
                     {
                         // The counter advances before the category filters below, so it counts
@@ -184,7 +184,7 @@ namespace ObtaFen.Viewer
                         var buttonItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
                         {
                             Header = text,
-                            Icon = Report.Wpf.Helpers.StiWpfComponentImageHelper.GetExportImage(service),
+                            Icon = Stimulsoft.Report.Wpf.Helpers.StiWpfComponentImageHelper.GetExportImage(service),
                             IsEnabled = !this.listBoxReportItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service)),
                             Tag = service
                         };
@@ -561,7 +561,7 @@ namespace ObtaFen.Viewer
         #endregion
 
         #region Fields
-        private Report.StiReport report;
+        private Stimulsoft.Report.StiReport report;
         private StartTab startTab;
         #endregion
 
@@ -570,7 +570,7 @@ namespace ObtaFen.Viewer
         /// InitializeComponent must run first because the steps below use the named controls. Build
         /// runs last, and its selection changes drive the properties panel activated here.
         /// </summary>
-        public StiExportSettingsEditorWindow(Report.StiReport report, StartTab startTab)
+        public StiExportSettingsEditorWindow(Stimulsoft.Report.StiReport report, StartTab startTab)
         {
             this.InitializeComponent();
 

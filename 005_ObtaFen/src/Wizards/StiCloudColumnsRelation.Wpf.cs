@@ -15,7 +15,7 @@ namespace ObtaFen.Wizards
             // The designer surface has no report context, so wiring is skipped there.
             if (System.ComponentModel.DesignerProperties.GetIsInDesignMode(this)) return;
 
-            Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvRelations);
+            Stimulsoft.Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvRelations);
         }
 
         #region StiDataSource Property
@@ -77,9 +77,9 @@ namespace ObtaFen.Wizards
 
             // The "not assigned" node has no Tag, so a consumer reading the selected node's Tag
             // gets null for this choice.
-            var noneNode = new Report.Wpf.ControlsV2.StiTreeViewItem { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent($"[{Base.Localization.StiLocalization.Get("Report", "NotAssigned")}]", Images.StiDesignerWpfImages.Dictionary16.Close().ToDesignerImage()) };
+            var noneNode = new Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent($"[{Stimulsoft.Base.Localization.StiLocalization.Get("Report", "NotAssigned")}]", Images.StiDesignerWpfImages.Dictionary16.Close().ToDesignerImage()) };
             this.tvRelations.Items.Add(noneNode);
-            ((Report.Wpf.ControlsV2.StiTreeViewItem)this.tvRelations.Items[0]).IsSelected = true;
+            ((Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)this.tvRelations.Items[0]).IsSelected = true;
 
             foreach (Report.Dictionary.StiDataRelation relation in parentRelations)
             {
@@ -87,7 +87,7 @@ namespace ObtaFen.Wizards
                     ? Images.StiDesignerWpfImages.Dictionary16.RelationCloud().ToDesignerImage()
                     : Images.StiDesignerWpfImages.Dictionary16.Relation().ToDesignerImage();
 
-                var relationNode = new Report.Wpf.ControlsV2.StiTreeViewItem { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent(relation.ToString(), image), Tag = relation };
+                var relationNode = new Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent(relation.ToString(), image), Tag = relation };
                 this.tvRelations.Items.Add(relationNode);
             }
 
@@ -95,7 +95,7 @@ namespace ObtaFen.Wizards
             // the tree adds children.
             for (int index = 0; index < this.tvRelations.Items.Count; index++)
             {
-                ((Report.Wpf.ControlsV2.StiTreeViewItem)this.tvRelations.Items[index]).IsExpanded = true;
+                ((Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)this.tvRelations.Items[index]).IsExpanded = true;
             }
         }
     }

@@ -16,7 +16,7 @@ namespace ObtaFen.Wizards
 
             if (System.ComponentModel.DesignerProperties.GetIsInDesignMode(this)) return;
 
-            Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvColumns);
+            Stimulsoft.Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvColumns);
             Localize();
 
             // Handlers are attached on the tree so checkbox events bubbling up from any nested
@@ -153,7 +153,7 @@ namespace ObtaFen.Wizards
                 // Existing nodes are keyed by their Tag so sources still checked keep their built
                 // subtree and check states.
                 var hash = new System.Collections.Hashtable();
-                foreach (Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
+                foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
                 {
                     hash[node.Tag] = node;
                 }
@@ -166,7 +166,7 @@ namespace ObtaFen.Wizards
                     {
                         // Only nodes whose Tag is the source itself are reused; a source with no
                         // matching node is built anew.
-                        var item = hash[dataSource] as Report.Wpf.ControlsV2.StiTreeViewItem;
+                        var item = hash[dataSource] as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
                         if (item != null)
                         {
                             this.tvColumns.Items.Add(item);
@@ -180,7 +180,7 @@ namespace ObtaFen.Wizards
                 {
                     foreach (Stimulsoft.Report.Dictionary.StiBusinessObject businessObject in this.checkedBusinessObjects)
                     {
-                        var item = hash[businessObject] as Report.Wpf.ControlsV2.StiTreeViewItem;
+                        var item = hash[businessObject] as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
                         if (item != null)
                         {
                             this.tvColumns.Items.Add(item);
@@ -209,7 +209,7 @@ namespace ObtaFen.Wizards
             var cloudDataBuilder = new Dictionary.StiCloudDataBuilder();
 
             var node = new Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem();
-            var root = new Report.Wpf.Node();
+            var root = new Stimulsoft.Report.Wpf.Node();
             // The builder may replace root through ref and may set it to null, in which case the
             // added node stays empty.
             cloudDataBuilder.BuildDataSource(dataSource, ref root, true);
@@ -217,7 +217,7 @@ namespace ObtaFen.Wizards
             this.tvColumns.Items.Add(node);
 
             // Expands every top-level node, not only the one just added.
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem item in this.tvColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item in this.tvColumns.Items)
             {
                 item.IsExpanded = true;
             }
@@ -240,13 +240,13 @@ namespace ObtaFen.Wizards
             }
 
             var image = Images.StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage();
-            var node = Report.Wpf.ControlsV2.NodeTreeViewItem.GetCheckedNodeTreeViewItem(text, image);
+            var node = Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem.GetCheckedNodeTreeViewItem(text, image);
             node.Tag = dataSource;
 
             cloudDataBuilder.BuildBusinessObject(dataSource, node, true, true);
             this.tvColumns.Items.Add(node);
 
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem item in this.tvColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item in this.tvColumns.Items)
             {
                 item.IsExpanded = true;
             }
@@ -256,18 +256,18 @@ namespace ObtaFen.Wizards
         {
             // Only top-level nodes are set; their children follow through the checked-event
             // handler.
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
             {
-                var item = node as Report.Wpf.ControlsV2.NodeTreeViewItem;
+                var item = node as Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem;
                 if (item != null) item.IsChecked = true;
             }
         }
 
         private void buttonResetClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
             {
-                var item = node as Report.Wpf.ControlsV2.NodeTreeViewItem;
+                var item = node as Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem;
                 if (item != null) item.IsChecked = false;
             }
         }
@@ -291,7 +291,7 @@ namespace ObtaFen.Wizards
                 flag = true;
             }
             // Events from sources other than the node checkboxes only reset the guard and stop.
-            var checkBox = e.OriginalSource as Report.Wpf.ControlsV2.StiCheckBox;
+            var checkBox = e.OriginalSource as Stimulsoft.Report.Wpf.ControlsV2.StiCheckBox;
             if (checkBox == null)
             {
                 // This clears the guard even when an outer call still owns it.
@@ -300,18 +300,18 @@ namespace ObtaFen.Wizards
             }
 
             bool isChecked = checkBox.IsChecked == true;
-            var parentNode = checkBox.Tag as Report.Wpf.ControlsV2.NodeTreeViewItem;
+            var parentNode = checkBox.Tag as Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem;
             if (parentNode != null)
             {
                 this.Lock = true;
                 //Раскрытие родительского элемента чтобы активировать ленивую загрузку дочерних элементов.
-                if (parentNode.Items.Count == 1 && parentNode.Items[0] is Report.Wpf.ControlsV2.NopTreeViewItem)
+                if (parentNode.Items.Count == 1 && parentNode.Items[0] is Stimulsoft.Report.Wpf.ControlsV2.NopTreeViewItem)
                 {
                     parentNode.IsExpanded = true;
                 }
-                foreach (Report.Wpf.ControlsV2.StiTreeViewItem node in parentNode.Items)
+                foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in parentNode.Items)
                 {
-                    var item = node as Report.Wpf.ControlsV2.NodeTreeViewItem;
+                    var item = node as Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem;
                     // Only leaf children are changed and reported; children with their own items
                     // keep their state here.
                     if (item != null && item.Items.Count == 0)
@@ -338,13 +338,13 @@ namespace ObtaFen.Wizards
         }
         #endregion
 
-        public Report.Wpf.ControlsV2.StiCheckBox GetCheckBox(Report.Wpf.ControlsV2.StiTreeViewItem node)
+        public Stimulsoft.Report.Wpf.ControlsV2.StiCheckBox GetCheckBox(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node)
         {
             var panel = node.Header as System.Windows.Controls.StackPanel;
             if (panel == null) return null;
             // Assumes the checkbox is the first child of the header panel; a header without one
             // throws on the cast.
-            return (Report.Wpf.ControlsV2.StiCheckBox)panel.Children[0];
+            return (Stimulsoft.Report.Wpf.ControlsV2.StiCheckBox)panel.Children[0];
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace ObtaFen.Wizards
             // Assigning IsChecked raises Checked and Unchecked events, which Lock keeps from
             // triggering the handler again.
             this.Lock = true;
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
             {
                 var checkBox = GetCheckBox(node);
                 // Top-level nodes are assumed to have a checkbox header; GetCheckBox returning
@@ -375,7 +375,7 @@ namespace ObtaFen.Wizards
             // cannot reach items.Count, making the result mixed unless every other child pushes it
             // back to zero.
             int counter = 0;
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem item in items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item in items)
             {
                 bool? isChecked = false;
                 // Items without a checkbox header count as unchecked.

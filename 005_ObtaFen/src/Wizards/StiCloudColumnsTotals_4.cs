@@ -26,7 +26,7 @@ namespace ObtaFen.Wizards
             // left on it.
             this.aggregateFunctionsHash.Add(this.noFunction, null);
 
-            foreach (Report.Dictionary.StiAggregateFunctionService aggregateFunction in Report.StiOptions.Services.AggregateFunctions.Where(s => s.ServiceEnabled))
+            foreach (Report.Dictionary.StiAggregateFunctionService aggregateFunction in Stimulsoft.Report.StiOptions.Services.AggregateFunctions.Where(s => s.ServiceEnabled))
             {
                 // The first enabled service with a given name wins; later services with the same
                 // name are skipped, so each name appears once in the list.
@@ -59,11 +59,11 @@ namespace ObtaFen.Wizards
 
         private void Build()
         {
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem item in this.SelectedColumns.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item in this.SelectedColumns.Items)
             {
-                Report.Wpf.ControlsV2.NodeTreeViewItem nodeItem = item as Report.Wpf.ControlsV2.NodeTreeViewItem;
+                Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem nodeItem = item as Stimulsoft.Report.Wpf.ControlsV2.NodeTreeViewItem;
                 if (nodeItem != null)
-                    this.AddItem(Report.Wpf.StiTreeViewHelper.GetTextFromNode(nodeItem), 4, 2);
+                    this.AddItem(Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(nodeItem), 4, 2);
 
                 else
                     this.AddItem(GetTextTreeViewItem(item), 4, 2);
@@ -72,7 +72,7 @@ namespace ObtaFen.Wizards
 
         private void MultiBuild()
         {
-            foreach (Report.Wpf.ControlsV2.StiTreeViewItem item in this.SelectedColumn.Items)
+            foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item in this.SelectedColumn.Items)
             {
                 string parent = GetTextTreeViewItem(item);
                 // Only items whose text starts with DataSourceName get a row. DataSourceName must

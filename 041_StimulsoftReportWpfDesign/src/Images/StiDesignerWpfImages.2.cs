@@ -270,7 +270,6 @@ namespace Stimulsoft.Report.WpfDesign.Images
         #endregion
 
         #region Charts
-        [StiScaleIconCategoryDetailsTest(typeKey: "ObtaFen.Images.StiDesignerWpfImages, ObtaFen", methodNameCategoryNames: "GetNamesCharts")]
         public static partial class Charts
         {
             /// <summary>

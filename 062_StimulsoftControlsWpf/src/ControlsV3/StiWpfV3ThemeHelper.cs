@@ -220,6 +220,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                 return resourceDict["StiLoginPasswordBoxStyle"] as Style;
             }
 
+            /// <summary>
+            /// The brush of a selected list box item, from the list box item's theme (the drop marks of the
+            /// wizards' and scheduler's drag and drop); null where the theme holds none.
+            /// </summary>
+            public static Media.Brush GetListBoxItemSelected()
+            {
+                var resourceDict = StiWpfV3ThemeHelper.LoadControlTheme(StiWpfV3ControlID.StiListBoxItem);
+                return resourceDict["StiListBoxItemSelectedBrush"] as Media.Brush;
+            }
+
             public static Style DataGridV2CheckBoxCellStyle()
             {
                 var resourceDict = StiWpfV3ThemeHelper.LoadControlTheme(StiWpfV3ControlID.StiDataGridV2);

@@ -17,7 +17,7 @@ namespace Stimulsoft.Controls.Wpf.Images
     /// first) at the size asked and the scale of the user interface; the icons do not ship with the
     /// program, so a missing one comes back as a blank placeholder of its size.
     /// </summary>
-    public static class StiControlsWpfImages
+    public static partial class StiControlsWpfImages
     {
         #region Fields
         private const string RootPath = "Stimulsoft.Controls.Wpf.Images";
@@ -181,7 +181,7 @@ namespace Stimulsoft.Controls.Wpf.Images
         #endregion
 
         #region Classes
-        public static class Actions
+        public static partial class Actions
         {
             public static StiScaleImage BigCloud(StiImageSize size = StiImageSize.Default) => GetImage("Actions.BigCloud", 32, size);
             public static StiScaleImage Edit(StiImageSize size = StiImageSize.Default) => GetImage("Actions.Edit", 16, size);
@@ -198,7 +198,7 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage GetByTheme(string theme) => GetImage($"BigProgressMarker.{theme}", 64);
         }
 
-        public static class Dictionary
+        public static partial class Dictionary
         {
             public static StiScaleImage ResourceData(StiImageSize size = StiImageSize.Default) => GetImage("Dictionary.ResourceData", 16, size);
             public static StiScaleImage ResourceExcel(StiImageSize size = StiImageSize.Default) => GetImage("Dictionary.ResourceExcel", 16, size);
@@ -214,7 +214,7 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage ResourceXps(StiImageSize size = StiImageSize.Default) => GetImage("Dictionary.ResourceXps", 16, size);
         }
 
-        public static class Editor
+        public static partial class Editor
         {
             public static StiScaleImage ClearContent(StiImageSize size = StiImageSize.Default) => GetImage("Editor.ClearContent", 16, size);
             public static StiScaleImage MoreColors(StiImageSize size = StiImageSize.Default) => GetImage("Editor.MoreColors", 16, size);
@@ -252,7 +252,7 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage GetByTheme(string theme) => GetImage($"ProgressMarker.{theme}", 16);
         }
 
-        public static class Ribbon22
+        public static partial class Ribbon22
         {
             public static StiScaleImage AddAPlace(StiImageSize imageSize = StiImageSize.Default) => GetImage("Ribbon22.AddAPlace", 32, imageSize);
             public static StiScaleImage Browse(StiImageSize imageSize = StiImageSize.Default) => GetImage("Ribbon22.Browse", 32, imageSize);
@@ -267,14 +267,14 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage Unpinned(StiImageSize imageSize = StiImageSize.Default) => GetImage("Ribbon22.Unpinned", 16, imageSize);
         }
 
-        public static class SystemParts
+        public static partial class SystemParts
         {
             public static StiScaleImage Pin(StiImageSize size = StiImageSize.Default) => GetImage("SystemParts.Pin", 16, size);
             public static StiScaleImage Pinned(StiImageSize size = StiImageSize.Default) => GetImage("SystemParts.Pinned", 16, size);
             public static StiScaleImage Remove(StiImageSize size = StiImageSize.Default) => GetImage("SystemParts.Remove", 16, size);
         }
 
-        public static class Toolbox
+        public static partial class Toolbox
         {
             public static StiScaleImage Image(StiImageSize size = StiImageSize.Default) => GetImage("Toolbox.Image", 16, size);
             public static StiScaleImage MathFormula(StiImageSize size = StiImageSize.Default) => GetImage("Toolbox.MathFormula", 16, size);

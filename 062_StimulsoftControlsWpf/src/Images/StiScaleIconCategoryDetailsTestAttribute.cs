@@ -13,12 +13,24 @@ namespace Stimulsoft.Controls.Wpf.Images
         public Type Type { get; }
 
         public string MethodName { get; }
+
+        /// <summary>
+        /// The assembly-qualified name of the type, where the type stands in an assembly that the
+        /// marked class cannot reference (the V2 designer's images).
+        /// </summary>
+        public string TypeKey { get; }
         #endregion
 
         public StiScaleIconCategoryDetailsTestAttribute(Type type, string methodName)
         {
             this.Type = type;
             this.MethodName = methodName;
+        }
+
+        public StiScaleIconCategoryDetailsTestAttribute(string typeKey, string methodNameCategoryNames)
+        {
+            this.TypeKey = typeKey;
+            this.MethodName = methodNameCategoryNames;
         }
     }
 }

@@ -177,7 +177,7 @@ namespace ObtaFen.PropertyGrid.UI
         /// With no script, Blockly is allowed only if the report already uses blocks (in
         /// CodeAutomatically mode) or the default mode is BlocksScript.
         /// </summary>
-        private static bool IsAlowScriptsBlocklyEditor(Report.StiReport report, string script)
+        private static bool IsAlowScriptsBlocklyEditor(Stimulsoft.Report.StiReport report, string script)
         {
             if(StiBlocklyEditorCreator.IsAssemblyLoaded)
             {
@@ -190,7 +190,7 @@ namespace ObtaFen.PropertyGrid.UI
             return false;
         }
 
-        private static bool AlowScriptsUsedBlocksScript(Report.StiReport report)
+        private static bool AlowScriptsUsedBlocksScript(Stimulsoft.Report.StiReport report)
         {
             if (StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode == StiDefaultScriptMode.CodeAutomatically)
             {
@@ -206,7 +206,7 @@ namespace ObtaFen.PropertyGrid.UI
             return false;
         }
 
-        private static bool IsBlocklyEditor(Report.StiReport report, string script)
+        private static bool IsBlocklyEditor(Stimulsoft.Report.StiReport report, string script)
         {
             if (StiBlocklyEditorCreator.IsAssemblyLoaded)
             {

@@ -11,7 +11,7 @@ using System.Windows.Shapes;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ContextMenu = Stimulsoft.Report.Wpf.ControlsV2.ContextMenu;
 using FontFamily = System.Windows.Media.FontFamily;

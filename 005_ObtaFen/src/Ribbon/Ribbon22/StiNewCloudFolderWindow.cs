@@ -9,7 +9,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.IO;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 #endregion
 
 namespace ObtaFen.Ribbon.Ribbon22

@@ -1,5 +1,5 @@
 using Stimulsoft.Base.Localization;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.IO;
 using System.Linq;

@@ -1,6 +1,6 @@
 using Stimulsoft.Base.Localization;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.Windows;
 using System.Windows.Input;

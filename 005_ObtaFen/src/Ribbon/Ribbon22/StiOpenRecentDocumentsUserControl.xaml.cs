@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Ribbon.Ribbon22

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.IO;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;

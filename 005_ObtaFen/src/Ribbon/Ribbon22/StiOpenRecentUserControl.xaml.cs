@@ -1,5 +1,5 @@
 using Stimulsoft.Base.Localization;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using System;
 using System.Windows;
 using System.Windows.Controls;

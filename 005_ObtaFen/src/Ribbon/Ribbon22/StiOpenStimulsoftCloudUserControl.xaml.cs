@@ -1,4 +1,4 @@
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using ObtaFen.RecentFiles.Items;
 using ObtaFen.Resources;
 using Stimulsoft.Report.Wpf;

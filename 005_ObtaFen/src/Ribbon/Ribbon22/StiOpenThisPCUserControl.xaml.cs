@@ -9,7 +9,7 @@ using System.Windows.Media;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 

@@ -31,7 +31,7 @@ namespace ObtaFen.Ribbon.Ribbon22
             Title = StiLocalization.Get("PropertyMain", "Description");
 
             labelAskChanges.Text = StiLocalization.Get("Cloud", "RequestChangesWhenSavingToCloud");
-            labelDescription.Text = Base.Localization.Loc.GetCleaned("Cloud", "TextDescriptionChanges");
+            labelDescription.Text = Stimulsoft.Base.Localization.Loc.GetCleaned("Cloud", "TextDescriptionChanges");
 
             // Strips the '&' access-key markers from the localized captions.
             buttonOK.Content = StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);

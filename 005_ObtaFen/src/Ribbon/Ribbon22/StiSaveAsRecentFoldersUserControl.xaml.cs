@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.IO;

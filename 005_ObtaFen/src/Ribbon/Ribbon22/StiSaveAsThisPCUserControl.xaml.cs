@@ -2,7 +2,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;

@@ -1,7 +1,7 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using ObtaFen.Images;
-using ObtaFen.RecentFiles;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.Wpf;

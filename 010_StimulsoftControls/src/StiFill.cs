@@ -21,6 +21,15 @@ namespace Stimulsoft.Controls
         None = Transparent,
         Back = Background,
         Solid = Background,
-        App = Background
+        App = Background,
+        Control = Background,
+        Dark = BackgroundDark,
+        Input = InputBackground,
+        Window = InputBackground,
+        TransparentBackground = Transparent,
+        Theme3Background = Background,
+        Selected = 12,
+        White = 13,
+        WhiteFill = White
     }
 }

@@ -152,6 +152,13 @@ namespace Stimulsoft.Report
         public string ReportFile { get; set; } = string.Empty;
 
         /// <summary>
+        /// Gets or sets the format the template was opened in or last saved in by the designer;
+        /// null for a report that was neither.
+        /// </summary>
+        [Browsable(false)]
+        public SaveLoad.StiReportSaveFormatId? SaveFormat { get; set; }
+
+        /// <summary>
         /// Gets or sets the password of the last encrypted template loaded or saved.
         /// </summary>
         [Browsable(false)]
@@ -348,6 +355,14 @@ namespace Stimulsoft.Report
         [DefaultValue(StiPreviewMode.Standard)]
         [Category("Preview")]
         public StiPreviewMode PreviewMode { get; set; } = StiPreviewMode.Standard;
+
+        /// <summary>
+        /// Gets or sets how the web viewer lays out the pages of the report in HTML.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiHtmlPreviewMode.Div)]
+        [Category("Preview")]
+        public StiHtmlPreviewMode HtmlPreviewMode { get; set; } = StiHtmlPreviewMode.Div;
 
         /// <summary>
         /// Gets or sets the export settings that the report names: the viewers offer only their

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Units;
@@ -16,9 +17,11 @@ namespace Stimulsoft.Report.Components
     {
         #region Properties
         /// <summary>
-        /// Gets or sets the unit the page uses while it stands without a report (a page read back alone).
+        /// Gets or sets the unit the page uses while it stands without a report (a page read back alone);
+        /// a saved page keeps it, so its positions are converted when it is added to a report.
         /// </summary>
         [Browsable(false)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         public StiUnit ReportUnit { get; set; }
 
         /// <summary>
@@ -32,6 +35,24 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public bool IsScreen => this is App.IStiScreen;
+
+        /// <summary>
+        /// Gets whether the page (a dashboard or screen) has a surface for mobile devices.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsMobileSurfacePresent => this is Surface.IStiSurface surface && surface.IsMobileSurfacePresent;
+
+        /// <summary>
+        /// Gets whether the designer shows the mobile surface of the page.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsMobileSurfaceSelected => this is Surface.IStiSurface surface && surface.IsMobileSurfaceSelected;
+
+        /// <summary>
+        /// Gets whether the designer shows the desktop surface of the page (a page without surfaces has only that one).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDesktopSurfaceSelected => !(this is Surface.IStiSurface surface) || surface.IsDesktopSurfaceSelected;
         #endregion
 
         #region Methods.Name

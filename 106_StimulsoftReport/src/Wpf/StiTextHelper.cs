@@ -435,6 +435,18 @@ namespace Stimulsoft.Report.Wpf
             dc.Pop();
         }
 
+        /// <summary>
+        /// Measures the text laid out in lines no wider than maxWidth; 0 (or less) measures it
+        /// without a width limit.
+        /// </summary>
+        public static Size MeasureText(double maxWidth, StiTextInfo textInfo)
+        {
+            if (maxWidth > 0)
+                textInfo.Rect = new Rect(0, 0, maxWidth, double.PositiveInfinity);
+
+            return MeasureText(textInfo);
+        }
+
         public static Size MeasureText(StiTextInfo textInfo)
         {
             // Measured left-aligned so alignment does not affect the width. The caller's alignment
@@ -469,6 +481,17 @@ namespace Stimulsoft.Report.Wpf
                 measure = new Size(measure.Height, measure.Width);
 
             return measure;
+        }
+
+        /// <summary>
+        /// Returns the hyperlink of the HTML text of the component under the point (a link tag of a
+        /// text with HTML tags), or null. The WPF painters draw HTML texts as plain formatted runs and
+        /// keep no places of their links, so none is found here: the viewer then takes the
+        /// component's own hyperlink.
+        /// </summary>
+        public static string CheckHyperlinkFromHtmlText(StiComponent comp, RectangleD rect, Alg.Point point)
+        {
+            return null;
         }
     }
 }

@@ -8,9 +8,9 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     {
         public static bool GetVisible(IStiPivotItem item, IStiReport report)
         {
-            if (item.Visibility == StiTableColumnVisibility.Visible)
+            if (item.Visibility == StiTableColumnVisibility.True)
                 return true;
-            else if (item.Visibility == StiTableColumnVisibility.Hidden)
+            else if (item.Visibility == StiTableColumnVisibility.False)
                 return false;
             else
             {
@@ -18,7 +18,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
                 if (string.IsNullOrWhiteSpace(item.VisibilityExpression))
                     return false;
 
-                var expressionResult = StiReportParser.Parse(item.VisibilityExpression, report, true);
+                var expressionResult = StiReportParser.Parse(item.VisibilityExpression, report as Stimulsoft.Report.StiReport, true);
                 // Any result that does not convert to true hides the item.
                 return StiValueHelper.TryToBool(expressionResult);
             }

@@ -152,6 +152,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
 
 		/// <summary>
+		/// Gets or sets whether the button takes the look of the 2.0 buttons, drawn as the others here.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool Is20Button { get; set; } = true;
+
+		/// <summary>
 		/// Gets or sets the result the button gives its form when clicked.
 		/// </summary>
 		[DefaultValue(DialogResult.None)]
@@ -218,6 +224,30 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			{
 				m_Items.Popup(PointToScreen(new Point(0, Height)));
 			}
+		}
+
+		private static ToolTip m_ToolTip;
+		private string m_Tooltip="";
+
+		/// <summary>
+		/// Gets or sets the text shown in a tooltip while the mouse is over the button.
+		/// </summary>
+		[DefaultValue("")]
+		public string Tooltip
+		{
+			get {return m_Tooltip;}
+			set
+			{
+				m_Tooltip=value ?? "";
+				if(m_ToolTip==null) m_ToolTip=new ToolTip();
+				m_ToolTip.SetToolTip(this, m_Tooltip);
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && m_ToolTip!=null && m_Tooltip.Length>0) m_ToolTip.SetToolTip(this, null);
+			base.Dispose(disposing);
 		}
 
 		protected override void OnMouseEnter(EventArgs e)

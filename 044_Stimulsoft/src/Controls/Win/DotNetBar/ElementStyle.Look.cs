@@ -35,6 +35,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		public Color BorderColor { get; set; } = Color.Empty;
 
+		/// <summary>
+		/// Gets or sets the color of the left border; empty takes BorderColor.
+		/// </summary>
+		public Color BorderLeftColor { get; set; } = Color.Empty;
+
 		[DefaultValue(eColorSchemePart.None)]
 		public eColorSchemePart BorderColorSchemePart { get; set; } = eColorSchemePart.None;
 
@@ -64,5 +69,25 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		[DefaultValue(0)]
 		public int CornerDiameter { get; set; }
+
+		/// <summary>
+		/// Gets or sets the border of all four sides at once; reads the top border.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public eStyleBorderType Border
+		{
+			get {return BorderTop;}
+			set {BorderLeft=BorderRight=BorderTop=BorderBottom=value;}
+		}
+
+		/// <summary>
+		/// Gets or sets the border width of all four sides at once; reads the top width.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public int BorderWidth
+		{
+			get {return BorderTopWidth;}
+			set {BorderLeftWidth=BorderRightWidth=BorderTopWidth=BorderBottomWidth=value;}
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using Stimulsoft.Base;
+using Stimulsoft.Controls.Wpf.Images;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -59,6 +61,11 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// The header becomes a horizontal panel holding a check box, then the optional image, then
         /// the optional text.
         /// </summary>
+        public static NodeTreeViewItem GetCheckedNodeTreeViewItem(string text, StiScaleImage image)
+        {
+            return GetCheckedNodeTreeViewItem(text, image?.ToImage());
+        }
+
         public static NodeTreeViewItem GetCheckedNodeTreeViewItem(string text, UIElement image)
         {
             var result = new NodeTreeViewItem();
@@ -144,7 +151,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         }
 
         public NodeTreeViewItem()
-		{
-		}
-	}
+        {
+        }
+    }
 }

@@ -325,6 +325,18 @@ namespace Stimulsoft.Server.Connect
             // fetched in a second call by that key.
             return item.GetFindResult(command.ResultTaskKey);
         }
+
+        /// <summary>
+        /// Waits for the find task of FindText to end and returns the index of the page where it found the text.
+        /// </summary>
+        private static long? GetFindResult(this StiReportSnapshotItem item, string taskKey)
+        {
+            var connection = item.Connection();
+            connection.WaitTaskCommand(new StiReportCommands.FindText { ResultTaskKey = taskKey }, null);
+
+            var status = connection.RunCommand(new StiTaskCommands.Status { TaskKey = taskKey }) as StiTaskCommands.Status;
+            return (status?.ResultStatus as StiFindStatusResult)?.ResultPageIndex;
+        }
         #endregion
 
         #region Page

@@ -474,6 +474,45 @@ namespace Stimulsoft.Server.Connect
                 item.UploadFromStream(contentStream, progress, changesDescription);
             });
         }
+
+        /// <summary>
+        /// Saves a content from the stream to the resource item as its new version, in chunks through the upload helper
+        /// (the save commands or, where only put is allowed, a create and the put commands).
+        /// </summary>
+        /// <param name="item">Save to this resource item.</param>
+        /// <param name="contentStream">The stream content to save.</param>
+        /// <param name="progress">The progress of saving.</param>
+        /// <param name="changesDescription">A description of changes of the resource item.</param>
+        public static void UploadFromStream(this StiResourceItem item, Stream contentStream, StiProgressDelegate progress = null, string changesDescription = null)
+        {
+            var versionInfo = changesDescription != null ? Stimulsoft.Base.StiNotice.Create(changesDescription) : null;
+            var connection = item.Connection();
+
+            StiUploadHelper.UploadFromStream(item.Key, contentStream, item.GetPermissions,
+                (key, versionKey, length) => connection.RunCommand(new StiItemResourceCommands.Create
+                {
+                    ItemKey = key,
+                    VersionKey = versionKey,
+                    VersionInfo = versionInfo,
+                    Length = length
+                }),
+                (key, versionKey, bytes, type) => connection.RunCommand(new StiItemResourceCommands.Save
+                {
+                    ItemKey = key,
+                    VersionKey = versionKey,
+                    VersionInfo = versionInfo,
+                    Resource = bytes,
+                    Type = type == StiResourceSaveType.Append ? StiItemResourceSaveType.Append : StiItemResourceSaveType.Insert
+                }),
+                (key, versionKey, bytes, offset) => connection.RunCommand(new StiItemResourceCommands.Put
+                {
+                    ItemKey = key,
+                    VersionKey = versionKey,
+                    Resource = bytes,
+                    Offset = offset
+                }),
+                progress);
+        }
         #endregion
     }
 }

@@ -271,7 +271,7 @@ namespace Stimulsoft.Report.Mvc
 					case Stimulsoft.Report.Web.StiAction.OpenReport:
 						// Opening a new report clears the dashboard caches of the report currently
 						// held, so elements of the old report are not reused.
-						if (report != null) Stimulsoft.Report.Dashboard.StiCacheCleaner.Clean(report);
+						if (report != null) Stimulsoft.Report.StiCacheCleaner.Clean(report);
 						result = Stimulsoft.Report.Web.StiReportHelper.OpenReportResult(requestParams);
 						return StiMvcActionResult.FromWebActionResult(result);
 
@@ -427,7 +427,7 @@ namespace Stimulsoft.Report.Mvc
                         // inside InteractionResult.
                         if (requestParams.Viewer.ReportType == Stimulsoft.Report.Web.StiReportType.Dashboard && !requestParams.Cache.UseDashboardCacheOnTabSwitch)
                         {
-                            Stimulsoft.Report.Dashboard.StiCacheCleaner.Clean(report);
+                            Stimulsoft.Report.StiCacheCleaner.Clean(report);
                         }
                         return InteractionResult(requestParams, report);
 
@@ -871,7 +871,7 @@ namespace Stimulsoft.Report.Mvc
 			jsonObject["licenseUserName"] = Stimulsoft.Report.Web.StiLicenseHelper.GetUserName();
 			jsonObject["licenseIsValid"] = Stimulsoft.Report.Web.StiLicenseHelper.IsValidOnWeb();
 			jsonObject["licenseWhiteLabel"] = Stimulsoft.Report.Web.StiLicenseHelper.GetWhiteLabel();
-			jsonObject["buildDate"] = global::StiVersion.Created.ToString(System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
+			jsonObject["buildDate"] = Stimulsoft.Base.StiVersion.Created.ToString(System.Globalization.CultureInfo.CreateSpecificCulture("en-US"));
 			jsonObject["listSeparator"] = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
 			jsonObject["customOpenTypeFonts"] = Stimulsoft.Report.Web.StiFontsHelper.GetCustomOpenTypeFontItems(options.Server.AllowLoadingCustomFontsToClientSide, options.Server.AllowLoadingSystemFontsToClientSide);
 			jsonObject["fontNames"] = Stimulsoft.Report.Web.StiFontsHelper.GetFontNames();

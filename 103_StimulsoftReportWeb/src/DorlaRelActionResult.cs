@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text;
 
@@ -42,6 +43,26 @@ namespace Stimulsoft.Report.Web
         public static DorlaRelActionResult ErrorResult(StiRequestParams requestParams, string message)
         {
             return StringResult(requestParams, "ServerError:" + message);
+        }
+
+        /// <summary>
+        /// The answer to a request for a dashboard when the dashboards' assemblies are not loaded.
+        /// </summary>
+        public static DorlaRelActionResult DashboardNotSupportedResult(StiRequestParams requestParams)
+        {
+            return ErrorResult(requestParams, "Dashboards are not supported: the dashboards' assemblies are not loaded.");
+        }
+
+        /// <summary>
+        /// The message of the exception with the messages of its inner exceptions, one a line.
+        /// </summary>
+        public static string GetErrorMessageText(Exception exception)
+        {
+            var text = new StringBuilder(exception.Message);
+            for (var inner = exception.InnerException; inner != null; inner = inner.InnerException)
+                text.Append("\r\n").Append(inner.Message);
+
+            return text.ToString();
         }
         #endregion
 

@@ -12,6 +12,11 @@ namespace Stimulsoft.Report.Web
         /// </summary>
         public int Timeout { get; set; } = 20;
 
+        /// <summary>
+        /// The data of the dashboards is kept when the viewer switches their tabs.
+        /// </summary>
+        public bool UseDashboardCacheOnTabSwitch { get; set; }
+
         public StiCacheHelper Helper { get; set; } = new StiCacheHelper();
     }
 }

@@ -6,6 +6,7 @@ namespace Stimulsoft.Report.Web
     public enum StiComponentType
     {
         None,
+        Viewer,
         ViewerFx
     }
 }

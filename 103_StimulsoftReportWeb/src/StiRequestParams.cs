@@ -12,7 +12,12 @@ namespace Stimulsoft.Report.Web
     {
         public HttpContext HttpContext { get; set; }
 
-        public StiComponentType Component { get; set; }
+        public StiComponentType ComponentType { get; set; }
+
+        /// <summary>
+        /// The HTTP method of the request (GET, POST).
+        /// </summary>
+        public string HttpMethod { get; set; }
 
         public StiAction Action { get; set; }
 
@@ -51,6 +56,15 @@ namespace Stimulsoft.Report.Web
         public Hashtable ExportSettings { get; set; }
 
         public NameValueCollection FormValues { get; set; }
+
+        /// <summary>
+        /// The route values of the page of the component, which its client sends back.
+        /// </summary>
+        public Hashtable Routes { get; set; }
+
+        public StiScriptsParams Scripts { get; set; } = new StiScriptsParams();
+
+        public StiViewerParams Viewer { get; set; } = new StiViewerParams();
 
         public StiCacheParams Cache { get; set; } = new StiCacheParams();
 

@@ -15,6 +15,12 @@ namespace Stimulsoft.Report.Web
     {
         private const string Prefix = "dorlarel_";
 
+        /// <summary>
+        /// The key with which the components encrypt the values that they put in their URLs (the localization): one
+        /// key for each run of the application.
+        /// </summary>
+        public static readonly string EncryptingKey = Guid.NewGuid().ToString("N");
+
         public static StiRequestParams Get()
         {
             var httpContext = HttpContext.Current;
@@ -22,6 +28,7 @@ namespace Stimulsoft.Report.Web
             var requestParams = new StiRequestParams
             {
                 HttpContext = httpContext,
+                HttpMethod = request.HttpMethod,
                 FormValues = request.Form
             };
 
@@ -35,7 +42,7 @@ namespace Stimulsoft.Report.Web
                 if (key != null && key.StartsWith(Prefix)) requestParams.All[key] = request.Form[key];
             }
 
-            requestParams.Component = (StiComponentType)requestParams.GetEnum(Prefix + "component", typeof(StiComponentType));
+            requestParams.ComponentType = (StiComponentType)requestParams.GetEnum(Prefix + "component", typeof(StiComponentType));
             requestParams.Action = (StiAction)requestParams.GetEnum(Prefix + "action", typeof(StiAction));
             requestParams.Id = requestParams.GetString(Prefix + "id");
             requestParams.ClientGuid = requestParams.GetString(Prefix + "clientguid");
@@ -78,6 +85,15 @@ namespace Stimulsoft.Report.Web
                 if (requestParams.All.ContainsKey("exportFormat"))
                     requestParams.ExportFormat = (StiExportFormat)requestParams.GetEnum("exportFormat", typeof(StiExportFormat));
                 requestParams.ExportSettings = requestParams.GetHashtable("exportSettings");
+                requestParams.Routes = requestParams.GetHashtable("routes");
+
+                if (requestParams.All.ContainsKey("reportType"))
+                    requestParams.Viewer.ReportType = (StiReportType)requestParams.GetEnum("reportType", typeof(StiReportType));
+                int number;
+                if (int.TryParse(requestParams.GetString("pageNumber"), out number)) requestParams.Viewer.PageNumber = number;
+                if (int.TryParse(requestParams.GetString("zoom"), out number)) requestParams.Viewer.Zoom = number;
+                if (requestParams.All.ContainsKey("useDashboardCacheOnTabSwitch"))
+                    requestParams.Cache.UseDashboardCacheOnTabSwitch = requestParams.GetString("useDashboardCacheOnTabSwitch") == "True";
             }
 
             return requestParams;

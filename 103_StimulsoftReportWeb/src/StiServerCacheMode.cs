@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Web
         /// <summary>The report object in the server's cache.</summary>
         ObjectCache,
         /// <summary>The report object in the session.</summary>
-        ObjectSession
+        ObjectSession,
+        /// <summary>The report saved as a packed string in the session.</summary>
+        Session
     }
 }

@@ -1150,7 +1150,9 @@ namespace Stimulsoft.Server.Objects
         DatabaseEmulation = 2,
         [Obsolete("Please use StiServiceBusType.DatabaseEmulation intead StiServiceBusType.Database!")]
         Database = 2,
-        SqlQueue
+        SqlQueue,
+        // The name the server's queues (StiQueue) read for its own database queue, which the configuration sets as SqlQueue.
+        InternalService = SqlQueue
     }
 }
 
@@ -1327,7 +1329,9 @@ namespace Stimulsoft.Server.Objects
         ReportRunAndTransfer,
         ReportRunMailing,
         EmailSend,
-        SchedulerRun
+        SchedulerRun,
+        // The name the e-mail processor reads for the task that the e-mail tasks send as EmailSend.
+        Emails_Send = EmailSend
     }
 }
 

@@ -124,14 +124,19 @@ namespace Stimulsoft.Report.Mvc
             response.BinaryWrite(this.Data);
 
             if (StiOptions.Web.AllowGCCollect)
+                CollectGarbageOnRequestCompleted(context);
+        }
+
+        // In a method of its own: Mono's HttpContextBase has no AddOnRequestCompleted, and its runtime resolves
+        // the call only when this method runs (when the garbage collection is asked for).
+        private static void CollectGarbageOnRequestCompleted(ControllerContext context)
+        {
+            // Collection is deferred until the request completes and then queued to the thread
+            // pool, so it does not delay writing the response.
+            context.HttpContext.AddOnRequestCompleted((httpContext) =>
             {
-                // Collection is deferred until the request completes and then queued to the thread
-                // pool, so it does not delay writing the response.
-                context.HttpContext.AddOnRequestCompleted((httpContext) =>
-                {
-                    ThreadPool.QueueUserWorkItem(state => StiReportResponse.CollectGarbage());
-                });
-            }
+                ThreadPool.QueueUserWorkItem(state => StiReportResponse.CollectGarbage());
+            });
         }
 
         /// <summary>

@@ -69,10 +69,11 @@ namespace Stimulsoft.Report.Web
 
             if (!report.IsDocument && !report.IsRendered)
             {
-                report = GetCompiledReport(report);
-                if (report.CompilerResults != null && report.CompilerResults.Errors.HasErrors)
-                    return DorlaRelActionResult.ErrorResult(requestParams, report.CompilerResults.Errors[0].ErrorText);
+                var compiledReport = GetCompiledReport(report);
+                if (compiledReport.CompilerResults != null && compiledReport.CompilerResults.Errors.HasErrors)
+                    return DorlaRelActionResult.ErrorResult(requestParams, compiledReport.CompilerResults.Errors[0].ErrorText);
 
+                // The template renders through its compiled report and keeps the rendered pages (as cached).
                 report.Render(false);
             }
 

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Stimulsoft.Report.Web.Tests
 {
+    [Collection("Web application")]
     public class ViewerTests
     {
         private static string Field(string html, string name)

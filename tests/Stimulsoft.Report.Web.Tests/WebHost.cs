@@ -38,15 +38,22 @@ namespace Stimulsoft.Report.Web.Tests
 
                 var dir = Path.Combine(Path.GetTempPath(), "sti-web-tests-" + Guid.NewGuid().ToString("N"));
                 var bin = Path.Combine(dir, "bin");
+                var lib = Path.Combine(dir, "lib");
                 Directory.CreateDirectory(bin);
+                Directory.CreateDirectory(lib);
                 foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
-                    File.Copy(file, Path.Combine(bin, Path.GetFileName(file)), true);
+                {
+                    var name = Path.GetFileName(file);
+                    var isMvc = name.StartsWith("System.Web.", StringComparison.OrdinalIgnoreCase);
+                    File.Copy(file, Path.Combine(isMvc ? lib : bin, name), true);
+                }
 
                 var assembly = typeof(WebHost).Assembly.GetName().Name;
                 File.WriteAllText(Path.Combine(dir, "web.config"),
                     "<?xml version=\"1.0\"?><configuration><system.web>" +
                     "<httpHandlers>" +
                     $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 
                 host = (WebHost)ApplicationHost.CreateApplicationHost(typeof(WebHost), "/", dir);
@@ -55,6 +62,20 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         public override object InitializeLifetimeService() => null;
+
+        /// <summary>
+        /// The assemblies of ASP.NET MVC stand beside bin (in lib), so that ASP.NET does not run their start methods
+        /// (those of Web Pages register their module through Microsoft.Web.Infrastructure, which Mono's ASP.NET does
+        /// not finish); the application loads them from there when the MVC viewer's controller needs them.
+        /// </summary>
+        public WebHost()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lib", new System.Reflection.AssemblyName(args.Name).Name + ".dll");
+                return File.Exists(file) ? System.Reflection.Assembly.LoadFrom(file) : null;
+            };
+        }
 
         /// <summary>
         /// Sends a request (a form body for POST) and returns the answer.

@@ -38,6 +38,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Surface;
 using Stimulsoft.Report.Viewer;
+using StiDashboard = Stimulsoft.Dashboard.Components.StiDashboard;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,8 +5,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Buttons;
-using Stimulsoft.Controls.Helpers;
 
 
 namespace Stimulsoft.Dashboard.Viewer.Controls

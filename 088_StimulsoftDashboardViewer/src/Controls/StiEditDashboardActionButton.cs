@@ -3,8 +3,6 @@ using System.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Buttons;
-using Stimulsoft.Controls.Helpers;
 using Stimulsoft.Dashboard.Viewer.Images;
 
 

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Buttons;
-using Stimulsoft.Controls.Helpers;
 using Stimulsoft.Dashboard.Viewer.Images;
 
 

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Stimulsoft.Controls.Buttons;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Helpers;
 
 
 namespace Stimulsoft.Dashboard.Viewer.Controls

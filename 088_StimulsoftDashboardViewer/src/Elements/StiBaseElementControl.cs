@@ -11,7 +11,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements;
 /// Panel base that paints the element's style background with double buffering.
 /// </summary>
 [ToolboxItem(false)]
-public abstract class StiBaseElementControl : Panel, IStiElementControl
+public abstract class StiBaseElementControl : System.Windows.Forms.Panel, IStiElementControl
 {
     #region Properties
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

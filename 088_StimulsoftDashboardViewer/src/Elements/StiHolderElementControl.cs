@@ -30,7 +30,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
     /// places the child in the content area, and passes mouse events on to it.
     /// </summary>
     [ToolboxItem(false)]
-    public class StiHolderElementControl : Panel, IStiActionButtons, IStiRefreshControl, IStiElementControl
+    public class StiHolderElementControl : System.Windows.Forms.Panel, IStiActionButtons, IStiRefreshControl, IStiElementControl
     {
         #region Properties
         #region IStiButtonControl

@@ -1,3 +1,11 @@
+using System.Drawing;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
+using Color = System.Drawing.Color;
+
 using System.Text.RegularExpressions;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Controls;

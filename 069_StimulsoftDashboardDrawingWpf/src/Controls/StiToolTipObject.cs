@@ -1,3 +1,7 @@
+using System.Drawing;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
+
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Controls;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
+
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 
 internal static class StiWpfThumbnailDataHelper

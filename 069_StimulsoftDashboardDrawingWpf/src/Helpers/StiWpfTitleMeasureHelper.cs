@@ -1,3 +1,9 @@
+using System;
+using System.Drawing;
+using System.Windows.Media;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Dashboard;
+
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 
 public static class StiWpfTitleMeasureHelper

@@ -1,3 +1,7 @@
+using System.Drawing;
+using System.Windows.Media;
+using Stimulsoft.Base.Context;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Dashboard.Visuals;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers;

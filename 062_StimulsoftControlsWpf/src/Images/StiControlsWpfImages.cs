@@ -429,7 +429,7 @@ namespace Stimulsoft.Controls.Wpf.Images
         }
         #endregion
 
-        public static class Animation
+        public static partial class Animation
         {
             public static StiScaleImage GreenLeftArrow(StiImageSize size = StiImageSize.Default) => GetImage("Animation.GreenLeftArrow", 16, size);
             public static StiScaleImage GreenRightArrow(StiImageSize size = StiImageSize.Default) => GetImage("Animation.GreenRightArrow", 16, size);
@@ -437,12 +437,12 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage RedCross(StiImageSize size = StiImageSize.Default) => GetImage("Animation.RedCross", 16, size);
         }
 
-        public static class Guid
+        public static partial class Guid
         {
             public static StiScaleImage NewData(StiImageSize size = StiImageSize.Default) => GetImage("Guid.NewData", 16, size);
         }
 
-        public static class Layout
+        public static partial class Layout
         {
             public static StiScaleImage ContentAlignBottom(StiImageSize size = StiImageSize.Default) => GetImage("Layout.ContentAlignBottom", 16, size);
             public static StiScaleImage ContentAlignCenter(StiImageSize size = StiImageSize.Default) => GetImage("Layout.ContentAlignCenter", 16, size);
@@ -452,7 +452,7 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage ContentAlignTop(StiImageSize size = StiImageSize.Default) => GetImage("Layout.ContentAlignTop", 16, size);
         }
 
-        public static class Meters
+        public static partial class Meters
         {
             public static StiScaleImage SparklinesArea(StiImageSize size = StiImageSize.Default) => GetImage("Meters.SparklinesArea", 16, size);
             public static StiScaleImage SparklinesColumn(StiImageSize size = StiImageSize.Default) => GetImage("Meters.SparklinesColumn", 16, size);
@@ -460,7 +460,7 @@ namespace Stimulsoft.Controls.Wpf.Images
             public static StiScaleImage SparklinesWinLoss(StiImageSize size = StiImageSize.Default) => GetImage("Meters.SparklinesWinLoss", 16, size);
         }
 
-        public static class Schedule
+        public static partial class Schedule
         {
             public static StiScaleImage Daily(StiImageSize size = StiImageSize.Default) => GetImage("Schedule.Daily", 16, size);
             public static StiScaleImage Hourly(StiImageSize size = StiImageSize.Default) => GetImage("Schedule.Hourly", 16, size);

@@ -427,7 +427,7 @@ namespace Stimulsoft.Report.Mvc
 
             // Only requests from the Flash viewer component are dispatched; any other component,
             // or an action not listed, ends in an empty ViewResult.
-            if (requestParams.Component == StiComponentType.ViewerFx)
+            if (requestParams.ComponentType == StiComponentType.ViewerFx)
             {
                 DorlaRelActionResult result;
 
@@ -514,7 +514,7 @@ namespace Stimulsoft.Report.Mvc
         /// </summary>
         internal static string GetRequestUrl(HtmlHelper htmlHelper, string template, string controller, bool useRelativeUrls, bool passQueryParameters)
         {
-            return StiMvcViewer.GetRequestUrl(htmlHelper, template, controller, useRelativeUrls, passQueryParameters);
+            return StiMvcViewer.GetRequestUrl(htmlHelper, template, controller, useRelativeUrls, passQueryParameters, 0);
         }
 
         private string RenderConfig()

@@ -18,6 +18,16 @@ namespace Stimulsoft.Report.Web.Tests
             return StiMvcViewer.GetReportResult(report);
         }
 
+        /// <summary>
+        /// The report of the Flash viewer (StiMvcViewerFx).
+        /// </summary>
+        public ActionResult GetReportFx()
+        {
+            var report = ViewerPage.OrdersReport();
+            report.ReportName = "OrdersReport";
+            return StiMvcViewerFx.GetReportResult(report);
+        }
+
         public ActionResult ViewerEvent()
         {
             return StiMvcViewer.ViewerEventResult();

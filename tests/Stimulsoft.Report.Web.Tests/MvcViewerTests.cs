@@ -39,5 +39,19 @@ namespace Stimulsoft.Report.Web.Tests
                 Assert.Contains("Jones", document.GetPage(2).Text);
             }
         }
+
+        [Fact]
+        public void FlashViewerGetReportAnswersTheSnapshotOfTheTemplate()
+        {
+            var query = "mvcaction=GetReportFx&dorlarel_component=ViewerFx&dorlarel_action=GetReport&dorlarel_id=FxViewer1&dorlarel_clientguid=" + Guid.NewGuid().ToString("N");
+            var answer = WebHost.Instance.Request("mvc.axd", query, "");
+
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml(answer.Text);
+            var snapshot = xml.SelectSingleNode("/Container/ReportSnapshot");
+            // The Flash client renders a template itself: the snapshot says that it is no rendered document.
+            Assert.Equal("False", snapshot.FirstChild.Attributes["isDocument"].Value);
+            Assert.Equal("StiSerializer", snapshot.FirstChild.Name);
+        }
     }
 }

@@ -41,6 +41,25 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         [Fact]
+        public void InteractionWithTheParametersRendersTheCachedReportWithTheirValues()
+        {
+            var clientGuid = Guid.NewGuid().ToString("N");
+            WebHost.Instance.Request("mvc.axd", Query("GetReport", "GetReport", clientGuid), "");
+
+            var answer = WebHost.Instance.Request("mvc.axd", Query("ViewerEvent", "Interaction", clientGuid, "{\"variables\":{\"Customer\":\"Acme\"}}"), "");
+            var data = JObject.Parse(answer.Text);
+            Assert.Contains("Orders of Acme", (string)data["pagesArray"][0]);
+        }
+
+        [Fact]
+        public void ExportOfAReportThatIsNotCachedAnswersNothing()
+        {
+            var pdf = WebHost.Instance.Request("mvc.axd", Query("ViewerEvent", "ExportReport", Guid.NewGuid().ToString("N"), "{\"exportFormat\":\"Pdf\"}"), "");
+            Assert.Equal(200, pdf.Status);
+            Assert.Empty(pdf.Body);
+        }
+
+        [Fact]
         public void FlashViewerGetReportAnswersTheSnapshotOfTheTemplate()
         {
             var query = "mvcaction=GetReportFx&dorlarel_component=ViewerFx&dorlarel_action=GetReport&dorlarel_id=FxViewer1&dorlarel_clientguid=" + Guid.NewGuid().ToString("N");

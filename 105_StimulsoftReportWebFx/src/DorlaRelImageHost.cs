@@ -16,7 +16,7 @@ public class DorlaRelImageHost : Stimulsoft.Report.Export.StiHtmlImageHost
         bmp.Save(memory, viewer.ImageFormat);
         // Cache entries expire after viewer.ServerTimeout without access and have low priority, so
         // they may be evicted before the browser fetches them.
-        if (viewer.CacheMode == Stimulsoft.Report.Viewer.DorlaRelViewerCacheMode.ObjectCache)
+        if (viewer.CacheMode == DorlaRelViewerFx.StiCacheMode.Page)
             viewer.Page.Cache.Add(guid.ToString(), memory.ToArray(), null, System.Web.Caching.Cache.NoAbsoluteExpiration,
                                   viewer.ServerTimeout, System.Web.Caching.CacheItemPriority.Low, null);
         else

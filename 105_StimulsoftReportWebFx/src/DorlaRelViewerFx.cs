@@ -2358,7 +2358,7 @@ namespace Stimulsoft.Report.WebFx
 		/// </summary>
 		public DorlaRelViewerFx()
 		{
-            this.webImageHost = new Stimulsoft.Report.Web.DorlaRelImageHost(this);
+            this.webImageHost = new DorlaRelImageHost(this);
             this.Width = Unit.Pixel(550);
             this.Height = Unit.Pixel(300);
 		}

@@ -1,0 +1,36 @@
+// Stand-in: the program's own encryption (Stimulsoft.Base.StiEncryption), which also hides its strings.
+// It is not written here (no decoder of hidden strings is made), so it refuses. The MVC viewer calls it to
+// encrypt the name of its localization in its URLs and to check the name of the licence's user; the Flash
+// viewer's data encryption (StiCrypt, when DataEncryption is set) to encrypt and decrypt its data with a key.
+using System;
+
+namespace Stimulsoft.Base
+{
+    internal static class StiEncryption
+    {
+        public static string Encrypt(string text, string key)
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+
+        public static string Decrypt(string text, string key)
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+
+        public static byte[] Encrypt(byte[] data, byte[] key)
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+
+        public static byte[] Decrypt(byte[] data, byte[] key)
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+
+        public static byte[] GenerateRandomKey()
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+    }
+}

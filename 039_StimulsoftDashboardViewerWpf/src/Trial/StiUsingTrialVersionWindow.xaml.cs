@@ -5,7 +5,7 @@ using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Dashboard.Viewer.Wpf.Trial
 {
-    internal partial class StiUsingTrialVersionWindow : Controls.Wpf.ControlsV3.StiWindow
+    internal partial class StiUsingTrialVersionWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         /// <summary>

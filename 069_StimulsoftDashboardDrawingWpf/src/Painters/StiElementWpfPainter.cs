@@ -41,8 +41,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
 
             var zoom = component.Page != null ? component.Page.Zoom : 1d;
 
-            var backColor = StiDashboardStyleHelper.GetBackColor(element, ToGdiColor(DefaultBackgroundColor));
-            dc.DrawRectangle(new SolidColorBrush(ToWpfColor(backColor)), null, rect.ToRect());
+            var backColor = StiDashboardStyleHelper.GetBackColor(element, DefaultBackgroundColor.ToNetColor());
+            dc.DrawRectangle(new SolidColorBrush(backColor.ToWpfColor()), null, rect.ToRect());
 
             var contentRect = PaintTitle(dc, rect, element);
 
@@ -92,7 +92,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
             var titleRect = new RectangleD(rect.Left, rect.Top, rect.Width, height);
 
             var foreColor = StiDashboardStyleHelper.GetForeColor(element, title.ForeColor);
-            DrawText(dc, text, title.Font, ToWpfColor(foreColor), titleRect, title.HorAlignment);
+            DrawText(dc, text, title.Font, foreColor.ToWpfColor(), titleRect, title.HorAlignment);
             PaintCheckBoxTitle(dc, titleRect, element);
 
             return new RectangleD(rect.Left, titleRect.Bottom, rect.Width, rect.Bottom - titleRect.Bottom);
@@ -174,7 +174,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
         #region Methods.Helpers
         protected void PaintMessage(DrawingContext dc, RectangleD rect, IStiElement element, string message)
         {
-            DrawText(dc, message, new System.Drawing.Font("Arial", 8), ToWpfColor(StiDashboardStyleHelper.GetForeColor(element)),
+            DrawText(dc, message, new System.Drawing.Font("Arial", 8), StiDashboardStyleHelper.GetForeColor(element).ToWpfColor(),
                 rect, StiHorAlignment.Center);
         }
 
@@ -207,21 +207,11 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
             var border = (element as IStiSimpleBorder)?.Border;
             if (border == null || border.Side == StiBorderSides.None) return;
 
-            var pen = new Pen(new SolidColorBrush(ToWpfColor(border.Color)), border.Size * zoom);
+            var pen = new Pen(new SolidColorBrush(border.Color.ToWpfColor()), border.Size * zoom);
             if (border.IsTopBorderSidePresent) dc.DrawLine(pen, new Point(rect.Left, rect.Top), new Point(rect.Right, rect.Top));
             if (border.IsBottomBorderSidePresent) dc.DrawLine(pen, new Point(rect.Left, rect.Bottom), new Point(rect.Right, rect.Bottom));
             if (border.IsLeftBorderSidePresent) dc.DrawLine(pen, new Point(rect.Left, rect.Top), new Point(rect.Left, rect.Bottom));
             if (border.IsRightBorderSidePresent) dc.DrawLine(pen, new Point(rect.Right, rect.Top), new Point(rect.Right, rect.Bottom));
-        }
-
-        private static Color ToWpfColor(System.Drawing.Color color)
-        {
-            return Color.FromArgb(color.A, color.R, color.G, color.B);
-        }
-
-        private static System.Drawing.Color ToGdiColor(Color color)
-        {
-            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
         #endregion
     }

@@ -8,8 +8,8 @@ using System.Windows.Media;
 namespace Stimulsoft.Controls.Wpf
 {
     /// <summary>
-    /// Model for one entry of the designers' V3 trees (dictionary, wizards' column lists). Tree items for
-    /// the children are built only when the parent item is first expanded.
+    /// Model for one tree entry. Tree items for the children are built only when the parent item is
+    /// first expanded.
     /// </summary>
     public class Node
     {
@@ -285,7 +285,7 @@ namespace Stimulsoft.Controls.Wpf
             // This placeholder makes the expander arrow appear, and the expand handler replaces it
             // with the real children.
             if (Items.Count > 0)
-                item.Items.Add(new StiTreeViewItem());
+                item.Items.Add(new StiEmptyTreeViewItem());
             
             // This is set after the handler is attached, so expanding here builds the children at
             // once.

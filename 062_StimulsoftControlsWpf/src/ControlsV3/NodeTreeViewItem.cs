@@ -14,7 +14,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     [DesignTimeVisible(false)]
     public class NodeTreeViewItem : StiTreeViewItem
     {
-        public Node Node;
+        public Stimulsoft.Controls.Wpf.Node Node;
 
         public override StiWpfV3ControlID GetV3ID() => StiWpfV3ControlID.NodeTreeViewItem;
 

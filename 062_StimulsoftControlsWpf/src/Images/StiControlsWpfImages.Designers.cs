@@ -1,4 +1,9 @@
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Theme;
 
 namespace Stimulsoft.Controls.Wpf.Images
 {
@@ -8,6 +13,44 @@ namespace Stimulsoft.Controls.Wpf.Images
     /// </summary>
     public static partial class StiControlsWpfImages
     {
+        /// <summary>
+        /// The loader's form for icons that follow the colors of the theme (the designer's images): the icon of
+        /// the path, marked as a theme icon and, when a paint color is given (white on the dark theme), painted in
+        /// that color with its own transparency; cached by path, size, theme and color.
+        /// </summary>
+        public static StiScaleImage GetImageInternal(Assembly assembly, string rootPath, string rootLightPath, string rootDarkPath,
+            ref Dictionary<string, StiScaleImage> cache, string path, int defaultWidth, int defaultHeight, StiImageSize size,
+            bool isThemeIcon, System.Drawing.Color? paintColor)
+        {
+            var scaleImage = GetImageInternal(assembly, rootPath, rootLightPath, rootDarkPath, ref cache, path, defaultWidth, defaultHeight, size);
+            if (scaleImage?.StreamBuffer == null || (!isThemeIcon && paintColor == null))
+                return scaleImage;
+
+            var key = $"{path}.{size}.{StiUXTheme.ActualAppTheme}.Theme.{paintColor?.ToArgb()}";
+            StiScaleImage themeImage;
+            if (cache.TryGetValue(key, out themeImage))
+                return themeImage;
+
+            using (var source = new MemoryStream(scaleImage.StreamBuffer))
+            using (var bitmap = new System.Drawing.Bitmap(source))
+            using (var result = new MemoryStream())
+            {
+                if (paintColor != null)
+                {
+                    var color = paintColor.Value;
+                    for (var x = 0; x < bitmap.Width; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                        bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(bitmap.GetPixel(x, y).A, color));
+                }
+
+                bitmap.Save(result, ImageFormat.Png);
+                themeImage = new StiScaleImage(path, scaleImage.OriginalWidth, scaleImage.OriginalHeight, scaleImage.Width, scaleImage.Height, isThemeIcon, result.ToArray());
+            }
+
+            cache[key] = themeImage;
+            return themeImage;
+        }
+
         public static partial class Actions
         {
         }

@@ -56,7 +56,7 @@ namespace Stimulsoft.Dashboard.Viewer
 
                         var isButtonOval =
                             simpleShadow is IStiButtonElement &&
-                            ((IStiButtonElement)simpleShadow).ShapeType == StiButtonShapeType.Oval;
+                            ((IStiButtonElement)simpleShadow).ShapeType == StiButtonShapeType.Circle;
 
                         var pageNumber = control.Element.Report as Base.IStiApp;
 

@@ -1,3 +1,5 @@
+using Stimulsoft.Base.Drawing;
+
 namespace Stimulsoft.Report.Dashboard
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiButtonElement : IStiElement
     {
+        StiButtonShapeType ShapeType { get; set; }
     }
 }

@@ -19,6 +19,11 @@ namespace Stimulsoft.Base.Drawing
         /// The regular icon set uses a colored design.
         /// </summary>
         [Obsolete("Regular icon set is obsolete.")]
-        Regular
+        Regular,
+
+        /// <summary>
+        /// The icon set that the theme gives (the dashboard viewer shows its monoline icons for it).
+        /// </summary>
+        Default
     }
 }

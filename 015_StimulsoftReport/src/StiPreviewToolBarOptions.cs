@@ -5,7 +5,7 @@ namespace Stimulsoft.Report
 {
     /// <summary>
     /// The options of the toolbar of the viewer for a report: the icon set its buttons are drawn
-    /// with; null follows the theme of the program.
+    /// and the dashboard viewer's buttons are drawn with; null follows the theme of the program.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class StiPreviewToolBarOptions
@@ -17,9 +17,15 @@ namespace Stimulsoft.Report
         public StiViewerUIIconSet? ReportIconSet { get; set; }
 
         /// <summary>
+        /// Gets or sets the icon set of the buttons of the dashboard viewer.
+        /// </summary>
+        [DefaultValue(null)]
+        public StiDashboardViewerUIIconSet? DashboardIconSet { get; set; }
+
+        /// <summary>
         /// Gets whether every option keeps its default value.
         /// </summary>
         [Browsable(false)]
-        public bool IsDefault => ReportIconSet == null;
+        public bool IsDefault => ReportIconSet == null && DashboardIconSet == null;
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Report.Components;
 using Stimulsoft.Data.Engine;
 
 namespace Stimulsoft.Report.Dashboard
@@ -27,6 +28,11 @@ namespace Stimulsoft.Report.Dashboard
         bool IsQuerable { get; }
 
         StiReport Report { get; set; }
+
+        /// <summary>
+        /// The page (the dashboard) that holds the element.
+        /// </summary>
+        StiPage Page { get; set; }
         #endregion
 
         #region Methods

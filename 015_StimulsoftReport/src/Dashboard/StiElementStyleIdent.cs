@@ -25,6 +25,8 @@ namespace Stimulsoft.Report.Dashboard
 
         VividWithShadows,
 
+        Office2013DarkBlue,
+
         /// <summary>
         /// The style chosen for the element by its dashboard (another name of Auto).
         /// </summary>

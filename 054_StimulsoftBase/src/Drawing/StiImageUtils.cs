@@ -42,6 +42,11 @@ namespace Stimulsoft.Base.Drawing
             return GetImage(assembly, imageName, makeTransparent, errorProcessing);
         }
 
+        public static Image GetImage(Assembly assembly, string imageName)
+        {
+            return GetImage(assembly, imageName, true, StiErrorProcessing.Exception);
+        }
+
         /// <summary>
         /// Loads the bitmap from the manifest resource of the assembly; makeTransparent clears the
         /// default transparent color of bitmaps which have no alpha channel. An image which is not in

@@ -48,7 +48,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
                 colors.ForeColor = StiDashboardStyleHelper.GetForeColor(element, colors.ForeColor, true);
                 colors.BackColor = StiDashboardStyleHelper.GetBackColor(element, colors.BackColor);
                 colors.IsDarkMode = StiDashboardStyleHelper.IsDarkStyle(element);
-                colors.IconSet = element?.Report?.PreviewToolBarOptions?.DashboardIconSet ?? StiDashboardViewerUIIconSet.Gel;
+                colors.IconSet = element?.Report?.PreviewToolBarOptions?.DashboardIconSet ?? StiDashboardViewerUIIconSet.Monoline;
 
                 return colors;
             }
@@ -127,7 +127,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
 
             colors.SeparatorColor = style.SeparatorColor;
             colors.IsDarkMode = isDarkMode.GetValueOrDefault();
-            colors.IconSet = element?.Report?.PreviewToolBarOptions?.DashboardIconSet ?? StiDashboardViewerUIIconSet.Gel;
+            colors.IconSet = element?.Report?.PreviewToolBarOptions?.DashboardIconSet ?? StiDashboardViewerUIIconSet.Monoline;
             colors.StyleIdent = StiDashboardStyleHelper.GetStyle(element);
 
             return colors;
@@ -155,7 +155,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
 
         public StiElementStyleIdent StyleIdent { get; set; }
 
-        public StiDashboardViewerUIIconSet IconSet { get; set; } = StiDashboardViewerUIIconSet.Gel;
+        public StiDashboardViewerUIIconSet IconSet { get; set; } = StiDashboardViewerUIIconSet.Monoline;
 
         private Control control;
         public Control Control

@@ -1,9 +1,122 @@
+using System.Drawing;
+
 namespace Stimulsoft.Report.Dashboard.Styles
 {
     /// <summary>
-    /// The colors of a style of the control elements of a dashboard.
+    /// The colors of a style of the control elements of a dashboard (list boxes, combo boxes, buttons,
+    /// the action buttons of the viewer): the plain, selected, hot (under the mouse) and hot selected
+    /// states of their text, back and glyphs, and their separators.
     /// </summary>
     public class StiControlElementStyle
     {
+        #region Properties
+        public StiElementStyleIdent Ident { get; }
+
+        public Color ForeColor { get; set; }
+
+        public Color BackColor { get; set; }
+
+        public Color GlyphColor { get; set; }
+
+        public Color SelectedForeColor { get; set; }
+
+        public Color SelectedBackColor { get; set; }
+
+        public Color SelectedGlyphColor { get; set; }
+
+        public Color HotForeColor { get; set; }
+
+        public Color HotBackColor { get; set; }
+
+        public Color HotGlyphColor { get; set; }
+
+        public Color HotSelectedForeColor { get; set; }
+
+        public Color HotSelectedBackColor { get; set; }
+
+        public Color HotSelectedGlyphColor { get; set; }
+
+        public Color SeparatorColor { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The style of the ident: the dark styles draw light text on dark backs, the light ones dark
+        /// text on white, each with its accent as the selected back.
+        /// </summary>
+        public static StiControlElementStyle Get(StiElementStyleIdent ident)
+        {
+            switch (ident)
+            {
+                case StiElementStyleIdent.Dark:
+                case StiElementStyleIdent.Black:
+                case StiElementStyleIdent.DarkTransparent:
+                    return Dark(ident, Color.FromArgb(51, 51, 51), Color.FromArgb(0, 120, 215));
+
+                case StiElementStyleIdent.DarkTurquoise:
+                    return Dark(ident, Color.FromArgb(35, 94, 109), Color.FromArgb(0, 206, 209));
+
+                case StiElementStyleIdent.Office2013DarkBlue:
+                    return Dark(ident, Color.FromArgb(17, 51, 68), Color.FromArgb(240, 98, 30));
+
+                case StiElementStyleIdent.Office2013:
+                    return Light(ident, Color.FromArgb(68, 114, 196));
+
+                case StiElementStyleIdent.AliceBlue:
+                    return Light(ident, Color.FromArgb(70, 130, 180));
+
+                case StiElementStyleIdent.VividWithShadows:
+                    return Light(ident, Color.FromArgb(240, 98, 30));
+
+                default:
+                    return Light(ident, Color.FromArgb(0, 120, 215));
+            }
+        }
+
+        private static StiControlElementStyle Light(StiElementStyleIdent ident, Color accent)
+        {
+            return new StiControlElementStyle(ident)
+            {
+                ForeColor = Color.FromArgb(50, 50, 50),
+                BackColor = Color.White,
+                GlyphColor = Color.FromArgb(110, 110, 110),
+                SelectedForeColor = Color.White,
+                SelectedBackColor = accent,
+                SelectedGlyphColor = Color.White,
+                HotForeColor = Color.FromArgb(50, 50, 50),
+                HotBackColor = Color.FromArgb(230, 230, 230),
+                HotGlyphColor = Color.FromArgb(50, 50, 50),
+                HotSelectedForeColor = Color.White,
+                HotSelectedBackColor = Color.FromArgb(220, accent),
+                HotSelectedGlyphColor = Color.White,
+                SeparatorColor = Color.FromArgb(220, 220, 220)
+            };
+        }
+
+        private static StiControlElementStyle Dark(StiElementStyleIdent ident, Color back, Color accent)
+        {
+            return new StiControlElementStyle(ident)
+            {
+                ForeColor = Color.FromArgb(230, 230, 230),
+                BackColor = back,
+                GlyphColor = Color.FromArgb(200, 200, 200),
+                SelectedForeColor = Color.White,
+                SelectedBackColor = accent,
+                SelectedGlyphColor = Color.White,
+                HotForeColor = Color.White,
+                HotBackColor = Color.FromArgb(31, 31, 31),
+                HotGlyphColor = Color.White,
+                HotSelectedForeColor = Color.White,
+                HotSelectedBackColor = Color.FromArgb(220, accent),
+                HotSelectedGlyphColor = Color.White,
+                SeparatorColor = Color.FromArgb(80, 80, 80)
+            };
+        }
+        #endregion
+
+        public StiControlElementStyle(StiElementStyleIdent ident)
+        {
+            Ident = ident;
+        }
     }
 }

@@ -18,7 +18,6 @@ using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Drawing.Painters;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Dashboard.Styles;
-using Stimulsoft.Components;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helpers;

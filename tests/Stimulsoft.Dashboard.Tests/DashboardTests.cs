@@ -10,6 +10,7 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Export.Settings;
+using Stimulsoft.Dashboard.Viewer.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using UglyToad.PdfPig;
@@ -129,6 +130,24 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, table.Columns.Select(c => c.Expression));
             Assert.Equal("Total", table.Columns[1].Label);
             Assert.Equal(12, table.Width);
+        }
+
+        [Fact]
+        public void ElementTakingTheDashboardStyleGetsItsDarkColorsInTheViewer()
+        {
+            SalesDashboard(out var dashboard, out var table);
+            table.Style = StiElementStyleIdent.Auto;
+            dashboard.Style = StiElementStyleIdent.Dark;
+
+            var dark = StiControlColorCollection.GetActionColors(table);
+            Assert.True(dark.IsDarkMode);
+            Assert.Equal(StiElementStyleIdent.Dark, dark.StyleIdent);
+            Assert.True(dark.HotBackColor.GetBrightness() < 0.3f);
+
+            table.Style = StiElementStyleIdent.Blue;
+            var light = StiControlColorCollection.GetActionColors(table);
+            Assert.False(light.IsDarkMode);
+            Assert.True(light.HotBackColor.GetBrightness() > 0.7f);
         }
     }
 }

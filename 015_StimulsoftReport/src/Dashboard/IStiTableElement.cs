@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The table element of a dashboard.
     /// </summary>
-    public interface IStiTableElement : IStiElement
+    public interface IStiTableElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

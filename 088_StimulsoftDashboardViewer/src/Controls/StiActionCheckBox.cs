@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
-using Stimulsoft.Dashboard.Viewer.Helpers;
 using Stimulsoft.Report.Helpers;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-namespace Stimulsoft.Dashboard.Viewer.Helpers
+namespace Stimulsoft.Base.Drawing
 {
     /// <summary>
     /// A glyph of the icon font (StiFontAwesome) with the size it is drawn at: the symbols of the

@@ -10,6 +10,27 @@ namespace Stimulsoft.Controls.Wpf.Helpers
     public static class StiToolTipHelper
     {
         #region Methods
+        public static ToolTip Get(string text)
+        {
+            return new StiToolTip
+            {
+                Content = text
+            };
+        }
+
+        /// <summary>
+        /// A tooltip placed with its vertical offset from the place (a negative offset moves it up).
+        /// </summary>
+        public static ToolTip Get(string text, double offset, PlacementMode placement)
+        {
+            return new StiToolTip
+            {
+                Content = text,
+                Placement = placement,
+                VerticalOffset = offset
+            };
+        }
+
         public static ToolTip Get(string text, PlacementMode placement)
         {
             return new StiToolTip

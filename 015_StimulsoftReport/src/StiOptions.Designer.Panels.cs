@@ -81,7 +81,11 @@ namespace Stimulsoft.Report
 
                     public static bool ShowCollapseAllMenuItem { get; set; } = true;
 
+                    public static bool ShowConnectionNewMenuItem { get; set; } = true;
+
                     public static bool ShowCreateFieldOnDoubleClick { get; set; } = true;
+
+                    public static bool ShowCreateLabel { get; set; } = true;
 
                     public static bool ShowDataSourceNewMenuItem { get; set; } = true;
 

@@ -332,6 +332,11 @@ namespace Stimulsoft.Report.Design
             return Services.GetServices(typeof(StiPanelService)).ToArray().OfType<StiPropertiesPanelService>().FirstOrDefault();
         }
 
+        public StiDictionaryPanelService GetDictionaryService()
+        {
+            return Services.GetServices(typeof(StiPanelService)).ToArray().OfType<StiDictionaryPanelService>().FirstOrDefault();
+        }
+
         public void InvokeSelectedObjectsChanged()
         {
             AddSelectedToPropertyGrid();

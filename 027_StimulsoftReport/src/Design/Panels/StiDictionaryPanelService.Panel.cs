@@ -617,153 +617,79 @@ namespace Stimulsoft.Report.Design.Panels
 
                 else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiDataRelation)
                 {
-                    StiDataRelation dataRel = this.DictionaryControl.tvData.SelectedNode.Tag as StiDataRelation;
-                    if (dataRel != null)
+                    var dataRel = this.DictionaryControl.tvData.SelectedNode.Tag as StiDataRelation;
+                    using (var form = new StiDataRelationEditForm(true, this.Report))
                     {
-                        using (StiDataRelationEditForm form = new StiDataRelationEditForm())
+                        if (this.Designer != null) this.Designer.AddOwnedForm(form);
+                        form.AddRelationDataSources(this.Designer.Report.Dictionary.DataSources.ToList());
+                        form.RelationChildDataSource = dataRel.ChildSource;
+                        form.RelationParentDataSource = dataRel.ParentSource;
+                        form.RelationNameInSource = dataRel.NameInSource;
+                        form.RelationName = dataRel.Name;
+                        form.RelationAlias = dataRel.Alias;
+                        form.RelationParentColumns = dataRel.ParentColumns;
+                        form.RelationChildColumns = dataRel.ChildColumns;
+                        form.RelationIsActive = dataRel.Active;
+                        form.RelationJoinType = dataRel.JoinType;
+                        form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "RelationEdit"));
+
+                        if (form.ShowDialog() == DialogResult.OK)
                         {
-                            form.LockColumnUpdate = true;
-                            foreach (StiDataSource source in this.Designer.Report.Dictionary.DataSources)
-                            {
-                                form.cbParentDataSource.Items.Add(source);
-                                form.cbChildDataSource.Items.Add(source);
-                            }
-                            form.LockColumnUpdate = false;
+                            this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "RelationEdit"));
 
-                            form.textboxNameInSource.Text = dataRel.NameInSource;
-                            form.tbName.Text = dataRel.Name;
-                            form.tbAlias.Text = dataRel.Alias;                     
-                            form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "RelationEdit"));
-
-                            form.cbParentDataSource.SelectedItem = dataRel.ParentSource;
-                            form.cbChildDataSource.SelectedItem = dataRel.ChildSource;
-                            // The combo box text is set to the name as well, so the source shows
-                            // even when SelectedItem does not match an item.
-                            form.cbParentDataSource.Text = dataRel.ParentSource.Name;
-
-                            foreach (string parentCol in dataRel.ParentColumns)
-                            {                            
-                                form.lbParentSelected.Items.Add(parentCol);
-                            }
-                            form.lbParentAvailable.Items.Clear();
-                            foreach (StiDataColumn col in dataRel.ParentSource.Columns)
-                            {
-                                // A parent column is listed as available only when it is not among
-                                // the relation's selected columns. The inner loop counts up to the
-                                // array length when no match is found.
-                                int index = 0;
-                                foreach (string parentCol in dataRel.ParentColumns)
-                                {
-                                    if (parentCol == col.Name) break;
-                                    index++;
-                                }
-                                if (index == dataRel.ParentColumns.Length)
-                                    form.lbParentAvailable.Items.Add(col.Name);
-                            }
-
-
-                            form.cbChildDataSource.Text = dataRel.ChildSource.Name;
-                            foreach (string childCol in dataRel.ChildColumns)
-                            {                            
-                                form.lbChildSelected.Items.Add(childCol);
-                            }
-                            form.lbChildAvailable.Items.Clear();
-                            foreach (StiDataColumn col in dataRel.ChildSource.Columns)
-                            {
-                                int index = 0;
-                                foreach (string childCol in dataRel.ChildColumns)
-                                {
-                                    if (childCol == col.Name) break;
-                                    index++;
-                                }
-                                if (index == dataRel.ChildColumns.Length)
-                                    form.lbChildAvailable.Items.Add(col.Name);
-                            }
-
-                            if (form.ShowDialog() == DialogResult.OK)
-                            {
-                                this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "RelationEdit"));
-
-                                dataRel.NameInSource = form.textboxNameInSource.Text;
-                                dataRel.Name = form.tbName.Text;
-                                dataRel.Alias = form.tbAlias.Text;
-                                dataRel.ParentSource = (StiDataSource)form.cbParentDataSource.SelectedItem;
-                                dataRel.ChildSource = (StiDataSource)form.cbChildDataSource.SelectedItem;
-                                dataRel.ParentColumns = form.GetChecked(form.lbParentSelected);
-                                dataRel.ChildColumns = form.GetChecked(form.lbChildSelected);
-                        
-                                this.BuildDictionary();
-                                this.DictionaryControl.SelectNodeByTag(dataRel);
-                            }
+                            form.WriteRelation(dataRel);
+                            this.BuildDictionary();
+                            this.DictionaryControl.SelectNodeByTag(dataRel);
                         }
                     }
                 }
-                
+
                 else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiCalcDataColumn)
                 {
-                    StiCalcDataColumn dataColumn = this.DictionaryControl.tvData.SelectedNode.Tag as StiCalcDataColumn;
-                    using (StiCalcDataColumnEditForm form = new StiCalcDataColumnEditForm(this.Designer.Report))
+                    var dataColumn = this.DictionaryControl.tvData.SelectedNode.Tag as StiCalcDataColumn;
+                    using (var form = new StiCalcDataColumnEditForm(this.Designer.Report, true))
                     {
-                        if (this.Designer != null)this.Designer.AddOwnedForm(form);
+                        if (this.Designer != null) this.Designer.AddOwnedForm(form);
                         form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "CalcColumnEdit"));
-                        form.tbName.Text = dataColumn.Name;
-                        form.tbAlias.Text = dataColumn.Alias;
-                        form.tbValue.Text = dataColumn.Value;
+                        form.textBoxName.Text = dataColumn.Name;
+                        form.textBoxAlias.Text = dataColumn.Alias;
+                        form.CodeEditor.Text = dataColumn.Value;
 
-                        StiTypeWrapper[] typeWrappers = StiTypeWrapper.GetTypeWrappers();
-                        ArrayList studioTypesList = new ArrayList(typeWrappers);
-
-                        int index = 0;
-                        int choosenIndex = -1;
-
-                        foreach (StiTypeWrapper wrapper in typeWrappers)
+                        // A column type outside the standard list is added, so the box can still
+                        // show and keep it.
+                        form.comboBoxType.Items.AddRange(StiTypeWrapper.GetTypeWrappers());
+                        var wrapper = form.comboBoxType.Items.Cast<StiTypeWrapper>().FirstOrDefault(w =>
+                            dataColumn.Type != null && w.Type.ToString() == dataColumn.Type.ToString() ||
+                            dataColumn.Type == null && w.Type == typeof(object));
+                        if (wrapper == null)
                         {
-                            // Types are compared by their full name, not by reference. A null type
-                            // maps to the object wrapper.
-                            if (dataColumn.Type != null && wrapper.Type.ToString() == dataColumn.Type.ToString() || 
-                                dataColumn.Type == null && wrapper.Type == typeof(object))
-                            {
-                                choosenIndex = index;
-                                break;
-                            }
-                            index++;
+                            wrapper = new StiTypeWrapper(dataColumn.Type);
+                            form.comboBoxType.Items.Add(wrapper);
                         }
-                        // A column type outside the standard list is appended, so the combo box
-                        // can still show and keep it.
-                        if (choosenIndex == -1)                        
-                        {
-                            studioTypesList.Add(new StiTypeWrapper(dataColumn.Type));
-                            choosenIndex = studioTypesList.Count - 1;
-                        }
-                        
-                        form.cbType.Items.AddRange(
-                            (StiTypeWrapper[])studioTypesList.ToArray(typeof(StiTypeWrapper)));
-                        form.cbType.SelectedIndex = choosenIndex;
+                        form.comboBoxType.SelectedItem = wrapper;
 
-                        form.ShowDialog();
-                        if (form.DialogResult == DialogResult.OK)
+                        if (form.ShowDialog() == DialogResult.OK)
                         {
                             this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ColumnEdit"));
 
-                            dataColumn.Name = form.tbName.Text;
-                            dataColumn.Alias = form.tbAlias.Text;
-                            dataColumn.Value = form.tbValue.Text;
-                            dataColumn.Type = ((StiTypeWrapper)form.cbType.SelectedItem).Type;
+                            dataColumn.Name = form.textBoxName.Text;
+                            dataColumn.Alias = form.textBoxAlias.Text;
+                            dataColumn.Value = form.CodeEditor.Text;
+                            dataColumn.Type = ((StiTypeWrapper)form.comboBoxType.SelectedItem).Type;
                             this.BuildDictionary();
-
                         }
                     }
                 }
                 else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiDataParameter)
                 {
                     StiDataParameter dataParameter = this.DictionaryControl.tvData.SelectedNode.Tag as StiDataParameter;
-                    using (StiDataParameterEditForm form = new StiDataParameterEditForm(this.Designer.Report))
+                    using (StiDataParameterEditForm form = new StiDataParameterEditForm(this.Designer.Report, true))
                     {
                         if (this.Designer != null)this.Designer.AddOwnedForm(form);
                         form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "DataParameterEdit"));
 
                         form.tbName.Text = dataParameter.Name;
-                        form.tbValue.Text = dataParameter.Value;
+                        form.CodeEditor.Text = dataParameter.Expression;
 
                         Type parType = ((StiSqlSource)dataParameter.DataSource).GetParameterTypesEnum();
                         Array array = Enum.GetValues(parType);
@@ -789,7 +715,7 @@ namespace Stimulsoft.Report.Design.Panels
                             this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "DataParameterEdit"));
 
                             dataParameter.Name = form.tbName.Text;
-                            dataParameter.Value = form.tbValue.Text;
+                            dataParameter.Expression = form.CodeEditor.Text;
                             dataParameter.Type = (int)form.cbType.SelectedItem;
 
                             this.BuildDictionary();
@@ -799,52 +725,38 @@ namespace Stimulsoft.Report.Design.Panels
 
                 else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiDataColumn)
                 {
-                    StiDataColumn dataColumn = this.DictionaryControl.tvData.SelectedNode.Tag as StiDataColumn;
-                    using (StiDataColumnEditForm form = new StiDataColumnEditForm())
+                    var dataColumn = this.DictionaryControl.tvData.SelectedNode.Tag as StiDataColumn;
+                    using (var form = new StiDataColumnEditForm(true, this.Designer.Report))
                     {
-                        if (this.Designer != null)this.Designer.AddOwnedForm(form);
+                        if (this.Designer != null) this.Designer.AddOwnedForm(form);
                         form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "ColumnEdit"));
-                        form.textBoxNameInSource.Text = dataColumn.NameInSource;
-                        form.tbName.Text = dataColumn.Name;
-                        form.tbAlias.Text = dataColumn.Alias;
-                        
-                        StiTypeWrapper[] typeWrappers = StiTypeWrapper.GetTypeWrappers();
-                        ArrayList studioTypesList = new ArrayList(typeWrappers);
-
-                        int index = 0;
-                        int choosenIndex = -1;
-
-                        foreach (StiTypeWrapper wrapper in typeWrappers)
+                        form.DataNameInSource = dataColumn.NameInSource;
+                        form.DataName = dataColumn.Name;
+                        form.DataAlias = dataColumn.Alias;
+                        // A column type outside the standard list is added, so the box can still
+                        // show and keep it.
+                        var wrappers = StiTypeWrapper.GetTypeWrappers().ToList();
+                        var index = wrappers.FindIndex(w =>
+                            dataColumn.Type != null && w.Type.ToString() == dataColumn.Type.ToString() ||
+                            dataColumn.Type == null && w.Type == typeof(object));
+                        if (index == -1)
                         {
-                            if (dataColumn.Type != null && wrapper.Type.ToString() == dataColumn.Type.ToString() || 
-                                dataColumn.Type == null && wrapper.Type == typeof(object))
-                            {
-                                choosenIndex = index;
-                                break;
-                            }
-                            index++;
+                            wrappers.Add(new StiTypeWrapper(dataColumn.Type));
+                            index = wrappers.Count - 1;
                         }
-                        if (choosenIndex == -1)                        
-                        {
-                            studioTypesList.Add(new StiTypeWrapper(dataColumn.Type));
-                            choosenIndex = studioTypesList.Count - 1;
-                        }
-                        
-                        form.cbType.Items.AddRange(
-                            (StiTypeWrapper[])studioTypesList.ToArray(typeof(StiTypeWrapper)));
-                        form.cbType.SelectedIndex = choosenIndex;
+                        form.AddTypeWrappers(wrappers.ToArray());
+                        form.SetDataTypeIndex(index);
 
-                        form.ShowDialog();
-                        if (form.DialogResult == DialogResult.OK)
+                        if (form.ShowDialog() == DialogResult.OK)
                         {
                             this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ColumnEdit"));
 
-                            dataColumn.NameInSource = form.textBoxNameInSource.Text;
-                            dataColumn.Name = form.tbName.Text;
-                            dataColumn.Alias = form.tbAlias.Text;                        
-                            dataColumn.Type = ((StiTypeWrapper)form.cbType.SelectedItem).Type;
+                            dataColumn.NameInSource = form.DataNameInSource;
+                            dataColumn.Name = form.DataName;
+                            dataColumn.Alias = form.DataAlias;
+                            dataColumn.Type = form.DataType;
+                            dataColumn.PrimaryKey = form.DataPrimaryKey;
                             this.BuildDictionary();
-
                         }
                     }
                 }

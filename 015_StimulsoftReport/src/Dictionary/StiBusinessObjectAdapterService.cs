@@ -15,6 +15,11 @@ namespace Stimulsoft.Report.Dictionary
     public class StiBusinessObjectAdapterService : StiDataAdapterService
     {
         #region Methods
+        public override Type[] GetDataTypes()
+        {
+            return new[] { typeof(object) };
+        }
+
         public override Type GetDataSourceType()
         {
             return typeof(StiBusinessObjectSource);

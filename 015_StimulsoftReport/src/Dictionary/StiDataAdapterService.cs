@@ -68,6 +68,22 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the types of registered data that this adapter reads (null when it reads none).
+        /// </summary>
+        public virtual Type[] GetDataTypes()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the name of the category under which the designer lists the registered data: the name of its data.
+        /// </summary>
+        public virtual string GetDataCategoryName(StiData data)
+        {
+            return data.Name;
+        }
+
+        /// <summary>
         /// Returns the columns of the data source as its data gives them.
         /// </summary>
         public virtual StiDataColumnsCollection GetColumnsFromData(StiData data, StiDataSource dataSource)
@@ -138,6 +154,52 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods.Static
+        /// <summary>
+        /// The registered data that the adapter reads, grouped by category for the designer's data trees: under a root
+        /// node, a node for each category (sorted by name, its tag the adapter) holding a node for each data (its tag the data).
+        /// </summary>
+        public static System.Windows.Forms.TreeNode GetDataAdapterCategories(StiDataAdapterService dataAdapter, StiDataCollection dataStore)
+        {
+            var categories = new SortedList<string, List<StiData>>();
+            var types = dataAdapter.GetDataTypes();
+
+            if (types != null)
+            {
+                foreach (StiData data in dataStore)
+                {
+                    if (data.Data == null) continue;
+
+                    // The business-object adapter never lists data sets, tables or connections.
+                    if (dataAdapter is StiBusinessObjectAdapterService &&
+                        (data.Data is DataSet || data.Data is DataTable || data.Data is IDbConnection))
+                        continue;
+
+                    if (!types.Any(type => type.IsInstanceOfType(data.Data))) continue;
+
+                    var category = dataAdapter.GetDataCategoryName(data);
+                    if (!categories.TryGetValue(category, out var datas))
+                    {
+                        datas = new List<StiData>();
+                        categories.Add(category, datas);
+                    }
+
+                    if (!datas.Contains(data))
+                        datas.Add(data);
+                }
+            }
+
+            var root = new System.Windows.Forms.TreeNode();
+            foreach (var category in categories)
+            {
+                var categoryNode = new System.Windows.Forms.TreeNode(category.Key) { Tag = dataAdapter };
+                foreach (var data in category.Value)
+                    categoryNode.Nodes.Add(new System.Windows.Forms.TreeNode(data.Name) { Tag = data });
+
+                root.Nodes.Add(categoryNode);
+            }
+            return root;
+        }
+
         private static readonly Dictionary<Type, StiDataAdapterService> adapters = new Dictionary<Type, StiDataAdapterService>();
 
         /// <summary>

@@ -21,6 +21,11 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Returns the part of the name in source before the dot: the name of the registered data.
         /// </summary>
+        public override Type[] GetDataTypes()
+        {
+            return new[] { typeof(DataSet), typeof(DataTable) };
+        }
+
         public override string GetDataCategoryName(StiDataSource dataSource)
         {
             var nameInSource = (dataSource as StiDataStoreSource)?.NameInSource;

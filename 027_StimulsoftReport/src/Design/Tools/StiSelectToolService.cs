@@ -195,6 +195,16 @@ namespace Stimulsoft.Report.Design.Tools
             return StiAction.None;
         }
 
+        /// <summary>
+        /// A component dragged from the toolbox or the dictionary is put on the page where it is dropped.
+        /// </summary>
+        public override void OnDragDrop(object sender, DragEventArgs e)
+        {
+            base.OnDragDrop(sender, e);
+            if (StiDesignerDragDrop.Drop(Designer))
+                e.Effect = DragDropEffects.Copy;
+        }
+
         public override Cursor GetCursor()
         {
             switch (Action)

@@ -1,0 +1,175 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Stimulsoft.Base;
+using Stimulsoft.Base.Services;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design.Panels;
+
+namespace Stimulsoft.Report.Design
+{
+    /// <summary>
+    /// The members of the designer control that its panels, forms and actions read: the options
+    /// of the dictionary (kept in the settings), the configuration, the state of the dashboard
+    /// styles and of the in-place editor, the docking of panels and the report set from an open.
+    /// </summary>
+    public partial class StiDesignerControl
+    {
+        #region Events
+        /// <summary>
+        /// Occurs when the styles of the selected components change (the style gallery follows).
+        /// </summary>
+        public event EventHandler SelectedStylesChanged;
+
+        public void InvokeSelectedStylesChanged() => SelectedStylesChanged?.Invoke(this, EventArgs.Empty);
+        #endregion
+
+        #region Properties.Dictionary
+        /// <summary>
+        /// A double click on a column of the dictionary puts a text with it on the page.
+        /// </summary>
+        public bool CreateFieldOnDoubleClick
+        {
+            get
+            {
+                return StiSettings.GetBool("Designer", "CreateFieldOnDoubleClick", false);
+            }
+            set
+            {
+                StiSettings.Set("Designer", "CreateFieldOnDoubleClick", value);
+            }
+        }
+
+        /// <summary>
+        /// A column dragged from the dictionary brings a text with its name above it.
+        /// </summary>
+        public bool CreateLabel
+        {
+            get
+            {
+                return StiSettings.GetBool("Designer", "CreateLabel", false);
+            }
+            set
+            {
+                StiSettings.Set("Designer", "CreateLabel", value);
+            }
+        }
+
+        /// <summary>
+        /// The dictionary shows its search box.
+        /// </summary>
+        public bool DictionarySearch
+        {
+            get
+            {
+                return StiSettings.GetBool("Designer", "DictionarySearch", true);
+            }
+            set
+            {
+                StiSettings.Set("Designer", "DictionarySearch", value);
+            }
+        }
+
+        /// <summary>
+        /// The configuration service of the designer (StiDesignerOptions.DesignerConfig), null
+        /// when none is registered.
+        /// </summary>
+        public StiDesignerConfigService DesignerConfig => StiDesignerOptions.DesignerConfig.FirstOrDefault();
+        #endregion
+
+        #region Properties.State
+        /// <summary>
+        /// The key of the report in Google Drive when it was opened from there, else null.
+        /// </summary>
+        public string ReportGoogleDriveItemKey { get; set; }
+
+        /// <summary>
+        /// The type of the dashboard element whose style the style tool takes last.
+        /// </summary>
+        public Type CurrentDashboardElementType { get; set; }
+
+        /// <summary>
+        /// The custom style of that element, null for a predefined one.
+        /// </summary>
+        public string CurrentDashboardCustomStyleName { get; set; }
+
+        /// <summary>
+        /// True while the in-place text editor is open on the page.
+        /// </summary>
+        public bool InplaceTextEditorActivated { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Localizes the designer again: its panels, toolbars and the ribbon, after the language
+        /// is changed.
+        /// </summary>
+        public void LocalizeDesigner()
+        {
+            foreach (StiService service in Services)
+                (service as StiDesignerInitService)?.Localize();
+
+            RibbonDesignerUserControl?.Localize();
+            Refresh();
+        }
+
+        public static void DockPanelOpen(StiPanelService service)
+        {
+            if (service?.DockingItem == null) return;
+
+            service.DockingItem.Visible = true;
+            service.DockingItem.Selected = true;
+            service.DockingBar?.RecalcLayout();
+        }
+
+        public static void DockPanelClose(StiPanelService service)
+        {
+            if (service?.DockingItem == null) return;
+
+            service.DockingItem.Visible = false;
+            service.DockingBar?.RecalcLayout();
+        }
+
+        /// <summary>
+        /// Shows the tab of the page (the tabs of the pages come first, in the order of the pages).
+        /// </summary>
+        public void SelectTabPage(StiPage page)
+        {
+            var index = Report?.Pages.IndexOf(page) ?? -1;
+            if (index != -1 && TabControl != null)
+                TabControl.SelectedTabIndex = index;
+        }
+
+        /// <summary>
+        /// Returns the large picture of a component type.
+        /// </summary>
+        public Image GetBigImageType(Type type, Type serviceType)
+        {
+            return GetBigToolBoxImageType(type, serviceType);
+        }
+
+        /// <summary>
+        /// Sets the report that an open or a new report gives, once the form that asked for it
+        /// has closed.
+        /// </summary>
+        public async Task SetReportAsync(StiReport report)
+        {
+            await Task.Yield();
+            this.Report = report;
+        }
+
+        /// <summary>
+        /// Applies the component's own style (its ComponentStyle) to it again, after the style
+        /// tool has set it.
+        /// </summary>
+        public void SetStyleToComponent(StiComponent component)
+        {
+            if (string.IsNullOrEmpty(component?.ComponentStyle) || Report == null) return;
+
+            Report.Styles[component.ComponentStyle]?.SetStyleToComponent(component);
+        }
+        #endregion
+    }
+}

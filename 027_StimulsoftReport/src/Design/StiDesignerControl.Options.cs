@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
@@ -158,6 +159,26 @@ namespace Stimulsoft.Report.Design
         {
             await Task.Yield();
             this.Report = report;
+        }
+
+        /// <summary>
+        /// The services of the context menu (StiDesignerOptions.ContextMenu) that serve the
+        /// component: those of its kind (or of every kind) on its kind of page, in their order.
+        /// </summary>
+        public IEnumerable<StiService> GetComponentsContextServices(StiComponent component)
+        {
+            var page = component?.Page;
+            var pageType = page == null ? StiPageType.Page
+                : page.IsDashboard ? StiPageType.Dashboard
+                : page.IsForm ? StiPageType.Form
+                : page.IsScreen ? StiPageType.Screen
+                : StiPageType.Page;
+
+            return StiDesignerOptions.ContextMenu
+                .Where(service => service.ServiceEnabled && (service.PageType & pageType) != 0)
+                .Where(service => service.GetInterfaceType() == null || service.GetInterfaceType().IsInstanceOfType(component))
+                .OrderBy(service => service.Position)
+                .Cast<StiService>();
         }
 
         /// <summary>

@@ -192,7 +192,9 @@ namespace Stimulsoft.Report.Design.Panels
             if (this.Report == null || this.DictionaryControl == null)
                 return;
 
-            this.Designer.SortItems();
+            // The dictionary keeps the order chosen in the sort menu.
+            if (this.CurrentSort != StiDictionarySortOrder.None)
+                this.Report.Dictionary.SortItems(this.CurrentSort == StiDictionarySortOrder.Asc ? StiSortOrder.Asc : StiSortOrder.Desc);
 
             this.DictionaryControl.CanBuildFormats = false;
             this.DictionaryControl.Build(this.Report);

@@ -25,5 +25,7 @@ public enum StiImageSize
     Size36,
     Size48x48,
     Bitmap20,
-    Default = Normal
+    Default = Normal,
+    // The full size (100 %), as the WPF designer's pictures name it.
+    Size100 = Normal
 }

@@ -24,6 +24,20 @@ namespace Stimulsoft.Controls
         private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// Shows the node in the bold or the regular style of the tree's font (the wizards mark the
+        /// checked data sources and columns so).
+        /// </summary>
+        public static void SetBold(TreeView treeView, TreeNode node, bool bold)
+        {
+            node.NodeFont = new Font(treeView.Font, bold ? FontStyle.Bold : FontStyle.Regular);
+            // The node's width is measured with the tree's font; its text is set again so the tree
+            // measures it with the new one.
+            node.Text = node.Text;
+        }
+        #endregion
+
         #region IStiVisualThemeControl
         public virtual void RefreshThemeColors()
         {

@@ -358,7 +358,7 @@ namespace Stimulsoft.Report.Design.Wizards
 						newNode = new TreeNode(node.Text, 0, 0);
 					}
 					
-					newNode.Tag = Dictionary.StiDataBuilder.GetColumnPathFromNode(node);
+					newNode.Tag = Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(node);
 					newNodes.Add(newNode);
 					string ds = GetDataSourceName(newNode.Text);
 					if (this.dataSources.IndexOf(ds) == -1)

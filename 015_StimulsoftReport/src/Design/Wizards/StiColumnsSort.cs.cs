@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Design.Wizards
     public class StiColumnsSort : System.Windows.Forms.UserControl
     {
         private System.ComponentModel.IContainer components;
-        private Stimulsoft.Report.Controls.StiZoneContainerControl zcSorts;
+        private Stimulsoft.Report.Design.Controls.StiZoneContainerControl zcSorts;
         public Stimulsoft.Controls.StiToolBar tbTool;
         private Stimulsoft.Controls.StiToolButton stiToolButton1;
         private System.Windows.Forms.ImageList ilButtons;
@@ -62,7 +62,7 @@ namespace Stimulsoft.Report.Design.Wizards
         {
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(StiColumnsSort));
-            this.zcSorts = new Stimulsoft.Report.Controls.StiZoneContainerControl();
+            this.zcSorts = new Stimulsoft.Report.Design.Controls.StiZoneContainerControl();
             this.tbTool = new Stimulsoft.Controls.StiToolBar();
             this.tbMoveDown = new Stimulsoft.Controls.StiToolButton();
             this.ilButtons = new System.Windows.Forms.ImageList(this.components);
@@ -147,7 +147,7 @@ namespace Stimulsoft.Report.Design.Wizards
             this.stiToolButton1.Location = new System.Drawing.Point(180, 3);
             this.stiToolButton1.Name = "stiToolButton1";
             this.stiToolButton1.Size = new System.Drawing.Size(8, 22);
-            this.stiToolButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.stiToolButton1.Style = StiToolBarButtonStyle.Separator;
             this.stiToolButton1.TabIndex = 3;
             // 
             // tbRemoveLevel

@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Design.Wizards
 	/// Summary description for StiFilterZoneControl.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class StiFilterZoneControl : Stimulsoft.Report.Controls.StiZoneControl
+	public class StiFilterZoneControl : Stimulsoft.Report.Design.Controls.StiZoneControl
 	{
 		#region Comp.VS
 		private System.Windows.Forms.Label lbFieldIs;

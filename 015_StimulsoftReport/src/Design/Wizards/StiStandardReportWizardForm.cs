@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.Design.Wizards
 
 		#endregion
 
-		public StiStandardReportWizardForm(StiReport report, bool isMasterDetailWizard)
+		public StiStandardReportWizardForm(StiReport report, bool isMasterDetail)
 		{
 			InitializeComponent();
 
@@ -102,7 +102,7 @@ namespace Stimulsoft.Report.Design.Wizards
 
 			this.Report = report;
 
-            this.isMasterDetailWizard = isMasterDetailWizard;
+            this.isMasterDetailWizard = isMasterDetail;
 
 			if (!DesignMode)
 			{

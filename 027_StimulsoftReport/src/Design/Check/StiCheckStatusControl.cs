@@ -6,7 +6,6 @@ using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Report.Design.Images;

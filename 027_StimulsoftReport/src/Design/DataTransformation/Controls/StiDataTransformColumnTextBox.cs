@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+
 namespace Stimulsoft.Report.Design.DataTransformation.Controls;
 
 /// <summary>

@@ -233,6 +233,8 @@ namespace Stimulsoft.Report
                 public static class ComplexComponents
                 {
                     public static Type SubReport { get; set; } = typeof(StiSubReport);
+
+                    public static Type Panel { get; set; } = typeof(StiPanel);
                 }
 
                 public static class Bands
@@ -248,6 +250,8 @@ namespace Stimulsoft.Report
                     public static Type GroupHeaderBand { get; set; } = typeof(StiGroupHeaderBand);
 
                     public static Type GroupFooterBand { get; set; } = typeof(StiGroupFooterBand);
+
+                    public static Type ChildBand { get; set; } = typeof(StiChildBand);
                 }
             }
             #endregion

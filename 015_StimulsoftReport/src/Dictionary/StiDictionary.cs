@@ -589,6 +589,20 @@ namespace Stimulsoft.Report.Dictionary
         }
         #endregion
 
+        #region Methods.Clone
+        /// <summary>
+        /// Returns a copy of the dictionary with copies of its items (databases, data sources with their columns,
+        /// relations, variables, business objects and resources), as the report's template keeps them. The copy
+        /// belongs to the same report until its Report is set; the registered data is not copied.
+        /// </summary>
+        public object Clone()
+        {
+            var dictionary = new StiDictionary(Report);
+            dictionary.LoadFromJsonObject(SaveToJsonObject(StiJsonSaveMode.Report));
+            return dictionary;
+        }
+        #endregion
+
         #region Methods.Connect
         /// <summary>
         /// Connects the databases and the data sources which connect on start, and loads their data.

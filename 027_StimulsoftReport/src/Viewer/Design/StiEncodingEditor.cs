@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
-using Stimulsoft.Base.Json.Utilities;
+using Newtonsoft.Json.Utilities;
 using System.Drawing.Design;
 using System.Drawing;
 

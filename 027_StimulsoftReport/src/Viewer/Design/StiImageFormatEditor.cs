@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Json.Utilities;
+using Newtonsoft.Json.Utilities;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.Viewer.Design

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Json.Utilities;
+using Newtonsoft.Json.Utilities;
 using System.ComponentModel;
 using Stimulsoft.Base.Localization;
 using System.Linq;

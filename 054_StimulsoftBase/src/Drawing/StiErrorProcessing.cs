@@ -47,6 +47,13 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// The name the designer's back stage uses: the missing item is not processed, null comes back.
         /// </summary>
-        NoOperated = ReturnsNull
+        NoOperated = ReturnsNull,
+
+        /// <summary>
+        /// The names the wizards' pictures use: NoProcess as NoOperated (null comes back), Rethrow as Exception.
+        /// </summary>
+        NoProcess = ReturnsNull,
+
+        Rethrow = Exception
     }
 }

@@ -6,6 +6,7 @@ using Stimulsoft.Base.Localization;
 using System.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Controls.Win.AdvTree;
 
 namespace Stimulsoft.Report.Design.Wizards
 {

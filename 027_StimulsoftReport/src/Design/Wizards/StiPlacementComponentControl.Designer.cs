@@ -63,9 +63,9 @@ namespace Stimulsoft.Report.Design.Wizards
             this.groupPanel1.Style.Class = "";
             this.groupPanel1.Style.CornerDiameter = 4;
             this.groupPanel1.Style.CornerType = Stimulsoft.Controls.Win.DotNetBar.eCornerType.Rounded;
-            this.groupPanel1.Style.TextAlignment = Stimulsoft.Controls.Win.DotNetBar.eStyleTextAlignment.Center;
+            this.groupPanel1.Style.TextAlignment = Stimulsoft.Controls.Win.AdvTree.eStyleTextAlignment.Center;
             this.groupPanel1.Style.TextColorSchemePart = Stimulsoft.Controls.Win.DotNetBar.eColorSchemePart.PanelText;
-            this.groupPanel1.Style.TextLineAlignment = Stimulsoft.Controls.Win.DotNetBar.eStyleTextAlignment.Near;
+            this.groupPanel1.Style.TextLineAlignment = Stimulsoft.Controls.Win.AdvTree.eStyleTextAlignment.Near;
             this.groupPanel1.StyleMouseDown.Class = "";
             this.groupPanel1.StyleMouseDown.CornerType = Stimulsoft.Controls.Win.DotNetBar.eCornerType.Square;
             this.groupPanel1.StyleMouseOver.Class = "";

@@ -133,6 +133,14 @@ namespace Stimulsoft.Report.Components
         {
             return new StiExpression(value);
         }
+
+        /// <summary>
+        /// An expression read as text gives its text.
+        /// </summary>
+        public static explicit operator string(StiExpression expression)
+        {
+            return expression?.Value;
+        }
         #endregion
     }
 }

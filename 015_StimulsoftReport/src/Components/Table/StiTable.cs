@@ -37,6 +37,14 @@ namespace Stimulsoft.Report.Components.Table
         [DefaultValue(0)]
         public int FooterRowsCount { get; set; }
 
+        /// <summary>
+        /// Gets or sets whether the table stands in its container as a band (docked, across its width);
+        /// a table that is not dockable keeps its own place and size.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool DockableTable { get; set; } = true;
+
         public override StiComponentId ComponentId => StiComponentId.StiTable;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiTable");
@@ -89,6 +97,7 @@ namespace Stimulsoft.Report.Components.Table
             jObject.AddPropertyInt(nameof(RowCount), RowCount, 5);
             jObject.AddPropertyInt(nameof(HeaderRowsCount), HeaderRowsCount);
             jObject.AddPropertyInt(nameof(FooterRowsCount), FooterRowsCount);
+            jObject.AddPropertyBool(nameof(DockableTable), DockableTable, true);
             return jObject;
         }
 
@@ -103,6 +112,7 @@ namespace Stimulsoft.Report.Components.Table
                     case nameof(RowCount): RowCount = property.DeserializeInt(); break;
                     case nameof(HeaderRowsCount): HeaderRowsCount = property.DeserializeInt(); break;
                     case nameof(FooterRowsCount): FooterRowsCount = property.DeserializeInt(); break;
+                    case nameof(DockableTable): DockableTable = property.DeserializeBool(); break;
                 }
             }
         }

@@ -5,7 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.DraleBex;
+// The engine's components (the designer's own Stimulsoft.Report.Design.Components would be found first).
+using Components = Stimulsoft.Report.Components;
 
 /// <summary>
 /// Bridges the designer and the AI helper: GetReportDescription gives the open report as indented

@@ -651,6 +651,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyInt(nameof(ParameterWidth), ParameterWidth);
                 jObject.AddPropertyBool(nameof(AutoLocalizeReportOnRun), AutoLocalizeReportOnRun);
                 jObject.AddPropertyInt(nameof(PreviewSettings), PreviewSettings, 0x0FFFFFFF);
+                jObject.AddPropertyEnum(nameof(DashboardViewerSettings), DashboardViewerSettings, StiDashboardViewerSettings.Default);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Script), Script);
                 jObject.AddPropertyJObject(nameof(PrinterSettings), SavePrinterSettingsToJsonObject());
 
@@ -801,6 +802,10 @@ namespace Stimulsoft.Report
 
                         case nameof(PreviewSettings):
                             PreviewSettings = StiJsonReportObjectHelper.DeserializeInt(property);
+                            break;
+
+                        case nameof(DashboardViewerSettings):
+                            DashboardViewerSettings = StiJsonReportObjectHelper.DeserializeEnum<StiDashboardViewerSettings>(property);
                             break;
 
                         case nameof(PrinterSettings):

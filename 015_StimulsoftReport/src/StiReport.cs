@@ -343,14 +343,31 @@ namespace Stimulsoft.Report
         public int PreviewSettings { get; set; } = 0x0FFFFFFF;
 
         /// <summary>
-        /// Gets or sets whether the viewer offers the standard view, the dot-matrix view or both.
+        /// Gets or sets the buttons and menus that the dashboard viewer shows for this report.
         /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiDashboardViewerSettings.Default)]
+        [Category("Preview")]
+        public StiDashboardViewerSettings DashboardViewerSettings { get; set; } = StiDashboardViewerSettings.Default;
+
+        private StiReportDataSourceCollection reportDataSources;
+        /// <summary>
+        /// Gets the data sources chosen for the report in the Visual Studio designer (kept in the code of the form).
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Editor("Stimulsoft.Report.Design.StiReportDataSourcesEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        [Category("Data")]
+        public StiReportDataSourceCollection ReportDataSources => reportDataSources ?? (reportDataSources = new StiReportDataSourceCollection(this));
+
         /// <summary>
         /// Gets the options of the toolbar of the viewer for this report.
         /// </summary>
         [Category("Preview")]
         public StiPreviewToolBarOptions PreviewToolBarOptions { get; } = new StiPreviewToolBarOptions();
 
+        /// <summary>
+        /// Gets or sets whether the viewer offers the standard view, the dot-matrix view or both.
+        /// </summary>
         [StiSerializable]
         [DefaultValue(StiPreviewMode.Standard)]
         [Category("Preview")]
@@ -914,6 +931,15 @@ namespace Stimulsoft.Report
         public void RegData(string name, string alias, object data)
         {
             DataStore.RegData(name, alias, data);
+        }
+
+        /// <summary>
+        /// Registers the data sources chosen in the Visual Studio designer (ReportDataSources) as the data of the report.
+        /// </summary>
+        public void RegReportDataSources()
+        {
+            foreach (StiReportDataSource dataSource in ReportDataSources)
+                RegData(dataSource.Name, dataSource.Item);
         }
 
         /// <summary>

@@ -12,6 +12,8 @@ using System.Web.UI.WebControls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
+// The formats of the data export (the dictionary holds another StiDataType).
+using StiDataType = Stimulsoft.Report.Export.StiDataType;
 
 namespace Stimulsoft.Report.Web
 {

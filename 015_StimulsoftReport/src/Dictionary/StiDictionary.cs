@@ -144,6 +144,12 @@ namespace Stimulsoft.Report.Dictionary
         [Browsable(false)]
         public StiDataCollection DataStore { get; set; } = new StiDataCollection();
 
+        /// <summary>
+        /// Gets or sets the restrictions of the items of the dictionary in the designer.
+        /// </summary>
+        [Browsable(false)]
+        public StiDictionaryRestrictions Restrictions { get; set; } = new StiDictionaryRestrictions();
+
         private PriviVelCollection databases;
         /// <summary>
         /// Gets or sets the databases of the dictionary.

@@ -230,6 +230,47 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void TableEditingInsertsAndRemovesColumnsAndRowsOfCells()
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("Pen", 2m);
+            var report = ReportWith(table, out var page);
+
+            var grid = new StiTable(new RectangleD(0, 0, 200, 40)) { Name = "Table1", ColumnCount = 2, RowCount = 2, HeaderRowsCount = 1, DataSourceName = "Items" };
+            grid.CreateCell();
+            page.Components.Add(grid);
+            var texts = new[] { "Name", "Amount", "{Items.Name}", "{Items.Amount}" };
+            for (var index = 0; index < texts.Length; index++)
+                ((StiTableCell)grid.Components[index]).Text = new StiExpression(texts[index]);
+
+            grid.InsertColumnToLeft(1);
+            Assert.Equal(3, grid.ColumnCount);
+            Assert.Equal(300, grid.Width);
+            Assert.Equal(new[] { 0d, 100d, 200d }, grid.Components.Cast<StiComponent>().Take(3).Select(c => c.Left).ToArray());
+            Assert.Equal(new[] { 0, 1, 2, 0, 1, 2 }, grid.Components.Cast<IStiTableCell>().Select(c => c.Column).ToArray());
+            ((StiTableCell)grid.Components[1]).Text = new StiExpression("Mid");
+            ((StiTableCell)grid.Components[4]).Text = new StiExpression("x");
+
+            grid.InsertRowAbove(1);
+            Assert.Equal(3, grid.RowCount);
+            Assert.Equal(new[] { 0d, 20d, 40d }, grid.Components.Cast<StiComponent>().Where(c => c.Left == 0).Select(c => c.Top).ToArray());
+            Assert.Equal(3, grid.DeleteRows(1, 1).Count);
+            Assert.Equal(40, grid.Height);
+
+            grid.DeleteColumns(0, 0);
+            Assert.Equal(2, grid.ColumnCount);
+            Assert.Equal(200, grid.Width);
+            Assert.Equal(grid.Components.Count, grid.Components.Cast<StiComponent>().Select(c => c.Name).Distinct().Count());
+
+            var loaded = SavedAndLoaded(report, table, false);
+            var lines = loaded.RenderedPages[0].Components.Cast<StiContainer>()
+                .Select(b => string.Join("|", b.Components.Cast<StiText>().OrderBy(c => c.Left).Select(c => c.Text.Value))).ToList();
+            Assert.Equal(new[] { "Mid|Amount", "x|2" }, lines);
+        }
+
+        [Fact]
         public void SparklineAndZipCodeRenderTheirDataAndPaintIt()
         {
             var table = new DataTable("Items");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -86,6 +87,224 @@ namespace Stimulsoft.Report.Components.Table
         public override StiComponent CreateNew()
         {
             return new StiTable();
+        }
+        #endregion
+
+        #region Methods.Edit
+        /// <summary>
+        /// Inserts a column of new cells to the left of the column: the new column takes its number and the table
+        /// grows by the width of the column.
+        /// </summary>
+        public void InsertColumnToLeft(int column)
+        {
+            InsertColumn(column, column);
+        }
+
+        /// <summary>
+        /// Inserts a column of new cells to the right of the column, as wide as it.
+        /// </summary>
+        public void InsertColumnToRight(int column)
+        {
+            InsertColumn(column + 1, column);
+        }
+
+        /// <summary>
+        /// Inserts a row of new cells above the row: the new row takes its number and the table grows by the height
+        /// of the row.
+        /// </summary>
+        public void InsertRowAbove(int row)
+        {
+            InsertRow(row, row);
+        }
+
+        /// <summary>
+        /// Inserts a row of new cells at the row given (the row under the lowest selected one), as high as the row
+        /// above it.
+        /// </summary>
+        public void InsertRowBelow(int row)
+        {
+            InsertRow(row, row - 1);
+        }
+
+        /// <summary>
+        /// Removes the rows from the first to the last given: the rows under them move up and the table loses their
+        /// height. Returns the removed cells.
+        /// </summary>
+        public StiComponentsCollection DeleteRows(int firstRow, int lastRow)
+        {
+            var cells = GetCells();
+            var top = cells[firstRow][0].Top;
+            var bottom = cells[lastRow][0].Bottom;
+            var deleted = new StiComponentsCollection();
+            for (var row = firstRow; row <= lastRow; row++)
+                deleted.AddRange(cells[row].ToArray());
+
+            foreach (StiComponent cell in deleted)
+                Components.Remove(cell);
+            foreach (StiComponent cell in Components)
+            {
+                if (cell.Top >= bottom)
+                    cell.Top -= bottom - top;
+            }
+
+            RowCount -= lastRow - firstRow + 1;
+            Height -= bottom - top;
+            NumberCells();
+            return deleted;
+        }
+
+        /// <summary>
+        /// Removes the columns from the first to the last given: the columns to their right move left and the table
+        /// loses their width. Returns the removed cells.
+        /// </summary>
+        public StiComponentsCollection DeleteColumns(int firstColumn, int lastColumn)
+        {
+            var cells = GetCells();
+            var left = cells[0][firstColumn].Left;
+            var right = cells[0][lastColumn].Right;
+            var deleted = new StiComponentsCollection();
+            foreach (var row in cells)
+                deleted.AddRange(row.GetRange(firstColumn, lastColumn - firstColumn + 1).ToArray());
+
+            foreach (StiComponent cell in deleted)
+                Components.Remove(cell);
+            foreach (StiComponent cell in Components)
+            {
+                if (cell.Left >= right)
+                    cell.Left -= right - left;
+            }
+
+            ColumnCount -= lastColumn - firstColumn + 1;
+            Width -= right - left;
+            NumberCells();
+            return deleted;
+        }
+
+        /// <summary>
+        /// Gives all rows the same height: the height of the table shared among them.
+        /// </summary>
+        public void DistributeRows()
+        {
+            var height = Height / RowCount;
+            var cells = GetCells();
+            for (var row = 0; row < RowCount; row++)
+            {
+                foreach (var cell in cells[row])
+                {
+                    cell.Top = row * height;
+                    cell.Height = height;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives all columns the same width: the width of the table shared among them.
+        /// </summary>
+        public void DistributeColumns()
+        {
+            var width = Width / ColumnCount;
+            foreach (var row in GetCells())
+            {
+                for (var column = 0; column < ColumnCount; column++)
+                {
+                    row[column].Left = column * width;
+                    row[column].Width = width;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects all cells of the table (and nothing else on its page).
+        /// </summary>
+        public void SelectAll()
+        {
+            Page?.ResetSelection();
+            foreach (StiComponent cell in Components)
+                cell.Select();
+        }
+
+        /// <summary>
+        /// Returns the cells row by row: the components are kept in rows of ColumnCount cells.
+        /// </summary>
+        private List<List<StiComponent>> GetCells()
+        {
+            var comps = Components.ToList();
+            var cells = new List<List<StiComponent>>();
+            for (var index = 0; index + ColumnCount <= comps.Count; index += ColumnCount)
+                cells.Add(comps.GetRange(index, ColumnCount));
+            return cells;
+        }
+
+        private void InsertColumn(int column, int sampleColumn)
+        {
+            var cells = GetCells();
+            var width = cells[0][sampleColumn].Width;
+            var left = column < ColumnCount ? cells[0][column].Left : cells[0][ColumnCount - 1].Right;
+
+            foreach (StiComponent cell in Components)
+            {
+                if (cell.Left >= left)
+                    cell.Left += width;
+            }
+            for (var row = cells.Count - 1; row >= 0; row--)
+            {
+                var sample = cells[row][sampleColumn];
+                Components.Insert(row * ColumnCount + column, NewCell(sample, new RectangleD(left, sample.Top, width, sample.Height)));
+            }
+
+            ColumnCount++;
+            Width += width;
+            NumberCells();
+        }
+
+        private void InsertRow(int row, int sampleRow)
+        {
+            var cells = GetCells();
+            var height = cells[sampleRow][0].Height;
+            var top = row < RowCount ? cells[row][0].Top : cells[RowCount - 1][0].Bottom;
+
+            foreach (StiComponent cell in Components)
+            {
+                if (cell.Top >= top)
+                    cell.Top += height;
+            }
+            for (var column = ColumnCount - 1; column >= 0; column--)
+            {
+                var sample = cells[sampleRow][column];
+                Components.Insert(row * ColumnCount, NewCell(sample, new RectangleD(sample.Left, top, sample.Width, height)));
+            }
+
+            RowCount++;
+            Height += height;
+            NumberCells();
+        }
+
+        /// <summary>
+        /// Returns a new cell of the kind of the sample, with its border, in the place given.
+        /// </summary>
+        private StiComponent NewCell(StiComponent sample, RectangleD rect)
+        {
+            var cell = sample.CreateNew();
+            cell.ClientRectangle = rect;
+            cell.Name = StiNameCreation.CreateName(Report, $"{Name}_Cell");
+            if (cell is IStiBorder border && sample is IStiBorder sampleBorder)
+                border.Border = (StiBorder)sampleBorder.Border.Clone();
+            return cell;
+        }
+
+        /// <summary>
+        /// Numbers the cells row by row and gives each its column, after rows or columns changed.
+        /// </summary>
+        private void NumberCells()
+        {
+            for (var index = 0; index < Components.Count; index++)
+            {
+                if (Components[index] is IStiTableCell cell)
+                {
+                    cell.ID = index;
+                    cell.Column = index % ColumnCount;
+                }
+            }
         }
         #endregion
 

@@ -169,6 +169,28 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(typeof(double), goods.DataTable.Columns["Price"].DataType);
         }
 
+        [Fact]
+        public void PlainXmlDatabaseMakesTablesOfItsRepeatedElements()
+        {
+            var xml = "<Shop><Order Id=\"1\"><Customer>Anna</Customer><Item><Name>Pen</Name></Item><Item><Name>Ink</Name></Item></Order>" +
+                      "<Order Id=\"2\"><Customer>Boris</Customer><Item><Name>Pad</Name></Item><Item><Name>Cap</Name></Item></Order></Shop>";
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("Shop", StiResourceType.Xml, Encoding.UTF8.GetBytes(xml)));
+            report.Dictionary.Databases.Add(new StiXmlDatabase("Shop", "", "resource://Shop") { XmlType = StiXmlType.Xml });
+
+            var loaded = new StiReport();
+            loaded.LoadFromString(report.SaveToString());
+            var database = (StiXmlDatabase)loaded.Dictionary.Databases["Shop"];
+            Assert.Equal(StiXmlType.Xml, database.XmlType);
+
+            var dataSet = database.GetDataSet();
+            var orders = dataSet.Tables["Shop_Order"];
+            Assert.Equal(new[] { "Anna", "Boris" }, orders.Rows.Cast<DataRow>().Select(r => r["Customer"]).ToArray());
+            Assert.Equal(4, dataSet.Tables["Shop_Order_Item"].Rows.Count);
+            var relation = dataSet.Relations.Cast<DataRelation>().Single(r => r.ParentTable == orders);
+            Assert.Equal(new object[] { "Pad", "Cap" }, orders.Rows[1].GetChildRows(relation).Select(r => r["Name"]).ToArray());
+        }
+
         private static StiReport MakeOrdersReport()
         {
             var orders = new DataTable("Orders");

@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
@@ -94,9 +95,12 @@ namespace Stimulsoft.Report.Dictionary
             if (EmbeddedData != null) return EmbeddedData;
             if (string.IsNullOrWhiteSpace(PathData)) return null;
 
+            var headers = RequestHeaders;
             var content = File.Exists(PathData)
                 ? File.ReadAllBytes(PathData)
-                : StiHyperlinkProcessor.GetBytes(Dictionary?.Report, PathData, false, false);
+                : headers != null && headers.Count > 0 && IsWebAddress(PathData)
+                    ? Stimulsoft.Base.Drawing.StiBytesFromURL.Load(PathData.Trim(), null, headers)
+                    : StiHyperlinkProcessor.GetBytes(Dictionary?.Report, PathData, false, false);
             if (content == null) return null;
 
             var dataSet = CreateDataSet(content);
@@ -104,6 +108,18 @@ namespace Stimulsoft.Report.Dictionary
                 dataSet.DataSetName = Name;
 
             return dataSet;
+        }
+
+        /// <summary>
+        /// Gets the headers of the request when the data is read from a web address (none by default).
+        /// </summary>
+        protected virtual NameValueCollection RequestHeaders => null;
+
+        private static bool IsWebAddress(string path)
+        {
+            path = path.Trim();
+            return path.StartsWith("http://", StringComparison.InvariantCultureIgnoreCase) ||
+                   path.StartsWith("https://", StringComparison.InvariantCultureIgnoreCase);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 #region Using
 
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 
@@ -22,6 +23,13 @@ namespace Stimulsoft.Report.Dictionary
         {
             var jObject = base.SaveToJsonObject(mode);
             jObject.AddPropertyEnum(nameof(RelationDirection), RelationDirection, StiRelationDirection.ParentToChild);
+            if (Headers.Count > 0)
+            {
+                var headers = new JObject();
+                foreach (string key in Headers.AllKeys)
+                    headers.Add(key, Headers[key]);
+                jObject.Add(nameof(Headers), headers);
+            }
             return jObject;
         }
 
@@ -32,6 +40,13 @@ namespace Stimulsoft.Report.Dictionary
             var property = jObject.Property(nameof(RelationDirection));
             if (property != null)
                 this.RelationDirection = property.DeserializeEnum<StiRelationDirection>();
+
+            Headers = new NameValueCollection();
+            if (jObject.Property(nameof(Headers))?.Value is JObject headers)
+            {
+                foreach (var header in headers.Properties())
+                    Headers.Add(header.Name, (string)header.Value);
+            }
         }
         #endregion
 
@@ -43,6 +58,25 @@ namespace Stimulsoft.Report.Dictionary
         [StiCategory("Data")]
         [DefaultValue(StiRelationDirection.ParentToChild)]
         public StiRelationDirection RelationDirection { get; set; } = StiRelationDirection.ParentToChild;
+
+        private NameValueCollection headers = new NameValueCollection();
+        /// <summary>
+        /// Gets or sets the headers of the request when the JSON is read from a web address.
+        /// </summary>
+        [Browsable(false)]
+        public NameValueCollection Headers
+        {
+            get
+            {
+                return headers;
+            }
+            set
+            {
+                headers = value ?? new NameValueCollection();
+            }
+        }
+
+        protected override NameValueCollection RequestHeaders => Headers;
         #endregion
 
         #region Methods

@@ -21,6 +21,11 @@ namespace Stimulsoft.Report.Engine
             /// The length of the wrong part in the checked expression.
             /// </summary>
             public int Length { get; }
+
+            /// <summary>
+            /// The message of the error without the "Parser error" prefix, as the checkers show it.
+            /// </summary>
+            public string BaseMessage { get; }
             #endregion
 
             public StiParserException(string message, ParserErrorCode code, int position, int length)
@@ -29,6 +34,7 @@ namespace Stimulsoft.Report.Engine
                 this.ParserErrorCode = code;
                 this.Position = position;
                 this.Length = length;
+                this.BaseMessage = message;
             }
         }
     }

@@ -5,7 +5,7 @@ namespace Stimulsoft.Report.Helpers
     /// <summary>
     /// Tells the editors of the report whether they offer the AI assistant.
     /// </summary>
-    public static class StiAIHelper
+    public static partial class StiAIHelper
     {
         /// <summary>
         /// Returns whether the AI assistant can be opened: whether its assembly is at hand.

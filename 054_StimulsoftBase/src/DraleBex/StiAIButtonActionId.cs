@@ -22,5 +22,13 @@ public enum StiAIButtonActionId
     ConvertBlocklyToEventScript,
     CheckTextFormat,
     UserFunctionCheckScript,
-    SelectData
+    SelectData,
+
+    /// <summary>
+    /// The names the designer's AI wrappers give to the check actions of their sessions.
+    /// </summary>
+    Action_CheckExpression = FixTextAndExpression,
+    Action_CheckRecycleExpression = FixCalcColumnExpression,
+    Action_CheckTextFormat = CheckTextFormat,
+    Action_CheckUserFunction = UserFunctionCheckScript
 }

@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.Design.DraleBex
                 case StiReportLanguageType.JS:
                     return "JS";
 
-                case StiReportLanguageType.VisualBasic:
+                case StiReportLanguageType.VB:
                     return "VB";
 
                 default:

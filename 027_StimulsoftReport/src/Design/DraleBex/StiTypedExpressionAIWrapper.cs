@@ -62,7 +62,7 @@ namespace Stimulsoft.Report.Design.DraleBex
                 case StiReportLanguageType.JS:
                     return "JS";
 
-                case StiReportLanguageType.VisualBasic:
+                case StiReportLanguageType.VB:
                     return "VB";
 
                 default:

@@ -13,7 +13,7 @@ namespace Stimulsoft.Controls
         /// Gives the form the font its layout was made for. The .NET Framework uses it already;
         /// .NET (5 and later) starts forms with another font, so there the form takes it.
         /// </summary>
-        public static void InitializeNetCoreFont(Form form)
+        public static void InitializeNetCoreFont(this Form form)
         {
             if (form == null || Environment.Version.Major < 5) return;
 

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Stimulsoft.Controls;
+namespace Stimulsoft.Report.Dictionary;
 
 /// <summary>
 /// A tree node whose child nodes are built when it is expanded (a "Loading" node stands in for them

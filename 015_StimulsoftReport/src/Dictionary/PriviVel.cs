@@ -184,6 +184,23 @@ namespace Stimulsoft.Report.Dictionary
         public abstract void RegData(StiDictionary dictionary, bool loadData);
 
         /// <summary>
+        /// Opens the designer's dialog of the connection (through StiDataEditorsHelper). A database with no dialog
+        /// of its own is left as it is and answers Cancel.
+        /// </summary>
+        public virtual System.Windows.Forms.DialogResult Edit(StiDictionary dictionary, bool newDatabase)
+        {
+            return System.Windows.Forms.DialogResult.Cancel;
+        }
+
+        /// <summary>
+        /// Opens the designer's dialog of the connection; the base opens the dialog of Edit.
+        /// </summary>
+        public virtual System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> EditAsync(StiDictionary dictionary, bool newDatabase)
+        {
+            return System.Threading.Tasks.Task.FromResult(Edit(dictionary, newDatabase));
+        }
+
+        /// <summary>
         /// Connects the database: registers its data in the data store of the dictionary.
         /// </summary>
         public void Connect(StiDictionary dictionary, bool loadData)

@@ -81,6 +81,14 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Opens the designer's dialog of the connection.
+        /// </summary>
+        public override System.Windows.Forms.DialogResult Edit(StiDictionary dictionary, bool newDatabase)
+        {
+            return StiDataEditorsHelper.Get().CsvDatabaseEdit(this, dictionary, newDatabase);
+        }
+
         public override DataSet GetDataSet()
         {
             if (EmbeddedData != null || !Directory.Exists(PathData))

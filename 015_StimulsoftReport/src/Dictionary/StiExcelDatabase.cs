@@ -51,6 +51,14 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Opens the designer's dialog of the connection.
+        /// </summary>
+        public override System.Windows.Forms.DialogResult Edit(StiDictionary dictionary, bool newDatabase)
+        {
+            return StiDataEditorsHelper.Get().ExcelDatabaseEdit(this, dictionary, newDatabase);
+        }
+
         protected override DataSet CreateDataSet(byte[] content)
         {
             var dataSet = new DataSet(Name);

@@ -21,7 +21,7 @@ namespace Stimulsoft.Report.Dictionary
             return $"{size:0.##} {suffix[i]}";
         }
 
-        public static string GetHumanReadableName(string name)
+        public static string GetHumanReadableName(this string name)
         {
             if (string.IsNullOrEmpty(name)) return string.Empty;
 

@@ -90,12 +90,12 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Opens the designer's dialog of the connection.
         /// </summary>
-        public virtual DialogResult Edit(StiDictionary dictionary, bool newDatabase)
+        public override DialogResult Edit(StiDictionary dictionary, bool newDatabase)
         {
             return StiDataEditorsHelper.Get().NoSqlDatabaseEdit(this, dictionary, newDatabase);
         }
 
-        public virtual Task<DialogResult> EditAsync(StiDictionary dictionary, bool newDatabase)
+        public override Task<DialogResult> EditAsync(StiDictionary dictionary, bool newDatabase)
         {
             return StiDataEditorsHelper.Get().NoSqlDatabaseEditAsync(this, dictionary, newDatabase);
         }

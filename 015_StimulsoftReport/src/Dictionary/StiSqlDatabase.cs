@@ -101,6 +101,19 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
+        /// Opens the designer's dialog of the connection.
+        /// </summary>
+        public override System.Windows.Forms.DialogResult Edit(StiDictionary dictionary, bool newDatabase)
+        {
+            return StiDataEditorsHelper.Get().SqlDatabaseEdit(this, dictionary, newDatabase);
+        }
+
+        public override System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> EditAsync(StiDictionary dictionary, bool newDatabase)
+        {
+            return StiDataEditorsHelper.Get().SqlDatabaseEditAsync(this, dictionary, newDatabase);
+        }
+
+        /// <summary>
         /// Returns the connector of the database for the specified connection string (the database's own when null):
         /// the MS SQL Server connector here, the connector of their own server in the derived databases.
         /// </summary>

@@ -357,7 +357,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 form.checkBoxPromptUserNameAndPassword.Checked = database.PromptUserNameAndPassword;
                 // Version Three is shown as "3". Every other version is shown as "4".
                 if (database is StiODataDatabase)
-                    form.comboBoxNumberVersion.SelectedText = ((StiODataDatabase)database).Version == StiODataVersion.Three ? "3" : "4";
+                    form.comboBoxNumberVersion.SelectedText = ((StiODataDatabase)database).Version == StiODataVersion.V3 ? "3" : "4";
 
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -372,7 +372,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                     // The selection "3" maps to Three, and any other selection maps to Four.
                     if (database is StiODataDatabase)
                         ((StiODataDatabase)database).Version = form.comboBoxNumberVersion.SelectedItem.ToString() == "3"
-                            ? StiODataVersion.Three : StiODataVersion.Four;
+                            ? StiODataVersion.V3 : StiODataVersion.V4;
 
                     dictionary.RenameDatabase(database, form.tbName.Text);
 

@@ -12,8 +12,6 @@ using Stimulsoft.Report.App;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Dashboard.Json;
-using Stimulsoft.Report.Dashboard.Meters;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Helpers;
@@ -39,7 +37,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         #region Fields
         private StiDataBuilder dataBuilder;
         private IContainer components;
-        public Stimulsoft.Report.Controls.StiTreeView tvData;
+        public Stimulsoft.Controls.StiTreeView tvData;
         private RichTextBox information;
         private Splitter splitter;
         private Panel panelInformation;
@@ -2342,7 +2340,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private void InitializeComponent()
         {
-            this.tvData = new Stimulsoft.Report.Controls.StiTreeView();
+            this.tvData = new Stimulsoft.Controls.StiTreeView();
             this.information = new System.Windows.Forms.RichTextBox();
             this.splitter = new System.Windows.Forms.Splitter();
             this.panelInformation = new System.Windows.Forms.Panel();

@@ -1,0 +1,77 @@
+using System.Linq;
+using System.Windows.Forms;
+using Stimulsoft.Report.Dictionary;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    public class DataBuilderTests
+    {
+        private static StiReport CreateReport()
+        {
+            var report = new StiReport();
+            var orders = new StiDataTableSource("Orders", "Orders");
+            orders.Columns.Add(new StiDataColumn("CustomerID", typeof(int)));
+            var customers = new StiDataTableSource("Customers", "Customers");
+            customers.Columns.Add(new StiDataColumn("ID", typeof(int)));
+            customers.Columns.Add(new StiDataColumn("Company Name", typeof(string)));
+            report.Dictionary.DataSources.Add(orders);
+            report.Dictionary.DataSources.Add(customers);
+            report.Dictionary.Relations.Add(new StiDataRelation("Customers", "Customers", "Customers", customers, orders,
+                new[] { "ID" }, new[] { "CustomerID" }));
+            // A relation back from customers to orders makes a cycle of parents.
+            report.Dictionary.Relations.Add(new StiDataRelation("LastOrder", "LastOrder", "LastOrder", orders, customers,
+                new[] { "CustomerID" }, new[] { "ID" }));
+            return report;
+        }
+
+        private static TreeNode Child(TreeNode node, string text)
+        {
+            return node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+        }
+
+        /// <summary>
+        /// The dictionary's tree builds a data source as it is expanded; a column reached through a relation gives
+        /// the path of the expression ("Orders.Customers.Company_Name"), and that path finds the column again.
+        /// </summary>
+        [Fact]
+        public void AColumnThroughARelationGivesItsPathAndThePathItsColumn()
+        {
+            var report = CreateReport();
+            var builder = new StiDataBuilder();
+            var node = new TreeNodeEx();
+            builder.BuildDataSource(report.Dictionary.DataSources["Orders"], ref node, true, false);
+
+            builder.ExpandedNode(node, true);
+            var relationNode = (TreeNodeEx)Child(node, "Customers");
+            builder.ExpandedNode(relationNode, true);
+            var columnNode = Child(relationNode, "Company Name");
+
+            var path = StiDataBuilder.GetColumnPathFromNode(columnNode);
+
+            Assert.Equal("Orders.Customers.Company_Name", path);
+            Assert.Same(report.Dictionary.DataSources["Customers"].Columns["Company Name"],
+                StiDataBuilder.GetColumnFromPath(path, report.Dictionary));
+        }
+
+        /// <summary>
+        /// A cycle of relations ends: a data source met again on its own branch lists its columns but no relations.
+        /// </summary>
+        [Fact]
+        public void ACycleOfRelationsEndsOnTheBranch()
+        {
+            var report = CreateReport();
+            var builder = new StiDataBuilder();
+            var node = new TreeNodeEx();
+            builder.BuildDataSource(report.Dictionary.DataSources["Orders"], ref node, true, false);
+
+            builder.ExpandedNode(node, true);
+            var customersNode = (TreeNodeEx)Child(node, "Customers");
+            builder.ExpandedNode(customersNode, true);
+            var ordersAgain = (TreeNodeEx)Child(customersNode, "LastOrder");
+            builder.ExpandedNode(ordersAgain, true);
+
+            Assert.Equal(new[] { "CustomerID" }, ordersAgain.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+        }
+    }
+}

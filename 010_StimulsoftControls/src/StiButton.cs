@@ -378,12 +378,12 @@ namespace Stimulsoft.Controls
         /// <summary>
         /// Gets a value indicating whether a mouse is over the button.
         /// </summary>
-        private bool IsMouseOver => ClientRectangle.Contains(PointToClient(Cursor.Position));
+        protected bool IsMouseOver => ClientRectangle.Contains(PointToClient(Cursor.Position));
 
         /// <summary>
         /// Gets a values indicating whether a button pressed or not.
         /// </summary>
-        private bool IsPressed
+        protected bool IsPressed
         {
             get
             {

@@ -4,7 +4,8 @@ namespace Stimulsoft.Report
 {
     /// <summary>
     /// The configuration of the report programs: the services they offer (the viewer and dot-matrix
-    /// viewer configurations and the export services of StiOptions.Services), the localization and
+    /// viewer configurations, the export services and the chart styles, areas and series labels of
+    /// StiOptions.Services), the localization and
     /// the kind of program.
     /// </summary>
     public static class StiConfig
@@ -24,6 +25,9 @@ namespace Stimulsoft.Report
                     foreach (var service in StiOptions.Services.ViewerConfig) services.Add(service);
                     foreach (var service in StiOptions.Services.DotMatrixViewerConfig) services.Add(service);
                     foreach (var service in StiOptions.Services.Exports) services.Add(service);
+                    foreach (var service in StiOptions.Services.ChartStyles) services.Add(service);
+                    foreach (var service in StiOptions.Services.ChartAreas) services.Add(service);
+                    foreach (var service in StiOptions.Services.ChartSerieLabels) services.Add(service);
                 }
                 return services;
             }

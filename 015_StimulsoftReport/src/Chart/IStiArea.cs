@@ -30,5 +30,9 @@ namespace Stimulsoft.Report.Chart
         float BorderThickness { get; set; }
 
         StiBrush Brush { get; set; }
+
+        Type GetDefaultSeriesType();
+
+        Type GetDefaultSeriesLabelsType();
     }
 }

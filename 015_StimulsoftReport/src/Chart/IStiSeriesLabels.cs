@@ -29,5 +29,7 @@ namespace Stimulsoft.Report.Chart
         bool Antialiasing { get; set; }
 
         string Format { get; set; }
+
+        StiSeriesLabelsCoreXF Core { get; set; }
     }
 }

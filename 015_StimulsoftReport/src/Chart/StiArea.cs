@@ -72,6 +72,19 @@ namespace Stimulsoft.Report.Chart
         protected abstract StiAreaCoreXF CreateCore();
 
         /// <summary>
+        /// The series type that a new series of this area takes.
+        /// </summary>
+        public abstract Type GetDefaultSeriesType();
+
+        /// <summary>
+        /// The series labels type that the chart takes with this area.
+        /// </summary>
+        public virtual Type GetDefaultSeriesLabelsType()
+        {
+            return typeof(StiCenterAxisLabels);
+        }
+
+        /// <summary>
         /// Gives the area the colors of the chart style.
         /// </summary>
         public virtual void ApplyStyle(IStiChartStyle style)

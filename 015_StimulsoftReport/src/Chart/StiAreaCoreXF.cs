@@ -25,6 +25,11 @@ namespace Stimulsoft.Report.Chart
         #endregion
 
         #region Methods
+        public void ApplyStyle(IStiChartStyle style)
+        {
+            (this.Area as StiArea)?.ApplyStyle(style);
+        }
+
         /// <summary>
         /// The series of the area's chart, in the chart's order.
         /// </summary>

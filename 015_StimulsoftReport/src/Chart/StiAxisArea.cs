@@ -64,6 +64,9 @@ namespace Stimulsoft.Report.Chart
 
         #endregion
 
+        [Browsable(false)]
+        public StiAxisAreaCoreXF AxisCore => this.Core as StiAxisAreaCoreXF;
+
         /// <summary>
         /// Whether the arguments go down the left axis and the values along the bottom (bars).
         /// </summary>

@@ -393,6 +393,26 @@ namespace Stimulsoft.Report.Chart
         }
         #endregion
 
+        /// <summary>
+        /// Hides the axes, grid lines and interlacing of the area, as the small pictures of charts show it.
+        /// </summary>
+        public void SwitchOff()
+        {
+            var area = this.Area as StiAxisArea;
+            if (area == null) return;
+
+            if (area.XAxis != null) area.XAxis.Visible = false;
+            if (area.YAxis != null) area.YAxis.Visible = false;
+            if (area.XTopAxis != null) area.XTopAxis.Visible = false;
+            if (area.YRightAxis != null) area.YRightAxis.Visible = false;
+
+            if (area.GridLinesHor != null) area.GridLinesHor.Visible = false;
+            if (area.GridLinesVert != null) area.GridLinesVert.Visible = false;
+
+            if (area.InterlacingHor != null) area.InterlacingHor.Visible = false;
+            if (area.InterlacingVert != null) area.InterlacingVert.Visible = false;
+        }
+
         public StiAxisAreaCoreXF(IStiArea area) : base(area)
         {
         }

@@ -22,5 +22,10 @@ namespace Stimulsoft.Report.Chart
         #endregion
 
         public override bool IsHorizontal => true;
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiClusteredBarSeries);
+        }
     }
 }

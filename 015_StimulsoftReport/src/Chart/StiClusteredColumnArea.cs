@@ -31,5 +31,10 @@ namespace Stimulsoft.Report.Chart
         public bool RoundValues { get; set; }
 
         #endregion
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiClusteredColumnSeries);
+        }
     }
 }

@@ -27,5 +27,15 @@ namespace Stimulsoft.Report.Chart
         }
 
         public override bool ColorEach { get; set; } = true;
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiFunnelSeries);
+        }
+
+        public override Type GetDefaultSeriesLabelsType()
+        {
+            return typeof(StiCenterFunnelLabels);
+        }
     }
 }

@@ -27,5 +27,15 @@ namespace Stimulsoft.Report.Chart
         }
 
         public override bool ColorEach { get; set; } = true;
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiPieSeries);
+        }
+
+        public override Type GetDefaultSeriesLabelsType()
+        {
+            return typeof(StiCenterPieLabels);
+        }
     }
 }

@@ -27,5 +27,10 @@ namespace Stimulsoft.Report.Chart
         }
 
         public override bool ColorEach { get; set; } = true;
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiSankeySeries);
+        }
     }
 }

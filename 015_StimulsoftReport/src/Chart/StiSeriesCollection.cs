@@ -56,6 +56,20 @@ namespace Stimulsoft.Report.Chart
             return List.IndexOf(series);
         }
 
+        /// <summary>
+        /// Gives each series that allows it the colors of the style, each its own color in turn.
+        /// </summary>
+        public void ApplyStyle(IStiChartStyle style)
+        {
+            if (style == null) return;
+
+            foreach (StiSeries series in this)
+            {
+                if (!series.AllowApplyStyle) continue;
+                series.Core.ApplyStyle(style, style.Core.GetColorBySeries(series, series.Core.SeriesColors));
+            }
+        }
+
         public List<StiSeries> ToList()
         {
             return this.Cast<StiSeries>().ToList();

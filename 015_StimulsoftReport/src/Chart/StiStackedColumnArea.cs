@@ -20,5 +20,10 @@ namespace Stimulsoft.Report.Chart
             return obj;
         }
         #endregion
+
+        public override Type GetDefaultSeriesType()
+        {
+            return typeof(StiStackedColumnSeries);
+        }
     }
 }

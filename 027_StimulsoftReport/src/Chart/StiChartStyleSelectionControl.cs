@@ -146,7 +146,7 @@ namespace Stimulsoft.Report.Chart
 
 				// A push button with AllowAllUp lets every preview be unpushed, so no style has to
 				// stay selected.
-				this.Style = ToolBarButtonStyle.PushButton;
+				this.Style = StiToolBarButtonStyle.PushButton;
 				this.AllowAllUp = true;
 			}
 		}

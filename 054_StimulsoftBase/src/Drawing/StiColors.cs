@@ -66,6 +66,7 @@ namespace Stimulsoft.Base.Drawing
             ActiveCaptionEnd = SystemColors.GradientActiveCaption;
 
             StiBrushes.InitBrushes();
+            StiPens.InitPens();
         }
 
         private static HashSet<string> CreateNameColors()

@@ -193,7 +193,7 @@ namespace Stimulsoft.Report.Chart.Design
                 SetStyle(ControlStyles.ResizeRedraw, true);
 				SetStyle(ControlStyles.UserPaint, true);
 
-				Style = ToolBarButtonStyle.PushButton;
+				Style = StiToolBarButtonStyle.PushButton;
 				AllowAllUp = true;
 			}
 		}

@@ -396,23 +396,23 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StiCloudAreaControl));
-            this.TabControl = new Stimulsoft.Controls.StiCloudTabulator();
-            this.pageCommon = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageXAxis_IStiXAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageXAxis_IStiXRadarAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageYAxis_IStiYAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageXTopAxis_IStiXAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageYRightAxis_IStiYAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageYAxis_IStiYRadarAxis = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageGridLinesHor_IStiGridLinesHor = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageGridLinesVert_IStiGridLinesVert = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageGridLinesHorRight_IStiGridLinesHor = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageGridLinesHor_IStiRadarGridLinesHor = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageGridLinesVert_IStiRadarGridLinesVert = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageInterlacingHor_IStiInterlacingHor = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageInterlacingVert_IStiInterlacingVert = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageInterlacingHorRadar_IStiInterlacingHor = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageInterlacingVertRadar_IStiInterlacingVert = new Stimulsoft.Controls.StiCloudTabulatorPage();
+            this.TabControl = new Stimulsoft.Controls.Win.StiCloudTabulator();
+            this.pageCommon = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageXAxis_IStiXAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageXAxis_IStiXRadarAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageYAxis_IStiYAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageXTopAxis_IStiXAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageYRightAxis_IStiYAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageYAxis_IStiYRadarAxis = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageGridLinesHor_IStiGridLinesHor = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageGridLinesVert_IStiGridLinesVert = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageGridLinesHorRight_IStiGridLinesHor = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageGridLinesHor_IStiRadarGridLinesHor = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageGridLinesVert_IStiRadarGridLinesVert = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageInterlacingHor_IStiInterlacingHor = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageInterlacingVert_IStiInterlacingVert = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageInterlacingHorRadar_IStiInterlacingHor = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageInterlacingVertRadar_IStiInterlacingVert = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
             this.TabControl.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -669,23 +669,23 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.ResumeLayout(false);
 
         }
-        private Stimulsoft.Controls.StiCloudTabulator TabControl;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageCommon;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageXAxis_IStiXAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageXAxis_IStiXRadarAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageYAxis_IStiYAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageXTopAxis_IStiXAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageYRightAxis_IStiYAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageYAxis_IStiYRadarAxis;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageGridLinesHor_IStiGridLinesHor;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageGridLinesVert_IStiGridLinesVert;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageGridLinesHorRight_IStiGridLinesHor;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageGridLinesHor_IStiRadarGridLinesHor;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageGridLinesVert_IStiRadarGridLinesVert;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageInterlacingHor_IStiInterlacingHor;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageInterlacingVert_IStiInterlacingVert;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageInterlacingHorRadar_IStiInterlacingHor;
-        private Stimulsoft.Controls.StiCloudTabulatorPage pageInterlacingVertRadar_IStiInterlacingVert;
+        private Stimulsoft.Controls.Win.StiCloudTabulator TabControl;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageCommon;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageXAxis_IStiXAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageXAxis_IStiXRadarAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageYAxis_IStiYAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageXTopAxis_IStiXAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageYRightAxis_IStiYAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageYAxis_IStiYRadarAxis;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageGridLinesHor_IStiGridLinesHor;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageGridLinesVert_IStiGridLinesVert;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageGridLinesHorRight_IStiGridLinesHor;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageGridLinesHor_IStiRadarGridLinesHor;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageGridLinesVert_IStiRadarGridLinesVert;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageInterlacingHor_IStiInterlacingHor;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageInterlacingVert_IStiInterlacingVert;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageInterlacingHorRadar_IStiInterlacingHor;
+        private Stimulsoft.Controls.Win.StiCloudTabulatorPage pageInterlacingVertRadar_IStiInterlacingVert;
         #endregion
     }
 }

@@ -530,11 +530,11 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Stimulsoft.Report.Design.Chart.Editor.StiCloudChartControl));
-            this.TabControl = new Stimulsoft.Controls.StiCloudTabulator();
-            this.pageCommon = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageLegend = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageTitle = new Stimulsoft.Controls.StiCloudTabulatorPage();
-            this.pageConstantLines = new Stimulsoft.Controls.StiCloudTabulatorPage();
+            this.TabControl = new Stimulsoft.Controls.Win.StiCloudTabulator();
+            this.pageCommon = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageLegend = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageTitle = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
+            this.pageConstantLines = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
             this.tvChartConstantLinesPanel = new System.Windows.Forms.Panel();
             this.tvChartConstantLines = new Stimulsoft.Controls.StiTreeView();
             this.toolBarConstantLines = new Stimulsoft.Controls.StiToolBar();
@@ -543,7 +543,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.separatorConstantLines = new Stimulsoft.Controls.StiToolButton();
             this.buttonRemoveConstantLines = new Stimulsoft.Controls.StiToolButton();
             this.buttonAddConstantLines = new Stimulsoft.Controls.StiToolButton();
-            this.pageStrips = new Stimulsoft.Controls.StiCloudTabulatorPage();
+            this.pageStrips = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
             this.panel1 = new System.Windows.Forms.Panel();
             this.tvChartStrips = new Stimulsoft.Controls.StiTreeView();
             this.toolBarStrips = new Stimulsoft.Controls.StiToolBar();
@@ -552,7 +552,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.separatorStrips = new Stimulsoft.Controls.StiToolButton();
             this.buttonRemoveStrips = new Stimulsoft.Controls.StiToolButton();
             this.buttonAddStrips = new Stimulsoft.Controls.StiToolButton();
-            this.pageTable = new Stimulsoft.Controls.StiCloudTabulatorPage();
+            this.pageTable = new Stimulsoft.Controls.Win.StiCloudTabulatorPage();
             this.TabControl.SuspendLayout();
             this.pageConstantLines.SuspendLayout();
             this.tvChartConstantLinesPanel.SuspendLayout();

@@ -31,6 +31,20 @@ namespace Stimulsoft.Report.Chart
         public StiStyleCoreXF Core { get; set; }
         #endregion
 
+        /// <summary>
+        /// Whether the style is the same as this one: of the same kind and, for custom styles, of the same
+        /// report style.
+        /// </summary>
+        public bool CompareChartStyle(StiChartStyle style)
+        {
+            if (style == null || style.GetType() != this.GetType()) return false;
+
+            if (this is StiCustomStyle custom)
+                return custom.CustomCore?.ReportStyleName == ((StiCustomStyle)style).CustomCore?.ReportStyleName;
+
+            return true;
+        }
+
         public override string ToString()
         {
             return Core?.LocalizedName;

@@ -19,7 +19,6 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Controls.Win;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.Docking;
 using Stimulsoft.Controls.Win.DotNetBar.Rendering;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Report.Design.Images;

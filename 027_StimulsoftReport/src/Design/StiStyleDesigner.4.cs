@@ -22,7 +22,6 @@ using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Map;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Controls;
 

@@ -6,6 +6,7 @@ using Stimulsoft.Base.Localization;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Base.Drawing.Design

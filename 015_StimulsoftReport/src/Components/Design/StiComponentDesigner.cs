@@ -89,6 +89,16 @@ namespace Stimulsoft.Report.Components.Design
 		/// </summary>
 		public virtual StiAction GetActionFromPoint(double x, double y, StiComponent component)
 		{
+			return GetActionFromPoint(x, y, component, false);
+		}
+
+		/// <summary>
+		/// The same test for the designers that override the form with forGetDesigner (true when the
+		/// designer is looked up for the point, which finds a component even where its restrictions
+		/// allow no action).
+		/// </summary>
+		public virtual StiAction GetActionFromPoint(double x, double y, StiComponent component, bool forGetDesigner)
+		{
 			var rect = component.SelectRectangle;
 			if (component.Page != null)
 			{

@@ -8,6 +8,8 @@ namespace Designer.WinForms
     using System.Windows.Forms;
     using Stimulsoft.Base;
     using Stimulsoft.Report;
+    using Stimulsoft.Report.Dictionary;
+    using Stimulsoft.Controls;
 
     #endregion
 

@@ -41,6 +41,22 @@ namespace Stimulsoft.Controls
             this.DoScaling();
         }
 
+        #region Properties
+        /// <summary>
+        /// Gets or sets the file whose name the form shows (the older designer start sets it after
+        /// making the form).
+        /// </summary>
+        public string FileName
+        {
+            get => this.fileName;
+            set
+            {
+                this.fileName = value;
+                this.Localize();
+            }
+        }
+        #endregion
+
         #region Methods    
         private void DoScaling()
         {

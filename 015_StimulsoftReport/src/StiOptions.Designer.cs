@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Options;
 #endregion
 
 namespace Stimulsoft.Report
@@ -89,6 +90,28 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the designer window is shown in the taskbar.
             /// </summary>
             public static bool ShowDesignerInTaskbar { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets how the designer program scales its windows on screens of high DPI; its start
+            /// makes the process aware of each monitor's DPI for Auto.
+            /// </summary>
+            public static StiDesignerScaleMode DesignerScale { get; set; } = StiDesignerScaleMode.Auto;
+
+            /// <summary>
+            /// Gets or sets the wizard service (its full type name) that the designer runs once it is
+            /// loaded; null runs none. The designer start sets it from "-runwizard=".
+            /// </summary>
+            public static string RunSpecificWizardAfterLoad { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the designer opens in the mode of the style designer (a ".sts" file given to the start).
+            /// </summary>
+            public static bool ShowDesignerInStylesMode { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether the account settings offer to sign in with a licence key file ("-lkey" of the start).
+            /// </summary>
+            public static bool AllowAuthorizeWithLicenseKey { get; set; }
 
             /// <summary>
             /// Gets or sets whether the preview window is shown as an MDI child of the designer.
@@ -337,6 +360,27 @@ namespace Stimulsoft.Report
                 public static bool ShowMainMenuClose { get; set; } = true;
                 public static bool ShowMainMenuOptions { get; set; } = true;
                 public static bool ShowMainMenuExit { get; set; } = true;
+                public static bool ShowMainMenuHelp { get; set; }
+            }
+            #endregion
+
+            #region MainMenu
+            /// <summary>
+            /// The importers of templates of other report formats that the main menu offers; a null
+            /// importer hides its item. The designer programs set them at their start.
+            /// </summary>
+            public static class MainMenu
+            {
+                public static Func<byte[], StiImportResult> ImportActiveReports { get; set; }
+                public static Func<byte[], StiImportResult> ImportComponentOneReports { get; set; }
+                public static Func<byte[], StiImportResult> ImportFastReports { get; set; }
+                public static Func<byte[], StiImportResult> ImportReportSharpShooter { get; set; }
+                public static Func<byte[], StiImportResult> ImportRtf { get; set; }
+                public static Func<byte[], StiImportResult> ImportTelerikReports { get; set; }
+                public static Func<byte[], byte[], StiImportResult> ImportVisualFoxPro { get; set; }
+                public static Func<byte[], StiImportResult> ImportMicrosoftReportingServices { get; set; }
+                public static Func<byte[], StiImportResult> ImportXtraReports { get; set; }
+                public static Func<byte[], StiImportResult> ImportListAndLabel { get; set; }
             }
             #endregion
 
@@ -380,6 +424,15 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the windows show their progress and buttons on the taskbar of Windows 7 and later.
             /// </summary>
             public static bool Windows7TaskBarSupport { get; set; } = true;
+
+            /// <summary>
+            /// Returns whether the windows of the program use the ribbon interface; the designer of this
+            /// version has only the ribbon one (the older designer start, 002, asks it to choose its window).
+            /// </summary>
+            public static bool IsRibbonGuiEnabled()
+            {
+                return true;
+            }
         }
 
         public static partial class Engine

@@ -80,6 +80,12 @@ namespace Stimulsoft.Report
                 /// start; when empty, they start in the folder used last.
                 /// </summary>
                 public static string ReportSaveLoadPath { get; set; } = string.Empty;
+
+                /// <summary>
+                /// Gets or sets whether the viewer window is shown in the taskbar (the designer start
+                /// sets it when the viewer is the program's only window).
+                /// </summary>
+                public static bool ShowInTaskbar { get; set; }
             }
         }
 

@@ -703,6 +703,22 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns a new report whose only page is an empty dashboard; throws
+        /// StiDashboardNotSupportedException where the dashboards' assembly is not found.
+        /// </summary>
+        public static StiReport CreateNewDashboard()
+        {
+            var report = new StiReport();
+            var dashboard = Dashboard.StiDashboardCreator.CreateDashboard(report) as StiPage;
+            if (dashboard == null)
+                throw new StiDashboardNotSupportedException();
+
+            report.Pages.Clear();
+            report.Pages.Add(dashboard);
+            return report;
+        }
+
+        /// <summary>
         /// Returns a new report with one empty page, for wizards that build a report.
         /// </summary>
         public static StiReport GetReport()

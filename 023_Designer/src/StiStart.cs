@@ -836,13 +836,13 @@ namespace Designer
             }
             catch (StiDashboardNotSupportedException e)
             {
-                ExceptionExt.Log(e, typeof(StiStart), "Open report...ERROR");
+                StiExceptionExt.Log(e, typeof(StiStart), "Open report...ERROR");
 
                 StiMessageBoxes.ShowDashboardNotSupportedMessageBox(null);
             }
             catch (Exception e)
             {
-                ExceptionExt.Log(e, typeof(StiStart), "Open report...ERROR");
+                StiExceptionExt.Log(e, typeof(StiStart), "Open report...ERROR");
 
                 StiExceptionProvider.Show(e);
             }

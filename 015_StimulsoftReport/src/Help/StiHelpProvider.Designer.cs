@@ -7,6 +7,8 @@ namespace Stimulsoft.Report.Help
         /// </summary>
         public static partial class Designer
         {
+            public static string Help => "user-manual/designer.htm";
+
             public static string Toolbox => "user-manual/designer_toolbox.htm";
 
             public static string ToolboxShortcutPanel => "user-manual/designer_toolbox_shortcut_panel.htm";

@@ -1,0 +1,14 @@
+// Stand-in: the importer of ActiveReports templates, which no part holds (the designers' "Import" menu and the
+// designer start name it). It converts nothing: every call says that the format is not supported.
+using System;
+
+namespace Stimulsoft.Report.Import
+{
+    public static class StiActiveReportsHelper
+    {
+        public static StiImportResult Import(byte[] bytes)
+        {
+            throw new NotSupportedException("The import of ActiveReports templates is not supported.");
+        }
+    }
+}

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Client.Controls;
 using Stimulsoft.Report;

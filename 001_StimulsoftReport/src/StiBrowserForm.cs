@@ -282,7 +282,7 @@ namespace Stimulsoft.Report
 			this.toolButtonViewTime.Location = new System.Drawing.Point(92, 4);
 			this.toolButtonViewTime.Name = "toolButtonViewTime";
 			this.toolButtonViewTime.Size = new System.Drawing.Size(80, 22);
-			this.toolButtonViewTime.Style = System.Windows.Forms.ToolBarButtonStyle.PushButton;
+			this.toolButtonViewTime.Style = StiToolBarButtonStyle.PushButton;
 			this.toolButtonViewTime.TabIndex = 8;
 			this.toolButtonViewTime.Text = "View";
 			this.toolTip1.SetToolTip(this.toolButtonViewTime, "View Mode");
@@ -299,7 +299,7 @@ namespace Stimulsoft.Report
 			this.toolButtonDesignTime.Location = new System.Drawing.Point(4, 4);
 			this.toolButtonDesignTime.Name = "toolButtonDesignTime";
 			this.toolButtonDesignTime.Size = new System.Drawing.Size(80, 22);
-			this.toolButtonDesignTime.Style = System.Windows.Forms.ToolBarButtonStyle.PushButton;
+			this.toolButtonDesignTime.Style = StiToolBarButtonStyle.PushButton;
 			this.toolButtonDesignTime.TabIndex = 7;
 			this.toolButtonDesignTime.Text = "Design";
 			this.toolTip1.SetToolTip(this.toolButtonDesignTime, "Design Mode");
@@ -401,7 +401,7 @@ namespace Stimulsoft.Report
 			this.stiToolButton1.Location = new System.Drawing.Point(174, 3);
 			this.stiToolButton1.Name = "stiToolButton1";
 			this.stiToolButton1.Size = new System.Drawing.Size(8, 22);
-			this.stiToolButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.stiToolButton1.Style = StiToolBarButtonStyle.Separator;
 			this.stiToolButton1.TabIndex = 4;
 			this.stiToolButton1.UseVisualStyleBackColor = false;
 			// 
@@ -478,7 +478,7 @@ namespace Stimulsoft.Report
 			this.stiToolButton4.Location = new System.Drawing.Point(78, 3);
 			this.stiToolButton4.Name = "stiToolButton4";
 			this.stiToolButton4.Size = new System.Drawing.Size(8, 22);
-			this.stiToolButton4.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.stiToolButton4.Style = StiToolBarButtonStyle.Separator;
 			this.stiToolButton4.TabIndex = 13;
 			this.stiToolButton4.UseVisualStyleBackColor = false;
 			// 

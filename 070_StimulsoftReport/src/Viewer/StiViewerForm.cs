@@ -158,6 +158,7 @@ namespace Stimulsoft.Report.Viewer
         public StiViewerForm(StiReport report)
         {
             InitializeComponent();
+            ShowInTaskbar = StiOptions.Viewer.Windows.ShowInTaskbar;
             Report = report;
         }
     }

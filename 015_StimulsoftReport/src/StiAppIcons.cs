@@ -1,42 +1,52 @@
 using System.Drawing;
+using System.IO;
+using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Report
 {
     /// <summary>
-    /// The icons of the program's windows: of the designer and its forms, of the other windows and of the
-    /// services' configurator. The pictures are not in the tree: each is a blank placeholder of 16x16.
+    /// The icons of the program's windows. The pictures are not in the tree: each is a blank placeholder.
     /// </summary>
     public static class StiAppIcons
     {
+        #region Consts
+        private const string AssemblyName = "Stimulsoft.Report";
+        #endregion
+
         #region Methods
         /// <summary>
-        /// The icon of the designer and of the forms it opens.
+        /// Returns the icon of the designer's windows.
         /// </summary>
         public static Icon GetDesignerIcon()
         {
-            return GetBlankIcon();
+            return StiIconUtils.GetIcon(AssemblyName, "Stimulsoft.Report.Images.App.Designer.ico");
         }
 
         /// <summary>
-        /// The icon of the program's other windows.
+        /// Returns the icon of the program.
         /// </summary>
         public static Icon GetIcon()
         {
-            return GetBlankIcon();
+            return StiIconUtils.GetIcon(AssemblyName, "Stimulsoft.Report.Images.App.Icon.ico");
         }
 
         /// <summary>
-        /// The icon of the services' configurator.
+        /// Returns the icon of the services configurator.
         /// </summary>
         public static Icon GetServiceConfiguratorIcon()
         {
-            return GetBlankIcon();
+            return StiIconUtils.GetIcon(AssemblyName, "Stimulsoft.Report.Images.App.ServiceConfigurator.ico");
         }
 
-        private static Icon GetBlankIcon()
+        /// <summary>
+        /// Returns the program's icon as a stream of an .ico file.
+        /// </summary>
+        public static Stream GetIconStream()
         {
-            using (var bitmap = new Bitmap(16, 16))
-                return Icon.FromHandle(bitmap.GetHicon());
+            var stream = new MemoryStream();
+            GetIcon().Save(stream);
+            stream.Position = 0;
+            return stream;
         }
         #endregion
     }

@@ -1,16 +1,13 @@
-using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Base.Design
 {
     /// <summary>
-    /// An object that the property grid edits in the name of a component (an action of it): the type editors
-    /// take the report from its component.
+    /// An object of the property grid that stands for an action of a dashboard element; the
+    /// editors reach the report through its element.
     /// </summary>
     public interface IStiActionUI
     {
-        /// <summary>
-        /// The component the object belongs to.
-        /// </summary>
-        StiComponent Element { get; }
+        IStiElement Element { get; }
     }
 }

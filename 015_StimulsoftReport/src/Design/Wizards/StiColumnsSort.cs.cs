@@ -481,7 +481,7 @@ namespace Stimulsoft.Report.Design.Wizards
             e.Nodes.Add(node);
             StiDataBuilder builder = new StiDataBuilder();
 
-            TreeNode newNode = new TreeNode();
+            TreeNodeEx newNode = new TreeNodeEx();
             builder.BuildDataSource(this.DataSource, ref newNode, false);
 
             // Node 0 is always the NoSort entry and node 1 the data source tree, which is why

@@ -500,7 +500,10 @@ namespace Stimulsoft.Report.Design.Wizards
                 }
                 else
                 {
-                    this.columnsSelection.SelectedDataSource = this.pnAvailableDataSources.SelectedDataSource;
+                    // Setting the source rebuilds the column tree, which clears the checked columns: it is set
+                    // only when another source was chosen, so moving on from the columns page keeps them.
+                    if (this.columnsSelection.SelectedDataSource != this.pnAvailableDataSources.SelectedDataSource)
+                        this.columnsSelection.SelectedDataSource = this.pnAvailableDataSources.SelectedDataSource;
                 }
             }
 

@@ -194,7 +194,7 @@ namespace Stimulsoft.Report.Design.Wizards
             if (this.dataSource == null) return;
 
             e.TreeView.ImageList = StiDataBuilder.Images;
-            var node = new TreeNode();
+            var node = new TreeNodeEx();
             new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false);
             if (node != null && node.Nodes.Count > 0) e.Nodes.Add(node);
         }

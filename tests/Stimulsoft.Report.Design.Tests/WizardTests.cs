@@ -61,6 +61,31 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Without a data source the label wizard's band prints as many labels as fill one sheet.
+        /// </summary>
+        [Fact]
+        public void WithoutDataTheLabelsFillOneSheet()
+        {
+            using (var form = new StiLabelReportWizardForm(new StiReport()))
+            {
+                form.Show();
+                Assert.Null(Field<ListBox>(form, "lbDataSources").SelectedItem);
+                Field<TextBox>(form, "tbLabelWidth").Text = "5";
+                Field<TextBox>(form, "tbLabelHeight").Text = "2";
+                Field<NumericUpDown>(form, "nuColumns").Value = 2;
+                Field<NumericUpDown>(form, "nuRows").Value = 7;
+
+                var wizard = Field<Stimulsoft.Controls.StiWizard>(form, "wizard");
+                wizard.SelectedIndex = 1;
+                Field<Button>(wizard, "buttonFinish").PerformClick();
+
+                var dataBand = form.CreatedReport.Pages[0].Components.OfType<StiDataBand>().Single();
+                Assert.Equal(14, dataBand.CountData);
+                Assert.True(string.IsNullOrEmpty(dataBand.DataSourceName));
+            }
+        }
+
+        /// <summary>
         /// The relation page of the master-detail wizard lists, after the "not assigned" node that
         /// starts selected, only the relations from the detail source to the chosen master.
         /// </summary>

@@ -12,6 +12,18 @@ namespace Stimulsoft.Controls.Wpf.Helpers
     {
         #region Methods
         /// <summary>
+        /// Makes the window (of WPF) owned by the native window of the handle (a WinForms window of
+        /// the program that opens it), so that it stays above it; a zero handle leaves it without owner.
+        /// </summary>
+        public static void SetOwner(this Window window, System.IntPtr owner)
+        {
+            if (window == null || owner == System.IntPtr.Zero)
+                return;
+
+            new System.Windows.Interop.WindowInteropHelper(window).Owner = owner;
+        }
+
+        /// <summary>
         /// Returns the element itself when it is a window, else the window found up its logical
         /// (then visual) parents, else the window WPF reports for it; null when there is none.
         /// </summary>

@@ -42,14 +42,51 @@ namespace Stimulsoft.Controls.Wpf.Images
         public static StiScaleImage GetImageInternal(Assembly assembly, string rootPath, string rootLightPath, string rootDarkPath,
             ref Dictionary<string, StiScaleImage> cache, string path, int defaultWidth, int defaultHeight, StiImageSize size)
         {
+            return GetThemeResourceInternal(assembly, rootPath, rootLightPath, rootDarkPath, ref cache, path, defaultWidth, defaultHeight, size, true);
+        }
+
+        /// <summary>
+        /// Returns the icon of the image name under the root (no dark or light set), as GetImageInternal
+        /// does; with a paint colour its visible pixels take that colour. addToCache false reads it anew
+        /// each time.
+        /// </summary>
+        public static StiScaleImage GetResourceInternal(Assembly assembly, string rootPath, ref Dictionary<string, StiScaleImage> cache,
+            string imageName, int defaultWidth, int defaultHeight, StiImageSize size, bool addToCache, System.Drawing.Color? paintColor)
+        {
+            return GetResourceInternal(assembly, rootPath, null, null, ref cache, imageName, defaultWidth, defaultHeight, size, addToCache, paintColor);
+        }
+
+        /// <summary>
+        /// Returns the icon of the image name, from the dark or light set of the theme first, as
+        /// GetImageInternal does; addToCache false reads it anew each time.
+        /// </summary>
+        public static StiScaleImage GetThemeResourceInternal(Assembly assembly, string rootPath, string rootLightPath, string rootDarkPath,
+            ref Dictionary<string, StiScaleImage> cache, string imageName, int defaultWidth, int defaultHeight, StiImageSize size, bool addToCache)
+        {
+            return GetResourceInternal(assembly, rootPath, rootLightPath, rootDarkPath, ref cache, imageName, defaultWidth, defaultHeight, size, addToCache, null);
+        }
+
+        /// <summary>
+        /// Returns the accent colour of the system's theme, with which some icons are painted.
+        /// </summary>
+        public static System.Drawing.Color? GetAccentColor()
+        {
+            return StiWinTheme.GetAccentColor();
+        }
+
+        private static StiScaleImage GetResourceInternal(Assembly assembly, string rootPath, string rootLightPath, string rootDarkPath,
+            ref Dictionary<string, StiScaleImage> cache, string path, int defaultWidth, int defaultHeight, StiImageSize size,
+            bool addToCache, System.Drawing.Color? paintColor)
+        {
             var isDark = StiUXTheme.ActualAppTheme == StiAppThemeAppearance.Dark;
-            var key = $"{path}.{size}.{(isDark ? "Dark" : "Light")}";
+            var key = $"{path}.{size}.{(isDark ? "Dark" : "Light")}{(paintColor != null ? "." + paintColor.Value.ToArgb() : "")}";
 
             StiScaleImage scaleImage;
-            if (cache.TryGetValue(key, out scaleImage))
+            if (addToCache && cache.TryGetValue(key, out scaleImage))
                 return scaleImage;
 
-            var image = StiScaledImagesHelper.GetImage(assembly, $"{(isDark ? rootDarkPath : rootLightPath)}.{path}", size, StiErrorProcessing.ReturnsNull)
+            var themeRoot = isDark ? rootDarkPath : rootLightPath;
+            var image = (themeRoot != null ? StiScaledImagesHelper.GetImage(assembly, $"{themeRoot}.{path}", size, StiErrorProcessing.ReturnsNull) : null)
                 ?? StiScaledImagesHelper.GetImage(assembly, $"{rootPath}.{path}", size, StiErrorProcessing.ReturnsNull);
 
             var factor = GetSizeFactor(size);
@@ -59,6 +96,9 @@ namespace Stimulsoft.Controls.Wpf.Images
             if (image == null)
                 image = new System.Drawing.Bitmap(System.Math.Max(1, (int)(width * StiScale.Factor)), System.Math.Max(1, (int)(height * StiScale.Factor)));
 
+            if (paintColor != null)
+                Paint(image, paintColor.Value);
+
             using (image)
             using (var stream = new MemoryStream())
             {
@@ -66,8 +106,29 @@ namespace Stimulsoft.Controls.Wpf.Images
                 scaleImage = new StiScaleImage(path, image.Width, image.Height, width, height, stream.ToArray());
             }
 
-            cache[key] = scaleImage;
+            if (addToCache)
+                cache[key] = scaleImage;
+
             return scaleImage;
+        }
+
+        /// <summary>
+        /// Gives each visible pixel of the icon the colour, keeping its transparency.
+        /// </summary>
+        private static void Paint(System.Drawing.Image image, System.Drawing.Color color)
+        {
+            var bitmap = image as System.Drawing.Bitmap;
+            if (bitmap == null) return;
+
+            for (var x = 0; x < bitmap.Width; x++)
+            {
+                for (var y = 0; y < bitmap.Height; y++)
+                {
+                    var pixel = bitmap.GetPixel(x, y);
+                    if (pixel.A > 0)
+                        bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(pixel.A, color));
+                }
+            }
         }
 
         private static double GetSizeFactor(StiImageSize size)
@@ -113,9 +174,21 @@ namespace Stimulsoft.Controls.Wpf.Images
         /// <summary>
         /// Returns an image that shows the icon in grayscale while its parent is disabled.
         /// </summary>
-        public static Image ToInteractiveImage(StiScaleImage scaleImage)
+        public static Image ToInteractiveImage(this StiScaleImage scaleImage)
         {
             return new StiDisabledImage(scaleImage);
+        }
+
+        /// <summary>
+        /// Shows the icon in the image; an image of the V3 controls (StiDisabledImage) shows it in
+        /// grayscale while its parent is disabled.
+        /// </summary>
+        public static void InitInteractiveImage(StiScaleImage scaleImage, Image image)
+        {
+            if (image is ControlsV3.StiDisabledImage disabledImage)
+                disabledImage.InitScaleImage(scaleImage);
+            else
+                InitImage(scaleImage, image);
         }
 
         /// <summary>

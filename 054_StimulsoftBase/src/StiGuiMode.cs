@@ -11,6 +11,11 @@ namespace Stimulsoft.Base
         /// <summary>
         /// The XBAP (browser) interface; its painters are named by StiXbapPainterAttribute.
         /// </summary>
-        Open
+        Open,
+
+        /// <summary>
+        /// The WinForms interface under the name the designer's menus read (the same value as Gdi).
+        /// </summary>
+        Gui = Gdi
     }
 }

@@ -15,6 +15,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 #endregion
 

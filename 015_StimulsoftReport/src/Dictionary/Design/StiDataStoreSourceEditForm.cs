@@ -31,6 +31,7 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Controls;
 
 using System.Globalization;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 #endregion
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.PropertyGrid;
 #endregion
 
 namespace Stimulsoft.Report.Dictionary.Design

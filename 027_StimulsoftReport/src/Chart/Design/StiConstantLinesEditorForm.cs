@@ -9,6 +9,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Controls;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 namespace Stimulsoft.Report.Chart.Design
 {

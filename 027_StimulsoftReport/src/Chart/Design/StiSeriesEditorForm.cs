@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Chart.Design
     using Stimulsoft.Report.Help;
 
     using Stimulsoft.Controls.Win.DotNetBar;
+    using Stimulsoft.Report.Design.PropertyGrid;
     #endregion
 
     /// <summary>

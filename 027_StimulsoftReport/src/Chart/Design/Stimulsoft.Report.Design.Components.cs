@@ -32,6 +32,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Design.PropertyGrid;
 #endregion
 
 namespace Stimulsoft.Report.Chart.Design

@@ -9,6 +9,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Images;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 namespace Stimulsoft.Report.Design.Gauge;
 

@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Dictionary;

@@ -26,7 +26,6 @@ namespace Stimulsoft.Report.Design.Ribbon
     {
         #region Fields
         private System.ComponentModel.IContainer components;
-        private System.ComponentModel.Container components;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabControl BackStage;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabControlPanel superTabControlPanel2;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabItem buttonBack;

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Viewer.Design {
     using System.Windows.Forms;
     using Stimulsoft.Report.Images;
     using Stimulsoft.Report.Design.Panels;
+    using Stimulsoft.Report.Design.PropertyGrid;
 
     /// <summary>
     /// Dialog that edits the report's export list in two halves, report exports and dashboard

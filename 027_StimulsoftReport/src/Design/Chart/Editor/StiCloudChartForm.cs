@@ -14,6 +14,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 namespace Stimulsoft.Report.Design.Chart.Editor
 {

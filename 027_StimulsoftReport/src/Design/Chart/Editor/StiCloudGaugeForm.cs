@@ -9,6 +9,7 @@ using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Design.Gauges.Editor;
 using Stimulsoft.Gauge.Design;
 using Stimulsoft.Base.Services;
+using Stimulsoft.Report.Design.PropertyGrid;
 
 namespace Stimulsoft.Report.Design.Chart.Editor
 {

@@ -128,6 +128,16 @@ namespace Stimulsoft.Base.Design
             return null;
         }
 
+        /// <summary>
+        /// Tells whether the grid's tabs show the property of the type: the type has it and it is
+        /// browsable.
+        /// </summary>
+        public static bool IsAllowedProperty(Type type, string propertyName)
+        {
+            var prop = TypeDescriptor.GetProperties(type)[propertyName];
+            return prop != null && prop.IsBrowsable;
+        }
+
         private static ScrollBar FindScrollBar(Control parent)
         {
             foreach (Control control in parent.Controls)

@@ -19,6 +19,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			foreach(var item in items) Add(item);
 		}
 
+		/// <summary>
+		/// Adds the item at the given place (0 puts it first).
+		/// </summary>
+		public void Add(BaseItem item, int index)
+		{
+			Insert(index, item);
+		}
+
 		public bool Contains(string name)
 		{
 			return this[name]!=null;

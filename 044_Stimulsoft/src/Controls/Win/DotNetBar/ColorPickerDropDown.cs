@@ -81,6 +81,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		[DefaultValue(true)]
 		public bool DisplayMoreColors { get; set; } = true;
 
+		/// <summary>
+		/// Gets or sets the caption of the palette's line that opens the custom color dialog.
+		/// </summary>
+		[DefaultValue("More Colors...")]
+		public string MoreColorsText { get; set; } = "More Colors...";
+
 		[DefaultValue(true)]
 		public bool DisplayThemeColors { get; set; } = true;
 
@@ -107,7 +113,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 					e.Graphics.DrawRectangle(SystemPens.ControlDark, rect);
 				}
 				if(DisplayMoreColors)
-					TextRenderer.DrawText(e.Graphics, "More Colors...", panel.Font, new Rectangle(2, rows*CellSize+4, panel.Width-4, 20), SystemColors.ControlText, TextFormatFlags.VerticalCenter);
+					TextRenderer.DrawText(e.Graphics, MoreColorsText, panel.Font, new Rectangle(2, rows*CellSize+4, panel.Width-4, 20), SystemColors.ControlText, TextFormatFlags.VerticalCenter);
 			};
 			panel.MouseUp+=(s, e) =>
 			{

@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Design
 	/// </summary>
 	public class StiReportSetupForm : System.Windows.Forms.Form
 	{
-		private	StiDesigner designer;
+		private	StiDesignerControl designer;
 		private System.Windows.Forms.Button btCancel;
 		private System.Windows.Forms.Button btOk;
 		private System.ComponentModel.Container components = null;
@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.Design
 		/// Fills the controls from the designer's report; nothing is written back to the report
 		/// here.
 		/// </summary>
-		public StiReportSetupForm(StiDesigner designer)
+		public StiReportSetupForm(StiDesignerControl designer)
 		{
 			this.InitializeComponent();
             this.designer = designer;
@@ -158,13 +158,13 @@ namespace Stimulsoft.Report.Design
 				if (oldLanguage != language)this.designer.Report.ScriptNew();
 				// The editor is refreshed from the report, so any rename or new script shows at
 				// once.
-				this.designer.CodeEditor.Text = this.designer.Report.Script;
+				this.designer.Builder.GetCodeEditor()?.LoadScript();
 			
 				// At most one unit button is checked, so at most one of these assignments runs.
-				if (this.rbCentimetres.Checked) designer.Report.Unit = new StiCentimetersUnit();
-				if (this.rbMillimeters.Checked) designer.Report.Unit = new StiMillimetersUnit();
-				if (this.rbInch.Checked) designer.Report.Unit = new StiInchesUnit();
-				if (this.rbHundredthsOfInch.Checked) designer.Report.Unit = new StiHundredthsOfInchUnit();
+				if (this.rbCentimetres.Checked) designer.Report.ReportUnit = StiReportUnitType.Centimeters;
+				if (this.rbMillimeters.Checked) designer.Report.ReportUnit = StiReportUnitType.Millimeters;
+				if (this.rbInch.Checked) designer.Report.ReportUnit = StiReportUnitType.Inches;
+				if (this.rbHundredthsOfInch.Checked) designer.Report.ReportUnit = StiReportUnitType.HundredthsOfInch;
 
 				this.Close();
 			}

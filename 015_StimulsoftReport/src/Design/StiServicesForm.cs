@@ -69,6 +69,14 @@ namespace Stimulsoft.Report.Design
         { 
         }
 
+        /// <summary>
+        /// The form as the designer's main menu opens it, without a designer.
+        /// </summary>
+        public StiServicesForm(bool loadServices)
+            : this(null, loadServices)
+        {
+        }
+
         public StiServicesForm(StiDesigner designer, bool loadServices)
         {
             //

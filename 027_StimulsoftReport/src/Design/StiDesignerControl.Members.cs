@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Check;
@@ -450,7 +451,7 @@ namespace Stimulsoft.Report.Design
         /// <summary>
         /// Gives the toolbox button the super tooltip of the component: its name and its description.
         /// </summary>
-        public void SetComponentToolTip(BaseItem item, object component)
+        public void SetComponentToolTip(object item, object component)
         {
             var name = component is StiService service ? service.GetType().Name : component?.GetType().Name;
             SetComponentToolTip(item, name, StiLocalization.Get("Components", name), StiLocalization.Get("HelpComponents", name), null);
@@ -459,7 +460,7 @@ namespace Stimulsoft.Report.Design
         /// <summary>
         /// Gives the toolbox button a super tooltip with the header and the body.
         /// </summary>
-        public void SetComponentToolTip(BaseItem item, string name, string header, string body, string helpUrl)
+        public void SetComponentToolTip(object item, string name, string header, string body, string helpUrl)
         {
             var info = new SuperTooltipInfo(header, null, body, null, null, CurrentTooltipColor)
             {
@@ -472,7 +473,7 @@ namespace Stimulsoft.Report.Design
         /// <summary>
         /// Gives the item a super tooltip of the header only, sized to the text.
         /// </summary>
-        public void SetToolTipOnlyHeaderAutoSize(BaseItem item, Graphics g, string header, string helpUrl)
+        public void SetToolTipOnlyHeaderAutoSize(object item, Graphics g, string header, string helpUrl)
         {
             var size = SuperToolTip.MeasureHeaderText(g, header);
             var info = new SuperTooltipInfo(header, null, null, null, null, CurrentTooltipColor)

@@ -200,7 +200,7 @@ namespace Stimulsoft.Report.Design
                         // Parsing uses the same English culture as saving, so numeric text
                         // round-trips.
                         System.Threading.Thread.CurrentThread.CurrentCulture = Base.StiCultureInfo.GetEN(false);
-                        var json = Base.Json.Linq.JObject.Parse(stringValue);
+                        var json = Newtonsoft.Json.Linq.JObject.Parse(stringValue);
                         designerObj.LoadFromJsonObject(json);
                     }
                     finally

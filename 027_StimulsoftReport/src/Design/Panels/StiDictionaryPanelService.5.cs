@@ -199,7 +199,7 @@ namespace Stimulsoft.Report.Design.Panels
                             }
                             // An empty band uses the designer's current style, but only when
                             // UseLastFormat is on.
-                            if (databand.Components.Count == 0 && Designer.UseLastFormat)
+                            if (databand.Components.Count == 0 && Designer.Info.UseLastFormat)
                                 style = Designer.CurrentStyle;
 
                             // The undo snapshot is taken before any component is added, so one

@@ -10,6 +10,12 @@ namespace Stimulsoft.Report.Design.Ribbon
     public partial class StiRibbonDesignerUserControl
     {
         #region Fields
+        /// <summary>
+        /// The width of the Borders bar of the Home tab: it stands between the Alignment bar, which
+        /// ends at 456, and the Text Format bar, which starts at 612.
+        /// </summary>
+        private const int StyleItemWidth = 156;
+
         internal RibbonControl ribbonControl;
         internal RibbonPanel ribbonPanelHome;
         internal RibbonBar ribbonBarStyle;

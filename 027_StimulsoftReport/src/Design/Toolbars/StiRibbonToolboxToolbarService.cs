@@ -386,7 +386,7 @@ namespace Stimulsoft.Report.Design.Toolbars
                     curButton.RibbonWordWrap = false;
                     curButton.AutoExpandOnClick = true;
 
-                    this.shapePopup = new StiPopup(new StiShapeToolboxControl(this.Designer, this.ShapeElementToolbox_Click, this.ShapeElementToolbox_MouseMove));
+                    this.shapePopup = new StiPopup(new StiShapeToolboxControl(this.Designer, this.ShapeElementToolbox_Click, this.ShapeElementToolbox_MouseMove, false));
                     this.shapePopup.Tag = component;
                     // The lambda unchecks the same button when the popup closes, so the button
                     // does not stay highlighted.

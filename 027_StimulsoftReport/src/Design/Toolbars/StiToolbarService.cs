@@ -117,15 +117,16 @@ namespace Stimulsoft.Report.Design.Toolbars
         {
             // The selected color strip is drawn at scaled coordinates (1, 14) with size 15 by 3,
             // so it follows the UI scale.
-            button = new StiColorPickerDropDownX
+            var colorButton = new StiColorPickerDropDownX
             {
                 Image = image,
                 BeginGroup = AddSeparatorToNextItem,
                 AutoExpandOnClick = true,
                 SelectedColorImageRectangle = new Rectangle(StiScaleUI.I1, StiScaleUI.I14, StiScaleUI.XXI(15), StiScaleUI.I3)
             };
+            colorButton.Localize();
+            button = colorButton;
             button.SelectedColorChanged += selectedColorChangedHandler;
-            button.Localize();
             AddSeparatorToNextItem = false;
             ToolBar.Items.Add(button);
             button.Text = StiHint.CreateHint(hint);

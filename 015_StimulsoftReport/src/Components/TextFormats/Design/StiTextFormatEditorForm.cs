@@ -59,6 +59,41 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 			}
 		}
 
+		/// <summary>
+		/// The form as the designer opens it: the format of the component, with the designer that owns the form.
+		/// </summary>
+		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.IStiDesignerBase designer)
+			: this(textComponent)
+		{
+		}
+
+		/// <summary>
+		/// The form over the value format of a component (IStiNumberFormat): it edits that format as the text format.
+		/// </summary>
+		public StiTextFormatEditorForm(IStiNumberFormat numberFormat, Stimulsoft.Report.Design.IStiDesignerBase designer)
+			: this(new StiNumberFormatAsTextFormat(numberFormat))
+		{
+		}
+
+		/// <summary>
+		/// Shows the value format of a component under the text format's name.
+		/// </summary>
+		private sealed class StiNumberFormatAsTextFormat : IStiTextFormat
+		{
+			private readonly IStiNumberFormat numberFormat;
+
+			public StiNumberFormatAsTextFormat(IStiNumberFormat numberFormat)
+			{
+				this.numberFormat = numberFormat;
+			}
+
+			public StiFormatService TextFormat
+			{
+				get { return numberFormat.ValueFormat; }
+				set { numberFormat.ValueFormat = value; }
+			}
+		}
+
 		private void Localize()
 		{
 			this.btOk.Text = StiLocalization.Get("Buttons", "Ok");

@@ -144,6 +144,12 @@ namespace Stimulsoft.Report.Dictionary
         [Browsable(false)]
         public StiDataCollection DataStore { get; set; } = new StiDataCollection();
 
+        /// <summary>
+        /// Gets or sets the restrictions of the items of the dictionary in the designer.
+        /// </summary>
+        [Browsable(false)]
+        public StiDictionaryRestrictions Restrictions { get; set; } = new StiDictionaryRestrictions();
+
         private PriviVelCollection databases;
         /// <summary>
         /// Gets or sets the databases of the dictionary.
@@ -586,6 +592,20 @@ namespace Stimulsoft.Report.Dictionary
             var index = 2;
             while (DataSources.Contains(name + index)) index++;
             return name + index;
+        }
+        #endregion
+
+        #region Methods.Clone
+        /// <summary>
+        /// Returns a copy of the dictionary with copies of its items (databases, data sources with their columns,
+        /// relations, variables, business objects and resources), as the report's template keeps them. The copy
+        /// belongs to the same report until its Report is set; the registered data is not copied.
+        /// </summary>
+        public object Clone()
+        {
+            var dictionary = new StiDictionary(Report);
+            dictionary.LoadFromJsonObject(SaveToJsonObject(StiJsonSaveMode.Report));
+            return dictionary;
         }
         #endregion
 

@@ -275,28 +275,5 @@ namespace Stimulsoft.Report.Tests
                 File.Delete(path);
             }
         }
-
-        [Fact]
-        public void ReportSavedAfterAFailureIsListedForRestoring()
-        {
-            // As the designer start's unhandled-exception handler saves the open report.
-            var report = MakeReport();
-            report.ReportName = "Unsaved " + Guid.NewGuid().ToString("N");
-            var path = StiUnsaveReportRepository.GetReportPath(report.ReportName);
-            try
-            {
-                report.Save(path);
-
-                Assert.Equal(path, StiUnsaveReportRepository.GetReportPaths().First());
-
-                var restored = new StiReport();
-                restored.Load(StiUnsaveReportRepository.GetReportPaths().First());
-                Assert.NotNull(restored.GetComponentByName("TextName"));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
     }
 }

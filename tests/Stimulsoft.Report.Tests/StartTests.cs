@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
@@ -16,23 +15,28 @@ namespace Stimulsoft.Report.Tests
         [Fact]
         public void ReportSavedAfterAFailureIsListedForRestoring()
         {
-            // As the designer start's unhandled-exception handler saves the open report.
-            var report = new StiReport { ReportName = "Unsaved " + Guid.NewGuid().ToString("N") };
-            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 4, 1), "Kept") { Name = "TextKept" });
-            var path = StiUnsaveReportRepository.GetReportPath(report.ReportName);
+            // The user's local application data folder (XDG_DATA_HOME under Mono) is a folder of the test.
+            var oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            var folder = Path.Combine(Path.GetTempPath(), "sti-unsaved-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
             try
             {
-                report.Save(path);
+                // As the designer start's unhandled-exception handler saves the open report.
+                var report = new StiReport { ReportName = "Invoices" };
+                report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 4, 1), "Kept") { Name = "TextKept" });
+                report.Save(StiUnsaveReportRepository.GetReportPath(report.ReportName));
 
-                Assert.Equal(path, StiUnsaveReportRepository.GetReportPaths().First());
+                var path = Assert.Single(StiUnsaveReportRepository.GetReportPaths());
+                Assert.Equal("Invoices.mrt", Path.GetFileName(path));
 
                 var restored = new StiReport();
-                restored.Load(StiUnsaveReportRepository.GetReportPaths().First());
+                restored.Load(path);
                 Assert.NotNull(restored.GetComponentByName("TextKept"));
             }
             finally
             {
-                File.Delete(path);
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldDataHome);
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }
         }
 

@@ -73,5 +73,23 @@ namespace Stimulsoft.Report.Design.Tests
 
             Assert.Equal(new[] { "CustomerID" }, ordersAgain.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
         }
+
+        /// <summary>
+        /// Columns and relations that the dictionary's restrictions hide are not listed.
+        /// </summary>
+        [Fact]
+        public void HiddenColumnsAndRelationsAreNotListed()
+        {
+            var report = CreateReport();
+            report.Dictionary.Restrictions.Add("Orders.CustomerID", StiDataType.DataColumn, StiRestrictionTypes.DenyShow);
+            report.Dictionary.Restrictions.Add("Customers", StiDataType.DataRelation, StiRestrictionTypes.DenyShow);
+            var builder = new StiDataBuilder();
+            var node = new TreeNodeEx();
+            builder.BuildDataSource(report.Dictionary.DataSources["Orders"], ref node, true, false);
+
+            builder.ExpandedNode(node, true);
+
+            Assert.Empty(node.Nodes);
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Dictionary
     /// ExpandedNode builds the content when the node is expanded and CollapsedNode puts the placeholder back.
     /// Node tags: StiDataSource, StiDataRelation (its parent source is built under it), StiDataColumn,
     /// StiDataParameter, StiBusinessObject, StiBusinessObjectCategory, PropertyInfo and FieldInfo (members of
-    /// a column's type).
+    /// a column's type). Items that the dictionary's restrictions hide are not listed.
     /// </summary>
     public class StiDataBuilder
     {
@@ -304,6 +304,8 @@ namespace Stimulsoft.Report.Dictionary
         {
             foreach (StiDataSource data in dictionary.DataSources)
             {
+                if (!dictionary.Restrictions.IsAllowShow(data.Name, StiDataType.DataSource)) continue;
+
                 var dataNode = new TreeNodeEx();
                 BuildDataSource(data, ref dataNode, includeCalcColumn, false);
                 nodes.Add(dataNode);
@@ -314,6 +316,8 @@ namespace Stimulsoft.Report.Dictionary
 
             foreach (StiBusinessObject businessObject in dictionary.BusinessObjects)
             {
+                if (!dictionary.Restrictions.IsAllowShow(businessObject.Name, StiDataType.BusinessObject)) continue;
+
                 var dataNode = new TreeNodeEx();
                 BuildBusinessObject(businessObject, ref dataNode, includeCalcColumn);
                 nodes.Add(dataNode);
@@ -386,6 +390,9 @@ namespace Stimulsoft.Report.Dictionary
         {
             foreach (StiBusinessObject businessObject in objects)
             {
+                if (businessObject.Dictionary != null &&
+                    !businessObject.Dictionary.Restrictions.IsAllowShow(businessObject.Name, StiDataType.BusinessObject)) continue;
+
                 var objectNode = new TreeNodeEx();
                 SetBusinessObjectNode(objectNode, businessObject);
                 AddLoadingNode(objectNode);
@@ -504,6 +511,9 @@ namespace Stimulsoft.Report.Dictionary
                 if (relation.ParentSource == null)
                     continue;
 
+                if (relation.Dictionary != null && !relation.Dictionary.Restrictions.IsAllowShow(relation.Name, StiDataType.DataRelation))
+                    continue;
+
                 var node = new TreeNodeEx(relation.ToString())
                 {
                     Tag = relation
@@ -526,7 +536,7 @@ namespace Stimulsoft.Report.Dictionary
         {
             foreach (StiDataColumn column in columns)
             {
-                if (IsSkipColumn(column)) continue;
+                if (IsSkipColumn(column) || !IsAllowShow(column)) continue;
                 if (column is StiCalcDataColumn && !includeCalcColumn) continue;
 
                 var columnNode = new TreeNodeEx(column.ToString())
@@ -672,6 +682,19 @@ namespace Stimulsoft.Report.Dictionary
         {
             var attributes = member.GetCustomAttributes(typeof(BrowsableAttribute), true);
             return attributes.Length == 0 || ((BrowsableAttribute)attributes[0]).Browsable;
+        }
+
+        /// <summary>
+        /// The dictionary's restrictions name a column by its data source (or business object) and its name: "Orders.Name".
+        /// </summary>
+        private static bool IsAllowShow(StiDataColumn column)
+        {
+            var dictionary = column.DataSource?.Dictionary ?? column.BusinessObject?.Dictionary;
+            if (dictionary == null)
+                return true;
+
+            var owner = column.DataSource != null ? column.DataSource.Name : column.BusinessObject.Name;
+            return dictionary.Restrictions.IsAllowShow(owner + "." + column.Name, StiDataType.DataColumn);
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using System.Windows.Forms;
+using Stimulsoft.Report.Design.Components;
 
 namespace Stimulsoft.Report.Design.Controls
 {
@@ -15,5 +17,12 @@ namespace Stimulsoft.Report.Design.Controls
             this.IntegralHeight = false;
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
         }
+
+        /// <summary>
+        /// Whether the list shows its vertical scroll bar (the lists leave its width free of their close buttons).
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool IsVerticalScrollBarVisible => StiListBoxPainter.IsVerticalScrollbarVisible(this);
     }
 }

@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.Design.Interaction
         internal StiTreeView treeViewDataColumn;
         private StiPanelBox panelBoxDataColumn;
         private StiNothingControl nothingDataColumn;
-        private Dictionary.StiDataBuilder dataBuilder = new Dictionary.StiDataBuilder();
+        private Stimulsoft.Report.Dictionary.StiDataBuilder dataBuilder = new Stimulsoft.Report.Dictionary.StiDataBuilder();
 
         public StiInteractionSortControl(StiComponent comp, StiInteraction interaction)
         {
@@ -78,7 +78,7 @@ namespace Stimulsoft.Report.Design.Interaction
                 }
                 else if (this.treeViewDataColumn.SelectedNode.Tag is StiDataColumn)
                 {
-                    sortingColumn = Dictionary.StiDataBuilder.GetDataBandColumnPathFromNode(this.treeViewDataColumn.SelectedNode, true);
+                    sortingColumn = Stimulsoft.Report.Dictionary.StiDataBuilder.GetDataBandColumnPathFromNode(this.treeViewDataColumn.SelectedNode, true);
                 }
             }
 
@@ -125,7 +125,7 @@ namespace Stimulsoft.Report.Design.Interaction
             StiComponentsCollection components = this.comp.Report.GetComponents();
             foreach (StiComponent component in components)
             {
-                var dataBand = component as Components.StiDataBand;
+                var dataBand = component as Stimulsoft.Report.Components.StiDataBand;
                 if (dataBand != null && dataBand.DataSource != null)
                 {
                     TreeNodeEx node = new TreeNodeEx();

@@ -188,7 +188,7 @@ namespace Stimulsoft.Report
         /// <summary>
         /// The colors of the series, one a series in turn.
         /// </summary>
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.List)]
         public Color[] StyleColors { get; set; } = new StiStyleCoreXF01().StyleColors;
 
         [StiSerializable]

@@ -1,4 +1,5 @@
 #region Using directives
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,6 +104,31 @@ namespace Stimulsoft.Report
                 }
                 return null;
             }
+        }
+        #endregion
+
+        #region Methods.Json
+        /// <summary>
+        /// Makes the style that a JSON object describes: its class is named by "Ident", the rest is read by the style.
+        /// </summary>
+        public static StiBaseStyle LoadStyleFromJObject(JObject jObject)
+        {
+            var ident = jObject["Ident"]?.ToString();
+            var type = StiReport.FindJsonType(ident, typeof(StiBaseStyle));
+            if (type == null)
+                throw new TypeLoadException($"The class '{ident}' of a JSON style is not found.");
+
+            var style = (StiBaseStyle)Activator.CreateInstance(type);
+            style.LoadFromJsonObject(jObject);
+            return style;
+        }
+
+        /// <summary>
+        /// Replaces the styles with the styles of a styles file in JSON.
+        /// </summary>
+        public void LoadFromJsonFile(string path)
+        {
+            new StiStylesSheet(this).LoadFromJsonFile(path);
         }
         #endregion
 

@@ -1,5 +1,7 @@
 #region Using directives
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Serializing;
 #endregion
 
@@ -58,6 +60,24 @@ namespace Stimulsoft.Report
             Styles.Clear();
 
             CreateSerializing().Deserialize(this, stream, Application);
+        }
+
+        /// <summary>
+        /// Replaces the styles with the styles of a styles file in JSON: an object whose "Styles" holds one
+        /// object a style, as the report keeps its styles in JSON.
+        /// </summary>
+        public void LoadFromJsonFile(string path)
+        {
+            Styles.Clear();
+
+            var jObject = JObject.Parse(File.ReadAllText(path));
+            var jStyles = jObject["Styles"] as JObject;
+            if (jStyles == null) return;
+
+            foreach (var jStyle in jStyles.Properties().Select(p => p.Value).OfType<JObject>())
+            {
+                Styles.Add(StiStylesCollection.LoadStyleFromJObject(jStyle));
+            }
         }
         #endregion
 

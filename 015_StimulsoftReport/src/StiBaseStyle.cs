@@ -2,6 +2,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
@@ -122,6 +123,48 @@ namespace Stimulsoft.Report
                 format.FormatFlags |= StringFormatFlags.NoWrap;
                 g.DrawString(Name, font, Brushes.Black, rect, format);
             }
+        }
+
+        /// <summary>
+        /// Draws the style as an item of a list: the selection's back where the state is selected, then the style.
+        /// </summary>
+        public static void DrawStyle(Graphics g, Rectangle rect, StiBaseStyle style, DrawItemState state, bool paintValue, bool paintImage)
+        {
+            if ((state & DrawItemState.Selected) > 0)
+            {
+                using (var brush = new SolidBrush(SystemColors.Highlight))
+                    g.FillRectangle(brush, rect);
+
+                rect.Inflate(-2, -2);
+            }
+
+            style?.DrawStyle(g, rect, paintValue, paintImage);
+        }
+
+        /// <summary>
+        /// Whether the style has the same kind and settings as this one; the name and the description count only
+        /// where compareName and compareDescription say.
+        /// </summary>
+        public bool Equals(StiBaseStyle style, bool compareName, bool compareDescription)
+        {
+            if (style == null || style.GetType() != this.GetType()) return false;
+
+            var jThis = this.SaveToJsonObject(StiJsonSaveMode.Report);
+            var jStyle = style.SaveToJsonObject(StiJsonSaveMode.Report);
+
+            if (!compareName)
+            {
+                jThis.Remove("Name");
+                jStyle.Remove("Name");
+            }
+
+            if (!compareDescription)
+            {
+                jThis.Remove("Description");
+                jStyle.Remove("Description");
+            }
+
+            return JToken.DeepEquals(jThis, jStyle);
         }
 
         public override string ToString()

@@ -321,6 +321,24 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region StyleDesigner
+            /// <summary>
+            /// Options of the style designer.
+            /// </summary>
+            public static class StyleDesigner
+            {
+                /// <summary>
+                /// Raised when the style designer opens; a handler may add kinds of custom styles to its add menus.
+                /// </summary>
+                public static event EventHandler<Stimulsoft.Report.Events.StiStyleDesignerOpeningEventArgs> Opening;
+
+                public static void InvokeOpening(object sender, Stimulsoft.Report.Events.StiStyleDesignerOpeningEventArgs e)
+                {
+                    Opening?.Invoke(sender, e);
+                }
+            }
+            #endregion
+
             #region Ribbon
             /// <summary>
             /// Options of the ribbon of the designer.

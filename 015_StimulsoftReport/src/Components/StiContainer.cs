@@ -316,6 +316,15 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Returns the selected components of the container with the components of its selected nested containers
+        /// (as GetSelectedComponents counts them).
+        /// </summary>
+        public StiComponentsCollection GetSelectedComponentsWithChilds()
+        {
+            return GetSelectedComponents();
+        }
+
+        /// <summary>
         /// Returns the deepest component which lies under the point; the point is in the coordinates
         /// of the container, in the report unit.
         /// </summary>

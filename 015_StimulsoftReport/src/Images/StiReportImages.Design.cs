@@ -4,7 +4,7 @@ using Stimulsoft.Base;
 namespace Stimulsoft.Report.Images
 {
     /// <summary>
-    /// Images of the designer: the components of the toolbox, the text formats and the tabs of the property grid.
+    /// Images of the designer: the components of the toolbox, the text formats, the tabs of the property grid and the styles.
     /// </summary>
     public static partial class StiReportImages
     {
@@ -196,6 +196,17 @@ namespace Stimulsoft.Report.Images
 
             public static Image Properties(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
                 GetImage("PropertyGrid.Properties", size, allowCache);
+        }
+        #endregion
+
+        #region Styles
+        public static class Styles
+        {
+            public static Image Style(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Styles.Style", size, allowCache);
+
+            public static Image Watermark(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Styles.Watermark", size, allowCache);
         }
         #endregion
     }

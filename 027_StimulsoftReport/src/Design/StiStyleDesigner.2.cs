@@ -74,9 +74,9 @@ namespace Stimulsoft.Report.Design
                     }
                     else
                     {
-                        // Default means the element inherits the dashboard style. This cast
+                        // Auto means the element inherits the dashboard style. This cast
                         // requires the element to sit on a dashboard page.
-                        var dashboard = element.Style == StiElementStyleIdent.Default ? ((IStiDashboard)element.Page).Style : element.Style;
+                        var dashboard = element.Style == StiElementStyleIdent.Auto ? ((IStiDashboard)element.Page).Style : element.Style;
                         chartStyle = StiDashboardStyleHelper.GetChartStyle(dashboard);
                     }
 

@@ -88,6 +88,17 @@ namespace Stimulsoft.Report.Components.TextFormats
         }
 
         /// <summary>
+        /// Formats the specified value with this format and the given string of the format (the
+        /// samples of the patterns that the format editor lists).
+        /// </summary>
+        public virtual string Format(string format, object value)
+        {
+            var service = (StiFormatService)Clone();
+            service.StringFormat = format;
+            return service.Format(value);
+        }
+
+        /// <summary>
         /// Converts the value to decimal, if it is a number or a string which holds a number.
         /// </summary>
         protected static bool TryGetNumber(object value, out decimal number)

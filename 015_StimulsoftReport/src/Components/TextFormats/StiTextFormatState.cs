@@ -28,6 +28,16 @@ namespace Stimulsoft.Report.Components.TextFormats
 
         CurrencySymbol = 64,
 
-        PercentageSymbol = 128
+        PercentageSymbol = 128,
+
+        /// <summary>
+        /// Negative values are shown in red.
+        /// </summary>
+        NegativeInRed = 256,
+
+        /// <summary>
+        /// Large values are shortened with a suffix (K, M...).
+        /// </summary>
+        UseAbbreviation = 512
     }
 }

@@ -34,9 +34,26 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 		#region Properties
 		IStiTextFormat textComponent;
+
+		Stimulsoft.Report.Design.StiDesignerControl designer;
 		#endregion
 
 		#region Methods
+		/// <summary>
+		/// The form the designer opens: the designer gives the format editors the report (its
+		/// culture for the samples).
+		/// </summary>
+		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.StiDesignerControl designer)
+			: this(textComponent)
+		{
+			this.designer = designer;
+
+			// The list was built (and the selected format's editor made) before the designer was
+			// known, so the editor is made again with it.
+			if (lbFormats.SelectedItem != null)
+				lbCategory_SelectedIndexChanged(lbFormats, EventArgs.Empty);
+		}
+
 		public StiTextFormatEditorForm(IStiTextFormat textComponent)
 		{
 			//
@@ -260,13 +277,12 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 			StiFormatService fservice = lbFormats.SelectedItem as StiFormatService;
 			// A format with no editor leaves the properties box empty, since it is cleared first.
-			StiFormatEditor editor = fservice.GetControlEditor();
+			StiFormatEditor editor = fservice.GetControlEditor(designer);
 			gbProperties.Controls.Clear();
 			if (editor != null)
 			{
-				// Custom editors need the report; this cast assumes the text component is also a
-				// StiComponent.
-				if (editor is StiCustomEditor)((StiCustomEditor)editor).report = ((StiComponent)textComponent).Report;
+				// The editors take the report (the culture of the samples) from the designer given
+				// to GetControlEditor.
 				gbProperties.Controls.Add(editor);
 				editor.Dock = DockStyle.Fill;
 				// The editor raises UpdateSample as settings change, keeping the sample label

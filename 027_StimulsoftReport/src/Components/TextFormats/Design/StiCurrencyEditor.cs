@@ -62,15 +62,15 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 			if (DesignMode) return;
 
 			// Each override box is checked when its flag bit is set in the stored state.
-			checkBoxDecimalDigits.Checked = (service.State & StiTextFormatState.UseDecimalDigits) > 0;
-			checkBoxDecimalSeparator.Checked = (service.State & StiTextFormatState.UseDecimalSeparator) > 0;
-			checkBoxGroupSeparator.Checked = (service.State & StiTextFormatState.UseGroupSeparator) > 0;
-			checkBoxGroupSize.Checked = (service.State & StiTextFormatState.UseGroupSize) > 0;
-			checkBoxPositivePattern.Checked = (service.State & StiTextFormatState.UsePositivePattern) > 0;
-			checkBoxNegativePattern.Checked = (service.State & StiTextFormatState.UseNegativePattern) > 0;
-			checkBoxCurrencySymbol.Checked = (service.State & StiTextFormatState.UseCurrencySymbol) > 0;
+			checkBoxDecimalDigits.Checked = (service.State & StiTextFormatState.DecimalDigits) > 0;
+			checkBoxDecimalSeparator.Checked = (service.State & StiTextFormatState.DecimalSeparator) > 0;
+			checkBoxGroupSeparator.Checked = (service.State & StiTextFormatState.GroupSeparator) > 0;
+			checkBoxGroupSize.Checked = (service.State & StiTextFormatState.GroupSize) > 0;
+			checkBoxPositivePattern.Checked = (service.State & StiTextFormatState.PositivePattern) > 0;
+			checkBoxNegativePattern.Checked = (service.State & StiTextFormatState.NegativePattern) > 0;
+			checkBoxCurrencySymbol.Checked = (service.State & StiTextFormatState.CurrencySymbol) > 0;
 			checkBoxUseAbbreviation.Checked = (service.State & StiTextFormatState.UseAbbreviation) > 0;
-			checkBoxNegativeInRed.Checked = (service.State & StiTextFormatState.UseNegativeInRed) > 0;
+			checkBoxNegativeInRed.Checked = (service.State & StiTextFormatState.NegativeInRed) > 0;
 
 			// Unlocked on purpose so the handlers of these two check boxes run. The local-setting
 			// handler sets the enabled state of the value controls and the visibility of the
@@ -323,15 +323,15 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
             // State is rebuilt from scratch on every call, so a flag whose box is unchecked is
             // cleared, and any flag that has no check box here is dropped.
             StiTextFormatState state = 0;
-			if (checkBoxDecimalDigits.Checked) state |= StiTextFormatState.UseDecimalDigits;
-			if (checkBoxDecimalSeparator.Checked) state |= StiTextFormatState.UseDecimalSeparator;
-			if (checkBoxGroupSeparator.Checked) state |= StiTextFormatState.UseGroupSeparator;
-			if (checkBoxGroupSize.Checked) state |= StiTextFormatState.UseGroupSize;
-			if (checkBoxNegativePattern.Checked) state |= StiTextFormatState.UseNegativePattern;
-			if (checkBoxPositivePattern.Checked) state |= StiTextFormatState.UsePositivePattern;
-			if (checkBoxCurrencySymbol.Checked) state |= StiTextFormatState.UseCurrencySymbol;
+			if (checkBoxDecimalDigits.Checked) state |= StiTextFormatState.DecimalDigits;
+			if (checkBoxDecimalSeparator.Checked) state |= StiTextFormatState.DecimalSeparator;
+			if (checkBoxGroupSeparator.Checked) state |= StiTextFormatState.GroupSeparator;
+			if (checkBoxGroupSize.Checked) state |= StiTextFormatState.GroupSize;
+			if (checkBoxNegativePattern.Checked) state |= StiTextFormatState.NegativePattern;
+			if (checkBoxPositivePattern.Checked) state |= StiTextFormatState.PositivePattern;
+			if (checkBoxCurrencySymbol.Checked) state |= StiTextFormatState.CurrencySymbol;
 			if (checkBoxUseAbbreviation.Checked) state |= StiTextFormatState.UseAbbreviation;
-			if (checkBoxNegativeInRed.Checked) state |= StiTextFormatState.UseNegativeInRed;
+			if (checkBoxNegativeInRed.Checked) state |= StiTextFormatState.NegativeInRed;
 
 			service.State = state;
 		}

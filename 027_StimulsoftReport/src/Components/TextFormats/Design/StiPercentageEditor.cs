@@ -23,8 +23,8 @@ namespace Stimulsoft.Report.Components.TextFormats.Design {
         private StiLabel labelGroupSeparator;       
         private StiLabel labelDecimalDigits;
         private StiNumericUpDown numericUpDownDecimalDigits;        
-        private StiCheckBox checkBoxUseGroupSeparator;
-        private StiCheckBox checkBoxUseLocalSetting;
+        private Stimulsoft.Controls.StiCheckBox checkBoxUseGroupSeparator;
+        private Stimulsoft.Controls.StiCheckBox checkBoxUseLocalSetting;
         private StiLabel labelGroupSize;
         private StiNumericUpDown numericUpDownGroupSize;
         private StiComboBox comboBoxNegativePattern;
@@ -34,14 +34,14 @@ namespace Stimulsoft.Report.Components.TextFormats.Design {
         private StiComboBox comboBoxPercentageSymbol;
         private StiLabel labelPercentageSymbol;
         private StiGroupPanel stiGroupLine1;
-        private StiCheckBox checkBoxPercentageSymbol;
-        private StiCheckBox checkBoxNegativePattern;
-        private StiCheckBox checkBoxPositivePattern;
-        private StiCheckBox checkBoxGroupSize;
-        private StiCheckBox checkBoxGroupSeparator;
-        private StiCheckBox checkBoxDecimalSeparator;
-        private StiCheckBox checkBoxDecimalDigits;
-        private StiCheckBox checkBoxNegativeInRed;
+        private Stimulsoft.Controls.StiCheckBox checkBoxPercentageSymbol;
+        private Stimulsoft.Controls.StiCheckBox checkBoxNegativePattern;
+        private Stimulsoft.Controls.StiCheckBox checkBoxPositivePattern;
+        private Stimulsoft.Controls.StiCheckBox checkBoxGroupSize;
+        private Stimulsoft.Controls.StiCheckBox checkBoxGroupSeparator;
+        private Stimulsoft.Controls.StiCheckBox checkBoxDecimalSeparator;
+        private Stimulsoft.Controls.StiCheckBox checkBoxDecimalDigits;
+        private Stimulsoft.Controls.StiCheckBox checkBoxNegativeInRed;
         private System.ComponentModel.IContainer components = null;
 
         public StiPercentageEditor(StiPercentageFormatService service, Stimulsoft.Report.Design.StiDesignerControl designer) : base(designer) {

@@ -42,13 +42,13 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 			if (this.DesignMode)
 				return;
 
-			this.checkBoxDecimalDigits.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits) > 0;
-			this.checkBoxDecimalSeparator.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator) > 0;
-			this.checkBoxGroupSeparator.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator) > 0;
-			this.checkBoxGroupSize.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSize) > 0;
-			this.checkBoxNegativePattern.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.NegativePattern) > 0;
-			this.checkBoxUseAbbreviation.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.UseAbbreviation) > 0;
-            this.checkBoxNegativeInRed.Checked = (this.service.State & Stimulsoft.Report.Components.StiTextFormatState.NegativeInRed) > 0;
+			this.checkBoxDecimalDigits.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits) > 0;
+			this.checkBoxDecimalSeparator.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator) > 0;
+			this.checkBoxGroupSeparator.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator) > 0;
+			this.checkBoxGroupSize.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize) > 0;
+			this.checkBoxNegativePattern.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern) > 0;
+			this.checkBoxUseAbbreviation.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation) > 0;
+            this.checkBoxNegativeInRed.Checked = (this.service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed) > 0;
 			this.Localize();
 
 			// Unlocks briefly so the two CheckedChanged handlers run. The UseLocalSetting handler
@@ -243,21 +243,21 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 			// Rebuilt from all seven checkboxes, replacing the whole previous State. No box
 			// checked gives 0.
-			Stimulsoft.Report.Components.StiTextFormatState state = 0;
+			Stimulsoft.Report.Components.TextFormats.StiTextFormatState state = 0;
 			if (this.checkBoxDecimalDigits.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits;
 			if (this.checkBoxDecimalSeparator.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator;
 			if (this.checkBoxGroupSeparator.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator;
 			if (this.checkBoxGroupSize.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.GroupSize;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize;
 			if (this.checkBoxNegativePattern.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.NegativePattern;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern;
 			if (this.checkBoxUseAbbreviation.Checked)
-				state |= Stimulsoft.Report.Components.StiTextFormatState.UseAbbreviation;
+				state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation;
             if (this.checkBoxNegativeInRed.Checked)
-                state |= Stimulsoft.Report.Components.StiTextFormatState.NegativeInRed;
+                state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed;
 
 			this.service.State = state;
 		}

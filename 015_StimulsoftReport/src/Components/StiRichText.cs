@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Xml;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -81,11 +82,13 @@ namespace Stimulsoft.Report.Components
         {
             get
             {
-                return Text?.Value;
+                // Text holds the RTF in its stored form, which the designer's editors write (name
+                // encoded, see PackRtf); text given plainly holds no such codes and stays as it is.
+                return Text?.Value == null ? null : UnpackRtf(XmlConvert.DecodeName(Text.Value));
             }
             set
             {
-                Text = new StiExpression(value);
+                Text = new StiExpression(value == null ? null : XmlConvert.EncodeName(PackRtf(value)));
             }
         }
 
@@ -133,6 +136,14 @@ namespace Stimulsoft.Report.Components
         [DefaultValue("")]
         [Description("Gets or sets a name of the column that contains the RTF text.")]
         public virtual string DataColumn { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the expression which gives the place (a file, a resource, a variable or a
+        /// URL) that the RTF text is read from.
+        /// </summary>
+        [StiSerializable]
+        [Description("Gets or sets a URL that contains the RTF text.")]
+        public virtual StiExpression DataUrl { get; set; } = new StiExpression();
 
         /// <summary>
         /// Gets or sets a value which indicates that the whole RTF text is converted as an expression.
@@ -297,6 +308,44 @@ namespace Stimulsoft.Report.Components
             this.RightToLeft = info.RightToLeft;
             if (info.RtfText != null)
                 this.RtfText = info.RtfText;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The text to paint: the rendered value, else the RTF of the text.
+        /// </summary>
+        public override string GetTextValue()
+        {
+            return TextValue ?? RtfText;
+        }
+
+        /// <summary>
+        /// Clears the sources of the text (the text, the data column and the URL), so that the one
+        /// set afterwards is the only source.
+        /// </summary>
+        public void ResetSourceProperties()
+        {
+            this.Text = new StiExpression(string.Empty);
+            this.DataColumn = string.Empty;
+            this.DataUrl = new StiExpression();
+        }
+
+        /// <summary>
+        /// Returns the RTF text in the form it is stored in (before the name encoding of the
+        /// report's file); the text is kept whole.
+        /// </summary>
+        public static string PackRtf(string rtf)
+        {
+            return rtf ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Returns the RTF text from its stored form (the reverse of PackRtf).
+        /// </summary>
+        public static string UnpackRtf(string packedRtf)
+        {
+            return packedRtf ?? string.Empty;
         }
         #endregion
 

@@ -924,7 +924,7 @@ namespace Stimulsoft.Report.Engine
         /// </summary>
         private static string EvaluateRtf(StiRichText richText)
         {
-            return Regex.Replace(richText.Text?.Value ?? string.Empty, @"\\\{(.*?)\\\}", match =>
+            return Regex.Replace(richText.RtfText ?? string.Empty, @"\\\{(.*?)\\\}", match =>
                 Regex.Replace(Convert.ToString(StiParser.ParseTextValue("{" + match.Groups[1].Value + "}", richText)), @"[\\{}]", @"\$0"));
         }
 

@@ -39,21 +39,6 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		#endregion
 
 		#region Methods
-		/// <summary>
-		/// The form the designer opens: the designer gives the format editors the report (its
-		/// culture for the samples).
-		/// </summary>
-		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.StiDesignerControl designer)
-			: this(textComponent)
-		{
-			this.designer = designer;
-
-			// The list was built (and the selected format's editor made) before the designer was
-			// known, so the editor is made again with it.
-			if (lbFormats.SelectedItem != null)
-				lbCategory_SelectedIndexChanged(lbFormats, EventArgs.Empty);
-		}
-
 		public StiTextFormatEditorForm(IStiTextFormat textComponent)
 		{
 			//
@@ -82,6 +67,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.IStiDesignerBase designer)
 			: this(textComponent)
 		{
+			SetDesigner(designer);
 		}
 
 		/// <summary>
@@ -90,6 +76,20 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		public StiTextFormatEditorForm(IStiNumberFormat numberFormat, Stimulsoft.Report.Design.IStiDesignerBase designer)
 			: this(new StiNumberFormatAsTextFormat(numberFormat))
 		{
+			SetDesigner(designer);
+		}
+
+		/// <summary>
+		/// The designer gives the format editors the report (its culture for the samples). The list
+		/// was built (and the selected format's editor made) before the designer was known, so the
+		/// editor is made again with it.
+		/// </summary>
+		private void SetDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
+		{
+			this.designer = designer as Stimulsoft.Report.Design.StiDesignerControl;
+
+			if (this.designer != null && lbFormats.SelectedItem != null)
+				lbCategory_SelectedIndexChanged(lbFormats, EventArgs.Empty);
 		}
 
 		/// <summary>

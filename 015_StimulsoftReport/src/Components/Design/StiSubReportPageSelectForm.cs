@@ -22,6 +22,15 @@ namespace Stimulsoft.Report.Components.Design
 		private System.ComponentModel.IContainer components;
 		#endregion
 	
+		/// <summary>
+		/// The form as the sub-report's designer and its page editor open it; this form shows the
+		/// same list on the first run (the sub-report just placed) as on a later edit.
+		/// </summary>
+		public StiSubReportPageSelectForm(StiSubReport component, bool firstRun)
+			: this(component)
+		{
+		}
+
 		public StiSubReportPageSelectForm(StiSubReport component )
 		{
 			//
@@ -181,6 +190,8 @@ namespace Stimulsoft.Report.Components.Design
 			else
 				this.component.SubReportPage = null;
 
+			// The designer reads the choice from the result of the dialog.
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 

@@ -1,0 +1,58 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Linq;
+using System.Windows.Forms;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    public class SubReportEditorTests
+    {
+        private class Context : ITypeDescriptorContext
+        {
+            public Context(object instance) { Instance = instance; }
+            public IContainer Container => null;
+            public object Instance { get; }
+            public PropertyDescriptor PropertyDescriptor => null;
+            public bool OnComponentChanging() => true;
+            public void OnComponentChanged() { }
+            public object GetService(Type serviceType) => null;
+        }
+
+        [Fact]
+        public void TheSubReportPageEditorSetsThePageChosenFromTheOtherPages()
+        {
+            var report = new StiReport();
+            var detailPage = new StiPage(report) { Name = "Details" };
+            report.Pages.Add(detailPage);
+            var subReport = new StiSubReport();
+            report.Pages[0].Components.Add(subReport);
+
+            string[] listed = null;
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<StiSubReportPageSelectForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Application.Idle -= idle;
+                var list = form.Controls.OfType<ListBox>().Single();
+                listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                list.SelectedIndex = 1;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+            Application.Idle += idle;
+
+            var editor = new StiSubReportEditor();
+            var value = editor.EditValue(new Context(subReport), null, null);
+
+            // The page that holds the sub-report is not offered; the first entry clears the page.
+            Assert.Equal(2, listed.Length);
+            Assert.Equal("Details", listed[1]);
+            Assert.Same(detailPage, subReport.SubReportPage);
+            Assert.Same(detailPage, value);
+        }
+    }
+}

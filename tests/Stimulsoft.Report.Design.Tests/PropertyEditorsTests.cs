@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -16,22 +17,16 @@ namespace Stimulsoft.Report.Design.Tests
         {
             private readonly object instance;
             private readonly PropertyDescriptor property;
-            private readonly int? pick;
+            private readonly Action<Control> user;
 
-            public EditorHost(object instance, PropertyDescriptor property, int? pick)
+            public EditorHost(object instance, PropertyDescriptor property, Action<Control> user)
             {
                 this.instance = instance;
                 this.property = property;
-                this.pick = pick;
+                this.user = user;
             }
 
-            public void DropDownControl(Control control)
-            {
-                var listBox = (ListBox)control;
-                if (pick == null) return;
-                listBox.SelectedIndex = pick.Value;
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listBox, new object[] { EventArgs.Empty });
-            }
+            public void DropDownControl(Control control) => user(control);
 
             public void CloseDropDown() { }
             public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
@@ -43,11 +38,20 @@ namespace Stimulsoft.Report.Design.Tests
             public void OnComponentChanged() { }
         }
 
-        private static object Edit(object component, string propertyName, int? pick)
+        /// <summary>The user clicks the item of the list (or closes it without a click).</summary>
+        private static Action<Control> Click(int? item) => control =>
+        {
+            if (item == null) return;
+            var listBox = (ListBox)control;
+            listBox.SelectedIndex = item.Value;
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listBox, new object[] { EventArgs.Empty });
+        };
+
+        private static object Edit(object component, string propertyName, Action<Control> user)
         {
             var property = TypeDescriptor.GetProperties(component)[propertyName];
             var editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
-            var host = new EditorHost(component, property, pick);
+            var host = new EditorHost(component, property, user);
 
             Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(host));
             return editor.EditValue(host, host, property.GetValue(component));
@@ -59,10 +63,10 @@ namespace Stimulsoft.Report.Design.Tests
             var markdown = new StiMarkdown();
             var property = TypeDescriptor.GetProperties(markdown)["CanBreak"];
 
-            property.SetValue(markdown, Edit(markdown, "CanBreak", 0));
+            property.SetValue(markdown, Edit(markdown, "CanBreak", Click(0)));
             Assert.True(markdown.CanBreak);
 
-            property.SetValue(markdown, Edit(markdown, "CanBreak", 1));
+            property.SetValue(markdown, Edit(markdown, "CanBreak", Click(1)));
             Assert.False(markdown.CanBreak);
         }
 
@@ -71,7 +75,22 @@ namespace Stimulsoft.Report.Design.Tests
         {
             var markdown = new StiMarkdown { CanBreak = true };
 
-            Assert.Equal(true, Edit(markdown, "CanBreak", null));
+            Assert.Equal(true, Edit(markdown, "CanBreak", Click(null)));
+        }
+    
+        [Fact]
+        public void TheShiftModeEditorGivesTheCheckedFlags()
+        {
+            var text = new StiText();
+            Action<Control> user = panel =>
+            {
+                var boxes = panel.Controls.OfType<CheckBox>().ToArray();
+                Assert.Equal(new[] { true, false, false }, boxes.Select(b => b.Checked));
+                boxes[0].Checked = false;
+                boxes[2].Checked = true;
+            };
+
+            Assert.Equal(StiShiftMode.OnlyInWidthOfComponent, Edit(text, "ShiftMode", user));
         }
     }
 }

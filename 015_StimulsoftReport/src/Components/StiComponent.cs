@@ -1087,6 +1087,7 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [DefaultValue(StiShiftMode.IncreasingSize)]
         [StiCategory("Behavior")]
+        [Editor("Stimulsoft.Report.Components.Design.StiShiftModeEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual StiShiftMode ShiftMode
         {
             get
@@ -1159,6 +1160,7 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [DefaultValue(StiRestrictions.All)]
         [StiCategory("Design")]
+        [Editor("Stimulsoft.Report.Components.Design.StiRestrictionsModeEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual StiRestrictions Restrictions { get; set; } = StiRestrictions.All;
 
         /// <summary>

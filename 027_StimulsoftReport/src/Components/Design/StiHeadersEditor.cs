@@ -50,12 +50,12 @@ namespace Stimulsoft.Report.Components.Design
             // undoes it once the drop-down closes.
             builder.FindHeaders(hierarchicalBand);
 
-            StiPanel panel = new StiPanel() { Width = StiScaleUI.XXI(220), Height = StiScaleUI.YYI(60) };
+            Stimulsoft.Controls.StiPanel panel = new Stimulsoft.Controls.StiPanel() { Width = StiScaleUI.XXI(220), Height = StiScaleUI.YYI(60) };
 
             int index = 0;
             foreach (StiHeaderBand header in hierarchicalBand.DataBandInfoV2.Headers)
             {
-                StiCheckBox box = new StiCheckBox() { Text = header.Name, Checked = headers[header.Name] != null };
+                Stimulsoft.Controls.StiCheckBox box = new Stimulsoft.Controls.StiCheckBox() { Text = header.Name, Checked = headers[header.Name] != null };
                 box.SetBounds(StiScaleUI.I12, StiScaleUI.I12 + index * StiScaleUI.YYI(28), StiScaleUI.XXI(200), StiScaleUI.YYI(24));
                 panel.Controls.Add(box);
                 index++;
@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.Components.Design
             edSvc.DropDownControl(panel);
 
             StringBuilder sb = new StringBuilder();
-            foreach (StiCheckBox box in panel.Controls)
+            foreach (Stimulsoft.Controls.StiCheckBox box in panel.Controls)
             {
                 if (box.Checked)
                 {

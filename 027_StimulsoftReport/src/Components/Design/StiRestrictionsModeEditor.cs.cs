@@ -54,13 +54,13 @@ namespace Stimulsoft.Report.Components.Design
             // Sizes and positions go through the scaling helpers so the panel keeps its layout at
             // higher DPI; rows are 28 units apart starting at 12, so the fifth row ends at 144
             // within a height of 158.
-            var panel = new StiPanel()
+            var panel = new Stimulsoft.Controls.StiPanel()
             {
                 Width = (int)StiScaleUI.XXI(224),
                 Height = (int)StiScaleUI.YYI(158)
             };
 
-            StiCheckBox checkBoxAllowChange = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxAllowChange = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((restrictionsValue & StiRestrictions.AllowChange) > 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiRestrictionsAllowChange")
@@ -72,7 +72,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxAllowDelete = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxAllowDelete = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((restrictionsValue & StiRestrictions.AllowDelete) > 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiRestrictionsAllowDelete")
@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxAllowMove = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxAllowMove = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((restrictionsValue & StiRestrictions.AllowMove) > 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiRestrictionsAllowMove")
@@ -96,7 +96,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxAllowResize = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxAllowResize = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((restrictionsValue & StiRestrictions.AllowResize) > 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiRestrictionsAllowResize")
@@ -108,7 +108,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxAllowSelect = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxAllowSelect = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((restrictionsValue & StiRestrictions.AllowSelect) > 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiRestrictionsAllowSelect")

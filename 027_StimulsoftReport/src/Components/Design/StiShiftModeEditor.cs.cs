@@ -40,13 +40,13 @@ namespace Stimulsoft.Report.Components.Design
 
             // Rows are 32 units apart starting at 12, so the third row ends at 96 within a height
             // of 112.
-            var panel = new StiPanel()
+            var panel = new Stimulsoft.Controls.StiPanel()
             {
                 Width = (int)StiScaleUI.XXI(224),
                 Height = (int)StiScaleUI.YYI(112)
             };
 
-            StiCheckBox checkBoxIncreasingSize = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxIncreasingSize = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((shiftModeValue & StiShiftMode.IncreasingSize) != 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiShiftModeIncreasingSize")
@@ -58,7 +58,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxDecreasingSize = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxDecreasingSize = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((shiftModeValue & StiShiftMode.DecreasingSize) != 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiShiftModeDecreasingSize")
@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.Components.Design
                 (int)StiScaleUI.YYI(20),
                 System.Windows.Forms.BoundsSpecified.All);
 
-            StiCheckBox checkBoxOnlyInWidthOfComponent = new StiCheckBox
+            Stimulsoft.Controls.StiCheckBox checkBoxOnlyInWidthOfComponent = new Stimulsoft.Controls.StiCheckBox
             {
                 Checked = ((shiftModeValue & StiShiftMode.OnlyInWidthOfComponent) != 0),
                 Text = StiLocalization.Get("PropertyEnum", "StiShiftModeOnlyInWidthOfComponent")

@@ -34,6 +34,8 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 		#region Properties
 		IStiTextFormat textComponent;
+
+		Stimulsoft.Report.Design.StiDesignerControl designer;
 		#endregion
 
 		#region Methods
@@ -65,6 +67,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.IStiDesignerBase designer)
 			: this(textComponent)
 		{
+			SetDesigner(designer);
 		}
 
 		/// <summary>
@@ -73,6 +76,20 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		public StiTextFormatEditorForm(IStiNumberFormat numberFormat, Stimulsoft.Report.Design.IStiDesignerBase designer)
 			: this(new StiNumberFormatAsTextFormat(numberFormat))
 		{
+			SetDesigner(designer);
+		}
+
+		/// <summary>
+		/// The designer gives the format editors the report (its culture for the samples). The list
+		/// was built (and the selected format's editor made) before the designer was known, so the
+		/// editor is made again with it.
+		/// </summary>
+		private void SetDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
+		{
+			this.designer = designer as Stimulsoft.Report.Design.StiDesignerControl;
+
+			if (this.designer != null && lbFormats.SelectedItem != null)
+				lbCategory_SelectedIndexChanged(lbFormats, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -295,13 +312,12 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 			StiFormatService fservice = lbFormats.SelectedItem as StiFormatService;
 			// A format with no editor leaves the properties box empty, since it is cleared first.
-			StiFormatEditor editor = fservice.GetControlEditor();
+			StiFormatEditor editor = fservice.GetControlEditor(designer);
 			gbProperties.Controls.Clear();
 			if (editor != null)
 			{
-				// Custom editors need the report; this cast assumes the text component is also a
-				// StiComponent.
-				if (editor is StiCustomEditor)((StiCustomEditor)editor).report = ((StiComponent)textComponent).Report;
+				// The editors take the report (the culture of the samples) from the designer given
+				// to GetControlEditor.
 				gbProperties.Controls.Add(editor);
 				editor.Dock = DockStyle.Fill;
 				// The editor raises UpdateSample as settings change, keeping the sample label

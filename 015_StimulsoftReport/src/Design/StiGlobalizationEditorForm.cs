@@ -71,9 +71,15 @@ namespace Stimulsoft.Report.Design
 		#endregion
 
 		#region Events
+		/// <summary>
+		/// Tells whether an editor of the globalization is open, so the designer brings it to the front instead of opening another.
+		/// </summary>
+		public static bool IsActive { get; private set; }
+
 		public StiGlobalizationEditorForm(StiReport report)
 		{
 			this.InitializeComponent();
+			IsActive = true;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 
             this.report = report;
@@ -429,6 +435,7 @@ namespace Stimulsoft.Report.Design
 
 		private void StiGlobalizationEditorForm_Closed(object sender, System.EventArgs e)
 		{
+			IsActive = false;
 			// Settings are written back to the report only when the form closes.
 			report.AutoLocalizeReportOnRun = this.comboBoxAutoLocalizeReportOnRun.SelectedIndex == 0;
 			// Items that were not localized are removed from the report when the form closes.

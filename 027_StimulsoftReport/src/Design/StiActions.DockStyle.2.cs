@@ -12,22 +12,22 @@ namespace Stimulsoft.Report.Design
                 /// </summary>
                 public static bool GetDockStyleLeftChecked(StiDesignerControl designer)
                 {
-                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Components.StiDockStyle style && style == Components.StiDockStyle.Left;
+                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Stimulsoft.Report.Components.StiDockStyle style && style == Stimulsoft.Report.Components.StiDockStyle.Left;
                 }
 
                 public static bool GetDockStyleRightChecked(StiDesignerControl designer)
                 {
-                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Components.StiDockStyle style && style == Components.StiDockStyle.Right;
+                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Stimulsoft.Report.Components.StiDockStyle style && style == Stimulsoft.Report.Components.StiDockStyle.Right;
                 }
 
                 public static bool GetDockStyleTopChecked(StiDesignerControl designer)
                 {
-                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Components.StiDockStyle style && style == Components.StiDockStyle.Top;
+                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Stimulsoft.Report.Components.StiDockStyle style && style == Stimulsoft.Report.Components.StiDockStyle.Top;
                 }
 
                 public static bool GetDockStyleBottomChecked(StiDesignerControl designer)
                 {
-                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Components.StiDockStyle style && style == Components.StiDockStyle.Bottom;
+                    return designer.Report?.GetCurrentPage()?.GetDockStyle() is Stimulsoft.Report.Components.StiDockStyle style && style == Stimulsoft.Report.Components.StiDockStyle.Bottom;
                 }
 
                 public static bool GetDockStyleFillEnabled(StiDesignerControl designer)

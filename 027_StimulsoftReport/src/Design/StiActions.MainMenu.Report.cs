@@ -24,6 +24,22 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public sealed partial class MainMenu
         {
+            #region Helpers
+            /// <summary>
+            /// The centre of the designer's window in device pixels, where the windows the menu opens over it
+            /// (publish) are placed.
+            /// </summary>
+            private static Stimulsoft.Base.Drawing.PointD GetDesignerCenterPoint(StiDesignerControl designer)
+            {
+                var parentForm = designer.FindForm();
+
+                var screenPos = parentForm.PointToScreen(System.Drawing.Point.Empty);
+                var scale = StiScaleUI.System;
+
+                return new Stimulsoft.Base.Drawing.PointD((screenPos.X + parentForm.Width / 2) * scale, (screenPos.Y + parentForm.Height / 2) * scale);
+            }
+            #endregion
+
             #region Report
             /// <summary>
             /// Puts the report into the designer: the designer keeps its report instance and takes the content of

@@ -246,7 +246,7 @@ public sealed class StiDesignerConfigService : StiDesignerInitService
                             if (control is RibbonControl ribbonControl)
                                 qatLayout = ribbonControl.QatLayout;
 
-                            if (control is StiRibbonDesignerControl ribbonDesignerControl && ribbonDesignerControl.RibbonControl != null)
+                            if (control is Stimulsoft.Report.Design.Ribbon.StiRibbonDesignerUserControl ribbonDesignerControl && ribbonDesignerControl.RibbonControl != null)
                                 qatLayout = ribbonDesignerControl.RibbonControl.QatLayout;
 
                             if (qatLayout != null)

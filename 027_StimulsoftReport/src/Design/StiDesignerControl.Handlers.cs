@@ -93,7 +93,7 @@ namespace Stimulsoft.Report.Design
 
             ciPageNew.Visible = StiOptions.Designer.TabsContextMenu.ShowPageNew;
             ciFormNew.Visible = StiOptions.Designer.TabsContextMenu.ShowFormNew;
-            ciDashboardNew.Visible = StiOptions.Designer.TabsContextMenu.ShowDashboardNew && Dashboard.StiDashboardDesignAssembly.IsAssemblyLoaded;
+            ciDashboardNew.Visible = StiOptions.Designer.TabsContextMenu.ShowDashboardNew && Stimulsoft.Report.Dashboard.StiDashboardDesignAssembly.IsAssemblyLoaded;
             ciScreenNew.Visible = StiOptions.Designer.TabsContextMenu.ShowScreenNew && App.StiAppDesignAssembly.IsAssemblyLoaded;
             ciPageViewQuery.Visible = false;
 

@@ -102,7 +102,7 @@ namespace Stimulsoft.Report.Design
                     else if (obj is App.IStiScreen)
                         pageType = Stimulsoft.Report.Components.StiPageType.Screen;
 
-                    else if (obj is Dashboard.IStiDashboard)
+                    else if (obj is Stimulsoft.Report.Dashboard.IStiDashboard)
                         pageType = Stimulsoft.Report.Components.StiPageType.Dashboard;
 
                     // Writing under an English culture keeps numbers and dates in one format, so a

@@ -39,7 +39,7 @@ namespace Stimulsoft.Report.Design.Controls
         public bool AddGaugeRange { get; set; }
 
         [DefaultValue(StiGaugeType.FullCircular)]
-        public StiGaugeType GaugeType { get; set; } = StiGaugeType.FullCircular;
+        public StiGaugeType? GaugeType { get; set; } = StiGaugeType.FullCircular;
 
         [DefaultValue(StiFontIcons.Rating4)]
         public StiFontIcons IndicatorFontIcons { get; set; } = StiFontIcons.Rating4;

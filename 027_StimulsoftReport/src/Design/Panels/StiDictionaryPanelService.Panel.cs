@@ -103,6 +103,16 @@ namespace Stimulsoft.Report.Design.Panels
         public StiDictionaryControl DictionaryControl { get; private set; }
 
         /// <summary>
+        /// The node selected in the dictionary's tree.
+        /// </summary>
+        private TreeNode SelectedNode => DictionaryControl?.tvData.SelectedNode;
+
+        /// <summary>
+        /// The dictionary item of the selected node (data source, column, variable...).
+        /// </summary>
+        private object SelectedTag => SelectedNode?.Tag;
+
+        /// <summary>
         /// The XML database that a data editor moves into the report's resources, kept for the
         /// wizard that takes it.
         /// </summary>

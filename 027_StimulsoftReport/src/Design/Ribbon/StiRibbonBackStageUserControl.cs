@@ -417,7 +417,7 @@ namespace Stimulsoft.Report.Design.Ribbon
         private void ReportFlowItems_Paint(object sender, PaintEventArgs e)
         {
             var control = (Control)sender;
-            using (var pen = new Pen(StiUX.Border))
+            using (var pen = new Pen(StiUX.Separator))
             {
                 e.Graphics.DrawLine(pen, 0, control.Height - 1, control.Width, control.Height - 1);
             }

@@ -211,7 +211,7 @@ namespace Stimulsoft.Report.Design.Toolbars
                         if (!isItemDashboard || mode == StiToolboxMode.Dashboards)
                         {
                             if (mode == StiToolboxMode.Reports && service is not StiPage && service is not Dialogs.IStiReportControl ||
-                                mode == StiToolboxMode.Dashboards && service is not Dashboard.IStiDashboard && dashboardElements.Contains(service) ||
+                                mode == StiToolboxMode.Dashboards && service is not Stimulsoft.Report.Dashboard.IStiDashboard && dashboardElements.Contains(service) ||
                                 mode == StiToolboxMode.ComponentUIs && service is not App.IStiScreen && appComponents.Contains(service) ||
                                 mode == StiToolboxMode.Dialogs && service is not Dialogs.IStiForm && service is Dialogs.IStiReportControl)
                             {

@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Design.Tools
             {
                 var comp = components[0];
 
-                if (comp is Dashboard.IStiDashboardElementStyle dashCompStyle)
+                if (comp is Stimulsoft.Report.Dashboard.IStiDashboardElementStyle dashCompStyle)
                 {
                     Designer.CurrentDashboardStyleIdent = dashCompStyle.Style;
                     Designer.CurrentDashboardCustomStyleName = dashCompStyle.CustomStyleName;
@@ -61,9 +61,9 @@ namespace Stimulsoft.Report.Design.Tools
                 var comp = CurrentPage.GetComponentInPoint(Designer.XToPage(pt.X), Designer.YToPage(pt.Y));
                 // The page itself is never a pick target. A click on empty space leaves the
                 // captured style and the mode unchanged.
-                if (comp != null && !(comp is Components.StiPage))
+                if (comp != null && !(comp is Stimulsoft.Report.Components.StiPage))
                 {
-                    if (comp is Dashboard.IStiDashboardElementStyle dashCompStyle)
+                    if (comp is Stimulsoft.Report.Dashboard.IStiDashboardElementStyle dashCompStyle)
                     {
                         Designer.CurrentDashboardStyleIdent = dashCompStyle.Style;
                         Designer.CurrentDashboardCustomStyleName = dashCompStyle.CustomStyleName;
@@ -87,7 +87,7 @@ namespace Stimulsoft.Report.Design.Tools
 
                 var pt = Designer.CurrentPageView.View.PointToClient(System.Windows.Forms.Control.MousePosition);
                 var comp = CurrentPage.GetComponentInPoint(Designer.XToPage(pt.X), Designer.YToPage(pt.Y));
-                if (comp != null && !(comp is Components.StiPage))
+                if (comp != null && !(comp is Stimulsoft.Report.Components.StiPage))
                 {
                     // A named style on the first selected component wins. Its name is copied as
                     // is, and the captured dashboard ident and copy-style data are not applied.
@@ -103,17 +103,17 @@ namespace Stimulsoft.Report.Design.Tools
                         // overridden by a style name.
                         comp.ComponentStyle = string.Empty;
 
-                        if (comp is Dashboard.IStiDashboardElementStyle dashCompStyle)
+                        if (comp is Stimulsoft.Report.Dashboard.IStiDashboardElementStyle dashCompStyle)
                         {
                             // A custom dashboard style is only carried over to an element of the
                             // same type it was picked from. For any other type, the element keeps
                             // its current dashboard style, although ComponentStyle has already
                             // been cleared.
-                            if (Designer.CurrentDashboardStyleIdent == Dashboard.StiElementStyleIdent.Custom)
+                            if (Designer.CurrentDashboardStyleIdent == Stimulsoft.Report.Dashboard.StiElementStyleIdent.Custom)
                             {
                                 if (comp.GetType() == Designer.CurrentDashboardElementType)
                                 {
-                                    dashCompStyle.Style = Dashboard.StiElementStyleIdent.Custom;
+                                    dashCompStyle.Style = Stimulsoft.Report.Dashboard.StiElementStyleIdent.Custom;
                                     dashCompStyle.CustomStyleName = Designer.CurrentDashboardCustomStyleName;
                                 }
                             }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Design
 {

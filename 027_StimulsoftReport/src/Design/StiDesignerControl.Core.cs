@@ -327,6 +327,14 @@ namespace Stimulsoft.Report.Design
             GetPropertiesService()?.RefreshComponent();
         }
 
+        /// <summary>
+        /// Shows a component that was just put into the page and selected in the properties panel.
+        /// </summary>
+        public void AddSelectedToPropertyGrid(object component)
+        {
+            AddSelectedToPropertyGrid();
+        }
+
         public StiPropertiesPanelService GetPropertiesService()
         {
             return Services.GetServices(typeof(StiPanelService)).ToArray().OfType<StiPropertiesPanelService>().FirstOrDefault();

@@ -337,7 +337,7 @@ namespace Stimulsoft.Report.Design.Panels
                 case Keys.V:
                     // This matches any combination that includes Control, for example
                     // Ctrl+Shift+V.
-                    if ((ModifierKeys & Keys.Control) > 0)
+                    if ((Control.ModifierKeys & Keys.Control) > 0)
                     {
                         ButtonPaste_Click(null, null);
                         e.Handled = true;
@@ -345,7 +345,7 @@ namespace Stimulsoft.Report.Design.Panels
                     break;
 
                 case Keys.C:
-                    if ((ModifierKeys & Keys.Control) > 0)
+                    if ((Control.ModifierKeys & Keys.Control) > 0)
                     {
                         ButtonCopy_Click(null, null);
                         e.Handled = true;

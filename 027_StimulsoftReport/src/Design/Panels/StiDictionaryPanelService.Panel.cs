@@ -113,6 +113,12 @@ namespace Stimulsoft.Report.Design.Panels
         private object SelectedTag => SelectedNode?.Tag;
 
         /// <summary>
+        /// Tells whether the node stands for a category of variables: the tree tags such a node with the
+        /// category's own variable.
+        /// </summary>
+        private static bool IsCategoryVariable(TreeNode node) => node?.Tag is StiVariable variable && variable.IsCategory;
+
+        /// <summary>
         /// The XML database that a data editor moves into the report's resources, kept for the
         /// wizard that takes it.
         /// </summary>

@@ -686,8 +686,8 @@ namespace Stimulsoft.Report.Design.Toolbars
                 var text = $"{StiLocalization.Get("Dialogs", "StiForm")} ({StiLocalization.Get("Report", "Obsoleted")})";
 
                 ButtonItem curButton = null;
-                var img = this.Designer.GetBigToolBoxImageType(typeof(StiForm), typeof(StiComponent));
-                var imgSmall = this.Designer.GetToolBoxImageType(typeof(StiForm), typeof(StiComponent));
+                var img = this.Designer.GetBigToolBoxImageType(typeof(Stimulsoft.Report.Dialogs.StiForm), typeof(StiComponent));
+                var imgSmall = this.Designer.GetToolBoxImageType(typeof(Stimulsoft.Report.Dialogs.StiForm), typeof(StiComponent));
                 AddRibbon(ribbonBar, ref curButton, img, imgSmall, text, NewForm_Click, null, true);
             }
         }
@@ -1551,9 +1551,9 @@ namespace Stimulsoft.Report.Design.Toolbars
             var parentContainer = (StiContainer)currentPage;
             // A component is placed inside the selected object only when it is exactly a StiPanel;
             // otherwise it goes onto the page.
-            if (this.Designer.SelectedObject != null && this.Designer.SelectedObject.GetType() == typeof(StiPanel))
+            if (this.Designer.SelectedObject != null && this.Designer.SelectedObject.GetType() == typeof(Stimulsoft.Report.Components.StiPanel))
             {
-                parentContainer = this.Designer.SelectedObject as StiPanel;
+                parentContainer = this.Designer.SelectedObject as Stimulsoft.Report.Components.StiPanel;
             }
 
             // The undo point is saved before the component is inserted so that the insertion can

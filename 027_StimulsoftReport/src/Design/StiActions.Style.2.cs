@@ -129,7 +129,7 @@ namespace Stimulsoft.Report.Design
                                 else if (style is IStiChartStyle)
                                 {
                                     chart.CustomStyleName = "";
-                                    chart.Core.ApplyStyle((style as StiService).Clone() as IStiChartStyle);
+                                    chart.Core.ApplyStyle(((ICloneable)style).Clone() as IStiChartStyle);
                                 }
                             }
                             #endregion
@@ -180,7 +180,7 @@ namespace Stimulsoft.Report.Design
                                 // nothing.
                                 if (style is IStiGaugeStyle)
                                 {
-                                    gauge.Style = (IStiGaugeStyle)(style as StiService).Clone();
+                                    gauge.Style = (IStiGaugeStyle)((ICloneable)style).Clone();
                                     gauge.CustomStyleName = null;
                                 }
                                 else if (style is StiGaugeStyle)
@@ -238,7 +238,7 @@ namespace Stimulsoft.Report.Design
                                 if (style is StiTableStyleFX)
                                 {
                                     table.ComponentStyle = string.Empty;
-                                    table.TableStyleFX = (StiTableStyleFX)(style as StiService).Clone();
+                                    table.TableStyleFX = (StiTableStyleFX)((ICloneable)style).Clone();
                                 }
 
                                 else if (style == null)
@@ -479,22 +479,22 @@ namespace Stimulsoft.Report.Design
                 #endregion
 
                 #region StiCardsElement
-                else if (component is IStiCardsElement element)
+                else if (component is IStiCardsElement cardsElement)
                 {
                     #region StiCardsElementStyle
                     if (style is StiCardsElementStyle)
                     {
                         var cardsStyle = (StiCardsElementStyle)style;
-                        element.Style = cardsStyle.Ident;
-                        element.CustomStyleName = null;
+                        cardsElement.Style = cardsStyle.Ident;
+                        cardsElement.CustomStyleName = null;
                     }
                     #endregion
 
                     #region other styles
                     else
                     {
-                        element.Style = StiElementStyleIdent.Custom;
-                        element.CustomStyleName = style.Name;
+                        cardsElement.Style = StiElementStyleIdent.Custom;
+                        cardsElement.CustomStyleName = style.Name;
                     }
                     #endregion
                 }

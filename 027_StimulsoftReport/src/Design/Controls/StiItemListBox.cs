@@ -10,11 +10,6 @@ namespace Stimulsoft.Report.Design.Controls
     /// </summary>
     public class StiItemListBox : ListBox
     {
-        /// <summary>
-        /// Whether the list shows its vertical scroll bar (the items are drawn narrower then).
-        /// </summary>
-        public bool IsVerticalScrollBarVisible => Components.StiListBoxPainter.IsVerticalScrollbarVisible(this);
-
         public StiItemListBox()
         {
             this.DrawMode = DrawMode.OwnerDrawFixed;

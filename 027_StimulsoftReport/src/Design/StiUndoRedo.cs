@@ -102,7 +102,7 @@ namespace Stimulsoft.Report.Design
                     else if (obj is App.IStiScreen)
                         pageType = Stimulsoft.Report.Components.StiPageType.Screen;
 
-                    else if (obj is Dashboard.IStiDashboard)
+                    else if (obj is Stimulsoft.Report.Dashboard.IStiDashboard)
                         pageType = Stimulsoft.Report.Components.StiPageType.Dashboard;
 
                     // Writing under an English culture keeps numbers and dates in one format, so a
@@ -200,7 +200,7 @@ namespace Stimulsoft.Report.Design
                         // Parsing uses the same English culture as saving, so numeric text
                         // round-trips.
                         System.Threading.Thread.CurrentThread.CurrentCulture = Base.StiCultureInfo.GetEN(false);
-                        var json = Base.Json.Linq.JObject.Parse(stringValue);
+                        var json = Newtonsoft.Json.Linq.JObject.Parse(stringValue);
                         designerObj.LoadFromJsonObject(json);
                     }
                     finally

@@ -12,8 +12,6 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.Dialogs.Design;
-using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Base.Localization;

@@ -22,7 +22,7 @@ using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Import;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Win;
-using Stimulsoft.Report.Win.Dashboard;
+using Stimulsoft.Report.Design.Dashboard;
 
 namespace Designer
 {

@@ -43,6 +43,15 @@ public class StiDashboardNotSupportedForm :
         Localize();
     }
 
+    /// <summary>
+    /// Shows the form as a dialog of the owner (none when null); the designer start shows it when the dashboards are not there.
+    /// </summary>
+    public static void Run(IWin32Window owner)
+    {
+        using (var form = new StiDashboardNotSupportedForm())
+            form.ShowDialog(owner);
+    }
+
     private void Localize()
     {
         btOk!.Text = StiLocalization.Get("Buttons", "Ok");

@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Painters
         /// <summary>
         /// Draws the gauge into the rectangle (which holds the zoom) with its brush.
         /// </summary>
-        public void PaintGauge(StiGauge gauge, Graphics g, RectangleF rect, float zoom)
+        public void DrawGauge(Graphics g, StiGauge gauge, RectangleF rect, float zoom)
         {
             StiDrawing.FillRectangle(g, gauge.Brush, rect);
 
@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.Painters
                 if (format != StiExportFormat.ImagePng && format != StiExportFormat.None)
                     g.Clear(Color.White);
 
-                PaintGauge(gauge, g, new RectangleF(0, 0, width, height), zoom);
+                DrawGauge(g, gauge, new RectangleF(0, 0, width, height), zoom);
             }
             return bmp;
         }
@@ -74,7 +74,7 @@ namespace Stimulsoft.Report.Painters
 
                 if (rect.Width > 0 && rect.Height > 0 && (e.ClipRectangle.IsEmpty || rect.IntersectsWith(e.ClipRectangle)))
                 {
-                    PaintGauge(gauge, g, rect.ToRectangleF(), (float)gauge.Page.Zoom);
+                    DrawGauge(g, gauge, rect.ToRectangleF(), (float)gauge.Page.Zoom);
 
                     if (gauge.Border.Side == StiBorderSides.None && gauge.IsDesigning)
                     {

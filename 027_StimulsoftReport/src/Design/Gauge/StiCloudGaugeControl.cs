@@ -126,36 +126,36 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
             // range infos under a bar, filters under a state indicator, scales under the gauge and
             // other elements under a scale. A tag of none of these types removes nothing, but the
             // tree is still rebuilt.
-            if (tag is Components.Gauge.Primitives.StiRangeBase)
+            if (tag is Stimulsoft.Report.Gauge.StiRangeBase)
             {
-                ((Components.Gauge.Primitives.StiScaleRangeList)parentTag).Ranges.Remove(
-                    tag as Components.Gauge.Primitives.StiRangeBase);
+                ((Stimulsoft.Report.Gauge.StiScaleRangeList)parentTag).Ranges.Remove(
+                    tag as Stimulsoft.Report.Gauge.StiRangeBase);
             }
-            else if (tag is Components.Gauge.StiCustomValueBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase)
             {
                 ((Report.Gauge.Primitives.IStiTickCustom)parentTag).Values.Remove(
-                    tag as Components.Gauge.StiCustomValueBase);
+                    tag as Stimulsoft.Report.Gauge.StiCustomValueBase);
             }
-            else if (tag is Components.Gauge.StiIndicatorRangeInfo)
+            else if (tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
             {
-                ((Components.Gauge.Primitives.StiBarBase)parentTag).RangeList.Remove(
-                    tag as Components.Gauge.StiIndicatorRangeInfo);
+                ((Stimulsoft.Report.Gauge.StiBarBase)parentTag).RangeList.Remove(
+                    tag as Stimulsoft.Report.Gauge.StiIndicatorRangeInfo);
             }
-            else if (tag is Components.Gauge.StiStateIndicatorFilter)
+            else if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
             {
-                ((Components.Gauge.StiStateIndicator)parentTag).Filters.Remove(
-                    tag as Components.Gauge.StiStateIndicatorFilter);
+                ((Stimulsoft.Report.Gauge.StiStateIndicator)parentTag).Filters.Remove(
+                    tag as Stimulsoft.Report.Gauge.StiStateIndicatorFilter);
             }
-            else if (tag is Components.Gauge.Primitives.StiElementBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiElementBase)
             {
-                if (tag is Components.Gauge.Primitives.StiScaleBase)
+                if (tag is Stimulsoft.Report.Gauge.StiScaleBase)
                 {
-                    ((Report.Gauge.StiGauge)parentTag).Scales.Remove(tag as Components.Gauge.Primitives.StiScaleBase);
+                    ((Report.Gauge.StiGauge)parentTag).Scales.Remove(tag as Stimulsoft.Report.Gauge.StiScaleBase);
                 }
-                else if (tag is Components.Gauge.Primitives.StiGaugeElement)
+                else if (tag is Stimulsoft.Report.Gauge.StiGaugeElement)
                 {
-                    ((Components.Gauge.Primitives.StiScaleBase)parentTag).Items.Remove(
-                        tag as Components.Gauge.Primitives.StiGaugeElement);
+                    ((Stimulsoft.Report.Gauge.StiScaleBase)parentTag).Items.Remove(
+                        tag as Stimulsoft.Report.Gauge.StiGaugeElement);
                 }
             }
 
@@ -187,34 +187,34 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
             var parentTag = selectedNode.Parent.Tag;
             var moved = false;
 
-            if (tag is Components.Gauge.Primitives.StiRangeBase)
+            if (tag is Stimulsoft.Report.Gauge.StiRangeBase)
             {
-                moved = ((Components.Gauge.Primitives.StiScaleRangeList)parentTag).Ranges.MoveUp(
-                    tag as Components.Gauge.Primitives.StiRangeBase);
+                moved = ((Stimulsoft.Report.Gauge.StiScaleRangeList)parentTag).Ranges.MoveUp(
+                    tag as Stimulsoft.Report.Gauge.StiRangeBase);
             }
-            else if (tag is Components.Gauge.StiCustomValueBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase)
             {
                 moved = ((Report.Gauge.Primitives.IStiTickCustom)parentTag).Values.MoveUp(
-                    tag as Components.Gauge.StiCustomValueBase);
+                    tag as Stimulsoft.Report.Gauge.StiCustomValueBase);
             }
-            else if (tag is Components.Gauge.StiIndicatorRangeInfo)
+            else if (tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
             {
-                moved = ((Components.Gauge.Primitives.StiBarBase)parentTag).RangeList.MoveUp(
-                    tag as Components.Gauge.StiIndicatorRangeInfo);
+                moved = ((Stimulsoft.Report.Gauge.StiBarBase)parentTag).RangeList.MoveUp(
+                    tag as Stimulsoft.Report.Gauge.StiIndicatorRangeInfo);
             }
-            else if (tag is Components.Gauge.StiStateIndicatorFilter)
+            else if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
             {
-                moved = ((Components.Gauge.StiStateIndicator)parentTag).Filters.MoveUp(
-                    tag as Components.Gauge.StiStateIndicatorFilter);
+                moved = ((Stimulsoft.Report.Gauge.StiStateIndicator)parentTag).Filters.MoveUp(
+                    tag as Stimulsoft.Report.Gauge.StiStateIndicatorFilter);
             }
-            else if (tag is Components.Gauge.Primitives.StiScaleBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiScaleBase)
             {
-                moved = ((Report.Gauge.StiGauge)parentTag).Scales.MoveUp(tag as Components.Gauge.Primitives.StiScaleBase);
+                moved = ((Report.Gauge.StiGauge)parentTag).Scales.MoveUp(tag as Stimulsoft.Report.Gauge.StiScaleBase);
             }
-            else if (tag is Components.Gauge.Primitives.StiGaugeElement)
+            else if (tag is Stimulsoft.Report.Gauge.StiGaugeElement)
             {
-                moved = ((Components.Gauge.Primitives.StiScaleBase)parentTag).Items.MoveUp(
-                    tag as Components.Gauge.Primitives.StiGaugeElement);
+                moved = ((Stimulsoft.Report.Gauge.StiScaleBase)parentTag).Items.MoveUp(
+                    tag as Stimulsoft.Report.Gauge.StiGaugeElement);
             }
 
             // The tree is rebuilt only when the collection reports a change.
@@ -241,35 +241,35 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
             var parentTag = selectedNode.Parent.Tag;
             var moved = false;
-            if (tag is Components.Gauge.Primitives.StiRangeBase)
+            if (tag is Stimulsoft.Report.Gauge.StiRangeBase)
             {
-                moved = ((Components.Gauge.Primitives.StiScaleRangeList)parentTag).Ranges.MoveDown(
-                    tag as Components.Gauge.Primitives.StiRangeBase);
+                moved = ((Stimulsoft.Report.Gauge.StiScaleRangeList)parentTag).Ranges.MoveDown(
+                    tag as Stimulsoft.Report.Gauge.StiRangeBase);
             }
-            else if (tag is Components.Gauge.StiCustomValueBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase)
             {
                 moved = ((Report.Gauge.Primitives.IStiTickCustom)parentTag).Values.MoveDown(
-                    tag as Components.Gauge.StiCustomValueBase);
+                    tag as Stimulsoft.Report.Gauge.StiCustomValueBase);
             }
-            else if (tag is Components.Gauge.StiIndicatorRangeInfo)
+            else if (tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
             {
-                moved = ((Components.Gauge.Primitives.StiBarBase)parentTag).RangeList.MoveDown(
-                    tag as Components.Gauge.StiIndicatorRangeInfo);
+                moved = ((Stimulsoft.Report.Gauge.StiBarBase)parentTag).RangeList.MoveDown(
+                    tag as Stimulsoft.Report.Gauge.StiIndicatorRangeInfo);
             }
-            else if (tag is Components.Gauge.StiStateIndicatorFilter)
+            else if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
             {
-                moved = ((Components.Gauge.StiStateIndicator)parentTag).Filters.MoveDown(
-                    tag as Components.Gauge.StiStateIndicatorFilter);
+                moved = ((Stimulsoft.Report.Gauge.StiStateIndicator)parentTag).Filters.MoveDown(
+                    tag as Stimulsoft.Report.Gauge.StiStateIndicatorFilter);
             }
-            else if (tag is Components.Gauge.Primitives.StiScaleBase)
+            else if (tag is Stimulsoft.Report.Gauge.StiScaleBase)
             {
                 moved = ((Report.Gauge.StiGauge)parentTag).Scales.MoveDown(
-                    tag as Components.Gauge.Primitives.StiScaleBase);
+                    tag as Stimulsoft.Report.Gauge.StiScaleBase);
             }
-            else if (tag is Components.Gauge.Primitives.StiGaugeElement)
+            else if (tag is Stimulsoft.Report.Gauge.StiGaugeElement)
             {
-                moved = ((Components.Gauge.Primitives.StiScaleBase)parentTag).Items.MoveDown(
-                    tag as Components.Gauge.Primitives.StiGaugeElement);
+                moved = ((Stimulsoft.Report.Gauge.StiScaleBase)parentTag).Items.MoveDown(
+                    tag as Stimulsoft.Report.Gauge.StiGaugeElement);
             }
 
             if (moved)
@@ -282,7 +282,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         // The clicked item's Tag holds the scale type set in CreateMenu or CreateContextMenu.
         var rangeListType = ((StiButtonItemX)sender).Tag as Type;
 
-        var scale = StiActivator.CreateObject(rangeListType) as Components.Gauge.Primitives.StiScaleBase;
+        var scale = StiActivator.CreateObject(rangeListType) as Stimulsoft.Report.Gauge.StiScaleBase;
 
         AddNewScale(scale, rangeListType);
     }
@@ -292,7 +292,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         // The Tag holds the element type; for both state indicator items it is StiStateIndicator.
         var type = ((StiButtonItemX)sender).Tag as Type;
 
-        var element = StiActivator.CreateObject(type) as Components.Gauge.Primitives.StiGaugeElement;
+        var element = StiActivator.CreateObject(type) as Stimulsoft.Report.Gauge.StiGaugeElement;
 
         AddNewGaugeElement(element, type);
     }
@@ -301,7 +301,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     {
         var type = ((StiButtonItemX)sender).Tag as Type;
 
-        var rangeBase = StiActivator.CreateObject(type) as Components.Gauge.Primitives.StiRangeBase;
+        var rangeBase = StiActivator.CreateObject(type) as Stimulsoft.Report.Gauge.StiRangeBase;
 
         AddNewRange(rangeBase);
     }
@@ -386,19 +386,19 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         gaugeNode.Tag = gauge;
 
         // Any scale that is not a StiLinearScale is built as a radial scale.
-        foreach (Components.Gauge.Primitives.StiScaleBase scale in gauge.Scales)
+        foreach (Stimulsoft.Report.Gauge.StiScaleBase scale in gauge.Scales)
         {
             TreeNode scaleNode = null;
 
-            if (scale is Components.Gauge.StiLinearScale)
+            if (scale is Stimulsoft.Report.Gauge.StiLinearScale)
             {
                 scaleNode = new TreeNode("LinearScale", 4, 4);
-                BuildLinearScale(scale as Components.Gauge.StiLinearScale, scaleNode);
+                BuildLinearScale(scale as Stimulsoft.Report.Gauge.StiLinearScale, scaleNode);
             }
             else
             {
                 scaleNode = new TreeNode("RadialScale", 5, 5);
-                BuildRadialScale(scale as Components.Gauge.StiRadialScale, scaleNode);
+                BuildRadialScale(scale as Stimulsoft.Report.Gauge.StiRadialScale, scaleNode);
             }
 
             scaleNode.Tag = scale;
@@ -431,60 +431,60 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         this.selectedNode = null;
     }
 
-    private void BuildLinearScale(Components.Gauge.StiLinearScale scale, TreeNode scaleNode)
+    private void BuildLinearScale(Stimulsoft.Report.Gauge.StiLinearScale scale, TreeNode scaleNode)
     {
         // Only the listed element types get a node. An element of any other type stays in
         // scale.Items but does not appear in the tree. Each image index is a position in the
         // ImageList from DoScaling; for example 6 is linearTickMarkMajor.png and 13 is
         // linearBar.png.
-        foreach (Components.Gauge.Primitives.StiGaugeElement element in scale.Items)
+        foreach (Stimulsoft.Report.Gauge.StiGaugeElement element in scale.Items)
         {
             TreeNode elementNode = null;
 
-            if (element is Components.Gauge.StiLinearTickMarkMajor)
+            if (element is Stimulsoft.Report.Gauge.StiLinearTickMarkMajor)
             {
                 elementNode = new TreeNode("TickMarkMajor", 6, 6);
             }
-            else if (element is Components.Gauge.StiLinearTickMarkMinor)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearTickMarkMinor)
             {
                 elementNode = new TreeNode("TickMarkMinor", 7, 7);
             }
-            else if (element is Components.Gauge.StiLinearTickMarkCustom)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearTickMarkCustom)
             {
                 elementNode = new TreeNode("TickMarkCustom", 8, 8);
                 BuildTickCustom(element as Report.Gauge.Primitives.IStiTickCustom, elementNode, 8);
             }
-            else if (element is Components.Gauge.StiLinearTickLabelMajor)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearTickLabelMajor)
             {
                 elementNode = new TreeNode("TickLabelMajor", 9, 9);
             }
-            else if (element is Components.Gauge.StiLinearTickLabelMinor)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearTickLabelMinor)
             {
                 elementNode = new TreeNode("TickLabelMinor", 10, 10);
             }
-            else if (element is Components.Gauge.StiLinearTickLabelCustom)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearTickLabelCustom)
             {
                 elementNode = new TreeNode("TickLabelCustom", 11, 11);
                 BuildTickCustom(element as Report.Gauge.Primitives.IStiTickCustom, elementNode, 11);
             }
-            else if (element is Components.Gauge.StiLinearRangeList)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearRangeList)
             {
                 elementNode = new TreeNode("RangeList", 12, 12);
-                BuildLinearRangeList(element as Components.Gauge.StiLinearRangeList, elementNode);
+                BuildLinearRangeList(element as Stimulsoft.Report.Gauge.StiLinearRangeList, elementNode);
             }
-            else if (element is Components.Gauge.StiLinearBar)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearBar)
             {
                 elementNode = new TreeNode("LinearBar", 13, 13);
-                BuildBar(element as Components.Gauge.Primitives.StiBarBase, elementNode, 13);
+                BuildBar(element as Stimulsoft.Report.Gauge.StiBarBase, elementNode, 13);
             }
-            else if (element is Components.Gauge.StiLinearMarker)
+            else if (element is Stimulsoft.Report.Gauge.StiLinearMarker)
             {
                 elementNode = new TreeNode("LinearMarker", 14, 14);
             }
-            else if (element is Components.Gauge.StiStateIndicator)
+            else if (element is Stimulsoft.Report.Gauge.StiStateIndicator)
             {
                 elementNode = new TreeNode("StateIndicator", 15, 15);
-                BuildIndicatorState(element as Components.Gauge.StiStateIndicator, elementNode, 15);
+                BuildIndicatorState(element as Stimulsoft.Report.Gauge.StiStateIndicator, elementNode, 15);
             }
 
             if (elementNode != null)
@@ -500,62 +500,62 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         }
     }
 
-    private void BuildRadialScale(Components.Gauge.StiRadialScale scale, TreeNode scaleNode)
+    private void BuildRadialScale(Stimulsoft.Report.Gauge.StiRadialScale scale, TreeNode scaleNode)
     {
         // Same as BuildLinearScale, but with the radial image indices 16 to 26; for example 25 is
         // needle.png.
-        foreach (Components.Gauge.Primitives.StiGaugeElement element in scale.Items)
+        foreach (Stimulsoft.Report.Gauge.StiGaugeElement element in scale.Items)
         {
             TreeNode elementNode = null;
 
-            if (element is Components.Gauge.StiRadialTickMarkMajor)
+            if (element is Stimulsoft.Report.Gauge.StiRadialTickMarkMajor)
             {
                 elementNode = new TreeNode("TickMarkMajor", 16, 16);
             }
-            else if (element is Components.Gauge.StiRadialTickMarkMinor)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialTickMarkMinor)
             {
                 elementNode = new TreeNode("TickMarkMinor", 17, 17);
             }
-            else if (element is Components.Gauge.StiRadialTickMarkCustom)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialTickMarkCustom)
             {
                 elementNode = new TreeNode("TickMarkCustom", 18, 18);
                 BuildTickCustom(element as Report.Gauge.Primitives.IStiTickCustom, elementNode, 18);
             }
-            else if (element is Components.Gauge.StiRadialTickLabelMajor)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialTickLabelMajor)
             {
                 elementNode = new TreeNode("TickLabelMajor", 19, 19);
             }
-            else if (element is Components.Gauge.StiRadialTickLabelMinor)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialTickLabelMinor)
             {
                 elementNode = new TreeNode("TickLabelMinor", 20, 20);
             }
-            else if (element is Components.Gauge.StiRadialTickLabelCustom)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialTickLabelCustom)
             {
                 elementNode = new TreeNode("TickLabelCustom", 21, 21);
                 BuildTickCustom(element as Report.Gauge.Primitives.IStiTickCustom, elementNode, 21);
             }
-            else if (element is Components.Gauge.StiRadialRangeList)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialRangeList)
             {
                 elementNode = new TreeNode("RangeList", 22, 22);
-                BuildRadialRangeList(element as Components.Gauge.StiRadialRangeList, elementNode);
+                BuildRadialRangeList(element as Stimulsoft.Report.Gauge.StiRadialRangeList, elementNode);
             }
-            else if (element is Components.Gauge.StiRadialBar)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialBar)
             {
                 elementNode = new TreeNode("RadialBar", 23, 23);
-                BuildBar(element as Components.Gauge.Primitives.StiBarBase, elementNode, 23);
+                BuildBar(element as Stimulsoft.Report.Gauge.StiBarBase, elementNode, 23);
             }
-            else if (element is Components.Gauge.StiRadialMarker)
+            else if (element is Stimulsoft.Report.Gauge.StiRadialMarker)
             {
                 elementNode = new TreeNode("RadialMarker", 24, 24);
             }
-            else if (element is Components.Gauge.StiNeedle)
+            else if (element is Stimulsoft.Report.Gauge.StiNeedle)
             {
                 elementNode = new TreeNode("Needle", 25, 25);
             }
-            else if (element is Components.Gauge.StiStateIndicator)
+            else if (element is Stimulsoft.Report.Gauge.StiStateIndicator)
             {
                 elementNode = new TreeNode("StateIndicator", 26, 26);
-                BuildIndicatorState(element as Components.Gauge.StiStateIndicator, elementNode, 26);
+                BuildIndicatorState(element as Stimulsoft.Report.Gauge.StiStateIndicator, elementNode, 26);
             }
 
             if (elementNode != null)
@@ -571,9 +571,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         }
     }
 
-    private void BuildLinearRangeList(Components.Gauge.StiLinearRangeList rangeList, TreeNode rangeListNode)
+    private void BuildLinearRangeList(Stimulsoft.Report.Gauge.StiLinearRangeList rangeList, TreeNode rangeListNode)
     {
-        foreach (Components.Gauge.StiLinearRange range in rangeList.Ranges)
+        foreach (Stimulsoft.Report.Gauge.StiLinearRange range in rangeList.Ranges)
         {
             // The node text shows the bounds, so a range from 0 to 50 reads "Range: 0-50". Image
             // 27 is linearRange.png.
@@ -589,9 +589,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         }
     }
 
-    private void BuildRadialRangeList(Components.Gauge.StiRadialRangeList rangeList, TreeNode rangeListNode)
+    private void BuildRadialRangeList(Stimulsoft.Report.Gauge.StiRadialRangeList rangeList, TreeNode rangeListNode)
     {
-        foreach (Components.Gauge.StiRadialRange range in rangeList.Ranges)
+        foreach (Stimulsoft.Report.Gauge.StiRadialRange range in rangeList.Ranges)
         {
             // Image 28 is radialRange.png.
             var rangeNode = new TreeNode($"Range: {range.StartValue}-{range.EndValue}", 28 , 28);
@@ -608,7 +608,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
     private void BuildTickCustom(Report.Gauge.Primitives.IStiTickCustom tickCustom, TreeNode rootNode, int imageIndex)
     {
-        foreach (Components.Gauge.StiCustomValueBase value in tickCustom.Values)
+        foreach (Stimulsoft.Report.Gauge.StiCustomValueBase value in tickCustom.Values)
         {
             // The text reads "<LocalizedName>: Value=10" for a value of 10. All custom values
             // share image 31, whichever kind of tick owns them.
@@ -624,9 +624,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         }
     }
 
-    private void BuildBar(Components.Gauge.Primitives.StiBarBase bar, TreeNode rootNode, int imageIndex)
+    private void BuildBar(Stimulsoft.Report.Gauge.StiBarBase bar, TreeNode rootNode, int imageIndex)
     {
-        foreach (Components.Gauge.StiIndicatorRangeInfo rangeInfo in bar.RangeList)
+        foreach (Stimulsoft.Report.Gauge.StiIndicatorRangeInfo rangeInfo in bar.RangeList)
         {
             // A range info whose Value is 25 reads "IndicatorRangeInfo: Value=25". Image 29 is
             // barRangeList.png.
@@ -642,9 +642,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         }
     }
 
-    private void BuildIndicatorState(Components.Gauge.StiStateIndicator indicator, TreeNode rootNode, int imageIndex)
+    private void BuildIndicatorState(Stimulsoft.Report.Gauge.StiStateIndicator indicator, TreeNode rootNode, int imageIndex)
     {
-        foreach (Components.Gauge.StiStateIndicatorFilter filter in indicator.Filters)
+        foreach (Stimulsoft.Report.Gauge.StiStateIndicatorFilter filter in indicator.Filters)
         {
             // The node text is whatever the filter's ToString returns. Image 30 is
             // stateIndicatorFilter.png.
@@ -759,7 +759,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialScale
 
         this.miAddRadialScale.Image = StiReportDesignImages.Gauge.RadialScale();
-        this.miAddRadialScale.Tag = typeof(Components.Gauge.StiRadialScale);
+        this.miAddRadialScale.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialScale);
         this.miAddRadialScale.Text = "Radial Scale";
         this.miAddRadialScale.Click += ButtonAddNewScale_Click;
 
@@ -771,7 +771,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         // ranges, bars and markers, and indicators.
         this.miAddRadialTickMarkMajor.BeginGroup = true;
         this.miAddRadialTickMarkMajor.Image = StiReportDesignImages.Gauge.RadialTickMarkMajor();
-        this.miAddRadialTickMarkMajor.Tag = typeof(Components.Gauge.StiRadialTickMarkMajor);
+        this.miAddRadialTickMarkMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkMajor);
         this.miAddRadialTickMarkMajor.Text = "Radial Tick Mark Major";
         this.miAddRadialTickMarkMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -780,7 +780,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialTickMarkMinor
 
         this.miAddRadialTickMarkMinor.Image = StiReportDesignImages.Gauge.RadialTickMarkMinor();
-        this.miAddRadialTickMarkMinor.Tag = typeof(Components.Gauge.StiRadialTickMarkMinor);
+        this.miAddRadialTickMarkMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkMinor);
         this.miAddRadialTickMarkMinor.Text = "Radial Tick Mark Minor";
         this.miAddRadialTickMarkMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -789,7 +789,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialTickMarkCustom
 
         this.miAddRadialTickMarkCustom.Image = StiReportDesignImages.Gauge.RadialTickMarkCustom();
-        this.miAddRadialTickMarkCustom.Tag = typeof(Components.Gauge.StiRadialTickMarkCustom);
+        this.miAddRadialTickMarkCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkCustom);
         this.miAddRadialTickMarkCustom.Text = "Radial Tick Mark Custom";
         this.miAddRadialTickMarkCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -798,7 +798,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialTickLabelMajor
 
         this.miAddRadialTickLabelMajor.Image = StiReportDesignImages.Gauge.RadialTickLabelMajor();
-        this.miAddRadialTickLabelMajor.Tag = typeof(Components.Gauge.StiRadialTickLabelMajor);
+        this.miAddRadialTickLabelMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelMajor);
         this.miAddRadialTickLabelMajor.Text = "Radial Tick Label Major";
         this.miAddRadialTickLabelMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -807,7 +807,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialTickLabelMinor
 
         this.miAddRadialTickLabelMinor.Image = StiReportDesignImages.Gauge.RadialTickLabelMinor();
-        this.miAddRadialTickLabelMinor.Tag = typeof(Components.Gauge.StiRadialTickLabelMinor);
+        this.miAddRadialTickLabelMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelMinor);
         this.miAddRadialTickLabelMinor.Text = "Radial Tick Label Minor";
         this.miAddRadialTickLabelMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -816,7 +816,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialTickLabelCustom
 
         this.miAddRadialTickLabelCustom.Image = StiReportDesignImages.Gauge.RadialTickLabelCustom();
-        this.miAddRadialTickLabelCustom.Tag = typeof(Components.Gauge.StiRadialTickLabelCustom);
+        this.miAddRadialTickLabelCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelCustom);
         this.miAddRadialTickLabelCustom.Text = "Radial Tick Label Custom";
         this.miAddRadialTickLabelCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -825,7 +825,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialRangeList
 
         this.miAddRadialRangeList.BeginGroup = true;
-        this.miAddRadialRangeList.Tag = typeof(Components.Gauge.StiRadialRangeList);
+        this.miAddRadialRangeList.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialRangeList);
         this.miAddRadialRangeList.Image = StiReportDesignImages.Gauge.RadialRange();
         this.miAddRadialRangeList.Text = "Radial Range List";
         this.miAddRadialRangeList.Click += ButtonAddNewGaugeElement_Click;
@@ -836,7 +836,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.miAddRadialBar.BeginGroup = true;
         this.miAddRadialBar.Image = StiReportDesignImages.Gauge.RadialBar();
-        this.miAddRadialBar.Tag = typeof(Components.Gauge.StiRadialBar);
+        this.miAddRadialBar.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialBar);
         this.miAddRadialBar.Text = "Radial Bar";
         this.miAddRadialBar.Click += ButtonAddNewGaugeElement_Click;
 
@@ -845,7 +845,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialMarker
 
         this.miAddRadialMarker.Image = StiReportDesignImages.Gauge.RadialMarker();
-        this.miAddRadialMarker.Tag = typeof(Components.Gauge.StiRadialMarker);
+        this.miAddRadialMarker.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialMarker);
         this.miAddRadialMarker.Text = "Radial Marker";
         this.miAddRadialMarker.Click += ButtonAddNewGaugeElement_Click;
 
@@ -854,7 +854,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddNeedle
 
         this.miAddNeedle.Image = StiReportDesignImages.Gauge.Needle();
-        this.miAddNeedle.Tag = typeof(Components.Gauge.StiNeedle);
+        this.miAddNeedle.Tag = typeof(Stimulsoft.Report.Gauge.StiNeedle);
         this.miAddNeedle.Text = "Needle";
         this.miAddNeedle.Click += ButtonAddNewGaugeElement_Click;
 
@@ -866,7 +866,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         this.miAddRadialStateIndicator.Image = StiReportDesignImages.Gauge.RadialStateIndicator();
         // The radial and linear state indicator items both create StiStateIndicator. Which scale
         // receives it depends only on the selection.
-        this.miAddRadialStateIndicator.Tag = typeof(Components.Gauge.StiStateIndicator);
+        this.miAddRadialStateIndicator.Tag = typeof(Stimulsoft.Report.Gauge.StiStateIndicator);
         this.miAddRadialStateIndicator.Text = "State Indicator";
         this.miAddRadialStateIndicator.Click += ButtonAddNewGaugeElement_Click;
 
@@ -897,7 +897,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearScale
 
         this.miAddLinearScale.Image = StiReportDesignImages.Gauge.LinearScale();
-        this.miAddLinearScale.Tag = typeof(Components.Gauge.StiLinearScale);
+        this.miAddLinearScale.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearScale);
         this.miAddLinearScale.Text = "Linear Scale";
         this.miAddLinearScale.Click += ButtonAddNewScale_Click;
 
@@ -906,7 +906,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickMarkMajor
 
         this.miAddLinearTickMarkMajor.BeginGroup = true;
-        this.miAddLinearTickMarkMajor.Tag = typeof(Components.Gauge.StiLinearTickMarkMajor);
+        this.miAddLinearTickMarkMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkMajor);
         this.miAddLinearTickMarkMajor.Image = StiReportDesignImages.Gauge.LinearTickMarkMajor();
         this.miAddLinearTickMarkMajor.Text = "Linear Tick Mark Major";
         this.miAddLinearTickMarkMajor.Click += ButtonAddNewGaugeElement_Click;
@@ -916,7 +916,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickMarkMinor
 
         this.miAddLinearTickMarkMinor.Image = StiReportDesignImages.Gauge.LinearTickMarkMinor();
-        this.miAddLinearTickMarkMinor.Tag = typeof(Components.Gauge.StiLinearTickMarkMinor);
+        this.miAddLinearTickMarkMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkMinor);
         this.miAddLinearTickMarkMinor.Text = "Linear Tick Mark Minor";
         this.miAddLinearTickMarkMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -925,7 +925,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickMarkCustom
 
         this.miAddLinearTickMarkCustom.Image = StiReportDesignImages.Gauge.LinearTickMarkCustom();
-        this.miAddLinearTickMarkCustom.Tag = typeof(Components.Gauge.StiLinearTickMarkCustom);
+        this.miAddLinearTickMarkCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkCustom);
         this.miAddLinearTickMarkCustom.Text = "Linear Tick Mark Custom";
         this.miAddLinearTickMarkCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -934,7 +934,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickLabelMajor
 
         this.miAddLinearTickLabelMajor.Image = StiReportDesignImages.Gauge.LinearTickLabelMajor();
-        this.miAddLinearTickLabelMajor.Tag = typeof(Components.Gauge.StiLinearTickLabelMajor);
+        this.miAddLinearTickLabelMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelMajor);
         this.miAddLinearTickLabelMajor.Text = "Linear Tick Label Major";
         this.miAddLinearTickLabelMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -943,7 +943,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickLabelMinor
 
         this.miAddLinearTickLabelMinor.Image = StiReportDesignImages.Gauge.LinearTickLabelMinor();
-        this.miAddLinearTickLabelMinor.Tag = typeof(Components.Gauge.StiLinearTickLabelMinor);
+        this.miAddLinearTickLabelMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelMinor);
         this.miAddLinearTickLabelMinor.Text = "Linear Tick Label Minor";
         this.miAddLinearTickLabelMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -952,7 +952,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearTickLabelCustom
 
         this.miAddLinearTickLabelCustom.Image = StiReportDesignImages.Gauge.LinearTickLabelCustom();
-        this.miAddLinearTickLabelCustom.Tag = typeof(Components.Gauge.StiLinearTickLabelCustom);
+        this.miAddLinearTickLabelCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelCustom);
         this.miAddLinearTickLabelCustom.Text = "Linear Tick Label Custom";
         this.miAddLinearTickLabelCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -962,7 +962,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.miAddLinearRangeList.BeginGroup = true;
         this.miAddLinearRangeList.Image = StiReportDesignImages.Gauge.LinearRange();
-        this.miAddLinearRangeList.Tag = typeof(Components.Gauge.StiLinearRangeList);
+        this.miAddLinearRangeList.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearRangeList);
         this.miAddLinearRangeList.Text = "Linear Range List";
         this.miAddLinearRangeList.Click += ButtonAddNewGaugeElement_Click;
 
@@ -972,7 +972,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.miAddLinearBar.BeginGroup = true;
         this.miAddLinearBar.Image = StiReportDesignImages.Gauge.LinearBar();
-        this.miAddLinearBar.Tag = typeof(Components.Gauge.StiLinearBar);
+        this.miAddLinearBar.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearBar);
         this.miAddLinearBar.Text = "Linear Bar";
         this.miAddLinearBar.Click += ButtonAddNewGaugeElement_Click;
 
@@ -981,7 +981,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearMarker
 
         this.miAddLinearMarker.Image = StiReportDesignImages.Gauge.LinearMaker();
-        this.miAddLinearMarker.Tag = typeof(Components.Gauge.StiLinearMarker);
+        this.miAddLinearMarker.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearMarker);
         this.miAddLinearMarker.Text = "Linear Marker";
         this.miAddLinearMarker.Click += ButtonAddNewGaugeElement_Click;
 
@@ -990,7 +990,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearStateIndicator
 
         this.miAddLinearStateIndicator.BeginGroup = true;
-        this.miAddLinearStateIndicator.Tag = typeof(Components.Gauge.StiStateIndicator);
+        this.miAddLinearStateIndicator.Tag = typeof(Stimulsoft.Report.Gauge.StiStateIndicator);
         this.miAddLinearStateIndicator.Image = StiReportDesignImages.Gauge.LinearStateIndicator();
         this.miAddLinearStateIndicator.Text = "State Indicator";
         this.miAddLinearStateIndicator.Click += ButtonAddNewGaugeElement_Click;
@@ -1000,7 +1000,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddRadialRange
 
         this.miAddRadialRange.BeginGroup = true;
-        this.miAddRadialRange.Tag = typeof(Components.Gauge.StiRadialRange);
+        this.miAddRadialRange.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialRange);
         this.miAddRadialRange.Image = StiReportDesignImages.Gauge.RadialRangeList();
         this.miAddRadialRange.Text = "Radial Range";
         this.miAddRadialRange.Click += ButtonAddNewRange_Click;
@@ -1010,7 +1010,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region miAddLinearRange
 
         this.miAddLinearRange.Image = StiReportDesignImages.Gauge.LinearRangeList();
-        this.miAddLinearRange.Tag = typeof(Components.Gauge.StiLinearRange);
+        this.miAddLinearRange.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearRange);
         this.miAddLinearRange.Text = "Linear Range";
         this.miAddLinearRange.Click += ButtonAddNewRange_Click;
 
@@ -1129,7 +1129,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialScale
 
         this.ciAddRadialScale.Image = StiReportDesignImages.Gauge.RadialScale();
-        this.ciAddRadialScale.Tag = typeof(Components.Gauge.StiRadialScale);
+        this.ciAddRadialScale.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialScale);
         this.ciAddRadialScale.Text = "Radial Scale";
         this.ciAddRadialScale.Click += ButtonAddNewScale_Click;
 
@@ -1139,7 +1139,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddRadialTickMarkMajor.BeginGroup = true;
         this.ciAddRadialTickMarkMajor.Image = StiReportDesignImages.Gauge.RadialTickMarkMajor();
-        this.ciAddRadialTickMarkMajor.Tag = typeof(Components.Gauge.StiRadialTickMarkMajor);
+        this.ciAddRadialTickMarkMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkMajor);
         this.ciAddRadialTickMarkMajor.Text = "Radial Tick Mark Major";
         this.ciAddRadialTickMarkMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1148,7 +1148,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialTickMarkMinor
 
         this.ciAddRadialTickMarkMinor.Image = StiReportDesignImages.Gauge.RadialTickMarkMinor();
-        this.ciAddRadialTickMarkMinor.Tag = typeof(Components.Gauge.StiRadialTickMarkMinor);
+        this.ciAddRadialTickMarkMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkMinor);
         this.ciAddRadialTickMarkMinor.Text = "Radial Tick Mark Minor";
         this.ciAddRadialTickMarkMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1157,7 +1157,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialTickMarkCustom
 
         this.ciAddRadialTickMarkCustom.Image = StiReportDesignImages.Gauge.RadialTickMarkCustom();
-        this.ciAddRadialTickMarkCustom.Tag = typeof(Components.Gauge.StiRadialTickMarkCustom);
+        this.ciAddRadialTickMarkCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickMarkCustom);
         this.ciAddRadialTickMarkCustom.Text = "Radial Tick Mark Custom";
         this.ciAddRadialTickMarkCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1166,7 +1166,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialTickLabelMajor
 
         this.ciAddRadialTickLabelMajor.Image = StiReportDesignImages.Gauge.RadialTickLabelMajor();
-        this.ciAddRadialTickLabelMajor.Tag = typeof(Components.Gauge.StiRadialTickLabelMajor);
+        this.ciAddRadialTickLabelMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelMajor);
         this.ciAddRadialTickLabelMajor.Text = "Radial Tick Label Major";
         this.ciAddRadialTickLabelMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1175,7 +1175,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialTickLabelMinor
 
         this.ciAddRadialTickLabelMinor.Image = StiReportDesignImages.Gauge.RadialTickLabelMinor();
-        this.ciAddRadialTickLabelMinor.Tag = typeof(Components.Gauge.StiRadialTickLabelMinor);
+        this.ciAddRadialTickLabelMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelMinor);
         this.ciAddRadialTickLabelMinor.Text = "Radial Tick Label Minor";
         this.ciAddRadialTickLabelMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1184,7 +1184,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialTickLabelCustom
 
         this.ciAddRadialTickLabelCustom.Image = StiReportDesignImages.Gauge.RadialTickLabelCustom();
-        this.ciAddRadialTickLabelCustom.Tag = typeof(Components.Gauge.StiRadialTickLabelCustom);
+        this.ciAddRadialTickLabelCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialTickLabelCustom);
         this.ciAddRadialTickLabelCustom.Text = "Radial Tick Label Custom";
         this.ciAddRadialTickLabelCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1194,7 +1194,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddRadialRangeList.BeginGroup = true;
         this.ciAddRadialRangeList.Image = StiReportDesignImages.Gauge.RadialRange();
-        this.ciAddRadialRangeList.Tag = typeof(Components.Gauge.StiRadialRangeList);
+        this.ciAddRadialRangeList.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialRangeList);
         this.ciAddRadialRangeList.Text = "Radial Range List";
         this.ciAddRadialRangeList.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1204,7 +1204,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddRadialBar.BeginGroup = true;
         this.ciAddRadialBar.Image = StiReportDesignImages.Gauge.RadialBar();
-        this.ciAddRadialBar.Tag = typeof(Components.Gauge.StiRadialBar);
+        this.ciAddRadialBar.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialBar);
         this.ciAddRadialBar.Text = "Radial Bar";
         this.ciAddRadialBar.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1213,7 +1213,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddRadialMarker
 
         this.ciAddRadialMarker.Image = StiReportDesignImages.Gauge.RadialMarker();
-        this.ciAddRadialMarker.Tag = typeof(Components.Gauge.StiRadialMarker);
+        this.ciAddRadialMarker.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialMarker);
         this.ciAddRadialMarker.Text = "Radial Marker";
         this.ciAddRadialMarker.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1222,7 +1222,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddNeedle
 
         this.ciAddNeedle.Image = StiReportDesignImages.Gauge.Needle();
-        this.ciAddNeedle.Tag = typeof(Components.Gauge.StiNeedle);
+        this.ciAddNeedle.Tag = typeof(Stimulsoft.Report.Gauge.StiNeedle);
         this.ciAddNeedle.Text = "Needle";
         this.ciAddNeedle.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1232,7 +1232,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddRadialStateIndicator.BeginGroup = true;
         this.ciAddRadialStateIndicator.Image = StiReportDesignImages.Gauge.RadialStateIndicator();
-        this.ciAddRadialStateIndicator.Tag = typeof(Components.Gauge.StiStateIndicator);
+        this.ciAddRadialStateIndicator.Tag = typeof(Stimulsoft.Report.Gauge.StiStateIndicator);
         this.ciAddRadialStateIndicator.Text = "Radial State Indicator";
         this.ciAddRadialStateIndicator.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1263,7 +1263,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearScale
 
         this.ciAddLinearScale.Image = StiReportDesignImages.Gauge.LinearScale();
-        this.ciAddLinearScale.Tag = typeof(Components.Gauge.StiLinearScale);
+        this.ciAddLinearScale.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearScale);
         this.ciAddLinearScale.Text = "Linear Scale";
         this.ciAddLinearScale.Click += ButtonAddNewScale_Click;
 
@@ -1272,7 +1272,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickMarkMajor
 
         this.ciAddLinearTickMarkMajor.BeginGroup = true;
-        this.ciAddLinearTickMarkMajor.Tag = typeof(Components.Gauge.StiLinearTickMarkMajor);
+        this.ciAddLinearTickMarkMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkMajor);
         this.ciAddLinearTickMarkMajor.Image = StiReportDesignImages.Gauge.LinearTickMarkMajor();
         this.ciAddLinearTickMarkMajor.Text = "Linear Tick Mark Major";
         this.ciAddLinearTickMarkMajor.Click += ButtonAddNewGaugeElement_Click;
@@ -1282,7 +1282,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickMarkMinor
 
         this.ciAddLinearTickMarkMinor.Image = StiReportDesignImages.Gauge.LinearTickMarkMinor();
-        this.ciAddLinearTickMarkMinor.Tag = typeof(Components.Gauge.StiLinearTickMarkMinor);
+        this.ciAddLinearTickMarkMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkMinor);
         this.ciAddLinearTickMarkMinor.Text = "Linear Tick Mark Minor";
         this.ciAddLinearTickMarkMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1291,7 +1291,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickMarkCustom
 
         this.ciAddLinearTickMarkCustom.Image = StiReportDesignImages.Gauge.LinearTickMarkCustom();
-        this.ciAddLinearTickMarkCustom.Tag = typeof(Components.Gauge.StiLinearTickMarkCustom);
+        this.ciAddLinearTickMarkCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickMarkCustom);
         this.ciAddLinearTickMarkCustom.Text = "Linear Tick Mark Custom";
         this.ciAddLinearTickMarkCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1300,7 +1300,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickLabelMajor
 
         this.ciAddLinearTickLabelMajor.Image = StiReportDesignImages.Gauge.LinearTickLabelMajor();
-        this.ciAddLinearTickLabelMajor.Tag = typeof(Components.Gauge.StiLinearTickLabelMajor);
+        this.ciAddLinearTickLabelMajor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelMajor);
         this.ciAddLinearTickLabelMajor.Text = "Linear Tick Label Major";
         this.ciAddLinearTickLabelMajor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1309,7 +1309,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickLabelMinor
 
         this.ciAddLinearTickLabelMinor.Image = StiReportDesignImages.Gauge.LinearTickLabelMinor();
-        this.ciAddLinearTickLabelMinor.Tag = typeof(Components.Gauge.StiLinearTickLabelMinor);
+        this.ciAddLinearTickLabelMinor.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelMinor);
         this.ciAddLinearTickLabelMinor.Text = "Linear Tick Label Minor";
         this.ciAddLinearTickLabelMinor.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1318,7 +1318,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearTickLabelCustom
 
         this.ciAddLinearTickLabelCustom.Image = StiReportDesignImages.Gauge.LinearTickLabelCustom();
-        this.ciAddLinearTickLabelCustom.Tag = typeof(Components.Gauge.StiLinearTickLabelCustom);
+        this.ciAddLinearTickLabelCustom.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearTickLabelCustom);
         this.ciAddLinearTickLabelCustom.Text = "Linear Tick Label Custom";
         this.ciAddLinearTickLabelCustom.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1328,7 +1328,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddLinearRangeList.BeginGroup = true;
         this.ciAddLinearRangeList.Image = StiReportDesignImages.Gauge.LinearRange();
-        this.ciAddLinearRangeList.Tag = typeof(Components.Gauge.StiLinearRangeList);
+        this.ciAddLinearRangeList.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearRangeList);
         this.ciAddLinearRangeList.Text = "Linear Range List";
         this.ciAddLinearRangeList.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1338,7 +1338,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddLinearBar.BeginGroup = true;
         this.ciAddLinearBar.Image = StiReportDesignImages.Gauge.LinearBar();
-        this.ciAddLinearBar.Tag = typeof(Components.Gauge.StiLinearBar);
+        this.ciAddLinearBar.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearBar);
         this.ciAddLinearBar.Text = "Linear Bar";
         this.ciAddLinearBar.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1347,7 +1347,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearMarker
 
         this.ciAddLinearMarker.Image = StiReportDesignImages.Gauge.LinearMaker();
-        this.ciAddLinearMarker.Tag = typeof(Components.Gauge.StiLinearMarker);
+        this.ciAddLinearMarker.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearMarker);
         this.ciAddLinearMarker.Text = "Linear Marker";
         this.ciAddLinearMarker.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1357,7 +1357,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddLinearStateIndicator.BeginGroup = true;
         this.ciAddLinearStateIndicator.Image = StiReportDesignImages.Gauge.LinearStateIndicator();
-        this.ciAddLinearStateIndicator.Tag = typeof(Components.Gauge.StiStateIndicator);
+        this.ciAddLinearStateIndicator.Tag = typeof(Stimulsoft.Report.Gauge.StiStateIndicator);
         this.ciAddLinearStateIndicator.Text = "Linear State Indicator";
         this.ciAddLinearStateIndicator.Click += ButtonAddNewGaugeElement_Click;
 
@@ -1367,7 +1367,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
         this.ciAddRadialRange.BeginGroup = true;
         this.ciAddRadialRange.Image = StiReportDesignImages.Gauge.RadialRangeList();
-        this.ciAddRadialRange.Tag = typeof(Components.Gauge.StiRadialRange);
+        this.ciAddRadialRange.Tag = typeof(Stimulsoft.Report.Gauge.StiRadialRange);
         this.ciAddRadialRange.Text = "Radial Range";
         this.ciAddRadialRange.Click += ButtonAddNewRange_Click;
 
@@ -1376,7 +1376,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
         #region ciAddLinearRange
 
         this.ciAddLinearRange.Image = StiReportDesignImages.Gauge.LinearRangeList();
-        this.ciAddLinearRange.Tag = typeof(Components.Gauge.StiLinearRange);
+        this.ciAddLinearRange.Tag = typeof(Stimulsoft.Report.Gauge.StiLinearRange);
         this.ciAddLinearRange.Text = "Linear Range";
         this.ciAddLinearRange.Click += ButtonAddNewRange_Click;
 
@@ -1577,9 +1577,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     {
         bool checkMoveUp = false, checkMoveDown = false;
 
-        if (tag is Components.Gauge.Primitives.StiScaleBase)
+        if (tag is Stimulsoft.Report.Gauge.StiScaleBase)
         {
-            var scale = tag as Components.Gauge.Primitives.StiScaleBase;
+            var scale = tag as Stimulsoft.Report.Gauge.StiScaleBase;
 
             if (scale.Gauge.Scales.Count > 1)
             {
@@ -1596,13 +1596,13 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.StiRadialTickMarkCustomValue)
+        else if (tag is Stimulsoft.Report.Gauge.StiRadialTickMarkCustomValue)
         {
-            var customValue = tag as Components.Gauge.StiRadialTickMarkCustomValue;
+            var customValue = tag as Stimulsoft.Report.Gauge.StiRadialTickMarkCustomValue;
             // Custom values reach their owning tick through the parent tree node. Scales, ranges
             // and elements reach their collections through their own Gauge, RangeList and Scale
             // properties.
-            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.StiRadialTickMarkCustom;
+            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiRadialTickMarkCustom;
 
             if (customMarkNode.Values.Count > 1)
             {
@@ -1619,10 +1619,10 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.StiLinearTickMarkCustomValue)
+        else if (tag is Stimulsoft.Report.Gauge.StiLinearTickMarkCustomValue)
         {
-            var customValue = tag as Components.Gauge.StiLinearTickMarkCustomValue;
-            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.StiLinearTickMarkCustom;
+            var customValue = tag as Stimulsoft.Report.Gauge.StiLinearTickMarkCustomValue;
+            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiLinearTickMarkCustom;
 
             if (customMarkNode.Values.Count > 1)
             {
@@ -1639,10 +1639,10 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.StiRadialTickLabelCustomValue)
+        else if (tag is Stimulsoft.Report.Gauge.StiRadialTickLabelCustomValue)
         {
-            var customValue = tag as Components.Gauge.StiRadialTickLabelCustomValue;
-            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.StiRadialTickLabelCustom;
+            var customValue = tag as Stimulsoft.Report.Gauge.StiRadialTickLabelCustomValue;
+            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiRadialTickLabelCustom;
 
             if (customMarkNode.Values.Count > 1)
             {
@@ -1659,10 +1659,10 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.StiLinearTickLabelCustomValue)
+        else if (tag is Stimulsoft.Report.Gauge.StiLinearTickLabelCustomValue)
         {
-            var customValue = tag as Components.Gauge.StiLinearTickLabelCustomValue;
-            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.StiLinearTickLabelCustom;
+            var customValue = tag as Stimulsoft.Report.Gauge.StiLinearTickLabelCustomValue;
+            var customMarkNode = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiLinearTickLabelCustom;
 
             if (customMarkNode.Values.Count > 1)
             {
@@ -1679,10 +1679,10 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.StiStateIndicatorFilter)
+        else if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
         {
-            var filter = tag as Components.Gauge.StiStateIndicatorFilter;
-            var indicator = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.StiStateIndicator;
+            var filter = tag as Stimulsoft.Report.Gauge.StiStateIndicatorFilter;
+            var indicator = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiStateIndicator;
 
             if (indicator.Filters.Count > 1)
             {
@@ -1699,9 +1699,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.Primitives.StiRangeBase)
+        else if (tag is Stimulsoft.Report.Gauge.StiRangeBase)
         {
-            var range = tag as Components.Gauge.Primitives.StiRangeBase;
+            var range = tag as Stimulsoft.Report.Gauge.StiRangeBase;
 
             // A range whose RangeList is null gets no move buttons.
             if (range.RangeList != null && range.RangeList.Ranges.Count > 1)
@@ -1719,9 +1719,9 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 }
             }
         }
-        else if (tag is Components.Gauge.Primitives.StiGaugeElement)
+        else if (tag is Stimulsoft.Report.Gauge.StiGaugeElement)
         {
-            var element = tag as Components.Gauge.Primitives.StiGaugeElement;
+            var element = tag as Stimulsoft.Report.Gauge.StiGaugeElement;
 
             if (element.Scale.Items.Count > 1)
             {
@@ -1760,17 +1760,17 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
             // info enables adding range infos, and a filter enables adding filters. For these
             // three groups node moves up one level; only the parent-based scale lookup further
             // down reads node.
-            if (tag is Components.Gauge.StiCustomValueBase || tag is Report.Gauge.Primitives.IStiTickCustom)
+            if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase || tag is Report.Gauge.Primitives.IStiTickCustom)
             {
                 state.tickCustomValueVisible = true;
                 node = node.Parent;
             }
-            else if (tag is Components.Gauge.StiIndicatorRangeInfo)
+            else if (tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
             {
                 state.scaleRangeListVisible = true;
                 node = node.Parent;
             }
-            else if (tag is Components.Gauge.StiStateIndicatorFilter)
+            else if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
             {
                 state.stateIndicatorFilterVisible = true;
                 node = node.Parent;
@@ -1778,27 +1778,27 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
 
             // A scale enables additions of its own kind. A range or a range list also enables the
             // matching range item. Any other element enables the items of its own scale kind.
-            if (tag is Components.Gauge.StiLinearScale)
+            if (tag is Stimulsoft.Report.Gauge.StiLinearScale)
             {
                 state.linearScaleVisible = true;
             }
-            else if (tag is Components.Gauge.StiRadialScale)
+            else if (tag is Stimulsoft.Report.Gauge.StiRadialScale)
             {
                 state.radialScaleVisible = true;
             }
-            else if (tag is Components.Gauge.StiLinearRange || tag is Components.Gauge.StiLinearRangeList)
+            else if (tag is Stimulsoft.Report.Gauge.StiLinearRange || tag is Stimulsoft.Report.Gauge.StiLinearRangeList)
             {
                 state.linearScaleVisible = true;
                 state.linearRangeVisible = true;
             }
-            else if (tag is Components.Gauge.StiRadialRange || tag is Components.Gauge.StiRadialRangeList)
+            else if (tag is Stimulsoft.Report.Gauge.StiRadialRange || tag is Stimulsoft.Report.Gauge.StiRadialRangeList)
             {
                 state.radialScaleVisible = true;
                 state.radialRangeVisible = true;
             }
-            else if (tag is Components.Gauge.Primitives.StiGaugeElement)
+            else if (tag is Stimulsoft.Report.Gauge.StiGaugeElement)
             {
-                var element = tag as Components.Gauge.Primitives.StiGaugeElement;
+                var element = tag as Stimulsoft.Report.Gauge.StiGaugeElement;
 
                 if (element.ElementType == Report.Gauge.StiGaugeElemenType.Linear)
                 {
@@ -1812,11 +1812,11 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
                 {
                     // An element whose ElementType is neither Linear nor Radial takes its kind
                     // from the scale object above node.
-                    if (node.Parent.Tag is Components.Gauge.StiLinearScale)
+                    if (node.Parent.Tag is Stimulsoft.Report.Gauge.StiLinearScale)
                     {
                         state.linearScaleVisible = true;
                     }
-                    else if (node.Parent.Tag is Components.Gauge.StiRadialScale)
+                    else if (node.Parent.Tag is Stimulsoft.Report.Gauge.StiRadialScale)
                     {
                         state.radialScaleVisible = true;
                     }
@@ -1826,12 +1826,12 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
             // These tests stand apart from the chain above. A bar also enables range-info
             // additions, and a state indicator also enables filter additions, in addition to the
             // items of its scale.
-            if (tag is Components.Gauge.Primitives.StiBarBase)
+            if (tag is Stimulsoft.Report.Gauge.StiBarBase)
             {
                 state.scaleRangeListVisible = true;
             }
 
-            if (tag is Components.Gauge.StiStateIndicator)
+            if (tag is Stimulsoft.Report.Gauge.StiStateIndicator)
             {
                 state.stateIndicatorFilterVisible = true;
             }
@@ -1932,7 +1932,7 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     /// Adds the scale to the gauge, rebuilds, and then selects the new scale by tag, since Build
     /// alone would keep the previous selection.
     /// </summary>
-    private void AddNewScale(Components.Gauge.Primitives.StiScaleBase scale, Type type)
+    private void AddNewScale(Stimulsoft.Report.Gauge.StiScaleBase scale, Type type)
     {
         gauge.Scales.Add(scale);
 
@@ -1948,17 +1948,17 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     /// search selects nothing new. Adding a marker while a needle is selected puts the marker into
     /// that needle's scale.
     /// </summary>
-    private void AddNewGaugeElement(Components.Gauge.Primitives.StiGaugeElement element, Type type)
+    private void AddNewGaugeElement(Stimulsoft.Report.Gauge.StiGaugeElement element, Type type)
     {
-        Components.Gauge.Primitives.StiScaleBase scale = null;
+        Stimulsoft.Report.Gauge.StiScaleBase scale = null;
 
-        if (tvGauge.SelectedNode.Tag is Components.Gauge.Primitives.StiScaleBase)
+        if (tvGauge.SelectedNode.Tag is Stimulsoft.Report.Gauge.StiScaleBase)
         {
-            scale = tvGauge.SelectedNode.Tag as Components.Gauge.Primitives.StiScaleBase;
+            scale = tvGauge.SelectedNode.Tag as Stimulsoft.Report.Gauge.StiScaleBase;
         }
-        else if (tvGauge.SelectedNode.Parent.Tag is Components.Gauge.Primitives.StiScaleBase)
+        else if (tvGauge.SelectedNode.Parent.Tag is Stimulsoft.Report.Gauge.StiScaleBase)
         {
-            scale = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.Primitives.StiScaleBase;
+            scale = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiScaleBase;
         }
 
         if (scale != null)
@@ -1974,17 +1974,17 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     /// Same lookup one level lower: the selected range list itself, or the range list above a
     /// selected range.
     /// </summary>
-    private void AddNewRange(Components.Gauge.Primitives.StiRangeBase rangeBase)
+    private void AddNewRange(Stimulsoft.Report.Gauge.StiRangeBase rangeBase)
     {
-        Components.Gauge.Primitives.StiScaleRangeList scaleRangeList = null;
+        Stimulsoft.Report.Gauge.StiScaleRangeList scaleRangeList = null;
 
-        if (tvGauge.SelectedNode.Tag is Components.Gauge.Primitives.StiScaleRangeList)
+        if (tvGauge.SelectedNode.Tag is Stimulsoft.Report.Gauge.StiScaleRangeList)
         {
-            scaleRangeList = tvGauge.SelectedNode.Tag as Components.Gauge.Primitives.StiScaleRangeList;
+            scaleRangeList = tvGauge.SelectedNode.Tag as Stimulsoft.Report.Gauge.StiScaleRangeList;
         }
-        else if (tvGauge.SelectedNode.Parent.Tag is Components.Gauge.Primitives.StiScaleRangeList)
+        else if (tvGauge.SelectedNode.Parent.Tag is Stimulsoft.Report.Gauge.StiScaleRangeList)
         {
-            scaleRangeList = tvGauge.SelectedNode.Parent.Tag as Components.Gauge.Primitives.StiScaleRangeList;
+            scaleRangeList = tvGauge.SelectedNode.Parent.Tag as Stimulsoft.Report.Gauge.StiScaleRangeList;
         }
 
         if (scaleRangeList != null)
@@ -2003,30 +2003,30 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     /// </summary>
     private void AddNewTickCustomValue()
     {
-        Components.Gauge.StiCustomValueBase tickCustomValue = null;
+        Stimulsoft.Report.Gauge.StiCustomValueBase tickCustomValue = null;
         var tag = tvGauge.SelectedNode.Tag;
 
-        if (tag is Components.Gauge.StiCustomValueBase || tag is Report.Gauge.Primitives.IStiTickCustom)
+        if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase || tag is Report.Gauge.Primitives.IStiTickCustom)
         {
-            if (tag is Components.Gauge.StiLinearTickLabelCustomValue || tag is Components.Gauge.StiLinearTickLabelCustom)
+            if (tag is Stimulsoft.Report.Gauge.StiLinearTickLabelCustomValue || tag is Stimulsoft.Report.Gauge.StiLinearTickLabelCustom)
             {
-                tickCustomValue = new Components.Gauge.StiLinearTickLabelCustomValue();
+                tickCustomValue = new Stimulsoft.Report.Gauge.StiLinearTickLabelCustomValue();
             }
-            else if (tag is Components.Gauge.StiLinearTickMarkCustomValue || tag is Components.Gauge.StiLinearTickMarkCustom)
+            else if (tag is Stimulsoft.Report.Gauge.StiLinearTickMarkCustomValue || tag is Stimulsoft.Report.Gauge.StiLinearTickMarkCustom)
             {
-                tickCustomValue = new Components.Gauge.StiLinearTickMarkCustomValue();
+                tickCustomValue = new Stimulsoft.Report.Gauge.StiLinearTickMarkCustomValue();
             }
-            else if (tag is Components.Gauge.StiRadialTickLabelCustomValue || tag is Components.Gauge.StiRadialTickLabelCustom)
+            else if (tag is Stimulsoft.Report.Gauge.StiRadialTickLabelCustomValue || tag is Stimulsoft.Report.Gauge.StiRadialTickLabelCustom)
             {
-                tickCustomValue = new Components.Gauge.StiRadialTickLabelCustomValue();
+                tickCustomValue = new Stimulsoft.Report.Gauge.StiRadialTickLabelCustomValue();
             }
-            else if (tag is Components.Gauge.StiRadialTickMarkCustomValue || tag is Components.Gauge.StiRadialTickMarkCustom)
+            else if (tag is Stimulsoft.Report.Gauge.StiRadialTickMarkCustomValue || tag is Stimulsoft.Report.Gauge.StiRadialTickMarkCustom)
             {
-                tickCustomValue = new Components.Gauge.StiRadialTickMarkCustomValue();
+                tickCustomValue = new Stimulsoft.Report.Gauge.StiRadialTickMarkCustomValue();
             }
 
             // With a value selected, the new value is added to the same tick as a sibling.
-            if (tag is Components.Gauge.StiCustomValueBase)
+            if (tag is Stimulsoft.Report.Gauge.StiCustomValueBase)
             {
                 tag = tvGauge.SelectedNode.Parent.Tag;
             }
@@ -2044,26 +2044,26 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     /// </summary>
     private void AddNewBarRangeList()
     {
-        Components.Gauge.StiIndicatorRangeInfo rangeInfo = null;
+        Stimulsoft.Report.Gauge.StiIndicatorRangeInfo rangeInfo = null;
         var tag = tvGauge.SelectedNode.Tag;
 
-        if (tag is Components.Gauge.Primitives.StiBarBase || tag is Components.Gauge.StiIndicatorRangeInfo)
+        if (tag is Stimulsoft.Report.Gauge.StiBarBase || tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
         {
-            if (tag is Components.Gauge.StiRadialBar || tag is Components.Gauge.StiRadialIndicatorRangeInfo)
+            if (tag is Stimulsoft.Report.Gauge.StiRadialBar || tag is Stimulsoft.Report.Gauge.StiRadialIndicatorRangeInfo)
             {
-                rangeInfo = new Components.Gauge.StiRadialIndicatorRangeInfo();
+                rangeInfo = new Stimulsoft.Report.Gauge.StiRadialIndicatorRangeInfo();
             }
             else
             {
-                rangeInfo = new Components.Gauge.StiLinearIndicatorRangeInfo();
+                rangeInfo = new Stimulsoft.Report.Gauge.StiLinearIndicatorRangeInfo();
             }
 
-            if (tag is Components.Gauge.StiIndicatorRangeInfo)
+            if (tag is Stimulsoft.Report.Gauge.StiIndicatorRangeInfo)
             {
                 tag = tvGauge.SelectedNode.Parent.Tag;
             }
 
-            ((Components.Gauge.Primitives.StiBarBase)tag).RangeList.Add(rangeInfo);
+            ((Stimulsoft.Report.Gauge.StiBarBase)tag).RangeList.Add(rangeInfo);
             Build();
             
             SelectedNodeByTag(tvGauge.Nodes, rangeInfo);
@@ -2077,16 +2077,16 @@ public class StiCloudGaugeControl : UserControl, IStiVisualThemeControl
     {
         var tag = tvGauge.SelectedNode.Tag;
 
-        if (tag is Components.Gauge.StiStateIndicator || tag is Components.Gauge.StiStateIndicatorFilter)
+        if (tag is Stimulsoft.Report.Gauge.StiStateIndicator || tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
         {
-            if (tag is Components.Gauge.StiStateIndicatorFilter)
+            if (tag is Stimulsoft.Report.Gauge.StiStateIndicatorFilter)
             {
                 tag = tvGauge.SelectedNode.Parent.Tag;
             }
 
-            var filter = new Components.Gauge.StiStateIndicatorFilter();
+            var filter = new Stimulsoft.Report.Gauge.StiStateIndicatorFilter();
 
-            ((Components.Gauge.StiStateIndicator)tag).Filters.Add(filter);
+            ((Stimulsoft.Report.Gauge.StiStateIndicator)tag).Filters.Add(filter);
             Build();
 
             SelectedNodeByTag(tvGauge.Nodes, filter);

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Stimulsoft.Report.Components.Gauge;
+using Stimulsoft.Report.Gauge;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;

@@ -11,12 +11,10 @@ using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Design.Inplace;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Images;
 using System.Linq;
-using Stimulsoft.Report.Components.Gauge;
 
 namespace Stimulsoft.Gauge.Design
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Painters;

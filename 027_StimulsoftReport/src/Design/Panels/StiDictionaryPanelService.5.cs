@@ -199,7 +199,7 @@ namespace Stimulsoft.Report.Design.Panels
                             }
                             // An empty band uses the designer's current style, but only when
                             // UseLastFormat is on.
-                            if (databand.Components.Count == 0 && Designer.UseLastFormat)
+                            if (databand.Components.Count == 0 && Designer.Info.UseLastFormat)
                                 style = Designer.CurrentStyle;
 
                             // The undo snapshot is taken before any component is added, so one
@@ -337,7 +337,7 @@ namespace Stimulsoft.Report.Design.Panels
                 case Keys.V:
                     // This matches any combination that includes Control, for example
                     // Ctrl+Shift+V.
-                    if ((ModifierKeys & Keys.Control) > 0)
+                    if ((Control.ModifierKeys & Keys.Control) > 0)
                     {
                         ButtonPaste_Click(null, null);
                         e.Handled = true;
@@ -345,7 +345,7 @@ namespace Stimulsoft.Report.Design.Panels
                     break;
 
                 case Keys.C:
-                    if ((ModifierKeys & Keys.Control) > 0)
+                    if ((Control.ModifierKeys & Keys.Control) > 0)
                     {
                         ButtonCopy_Click(null, null);
                         e.Handled = true;

@@ -34,6 +34,8 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 		#region Properties
 		IStiTextFormat textComponent;
+
+		Stimulsoft.Report.Design.StiDesignerControl designer;
 		#endregion
 
 		#region Methods
@@ -56,6 +58,56 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 			if (!this.DesignMode)
 			{
 				Localize();
+			}
+		}
+
+		/// <summary>
+		/// The form as the designer opens it: the format of the component, with the designer that owns the form.
+		/// </summary>
+		public StiTextFormatEditorForm(IStiTextFormat textComponent, Stimulsoft.Report.Design.IStiDesignerBase designer)
+			: this(textComponent)
+		{
+			SetDesigner(designer);
+		}
+
+		/// <summary>
+		/// The form over the value format of a component (IStiNumberFormat): it edits that format as the text format.
+		/// </summary>
+		public StiTextFormatEditorForm(IStiNumberFormat numberFormat, Stimulsoft.Report.Design.IStiDesignerBase designer)
+			: this(new StiNumberFormatAsTextFormat(numberFormat))
+		{
+			SetDesigner(designer);
+		}
+
+		/// <summary>
+		/// The designer gives the format editors the report (its culture for the samples). The list
+		/// was built (and the selected format's editor made) before the designer was known, so the
+		/// editor is made again with it.
+		/// </summary>
+		private void SetDesigner(Stimulsoft.Report.Design.IStiDesignerBase designer)
+		{
+			this.designer = designer as Stimulsoft.Report.Design.StiDesignerControl;
+
+			if (this.designer != null && lbFormats.SelectedItem != null)
+				lbCategory_SelectedIndexChanged(lbFormats, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Shows the value format of a component under the text format's name.
+		/// </summary>
+		private sealed class StiNumberFormatAsTextFormat : IStiTextFormat
+		{
+			private readonly IStiNumberFormat numberFormat;
+
+			public StiNumberFormatAsTextFormat(IStiNumberFormat numberFormat)
+			{
+				this.numberFormat = numberFormat;
+			}
+
+			public StiFormatService TextFormat
+			{
+				get { return numberFormat.ValueFormat; }
+				set { numberFormat.ValueFormat = value; }
 			}
 		}
 
@@ -260,13 +312,12 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
 			StiFormatService fservice = lbFormats.SelectedItem as StiFormatService;
 			// A format with no editor leaves the properties box empty, since it is cleared first.
-			StiFormatEditor editor = fservice.GetControlEditor();
+			StiFormatEditor editor = fservice.GetControlEditor(designer);
 			gbProperties.Controls.Clear();
 			if (editor != null)
 			{
-				// Custom editors need the report; this cast assumes the text component is also a
-				// StiComponent.
-				if (editor is StiCustomEditor)((StiCustomEditor)editor).report = ((StiComponent)textComponent).Report;
+				// The editors take the report (the culture of the samples) from the designer given
+				// to GetControlEditor.
 				gbProperties.Controls.Add(editor);
 				editor.Dock = DockStyle.Fill;
 				// The editor raises UpdateSample as settings change, keeping the sample label

@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.Chart.Design
 		private Stimulsoft.Controls.StiToolButton stiToolButton3;
 		private Stimulsoft.Controls.StiToolButton tbRemove;
 		private Stimulsoft.Controls.StiTreeView tvChart;
-		public Stimulsoft.Report.Design.StiReportPropertyGrid PropertyGrid;
+		public Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid PropertyGrid;
 		private System.Windows.Forms.ImageList ilButtons;
 		private System.Windows.Forms.ToolTip toolTip1;
 		private Stimulsoft.Controls.StiToolButton tbAddStrip;
@@ -103,7 +103,7 @@ namespace Stimulsoft.Report.Chart.Design
 			this.tbRemove = new Stimulsoft.Controls.StiToolButton();
 			this.tbAddStrip = new Stimulsoft.Controls.StiToolButton();
 			this.tvChart = new Stimulsoft.Controls.StiTreeView();
-			this.PropertyGrid = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+			this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			this.stiToolBar1.SuspendLayout();
 			this.SuspendLayout();

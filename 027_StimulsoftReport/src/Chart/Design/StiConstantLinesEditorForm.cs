@@ -23,7 +23,7 @@ namespace Stimulsoft.Report.Chart.Design
         #endregion
 
         #region Components
-        public Stimulsoft.Report.Design.StiReportPropertyGrid PropertyGrid;
+        public Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid PropertyGrid;
         private Stimulsoft.Controls.StiTreeView tvChart;
         private Stimulsoft.Controls.Win.DotNetBar.Bar stiToolBar1;
         private Stimulsoft.Controls.Win.DotNetBar.ButtonItem tbClose;
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.Chart.Design
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new ComponentResourceManager(typeof(StiConstantLinesEditorForm));
-            this.PropertyGrid = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.tvChart = new Stimulsoft.Controls.StiTreeView();
             this.stiToolBar1 = new Stimulsoft.Controls.Win.DotNetBar.Bar();
             this.tbAddConstantLine = new Stimulsoft.Controls.Win.DotNetBar.ButtonItem();

@@ -235,7 +235,7 @@ namespace Stimulsoft.Report.Chart.Design
             this.toolButtonRunChartWizard = new ButtonItem();
             this.tbClose = new ButtonItem();
             this.splitter1 = new Stimulsoft.Controls.Win.DotNetBar.ExpandableSplitter();
-            this.PropertyGrid = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.stiToolBar1 = new Stimulsoft.Controls.Win.DotNetBar.Bar();
             this.tbAddSeries = new ButtonItem();
 

@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.pageStyles = new Stimulsoft.Controls.StiTabPage();
             this.pageStylesContent = new System.Windows.Forms.Panel();
             this.stiGroupLine1 = new Stimulsoft.Controls.StiGroupLine();
-            this.PropertyGrid = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.GaugePanel = new Stimulsoft.Gauge.Design.StiGaugePanel();
             this.tabControl.SuspendLayout();
             this.pageGauge.SuspendLayout();

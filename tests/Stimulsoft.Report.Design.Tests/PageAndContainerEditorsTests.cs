@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
 {
-    public class SubReportEditorTests
+    public class PageAndContainerEditorsTests
     {
         private class Context : ITypeDescriptorContext
         {
@@ -53,6 +53,38 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal("Details", listed[1]);
             Assert.Same(detailPage, subReport.SubReportPage);
             Assert.Same(detailPage, value);
+        }
+    
+        [Fact]
+        public void TheCloneEditorSetsTheContainerChosenButNotOneThatHoldsTheClone()
+        {
+            var report = new StiReport();
+            var outer = new StiPanel { Name = "Outer" };
+            var source = new StiPanel { Name = "Source" };
+            var clone = new StiClone { Name = "Clone1" };
+            report.Pages[0].Components.Add(outer);
+            report.Pages[0].Components.Add(source);
+            outer.Components.Add(clone);
+
+            string[] listed = null;
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<StiContainerSelectForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Application.Idle -= idle;
+                var list = form.Controls.OfType<ListBox>().Single();
+                listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                list.SelectedIndex = 1;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+            Application.Idle += idle;
+
+            var value = new StiCloneEditor().EditValue(new Context(clone), null, null);
+
+            Assert.Equal(new[] { "Source" }, listed.Skip(1));
+            Assert.Same(source, clone.Container);
+            Assert.Same(source, value);
         }
     }
 }

@@ -1,11 +1,13 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -91,6 +93,33 @@ namespace Stimulsoft.Report.Design.Tests
             };
 
             Assert.Equal(StiShiftMode.OnlyInWidthOfComponent, Edit(text, "ShiftMode", user));
+        }
+    
+        [Fact]
+        public void TheColorsEditorGivesTheEditedListInItsOrder()
+        {
+            using (var designerWindow = new Form())
+            {
+                designerWindow.Show();
+                EventHandler idle = null;
+                idle = (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<StiColorsEditorForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null) return;
+                    Application.Idle -= idle;
+                    var buttons = form.Controls.OfType<Button>().ToArray();
+                    buttons[0].PerformClick();                                  // add: white, selected at the end
+                    buttons[2].PerformClick();                                  // move it up
+                    ((Button)form.AcceptButton).PerformClick();
+                };
+                Application.Idle += idle;
+
+                var colors = new[] { Color.Red, Color.Blue };
+                var result = new StiColorsCollectionEditor().EditValue(null, null, colors);
+
+                Assert.Equal(new[] { Color.Red, Color.White, Color.Blue }, (Color[])result);
+                Assert.Equal(new[] { Color.Red, Color.Blue }, colors);
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using System.Windows.Forms;
+using Stimulsoft.Report.Design.Components;
 
 namespace Stimulsoft.Report.Design.Controls
 {
@@ -8,11 +10,6 @@ namespace Stimulsoft.Report.Design.Controls
     /// </summary>
     public class StiItemListBox : ListBox
     {
-        /// <summary>
-        /// Whether the list shows its vertical scroll bar (the items are drawn narrower then).
-        /// </summary>
-        public bool IsVerticalScrollBarVisible => Components.StiListBoxPainter.IsVerticalScrollbarVisible(this);
-
         public StiItemListBox()
         {
             this.DrawMode = DrawMode.OwnerDrawFixed;
@@ -20,5 +17,12 @@ namespace Stimulsoft.Report.Design.Controls
             this.IntegralHeight = false;
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
         }
+
+        /// <summary>
+        /// Whether the list shows its vertical scroll bar (the lists leave its width free of their close buttons).
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool IsVerticalScrollBarVisible => StiListBoxPainter.IsVerticalScrollbarVisible(this);
     }
 }

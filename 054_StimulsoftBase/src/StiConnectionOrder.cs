@@ -14,6 +14,7 @@ namespace Stimulsoft.Base
         DuckDbDataSource = 40,
         SQLiteDataSource = 45,
         OdbcDataSource = 50,
-        OleDbDataSource = 55
+        OleDbDataSource = 55,
+        ODataDataSource = 60
     }
 }

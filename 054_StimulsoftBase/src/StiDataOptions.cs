@@ -30,6 +30,8 @@ namespace Stimulsoft.Base
             public static string Odbc { get; set; } = "Driver={myDriver}; Server=myServerAddress; Database=myDataBase; Uid=myUsername; Pwd=myPassword;";
 
             public static string OleDb { get; set; } = "Provider=myProvider; Data Source=myServerAddress; Initial Catalog=myDataBase; User Id=myUsername; Password=myPassword;";
+
+            public static string OData { get; set; } = "https://myServiceAddress/myService.svc";
         }
         #endregion
     }

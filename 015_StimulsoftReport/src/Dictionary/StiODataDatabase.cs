@@ -15,16 +15,17 @@ using Stimulsoft.Base.Serializing;
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
-    /// Describes an OData service: the connection string is the root address of the service. Its data sources
-    /// (StiODataSource) read entity sets or queries of the service as JSON.
+    /// Describes an OData service, as an SQL database whose connection string is the root address of the service and
+    /// which keeps the version of the protocol. Its data sources (StiODataSource) read entity sets or queries of the
+    /// service as JSON.
     /// </summary>
-    public class StiODataDatabase : PriviVel
+    public class StiODataDatabase : StiSqlDatabase
     {
         #region IStiJsonReportObject
         public override JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
             var jObject = base.SaveToJsonObject(mode);
-            jObject.AddPropertyStringNullOrEmpty(nameof(ConnectionString), ConnectionString);
+            jObject.AddPropertyEnum(nameof(Version), Version, StiODataVersion.V4);
             return jObject;
         }
 
@@ -32,37 +33,61 @@ namespace Stimulsoft.Report.Dictionary
         {
             base.LoadFromJsonObject(jObject);
 
-            var property = jObject.Property(nameof(ConnectionString));
+            var property = jObject.Property(nameof(Version));
             if (property != null)
-                this.ConnectionString = property.DeserializeString();
+                this.Version = property.DeserializeEnum<StiODataVersion>();
         }
         #endregion
 
         #region Properties
-        private string connectionString = string.Empty;
         /// <summary>
-        /// Gets or sets the root address of the service.
+        /// Gets or sets the version of the OData protocol of the service.
         /// </summary>
         [StiSerializable]
         [StiCategory("Data")]
-        [DefaultValue("")]
-        public string ConnectionString
-        {
-            get
-            {
-                return connectionString;
-            }
-            set
-            {
-                connectionString = value ?? string.Empty;
-            }
-        }
+        [DefaultValue(StiODataVersion.V4)]
+        public StiODataVersion Version { get; set; } = StiODataVersion.V4;
 
         [Browsable(false)]
         public override StiConnectionType ConnectionType => StiConnectionType.Rest;
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the connector of the service at the specified root address (the database's own when null).
+        /// </summary>
+        public override StiDataConnector CreateConnector(string connectionString = null)
+        {
+            return StiODataConnector.Get(connectionString ?? ConnectionString);
+        }
+
+        public override StiSqlSource CreateDataSource(string nameInSource, string name)
+        {
+            return new StiODataSource(nameInSource, name);
+        }
+
+        /// <summary>
+        /// Adds an OData data source for each selected entity set, which reads the entity set by its name, with the
+        /// selected columns; a name taken in the dictionary gets a number.
+        /// </summary>
+        public override void ApplyDatabaseInformation(PriviVelInformation information, StiReport report, PriviVelInformation informationAll = null)
+        {
+            foreach (var table in information.Tables)
+            {
+                var name = table.TableName;
+                for (var index = 1; report.Dictionary.DataSources.Contains(name); index++)
+                    name = table.TableName + index;
+
+                var source = CreateDataSource(Name, name);
+                source.Alias = name;
+                source.SqlCommand = table.TableName;
+                foreach (System.Data.DataColumn column in table.Columns)
+                    source.Columns.Add(new StiDataColumn(column.ColumnName, column.DataType));
+
+                report.Dictionary.DataSources.Add(source);
+            }
+        }
+
         /// <summary>
         /// Registers the database in the data store of the dictionary; its data sources read the service themselves.
         /// </summary>
@@ -121,9 +146,8 @@ namespace Stimulsoft.Report.Dictionary
         {
         }
 
-        public StiODataDatabase(string name, string alias, string connectionString, string key) : base(name, alias, key)
+        public StiODataDatabase(string name, string alias, string connectionString, string key) : base(name, alias, connectionString, false, key)
         {
-            this.ConnectionString = connectionString;
         }
         #endregion
     }

@@ -24,7 +24,7 @@ namespace Stimulsoft.Report.Toolbox
             /// </summary>
             public bool IsComponentVisible(StiComponent component)
             {
-                return !HiddenComponents.Contains(component.GetType().Name);
+                return !HiddenComponents.Contains(component.GetType().FullName);
             }
 
             /// <summary>
@@ -32,10 +32,19 @@ namespace Stimulsoft.Report.Toolbox
             /// </summary>
             public void WriteStateComponent(StiComponent component, bool visible)
             {
+                WriteStateComponent(component.GetType().FullName, visible);
+            }
+
+            /// <summary>
+            /// Keeps whether the toolbox shows the components of the type (its full name), as the toolbox setup
+            /// forms of the designers give it.
+            /// </summary>
+            public void WriteStateComponent(string componentType, bool visible)
+            {
                 if (visible)
-                    HiddenComponents.Remove(component.GetType().Name);
+                    HiddenComponents.Remove(componentType);
                 else
-                    HiddenComponents.Add(component.GetType().Name);
+                    HiddenComponents.Add(componentType);
             }
 
             /// <summary>

@@ -390,7 +390,7 @@ namespace Stimulsoft.Report.Design.Toolbars
             if (componentType == typeof(StiContainer))
                 return engineVersion == StiEngineVersion.EngineV1;
 
-            else if (componentType == typeof(StiPanel))
+            else if (componentType == typeof(Stimulsoft.Report.Components.StiPanel))
                 return engineVersion == StiEngineVersion.EngineV2;
 
             return true;
@@ -405,7 +405,7 @@ namespace Stimulsoft.Report.Design.Toolbars
             designer.Refresh();
 
             if (checkBoxShowInsertTab.Checked && designer.RibbonControl != null)
-                designer.RibbonControl.SelectedRibbonTabItem = designer.RibbonControl.Items[2] as Controls.Win.DotNetBar.RibbonTabItem;
+                designer.RibbonControl.SelectedRibbonTabItem = designer.RibbonControl.Items[2] as Stimulsoft.Controls.Win.DotNetBar.RibbonTabItem;
         }
 
         private void SaveToolboxesVisibility()

@@ -100,6 +100,18 @@ namespace Stimulsoft.Report
         public abstract void SetStyleToComponent(StiComponent component);
 
         /// <summary>
+        /// Returns a style that holds the look of the component (its font, border, brush, text brush and text
+        /// options), as the designer's style tool and the last used format take it from a component.
+        /// </summary>
+        public static StiBaseStyle GetStyle(StiComponent component)
+        {
+            var style = new StiStyle();
+            if (component != null)
+                style.GetStyleFromComponent(component, StiStyleElements.All);
+            return style;
+        }
+
+        /// <summary>
         /// Draws a preview of the style: a white box with the name of the style.
         /// </summary>
         /// <param name="g">Graphics to draw on.</param>

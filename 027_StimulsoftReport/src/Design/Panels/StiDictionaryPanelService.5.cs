@@ -184,7 +184,7 @@ namespace Stimulsoft.Report.Design.Panels
                         if (databand != null)
                         {
                             // The new field copies the style of the rightmost component in the
-                            // band. An IStiIgnoreStyle component still moves maxRight but does not
+                            // band. An IStiIgnoryStyle component still moves maxRight but does not
                             // change the style.
                             StiBaseStyle style = new StiStyle();
                             var maxRight = 0D;
@@ -193,7 +193,7 @@ namespace Stimulsoft.Report.Design.Panels
                                 if (maxRight < comp.Right)
                                 {
                                     maxRight = comp.Right;
-                                    if (!(comp is IStiIgnoreStyle))
+                                    if (!(comp is IStiIgnoryStyle))
                                         style = StiStyle.GetStyle(comp);
                                 }
                             }
@@ -266,7 +266,7 @@ namespace Stimulsoft.Report.Design.Panels
                                     if (maxRight < comp.Right)
                                     {
                                         maxRight = comp.Right;
-                                        if (!(comp is IStiIgnoreStyle))
+                                        if (!(comp is IStiIgnoryStyle))
                                             style = StiStyle.GetStyle(comp);
                                     }
                                 }

@@ -142,7 +142,7 @@ namespace Stimulsoft.Report.Design
 
                     // The style designer is modeless. It is shown with Show, registered through
                     // AddEditor, and not disposed here.
-                    var form = new StiStyleDesigner(designer.Report, null);
+                    var form = new StiStyleDesigner(designer.Report);
                     designer?.AddOwnedForm(form);
 
                     Inplace.StiInplaceDesigner.AddEditor(form);

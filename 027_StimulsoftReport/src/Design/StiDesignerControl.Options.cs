@@ -191,6 +191,35 @@ namespace Stimulsoft.Report.Design
 
             Report.Styles[component.ComponentStyle]?.SetStyleToComponent(component);
         }
+
+        /// <summary>
+        /// Shows the value in the caption of the properties panel (null gives the panel its own name back).
+        /// </summary>
+        public void SetDisplayValue(string value)
+        {
+            StiPropertiesPanelService.SetDisplayValue(this, value);
+        }
+
+        /// <summary>
+        /// Opens the properties panel on the object.
+        /// </summary>
+        public void ActivatePanel(object selectedObject)
+        {
+            StiPropertiesPanelHelper.ActivatePanel(this, selectedObject);
+        }
+
+        /// <summary>
+        /// Stops the properties panel following the selection until UnlockRefreshing.
+        /// </summary>
+        public void LockRefreshing()
+        {
+            StiPropertiesPanelService.LockRefreshing(this);
+        }
+
+        public void UnlockRefreshing()
+        {
+            StiPropertiesPanelService.UnlockRefreshing(this);
+        }
         #endregion
     }
 }

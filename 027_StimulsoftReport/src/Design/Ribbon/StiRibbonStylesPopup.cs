@@ -156,11 +156,11 @@ namespace Stimulsoft.Report.Design.Ribbon
 
         internal void OnStyleClick(object sender, EventArgs e)
         {
+            var style = (sender as StiComponentStyleButton)?.SelectedStyle;
             popup?.Hide();
 
-            var button = sender as StiComponentStyleButton;
-            if (button != null)
-                StiActions.Style.InvokeSelectStyle(designer, button.SelectedStyle);
+            if (style != null)
+                StiActions.Style.InvokeSelectStyle(designer, style);
         }
 
         internal void OnDashboardAutoStyleClick(object sender, EventArgs e)

@@ -107,6 +107,15 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
+        /// Creates a new datasource connection without a designer or a report (the reports browser keeps the
+        /// connection it gets in a file of its own).
+        /// </summary>
+        public static StiCreateNewConnectionResult CreateNewConnection()
+        {
+            return CreateNewConnection(null, null);
+        }
+
+        /// <summary>
         /// Creates a new datasource connection.
         /// </summary>
         public static StiCreateNewConnectionResult CreateNewConnection(StiDesignerControl designer, StiReport report)

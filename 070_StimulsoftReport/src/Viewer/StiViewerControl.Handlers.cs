@@ -72,6 +72,7 @@ namespace Stimulsoft.Report.Viewer
         {
             DoTheming();
             Invalidate(true);
+            OnGlobalGuiStyleChanged();
         }
         #endregion
 

@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Stimulsoft.Report;
+using Xunit;
+
+namespace Reports.Browser.Tests
+{
+    public class BrowserTests
+    {
+        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, Flags).GetValue(owner);
+        }
+
+        private static void Click(StiBrowserForm form, string handler)
+        {
+            typeof(StiBrowserForm).GetMethod(handler, Flags).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// In design mode a new category goes into the root and a new report (named in the report's dialog) into the
+        /// selected category; the browser writes the report's file and keeps both in Reports.xml, which a browser
+        /// started again reads back.
+        /// </summary>
+        [Fact]
+        public void NewReportInCategoryIsKeptInReportsXml()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            var treePath = Path.Combine(folder, "Reports.xml");
+            File.Delete(treePath);
+            if (Directory.Exists(Path.Combine(folder, "Reports"))) Directory.Delete(Path.Combine(folder, "Reports"), true);
+
+            using (var browser = new StiBrowserForm())
+            {
+                browser.IsDesignTime = true;
+                var tree = Field<TreeView>(browser, "tvReports");
+                tree.SelectedNode = tree.Nodes[0];
+                Click(browser, "toolButtonNewCategory_Click");
+
+                // The report's dialog is modal: a timer on the same thread names the report and presses OK.
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (!(open is StiReportEditForm)) continue;
+                        timer.Stop();
+                        Field<TextBox>(open, "ebName").Text = "Sales";
+                        Field<IButtonControl>(open, "btOk").PerformClick();
+                        return;
+                    }
+                };
+                timer.Start();
+                Click(browser, "toolButtonNewReport_Click");
+                timer.Dispose();
+            }
+
+            Assert.True(File.Exists(Path.Combine(folder, "Reports", "Sales.mrt")));
+            var xml = new XmlDocument();
+            xml.Load(treePath);
+            var item = (XmlElement)xml.SelectSingleNode("/StiSerializer/Item[@isRoot='True']/Item[@isCategory='True']/Item[@isReport='True']");
+            Assert.Equal("Sales.mrt", item.GetAttribute("reportFile"));
+
+            using (var again = new StiBrowserForm())
+            {
+                var category = Field<TreeView>(again, "tvReports").Nodes[0].Nodes[0];
+                Assert.Equal("Category", category.Text);
+                Assert.Equal("Sales", category.Nodes[0].Text);
+                Assert.IsType<StiReportItem>(category.Nodes[0].Tag);
+            }
+        }
+    }
+}

@@ -46,5 +46,13 @@ namespace Stimulsoft.Report.Tests
             // "-runwizard=blankdashboard": the start answers this exception with its "not supported" form.
             Assert.Throws<StiDashboardNotSupportedException>(() => StiReport.CreateNewDashboard());
         }
+
+        [Fact]
+        public void DesignWithoutTheDesignerAssemblySaysSo()
+        {
+            // The reports browser's Design button: the engine finds the designer window by its type name.
+            var error = Assert.Throws<Exception>(() => new StiReport().Design());
+            Assert.Equal("Assembly 'Stimulsoft.Report.Design' is not found", error.Message);
+        }
     }
 }

@@ -10,6 +10,11 @@ namespace Stimulsoft.Report.Dictionary
 
         DateTimeFunctions,
 
+        /// <summary>
+        /// The name the dictionary control gives DateTimeFunctions.
+        /// </summary>
+        DateTime = DateTimeFunctions,
+
         Drawing,
 
         Math,
@@ -20,6 +25,11 @@ namespace Stimulsoft.Report.Dictionary
 
         Totals,
 
-        Custom
+        Custom,
+
+        /// <summary>
+        /// The name the dictionary control gives Custom.
+        /// </summary>
+        User = Custom
     }
 }

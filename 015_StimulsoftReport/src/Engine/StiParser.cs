@@ -27,6 +27,8 @@ namespace Stimulsoft.Report.Engine
         private List<Token> tokens;
         private int tokenIndex;
         private readonly Dictionary<string, List<StiAsmCommand>> cache = new Dictionary<string, List<StiAsmCommand>>();
+        // The values of the arguments while the body of a user function is evaluated, by the names of its arguments.
+        private Dictionary<string, object> functionArguments;
 
         private static readonly Dictionary<string, Type> staticTypes = new Dictionary<string, Type>
         {
@@ -568,6 +570,12 @@ namespace Stimulsoft.Report.Engine
             var name = first.Text;
             var dictionary = report?.Dictionary;
 
+            if (functionArguments != null && functionArguments.TryGetValue(name, out var argument))
+            {
+                asm.Add(new StiAsmCommand(StiAsmCommandType.PushValue, argument) { Position = first.Position });
+                return true;
+            }
+
             if (dictionary?.Variables[name] != null || report?.Variables?.ContainsKey(name) == true)
             {
                 asm.Add(new StiAsmCommand(StiAsmCommandType.PushVariable, name) { Position = first.Position });
@@ -647,6 +655,18 @@ namespace Stimulsoft.Report.Engine
                 if (count != 3)
                     throw Error("IIF takes 3 arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken);
                 asm.Add(new StiAsmCommand(StiAsmCommandType.PushFunction, StiFunctionType.IIF, null, 3) { Position = nameToken.Position });
+                return;
+            }
+
+            // A function of the report's dictionary whose body is an expression (a script body needs the compiled report).
+            var userFunction = report?.Dictionary?.UserFunctions.Cast<StiUserFunction>()
+                .FirstOrDefault(f => f.Name == name && f.ScriptMode == StiFunctionScriptMode.Expression);
+            if (userFunction != null)
+            {
+                var count = ParseArguments(asm);
+                if (count != userFunction.Arguments.Count)
+                    throw Error($"{name} takes {userFunction.Arguments.Count} arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken);
+                asm.Add(new StiAsmCommand(StiAsmCommandType.PushFunction, StiFunctionType.Unknown, userFunction, count) { Position = nameToken.Position });
                 return;
             }
 
@@ -1102,10 +1122,30 @@ namespace Stimulsoft.Report.Engine
             if (functionType == StiFunctionType.IIF)
                 return Convert.ToBoolean(args[0]) ? args[1] : args[2];
 
+            if (command.Parameter2 is StiUserFunction userFunction)
+                return ExecuteUserFunction(userFunction, args);
+
             if (report != null && StiAggregatesHelper.TryGetValue(report, command, out var registered))
                 return registered;
 
             return CalculateAggregate(StiAggregateFunctionFactory.GetInfo(functionType), args, command.Parameter2 as StiDataBand);
+        }
+
+        /// <summary>
+        /// Evaluates the body of a user function with its arguments named by the function's argument names.
+        /// </summary>
+        private object ExecuteUserFunction(StiUserFunction userFunction, object[] args)
+        {
+            var parser = new StiParser
+            {
+                report = report,
+                component = component,
+                functionArguments = new Dictionary<string, object>()
+            };
+            for (var index = 0; index < args.Length; index++)
+                parser.functionArguments[userFunction.Arguments[index].Name] = args[index];
+
+            return parser.ExecuteAsm(userFunction.Script);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.Design.Intellisense
 
             if (function.Arguments != null)
             {
-                foreach (StiUserFunctionArgument argument in function.Arguments)
+                foreach (StiUserFunctionArgumentValue argument in function.Arguments)
                 {
                     // Argument types are shown through ToString, not through FriendlyTypeName as
                     // .NET types are.

@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Stimulsoft.Report.Dictionary
 {
@@ -19,6 +21,16 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         public StiUserFunction this[int index] => (StiUserFunction)List[index];
+
+        /// <summary>
+        /// The function of this name, or null.
+        /// </summary>
+        public StiUserFunction this[string name] => ToList().FirstOrDefault(f => f.Name == name);
+
+        public List<StiUserFunction> ToList()
+        {
+            return this.Cast<StiUserFunction>().ToList();
+        }
         #endregion
     }
 }

@@ -659,7 +659,7 @@ namespace Stimulsoft.Report.Engine
             }
 
             // A function of the report's dictionary whose body is an expression (a script body needs the compiled report).
-            var userFunction = report?.Dictionary?.UserFunctions.Cast<StiUserFunction>()
+            var userFunction = report?.Dictionary?.UserFunctions.ToList()
                 .FirstOrDefault(f => f.Name == name && f.ScriptMode == StiFunctionScriptMode.Expression);
             if (userFunction != null)
             {

@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using Newtonsoft.Json;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Licenses;
+
+namespace Stimulsoft.Accounts.Wpf
+{
+    /// <summary>
+    /// The account's files: the licence key file (the one StiUserInfo loads into StiLicense), the signed-in
+    /// user's file (encrypted, as StiUserInfo reads it) and the temp files that hand a key and a user over
+    /// to the next start once. A file that is missing or cannot be read gives null.
+    /// </summary>
+    internal static class StiAccountHelper
+    {
+        #region Paths
+        internal static string GetAccountInfoPath()
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "Account.dat");
+        }
+
+        private static string GetLicenseKeyTempPath()
+        {
+            return Path.Combine(Path.GetTempPath(), "Stimulsoft.LicenseKey.tmp");
+        }
+
+        private static string GetUserTempPath()
+        {
+            return Path.Combine(Path.GetTempPath(), "Stimulsoft.AccountUser.tmp");
+        }
+        #endregion
+
+        #region Licence key
+        internal static StiLicenseKey LoadLicenseKeyFromFile()
+        {
+            return LoadLicenseKey(StiLicensePath.GetStimulsoftLicenseKeyPath());
+        }
+
+        internal static StiLicenseKey LoadLicenseKeyFromTempFile()
+        {
+            return LoadLicenseKey(GetLicenseKeyTempPath());
+        }
+
+        private static StiLicenseKey LoadLicenseKey(string path)
+        {
+            try
+            {
+                return File.Exists(path) ? StiLicenseKey.Get(File.ReadAllText(path)) : null;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        internal static void DeleteLicenseKeyFile()
+        {
+            DeleteFile(StiLicensePath.GetStimulsoftLicenseKeyPath());
+        }
+
+        internal static void DeleteLicenseKeyTempFile()
+        {
+            DeleteFile(GetLicenseKeyTempPath());
+        }
+        #endregion
+
+        #region User
+        internal static StiAccountUser LoadAccountUserFromFile()
+        {
+            return LoadUser(GetAccountInfoPath());
+        }
+
+        internal static StiAccountUser LoadUserFromTempFile()
+        {
+            return LoadUser(GetUserTempPath());
+        }
+
+        private static StiAccountUser LoadUser(string path)
+        {
+            try
+            {
+                if (!File.Exists(path)) return null;
+
+                var text = File.ReadAllText(path);
+                if (string.IsNullOrEmpty(text)) return null;
+
+                return JsonConvert.DeserializeObject<StiAccountUser>(StiEncryption.Decrypt(text, ""));
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        internal static void DeleteAccountUserFile()
+        {
+            DeleteFile(GetAccountInfoPath());
+        }
+
+        internal static void DeleteUserTempFile()
+        {
+            DeleteFile(GetUserTempPath());
+        }
+        #endregion
+
+        private static void DeleteFile(string path)
+        {
+            try
+            {
+                if (File.Exists(path))
+                    File.Delete(path);
+            }
+            catch
+            {
+            }
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using Stimulsoft.Base;
@@ -17,6 +18,11 @@ namespace Stimulsoft.Accounts.Wpf
         internal static string GetAccountInfoPath()
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "Account.dat");
+        }
+
+        private static string GetNotificationsPath()
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "Notifications.json");
         }
 
         private static string GetLicenseKeyTempPath()
@@ -51,6 +57,16 @@ namespace Stimulsoft.Accounts.Wpf
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Keeps the text of the key that the program has set (StiLicense.Key) for the next start.
+        /// </summary>
+        internal static void SaveLicenseKeyToFile(string licenseKey)
+        {
+            var path = StiLicensePath.GetStimulsoftLicenseKeyPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, licenseKey);
         }
 
         internal static void DeleteLicenseKeyFile()
@@ -100,6 +116,31 @@ namespace Stimulsoft.Accounts.Wpf
         internal static void DeleteUserTempFile()
         {
             DeleteFile(GetUserTempPath());
+        }
+        #endregion
+
+        #region Notifications
+        /// <summary>
+        /// The notices kept for the users of this machine (each notice names its user); null when none are kept.
+        /// </summary>
+        internal static List<StiAccountNotification> LoadNotificationsFromFile()
+        {
+            try
+            {
+                var path = GetNotificationsPath();
+                return File.Exists(path) ? JsonConvert.DeserializeObject<List<StiAccountNotification>>(File.ReadAllText(path)) : null;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        internal static void SaveNotificationsToFile(List<StiAccountNotification> notifications)
+        {
+            var path = GetNotificationsPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, JsonConvert.SerializeObject(notifications));
         }
         #endregion
 

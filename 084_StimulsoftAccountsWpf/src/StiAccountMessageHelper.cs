@@ -3,7 +3,6 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
-using Stimulsoft.Editor.Design;
 using Stimulsoft.Server.Objects;
 using System;
 using System.Collections.Generic;

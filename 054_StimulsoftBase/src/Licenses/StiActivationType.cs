@@ -12,6 +12,7 @@ namespace Stimulsoft.Base.Licenses
         Server = 1,
         Developer = 2,
         Email,
-        TemporaryServer
+        TemporaryServer,
+        Standart
     }
 }

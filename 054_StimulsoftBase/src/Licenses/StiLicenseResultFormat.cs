@@ -11,6 +11,7 @@ namespace Stimulsoft.Base.Licenses
     {
         Object = 1,
         Base64 = 2,
-        RichData
+        RichData,
+        Text
     }
 }

@@ -8,6 +8,10 @@ namespace Stimulsoft.Base.Server
         Renew,
         LaterUpdate,
         Normal,
-        Purchase
+        Purchase,
+        ChangeAccount,
+        Ok,
+        CancelDownload,
+        Buy
     }
 }

@@ -18,6 +18,12 @@ namespace Stimulsoft.Base.Server
         SubscriptionsOut10,
         SubscriptionsOut20,
         GracePeriod10,
-        GracePeriod30
+        GracePeriod30,
+        Error,
+        Warning,
+        Warning1,
+        Warning2,
+        Download,
+        Renew
     }
 }

@@ -136,4 +136,23 @@ namespace Stimulsoft.Base.Tests
             Assert.Throws<Newtonsoft.Json.JsonReaderException>(() => StiJsonToDataSetConverterV3.GetDataSet("{\"a\":1} x"));
         }
     }
+
+    public class BuildVersionTests
+    {
+        // The accounts' update check and build notices compare the running version with the cloud's builds through this.
+        [Fact]
+        public void VersionDecodesToYearReleaseAndBuild()
+        {
+            Assert.True(StiBuildHelper.DecodeVersion(StiVersion.Version, out var year, out var release, out var build));
+            Assert.Equal(StiVersion.Version.Split('.')[2], build.ToString());
+
+            Assert.True(StiBuildHelper.DecodeVersion("2024.3.12", out year, out release, out build));
+            Assert.Equal((2024, 3, 12), (year, release, build));
+
+            Assert.False(StiBuildHelper.DecodeVersion("2024.3", out _, out _, out _));
+            Assert.False(StiBuildHelper.DecodeVersion("2024.beta.1", out year, out release, out build));
+            Assert.Equal((0, 0, 0), (year, release, build));
+            Assert.False(StiBuildHelper.DecodeVersion(null, out _, out _, out _));
+        }
+    }
 }

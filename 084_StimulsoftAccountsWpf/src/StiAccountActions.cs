@@ -8,7 +8,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report;
 using Stimulsoft.Server.Connect;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemResourceCommands;
+using static Stimulsoft.Server.Objects.StiItemResourceCommands;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

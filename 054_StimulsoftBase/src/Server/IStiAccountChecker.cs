@@ -59,7 +59,7 @@ namespace Stimulsoft.Base.Server
         /// Here the handle is nullable, unlike in CheckUserActivated, so implementations must
         /// accept null.
         /// </summary>
-        bool CheckIsLogin(System.IntPtr? handler);
+        bool CheckIsLogin(System.IntPtr? handler = null);
 
         /// <summary>
         /// The handle is a non-nullable IntPtr, so IntPtr.Zero is the only way to pass no handle.

@@ -106,7 +106,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
                     Title = StiNotice.ActivationTrialExpired(),
                     Message = StiNotice.ActivationTrialExpired(),
                     Icon = StiAccountMessageIcon.Warning,
-                    Button = StiAccountMessageButton.Ak
+                    Button = StiAccountMessageButton.Ok
                 };
                 StiAccountSettings.CurrentAccount.InvokeShowNewNotifications(
                     new StiAccountNotificationCollectionEventArgs
@@ -142,7 +142,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
                     Title = StiNotice.Warning(),
                     Message = StiNotice.SubscriptionExpired(),
                     Icon = StiAccountMessageIcon.Error,
-                    Button = StiAccountMessageButton.Ak,
+                    Button = StiAccountMessageButton.Ok,
                     ActionRenewUrl = GetRenewUrl(license.Products[0])
                 };
 

@@ -448,7 +448,7 @@ namespace Stimulsoft.Accounts.Wpf.Images
                         // #76a797 digits.
                         System.Windows.Forms.TextRenderer.DrawText(gr, daysString, font, rect, StiColor.Get("#76a797"), StiColor.Get("#d8d9dc"));
                     }
-                    image.Source = StiControlsWpfImages.ToImage(bitmap);
+                    image.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
                     // The display box is 200 by 112 for both languages. Uniform stretch keeps the
                     // bitmap's aspect ratio inside that box.
                     image.Width = 200;

@@ -4,6 +4,9 @@ using System.IO;
 using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
+using Stimulsoft.Base.Server;
+using System.Windows;
+using System.Windows.Interop;
 
 namespace Stimulsoft.Accounts.Wpf
 {
@@ -14,6 +17,22 @@ namespace Stimulsoft.Accounts.Wpf
     /// </summary>
     internal static class StiAccountHelper
     {
+        #region Sign-in
+        /// <summary>
+        /// True when a user is signed in; otherwise the account's checker asks for sign-in over the owner.
+        /// Without an account (none was made) nobody is signed in.
+        /// </summary>
+        internal static bool CheckIsLogin(IntPtr owner)
+        {
+            return StiAccountSettings.CurrentAccount?.AccountChecker?.CheckIsLogin(owner) == true;
+        }
+
+        internal static bool CheckIsLogin(Window owner)
+        {
+            return CheckIsLogin(owner != null ? new WindowInteropHelper(owner).Handle : IntPtr.Zero);
+        }
+        #endregion
+
         #region Paths
         internal static string GetAccountInfoPath()
         {

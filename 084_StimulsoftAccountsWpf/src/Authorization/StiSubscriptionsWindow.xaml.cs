@@ -296,7 +296,7 @@ namespace Stimulsoft.Accounts.Wpf.Authorization
                 if (!StiAccountHelper.CheckIsLogin(handler))
                     return;
 
-                await Notifications.StiAccountMessageHelper.CheckNotificationsAsync();
+                await StiAccountMessageHelper.CheckNotificationsAsync();
 
                 Build();
             }

@@ -22,7 +22,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using Stimulsoft.Server.Objects.StiItemResourceCommands;
+using static Stimulsoft.Server.Objects.StiItemResourceCommands;
 #endregion
 
 namespace Stimulsoft.Accounts.Wpf.Items.Components

@@ -6,7 +6,9 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;
 using System.Windows;
+using System.Threading.Tasks;
 using System.Windows.Interop;
+using Stimulsoft.Server.Objects;
 
 namespace Stimulsoft.Accounts.Wpf
 {
@@ -30,6 +32,25 @@ namespace Stimulsoft.Accounts.Wpf
         internal static bool CheckIsLogin(Window owner)
         {
             return CheckIsLogin(owner != null ? new WindowInteropHelper(owner).Handle : IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// Brings the signed-in user up to date with the server's copy (names, mail, picture, activation) and
+        /// gives the server's copy back to be shown and edited.
+        /// </summary>
+        internal static Task<StiUser> JoinUserAsync(IStiAccountUser accountUser, StiUser user)
+        {
+            if (accountUser != null && user != null)
+            {
+                accountUser.FirstName = user.FirstName;
+                accountUser.LastName = user.LastName;
+                accountUser.UserName = user.UserName;
+                accountUser.Picture = user.Picture;
+                accountUser.Activated = user.Activated;
+                accountUser.Expired = user.Expired;
+            }
+
+            return Task.FromResult(user);
         }
         #endregion
 

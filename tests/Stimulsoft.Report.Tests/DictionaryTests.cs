@@ -239,6 +239,23 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DataTransformationGroupsFiltersAndSortsItsSource()
+        {
+            // The data engine joins Orders, drops the rows the filter fails, groups by the customer and totals the
+            // amounts, then sorts by the total.
+            var report = MakeOrdersReport();
+            var transformation = new StiDataTransformation("Orders", "Sales");
+            transformation.Columns.Add(new StiDataTransformationColumn { Key = "c", Name = "Customer", Expression = "Orders.Customer" });
+            transformation.Columns.Add(new StiDataTransformationColumn { Key = "t", Name = "Total", Expression = "Sum(Orders.Amount)" });
+            transformation.Filters.Add(new Stimulsoft.Data.Engine.StiDataFilterRule("Orders.Amount", Stimulsoft.Data.Engine.StiDataFilterCondition.GreaterThan, "6"));
+            transformation.Sorts.Add(new Stimulsoft.Data.Engine.StiDataSortRule("t", Stimulsoft.Data.Engine.StiDataSortDirection.Descending));
+            report.Dictionary.DataSources.Add(transformation);
+            report.Dictionary.Connect();
+
+            Assert.Equal(new[] { "Anna:40", "Boris:20" }, transformation.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
+        }
+
+        [Fact]
         public void CalculatedColumnEvaluatesItsExpressionOnTheRow()
         {
             var report = MakeOrdersReport();

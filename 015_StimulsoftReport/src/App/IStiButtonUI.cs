@@ -7,12 +7,11 @@ namespace Stimulsoft.Report.App
     /// <summary>
     /// Dashboard button element: text, icon and alignment, plus shadow and border.
     /// </summary>
-    public interface IStiButtonUI : IStiControlUI, IStiSimpleShadow, IStiSimpleBorder
+    public interface IStiButtonUI : IStiControlUI, IStiSimpleShadow, IStiSimpleBorder, IStiTextAlignment
     {
         #region Properties
         string Text { get; set; }
         StiIconAlignment IconAlignment { get; set; }
-        StiTextAlignment TextAlignment { get; set; }
         Color IconColor { get; set; }
         #endregion
     }

@@ -5,11 +5,10 @@ using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Report.App
 {
-    public interface IStiCheckBoxUI : IStiControlUI, IStiForeColor, IStiBackColor
+    public interface IStiCheckBoxUI : IStiControlUI, IStiForeColor, IStiBackColor, IStiTextAlignment
     {
         #region Properties
         string Text { get; set; }
-        StiTextAlignment TextAlignment { get; set; }
         StiCheckAlignment CheckAlignment { get; set; }
         bool Checked { get; set; }
         Color CheckColor { get; set; }

@@ -5,10 +5,9 @@ using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Report.App
 {
-    public interface IStiRadioUI : IStiControlUI, IStiForeColor, IStiBackColor
+    public interface IStiRadioUI : IStiControlUI, IStiForeColor, IStiBackColor, IStiTextAlignment
     {
         #region Properties
-        StiTextAlignment TextAlignment { get; set; }
         Color CheckColor { get; set; }
         int CheckSize { get; set; }
         #endregion

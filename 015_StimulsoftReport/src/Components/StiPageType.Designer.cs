@@ -20,6 +20,46 @@ namespace Stimulsoft.Report.Components
         /// A page of the report, the kind the designer takes when a page is no form, screen or dashboard (another
         /// name of Page).
         /// </summary>
-        CodeForm = Page
+        CodeForm = Page,
+
+        /// <summary>
+        /// A context tool of the report's banded pages: the band and text switches (keep together, print
+        /// if empty, start new page, grow to height, word wrap, only text, hide zeros).
+        /// </summary>
+        Full = Page,
+
+        /// <summary>
+        /// A context tool of every page kind: copy, cut, paste, delete, order, properties and select all
+        /// (the older tools named All).
+        /// </summary>
+        ReportOrPage = All,
+
+        /// <summary>
+        /// A context tool of the report's pages that works on a table's cells (join, insert and delete rows
+        /// and columns); it shows only for cells of a table.
+        /// </summary>
+        Dictionary = Page,
+
+        /// <summary>
+        /// A context tool of several selected components on any page kind (the same size of the
+        /// selection, as the older align tool named All).
+        /// </summary>
+        Layout = All,
+
+        /// <summary>
+        /// A context tool of one component of a report page (its designer, as the older design tool named
+        /// Page).
+        /// </summary>
+        Component = Page,
+
+        /// <summary>
+        /// A context tool of the texts of a report page (clear content).
+        /// </summary>
+        Components = Page,
+
+        /// <summary>
+        /// A context tool of the report's pages (the tools of conditions and formats of texts).
+        /// </summary>
+        Report = Page
 	}
 }

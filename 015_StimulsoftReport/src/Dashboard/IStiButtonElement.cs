@@ -8,5 +8,10 @@ namespace Stimulsoft.Report.Dashboard
     public interface IStiButtonElement : IStiElement
     {
         StiButtonShapeType ShapeType { get; set; }
+
+        /// <summary>
+        /// The caption of the button (the designer's text editor edits it in place).
+        /// </summary>
+        string Text { get; set; }
     }
 }

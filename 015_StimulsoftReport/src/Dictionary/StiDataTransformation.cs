@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Data.Helpers;
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// A data source made by the data engine from the other sources of the dictionary: its columns
+    /// (StiDataTransformationColumn) are expressions over their columns; the rows of those sources are joined,
+    /// filtered by Filters, grouped by the columns without a total and totalled by the others, then sorted by
+    /// Sorts.
+    /// </summary>
+    public class StiDataTransformation : StiDataStoreSource, IStiQueryObject
+    {
+        #region IStiQueryObject
+        string IStiAppComponent.GetName()
+        {
+            return Name;
+        }
+
+        IStiApp IStiAppComponent.GetApp()
+        {
+            return Dictionary?.Report;
+        }
+
+        public IStiAppDictionary GetDictionary()
+        {
+            return Dictionary;
+        }
+
+        public IEnumerable<IStiAppDataSource> GetDataSources(IEnumerable<string> dataNames)
+        {
+            return StiDataSourcePicker.Fetch(this, null, dataNames, Dictionary?.FetchDataSources()?.Where(s => s != this));
+        }
+
+        /// <summary>
+        /// The columns of the transformation, each a meter of the data engine.
+        /// </summary>
+        public List<IStiMeter> GetMeters()
+        {
+            return Columns.ToList().OfType<StiDataTransformationColumn>().Cast<IStiMeter>().ToList();
+        }
+
+        public List<string> RetrieveUsedDataNames(string group)
+        {
+            return StiUsedDataHelper.GetMany(GetMeters());
+        }
+
+        public bool IsDesigning => Dictionary?.Report?.IsDesigning == true;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the filters of the joined rows (their paths are "Source.Column").
+        /// </summary>
+        public List<StiDataFilterRule> Filters { get; set; } = new List<StiDataFilterRule>();
+
+        /// <summary>
+        /// Gets or sets the sorting of the rows (each rule names a column by its key).
+        /// </summary>
+        public List<StiDataSortRule> Sorts { get; set; } = new List<StiDataSortRule>();
+
+        /// <summary>
+        /// Gets or sets the actions of the columns that the editor keeps.
+        /// </summary>
+        public List<StiDataActionRule> Actions { get; set; } = new List<StiDataActionRule>();
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The rows of the transformation as the data engine makes them.
+        /// </summary>
+        public StiDataTable RetrieveDataTable(StiDataRequestOption option)
+        {
+            return StiDataAnalyzer.Analyze(this, option, Filters, Sorts);
+        }
+
+        protected override Type GetDataAdapterType()
+        {
+            return typeof(StiDataTransformationAdapterService);
+        }
+        #endregion
+
+        #region Constructors
+        public StiDataTransformation()
+        {
+        }
+
+        public StiDataTransformation(string nameInSource, string name) : base(nameInSource, name)
+        {
+        }
+        #endregion
+    }
+}

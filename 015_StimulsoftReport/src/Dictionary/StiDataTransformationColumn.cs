@@ -1,0 +1,46 @@
+using Stimulsoft.Base.Meters;
+
+namespace Stimulsoft.Report.Dictionary
+{
+    /// <summary>
+    /// A column of a data transformation: its expression over the columns of the dictionary's sources
+    /// ("Source.Column", or a total such as "Sum(Source.Column)") gives its values. As a meter it takes part in
+    /// the data engine's grouping: a column with a total is a measure, any other a dimension.
+    /// </summary>
+    public class StiDataTransformationColumn : StiDataColumn, IStiMeter
+    {
+        #region IStiMeter
+        public int GetUniqueCode()
+        {
+            unchecked
+            {
+                return ((Key ?? string.Empty).GetHashCode() * 397) ^ (Expression ?? string.Empty).GetHashCode();
+            }
+        }
+
+        string IStiMeter.Label
+        {
+            get
+            {
+                return Name;
+            }
+            set
+            {
+                Name = value;
+            }
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the expression of the column's values.
+        /// </summary>
+        public string Expression { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the column groups the rows, totals them or neither.
+        /// </summary>
+        public StiDataTransformationMode Mode { get; set; }
+        #endregion
+    }
+}

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Forms.Toolbox;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls;
@@ -1406,7 +1407,7 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void RibbonBar_StartDragDrop(object sender, EventArgs e)
         {
             this.Designer.SelectTool.Activate();
-            var fi = (sender as ButtonItem)?.Tag as StiFormsToolboxItemRefl;
+            var fi = (sender as ButtonItem)?.Tag as StiFormsToolboxItem;
             if (fi != null)
             {
                 var element = fi.CreateNewElement();

@@ -248,11 +248,16 @@ namespace Stimulsoft.Report.Tests
             transformation.Columns.Add(new StiDataTransformationColumn { Key = "c", Name = "Customer", Expression = "Orders.Customer" });
             transformation.Columns.Add(new StiDataTransformationColumn { Key = "t", Name = "Total", Expression = "Sum(Orders.Amount)" });
             transformation.Filters.Add(new Stimulsoft.Data.Engine.StiDataFilterRule("Orders.Amount", Stimulsoft.Data.Engine.StiDataFilterCondition.GreaterThan, "6"));
-            transformation.Sorts.Add(new Stimulsoft.Data.Engine.StiDataSortRule("t", Stimulsoft.Data.Engine.StiDataSortDirection.Descending));
+            transformation.Sorts.Add(new Stimulsoft.Data.Engine.StiDataSortRule("t", Stimulsoft.Data.Engine.StiDataSortDirection.Ascending));
             report.Dictionary.DataSources.Add(transformation);
-            report.Dictionary.Connect();
 
-            Assert.Equal(new[] { "Anna:40", "Boris:20" }, transformation.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
+            // The report keeps the transformation's columns and rules in its JSON template.
+            var loaded = MakeOrdersReport();
+            loaded.LoadFromJson(report.SaveToJsonString());
+            loaded.Dictionary.Connect();
+
+            var sales = Assert.IsType<StiDataTransformation>(loaded.Dictionary.DataSources["Sales"]);
+            Assert.Equal(new[] { "Boris:20", "Anna:40" }, sales.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
         }
 
         [Fact]

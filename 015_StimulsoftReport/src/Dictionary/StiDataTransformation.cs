@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Engine;
@@ -17,6 +18,43 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiDataTransformation : StiDataStoreSource, IStiQueryObject
     {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyJObject(nameof(Filters), StiJsonReportObjectHelper.Serialize.JObjectCollection(Filters, mode));
+            jObject.AddPropertyJObject(nameof(Sorts), StiJsonReportObjectHelper.Serialize.JObjectCollection(Sorts, mode));
+            jObject.AddPropertyJObject(nameof(Actions), StiJsonReportObjectHelper.Serialize.JObjectCollection(Actions, mode));
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                var items = (property.Value as JObject)?.Properties().Select(p => p.Value as JObject);
+                if (items == null) continue;
+
+                switch (property.Name)
+                {
+                    case nameof(Filters):
+                        this.Filters = items.Select(StiDataFilterRule.LoadFromJson).ToList();
+                        break;
+
+                    case nameof(Sorts):
+                        this.Sorts = items.Select(StiDataSortRule.LoadFromJson).ToList();
+                        break;
+
+                    case nameof(Actions):
+                        this.Actions = items.Select(StiDataActionRule.LoadFromJson).ToList();
+                        break;
+                }
+            }
+        }
+        #endregion
+
         #region IStiQueryObject
         string IStiAppComponent.GetName()
         {

@@ -1,3 +1,6 @@
+using System;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 
 namespace Stimulsoft.Report.Dictionary
@@ -9,6 +12,29 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiDataTransformationColumn : StiDataColumn, IStiMeter
     {
+        #region IStiJsonReportObject
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Expression), Expression);
+            jObject.AddPropertyEnum(nameof(Mode), Mode, StiDataTransformationMode.None);
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            var expression = jObject.Property(nameof(Expression));
+            if (expression != null)
+                this.Expression = expression.DeserializeString();
+
+            var mode = jObject.Property(nameof(Mode));
+            if (mode != null)
+                this.Mode = (StiDataTransformationMode)Enum.Parse(typeof(StiDataTransformationMode), mode.Value.ToObject<string>());
+        }
+        #endregion
+
         #region IStiMeter
         public int GetUniqueCode()
         {

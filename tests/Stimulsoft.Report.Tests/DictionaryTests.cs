@@ -251,13 +251,17 @@ namespace Stimulsoft.Report.Tests
             transformation.Sorts.Add(new Stimulsoft.Data.Engine.StiDataSortRule("t", Stimulsoft.Data.Engine.StiDataSortDirection.Ascending));
             report.Dictionary.DataSources.Add(transformation);
 
-            // The report keeps the transformation's columns and rules in its JSON template.
-            var loaded = MakeOrdersReport();
-            loaded.LoadFromJson(report.SaveToJsonString());
-            loaded.Dictionary.Connect();
+            // The report keeps the transformation's columns and rules in its XML and JSON templates.
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = MakeOrdersReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+                loaded.Dictionary.Connect();
 
-            var sales = Assert.IsType<StiDataTransformation>(loaded.Dictionary.DataSources["Sales"]);
-            Assert.Equal(new[] { "Boris:20", "Anna:40" }, sales.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
+                var sales = Assert.IsType<StiDataTransformation>(loaded.Dictionary.DataSources["Sales"]);
+                Assert.Equal(new[] { "Boris:20", "Anna:40" }, sales.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
+            }
         }
 
         [Fact]

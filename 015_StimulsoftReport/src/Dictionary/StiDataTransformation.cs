@@ -5,6 +5,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
 
@@ -96,16 +97,19 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Gets or sets the filters of the joined rows (their paths are "Source.Column").
         /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
         public List<StiDataFilterRule> Filters { get; set; } = new List<StiDataFilterRule>();
 
         /// <summary>
         /// Gets or sets the sorting of the rows (each rule names a column by its key).
         /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
         public List<StiDataSortRule> Sorts { get; set; } = new List<StiDataSortRule>();
 
         /// <summary>
         /// Gets or sets the actions of the columns that the editor keeps.
         /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
         public List<StiDataActionRule> Actions { get; set; } = new List<StiDataActionRule>();
         #endregion
 

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Dictionary
 {
@@ -10,6 +12,7 @@ namespace Stimulsoft.Report.Dictionary
     /// ("Source.Column", or a total such as "Sum(Source.Column)") gives its values. As a meter it takes part in
     /// the data engine's grouping: a column with a total is a measure, any other a dimension.
     /// </summary>
+    [TypeConverter(typeof(StiDataTransformationColumnConverter))]
     public class StiDataTransformationColumn : StiDataColumn, IStiMeter
     {
         #region IStiJsonReportObject
@@ -61,11 +64,13 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Gets or sets the expression of the column's values.
         /// </summary>
+        [StiSerializable]
         public string Expression { get; set; }
 
         /// <summary>
         /// Gets or sets whether the column groups the rows, totals them or neither.
         /// </summary>
+        [StiSerializable]
         public StiDataTransformationMode Mode { get; set; }
         #endregion
     }

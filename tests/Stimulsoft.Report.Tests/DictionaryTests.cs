@@ -239,6 +239,32 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DataTransformationGroupsFiltersAndSortsItsSource()
+        {
+            // The data engine joins Orders, drops the rows the filter fails, groups by the customer and totals the
+            // amounts, then sorts by the total.
+            var report = MakeOrdersReport();
+            var transformation = new StiDataTransformation("Orders", "Sales");
+            transformation.Columns.Add(new StiDataTransformationColumn { Key = "c", Name = "Customer", Expression = "Orders.Customer" });
+            transformation.Columns.Add(new StiDataTransformationColumn { Key = "t", Name = "Total", Expression = "Sum(Orders.Amount)" });
+            transformation.Filters.Add(new Stimulsoft.Data.Engine.StiDataFilterRule("Orders.Amount", Stimulsoft.Data.Engine.StiDataFilterCondition.GreaterThan, "6"));
+            transformation.Sorts.Add(new Stimulsoft.Data.Engine.StiDataSortRule("t", Stimulsoft.Data.Engine.StiDataSortDirection.Ascending));
+            report.Dictionary.DataSources.Add(transformation);
+
+            // The report keeps the transformation's columns and rules in its XML and JSON templates.
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = MakeOrdersReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+                loaded.Dictionary.Connect();
+
+                var sales = Assert.IsType<StiDataTransformation>(loaded.Dictionary.DataSources["Sales"]);
+                Assert.Equal(new[] { "Boris:20", "Anna:40" }, sales.Rows.Select(r => $"{r["Customer"]}:{Convert.ToDecimal(r["Total"])}").ToArray());
+            }
+        }
+
+        [Fact]
         public void CalculatedColumnEvaluatesItsExpressionOnTheRow()
         {
             var report = MakeOrdersReport();

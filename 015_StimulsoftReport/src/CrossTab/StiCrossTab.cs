@@ -65,13 +65,13 @@ namespace Stimulsoft.Report.CrossTab
 
         #region Methods
         /// <summary>
-        /// Gives a field the look of the fields of the cross-tab: the text style of the cross-tab's style when it
-        /// names one, else a gray frame around its text (a header field also in bold when it is new).
+        /// Gives a field the look of the fields of the cross-tab: the colors of the cross-tab style or the text
+        /// style that the cross-tab names, else a gray frame around its text (a header field also in bold when it is new).
         /// </summary>
         public void ApplyFieldStyle(StiCrossField field, bool isNew)
         {
-            var style = Report?.Styles[CrossTabStyle] as StiStyle;
-            if (style != null)
+            var style = Report?.Styles[CrossTabStyle];
+            if (style is StiStyle || style is StiCrossTabStyle)
             {
                 style.SetStyleToComponent(field);
                 return;

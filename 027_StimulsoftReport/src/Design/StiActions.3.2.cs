@@ -709,7 +709,7 @@ namespace Stimulsoft.Report.Design
 
                     // The style designer is modeless and is not disposed here; registering it with
                     // StiInplaceDesigner makes that class track the open editor.
-                    var form = new StiStyleDesigner(designer.Report, null);
+                    var form = new StiStyleDesigner(designer.Report);
                     designer?.AddOwnedForm(form);
 
                     StiInplaceDesigner.AddEditor(form);

@@ -178,7 +178,7 @@ namespace Stimulsoft.Report.Design
             var lb = sender as ListBox;
             if (lb.SelectedIndex == 1 && StiOptions.Designer.PropertyGrid.AllowEditStyle && Component.Report != null)
             {
-                Design.Panels.StiPropertiesPanelHelper.ShowAtGrid(new StiStyleDesigner(Component.Report, null), Component, Base.Localization.Loc.GetMain("Styles"), false, false);
+                Design.Panels.StiPropertiesPanelHelper.ShowAtGrid(new StiStyleDesigner(Component.Report), Component, Base.Localization.Loc.GetMain("Styles"), false, false);
                 Cancel = true;
             }
             this.Editor.CloseDropDown();

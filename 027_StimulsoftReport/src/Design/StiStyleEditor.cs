@@ -189,7 +189,7 @@ namespace Stimulsoft.Report.Design
             // before the designer is opened.
             if (item == LocEditStyles && StiOptions.Designer.PropertyGrid.AllowEditStyle && this.component.Report != null)
             {
-                StiPropertiesPanelHelper.ShowAtGrid(new StiStyleDesigner(this.component.Report, null), this.component, Loc.GetMain("Styles"), false, false);
+                StiPropertiesPanelHelper.ShowAtGrid(new StiStyleDesigner(this.component.Report), this.component, Loc.GetMain("Styles"), false, false);
                 // Cancel makes EditValue return the original value, so opening the style designer
                 // leaves the property unchanged.
                 this.Cancel = true;

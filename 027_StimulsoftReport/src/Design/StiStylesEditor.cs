@@ -32,7 +32,7 @@ namespace Stimulsoft.Report.Design
             StiReport report = context.Instance as StiReport;
             if (report == null) return base.EditValue(context, provider, value);
 
-            StiStyleDesigner dr = new StiStyleDesigner(report, null);
+            StiStyleDesigner dr = new StiStyleDesigner(report);
 
             Report.Design.Panels.StiPropertiesPanelHelper.ShowAtGrid(dr, report, null, Loc.GetMain("Styles"), false, false, true);
 

@@ -77,7 +77,7 @@ namespace Stimulsoft.Dashboard.Design.Components
             // property value stays as it was.
             if (listBox.SelectedItem as string == LocEditStyles && StiOptions.Designer.PropertyGrid.AllowEditStyle)
             {
-                var compStyle = new StiStyleDesigner(this.Report, null);
+                var compStyle = new StiStyleDesigner(this.Report);
                 var c = this.component as StiComponent;
                 StiPropertiesPanelHelper.ShowAtGrid(compStyle, c, Loc.GetMain("Styles"), false, false);
                 this.Cancel = true;

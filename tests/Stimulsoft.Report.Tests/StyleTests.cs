@@ -1,0 +1,70 @@
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
+using Xunit;
+
+namespace Stimulsoft.Report.Tests
+{
+    public class StyleTests
+    {
+        /// <summary>
+        /// A cross-tab style kept in a styles file (.sts) opens again, and applied to a cross-tab it names the style
+        /// and colors the fields, whose colors the rendered cells take; a field added later takes them too.
+        /// </summary>
+        [Fact]
+        public void ACrossTabStyleFromAStylesFileColorsTheCellsOfItsCrossTab()
+        {
+            var path = Path.GetTempFileName();
+            var styles = new StiStylesCollection();
+            try
+            {
+                var saved = new StiStylesCollection { new StiCrossTabStyle("Blue") { Color = Color.Navy } };
+                new StiStylesSheet(saved).Save(path);
+                new StiStylesSheet(styles).Load(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+            var style = Assert.IsType<StiCrossTabStyle>(styles["Blue"]);
+            Assert.Equal(Color.Navy.ToArgb(), style.Color.ToArgb());
+
+            var table = new DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("West", 30m);
+            table.Rows.Add("East", 20m);
+            var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
+            report.RegData(table.TableName, table);
+            report.Dictionary.Synchronize();
+            report.Styles.Add(style);
+
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 400, 100)) { Name = "CrossTab1", DataSourceName = "Sales" };
+            var rowTotal = new StiCrossRowTotal { Name = "RowTotal" };
+            crossTab.Components.Add(new StiCrossRow { Name = "Row", Value = new StiExpression("{Sales.Region}"), TotalGuid = rowTotal.Guid = "r1" });
+            crossTab.Components.Add(new StiCrossSummary { Name = "Sum", Value = new StiExpression("{Sales.Amount}") });
+            crossTab.Components.Add(rowTotal);
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            band.Components.Add(crossTab);
+            report.Pages[0].Components.Add(band);
+
+            style.SetStyleToComponent(crossTab);
+            Assert.Equal("Blue", crossTab.CrossTabStyle);
+
+            var title = new StiCrossTitle { Name = "Title1" };
+            crossTab.ApplyFieldStyle(title, true);
+            Assert.Equal(StiColorUtils.Light(Color.Navy, 50).ToArgb(), StiBrush.ToColor(title.Brush).ToArgb());
+
+            report.Render(false);
+            var cells = report.RenderedPages.Cast<StiPage>().SelectMany(p => p.GetComponentsList().Cast<StiComponent>())
+                .OfType<StiCrossTab>().Single().Components.Cast<StiText>().ToList();
+            var totalCell = cells.Single(c => c.Text.Value == "Total");
+            Assert.Equal(Color.Navy.ToArgb(), StiBrush.ToColor(totalCell.Brush).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), StiBrush.ToColor(cells.Single(c => c.Text.Value == "30").Brush).ToArgb());
+        }
+    }
+}

@@ -5,5 +5,8 @@ namespace Stimulsoft.Report.App
     /// </summary>
     public interface IStiScreen : IStiComponentUI
     {
+        #region Properties
+        Stimulsoft.Report.Dashboard.StiElementStyleIdent Style { get; set; }
+        #endregion
     }
 }

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The cards element of a dashboard.
     /// </summary>
-    public interface IStiCardsElement : IStiElement
+    public interface IStiCardsElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The chart element of a dashboard.
     /// </summary>
-    public interface IStiChartElement : IStiElement
+    public interface IStiChartElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

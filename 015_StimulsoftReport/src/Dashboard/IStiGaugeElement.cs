@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The gauge element of a dashboard.
     /// </summary>
-    public interface IStiGaugeElement : IStiElement
+    public interface IStiGaugeElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The pivot table element of a dashboard.
     /// </summary>
-    public interface IStiPivotTableElement : IStiElement
+    public interface IStiPivotTableElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

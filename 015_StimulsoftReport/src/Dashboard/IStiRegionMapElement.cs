@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The region map element of a dashboard.
     /// </summary>
-    public interface IStiRegionMapElement : IStiElement
+    public interface IStiRegionMapElement : IStiElement, IStiDashboardElementStyle
     {
     }
 }

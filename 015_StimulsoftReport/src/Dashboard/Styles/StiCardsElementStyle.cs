@@ -1,9 +1,37 @@
+using Stimulsoft.Report.Components;
+
 namespace Stimulsoft.Report.Dashboard.Styles
 {
     /// <summary>
     /// The colors of a style of the cards elements of a dashboard.
     /// </summary>
-    public class StiCardsElementStyle
+    public class StiCardsElementStyle : StiBaseStyle
     {
+        #region Properties
+        public StiElementStyleIdent Ident { get; }
+        #endregion
+
+        #region Methods
+        public override void GetStyleFromComponent(StiComponent component, StiStyleElements styleElements)
+        {
+        }
+
+        /// <summary>
+        /// A cards element takes the built-in style of the ident.
+        /// </summary>
+        public override void SetStyleToComponent(StiComponent component)
+        {
+            var element = component as IStiCardsElement;
+            if (element == null) return;
+
+            element.Style = Ident;
+            element.CustomStyleName = string.Empty;
+        }
+        #endregion
+
+        public StiCardsElementStyle(StiElementStyleIdent ident)
+        {
+            Ident = ident;
+        }
     }
 }

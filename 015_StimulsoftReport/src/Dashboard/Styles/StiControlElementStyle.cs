@@ -1,4 +1,5 @@
 using System.Drawing;
+using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
 {
@@ -7,7 +8,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
     /// the action buttons of the viewer): the plain, selected, hot (under the mouse) and hot selected
     /// states of their text, back and glyphs, and their separators.
     /// </summary>
-    public class StiControlElementStyle
+    public class StiControlElementStyle : StiBaseStyle
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
@@ -40,6 +41,22 @@ namespace Stimulsoft.Report.Dashboard.Styles
         #endregion
 
         #region Methods
+        public override void GetStyleFromComponent(StiComponent component, StiStyleElements styleElements)
+        {
+        }
+
+        /// <summary>
+        /// A control element takes the built-in style of the ident.
+        /// </summary>
+        public override void SetStyleToComponent(StiComponent component)
+        {
+            var element = component as IStiControlElement;
+            if (element == null) return;
+
+            element.Style = Ident;
+            element.CustomStyleName = string.Empty;
+        }
+
         /// <summary>
         /// The style of the ident: the dark styles draw light text on dark backs, the light ones dark
         /// text on white, each with its accent as the selected back.

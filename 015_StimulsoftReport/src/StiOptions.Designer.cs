@@ -321,6 +321,30 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region CrossTab
+            /// <summary>
+            /// Options of the cross-tab in the designer.
+            /// </summary>
+            public static class CrossTab
+            {
+                /// <summary>
+                /// The palette of the cross-tab styles that the style galleries offer: each color stands for an unnamed
+                /// cross-tab style of that color; a cross-tab keeps the index of the one chosen (CrossTabStyleIndex).
+                /// </summary>
+                public static Color[] StyleColors { get; set; } =
+                {
+                    Color.FromArgb(68, 114, 196),
+                    Color.FromArgb(237, 125, 49),
+                    Color.FromArgb(165, 165, 165),
+                    Color.FromArgb(255, 192, 0),
+                    Color.FromArgb(91, 155, 213),
+                    Color.FromArgb(112, 173, 71),
+                    Color.FromArgb(38, 68, 120),
+                    Color.FromArgb(158, 72, 14)
+                };
+            }
+            #endregion
+
             #region StyleDesigner
             /// <summary>
             /// Options of the style designer.

@@ -7,7 +7,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
-using Stimulsoft.Report.Components.Gauge;
+using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;

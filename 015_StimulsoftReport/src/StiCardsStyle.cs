@@ -65,7 +65,7 @@ namespace Stimulsoft.Report
         [StiSerializable]
         public Color LineColor { get; set; } = Color.FromArgb(200, 200, 200);
 
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.List)]
         public Color[] SeriesColors { get; set; } = new[]
         {
             Color.FromArgb(68, 114, 196),

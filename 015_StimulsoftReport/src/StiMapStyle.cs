@@ -78,7 +78,7 @@ namespace Stimulsoft.Report
         #endregion
 
         #region Properties
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.List)]
         public Color[] Colors { get; set; } =
         {
             Color.FromArgb(68, 114, 196),

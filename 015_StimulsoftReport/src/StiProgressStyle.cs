@@ -67,7 +67,7 @@ namespace Stimulsoft.Report
         [StiSerializable]
         public Color BandColor { get; set; } = Color.FromArgb(68, 114, 196);
 
-        [StiSerializable]
+        [StiSerializable(StiSerializationVisibility.List)]
         public Color[] SeriesColors { get; set; } = new[]
         {
             Color.FromArgb(68, 114, 196),

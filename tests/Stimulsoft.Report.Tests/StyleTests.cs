@@ -66,5 +66,41 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(Color.Navy.ToArgb(), StiBrush.ToColor(totalCell.Brush).ToArgb());
             Assert.Equal(Color.White.ToArgb(), StiBrush.ToColor(cells.Single(c => c.Text.Value == "30").Brush).ToArgb());
         }
+
+        /// <summary>
+        /// The gauge, map, progress and cards styles of a report are kept in its .mrt and in JSON with their settings.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GaugeMapProgressAndCardsStylesAreKeptInTheReport(bool json)
+        {
+            var report = new StiReport();
+            report.Styles.Add(new StiGaugeStyle("Gauge") { Brush = new StiSolidBrush(Color.Navy), TickLabelMajorTextBrush = new StiSolidBrush(Color.Gold) });
+            report.Styles.Add(new StiMapStyle("Map") { Colors = new[] { Color.Red, Color.Blue }, BorderSize = 2 });
+            report.Styles.Add(new StiProgressStyle("Progress") { BandColor = Color.Green });
+            report.Styles.Add(new StiCardsStyle("Cards") { LineColor = Color.Purple });
+
+            var loaded = new StiReport();
+            if (json)
+                loaded.LoadFromJson(report.SaveToJsonString());
+            else
+            {
+                using (var stream = new MemoryStream())
+                {
+                    report.Save(stream);
+                    loaded.Load(stream.ToArray());
+                }
+            }
+
+            var gauge = Assert.IsType<StiGaugeStyle>(loaded.Styles["Gauge"]);
+            Assert.Equal(Color.Navy.ToArgb(), StiBrush.ToColor(gauge.Brush).ToArgb());
+            Assert.Equal(Color.Gold.ToArgb(), StiBrush.ToColor(gauge.TickLabelMajorTextBrush).ToArgb());
+            var map = Assert.IsType<StiMapStyle>(loaded.Styles["Map"]);
+            Assert.Equal(new[] { Color.Red.ToArgb(), Color.Blue.ToArgb() }, map.Colors.Select(c => c.ToArgb()).ToArray());
+            Assert.Equal(2d, map.BorderSize);
+            Assert.Equal(Color.Green.ToArgb(), Assert.IsType<StiProgressStyle>(loaded.Styles["Progress"]).BandColor.ToArgb());
+            Assert.Equal(Color.Purple.ToArgb(), Assert.IsType<StiCardsStyle>(loaded.Styles["Cards"]).LineColor.ToArgb());
+        }
     }
 }

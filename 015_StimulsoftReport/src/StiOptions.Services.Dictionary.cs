@@ -31,7 +31,7 @@ namespace Stimulsoft.Report
                 new StiMongoDbAdapterService(), new StiAzureTableStorageAdapterService(), new ZenmezaHttpAdapterService(),
                 new ZenmezaNocoDbAdapterService(), new StiDataTableAdapterService(), new StiBusinessObjectAdapterService(),
                 new StiEnumerableAdapterService2(), new StiCrossTabAdapterService(), new StiUserAdapterService(),
-                new StiVirtualAdapterService()
+                new StiVirtualAdapterService(), new StiDbUserAdapterService()
             };
 
             /// <summary>

@@ -31,5 +31,21 @@ namespace Stimulsoft.Report.Dictionary
         DialogResult NocoDatabaseEdit(ZenmezaNocoDatabase database, StiDictionary dictionary, bool newDatabase);
 
         Task<DialogResult> NocoDatabaseEditAsync(ZenmezaNocoDatabase database, StiDictionary dictionary, bool newDatabase);
+
+        bool DataStoreAdapterEdit(StiDataAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool DataStoreAdapterNew(StiDataAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool VirtualAdapterEdit(StiVirtualAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool VirtualAdapterNew(StiVirtualAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool DbUserAdapterEdit(StiDbUserAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool DbUserAdapterNew(StiDbUserAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool CrossTabAdapterEdit(StiCrossTabAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
+
+        bool CrossTabAdapterNew(StiCrossTabAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource);
     }
 }

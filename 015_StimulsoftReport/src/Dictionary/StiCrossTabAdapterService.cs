@@ -25,6 +25,16 @@ namespace Stimulsoft.Report.Dictionary
             return typeof(StiCrossTabDataSource);
         }
 
+        public override bool Edit(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().CrossTabAdapterEdit(this, dictionary, dataSource);
+        }
+
+        public override bool New(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().CrossTabAdapterNew(this, dictionary, dataSource);
+        }
+
         public override void ConnectDataSourceToData(StiDictionary dictionary, StiDataSource dataSource, bool loadData)
         {
             StiDataLeader.Disconnect(dataSource);

@@ -114,6 +114,14 @@ namespace Stimulsoft.Report.Dictionary
             var text = encoding.GetString(content);
             var delimiter = string.IsNullOrEmpty(Separator) ? ',' : Separator[0];
 
+            return ReadTable(tableName, text, delimiter);
+        }
+
+        /// <summary>
+        /// Reads the table of a CSV text: the first record names the columns (of strings), the others are the rows.
+        /// </summary>
+        internal static DataTable ReadTable(string tableName, string text, char delimiter)
+        {
             var table = new DataTable(tableName);
             var records = ParseRecords(text, delimiter);
             if (records.Count == 0) return table;

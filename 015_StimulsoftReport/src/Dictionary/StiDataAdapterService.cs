@@ -39,6 +39,22 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Opens the designer's form of the data source; true when it was accepted.
+        /// </summary>
+        public virtual bool Edit(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().DataStoreAdapterEdit(this, dictionary, dataSource);
+        }
+
+        /// <summary>
+        /// Opens the designer's form of a new data source (created by Create); true when it was accepted.
+        /// </summary>
+        public virtual bool New(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().DataStoreAdapterNew(this, dictionary, dataSource);
+        }
+
+        /// <summary>
         /// Names a new data source after the registered data it takes its rows from: its name in the data (of a
         /// table source) is the name of the data, its name one that no data source of the dictionary has, its alias that of the data.
         /// </summary>

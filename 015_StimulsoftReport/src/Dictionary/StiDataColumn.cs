@@ -280,6 +280,15 @@ namespace Stimulsoft.Report.Dictionary
             return dataSource;
         }
 
+        /// <summary>
+        /// Returns the name of the column as the dictionary shows it: its alias alone with <paramref name="onlyAlias"/>
+        /// (when it has one), else as ToString().
+        /// </summary>
+        public string ToString(bool onlyAlias)
+        {
+            return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : ToString();
+        }
+
         public override string ToString()
         {
             return Name;

@@ -5,7 +5,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Text;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
@@ -445,6 +447,37 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Adds to the dictionary the relations of the data set that the database of this name registered (see
+        /// PriviVel.RegData) between data sources of the dictionary, which it does not have yet.
+        /// </summary>
+        public void SynchronizeRelations(string databaseName)
+        {
+            var data = DataStore[databaseName];
+            if (!(data?.Data is DataSet dataSet)) return;
+
+            foreach (DataRelation relation in dataSet.Relations)
+                SynchronizeRelation(relation);
+        }
+
+        /// <summary>
+        /// Synchronizes the relations of the database (see SynchronizeRelations) away from the calling thread.
+        /// </summary>
+        public System.Threading.Tasks.Task SynchronizeRelationsAsync(string databaseName)
+        {
+            return System.Threading.Tasks.Task.Run(() => SynchronizeRelations(databaseName));
+        }
+
+        /// <summary>
+        /// Creates a data source (with its columns) for each table of the data set of the database, named in the
+        /// source by the database and the table, unless the dictionary has it already.
+        /// </summary>
+        internal void CreateDataSources(string databaseName, DataSet dataSet)
+        {
+            foreach (DataTable table in dataSet.Tables)
+                SynchronizeTable($"{databaseName}.{table.TableName}", table);
+        }
+
+        /// <summary>
         /// Synchronizes the dictionary with the registered data (see Synchronize) away from the calling thread.
         /// </summary>
         public System.Threading.Tasks.Task SynchronizeAsync()
@@ -592,6 +625,38 @@ namespace Stimulsoft.Report.Dictionary
             var index = 2;
             while (DataSources.Contains(name + index)) index++;
             return name + index;
+        }
+        #endregion
+
+        #region Methods.Load
+        /// <summary>
+        /// Loads the dictionary from its file (.dct) in place of its items: the XML of the dictionary, or its JSON.
+        /// </summary>
+        public void Load(string path)
+        {
+            var bytes = File.ReadAllBytes(path);
+            var text = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF', ' ', '\t', '\r', '\n');
+
+            Clear();
+            if (text.StartsWith("{"))
+            {
+                LoadFromJsonObject(JObject.Parse(text));
+            }
+            else
+            {
+                using (var stream = new MemoryStream(bytes))
+                {
+                    new StiSerializing(new StiReportObjectStringConverter()).Deserialize(this, stream, "StiDictionary");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Loads the dictionary from its file (see Load) away from the calling thread.
+        /// </summary>
+        public System.Threading.Tasks.Task LoadAsync(string path)
+        {
+            return System.Threading.Tasks.Task.Run(() => Load(path));
         }
         #endregion
 

@@ -135,6 +135,28 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Registers the data of the database in the dictionary and creates a data source with its columns for each
+        /// of its tables.
+        /// </summary>
+        public void CreateDataSources(StiDictionary dictionary)
+        {
+            var dataSet = GetDataSet();
+            if (dataSet == null) return;
+
+            dictionary.DataStore.Remove(Name);
+            dictionary.DataStore.Add(new StiData(Name, dataSet) { IsReportData = true });
+            dictionary.CreateDataSources(Name, dataSet);
+        }
+
+        /// <summary>
+        /// Creates the data sources of the database (see CreateDataSources) away from the calling thread.
+        /// </summary>
+        public System.Threading.Tasks.Task CreateDataSourcesAsync(StiDictionary dictionary)
+        {
+            return System.Threading.Tasks.Task.Run(() => CreateDataSources(dictionary));
+        }
+
+        /// <summary>
         /// Returns the tables of the database with their columns.
         /// </summary>
         public override PriviVelInformation GetDatabaseInformation(StiReport report)

@@ -521,6 +521,15 @@ namespace Stimulsoft.Report.Dictionary
             return value.ToString();
         }
 
+        /// <summary>
+        /// Returns the name of the variable as the dictionary shows it: its alias alone with <paramref name="onlyAlias"/>
+        /// (when it has one), else as ToString().
+        /// </summary>
+        public string ToString(bool onlyAlias)
+        {
+            return onlyAlias && !IsCategory && !string.IsNullOrEmpty(Alias) ? Alias : ToString();
+        }
+
         public override string ToString()
         {
             if (IsCategory) return Category;

@@ -24,6 +24,16 @@ namespace Stimulsoft.Report.Dictionary
             return typeof(StiVirtualSource);
         }
 
+        public override bool Edit(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().VirtualAdapterEdit(this, dictionary, dataSource);
+        }
+
+        public override bool New(StiDictionary dictionary, StiDataSource dataSource)
+        {
+            return StiDataEditorsHelper.Get().VirtualAdapterNew(this, dictionary, dataSource);
+        }
+
         public override void ConnectDataSourceToData(StiDictionary dictionary, StiDataSource dataSource, bool loadData)
         {
             StiDataLeader.Disconnect(dataSource);

@@ -4,10 +4,12 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
+using System.Linq;
 
 using Stimulsoft.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Dictionary;
 #endregion
 
 namespace Stimulsoft.Report.Design.Dictionary
@@ -24,6 +26,30 @@ namespace Stimulsoft.Report.Design.Dictionary
         private System.Windows.Forms.Label lbCategoryName;
         private System.Windows.Forms.ErrorProvider errorProvider;
         private Stimulsoft.Controls.StiGroupLine glButtons;
+        private System.Windows.Forms.CheckBox checkBoxRequestFromUser;
+        private System.Windows.Forms.CheckBox checkBoxReadOnly;
+        private IStiDesignerBase designer;
+        private string categoryName;
+        private bool isEditMode;
+        // When set, OK checks the name against the categories of the report's variables.
+        private bool isVariableMode;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets the name of the category as typed.
+        /// </summary>
+        public string NewCategoryName => this.tbCategoryName.Text;
+
+        /// <summary>
+        /// Gets whether the category is shown on the parameters panel (its RequestFromUser).
+        /// </summary>
+        public bool NewRequestFromUser => this.checkBoxRequestFromUser.Checked;
+
+        /// <summary>
+        /// Gets whether the category is shown collapsed on the parameters panel (its ReadOnly).
+        /// </summary>
+        public bool NewReadOnly => this.checkBoxReadOnly.Checked;
         #endregion
         /// <summary>
         /// Required designer variable.
@@ -44,11 +70,30 @@ namespace Stimulsoft.Report.Design.Dictionary
            
         }
 
+        /// <summary>
+        /// Opens the form on the category of the designer's report: its name, whether it is edited (else new), whether
+        /// it is a category of variables, and its switches of the parameters panel.
+        /// </summary>
+        public StiCategoryEditForm(IStiDesignerBase designer, string categoryName, bool isEditMode, bool isVariableMode = false,
+            bool requestFromUser = false, bool readOnly = false) : this()
+        {
+            this.designer = designer;
+            this.categoryName = categoryName;
+            this.isEditMode = isEditMode;
+            this.isVariableMode = isVariableMode;
+
+            this.tbCategoryName.Text = categoryName;
+            this.checkBoxRequestFromUser.Checked = requestFromUser;
+            this.checkBoxReadOnly.Checked = readOnly;
+        }
+
         private void Localize()
         {
             this.lbCategoryName.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "LabelCategory");
             this.btOk.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok");
             this.btCancel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel");
+            this.checkBoxRequestFromUser.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "ShowOnParametersPanel");
+            this.checkBoxReadOnly.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Collapsed");
         }
 
         protected override void Dispose(bool disposing)
@@ -72,6 +117,8 @@ namespace Stimulsoft.Report.Design.Dictionary
 			this.lbCategoryName = new System.Windows.Forms.Label();
 			this.errorProvider = new System.Windows.Forms.ErrorProvider();
 			this.glButtons = new Stimulsoft.Controls.StiGroupLine();
+			this.checkBoxRequestFromUser = new System.Windows.Forms.CheckBox();
+			this.checkBoxReadOnly = new System.Windows.Forms.CheckBox();
 			this.glButtons.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -96,7 +143,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 			// 
 			// tbCategoryName
 			// 
-			this.tbCategoryName.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+			this.tbCategoryName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top
 						| System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
 			this.tbCategoryName.Location = new System.Drawing.Point(106, 8);
@@ -114,6 +161,22 @@ namespace Stimulsoft.Report.Design.Dictionary
 			this.lbCategoryName.Text = "Name";
 			this.lbCategoryName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
+			// checkBoxRequestFromUser
+			// 
+			this.checkBoxRequestFromUser.Location = new System.Drawing.Point(106, 34);
+			this.checkBoxRequestFromUser.Name = "checkBoxRequestFromUser";
+			this.checkBoxRequestFromUser.Size = new System.Drawing.Size(222, 20);
+			this.checkBoxRequestFromUser.TabIndex = 4;
+			this.checkBoxRequestFromUser.Text = "Show on parameters panel";
+			// 
+			// checkBoxReadOnly
+			// 
+			this.checkBoxReadOnly.Location = new System.Drawing.Point(106, 56);
+			this.checkBoxReadOnly.Name = "checkBoxReadOnly";
+			this.checkBoxReadOnly.Size = new System.Drawing.Size(222, 20);
+			this.checkBoxReadOnly.TabIndex = 5;
+			this.checkBoxReadOnly.Text = "Collapsed";
+			// 
 			// errorProvider
 			// 
 			this.errorProvider.DataMember = null;
@@ -126,7 +189,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 																					this.btCancel,
 																					this.btOk});
 			this.glButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
-			this.glButtons.Location = new System.Drawing.Point(0, 39);
+			this.glButtons.Location = new System.Drawing.Point(0, 83);
 			this.glButtons.Name = "glButtons";
 			this.glButtons.Size = new System.Drawing.Size(354, 40);
 			this.glButtons.TabIndex = 1;
@@ -136,9 +199,11 @@ namespace Stimulsoft.Report.Design.Dictionary
 			this.AcceptButton = this.btOk;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btCancel;
-			this.ClientSize = new System.Drawing.Size(354, 79);
+			this.ClientSize = new System.Drawing.Size(354, 123);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.glButtons,
+																		  this.checkBoxRequestFromUser,
+																		  this.checkBoxReadOnly,
 																		  this.lbCategoryName,
 																		  this.tbCategoryName});
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -163,6 +228,15 @@ namespace Stimulsoft.Report.Design.Dictionary
                 this.errorProvider.SetError(tbCategoryName, string.Format(StiLocalization.Get("Errors", "FieldRequire"),
                     StiLocalization.Get("PropertyMain", "Category")));
                 this.tbCategoryName.Focus();
+				return;
+			}
+
+			// A category of variables takes a name that no other category of the report's variables has.
+			if (this.isVariableMode && this.designer?.Report != null && (!this.isEditMode || this.tbCategoryName.Text != this.categoryName) &&
+				this.designer.Report.Dictionary.Variables.Cast<StiVariable>().Any(v => v.Category == this.tbCategoryName.Text))
+			{
+				this.errorProvider.SetError(tbCategoryName, string.Format(StiLocalization.Get("Errors", "NameExists"), this.tbCategoryName.Text));
+				this.tbCategoryName.Focus();
 				return;
 			}
 

@@ -192,6 +192,11 @@ namespace Stimulsoft.Report.Dictionary
             this.Type = type;
             this.Content = content;
         }
+
+        public StiResource(string name, string alias, StiResourceType type, byte[] content, bool availableInTheViewer) : this(name, alias, type, content)
+        {
+            this.AvailableInTheViewer = availableInTheViewer;
+        }
         #endregion
     }
 }

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Stimulsoft.Report.Design.Dictionary;
+using Stimulsoft.Report.Dictionary;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    /// <summary>
+    /// The forms of the dictionary panel's new category and new resource.
+    /// </summary>
+    public class DictionaryFormsTests
+    {
+        private class Designer : IStiDesignerBase
+        {
+            public StiReport Report { get; } = new StiReport();
+            public IStiDesignerBase DesignerControl => this;
+            public void AddOwnedForm(Form form) { }
+            public void UndoRedoSave(string name) { }
+            public void UndoRedoSave(string name, bool onlyCurrentPage) { }
+            public void Refresh() { }
+        }
+
+        [Fact]
+        public void NewCategoryTakesAFreeNameAndItsSwitches()
+        {
+            var designer = new Designer();
+            designer.Report.Dictionary.Variables.Add(new StiVariable("Main"));
+
+            using (var form = new StiCategoryEditForm(designer, "Main", false, true, false, false))
+            {
+                form.Show();
+                var ok = (Button)form.AcceptButton;
+
+                ok.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+
+                form.tbCategoryName.Text = "Filters";
+                ((CheckBox)typeof(StiCategoryEditForm).GetField("checkBoxRequestFromUser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Checked = true;
+                ok.PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("Filters", form.NewCategoryName);
+                Assert.True(form.NewRequestFromUser);
+                Assert.False(form.NewReadOnly);
+            }
+        }
+
+        [Fact]
+        public void NewResourceTakesItsFileAndAFreeName()
+        {
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("Logo", StiResourceType.Image, new byte[] { 1 }));
+            var path = Path.Combine(Path.GetTempPath(), "Logo.csv");
+            File.WriteAllText(path, "A,B\n1,2\n");
+            try
+            {
+                using (var form = new StiResourceEditForm(report, false, StiResourceType.Unknown))
+                {
+                    form.SetBaseName("Resource1");
+                    form.Show();
+                    var ok = (Button)form.AcceptButton;
+
+                    ok.PerformClick();
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+
+                    var load = typeof(StiResourceEditForm).GetMethod("LoadFile", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Assert.True((bool)load.Invoke(form, new object[] { path }));
+                    Assert.Equal(StiResourceType.Csv, form.ResourceType);
+                    Assert.Equal(File.ReadAllBytes(path), form.Content);
+                    Assert.NotEqual("Logo", form.textBoxName.Text);
+                    Assert.StartsWith("Logo", form.textBoxName.Text);
+
+                    form.textBoxName.Text = "Logo";
+                    ok.PerformClick();
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+
+                    form.textBoxName.Text = "Sales";
+                    ok.PerformClick();
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}

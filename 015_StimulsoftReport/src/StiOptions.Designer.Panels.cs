@@ -294,6 +294,16 @@ namespace Stimulsoft.Report
             /// </summary>
             public static class Editors
             {
+                /// <summary>
+                /// Occurs before the designer opens its form of a data source; a handler that edits it sets the result.
+                /// </summary>
+                public static event EventHandler<Events.StiEditDataStoreAdapterEventArgs> EditDataStoreAdapter;
+
+                public static void InvokeEditDataStoreAdapter(Events.StiEditDataStoreAdapterEventArgs e)
+                {
+                    EditDataStoreAdapter?.Invoke(null, e);
+                }
+
                 public static class ImageEditor
                 {
                     public static bool ShowImageTabPage { get; set; } = true;

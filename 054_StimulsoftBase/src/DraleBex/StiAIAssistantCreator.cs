@@ -228,7 +228,7 @@ namespace Stimulsoft.Base.DraleBex
         /// The bool is forwarded as the only constructor argument, so the target type must have a
         /// matching constructor.
         /// </summary>
-        public static IStiGenerateOneTableDataExampleSession GetGenerateOneTableDataExampleSession(bool showCreateDataManually)
+        public static IStiGenerateOneTableDataExampleSession GetGenerateOneTableDataExampleSession(bool showCreateDataManually = false)
         {
             var type = GetSessionType(SessionType.GenerateOneTableDataExample);
             if (type == null)

@@ -229,13 +229,13 @@ namespace Stimulsoft.Report.Design.Dictionary
 
 					switch (appColumn.Type)
 					{
-						case StiAppsColumnType.Integer:
+						case StiAppsColumnType.Int:
 							column = new StiDataColumn(appColumn.Name, typeof(int));
 							this.allColumns.Add(column);
 							this.dataTable.Columns.Add(appColumn.Name, typeof(int));
 							break;
 
-						case StiAppsColumnType.Double:
+						case StiAppsColumnType.Float:
 							column = new StiDataColumn(appColumn.Name, typeof(double));
 							this.allColumns.Add(column);
 							this.dataTable.Columns.Add(appColumn.Name, typeof(double));
@@ -247,13 +247,13 @@ namespace Stimulsoft.Report.Design.Dictionary
 							this.dataTable.Columns.Add(appColumn.Name, typeof(DateTime));
 							break;
 
-						case StiAppsColumnType.Bool:
+						case StiAppsColumnType.Boolean:
 							column = new StiDataColumn(appColumn.Name, typeof(bool));
 							this.allColumns.Add(column);
 							this.dataTable.Columns.Add(appColumn.Name, typeof(bool));
 							break;
 
-						case StiAppsColumnType.Decimal:
+						case StiAppsColumnType.Money:
 							column = new StiDataColumn(appColumn.Name, typeof(decimal));
 							this.allColumns.Add(column);
 							this.dataTable.Columns.Add(appColumn.Name, typeof(decimal));
@@ -1158,8 +1158,8 @@ namespace Stimulsoft.Report.Design.Dictionary
 
         private void ButtonEditNameInSource_ButtonClick(object sender, EventArgs e)
         {
-            // The dictionary is connected only while StiDataControlForm is open.
-            this.dataSource.Dictionary.Connect(silent: false, null, silentRefresh: true);
+            // The dictionary is connected only while StiDataControlForm is open (its schema, with the databases).
+            this.dataSource.Dictionary.Connect(false, null, true);
             
             using (var form = new StiDataControlForm(this.dictionary, this.adapter, this.buttonEditNameInSource.Text))
             {

@@ -50,11 +50,11 @@ namespace Stimulsoft.Report.Design.Dictionary
             var types = new List<object>
             {
                 new TypeItem("string", StiAppsColumnType.String, typeof(string)),
-                new TypeItem("double", StiAppsColumnType.Double, typeof(double)),
-                new TypeItem("decimal", StiAppsColumnType.Decimal, typeof(decimal)),
+                new TypeItem("double", StiAppsColumnType.Float, typeof(double)),
+                new TypeItem("decimal", StiAppsColumnType.Money, typeof(decimal)),
                 new TypeItem("datetime", StiAppsColumnType.DateTime, typeof(DateTime)),
                 new TypeItem("int", StiAppsColumnType.Int, typeof(int)),
-                new TypeItem("bool", StiAppsColumnType.Bool, typeof(bool))
+                new TypeItem("bool", StiAppsColumnType.Boolean, typeof(bool))
             };
             this.comboBoxType.Items.AddRange(types.ToArray());
 

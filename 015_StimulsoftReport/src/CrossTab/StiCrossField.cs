@@ -27,6 +27,12 @@ namespace Stimulsoft.Report.CrossTab
         /// </summary>
         [Browsable(false)]
         public StiCrossTab CrossTab => Parent as StiCrossTab;
+
+        /// <summary>
+        /// Gets the text that the cell of the field shows in the designers' grid of the cross-tab: its text.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string CellText => Text?.Value;
         #endregion
 
         #region Json
@@ -48,6 +54,9 @@ namespace Stimulsoft.Report.CrossTab
 
         protected StiCrossField()
         {
+            // A new field has its own Guid: the headers find their totals by it (TotalGuid), and the designers'
+            // generators keep the totals they made under the Guid of their header.
+            this.NewGuid();
             this.Border = new StiBorder(StiBorderSides.All, System.Drawing.Color.Gray, 1, StiPenStyle.Solid);
             this.HorAlignment = StiTextHorAlignment.Center;
             this.VertAlignment = StiVertAlignment.Center;

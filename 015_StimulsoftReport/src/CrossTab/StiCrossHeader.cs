@@ -71,6 +71,18 @@ namespace Stimulsoft.Report.CrossTab
         public string TotalGuid { get; set; }
 
         /// <summary>
+        /// Gets a value which indicates whether the total of the header is shown.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsTotalVisible => ShowTotal;
+
+        /// <summary>
+        /// Gets the text of the cell of the header in the designers' grid: its display value, else its value.
+        /// </summary>
+        [Browsable(false)]
+        public override string CellText => string.IsNullOrEmpty(DisplayValue?.Value) ? Value?.Value : DisplayValue.Value;
+
+        /// <summary>
         /// Gets the total of the header: the field of the cross-tab with the Guid of TotalGuid.
         /// </summary>
         [Browsable(false)]

@@ -36,6 +36,12 @@ namespace Stimulsoft.Report.CrossTab
         [DefaultValue(StiSummaryType.Sum)]
         public StiSummaryType Summary { get; set; } = StiSummaryType.Sum;
 
+        /// <summary>
+        /// Gets the text of the cell of the summary in the designers' grid: its value.
+        /// </summary>
+        [Browsable(false)]
+        public override string CellText => Value?.Value;
+
         public override string LocalizedName => StiLocalization.Get("Components", "StiCrossSummary");
         #endregion
 

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
@@ -58,6 +59,34 @@ namespace Stimulsoft.Report.CrossTab
         [DefaultValue(0)]
         public int CrossTabStyleIndex { get; set; }
 
+        /// <summary>
+        /// Gets or sets the Guid of the business object of the cross-tab.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string BusinessObjectGuid { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets the business object of the cross-tab from the dictionary of its report, or null.
+        /// </summary>
+        [Browsable(false)]
+        public StiBusinessObject BusinessObject
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(BusinessObjectGuid)) return null;
+
+                var businessObjects = Report?.Dictionary?.BusinessObjects;
+                return businessObjects == null ? null : FindBusinessObject(businessObjects, BusinessObjectGuid);
+            }
+        }
+
+        /// <summary>
+        /// Gets what the cross-tab keeps while it is laid out: the grid of its cells that BuildCross makes.
+        /// </summary>
+        [Browsable(false)]
+        public StiCrossTabInfo CrossTabInfo { get; } = new StiCrossTabInfo();
+
         public override StiComponentId ComponentId => StiComponentId.StiCrossTab;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiCrossTab");
@@ -82,6 +111,43 @@ namespace Stimulsoft.Report.CrossTab
                 field.Font = new Font(field.Font, FontStyle.Bold);
         }
 
+        /// <summary>
+        /// Gives every field of the cross-tab its look (ApplyFieldStyle), so that the fields match its style.
+        /// </summary>
+        public void UpdateStyles(bool isNew = false)
+        {
+            foreach (var field in Components.OfType<StiCrossField>().ToList())
+                ApplyFieldStyle(field, isNew);
+        }
+
+        /// <summary>
+        /// Builds the grid of the fields of the cross-tab (CrossTabInfo.Cross).
+        /// </summary>
+        public void BuildCross(bool designTime)
+        {
+            StiCrossTabHelper.BuildCross(this, designTime);
+        }
+
+        /// <summary>
+        /// Returns the rectangle of the cell at the column x and the row y of the grid, in the units of the report.
+        /// </summary>
+        public RectangleM GetCellRect(int x, int y)
+        {
+            return StiCrossTabHelper.GetCellRect(this, x, y);
+        }
+
+        private static StiBusinessObject FindBusinessObject(StiBusinessObjectsCollection businessObjects, string guid)
+        {
+            foreach (StiBusinessObject businessObject in businessObjects)
+            {
+                if (businessObject.Guid == guid) return businessObject;
+
+                var child = FindBusinessObject(businessObject.BusinessObjects, guid);
+                if (child != null) return child;
+            }
+            return null;
+        }
+
         public override StiComponent CreateNew()
         {
             return new StiCrossTab();
@@ -93,6 +159,7 @@ namespace Stimulsoft.Report.CrossTab
         {
             var jObject = base.SaveToJsonObject(mode);
             jObject.AddPropertyStringNullOrEmpty(nameof(DataSourceName), DataSourceName);
+            jObject.AddPropertyStringNullOrEmpty(nameof(BusinessObjectGuid), BusinessObjectGuid);
             jObject.AddPropertyEnum(nameof(SummaryDirection), SummaryDirection, StiSummaryDirection.LeftToRight);
             jObject.AddPropertyEnum(nameof(HorAlignment), HorAlignment, StiCrossHorAlignment.Left);
             jObject.AddPropertyStringNullOrEmpty(nameof(CrossTabStyle), CrossTabStyle);
@@ -108,6 +175,7 @@ namespace Stimulsoft.Report.CrossTab
                 switch (property.Name)
                 {
                     case nameof(DataSourceName): DataSourceName = property.DeserializeString(); break;
+                    case nameof(BusinessObjectGuid): BusinessObjectGuid = property.DeserializeString(); break;
                     case nameof(SummaryDirection): SummaryDirection = property.DeserializeEnum<StiSummaryDirection>(); break;
                     case nameof(HorAlignment): HorAlignment = property.DeserializeEnum<StiCrossHorAlignment>(); break;
                     case nameof(CrossTabStyle): CrossTabStyle = property.DeserializeString(); break;

@@ -83,6 +83,13 @@ namespace Stimulsoft.Report.Units
                 ConvertToHInches(rect.Width), ConvertToHInches(rect.Height));
         }
 
+        public RectangleM ConvertToHInches(RectangleM rect)
+        {
+            return new RectangleM(
+                ConvertToHInches(rect.X), ConvertToHInches(rect.Y),
+                ConvertToHInches(rect.Width), ConvertToHInches(rect.Height));
+        }
+
         #endregion
 
         #region Methods.ConvertFromHInches
@@ -118,6 +125,13 @@ namespace Stimulsoft.Report.Units
         public RectangleD ConvertFromHInches(RectangleD rect)
         {
             return new RectangleD(
+                ConvertFromHInches(rect.X), ConvertFromHInches(rect.Y),
+                ConvertFromHInches(rect.Width), ConvertFromHInches(rect.Height));
+        }
+
+        public RectangleM ConvertFromHInches(RectangleM rect)
+        {
+            return new RectangleM(
                 ConvertFromHInches(rect.X), ConvertFromHInches(rect.Y),
                 ConvertFromHInches(rect.Width), ConvertFromHInches(rect.Height));
         }

@@ -17,7 +17,7 @@ using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.EditingCommands;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Gauge.Design;
+using Stimulsoft.Gauge.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Components.Table;

@@ -5,6 +5,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Design.Editors;
 
 namespace Stimulsoft.Report.Design.Interaction

@@ -162,7 +162,7 @@ namespace Stimulsoft.Report.Design
                 if ((componentType & StiStyleComponentType.Text) > 0)
                     text += ", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeText");
 
-                if ((componentType & StiStyleComponentType.Shape) > 0)
+                if ((componentType & StiStyleComponentType.Primitive) > 0)
                     text += ", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypePrimitive");
 
                 if ((componentType & StiStyleComponentType.Image) > 0)
@@ -628,8 +628,8 @@ namespace Stimulsoft.Report.Design
             e.Nodes.Add(node);
 
             node = new TreeNode(StiLocalization.Get("PropertyEnum", "StiStyleComponentTypePrimitive"), 1, 1);
-            node.Tag = StiStyleComponentType.Shape;
-            node.Checked = (this.ComponentType & StiStyleComponentType.Shape) > 0;
+            node.Tag = StiStyleComponentType.Primitive;
+            node.Checked = (this.ComponentType & StiStyleComponentType.Primitive) > 0;
             e.Nodes.Add(node);
 
             node = new TreeNode(StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeImage"), 2, 2);
@@ -645,11 +645,11 @@ namespace Stimulsoft.Report.Design
 
         /// <summary>
         /// Rebuilds ComponentType as the OR of all checked nodes. When nothing is checked it
-        /// becomes None, and the drop-down text is empty.
+        /// becomes no type, and the drop-down text is empty.
         /// </summary>
         private void ComponentTypeTreeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            this.ComponentType = StiStyleComponentType.None;
+            this.ComponentType = (StiStyleComponentType)0;
             var treeView = sender as TreeView;
             foreach (TreeNode node1 in treeView.Nodes)
             {

@@ -40,8 +40,8 @@ namespace Stimulsoft.Report.Design
 				if (zcConditions.Controls[index] is StiStyleConditionZoneControl zone)
 				{
 					// Each checked box adds one flag. If no box is checked, the condition is
-					// stored with type None.
-					var type = StiStyleConditionType.None;
+					// stored with no type flag.
+					var type = (StiStyleConditionType)0;
 					
 					if (zone.checkBoxComponentType.Checked)
 						type |= StiStyleConditionType.ComponentType;
@@ -146,16 +146,16 @@ namespace Stimulsoft.Report.Design
 				case StiStyleComponentPlacement.Data:
 					return StiLocalization.Get("Components", "StiDataBand");
 
-				case StiStyleComponentPlacement.EvenRows:
+				case StiStyleComponentPlacement.EvenStyle:
 					return StiLocalization.Get("PropertyMain", "EvenStyle");
 
-				case StiStyleComponentPlacement.OddRows:
+				case StiStyleComponentPlacement.OddStyle:
 					return StiLocalization.Get("PropertyMain", "OddStyle");
 
-				case StiStyleComponentPlacement.ComplexTable:
+				case StiStyleComponentPlacement.Table:
 					return StiLocalization.Get("Components", "StiTable");
 
-				case StiStyleComponentPlacement.Hierarchical:
+				case StiStyleComponentPlacement.HierarchicalBand:
 					return StiLocalization.Get("Components", "StiHierarchicalBand");
 
 				case StiStyleComponentPlacement.Child:
@@ -196,11 +196,11 @@ namespace Stimulsoft.Report.Design
 			if (placement == StiLocalization.Get("Components", "StiColumnFooterBand")) return StiStyleComponentPlacement.ColumnFooter;
 			if (placement == StiLocalization.Get("Components", "StiDataBand")) return StiStyleComponentPlacement.Data;
 
-			if (placement == StiLocalization.Get("PropertyMain", "EvenStyle")) return StiStyleComponentPlacement.EvenRows;
-			if (placement == StiLocalization.Get("PropertyMain", "OddStyle")) return StiStyleComponentPlacement.OddRows;
+			if (placement == StiLocalization.Get("PropertyMain", "EvenStyle")) return StiStyleComponentPlacement.EvenStyle;
+			if (placement == StiLocalization.Get("PropertyMain", "OddStyle")) return StiStyleComponentPlacement.OddStyle;
 
-			if (placement == StiLocalization.Get("Components", "StiTable")) return StiStyleComponentPlacement.ComplexTable;
-			if (placement == StiLocalization.Get("Components", "StiHierarchicalBand")) return StiStyleComponentPlacement.Hierarchical;
+			if (placement == StiLocalization.Get("Components", "StiTable")) return StiStyleComponentPlacement.Table;
+			if (placement == StiLocalization.Get("Components", "StiHierarchicalBand")) return StiStyleComponentPlacement.HierarchicalBand;
 			if (placement == StiLocalization.Get("Components", "StiChildBand")) return StiStyleComponentPlacement.Child;
 			if (placement == StiLocalization.Get("Components", "StiEmptyBand")) return StiStyleComponentPlacement.Empty;
 			if (placement == StiLocalization.Get("Components", "StiOverlayBand")) return StiStyleComponentPlacement.Overlay;
@@ -249,19 +249,19 @@ namespace Stimulsoft.Report.Design
 				case StiStyleLocation.Left:
 					return StiLocalization.Get("PropertyEnum", "HorizontalAlignmentLeft");
 
-				case StiStyleLocation.Center:
+				case StiStyleLocation.CenterHorizontal:
 					return StiLocalization.Get("Toolbars", "CenterHorizontally");
 
 				case StiStyleLocation.Right:
 					return StiLocalization.Get("PropertyEnum", "HorizontalAlignmentRight");
 
-				case StiStyleLocation.VertTop:
+				case StiStyleLocation.Top:
 					return StiLocalization.Get("PropertyEnum", "StiVertAlignmentTop");
 
-				case StiStyleLocation.VertCenter:
+				case StiStyleLocation.CenterVertical:
 					return StiLocalization.Get("Toolbars", "CenterVertically");
 
-				case StiStyleLocation.VertBottom:
+				case StiStyleLocation.Bottom:
 					return StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom");
 			}
 
@@ -284,12 +284,12 @@ namespace Stimulsoft.Report.Design
 			if (location == StiLocalization.Get("PropertyEnum", "ContentAlignmentBottomRight")) return StiStyleLocation.BottomRight;
 
 			if (location == StiLocalization.Get("PropertyEnum", "HorizontalAlignmentLeft")) return StiStyleLocation.Left;
-			if (location == StiLocalization.Get("Toolbars", "CenterHorizontally")) return StiStyleLocation.Center;
+			if (location == StiLocalization.Get("Toolbars", "CenterHorizontally")) return StiStyleLocation.CenterHorizontal;
 			if (location == StiLocalization.Get("PropertyEnum", "HorizontalAlignmentRight")) return StiStyleLocation.Right;
 
-			if (location == StiLocalization.Get("PropertyEnum", "StiVertAlignmentTop")) return StiStyleLocation.VertTop;
-			if (location == StiLocalization.Get("Toolbars", "CenterVertically")) return StiStyleLocation.VertCenter;
-			if (location == StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom")) return StiStyleLocation.VertBottom;
+			if (location == StiLocalization.Get("PropertyEnum", "StiVertAlignmentTop")) return StiStyleLocation.Top;
+			if (location == StiLocalization.Get("Toolbars", "CenterVertically")) return StiStyleLocation.CenterVertical;
+			if (location == StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom")) return StiStyleLocation.Bottom;
 
 			return StiStyleLocation.None;
 		}
@@ -310,7 +310,7 @@ namespace Stimulsoft.Report.Design
 				case StiStyleComponentType.Text:
 					return StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeText");
 
-				case StiStyleComponentType.Cross:
+				case StiStyleComponentType.CrossTab:
 					return StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCrossTab");
 
 				case StiStyleComponentType.Chart:
@@ -329,7 +329,7 @@ namespace Stimulsoft.Report.Design
 			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeImage")) return StiStyleComponentType.Image;
 			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypePrimitive")) return StiStyleComponentType.Primitive;
 			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeText")) return StiStyleComponentType.Text;
-			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCrossTab")) return StiStyleComponentType.Cross;
+			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCrossTab")) return StiStyleComponentType.CrossTab;
 			if (componentType == StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeChart")) return StiStyleComponentType.Chart;
 			
 			return StiStyleComponentType.Text;
@@ -344,28 +344,28 @@ namespace Stimulsoft.Report.Design
 		{
 			switch (operation)
 			{
-				case StiStyleConditionOperation.Equal:
+				case StiStyleConditionOperation.EqualTo:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo");
 
-				case StiStyleConditionOperation.NotEqual:
+				case StiStyleConditionOperation.NotEqualTo:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo");
 
-				case StiStyleConditionOperation.Greater:
+				case StiStyleConditionOperation.GreaterThan:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThan");
 
-				case StiStyleConditionOperation.GreaterEqual:
+				case StiStyleConditionOperation.GreaterThanOrEqualTo:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThanOrEqualTo");
 
-				case StiStyleConditionOperation.Less:
+				case StiStyleConditionOperation.LessThan:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThan");
 
-				case StiStyleConditionOperation.LessEqual:
+				case StiStyleConditionOperation.LessThanOrEqualTo:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThanOrEqualTo");
 
-				case StiStyleConditionOperation.Contain:
+				case StiStyleConditionOperation.Containing:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining");
 
-				case StiStyleConditionOperation.NotContain:
+				case StiStyleConditionOperation.NotContaining:
 					return StiLocalization.Get("PropertyEnum", "StiFilterConditionNotContaining");
 
 				case StiStyleConditionOperation.BeginningWith:
@@ -384,14 +384,14 @@ namespace Stimulsoft.Report.Design
 		/// </summary>
 		private StiStyleConditionOperation ConvertStringToCondition(string operation)
 		{
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo")) return StiStyleConditionOperation.Equal;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo")) return StiStyleConditionOperation.NotEqual;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThan")) return StiStyleConditionOperation.Greater;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThanOrEqualTo")) return StiStyleConditionOperation.GreaterEqual;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThan")) return StiStyleConditionOperation.Less;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThanOrEqualTo")) return StiStyleConditionOperation.LessEqual;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining")) return StiStyleConditionOperation.Contain;
-			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionNotContaining")) return StiStyleConditionOperation.NotContain;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo")) return StiStyleConditionOperation.EqualTo;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo")) return StiStyleConditionOperation.NotEqualTo;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThan")) return StiStyleConditionOperation.GreaterThan;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThanOrEqualTo")) return StiStyleConditionOperation.GreaterThanOrEqualTo;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThan")) return StiStyleConditionOperation.LessThan;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThanOrEqualTo")) return StiStyleConditionOperation.LessThanOrEqualTo;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining")) return StiStyleConditionOperation.Containing;
+			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionNotContaining")) return StiStyleConditionOperation.NotContaining;
 			if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionBeginningWith")) return StiStyleConditionOperation.BeginningWith;
 			
 			return StiStyleConditionOperation.EndingWith;
@@ -493,11 +493,11 @@ namespace Stimulsoft.Report.Design
 			// nesting level 1 and component type Text.
 			StiStyleConditionZoneControl zone = AddLevelCondition(
 				StiStyleConditionType.Placement,
-				StiStyleConditionOperation.Equal,
-				 StiStyleConditionOperation.Equal,
-				 StiStyleConditionOperation.Equal,
-				 StiStyleConditionOperation.Equal,
-				 StiStyleConditionOperation.Equal,
+				StiStyleConditionOperation.EqualTo,
+				 StiStyleConditionOperation.EqualTo,
+				 StiStyleConditionOperation.EqualTo,
+				 StiStyleConditionOperation.EqualTo,
+				 StiStyleConditionOperation.EqualTo,
 				 StiStyleComponentPlacement.None,
 				 1,
 				 StiStyleComponentType.Text,

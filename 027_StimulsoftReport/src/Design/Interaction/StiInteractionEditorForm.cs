@@ -8,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Help;
 

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Design.Editors;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Design.Controls;

@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 
 namespace Stimulsoft.Report
@@ -22,12 +27,7 @@ namespace Stimulsoft.Report
                 if (services == null)
                 {
                     services = new StiServiceContainer();
-                    foreach (var service in StiOptions.Services.ViewerConfig) services.Add(service);
-                    foreach (var service in StiOptions.Services.DotMatrixViewerConfig) services.Add(service);
-                    foreach (var service in StiOptions.Services.Exports) services.Add(service);
-                    foreach (var service in StiOptions.Services.ChartStyles) services.Add(service);
-                    foreach (var service in StiOptions.Services.ChartAreas) services.Add(service);
-                    foreach (var service in StiOptions.Services.ChartSerieLabels) services.Add(service);
+                    services.AddRange(GetDefaultServices());
                 }
                 return services;
             }
@@ -49,7 +49,137 @@ namespace Stimulsoft.Report
         }
         #endregion
 
+        #region Fields
+        /// <summary>
+        /// The file that Load() and Save() without a path use, beside the settings file.
+        /// </summary>
+        private static string FileName
+        {
+            get
+            {
+                var path = Path.Combine("Stimulsoft", "Stimulsoft.Report.Config");
+
+                if (StiBaseOptions.FullTrust)
+                {
+                    var localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                    if (!string.IsNullOrEmpty(localAppData))
+                        path = Path.Combine(localAppData, path);
+                }
+
+                return path;
+            }
+        }
+        #endregion
+
         #region Methods
+        /// <summary>
+        /// The services of the lists of StiOptions.Services, in the order the programs offer them.
+        /// </summary>
+        private static StiService[] GetDefaultServices()
+        {
+            return StiOptions.Services.ViewerConfig.Cast<StiService>()
+                .Concat(StiOptions.Services.DotMatrixViewerConfig)
+                .Concat(StiOptions.Services.Exports)
+                .Concat(StiOptions.Services.ChartStyles)
+                .Concat(StiOptions.Services.ChartAreas)
+                .Concat(StiOptions.Services.ChartSerieLabels)
+                .ToArray();
+        }
+
+        /// <summary>
+        /// Puts the default services back into the configuration (the services form empties it first).
+        /// </summary>
+        public static void Restore()
+        {
+            foreach (var service in GetDefaultServices())
+            {
+                service.ServiceEnabled = true;
+                if (!Services.Contains(service))
+                    Services.Add(service);
+            }
+        }
+
+        /// <summary>
+        /// Adds to the configuration each default service whose type it does not hold yet.
+        /// </summary>
+        public static void Synchronize()
+        {
+            foreach (var service in GetDefaultServices())
+            {
+                if (!Services.Any(s => s.GetType() == service.GetType()))
+                    Services.Add(service);
+            }
+        }
+
+        /// <summary>
+        /// Loads the configuration from its file; without the file the default services stand.
+        /// </summary>
+        public static void Load()
+        {
+            Load(FileName);
+        }
+
+        /// <summary>
+        /// Loads the configuration from the file: its services, in its order, each enabled or not.
+        /// Services whose type cannot be found are skipped; without the file the default services stand.
+        /// </summary>
+        public static void Load(string path)
+        {
+            if (!File.Exists(path))
+            {
+                Services.Clear();
+                Restore();
+                return;
+            }
+
+            var doc = new XmlDocument();
+            doc.Load(path);
+
+            Services.Clear();
+            foreach (XmlElement element in doc.DocumentElement.GetElementsByTagName("Service"))
+            {
+                var type = StiTypeFinder.GetType(element.GetAttribute("Type"));
+                if (type == null || !typeof(StiService).IsAssignableFrom(type) || type.IsAbstract) continue;
+
+                var service = GetDefaultServices().FirstOrDefault(s => s.GetType() == type)
+                    ?? Activator.CreateInstance(type) as StiService;
+                service.ServiceEnabled = element.GetAttribute("Enabled") != "False";
+                Services.Add(service);
+            }
+        }
+
+        /// <summary>
+        /// Saves the configuration to its file.
+        /// </summary>
+        public static void Save()
+        {
+            var dir = Path.GetDirectoryName(FileName);
+            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+            Save(FileName);
+        }
+
+        /// <summary>
+        /// Saves the configuration to the file: the type of each service, in order, and whether it is enabled.
+        /// </summary>
+        public static void Save(string path)
+        {
+            using (var writer = new XmlTextWriter(path, System.Text.Encoding.UTF8))
+            {
+                writer.Formatting = Formatting.Indented;
+                writer.WriteStartDocument();
+                writer.WriteStartElement("StiConfig");
+                foreach (var service in Services)
+                {
+                    writer.WriteStartElement("Service");
+                    writer.WriteAttributeString("Type", service.GetType().AssemblyQualifiedName);
+                    writer.WriteAttributeString("Enabled", service.ServiceEnabled ? "True" : "False");
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+                writer.WriteEndDocument();
+            }
+        }
+
         /// <summary>
         /// Loads the language file that the options name, if one is at hand.
         /// </summary>

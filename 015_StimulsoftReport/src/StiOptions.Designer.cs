@@ -198,6 +198,12 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the toolbox offers the component that hosts a Windows Forms control.
             /// </summary>
             public static bool AllowUseWinControl { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the designer opens a report that is calculated by compilation: as it
+            /// is, in interpretation, after asking, or not at all.
+            /// </summary>
+            public static StiCompilationAccess CompilationAccess { get; set; } = StiCompilationAccess.Allow;
             #endregion
 
             #region Configuration

@@ -92,10 +92,32 @@ namespace Stimulsoft.Report
         /// </summary>
         public void Compile(string path, StiOutputType outputType)
         {
+            Compile(path, outputType, true, false);
+        }
+
+        /// <summary>
+        /// Compiles the report into an assembly of the given kind at the path (in memory when the
+        /// path is empty). With autoCreate the CompiledReport is made from the assembly (an error of
+        /// the report class's code then comes wrapped in a TargetInvocationException); with
+        /// throwException the errors of the compilation throw, with the first one as the message,
+        /// else they are in CompilerResults and CompiledReport stays null.
+        /// </summary>
+        public void Compile(string path, StiOutputType outputType, bool autoCreate, bool throwException)
+        {
             CompiledReport = null;
 
             CompileSources(path, outputType, GetCompileSource());
-            if (CompilerResults.Errors.HasErrors) return;
+            if (CompilerResults.Errors.HasErrors)
+            {
+                if (throwException)
+                {
+                    var error = CompilerResults.Errors.Cast<CompilerError>().First(e => !e.IsWarning);
+                    throw new Exception($"({error.Line},{error.Column}): {error.ErrorNumber}: {error.ErrorText}");
+                }
+                return;
+            }
+
+            if (!autoCreate) return;
 
             CompiledReport = CreateReportFromAssembly(CompilerResults.CompiledAssembly);
             CompiledReport.RegData(DataStore);
@@ -268,6 +290,26 @@ namespace Stimulsoft.Report
         public void ScriptUpdate()
         {
             Script = GetCompileSource();
+        }
+
+        /// <summary>
+        /// Packs the script: the region of the generated code keeps its lines and loses the code
+        /// between them (it is written again from the template when the report compiles).
+        /// </summary>
+        public void ScriptPack()
+        {
+            if (string.IsNullOrEmpty(Script)) return;
+
+            var isVB = ScriptLanguage == StiReportLanguageType.VB;
+            var region = isVB ? VBGeneratedCodeRegion : GeneratedCodeRegion;
+
+            var start = Script.IndexOf(region, StringComparison.Ordinal);
+            var end = start < 0 ? -1 : Script.IndexOf(isVB ? VBGeneratedCodeEndRegion : GeneratedCodeEndRegion, start, StringComparison.Ordinal);
+            if (end < 0) return;
+
+            start += region.Length;
+            end = Script.LastIndexOf('\n', end) + 1;
+            Script = Script.Substring(0, start) + "\r\n" + Script.Substring(end);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ public static class StiCompilationModeHelper
             case StiCompilationAccess.Allow:
                 return true;
 
-            case StiCompilationAccess.AutoToInterpretation:
+            case StiCompilationAccess.ForceInterpretation:
                 // The report's calculation mode is changed in place before it opens.
                 newReport.CalculationMode = StiCalculationMode.Interpretation;
                 return true;
@@ -27,8 +27,8 @@ public static class StiCompilationModeHelper
             case StiCompilationAccess.Ask:
                 return ShowAsk(owner, newReport);
 
-            case StiCompilationAccess.Forbid:
-            // Any access value not listed here is treated as Forbid, so the report is refused.
+            case StiCompilationAccess.Deny:
+            // Any access value not listed here is treated as Deny, so the report is refused.
             default:
                 return ShowDeny(owner);
         }

@@ -21,7 +21,7 @@ namespace OptionsHelper
 	using System.Collections.Generic;
 	using stz = Stimulsoft.Report.Design.Intellisense;
 
-	public class StiOptionsHelperForm : StiForm
+	public class StiOptionsHelperForm : Stimulsoft.Controls.StiForm
     {
         #region class itemHelper
         /// <summary>

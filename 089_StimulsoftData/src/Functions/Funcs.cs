@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Stimulsoft.Data.Helpers;
 
@@ -13,6 +14,14 @@ namespace Stimulsoft.Data.Functions
         public static string ToLowerCase(string value)
         {
             return value?.ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Gives each word of the value a capital first letter ("decimal" becomes "Decimal"); null stays null.
+        /// </summary>
+        public static string ToTitleCase(string value)
+        {
+            return value == null ? null : CultureInfo.InvariantCulture.TextInfo.ToTitleCase(value);
         }
 
         /// <summary>

@@ -204,6 +204,11 @@ namespace Stimulsoft.Report
             /// is, in interpretation, after asking, or not at all.
             /// </summary>
             public static StiCompilationAccess CompilationAccess { get; set; } = StiCompilationAccess.Allow;
+
+            /// <summary>
+            /// Gets or sets the intervals of the auto save, in minutes, that the options form offers.
+            /// </summary>
+            public static int[] AutoSaveIntervals { get; set; } = { 1, 3, 5, 10, 15, 20, 30, 60 };
             #endregion
 
             #region Configuration

@@ -396,6 +396,11 @@ namespace Stimulsoft.Report.Design
             Close();
         }
 
+        private void This_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            Stimulsoft.Report.Help.StiHelpProvider.ShowHelpInBrowser(Stimulsoft.Report.Help.StiHelpProvider.Designer.Options);
+        }
+
         private void ButtonRestoreDefaults_Click(object sender, EventArgs e)
         {
             // The defaults only reach the controls; the report keeps its settings until OK.

@@ -89,6 +89,8 @@ namespace Stimulsoft.Base
 
         public static int I(double value) => StiScale.I(value);
 
+        public static System.Drawing.Size I(System.Drawing.Size size) => new System.Drawing.Size(I(size.Width), I(size.Height));
+
         public static int XXI(int value) => StiScale.XXI(value);
 
         public static int XXI(double value) => StiScale.XXI(value);

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using Stimulsoft.Base.Drawing;
@@ -53,6 +54,39 @@ namespace Stimulsoft.Report.Components
         public void Paint(Graphics g)
         {
             Paint(new StiPaintEventArgs(g, RectangleD.Empty));
+        }
+
+        /// <summary>
+        /// Returns a picture of the page fitted into a white bitmap of the size, keeping its
+        /// proportions (the new report dialog shows templates so); the page is drawn as its report
+        /// stands, in design or not.
+        /// </summary>
+        public Bitmap GetThumbnail(int width, int height, bool isDesignTime)
+        {
+            var thumbnail = new Bitmap(Math.Max(1, width), Math.Max(1, height));
+            var pageWidth = Unit.ConvertToHInches(Width);
+            var pageHeight = Unit.ConvertToHInches(Height);
+
+            using (var g = Graphics.FromImage(thumbnail))
+            {
+                g.Clear(Color.White);
+                if (pageWidth <= 0 || pageHeight <= 0) return thumbnail;
+
+                var oldZoom = Zoom;
+                try
+                {
+                    Zoom = 1;
+                    var scale = (float)Math.Min(thumbnail.Width / pageWidth, thumbnail.Height / pageHeight);
+                    g.TranslateTransform((float)(thumbnail.Width - pageWidth * scale) / 2, (float)(thumbnail.Height - pageHeight * scale) / 2);
+                    g.ScaleTransform(scale, scale);
+                    Paint(g);
+                }
+                finally
+                {
+                    Zoom = oldZoom;
+                }
+            }
+            return thumbnail;
         }
         #endregion
     }

@@ -159,7 +159,7 @@ namespace Stimulsoft.Report.Design
             this.lbVersion = new System.Windows.Forms.Label();
             this.pbBitmap = new System.Windows.Forms.PictureBox();
             this.tbServiceInfo = new System.Windows.Forms.TextBox();
-            this.PropertyGrid = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.splitter1 = new System.Windows.Forms.Splitter();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.stiToolBar1.SuspendLayout();
@@ -251,7 +251,7 @@ namespace Stimulsoft.Report.Design
             this.stiToolButton3.Location = new System.Drawing.Point(112, 3);
             this.stiToolButton3.Name = "stiToolButton3";
             this.stiToolButton3.Size = new System.Drawing.Size(8, 22);
-            this.stiToolButton3.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.stiToolButton3.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.stiToolButton3.TabIndex = 2;
             // 
             // tbRemove
@@ -278,7 +278,7 @@ namespace Stimulsoft.Report.Design
             this.stiToolButton1.Location = new System.Drawing.Point(82, 3);
             this.stiToolButton1.Name = "stiToolButton1";
             this.stiToolButton1.Size = new System.Drawing.Size(8, 22);
-            this.stiToolButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.stiToolButton1.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.stiToolButton1.TabIndex = 12;
             // 
             // tbSave

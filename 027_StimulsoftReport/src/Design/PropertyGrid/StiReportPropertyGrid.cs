@@ -477,6 +477,57 @@ namespace Stimulsoft.Report.Design.PropertyGrid
         }
 
         /// <summary>
+        /// Gets or sets the color of the lines between the properties in the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color LineColor
+        {
+            get
+            {
+                return this.Grid.LineColor;
+            }
+            set
+            {
+                this.Grid.LineColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the back color of the properties in the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color ViewBackColor
+        {
+            get
+            {
+                return this.Grid.ViewBackColor;
+            }
+            set
+            {
+                this.Grid.ViewBackColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the text color of the properties in the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color ViewForeColor
+        {
+            get
+            {
+                return this.Grid.ViewForeColor;
+            }
+            set
+            {
+                this.Grid.ViewForeColor = value;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the method of sorting properties in the PropertyGrid control.
         /// </summary>
         [Browsable(false)]

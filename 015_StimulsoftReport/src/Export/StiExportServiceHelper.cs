@@ -2,8 +2,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using Stimulsoft.Base;
-using Stimulsoft.Report.Images;
 #endregion
 
 namespace Stimulsoft.Report.Export
@@ -28,44 +26,7 @@ namespace Stimulsoft.Report.Export
         /// </summary>
         public static Image GetImageExport(StiExportService service)
         {
-            switch (service.ExportFormat)
-            {
-                case StiExportFormat.Pdf:
-                    return StiReportImages.Dictionary.ResourcePdf(StiImageSize.Small);
-
-                case StiExportFormat.Rtf:
-                    return StiReportImages.Dictionary.ResourceRtf(StiImageSize.Small);
-
-                case StiExportFormat.Xml:
-                    return StiReportImages.Dictionary.ResourceXml(StiImageSize.Small);
-
-                case StiExportFormat.Json:
-                    return StiReportImages.Dictionary.ResourceJson(StiImageSize.Small);
-
-                case StiExportFormat.Csv:
-                    return StiReportImages.Dictionary.ResourceCsv(StiImageSize.Small);
-
-                case StiExportFormat.Dbf:
-                    return StiReportImages.Dictionary.ResourceDbf(StiImageSize.Small);
-            }
-
-            switch (service.GroupCategory)
-            {
-                case "Word":
-                    return StiReportImages.Dictionary.ResourceWord(StiImageSize.Small);
-
-                case "Excel":
-                    return StiReportImages.Dictionary.ResourceExcel(StiImageSize.Small);
-
-                case "Web":
-                    return StiReportImages.Dictionary.ResourceHtml(StiImageSize.Small);
-
-                case "Image":
-                    return StiReportImages.Dictionary.ResourceImage(StiImageSize.Small);
-
-                default:
-                    return StiReportImages.Dictionary.ResourceData(StiImageSize.Small);
-            }
+            return StiImageExportHelper.GetImage(service.ExportFormat);
         }
 
         /// <summary>

@@ -198,6 +198,17 @@ namespace Stimulsoft.Report
             /// Gets or sets whether the toolbox offers the component that hosts a Windows Forms control.
             /// </summary>
             public static bool AllowUseWinControl { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the designer opens a report that is calculated by compilation: as it
+            /// is, in interpretation, after asking, or not at all.
+            /// </summary>
+            public static StiCompilationAccess CompilationAccess { get; set; } = StiCompilationAccess.Allow;
+
+            /// <summary>
+            /// Gets or sets the intervals of the auto save, in minutes, that the options form offers.
+            /// </summary>
+            public static int[] AutoSaveIntervals { get; set; } = { 1, 3, 5, 10, 15, 20, 30, 60 };
             #endregion
 
             #region Configuration

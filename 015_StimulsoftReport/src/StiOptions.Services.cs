@@ -1,5 +1,6 @@
 #region Using directives
 using System.Collections.Generic;
+using System.Linq;
 using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer;
@@ -51,6 +52,22 @@ namespace Stimulsoft.Report
                 new Chart.StiStyle01(),
                 new Chart.StiStyle29()
             };
+
+            /// <summary>
+            /// The built-in gauge styles that the designers list.
+            /// </summary>
+            public static List<Gauge.StiGaugeStyleXF> GaugeStyles { get; } = new List<Gauge.StiGaugeStyleXF>
+            {
+                new Gauge.StiGaugeStyleXF25(),
+                new Gauge.StiGaugeStyleXF26(),
+                new Gauge.StiGaugeStyleXF27()
+            };
+
+            /// <summary>
+            /// The built-in map styles that the designers list, one a map style ident.
+            /// </summary>
+            public static List<Maps.StiMapStyleFX> MapStyles { get; } = System.Enum.GetValues(typeof(Maps.StiMapStyleIdent))
+                .Cast<Maps.StiMapStyleIdent>().Select(ident => new Maps.StiMapStyleFX(ident)).ToList();
 
             /// <summary>
             /// The kinds of chart areas that the designers list.

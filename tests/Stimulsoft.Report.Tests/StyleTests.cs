@@ -5,6 +5,8 @@ using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CrossTab;
+using Stimulsoft.Report.Gauge;
+using Stimulsoft.Report.Gauge.Helpers;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -101,6 +103,39 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(2d, map.BorderSize);
             Assert.Equal(Color.Green.ToArgb(), Assert.IsType<StiProgressStyle>(loaded.Styles["Progress"]).BandColor.ToArgb());
             Assert.Equal(Color.Purple.ToArgb(), Assert.IsType<StiCardsStyle>(loaded.Styles["Cards"]).LineColor.ToArgb());
+        }
+
+        /// <summary>
+        /// A built-in gauge style that the designers list, applied to a gauge, gives the gauge, its scale and needle
+        /// its colors; the report's .mrt keeps the style and the colors.
+        /// </summary>
+        [Fact]
+        public void ABuiltInGaugeStyleColorsItsGaugeAndIsKeptInTheReport()
+        {
+            var report = new StiReport();
+            var gauge = new StiGauge(new RectangleD(1, 1, 10, 10)) { Name = "Gauge1" };
+            StiGaugeV2InitHelper.Init(gauge, StiGaugeType.FullCircular);
+            report.Pages[0].Components.Add(gauge);
+
+            var dark = StiOptions.Services.GaugeStyles.OfType<StiGaugeStyleXF27>().Single();
+            dark.SetStyleToComponent(gauge);
+
+            var orange = Color.FromArgb(255, 163, 72).ToArgb();
+            Assert.NotSame(dark, gauge.Style);
+            Assert.Equal(Color.FromArgb(51, 51, 51).ToArgb(), StiBrush.ToColor(gauge.Brush).ToArgb());
+            Assert.Equal(orange, StiBrush.ToColor(gauge.Scales[0].Items.OfType<StiNeedle>().Single().Brush).ToArgb());
+
+            var loaded = new StiReport();
+            using (var stream = new MemoryStream())
+            {
+                report.Save(stream);
+                loaded.Load(stream.ToArray());
+            }
+
+            var loadedGauge = loaded.Pages[0].Components.OfType<StiGauge>().Single();
+            Assert.IsType<StiGaugeStyleXF27>(loadedGauge.Style);
+            Assert.Equal(Color.FromArgb(51, 51, 51).ToArgb(), StiBrush.ToColor(loadedGauge.Brush).ToArgb());
+            Assert.Equal(orange, StiBrush.ToColor(loadedGauge.Scales[0].Items.OfType<StiNeedle>().Single().Brush).ToArgb());
         }
     }
 }

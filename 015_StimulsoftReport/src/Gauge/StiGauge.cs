@@ -31,6 +31,7 @@ namespace Stimulsoft.Report.Gauge
 
             gauge.Brush = this.Brush?.Clone() as StiBrush;
             gauge.Border = this.Border?.Clone() as StiBorder;
+            gauge.Style = this.Style?.Clone() as IStiGaugeStyle;
             gauge.Scales = new StiScaleCollection();
             foreach (StiScaleBase scale in this.Scales)
                 gauge.Scales.Add((StiScaleBase)scale.Clone());
@@ -126,9 +127,27 @@ namespace Stimulsoft.Report.Gauge
         [DefaultValue("")]
         [StiCategory("Appearance")]
         public string CustomStyleName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the built-in style of the gauge (StiGaugeStyleXF25…); ApplyStyle gives the gauge its colors.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [DefaultValue(null)]
+        [StiCategory("Appearance")]
+        public IStiGaugeStyle Style { get; set; }
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Gives the gauge, its scales and their elements the colors of the style.
+        /// </summary>
+        public void ApplyStyle(IStiGaugeStyle style)
+        {
+            if (!AllowApplyStyle || style?.Core == null) return;
+
+            style.Core.ApplyStyle(this);
+        }
+
         /// <summary>
         /// Records the drawing of the scales (and their elements) in the context painter.
         /// </summary>

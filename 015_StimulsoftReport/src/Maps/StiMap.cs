@@ -118,6 +118,14 @@ namespace Stimulsoft.Report.Maps
         [StiCategory("Appearance")]
         public StiMapStyleIdent MapStyle { get; set; } = StiMapStyleIdent.Style25;
 
+        /// <summary>
+        /// Returns the built-in map style of the ident.
+        /// </summary>
+        public static StiMapStyle GetMapStyle(StiMapStyleIdent ident)
+        {
+            return new StiMapStyleFX(ident);
+        }
+
         [StiSerializable]
         [DefaultValue("")]
         [StiCategory("Appearance")]

@@ -46,6 +46,25 @@ namespace Stimulsoft.Report.Components.Table
         [DefaultValue(true)]
         public bool DockableTable { get; set; } = true;
 
+        private StiTableStyleFX tableStyleFX;
+        /// <summary>
+        /// Gets or sets the built-in style of the table; set, it gives the table's cells its colors.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [DefaultValue(null)]
+        public StiTableStyleFX TableStyleFX
+        {
+            get
+            {
+                return tableStyleFX;
+            }
+            set
+            {
+                tableStyleFX = value;
+                value?.ApplyColors(this);
+            }
+        }
+
         public override StiComponentId ComponentId => StiComponentId.StiTable;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiTable");

@@ -107,10 +107,12 @@ namespace Stimulsoft.Report.Tests
 
         /// <summary>
         /// A built-in gauge style that the designers list, applied to a gauge, gives the gauge, its scale and needle
-        /// its colors; the report's .mrt keeps the style and the colors.
+        /// its colors; the report's .mrt (and JSON) keeps the style and the colors.
         /// </summary>
-        [Fact]
-        public void ABuiltInGaugeStyleColorsItsGaugeAndIsKeptInTheReport()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ABuiltInGaugeStyleColorsItsGaugeAndIsKeptInTheReport(bool json)
         {
             var report = new StiReport();
             var gauge = new StiGauge(new RectangleD(1, 1, 10, 10)) { Name = "Gauge1" };
@@ -126,10 +128,15 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(orange, StiBrush.ToColor(gauge.Scales[0].Items.OfType<StiNeedle>().Single().Brush).ToArgb());
 
             var loaded = new StiReport();
-            using (var stream = new MemoryStream())
+            if (json)
+                loaded.LoadFromJson(report.SaveToJsonString());
+            else
             {
-                report.Save(stream);
-                loaded.Load(stream.ToArray());
+                using (var stream = new MemoryStream())
+                {
+                    report.Save(stream);
+                    loaded.Load(stream.ToArray());
+                }
             }
 
             var loadedGauge = loaded.Pages[0].Components.OfType<StiGauge>().Single();

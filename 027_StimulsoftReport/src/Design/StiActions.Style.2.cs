@@ -174,14 +174,15 @@ namespace Stimulsoft.Report.Design
                             {
                                 var gauge = (StiGauge)comp;
 
-                                // A built-in gauge style is applied as a clone and clears the
-                                // custom name. A StiGaugeStyle is set by name only and leaves
-                                // Style untouched. A null style matches neither branch and changes
-                                // nothing.
+                                // A built-in gauge style is applied as a clone (the gauge takes its
+                                // colors) and clears the custom name. A StiGaugeStyle is set by name
+                                // only and leaves Style untouched. A null style matches neither
+                                // branch and changes nothing.
                                 if (style is IStiGaugeStyle)
                                 {
                                     gauge.Style = (IStiGaugeStyle)((ICloneable)style).Clone();
                                     gauge.CustomStyleName = null;
+                                    gauge.ApplyStyle(gauge.Style);
                                 }
                                 else if (style is StiGaugeStyle)
                                 {

@@ -15,6 +15,7 @@ namespace Stimulsoft.Base.Wpf
         Teal,
         Green,
         Orange,
-        Purple
+        Purple,
+        Light
     }
 }

@@ -10,7 +10,7 @@ namespace Stimulsoft.Accounts.Wpf.Items
     /// <summary>
     /// Interaction logic for StiRequestChangesSavingCloudWindow.xaml
     /// </summary>
-    public partial class StiRequestChangesSavingCloudWindow : Controls.Wpf.ControlsV3.StiWindow, IComponentConnector
+    public partial class StiRequestChangesSavingCloudWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow, IComponentConnector
     {
         #region Properties
         /// <summary>

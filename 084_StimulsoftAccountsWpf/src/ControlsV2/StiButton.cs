@@ -1,0 +1,24 @@
+using System.ComponentModel;
+
+namespace Stimulsoft.Accounts.Wpf.ControlsV2
+{
+    /// <summary>
+    /// The accounts' push button. It loads the theme of its kind (Themes/V2/<ID>.xaml).
+    /// </summary>
+    [DesignTimeVisible(false)]
+    public class StiButton : System.Windows.Controls.Button, IStiAccountV2Control
+    {
+        #region IStiAccountV2Control
+        public virtual StiAccountV2ControlID GetV2ID() => StiAccountV2ControlID.StiButton;
+
+        public virtual StiAccountV2ThemeMode ThemeMode => StiAccountV2ThemeMode.Default;
+        #endregion
+
+        public StiButton()
+        {
+            if (DesignerProperties.GetIsInDesignMode(this)) return;
+
+            StiAccountV2ThemeHelper.LoadControlTheme(this, ThemeMode);
+        }
+    }
+}

@@ -310,7 +310,7 @@ namespace Stimulsoft.Accounts.Wpf
                         // bytes is treated as an encrypted template and needs a password.
                         if (array.Length > lenHeader && array[0] == 'm' && array[1] == 'r' && array[2] == 'x')
                         {
-                            var passwordWindow = new Items.StiCloudOpenPasswordWindow();
+                            var passwordWindow = new StiCloudOpenPasswordWindow();
                             // A cancelled password dialog falls through and null is returned.
                             if (passwordWindow.ShowDialog() == true)
                             {
@@ -372,7 +372,7 @@ namespace Stimulsoft.Accounts.Wpf
 
                         if (array.Length > lenHeader && array[0] == 'm' && array[1] == 'r' && array[2] == 'x')
                         {
-                            var passwordWindow = new Items.StiCloudOpenPasswordWindow();
+                            var passwordWindow = new StiCloudOpenPasswordWindow();
                             if (passwordWindow.ShowDialog() == true)
                             {
                                 string password = passwordWindow.Password;

@@ -1,5 +1,6 @@
 using System;
 using Stimulsoft.Base;
+using Stimulsoft.Report.Wpf;
 using System.Windows;
 
 namespace Stimulsoft.Accounts.Wpf.Exceptions

@@ -1,3 +1,5 @@
+using Stimulsoft.Controls.Wpf.Helpers;
+
 namespace Stimulsoft.Accounts.Wpf.ControlsV2
 {
     [System.ComponentModel.DesignTimeVisible(false)]

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Helpers;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf.ControlsV2
 {

@@ -124,6 +124,14 @@ namespace Stimulsoft.Accounts.Wpf.Images
         }
         #endregion
 
+        /// <summary>
+        /// The image as a WPF bitmap (the V2 controls' icons).
+        /// </summary>
+        public static System.Windows.Media.Imaging.BitmapImage ToWpfBitmapImage(StiScaleImage image)
+        {
+            return image.ToBitmapImage();
+        }
+
         #region Account
         /// <summary>
         /// Images with a size parameter can be requested at a different StiImageSize. The others
@@ -332,6 +340,28 @@ namespace Stimulsoft.Accounts.Wpf.Images
             {
                 return GetResource("Notifications.BellWhite");
             }
+        }
+        #endregion
+
+        #region MessageBox
+        public static class MessageBox
+        {
+            public static StiScaleImage Error() => GetResource("MessageBox.Error", 32);
+
+            public static StiScaleImage Information() => GetResource("MessageBox.Information", 32);
+
+            public static StiScaleImage Question() => GetResource("MessageBox.Question", 32);
+
+            public static StiScaleImage Warning() => GetResource("MessageBox.Warning", 32);
+
+            public static StiScaleImage Warning64() => GetResource("MessageBox.Warning64", 64);
+        }
+        #endregion
+
+        #region ProgressMarker
+        public static class ProgressMarker
+        {
+            public static StiScaleImage ProgressMarkerWhite() => GetResource("ProgressMarker.ProgressMarkerWhite");
         }
         #endregion
 

@@ -41,7 +41,7 @@ namespace Stimulsoft.Accounts.Wpf
             {
                 var window = new StiDashboardNotSupportedWindow();
 
-                var parent = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(element);
+                var parent = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(element);
                 if (parent != null) window.Owner = parent;
 
                 window.ShowDialog();
@@ -55,7 +55,7 @@ namespace Stimulsoft.Accounts.Wpf
                     {
                         var window = new StiDashboardNotSupportedWindow();
 
-                        var parent = Controls.Wpf.Helpers.StiWindowHelper.FindWindow(element);
+                        var parent = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(element);
                         if (parent != null) window.Owner = parent;
 
                         window.ShowDialog();

@@ -16,6 +16,9 @@ namespace Stimulsoft.Base.Wpf
         Green,
         Orange,
         Purple,
-        Light
+        Light,
+        User,
+        None,
+        Office2013Light
     }
 }

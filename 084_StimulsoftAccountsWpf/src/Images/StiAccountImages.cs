@@ -132,6 +132,14 @@ namespace Stimulsoft.Accounts.Wpf.Images
             return image.ToBitmapImage();
         }
 
+        /// <summary>
+        /// Shows the image in a WPF image control (the controls' InitImage).
+        /// </summary>
+        public static void InitImage(System.Windows.Controls.Image image, StiScaleImage scaleImage, bool forceUpdate = false)
+        {
+            StiControlsWpfImages.InitImage(scaleImage, image, StiScaleImageMode.Normal, forceUpdate);
+        }
+
         #region Account
         /// <summary>
         /// Images with a size parameter can be requested at a different StiImageSize. The others
@@ -362,6 +370,11 @@ namespace Stimulsoft.Accounts.Wpf.Images
         public static class ProgressMarker
         {
             public static StiScaleImage ProgressMarkerWhite() => GetResource("ProgressMarker.ProgressMarkerWhite");
+
+            /// <summary>
+            /// The marker drawn in the colour of a skin's foreground (its name).
+            /// </summary>
+            public static StiScaleImage GetByForeground(string foreground) => GetResource($"ProgressMarker.{foreground}");
         }
         #endregion
 

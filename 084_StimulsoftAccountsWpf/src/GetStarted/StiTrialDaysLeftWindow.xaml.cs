@@ -46,7 +46,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
         #endregion
 
         #region Properties
-        public StiDesignerSpecification? DesignerSpecification { get; set; }
+        public Base.StiDesignerSpecification? DesignerSpecification { get; set; }
 
         /// <summary>
         /// Returns Days minus the whole days elapsed since Created, with the fraction dropped. For

@@ -20,7 +20,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
         /// An empty or null title or message collapses its row. The window is sized to content, so
         /// it shrinks instead of leaving a gap.
         /// </summary>
-        public StiMessageWindow(StiAccountMessageEventArgs message)
+        public StiMessageWindow(Base.Server.StiAccountMessageEventArgs message)
         {
             InitializeComponent();
 

@@ -15,6 +15,10 @@ namespace Stimulsoft.Base.Wpf
         Teal,
         Green,
         Orange,
-        Purple
+        Purple,
+        Light,
+        User,
+        None,
+        Office2013Light
     }
 }

@@ -124,6 +124,22 @@ namespace Stimulsoft.Accounts.Wpf.Images
         }
         #endregion
 
+        /// <summary>
+        /// The image as a WPF bitmap (the V2 controls' icons).
+        /// </summary>
+        public static System.Windows.Media.Imaging.BitmapImage ToWpfBitmapImage(StiScaleImage image)
+        {
+            return image.ToBitmapImage();
+        }
+
+        /// <summary>
+        /// Shows the image in a WPF image control (the controls' InitImage).
+        /// </summary>
+        public static void InitImage(System.Windows.Controls.Image image, StiScaleImage scaleImage, bool forceUpdate = false)
+        {
+            StiControlsWpfImages.InitImage(scaleImage, image, StiScaleImageMode.Normal, forceUpdate);
+        }
+
         #region Account
         /// <summary>
         /// Images with a size parameter can be requested at a different StiImageSize. The others
@@ -332,6 +348,33 @@ namespace Stimulsoft.Accounts.Wpf.Images
             {
                 return GetResource("Notifications.BellWhite");
             }
+        }
+        #endregion
+
+        #region MessageBox
+        public static class MessageBox
+        {
+            public static StiScaleImage Error() => GetResource("MessageBox.Error", 32);
+
+            public static StiScaleImage Information() => GetResource("MessageBox.Information", 32);
+
+            public static StiScaleImage Question() => GetResource("MessageBox.Question", 32);
+
+            public static StiScaleImage Warning() => GetResource("MessageBox.Warning", 32);
+
+            public static StiScaleImage Warning64() => GetResource("MessageBox.Warning64", 64);
+        }
+        #endregion
+
+        #region ProgressMarker
+        public static class ProgressMarker
+        {
+            public static StiScaleImage ProgressMarkerWhite() => GetResource("ProgressMarker.ProgressMarkerWhite");
+
+            /// <summary>
+            /// The marker drawn in the colour of a skin's foreground (its name).
+            /// </summary>
+            public static StiScaleImage GetByForeground(string foreground) => GetResource($"ProgressMarker.{foreground}");
         }
         #endregion
 

@@ -87,6 +87,13 @@ namespace Stimulsoft.Report
         [StiSerializable]
         [DefaultValue("")]
         public string CollectionName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the conditions that say which components the style is meant for. The style editors read them on
+        /// any style; the report's styles (StiStyle) keep and write them, the others have none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual StiStyleConditionsCollection Conditions { get; set; }
         #endregion
 
         #region Methods

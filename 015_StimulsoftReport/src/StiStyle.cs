@@ -227,7 +227,8 @@ namespace Stimulsoft.Report
         /// Gets or sets the conditions that say which components the style is meant for.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
-        public StiStyleConditionsCollection Conditions { get; set; } = new StiStyleConditionsCollection();
+        [Browsable(true)]
+        public override StiStyleConditionsCollection Conditions { get; set; } = new StiStyleConditionsCollection();
         #endregion
 
         #region Methods

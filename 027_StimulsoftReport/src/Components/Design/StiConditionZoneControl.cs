@@ -541,10 +541,10 @@ namespace Stimulsoft.Report.Components.Design
         private Stimulsoft.Controls.StiToolButton stiToolButton3;
         public Stimulsoft.Controls.StiToolButton tbFontStyleBold;
         public Stimulsoft.Controls.StiToolButton tbFontStyleItalic;
-        public Stimulsoft.Report.Design.Controls.StiColorButtonUX tbBackColor;
+        public Stimulsoft.Report.Win.Controls.StiColorButtonUX tbBackColor;
         public Stimulsoft.Controls.StiToolButton tbFontStyleUnderline;
         public Stimulsoft.Controls.StiToolButton tbFontStyleStrikeout;
-        public Stimulsoft.Report.Design.Controls.StiColorButtonUX tbTextColor;
+        public Stimulsoft.Report.Win.Controls.StiColorButtonUX tbTextColor;
         public Stimulsoft.Controls.StiCheckBox cbEnabled;
         private Stimulsoft.Controls.StiToolButton stiToolButton1;
         public Stimulsoft.Controls.StiToolButton tbFont;
@@ -631,8 +631,8 @@ namespace Stimulsoft.Report.Components.Design
             this.buttonBordersBottom = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
             this.buttonBordersRight = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
             this.stiToolButton1 = new Stimulsoft.Controls.StiToolButton();
-            this.tbBackColor = new Stimulsoft.Report.Design.Controls.StiColorButtonUX();
-            this.tbTextColor = new Stimulsoft.Report.Design.Controls.StiColorButtonUX();
+            this.tbBackColor = new Stimulsoft.Report.Win.Controls.StiColorButtonUX();
+            this.tbTextColor = new Stimulsoft.Report.Win.Controls.StiColorButtonUX();
             this.stiToolButton3 = new Stimulsoft.Controls.StiToolButton();
             this.tbFontStyleStrikeout = new Stimulsoft.Controls.StiToolButton();
             this.tbFontStyleUnderline = new Stimulsoft.Controls.StiToolButton();

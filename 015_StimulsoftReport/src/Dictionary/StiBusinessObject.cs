@@ -366,6 +366,15 @@ namespace Stimulsoft.Report.Dictionary
             return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";
         }
 
+        /// <summary>
+        /// Returns the name as the dictionary shows it: its alias alone with <paramref name="onlyAlias"/>
+        /// (when it has one), else as ToString().
+        /// </summary>
+        public string ToString(bool onlyAlias)
+        {
+            return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : ToString();
+        }
+
         public override string ToString()
         {
             return Name == Alias || string.IsNullOrEmpty(Alias) ? Name : $"{Name} [{Alias}]";

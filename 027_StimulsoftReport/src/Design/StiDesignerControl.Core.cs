@@ -322,8 +322,15 @@ namespace Stimulsoft.Report.Design
         /// <summary>
         /// Shows the selection in the properties panel.
         /// </summary>
+        /// <summary>
+        /// While set, the selection is not passed to the properties panel.
+        /// </summary>
+        [Browsable(false)]
+        public bool LockAddSelectedToPropertyGrid { get; set; }
+
         public void AddSelectedToPropertyGrid()
         {
+            if (LockAddSelectedToPropertyGrid) return;
             GetPropertiesService()?.RefreshComponent();
         }
 

@@ -257,6 +257,9 @@ namespace Stimulsoft.Report.Design
         public bool IsFormSelected => CurrentPage != null && CurrentPage.IsForm;
 
         [Browsable(false)]
+        public bool IsScreenSelected => CurrentPage != null && CurrentPage.IsScreen;
+
+        [Browsable(false)]
         public bool IsFormOrScreenSelected => CurrentPage != null && (CurrentPage.IsForm || CurrentPage.IsScreen);
         #endregion
 
@@ -334,6 +337,14 @@ namespace Stimulsoft.Report.Design
         {
             var button = RibbonControl?.Items.OfType<ApplicationButton>().FirstOrDefault();
             if (button != null) button.Expanded = false;
+        }
+
+        /// <summary>
+        /// Makes the group of a contextual tab of the ribbon (its name, caption and color); the caller adds it to the ribbon.
+        /// </summary>
+        public RibbonTabItemGroup GetGroup(string name, string text, eRibbonTabGroupColor color)
+        {
+            return new RibbonTabItemGroup { Name = name, GroupTitle = text, Color = color };
         }
 
         /// <summary>

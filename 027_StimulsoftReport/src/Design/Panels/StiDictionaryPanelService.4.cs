@@ -317,12 +317,12 @@ namespace Stimulsoft.Report.Design.Panels
                             // Value.
                             if (StiTypeFinder.FindType(type, typeof(Range)))
                             {
-                                resultVariable.InitByExpressionFrom = StiExpressionPacker.UnPackExpression(form.VariableInitByExpressionFrom, Designer, false);
-                                resultVariable.InitByExpressionTo = StiExpressionPacker.UnPackExpression(form.VariableInitByExpressionTo, Designer, false);
+                                resultVariable.InitByExpressionFrom = StiExpressionPacker.UnPackExpression(form.VariableInitByExpressionFrom, Report.Designer, false);
+                                resultVariable.InitByExpressionTo = StiExpressionPacker.UnPackExpression(form.VariableInitByExpressionTo, Report.Designer, false);
                             }
                             else
                             {
-                                resultVariable.Value = StiExpressionPacker.UnPackExpression(form.VariableInitByExpression, Designer, false);
+                                resultVariable.Value = StiExpressionPacker.UnPackExpression(form.VariableInitByExpression, Report.Designer, false);
                             }
                         }
                         else

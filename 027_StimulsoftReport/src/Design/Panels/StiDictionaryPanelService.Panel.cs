@@ -566,7 +566,7 @@ namespace Stimulsoft.Report.Design.Panels
                     this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "DatabaseEdit"));
 
                     PriviVel database = this.DictionaryControl.tvData.SelectedNode.Tag as PriviVel;
-                    if (database.Edit(false) == DialogResult.OK)
+                    if (database.Edit(this.Report.Dictionary, false) == DialogResult.OK)
                     {
                         this.Report.Dictionary.Connect(false);
                         this.BuildDictionary();

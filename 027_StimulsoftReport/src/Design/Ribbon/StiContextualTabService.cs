@@ -5,7 +5,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.TextMarkup;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.PropertyGrid;
 using System;

@@ -9,7 +9,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Win.DotNetBar;
-using Stimulsoft.Controls.Win.DotNetBar.Designer;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Design.Panels;

@@ -280,7 +280,7 @@ namespace Stimulsoft.Report.Design.Tools
             // A style brush carries no concrete colour, so the fore colour comes from the
             // element's dashboard style instead.
             if (element is IStiTextBrush textBrush && textBrush.TextBrush is StiStyleBrush)
-                textBox.ForeColor = StiDashboardStyleHelper.GetForeColor(((IStiDashboardElementStyle)element).Style);
+                textBox.ForeColor = StiDashboardStyleHelper.GetForeColor(element);
 
             var rect = EditedComponent.ComponentToPage(EditedComponent.ClientRectangle);
             //take into account the margin and border stroke so that the text is inside the element

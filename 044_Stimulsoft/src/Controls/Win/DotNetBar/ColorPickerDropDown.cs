@@ -38,10 +38,6 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		public event EventHandler SelectedColorChanged;
 
-		/// <summary>
-		/// Occurs before the palette is shown, so that its place can be changed.
-		/// </summary>
-		public event EventHandler PopupPositionAdjusted;
 		#endregion
 
 		#region Properties
@@ -100,7 +96,6 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		public override void Popup(Point screenPoint)
 		{
-			PopupPositionAdjusted?.Invoke(this, EventArgs.Empty);
 			var rows=(m_Palette.Length+Columns-1)/Columns;
 			var panel=new Panel {Size=new Size(Columns*CellSize+4, rows*CellSize+4+(DisplayMoreColors ? 22 : 0))};
 			var dropDown=new ToolStripDropDown {Padding=Padding.Empty};

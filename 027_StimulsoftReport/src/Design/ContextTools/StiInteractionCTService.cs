@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Design.ContextTools
                     {
                         // The first component's settings are serialized once and loaded into every
                         // other selected component.
-                        var ji = comp.Interaction.SaveToJsonObject();
+                        var ji = comp.Interaction.SaveToJsonObject(StiJsonSaveMode.Report);
 
                         comps.Where(c => c != comp).ToList().ForEach(c =>
                         {

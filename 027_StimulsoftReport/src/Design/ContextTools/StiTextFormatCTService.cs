@@ -35,7 +35,7 @@ public class StiTextFormatCTService : StiCTService
 			base.Designer.UndoRedoSave(StiLocalization.Get("FormFormatEditor", "TextFormat"));
 			StiComponentsCollection selected = base.Designer.GetSelected();
 			StiComponent stiComponent = null;
-			foreach (StiComponent item in (ArrayList)selected)
+			foreach (StiComponent item in selected)
 			{
 				if (item is IStiTextFormat)
 				{
@@ -54,7 +54,7 @@ public class StiTextFormatCTService : StiCTService
 				}
 				if (((Form)stiTextFormatEditorForm).ShowDialog() == DialogResult.OK)
 				{
-					foreach (StiComponent item2 in (ArrayList)selected)
+					foreach (StiComponent item2 in selected)
 					{
 						if (item2 is IStiTextFormat)
 						{
@@ -90,7 +90,7 @@ public class StiTextFormatCTService : StiCTService
 		// component is kept in Component.
 		StiComponentsCollection selected = designer.GetSelected();
 		base.Component = null;
-		foreach (StiComponent item in (ArrayList)selected)
+		foreach (StiComponent item in selected)
 		{
 			if (item is IStiText)
 			{

@@ -40,6 +40,11 @@ namespace Stimulsoft.Report.Design.Editors
         /// </summary>
         internal StiParserHintControl PC { get; }
 
+        /// <summary>
+        /// The tool tip of the editor's parts (the parser's hints show the whole error in it).
+        /// </summary>
+        public ToolTip ToolTip { get; } = new ToolTip();
+
         public StiReport Report { get; set; }
 
         /// <summary>

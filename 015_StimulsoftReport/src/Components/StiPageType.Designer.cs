@@ -29,6 +29,11 @@ namespace Stimulsoft.Report.Components
         Full = Page,
 
         /// <summary>
+        /// A context tool of what the report's pages show in the viewer: the interaction of a component.
+        /// </summary>
+        Viewer = Page,
+
+        /// <summary>
         /// A context tool of every page kind: copy, cut, paste, delete, order, properties and select all
         /// (the older tools named All).
         /// </summary>

@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.Components.Design
         private IContainer components = null;
         private StiButton buttonRemove;
         private StiButton buttonOpen;
-        private StiPanel panelImage;
+        private Stimulsoft.Controls.StiPanel panelImage;
         private ToolTip toolTip;
         private StiButtonPanel groupLineButtons;
         private StiButton buttonCancel;
@@ -196,7 +196,7 @@ namespace Stimulsoft.Report.Components.Design
             this.components = new System.ComponentModel.Container();
             this.buttonRemove = new StiButton();
             this.buttonOpen = new StiButton();
-            this.panelImage = new StiPanel();
+            this.panelImage = new Stimulsoft.Controls.StiPanel();
             this.toolTip = new ToolTip(this.components);
             this.groupLineButtons = new StiButtonPanel();
             this.buttonCancel = new StiButton();

@@ -16,6 +16,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Stimulsoft.Accounts.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {
@@ -115,8 +116,8 @@ namespace Stimulsoft.Accounts.Wpf
 				return;
 
 			var messages = modifications.ToList();
-			var listAdd = messages.Where(m => m.Type == StiDeveloperBuildModificationType.NewFunction).ToList();
-			var listUpd = messages.Where(m => m.Type == StiDeveloperBuildModificationType.Enhancement).ToList();
+			var listAdd = messages.Where(m => m.Type == StiDeveloperBuildModificationType.Add).ToList();
+			var listUpd = messages.Where(m => m.Type == StiDeveloperBuildModificationType.Upd).ToList();
 			var listFix = messages.Where(m => m.Type == StiDeveloperBuildModificationType.Fix).ToList();
 
 			var document = new FlowDocument();
@@ -185,7 +186,7 @@ namespace Stimulsoft.Accounts.Wpf
 		{
 			var mode = Stretch.None;
 
-			if (StiScale.Id != SystemScaleID.Standard)
+			if (StiScale.Id != SystemScaleID.x1)
 			{
 				imagePath += "_x2";
 				mode = Stretch.Uniform;

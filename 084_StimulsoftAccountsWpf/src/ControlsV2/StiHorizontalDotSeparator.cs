@@ -25,7 +25,7 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
             {
                 // At the default scale the dots keep their pixel size; at other scales they fit
                 // each tile.
-                Stretch = StiScale.Id == SystemScaleID.Default ? Stretch.None : Stretch.Uniform,
+                Stretch = StiScale.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform,
                 TileMode = TileMode.Tile,
                 Viewport = new Rect(0, 0, 99, 1),
                 ViewportUnits = BrushMappingMode.Absolute,

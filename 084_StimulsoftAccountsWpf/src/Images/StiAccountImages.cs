@@ -271,6 +271,16 @@ namespace Stimulsoft.Accounts.Wpf.Images
         }
         #endregion
 
+        #region CloudWindow
+        public static class CloudWindow
+        {
+            public static StiScaleImage DotSeparator()
+            {
+                return GetResource("CloudWindow.DotSeparator");
+            }
+        }
+        #endregion
+
         #region GetStarted
         public static class GetStarted
         {

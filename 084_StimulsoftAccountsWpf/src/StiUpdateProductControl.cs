@@ -17,6 +17,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Stimulsoft.Accounts.Wpf.ControlsV2;
 using Stimulsoft.Accounts.Wpf.Helper;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {
@@ -102,8 +103,8 @@ namespace Stimulsoft.Accounts.Wpf
 			this.DataContext = build;
 
 			this.Localize();
-			this.imageLogo.Visibility = StiScale.Id == SystemScaleID.Standard ? Visibility.Visible : Visibility.Collapsed;
-			this.imageLogo_x2.Visibility = StiScale.Id != SystemScaleID.Standard ? Visibility.Visible : Visibility.Collapsed;
+			this.imageLogo.Visibility = StiScale.Id == SystemScaleID.x1 ? Visibility.Visible : Visibility.Collapsed;
+			this.imageLogo_x2.Visibility = StiScale.Id != SystemScaleID.x1 ? Visibility.Visible : Visibility.Collapsed;
 			this.buttonDownloadAndInstall.Visibility = showInstallButton ? Visibility.Visible : Visibility.Collapsed;
 
 			#region Check State License

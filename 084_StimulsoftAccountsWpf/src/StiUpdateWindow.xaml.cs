@@ -13,6 +13,7 @@ using System.Windows.Interop;
 using Stimulsoft.Accounts.Wpf.Helper;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 
 namespace Stimulsoft.Accounts.Wpf
@@ -223,8 +224,8 @@ namespace Stimulsoft.Accounts.Wpf.Helper
 	{
 		public static void SetImage(ref Image image, string path, int width, int height)
 		{
-			// Only the Unique_2 scale uses the "_x2" image; every other scale loads the base file.
-			var buttonScale16Name = Base.StiScale.Id == Base.SystemScaleID.Unique_2 ? @"_x2" : string.Empty;
+			// Only the x2 scale uses the "_x2" image; every other scale loads the base file.
+			var buttonScale16Name = Base.StiScale.Id == Base.SystemScaleID.x2 ? @"_x2" : string.Empty;
 			string imageUri = "/Stimulsoft.Accounts.Wpf;component/Images/" + path + buttonScale16Name + ".png";
 
 			image.Width = width;
@@ -237,8 +238,8 @@ namespace Stimulsoft.Accounts.Wpf.Helper
 		public static void SetImage(string path, ref Image image, int width, int height)
 		{
 			var currentScale = Base.StiScale.IconId;
-			// Scales above I5 reuse the I5 images.
-			if (currentScale > Base.SystemScaleIconID.I5) currentScale = Base.SystemScaleIconID.I5;
+			// Scales above x200 reuse the x200 images.
+			if (currentScale > Base.SystemScaleIconID.x200) currentScale = Base.SystemScaleIconID.x200;
 
 			string imageUri = "/Stimulsoft.Accounts.Wpf;component/Images/" + path + Base.StiScaleUI.ToIconName(currentScale) + ".png";
 			image.Width = width;
@@ -251,7 +252,7 @@ namespace Stimulsoft.Accounts.Wpf.Helper
 		public static Image GetImage(string path, int width, int height)
 		{
 			var currentScale = Base.StiScale.IconId;
-			if (currentScale > Base.SystemScaleIconID.I5) currentScale = Base.SystemScaleIconID.I5;
+			if (currentScale > Base.SystemScaleIconID.x200) currentScale = Base.SystemScaleIconID.x200;
 
 
 			string imageUri = "/Stimulsoft.Accounts.Wpf;component/Images/" + path + Base.StiScaleUI.ToIconName(currentScale) + ".png";
@@ -268,7 +269,7 @@ namespace Stimulsoft.Accounts.Wpf.Helper
 		public static BitmapImage GetSuperBitmapImage(string path)
 		{
 			var currentScale = Base.StiScale.IconId;
-			if (currentScale > Base.SystemScaleIconID.I5) currentScale = Base.SystemScaleIconID.I5;
+			if (currentScale > Base.SystemScaleIconID.x200) currentScale = Base.SystemScaleIconID.x200;
 
 			return new BitmapImage(new Uri(@"/Stimulsoft.Accounts.Wpf;component/Images/" + path +
 			                               Base.StiScaleUI.ToIconName(currentScale) + @".png", UriKind.RelativeOrAbsolute));

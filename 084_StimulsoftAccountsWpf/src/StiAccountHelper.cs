@@ -52,6 +52,15 @@ namespace Stimulsoft.Accounts.Wpf
 
             return Task.FromResult(user);
         }
+
+        /// <summary>
+        /// After a sign-in: asks the server for the user's products, notices and the new builds, and shows what
+        /// they call for (the message helper's check, which runs on its own).
+        /// </summary>
+        internal static void CheckInfoFromServer()
+        {
+            StiAccountMessageHelper.CheckNotifications();
+        }
         #endregion
 
         #region Paths
@@ -109,6 +118,14 @@ namespace Stimulsoft.Accounts.Wpf
             File.WriteAllText(path, licenseKey);
         }
 
+        /// <summary>
+        /// Hands the key to the next start once (read back and deleted by it).
+        /// </summary>
+        internal static void SaveLicenseKeyToTempFile(string licenseKey)
+        {
+            File.WriteAllText(GetLicenseKeyTempPath(), licenseKey);
+        }
+
         internal static void DeleteLicenseKeyFile()
         {
             DeleteFile(StiLicensePath.GetStimulsoftLicenseKeyPath());
@@ -146,6 +163,14 @@ namespace Stimulsoft.Accounts.Wpf
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Hands the user to the next start once, encrypted as the account file is.
+        /// </summary>
+        internal static void SaveUserToTempFile(StiAccountUser user)
+        {
+            File.WriteAllText(GetUserTempPath(), StiEncryption.Encrypt(JsonConvert.SerializeObject(user), ""));
         }
 
         internal static void DeleteAccountUserFile()

@@ -33,6 +33,21 @@ namespace Stimulsoft.Accounts.Wpf
         public StiDesignerSpecification DesignerSpecification { get; set; }
 
         /// <summary>
+        /// When the account was made (the server's user).
+        /// </summary>
+        public System.DateTime Created { get; set; }
+
+        /// <summary>
+        /// When this session was opened (the sign-in).
+        /// </summary>
+        public System.DateTime SessionDate { get; set; }
+
+        /// <summary>
+        /// The server's day count of the user (its trial days).
+        /// </summary>
+        public int Days { get; set; }
+
+        /// <summary>
         /// A user that is not remembered is signed out at the next start (StiUserInfo.CheckRememberMeLogout).
         /// </summary>
         public bool RememberMe { get; set; }

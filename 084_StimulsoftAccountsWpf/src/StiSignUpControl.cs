@@ -18,6 +18,7 @@ namespace Stimulsoft.Accounts.Wpf
     using System.Diagnostics;
     using System.Windows.Input;
     using Stimulsoft.Accounts.Wpf.Helper;
+    using Stimulsoft.Controls.Wpf.Helpers;
     using System.Net;
 
     #endregion

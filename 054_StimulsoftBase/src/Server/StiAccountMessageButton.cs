@@ -12,6 +12,8 @@ namespace Stimulsoft.Base.Server
         ChangeAccount,
         Ok,
         CancelDownload,
-        Buy
+        Buy,
+        Gotit,
+        LogOut
     }
 }

@@ -24,6 +24,7 @@ namespace Stimulsoft.Base.Server
         Warning1,
         Warning2,
         Download,
-        Renew
+        Renew,
+        Information
     }
 }

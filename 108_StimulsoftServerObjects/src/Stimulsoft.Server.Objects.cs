@@ -330,6 +330,7 @@ namespace Stimulsoft.Server.Objects
         AppsWeb,
         AppsJs,
         AppsPhp,
+        CloudAll,
     }
 }
 

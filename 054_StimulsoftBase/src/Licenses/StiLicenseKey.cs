@@ -38,6 +38,13 @@ namespace Stimulsoft.Base.Licenses
         /// Base64 text of the signature over GetCheckBytes.
         /// </summary>
         public string Signature { get; set; }
+
+        /// <summary>
+        /// True for the key of a product built on the program (the key names its product); read from the key's own
+        /// data, which only a signed key holds.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsProductLicense => !string.IsNullOrEmpty(ProductName);
         #endregion
 
         #region Methods

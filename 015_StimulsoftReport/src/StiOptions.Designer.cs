@@ -479,6 +479,11 @@ namespace Stimulsoft.Report
             public static bool Windows7TaskBarSupport { get; set; } = true;
 
             /// <summary>
+            /// Gets or sets the global look the bars of the windows were given last (the style helper switches it once).
+            /// </summary>
+            public static StiGlobalGuiStyle LastGlobalGuiStyle { get; set; } = StiGlobalGuiStyle.Office2010;
+
+            /// <summary>
             /// Returns whether the windows of the program use the ribbon interface; the designer of this
             /// version has only the ribbon one (the older designer start, 002, asks it to choose its window).
             /// </summary>

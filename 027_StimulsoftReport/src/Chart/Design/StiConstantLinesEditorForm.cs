@@ -10,6 +10,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Controls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.PropertyGrid;
+using Stimulsoft.Report.Win;
 
 namespace Stimulsoft.Report.Chart.Design
 {

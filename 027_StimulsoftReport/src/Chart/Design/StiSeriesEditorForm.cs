@@ -15,6 +15,7 @@ namespace Stimulsoft.Report.Chart.Design
 
     using Stimulsoft.Controls.Win.DotNetBar;
     using Stimulsoft.Report.Design.PropertyGrid;
+    using Stimulsoft.Report.Win;
     #endregion
 
     /// <summary>

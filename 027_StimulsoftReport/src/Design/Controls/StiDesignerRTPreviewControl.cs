@@ -10,6 +10,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Viewer.Design;
 using Stimulsoft.Base.Design;
+using Stimulsoft.Report.Win;
 
 namespace Stimulsoft.Report.Design.Controls
 {

@@ -12,6 +12,7 @@ using Stimulsoft.Report.Viewer.Design;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.Win;
 
 
 namespace Stimulsoft.Report.Design.Controls

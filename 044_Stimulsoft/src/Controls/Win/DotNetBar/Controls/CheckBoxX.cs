@@ -9,6 +9,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar.Controls
 	[ToolboxItem(true)]
 	public class CheckBoxX: CheckBox
 	{
+		/// <summary>
+		/// Gets or sets the style of the bars whose colors the control takes.
+		/// </summary>
+		public eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2010;
+
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ElementStyle BackgroundStyle { get; } = new ElementStyle();
 

@@ -13,6 +13,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar.Controls
 	[ToolboxItem(true)]
 	public class ComboBoxEx: ComboBox
 	{
+		/// <summary>
+		/// Gets or sets the style of the bars whose colors the control takes.
+		/// </summary>
+		public eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2010;
+
 		#region Properties
 		/// <summary>
 		/// Gets or sets the font families the font combo boxes list.

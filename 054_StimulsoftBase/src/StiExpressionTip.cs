@@ -3,7 +3,7 @@ namespace Stimulsoft.Base;
 /// <summary>
 /// Members take implicit values by position, so inserting or reordering one shifts the number of
 /// every later member. If these numbers are stored anywhere, add new members only at the end.
-/// AppColor is 0 and GuidVariable, the last, is 49.
+/// AppColor is 0 and GuidVariable is 49; the editors' names of the tips follow it.
 /// </summary>
 public enum StiExpressionTip
 {
@@ -56,5 +56,40 @@ public enum StiExpressionTip
     TextExpressionWatermarkText,
     TextVariable,
     CharVariable,
-    GuidVariable
+    GuidVariable,
+
+    // The names the designers' editors use: a name of the same tip stands for its member above; the others follow
+    // after GuidVariable, so the numbers above keep their places.
+    Hyperlink = TextExpressionInteractionHyperlink,
+    Bookmark = TextExpressionInteractionBookmark,
+    Tag = TextExpressionInteractionTag,
+    ToolTip = TextExpressionInteractionToolTip,
+    CollapsingExpression = TextExpressionInteractionCollapsingExpression,
+    TableOfContents = TextExpressionTableOfContents,
+    Condition = ExpressionCondition,
+    Text = TextExpression,
+    Char = CharVariable,
+    Guid = GuidVariable,
+    All = GuidVariable + 1,
+    AllValues,
+    Application,
+    Band,
+    Binding,
+    Boolean,
+    Complex,
+    ContentAlignment,
+    CountData,
+    DataType,
+    Dates,
+    Default,
+    DialogFilterContent,
+    DialogFilterContentLocalizationExample,
+    Enums,
+    FiltersValue,
+    ForecastStart,
+    Function,
+    StringExpression,
+    TextProperty,
+    TextValue,
+    Visibility
 }

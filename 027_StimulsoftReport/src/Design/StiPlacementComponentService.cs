@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;

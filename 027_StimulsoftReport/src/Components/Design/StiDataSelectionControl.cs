@@ -1,5 +1,6 @@
 namespace Stimulsoft.Report.Components.Design;
 
+using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Windows.Forms;

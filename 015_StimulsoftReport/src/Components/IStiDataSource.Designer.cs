@@ -8,6 +8,11 @@ namespace Stimulsoft.Report.Components
 	public interface IStiDataSource : IStiEnumerator
 	{
         #region Properties
+        /// <summary>
+        /// The report of the component that takes the data (the designer's quick button reads its designer there).
+        /// </summary>
+        StiReport Report { get; }
+
         StiDataSource DataSource { get; }
 
         /// <summary>

@@ -19,6 +19,7 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyBool("CollapsingEnabled", CollapsingEnabled);
             jObject.AddPropertyBool("CollapseGroupFooter", CollapseGroupFooter);
             jObject.AddPropertyBool("SelectionEnabled", SelectionEnabled);
+            jObject.AddPropertyStringNullOrEmpty("Collapsed", Collapsed.Value);
 
             return jObject;
         }
@@ -42,13 +43,18 @@ namespace Stimulsoft.Report.Components
                     case "SelectionEnabled":
                         this.SelectionEnabled = jProp.Value.ToObject<bool>();
                         break;
+
+                    case "Collapsed":
+                        this.Collapsed = new StiExpression(jProp.Value.ToObject<string>());
+                        break;
                 }
             }
         }
         #endregion
 
         #region Properties
-        public override bool IsDefault => base.IsDefault && !CollapsingEnabled && !CollapseGroupFooter && !SelectionEnabled;
+        public override bool IsDefault => base.IsDefault && !CollapsingEnabled && !CollapseGroupFooter && !SelectionEnabled &&
+            string.IsNullOrEmpty(Collapsed.Value);
 
         /// <summary>
         /// Gets or sets a value which indicates that the content of the band can be collapsed in the viewer.
@@ -70,6 +76,23 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [DefaultValue(false)]
         public virtual bool SelectionEnabled { get; set; }
+
+        private StiExpression collapsed;
+        /// <summary>
+        /// Gets or sets the expression which tells whether the collapsible content of the band starts collapsed.
+        /// </summary>
+        [StiSerializable]
+        public virtual StiExpression Collapsed
+        {
+            get
+            {
+                return collapsed ?? (collapsed = new StiExpression());
+            }
+            set
+            {
+                collapsed = value;
+            }
+        }
         #endregion
     }
 }

@@ -36,5 +36,14 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         public StiExpression Expression { get; set; } = new StiExpression();
         #endregion
+
+        public StiDrillDownParameter()
+        {
+        }
+
+        public StiDrillDownParameter(string name)
+        {
+            this.Name = name;
+        }
     }
 }

@@ -296,6 +296,14 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         private StiDrillDownParameter[] drillDownParameters = new StiDrillDownParameter[10];
 
+        /// <summary>
+        /// Clears the ten drill-down parameters (each back to no name and no value).
+        /// </summary>
+        public void ResetParametersToDefaultState()
+        {
+            drillDownParameters = new StiDrillDownParameter[10];
+        }
+
         private StiDrillDownParameter GetDrillDownParameter(int index)
         {
             return drillDownParameters[index] ?? (drillDownParameters[index] = new StiDrillDownParameter());

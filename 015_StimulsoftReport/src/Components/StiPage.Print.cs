@@ -61,6 +61,11 @@ namespace Stimulsoft.Report.Components
         /// proportions (the new report dialog shows templates so); the page is drawn as its report
         /// stands, in design or not.
         /// </summary>
+        public Bitmap GetThumbnail(int width, int height)
+        {
+            return GetThumbnail(width, height, false);
+        }
+
         public Bitmap GetThumbnail(int width, int height, bool isDesignTime)
         {
             var thumbnail = new Bitmap(Math.Max(1, width), Math.Max(1, height));

@@ -178,6 +178,15 @@ namespace Stimulsoft.Report.Components
         {
             return Stimulsoft.Report.Export.StiExportHelper.GetImage(this, 100f * zoom);
         }
+
+        /// <summary>
+        /// Called by the designers after they change the RTF, so that the rich text is drawn again from it. The rich
+        /// text draws its picture from its RTF each time (GetImage) and keeps none, so there is nothing to drop, for
+        /// the text alone or with the pictures it holds (resetAll).
+        /// </summary>
+        public void ResetImage(bool resetAll = true)
+        {
+        }
         #endregion
 
         #region StiComponent override

@@ -20,6 +20,7 @@ namespace Stimulsoft.Report.Components
     [StiWpfPainter("Stimulsoft.Report.Painters.StiShapeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiShape :
         StiComponent,
+        IStiShape,
         IStiBrush,
         IStiBorderColor,
         IStiFont,

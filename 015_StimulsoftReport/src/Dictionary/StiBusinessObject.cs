@@ -361,6 +361,18 @@ namespace Stimulsoft.Report.Dictionary
             return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
         }
 
+        /// <summary>
+        /// Returns the topmost business object of the chain of parents (the business object itself when it has no parent).
+        /// </summary>
+        public StiBusinessObject GetTopParentBusinessObject()
+        {
+            var businessObject = this;
+            while (businessObject.ParentBusinessObject != null)
+                businessObject = businessObject.ParentBusinessObject;
+
+            return businessObject;
+        }
+
         public string GetFullName()
         {
             return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";

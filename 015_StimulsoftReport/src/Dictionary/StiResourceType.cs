@@ -34,6 +34,16 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// A report template kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedReport,
+
+        /// <summary>
+        /// A rendered report kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedRenderedReport
     }
 }

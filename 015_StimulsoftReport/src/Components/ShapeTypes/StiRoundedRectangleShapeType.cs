@@ -20,6 +20,15 @@ namespace Stimulsoft.Report.Components.ShapeTypes
         [StiSerializable]
         [DefaultValue(0.2f)]
         public float Round { get; set; } = 0.2f;
+
+        public StiRoundedRectangleShapeType()
+        {
+        }
+
+        public StiRoundedRectangleShapeType(float round)
+        {
+            this.Round = round;
+        }
         #endregion
 
         #region Methods

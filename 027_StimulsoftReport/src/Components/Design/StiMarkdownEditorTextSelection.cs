@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.Components.Design
                 for (int runIndex = 0; runIndex < block.Runs.Count; runIndex++)
                 {
                     var run = block.Runs[runIndex];
-                    if (run.Kind == StiInlineKind.TaskCheckbox || run.Kind == StiInlineKind.TaskCheckboxChecked)
+                    if (run.Kind == StiInlineKind.CheckboxUnchecked || run.Kind == StiInlineKind.CheckboxChecked)
                     {
                         // Checkbox runs are never a hit target; they only push later runs right.
                         x += StiCheckbox.GetWidth(block.Bounds.Height);
@@ -150,7 +150,7 @@ namespace Stimulsoft.Report.Components.Design
                 for (int runIndex = 0; runIndex < block.Runs.Count; runIndex++)
                 {
                     var run = block.Runs[runIndex];
-                    if (run.Kind == StiInlineKind.TaskCheckbox || run.Kind == StiInlineKind.TaskCheckboxChecked)
+                    if (run.Kind == StiInlineKind.CheckboxUnchecked || run.Kind == StiInlineKind.CheckboxChecked)
                     {
                         var checkboxWidth = StiCheckbox.GetWidth(block.Bounds.Height);
                         if (runIndex >= firstRun && runIndex <= lastRun)
@@ -204,8 +204,9 @@ namespace Stimulsoft.Report.Components.Design
                 {
                     var run = block.Runs[runIndex];
                     // Checkbox runs are copied as whole task markers, whatever the char offsets.
-                    if (run.Kind == StiInlineKind.TaskCheckbox) { builder.Append("[x]"); continue; }
-                    if (run.Kind == StiInlineKind.TaskCheckboxChecked) { builder.Append("[ ]"); continue; }
+                    // A checked box is copied as "[x]", an unchecked one as "[ ]".
+                    if (run.Kind == StiInlineKind.CheckboxChecked) { builder.Append("[x]"); continue; }
+                    if (run.Kind == StiInlineKind.CheckboxUnchecked) { builder.Append("[ ]"); continue; }
 
                     var from = runIndex == firstRun ? firstChar : 0;
                     var to = runIndex == lastRun ? lastChar : run.Text.Length;

@@ -116,8 +116,8 @@ namespace Stimulsoft.Report.Design.Editors
 
         private void ButtonAlignment_Click(object sender, EventArgs e)
         {
-            richTextBox.SelectionAlignment = sender == buttonCenter ? HorizontalAlignment.Center
-                : sender == buttonRight ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            richTextBox.SelectionAlignment = sender == buttonCenter ? StiRtfSelectionAlign.Center
+                : sender == buttonRight ? StiRtfSelectionAlign.Right : StiRtfSelectionAlign.Left;
             RefreshButtons();
         }
 
@@ -165,9 +165,9 @@ namespace Stimulsoft.Report.Design.Editors
                 buttonUnderline.Checked = font.Underline;
             }
 
-            buttonLeft.Checked = richTextBox.SelectionAlignment == HorizontalAlignment.Left;
-            buttonCenter.Checked = richTextBox.SelectionAlignment == HorizontalAlignment.Center;
-            buttonRight.Checked = richTextBox.SelectionAlignment == HorizontalAlignment.Right;
+            buttonLeft.Checked = richTextBox.SelectionAlignment == StiRtfSelectionAlign.Left;
+            buttonCenter.Checked = richTextBox.SelectionAlignment == StiRtfSelectionAlign.Center;
+            buttonRight.Checked = richTextBox.SelectionAlignment == StiRtfSelectionAlign.Right;
         }
 
         private void Localize()

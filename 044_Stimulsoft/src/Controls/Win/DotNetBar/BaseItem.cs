@@ -46,6 +46,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Occurs when the item is clicked.
 		/// </summary>
 		public event EventHandler Click;
+
+		/// <summary>
+		/// Occurs when the popup of the item opens (before its sub items are shown, so that a handler may fill
+		/// them) and when it closes.
+		/// </summary>
+		public event EventHandler ExpandChange;
+
+		protected virtual void OnExpandChange(EventArgs e)
+		{
+			ExpandChange?.Invoke(this, e);
+		}
 		#endregion
 
 		#region Properties

@@ -284,6 +284,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public Color SymbolColorDisabled { get; set; } = SystemColors.GrayText;
 
 		/// <summary>
+		/// Gets or sets the color of the text of an enabled button.
+		/// </summary>
+		public Color ForeColor { get; set; } = SystemColors.ControlText;
+
+		/// <summary>
 		/// Gets or sets the size of the symbol font; 0 takes the default size.
 		/// </summary>
 		[DefaultValue(0f)]
@@ -361,6 +366,9 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			OnPopupOpen(e);
 			if(e.Cancel || VisibleSubItems==0) return;
 
+			OnExpandChange(EventArgs.Empty);
+			if(VisibleSubItems==0) return;
+
 			m_Popup=new MenuPanel(this);
 			if(ContainerControl!=null) m_Popup.Font=ContainerControl.Font;
 			PopupShowing?.Invoke(this, EventArgs.Empty);
@@ -369,6 +377,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				m_Popup=null;
 				Invalidate();
 				PopupClose?.Invoke(this, EventArgs.Empty);
+				OnExpandChange(EventArgs.Empty);
 			};
 			if(PopupSide==ePopupSide.Top) screenPoint.Y-=m_Popup.PopupHeight;
 			m_Popup.Show(screenPoint);
@@ -453,7 +462,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				var imageTop=new Rectangle(bounds.X+(bounds.Width-ImageSize.Width)/2, bounds.Y+4, ImageSize.Width, ImageSize.Height);
 				if(image!=null) g.DrawImage(image, imageTop);
 				TextRenderer.DrawText(g, Text, GetFont(e, false), new Rectangle(bounds.X, imageTop.Bottom+2, bounds.Width, bounds.Bottom-imageTop.Bottom-2),
-					Enabled ? SystemColors.ControlText : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.Top);
+					Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.Top);
 				return;
 			}
 
@@ -472,7 +481,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(!string.IsNullOrEmpty(text))
 			{
 				var rect=new Rectangle(x, bounds.Y, bounds.Right-x, bounds.Height);
-				TextRenderer.DrawText(g, text, GetFont(e, false), rect, Enabled ? SystemColors.ControlText : SystemColors.GrayText,
+				TextRenderer.DrawText(g, text, GetFont(e, false), rect, Enabled ? ForeColor : SystemColors.GrayText,
 					TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
 			}
 

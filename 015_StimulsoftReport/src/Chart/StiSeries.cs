@@ -250,7 +250,22 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable(StiSerializationVisibility.Class)]
         [Browsable(false)]
-        public IStiSeriesInteraction Interaction { get; set; } = new StiSeriesInteraction();
+        public IStiSeriesInteraction Interaction
+        {
+            get
+            {
+                return interaction;
+            }
+            set
+            {
+                interaction = value;
+
+                // The interaction finds the chart (and its report) through the series it belongs to.
+                if (value is StiSeriesInteraction seriesInteraction)
+                    seriesInteraction.ParentSeries = this;
+            }
+        }
+        private IStiSeriesInteraction interaction;
 
         /// <summary>
         /// The name of the series kind.
@@ -385,6 +400,7 @@ namespace Stimulsoft.Report.Chart
         public StiSeries()
         {
             this.Core = CreateCore(this);
+            this.Interaction = new StiSeriesInteraction();
         }
     }
 }

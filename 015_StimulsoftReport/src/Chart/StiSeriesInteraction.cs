@@ -13,7 +13,9 @@ namespace Stimulsoft.Report.Chart
         #region ICloneable
         public object Clone()
         {
-            return MemberwiseClone();
+            var interaction = (StiSeriesInteraction)MemberwiseClone();
+            interaction.ParentSeries = null;
+            return interaction;
         }
         #endregion
 
@@ -43,11 +45,35 @@ namespace Stimulsoft.Report.Chart
         public string DrillDownPageGuid { get; set; }
 
         /// <summary>
-        /// Sets the page which the drill-down of the series opens; it is kept by its unique identifier.
+        /// The series whose interaction this is (given by the series when the interaction is set).
+        /// </summary>
+        [Browsable(false)]
+        public StiSeries ParentSeries { get; set; }
+
+        /// <summary>
+        /// The chart of the series, whose report holds the pages a drill-down opens.
+        /// </summary>
+        [Browsable(false)]
+        public Components.StiComponent ParentComponent => ParentSeries?.Chart;
+
+        /// <summary>
+        /// Gets or sets the page which the drill-down of the series opens (a page of the chart's report); it is kept
+        /// by its unique identifier.
         /// </summary>
         [Browsable(false)]
         public Components.StiPage DrillDownPage
         {
+            get
+            {
+                var report = ParentComponent?.Report;
+                if (report == null || string.IsNullOrEmpty(DrillDownPageGuid)) return null;
+
+                foreach (Components.StiPage page in report.Pages)
+                {
+                    if (page.Guid == DrillDownPageGuid) return page;
+                }
+                return null;
+            }
             set
             {
                 if (value != null && value.Guid == null)

@@ -35,6 +35,19 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
+        /// As above, for a designer named by its base interface (the report's designer, as the editors hold it).
+        /// </summary>
+        public static string PackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
+        {
+            return PackExpression(expression, designer as IStiDesigner, adjustToReport);
+        }
+
+        public static string UnPackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
+        {
+            return UnPackExpression(expression, designer as IStiDesigner, adjustToReport);
+        }
+
+        /// <summary>
         /// Returns the expression that the editor shows as the report keeps it, where the report's designer shows
         /// aliases.
         /// </summary>

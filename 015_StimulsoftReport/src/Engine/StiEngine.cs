@@ -858,13 +858,18 @@ namespace Stimulsoft.Report.Engine
 
         /// <summary>
         /// Gives the copy the colors, font, borders (or the style) and enabled state of each condition of the template
-        /// that is true (as its permissions allow), and a text the value of its assign expression; BreakIfTrue stops the checks.
+        /// that is true (a multi condition: its filters joined by its mode; as its permissions allow), and a text the value of its assign expression; BreakIfTrue stops the checks.
         /// </summary>
         private static void ApplyConditions(StiComponent template, StiComponent copy)
         {
             foreach (var condition in template.Conditions.OfType<StiCondition>())
             {
-                if (!StiDataFilterHelper.IsTrue(condition, StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName, e => Evaluate(e, template))) continue;
+                // A condition of several filters is true as its filters joined by its mode are; it needs one at least.
+                var dataSourceName = StiAggregatesHelper.GetNearestDataBand(template)?.DataSourceName;
+                var isTrue = condition is StiMultiCondition multiCondition
+                    ? multiCondition.Filters.Count > 0 && StiDataFilterHelper.IsTrue(multiCondition.Filters, multiCondition.FilterMode, dataSourceName, e => Evaluate(e, template))
+                    : StiDataFilterHelper.IsTrue(condition, dataSourceName, e => Evaluate(e, template));
+                if (!isTrue) continue;
 
                 // A style chosen for the condition takes the place of its colors, borders and font.
                 var style = template.Report?.Styles[condition.Style];

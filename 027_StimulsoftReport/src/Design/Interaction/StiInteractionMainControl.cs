@@ -394,7 +394,7 @@ namespace Stimulsoft.Report.Design.Interaction
 
                     foreach (StiTagDefinition tag in group)
                     {
-                        var ti = new Controls.Win.DotNetBar.ButtonItem
+                        var ti = new Stimulsoft.Controls.Win.DotNetBar.ButtonItem
                         {
                             Text = tag.MenuText,
                             BeginGroup = tag.BeginGroup,
@@ -490,7 +490,7 @@ namespace Stimulsoft.Report.Design.Interaction
         {
             // Each menu item carries its StiTagDefinition in Tag. Clicks from anything else are
             // ignored.
-            if (sender is Controls.Win.DotNetBar.ButtonItem item && item.Tag is StiTagDefinition tag)
+            if (sender is Stimulsoft.Controls.Win.DotNetBar.ButtonItem item && item.Tag is StiTagDefinition tag)
                 InsertTagAtCaret(tag);
         }
         private void TextBoxHyperlink_ButtonClick(object sender, EventArgs e)

@@ -4,12 +4,20 @@ using System.Drawing;
 namespace Stimulsoft.Controls
 {
     /// <summary>
-    /// Makes the icon of an ErrorProvider from an image, since ErrorProvider takes only icons.
+    /// Makes the icon of an ErrorProvider (or of another control that takes only icons) from an image.
     /// </summary>
     public static class StiErrorProviderHelper
     {
         [System.Runtime.InteropServices.DllImport("user32.dll")]
         private static extern bool DestroyIcon(IntPtr handle);
+
+        /// <summary>
+        /// The icon of the image (the edit boxes' button icons take it so).
+        /// </summary>
+        public static Icon ToIcon(this Image image)
+        {
+            return GetIcon(image);
+        }
 
         public static Icon GetIcon(Image image)
         {

@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.Components.Design
 		private void This_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			StiFormSettings.Save(this);
-		    StiIntTextAndExpressionAIWrapper.Dispose(this);
+		    Stimulsoft.Report.Design.DraleBex.StiTextAndExpressionAIWrapper.Dispose(this);
         }
 
 		private void This_KeyDown(object sender, KeyEventArgs e)

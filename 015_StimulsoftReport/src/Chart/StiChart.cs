@@ -24,6 +24,7 @@ namespace Stimulsoft.Report.Chart
     [Engine.StiV2Builder(typeof(Engine.StiChartV2Builder))]
     public class StiChart :
         StiComponent,
+        IStiChartComponent,
         IStiChart,
         IStiBorder,
         IStiBrush,

@@ -78,7 +78,7 @@ namespace Stimulsoft.Report.Components
         public double[] FetchValues()
         {
             var parts = (ValueDataColumn ?? string.Empty).Split(new[] { '.' }, 2);
-            var source = parts.Length == 2 ? Report?.Dictionary.DataSources[parts[0]] : null;
+            var source = parts.Length == 2 ? GetDataSource() : null;
             if (source == null) return new double[0];
 
             var position = source.Position;
@@ -87,6 +87,15 @@ namespace Stimulsoft.Report.Components
                 values[index] = (double)DecimalHelper.ConvertToDecimal(source.GetData(parts[1], index));
             source.Position = position;
             return values;
+        }
+
+        /// <summary>
+        /// Returns the data source of the value data column (the part of its path before the first dot), or null.
+        /// </summary>
+        public Dictionary.StiDataSource GetDataSource()
+        {
+            var parts = (ValueDataColumn ?? string.Empty).Split(new[] { '.' }, 2);
+            return parts.Length == 2 ? Report?.Dictionary.DataSources[parts[0]] : null;
         }
 
         public override StiComponent CreateNew()

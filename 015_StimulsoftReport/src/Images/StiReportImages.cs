@@ -57,6 +57,14 @@ namespace Stimulsoft.Report.Images
         }
         #endregion
 
+        #region Engine
+        public static class Engine
+        {
+            public static Image Close(StiImageSize size = StiImageSize.Normal, bool allowCache = true) =>
+                GetImage("Engine.Close", size, allowCache);
+        }
+        #endregion
+
         #region Dictionary
         public static class Dictionary
         {

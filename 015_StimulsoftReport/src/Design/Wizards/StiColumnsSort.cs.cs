@@ -217,6 +217,29 @@ namespace Stimulsoft.Report.Design.Wizards
             }
         }
 
+        private StiBusinessObject businessObject;
+        /// <summary>
+        /// The business object whose columns the levels sort by (the band editor's business object page), in place of a
+        /// data source; its paths are kept as they are (business objects have no relations to translate).
+        /// </summary>
+        [Browsable(false)]
+        public StiBusinessObject BusinessObject
+        {
+            get
+            {
+                return businessObject;
+            }
+            set
+            {
+                if (this.businessObject != value)
+                {
+                    this.businessObject = value;
+                    this.sort = new string[0];
+                    this.BuildSort();
+                }
+            }
+        }
+
         private string[] sort = null;
         [Browsable(false)]
         public string[] Sort
@@ -276,7 +299,7 @@ namespace Stimulsoft.Report.Design.Wizards
 
             string[] strs = str.Split(new char[] { '.' });
 
-            if (strs.Length >= 2)
+            if (strs.Length >= 2 && this.DataSource != null)
             {
                 StiDataSource source = this.DataSource;
                 for (int index = 0; index < strs.Length - 1; index++)
@@ -365,6 +388,8 @@ namespace Stimulsoft.Report.Design.Wizards
                     // name.
                     for (; index < sortStr.Length - 1 && (sortStr[index + 1] != "ASC" && sortStr[index + 1] != "DESC"); index++)
                     {
+                        if (source == null) continue;
+
                         StiDataRelationsCollection relations = source.GetParentRelations();
                         foreach (StiDataRelation relation in relations)
                         {
@@ -482,7 +507,10 @@ namespace Stimulsoft.Report.Design.Wizards
             StiDataBuilder builder = new StiDataBuilder();
 
             TreeNodeEx newNode = new TreeNodeEx();
-            builder.BuildDataSource(this.DataSource, ref newNode, false);
+            if (this.DataSource == null && this.BusinessObject != null)
+                builder.BuildBusinessObject(this.BusinessObject, ref newNode, false);
+            else
+                builder.BuildDataSource(this.DataSource, ref newNode, false);
 
             // Node 0 is always the NoSort entry and node 1 the data source tree, which is why
             // SelectNode starts from e.Nodes[1].

@@ -25,6 +25,7 @@ namespace Stimulsoft.Report.Design.Wizards
         private Panel panelTop;
         private StiZoneContainerControl zcFilters;
         private StiDataSource dataSource;
+        private StiBusinessObject businessObject;
         #endregion
 
         #region Properties
@@ -42,6 +43,72 @@ namespace Stimulsoft.Report.Design.Wizards
             set
             {
                 this.dataSource = value;
+            }
+        }
+
+        /// <summary>
+        /// The business object whose columns the rows filter (the band editor's business object page), in place of a
+        /// data source.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiBusinessObject BusinessObject
+        {
+            get
+            {
+                return this.businessObject;
+            }
+            set
+            {
+                this.businessObject = value;
+            }
+        }
+
+        /// <summary>
+        /// The report whose expressions the rows edit; the report of the data source or business object when none is set.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiReport Report { get; set; }
+
+        /// <summary>
+        /// The container of the filter rows.
+        /// </summary>
+        [Browsable(false)]
+        public StiZoneContainerControl ZoneContainerControl => this.zcFilters;
+
+        /// <summary>
+        /// How the rows are joined: all of them (And) or one of them (Or).
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiFilterMode FilterMode
+        {
+            get
+            {
+                return this.rbOr.Checked ? StiFilterMode.Or : StiFilterMode.And;
+            }
+            set
+            {
+                this.rbAnd.Checked = value == StiFilterMode.And;
+                this.rbOr.Checked = value == StiFilterMode.Or;
+            }
+        }
+
+        /// <summary>
+        /// Whether the filtering is on.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool FilterOn
+        {
+            get
+            {
+                return this.cbFilterOn.Checked;
+            }
+            set
+            {
+                this.cbFilterOn.Checked = value;
             }
         }
         #endregion
@@ -137,7 +204,7 @@ namespace Stimulsoft.Report.Design.Wizards
 
         private StiFilterZoneControl AddLevel()
         {
-            var zone = new StiFilterZoneControl(this.dataSource?.Dictionary?.Report);
+            var zone = new StiFilterZoneControl(this.Report ?? this.dataSource?.Dictionary?.Report ?? this.businessObject?.Dictionary?.Report);
 
             zone.cbItem.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterItemValue"));
             zone.cbItem.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterItemExpression"));
@@ -191,17 +258,20 @@ namespace Stimulsoft.Report.Design.Wizards
 
         private void cbColumn_TreeNodesFill(object sender, StiTreeNodesFillEventArgs e)
         {
-            if (this.dataSource == null) return;
+            if (this.dataSource == null && this.businessObject == null) return;
 
             e.TreeView.ImageList = StiDataBuilder.Images;
             var node = new TreeNodeEx();
-            new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false);
+            if (this.dataSource != null)
+                new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false);
+            else
+                new StiDataBuilder().BuildBusinessObject(this.businessObject, ref node, false);
             if (node != null && node.Nodes.Count > 0) e.Nodes.Add(node);
         }
 
         private void cbColumn_ValueChanged(object sender, StiValueChangedEventArgs e)
         {
-            // Only columns are taken: the path without the data source name, as the filter keeps it.
+            // Only columns are taken: the path without the data source (or business object) name, as the filter keeps it.
             var node = e.TreeView.SelectedNode;
             if (node == null || !(node.Tag is StiDataColumn))
             {

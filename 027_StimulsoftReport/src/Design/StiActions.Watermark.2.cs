@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Design
         /// step, changes one property and repaints the designer, and any exception is shown to the
         /// user rather than thrown back to the toolbar.
         /// </summary>
-        public sealed class WatermarkText
+        public sealed partial class WatermarkText
         {
             #region Methods
             /// <summary>

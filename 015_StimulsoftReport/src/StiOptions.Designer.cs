@@ -484,6 +484,15 @@ namespace Stimulsoft.Report
             public static StiGlobalGuiStyle LastGlobalGuiStyle { get; set; } = StiGlobalGuiStyle.Office2010;
 
             /// <summary>
+            /// Returns whether the windows take the pictures of the Office 2013 look; the style helper of this version
+            /// gives every window the flat (Metro) look, which those pictures belong to.
+            /// </summary>
+            public static bool IsOffice2013Enabled()
+            {
+                return true;
+            }
+
+            /// <summary>
             /// Returns whether the windows of the program use the ribbon interface; the designer of this
             /// version has only the ribbon one (the older designer start, 002, asks it to choose its window).
             /// </summary>

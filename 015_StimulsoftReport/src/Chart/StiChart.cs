@@ -237,7 +237,19 @@ namespace Stimulsoft.Report.Chart
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Chart")]
-        public StiConstantLinesCollection ConstantLines { get; set; } = new StiConstantLinesCollection();
+        public StiConstantLinesCollection ConstantLines
+        {
+            get
+            {
+                return constantLines;
+            }
+            set
+            {
+                constantLines = value ?? new StiConstantLinesCollection();
+                constantLines.Chart = this;
+            }
+        }
+        private StiConstantLinesCollection constantLines;
 
         /// <summary>
         /// Gets or sets the bands drawn across the area between values of its axes.
@@ -309,6 +321,7 @@ namespace Stimulsoft.Report.Chart
         {
             this.Core = new StiChartCoreXF(this);
             this.Series = new StiSeriesCollection();
+            this.ConstantLines = new StiConstantLinesCollection();
             this.Area = new StiClusteredColumnArea();
             this.Legend = new StiLegend();
             this.Title = new StiChartTitle();

@@ -7,6 +7,11 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public class StiConstantLinesCollection : CollectionBase
     {
+        /// <summary>
+        /// Gets or sets the chart which the lines belong to (the chart sets it); the lines' editor opens on it.
+        /// </summary>
+        public StiChart Chart { get; set; }
+
         public StiConstantLines this[int index]
         {
             get
@@ -32,6 +37,11 @@ namespace Stimulsoft.Report.Chart
         public void Remove(StiConstantLines item)
         {
             List.Remove(item);
+        }
+
+        public int IndexOf(StiConstantLines item)
+        {
+            return List.IndexOf(item);
         }
     }
 }

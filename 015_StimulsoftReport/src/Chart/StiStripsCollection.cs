@@ -33,5 +33,10 @@ namespace Stimulsoft.Report.Chart
         {
             List.Remove(item);
         }
+
+        public int IndexOf(StiStrips item)
+        {
+            return List.IndexOf(item);
+        }
     }
 }

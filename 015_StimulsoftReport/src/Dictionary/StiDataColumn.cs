@@ -281,6 +281,26 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the column of a path: "DataSource.Column" or, with <paramref name="allowRelations"/>, also
+        /// "DataSource.ParentRelation.Column" (the column of the parent data source); null where none is found.
+        /// </summary>
+        public static StiDataColumn GetDataColumnFromColumnName(StiDictionary dictionary, string column, bool allowRelations = false)
+        {
+            if (dictionary == null || string.IsNullOrWhiteSpace(column)) return null;
+
+            var parts = column.Split('.');
+            var columnName = parts[parts.Length - 1];
+
+            if (!allowRelations)
+            {
+                var source = dictionary.DataSources[column.Substring(0, Math.Max(0, column.Length - columnName.Length - 1))];
+                return source?.Columns[columnName];
+            }
+
+            return GetDataSourceFromDataColumn(dictionary, column)?.Columns[columnName];
+        }
+
+        /// <summary>
         /// Returns the name of the column as the dictionary shows it: its alias alone with <paramref name="onlyAlias"/>
         /// (when it has one), else as ToString().
         /// </summary>

@@ -25,6 +25,14 @@ namespace Stimulsoft.Report.Help
 
             Process.Start(new ProcessStartInfo(HelpUrl.TrimEnd('/') + "/" + topic.TrimStart('/')) { UseShellExecute = true });
         }
+
+        /// <summary>
+        /// Opens the help topic that a window's help button names; the help is read in the browser of the system.
+        /// </summary>
+        public static void ShowHelpViewer(string topic)
+        {
+            ShowHelpInBrowser(topic);
+        }
         #endregion
 
         /// <summary>

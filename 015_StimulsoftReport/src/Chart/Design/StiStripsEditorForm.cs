@@ -147,7 +147,7 @@ namespace Stimulsoft.Report.Chart.Design
 			this.stiToolButton4.Location = new System.Drawing.Point(108, 3);
 			this.stiToolButton4.Name = "stiToolButton4";
 			this.stiToolButton4.Size = new System.Drawing.Size(8, 22);
-			this.stiToolButton4.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.stiToolButton4.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
 			this.stiToolButton4.TabIndex = 11;
 			// 
 			// tbDown
@@ -196,7 +196,7 @@ namespace Stimulsoft.Report.Chart.Design
 			this.stiToolButton3.Location = new System.Drawing.Point(56, 3);
 			this.stiToolButton3.Name = "stiToolButton3";
 			this.stiToolButton3.Size = new System.Drawing.Size(8, 22);
-			this.stiToolButton3.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.stiToolButton3.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
 			this.stiToolButton3.TabIndex = 2;
 			// 
 			// tbRemove

@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.Chart.Design
 
                 this.Icon = StiAppIcons.GetDesignerIcon();
             }
-            StiGuiHelper.ApplyStyle(this, StiOptions.Windows.GlobalGuiStyle);
+            StiGuiHelper.ApplyStyle(this);
         }
         #endregion
         

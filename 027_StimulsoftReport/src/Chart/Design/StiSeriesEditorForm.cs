@@ -166,7 +166,7 @@ namespace Stimulsoft.Report.Chart.Design
             typeStock.Tag = typeof(StiStockSeries);
 
             // The global GUI style is applied last, after the images and texts are set.
-            Report.Design.StiGuiHelper.ApplyStyle(this, Stimulsoft.Report.StiOptions.Windows.GlobalGuiStyle);
+            StiGuiHelper.ApplyStyle(this);
         }
         protected override void Dispose(bool disposing)
         {

@@ -528,6 +528,40 @@ namespace Stimulsoft.Report.Design.PropertyGrid
         }
 
         /// <summary>
+        /// Gets or sets the back color of the Help text pane of the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color HelpBackColor
+        {
+            get
+            {
+                return this.Grid.HelpBackColor;
+            }
+            set
+            {
+                this.Grid.HelpBackColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the text color of the Help text pane of the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color HelpForeColor
+        {
+            get
+            {
+                return this.Grid.HelpForeColor;
+            }
+            set
+            {
+                this.Grid.HelpForeColor = value;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the method of sorting properties in the PropertyGrid control.
         /// </summary>
         [Browsable(false)]

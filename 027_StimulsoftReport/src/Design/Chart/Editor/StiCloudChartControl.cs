@@ -9,6 +9,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Controls;
+using Stimulsoft.Controls.Win;
 using Stimulsoft.Report.Design.Images;
 
 namespace Stimulsoft.Report.Design.Chart.Editor

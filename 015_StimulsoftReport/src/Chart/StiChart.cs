@@ -233,6 +233,22 @@ namespace Stimulsoft.Report.Chart
         public bool IsAnimation { get; set; }
 
         /// <summary>
+        /// Gets or sets which editor the designer opens on the chart, the simple or the advanced one; null until
+        /// the designer first opens one (it then follows the designer's option).
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public StiChartEditorType? EditorType { get; set; }
+
+        /// <summary>
+        /// Gives the chart's parts the colors of its style (as the chart does when it is drawn), unless AllowApplyStyle is off.
+        /// </summary>
+        public void ApplyStyle()
+        {
+            if (AllowApplyStyle) Core.ApplyStyle(Style);
+        }
+
+        /// <summary>
         /// Gets or sets the lines drawn across the area at values of its axes.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]

@@ -29,6 +29,12 @@ namespace Stimulsoft.Report.Chart
             return List.Add(item);
         }
 
+        public void AddRange(StiConstantLines[] items)
+        {
+            foreach (var item in items)
+                Add(item);
+        }
+
         public void Insert(int index, StiConstantLines item)
         {
             List.Insert(index, item);

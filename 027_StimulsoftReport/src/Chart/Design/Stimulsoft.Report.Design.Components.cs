@@ -11,8 +11,6 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DatabaseSelection;
-using Stimulsoft.Database;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
@@ -107,7 +105,7 @@ namespace Stimulsoft.Report.Chart.Design
 
         public StiChartConstantLinesEditorForm(StiChart chart)
         {
-            Controls.StiFormExt.InitializeNetCoreFont(this);
+            Stimulsoft.Controls.StiFormExt.InitializeNetCoreFont(this);
             this.DoubleBuffered = true;
             this.InitializeComponent();
 

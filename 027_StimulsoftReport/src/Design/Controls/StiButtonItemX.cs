@@ -112,6 +112,13 @@ namespace Stimulsoft.Report.Design.Controls
 			}
 		}
 
+		/// <summary>
+		/// Gets or sets where the image is drawn, relative to the content of the item; an empty rectangle (the
+		/// default) lets the item place its image.
+		/// </summary>
+		[Category("Stimulsoft"),]
+		public Rectangle ImageDrawRect { get; set; } = Rectangle.Empty;
+
         protected int DropDownButtonWidth
         {
             get
@@ -504,6 +511,9 @@ namespace Stimulsoft.Report.Design.Controls
             {
                 return Rectangle.Empty;
             }
+
+            if (!this.ImageDrawRect.IsEmpty)
+                return new Rectangle(r.X + this.ImageDrawRect.X, r.Y + this.ImageDrawRect.Y, this.ImageDrawRect.Width, this.ImageDrawRect.Height);
 
             var size = this.ImageSize;
 

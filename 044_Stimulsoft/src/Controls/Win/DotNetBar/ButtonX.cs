@@ -25,6 +25,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			m_Items.AutoExpandOnClick=true;
 			m_Items.ContainerControl=this;
 			m_Items.PopupClose+=(sender, e) => PopupClose?.Invoke(this, EventArgs.Empty);
+			m_Items.PopupOpen+=(sender, e) => PopupOpen?.Invoke(this, EventArgs.Empty);
 		}
 		#endregion
 
@@ -38,6 +39,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// Occurs after the popup menu of the button has closed.
 		/// </summary>
 		public event EventHandler PopupClose;
+
+		/// <summary>
+		/// Occurs before the popup menu of the button opens (its items can be made ready then).
+		/// </summary>
+		public event EventHandler PopupOpen;
 		#endregion
 
 		#region Properties
@@ -109,6 +115,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		[DefaultValue(false)]
 		public bool LockClosePopup { get; set; }
+
+		/// <summary>
+		/// Gets or sets the side of the button at which its popup menu opens.
+		/// </summary>
+		[DefaultValue(ePopupSide.Default)]
+		public ePopupSide PopupSide { get; set; } = ePopupSide.Default;
+
+		/// <summary>
+		/// Gets or sets whether a click switches Checked.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool AutoCheckOnClick { get; set; }
 
 		/// <summary>
 		/// Gets or sets whether the button takes the colours of the system theme.
@@ -215,6 +233,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			var form=FindForm();
 			if(form!=null && DialogResult!=DialogResult.None) form.DialogResult=DialogResult;
+			if(AutoCheckOnClick) Checked=!Checked;
 			base.OnClick(e);
 
 			var visible=0;
@@ -222,7 +241,8 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				if(item.Visible) visible++;
 			if(visible>0 && AutoExpandOnClick)
 			{
-				m_Items.Popup(PointToScreen(new Point(0, Height)));
+				m_Items.PopupSide=PopupSide;
+				m_Items.Popup(PointToScreen(PopupSide==ePopupSide.Right ? new Point(Width, 0) : PopupSide==ePopupSide.Top ? Point.Empty : new Point(0, Height)));
 			}
 		}
 

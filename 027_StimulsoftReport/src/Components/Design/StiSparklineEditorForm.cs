@@ -23,6 +23,11 @@ using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Report.Components.Design
 {
+    // The form's panels and check boxes are the controls', not the report components of the same names in
+    // Stimulsoft.Report.Components.
+    using StiPanel = Stimulsoft.Controls.StiPanel;
+    using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+
     /// <summary>
     /// Pop-up editor that binds one data column to a sparkline and sets its type, point markers and
     /// colors. Edits go straight to the sparkline; closing with any result but OK undoes back to

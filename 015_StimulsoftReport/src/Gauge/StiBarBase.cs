@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.Gauge
     /// <summary>
     /// Base of the bars: the band of the scale filled from its Minimum (or from zero when it lies in the range) to the value, the rest with the empty brush.
     /// </summary>
-    public abstract class StiBarBase : StiGaugeElement
+    public abstract class StiBarBase : StiIndicatorBase
     {
         #region ICloneable
         public override object Clone()
@@ -28,13 +28,6 @@ namespace Stimulsoft.Report.Gauge
         #endregion
 
         #region Properties
-        [StiSerializable]
-        public StiValueExpression Value { get; set; } = new StiValueExpression();
-
-        [StiSerializable]
-        [DefaultValue(0f)]
-        public float ValueObj { get; set; }
-
         [StiSerializable]
         [DefaultValue(0.1f)]
         public float StartWidth { get; set; } = 0.1f;

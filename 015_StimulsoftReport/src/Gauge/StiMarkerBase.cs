@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.Gauge
     /// <summary>
     /// Base of the markers: a small shape (its skin) at the value, beside the band of the scale as Placement says.
     /// </summary>
-    public abstract class StiMarkerBase : StiGaugeElement
+    public abstract class StiMarkerBase : StiIndicatorBase
     {
         #region ICloneable
         public override object Clone()
@@ -27,13 +27,6 @@ namespace Stimulsoft.Report.Gauge
         #endregion
 
         #region Properties
-        [StiSerializable]
-        public StiValueExpression Value { get; set; } = new StiValueExpression();
-
-        [StiSerializable]
-        [DefaultValue(0f)]
-        public float ValueObj { get; set; }
-
         [StiSerializable]
         [DefaultValue(0.05f)]
         public float RelativeWidth { get; set; } = 0.05f;

@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.Gauge
     /// <summary>
     /// The needle of a round scale: from its cap at the center (CenterPoint further, a share of the radius) to the angle of its value, RelativeWidth of the radius long and RelativeHeight wide; its tail StartWidth of its length.
     /// </summary>
-    public class StiNeedle : StiGaugeElement
+    public class StiNeedle : StiIndicatorBase
     {
         #region ICloneable
         public override object Clone()
@@ -30,13 +30,6 @@ namespace Stimulsoft.Report.Gauge
         #endregion
 
         #region Properties
-        [StiSerializable]
-        public StiValueExpression Value { get; set; } = new StiValueExpression();
-
-        [StiSerializable]
-        [DefaultValue(0f)]
-        public float ValueObj { get; set; }
-
         [StiSerializable]
         public PointF CenterPoint { get; set; } = PointF.Empty;
 

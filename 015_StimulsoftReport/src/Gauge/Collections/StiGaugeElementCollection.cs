@@ -40,6 +40,13 @@ namespace Stimulsoft.Report.Gauge.Collections
             List.Remove(item);
         }
 
+        public StiGaugeElement[] ToArray()
+        {
+            var items = new StiGaugeElement[Count];
+            List.CopyTo(items, 0);
+            return items;
+        }
+
         public bool Contains(StiGaugeElement item)
         {
             return List.Contains(item);

@@ -253,7 +253,8 @@ public class StiGaugeEditorFormV2 : StiInplaceToolForm
         {
             container.Components.RemoveAt(index);
             container.Components.Insert(index, this.cloneGauge);
-            this.cloneGauge.Mode = StiScaleMode.Gauge;
+            // The designer gives a gauge the V2 mode before this editor opens (StiGaugeDesigner).
+            this.cloneGauge.Mode = StiScaleMode.V2;
         }
 
         this.DesignerControl.Refresh();
@@ -435,10 +436,13 @@ public class StiGaugeEditorFormV2 : StiInplaceToolForm
 
     private void ButtonExpressionMenu_Click(object sender, EventArgs e)
     {
-        bool result = StiTextEditor.EditTextExpression(this.gauge.Report, this.textBoxExpression);
-
-        if (result)
-            this.IndicatorColumn = textBoxExpression.Text;
+        // The expression dialog works on a copy of the text: the gauge changes only on OK.
+        string expression = this.textBoxExpression.Text;
+        if (StiTextEditor.EditText(this.gauge.Report, ref expression, StiCodeEditorMode.EditorExpression) == DialogResult.OK)
+        {
+            this.textBoxExpression.Text = expression;
+            this.IndicatorColumn = expression;
+        }
     }
     #endregion
 

@@ -5,6 +5,7 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
 using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Design.Inplace;
+using Stimulsoft.Report.Design.Gauge;
 
 namespace Stimulsoft.Gauge.Design
 {

@@ -33,6 +33,8 @@ namespace Stimulsoft.Report.Chart
 
         Type GetDefaultSeriesType();
 
+        Type[] GetSeriesTypes();
+
         Type GetDefaultSeriesLabelsType();
     }
 }

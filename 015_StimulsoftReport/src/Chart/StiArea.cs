@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json.Linq;
@@ -75,6 +76,18 @@ namespace Stimulsoft.Report.Chart
         /// The series type that a new series of this area takes.
         /// </summary>
         public abstract Type GetDefaultSeriesType();
+
+        /// <summary>
+        /// The series types that this area draws: the series of the engine whose area is of this area's type
+        /// (the series editors offer only them).
+        /// </summary>
+        public virtual Type[] GetSeriesTypes()
+        {
+            return typeof(StiSeries).Assembly.GetTypes()
+                .Where(t => t.IsSubclassOf(typeof(StiSeries)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                .Where(t => ((StiSeries)Activator.CreateInstance(t)).GetDefaultAreaType() == GetType())
+                .ToArray();
+        }
 
         /// <summary>
         /// The series labels type that the chart takes with this area.

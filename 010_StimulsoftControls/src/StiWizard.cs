@@ -30,7 +30,7 @@ namespace Stimulsoft.Controls
         #endregion
 
         #region Properties.Layout
-        private int HeaderHeight => StiScaleUI.I(58);
+        private int HeaderHeight => ShowHeader ? StiScaleUI.I(58) : 0;
 
         private int ProgressWidth => StiScaleUI.I(160);
 
@@ -39,6 +39,25 @@ namespace Stimulsoft.Controls
 
         #region Properties
         private List<StiWizardPage> Pages => Controls.OfType<StiWizardPage>().ToList();
+
+        /// <summary>
+        /// Gets or sets whether the header with the page's title and description is drawn above the pages.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool ShowHeader
+        {
+            get
+            {
+                return showHeader;
+            }
+            set
+            {
+                showHeader = value;
+                UpdatePadding();
+                Invalidate();
+            }
+        }
+        private bool showHeader = true;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -277,6 +296,21 @@ namespace Stimulsoft.Controls
 
         public event EventHandler FinishClick;
 
+        /// <summary>
+        /// Occurs after Back has selected the previous page.
+        /// </summary>
+        public event EventHandler BackClick;
+
+        /// <summary>
+        /// Occurs after Next has selected the next page.
+        /// </summary>
+        public event EventHandler NextClick;
+
+        /// <summary>
+        /// Occurs when Cancel is pressed, before the form closes.
+        /// </summary>
+        public event EventHandler CancelClick;
+
         public event StiCanNextHandler CanNext;
 
         public event StiCanFinishHandler CanFinish;
@@ -348,11 +382,13 @@ namespace Stimulsoft.Controls
         private void ButtonBack_Click(object sender, EventArgs e)
         {
             SelectedIndex = selectedIndex - 1;
+            BackClick?.Invoke(this, EventArgs.Empty);
         }
 
         private void ButtonNext_Click(object sender, EventArgs e)
         {
             SelectedIndex = selectedIndex + 1;
+            NextClick?.Invoke(this, EventArgs.Empty);
         }
 
         private void ButtonFinish_Click(object sender, EventArgs e)
@@ -363,6 +399,7 @@ namespace Stimulsoft.Controls
 
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
+            CancelClick?.Invoke(this, EventArgs.Empty);
             CloseForm(DialogResult.Cancel);
         }
 
@@ -433,7 +470,7 @@ namespace Stimulsoft.Controls
             using (var brush = new SolidBrush(HeaderColor))
                 g.FillRectangle(brush, headerRect);
 
-            if (page != null)
+            if (page != null && ShowHeader)
             {
                 var titleRect = new Rectangle(StiScaleUI.I12, StiScaleUI.I8, Width - StiScaleUI.I(24), HeaderTitleFont.Height);
                 TextRenderer.DrawText(g, page.Text, HeaderTitleFont, titleRect, ForeColor, TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine);
@@ -442,7 +479,8 @@ namespace Stimulsoft.Controls
                 TextRenderer.DrawText(g, page.Description, HeaderDescriptionFont, descriptionRect, ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
             }
 
-            StiDrawing.DrawLine(g, SystemColors.ControlDark, 0, headerRect.Bottom - 1, Width, headerRect.Bottom - 1);
+            if (ShowHeader)
+                StiDrawing.DrawLine(g, SystemColors.ControlDark, 0, headerRect.Bottom - 1, Width, headerRect.Bottom - 1);
             #endregion
 
             #region Progress line

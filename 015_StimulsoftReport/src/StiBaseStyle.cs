@@ -16,13 +16,13 @@ namespace Stimulsoft.Report
     /// by it), takes its look from a component and gives it to components, and draws a preview
     /// of itself for the designer.
     /// </summary>
-    public abstract class StiBaseStyle : ICloneable, IStiName, IStiJsonReportObject
+    public abstract class StiBaseStyle : Stimulsoft.Base.Services.StiService, ICloneable, IStiName, IStiJsonReportObject
     {
         #region ICloneable
         /// <summary>
         /// Returns a copy of the style.
         /// </summary>
-        public virtual object Clone()
+        public override object Clone()
         {
             return MemberwiseClone();
         }
@@ -94,6 +94,29 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public virtual StiStyleConditionsCollection Conditions { get; set; }
+
+        /// <summary>
+        /// The name the style's previews show on dashboards and screens; null where the style has none (its name, or
+        /// its service name, is shown then), empty to show none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string DashboardName => null;
+
+        /// <summary>
+        /// A style is no switched service: the property grids of the styles do not show the switch.
+        /// </summary>
+        [Browsable(false)]
+        public override bool ServiceEnabled
+        {
+            get
+            {
+                return base.ServiceEnabled;
+            }
+            set
+            {
+                base.ServiceEnabled = value;
+            }
+        }
         #endregion
 
         #region Methods

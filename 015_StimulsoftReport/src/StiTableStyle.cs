@@ -144,6 +144,35 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Draws a preview of the style: a header, data and footer band in its colors.
         /// </summary>
+        /// <summary>
+        /// Draws the tile of the style in a gallery: a header row, three data rows and a footer row of a grid of four
+        /// columns in its colors.
+        /// </summary>
+        public void DrawStyleForGallery(Graphics g, Rectangle rect)
+        {
+            var rowHeight = System.Math.Max(1, rect.Height / 5);
+            var columnWidth = System.Math.Max(1, rect.Width / 4);
+            using (var brush = new SolidBrush(DataColor))
+                g.FillRectangle(brush, rect);
+
+            using (var brush = new SolidBrush(HeaderColor))
+                g.FillRectangle(brush, rect.X, rect.Y, rect.Width, rowHeight);
+
+            using (var brush = new SolidBrush(FooterColor))
+                g.FillRectangle(brush, rect.X, rect.Y + 4 * rowHeight, rect.Width, rect.Height - 4 * rowHeight);
+
+            using (var pen = new Pen(GridColor))
+            {
+                for (var row = 1; row < 5; row++)
+                    g.DrawLine(pen, rect.X, rect.Y + row * rowHeight, rect.Right, rect.Y + row * rowHeight);
+
+                for (var column = 1; column < 4; column++)
+                    g.DrawLine(pen, rect.X + column * columnWidth, rect.Y, rect.X + column * columnWidth, rect.Bottom);
+
+                g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            }
+        }
+
         public override void DrawStyle(Graphics g, Rectangle rect, bool paintValue, bool paintImage)
         {
             var height = rect.Height / 4;

@@ -271,7 +271,7 @@ namespace Stimulsoft.Report.Chart
         /// Draws the chart with its brush into the rectangle (the designer's thumbnails), inside its spacing with
         /// useMargins, with its border when asked.
         /// </summary>
-        public void DrawChart(Graphics g, Rectangle rect, bool border, bool useMargins)
+        public void DrawChart(Graphics g, RectangleF rect, bool border, bool useMargins)
         {
             var painter = StiPainter.GetPainter(GetType(), StiGuiMode.Gdi) as StiChartGdiPainter ?? new StiChartGdiPainter();
             StiDrawing.FillRectangle(g, Brush, rect);

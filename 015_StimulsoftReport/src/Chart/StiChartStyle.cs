@@ -1,15 +1,17 @@
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// Base of the chart styles (StiStyle01…): a style is its core, which holds its colors.
+    /// Base of the chart styles (StiStyle01…): a style is its core, which holds its colors. The chart styles are
+    /// services of the configuration and styles of the report's galleries (a chart takes one applied to it).
     /// </summary>
-    public abstract class StiChartStyle : Stimulsoft.Base.Services.StiService, IStiChartStyle
+    public abstract class StiChartStyle : StiBaseStyle, IStiChartStyle
     {
         #region ICloneable
-        public object Clone()
+        public override object Clone()
         {
             var style = (StiChartStyle)MemberwiseClone();
             return style;
@@ -17,18 +19,42 @@ namespace Stimulsoft.Report.Chart
         #endregion
 
         #region IStiJsonReportObject
-        public JObject SaveToJsonObject(StiJsonSaveMode mode)
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
             return StiChartJsonHelper.Save(this, mode);
         }
 
-        public void LoadFromJsonObject(JObject jObject)
+        public override void LoadFromJsonObject(JObject jObject)
         {
         }
         #endregion
 
         #region Properties
         public StiStyleCoreXF Core { get; set; }
+
+        /// <summary>
+        /// The style's name in the galleries: its localized name.
+        /// </summary>
+        public override string ServiceName => Core?.LocalizedName ?? base.ServiceName;
+        #endregion
+
+        #region Methods
+        public override void GetStyleFromComponent(StiComponent component, StiStyleElements styleElements)
+        {
+        }
+
+        /// <summary>
+        /// The chart takes a copy of the style, which colors its parts, in place of a report chart style by name.
+        /// </summary>
+        public override void SetStyleToComponent(StiComponent component)
+        {
+            var chart = component as StiChart;
+            if (chart == null) return;
+
+            chart.CustomStyleName = string.Empty;
+            chart.Style = (IStiChartStyle)Clone();
+            chart.Core.ApplyStyle(chart.Style);
+        }
         #endregion
 
         /// <summary>

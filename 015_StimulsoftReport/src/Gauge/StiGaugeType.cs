@@ -9,6 +9,16 @@ namespace Stimulsoft.Report.Gauge
         HalfCircular,
         Linear,
         HorizontalLinear,
-        Bullet
+        Bullet,
+
+        /// <summary>
+        /// The kinds of the style galleries' gauge samples: a straight scale (with ranges, or as a thermometer) and a
+        /// round one (with a ring or with ranges); StiGaugeV2InitHelper makes them as Linear and FullCircular gauges.
+        /// </summary>
+        LinearWithRange,
+        LinearThermometer,
+        Radial,
+        RadialWithRing,
+        RadialWithRange
     }
 }

@@ -30,6 +30,19 @@ namespace Stimulsoft.Report.Maps
         }
 
         /// <summary>
+        /// A map of the ident for the style galleries' samples, in the report given (a new one where none is).
+        /// </summary>
+        public static StiMap GetMapSample(StiReport report, string mapIdent)
+        {
+            if (report == null)
+                report = new StiReport();
+
+            var map = new StiMap { MapIdent = mapIdent };
+            map.Report = report;
+            return map;
+        }
+
+        /// <summary>
         /// The short text of an ISO code: the part after its country ("US-CA" gives "CA").
         /// </summary>
         public static string PrepareIsoCode(string isoCode)

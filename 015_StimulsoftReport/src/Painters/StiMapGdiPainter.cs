@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
@@ -168,6 +169,23 @@ namespace Stimulsoft.Report.Painters
         {
             var light = 0.2 + 0.8 * share;
             return Color.FromArgb((int)(255 - (255 - color.R) * light), (int)(255 - (255 - color.G) * light), (int)(255 - (255 - color.B) * light));
+        }
+
+        /// <summary>
+        /// The picture of the map at its size on the screen (its size in hundredths of inch, scaled as the interface is):
+        /// the style galleries' samples.
+        /// </summary>
+        public Image GetScaleImage(StiMap map)
+        {
+            var rect = map.Report.Unit.ConvertToHInches(map.ClientRectangle);
+            var width = Math.Max(1, (int)Math.Round(rect.Width * StiScaleUI.Factor));
+            var height = Math.Max(1, (int)Math.Round(rect.Height * StiScaleUI.Factor));
+
+            var bmp = new Bitmap(width, height);
+            using (var g = Graphics.FromImage(bmp))
+                PaintMap(map, g, new RectangleF(0, 0, width, height));
+
+            return bmp;
         }
 
         public override Image GetImage(StiComponent component, ref float zoom, StiExportFormat format)

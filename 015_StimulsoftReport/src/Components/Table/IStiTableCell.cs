@@ -5,7 +5,11 @@ namespace Stimulsoft.Report.Components.Table
     /// </summary>
     public interface IStiTableCell
     {
-        StiTablceCellType CellType { get; }
+        /// <summary>
+        /// Gets or sets what the cell shows; set to another kind, the cell is replaced in its table by a cell of that kind
+        /// in its place.
+        /// </summary>
+        StiTablceCellType CellType { get; set; }
 
         /// <summary>
         /// Gets or sets the number of the cell in the table (row by row).
@@ -26,5 +30,10 @@ namespace Stimulsoft.Report.Components.Table
         /// Gets or sets a value which indicates whether the cell is covered by a joined cell.
         /// </summary>
         bool Merged { get; set; }
+
+        /// <summary>
+        /// Returns the cell of the join at the index (the first is the top left one).
+        /// </summary>
+        StiComponent GetJoinComponentByIndex(int index);
     }
 }

@@ -65,6 +65,28 @@ namespace Stimulsoft.Report.Components.Table
             }
         }
 
+        private StiTableStyle tableStyle = StiTableStyle.None;
+        /// <summary>
+        /// Gets or sets the built-in style of the table that its ribbon offers; set to a style, it colors the table's
+        /// cells (when a report is not being loaded: the cells then keep the colors they were saved with).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiTableStyle.None)]
+        [Browsable(false)]
+        public StiTableStyle TableStyle
+        {
+            get
+            {
+                return tableStyle;
+            }
+            set
+            {
+                tableStyle = value;
+                if (value != StiTableStyle.None && Report?.IsSerializing != true)
+                    GetTableStyleColors(value).SetStyleToComponent(this);
+            }
+        }
+
         public override StiComponentId ComponentId => StiComponentId.StiTable;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiTable");
@@ -106,6 +128,118 @@ namespace Stimulsoft.Report.Components.Table
         public override StiComponent CreateNew()
         {
             return new StiTable();
+        }
+
+        /// <summary>
+        /// Takes the colors of a built-in style from the cells: no back and black grid lines.
+        /// </summary>
+        public void ApplyStyleNone()
+        {
+            foreach (StiComponent comp in Components)
+            {
+                if (!(comp is IStiTableCell)) continue;
+
+                if (comp is IStiBrush brush)
+                    brush.Brush = new StiEmptyBrush();
+
+                if (comp is IStiBorder border && border.Border != null)
+                {
+                    border.Border = (StiBorder)border.Border.Clone();
+                    border.Border.Color = System.Drawing.Color.Black;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colors of a built-in style: its row of the gallery (light, medium, dark, plain) over one of nine colors.
+        /// </summary>
+        private static Stimulsoft.Report.StiTableStyle GetTableStyleColors(StiTableStyle style)
+        {
+            var accents = new[]
+            {
+                System.Drawing.Color.FromArgb(64, 64, 64), System.Drawing.Color.FromArgb(68, 114, 196),
+                System.Drawing.Color.FromArgb(237, 125, 49), System.Drawing.Color.FromArgb(165, 165, 165),
+                System.Drawing.Color.FromArgb(255, 192, 0), System.Drawing.Color.FromArgb(91, 155, 213),
+                System.Drawing.Color.FromArgb(112, 173, 71), System.Drawing.Color.FromArgb(38, 68, 120),
+                System.Drawing.Color.FromArgb(158, 72, 14)
+            };
+            var number = style.ToString().Substring("Style".Length);
+            var accent = accents[number[1] - '1'];
+            var light = StiColorUtils.Light(accent, 160);
+            var dark = StiColorUtils.Dark(accent, 60);
+
+            switch (number[0])
+            {
+                case '1':
+                    return new Stimulsoft.Report.StiTableStyle { HeaderColor = accent, DataColor = System.Drawing.Color.White, FooterColor = light, GridColor = light };
+
+                case '3':
+                    return new Stimulsoft.Report.StiTableStyle { HeaderColor = accent, DataColor = light, FooterColor = accent, GridColor = System.Drawing.Color.White };
+
+                case '4':
+                    return new Stimulsoft.Report.StiTableStyle { HeaderColor = dark, DataColor = accent, FooterColor = dark, GridColor = light };
+
+                default:
+                    return new Stimulsoft.Report.StiTableStyle { HeaderColor = accent, DataColor = System.Drawing.Color.White, FooterColor = System.Drawing.Color.White, GridColor = accent };
+            }
+        }
+
+        /// <summary>
+        /// Replaces the cell in its table by a cell of the kind, in its place, with its name, number, column, join,
+        /// border and back.
+        /// </summary>
+        internal static void ChangeCellType(StiComponent cell, StiTablceCellType type)
+        {
+            if (((IStiTableCell)cell).CellType == type || cell.Parent == null) return;
+
+            StiComponent newCell;
+            switch (type)
+            {
+                case StiTablceCellType.Image:
+                    newCell = new StiTableCellImage();
+                    break;
+
+                case StiTablceCellType.CheckBox:
+                    newCell = new StiTableCellCheckBox();
+                    break;
+
+                case StiTablceCellType.RichText:
+                    newCell = new StiTableCellRichText();
+                    break;
+
+                default:
+                    newCell = new StiTableCell();
+                    break;
+            }
+
+            var oldCell = (IStiTableCell)cell;
+            var tableCell = (IStiTableCell)newCell;
+            newCell.ClientRectangle = cell.ClientRectangle;
+            newCell.Name = cell.Name;
+            tableCell.ID = oldCell.ID;
+            tableCell.Column = oldCell.Column;
+            tableCell.Join = oldCell.Join;
+            tableCell.Merged = oldCell.Merged;
+
+            if (cell is IStiBorder border && newCell is IStiBorder newBorder && border.Border != null)
+                newBorder.Border = (StiBorder)border.Border.Clone();
+
+            if (cell is IStiBrush brush && newCell is IStiBrush newBrush && brush.Brush != null)
+                newBrush.Brush = (StiBrush)brush.Brush.Clone();
+
+            var parent = cell.Parent;
+            var index = parent.Components.IndexOf(cell);
+            parent.Components.RemoveAt(index);
+            parent.Components.Insert(index, newCell);
+        }
+
+        /// <summary>
+        /// Returns the cell of a join at the index. The table keeps no list of the cells a join covers: the joined
+        /// cell stands for them.
+        /// </summary>
+        internal static StiComponent GetJoinComponent(StiComponent cell, int index)
+        {
+            return cell;
         }
         #endregion
 
@@ -336,6 +470,7 @@ namespace Stimulsoft.Report.Components.Table
             jObject.AddPropertyInt(nameof(HeaderRowsCount), HeaderRowsCount);
             jObject.AddPropertyInt(nameof(FooterRowsCount), FooterRowsCount);
             jObject.AddPropertyBool(nameof(DockableTable), DockableTable, true);
+            jObject.AddPropertyEnum(nameof(TableStyle), TableStyle, StiTableStyle.None);
             return jObject;
         }
 
@@ -351,6 +486,7 @@ namespace Stimulsoft.Report.Components.Table
                     case nameof(HeaderRowsCount): HeaderRowsCount = property.DeserializeInt(); break;
                     case nameof(FooterRowsCount): FooterRowsCount = property.DeserializeInt(); break;
                     case nameof(DockableTable): DockableTable = property.DeserializeBool(); break;
+                    case nameof(TableStyle): tableStyle = property.DeserializeEnum<StiTableStyle>(); break;
                 }
             }
         }

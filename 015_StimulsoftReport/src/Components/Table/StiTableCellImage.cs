@@ -14,7 +14,17 @@ namespace Stimulsoft.Report.Components.Table
     {
         #region IStiTableCell
         [Browsable(false)]
-        public StiTablceCellType CellType => StiTablceCellType.Image;
+        public StiTablceCellType CellType
+        {
+            get
+            {
+                return StiTablceCellType.Image;
+            }
+            set
+            {
+                StiTable.ChangeCellType(this, value);
+            }
+        }
 
         [StiSerializable]
         [DefaultValue(0)]
@@ -34,6 +44,11 @@ namespace Stimulsoft.Report.Components.Table
         [DefaultValue(false)]
         [Browsable(false)]
         public bool Merged { get; set; }
+
+        public StiComponent GetJoinComponentByIndex(int index)
+        {
+            return StiTable.GetJoinComponent(this, index);
+        }
         #endregion
 
         #region Json

@@ -13,7 +13,17 @@ namespace Stimulsoft.Report.Components.Table
     {
         #region IStiTableCell
         [Browsable(false)]
-        public StiTablceCellType CellType => StiTablceCellType.RichText;
+        public StiTablceCellType CellType
+        {
+            get
+            {
+                return StiTablceCellType.RichText;
+            }
+            set
+            {
+                StiTable.ChangeCellType(this, value);
+            }
+        }
 
         [StiSerializable]
         [DefaultValue(0)]
@@ -33,6 +43,11 @@ namespace Stimulsoft.Report.Components.Table
         [DefaultValue(false)]
         [Browsable(false)]
         public bool Merged { get; set; }
+
+        public StiComponent GetJoinComponentByIndex(int index)
+        {
+            return StiTable.GetJoinComponent(this, index);
+        }
         #endregion
 
         #region Json

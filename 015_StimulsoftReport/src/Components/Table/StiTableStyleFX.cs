@@ -8,7 +8,7 @@ namespace Stimulsoft.Report.Components.Table
     /// A built-in table style (one a StiElementStyleIdent): the backs of the header, data and footer rows and the
     /// grid color of that style. A table holds it as its TableStyleFX, which gives the table's cells its colors.
     /// </summary>
-    public class StiTableStyleFX : StiTableStyle
+    public class StiTableStyleFX : Stimulsoft.Report.StiTableStyle
     {
         #region Properties
         private StiElementStyleIdent styleId = StiElementStyleIdent.Blue;

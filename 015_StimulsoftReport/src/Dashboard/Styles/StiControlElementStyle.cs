@@ -1,4 +1,5 @@
 using System.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
@@ -12,6 +13,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
+
+        /// <summary>
+        /// The name of the style in the galleries.
+        /// </summary>
+        public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
 
         public Color ForeColor { get; set; }
 
@@ -128,6 +134,34 @@ namespace Stimulsoft.Report.Dashboard.Styles
                 HotSelectedGlyphColor = Color.White,
                 SeparatorColor = Color.FromArgb(80, 80, 80)
             };
+        }
+
+        /// <summary>
+        /// Draws the tile of the style in a gallery: a list of three items on the style's back, the second selected (a
+        /// style made by its ident alone draws with the colors of the ident).
+        /// </summary>
+        public virtual void DrawStyleForGallery(Graphics g, Rectangle rect)
+        {
+            var colors = BackColor.IsEmpty ? Get(Ident) : this;
+            using (var brush = new SolidBrush(colors.BackColor))
+                g.FillRectangle(brush, rect);
+
+            var itemHeight = System.Math.Max(1, rect.Height / 3);
+            using (var brush = new SolidBrush(colors.SelectedBackColor))
+                g.FillRectangle(brush, rect.X, rect.Y + itemHeight, rect.Width, itemHeight);
+
+            using (var font = new Font("Arial", 8f))
+            using (var format = new StringFormat { LineAlignment = StringAlignment.Center })
+            {
+                for (var index = 0; index < 3; index++)
+                {
+                    using (var brush = new SolidBrush(index == 1 ? colors.SelectedForeColor : colors.ForeColor))
+                        g.DrawString("Item " + (index + 1), font, brush, new Rectangle(rect.X + 4, rect.Y + index * itemHeight, rect.Width - 4, itemHeight), format);
+                }
+            }
+
+            using (var pen = new Pen(colors.SeparatorColor))
+                g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
         }
         #endregion
 

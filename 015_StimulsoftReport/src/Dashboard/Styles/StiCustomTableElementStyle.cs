@@ -10,6 +10,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiTableStyle TableStyle { get; }
+
+        /// <summary>
+        /// A custom style is shown by the name of its report style.
+        /// </summary>
+        public override string LocalizedName => Name;
         #endregion
 
         #region Methods
@@ -28,7 +33,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// <summary>
         /// Draws the tile of the style in a gallery: the report table style's preview.
         /// </summary>
-        public void DrawStyleForGallery(Graphics g, Rectangle rect)
+        public override void DrawStyleForGallery(Graphics g, Rectangle rect)
         {
             TableStyle.DrawStyle(g, rect, false, false);
         }

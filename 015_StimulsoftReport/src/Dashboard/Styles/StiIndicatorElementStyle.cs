@@ -1,3 +1,5 @@
+using System.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
@@ -9,6 +11,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
+
+        /// <summary>
+        /// The name of the style in the galleries.
+        /// </summary>
+        public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
         #endregion
 
         #region Methods
@@ -26,6 +33,46 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
             element.Style = Ident;
             element.CustomStyleName = string.Empty;
+        }
+
+        /// <summary>
+        /// The color of a rising value in the galleries.
+        /// </summary>
+        protected virtual Color GalleryPositiveColor => Color.FromArgb(92, 184, 92);
+
+        /// <summary>
+        /// The color of the value's text in the galleries.
+        /// </summary>
+        protected virtual Color GalleryForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        /// <summary>
+        /// The back of the tile in the galleries.
+        /// </summary>
+        protected virtual Color GalleryBackColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        /// <summary>
+        /// Draws the tile of the style in a gallery: a value with a rising arrow in the positive color (the glyph of
+        /// the icons is not drawn: no icon font ships); on a dashboard or a screen the tile has the style's back.
+        /// </summary>
+        public virtual void DrawStyleForGallery(Graphics g, Rectangle rect, Stimulsoft.Report.Helpers.StiFontIcons icons, bool isDashboardPage, bool isScreenPage)
+        {
+            using (var brush = new SolidBrush(isDashboardPage || isScreenPage ? GalleryBackColor : Color.White))
+                g.FillRectangle(brush, rect);
+
+            var size = System.Math.Max(4, rect.Height / 3);
+            var arrow = new[]
+            {
+                new Point(rect.X + 8, rect.Y + rect.Height / 2 + size / 2),
+                new Point(rect.X + 8 + size, rect.Y + rect.Height / 2 + size / 2),
+                new Point(rect.X + 8 + size / 2, rect.Y + rect.Height / 2 - size / 2)
+            };
+            using (var brush = new SolidBrush(GalleryPositiveColor))
+                g.FillPolygon(brush, arrow);
+
+            using (var font = new Font("Arial", 14f))
+            using (var brush = new SolidBrush(GalleryForeColor))
+            using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                g.DrawString("75", font, brush, new Rectangle(rect.X + 8 + size, rect.Y, rect.Width - 8 - size, rect.Height), format);
         }
         #endregion
 

@@ -1,3 +1,5 @@
+using System.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
@@ -9,6 +11,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
+
+        /// <summary>
+        /// The name of the style in the galleries.
+        /// </summary>
+        public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
         #endregion
 
         #region Methods
@@ -26,6 +33,45 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
             element.Style = Ident;
             element.CustomStyleName = string.Empty;
+        }
+
+        /// <summary>
+        /// The headers' back in the galleries (the style's accent).
+        /// </summary>
+        protected virtual Color GalleryHeaderColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        /// <summary>
+        /// The cells' back in the galleries.
+        /// </summary>
+        protected virtual Color GalleryCellColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        /// <summary>
+        /// Draws the tile of the style in a gallery: the column headers and the row headers of the pivot tinted with its
+        /// color round its cells.
+        /// </summary>
+        public virtual void DrawStyleForGallery(Graphics g, Rectangle rect)
+        {
+            var rowHeight = System.Math.Max(1, rect.Height / 4);
+            var columnWidth = System.Math.Max(1, rect.Width / 4);
+            using (var brush = new SolidBrush(GalleryCellColor))
+                g.FillRectangle(brush, rect);
+
+            using (var brush = new SolidBrush(Color.FromArgb(90, GalleryHeaderColor)))
+                g.FillRectangle(brush, rect.X, rect.Y, columnWidth, rect.Height);
+
+            using (var brush = new SolidBrush(GalleryHeaderColor))
+                g.FillRectangle(brush, rect.X, rect.Y, rect.Width, rowHeight);
+
+            using (var pen = new Pen(Color.FromArgb(120, GalleryHeaderColor)))
+            {
+                for (var row = 1; row < 4; row++)
+                    g.DrawLine(pen, rect.X, rect.Y + row * rowHeight, rect.Right, rect.Y + row * rowHeight);
+
+                for (var column = 1; column < 4; column++)
+                    g.DrawLine(pen, rect.X + column * columnWidth, rect.Y, rect.X + column * columnWidth, rect.Bottom);
+
+                g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            }
         }
         #endregion
 

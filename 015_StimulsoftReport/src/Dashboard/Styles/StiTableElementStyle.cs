@@ -1,3 +1,5 @@
+using System.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Dashboard.Styles
@@ -9,6 +11,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
+
+        /// <summary>
+        /// The name of the style in the galleries.
+        /// </summary>
+        public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
         #endregion
 
         #region Methods
@@ -26,6 +33,48 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
             element.Style = Ident;
             element.CustomStyleName = string.Empty;
+        }
+
+        /// <summary>
+        /// The header's back in the galleries (the style's accent).
+        /// </summary>
+        protected virtual Color GalleryHeaderColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        /// <summary>
+        /// The rows' back in the galleries.
+        /// </summary>
+        protected virtual Color GalleryDataColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        /// <summary>
+        /// The grid's color in the galleries.
+        /// </summary>
+        protected virtual Color GalleryLineColor => StiControlElementStyle.Get(Ident).SeparatorColor;
+
+        /// <summary>
+        /// Draws the tile of the style in a gallery: a header row over four rows of data, every second one tinted.
+        /// </summary>
+        public virtual void DrawStyleForGallery(Graphics g, Rectangle rect)
+        {
+            var rowHeight = System.Math.Max(1, rect.Height / 5);
+            using (var brush = new SolidBrush(GalleryDataColor))
+                g.FillRectangle(brush, rect);
+
+            using (var brush = new SolidBrush(GalleryHeaderColor))
+                g.FillRectangle(brush, rect.X, rect.Y, rect.Width, rowHeight);
+
+            using (var brush = new SolidBrush(Color.FromArgb(40, GalleryHeaderColor)))
+            {
+                for (var row = 2; row < 5; row += 2)
+                    g.FillRectangle(brush, rect.X, rect.Y + row * rowHeight, rect.Width, rowHeight);
+            }
+
+            using (var pen = new Pen(GalleryLineColor))
+            {
+                for (var row = 1; row < 5; row++)
+                    g.DrawLine(pen, rect.X, rect.Y + row * rowHeight, rect.Right, rect.Y + row * rowHeight);
+
+                g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            }
         }
         #endregion
 

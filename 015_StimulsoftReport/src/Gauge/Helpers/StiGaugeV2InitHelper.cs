@@ -40,6 +40,15 @@ namespace Stimulsoft.Report.Gauge.Helpers
 
         public static void Init(StiGauge gauge, StiGaugeType type, bool addRanges = false, bool isStyleSample = false)
         {
+            if (type == StiGaugeType.LinearWithRange || type == StiGaugeType.RadialWithRange)
+                addRanges = true;
+
+            if (type == StiGaugeType.LinearWithRange || type == StiGaugeType.LinearThermometer)
+                type = StiGaugeType.Linear;
+
+            if (type == StiGaugeType.Radial || type == StiGaugeType.RadialWithRing || type == StiGaugeType.RadialWithRange)
+                type = StiGaugeType.FullCircular;
+
             gauge.Type = type;
             gauge.Mode = StiScaleMode.V2;
             gauge.Scales.Clear();

@@ -6,6 +6,10 @@ using Stimulsoft.Report.Components.Table;
 
 namespace Stimulsoft.Report.Design.ContextTools
 {
+    // The table's built-in style (not the report's table style Stimulsoft.Report.StiTableStyle, which this namespace
+    // would find first).
+    using StiTableStyle = Stimulsoft.Report.Components.Table.StiTableStyle;
+
 	#region StiTableStyleCTService
     public class StiTableStyleCTService : StiCTService
     {

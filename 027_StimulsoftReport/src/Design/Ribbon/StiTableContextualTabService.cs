@@ -7,6 +7,10 @@ using Stimulsoft.Report.Components.Table;
 
 namespace Stimulsoft.Report.Design.Ribbon
 {
+    // The table's built-in style (not the report's table style Stimulsoft.Report.StiTableStyle, which this namespace
+    // would find first).
+    using StiTableStyle = Stimulsoft.Report.Components.Table.StiTableStyle;
+
     public class StiTableContextualTabService : StiContextualTabService
     {
         #region Fields

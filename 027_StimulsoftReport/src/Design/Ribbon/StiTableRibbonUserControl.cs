@@ -9,6 +9,10 @@ using Stimulsoft.Report.Components.Table;
 
 namespace Stimulsoft.Report.Design.Ribbon
 {
+    // The table's built-in style (not the report's table style Stimulsoft.Report.StiTableStyle, which this namespace
+    // would find first).
+    using StiTableStyle = Stimulsoft.Report.Components.Table.StiTableStyle;
+
 	/// <summary>
 	/// Hidden from the toolbox and the property grid, so the control is only ever created from
 	/// code.

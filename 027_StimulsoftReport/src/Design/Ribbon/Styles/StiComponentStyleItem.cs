@@ -275,7 +275,7 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
             if (globalDefaultGauge == null)
             {
                 globalDefaultGauge = new StiGauge();
-                var scale = new Stimulsoft.Report.Components.Gauge.StiRadialScale
+                var scale = new Stimulsoft.Report.Gauge.StiRadialScale
                 {
                     Center = new PointF(0.5f, 0.5f),
                     Radius = 0.55f,
@@ -290,7 +290,7 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
                 };
                 globalDefaultGauge.Scales.Add(scale);
 
-                var needle = new Stimulsoft.Report.Components.Gauge.StiNeedle
+                var needle = new Stimulsoft.Report.Gauge.StiNeedle
                 {
                     Scale = scale,
                     CapBorderWidth = 2,
@@ -307,7 +307,7 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
                     TextBrush = new StiSolidBrush(Color.DimGray)
                 };
 
-                var tickMarkMajor = new Stimulsoft.Report.Components.Gauge.StiRadialTickMarkMajor
+                var tickMarkMajor = new Stimulsoft.Report.Gauge.StiRadialTickMarkMajor
                 {
                     BorderWidth = 0,
                     OffsetAngle = -2,
@@ -324,7 +324,7 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
                     SkipValuesObj = null
                 };
 
-                var tickLabelMajor = new Stimulsoft.Report.Components.Gauge.StiRadialTickLabelMajor
+                var tickLabelMajor = new Stimulsoft.Report.Gauge.StiRadialTickLabelMajor
                 {
                     Font = new Font("Arial", 8f),
                     MaximumValue = null,

@@ -131,6 +131,16 @@ namespace Stimulsoft.Report.Components
             string.IsNullOrEmpty(DrillDownReport) &&
             string.IsNullOrEmpty(DrillDownPageGuid);
 
+        /// <summary>
+        /// Gets a value which indicates that the interaction holds only default values, its sorting direction and
+        /// drill-down mode too (the designer marks its interaction button otherwise).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDefaultExt =>
+            IsDefault &&
+            SortingDirection == StiInteractionSortDirection.None &&
+            DrillDownMode == StiDrillDownMode.MultiPage;
+
         private StiBookmarkExpression bookmark;
         /// <summary>
         /// Gets or sets the expression of the bookmark which the component shows in the viewer.

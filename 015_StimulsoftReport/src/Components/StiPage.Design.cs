@@ -37,6 +37,12 @@ namespace Stimulsoft.Report.Components
         public bool IsScreen => this is App.IStiScreen;
 
         /// <summary>
+        /// Gets a value which indicates that the page is a dashboard or a screen of an application.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDashboardOrScreen => IsDashboard || IsScreen;
+
+        /// <summary>
         /// Gets whether the page (a dashboard or screen) has a surface for mobile devices.
         /// </summary>
         [Browsable(false)]

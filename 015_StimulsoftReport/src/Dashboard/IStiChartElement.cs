@@ -5,5 +5,9 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiChartElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// Returns the conditions of the chart (a new list).
+        /// </summary>
+        System.Collections.Generic.List<IStiChartElementCondition> FetchChartConditions();
     }
 }

@@ -5,5 +5,9 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiIndicatorElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// Returns the conditions of the indicator (a new list).
+        /// </summary>
+        System.Collections.Generic.List<IStiIndicatorElementCondition> FetchIndicatorConditions();
     }
 }

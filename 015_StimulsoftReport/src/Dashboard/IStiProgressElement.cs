@@ -5,5 +5,9 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiProgressElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// Returns the conditions of the progress (a new list).
+        /// </summary>
+        System.Collections.Generic.List<IStiProgressElementCondition> FetchProgressConditions();
     }
 }

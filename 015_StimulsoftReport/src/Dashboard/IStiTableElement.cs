@@ -5,5 +5,9 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiTableElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// Gets or sets the conditions of the table's cells.
+        /// </summary>
+        System.Collections.Generic.List<IStiTableElementCondition> TableConditions { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
@@ -46,6 +47,19 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiSerializable(StiSerializationVisibility.List)]
         [Browsable(false)]
         public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
+
+        /// <summary>
+        /// The conditions of the chart (the shell keeps them while the report is open, not in its file).
+        /// </summary>
+        [Browsable(false)]
+        public List<IStiChartElementCondition> ChartConditions { get; set; } = new List<IStiChartElementCondition>();
+        #endregion
+
+        #region Methods
+        public List<IStiChartElementCondition> FetchChartConditions()
+        {
+            return ChartConditions.ToList();
+        }
         #endregion
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
@@ -36,6 +37,14 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         [DefaultValue("")]
         [Browsable(false)]
         public string CustomStyleName { get; set; } = string.Empty;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// The conditions of the pivot table's cells (the shell keeps them while the report is open, not in its file).
+        /// </summary>
+        [Browsable(false)]
+        public List<IStiPivotTableElementCondition> PivotTableConditions { get; set; } = new List<IStiPivotTableElementCondition>();
         #endregion
     }
 }

@@ -18,6 +18,7 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Maps.Helpers;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Design.Styles;
 
 namespace Stimulsoft.Report.Design.Ribbon.Styles
 {

@@ -20,6 +20,12 @@ namespace Stimulsoft.Report
         /// </summary>
         public double Zoom { get; set; } = 1;
 
+        /// <summary>
+        /// Gets or sets the style dragged from the style designer onto the page (the page drops it on a component).
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public StiBaseStyle DraggingStyle { get; set; }
+
         public bool ShowGrid { get; set; } = true;
 
         public StiGridMode GridMode { get; set; } = StiGridMode.Lines;

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Design
 		/// </summary>
 		private static bool localMode = false;
 		private static string buffer = null;
+		private static System.Collections.Generic.Dictionary<string, string> buffers = new System.Collections.Generic.Dictionary<string, string>();
 		#endregion
 
 		#region Properties
@@ -72,6 +73,42 @@ namespace Stimulsoft.Report.Design
 					if(text is string)return text as string;
 				}
 				else return buffer;
+			}
+			catch(Exception e)
+			{
+				StiLogService.Write(typeof(StiClipboard), "Get clipboard...ERROR");
+				StiLogService.Write(typeof(StiClipboard), e);
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Places the text on the clipboard under the format given (in local mode in this process).
+		/// </summary>
+		public static void SetData(string format, string text)
+		{
+			try
+			{
+				if(!LocalMode)Clipboard.SetData(format, text);
+				else buffers[format] = text;
+			}
+			catch(Exception e)
+			{
+				StiLogService.Write(typeof(StiClipboard), "Set clipboard...ERROR");
+				StiLogService.Write(typeof(StiClipboard), e);
+			}
+		}
+
+		/// <summary>
+		/// Gets the text placed on the clipboard under the format given; null where there is none.
+		/// </summary>
+		public static string GetData(string format)
+		{
+			try
+			{
+				if(!LocalMode)return Clipboard.GetData(format) as string;
+				return buffers.TryGetValue(format, out var text) ? text : null;
 			}
 			catch(Exception e)
 			{

@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Linq;
+using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Surface;
 
@@ -111,6 +113,205 @@ namespace Stimulsoft.Report.Dashboard.Styles
                 default:
                     return false;
             }
+        }
+        #endregion
+
+        #region Methods.Report styles
+        /// <summary>
+        /// The chart style of a dashboard style (the one chart style of the dashboards, StiStyle29).
+        /// </summary>
+        public static IStiChartStyle GetChartStyle(StiElementStyleIdent style)
+        {
+            return new StiStyle29();
+        }
+
+        /// <summary>
+        /// A report chart style with the colors of the chart style (of a chart element: the style designer makes a
+        /// report style of it).
+        /// </summary>
+        public static StiBaseStyle GetCopyChartStyle(IStiChartStyle chartStyle, IStiChartElement element)
+        {
+            var core = chartStyle.Core;
+            return new StiChartStyle
+            {
+                Brush = core.ChartBrush,
+                StyleColors = core.StyleColors,
+                BasicStyleColor = core.BasicStyleColor,
+                ChartAreaBrush = core.ChartAreaBrush,
+                ChartAreaBorderColor = core.ChartAreaBorderColor,
+                SeriesLabelsColor = core.SeriesLabelsColor,
+                SeriesLabelsBrush = core.SeriesLabelsBrush,
+                SeriesLabelsBorderColor = core.SeriesLabelsBorderColor,
+                SeriesBorderColor = core.SeriesBorderColor,
+                AxisLineColor = core.AxisLineColor,
+                AxisLabelsColor = core.AxisLabelsColor,
+                AxisTitleColor = core.AxisTitleColor,
+                GridLinesColor = core.GridLinesColor,
+                InterlacingBrush = core.InterlacingBrush,
+                LegendBrush = core.LegendBrush,
+                LegendLabelsColor = core.LegendLabelsColor,
+                LegendBorderColor = core.LegendBorderColor,
+                TitleColor = core.TitleColor
+            };
+        }
+
+        /// <summary>
+        /// The style of a table element: the report table style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiTableElementStyle GetTableStyle(IStiTableElement table)
+        {
+            return GetTableStyle((object)table);
+        }
+
+        /// <summary>
+        /// The style of a table of an app's screen: the report table style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiTableElementStyle GetTableStyle(App.IStiTableUI table)
+        {
+            return GetTableStyle((object)table);
+        }
+
+        private static StiTableElementStyle GetTableStyle(object table)
+        {
+            var reportStyle = GetCustomStyle<StiTableStyle>(table);
+            return reportStyle != null ? new StiCustomTableElementStyle(reportStyle) : new StiTableElementStyle(GetStyleIdent(table));
+        }
+
+        /// <summary>
+        /// A report table style with the colors of the table element's style.
+        /// </summary>
+        public static StiBaseStyle GetCopyTableStyle(IStiTableElement table, StiTableElementStyle style)
+        {
+            return GetCopyTableStyle(style);
+        }
+
+        /// <summary>
+        /// A report table style with the colors of the screen table's style.
+        /// </summary>
+        public static StiBaseStyle GetCopyTableStyle(App.IStiTableUI table, StiTableElementStyle style)
+        {
+            return GetCopyTableStyle(style);
+        }
+
+        private static StiBaseStyle GetCopyTableStyle(StiTableElementStyle style)
+        {
+            if (style is StiCustomTableElementStyle custom)
+                return (StiBaseStyle)custom.TableStyle.Clone();
+
+            var colors = StiControlElementStyle.Get(style.Ident);
+            return new StiTableStyle
+            {
+                HeaderColor = colors.SelectedBackColor,
+                FooterColor = colors.SelectedBackColor,
+                DataColor = colors.BackColor,
+                GridColor = colors.SeparatorColor
+            };
+        }
+
+        /// <summary>
+        /// A report cards style with the colors of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportCardsStyle(IStiCardsElement element)
+        {
+            var colors = GetControlStyle(element);
+            return GetCustomStyle<StiCardsStyle>(element) ?? new StiCardsStyle
+            {
+                BackColor = colors.BackColor,
+                ForeColor = colors.ForeColor,
+                LineColor = colors.SeparatorColor,
+                SeriesColors = new[] { colors.SelectedBackColor, Color.FromArgb(160, colors.SelectedBackColor), Color.FromArgb(90, colors.SelectedBackColor) }
+            };
+        }
+
+        /// <summary>
+        /// A report gauge style with the colors of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportGaugeStyle(IStiGaugeElement element)
+        {
+            var colors = GetControlStyle(element);
+            return GetCustomStyle<StiGaugeStyle>(element) ?? new StiGaugeStyle
+            {
+                Brush = new Stimulsoft.Base.Drawing.StiSolidBrush(colors.BackColor),
+                BorderColor = colors.SeparatorColor,
+                TickLabelMajorTextBrush = new Stimulsoft.Base.Drawing.StiSolidBrush(colors.ForeColor)
+            };
+        }
+
+        /// <summary>
+        /// A report cross-tab style of the pivot table's color.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportPivotTableStyle(IStiPivotTableElement element)
+        {
+            return GetCustomStyle<StiCrossTabStyle>(element) ?? new StiCrossTabStyle { Color = GetControlStyle(element).SelectedBackColor };
+        }
+
+        /// <summary>
+        /// A report indicator style: a rising value takes the accent of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportIndicatorStyle(IStiIndicatorElement element)
+        {
+            return GetCustomStyle<StiIndicatorStyle>(element) ?? new StiIndicatorStyle { PositiveColor = GetControlStyle(element).SelectedBackColor };
+        }
+
+        /// <summary>
+        /// A report progress style with the colors of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportProgressStyle(IStiProgressElement element)
+        {
+            var colors = GetControlStyle(element);
+            return GetCustomStyle<StiProgressStyle>(element) ?? new StiProgressStyle
+            {
+                TrackColor = colors.SeparatorColor,
+                BandColor = colors.SelectedBackColor,
+                ForeColor = colors.ForeColor,
+                BackColor = colors.BackColor
+            };
+        }
+
+        /// <summary>
+        /// A report map style with the colors of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportRegionMapStyle(IStiRegionMapElement element)
+        {
+            var colors = GetControlStyle(element);
+            return GetCustomStyle<StiMapStyle>(element) ?? new StiMapStyle
+            {
+                BackColor = colors.BackColor,
+                ForeColor = colors.ForeColor,
+                IndividualColor = colors.SelectedBackColor,
+                LabelForeground = colors.ForeColor
+            };
+        }
+
+        /// <summary>
+        /// A report dialog style with the back and text colors of the element's style.
+        /// </summary>
+        public static StiBaseStyle ConvertToReportControlStyle(IStiControlElement element)
+        {
+            var colors = GetControlStyle(element);
+            return GetCustomStyle<StiDialogStyle>(element) ?? new StiDialogStyle { BackColor = colors.BackColor, ForeColor = colors.ForeColor };
+        }
+
+        /// <summary>
+        /// A copy of the report style of the kind that the element names (Custom); null where it names none.
+        /// </summary>
+        private static T GetCustomStyle<T>(object element) where T : StiBaseStyle
+        {
+            var elementStyle = element as IStiDashboardElementStyle;
+            if (elementStyle?.Style != StiElementStyleIdent.Custom || string.IsNullOrEmpty(elementStyle.CustomStyleName)) return null;
+
+            var report = (element as StiComponent)?.Report;
+            var style = report?.Styles.ToList().FirstOrDefault(s => s is T && s.Name == elementStyle.CustomStyleName);
+            return (T)style?.Clone();
+        }
+
+        private static StiElementStyleIdent GetStyleIdent(object element)
+        {
+            if (element is IStiElement dashboardElement)
+                return GetStyle(dashboardElement);
+
+            var style = (element as IStiDashboardElementStyle)?.Style ?? StiElementStyleIdent.Auto;
+            return style == StiElementStyleIdent.Auto || style == StiElementStyleIdent.Custom ? StiElementStyleIdent.Blue : style;
         }
         #endregion
     }

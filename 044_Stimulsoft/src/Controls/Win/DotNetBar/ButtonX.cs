@@ -206,6 +206,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			m_Items.ClosePopup();
 		}
 
+		/// <summary>
+		/// Opens the popup menu of the button at the point of the screen given.
+		/// </summary>
+		public void Popup(int x, int y)
+		{
+			m_Items.Popup(new Point(x, y));
+		}
+
 		public void PerformClick()
 		{
 			if(CanSelect || Enabled) OnClick(EventArgs.Empty);

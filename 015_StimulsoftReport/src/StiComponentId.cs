@@ -66,7 +66,8 @@ namespace Stimulsoft.Report
         StiMapDimension,
         StiGaugeMeasure,
         StiElectronicSignature,
-        StiMathFormula
+        StiMathFormula,
+        StiTableOfContents
         #endregion
     }
 }

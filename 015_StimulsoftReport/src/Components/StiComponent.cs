@@ -67,6 +67,7 @@ namespace Stimulsoft.Report.Components
             comp.isSelected = false;
             comp.properties = this.properties?.Clone() as StiRepositoryItems;
             comp.getPointerEvent = CloneEvent(this.getPointerEvent, comp);
+            comp.pointer = this.pointer?.Clone() as StiPointerExpression;
             comp.getBookmarkEvent = CloneEvent(this.getBookmarkEvent, comp);
             comp.getHyperlinkEvent = CloneEvent(this.getHyperlinkEvent, comp);
             comp.getTagEvent = CloneEvent(this.getTagEvent, comp);
@@ -170,6 +171,7 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyEnum("PrintOn", PrintOn, StiPrintOnType.AllPages);
             jObject.AddPropertyEnum("Restrictions", Restrictions, StiRestrictions.All);
             jObject.AddPropertyStringNullOrEmpty("Bookmark", Bookmark?.Value);
+            jObject.AddPropertyStringNullOrEmpty("Pointer", pointer?.Value);
             jObject.AddPropertyStringNullOrEmpty("Hyperlink", Hyperlink?.Value);
             jObject.AddPropertyStringNullOrEmpty("Tag", Tag?.Value);
             jObject.AddPropertyStringNullOrEmpty("ToolTip", ToolTip?.Value);
@@ -292,6 +294,10 @@ namespace Stimulsoft.Report.Components
 
                     case "Hyperlink":
                         this.Hyperlink = new StiHyperlinkExpression(jProp.Value.ToObject<string>());
+                        break;
+
+                    case "Pointer":
+                        this.Pointer = new StiPointerExpression(jProp.Value.ToObject<string>());
                         break;
 
                     case "Tag":
@@ -1296,6 +1302,25 @@ namespace Stimulsoft.Report.Components
             set
             {
                 Interaction.Bookmark = value;
+            }
+        }
+
+        private StiPointerExpression pointer;
+        /// <summary>
+        /// Gets or sets the expression of the pointer of the component: the entry of the report's table of contents
+        /// that the component marks (none where it is empty).
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Navigation")]
+        public virtual StiPointerExpression Pointer
+        {
+            get
+            {
+                return pointer ?? (pointer = new StiPointerExpression());
+            }
+            set
+            {
+                pointer = value;
             }
         }
 

@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Components.Design
             // Only on the first run is an undo point saved, named after the component's localized
             // name, so later editor openings add no extra undo entries. The component must be a
             // StiComponent, or the cast yields null and the call fails.
-            if (FirstRun) Designer.UndoRedoSave(((Stimulsoft.Report.StiBase)(component as Stimulsoft.Report.Components.StiComponent)).LocalizedName, true);
+            if (FirstRun) Designer.UndoRedoSave((component as Stimulsoft.Report.Components.StiComponent).LocalizedName, true);
             #endregion
 
             return new StiTableOfContentsEditorForm(component as Stimulsoft.Report.Components.StiTableOfContents);

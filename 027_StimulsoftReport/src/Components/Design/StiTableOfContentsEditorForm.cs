@@ -528,17 +528,17 @@ namespace Stimulsoft.Report.Components.Design
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ToolTip toolTip;
-        private Controls.StiButtonPanel panelFooter;
-        private Controls.StiButton buttonOk;
-        private Controls.StiButton buttonCancel;
+        private Stimulsoft.Controls.StiButtonPanel panelFooter;
+        private Stimulsoft.Controls.StiButton buttonOk;
+        private Stimulsoft.Controls.StiButton buttonCancel;
         private StiTreeView treeViewElements;
         private StiLabel labelExpression;
         private StiMultiEditBox textBoxExpression;
         private StiLabel labelInfo;
         private ContextMenuBar contextMenuBar;
         private ButtonItem menuExpression;
-        private Controls.StiToolButton separatorButtons;
-        private Controls.StiPanelBox panelContainer;
+        private Stimulsoft.Controls.StiToolButton separatorButtons;
+        private Stimulsoft.Controls.StiPanelBox panelContainer;
 
         #region Component Designer generated code
 

@@ -187,6 +187,14 @@ namespace Stimulsoft.Report
         /// Whether the style has the same kind and settings as this one; the name and the description count only
         /// where compareName and compareDescription say.
         /// </summary>
+        /// <summary>
+        /// Draws the box of a style (its preview) in the rectangle; nothing where there is no style.
+        /// </summary>
+        public static void DrawBox(Graphics g, Rectangle rect, StiBaseStyle style, bool paintValue, bool paintImage)
+        {
+            style?.DrawStyle(g, rect, paintValue, paintImage);
+        }
+
         public bool Equals(StiBaseStyle style, bool compareName, bool compareDescription)
         {
             if (style == null || style.GetType() != this.GetType()) return false;

@@ -40,6 +40,18 @@ namespace Stimulsoft.Report
         #region Properties
         [StiSerializable]
         public Color Color { get; set; } = Color.FromArgb(68, 114, 196);
+
+        /// <summary>
+        /// Gets the back of the cross-tab's titles and headers that the style gives: a light tint of its color.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public Color ColumnHeaderBackColor => StiColorUtils.Light(Color, 50);
+
+        /// <summary>
+        /// Gets the back of the cross-tab's summary cells that the style gives.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public Color CellBackColor => Color.White;
         #endregion
 
         #region Methods

@@ -21,6 +21,7 @@ namespace Stimulsoft.Report
 
             jObject.AddPropertyColor("BackColor", BackColor, SystemColors.Control);
             jObject.AddPropertyColor("ForeColor", ForeColor, SystemColors.ControlText);
+            jObject.AddPropertyColor("SelectedBackColor", SelectedBackColor, SystemColors.Highlight);
 
             return jObject;
         }
@@ -40,6 +41,10 @@ namespace Stimulsoft.Report
                     case "ForeColor":
                         this.ForeColor = StiJsonReportObjectHelper.DeserializeColor(property);
                         break;
+
+                    case "SelectedBackColor":
+                        this.SelectedBackColor = StiJsonReportObjectHelper.DeserializeColor(property);
+                        break;
                 }
             }
         }
@@ -51,6 +56,12 @@ namespace Stimulsoft.Report
 
         [StiSerializable]
         public Color ForeColor { get; set; } = SystemColors.ControlText;
+
+        /// <summary>
+        /// Gets or sets the back of the selected items and of the buttons of the dialogs (the style editor shows it).
+        /// </summary>
+        [StiSerializable]
+        public Color SelectedBackColor { get; set; } = SystemColors.Highlight;
         #endregion
 
         #region Methods

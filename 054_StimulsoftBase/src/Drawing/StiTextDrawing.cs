@@ -54,6 +54,50 @@ namespace Stimulsoft.Base.Drawing
                 g.Restore(state);
             }
         }
+
+        /// <summary>
+        /// Draws the text in the rectangle with the options (word wrap, right to left, trimming, hotkey prefix), the
+        /// alignments and the angle given, its font scaled by the scale, antialiased when asked.
+        /// </summary>
+        public static void DrawString(Graphics g, string text, Font font, Brush brush, RectangleD rect, StiTextOptions textOptions,
+            StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment, bool antialiasing, float angle, double scale)
+        {
+            using (var sf = new StringFormat())
+            {
+                sf.Alignment = horAlignment == StiTextHorAlignment.Center ? StringAlignment.Center
+                    : horAlignment == StiTextHorAlignment.Right ? StringAlignment.Far : StringAlignment.Near;
+                sf.LineAlignment = vertAlignment == StiVertAlignment.Center ? StringAlignment.Center
+                    : vertAlignment == StiVertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Near;
+
+                if (textOptions != null)
+                {
+                    if (!textOptions.WordWrap) sf.FormatFlags |= StringFormatFlags.NoWrap;
+                    if (textOptions.RightToLeft) sf.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+                    if (textOptions.LineLimit) sf.FormatFlags |= StringFormatFlags.LineLimit;
+                    sf.Trimming = textOptions.Trimming;
+                    sf.HotkeyPrefix = textOptions.HotkeyPrefix;
+                }
+
+                var hint = g.TextRenderingHint;
+                if (antialiasing) g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                try
+                {
+                    if (scale == 1d)
+                    {
+                        DrawString(g, text, font, brush, rect, sf, angle);
+                    }
+                    else
+                    {
+                        using (var scaledFont = new Font(font.FontFamily, (float)(font.Size * scale), font.Style, font.Unit, font.GdiCharSet))
+                            DrawString(g, text, scaledFont, brush, rect, sf, angle);
+                    }
+                }
+                finally
+                {
+                    g.TextRenderingHint = hint;
+                }
+            }
+        }
         #endregion
 
         #region Methods.Measure

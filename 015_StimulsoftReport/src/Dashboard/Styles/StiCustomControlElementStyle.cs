@@ -36,13 +36,13 @@ namespace Stimulsoft.Report.Dashboard.Styles
             BackColor = dialogStyle.BackColor;
             GlyphColor = dialogStyle.ForeColor;
             SelectedForeColor = SystemColors.HighlightText;
-            SelectedBackColor = SystemColors.Highlight;
+            SelectedBackColor = dialogStyle.SelectedBackColor;
             SelectedGlyphColor = SystemColors.HighlightText;
             HotForeColor = dialogStyle.ForeColor;
             HotBackColor = SystemColors.ControlLight;
             HotGlyphColor = dialogStyle.ForeColor;
             HotSelectedForeColor = SystemColors.HighlightText;
-            HotSelectedBackColor = SystemColors.Highlight;
+            HotSelectedBackColor = dialogStyle.SelectedBackColor;
             HotSelectedGlyphColor = SystemColors.HighlightText;
             SeparatorColor = SystemColors.ControlDark;
         }

@@ -64,6 +64,16 @@ namespace Stimulsoft.Report
             };
 
             /// <summary>
+            /// The built-in table styles that the designers list (those StiTableStyleFX colors apart).
+            /// </summary>
+            public static List<Components.Table.StiTableStyleFX> TableStyles { get; } = new List<Components.Table.StiTableStyleFX>
+            {
+                new Components.Table.StiTableStyleFX(Dashboard.StiElementStyleIdent.Blue),
+                new Components.Table.StiTableStyleFX(Dashboard.StiElementStyleIdent.Office2013),
+                new Components.Table.StiTableStyleFX(Dashboard.StiElementStyleIdent.Dark)
+            };
+
+            /// <summary>
             /// The built-in map styles that the designers list, one a map style ident.
             /// </summary>
             public static List<Maps.StiMapStyleFX> MapStyles { get; } = System.Enum.GetValues(typeof(Maps.StiMapStyleIdent))

@@ -14,6 +14,16 @@ namespace Stimulsoft.Report
 
         Blocks,
 
-        Code
+        Code,
+
+        /// <summary>
+        /// The names the designer's event editor gives the modes (aliases): the report decides by the scripts
+        /// it holds, blocks always, code always.
+        /// </summary>
+        LetTheReportDecide = Auto,
+
+        AlwaysAlowBlocks = Blocks,
+
+        AlwaysAlowScripts = Code
     }
 }

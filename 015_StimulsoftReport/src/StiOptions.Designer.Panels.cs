@@ -317,6 +317,17 @@ namespace Stimulsoft.Report
                     public static bool ShowDataColumnTabPage { get; set; } = true;
                 }
 
+                /// <summary>
+                /// Options of the editor of the events' scripts.
+                /// </summary>
+                public static class ScriptEditor
+                {
+                    /// <summary>
+                    /// Gets or sets whether an event opens in the code editor or in the blocks editor.
+                    /// </summary>
+                    public static StiDefaultScriptMode DefaultScriptMode { get; set; } = StiDefaultScriptMode.Auto;
+                }
+
                 public static class ChartEditor
                 {
                     /// <summary>

@@ -16,6 +16,11 @@ namespace Stimulsoft.Report.Components
         ValueHigh = 7,
         Tooltip = 8,
         Target = 9,
+        /// <summary>
+        /// The name other versions give Argument (an alias): the column of the item, as the chart's argument
+        /// column and a data filter on a column.
+        /// </summary>
+        Column = Argument,
         #endregion
     }
 }

@@ -125,6 +125,23 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [Description("Gets or sets image margins.")]
         public virtual StiMargins Margins { get; set; } = new StiMargins();
+
+        /// <summary>
+        /// Gets or sets the image of the component as the bytes of an image file (in its own format, PNG for an
+        /// image made in memory), or null without an image.
+        /// </summary>
+        [Browsable(false)]
+        public virtual byte[] ImageBytes
+        {
+            get
+            {
+                return Image == null ? null : StiImageConverter.ImageToBytes(Image);
+            }
+            set
+            {
+                PutImage(value);
+            }
+        }
         #endregion
 
         #region Methods

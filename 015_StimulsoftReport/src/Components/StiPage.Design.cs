@@ -450,6 +450,18 @@ namespace Stimulsoft.Report.Components
 
         #region Methods.Selection
         /// <summary>
+        /// Returns the component of the page (at any depth) with the given name, or null when the page holds none.
+        /// </summary>
+        public StiComponent GetComponentByName(string componentName)
+        {
+            foreach (StiComponent comp in GetComponents())
+            {
+                if (comp.Name == componentName) return comp;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Selects all components of the page.
         /// </summary>
         public void SelectAll()

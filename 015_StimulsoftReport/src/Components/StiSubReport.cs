@@ -15,6 +15,15 @@ namespace Stimulsoft.Report.Components
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiSubReportWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiSubReport : StiContainer
     {
+        #region ICloneable
+        public override object Clone(bool cloneProperties, bool cloneComponents)
+        {
+            var subReport = (StiSubReport)base.Clone(cloneProperties, cloneComponents);
+            subReport.parameters = this.parameters?.Clone() as StiParametersCollection;
+            return subReport;
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// Gets or sets the guid of the page which the sub-report shows.
@@ -74,6 +83,24 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(false)]
         [Description("Gets or sets value which indicates that the sub-report is kept together.")]
         public virtual bool KeepSubReportTogether { get; set; }
+
+        private StiParametersCollection parameters;
+        /// <summary>
+        /// Gets or sets the parameters of the sub-report: names with the expressions of their values.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Description("Gets or sets the parameters of the sub-report.")]
+        public virtual StiParametersCollection Parameters
+        {
+            get
+            {
+                return parameters ?? (parameters = new StiParametersCollection());
+            }
+            set
+            {
+                parameters = value;
+            }
+        }
         #endregion
 
         #region Methods.Static
@@ -112,6 +139,9 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyBool(nameof(UseExternalReport), UseExternalReport);
             jObject.AddPropertyBool(nameof(KeepSubReportTogether), KeepSubReportTogether);
 
+            if (parameters != null && parameters.Count > 0)
+                jObject.AddPropertyJObject(nameof(Parameters), parameters.SaveToJsonObject(mode));
+
             return jObject;
         }
 
@@ -137,6 +167,10 @@ namespace Stimulsoft.Report.Components
 
                     case nameof(KeepSubReportTogether):
                         this.KeepSubReportTogether = StiJsonReportObjectHelper.DeserializeBool(property);
+                        break;
+
+                    case nameof(Parameters):
+                        this.Parameters.LoadFromJsonObject((JObject)property.Value);
                         break;
                 }
             }

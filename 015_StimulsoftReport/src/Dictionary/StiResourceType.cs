@@ -32,6 +32,12 @@ namespace Stimulsoft.Report.Dictionary
         CustomMap,
 
         /// <summary>
+        /// A file of another kind, kept as its bytes and read through its resource link (the data files that
+        /// the AI assistant's commands add).
+        /// </summary>
+        File,
+
+        /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
         Unknown

@@ -287,7 +287,7 @@ namespace Stimulsoft.Report.Engine
                 var asm = new List<StiAsmCommand>();
                 ParseTernary(asm);
                 if (Current.Type != TokenType.End)
-                    throw Error($"Unexpected symbol '{Current.Text}'.", ParserErrorCode.UnexpectedSymbol, Current);
+                    throw Error($"Unexpected symbol '{Current.Text}'.", ParserErrorCode.UnexpectedSymbol, Current, Current.Text);
 
                 return asm;
             }
@@ -316,13 +316,13 @@ namespace Stimulsoft.Report.Engine
         private void Expect(string text)
         {
             if (!IsOperator(text))
-                throw Error($"'{text}' expected.", ParserErrorCode.SyntaxError, Current);
+                throw Error($"'{text}' expected.", ParserErrorCode.SyntaxError, Current, text);
             Next();
         }
 
-        private static StiParserException Error(string message, ParserErrorCode code, Token token)
+        private static StiParserException Error(string message, ParserErrorCode code, Token token, params object[] arguments)
         {
-            return new StiParserException(message, code, token.Position, token.Length);
+            return new StiParserException(message, code, token.Position, token.Length, arguments);
         }
 
         private void ParseTernary(List<StiAsmCommand> asm)
@@ -558,7 +558,7 @@ namespace Stimulsoft.Report.Engine
             if (ParseReportName(asm, first))
                 return;
 
-            throw Error($"The name '{name}' does not exist in the current context.", ParserErrorCode.NameDoesNotExistInCurrentContext, first);
+            throw Error($"The name '{name}' does not exist in the current context.", ParserErrorCode.NameDoesNotExistInCurrentContext, first, name);
         }
 
         /// <summary>
@@ -625,7 +625,7 @@ namespace Stimulsoft.Report.Engine
 
             var columnToken = tokens[tokenIndex + 1];
             if (dataSource.Columns[columnToken.Text] == null)
-                throw Error($"'{dataSource.Name}' does not contain a definition for '{columnToken.Text}'.", ParserErrorCode.ItemDoesNotContainDefinition, columnToken);
+                throw Error($"'{dataSource.Name}' does not contain a definition for '{columnToken.Text}'.", ParserErrorCode.ItemDoesNotContainDefinition, columnToken, dataSource.Name, columnToken.Text);
 
             tokenIndex += 2;
             var info = new StiParserDataSourceFieldInfo
@@ -653,7 +653,7 @@ namespace Stimulsoft.Report.Engine
             {
                 var count = ParseArguments(asm);
                 if (count != 3)
-                    throw Error("IIF takes 3 arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken);
+                    throw Error("IIF takes 3 arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken, "IIF", 3);
                 asm.Add(new StiAsmCommand(StiAsmCommandType.PushFunction, StiFunctionType.IIF, null, 3) { Position = nameToken.Position });
                 return;
             }
@@ -665,12 +665,12 @@ namespace Stimulsoft.Report.Engine
             {
                 var count = ParseArguments(asm);
                 if (count != userFunction.Arguments.Count)
-                    throw Error($"{name} takes {userFunction.Arguments.Count} arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken);
+                    throw Error($"{name} takes {userFunction.Arguments.Count} arguments.", ParserErrorCode.FunctionHasInvalidArguments, nameToken, name, userFunction.Arguments.Count);
                 asm.Add(new StiAsmCommand(StiAsmCommandType.PushFunction, StiFunctionType.Unknown, userFunction, count) { Position = nameToken.Position });
                 return;
             }
 
-            throw Error($"The name '{name}' does not exist in the current context.", ParserErrorCode.NameDoesNotExistInCurrentContext, nameToken);
+            throw Error($"The name '{name}' does not exist in the current context.", ParserErrorCode.NameDoesNotExistInCurrentContext, nameToken, name);
         }
 
         /// <summary>
@@ -870,7 +870,7 @@ namespace Stimulsoft.Report.Engine
                     else if ("+-*/%<>!?:.,()[]".IndexOf(ch) >= 0)
                         index++;
                     else
-                        throw new StiParserException($"Unexpected symbol '{ch}'.", ParserErrorCode.UnexpectedSymbol, offset + start, 1);
+                        throw new StiParserException($"Unexpected symbol '{ch}'.", ParserErrorCode.UnexpectedSymbol, offset + start, 1, ch);
                     token.Type = TokenType.Operator;
                 }
 
@@ -1251,7 +1251,7 @@ namespace Stimulsoft.Report.Engine
 
             if (!IsNumber(left) || !IsNumber(right))
                 throw new StiParserException($"Operator '{op}' cannot be applied to operands of type '{left.GetType().Name}' and '{right.GetType().Name}'.",
-                    ParserErrorCode.OperatorCannotBeApplied, -1, 0);
+                    ParserErrorCode.OperatorCannotBeApplied, -1, 0, op, left.GetType().Name, right.GetType().Name);
 
             if (left is decimal || right is decimal)
                 return Calc(Convert.ToDecimal(left), Convert.ToDecimal(right), op);
@@ -1328,7 +1328,7 @@ namespace Stimulsoft.Report.Engine
                 result = comparable.CompareTo(right);
             else
                 throw new StiParserException($"Operator '{op}' cannot be applied to operands of type '{left.GetType().Name}' and '{right.GetType().Name}'.",
-                    ParserErrorCode.OperatorCannotBeApplied, -1, 0);
+                    ParserErrorCode.OperatorCannotBeApplied, -1, 0, op, left.GetType().Name, right.GetType().Name);
 
             switch (op)
             {
@@ -1356,7 +1356,7 @@ namespace Stimulsoft.Report.Engine
                 return field.GetValue(target);
 
             throw new StiParserException($"'{type.Name}' does not contain a definition for '{name}'.",
-                ParserErrorCode.FieldMethodOrPropertyNotFound, command.Position, name.Length);
+                ParserErrorCode.FieldMethodOrPropertyNotFound, command.Position, name.Length, type.Name, name);
         }
 
         /// <summary>
@@ -1389,7 +1389,7 @@ namespace Stimulsoft.Report.Engine
             }
 
             throw new StiParserException($"'{type.Name}' does not contain a method '{name}' that takes {args.Length} arguments.",
-                ParserErrorCode.FieldMethodOrPropertyNotFound, command.Position, name.Length);
+                ParserErrorCode.FieldMethodOrPropertyNotFound, command.Position, name.Length, type.Name, name, args.Length);
         }
         #endregion
     }

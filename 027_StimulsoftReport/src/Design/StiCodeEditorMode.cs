@@ -19,6 +19,14 @@ namespace Stimulsoft.Report.Design
 		ExpressionTitle = 4096,
 		UnpackExpressionWithoutBraces = 16384,
 		/// <summary>
+		/// The resource text editor unpacks the text's expressions without adding braces around them.
+		/// </summary>
+		UseBracesForUnpackExpression = 32768,
+		/// <summary>
+		/// The text is shown only: the editor's form offers one button, which closes it without a change.
+		/// </summary>
+		OnlyViewMode = 65536,
+		/// <summary>
 		/// EditorText equals Nothing (0), so HasFlag(EditorText) is always true and cannot detect
 		/// this mode.
 		/// </summary>

@@ -9,6 +9,14 @@ namespace Stimulsoft.Base.DraleBex
         EditorExpression,
         CalcDataColumn,
         Variable,
-        PageWatermark
+        PageWatermark,
+        /// <summary>
+        /// A text with expressions in braces (the resource text editor's).
+        /// </summary>
+        Text,
+        /// <summary>
+        /// The name the calculated column's form gives CalcDataColumn (an alias).
+        /// </summary>
+        CalcColumn = CalcDataColumn
     }
 }

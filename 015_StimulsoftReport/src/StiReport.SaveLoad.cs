@@ -639,6 +639,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyEnum(nameof(ReportUnit), ReportUnit, StiReportUnitType.Centimeters);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Culture), Culture);
                 jObject.AddPropertyEnum(nameof(ScriptLanguage), ScriptLanguage, StiReportLanguageType.CSharp);
+                jObject.AddPropertyBool(nameof(UsePlatformDependentScript), UsePlatformDependentScript);
                 jObject.AddPropertyEnum(nameof(CalculationMode), CalculationMode, StiCalculationMode.Compilation);
                 jObject.AddPropertyEnum(nameof(EngineVersion), EngineVersion, Stimulsoft.Report.Engine.StiEngineVersion.EngineV2);
                 jObject.AddPropertyEnum(nameof(NumberOfPass), NumberOfPass, StiNumberOfPass.SinglePass);
@@ -754,6 +755,10 @@ namespace Stimulsoft.Report
 
                         case nameof(ScriptLanguage):
                             ScriptLanguage = StiJsonReportObjectHelper.DeserializeEnum<StiReportLanguageType>(property);
+                            break;
+
+                        case nameof(UsePlatformDependentScript):
+                            UsePlatformDependentScript = StiJsonReportObjectHelper.DeserializeBool(property);
                             break;
 
                         case nameof(CalculationMode):

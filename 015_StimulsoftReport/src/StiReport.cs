@@ -240,6 +240,16 @@ namespace Stimulsoft.Report
         public StiReportLanguageType ScriptLanguage { get; set; } = StiReportLanguageType.CSharp;
 
         /// <summary>
+        /// Gets or sets whether the report's code is written in the language of the platform that runs it (the
+        /// designer's "Platform" choice of the script language; ScriptLanguage is then C#, the language here).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Category("Engine")]
+        [Browsable(false)]
+        public bool UsePlatformDependentScript { get; set; }
+
+        /// <summary>
         /// Gets or sets whether expressions are compiled or interpreted.
         /// </summary>
         [StiSerializable]

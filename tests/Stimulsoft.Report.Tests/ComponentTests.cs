@@ -79,6 +79,30 @@ namespace Stimulsoft.Report.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
+        public void SubReportInAPanelIsFoundByNameAndKeepsItsParameters(bool json)
+        {
+            var report = new StiReport();
+            var page = report.Pages[0];
+            var panel = new StiPanel(new RectangleD(0, 0, 10, 5)) { Name = "Panel1" };
+            panel.Components.Add(new StiSubReport(new RectangleD(0, 0, 5, 2)) { Name = "SubReport1" });
+            page.Components.Add(panel);
+
+            var subReport = (StiSubReport)page.GetComponentByName("SubReport1");
+            subReport.Parameters.Add(new StiParameter { Name = "Year", Expression = new StiExpression("2024 + 1") });
+            Assert.Null(page.GetComponentByName("SubReport2"));
+            Assert.NotSame(subReport.Parameters, ((StiSubReport)subReport.Clone()).Parameters);
+
+            var loaded = new StiReport();
+            if (json) loaded.LoadFromJson(report.SaveToJsonString());
+            else loaded.LoadFromString(report.SaveToString());
+
+            var parameter = ((StiSubReport)loaded.Pages[0].GetComponentByName("SubReport1")).Parameters["Year"];
+            Assert.Equal("2024 + 1", parameter.Expression.Value);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
         public void BarCodesRenderTheirDataAndDecodeBack(bool json)
         {
             var table = new DataTable("Items");

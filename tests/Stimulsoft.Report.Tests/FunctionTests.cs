@@ -34,6 +34,19 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void ExpressionErrorGivesTheNamesItsMessageIsFilledWith()
+        {
+            var text = OrdersText(out _);
+
+            var column = StiParser.CheckExpression("{Orders.Amont + 1}", text);
+            Assert.Equal(StiParser.ParserErrorCode.ItemDoesNotContainDefinition, column.ParserErrorCode);
+            Assert.Equal(new object[] { "Orders", "Amont" }, column.ErrorArguments);
+
+            var name = StiParser.CheckExpression("{Ordrs.Amount}", text);
+            Assert.Equal(new object[] { "Ordrs" }, name.ErrorArguments);
+        }
+
+        [Fact]
         public void FunctionListOffersTheParsersFunctionsByCategoryWithTheirArguments()
         {
             var text = OrdersText(out _);

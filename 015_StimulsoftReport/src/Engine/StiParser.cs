@@ -153,13 +153,19 @@ namespace Stimulsoft.Report.Engine
         /// </summary>
         public static StiParserException CheckExpression(string script, StiComponent component, bool useAliases, Type returnType)
         {
+            return CheckExpression(script, component, useAliases, returnType, null);
+        }
+
+        /// <summary>
+        /// As above, compiled by the parser of the parameters where they give one.
+        /// </summary>
+        public static StiParserException CheckExpression(string script, StiComponent component, bool useAliases, Type returnType, StiParserParameters parameters)
+        {
             try
             {
-                var parser = new StiParser
-                {
-                    component = component,
-                    report = component?.Report
-                };
+                var parser = parameters?.Parser ?? new StiParser();
+                parser.component = component;
+                parser.report = component?.Report;
                 parser.CompileText(script);
                 return null;
             }

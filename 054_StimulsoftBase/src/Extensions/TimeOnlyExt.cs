@@ -1,3 +1,5 @@
+using System;
+
 namespace Stimulsoft.Base.Extensions;
 
 public static class TimeOnlyExt

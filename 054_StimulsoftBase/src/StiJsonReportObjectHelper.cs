@@ -132,13 +132,13 @@ namespace Stimulsoft.Base
 
         public static JObject AddPropertyEnum(this JObject jObject, string name, Enum value)
         {
-            jObject.Add(name, value.ToString());
+            jObject.Add(name, Serializing.StiEnumNameHelper.GetName(value));
             return jObject;
         }
 
         public static JObject AddPropertyEnum(this JObject jObject, string name, Enum value, Enum defaultValue)
         {
-            if (!Equals(value, defaultValue)) jObject.Add(name, value.ToString());
+            if (!Equals(value, defaultValue)) jObject.Add(name, Serializing.StiEnumNameHelper.GetName(value));
             return jObject;
         }
 

@@ -5,5 +5,8 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiDatePickerElement : IStiControlElement
     {
+        void AddValueMeter(Stimulsoft.Base.IStiAppDataCell cell);
+
+        Stimulsoft.Base.Meters.IStiMeter GetValueMeter();
     }
 }

@@ -5,5 +5,10 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiImageElement : IStiElement
     {
+        /// <summary>
+        /// The hyperlink of the image: a resource, variable, data column or file of the report, or a web address
+        /// (see StiHyperlinkProcessor).
+        /// </summary>
+        string ImageHyperlink { get; set; }
     }
 }

@@ -5,5 +5,9 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiTableElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// Makes the columns of the table from the columns of the data source.
+        /// </summary>
+        void CreateMeters(Stimulsoft.Report.Dictionary.StiDataSource dataSource);
     }
 }

@@ -6,5 +6,12 @@ namespace Stimulsoft.Report.Dialogs
     public interface IStiCheckBoxControl : IStiReportControl
     {
         bool Checked { get; set; }
+
+        string Text { get; set; }
+
+        /// <summary>
+        /// The expression (a data column) whose value checks the box.
+        /// </summary>
+        string CheckedBinding { get; set; }
     }
 }

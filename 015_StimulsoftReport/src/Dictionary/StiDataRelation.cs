@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.Dictionary
 
         StiDataJoinType IStiAppDataRelation.GetJoinType()
         {
-            return StiDataJoinType.Inner;
+            return JoinType;
         }
         #endregion
 
@@ -87,6 +87,7 @@ namespace Stimulsoft.Report.Dictionary
             jObject.AddPropertyStringNullOrEmpty(nameof(Alias), Alias);
             jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
             jObject.AddPropertyBool(nameof(Active), Active);
+            jObject.AddPropertyEnum(nameof(JoinType), JoinType, StiDataJoinType.Inner);
             jObject.AddPropertyStringNullOrEmpty(nameof(ParentSource), ParentSource?.Name ?? ParentSourceName);
             jObject.AddPropertyStringNullOrEmpty(nameof(ChildSource), ChildSource?.Name ?? ChildSourceName);
             jObject.AddPropertyStringArray(nameof(ParentColumns), ParentColumns);
@@ -119,6 +120,10 @@ namespace Stimulsoft.Report.Dictionary
 
                     case nameof(Active):
                         this.Active = property.DeserializeBool();
+                        break;
+
+                    case nameof(JoinType):
+                        this.JoinType = property.DeserializeEnum<StiDataJoinType>();
                         break;
 
                     case nameof(ParentSource):
@@ -323,6 +328,14 @@ namespace Stimulsoft.Report.Dictionary
         public bool Active { get; set; }
 
         /// <summary>
+        /// Gets or sets how the rows of the two data sources are joined where the data engine joins them.
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(StiDataJoinType.Inner)]
+        public StiDataJoinType JoinType { get; set; } = StiDataJoinType.Inner;
+
+        /// <summary>
         /// Gets or sets the key of the relation.
         /// </summary>
         [StiSerializable]
@@ -407,6 +420,14 @@ namespace Stimulsoft.Report.Dictionary
             this.ParentColumns = parentColumns;
             this.ChildColumns = childColumns;
             this.Key = key;
+        }
+
+        public StiDataRelation(string nameInSource, string name, string alias, StiDataSource parentSource, StiDataSource childSource,
+            string[] parentColumns, string[] childColumns, bool active, StiDataJoinType joinType)
+            : this(nameInSource, name, alias, parentSource, childSource, parentColumns, childColumns, null)
+        {
+            this.Active = active;
+            this.JoinType = joinType;
         }
         #endregion
     }

@@ -528,6 +528,73 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Collects the relations, data sources and columns that the report uses (as keys of the tables): the data
+        /// sources and relations of its data bands, and those that the expressions of its texts and the sorting of
+        /// its data bands name ("Source.Column", "Source.Relation.Column").
+        /// </summary>
+        public void RetrievalData(out Hashtable relations, out Hashtable dataSources, out Hashtable columns)
+        {
+            relations = new Hashtable();
+            dataSources = new Hashtable();
+            columns = new Hashtable();
+
+            var texts = new List<string>();
+            if (Report != null)
+            {
+                foreach (Components.StiComponent component in Report.GetComponents())
+                {
+                    if (component is Components.StiDataBand band)
+                    {
+                        if (band.DataSource != null) dataSources[band.DataSource] = band.DataSource;
+                        if (band.DataRelation != null) relations[band.DataRelation] = band.DataRelation;
+                        if (band.Sort != null) texts.Add(string.Join(" ", band.Sort));
+                    }
+
+                    var text = (component as Components.IStiText)?.Text?.Value;
+                    if (!string.IsNullOrEmpty(text)) texts.Add(text);
+                }
+            }
+
+            foreach (StiDataSource dataSource in DataSources)
+            {
+                foreach (var text in texts)
+                {
+                    var index = text.IndexOf(dataSource.Name + ".", StringComparison.Ordinal);
+                    while (index >= 0)
+                    {
+                        if (index == 0 || !(char.IsLetterOrDigit(text[index - 1]) || text[index - 1] == '_'))
+                        {
+                            dataSources[dataSource] = dataSource;
+                            MarkUsedPath(text, index + dataSource.Name.Length + 1, dataSource, relations, dataSources, columns);
+                        }
+                        index = text.IndexOf(dataSource.Name + ".", index + 1, StringComparison.Ordinal);
+                    }
+                }
+            }
+        }
+
+        private static void MarkUsedPath(string text, int start, StiDataSource dataSource, Hashtable relations, Hashtable dataSources, Hashtable columns)
+        {
+            var end = start;
+            while (end < text.Length && (char.IsLetterOrDigit(text[end]) || text[end] == '_')) end++;
+            if (end == start) return;
+
+            var name = text.Substring(start, end - start);
+
+            var relation = dataSource.GetParentRelations().ToList().FirstOrDefault(r => r.Name == name);
+            if (relation?.ParentSource != null && end < text.Length && text[end] == '.')
+            {
+                relations[relation] = relation;
+                dataSources[relation.ParentSource] = relation.ParentSource;
+                MarkUsedPath(text, end + 1, relation.ParentSource, relations, dataSources, columns);
+                return;
+            }
+
+            var column = dataSource.Columns[name];
+            if (column != null) columns[column] = column;
+        }
+
+        /// <summary>
         /// Sorts the items of the dictionary (connections, data sources, relations, business objects, variables
         /// and resources) by their names, ascending.
         /// </summary>

@@ -34,6 +34,16 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
-        Unknown
+        Unknown,
+
+        // Other names of the kinds above, as the designer's dictionary and resource forms name them
+        // (files keep the first names: see Stimulsoft.Base.Serializing.StiEnumNameHelper).
+        XmlData = Xml,
+        XmlSchema = Xsd,
+        DbfData = Dbf,
+        TextFromFile = Rtf,
+        ReportFromFile = Report,
+        ReportFromString = ReportSnapshot,
+        FileFromMaps = CustomMap
     }
 }

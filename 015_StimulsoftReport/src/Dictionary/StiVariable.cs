@@ -486,6 +486,15 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the text by which an expression reaches the variable (its name), as the dictionary drops it
+        /// onto a page.
+        /// </summary>
+        public static string GetExpressionString(StiVariable variable)
+        {
+            return variable?.Name;
+        }
+
         private static object ConvertValue(string value, Type type)
         {
             if (type == typeof(string)) return value;

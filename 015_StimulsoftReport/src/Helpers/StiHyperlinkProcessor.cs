@@ -20,6 +20,8 @@ namespace Stimulsoft.Report.Helpers
         public const string VariableIdent = "variable://";
 
         public const string FileIdent = "file://";
+
+        public const string DataColumnIdent = "datacolumn://";
         #endregion
 
         #region Methods.Names
@@ -28,6 +30,8 @@ namespace Stimulsoft.Report.Helpers
         public static string CreateVariableName(string name) => VariableIdent + name;
 
         public static string CreateFileName(string name) => FileIdent + name;
+
+        public static string CreateDataColumnName(string name) => DataColumnIdent + name;
 
         public static bool IsResourceHyperlink(string hyperlink) => IsHyperlink(hyperlink, ResourceIdent);
 
@@ -40,6 +44,8 @@ namespace Stimulsoft.Report.Helpers
         public static string GetVariableNameFromHyperlink(string hyperlink) => GetName(hyperlink, VariableIdent);
 
         public static string GetFileNameFromHyperlink(string hyperlink) => GetName(hyperlink, FileIdent);
+
+        public static string GetDataColumnNameFromHyperlink(string hyperlink) => GetName(hyperlink, DataColumnIdent);
 
         private static bool IsHyperlink(string hyperlink, string ident)
         {

@@ -33,6 +33,11 @@ namespace Stimulsoft.Base.Serializing
             // A point of floats has no converter of its own: "x,y" in the invariant culture.
             if (obj is PointF point) return string.Format(CultureInfo.InvariantCulture, "{0},{1}", point.X, point.Y);
 
+            // An enum value is written by the name its enum declares first (see StiEnumNameHelper).
+            if (obj is Enum && obj.GetType().GetCustomAttributes(typeof(FlagsAttribute), false).Length == 0
+                && TypeDescriptor.GetConverter(obj).GetType() == typeof(EnumConverter))
+                return StiEnumNameHelper.GetName((Enum)obj);
+
             var converter = TypeDescriptor.GetConverter(obj);
             if (converter != null && converter.CanConvertTo(typeof(string)))
                 return converter.ConvertToInvariantString(obj);

@@ -20,5 +20,21 @@ namespace Stimulsoft.Report.Maps.Helpers
             lock (lockObject)
                 maps.Clear();
         }
+
+        /// <summary>
+        /// Returns true where the report holds a custom map resource of that name with content (which is kept
+        /// as found).
+        /// </summary>
+        public static bool IsCorrectMap(StiReport report, string resourceName)
+        {
+            var resource = report?.Dictionary?.Resources[resourceName];
+            if (resource == null || resource.Type != Dictionary.StiResourceType.CustomMap || resource.Content == null || resource.Content.Length == 0)
+                return false;
+
+            lock (lockObject)
+                maps[resourceName] = resource.Content;
+
+            return true;
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Image
@@ -7,5 +9,11 @@ namespace Stimulsoft.Dashboard.Components.Image
     /// </summary>
     public class StiImageElement : StiElement, IStiImageElement
     {
+        #region IStiImageElement
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string ImageHyperlink { get; set; } = string.Empty;
+        #endregion
     }
 }

@@ -37,5 +37,12 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         [Browsable(false)]
         public string CustomStyleName { get; set; } = string.Empty;
         #endregion
+
+        #region IStiRegionMapElement
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string MapIdent { get; set; } = string.Empty;
+        #endregion
     }
 }

@@ -28,6 +28,15 @@ namespace Stimulsoft.Report
             return type != null && typeof(Range).IsAssignableFrom(type);
         }
 
+        /// <summary>
+        /// Sets the bounds from their texts (converted to the type of the range, as FromObject and ToObject convert).
+        /// </summary>
+        public virtual void Parse(string from, string to)
+        {
+            FromObject = from;
+            ToObject = to;
+        }
+
         public override string ToString()
         {
             return $"{FromObject} - {ToObject}";

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report
             {
                 new StiSqlDatabase(), new StiPostgreSQLDatabase(), new StiMySqlDatabase(), new StiSQLiteDatabase(),
                 new StiOdbcDatabase(), new StiOleDbDatabase(), new StiDuckDbDatabase(), new StiODataDatabase(),
-                new StiXmlDatabase(), new StiJsonDatabase(), new StiCsvDatabase(), new StiExcelDatabase(),
+                new StiXmlDatabase(), new StiJsonDatabase(), new StiCsvDatabase(), new StiDBaseDatabase(), new StiGisDatabase(), new StiExcelDatabase(),
                 new StiMongoDbDatabase(), new StiAzureTableStorageDatabase(), new ZenmezaHttpDatabase(), new ZenmezaNocoDatabase()
             };
 

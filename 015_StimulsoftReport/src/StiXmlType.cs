@@ -12,6 +12,12 @@ namespace Stimulsoft.Report
         /// </summary>
         AdoNetXml,
 
-        Xml
+        Xml,
+
+        /// <summary>
+        /// The name the dictionary panel gives the type of an XML connection it makes from a dropped data file and its
+        /// schema: ADO.NET XML (files keep the first name).
+        /// </summary>
+        Expantion = AdoNetXml
     }
 }

@@ -150,6 +150,11 @@ namespace Stimulsoft.Base
             return (int)Math.Round(value * Factor);
         }
 
+        public static Size I(Size size)
+        {
+            return new Size(I(size.Width), I(size.Height));
+        }
+
         public static int XXI(int value)
         {
             return (int)Math.Round(value * X);

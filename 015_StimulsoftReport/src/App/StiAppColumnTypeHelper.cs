@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.App
     {
         #region Methods
 
-        public static Type ConvertToType(StiAppsColumnType type)
+        public static Type ConvertToType(this StiAppsColumnType type)
         {
             switch (type)
             {

@@ -14,6 +14,10 @@ namespace Stimulsoft.Report.Dictionary
 
         DialogResult CsvDatabaseEdit(StiCsvDatabase database, StiDictionary dictionary, bool newDatabase);
 
+        DialogResult DBaseDatabaseEdit(StiDBaseDatabase database, StiDictionary dictionary, bool newDatabase);
+
+        DialogResult GisDatabaseEdit(StiGisDatabase database, StiDictionary dictionary, bool newDatabase);
+
         DialogResult ExcelDatabaseEdit(StiExcelDatabase database, StiDictionary dictionary, bool newDatabase);
 
         DialogResult JsonDatabaseEdit(StiJsonDatabase database, StiDictionary dictionary, bool newDatabase);

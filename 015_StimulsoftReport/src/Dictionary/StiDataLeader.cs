@@ -17,6 +17,18 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Connects the data source to its data (state true; with or without loading the rows) or disconnects it
+        /// (state false), as the forms that view data call it.
+        /// </summary>
+        public static void Connect(StiDataSource dataSource, bool state, bool loadData)
+        {
+            if (state)
+                Connect(dataSource, loadData);
+            else
+                Disconnect(dataSource);
+        }
+
+        /// <summary>
         /// Disconnects the data source from its data through its adapter.
         /// </summary>
         public static void Disconnect(StiDataSource dataSource)
@@ -36,6 +48,14 @@ namespace Stimulsoft.Report.Dictionary
         public static StiDataColumnsCollection GetColumnsFromData(StiDataAdapterService adapter, StiData data, StiDataSource dataSource, CommandBehavior retrieveMode)
         {
             return adapter.GetColumnsFromData(data, dataSource, retrieveMode);
+        }
+
+        /// <summary>
+        /// Returns the tables that the dBase reader reads as the options say.
+        /// </summary>
+        public static DataSet GetDataSet(Stimulsoft.Base.StiDBaseConnector connector, Stimulsoft.Base.StiDBaseOptions options)
+        {
+            return connector.GetDataSet(options);
         }
         #endregion
     }

@@ -36,9 +36,10 @@ namespace Stimulsoft.Data.Functions
         }
 
         /// <summary>
-        /// The expression that names a cell (a variable or a column) by its name.
+        /// The expression that names a cell (a variable or a column) by its name (also as an extension of the name,
+        /// as the dictionary's drop calls it).
         /// </summary>
-        public static string ToExpression(string name)
+        public static string ToExpression(this string name)
         {
             return name;
         }

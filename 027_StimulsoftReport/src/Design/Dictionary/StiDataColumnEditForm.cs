@@ -135,6 +135,11 @@ namespace Stimulsoft.Report.Design.Dictionary
         /// <summary>
         /// The index must be in range for the items already added, or the combo box throws.
         /// </summary>
+        /// <summary>
+        /// The primary-key flag of the column, which the form keeps for the dictionary panel (it shows no box for it).
+        /// </summary>
+        internal bool DataPrimaryKey { get; set; }
+
         internal void SetDataTypeIndex(int index)
         {
             this.comboBoxType.SelectedIndex = index;

@@ -23,7 +23,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         /// <summary>
         /// Draws an item of a type picker (a StiTypeWrapper): the picture of its type, then its name.
         /// </summary>
-        public static void PaintComboBoxTypeItem(DrawItemEventArgs e, ComboBox comboBox, StiDictionaryType dictionaryType)
+        public static void PaintComboBoxTypeItem(DrawItemEventArgs e, Stimulsoft.Controls.StiComboBox comboBox, StiDictionaryType dictionaryType)
         {
             e.DrawBackground();
             if (e.Index < 0 || e.Index >= comboBox.Items.Count) return;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
@@ -93,6 +94,158 @@ namespace Stimulsoft.Report.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        private static byte[] MakeDbf()
+        {
+            // Fields: NAME C(8), QTY N(4), SOLD D(8), PAID L(1); three records, the second deleted.
+            var fields = new[] { ("NAME", 'C', 8), ("QTY", 'N', 4), ("SOLD", 'D', 8), ("PAID", 'L', 1) };
+            var records = new[]
+            {
+                " " + "Anna".PadRight(8) + "12".PadLeft(4) + "20240131" + "T",
+                "*" + "Bob".PadRight(8) + "3".PadLeft(4) + "20240201" + "F",
+                " " + "Cid".PadRight(8) + "7".PadLeft(4) + new string(' ', 8) + "?"
+            };
+            var headerLength = 32 + 32 * fields.Length + 1;
+            var recordLength = 1 + fields.Sum(f => f.Item3);
+
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write((byte)0x03);
+            writer.Write(new byte[] { 124, 1, 1 });
+            writer.Write(records.Length);
+            writer.Write((short)headerLength);
+            writer.Write((short)recordLength);
+            writer.Write(new byte[17]);
+            writer.Write((byte)0x03);
+            writer.Write(new byte[2]);
+            foreach (var field in fields)
+            {
+                var name = new byte[11];
+                System.Text.Encoding.ASCII.GetBytes(field.Item1).CopyTo(name, 0);
+                writer.Write(name);
+                writer.Write((byte)field.Item2);
+                writer.Write(new byte[4]);
+                writer.Write((byte)field.Item3);
+                writer.Write((byte)0);
+                writer.Write(new byte[14]);
+            }
+            writer.Write((byte)0x0D);
+            foreach (var record in records)
+                writer.Write(System.Text.Encoding.ASCII.GetBytes(record));
+            writer.Write((byte)0x1A);
+            return stream.ToArray();
+        }
+
+        [Fact]
+        public void DBaseFolderMakesADataSourceOfEachFileWithTypedColumns()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "Sales.dbf"), MakeDbf());
+            try
+            {
+                var report = new StiReport();
+                var database = new StiDBaseDatabase("Shop", folder);
+                report.Dictionary.Databases.Add(database);
+                database.CreateDataSources(report.Dictionary);
+
+                var source = report.Dictionary.DataSources["Sales"];
+                Assert.NotNull(source);
+                Assert.Equal(typeof(decimal), source.Columns["QTY"].Type);
+                Assert.Equal(typeof(DateTime), source.Columns["SOLD"].Type);
+
+                report.Dictionary.Connect();
+                var table = source.DataTable;
+                Assert.Equal(new object[] { "Anna", "Cid" }, table.Rows.Cast<DataRow>().Select(r => r["NAME"]).ToArray());
+                Assert.Equal(12m, table.Rows[0]["QTY"]);
+                Assert.Equal(new DateTime(2024, 1, 31), table.Rows[0]["SOLD"]);
+                Assert.Equal(true, table.Rows[0]["PAID"]);
+                Assert.Equal(DBNull.Value, table.Rows[1]["SOLD"]);
+                Assert.Equal(DBNull.Value, table.Rows[1]["PAID"]);
+
+                var loaded = new StiReport();
+                loaded.LoadFromString(report.SaveToString());
+                Assert.IsType<StiDBaseDatabase>(loaded.Dictionary.Databases["Shop"]);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void GeoJsonDatabaseMakesARowOfEachFeature()
+        {
+            var geoJson = "{\"type\":\"FeatureCollection\",\"features\":[" +
+                "{\"type\":\"Feature\",\"properties\":{\"Name\":\"North\"},\"geometry\":{\"type\":\"Point\",\"coordinates\":[1,2]}}," +
+                "{\"type\":\"Feature\",\"properties\":{\"Name\":\"South\"},\"geometry\":{\"type\":\"Point\",\"coordinates\":[3,4]}}]}";
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("Regions", StiResourceType.Gis, System.Text.Encoding.UTF8.GetBytes(geoJson)));
+            var database = new StiGisDatabase("Gis", "resource://Regions") { DataType = Stimulsoft.Base.StiGisDataType.GeoJSON };
+            report.Dictionary.Databases.Add(database);
+
+            var table = database.GetDataSet().Tables[0];
+
+            Assert.Equal(new object[] { "North", "South" }, table.Rows.Cast<DataRow>().Select(r => r["Name"]).ToArray());
+            Assert.Contains("[3,4]", (string)table.Rows[1]["Geometry"]);
+        }
+
+        [Fact]
+        public void RelationKeepsItsJoinTypeAndResourceItsKindUnderItsFirstName()
+        {
+            var report = new StiReport();
+            var customers = new StiDataTableSource("Shop.Customers", "Customers");
+            var orders = new StiDataTableSource("Shop.Orders", "Orders");
+            report.Dictionary.DataSources.Add(customers);
+            report.Dictionary.DataSources.Add(orders);
+            report.Dictionary.Relations.Add(new StiDataRelation("CustomerOrders", "CustomerOrders", "CustomerOrders", customers, orders,
+                new[] { "Id" }, new[] { "CustomerId" }, true, Stimulsoft.Base.StiDataJoinType.Left));
+            report.Dictionary.Resources.Add(new StiResource("Notes", StiResourceType.TextFromFile, new byte[] { 1 }));
+
+            var xml = report.SaveToString();
+            var json = report.SaveToJsonString();
+            Assert.DoesNotContain("TextFromFile", xml);
+            Assert.DoesNotContain("TextFromFile", json);
+
+            var fromXml = new StiReport();
+            fromXml.LoadFromString(xml);
+            var fromJson = new StiReport();
+            fromJson.LoadFromJson(json);
+            foreach (var loaded in new[] { fromXml, fromJson })
+            {
+                var relation = loaded.Dictionary.Relations["CustomerOrders"];
+                Assert.Equal(Stimulsoft.Base.StiDataJoinType.Left, relation.JoinType);
+                Assert.True(relation.Active);
+                Assert.Equal(StiResourceType.Rtf, loaded.Dictionary.Resources["Notes"].Type);
+            }
+        }
+
+        [Fact]
+        public void UsedDataAreTheBandsSourcesAndThePathsOfItsTexts()
+        {
+            var report = new StiReport();
+            var customers = new StiDataTableSource("Shop.Customers", "Customers");
+            customers.Columns.Add(new StiDataColumn("Name", typeof(string)));
+            var orders = new StiDataTableSource("Shop.Orders", "Orders");
+            orders.Columns.Add(new StiDataColumn("Amount", typeof(decimal)));
+            orders.Columns.Add(new StiDataColumn("Note", typeof(string)));
+            var products = new StiDataTableSource("Shop.Products", "Products");
+            foreach (var source in new[] { customers, orders, products }) report.Dictionary.DataSources.Add(source);
+            var relation = new StiDataRelation("Customer", customers, orders, new[] { "Id" }, new[] { "CustomerId" });
+            report.Dictionary.Relations.Add(relation);
+
+            var band = new Stimulsoft.Report.Components.StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            report.Pages[0].Components.Add(band);
+            band.Components.Add(new Stimulsoft.Report.Components.StiText(new RectangleD(0, 0, 5, 1), "{Orders.Customer.Name} {Orders.Amount}"));
+
+            report.Dictionary.RetrievalData(out var relations, out var dataSources, out var columns);
+
+            Assert.True(relations.ContainsKey(relation));
+            Assert.True(dataSources.ContainsKey(orders) && dataSources.ContainsKey(customers));
+            Assert.False(dataSources.ContainsKey(products));
+            Assert.True(columns.ContainsKey(customers.Columns["Name"]) && columns.ContainsKey(orders.Columns["Amount"]));
+            Assert.False(columns.ContainsKey(orders.Columns["Note"]));
         }
     }
 }

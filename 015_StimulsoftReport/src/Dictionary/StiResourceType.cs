@@ -1,21 +1,29 @@
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
-    /// Describes the kind of the content of a resource.
+    /// Describes the kind of the content of a resource. A kind's second name (XmlData, TextFromFile…), declared after
+    /// it, is the name the designer's dictionary and resource forms give it; files keep the first name (see
+    /// Stimulsoft.Base.Serializing.StiEnumNameHelper).
     /// </summary>
     public enum StiResourceType
     {
         Image,
         Xml,
+        XmlData = Xml,
         Xsd,
+        XmlSchema = Xsd,
         Json,
         Csv,
         Excel,
         Dbf,
+        DbfData = Dbf,
         Txt,
         Rtf,
+        TextFromFile = Rtf,
         Report,
+        ReportFromFile = Report,
         ReportSnapshot,
+        ReportFromString = ReportSnapshot,
         Pdf,
         Word,
         Gis,
@@ -30,20 +38,11 @@ namespace Stimulsoft.Report.Dictionary
         /// A map of the report's own (its regions in a file); the designer lists it among the maps.
         /// </summary>
         CustomMap,
+        FileFromMaps = CustomMap,
 
         /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
-        Unknown,
-
-        // Other names of the kinds above, as the designer's dictionary and resource forms name them
-        // (files keep the first names: see Stimulsoft.Base.Serializing.StiEnumNameHelper).
-        XmlData = Xml,
-        XmlSchema = Xsd,
-        DbfData = Dbf,
-        TextFromFile = Rtf,
-        ReportFromFile = Report,
-        ReportFromString = ReportSnapshot,
-        FileFromMaps = CustomMap
+        Unknown
     }
 }

@@ -241,6 +241,24 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
+        /// Returns the business object whose column the path names ("BusinessObject.Column",
+        /// "BusinessObject.ChildObject.Column"), or null.
+        /// </summary>
+        public static StiBusinessObject GetBusinessObjectFromDataColumn(StiDictionary dictionary, string columnName)
+        {
+            if (dictionary == null || string.IsNullOrWhiteSpace(columnName)) return null;
+
+            var parts = columnName.Split('.');
+            if (parts.Length < 2) return null;
+
+            var businessObject = dictionary.BusinessObjects[parts[0]];
+            for (var index = 1; businessObject != null && index < parts.Length - 1; index++)
+                businessObject = businessObject.BusinessObjects[parts[index]];
+
+            return businessObject?.Columns[parts[parts.Length - 1]] != null ? businessObject : null;
+        }
+
+        /// <summary>
         /// Returns the value of the current row of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"); the dialogs providers read their bindings with it.
         /// </summary>
@@ -278,40 +296,6 @@ namespace Stimulsoft.Report.Dictionary
                 dataSource = parentSource;
             }
             return dataSource;
-        }
-
-        /// <summary>
-        /// Returns the column given by its path ("DataSource.Column"; with <paramref name="allowRelationName"/> also
-        /// "DataSource.ParentRelation.Column"), or null when the path names no column of a data source.
-        /// </summary>
-        public static StiDataColumn GetDataColumnFromColumnName(StiDictionary dictionary, string columnName, bool allowRelationName = false)
-        {
-            var dataSource = GetDataSourceFromDataColumn(dictionary, columnName);
-            if (dataSource == null) return null;
-
-            var name = columnName.Substring(columnName.LastIndexOf('.') + 1);
-            if (!allowRelationName && dictionary.DataSources[columnName.Substring(0, columnName.Length - name.Length - 1)] != dataSource)
-                return null;
-
-            return dataSource.Columns[name];
-        }
-
-        /// <summary>
-        /// Returns the business object whose column the path names ("BusinessObject.Column",
-        /// "BusinessObject.ChildObject.Column"), or null.
-        /// </summary>
-        public static StiBusinessObject GetBusinessObjectFromDataColumn(StiDictionary dictionary, string columnName)
-        {
-            if (dictionary == null || string.IsNullOrWhiteSpace(columnName)) return null;
-
-            var parts = columnName.Split('.');
-            if (parts.Length < 2) return null;
-
-            var businessObject = dictionary.BusinessObjects[parts[0]];
-            for (var index = 1; businessObject != null && index < parts.Length - 1; index++)
-                businessObject = businessObject.BusinessObjects[parts[index]];
-
-            return businessObject?.Columns[parts[parts.Length - 1]] != null ? businessObject : null;
         }
 
         /// <summary>

@@ -1,21 +1,29 @@
 namespace Stimulsoft.Report.Dictionary
 {
     /// <summary>
-    /// Describes the kind of the content of a resource.
+    /// Describes the kind of the content of a resource. A kind's second name (XmlData, TextFromFile…), declared after
+    /// it, is the name the designer's dictionary and resource forms give it; files keep the first name (see
+    /// Stimulsoft.Base.Serializing.StiEnumNameHelper).
     /// </summary>
     public enum StiResourceType
     {
         Image,
         Xml,
+        XmlData = Xml,
         Xsd,
+        XmlSchema = Xsd,
         Json,
         Csv,
         Excel,
         Dbf,
+        DbfData = Dbf,
         Txt,
         Rtf,
+        TextFromFile = Rtf,
         Report,
+        ReportFromFile = Report,
         ReportSnapshot,
+        ReportFromString = ReportSnapshot,
         Pdf,
         Word,
         Gis,
@@ -30,6 +38,7 @@ namespace Stimulsoft.Report.Dictionary
         /// A map of the report's own (its regions in a file); the designer lists it among the maps.
         /// </summary>
         CustomMap,
+        FileFromMaps = CustomMap,
 
         /// <summary>
         /// A file of another kind, kept as its bytes and read through its resource link (the data files that

@@ -169,6 +169,15 @@ namespace Stimulsoft.Report
             }
         }
 
+        /// <summary>
+        /// Returns the name of the data sources of a new connection (an apps database lists its tables under it): the
+        /// given name when it is free, else with a number.
+        /// </summary>
+        public static string CreateDataSourcesName(StiReport report, string baseName)
+        {
+            return CreateNewName(report, baseName, StiLocalization.Get("PropertyMain", "DataSource"), "DataSource");
+        }
+
         private static string CreateNewName(StiReport report, string baseName, string localizedName, string defaultName)
         {
             return baseName != null

@@ -89,6 +89,12 @@ namespace Stimulsoft.Base
 
         public static int I(double value) => StiScale.I(value);
 
+        /// <summary>
+        /// Scales the value for the control's screen; with no control, for the program's scale.
+        /// </summary>
+        public static int I(int value, global::System.Windows.Forms.Control control) =>
+            control == null ? I(value) : (int)global::System.Math.Round(value * control.DeviceDpi / 96d);
+
         public static System.Drawing.Size I(System.Drawing.Size size) => new System.Drawing.Size(I(size.Width), I(size.Height));
 
         public static int XXI(int value) => StiScale.XXI(value);

@@ -175,6 +175,18 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         [Browsable(false)]
         public abstract StiConnectionType ConnectionType { get; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the designer offers the database kind for a new connection.
+        /// </summary>
+        [Browsable(false)]
+        public bool ServiceEnabled { get; set; } = true;
+
+        /// <summary>
+        /// Gets the place of the database kind in the lists of connections (lower first); the base has none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual StiConnectionOrder ConnectionOrder => StiConnectionOrder.Unknown;
         #endregion
 
         #region Methods

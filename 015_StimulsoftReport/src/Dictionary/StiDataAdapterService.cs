@@ -20,6 +20,13 @@ namespace Stimulsoft.Report.Dictionary
         public override string ServiceCategory => "Dictionary";
 
         public override Type ServiceType => typeof(StiDataAdapterService);
+
+        /// <summary>
+        /// Gets a value indicating whether the data sources of the adapter are made without a connection of the
+        /// dictionary (from objects, other data sources or rows that the report keeps); the picker of new connections
+        /// lists these adapters beside the databases.
+        /// </summary>
+        public virtual bool IsObjectAdapter => true;
         #endregion
 
         #region Methods

@@ -17,6 +17,14 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public abstract class StiNoSqlAdapterService : StiDataAdapterService
     {
+        #region Properties
+        /// <summary>
+        /// Gets a value indicating whether the data sources of the adapter are made without a connection: they read
+        /// through one.
+        /// </summary>
+        public override bool IsObjectAdapter => false;
+        #endregion
+
         #region Methods
         /// <summary>
         /// Returns the connector of the adapter's kind for the specified connection string.

@@ -16,6 +16,14 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiODataAdapterService : StiDataAdapterService
     {
+        #region Properties
+        /// <summary>
+        /// Gets a value indicating whether the data sources of the adapter are made without a connection: they read
+        /// through one.
+        /// </summary>
+        public override bool IsObjectAdapter => false;
+        #endregion
+
         #region Methods
         public override Type GetDataSourceType()
         {

@@ -21,6 +21,14 @@ namespace Stimulsoft.Report.Dictionary
     {
         #region Properties
         /// <summary>
+        /// Gets a value indicating whether the data sources of the adapter are made without a connection: they read
+        /// through one.
+        /// </summary>
+        public override bool IsObjectAdapter => false;
+        #endregion
+
+        #region Properties
+        /// <summary>
         /// The database which gave this adapter (see StiSqlDatabase.GetDataAdapter); its connector tests connections.
         /// </summary>
         internal StiSqlDatabase Database { get; set; }

@@ -97,6 +97,12 @@ namespace Stimulsoft.Report.Dictionary
 
         [Browsable(false)]
         public override StiConnectionType ConnectionType => StiConnectionType.SQL;
+
+        /// <summary>
+        /// Gets the place of the database kind in the lists of connections: its connector's.
+        /// </summary>
+        [Browsable(false)]
+        public override StiConnectionOrder ConnectionOrder => CreateConnector(string.Empty).ConnectionOrder;
         #endregion
 
         #region Methods

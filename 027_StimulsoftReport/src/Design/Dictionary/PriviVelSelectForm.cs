@@ -30,6 +30,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using StiDataType = Stimulsoft.Report.Dictionary.StiDataType;
 
 namespace Stimulsoft.Report.Design.Dictionary
 {

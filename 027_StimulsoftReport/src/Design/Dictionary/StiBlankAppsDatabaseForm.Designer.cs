@@ -28,6 +28,8 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Base.Forms;
+using StiForm = Stimulsoft.Controls.StiForm;
+using StiPanel = Stimulsoft.Controls.StiPanel;
 
 #endregion
 

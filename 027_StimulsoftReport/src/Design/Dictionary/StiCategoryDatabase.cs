@@ -29,6 +29,11 @@ namespace Stimulsoft.Report.Design.Dictionary
         #endregion
 
         #region Fields
+        /// <summary>
+        /// The height of a row of buttons (the buttons' height at the scale 1).
+        /// </summary>
+        protected const int LineHeight = PriviVelSelectForm.ButtonHeight;
+
         internal ToolTip toolTip;
         protected List<Control> currentButtons = [];
         #endregion

@@ -10,7 +10,6 @@ using Base = Stimulsoft.Base;
 using Check = Stimulsoft.Report.Check;
 using Components = Stimulsoft.Report.Components;
 using Engine = Stimulsoft.Report.Engine;
-using Web = Stimulsoft.Report.Web;
 using Win = Stimulsoft.Report.Win;
 using Print = Stimulsoft.Report.Print;
 using Report = Stimulsoft.Report;
@@ -20,7 +19,6 @@ using Events = Stimulsoft.Report.Events;
 using Painters = Stimulsoft.Report.Painters;
 using CrossTab = Stimulsoft.Report.CrossTab;
 using BarCodes = Stimulsoft.Report.BarCodes;
-using Cloud = Stimulsoft.Report.Cloud;
 using Chart = Stimulsoft.Report.Chart;
 using Maps = Stimulsoft.Report.Maps;
 using Gauge = Stimulsoft.Report.Gauge;
@@ -71,11 +69,11 @@ namespace Stimulsoft.Report.Design
                 {
                     // Rename old dictionary reference
                     var components = report.GetComponents();
-                    foreach (Components.StiComponent comp in components)
+                    foreach (Report.Components.StiComponent comp in components)
                     {
-                        if (comp is Components.IStiDataSource)
+                        if (comp is Report.Components.IStiDataSource)
                         {
-                            var comp2 = (Components.IStiDataSource)comp;
+                            var comp2 = (Report.Components.IStiDataSource)comp;
                             if (comp2.DataSourceName == oldDataSourceName)
                                 comp2.DataSourceName = dataSource.Name;
                         }

@@ -47,6 +47,12 @@ namespace Stimulsoft.Report.Dictionary.Design
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether the data of the connection is cached with the user name and password (the form has no
+        /// box for it: false unless set).
+        /// </summary>
+        public bool CacheData { get; set; }
+
         public string Password
         {
             get

@@ -58,6 +58,48 @@ namespace Stimulsoft.Report.Dictionary.Design
                 this.Localize();
             }
         }
+
+        /// <summary>
+        /// The form of a connection of the report (the data editors pass the report and, when it edits one, the name
+        /// the connection had).
+        /// </summary>
+        public StiXmlDatabaseEditForm(StiReport report, string originalName) : this()
+        {
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// The settings that the data editors read and write: name, alias and paths through the form's boxes; the kind
+        /// of XML and the direction of relations, which the form has no boxes for, are kept as given.
+        /// </summary>
+        public string DataName
+        {
+            get => this.tbName.Text;
+            set => this.tbName.Text = value;
+        }
+
+        public string DataAlias
+        {
+            get => this.tbAlias.Text;
+            set => this.tbAlias.Text = value;
+        }
+
+        public string FilePathSchema
+        {
+            get => this.bePathSchema.Text;
+            set => this.bePathSchema.Text = value;
+        }
+
+        public string FilePathData
+        {
+            get => this.bePathData.Text;
+            set => this.bePathData.Text = value;
+        }
+
+        public StiXmlType DataXmlType { get; set; }
+
+        public Stimulsoft.Base.StiRelationDirection RelationDirection { get; set; }
         #endregion
 
         #region Methods.Override

@@ -143,7 +143,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.checkBoxFirstRowIsHeader.Text = "First Row is Header";
             this.errorProvider.ContainerControl = this;
             this.errorProvider.DataMember = "";
-            this.errorProvider.Icon = ((System.Drawing.Icon)(resources.GetObject("errorProvider.Icon")));
+            this.errorProvider.Icon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.ErrorProvider.ico");
             this.AcceptButton = this.btOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

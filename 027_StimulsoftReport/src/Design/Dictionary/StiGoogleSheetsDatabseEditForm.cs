@@ -79,7 +79,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
         private void ThisHelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/data_data_dictionary_connection.htm");
+            StiHelpProvider.ShowHelpInBrowser("user-manual/data_data_dictionary_connection.htm");
         }
         #endregion
 
@@ -100,6 +100,17 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (StiOptions.Appearance.ShowFormsHelp) this.HelpButton = true;
 
             this.Localize();
+        }
+
+        /// <summary>
+        /// The form of the database, its boxes filled from the database's settings.
+        /// </summary>
+        public StiGoogleSheetsDatabseEditForm(StiReport report, string originalName, StiGoogleSheetsDatabase database) : this(report, originalName)
+        {
+            this.textBoxClientId.Text = database.ClientId;
+            this.textBoxClientSecret.Text = database.ClientSecret;
+            this.textBoxSpreadsheetId.Text = database.SpreadsheetId;
+            this.checkBoxFirstRowIsHeader.Checked = database.FirstRowIsHeader;
         }
 		#endregion
 	}

@@ -432,7 +432,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         {
             // The form receives the database object itself. No field is copied into it here,
             // unlike the other editors.
-            using (var form = new StiGoogleSheetsDatabaseEditForm(dictionary.Report, newDatabase ? null : database.Name, database))
+            using (var form = new StiGoogleSheetsDatabseEditForm(dictionary.Report, newDatabase ? null : database.Name, database))
             {
                 dictionary?.Report?.Designer?.DesignerControl?.AddOwnedForm(form);
                 form.Text = newDatabase

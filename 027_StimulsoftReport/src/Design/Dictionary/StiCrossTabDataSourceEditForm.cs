@@ -412,7 +412,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.separatorButtons.Location = new global::System.Drawing.Point(369, 12);
             this.separatorButtons.Name = "separatorButtons";
             this.separatorButtons.Size = new global::System.Drawing.Size(8, 26);
-            this.separatorButtons.Style = Controls.StiToolBarButtonStyle.Separator;
+            this.separatorButtons.Style = StiToolBarButtonStyle.Separator;
             this.separatorButtons.TabIndex = 11;
             // 
             // groupDataSource

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using MySqlConnector;
 using Npgsql;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Design;
@@ -10,13 +11,16 @@ using Xunit;
 namespace Stimulsoft.Report.Design.Tests
 {
     /// <summary>
-    /// Needs the PostgreSQL server that .ci/run starts on this machine (user, password and database "sti"), or another
-    /// named by STI_TEST_POSTGRES.
+    /// Needs the PostgreSQL and MariaDB servers that .ci/run starts on this machine (user, password and database "sti"),
+    /// or others named by STI_TEST_POSTGRES and STI_TEST_MARIADB.
     /// </summary>
     public class ConnectionFormsTests
     {
         private static readonly string ConnectionString = Environment.GetEnvironmentVariable("STI_TEST_POSTGRES")
             ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
+
+        private static readonly string MariaDbConnectionString = Environment.GetEnvironmentVariable("STI_TEST_MARIADB")
+            ?? "Server=127.0.0.1;Port=3306;User ID=sti;Password=sti;Database=sti";
 
         /// <summary>
         /// Runs the edit of a new connection as the dictionary does (the database opens its dialog), types the connection
@@ -88,6 +92,50 @@ namespace Stimulsoft.Report.Design.Tests
             var wrong = new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong" }.ConnectionString;
             (form, message) = TestInNewConnectionForm(database, report, wrong);
             Assert.Contains("password authentication failed", message);
+        }
+
+        [Fact]
+        public void ANewMySqlConnectionTestsAgainstMariaDbOrTellsTheServersError()
+        {
+            var report = new StiReport();
+            var database = new StiMySqlDatabase("Shop", string.Empty);
+
+            var (_, message) = TestInNewConnectionForm(database, report, MariaDbConnectionString);
+            Assert.Equal("ConnectionSuccessfull", message);
+
+            var wrong = new MySqlConnectionStringBuilder(MariaDbConnectionString) { Password = "wrong" }.ConnectionString;
+            (_, message) = TestInNewConnectionForm(database, report, wrong);
+            Assert.Contains("Access denied", message);
+        }
+
+        /// <summary>
+        /// Each kind of connection that the engine offers opens its connection form from the dictionary's new connection
+        /// (a copy of the kind, edited as new); the forms that open are cancelled.
+        /// </summary>
+        [Fact]
+        public void EachKindOfConnectionOpensItsForm()
+        {
+            var report = new StiReport();
+            foreach (var kind in StiOptions.Services.Databases)
+            {
+                var opened = new System.Collections.Generic.List<string>();
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                        if (form == null) return;
+
+                        opened.Add(form.GetType().Name);
+                        form.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+
+                    var database = (PriviVel)kind.Clone();
+                    Assert.Equal(DialogResult.Cancel, database.Edit(report.Dictionary, true));
+                }
+                Assert.Contains(opened, name => name.EndsWith("DatabaseEditForm"));
+            }
         }
     }
 }

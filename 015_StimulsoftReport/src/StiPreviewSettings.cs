@@ -29,6 +29,27 @@ namespace Stimulsoft.Report
         /// </summary>
         OnlyExportSettings = 32768,
         HorScrollBar = 65536,
-        Close = 131072
+        Close = 131072,
+        Export = 262144,
+        PageNew = 524288,
+        PageDelete = 1048576,
+        PageDesign = 2097152,
+        PageSize = 4194304,
+        ToolSelect = 8388608,
+        ToolHand = 16777216,
+        ContextMenu = 33554432,
+
+        /// <summary>
+        /// The name of OnlyExportSettings in the designer's export settings editor.
+        /// </summary>
+        HideUnlistedExportsInTheViewer = OnlyExportSettings,
+
+        // The older names of the flags that the preview settings form of the designer reads.
+        ScrollBarVertical = VertScrollBar,
+        ScrollBarHorizontal = HorScrollBar,
+        ToolEditor = Editor,
+        ToolFind = Find,
+        Thumbnails = Thumbs,
+        CloseButton = Close
     }
 }

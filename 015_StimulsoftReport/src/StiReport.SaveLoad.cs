@@ -651,6 +651,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyInt(nameof(ParameterWidth), ParameterWidth);
                 jObject.AddPropertyBool(nameof(AutoLocalizeReportOnRun), AutoLocalizeReportOnRun);
                 jObject.AddPropertyInt(nameof(PreviewSettings), PreviewSettings, 0x0FFFFFFF);
+                jObject.AddPropertyStringNullOrEmpty(nameof(ExportSettingsString), ExportSettingsString);
                 jObject.AddPropertyEnum(nameof(DashboardViewerSettings), DashboardViewerSettings, StiDashboardViewerSettings.Default);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Script), Script);
                 jObject.AddPropertyJObject(nameof(PrinterSettings), SavePrinterSettingsToJsonObject());
@@ -802,6 +803,10 @@ namespace Stimulsoft.Report
 
                         case nameof(PreviewSettings):
                             PreviewSettings = StiJsonReportObjectHelper.DeserializeInt(property);
+                            break;
+
+                        case nameof(ExportSettingsString):
+                            ExportSettingsString = StiJsonReportObjectHelper.DeserializeString(property);
                             break;
 
                         case nameof(DashboardViewerSettings):

@@ -389,6 +389,27 @@ namespace Stimulsoft.Report
         public Stimulsoft.Report.Export.StiExportSettingsList ExportSettings { get; set; } = new Stimulsoft.Report.Export.StiExportSettingsList();
 
         /// <summary>
+        /// Gets or sets the export settings of the report as the JSON text that the report file keeps (the form
+        /// of StiExportSettingsList.SaveToFile); empty when the report names none.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string ExportSettingsString
+        {
+            get
+            {
+                return ExportSettings == null || ExportSettings.Count == 0 ? string.Empty : ExportSettings.ToJsonString();
+            }
+            set
+            {
+                ExportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
+                if (!string.IsNullOrWhiteSpace(value))
+                    ExportSettings.AddRange(Stimulsoft.Report.Export.StiExportSettingsList.FromJsonString(value));
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the printer settings of the report.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]

@@ -1,6 +1,11 @@
 #region Using directives
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 #endregion
 
 namespace Stimulsoft.Report.Export
@@ -43,6 +48,63 @@ namespace Stimulsoft.Report.Export
         public static bool IsEqualExport(StiExportSettings settings1, StiExportSettings settings2)
         {
             return settings1 != null && settings2 != null && settings1.GetType() == settings2.GetType();
+        }
+
+        /// <summary>
+        /// Writes the settings of the list to a JSON file (the form of ToJsonString).
+        /// </summary>
+        public void SaveToFile(string path)
+        {
+            File.WriteAllText(path, ToJsonString(), Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// Reads the settings of a JSON file into the list, in place of those it held.
+        /// </summary>
+        public void LoadFromFile(string path)
+        {
+            var settings = FromJsonString(File.ReadAllText(path, Encoding.UTF8));
+            Clear();
+            AddRange(settings);
+        }
+
+        /// <summary>
+        /// Returns the settings as a JSON array: for each its class ("Type": the class and its assembly) and
+        /// its values ("Settings").
+        /// </summary>
+        internal string ToJsonString()
+        {
+            var array = new JArray();
+            foreach (var settings in this.Where(s => s != null))
+            {
+                var type = settings.GetType();
+                array.Add(new JObject
+                {
+                    ["Type"] = $"{type.FullName}, {type.Assembly.GetName().Name}",
+                    ["Settings"] = JObject.FromObject(settings)
+                });
+            }
+            return array.ToString(Formatting.Indented);
+        }
+
+        /// <summary>
+        /// Reads the settings of a JSON array written by ToJsonString; an entry whose class is not found (the
+        /// dashboards' formats without their assembly) or is no export settings class is passed over.
+        /// </summary>
+        internal static List<StiExportSettings> FromJsonString(string json)
+        {
+            var list = new List<StiExportSettings>();
+            foreach (var item in JArray.Parse(json).OfType<JObject>())
+            {
+                var type = Type.GetType((string)item["Type"] ?? string.Empty, false);
+                if (type == null || type.IsAbstract || !typeof(StiExportSettings).IsAssignableFrom(type))
+                    continue;
+
+                var settings = (item["Settings"] as JObject)?.ToObject(type) as StiExportSettings;
+                if (settings != null)
+                    list.Add(settings);
+            }
+            return list;
         }
         #endregion
     }

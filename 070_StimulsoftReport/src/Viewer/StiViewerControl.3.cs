@@ -165,6 +165,8 @@ namespace Stimulsoft.Report.Viewer
         private bool showVertScrollBar = true;
         private bool showStatusBar = true;
         private bool showContextMenu = true; 
+        private bool showExport = true;
+        private bool? showCloseButton;
         private bool showHelpButton = true;
 
         private List<StiElectronicSignature> signaturesList = new System.Collections.Generic.List<Stimulsoft.Report.Components.StiElectronicSignature>();

@@ -183,6 +183,12 @@ namespace Stimulsoft.Report.Viewer
             showStatusBar = (settings & StiPreviewSettings.StatusBar) > 0;
             showVertScrollBar = (settings & StiPreviewSettings.VertScrollBar) > 0;
             showHorScrollBar = (settings & StiPreviewSettings.HorScrollBar) > 0;
+            showExport = (settings & StiPreviewSettings.Export) > 0;
+            showPageNew = (settings & StiPreviewSettings.PageNew) > 0;
+            showPageDelete = (settings & StiPreviewSettings.PageDelete) > 0;
+            showPageDesign = (settings & StiPreviewSettings.PageDesign) > 0;
+            showPageSize = (settings & StiPreviewSettings.PageSize) > 0;
+            showContextMenu = (settings & StiPreviewSettings.ContextMenu) > 0;
         }
 
         private void DoTheming()

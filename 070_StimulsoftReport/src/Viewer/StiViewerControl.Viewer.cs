@@ -468,7 +468,87 @@ namespace Stimulsoft.Report.Viewer
         /// </summary>
         [Category("Parameters")]
         [DefaultValue(false)]
-        public bool ShowCloseButton { get; set; }
+        public bool ShowCloseButton
+        {
+            get { return showCloseButton ?? false; }
+            set { showCloseButton = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the export formats are offered (the older name of the report's Export flag).
+        /// </summary>
+        [Category("Parameters")]
+        [DefaultValue(true)]
+        public bool ShowExport
+        {
+            get { return showExport; }
+            set { showExport = value; UpdateControlsState(); }
+        }
+
+        [Category("Parameters")]
+        [DefaultValue(true)]
+        public bool ShowContextMenu
+        {
+            get { return showContextMenu; }
+            set { showContextMenu = value; UpdateControlsState(); }
+        }
+
+        /// <summary>
+        /// The older name of ShowEditor.
+        /// </summary>
+        [Browsable(false)]
+        public bool ShowEditorTool
+        {
+            get { return ShowEditor; }
+            set { ShowEditor = value; }
+        }
+
+        /// <summary>
+        /// The older name of ShowFind.
+        /// </summary>
+        [Browsable(false)]
+        public bool ShowFindTool
+        {
+            get { return ShowFind; }
+            set { ShowFind = value; }
+        }
+
+        /// <summary>
+        /// Gets the report's preview settings as the viewer shows its parts now: a flag for each part shown;
+        /// the flags that no part of the viewer stands for (and the close button while it was not set) keep
+        /// the values of the report.
+        /// </summary>
+        [Browsable(false)]
+        public StiPreviewSettings PreviewSettings
+        {
+            get
+            {
+                var shown = new[]
+                {
+                    (StiPreviewSettings.Print, showPrint), (StiPreviewSettings.Open, showOpen), (StiPreviewSettings.Save, showSave),
+                    (StiPreviewSettings.SendEMail, showSendEMail), (StiPreviewSettings.PageControl, showPageControl),
+                    (StiPreviewSettings.Editor, showEditor), (StiPreviewSettings.Find, showFind),
+                    (StiPreviewSettings.PageViewMode, showPageViewMode), (StiPreviewSettings.Zoom, ShowZoom),
+                    (StiPreviewSettings.Bookmarks, showBookmarksPanel), (StiPreviewSettings.Parameters, showParametersButton),
+                    (StiPreviewSettings.Thumbs, showThumbsPanel), (StiPreviewSettings.Toolbar, showToolbar),
+                    (StiPreviewSettings.StatusBar, showStatusBar), (StiPreviewSettings.VertScrollBar, showVertScrollBar),
+                    (StiPreviewSettings.HorScrollBar, showHorScrollBar), (StiPreviewSettings.Export, showExport),
+                    (StiPreviewSettings.PageNew, showPageNew), (StiPreviewSettings.PageDelete, showPageDelete),
+                    (StiPreviewSettings.PageDesign, showPageDesign), (StiPreviewSettings.PageSize, showPageSize),
+                    (StiPreviewSettings.ToolSelect, ShowSelectTool), (StiPreviewSettings.ToolHand, ShowHandTool),
+                    (StiPreviewSettings.ContextMenu, showContextMenu)
+                };
+
+                var settings = report != null ? (StiPreviewSettings)report.PreviewSettings : (StiPreviewSettings)0x0FFFFFFF;
+                if (showCloseButton != null)
+                    shown = shown.Concat(new[] { (StiPreviewSettings.Close, showCloseButton.Value) }).ToArray();
+
+                foreach (var (flag, isShown) in shown)
+                    settings = isShown ? settings | flag : settings & ~flag;
+
+                return settings;
+            }
+        }
         #endregion
 
         #region Methods.Layout

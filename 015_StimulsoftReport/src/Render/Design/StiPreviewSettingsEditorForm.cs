@@ -197,7 +197,7 @@ namespace Stimulsoft.Report.Render.Design
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.PreviewControl = new Stimulsoft.Report.Render.Design.StiPreviewControl();
+            this.PreviewControl = new Stimulsoft.Report.Render.StiPreviewControl();
             this.cbToolbar = new System.Windows.Forms.CheckBox();
             this.cbVerScrollBar = new System.Windows.Forms.CheckBox();
             this.cbHorScrollBar = new System.Windows.Forms.CheckBox();

@@ -163,6 +163,29 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Clears every source of the image (the image itself, its file, data column, URL and expression); the
+        /// image editors then set the one source chosen.
+        /// </summary>
+        public void ResetAllImageProperties()
+        {
+            Image = null;
+            File = string.Empty;
+            DataColumn = string.Empty;
+            ImageURL = new StiImageURLExpression();
+            ImageData = new StiImageDataExpression();
+        }
+
+        /// <summary>
+        /// Drops the image to draw that the component keeps, so that it is taken again from the source of the
+        /// image (in the designer, from its image or file).
+        /// </summary>
+        public void ResetImageToDraw()
+        {
+            ImageToDraw = null;
+            UpdateImageToDrawInDesigner();
+        }
+
+        /// <summary>
         /// Returns the image of the component.
         /// </summary>
         public virtual Image TakeImage()

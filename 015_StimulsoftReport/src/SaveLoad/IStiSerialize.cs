@@ -57,7 +57,18 @@ public enum StiReportSaveFormatId
     ReportAsReportChooser = JsonTemplate,
     ReportAsPackedMrz = PackedTemplate,
     ReportAsEncryptedMrx = EncryptedTemplate,
-    ReportAsReportWithData = TemplateWithEmbeddedData
+    ReportAsReportWithData = TemplateWithEmbeddedData,
+
+    /// <summary>
+    /// The names the designer's newer save dialog (StiReportSaveDialogV2) uses: the single template file, JSON,
+    /// packed, encrypted, and the template with a snapshot of its data (Xml, where the older dialog says
+    /// ReportAsReportWithData).
+    /// </summary>
+    SingleFile = XmlTemplate,
+    Json = JsonTemplate,
+    Packed = PackedTemplate,
+    Encrypted = EncryptedTemplate,
+    Xml = TemplateWithEmbeddedData
 }
 #endregion
 

@@ -45,6 +45,12 @@ namespace Stimulsoft.Base.RecentFiles
         public List<StiRecentFile> RecentFiles { get; set; } = new List<StiRecentFile>();
 
         public List<StiRecentFolder> RecentFolders { get; set; } = new List<StiRecentFolder>();
+
+        /// <summary>
+        /// Gets or sets the folder that the designer's local save dialog opens in (the folder of the last local
+        /// save); kept in the file with the lists.
+        /// </summary>
+        public string LocalDefaultFolder { get; set; }
         #endregion
 
         #region Events

@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
                 imageComponent.ResetImageToDraw();
 
                 // Cached text aliases are cleared so the designer draws the new content.
-                designer.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designer.DesignerControl).TextAliasesHash.Clear();
 
                 designer?.Refresh();
             }
@@ -72,7 +72,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 imageComponent.ResetImageToDraw();
 
-                designer.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designer.DesignerControl).TextAliasesHash.Clear();
 
                 designer?.Refresh();
             }
@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 imageComponent.ResetImageToDraw();
 
-                designer.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designer.DesignerControl).TextAliasesHash.Clear();
 
                 designer?.Refresh();
             }
@@ -161,7 +161,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
         {
             try
             {
-                var contextMenu = designer.DesignerControl.cmQuickButtons;
+                var contextMenu = ((StiDesignerControl)designer.DesignerControl).cmQuickButtons;
                 contextMenu.SubItems.Clear();
 
                 imageComponent = component as StiImage;

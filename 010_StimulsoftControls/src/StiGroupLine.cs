@@ -103,6 +103,13 @@ public class StiGroupLine : ScrollableControl,
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public int LineMargin { get; set; }
+
+    /// <summary>
+    /// Gets or sets the look of the group that the older forms set; the line is drawn the same for each.
+    /// </summary>
+    [Browsable(false)]
+    [DefaultValue(StiGroupStyle.Office2007)]
+    public StiGroupStyle GroupStyle { get; set; } = StiGroupStyle.Office2007;
     #endregion
 
     #region Methods.Override

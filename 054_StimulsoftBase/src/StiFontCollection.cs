@@ -43,6 +43,16 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
+        /// Returns the family of the font name, a custom family first, then the installed one; null for a name that
+        /// is neither.
+        /// </summary>
+        public static FontFamily GetFontFamily(string fontName)
+        {
+            return GetFontFamily(fontName, FontStyle.Regular, true)
+                ?? FontFamily.Families.FirstOrDefault(f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
         /// Returns the installed families and the custom families, by their names.
         /// </summary>
         public static List<FontFamily> GetFontFamilies()

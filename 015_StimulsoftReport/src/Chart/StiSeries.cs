@@ -250,7 +250,22 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable(StiSerializationVisibility.Class)]
         [Browsable(false)]
-        public IStiSeriesInteraction Interaction { get; set; } = new StiSeriesInteraction();
+        public IStiSeriesInteraction Interaction
+        {
+            get
+            {
+                // The interaction knows the series it belongs to (its editors find the report through it).
+                if (interaction is StiSeriesInteraction seriesInteraction)
+                    seriesInteraction.ParentSeries = this;
+
+                return interaction;
+            }
+            set
+            {
+                interaction = value;
+            }
+        }
+        private IStiSeriesInteraction interaction = new StiSeriesInteraction();
 
         /// <summary>
         /// The name of the series kind.

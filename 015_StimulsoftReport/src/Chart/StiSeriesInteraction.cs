@@ -64,6 +64,18 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue(true)]
         public bool AllowSeriesElements { get; set; } = true;
+
+        /// <summary>
+        /// Gets the series of the interaction (the series sets it when its interaction is read).
+        /// </summary>
+        [Browsable(false)]
+        internal StiSeries ParentSeries { get; set; }
+
+        /// <summary>
+        /// Gets the chart whose series the interaction belongs to.
+        /// </summary>
+        [Browsable(false)]
+        public Components.StiComponent ParentComponent => ParentSeries?.Chart;
         #endregion
     }
 }

@@ -35,6 +35,23 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
+        /// Returns the expression as the editors show it, for the designer of the report of a designer control.
+        /// </summary>
+        public static string PackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
+        {
+            return PackExpression(expression, designer?.Report?.Designer, adjustToReport);
+        }
+
+        /// <summary>
+        /// Returns the expression that the editor shows as the report keeps it, for the designer of the report of a
+        /// designer control.
+        /// </summary>
+        public static string UnPackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
+        {
+            return UnPackExpression(expression, designer?.Report?.Designer, adjustToReport);
+        }
+
+        /// <summary>
         /// Returns the expression that the editor shows as the report keeps it, where the report's designer shows
         /// aliases.
         /// </summary>

@@ -34,6 +34,11 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// A font of one of the font kinds: the resource form of a new font, before its file tells which.
+        /// </summary>
+        Font
     }
 }

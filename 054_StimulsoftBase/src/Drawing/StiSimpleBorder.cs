@@ -81,6 +81,14 @@ namespace Stimulsoft.Base.Drawing
         }
 
         /// <summary>
+        /// Draws the border in the rectangle (in the units of the report's rectangles) at the specified zoom.
+        /// </summary>
+        public void Draw(Graphics g, RectangleD rect, float zoom)
+        {
+            Draw(g, rect.ToRectangleF(), zoom);
+        }
+
+        /// <summary>
         /// Returns a report border with the same sides, color, size and style.
         /// </summary>
         public StiBorder GetBorder()

@@ -243,7 +243,7 @@ namespace Stimulsoft.Report.Components.Design
         {            
             var text = value as string;            
 
-            if (Editors.StiTextEditor.EditText(report, ref text))
+            if (Stimulsoft.Report.Design.Editors.StiTextEditor.EditText(report, ref text))
                 value = text;
 
             return value;
@@ -252,7 +252,7 @@ namespace Stimulsoft.Report.Components.Design
         private object EditDashboardExpression(StiReport report, object value)
         {
             var text = value as string;
-            if (Editors.StiTextEditor.EditDashboardExpression(report, ref text))
+            if (Stimulsoft.Report.Design.Editors.StiTextEditor.EditDashboardExpression(report, ref text))
                 value = text;
 
             return value;
@@ -264,7 +264,7 @@ namespace Stimulsoft.Report.Components.Design
             // result replaces the value.
             var text = value is StiExpression exp ? exp.Value : value as string;
 
-            var result = Editors.StiTextEditor.EditExpression(report, ref text, Base.StiExpressionTip.Expression);
+            var result = Stimulsoft.Report.Design.Editors.StiTextEditor.EditExpression(report, ref text, Base.StiExpressionTip.Expression);
 
             if (result)
             {
@@ -284,7 +284,7 @@ namespace Stimulsoft.Report.Components.Design
             var idents = this.GetIdents(instance);
             var hint = this.GetHint(instance);
 
-            var result = Editors.StiTextEditor.EditTextExpression(report, ref text, hint, false, null, idents);
+            var result = Stimulsoft.Report.Design.Editors.StiTextEditor.EditTextExpression(report, ref text, hint, false, null, idents);
 
             if (result)
             {

@@ -85,7 +85,7 @@ namespace Stimulsoft.Report.Design.Components
             // 
             // checkBoxShowLabelText
             // 
-            this.checkBoxShowLabelText.BackFill.Brush = new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent);
+            this.checkBoxShowLabelText.BackFill = Stimulsoft.Controls.StiFill.Transparent;
             this.checkBoxShowLabelText.Location = new System.Drawing.Point(147, 48);
             this.checkBoxShowLabelText.Name = "checkBoxShowLabelText";
             this.checkBoxShowLabelText.Size = new System.Drawing.Size(164, 24);
@@ -107,7 +107,7 @@ namespace Stimulsoft.Report.Design.Components
             // 
             // checkBoxShowQuietZones
             // 
-            this.checkBoxShowQuietZones.BackFill.Brush = new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent);
+            this.checkBoxShowQuietZones.BackFill = Stimulsoft.Controls.StiFill.Transparent;
             this.checkBoxShowQuietZones.Location = new System.Drawing.Point(148, 75);
             this.checkBoxShowQuietZones.Name = "checkBoxShowQuietZones";
             this.checkBoxShowQuietZones.Size = new System.Drawing.Size(163, 24);
@@ -137,7 +137,7 @@ namespace Stimulsoft.Report.Design.Components
             // 
             // checkBoxAutoScale
             // 
-            this.checkBoxAutoScale.BackFill.Brush = new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent);
+            this.checkBoxAutoScale.BackFill = Stimulsoft.Controls.StiFill.Transparent;
             this.checkBoxAutoScale.Location = new System.Drawing.Point(148, 42);
             this.checkBoxAutoScale.Name = "checkBoxAutoScale";
             this.checkBoxAutoScale.Size = new System.Drawing.Size(165, 24);

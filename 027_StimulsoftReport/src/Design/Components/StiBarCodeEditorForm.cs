@@ -221,7 +221,7 @@ namespace Stimulsoft.Report.Design.Components
 
             // When the space to the right of the component would pass the primary screen's right
             // edge, the form is placed on the component's left side instead.
-            bool rightSpace = ob.Right + ButtonMargin + ButtonSize > Screen.PrimaryScreen.Bounds.Right;
+            bool rightSpace = ob.Right + StiInplaceEditor.ButtonMargin + StiInplaceEditor.ButtonSize > Screen.PrimaryScreen.Bounds.Right;
 
             Point p = (rightSpace) ? new Point(ob.Left - fs.Width - StiScaleUI.I2, ob.Top) :
                                     new Point(ob.Right + StiScaleUI.I2, ob.Top);

@@ -210,7 +210,7 @@ namespace Stimulsoft.Base.Drawing.Design
         private void ButtonSolid_Click(object sender, EventArgs e)
         {
             ResetPenStyle();
-            var item = sender as DotNetBar.ButtonItem;
+            var item = sender as Stimulsoft.Controls.Win.DotNetBar.ButtonItem;
             item.Checked = true;
             this.panelSample.Invalidate();
         }
@@ -249,7 +249,7 @@ namespace Stimulsoft.Base.Drawing.Design
 
         private void ButtonSize_Click(object sender, EventArgs e)
         {
-            var item = sender as DotNetBar.ButtonItem;
+            var item = sender as Stimulsoft.Controls.Win.DotNetBar.ButtonItem;
             // The sender is one of biSize1 to biSize5, whose Tag holds a double from 1.0 to 5.0.
             this.biSize.Tag = (double)item.Tag;
             var size = (double)this.biSize.Tag;

@@ -650,6 +650,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyEnum(nameof(ParameterAlignment), ParameterAlignment, StiHorAlignment.Left);
                 jObject.AddPropertyInt(nameof(ParameterWidth), ParameterWidth);
                 jObject.AddPropertyBool(nameof(AutoLocalizeReportOnRun), AutoLocalizeReportOnRun);
+                jObject.AddPropertyBool(nameof(SaveReportInResources), SaveReportInResources);
                 jObject.AddPropertyInt(nameof(PreviewSettings), PreviewSettings, 0x0FFFFFFF);
                 jObject.AddPropertyStringNullOrEmpty(nameof(ExportSettingsString), ExportSettingsString);
                 jObject.AddPropertyEnum(nameof(DashboardViewerSettings), DashboardViewerSettings, StiDashboardViewerSettings.Default);
@@ -799,6 +800,10 @@ namespace Stimulsoft.Report
 
                         case nameof(AutoLocalizeReportOnRun):
                             AutoLocalizeReportOnRun = StiJsonReportObjectHelper.DeserializeBool(property);
+                            break;
+
+                        case nameof(SaveReportInResources):
+                            SaveReportInResources = StiJsonReportObjectHelper.DeserializeBool(property);
                             break;
 
                         case nameof(PreviewSettings):

@@ -517,6 +517,23 @@ namespace Stimulsoft.Report
         public string ReportSource { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the report, put on a form in the Visual Studio designer, keeps its template in the
+        /// form (as ReportSource, which its IDE designer sets) rather than in a file.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Category("Design")]
+        public bool SaveReportInResources { get; set; }
+
+        /// <summary>
+        /// Sets the packed template that the report keeps (ReportSource).
+        /// </summary>
+        public void SetReportSource(string reportSource)
+        {
+            ReportSource = reportSource;
+        }
+
+        /// <summary>
         /// Gets or sets any object the application keeps with the report.
         /// </summary>
         [Browsable(false)]

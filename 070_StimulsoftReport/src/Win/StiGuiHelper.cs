@@ -11,6 +11,15 @@ namespace Stimulsoft.Report.Win
 	public class StiGuiHelper
 	{
 		#region Methods
+		/// <summary>
+		/// Returns the back color of the panels of the style (the info panel of the designer's preview tabs): the light
+		/// blue of the Office 2007 look, else the system's control color.
+		/// </summary>
+		public static Color GetControlColor(StiGlobalGuiStyle style)
+		{
+			return style == StiGlobalGuiStyle.Office2007 ? Color.FromArgb(255, 191, 219, 255) : SystemColors.Control;
+		}
+
 		public static Color GetColorRulerLightBackground()
 		{
 			return Color.FromArgb(255, 255, 255, 255);

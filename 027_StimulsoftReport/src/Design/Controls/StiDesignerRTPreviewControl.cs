@@ -284,15 +284,15 @@ namespace Stimulsoft.Report.Design.Controls
 
                 this.designer.Report.ResetRenderedState();
                 this.designer.InvokeClearingCompilerResults();
-                this.designer.checkHelper.BuildChecks(designer.Report);
+                this.designer.CheckHelper.BuildChecks(designer.Report);
 
                 // Errors show the compiler results and no rendering happens.
-                if (this.designer.checkHelper.ErrorsCount > 0)
+                if (this.designer.CheckHelper.ErrorsCount > 0)
                 {
                     this.designer.InvokeShowingCompilerResults(this.designer.Report.CompilerResults);
                 }
 
-                if (this.designer.checkHelper.ErrorsCount == 0)
+                if (this.designer.CheckHelper.ErrorsCount == 0)
                 {
                     if (this.designer.Report.CompiledReport != null)
                     {
@@ -304,7 +304,7 @@ namespace Stimulsoft.Report.Design.Controls
                         StiOptions.Engine.GlobalEvents.InvokePreviewingReportInDesigner(this.designer);
 
                         this.designer.Report.Render(false);
-                        if (this.designer.checkHelper != null) this.designer.checkHelper.BuildReportRenderingMessages(this.designer.Report);
+                        if (this.designer.CheckHelper != null) this.designer.CheckHelper.BuildReportRenderingMessages(this.designer.Report);
 
                         ViewerControl.Report = this.designer.Report.CompiledReport;
                         ViewerControl.Refresh();
@@ -330,7 +330,7 @@ namespace Stimulsoft.Report.Design.Controls
                         StiOptions.Engine.GlobalEvents.InvokePreviewingReportInDesigner(this.designer);
 
                         report.Render(false);
-                        if (this.designer.checkHelper != null) this.designer.checkHelper.BuildReportRenderingMessages(this.designer.Report);
+                        if (this.designer.CheckHelper != null) this.designer.CheckHelper.BuildReportRenderingMessages(this.designer.Report);
 
                         ViewerControl.Report = report;
                         ViewerControl.Refresh();
@@ -339,12 +339,12 @@ namespace Stimulsoft.Report.Design.Controls
                     }
                 }
 
-                if (this.designer.checkHelper.IsMessagesPresent) this.designer.InvokeShowingReportCheckerResults();
+                if (this.designer.CheckHelper.IsMessagesPresent) this.designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Components.StiCheckStatusEventArgs(this.designer.CheckHelper.ErrorsCount, this.designer.CheckHelper.WarningsCount, this.designer.CheckHelper.InformationMessagesCount, this.designer.CheckHelper.ReportRenderingMessagesCount));
                 #endregion
             }
             catch (Exception exception)
             {
-                Stimulsoft.Report.StiLogService.Write(typeof(IStiDesignerBase), exception);
+                Stimulsoft.Base.StiLogService.Write(typeof(IStiDesignerBase), exception);
                 Base.StiExceptionProvider.Show(exception);
             }
             finally 

@@ -238,7 +238,7 @@ namespace Stimulsoft.Report.Design.Controls
 
         public void ApplyStyle(StiGlobalGuiStyle style)
         {
-            this.pnPreviewInfo.BackColor = Report.Design.StiGuiHelper.GetControlColor(style);
+            this.pnPreviewInfo.BackColor = StiGuiHelper.GetControlColor(style);
         }
 
         #region Event handlers
@@ -292,16 +292,16 @@ namespace Stimulsoft.Report.Design.Controls
                 designer.Report.ResetRenderedState();
 
                 designer.InvokeClearingCompilerResults();
-                designer.checkHelper.BuildChecks(designer.Report);
+                designer.CheckHelper.BuildChecks(designer.Report);
 
-                if (designer.checkHelper.ErrorsCount > 0)
+                if (designer.CheckHelper.ErrorsCount > 0)
                 {
                     designer.InvokeShowingCompilerResults(designer.Report.CompilerResults);
                 }
 
                 // With no compiled report and a mode other than Interpretation nothing is
                 // rendered, but checker messages below are still shown.
-                if (designer.checkHelper.ErrorsCount == 0)
+                if (designer.CheckHelper.ErrorsCount == 0)
                 {
                     if (designer.Report.CompiledReport != null)
                     {
@@ -314,8 +314,8 @@ namespace Stimulsoft.Report.Design.Controls
 
                         designer.Report.Render(false);
                         
-                        if (designer.checkHelper != null)
-                            designer.checkHelper.BuildReportRenderingMessages(designer.Report);
+                        if (designer.CheckHelper != null)
+                            designer.CheckHelper.BuildReportRenderingMessages(designer.Report);
 
                         this.ViewerControl.Report = designer.Report.CompiledReport;
                         this.ViewerControl.Refresh();
@@ -343,8 +343,8 @@ namespace Stimulsoft.Report.Design.Controls
 
                         reportForPreview.Render(false);
 
-                        if (designer.checkHelper != null)
-                            designer.checkHelper.BuildReportRenderingMessages(designer.Report);
+                        if (designer.CheckHelper != null)
+                            designer.CheckHelper.BuildReportRenderingMessages(designer.Report);
 
                         this.ViewerControl.Report = reportForPreview;
                         this.ViewerControl.Refresh();
@@ -356,9 +356,9 @@ namespace Stimulsoft.Report.Design.Controls
                     #endregion
                 }
 
-                if (designer.checkHelper.IsMessagesPresent)
+                if (designer.CheckHelper.IsMessagesPresent)
                 {
-                    designer.InvokeShowingReportCheckerResults();
+                    designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Components.StiCheckStatusEventArgs(designer.CheckHelper.ErrorsCount, designer.CheckHelper.WarningsCount, designer.CheckHelper.InformationMessagesCount, designer.CheckHelper.ReportRenderingMessagesCount));
                 }
             }
             catch (Exception ex)

@@ -71,7 +71,20 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [Description("Gets or sets the image.")]
-        public virtual Image Image { get; set; }
+        public virtual Image Image
+        {
+            get
+            {
+                return image;
+            }
+            set
+            {
+                // The placeholder of the image editor (the picture is already set) changes nothing.
+                if (!ReferenceEquals(value, StiNullImage.Null))
+                    image = value;
+            }
+        }
+        private Image image;
 
         /// <summary>
         /// Gets or sets the path of the file which holds the image.

@@ -339,7 +339,7 @@ namespace Stimulsoft.Report.Design.Controls
                     }
                 }
 
-                if (this.designer.CheckHelper.IsMessagesPresent) this.designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Components.StiCheckStatusEventArgs(this.designer.CheckHelper.ErrorsCount, this.designer.CheckHelper.WarningsCount, this.designer.CheckHelper.InformationMessagesCount, this.designer.CheckHelper.ReportRenderingMessagesCount));
+                if (this.designer.CheckHelper.IsMessagesPresent) this.designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Design.Components.StiCheckStatusEventArgs(this.designer.CheckHelper.ErrorsCount, this.designer.CheckHelper.WarningsCount, this.designer.CheckHelper.InformationMessagesCount, this.designer.CheckHelper.ReportRenderingMessagesCount));
                 #endregion
             }
             catch (Exception exception)

@@ -358,7 +358,7 @@ namespace Stimulsoft.Report.Design.Controls
 
                 if (designer.CheckHelper.IsMessagesPresent)
                 {
-                    designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Components.StiCheckStatusEventArgs(designer.CheckHelper.ErrorsCount, designer.CheckHelper.WarningsCount, designer.CheckHelper.InformationMessagesCount, designer.CheckHelper.ReportRenderingMessagesCount));
+                    designer.InvokeShowingReportCheckerResults(new Stimulsoft.Report.Design.Components.StiCheckStatusEventArgs(designer.CheckHelper.ErrorsCount, designer.CheckHelper.WarningsCount, designer.CheckHelper.InformationMessagesCount, designer.CheckHelper.ReportRenderingMessagesCount));
                 }
             }
             catch (Exception ex)

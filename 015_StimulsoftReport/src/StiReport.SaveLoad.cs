@@ -651,7 +651,9 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyEnum(nameof(ParameterAlignment), ParameterAlignment, StiHorAlignment.Left);
                 jObject.AddPropertyInt(nameof(ParameterWidth), ParameterWidth);
                 jObject.AddPropertyBool(nameof(AutoLocalizeReportOnRun), AutoLocalizeReportOnRun);
+                jObject.AddPropertyBool(nameof(SaveReportInResources), SaveReportInResources);
                 jObject.AddPropertyInt(nameof(PreviewSettings), PreviewSettings, 0x0FFFFFFF);
+                jObject.AddPropertyStringNullOrEmpty(nameof(ExportSettingsString), ExportSettingsString);
                 jObject.AddPropertyEnum(nameof(DashboardViewerSettings), DashboardViewerSettings, StiDashboardViewerSettings.Default);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Script), Script);
                 jObject.AddPropertyJObject(nameof(PrinterSettings), SavePrinterSettingsToJsonObject());
@@ -805,8 +807,16 @@ namespace Stimulsoft.Report
                             AutoLocalizeReportOnRun = StiJsonReportObjectHelper.DeserializeBool(property);
                             break;
 
+                        case nameof(SaveReportInResources):
+                            SaveReportInResources = StiJsonReportObjectHelper.DeserializeBool(property);
+                            break;
+
                         case nameof(PreviewSettings):
                             PreviewSettings = StiJsonReportObjectHelper.DeserializeInt(property);
+                            break;
+
+                        case nameof(ExportSettingsString):
+                            ExportSettingsString = StiJsonReportObjectHelper.DeserializeString(property);
                             break;
 
                         case nameof(DashboardViewerSettings):

@@ -399,6 +399,27 @@ namespace Stimulsoft.Report
         public Stimulsoft.Report.Export.StiExportSettingsList ExportSettings { get; set; } = new Stimulsoft.Report.Export.StiExportSettingsList();
 
         /// <summary>
+        /// Gets or sets the export settings of the report as the JSON text that the report file keeps (the form
+        /// of StiExportSettingsList.SaveToFile); empty when the report names none.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string ExportSettingsString
+        {
+            get
+            {
+                return ExportSettings == null || ExportSettings.Count == 0 ? string.Empty : ExportSettings.ToJsonString();
+            }
+            set
+            {
+                ExportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
+                if (!string.IsNullOrWhiteSpace(value))
+                    ExportSettings.AddRange(Stimulsoft.Report.Export.StiExportSettingsList.FromJsonString(value));
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the printer settings of the report.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
@@ -504,6 +525,23 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public string ReportSource { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the report, put on a form in the Visual Studio designer, keeps its template in the
+        /// form (as ReportSource, which its IDE designer sets) rather than in a file.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Category("Design")]
+        public bool SaveReportInResources { get; set; }
+
+        /// <summary>
+        /// Sets the packed template that the report keeps (ReportSource).
+        /// </summary>
+        public void SetReportSource(string reportSource)
+        {
+            ReportSource = reportSource;
+        }
 
         /// <summary>
         /// Gets or sets any object the application keeps with the report.

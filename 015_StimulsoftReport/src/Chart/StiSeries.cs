@@ -400,6 +400,7 @@ namespace Stimulsoft.Report.Chart
         public StiSeries()
         {
             this.Core = CreateCore(this);
+            this.Interaction = new StiSeriesInteraction();
         }
     }
 }

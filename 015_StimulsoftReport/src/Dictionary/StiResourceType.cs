@@ -54,6 +54,16 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// A font of one of the font kinds: the resource form of a new font, before its file tells which.
         /// </summary>
-        Font
+        Font,
+
+        /// <summary>
+        /// A report template kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedReport,
+
+        /// <summary>
+        /// A rendered report kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedRenderedReport
     }
 }

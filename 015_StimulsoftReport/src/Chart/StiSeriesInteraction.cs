@@ -45,7 +45,7 @@ namespace Stimulsoft.Report.Chart
         public string DrillDownPageGuid { get; set; }
 
         /// <summary>
-        /// The series whose interaction this is (given by the series when the interaction is set).
+        /// The series whose interaction this is (the series sets it when its interaction is read).
         /// </summary>
         [Browsable(false)]
         public StiSeries ParentSeries { get; set; }
@@ -90,18 +90,6 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue(true)]
         public bool AllowSeriesElements { get; set; } = true;
-
-        /// <summary>
-        /// Gets the series of the interaction (the series sets it when its interaction is read).
-        /// </summary>
-        [Browsable(false)]
-        internal StiSeries ParentSeries { get; set; }
-
-        /// <summary>
-        /// Gets the chart whose series the interaction belongs to.
-        /// </summary>
-        [Browsable(false)]
-        public Components.StiComponent ParentComponent => ParentSeries?.Chart;
         #endregion
     }
 }

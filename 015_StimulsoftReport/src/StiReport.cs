@@ -240,6 +240,16 @@ namespace Stimulsoft.Report
         public StiReportLanguageType ScriptLanguage { get; set; } = StiReportLanguageType.CSharp;
 
         /// <summary>
+        /// Gets or sets whether the report's code is written in the language of the platform that runs it (the
+        /// designer's "Platform" choice of the script language; ScriptLanguage is then C#, the language here).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Category("Engine")]
+        [Browsable(false)]
+        public bool UsePlatformDependentScript { get; set; }
+
+        /// <summary>
         /// Gets or sets whether expressions are compiled or interpreted.
         /// </summary>
         [StiSerializable]
@@ -389,6 +399,27 @@ namespace Stimulsoft.Report
         public Stimulsoft.Report.Export.StiExportSettingsList ExportSettings { get; set; } = new Stimulsoft.Report.Export.StiExportSettingsList();
 
         /// <summary>
+        /// Gets or sets the export settings of the report as the JSON text that the report file keeps (the form
+        /// of StiExportSettingsList.SaveToFile); empty when the report names none.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string ExportSettingsString
+        {
+            get
+            {
+                return ExportSettings == null || ExportSettings.Count == 0 ? string.Empty : ExportSettings.ToJsonString();
+            }
+            set
+            {
+                ExportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
+                if (!string.IsNullOrWhiteSpace(value))
+                    ExportSettings.AddRange(Stimulsoft.Report.Export.StiExportSettingsList.FromJsonString(value));
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the printer settings of the report.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
@@ -494,6 +525,23 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public string ReportSource { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the report, put on a form in the Visual Studio designer, keeps its template in the
+        /// form (as ReportSource, which its IDE designer sets) rather than in a file.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Category("Design")]
+        public bool SaveReportInResources { get; set; }
+
+        /// <summary>
+        /// Sets the packed template that the report keeps (ReportSource).
+        /// </summary>
+        public void SetReportSource(string reportSource)
+        {
+            ReportSource = reportSource;
+        }
 
         /// <summary>
         /// Gets or sets any object the application keeps with the report.

@@ -254,18 +254,18 @@ namespace Stimulsoft.Report.Chart
         {
             get
             {
+                // The interaction knows the series it belongs to (its editors find the report through it).
+                if (interaction is StiSeriesInteraction seriesInteraction)
+                    seriesInteraction.ParentSeries = this;
+
                 return interaction;
             }
             set
             {
                 interaction = value;
-
-                // The interaction finds the chart (and its report) through the series it belongs to.
-                if (value is StiSeriesInteraction seriesInteraction)
-                    seriesInteraction.ParentSeries = this;
             }
         }
-        private IStiSeriesInteraction interaction;
+        private IStiSeriesInteraction interaction = new StiSeriesInteraction();
 
         /// <summary>
         /// The name of the series kind.

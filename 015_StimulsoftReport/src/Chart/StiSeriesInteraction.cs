@@ -45,7 +45,7 @@ namespace Stimulsoft.Report.Chart
         public string DrillDownPageGuid { get; set; }
 
         /// <summary>
-        /// The series whose interaction this is (given by the series when the interaction is set).
+        /// The series whose interaction this is (the series sets it when its interaction is read).
         /// </summary>
         [Browsable(false)]
         public StiSeries ParentSeries { get; set; }

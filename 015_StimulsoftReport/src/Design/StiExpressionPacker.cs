@@ -35,16 +35,20 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// As above, for a designer named by its base interface (the report's designer, as the editors hold it).
+        /// Returns the expression as the editors show it, for the designer of the report of a designer control.
         /// </summary>
         public static string PackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
         {
-            return PackExpression(expression, designer as IStiDesigner, adjustToReport);
+            return PackExpression(expression, designer?.Report?.Designer, adjustToReport);
         }
 
+        /// <summary>
+        /// Returns the expression that the editor shows as the report keeps it, for the designer of the report of a
+        /// designer control.
+        /// </summary>
         public static string UnPackExpression(string expression, IStiDesignerBase designer, bool adjustToReport = false)
         {
-            return UnPackExpression(expression, designer as IStiDesigner, adjustToReport);
+            return UnPackExpression(expression, designer?.Report?.Designer, adjustToReport);
         }
 
         /// <summary>

@@ -76,6 +76,7 @@ namespace Stimulsoft.Report.Design.ContextTools
         
         #region Methods
         private StiTable table;
+        private StiDesignerControl designer;
 
         public StiTableStyleCTService()
         {

@@ -64,6 +64,35 @@ namespace Stimulsoft.Report
             };
 
             /// <summary>
+            /// The built-in styles of the dashboards' elements that the designers list, one a style of the dashboards
+            /// (neither Auto nor Custom); the ribbon gives a new element the one of its dashboard's style.
+            /// </summary>
+            public static class Dashboards
+            {
+                private static IEnumerable<Dashboard.StiElementStyleIdent> Idents =>
+                    System.Enum.GetValues(typeof(Dashboard.StiElementStyleIdent)).Cast<Dashboard.StiElementStyleIdent>()
+                        .Where(ident => ident != Dashboard.StiElementStyleIdent.Auto && ident != Dashboard.StiElementStyleIdent.Custom);
+
+                public static List<Dashboard.Styles.StiIndicatorElementStyle> IndicatorStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiIndicatorElementStyle(ident)).ToList();
+
+                public static List<Dashboard.Styles.StiControlElementStyle> ControlStyles { get; } =
+                    Idents.Select(Dashboard.Styles.StiControlElementStyle.Get).ToList();
+
+                public static List<Dashboard.Styles.StiProgressElementStyle> ProgressStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiProgressElementStyle(ident)).ToList();
+
+                public static List<Dashboard.Styles.StiTableElementStyle> TableStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiTableElementStyle(ident)).ToList();
+
+                public static List<Dashboard.Styles.StiPivotElementStyle> PivotStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiPivotElementStyle(ident)).ToList();
+
+                public static List<Dashboard.Styles.StiCardsElementStyle> CardsStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiCardsElementStyle(ident)).ToList();
+            }
+
+            /// <summary>
             /// The built-in table styles that the designers list (those StiTableStyleFX colors apart).
             /// </summary>
             public static List<Components.Table.StiTableStyleFX> TableStyles { get; } = new List<Components.Table.StiTableStyleFX>

@@ -36,6 +36,16 @@ namespace Stimulsoft.Report.Chart
         /// The style's name in the galleries: its localized name.
         /// </summary>
         public override string ServiceName => Core?.LocalizedName ?? base.ServiceName;
+
+        /// <summary>
+        /// The style of the dashboards' elements that the chart style stands for (that of its core).
+        /// </summary>
+        public Dashboard.StiElementStyleIdent StyleIdent => Core?.StyleIdent ?? Dashboard.StiElementStyleIdent.Custom;
+
+        /// <summary>
+        /// Whether the dashboards offer the style to their chart elements (as its core says).
+        /// </summary>
+        public bool AllowDashboard => Core?.AllowDashboard == true;
         #endregion
 
         #region Methods

@@ -52,6 +52,16 @@ namespace Stimulsoft.Report.Chart
         public virtual string LocalizedName => GetType().Name.Replace("StiStyleCoreXF", "Style");
 
         /// <summary>
+        /// The style of the dashboards' elements that this chart style stands for (Custom where none does).
+        /// </summary>
+        public virtual Dashboard.StiElementStyleIdent StyleIdent => Dashboard.StiElementStyleIdent.Custom;
+
+        /// <summary>
+        /// Whether the dashboards offer the style to their chart elements.
+        /// </summary>
+        public virtual bool AllowDashboard => false;
+
+        /// <summary>
         /// The identifier of the style: its number (StiStyleCoreXF01 is StiStyle01).
         /// </summary>
         public virtual StiChartStyleId StyleId => (StiChartStyleId)System.Enum.Parse(typeof(StiChartStyleId), GetType().Name.Replace("StiStyleCoreXF", "StiStyle"));

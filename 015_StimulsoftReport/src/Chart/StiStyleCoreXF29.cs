@@ -18,5 +18,9 @@ namespace Stimulsoft.Report.Chart
         };
 
         public override System.Drawing.Color ChartAreaBorderColor => Color.Transparent;
+
+        public override Dashboard.StiElementStyleIdent StyleIdent => Dashboard.StiElementStyleIdent.AliceBlue;
+
+        public override bool AllowDashboard => true;
     }
 }

@@ -9,9 +9,7 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Gauge.Designer;
 using Stimulsoft.Report.Maps;
-using Stimulsoft.Report.Maps.Designer;
 using Stimulsoft.Report.Components;
 
 

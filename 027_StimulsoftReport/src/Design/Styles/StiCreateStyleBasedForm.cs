@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
+using Stimulsoft.Report.Design.Ribbon;
 using Stimulsoft.Report.Design.Ribbon.Styles;
 using Stimulsoft.Report.Dictionary;
 #endregion

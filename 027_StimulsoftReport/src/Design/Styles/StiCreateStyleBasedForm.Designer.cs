@@ -102,7 +102,7 @@ namespace Stimulsoft.Report.Design.Styles
             this.galleryStyles.ImagePaddingHorizontal = 16;
             this.galleryStyles.ImagePaddingVertical = 12;
             this.galleryStyles.ImagePosition = Stimulsoft.Controls.Win.DotNetBar.eImagePosition.Top;
-            this.galleryStyles.IndicatorFontIcons = Stimulsoft.Report.Helpers.StiFontIcons.Cf061;
+            this.galleryStyles.IndicatorFontIcons = Stimulsoft.Report.Helpers.StiFontIcons.ArrowRight;
             this.galleryStyles.IsDashboardAutoStyle = false;
             this.galleryStyles.IsOnRibbonBar = true;
             this.galleryStyles.IsRootItem = false;

@@ -93,9 +93,9 @@ namespace Stimulsoft.Report.Design.Styles
                     Height = height,
                     MapIdent = "USA",
                     Report = this.report,
-                    ProgressMode = Dashboard.StiProgressElementMode.Value,
-                    IndicatorFontIcons = Helpers.StiFontIcons.Cf061,
-                    GaugeType = Gauge.StiGaugeType.LinearThermometer,
+                    ProgressMode = Stimulsoft.Report.Dashboard.StiProgressElementMode.Value,
+                    IndicatorFontIcons = Stimulsoft.Report.Helpers.StiFontIcons.ArrowRight,
+                    GaugeType = Stimulsoft.Report.Gauge.StiGaugeType.LinearThermometer,
                     Text = style.Name,
                     SelectedStyle = style
                 };

@@ -233,11 +233,39 @@ namespace Stimulsoft.Report.Chart
         public bool IsAnimation { get; set; }
 
         /// <summary>
+        /// Gets or sets which editor the designer opens on the chart, the simple or the advanced one; null until
+        /// the designer first opens one (it then follows the designer's option).
+        /// </summary>
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public StiChartEditorType? EditorType { get; set; }
+
+        /// <summary>
+        /// Gives the chart's parts the colors of its style (as the chart does when it is drawn), unless AllowApplyStyle is off.
+        /// </summary>
+        public void ApplyStyle()
+        {
+            if (AllowApplyStyle) Core.ApplyStyle(Style);
+        }
+
+        /// <summary>
         /// Gets or sets the lines drawn across the area at values of its axes.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Chart")]
-        public StiConstantLinesCollection ConstantLines { get; set; } = new StiConstantLinesCollection();
+        public StiConstantLinesCollection ConstantLines
+        {
+            get
+            {
+                return constantLines;
+            }
+            set
+            {
+                constantLines = value ?? new StiConstantLinesCollection();
+                constantLines.Chart = this;
+            }
+        }
+        private StiConstantLinesCollection constantLines;
 
         /// <summary>
         /// Gets or sets the bands drawn across the area between values of its axes.
@@ -309,6 +337,7 @@ namespace Stimulsoft.Report.Chart
         {
             this.Core = new StiChartCoreXF(this);
             this.Series = new StiSeriesCollection();
+            this.ConstantLines = new StiConstantLinesCollection();
             this.Area = new StiClusteredColumnArea();
             this.Legend = new StiLegend();
             this.Title = new StiChartTitle();

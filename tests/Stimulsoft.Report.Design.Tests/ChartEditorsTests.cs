@@ -46,6 +46,29 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheFiltersEditorWritesBackTheFiltersItShowsByTheirNames()
+        {
+            var chart = new StiChart { Report = new StiReport() };
+            var series = new StiClusteredColumnSeries();
+            chart.Series.Add(series);
+            var filters = new StiChartFiltersCollection
+            {
+                new StiChartFilter(StiFilterItem.Value, StiFilterDataType.Numeric, StiFilterCondition.GreaterThan, "5"),
+                new StiChartFilter(StiFilterItem.Argument, StiFilterDataType.String, StiFilterCondition.Containing, "North")
+            };
+
+            using (var form = new StiChartFiltersCollectionForm(filters, series))
+            {
+                form.Show();
+                Invoke(form, "btOk_Click");
+            }
+
+            // The zones stand in the container newest first, and OK reads them in that order: only the filters are compared.
+            var written = filters.Cast<StiChartFilter>().Select(f => $"{f.Item} {f.DataType} {f.Condition} {f.Value}").OrderBy(f => f);
+            Assert.Equal(new[] { "Argument String Containing North", "Value Numeric GreaterThan 5" }, written);
+        }
+
+        [Fact]
         public void TheMapCategoriesFormOffersTheMapsThatShipAndGivesTheChosenOne()
         {
             using (var form = new StiMapCategoriesForm(new StiReport()))

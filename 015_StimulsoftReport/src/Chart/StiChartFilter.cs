@@ -52,5 +52,19 @@ namespace Stimulsoft.Report.Chart
         public string Value { get; set; } = string.Empty;
 
         #endregion
+
+        #region Constructors
+        public StiChartFilter()
+        {
+        }
+
+        public StiChartFilter(StiFilterItem item, StiFilterDataType dataType, StiFilterCondition condition, string value)
+        {
+            this.Item = item;
+            this.DataType = dataType;
+            this.Condition = condition;
+            this.Value = value ?? string.Empty;
+        }
+        #endregion
     }
 }

@@ -6,14 +6,13 @@ using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Design.Tools;
 
 namespace Stimulsoft.Report.Chart.Design
 {
 	/// <summary>
 	/// Summary description for ZoneControl.
 	/// </summary>
-	public class StiChartFilterZoneControl : Stimulsoft.Report.Controls.StiZoneControl
+	public class StiChartFilterZoneControl : Stimulsoft.Report.Design.Controls.StiZoneControl
 	{
 		#region Constructor
 		private System.Windows.Forms.Label lbFieldIs;
@@ -37,6 +36,14 @@ namespace Stimulsoft.Report.Chart.Design
 			{
 				Localize();
 			}
+		}
+
+		/// <summary>
+		/// The zone of a filter of the report's chart (the newer filter editors pass the report the filter
+		/// belongs to; this zone takes its value as typed and does not read it).
+		/// </summary>
+		public StiChartFilterZoneControl(StiReport report) : this()
+		{
 		}
 
 		/// <summary>

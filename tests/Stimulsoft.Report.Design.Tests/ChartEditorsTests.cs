@@ -32,7 +32,6 @@ namespace Stimulsoft.Report.Design.Tests
 
             using (var form = new StiConstantLinesEditorForm(chart))
             {
-                form.Show();
                 var tree = Field<StiTreeView>(form, "tvChart");
                 Assert.Equal(2, tree.Nodes.Count);
 
@@ -59,7 +58,6 @@ namespace Stimulsoft.Report.Design.Tests
 
             using (var form = new StiChartFiltersCollectionForm(filters, series))
             {
-                form.Show();
                 Invoke(form, "btOk_Click");
             }
 
@@ -73,12 +71,11 @@ namespace Stimulsoft.Report.Design.Tests
         {
             using (var form = new StiMapCategoriesForm(new StiReport()))
             {
-                form.Show();
                 var list = Field<ListBox>(form, "listBoxMaps");
                 Assert.Contains("USA", list.Items.Cast<string>());
 
                 list.SelectedItem = "USA";
-                ((Button)form.AcceptButton).PerformClick();
+                Invoke(form, "This_OkClick");
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("USA", form.MapID);

@@ -6,5 +6,10 @@ namespace Stimulsoft.Base;
 public enum StiGisDataType
 {
     Wkt,
-    GeoJSON
+    GeoJSON,
+
+    /// <summary>
+    /// The name the WPF designer's GIS window gives GeoJSON (files keep the first name).
+    /// </summary>
+    GeoJson = GeoJSON
 }

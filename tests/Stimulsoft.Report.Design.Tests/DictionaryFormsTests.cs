@@ -9,7 +9,7 @@ using Xunit;
 namespace Stimulsoft.Report.Design.Tests
 {
     /// <summary>
-    /// The forms of the dictionary panel's new category and new resource.
+    /// The forms of the dictionary panel's new category, new resource and new GIS connection.
     /// </summary>
     public class DictionaryFormsTests
     {
@@ -84,6 +84,30 @@ namespace Stimulsoft.Report.Design.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void NewGisConnectionTakesAFreeNameAndItsKind()
+        {
+            var report = new StiReport();
+            report.Dictionary.Databases.Add(new StiGisDatabase("Regions", "regions.wkt"));
+
+            using (var form = new Stimulsoft.Report.Dictionary.Design.StiGisDatabaseEditForm(report, null))
+            {
+                form.Show();
+                var ok = (Button)form.AcceptButton;
+                Assert.Equal(Stimulsoft.Base.StiGisDataType.Wkt, form.DataType);
+
+                form.tbName.Text = "Regions";
+                ok.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+
+                form.tbName.Text = "Areas";
+                form.DataType = Stimulsoft.Base.StiGisDataType.GeoJSON;
+                ok.PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(Stimulsoft.Base.StiGisDataType.GeoJSON, form.DataType);
             }
         }
     }

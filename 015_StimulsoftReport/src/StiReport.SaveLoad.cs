@@ -639,6 +639,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyEnum(nameof(ReportUnit), ReportUnit, StiReportUnitType.Centimeters);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Culture), Culture);
                 jObject.AddPropertyEnum(nameof(ScriptLanguage), ScriptLanguage, StiReportLanguageType.CSharp);
+                jObject.AddPropertyBool(nameof(UsePlatformDependentScript), UsePlatformDependentScript);
                 jObject.AddPropertyEnum(nameof(CalculationMode), CalculationMode, StiCalculationMode.Compilation);
                 jObject.AddPropertyEnum(nameof(EngineVersion), EngineVersion, Stimulsoft.Report.Engine.StiEngineVersion.EngineV2);
                 jObject.AddPropertyEnum(nameof(NumberOfPass), NumberOfPass, StiNumberOfPass.SinglePass);
@@ -650,7 +651,9 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyEnum(nameof(ParameterAlignment), ParameterAlignment, StiHorAlignment.Left);
                 jObject.AddPropertyInt(nameof(ParameterWidth), ParameterWidth);
                 jObject.AddPropertyBool(nameof(AutoLocalizeReportOnRun), AutoLocalizeReportOnRun);
+                jObject.AddPropertyBool(nameof(SaveReportInResources), SaveReportInResources);
                 jObject.AddPropertyInt(nameof(PreviewSettings), PreviewSettings, 0x0FFFFFFF);
+                jObject.AddPropertyStringNullOrEmpty(nameof(ExportSettingsString), ExportSettingsString);
                 jObject.AddPropertyEnum(nameof(DashboardViewerSettings), DashboardViewerSettings, StiDashboardViewerSettings.Default);
                 jObject.AddPropertyStringNullOrEmpty(nameof(Script), Script);
                 jObject.AddPropertyJObject(nameof(PrinterSettings), SavePrinterSettingsToJsonObject());
@@ -756,6 +759,10 @@ namespace Stimulsoft.Report
                             ScriptLanguage = StiJsonReportObjectHelper.DeserializeEnum<StiReportLanguageType>(property);
                             break;
 
+                        case nameof(UsePlatformDependentScript):
+                            UsePlatformDependentScript = StiJsonReportObjectHelper.DeserializeBool(property);
+                            break;
+
                         case nameof(CalculationMode):
                             CalculationMode = StiJsonReportObjectHelper.DeserializeEnum<StiCalculationMode>(property);
                             break;
@@ -800,8 +807,16 @@ namespace Stimulsoft.Report
                             AutoLocalizeReportOnRun = StiJsonReportObjectHelper.DeserializeBool(property);
                             break;
 
+                        case nameof(SaveReportInResources):
+                            SaveReportInResources = StiJsonReportObjectHelper.DeserializeBool(property);
+                            break;
+
                         case nameof(PreviewSettings):
                             PreviewSettings = StiJsonReportObjectHelper.DeserializeInt(property);
+                            break;
+
+                        case nameof(ExportSettingsString):
+                            ExportSettingsString = StiJsonReportObjectHelper.DeserializeString(property);
                             break;
 
                         case nameof(DashboardViewerSettings):

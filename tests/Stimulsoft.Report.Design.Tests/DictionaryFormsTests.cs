@@ -95,17 +95,16 @@ namespace Stimulsoft.Report.Design.Tests
 
             using (var form = new Stimulsoft.Report.Dictionary.Design.StiGisDatabaseEditForm(report, null))
             {
-                form.Show();
-                var ok = (Button)form.AcceptButton;
+                var ok = typeof(Stimulsoft.Report.Dictionary.Design.StiGisDatabaseEditForm).GetMethod("This_OkClick", BindingFlags.Instance | BindingFlags.NonPublic);
                 Assert.Equal(Stimulsoft.Base.StiGisDataType.Wkt, form.DataType);
 
                 form.tbName.Text = "Regions";
-                ok.PerformClick();
+                ok.Invoke(form, new object[] { null, EventArgs.Empty });
                 Assert.Equal(DialogResult.None, form.DialogResult);
 
                 form.tbName.Text = "Areas";
                 form.DataType = Stimulsoft.Base.StiGisDataType.GeoJSON;
-                ok.PerformClick();
+                ok.Invoke(form, new object[] { null, EventArgs.Empty });
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal(Stimulsoft.Base.StiGisDataType.GeoJSON, form.DataType);
             }

@@ -41,8 +41,29 @@ namespace Stimulsoft.Report.Dictionary
         FileFromMaps = CustomMap,
 
         /// <summary>
+        /// A file of another kind, kept as its bytes and read through its resource link (the data files that
+        /// the AI assistant's commands add).
+        /// </summary>
+        File,
+
+        /// <summary>
         /// Not known yet: the resource form of a new resource, before its file tells its type.
         /// </summary>
-        Unknown
+        Unknown,
+
+        /// <summary>
+        /// A font of one of the font kinds: the resource form of a new font, before its file tells which.
+        /// </summary>
+        Font,
+
+        /// <summary>
+        /// A report template kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedReport,
+
+        /// <summary>
+        /// A rendered report kept in the report (the drill-down pages of the interaction editor's gallery).
+        /// </summary>
+        CachedRenderedReport
     }
 }

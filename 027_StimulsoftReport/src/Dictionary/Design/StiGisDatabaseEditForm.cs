@@ -37,6 +37,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         private StiButton btOk;
         private StiButton btCancel;
         private ErrorProvider errorProvider;
+        private readonly Container components = new Container();
         #endregion
 
         #region Properties
@@ -83,7 +84,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.btOk = new StiButton { Text = "Ok", Dock = DockStyle.Right, Size = new System.Drawing.Size(75, 26), TabIndex = 5 };
             this.btCancel = new StiButton { Text = "Cancel", Dock = DockStyle.Right, Size = new System.Drawing.Size(75, 26), TabIndex = 6, DialogResult = DialogResult.Cancel };
             this.panelButtons = new StiButtonPanel { Dock = DockStyle.Bottom, Height = 50 };
-            this.errorProvider = new ErrorProvider();
+            this.errorProvider = new ErrorProvider(this.components);
 
             this.panelButtons.Controls.Add(this.btOk);
             this.panelButtons.Controls.Add(this.btCancel);
@@ -121,6 +122,12 @@ namespace Stimulsoft.Report.Dictionary.Design
 
             this.btOk.Text = StiLocalization.Get("Buttons", "Ok");
             this.btCancel.Text = StiLocalization.Get("Buttons", "Cancel");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) this.components.Dispose();
+            base.Dispose(disposing);
         }
 
         private bool IsEditMode()

@@ -217,7 +217,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.bePathSchema.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.bePathSchema.BackColor = System.Drawing.SystemColors.Window;
-            this.bePathSchema.ButtonIcon = ((System.Drawing.Icon)(resources.GetObject("bePathSchema.ButtonIcon")));
+            this.bePathSchema.ButtonIcon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Dictionary.Design.StiXmlDatabaseEditForm.bePathSchema.ButtonIcon");
             this.bePathSchema.Flat = false;
             this.bePathSchema.Location = new System.Drawing.Point(152, 56);
             this.bePathSchema.Name = "bePathSchema";
@@ -230,7 +230,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.bePathData.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.bePathData.BackColor = System.Drawing.SystemColors.Window;
-            this.bePathData.ButtonIcon = ((System.Drawing.Icon)(resources.GetObject("bePathData.ButtonIcon")));
+            this.bePathData.ButtonIcon = Stimulsoft.Base.Drawing.StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Dictionary.Design.StiXmlDatabaseEditForm.bePathData.ButtonIcon");
             this.bePathData.Flat = false;
             this.bePathData.Location = new System.Drawing.Point(152, 80);
             this.bePathData.Name = "bePathData";

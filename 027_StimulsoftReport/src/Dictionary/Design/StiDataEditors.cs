@@ -5,6 +5,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Dictionary;
+using Stimulsoft.Report.Design.Dictionary.OAuth;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;

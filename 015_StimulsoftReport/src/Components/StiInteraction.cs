@@ -131,6 +131,16 @@ namespace Stimulsoft.Report.Components
             string.IsNullOrEmpty(DrillDownReport) &&
             string.IsNullOrEmpty(DrillDownPageGuid);
 
+        /// <summary>
+        /// Gets a value which indicates that the interaction holds only default values, its sorting direction and
+        /// drill-down mode too (the designer marks its interaction button otherwise).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDefaultExt =>
+            IsDefault &&
+            SortingDirection == StiInteractionSortDirection.None &&
+            DrillDownMode == StiDrillDownMode.MultiPage;
+
         private StiBookmarkExpression bookmark;
         /// <summary>
         /// Gets or sets the expression of the bookmark which the component shows in the viewer.
@@ -295,6 +305,14 @@ namespace Stimulsoft.Report.Components
         /// Gets or sets the page which the drill-down opens, found among the pages of the report by its identifier.
         /// </summary>
         private StiDrillDownParameter[] drillDownParameters = new StiDrillDownParameter[10];
+
+        /// <summary>
+        /// Clears the ten drill-down parameters (each back to no name and no value).
+        /// </summary>
+        public void ResetParametersToDefaultState()
+        {
+            drillDownParameters = new StiDrillDownParameter[10];
+        }
 
         private StiDrillDownParameter GetDrillDownParameter(int index)
         {

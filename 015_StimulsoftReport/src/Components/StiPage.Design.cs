@@ -37,6 +37,12 @@ namespace Stimulsoft.Report.Components
         public bool IsScreen => this is App.IStiScreen;
 
         /// <summary>
+        /// Gets a value which indicates that the page is a dashboard or a screen of an application.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDashboardOrScreen => IsDashboard || IsScreen;
+
+        /// <summary>
         /// Gets whether the page (a dashboard or screen) has a surface for mobile devices.
         /// </summary>
         [Browsable(false)]
@@ -449,6 +455,18 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Methods.Selection
+        /// <summary>
+        /// Returns the component of the page (at any depth) with the given name, or null when the page holds none.
+        /// </summary>
+        public StiComponent GetComponentByName(string componentName)
+        {
+            foreach (StiComponent comp in GetComponents())
+            {
+                if (comp.Name == componentName) return comp;
+            }
+            return null;
+        }
+
         /// <summary>
         /// Selects all components of the page.
         /// </summary>

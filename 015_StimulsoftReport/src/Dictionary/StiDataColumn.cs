@@ -241,6 +241,24 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
+        /// Returns the business object whose column the path names ("BusinessObject.Column",
+        /// "BusinessObject.ChildObject.Column"), or null.
+        /// </summary>
+        public static StiBusinessObject GetBusinessObjectFromDataColumn(StiDictionary dictionary, string columnName)
+        {
+            if (dictionary == null || string.IsNullOrWhiteSpace(columnName)) return null;
+
+            var parts = columnName.Split('.');
+            if (parts.Length < 2) return null;
+
+            var businessObject = dictionary.BusinessObjects[parts[0]];
+            for (var index = 1; businessObject != null && index < parts.Length - 1; index++)
+                businessObject = businessObject.BusinessObjects[parts[index]];
+
+            return businessObject?.Columns[parts[parts.Length - 1]] != null ? businessObject : null;
+        }
+
+        /// <summary>
         /// Returns the value of the current row of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"); the dialogs providers read their bindings with it.
         /// </summary>
@@ -278,6 +296,26 @@ namespace Stimulsoft.Report.Dictionary
                 dataSource = parentSource;
             }
             return dataSource;
+        }
+
+        /// <summary>
+        /// Returns the column of a path: "DataSource.Column" or, with <paramref name="allowRelations"/>, also
+        /// "DataSource.ParentRelation.Column" (the column of the parent data source); null where none is found.
+        /// </summary>
+        public static StiDataColumn GetDataColumnFromColumnName(StiDictionary dictionary, string column, bool allowRelations = false)
+        {
+            if (dictionary == null || string.IsNullOrWhiteSpace(column)) return null;
+
+            var parts = column.Split('.');
+            var columnName = parts[parts.Length - 1];
+
+            if (!allowRelations)
+            {
+                var source = dictionary.DataSources[column.Substring(0, Math.Max(0, column.Length - columnName.Length - 1))];
+                return source?.Columns[columnName];
+            }
+
+            return GetDataSourceFromDataColumn(dictionary, column)?.Columns[columnName];
         }
 
         /// <summary>

@@ -710,10 +710,17 @@ public class StiListBoxInternal : ListBox, IStiControlTheme, IStiVisualThemeCont
             (!this.ControlTheme.HasValue && StiUX.IsDark);
 
         // The result code is not checked.
-        SetWindowTheme(
-            this.Handle,
-            isDark ? "DarkMode_Explorer" : "Explorer",
-            null);
+        try
+        {
+            SetWindowTheme(
+                this.Handle,
+                isDark ? "DarkMode_Explorer" : "Explorer",
+                null);
+        }
+        catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+        {
+            // Without uxtheme (Mono) the list keeps the runtime's own scroll bars.
+        }
     }
 
     private void UpdateItemHeight()

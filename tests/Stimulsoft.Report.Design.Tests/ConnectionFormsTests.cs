@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using MySqlConnector;
 using Npgsql;
+using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Design;
 using Xunit;
@@ -106,6 +107,43 @@ namespace Stimulsoft.Report.Design.Tests
             var wrong = new MySqlConnectionStringBuilder(MariaDbConnectionString) { Password = "wrong" }.ConnectionString;
             (_, message) = TestInNewConnectionForm(database, report, wrong);
             Assert.Contains("Access denied", message);
+        }
+
+        /// <summary>
+        /// The dictionary's new connection: the picker offers the kinds of connections that the engine has, and the one
+        /// picked opens its connection form (cancelled here, so no connection is made).
+        /// </summary>
+        [Fact]
+        public void ThePickerOffersTheEnginesKindsAndThePickedOneOpensItsForm()
+        {
+            var report = new StiReport();
+            string[] offered = null;
+            Form editForm = null;
+
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var picker = Application.OpenForms.OfType<PriviVelSelectForm>().FirstOrDefault(f => f.Visible);
+                    if (picker != null && offered == null)
+                    {
+                        var buttons = Controls(picker).Where(c => c.Visible && !string.IsNullOrEmpty(c.Text)).ToList();
+                        offered = buttons.Select(c => c.Text).ToArray();
+                        ((Button)buttons.First(c => c.Text == "StiPostgreSQLDatabase" && c is Button)).PerformClick();
+                        return;
+                    }
+
+                    editForm = editForm ?? Application.OpenForms.OfType<StiSqlDatabaseEditForm>().FirstOrDefault();
+                    if (editForm != null) editForm.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+
+                Assert.Null(StiReportNewConnection.CreateNewConnection(null, report));
+            }
+
+            Assert.All(StiOptions.Services.Databases, kind => Assert.Contains(kind.ServiceName, offered));
+            Assert.NotNull(editForm);
+            Assert.Empty(report.Dictionary.Databases.ToList());
         }
 
         /// <summary>

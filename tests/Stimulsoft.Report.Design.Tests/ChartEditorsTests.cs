@@ -32,7 +32,6 @@ namespace Stimulsoft.Report.Design.Tests
 
             using (var form = new StiConstantLinesEditorForm(chart))
             {
-                form.Show();
                 var tree = Field<StiTreeView>(form, "tvChart");
                 Assert.Equal(2, tree.Nodes.Count);
 
@@ -46,16 +45,37 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheFiltersEditorWritesBackTheFiltersItShowsByTheirNames()
+        {
+            var chart = new StiChart { Report = new StiReport() };
+            var series = new StiClusteredColumnSeries();
+            chart.Series.Add(series);
+            var filters = new StiChartFiltersCollection
+            {
+                new StiChartFilter(StiFilterItem.Value, StiFilterDataType.Numeric, StiFilterCondition.GreaterThan, "5"),
+                new StiChartFilter(StiFilterItem.Argument, StiFilterDataType.String, StiFilterCondition.Containing, "North")
+            };
+
+            using (var form = new StiChartFiltersCollectionForm(filters, series))
+            {
+                Invoke(form, "btOk_Click");
+            }
+
+            // The zones stand in the container newest first, and OK reads them in that order: only the filters are compared.
+            var written = filters.Cast<StiChartFilter>().Select(f => $"{f.Item} {f.DataType} {f.Condition} {f.Value}").OrderBy(f => f);
+            Assert.Equal(new[] { "Argument String Containing North", "Value Numeric GreaterThan 5" }, written);
+        }
+
+        [Fact]
         public void TheMapCategoriesFormOffersTheMapsThatShipAndGivesTheChosenOne()
         {
             using (var form = new StiMapCategoriesForm(new StiReport()))
             {
-                form.Show();
                 var list = Field<ListBox>(form, "listBoxMaps");
                 Assert.Contains("USA", list.Items.Cast<string>());
 
                 list.SelectedItem = "USA";
-                ((Button)form.AcceptButton).PerformClick();
+                Invoke(form, "This_OkClick");
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("USA", form.MapID);

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
+using Stimulsoft.Report.Design.Ribbon;
 using Stimulsoft.Report.Design.Ribbon.Styles;
 using Stimulsoft.Report.Dictionary;
 #endregion
@@ -92,9 +93,9 @@ namespace Stimulsoft.Report.Design.Styles
                     Height = height,
                     MapIdent = "USA",
                     Report = this.report,
-                    ProgressMode = Dashboard.StiProgressElementMode.Value,
-                    IndicatorFontIcons = Helpers.StiFontIcons.Cf061,
-                    GaugeType = Gauge.StiGaugeType.LinearThermometer,
+                    ProgressMode = Stimulsoft.Report.Dashboard.StiProgressElementMode.Value,
+                    IndicatorFontIcons = Stimulsoft.Report.Helpers.StiFontIcons.ArrowRight,
+                    GaugeType = Stimulsoft.Report.Gauge.StiGaugeType.LinearThermometer,
                     Text = style.Name,
                     SelectedStyle = style
                 };

@@ -32,18 +32,13 @@ namespace Stimulsoft.Report.Design.Tests
             report.Pages[0].Components.Add(subReport);
 
             string[] listed = null;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            ModalDialog.WhenShown<StiSubReportPageSelectForm>(form =>
             {
-                var form = Application.OpenForms.OfType<StiSubReportPageSelectForm>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
-            };
-            Application.Idle += idle;
+            });
 
             var editor = new StiSubReportEditor();
             var value = editor.EditValue(new Context(subReport), null, null);
@@ -67,18 +62,13 @@ namespace Stimulsoft.Report.Design.Tests
             outer.Components.Add(clone);
 
             string[] listed = null;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            ModalDialog.WhenShown<StiContainerSelectForm>(form =>
             {
-                var form = Application.OpenForms.OfType<StiContainerSelectForm>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
-            };
-            Application.Idle += idle;
+            });
 
             var value = new StiCloneEditor().EditValue(new Context(clone), null, null);
 

@@ -101,18 +101,13 @@ namespace Stimulsoft.Report.Design.Tests
             using (var designerWindow = new Form())
             {
                 designerWindow.Show();
-                EventHandler idle = null;
-                idle = (s, e) =>
+                ModalDialog.WhenShown<StiColorsEditorForm>(form =>
                 {
-                    var form = Application.OpenForms.OfType<StiColorsEditorForm>().FirstOrDefault(f => f.Visible);
-                    if (form == null) return;
-                    Application.Idle -= idle;
                     var buttons = form.Controls.OfType<Button>().ToArray();
                     buttons[0].PerformClick();                                  // add: white, selected at the end
                     buttons[2].PerformClick();                                  // move it up
                     ((Button)form.AcceptButton).PerformClick();
-                };
-                Application.Idle += idle;
+                });
 
                 var colors = new[] { Color.Red, Color.Blue };
                 var result = new StiColorsCollectionEditor().EditValue(null, null, colors);

@@ -10,20 +10,6 @@ namespace Stimulsoft.Report.Design.Tests
 {
     public class RichTextEditorTests
     {
-        /// <summary>Presses a button of the dialog that the editor opens, once it shows.</summary>
-        private static void WhenShown<T>(Action<T> press) where T : Form
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
-                press(form);
-            };
-            Application.Idle += idle;
-        }
-
         private static string PlainText(string rtf)
         {
             using (var box = new RichTextBox { Rtf = rtf })
@@ -37,7 +23,7 @@ namespace Stimulsoft.Report.Design.Tests
             var richText = new StiRichText { RtfText = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello rich text\par}" };
             report.Pages[0].Components.Add(richText);
 
-            WhenShown<StiSystemRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
+            ModalDialog.WhenShown<StiSystemRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
             var result = StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.Text);
 
             Assert.Equal(DialogResult.OK, result);
@@ -59,7 +45,7 @@ namespace Stimulsoft.Report.Design.Tests
             report.RegData("Notes", table);
             report.Dictionary.Synchronize();
 
-            WhenShown<StiSystemRichTextEditorForm>(form =>
+            ModalDialog.WhenShown<StiSystemRichTextEditorForm>(form =>
             {
                 var tree = form.Controls.OfType<TabControl>().Single().TabPages[1].Controls.OfType<TreeView>().Single();
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Notes").Nodes[0];
@@ -76,7 +62,7 @@ namespace Stimulsoft.Report.Design.Tests
         {
             var text = System.Xml.XmlConvert.EncodeName(StiRichText.PackRtf(@"{\rtf1\ansi Kept\par}"));
 
-            WhenShown<StiRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
+            ModalDialog.WhenShown<StiRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
             var result = StiRichTextEditor.EditText(new StiReport(), ref text, true);
 
             Assert.Equal(DialogResult.OK, result);

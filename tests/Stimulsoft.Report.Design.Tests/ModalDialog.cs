@@ -1,31 +1,41 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
 {
     /// <summary>
-    /// Handles the modal dialog that the code under test opens: once it shows, the handler does what
-    /// the user would and closes it.
+    /// Runs the code that opens a modal dialog and handles the dialog once it shows: the handler
+    /// does what the user would and closes it.
     /// </summary>
     internal static class ModalDialog
     {
-        public static void WhenShown<T>(Action<T> press) where T : Form
+        public static TResult Run<TForm, TResult>(Func<TResult> open, Action<TForm> press) where TForm : Form
         {
-            // Under Mono a quit message that an earlier window left in the thread's queue ends the next
-            // modal loop before the dialog is handled (ShowDialog then gives Cancel): the queue is
-            // emptied first, while no modal loop runs.
-            Application.DoEvents();
-
+            var handled = false;
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
                 if (form == null) return;
                 Application.Idle -= idle;
+                handled = true;
                 press(form);
             };
             Application.Idle += idle;
+            try
+            {
+                var result = open();
+                // Under Mono an exception left unhandled in a window's event ends in Application.Exit,
+                // whose quit message closes the next modal loop before its dialog is handled.
+                Assert.True(handled, typeof(TForm).Name + " closed before it was handled (see the output for an earlier unhandled exception)");
+                return result;
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
         }
     }
 }

@@ -32,16 +32,14 @@ namespace Stimulsoft.Report.Design.Tests
             report.Pages[0].Components.Add(subReport);
 
             string[] listed = null;
-            ModalDialog.WhenShown<StiSubReportPageSelectForm>(form =>
+            var editor = new StiSubReportEditor();
+            var value = ModalDialog.Run(() => editor.EditValue(new Context(subReport), null, null), (StiSubReportPageSelectForm form) =>
             {
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
             });
-
-            var editor = new StiSubReportEditor();
-            var value = editor.EditValue(new Context(subReport), null, null);
 
             // The page that holds the sub-report is not offered; the first entry clears the page.
             Assert.Equal(2, listed.Length);
@@ -62,15 +60,13 @@ namespace Stimulsoft.Report.Design.Tests
             outer.Components.Add(clone);
 
             string[] listed = null;
-            ModalDialog.WhenShown<StiContainerSelectForm>(form =>
+            var value = ModalDialog.Run(() => new StiCloneEditor().EditValue(new Context(clone), null, null), (StiContainerSelectForm form) =>
             {
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
             });
-
-            var value = new StiCloneEditor().EditValue(new Context(clone), null, null);
 
             Assert.Equal(new[] { "Source" }, listed.Skip(1));
             Assert.Same(source, clone.Container);

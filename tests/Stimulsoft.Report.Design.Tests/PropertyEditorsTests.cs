@@ -101,16 +101,14 @@ namespace Stimulsoft.Report.Design.Tests
             using (var designerWindow = new Form())
             {
                 designerWindow.Show();
-                ModalDialog.WhenShown<StiColorsEditorForm>(form =>
+                var colors = new[] { Color.Red, Color.Blue };
+                var result = ModalDialog.Run(() => new StiColorsCollectionEditor().EditValue(null, null, colors), (StiColorsEditorForm form) =>
                 {
                     var buttons = form.Controls.OfType<Button>().ToArray();
                     buttons[0].PerformClick();                                  // add: white, selected at the end
                     buttons[2].PerformClick();                                  // move it up
                     ((Button)form.AcceptButton).PerformClick();
                 });
-
-                var colors = new[] { Color.Red, Color.Blue };
-                var result = new StiColorsCollectionEditor().EditValue(null, null, colors);
 
                 Assert.Equal(new[] { Color.Red, Color.White, Color.Blue }, (Color[])result);
                 Assert.Equal(new[] { Color.Red, Color.Blue }, colors);

@@ -23,8 +23,8 @@ namespace Stimulsoft.Report.Design.Tests
             var richText = new StiRichText { RtfText = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello rich text\par}" };
             report.Pages[0].Components.Add(richText);
 
-            ModalDialog.WhenShown<StiSystemRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
-            var result = StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.Text);
+            var result = ModalDialog.Run(() => StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.Text),
+                (StiSystemRichTextEditorForm form) => ((Button)form.AcceptButton).PerformClick());
 
             Assert.Equal(DialogResult.OK, result);
             Assert.True(report.IsModified);
@@ -45,13 +45,12 @@ namespace Stimulsoft.Report.Design.Tests
             report.RegData("Notes", table);
             report.Dictionary.Synchronize();
 
-            ModalDialog.WhenShown<StiSystemRichTextEditorForm>(form =>
+            ModalDialog.Run(() => StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.DataColumn), (StiSystemRichTextEditorForm form) =>
             {
                 var tree = form.Controls.OfType<TabControl>().Single().TabPages[1].Controls.OfType<TreeView>().Single();
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Notes").Nodes[0];
                 ((Button)form.AcceptButton).PerformClick();
             });
-            StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.DataColumn);
 
             Assert.Equal("Notes.Body", richText.DataColumn);
             Assert.Equal(string.Empty, richText.Text.Value);
@@ -62,8 +61,8 @@ namespace Stimulsoft.Report.Design.Tests
         {
             var text = System.Xml.XmlConvert.EncodeName(StiRichText.PackRtf(@"{\rtf1\ansi Kept\par}"));
 
-            ModalDialog.WhenShown<StiRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
-            var result = StiRichTextEditor.EditText(new StiReport(), ref text, true);
+            var result = ModalDialog.Run(() => StiRichTextEditor.EditText(new StiReport(), ref text, true),
+                (StiRichTextEditorForm form) => ((Button)form.AcceptButton).PerformClick());
 
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal("Kept", PlainText(StiRichText.UnpackRtf(System.Xml.XmlConvert.DecodeName(text))).Trim());

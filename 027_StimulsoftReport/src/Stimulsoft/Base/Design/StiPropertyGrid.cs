@@ -164,9 +164,17 @@ namespace Stimulsoft.Base.Design
         /// </summary>
         protected override Type DefaultTabType => typeof(StiPropertiesTab);
 
+        /// <summary>
+        /// Creates a tab of the grid; the properties tab reads the selection and sort of the grid
+        /// that made it.
+        /// </summary>
         protected override PropertyTab CreatePropertyTab(Type tabType)
         {
-            return (PropertyTab)Activator.CreateInstance(tabType);
+            var tab = (PropertyTab)Activator.CreateInstance(tabType);
+            if (tab is StiPropertiesTab propertiesTab)
+                propertiesTab.PropertyGrid = this;
+
+            return tab;
         }
         #endregion
 

@@ -36,5 +36,10 @@ namespace Stimulsoft.Report.Chart
         Type[] GetSeriesTypes();
 
         Type GetDefaultSeriesLabelsType();
+
+        /// <summary>
+        /// Whether the series labels of the given type fit this area (the chart wizard offers only those).
+        /// </summary>
+        bool CheckInLabelsTypes(Type type);
     }
 }

@@ -23,6 +23,11 @@ namespace Stimulsoft.Report.Chart
         float Angle { get; set; }
 
         /// <summary>
+        /// Gets or sets how the labels are placed: none, on one line, on two lines or rotated as they need.
+        /// </summary>
+        StiLabelsPlacement Placement { get; set; }
+
+        /// <summary>
         /// Gets or sets the largest width of a label; 0 leaves the width free.
         /// </summary>
         float Width { get; set; }

@@ -98,6 +98,22 @@ namespace Stimulsoft.Report.Chart
         }
 
         /// <summary>
+        /// The labels of the area's kind fit it (those of the family of its default labels: axis, pie or funnel
+        /// labels), and the labels that show nothing.
+        /// </summary>
+        public virtual bool CheckInLabelsTypes(Type type)
+        {
+            if (type == null) return false;
+            if (typeof(StiNoneLabels).IsAssignableFrom(type)) return true;
+
+            var family = GetDefaultSeriesLabelsType();
+            while (family.BaseType != null && family.BaseType != typeof(StiSeriesLabels))
+                family = family.BaseType;
+
+            return family.IsAssignableFrom(type);
+        }
+
+        /// <summary>
         /// Gives the area the colors of the chart style.
         /// </summary>
         public virtual void ApplyStyle(IStiChartStyle style)

@@ -50,6 +50,10 @@ namespace Stimulsoft.Report.Chart
         public float Angle { get; set; }
 
         [StiSerializable]
+        [DefaultValue(StiLabelsPlacement.OneLine)]
+        public StiLabelsPlacement Placement { get; set; } = StiLabelsPlacement.OneLine;
+
+        [StiSerializable]
         [DefaultValue(0f)]
         public float Width { get; set; }
 

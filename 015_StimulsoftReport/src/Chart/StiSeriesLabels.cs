@@ -89,6 +89,13 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue("")]
         public string TextAfter { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the rotation of the labels in degrees.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0f)]
+        public float Angle { get; set; }
         #endregion
 
         #region Methods

@@ -897,8 +897,8 @@ namespace Stimulsoft.Report.Chart.Design
 
         private void ControlChartType_DoubleClick(object sender, EventArgs e)
         {
-            if (this.Wizard.SelectedIndex < this.Wizard.Controls.OfType<StiWizardPage>().Count() - 1)
-                this.Wizard.SelectedIndex++;
+            // A double click on a thumbnail goes on to the next page (past the last page the wizard keeps its page).
+            this.Wizard.SelectedIndex++;
         }
 
         private void wpChartType_VisibleChanged(object sender, EventArgs e)

@@ -20,5 +20,8 @@ public enum StiDesignerSpecification
     BICreator,
 
     [EnumMemberAttribute(Value = "Beginner")]
-    Beginner
+    Beginner,
+
+    [EnumMemberAttribute(Value = "NotSelect")]
+    NotSelect
 }

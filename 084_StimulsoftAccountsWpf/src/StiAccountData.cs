@@ -230,7 +230,7 @@ namespace Stimulsoft.Accounts.Wpf
                         {
                             FirstName = key.Owner,
                             UserName = key.UserName,
-                            DesignerSpecification = StiDesignerSpecification.Default,
+                            DesignerSpecification = StiDesignerSpecification.Auto,
                         };
                         tempUser = tempKeyUser;
                     }

@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Server.Objects;
+using Stimulsoft.Controls.Wpf.Helpers;
 #endregion
 
 namespace Stimulsoft.Accounts.Wpf

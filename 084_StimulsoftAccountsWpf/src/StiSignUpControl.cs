@@ -20,6 +20,7 @@ namespace Stimulsoft.Accounts.Wpf
     using Stimulsoft.Accounts.Wpf.Helper;
     using Stimulsoft.Controls.Wpf.Helpers;
     using System.Net;
+    using StiAccountMessageEventArgs = Stimulsoft.Base.Server.StiAccountMessageEventArgs;
 
     #endregion
 
@@ -441,7 +442,8 @@ namespace Stimulsoft.Accounts.Wpf
                         this.textBoxPassword.Password,
                         this.textBoxFirstName.Text,
                         this.textBoxLastName.Text,
-                        StiLocaleHelper.GetCurrentLocalization());
+                        StiLocaleHelper.GetCurrentLocalization(),
+                        null);
 
                     var loginResult = await StiUserInfo.Connection.Accounts.Users.LoginAsync(this.textBoxUserName.Text, this.textBoxPassword.Password, null, null, true);
                     this.ProcesLogin(loginResult);

@@ -641,7 +641,8 @@ namespace Stimulsoft.Server.Objects
         Server,
         Developer,
         Cloud,
-        Full
+        Full,
+        Designer
     }
 }
 

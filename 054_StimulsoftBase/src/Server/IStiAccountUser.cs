@@ -27,6 +27,16 @@ namespace Stimulsoft.Base.Server
         bool Expired { get; set; }
 
         StiDesignerSpecification DesignerSpecification { get; set; }
+
+        /// <summary>
+        /// When the account was made; the trial's days count from it.
+        /// </summary>
+        DateTime Created { get; set; }
+
+        /// <summary>
+        /// The trial's days (0 when there is no trial).
+        /// </summary>
+        int Days { get; set; }
         #endregion
 
         #region Methods

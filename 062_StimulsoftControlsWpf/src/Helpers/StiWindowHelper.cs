@@ -24,6 +24,17 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         }
 
         /// <summary>
+        /// Makes the window owned by another WPF window (a dialog opened from a dialog).
+        /// </summary>
+        public static void SetOwner(this Window window, Window owner)
+        {
+            if (window == null || owner == null)
+                return;
+
+            window.Owner = owner;
+        }
+
+        /// <summary>
         /// Returns the element itself when it is a window, else the window found up its logical
         /// (then visual) parents, else the window WPF reports for it; null when there is none.
         /// </summary>

@@ -91,7 +91,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
                     this.ribbonButtonBeginner.Background = new SolidColorBrush(Color.FromArgb(255, 245, 245, 245));
                     break;
 
-                case StiDesignerSpecification.Creator:
+                case StiDesignerSpecification.BICreator:
                     this.ribbonButtonCreator.Background = new SolidColorBrush(Color.FromArgb(255, 245, 245, 245));
                     break;
 
@@ -113,7 +113,7 @@ namespace Stimulsoft.Accounts.Wpf.GetStarted
 
         private void RibbonButtonCreater_Click(object sender, RoutedEventArgs e)
         {
-            DesignerSpecification = StiDesignerSpecification.Creator;
+            DesignerSpecification = StiDesignerSpecification.BICreator;
             this.DialogResult = true;
         }
 

@@ -12,7 +12,6 @@ using Stimulsoft.Accounts.Wpf.Profile;
 using Stimulsoft.Accounts.Wpf.Publish;
 using Stimulsoft.Accounts.Wpf.Search;
 using Stimulsoft.Accounts.Wpf.Services;
-using Stimulsoft.Accounts.Wpf.Update;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf.SaveLoad;

@@ -8,10 +8,11 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {
-    public partial class StiChangePasswordWindow : StiWindow, IStiChangePasswordWindow
+    public partial class StiChangePasswordWindow : StiWindow, IStiDialogWindow
     {
         public StiChangePasswordWindow()
         {
@@ -40,6 +41,14 @@ namespace Stimulsoft.Accounts.Wpf
             StiWindowHelper.SetOwner(this, owner);
 
             return ShowDialog();
+        }
+
+        /// <summary>
+        /// The account creator's callers hand the owner's handle.
+        /// </summary>
+        bool? IStiDialogWindow.ShowDialog(IntPtr intPtr)
+        {
+            return ShowDialog((object)intPtr);
         }
 
         /// <summary>

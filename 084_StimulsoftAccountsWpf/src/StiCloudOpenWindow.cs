@@ -82,6 +82,15 @@ namespace Stimulsoft.Accounts.Wpf
             return this.ShowDialog();
         }
 
+        /// <summary>
+        /// The WPF designers hand their window (the WinForms ones its handle).
+        /// </summary>
+        public bool? ShowDialog(dynamic owner, double? left, double? top)
+        {
+            IntPtr handle = owner is Window window ? new WindowInteropHelper(window).Handle : owner is IntPtr ptr ? ptr : IntPtr.Zero;
+            return ShowDialog(handle, left, top);
+        }
+
         #region Event handlers
 
         private async void This_Loaded(object sender, RoutedEventArgs e)

@@ -242,6 +242,15 @@ namespace Stimulsoft.Accounts.Wpf
             return this.resultDialogResult;
         }
 
+        /// <summary>
+        /// The window saves the report to the cloud so that it can be shared next (the designers' Share
+        /// opens the share window on the saved item).
+        /// </summary>
+        public void SetShareMode()
+        {
+            this.Title = StiLocalization.Get("Cloud", "Share");
+        }
+
         #endregion
 
         #region Handler

@@ -1,4 +1,5 @@
 using Stimulsoft.Accounts.Wpf.ControlsV2;
+using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;

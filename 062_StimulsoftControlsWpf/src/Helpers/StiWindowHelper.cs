@@ -24,14 +24,17 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         }
 
         /// <summary>
-        /// Makes the window owned by another WPF window (a dialog opened from a dialog).
+        /// Makes the window owned by its owner as the callers hand it: a WPF window (a dialog opened from a
+        /// dialog) or a native window's handle.
         /// </summary>
-        public static void SetOwner(this Window window, Window owner)
+        public static void SetOwner(this Window window, object owner)
         {
-            if (window == null || owner == null)
-                return;
-
-            window.Owner = owner;
+            if (owner is Window ownerWindow)
+            {
+                if (window != null) window.Owner = ownerWindow;
+            }
+            else if (owner is System.IntPtr handle)
+                SetOwner(window, handle);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Controls.Wpf.Win32;
+using static Stimulsoft.Controls.Wpf.Win32;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
@@ -111,7 +111,7 @@ namespace Stimulsoft.Accounts.Wpf.Authorization
 
         private void ButtonUpdate_Click(object sender, RoutedEventArgs e)
         {
-            var window = new Update.StiUpdateWindow();
+            var window = new StiUpdateWindow();
             window.Owner = StiWindowHelper.FindWindow(this);
             window.ShowDialog();
         }

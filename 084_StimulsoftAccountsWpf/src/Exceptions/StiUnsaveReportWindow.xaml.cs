@@ -15,7 +15,6 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.Messages;
 using System.IO;
 using Stimulsoft.Report.Components;
 

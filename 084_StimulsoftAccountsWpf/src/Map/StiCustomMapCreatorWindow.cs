@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Maps;
-using Stimulsoft.Report.Serializing;
 
 namespace Stimulsoft.Accounts.Wpf.Map
 {
@@ -245,8 +244,8 @@ namespace Stimulsoft.Accounts.Wpf.Map
                 try
                 {
                     var json = File.ReadAllText(dialog.FileName);
-                    var mapData = new StiMapContainer();
-                    // This parse only checks that the file fits StiMapContainer; mapData is then
+                    var mapData = new StiMapSvgContainer();
+                    // This parse only checks that the file fits StiMapSvgContainer; mapData is then
                     // discarded. The raw JSON text, not the parsed object, is what gets stored.
                     JsonConvert.PopulateObject(json, mapData, StiJsonHelper.DefaultSerializerSettings); //check correct file
 

@@ -83,7 +83,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
                     StiControlsWpfImages.InitImage(StiAccountImages.NotificationsBig.SubscriptionExpired(), imageMessage);
                     break;
 
-                case StiAccountMessageIcon.AccountLocked:
+                case StiAccountMessageIcon.Locked:
                     StiControlsWpfImages.InitImage(StiAccountImages.NotificationsBig.Locked(), imageMessage);
                     break;
 
@@ -106,11 +106,11 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
                     StiControlsWpfImages.InitImage(StiAccountImages.NotificationsBig.SubscriptionsOut20(), imageMessage);
                     break;
 
-                case StiAccountMessageIcon.Grace10:
+                case StiAccountMessageIcon.GracePeriod10:
                     StiControlsWpfImages.InitImage(StiAccountImages.NotificationsBig.SubscriptionsOut10(), imageMessage);
                     break;
 
-                case StiAccountMessageIcon.Grace30:
+                case StiAccountMessageIcon.GracePeriod30:
                     StiControlsWpfImages.InitImage(StiAccountImages.NotificationsBig.SubscriptionsOut30(), imageMessage);
                     break;
             }

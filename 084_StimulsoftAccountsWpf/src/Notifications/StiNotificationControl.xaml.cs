@@ -285,7 +285,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
         /// </summary>
         private void ButtonUpdate_Click(object sender, RoutedEventArgs e)
         {
-            var window = new Update.StiUpdateWindow();
+            var window = new StiUpdateWindow();
             window.StartInstall += this.Window_StartInstall;
             window.ShowDialog(intPtr);
             InvokeEventClosed();

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Accounts.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Accounts.Wpf.Update;
 using System;
 using System.Collections.Generic;
 using System.Linq;

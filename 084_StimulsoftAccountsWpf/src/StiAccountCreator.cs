@@ -126,6 +126,14 @@ namespace Stimulsoft.Accounts.Wpf
             return new StiTrialDaysLeftWindow();
         }
 
+        /// <summary>
+        /// The skill-level window that the sign-up page shows while the user has chosen none.
+        /// </summary>
+        public IStiChooseSkillLevelWindow GetChooseSkillLevelWindow(StiDesignerSpecification designerSpecification)
+        {
+            return new StiChooseSkillLevelWindow(designerSpecification);
+        }
+
         public IStiNuGetWindow GetNuGetWindow(StiDataConnector connector)
         {
             return new StiNuGetDataPackagesWindow(connector);

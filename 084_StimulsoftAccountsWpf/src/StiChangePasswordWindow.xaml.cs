@@ -44,11 +44,16 @@ namespace Stimulsoft.Accounts.Wpf
         }
 
         /// <summary>
-        /// The account creator's callers hand the owner's handle.
+        /// The account creator's callers hand the owner's handle: the same as above for a native owner.
         /// </summary>
         bool? IStiDialogWindow.ShowDialog(IntPtr intPtr)
         {
-            return ShowDialog((object)intPtr);
+            if (!StiAccountHelper.CheckIsLogin(intPtr))
+                return false;
+
+            StiWindowHelper.SetOwner(this, intPtr);
+
+            return ShowDialog();
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Stimulsoft.Accounts.Wpf.Account
     {
         public StiAccountLoginMenuControl()
         {
-            Controls.Wpf.ControlsV3.StiWpfV3ThemeHelper.InitTheme(this);
+            Stimulsoft.Controls.Wpf.ControlsV3.StiWpfV3ThemeHelper.InitTheme(this);
 
             InitializeComponent();
             Localize();

@@ -5,6 +5,7 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
+using Stimulsoft.App.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components.TextFormats.Design;

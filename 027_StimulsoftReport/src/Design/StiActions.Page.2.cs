@@ -143,7 +143,7 @@ namespace Stimulsoft.Report.Design
                         page.Width = height;
                         // The layout is rebuilt with the new size before Place repositions the
                         // elements using the old width and height.
-                        designer.DesignerControl?.Builder.BuildReport(true);
+                        (designer.DesignerControl as StiDesignerControl)?.Builder.BuildReport(true);
                         Dashboard.Helper.StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
                     else
@@ -175,7 +175,7 @@ namespace Stimulsoft.Report.Design
                         var height = page.Height;
                         page.Height = width;
                         page.Width = height;
-                        designer.DesignerControl?.Builder.BuildReport(true);
+                        (designer.DesignerControl as StiDesignerControl)?.Builder.BuildReport(true);
                         Dashboard.Helper.StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
                     else

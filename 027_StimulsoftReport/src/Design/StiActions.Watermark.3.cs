@@ -55,9 +55,9 @@ namespace Stimulsoft.Report.Design
 
                     if (page.IsPage)
                     {
-                        // The 2 chooses the page setup tab that holds the watermark settings; the
+                        // The form opens on its tab that holds the watermark settings; the
                         // modal form is disposed when it closes.
-                        using (var formPageSetup = new StiPageSetupForm(page, designer, 2))
+                        using (var formPageSetup = new StiPageSetupForm(page, designer, StiPageSetupForm.StiActiveTabIndex.WatermarkTab))
                         {
                             designer.AddOwnedForm(formPageSetup);
                             formPageSetup.ShowDialog();

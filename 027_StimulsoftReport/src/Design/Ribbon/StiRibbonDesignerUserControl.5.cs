@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.Design.Ribbon
 
             // The "as" cast yields null for pages without a dashboard style, such as ordinary
             // report pages, so no style is picked for them.
-            var dash = designer.Report.GetCurrentPage() as IStiDashboardElementStyle;
+            var dash = Designer.Report.GetCurrentPage() as IStiDashboardElementStyle;
             if (dash == null)
             {
                 return null;

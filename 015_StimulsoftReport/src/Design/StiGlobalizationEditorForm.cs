@@ -231,7 +231,7 @@ namespace Stimulsoft.Report.Design
 			this.stiToolButton2.Draw3DButton = false;
 			this.stiToolButton2.DropDownMenu = null;
 			this.stiToolButton2.HotDragDrop = false;
-			this.stiToolButton2.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+			this.stiToolButton2.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
 			this.stiToolButton2.Location = new System.Drawing.Point(212, 3);
 			this.stiToolButton2.Name = "stiToolButton2";
 			this.stiToolButton2.Size = new System.Drawing.Size(8, 22);
@@ -473,7 +473,7 @@ namespace Stimulsoft.Report.Design
 
 		private void tbAddCulture_Click(object sender, EventArgs e)
 		{
-			using (StiAddCultureForm form = new StiAddCultureForm())
+			using (StiAddCultureForm form = new StiAddCultureForm(report))
 			{
 				if (form.ShowDialog() == DialogResult.OK)
 				{

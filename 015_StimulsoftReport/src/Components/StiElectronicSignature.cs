@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Components
     /// with an image and a text (Draw); until it is signed it shows its icon.
     /// </summary>
     [StiGdiPainter(typeof(StiElectronicSignatureGdiPainter))]
-    public class StiElectronicSignature : StiComponent, IStiBorder, IStiBrush
+    public class StiElectronicSignature : StiSignature, IStiBorder, IStiBrush
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)

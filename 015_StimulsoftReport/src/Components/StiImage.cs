@@ -71,7 +71,20 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [Description("Gets or sets the image.")]
-        public virtual Image Image { get; set; }
+        public virtual Image Image
+        {
+            get
+            {
+                return image;
+            }
+            set
+            {
+                // The placeholder of the image editor (the picture is already set) changes nothing.
+                if (!ReferenceEquals(value, StiNullImage.Null))
+                    image = value;
+            }
+        }
+        private Image image;
 
         /// <summary>
         /// Gets or sets the path of the file which holds the image.
@@ -125,6 +138,23 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [Description("Gets or sets image margins.")]
         public virtual StiMargins Margins { get; set; } = new StiMargins();
+
+        /// <summary>
+        /// Gets or sets the image of the component as the bytes of an image file (in its own format, PNG for an
+        /// image made in memory), or null without an image.
+        /// </summary>
+        [Browsable(false)]
+        public virtual byte[] ImageBytes
+        {
+            get
+            {
+                return Image == null ? null : StiImageConverter.ImageToBytes(Image);
+            }
+            set
+            {
+                PutImage(value);
+            }
+        }
         #endregion
 
         #region Methods
@@ -160,6 +190,29 @@ namespace Stimulsoft.Report.Components
             {
                 this.Image = new Bitmap(image);
             }
+        }
+
+        /// <summary>
+        /// Clears every source of the image (the image itself, its file, data column, URL and expression); the
+        /// image editors then set the one source chosen.
+        /// </summary>
+        public void ResetAllImageProperties()
+        {
+            Image = null;
+            File = string.Empty;
+            DataColumn = string.Empty;
+            ImageURL = new StiImageURLExpression();
+            ImageData = new StiImageDataExpression();
+        }
+
+        /// <summary>
+        /// Drops the image to draw that the component keeps, so that it is taken again from the source of the
+        /// image (in the designer, from its image or file).
+        /// </summary>
+        public void ResetImageToDraw()
+        {
+            ImageToDraw = null;
+            UpdateImageToDrawInDesigner();
         }
 
         /// <summary>

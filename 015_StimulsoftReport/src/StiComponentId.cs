@@ -67,7 +67,9 @@ namespace Stimulsoft.Report
         StiGaugeMeasure,
         StiElectronicSignature,
         StiMathFormula,
-        StiTableOfContents
+        StiTableOfContents,
+        StiPdfDigitalSignature,
+        StiPdfDigitalSignatureElement
         #endregion
     }
 }

@@ -34,7 +34,7 @@ namespace Stimulsoft.Report
                 new StiHorizontalLinePrimitive(), new StiVerticalLinePrimitive(), new StiRectanglePrimitive(),
                 new StiRoundedRectanglePrimitive(), new StiPanel(), new StiClone(), new StiCheckBox(), new StiSubReport(),
                 new StiZipCode(), new StiChart(), new StiGauge(), new StiMap(), new StiSparkline(), new StiMathFormula(),
-                new StiElectronicSignature(), new StiMarkdown(), new StiCrossTab(), new StiWinControl(),
+                new StiElectronicSignature(), new StiPdfDigitalSignature(), new StiPdfDigitalSignatureElement(), new StiMarkdown(), new StiCrossTab(), new StiWinControl(),
                 new StiInfographicsChart(), new StiInfographicsMap(), new StiInfographicsTable(),
 
                 new StiButtonControl(), new StiCheckBoxControl(), new StiComboBoxControl(), new StiDateTimePickerControl(),

@@ -73,6 +73,18 @@ namespace Stimulsoft.Report
         {
             return GetResourceFontNames(resourceName).FirstOrDefault();
         }
+
+        /// <summary>
+        /// Takes the fonts of the report's font resources into the custom fonts, so that its components find them.
+        /// </summary>
+        public void LoadFonts()
+        {
+            foreach (Stimulsoft.Report.Dictionary.StiResource resource in Dictionary.Resources)
+            {
+                if (resource.Type.ToString().StartsWith("Font"))
+                    GetResourceFontNames(resource.Name);
+            }
+        }
         #endregion
     }
 }

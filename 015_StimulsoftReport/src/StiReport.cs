@@ -1077,6 +1077,20 @@ namespace Stimulsoft.Report
                 Dictionary.RegBusinessObject(category, data.Name, data.Alias, data.Data);
             }
         }
+
+        /// <summary>
+        /// Registers each business object of the collection; with clearBeforeRegistering the business objects
+        /// registered before are removed first.
+        /// </summary>
+        public void RegBusinessObject(StiDataCollection businessObjects, bool clearBeforeRegistering)
+        {
+            if (clearBeforeRegistering)
+            {
+                foreach (var data in BusinessObjectsStore.ToList())
+                    DataStore.Remove(data);
+            }
+            RegBusinessObject(businessObjects);
+        }
         #endregion
 
         #region Methods.Styles

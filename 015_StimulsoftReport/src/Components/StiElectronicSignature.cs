@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Components
     /// with an image and a text (Draw); until it is signed it shows its icon.
     /// </summary>
     [StiGdiPainter(typeof(StiElectronicSignatureGdiPainter))]
-    public class StiElectronicSignature : StiComponent, IStiBorder, IStiBrush
+    public class StiElectronicSignature : StiSignature
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)
@@ -33,12 +33,6 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Properties
-        [StiSerializable(StiSerializationVisibility.Class)]
-        public virtual StiBorder Border { get; set; } = new StiBorder();
-
-        [StiSerializable(StiSerializationVisibility.Class)]
-        public virtual StiBrush Brush { get; set; } = new StiSolidBrush(System.Drawing.Color.Transparent);
-
         [StiSerializable]
         [DefaultValue(StiSignatureMode.Type)]
         public StiSignatureMode Mode { get; set; } = StiSignatureMode.Type;

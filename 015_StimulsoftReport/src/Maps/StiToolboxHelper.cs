@@ -260,7 +260,11 @@ namespace Stimulsoft.Report.Maps
             return new List<StiInfographicsToolboxInfo>
             {
                 new StiInfographicsToolboxInfo(typeof(StiElectronicSignature),
-                    StiLocalization.Get("Components", nameof(StiElectronicSignature)), nameof(StiElectronicSignature))
+                    StiLocalization.Get("Components", nameof(StiElectronicSignature)), nameof(StiElectronicSignature)),
+                new StiInfographicsToolboxInfo(typeof(StiPdfDigitalSignature),
+                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignature)), nameof(StiPdfDigitalSignature)),
+                new StiInfographicsToolboxInfo(typeof(StiPdfDigitalSignatureElement),
+                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignatureElement)), nameof(StiPdfDigitalSignatureElement))
             };
         }
         #endregion

@@ -1,4 +1,3 @@
-#if NETCOREAPP
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -103,7 +102,7 @@ namespace Stimulsoft.Report.Design
         {
             if (this.checkBoxDoNotAskMeAgain.Checked)
             {
-                StiOptions.Designer.CompilationAccess = StiCompilationAccess.Confirm;
+                StiOptions.Designer.CompilationAccess = StiCompilationAccess.Allow;
             }
 
             this.DialogResult = DialogResult.OK;
@@ -113,7 +112,7 @@ namespace Stimulsoft.Report.Design
         {
             if (this.checkBoxDoNotAskMeAgain.Checked)
             {
-                StiOptions.Designer.CompilationAccess = StiCompilationAccess.SafeMode;
+                StiOptions.Designer.CompilationAccess = StiCompilationAccess.ForceInterpretation;
             }
 
             this.DialogResult = DialogResult.Yes;
@@ -301,4 +300,3 @@ namespace Stimulsoft.Report.Design
         #endregion
     }
 }
-#endif

@@ -441,6 +441,63 @@ namespace Stimulsoft.Report.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
+        public void PdfDigitalSignaturesAreKeptAndPaintTheirPlaceholderAndImage(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("x");
+            var report = ReportWith(table, out var page);
+
+            byte[] picture;
+            using (var black = new Bitmap(10, 10))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                using (var g = Graphics.FromImage(black)) g.Clear(Color.Black);
+                black.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                picture = stream.ToArray();
+            }
+            var band = new StiReportTitleBand(new RectangleD(0, 0, 700, 100)) { Name = "Title" };
+            band.Components.Add(new StiPdfDigitalSignature(new RectangleD(0, 0, 300, 90)) { Name = "Field", Placeholder = "Sign here" });
+            band.Components.Add(new StiPdfDigitalSignatureElement(new RectangleD(350, 0, 90, 90))
+            {
+                Name = "Look", Appearance = StiPdfDigitalSignatureAppearanceType.Image, SignatureImageBytes = picture
+            });
+            page.Components.Add(band);
+
+            var rendered = Rendered(SavedAndLoaded(report, table, json));
+            var field = rendered.OfType<StiPdfDigitalSignature>().Single();
+            var look = rendered.OfType<StiPdfDigitalSignatureElement>().Single();
+            Assert.Equal("Sign here", field.Placeholder);
+            Assert.Equal(StiPdfDigitalSignatureAppearanceType.Image, look.Appearance);
+            Assert.Equal(picture, look.SignatureImageBytes);
+
+            using (var bmp = new Bitmap(700, 100))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    field.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                    look.Paint(new Stimulsoft.Report.Events.StiPaintEventArgs(g, RectangleD.Empty));
+                }
+                var rect = field.GetPaintRectangle();
+                var red = 0;
+                for (var x = (int)rect.X; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Y; y < (int)rect.Bottom; y++)
+                    {
+                        var c = bmp.GetPixel(x, y);
+                        if (c.R > 150 && c.G < 100 && c.B < 100) red++;
+                    }
+                Assert.True(red > 20, "the placeholder is not drawn");
+
+                // The image is fitted into the element's square.
+                var area = look.GetPaintRectangle();
+                Assert.True(bmp.GetPixel((int)(area.X + area.Width / 2), (int)(area.Y + area.Height / 2)).GetBrightness() < 0.1f);
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
         public void MathFormulaTakesItsExpressionValuesAndPaintsAFractionOverTwoLines(bool json)
         {
             var table = new DataTable("Items");

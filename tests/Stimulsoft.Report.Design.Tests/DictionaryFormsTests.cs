@@ -1,9 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Dictionary;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Engine;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -45,6 +49,42 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.True(form.NewRequestFromUser);
                 Assert.False(form.NewReadOnly);
             }
+        }
+
+        [Fact]
+        public void NewUserFunctionTakesAFreeNameAndItsArgumentsAndAnExpressionCallsIt()
+        {
+            var report = new StiReport();
+            report.Dictionary.UserFunctions.Add(new StiUserFunction { Name = "Twice", Script = "value * 2" });
+            var function = new StiUserFunction();
+
+            using (var form = new StiUserFunctionEditorForm(report, function, false))
+            {
+                form.Show();
+                form.textBoxName.Text = "Twice";
+                form.gridArguments.Rows.Add("value", StiUserFunctionArgumentType.Int, "");
+                form.gridArguments.Rows.Add("shift", StiUserFunctionArgumentType.Int, "");
+                form.comboBoxReturnType.SelectedItem = StiUserFunctionArgumentType.Int;
+                form.textBoxScript.Text = "value * 3 + shift";
+
+                form.buttonOk.PerformClick();
+                Assert.Equal(DialogResult.None, form.DialogResult);
+
+                form.textBoxName.Text = "Triple";
+                form.buttonOk.PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            // As the dictionary panel does after OK.
+            report.Dictionary.UserFunctions.Add(function);
+            Assert.Equal(new[] { "value", "shift" }, function.Arguments.Cast<StiUserFunctionArgumentValue>().Select(a => a.Name).ToArray());
+            Assert.Equal(StiUserFunctionArgumentType.Int, function.ReturnType.Type);
+
+            var page = report.Pages.Count > 0 ? report.Pages[0] : new StiPage(report);
+            if (report.Pages.Count == 0) report.Pages.Add(page);
+            var text = new StiText(new RectangleD(0, 0, 5, 1)) { Name = "Text1" };
+            page.Components.Add(text);
+            Assert.Equal(13, StiParser.ParseTextValue("{Triple(4, 1)}", text));
         }
 
         [Fact]

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// document; on the page it shows its placeholder text.
     /// </summary>
     [StiGdiPainter(typeof(StiPdfDigitalSignatureGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiPdfDigitalSignatureWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPdfDigitalSignature : StiSignature
     {
         #region ICloneable override

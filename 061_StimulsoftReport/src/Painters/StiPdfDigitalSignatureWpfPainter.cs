@@ -43,7 +43,7 @@ public class StiPdfDigitalSignatureWpfPainter : StiComponentWpfPainter
             {
                 // This draws at rect, which is in page coordinates, inside the translated context,
                 // so the image is offset by the rectangle's position a second time.
-                dc.DrawImage(Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image), rect);
+                dc.DrawImage(Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image), rect);
             }
         }
         else

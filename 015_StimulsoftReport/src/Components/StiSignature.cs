@@ -1,4 +1,5 @@
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Components
@@ -15,6 +16,11 @@ namespace Stimulsoft.Report.Components
 
         [StiSerializable(StiSerializationVisibility.Class)]
         public virtual StiBrush Brush { get; set; } = new StiSolidBrush(System.Drawing.Color.Transparent);
+
+        /// <summary>
+        /// The signatures stand in their own category of the toolbox.
+        /// </summary>
+        public override string LocalizedCategory => StiLocalization.Get("Components", "StiSignature");
         #endregion
 
         protected StiSignature(RectangleD rect) : base(rect)

@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Design.Dictionary
     /// <summary>
     /// Represents a dialog, which is used to edit a variable.
     /// </summary>
-    public class StiVariableEditForm : Form
+    public partial class StiVariableEditForm : Form
     {
         #region Fields
         private Button btOk;
@@ -50,8 +50,8 @@ namespace Stimulsoft.Report.Design.Dictionary
 
         #region Properties
         /// <summary>
-        /// The variable passed to the constructor is only stored here; nothing in this form reads
-        /// it or writes to it.
+        /// The variable passed to the constructor is only stored here; nothing in this form writes
+        /// to it (the binding variables offered leave it out).
         /// </summary>
         private StiVariable variable;
         #endregion

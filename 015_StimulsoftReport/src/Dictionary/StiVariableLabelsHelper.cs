@@ -22,6 +22,22 @@ namespace Stimulsoft.Report.Dictionary
             var index = text.IndexOf(LabelsSeparator, System.StringComparison.Ordinal);
             return index < 0 ? text : text.Substring(0, index);
         }
+
+        /// <summary>
+        /// Joins the labels into the label of one item.
+        /// </summary>
+        public static string JoinLabels(System.Collections.Generic.IEnumerable<string> labels)
+        {
+            return string.Join(LabelsSeparator, labels);
+        }
+
+        /// <summary>
+        /// Returns the labels of the label of one item (none for an empty text).
+        /// </summary>
+        public static string[] SplitLabels(string text)
+        {
+            return string.IsNullOrEmpty(text) ? new string[0] : text.Split(new[] { LabelsSeparator }, System.StringSplitOptions.None);
+        }
         #endregion
     }
 }

@@ -93,6 +93,16 @@ namespace Stimulsoft.Base.Helpers
             return TryTo<TimeSpan>(value);
         }
 
+        /// <summary>
+        /// The time of day of the value (a TimeOnly, a TimeSpan, or what reads as a DateTime).
+        /// </summary>
+        public static TimeOnly TryToTimeOnly(object value)
+        {
+            if (value is TimeOnly) return (TimeOnly)value;
+            if (value is TimeSpan) return TimeOnly.FromDateTime(DateTime.MinValue.Add((TimeSpan)value));
+            return TimeOnly.FromDateTime(TryToDateTime(value));
+        }
+
         public static Guid TryToGuid(object value)
         {
             return TryTo<Guid>(value);

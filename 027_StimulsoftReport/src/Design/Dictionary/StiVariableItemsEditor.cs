@@ -182,7 +182,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         {
             get
             {
-                if (editForm != null && editForm.VariableDataSourceInitializationType == StiItemsInitializationType.Values)
+                if (editForm != null && editForm.VariableDataSourceInitializationType == StiItemsInitializationType.Items)
                     return StiVariableSortDirection.None;
 
                 StiComboBox box = null;
@@ -223,7 +223,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             get
             {
                 return this.comboBoxDataSource.SelectedIndex == 0
-                    ? StiItemsInitializationType.Values
+                    ? StiItemsInitializationType.Items
                     : StiItemsInitializationType.Columns;
             }
             set
@@ -587,7 +587,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     column.CustomFormat = $"{dateFormat} {timeFormat}";
                     break;
 
-                case StiDateTimeType.OnlyTime:
+                case StiDateTimeType.Time:
                     column.CustomFormat = timeFormat;
                     break;
 
@@ -688,7 +688,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (lockCheckStates) return;
 
             // Dataset
-            var useValues = VariableDataSource == StiItemsInitializationType.Values;
+            var useValues = VariableDataSource == StiItemsInitializationType.Items;
             this.panelDataBindings.Visible = !useValues;
 
             // Values
@@ -698,7 +698,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                 this.panelItems.Visible = useValues;
                 AddColumnsToGrid();
             }
-            this.buttonAddLabel.Visible = IsMultiColumnModeAvailable && VariableDataSource == StiItemsInitializationType.Values;
+            this.buttonAddLabel.Visible = IsMultiColumnModeAvailable && VariableDataSource == StiItemsInitializationType.Items;
             this.buttonSelectColumns.Visible = useValues && !IsRangeType;
 
             this.labelChecked.Enabled =
@@ -1112,14 +1112,14 @@ namespace Stimulsoft.Report.Design.Dictionary
                 case DateTime dateTime:
                         if (editForm.VariableDateTimeType == StiDateTimeType.DateAndTime)
                             return ValueToFullDateTimeFormatString(dateTime);
-                        if (editForm.VariableDateTimeType == StiDateTimeType.OnlyDate)
+                        if (editForm.VariableDateTimeType == StiDateTimeType.Date)
                             return ValueToShortDateTimeFormatString(dateTime);
                         return ValueToShortTimeFormatString(dateTime);
 
                 case DateTimeOffset dto:
                         if (editForm.VariableDateTimeType == StiDateTimeType.DateAndTime)
                             return ValueToFullDateTimeFormatString(dto.LocalDateTime);
-                        if (editForm.VariableDateTimeType == StiDateTimeType.OnlyDate)
+                        if (editForm.VariableDateTimeType == StiDateTimeType.Date)
                             return ValueToShortDateTimeFormatString(dto.LocalDateTime);
                         return ValueToShortTimeFormatString(dto.LocalDateTime);
 
@@ -1638,7 +1638,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             foreach (StiDataSource dataSource in dataSources)
             {
                 var node = new TreeNode(dataSource.ToString()) { Tag = dataSource, ImageKey = "DataSource", SelectedImageKey = "DataSource" };
-                var adapter = StiDataAdapterService.GetDataAdapter(dataSource);
+                var adapter = dataSource.GetDataAdapter();
                 var categoryName = dataSource.GetCategoryName();
                 TreeNode catNode = null;
 

@@ -231,11 +231,11 @@ namespace Stimulsoft.Report.Design.Dictionary
         {
             switch (this.editor.VariableDateTimeType)
             {
-                case StiDateTimeType.DateOnly:
+                case StiDateTimeType.Date:
                     picker.CustomFormat = StiTimeFormatHelper.GetDateFormat();
                     break;
 
-                case StiDateTimeType.TimeOnly:
+                case StiDateTimeType.Time:
                     picker.CustomFormat = string.IsNullOrWhiteSpace(editor.MO.TimeFormatString) ? StiTimeFormatHelper.ConvertTimeFormatToLocal(StiTimeFormatHelper.DaysHoursMinutesSecondsMilliseconds) : StiTimeFormatHelper.ConvertTimeFormatToLocal(editor.MO.TimeFormatString);
                     picker.Format = DateTimePickerFormat.Custom;
                     break;

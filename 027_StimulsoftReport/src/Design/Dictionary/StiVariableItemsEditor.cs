@@ -1714,7 +1714,10 @@ namespace Stimulsoft.Report.Design.Dictionary
 
                 bool isSelectedCell = e.State.HasFlag(DataGridViewElementStates.Selected);
                 if (!isSelectedCell)
-                    e.Graphics.FillRectangle(StiUX.GridCellBackground, e.CellBounds);
+                {
+                    using (var brush = new SolidBrush(StiUX.GridCellBackground))
+                        e.Graphics.FillRectangle(brush, e.CellBounds);
+                }
                 e.Paint(e.CellBounds, parts);
 
                 using (var sf = new StringFormat())

@@ -32,6 +32,7 @@ namespace Stimulsoft.Data.Engine
             jObject.AddPropertyBool(nameof(IsEnabled), IsEnabled, true);
             jObject.AddPropertyBool(nameof(IsExpression), IsExpression);
             jObject.AddPropertyStringNullOrEmpty(nameof(ElementKey), ElementKey);
+            jObject.AddPropertyEnum(nameof(Operation), Operation, StiDataFilterOperation.And);
 
             return jObject;
         }
@@ -73,6 +74,10 @@ namespace Stimulsoft.Data.Engine
                     case nameof(ElementKey):
                         ElementKey = property.DeserializeString();
                         break;
+
+                    case nameof(Operation):
+                        Operation = property.DeserializeEnum<StiDataFilterOperation>();
+                        break;
                 }
             }
         }
@@ -98,6 +103,7 @@ namespace Stimulsoft.Data.Engine
                 hash = hash * 397 ^ IsEnabled.GetHashCode();
                 hash = hash * 397 ^ IsExpression.GetHashCode();
                 hash = hash * 397 ^ (ElementKey?.GetHashCode() ?? 0);
+                hash = hash * 397 ^ Operation.GetHashCode();
                 return hash;
             }
         }
@@ -136,6 +142,12 @@ namespace Stimulsoft.Data.Engine
         /// </summary>
         [StiSerializable]
         public string ElementKey { get; set; }
+
+        /// <summary>
+        /// How the rule joins the others of the list: And, or Or (one of the Or rules must hold).
+        /// </summary>
+        [StiSerializable]
+        public StiDataFilterOperation Operation { get; set; }
         #endregion
 
         public StiDataFilterRule()

@@ -291,9 +291,9 @@ namespace Stimulsoft.Report.Design.DataTransformation
                     destination.Columns.Add(newColumn);
                 });
 
-                source.Sorts.ForEach(i => destination.Sorts.Add((Data.Engine.StiDataSortRule)i.Clone()));
-                source.Filters.ForEach(i => destination.Filters.Add((Data.Engine.StiDataFilterRule)i.Clone()));
-                source.Actions.ForEach(i => destination.Actions.Add((Data.Engine.StiDataActionRule)i.Clone()));
+                source.Sorts.ForEach(i => destination.Sorts.Add((Stimulsoft.Data.Engine.StiDataSortRule)i.Clone()));
+                source.Filters.ForEach(i => destination.Filters.Add((Stimulsoft.Data.Engine.StiDataFilterRule)i.Clone()));
+                source.Actions.ForEach(i => destination.Actions.Add((Stimulsoft.Data.Engine.StiDataActionRule)i.Clone()));
             }
             else
             {
@@ -343,9 +343,9 @@ namespace Stimulsoft.Report.Design.DataTransformation
             this.listBoxColumns.ToItems().Cast<StiDataTransformationColumn>().ToList().ForEach(c => this.Transformation.Columns.Add(c));
 
             var columnsKeys = this.listBoxColumns.ToItems().Cast<StiDataTransformationColumn>().Select(c => c.Key).ToList();
-            Transformation.Sorts = Data.Engine.StiDataSortRuleHelper.Validate(Transformation.Sorts, columnsKeys);
-            Transformation.Filters = Data.Engine.StiDataFilterRuleHelper.Validate(Transformation.Filters, columnsKeys);
-            Transformation.Actions = Data.Engine.StiDataActionRuleHelper.Validate(Transformation.Actions, columnsKeys);
+            Transformation.Sorts = Stimulsoft.Data.Engine.StiDataSortRuleHelper.Validate(Transformation.Sorts, columnsKeys);
+            Transformation.Filters = Stimulsoft.Data.Engine.StiDataFilterRuleHelper.Validate(Transformation.Filters, columnsKeys);
+            Transformation.Actions = Stimulsoft.Data.Engine.StiDataActionRuleHelper.Validate(Transformation.Actions, columnsKeys);
         }
 
         /// <summary>
@@ -674,7 +674,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
             {
                 // Dimension mode strips the aggregate function and keeps only the inner
                 // expression.
-                this.SelectedColumn.Expression = Data.Helpers.StiExpressionHelper.RemoveFunction(this.SelectedColumn.Expression);
+                this.SelectedColumn.Expression = Stimulsoft.Data.Helpers.StiExpressionHelper.RemoveFunction(this.SelectedColumn.Expression);
 
                 if (prevColumnTypes.Contains(this.SelectedColumn))
                     this.SelectedColumn.Type = (Type)prevColumnTypes[this.SelectedColumn];
@@ -688,9 +688,9 @@ namespace Stimulsoft.Report.Design.DataTransformation
             {
                 // A numeric column in the expression gets Sum and type decimal; anything else gets
                 // Count and type int. So a text column becomes a row count and not a sum.
-                bool isNumericDataColumn = Data.Engine.StiDataExpressionHelper.IsNumericDataColumnInExpression(this.Transformation, this.SelectedColumn.Expression);
+                bool isNumericDataColumn = Stimulsoft.Data.Engine.StiDataExpressionHelper.IsNumericDataColumnInExpression(this.Transformation, this.SelectedColumn.Expression);
 
-                this.SelectedColumn.Expression = Data.Helpers.StiExpressionHelper.ReplaceFunction(
+                this.SelectedColumn.Expression = Stimulsoft.Data.Helpers.StiExpressionHelper.ReplaceFunction(
                     this.SelectedColumn.Expression,
                     isNumericDataColumn ? "Sum" : "Count");
                 this.SelectedColumn.Type = isNumericDataColumn ? typeof(decimal) : typeof(int);
@@ -763,7 +763,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
 
             try
             {
-                this.DataTableSample = Transformation.RetrieveDataTable(Data.Engine.StiDataRequestOption.Preview);
+                this.DataTableSample = Transformation.RetrieveDataTable(Stimulsoft.Data.Engine.StiDataRequestOption.Preview);
             }
             catch (StiDataException ex)
             {
@@ -863,15 +863,15 @@ namespace Stimulsoft.Report.Design.DataTransformation
             // becomes ascending, and an ascending one becomes descending.
             if (isCtrlPressed || isShiftPressed)
             {
-                var direction = Data.Engine.StiDataSortRuleHelper.GetSortDirection(Transformation.Sorts, dataTransformationColumn.Key);
-                direction = direction == Data.Engine.StiDataSortDirection.Ascending
-                    ? Data.Engine.StiDataSortDirection.Descending
-                    : Data.Engine.StiDataSortDirection.Ascending;
+                var direction = Stimulsoft.Data.Engine.StiDataSortRuleHelper.GetSortDirection(Transformation.Sorts, dataTransformationColumn.Key);
+                direction = direction == Stimulsoft.Data.Engine.StiDataSortDirection.Ascending
+                    ? Stimulsoft.Data.Engine.StiDataSortDirection.Descending
+                    : Stimulsoft.Data.Engine.StiDataSortDirection.Ascending;
 
                 if (isShiftPressed)
-                    Transformation.Sorts = new List<Data.Engine.StiDataSortRule>();
+                    Transformation.Sorts = new List<Stimulsoft.Data.Engine.StiDataSortRule>();
 
-                this.Transformation.Sorts = Data.Engine.StiDataSortRuleHelper.SetSortDirection(
+                this.Transformation.Sorts = Stimulsoft.Data.Engine.StiDataSortRuleHelper.SetSortDirection(
                     this.Transformation.Sorts,
                     this.Transformation.Columns
                         .Cast<StiDataColumn>()

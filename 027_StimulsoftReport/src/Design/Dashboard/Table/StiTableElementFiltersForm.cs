@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
 
 namespace Stimulsoft.Report.Design.Dashboard.Table
 {

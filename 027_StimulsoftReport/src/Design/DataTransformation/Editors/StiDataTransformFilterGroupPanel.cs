@@ -16,6 +16,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using TextBox = Stimulsoft.Controls.StiTextBox;
+using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
 
 namespace Stimulsoft.Report.Design.DataTransformation.Editors;
 

@@ -57,6 +57,20 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			ExpandChange?.Invoke(this, e);
 		}
+
+		/// <summary>
+		/// Called after an item was added to the sub items.
+		/// </summary>
+		protected internal virtual void OnItemAdded(BaseItem item)
+		{
+		}
+
+		/// <summary>
+		/// Called after an item was removed from the sub items.
+		/// </summary>
+		protected internal virtual void OnAfterItemRemoved(BaseItem item)
+		{
+		}
 		#endregion
 
 		#region Properties

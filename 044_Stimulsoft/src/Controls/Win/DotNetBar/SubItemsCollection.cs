@@ -47,6 +47,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			base.InsertItem(index, item);
 			item.Parent=m_Owner;
 			item.OnContainerChanged();
+			m_Owner.OnItemAdded(item);
 			m_Owner.Refresh();
 		}
 
@@ -56,6 +57,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			base.RemoveItem(index);
 			item.Parent=null;
 			item.OnContainerChanged();
+			m_Owner.OnAfterItemRemoved(item);
 			m_Owner.Refresh();
 		}
 
@@ -68,6 +70,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			{
 				item.Parent=null;
 				item.OnContainerChanged();
+				m_Owner.OnAfterItemRemoved(item);
 			}
 			m_Owner.Refresh();
 		}

@@ -13,7 +13,7 @@ namespace Stimulsoft.Controls
         /// <summary>
         /// Takes the grid's background, lines, cells and headers from the theme's grid colors.
         /// </summary>
-        protected void InitGridColors()
+        public void InitGridColors()
         {
             this.BackgroundColor = StiUX.GridCellBackground;
             this.GridColor = StiUX.GridSeparator;
@@ -26,6 +26,19 @@ namespace Stimulsoft.Controls
             this.ColumnHeadersDefaultCellStyle.ForeColor = StiUX.GridForeground;
             this.RowHeadersDefaultCellStyle.BackColor = StiUX.GridHeaderBackground;
             this.RowHeadersDefaultCellStyle.ForeColor = StiUX.GridForeground;
+        }
+
+        /// <summary>
+        /// Sets the grid up as a view of data: read-only, no rows added or deleted by the user, no row headers,
+        /// in the theme's colors.
+        /// </summary>
+        public void InitGridProperties()
+        {
+            this.ReadOnly = true;
+            this.AllowUserToAddRows = false;
+            this.AllowUserToDeleteRows = false;
+            this.RowHeadersVisible = false;
+            InitGridColors();
         }
     }
 }

@@ -60,6 +60,17 @@ namespace Stimulsoft.Report.Dictionary
         }
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// The column of the dictionary that the expression names ("Orders.Amount" of "Sum(Orders.Amount)"),
+        /// or null.
+        /// </summary>
+        public StiDataColumn GetDictionaryColumn()
+        {
+            return Dashboard.StiDataExpressionHelper.GetDataColumnFromExpression(DataSource as StiDataTransformation, Expression) as StiDataColumn;
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// Gets or sets the expression of the column's values.

@@ -71,6 +71,15 @@ namespace Stimulsoft.Data.Engine
             return result;
         }
 
+        /// <summary>
+        /// A new list of the rules whose column is among the keys (all of them without keys); a rule named
+        /// by its path alone stays.
+        /// </summary>
+        public static List<StiDataFilterRule> Validate(List<StiDataFilterRule> filters, List<string> columnKeys)
+        {
+            return filters?.Where(r => r.Key == null || columnKeys == null || columnKeys.Contains(r.Key)).ToList() ?? new List<StiDataFilterRule>();
+        }
+
         private static double ParseNumber(string value)
         {
             return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : double.NaN;

@@ -5,7 +5,8 @@ namespace Stimulsoft.Data.Engine
     /// <summary>
     /// What a request for an element's data takes into account: the user's sorts (UserSorts) and the
     /// filters the other elements set (UserFilters); All takes both. Summary asks for the data without
-    /// the element's transformation; ForcedAwait makes a request with progress wait for the data.
+    /// the element's transformation; ForcedAwait makes a request with progress wait for the data; Preview asks for the
+    /// data of a preview in the designer.
     /// </summary>
     [Flags]
     public enum StiDataRequestOption
@@ -19,6 +20,8 @@ namespace Stimulsoft.Data.Engine
         Summary = 4,
 
         ForcedAwait = 8,
+
+        Preview = 16,
 
         All = UserSorts | UserFilters
     }

@@ -59,6 +59,41 @@ namespace Stimulsoft.Data.Functions
         }
 
         /// <summary>
+        /// The aggregate functions that work for values of every type: they count.
+        /// </summary>
+        public static List<string> GetCommonMeasureFunctions()
+        {
+            return new List<string>
+            {
+                "Count",
+                "DistinctCount"
+            };
+        }
+
+        /// <summary>
+        /// The functions that group a dimension of dates (by year, quarter, month, week or day).
+        /// </summary>
+        public static List<string> GetDateDimensionFunctions()
+        {
+            return new List<string>
+            {
+                "Year",
+                "QuarterYear",
+                "MonthYear",
+                "WeekYear",
+                "DayMonthYear"
+            };
+        }
+
+        /// <summary>
+        /// The name of the function as the menus show it.
+        /// </summary>
+        public static string Localize(string func)
+        {
+            return StiFuncLoc.Localize(func);
+        }
+
+        /// <summary>
         /// True when the expression is a call of an aggregate function, such as "Sum(Orders.Amount)";
         /// the name matches in any case.
         /// </summary>

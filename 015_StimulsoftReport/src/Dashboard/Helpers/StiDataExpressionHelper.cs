@@ -4,6 +4,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dictionary;
 
 namespace Stimulsoft.Report.Dashboard
 {
@@ -16,7 +17,20 @@ namespace Stimulsoft.Report.Dashboard
         #region Methods
         public static IStiAppDataColumn GetDataColumnFromExpression(IStiDashboard dashboard, string expression)
         {
-            var dictionary = (dashboard as StiComponent)?.Report?.Dictionary as IStiAppDictionary;
+            return GetDataColumnFromExpression((dashboard as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression);
+        }
+
+        /// <summary>
+        /// The data column that an expression of a column of the data transformation names, in the
+        /// transformation's dictionary.
+        /// </summary>
+        public static IStiAppDataColumn GetDataColumnFromExpression(StiDataTransformation transformation, string expression)
+        {
+            return GetDataColumnFromExpression(transformation?.GetDictionary(), expression);
+        }
+
+        private static IStiAppDataColumn GetDataColumnFromExpression(IStiAppDictionary dictionary, string expression)
+        {
             if (dictionary == null || string.IsNullOrWhiteSpace(expression))
                 return null;
 
@@ -40,6 +54,16 @@ namespace Stimulsoft.Report.Dashboard
         public static bool IsNumericDataColumnInExpression(IStiDashboard dashboard, string expression)
         {
             return GetDataColumnFromExpression(dashboard, expression).IsNumericType();
+        }
+
+        public static bool IsNumericDataColumnInExpression(StiDataTransformation transformation, string expression)
+        {
+            return GetDataColumnFromExpression(transformation, expression).IsNumericType();
+        }
+
+        public static bool IsDateDataColumnInExpression(StiDataTransformation transformation, string expression)
+        {
+            return GetDataColumnFromExpression(transformation, expression).IsDateType();
         }
 
         public static bool IsDateDataColumnInExpression(IStiDashboard dashboard, string expression)

@@ -688,7 +688,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
             {
                 // A numeric column in the expression gets Sum and type decimal; anything else gets
                 // Count and type int. So a text column becomes a row count and not a sum.
-                bool isNumericDataColumn = Stimulsoft.Data.Engine.StiDataExpressionHelper.IsNumericDataColumnInExpression(this.Transformation, this.SelectedColumn.Expression);
+                bool isNumericDataColumn = StiDataExpressionHelper.IsNumericDataColumnInExpression(this.Transformation, this.SelectedColumn.Expression);
 
                 this.SelectedColumn.Expression = Stimulsoft.Data.Helpers.StiExpressionHelper.ReplaceFunction(
                     this.SelectedColumn.Expression,
@@ -769,7 +769,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
             {
                 ShowErrorMessage(ex.Message);
             }
-            catch (Data.Expressions.NCalc.EvaluationException ex)
+            catch (Stimulsoft.Data.Expressions.NCalc.EvaluationException ex)
             {
                 ShowErrorMessage(ex.Message);
             }

@@ -149,8 +149,8 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
                     // The check marks are refreshed from the current sort rules each time the menu
                     // opens, so they follow changes made elsewhere.
                     var direction = StiDataSortRuleHelper.GetSortDirection(Sorts, ColumnKey);
-                    this.itemSortAsc.Checked = direction == StiDataSortDirection.Asc;
-                    this.itemSortDesc.Checked = direction == StiDataSortDirection.Desc;
+                    this.itemSortAsc.Checked = direction == StiDataSortDirection.Ascending;
+                    this.itemSortDesc.Checked = direction == StiDataSortDirection.Descending;
                     this.itemSortNone.Checked = direction == StiDataSortDirection.None;
                 }
                 #endregion
@@ -213,7 +213,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
                 itemSortNone.Checked = false;
                 // Sorts is given a new list from the helper rather than changed in place, and the
                 // element is then notified of the change.
-                Sorts = StiDataSortRuleHelper.SetSortDirection(Sorts, ColumnKeys, ColumnKey, StiDataSortDirection.Asc);
+                Sorts = StiDataSortRuleHelper.SetSortDirection(Sorts, ColumnKeys, ColumnKey, StiDataSortDirection.Ascending);
                 SortChanged?.Invoke(this, EventArgs.Empty);
                 InvokeInplaceEvents();
             };
@@ -232,7 +232,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
                 itemSortAsc.Checked = false;
                 itemSortDesc.Checked = true;
                 itemSortNone.Checked = false;
-                Sorts = StiDataSortRuleHelper.SetSortDirection(Sorts, ColumnKeys, ColumnKey, StiDataSortDirection.Desc);
+                Sorts = StiDataSortRuleHelper.SetSortDirection(Sorts, ColumnKeys, ColumnKey, StiDataSortDirection.Descending);
                 SortChanged?.Invoke(this, EventArgs.Empty);
                 InvokeInplaceEvents();
             };

@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Functions;
 using Stimulsoft.Data.Helpers;
+using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.DataTransformation.Controls;
 using Stimulsoft.Report.Design.Editors;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
@@ -82,6 +83,46 @@ namespace Stimulsoft.Report.Components
         public override int GetHashCode()
         {
             return Value == null ? 0 : Value.GetHashCode();
+        }
+
+        /// <summary>
+        /// Splits a text into its parts: the expressions in braces ("{Year}", with their braces; braces may nest)
+        /// and the plain text between them, in their order. An unclosed brace runs to the end of the text.
+        /// </summary>
+        public static List<string> GetLexem(string text)
+        {
+            var lexems = new List<string>();
+            if (string.IsNullOrEmpty(text))
+                return lexems;
+
+            var start = 0;
+            var depth = 0;
+            for (var index = 0; index < text.Length; index++)
+            {
+                if (text[index] == '{')
+                {
+                    if (depth == 0 && index > start)
+                    {
+                        lexems.Add(text.Substring(start, index - start));
+                        start = index;
+                    }
+                    depth++;
+                }
+                else if (text[index] == '}' && depth > 0)
+                {
+                    depth--;
+                    if (depth == 0)
+                    {
+                        lexems.Add(text.Substring(start, index - start + 1));
+                        start = index + 1;
+                    }
+                }
+            }
+
+            if (start < text.Length)
+                lexems.Add(text.Substring(start));
+
+            return lexems;
         }
         #endregion
 

@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 			StiSettings.Load();
 			StiFormSettings.Load(this);
 
-			tbSqlCommand.Init(dataSource.Dictionary.Report, Editors.StiCodeEditorMode.EditorSQL);
+			tbSqlCommand.Init(dataSource.Dictionary.Report, StiCodeEditorMode.EditorSQL);
 			this.dataSource = dataSource;
 			StiSqlSource sqlSource = dataSource as StiSqlSource;
             if (sqlSource != null)
@@ -396,7 +396,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 		{
 			string text = tbSqlCommand.Text;
 			// The text is copied back only when the editor closes with OK.
-			var result = Stimulsoft.Report.Design.Editors.StiTextEditor.EditText(null, ref text, Editors.StiCodeEditorMode.EditorSQL);
+			var result = Stimulsoft.Report.Design.Editors.StiTextEditor.EditText(null, ref text, StiCodeEditorMode.EditorSQL);
 			if (result == DialogResult.OK)
 			{
 				tbSqlCommand.Text = text;

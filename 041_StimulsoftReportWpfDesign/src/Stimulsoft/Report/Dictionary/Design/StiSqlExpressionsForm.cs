@@ -13,6 +13,7 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls;
+using StiForm = Stimulsoft.Controls.StiForm;
 #endregion
 
 namespace Stimulsoft.Report.Dictionary.Design

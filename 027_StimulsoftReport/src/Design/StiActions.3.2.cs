@@ -726,7 +726,7 @@ namespace Stimulsoft.Report.Design
 
 
             /// <summary>
-            /// Resets the Style of dashboard elements to StiElementStyleIdent.Dashboard.
+            /// Resets the Style of dashboard elements to the style their dashboard gives (StiElementStyleIdent.Auto).
             /// </summary>
             public static void InvokeSelectDashboardAutoStyle(StiDesignerControl designer)
             {
@@ -741,7 +741,7 @@ namespace Stimulsoft.Report.Design
                         if (StiInplaceDesigner.EditableComponent is IStiDashboardElementStyle)
                         {
                             var style = (IStiDashboardElementStyle)StiInplaceDesigner.EditableComponent;
-                            style.Style = StiElementStyleIdent.Dashboard;
+                            style.Style = StiElementStyleIdent.Auto;
                         }
 
                         // Raised even when the editable component has no dashboard style, so the
@@ -776,7 +776,7 @@ namespace Stimulsoft.Report.Design
                             if (editableComponent is IStiDashboardElementStyle)
                             {
                                 var style = (IStiDashboardElementStyle)editableComponent;
-                                style.Style = StiElementStyleIdent.Dashboard;
+                                style.Style = StiElementStyleIdent.Auto;
                             }
                         }
                     }

@@ -12,7 +12,6 @@ using Stimulsoft.Accounts.Wpf.Profile;
 using Stimulsoft.Accounts.Wpf.Publish;
 using Stimulsoft.Accounts.Wpf.Search;
 using Stimulsoft.Accounts.Wpf.Services;
-using Stimulsoft.Accounts.Wpf.Update;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf.SaveLoad;
@@ -125,6 +124,14 @@ namespace Stimulsoft.Accounts.Wpf
         public IStiDialogCenterWindow GetTrialDaysLeftWindow()
         {
             return new StiTrialDaysLeftWindow();
+        }
+
+        /// <summary>
+        /// The skill-level window that the sign-up page shows while the user has chosen none.
+        /// </summary>
+        public IStiChooseSkillLevelWindow GetChooseSkillLevelWindow(StiDesignerSpecification designerSpecification)
+        {
+            return new StiChooseSkillLevelWindow(designerSpecification);
         }
 
         public IStiNuGetWindow GetNuGetWindow(StiDataConnector connector)

@@ -8,10 +8,11 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {
-    public partial class StiChangePasswordWindow : StiWindow, IStiChangePasswordWindow
+    public partial class StiChangePasswordWindow : StiWindow, IStiDialogWindow
     {
         public StiChangePasswordWindow()
         {
@@ -38,6 +39,19 @@ namespace Stimulsoft.Accounts.Wpf
                 return false;
 
             StiWindowHelper.SetOwner(this, owner);
+
+            return ShowDialog();
+        }
+
+        /// <summary>
+        /// The account creator's callers hand the owner's handle: the same as above for a native owner.
+        /// </summary>
+        bool? IStiDialogWindow.ShowDialog(IntPtr intPtr)
+        {
+            if (!StiAccountHelper.CheckIsLogin(intPtr))
+                return false;
+
+            StiWindowHelper.SetOwner(this, intPtr);
 
             return ShowDialog();
         }

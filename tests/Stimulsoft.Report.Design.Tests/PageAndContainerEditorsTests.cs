@@ -32,21 +32,14 @@ namespace Stimulsoft.Report.Design.Tests
             report.Pages[0].Components.Add(subReport);
 
             string[] listed = null;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            var editor = new StiSubReportEditor();
+            var value = ModalDialog.Run(() => editor.EditValue(new Context(subReport), null, null), (StiSubReportPageSelectForm form) =>
             {
-                var form = Application.OpenForms.OfType<StiSubReportPageSelectForm>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
-            };
-            Application.Idle += idle;
-
-            var editor = new StiSubReportEditor();
-            var value = editor.EditValue(new Context(subReport), null, null);
+            });
 
             // The page that holds the sub-report is not offered; the first entry clears the page.
             Assert.Equal(2, listed.Length);
@@ -67,20 +60,13 @@ namespace Stimulsoft.Report.Design.Tests
             outer.Components.Add(clone);
 
             string[] listed = null;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            var value = ModalDialog.Run(() => new StiCloneEditor().EditValue(new Context(clone), null, null), (StiContainerSelectForm form) =>
             {
-                var form = Application.OpenForms.OfType<StiContainerSelectForm>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
                 var list = form.Controls.OfType<ListBox>().Single();
                 listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 list.SelectedIndex = 1;
                 ((Button)form.AcceptButton).PerformClick();
-            };
-            Application.Idle += idle;
-
-            var value = new StiCloneEditor().EditValue(new Context(clone), null, null);
+            });
 
             Assert.Equal(new[] { "Source" }, listed.Skip(1));
             Assert.Same(source, clone.Container);

@@ -10,20 +10,6 @@ namespace Stimulsoft.Report.Design.Tests
 {
     public class RichTextEditorTests
     {
-        /// <summary>Presses a button of the dialog that the editor opens, once it shows.</summary>
-        private static void WhenShown<T>(Action<T> press) where T : Form
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                Application.Idle -= idle;
-                press(form);
-            };
-            Application.Idle += idle;
-        }
-
         private static string PlainText(string rtf)
         {
             using (var box = new RichTextBox { Rtf = rtf })
@@ -37,8 +23,8 @@ namespace Stimulsoft.Report.Design.Tests
             var richText = new StiRichText { RtfText = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello rich text\par}" };
             report.Pages[0].Components.Add(richText);
 
-            WhenShown<StiSystemRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
-            var result = StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.Text);
+            var result = ModalDialog.Run(() => StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.Text),
+                (StiSystemRichTextEditorForm form) => ((Button)form.AcceptButton).PerformClick());
 
             Assert.Equal(DialogResult.OK, result);
             Assert.True(report.IsModified);
@@ -59,13 +45,12 @@ namespace Stimulsoft.Report.Design.Tests
             report.RegData("Notes", table);
             report.Dictionary.Synchronize();
 
-            WhenShown<StiSystemRichTextEditorForm>(form =>
+            ModalDialog.Run(() => StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.DataColumn), (StiSystemRichTextEditorForm form) =>
             {
                 var tree = form.Controls.OfType<TabControl>().Single().TabPages[1].Controls.OfType<TreeView>().Single();
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Notes").Nodes[0];
                 ((Button)form.AcceptButton).PerformClick();
             });
-            StiRichTextEditor.EditSystemText(report, richText, StiRichTextEditorStartTab.DataColumn);
 
             Assert.Equal("Notes.Body", richText.DataColumn);
             Assert.Equal(string.Empty, richText.Text.Value);
@@ -76,8 +61,8 @@ namespace Stimulsoft.Report.Design.Tests
         {
             var text = System.Xml.XmlConvert.EncodeName(StiRichText.PackRtf(@"{\rtf1\ansi Kept\par}"));
 
-            WhenShown<StiRichTextEditorForm>(form => ((Button)form.AcceptButton).PerformClick());
-            var result = StiRichTextEditor.EditText(new StiReport(), ref text, true);
+            var result = ModalDialog.Run(() => StiRichTextEditor.EditText(new StiReport(), ref text, true),
+                (StiRichTextEditorForm form) => ((Button)form.AcceptButton).PerformClick());
 
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal("Kept", PlainText(StiRichText.UnpackRtf(System.Xml.XmlConvert.DecodeName(text))).Trim());

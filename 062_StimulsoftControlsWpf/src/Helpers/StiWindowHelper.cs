@@ -24,6 +24,20 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         }
 
         /// <summary>
+        /// Makes the window owned by its owner as the callers hand it: a WPF window (a dialog opened from a
+        /// dialog) or a native window's handle.
+        /// </summary>
+        public static void SetOwner(this Window window, object owner)
+        {
+            if (owner is Window ownerWindow)
+            {
+                if (window != null) window.Owner = ownerWindow;
+            }
+            else if (owner is System.IntPtr handle)
+                SetOwner(window, handle);
+        }
+
+        /// <summary>
         /// Returns the element itself when it is a window, else the window found up its logical
         /// (then visual) parents, else the window WPF reports for it; null when there is none.
         /// </summary>

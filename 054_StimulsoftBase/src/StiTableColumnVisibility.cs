@@ -8,5 +8,15 @@ public enum StiTableColumnVisibility
     True,
     False,
     TrueAndHidden,
-    Expression
+    Expression,
+
+    /// <summary>
+    /// The designer's name of True: the column is shown in the dashboard and in the designer.
+    /// </summary>
+    VisibleInDashboardAndDesigner = True,
+
+    /// <summary>
+    /// The column is shown in the dashboard but not in the designer (the designer's column menu sets it).
+    /// </summary>
+    VisibleInDashboard = 4
 }

@@ -9,5 +9,35 @@ namespace Stimulsoft.Report.Dashboard
         /// Returns the conditions of the chart (a new list).
         /// </summary>
         System.Collections.Generic.List<IStiChartElementCondition> FetchChartConditions();
+
+        /// <summary>
+        /// The value meters of the chart (a new list).
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter> FetchAllValues();
+
+        /// <summary>
+        /// The argument meters of the chart (a new list).
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter> FetchAllArguments();
+
+        /// <summary>
+        /// The X value meters of the chart (a new list).
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter> FetchAllXValues();
+
+        /// <summary>
+        /// The Y value meters of the chart (a new list).
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter> FetchAllYValues();
+
+        /// <summary>
+        /// The series meter of the chart (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetSeries();
+
+        /// <summary>
+        /// The meter the chart's series are sorted by (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetSortBy();
     }
 }

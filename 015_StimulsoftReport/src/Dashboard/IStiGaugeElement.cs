@@ -5,5 +5,19 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiGaugeElement : IStiElement, IStiDashboardElementStyle
     {
+        /// <summary>
+        /// The series meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetSeries();
+
+        /// <summary>
+        /// The value meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetValue();
+
+        /// <summary>
+        /// The target meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetTarget();
     }
 }

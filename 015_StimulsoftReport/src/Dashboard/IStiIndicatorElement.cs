@@ -9,5 +9,20 @@ namespace Stimulsoft.Report.Dashboard
         /// Returns the conditions of the indicator (a new list).
         /// </summary>
         System.Collections.Generic.List<IStiIndicatorElementCondition> FetchIndicatorConditions();
+
+        /// <summary>
+        /// The series meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetSeries();
+
+        /// <summary>
+        /// The value meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetValue();
+
+        /// <summary>
+        /// The target meter of the element (null when it has none).
+        /// </summary>
+        Stimulsoft.Base.Meters.IStiMeter GetTarget();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
@@ -60,6 +61,14 @@ namespace Stimulsoft.Data.Engine
             {
                 return (Key?.GetHashCode() ?? 0) * 397 ^ Direction.GetHashCode();
             }
+        }
+
+        /// <summary>
+        /// A new list that holds this rule alone (the element's user sorts).
+        /// </summary>
+        public List<StiDataSortRule> ToList()
+        {
+            return new List<StiDataSortRule> { this };
         }
         #endregion
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
+using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 
@@ -59,6 +60,39 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public List<IStiChartElementCondition> FetchChartConditions()
         {
             return ChartConditions.ToList();
+        }
+
+        public List<IStiMeter> FetchAllValues()
+        {
+            return Values.Cast<IStiMeter>().ToList();
+        }
+
+        /// <summary>
+        /// The chart holds value meters alone: no arguments, X or Y values, series or sort-by meter.
+        /// </summary>
+        public List<IStiMeter> FetchAllArguments()
+        {
+            return new List<IStiMeter>();
+        }
+
+        public List<IStiMeter> FetchAllXValues()
+        {
+            return new List<IStiMeter>();
+        }
+
+        public List<IStiMeter> FetchAllYValues()
+        {
+            return new List<IStiMeter>();
+        }
+
+        public IStiMeter GetSeries()
+        {
+            return null;
+        }
+
+        public IStiMeter GetSortBy()
+        {
+            return null;
         }
         #endregion
     }

@@ -13,7 +13,8 @@ namespace Stimulsoft.Dashboard.Components.Table
     {
         public static bool GetVisible(IStiTableColumn column, IStiReport report)
         {
-            if (column.Visibility == StiTableColumnVisibility.True)
+            // VisibleInDashboard (set in the designer's column menu) is shown in the dashboard too.
+            if (column.Visibility == StiTableColumnVisibility.True || column.Visibility == StiTableColumnVisibility.VisibleInDashboard)
                 return true;
 
             if (column.Visibility == StiTableColumnVisibility.False)

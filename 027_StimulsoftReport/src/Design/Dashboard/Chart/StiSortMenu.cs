@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Chart
         /// </summary>
         private void Invalidate()
         {
-            var component = Element as Components.StiComponent;
+            var component = Element as Stimulsoft.Report.Components.StiComponent;
             var designerControl = (component.Report.Designer.DesignerControl as StiDesignerControl);
             var rect = StiConvert.RectangleToScreen(designerControl, component.ClientRectangle);
             rect.Inflate(2, 2);
@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Chart
             // earlier call stays when the element has left manual entry mode.
             FetchManualDataTable();
 
-            Menu.IsDarkMode = Styles.StiDashboardStyleHelper.IsDarkStyle(element);
+            Menu.IsDarkMode = Stimulsoft.Report.Dashboard.Styles.StiDashboardStyleHelper.IsDarkStyle(element);
 
             Menu.Items.Clear();
 

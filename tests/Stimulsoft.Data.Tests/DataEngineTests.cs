@@ -104,6 +104,24 @@ namespace Stimulsoft.Data.Tests
         }
 
         [Fact]
+        public void TextAndNullConditionsOfTheTableMenusFilterTextCells()
+        {
+            var table = MakeTable("T", new[] { "T.S" }, new[] { typeof(string) },
+                new object[] { "Smith" }, new object[] { "smithers" }, new object[] { "" }, new object[] { DBNull.Value }, new object[] { "Jones" });
+
+            string[] Keep(StiDataFilterCondition condition, string value = null) => StiDataFilterRuleHelper
+                .Filter(table, new List<StiDataFilterRule> { new StiDataFilterRule("key", "T.S", condition, value) })
+                .Rows.Cast<DataRow>().Select(r => r[0] == DBNull.Value ? null : (string)r[0]).ToArray();
+
+            Assert.Equal(new[] { "Smith", "smithers" }, Keep(StiDataFilterCondition.Contains, "SMITH"));
+            Assert.Equal(new[] { "Smith" }, Keep(StiDataFilterCondition.Equals, "Smith"));
+            Assert.Equal(new[] { "smithers", "", null, "Jones" }, Keep(StiDataFilterCondition.NotEquals, "Smith"));
+            Assert.Equal(new string[] { null }, Keep(StiDataFilterCondition.IsNull));
+            Assert.Equal(new[] { "" }, Keep(StiDataFilterCondition.IsEmpty));
+            Assert.Empty(Keep(StiDataFilterCondition.IsAlwaysFalse));
+        }
+
+        [Fact]
         public void GroupsAreOrderedByValueWithEmptyKeysFirst()
         {
             var table = MakeTable("T", new[] { "T.N", "T.V" }, new[] { typeof(int), typeof(decimal) },

@@ -161,6 +161,16 @@ namespace Stimulsoft.Data.Engine
             this.Value = value;
         }
 
+        public StiDataFilterRule(string key, string path, StiDataFilterCondition condition)
+            : this(key, path, condition, null, null)
+        {
+        }
+
+        public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value)
+            : this(key, path, condition, value, null)
+        {
+        }
+
         public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value, string value2, bool isExpression = false)
         {
             this.Key = key;

@@ -44,7 +44,7 @@ namespace Stimulsoft.Data.Engine
         /// <summary>
         /// Returns a new table with the same columns and the rows that pass the enabled rules: all
         /// of them in the And mode, at least one in the Or mode. A cell holding a number of any type
-        /// is checked as a double; an empty or non-number cell passes no rule. A rule whose column is
+        /// is checked as a double; an empty or non-number cell passes no number rule (see GetCheck). A rule whose column is
         /// not in the table passes no row. Without enabled rules every row passes.
         /// </summary>
         public static DataTable Filter(DataTable table, List<StiDataFilterRule> rules, StiDataFilterMode mode = StiDataFilterMode.And)
@@ -54,7 +54,7 @@ namespace Stimulsoft.Data.Engine
                 .Select(r => new
                 {
                     Index = table.Columns.IndexOf(r.Path),
-                    Filter = GetFilter(r)
+                    Check = GetCheck(r)
                 })
                 .ToList();
 
@@ -62,13 +62,91 @@ namespace Stimulsoft.Data.Engine
 
             foreach (DataRow row in table.Rows)
             {
-                var passes = checks.Select(c => c.Index != -1 && c.Filter.Check(ToNumber(row[c.Index])));
+                var passes = checks.Select(c => c.Index != -1 && c.Check(row[c.Index]));
 
                 if (checks.Count == 0 || (mode == StiDataFilterMode.And ? passes.All(p => p) : passes.Any(p => p)))
                     result.ImportRow(row);
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The check of a cell for a rule. The number conditions go through GetFilter (LessThanOrEqualTo,
+        /// NotBetween and NotEquals through its opposite); EqualTo and NotEquals with a value that is no
+        /// number compare the cell's text. The text conditions ignore case; a missing cell holds no text.
+        /// </summary>
+        private static Func<object, bool> GetCheck(StiDataFilterRule rule)
+        {
+            var value = rule.Value ?? string.Empty;
+
+            switch (rule.Condition)
+            {
+                case StiDataFilterCondition.EqualTo:
+                    if (double.IsNaN(ParseNumber(rule.Value)))
+                        return v => !IsNull(v) && v.ToString() == value;
+                    break;
+
+                case StiDataFilterCondition.NotEquals:
+                    var equals = GetCheck(Copy(rule, StiDataFilterCondition.EqualTo));
+                    return v => !equals(v);
+
+                case StiDataFilterCondition.LessThanOrEqualTo:
+                    var greater = GetFilter(Copy(rule, StiDataFilterCondition.GreaterThan));
+                    return v => ToNumber(v) is double && !greater.Check(ToNumber(v));
+
+                case StiDataFilterCondition.NotBetween:
+                    var between = GetFilter(Copy(rule, StiDataFilterCondition.Between));
+                    return v => ToNumber(v) is double && !between.Check(ToNumber(v));
+
+                case StiDataFilterCondition.Contains:
+                    return v => !IsNull(v) && v.ToString().IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0;
+
+                case StiDataFilterCondition.NotContains:
+                    return v => IsNull(v) || v.ToString().IndexOf(value, StringComparison.OrdinalIgnoreCase) < 0;
+
+                case StiDataFilterCondition.BeginsWith:
+                    return v => !IsNull(v) && v.ToString().StartsWith(value, StringComparison.OrdinalIgnoreCase);
+
+                case StiDataFilterCondition.EndsWith:
+                    return v => !IsNull(v) && v.ToString().EndsWith(value, StringComparison.OrdinalIgnoreCase);
+
+                case StiDataFilterCondition.IsNull:
+                    return IsNull;
+
+                case StiDataFilterCondition.IsNotNull:
+                    return v => !IsNull(v);
+
+                case StiDataFilterCondition.IsEmpty:
+                    return v => v is string s && s.Length == 0;
+
+                case StiDataFilterCondition.IsNotEmpty:
+                    return v => !(v is string s && s.Length == 0);
+
+                case StiDataFilterCondition.IsBlank:
+                    return v => IsNull(v) || string.IsNullOrWhiteSpace(v.ToString());
+
+                case StiDataFilterCondition.IsNotBlank:
+                    return v => !IsNull(v) && !string.IsNullOrWhiteSpace(v.ToString());
+
+                case StiDataFilterCondition.IsAlwaysFalse:
+                    return v => false;
+            }
+
+            var filter = GetFilter(rule);
+            return v => filter.Check(ToNumber(v));
+        }
+
+        private static StiDataFilterRule Copy(StiDataFilterRule rule, StiDataFilterCondition condition)
+        {
+            var copy = (StiDataFilterRule)rule.Clone();
+            copy.Condition = condition;
+            return copy;
+        }
+
+        private static bool IsNull(object value)
+        {
+            return value == null || value == DBNull.Value;
         }
 
         /// <summary>

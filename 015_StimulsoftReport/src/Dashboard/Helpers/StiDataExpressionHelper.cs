@@ -31,24 +31,7 @@ namespace Stimulsoft.Report.Dashboard
 
         private static IStiAppDataColumn GetDataColumnFromExpression(IStiAppDictionary dictionary, string expression)
         {
-            if (dictionary == null || string.IsNullOrWhiteSpace(expression))
-                return null;
-
-            var argument = StiExpressionHelper.GetFirstArgumentFromExpression(expression);
-            while (StiExpressionHelper.IsFunctionPresent(argument))
-                argument = StiExpressionHelper.GetFirstArgumentFromExpression(argument);
-
-            var index = argument.IndexOf('.');
-            if (index <= 0) return null;
-
-            var dataName = argument.Substring(0, index).Trim();
-            var columnName = argument.Substring(index + 1).Trim();
-
-            var dataSource = dictionary.FetchDataSources()?
-                .FirstOrDefault(s => string.Equals(s.GetName(), dataName, StringComparison.InvariantCultureIgnoreCase));
-
-            return dataSource?.FetchColumns()?
-                .FirstOrDefault(c => string.Equals(c.GetName(), columnName, StringComparison.InvariantCultureIgnoreCase));
+            return Stimulsoft.Data.Engine.StiQueryObjectExt.GetDataColumnFromExpression(dictionary, expression);
         }
 
         public static bool IsNumericDataColumnInExpression(IStiDashboard dashboard, string expression)

@@ -74,6 +74,13 @@ namespace Stimulsoft.Report.Design.Dictionary
 			if(!DesignMode)this.Icon = StiAppIcons.GetDesignerIcon();
 		}
 
+		#region Properties
+		/// <summary>
+		/// True when the SQL expressions dialog of the last run (the one on open) was cancelled: the data was not loaded.
+		/// </summary>
+		public bool IsCancelSqlExpressionsForm { get; private set; }
+		#endregion
+
 		#region Methods
 		/// <summary>
 		/// Fills the read-only grid with the data source's rows.
@@ -382,6 +389,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 				}
 
 				// Cancelling the expressions dialog skips loading the data.
+				IsCancelSqlExpressionsForm = result != DialogResult.OK;
 				if (result == DialogResult.OK) Build();
 
 				sqlSource.SqlCommand = oldValue;

@@ -46,6 +46,11 @@ namespace Stimulsoft.Base.Helpers
             return GetUnderlyingType(type) == typeof(TimeSpan);
         }
 
+        public static bool IsBooleanType(this Type type)
+        {
+            return GetUnderlyingType(type) == typeof(bool);
+        }
+
         public static bool IsStringType(this Type type)
         {
             return type == typeof(string);

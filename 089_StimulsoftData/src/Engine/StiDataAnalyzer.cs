@@ -23,7 +23,7 @@ namespace Stimulsoft.Data.Engine
 
             var dataNames = query.RetrieveUsedDataNames(null);
             var tables = query.GetDataSources(dataNames)
-                .Select(GetTable)
+                .Select(StiDataPicker.GetFromCache)
                 .Where(t => t != null)
                 .ToList();
 
@@ -39,18 +39,6 @@ namespace Stimulsoft.Data.Engine
             return sorts != null && sorts.Count > 0 ? StiDataSorter.Sort(dataTable, sorts) : dataTable;
         }
 
-        /// <summary>
-        /// A copy of the table of the data source with its columns named "Source.Column".
-        /// </summary>
-        private static DataTable GetTable(IStiAppDataSource dataSource)
-        {
-            var table = dataSource.GetDataTable(true)?.Copy();
-            if (table == null)
-                return null;
-
-            table.TableName = dataSource.GetName();
-            return DataTableHelper.AddTableNameToColumnNames(table);
-        }
         #endregion
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Stimulsoft.Base.Meters;
 
 namespace Stimulsoft.Data.Engine
@@ -24,6 +27,34 @@ namespace Stimulsoft.Data.Engine
         /// True when the table holds no rows.
         /// </summary>
         public bool IsEmpty => Rows.Count == 0;
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The data as a .NET table: a column per meter in meter order, named by its label (its key
+        /// when it has none, with a number added to a name already used), of the type of its first
+        /// value (object when it has none); null values are DBNull.
+        /// </summary>
+        public DataTable ToNetTable()
+        {
+            var table = new DataTable();
+
+            for (var index = 0; index < Meters.Count; index++)
+            {
+                var name = Meters[index]?.Label ?? Meters[index]?.Key ?? $"Column{index + 1}";
+                var uniqueName = name;
+                for (var number = 1; table.Columns.Contains(uniqueName); number++)
+                    uniqueName = name + number;
+
+                var value = Rows.Select(r => index < r.Length ? r[index] : null).FirstOrDefault(v => v != null && v != DBNull.Value);
+                table.Columns.Add(uniqueName, value?.GetType() ?? typeof(object));
+            }
+
+            foreach (var row in Rows)
+                table.Rows.Add(Enumerable.Range(0, Meters.Count).Select(i => i < row.Length && row[i] != null ? row[i] : DBNull.Value).ToArray());
+
+            return table;
+        }
         #endregion
 
         public StiDataTable() : this(new List<IStiMeter>(), new List<object[]>())

@@ -763,7 +763,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
 
             try
             {
-                this.DataTableSample = Transformation.RetrieveDataTable(Stimulsoft.Data.Engine.StiDataRequestOption.Preview);
+                this.DataTableSample = Transformation.RetrieveDataTable(Stimulsoft.Data.Engine.StiDataRequestOption.Preview).ToNetTable();
             }
             catch (StiDataException ex)
             {

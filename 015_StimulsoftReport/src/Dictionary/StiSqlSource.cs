@@ -28,6 +28,7 @@ namespace Stimulsoft.Report.Dictionary
             jObject.AddPropertyEnum(nameof(Type), Type, StiSqlSourceType.Table);
             jObject.AddPropertyInt(nameof(CommandTimeout), CommandTimeout, 30);
             jObject.AddPropertyBool(nameof(ReconnectOnEachRow), ReconnectOnEachRow);
+            jObject.AddPropertyBool(nameof(AllowExpressions), AllowExpressions, true);
 
             return jObject;
         }
@@ -54,6 +55,10 @@ namespace Stimulsoft.Report.Dictionary
 
                     case nameof(ReconnectOnEachRow):
                         this.ReconnectOnEachRow = property.DeserializeBool();
+                        break;
+
+                    case nameof(AllowExpressions):
+                        this.AllowExpressions = property.DeserializeBool();
                         break;
                 }
             }
@@ -103,6 +108,15 @@ namespace Stimulsoft.Report.Dictionary
         [StiCategory("Data")]
         [DefaultValue(false)]
         public bool ReconnectOnEachRow { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the parts of the SQL command in braces are expressions whose
+        /// values the designer asks for before it runs the command (the SQL expressions dialog).
+        /// </summary>
+        [StiSerializable]
+        [StiCategory("Data")]
+        [DefaultValue(true)]
+        public bool AllowExpressions { get; set; } = true;
         #endregion
 
         #region Methods
@@ -131,8 +145,22 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public Type GetParameterTypesEnum()
         {
+            return GetSqlConnector()?.SqlType;
+        }
+
+        /// <summary>
+        /// Returns the .NET type of a parameter type (a value of GetParameterTypesEnum) as the source's connector reads it;
+        /// string when the source has no connector.
+        /// </summary>
+        public Type ConvertDbTypeToType(int dbType)
+        {
+            return GetSqlConnector()?.GetNetType(dbType) ?? typeof(string);
+        }
+
+        private StiSqlDataConnector GetSqlConnector()
+        {
             var database = Dictionary?.Databases.ToList().OfType<StiSqlDatabase>().FirstOrDefault(d => d.Name == NameInSource);
-            return (database ?? new StiSqlDatabase()).CreateSqlConnector()?.SqlType;
+            return (database ?? new StiSqlDatabase()).CreateSqlConnector();
         }
 
         protected override Type GetDataAdapterType()

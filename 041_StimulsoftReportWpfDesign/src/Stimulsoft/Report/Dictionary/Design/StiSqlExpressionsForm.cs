@@ -283,7 +283,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                     // A report variable whose name matches exactly takes precedence over a
                     // component lookup.
                     if (variable.Name == exp)
-                        return ((StiExpression)variable).Value;
+                        return variable.Value;
                 }
 
                 // Only the last dot counts, so "Form.Name.Text" looks up component "Form.Name"

@@ -3,29 +3,32 @@ namespace Stimulsoft.Data.Engine
     /// <summary>
     /// The condition of a filter rule; Between and NotBetween take Value and Value2 as their ends.
     /// Equals is the name the table's menus give EqualTo. The text conditions (Contains, BeginsWith…)
-    /// read the cell as text; IsEmpty is an empty text, IsBlank an empty, blank or missing value.
+    /// read the cell as text; IsEmpty is an empty text, IsBlank an empty, blank or missing value;
+    /// MapEqualTo, the rule of a map's selected region, checks as EqualTo. The members up to IsNotNull
+    /// have the values of the report's StiFilterCondition, which the filter forms convert by value.
     /// </summary>
     public enum StiDataFilterCondition
     {
-        EqualTo,
-        GreaterThan,
-        GreaterThanOrEqualTo,
-        LessThan,
-        Between,
-        NotEquals,
-        LessThanOrEqualTo,
-        NotBetween,
-        Contains,
-        NotContains,
-        BeginsWith,
-        EndsWith,
-        IsNull,
-        IsNotNull,
-        IsEmpty,
+        EqualTo = 0,
+        NotEquals = 1,
+        GreaterThan = 2,
+        GreaterThanOrEqualTo = 3,
+        LessThan = 4,
+        LessThanOrEqualTo = 5,
+        Between = 6,
+        NotBetween = 7,
+        Contains = 8,
+        NotContains = 9,
+        BeginsWith = 10,
+        EndsWith = 11,
+        IsNull = 12,
+        IsNotNull = 13,
+        IsEmpty = 15,
         IsNotEmpty,
         IsBlank,
         IsNotBlank,
         IsAlwaysFalse,
+        MapEqualTo,
         Equals = EqualTo
     }
 }

@@ -82,6 +82,9 @@ namespace Stimulsoft.Data.Engine
 
             switch (rule.Condition)
             {
+                case StiDataFilterCondition.MapEqualTo:
+                    return GetCheck(Copy(rule, StiDataFilterCondition.EqualTo));
+
                 case StiDataFilterCondition.EqualTo:
                     if (double.IsNaN(ParseNumber(rule.Value)))
                         return v => !IsNull(v) && v.ToString() == value;
@@ -135,6 +138,30 @@ namespace Stimulsoft.Data.Engine
 
             var filter = GetFilter(rule);
             return v => filter.Check(ToNumber(v));
+        }
+
+        /// <summary>
+        /// How a rule of a column joins the column's other rules, by its condition: the rules that pick
+        /// values (equal to, containing, beginning or ending with, null, empty or blank) join with Or, so
+        /// any of the picked values passes; the others (the not- and range conditions) join with And.
+        /// </summary>
+        public static StiDataFilterOperation GetFilterOperation(StiDataFilterRule rule)
+        {
+            switch (rule?.Condition)
+            {
+                case StiDataFilterCondition.EqualTo:
+                case StiDataFilterCondition.MapEqualTo:
+                case StiDataFilterCondition.Contains:
+                case StiDataFilterCondition.BeginsWith:
+                case StiDataFilterCondition.EndsWith:
+                case StiDataFilterCondition.IsNull:
+                case StiDataFilterCondition.IsEmpty:
+                case StiDataFilterCondition.IsBlank:
+                    return StiDataFilterOperation.Or;
+
+                default:
+                    return StiDataFilterOperation.And;
+            }
         }
 
         private static StiDataFilterRule Copy(StiDataFilterRule rule, StiDataFilterCondition condition)

@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
 
             foreach (StiTableElementFilterZoneControl element in zoneFilters.Controls)
             {
-                StiDataFilterCondition condition = StiFilterHelper.ConvertStringToCondition(element.comboBoxCondition.Text);
+                StiDataFilterCondition condition = (StiDataFilterCondition)StiFilterHelper.ConvertStringToCondition(element.comboBoxCondition.Text);
 
                 string value = string.Empty;
                 string value2 = string.Empty;
@@ -193,7 +193,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
         {
             // A new row copies the last row's condition, or uses EqualTo when there are no rows.
             var lastControl = zoneFilters.Controls.Count > 0 ? zoneFilters.Controls[zoneFilters.Controls.Count - 1] as StiTableElementFilterZoneControl : null;
-            var lastCondition = lastControl != null ? StiFilterHelper.ConvertStringToCondition(lastControl.comboBoxCondition.Text) : StiDataFilterCondition.EqualTo;
+            var lastCondition = lastControl != null ? (StiDataFilterCondition)StiFilterHelper.ConvertStringToCondition(lastControl.comboBoxCondition.Text) : StiDataFilterCondition.EqualTo;
             AddFilter(lastCondition);
         }
 

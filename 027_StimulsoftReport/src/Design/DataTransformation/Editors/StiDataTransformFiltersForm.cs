@@ -12,6 +12,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Controls.Menu;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Dashboard.Table;
 using Stimulsoft.Report.Design.Images;

@@ -11,7 +11,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// <summary>
 		/// Returns a greyscale copy of the image (its transparency kept); null gives null.
 		/// </summary>
-		public static Image CreateGrayScaleImage(Image image)
+		public static Bitmap CreateGrayScaleImage(Image image)
 		{
 			if(image==null) return null;
 			var result=new Bitmap(image.Width, image.Height);

@@ -129,7 +129,7 @@ namespace Stimulsoft.Accounts.Wpf
         /// <summary>
         /// The skill-level window that the sign-up page shows while the user has chosen none.
         /// </summary>
-        public IStiChooseSkillLevelWindow GetChooseSkillLevelWindow(StiDesignerSpecification designerSpecification)
+        public IStiChooseSkillLevelWindow GetChooseSkillLevelWindow(Base.StiDesignerSpecification designerSpecification)
         {
             return new StiChooseSkillLevelWindow(designerSpecification);
         }

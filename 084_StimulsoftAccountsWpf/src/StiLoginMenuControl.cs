@@ -4,6 +4,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -334,12 +335,12 @@ namespace Stimulsoft.Accounts.Wpf
                     else
                     {
                         // With only a key, the user takes the key owner as first name and the
-                        // Enterprise specification.
+                        // Auto specification (Base names no Enterprise one).
                         accountUser = new StiAccountUser
                         {
                             FirstName = key.Owner,
                             UserName = key.UserName,
-                            DesignerSpecification = StiDesignerSpecification.Enterprise
+                            DesignerSpecification = StiDesignerSpecification.Auto
                         };
                     }
 

@@ -136,75 +136,73 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
         }
 
         /// <summary>
-        /// UpdateAvailable10 and StartTrialOut10 use the same image. UpdateAvailable30 and any
-        /// value not listed leave the image empty.
+        /// SubscriptionsOut10 and GracePeriod10 use the same image. Any value not listed leaves the
+        /// image empty. The icons are Base's (this control named MaxActivations MaximumActivations, the
+        /// subscription notices UpdateAvailable10/20 and the grace periods StartTrialOut10/30).
         /// </summary>
         private void BuildIcon(Base.Server.StiAccountMessageIcon icon)
         {
             switch (icon)
             {
-                case Base.Server.StiAccountMessageIcon.MaximumActivations:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.MaxActivations(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                case Base.Server.StiAccountMessageIcon.MaxActivations:
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.MaxActivations(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.TrialExpired:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.TrialExpired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.TrialExpired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.Expired:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Expired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Expired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.SubscriptionExpired:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionExpired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionExpired(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.Locked:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Locked(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Locked(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.Purchase:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Purchase(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Purchase(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.Message:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Message(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.Message(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
                 case Base.Server.StiAccountMessageIcon.NewProduct:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.NewProduct(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.NewProduct(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
-                case Base.Server.StiAccountMessageIcon.UpdateAvailable10:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut10(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                case Base.Server.StiAccountMessageIcon.SubscriptionsOut10:
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut10(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
-                case Base.Server.StiAccountMessageIcon.UpdateAvailable20:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut20(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                case Base.Server.StiAccountMessageIcon.SubscriptionsOut20:
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut20(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
-                case Base.Server.StiAccountMessageIcon.StartTrialOut10:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut10(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
+                case Base.Server.StiAccountMessageIcon.GracePeriod10:
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut10(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
 
-                case Base.Server.StiAccountMessageIcon.StartTrialOut30:
-                    Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut30(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
-                    break;
-
-                case Base.Server.StiAccountMessageIcon.UpdateAvailable30:
+                case Base.Server.StiAccountMessageIcon.GracePeriod30:
+                    Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Stimulsoft.Accounts.Wpf.Images.StiAccountImages.NotificationsBig.SubscriptionsOut30(), this.imageMessage, Stimulsoft.Base.StiScaleImageMode.Default, false);
                     break;
             }
         }
 
         /// <summary>
         /// Each case makes exactly one button the default. Any value not listed leaves every button
-        /// collapsed.
+        /// collapsed. The buttons are Base's (this control named Ok Close and LaterUpdate Update).
         /// </summary>
         private void BuildButtons(Base.Server.StiAccountMessageButton button)
         {
             switch (button)
             {
-                case Base.Server.StiAccountMessageButton.Close:
+                case Base.Server.StiAccountMessageButton.Ok:
                     this.buttonClose.Visibility = Visibility.Visible;
                     this.buttonClose.IsDefault = true;
                     return;
@@ -222,7 +220,7 @@ namespace Stimulsoft.Accounts.Wpf.Notifications
                     this.buttonPurchase.IsDefault = true;
                     return;
 
-                case Base.Server.StiAccountMessageButton.Update:
+                case Base.Server.StiAccountMessageButton.LaterUpdate:
                     // Later also routes to ButtonClose_Click and just closes the notice.
                     this.buttonLater.Visibility = Visibility.Visible;
 

@@ -17,6 +17,7 @@ using StiReport = Stimulsoft.Report.StiReport;
 using System.ComponentModel;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Accounts.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {
@@ -90,7 +91,7 @@ namespace Stimulsoft.Accounts.Wpf
             var reportItem = toggleButton.Tag as StiItem;
             if (reportItem != null)
             {
-                if (reportItem.Ident == StiItemIdent.ReportTemplate)
+                if (reportItem.Ident == StiItemIdent.ReportTemplateItem)
                 {
                     if (this.ViewMode == StiViewItemsMode.OnlyReports)
                     {
@@ -99,7 +100,7 @@ namespace Stimulsoft.Accounts.Wpf
                         this.InvokeItemClick(reportItem);
                     }
                 }
-                else if (reportItem.Ident == StiItemIdent.Folder)
+                else if (reportItem.Ident == StiItemIdent.FolderItem)
                 {
                     if (this.ViewMode == StiViewItemsMode.OnlyFolder)
                     {
@@ -120,14 +121,14 @@ namespace Stimulsoft.Accounts.Wpf
             var reportItem = toggleButton.Tag as StiItem;
             if (reportItem != null)
             {
-                if (reportItem.Ident == StiItemIdent.Folder)
+                if (reportItem.Ident == StiItemIdent.FolderItem)
                 {
                     // The listing is refreshed before the key is pushed. The back button built
                     // during this refresh therefore takes the current top of pathFolder.
                     await this.RefreshAsync(reportItem.Key);
                     this.pathFolder.Add(reportItem.Key);
                 }
-                else if (reportItem.Ident == StiItemIdent.ReportTemplate)
+                else if (reportItem.Ident == StiItemIdent.ReportTemplateItem)
                 {
                     if (this.ViewMode == StiViewItemsMode.OnlyReports)
                     {
@@ -300,11 +301,11 @@ namespace Stimulsoft.Accounts.Wpf
         /// </summary>
         private bool AllowItem(StiItem item)
         {
-            if (item.Ident == StiItemIdent.Folder)
+            if (item.Ident == StiItemIdent.FolderItem)
             {
                 return true;
             }
-            if (item.Ident == StiItemIdent.ReportTemplate  && this.ViewMode == StiViewItemsMode.OnlyReports)
+            if (item.Ident == StiItemIdent.ReportTemplateItem  && this.ViewMode == StiViewItemsMode.OnlyReports)
             {
                 return true;
             }
@@ -455,14 +456,14 @@ namespace Stimulsoft.Accounts.Wpf
             }
 
             // On non-standard scaling, the "_x2" image variants are used.
-            var urlReturn = StiScale.Id == SystemScaleID.Standart ? "" : "_x2";
+            var urlReturn = StiScale.Id == SystemScaleID.x1 ? "" : "_x2";
             // The return-arrow icon is the default, used for the back button.
             var urlIcon = $"/Stimulsoft.Accounts.Wpf;component/Images/CloudItems/ReturnItem{urlReturn}.png";
-            if (itemIdent == StiItemIdent.Folder)
+            if (itemIdent == StiItemIdent.FolderItem)
             {
                 urlIcon = $"/Stimulsoft.Accounts.Wpf;component/Images/CloudItems/BigFolder{urlReturn}.png";
             }
-            else if(itemIdent == StiItemIdent.ReportTemplate)
+            else if(itemIdent == StiItemIdent.ReportTemplateItem)
             {
                 urlIcon = $"/Stimulsoft.Accounts.Wpf;component/Images/CloudItems/BigReportTemplate{urlReturn}.png";
             }

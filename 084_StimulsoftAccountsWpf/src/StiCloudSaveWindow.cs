@@ -13,6 +13,8 @@ namespace Stimulsoft.Accounts.Wpf
     using System.Windows.Interop;
     using Stimulsoft.Accounts.Wpf.ControlsV2;
     using Stimulsoft.Accounts.Wpf.Helper;
+    using Stimulsoft.Accounts.Wpf.Items;
+    using Stimulsoft.Client.Items;
     using Stimulsoft.Base;
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Base.Server;
@@ -161,7 +163,7 @@ namespace Stimulsoft.Accounts.Wpf
                     
                     // The recent list and ReportFile are updated only after the upload returns.
                     // Server errors are shown here and not rethrown to the caller.
-                    StiDashboardRecentHelper.Add(this.GetReport(), item.Key, true);
+                    StiDashboardRecentHelper.Add(this.GetReport().ContainsDashboard, item.Key, true);
 
                     // A payload starting with the bytes m, r, x gets the .mrx extension; anything
                     // else gets .mrt.

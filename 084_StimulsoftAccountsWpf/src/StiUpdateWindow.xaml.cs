@@ -282,6 +282,7 @@ namespace Stimulsoft.Accounts.Wpf
     public enum StiViewItemsMode
     {
         All,
-        OnlyFolder
+        OnlyFolder,
+        OnlyReports
     }
 }

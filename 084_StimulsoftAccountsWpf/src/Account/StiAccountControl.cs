@@ -1,11 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using Stimulsoft.Base.Dictionary;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Accounts.Wpf.Images;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Lighter;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace Stimulsoft.Accounts.Wpf.Account

@@ -3,6 +3,7 @@ using Stimulsoft.Accounts.Wpf.Images;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
+using Stimulsoft.Client.Items;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
@@ -196,7 +197,7 @@ namespace Stimulsoft.Accounts.Wpf.Items
                         ItemKey = itemKey,
                         Content = content
                     };
-                    await Stimulsoft.Accounts.Wpf.Authorization.StiUserInfo.Connection.RunCommandAsync(saveThumbnail);
+                    await Stimulsoft.Accounts.Wpf.StiUserInfo.Connection.RunCommandAsync(saveThumbnail);
                 }
             }
             catch (StiServerException ex)

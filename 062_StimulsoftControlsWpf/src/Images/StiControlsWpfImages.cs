@@ -183,7 +183,7 @@ namespace Stimulsoft.Controls.Wpf.Images
         /// Shows the icon in the image; an image of the V3 controls (StiDisabledImage) shows it in
         /// grayscale while its parent is disabled.
         /// </summary>
-        public static void InitInteractiveImage(StiScaleImage scaleImage, Image image)
+        public static void InitInteractiveImage(this StiScaleImage scaleImage, Image image)
         {
             if (image is ControlsV3.StiDisabledImage disabledImage)
                 disabledImage.InitScaleImage(scaleImage);
@@ -197,7 +197,7 @@ namespace Stimulsoft.Controls.Wpf.Images
         /// NoScale at the size of the picture, Fit and FitImage stretch it uniformly into the space
         /// it gets, None leaves the size as it is, SmoothingHigh scales it with high quality.
         /// </summary>
-        public static void InitImage(StiScaleImage scaleImage, Image image, StiScaleImageMode mode = StiScaleImageMode.Normal, bool forceUpdate = false)
+        public static void InitImage(this StiScaleImage scaleImage, Image image, StiScaleImageMode mode = StiScaleImageMode.Normal, bool forceUpdate = false)
         {
             if (scaleImage == null || image == null)
                 return;

@@ -9,14 +9,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Threading.Tasks;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Dictionary;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Serializing.Json;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Accounts.Wpf.Helper;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Serializing;
 using Stimulsoft.Base.Theme;
 
 namespace Stimulsoft.Accounts.Wpf.Account
@@ -58,12 +55,13 @@ namespace Stimulsoft.Accounts.Wpf.Account
             labelNewPassword.Text = Loc.GetCleaned("Cloud", "LabelNewPassword");
             labelRole.Text = Loc.GetCleaned("Cloud", "TextRole");
 
-            // Items are rebuilt in the order Manager, FullCommand, Commander. Index 2 makes
-            // Commander the default, and calling this again resets any chosen role.
+            // Items are rebuilt in the order Owner, Owner & Developer, Developer (the server's roles, which this
+            // window named Manager, FullCommand and Commander). Index 2 makes Developer the default, and calling
+            // this again resets any chosen role.
             comboBoxRole.Items.Clear();
-            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.Manager));
-            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.FullCommand));
-            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.Commander));
+            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.Owner));
+            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.OwnerDeveloper));
+            comboBoxRole.Items.Add(StiDeveloperRoleHelper.GetName(Server.Objects.StiDeveloperRole.Developer));
             comboBoxRole.SelectedIndex = 2;
 
             this.buttonOk.Content = StiLocalization.Get("Buttons", "Ok").Replace("&", "_");

@@ -10,9 +10,8 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;
-using Stimulsoft.Base.Server.Connect;
+using Stimulsoft.Server.Connect;
 using Stimulsoft.Accounts.Wpf.Account;
-using Stimulsoft.Base.Server.Commands;
 using Stimulsoft.Accounts.Wpf.Helper;
 using Stimulsoft.Accounts.Wpf.Images;
 using Stimulsoft.Base.Meters;
@@ -20,13 +19,11 @@ using Stimulsoft.Accounts.Wpf.Authorization;
 using System.ComponentModel;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Controls.Wpf.ThemeForms;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Stimulsoft.Base.Server.Objects;
 
 namespace Stimulsoft.Accounts.Wpf.Account
 {

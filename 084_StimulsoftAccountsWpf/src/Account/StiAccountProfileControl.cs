@@ -13,8 +13,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Server;
 
 using Stimulsoft.Client;
-using Stimulsoft.Client.Enums;
-using Stimulsoft.Client.Objects;
 using Stimulsoft.Server.Connect;
 using Stimulsoft.Server.Objects;
 

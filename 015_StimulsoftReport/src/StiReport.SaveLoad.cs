@@ -646,6 +646,7 @@ namespace Stimulsoft.Report
                 jObject.AddPropertyBool(nameof(StoreImagesInResources), StoreImagesInResources, true);
                 jObject.AddPropertyEnum(nameof(ReportCacheMode), ReportCacheMode, StiReportCacheMode.Off);
                 jObject.AddPropertyBool(nameof(CacheAllData), CacheAllData);
+                jObject.AddPropertyInt(nameof(StopBeforePage), StopBeforePage);
                 jObject.AddPropertyBool(nameof(ConvertNulls), ConvertNulls, true);
                 jObject.AddPropertyBool(nameof(RequestParameters), RequestParameters);
                 jObject.AddPropertyEnum(nameof(ParameterAlignment), ParameterAlignment, StiHorAlignment.Left);
@@ -785,6 +786,10 @@ namespace Stimulsoft.Report
 
                         case nameof(CacheAllData):
                             CacheAllData = StiJsonReportObjectHelper.DeserializeBool(property);
+                            break;
+
+                        case nameof(StopBeforePage):
+                            StopBeforePage = StiJsonReportObjectHelper.DeserializeInt(property);
                             break;
 
                         case nameof(ConvertNulls):

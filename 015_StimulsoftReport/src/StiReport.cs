@@ -295,6 +295,15 @@ namespace Stimulsoft.Report
         public bool CacheAllData { get; set; }
 
         /// <summary>
+        /// Gets or sets the number of pages after which the rendering stops (0: all pages are rendered); the share
+        /// window renders one page for its thumbnail.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        [Category("Engine")]
+        public int StopBeforePage { get; set; }
+
+        /// <summary>
         /// Gets or sets whether a null value of data is taken as the empty value of its type.
         /// </summary>
         [StiSerializable]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using Stimulsoft.Base.Serializing;
 using ZXing;
 
@@ -51,6 +52,36 @@ namespace Stimulsoft.Report.BarCodes
                     ErrorCorrectionLevel == StiQRCodeErrorCorrectionLevel.Level3 ? ZXing.QrCode.Internal.ErrorCorrectionLevel.Q : ZXing.QrCode.Internal.ErrorCorrectionLevel.H
             };
             return new StiBarCodeData(StiZXingEncoder.EncodeMatrix(code, BarcodeFormat.QR_CODE, hints), 4);
+        }
+
+        /// <summary>
+        /// Draws the QR code of the text (default error correction) as a black-on-white bitmap, each module
+        /// moduleSize pixels wide, with the code's quiet zone; null for an empty text.
+        /// </summary>
+        public static Image GetBarcodeImage(string code, int moduleSize)
+        {
+            if (string.IsNullOrEmpty(code)) return null;
+            if (moduleSize < 1) moduleSize = 1;
+
+            var data = new StiQRCodeBarCodeType().Encode(code);
+            var rows = data.Matrix.GetLength(0);
+            var cols = data.Matrix.GetLength(1);
+            var quiet = data.QuietZone;
+
+            var bitmap = new Bitmap((cols + quiet * 2) * moduleSize, (rows + quiet * 2) * moduleSize);
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                for (var row = 0; row < rows; row++)
+                {
+                    for (var col = 0; col < cols; col++)
+                    {
+                        if (data.Matrix[row, col])
+                            g.FillRectangle(Brushes.Black, (col + quiet) * moduleSize, (row + quiet) * moduleSize, moduleSize, moduleSize);
+                    }
+                }
+            }
+            return bitmap;
         }
         #endregion
     }

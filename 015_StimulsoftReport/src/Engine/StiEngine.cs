@@ -128,6 +128,13 @@ namespace Stimulsoft.Report.Engine
                 RenderPages();
             }
 
+            // The report keeps the pages up to the one where it asks the rendering to stop (StopBeforePage; 0: all).
+            if (Report.StopBeforePage > 0)
+            {
+                while (Report.RenderedPages.Count > Report.StopBeforePage)
+                    Report.RenderedPages.RemoveAt(Report.RenderedPages.Count - 1);
+            }
+
             Report.TotalPageCount = Report.TotalPageCountThrough = Report.RenderedPages.Count;
             foreach (var pair in reportEndTexts)
                 EvaluateText(pair.Key, pair.Value);

@@ -163,6 +163,25 @@ namespace Stimulsoft.Report.Tests
 
 
         [Fact]
+        public void RenderingStopsAfterThePagesTheReportAsksFor()
+        {
+            // The cloud's share window renders one page of the report for its thumbnail (StopBeforePage = 1).
+            var report = OrdersReport(out var page);
+            page.Margins.Top = 0;
+            page.Margins.Bottom = 0;
+            page.PageHeight = 2;
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            dataBand.Components.Add(Text("{Orders.Name}"));
+            page.Components.Add(dataBand);
+
+            report.StopBeforePage = 1;
+            report.Render();
+
+            Assert.Single(report.RenderedPages);
+            Assert.Equal(new List<string> { "x", "y" }, Texts(report.RenderedPages[0]));
+        }
+
+        [Fact]
         public void GroupHeadersGoToTheNextPageWithTheirFirstRowAndGroupsKeptTogetherMoveWhole()
         {
             var report = OrdersReport(out var page);

@@ -92,6 +92,26 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns true when no object of the report but the checked one has the name; otherwise false, and with
+        /// showMessage a message tells that an object of that kind (objectTypeName) with the name exists.
+        /// </summary>
+        public static bool CheckName(object checkedObject, StiReport report, string name, string objectTypeName, bool showMessage)
+        {
+            if (checkedObject is StiComponent component && component.Name == name) return true;
+            if (checkedObject is StiDataSource dataSource && dataSource.Name == name) return true;
+            if (checkedObject is StiVariable variable && variable.Name == name) return true;
+            if (checkedObject is StiBusinessObject businessObject && businessObject.Name == name) return true;
+            if (checkedObject is StiDataRelation relation && relation.Name == name) return true;
+
+            if (!Exists(report, name)) return true;
+
+            if (showMessage)
+                System.Windows.Forms.MessageBox.Show(string.Format(StiLocalization.Get("Errors", "NameExists"), objectTypeName));
+
+            return false;
+        }
+
+        /// <summary>
         /// Returns the name of a new column of the data source: the given name when no column of the
         /// source has it, else the name with the first free number ("Column1" when none is given).
         /// </summary>

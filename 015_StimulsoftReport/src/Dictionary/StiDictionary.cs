@@ -494,6 +494,24 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Adds to the data source the columns of its registered table that it does not have yet.
+        /// </summary>
+        public void SynchronizeColumns(StiData data, StiDataSource dataSource)
+        {
+            var table = data?.Data as DataTable ?? (data?.Data as DataView)?.Table;
+            if (table == null) return;
+
+            foreach (DataColumn dataColumn in table.Columns)
+            {
+                var exists = dataSource.Columns.ToList()
+                    .Any(c => string.Equals(c.NameInSource, dataColumn.ColumnName, StringComparison.InvariantCultureIgnoreCase));
+
+                if (!exists)
+                    dataSource.Columns.Add(new StiDataColumn(dataColumn.ColumnName, dataColumn.ColumnName, dataColumn.ColumnName, dataColumn.DataType));
+            }
+        }
+
+        /// <summary>
         /// Returns the relations of the registered data sets between data sources of the dictionary that the
         /// dictionary does not have yet (they are not added); relations gets each of them with its child data source.
         /// </summary>

@@ -1,6 +1,5 @@
 #region Using directives
 
-using Stimulsoft.Report.Dashboard.FilterElements;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;

@@ -4,7 +4,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.CrossTab;
-using Stimulsoft.Report.CrossTab.Design;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.Design;

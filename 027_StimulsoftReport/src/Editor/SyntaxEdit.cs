@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Editor
@@ -23,6 +25,41 @@ namespace Stimulsoft.Editor
             set
             {
                 base.BorderStyle = value == EditBorderStyle.None ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the back color of the box while it is disabled.
+        /// </summary>
+        public Color DisabledBackColor { get; set; } = SystemColors.Control;
+
+        /// <summary>
+        /// Gets or sets the text color of the box while it is disabled.
+        /// </summary>
+        public Color DisabledForeColor { get; set; } = SystemColors.GrayText;
+
+        /// <summary>
+        /// Gets the gutter of line numbers beside the text (this box draws none; its switch is kept).
+        /// </summary>
+        public EditGutter Gutter { get; } = new EditGutter();
+
+        private Color enabledBackColor = Color.Empty;
+        private Color enabledForeColor = Color.Empty;
+
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            if (!this.Enabled)
+            {
+                enabledBackColor = this.BackColor;
+                enabledForeColor = this.ForeColor;
+                this.BackColor = DisabledBackColor;
+                this.ForeColor = DisabledForeColor;
+            }
+            else if (!enabledBackColor.IsEmpty)
+            {
+                this.BackColor = enabledBackColor;
+                this.ForeColor = enabledForeColor;
             }
         }
 

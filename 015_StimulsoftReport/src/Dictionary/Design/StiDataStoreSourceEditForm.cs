@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 		private Stimulsoft.Controls.StiToolButton tbDelete;
 		private Stimulsoft.Controls.StiToolButton tbColumnNew;
 		private Stimulsoft.Controls.StiGroupBox gbColumns;
-		private Stimulsoft.Report.Design.StiReportPropertyGrid pgDataSource;
+		private Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid pgDataSource;
 		private System.Windows.Forms.TreeView tvDataSource;
 		private System.Windows.Forms.ContextMenu contextMenu1;
 		private System.Windows.Forms.MenuItem ciColumnNew;
@@ -144,7 +144,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 				this.buttonEditNameInSource.Width -= this.comboBoxCodePage.Width + 8;
 				this.comboBoxCodePage.Visible = true;
 				this.comboBoxCodePage.Items.AddRange(StiDBaseHelper.CodePageNames);
-				int codePage = ((StiDBaseSource)this.dataSource).CodePage;
+				int codePage = GetDBaseDatabase() != null ? GetDBaseDatabase().CodePage : 0;
 				// CodePageCodes is two-dimensional, and column 1 holds the code that is matched
 				// against the stored CodePage. Its row order has to match CodePageNames, because
 				// the row index becomes the combo index.
@@ -337,7 +337,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.splMain = new System.Windows.Forms.Splitter();
             this.pnColumns = new System.Windows.Forms.Panel();
             this.gbColumns = new Stimulsoft.Controls.StiGroupBox();
-            this.pgDataSource = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.pgDataSource = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.splitterColumns = new System.Windows.Forms.Splitter();
             this.tvDataSource = new System.Windows.Forms.TreeView();
             this.contextMenu1 = new System.Windows.Forms.ContextMenu();
@@ -769,7 +769,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.toolButtonSeparator.Location = new System.Drawing.Point(130, 3);
             this.toolButtonSeparator.Name = "toolButtonSeparator";
             this.toolButtonSeparator.Size = new System.Drawing.Size(8, 22);
-            this.toolButtonSeparator.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.toolButtonSeparator.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.toolButtonSeparator.TabIndex = 14;
             this.toolButtonSeparator.Visible = false;
             // 
@@ -798,7 +798,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.stiToolButton1.Location = new System.Drawing.Point(100, 3);
             this.stiToolButton1.Name = "stiToolButton1";
             this.stiToolButton1.Size = new System.Drawing.Size(8, 22);
-            this.stiToolButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.stiToolButton1.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.stiToolButton1.TabIndex = 9;
             // 
             // tbDelete
@@ -1076,7 +1076,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 		        #region Expressions
 		        // This casts straight to StiSqlSource, and the SQL toolbar that holds this button
 		        // is shown only for SQL sources.
-		        ArrayList expressions = StiExpression.GetLexem(cloneSqlDataSource.SqlCommand);
+		        List<string> expressions = StiExpression.GetLexem(cloneSqlDataSource.SqlCommand);
 
 		        DialogResult dialogResult = DialogResult.OK;
 		        using (StiSqlExpressionsForm sqlExpressionsForm = new StiSqlExpressionsForm(cloneSqlDataSource, expressions, dataSource.Dictionary.Report))
@@ -1096,7 +1096,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 		            try
 		            {
 		                cloneDataSource.Dictionary = dataSource.Dictionary;
-		                cloneDataSource.Dictionary.CreateDatabases(true);
+		                cloneDataSource.Dictionary.Connect(false, new List<StiDataSource> { cloneDataSource }, true);
                         cloneDataSource.Connect(true);
 		                Build();
 		                MessageBox.Show(StiLocalization.Get("FormDictionaryDesigner", "ExecutedSQLStatementSuccessfully"));
@@ -1142,7 +1142,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 				StiSettings.Set("StiDataStoreSourceEditForm", "RotateMode", this.splitterRight.Visible);
 			}
 			StiSettings.Set(path, "Spl2", this.tvDataSource.Width);
-			StiFormSettings.Save(path, this);
+			StiFormSettings.Save(this);
 			StiSettings.Save();
 		}
 
@@ -1269,7 +1269,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 // unbalanced.
                 if (dataStoreSourceForRetrive == null || dataStoreSourceForRetrive.NameInSource == null || dataStoreSourceForRetrive.NameInSource.Trim().Length == 0)return;
 
-                StiDataAdapterService currentDataAdapter = StiDataAdapterService.GetDataAdapter(this.dataSource);
+                StiDataAdapterService currentDataAdapter = this.dataSource.GetDataAdapter();
 
                 if (currentDataAdapter != null)
                 {
@@ -1310,7 +1310,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 				return;
 			}
 
-            ArrayList expressions = StiExpression.GetLexem(sqlSource.SqlCommand);
+            List<string> expressions = StiExpression.GetLexem(sqlSource.SqlCommand);
 			#endregion
 
 			DialogResult dialogResult = DialogResult.OK;
@@ -1466,7 +1466,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                         {
                             if (selectForm.ShowDialog() == DialogResult.OK)
                             {
-                                ArrayList columns = selectForm.SelectColumns;
+                                List<TreeNode> columns = selectForm.SelectColumns;
                                 foreach (TreeNode node in columns)
                                 {
                                     // Each selected node gives the column name in Text and the
@@ -1526,7 +1526,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             if (isRotateMode) path = "StiDataStoreSourceEditForm_RotateMode";
 
             StiSettings.Load();
-            StiFormSettings.Load(path, this);
+            StiFormSettings.Load(this);
             if (dataSource is StiSqlSource)
             {
                 this.splitterRight.Visible = isRotateMode;
@@ -1585,7 +1585,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                             }
                             object syntaxProvider = null;
                             object metadataProvider = null;
-                            StiDataAdapterService dataAdapter = StiDataAdapterService.GetDataAdapter(this.dataSource);
+                            StiDataAdapterService dataAdapter = this.dataSource.GetDataAdapter();
                             if (dataAdapter != null)
                             {
                                 syntaxProvider = dataAdapter.GetSyntaxProvider();
@@ -1736,7 +1736,9 @@ namespace Stimulsoft.Report.Dictionary.Design
 			}
 			if (dataSourceWithParam is StiDBaseSource)
 			{
-				((StiDBaseSource)dataSourceWithParam).CodePage = StiDBaseHelper.CodePageCodes[this.comboBoxCodePage.SelectedIndex, 1];
+				// The code page is the dBase connection's (StiDBaseDatabase reads its tables in it).
+				if (GetDBaseDatabase() != null)
+					GetDBaseDatabase().CodePage = StiDBaseHelper.CodePageCodes[this.comboBoxCodePage.SelectedIndex, 1];
 			}
 		}
 
@@ -1751,6 +1753,19 @@ namespace Stimulsoft.Report.Dictionary.Design
                 item.Checked = check;
                 this.NodeSetCheck(item, check);
             }
+        }
+
+        /// <summary>
+        /// Returns the dBase connection of the data source (the database its category names), null if it has none.
+        /// </summary>
+        private StiDBaseDatabase GetDBaseDatabase()
+        {
+            foreach (PriviVel database in this.dataSource.Dictionary.Databases)
+            {
+                if (database is StiDBaseDatabase && database.Name == this.dataSource.GetCategoryName())
+                    return (StiDBaseDatabase)database;
+            }
+            return null;
         }
 	}
 }

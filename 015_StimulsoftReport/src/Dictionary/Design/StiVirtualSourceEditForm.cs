@@ -494,7 +494,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.columnsFilters.rbAnd.Checked = dataSource.FilterMode == Stimulsoft.Report.Components.StiFilterMode.And;
             this.columnsFilters.rbOr.Checked = dataSource.FilterMode == Stimulsoft.Report.Components.StiFilterMode.Or;
 
-            columnsFilters.groupBoxFilterOn.Visible = false;
+            columnsFilters.cbFilterOn.Visible = false;
         }
 
         private void BuildSort()

@@ -9,6 +9,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Design.Images;
+using Stimulsoft.Report.Design.Chart.Editor;
 
 namespace Stimulsoft.Report.Chart.Design
 {

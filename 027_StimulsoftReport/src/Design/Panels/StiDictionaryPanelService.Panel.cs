@@ -290,7 +290,7 @@ namespace Stimulsoft.Report.Design.Panels
             this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "DatabaseNew"));
 
             database.Name = database.Alias = StiNameCreation.CreateConnectionName(this.Report, resource.Name);
-            database.PathData = StiHyperlinkProcessor.ResourceIdent + resource.Name;
+            database.PathData = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.ResourceIdent + resource.Name;
             this.Report.Dictionary.Databases.Add(database);
 
             await database.CreateDataSourcesAsync(this.Report.Dictionary);

@@ -460,6 +460,21 @@ namespace Stimulsoft.Report.Design.PropertyGrid
         }
 
         /// <summary>
+        /// Gets or sets the color of the commands' links under the grid.
+        /// </summary>
+        public Color CommandsForeColor
+        {
+            get
+            {
+                return this.Grid.CommandsForeColor;
+            }
+            set
+            {
+                this.Grid.CommandsForeColor = value;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets a value that indicates whether to display the available commands at the bottom of the control.
         /// </summary>
         [Browsable(false)]

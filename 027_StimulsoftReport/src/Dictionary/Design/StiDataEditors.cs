@@ -290,7 +290,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                     bool isAvailable = connectors.FirstOrDefault(x => x.NuGetPackages != null) != null;
                     // After a successful download, the settings are reset and the connector is
                     // recreated, so the title below uses the refreshed connector.
-                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl, connector))
+                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl as StiDesignerControl, connector))
                     {
                         connector.ResetSettings();
                         connector = database.CreateSqlConnector(database.ConnectionString);
@@ -396,7 +396,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 if (StiAccountSettings.CurrentAccount != null)
                 {
                     bool isAvailable = connectors.FirstOrDefault(x => x.NuGetPackages != null) != null;
-                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl, connector))
+                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl as StiDesignerControl, connector))
                     {
                         connector.ResetSettings();
                         connector = database.CreateConnector(null);
@@ -895,7 +895,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 if (StiAccountSettings.CurrentAccount != null)
                 {
                     bool isAvailable = connectors.FirstOrDefault(x => x.NuGetPackages != null) != null;
-                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl, connector))
+                    if (isAvailable && StiAdapterChecker.DownloadAdapterFromNugetWindow(dictionary.Report.Designer.DesignerControl as StiDesignerControl, connector))
                     {
                         connector.ResetSettings();
                         connector = database.CreateNoSqlConnector(database.ConnectionString);
@@ -1090,7 +1090,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         public bool VirtualAdapterEdit(StiVirtualAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource)
         {
             // Editing passes the source's current name. The new-source variant passes null.
-            using (var form = new StiVirtualSourceEditForm(dictionary, dataSource as StiVirtualSource, dataSource.Name))
+            using (var form = new StiVirtualSourceEditForm(dictionary, adapter, dataSource as StiVirtualSource, false))
             {
                 dictionary?.Report?.Designer?.AddOwnedForm(form);
                 form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "DataSourceEdit"));
@@ -1104,7 +1104,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 
         public bool VirtualAdapterNew(StiVirtualAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource)
         {
-            using (var form = new StiVirtualSourceEditForm(dictionary, dataSource as StiVirtualSource, null))
+            using (var form = new StiVirtualSourceEditForm(dictionary, adapter, dataSource as StiVirtualSource, true))
             {
                 dictionary?.Report?.Designer?.AddOwnedForm(form);
                 form.Text = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew"));

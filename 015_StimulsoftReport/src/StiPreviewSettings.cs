@@ -50,6 +50,16 @@ namespace Stimulsoft.Report
         ToolEditor = Editor,
         ToolFind = Find,
         Thumbnails = Thumbs,
-        CloseButton = Close
+        CloseButton = Close,
+
+        /// <summary>
+        /// Every flag that a report sets by default (the default value of StiReport.PreviewSettings).
+        /// </summary>
+        Default = 0x0FFFFFFF,
+
+        // The flags of older reports that the default does not set: the designer still counts a
+        // report's default preview settings with or without them as unchanged.
+        Navigate = 0x10000000,
+        FirstReportGoForward = 0x20000000
     }
 }

@@ -155,8 +155,8 @@ public static partial class StiActions
 
                 // Two preview-settings values count as default: Default without Navigate, and that
                 // same value also without FirstReportGoForward.
-                if ((designer.Report.PreviewSettings == (StiPreviewSettings.Default & ~StiPreviewSettings.Navigate)) ||
-                    (designer.Report.PreviewSettings == (StiPreviewSettings.Default & ~StiPreviewSettings.Navigate & ~StiPreviewSettings.FirstReportGoForward)))
+                if ((designer.Report.PreviewSettings == (int)(StiPreviewSettings.Default & ~StiPreviewSettings.Navigate)) ||
+                    (designer.Report.PreviewSettings == (int)(StiPreviewSettings.Default & ~StiPreviewSettings.Navigate & ~StiPreviewSettings.FirstReportGoForward)))
                 {
                     // The preview button is shown unmarked only when the preview settings and all
                     // four of these options still hold their default values.

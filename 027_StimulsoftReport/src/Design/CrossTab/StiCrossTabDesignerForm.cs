@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.Design.CrossTab
         private StiButton buttonCancel;
         private TreeView sourceTreeView;
         private ImageList ilData;
-        private StiPanel panelSample;
+        private Stimulsoft.Controls.StiPanel panelSample;
         private StiTreeView treeViewDataSource;
         private StiCrossTreeView treeViewRows;
         private StiCrossTreeView treeViewColumns;

@@ -59,7 +59,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             }
             else if (isChartElementOnly)
             {
-                foreach (StiChartStyle chartStyle in StiOptions.Services.ChartStyles.Where(x => x.AllowDashboard))
+                foreach (Stimulsoft.Report.Chart.StiChartStyle chartStyle in StiOptions.Services.ChartStyles.Where(x => x.AllowDashboard))
                 {
                     if (chartStyle.StyleIdent == elementStyle)
                     {

@@ -74,12 +74,66 @@ namespace Stimulsoft.Report.Design.Dictionary
 			if(!DesignMode)this.Icon = StiAppIcons.GetDesignerIcon();
 		}
 
+		private StiBusinessObject businessObject;
+
+		/// <summary>
+		/// Shows the rows of a business object; it has no query, so the SQL panel is hidden.
+		/// </summary>
+		public StiViewDataForm(StiBusinessObject businessObject)
+		{
+			InitializeComponent();
+			if(!DesignMode)Localize();
+
+			Text = string.Format("{0} - {1}", businessObject.Name, Text);
+
+			StiSettings.Load();
+			StiFormSettings.Load(this);
+
+			this.businessObject = businessObject;
+			pnSQL.Visible = false;
+			splitter1.Visible = false;
+
+			Build();
+
+			if(!DesignMode)this.Icon = StiAppIcons.GetDesignerIcon();
+		}
+
 		#region Methods
+		/// <summary>
+		/// Copies every row of the business object into a table of its columns (nullable types as their
+		/// underlying types, nulls as DBNull).
+		/// </summary>
+		private DataTable GetBusinessObjectTable()
+		{
+			var table = new DataTable(businessObject.Name);
+			foreach (StiDataColumn column in businessObject.Columns)
+				table.Columns.Add(column.Name, Nullable.GetUnderlyingType(column.Type) ?? column.Type);
+
+			businessObject.First();
+			while (!businessObject.IsEof)
+			{
+				var row = table.NewRow();
+				foreach (StiDataColumn column in businessObject.Columns)
+					row[column.Name] = businessObject.GetData(column.Name) ?? DBNull.Value;
+
+				table.Rows.Add(row);
+				businessObject.Next();
+			}
+			return table;
+		}
+
 		/// <summary>
 		/// Fills the read-only grid with the data source's rows.
 		/// </summary>
 		private void Build()
 		{
+			if (businessObject != null)
+			{
+				dataGrid.DataSource = GetBusinessObjectTable();
+				dataGrid.ReadOnly = true;
+				return;
+			}
+
             if (this.dataSource is StiDataTableSource)
             {
                 foreach (PriviVel database in dataSource.Dictionary.Databases)

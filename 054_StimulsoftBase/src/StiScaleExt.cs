@@ -13,6 +13,14 @@ namespace Stimulsoft.Base
         {
             return StiScale.I(value);
         }
+
+        /// <summary>
+        /// Returns the rectangle with its location and size scaled as StiScale.I does.
+        /// </summary>
+        public static System.Drawing.Rectangle I(this System.Drawing.Rectangle rect)
+        {
+            return new System.Drawing.Rectangle(StiScale.I(rect.X), StiScale.I(rect.Y), StiScale.I(rect.Width), StiScale.I(rect.Height));
+        }
         #endregion
     }
 }

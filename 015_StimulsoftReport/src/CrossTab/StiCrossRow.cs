@@ -1,3 +1,4 @@
+using System.Linq;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.CrossTab
@@ -8,6 +9,22 @@ namespace Stimulsoft.Report.CrossTab
     public class StiCrossRow : StiCrossHeader
     {
         public override string LocalizedName => StiLocalization.Get("Components", "StiCrossRow");
+
+        /// <summary>
+        /// Returns the title of the row: the title of the cross-tab named "Row:" and the row's name, or null.
+        /// </summary>
+        public StiCrossTitle GetCrossRowTitle()
+        {
+            return CrossTab?.Components.OfType<StiCrossTitle>().FirstOrDefault(t => t.TypeOfComponent == "Row:" + Name);
+        }
+
+        /// <summary>
+        /// Returns the total of the row, or null.
+        /// </summary>
+        public StiCrossRowTotal GetCrossRowTotal()
+        {
+            return Total as StiCrossRowTotal;
+        }
 
         public override Components.StiComponent CreateNew()
         {

@@ -37,6 +37,13 @@ namespace Stimulsoft.Report.CrossTab
         public StiSummaryType Summary { get; set; } = StiSummaryType.Sum;
 
         /// <summary>
+        /// Gets or sets a value which indicates whether the summary shows its values as percents.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool ShowPercents { get; set; }
+
+        /// <summary>
         /// Gets the text of the cell of the summary in the designers' grid: its value.
         /// </summary>
         [Browsable(false)]
@@ -56,6 +63,7 @@ namespace Stimulsoft.Report.CrossTab
             var jObject = base.SaveToJsonObject(mode);
             jObject.AddPropertyStringNullOrEmpty(nameof(Value), Value?.Value);
             jObject.AddPropertyEnum(nameof(Summary), Summary, StiSummaryType.Sum);
+            jObject.AddPropertyBool(nameof(ShowPercents), ShowPercents);
             return jObject;
         }
 
@@ -66,6 +74,7 @@ namespace Stimulsoft.Report.CrossTab
             {
                 if (property.Name == nameof(Value)) Value = new StiExpression(property.DeserializeString());
                 else if (property.Name == nameof(Summary)) Summary = property.DeserializeEnum<StiSummaryType>();
+                else if (property.Name == nameof(ShowPercents)) ShowPercents = property.DeserializeBool();
             }
         }
         #endregion

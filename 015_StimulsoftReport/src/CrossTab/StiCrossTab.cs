@@ -9,6 +9,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CrossTab.Core;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.CrossTab
 {
@@ -18,6 +19,7 @@ namespace Stimulsoft.Report.CrossTab
     /// Its fields (StiCrossRow, StiCrossColumn, StiCrossSummary, the totals and titles) are its components; the
     /// render puts the cells in their place.
     /// </summary>
+    [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
     public class StiCrossTab : StiContainer
     {
         #region Properties
@@ -87,6 +89,43 @@ namespace Stimulsoft.Report.CrossTab
         [Browsable(false)]
         public StiCrossTabInfo CrossTabInfo { get; } = new StiCrossTabInfo();
 
+        /// <summary>
+        /// Gets or sets the name of the relation by which the data source of the cross-tab is joined to its master.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string DataRelationName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the sorting of the rows of the data source.
+        /// </summary>
+        [StiSerializable]
+        public string[] Sort { get; set; } = new string[0];
+
+        private StiFiltersCollection filters;
+        /// <summary>
+        /// Gets or sets the filters of the rows of the data source.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiFiltersCollection Filters
+        {
+            get
+            {
+                return filters ?? (filters = new StiFiltersCollection());
+            }
+            set
+            {
+                filters = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets how the filters are joined: all of them (And) or any of them (Or).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiFilterMode.And)]
+        public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
+
         public override StiComponentId ComponentId => StiComponentId.StiCrossTab;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiCrossTab");
@@ -148,6 +187,16 @@ namespace Stimulsoft.Report.CrossTab
             return null;
         }
 
+        public override object Clone(bool cloneProperties, bool cloneComponents)
+        {
+            var crossTab = (StiCrossTab)base.Clone(cloneProperties, cloneComponents);
+
+            crossTab.Sort = this.Sort?.Clone() as string[];
+            crossTab.filters = this.filters?.Clone() as StiFiltersCollection;
+
+            return crossTab;
+        }
+
         public override StiComponent CreateNew()
         {
             return new StiCrossTab();
@@ -164,6 +213,11 @@ namespace Stimulsoft.Report.CrossTab
             jObject.AddPropertyEnum(nameof(HorAlignment), HorAlignment, StiCrossHorAlignment.Left);
             jObject.AddPropertyStringNullOrEmpty(nameof(CrossTabStyle), CrossTabStyle);
             jObject.AddPropertyInt(nameof(CrossTabStyleIndex), CrossTabStyleIndex);
+            jObject.AddPropertyStringNullOrEmpty(nameof(DataRelationName), DataRelationName);
+            jObject.AddPropertyStringArray(nameof(Sort), Sort);
+            if (filters != null && filters.Count > 0)
+                jObject.AddPropertyJObject(nameof(Filters), filters.SaveToJsonObject(mode));
+            jObject.AddPropertyEnum(nameof(FilterMode), FilterMode, StiFilterMode.And);
             return jObject;
         }
 
@@ -180,6 +234,10 @@ namespace Stimulsoft.Report.CrossTab
                     case nameof(HorAlignment): HorAlignment = property.DeserializeEnum<StiCrossHorAlignment>(); break;
                     case nameof(CrossTabStyle): CrossTabStyle = property.DeserializeString(); break;
                     case nameof(CrossTabStyleIndex): CrossTabStyleIndex = property.DeserializeInt(); break;
+                    case nameof(DataRelationName): DataRelationName = property.DeserializeString(); break;
+                    case nameof(Sort): Sort = property.DeserializeStringArray(); break;
+                    case nameof(Filters): Filters.LoadFromJsonObject((JObject)property.Value); break;
+                    case nameof(FilterMode): FilterMode = property.DeserializeEnum<StiFilterMode>(); break;
                 }
             }
         }

@@ -546,7 +546,7 @@ namespace Stimulsoft.Report.Design.CrossTab
 
                 // A row that lost its total gets one from the cache or a new one, linked through
                 // TotalGuid.
-                StiCrossRowTotal total = row.Total;
+                StiCrossRowTotal total = row.GetCrossRowTotal();
                 if (total == null)
                 {
                     total = CreateRowTotal(row.Guid);
@@ -571,7 +571,7 @@ namespace Stimulsoft.Report.Design.CrossTab
                 queriedComps[col] = col;
                 cols.Add(col);
 
-                StiCrossColumnTotal total = col.Total;
+                StiCrossColumnTotal total = col.Total as StiCrossColumnTotal;
                 if (total == null)
                 {
                     total = CreateColTotal(col.Guid);
@@ -1700,7 +1700,7 @@ namespace Stimulsoft.Report.Design.CrossTab
                     ImageKey = "DataSource", SelectedImageKey = "DataSource"
                 };
 
-                StiDataAdapterService adapter = StiDataAdapterService.GetDataAdapter(dataSource);
+                StiDataAdapterService adapter = dataSource.GetDataAdapter();
                 string categoryName = dataSource.GetCategoryName();
                 TreeNode catNode = null;
 

@@ -29,6 +29,8 @@ namespace Stimulsoft.Data.Engine
         IsNotBlank,
         IsAlwaysFalse,
         MapEqualTo,
+        /// <summary>A condition given as an expression of its own (the filter panels offer no row for it).</summary>
+        Custom,
         Equals = EqualTo
     }
 }

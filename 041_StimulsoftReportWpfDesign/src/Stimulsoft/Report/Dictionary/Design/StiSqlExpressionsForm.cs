@@ -396,7 +396,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                                 {
                                     // If the generic conversion fails, the parameter keeps its
                                     // previous value without any message.
-                                    parameter.ParameterValue = StiConvert.ChangeType(value, type);
+                                    parameter.ParameterValue = Stimulsoft.Base.StiConvert.ChangeType(value, type);
                                 }
                                 catch
                                 {

@@ -722,7 +722,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.separatorConstantLines.Margin = new System.Windows.Forms.Padding(0);
             this.separatorConstantLines.Name = "separatorConstantLines";
             this.separatorConstantLines.Size = new System.Drawing.Size(8, 22);
-            this.separatorConstantLines.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.separatorConstantLines.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.separatorConstantLines.TabIndex = 4;
             this.separatorConstantLines.UseVisualStyleBackColor = false;
             // 
@@ -853,7 +853,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.separatorStrips.Margin = new System.Windows.Forms.Padding(0);
             this.separatorStrips.Name = "separatorStrips";
             this.separatorStrips.Size = new System.Drawing.Size(8, 22);
-            this.separatorStrips.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.separatorStrips.Style = Stimulsoft.Controls.StiToolBarButtonStyle.Separator;
             this.separatorStrips.TabIndex = 4;
             this.separatorStrips.UseVisualStyleBackColor = false;
             // 

@@ -588,7 +588,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.PropertyGrid.Location = new Point(787, 12);
             this.PropertyGrid.Name = "PropertyGrid";
             this.PropertyGrid.ScrollOffset = 0;
-            this.PropertyGrid.ShowEventsTag = true;
+            this.PropertyGrid.ShowEventsTab = true;
             this.PropertyGrid.Size = new Size(335, 537);
             this.PropertyGrid.TabIndex = 1;
             this.PropertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler(this.PropertyGrid_PropertyValueChanged);

@@ -283,7 +283,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             this.PropertyGrid.Location = new System.Drawing.Point(787, 12);
             this.PropertyGrid.Name = "PropertyGrid";
             this.PropertyGrid.ScrollOffset = 0;
-            this.PropertyGrid.ShowEventsTag = true;
+            this.PropertyGrid.ShowEventsTab = true;
             this.PropertyGrid.Size = new System.Drawing.Size(334, 537);
             this.PropertyGrid.TabIndex = 1;
             this.PropertyGrid.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.PropertyGrid_PropertyValueChanged);

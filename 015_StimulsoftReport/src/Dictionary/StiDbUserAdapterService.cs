@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.Dictionary
             var table = CreateEmptyTable(dataSource);
             if (loadData && !string.IsNullOrEmpty(userSource.DataEncrypted))
             {
-                var data = StiCsvDatabase.ReadTable(dataSource.Name, userSource.DataEncrypted, ',');
+                var data = Stimulsoft.Base.StiCsvHelper.ReadTable(dataSource.Name, userSource.DataEncrypted, ',');
                 foreach (DataRow dataRow in data.Rows)
                 {
                     var row = table.NewRow();

@@ -98,7 +98,7 @@ namespace Stimulsoft.Report.Dictionary
             if (DataType == StiGisDataType.GeoJSON)
                 dataSet.Tables.Add(ReadGeoJson(tableName, text));
             else
-                dataSet.Tables.Add(StiCsvDatabase.ReadTable(tableName, text, string.IsNullOrEmpty(Separator) ? '|' : Separator[0]));
+                dataSet.Tables.Add(StiCsvHelper.ReadTable(tableName, text, string.IsNullOrEmpty(Separator) ? '|' : Separator[0]));
 
             return dataSet;
         }

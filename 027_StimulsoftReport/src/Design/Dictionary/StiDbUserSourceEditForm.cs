@@ -27,7 +27,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using StiCsvHelper = Stimulsoft.Report.Helpers.StiCsvHelper;
 
 namespace Stimulsoft.Report.Design.Dictionary
 {

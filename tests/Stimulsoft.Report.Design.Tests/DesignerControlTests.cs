@@ -1,85 +1,320 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Panels;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
 {
     /// <summary>
-    /// The designer window's jobs through the designer control as the starts create it.
+    /// The designer window's jobs through the ribbon designer as the designer program starts it.
     /// </summary>
     public class DesignerControlTests
     {
-        private static StiDesignerControl Show(Form form, StiReport report)
+        public DesignerControlTests()
         {
-            var designer = new StiDesignerControl(report) { Dock = DockStyle.Fill };
-            form.Controls.Add(designer);
+            // A fault is thrown to the test instead of waiting in a message box.
+            StiExceptionProvider.HideMessages = true;
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static StiDesignerControl Show(StiDesigner form)
+        {
             form.Show();
             Application.DoEvents();
-            return designer;
+            return (StiDesignerControl)form.DesignerControl;
+        }
+
+        private static StiReport ReportWithTitle()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 3, 0.5)) { Name = "Title", Text = "Sales" });
+            return report;
+        }
+
+        private static StiText Title(StiDesignerControl designer) =>
+            designer.Report.GetCurrentPage().Components.OfType<StiText>().Single();
+
+        private static IEnumerable<BaseItem> Items(BaseItem item) =>
+            new[] { item }.Concat(item.SubItems.Cast<BaseItem>().SelectMany(Items));
+
+        private static IEnumerable<BaseItem> Items(Control control) =>
+            (control is RibbonBar bar ? bar.Items.Cast<BaseItem>().SelectMany(Items) : Enumerable.Empty<BaseItem>())
+                .Concat(control.Controls.Cast<Control>().SelectMany(Items));
+
+        /// <summary>
+        /// Runs the command and answers the question of the message box it shows.
+        /// </summary>
+        private static void Answer(DialogResult answer, Action command)
+        {
+            var answered = false;
+            EventHandler idle = (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box == null || answered) return;
+                answered = true;
+                box.DialogResult = answer;
+            };
+            Application.Idle += idle;
+            try
+            {
+                command();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+            Assert.True(answered);
+        }
+
+        private static void Mouse(Control view, string name, MouseButtons button, int x, int y)
+        {
+            // The tools read the pointer's place on the screen too.
+            Cursor.Position = view.PointToScreen(new System.Drawing.Point(x, y));
+            typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        /// <summary>
+        /// Picks the component of the ribbon's Insert tab and draws it with the mouse on the page.
+        /// </summary>
+        private static StiComponent Draw<T>(StiDesignerControl designer, int x, int y, int width, int height) where T : StiComponent
+        {
+            designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+            Items(designer.RibbonControl).OfType<ButtonItem>().First(b => b.Tag?.GetType() == typeof(T)).RaiseClick();
+
+            var view = designer.CurrentPageView.View;
+            Mouse(view, "OnMouseDown", MouseButtons.Left, x, y);
+            Mouse(view, "OnMouseMove", MouseButtons.Left, x + width, y + height);
+            Mouse(view, "OnMouseUp", MouseButtons.Left, x + width, y + height);
+            return designer.Report.GetCurrentPage().GetComponents().OfType<T>().Last();
         }
 
         [Fact]
         public void ANewReportShowsItsPage()
         {
-            using (var form = new Form { Width = 1200, Height = 900 })
+            var report = new StiReport();
+            using (var form = new StiRibbonDesigner(report))
             {
-                var report = new StiReport();
-                var designer = Show(form, report);
+                var designer = Show(form);
 
                 Assert.Same(report, designer.Report);
+                Assert.Same(form, report.Designer);
                 Assert.Same(report.Pages[0], designer.Report.GetCurrentPage());
                 Assert.NotNull(designer.CurrentPageView);
             }
         }
 
-        [Fact]
-        public void ATextDroppedFromTheToolboxIsInThePageAndUndoRemovesIt()
+        [Theory]
+        [InlineData(".mrt")]
+        [InlineData(".mrz")]
+        [InlineData(".mrx")]
+        public void AReportSavedInEachFormOpensAgainWithItsComponents(string extension)
         {
-            using (var form = new Form { Width = 1200, Height = 900 })
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTests" + extension);
+            var report = ReportWithTitle();
+            report.Password = "secret";
+
+            using (var form = new StiRibbonDesigner(report))
             {
-                var designer = Show(form, new StiReport());
-
-                designer.PageView.DraggingComponent = new StiText(new RectangleD(0, 0, 2, 0.5));
-                Assert.True(StiDesignerDragDrop.Drop(designer));
-                var text = designer.Report.GetCurrentPage().Components.OfType<StiText>().Single();
-                Assert.False(string.IsNullOrEmpty(text.Name));
-
-                StiActions.Clipboard.InvokeUndo(designer);
-                Assert.Empty(designer.Report.GetCurrentPage().Components.OfType<StiText>());
-            }
-        }
-
-        [Fact]
-        public void AReportSavedAndOpenedAgainKeepsItsComponents()
-        {
-            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTests.mrt");
-            var report = new StiReport();
-            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 3, 0.5)) { Name = "Title", Text = "Sales" });
-
-            using (var form = new Form { Width = 1200, Height = 900 })
-            {
-                var designer = Show(form, report);
+                var designer = Show(form);
                 designer.ReportFileName = path;
                 designer.ReportNeverSaved = false;
                 Assert.True(StiActions.MainMenu.InvokeReportSave(designer));
 
                 StiActions.MainMenu.InvokeReportNewBlank(designer);
-                Assert.Empty(designer.Report.GetCurrentPage().Components.OfType<StiText>());
+                Assert.Empty(designer.Report.GetCurrentPage().Components);
 
-                var opening = StiActions.MainMenu.InvokeReportOpenAsync(designer, path);
-                while (!opening.IsCompleted) Application.DoEvents();
-                Assert.True(opening.Result);
+                var opened = extension == ".mrx"
+                    ? ModalDialog.Run<Stimulsoft.Controls.StiLoadPasswordForm, bool>(() => Open(designer, path), f =>
+                    {
+                        Field<Control>(f, "textBoxPassword").Text = "secret";
+                        Field<Button>(f, "buttonOk").PerformClick();
+                    })
+                    : Open(designer, path);
+                Assert.True(opened);
 
-                var title = designer.Report.GetCurrentPage().Components.OfType<StiText>().Single();
-                Assert.Equal("Title", title.Name);
-                Assert.Equal("Sales", title.Text.Value);
+                Assert.Equal("Sales", Title(designer).Text.Value);
+                Assert.Equal(path, designer.ReportFileName);
             }
             File.Delete(path);
+        }
+
+        private static bool Open(StiDesignerControl designer, string path)
+        {
+            var opening = StiActions.MainMenu.InvokeReportOpenAsync(designer, path);
+            while (!opening.IsCompleted) Application.DoEvents();
+            return opening.Result;
+        }
+
+        [Fact]
+        public void TheToolboxDrawsABandAndATextInIt()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+
+                var band = Draw<StiDataBand>(designer, 40, 120, 300, 60);
+                var text = Draw<StiText>(designer, StiConvert.XToScreen(designer, band.Left) + 20, StiConvert.YToScreen(designer, band.Top) + 10, 100, 20);
+
+                Assert.Same(band, text.Parent);
+                Assert.False(string.IsNullOrEmpty(text.Name));
+            }
+        }
+
+        [Fact]
+        public void ThePropertyGridChangesThePropertyOfTheSelectedComponent()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.SelectedObject = Title(designer);
+                designer.AddSelectedToPropertyGrid();
+
+                var grid = StiPropertiesPanelService.GetService(designer).PropertyGrid.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single();
+                var root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                var item = Items(root).First(i => i.PropertyDescriptor?.Name == "Name");
+                item.GetType().GetMethod("SetValue", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(object), typeof(string).MakeByRefType() }, null)
+                    .Invoke(item, new object[] { "Header", null });
+
+                Assert.Equal("Header", Title(designer).Name);
+            }
+        }
+
+        private static IEnumerable<GridItem> Items(GridItem item) =>
+            new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Items));
+
+        [Fact]
+        public void UndoTakesBackAnEditAndRedoDoesItAgain()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.SelectedObject = Title(designer);
+
+                StiActions.Clipboard.InvokeDelete(designer);
+                Assert.Empty(designer.Report.GetCurrentPage().Components);
+
+                StiActions.Clipboard.InvokeUndo(designer);
+                Assert.Equal("Sales", Title(designer).Text.Value);
+
+                StiActions.Clipboard.InvokeRedo(designer);
+                Assert.Empty(designer.Report.GetCurrentPage().Components);
+            }
+        }
+
+        [Fact]
+        public void CopyCutPasteAndDeleteGoThroughTheClipboard()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                var page = designer.Report.GetCurrentPage();
+                designer.SelectedObject = Title(designer);
+
+                StiActions.Clipboard.InvokeCopy(designer);
+                StiActions.Clipboard.InvokePaste(designer);
+                Assert.Equal(2, page.Components.OfType<StiText>().Count());
+                Assert.Equal(1, page.Components.OfType<StiText>().Select(t => t.Name).Distinct().Count() - 1);
+
+                StiActions.Clipboard.InvokeCut(designer);
+                Assert.Single(page.Components);
+                StiActions.Clipboard.InvokePaste(designer);
+                Assert.Equal(2, page.Components.Count);
+
+                StiActions.Clipboard.InvokeSelectAll(designer);
+                Assert.Equal(2, page.GetSelectedComponents().Count);
+                StiActions.Clipboard.InvokeDelete(designer);
+                Assert.Empty(page.Components);
+            }
+        }
+
+        [Fact]
+        public void ZoomChangesTheScaleOfThePage()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+
+                StiActions.Zoom.SetZoomPageWidth(designer);
+                var pageWidth = designer.Report.Info.Zoom;
+                Assert.NotEqual(1, pageWidth);
+
+                StiActions.Zoom.SetZoom100(designer);
+                Assert.Equal(1, designer.Report.Info.Zoom);
+                Assert.Equal(1, designer.Report.GetCurrentPage().Zoom);
+            }
+        }
+
+        [Fact]
+        public void PagesAreAddedSetUpAndDeleted()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+
+                StiActions.MainMenu.InvokePageNew(designer);
+                Assert.Equal(2, designer.Report.Pages.Count);
+                Assert.Same(designer.Report.Pages[1], designer.Report.GetCurrentPage());
+
+                ModalDialog.Run<StiPageSetupForm, bool>(() => { StiActions.MainMenu.InvokePageSetup(designer); return true; }, f =>
+                {
+                    Field<RadioButton>(f, "radioLandscape").Checked = true;
+                    Field<Button>(f, "buttonOk").PerformClick();
+                });
+                Assert.Equal(StiPageOrientation.Landscape, designer.Report.Pages[1].Orientation);
+
+                Answer(DialogResult.Yes, () => StiActions.MainMenu.InvokePageDelete(designer));
+                Assert.Single(designer.Report.Pages);
+            }
+        }
+
+        [Fact]
+        public void ThePreviewTabRendersTheReportInTheViewer()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+
+                designer.TabControl.SelectedTabIndex = designer.PagePreviewIndex;
+                Application.DoEvents();
+
+                Assert.True(designer.Report.IsRendered);
+                Assert.Single(designer.Report.RenderedPages);
+            }
+        }
+
+        [Fact]
+        public void TheCodeTabShowsTheScriptWhichCompiles()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+
+                // The code tab is shown from the menu of the tabs (a setting kept for the next start).
+                var showCodeTab = Field<ButtonItem>(designer, "ciShowCodeTab");
+                var hidden = designer.PageCodeIndex == -1;
+                if (hidden) showCodeTab.RaiseClick();
+                designer.TabControl.SelectedTabIndex = designer.PageCodeIndex;
+                Application.DoEvents();
+
+                Assert.Contains("Title", designer.Report.Script);
+                designer.Report.Compile();
+                Assert.NotNull(designer.Report.CompiledReport);
+                if (hidden) showCodeTab.RaiseClick();
+            }
         }
     }
 }

@@ -6,6 +6,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Painters;
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// A page of a report: the paper (size, orientation, margins, columns) and the components on it.
     /// The client rectangle of a page is its printable area, inside the margins.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiPageDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiPageGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiPageWpfPainter, Stimulsoft.Report.Wpf")]
     public partial class StiPage : StiContainer, IStiResetPageNumber

@@ -15,6 +15,7 @@ namespace Stimulsoft.Report.Dialogs
     /// Describes a form of a report: a page that is not printed, whose controls the dialogs provider shows as a
     /// dialog window before the report is rendered (or after it, by its StartMode).
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiFormDesigner, Stimulsoft.Report.Design")]
     public class StiForm : StiPage, IStiForm
     {
         #region Properties

@@ -30,6 +30,7 @@ namespace Stimulsoft.Report.Design
     {
         #region Fields
         private StiReport report;
+        private bool isReportBuilt;
         private bool isDisposingDesigner;
         private int lockToolboxReseting;
         #endregion
@@ -152,7 +153,8 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Gets the object the properties panel shows: the selected component, the page or the report.
+        /// Gets the selected object: the selected component, the page or the report; null while nothing
+        /// is selected (the builder then shows the first page's tab; the properties panel shows the report).
         /// </summary>
         [Browsable(false)]
         public object SelectedObject
@@ -160,7 +162,8 @@ namespace Stimulsoft.Report.Design
             get
             {
                 var selected = GetSelectedObjects();
-                return selected.Length > 0 ? selected[0] : null;
+                if (selected.Length == 0 || selected[0] is StiReport selectedReport && !selectedReport.IsSelected) return null;
+                return selected[0];
             }
             set
             {
@@ -269,10 +272,24 @@ namespace Stimulsoft.Report.Design
             if (report.CurrentPage < 0 || report.CurrentPage >= report.Pages.Count) report.CurrentPage = 0;
             foreach (StiPage page in report.Pages) page.Zoom = report.Info.Zoom;
 
-            UndoRedo?.Clear();
+            // The undo keeps its history: an undo of the whole report sets the restored report here, and
+            // the commands that open or make another report clear it themselves.
+            BuildReport();
+            UpdateTitle();
+        }
+
+        /// <summary>
+        /// Builds the tabs of the report's pages once the control stands in its window: the viewer of
+        /// the preview tab goes beside the control, into its parent (the designer window hands the
+        /// report to the control before it adds the control).
+        /// </summary>
+        private void BuildReport()
+        {
+            isReportBuilt = Parent != null;
+            if (!isReportBuilt) return;
+
             Builder?.BuildReport(true);
             InvokeSelectedObjectsChanged();
-            UpdateTitle();
         }
 
         protected override void OnParentChanged(EventArgs e)
@@ -280,6 +297,7 @@ namespace Stimulsoft.Report.Design
             base.OnParentChanged(e);
             var parent = ParentDesigner;
             if (report != null && parent != null) report.Designer = parent;
+            if (report != null && !isReportBuilt) BuildReport();
         }
 
         /// <summary>
@@ -572,22 +590,20 @@ namespace Stimulsoft.Report.Design
 
         #region Methods.Services
         /// <summary>
-        /// Creates the services of the designer: its undo and redo, tools, panels and configuration.
+        /// Creates the services of the designer: a copy of each enabled service that the designer's
+        /// options register (its undo and redo, tools, panels, toolbars and configuration).
         /// </summary>
         private void CreateServices()
         {
-            var services = new List<StiDesignerInitService>
-            {
-                new StiUndoRedoService(),
-                new StiCreateToolService(),
-                new StiSelectToolService(),
-                new StiPropertiesPanelService(),
-                new StiDictionaryPanelService(),
-                new StiDesignerConfigService()
-            };
+            var services = StiDesignerOptions.UndoRedo.Cast<StiDesignerInitService>()
+                .Concat(StiDesignerOptions.Tools)
+                .Concat(StiDesignerOptions.Panels)
+                .Concat(StiDesignerOptions.Toolbars)
+                .Concat(StiDesignerOptions.DesignerConfig)
+                .Where(service => service.ServiceEnabled);
 
             foreach (var service in services)
-                Services.Add(service);
+                Services.Add((StiDesignerInitService)service.Clone());
 
             foreach (StiDesignerInitService service in Services)
             {

@@ -138,10 +138,11 @@ namespace Stimulsoft.Report.Design
         public bool AllowSQLFormatting { get; set; } = true;
 
         /// <summary>
-        /// Gets or sets the style that new components get (the one chosen in the gallery of styles).
+        /// Gets or sets the style that new components get (the one chosen in the gallery of styles); a
+        /// plain style until one is chosen or the designer's configuration gives one.
         /// </summary>
         [Browsable(false)]
-        public StiBaseStyle CurrentStyle { get; set; }
+        public StiBaseStyle CurrentStyle { get; set; } = new Stimulsoft.Report.StiStyle();
 
         /// <summary>
         /// Gets or sets the style that new dashboard elements get.

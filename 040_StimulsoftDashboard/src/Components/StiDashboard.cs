@@ -28,6 +28,7 @@ namespace Stimulsoft.Dashboard.Components
     /// values of its cross-filtering elements filter the data of the other elements (GetUserFilters).
     /// </summary>
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiDashboardElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiDashboardDesigner, Stimulsoft.Dashboard.Design")]
     public class StiDashboard :
         Stimulsoft.Report.Components.StiDashboard,
         IStiDashboard,

@@ -160,7 +160,13 @@ namespace Stimulsoft.Report.Design.Controls
         {
             base.OnMouseDown(e);
             Focus();
-            Designer?.CurrentTool?.OnMouseDown(this, e);
+            var tool = Designer?.CurrentTool;
+            tool?.OnMouseDown(this, e);
+
+            // A tool that hands the press over (the create tool to the select tool, which sizes the
+            // new component while the mouse is dragged) passes it to the tool it made current.
+            if (Designer != null && Designer.CurrentTool != tool)
+                Designer.CurrentTool?.OnMouseDown(this, e);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)

@@ -278,7 +278,9 @@ namespace Stimulsoft.Report.Design.Ribbon
         internal StiButtonItemX ribbonTypeSingleLine;
         internal StiPenStyleItem biBorderStyle = new StiPenStyleItem();
         private Stimulsoft.Base.Server.IStiAISearchControl searchControl;
-        private System.Windows.Forms.Integration.ElementHost searchControlElementHost;
+        // The WPF host of the search control, declared by the WinForms type the popup takes, so that the
+        // ribbon loads where WPF's interop is missing (Mono).
+        private Control searchControlElementHost;
         private Stimulsoft.Controls.StiPopup searchPopup;
         #endregion
     }

@@ -657,6 +657,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             this.Designer = designer;
 
             InitializeComponent();
+            CreateSingleLineRibbon();
             InitScaledOfficeButton();
             InitRibbonTabColors();
             ConfigureRibbonItems();

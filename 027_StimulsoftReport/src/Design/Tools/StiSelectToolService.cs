@@ -439,11 +439,38 @@ namespace Stimulsoft.Report.Design.Tools
                     rect.Height > 0 ? rect.Height : page.Unit.ConvertFromHInches(def.Height)));
             }
 
+            // The drawn component gets the next free name of its kind, as a dropped one does.
+            comp.Name = StiNameCreation.CreateName(Designer.Report, StiNameCreation.GenerateName(comp));
+            PlaceInContainer(comp);
+
             CheckSubreport(comp);
             Designer.Report.IsModified = true;
             Designer.InvokeComponentsChanged();
             CreatedComponent = null;
             IsCreatingComponent = false;
+        }
+
+        /// <summary>
+        /// The drawn component goes into the container under its top-left corner where it may stand
+        /// there (a text drawn on a band is the band's), then docks as its kind does (the create tool
+        /// left it undocked while it was drawn).
+        /// </summary>
+        private static void PlaceInContainer(StiComponent comp)
+        {
+            var page = comp.Page;
+            var rect = comp.GetPaintRectangle(false, false);
+            comp.Parent.Components.Remove(comp);
+
+            StiComponent target = page.GetComponentInPoint(rect.X, rect.Y);
+            while (target != null && !(target is StiContainer && comp.CanContainIn(target)))
+                target = target.Parent;
+
+            var container = target as StiContainer ?? page;
+            container.Components.Add(comp);
+            comp.SetPaintRectangle(rect);
+
+            comp.Dockable = true;
+            page.DockToContainer();
         }
 
         private void FinishAction()

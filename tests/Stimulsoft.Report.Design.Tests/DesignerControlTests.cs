@@ -288,11 +288,13 @@ namespace Stimulsoft.Report.Design.Tests
             {
                 var designer = Show(form);
 
-                designer.TabControl.SelectedTabIndex = designer.PagePreviewIndex;
+                designer.RibbonControl.SelectedRibbonTabItem = designer.GetRibbonViewerTab();
                 Application.DoEvents();
 
-                Assert.True(designer.Report.IsRendered);
-                Assert.Single(designer.Report.RenderedPages);
+                var viewer = designer.DesignerPreviewControl;
+                Assert.True(viewer.Visible);
+                Assert.Single(viewer.ViewerControl.Report.RenderedPages);
+                Assert.Contains(viewer.ViewerControl.Report.RenderedPages[0].Components.OfType<StiText>(), t => t.Text.Value == "Sales");
             }
         }
 

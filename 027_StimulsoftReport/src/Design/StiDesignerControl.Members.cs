@@ -357,11 +357,46 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Returns the tab of the ribbon that shows the preview, or null when the ribbon has none.
+        /// Returns the tab of the ribbon that shows the preview, or null when the ribbon has none. The
+        /// builder asks for it once it made the preview control beside the designer and puts it after
+        /// the ribbon's tabs: its Tag is that control (the builder localizes it); while the tab is
+        /// selected the control shows the rendered report under the ribbon.
         /// </summary>
         public RibbonTabItem GetRibbonViewerTab()
         {
-            return RibbonDesignerUserControl?.RibbonTabPreview;
+            if (RibbonDesignerUserControl == null) return null;
+            if (RibbonDesignerUserControl.RibbonTabPreview != null || DesignerPreviewControl == null)
+                return RibbonDesignerUserControl.RibbonTabPreview;
+
+            var tab = new RibbonTabItem
+            {
+                Name = "ribbonTabPreview",
+                Text = StiLocalization.Get("FormDesigner", "Preview"),
+                Panel = new RibbonPanel { Dock = DockStyle.Fill, Visible = false },
+                Tag = DesignerPreviewControl
+            };
+            tab.CheckedChanged += RibbonTabPreview_CheckedChanged;
+            return tab;
+        }
+
+        private void RibbonTabPreview_CheckedChanged(object sender, EventArgs e)
+        {
+            var preview = DesignerPreviewControl;
+            if (preview == null) return;
+
+            if (!((RibbonTabItem)sender).Checked)
+            {
+                preview.Visible = false;
+                return;
+            }
+
+            var ribbonHeight = RibbonDesignerUserControl.Height;
+            preview.Dock = DockStyle.None;
+            preview.Bounds = new Rectangle(Left, Top + ribbonHeight, Width, Height - ribbonHeight);
+            preview.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom;
+            preview.Visible = true;
+            preview.BringToFront();
+            preview.DoRefresh();
         }
 
         /// <summary>

@@ -95,7 +95,16 @@ namespace Stimulsoft.Report.Design.Ribbon
             StiAccountSettings.CurrentAccount.ShowNewNotifications += this.CurrentAccount_ShowNewNotifications;
             StiAccountSettings.CurrentAccount.ShowNewMessage += this.CurrentAccount_ShowNewMessage;
 
-            this.BuildRibbonSearchControl();
+            // Mono has no WPF interop: the search's host (ElementHost, UIElement) cannot load, and Mono
+            // fails on the method as it compiles it, before its first line; the ribbon goes on without
+            // the search.
+            try
+            {
+                this.BuildRibbonSearchControl();
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+            }
             this.BuildLoginMenu();
 
             if (StiAccountSettings.CurrentAccount != null)

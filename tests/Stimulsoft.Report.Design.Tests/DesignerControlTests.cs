@@ -151,6 +151,56 @@ namespace Stimulsoft.Report.Design.Tests
             File.Delete(path);
         }
 
+        [Fact]
+        public void SaveAsWritesTheFileNamedInItsDialogInTheFormOfItsExtension()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsSaveAs.mrx");
+            File.Delete(path);
+
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+
+                // The file dialog (Mono's form of the save dialog) takes the name, then the password form of
+                // an encrypted report the password.
+                EventHandler idle = (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f != form);
+                    if (dialog is StiSavePasswordForm)
+                    {
+                        Field<Control>(dialog, "textBoxPassword").Text = "secret";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }
+                    else if (dialog?.GetType().Name == "DialogForm")
+                    {
+                        var controls = Controls(dialog).ToList();
+                        controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    }
+                };
+                Application.Idle += idle;
+                try
+                {
+                    Assert.True(StiActions.MainMenu.InvokeReportSaveAs(designer));
+                }
+                finally
+                {
+                    Application.Idle -= idle;
+                }
+
+                Assert.Equal(path, designer.ReportFileName);
+            }
+
+            Assert.True(StiReport.IsEncryptedFile(path));
+            var opened = new StiReport();
+            opened.LoadEncryptedReport(path, "secret");
+            Assert.Equal("Sales", opened.Pages[0].Components.OfType<StiText>().Single().Text.Value);
+            File.Delete(path);
+        }
+
+        private static IEnumerable<Control> Controls(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
         private static bool Open(StiDesignerControl designer, string path)
         {
             var opening = StiActions.MainMenu.InvokeReportOpenAsync(designer, path);

@@ -20,10 +20,10 @@ namespace Stimulsoft.Report.SaveLoad
         {
             return new List<StiReportSaveFormat>
             {
-                new StiReportSaveFormat(StiReportSaveFormatId.XmlTemplate, StiLocalization.Get("FileFilters", "ReportFiles")),
-                new StiReportSaveFormat(StiReportSaveFormatId.JsonTemplate, StiLocalization.Get("FileFilters", "ReportJsonFiles")),
-                new StiReportSaveFormat(StiReportSaveFormatId.PackedTemplate, StiLocalization.Get("FileFilters", "PackedReportFiles")),
-                new StiReportSaveFormat(StiReportSaveFormatId.EncryptedTemplate, StiLocalization.Get("FileFilters", "EncryptedReportFiles"))
+                new StiReportSaveFormat(StiReportSaveFormatId.XmlTemplate, GetFilter("ReportFiles", "*.mrt")),
+                new StiReportSaveFormat(StiReportSaveFormatId.JsonTemplate, GetFilter("ReportJsonFiles", "*.mrt")),
+                new StiReportSaveFormat(StiReportSaveFormatId.PackedTemplate, GetFilter("PackedReportFiles", "*.mrz")),
+                new StiReportSaveFormat(StiReportSaveFormatId.EncryptedTemplate, GetFilter("EncryptedReportFiles", "*.mrx"))
             };
         }
 
@@ -40,22 +40,22 @@ namespace Stimulsoft.Report.SaveLoad
 
             if (StiOptions.Designer.AllowSaveReportTemplateWithEmbededData)
                 formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.TemplateWithEmbeddedData,
-                    string.Format(StiLocalization.Get("FileFilters", "ReportEmbededDataFiles"), language, extension, extension)));
+                    GetFilter("ReportEmbededDataFiles", "*.mrt", language, extension)));
 
             if (StiOptions.Designer.AllowSaveToAssembly)
-                formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.DllFiles, StiLocalization.Get("FileFilters", "DllFiles")));
+                formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.DllFiles, GetFilter("DllFiles", "*.dll")));
 
             if (StiOptions.Designer.AllowSaveToSourceCode)
                 formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.SourceCode,
-                    string.Format(StiLocalization.Get("FileFilters", "LanguageFiles"), language, extension, extension)));
+                    GetFilter("LanguageFiles", "*." + extension, language, extension)));
 
             if (StiOptions.Designer.AllowSaveSourceCodeForInheritedReports)
                 formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.SourceCodeForInheritedReports,
-                    string.Format(StiLocalization.Get("FileFilters", "InheritedLanguageFiles"), language, extension, extension)));
+                    GetFilter("InheritedLanguageFiles", "*." + extension, language, extension)));
 
             if (StiOptions.Designer.AllowSaveStandaloneReport)
                 formats.Add(new StiReportSaveFormat(StiReportSaveFormatId.StandaloneReport,
-                    string.Format(StiLocalization.Get("FileFilters", "StandaloneReportFiles"), language, extension, extension)));
+                    GetFilter("StandaloneReportFiles", "*.exe", language, extension)));
 
             return formats;
         }
@@ -63,6 +63,18 @@ namespace Stimulsoft.Report.SaveLoad
         /// <summary>
         /// Returns the filter of a file dialog that offers the formats in their order.
         /// </summary>
+        /// <summary>
+        /// Returns the file-dialog filter of the key of the FileFilters category (formatted with the
+        /// report's language and its file extension); where no language holds it, the filter is the key
+        /// and the pattern, so the dialog still gets a valid filter whose text is what the save dialog
+        /// compares with the key.
+        /// </summary>
+        private static string GetFilter(string key, string pattern, object language = null, string extension = null)
+        {
+            var filter = StiLocalization.Get("FileFilters", key, false);
+            return filter != null ? string.Format(filter, language, extension, extension) : $"{key}|{pattern}";
+        }
+
         public static string ConvertToFileDialogFilter(List<StiReportSaveFormat> formats)
         {
             return string.Join("|", formats.Select(format => format.Filter));

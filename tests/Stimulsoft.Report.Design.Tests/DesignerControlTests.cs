@@ -101,11 +101,14 @@ namespace Stimulsoft.Report.Design.Tests
             return designer.Report.GetCurrentPage().GetComponents().OfType<T>().Last();
         }
 
-        [Fact]
-        public void ANewReportShowsItsPage()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ANewReportShowsItsPage(bool ribbon)
         {
+            // The older designer program starts the classic designer where the ribbon is switched off.
             var report = new StiReport();
-            using (var form = new StiRibbonDesigner(report))
+            using (var form = ribbon ? new StiRibbonDesigner(report) : new StiDesigner(report))
             {
                 var designer = Show(form);
 

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Design.Ribbon;
+using Stimulsoft.Report.Design.Toolbars;
 using Stimulsoft.Report.Design.Tools;
 using Stimulsoft.Report.QuickButtons;
 
@@ -591,7 +592,8 @@ namespace Stimulsoft.Report.Design
         #region Methods.Services
         /// <summary>
         /// Creates the services of the designer: a copy of each enabled service that the designer's
-        /// options register (its undo and redo, tools, panels, toolbars and configuration).
+        /// options register (its undo and redo, tools, panels, toolbars and configuration); the ribbon's
+        /// toolbox (its Insert tab) only where the designer shows the ribbon.
         /// </summary>
         private void CreateServices()
         {
@@ -600,7 +602,7 @@ namespace Stimulsoft.Report.Design
                 .Concat(StiDesignerOptions.Panels)
                 .Concat(StiDesignerOptions.Toolbars)
                 .Concat(StiDesignerOptions.DesignerConfig)
-                .Where(service => service.ServiceEnabled);
+                .Where(service => service.ServiceEnabled && (IsRibbonGuiMode || !(service is StiRibbonToolboxToolbarService)));
 
             foreach (var service in services)
                 Services.Add((StiDesignerInitService)service.Clone());

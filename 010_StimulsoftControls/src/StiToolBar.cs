@@ -231,6 +231,52 @@ namespace Stimulsoft.Controls
             }
         }
 
+        private StiControlStyle controlStyle = StiControlStyle.Reset;
+        /// <summary>
+        /// Gets or sets the look of the toolbar: the fill it takes (see StiControlStyle).
+        /// </summary>
+        [DefaultValue(StiControlStyle.Reset)]
+        [Category("Stimulsoft")]
+        public StiControlStyle ControlStyle
+        {
+            get
+            {
+                return controlStyle;
+            }
+            set
+            {
+                if (controlStyle == value) return;
+                controlStyle = value;
+                if (value == StiControlStyle.Flat)
+                    BackFill = StiFill.InputBackground;
+                else if (value != StiControlStyle.Reset)
+                    BackFill = StiFill.Background;
+            }
+        }
+
+        private StiToolBarLineStyle lineStyle = StiToolBarLineStyle.Null;
+        /// <summary>
+        /// Gets or sets the line the toolbar draws: none, a border solid or dotted, or a line along its bottom
+        /// (where DrawBorder draws none).
+        /// </summary>
+        [DefaultValue(StiToolBarLineStyle.Null)]
+        [Category("Stimulsoft")]
+        public StiToolBarLineStyle LineStyle
+        {
+            get
+            {
+                return lineStyle;
+            }
+            set
+            {
+                if (lineStyle != value)
+                {
+                    lineStyle = value;
+                    Invalidate();
+                }
+            }
+        }
+
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool IsMouseOverMoreButton
@@ -592,7 +638,17 @@ namespace Stimulsoft.Controls
             }
 
             Graphics g = p.Graphics;
-            if (drawBorder == StiToolBarBorderStyle.All)
+            // Where DrawBorder draws none, LineStyle gives the line: Solid and Dot a border, Bottom the bottom line.
+            var border = drawBorder;
+            if (border == StiToolBarBorderStyle.None)
+            {
+                if (lineStyle == StiToolBarLineStyle.Solid || lineStyle == StiToolBarLineStyle.Dot)
+                    border = StiToolBarBorderStyle.All;
+                else if (lineStyle == StiToolBarLineStyle.Bottom)
+                    border = StiToolBarBorderStyle.Bottom;
+            }
+
+            if (border == StiToolBarBorderStyle.All)
             {
                 StiButtonHelper.DrawButtonBorder(
                     g,
@@ -601,12 +657,13 @@ namespace Stimulsoft.Controls
                     false,
                     false,
                     false,
-                    System.Drawing.Drawing2D.DashStyle.Solid);
+                    drawBorder == StiToolBarBorderStyle.None && lineStyle == StiToolBarLineStyle.Dot ? DashStyle.Dot : DashStyle.Solid);
             }
-            else if (drawBorder == StiToolBarBorderStyle.Bottom)
+            else if (border == StiToolBarBorderStyle.Bottom)
             {
+                // The last row of pixels is Bottom - 1 (a line at Bottom falls outside the toolbar).
                 var penColor = GetBorderColor();
-                Base.Drawing.StiDrawing.DrawLine(g, penColor, ClientRectangle.X, ClientRectangle.Bottom, ClientRectangle.Right, ClientRectangle.Bottom);
+                Base.Drawing.StiDrawing.DrawLine(g, penColor, ClientRectangle.X, ClientRectangle.Bottom - 1, ClientRectangle.Right, ClientRectangle.Bottom - 1);
             }
             else if (DesignMode)
             {
@@ -693,6 +750,19 @@ namespace Stimulsoft.Controls
             }
             ResumeLayout();
             IsMouseOverMoreButton = false;
+        }
+        #endregion
+
+        #region enum StiToolBarLineStyle
+        /// <summary>
+        /// The line a toolbar draws (LineStyle): none, a solid or dotted border, or a line along its bottom.
+        /// </summary>
+        public enum StiToolBarLineStyle
+        {
+            Null,
+            Solid,
+            Dot,
+            Bottom
         }
         #endregion
 

@@ -50,7 +50,17 @@ namespace Stimulsoft.Report
             public static List<Chart.StiChartStyle> ChartStyles { get; } = new List<Chart.StiChartStyle>
             {
                 new Chart.StiStyle01(),
-                new Chart.StiStyle29()
+                new Chart.StiStyle21(),
+                new Chart.StiStyle24(),
+                new Chart.StiStyle25(),
+                new Chart.StiStyle26(),
+                new Chart.StiStyle27(),
+                new Chart.StiStyle29(),
+                new Chart.StiStyle30(),
+                new Chart.StiStyle31(),
+                new Chart.StiStyle32(),
+                new Chart.StiStyle33(),
+                new Chart.StiStyle34()
             };
 
             /// <summary>

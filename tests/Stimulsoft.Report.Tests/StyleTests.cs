@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Gauge;
@@ -143,6 +144,44 @@ namespace Stimulsoft.Report.Tests
             Assert.IsType<StiGaugeStyleXF27>(loadedGauge.Style);
             Assert.Equal(Color.FromArgb(51, 51, 51).ToArgb(), StiBrush.ToColor(loadedGauge.Brush).ToArgb());
             Assert.Equal(orange, StiBrush.ToColor(loadedGauge.Scales[0].Items.OfType<StiNeedle>().Single().Brush).ToArgb());
+        }
+
+        /// <summary>
+        /// One of the chart styles of the chart form's styles tab, applied to a chart, colors its series in turn with
+        /// the style's colors; the report's .mrt (and JSON) keeps the style, which colors a series added later.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AChartStyleOfTheStylesTabColorsTheSeriesAndIsKeptInTheReport(bool json)
+        {
+            var report = new StiReport();
+            var chart = new StiChart(new RectangleD(1, 1, 10, 8)) { Name = "Chart1" };
+            chart.Series.Add(new StiClusteredColumnSeries());
+            chart.Series.Add(new StiClusteredColumnSeries());
+            report.Pages[0].Components.Add(chart);
+
+            var style = StiOptions.Services.ChartStyles.OfType<StiStyle31>().Single();
+            style.SetStyleToComponent(chart);
+
+            var colors = style.Core.StyleColors;
+            Color SeriesColor(StiChart c, int index) => ((StiSolidBrush)((StiClusteredColumnSeries)c.Series[index]).Brush).Color;
+            Assert.Equal(colors[0], SeriesColor(chart, 0));
+            Assert.Equal(colors[1], SeriesColor(chart, 1));
+
+            var loaded = new StiReport();
+            if (json)
+                loaded.LoadFromJson(report.SaveToJsonString());
+            else
+                loaded.LoadFromString(report.SaveToString());
+
+            var loadedChart = loaded.Pages[0].Components.OfType<StiChart>().Single();
+            Assert.IsType<StiStyle31>(loadedChart.Style);
+            Assert.True(loadedChart.Style.CompareChartStyle(style));
+            loadedChart.Series.Add(new StiClusteredColumnSeries());
+            loadedChart.ApplyStyle();
+            Assert.Equal(colors[1], SeriesColor(loadedChart, 1));
+            Assert.Equal(colors[2], SeriesColor(loadedChart, 2));
         }
     }
 }

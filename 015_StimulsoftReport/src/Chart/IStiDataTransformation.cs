@@ -242,6 +242,11 @@ namespace Stimulsoft.Report.Chart
         Stimulsoft.Base.IStiJsonReportObject
     {
         StiStyleCoreXF Core { get; set; }
+
+        /// <summary>
+        /// Whether the style is the same as the given one (the chart form's styles tab marks the chart's own).
+        /// </summary>
+        bool CompareChartStyle(StiChartStyle style);
     }
 
     public interface IStiChartTableDataCells:

@@ -41,6 +41,24 @@ namespace Stimulsoft.Report.Design.Controls
         /// </summary>
         public int ScrollTop => -VScrollBar.Value;
 
+        private bool autoScroll = true;
+        /// <summary>
+        /// Gets or sets whether the scroll bars show where the content is larger than the control.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool AutoScroll
+        {
+            get
+            {
+                return autoScroll;
+            }
+            set
+            {
+                autoScroll = value;
+                UpdateScrollBars();
+            }
+        }
+
         /// <summary>
         /// Gets or sets the width of the content.
         /// </summary>
@@ -105,8 +123,8 @@ namespace Stimulsoft.Report.Design.Controls
             try
             {
                 var size = ClientSize;
-                var needHor = scrollWidth > size.Width;
-                var needVer = scrollHeight > size.Height - (needHor ? HScrollBar.Height : 0);
+                var needHor = autoScroll && scrollWidth > size.Width;
+                var needVer = autoScroll && scrollHeight > size.Height - (needHor ? HScrollBar.Height : 0);
                 if (needVer && !needHor) needHor = scrollWidth > size.Width - VScrollBar.Width;
 
                 HScrollBar.Visible = needHor;

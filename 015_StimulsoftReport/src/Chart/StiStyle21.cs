@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Chart
+{
+    public class StiStyle21 : StiChartStyle
+    {
+        public StiStyle21()
+        {
+            this.Core = new StiStyleCoreXF21();
+        }
+    }
+}

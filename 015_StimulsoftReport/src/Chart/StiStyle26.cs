@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Chart
+{
+    public class StiStyle26 : StiChartStyle
+    {
+        public StiStyle26()
+        {
+            this.Core = new StiStyleCoreXF26();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Chart
+{
+    public class StiStyle34 : StiChartStyle
+    {
+        public StiStyle34()
+        {
+            this.Core = new StiStyleCoreXF34();
+        }
+    }
+}

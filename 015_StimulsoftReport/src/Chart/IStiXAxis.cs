@@ -28,5 +28,10 @@ namespace Stimulsoft.Report.Chart
         /// Gets or sets the date and time step used to group arguments along this axis.
         /// </summary>
         IStiAxisDateTimeStep DateTimeStep { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the axis starts from zero.
+        /// </summary>
+        bool StartFromZero { get; set; }
     }
 }

@@ -18,5 +18,10 @@ namespace Stimulsoft.Report.Chart
         /// Gets or sets whether to show the vertical Y-axis.
         /// </summary>
         StiShowYAxis ShowYAxis { get; set; }
+
+        /// <summary>
+        /// Gets or sets the range of the values along the axis (automatic, or from its minimum to its maximum).
+        /// </summary>
+        IStiAxisRange Range { get; set; }
     }
 }

@@ -22,6 +22,7 @@ namespace Stimulsoft.Report.Chart
             obj.XTopAxis = this.XTopAxis?.Clone() as IStiXAxis;
             obj.YRightAxis = this.YRightAxis?.Clone() as IStiYAxis;
             obj.GridLinesHor = this.GridLinesHor?.Clone() as StiGridLines;
+            obj.GridLinesHorRight = this.GridLinesHorRight?.Clone() as StiGridLines;
             obj.GridLinesVert = this.GridLinesVert?.Clone() as StiGridLines;
             obj.InterlacingHor = this.InterlacingHor?.Clone() as IStiInterlacing;
             obj.InterlacingVert = this.InterlacingVert?.Clone() as IStiInterlacing;
@@ -44,6 +45,12 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable(StiSerializationVisibility.Class)]
         public StiGridLines GridLinesHor { get; set; } = new StiGridLines();
+
+        /// <summary>
+        /// The lines across the area at the steps of the right axis (hidden by default).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiGridLines GridLinesHorRight { get; set; } = new StiGridLines { Visible = false };
 
         [StiSerializable(StiSerializationVisibility.Class)]
         public StiGridLines GridLinesVert { get; set; } = new StiGridLines { Visible = false };
@@ -90,7 +97,7 @@ namespace Stimulsoft.Report.Chart
                 axis.Labels.Color = style.Core.AxisLabelsColor;
                 axis.Title.Color = style.Core.AxisTitleColor;
             }
-            foreach (var lines in new[] { GridLinesHor, GridLinesVert })
+            foreach (var lines in new[] { GridLinesHor, GridLinesHorRight, GridLinesVert })
             {
                 if (lines != null && lines.AllowApplyStyle) lines.Color = style.Core.GridLinesColor;
             }

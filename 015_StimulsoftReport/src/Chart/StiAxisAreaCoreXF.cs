@@ -407,6 +407,7 @@ namespace Stimulsoft.Report.Chart
             if (area.YRightAxis != null) area.YRightAxis.Visible = false;
 
             if (area.GridLinesHor != null) area.GridLinesHor.Visible = false;
+            if (area.GridLinesHorRight != null) area.GridLinesHorRight.Visible = false;
             if (area.GridLinesVert != null) area.GridLinesVert.Visible = false;
 
             if (area.InterlacingHor != null) area.InterlacingHor.Visible = false;

@@ -39,5 +39,10 @@ namespace Stimulsoft.Report.Dashboard
         /// The meter the chart's series are sorted by (null when it has none).
         /// </summary>
         Stimulsoft.Base.Meters.IStiMeter GetSortBy();
+
+        /// <summary>
+        /// A new series of the engine's chart of the kind the chart element shows (that of its first value).
+        /// </summary>
+        Stimulsoft.Report.Chart.StiSeries GetChartSeries();
     }
 }

@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -93,6 +95,20 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public IStiMeter GetSortBy()
         {
             return null;
+        }
+
+        /// <summary>
+        /// A new series of the engine's class for the series type of the first value (Sti{type}Series); a clustered
+        /// column series where the chart has no value or the engine has no class of that type.
+        /// </summary>
+        public StiSeries GetChartSeries()
+        {
+            var type = Values.Count > 0 ? Values[0].SeriesType : StiChartSeriesType.ClusteredColumn;
+            var seriesType = typeof(StiSeries).Assembly.GetType($"Stimulsoft.Report.Chart.Sti{type}Series", false, true);
+
+            return seriesType != null && !seriesType.IsAbstract && typeof(StiSeries).IsAssignableFrom(seriesType)
+                ? (StiSeries)Activator.CreateInstance(seriesType)
+                : new StiClusteredColumnSeries();
         }
         #endregion
     }

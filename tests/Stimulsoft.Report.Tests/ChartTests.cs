@@ -250,6 +250,115 @@ namespace Stimulsoft.Report.Tests
         }
     
 
+        /// <summary>
+        /// Lays the chart out in a bitmap of its own (white) through the chart's core and draws it; gives the geom of its area.
+        /// </summary>
+        private static StiAreaGeom DrawChart(StiChart chart, Bitmap bmp)
+        {
+            using (var g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                var rect = new RectangleF(0, 0, bmp.Width, bmp.Height);
+                var context = new Stimulsoft.Base.Context.StiContext(new Stimulsoft.Report.Painters.StiGdiContextPainter(g), true, false, false, 1f);
+                var geom = chart.Core.Render(context, rect, false);
+                geom.DrawGeom(context);
+                context.Render(rect);
+                return geom.ChildGeoms.OfType<StiAreaGeom>().Single();
+            }
+        }
+
+        private static bool IsRed(Color color)
+        {
+            return color.R > 200 && color.G < 140 && color.B < 140;
+        }
+
+        [Fact]
+        public void TopAndRightAxesAndTheRightGridLinesAreDrawnWhenVisibleAndKeptInTheReport()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1" };
+            chart.Legend.Visible = false;
+            chart.SeriesLabels = new StiNoneLabels();
+            chart.Series.Add(new StiClusteredColumnSeries { Values = new double?[] { 10, 30, 20 }, Arguments = new object[] { "North", "South", "East" } });
+            var area = (StiAxisArea)chart.Area;
+            area.GridLinesHor.Visible = false;
+            area.GridLinesHorRight.Visible = true;
+            area.GridLinesHorRight.AllowApplyStyle = false;
+            area.GridLinesHorRight.Color = Color.Red;
+            area.XTopAxis.Visible = true;
+            area.YRightAxis.Visible = true;
+            page.Components.Add(chart);
+
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = new StiReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+                var loadedChart = loaded.Pages[0].Components.OfType<StiChart>().Single();
+                var loadedArea = (StiAxisArea)loadedChart.Area;
+                Assert.True(loadedArea.GridLinesHorRight.Visible, "the right grid lines kept visible");
+                Assert.Equal(Color.Red.ToArgb(), loadedArea.GridLinesHorRight.Color.ToArgb());
+                Assert.True(loadedArea.XTopAxis.Visible && loadedArea.YRightAxis.Visible, "the top and right axes kept visible");
+
+                loadedChart.Series[0].Values = new double?[] { 10, 30, 20 };
+                loadedChart.Series[0].Arguments = new object[] { "North", "South", "East" };
+                using (var bmp = new Bitmap(400, 300))
+                {
+                    var geom = (StiAxisAreaGeom)DrawChart(loadedChart, bmp);
+                    var axes = geom.ChildGeoms.OfType<StiAxisGeom>().ToList();
+                    Assert.Contains(axes, a => a.IsOpposite && !a.IsLeft && a.Axis == loadedArea.XTopAxis);
+                    Assert.Contains(axes, a => a.IsOpposite && a.IsLeft && a.Axis == loadedArea.YRightAxis);
+
+                    // A red line across the plot at each step of the right axis (left of the first column).
+                    var plot = geom.Core.PlotRect;
+                    var inner = geom.RightPositions.Where(y => y > plot.Top + 2 && y < plot.Bottom - 2).ToList();
+                    Assert.NotEmpty(inner);
+                    foreach (var y in inner)
+                        Assert.Contains(Enumerable.Range((int)y - 1, 3), row => IsRed(bmp.GetPixel((int)plot.Left + 3, row)));
+
+                    // Hidden, the top axis leaves its room and the right grid lines are not drawn.
+                    loadedArea.XTopAxis.Visible = false;
+                    loadedArea.GridLinesHorRight.Visible = false;
+                    var hidden = (StiAxisAreaGeom)DrawChart(loadedChart, bmp);
+                    Assert.True(hidden.Core.PlotRect.Top < plot.Top, "the plot takes the room of the hidden top axis");
+                    Assert.DoesNotContain(hidden.ChildGeoms.OfType<StiAxisGeom>(), a => a.Axis == loadedArea.XTopAxis);
+                    Assert.False(Enumerable.Range(0, bmp.Height).Any(row => IsRed(bmp.GetPixel((int)hidden.Core.PlotRect.Left + 3, row))));
+                }
+            }
+        }
+
+        [Fact]
+        public void RadarInterlacingFillsEverySecondRing()
+        {
+            var report = SalesReport(out var page);
+            var chart = new StiChart(new RectangleD(1, 1, 10, 10)) { Name = "Radar", Area = new StiRadarLineArea(), AllowApplyStyle = false };
+            chart.Legend.Visible = false;
+            chart.SeriesLabels = new StiNoneLabels();
+            chart.Series.Add(new StiRadarLineSeries { Values = new double?[] { 40, 40, 40, 40 }, Arguments = new object[] { "A", "B", "C", "D" } });
+            var area = (StiRadarArea)chart.Area;
+            area.RadarStyle = StiRadarStyle.Circle;
+            area.GridLinesHor.Visible = false;
+            area.GridLinesVert.Visible = false;
+            area.YAxis.Visible = false;
+            area.XAxis.Visible = false;
+            area.InterlacingHor.Visible = true;
+            area.InterlacingHor.InterlacedBrush = new StiSolidBrush(Color.Red);
+            page.Components.Add(chart);
+
+            using (var bmp = new Bitmap(300, 300))
+            {
+                var geom = (StiRadarAreaGeom)DrawChart(chart, bmp);
+                var core = geom.Core;
+                // Rings of 10 up to 40: the second (10 to 20) and the fourth (30 to 40) filled, the first and third not.
+                Assert.Equal(10, core.Info.Step);
+                Color At(double value) => bmp.GetPixel((int)core.Center.X - (int)(value / core.Info.Maximum * core.Radius), (int)core.Center.Y + 5);
+                Assert.False(IsRed(At(5)), "the first ring");
+                Assert.True(IsRed(At(15)), "the second ring");
+                Assert.False(IsRed(At(25)), "the third ring");
+                Assert.True(IsRed(At(35)), "the fourth ring");
+            }
+        }
+
         [Fact]
         public void RadialGaugeDrawsItsNeedleAtTheValue()
         {

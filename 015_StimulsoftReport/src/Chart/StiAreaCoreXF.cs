@@ -31,6 +31,14 @@ namespace Stimulsoft.Report.Chart
         }
 
         /// <summary>
+        /// Whether the series labels of the given type fit the area (as its area says).
+        /// </summary>
+        public bool CheckInLabelsTypes(System.Type type)
+        {
+            return this.Area != null && this.Area.CheckInLabelsTypes(type);
+        }
+
+        /// <summary>
         /// The series of the area's chart, in the chart's order.
         /// </summary>
         public List<IStiSeries> GetSeries()

@@ -66,8 +66,10 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(StiPenStyle.Solid)]
         public StiPenStyle LineStyle { get; set; } = StiPenStyle.Solid;
 
+        /// <summary>
+        /// Always written: the top and right axes of an area start hidden, the others shown.
+        /// </summary>
         [StiSerializable]
-        [DefaultValue(true)]
         public virtual bool Visible { get; set; } = true;
 
         [StiSerializable]

@@ -222,16 +222,29 @@ namespace Stimulsoft.Report.Chart
             var leftAxis = IsHorizontal ? argumentAxis : valueAxis;
             var bottomAxis = IsHorizontal ? valueAxis : argumentAxis;
 
+            // The opposite axes (the top and the right one) show the labels of the bottom and the left axis.
+            var topAxis = (StiAxis)AxisArea.XTopAxis;
+            var rightAxis = (StiAxis)AxisArea.YRightAxis;
+            var topVisible = topAxis != null && topAxis.Visible;
+            var rightVisible = rightAxis != null && rightAxis.Visible;
+
             var left = leftAxis.Visible ? MaxSize(context, leftAxis, leftLabels).Width + leftAxis.Ticks.Length + 4 + TitleSize(context, leftAxis) : 0;
             var bottom = bottomAxis.Visible ? MaxSize(context, bottomAxis, bottomLabels).Height + bottomAxis.Ticks.Length + 4 + TitleSize(context, bottomAxis) : 0;
-            var top = MaxSize(context, leftAxis, leftLabels).Height / 2 + 2;
-            var right = MaxSize(context, bottomAxis, bottomLabels).Width / 2 + 2;
+            var top = topVisible ? MaxSize(context, topAxis, bottomLabels).Height + topAxis.Ticks.Length + 4 + TitleSize(context, topAxis)
+                : MaxSize(context, leftAxis, leftLabels).Height / 2 + 2;
+            var right = rightVisible ? MaxSize(context, rightAxis, leftLabels).Width + rightAxis.Ticks.Length + 4 + TitleSize(context, rightAxis)
+                : MaxSize(context, bottomAxis, bottomLabels).Width / 2 + 2;
 
             PlotRect = new RectangleF(rect.X + left, rect.Y + top, Math.Max(1, rect.Width - left - right), Math.Max(1, rect.Height - top - bottom));
             if (PlotRect.Height > 1 && (IsHorizontal ? PlotRect.Width : PlotRect.Height) != (IsHorizontal ? rect.Width : rect.Height))
                 PrepareInfo(PlotRect);
 
-            var areaGeom = new StiAxisAreaGeom(AxisArea, PlotRect, this, valueLabels.Select(l => l.Key).ToList());
+            var leftPositions = IsHorizontal ? Enumerable.Range(0, Arguments.Count).Select(i => GetArgumentCoord(i)).ToList() : valueLabels.Select(l => GetValueCoord(l.Key)).ToList();
+            var bottomPositions = IsHorizontal ? valueLabels.Select(l => GetValueCoord(l.Key)).ToList()
+                : NumericArguments ? GetNumbers(ArgumentInfo).Select(GetNumericArgumentCoord).ToList()
+                : Enumerable.Range(0, Arguments.Count).Select(i => GetArgumentCoord(i)).ToList();
+
+            var areaGeom = new StiAxisAreaGeom(AxisArea, PlotRect, this, valueLabels.Select(l => l.Key).ToList()) { RightPositions = leftPositions };
             areaGeom.CreateChildGeoms();
 
             RenderStripsAndLines(areaGeom, true);
@@ -243,16 +256,16 @@ namespace Stimulsoft.Report.Chart
                 RenderTrendLines(areaGeom, series);
 
             if (leftAxis.Visible)
-                areaGeom.ChildGeoms.Add(new StiAxisGeom(leftAxis, this, true, rect,
-                    IsHorizontal ? Enumerable.Range(0, Arguments.Count).Select(i => GetArgumentCoord(i)).ToList() : valueLabels.Select(l => GetValueCoord(l.Key)).ToList(), leftLabels));
+                areaGeom.ChildGeoms.Add(new StiAxisGeom(leftAxis, this, true, rect, leftPositions, leftLabels));
 
             if (bottomAxis.Visible)
-            {
-                var positions = IsHorizontal ? valueLabels.Select(l => GetValueCoord(l.Key)).ToList()
-                    : NumericArguments ? GetNumbers(ArgumentInfo).Select(GetNumericArgumentCoord).ToList()
-                    : Enumerable.Range(0, Arguments.Count).Select(i => GetArgumentCoord(i)).ToList();
-                areaGeom.ChildGeoms.Add(new StiAxisGeom(bottomAxis, this, false, rect, positions, bottomLabels));
-            }
+                areaGeom.ChildGeoms.Add(new StiAxisGeom(bottomAxis, this, false, rect, bottomPositions, bottomLabels));
+
+            if (rightVisible)
+                areaGeom.ChildGeoms.Add(new StiAxisGeom(rightAxis, this, true, rect, leftPositions, leftLabels, true));
+
+            if (topVisible)
+                areaGeom.ChildGeoms.Add(new StiAxisGeom(topAxis, this, false, rect, bottomPositions, bottomLabels, true));
 
             return areaGeom;
         }

@@ -6,8 +6,8 @@ using Stimulsoft.Base.Drawing;
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// Draws the plot of an area with axes: its brush, the interlacing and grid lines at the steps of the values,
-    /// and its border; the series and the axes are its children.
+    /// Draws the plot of an area with axes: its brush, the interlacing and grid lines at the steps of the values, the right
+    /// grid lines at the steps of the right axis, and its border; the series and the axes are its children.
     /// </summary>
     public class StiAxisAreaGeom : StiAreaGeom
     {
@@ -18,6 +18,11 @@ namespace Stimulsoft.Report.Chart
         /// The values at the steps of the value axis.
         /// </summary>
         public List<double> Steps { get; }
+
+        /// <summary>
+        /// The places (down the plot) of the steps of the right axis, at which the right grid lines are drawn.
+        /// </summary>
+        public List<float> RightPositions { get; set; } = new List<float>();
         #endregion
 
         public override void Draw(StiContext context)
@@ -49,6 +54,15 @@ namespace Stimulsoft.Report.Chart
                         Core.IsHorizontal ? new StiLineSegmentGeom(coord, rect.Top, coord, rect.Bottom) : new StiLineSegmentGeom(rect.Left, coord, rect.Right, coord)
                     }, rect);
                 }
+            }
+
+            // The right grid lines: across the plot at the steps of the right axis, as the grid lines at the values.
+            var linesRight = area.GridLinesHorRight;
+            if (linesRight != null && linesRight.Visible && linesRight.Style != StiPenStyle.None)
+            {
+                var pen = new StiPenGeom(linesRight.Color) { PenStyle = linesRight.Style };
+                foreach (var coord in RightPositions)
+                    context.DrawPath(pen, new List<StiSegmentGeom> { new StiLineSegmentGeom(rect.Left, coord, rect.Right, coord) }, rect);
             }
 
             if (area.BorderColor.A != 0)

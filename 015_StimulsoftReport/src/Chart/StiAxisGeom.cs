@@ -5,7 +5,7 @@ using Stimulsoft.Base.Context;
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// Draws an axis at the left or at the bottom of the plot: its line, a tick and a label at each position, and
+    /// Draws an axis at the left or at the bottom of the plot (or, the opposite axes, at its right or top): its line, a tick and a label at each position, and
     /// its title beyond the labels.
     /// </summary>
     public class StiAxisGeom : StiCellGeom
@@ -20,6 +20,11 @@ namespace Stimulsoft.Report.Chart
         public List<float> Positions { get; }
 
         public List<string> Labels { get; }
+
+        /// <summary>
+        /// The axis stands at the other side: at the right of the plot (a vertical axis) or at its top.
+        /// </summary>
+        public bool IsOpposite { get; }
         #endregion
 
         public override void Draw(StiContext context)
@@ -27,17 +32,20 @@ namespace Stimulsoft.Report.Chart
             var plot = Core.PlotRect;
             var pen = new StiPenGeom(Axis.LineColor, Axis.LineWidth) { PenStyle = Axis.LineStyle };
             var ticks = Axis.Ticks;
+            // The edge of the plot the axis stands at, and the way out from the plot (-1 to the left or up).
+            var edge = IsLeft ? (IsOpposite ? plot.Right : plot.Left) : (IsOpposite ? plot.Top : plot.Bottom);
+            var outward = IsLeft ? (IsOpposite ? 1 : -1) : (IsOpposite ? -1 : 1);
             var segments = new List<StiSegmentGeom>
             {
-                IsLeft ? new StiLineSegmentGeom(plot.Left, plot.Top, plot.Left, plot.Bottom) : new StiLineSegmentGeom(plot.Left, plot.Bottom, plot.Right, plot.Bottom)
+                IsLeft ? new StiLineSegmentGeom(edge, plot.Top, edge, plot.Bottom) : new StiLineSegmentGeom(plot.Left, edge, plot.Right, edge)
             };
             if (ticks.Visible)
             {
                 foreach (var position in Positions)
                 {
                     segments.Add(IsLeft
-                        ? new StiLineSegmentGeom(plot.Left - ticks.Length, position, plot.Left, position)
-                        : new StiLineSegmentGeom(position, plot.Bottom, position, plot.Bottom + ticks.Length));
+                        ? new StiLineSegmentGeom(edge + outward * ticks.Length, position, edge, position)
+                        : new StiLineSegmentGeom(position, edge, position, edge + outward * ticks.Length));
                 }
             }
             foreach (var segment in segments)
@@ -52,13 +60,15 @@ namespace Stimulsoft.Report.Chart
                 RectangleF rect;
                 if (IsLeft)
                 {
-                    sf.Alignment = StringAlignment.Far;
-                    rect = new RectangleF(plot.Left - tickLength - 2 - size.Width - 2, Positions[index] - size.Height / 2, size.Width + 2, size.Height);
+                    sf.Alignment = IsOpposite ? StringAlignment.Near : StringAlignment.Far;
+                    var x = IsOpposite ? edge + tickLength + 2 : edge - tickLength - 2 - size.Width - 2;
+                    rect = new RectangleF(x, Positions[index] - size.Height / 2, size.Width + 2, size.Height);
                 }
                 else
                 {
                     sf.Alignment = StringAlignment.Center;
-                    rect = new RectangleF(Positions[index] - size.Width / 2 - 1, plot.Bottom + tickLength + 2, size.Width + 2, size.Height);
+                    var y = IsOpposite ? edge - tickLength - 2 - size.Height : edge + tickLength + 2;
+                    rect = new RectangleF(Positions[index] - size.Width / 2 - 1, y, size.Width + 2, size.Height);
                 }
                 context.DrawString(Labels[index], font, Axis.Labels.Color, rect, sf);
             }
@@ -70,18 +80,19 @@ namespace Stimulsoft.Report.Chart
                 var size = context.MeasureString(title.Text, titleFont);
                 sf.Alignment = StringAlignment.Center;
                 var rect = IsLeft
-                    ? new RectangleF(ClientRectangle.Left, plot.Top, size.Height, plot.Height)
-                    : new RectangleF(plot.Left, ClientRectangle.Bottom - size.Height, plot.Width, size.Height);
+                    ? new RectangleF(IsOpposite ? ClientRectangle.Right - size.Height : ClientRectangle.Left, plot.Top, size.Height, plot.Height)
+                    : new RectangleF(plot.Left, IsOpposite ? ClientRectangle.Top : ClientRectangle.Bottom - size.Height, plot.Width, size.Height);
                 if (IsLeft)
-                    context.Geoms.Add(new StiTextGeom(title.Text, titleFont, title.Color, rect, sf) { Angle = 90 });
+                    context.Geoms.Add(new StiTextGeom(title.Text, titleFont, title.Color, rect, sf) { Angle = IsOpposite ? -90 : 90 });
                 else
                     context.DrawString(title.Text, titleFont, title.Color, rect, sf);
             }
         }
 
-        public StiAxisGeom(StiAxis axis, StiAxisAreaCoreXF core, bool isLeft, RectangleF areaRect, List<float> positions, List<string> labels)
+        public StiAxisGeom(StiAxis axis, StiAxisAreaCoreXF core, bool isLeft, RectangleF areaRect, List<float> positions, List<string> labels, bool isOpposite = false)
             : base(areaRect)
         {
+            this.IsOpposite = isOpposite;
             this.Axis = axis;
             this.Core = core;
             this.IsLeft = isLeft;

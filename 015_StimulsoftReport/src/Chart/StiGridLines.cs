@@ -52,8 +52,11 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(StiPenStyle.Solid)]
         public StiPenStyle MinorStyle { get; set; } = StiPenStyle.Solid;
 
+        /// <summary>
+        /// Always written: the areas start some grid lines hidden (the vertical and the right ones), so no one
+        /// default holds for all.
+        /// </summary>
         [StiSerializable]
-        [DefaultValue(true)]
         public bool Visible { get; set; } = true;
 
         [StiSerializable]

@@ -38,10 +38,10 @@ namespace Stimulsoft.Report.Chart
         public IStiYAxis YAxis { get; set; } = new StiYAxis();
 
         [StiSerializable(StiSerializationVisibility.Class)]
-        public IStiXAxis XTopAxis { get; set; } = new StiXAxis { Visible = false };
+        public IStiXAxis XTopAxis { get; set; } = new StiXTopAxis();
 
         [StiSerializable(StiSerializationVisibility.Class)]
-        public IStiYAxis YRightAxis { get; set; } = new StiYAxis { Visible = false };
+        public IStiYAxis YRightAxis { get; set; } = new StiYRightAxis();
 
         [StiSerializable(StiSerializationVisibility.Class)]
         public StiGridLines GridLinesHor { get; set; } = new StiGridLines();

@@ -328,7 +328,7 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
-        public void RadarInterlacingFillsEverySecondRing()
+        public void RadarInterlacingFillsEverySecondRingAndIsKeptInTheReport()
         {
             var report = SalesReport(out var page);
             var chart = new StiChart(new RectangleD(1, 1, 10, 10)) { Name = "Radar", Area = new StiRadarLineArea(), AllowApplyStyle = false };
@@ -345,17 +345,27 @@ namespace Stimulsoft.Report.Tests
             area.InterlacingHor.InterlacedBrush = new StiSolidBrush(Color.Red);
             page.Components.Add(chart);
 
-            using (var bmp = new Bitmap(300, 300))
+            foreach (var json in new[] { false, true })
             {
-                var geom = (StiRadarAreaGeom)DrawChart(chart, bmp);
-                var core = geom.Core;
-                // Rings of 10 up to 40: the second (10 to 20) and the fourth (30 to 40) filled, the first and third not.
-                Assert.Equal(10, core.Info.Step);
-                Color At(double value) => bmp.GetPixel((int)core.Center.X - (int)(value / core.Info.Maximum * core.Radius), (int)core.Center.Y + 5);
-                Assert.False(IsRed(At(5)), "the first ring");
-                Assert.True(IsRed(At(15)), "the second ring");
-                Assert.False(IsRed(At(25)), "the third ring");
-                Assert.True(IsRed(At(35)), "the fourth ring");
+                var loaded = new StiReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+                var loadedChart = loaded.Pages[0].Components.OfType<StiChart>().Single();
+                loadedChart.Series[0].Values = new double?[] { 40, 40, 40, 40 };
+                loadedChart.Series[0].Arguments = new object[] { "A", "B", "C", "D" };
+
+                using (var bmp = new Bitmap(300, 300))
+                {
+                    var geom = (StiRadarAreaGeom)DrawChart(loadedChart, bmp);
+                    var core = geom.Core;
+                    // Rings of 10 up to 40: the second (10 to 20) and the fourth (30 to 40) filled, the first and third not.
+                    Assert.Equal(10, core.Info.Step);
+                    Color At(double value) => bmp.GetPixel((int)core.Center.X - (int)(value / core.Info.Maximum * core.Radius), (int)core.Center.Y + 5);
+                    Assert.False(IsRed(At(5)), "the first ring");
+                    Assert.True(IsRed(At(15)), "the second ring");
+                    Assert.False(IsRed(At(25)), "the third ring");
+                    Assert.True(IsRed(At(35)), "the fourth ring");
+                }
             }
         }
 

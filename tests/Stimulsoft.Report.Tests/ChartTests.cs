@@ -251,6 +251,58 @@ namespace Stimulsoft.Report.Tests
     
 
         [Fact]
+        public void ChartOnAMasterBandTakesTheRelatedRowsThatPassItsFilters()
+        {
+            var data = new DataSet();
+            var categories = data.Tables.Add("Categories");
+            categories.Columns.Add("Category", typeof(string));
+            categories.Rows.Add("A");
+            categories.Rows.Add("B");
+            var orders = data.Tables.Add("Orders");
+            orders.Columns.Add("Category", typeof(string));
+            orders.Columns.Add("Name", typeof(string));
+            orders.Columns.Add("Amount", typeof(decimal));
+            orders.Rows.Add("A", "x", 10m);
+            orders.Rows.Add("B", "y", 20m);
+            orders.Rows.Add("A", "z", 3m);
+            orders.Rows.Add("A", "w", 7m);
+            orders.Rows.Add("B", "v", 1m);
+            data.Relations.Add("CategoryOrders", categories.Columns[0], orders.Columns[0]);
+
+            var report = new StiReport();
+            report.RegData(data);
+            report.Dictionary.Synchronize();
+            var master = new StiDataBand(new RectangleD(0, 0, 15, 10)) { Name = "MasterData", DataSourceName = "Categories" };
+            var chart = new StiChart(new RectangleD(0, 0, 15, 10))
+            {
+                Name = "Chart1",
+                DataSourceName = "Orders",
+                MasterComponent = master,
+                DataRelationName = "CategoryOrders"
+            };
+            chart.Filters.Add(new StiFilter(StiFilterItem.Value, "Amount", StiFilterCondition.GreaterThan, "5", "", StiFilterDataType.Numeric, null));
+            chart.Series.Add(new StiClusteredColumnSeries { ValueDataColumn = "Orders.Amount", ArgumentDataColumn = "Orders.Name" });
+            master.Components.Add(chart);
+            report.Pages[0].Components.Add(master);
+
+            // The template read back (XML and JSON) keeps the master, relation and filters of the chart.
+            foreach (var json in new[] { false, true })
+            {
+                var loaded = new StiReport();
+                if (json) loaded.LoadFromJson(report.SaveToJsonString());
+                else loaded.LoadFromString(report.SaveToString());
+                loaded.RegData(data);
+                loaded.Render();
+
+                var charts = loaded.RenderedPages.Cast<StiPage>().SelectMany(p => p.GetComponents().OfType<StiChart>()).ToList();
+                Assert.Equal(2, charts.Count);
+                Assert.Equal(new double?[] { 10, 7 }, charts[0].Series[0].Values);
+                Assert.Equal(new object[] { "x", "w" }, charts[0].Series[0].Arguments);
+                Assert.Equal(new double?[] { 20 }, charts[1].Series[0].Values);
+            }
+        }
+
+        [Fact]
         public void RadialGaugeDrawsItsNeedleAtTheValue()
         {
             var report = SalesReport(out var page);

@@ -61,7 +61,7 @@ namespace Stimulsoft.Report.Chart
 
             var rect = new RectangleF(point.Value.X - size.Width / 2, point.Value.Y - size.Height / 2, size.Width, size.Height);
             geom.CreateChildGeoms();
-            geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, rect));
+            geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, rect, labels.Core.GetLabelColor(series, index)));
         }
 
         public static StiSeriesLabels GetLabels(StiSeries series)

@@ -28,7 +28,13 @@ namespace Stimulsoft.Report.Chart
         IStiChart,
         IStiBorder,
         IStiBrush,
-        IStiExportImageExtended
+        IStiExportImageExtended,
+        IStiDataSource,
+        IStiDataRelation,
+        IStiMasterComponent,
+        IStiSort,
+        IStiFilter,
+        IStiProcessAtEnd
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)
@@ -52,6 +58,8 @@ namespace Stimulsoft.Report.Chart
             foreach (StiConstantLines line in this.ConstantLines) chart.ConstantLines.Add((StiConstantLines)line.Clone());
             chart.Strips = new StiStripsCollection();
             foreach (StiStrips strip in this.Strips) chart.Strips.Add((StiStrips)strip.Clone());
+            chart.Table = this.Table?.Clone() as StiChartTable;
+            chart.filters = this.filters?.Clone() as StiFiltersCollection;
 
             return chart;
         }
@@ -65,14 +73,26 @@ namespace Stimulsoft.Report.Chart
             foreach (var property in StiChartJsonHelper.Save(this, mode).Properties())
                 if (property.Name != "Ident") jObject.Add(property);
 
+            // The master component is kept by its name, as the data band keeps its own.
+            jObject.AddPropertyStringNullOrEmpty("MasterComponent", MasterComponent?.Name);
+
             return jObject;
         }
 
         public override void LoadFromJsonObject(JObject jObject)
         {
             base.LoadFromJsonObject(jObject);
+
             StiChartJsonHelper.Load(this, jObject);
+            if (jObject.Property("MasterComponent") != null)
+                jsonMasterComponentName = jObject["MasterComponent"].ToObject<string>();
         }
+
+        /// <summary>
+        /// The name of the master component read from JSON; the component is found by it when the master is asked
+        /// for first, once the whole report is loaded.
+        /// </summary>
+        private string jsonMasterComponentName;
         #endregion
 
         #region IStiBorder, IStiBrush
@@ -168,6 +188,28 @@ namespace Stimulsoft.Report.Chart
             }
         }
 
+        private StiChartTable table;
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Chart")]
+        public StiChartTable Table
+        {
+            get
+            {
+                return table;
+            }
+            set
+            {
+                table = value;
+                if (table != null) table.Chart = this;
+            }
+        }
+
+        /// <summary>
+        /// Gets the conditions of the series labels of the chart.
+        /// </summary>
+        [Browsable(false)]
+        public StiChartConditionsCollection SeriesLabelsConditions => (SeriesLabels as StiSeriesLabels)?.Conditions ?? new StiChartConditionsCollection();
+
         private IStiChartTitle title;
         [StiSerializable(StiSerializationVisibility.Class)]
         [StiCategory("Chart")]
@@ -194,6 +236,93 @@ namespace Stimulsoft.Report.Chart
 
         [Browsable(false)]
         public StiDataSource DataSource => Report?.Dictionary?.DataSources?[DataSourceName];
+
+        [Browsable(false)]
+        public bool IsDataSourceEmpty => DataSource == null;
+
+        /// <summary>
+        /// Gets or sets the name of the relation which links the rows of the chart to the current row of its master component.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string DataRelationName { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public StiDataRelation DataRelation => string.IsNullOrEmpty(DataRelationName) ? null : Report?.Dictionary?.Relations[DataRelationName];
+
+        /// <summary>
+        /// Gets or sets the master component (the data band the chart stands on) whose current row selects the rows of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Reference, StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad)]
+        [DefaultValue(null)]
+        [StiCategory("Data")]
+        public StiComponent MasterComponent
+        {
+            get
+            {
+                if (jsonMasterComponentName != null && Report != null)
+                {
+                    masterComponent = Report.GetComponentByName(jsonMasterComponentName);
+                    jsonMasterComponentName = null;
+                }
+                return masterComponent;
+            }
+            set
+            {
+                masterComponent = value;
+                jsonMasterComponentName = null;
+            }
+        }
+        private StiComponent masterComponent;
+
+        /// <summary>
+        /// Gets or sets the number of rows which the chart takes when it has no data source (the expressions of its
+        /// series are evaluated once a row).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        [StiCategory("Data")]
+        public int CountData { get; set; }
+
+        private StiFiltersCollection filters;
+        /// <summary>
+        /// Gets or sets the filters of the rows of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [StiCategory("Data")]
+        public StiFiltersCollection Filters
+        {
+            get
+            {
+                return filters ?? (filters = new StiFiltersCollection());
+            }
+            set
+            {
+                filters = value;
+            }
+        }
+
+        [StiSerializable]
+        [DefaultValue(StiFilterMode.And)]
+        [StiCategory("Data")]
+        public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
+
+        /// <summary>
+        /// Gets or sets a value which indicates that the filters are in force.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        [StiCategory("Data")]
+        public bool FilterOn { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets a value which indicates that the chart takes its data at the end of the report.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [StiCategory("Chart")]
+        public bool ProcessAtEnd { get; set; }
 
         /// <summary>
         /// Gets or sets the sort of the data rows: column paths, each after "ASC" or "DESC".
@@ -309,6 +438,94 @@ namespace Stimulsoft.Report.Chart
         }
         #endregion
 
+        #region IStiEnumerator
+        private int position;
+        private bool isBof;
+        private bool isEof;
+
+        /// <summary>
+        /// Gets or sets the current row of the data of the chart: of its data source, else of its CountData rows.
+        /// </summary>
+        [Browsable(false)]
+        public int Position
+        {
+            get
+            {
+                return DataSource?.Position ?? position;
+            }
+            set
+            {
+                if (DataSource != null) DataSource.Position = value;
+                else position = value;
+            }
+        }
+
+        [Browsable(false)]
+        public int Count => DataSource?.Count ?? CountData;
+
+        [Browsable(false)]
+        public bool IsBof
+        {
+            get
+            {
+                return DataSource?.IsBof ?? isBof;
+            }
+            set
+            {
+                if (DataSource != null) DataSource.IsBof = value;
+                else isBof = value;
+            }
+        }
+
+        [Browsable(false)]
+        public bool IsEof
+        {
+            get
+            {
+                return DataSource?.IsEof ?? isEof;
+            }
+            set
+            {
+                if (DataSource != null) DataSource.IsEof = value;
+                else isEof = value;
+            }
+        }
+
+        [Browsable(false)]
+        public bool IsEmpty => Count == 0;
+
+        public void First()
+        {
+            if (DataSource != null) DataSource.First();
+            else
+            {
+                position = 0;
+                isBof = true;
+                isEof = CountData == 0;
+            }
+        }
+
+        public void Prior()
+        {
+            if (DataSource != null) DataSource.Prior();
+            else if (position <= 0) isBof = true;
+            else position--;
+        }
+
+        public void Next()
+        {
+            if (DataSource != null) DataSource.Next();
+            else if (position >= CountData - 1) isEof = true;
+            else position++;
+        }
+
+        public void Last()
+        {
+            if (DataSource != null) DataSource.Last();
+            else position = System.Math.Max(0, CountData - 1);
+        }
+        #endregion
+
         #region IStiExportImageExtended
         public virtual Image GetImage(ref float zoom)
         {
@@ -343,6 +560,7 @@ namespace Stimulsoft.Report.Chart
             this.Legend = new StiLegend();
             this.Title = new StiChartTitle();
             this.SeriesLabels = new StiCenterAxisLabels();
+            this.Table = new StiChartTable();
             PlaceOnToolbox = true;
         }
     }

@@ -66,7 +66,8 @@ namespace Stimulsoft.Report.Chart
                     var text = labels.Core.GetLabelText(series, item.Value, argument);
                     var size = context.MeasureString(text, new StiFontGeom(labels.Font));
                     var x = labels is StiOutsideLeftFunnelLabels ? rect.X : labels is StiOutsideRightFunnelLabels ? rect.Right - size.Width : cx - size.Width / 2;
-                    geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, new RectangleF(x, y + (height - size.Height) / 2, size.Width, size.Height)));
+                    geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, new RectangleF(x, y + (height - size.Height) / 2, size.Width, size.Height),
+                        labels.Core.GetLabelColor(series, item.Index)));
                 }
                 y += height;
             }

@@ -148,7 +148,8 @@ namespace Stimulsoft.Report.Chart
                     var size = GetMarkerSize(series, index);
                     var markerRect = new RectangleF(points[position].X - size / 2, points[position].Y - size / 2, size, size);
                     if (series.Marker != null && series.Marker.Visible || series is StiScatterSeries)
-                        geom.ChildGeoms.Add(new StiMarkerGeom(geom, value, index, series, markerRect, series.Marker?.Brush ?? new StiSolidBrush(series.LineColor)));
+                        geom.ChildGeoms.Add(new StiMarkerGeom(geom, value, index, series, markerRect,
+                            series.ProcessSeriesBrushes(index, series.Marker?.Brush ?? new StiSolidBrush(series.LineColor))));
                     RenderLabel(context, geom, series, index, value, markerRect);
                 }
             }

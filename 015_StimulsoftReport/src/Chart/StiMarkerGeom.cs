@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
 
@@ -19,11 +20,15 @@ namespace Stimulsoft.Report.Chart
 
             var series = (StiBaseLineSeries)Series;
             var bubble = series as StiBubbleSeries;
-            var type = bubble != null ? StiMarkerType.Circle : series.Marker?.Type ?? StiMarkerType.Circle;
+            // The first condition of the series that the value meets gives the marker its type and angle.
+            var condition = bubble != null ? null : series.Conditions.Cast<StiChartCondition>().FirstOrDefault(c => series.IsTrue(c, Index));
+            var type = bubble != null ? StiMarkerType.Circle : condition?.MarkerType ?? series.Marker?.Type ?? StiMarkerType.Circle;
+            var angle = condition?.MarkerAngle ?? series.Marker?.Angle ?? 0f;
             var brush = bubble != null ? bubble.Brush : (object)SeriesBrush;
             var border = bubble != null ? bubble.BorderColor : series.Marker?.BorderColor ?? series.LineColor;
 
             var path = GetPath(type, rect);
+            if (angle != 0) Rotate(path, angle, new PointF(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
             context.PushSmoothingModeToAntiAlias();
             context.FillPath(brush, path, rect, this, GetInteractionData(), Index);
             context.DrawPath(new StiPenGeom(border), path, rect);
@@ -62,6 +67,23 @@ namespace Stimulsoft.Report.Chart
                     break;
             }
             return path;
+        }
+
+        /// <summary>
+        /// Turns the straight sides of a marker by the angle (degrees) about its middle; a circle stays as it is.
+        /// </summary>
+        private static void Rotate(List<StiSegmentGeom> path, float angle, PointF center)
+        {
+            var radians = angle * Math.PI / 180;
+            float cos = (float)Math.Cos(radians), sin = (float)Math.Sin(radians);
+            foreach (var line in path.OfType<StiLineSegmentGeom>())
+            {
+                float x1 = line.X1 - center.X, y1 = line.Y1 - center.Y, x2 = line.X2 - center.X, y2 = line.Y2 - center.Y;
+                line.X1 = center.X + x1 * cos - y1 * sin;
+                line.Y1 = center.Y + x1 * sin + y1 * cos;
+                line.X2 = center.X + x2 * cos - y2 * sin;
+                line.Y2 = center.Y + x2 * sin + y2 * cos;
+            }
         }
 
         public StiMarkerGeom(StiAreaGeom areaGeom, double value, int index, IStiSeries series, RectangleF clientRectangle, StiBrush brush)

@@ -83,7 +83,8 @@ namespace Stimulsoft.Report.Chart
             var distance = pieLabels != null && pieLabels.Outside ? outer + 6 + Math.Max(size.Width, size.Height) / 2 : (inner + outer) / 2;
             var radians = angle * Math.PI / 180;
             var point = new PointF(center.X + (float)(Math.Cos(radians) * distance), center.Y + (float)(Math.Sin(radians) * distance));
-            geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, new RectangleF(point.X - size.Width / 2, point.Y - size.Height / 2, size.Width, size.Height)));
+            geom.ChildGeoms.Add(new StiSeriesLabelsGeom(labels, text, new RectangleF(point.X - size.Width / 2, point.Y - size.Height / 2, size.Width, size.Height),
+                labels.Core.GetLabelColor(series, index)));
         }
 
         /// <summary>

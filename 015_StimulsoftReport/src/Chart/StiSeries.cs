@@ -366,7 +366,7 @@ namespace Stimulsoft.Report.Chart
         /// <summary>
         /// Whether the item of the value at index meets the filter (compared as the engine compares the columns of data).
         /// </summary>
-        private bool IsTrue(IStiChartFilter filter, int index)
+        internal bool IsTrue(IStiChartFilter filter, int index)
         {
             object item;
             switch (filter.Item)

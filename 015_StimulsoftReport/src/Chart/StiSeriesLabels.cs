@@ -19,6 +19,8 @@ namespace Stimulsoft.Report.Chart
             labels.Brush = this.Brush?.Clone() as StiBrush;
             labels.Font = this.Font?.Clone() as Font;
             labels.Core = new StiSeriesLabelsCoreXF(labels);
+            labels.Conditions = new StiChartConditionsCollection();
+            foreach (StiChartCondition condition in this.Conditions) labels.Conditions.Add((StiChartCondition)condition.Clone());
             return labels;
         }
         #endregion
@@ -96,6 +98,13 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue(0f)]
         public float Angle { get; set; }
+
+        /// <summary>
+        /// Gets or sets the conditions of the labels: the label of a value that meets one is drawn in its color.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Editor("Stimulsoft.Report.Chart.Design.StiChartConditionsEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        public StiChartConditionsCollection Conditions { get; set; } = new StiChartConditionsCollection();
         #endregion
 
         #region Methods

@@ -75,6 +75,19 @@ namespace Stimulsoft.Report.Chart
         }
 
         /// <summary>
+        /// Returns the color of the label of the value at index: the color of the first condition of the labels that
+        /// the value meets, else the labels' color.
+        /// </summary>
+        public Color GetLabelColor(StiSeries series, int index)
+        {
+            foreach (StiChartCondition condition in SeriesLabels.Conditions)
+            {
+                if (series.IsTrue(condition, index)) return condition.Color;
+            }
+            return SeriesLabels.LabelColor;
+        }
+
+        /// <summary>
         /// Formats a value with a .NET format ("N2", "P0", "{0:C}"), or as it is.
         /// </summary>
         public static string FormatValue(double value, string format)

@@ -12,6 +12,11 @@ namespace Stimulsoft.Report.Chart
 
         public string Text { get; }
 
+        /// <summary>
+        /// Gets the color of the text: the labels' color, or the color of a condition that the value meets.
+        /// </summary>
+        public Color LabelColor { get; }
+
         public override void Draw(StiContext context)
         {
             context.FillRectangle(Labels.Brush, ClientRectangle);
@@ -23,13 +28,14 @@ namespace Stimulsoft.Report.Chart
             sf.LineAlignment = StringAlignment.Center;
             var rect = ClientRectangle;
             rect.Inflate(2, 0);
-            context.DrawString(Text, new StiFontGeom(Labels.Font), Labels.LabelColor, rect, sf);
+            context.DrawString(Text, new StiFontGeom(Labels.Font), LabelColor, rect, sf);
         }
 
-        public StiSeriesLabelsGeom(StiSeriesLabels labels, string text, RectangleF clientRectangle) : base(clientRectangle)
+        public StiSeriesLabelsGeom(StiSeriesLabels labels, string text, RectangleF clientRectangle, Color? labelColor = null) : base(clientRectangle)
         {
             this.Labels = labels;
             this.Text = text;
+            this.LabelColor = labelColor ?? labels.LabelColor;
         }
     }
 }

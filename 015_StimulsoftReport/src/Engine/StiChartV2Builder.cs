@@ -12,6 +12,8 @@ namespace Stimulsoft.Report.Engine
     /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
     /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
     /// the rows into one series a key (series from data); then the values are filtered, sorted and cut to their top N.
+    /// The rows are those of the chart: related to the current row of its master, passing its filters, or its
+    /// CountData rows when it has no data source.
     /// </summary>
     public class StiChartV2Builder : StiComponentV2Builder
     {
@@ -31,8 +33,9 @@ namespace Stimulsoft.Report.Engine
             var seriesList = new List<StiSeries>();
             foreach (StiSeries series in chart.Series)
             {
+                // The rows of the data source, else the CountData rows of a chart without one.
                 var source = GetDataSource(chart, series);
-                if (source == null)
+                if (source == null && (masterChart.CountData <= 0 || !HasData(series)))
                 {
                     FillFromLists(masterChart, series);
                     seriesList.Add(series);
@@ -74,12 +77,16 @@ namespace Stimulsoft.Report.Engine
             }
         }
 
+        private static bool HasData(StiSeries series)
+        {
+            return !string.IsNullOrEmpty(series.ValueDataColumn) || !string.IsNullOrWhiteSpace(series.Value?.Value)
+                || !string.IsNullOrEmpty((series as StiFinancialSeries)?.ValueDataColumnClose);
+        }
+
         private static StiDataSource GetDataSource(StiChart chart, StiSeries series)
         {
             var dictionary = chart.Report?.Dictionary;
-            var financial = series as StiFinancialSeries;
-            if (dictionary == null || string.IsNullOrEmpty(series.ValueDataColumn) && string.IsNullOrWhiteSpace(series.Value?.Value)
-                && string.IsNullOrEmpty(financial?.ValueDataColumnClose)) return null;
+            if (dictionary == null || !HasData(series)) return null;
             if (chart.DataSource != null) return chart.DataSource;
 
             var column = !string.IsNullOrEmpty(series.ValueDataColumn) ? series.ValueDataColumn : series.ArgumentDataColumn;
@@ -100,22 +107,34 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
-        /// Reads the value, argument (and end value, weight, key, title and color) of each row of the data source,
-        /// restoring its position afterwards.
+        /// Reads the value, argument (and end value, weight, key, title and color) of each row of the data source
+        /// (without one, of the CountData rows of the chart) that passes the filters of the chart; a chart with a
+        /// master component and a relation takes the rows related to the master's current row. The rows and the
+        /// position of the source are given back afterwards.
         /// </summary>
         private static List<Row> ReadRows(StiChart chart, StiSeries series, StiDataSource source)
         {
             var rows = new List<Row>();
-            var position = source.Position;
+            var sourceRows = source?.Rows;
+            var position = source?.Position ?? chart.Position;
+            var filter = chart.FilterOn && chart.Filters.Count > 0;
+            var sourceName = source?.Name ?? chart.DataSourceName;
             var range = series as StiRangeSeries;
             var bubble = series as StiBubbleSeries;
             var financial = series as StiFinancialSeries;
             var sankey = series as StiSankeySeries;
             try
             {
-                for (var index = 0; index < source.Count; index++)
+                if (source != null && chart.MasterComponent != null && !string.IsNullOrEmpty(chart.DataRelationName))
+                    source.SetDetails(chart.DataRelationName);
+
+                var count = source?.Count ?? chart.CountData;
+                for (var index = 0; index < count; index++)
                 {
-                    source.Position = index;
+                    if (source != null) source.Position = index;
+                    else chart.Position = index;
+                    if (filter && !StiDataFilterHelper.IsTrue(chart.Filters, chart.FilterMode, sourceName, e => Evaluate(chart, null, e))) continue;
+
                     var row = new Row
                     {
                         Value = StiSeries.ToValue(Evaluate(chart, series.ValueDataColumn, series.Value?.Value)),
@@ -135,7 +154,13 @@ namespace Stimulsoft.Report.Engine
             }
             finally
             {
-                source.Position = position;
+                if (source != null)
+                {
+                    source.SetRows(sourceRows);
+                    source.Position = position;
+                }
+                else
+                    chart.Position = position;
             }
             return rows;
         }

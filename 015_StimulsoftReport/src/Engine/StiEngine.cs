@@ -57,6 +57,7 @@ namespace Stimulsoft.Report.Engine
         private readonly List<StiBand> repeatedHeaders = new List<StiBand>();
         private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> pageEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
         private readonly List<KeyValuePair<StiSimpleText, StiSimpleText>> reportEndTexts = new List<KeyValuePair<StiSimpleText, StiSimpleText>>();
+        private readonly List<KeyValuePair<Chart.StiChart, Chart.StiChart>> reportEndCharts = new List<KeyValuePair<Chart.StiChart, Chart.StiChart>>();
         private readonly HashSet<StiBand> printedBands = new HashSet<StiBand>();
         private readonly Dictionary<StiComponent, StiParserParameters> registeredTexts = new Dictionary<StiComponent, StiParserParameters>();
         private readonly Dictionary<StiComponent, KeyValuePair<StiBand, int>> placedBands = new Dictionary<StiComponent, KeyValuePair<StiBand, int>>();
@@ -138,6 +139,8 @@ namespace Stimulsoft.Report.Engine
             Report.TotalPageCount = Report.TotalPageCountThrough = Report.RenderedPages.Count;
             foreach (var pair in reportEndTexts)
                 EvaluateText(pair.Key, pair.Value);
+            foreach (var pair in reportEndCharts)
+                StiChartV2Builder.RenderSeries(pair.Key, pair.Value);
 
             // The bands gave their data sources the rows they walk (filtered, sorted, the details of a row); the totals
             // of the summary and of the texts above run over those rows. The sources now walk their own rows again.
@@ -173,6 +176,7 @@ namespace Stimulsoft.Report.Engine
             pageCounts.Clear();
             printedBands.Clear();
             reportEndTexts.Clear();
+            reportEndCharts.Clear();
             placedBands.Clear();
             keepFirst = keepWhole = lastRowCopy = null;
 
@@ -826,7 +830,11 @@ namespace Stimulsoft.Report.Engine
             else if (template is BarCodes.StiBarCode barCode && copy is BarCodes.StiBarCode barCodeCopy)
                 barCodeCopy.CodeValue = Convert.ToString(EvaluateProperty(barCode.Code?.Value, barCode));
             else if (template is Chart.StiChart chart && copy is Chart.StiChart chartCopy)
-                StiChartV2Builder.RenderSeries(chart, chartCopy);
+            {
+                // A chart processed at the end of the report takes its data then.
+                if (chart.ProcessAtEnd) reportEndCharts.Add(new KeyValuePair<Chart.StiChart, Chart.StiChart>(chart, chartCopy));
+                else StiChartV2Builder.RenderSeries(chart, chartCopy);
+            }
             else if (template is Gauge.StiGauge gauge && copy is Gauge.StiGauge gaugeCopy)
                 StiGaugeV2Builder.RenderGauge(gauge, gaugeCopy);
             else if (template is Maps.StiMap map && copy is Maps.StiMap mapCopy)

@@ -363,7 +363,8 @@ namespace Stimulsoft.Base.Serializing
 
                 writer.WriteString(Converter.ObjectToString(value) ?? string.Empty);
             }
-            else if (visibility == StiSerializationVisibility.List && value is IEnumerable)
+            // An array (the columns of a relation, a sort) is written as a list whatever its visibility, as it is read.
+            else if ((visibility == StiSerializationVisibility.List || value is Array) && value is IEnumerable)
             {
                 var items = ((IEnumerable)value).Cast<object>().ToList();
                 writer.WriteAttributeString("isList", "true");

@@ -1,0 +1,80 @@
+using System.ComponentModel;
+using System.Drawing;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Serializing;
+
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The table of the chart: the values of the series under the area, a row a series (its marker and title) and a
+    /// column an argument, with grid lines; hidden unless Visible.
+    /// </summary>
+    public class StiChartTable : System.ICloneable, IStiJsonReportObject
+    {
+        #region ICloneable
+        public virtual object Clone()
+        {
+            var obj = (StiChartTable)MemberwiseClone();
+            obj.Font = this.Font?.Clone() as Font;
+            return obj;
+        }
+        #endregion
+
+        #region IStiJsonReportObject
+        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            return StiChartJsonHelper.Save(this, mode);
+        }
+
+        public virtual void LoadFromJsonObject(JObject jObject)
+        {
+            StiChartJsonHelper.Load(this, jObject);
+        }
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        public IStiChart Chart { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value which indicates that the table takes its colors from the chart style.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool AllowApplyStyle { get; set; } = true;
+
+        [StiSerializable]
+        public Font Font { get; set; } = new Font("Arial", 8);
+
+        [StiSerializable]
+        public Color TextColor { get; set; } = Color.DimGray;
+
+        [StiSerializable]
+        public Color GridLineColor { get; set; } = Color.Gray;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool GridLinesHor { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool GridLinesVert { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool GridOutline { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets a value which indicates that a row shows the color of its series before its title.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool MarkerVisible { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Visible { get; set; }
+        #endregion
+    }
+}

@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Chart
 {
     /// <summary>
     /// The core object of the chart: it gives the parts of the chart the colors of its style and lays the chart out
-    /// (the title, the legend, and the area with its series in the rest) as a tree of cell geoms.
+    /// (the title, the legend, the table, and the area with its series in the rest) as a tree of cell geoms.
     /// </summary>
     public class StiChartCoreXF
     {
@@ -26,6 +26,11 @@ namespace Stimulsoft.Report.Chart
             (Chart.Area as StiArea)?.ApplyStyle(style);
             Chart.Legend?.ApplyStyle(style);
             (Chart.SeriesLabels as StiSeriesLabels)?.Core.ApplyStyle(style);
+            if (Chart.Table != null && Chart.Table.AllowApplyStyle)
+            {
+                Chart.Table.TextColor = style.Core.AxisLabelsColor;
+                Chart.Table.GridLineColor = style.Core.AxisLineColor;
+            }
             if (Chart.Title != null && Chart.Title.AllowApplyStyle)
                 Chart.Title.Brush = new StiSolidBrush(style.Core.TitleColor);
 
@@ -77,8 +82,17 @@ namespace Stimulsoft.Report.Chart
                     legendGeom = null;
             }
 
+            // The table of the values under the area (of an area with axes).
+            StiChartTableGeom tableGeom = null;
+            if (Chart.Table != null && Chart.Table.Visible && Chart.Area is StiAxisArea && Chart.Series.Count > 0)
+            {
+                tableGeom = new StiChartTableGeom(Chart.Table, context);
+                rect = tableGeom.Place(rect);
+            }
+
             var areaGeom = Chart.Area.Core.Render(context, rect);
             if (areaGeom != null) chartGeom.ChildGeoms.Add(areaGeom);
+            if (tableGeom != null) chartGeom.ChildGeoms.Add(tableGeom);
             if (legendGeom != null) chartGeom.ChildGeoms.Add(legendGeom);
 
             return chartGeom;

@@ -251,7 +251,7 @@ namespace Stimulsoft.Report.Tests
     
 
         [Fact]
-        public void ChartOnAMasterBandTakesTheRelatedRowsThatPassItsFilters()
+        public void ChartOnAMasterBandTakesTheRelatedRowsThatPassItsFiltersInTheOrderOfItsSort()
         {
             var data = new DataSet();
             var categories = data.Tables.Add("Categories");
@@ -278,14 +278,15 @@ namespace Stimulsoft.Report.Tests
                 Name = "Chart1",
                 DataSourceName = "Orders",
                 MasterComponent = master,
-                DataRelationName = "CategoryOrders"
+                DataRelationName = "CategoryOrders",
+                Sort = new[] { "ASC", "Amount" }
             };
             chart.Filters.Add(new StiFilter(StiFilterItem.Value, "Amount", StiFilterCondition.GreaterThan, "5", "", StiFilterDataType.Numeric, null));
             chart.Series.Add(new StiClusteredColumnSeries { ValueDataColumn = "Orders.Amount", ArgumentDataColumn = "Orders.Name" });
             master.Components.Add(chart);
             report.Pages[0].Components.Add(master);
 
-            // The template read back (XML and JSON) keeps the master, relation and filters of the chart.
+            // The template read back (XML and JSON) keeps the master, relation, filters and sort of the chart.
             foreach (var json in new[] { false, true })
             {
                 var loaded = new StiReport();
@@ -296,8 +297,8 @@ namespace Stimulsoft.Report.Tests
 
                 var charts = loaded.RenderedPages.Cast<StiPage>().SelectMany(p => p.GetComponents().OfType<StiChart>()).ToList();
                 Assert.Equal(2, charts.Count);
-                Assert.Equal(new double?[] { 10, 7 }, charts[0].Series[0].Values);
-                Assert.Equal(new object[] { "x", "w" }, charts[0].Series[0].Arguments);
+                Assert.Equal(new double?[] { 7, 10 }, charts[0].Series[0].Values);
+                Assert.Equal(new object[] { "w", "x" }, charts[0].Series[0].Arguments);
                 Assert.Equal(new double?[] { 20 }, charts[1].Series[0].Values);
             }
         }

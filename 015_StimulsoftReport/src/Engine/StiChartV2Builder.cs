@@ -12,8 +12,8 @@ namespace Stimulsoft.Report.Engine
     /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
     /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
     /// the rows into one series a key (series from data); then the values are filtered, sorted and cut to their top N.
-    /// The rows are those of the chart: related to the current row of its master, passing its filters, or its
-    /// CountData rows when it has no data source.
+    /// The rows are those of the chart: related to the current row of its master, passing its filters, in the order of
+    /// its sort, or its CountData rows when it has no data source.
     /// </summary>
     public class StiChartV2Builder : StiComponentV2Builder
     {
@@ -109,8 +109,8 @@ namespace Stimulsoft.Report.Engine
         /// <summary>
         /// Reads the value, argument (and end value, weight, key, title and color) of each row of the data source
         /// (without one, of the CountData rows of the chart) that passes the filters of the chart; a chart with a
-        /// master component and a relation takes the rows related to the master's current row. The rows and the
-        /// position of the source are given back afterwards.
+        /// master component and a relation takes the rows related to the master's current row; they come in the order
+        /// of the chart's sort. The rows and the position of the source are given back afterwards.
         /// </summary>
         private static List<Row> ReadRows(StiChart chart, StiSeries series, StiDataSource source)
         {
@@ -119,6 +119,8 @@ namespace Stimulsoft.Report.Engine
             var position = source?.Position ?? chart.Position;
             var filter = chart.FilterOn && chart.Filters.Count > 0;
             var sourceName = source?.Name ?? chart.DataSourceName;
+            var sorts = StiDataFilterHelper.GetSorts(chart.Sort, sourceName);
+            var sortValues = new List<object[]>();
             var range = series as StiRangeSeries;
             var bubble = series as StiBubbleSeries;
             var financial = series as StiFinancialSeries;
@@ -150,6 +152,22 @@ namespace Stimulsoft.Report.Engine
                         row.Financial = new[] { financial.ValueDataColumnOpen, financial.ValueDataColumnClose, financial.ValueDataColumnHigh, financial.ValueDataColumnLow }
                             .Select(c => StiSeries.ToValue(Evaluate(chart, c, null))).ToArray();
                     rows.Add(row);
+                    sortValues.Add(sorts.Select(sort => StiParser.ParseTextValue(sort.Key, chart)).ToArray());
+                }
+
+                if (sorts.Count > 0)
+                {
+                    var comparer = Comparer<int>.Create((a, b) =>
+                    {
+                        for (var level = 0; level < sorts.Count; level++)
+                        {
+                            var result = StiDataFilterHelper.CompareValues(sortValues[a][level], sortValues[b][level]);
+                            if (result != 0) return sorts[level].Value ? -result : result;
+                        }
+                        return 0;
+                    });
+                    var unsorted = rows;
+                    rows = Enumerable.Range(0, unsorted.Count).OrderBy(i => i, comparer).Select(i => unsorted[i]).ToList();
                 }
             }
             finally

@@ -396,6 +396,13 @@ namespace Stimulsoft.Report.Tests
             Assert.Single(report.RenderedPages);
             Assert.Equal(new[] { "A", "x", "z", "B", "y" }, Texts(report.RenderedPages[0]));
 
+            // The template read back from XML keeps the detail's master and relation (and the relation its columns).
+            var loaded = new StiReport();
+            loaded.LoadFromString(report.SaveToString());
+            loaded.RegData(data);
+            loaded.Render();
+            Assert.Equal(new[] { "A", "x", "z", "B", "y" }, Texts(loaded.RenderedPages[0]));
+
             // The sub-report shows its rows in two columns, and its band grows with them.
             var renderedTitle = (StiContainer)report.RenderedPages[0].Components[0];
             var subRows = ((StiContainer)renderedTitle.Components[0]).Components.Cast<StiContainer>().ToList();

@@ -25,6 +25,8 @@ namespace Stimulsoft.Report.Design.Tests
             public void UndoRedoSave(string name) { }
             public void UndoRedoSave(string name, bool onlyCurrentPage) { }
             public void Refresh() { }
+            public double XToPage(int x) => x;
+            public double YToPage(int y) => y;
         }
 
         [Fact]

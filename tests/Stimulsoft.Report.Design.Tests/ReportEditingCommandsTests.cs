@@ -26,6 +26,8 @@ namespace Stimulsoft.Report.Design.Tests
             public void UndoRedoSave(string name) => UndoPoints.Add(name);
             public void UndoRedoSave(string name, bool onlyCurrentPage) => UndoPoints.Add(name);
             public void Refresh() => Refreshes++;
+            public double XToPage(int x) => x;
+            public double YToPage(int y) => y;
         }
 
         private static IStiReportEditorDraleBex CreateWrapper(IStiDesignerBase designer)

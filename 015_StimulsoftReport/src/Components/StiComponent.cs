@@ -1924,6 +1924,15 @@ namespace Stimulsoft.Report.Components
         {
             return Name;
         }
+
+        /// <summary>
+        /// Returns the name of the component as the designer's lists show it (a page as its tab): its alias alone with
+        /// <paramref name="onlyAlias"/> (when it has one), else its name.
+        /// </summary>
+        public string ToString(bool onlyAlias)
+        {
+            return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : Name;
+        }
         #endregion
 
         #region Constructors

@@ -61,17 +61,6 @@ namespace Stimulsoft.Report.Components
         public bool IsDesktopSurfaceSelected => !(this is Surface.IStiSurface surface) || surface.IsDesktopSurfaceSelected;
         #endregion
 
-        #region Methods.Name
-        /// <summary>
-        /// Returns the name of the page as its tab shows it: its alias alone with <paramref name="onlyAlias"/> (when
-        /// it has one), else its name.
-        /// </summary>
-        public string ToString(bool onlyAlias)
-        {
-            return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : Name;
-        }
-        #endregion
-
         #region Methods.Selected
         private StiComponent[] GetSelectedArray()
         {

@@ -259,6 +259,14 @@ namespace Stimulsoft.Report.Components
 
         #region Methods
         /// <summary>
+        /// Sets the text (the expression) of the component.
+        /// </summary>
+        public void SetTextInternal(string text)
+        {
+            this.Text = new StiExpression(text);
+        }
+
+        /// <summary>
         /// Sets the text value of the component.
         /// </summary>
         public virtual void SetText(object value)

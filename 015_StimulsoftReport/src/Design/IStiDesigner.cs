@@ -74,16 +74,6 @@ namespace Stimulsoft.Report.Design
 		StiQuickButton[] GetQuickButtons(StiComponent component);
 
 		/// <summary>
-		/// Converts a horizontal coordinate of the page view into the units of the page.
-		/// </summary>
-		double XToPage(int x);
-
-		/// <summary>
-		/// Converts a vertical coordinate of the page view into the units of the page.
-		/// </summary>
-		double YToPage(int y);
-
-		/// <summary>
 		/// Saves an undo point of the whole report.
 		/// </summary>
 		/// <summary>

@@ -37,6 +37,16 @@ namespace Stimulsoft.Report.Design
 		/// Repaints the design surface.
 		/// </summary>
 		void Refresh();
+
+		/// <summary>
+		/// Converts a horizontal coordinate of the page view into the units of the page.
+		/// </summary>
+		double XToPage(int x);
+
+		/// <summary>
+		/// Converts a vertical coordinate of the page view into the units of the page.
+		/// </summary>
+		double YToPage(int y);
 		#endregion
 	}
 }

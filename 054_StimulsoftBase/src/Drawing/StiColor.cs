@@ -100,7 +100,7 @@ namespace Stimulsoft.Base.Drawing
         /// Alpha is written only when the color is not opaque: opaque red gives "#FF0000", and
         /// half-transparent red gives "#80FF0000".
         /// </summary>
-        public static string ToHex(Color c)
+        public static string ToHex(this Color c)
         {
             return c.A != 255
                 ? "#" + c.A.ToString("X2") + c.R.ToString("X2") + c.G.ToString("X2") + c.B.ToString("X2")

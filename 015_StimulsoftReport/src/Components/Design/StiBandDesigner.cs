@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.Components.Design
 		/// Same hit test for a mouse position in control pixels, with a smaller base size of four
 		/// hundredths of an inch.
 		/// </summary>
-		public override StiAction PointInRect(StiDesigner designer, StiComponent comp, int x, int y)
+		public override StiAction PointInRect(IStiDesignerBase designer, StiComponent comp, int x, int y)
 		{
             StiBand band = comp as StiBand;
 			
@@ -102,8 +102,8 @@ namespace Stimulsoft.Report.Components.Design
 			
 			RectangleD r = comp.SelectRectangle;
 
-			double xx = StiConvert.XToPage(designer, x);
-			double yy = StiConvert.YToPage(designer, y);
+			double xx = designer.XToPage(x);
+			double yy = designer.YToPage(y);
 			
 			RectangleD sr = new RectangleD(
 				r.Left + r.Width / 2 - squareSize / 2, 
@@ -154,7 +154,7 @@ namespace Stimulsoft.Report.Components.Design
 			return StiAction.None;
 		}
 
-		public StiBandDesigner(StiDesigner designer) : base(designer)
+		public StiBandDesigner(IStiDesignerBase designer) : base(designer)
 		{
 		}
 		#endregion

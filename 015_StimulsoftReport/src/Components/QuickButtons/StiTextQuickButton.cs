@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.QuickButtons;
 using Stimulsoft.Report.Components.TextFormats.Design;
 using Stimulsoft.Controls;
 using Stimulsoft.Base.Drawing;

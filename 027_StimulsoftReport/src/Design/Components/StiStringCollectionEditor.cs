@@ -10,6 +10,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Base.Localization;
+using StiForm = Stimulsoft.Controls.StiForm;
 
 
 namespace Stimulsoft.Report.Design.Components

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
@@ -90,11 +91,11 @@ namespace Stimulsoft.Report.Design.Editors
             return EditTextExpression(report, ref text, GetTips(tip, idents), isExpression, returnType, null);
         }
 
-        public static bool EditTextExpression(StiReport report, ref string text, string[] tips, bool isExpression, Type returnType, string[] idents)
+        public static bool EditTextExpression(StiReport report, ref string text, string[] tips, bool isExpression, Type returnType, IEnumerable<string> idents)
         {
             var mode = isExpression ? StiCodeEditorMode.EditorExpression : StiCodeEditorMode.EditorTextExpression;
 
-            return Edit(report, ref text, mode, null, true, Concat(tips, idents), returnType, StiTypedExpressionAIType.None) == DialogResult.OK;
+            return Edit(report, ref text, mode, null, true, Concat(tips, idents?.ToArray()), returnType, StiTypedExpressionAIType.None) == DialogResult.OK;
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Export;
+using StiPanel = Stimulsoft.Controls.StiPanel;
 
 
 namespace Stimulsoft.Report.Design.Wizards

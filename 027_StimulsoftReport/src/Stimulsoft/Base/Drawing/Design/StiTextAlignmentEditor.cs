@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Base.Drawing.Design
 {

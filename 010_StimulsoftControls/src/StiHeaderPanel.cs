@@ -17,7 +17,7 @@ public class StiHeaderPanel : Panel,
     #region IStiVisualThemeControl
     public virtual void RefreshThemeColors()
     {
-        this.BackColor = StiUX.Background;
+        this.BackColor = StiFillHelper.GetColor(this.BackFill);
         this.ForeColor = StiUX.HeaderForeground;
         this.Invalidate();
     }
@@ -41,6 +41,25 @@ public class StiHeaderPanel : Panel,
             }
         }
     }
+
+    /// <summary>
+    /// Gets or sets the theme fill of the panel's background.
+    /// </summary>
+    [DefaultValue(StiFill.Background)]
+    [Category("Stimulsoft")]
+    public StiFill BackFill
+    {
+        get => this.backFill;
+        set
+        {
+            if (this.backFill != value)
+            {
+                this.backFill = value;
+                RefreshThemeColors();
+            }
+        }
+    }
+    private StiFill backFill = StiFill.Background;
 
     /// <summary>
     /// Gets or sets the height of the header, unscaled.

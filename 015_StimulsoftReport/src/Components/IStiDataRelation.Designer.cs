@@ -8,6 +8,11 @@ namespace Stimulsoft.Report.Components
 	public interface IStiDataRelation
 	{
         #region Properties
+        /// <summary>
+        /// The report of the component that takes the relation (the designer's quick button reads its designer there).
+        /// </summary>
+        StiReport Report { get; }
+
         StiDataRelation DataRelation { get; }
 
         /// <summary>

@@ -215,6 +215,15 @@ namespace Stimulsoft.Report.Components
 
         #region Methods
         /// <summary>
+        /// Selects all components of the container (a page, a band) and of its nested containers.
+        /// </summary>
+        public void SelectAll()
+        {
+            foreach (StiComponent comp in GetComponents())
+                comp.Select();
+        }
+
+        /// <summary>
         /// Returns all components of the container and of its nested containers.
         /// </summary>
         public StiComponentsCollection GetComponents()

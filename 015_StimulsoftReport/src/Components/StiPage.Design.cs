@@ -457,15 +457,6 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Selects all components of the page.
-        /// </summary>
-        public void SelectAll()
-        {
-            foreach (StiComponent comp in GetComponents())
-                comp.Select();
-        }
-
-        /// <summary>
         /// Removes the selected components (but not locked or restricted ones) from their containers.
         /// </summary>
         public void RemoveAllSelected()

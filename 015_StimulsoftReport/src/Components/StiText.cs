@@ -412,6 +412,14 @@ namespace Stimulsoft.Report.Components
         public virtual StiExcelValueExpression ExcelValue { get; set; } = new StiExcelValueExpression();
 
         /// <summary>
+        /// Gets or sets the value of the rendered text that is exported to Excel instead of the text (null: the text).
+        /// </summary>
+        [StiSerializable(StiSerializeTypes.SerializeToDocument)]
+        [Browsable(false)]
+        [DefaultValue(null)]
+        public virtual string ExcelDataValue { get; set; }
+
+        /// <summary>
         /// Gets or sets the format string of the text (the older form of TextFormat).
         /// </summary>
         [StiSerializable(StiSerializationVisibility.None)]

@@ -541,6 +541,17 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the parent data source of the relation with the specified name; of the relation with that name in
+        /// source too with <paramref name="allowRelationNameInSource"/>.
+        /// </summary>
+        public StiDataSource GetParentDataSource(string relationName, bool allowRelationNameInSource)
+        {
+            return allowRelationNameInSource
+                ? GetParentDataSource(relationName)
+                : GetParentRelations().ToList().FirstOrDefault(r => r.Name == relationName)?.ParentSource;
+        }
+
+        /// <summary>
         /// Returns the data sources which are parents of this data source.
         /// </summary>
         public StiDataSourcesCollection GetParentDataSources()

@@ -6,6 +6,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dialogs;
+using Stimulsoft.Report.Design.CrossTab;
 
 #endregion
 
@@ -36,7 +37,7 @@ namespace Stimulsoft.Report.CrossTab.Design
 		}
 		#endregion
 
-		public StiCrossTabDesigner(StiDesigner designer) : base(designer)
+		public StiCrossTabDesigner(IStiDesignerBase designer) : base(designer)
 		{
 
 		}

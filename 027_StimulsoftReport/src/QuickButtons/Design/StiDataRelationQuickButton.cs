@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
         {
             try
             {
-                var contextMenu = designer.DesignerControl.cmQuickButtons;
+                var contextMenu = ((StiDesignerControl)designer.DesignerControl).cmQuickButtons;
                 // The designer shares one quick button menu, so items from the previous popup are
                 // removed first.
                 contextMenu.SubItems.Clear();

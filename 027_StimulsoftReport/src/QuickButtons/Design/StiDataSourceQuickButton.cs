@@ -112,7 +112,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
         {
             try
             {
-                var contextMenu = designer.DesignerControl.cmQuickButtons;
+                var contextMenu = ((StiDesignerControl)designer.DesignerControl).cmQuickButtons;
                 // The menu is shared by all quick buttons, so it is cleared before being filled
                 // again.
                 contextMenu.SubItems.Clear();

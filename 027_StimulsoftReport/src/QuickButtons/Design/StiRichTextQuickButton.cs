@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
@@ -65,7 +66,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
                 
                 // Cached text aliases are cleared so the designer shows the new binding on
                 // refresh.
-                designer.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designer.DesignerControl).TextAliasesHash.Clear();
                 designer.Refresh();
             }
             catch (Exception exp)
@@ -89,7 +90,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
                 // braces are stripped.
                 textComponent.DataColumn = menuItem.Tag as string;
 
-                designer.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designer.DesignerControl).TextAliasesHash.Clear();
                 designer.Refresh();
             }
             catch (Exception exp)

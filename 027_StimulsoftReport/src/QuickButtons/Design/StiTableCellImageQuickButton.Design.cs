@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 // Cached text aliases are cleared so the designer rebuilds the label it shows for
                 // this cell.
-                designerCtrl.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designerCtrl.DesignerControl).TextAliasesHash.Clear();
                 designerCtrl.Refresh();
             }
             catch (Exception ex)
@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 this.imageComponent.DataColumn = string.Empty;
 
-                designerCtrl.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designerCtrl.DesignerControl).TextAliasesHash.Clear();
                 designerCtrl.Refresh();
             }
             catch (Exception ex)

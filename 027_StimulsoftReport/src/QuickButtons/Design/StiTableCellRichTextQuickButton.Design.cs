@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
                 // two characters long, or Substring throws and the error is shown.
                 this.richTextComponent.DataColumn = path.Substring(1, path.Length - 2);
 
-                designerCtrl.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designerCtrl.DesignerControl).TextAliasesHash.Clear();
                 designerCtrl.Refresh();
             }
             catch (Exception ex)

@@ -75,7 +75,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
                 // reference and not as free text.
                 this.textComponent.Type = StiSystemTextType.DataColumn;
 
-                designerCtrl.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designerCtrl.DesignerControl).TextAliasesHash.Clear();
                 designerCtrl.Refresh();
             }
             catch (Exception ex)
@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 this.textComponent.Text = string.Empty;
 
-                designerCtrl.DesignerControl.TextAliasesHash.Clear();
+                ((StiDesignerControl)designerCtrl.DesignerControl).TextAliasesHash.Clear();
                 designerCtrl.Refresh();
             }
             catch (Exception ex)
@@ -151,7 +151,7 @@ namespace Stimulsoft.Report.QuickButtons.Design
 
                 this.textComponent = component as StiTableCell;
                 // The current text is handed to BuildDataSource when the field list is built.
-                this.componentContent = this.textComponent.Text;
+                this.componentContent = (string)this.textComponent.Text;
 
                 var item = new StiButtonItemX
                 {

@@ -510,9 +510,9 @@ namespace Stimulsoft.Base.Drawing.Design
                 {
                     node.Expand();
 
-                    var tag = node as TreeNodeEx;
-                    if (node.Tag != null && tag != null)
-                        this.dataBuilder.ExpandedNode(tag, this.includeCalcColumn);
+                    var nodeEx = node as TreeNodeEx;
+                    if (node.Tag != null && nodeEx != null)
+                        this.dataBuilder.ExpandedNode(nodeEx, this.includeCalcColumn);
                 }
                 this.SelectDataSourceNode(strs, index + 1, node.Nodes, view);
                 return;

@@ -15,7 +15,6 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Report.Components.Cards;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.CrossTab.Design;
 using Stimulsoft.Report.Design;

@@ -60,6 +60,15 @@ namespace Stimulsoft.Report.Design.Editors
         private TreeView treeViewDataColumn;
         private StiText systemText;
 
+		/// <summary>
+		/// The form as the text's designer opens it; this form shows the same on the first run (the text just
+		/// placed) as on a later edit.
+		/// </summary>
+		public StiSystemTextEditorForm(StiReport report, StiText systemText, bool firstRun)
+			: this(report, systemText)
+		{
+		}
+
 		public StiSystemTextEditorForm(StiReport report, StiText systemText)
 		{
             //
@@ -552,7 +561,7 @@ namespace Stimulsoft.Report.Design.Editors
             listBoxSystemVariables.Items.Clear();
             
             #region List box 系统变量
-            string[] names = StiSystemVariablesHelper.GetSystemVariables();
+            string[] names = StiSystemVariablesHelper.GetSystemVariables(this.report).ToArray();
             foreach (string name in names)listBoxSystemVariables.Items.Add(name);
             #endregion
 
@@ -905,7 +914,7 @@ namespace Stimulsoft.Report.Design.Editors
             }
             else if (TabControl.SelectedIndex == TabIndexSystemVariables)
             {
-                string[] names = StiSystemVariablesHelper.GetSystemVariables();
+                string[] names = StiSystemVariablesHelper.GetSystemVariables(this.report).ToArray();
                 foreach (string name in names)
                 {
                     if(name.Equals(listBoxSystemVariables.SelectedItem))

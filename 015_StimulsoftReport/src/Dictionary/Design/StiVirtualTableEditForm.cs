@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 		private System.Windows.Forms.Panel panel1;
 		private Stimulsoft.Controls.StiMenuProvider stiMenuProvider1;
 		private System.Windows.Forms.ToolTip toolTip1;
-		private Stimulsoft.Report.Design.StiReportPropertyGrid pgColumns;
+		private Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid pgColumns;
 		private System.Windows.Forms.TreeView tvColumns;
         private Stimulsoft.Controls.StiGroupBox gbColumns;
 		private System.Windows.Forms.Splitter splitter1;
@@ -164,7 +164,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             this.ciDelete = new System.Windows.Forms.MenuItem();
             this.tbColumnDelete = new Stimulsoft.Controls.StiToolButton();
             this.tbColumnNew = new Stimulsoft.Controls.StiToolButton();
-            this.pgColumns = new Stimulsoft.Report.Design.StiReportPropertyGrid();
+            this.pgColumns = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();
             this.errorProvider = new System.Windows.Forms.ErrorProvider();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.stiToolBar1 = new Stimulsoft.Controls.StiToolBar();

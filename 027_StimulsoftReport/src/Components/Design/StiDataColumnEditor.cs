@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.Components.Design
 
             // At this scale the column image is centered in the cell; at other scales a small
             // outlined box with a middle line is drawn instead.
-            if (StiScaleUI.Id == SystemScaleID.Aliase10)
+            if (StiScaleUI.Id == SystemScaleID.x1)
             {
                 int imageWidth = StiDataImages.ImageWidth;
                 int imageHeight = StiDataImages.ImageHeight;

@@ -8,6 +8,9 @@ using Stimulsoft.Report.Design.Controls;
 
 namespace Stimulsoft.Report.Components.Design
 {
+	// The form's check boxes are the controls', not the report component of that name in Stimulsoft.Report.Components.
+	using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+
 	#region StiMarkdownEditorFindForm
 	/// <summary>
 	/// Find / Replace dialog for the Markdown editor: a Find row, a Replace row,

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DialogControls;
 
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;

@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.Design.Components
 
                 // At 100% scale the swatch is one pixel shorter so its outline fits inside the
                 // border.
-                if (StiScaleUI.Id == SystemScaleID.S100P)
+                if (StiScaleUI.Id == SystemScaleID.x1)
                     colorRect.Height -= 1;
             }
 

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.PropertyGrid;
+using Stimulsoft.Base.Design;
 
 namespace Stimulsoft.Report.Design.Components
 {

@@ -5,14 +5,14 @@ namespace Stimulsoft.Report.Design.Components
     /// </summary>
     internal struct StiFontIconMetadata
     {
-        internal StiFontIconMetadata(Helpers.StiFontIconGroup iconGroup, Helpers.StiFontIcons icon)
+        internal StiFontIconMetadata(Stimulsoft.Report.Helpers.StiFontIconGroup iconGroup, Stimulsoft.Report.Helpers.StiFontIcons icon)
         {
             this.IconGroup = iconGroup;
             this.Icon = icon;
         }
 
-        public Helpers.StiFontIcons Icon { get; set; }
-        public Helpers.StiFontIconGroup IconGroup { get; set; }
+        public Stimulsoft.Report.Helpers.StiFontIcons Icon { get; set; }
+        public Stimulsoft.Report.Helpers.StiFontIconGroup IconGroup { get; set; }
 
         public override string ToString()
         {

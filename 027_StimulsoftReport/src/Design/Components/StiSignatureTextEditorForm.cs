@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.Design.Components
         private StiToolButton buttonBold;
         private StiToolButton buttonItalic;
         private StiToolButton buttonUnderline;
-        private StiColorButtonUX buttonColor;
+        private Stimulsoft.Report.Win.Controls.StiColorButtonUX buttonColor;
         private StiToolButton buttonHorLeft;
         private StiToolButton buttonHorCenter;
         private StiToolButton buttonHorRight;
@@ -439,7 +439,7 @@ namespace Stimulsoft.Report.Design.Components
             this.buttonHorRight = new Stimulsoft.Controls.StiToolButton();
             this.buttonHorCenter = new Stimulsoft.Controls.StiToolButton();
             this.buttonHorLeft = new Stimulsoft.Controls.StiToolButton();
-            this.buttonColor = new Stimulsoft.Report.Design.Controls.StiColorButtonUX();
+            this.buttonColor = new Stimulsoft.Report.Win.Controls.StiColorButtonUX();
             this.buttonUnderline = new Stimulsoft.Controls.StiToolButton();
             this.buttonItalic = new Stimulsoft.Controls.StiToolButton();
             this.buttonBold = new Stimulsoft.Controls.StiToolButton();

@@ -30,8 +30,8 @@ namespace Stimulsoft.Report.Design.Controls
         {
             // Typing is blocked on the inner box, while the white background keeps it from looking
             // disabled.
-            this.TextBox.ReadOnly = true;
-            this.TextBox.BackColor = SystemColors.Window;
+            this.Input.ReadOnly = true;
+            this.Input.BackColor = SystemColors.Window;
             this.BackColor = SystemColors.Window;
         }
     }

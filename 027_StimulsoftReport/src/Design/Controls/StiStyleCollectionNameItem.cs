@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.Design.Controls
 			{
 				var resources = new ComponentResourceManager(typeof(StiRibbonBackStageUserControl));
 				bitmap = (Image)resources.GetObject("pageOpen1.Image");
-				if (StiScale.Id != SystemScaleID.DefaultScale) 
+				if (StiScale.Id != SystemScaleID.x1) 
 					bitmap = StiImageUtils.ResizeImage(bitmap, StiScale.XXI(bitmap.Width), StiScale.YYI(bitmap.Height));
 			}
 		}

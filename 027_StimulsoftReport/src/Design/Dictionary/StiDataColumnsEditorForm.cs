@@ -10,7 +10,6 @@ namespace Stimulsoft.Report.Design.Dictionary
     using System.Windows.Forms;
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Controls;
-    using Stimulsoft.Controls.Win.Ribbons;
     using Stimulsoft.Report.Design.Panels;
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Base;

@@ -10,7 +10,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Components.TableElements;
+using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Base;

@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Viewer.Design
             var report = context.Instance as StiReport;
             // The settings are changed in place by the designer's dialog, and the same object is
             // then returned.
-            MainMenu.InvokePreviewSettingsEditor(report.Designer.DesignerControl as StiDesignerControl);
+            StiActions.MainMenu.InvokePreviewSettingsEditor(report.Designer.DesignerControl as StiDesignerControl);
 
             return report.PreviewSettings;
         }

@@ -33,7 +33,7 @@ namespace Stimulsoft.Report.Components.ShapeTypes.Design
 
 			// The scale is the inverse of the shape's Size, so the preview is drawn at unit scale;
 			// shape must not be null and its Size must not be zero.
-			serv.Draw(e.Graphics, shape, rect, 1f / shape.Size);
+			serv.Paint(e.Graphics, shape, rect, 1f / shape.Size);
 		}
 
 		public override bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context) 

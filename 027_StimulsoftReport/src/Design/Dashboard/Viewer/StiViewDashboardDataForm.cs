@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.Design.Dashboard.Viewer
     {
         private bool isFormClosing;
 
-        private Data.Engine.StiDataTable dataTable;
+        private Stimulsoft.Data.Engine.StiDataTable dataTable;
 
         private IStiElement element;
 

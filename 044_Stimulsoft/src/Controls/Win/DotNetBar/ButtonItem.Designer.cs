@@ -15,22 +15,16 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public virtual int MinimumHeightOnMenu { get; set; }
 
 		/// <summary>
-		/// Gets the space on the left and right of the content of the button.
+		/// Gets or sets the space on the left and right of the content of the button.
 		/// </summary>
 		[Browsable(false)]
-		public virtual int HorizontalPadding
-		{
-			get {return 4;}
-		}
+		public virtual int HorizontalPadding { get; set; } = 4;
 
 		/// <summary>
-		/// Gets the space above and below the content of the button.
+		/// Gets or sets the space above and below the content of the button.
 		/// </summary>
 		[Browsable(false)]
-		public virtual int VerticalPadding
-		{
-			get {return 4;}
-		}
+		public virtual int VerticalPadding { get; set; } = 4;
 
 		/// <summary>
 		/// Gets or sets the size the button keeps whatever its content; an empty size measures it.

@@ -57,6 +57,14 @@ namespace Stimulsoft.Report.Chart
         public Components.StiComponent ParentComponent => ParentSeries?.Chart;
 
         /// <summary>
+        /// Returns the report of the chart whose series this is (null while the series stands on no chart).
+        /// </summary>
+        public StiReport GetReport()
+        {
+            return ParentComponent?.Report;
+        }
+
+        /// <summary>
         /// Gets or sets the page which the drill-down of the series opens (a page of the chart's report); it is kept
         /// by its unique identifier.
         /// </summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Drawing.Design;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Chart;

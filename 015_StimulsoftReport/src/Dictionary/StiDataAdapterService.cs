@@ -179,7 +179,8 @@ namespace Stimulsoft.Report.Dictionary
         #region Methods.Static
         /// <summary>
         /// The registered data that the adapter reads, grouped by category for the designer's data trees: under a root
-        /// node, a node for each category (sorted by name, its tag the adapter) holding a node for each data (its tag the data).
+        /// node, a node for each category (sorted by name, its tag the adapter) holding a node for each data (its tag the data;
+        /// a data set gives a node for each of its tables).
         /// </summary>
         public static System.Windows.Forms.TreeNode GetDataAdapterCategories(StiDataAdapterService dataAdapter, StiDataCollection dataStore)
         {
@@ -216,7 +217,17 @@ namespace Stimulsoft.Report.Dictionary
             {
                 var categoryNode = new System.Windows.Forms.TreeNode(category.Key) { Tag = dataAdapter };
                 foreach (var data in category.Value)
-                    categoryNode.Nodes.Add(new System.Windows.Forms.TreeNode(data.Name) { Tag = data });
+                {
+                    // A data set is offered by its tables (its name is their category): a table becomes a data source
+                    // of its own name, whose adapter finds it in the data set.
+                    if (data.Data is DataSet dataSet)
+                    {
+                        foreach (DataTable table in dataSet.Tables)
+                            categoryNode.Nodes.Add(new System.Windows.Forms.TreeNode(table.TableName) { Tag = new StiData(table.TableName, table) });
+                    }
+                    else
+                        categoryNode.Nodes.Add(new System.Windows.Forms.TreeNode(data.Name) { Tag = data });
+                }
 
                 root.Nodes.Add(categoryNode);
             }

@@ -279,7 +279,13 @@ namespace Stimulsoft.Report.Design
         {
             base.OnParentChanged(e);
             var parent = ParentDesigner;
-            if (report != null && parent != null) report.Designer = parent;
+            if (report != null && parent != null && report.Designer != parent)
+            {
+                report.Designer = parent;
+                // The dictionary builds for a report that has its designer: the control got its window after the
+                // report, so the dictionary is built now.
+                InvokeRefreshDictionary();
+            }
         }
 
         /// <summary>

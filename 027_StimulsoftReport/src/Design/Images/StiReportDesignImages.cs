@@ -63,8 +63,11 @@ namespace Stimulsoft.Report.Design.Images
                 // A missing theme variant is normal, so this lookup never throws; only the
                 // plain-set lookup below uses the caller's error mode.
                 image = StiScaledImagesHelper.GetImage(assemblyFromType, path3, size, StiErrorProcessing.None);
+                // The designer's pictures are not in the tree: a missing one is a blank placeholder of the asked size,
+                // also for the callers that ask for none (ReturnsNull), which take the picture as there.
                 if (image == null)
-                    image = StiScaledImagesHelper.GetImage(assemblyFromType, path2, size, throwError);
+                    image = StiScaledImagesHelper.GetImage(assemblyFromType, path2, size,
+                        throwError == StiErrorProcessing.ReturnsNull ? StiErrorProcessing.Exception : throwError);
 
                 // With a non-throwing error mode the image may be null. A null entry counts as a
                 // miss on the next call, so the load is tried again.

@@ -236,9 +236,57 @@ namespace Stimulsoft.Report.Design.Panels
             this.DictionaryControl.tvData.Visible = !showNoData;
         }
 
+        /// <summary>
+        /// A new connection: the connection picked and edited is added to the dictionary (a name another connection
+        /// has is made unique), connected, and its tables are offered (the SQL source form where the picker skipped
+        /// that wizard).
+        /// </summary>
         public async Task InvokeConnectionNewAsync()
         {
-            await StiReportNewConnection.CreateNewConnectionAsync(this.Designer, this.Report);
+            var result = await StiReportNewConnection.CreateNewConnectionAsync(this.Designer, this.Report);
+            if (result == null)
+                return;
+
+            var database = result.Database;
+            if (this.MoveToResourceXmlDatabase != null)
+            {
+                database = this.MoveToResourceXmlDatabase;
+                this.MoveToResourceXmlDatabase = null;
+            }
+
+            if (StiNameCreation.IsConnectionNameExists(this.Report, database.Name))
+            {
+                var newName = StiNameCreation.CreateConnectionName(this.Report, database.Name);
+                if (database.Name == database.Alias)
+                    database.Alias = newName;
+                database.Name = newName;
+            }
+
+            this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "DatabaseNew"));
+
+            var dictionary = this.Report.Dictionary;
+            dictionary.Databases.Add(database);
+            dictionary.Connect(false, null, true);
+
+            this.BuildDictionary();
+            this.DictionaryControl.SelectNodeByTag(database);
+
+            if (result.SkipSchemaWizard && database is StiSqlDatabase sqlDatabase)
+            {
+                StiReportNewConnection.InvokeDataStoreSourceEdit(this.Designer, this.Report, sqlDatabase);
+            }
+            else
+            {
+                using (var form = new StiSelectDataForm(this.Report, database))
+                {
+                    this.Designer.AddOwnedForm(form);
+                    if (form.ShowDialog() == DialogResult.OK)
+                    {
+                        this.BuildDictionary();
+                        this.DictionaryControl.SelectNodeByTag(database);
+                    }
+                }
+            }
         }
 
         public virtual async void InvokeConnectionNew()
@@ -445,7 +493,7 @@ namespace Stimulsoft.Report.Design.Panels
             this.buttonEdit.Enabled = tag != null && !isInherited && IsEditShown(tag);
 
             this.itemColumnNew.Enabled = this.itemCalcColumnNew.Enabled = tag is StiDataSource || tag is StiDataColumn;
-            this.itemDataParameterNew.Enabled = GetSqlSource(sn) != null;
+            this.itemDataParameterNew.Enabled = sn != null && GetSqlSource(sn) != null;
             this.itemViewData.Enabled = tag is StiDataSource || tag is StiBusinessObject;
             this.itemRelationNew.Enabled = this.Report != null && this.Report.Dictionary.DataSources.Count > 0;
             this.itemSaveResource.Enabled = tag is StiResource;

@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Npgsql;
+using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Report.Design.Dictionary;
+using Stimulsoft.Report.Design.Panels;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Dictionary.Design;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    /// <summary>
+    /// The dictionary panel's jobs in the designer control: each runs the panel's menu item as a click does and
+    /// handles the dialogs it opens as the user would. The new connection needs the PostgreSQL server that .ci/run
+    /// starts on this machine (user, password and database "sti"), or another named by STI_TEST_POSTGRES.
+    /// </summary>
+    public class DictionaryPanelTests
+    {
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("STI_TEST_POSTGRES")
+            ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
+
+        /// <summary>
+        /// Shows a designer control with the report, clicks the dictionary panel's item and answers each modal
+        /// dialog that opens by its type's name; returns once the handlers have run and no dialog is left.
+        /// </summary>
+        private static void Run(StiReport report, string item, Dictionary<string, Action<Form>> answers,
+            Action<StiDictionaryPanelService> after, Action<StiDictionaryPanelService> before = null)
+        {
+            // The designer window holding the control (the report's designer).
+            using (var form = new StiDesigner(report))
+            {
+            form.Show();
+            Application.DoEvents();
+            var designer = (StiDesignerControl)form.DesignerControl;
+
+            var panel = StiDictionaryPanelService.GetService(designer);
+            before?.Invoke(panel);
+
+            var answered = new List<string>();
+            var errors = new List<string>();
+            using (var timer = new Timer { Interval = 150 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null || answered.Count > 20) return;
+
+                    var name = dialog.GetType().Name;
+                    answered.Add(name);
+                    if (answers.TryGetValue(name, out var answer))
+                    {
+                        try
+                        {
+                            answer(dialog);
+                        }
+                        catch (Exception exception)
+                        {
+                            errors.Add(name + ": " + exception);
+                            dialog.DialogResult = DialogResult.Cancel;
+                        }
+                    }
+                    else
+                    {
+                        var text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog);
+                        errors.Add(name + ": " + text + " " + string.Join(" ", Controls(dialog).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                        dialog.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                timer.Start();
+
+                var menuItem = (BaseItem)typeof(StiDictionaryPanelService).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                menuItem.RaiseClick();
+
+                // The handlers may go on after an await: the messages run until the dialogs answered are closed.
+                var end = DateTime.Now.AddSeconds(30);
+                while (DateTime.Now < end && (answered.Count < answers.Count || Application.OpenForms.Cast<Form>().Any(f => f.Modal)))
+                    Application.DoEvents();
+
+                // The handler goes on after its last await.
+                end = DateTime.Now.AddSeconds(1);
+                while (DateTime.Now < end)
+                    Application.DoEvents();
+            }
+
+            Assert.Empty(errors);
+            Assert.Equal(answers.Keys.OrderBy(k => k), answered.Distinct().OrderBy(k => k));
+            after(panel);
+            }
+        }
+
+        private static IEnumerable<Control> Controls(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in Controls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static void Accept(Form form) => form.AcceptButton.PerformClick();
+
+        private static TreeNode Node(StiDictionaryPanelService panel, object tag)
+        {
+            panel.DictionaryControl.SelectNodeByTag(tag);
+            return panel.DictionaryControl.tvData.SelectedNode?.Tag == tag ? panel.DictionaryControl.tvData.SelectedNode : null;
+        }
+
+        /// <summary>
+        /// New connection: the PostgreSQL kind picked in the connection picker, its connection string typed in its
+        /// form, then a table checked among the server's: the connection and a data source of that table with its
+        /// columns are in the dictionary and its tree.
+        /// </summary>
+        [Fact]
+        public void ANewConnectionAndADataSourceOfItsTableComeFromThePanel()
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand(
+                    "drop table if exists sti_dict_items; create table sti_dict_items (id int, title text);", connection))
+                    command.ExecuteNonQuery();
+            }
+
+            var report = new StiReport();
+            Run(report, "itemConnectionNew", new Dictionary<string, Action<Form>>
+            {
+                ["PriviVelSelectForm"] = picker => Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick(),
+                ["StiSqlDatabaseEditForm"] = edit =>
+                {
+                    ((StiSqlDatabaseEditForm)edit).textBoxConnectionString.SourceCode = ConnectionString;
+                    Accept(edit);
+                },
+                ["StiSelectDataForm"] = select =>
+                {
+                    foreach (TreeNode node in ((StiSelectDataForm)select).treeViewObjects.Nodes[0].Nodes)
+                        node.Checked = node.Text == "sti_dict_items";
+                    Controls(select).OfType<Button>().Single(b => b.Text == "Ok").PerformClick();
+                }
+            }, panel =>
+            {
+                var database = Assert.IsType<StiPostgreSQLDatabase>(Assert.Single(report.Dictionary.Databases.ToList()));
+                Assert.Equal(ConnectionString, database.ConnectionString);
+                var source = (StiSqlSource)report.Dictionary.DataSources["sti_dict_items"];
+                Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
+                Assert.NotNull(Node(panel, source));
+            });
+        }
+
+        private static DataSet Shop()
+        {
+            var data = new DataSet("Shop");
+            var customers = data.Tables.Add("Customers");
+            customers.Columns.Add("Id", typeof(int));
+            customers.Columns.Add("Name", typeof(string));
+            customers.Rows.Add(1, "Ann");
+            var orders = data.Tables.Add("Orders");
+            orders.Columns.Add("Id", typeof(int));
+            orders.Columns.Add("CustomerId", typeof(int));
+            orders.Rows.Add(10, 1);
+            return data;
+        }
+
+        /// <summary>
+        /// New variable: the form of the form creator, named and given a value, makes the variable in the dictionary
+        /// and its tree.
+        /// </summary>
+        [Fact]
+        public void ANewVariableComesFromThePanel()
+        {
+            var report = new StiReport();
+            Run(report, "itemVariableNew", new Dictionary<string, Action<Form>>
+            {
+                ["StiVariableEditForm"] = edit =>
+                {
+                    var form = (IStiVariableEditForm)edit;
+                    form.VariableName = "Title";
+                    form.VariableDefaultValue = "Sales";
+                    Accept(edit);
+                }
+            }, panel =>
+            {
+                var variable = report.Dictionary.Variables["Title"];
+                Assert.Equal(typeof(string), variable.Type);
+                Assert.Equal("Sales", variable.Value);
+                Assert.NotNull(Node(panel, variable));
+            });
+        }
+
+        /// <summary>
+        /// New relation on the selected data source: the parent source and the columns chosen in the form make the
+        /// relation, listed under its child source.
+        /// </summary>
+        [Fact]
+        public void ANewRelationOfTheSelectedSourceComesFromThePanel()
+        {
+            var report = new StiReport();
+            report.RegData(Shop());
+            report.Dictionary.Synchronize();
+            var customers = report.Dictionary.DataSources["Customers"];
+            var orders = report.Dictionary.DataSources["Orders"];
+
+            Run(report, "itemRelationNew", new Dictionary<string, Action<Form>>
+            {
+                ["StiDataRelationEditForm"] = edit =>
+                {
+                    var form = (StiDataRelationEditForm)edit;
+                    Assert.Same(orders, form.RelationChildDataSource);
+                    form.RelationParentDataSource = customers;
+                    form.RelationParentColumns = new[] { "Id" };
+                    form.RelationChildColumns = new[] { "CustomerId" };
+                    Accept(edit);
+                }
+            }, panel =>
+            {
+                var relation = Assert.Single(report.Dictionary.Relations.ToList());
+                Assert.Same(customers, relation.ParentSource);
+                Assert.Same(orders, relation.ChildSource);
+                Assert.Equal(new[] { "CustomerId" }, relation.ChildColumns);
+                Assert.Same(relation, panel.DictionaryControl.tvData.SelectedNode.Tag);
+                Assert.Same(orders, panel.DictionaryControl.tvData.SelectedNode.Parent.Tag);
+            }, panel => Assert.NotNull(Node(panel, orders)));
+        }
+
+        /// <summary>
+        /// Synchronize, answered Yes: the registered data's tables become data sources with their columns, and the
+        /// tree lists them.
+        /// </summary>
+        [Fact]
+        public void SynchronizeMakesTheRegisteredTablesDataSources()
+        {
+            var report = new StiReport();
+            report.RegData(Shop());
+
+            Run(report, "itemSynchronize", new Dictionary<string, Action<Form>>
+            {
+                ["StiMessageBox"] = question => question.DialogResult = DialogResult.Yes
+            }, panel =>
+            {
+                var orders = report.Dictionary.DataSources["Orders"];
+                Assert.Equal(new[] { "Id", "CustomerId" }, orders.Columns.ToList().Select(c => c.Name));
+                Assert.NotNull(report.Dictionary.DataSources["Customers"]);
+                Assert.NotNull(Node(panel, orders));
+            });
+        }
+
+        /// <summary>
+        /// The data of a -data= folder, registered as the designer's start does it, is in the dictionary the panel
+        /// shows; New Data Source lists it again for another source of the same table.
+        /// </summary>
+        [Fact]
+        public void TheDataOfADataFolderIsInTheDictionaryAndOffersNewSources()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "DictionaryPanelTests");
+            Directory.CreateDirectory(folder);
+            Shop().WriteXml(Path.Combine(folder, "Shop.xml"), XmlWriteMode.WriteSchema);
+
+            var report = new StiReport();
+            StiFriendlyData.GetFromFolder(folder).ForEach(d => report.RegData(d));
+            StiDictionary.DoAutoSynchronize(report);
+
+            Run(report, "itemDataSourcesNew", new Dictionary<string, Action<Form>>
+            {
+                ["StiDataSourcesNewForm"] = select =>
+                {
+                    var nodes = ((StiDataSourcesNewForm)select).dataControl.tvData.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).ToList();
+                    nodes.Single(n => n.Text == "Orders").Checked = true;
+                    Accept(select);
+                }
+            }, panel =>
+            {
+                Assert.NotNull(Node(panel, report.Dictionary.DataSources["Customers"]));
+                var sources = report.Dictionary.DataSources.ToList();
+                Assert.Equal(3, sources.Count);
+                Assert.Equal(new[] { "Id", "CustomerId" }, sources[2].Columns.ToList().Select(c => c.Name));
+                Assert.NotNull(Node(panel, sources[2]));
+            }, panel => Assert.NotNull(Node(panel, report.Dictionary.DataSources["Orders"])));
+            Directory.Delete(folder, true);
+        }
+    }
+}

@@ -82,9 +82,9 @@ namespace Stimulsoft.Controls
                         page.Visible = false;
                 }
 
-                // The setter of StiWizardPage.Visible keeps the selected page shown and docked.
+                // The setter of StiWizardPage.Visible keeps the selected page shown and docked. The pages keep their
+                // places among the children (their order is the wizard's order; the others are hidden).
                 selected.Visible = true;
-                selected.BringToFront();
 
                 OnSelectedIndexChanged(EventArgs.Empty);
                 UpdateWizardState();

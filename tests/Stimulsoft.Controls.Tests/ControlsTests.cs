@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -274,6 +275,34 @@ namespace Stimulsoft.Controls.Tests
             Assert.Equal((int)Math.Round(32 * scale), warning.Height);
             Assert.Equal((int)Math.Round(16 * scale), error.Width);
             Assert.Equal(0, ((Bitmap)warning).GetPixel(warning.Width / 2, warning.Height / 2).A);
+        }
+    }
+
+    public class WizardTests
+    {
+        /// <summary>
+        /// Next and Back go through the pages in their order: Back from the third page shows the second.
+        /// </summary>
+        [Fact]
+        public void NextAndBackFollowThePagesOrder()
+        {
+            using (var form = new Form { ShowInTaskbar = false, Size = new Size(500, 400) })
+            {
+                var wizard = new StiWizard { Dock = DockStyle.Fill };
+                var pages = new[] { new StiWizardPage { Text = "One" }, new StiWizardPage { Text = "Two" }, new StiWizardPage { Text = "Three" } };
+                wizard.Controls.AddRange(pages);
+                form.Controls.Add(wizard);
+                form.Show();
+
+                var buttons = wizard.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<Button>()).ToList();
+                buttons.Single(b => b.Text == "Next").PerformClick();
+                buttons.Single(b => b.Text == "Next").PerformClick();
+                Assert.Same(pages[2], wizard.SelectedPage);
+                buttons.Single(b => b.Text == "Back").PerformClick();
+                Assert.Same(pages[1], wizard.SelectedPage);
+                Assert.True(pages[1].Visible);
+                Assert.False(pages[2].Visible);
+            }
         }
     }
 

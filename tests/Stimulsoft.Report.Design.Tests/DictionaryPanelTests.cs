@@ -26,83 +26,21 @@ namespace Stimulsoft.Report.Design.Tests
             ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
 
         /// <summary>
-        /// Shows a designer control with the report, clicks the dictionary panel's item and answers each modal
-        /// dialog that opens by its type's name; returns once the handlers have run and no dialog is left.
+        /// Clicks the dictionary panel's item in the designer window and answers the dialogs it opens.
         /// </summary>
         private static void Run(StiReport report, string item, Dictionary<string, Action<Form>> answers,
             Action<StiDictionaryPanelService> after, Action<StiDictionaryPanelService> before = null)
         {
-            // The designer window holding the control (the report's designer).
-            using (var form = new StiDesigner(report))
+            DesignerDialogs.Run(report, designer =>
             {
-            form.Show();
-            Application.DoEvents();
-            var designer = (StiDesignerControl)form.DesignerControl;
-
-            var panel = StiDictionaryPanelService.GetService(designer);
-            before?.Invoke(panel);
-
-            var answered = new List<string>();
-            var errors = new List<string>();
-            using (var timer = new Timer { Interval = 150 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    if (dialog == null || answered.Count > 20) return;
-
-                    var name = dialog.GetType().Name;
-                    answered.Add(name);
-                    if (answers.TryGetValue(name, out var answer))
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception exception)
-                        {
-                            errors.Add(name + ": " + exception);
-                            dialog.DialogResult = DialogResult.Cancel;
-                        }
-                    }
-                    else
-                    {
-                        var text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog);
-                        errors.Add(name + ": " + text + " " + string.Join(" ", Controls(dialog).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
-                        dialog.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                timer.Start();
-
+                var panel = StiDictionaryPanelService.GetService(designer);
+                before?.Invoke(panel);
                 var menuItem = (BaseItem)typeof(StiDictionaryPanelService).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
                 menuItem.RaiseClick();
-
-                // The handlers may go on after an await: the messages run until the dialogs answered are closed.
-                var end = DateTime.Now.AddSeconds(30);
-                while (DateTime.Now < end && (answered.Count < answers.Count || Application.OpenForms.Cast<Form>().Any(f => f.Modal)))
-                    Application.DoEvents();
-
-                // The handler goes on after its last await.
-                end = DateTime.Now.AddSeconds(1);
-                while (DateTime.Now < end)
-                    Application.DoEvents();
-            }
-
-            Assert.Empty(errors);
-            Assert.Equal(answers.Keys.OrderBy(k => k), answered.Distinct().OrderBy(k => k));
-            after(panel);
-            }
+            }, answers, designer => after(StiDictionaryPanelService.GetService(designer)));
         }
 
-        private static IEnumerable<Control> Controls(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (var grandChild in Controls(child))
-                    yield return grandChild;
-            }
-        }
+        private static IEnumerable<Control> Controls(Control control) => DesignerDialogs.Controls(control);
 
         private static void Accept(Form form) => form.AcceptButton.PerformClick();
 

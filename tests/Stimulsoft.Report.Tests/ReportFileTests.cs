@@ -23,6 +23,7 @@ namespace Stimulsoft.Report.Tests
             band.Filters.Add(new StiFilter(StiFilterItem.Value, "Name", StiFilterCondition.NotEqualTo, "Zed", "", StiFilterDataType.String, ""));
             band.Border = new StiAdvancedBorder { BottomSide = new StiBorderSide(Color.Red, 2, StiPenStyle.Dash) };
             page.Components.Add(band);
+            page.Components.Add(new StiDataBand(new RectangleD(0, 2, page.Width, 1)) { Name = "DataLines", DataSourceName = "Lines", MasterComponent = band });
 
             var text = new StiText(new RectangleD(0, 0, 4, 0.6), "{Orders.Name}") { Name = "TextName", HorAlignment = StiTextHorAlignment.Right };
             text.Font = new Font("Arial", 12, FontStyle.Bold);
@@ -51,6 +52,7 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(StiFilterCondition.NotEqualTo, filter.Condition);
             Assert.Equal("Zed", filter.Value1);
             Assert.Equal(2d, Assert.IsType<StiAdvancedBorder>(band.Border).BottomSide.Size);
+            Assert.Same(band, ((StiDataBand)report.GetComponentByName("DataLines")).MasterComponent);
 
             var text = report.GetComponentByName("TextName") as StiText;
             Assert.NotNull(text);

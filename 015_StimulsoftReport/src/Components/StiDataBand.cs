@@ -454,7 +454,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the master component whose current row selects the rows of this band.
         /// </summary>
-        [StiSerializable(StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad)]
+        [StiSerializable(StiSerializationVisibility.Reference, StiSerializeTypes.SerializeToCode | StiSerializeTypes.SerializeToDesigner | StiSerializeTypes.SerializeToSaveLoad)]
         [DefaultValue(null)]
         [StiCategory("Data")]
         [StiOrder(130)]

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Stimulsoft.Controls;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design.Wizards;
+using Xunit;
+using static Stimulsoft.Report.Design.Tests.DesignerDialogs;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    /// <summary>
+    /// The report wizards the designer's new report dialog offers, run in the designer window: the report each makes
+    /// becomes the designer's report.
+    /// </summary>
+    public class DesignerWizardsTests
+    {
+        private static StiReport ReportOverCustomers()
+        {
+            var table = new DataTable("Customers");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("City", typeof(string));
+            table.Rows.Add("Ann", "Oslo");
+            var report = new StiReport();
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            return report;
+        }
+
+        /// <summary>
+        /// The new report dialog with the wizard of this name chosen among its wizards (no dashboards: the wizards are
+        /// the second item).
+        /// </summary>
+        private static Action<Form> ChooseWizard(string name) => form =>
+        {
+            var items = Field<ListView>(form, "lvReportItems");
+            items.Items[1].Selected = true;
+            var elements = Field<ListView>(form, "lvElements");
+            foreach (ListViewItem item in elements.Items)
+                item.Selected = item.Text == name;
+            Field<Button>(form, "btOk").PerformClick();
+        };
+
+        private static void Finish(Form form, int page)
+        {
+            var wizard = Field<StiWizard>(form, "Wizard");
+            wizard.SelectedIndex = page;
+            Field<Button>(wizard, "buttonFinish").PerformClick();
+        }
+
+        /// <summary>
+        /// Standard report: a registered table chosen with its columns gives the designer a report whose data band
+        /// prints a text of each column.
+        /// </summary>
+        [Fact]
+        public void TheStandardWizardMakesADataBandWithTheChosenColumns()
+        {
+            Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("StandardReport"),
+                ["StiStandardReportWizardForm"] = form =>
+                {
+                    var sources = Field<StiDataSourcePanel>(form, "pnAvailableDataSources").tvDataSources;
+                    sources.SelectedNode = sources.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Customers");
+                    Field<StiWizard>(form, "Wizard").SelectedIndex = 1;
+                    foreach (TreeNode column in Field<StiColumnsSelection>(form, "columnsSelection").tvColumns.Nodes)
+                        column.Checked = true;
+                    Finish(form, 2);
+                }
+            }, designer =>
+            {
+                var band = designer.Report.GetComponents().OfType<StiDataBand>().Single();
+                Assert.Equal("Customers", band.DataSourceName);
+                Assert.Equal(new[] { "{Customers.Name}", "{Customers.City}" }, band.Components.OfType<StiText>().Select(t => t.Text.Value));
+            });
+        }
+
+        /// <summary>
+        /// Master-detail report: the customers and their orders checked in that order, with the relation between them
+        /// chosen, give a master band and a detail band over the relation.
+        /// </summary>
+        [Fact]
+        public void TheMasterDetailWizardMakesADetailBandOverTheRelation()
+        {
+            var data = new DataSet("Shop");
+            var customers = data.Tables.Add("Customers");
+            customers.Columns.Add("Id", typeof(int));
+            customers.Columns.Add("Name", typeof(string));
+            var orders = data.Tables.Add("Orders");
+            orders.Columns.Add("CustomerId", typeof(int));
+            orders.Columns.Add("Amount", typeof(decimal));
+            data.Relations.Add("CustomerOrders", customers.Columns["Id"], orders.Columns["CustomerId"]);
+            var report = new StiReport();
+            report.RegData(data);
+            report.Dictionary.Synchronize();
+
+            Run(report, designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("MasterDetailReport"),
+                ["StiStandardReportWizardForm"] = form =>
+                {
+                    var sources = Field<StiDataSourcePanel>(form, "pnAvailableDataSources").tvDataSources;
+                    var nodes = sources.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).ToList();
+                    nodes.Single(n => n.Text == "Customers").Checked = true;
+                    nodes.Single(n => n.Text == "Orders").Checked = true;
+                    var wizard = Field<StiWizard>(form, "Wizard");
+                    wizard.SelectedIndex = 1;
+                    CheckAll(Field<StiColumnsSelection>(form, "columnsSelection").tvColumns.Nodes);
+                    wizard.SelectedIndex = 6;
+                    var relation = Field<System.Collections.ArrayList>(form, "relations").Cast<StiColumnsRelation>().Single().tvRelations;
+                    relation.SelectedNode = relation.Nodes.Cast<TreeNode>().Single(n => n.Text == "CustomerOrders");
+                    Finish(form, 6);
+                }
+            }, designer =>
+            {
+                var bands = designer.Report.GetComponents().OfType<StiDataBand>().ToList();
+                var master = bands.Single(b => b.DataSourceName == "Customers");
+                var detail = bands.Single(b => b.DataSourceName == "Orders");
+                Assert.Same(master, detail.MasterComponent);
+                Assert.Equal("CustomerOrders", detail.DataRelationName);
+            });
+        }
+
+        private static void CheckAll(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                node.Checked = true;
+                CheckAll(node.Nodes);
+            }
+        }
+
+        /// <summary>
+        /// Label report: the labels' size and columns entered over the registered customers give the designer a report
+        /// whose data band prints a label a customer in those columns.
+        /// </summary>
+        [Fact]
+        public void TheLabelWizardMakesALabelBandOverTheData()
+        {
+            Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("LabelReport"),
+                ["StiLabelReportWizardForm"] = form =>
+                {
+                    Field<TextBox>(form, "tbLabelWidth").Text = "6";
+                    Field<TextBox>(form, "tbLabelHeight").Text = "3";
+                    Field<NumericUpDown>(form, "nuColumns").Value = 3;
+                    var wizard = Field<StiWizard>(form, "wizard");
+                    wizard.SelectedIndex = 1;
+                    Field<Button>(wizard, "buttonFinish").PerformClick();
+                }
+            }, designer =>
+            {
+                var band = designer.Report.GetComponents().OfType<StiDataBand>().Single();
+                Assert.Equal("Customers", band.DataSourceName);
+                Assert.Equal(3, band.Columns);
+            });
+        }
+
+        /// <summary>
+        /// Blank report: the designer shows a new report of one empty page (in its report, which keeps its instance).
+        /// </summary>
+        [Fact]
+        public void TheBlankReportReplacesTheDesignersReport()
+        {
+            var report = ReportOverCustomers();
+            report.Pages[0].Components.Add(new StiText());
+
+            Run(report, designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = form =>
+                {
+                    foreach (ListViewItem item in Field<ListView>(form, "lvReportItems").Items)
+                        item.Selected = item.Index == 0;
+                    Field<Button>(form, "btOk").PerformClick();
+                }
+            }, designer =>
+            {
+                Assert.Empty(Assert.Single(designer.Report.Pages.ToList()).Components.ToList());
+                Assert.Empty(designer.Report.Dictionary.DataSources.ToList());
+            });
+        }
+    }
+}

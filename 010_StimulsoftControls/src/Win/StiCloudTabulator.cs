@@ -14,17 +14,43 @@ namespace Stimulsoft.Controls.Win
     public class StiCloudTabulator : StiTabulator
     {
         #region Properties
+        private StiTabTitlePosition titlePosition = StiTabTitlePosition.Top;
+        /// <summary>
+        /// Gets or sets where the page titles stand (the tabulator's TabTitlePosition, see TitleInLine).
+        /// </summary>
         [DefaultValue(StiTabTitlePosition.Top)]
         [Category("Stimulsoft")]
         public StiTabTitlePosition TitlePosition
         {
             get
             {
-                return TabTitlePosition == Stimulsoft.Controls.StiTabTitlePosition.Top ? StiTabTitlePosition.Top : StiTabTitlePosition.Left;
+                return titlePosition;
             }
             set
             {
-                TabTitlePosition = value == StiTabTitlePosition.Left ? Stimulsoft.Controls.StiTabTitlePosition.LeftHorizontal : Stimulsoft.Controls.StiTabTitlePosition.Top;
+                titlePosition = value;
+                UpdateTabTitlePosition();
+            }
+        }
+
+        private bool titleInLine = true;
+        /// <summary>
+        /// Gets or sets whether the titles of a top position stand in one line above the pages; when false they
+        /// stand one under another in a column at the right of the pages, TitleWidth wide (the room that the
+        /// chart editor's tabs keep with their right padding).
+        /// </summary>
+        [DefaultValue(true)]
+        [Category("Stimulsoft")]
+        public bool TitleInLine
+        {
+            get
+            {
+                return titleInLine;
+            }
+            set
+            {
+                titleInLine = value;
+                UpdateTabTitlePosition();
             }
         }
 
@@ -70,6 +96,12 @@ namespace Stimulsoft.Controls.Win
         #endregion
 
         #region Methods
+        private void UpdateTabTitlePosition()
+        {
+            var isTop = titlePosition == StiTabTitlePosition.Top || titlePosition == StiTabTitlePosition.TopCenter;
+            TabTitlePosition = isTop && !titleInLine ? StiTabTitlePosition.Right : titlePosition;
+        }
+
         protected override void DrawTitle(Graphics g, StiTabulatorPage page, Rectangle rect)
         {
             var cloudPage = page as StiCloudTabulatorPage;

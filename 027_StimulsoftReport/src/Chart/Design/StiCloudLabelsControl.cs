@@ -300,11 +300,11 @@ namespace Stimulsoft.Report.Chart.Design
         {
             if (this.TabControl.SelectedTab == this.pageCommon)
             {
-                this.chartWindow.UpdateSamplePosition(0, 1, 2, 1, true, true, false);
+                this.chartWindow.UpdateSamplePosition(0, 1, 2, 1, true, true);
             }
             else
             {
-                this.chartWindow.UpdateSamplePosition(0, 0, 2, 2, true, false, false);
+                this.chartWindow.UpdateSamplePosition(0, 0, 2, 2, true, false);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Stimulsoft.Report.Chart.Design
                         // Without a remembered original there are no settings to carry over, so
                         // only the highlight changes.
                         if (lastMouseEnterSeriesLabels == null) return;
-                        var json = this.lastMouseEnterSeriesLabels.SaveToJsonObject();
+                        var json = this.lastMouseEnterSeriesLabels.SaveToJsonObject(StiJsonSaveMode.Report);
                         this.lastMouseEnterSeriesLabels = null;
 
                         var labelsCloned = (StiSeriesLabels)info.SeriesLabels.Clone();
@@ -470,7 +470,7 @@ namespace Stimulsoft.Report.Chart.Design
             var labels = this.lastMouseEnterSeriesLabels;
             this.lastMouseEnterSeriesLabels = null;
 
-            var json = this.chartWindow.Chart.SeriesLabels.SaveToJsonObject();
+            var json = this.chartWindow.Chart.SeriesLabels.SaveToJsonObject(StiJsonSaveMode.Report);
 
             this.chartWindow.Chart.SeriesLabelsConditions.Clear();
             labels.Chart = this.chartWindow.Chart;
@@ -506,7 +506,7 @@ namespace Stimulsoft.Report.Chart.Design
                 this.lastMouseEnterSeriesLabels = this.chartWindow.Chart.SeriesLabels;
             }
 
-            var json = this.lastMouseEnterSeriesLabels.SaveToJsonObject();
+            var json = this.lastMouseEnterSeriesLabels.SaveToJsonObject(StiJsonSaveMode.Report);
 
             var labelsCloned = (StiSeriesLabels)info.SeriesLabels.Clone();
             this.chartWindow.Chart.SeriesLabelsConditions.Clear();

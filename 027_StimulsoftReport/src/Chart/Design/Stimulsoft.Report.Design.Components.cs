@@ -16,6 +16,7 @@ using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Design.Styles;
 using Stimulsoft.Report.Export;
@@ -471,6 +472,11 @@ namespace Stimulsoft.Report.Chart.Design
             if (this.FirstRun)
                 base.Designer.UndoRedoSave(component.LocalizedName, true);
 
+            // The advanced form is a dialog of its own (OK keeps the edited copy, Cancel drops it), not an in-place editor.
+            if (!IsSimpleEditor(chart))
+                using (var form = new StiCloudChartForm(chart))
+                    return form.ShowDialog();
+
 		    return base.Design(component);
 		}
 
@@ -489,7 +495,8 @@ namespace Stimulsoft.Report.Chart.Design
             }
             else
             {
-                return new StiCloudChartForm(chart);                
+                // Design opens the advanced form as a dialog: it has no in-place form.
+                return null;
             }
         }
 

@@ -281,7 +281,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             this.tabControl.TitleBackColor = System.Drawing.Color.Transparent;
             this.tabControl.IsRibbon = true;
             this.tabControl.ShowSelection = false;
-            this.tabControl.TitlePosition = Stimulsoft.Controls.Win.StiTabTitlePosition.Left;
+            this.tabControl.TitlePosition = Stimulsoft.Controls.StiTabTitlePosition.Left;
             this.tabControl.TitleWidth = 250;
             this.tabControl.SelectedIndexChanged += new System.EventHandler(this.TabControl_SelectedIndexChangedAsync);
             //
@@ -1269,7 +1269,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             this.tabControlSaveAs.TabIndex = 2;
             this.tabControlSaveAs.TitleBackColor = System.Drawing.Color.Transparent;
             this.tabControlSaveAs.IsRibbon = true;
-            this.tabControlSaveAs.TitlePosition = Stimulsoft.Controls.Win.StiTabTitlePosition.Left;
+            this.tabControlSaveAs.TitlePosition = Stimulsoft.Controls.StiTabTitlePosition.Left;
             this.tabControlSaveAs.TitleWidth = 250;
             //
             // tabControlHelp
@@ -1292,7 +1292,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             this.tabControlHelp.ShowSelection = false;
             this.tabControlHelp.TitleBackColor = System.Drawing.Color.Transparent;
             this.tabControlHelp.IsRibbon = true;
-            this.tabControlHelp.TitlePosition = Stimulsoft.Controls.Win.StiTabTitlePosition.Left;
+            this.tabControlHelp.TitlePosition = Stimulsoft.Controls.StiTabTitlePosition.Left;
             this.tabControlHelp.TitleWidth = 250;
 
             //

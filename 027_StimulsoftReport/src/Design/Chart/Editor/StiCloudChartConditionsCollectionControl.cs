@@ -202,6 +202,19 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 			}
 		}
 
+		/// <summary>
+		/// The conditions of the rows (written into the collection given to Init); null before Init.
+		/// </summary>
+		internal Stimulsoft.Report.Chart.StiChartConditionsCollection GetConditions()
+		{
+			if (this.conditions == null)
+			{
+				return null;
+			}
+			this.AddConditions();
+			return this.conditions;
+		}
+
 		private void buttonAdd_Click(object sender, System.EventArgs e)
 		{
 			this.AddLevel();

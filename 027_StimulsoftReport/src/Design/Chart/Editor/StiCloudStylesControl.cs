@@ -14,6 +14,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Design.Controls;
+using Stimulsoft.Report.Design.Helpers;
 
 namespace Stimulsoft.Report.Design.Chart.Editor
 {

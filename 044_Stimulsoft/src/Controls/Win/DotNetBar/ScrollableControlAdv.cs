@@ -35,5 +35,25 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			get {return AutoScrollMinSize.Height;}
 			set {AutoScrollMinSize=new Size(AutoScrollMinSize.Width, value);}
 		}
+
+		/// <summary>
+		/// Gets or sets how far the content is scrolled down.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public int ScrollTop
+		{
+			get {return -AutoScrollPosition.Y;}
+			set {AutoScrollPosition=new Point(-AutoScrollPosition.X, value);}
+		}
+
+		/// <summary>
+		/// Gets the vertical scroll bar; its Value is how far the content is scrolled down.
+		/// </summary>
+		[Browsable(false)]
+		public VScrollProperties VScrollBar
+		{
+			get {return VerticalScroll;}
+		}
 	}
 }

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design.Chart.Editor;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    /// <summary>
+    /// The advanced chart form as the chart designer opens it for a chart that the simple editor does not take.
+    /// </summary>
+    public class AdvancedChartFormTests
+    {
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        [Fact]
+        public void TheChartDesignerShowsTheTabsAndOkKeepsASeriesAddedOnTheSeriesTab()
+        {
+            using (var window = new Form { Width = 1200, Height = 900 })
+            {
+                var report = new StiReport();
+                var designer = new StiDesignerControl(report) { Dock = DockStyle.Fill };
+                window.Controls.Add(designer);
+                window.Show();
+                Application.DoEvents();
+
+                var chart = new StiChart { EditorType = StiChartEditorType.Advanced };
+                chart.Series.Add(new StiClusteredColumnSeries());
+                report.Pages[0].Components.Add(chart);
+
+                var tabContents = new[] { "pageChartContent", "pageSeriesContent", "pageAreaContent", "pageLabelsContent", "pageStylesContent" };
+                var shown = new bool[tabContents.Length];
+                var result = ModalDialog.Run<StiCloudChartForm, DialogResult>(() => new StiChartDesigner(designer).Design(chart), form =>
+                {
+                    // Each tab, opened in turn, shows its control on its page.
+                    var tabs = Field<Stimulsoft.Controls.StiTabulator>(form, "tabControl");
+                    for (var index = 0; index < tabContents.Length; index++)
+                    {
+                        var content = Field<Panel>(form, tabContents[index]);
+                        tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)content.Parent;
+                        Application.DoEvents();
+                        shown[index] = content.Controls.Count == 1;
+                    }
+
+                    // The series tab adds a clustered column series from its menu of the area's series types.
+                    tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)Field<Panel>(form, "pageSeriesContent").Parent;
+                    var seriesTab = Field<StiCloudSeriesControl>(form, "seriesControl");
+                    Field<ContextMenuStrip>(seriesTab, "menuSeriesTypes").Items.OfType<ToolStripMenuItem>()
+                        .First(item => (Type)item.Tag == typeof(StiClusteredColumnSeries)).PerformClick();
+
+                    Field<Button>(form, "btOk").PerformClick();
+                });
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.All(shown, Assert.True);
+
+                // OK puts the edited copy in the chart's place; the chart it was opened on is left as it was.
+                var edited = Assert.IsType<StiChart>(Assert.Single(report.Pages[0].Components.Cast<StiComponent>()));
+                Assert.NotSame(chart, edited);
+                Assert.Equal(2, edited.Series.Count);
+                Assert.All(edited.Series.Cast<StiSeries>(), series => Assert.IsType<StiClusteredColumnSeries>(series));
+                Assert.Single(chart.Series.Cast<StiSeries>());
+            }
+        }
+    }
+}

@@ -57,8 +57,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         private void Localize()
         {
             // The radar pages and the axis-area pages share captions, so the user sees the same
-            // label whichever area type is shown. The two radar interlacing pages are not
-            // localised here and keep their default text.
+            // label whichever area type is shown.
             this.pageCommon.Text = StiLocalization.Get("Chart", "Common");
 
             this.pageGridLinesHor_IStiGridLinesHor.Text = StiLocalization.Get("PropertyMain", "GridLinesHor");
@@ -78,6 +77,8 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 
             this.pageXAxis_IStiXRadarAxis.Text = StiLocalization.Get("PropertyMain", "XAxis");
             this.pageYAxis_IStiYRadarAxis.Text = StiLocalization.Get("PropertyMain", "YAxis");
+            this.pageInterlacingHorRadar_IStiInterlacingHor.Text = StiLocalization.Get("PropertyMain", "InterlacingHor");
+            this.pageInterlacingVertRadar_IStiInterlacingVert.Text = StiLocalization.Get("PropertyMain", "InterlacingVert");
         }
 
         private void DoScaling()

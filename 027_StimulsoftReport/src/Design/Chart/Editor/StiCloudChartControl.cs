@@ -94,8 +94,9 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 
 
         /// <summary>
-        /// Pictorial and treemap series have no table, strips or constant lines pages. Only the
-        /// first series decides this, and with no series the page states are left unchanged.
+        /// Pictorial, treemap, sunburst and Sankey series have no table, strips or constant lines pages; box-and-whisker
+        /// series and 3D areas no table; Sankey series no legend. Only the first series decides this, and with no series
+        /// the page states are left unchanged.
         /// </summary>
         internal void CheckStateTabItem()
         {
@@ -104,11 +105,17 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             if (series.Count == 0)
                 return;
 
-            if (series[0] is IStiPictorialSeries || series[0] is IStiTreemapSeries)
+            if (series[0] is IStiPictorialSeries || series[0] is IStiTreemapSeries || series[0] is IStiSunburstSeries || series[0] is IStiSankeySeries)
             {
                 this.pageTable.Invisible = true;
                 this.pageStrips.Invisible = true;
                 this.pageConstantLines.Invisible = true;
+            }
+            else if (series[0] is IStiBoxAndWhiskerSeries || this.chartWindow.Chart.Area is StiAxisArea3D)
+            {
+                this.pageTable.Invisible = true;
+                this.pageStrips.Invisible = false;
+                this.pageConstantLines.Invisible = false;
             }
             else
             {
@@ -116,6 +123,10 @@ namespace Stimulsoft.Report.Design.Chart.Editor
                 this.pageStrips.Invisible = false;
                 this.pageConstantLines.Invisible = false;
             }
+
+            this.pageLegend.Invisible = series[0] is IStiSankeySeries;
+            if (this.pageLegend.Invisible && this.TabControl.SelectedTab == this.pageLegend)
+                this.TabControl.SelectedIndex = 0;
         }
 
         #endregion

@@ -67,6 +67,28 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheChartFormsConditionsKeepTheMarkerOfALineSeriesCondition()
+        {
+            var series = new StiLineSeries();
+            var conditions = new StiChartConditionsCollection
+            {
+                new StiChartCondition(System.Drawing.Color.Green, StiFilterItem.Value, StiFilterDataType.Numeric, StiFilterCondition.LessThan, "3", StiMarkerType.Triangle, 45f)
+            };
+
+            using (var control = new Stimulsoft.Report.Design.Chart.Editor.StiCloudChartConditionsCollectionControl())
+            {
+                control.Init(conditions, series);
+                Assert.Same(conditions, control.GetConditions());
+            }
+
+            var condition = Assert.Single(conditions.Cast<StiChartCondition>());
+            Assert.Equal("Value Numeric LessThan 3", $"{condition.Item} {condition.DataType} {condition.Condition} {condition.Value}");
+            Assert.Equal(System.Drawing.Color.Green.ToArgb(), condition.Color.ToArgb());
+            Assert.Equal(StiMarkerType.Triangle, condition.MarkerType);
+            Assert.Equal(45f, condition.MarkerAngle);
+        }
+
+        [Fact]
         public void TheMapCategoriesFormOffersTheMapsThatShipAndGivesTheChosenOne()
         {
             using (var form = new StiMapCategoriesForm(new StiReport()))

@@ -27,7 +27,17 @@ namespace Stimulsoft.Report
             StiSettings.Load();
 
             if (loadSize)
-                form.Size = LoadSize(form);
+            {
+                var size = LoadSize(form);
+                form.Size = size;
+
+                // The form scales itself to its font as it loads (AutoScaleMode.Font), after this call in its
+                // constructor; the saved size is the size it was shown at, so it is given again once that scaling is
+                // done. Given only here, it was scaled again at each opening (under Mono, whose fonts are wider than
+                // the designed ones, a form grew by that ratio every time it was shown).
+                if (!form.Created)
+                    form.Load += (sender, e) => form.Size = size;
+            }
 
             if (loadLocation)
             {

@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Chart.Editor;
 using Xunit;
@@ -17,55 +19,55 @@ namespace Stimulsoft.Report.Design.Tests
         private static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
-        /// <summary>
-        /// Opens the form as the chart designer's Design does for such a chart.
-        /// </summary>
-        private static DialogResult Open(StiChart chart)
-        {
-            using (var form = new StiCloudChartForm(chart))
-                return form.ShowDialog();
-        }
-
         [Fact]
-        public void TheFormShowsItsTabsAndOkKeepsASeriesAddedOnTheSeriesTab()
+        public void TheChartDesignerShowsTheFormsTabsAndOkKeepsASeriesAddedOnTheSeriesTab()
         {
+            // A fault is thrown to the test instead of waiting in a message box.
+            StiExceptionProvider.HideMessages = true;
             var report = new StiReport();
             var chart = new StiChart { EditorType = StiChartEditorType.Advanced };
             chart.Series.Add(new StiClusteredColumnSeries());
             report.Pages[0].Components.Add(chart);
 
-            var tabContents = new[] { "pageChartContent", "pageSeriesContent", "pageAreaContent", "pageLabelsContent", "pageStylesContent" };
-            var shown = new bool[tabContents.Length];
-            var result = ModalDialog.Run<StiCloudChartForm, DialogResult>(() => Open(chart), form =>
+            using (var window = new StiRibbonDesigner(report))
             {
-                // Each tab, opened in turn, shows its control on its page.
-                var tabs = Field<Stimulsoft.Controls.StiTabulator>(form, "tabControl");
-                for (var index = 0; index < tabContents.Length; index++)
+                window.Show();
+                Application.DoEvents();
+                var designer = (StiDesignerControl)window.DesignerControl;
+
+                var tabContents = new[] { "pageChartContent", "pageSeriesContent", "pageAreaContent", "pageLabelsContent", "pageStylesContent" };
+                var shown = new bool[tabContents.Length];
+                var result = ModalDialog.Run<StiCloudChartForm, DialogResult>(() => new StiChartDesigner(designer).Design(chart), form =>
                 {
-                    var content = Field<Panel>(form, tabContents[index]);
-                    tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)content.Parent;
-                    Application.DoEvents();
-                    shown[index] = content.Controls.Count == 1;
-                }
+                    // Each tab, opened in turn, shows its control on its page.
+                    var tabs = Field<Stimulsoft.Controls.StiTabulator>(form, "tabControl");
+                    for (var index = 0; index < tabContents.Length; index++)
+                    {
+                        var content = Field<Panel>(form, tabContents[index]);
+                        tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)content.Parent;
+                        Application.DoEvents();
+                        shown[index] = content.Controls.Count == 1;
+                    }
 
-                // The series tab adds a clustered column series from its menu of the area's series types.
-                tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)Field<Panel>(form, "pageSeriesContent").Parent;
-                var seriesTab = Field<StiCloudSeriesControl>(form, "seriesControl");
-                Field<ContextMenuStrip>(seriesTab, "menuSeriesTypes").Items.OfType<ToolStripMenuItem>()
-                    .First(item => (Type)item.Tag == typeof(StiClusteredColumnSeries)).PerformClick();
+                    // The series tab adds a clustered column series from its menu of the area's series types.
+                    tabs.SelectedTab = (Stimulsoft.Controls.StiTabulatorPage)Field<Panel>(form, "pageSeriesContent").Parent;
+                    var seriesTab = Field<StiCloudSeriesControl>(form, "seriesControl");
+                    Field<ContextMenuStrip>(seriesTab, "menuSeriesTypes").Items.OfType<ToolStripMenuItem>()
+                        .First(item => (Type)item.Tag == typeof(StiClusteredColumnSeries)).PerformClick();
 
-                Field<Button>(form, "btOk").PerformClick();
-            });
+                    Field<Button>(form, "btOk").PerformClick();
+                });
 
-            Assert.Equal(DialogResult.OK, result);
-            Assert.All(shown, Assert.True);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.All(shown, Assert.True);
 
-            // OK puts the edited copy in the chart's place; the chart it was opened on is left as it was.
-            var edited = Assert.IsType<StiChart>(Assert.Single(report.Pages[0].Components.Cast<StiComponent>()));
-            Assert.NotSame(chart, edited);
-            Assert.Equal(2, edited.Series.Count);
-            Assert.All(edited.Series.Cast<StiSeries>(), series => Assert.IsType<StiClusteredColumnSeries>(series));
-            Assert.Single(chart.Series.Cast<StiSeries>());
+                // OK puts the edited copy in the chart's place; the chart it was opened on is left as it was.
+                var edited = Assert.IsType<StiChart>(Assert.Single(report.Pages[0].Components.Cast<StiComponent>()));
+                Assert.NotSame(chart, edited);
+                Assert.Equal(2, edited.Series.Count);
+                Assert.All(edited.Series.Cast<StiSeries>(), series => Assert.IsType<StiClusteredColumnSeries>(series));
+                Assert.Single(chart.Series.Cast<StiSeries>());
+            }
         }
     }
 }

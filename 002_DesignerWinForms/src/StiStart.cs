@@ -408,7 +408,7 @@ namespace Designer.WinForms
         private static void RunStyleDesigner(StiReport report)
         {
             // There is no owner window here, because this is the application's main form.
-            var designer = new Stimulsoft.Report.Design.StiStyleDesigner(null, report, report.Styles)
+            var designer = new Stimulsoft.Report.Design.StiStyleDesigner(report, report.Styles)
             {
                 ShowGetStylesButton = false,
                 ShowInTaskbar = true

@@ -381,6 +381,10 @@ namespace Stimulsoft.Report
             public static class Ribbon
             {
                 public static StiRibbonLayoutType RibbonLayoutType { get; set; } = StiRibbonLayoutType.Classic;
+                /// <summary>
+                /// What the designer shows at its start (read by StiWelcomeScreenHelper).
+                /// </summary>
+                public static StiWelcomeScreenType WelcomeScreen { get; set; } = StiWelcomeScreenType.ShowWelcomeScreen;
                 public static bool ShowRibbonLayoutSetting { get; set; } = true;
                 public static bool ShowCaption { get; set; } = true;
                 public static bool ShowControlBox { get; set; } = true;

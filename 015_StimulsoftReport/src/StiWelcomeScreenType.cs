@@ -14,6 +14,11 @@ namespace Stimulsoft.Report
 
         BlankReport,
 
-        BlankDashboard
+        BlankDashboard,
+
+        /// <summary>
+        /// The welcome screen now and then (the designer's StiWelcomeScreenHelper names it).
+        /// </summary>
+        Periodic
     }
 }

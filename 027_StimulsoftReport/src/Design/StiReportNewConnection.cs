@@ -105,12 +105,12 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Creates a new datasource connection without a designer or a report (the reports browser keeps the
-        /// connection it gets in a file of its own).
+        /// Creates a new datasource connection without a designer (the reports browser keeps the connection it
+        /// gets in a file of its own); the connection forms edit it in the dictionary of a report of its own.
         /// </summary>
         public static StiCreateNewConnectionResult CreateNewConnection()
         {
-            return CreateNewConnection(null, null);
+            return CreateNewConnection(null, new StiReport());
         }
 
         /// <summary>

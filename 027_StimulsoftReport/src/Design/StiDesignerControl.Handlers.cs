@@ -25,6 +25,15 @@ namespace Stimulsoft.Report.Design
             SetAutoSaveMode();
             InvokeBuidingToolbox();
             UpdateCheckHelperButton();
+
+            // The wizard that the start names ("-runwizard=") runs once, when the designer is loaded.
+            var wizardType = StiOptions.Designer.RunSpecificWizardAfterLoad;
+            StiOptions.Designer.RunSpecificWizardAfterLoad = null;
+            var newReport = StiDesignerOptions.Wizards.FirstOrDefault(w => w.GetType().FullName == wizardType)?.CreateReport(Report);
+            if (newReport != null) StiActions.MainMenu.InvokeRegNewReport(this, newReport);
+
+            // A style file given to the start (".sts") opens the designer in the style designer.
+            if (StiOptions.Designer.ShowDesignerInStylesMode) StiActions.Style.InvokeStyleDesigner(this);
         }
 
         private void TimerAutoSave_Tick(object sender, EventArgs e)

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Viewer;
+using Xunit;
+
+namespace Designer.Tests
+{
+    /// <summary>
+    /// The designer program's start (023) as its Main runs it with the keys of the command line.
+    /// </summary>
+    public class StartTests
+    {
+        private static readonly string Folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "start");
+
+        /// <summary>
+        /// Runs the start's Main with the arguments (its flags as a new process has them); once a window of the start is
+        /// open, hands the open windows to the check and closes them, which ends Main.
+        /// </summary>
+        private static void RunStart(Func<Form, bool> isWindow, Action<List<Form>> check, params string[] args)
+        {
+            var start = typeof(StiStart);
+            foreach (var field in start.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+                field.SetValue(null, field.Name == "isStartScreen" ? (object)true :
+                    field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+
+            Exception failure = null;
+            var checkedWindows = false;
+            var timedOut = false;
+            var ticks = 0;
+            using (var timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var open = Application.OpenForms.Cast<Form>().ToList();
+                    if (!checkedWindows && !timedOut)
+                    {
+                        // Another window that stays (an error box) would keep Main waiting: after a minute it is closed.
+                        if (!open.Any(isWindow))
+                        {
+                            timedOut = ++ticks > 200;
+                            if (timedOut) failure = new Exception("open: " + string.Join(", ", open.Select(f => f.GetType().Name + " '" + f.Text + "'")));
+                            return;
+                        }
+                        try { check(open); }
+                        catch (Exception ex) { failure = ex; }
+                        checkedWindows = true;
+                    }
+                    // The last window first: a modal one ends its loop, then the window under it closes at the next tick.
+                    open.LastOrDefault()?.Close();
+                };
+                timer.Start();
+                start.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+            }
+
+            if (failure != null) throw new Exception(failure.Message, failure);
+            Assert.True(checkedWindows, "no window of the start opened");
+        }
+
+        private static StiReport SampleReport()
+        {
+            var report = new StiReport { ReportName = "Sample" };
+            report.Pages[0].Components.Add(new StiText(new Stimulsoft.Base.Drawing.RectangleD(1, 1, 8, 1)) { Name = "Text1", Text = "Sample text" });
+            return report;
+        }
+
+        /// <summary>
+        /// A rendered document given to the start (".mdc") opens in the viewer, not in the designer.
+        /// </summary>
+        [Fact]
+        public void DocumentOpensTheViewerAndNotTheDesigner()
+        {
+            Directory.CreateDirectory(Folder);
+            var path = Path.Combine(Folder, "Sample.mdc");
+            var report = SampleReport();
+            report.Render(false);
+            report.SaveDocument(path);
+
+            RunStart(f => f is StiViewerForm, open =>
+            {
+                var viewer = open.OfType<StiViewerForm>().Single();
+                Assert.Equal(1, viewer.ViewerControl.Report.RenderedPages.Count);
+                Assert.DoesNotContain(open, f => f is IStiDesigner);
+            }, path);
+        }
+
+        /// <summary>
+        /// "-data=" with a folder of CSV files registers their data and makes a data source of each file in the report that
+        /// the start opens ("-run" renders it and opens the viewer).
+        /// </summary>
+        [Fact]
+        public void DataFolderRegistersADataSourceOfEachCsvFile()
+        {
+            var data = Path.Combine(Folder, "Shop");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "Customers.csv"), "Id,Name\n1,Alice\n2,Bob\n");
+
+            RunStart(f => f is StiViewerForm, open =>
+            {
+                var report = open.OfType<StiViewerForm>().Single().ViewerControl.Report;
+                var source = report.Dictionary.DataSources["Customers"];
+                Assert.NotNull(source);
+                Assert.Contains(source.Columns.Cast<Stimulsoft.Report.Dictionary.StiDataColumn>(), c => c.Name == "Name");
+            }, "-data=" + data, "-run");
+        }
+
+        /// <summary>
+        /// "-runwizard=standard" opens the designer, which runs the standard report wizard once it is loaded.
+        /// </summary>
+        [Fact]
+        public void RunWizardOpensTheWizardInTheDesigner()
+        {
+            RunStart(f => f is Stimulsoft.Report.Design.Wizards.StiReportWizardForm, open =>
+            {
+                Assert.Contains(open, f => f is StiRibbonDesigner);
+                Assert.Null(StiOptions.Designer.RunSpecificWizardAfterLoad);
+            }, "-runwizard=standard");
+        }
+    }
+}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -72,6 +73,63 @@ namespace Reports.Browser.Tests
                 Assert.Equal("Category", category.Text);
                 Assert.Equal("Sales", category.Nodes[0].Text);
                 Assert.IsType<StiReportItem>(category.Nodes[0].Tag);
+            }
+        }
+    
+
+        /// <summary>
+        /// A new connection (the kind picked in the designer's picker, then its form) goes into the tree: its file is
+        /// written in Connections and Reports.xml keeps its kind.
+        /// </summary>
+        [Fact]
+        public void NewConnectionIsKeptWithItsKind()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.Delete(Path.Combine(folder, "Reports.xml"));
+            var data = Path.Combine(folder, "Shop");
+            Directory.CreateDirectory(data);
+
+            using (var browser = new StiBrowserForm())
+            {
+                browser.IsDesignTime = true;
+                var tree = Field<TreeView>(browser, "tvReports");
+                tree.SelectedNode = tree.Nodes[0];
+
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open is Stimulsoft.Report.Design.Dictionary.PriviVelSelectForm picker && picker.Visible)
+                            Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiCsvDatabase").PerformClick();
+                        else if (open is Stimulsoft.Report.Dictionary.Design.StiCsvDatabaseEditForm csvForm)
+                        {
+                            timer.Stop();
+                            csvForm.bePathData.Text = data;
+                            Field<IButtonControl>(csvForm, "btOk").PerformClick();
+                        }
+                        else continue;
+                        return;
+                    }
+                };
+                timer.Start();
+                Click(browser, "toolButtonNewConnection_Click");
+                timer.Dispose();
+            }
+
+            var xml = new XmlDocument();
+            xml.Load(Path.Combine(folder, "Reports.xml"));
+            var item = (XmlElement)xml.SelectSingleNode("//Item[@isConnection='True']");
+            Assert.Equal(typeof(Stimulsoft.Report.Dictionary.StiCsvDatabase).FullName, item.GetAttribute("connectionType"));
+            Assert.Contains(data, File.ReadAllText(Path.Combine(folder, "Connections", item.GetAttribute("connectionFile"))));
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (var inner in Controls(child)) yield return inner;
             }
         }
     }

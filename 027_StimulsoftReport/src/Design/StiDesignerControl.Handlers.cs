@@ -26,14 +26,17 @@ namespace Stimulsoft.Report.Design
             InvokeBuidingToolbox();
             UpdateCheckHelperButton();
 
-            // The wizard that the start names ("-runwizard=") runs once, when the designer is loaded.
-            var wizardType = StiOptions.Designer.RunSpecificWizardAfterLoad;
-            StiOptions.Designer.RunSpecificWizardAfterLoad = null;
-            var newReport = StiDesignerOptions.Wizards.FirstOrDefault(w => w.GetType().FullName == wizardType)?.CreateReport(Report);
-            if (newReport != null) StiActions.MainMenu.InvokeRegNewReport(this, newReport);
+            // Once the window is shown: the wizard that the start names ("-runwizard=") runs once, and a style file
+            // given to the start (".sts") opens the style designer.
+            BeginInvoke((Action)(() =>
+            {
+                var wizardType = StiOptions.Designer.RunSpecificWizardAfterLoad;
+                StiOptions.Designer.RunSpecificWizardAfterLoad = null;
+                var newReport = StiDesignerOptions.Wizards.FirstOrDefault(w => w.GetType().FullName == wizardType)?.CreateReport(Report);
+                if (newReport != null) StiActions.MainMenu.InvokeRegNewReport(this, newReport);
 
-            // A style file given to the start (".sts") opens the designer in the style designer.
-            if (StiOptions.Designer.ShowDesignerInStylesMode) StiActions.Style.InvokeStyleDesigner(this);
+                if (StiOptions.Designer.ShowDesignerInStylesMode) StiActions.Style.InvokeStyleDesigner(this);
+            }));
         }
 
         private void TimerAutoSave_Tick(object sender, EventArgs e)

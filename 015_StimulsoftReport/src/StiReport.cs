@@ -1108,9 +1108,12 @@ namespace Stimulsoft.Report
         /// </summary>
         public void ApplyStyles()
         {
-            foreach (var comp in GetComponents().ToList().OfType<IStiApplyStyle>())
+            // A component takes the settings of the report's style that its ComponentStyle names (IStiApplyStyle is
+            // the viewer control's look, which no component has).
+            foreach (var comp in GetComponents().ToList())
             {
-                comp.ApplyStyle();
+                if (string.IsNullOrEmpty(comp.ComponentStyle)) continue;
+                Styles[comp.ComponentStyle]?.SetStyleToComponent(comp);
             }
         }
         #endregion

@@ -17,6 +17,22 @@ namespace Stimulsoft.Report.Tests
         /// A cross-tab style kept in a styles file (.sts) opens again, and applied to a cross-tab it names the style
         /// and colors the fields, whose colors the rendered cells take; a field added later takes them too.
         /// </summary>
+        /// <summary>
+        /// ApplyStyles (the style designer's OK) gives each component the settings of the style it names.
+        /// </summary>
+        [Fact]
+        public void ApplyStylesGivesAComponentItsStylesSettings()
+        {
+            var report = new StiReport();
+            report.Styles.Add(new StiStyle("Title") { TextBrush = new StiSolidBrush(Color.Red) });
+            var text = new StiText { Name = "Heading", ComponentStyle = "Title" };
+            report.Pages[0].Components.Add(text);
+
+            report.ApplyStyles();
+
+            Assert.Equal(Color.Red.ToArgb(), ((StiSolidBrush)text.TextBrush).Color.ToArgb());
+        }
+
         [Fact]
         public void ACrossTabStyleFromAStylesFileColorsTheCellsOfItsCrossTab()
         {

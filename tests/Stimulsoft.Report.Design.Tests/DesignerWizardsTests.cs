@@ -182,5 +182,41 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Empty(designer.Report.Dictionary.DataSources.ToList());
             });
         }
+
+        /// <summary>
+        /// Chart report: the pie chosen in the chart wizard's gallery with a pie series added gives the designer a report
+        /// whose chart has that area and series.
+        /// </summary>
+        [Fact]
+        public void TheChartWizardMakesAReportWithTheChosenChart()
+        {
+            Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("StiChart"),
+                ["StiChartEditorForm"] = form =>
+                {
+                    object Call(string name, object sender, params object[] args) => form.GetType()
+                        .GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(form, new[] { sender }.Concat(args).ToArray());
+
+                    // The pie's thumbnail is clicked in the type gallery (three cells a row, 190 by 185 apart).
+                    var index = Array.FindIndex(Field<Stimulsoft.Base.Services.StiService[]>(form, "chartAreas"), a => a is Stimulsoft.Report.Chart.StiPieArea);
+                    Call("scChartType_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 5 + (index % 3) * 190 + 20, (index / 3) * 185 + 20, 0));
+                    Call("ApplySettings", null, EventArgs.Empty);
+                    Call("ButtonAddSeries_PopupOpen", null, EventArgs.Empty);
+                    var item = Field<Stimulsoft.Report.Design.Controls.StiButtonX>(form, "tbAddSeries").SubItems
+                        .OfType<Stimulsoft.Report.Design.Controls.StiButtonItemX>().First(i => i.Name == "StiPieSeries");
+                    Call("OnSeriesAddClick", item, EventArgs.Empty);
+                    var wizard = Field<StiWizard>(form, "Wizard");
+                    wizard.SelectedIndex = wizard.Controls.OfType<StiWizardPage>().Count() - 1;
+                    Field<Button>(wizard, "buttonFinish").PerformClick();
+                }
+            }, designer =>
+            {
+                var chart = designer.Report.GetComponents().OfType<Stimulsoft.Report.Chart.StiChart>().Single();
+                Assert.IsType<Stimulsoft.Report.Chart.StiPieArea>(chart.Area);
+                Assert.IsType<Stimulsoft.Report.Chart.StiPieSeries>(Assert.Single(chart.Series.Cast<Stimulsoft.Report.Chart.StiSeries>()));
+            });
+        }
     }
 }

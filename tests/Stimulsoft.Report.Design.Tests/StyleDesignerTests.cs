@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
@@ -14,8 +15,8 @@ namespace Stimulsoft.Report.Design.Tests
     public class StyleDesignerTests
     {
         /// <summary>
-        /// A .sts opened as the designer's start opens it (its styles loaded into the report), the style designer of
-        /// the designer window lists them; OK applies them to the report: a text of the style takes its color.
+        /// The style designer of the designer window opens a .sts through its Open button (the file named in the file
+        /// dialog) and lists its styles; OK applies them to the report: a text of the style takes its color.
         /// </summary>
         [Fact]
         public void AStylesFileOpenedInTheStyleDesignerIsAppliedToTheReport()
@@ -26,7 +27,6 @@ namespace Stimulsoft.Report.Design.Tests
             new StiStylesSheet(styles).Save(path);
 
             var report = new StiReport();
-            report.Styles.Load(path);
             var text = new StiText(new RectangleD(0, 0, 3, 1)) { Name = "Heading", ComponentStyle = "Title" };
             report.Pages[0].Components.Add(text);
 
@@ -35,7 +35,17 @@ namespace Stimulsoft.Report.Design.Tests
             {
                 StiActions.Style.InvokeStyleDesigner(designer);
                 styleDesigner = Application.OpenForms.OfType<StiStyleDesigner>().Single();
-            }, new Dictionary<string, Action<Form>>(), designer =>
+                styleDesigner.GetType().GetMethod("ButtonStyleOpen_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(styleDesigner, new object[] { null, EventArgs.Empty });
+            }, new Dictionary<string, Action<Form>>
+            {
+                // The runtime's file dialog: the file's name typed, Open pressed.
+                ["DialogForm"] = open =>
+                {
+                    DesignerDialogs.Controls(open).OfType<ComboBox>().Single(c => c.Text == string.Empty).Text = path;
+                    DesignerDialogs.Controls(open).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                }
+            }, designer =>
             {
                 Assert.Equal(new[] { "Title" }, ((StiStyleDesigner)styleDesigner).HashAllStyles.Select(s => s.Name));
                 Field<Button>(styleDesigner, "btOk").PerformClick();

@@ -401,7 +401,7 @@ namespace Stimulsoft.Report.Design
             {
                 using (var saveDialog = new SaveFileDialog())
                 {
-                    saveDialog.Filter = StiLocalization.Get("FileFilters", "StylesFiles");
+                    saveDialog.Filter = StiLocalization.Get("FileFilters", "StylesFiles", false) ?? "StylesFiles|*.sts";
                     saveDialog.RestoreDirectory = true;
                     saveDialog.Title = StiHint.CreateHint(StiLocalization.Get("FormStyleDesigner", "Save"));
                     saveDialog.FileName = StiLocalization.Get("PropertyMain", "Styles");
@@ -438,7 +438,8 @@ namespace Stimulsoft.Report.Design
             {
                 using (var openDialog = new OpenFileDialog())
                 {
-                    openDialog.Filter = StiLocalization.Get("FileFilters", "StylesFiles");
+                    // Where no language holds the filter, the key and the pattern are a valid filter.
+                    openDialog.Filter = StiLocalization.Get("FileFilters", "StylesFiles", false) ?? "StylesFiles|*.sts";
                     openDialog.Title = StiHint.CreateHint(StiLocalization.Get("FormStyleDesigner", "Open"));
                     openDialog.RestoreDirectory = true;
 

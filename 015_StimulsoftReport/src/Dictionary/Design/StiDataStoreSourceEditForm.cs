@@ -1314,7 +1314,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 			#endregion
 
 			DialogResult dialogResult = DialogResult.OK;
-            using (StiSqlExpressionsForm sqlExpressionsForm = new StiSqlExpressionsForm(null, expressions, dataSource.Dictionary.Report))
+            using (StiSqlExpressionsForm sqlExpressionsForm = new StiSqlExpressionsForm(sqlSource, expressions, dataSource.Dictionary.Report))
             {
 			    if (sqlExpressionsForm.CheckResult)
 			    {

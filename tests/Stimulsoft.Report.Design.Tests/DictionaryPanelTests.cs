@@ -69,7 +69,13 @@ namespace Stimulsoft.Report.Design.Tests
             var report = new StiReport();
             Run(report, "itemConnectionNew", new Dictionary<string, Action<Form>>
             {
-                ["PriviVelSelectForm"] = picker => Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick(),
+                ["PriviVelSelectForm"] = picker =>
+                {
+                    // The picker keeps its switch in the settings: the tables are chosen in the schema wizard here.
+                    var skip = DesignerDialogs.Field<Control>(picker, "checkBoxSkipSchemaWizard");
+                    skip.GetType().GetProperty("Checked").SetValue(skip, false);
+                    Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick();
+                },
                 ["StiSqlDatabaseEditForm"] = edit =>
                 {
                     ((StiSqlDatabaseEditForm)edit).textBoxConnectionString.SourceCode = ConnectionString;

@@ -16,8 +16,8 @@ namespace Stimulsoft.Report.Design.Tests
         public static void Run(StiReport report, Action<StiDesignerControl> command, Dictionary<string, Action<Form>> answers,
             Action<StiDesignerControl> after)
         {
-            // The designer window holding the control (the report's designer).
-            using (var form = new StiDesigner(report))
+            // The designer window as the designer's start makes it: the ribbon designer holding the control.
+            using (var form = new StiRibbonDesigner(report))
             {
                 form.Show();
                 Application.DoEvents();

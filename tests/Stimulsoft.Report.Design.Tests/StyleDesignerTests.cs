@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
+using Xunit;
+using static Stimulsoft.Report.Design.Tests.DesignerDialogs;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    public class StyleDesignerTests
+    {
+        /// <summary>
+        /// The style designer of the designer window opens a .sts through its Open button (the file named in the file
+        /// dialog) and lists its styles; OK applies them to the report: a text of the style takes its color.
+        /// </summary>
+        [Fact]
+        public void AStylesFileOpenedInTheStyleDesignerIsAppliedToTheReport()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "StyleDesignerTests.sts");
+            var styles = new StiStylesCollection();
+            styles.Add(new StiStyle("Title") { TextBrush = new StiSolidBrush(Color.Red) });
+            new StiStylesSheet(styles).Save(path);
+
+            var report = new StiReport();
+            var text = new StiText(new RectangleD(0, 0, 3, 1)) { Name = "Heading", ComponentStyle = "Title" };
+            report.Pages[0].Components.Add(text);
+
+            Form styleDesigner = null;
+            Run(report, designer =>
+            {
+                StiActions.Style.InvokeStyleDesigner(designer);
+                styleDesigner = Application.OpenForms.OfType<StiStyleDesigner>().Single();
+                styleDesigner.GetType().GetMethod("ButtonStyleOpen_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(styleDesigner, new object[] { null, EventArgs.Empty });
+            }, new Dictionary<string, Action<Form>>
+            {
+                // The runtime's file dialog: the file's name typed, Open pressed.
+                ["DialogForm"] = open =>
+                {
+                    DesignerDialogs.Controls(open).OfType<ComboBox>().Single(c => c.Text == string.Empty).Text = path;
+                    DesignerDialogs.Controls(open).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                }
+            }, designer =>
+            {
+                Assert.Equal(new[] { "Title" }, ((StiStyleDesigner)styleDesigner).HashAllStyles.Select(s => s.Name));
+                Field<Button>(styleDesigner, "btOk").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(Color.Red.ToArgb(), ((StiSolidBrush)((StiText)designer.Report.GetComponentByName("Heading")).TextBrush).Color.ToArgb());
+            });
+            File.Delete(path);
+        }
+    }
+}

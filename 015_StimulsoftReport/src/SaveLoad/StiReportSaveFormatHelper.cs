@@ -61,9 +61,6 @@ namespace Stimulsoft.Report.SaveLoad
         }
 
         /// <summary>
-        /// Returns the filter of a file dialog that offers the formats in their order.
-        /// </summary>
-        /// <summary>
         /// Returns the file-dialog filter of the key of the FileFilters category (formatted with the
         /// report's language and its file extension); where no language holds it, the filter is the key
         /// and the pattern, so the dialog still gets a valid filter whose text is what the save dialog
@@ -75,6 +72,9 @@ namespace Stimulsoft.Report.SaveLoad
             return filter != null ? string.Format(filter, language, extension, extension) : $"{key}|{pattern}";
         }
 
+        /// <summary>
+        /// Returns the filter of a file dialog that offers the formats in their order.
+        /// </summary>
         public static string ConvertToFileDialogFilter(List<StiReportSaveFormat> formats)
         {
             return string.Join("|", formats.Select(format => format.Filter));

@@ -407,13 +407,9 @@ namespace Designer.WinForms
 
         private static void RunStyleDesigner(StiReport report)
         {
-            // There is no owner window here, because this is the application's main form.
-            var designer = new Stimulsoft.Report.Design.StiStyleDesigner(report, report.Styles)
-            {
-                ShowGetStylesButton = false,
-                ShowInTaskbar = true
-            };
-            Application.Run(designer);
+            // The style designer edits the styles in the designer's property grid (it takes the designer
+            // from the report), so it opens over the report designer in styles mode.
+            RunStyleDesignerInReportDesigner(report);
         }
 
         #endregion

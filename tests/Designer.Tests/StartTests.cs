@@ -23,9 +23,11 @@ namespace Designer.Tests
         /// Runs the start's Main with the arguments (its flags as a new process has them); once a window of the start is
         /// open, hands the open windows to the check and closes them, which ends Main.
         /// </summary>
-        private static void RunStart(Func<Form, bool> isWindow, Action<List<Form>> check, params string[] args)
+        private static void RunStart(Func<Form, bool> isWindow, Action<List<Form>> check, params string[] args) =>
+            RunStart(typeof(StiStart), isWindow, check, args);
+
+        private static void RunStart(Type start, Func<Form, bool> isWindow, Action<List<Form>> check, params string[] args)
         {
-            var start = typeof(StiStart);
             foreach (var field in start.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
                 field.SetValue(null, field.Name == "isStartScreen" ? (object)true :
                     field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
@@ -121,6 +123,24 @@ namespace Designer.Tests
                 Assert.Contains(open, f => f is StiRibbonDesigner);
                 Assert.Null(StiOptions.Designer.RunSpecificWizardAfterLoad);
             }, "-runwizard=standard");
+        }
+
+        /// <summary>
+        /// The older start's "-sd" opens the style designer over the report designer, whose property grid it edits in.
+        /// </summary>
+        [Fact]
+        public void OlderStartSdKeyOpensTheStyleDesigner()
+        {
+            try
+            {
+                RunStart(typeof(global::Designer.WinForms.StiStart), f => f is StiStyleDesigner,
+                    open => Assert.Contains(open, f => f is IStiDesigner), "-sd");
+            }
+            finally
+            {
+                // The start's styles mode is an option of the process: the other starts run without it.
+                StiOptions.Designer.ShowDesignerInStylesMode = false;
+            }
         }
     }
 }

@@ -10,7 +10,8 @@ namespace Stimulsoft.Report.Design.Tests
     {
         /// <summary>
         /// The designer's options form (the main menu's Options): the grid switched off and its size changed are the
-        /// report's designer settings after OK and are kept in the designer's settings.
+        /// report's designer settings after OK and are kept in the designer's settings, and a
+        /// designer made afterwards reads them back.
         /// </summary>
         [Fact]
         public void TheOptionsFormSavesTheDesignersOptions()
@@ -36,6 +37,14 @@ namespace Stimulsoft.Report.Design.Tests
                     Assert.False(StiSettings.GetBool("StiDesigner", "ShowGrid", true));
                     Assert.Equal(0.5, StiSettings.GetDouble("StiDesigner", "GridSizeCentimetres", 0));
                 });
+
+                // A designer made afterwards reads the saved options back into its report.
+                using (var form = new StiRibbonDesigner(new StiReport()))
+                {
+                    var info = ((StiDesignerControl)form.DesignerControl).Report.Info;
+                    Assert.False(info.ShowGrid);
+                    Assert.Equal(0.5, info.GridSizeCentimetres);
+                }
             }
             finally
             {

@@ -714,6 +714,9 @@ namespace Stimulsoft.Report.Design
 
             this.Report = report ?? new StiReport();
 
+            // The options the designer saved (its configuration service) are read back into the new designer.
+            Services.GetServices(typeof(StiDesignerConfigService)).ToArray().OfType<StiDesignerConfigService>().FirstOrDefault()?.Load();
+
             StiOptions.Engine.GlobalEvents.InvokeLoadedDesigner(this, EventArgs.Empty);
         }
         #endregion

@@ -19,8 +19,13 @@ namespace Stimulsoft.Report.Design.CrossTab
         [DllImport("user32.dll")]
         public static extern int SetScrollPos(System.IntPtr hWnd, int nBar, int nPos, bool bRedraw);
 
+        // Mono has no user32, so there the scroll position cannot be read or set natively: the
+        // position is the top node's index (the rows of these trees are flat) and the bars are left alone.
+        private static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
+
         public static Point ScrollPosition(this TreeView treeView)
         {
+            if (IsMono) return new Point(0, treeView.TopNode?.Index ?? 0);
             // The window handle is cast to int for this import, so it is truncated to 32 bits.
             return new Point(GetScrollPos((int)treeView.Handle, HSCROLL), GetScrollPos((int)treeView.Handle, VSCROLL));
         }
@@ -30,6 +35,7 @@ namespace Stimulsoft.Report.Design.CrossTab
         /// </summary>
         public static void ScrollTo(this TreeView treeView, Point scrollPosition)
         {
+            if (IsMono) return;
             SetScrollPos(treeView.Handle, HSCROLL, scrollPosition.X, true);
             SetScrollPos(treeView.Handle, VSCROLL, scrollPosition.Y, true);
         }

@@ -6,7 +6,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Ribbon;
 using Stimulsoft.Report.Viewer;
 using Xunit;
 
@@ -123,6 +125,41 @@ namespace Designer.Tests
                 Assert.Contains(open, f => f is StiRibbonDesigner);
                 Assert.Null(StiOptions.Designer.RunSpecificWizardAfterLoad);
             }, "-runwizard=standard");
+        }
+
+        /// <summary>
+        /// "-startscreen=true" opens the designer with the back stage of the ribbon on its welcome page (the application
+        /// button holds it and is expanded); "-startscreen=false" opens the designer with the back stage closed.
+        /// </summary>
+        [Fact]
+        public void StartScreenKeyOpensTheBackStage()
+        {
+            ApplicationButton Button(List<Form> open) =>
+                ((StiDesignerControl)open.OfType<StiRibbonDesigner>().Single().DesignerControl).GetRibbonApplicationButton();
+            try
+            {
+                RunStart(f => f is StiRibbonDesigner, open =>
+                {
+                    var button = Button(open);
+                    Assert.True(button.Expanded);
+                    Assert.True(Assert.IsType<StiRibbonBackStageUserControl>(button.Tag).IsWelcomeScreenActive());
+                    Assert.True(Office2007RibbonControlPainter.IsStartScreenActivated);
+                }, "-startscreen=true");
+
+                Office2007RibbonControlPainter.IsStartScreenActivated = false;
+                RunStart(f => f is StiRibbonDesigner, open =>
+                {
+                    var button = Button(open);
+                    Assert.False(button.Expanded);
+                    Assert.False(Assert.IsType<StiRibbonBackStageUserControl>(button.Tag).IsWelcomeScreenActive());
+                    Assert.False(Office2007RibbonControlPainter.IsStartScreenActivated);
+                }, "-startscreen=false");
+            }
+            finally
+            {
+                // The start screen is a state of the ribbons of the process: the other starts run without it.
+                Office2007RibbonControlPainter.IsStartScreenActivated = false;
+            }
         }
 
         /// <summary>

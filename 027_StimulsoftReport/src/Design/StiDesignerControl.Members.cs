@@ -336,7 +336,7 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public void CloseBackStage()
         {
-            var button = RibbonControl?.Items.OfType<ApplicationButton>().FirstOrDefault();
+            var button = GetRibbonApplicationButton();
             if (button != null) button.Expanded = false;
         }
 
@@ -349,11 +349,11 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Returns the application button of the ribbon, null without the ribbon.
+        /// Returns the application button of the ribbon (it stands on the quick access toolbar), null without the ribbon.
         /// </summary>
         public ApplicationButton GetRibbonApplicationButton()
         {
-            return RibbonControl?.Items.OfType<ApplicationButton>().FirstOrDefault();
+            return RibbonControl?.QuickToolbarItems.OfType<ApplicationButton>().FirstOrDefault();
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using Stimulsoft.Report.Design.Ribbon;
 
 namespace Stimulsoft.Report.Design
 {
@@ -34,6 +36,17 @@ namespace Stimulsoft.Report.Design
         {
             this.StoreReportKey = storeReportKey;
             this.IsStartScreen = isStartScreen;
+        }
+
+        /// <summary>
+        /// With the start screen the window opens with the back stage of the ribbon on its welcome page.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            if (IsStartScreen)
+                ((DesignerControl as StiDesignerControl)?.GetRibbonApplicationButton()?.Tag as StiRibbonBackStageUserControl)?.ShowStartScreen();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Design.Ribbon
     {
         #region Fields
         private System.ComponentModel.IContainer components;
-        private Stimulsoft.Controls.Win.DotNetBar.SuperTabControl BackStage;
+        internal Stimulsoft.Controls.Win.DotNetBar.SuperTabControl BackStage;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabControlPanel superTabControlPanel2;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabItem buttonBack;
         private Stimulsoft.Controls.Win.DotNetBar.SuperTabControlPanel superTabControlPanelOpen;
@@ -281,11 +281,23 @@ namespace Stimulsoft.Report.Design.Ribbon
 
         #region Methods
         /// <summary>
-        /// The welcome screen is the Get Started page of the back stage while it shows.
+        /// The welcome screen is the Get Started page of the back stage while it shows (the application
+        /// button shows the tab control of the back stage, not this control).
         /// </summary>
         public bool IsWelcomeScreenActive()
         {
-            return this.Visible && this.BackStage.SelectedTab == this.buttonGetStarted;
+            return this.BackStage.Visible && this.BackStage.SelectedTab == this.buttonGetStarted;
+        }
+
+        /// <summary>
+        /// Shows the welcome screen: the back stage opens on its Get Started page (the start's start screen).
+        /// </summary>
+        public void ShowStartScreen()
+        {
+            Office2007RibbonControlPainter.IsStartScreenActivated = true;
+            this.BackStage.SelectedTab = this.buttonGetStarted;
+            var button = this.Designer.GetRibbonApplicationButton();
+            if (button != null) button.Expanded = true;
         }
 
         /// <summary>

@@ -667,6 +667,11 @@ namespace Stimulsoft.Report.Design.Ribbon
             InitShowTabPreview();
             UpdateRibbonType();
             InitializeDelayed();
+
+            // The back stage: the application button holds it (its Tag) and shows its tabs while expanded.
+            var backStage = new StiRibbonBackStageUserControl(designer);
+            OfficeStartButton.Tag = backStage;
+            OfficeStartButton.BackstageTab = backStage.BackStage;
         }
         #endregion
     }

@@ -10,7 +10,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// the selected SuperTabItem shows its panel in the rest of the control.
 	/// </summary>
 	[ToolboxItem(true)]
-	public class SuperTabControl: Control
+	public class SuperTabControl: Control, ISupportInitialize
 	{
 		#region Fields
 		private readonly StripItems m_Tabs;
@@ -101,6 +101,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		#endregion
 
 		#region Methods
+		public void BeginInit()
+		{
+		}
+
+		/// <summary>
+		/// Lays the tabs out once the designer code has set them up.
+		/// </summary>
+		public void EndInit()
+		{
+			RecalcLayout();
+		}
+
 		/// <summary>
 		/// Lays the tabs out and shows the panel of the selected tab.
 		/// </summary>

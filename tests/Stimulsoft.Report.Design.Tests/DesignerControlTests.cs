@@ -155,6 +155,52 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void AReportOpenedIsAmongTheRecentFilesOfADesignerMadeAfterwards()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsRecent.mrt");
+            ReportWithTitle().Save(path);
+
+            using (var form = new StiRibbonDesigner(new StiReport()))
+                Assert.True(Open(Show(form), path));
+
+            // The next run of the program reads the list from its file.
+            typeof(Stimulsoft.Base.RecentFiles.StiRecent).GetField("current", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var item = Show(form).RibbonDesignerUserControl.biRecentFile01;
+                Assert.True(item.Visible);
+                Assert.Equal("&1. DesignerControlTestsRecent.mrt", item.Text);
+                Assert.Equal(path, item.Tag);
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void TheClassicDesignerReadsBackThePanelLayoutSavedAtItsClose()
+        {
+            // The older designer program starts the classic designer; its layout is in a file of its own.
+            var path = StiDesignerControl.GetDefaultDockingPanelsConfigPath();
+            File.Delete(path);
+            try
+            {
+                var form = new StiDesigner(new StiReport());
+                StiDesignerControl.DockPanelClose(StiDictionaryPanelService.GetService(Show(form)));
+                form.Close();
+
+                using (form = new StiDesigner(new StiReport()))
+                {
+                    var designer = Show(form);
+                    Assert.False(StiDictionaryPanelService.GetService(designer).DockingItem.Visible);
+                    Assert.True(designer.MainMenu.Visible);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void SaveAsWritesTheFileNamedInItsDialogInTheFormOfItsExtension()
         {
             var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsSaveAs.mrx");

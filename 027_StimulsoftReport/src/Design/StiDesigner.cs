@@ -711,12 +711,13 @@ namespace Stimulsoft.Report.Design
 
         /// <summary>
         /// The base handler runs first so ClosedDesigner-style subscribers still see a live
-        /// designer control; then the window state is saved and the control is disposed.
+        /// designer control; then the designer's configuration and the window state are saved and the control is disposed.
         /// </summary>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);
 
+            designerControl?.SaveDesignerParam();
             // Saving happens after close, so the stored bounds are the final ones; the key must
             // match the one used in the constructor.
             StiFormHelper.SaveStateForm(this, "DesignerWindow", true);

@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Win.DotNetBar;
@@ -274,8 +276,28 @@ public sealed class StiDesignerConfigService : StiDesignerInitService
         StiOptions.Engine.GlobalEvents.InvokeSavedConfigurationInDesigner(Designer, EventArgs.Empty);
     }
 
+    /// <summary>
+    /// Shows the recent files (StiRecent: local files, the latest first) on the recent file items of the ribbon's
+    /// start menu; the items without a file are hidden.
+    /// </summary>
     public void InitializeRecentFiles()
     {
+        var ribbon = Designer.RibbonDesignerUserControl;
+        if (ribbon == null) return;
+
+        var items = new[] { ribbon.biRecentFile01, ribbon.biRecentFile02, ribbon.biRecentFile03, ribbon.biRecentFile04, ribbon.biRecentFile05, ribbon.biRecentFile06, ribbon.biRecentFile07, ribbon.biRecentFile08, ribbon.biRecentFile09 };
+        var files = StiOptions.Designer.Ribbon.ShowMainMenuRecentFiles
+            ? StiRecent.Current.RecentFiles.Where(f => !f.IsCloud && !f.IsGoogleDrive).ToList()
+            : new List<StiRecentFile>();
+
+        for (int index = 0; index < items.Length; index++)
+        {
+            var file = index < files.Count ? files[index] : null;
+            items[index].Visible = file != null;
+            items[index].Tag = file?.Path;
+            items[index].Tooltip = file?.Path;
+            items[index].Text = file != null ? $"&{index + 1}. {Path.GetFileName(file.Path)}" : string.Empty;
+        }
     }
 
     public void Load()

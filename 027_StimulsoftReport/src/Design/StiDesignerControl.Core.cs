@@ -714,8 +714,10 @@ namespace Stimulsoft.Report.Design
 
             this.Report = report ?? new StiReport();
 
-            // The options the designer saved (its configuration service) are read back into the new designer.
-            Services.GetServices(typeof(StiDesignerConfigService)).ToArray().OfType<StiDesignerConfigService>().FirstOrDefault()?.Load();
+            // The options the designer saved (its configuration service) are read back into the new designer, and
+            // the recent files into its items.
+            DesignerConfig?.Load();
+            DesignerConfig?.InitializeRecentFiles();
 
             StiOptions.Engine.GlobalEvents.InvokeLoadedDesigner(this, EventArgs.Empty);
         }

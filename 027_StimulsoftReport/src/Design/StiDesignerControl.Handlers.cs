@@ -22,6 +22,9 @@ namespace Stimulsoft.Report.Design
         #region Handlers.Control
         private void This_Load(object sender, EventArgs e)
         {
+            // The layout of the panels that the designer saved is read back once the window shows (the main menu
+            // keeps its shown state, which a control that is not shown yet does not tell).
+            DesignerConfig?.LoadLayout();
             SetAutoSaveMode();
             InvokeBuidingToolbox();
             UpdateCheckHelperButton();

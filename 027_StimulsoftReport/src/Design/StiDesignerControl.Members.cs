@@ -431,8 +431,7 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public void SaveDesignerParam()
         {
-            var config = Services.GetServices(typeof(StiDesignerConfigService)).ToArray().OfType<StiDesignerConfigService>().FirstOrDefault();
-            config?.Save();
+            DesignerConfig?.Save();
         }
 
         /// <summary>

@@ -74,10 +74,11 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// The configuration service of the designer (StiDesignerOptions.DesignerConfig), null
+        /// The configuration service of the designer (its copy of StiDesignerOptions.DesignerConfig), null
         /// when none is registered.
         /// </summary>
-        public StiDesignerConfigService DesignerConfig => StiDesignerOptions.DesignerConfig.FirstOrDefault();
+        public StiDesignerConfigService DesignerConfig =>
+            Services.GetServices(typeof(StiDesignerConfigService)).ToArray().OfType<StiDesignerConfigService>().FirstOrDefault();
         #endregion
 
         #region Properties.State

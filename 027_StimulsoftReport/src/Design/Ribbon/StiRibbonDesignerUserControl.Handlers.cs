@@ -97,6 +97,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             biSaveAs.Enabled = StiActions.MainMenu.States.GetReportSaveAsEnabled(Designer);
             biReportSetup.Enabled = StiActions.MainMenu.States.GetReportSetupEnabled(Designer);
             biClose.Enabled = StiActions.MainMenu.States.GetCloseEnabled(Designer);
+            Designer.DesignerConfig?.InitializeRecentFiles();
         }
 
         /// <summary>

@@ -165,15 +165,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		}
 
 		/// <summary>
-		/// Gets the caption a dock container shows.
+		/// Gets or sets the text of the bar, which a dock container shows as its caption; with AutoSyncBarCaption
+		/// it is the text of the selected item.
 		/// </summary>
-		private string DockCaption
+		public override string Text
 		{
 			get
 			{
-				var selected=SelectedDockContainerItem;
-				return AutoSyncBarCaption && selected!=null ? selected.Text : Text;
+				var selected=AutoSyncBarCaption ? SelectedDockContainerItem : null;
+				return selected!=null ? selected.Text : base.Text;
 			}
+			set {base.Text=value;}
 		}
 		#endregion
 
@@ -238,7 +240,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			{
 				var rect=new Rectangle(0, 0, ClientSize.Width, caption);
 				g.FillRectangle(SystemBrushes.Control, rect);
-				TextRenderer.DrawText(g, DockCaption, Font, new Rectangle(4, 0, rect.Width-8, caption), SystemColors.ControlText,
+				TextRenderer.DrawText(g, Text, Font, new Rectangle(4, 0, rect.Width-8, caption), SystemColors.ControlText,
 					TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
 				g.DrawLine(SystemPens.ControlDark, 0, caption-1, rect.Width, caption-1);
 			}

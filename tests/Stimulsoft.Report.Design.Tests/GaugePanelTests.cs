@@ -1,8 +1,13 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
 using Xunit;
@@ -37,6 +42,69 @@ namespace Stimulsoft.Report.Design.Tests
 
                 Assert.True(drawn > 100, $"{drawn} points of the preview are drawn");
             }
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static TreeNode FindNode(TreeNodeCollection nodes, Func<object, bool> match)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (match(node.Tag)) return node;
+                var found = FindNode(node.Nodes, match);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The gauge's designer, opened from the designer window on the selected gauge (as a double click does), shows the
+        /// older gauge editor when the designer asks for it; a state indicator added to the round scale from its menu is
+        /// in the gauge that OK puts in the page.
+        /// </summary>
+        [Fact]
+        public void TheGaugesDesignerOpensTheGaugeEditorAndOkKeepsAStateIndicatorAddedToTheScale()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var gauge = new StiGauge(new RectangleD(0, 0, 3, 3)) { Name = "Gauge1" };
+            StiGaugeV2InitHelper.Init(gauge, StiGaugeType.FullCircular);
+            report.Pages[0].Components.Add(gauge);
+
+            StiGaugeV2InitHelper.AllowOldEditor = true;
+            try
+            {
+                using (var window = new StiRibbonDesigner(report))
+                {
+                    window.Show();
+                    Application.DoEvents();
+                    var designer = (StiDesignerControl)window.DesignerControl;
+                    gauge.Select();
+
+                    ModalDialog.Run<StiCloudGaugeForm, bool>(() => { designer.DesignSelectedComponent(); return true; }, form =>
+                    {
+                        var control = form.GaugeControl;
+                        var tree = Field<TreeView>(control, "tvGauge");
+                        tree.SelectedNode = FindNode(tree.Nodes, tag => tag is StiRadialScale);
+                        // The add button's menu is made when it first opens.
+                        var add = Field<ButtonItem>(control, "miAddNewItem");
+                        add.Popup(form.PointToScreen(Point.Empty));
+                        Field<ButtonItem>(control, "miAddRadialStateIndicator").RaiseClick();
+                        add.ClosePopup();
+                        Field<Button>(form, "btOk").PerformClick();
+                    });
+                }
+            }
+            finally
+            {
+                StiGaugeV2InitHelper.AllowOldEditor = false;
+            }
+
+            var edited = Assert.IsType<StiGauge>(Assert.Single(report.Pages[0].Components.Cast<StiComponent>()));
+            Assert.NotSame(gauge, edited);
+            Assert.Single(edited.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
+            Assert.Empty(gauge.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
         }
     }
 }

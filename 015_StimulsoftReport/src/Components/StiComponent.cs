@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region ICloneable
-        public object Clone()
+        public override object Clone()
         {
             return Clone(true);
         }

@@ -7,6 +7,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Gauge.Collections;
 
 namespace Stimulsoft.Report.Gauge
 {
@@ -23,6 +24,9 @@ namespace Stimulsoft.Report.Gauge
             obj.Brush = this.Brush?.Clone() as StiBrush;
             obj.BorderBrush = this.BorderBrush?.Clone() as StiBrush;
             obj.EmptyBrush = this.EmptyBrush?.Clone() as StiBrush;
+            obj.RangeList = new StiIndicatorRangeInfoCollection();
+            foreach (StiIndicatorRangeInfo info in this.RangeList)
+                obj.RangeList.Add((StiIndicatorRangeInfo)info.Clone());
             return obj;
         }
         #endregion
@@ -56,6 +60,12 @@ namespace Stimulsoft.Report.Gauge
         [StiSerializable]
         [DefaultValue(StiPlacement.Overlay)]
         public StiPlacement Placement { get; set; } = StiPlacement.Overlay;
+
+        /// <summary>
+        /// The range list of the bar (kept with it, not drawn).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiIndicatorRangeInfoCollection RangeList { get; set; } = new StiIndicatorRangeInfoCollection();
 
         #endregion
 

@@ -6,6 +6,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Gauge.Collections;
 using Stimulsoft.Report.Painters;
 
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Gauge
     /// markers, ranges), drawn at the values that the expressions of the elements give when the report renders.
     /// </summary>
     [StiToolbox(true)]
+    [StiDesigner("Stimulsoft.Gauge.Design.StiGaugeDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiGaugeGdiPainter))]
     [Engine.StiV2Builder(typeof(Engine.StiGaugeV2Builder))]
     public class StiGauge :

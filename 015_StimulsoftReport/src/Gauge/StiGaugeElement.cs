@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Gauge
     /// <summary>
     /// Base of the elements of a scale of a gauge (ticks, labels, needles, bars, markers, ranges): each draws itself at the values of its scale.
     /// </summary>
-    public abstract class StiGaugeElement : ICloneable, IStiJsonReportObject
+    public abstract class StiGaugeElement : StiElementBase, ICloneable, IStiJsonReportObject
     {
         #region ICloneable
         public virtual object Clone()
@@ -40,6 +40,12 @@ namespace Stimulsoft.Report.Gauge
         [StiSerializable]
         [DefaultValue(true)]
         public bool AllowApplyStyle { get; set; } = true;
+
+        /// <summary>
+        /// The kind of scale the element is made for.
+        /// </summary>
+        [Browsable(false)]
+        public virtual StiGaugeElemenType ElementType => StiGaugeElemenType.All;
 
         #endregion
 

@@ -14,6 +14,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearMarker : StiMarkerBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Linear;
+
         #region ICloneable
         public override object Clone()
         {

@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearTickLabelMajor : StiTickLabelBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Linear;
+
         protected override List<KeyValuePair<float, string>> GetOwnValues()
         {
             return GetIntervalValues(false, TextFormat);

@@ -12,6 +12,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearTickMarkCustom : StiTickMarkBase, IStiTickCustom
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Linear;
+
         [StiSerializable]
         [DefaultValue(0f)]
         public float ValueObj { get; set; }

@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiLinearTickMarkMajor : StiTickMarkBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Linear;
+
         protected override List<KeyValuePair<float, string>> GetOwnValues()
         {
             return GetIntervalValues(false, null);

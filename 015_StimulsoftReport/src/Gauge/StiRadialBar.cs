@@ -14,6 +14,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialBar : StiBarBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
+
         #region ICloneable
         public override object Clone()
         {

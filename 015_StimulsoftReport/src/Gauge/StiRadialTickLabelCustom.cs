@@ -12,6 +12,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialTickLabelCustom : StiTickLabelBase, IStiTickCustom
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
+
         [StiSerializable]
         [DefaultValue(0f)]
         public float ValueObj { get; set; }

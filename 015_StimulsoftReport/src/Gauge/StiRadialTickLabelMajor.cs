@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialTickLabelMajor : StiTickLabelBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
+
         protected override List<KeyValuePair<float, string>> GetOwnValues()
         {
             return GetIntervalValues(false, TextFormat);

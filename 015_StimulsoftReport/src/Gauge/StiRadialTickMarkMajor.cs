@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialTickMarkMajor : StiTickMarkBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
+
         protected override List<KeyValuePair<float, string>> GetOwnValues()
         {
             return GetIntervalValues(false, null);

@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     public class StiRadialTickMarkMinor : StiTickMarkBase
     {
+        public override StiGaugeElemenType ElementType => StiGaugeElemenType.Radial;
+
         protected override List<KeyValuePair<float, string>> GetOwnValues()
         {
             return GetIntervalValues(true, null);

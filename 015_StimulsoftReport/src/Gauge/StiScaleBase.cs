@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.Gauge
     /// <summary>
     /// Base of the scales of a gauge: the range of values from Minimum to Maximum, drawn as a band from StartWidth to EndWidth, with its elements.
     /// </summary>
-    public abstract class StiScaleBase : ICloneable, IStiJsonReportObject
+    public abstract class StiScaleBase : StiElementBase, ICloneable, IStiJsonReportObject
     {
         #region ICloneable
         public virtual object Clone()

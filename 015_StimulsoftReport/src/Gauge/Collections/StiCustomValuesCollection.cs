@@ -48,6 +48,16 @@ namespace Stimulsoft.Report.Gauge.Collections
             return List.IndexOf(item);
         }
 
+        public bool MoveUp(StiCustomValueBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, -1);
+        }
+
+        public bool MoveDown(StiCustomValueBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, 1);
+        }
+
         #endregion
     }
 }

@@ -57,6 +57,16 @@ namespace Stimulsoft.Report.Gauge.Collections
             return List.IndexOf(item);
         }
 
+        public bool MoveUp(StiGaugeElement item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, -1);
+        }
+
+        public bool MoveDown(StiGaugeElement item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, 1);
+        }
+
         protected override void OnInsertComplete(int index, object value)
         {
             if (value is StiGaugeElement element) element.Scale = Scale;

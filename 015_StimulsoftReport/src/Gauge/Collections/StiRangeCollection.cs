@@ -50,6 +50,16 @@ namespace Stimulsoft.Report.Gauge.Collections
             return List.IndexOf(item);
         }
 
+        public bool MoveUp(StiRangeBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, -1);
+        }
+
+        public bool MoveDown(StiRangeBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, 1);
+        }
+
         protected override void OnInsertComplete(int index, object value)
         {
             if (value is StiRangeBase range) range.RangeList = RangeList;

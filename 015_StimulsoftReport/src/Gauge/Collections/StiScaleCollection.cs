@@ -50,6 +50,16 @@ namespace Stimulsoft.Report.Gauge.Collections
             return List.IndexOf(item);
         }
 
+        public bool MoveUp(StiScaleBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, -1);
+        }
+
+        public bool MoveDown(StiScaleBase item)
+        {
+            return StiGaugeCollectionHelper.Move(List, item, 1);
+        }
+
         protected override void OnInsertComplete(int index, object value)
         {
             if (value is StiScaleBase scale) scale.Gauge = Gauge;

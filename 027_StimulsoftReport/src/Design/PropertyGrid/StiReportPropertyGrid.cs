@@ -492,6 +492,23 @@ namespace Stimulsoft.Report.Design.PropertyGrid
         }
 
         /// <summary>
+        /// Gets or sets the text color of the category names in the PropertyGrid control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color CategoryForeColor
+        {
+            get
+            {
+                return this.Grid.CategoryForeColor;
+            }
+            set
+            {
+                this.Grid.CategoryForeColor = value;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the color of the lines between the properties in the PropertyGrid control.
         /// </summary>
         [Browsable(false)]

@@ -29,9 +29,9 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         private StiGroupLine stiGroupLine1;
         private Button btOk;
         private Button btCancel;
-        private StiTabControl tabControl;
-        private StiTabPage pageGauge;
-        private StiTabPage pageStyles;
+        private StiTabulator tabControl;
+        private StiTabulatorPage pageGauge;
+        private StiTabulatorPage pageStyles;
         private Panel pageGaugeContent;
         internal StiReportPropertyGrid PropertyGrid;
         private Panel pageStylesContent;
@@ -135,7 +135,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             var index = this.OriginalGauge.Parent.Components.IndexOf(this.OriginalGauge);
             this.OriginalGauge.Parent.Components[index] = this.Gauge;
             // The clone's mode is reset to Standard before it becomes the page's gauge.
-            this.Gauge.Mode = StiScaleMode.Standard;
+            this.Gauge.Mode = StiScaleMode.V1;
 
             this.Gauge.Select();
 
@@ -161,10 +161,10 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         {
             this.btOk = new System.Windows.Forms.Button();
             this.btCancel = new System.Windows.Forms.Button();
-            this.tabControl = new Stimulsoft.Controls.StiTabControl();
-            this.pageGauge = new Stimulsoft.Controls.StiTabPage();
+            this.tabControl = new Stimulsoft.Controls.StiTabulator();
+            this.pageGauge = new Stimulsoft.Controls.StiTabulatorPage();
             this.pageGaugeContent = new System.Windows.Forms.Panel();
-            this.pageStyles = new Stimulsoft.Controls.StiTabPage();
+            this.pageStyles = new Stimulsoft.Controls.StiTabulatorPage();
             this.pageStylesContent = new System.Windows.Forms.Panel();
             this.stiGroupLine1 = new Stimulsoft.Controls.StiGroupLine();
             this.PropertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid();

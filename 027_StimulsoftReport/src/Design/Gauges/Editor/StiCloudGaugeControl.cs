@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Design.Gauges.Editor
         private object lastSelectedObject;
         private TreeNode selectedNode;
 
-        private StiPropertyGrid propertyGrid;
+        private Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid propertyGrid;
         internal StiGaugePanel gaugePanel;
 
         private ButtonItem miAddRadialScale;

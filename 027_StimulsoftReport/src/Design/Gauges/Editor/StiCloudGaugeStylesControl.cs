@@ -59,7 +59,7 @@ namespace Stimulsoft.Report.Design.Gauges.Editor
         #region Fields
         private StiGauge gauge;
         private StiGaugePanel gaugePanel;
-        private StiPropertyGrid propertyGrid;
+        private Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid propertyGrid;
         private List<StiStyleInfo> listStylesImages;
         private int stylesImagesSelectedIndex;
         private int stylesImagesMouseOverIndex;

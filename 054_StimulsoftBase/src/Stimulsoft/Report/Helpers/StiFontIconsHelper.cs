@@ -28,9 +28,6 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
-        /// Returns the text of the icon: its symbol in the icon font.
-        /// </summary>
-        /// <summary>
         /// Returns the font that the icons are drawn with (see GetFontFamilyIcons).
         /// </summary>
         public static StiFont GetFont()
@@ -39,6 +36,9 @@ namespace Stimulsoft.Report.Helpers
                 return new StiFont(family.Name, 8f, System.Drawing.FontStyle.Regular);
         }
 
+        /// <summary>
+        /// Returns the text of the icon: its symbol in the icon font.
+        /// </summary>
         public static string GetContent(StiFontIcons icon)
         {
             return ((char)(FirstSymbol + (int)icon)).ToString();

@@ -1,50 +1,23 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Newtonsoft.Json.Linq;
-using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// The labels of the steps of an axis.
+    /// The labels of the steps of an axis: the labels of a radar axis (style, font, color, antialiasing, text before and
+    /// after) with an angle, a placement, a width and a format.
     /// </summary>
-    public class StiAxisLabels : IStiAxisLabels
+    public class StiAxisLabels : StiRadarAxisLabels, IStiAxisLabels
     {
-        #region ICloneable
-        public virtual object Clone()
+        public StiAxisLabels()
         {
-            var obj = (StiAxisLabels)MemberwiseClone();
-            obj.Font = this.Font?.Clone() as Font;
-            return obj;
+            Color = Color.FromArgb(90, 90, 90);
         }
-        #endregion
-
-        #region IStiJsonReportObject
-        public virtual JObject SaveToJsonObject(StiJsonSaveMode mode)
-        {
-            return Stimulsoft.Report.Chart.StiChartJsonHelper.Save(this, mode);
-        }
-
-        public virtual void LoadFromJsonObject(JObject jObject)
-        {
-            Stimulsoft.Report.Chart.StiChartJsonHelper.Load(this, jObject);
-        }
-        #endregion
 
         #region Properties
-        [StiSerializable]
-        [DefaultValue(true)]
-        public bool AllowApplyStyle { get; set; } = true;
-
-        [StiSerializable]
-        public Font Font { get; set; } = new Font("Tahoma", 8);
-
-        [StiSerializable]
-        public Color Color { get; set; } = Color.FromArgb(90, 90, 90);
-
         [StiSerializable]
         [DefaultValue(0f)]
         public float Angle { get; set; }
@@ -58,20 +31,8 @@ namespace Stimulsoft.Report.Chart
         public float Width { get; set; }
 
         [StiSerializable]
-        [DefaultValue(true)]
-        public bool Antialiasing { get; set; } = true;
-
-        [StiSerializable]
         [DefaultValue("")]
         public string Format { get; set; } = string.Empty;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string TextBefore { get; set; } = string.Empty;
-
-        [StiSerializable]
-        [DefaultValue("")]
-        public string TextAfter { get; set; } = string.Empty;
 
         #endregion
     }

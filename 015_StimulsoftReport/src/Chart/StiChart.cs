@@ -261,12 +261,7 @@ namespace Stimulsoft.Report.Chart
         {
             get
             {
-                if (jsonMasterComponentName != null && Report != null)
-                {
-                    masterComponent = Report.GetComponentByName(jsonMasterComponentName);
-                    jsonMasterComponentName = null;
-                }
-                return masterComponent;
+                return StiMasterComponentHelper.GetMasterComponent(Report, ref jsonMasterComponentName, ref masterComponent);
             }
             set
             {

@@ -462,12 +462,7 @@ namespace Stimulsoft.Report.Components
         {
             get
             {
-                if (jsonMasterComponentName != null && Report != null)
-                {
-                    masterComponent = Report.GetComponentByName(jsonMasterComponentName);
-                    jsonMasterComponentName = null;
-                }
-                return masterComponent;
+                return StiMasterComponentHelper.GetMasterComponent(Report, ref jsonMasterComponentName, ref masterComponent);
             }
             set
             {

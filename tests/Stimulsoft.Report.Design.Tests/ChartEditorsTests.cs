@@ -1,7 +1,10 @@
 using System;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
@@ -86,6 +89,49 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(System.Drawing.Color.Green.ToArgb(), condition.Color.ToArgb());
             Assert.Equal(StiMarkerType.Triangle, condition.MarkerType);
             Assert.Equal(45f, condition.MarkerAngle);
+        }
+
+        private class Context : ITypeDescriptorContext
+        {
+            public object Instance { get; set; }
+            public PropertyDescriptor PropertyDescriptor { get; set; }
+            public IContainer Container => null;
+            public object GetService(Type serviceType) => null;
+            public bool OnComponentChanging() => true;
+            public void OnComponentChanged() { }
+        }
+
+        [Fact]
+        public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
+        {
+            // A fault is thrown to the test instead of waiting in a message box.
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var chart = new StiChart();
+            chart.Series.Add(new StiClusteredColumnSeries());
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                // The editor that the labels' Conditions property names for the property grid.
+                var labels = (StiSeriesLabels)chart.SeriesLabels;
+                var property = TypeDescriptor.GetProperties(labels)["Conditions"];
+                var editor = Assert.IsType<StiChartConditionsEditor>(property.GetEditor(typeof(UITypeEditor)));
+                Assert.Same(labels.Conditions, editor.EditValue(new Context { Instance = labels, PropertyDescriptor = property }, null, labels.Conditions));
+
+                var form = Assert.Single(window.OwnedForms.OfType<StiChartConditionsEditorForm>());
+                var control = Field<Stimulsoft.Report.Design.Chart.Editor.StiCloudChartConditionsCollectionControl>(form, "conditionsControl");
+                Invoke(control, "buttonAdd_Click");
+                Field<StiButton>(form, "buttonOk").PerformClick();
+
+                var condition = Assert.Single(labels.Conditions.Cast<StiChartCondition>());
+                Assert.Equal(StiFilterItem.Argument, condition.Item);
+                Assert.Equal(StiFilterCondition.EqualTo, condition.Condition);
+                Assert.True(form.IsDisposed || !form.Visible);
+            }
         }
 
         [Fact]

@@ -162,6 +162,22 @@ namespace Stimulsoft.Report.Chart
                 if (seriesLabels != null) seriesLabels.Chart = this;
             }
         }
+
+        /// <summary>
+        /// Gets or sets the labels of the chart's series: the chart's SeriesLabels (the labels editor names them so).
+        /// </summary>
+        [Browsable(false)]
+        public IStiSeriesLabels Labels
+        {
+            get
+            {
+                return SeriesLabels;
+            }
+            set
+            {
+                SeriesLabels = value;
+            }
+        }
         #endregion
 
         #region Properties

@@ -47,6 +47,11 @@ namespace Stimulsoft.Report.Chart
         {
         }
 
+        public StiChartCondition(Color color, StiFilterItem item, StiFilterDataType dataType, StiFilterCondition condition, string value)
+            : this(color, item, dataType, condition, value, StiMarkerType.Circle, 0f)
+        {
+        }
+
         public StiChartCondition(Color color, StiFilterItem item, StiFilterDataType dataType, StiFilterCondition condition, string value,
             StiMarkerType markerType, float markerAngle)
             : base(item, dataType, condition, value)

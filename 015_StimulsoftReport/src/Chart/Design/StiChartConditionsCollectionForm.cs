@@ -9,7 +9,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Controls;
+using Stimulsoft.Report.Design.Controls;
 
 using Stimulsoft.Report.Components;
 
@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.Chart.Design
 			this.ilButtons = new System.Windows.Forms.ImageList(this.components);
 			this.tbAddFilter = new Stimulsoft.Controls.StiToolButton();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-			this.zcFilters = new Stimulsoft.Report.Controls.StiZoneContainerControl();
+			this.zcFilters = new Stimulsoft.Report.Design.Controls.StiZoneContainerControl();
 			this.btCancel = new System.Windows.Forms.Button();
 			this.btOk = new System.Windows.Forms.Button();
 			this.tbTool.SuspendLayout();

@@ -7,6 +7,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Design.Inplace;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Color = System.Drawing.Color;
 
 namespace Stimulsoft.Report.Chart.Design

@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 			this.DoScaling();
 		}
 
-		private void Localize()
+		internal void Localize()
 		{
 			((System.Windows.Forms.Control)this.buttonAdd).Text = Stimulsoft.Base.Localization.StiLocalization.Get("Chart", "AddCondition");
 			((System.Windows.Forms.Control)this.buttonRemove).Text = Stimulsoft.Base.Localization.StiLocalization.Get("Chart", "RemoveCondition");

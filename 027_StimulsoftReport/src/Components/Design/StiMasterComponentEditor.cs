@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 

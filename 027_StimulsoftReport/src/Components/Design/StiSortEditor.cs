@@ -6,6 +6,7 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.CrossTab;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Report.Components.Design

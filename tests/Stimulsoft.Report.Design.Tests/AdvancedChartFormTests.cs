@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -6,6 +8,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design.Chart.Editor;
 using Xunit;
 
@@ -18,6 +21,49 @@ namespace Stimulsoft.Report.Design.Tests
     {
         private static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        private class Context : ITypeDescriptorContext
+        {
+            public object Instance { get; set; }
+            public PropertyDescriptor PropertyDescriptor { get; set; }
+            public IContainer Container => null;
+            public object GetService(Type serviceType) => null;
+            public bool OnComponentChanging() => true;
+            public void OnComponentChanged() { }
+        }
+
+        [Fact]
+        public void TheMasterComponentOfTheChartTabsGridIsChosenForTheChartInTheBandForm()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var band = new StiDataBand { Name = "DataBand1" };
+            var chart = new StiChart { Name = "Chart1" };
+            report.Pages[0].Components.Add(band);
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                // The chart tab's grid shows the chart through StiChartCommon, whose MasterComponent names its editor.
+                var common = new StiChartCommon(chart);
+                var property = TypeDescriptor.GetProperties(common)["MasterComponent"];
+                var editor = Assert.IsType<StiMasterComponentEditor>(property.GetEditor(typeof(UITypeEditor)));
+
+                var result = ModalDialog.Run<StiBandForm, object>(
+                    () => editor.EditValue(new Context { Instance = common, PropertyDescriptor = property }, null, null), form =>
+                    {
+                        var tree = Field<TreeView>(Field<StiDataSelectionControl>(form, "DataSelection"), "tvMasterComponent");
+                        tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(node => node.Tag == band);
+                        Field<Button>(form, "btOk").PerformClick();
+                    });
+
+                Assert.Same(band, result);
+                Assert.Same(band, chart.MasterComponent);
+            }
+        }
 
         [Fact]
         public void TheChartDesignerShowsTheFormsTabsAndOkKeepsASeriesAddedOnTheSeriesTab()

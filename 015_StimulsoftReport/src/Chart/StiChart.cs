@@ -30,6 +30,7 @@ namespace Stimulsoft.Report.Chart
         IStiBrush,
         IStiExportImageExtended,
         IStiDataSource,
+        IStiBusinessObject,
         IStiDataRelation,
         IStiMasterComponent,
         IStiSort,
@@ -255,6 +256,25 @@ namespace Stimulsoft.Report.Chart
 
         [Browsable(false)]
         public bool IsDataSourceEmpty => DataSource == null;
+
+        /// <summary>
+        /// Gets or sets the unique identifier of the business object of the chart (the data form offers it as the data
+        /// band's). The chart takes its rows from its data source alone: the engine reads no rows of a business object.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string BusinessObjectGuid { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets the business object of the chart from the dictionary of its report, or null.
+        /// </summary>
+        [Browsable(false)]
+        public StiBusinessObject BusinessObject =>
+            string.IsNullOrEmpty(BusinessObjectGuid) ? null : Report?.Dictionary?.BusinessObjects?.GetByGuid(BusinessObjectGuid);
+
+        [Browsable(false)]
+        public bool IsBusinessObjectEmpty => BusinessObject == null;
 
         /// <summary>
         /// Gets or sets the name of the relation which links the rows of the chart to the current row of its master component.

@@ -22,16 +22,6 @@ namespace Stimulsoft.Report.Design.Tests
         private static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
-        private class Context : ITypeDescriptorContext
-        {
-            public object Instance { get; set; }
-            public PropertyDescriptor PropertyDescriptor { get; set; }
-            public IContainer Container => null;
-            public object GetService(Type serviceType) => null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-        }
-
         [Fact]
         public void TheMasterComponentOfTheChartTabsGridIsChosenForTheChartInTheBandForm()
         {
@@ -53,7 +43,7 @@ namespace Stimulsoft.Report.Design.Tests
                 var editor = Assert.IsType<StiMasterComponentEditor>(property.GetEditor(typeof(UITypeEditor)));
 
                 var result = ModalDialog.Run<StiBandForm, object>(
-                    () => editor.EditValue(new Context { Instance = common, PropertyDescriptor = property }, null, null), form =>
+                    () => editor.EditValue(new EditorContext(common, property), null, null), form =>
                     {
                         var tree = Field<TreeView>(Field<StiDataSelectionControl>(form, "DataSelection"), "tvMasterComponent");
                         tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(node => node.Tag == band);

@@ -91,16 +91,6 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(45f, condition.MarkerAngle);
         }
 
-        private class Context : ITypeDescriptorContext
-        {
-            public object Instance { get; set; }
-            public PropertyDescriptor PropertyDescriptor { get; set; }
-            public IContainer Container => null;
-            public object GetService(Type serviceType) => null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-        }
-
         [Fact]
         public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
         {
@@ -120,7 +110,7 @@ namespace Stimulsoft.Report.Design.Tests
                 var labels = (StiSeriesLabels)chart.SeriesLabels;
                 var property = TypeDescriptor.GetProperties(labels)["Conditions"];
                 var editor = Assert.IsType<StiChartConditionsEditor>(property.GetEditor(typeof(UITypeEditor)));
-                Assert.Same(labels.Conditions, editor.EditValue(new Context { Instance = labels, PropertyDescriptor = property }, null, labels.Conditions));
+                Assert.Same(labels.Conditions, editor.EditValue(new EditorContext(labels, property), null, labels.Conditions));
 
                 var form = Assert.Single(window.OwnedForms.OfType<StiChartConditionsEditorForm>());
                 var control = Field<Stimulsoft.Report.Design.Chart.Editor.StiCloudChartConditionsCollectionControl>(form, "conditionsControl");

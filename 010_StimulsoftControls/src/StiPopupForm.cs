@@ -21,6 +21,13 @@ namespace Stimulsoft.Controls
         #endregion
 
         #region Properties
+        /// <summary>
+        /// The control the popup drops down from.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Control ParentControl => parentControl;
+
         private StiControlTheme? controlTheme;
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

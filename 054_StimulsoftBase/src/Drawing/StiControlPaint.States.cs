@@ -22,6 +22,40 @@ namespace Stimulsoft.Base.Drawing
 
             return backColor;
         }
+
+        /// <summary>
+        /// Returns the background color of an item of the themed controls: a pressed, selected or
+        /// hot-tracked item takes the theme's color of that state (a selected item of a control
+        /// without focus the hot one); a disabled item and the others the back color passed.
+        /// </summary>
+        public static Color GetItemBackground(bool isSelected, bool isHotTracking, bool isFocused, bool isPressed, bool isDisabled, Color backColor)
+        {
+            if (isDisabled)
+                return backColor;
+
+            if (isPressed)
+                return StiUX.GetItemBackgroundPressed();
+
+            if (isSelected)
+                return isFocused ? StiUX.GetItemBackgroundSelected() : StiUX.GetItemBackgroundMouseOver();
+
+            return isHotTracking ? StiUX.GetItemBackgroundMouseOver() : backColor;
+        }
+
+        /// <summary>
+        /// Returns the text color of an item of the themed controls: the theme's color of a
+        /// selected or hot-tracked item, else the color passed (the theme's item text without one).
+        /// </summary>
+        public static Color GetItemForeground(bool isSelected, bool isHotTracking, bool isFocused, Color? foreColor)
+        {
+            if (isSelected)
+                return StiUX.GetItemForegroundSelected();
+
+            if (isHotTracking)
+                return StiUX.GetItemForegroundMouseOver();
+
+            return foreColor ?? StiUX.GetItemForeground();
+        }
         #endregion
 
         #region Methods.Draw

@@ -3,6 +3,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Design.Components;
+using Stimulsoft.Report.Design.CrossTab;
 using Stimulsoft.Report.Design.Images;
 using System;
 using System.Collections.Generic;

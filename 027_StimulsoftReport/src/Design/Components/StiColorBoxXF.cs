@@ -294,11 +294,11 @@ namespace Stimulsoft.Report.Design.Components
             this.colorPopup.Show(new Point(RectangleToScreen(ClientRectangle).Left, RectangleToScreen(ClientRectangle).Bottom));
         }
 
-        private StiColorSelectionControl GetColorControl()
+        private StiColorSelectionControlUX GetColorControl()
         {
             // IsFromStyle is passed on so the palette can offer the "from style" choice, which
             // maps to Transparent.
-            this.colorSelectionControl = new StiColorSelectionControl(this.SelectedColor, false, null)
+            this.colorSelectionControl = new StiColorSelectionControlUX(this.SelectedColor, false, null)
             {
                 IsFromStyle = this.IsFromStyle,
                 Location = new Point(StiScale.I1, StiScale.I1),
@@ -387,7 +387,7 @@ namespace Stimulsoft.Report.Design.Components
         /// </summary>
         private StiPopup colorPopup;
 
-        private StiColorSelectionControl colorSelectionControl;
+        private StiColorSelectionControlUX colorSelectionControl;
 
         private ToolTip tooltTip;
 

@@ -129,9 +129,9 @@ namespace Stimulsoft.Report.Design.Components
             base.DrawImage(g, imageRect);
         }
 
-        private StiColorSelectionControl GetColorControl()
+        private StiColorSelectionControlUX GetColorControl()
         {
-            this.colorSelectionControl = new StiColorSelectionControl(this.SelectedColor, false, null)
+            this.colorSelectionControl = new StiColorSelectionControlUX(this.SelectedColor, false, null)
             {
                 Location = new Point(StiScale.I1, StiScale.I1),
                 Width = StiScale.YYI(163),
@@ -179,7 +179,7 @@ namespace Stimulsoft.Report.Design.Components
         /// </summary>
         private StiPopup colorPopup;
 
-        private StiColorSelectionControl colorSelectionControl;
+        private StiColorSelectionControlUX colorSelectionControl;
 
         public StiColorButtonXF()
         {

@@ -160,7 +160,7 @@ namespace Stimulsoft.Report.Design.Components
             listBox.Items.Add(LocEditColors);
             listBox.Items.Add(LocPredefined);
 
-            foreach (var predefinedColors in StiPredefinedColors.Sets) {
+            foreach (var predefinedColors in StiStyleColorCollection.StyleColors) {
                 listBox.Items.Add(predefinedColors);
 
                 if (IsEqual(predefinedColors, this.component.SeriesColors)) {
@@ -211,7 +211,7 @@ namespace Stimulsoft.Report.Design.Components
             }
             else if (colors != null) {
                 // The array is cloned so the property never aliases a set held by the list or by
-                // StiPredefinedColors.
+                // StiStyleColorCollection.
                 return colors.Clone();
             }
 
@@ -236,7 +236,7 @@ namespace Stimulsoft.Report.Design.Components
         {
             // A null on either side never counts as equal. Otherwise colours are compared element
             // by element, in order.
-            return colors1 != null && colors2 != null && colors1.AsSpan().SequenceEqual(colors2);
+            return colors1 != null && colors2 != null && colors1.SequenceEqual(colors2);
         }
     }
 }

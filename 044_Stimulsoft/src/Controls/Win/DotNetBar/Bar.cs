@@ -286,6 +286,13 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			g.Clear(BackColor);
 		}
 
+		/// <summary>
+		/// Draws the border of the bar over its background; the bar itself draws none.
+		/// </summary>
+		protected virtual void PaintBarBorder(Graphics g)
+		{
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			if(LayoutType==eLayoutType.DockContainer)
@@ -294,6 +301,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				return;
 			}
 			PaintBackground(e.Graphics);
+			PaintBarBorder(e.Graphics);
 			var args=new ItemPaintArgs(this, e.Graphics);
 			args.IsOnMenu=this is MenuPanel;
 			foreach(BaseItem item in DisplayedItems)

@@ -447,6 +447,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		public override void Paint(ItemPaintArgs e)
 		{
+			RenderButton(e);
+		}
+
+		/// <summary>
+		/// Draws the button: its background when hot, checked or open, its image, text and arrow.
+		/// </summary>
+		protected virtual void RenderButton(ItemPaintArgs e)
+		{
 			var g=e.Graphics;
 			var bounds=Bounds;
 			if(Enabled && (IsMouseOver || Checked || Expanded))

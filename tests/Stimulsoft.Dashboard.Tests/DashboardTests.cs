@@ -1,12 +1,21 @@
+using System;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Design;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Painters;
 using System.IO;
 using System.Linq;
+using Stimulsoft.Controls;
 using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Cards;
+using Stimulsoft.Dashboard.Components.Shape;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Export.Settings;
@@ -148,6 +157,64 @@ namespace Stimulsoft.Dashboard.Tests
             var light = StiControlColorCollection.GetActionColors(table);
             Assert.False(light.IsDarkMode);
             Assert.True(light.HotBackColor.GetBrightness() > 0.7f);
+        }
+
+        /// <summary>The designer's property grid: it drops the editor of an element's property down and the user picks.</summary>
+        private class PropertyGridHost : IServiceProvider, ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            public object Instance { get; set; }
+            public Action<Control> User { get; set; }
+
+            public void DropDownControl(Control control) => User(control);
+            public void CloseDropDown() { }
+            public DialogResult ShowDialog(Form dialog) => DialogResult.Cancel;
+            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
+            public IContainer Container => null;
+            public PropertyDescriptor PropertyDescriptor => null;
+            public bool OnComponentChanging() => true;
+            public void OnComponentChanged() { }
+        }
+
+        private static object EditInDesigner(object element, string propertyName, Action<Control> user)
+        {
+            var property = TypeDescriptor.GetProperties(element)[propertyName];
+            var host = new PropertyGridHost { Instance = element, User = user };
+            // The designer's grid shows the element (its editors find the designer's controls by name).
+            using (new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid { SelectedObject = element })
+            {
+                var editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
+                var value = editor.EditValue(host, host, property.GetValue(element));
+                property.SetValue(element, value);
+                return value;
+            }
+        }
+
+        private static void ClickItem(Control list, int index)
+        {
+            if (list is ListBox listBox) listBox.SelectedIndex = index;
+            else ((StiListBox)list).SelectedIndex = index;
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void TheDesignersEditorsOfElementPropertiesSetThePickedValues()
+        {
+            // A color: the swatch clicked in the palette of the color popup form.
+            var shape = new StiShapeElement();
+            EditInDesigner(shape, "Stroke", control =>
+                control.Controls.OfType<StiSignatureColorSelectionControlUX>().Single().SelectedColor = Color.Red);
+            Assert.Equal(Color.Red, shape.Stroke);
+
+            // Series colors: the first set under "Predefined", copied.
+            var cards = new StiCardsElement();
+            EditInDesigner(cards, "SeriesColors", list => ClickItem(list, 5));
+            Assert.Equal(StiStyleColorCollection.StyleColors[0], cards.SeriesColors);
+            Assert.NotSame(StiStyleColorCollection.StyleColors[0], cards.SeriesColors);
+
+            // The page turn time of a table: "30 Seconds".
+            var table = new StiTableElement();
+            EditInDesigner(table, "PageTurnTime", list => ClickItem(list, 3));
+            Assert.Equal(30, table.PageTurnTime);
         }
     }
 }

@@ -8,11 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Controls;
-using Stimulsoft.Dashboard.Components.Cards;
-using Stimulsoft.Dashboard.Components.Shape;
-using Stimulsoft.Dashboard.Components.Table;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -118,52 +113,6 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(new[] { Color.Red, Color.White, Color.Blue }, (Color[])result);
                 Assert.Equal(new[] { Color.Red, Color.Blue }, colors);
             }
-        }
-
-        [Fact]
-        public void TheColorEditorTakesTheColorPickedInItsPalette()
-        {
-            var shape = new StiShapeElement();
-
-            // The designer's property grid shows the element; its editor finds the controls' color
-            // popup form by its type name.
-            using (var propertyGrid = new Stimulsoft.Report.Design.PropertyGrid.StiReportPropertyGrid { SelectedObject = shape })
-            {
-                var result = Edit(shape, "Stroke", control =>
-                {
-                    var palette = control.Controls.OfType<StiSignatureColorSelectionControlUX>().Single();
-                    palette.SelectedColor = Color.Red;                              // the swatch the user clicks
-                });
-
-                Assert.Equal(Color.Red, result);
-            }
-        }
-
-        [Fact]
-        public void TheSeriesColorsEditorOfACardsElementGivesAPredefinedSet()
-        {
-            var cards = new StiCardsElement();
-
-            var result = (Color[])Edit(cards, "SeriesColors", Click(5));       // the first set under "Predefined"
-
-            Assert.Equal(StiStyleColorCollection.StyleColors[0], result);
-            Assert.NotSame(StiStyleColorCollection.StyleColors[0], result);
-        }
-
-        [Fact]
-        public void TheRefreshTimeEditorSetsTheTablesPageTurnTimeInSeconds()
-        {
-            var table = new StiTableElement();
-            var property = TypeDescriptor.GetProperties(table)["PageTurnTime"];
-
-            property.SetValue(table, Edit(table, "PageTurnTime", control =>
-            {
-                var listBox = (StiListBox)control;
-                listBox.SelectedIndex = 3;                                          // "30 Seconds"
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(listBox, new object[] { EventArgs.Empty });
-            }));
-
-            Assert.Equal(30, table.PageTurnTime);
         }
     }
 }

@@ -218,5 +218,49 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.IsType<Stimulsoft.Report.Chart.StiPieSeries>(Assert.Single(chart.Series.Cast<Stimulsoft.Report.Chart.StiSeries>()));
             });
         }
+
+        /// <summary>
+        /// Cross-tab report: the registered customers picked in the cross-tab wizard, their city dropped on the rows, their
+        /// name on the columns and on the summary, give the designer a report whose cross-tab has those fields.
+        /// </summary>
+        [Fact]
+        public void TheCrossTabWizardMakesACrossTabOfTheChosenFields()
+        {
+            Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("StiCrossTab"),
+                ["StiCrossTabDesignerForm"] = form =>
+                {
+                    void Call(string name, params object[] args) => form.GetType()
+                        .GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, args);
+
+                    // The data source is picked in the box's drop-down tree, then each column dropped on a field tree as a drag
+                    // from the data tree hands it over (its node wrapped in a data object).
+                    var box = Field<StiTreeViewBox>(form, "treeViewBoxDataSource");
+                    box.ShowDropDown();
+                    var drop = Field<TreeView>(box, "treeView");
+                    var customers = All(drop.Nodes).Single(n => n.Tag is Stimulsoft.Report.Dictionary.StiDataSource);
+                    box.GetType().GetMethod("PickNode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(box, new object[] { customers });
+                    var columns = Field<TreeView>(form, "treeViewDataSource");
+                    foreach (var (column, tree) in new[] { ("City", "treeViewRows"), ("Name", "treeViewColumns"), ("Name", "treeViewSummary") })
+                    {
+                        columns.SelectedNode = All(columns.Nodes).Single(n => n.Text == column);
+                        Call("TreeView_DragDrop", Field<TreeView>(form, tree),
+                            new DragEventArgs(new DataObject(columns.SelectedNode), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                    }
+                    Field<Button>(form, "buttonOk").PerformClick();
+                }
+            }, designer =>
+            {
+                var crossTab = designer.Report.GetComponents().OfType<Stimulsoft.Report.CrossTab.StiCrossTab>().Single();
+                Assert.Equal("Customers", crossTab.DataSourceName);
+                Assert.Equal("{Customers.City}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossRow>().Single().Value.Value);
+                Assert.Equal("{Customers.Name}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossColumn>().Single().Value.Value);
+                Assert.Equal("{Customers.Name}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossSummary>().Single().Value.Value);
+            });
+        }
+
+        private static IEnumerable<TreeNode> All(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
     }
 }

@@ -539,10 +539,10 @@ namespace Stimulsoft.Report.Dictionary
                 if (IsSkipColumn(column) || !IsAllowShow(column)) continue;
                 if (column is StiCalcDataColumn && !includeCalcColumn) continue;
 
-                var columnNode = new TreeNodeEx(column.ToString())
-                {
-                    Tag = column
-                };
+                // Only a column whose members are built as it expands is a TreeNodeEx: a dragged plain column is found
+                // under TreeNode's format, where the cross-tab designer's field trees read their drops.
+                var columnNode = showMembers && IsExpandableType(column.Type) ? new TreeNodeEx(column.ToString()) : new TreeNode(column.ToString());
+                columnNode.Tag = column;
                 columnNode.ImageKey = columnNode.SelectedImageKey = GetImageKeyFromColumn(column);
                 MarkUsed(columnNode, usedColumns, column);
                 parentNode.Nodes.Add(columnNode);

@@ -260,6 +260,42 @@ namespace Stimulsoft.Report.Design.Tests
             });
         }
 
+        /// <summary>
+        /// The same form edits a cross-tab of the page, opened by a double click on the selected cross-tab: rows and columns
+        /// swapped and OK give the cross-tab the city as its column and the name as its row.
+        /// </summary>
+        [Fact]
+        public void TheCrossTabEditorSwapsTheRowsAndColumnsOfACrossTab()
+        {
+            var report = ReportOverCustomers();
+            var crossTab = new Stimulsoft.Report.CrossTab.StiCrossTab { Name = "CrossTab1", DataSourceName = "Customers" };
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossRow { Alias = "City", Value = { Value = "{Customers.City}" } });
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossColumn { Alias = "Name", Value = { Value = "{Customers.Name}" } });
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossSummary { Alias = "Name", Value = { Value = "{Customers.Name}" } });
+            report.Pages[0].Components.Add(crossTab);
+
+            Run(report, designer =>
+            {
+                // The cross-tab is selected and its page view double-clicked.
+                designer.Report.GetComponentByName("CrossTab1").Select();
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(designer.CurrentPageView.View, new object[] { EventArgs.Empty });
+            }, new Dictionary<string, Action<Form>>
+            {
+                ["StiCrossTabDesignerForm"] = form =>
+                {
+                    form.GetType().GetMethod("ButtonSwap_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { null, EventArgs.Empty });
+                    Field<Button>(form, "buttonOk").PerformClick();
+                }
+            }, designer =>
+            {
+                var fields = ((Stimulsoft.Report.CrossTab.StiCrossTab)designer.Report.GetComponentByName("CrossTab1")).Components;
+                Assert.Equal("{Customers.Name}", fields.OfType<Stimulsoft.Report.CrossTab.StiCrossRow>().Single().Value.Value);
+                Assert.Equal("{Customers.City}", fields.OfType<Stimulsoft.Report.CrossTab.StiCrossColumn>().Single().Value.Value);
+            });
+        }
+
         private static IEnumerable<TreeNode> All(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
     }

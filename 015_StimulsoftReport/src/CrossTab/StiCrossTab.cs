@@ -7,6 +7,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.CrossTab.Core;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
@@ -19,6 +20,7 @@ namespace Stimulsoft.Report.CrossTab
     /// Its fields (StiCrossRow, StiCrossColumn, StiCrossSummary, the totals and titles) are its components; the
     /// render puts the cells in their place.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.CrossTab.Design.StiCrossTabDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
     public class StiCrossTab : StiContainer
     {

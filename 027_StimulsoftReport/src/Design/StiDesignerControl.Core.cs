@@ -393,7 +393,10 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public void DesignSelectedComponent()
         {
-            var component = SelectedComponentsOnPage.Count == 1 ? SelectedComponentsOnPage[0] : null;
+            // A selected container brings its components into the selection; they go with it (as the clipboard's group
+            // takes them), so a band or cross-tab with components is still the one component to design.
+            var selected = SelectedComponentsOnPage.ToList().Where(c => !(c.Parent is StiContainer p && !(p is StiPage) && IsInSelection(p))).ToList();
+            var component = selected.Count == 1 ? selected[0] : null;
             if (component == null) return;
 
             var designer = StiComponentDesigner.GetComponentDesigner(this, component.GetType());
@@ -403,6 +406,9 @@ namespace Stimulsoft.Report.Design
             Refresh();
             AddSelectedToPropertyGrid();
         }
+
+        private static bool IsInSelection(StiContainer container) =>
+            container.IsSelected || container.Parent is StiContainer p && !(p is StiPage) && IsInSelection(p);
 
         public StiQuickButton[] GetQuickButtons(StiComponent component)
         {

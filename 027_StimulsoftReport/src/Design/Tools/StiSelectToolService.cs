@@ -489,7 +489,8 @@ namespace Stimulsoft.Report.Design.Tools
 
         public override bool OnDoubleClick(object sender, EventArgs e)
         {
-            return Designer?.SelectedComponentsOnPage.Count == 1;
+            // The designer control picks the one component to design (a selected container's components go with it).
+            return Designer?.SelectedComponentsOnPage.Count > 0;
         }
         #endregion
     }

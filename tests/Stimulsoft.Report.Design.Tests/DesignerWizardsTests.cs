@@ -41,6 +41,9 @@ namespace Stimulsoft.Report.Design.Tests
             foreach (ListViewItem item in elements.Items)
                 item.Selected = item.Text == name;
             Field<Button>(form, "btOk").PerformClick();
+            // A wizard that gives no report (one whose answer failed) leaves the dialog open: it is closed so the test ends.
+            if (((StiNewForm)form).CreatedReport == null)
+                form.DialogResult = DialogResult.Cancel;
         };
 
         private static void Finish(Form form, int page)

@@ -41,6 +41,9 @@ namespace Stimulsoft.Report.Design.Tests
             foreach (ListViewItem item in elements.Items)
                 item.Selected = item.Text == name;
             Field<Button>(form, "btOk").PerformClick();
+            // A wizard that gives no report (one whose answer failed) leaves the dialog open: it is closed so the test ends.
+            if (((StiNewForm)form).CreatedReport == null)
+                form.DialogResult = DialogResult.Cancel;
         };
 
         private static void Finish(Form form, int page)
@@ -218,5 +221,85 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.IsType<Stimulsoft.Report.Chart.StiPieSeries>(Assert.Single(chart.Series.Cast<Stimulsoft.Report.Chart.StiSeries>()));
             });
         }
+
+        /// <summary>
+        /// Cross-tab report: the registered customers picked in the cross-tab wizard, their city dropped on the rows, their
+        /// name on the columns and on the summary, give the designer a report whose cross-tab has those fields.
+        /// </summary>
+        [Fact]
+        public void TheCrossTabWizardMakesACrossTabOfTheChosenFields()
+        {
+            Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("StiCrossTab"),
+                ["StiCrossTabDesignerForm"] = form =>
+                {
+                    void Call(string name, params object[] args) => form.GetType()
+                        .GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, args);
+
+                    // The data source is picked in the box's drop-down tree, then each column dropped on a field tree as a drag
+                    // from the data tree hands it over (its node wrapped in a data object).
+                    var box = Field<StiTreeViewBox>(form, "treeViewBoxDataSource");
+                    box.ShowDropDown();
+                    var drop = Field<TreeView>(box, "treeView");
+                    var customers = All(drop.Nodes).Single(n => n.Tag is Stimulsoft.Report.Dictionary.StiDataSource);
+                    box.GetType().GetMethod("PickNode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(box, new object[] { customers });
+                    var columns = Field<TreeView>(form, "treeViewDataSource");
+                    foreach (var (column, tree) in new[] { ("City", "treeViewRows"), ("Name", "treeViewColumns"), ("Name", "treeViewSummary") })
+                    {
+                        columns.SelectedNode = All(columns.Nodes).Single(n => n.Text == column);
+                        Call("TreeView_DragDrop", Field<TreeView>(form, tree),
+                            new DragEventArgs(new DataObject(columns.SelectedNode), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                    }
+                    Field<Button>(form, "buttonOk").PerformClick();
+                }
+            }, designer =>
+            {
+                var crossTab = designer.Report.GetComponents().OfType<Stimulsoft.Report.CrossTab.StiCrossTab>().Single();
+                Assert.Equal("Customers", crossTab.DataSourceName);
+                Assert.Equal("{Customers.City}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossRow>().Single().Value.Value);
+                Assert.Equal("{Customers.Name}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossColumn>().Single().Value.Value);
+                Assert.Equal("{Customers.Name}", crossTab.Components.OfType<Stimulsoft.Report.CrossTab.StiCrossSummary>().Single().Value.Value);
+            });
+        }
+
+        /// <summary>
+        /// The same form edits a cross-tab of the page, opened by a double click on the selected cross-tab: rows and columns
+        /// swapped and OK give the cross-tab the city as its column and the name as its row.
+        /// </summary>
+        [Fact]
+        public void TheCrossTabEditorSwapsTheRowsAndColumnsOfACrossTab()
+        {
+            var report = ReportOverCustomers();
+            var crossTab = new Stimulsoft.Report.CrossTab.StiCrossTab { Name = "CrossTab1", DataSourceName = "Customers" };
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossRow { Alias = "City", Value = { Value = "{Customers.City}" } });
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossColumn { Alias = "Name", Value = { Value = "{Customers.Name}" } });
+            crossTab.Components.Add(new Stimulsoft.Report.CrossTab.StiCrossSummary { Alias = "Name", Value = { Value = "{Customers.Name}" } });
+            report.Pages[0].Components.Add(crossTab);
+
+            Run(report, designer =>
+            {
+                // The cross-tab is selected and its page view double-clicked.
+                designer.Report.GetComponentByName("CrossTab1").Select();
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(designer.CurrentPageView.View, new object[] { EventArgs.Empty });
+            }, new Dictionary<string, Action<Form>>
+            {
+                ["StiCrossTabDesignerForm"] = form =>
+                {
+                    form.GetType().GetMethod("ButtonSwap_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(form, new object[] { null, EventArgs.Empty });
+                    Field<Button>(form, "buttonOk").PerformClick();
+                }
+            }, designer =>
+            {
+                var fields = ((Stimulsoft.Report.CrossTab.StiCrossTab)designer.Report.GetComponentByName("CrossTab1")).Components;
+                Assert.Equal("{Customers.Name}", fields.OfType<Stimulsoft.Report.CrossTab.StiCrossRow>().Single().Value.Value);
+                Assert.Equal("{Customers.City}", fields.OfType<Stimulsoft.Report.CrossTab.StiCrossColumn>().Single().Value.Value);
+            });
+        }
+
+        private static IEnumerable<TreeNode> All(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
     }
 }

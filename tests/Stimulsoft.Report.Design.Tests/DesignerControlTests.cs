@@ -417,5 +417,43 @@ namespace Stimulsoft.Report.Design.Tests
                 if (hidden) showCodeTab.RaiseClick();
             }
         }
+
+        /// <summary>
+        /// A double click on a control of a report form opens the event editor on the control's default event (its
+        /// Click, which the dialog raises); OK writes the script typed into the event.
+        /// </summary>
+        [Fact]
+        public void ADoubleClickOnAControlOfAFormOpensItsClickEventInTheEventEditor()
+        {
+            var report = new StiReport();
+            var dialog = new Stimulsoft.Report.Dialogs.StiForm(report) { Name = "Form1" };
+            var button = new Stimulsoft.Report.Dialogs.StiButtonControl(new RectangleD(1, 1, 2, 0.6)) { Name = "ButtonOk", Text = "OK" };
+            dialog.Components.Add(button);
+            report.Pages.Clear();
+            report.Pages.Add(dialog);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                var view = designer.CurrentPageView.View;
+                // A form is shown without margins.
+                int x = (int)(dialog.Unit.ConvertToHInches(button.Left) * dialog.Zoom) + 10, y = (int)(dialog.Unit.ConvertToHInches(button.Top) * dialog.Zoom) + 5;
+                Mouse(view, "OnMouseDown", MouseButtons.Left, x, y);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, x, y);
+
+                ModalDialog.Run<Stimulsoft.Report.Design.Editors.StiEventEditorForm, bool>(() =>
+                {
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { EventArgs.Empty });
+                    return true;
+                }, editor =>
+                {
+                    Field<Control>(editor, "codeEditor").Text = "Form1.Close(System.Windows.Forms.DialogResult.OK);";
+                    Field<Button>(editor, "btOk").PerformClick();
+                });
+
+                var edited = designer.Report.Pages[0].Components.OfType<Stimulsoft.Report.Dialogs.StiButtonControl>().Single();
+                Assert.Equal("Form1.Close(System.Windows.Forms.DialogResult.OK);", edited.ClickEvent.Script);
+            }
+        }
     }
 }

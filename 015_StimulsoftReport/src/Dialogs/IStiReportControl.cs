@@ -1,3 +1,5 @@
+using Stimulsoft.Report.Events;
+
 namespace Stimulsoft.Report.Dialogs
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace Stimulsoft.Report.Dialogs
     /// </summary>
     public interface IStiReportControl
     {
+        /// <summary>
+        /// Returns the event that a double click on the control opens in the designer.
+        /// </summary>
+        StiEvent GetDefaultEvent();
     }
 }

@@ -52,7 +52,54 @@ namespace Stimulsoft.Report.Dialogs
         public override string LocalizedName => StiLocalization.Get("Components", "StiForm");
         #endregion
 
+        #region ICloneable
+        public override object Clone(bool cloneProperties, bool cloneComponents)
+        {
+            var form = (StiForm)base.Clone(cloneProperties, cloneComponents);
+
+            form.loadFormEvent = this.loadFormEvent?.Clone() as StiLoadFormEvent;
+            if (form.loadFormEvent != null)
+                form.loadFormEvent.Parent = form;
+
+            return form;
+        }
+        #endregion
+
         #region Events
+        public override StiEventsCollection GetEvents()
+        {
+            var events = base.GetEvents();
+            events.Add(LoadFormEvent);
+            return events;
+        }
+
+        /// <summary>
+        /// Returns the event that a double click on the form opens in the designer: its LoadForm event.
+        /// </summary>
+        public StiEvent GetDefaultEvent()
+        {
+            return LoadFormEvent;
+        }
+
+        private StiLoadFormEvent loadFormEvent;
+        /// <summary>
+        /// Gets or sets the script of the event which occurs when the window of the form is made, before it is shown.
+        /// </summary>
+        [StiSerializable]
+        public StiLoadFormEvent LoadFormEvent
+        {
+            get
+            {
+                return loadFormEvent ?? (loadFormEvent = new StiLoadFormEvent(this));
+            }
+            set
+            {
+                loadFormEvent = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
+
         /// <summary>
         /// Occurs when the window of the form is made, before it is shown.
         /// </summary>
@@ -107,6 +154,8 @@ namespace Stimulsoft.Report.Dialogs
             jObject.AddPropertyBool(nameof(Visible), Visible, true);
             jObject.AddPropertyColor(nameof(BackColor), BackColor, SystemColors.Control);
             jObject.AddPropertyFont(nameof(Font), Font);
+            if (!string.IsNullOrEmpty(loadFormEvent?.Script))
+                jObject.AddPropertyJObject(nameof(LoadFormEvent), loadFormEvent.SaveToJsonObject(mode));
             return jObject;
         }
 
@@ -122,6 +171,7 @@ namespace Stimulsoft.Report.Dialogs
                     case nameof(Visible): Visible = property.DeserializeBool(); break;
                     case nameof(BackColor): BackColor = property.DeserializeColor(); break;
                     case nameof(Font): Font = property.DeserializeFont(Font); break;
+                    case nameof(LoadFormEvent): LoadFormEvent.LoadFromJsonObject((JObject)property.Value); break;
                 }
             }
         }

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Dialogs
     /// The base of the controls of a report form: a component of the form that the dialogs provider shows as a
     /// control of the dialog window; its properties follow the control and the control follows them.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiReportControlDesigner, Stimulsoft.Report.Design")]
     public abstract class StiReportControl : StiComponent, IStiReportControl
     {
         #region Properties
@@ -40,6 +41,15 @@ namespace Stimulsoft.Report.Dialogs
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the event that a double click on the control opens in the designer: its Click event, which the
+        /// dialogs provider raises when the control of the window is clicked.
+        /// </summary>
+        public virtual StiEvent GetDefaultEvent()
+        {
+            return ClickEvent;
+        }
+
         /// <summary>
         /// Tells the form that a property changed, so that the window follows.
         /// </summary>

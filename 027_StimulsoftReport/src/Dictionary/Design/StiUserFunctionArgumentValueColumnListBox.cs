@@ -123,14 +123,14 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public StiUserFunctionArgument SelectedUserFunctionArgumentValue
+        public StiUserFunctionArgumentValue SelectedUserFunctionArgumentValue
         {
             get
             {
                 // An out-of-range index, including -1 for no selection, gives null instead of
                 // throwing.
                 if (SelectedIndex < 0 || SelectedIndex >= Items.Count) return null;
-                return Items[SelectedIndex] as StiUserFunctionArgument;
+                return Items[SelectedIndex] as StiUserFunctionArgumentValue;
             }
             set
             {
@@ -244,7 +244,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             rect.X += padding;
             rect.Width -= padding;
 
-            var item = Items[e.Index] as StiUserFunctionArgument;
+            var item = Items[e.Index] as StiUserFunctionArgumentValue;
 
             string itemText = item.ToString();
             // An argument with no text shows a localized placeholder in brackets, so the row is
@@ -285,7 +285,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             if (GetLeftFrameOfCloseButton() < e.X && GetRightFrameOfCloseButton() > e.X)
             {
                 BeginUpdate();
-                StiUserFunctionArgument newSelectedItem = null;
+                StiUserFunctionArgumentValue newSelectedItem = null;
                 // When the row being closed is the selected one, the selection moves to the next
                 // row, or to the previous row if it was last. Otherwise the selection is cleared.
                 if (SelectedUserFunctionArgumentValue == item)
@@ -363,7 +363,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             isDragging = false;
             IsDragOverFromDictionary = false;
 
-            var draggedItem = e.Data.GetData(typeof(StiUserFunctionArgument)) as StiUserFunctionArgument;
+            var draggedItem = e.Data.GetData(typeof(StiUserFunctionArgumentValue)) as StiUserFunctionArgumentValue;
             if (draggedItem != null)
             {
                 var selectedArg = SelectedUserFunctionArgumentValue;
@@ -386,7 +386,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 
                     // A clone is always inserted, including on a move, so the list never holds the
                     // dragged instance a second time.
-                    var newItem = draggedItem.Clone() as StiUserFunctionArgument;
+                    var newItem = draggedItem.Clone() as StiUserFunctionArgumentValue;
 
                     // With nothing selected there is no insertion point, so the list is reset to
                     // hold only the dropped argument.
@@ -410,8 +410,8 @@ namespace Stimulsoft.Report.Dictionary.Design
             if (Designer == null)
                 return;
 
-            var draggedItem = e.Data.GetData(typeof(StiUserFunctionArgument)) as StiUserFunctionArgument;
-            // Only StiUserFunctionArgument data is accepted. Anything else is refused at entry.
+            var draggedItem = e.Data.GetData(typeof(StiUserFunctionArgumentValue)) as StiUserFunctionArgumentValue;
+            // Only StiUserFunctionArgumentValue data is accepted. Anything else is refused at entry.
             if (draggedItem != null)
                 e.Effect = System.Windows.Forms.DragDropEffects.Move;
             else
@@ -482,23 +482,23 @@ namespace Stimulsoft.Report.Dictionary.Design
             return !dragZone.Contains(location);
         }
 
-        private StiUserFunctionArgument GetNextItem(StiUserFunctionArgument item)
+        private StiUserFunctionArgumentValue GetNextItem(StiUserFunctionArgumentValue item)
         {
             if (item == null) return null;
             var ind = Items.IndexOf(item);
             // The last row has no next row. A missing item gives -1 from IndexOf and also returns
             // null.
             if (ind < 0 || ind >= Items.Count - 1) return null;
-            return Items[ind + 1] as StiUserFunctionArgument;
+            return Items[ind + 1] as StiUserFunctionArgumentValue;
         }
 
-        private StiUserFunctionArgument GetPrevItem(StiUserFunctionArgument item)
+        private StiUserFunctionArgumentValue GetPrevItem(StiUserFunctionArgumentValue item)
         {
             if (item == null) return null;
             var ind = Items.IndexOf(item);
             // Index 0 and a missing item (-1) both have no previous row.
             if (ind < 1) return null;
-            return Items[ind - 1] as StiUserFunctionArgument;
+            return Items[ind - 1] as StiUserFunctionArgumentValue;
         }
 
         #region Methods
@@ -509,7 +509,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         {
             if (SelectedUserFunctionArgumentValue == null) return;
             BeginUpdate();
-            StiUserFunctionArgument newSelectedItem = null;
+            StiUserFunctionArgumentValue newSelectedItem = null;
             // The new selection follows the same rule as the close button: the next row first,
             // then the previous one, and none when the list becomes empty.
             if (this.GetNextItem(SelectedUserFunctionArgumentValue) != null)
@@ -545,7 +545,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 // The first row, or no selection (-1), does nothing. ItemsChanged is still raised.
                 if (index > 0)
                 {
-                    StiUserFunctionArgument item = this.SelectedUserFunctionArgumentValue;
+                    StiUserFunctionArgumentValue item = this.SelectedUserFunctionArgumentValue;
                     Items.Remove(item);
                     this.InsertItem(index - 1, item);
 
@@ -571,7 +571,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 // the item at the top.
                 if (index < Items.Count - 1)
                 {
-                    StiUserFunctionArgument item = this.SelectedUserFunctionArgumentValue;
+                    StiUserFunctionArgumentValue item = this.SelectedUserFunctionArgumentValue;
                     Items.Remove(item);
                     InsertItem(index + 1, item);
 
@@ -603,32 +603,32 @@ namespace Stimulsoft.Report.Dictionary.Design
             return this.IndexFromPoint(pp);
         }
 
-        public StiUserFunctionArgument GetItemAt(Point p)
+        public StiUserFunctionArgumentValue GetItemAt(Point p)
         {
             var ind = GetItemIndexAt(p);
             if (ind < 0 || ind >= Items.Count) return null;
-            return this.Items[ind] as StiUserFunctionArgument;
+            return this.Items[ind] as StiUserFunctionArgumentValue;
         }
 
-        public StiUserFunctionArgument GetItemAtMouse()
+        public StiUserFunctionArgumentValue GetItemAtMouse()
         {
             return this.GetItemAt(this.PointToClient(Cursor.Position));
         }
 
-        public List<StiUserFunctionArgument> ToItems()
+        public List<StiUserFunctionArgumentValue> ToItems()
         {
-            return this.Items.Cast<StiUserFunctionArgument>().ToList();
+            return this.Items.Cast<StiUserFunctionArgumentValue>().ToList();
         }
 
-        public StiUserFunctionArgument FirstItem()
+        public StiUserFunctionArgumentValue FirstItem()
         {
-            return this.Items.Cast<StiUserFunctionArgument>().FirstOrDefault();
+            return this.Items.Cast<StiUserFunctionArgumentValue>().FirstOrDefault();
 
         }
 
-        public StiUserFunctionArgument LastItem()
+        public StiUserFunctionArgumentValue LastItem()
         {
-            return this.Items.Cast<StiUserFunctionArgument>().LastOrDefault();
+            return this.Items.Cast<StiUserFunctionArgumentValue>().LastOrDefault();
         }
 
         private void RefreshHotTracking()
@@ -654,7 +654,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 
         #region Override Methods
 
-        public void InsertItem(int index, StiUserFunctionArgument item)
+        public void InsertItem(int index, StiUserFunctionArgumentValue item)
         {
             this.Items.Insert(index, item);
             // Every insert or add raises ItemsChanged on its own, so a drop or a move can raise it
@@ -662,7 +662,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             ItemsChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public void AddItem(StiUserFunctionArgument item)
+        public void AddItem(StiUserFunctionArgumentValue item)
         {
             this.Items.Add(item);
             ItemsChanged?.Invoke(this, EventArgs.Empty);

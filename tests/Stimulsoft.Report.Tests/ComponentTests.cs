@@ -225,6 +225,33 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("Customer: Acme Ltd", text.Text.Value);
         }
 
+        /// <summary>
+        /// The script of a form's LoadForm event (the event a double click on the form opens in the designer) runs when the
+        /// compiled report makes the form's window: here it sets the variable and hides the form, which then is not shown.
+        /// </summary>
+        [Fact]
+        public void ReportFormsLoadFormScriptRunsWhenItsWindowIsMade()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "Customer", "Customer", typeof(string), "nobody", false));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 5, 1), "Customer: {Customer}") { Name = "CustomerText" });
+            var form = new StiForm(report) { Name = "Form1" };
+            form.LoadFormEvent.Script = "Customer = \"Acme Ltd\"; Form1.Visible = false;";
+            report.Pages.Add(form);
+
+            var loaded = new StiReport();
+            using (var stream = new System.IO.MemoryStream())
+            {
+                report.Save(stream);
+                loaded.Load(stream.ToArray());
+            }
+            loaded.Compile();
+            loaded.Render(false);
+
+            var text = Rendered(loaded).OfType<StiText>().Single(t => t.Name == "CustomerText");
+            Assert.Equal("Customer: Acme Ltd", text.Text.Value);
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

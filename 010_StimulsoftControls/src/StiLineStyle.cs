@@ -1,7 +1,7 @@
 namespace Stimulsoft.Controls
 {
     /// <summary>
-    /// How a group line draws its line: dotted or solid.
+    /// How a group line draws its line: dotted or solid; Panel, the line at the edge of a panel of buttons, is solid.
     /// </summary>
     public enum StiLineStyle
     {
@@ -9,6 +9,7 @@ namespace Stimulsoft.Controls
         Line,
         Solid = Line,
         Default = Line,
-        Dotted = Dot
+        Dotted = Dot,
+        Panel
     }
 }

@@ -8,6 +8,7 @@ namespace Stimulsoft.Controls
         Left = 0,
         Top = 1,
         Right = 2,
-        LeftHorizontal = Left
+        LeftHorizontal = Left,
+        LeftToRight = Left
     }
 }

@@ -28,6 +28,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the name as an identifier of the report's script language (keywords get a leading '_').
+        /// </summary>
+        public static string CorrectName(string name, StiReport report)
+        {
+            return CorrectName(name, report, true);
+        }
+
+        /// <summary>
         /// Returns the name as an identifier; with checkKeywords, a keyword of the report's script
         /// language (C# when no report is given) gets a leading '_'.
         /// </summary>

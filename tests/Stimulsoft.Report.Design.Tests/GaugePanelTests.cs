@@ -10,6 +10,9 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
+using Stimulsoft.Report.Map.Design;
+using Stimulsoft.Report.Maps;
+using Stimulsoft.Report.Maps.Design;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -105,6 +108,42 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.NotSame(gauge, edited);
             Assert.Single(edited.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
             Assert.Empty(gauge.Scales[0].Items.Cast<StiGaugeElement>().OfType<StiStateIndicator>());
+        }
+
+        /// <summary>
+        /// The map's designer, opened from the designer window on the selected map, shows the map designer form on its
+        /// choropleth tab; the type chosen there and a value typed for a region are in the map that OK leaves in the page.
+        /// </summary>
+        [Fact]
+        public void TheMapsDesignerOpensTheMapFormAndOkKeepsTheTypeAndAValueChosenInIt()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var map = new StiMap(new RectangleD(0, 0, 3, 2)) { Name = "Map1" };
+            report.Pages[0].Components.Add(map);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var designer = (StiDesignerControl)window.DesignerControl;
+                map.Select();
+
+                // The map's designer shows its form and goes on (the form is not modal).
+                designer.DesignSelectedComponent();
+                var form = Assert.Single(Application.OpenForms.OfType<StiMapDesignerForm>());
+                var tab = Field<StiMapTabChoroplethControl>(form, "choroplethControl");
+                Field<ComboBox>(tab, "comboBoxMapType").SelectedIndex = 1;
+                var grid = Field<DataGridView>(tab, "gridData");
+                grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CA").Cells[2].Value = "10";
+                Field<Button>(form, "btOk").PerformClick();
+                Application.DoEvents();
+                Assert.True(form.IsDisposed);
+            }
+
+            Assert.Same(map, Assert.Single(report.Pages[0].Components.Cast<StiComponent>()));
+            Assert.Equal(StiMapType.Group, map.MapType);
+            Assert.Equal("10", Assert.Single(map.GetMapData()).Value);
         }
     }
 }

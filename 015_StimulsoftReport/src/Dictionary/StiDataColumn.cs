@@ -327,6 +327,24 @@ namespace Stimulsoft.Report.Dictionary
             return onlyAlias && !string.IsNullOrEmpty(Alias) ? Alias : ToString();
         }
 
+        /// <summary>
+        /// Returns the path of the column as expressions name it: its data source (or business object) and its name,
+        /// made identifiers ("Orders.Order_Date").
+        /// </summary>
+        public string GetColumnPath()
+        {
+            var report = DataSource?.Dictionary?.Report;
+            var name = StiNameValidator.CorrectName(Name, report);
+
+            if (DataSource != null)
+                return $"{StiNameValidator.CorrectName(DataSource.Name, report)}.{name}";
+
+            if (BusinessObject != null)
+                return $"{BusinessObject.GetFullName()}.{name}";
+
+            return name;
+        }
+
         public override string ToString()
         {
             return Name;

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Report.Maps
@@ -18,6 +19,7 @@ namespace Stimulsoft.Report.Maps
     /// a data source (its key, name, value, group and color columns).
     /// </summary>
     [StiToolbox(true)]
+    [StiDesigner("Stimulsoft.Report.Map.Design.StiMapDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiMapGdiPainter))]
     [Engine.StiV2Builder(typeof(Engine.StiMapV2Builder))]
     public class StiMap :
@@ -71,6 +73,31 @@ namespace Stimulsoft.Report.Maps
         [DefaultValue("USA")]
         [StiCategory("Map")]
         public string MapIdent { get; set; } = "USA";
+
+        /// <summary>
+        /// Gets or sets whether the map shows the regions of its map (Choropleth) or a place on an online map (Online)
+        /// at its Latitude and Longitude.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiMapMode.Choropleth)]
+        [StiCategory("Map")]
+        public StiMapMode MapMode { get; set; } = StiMapMode.Choropleth;
+
+        /// <summary>
+        /// Gets or sets the expression of the latitude that an online map shows.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Map")]
+        public string Latitude { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the expression of the longitude that an online map shows.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Map")]
+        public string Longitude { get; set; } = string.Empty;
 
         [StiSerializable]
         [DefaultValue(StiMapType.Individual)]
@@ -183,6 +210,17 @@ namespace Stimulsoft.Report.Maps
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the brush of the map's back: the back color of its style (a map style of the report that it names,
+        /// else its built-in MapStyle), or its Brush where it names a style that is no map style.
+        /// </summary>
+        public StiBrush GetStyleBackground()
+        {
+            var styleName = !string.IsNullOrEmpty(ComponentStyle) ? ComponentStyle : CustomStyleName;
+            var style = string.IsNullOrEmpty(styleName) ? GetMapStyle(MapStyle) : Report?.Styles[styleName] as StiMapStyle;
+            return style != null ? new StiSolidBrush(style.BackColor) : Brush;
+        }
+
         /// <summary>
         /// Returns the data of the regions read from MapData (empty when there is none).
         /// </summary>

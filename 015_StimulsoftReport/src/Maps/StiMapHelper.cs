@@ -30,6 +30,17 @@ namespace Stimulsoft.Report.Maps
         }
 
         /// <summary>
+        /// A map of the default map on the page of a new report, for the map styles' previews (drawn at the page's zoom).
+        /// </summary>
+        public static StiMap GetMapSample()
+        {
+            var report = new StiReport();
+            var map = GetMapSample(report, DefaultMapId);
+            report.Pages[0].Components.Add(map);
+            return map;
+        }
+
+        /// <summary>
         /// A map of the ident for the style galleries' samples, in the report given (a new one where none is).
         /// </summary>
         public static StiMap GetMapSample(StiReport report, string mapIdent)

@@ -28,6 +28,9 @@ namespace Stimulsoft.Report.Painters
         {
             StiDrawing.FillRectangle(g, map.Brush, rect);
 
+            // An online map shows the tiles of a map service, which is not reached here: only its back is drawn.
+            if (map.MapMode == StiMapMode.Online) return;
+
             var container = StiMapLoader.LoadResource(map.Report, map.MapIdent, map.Language);
             if (container == null || container.Width <= 0 || container.Height <= 0 || rect.Width <= 0 || rect.Height <= 0) return;
 

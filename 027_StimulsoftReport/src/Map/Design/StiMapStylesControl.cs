@@ -89,8 +89,8 @@ namespace Stimulsoft.Report.Map.Design
 				}
 				else StiDrawing.FillRectangle(g, map.GetStyleBackground(), rect);
 									
-				var painter = new StiGdiMapContextPainter(map);
-				painter.Render(g, true);
+				// The engine draws a map through its gdi painter (it named a context painter, which no part holds).
+				new StiMapGdiPainter().PaintMap(map, g, rect.ToRectangleF());
 			}
 
 			return bitmap;
@@ -149,7 +149,7 @@ namespace Stimulsoft.Report.Map.Design
 		{
 			var designer = map.Report.Designer.DesignerControl as StiDesignerControl;
 
-			using (var form = new StiStyleDesigner(designer, map.Report, map.Report.Styles))
+			using (var form = new StiStyleDesigner(map.Report, map.Report.Styles))
 			{
 				if (designer != null) 
 					designer.AddOwnedForm(form);
@@ -205,9 +205,10 @@ namespace Stimulsoft.Report.Map.Design
                             this.map.MapStyle = ((StiMapStyleFX)style.Style).StyleId;
                         else this.map.ComponentStyle = style.Style.Name;
 
-						// The preview of the edited map is repainted so the new style shows at
-						// once.
-						this.designerWindow.mapVisualControl.Invalidate();
+						// The edited map is repainted so the new style shows at once: the form
+						// edits the map in the designer, which shows it (it named a preview
+						// control of the form, which the form does not have).
+						this.designerWindow.DesignerControl.Refresh();
 					}
 					
 					return;

@@ -216,9 +216,18 @@ namespace Stimulsoft.Report.Maps
         /// </summary>
         public StiBrush GetStyleBackground()
         {
-            var styleName = !string.IsNullOrEmpty(ComponentStyle) ? ComponentStyle : CustomStyleName;
-            var style = string.IsNullOrEmpty(styleName) ? GetMapStyle(MapStyle) : Report?.Styles[styleName] as StiMapStyle;
+            var style = GetCurrentStyle();
             return style != null ? new StiSolidBrush(style.BackColor) : Brush;
+        }
+
+        /// <summary>
+        /// The style the map is drawn in: the map style of the report that it names (ComponentStyle, else CustomStyleName),
+        /// else its built-in MapStyle; null where the name is of no map style.
+        /// </summary>
+        internal StiMapStyle GetCurrentStyle()
+        {
+            var styleName = !string.IsNullOrEmpty(ComponentStyle) ? ComponentStyle : CustomStyleName;
+            return string.IsNullOrEmpty(styleName) ? GetMapStyle(MapStyle) : Report?.Styles[styleName] as StiMapStyle;
         }
 
         /// <summary>

@@ -41,7 +41,10 @@ namespace Stimulsoft.Report.Painters
             var offsetY = rect.Y + (rect.Height - container.Height * scaleY) / 2;
 
             var data = map.GetMapData().Where(d => d.Key != null).GroupBy(d => d.Key).ToDictionary(d => d.Key, d => d.First(), StringComparer.InvariantCultureIgnoreCase);
-            var colors = GetColors(map, data.Values.ToList());
+            // The map is drawn in the colors of its style (none where it names a style that is no map style).
+            var style = map.GetCurrentStyle();
+            var colors = GetColors(map, style, data.Values.ToList());
+            var emptyColor = style?.DefaultColor ?? EmptyColor;
 
             var state = g.Save();
             try
@@ -49,7 +52,7 @@ namespace Stimulsoft.Report.Painters
                 g.SetClip(rect, CombineMode.Intersect);
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 using (var matrix = new Matrix(scaleX, 0, 0, scaleY, offsetX, offsetY))
-                using (var border = new Pen(Color.White, 1))
+                using (var border = new Pen(style?.BorderColor ?? Color.White, 1))
                 {
                     foreach (var region in container.Paths)
                     {
@@ -57,7 +60,7 @@ namespace Stimulsoft.Report.Painters
                         {
                             path.Transform(matrix);
                             StiMapData regionData;
-                            var color = data.TryGetValue(region.Key, out regionData) && colors.ContainsKey(regionData) ? colors[regionData] : EmptyColor;
+                            var color = data.TryGetValue(region.Key, out regionData) && colors.ContainsKey(regionData) ? colors[regionData] : emptyColor;
                             using (var brush = new SolidBrush(color))
                                 g.FillPath(brush, path);
                             g.DrawPath(border, path);
@@ -65,7 +68,7 @@ namespace Stimulsoft.Report.Painters
                     }
                 }
 
-                PaintTexts(map, g, container, data, scaleX, scaleY, offsetX, offsetY);
+                PaintTexts(map, g, container, data, style?.LabelForeground ?? Color.Black, scaleX, scaleY, offsetX, offsetY);
             }
             finally
             {
@@ -74,10 +77,11 @@ namespace Stimulsoft.Report.Painters
         }
 
         private static void PaintTexts(StiMap map, Graphics g, StiMapSvgContainer container, Dictionary<string, StiMapData> data,
-            float scaleX, float scaleY, float offsetX, float offsetY)
+            Color textColor, float scaleX, float scaleY, float offsetX, float offsetY)
         {
             using (var font = new Font(map.Font.FontFamily, (float)(map.Font.Size * map.Page.Zoom), map.Font.Style))
             using (var sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+            using (var textBrush = new SolidBrush(textColor))
             {
                 foreach (var item in data.Values)
                 {
@@ -94,18 +98,18 @@ namespace Stimulsoft.Report.Painters
                     var bounds = region.Rect;
                     var center = new PointF(offsetX + (bounds.X + bounds.Width / 2) * scaleX, offsetY + (bounds.Y + bounds.Height / 2) * scaleY);
                     var size = g.MeasureString(text, font);
-                    g.DrawString(text, font, Brushes.Black, new RectangleF(center.X - size.Width / 2, center.Y - size.Height / 2, size.Width, size.Height), sf);
+                    g.DrawString(text, font, textBrush, new RectangleF(center.X - size.Width / 2, center.Y - size.Height / 2, size.Width, size.Height), sf);
                 }
             }
         }
 
         /// <summary>
         /// The color of each region with data: its own color when its data gives one, else as the type of the map
-        /// says.
+        /// says, in the colors of its style.
         /// </summary>
-        private static Dictionary<StiMapData, Color> GetColors(StiMap map, List<StiMapData> data)
+        private static Dictionary<StiMapData, Color> GetColors(StiMap map, StiMapStyle style, List<StiMapData> data)
         {
-            var palette = StiMapHelper.GetColors();
+            var palette = style?.Colors != null && style.Colors.Length > 0 ? style.Colors : StiMapHelper.GetColors();
             var colors = new Dictionary<StiMapData, Color>();
             if (map.MapType == StiMapType.None) return colors;
 
@@ -130,7 +134,7 @@ namespace Stimulsoft.Report.Painters
                         break;
 
                     default:
-                        color = map.ColorEach ? palette[index % palette.Length] : palette[0];
+                        color = map.ColorEach ? palette[index % palette.Length] : style?.IndividualColor ?? palette[0];
                         break;
                 }
 

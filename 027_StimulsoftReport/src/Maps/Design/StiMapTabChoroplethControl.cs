@@ -23,7 +23,6 @@ namespace Stimulsoft.Report.Maps.Design
 
         private StiMapDesignerForm designerForm;
         private StiMap map;
-        private bool lockUpdate;
         #endregion
 
         #region Methods
@@ -61,7 +60,6 @@ namespace Stimulsoft.Report.Maps.Design
         /// </summary>
         private void UpdateData()
         {
-            this.lockUpdate = true;
             this.gridData.Rows.Clear();
 
             var data = this.map.GetMapData().Where(d => d.Key != null).GroupBy(d => d.Key)
@@ -75,7 +73,6 @@ namespace Stimulsoft.Report.Maps.Design
                 data.TryGetValue(key, out var item);
                 this.gridData.Rows.Add(key, item?.Name, item?.Value, item?.Group, item?.Color);
             }
-            this.lockUpdate = false;
         }
 
         /// <summary>
@@ -178,8 +175,6 @@ namespace Stimulsoft.Report.Maps.Design
 
         private void GridData_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (this.lockUpdate) return;
-
             this.ApplyData();
             this.UpdateDesigner();
         }

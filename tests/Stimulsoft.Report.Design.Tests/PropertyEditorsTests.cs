@@ -96,6 +96,28 @@ namespace Stimulsoft.Report.Design.Tests
         }
     
         [Fact]
+        public void TheHeadersEditorOfAHierarchicalBandOffersTheHeadersThatTheEnginePrintsWithIt()
+        {
+            var page = new StiPage();
+            var tree = new StiHierarchicalBand { Name = "Tree", Headers = "Header2; Gone" };
+            page.Components.AddRange(new StiComponent[]
+            {
+                new StiHeaderBand { Name = "Header1" }, new StiDataBand { Name = "Data1" },
+                new StiHeaderBand { Name = "Header2" }, new StiHeaderBand { Name = "Header3" }, tree
+            });
+            Action<Control> user = panel =>
+            {
+                var boxes = panel.Controls.OfType<CheckBox>().ToArray();
+                Assert.Equal(new[] { "Header2", "Header3" }, boxes.Select(b => b.Text));
+                Assert.Equal(new[] { true, false }, boxes.Select(b => b.Checked));
+                boxes[1].Checked = true;
+            };
+
+            Assert.Equal("Header2;Header3", Edit(tree, "Headers", user));
+            Assert.Null(tree.DataBandInfoV2.Headers);
+        }
+
+        [Fact]
         public void TheColorsEditorGivesTheEditedListInItsOrder()
         {
             using (var designerWindow = new Form())

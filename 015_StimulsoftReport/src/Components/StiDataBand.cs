@@ -7,6 +7,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Units;
 
 namespace Stimulsoft.Report.Components
@@ -716,6 +717,14 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public int SelectedLine { get; set; } = -1;
+        #endregion
+
+        #region Engine
+        /// <summary>
+        /// Gets what the second engine finds of the band in its container (its header bands).
+        /// </summary>
+        [Browsable(false)]
+        public StiDataBandInfoV2 DataBandInfoV2 { get; } = new StiDataBandInfoV2();
         #endregion
 
         #region Render events

@@ -50,6 +50,7 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [DefaultValue("")]
         [StiCategory("Hierarchical")]
+        [Editor("Stimulsoft.Report.Components.Design.StiHeadersEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual string Headers { get; set; } = string.Empty;
 
         /// <summary>

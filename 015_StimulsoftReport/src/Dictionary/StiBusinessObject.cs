@@ -362,6 +362,25 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the data of the business object. To retrieve its columns (<paramref name="isColumnsRetrieve"/>) it returns
+        /// the object whose items hold the columns as properties: the registered object of a top business object, the value
+        /// of the property of its name in the first item of its parent's object for a child business object (null where
+        /// none is found); else the data registered for it, as GetBusinessObjectData().
+        /// </summary>
+        public object GetBusinessObjectData(bool isColumnsRetrieve)
+        {
+            if (!isColumnsRetrieve) return GetBusinessObjectData();
+
+            if (ParentBusinessObject == null)
+                return GetBusinessObjectData()?.Data;
+
+            var parentItem = StiBusinessObjectHelper.GetItems(ParentBusinessObject.GetBusinessObjectData(true)).FirstOrDefault();
+            if (parentItem == null) return null;
+
+            return TypeDescriptor.GetProperties(parentItem).Find(Name, true)?.GetValue(parentItem);
+        }
+
+        /// <summary>
         /// Returns the topmost business object of the chain of parents (the business object itself when it has no parent).
         /// </summary>
         public StiBusinessObject GetTopParentBusinessObject()

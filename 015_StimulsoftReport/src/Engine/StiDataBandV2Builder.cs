@@ -32,5 +32,34 @@ namespace Stimulsoft.Report.Engine
             return indexes != null && indexes[container.CollapsingIndex] is bool collapsed && collapsed;
         }
         #endregion
+
+        #region Methods
+        /// <summary>
+        /// Finds the header bands of the data band as the engine prints them (the header bands right before it in its
+        /// container, past its group headers and child bands) and keeps them in its DataBandInfoV2.Headers.
+        /// </summary>
+        public void FindHeaders(StiDataBand masterBand)
+        {
+            var headers = new StiComponentsCollection();
+            var comps = masterBand.Parent?.Components;
+            if (comps != null)
+            {
+                for (var index = comps.IndexOf(masterBand) - 1; index >= 0; index--)
+                {
+                    if (comps[index] is StiHeaderBand header) headers.Insert(0, header);
+                    else if (!(comps[index] is StiGroupHeaderBand) && !(comps[index] is StiChildBand)) break;
+                }
+            }
+            masterBand.DataBandInfoV2.Headers = headers;
+        }
+
+        /// <summary>
+        /// Forgets the header bands that FindHeaders found for the data band.
+        /// </summary>
+        public void ResetHeaders(StiDataBand masterBand)
+        {
+            masterBand.DataBandInfoV2.Headers = null;
+        }
+        #endregion
     }
 }

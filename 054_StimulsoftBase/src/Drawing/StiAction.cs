@@ -83,5 +83,20 @@ namespace Stimulsoft.Base.Drawing
         MoveResize = 15,
 
         CreateRectangle = 16,
+
+        /// <summary>
+        /// A click on the square which grows a band.
+        /// </summary>
+        ClickOnGrowBandSquare = 17,
+
+        /// <summary>
+        /// A click on the square which grows a cross band.
+        /// </summary>
+        ClickOnGrowCrossBandSquare = 18,
+
+        /// <summary>
+        /// A click on the square of a page footer band docked to the bottom of the page.
+        /// </summary>
+        ClickOnPageFooterBandSquare = 19,
     }
 }

@@ -172,6 +172,44 @@ namespace Stimulsoft.Report.Design.Tests
             }, panel => Assert.NotNull(Node(panel, orders)));
         }
 
+        public class Customer
+        {
+            public string Name { get; set; }
+            public List<Order> Orders { get; set; }
+        }
+
+        public class Order
+        {
+            public int Id { get; set; }
+            public decimal Total { get; set; }
+        }
+
+        /// <summary>
+        /// New business object under the selected one: the form offers the object properties of its registered
+        /// object; the one checked becomes a child business object with the columns of its items.
+        /// </summary>
+        [Fact]
+        public void ANewChildBusinessObjectOfTheSelectedOneComesFromThePanel()
+        {
+            var report = new StiReport();
+            report.Dictionary.RegBusinessObject("Shop", "Customers", "Customers",
+                new List<Customer> { new Customer { Name = "Ann", Orders = new List<Order> { new Order { Id = 10, Total = 5m } } } });
+            var customers = report.Dictionary.BusinessObjects["Customers"];
+
+            Run(report, "itemBusinessObjectNew", new Dictionary<string, Action<Form>>
+            {
+                ["StiSelectTypeOfBusinessObjectForm"] = select =>
+                {
+                    var offered = DesignerDialogs.Field<TreeView>(select, "treeViewBusinessObjects").Nodes[0].Nodes.Cast<TreeNode>().ToList();
+                    Assert.Equal(new[] { "Orders" }, offered.Select(n => n.Text));
+                    offered[0].Checked = true;
+                    Accept(select);
+                },
+                ["StiBusinessObjectEditForm"] = Accept
+            }, panel => Assert.Equal(new[] { "Id", "Total" }, customers.BusinessObjects["Orders"].Columns.ToList().Select(c => c.Name)),
+            panel => Assert.NotNull(Node(panel, customers)));
+        }
+
         /// <summary>
         /// Synchronize, answered Yes: the registered data's tables become data sources with their columns, and the
         /// tree lists them.

@@ -351,14 +351,16 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
-        /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
-        /// </summary>
-        /// <summary>
-        /// Returns the data registered for the business object (of its name) in the data store, or null.
+        /// Returns the data of the business object, or null: the data registered for it (of its name) in the data store;
+        /// for a child business object the value of its property in the first item of its parent's object, as data of its name.
         /// </summary>
         public StiData GetBusinessObjectData()
         {
-            return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
+            if (ParentBusinessObject == null)
+                return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
+
+            var value = GetBusinessObjectData(true);
+            return value != null ? new StiData(Name, value) : null;
         }
 
         /// <summary>
@@ -392,6 +394,9 @@ namespace Stimulsoft.Report.Dictionary
             return businessObject;
         }
 
+        /// <summary>
+        /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
+        /// </summary>
         public string GetFullName()
         {
             return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";

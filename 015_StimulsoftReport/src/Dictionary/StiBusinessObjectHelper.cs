@@ -78,12 +78,14 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// Returns the columns of a registered object: a column for each property of its items.
-        /// Without allColumns only the properties whose values can be shown as data (see IsDataColumn) are taken.
+        /// Returns the columns of a registered object (or of the data that holds it, as a business object's data): a column
+        /// for each property of its items. Without allColumns only the properties whose values can be shown as data (see
+        /// IsDataColumn) are taken.
         /// </summary>
         public static StiDataColumnsCollection GetColumnsFromData(object data, bool allColumns)
         {
             var columns = new StiDataColumnsCollection();
+            if (data is StiData stiData) data = stiData.Data;
 
             foreach (var property in GetProperties(data))
             {

@@ -351,14 +351,35 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
-        /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
-        /// </summary>
-        /// <summary>
-        /// Returns the data registered for the business object (of its name) in the data store, or null.
+        /// Returns the data of the business object, or null: the data registered for it (of its name) in the data store;
+        /// for a child business object the value of its property in the first item of its parent's object, as data of its name.
         /// </summary>
         public StiData GetBusinessObjectData()
         {
-            return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
+            if (ParentBusinessObject == null)
+                return Dictionary?.DataStore.ToList().FirstOrDefault(d => d.IsBusinessObjectData && d.Name == Name);
+
+            var value = GetBusinessObjectData(true);
+            return value != null ? new StiData(Name, value) : null;
+        }
+
+        /// <summary>
+        /// Returns the data of the business object. To retrieve its columns (<paramref name="isColumnsRetrieve"/>) it returns
+        /// the object whose items hold the columns as properties: the registered object of a top business object, the value
+        /// of the property of its name in the first item of its parent's object for a child business object (null where
+        /// none is found); else the data registered for it, as GetBusinessObjectData().
+        /// </summary>
+        public object GetBusinessObjectData(bool isColumnsRetrieve)
+        {
+            if (!isColumnsRetrieve) return GetBusinessObjectData();
+
+            if (ParentBusinessObject == null)
+                return GetBusinessObjectData()?.Data;
+
+            var parentItem = StiBusinessObjectHelper.GetItems(ParentBusinessObject.GetBusinessObjectData(true)).FirstOrDefault();
+            if (parentItem == null) return null;
+
+            return TypeDescriptor.GetProperties(parentItem).Find(Name, true)?.GetValue(parentItem);
         }
 
         /// <summary>
@@ -373,6 +394,9 @@ namespace Stimulsoft.Report.Dictionary
             return businessObject;
         }
 
+        /// <summary>
+        /// Returns the full name: the names of the parent business objects and of this one, separated by dots.
+        /// </summary>
         public string GetFullName()
         {
             return ParentBusinessObject == null ? Name : $"{ParentBusinessObject.GetFullName()}.{Name}";

@@ -70,12 +70,12 @@ namespace Stimulsoft.Report.Design.Editors
 			if (this.BuildDataColumn() || this.group.Condition.Value.Length == 0)
 			{
 				TabControl.SelectedTab = pageDataColumn;
-				CodeEditor.Text = StiExpressionPacker.PackExpression(this.group.Condition.Value, ((StiComponent)group).Report.designerValue, false);
+				CodeEditor.Text = StiExpressionPacker.PackExpression(this.group.Condition.Value, ((StiComponent)group).Report.Designer, false);
 			}
 			else
 			{
 				TabControl.SelectedTab = pageExpression;
-				CodeEditor.Text = StiExpressionPacker.PackExpression(this.group.Condition.Value, ((StiComponent)group).Report.designerValue, false);
+				CodeEditor.Text = StiExpressionPacker.PackExpression(this.group.Condition.Value, ((StiComponent)group).Report.Designer, false);
 			}
 
 			if (group.SortDirection == StiGroupSortDirection.None)
@@ -134,7 +134,7 @@ namespace Stimulsoft.Report.Design.Editors
 			this.btCancel = new System.Windows.Forms.Button();
 			this.ilDataSet = new System.Windows.Forms.ImageList(this.components);
 			this.pageExpression = new Stimulsoft.Controls.StiTabulatorPage();
-			this.CodeEditor = new Stimulsoft.Report.Design.Controls.StiCodeEditor();
+			this.CodeEditor = new Stimulsoft.Report.Design.Editors.StiCodeEditor();
 			this.syntaxEdit1 = new Stimulsoft.Editor.SyntaxEdit(this.components);
 			this.pageDataColumn = new Stimulsoft.Controls.StiTabulatorPage();
 			this.treeViewDataColumn = new System.Windows.Forms.TreeView();
@@ -315,7 +315,7 @@ namespace Stimulsoft.Report.Design.Editors
 			}
 			else
 			{
-				group.Condition.Value = StiExpressionPacker.UnPackExpression(CodeEditor.Text, ((StiComponent)group).Report.designerValue, false);
+				group.Condition.Value = StiExpressionPacker.UnPackExpression(CodeEditor.Text, ((StiComponent)group).Report.Designer, false);
 			}
 			// Setting DialogResult before Close lets the caller see OK even when this runs from a
 			// double-click in the tree rather than from the button.

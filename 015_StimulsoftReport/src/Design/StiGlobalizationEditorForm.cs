@@ -50,6 +50,11 @@ namespace Stimulsoft.Report.Design
 		private StiGlobalizationItem lastItem = null;
 
 		/// <summary>
+		/// Shown over the editor while the report has no culture; its link adds one.
+		/// </summary>
+		private StiNoCultureControl noCultureControl;
+
+		/// <summary>
 		/// Guards the culture list handler against re-entry while the culture list is being rebuilt
 		/// or its selection is moved in code.
 		/// </summary>
@@ -370,6 +375,29 @@ namespace Stimulsoft.Report.Design
 				this.listBoxCultures.SelectedIndex = 0;
 
 			BuildWords();
+			UpdateNoCultureState();
+		}
+
+		private void UpdateNoCultureState()
+		{
+			// Made on the first call and kept; later calls show it while the culture list is empty.
+			if (noCultureControl == null)
+			{
+				noCultureControl = new StiNoCultureControl(this)
+				{
+					Dock = System.Windows.Forms.DockStyle.Fill,
+					Visible = false
+				};
+				this.Controls.Add(noCultureControl);
+				noCultureControl.BringToFront();
+			}
+
+			noCultureControl.Visible = this.listBoxCultures.Items.Count == 0;
+		}
+
+		internal void ProcessAddCultureClick()
+		{
+			this.tbAddCulture_Click(null, null);
 		}
 
 		private void BuildWords()

@@ -226,6 +226,12 @@ namespace Stimulsoft.Report.Design
         [Browsable(false)]
         public StiDesignerPreviewControl DesignerPreviewControl { get; set; }
 
+        /// <summary>
+        /// The preview tab of the WinRT viewer; the tab sets itself here when it is made.
+        /// </summary>
+        [Browsable(false)]
+        public StiDesignerRTPreviewControl DesignerRTPreviewControl { get; set; }
+
         [Browsable(false)]
         public Bar DockBarLeft { get; set; }
 

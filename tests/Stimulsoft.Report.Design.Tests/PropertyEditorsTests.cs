@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Design.Editors;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -113,6 +114,65 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(new[] { Color.Red, Color.White, Color.Blue }, (Color[])result);
                 Assert.Equal(new[] { Color.Red, Color.Blue }, colors);
             }
+        }
+    
+
+        /// <summary>
+        /// The designer's editor of the selected image (as a double click opens it): the web address typed on its
+        /// tab is the image's after OK.
+        /// </summary>
+        [Fact]
+        public void TheImageEditorOfTheSelectedImageSetsTheWebAddressTyped()
+        {
+            var report = new StiReport();
+            var image = new StiImage { Name = "Image1" };
+            report.Pages[0].Components.Add(image);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var designer = (StiDesignerControl)window.DesignerControl;
+                image.Select();
+
+                ModalDialog.Run<StiImageEditorForm, bool>(() => { designer.DesignSelectedComponent(); return true; }, form =>
+                {
+                    DesignerDialogs.Field<StiCodeEditor>(form, "codeEditorImageURL").Text = "https://example.com/logo.png";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+            }
+
+            Assert.Equal("https://example.com/logo.png", image.ImageURL.Value);
+        }
+
+        /// <summary>
+        /// The globalization editor of the report's menu shows its no-culture page while the report has no culture;
+        /// the page's link adds the culture chosen in the add culture form.
+        /// </summary>
+        [Fact]
+        public void TheGlobalizationEditorAddsACultureFromItsNoCulturePage()
+        {
+            var report = new StiReport();
+            DesignerDialogs.Run(report, designer =>
+            {
+                StiActions.Report.InvokeGlobalizationEditor(designer);
+                var editor = Application.OpenForms.OfType<StiGlobalizationEditorForm>().Single();
+                var page = editor.Controls.OfType<StiNoCultureControl>().Single();
+                Assert.True(page.Visible);
+                var link = DesignerDialogs.Field<Label>(page, "hyperlinkClickHere");
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { EventArgs.Empty });
+                Assert.False(page.Visible);
+                editor.Close();
+            }, new System.Collections.Generic.Dictionary<string, Action<Form>>
+            {
+                ["StiAddCultureForm"] = form =>
+                {
+                    DesignerDialogs.Field<Control>(form, "textBoxCulture").Text = "de-DE";
+                    ((IButtonControl)form.AcceptButton).PerformClick();
+                }
+            }, designer => { });
+
+            Assert.Equal("de-DE", Assert.Single(report.GlobalizationStrings.Cast<StiGlobalizationContainer>()).CultureName);
         }
     }
 }

@@ -100,9 +100,10 @@ namespace Stimulsoft.Report.Design
 			// the combo box the same way.
 			this.comboBoxAutoLocalizeReportOnRun.SelectedIndex = report.AutoLocalizeReportOnRun ? 0 : 1;
 
-			CultureInfo[] allCultures = CultureInfo.GetCultures(CultureTypes.NeutralCultures);
-			// Neutral cultures keyed by name; Build looks up each container's CultureName here to
-			// show its display name.
+			// The cultures the add culture form offers (the designer's list, else the specific
+			// cultures) keyed by name; Build looks up each container's CultureName here to show its
+			// display name.
+			CultureInfo[] allCultures = StiOptions.Designer.InvokeGetCulturesListForGlobalizationEditor() ?? CultureInfo.GetCultures(CultureTypes.SpecificCultures);
 			this.cultures = new Hashtable();
 			foreach (CultureInfo culture in allCultures)
                 cultures[culture.Name] = culture;
@@ -367,8 +368,9 @@ namespace Stimulsoft.Report.Design
 			CultureInfo info;
 			foreach (StiGlobalizationContainer container in report.GlobalizationStrings)
 			{
+				// A culture not in the list (a report of another list) is shown by its name.
 				info = cultures[container.CultureName] as CultureInfo;
-				this.listBoxCultures.Items.Add(string.Format("{0} [{1}]", info.DisplayName, container.CultureName));
+				this.listBoxCultures.Items.Add(info != null ? string.Format("{0} [{1}]", info.DisplayName, container.CultureName) : container.CultureName);
 			}
 
 			if (this.listBoxCultures.Items.Count > 0 && this.listBoxCultures.SelectedIndex == -1)

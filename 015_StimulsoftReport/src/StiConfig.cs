@@ -9,8 +9,8 @@ namespace Stimulsoft.Report
 {
     /// <summary>
     /// The configuration of the report programs: the services they offer (the viewer and dot-matrix
-    /// viewer configurations, the export services and the chart styles, areas and series labels of
-    /// StiOptions.Services), the localization and
+    /// viewer configurations, the export services, the chart styles, areas and series labels and the
+    /// data adapters, whose editors the dictionary opens, of StiOptions.Services), the localization and
     /// the kind of program.
     /// </summary>
     public static class StiConfig
@@ -83,6 +83,7 @@ namespace Stimulsoft.Report
                 .Concat(StiOptions.Services.ChartStyles)
                 .Concat(StiOptions.Services.ChartAreas)
                 .Concat(StiOptions.Services.ChartSerieLabels)
+                .Concat(StiOptions.Services.DataAdapters)
                 .ToArray();
         }
 

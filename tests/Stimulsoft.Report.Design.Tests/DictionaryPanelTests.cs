@@ -44,10 +44,39 @@ namespace Stimulsoft.Report.Design.Tests
 
         private static void Accept(Form form) => form.AcceptButton.PerformClick();
 
+        // A tool button takes no focus, so PerformClick passes it over: it is clicked as the mouse does.
+        private static void Click(Control button) =>
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+
         private static TreeNode Node(StiDictionaryPanelService panel, object tag)
         {
             panel.DictionaryControl.SelectNodeByTag(tag);
             return panel.DictionaryControl.tvData.SelectedNode?.Tag == tag ? panel.DictionaryControl.tvData.SelectedNode : null;
+        }
+
+        private static void CreateItemsTable()
+        {
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand(
+                    "drop table if exists sti_dict_items; create table sti_dict_items (id int, title text);", connection))
+                    command.ExecuteNonQuery();
+            }
+        }
+
+        private static void PickPostgreSql(Form picker, bool skipSchemaWizard)
+        {
+            // The picker keeps its switch in the settings: each job sets it as it needs.
+            var skip = DesignerDialogs.Field<Control>(picker, "checkBoxSkipSchemaWizard");
+            skip.GetType().GetProperty("Checked").SetValue(skip, skipSchemaWizard);
+            Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick();
+        }
+
+        private static void TypeConnectionString(Form edit)
+        {
+            ((StiSqlDatabaseEditForm)edit).textBoxConnectionString.SourceCode = ConnectionString;
+            Accept(edit);
         }
 
         /// <summary>
@@ -58,29 +87,12 @@ namespace Stimulsoft.Report.Design.Tests
         [Fact]
         public void ANewConnectionAndADataSourceOfItsTableComeFromThePanel()
         {
-            using (var connection = new NpgsqlConnection(ConnectionString))
-            {
-                connection.Open();
-                using (var command = new NpgsqlCommand(
-                    "drop table if exists sti_dict_items; create table sti_dict_items (id int, title text);", connection))
-                    command.ExecuteNonQuery();
-            }
-
+            CreateItemsTable();
             var report = new StiReport();
             Run(report, "itemConnectionNew", new Dictionary<string, Action<Form>>
             {
-                ["PriviVelSelectForm"] = picker =>
-                {
-                    // The picker keeps its switch in the settings: the tables are chosen in the schema wizard here.
-                    var skip = DesignerDialogs.Field<Control>(picker, "checkBoxSkipSchemaWizard");
-                    skip.GetType().GetProperty("Checked").SetValue(skip, false);
-                    Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick();
-                },
-                ["StiSqlDatabaseEditForm"] = edit =>
-                {
-                    ((StiSqlDatabaseEditForm)edit).textBoxConnectionString.SourceCode = ConnectionString;
-                    Accept(edit);
-                },
+                ["PriviVelSelectForm"] = picker => PickPostgreSql(picker, false),
+                ["StiSqlDatabaseEditForm"] = TypeConnectionString,
                 ["StiSelectDataForm"] = select =>
                 {
                     foreach (TreeNode node in ((StiSelectDataForm)select).treeViewObjects.Nodes[0].Nodes)
@@ -95,6 +107,63 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
                 Assert.NotNull(Node(panel, source));
             });
+        }
+
+        /// <summary>
+        /// New connection with the schema wizard skipped: the SQL source form opens on the connection, its Run Query
+        /// Builder opens the query builder on it, the query built there lands in the source, whose columns Retrieve
+        /// Columns reads from the server; Edit of that source opens the same form on its query.
+        /// </summary>
+        [Fact]
+        public void TheSqlSourceOfANewConnectionTakesItsQueryFromTheQueryBuilder()
+        {
+            CreateItemsTable();
+            var report = new StiReport();
+            string built = null;
+            Run(report, "itemConnectionNew", new Dictionary<string, Action<Form>>
+            {
+                ["PriviVelSelectForm"] = picker => PickPostgreSql(picker, true),
+                ["StiSqlDatabaseEditForm"] = TypeConnectionString,
+                ["StiDataStoreSourceEditForm"] = edit =>
+                {
+                    // The new source is named by the user.
+                    ((StiDataStoreSourceEditForm)edit).tbName.Text = ((StiDataStoreSourceEditForm)edit).tbAlias.Text = "Items";
+                    // The query builder's window opens modal from the click and is met by the next tick.
+                    Click(DesignerDialogs.Field<Control>(edit, "tbRunQueryBuilder"));
+                    Assert.Equal(built, DesignerDialogs.Field<Control>(edit, "tbSqlCommand").Text);
+                    Click(DesignerDialogs.Field<Control>(edit, "tbRetrieveColumns"));
+                    Accept(edit);
+                },
+                ["StiQueryBuilderForm"] = builder =>
+                {
+                    // The builder reads the tables of the new connection.
+                    var queryBuilder = ((Stimulsoft.Database.StiQueryBuilderForm)builder).QueryBuilder;
+                    Assert.NotNull(queryBuilder.MetadataContainer.FindTableByName("sti_dict_items", "public", null));
+                    var query = queryBuilder.ActiveSubQuery.ActiveUnionSubquery;
+                    var items = query.AddObject("public.sti_dict_items", "i");
+                    query.SelectList.AddField(items, "id");
+                    query.SelectList.AddField(items, "title");
+                    built = queryBuilder.SQL;
+                    Accept(builder);
+                }
+            }, panel =>
+            {
+                var source = (StiSqlSource)report.Dictionary.DataSources["Items"];
+                Assert.Contains("From public.sti_dict_items i", built);
+                Assert.Equal(built, source.SqlCommand);
+                Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
+                Assert.NotNull(Node(panel, source));
+            });
+
+            var edited = report.Dictionary.DataSources[0];
+            Run(report, "buttonEdit", new Dictionary<string, Action<Form>>
+            {
+                ["StiDataStoreSourceEditForm"] = edit =>
+                {
+                    Assert.Equal(built, DesignerDialogs.Field<Control>(edit, "tbSqlCommand").Text);
+                    edit.CancelButton.PerformClick();
+                }
+            }, panel => Assert.Same(edited, report.Dictionary.DataSources[0]), panel => Assert.NotNull(Node(panel, edited)));
         }
 
         private static DataSet Shop()

@@ -417,5 +417,34 @@ namespace Stimulsoft.Report.Design.Tests
                 if (hidden) showCodeTab.RaiseClick();
             }
         }
+
+        /// <summary>
+        /// A double click on a math formula (its designer, which the component names) opens the formula's editor beside
+        /// it; OK writes the LaTeX typed in its editor back to the component.
+        /// </summary>
+        [Fact]
+        public void TheMathFormulasDesignerOpensItsEditorAndOkWritesTheFormula()
+        {
+            var report = new StiReport();
+            var formula = new StiMathFormula(new RectangleD(1, 1, 3, 1)) { Name = "MathFormula1", LaTexExpression = "x" };
+            report.Pages[0].Components.Add(formula);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                formula.Select();
+                designer.DesignSelectedComponent();
+
+                var editor = Assert.IsType<Stimulsoft.Report.Design.Components.StiMathFormulaEditorForm>(Stimulsoft.Report.Design.Inplace.StiInplaceDesigner.EditorForm);
+                Assert.True(editor.Visible);
+                var text = Field<Stimulsoft.Report.Design.Editors.StiCodeEditor>(editor, "textBoxLaText");
+                Assert.Equal("x", text.Text);
+                text.Text = @"\frac{a}{b}";
+                ((Button)editor.AcceptButton).PerformClick();
+
+                Assert.Equal(@"\frac{a}{b}", formula.LaTexExpression);
+                Assert.False(editor.Visible);
+            }
+        }
     }
 }
+

@@ -7,6 +7,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Painters;
 
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the math formula component: a formula written in LaTeX (LaTexExpression), typeset in its font and
     /// text brush. Report expressions in braces ({Variable}) are given their values when the report renders.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiMathFormulaDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiMathFormulaGdiPainter))]
     [StiV2Builder(typeof(StiMathFormulаV2Builder))]
     public class StiMathFormula : StiComponent, IStiBorder, IStiBrush, IStiFont, IStiTextBrush
@@ -50,6 +52,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
+        [Editor("Stimulsoft.Report.Components.Design.StiMathFormulaExpressionEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string LaTexExpression { get; set; } = string.Empty;
 
         /// <summary>

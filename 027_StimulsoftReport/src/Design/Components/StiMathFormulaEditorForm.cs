@@ -130,7 +130,7 @@ namespace Stimulsoft.Report.Design.Components
                 return;
 
             Size size = Size;
-            Rectangle r = Designer.RectangleToScreen(mathFormula.GetDisplayRectangle());
+            Rectangle r = StiConvert.RectangleToScreen(Designer, mathFormula.GetDisplayRectangle());
             r = Designer.PageView.GetCurrentPageView().View.RectangleToScreen(r);
 
             // Flips to the left when the inplace buttons to the right of the component would pass
@@ -165,7 +165,7 @@ namespace Stimulsoft.Report.Design.Components
             сontrol.FormulaClick += FormulaSelectionControl_FormulaClick;
             tabPageFunctions.Controls.Add(сontrol);
 
-            сontrol = new StiMathFormulaSelectionScrollableControl(StiMathFormulaGroupType.Mathematic);
+            сontrol = new StiMathFormulaSelectionScrollableControl(StiMathFormulaGroupType.Maths);
             сontrol.Dock = DockStyle.Fill;
             сontrol.FormulaClick += FormulaSelectionControl_FormulaClick;
             tabPageMaths.Controls.Add(сontrol);
@@ -180,7 +180,7 @@ namespace Stimulsoft.Report.Design.Components
             сontrol.FormulaClick += FormulaSelectionControl_FormulaClick;
             tabPageAlphabets.Controls.Add(сontrol);
 
-            сontrol = new StiMathFormulaSelectionScrollableControl(StiMathFormulaGroupType.Formulas);
+            сontrol = new StiMathFormulaSelectionScrollableControl(StiMathFormulaGroupType.Formula);
             сontrol.Dock = DockStyle.Fill;
             сontrol.FormulaClick += FormulaSelectionControl_FormulaClick;
             tabPageFormula.Controls.Add(сontrol);

@@ -126,7 +126,7 @@ namespace Stimulsoft.Report.Design.Components
         #endregion
 
         #region Methods
-        public StiMathFormulaSelectionControl() : this(StiMathFormulaGroupType.Arrow)
+        public StiMathFormulaSelectionControl() : this(StiMathFormulaGroupType.Arrows)
         {
         }
 
@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Design.Components
                 case StiMathFormulaGroupType.Basic:
                     return StiMathFormulaHelper.BasicArray;
 
-                case StiMathFormulaGroupType.Arrow:
+                case StiMathFormulaGroupType.Arrows:
                     return StiMathFormulaHelper.ArrowArray;
 
                 case StiMathFormulaGroupType.Alphabets:
@@ -176,7 +176,7 @@ namespace Stimulsoft.Report.Design.Components
                 case StiMathFormulaGroupType.Functions:
                     return StiMathFormulaHelper.FunctionArray;
 
-                case StiMathFormulaGroupType.Formulas:
+                case StiMathFormulaGroupType.Formula:
                     return StiMathFormulaHelper.FormulaArray;
 
                 case StiMathFormulaGroupType.Operators:
@@ -305,13 +305,13 @@ namespace Stimulsoft.Report.Design.Components
                 case StiMathFormulaGroupType.Alphabets:
                     path = "Math.Alphabets.";
                     break;
-                case StiMathFormulaGroupType.Arrow:
+                case StiMathFormulaGroupType.Arrows:
                     path = "Math.Arrows.";
                     break;
                 case StiMathFormulaGroupType.Functions:
                     path = "Math.Functions.";
                     break;
-                case StiMathFormulaGroupType.Formulas:
+                case StiMathFormulaGroupType.Formula:
                     path = "Math.Formula.";
                     break;
                 case StiMathFormulaGroupType.Maths:

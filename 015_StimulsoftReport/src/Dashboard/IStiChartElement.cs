@@ -44,5 +44,15 @@ namespace Stimulsoft.Report.Dashboard
         /// A new series of the engine's chart of the kind the chart element shows (that of its first value).
         /// </summary>
         Stimulsoft.Report.Chart.StiSeries GetChartSeries();
+
+        /// <summary>
+        /// The format of the chart's arguments.
+        /// </summary>
+        Stimulsoft.Report.Components.TextFormats.StiFormatService ArgumentFormat { get; set; }
+
+        /// <summary>
+        /// The format of the chart's values.
+        /// </summary>
+        Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; }
     }
 }

@@ -19,5 +19,10 @@ namespace Stimulsoft.Report.Dashboard
         /// The target meter of the element (null when it has none).
         /// </summary>
         Stimulsoft.Base.Meters.IStiMeter GetTarget();
+
+        /// <summary>
+        /// The format of the element's value.
+        /// </summary>
+        Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; }
     }
 }

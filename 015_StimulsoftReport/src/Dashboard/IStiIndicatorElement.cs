@@ -24,5 +24,10 @@ namespace Stimulsoft.Report.Dashboard
         /// The target meter of the element (null when it has none).
         /// </summary>
         Stimulsoft.Base.Meters.IStiMeter GetTarget();
+
+        /// <summary>
+        /// The format of the element's target.
+        /// </summary>
+        Stimulsoft.Report.Components.TextFormats.StiFormatService TargetFormat { get; set; }
     }
 }

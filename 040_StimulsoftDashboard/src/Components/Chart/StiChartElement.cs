@@ -5,6 +5,7 @@ using System.ComponentModel;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.Chart
@@ -56,6 +57,20 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// </summary>
         [Browsable(false)]
         public List<IStiChartElementCondition> ChartConditions { get; set; } = new List<IStiChartElementCondition>();
+
+        /// <summary>
+        /// The format of the chart's arguments.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiArgumentFormatEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        public StiFormatService ArgumentFormat { get; set; } = new StiGeneralFormatService();
+
+        /// <summary>
+        /// The format of the chart's values.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiValueFormatEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        public StiFormatService ValueFormat { get; set; } = new StiGeneralFormatService();
         #endregion
 
         #region Methods

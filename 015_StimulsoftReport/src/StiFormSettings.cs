@@ -52,6 +52,15 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Gives the form the place and the size kept for it. The settings keep no state of a form (maximized,
+        /// minimized): it opens in its normal state whatever <paramref name="UseLastFormState"/> asks.
+        /// </summary>
+        public static void Load(Form form, bool UseLastFormState)
+        {
+            Load(form);
+        }
+
+        /// <summary>
         /// Returns the size kept for the form, or its own size.
         /// </summary>
         public static Size LoadSize(Form form)

@@ -16,6 +16,9 @@ using Stimulsoft.Report.Design.Images;
 
 namespace Stimulsoft.Report.Design.Components
 {
+	using StiPanel = Stimulsoft.Controls.StiPanel;
+	using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+
 	public class StiSignatureImageEditorForm : StiForm
 	{
 		#region Fields

@@ -6,6 +6,7 @@ using System.Drawing;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the shape component: a figure (given by its shape type) drawn with a brush and a border,
     /// with an optional text inside.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiShapeDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiShapeGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiShapeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiShape :

@@ -445,6 +445,32 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.False(editor.Visible);
             }
         }
+
+        /// <summary>
+        /// A double click on a shape opens the shape's editor beside it; OK puts the border style and size chosen on its
+        /// copy into the shape.
+        /// </summary>
+        [Fact]
+        public void TheShapesDesignerOpensItsEditorAndOkSetsTheBorderChosen()
+        {
+            var report = new StiReport();
+            var shape = new StiShape(new RectangleD(1, 1, 3, 1)) { Name = "Shape1" };
+            report.Pages[0].Components.Add(shape);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                shape.Select();
+                designer.DesignSelectedComponent();
+
+                var editor = Assert.IsType<Stimulsoft.Report.Design.Components.StiShapeEditorForm>(Stimulsoft.Report.Design.Inplace.StiInplaceDesigner.EditorForm);
+                Field<ComboBox>(editor, "comboBoxStyle").SelectedIndex = 1;
+                Field<TextBox>(editor, "textBoxSize").Text = "3";
+                Assert.Equal(StiPenStyle.Solid, shape.Style);
+                ((Button)editor.AcceptButton).PerformClick();
+
+                Assert.Equal(StiPenStyle.Dash, shape.Style);
+                Assert.Equal(3f, shape.Size);
+            }
+        }
     }
 }
-

@@ -455,5 +455,60 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal("Form1.Close(System.Windows.Forms.DialogResult.OK);", edited.ClickEvent.Script);
             }
         }
+
+        /// <summary>
+        /// A double click on a math formula (its designer, which the component names) opens the formula's editor beside
+        /// it; OK writes the LaTeX typed in its editor back to the component.
+        /// </summary>
+        [Fact]
+        public void TheMathFormulasDesignerOpensItsEditorAndOkWritesTheFormula()
+        {
+            var report = new StiReport();
+            var formula = new StiMathFormula(new RectangleD(1, 1, 3, 1)) { Name = "MathFormula1", LaTexExpression = "x" };
+            report.Pages[0].Components.Add(formula);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                formula.Select();
+                designer.DesignSelectedComponent();
+
+                var editor = Assert.IsType<Stimulsoft.Report.Design.Components.StiMathFormulaEditorForm>(Stimulsoft.Report.Design.Inplace.StiInplaceDesigner.EditorForm);
+                Assert.True(editor.Visible);
+                var text = Field<Stimulsoft.Report.Design.Editors.StiCodeEditor>(editor, "textBoxLaText");
+                Assert.Equal("x", text.Text);
+                text.Text = @"\frac{a}{b}";
+                ((Button)editor.AcceptButton).PerformClick();
+
+                Assert.Equal(@"\frac{a}{b}", formula.LaTexExpression);
+                Assert.False(editor.Visible);
+            }
+        }
+
+        /// <summary>
+        /// A double click on a shape opens the shape's editor beside it; OK puts the border style and size chosen on its
+        /// copy into the shape.
+        /// </summary>
+        [Fact]
+        public void TheShapesDesignerOpensItsEditorAndOkSetsTheBorderChosen()
+        {
+            var report = new StiReport();
+            var shape = new StiShape(new RectangleD(1, 1, 3, 1)) { Name = "Shape1" };
+            report.Pages[0].Components.Add(shape);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                shape.Select();
+                designer.DesignSelectedComponent();
+
+                var editor = Assert.IsType<Stimulsoft.Report.Design.Components.StiShapeEditorForm>(Stimulsoft.Report.Design.Inplace.StiInplaceDesigner.EditorForm);
+                Field<ComboBox>(editor, "comboBoxStyle").SelectedIndex = 1;
+                Field<TextBox>(editor, "textBoxSize").Text = "3";
+                Assert.Equal(StiPenStyle.Solid, shape.Style);
+                ((Button)editor.AcceptButton).PerformClick();
+
+                Assert.Equal(StiPenStyle.Dash, shape.Style);
+                Assert.Equal(3f, shape.Size);
+            }
+        }
     }
 }

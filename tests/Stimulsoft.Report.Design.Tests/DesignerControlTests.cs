@@ -201,6 +201,25 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheRibbonDesignerWritesItsQuickAccessToolbarAtItsClose()
+        {
+            var path = StiDesignerControl.GetDefaultRibbonQatConfigPath();
+            File.Delete(path);
+            try
+            {
+                var form = new StiRibbonDesigner(new StiReport());
+                Show(form);
+                form.Close();
+
+                Assert.Contains("biQuickReportSave", File.ReadAllText(path).Split(','));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void SaveAsWritesTheFileNamedInItsDialogInTheFormOfItsExtension()
         {
             var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsSaveAs.mrx");

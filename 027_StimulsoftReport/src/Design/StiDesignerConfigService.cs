@@ -248,7 +248,7 @@ public sealed class StiDesignerConfigService : StiDesignerInitService
                             if (control is RibbonControl ribbonControl)
                                 qatLayout = ribbonControl.QatLayout;
 
-                            if (control is Stimulsoft.Report.Design.Ribbon.StiRibbonDesignerUserControl ribbonDesignerControl && ribbonDesignerControl.RibbonControl != null)
+                            if (control is StiDesignerControl ribbonDesignerControl && ribbonDesignerControl.RibbonControl != null)
                                 qatLayout = ribbonDesignerControl.RibbonControl.QatLayout;
 
                             if (qatLayout != null)

@@ -10,6 +10,7 @@ using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design.Chart.Editor;
+using Stimulsoft.Report.Dictionary;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -52,6 +53,47 @@ namespace Stimulsoft.Report.Design.Tests
 
                 Assert.Same(band, result);
                 Assert.Same(band, chart.MasterComponent);
+            }
+        }
+
+        [Fact]
+        public void TheDataRelationOfTheChartTabsGridIsChosenForTheChartInTheBandForm()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var orders = new StiDataTableSource("Orders", "Orders");
+            orders.Columns.Add(new StiDataColumn("CustomerID", typeof(int)));
+            var customers = new StiDataTableSource("Customers", "Customers");
+            customers.Columns.Add(new StiDataColumn("ID", typeof(int)));
+            report.Dictionary.DataSources.Add(orders);
+            report.Dictionary.DataSources.Add(customers);
+            var relation = new StiDataRelation("CustomerOrders", "CustomerOrders", "CustomerOrders", customers, orders,
+                new[] { "ID" }, new[] { "CustomerID" });
+            report.Dictionary.Relations.Add(relation);
+            var chart = new StiChart { Name = "Chart1", DataSourceName = "Orders" };
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                // The chart tab's grid names the data relation editor on StiChartCommon's DataRelation.
+                var common = new StiChartCommon(chart);
+                var property = TypeDescriptor.GetProperties(common)["DataRelation"];
+                var editor = Assert.IsType<StiDataRelationEditor>(property.GetEditor(typeof(UITypeEditor)));
+
+                ModalDialog.Run<StiBandForm, object>(
+                    () => editor.EditValue(new EditorContext(common, property), null, null), form =>
+                    {
+                        var tree = Field<TreeView>(Field<StiDataSelectionControl>(form, "DataSelection"), "tvRelations");
+                        tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(node => node.Nodes.Cast<TreeNode>())
+                            .First(node => node.Tag == relation);
+                        Field<Button>(form, "btOk").PerformClick();
+                    });
+
+                Assert.Equal("CustomerOrders", chart.DataRelationName);
+                Assert.Same(relation, common.DataRelation);
             }
         }
 

@@ -6,8 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
+using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.CrossTab;
+using Stimulsoft.Report.Design.CrossTab;
+using Stimulsoft.Report.Design.Wizards;
+using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Editors;
 using Xunit;
 
@@ -81,6 +86,47 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(true, Edit(markdown, "CanBreak", Click(null)));
         }
     
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        /// <summary>
+        /// The cross-tab's Sort in the designer's grid opens the cross-tab's data source form on its sort page; a
+        /// column picked there in descending order is the cross-tab's sorting after OK.
+        /// </summary>
+        [Fact]
+        public void TheSortEditorOfACrossTabSortsItByTheColumnPickedInItsDataSourceForm()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var products = new StiDataTableSource("Products", "Products");
+            products.Columns.Add(new StiDataColumn("Name", typeof(string)));
+            report.Dictionary.DataSources.Add(products);
+            var crossTab = new StiCrossTab { Name = "CrossTab1", DataSourceName = "Products" };
+            report.Pages[0].Components.Add(crossTab);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var property = TypeDescriptor.GetProperties(crossTab)["Sort"];
+                var editor = Assert.IsType<StiSortEditor>(property.GetEditor(typeof(UITypeEditor)));
+
+                var result = ModalDialog.Run<StiCrossTabDataSourceForm, object>(
+                    () => editor.EditValue(new EditorContext(crossTab, property), null, crossTab.Sort), form =>
+                    {
+                        Assert.Equal(2, Field<Stimulsoft.Controls.StiTabControl>(form, "tabControl").SelectedIndex);
+                        var sortLevel = (StiSortZoneControl)Field<Control>(Field<StiColumnsSort>(form, "columnsSort"), "zcSorts").Controls[0];
+                        sortLevel.cbColumn.Text = "Name";
+                        sortLevel.cbOrder.SelectedIndex = 1;
+                        Field<Button>(form, "btOk").PerformClick();
+                    });
+
+                Assert.Equal(new[] { "DESC", "Name" }, crossTab.Sort);
+                Assert.Same(crossTab.Sort, result);
+            }
+        }
+
         [Fact]
         public void TheShiftModeEditorGivesTheCheckedFlags()
         {

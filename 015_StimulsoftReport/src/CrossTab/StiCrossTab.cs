@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.CrossTab
     /// </summary>
     [StiDesigner("Stimulsoft.Report.CrossTab.Design.StiCrossTabDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
-    public class StiCrossTab : StiContainer
+    public class StiCrossTab : StiContainer, IStiSort
     {
         #region Properties
         /// <summary>
@@ -102,6 +102,7 @@ namespace Stimulsoft.Report.CrossTab
         /// Gets or sets the sorting of the rows of the data source.
         /// </summary>
         [StiSerializable]
+        [Editor("Stimulsoft.Report.Components.Design.StiSortEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public string[] Sort { get; set; } = new string[0];
 
         private StiFiltersCollection filters;

@@ -195,7 +195,6 @@ namespace Stimulsoft.Report.Design.CrossTab
         private void BtOk_Click(object sender, EventArgs e)
         {
             SaveData();
-            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 
@@ -232,36 +231,49 @@ namespace Stimulsoft.Report.Design.CrossTab
             this.tabControl.Controls.Add(this.pageFilters);
             this.tabControl.Dock = DockStyle.Fill;
             this.tabControl.Name = "tabControl";
+            this.tabControl.Size = new System.Drawing.Size(754, 423);
             this.tabControl.TitlePosition = StiTabControlTitlePosition.Left;
             // 
             // pages
             // 
             this.pageDataSource.Controls.Add(this.tvDataSources);
             this.pageDataSource.Dock = DockStyle.Fill;
+            this.pageDataSource.Location = new System.Drawing.Point(144, 0);
             this.pageDataSource.Name = "pageDataSource";
+            this.pageDataSource.Size = new System.Drawing.Size(610, 423);
             this.pageDataRelation.Controls.Add(this.tvRelations);
             this.pageDataRelation.Dock = DockStyle.Fill;
+            this.pageDataRelation.Location = new System.Drawing.Point(144, 0);
             this.pageDataRelation.Name = "pageDataRelation";
+            this.pageDataRelation.Size = new System.Drawing.Size(610, 423);
             this.pageSort.Controls.Add(this.columnsSort);
             this.pageSort.Dock = DockStyle.Fill;
+            this.pageSort.Location = new System.Drawing.Point(144, 0);
             this.pageSort.Name = "pageSort";
+            this.pageSort.Size = new System.Drawing.Size(610, 423);
             this.pageFilters.Controls.Add(this.columnsFilters);
             this.pageFilters.Dock = DockStyle.Fill;
+            this.pageFilters.Location = new System.Drawing.Point(144, 0);
             this.pageFilters.Name = "pageFilters";
+            this.pageFilters.Size = new System.Drawing.Size(610, 423);
             // 
             // trees and columns
             // 
             this.tvDataSources.Dock = DockStyle.Fill;
             this.tvDataSources.HideSelection = false;
             this.tvDataSources.Name = "tvDataSources";
+            this.tvDataSources.Size = new System.Drawing.Size(610, 423);
             this.tvDataSources.AfterSelect += new TreeViewEventHandler(this.TvDataSources_AfterSelect);
             this.tvRelations.Dock = DockStyle.Fill;
             this.tvRelations.HideSelection = false;
             this.tvRelations.Name = "tvRelations";
+            this.tvRelations.Size = new System.Drawing.Size(610, 423);
             this.columnsSort.Dock = DockStyle.Fill;
             this.columnsSort.Name = "columnsSort";
+            this.columnsSort.Size = new System.Drawing.Size(610, 423);
             this.columnsFilters.Dock = DockStyle.Fill;
             this.columnsFilters.Name = "columnsFilters";
+            this.columnsFilters.Size = new System.Drawing.Size(610, 423);
             // 
             // panelButtons
             // 

@@ -1,62 +1,89 @@
 namespace Stimulsoft.Report.Components.MathFormula
 {
     /// <summary>
-    /// The LaTeX pieces that the math formula editors offer in their groups (StiMathFormulaGroupType), each a piece that
-    /// the math formula's typesetter (StiMathFormulaLayout) draws.
+    /// The LaTeX pieces that the math formula editors offer in their groups (StiMathFormulaGroupType): those whose pictures
+    /// the designers name (a picture's name is its piece as the selection control's GetNameFile writes it), in the order
+    /// of the names' lists.
     /// </summary>
     public static class StiMathFormulaHelper
     {
         #region Fields.Static
         public static readonly string[] BasicArray =
         {
-            @"x^{2}", @"x_{i}", @"x_{i}^{2}", @"\frac{a}{b}", @"\sqrt{x}", @"\sqrt[n]{x}", @"\left( x \right)",
-            @"\left[ x \right]", @"\left\{ x \right\}", @"\left| x \right|", @"\overline{x}", @"\hat{x}", @"\vec{x}",
-            @"\dot{x}", @"\tilde{x}", @"\text{abc}", @"\:", @"\quad", @"=", @"(", @")"
+            @"\div", @"=", @"\lbrace", @"(", @"\lim_{a \rightarrow b}", @"\minus", @"\neq", @"\overline{ab}", @"\plus",
+            @"\quad", @"\rbrace", @")", @"\:", @"\sqrt[n]{ab}", @"\sti{}", @"\sum_a^b", @"\times", @"x_a^b"
         };
 
         public static readonly string[] AlphabetsArray =
         {
-            @"\alpha", @"\beta", @"\gamma", @"\delta", @"\epsilon", @"\varepsilon", @"\zeta", @"\eta", @"\theta", @"\vartheta",
-            @"\iota", @"\kappa", @"\lambda", @"\mu", @"\nu", @"\xi", @"\pi", @"\varpi", @"\rho", @"\varrho", @"\sigma",
-            @"\varsigma", @"\tau", @"\upsilon", @"\phi", @"\varphi", @"\chi", @"\psi", @"\omega", @"\Gamma", @"\Delta",
-            @"\Theta", @"\Lambda", @"\Xi", @"\Pi", @"\Sigma", @"\Upsilon", @"\Phi", @"\Psi", @"\Omega"
+            @"\alpha", @"\beta", @"\chi", @"\delta", @"\eta", @"\gamma", @"\iota", @"\kappa", @"\lambda", @"\mu",
+            @"\nu", @"\omega", @"\phi", @"\pi", @"\psi", @"\rho", @"\sigma", @"\tau", @"\theta", @"\upsilon",
+            @"\varepsilon", @"\varphi", @"\varpi", @"\varrho", @"\varsigma", @"\vartheta", @"\xi", @"\zeta"
         };
 
         public static readonly string[] ArrowArray =
         {
-            @"\rightarrow", @"\leftarrow", @"\leftrightarrow", @"\Rightarrow", @"\Leftarrow", @"\Leftrightarrow", @"\uparrow",
-            @"\downarrow", @"\updownarrow", @"\Uparrow", @"\Downarrow", @"\mapsto", @"\longrightarrow", @"\longleftarrow",
-            @"\longleftrightarrow", @"\Longrightarrow", @"\Longleftarrow", @"\nearrow", @"\searrow", @"\swarrow", @"\nwarrow",
-            @"\hookrightarrow", @"\hookleftarrow", @"\rightleftharpoons"
+            @"\Downarrow", @"\Leftarrow", @"\Leftrightarrow", @"\Lleftarrow", @"\Longleftarrow", @"\Longleftrightarrow",
+            @"\Longrightarrow", @"\Rightarrow", @"\Rrightarrow", @"\Uparrow", @"\Updownarrow", @"\circlearrowleft",
+            @"\circlearrowright", @"\downarrow", @"\gets", @"\hookleftarrow", @"\hookrightarrow", @"\leftharpoondown",
+            @"\leftharpoonup", @"\leftrightarrow", @"\longleftarrow", @"\longleftrightarrow", @"\longmapsto",
+            @"\longrightarrow", @"\mapsto", @"\nLeftarrow", @"\nLeftrightarrow", @"\nRightarrow", @"\nearrow",
+            @"\nwarrow", @"\rightharpoondown", @"\rightharpoonup", @"\rightleftharpoons", @"\searrow", @"\swarrow",
+            @"\to", @"\uparrow", @"\updownarrow"
         };
 
         public static readonly string[] FunctionArray =
         {
-            @"\sin", @"\cos", @"\tan", @"\cot", @"\sec", @"\csc", @"\arcsin", @"\arccos", @"\arctan", @"\sinh", @"\cosh",
-            @"\tanh", @"\coth", @"\log", @"\ln", @"\lg", @"\exp", @"\lim", @"\max", @"\min", @"\sup", @"\inf", @"\det",
-            @"\dim", @"\ker", @"\arg", @"\deg", @"\gcd", @"\Pr"
+            @"\arg", @"\cos", @"\cosh", @"\cot", @"\coth", @"\csc", @"\deg", @"\dim", @"\exp", @"\hom", @"\ker", @"\lg",
+            @"\ln", @"\log", @"\sec", @"\sin", @"\sinh", @"\tan", @"\tanh"
         };
 
         public static readonly string[] FormulaArray =
         {
-            @"a^{2}+b^{2}=c^{2}", @"x=\frac{-b\pm\sqrt{b^{2}-4ac}}{2a}", @"e^{i\pi}+1=0", @"\sum_{i=1}^{n} i=\frac{n(n+1)}{2}",
-            @"\lim_{x\to 0}\frac{\sin x}{x}=1", @"\int_{a}^{b} f(x)\,dx", @"\sin^{2}\alpha+\cos^{2}\alpha=1",
-            @"\begin{pmatrix} a & b \\ c & d \end{pmatrix}", @"\left| x \right|=\begin{cases} x & x\geq 0 \\ -x & x<0 \end{cases}"
+            @"E=mc^2", @"\displaystyle\sum\limits_{i=0}^n i^3", @"\frac{1}{k}\log_2 c(f);",
+            @"\frac{1+\frac{a}{b}}{1+\frac{1}{1+\frac{1}{a}}}", @"\left(\begin{array}{c}a\\ b\end{array}\right)",
+            @"\left(\frac{a^2}{b^3}\right)", @"\left.\frac{a^3}{3}\right|_0^1", @"\sqrt{\frac{n}{n-1} S}",
+            @"x^n + y^n = z^n"
         };
 
         public static readonly string[] OperatorsArray =
         {
-            @"\sum_{i=1}^{n}", @"\prod_{i=1}^{n}", @"\coprod", @"\int_{a}^{b}", @"\iint", @"\iiint", @"\oint", @"\bigcup",
-            @"\bigcap", @"\bigvee", @"\bigwedge", @"\bigoplus", @"\bigotimes", @"\pm", @"\mp", @"\times", @"\div", @"\cdot",
-            @"\ast", @"\star", @"\circ", @"\bullet", @"\cup", @"\cap", @"\setminus", @"\wedge", @"\vee", @"\oplus", @"\otimes"
+            @"\Bumpeq", @"\Cap", @"\Cup", @"\Subset", @"\Supset", @"\Vdash", @"\Vvdash", @"\amalg", @"\approx",
+            @"\approxeq", @"\ast", @"\asymp", @"\backepsilon", @"\backsim", @"\backsimeq", @"\barwedge", @"\because",
+            @"\between", @"\bigcirc", @"\bigodot", @"\bigoplus", @"\bigotimes", @"\bigtriangledown", @"\bigtriangleup",
+            @"\biguplus", @"\blacktriangleleft", @"\blacktriangleright", @"\bowtie", @"\boxdot", @"\boxminus",
+            @"\boxplus", @"\boxtimes", @"\bullet", @"\bumpeq", @"\cap", @"\circ", @"\circeq", @"\circledast",
+            @"\circledcirc", @"\circleddash", @"\cong", @"\cup", @"\curlyeqprec", @"\curlyeqsucc", @"\curlyvee",
+            @"\curlywedge", @"\dagger", @"\dashv", @"\ddagger", @"\diamond", @"\divideontimes", @"\doteq", @"\doteqdot",
+            @"\dotplus", @"\doublebarwedge", @"\eqcirc", @"\eqsim", @"\eqslantgtr", @"\eqslantless", @"\equiv",
+            @"\fallingdotseq", @"\frown", @"\geq", @"\geqq", @"\geqslant", @"\gg", @"\ggg", @"\gnapprox", @"\gneq",
+            @"\gneqq", @"\gnsim", @"\gtrapprox", @"\gtrdot", @"\gtreqless", @"\gtreqqless", @"\gtrless", @"\gtrsim",
+            @"\gvertneqq", @"\in", @"\intercal", @"\leftthreetimes", @"\leq", @"\leqq", @"\leqslant", @"\lessapprox",
+            @"\lessdot", @"\lesseqgtr", @"\lesseqqgtr", @"\lessgtr", @"\lesssim", @"\ll", @"\lll", @"\lnapprox",
+            @"\lneq", @"\lneqq", @"\lnsim", @"\ltimes", @"\lvertneqq", @"\mid", @"\models", @"\mp", @"\nVDash",
+            @"\nVdash", @"\ncong", @"\ngeq", @"\ngeqq", @"\ngeqslant", @"\ngtr", @"\ni", @"\nleq", @"\nleqq",
+            @"\nleqslant", @"\nless", @"\nmid", @"\notin", @"\nparallel", @"\nprec", @"\npreceq", @"\nshortmid",
+            @"\nshortparallel", @"\nsim", @"\nsubseteq", @"\nsubseteqq", @"\nsucc", @"\nsucceq", @"\nsupseteq",
+            @"\nsupseteqq", @"\ntriangleleft", @"\ntrianglelefteq", @"\ntriangleright", @"\ntrianglerighteq",
+            @"\nvDash", @"\nvdash", @"\odot", @"\ominus", @"\oplus", @"\oslash", @"\otimes", @"\parallel", @"\perp",
+            @"\pitchfork", @"\pm", @"\prec", @"\precapprox", @"\preccurlyeq", @"\preceq", @"\precnapprox", @"\precneqq",
+            @"\precnsim", @"\precsim", @"\propto", @"\rightthreetimes", @"\risingdotseq", @"\rtimes", @"\setminus",
+            @"\shortmid", @"\shortparallel", @"\sim", @"\simeq", @"\smallfrown", @"\smallsmile", @"\smile", @"\sqcap",
+            @"\sqcup", @"\sqsubset", @"\sqsubseteq", @"\sqsupset", @"\sqsupseteq", @"\star", @"\subset", @"\subseteq",
+            @"\subseteqq", @"\subsetneq", @"\subsetneqq", @"\succ", @"\succapprox", @"\succcurlyeq", @"\succeq",
+            @"\succnapprox", @"\succneqq", @"\succnsim", @"\succsim", @"\supset", @"\supseteq", @"\supseteqq",
+            @"\supsetneq", @"\supsetneqq", @"\therefore", @"\thickapprox", @"\thicksim", @"\triangleleft",
+            @"\trianglelefteq", @"\triangleq", @"\triangleright", @"\trianglerighteq", @"\uplus", @"\vDash",
+            @"\varpropto", @"\varsubsetneq", @"\varsubsetneqq", @"\varsupsetneq", @"\varsupsetneqq", @"\vartriangle",
+            @"\vartriangleleft", @"\vartriangleright", @"\vdash", @"\vee", @"\veebar", @"\wedge", @"\wr"
         };
 
         public static readonly string[] MathArray =
         {
-            @"\leq", @"\geq", @"\neq", @"\approx", @"\equiv", @"\sim", @"\simeq", @"\cong", @"\propto", @"\ll", @"\gg", @"\in",
-            @"\notin", @"\ni", @"\subset", @"\supset", @"\subseteq", @"\supseteq", @"\perp", @"\parallel", @"\neg", @"\forall",
-            @"\exists", @"\nexists", @"\emptyset", @"\infty", @"\partial", @"\nabla", @"\prime", @"\angle", @"\ldots",
-            @"\cdots", @"\vdots", @"\ddots", @"\hbar", @"\ell", @"\Re", @"\Im", @"\aleph", @"\degree"
+            @"a^{b}", @"a_{b}", @"\bigcap", @"\bigcap_a^b", @"\bigcup", @"\bigcup_a^b", @"\coprod", @"\coprod_a^b",
+            @"\frac{ab}{cd}", @"\int", @"\int_{a}^{b}", @"\lg{ab}", @"\lim_{a \rightarrow b}", @"\log_{a}{b}", @"\oint",
+            @"\oint_a^b", @"\overline{ab}", @"\prod", @"\prod_a^b", @"\sqrt[n]{ab}", @"\sqrt{ab}", @"\sum", @"\sum_a^b",
+            @"\underline{ab}", @"x_a^b"
         };
         #endregion
     }

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Design.Controls
         private static string GetName(StiPenStyle style)
         {
             var name = style.ToString();
-            return StiLocalization.Get("PropertyEnum", "StiPenStyle" + name) ?? name;
+            return StiLocalization.Get("PropertyEnum", "StiPenStyle" + name);
         }
 
         /// <summary>

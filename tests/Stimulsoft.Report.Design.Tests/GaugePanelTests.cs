@@ -47,9 +47,6 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
-        private static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-
         private static TreeNode FindNode(TreeNodeCollection nodes, Func<object, bool> match)
         {
             foreach (TreeNode node in nodes)
@@ -88,14 +85,14 @@ namespace Stimulsoft.Report.Design.Tests
                     ModalDialog.Run<StiCloudGaugeForm, bool>(() => { designer.DesignSelectedComponent(); return true; }, form =>
                     {
                         var control = form.GaugeControl;
-                        var tree = Field<TreeView>(control, "tvGauge");
+                        var tree = DesignerDialogs.Field<TreeView>(control, "tvGauge");
                         tree.SelectedNode = FindNode(tree.Nodes, tag => tag is StiRadialScale);
                         // The add button's menu is made when it first opens.
-                        var add = Field<ButtonItem>(control, "miAddNewItem");
+                        var add = DesignerDialogs.Field<ButtonItem>(control, "miAddNewItem");
                         add.Popup(form.PointToScreen(Point.Empty));
-                        Field<ButtonItem>(control, "miAddRadialStateIndicator").RaiseClick();
+                        DesignerDialogs.Field<ButtonItem>(control, "miAddRadialStateIndicator").RaiseClick();
                         add.ClosePopup();
-                        Field<Button>(form, "btOk").PerformClick();
+                        DesignerDialogs.Field<Button>(form, "btOk").PerformClick();
                     });
                 }
             }
@@ -132,11 +129,11 @@ namespace Stimulsoft.Report.Design.Tests
                 // The map's designer shows its form and goes on (the form is not modal).
                 designer.DesignSelectedComponent();
                 var form = Assert.Single(Application.OpenForms.OfType<StiMapDesignerForm>());
-                var tab = Field<StiMapTabChoroplethControl>(form, "choroplethControl");
-                Field<ComboBox>(tab, "comboBoxMapType").SelectedIndex = 1;
-                var grid = Field<DataGridView>(tab, "gridData");
+                var tab = DesignerDialogs.Field<StiMapTabChoroplethControl>(form, "choroplethControl");
+                DesignerDialogs.Field<ComboBox>(tab, "comboBoxMapType").SelectedIndex = 1;
+                var grid = DesignerDialogs.Field<DataGridView>(tab, "gridData");
                 grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CA").Cells[2].Value = "10";
-                Field<Button>(form, "btOk").PerformClick();
+                DesignerDialogs.Field<Button>(form, "btOk").PerformClick();
                 Application.DoEvents();
                 Assert.True(form.IsDisposed);
             }

@@ -86,9 +86,6 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(true, Edit(markdown, "CanBreak", Click(null)));
         }
     
-        private static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-
         /// <summary>
         /// The cross-tab's Sort in the designer's grid opens the cross-tab's data source form on its sort page; a
         /// column picked there in descending order is the cross-tab's sorting after OK.
@@ -115,11 +112,11 @@ namespace Stimulsoft.Report.Design.Tests
                 var result = ModalDialog.Run<StiCrossTabDataSourceForm, object>(
                     () => editor.EditValue(new EditorContext(crossTab, property), null, crossTab.Sort), form =>
                     {
-                        Assert.Equal(2, Field<Stimulsoft.Controls.StiTabControl>(form, "tabControl").SelectedIndex);
-                        var sortLevel = (StiSortZoneControl)Field<Control>(Field<StiColumnsSort>(form, "columnsSort"), "zcSorts").Controls[0];
+                        Assert.Equal(2, DesignerDialogs.Field<Stimulsoft.Controls.StiTabControl>(form, "tabControl").SelectedIndex);
+                        var sortLevel = (StiSortZoneControl)DesignerDialogs.Field<Control>(DesignerDialogs.Field<StiColumnsSort>(form, "columnsSort"), "zcSorts").Controls[0];
                         sortLevel.cbColumn.Text = "Name";
                         sortLevel.cbOrder.SelectedIndex = 1;
-                        Field<Button>(form, "btOk").PerformClick();
+                        DesignerDialogs.Field<Button>(form, "btOk").PerformClick();
                     });
 
                 Assert.Equal(new[] { "DESC", "Name" }, crossTab.Sort);

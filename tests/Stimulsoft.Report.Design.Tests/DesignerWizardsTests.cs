@@ -30,13 +30,13 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
-        /// The new report dialog with the wizard of this name chosen among its wizards (no dashboards: the wizards are
-        /// the second item).
+        /// The new report dialog with the wizard of this name chosen among its wizards (the item "using report wizard",
+        /// found by its text: with the dashboards' assembly beside the designer a blank dashboard item stands before it).
         /// </summary>
         private static Action<Form> ChooseWizard(string name) => form =>
         {
             var items = Field<ListView>(form, "lvReportItems");
-            items.Items[1].Selected = true;
+            items.Items.Cast<ListViewItem>().Single(i => i.Text == Stimulsoft.Base.Localization.StiLocalization.Get("Wizards", "UsingReportWizard")).Selected = true;
             var elements = Field<ListView>(form, "lvElements");
             foreach (ListViewItem item in elements.Items)
                 item.Selected = item.Text == name;

@@ -163,6 +163,31 @@ namespace Designer.Tests
         }
 
         /// <summary>
+        /// "Options.xml" in the working folder is read before the keys: the designer opens with the options it holds.
+        /// </summary>
+        [Fact]
+        public void OptionsFileOfTheWorkingFolderIsRead()
+        {
+            var folder = Path.Combine(Folder, "Options");
+            Directory.CreateDirectory(folder);
+            var current = Environment.CurrentDirectory;
+            try
+            {
+                StiOptions.Designer.SortDictionaryByAliases = true;
+                StiOptions.Save(Path.Combine(folder, "Options.xml"));
+                StiOptions.Designer.SortDictionaryByAliases = false;
+
+                Environment.CurrentDirectory = folder;
+                RunStart(f => f is StiRibbonDesigner, open => Assert.True(StiOptions.Designer.SortDictionaryByAliases), "-startscreen=false");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+                StiOptions.Designer.SortDictionaryByAliases = false;
+            }
+        }
+
+        /// <summary>
         /// The older start's "-sd" opens the style designer over the report designer, whose property grid it edits in.
         /// </summary>
         [Fact]

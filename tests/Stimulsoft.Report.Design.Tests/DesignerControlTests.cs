@@ -292,6 +292,27 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        [Fact]
+        public void ADoubleClickOpensTheEditorThatTheComponentsDesignerNames()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                var view = designer.CurrentPageView.View;
+                Action doubleClick = () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(view, new object[] { EventArgs.Empty });
+
+                // A text: its designer opens the text editor, whose OK keeps the expression typed in.
+                Title(designer).Select();
+                ModalDialog.Run<Stimulsoft.Report.Design.Editors.StiSystemTextEditorForm, bool>(() => { doubleClick(); return true; }, f =>
+                {
+                    Field<Stimulsoft.Report.Design.Editors.StiCodeEditor>(f, "codeEditorExpression").Text = "Total sales";
+                    Field<Button>(f, "buttonOk").PerformClick();
+                });
+                Assert.Equal("Total sales", Title(designer).Text.Value);
+            }
+        }
+
         private static IEnumerable<GridItem> Items(GridItem item) =>
             new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Items));
 

@@ -9,12 +9,14 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.BarCodes
 {
     /// <summary>
     /// Describes the bar code component: the code of its Code expression drawn as the bar code of its type.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiBarCodeDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiBarCodeGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiBarCodeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiBarCode :

@@ -10,6 +10,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Chart
 {
@@ -18,6 +19,7 @@ namespace Stimulsoft.Report.Chart
     /// dictionary when the report renders), the area they are drawn in with its axes, the legend, the title and
     /// the labels of the values, all in the colors of the chart style.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Chart.Design.StiChartDesigner, Stimulsoft.Report.Design")]
     [StiToolbox(true)]
     [StiGdiPainter(typeof(StiChartGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiChartWpfPainter, Stimulsoft.Report.Wpf")]

@@ -5,12 +5,14 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the clone: a container which shows a copy of the components of another container.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiCloneDesigner, Stimulsoft.Report.Design")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiCloneWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiClone :
         StiContainer,

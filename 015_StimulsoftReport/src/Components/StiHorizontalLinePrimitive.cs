@@ -6,12 +6,14 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the horizontal line primitive, with caps at its ends.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiHorizontalLinePrimitiveDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiHorizontalLinePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiHorizontalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiHorizontalLinePrimitive : StiLinePrimitive

@@ -9,6 +9,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.UndoRedo;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the image component: its image comes from the image itself, a file, an URL, a data
     /// column or an expression.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiImageDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiImageGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiImageWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiImage :

@@ -5,6 +5,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -12,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the PDF digital signature component: the place of the digital signature field of the exported PDF
     /// document; on the page it shows its placeholder text.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiPdfDigitalSignatureDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiPdfDigitalSignatureGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiPdfDigitalSignatureWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPdfDigitalSignature : StiSignature

@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -10,6 +11,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the base class of the point primitives: the invisible points which hold the start and the
     /// end of a cross-line primitive in the bands of a page.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiPointPrimitiveDesigner, Stimulsoft.Report.Design")]
     public abstract class StiPointPrimitive : StiPrimitive
     {
         #region Properties

@@ -6,12 +6,14 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the rectangle primitive: each of its four sides can be shown or hidden.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiRectanglePrimitiveDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiRectanglePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiRectanglePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRectanglePrimitive : StiCrossLinePrimitive

@@ -9,12 +9,14 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the component which shows a text in the RTF format.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiRichTextDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiRichTextGdiPainter))]
     public class StiRichText :
         StiSimpleText,

@@ -9,6 +9,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.CrossTab.Core;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -16,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the sparkline component: the values of a data column (over the rows of its data source that the
     /// band walks) drawn small, as a line, an area, columns or win and loss marks.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiSparklineDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiSparklineGdiPainter))]
     public class StiSparkline : StiComponent, IStiBorder, IStiBrush
     {

@@ -6,12 +6,14 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the sub-report: a container which shows the content of another page of the report or of an external report.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiSubReportDesigner, Stimulsoft.Report.Design")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiSubReportWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiSubReport : StiContainer
     {

@@ -9,6 +9,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -17,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// Heading2…), indented by level, from the report or the sub-report its pointer names. One table of contents is
     /// allowed in a report: the first one enabled.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiTableOfContentsDesigner, Stimulsoft.Report.Design")]
     public class StiTableOfContents : StiBand
     {
         #region Properties

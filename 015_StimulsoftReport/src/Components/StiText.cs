@@ -14,6 +14,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.UndoRedo;
 using Stimulsoft.Report.Painters;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
@@ -21,6 +22,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the text component: it shows the result of its text expression with a font, brushes,
     /// border, alignment, text format and text options.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiTextDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiTextGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiText :

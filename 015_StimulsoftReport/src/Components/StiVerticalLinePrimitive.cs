@@ -6,12 +6,14 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.UndoRedo;
+using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
     /// Describes the vertical line primitive, with caps at its ends.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiVerticalLinePrimitiveDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiVerticalLinePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiVerticalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiVerticalLinePrimitive : StiCrossLinePrimitive

@@ -42,9 +42,7 @@ internal static class StiImeInterop
     public static void EnableForWindow(IntPtr hWnd)
     {
         // A null context with IACE_DEFAULT restores the window's default input context.
-        // Mono has no imm32: the failure in the focus message ended the dialog that holds the editor.
-        try { ImmAssociateContextEx(hWnd, IntPtr.Zero, IACE_DEFAULT); }
-        catch (DllNotFoundException) { }
+        ImmAssociateContextEx(hWnd, IntPtr.Zero, IACE_DEFAULT);
     }
 
     /// <summary>

@@ -42,7 +42,14 @@ internal static class StiImeInterop
     public static void EnableForWindow(IntPtr hWnd)
     {
         // A null context with IACE_DEFAULT restores the window's default input context.
-        ImmAssociateContextEx(hWnd, IntPtr.Zero, IACE_DEFAULT);
+        try
+        {
+            ImmAssociateContextEx(hWnd, IntPtr.Zero, IACE_DEFAULT);
+        }
+        catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+        {
+            // Without imm32 (Mono) the editor keeps the runtime's own input; the failure ended the window that got the focus.
+        }
     }
 
     /// <summary>

@@ -7,9 +7,9 @@ using System.IO;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.UndoRedo;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Components.Design;
 
 namespace Stimulsoft.Report.Components
 {

@@ -5,6 +5,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Units;
 
 namespace Stimulsoft.Report.Components
@@ -13,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// The base class of all bands: a container docked across its page, which can grow and shrink
     /// between its minimal and maximal height.
     /// </summary>
+    [StiDesigner("Stimulsoft.Report.Components.Design.StiBandDesigner, Stimulsoft.Report.Design")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiBandWpfPainter, Stimulsoft.Report.Wpf")]
     public abstract class StiBand : StiContainer, IStiResetPageNumber
     {

@@ -6,7 +6,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
-using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Units;
@@ -17,7 +16,6 @@ namespace Stimulsoft.Report.Components
     /// A band which is printed once for each row of its data: a data source, a business object, or
     /// a fixed number of rows. A data band can be the detail of a master component.
     /// </summary>
-    [StiDesigner("Stimulsoft.Report.Components.Design.StiDataBandDesigner, Stimulsoft.Report.Design")]
     public class StiDataBand : StiDynamicBand,
         IStiDataSource,
         IStiBusinessObject,

@@ -9,7 +9,7 @@ using Stimulsoft.Base.Drawing;
 namespace Stimulsoft.Controls
 {
     /// <summary>
-    /// The drop-down of the property grid's color editor (Base's StiColorEditor makes it by name):
+    /// The drop-down of the property grid's color editor (the designer's StiColorEditor makes it by name):
     /// the palette of theme and standard colors with "more colors". A chosen color is kept in
     /// SelectedColor, which the editor reads, and closes the drop-down.
     /// </summary>

@@ -204,6 +204,11 @@ namespace Stimulsoft.Dashboard.Tests
             EditInDesigner(shape, "Stroke", control =>
                 control.Controls.OfType<StiSignatureColorSelectionControlUX>().Single().SelectedColor = Color.Red);
             Assert.Equal(Color.Red, shape.Stroke);
+            // A color that names the base color editor (a constant line of a chart element), the same palette.
+            var line = new Stimulsoft.Dashboard.Components.Chart.StiChartConstantLines();
+            EditInDesigner(line, "LineColor", control =>
+                control.Controls.OfType<StiSignatureColorSelectionControlUX>().Single().SelectedColor = Color.Red);
+            Assert.Equal(Color.Red, line.LineColor);
 
             // Series colors: the first set under "Predefined", copied.
             var cards = new StiCardsElement();

@@ -15,7 +15,6 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Base;
-using Stimulsoft.Client.Maps;
 using Image = System.Windows.Controls.Image;
 using UserControl = System.Windows.Controls.UserControl;
 

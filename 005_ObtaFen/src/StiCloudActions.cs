@@ -20,7 +20,6 @@ namespace ObtaFen
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Report.CrossTab;
     using Stimulsoft.Base.Services;
-    using System.Printing;
     using System.Drawing.Printing;
     using System.Drawing;
     using Stimulsoft.Report.Components;
@@ -37,7 +36,6 @@ namespace ObtaFen
     using Stimulsoft.Report.Dashboard;
     using ObtaFen.Editors.Interaction;
     using ObtaFen.Visuals;
-    using ObtaFen.Check2.Models;
     using Stimulsoft.Base.RecentFiles;
     using ObtaFen.Dictionary;
     #endregion

@@ -6,36 +6,23 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Blocks.ComplexBlocks;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.Design.Containers;
 using Stimulsoft.Editor.Data;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Components.Connectors;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.Toolbox;
-using Stimulsoft.Report.Design.Containers.DashboardShapesText;
-using Stimulsoft.Report.Design.Interaction;
-using Stimulsoft.Report.Design.StyleDesigner;
-using Stimulsoft.Report.Design.PageDesigner;
-using Stimulsoft.Report.Design.TextEditors;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Components.ShapeTypes;
-using Stimulsoft.Base.Drawing.TextShape;
-using Stimulsoft.Report.Components.Drawing;
-using Stimulsoft.Report.Lines;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dictionary;
 using ObtaFen.Visuals;
-using Stimulsoft.Client.Events;
 
 namespace ObtaFen
 {

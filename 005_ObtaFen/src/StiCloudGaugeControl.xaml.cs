@@ -10,10 +10,8 @@ using Stimulsoft.Report.Wpf;
 using ObtaFen.Images;
 using ObtaFen.PropertyGrid;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Gauge.Primitives;
 
 namespace ObtaFen

@@ -96,7 +96,7 @@ namespace ObtaFen
             }
         }
 
-        private void propertyGridChangeValue(object sender, Client.Designer.PropertyGrid.PropertyGridValueArgs e)
+        private void propertyGridChangeValue(object sender, ObtaFen.PropertyGrid.PropertyGridValueArgs e)
         {
             // While the type picker is still showing there is no gauge control to rebuild.
             if (this.GaugeControl != null)

@@ -7,7 +7,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Gauge.Helpers;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Gauge;
 using ObtaFen.Editors;

@@ -2,7 +2,6 @@ using System.Windows;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Tools;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Text;
 using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen

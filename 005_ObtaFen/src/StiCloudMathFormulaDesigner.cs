@@ -3,14 +3,9 @@ using System.Windows;
 using ObtaFen.Components;
 using ObtaFen.Designer;
 using ObtaFen.Toolbox;
-using Stimulsoft.Client.Localization;
-using Stimulsoft.Report.Wpf.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Client.Base.Forms;
-using Stimulsoft.Client.Invoke;
-using Stimulsoft.Client.Messages;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Forms;
 

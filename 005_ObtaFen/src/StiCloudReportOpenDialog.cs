@@ -109,7 +109,7 @@ namespace ObtaFen
                 if (!StiOptions.Engine.GlobalEvents.InvokeLoadingReportInDesigner(designer))
                 {
                     success = OpenReportInternal(designer, path);
-                    Client.Designer.RecentFiles.StiRecent.Current.AddLocalFile(path, false, true);
+                    ObtaFen.RecentFiles.StiRecent.Current.AddLocalFile(path, false, true);
                     designer.WindowTitle = Path.GetFileNameWithoutExtension(path) + " - " + Base.Localization.StiLocalization.Get("FormDesigner", "title");
                 }
             }

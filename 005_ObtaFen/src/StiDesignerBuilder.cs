@@ -15,7 +15,6 @@ using System.Windows.Documents;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Design;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
@@ -30,7 +29,6 @@ using ObtaFen.Controls;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls.Wpf.Helpers;
 using ObtaFen.Visuals;
-using ObtaFen.Dialogs;
 using ObtaFen.Menus;
 
 namespace ObtaFen

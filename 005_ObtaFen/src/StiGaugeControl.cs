@@ -3,8 +3,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Report.Components.Gauge;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Primitives;
 using Stimulsoft.Report;

@@ -6,7 +6,6 @@ using ObtaFen.Visuals;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Gauge.Helpers;
 using System;

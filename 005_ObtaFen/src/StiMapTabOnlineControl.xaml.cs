@@ -5,7 +5,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Designer;
 using ObtaFen.Visuals;
-using Stimulsoft.Controls.Wpf.Controls;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;

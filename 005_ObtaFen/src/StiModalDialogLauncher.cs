@@ -3,7 +3,6 @@ using ObtaFen.Chart;
 using ObtaFen.Components;
 using ObtaFen.CrossTab;
 using ObtaFen.Dictionary;
-using ObtaFen.Dpi;
 using ObtaFen.Editors;
 using ObtaFen.Styles;
 using Stimulsoft.Controls.Wpf.ControlsV3;

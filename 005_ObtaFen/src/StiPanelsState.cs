@@ -16,7 +16,7 @@ namespace ObtaFen
 
         public bool RibbonTabControlInabled;
 
-        public Controls.Wpf.ControlsV3.StiDockingPanelItem TabControlPanelsSelectedItem;
+        public Stimulsoft.Controls.Wpf.ControlsV3.StiDockingPanelItem TabControlPanelsSelectedItem;
 
         public bool BlurEffectVisibility;
 

@@ -1,6 +1,5 @@
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Wpf.PropertyGrid;
 using System;
 using System.Windows;
 using System.Windows.Controls;

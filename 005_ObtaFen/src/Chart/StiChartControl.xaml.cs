@@ -5,7 +5,6 @@ using ObtaFen.Images;
 using ObtaFen.PropertyGrid;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Theme;
 using Stimulsoft.Report.Chart;
 using System;
 using System.ComponentModel;

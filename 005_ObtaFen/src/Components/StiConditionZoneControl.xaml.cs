@@ -15,12 +15,9 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Controls.Wpf.Images;
 using ObtaFen.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.ControlsV3.DataBars;
 using Stimulsoft.Report.Wpf.Helpers;
 using System.Collections.Generic;
-using ObtaFen.Base;
 using System.Windows.Controls;
-using Stimulsoft.Report.Enums;
 using ObtaFen.Editors;
 using StiDialogResult = Stimulsoft.Report.Dialogs.StiDialogResult;
 using Color = System.Drawing.Color;
@@ -378,10 +375,10 @@ namespace ObtaFen.Components
             #endregion
 
             #region Colors
-            var textColorSample = Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(this.buttonItemAllowTextColor.IsChecked ? this.SelectedTextColor : (Color)textColor);
+            var textColorSample = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(this.buttonItemAllowTextColor.IsChecked ? this.SelectedTextColor : (Color)textColor);
             this.labelAaBbCc.Foreground = new SolidColorBrush(textColorSample);
 
-            var backColorSample = Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(this.buttonItemAllowBackColor.IsChecked ? this.SelectedBackColor : (Color)backColor);
+            var backColorSample = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor(this.buttonItemAllowBackColor.IsChecked ? this.SelectedBackColor : (Color)backColor);
             panelAaBbCc.Background = new SolidColorBrush(backColorSample);
             #endregion
         }
@@ -883,7 +880,7 @@ namespace ObtaFen.Components
             }
             catch (Exception ex)
             {
-                Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex);
+                Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex);
             }
         }
 
@@ -904,7 +901,7 @@ namespace ObtaFen.Components
             }
             catch (Exception ex)
             {
-                Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex);
+                Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex);
             }
         }
 

@@ -133,17 +133,17 @@ namespace ObtaFen.Components
 		private void DoScaling()
 		{
 			// The empty-state images are grayscale versions of the regular icons.
-			this.imageDataSourceEmptyData.Source = Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(StiDesignerWpfImages.Actions.Dictionary(StiImageSize.Medium));
-			this.imageDataRelationEmptyData.Source = Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(StiDesignerWpfImages.Actions.Dictionary(StiImageSize.Medium));
-			this.imageMasterComponentEmptyData.Source = Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(Controls.Wpf.Images.StiControlsWpfImages.Toolbox.DataBand(StiImageSize.Medium));
+			this.imageDataSourceEmptyData.Source = Stimulsoft.Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(StiDesignerWpfImages.Actions.Dictionary(StiImageSize.Medium));
+			this.imageDataRelationEmptyData.Source = Stimulsoft.Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(StiDesignerWpfImages.Actions.Dictionary(StiImageSize.Medium));
+			this.imageMasterComponentEmptyData.Source = Stimulsoft.Controls.Wpf.Helpers.StiGrayScaleImageHelper.Convert(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Toolbox.DataBand(StiImageSize.Medium));
 
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageBusinessObjectFiltersImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataDataSource(StiImageSize.Small), this.pageDataSourceImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataMasterComponent(StiImageSize.Small), this.pageDataSourceMasterComponentImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataRelation(StiImageSize.Small), this.pageDataSourceDataRelationImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataSort(StiImageSize.Small), this.pageDataSourceSortImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageDataSourceFiltersImage);
-			Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageBusinessObjectSortImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageBusinessObjectFiltersImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataDataSource(StiImageSize.Small), this.pageDataSourceImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataMasterComponent(StiImageSize.Small), this.pageDataSourceMasterComponentImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataRelation(StiImageSize.Small), this.pageDataSourceDataRelationImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataSort(StiImageSize.Small), this.pageDataSourceSortImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageDataSourceFiltersImage);
+			Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.DataFilters(StiImageSize.Small), this.pageBusinessObjectSortImage);
 		}
 
 		private void BuildSources()
@@ -162,9 +162,9 @@ namespace ObtaFen.Components
 
 			this.treeViewDataSources.Items.Clear();
 
-			var noneNode = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+			var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
             {
-				Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NotAssigned, Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+				Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NotAssigned, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
 			};
 			this.treeViewDataSources.Items.Add(noneNode);
 			// "Not assigned" is selected first and stays selected unless a node matching the
@@ -173,29 +173,29 @@ namespace ObtaFen.Components
 
 			if (this.Report.Dictionary.DataSources.Count > 0)
 			{
-				var dataSourcesNode = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+				var dataSourcesNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 				{
-					Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
+					Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
 					IsExpanded = true
 				};
 				this.treeViewDataSources.Items.Add(dataSourcesNode);
 
 				foreach (StiDataSource dataSource in this.Report.Dictionary.DataSources)
 				{
-					var nodeDataSource = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+					var nodeDataSource = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 					{
-						Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(), Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSource())),
+						Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSource())),
 						Tag = dataSource
 					};
 
 					string categoryName = dataSource.GetCategoryName();
 
 					//Create Node With CatergoryName
-					Controls.Wpf.ControlsV3.StiTreeViewItem categoryNode = null;
+					Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem categoryNode = null;
 					// Nodes are grouped by category text. The first existing node with the same
 					// text is reused, so two data sources with the same category name share one
 					// category node.
-					foreach (Controls.Wpf.ControlsV3.StiTreeViewItem node in dataSourcesNode.Items)
+					foreach (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem node in dataSourcesNode.Items)
 					{
 						if (StiTreeViewHelper.GetTextFromNode(node) == categoryName)
 						{
@@ -205,9 +205,9 @@ namespace ObtaFen.Components
 					}
 					if (categoryNode == null)
 					{
-						categoryNode = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+						categoryNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 						{
-							Header = StiDataBuilderEx.GetNodeContent(categoryName, Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database())),
+							Header = StiDataBuilderEx.GetNodeContent(categoryName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database())),
                             IsExpanded = true
                         };
 						dataSourcesNode.Items.Add(categoryNode);
@@ -228,11 +228,11 @@ namespace ObtaFen.Components
 
             if (this.Report.Dictionary.BusinessObjects.Count > 0)
             {
-                var businessObjecstNode = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+                var businessObjecstNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
                 {
                     IsExpanded = true
                 };
-                businessObjecstNode.Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
+                businessObjecstNode.Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
                 this.treeViewDataSources.Items.Add(businessObjecstNode);
 
                 // Lists business objects without their columns. Children are filled lazily when a
@@ -278,18 +278,18 @@ namespace ObtaFen.Components
 
 			this.treeViewRelations.Items.Clear();
 
-			var nodeNone = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+			var nodeNone = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
             {
-				Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+				Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
 			};
 			this.treeViewRelations.Items.Add(nodeNone);
 			nodeNone.IsSelected = true;
 
 			foreach (StiDataRelation relation in this.relations)
 			{
-				var nodeRelation = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+				var nodeRelation = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 				{
-					Header = StiTreeViewContentCreator.GetNodeBoldContent(relation.ToString(), Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataRelation())),
+					Header = StiTreeViewContentCreator.GetNodeBoldContent(relation.ToString(), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataRelation())),
 					Tag = relation
 				};
 
@@ -304,10 +304,10 @@ namespace ObtaFen.Components
 					string categoryName = lastDataSource.GetCategoryName();
 
 					//Create Node With CatergoryName
-					Controls.Wpf.ControlsV3.StiTreeViewItem categoryNode = null;
+					Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem categoryNode = null;
 					// Only top-level items are searched, so a relation or the "not assigned" node
 					// whose text equals a category name would be treated as that category.
-					foreach (Controls.Wpf.ControlsV3.StiTreeViewItem node in this.treeViewRelations.Items)
+					foreach (Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem node in this.treeViewRelations.Items)
 					{
 						if (StiTreeViewHelper.GetTextFromNode(node) == categoryName)
 						{
@@ -317,9 +317,9 @@ namespace ObtaFen.Components
 					}
 					if (categoryNode == null)
 					{
-						categoryNode = new Controls.Wpf.ControlsV3.StiTreeViewItem()
+						categoryNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 						{
-							Header = StiTreeViewContentCreator.GetNodeBoldContent(categoryName, Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database()))
+							Header = StiTreeViewContentCreator.GetNodeBoldContent(categoryName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database()))
 						};
 						this.treeViewRelations.Items.Add(categoryNode);
 					}
@@ -386,9 +386,9 @@ namespace ObtaFen.Components
 
             this.treeViewMasterComponent.Items.Clear();
             
-            var noneNode = new Controls.Wpf.ControlsV3.StiTreeViewItem
+            var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
             {
-                Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+                Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
             };
             this.treeViewMasterComponent.Items.Add(noneNode);
 			noneNode.IsSelected = true;
@@ -405,7 +405,7 @@ namespace ObtaFen.Components
 				{
 					if (hashtable[comp] == null)
 					{
-						var node = new Controls.Wpf.ControlsV3.StiTreeViewItem
+						var node = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
 						{
 							Header = this.GetNodeContent(comp.Name, comp.GetType().Name),
 							Tag = comp
@@ -443,7 +443,7 @@ namespace ObtaFen.Components
 			};
 
 			var stackPanel = new StackPanel() { IsHitTestVisible = false, Orientation = Orientation.Horizontal };
-			stackPanel.Children.Add(Controls.Wpf.Images.StiControlsWpfImages.ToImage(Controls.Wpf.Images.StiControlsWpfImages.Toolbox.GetByName(imageName)));
+			stackPanel.Children.Add(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Toolbox.GetByName(imageName)));
 			stackPanel.Children.Add(txt);
 			return stackPanel;
 		}
@@ -586,11 +586,11 @@ namespace ObtaFen.Components
 			if (this.component is StiDataBand)
 				(this.component as StiDataBand).CountData = this.numericCountData.Value;
 
-			if (this.treeViewDataSources.SelectedItem == null || ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag == null)
+			if (this.treeViewDataSources.SelectedItem == null || ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag == null)
 				return null;
 
-			if (((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag != null)
-				return ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag as StiDataSource;
+			if (((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag != null)
+				return ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag as StiDataSource;
 
 			return null;
 		}
@@ -626,7 +626,7 @@ namespace ObtaFen.Components
                 if (this.treeViewDataSources.SelectedItem == null)
                     return null;
 
-                return ((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag as StiBusinessObject;
+                return ((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewDataSources.SelectedItem).Tag as StiBusinessObject;
             }
 
             return null;
@@ -674,16 +674,16 @@ namespace ObtaFen.Components
 			// The relation is stored by NameInSource. The "not assigned" node stores null.
 			if (this.pageDataSourceDataRelation.Visibility == Visibility.Visible)
 			{
-				if (((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewRelations.SelectedItem).Tag != null)
-					this.DataRelation.DataRelationName = ((StiDataRelation)((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewRelations.SelectedItem).Tag).NameInSource;
+				if (((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewRelations.SelectedItem).Tag != null)
+					this.DataRelation.DataRelationName = ((StiDataRelation)((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewRelations.SelectedItem).Tag).NameInSource;
 				else
 					this.DataRelation.DataRelationName = null;
 			}
 
 			if (this.pageDataSourceMasterComponent.Visibility == Visibility.Visible)
 			{
-				if (((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewMasterComponent.SelectedItem).Tag != null)
-					this.MasterComponent.MasterComponent = (StiComponent)((Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewMasterComponent.SelectedItem).Tag;
+				if (((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewMasterComponent.SelectedItem).Tag != null)
+					this.MasterComponent.MasterComponent = (StiComponent)((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.treeViewMasterComponent.SelectedItem).Tag;
 				else
 					this.MasterComponent.MasterComponent = null;
 			}
@@ -748,7 +748,7 @@ namespace ObtaFen.Components
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-		public StiDataSelectionControl(StiDesignerControl designerControl, Controls.Wpf.ControlsV3.StiWindow ownerWindow) : base()
+		public StiDataSelectionControl(StiDesignerControl designerControl, Stimulsoft.Controls.Wpf.ControlsV3.StiWindow ownerWindow) : base()
 		{
 			this.InitializeComponent();
 
@@ -815,11 +815,11 @@ namespace ObtaFen.Components
 				// object does not light it.
 				this.pageDataSource.ShowMarker = this.numericCountData.Value != 0 ||                //is DataBand
                                                 (this.treeViewDataSources.SelectedItem != null &&   //is Data Component
-                                                (this.treeViewDataSources.SelectedItem as Controls.Wpf.ControlsV3.StiTreeViewItem).Tag is StiDataSource);
+                                                (this.treeViewDataSources.SelectedItem as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).Tag is StiDataSource);
 
-                this.pageDataSourceDataRelation.ShowMarker = this.treeViewRelations.SelectedItem != null && (this.treeViewRelations.SelectedItem as Controls.Wpf.ControlsV3.StiTreeViewItem).Tag is StiDataRelation;
+                this.pageDataSourceDataRelation.ShowMarker = this.treeViewRelations.SelectedItem != null && (this.treeViewRelations.SelectedItem as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).Tag is StiDataRelation;
                 this.pageDataSourceFilters.ShowMarker = this.filtersDataSourceControl.listBoxFilters.Items.Count > 0;
-                this.pageDataSourceMasterComponent.ShowMarker = this.treeViewMasterComponent.SelectedItem != null && (this.treeViewMasterComponent.SelectedItem as Controls.Wpf.ControlsV3.StiTreeViewItem).Tag != null;
+                this.pageDataSourceMasterComponent.ShowMarker = this.treeViewMasterComponent.SelectedItem != null && (this.treeViewMasterComponent.SelectedItem as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem).Tag != null;
                 this.pageDataSourceSort.ShowMarker = this.columnsDataSourceSort.Sort != null && this.columnsDataSourceSort.Sort.Length > 0;
                 this.pageBusinessObjectFilters.ShowMarker = this.filtersBusinessObjectControl.listBoxFilters.Items.Count > 0;
                 this.pageBusinessObjectSort.ShowMarker = this.columnsBusinessObjectSort.Sort != null && this.columnsBusinessObjectSort.Sort.Length > 0;
@@ -933,7 +933,7 @@ namespace ObtaFen.Components
         /// </summary>
         private void tvDataExpanded(object sender, RoutedEventArgs e)
         {
-            var node = e.OriginalSource as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var node = e.OriginalSource as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             var tag = node.Tag;
 
             if (tag != null)
@@ -956,7 +956,7 @@ namespace ObtaFen.Components
         {
             bool isCollapsed = false;
 
-            var node = e.OriginalSource as Controls.Wpf.ControlsV3.StiTreeViewItem;
+            var node = e.OriginalSource as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
             var internalTag = node.InternalTag;
 
             if (internalTag != null)
@@ -982,7 +982,7 @@ namespace ObtaFen.Components
             if (isCollapsed)
             {
                 node.Items.Clear();
-                node.Items.Add(new Controls.Wpf.ControlsV3.StiEmptyTreeViewItem());
+                node.Items.Add(new Stimulsoft.Controls.Wpf.ControlsV3.StiEmptyTreeViewItem());
             }
         }
         #endregion

@@ -5,7 +5,6 @@ using ObtaFen.Images;
 using ObtaFen.Visuals;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Themes;
-using Stimulsoft.Controls.Wpf.Windows;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using System.Windows;

@@ -18,7 +18,6 @@ using ObtaFen.PropertyGrid;
 using ObtaFen.Toolbars;
 using ObtaFen.Visuals;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.Enums;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;

@@ -6,7 +6,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Editor.Wpf;
 using System.Drawing;
-using Stimulsoft.Controls.Wpf.I18N;
 using ObtaFen.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.I18N;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;

@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Wpf.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;

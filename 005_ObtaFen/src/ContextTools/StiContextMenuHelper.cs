@@ -15,7 +15,6 @@ using System.Windows.Controls.Primitives;
 using Stimulsoft.Base;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Controls.Wpf.I18N;
 using Stimulsoft.Controls.Wpf;
 using Control = Stimulsoft.Controls.Wpf.ControlsV3.Control;
 

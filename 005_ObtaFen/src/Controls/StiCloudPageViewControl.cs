@@ -3,14 +3,9 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Client.Actions;
 using ObtaFen.Visuals;
-using Stimulsoft.Client.Drawing;
-using Stimulsoft.Client.Panels;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.ContentLayouts;
-using Stimulsoft.Report.Components.CrossTab;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;

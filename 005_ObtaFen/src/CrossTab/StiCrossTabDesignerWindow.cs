@@ -15,7 +15,6 @@ using System.Reflection;
 using System.Windows.Input;
 using System.Windows.Controls;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.CrossTab.Design;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;

@@ -1,8 +1,4 @@
 using System.Windows;
-using ObtaFen.Designer.PropertiesEditors;
-using ObtaFen.Designer.PropertiesEditors.Enums;
-using ObtaFen.Resources;
-using Stimulsoft.Controls.Wpf.ControlsV3.PropertiesEditors;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 

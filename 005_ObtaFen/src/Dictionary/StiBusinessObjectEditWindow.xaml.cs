@@ -12,7 +12,6 @@ using ObtaFen.Helpers;
 using Stimulsoft.Controls.Wpf;
 using ObtaFen.Controls;
 using Stimulsoft.Base;
-using Stimulsoft.Controls.Wpf.Localization;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 

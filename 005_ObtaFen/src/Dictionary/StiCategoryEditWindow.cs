@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Designer;
 using ObtaFen.Helpers;
-using ObtaFen.Windows;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;

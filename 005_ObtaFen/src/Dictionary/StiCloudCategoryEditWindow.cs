@@ -2,7 +2,6 @@ using System.ComponentModel;
 
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Wpf.Components;
 using Stimulsoft.Base.Localization;
 
 namespace ObtaFen.Dictionary {

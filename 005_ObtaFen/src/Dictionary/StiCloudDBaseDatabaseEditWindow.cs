@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Paths;
 using ObtaFen.Helpers;
 using ObtaFen.Images;
 using Stimulsoft.Report;

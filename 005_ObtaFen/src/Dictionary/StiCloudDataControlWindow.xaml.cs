@@ -11,7 +11,6 @@ using Stimulsoft.Base.Design;
 using Stimulsoft.Report.Images;
 using Stimulsoft.Report.Design;
 using System.Collections.Generic;
-using Stimulsoft.Report.WpfDesign.Reporting;
 using System.Globalization;
 
 namespace ObtaFen.Dictionary

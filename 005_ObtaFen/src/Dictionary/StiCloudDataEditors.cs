@@ -10,7 +10,6 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dictionary.Databases.Google;
 using Stimulsoft.Report.Wpf;
 using ObtaFen.Panels;
 using Loc = Stimulsoft.Base.Localization.StiLocalization;

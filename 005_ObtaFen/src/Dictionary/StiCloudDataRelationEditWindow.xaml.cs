@@ -12,7 +12,6 @@ using Stimulsoft.Report.Dictionary;
 
 using System;
 using System.Collections.Generic;
-using Stimulsoft.Report.Extensions;
 using System.Linq;
 using System.Windows.Controls;
 using System.ComponentModel;

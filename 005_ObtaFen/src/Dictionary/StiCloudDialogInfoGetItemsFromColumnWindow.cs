@@ -9,7 +9,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Wpf.Localization;
 using Stimulsoft.Report.Dictionary;
 
 

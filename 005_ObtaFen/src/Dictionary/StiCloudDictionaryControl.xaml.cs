@@ -10,7 +10,6 @@ using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Report.Wpf.Nodes;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Wpf.Painters;
 using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report;
 using System;

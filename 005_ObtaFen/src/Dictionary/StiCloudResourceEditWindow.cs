@@ -10,7 +10,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Maps.Helpers;
-using Stimulsoft.Report.StudioApi.Methods;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf.Images;

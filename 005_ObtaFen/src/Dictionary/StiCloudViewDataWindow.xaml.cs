@@ -11,8 +11,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Editors;
 using ObtaFen.Images;
-using ObtaFen.Server;
-using ObtaFen.Utils;
 using Stimulsoft.Report;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;

@@ -4,7 +4,6 @@ using ObtaFen.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Wpf.Controls;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;
 using System.Collections;

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Helpers;
-using ObtaFen.Rapi.Lib;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;

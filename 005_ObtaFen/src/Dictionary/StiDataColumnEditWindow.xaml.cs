@@ -10,7 +10,6 @@ using ObtaFen.Helpers;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Base;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.Controls.Wpf.ViewModels;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Helpers;

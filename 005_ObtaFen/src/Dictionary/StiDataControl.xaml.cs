@@ -13,7 +13,6 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.Controls.Wpf.ViewModels;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf;
 #endregion

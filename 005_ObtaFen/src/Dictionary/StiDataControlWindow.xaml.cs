@@ -10,7 +10,6 @@ using Stimulsoft.Report.Dialogs;
 using ObtaFen.Helpers;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.ViewModels;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Helpers;

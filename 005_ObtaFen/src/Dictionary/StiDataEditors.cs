@@ -5,7 +5,6 @@ using ObtaFen.Forms;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dictionary.Databases.Google;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Controls;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ using Color = System.Drawing.Color;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Dictionary.Databases.JSON;
 using ObtaFen.Helpers;
 using Stimulsoft.Data.Engine;
 

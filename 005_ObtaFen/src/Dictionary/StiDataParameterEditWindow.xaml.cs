@@ -22,7 +22,6 @@ using Stimulsoft.Report.Helper;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using ObtaFen.Forms;
-using Stimulsoft.Report.Dictionary.Databases;
 using Stimulsoft.Report.Components.TextFormats;
 
 namespace ObtaFen.Dictionary

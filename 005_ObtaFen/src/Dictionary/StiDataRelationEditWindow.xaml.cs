@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Base;
-using Stimulsoft.Report.Extensions;
 
 namespace ObtaFen.Dictionary
 {

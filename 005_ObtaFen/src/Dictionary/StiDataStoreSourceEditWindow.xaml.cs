@@ -18,7 +18,6 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Dictionary.DataSources.Google;
 using Stimulsoft.Report.Wpf;
 using System.Windows.Threading;
 using System.Data;

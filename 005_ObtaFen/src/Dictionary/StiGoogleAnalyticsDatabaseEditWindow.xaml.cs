@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Data.Connectors.Google;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using ObtaFen.Helpers;

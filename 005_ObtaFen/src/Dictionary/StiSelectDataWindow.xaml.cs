@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Report.Wpf.ControlsV3;
 
 namespace ObtaFen.Dictionary
 {

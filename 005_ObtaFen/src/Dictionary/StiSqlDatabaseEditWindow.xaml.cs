@@ -29,7 +29,6 @@ using FontStyles = System.Windows.FontStyles;
 using ColorConverter = System.Windows.Media.ColorConverter;
 using Binding = System.Windows.Data.Binding;
 using ObtaFen;
-using Stimulsoft.Report.Styles.Themes.ControlsV3;
 
 namespace ObtaFen.Dictionary
 {

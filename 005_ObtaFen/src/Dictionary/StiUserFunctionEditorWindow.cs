@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;

@@ -16,7 +16,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.Dictionary.Dialogs;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Controls.Wpf;
 using MouseButtonEventArgs = System.Windows.Input.MouseButtonEventArgs;

@@ -21,7 +21,6 @@ using System.IO;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Base;
-using ObtaFen.Properties;
 
 using System.ComponentModel;
 using Stimulsoft.Report.Export;

@@ -28,14 +28,9 @@ using Stimulsoft.Editor.Wpf.Highlighting;
 using ObtaFen.Images;
 using Stimulsoft.Controls.Wpf.Images;
 using ObtaFen.Animation;
-using ObtaFen.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Report.Components.Design2010;
-using Stimulsoft.Report.Components.Design4;
 using Stimulsoft.Report.Components.TextFormats;
-using Stimulsoft.Report.Constraints;
-using Stimulsoft.Report.Components.ZXingBarCodes;
 
 namespace ObtaFen.Editors
 {

@@ -10,7 +10,6 @@ using ObtaFen.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.WpfControlsV2;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Editors

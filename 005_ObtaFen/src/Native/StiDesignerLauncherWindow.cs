@@ -111,7 +111,7 @@ namespace ObtaFen.Native
             this.designerControl?.PreparationClosing();
             this.designerControl?.SavePanelsSettings();
 
-            Client.Designer.Designer.StiWpfInplaceDesigner.Close(true);
+            ObtaFen.Designer.StiWpfInplaceDesigner.Close(true);
             StiOptions.Engine.GlobalEvents.InvokeClosedDesigner(designerControl, EventArgs.Empty);
         }
 

@@ -9,20 +9,15 @@ using System.Windows.Threading;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Client.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Help;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Stimulsoft.Client.Actions;
 using System.Windows.Interop;
 using System.Collections.Generic;
 using Stimulsoft.Report.Design;
 using ObtaFen.Panels;
-using Stimulsoft.Client.Export;
-using Stimulsoft.Client.Import;
-using Stimulsoft.Client.Localization;
 using Stimulsoft.Editor.StxEditor;
 
 namespace ObtaFen.Native

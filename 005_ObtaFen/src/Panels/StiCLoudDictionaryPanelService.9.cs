@@ -10,7 +10,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Extensions;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using DialogResult = System.Windows.Forms.DialogResult;

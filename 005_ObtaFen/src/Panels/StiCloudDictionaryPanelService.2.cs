@@ -15,7 +15,6 @@ using ObtaFen.Components;
 using ObtaFen.Dictionary;
 using System.Linq;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Report.Check.Helper;
 using ObtaFen.Panels;
 
 namespace ObtaFen.Panels

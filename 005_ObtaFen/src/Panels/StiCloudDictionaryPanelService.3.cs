@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
-using Stimulsoft.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Check;
@@ -17,8 +16,6 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Print;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Viewer;
-using Stimulsoft.Report.Wpf.ReportDesigner;
-using Stimulsoft.Report.Wpf.ReportPreview;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Text;
@@ -29,7 +26,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ObtaFen.Events;
 using Key = System.Windows.Input.Key;
 
 namespace ObtaFen.Panels
@@ -447,7 +443,7 @@ namespace ObtaFen.Panels
                     // reordering is refused otherwise.
                     if (this.CurrentSort == StiDictionarySortOrder.None)
                     {
-                        this.simpleAdorner = new Client.Designer.Animation.StiCloudSimpleAdorner(dragNode);
+                        this.simpleAdorner = new ObtaFen.Animation.StiCloudSimpleAdorner(dragNode);
                         var layer = AdornerLayer.GetAdornerLayer(dragNode);
                         layer.Add(this.simpleAdorner);
                     }
@@ -595,26 +591,26 @@ namespace ObtaFen.Panels
         /// fromNode receives the node under the cursor. A variable may go into a category, and a
         /// non-category variable may go onto the Variables root.
         /// </summary>
-        private Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckVariable(StiTreeViewItem fromNode, StiVariable variable)
+        private ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckVariable(StiTreeViewItem fromNode, StiVariable variable)
         {
             //group
             if (fromNode.Tag is StiVariable && ((StiVariable)fromNode.Tag).IsCategory)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Arrow;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Arrow;
 
             //variable
             else if (fromNode.InternalTag as string == "Variables" && !variable.IsCategory)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Arrow;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Arrow;
 
-            else return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+            else return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
         }
 		
 
-        private Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckDataColumn(StiTreeViewItem fromNode, StiTreeViewItem toNode)
+        private ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckDataColumn(StiTreeViewItem fromNode, StiTreeViewItem toNode)
         {
 			// In the ProcessCheck methods, fromNode is the node under the cursor and toNode is the
 			// dragged node.
 			if (this.Designer.DictionaryPanelService.CurrentSort != StiDictionarySortOrder.None)
-				return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+				return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
 
 			// Columns move only among siblings under the same data source or business object.
 			if (fromNode.Tag is StiDataColumn && fromNode.Parent == toNode.Parent)
@@ -622,37 +618,37 @@ namespace ObtaFen.Panels
                 var parentNode = (StiTreeViewItem)fromNode.Parent;
 
                 if (parentNode.Tag is StiDataSource || parentNode.Tag is StiBusinessObject)
-                    return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
+                    return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
             }
 
-            return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+            return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
         }
 
-        private Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckDataSource(StiTreeViewItem fromNode, StiTreeViewItem toNode)
+        private ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckDataSource(StiTreeViewItem fromNode, StiTreeViewItem toNode)
         {
             // A target under a data info node cannot take a dropped source.
             if (fromNode.Parent is StiTreeViewItem && ((StiTreeViewItem)fromNode.Parent).Tag is StiCloudDictionaryControl.DataInfo)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
 
             if (this.Designer.DictionaryPanelService.CurrentSort != StiDictionarySortOrder.None)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
 
 			if (fromNode.Tag is StiDataSource && fromNode.Parent == toNode.Parent)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
 
-            return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+            return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
         }
 
-        private Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckBusinessObject(StiTreeViewItem fromNode, StiTreeViewItem toNode)
+        private ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType ProcessCheckBusinessObject(StiTreeViewItem fromNode, StiTreeViewItem toNode)
         {
             // Hovering over the dragged object itself is refused.
             if (this.Designer.DictionaryPanelService.CurrentSort != StiDictionarySortOrder.None || fromNode == toNode)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
 
             if (fromNode.Tag is StiBusinessObject && fromNode.Parent == toNode.Parent)
-                return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
+                return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Move;
 
-            return Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+            return ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
         }
 
         private void SelectedItemAtDragDrop(Point pos, DragEventArgs e)
@@ -670,7 +666,7 @@ namespace ObtaFen.Panels
                 return;
             }
 
-            Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType result = Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
+            ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType result = ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Error;
             var tag = dragNode.Tag;
 
             if (tag is StiVariable)
@@ -689,7 +685,7 @@ namespace ObtaFen.Panels
                 this.HideDictionaryAdorner();
 
             bool upperPart = true;
-            if (result == Client.Designer.Animation.StiCloudDictionaryAdorner.ArrowType.Move)
+            if (result == ObtaFen.Animation.StiCloudDictionaryAdorner.ArrowType.Move)
             {
                 // For a move, a point more than 12 units below the item's top counts as the lower
                 // part.

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Animation;
 using ObtaFen.Dictionary;
-using ObtaFen.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;

@@ -1,10 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Client.Blocks;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
-using ObtaFen.Panels.CloudPanelServiceViews;
-using Stimulsoft.Client.Enums;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf.ControlsV2;

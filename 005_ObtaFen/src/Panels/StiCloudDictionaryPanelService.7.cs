@@ -9,7 +9,6 @@ using System.Windows.Media;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Extensions;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;

@@ -5,7 +5,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dictionary.Design;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Extensions;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;

@@ -7,7 +7,6 @@ using Stimulsoft.Base.Drawing;
 using ObtaFen.Animation;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
-using Stimulsoft.Client.Styles;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;

@@ -767,7 +767,7 @@ namespace ObtaFen.Panels
             StiOptions.Designer.PropertyGrid.PropertyLevel = (StiLevel)((StiMenuItem)sender).Tag;
             // The shared TableProperties collection is emptied before the grid refills for the new
             // level.
-            Client.Designer.PropertyGrid.PropertyGridV2Helper.TableProperties.Clear();
+            ObtaFen.PropertyGrid.PropertyGridV2Helper.TableProperties.Clear();
             this.RefreshPropertyGrid();
         }
         #endregion Handlers

@@ -8,8 +8,6 @@ using Stimulsoft.Report.Dictionary;
 using ObtaFen.Controls;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Controls.TreeViewList;
-using ObtaFen.Headers;
 using Stimulsoft.Base;
 
 namespace ObtaFen.Panels

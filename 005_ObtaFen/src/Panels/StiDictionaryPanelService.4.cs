@@ -20,7 +20,6 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Preview;
 using Stimulsoft.Report.Wpf;
 #endregion
 

@@ -8,7 +8,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Extensions;
 using Stimulsoft.Report.SaveLoad;
 using System;
 using System.Linq;

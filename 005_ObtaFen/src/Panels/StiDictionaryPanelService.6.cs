@@ -6,20 +6,15 @@ using ObtaFen.Dictionary;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Editor.Wpf.Dialogs;
 using Stimulsoft.Report;
-using Stimulsoft.Report.BusinessObjects;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Gui;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.PropertyGrid;
-using Stimulsoft.Report.Dashboard.Gui;
 using Stimulsoft.Report.Viewer;
-using Stimulsoft.Report.Web;
 using Newtonsoft.Json;
-using Stimulsoft.Base.Serialization;
 
 using System;
 using System.IO;
@@ -62,18 +57,8 @@ using System.Windows.Controls.Primitives;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
-using ObtaFen.Plugins;
-using ObtaFen.Import;
-using ObtaFen.Import.Forms;
-using Stimulsoft.Report.Export.Tools;
-using Stimulsoft.Client.Enums;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Strings;
-using Stimulsoft.Report.Web.Helpers;
-using Stimulsoft.System.Windows.Controls;
-using ObtaFen.Panels.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Variables;
 
 #endregion
 

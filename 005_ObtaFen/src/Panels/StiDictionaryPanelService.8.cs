@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
-using Stimulsoft.Designer.Panels;
 using System.ComponentModel;
 
 namespace ObtaFen.Panels

@@ -114,55 +114,55 @@ public partial class StiDictionaryPanelServiceView : UserControl
     /// </summary>
     internal void DoScaling()
     {
-        this.buttonEdit.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EditData());
-        this.buttonDelete.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove());
-        this.buttonUp.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Actions.MoveUp());
-        this.buttonDown.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Actions.MoveDown());
+        this.buttonEdit.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EditData());
+        this.buttonDelete.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove());
+        this.buttonUp.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.MoveUp());
+        this.buttonDown.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.MoveDown());
         // The settings button holds a named image from the XAML, so that image is filled in place
         // rather than replacing the button's content as is done for the other buttons.
-        Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Settings(), this.imageSettings);
+        Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Settings(), this.imageSettings);
 
-        this.miDictNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewFile());
-        this.miDictOpen.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile());
-        this.miDictMerge.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MergeDictionary());
-        this.miDictSave.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.SaveFile());
-        this.miDictXmlImport.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ImportXml());
-        this.miDictXmlExport.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ExportXml());
-        this.miDictXmlMerge.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MergeXml());
-        this.miSynchronize.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Synchronize());
-        this.miEmbedAllData.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EmbedAllData());
-        this.miDatabaseNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
-        this.miBusinessObjectNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewBusinessObject());
-        this.miColumnNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataColumn());
-        this.miCalcColumnNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCalculatedColumn());
-        this.miDataParameterNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataParameter());
-        this.miRelationNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataRelation());
-        this.miCategoryNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCategory());
-        this.miVariableNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewVariable());
-        this.miResourceNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewResource());
+        this.miDictNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewFile());
+        this.miDictOpen.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile());
+        this.miDictMerge.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MergeDictionary());
+        this.miDictSave.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.SaveFile());
+        this.miDictXmlImport.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ImportXml());
+        this.miDictXmlExport.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ExportXml());
+        this.miDictXmlMerge.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MergeXml());
+        this.miSynchronize.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Synchronize());
+        this.miEmbedAllData.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EmbedAllData());
+        this.miDatabaseNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
+        this.miBusinessObjectNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewBusinessObject());
+        this.miColumnNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataColumn());
+        this.miCalcColumnNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCalculatedColumn());
+        this.miDataParameterNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataParameter());
+        this.miRelationNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataRelation());
+        this.miCategoryNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCategory());
+        this.miVariableNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewVariable());
+        this.miResourceNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewResource());
 
-        this.ciDatabaseNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
+        this.ciDatabaseNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
         // The resource-based data source item reuses the plain data source icon; the toolbar
         // counterpart miDatabaseNewFromResource gets no icon in this method.
-        this.ciDatabaseNewFromResource.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
-        this.ciBusinessObjectNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewBusinessObject());
-        this.ciColumnNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataColumn());
-        this.ciCalcColumnNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCalculatedColumn());
-        this.ciDataParameterNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataParameter());
-        this.ciRelationNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataRelation());
-        this.ciCategoryNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCategory());
-        this.ciVariableNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewVariable());
-        this.ciFunctionNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.FunctionNew());
-        this.ciResourceNew.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewResource());
-        this.ciViewData.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ViewData());
-        this.ciMakeThisRelationActive.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MakeRelationActive());
-        this.ciEdit.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EditData());
-        this.ciDuplicate.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Duplicate());
-        this.ciSaveResource.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.SaveFile());
-        this.ciProperties.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Properties());
-        this.ciDelete.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Actions.Remove());
-        this.ciExpandAll.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ExpandAll());
-        this.ciCollapseAll.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.CollapseAll());
+        this.ciDatabaseNewFromResource.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataSource());
+        this.ciBusinessObjectNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewBusinessObject());
+        this.ciColumnNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataColumn());
+        this.ciCalcColumnNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCalculatedColumn());
+        this.ciDataParameterNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataParameter());
+        this.ciRelationNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewDataRelation());
+        this.ciCategoryNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewCategory());
+        this.ciVariableNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewVariable());
+        this.ciFunctionNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.FunctionNew());
+        this.ciResourceNew.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.NewResource());
+        this.ciViewData.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ViewData());
+        this.ciMakeThisRelationActive.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.MakeRelationActive());
+        this.ciEdit.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.EditData());
+        this.ciDuplicate.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Duplicate());
+        this.ciSaveResource.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.SaveFile());
+        this.ciProperties.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.Properties());
+        this.ciDelete.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.Remove());
+        this.ciExpandAll.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.ExpandAll());
+        this.ciCollapseAll.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Actions.CollapseAll());
     }
     #endregion
 
@@ -335,7 +335,7 @@ public partial class StiDictionaryPanelServiceView : UserControl
         // XAML, this loop will toggle the new one instead.
         for (int index = this.contextMenuEdit.Items.Count - 1; index >= 0; index--)
         {
-            var item = this.contextMenuEdit.Items[index] as Controls.Wpf.ControlsV3.StiMenuItemSeparator;
+            var item = this.contextMenuEdit.Items[index] as Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItemSeparator;
             if (item != null)
             {
                 item.Visibility = visibility;

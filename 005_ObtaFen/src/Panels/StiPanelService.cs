@@ -9,7 +9,7 @@ namespace ObtaFen.Panels
     public abstract class StiPanelService : StiDesignerInitService
     {
         #region Fields
-        protected internal Controls.Wpf.ControlsV3.StiDockingPanelItem DockingItem;
+        protected internal Stimulsoft.Controls.Wpf.ControlsV3.StiDockingPanelItem DockingItem;
         #endregion
 
         #region Properties
@@ -53,7 +53,7 @@ namespace ObtaFen.Panels
         public override void Init(StiDesignerControl designer)
         {
             base.Init(designer);
-            DockingItem = new Controls.Wpf.ControlsV3.StiDockingPanelItem
+            DockingItem = new Stimulsoft.Controls.Wpf.ControlsV3.StiDockingPanelItem
             {
                 Tag = this,
                 HeaderIcon = Logo,

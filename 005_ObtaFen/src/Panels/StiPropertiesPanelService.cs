@@ -1,6 +1,6 @@
 namespace ObtaFen.Panels;
 
-using Controls.Wpf.Images;
+using Stimulsoft.Controls.Wpf.Images;
 using System;
 using System.Reflection;
 using System.Windows;

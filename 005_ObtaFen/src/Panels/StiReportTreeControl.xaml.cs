@@ -16,8 +16,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.XmlSerializing;
-using Stimulsoft.Controls.Wpf.PropertyGrid;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
@@ -28,17 +26,13 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Utils;
 using ObtaFen.ContextTools;
 using Stimulsoft.Report.Components.Design;
 using WF = System.Windows.Forms;
 using MessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using ObtaFen.Images;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Blocks;
 using Stimulsoft.Report.Gauge.Events;
-using Stimulsoft.Report.Check.Blocks;
-using Stimulsoft.Base.Blockly;
 
 namespace ObtaFen.Panels
 {

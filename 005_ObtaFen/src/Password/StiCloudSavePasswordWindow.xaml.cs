@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
-using ObtaFen.WPF;
 using ObtaFen.Images;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Base.Drawing;

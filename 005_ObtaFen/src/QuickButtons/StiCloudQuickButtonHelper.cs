@@ -6,8 +6,6 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.QuickButtons;
-using Stimulsoft.Report.QuickButtons.Design.Web;
-using Stimulsoft.Report.QuickButtons.Design;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;
 using System.Windows.Controls;
@@ -18,14 +16,9 @@ using System.Collections;
 using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Wpf.Dashboards;
-using Stimulsoft.Report.Wpf.Design;
 
 
 #if !CLOUD
-using Stimulsoft.Report.QuickButtons.Design.Alt;
-using Stimulsoft.Report.QuickButtons.Design.MultiArea;
-using Stimulsoft.Report.QuickButtons.Design.Dashboards;
 #endif
 
 namespace ObtaFen.QuickButtons

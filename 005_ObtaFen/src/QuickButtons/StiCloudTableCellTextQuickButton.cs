@@ -10,7 +10,6 @@ namespace ObtaFen.QuickButtons
     using Stimulsoft.Report.Dictionary;
     using Stimulsoft.Report.Wpf;
     using Stimulsoft.Report.Wpf.ControlsV2;
-    using Stimulsoft.Report.Wpf.DashboardsV2.CloudDesigner;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;

@@ -16,10 +16,8 @@ using ObtaFen.Visuals;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Design;
 using Stimulsoft.Controls.Wpf.Themes;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.ToolBars;
 using Images = ObtaFen.Images.StiDesignerWpfImages;
 
 namespace ObtaFen.QuickButtons

@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
 using Stimulsoft.Base;
-using Stimulsoft.Controls.Wpf.Controls;
 using Stimulsoft.Controls.Wpf.Themes;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Controls.Wpf.Designers;
-using Stimulsoft.Controls.Wpf.Dictionary;
 
 namespace ObtaFen.Ribbon
 {

@@ -11,7 +11,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Services;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Images;
 using ObtaFen.Images;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Wpf;

@@ -7,7 +7,6 @@ using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Wpf;
 using StimulsoftV2 = Stimulsoft.Report.Wpf.ControlsV2;
-using ObtaFen.UserControls;
 using Stimulsoft.Base;
 using ObtaFen.Ribbon.Ribbon22;
 using System.ComponentModel;

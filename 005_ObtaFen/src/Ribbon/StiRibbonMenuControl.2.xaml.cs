@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using Stimulsoft.Controls.Wpf.Classes;
-using Stimulsoft.Controls.Wpf.Controls;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
 
@@ -30,7 +28,7 @@ namespace ObtaFen.Ribbon
             // These calls ask for small sizes, or use the provider's default overload where no
             // size is passed, and convert the result to a bitmap because the property takes an
             // image source.
-            ribbonBarClipboard.OverflowButtonImageSource = Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarClipboard.OverflowButtonImageSource = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Small).ToBitmapImage();
             ribbonBarFont.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.FontColor().ToBitmapImage();
             ribbonBarAlignment.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.AlignMiddle().ToBitmapImage();
             ribbonBarTextFormat.OverflowButtonImageSource = Images.StiDesignerWpfImages.Formats.General(Base.StiImageSize.Small).ToBitmapImage();
@@ -42,50 +40,50 @@ namespace ObtaFen.Ribbon
             // InitInteractiveImage fills an image element that already exists in the markup, so
             // the element stays in place and only its picture changes. The paste button is the one
             // clipboard command that asks for a large image here.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Large), buttonPasteImage);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCut(), buttonCutImage);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCopy(), buttonCopyImage);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove(), buttonDeleteImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Large), buttonPasteImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCut(), buttonCutImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCopy(), buttonCopyImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove(), buttonDeleteImage);
 
             // ToInteractiveImage builds a fresh element that becomes the button content. The
             // content is replaced on every run rather than updated in place.
-            buttonUndo.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Undo());
-            buttonRedo.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Redo());
+            buttonUndo.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Undo());
+            buttonRedo.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Redo());
 
-            buttonFontBold.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleBold());
-            buttonFontItalic.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleItalic());
-            buttonFontUnderline.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleUnderline());
-            buttonFontStrikeout.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleStrikethrough());
+            buttonFontBold.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleBold());
+            buttonFontItalic.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleItalic());
+            buttonFontUnderline.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleUnderline());
+            buttonFontStrikeout.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.FontStyleStrikethrough());
             // Color buttons take their picture through Icon rather than Content, so the color
             // strip drawn by the control is not overwritten.
-            colorButtonTextBrush.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.Font());
-            buttonFontGrow.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeIncrease());
-            buttonFontShrink.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeDecrease());
+            colorButtonTextBrush.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.Font());
+            buttonFontGrow.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeIncrease());
+            buttonFontShrink.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.FontSizeDecrease());
 
-            buttonClearContents.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.ClearContent());
-            buttonContentAlignTop.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignTop());
-            buttonContentAlignMiddle.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
-            buttonContentAlignBottom.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignBottom());
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.RotateText(), imageRotateText);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.LineSpacing(), imageLineSpacing);
-            buttonContentAlignLeft.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignLeft());
-            buttonContentAlignCenter.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignCenter());
-            buttonContentAlignRight.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignRight());
+            buttonClearContents.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClearContent());
+            buttonContentAlignTop.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignTop());
+            buttonContentAlignMiddle.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
+            buttonContentAlignBottom.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignBottom());
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.RotateText(), imageRotateText);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.LineSpacing(), imageLineSpacing);
+            buttonContentAlignLeft.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignLeft());
+            buttonContentAlignCenter.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignCenter());
+            buttonContentAlignRight.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignRight());
             // The justify button reuses the AlignMiddle picture, the same image chosen for the
             // alignment bar's overflow button. This keeps the two in step; changing one picture
             // without the other makes them differ.
-            buttonContentAlignWidth.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
-            buttonWordWrap.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Controls.Wpf.Images.StiControlsWpfImages.Editor.WrapText());
+            buttonContentAlignWidth.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.AlignMiddle());
+            buttonWordWrap.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.WrapText());
 
-            buttonBorderAll.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderAll());
-            buttonBorderNone.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderNone());
-            buttonBorderTop.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderTop());
-            buttonBorderLeft.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderLeft());
-            buttonBorderBottom.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderBottom());
-            buttonBorderRight.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderRight());
-            buttonBorderShadow.Content = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderShadow());
-            colorButtonFillBrush.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Fill());
-            colorButtonBorderColor.Icon = Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Brush());
+            buttonBorderAll.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderAll());
+            buttonBorderNone.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderNone());
+            buttonBorderTop.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderTop());
+            buttonBorderLeft.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderLeft());
+            buttonBorderBottom.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderBottom());
+            buttonBorderRight.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderRight());
+            buttonBorderShadow.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.BorderShadow());
+            colorButtonFillBrush.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Fill());
+            colorButtonBorderColor.Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Images.StiDesignerWpfImages.Editor.Brush());
             // Border style menu entries use plain ToImage, with no interactive wrapper. This
             // differs from the ribbon buttons above.
             menuItemBorderStyleSolid.Icon = Images.StiDesignerWpfImages.BorderStyle.Solid().ToImage();
@@ -108,46 +106,46 @@ namespace ObtaFen.Ribbon
 
             // The currency symbol and date-time entries use the Small size and fill existing image
             // elements, unlike the Medium format entries just above.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Small), menuItemCurrencySymbolImage);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.DateAndTime(Base.StiImageSize.Small), menuItemDateTimeFormatImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Small), menuItemCurrencySymbolImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.DateAndTime(Base.StiImageSize.Small), menuItemDateTimeFormatImage);
 
             // Large images here fill existing image elements, in the same way as the paste button.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Conditions(Base.StiImageSize.Large), imageBigConditions);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Interaction(Base.StiImageSize.Large), imageBigInteraction);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Large), imageBigStyleDesigner);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.CopyStyle(Base.StiImageSize.Large), imageBigCopyStyle);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Conditions(Base.StiImageSize.Large), imageBigConditions);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Interaction(Base.StiImageSize.Large), imageBigInteraction);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Large), imageBigStyleDesigner);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.CopyStyle(Base.StiImageSize.Large), imageBigCopyStyle);
 
             // The margins button uses the layout Margins picture. Its menu entries take page
             // margin pictures from Editor at Large size, so the entries match the large button.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Margins(Base.StiImageSize.Large), buttonMarginsImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Margins(Base.StiImageSize.Large), buttonMarginsImage);
             menuItemMarginsNormal.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNormal(Base.StiImageSize.Large).ToImage();
             menuItemMarginsNarrow.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNarrow(Base.StiImageSize.Large).ToImage();
             menuItemMarginsWide.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsWide(Base.StiImageSize.Large).ToImage();
 
             // Each page layout group pairs one large button image with large menu entry icons.
             // Portrait also appears at Small on the page setup overflow button.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Orientation(Base.StiImageSize.Large), imageBigOrientation);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Orientation(Base.StiImageSize.Large), imageBigOrientation);
             menuItemOrientationPortrait.Icon = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Base.StiImageSize.Large).ToImage();
             menuItemOrientationLandscape.Icon = Images.StiDesignerWpfImages.Layout.OrientationLandscape(Base.StiImageSize.Large).ToImage();
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Size(Base.StiImageSize.Large), imageBigSize);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Size(Base.StiImageSize.Large), imageBigSize);
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Columns(Base.StiImageSize.Large), imageBigColumns);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Columns(Base.StiImageSize.Large), imageBigColumns);
             menuItemColumnsOne.Icon = Images.StiDesignerWpfImages.Layout.ColumnsOne(Base.StiImageSize.Large).ToImage();
             menuItemColumnsTwo.Icon = Images.StiDesignerWpfImages.Layout.ColumnsTwo(Base.StiImageSize.Large).ToImage();
             menuItemColumnsThree.Icon = Images.StiDesignerWpfImages.Layout.ColumnsThree(Base.StiImageSize.Large).ToImage();
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Watermark(Base.StiImageSize.Large), imageBigWatermark);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Watermark(Base.StiImageSize.Large), imageBigWatermark);
 
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowGrid(), biViewShowGridImage);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowHeaders(), imageShowHeaders);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowOrder(), imageShowOrder);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowRulers(), imageShowRulers);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowQuickInfo(Base.StiImageSize.Large), imageBigQuickInfo);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowGrid(), biViewShowGridImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowHeaders(), imageShowHeaders);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowOrder(), imageShowOrder);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowRulers(), imageShowRulers);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowQuickInfo(Base.StiImageSize.Large), imageBigQuickInfo);
 
             // Align-to-grid and the grid mode button both use the SwitchAlignToGrid picture.
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageViewAlignToGrid);
-            Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageGridMode);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageViewAlignToGrid);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageGridMode);
 
             // Lines and dots get separate pictures so the chosen grid mode can be told apart in
             // the menu.

@@ -1,14 +1,12 @@
 #region Using directives
 
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.Ribbon;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Themes;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Forms;
-using Stimulsoft.Base.Synchronization;
 using Stimulsoft.Base.Localization;
 using Newtonsoft.Json;
 using Stimulsoft.Report;
@@ -23,11 +21,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Painters;
 using System.Windows.Media.Effects;
 using Stimulsoft.Editor.Wpf;
-using Stimulsoft.Report.Wpf.PopupEditors;
-using Stimulsoft.Report.Wpf.Dialogs;
 using Keys = System.Windows.Forms.Keys;
-using Stimulsoft.Report.Wpf.Forms;
-using Stimulsoft.Report.Components.Rich;
 #endregion
 
 namespace ObtaFen.Ribbon

@@ -15,17 +15,13 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Controls.Wpf.Primitives;
 using Stimulsoft.Controls.Wpf.Themes;
 using Stimulsoft.Report.Wpf.Helpers;
 using Stimulsoft.Report.Check;
 using ObtaFen.Images;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Report.Design.StateSaver;
 using System.Windows.Markup;
-using ObtaFen.StyleDesigner;
-using Stimulsoft.Controls.Wpf.SpreadEditor.Helpers;
 
 namespace ObtaFen.Ribbon
 {

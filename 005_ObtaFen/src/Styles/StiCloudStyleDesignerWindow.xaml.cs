@@ -27,7 +27,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Maps;
-using Stimulsoft.Report.Styles.Helpers;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 

@@ -9,8 +9,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Client.Design;
-using Stimulsoft.Client.Resources;
 
 namespace ObtaFen.Styles
 {

@@ -6,10 +6,8 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Controls;
 using ObtaFen.Helpers;
-using Stimulsoft.Client.Resources;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Styles.Helpers;
 
 namespace ObtaFen.Styles
 {

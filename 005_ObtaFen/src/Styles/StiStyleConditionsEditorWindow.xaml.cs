@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Styles;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Help;
 using ObtaFen.Helpers;

@@ -12,7 +12,6 @@ using Stimulsoft.Base.Services;
 using ObtaFen.PropertyGrid;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Maps;
-using Stimulsoft.Report.Styles.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Media.Imaging;
 using Stimulsoft.Report.Components;
@@ -53,7 +52,7 @@ namespace ObtaFen.Styles
         /// undo snapshot is taken.
         /// </summary>
         internal bool Changed;
-        private Client.Designer.Styles.Adorners.StiStylesDragDropAction dragDropAction;
+        private ObtaFen.Styles.Adorners.StiStylesDragDropAction dragDropAction;
         /// <summary>
         /// Every style being edited, across all collections. Used for name uniqueness checks and
         /// for saving to a file.
@@ -331,7 +330,7 @@ namespace ObtaFen.Styles
         /// The in-place rename editor that is running, if any. Escape closes it before it can close
         /// the window.
         /// </summary>
-        internal Client.Designer.Styles.Adorners.StiEditableStyleNodeAction EditableAction { get; set; }
+        internal ObtaFen.Styles.Adorners.StiEditableStyleNodeAction EditableAction { get; set; }
 
         /// <summary>
         /// Shows or hides the "get style from selected components" button.
@@ -1590,7 +1589,7 @@ namespace ObtaFen.Styles
             StiTreeViewItem node = treeViewStyles.SelectedItem as StiTreeViewItem;
             if (node == null) return;
 
-            EditableAction = Client.Designer.Styles.Adorners.StiEditableStyleNodeAction.Run(this, node);
+            EditableAction = ObtaFen.Styles.Adorners.StiEditableStyleNodeAction.Run(this, node);
         }
 
         /// <summary>
@@ -2106,8 +2105,8 @@ namespace ObtaFen.Styles
             FillUsedStylesInReport();
             PrepareStyles();
             Build();
-            dragDropAction = new Client.Designer.Styles.Adorners.StiStylesDragDropAction(this);
-            Client.Designer.Styles.Adorners.StiStylesDragDropAction.Current = this.dragDropAction;
+            dragDropAction = new ObtaFen.Styles.Adorners.StiStylesDragDropAction(this);
+            ObtaFen.Styles.Adorners.StiStylesDragDropAction.Current = this.dragDropAction;
         }
 
         /// <summary>
@@ -2123,7 +2122,7 @@ namespace ObtaFen.Styles
             designerControl.PropertiesPanelService.PropertyGridShell.ValueChanged -= OnPropertiesPropertyChanged;
             designerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = true;
             designerControl.Unlock(windowState);
-            Client.Designer.Styles.Adorners.StiStylesDragDropAction.Current = null;
+            ObtaFen.Styles.Adorners.StiStylesDragDropAction.Current = null;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
-using Stimulsoft.Client.Application;
 using ObtaFen.Images;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Wpf;

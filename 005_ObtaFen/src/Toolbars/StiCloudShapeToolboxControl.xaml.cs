@@ -14,10 +14,8 @@ using Stimulsoft.Base.Services;
 using ObtaFen.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.ShapeTypes;
-using Stimulsoft.Report.ContextHelp;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Wpf.CustomControls;
 
 namespace ObtaFen.Toolbars
 {

@@ -7,14 +7,10 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using ObtaFen.Images;
-using ObtaFen.Options;
 using ObtaFen.Services;
-using Stimulsoft.Client.Export;
-using Stimulsoft.Client.Project;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using ObtaFen.Theme;
 
 #endregion
 

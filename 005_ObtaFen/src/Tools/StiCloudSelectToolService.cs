@@ -16,8 +16,6 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Report.Wpf.ToolWindows;
-using Stimulsoft.Report.Wpf.ToolWindows.PropertyGrid;
 using PointF = System.Drawing.PointF;
 using RectangleGDI = System.Drawing.Rectangle;
 using Cursor = System.Windows.Forms.Cursor;

@@ -41,12 +41,12 @@ namespace ObtaFen.Viewer
         private void DoScaling()
         {
             this.buttonOpenReport.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile());
-            this.buttonSaveReport.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Client.Designer.Images.StiDesignerWpfImages.Actions.SaveFile());
+            this.buttonSaveReport.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(ObtaFen.Images.StiDesignerWpfImages.Actions.SaveFile());
             this.buttonOpenDashboard.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile());
-            this.buttonSaveDashboard.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Client.Designer.Images.StiDesignerWpfImages.Actions.SaveFile());
+            this.buttonSaveDashboard.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(ObtaFen.Images.StiDesignerWpfImages.Actions.SaveFile());
 
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Client.Designer.Images.StiDesignerWpfImages.Tasks.Report(Base.StiImageSize.Medium), this.imageTabReport);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(Client.Designer.Images.StiDesignerWpfImages.Tasks.Dashboard(Base.StiImageSize.Medium), this.imageTabDashboard);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Report(Base.StiImageSize.Medium), this.imageTabReport);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Dashboard(Base.StiImageSize.Medium), this.imageTabDashboard);
         }
 
         private void Build()
@@ -185,7 +185,7 @@ namespace ObtaFen.Viewer
                         {
                             Header = text,
                             Icon = Stimulsoft.Report.Wpf.Helpers.StiWpfComponentImageHelper.GetExportImage(service),
-                            IsEnabled = !this.listBoxReportItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service)),
+                            IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service)),
                             Tag = service
                         };
 
@@ -213,7 +213,7 @@ namespace ObtaFen.Viewer
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypePdfFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourcePdf(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item1.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -227,7 +227,7 @@ namespace ObtaFen.Viewer
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceExcel(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item2.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -241,7 +241,7 @@ namespace ObtaFen.Viewer
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeHtmlFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceHtml(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item3.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -255,7 +255,7 @@ namespace ObtaFen.Viewer
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeDataFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceData(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item4.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -269,7 +269,7 @@ namespace ObtaFen.Viewer
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeImageFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceImage(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item5.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -307,8 +307,8 @@ namespace ObtaFen.Viewer
                 // Report settings are added before dashboard settings. Build and ButtonOpen_Click
                 // split them again by IStiDashboardExportSettings, not by position, so this order
                 // only affects the stored sequence.
-                report.ExportSettings.AddRange(this.listBoxReportItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Select(x => x.ExportSettings));
-                report.ExportSettings.AddRange(this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Select(x => x.ExportSettings));
+                report.ExportSettings.AddRange(this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Select(x => x.ExportSettings));
+                report.ExportSettings.AddRange(this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Select(x => x.ExportSettings));
             }
 
             this.Close();
@@ -340,7 +340,7 @@ namespace ObtaFen.Viewer
                     if (buttonItem != null)
                     {
                         var service = buttonItem.Tag as Report.Export.StiExportService;
-                        buttonItem.IsEnabled = !this.listBoxReportItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service));
+                        buttonItem.IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service));
                     }
                 }
             }
@@ -364,7 +364,7 @@ namespace ObtaFen.Viewer
                         // Dashboard entries carry a settings object in Tag, not a service, so the
                         // match uses that object.
                         var settings = buttonItem.Tag as Report.Export.StiExportSettings;
-                        buttonItem.IsEnabled = !this.listBoxDashboardItems.Items.Cast<Client.Designer.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings));
+                        buttonItem.IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings));
                     }
                 }
             }
@@ -403,7 +403,7 @@ namespace ObtaFen.Viewer
             // back to the report.
             this.Designer.PropertiesPanelService.Activate();
 
-            var item = this.listBoxReportItems.SelectedItem as Client.Designer.Controls.StiExportSettingsListBoxItem;
+            var item = this.listBoxReportItems.SelectedItem as ObtaFen.Controls.StiExportSettingsListBoxItem;
             if (item != null)
             {
                 this.Designer.PropertiesPanelService.SetSelectedObject(item.ExportSettings);
@@ -418,7 +418,7 @@ namespace ObtaFen.Viewer
         {
             this.Designer.PropertiesPanelService.Activate();
 
-            var item = this.listBoxDashboardItems.SelectedItem as Client.Designer.Controls.StiExportSettingsListBoxItem;
+            var item = this.listBoxDashboardItems.SelectedItem as ObtaFen.Controls.StiExportSettingsListBoxItem;
             if (item != null)
             {
                 this.Designer.PropertiesPanelService.SetSelectedObject(item.ExportSettings);
@@ -503,11 +503,11 @@ namespace ObtaFen.Viewer
                 if (sfd.ShowDialog() == true && !string.IsNullOrEmpty(sfd.FileName))
                 {
                     var exportSettings = new Report.Export.StiExportSettingsList();
-                    foreach (Client.Designer.Controls.StiExportSettingsListBoxItem item in this.listBoxReportItems.Items)
+                    foreach (ObtaFen.Controls.StiExportSettingsListBoxItem item in this.listBoxReportItems.Items)
                     {
                         exportSettings.Add(item.ExportSettings);
                     }
-                    foreach (Client.Designer.Controls.StiExportSettingsListBoxItem item in this.listBoxDashboardItems.Items)
+                    foreach (ObtaFen.Controls.StiExportSettingsListBoxItem item in this.listBoxDashboardItems.Items)
                     {
                         exportSettings.Add(item.ExportSettings);
                     }
@@ -529,7 +529,7 @@ namespace ObtaFen.Viewer
             // the report when nothing is selected.
             if (this.tabControl.SelectedItem == this.pageReport)
             {
-                var item = this.listBoxReportItems.SelectedItem as Client.Designer.Controls.StiExportSettingsListBoxItem;
+                var item = this.listBoxReportItems.SelectedItem as ObtaFen.Controls.StiExportSettingsListBoxItem;
                 if (item != null)
                 {
                     this.Designer.PropertiesPanelService.SetSelectedObject(item.ExportSettings);
@@ -541,7 +541,7 @@ namespace ObtaFen.Viewer
             }
             else
             {
-                var item = this.listBoxDashboardItems.SelectedItem as Client.Designer.Controls.StiExportSettingsListBoxItem;
+                var item = this.listBoxDashboardItems.SelectedItem as ObtaFen.Controls.StiExportSettingsListBoxItem;
                 if (item != null)
                 {
                     this.Designer.PropertiesPanelService.SetSelectedObject(item.ExportSettings);
@@ -557,7 +557,7 @@ namespace ObtaFen.Viewer
         #region Properties
         public override bool AllowResize => false;
 
-        private Client.Designer.StiDesignerControl Designer { get; set; }
+        private ObtaFen.StiDesignerControl Designer { get; set; }
         #endregion
 
         #region Fields
@@ -579,7 +579,7 @@ namespace ObtaFen.Viewer
             // The designer control is taken from the report. The next line uses it without a null
             // check, so the report must belong to a designer whose control is a
             // StiDesignerControl.
-            this.Designer = report?.Designer?.DesignerControl as Client.Designer.StiDesignerControl;
+            this.Designer = report?.Designer?.DesignerControl as ObtaFen.StiDesignerControl;
 
             this.Designer.PropertiesPanelService.Activate();
 

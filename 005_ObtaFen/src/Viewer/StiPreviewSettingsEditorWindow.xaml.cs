@@ -20,7 +20,7 @@ namespace ObtaFen.Viewer
     /// <summary>
     /// Interaction logic for StiPreviewSettingsEditorWindow.xaml
     /// </summary>
-    public partial class StiPreviewSettingsEditorWindow : Controls.Wpf.ControlsV3.StiWindow
+    public partial class StiPreviewSettingsEditorWindow : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
     {
         #region Fields
         /// <summary>

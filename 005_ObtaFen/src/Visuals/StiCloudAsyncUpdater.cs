@@ -3,12 +3,7 @@
 using Stimulsoft.Base;
 
 using ObtaFen.Controls;
-using ObtaFen.Events;
 using ObtaFen.Helpers;
-using ObtaFen.Properties;
-using ObtaFen.Windows;
-using Stimulsoft.Client.Styles;
-using Stimulsoft.Client.Themes;
 
 using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json.Linq;
@@ -21,11 +16,8 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Json;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Face;
-using Stimulsoft.Report.Svg;
 
 using System;
 using System.ComponentModel;
@@ -34,9 +26,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Stimulsoft.Client.Management;
 using System.Security.Cryptography.X509Certificates;
-using Stimulsoft.Base.Licensing;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Base.Serializing;

@@ -1,6 +1,5 @@
 using System.Windows;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Geom;
 using Stimulsoft.Report.Components;
 #if STIDESIGNER
 using Stimulsoft.Designer.Renderer;

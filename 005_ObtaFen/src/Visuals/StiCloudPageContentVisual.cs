@@ -3,7 +3,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;
 using ObtaFen.Controls;
 using ObtaFen.Helpers;
-using ObtaFen.ReportProvider;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Painters;

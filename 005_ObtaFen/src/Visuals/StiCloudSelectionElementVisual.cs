@@ -3,13 +3,11 @@ using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Geom;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
-using ObtaFen.Surface;
 using ObtaFen.Controls;
 using ObtaFen.Menus;
 #if STIDESIGNER

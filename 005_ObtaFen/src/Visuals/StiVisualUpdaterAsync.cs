@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Stimulsoft.Base.Drawing;
-using ObtaFen.Pages;
 using ObtaFen.Tools;
-using ObtaFen.Tools.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Images;
 using System.Windows.Threading;
-using ObtaFen.Resources;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Base.Localization;
 using Microsoft.Win32;

@@ -24,10 +24,8 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Preview;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Labels;
 using ObtaFen.Helpers;
 
 using KCL = System.ComponentModel;

@@ -1,5 +1,4 @@
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Client.Units;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.ComponentModel;

@@ -1,8 +1,5 @@
-using Stimulsoft.Client.Blockly.Builder.BuilderSqlCommon;
-using Stimulsoft.Client.Blockly.Editors;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
-using Stimulsoft.Client.Units;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;

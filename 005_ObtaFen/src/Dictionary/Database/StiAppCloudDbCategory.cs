@@ -7,7 +7,6 @@ using Stimulsoft.Base.AppsDatabase;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wizards;
-using Stimulsoft.Controls.Win;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Dictionary;

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wizards;
 using ObtaFen.Helpers;
-using Stimulsoft.Controls.Win;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.Dictionary;
 

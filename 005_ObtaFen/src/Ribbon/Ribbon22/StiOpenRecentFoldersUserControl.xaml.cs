@@ -11,7 +11,6 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Drive.GoogleDrive;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -1,6 +1,5 @@
 using Stimulsoft.Base.RecentFiles;
 using ObtaFen.RecentFiles.Items;
-using ObtaFen.Resources;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;

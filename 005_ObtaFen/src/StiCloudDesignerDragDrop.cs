@@ -47,7 +47,7 @@ namespace ObtaFen
 
         public static event EventHandler DragDropComplete;
 
-        public static DragDropEffects StartDragDrop(StiCloudDesignerControl designer, StiComponent componentForCreate,
+        public static DragDropEffects StartDragDrop(StiDesignerControl designer, StiComponent componentForCreate,
             UIElement dragDropSender, StiTreeViewItem dragDropNode, string textForTextComponent,
             string textForLabel)
         {

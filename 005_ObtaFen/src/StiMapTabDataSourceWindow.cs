@@ -23,7 +23,7 @@ namespace ObtaFen
 
         private StiPanelsState windowState;
 
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
 
         private StiMap map;
 
@@ -74,7 +74,7 @@ namespace ObtaFen
         #endregion
 
         #region Methods
-        public StiMapTabDataSourceWindow(StiCloudDesignerControl designerControl, StiCloudMapDesignerWindow designerWindow, StiMap map)
+        public StiMapTabDataSourceWindow(StiDesignerControl designerControl, StiCloudMapDesignerWindow designerWindow, StiMap map)
         {
             this.InitializeComponent();
 

@@ -16,11 +16,11 @@ namespace ObtaFen.Components
 	{
 		#region Fields
 		private StiPanelsState windowState;
-		private ObtaFen.StiCloudDesignerControl designerControl;
+		private StiDesignerControl designerControl;
 		private Stimulsoft.Report.StiReportLanguageType oldLanguage;
 		#endregion
 
-		public StiCloudReportSetupWindow(ObtaFen.StiCloudDesignerControl designerControl)
+		public StiCloudReportSetupWindow(StiDesignerControl designerControl)
 		{
 			this.InitializeComponent();
 

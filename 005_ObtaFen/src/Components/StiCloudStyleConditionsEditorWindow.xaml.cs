@@ -18,11 +18,11 @@ namespace ObtaFen.Components
     public sealed partial class StiCloudStyleConditionsEditorWindow : StiWindow
     {
         #region Fields
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
         private StiStyleConditionsCollection conditions;
         #endregion
 
-        public StiCloudStyleConditionsEditorWindow(StiCloudDesignerControl designerControl, StiStyleConditionsCollection conditions)
+        public StiCloudStyleConditionsEditorWindow(StiDesignerControl designerControl, StiStyleConditionsCollection conditions)
         {
             this.InitializeComponent();
 

@@ -33,7 +33,7 @@ namespace ObtaFen.Components
 
         private StiPanelsState windowState;
         private bool LockUpdateState = false;
-        private StiCloudDesignerControl designerControl = null;
+        private StiDesignerControl designerControl = null;
         private StiReport report = null;
         private StiStylesCollection styles = null;
         internal bool Changed = false;
@@ -336,7 +336,7 @@ namespace ObtaFen.Components
         /// copies them back. The designer is locked to its Properties panel, and that lock must be
         /// released with the saved state in OnWndClosed.
         /// </summary>
-        public StiCloudStyleDesignerWindow(StiCloudDesignerControl designerControl)
+        public StiCloudStyleDesignerWindow(StiDesignerControl designerControl)
         {
             InitializeComponent();
             if (DesignerProperties.GetIsInDesignMode(this))

@@ -22,7 +22,7 @@ namespace ObtaFen.Controls
     public partial class StiPagesControl : UserControl
     {
         #region Fields
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
 
         /// <summary>
         /// Set while the hide animation runs, so a second Hide (close button, timer tick) does
@@ -45,7 +45,7 @@ namespace ObtaFen.Controls
         #endregion
 
         #region Methods
-        public StiPagesControl(StiCloudDesignerControl designerControl)
+        public StiPagesControl(StiDesignerControl designerControl)
 		{
 			this.InitializeComponent();
 

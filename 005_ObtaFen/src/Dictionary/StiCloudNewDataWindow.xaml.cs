@@ -23,7 +23,7 @@ namespace ObtaFen.Dictionary
         /// it must stay untouched until then.
         /// </summary>
         private StiPanelsState windowState;
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
         /// <summary>
         /// Set by OK only when the chosen node holds a database; stays null otherwise, including on
         /// Cancel.
@@ -51,7 +51,7 @@ namespace ObtaFen.Dictionary
         /// selectedObject may be null; when it matches a database it becomes the initially selected
         /// node.
         /// </summary>
-        public StiCloudNewDataWindow(StiCloudDesignerControl designerControl, object selectedObject)
+        public StiCloudNewDataWindow(StiDesignerControl designerControl, object selectedObject)
         {
             this.InitializeComponent();
 

@@ -36,12 +36,12 @@ namespace ObtaFen.Editors
 	{
 		private StiPanelsState windowState;
 
-		private StiCloudDesignerControl designerControl;
+		private StiDesignerControl designerControl;
 		private StiRichText richText;
 		private bool locked;
 		private bool isInitExpression;
 
-		public StiCloudRichTextEditorWindow(StiCloudDesignerControl designerControl, StiRichText richText)
+		public StiCloudRichTextEditorWindow(StiDesignerControl designerControl, StiRichText richText)
 		{
 			this.InitializeComponent();
 

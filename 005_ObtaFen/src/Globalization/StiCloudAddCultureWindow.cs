@@ -38,7 +38,7 @@ namespace ObtaFen.Globalization
         /// it must survive until the window closes.
         /// </summary>
         private StiPanelsState windowState;
-        private StiCloudDesignerControl designerControl;	
+        private StiDesignerControl designerControl;	
 		#endregion
 
         public override bool IsSecondaryWindow
@@ -82,7 +82,7 @@ namespace ObtaFen.Globalization
 		/// Locks the designer for the lifetime of this window and fills the list with neutral
 		/// cultures sorted by display name.
 		/// </summary>
-		public StiCloudAddCultureWindow(StiCloudDesignerControl designerControl)
+		public StiCloudAddCultureWindow(StiDesignerControl designerControl)
 		{
             this.InitializeComponent();
 

@@ -36,7 +36,7 @@ namespace ObtaFen.Globalization
 	{
 		#region Fields
         private StiPanelsState windowState;
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
 		
 		private bool locked;
 		private StiReport report;
@@ -97,7 +97,7 @@ namespace ObtaFen.Globalization
         /// Takes the designer lock, refreshes the report's globalization items from its components,
         /// builds both lists and restores the stored splitter widths.
         /// </summary>
-        public StiCloudGlobalizationEditorWindow(StiCloudDesignerControl designerControl, StiReport report)
+        public StiCloudGlobalizationEditorWindow(StiDesignerControl designerControl, StiReport report)
 		{					
 			InitializeComponent();
 			if (DesignerProperties.GetIsInDesignMode(this)) return;

@@ -27,7 +27,7 @@ namespace ObtaFen.Native
         /// The designer this dialog edits. Its Report.Info is read to fill the controls and is
         /// written only when Ok is pressed.
         /// </summary>
-        StiCloudDesignerControl designer = null;
+        StiDesignerControl designer = null;
         /// <summary>
         /// Returned by designer.Lock in the constructor and handed back to Unlock on close, so the
         /// panels return to the state they had before the dialog opened.
@@ -57,7 +57,7 @@ namespace ObtaFen.Native
         #endregion
 
         #region Methods
-        public StiOptionsWindow(StiCloudDesignerControl designer)
+        public StiOptionsWindow(StiDesignerControl designer)
         {
             this.InitializeComponent();
             // The XAML designer only needs the visual tree. Skipping the rest avoids touching the

@@ -17,7 +17,7 @@ namespace ObtaFen.Native
     public partial class StiReportSetupWindow : CloudMainWindow
     {
         #region Fields
-        private StiCloudDesignerControl designer;
+        private StiDesignerControl designer;
         private StiPanelsState windowState;
         private StiReportLanguageType oldLanguage;
         #endregion
@@ -220,7 +220,7 @@ namespace ObtaFen.Native
         #endregion
 
         #region Constructors
-        public StiReportSetupWindow(StiCloudDesignerControl designer)
+        public StiReportSetupWindow(StiDesignerControl designer)
         {
             InitializeComponent();
 

@@ -32,7 +32,7 @@ namespace ObtaFen.Native
 
         #region Variables
         StiReport report;
-        StiCloudDesignerControl designerControl;
+        StiDesignerControl designerControl;
         public StiDesignerWizardServiceType? ServiceWizardType = null;
         internal bool IsDesignerMode;
         #endregion
@@ -238,7 +238,7 @@ namespace ObtaFen.Native
                 NavigatorEmptyWindow = this,
                 Report = this.report
             };
-            this.designerControl = new StiCloudDesignerControl(parameters)
+            this.designerControl = new StiDesignerControl(parameters)
             {
                 ServiceWizardType = this.ServiceWizardType
             };

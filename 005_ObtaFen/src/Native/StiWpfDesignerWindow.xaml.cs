@@ -15,7 +15,7 @@ namespace ObtaFen.Native
 
         private IStiCloudNavigatorWindow cloudNavigator;
         private StiReport report;
-        internal StiCloudDesignerControl designerControl;
+        internal StiDesignerControl designerControl;
 
         #endregion
 
@@ -160,7 +160,7 @@ namespace ObtaFen.Native
 
             // MethodSave and Preview are null in native mode. Save clicks then do nothing, and a
             // completed preview step would throw.
-            this.designerControl = new StiCloudDesignerControl(parameters);
+            this.designerControl = new StiDesignerControl(parameters);
             this.designerControl.FullCompleteLoadedDesigner += this.designerControlFullCompleteLoadedDesigner;
 
             this.window.FooterContent = this.designerControl.panelFooter;

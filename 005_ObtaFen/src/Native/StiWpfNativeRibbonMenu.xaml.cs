@@ -27,7 +27,7 @@ namespace ObtaFen.Native
         #region Fields
         private RibbonTabItemAccount2016 publishButton;
         private RibbonSmallButton quickButtonReportSave;
-        internal StiCloudDesignerControl designerControl;
+        internal StiDesignerControl designerControl;
         internal IStiLoginMenuControl loginMenuControl;
         internal IStiNotificationMenuControl notificationMenuControl;
         private bool isLock;
@@ -38,7 +38,7 @@ namespace ObtaFen.Native
         internal StiRecentFileHelper RecentFiles { get; set; } = new StiRecentFileHelper();
         #endregion
 
-        public StiWpfNativeRibbonMenu(StiCloudDesignerControl designerControl)
+        public StiWpfNativeRibbonMenu(StiDesignerControl designerControl)
         {
             this.InitializeComponent();
 

@@ -223,13 +223,13 @@ namespace ObtaFen.Ribbon
 
         #region Flags
 
-        private StiCloudDesignerControl designerControl;
+        private StiDesignerControl designerControl;
 
         #endregion
 
         #region Ctor
 
-        public StiCloudRibbonMenuControl(StiCloudDesignerControl designerControl)
+        public StiCloudRibbonMenuControl(StiDesignerControl designerControl)
         {
             this.InitializeComponent();
 

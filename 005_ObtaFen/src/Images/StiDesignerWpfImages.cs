@@ -99,7 +99,7 @@ namespace ObtaFen.Images
         /// Wizard previews pass a fixed width and height rather than a caller-chosen size, so these
         /// methods take no size argument.
         /// </summary>
-        public static class Wizards
+        public static partial class Wizards
         {
             public static StiScaleImage BlankDashboard()
             {

@@ -1,5 +1,6 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design;
 
 namespace ObtaFen
 {

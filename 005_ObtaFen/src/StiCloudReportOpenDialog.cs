@@ -53,7 +53,7 @@ namespace ObtaFen
                             if (!string.IsNullOrEmpty(path) && Directory.Exists(path))
                                 dialog.InitialDirectory = path;
 
-                            dialog.Filter = Report.SaveLoad.StiSLService.GetReportFilters(Report.SaveLoad.StiSLActions.Load);
+                            dialog.Filter = Stimulsoft.Report.SaveLoad.StiSLService.GetReportFilters(Stimulsoft.Report.SaveLoad.StiSLActions.Load);
                             dialog.Title = StiHint.CreateHint(StiLocalization.Get("MainMenu", "menuFileReportOpen"));
                             dialog.RestoreDirectory = true;
 
@@ -69,7 +69,7 @@ namespace ObtaFen
             }
             catch (Exception e)
             {
-                Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
             }
             finally
             {
@@ -110,12 +110,12 @@ namespace ObtaFen
                 {
                     success = OpenReportInternal(designer, path);
                     ObtaFen.RecentFiles.StiRecent.Current.AddLocalFile(path, false, true);
-                    designer.WindowTitle = Path.GetFileNameWithoutExtension(path) + " - " + Base.Localization.StiLocalization.Get("FormDesigner", "title");
+                    designer.WindowTitle = Path.GetFileNameWithoutExtension(path) + " - " + Stimulsoft.Base.Localization.StiLocalization.Get("FormDesigner", "title");
                 }
             }
             catch (Exception e)
             {
-                Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
             }
             finally
             {
@@ -150,12 +150,12 @@ namespace ObtaFen
                 if (!StiOptions.Engine.GlobalEvents.InvokeLoadingReportInDesigner(designer))
                 {
                     success = OpenReportInternal(designer, loadResult);
-                    designer.WindowTitle = loadResult.Name + " - " + Base.Localization.StiLocalization.Get("FormDesigner", "title");
+                    designer.WindowTitle = loadResult.Name + " - " + Stimulsoft.Base.Localization.StiLocalization.Get("FormDesigner", "title");
                 }
             }
             catch (Exception e)
             {
-                Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(e, null, false);
             }
             finally
             {
@@ -231,7 +231,7 @@ namespace ObtaFen
                 // window and returns false before designer.Report is replaced.
                 if (report.ContainsDashboard)
                 {
-                    throw new Base.Serializing.StiDashboardNotSupportedException();
+                    throw new Stimulsoft.Base.Serializing.StiDashboardNotSupportedException();
                 }
 
                 // Clearing first means the setter sees a different value, even when SetReport
@@ -239,9 +239,9 @@ namespace ObtaFen
                 designer.Report = null;
                 designer.Report = report;
             }
-            catch (Base.Serializing.StiDashboardNotSupportedException)
+            catch (Stimulsoft.Base.Serializing.StiDashboardNotSupportedException)
             {
-                Report.Wpf.StiDashboardNotSupportedWindow.Run(designer);
+                Stimulsoft.Report.Wpf.StiDashboardNotSupportedWindow.Run(designer);
 
                 return false;
             }
@@ -322,15 +322,15 @@ namespace ObtaFen
 
                 if (report.ContainsDashboard)
                 {
-                    throw new Base.Serializing.StiDashboardNotSupportedException();
+                    throw new Stimulsoft.Base.Serializing.StiDashboardNotSupportedException();
                 }
 
                 designer.Report = null;
                 designer.Report = report;
             }
-            catch (Base.Serializing.StiDashboardNotSupportedException)
+            catch (Stimulsoft.Base.Serializing.StiDashboardNotSupportedException)
             {
-                Report.Wpf.StiDashboardNotSupportedWindow.Run(designer);
+                Stimulsoft.Report.Wpf.StiDashboardNotSupportedWindow.Run(designer);
 
                 return false;
             }

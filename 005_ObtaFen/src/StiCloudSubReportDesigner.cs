@@ -9,7 +9,7 @@ namespace ObtaFen
         {
             // Returns OK at once; a redraw happens in OnWindowClosed, and only when the window was
             // accepted.
-            StiModalDialogLauncher.RunSubReportEditorWindow(this.DesignerControl, (Report.Components.StiSubReport)component, null, OnWindowClosed);
+            StiModalDialogLauncher.RunSubReportEditorWindow(this.DesignerControl, (Stimulsoft.Report.Components.StiSubReport)component, null, OnWindowClosed);
 
             return System.Windows.Forms.DialogResult.OK;
         }

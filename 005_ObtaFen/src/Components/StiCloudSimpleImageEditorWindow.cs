@@ -93,8 +93,8 @@ namespace ObtaFen.Components
 
             // Ampersands are stripped so access-key markers in the localized text are not shown on
             // the buttons.
-            this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
+            this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
 
             buttonOpen.ToolTip = Stimulsoft.Report.Wpf.StiToolTipHelper.Get(
                     Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Open"),

@@ -89,9 +89,9 @@ namespace ObtaFen.Components
 
         public void Localize()
         {
-            this.Title = Base.Localization.StiLocalization.Get("FormTitles", "ContainerSelectForm");
-            this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "");
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("FormTitles", "ContainerSelectForm");
+            this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "");
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "");
         }
 
         private void Build()

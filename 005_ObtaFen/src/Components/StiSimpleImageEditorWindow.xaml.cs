@@ -18,6 +18,7 @@ using System;
 using System.ComponentModel;
 using Stimulsoft.Report.Wpf.Helpers;
 using Stimulsoft.Report.Helpers;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.Components
 {

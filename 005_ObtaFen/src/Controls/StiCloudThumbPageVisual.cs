@@ -6,6 +6,7 @@ using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace ObtaFen.Controls
 {

@@ -11,6 +11,7 @@ using ObtaFen.Images;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Controls.Wpf;
 using SForms = System.Windows.Forms;
 
 namespace ObtaFen.Dictionary

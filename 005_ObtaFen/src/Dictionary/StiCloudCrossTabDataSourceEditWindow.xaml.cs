@@ -114,7 +114,7 @@ namespace ObtaFen.Dictionary
         {
             if (dataSourceWithParam == null)
             {
-                dataSourceWithParam = Base.StiActivator.CreateObject(this.dataSource.GetType()) as StiCrossTabDataSource;
+                dataSourceWithParam = Stimulsoft.Base.StiActivator.CreateObject(this.dataSource.GetType()) as StiCrossTabDataSource;
             }
 
             dataSourceWithParam.Name = this.textBoxName.Text;

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Dictionary
 {
@@ -277,7 +278,7 @@ namespace ObtaFen.Dictionary
                 this.textBoxName.Focus();
                 return;
             }
-            else if (this.textBoxName.Text != this.originalName && Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text))
+            else if (this.textBoxName.Text != this.originalName && Stimulsoft.Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text))
             {
                 error.Text = Helpers.StiFieldChecker.NameExists(this.textBoxName.Text);
                 error.Visibility = Visibility.Visible;
@@ -335,8 +336,8 @@ namespace ObtaFen.Dictionary
                             // Resource names come from the last path segment plus a suffix, made
                             // unique by CreateResourceName. For example, folder "Sales" gives
                             // "SalesXml" and "SalesXsd".
-                            string xml_name = Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.textBoxPathData.Text).Normalize() + "Xml");
-                            string xsd_name = Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.textBoxPathData.Text).Normalize() + "Xsd");
+                            string xml_name = Stimulsoft.Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.textBoxPathData.Text).Normalize() + "Xml");
+                            string xsd_name = Stimulsoft.Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.textBoxPathData.Text).Normalize() + "Xsd");
                                 
                             StiResource xml = null;
                             StiResource xsd = null;
@@ -402,7 +403,7 @@ namespace ObtaFen.Dictionary
                 }
                 else if (!this.textBoxPathData.Text.ToLowerInvariant().StartsWithInvariant("resource://") && this.textBoxPathData.Text.ToLowerInvariant().EndsWithInvariant(".csv"))
                 {
-                    var resName = Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.
+                    var resName = Stimulsoft.Report.StiNameCreation.CreateResourceName(this.report, Path.GetFileNameWithoutExtension(this.
                         textBoxPathData.Text).Normalize());
                     
                     var type = Stimulsoft.Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(Path.GetExtension(this.textBoxPathData.Text).ToLowerInvariant());
@@ -485,7 +486,7 @@ namespace ObtaFen.Dictionary
                 this.textBoxName.Focus();
                 return;
             }
-            else if (this.textBoxName.Text != this.originalName && Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text))
+            else if (this.textBoxName.Text != this.originalName && Stimulsoft.Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text))
             {
                 error.Text = string.Format(StiLocalization.Get("Errors", "NameExists"), this.textBoxName.Text);
                 error.Visibility = Visibility.Visible;
@@ -521,7 +522,7 @@ namespace ObtaFen.Dictionary
                     // into. The alias is always reset to match the name.
                     if (!this.isNameChanged && !this.IsEditMode())
                     {
-                        this.textBoxName.Text = Report.StiNameCreation.CreateConnectionName(this.report, folderName);
+                        this.textBoxName.Text = Stimulsoft.Report.StiNameCreation.CreateConnectionName(this.report, folderName);
                     }
                     this.textBoxAlias.Text = this.textBoxName.Text;
                     this.textBoxPathData.Text = folderBrowser.SelectedPath;

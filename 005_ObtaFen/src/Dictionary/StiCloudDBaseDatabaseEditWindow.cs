@@ -16,6 +16,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf;
 using CheckBox = System.Windows.Controls.CheckBox;
 using Control = System.Windows.Controls.Control;
 using ControlsV2 = Stimulsoft.Report.Wpf.ControlsV2;
@@ -104,13 +105,13 @@ namespace ObtaFen.Dictionary
             groupResources.Header = StiLocalization.Get("PropertyMain", "Resources");
 
             labelSchemaGuidFileName.Inlines.Clear();
-            labelSchemaGuidFileName.Inlines.Add(new System.Windows.Documents.Run(Base.Localization.Loc.GetMain("File") + ":"));
+            labelSchemaGuidFileName.Inlines.Add(new System.Windows.Documents.Run(Stimulsoft.Base.Localization.Loc.GetMain("File") + ":"));
 
             labelSchemaGuidFolderName.Inlines.Clear();
-            labelSchemaGuidFolderName.Inlines.Add(new System.Windows.Documents.Run(Base.Localization.Loc.Get("Cloud", "RibbonButtonFolder") + ":"));
+            labelSchemaGuidFolderName.Inlines.Add(new System.Windows.Documents.Run(Stimulsoft.Base.Localization.Loc.Get("Cloud", "RibbonButtonFolder") + ":"));
 
             labelSchemaGuidWebName.Inlines.Clear();
-            labelSchemaGuidWebName.Inlines.Add(new System.Windows.Documents.Run(Base.Localization.Loc.Get("FormColorBoxPopup", "Web") + ":"));
+            labelSchemaGuidWebName.Inlines.Add(new System.Windows.Documents.Run(Stimulsoft.Base.Localization.Loc.Get("FormColorBoxPopup", "Web") + ":"));
         }
         #endregion
 

@@ -90,10 +90,10 @@ namespace ObtaFen.Dictionary
         #region Localization
         public void Localize()
         {
-            this.Title = Base.Localization.StiLocalization.Get("Wizards", "SelectColumns");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("Wizards", "SelectColumns");
             // Localized button captions carry '&' access-key markers, which are stripped here.
-            this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
+            this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
         }
         #endregion
 

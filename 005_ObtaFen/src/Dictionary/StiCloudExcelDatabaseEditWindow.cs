@@ -17,6 +17,7 @@ using ObtaFen.Images;
 using ObtaFen.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Dictionary
 {
@@ -191,9 +192,9 @@ namespace ObtaFen.Dictionary
 
                 // If the file is over the size limit, the user is asked; No leaves the dialog open
                 // and adds no resource.
-                if (new FileInfo(path).Length > Report.StiOptions.Engine.ReportResources.MaximumSize)
+                if (new FileInfo(path).Length > Stimulsoft.Report.StiOptions.Engine.ReportResources.MaximumSize)
                 {
-                    var result = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Question);
+                    var result = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), Stimulsoft.Report.StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Question);
                     if (result == MessageBoxResult.No)
                         return;
                 }

@@ -21,6 +21,7 @@ using Clipboard = System.Windows.Clipboard;
 using StiResourceTypeHelper = Stimulsoft.Report.Helpers.StiResourceTypeHelper;
 using System.IO;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Dictionary
 {

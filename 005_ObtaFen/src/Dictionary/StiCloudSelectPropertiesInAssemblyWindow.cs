@@ -223,11 +223,11 @@ namespace ObtaFen.Dictionary
         #region Localization
         public void Localize()
         { 
-            this.Title = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "GetColumnsFromAssembly");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "GetColumnsFromAssembly");
 
             // Access-key markers are removed from the localized button captions.
-            this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
+            this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
         }
         #endregion
 

@@ -161,7 +161,7 @@ namespace ObtaFen.Dictionary
 
         private void BuildBusinessObjectsStore()
         {
-            var root = NodeTreeViewItem.GetCheckedNodeTreeViewItem(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage());
+            var root = NodeTreeViewItem.GetCheckedNodeTreeViewItem(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage());
             root.Checked += TreeViewItem_CheckedUnchecked;
             root.Unchecked += TreeViewItem_CheckedUnchecked;
             this.treeViewBusinessObjectsStore.Items.Add(root);
@@ -178,7 +178,7 @@ namespace ObtaFen.Dictionary
 
         private void BuildChildBusinessObjects()
         {
-            var root = NodeTreeViewItem.GetCheckedNodeTreeViewItem(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage());
+            var root = NodeTreeViewItem.GetCheckedNodeTreeViewItem(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage());
             this.treeViewBusinessObjects.Items.Add(root);
 
             var rootCheckBox = root.GetCheckBox();
@@ -212,13 +212,13 @@ namespace ObtaFen.Dictionary
         #region Localization
         public void Localize()
         {
-            this.Title = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
 
-            this.buttonOK.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
+            this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
 
-            this.radioButtonNewBusinessObject.Content = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
-            this.radioButtonChildOfBusinessObject.Content = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "ChildOfBusinessObject");
+            this.radioButtonNewBusinessObject.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
+            this.radioButtonChildOfBusinessObject.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "ChildOfBusinessObject");
         }
         #endregion
 

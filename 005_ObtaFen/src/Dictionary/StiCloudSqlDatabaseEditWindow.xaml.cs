@@ -11,6 +11,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf.Images;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Dictionary
 {

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace ObtaFen.Dictionary
 {

@@ -39,7 +39,7 @@ namespace ObtaFen.Dictionary
             this.report = report ?? designerControl.Report;
 			this.originalName = originalName;
 
-            HelpUrl = Report.Help.StiHelpProvider.Designer.DictionaryConnection;
+            HelpUrl = Stimulsoft.Report.Help.StiHelpProvider.Designer.DictionaryConnection;
 
 			Localize();
 		}

@@ -104,7 +104,7 @@ namespace ObtaFen.Dictionary
 
             Build(businessObject);
 
-            Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvColumns);
+            Stimulsoft.Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.tvColumns);
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)

@@ -186,7 +186,7 @@ namespace ObtaFen.Dictionary
 
             // Keeping the original name skips the uniqueness check, so a connection can be saved
             // under its own name.
-            if ((this.textBoxName.Text != this.originalName) && (Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text)))
+            if ((this.textBoxName.Text != this.originalName) && (Stimulsoft.Report.StiNameCreation.IsConnectionNameExists(this.report, this.textBoxName.Text)))
             {
                 this.error.Text = StiFieldChecker.NameExists(this.textBoxName.Text);
                 this.error.Visibility = Visibility.Visible;

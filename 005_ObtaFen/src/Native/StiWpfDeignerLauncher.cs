@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf;
 namespace ObtaFen.Native
 {
     using System;

@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Wpf;
 using Loc = Stimulsoft.Base.Localization.StiLocalization;
 
 namespace ObtaFen.QuickButtons

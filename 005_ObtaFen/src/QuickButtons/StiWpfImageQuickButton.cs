@@ -11,6 +11,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.QuickButtons
 {

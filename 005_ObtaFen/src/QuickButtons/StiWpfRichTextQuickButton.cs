@@ -15,6 +15,7 @@ using Stimulsoft.Report.Design;
 using ObtaFen.Images;
 using ObtaFen.Dictionary;
 using ObtaFen.Visuals;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.QuickButtons
 {    

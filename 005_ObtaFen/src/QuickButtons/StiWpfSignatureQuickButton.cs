@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using ObtaFen.Images;
 using ObtaFen.Dictionary;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.QuickButtons
 {

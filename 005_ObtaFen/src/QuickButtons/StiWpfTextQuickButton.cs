@@ -9,6 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using System;
 using System.Windows;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.QuickButtons
 {

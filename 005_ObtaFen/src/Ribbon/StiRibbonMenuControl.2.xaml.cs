@@ -28,19 +28,19 @@ namespace ObtaFen.Ribbon
             // These calls ask for small sizes, or use the provider's default overload where no
             // size is passed, and convert the result to a bitmap because the property takes an
             // image source.
-            ribbonBarClipboard.OverflowButtonImageSource = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarClipboard.OverflowButtonImageSource = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Stimulsoft.Base.StiImageSize.Small).ToBitmapImage();
             ribbonBarFont.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.FontColor().ToBitmapImage();
             ribbonBarAlignment.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.AlignMiddle().ToBitmapImage();
-            ribbonBarTextFormat.OverflowButtonImageSource = Images.StiDesignerWpfImages.Formats.General(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarTextFormat.OverflowButtonImageSource = Images.StiDesignerWpfImages.Formats.General(Stimulsoft.Base.StiImageSize.Small).ToBitmapImage();
             ribbonBarBorders.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.BorderAll().ToBitmapImage();
-            ribbonBarStyle.OverflowButtonImageSource = Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Small).ToBitmapImage();
-            ribbonBarPageSetup.OverflowButtonImageSource = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarStyle.OverflowButtonImageSource = Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Stimulsoft.Base.StiImageSize.Small).ToBitmapImage();
+            ribbonBarPageSetup.OverflowButtonImageSource = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Stimulsoft.Base.StiImageSize.Small).ToBitmapImage();
             ribbonBarViewOptions.OverflowButtonImageSource = Images.StiDesignerWpfImages.Editor.ShowGrid().ToBitmapImage();
 
             // InitInteractiveImage fills an image element that already exists in the markup, so
             // the element stays in place and only its picture changes. The paste button is the one
             // clipboard command that asks for a large image here.
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Base.StiImageSize.Large), buttonPasteImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardPaste(Stimulsoft.Base.StiImageSize.Large), buttonPasteImage);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCut(), buttonCutImage);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Editor.ClipboardCopy(), buttonCopyImage);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Remove(), buttonDeleteImage);
@@ -96,52 +96,52 @@ namespace ObtaFen.Ribbon
 
             // Format menu entries request the Medium size. The format bar's overflow button asks
             // for General at Small, so the same format shows at two sizes.
-            menuItemFormatGeneral.Icon = Images.StiDesignerWpfImages.Formats.General(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatNumber.Icon = Images.StiDesignerWpfImages.Formats.Number(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatCurrency.Icon = Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatDate.Icon = Images.StiDesignerWpfImages.Formats.Date(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatTime.Icon = Images.StiDesignerWpfImages.Formats.Time(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatPercentage.Icon = Images.StiDesignerWpfImages.Formats.Percentage(Base.StiImageSize.Medium).ToImage();
-            menuItemFormatBoolean.Icon = Images.StiDesignerWpfImages.Formats.Boolean(Base.StiImageSize.Medium).ToImage();
+            menuItemFormatGeneral.Icon = Images.StiDesignerWpfImages.Formats.General(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatNumber.Icon = Images.StiDesignerWpfImages.Formats.Number(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatCurrency.Icon = Images.StiDesignerWpfImages.Formats.Currency(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatDate.Icon = Images.StiDesignerWpfImages.Formats.Date(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatTime.Icon = Images.StiDesignerWpfImages.Formats.Time(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatPercentage.Icon = Images.StiDesignerWpfImages.Formats.Percentage(Stimulsoft.Base.StiImageSize.Medium).ToImage();
+            menuItemFormatBoolean.Icon = Images.StiDesignerWpfImages.Formats.Boolean(Stimulsoft.Base.StiImageSize.Medium).ToImage();
 
             // The currency symbol and date-time entries use the Small size and fill existing image
             // elements, unlike the Medium format entries just above.
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.Currency(Base.StiImageSize.Small), menuItemCurrencySymbolImage);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.DateAndTime(Base.StiImageSize.Small), menuItemDateTimeFormatImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.Currency(Stimulsoft.Base.StiImageSize.Small), menuItemCurrencySymbolImage);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Formats.DateAndTime(Stimulsoft.Base.StiImageSize.Small), menuItemDateTimeFormatImage);
 
             // Large images here fill existing image elements, in the same way as the paste button.
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Conditions(Base.StiImageSize.Large), imageBigConditions);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Interaction(Base.StiImageSize.Large), imageBigInteraction);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Base.StiImageSize.Large), imageBigStyleDesigner);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.CopyStyle(Base.StiImageSize.Large), imageBigCopyStyle);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Conditions(Stimulsoft.Base.StiImageSize.Large), imageBigConditions);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.Interaction(Stimulsoft.Base.StiImageSize.Large), imageBigInteraction);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.RunStyleDesigner(Stimulsoft.Base.StiImageSize.Large), imageBigStyleDesigner);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Actions.CopyStyle(Stimulsoft.Base.StiImageSize.Large), imageBigCopyStyle);
 
             // The margins button uses the layout Margins picture. Its menu entries take page
             // margin pictures from Editor at Large size, so the entries match the large button.
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Margins(Base.StiImageSize.Large), buttonMarginsImage);
-            menuItemMarginsNormal.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNormal(Base.StiImageSize.Large).ToImage();
-            menuItemMarginsNarrow.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNarrow(Base.StiImageSize.Large).ToImage();
-            menuItemMarginsWide.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsWide(Base.StiImageSize.Large).ToImage();
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Margins(Stimulsoft.Base.StiImageSize.Large), buttonMarginsImage);
+            menuItemMarginsNormal.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNormal(Stimulsoft.Base.StiImageSize.Large).ToImage();
+            menuItemMarginsNarrow.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsNarrow(Stimulsoft.Base.StiImageSize.Large).ToImage();
+            menuItemMarginsWide.Icon = Images.StiDesignerWpfImages.Editor.PageMarginsWide(Stimulsoft.Base.StiImageSize.Large).ToImage();
 
             // Each page layout group pairs one large button image with large menu entry icons.
             // Portrait also appears at Small on the page setup overflow button.
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Orientation(Base.StiImageSize.Large), imageBigOrientation);
-            menuItemOrientationPortrait.Icon = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Base.StiImageSize.Large).ToImage();
-            menuItemOrientationLandscape.Icon = Images.StiDesignerWpfImages.Layout.OrientationLandscape(Base.StiImageSize.Large).ToImage();
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Orientation(Stimulsoft.Base.StiImageSize.Large), imageBigOrientation);
+            menuItemOrientationPortrait.Icon = Images.StiDesignerWpfImages.Layout.OrientationPortrait(Stimulsoft.Base.StiImageSize.Large).ToImage();
+            menuItemOrientationLandscape.Icon = Images.StiDesignerWpfImages.Layout.OrientationLandscape(Stimulsoft.Base.StiImageSize.Large).ToImage();
 
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Size(Base.StiImageSize.Large), imageBigSize);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Size(Stimulsoft.Base.StiImageSize.Large), imageBigSize);
 
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Columns(Base.StiImageSize.Large), imageBigColumns);
-            menuItemColumnsOne.Icon = Images.StiDesignerWpfImages.Layout.ColumnsOne(Base.StiImageSize.Large).ToImage();
-            menuItemColumnsTwo.Icon = Images.StiDesignerWpfImages.Layout.ColumnsTwo(Base.StiImageSize.Large).ToImage();
-            menuItemColumnsThree.Icon = Images.StiDesignerWpfImages.Layout.ColumnsThree(Base.StiImageSize.Large).ToImage();
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Columns(Stimulsoft.Base.StiImageSize.Large), imageBigColumns);
+            menuItemColumnsOne.Icon = Images.StiDesignerWpfImages.Layout.ColumnsOne(Stimulsoft.Base.StiImageSize.Large).ToImage();
+            menuItemColumnsTwo.Icon = Images.StiDesignerWpfImages.Layout.ColumnsTwo(Stimulsoft.Base.StiImageSize.Large).ToImage();
+            menuItemColumnsThree.Icon = Images.StiDesignerWpfImages.Layout.ColumnsThree(Stimulsoft.Base.StiImageSize.Large).ToImage();
 
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Watermark(Base.StiImageSize.Large), imageBigWatermark);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Layout.Watermark(Stimulsoft.Base.StiImageSize.Large), imageBigWatermark);
 
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowGrid(), biViewShowGridImage);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowHeaders(), imageShowHeaders);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowOrder(), imageShowOrder);
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowRulers(), imageShowRulers);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowQuickInfo(Base.StiImageSize.Large), imageBigQuickInfo);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.ShowQuickInfo(Stimulsoft.Base.StiImageSize.Large), imageBigQuickInfo);
 
             // Align-to-grid and the grid mode button both use the SwitchAlignToGrid picture.
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitInteractiveImage(Images.StiDesignerWpfImages.Editor.SwitchAlignToGrid(), imageViewAlignToGrid);
@@ -160,7 +160,7 @@ namespace ObtaFen.Ribbon
             miPageDelete.Icon = Images.StiDesignerWpfImages.Actions.Remove().ToImage();
             // MoveLeft is the only page command given an explicit size. MoveRight uses the
             // provider's default, so their sizes match only if that default is Small.
-            miPageMoveLeft.Icon = Images.StiDesignerWpfImages.Actions.MoveLeft(Base.StiImageSize.Small).ToImage();
+            miPageMoveLeft.Icon = Images.StiDesignerWpfImages.Actions.MoveLeft(Stimulsoft.Base.StiImageSize.Small).ToImage();
             miPageMoveRight.Icon = Images.StiDesignerWpfImages.Actions.MoveRight().ToImage();
             miPageSetup.Icon = Images.StiDesignerWpfImages.Actions.SetupPage().ToImage();
         }

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace ObtaFen.Styles
 {

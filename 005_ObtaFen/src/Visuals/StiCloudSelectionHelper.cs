@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace ObtaFen.Visuals
 {

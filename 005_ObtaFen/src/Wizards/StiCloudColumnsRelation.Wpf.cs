@@ -63,10 +63,10 @@ namespace ObtaFen.Wizards
         private void BuildRelations()
         {
             // Requires DataSource to be non-null; a null value would throw here.
-            Report.Dictionary.StiDataRelationsCollection relations = this.DataSource.GetParentRelations();
-            var parentRelations = new Report.Dictionary.StiDataRelationsCollection(null);
+            Stimulsoft.Report.Dictionary.StiDataRelationsCollection relations = this.DataSource.GetParentRelations();
+            var parentRelations = new Stimulsoft.Report.Dictionary.StiDataRelationsCollection(null);
 
-            foreach (Report.Dictionary.StiDataRelation relation in relations)
+            foreach (Stimulsoft.Report.Dictionary.StiDataRelation relation in relations)
             {
                 // Reference comparison: only relations whose parent is exactly this master
                 // instance are kept.
@@ -81,7 +81,7 @@ namespace ObtaFen.Wizards
             this.tvRelations.Items.Add(noneNode);
             ((Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)this.tvRelations.Items[0]).IsSelected = true;
 
-            foreach (Report.Dictionary.StiDataRelation relation in parentRelations)
+            foreach (Stimulsoft.Report.Dictionary.StiDataRelation relation in parentRelations)
             {
                 var image = relation.IsCloud
                     ? Images.StiDesignerWpfImages.Dictionary16.RelationCloud().ToDesignerImage()

@@ -108,7 +108,7 @@ namespace ObtaFen.Components.TextFormats
                 var forFormatEditorTypeName = customAttributes[0].EditorTypeName.Replace("Stimulsoft.Report.WpfDesign", "ObtaFen");
 
                 var editorType = Type.GetType(forFormatEditorTypeName);
-                return Base.StiActivator.CreateObject(editorType, formatService) as IStiFormatEditor;
+                return Stimulsoft.Base.StiActivator.CreateObject(editorType, formatService) as IStiFormatEditor;
             }
             return null;
         }

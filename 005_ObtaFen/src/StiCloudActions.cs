@@ -578,7 +578,7 @@ namespace ObtaFen
         /// <summary>
         /// Each command changes one view setting on the report, saves designer parameters and
         /// redraws. Quick-info commands redraw with Refresh when the overlay is on, and run a full
-        /// StiCloudUpdater.Update when it is off.
+        /// StiVisualUpdater.Update when it is off.
         /// </summary>
         public static class ViewOptions
         {
@@ -594,7 +594,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -610,7 +610,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -627,7 +627,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -659,7 +659,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -675,7 +675,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -691,7 +691,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -707,7 +707,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -723,7 +723,7 @@ namespace ObtaFen
                 }
                 else
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
             }
 
@@ -812,7 +812,7 @@ namespace ObtaFen
                 margins = Math.Round(margins, 1);
                 var page = designerControl.Report.GetCurrentPage();
                 page.Margins = new StiMargins((double)margins, (double)margins, (double)margins, (double)margins);
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             public static void InvokeMarginsNarrow(StiDesignerControl designerControl)
@@ -823,7 +823,7 @@ namespace ObtaFen
                 margins = Math.Round(margins, 1) / 2;
                 var page = designerControl.Report.GetCurrentPage();
                 page.Margins = new StiMargins((double)margins, (double)margins, (double)margins, (double)margins);
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             public static void InvokeMarginsWide(StiDesignerControl designerControl)
@@ -832,7 +832,7 @@ namespace ObtaFen
                 margins = Math.Round(margins, 1) * 2;
                 var page = designerControl.Report.GetCurrentPage();
                 page.Margins = new StiMargins((double)margins, (double)margins, (double)margins, (double)margins);
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             /// <summary>
@@ -843,7 +843,7 @@ namespace ObtaFen
             {
                 var page = designerControl.Report.GetCurrentPage();
                 page.Orientation = StiPageOrientation.Portrait;
-                StiCloudUpdater.Update(designerControl, true);
+                StiVisualUpdater.Update(designerControl, true);
                 // Tag carries the designer to TimerUpdatePage_Tick. The timer is stopped on its
                 // first tick, so it fires once.
                 var timerProcess = new DispatcherTimer { Tag = designerControl, Interval = TimeSpan.FromSeconds(1.05) };
@@ -855,7 +855,7 @@ namespace ObtaFen
             {
                 var page = designerControl.Report.GetCurrentPage();
                 page.Orientation = StiPageOrientation.Landscape;
-                StiCloudUpdater.Update(designerControl, true);
+                StiVisualUpdater.Update(designerControl, true);
                 var timerProcess = new DispatcherTimer { Tag = designerControl, Interval = TimeSpan.FromSeconds(1.05) };
                 timerProcess.Tick += new EventHandler(TimerUpdatePage_Tick);
                 timerProcess.Start();
@@ -869,7 +869,7 @@ namespace ObtaFen
             {
                 DispatcherTimer timerProcess = (DispatcherTimer)sender;
                 timerProcess.Stop();
-                StiCloudUpdater.UpdateSelectedItemsAndMovesRemaining((StiDesignerControl)timerProcess.Tag, true);
+                StiVisualUpdater.UpdateSelectedItemsAndMovesRemaining((StiDesignerControl)timerProcess.Tag, true);
             }
 
             public static void InvokeColumnsOne(StiDesignerControl designerControl)
@@ -878,21 +878,21 @@ namespace ObtaFen
                 // Zero columns counts as one: GetColumnsOneChecked treats any value below 2 as a
                 // single column.
                 page.Columns = 0;
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             public static void InvokeColumnsTwo(StiDesignerControl designerControl)
             {
                 var page = designerControl.Report.GetCurrentPage();
                 page.Columns = 2;
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             public static void InvokeColumnsThree(StiDesignerControl designerControl)
             {
                 var page = designerControl.Report.GetCurrentPage();
                 page.Columns = 3;
-                StiCloudUpdater.Update(designerControl);
+                StiVisualUpdater.Update(designerControl);
             }
 
             /// <summary>
@@ -1633,7 +1633,7 @@ namespace ObtaFen
                 if (designer.Report == null) return;
 
                 designer.Report.GetCurrentPage().SelectAll();
-                StiCloudUpdater.SimpleUpdateOnlySelection(designer);
+                StiVisualUpdater.SimpleUpdateOnlySelection(designer);
             }
 
             /// <summary>
@@ -1719,7 +1719,7 @@ namespace ObtaFen
                 designer.AddSelectedToPropertyGrid();
                 if (lineDeleted)
                 {
-                    StiCloudUpdater.Update(designer);
+                    StiVisualUpdater.Update(designer);
                 }
                 else
                 {
@@ -2077,7 +2077,7 @@ namespace ObtaFen
                     designer.Report.GetCurrentPage().SetLock(lockState);
                     designer.Refresh();
                     designer.InvokeSelectedObjectsChanged();
-                    StiCloudUpdater.SimpleUpdateOnlySelection(designer);
+                    StiVisualUpdater.SimpleUpdateOnlySelection(designer);
                 }
                 catch (Exception e)
                 {
@@ -2093,7 +2093,7 @@ namespace ObtaFen
                     designer.Report.GetCurrentPage().SetLink(linkState);
                     designer.Refresh();
                     designer.InvokeSelectedObjectsChanged();
-                    StiCloudUpdater.SimpleUpdateOnlySelection(designer);
+                    StiVisualUpdater.SimpleUpdateOnlySelection(designer);
                 }
                 catch (Exception e)
                 {

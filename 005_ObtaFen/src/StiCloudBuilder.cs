@@ -391,7 +391,7 @@ namespace ObtaFen
 
         public void RefreshDesigner(Boolean allowAnimation)
         {
-            StiCloudUpdater.Update(this.Designer, allowAnimation);
+            StiVisualUpdater.Update(this.Designer, allowAnimation);
             this.InvalidateRulers();
             this.RefreshPageNames();
         }
@@ -469,7 +469,7 @@ namespace ObtaFen
 
             this.Designer.InvokeRefreshDesigner();
             this.Designer.InvokeSelectedObjectsChanged();
-            StiCloudUpdater.SimpleUpdateOnlySelection(this.Designer);
+            StiVisualUpdater.SimpleUpdateOnlySelection(this.Designer);
             this.InvalidateRulers();
         }
         #endregion

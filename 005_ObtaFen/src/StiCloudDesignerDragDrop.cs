@@ -247,7 +247,7 @@ namespace ObtaFen
 
                 if (designer.ComponentsToUpdate.Count > 0)
                 {
-                    StiCloudUpdater.SimpleHighlightUpdate(designer);
+                    StiVisualUpdater.SimpleHighlightUpdate(designer);
                 }
             }
 

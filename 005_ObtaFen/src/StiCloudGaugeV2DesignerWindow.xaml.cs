@@ -142,7 +142,7 @@ namespace ObtaFen
                 if (IndicatorColumn != this.textBoxExpression.Text)
                 {
                     IndicatorColumn = this.textBoxExpression.Text;
-                    StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+                    StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
                 }        
             }   
         }
@@ -156,7 +156,7 @@ namespace ObtaFen
             if (IndicatorColumn != this.textBoxExpression.Text)
             {
                 IndicatorColumn = this.textBoxExpression.Text;
-                StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+                StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
             }
         }
 
@@ -168,14 +168,14 @@ namespace ObtaFen
         {
             this.gauge.Minimum = this.numericMinimum.Value;
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         private void NumericMaximum_ValueChanged(object sender, RoutedEventArgs e)
         {
             this.gauge.Maximum = this.numericMaximum.Value;
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace ObtaFen
                 this.gauge.Maximum = this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace ObtaFen
                 scale.Maximum = (float)this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace ObtaFen
                 scale.Maximum = (float)this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace ObtaFen
                 scale.Maximum = (float)this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace ObtaFen
                 scale.Maximum = (float)this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace ObtaFen
                 scale.Maximum = (float)this.numericMaximum.Value;
             }
             DesignerControl.Refresh();
-            StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+            StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
         }
         #endregion
 
@@ -423,7 +423,7 @@ namespace ObtaFen
                     container.Components.Insert(index, this.cloneGauge);
                 }
                 DesignerControl.Refresh();
-                StiCloudUpdater.Update(DesignerControl, false);
+                StiVisualUpdater.Update(DesignerControl, false);
             }
         }
 
@@ -471,7 +471,7 @@ namespace ObtaFen
                 IndicatorColumn = w.TextValue;
                 this.textBoxExpression.Focus();
                 this.textBoxExpression.Select(0, 0);
-                StiCloudUpdater.SimpleUpdate(DesignerControl, gauge);
+                StiVisualUpdater.SimpleUpdate(DesignerControl, gauge);
             }
         }
         #endregion

@@ -17,7 +17,7 @@ namespace ObtaFen
             // An "as" cast, so a component that is not StiImage is passed on as null.
             StiImage image = component as StiImage;
 
-            StiModalDialogLauncher.RunImageEditorWindow(this.DesignerControl, image, null, null, StiImageEditorWindow.StartTab.None);
+            StiModalDialogLauncher.RunImageEditorWindow(this.DesignerControl, image, null, null, StiCloudImageEditorWindow.StartTab.None);
             
             return System.Windows.Forms.DialogResult.OK;
         }

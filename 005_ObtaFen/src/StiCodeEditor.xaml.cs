@@ -174,15 +174,15 @@ namespace ObtaFen
             }
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
             var aggrServ = treeItem.Tag as StiAggregateFunctionService;
             if (aggrServ != null)

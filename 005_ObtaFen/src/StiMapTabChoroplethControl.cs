@@ -523,7 +523,7 @@ namespace ObtaFen
 
         private void MapType_Click(object sender, RoutedEventArgs e)
         {
-            var window = new StiMapCategoryWindow(map.Report)
+            var window = new StiCloudMapCategoryWindow(map.Report)
             {
                 Owner = this.designerMapWindow,
             };

@@ -29,7 +29,7 @@ namespace ObtaFen
 
         private StiCloudDataBuilderEx builder = new StiCloudDataBuilderEx();
 
-        private StiCloudMapDesignerWindow designerWindow;
+        private StiMapDesignerWindow designerWindow;
 
         private string dataSourceName;
 
@@ -74,7 +74,7 @@ namespace ObtaFen
         #endregion
 
         #region Methods
-        public StiMapTabDataSourceWindow(StiDesignerControl designerControl, StiCloudMapDesignerWindow designerWindow, StiMap map)
+        public StiMapTabDataSourceWindow(StiDesignerControl designerControl, StiMapDesignerWindow designerWindow, StiMap map)
         {
             this.InitializeComponent();
 

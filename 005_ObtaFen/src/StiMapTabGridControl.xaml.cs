@@ -23,7 +23,7 @@ namespace ObtaFen
     public partial class StiMapTabGridControl : UserControl
     {
         #region Variables
-        private StiCloudMapDesignerWindow designerMapWindow;
+        private StiMapDesignerWindow designerMapWindow;
         private StiMap map;
         #endregion
 
@@ -55,7 +55,7 @@ namespace ObtaFen
             this.dataGrid.ItemsSource = values;
         }
 
-        public StiMapTabGridControl(StiCloudMapDesignerWindow designerMapWindow, StiMap map)
+        public StiMapTabGridControl(StiMapDesignerWindow designerMapWindow, StiMap map)
         {
             this.InitializeComponent();
 

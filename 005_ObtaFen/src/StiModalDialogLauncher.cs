@@ -43,7 +43,7 @@ namespace ObtaFen
         /// </summary>
         private static StiGaugeV2DesignerWindow gaugeV2Designer = null;
         private static StiBarCodeEditorWindow barcodeDesigner = null;
-        private static StiImageEditorWindow imageEditorWindow = null;
+        private static StiCloudImageEditorWindow imageEditorWindow = null;
         private static StiSubReportPageSelectWindow subReportEditorWindow = null;
         private static StiConditionEditorWindow conditionEditorWindow = null;
         private static StiTextEditorWindow textEditorWindow = null;
@@ -311,7 +311,7 @@ namespace ObtaFen
             StiImage image,
             Window owner,
             EventHandler closedHandler = null,
-            StiImageEditorWindow.StartTab startTab = StiImageEditorWindow.StartTab.None)
+            StiCloudImageEditorWindow.StartTab startTab = StiCloudImageEditorWindow.StartTab.None)
         {
             if (imageEditorWindow != null)
             {
@@ -321,7 +321,7 @@ namespace ObtaFen
 
             var ownerWindow = owner == null ? designerControl.Parameters.GetRootWindow() : owner;
 
-            imageEditorWindow = new StiImageEditorWindow(designerControl, image, startTab)
+            imageEditorWindow = new StiCloudImageEditorWindow(designerControl, image, startTab)
             {
                 Owner = ownerWindow
             };

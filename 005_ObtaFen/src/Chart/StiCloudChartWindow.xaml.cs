@@ -57,10 +57,10 @@ namespace ObtaFen.Chart
         internal StiChart Chart;
         private StiCloudChartControl chartControl;
         private StiCloudSeriesControl seriesControl;
-        private StiCloudLabelsControl labelsControl;
+        private StiLabelsControl labelsControl;
         private StiCloudStylesControl stylesControl;
         private StiCloudAreaControl areaControl;
-        private StiCloudChartTypesControl typesWizardControl;
+        private StiChartTypesControl typesWizardControl;
         private StiChartSample chartSample;
         private bool resDialogResult = false;
 
@@ -83,7 +83,7 @@ namespace ObtaFen.Chart
             {
                 this.rightSeparator.Visibility = Visibility.Collapsed;
 
-                this.typesWizardControl = new StiCloudChartTypesControl();
+                this.typesWizardControl = new StiChartTypesControl();
                 this.pageChartPanel.Children.Add(this.typesWizardControl);
                 this.chartSample.Visibility = Visibility.Collapsed;
                 // One-shot timer: the tick handler stops and unsubscribes it, so the picker is
@@ -225,7 +225,7 @@ namespace ObtaFen.Chart
                     // Set only on first visit; afterwards the labels control positions the sample
                     // itself.
                     UpdateSamplePosition(0, 1, 2, 1, System.Windows.Visibility.Visible);
-                    this.labelsControl = new StiCloudLabelsControl(this);
+                    this.labelsControl = new StiLabelsControl(this);
                     this.pageLabels.Body = this.labelsControl;
                 }
                 else

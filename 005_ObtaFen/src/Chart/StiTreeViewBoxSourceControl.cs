@@ -20,7 +20,7 @@ namespace ObtaFen.Chart
         #region Fields
 
         private StiTreeView treeView;
-        private Dictionary.StiDataBuilderEx dataBuilder;
+        private Dictionary.StiCloudDataBuilderEx dataBuilder;
 
         #endregion
 
@@ -61,7 +61,7 @@ namespace ObtaFen.Chart
             if (this.Report == null) return;
 
             StiTreeViewItem noColumnItem = new StiTreeViewItem
-            { Header = Dictionary.StiDataBuilderEx.GetNodeContent(Dictionary.StiDataBuilderEx.NoColumn, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close().ToImage()) };
+            { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent(Dictionary.StiCloudDataBuilderEx.NoColumn, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close().ToImage()) };
 
             foreach (StiDataSource dataSource in this.Report.DataSources)
             {
@@ -96,10 +96,10 @@ namespace ObtaFen.Chart
             // shows NoColumn in the text box.
             if (treeViewItem.Tag is StiDataColumn)
             {
-                columnPath = Dictionary.StiDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
+                columnPath = Dictionary.StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
             }
 
-            this.textBoxDictionary.Text = columnPath == null ? Dictionary.StiDataBuilderEx.NoColumn : columnPath;
+            this.textBoxDictionary.Text = columnPath == null ? Dictionary.StiCloudDataBuilderEx.NoColumn : columnPath;
             // Unchecking the drop-down button closes the tree once a choice is made.
             this.dropDownButtonColumnRun.IsChecked = false;
             // The selected tree item, not the path text, is passed as the event source, so
@@ -129,7 +129,7 @@ namespace ObtaFen.Chart
             // must not run there.
             if (DesignerProperties.GetIsInDesignMode(this)) return;
 
-            this.dataBuilder = new Dictionary.StiDataBuilderEx();
+            this.dataBuilder = new Dictionary.StiCloudDataBuilderEx();
 
             this.treeView = new StiTreeView { Margin = new Thickness(2), BorderThickness = new Thickness(0), Width = 250, Height = 300 };
             StiTreeViewHelper.InitSelectionElementsOnRightButton(this.treeView);

@@ -103,7 +103,7 @@ namespace ObtaFen.Components
             this.listBoxConditions.SelectedIndex = this.listBoxConditions.Items.Count - 1;
         }
 
-        private StiCloudConditionZoneControl AddLevelHightlight(string item, string condition, string column, string value1, string value2, string dataType, string expression,
+        private StiConditionZoneControl AddLevelHightlight(string item, string condition, string column, string value1, string value2, string dataType, string expression,
             Color textColor, Color backColor, System.Drawing.Font font, bool enabled, bool canAssignExpression, string assignExpression, object tag, string style, StiConditionBorderSides sides, StiConditionPermissions perms, bool breakIfTrue)
         {
             var conditionZoneControl = AddLevelHightlightControl(textColor, backColor, font, enabled, StiFilterMode.And, canAssignExpression, assignExpression, style, sides, perms, breakIfTrue);
@@ -116,10 +116,10 @@ namespace ObtaFen.Components
             return conditionZoneControl;
         }
 
-        private StiCloudConditionZoneControl AddLevelHightlightControl(Color textColor, Color backColor, System.Drawing.Font font, bool enabled, StiFilterMode filterMode, bool canAssignExpression, string assignExpression, string style,
+        private StiConditionZoneControl AddLevelHightlightControl(Color textColor, Color backColor, System.Drawing.Font font, bool enabled, StiFilterMode filterMode, bool canAssignExpression, string assignExpression, string style,
             StiConditionBorderSides sides, StiConditionPermissions perms, bool breakIfTrue)
         {
-            var conditionZoneControl = new StiCloudConditionZoneControl(this, this.report, this.allowExpression, this.component, sides);
+            var conditionZoneControl = new StiConditionZoneControl(this, this.report, this.allowExpression, this.component, sides);
             conditionZoneControl.toolButtonAddLevel.Click += new RoutedEventHandler(ButtonAddLevel_Click);
 
             // blockUpdateSample suppresses sample redraws while the fields below are filled in one
@@ -215,10 +215,10 @@ namespace ObtaFen.Components
             this.listBoxConditions.SelectedIndex = this.listBoxConditions.Items.Count - 1;
         }
 
-        private StiCloudDataBarConditionZoneControl AddLevelDataBarControl(string column, StiBrushType brushType, Color positiveColor, Color negativeColor, bool showBorder, Color positiveBorderColor, Color negativeBorderColor,
+        private StiDataBarConditionZoneControl AddLevelDataBarControl(string column, StiBrushType brushType, Color positiveColor, Color negativeColor, bool showBorder, Color positiveBorderColor, Color negativeBorderColor,
             StiDataBarDirection direction, StiMinimumType minimum, float minimumValue, StiMaximumType maximum, float maximumValue, object tag)
         {
-            var conditionZoneControl = new StiCloudDataBarConditionZoneControl(this.component as StiText, this);
+            var conditionZoneControl = new StiDataBarConditionZoneControl(this.component as StiText, this);
             conditionZoneControl.Tag = tag;
 
             conditionZoneControl.comboBoxBrush.Items.Clear();
@@ -343,10 +343,10 @@ namespace ObtaFen.Components
             this.listBoxConditions.SelectedIndex = this.listBoxConditions.Items.Count - 1;
         }
 
-        private StiCloudColorScaleConditionZoneControl AddLevelColorScaleControl(string column, StiColorScaleType scaleType, Color minimumColor, Color midColor, Color maximumColor,
+        private StiColorScaleConditionZoneControl AddLevelColorScaleControl(string column, StiColorScaleType scaleType, Color minimumColor, Color midColor, Color maximumColor,
             StiMinimumType minimum, float minimumValue, StiMidType mid, float midValue, StiMaximumType maximum, float maximumValue, object tag)
         {
-            var conditionZoneControl = new StiCloudColorScaleConditionZoneControl(this);
+            var conditionZoneControl = new StiColorScaleConditionZoneControl(this);
             conditionZoneControl.Tag = tag;
 
             conditionZoneControl.comboBoxScaleType.Items.Clear();
@@ -616,9 +616,9 @@ namespace ObtaFen.Components
             return conditionZoneControl;
         }
 
-        private StiCloudConditionItemZoneControl AddLevelFilterCondition(string item, string condition, string column, string value1, string value2, string dataType, string expression)
+        private StiConditionItemZoneControl AddLevelFilterCondition(string item, string condition, string column, string value1, string value2, string dataType, string expression)
         {
-            var item1 = new StiCloudConditionItemZoneControl(this, this.designerControl, this.report);
+            var item1 = new StiConditionItemZoneControl(this, this.designerControl, this.report);
             item1.comboBoxItem.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterItemValue"));
             item1.comboBoxItem.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterItemExpression"));
             // Item, condition and data type are chosen by their localized text. The
@@ -787,7 +787,7 @@ namespace ObtaFen.Components
             }
         }
 
-        internal StiFilter GetFilterCondition(StiCloudConditionItemZoneControl control)
+        internal StiFilter GetFilterCondition(StiConditionItemZoneControl control)
         {
             var filterItem = StiFilterItem.Value;
             var value1 = control.tbValue1.Text;
@@ -1030,7 +1030,7 @@ namespace ObtaFen.Components
 
                     string item = string.Empty;
                     string dataType;
-                    StiCloudConditionItemZoneControl itemZoneControl;
+                    StiConditionItemZoneControl itemZoneControl;
                     switch (arg.Item)
                     {
                         case StiFilterItem.Value:
@@ -1227,7 +1227,7 @@ namespace ObtaFen.Components
 
             // The button's Tag is expected to hold its zone control, and the new row is attached
             // to that control.
-            var conditionZoneControl = ((Button)sender).Tag as StiCloudConditionZoneControl;
+            var conditionZoneControl = ((Button)sender).Tag as StiConditionZoneControl;
             conditionZoneControl.panelConditions.Children.Add(item);
             item.Tag = conditionZoneControl;
             item.conditionZoneControl = conditionZoneControl;
@@ -1238,7 +1238,7 @@ namespace ObtaFen.Components
         {
             // The panel's Tag holds the row control set in AddLevelFilterCondition. The row knows
             // which zone control contains it.
-            var panel = ((ElementPanel)sender).Tag as StiCloudConditionItemZoneControl;
+            var panel = ((ElementPanel)sender).Tag as StiConditionItemZoneControl;
             panel.conditionZoneControl.panelConditions.Children.Remove(panel);
 
             panel.conditionZoneControl.UpdateStates();

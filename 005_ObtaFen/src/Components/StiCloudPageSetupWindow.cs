@@ -901,8 +901,8 @@ namespace ObtaFen.Components
 
             await System.Threading.Tasks.Task.Delay(50);
 
-            StiCloudUpdater.Update(designerControl, true);
-            StiCloudUpdater.UpdatePageWatermark(designerControl);
+            StiVisualUpdater.Update(designerControl, true);
+            StiVisualUpdater.UpdatePageWatermark(designerControl);
 
             // A one-shot timer delays the selection and move refresh until the updates above have
             // settled. Timer_Tick stops it on the first tick.
@@ -920,7 +920,7 @@ namespace ObtaFen.Components
 
             timer.Stop();
 
-            StiCloudUpdater.UpdateSelectedItemsAndMovesRemaining(designerControl, true);
+            StiVisualUpdater.UpdateSelectedItemsAndMovesRemaining(designerControl, true);
         }
 
         private void SliderWatermarkImageTransparency_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)

@@ -585,7 +585,7 @@ namespace ObtaFen.Components
                 var name = (sender as MenuItem).Header as string;
                 report.ApplyStyleCollection(name);
                 designerControl.UpdateAllComponents = true;
-                StiCloudUpdater.SimpleInvalidateAllComponents(this.designerControl);
+                StiVisualUpdater.SimpleInvalidateAllComponents(this.designerControl);
             }
         }
 

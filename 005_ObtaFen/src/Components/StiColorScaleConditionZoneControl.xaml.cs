@@ -77,7 +77,7 @@ namespace ObtaFen.Components
 
             // The placeholder for "no column" is saved as an empty column name.
             string columnValue = dropDownButtonColumnRun.Header.ToString();
-            if (columnValue == StiDataBuilderEx.NoColumn) columnValue = string.Empty;
+            if (columnValue == StiCloudDataBuilderEx.NoColumn) columnValue = string.Empty;
 
             var condition = new StiColorScaleCondition(columnValue, scaleType,
                 color1, color2, color3,

@@ -29,7 +29,7 @@ namespace ObtaFen.Components
         internal StiReport report;
         private bool Lock;
         internal StiComponent component;
-        internal StiDataBuilderEx dataBuilder;
+        internal StiCloudDataBuilderEx dataBuilder;
         #endregion
         internal bool AllowExpression
         {
@@ -333,7 +333,7 @@ namespace ObtaFen.Components
             // An empty column is shown as the NoColumn placeholder; GetFilterCondition turns that
             // placeholder back into an empty string.
             if (string.IsNullOrEmpty(column))
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
 
             zoneControl.dropDownButtonColumnRun.Header = column;
             zoneControl.colorBoxPositiveColor.SelectedColor = StiColorHelper.ColorToWpfColor(positiveColor);
@@ -435,7 +435,7 @@ namespace ObtaFen.Components
 
 
             if (string.IsNullOrEmpty(column))
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
 
             zoneControl.dropDownButtonColumnRun.Header = column;
 
@@ -528,7 +528,7 @@ namespace ObtaFen.Components
             SetItemToIconSetControl(item5, zoneControl.panelItem5, zoneControl.buttonIcon5, zoneControl.comboBoxOperation5, zoneControl.comboBoxType5, zoneControl.textBoxValue5);
 
             if (string.IsNullOrEmpty(column))
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
 
             zoneControl.dropDownButtonColumnRun.Header = column;
 
@@ -634,7 +634,7 @@ namespace ObtaFen.Components
             itemView.comboBoxItem.Text = item;
 
             if (string.IsNullOrEmpty(column))
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
 
             itemView.dropDownButtonColumnRun.Header = column;
             itemView.textBoxExpression.Text = expression;
@@ -732,7 +732,7 @@ namespace ObtaFen.Components
             // and icon set below, because AddLevelDataBarControl casts the component to StiText.
             this.AllowExpression = component is StiText;
 
-            this.dataBuilder = new StiDataBuilderEx();
+            this.dataBuilder = new StiCloudDataBuilderEx();
 
             DoScaling();
 
@@ -828,7 +828,7 @@ namespace ObtaFen.Components
             // loading.
             string expression = "{" + control.textBoxExpression.Text + "}";
             string column = ((DropDownButtonBase)control.dropDownButtonColumnRun).Header.ToString();
-            if (column == StiDataBuilderEx.NoColumn) column = string.Empty;
+            if (column == StiCloudDataBuilderEx.NoColumn) column = string.Empty;
 
             if (control.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValue"))
             {
@@ -1148,10 +1148,10 @@ namespace ObtaFen.Components
             var treeViewItem = treeView.SelectedItem as StiTreeViewItem;
             if (treeViewItem != null)
             {
-                string column = StiDataBuilderEx.NoColumn;
+                string column = StiCloudDataBuilderEx.NoColumn;
                 if (treeViewItem.Tag is Report.Dictionary.StiDataColumn)
                 {
-                    column = StiDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
+                    column = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
                 }
 
                 // The tree's Tag holds the zone control that opened the column picker, and

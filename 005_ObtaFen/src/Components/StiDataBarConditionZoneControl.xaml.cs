@@ -106,7 +106,7 @@ namespace ObtaFen.Components
             // The header holds the column chosen in the tree. The placeholder for no column is
             // stored as an empty name.
             string runningTotalName = this.dropDownButtonColumnRun.Header.ToString();
-            if (runningTotalName == StiDataBuilderEx.NoColumn) runningTotalName = string.Empty;
+            if (runningTotalName == StiCloudDataBuilderEx.NoColumn) runningTotalName = string.Empty;
 
             var condition = new StiDataBarCondition(runningTotalName, brushType, positiveColor, negativeColor, showBorder, positiveBorderColor, negativeBorderColor,
                 direction, minType, minValue, maxType, maxValue, this.numBoxPadding.Value, this.numBoxCornerRadius.Value, this.radioButtonOverlay.IsChecked.GetValueOrDefault() ? StiDataBarTextPlacement.Overlay : StiDataBarTextPlacement.Inside,

@@ -42,7 +42,7 @@ namespace ObtaFen.Components
 		private StiDesignerControl designerControl;
 		private StiDataRelation selectedRelation;
 		private StiDataRelationsCollection relations;
-		private StiDataBuilderEx builder;
+		private StiCloudDataBuilderEx builder;
 		private StiComponent component;
 		#endregion
 
@@ -164,7 +164,7 @@ namespace ObtaFen.Components
 
 			var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
             {
-				Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NotAssigned, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+				Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NotAssigned, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
 			};
 			this.treeViewDataSources.Items.Add(noneNode);
 			// "Not assigned" is selected first and stays selected unless a node matching the
@@ -175,7 +175,7 @@ namespace ObtaFen.Components
 			{
 				var dataSourcesNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 				{
-					Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
+					Header = StiCloudDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
 					IsExpanded = true
 				};
 				this.treeViewDataSources.Items.Add(dataSourcesNode);
@@ -184,7 +184,7 @@ namespace ObtaFen.Components
 				{
 					var nodeDataSource = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 					{
-						Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSource())),
+						Header = StiCloudDataBuilderEx.GetNodeContent(dataSource.ToString(), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSource())),
 						Tag = dataSource
 					};
 
@@ -207,7 +207,7 @@ namespace ObtaFen.Components
 					{
 						categoryNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 						{
-							Header = StiDataBuilderEx.GetNodeContent(categoryName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database())),
+							Header = StiCloudDataBuilderEx.GetNodeContent(categoryName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Database())),
                             IsExpanded = true
                         };
 						dataSourcesNode.Items.Add(categoryNode);
@@ -232,7 +232,7 @@ namespace ObtaFen.Components
                 {
                     IsExpanded = true
                 };
-                businessObjecstNode.Header = StiDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
+                businessObjecstNode.Header = StiCloudDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
                 this.treeViewDataSources.Items.Add(businessObjecstNode);
 
                 // Lists business objects without their columns. Children are filled lazily when a
@@ -782,7 +782,7 @@ namespace ObtaFen.Components
 			this.treeViewRelations.InitSelectionElementsOnRightButton();
 			this.treeViewMasterComponent.InitSelectionElementsOnRightButton();
 
-			this.builder = new StiDataBuilderEx();
+			this.builder = new StiCloudDataBuilderEx();
 			this.filtersDataSourceControl.OwnerWindow = ownerWindow;
 			this.filtersBusinessObjectControl.OwnerWindow = ownerWindow;
 

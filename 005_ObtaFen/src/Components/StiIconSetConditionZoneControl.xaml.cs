@@ -100,7 +100,7 @@ namespace ObtaFen.Components
             var columnText = this.dropDownButtonColumnRun.Header.ToString();
             // The NoColumn placeholder caption means no column was chosen, and it is saved as an
             // empty string.
-            if (columnText == StiDataBuilderEx.NoColumn)
+            if (columnText == StiCloudDataBuilderEx.NoColumn)
                 columnText = string.Empty;
 
             // The Tag is carried over so the caller can match the saved condition to the one this

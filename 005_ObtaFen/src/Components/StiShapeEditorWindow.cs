@@ -44,7 +44,7 @@ namespace ObtaFen.Components
         /// </summary>
         private readonly StiShape cloneShape;
 
-        private readonly StiShapeToolboxControl shapeControl;
+        private readonly StiCloudShapeToolboxControl shapeControl;
 
         #endregion
 
@@ -424,7 +424,7 @@ namespace ObtaFen.Components
             LocalizeInternal();
 
             //shape control
-            shapeControl = new StiShapeToolboxControl(designerControl, shapeControl, ButtonType_Click);
+            shapeControl = new StiCloudShapeToolboxControl(designerControl, shapeControl, ButtonType_Click);
             buttonType.DropDownContent = shapeControl;
             RefreshButtonType();
             RefreshButtonBorderStyle();

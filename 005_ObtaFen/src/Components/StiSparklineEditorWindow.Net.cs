@@ -419,7 +419,7 @@ namespace ObtaFen.Components
             {
                 bool dataColumnUsed = dataColumn == dataColumn1;
 
-                var img = StiDataBuilderEx.GetImagePathFromColumn(dataColumn1);
+                var img = StiCloudDataBuilderEx.GetImagePathFromColumn(dataColumn1);
 
                 var textBlock = new TextBlock
                 {

@@ -503,15 +503,15 @@ namespace ObtaFen.Components
             }
             if (treeItem.Tag is StiDataColumn)
             {
-                str = "{" + StiDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
+                str = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
             }
             if (treeItem.Tag is StiDataParameter)
             {
-                str = StiDataBuilderEx.GetParameterPathFromNode((StiTreeViewItem)treeItem);
+                str = StiCloudDataBuilderEx.GetParameterPathFromNode((StiTreeViewItem)treeItem);
             }
             if (treeItem.Tag is PropertyInfo)
             {
-                str = StiDataBuilderEx.GetPropertyInfoPathFromNode((StiTreeViewItem)treeItem);
+                str = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode((StiTreeViewItem)treeItem);
             }
             if (treeItem.Tag is StiAggregateFunctionService)
             {

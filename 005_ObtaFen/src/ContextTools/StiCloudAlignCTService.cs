@@ -31,11 +31,11 @@ namespace ObtaFen.ContextTools
 			}
 		}
 
-        public override StiCloudCTServiceID GroupCategory
+        public override StiCTServiceID GroupCategory
         {
             get
             {
-                return StiCloudCTServiceID.Layout;
+                return StiCTServiceID.Layout;
             }
         }
         #endregion

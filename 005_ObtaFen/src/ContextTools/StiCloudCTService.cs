@@ -24,7 +24,7 @@ namespace ObtaFen.ContextTools
             }
         }
 
-        public abstract StiCloudCTServiceID GroupCategory { get; }
+        public abstract StiCTServiceID GroupCategory { get; }
         #endregion
 
         #region Methods

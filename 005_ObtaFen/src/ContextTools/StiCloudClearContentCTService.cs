@@ -30,11 +30,11 @@ namespace ObtaFen.ContextTools
             }
         }
 
-        public override StiCloudCTServiceID GroupCategory
+        public override StiCTServiceID GroupCategory
         {
             get
             {
-                return StiCloudCTServiceID.Tools;
+                return StiCTServiceID.Tools;
             }
         }
         #endregion

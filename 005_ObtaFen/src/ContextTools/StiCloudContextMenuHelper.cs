@@ -54,8 +54,8 @@ namespace ObtaFen.ContextTools
 
             // Services are grouped by category. A separator goes only between groups, never
             // between services of one group.
-            var contextMenuControlsDic = new Dictionary<StiCloudCTServiceID, List<StiCloudCTService>>();
-            var topPanelItemsDic = new Dictionary<StiCloudCTServiceID, List<StiCloudCTService>>();
+            var contextMenuControlsDic = new Dictionary<StiCTServiceID, List<StiCloudCTService>>();
+            var topPanelItemsDic = new Dictionary<StiCTServiceID, List<StiCloudCTService>>();
 
             var contextMenu = new CloudContextMenu();
 

@@ -28,11 +28,11 @@ namespace ObtaFen.ContextTools
 			}
 		}
 
-        public override StiCloudCTServiceID GroupCategory
+        public override StiCTServiceID GroupCategory
         {
             get
             {
-                return StiCloudCTServiceID.Design;
+                return StiCTServiceID.Design;
             }
         }
 

@@ -21,7 +21,7 @@ namespace ObtaFen.ContextTools
         #region Properties
         public override StiPageType PageType => StiPageType.Page;
         
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.Tools;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.Tools;
         #endregion
 
         #region Methods

@@ -18,7 +18,7 @@ namespace ObtaFen.ContextTools
 
         public override bool AllowTopPanel => true;
 
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.Object;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.Object;
         #endregion
 
         #region Methods

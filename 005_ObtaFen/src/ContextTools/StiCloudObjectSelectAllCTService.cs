@@ -18,7 +18,7 @@ namespace ObtaFen.ContextTools
 
         public override bool AllowTopPanel => true;
 
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.SelectAll;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.SelectAll;
         #endregion
 
         #region Methods

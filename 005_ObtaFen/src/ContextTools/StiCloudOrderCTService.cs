@@ -17,7 +17,7 @@ namespace ObtaFen.ContextTools
         #region Properties
         public override StiPageType PageType => StiPageType.TopPanel;
 
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.Layout;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.Layout;
         #endregion
 
         #region Methods

@@ -15,7 +15,7 @@ namespace ObtaFen.ContextTools
         #region Properties
         public override StiPageType PageType => StiPageType.TopPanel;
 
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.Page;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.Page;
         #endregion
 
         #region Methods

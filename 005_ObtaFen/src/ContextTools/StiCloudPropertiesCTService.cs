@@ -19,7 +19,7 @@ namespace ObtaFen.ContextTools
         /// </summary>
         public override bool AllowTopPanel => false;
 
-        public override StiCloudCTServiceID GroupCategory => StiCloudCTServiceID.Properties;
+        public override StiCTServiceID GroupCategory => StiCTServiceID.Properties;
         #endregion
 
         #region Methods

@@ -15,7 +15,7 @@ namespace ObtaFen.ContextTools
     {
         public override StiPageType PageType { get { return StiPageType.All; } }
 
-        public override StiCloudCTServiceID GroupCategory { get { return StiCloudCTServiceID.Layout; } }
+        public override StiCTServiceID GroupCategory { get { return StiCTServiceID.Layout; } }
 
         public override StiMenuItem CreateMenuItem(StiDesignerControl designer)
         {

@@ -17,7 +17,7 @@ namespace ObtaFen.ContextTools
         #region StiCloudCTService override
         public override StiPageType PageType { get { return StiPageType.Dashboard; } }
 
-        public override StiCloudCTServiceID GroupCategory { get { return StiCloudCTServiceID.Object; } }
+        public override StiCTServiceID GroupCategory { get { return StiCTServiceID.Object; } }
 
         public override StiMenuItem CreateMenuItem(StiDesignerControl designer)
         {

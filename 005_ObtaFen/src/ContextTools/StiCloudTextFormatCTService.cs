@@ -31,11 +31,11 @@ namespace ObtaFen.ContextTools
 
         public override bool AllowTopPanel => true;
         
-        public override StiCloudCTServiceID GroupCategory
+        public override StiCTServiceID GroupCategory
         {
             get
             {
-                return StiCloudCTServiceID.Tools;
+                return StiCTServiceID.Tools;
             }
         }
         #endregion

@@ -44,8 +44,8 @@ namespace ObtaFen.CrossTab
         private System.Collections.Hashtable CreatedTotals = new System.Collections.Hashtable();
         private Point lastMouseDown;
         private StiCrossTab selectedCrossTab;
-        private StiDataBuilderEx dataBuilder = new StiDataBuilderEx();
-        private StiDataBuilderEx builder = new StiDataBuilderEx();
+        private StiCloudDataBuilderEx dataBuilder = new StiCloudDataBuilderEx();
+        private StiCloudDataBuilderEx builder = new StiCloudDataBuilderEx();
         #endregion
 
         #region Properties
@@ -187,7 +187,7 @@ namespace ObtaFen.CrossTab
         /// </summary>
         private string GetColumn()
         {
-            return "{" + StiDataBuilderEx.GetColumnPathFromNode(tvDataSourceColumns.SelectedItem as StiTreeViewItem, false) + "}";
+            return "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(tvDataSourceColumns.SelectedItem as StiTreeViewItem, false) + "}";
         }
 
         private void UpdatePropertyGrid()
@@ -1003,7 +1003,7 @@ namespace ObtaFen.CrossTab
             tvDataSources.Items.Clear();
             var stiNone = new StiTreeViewItem
             {
-                Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NotAssigned, StiControlsWpfImages.Dictionary.Close().ToImage())
+                Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NotAssigned, StiControlsWpfImages.Dictionary.Close().ToImage())
             };
             tvDataSources.Items.Add(stiNone);
             stiNone.IsSelected = true;
@@ -1014,7 +1014,7 @@ namespace ObtaFen.CrossTab
             {
                 var stiDataSource = new StiTreeViewItem
                 {
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"),
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"),
                         StiControlsWpfImages.Dictionary.DataSources().ToImage()),
                     IsExpanded = true
                 };
@@ -1025,7 +1025,7 @@ namespace ObtaFen.CrossTab
                 {
                     var node = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(dataSource.ToString(),
                             StiControlsWpfImages.Dictionary.DataSource(StiImageSize.Normal).ToImage()),
                         Tag = dataSource
                     };
@@ -1045,7 +1045,7 @@ namespace ObtaFen.CrossTab
                     {
                         item = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(category,
+                            Header = StiCloudDataBuilderEx.GetNodeContent(category,
                                 StiControlsWpfImages.Dictionary.Database(StiImageSize.Normal).ToImage()),
                             IsExpanded = true
                         };
@@ -1067,7 +1067,7 @@ namespace ObtaFen.CrossTab
                 var stiDataSource = new StiTreeViewItem
                 {
                     IsExpanded = true,
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"),
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"),
                         StiControlsWpfImages.Dictionary.BusinessObject().ToImage())
                 };
                 tvDataSources.Items.Add(stiDataSource);
@@ -1091,7 +1091,7 @@ namespace ObtaFen.CrossTab
 
             // Falls back to the not-assigned text when neither lookup set a header.
             if (treeViewBoxDataSource.Header == null)
-                treeViewBoxDataSource.Header = StiDataBuilderEx.NotAssigned;
+                treeViewBoxDataSource.Header = StiCloudDataBuilderEx.NotAssigned;
 
             tvDataSources.PreviewMouseDoubleClick += tvDataSourcesPreviewMouseDoubleClick;
 
@@ -1661,7 +1661,7 @@ namespace ObtaFen.CrossTab
                     }
                     else
                     {
-                        treeViewBoxDataSource.Header = StiDataBuilderEx.NotAssigned;
+                        treeViewBoxDataSource.Header = StiCloudDataBuilderEx.NotAssigned;
                     }
                     
                     treeViewBoxDataSource.ClosePopup();

@@ -138,7 +138,7 @@ namespace ObtaFen.Dictionary
             
             var columnsNode = new StiTreeViewItem
             {
-                Header = StiDataBuilderEx.GetNodeContent(
+                Header = StiCloudDataBuilderEx.GetNodeContent(
                             StiLocalization.Get("PropertyMain", "Columns"),
                             StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.ColumnsOrder()))
             };
@@ -154,7 +154,7 @@ namespace ObtaFen.Dictionary
             {
                 var node = new StiTreeViewItem
                 {
-                    Header = StiDataBuilderEx.GetNodeContent(
+                    Header = StiCloudDataBuilderEx.GetNodeContent(
                                 column.Name,
                                 column is StiCalcDataColumn ? 
                                 StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.CalcColumn()) : 

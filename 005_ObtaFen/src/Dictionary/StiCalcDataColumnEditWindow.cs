@@ -321,17 +321,17 @@ namespace ObtaFen.Dictionary
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is StiAggregateFunctionService aggregate)

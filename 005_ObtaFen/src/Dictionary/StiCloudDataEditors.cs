@@ -1308,7 +1308,7 @@ namespace ObtaFen.Dictionary
         {
             var parentWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
 
-            StiCloudDataStoreSourceEditWindow editWindow = new StiCloudDataStoreSourceEditWindow(designerControl, dictionary, adapter, dataSource as StiDataStoreSource, false)
+            StiDataStoreSourceEditWindow editWindow = new StiDataStoreSourceEditWindow(designerControl, dictionary, adapter, dataSource as StiDataStoreSource, false)
             {
                 Title = Loc.Get("FormDictionaryDesigner", "DataSourceEdit"),
             };
@@ -1334,7 +1334,7 @@ namespace ObtaFen.Dictionary
         {
             var parentWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
 
-            StiCloudDataStoreSourceEditWindow newWindow = new StiCloudDataStoreSourceEditWindow(designerControl, dictionary, adapter, dataSource as StiDataStoreSource, true)
+            StiDataStoreSourceEditWindow newWindow = new StiDataStoreSourceEditWindow(designerControl, dictionary, adapter, dataSource as StiDataStoreSource, true)
             {
                 Title = Loc.Get("FormDictionaryDesigner", "DataSourceNew"),
             };

@@ -37,7 +37,7 @@ namespace ObtaFen.Dictionary
             // Components refer to their data source by name, so the name before editing is kept to
             // detect a rename and repoint those components.
             var oldName = dataSource.Name;
-            var editWindow = new StiCloudDataStoreSourceEditWindow(designer, currentReport.Dictionary, adapter, dataSource, false);
+            var editWindow = new StiDataStoreSourceEditWindow(designer, currentReport.Dictionary, adapter, dataSource, false);
             editWindow.Title = StiLocalization.Get("FormDictionaryDesigner", "DataSourceEdit");
 
             var ownerWindowTemp = ownerWindow == null ? designer.Parameters.GetRootWindow() : ownerWindow;

@@ -28,7 +28,7 @@ namespace ObtaFen.Dictionary
         private List<StiDataSource> dataSources = new List<StiDataSource>();
 		private bool isFormClosing = false;
         private bool allowExceptionRes = false;
-        private StiCloudDataStoreSourceEditWindow dataStoreSourceEditWindow = null;
+        private StiDataStoreSourceEditWindow dataStoreSourceEditWindow = null;
         #endregion
 
         #region Properties
@@ -286,7 +286,7 @@ namespace ObtaFen.Dictionary
 
             dataSource.NameInSource = sqlDatabase.Name;
 
-            this.dataStoreSourceEditWindow = new StiCloudDataStoreSourceEditWindow(this.designer, dictionary, serviceBase, dataSource, true)
+            this.dataStoreSourceEditWindow = new StiDataStoreSourceEditWindow(this.designer, dictionary, serviceBase, dataSource, true)
             {
                 Owner = this,
                 Title = StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew"),

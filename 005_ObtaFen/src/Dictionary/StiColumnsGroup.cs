@@ -74,7 +74,7 @@ namespace ObtaFen.Dictionary
                 var control = (StiGroupZoneControl)item.Tag;
 
                 string groups = control.comboBoxColumn.Header.ToString();
-                if (groups == StiDataBuilderEx.NoColumn)
+                if (groups == StiCloudDataBuilderEx.NoColumn)
                 {
                     list.Add(string.Empty);
                 }
@@ -105,14 +105,14 @@ namespace ObtaFen.Dictionary
 
         private void AddLevel()
         {
-            this.AddLevel(StiDataBuilderEx.NoColumn);
+            this.AddLevel(StiCloudDataBuilderEx.NoColumn);
         }
 
         private void AddLevel(string column)
         {
             if (string.IsNullOrEmpty(column))
             {
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
             }
 
             var control = new StiGroupZoneControl(this);

@@ -89,8 +89,8 @@ namespace ObtaFen.Dictionary
                 }
 
                 names[name] = name;
-                list.Add(total == StiDataBuilderEx.NoColumn ? string.Empty : total);
-                list.Add(function == StiDataBuilderEx.NoColumn ? string.Empty : function);
+                list.Add(total == StiCloudDataBuilderEx.NoColumn ? string.Empty : total);
+                list.Add(function == StiCloudDataBuilderEx.NoColumn ? string.Empty : function);
                 list.Add(name);
             }
             return list.ToArray();
@@ -106,25 +106,25 @@ namespace ObtaFen.Dictionary
 
         private void AddLevel()
         {
-            this.AddLevel(StiDataBuilderEx.NoColumn, StiDataBuilderEx.NoColumn, string.Empty);
+            this.AddLevel(StiCloudDataBuilderEx.NoColumn, StiCloudDataBuilderEx.NoColumn, string.Empty);
         }
 
         private void AddLevel(string column, string function, string name)
         {
             if (string.IsNullOrEmpty(function))
             {
-                function = StiDataBuilderEx.NoColumn;
+                function = StiCloudDataBuilderEx.NoColumn;
             }
             if (string.IsNullOrEmpty(column))
             {
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
             }
 
             var control = new StiResultsZoneControl(this);
 
             control.comboBoxColumn.Header = column;
 
-            control.comboBoxFunction.Items.Add(StiDataBuilderEx.NoColumn);
+            control.comboBoxFunction.Items.Add(StiCloudDataBuilderEx.NoColumn);
             control.comboBoxFunction.Items.Add("Sum");
             control.comboBoxFunction.Items.Add("SumDistinct");
             control.comboBoxFunction.Items.Add("Count");

@@ -28,7 +28,7 @@ namespace ObtaFen.Dictionary
         {
             get
             {
-                return StiDataBuilderEx.GetDataColumnImageFromType(this.column.Type);
+                return StiCloudDataBuilderEx.GetDataColumnImageFromType(this.column.Type);
             }
         }
 

@@ -165,7 +165,7 @@ namespace ObtaFen.Dictionary
 
             var columnsItem = new StiTreeViewItem
             {
-                Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Columns"), StiControlsWpfImages.Dictionary.DataColumn().ToImage())
+                Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Columns"), StiControlsWpfImages.Dictionary.DataColumn().ToImage())
             };
             StiTreeViewItem columnsItemRes = columnsItem;
             this.treeViewDataSource.Items.Add(columnsItemRes);
@@ -174,11 +174,11 @@ namespace ObtaFen.Dictionary
             foreach (StiDataColumn column in DataSource.Columns)
             {
                 var isCalcColumn = column is StiCalcDataColumn;
-                var image = StiDataBuilderEx.GetCloudDataColumnImage(column.Type, isCalcColumn);
+                var image = StiCloudDataBuilderEx.GetCloudDataColumnImage(column.Type, isCalcColumn);
 
                 var item = new StiTreeViewItem
                 {
-                    Header = StiDataBuilderEx.GetNodeContent(column.Name, image),
+                    Header = StiCloudDataBuilderEx.GetNodeContent(column.Name, image),
                     Tag = column
                 };
                 StiTreeViewItem itemRes = item;
@@ -202,7 +202,7 @@ namespace ObtaFen.Dictionary
             {
                 var parametersItem = new StiTreeViewItem
                 {
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Parameters"), StiControlsWpfImages.Dictionary.DataParameter().ToImage())
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Parameters"), StiControlsWpfImages.Dictionary.DataParameter().ToImage())
                 };
                 StiTreeViewItem parametersItemRes = parametersItem;
                 this.treeViewDataSource.Items.Add(parametersItemRes);
@@ -211,7 +211,7 @@ namespace ObtaFen.Dictionary
                 {
                     var itemRes = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(parameter.Name, StiControlsWpfImages.Dictionary.DataParameter().ToImage()),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(parameter.Name, StiControlsWpfImages.Dictionary.DataParameter().ToImage()),
                         Tag = parameter
                     };
                     StiTreeViewItem item = itemRes;

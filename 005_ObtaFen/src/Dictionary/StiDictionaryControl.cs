@@ -171,7 +171,7 @@ namespace ObtaFen.Dictionary
         }
 
         internal StiTreeViewItem DraggedNode = null;
-        StiDataBuilderEx dataBuilderEx;
+        StiCloudDataBuilderEx dataBuilderEx;
 
         internal Stimulsoft.Controls.Wpf.Nodes treeViewDataNodes;
         internal StiDesignerControl Designer;
@@ -235,7 +235,7 @@ namespace ObtaFen.Dictionary
                 this.formatsNode = new StiTreeViewItem
                 {
                     Visibility = ShowHtmlFormatsNode.ToVisibility(),
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Format"), StiDesignerWpfImages.Actions.TextFormat().ToImage()),
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Format"), StiDesignerWpfImages.Actions.TextFormat().ToImage()),
                     InternalTag = "Format"
                 };
 
@@ -271,7 +271,7 @@ namespace ObtaFen.Dictionary
 
                     var node = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(service.ServiceName, image),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(service.ServiceName, image),
                         Tag = service
                     };
                     formatsNode.Items.Add(node);
@@ -286,7 +286,7 @@ namespace ObtaFen.Dictionary
         public void BuildBusinessObjects(StiDictionary dictionary)
         {
             this.boNode = new StiTreeViewItem { InternalTag = "BusinessObjects" };
-            boNode.Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject().ToImage());
+            boNode.Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject().ToImage());
 
             var node = new StiEmptyTreeViewItem();
             boNode.Items.Add(node);
@@ -336,7 +336,7 @@ namespace ObtaFen.Dictionary
                 this.systemVariablesNode = new StiTreeViewItem
                 {
                     InternalTag = "SystemVariables",
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "SystemVariables"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.SystemVariable().ToImage())
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "SystemVariables"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.SystemVariable().ToImage())
                 };
 
                 var node = new StiEmptyTreeViewItem();
@@ -397,7 +397,7 @@ namespace ObtaFen.Dictionary
 
                     var node = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(sysVar, icons[index]),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(sysVar, icons[index]),
                         Tag = "{" + sysVar + "}"
                     };
                     systemVariablesNode.Items.Add(node);
@@ -420,7 +420,7 @@ namespace ObtaFen.Dictionary
                 this.variablesNode = new StiTreeViewItem
                 {
                     InternalTag = "Variables",
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Variables"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Variable().ToImage()),
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Variables"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Variable().ToImage()),
                     Visibility = Visibility.Collapsed
                 };
                 treeViewData.Items.Add(variablesNode);
@@ -508,9 +508,9 @@ namespace ObtaFen.Dictionary
             {
                 var useAliases = report?.Designer?.UseAliases;
                 var variableName = variable.ToString(StiOptions.Dictionary.ShowOnlyAliasForVariable && useAliases == true);
-                Image variableImage = StiDataBuilderEx.GetImageFromVariable(variable);
+                Image variableImage = StiCloudDataBuilderEx.GetImageFromVariable(variable);
 
-                node.Header = StiDataBuilderEx.GetNodeContent(variableName, variableImage);
+                node.Header = StiCloudDataBuilderEx.GetNodeContent(variableName, variableImage);
             }
         }
 
@@ -605,7 +605,7 @@ namespace ObtaFen.Dictionary
 
                                 var node = new StiTreeViewItem
                                 {
-                                    Header = StiDataBuilderEx.GetNodeContent(variable.Category, categoryImage),
+                                    Header = StiCloudDataBuilderEx.GetNodeContent(variable.Category, categoryImage),
                                     Tag = this.GetCategoryVariable(variable.Category)
                                 };
                                 nodeCategories.Add(variable.Category, node);
@@ -619,13 +619,13 @@ namespace ObtaFen.Dictionary
                         // their category node exists.
                         if (variable.Name.Length > 0)
                         {
-                            var variableImage = StiDataBuilderEx.GetImageFromVariable(variable);
+                            var variableImage = StiCloudDataBuilderEx.GetImageFromVariable(variable);
                             var useAliases = dictionary.Report?.Designer?.UseAliases;
                             var variableName = variable.ToString(StiOptions.Dictionary.ShowOnlyAliasForVariable && useAliases == true);
 
                             var node = new StiTreeViewItem
                             {
-                                Header = StiDataBuilderEx.GetNodeContent(variableName, variableImage),
+                                Header = StiCloudDataBuilderEx.GetNodeContent(variableName, variableImage),
                                 Tag = variable
                             };
                             currentNode.Items.Add(node);
@@ -686,7 +686,7 @@ namespace ObtaFen.Dictionary
             this.resourcesNode = new StiTreeViewItem
             {
                 InternalTag = "Resources",
-                Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Resources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Resources().ToImage())
+                Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Resources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Resources().ToImage())
             };
 
             bool aliasesResourceExist = false;
@@ -800,7 +800,7 @@ namespace ObtaFen.Dictionary
 
                             var node = new StiTreeViewItem
                             {
-                                Header = StiDataBuilderEx.GetNodeContent(resourceName, scaleImage.ToImage()),
+                                Header = StiCloudDataBuilderEx.GetNodeContent(resourceName, scaleImage.ToImage()),
                                 Tag = resource
                             };
                             // Every resource node is marked selected in turn, so after the loop
@@ -830,7 +830,7 @@ namespace ObtaFen.Dictionary
                 this.functionsNode = new StiTreeViewItem
                 {
                     InternalTag = "Functions",
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Functions"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage())
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "Functions"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage())
                 };
 
                 functionsNode.Items.Add(new StiEmptyTreeViewItem());
@@ -885,7 +885,7 @@ namespace ObtaFen.Dictionary
                     var parentCategoryNode = new StiTreeViewItem
                     {
                         Tag = category,
-                        Header = StiDataBuilderEx.GetNodeContent(category, StiControlsWpfImages.Actions.Folder().ToImage())
+                        Header = StiCloudDataBuilderEx.GetNodeContent(category, StiControlsWpfImages.Actions.Folder().ToImage())
                     };
                     functionsNode.Items.Add(parentCategoryNode);
 
@@ -923,7 +923,7 @@ namespace ObtaFen.Dictionary
                         {
                             nodeFunction = new StiTreeViewItem
                             {
-                                Header = StiDataBuilderEx.GetNodeContent(groupName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage())
+                                Header = StiCloudDataBuilderEx.GetNodeContent(groupName, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage())
                             };
                             parentCategoryNode.Items.Add(nodeFunction);
                         }
@@ -932,7 +932,7 @@ namespace ObtaFen.Dictionary
                         {
                             var node = new StiTreeViewItem
                             {
-                                Header = StiDataBuilderEx.GetFunctionContent(function, dictionary.Report.ScriptLanguage, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage()),
+                                Header = StiCloudDataBuilderEx.GetFunctionContent(function, dictionary.Report.ScriptLanguage, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Function().ToImage()),
                                 Tag = function
                             };
                             nodeFunction.Items.Add(node);
@@ -950,7 +950,7 @@ namespace ObtaFen.Dictionary
 
                             var node = new StiTreeViewItem
                             {
-                                Header = StiDataBuilderEx.GetUserFunctionContent(function, dictionary.Report.ScriptLanguage, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.UserFunction().ToImage()),
+                                Header = StiCloudDataBuilderEx.GetUserFunctionContent(function, dictionary.Report.ScriptLanguage, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.UserFunction().ToImage()),
                                 Tag = function
                             };
                             parentCategoryNode.Items.Add(node);
@@ -1057,7 +1057,7 @@ namespace ObtaFen.Dictionary
             if (this.htmlNode == null)
             {
                 this.htmlNode = new StiTreeViewItem { Visibility = ShowHtmlFormatsNode.ToVisibility(), InternalTag = "HtmlTags" };
-                htmlNode.Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "HtmlTags"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.HtmlTag().ToImage());
+                htmlNode.Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "HtmlTags"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.HtmlTag().ToImage());
 
                 var node = new StiEmptyTreeViewItem();
                 htmlNode.Items.Add(node);
@@ -1272,7 +1272,7 @@ namespace ObtaFen.Dictionary
                 this.dataSourcesNode = new StiTreeViewItem
                 {
                     InternalTag = "DataSources",
-                    Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"), StiControlsWpfImages.Dictionary.DataSource().ToImage())
+                    Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"), StiControlsWpfImages.Dictionary.DataSource().ToImage())
                 };
                 treeViewData.Items.Add(dataSourcesNode);
 
@@ -1497,7 +1497,7 @@ namespace ObtaFen.Dictionary
 
                         categoryNode = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(databaseName, GetCategoryImageName(info)),
+                            Header = StiCloudDataBuilderEx.GetNodeContent(databaseName, GetCategoryImageName(info)),
                             Tag = info.Database
                         };
                     }
@@ -1505,7 +1505,7 @@ namespace ObtaFen.Dictionary
                     {
                         categoryNode = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(info.DataName, GetCategoryImageName(info))
+                            Header = StiCloudDataBuilderEx.GetNodeContent(info.DataName, GetCategoryImageName(info))
                         };
 
                         if (info.IsDataSourcesCategory)
@@ -1587,7 +1587,7 @@ namespace ObtaFen.Dictionary
 
             // dataBuilderEx is created on the first call only; UseAliases reads it, so that
             // property throws before Build has run with a report.
-            if (dataBuilderEx == null) dataBuilderEx = new StiDataBuilderEx(this.Designer, this.UsedRelations, this.UsedDataSources, this.UsedColumns);
+            if (dataBuilderEx == null) dataBuilderEx = new StiCloudDataBuilderEx(this.Designer, this.UsedRelations, this.UsedDataSources, this.UsedColumns);
 
             if (NodesMemory != null) NodesMemory.SaveExpNodes(treeViewData);
             treeViewData.Items.Clear();
@@ -1654,7 +1654,7 @@ namespace ObtaFen.Dictionary
         {
             if (language == StiReportLanguageType.CSharp || language == StiReportLanguageType.JS)
             {                
-                this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                 this.information.Inlines.Add(new Run { Text = "  " });
                 this.information.Inlines.Add(new Bold(new Run(function.FunctionName)));
                 this.information.Inlines.Add(new Run {Text = @" ("});
@@ -1668,7 +1668,7 @@ namespace ObtaFen.Dictionary
                         // Array-typed arguments print their name only, without a type.
                         if (!type.IsArray)
                         {
-                            this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                            this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                             this.information.Inlines.Add(new Run { Text = " " });
                         }
                         this.information.Inlines.Add(new Run { Text = name });
@@ -1694,7 +1694,7 @@ namespace ObtaFen.Dictionary
 
                         this.information.Inlines.Add(new Run { Text = name });
                         this.information.Inlines.Add(new Run { Text = " As " });
-                        this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
 
                         index++;
                         if (index != function.ArgumentTypes.Length) this.information.Inlines.Add(new Run { Text = ", " });
@@ -1705,7 +1705,7 @@ namespace ObtaFen.Dictionary
                 if (function.ReturnType != typeof(void))
                 {
                     this.information.Inlines.Add(new Run {Text= " As "});                    
-                    this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                    this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                 }
             }
         }
@@ -1718,7 +1718,7 @@ namespace ObtaFen.Dictionary
         {
             if (language == StiReportLanguageType.CSharp || language == StiReportLanguageType.JS)
             {
-                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                 this.information.Inlines.Add(new Run { Text = "  " });
                 this.information.Inlines.Add(new Bold(new Run(function.Name)));
                 this.information.Inlines.Add(new Run { Text = " (" });
@@ -1728,7 +1728,7 @@ namespace ObtaFen.Dictionary
                 {
                     foreach (StiUserFunctionArgument argument in function.Arguments)
                     {
-                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                         this.information.Inlines.Add(new Run { Text = " " });
                         this.information.Inlines.Add(new Run { Text = argument.Name });
                         index++;
@@ -1751,7 +1751,7 @@ namespace ObtaFen.Dictionary
                     {
                         this.information.Inlines.Add(new Run { Text = argument.Name });
                         this.information.Inlines.Add(new Run { Text = " As " });
-                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
 
                         index++;
                         if (index != function.Arguments.Count) this.information.Inlines.Add(new Run { Text = ", " });
@@ -1760,7 +1760,7 @@ namespace ObtaFen.Dictionary
 
                 this.information.Inlines.Add(new Run { Text = ")" });
                 this.information.Inlines.Add(new Run { Text = " As " });
-                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
             }
         }
         #endregion

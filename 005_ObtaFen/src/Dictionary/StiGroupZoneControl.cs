@@ -18,7 +18,7 @@ namespace ObtaFen.Dictionary
     public partial class StiGroupZoneControl : UserControl
     {
         #region Fields
-        private readonly StiDataBuilderEx dataBuilder = new StiDataBuilderEx();
+        private readonly StiCloudDataBuilderEx dataBuilder = new StiCloudDataBuilderEx();
         private StiColumnsGroup owner = null;
         #endregion
 
@@ -57,7 +57,7 @@ namespace ObtaFen.Dictionary
         {
             this.dropDownTreeView.Items.Clear();
             var stack = new StackPanel { IsHitTestVisible = false, Orientation = System.Windows.Controls.Orientation.Horizontal };
-            var textBlockNoValue = new TextBlock { Text = StiDataBuilderEx.NoColumn, Margin = new Thickness(4, 0, 4, 0) };
+            var textBlockNoValue = new TextBlock { Text = StiCloudDataBuilderEx.NoColumn, Margin = new Thickness(4, 0, 4, 0) };
             var image = StiControlsWpfImages.Dictionary.Close().ToImage();
             image.Margin = new Thickness(0, 1, 0, 1);
             stack.Children.Add(image);

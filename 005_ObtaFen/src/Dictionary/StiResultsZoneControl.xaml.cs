@@ -21,7 +21,7 @@ namespace ObtaFen.Dictionary
 
         private string prevValue;
 
-        private readonly StiDataBuilderEx dataBuilder;
+        private readonly StiCloudDataBuilderEx dataBuilder;
 
         public StiResultsZoneControl(StiColumnsResults owner)
         {
@@ -41,7 +41,7 @@ namespace ObtaFen.Dictionary
             // ListBoxItem_DeleteClick passes listBoxItem to the owner, so the owner removes the
             // item rather than this control.
             this.listBoxItem.Tag = this;
-            this.dataBuilder = new StiDataBuilderEx();
+            this.dataBuilder = new StiCloudDataBuilderEx();
 
             Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.dropDownTreeView);
 
@@ -74,7 +74,7 @@ namespace ObtaFen.Dictionary
             };
             var tb = new TextBlock
             {
-                Text = StiDataBuilderEx.NoColumn,
+                Text = StiCloudDataBuilderEx.NoColumn,
                 Margin = new Thickness(4, 0, 4, 0)
             };
             var image = StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Close());
@@ -137,7 +137,7 @@ namespace ObtaFen.Dictionary
         /// </summary>
         private void UpdateName()
         {
-            string noColumn = StiDataBuilderEx.NoColumn;
+            string noColumn = StiCloudDataBuilderEx.NoColumn;
 
             string str;
 

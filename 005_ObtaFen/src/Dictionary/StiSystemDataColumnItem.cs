@@ -83,7 +83,7 @@ namespace ObtaFen.Dictionary
                 // A primary-key column shows the key icon instead of its type icon, so its data
                 // type is not visible in the tree.
                 if (!this.IsPrimaryKey)
-                    return StiDataBuilderEx.GetDataColumnImageFromType(this.Column.DataType);
+                    return StiCloudDataBuilderEx.GetDataColumnImageFromType(this.Column.DataType);
                 else
                     return StiControlsWpfImages.Dictionary.Primary().ToImage();
             }

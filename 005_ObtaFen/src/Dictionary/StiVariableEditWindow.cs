@@ -1066,9 +1066,9 @@ namespace ObtaFen.Dictionary {
             if (item != null) {
                 // Double-clicking a node that is not a column sets the header to the "no column"
                 // marker.
-                string columnName = StiDataBuilderEx.NoColumn;
+                string columnName = StiCloudDataBuilderEx.NoColumn;
                 if (item.Tag is StiDataColumn) {
-                    columnName = StiDataBuilderEx.GetColumnPathFromNodeWithAlias(item);
+                    columnName = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(item);
                 }
 
                 // This relies on This_Loaded having stored the owning DropDownButton in the tree's
@@ -1480,7 +1480,7 @@ namespace ObtaFen.Dictionary {
             treeViewColumnValues.Tag = this.buttonColumnValues;
             treeViewColumnBinding.Tag = this.buttonColumnBinding;
 
-            var builder = new StiDataBuilderEx();
+            var builder = new StiCloudDataBuilderEx();
 
             // The current header is passed in, so an existing column is preselected in each tree.
             builder.BuildTreeView(report, treeViewColumnKeys, this.buttonColumnKeys.Header.ToString());
@@ -1511,18 +1511,18 @@ namespace ObtaFen.Dictionary {
             this.treeViewBoxCheckedDataSource.Opened -= this.TreeViewBoxCheckedDataSource_Opened;
             this.treeViewDataSources.Items.Clear();
 
-            var itemNotAssigned = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NotAssigned, StiControlsWpfImages.Dictionary.Close().ToImage()) };
+            var itemNotAssigned = new StiTreeViewItem { Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NotAssigned, StiControlsWpfImages.Dictionary.Close().ToImage()) };
             this.treeViewDataSources.Items.Add(itemNotAssigned);
             itemNotAssigned.IsSelected = true;
 
             var dataSources = report.Dictionary.DataSources;
             if (dataSources.Count > 0) {
-                var itemDataSources = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"), StiControlsWpfImages.Dictionary.DataSources().ToImage()), IsExpanded = true };
+                var itemDataSources = new StiTreeViewItem { Header = StiCloudDataBuilderEx.GetNodeContent(StiLocalization.Get("PropertyMain", "DataSources"), StiControlsWpfImages.Dictionary.DataSources().ToImage()), IsExpanded = true };
                 this.treeViewDataSources.Items.Add(itemDataSources);
 
                 foreach (StiDataSource dataSource in dataSources) {
 
-                    var itemDataSource = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(), StiControlsWpfImages.Dictionary.DataSource().ToImage()), Tag = dataSource };
+                    var itemDataSource = new StiTreeViewItem { Header = StiCloudDataBuilderEx.GetNodeContent(dataSource.ToString(), StiControlsWpfImages.Dictionary.DataSource().ToImage()), Tag = dataSource };
 
                     var categoryName = dataSource.GetCategoryName();
 
@@ -1536,7 +1536,7 @@ namespace ObtaFen.Dictionary {
                     }
 
                     if (itemCategorySource == null) {
-                        itemCategorySource = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.Dictionary.Database().ToImage()), IsExpanded = true };
+                        itemCategorySource = new StiTreeViewItem { Header = StiCloudDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.Dictionary.Database().ToImage()), IsExpanded = true };
                         itemDataSources.Items.Add(itemCategorySource);
                     }
 

@@ -1768,8 +1768,8 @@ namespace ObtaFen.Dictionary
             // in the tree's Tag. Any node that is not a column writes the "no column" text.
             if (tv?.SelectedItem is StiTreeViewItem nd)
             {
-                var ss = StiDataBuilderEx.NoColumn;
-                if (nd.Tag is StiDataColumn) ss = StiDataBuilderEx.GetColumnPathFromNodeWithAlias(nd);
+                var ss = StiCloudDataBuilderEx.NoColumn;
+                if (nd.Tag is StiDataColumn) ss = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(nd);
                 var btn = tv.Tag as DropDownButton;
                 if (btn != null)
                 {

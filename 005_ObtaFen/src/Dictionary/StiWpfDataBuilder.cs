@@ -31,7 +31,7 @@ namespace ObtaFen.Dictionary
         {
             foreach (StiDataColumn column in columns)
             {
-                if (!StiDataBuilderEx.IsSkipColumn(column))
+                if (!StiCloudDataBuilderEx.IsSkipColumn(column))
                 {
                     // Every column is shown when there is no dictionary or no owning data source
                     // to check. Otherwise the restriction key is "SourceName.ColumnName", for
@@ -45,7 +45,7 @@ namespace ObtaFen.Dictionary
                             string text = column.ToString();
                             Node childNode = new Node
                             {
-                                Image = StiDataBuilderEx.GetImagePathFromColumn(column),
+                                Image = StiCloudDataBuilderEx.GetImagePathFromColumn(column),
                                 Text = text,
                                 Tag = column
                             };
@@ -166,7 +166,7 @@ namespace ObtaFen.Dictionary
                                 Node nodeProperty = new Node
                                 {
                                     Text = propertyInfo.Name, 
-                                    Image = StiDataBuilderEx.GetDataColumnImageFromType(propertyInfo.PropertyType),
+                                    Image = StiCloudDataBuilderEx.GetDataColumnImageFromType(propertyInfo.PropertyType),
                                     Tag = propertyInfo
                                 };
                                 parentNode.ItemsAdd(nodeProperty);
@@ -217,7 +217,7 @@ namespace ObtaFen.Dictionary
         {
             foreach (StiDataColumn column in columns)
             {
-                if (!StiDataBuilderEx.IsSkipColumn(column))
+                if (!StiCloudDataBuilderEx.IsSkipColumn(column))
                 {
                     // Same rule as for data sources, but the key is
                     // "BusinessObjectName.ColumnName".
@@ -229,7 +229,7 @@ namespace ObtaFen.Dictionary
                             Node childNode = new Node
                             {
                                 Text = column.ToString(),
-                                Image = StiDataBuilderEx.GetImagePathFromColumn(column),
+                                Image = StiCloudDataBuilderEx.GetImagePathFromColumn(column),
                                 Tag = column
                             };
                             parentNode.ItemsAdd(childNode);

@@ -55,7 +55,7 @@ namespace ObtaFen.Editors
 
         private StiGroupHeaderBand group = null;
 
-        private StiDataBuilderEx dataBuilder;
+        private StiCloudDataBuilderEx dataBuilder;
 
         private StiDesignerControl designerControl;
 
@@ -192,7 +192,7 @@ namespace ObtaFen.Editors
             // Detaching makes the setup below run once even if Loaded is raised again.
             this.Loaded -= new RoutedEventHandler(This_Loaded);
 
-            this.dataBuilder = new StiDataBuilderEx();
+            this.dataBuilder = new StiCloudDataBuilderEx();
             StiTreeViewHelper.InitSelectionElementsOnRightButton(this.treeViewDataColumn as StiTreeView);
 
             this.expressionSummaryControl.OnOpened(StiCodeEditorMode.EditorExpression);
@@ -345,7 +345,7 @@ namespace ObtaFen.Editors
                     }
                     if ((this.treeViewDataColumn.SelectedItem as StiTreeViewItem).Tag is StiDataColumn)
                     {
-                        str = StiDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem, false);
+                        str = StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem, false);
                     }
                 }
 
@@ -486,17 +486,17 @@ namespace ObtaFen.Editors
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is PropertyInfo)
             {
-                text = StiDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             var aggregateFunctionService = treeItem.Tag as StiAggregateFunctionService;

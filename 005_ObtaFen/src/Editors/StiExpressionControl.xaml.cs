@@ -101,13 +101,13 @@ namespace ObtaFen.Editors
             if (treeItem.Tag is string) text = treeItem.Tag.ToString();            
 
             if (treeItem.Tag is StiDataColumn)
-                text = "{" + StiDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
+                text = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
 
             if (treeItem.Tag is StiDataParameter)
-                text = StiDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
 
             if (treeItem.Tag is PropertyInfo)
-                text = StiDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
 
             StiAggregateFunctionService aggrFunc = treeItem.Tag as StiAggregateFunctionService;
             if (aggrFunc != null)

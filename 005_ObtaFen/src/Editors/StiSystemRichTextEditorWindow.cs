@@ -44,7 +44,7 @@ namespace ObtaFen.Editors
         #endregion
 
         #region Fields
-        private StiDataBuilderEx dataBuilder = new StiDataBuilderEx();
+        private StiCloudDataBuilderEx dataBuilder = new StiCloudDataBuilderEx();
 
         private StartTab startTab;
         private StiDesignerControl designerControl;
@@ -623,7 +623,7 @@ namespace ObtaFen.Editors
 
         private string GetCurrentDataColumn()
         {
-            return StiDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
+            return StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
         }
 
         private void DataColumnGallery_Click(object sender, RoutedEventArgs e)
@@ -1063,7 +1063,7 @@ namespace ObtaFen.Editors
                         dataColumnValue = string.Empty;
 
                     if (((StiTreeViewItem)this.treeViewDataColumn.SelectedItem).Tag is StiDataColumn)
-                        dataColumnValue = StiDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
+                        dataColumnValue = StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
                 }
 
                 this.richText.DataColumn = dataColumnValue;

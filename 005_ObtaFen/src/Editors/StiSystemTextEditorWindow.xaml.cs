@@ -51,7 +51,7 @@ namespace ObtaFen.Editors
         private StiText systemText;
         private StiReport report;
         private StiDesignerControl designerControl;
-        private StiDataBuilderEx dataBuilder;
+        private StiCloudDataBuilderEx dataBuilder;
         private string expressionToCheck;
         private DispatcherTimer timerRunExpressionChecker;
         private StiParser.StiParserException lastCheckException;
@@ -82,7 +82,7 @@ namespace ObtaFen.Editors
             StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(700, 550), true);
 
             this.designerControl = designerControl;
-            this.dataBuilder = new StiDataBuilderEx();
+            this.dataBuilder = new StiCloudDataBuilderEx();
             this.report = report;
             this.systemText = systemText;
 
@@ -902,7 +902,7 @@ namespace ObtaFen.Editors
             if (item != null && item == this.dropDownTreeView.Items[0])
                 this.treeViewBoxDataColumn.Text = string.Empty;
             else if (item?.Tag is StiDataColumn)
-                this.treeViewBoxDataColumn.Text = StiDataBuilderEx.GetColumnPathFromNode(item, false);
+                this.treeViewBoxDataColumn.Text = StiCloudDataBuilderEx.GetColumnPathFromNode(item, false);
             this.treeViewBoxDataColumnRun.IsChecked = false;
         }
 
@@ -952,7 +952,7 @@ namespace ObtaFen.Editors
                     // Only a node tagged with a data column yields a path. Any other selection,
                     // such as the "No" node, leaves the text empty and clears the component.
                     if (((StiTreeViewItem)this.treeViewDataColumn.SelectedItem).Tag is StiDataColumn)
-                        strText = StiDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem, false);
+                        strText = StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem, false);
                 }
 
                 if (strText.Length == 0) this.systemText.Text = string.Empty;
@@ -1156,17 +1156,17 @@ namespace ObtaFen.Editors
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = "{" + StiDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
+                text = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is StiAggregateFunctionService)

@@ -1076,7 +1076,7 @@ namespace ObtaFen.Editors
 
             if (this.richText.Report.Designer.DesignerControl is StiDesignerControl designerControl)
             {
-                StiCloudUpdater.SimpleUpdate(this.richText.Report.Designer.DesignerControl as StiDesignerControl);
+                StiVisualUpdater.SimpleUpdate(this.richText.Report.Designer.DesignerControl as StiDesignerControl);
             }
             
             this.DialogResult = true;

@@ -29,7 +29,7 @@ namespace ObtaFen.Helpers
                 {
                     cat = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(
+                        Header = StiCloudDataBuilderEx.GetNodeContent(
                             lb.Manufacturer, 
                             StiControlsWpfImages.Actions.Folder(StiImageSize.Small).ToImage())
                     };

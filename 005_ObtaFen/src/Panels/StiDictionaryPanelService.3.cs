@@ -61,7 +61,7 @@ namespace ObtaFen.Panels
             // StiImage.
             if (dataColumn != null && this.rootControl.dictionaryControl.CanDragDropDataColumn)
             {
-                text = StiDataBuilderEx.GetColumnPathFromNode(node, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(node, false);
                 name = dataColumn.Alias;
 
                 if (dataColumn.Type == typeof(bool) &&
@@ -107,7 +107,7 @@ namespace ObtaFen.Panels
                 var dataParameter = node.Tag as StiDataParameter;
                 if (dataParameter != null && this.rootControl.dictionaryControl.CanDragDropDataParameter)
                 {
-                    text = StiDataBuilderEx.GetParameterPathFromNode(node);
+                    text = StiCloudDataBuilderEx.GetParameterPathFromNode(node);
                     // A null name means no caption label is created next to the dragged component.
                     name = null;
 
@@ -117,7 +117,7 @@ namespace ObtaFen.Panels
                     var prop = node.Tag as PropertyInfo;
                     if (prop != null && this.rootControl.dictionaryControl.CanDragDropProperty)
                     {
-                        text = StiDataBuilderEx.GetPropertyInfoPathFromNode(node);
+                        text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(node);
                         name = prop.Name;
                     }
                     else
@@ -582,13 +582,13 @@ namespace ObtaFen.Panels
                                 {
                                     // The doubled braces in the format produce a braced path, for
                                     // example "{Orders.Date}".
-                                    text.Text = string.Format("{{{0}}}", StiDataBuilderEx.GetColumnPathFromNode(selectedItem, false));
+                                    text.Text = string.Format("{{{0}}}", StiCloudDataBuilderEx.GetColumnPathFromNode(selectedItem, false));
                                     text.Type = StiSystemTextType.DataColumn;
                                     bandCurrent.Components.Add(text);
                                 }
                                 else
                                 {
-                                    text.Text = string.Format("{{{0}}}", StiDataBuilderEx.GetParameterPathFromNode(selectedItem));
+                                    text.Text = string.Format("{{{0}}}", StiCloudDataBuilderEx.GetParameterPathFromNode(selectedItem));
                                     text.Type = StiSystemTextType.DataColumn;
                                     bandCurrent.Components.Add(text);
                                 }

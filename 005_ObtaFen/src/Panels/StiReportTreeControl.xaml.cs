@@ -85,7 +85,7 @@ namespace ObtaFen.Panels
         private StiTreeViewItem dragElement;
         private StiTreeViewItem lastSelectedDragNode;
         private StiSimpleAdorner overlayElement;
-        private StiArrowsAdorner arrowAnimation;
+        private StiCloudArrowsAdorner arrowAnimation;
         private StiTreeViewItem arrowAnimationItem;
         #endregion
 
@@ -656,7 +656,7 @@ namespace ObtaFen.Panels
                 // True when item is the dragged item itself or lies under it.
                 var isSameParent = (ancestor == dragElement);
 
-                this.arrowAnimation = new StiArrowsAdorner(item, isSameParent);
+                this.arrowAnimation = new StiCloudArrowsAdorner(item, isSameParent);
                 AdornerLayer.GetAdornerLayer(this.arrowAnimationItem).Add(this.arrowAnimation);
             }
         }

@@ -188,7 +188,7 @@ namespace ObtaFen.QuickButtons
 
             // Refreshes the band's view after the binding changes; this runs after the undo save
             // and the property write.
-            StiCloudUpdater.SimpleUpdate(designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(designerControl, this.component);
         }
 
         private void OnSetDataSource(object sender, RoutedEventArgs e)
@@ -210,7 +210,7 @@ namespace ObtaFen.QuickButtons
 
             this.dataSourceComponent.DataSourceName = ((StiDataSource)item.Tag).Name;
 
-            StiCloudUpdater.SimpleUpdate(designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(designerControl, this.component);
         }
 
         private void OnSetBusinessObject(object sender, RoutedEventArgs e)
@@ -233,7 +233,7 @@ namespace ObtaFen.QuickButtons
 
                 // Only the Guid is set; the data source name is left unchanged.
                 this.businessObjectComponent.BusinessObjectGuid = ((StiBusinessObject)item.Tag).Guid;
-                StiCloudUpdater.SimpleUpdate(designerControl, this.component);
+                StiVisualUpdater.SimpleUpdate(designerControl, this.component);
             }
             catch (System.Exception ex)
             {

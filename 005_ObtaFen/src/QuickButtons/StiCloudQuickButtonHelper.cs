@@ -64,7 +64,7 @@ namespace ObtaFen.QuickButtons
         public delegate void StiSetFieldDelegate(object sender, RoutedEventArgs e);
         public delegate void StiSetBusinessObjectFieldDelegate(object sender, RoutedEventArgs e);
 
-        private static StiDataBuilder dataBuilder = new StiDataBuilder();
+        private static StiCloudDataBuilder dataBuilder = new StiCloudDataBuilder();
 
         public static void BuildDataSource(StiContextMenu contextMenu, StiDataBand dataBand, string componentContent, StiSetFieldDelegate OnSetField)
         {
@@ -206,7 +206,7 @@ namespace ObtaFen.QuickButtons
                 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return $"{{{StiDataBuilder.GetColumnPathFromNode(treeNode, false, false)}}}";
+            return $"{{{StiCloudDataBuilder.GetColumnPathFromNode(treeNode, false, false)}}}";
         }
 
         private static void SetChecked(StiMenuItem item)

@@ -50,7 +50,7 @@ namespace ObtaFen.QuickButtons
             comp.SelectAll();
             // Deselects the page so the selection holds just the band's contents.
             designerControl.Report.GetCurrentPage().IsSelected = false;
-            StiCloudUpdater.SimpleUpdateOnlySelection(designerControl);
+            StiVisualUpdater.SimpleUpdateOnlySelection(designerControl);
         }
     }
 }

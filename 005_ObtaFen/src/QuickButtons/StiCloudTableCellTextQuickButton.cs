@@ -152,7 +152,7 @@ namespace ObtaFen.QuickButtons
         {
             // The column path is wrapped in braces so that the text is an expression, for example
             // a path Orders.Id becomes "{Orders.Id}".
-            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)
@@ -169,7 +169,7 @@ namespace ObtaFen.QuickButtons
             // Cached text aliases are cleared because the text has changed, and stale entries
             // would otherwise show the old content.
             this.designerControl.DesignerControl.TextAliasesHash.Clear();
-            StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
 
         private void OnSetTextFormat(object sender, RoutedEventArgs e)
@@ -183,7 +183,7 @@ namespace ObtaFen.QuickButtons
 
             // ShowDialog returns a nullable bool, so only an explicit true triggers the redraw.
             if (form.ShowDialog() == true)
-                StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+                StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
 
         private void OnClearContent(object sender, RoutedEventArgs e)
@@ -192,7 +192,7 @@ namespace ObtaFen.QuickButtons
             this.designerControl.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             this.textComponent.Text = string.Empty;
             this.designerControl.DesignerControl.TextAliasesHash.Clear();
-            StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
 
         private void convertToClick(object sender, RoutedEventArgs e)

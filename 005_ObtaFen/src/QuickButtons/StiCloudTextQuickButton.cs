@@ -59,7 +59,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         #region Methods.Events
@@ -138,7 +138,7 @@ namespace ObtaFen.QuickButtons
                 // Cached text aliases are cleared so the designer shows the new expression and not
                 // a stale alias.
                 this.designerControl.TextAliasesHash.Clear();
-                StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+                StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
             }
             catch (System.Exception ex)
             {
@@ -155,7 +155,7 @@ namespace ObtaFen.QuickButtons
             this.textComponent.Text = GetColumnPathFromNode(menuItem.Tag as TreeNode);
             ((StiText)this.textComponent).Type = StiSystemTextType.Expression;
             this.designerControl.DesignerControl.TextAliasesHash.Clear();
-            StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
 
         private void OnSetTextFormat(object sender, RoutedEventArgs e)
@@ -168,7 +168,7 @@ namespace ObtaFen.QuickButtons
             form.Owner = this.designerControl.Parameters.GetRootWindow();
 
             if (form.ShowDialog() == true)
-                StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+                StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
 
         private void OnClearContent(object sender, RoutedEventArgs e)
@@ -177,7 +177,7 @@ namespace ObtaFen.QuickButtons
             designerControl.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             this.textComponent.Text = string.Empty;
             this.designerControl.DesignerControl.TextAliasesHash.Clear();
-            StiCloudUpdater.SimpleUpdate(this.designerControl, this.component);
+            StiVisualUpdater.SimpleUpdate(this.designerControl, this.component);
         }
         #endregion
     }

@@ -149,7 +149,7 @@ namespace ObtaFen.QuickButtons
             // All image sources are reset first so only the newly chosen data column drives the
             // image.
             this.imageComponent.ResetAllImageProperties();
-            this.imageComponent.DataColumn = StiDataBuilder.GetColumnPathFromNode(button.Tag as System.Windows.Forms.TreeNode, true, false);
+            this.imageComponent.DataColumn = StiCloudDataBuilder.GetColumnPathFromNode(button.Tag as System.Windows.Forms.TreeNode, true, false);
             // The cached rendered image is dropped so the next paint reflects the new source.
             this.imageComponent.ResetImageToDraw();
             this.designerControl.DesignerControl.TextAliasesHash.Clear();

@@ -82,7 +82,7 @@ namespace ObtaFen.QuickButtons
         #endregion
 
         #region Methods
-        private static StiDataBuilder dataBuilder = new StiDataBuilder();
+        private static StiCloudDataBuilder dataBuilder = new StiCloudDataBuilder();
 
         /// <summary>
         /// Appends one menu item per top-level node of the band's data source. Items that have
@@ -115,7 +115,7 @@ namespace ObtaFen.QuickButtons
                 else
                 {
                     StiDataColumn column = node.Tag as StiDataColumn;
-                    if (column != null) item.Icon = StiDataBuilderEx.GetImagePathFromColumn(column);
+                    if (column != null) item.Icon = StiCloudDataBuilderEx.GetImagePathFromColumn(column);
                 }
 
                 if (node.Nodes.Count > 0) FillMenuItems(node, item, componentContent, OnSetField);
@@ -270,7 +270,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode, false, false) + "}";
+            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode, false, false) + "}";
         }
 
         /// <summary>

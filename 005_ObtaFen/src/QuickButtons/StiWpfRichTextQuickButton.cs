@@ -62,7 +62,7 @@ namespace ObtaFen.QuickButtons
         /// </summary>
         private string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode, true, false) + "}";
+            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode, true, false) + "}";
         }
 
         public StiWpfRichTextQuickButton(StiDesignerControl designerControl):base(designerControl)

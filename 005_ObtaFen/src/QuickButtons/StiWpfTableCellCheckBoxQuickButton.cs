@@ -148,7 +148,7 @@ namespace ObtaFen.QuickButtons
         /// </summary>
         private static string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
-            return string.Format("{{{0}}}", StiDataBuilder.GetColumnPathFromNode(treeNode));
+            return string.Format("{{{0}}}", StiCloudDataBuilder.GetColumnPathFromNode(treeNode));
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

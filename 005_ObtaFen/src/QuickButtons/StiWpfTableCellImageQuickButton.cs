@@ -148,7 +148,7 @@ namespace ObtaFen.QuickButtons
         /// </summary>
         private static string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
-            return StiDataBuilder.GetColumnPathFromNode(treeNode);
+            return StiCloudDataBuilder.GetColumnPathFromNode(treeNode);
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

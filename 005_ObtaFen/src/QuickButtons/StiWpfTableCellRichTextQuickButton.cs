@@ -150,7 +150,7 @@ namespace ObtaFen.QuickButtons
             // column.
             designerControl.UndoRedoSave(StiLocalization.Get("Components", "StiRichText"), true);
             // Stored as a plain column path without braces, as for the image cell.
-            this.richTextComponent.DataColumn = StiDataBuilder.GetColumnPathFromNode(item.Tag as System.Windows.Forms.TreeNode);
+            this.richTextComponent.DataColumn = StiCloudDataBuilder.GetColumnPathFromNode(item.Tag as System.Windows.Forms.TreeNode);
             // Cached aliases are cleared so the cell's shown text is rebuilt from the new column.
             designerControl.DesignerControl.TextAliasesHash.Clear();
 

@@ -135,7 +135,7 @@ namespace ObtaFen.QuickButtons
         private string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
             // Wraps the column path in braces to make a text expression.
-            return @"{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return @"{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

@@ -51,7 +51,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
-            return @"{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return @"{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void buttonClick(object sender, RoutedEventArgs e)

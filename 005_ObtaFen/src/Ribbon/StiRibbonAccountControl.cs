@@ -8,7 +8,7 @@ namespace ObtaFen.Ribbon
 	public partial class StiRibbonAccountControl : UserControl
     {
         #region Fields
-        private StiNativeRibbonMenu nativateRibbonMenu;
+        private StiCloudNativeRibbonMenu nativateRibbonMenu;
         #endregion
 
         #region Methods
@@ -22,7 +22,7 @@ namespace ObtaFen.Ribbon
         }
         #endregion
 
-        public StiRibbonAccountControl(StiNativeRibbonMenu nativateRibbonMenu)
+        public StiRibbonAccountControl(StiCloudNativeRibbonMenu nativateRibbonMenu)
         {
             InitializeComponent();
 

@@ -13,7 +13,7 @@ namespace ObtaFen.Ribbon
 	public partial class StiRibbonHelpControl : UserControl
     {
         #region Fields
-        private StiNativeRibbonMenu nativateRibbonMenu;
+        private StiCloudNativeRibbonMenu nativateRibbonMenu;
         #endregion
 
         #region Methods
@@ -51,7 +51,7 @@ namespace ObtaFen.Ribbon
         }
         #endregion
 
-        public StiRibbonHelpControl(StiNativeRibbonMenu nativateRibbonMenu)
+        public StiRibbonHelpControl(StiCloudNativeRibbonMenu nativateRibbonMenu)
         {
             InitializeComponent();
 

@@ -19,7 +19,7 @@ namespace ObtaFen.Ribbon
 	public partial class StiRibbonInfoUserControl : UserControl
     {
         #region Fields
-        private StiNativeRibbonMenu nativateRibbonMenu;
+        private StiCloudNativeRibbonMenu nativateRibbonMenu;
         #endregion
 
         #region Methods
@@ -58,7 +58,7 @@ namespace ObtaFen.Ribbon
             InitializeComponent();
         }
 
-        public StiRibbonInfoUserControl(StiNativeRibbonMenu nativateRibbonMenu)
+        public StiRibbonInfoUserControl(StiCloudNativeRibbonMenu nativateRibbonMenu)
         {
             InitializeComponent();
 

@@ -16,7 +16,7 @@ namespace ObtaFen.Ribbon
         /// Set once in the constructor; stays null in design mode, so the Loaded handler is never
         /// attached there.
         /// </summary>
-        private StiNativeRibbonMenu nativateRibbonMenu;
+        private StiCloudNativeRibbonMenu nativateRibbonMenu;
         #endregion
 
         #region Methods
@@ -56,7 +56,7 @@ namespace ObtaFen.Ribbon
         }
         #endregion
 
-        public StiRibbonSchedulerControl(StiNativeRibbonMenu nativateRibbonMenu)
+        public StiRibbonSchedulerControl(StiCloudNativeRibbonMenu nativateRibbonMenu)
         {
             InitializeComponent();
             // Stops before the menu is stored, so nothing in the designer preview touches the

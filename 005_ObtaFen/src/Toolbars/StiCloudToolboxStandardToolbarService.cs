@@ -293,7 +293,7 @@ namespace ObtaFen.Toolbars
 
         private void OnSetupClick(object sender, EventArgs e)
         {
-            var form = new StiCloudComponentsToolboxWindow(this.Designer)
+            var form = new StiComponentsToolboxWindow(this.Designer)
             {
                 Owner = StiWindowHelper.FindWindow(this.Designer)
             };
@@ -645,7 +645,7 @@ namespace ObtaFen.Toolbars
             Designer.AddSelectedToPropertyGrid(currentComponent);
 
             Designer.PageView.IsDrawSelection = false;
-            StiCloudUpdater.Update(Designer, false);
+            StiVisualUpdater.Update(Designer, false);
             Designer.Refresh();
 
             // The component's double-click editor opens only when restrictions allow changing the

@@ -920,7 +920,7 @@ namespace ObtaFen.Toolbars
         /// </summary>
         private void ToolboxButton_Click(object sender, RoutedEventArgs e)
         {
-			var form = new StiCloudComponentsToolboxWindow(Designer) { Owner = Stimulsoft.Report.Wpf.StiWindowHelper.FindWindow(Designer) };
+			var form = new StiComponentsToolboxWindow(Designer) { Owner = Stimulsoft.Report.Wpf.StiWindowHelper.FindWindow(Designer) };
             var result = form.ShowDialog();
 			if (result == true)
             {
@@ -1014,7 +1014,7 @@ namespace ObtaFen.Toolbars
 
             Designer.AddSelectedToPropertyGrid(newComp);
             Designer.PageView.IsDrawSelection = false;
-            StiCloudUpdater.Update(Designer, removeReportParts: false);
+            StiVisualUpdater.Update(Designer, removeReportParts: false);
             Designer.Refresh();
 
             // The component's editor opens only when restrictions allow changing it. A second undo

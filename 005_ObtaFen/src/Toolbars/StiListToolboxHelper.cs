@@ -8,7 +8,7 @@ namespace ObtaFen.Toolbars
 {
     static class StiListToolboxHelper
     {
-        public static void FillSmall(RibbonMenuItem rootItem, StiToolboxToolbarService service, List<StiComponent> comps, StiDesignerControl designer, FrameworkElement yContainer)
+        public static void FillSmall(RibbonMenuItem rootItem, StiCloudToolboxToolbarService service, List<StiComponent> comps, StiDesignerControl designer, FrameworkElement yContainer)
         {
             // A null list leaves the menu's existing items untouched, while an empty list clears
             // them and adds nothing.
@@ -23,7 +23,7 @@ namespace ObtaFen.Toolbars
             }
         }
 
-        static StiMenuItem AddComponentSmallButton(StiToolboxToolbarService service, 
+        static StiMenuItem AddComponentSmallButton(StiCloudToolboxToolbarService service, 
             StiDesignerControl designer, FrameworkElement yContainer, StiComponent comp)
         {
             // Tag carries the component itself, for the shared click and mouse-move handlers to

@@ -413,7 +413,7 @@ namespace ObtaFen.Tools
                 }
                 else
                 {
-                    StiCloudUpdater.Update(Designer, false);
+                    StiVisualUpdater.Update(Designer, false);
                 }
                 #endregion
 
@@ -542,7 +542,7 @@ namespace ObtaFen.Tools
             }
             else
             {
-                StiCloudUpdater.Update(Designer, false);
+                StiVisualUpdater.Update(Designer, false);
             }
             #endregion
         }
@@ -687,7 +687,7 @@ namespace ObtaFen.Tools
                         if (comp.HighlightState != StiHighlightState.Hover)
                         {
                             comp.HighlightState = StiHighlightState.Hover;
-                            StiCloudUpdater.SimpleUpdate(Designer, comp);
+                            StiVisualUpdater.SimpleUpdate(Designer, comp);
                         }
                     }
                     else
@@ -695,7 +695,7 @@ namespace ObtaFen.Tools
                         if (comp.HighlightState != StiHighlightState.None)
                         {
                             comp.HighlightState = StiHighlightState.None;
-                            StiCloudUpdater.SimpleUpdate(Designer, comp);
+                            StiVisualUpdater.SimpleUpdate(Designer, comp);
                         }
                     }
                 }
@@ -1833,7 +1833,7 @@ namespace ObtaFen.Tools
         {
             oldRect = System.Drawing.Rectangle.Empty;
             base.OnMouseUp(sender, e);
-            StiCloudUpdater.ResetComponentsTopMost();
+            StiVisualUpdater.ResetComponentsTopMost();
 
             // A Ctrl-click that became a copy drag must not change the selection of the clicked
             // component, so its selection state is set back to the opposite of what it was before
@@ -2116,7 +2116,7 @@ namespace ObtaFen.Tools
                     designer.FirstRun = true;
                     designer.Design(CreatedComponent);
 
-                    StiCloudUpdater.SimpleUpdate(Designer, CreatedComponent);
+                    StiVisualUpdater.SimpleUpdate(Designer, CreatedComponent);
                 }
                 IsCreatingComponent = false;
                 CreatedComponent = null;

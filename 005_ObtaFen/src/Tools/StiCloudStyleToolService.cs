@@ -131,7 +131,7 @@ namespace ObtaFen.Tools
                             this.Designer.CurrentStyle.SetStyleToComponent(component);
                     }
 
-                    StiCloudUpdater.SimpleUpdate(this.Designer, component);
+                    StiVisualUpdater.SimpleUpdate(this.Designer, component);
                 }
             }
         }

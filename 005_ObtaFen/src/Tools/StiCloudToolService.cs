@@ -239,7 +239,7 @@ namespace ObtaFen.Tools
                         // A redraw happens only when a component was queued, either here or
                         // earlier.
                         if (this.Designer.ComponentsToUpdate.Count > 0) {
-                            StiCloudUpdater.SimpleHighlightUpdate(this.Designer);
+                            StiVisualUpdater.SimpleHighlightUpdate(this.Designer);
                             this.Designer.HighlightManipulated = true;
                             e.Handled = true;
                         }
@@ -433,7 +433,7 @@ namespace ObtaFen.Tools
                         highlightedText.HighlightState = StiHighlightState.Show;
                         this.Designer.ComponentsToUpdate.Add(highlightedText);
 
-                        StiCloudUpdater.SimpleHighlightUpdate(this.Designer);
+                        StiVisualUpdater.SimpleHighlightUpdate(this.Designer);
                         this.Designer.HighlightManipulated = false;
 
                         this.Designer.AddSelectedToPropertyGrid(true);

@@ -388,7 +388,7 @@ namespace ObtaFen.Tools
                     if (!StiCustomMapFinder.IsCustom(map.MapIdent))
                     {
                         bool result = false;
-                        var window = new StiMapCategoryWindow(this.Designer.Report) { Owner = Designer.Parameters.GetRootWindow() };
+                        var window = new StiCloudMapCategoryWindow(this.Designer.Report) { Owner = Designer.Parameters.GetRootWindow() };
 
                         if (window.ShowDialog().GetValueOrDefault() && !string.IsNullOrEmpty(window.MapID))
                         {
@@ -444,7 +444,7 @@ namespace ObtaFen.Tools
             this.Designer.InvokeRefreshStatusBar();
 
             // The select tool sets its own cursor, so it is left unchanged here.
-            if (!(this is StiSelectToolService))
+            if (!(this is StiCloudSelectToolService))
                 this.Designer.PageViewControl.View.Cursor = this.GetCursor();
         }
 

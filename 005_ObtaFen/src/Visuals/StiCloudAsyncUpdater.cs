@@ -160,7 +160,7 @@ namespace ObtaFen.Visuals
 
             pageContentVisual.ComponentToVisual.Clear();
 
-            var infos = StiCloudUpdater.GetInfos(page);
+            var infos = StiVisualUpdater.GetInfos(page);
 
             foreach (var info in infos)
             {

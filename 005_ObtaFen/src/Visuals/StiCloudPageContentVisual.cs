@@ -23,7 +23,7 @@ namespace ObtaFen.Visuals
     /// Paints the design surface of one page: grid, border, column guides, segment markers and the
     /// page border. It keeps a map from report components to their visuals.
     /// </summary>
-    sealed internal class StiCloudPageContentVisual : StiCloudVisual
+    sealed internal class StiCloudPageContentVisual : StiVisual
     {
         #region Fields
 

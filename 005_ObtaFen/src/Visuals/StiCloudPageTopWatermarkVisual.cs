@@ -10,7 +10,7 @@ namespace ObtaFen.Visuals
     /// Paints the page watermark in the layer above the content, using false for the watermark
     /// flag.
     /// </summary>
-    internal class StiCloudPageTopWatermarkVisual : StiCloudVisual
+    internal class StiCloudPageTopWatermarkVisual : StiVisual
     {
         internal StiCloudPageVisual PageVisual;
 

@@ -23,7 +23,7 @@ namespace ObtaFen.Visuals
     /// Paints a page's background, border, bottom watermark and the "Trial" overlay. It also
     /// scales, rotates and translates through its render transform.
     /// </summary>
-    sealed internal class StiCloudPageVisual : StiCloudVisual
+    sealed internal class StiCloudPageVisual : StiVisual
     {
         #region Fields
         public double StoredPageWidth;

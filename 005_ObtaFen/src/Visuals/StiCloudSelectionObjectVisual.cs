@@ -8,7 +8,7 @@ namespace ObtaFen.Visuals
     /// Base for selection visuals that fade in and out. IsSelectionVisible keeps repeated Show or
     /// Hide calls from restarting the fade.
     /// </summary>
-    abstract class StiCloudSelectionObjectVisual : StiCloudVisual
+    abstract class StiCloudSelectionObjectVisual : StiVisual
     {
         public bool IsSelectionVisible;
 

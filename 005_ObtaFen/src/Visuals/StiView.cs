@@ -349,7 +349,7 @@ namespace ObtaFen.Visuals
             // While a selection is being dragged, the handlers are moved to the designer so the
             // move and release still arrive after the pointer leaves this view; isLostMouseMove
             // prevents subscribing twice.
-            if (designer.CurrentTool is StiSelectToolService service && service.Action == StiAction.MoveSelection && isLostMouseMove == false)
+            if (designer.CurrentTool is StiCloudSelectToolService service && service.Action == StiAction.MoveSelection && isLostMouseMove == false)
             {
                 isLostMouseMove = true;
                 designer.PreviewMouseMove += Designer_PreviewMouseMove;

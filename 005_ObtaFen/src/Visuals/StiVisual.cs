@@ -56,12 +56,12 @@ namespace ObtaFen.Visuals
             Children.Clear();
         }
 
-        public void AddVisual(StiComponentVisual visual)
+        public void AddVisual(StiCloudComponentVisual visual)
         {
             Children.Add(visual);
         }
 
-        public void DeleteVisual(StiComponentVisual visual)
+        public void DeleteVisual(StiCloudComponentVisual visual)
         {
             Children.Remove(visual);
         }

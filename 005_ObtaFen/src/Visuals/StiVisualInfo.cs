@@ -9,7 +9,7 @@ namespace ObtaFen.Visuals
     /// </summary>
     internal sealed class StiVisualInfo
     {
-        public StiComponentVisual Visual;
+        public StiCloudComponentVisual Visual;
 
         public StiComponent Component;
 
@@ -42,9 +42,9 @@ namespace ObtaFen.Visuals
         /// <summary>
         /// Each call creates a new visual and replaces the stored Visual reference.
         /// </summary>
-        public StiComponentVisual GetVisual()
+        public StiCloudComponentVisual GetVisual()
         {
-            var visual = new StiComponentVisual
+            var visual = new StiCloudComponentVisual
             {
                 Info = this,
                 Width = Width,

@@ -144,7 +144,7 @@ namespace ObtaFen.Visuals
                 pageContentVisual.ComponentToVisual[visual.Info.Component] = visual;
             }
 
-            StiPageContentVisualHelper.Update(pv);
+            StiCloudPageContentVisualHelper.Update(pv);
 
             pv.LastPage = page;
 		}

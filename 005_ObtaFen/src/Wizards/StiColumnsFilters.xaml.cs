@@ -26,7 +26,7 @@ namespace ObtaFen.Wizards
         #region Fields
         internal StiDesignerControl designerControl = null;
 
-        private StiDataBuilderEx dataBuilder;
+        private StiCloudDataBuilderEx dataBuilder;
         private StiReport report;
         
         /// <summary>
@@ -159,7 +159,7 @@ namespace ObtaFen.Wizards
                 // and AddLevel turns an empty column back into the placeholder.
                 string column = zoneControl.comboBoxColumnRun.Header.ToString();
 
-                if (column == StiDataBuilderEx.NoColumn)
+                if (column == StiCloudDataBuilderEx.NoColumn)
                     column = string.Empty;
 
                 var filter = new StiFilter(
@@ -305,7 +305,7 @@ namespace ObtaFen.Wizards
             this.designerControl = designerControl;
             OwnerWindow = ownerWindow;
 
-            dataBuilder = new StiDataBuilderEx();
+            dataBuilder = new StiCloudDataBuilderEx();
 
             DoScaling();
             Localize();
@@ -361,7 +361,7 @@ namespace ObtaFen.Wizards
             zoneControl.comboBoxItem.SelectedItem = item;
 
             if (string.IsNullOrEmpty(column))
-                column = StiDataBuilderEx.NoColumn;
+                column = StiCloudDataBuilderEx.NoColumn;
 
             zoneControl.comboBoxColumnRun.Header = column;
             zoneControl.textBoxExpression.Text = expression;
@@ -439,7 +439,7 @@ namespace ObtaFen.Wizards
             filterZoneControl.treeView.BeginInit();
 
             var noColumnItemNode = new StiTreeViewItem();
-            noColumnItemNode.Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
+            noColumnItemNode.Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
             // The NoColumn node is always at index 0, so it is the fallback selection when the
             // current column cannot be found in the tree.
             filterZoneControl.treeView.Items.Add(noColumnItemNode);
@@ -451,7 +451,7 @@ namespace ObtaFen.Wizards
 
             bool isSelected = false;
             string currentName = filterZoneControl.comboBoxColumnRun.Header.ToString();
-            if (currentName != StiDataBuilderEx.NoColumn)
+            if (currentName != StiCloudDataBuilderEx.NoColumn)
                 isSelected = StiTreeViewHelper.SelectNode(currentName, filterZoneControl.treeView.Items, report);
 
             if (!isSelected)
@@ -469,16 +469,16 @@ namespace ObtaFen.Wizards
             var treeView = sender as StiTreeView;
             var selectedItem = treeView.SelectedItem as StiTreeViewItem;
 
-            string path = StiDataBuilderEx.NoColumn;
+            string path = StiCloudDataBuilderEx.NoColumn;
             if (selectedItem.Tag is StiDataColumn)
             {
-                string pathWithAlias = StiDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
+                string pathWithAlias = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
                 // For data sources, the column path is taken after the first dot, which drops the
                 // source alias. For example, "Orders.Customer.Name" becomes "Customer.Name".
                 // Business objects use the path without the alias instead.
                 int pos = pathWithAlias.IndexOf(".", StringComparison.InvariantCulture);
                 if (BusinessObject != null)
-                    path = StiDataBuilderEx.GetColumnPathFromNode(selectedItem, false);
+                    path = StiCloudDataBuilderEx.GetColumnPathFromNode(selectedItem, false);
                 else
                     path = pathWithAlias.Substring(pos + 1);
             }

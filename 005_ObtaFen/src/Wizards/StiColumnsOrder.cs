@@ -42,7 +42,7 @@ namespace ObtaFen.Wizards
         private Point startPosition;
         private Point startArrowPoint;
         private StiSimpleAdorner itemAdorner;
-        private StiColumnsOrderAdorner orderAdorner;
+        private StiCloudColumnsOrderAdorner orderAdorner;
         private StiTreeViewItem dragElement;
         private StiTreeViewItem dragArrowItem;
         #endregion
@@ -152,7 +152,7 @@ namespace ObtaFen.Wizards
                     {
                         #region Create node
                         var node = new StiTreeViewItem();
-                        node.Header = StiDataBuilderEx.GetNodeContent(name, StiControlsWpfImages.Dictionary.DataSource().ToImage());
+                        node.Header = StiCloudDataBuilderEx.GetNodeContent(name, StiControlsWpfImages.Dictionary.DataSource().ToImage());
                         node.Tag = name;
                         node.IsExpanded = true;
                         treeViewColumnsOrder.Items.Add(node);
@@ -168,7 +168,7 @@ namespace ObtaFen.Wizards
 
                                 #region Create node
                                 var subnode = new StiTreeViewItem();
-                                subnode.Header = StiDataBuilderEx.GetNodeContent(newNode.Header.ToString(), StiControlsWpfImages.Dictionary.DataColumn().ToImage());
+                                subnode.Header = StiCloudDataBuilderEx.GetNodeContent(newNode.Header.ToString(), StiControlsWpfImages.Dictionary.DataColumn().ToImage());
                                 subnode.Tag = newNode.Tag;                                
                                 node.Items.Add(subnode);
                                 #endregion
@@ -340,11 +340,11 @@ namespace ObtaFen.Wizards
                         #region Create node
                         var newNode = new StiTreeViewItem();
                         if (parentName.Length > 0)
-                            newNode.Header = StiDataBuilderEx.GetNodeContent(parentName + "." + Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(node), StiControlsWpfImages.Dictionary.ColumnsOrder().ToImage());
+                            newNode.Header = StiCloudDataBuilderEx.GetNodeContent(parentName + "." + Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(node), StiControlsWpfImages.Dictionary.ColumnsOrder().ToImage());
                         else
-                            newNode.Header = StiDataBuilderEx.GetNodeContent(Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(node), StiControlsWpfImages.Dictionary.ColumnsOrder().ToImage());
+                            newNode.Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(node), StiControlsWpfImages.Dictionary.ColumnsOrder().ToImage());
 
-                        newNode.Tag = StiDataBuilderEx.GetColumnPathFromNode(node);
+                        newNode.Tag = StiCloudDataBuilderEx.GetColumnPathFromNode(node);
                         // When the path helper returns a path ending in a dot, the tag falls back
                         // to the dotted path built during the walk.
                         if (((string)newNode.Tag).EndsWith(".", StringComparison.InvariantCulture))
@@ -584,7 +584,7 @@ namespace ObtaFen.Wizards
             // when the arrow first appears.
             this.startArrowPoint = this.treeViewColumnsOrder.PointToScreen(new Point(0, 0));
 
-            this.orderAdorner = new StiColumnsOrderAdorner(this.treeViewColumnsOrder, width);
+            this.orderAdorner = new StiCloudColumnsOrderAdorner(this.treeViewColumnsOrder, width);
             var adornerLayer = AdornerLayer.GetAdornerLayer(this.treeViewColumnsOrder);
             adornerLayer.Add(this.orderAdorner);
 

@@ -30,7 +30,7 @@ namespace ObtaFen.Wizards
         #region Properties
         internal StiDesignerControl designerControl;
 
-        private StiDataBuilderEx dataBuilder;
+        private StiCloudDataBuilderEx dataBuilder;
 
 		[Browsable(false)]
         public StiDataSource DataSource
@@ -215,7 +215,7 @@ namespace ObtaFen.Wizards
             var res = new List<string>();
             foreach (StiListBoxItemWithDelete it in this.listBoxSorts.Items)
             {
-                var view = (StiSortZoneControl)it.Tag;
+                var view = (StiCloudSortZoneControl)it.Tag;
 
                 var column = (string)view.buttonColumn.Header;
                 // Levels still showing the "no sort" header add nothing, so the trailing blank
@@ -333,7 +333,7 @@ namespace ObtaFen.Wizards
 
             foreach (StiListBoxItemWithDelete it in this.listBoxSorts.Items)
             {
-                var view = (StiSortZoneControl)it.Tag;
+                var view = (StiCloudSortZoneControl)it.Tag;
                 // Removing before adding keeps the handler attached exactly once, whether or not
                 // the first open has already detached it.
                 view.buttonColumn.Click -= ButtonColumn_Click;
@@ -343,7 +343,7 @@ namespace ObtaFen.Wizards
 
         private void AddLevel(string column, string order)
         {
-            var levelView = new StiSortZoneControl(this);
+            var levelView = new StiCloudSortZoneControl(this);
             levelView.treeView.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(TreeView_Expanded));
             levelView.treeView.AddHandler(TreeViewItem.CollapsedEvent, new RoutedEventHandler(TreeView_Collapsed));
             // Expressions can only be entered when no business object is set.
@@ -373,7 +373,7 @@ namespace ObtaFen.Wizards
             for (int index = this.listBoxSorts.Items.Count - 1; index >= 0; index--)
             {
                 var it = (StiListBoxItemWithDelete)this.listBoxSorts.Items[index];
-                var view = (StiSortZoneControl)it.Tag;
+                var view = (StiCloudSortZoneControl)it.Tag;
 
                 // Only the top row is labelled "Sort by" and all rows after it "Then by". This is
                 // recomputed after every add, remove or edit because the row order can change.
@@ -382,14 +382,14 @@ namespace ObtaFen.Wizards
             }
         }
 
-        private void BuildTreeView(StiSortZoneControl sortZoneControl)
+        private void BuildTreeView(StiCloudSortZoneControl sortZoneControl)
         {
             sortZoneControl.treeView.Items.Clear();
             sortZoneControl.treeView.BeginInit();
 
             var soretBy = new StiTreeViewItem()
             {
-                Header = StiDataBuilderEx.GetNodeContent(NoSort, StiControlsWpfImages.Dictionary.Close().ToImage()),
+                Header = StiCloudDataBuilderEx.GetNodeContent(NoSort, StiControlsWpfImages.Dictionary.Close().ToImage()),
             };
             // The "no sort" node is added before the data nodes so that it is always at index 0.
             sortZoneControl.treeView.Items.Add(soretBy);
@@ -428,7 +428,7 @@ namespace ObtaFen.Wizards
         private void ButtonExpression_Click(object sender, RoutedEventArgs e)
         {
             var buttonExpression = sender as Button;
-            var sortZoneControl = buttonExpression.Tag as StiSortZoneControl;
+            var sortZoneControl = buttonExpression.Tag as StiCloudSortZoneControl;
             var text = sortZoneControl.buttonColumn.Header as string;
 
             // The "no sort" header is not passed into the editor as text, so the editor opens
@@ -448,7 +448,7 @@ namespace ObtaFen.Wizards
 
             if (expressionEditorForm.ResDialogResult)
             {
-                var sortZoneControl = (StiSortZoneControl)expressionEditorForm.Tag;
+                var sortZoneControl = (StiCloudSortZoneControl)expressionEditorForm.Tag;
                 var str = expressionEditorForm.TextValue;
                 // Text that is empty or only whitespace turns the level back into "no sort", so
                 // SetSorts drops it.
@@ -484,7 +484,7 @@ namespace ObtaFen.Wizards
 
             if (selectedItem.Tag is StiDataColumn)
             {
-                var nameComplete = StiDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
+                var nameComplete = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
                 var columnName = (selectedItem.Tag as StiDataColumn);
 
                 // For a data-source column, the leading segment before the first dot is dropped,
@@ -520,7 +520,7 @@ namespace ObtaFen.Wizards
                 name = nameComplete.Substring(startIndex + 1);
             }
 
-            var sortZoneControl = treeView.Tag as StiSortZoneControl;
+            var sortZoneControl = treeView.Tag as StiCloudSortZoneControl;
             sortZoneControl.buttonColumn.Header = name;
             sortZoneControl.buttonColumn.IsChecked = false;
 
@@ -551,7 +551,7 @@ namespace ObtaFen.Wizards
             // after the source changes.
             button.Click -= ButtonColumn_Click;
 
-	        BuildTreeView(button.Tag as StiSortZoneControl);
+	        BuildTreeView(button.Tag as StiCloudSortZoneControl);
         }
 
 		private void TreeView_Expanded(object sender, RoutedEventArgs e)
@@ -629,7 +629,7 @@ namespace ObtaFen.Wizards
 
             this.designerControl = designerControl;
 
-            this.dataBuilder = new StiDataBuilderEx();
+            this.dataBuilder = new StiCloudDataBuilderEx();
 
 			DoScaling();
             Localize();

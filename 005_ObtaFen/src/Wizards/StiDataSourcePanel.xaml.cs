@@ -174,7 +174,7 @@ namespace ObtaFen.Wizards
                     {
                         categoryNode = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Database()))
+                            Header = StiCloudDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Database()))
                         };
 
                         treeViewDataSources.Items.Add(categoryNode);
@@ -195,7 +195,7 @@ namespace ObtaFen.Wizards
                 {
                     var node = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(dataSource.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.DataSource())),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(dataSource.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.DataSource())),
                         Tag = dataSource
                     };
 
@@ -214,7 +214,7 @@ namespace ObtaFen.Wizards
                     {
                         categoryNode = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Database()))
+                            Header = StiCloudDataBuilderEx.GetNodeContent(categoryName, StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Database()))
                         };
 
                         treeViewDataSources.Items.Add(categoryNode);
@@ -298,7 +298,7 @@ namespace ObtaFen.Wizards
                 {
                     var childItem = new StiTreeViewItem
                     {
-                        Header = StiDataBuilderEx.GetNodeContent(childBusinessObject.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.BusinessObject())),
+                        Header = StiCloudDataBuilderEx.GetNodeContent(childBusinessObject.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.BusinessObject())),
                         Tag = businessObject
                     };
 

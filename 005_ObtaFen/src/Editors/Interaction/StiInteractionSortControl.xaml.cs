@@ -105,7 +105,7 @@ namespace ObtaFen.Editors.Interaction
         private void Build()
         {
             StiTreeViewItem noneItem = new StiTreeViewItem();
-            noneItem.Header = StiDataBuilderEx.GetNodeContent(StiDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
+            noneItem.Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
             this.treeViewDataColumn.Items.Add(noneItem);
 
             StiComponentsCollection comps = this.comp.Report.GetComponents();
@@ -139,7 +139,7 @@ namespace ObtaFen.Editors.Interaction
                 {
                     StiTreeViewItem item = new StiTreeViewItem();
 
-                    item.Header = StiDataBuilderEx.GetNodeContent(dataBand.BusinessObject.Name, StiControlsWpfImages.Dictionary.BusinessObject().ToImage());
+                    item.Header = StiCloudDataBuilderEx.GetNodeContent(dataBand.BusinessObject.Name, StiControlsWpfImages.Dictionary.BusinessObject().ToImage());
 
                     // Business object nodes are built fully up front, unlike data source nodes,
                     // which fill in on first expand.

@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
-        public StiScrollViewer ScrollViewer
+        public Stimulsoft.Controls.Wpf.ControlsV3.StiScrollViewer ScrollViewer
         {
             get
             {

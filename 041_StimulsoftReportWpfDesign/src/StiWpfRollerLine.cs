@@ -13,7 +13,7 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Button = Stimulsoft.Controls.Wpf.ControlsV3.StiButton;
 using System.Windows.Forms;
-using Stimulsoft.Report.Wpf.Design;
+using Stimulsoft.Report.Wpf.Designer;
 
 namespace Stimulsoft.Report.WpfDesign
 {

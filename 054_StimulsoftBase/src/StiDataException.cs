@@ -3,7 +3,8 @@ using System;
 namespace Stimulsoft.Base
 {
     /// <summary>
-    /// An error of the data: the data of a query cannot be made as asked. Its message tells why.
+    /// An error met while the data of an element or a data transformation is made (a data source or column that is
+    /// not found, a value of the wrong kind); its message tells why.
     /// </summary>
     public class StiDataException : Exception
     {

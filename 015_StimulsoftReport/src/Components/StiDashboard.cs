@@ -90,6 +90,12 @@ namespace Stimulsoft.Report.Components
 			}
 		}
 
+		/// <summary>
+		/// The step of the dashboard's grid in the page's units (the report's grid size).
+		/// </summary>
+		[Browsable(false)]
+		public double DashboardGridSize => GridSize;
+
 		#endregion
 
 		public StiDashboard()

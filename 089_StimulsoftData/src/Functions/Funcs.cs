@@ -94,16 +94,42 @@ namespace Stimulsoft.Data.Functions
         }
 
         /// <summary>
-        /// True when the expression is a call of an aggregate function, such as "Sum(Orders.Amount)";
-        /// the name matches in any case.
+        /// True when the expression calls an aggregate function, such as "Sum(Orders.Amount)" or
+        /// "Sum(Orders.Amount) / Count(Orders.Id)"; the name matches in any case.
         /// </summary>
         public static bool IsMeasureFunction(string expression)
         {
-            var function = ToLowerCase(StiExpressionHelper.GetFunction(expression));
-            if (function == null)
+            if (string.IsNullOrWhiteSpace(expression))
                 return false;
 
-            return GetAggregateMeasureFunctions().Any(f => ToLowerCase(f) == function);
+            return System.Text.RegularExpressions.Regex.Matches(expression, @"([A-Za-z_][A-Za-z0-9_]*)\s*\(")
+                .Cast<System.Text.RegularExpressions.Match>()
+                .Any(m => GetAggregateMeasureFunctions().Any(f => ToLowerCase(f) == ToLowerCase(m.Groups[1].Value)));
+        }
+
+        /// <summary>
+        /// The name as the data engine knows it: a column "Source.Column" of the joined tables or a variable, without
+        /// the brackets or braces that an expression may put around it and the spaces beside it.
+        /// </summary>
+        public static string ToDataName(string name)
+        {
+            return name?.Trim().Trim('[', ']', '{', '}').Trim();
+        }
+
+        /// <summary>
+        /// The aggregate functions that work for values of time (a duration): their minimum, maximum and count.
+        /// </summary>
+        public static List<string> GetTimeAggregateMeasureFunctions()
+        {
+            return new List<string> { "Min", "Max" };
+        }
+
+        /// <summary>
+        /// The aggregate functions that work for dates: the first and last date.
+        /// </summary>
+        public static List<string> GetDateAggregateMeasureFunctions()
+        {
+            return new List<string> { "Min", "Max" };
         }
         #endregion
     }

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
+using Stimulsoft.Data.Expressions.NCalc;
 
 namespace Stimulsoft.Data.Helpers
 {
@@ -9,6 +13,7 @@ namespace Stimulsoft.Data.Helpers
     {
         #region Fields
         private static Regex functionRegex = new Regex(@"^\s*([A-Za-z_][A-Za-z0-9_]*)\s*\((.*)\)\s*$", RegexOptions.Singleline);
+        private static Regex nameRegex = new Regex(@"\G[A-Za-z_][A-Za-z0-9_]*(\.[A-Za-z_][A-Za-z0-9_]*)*");
         #endregion
 
         #region Methods
@@ -22,7 +27,22 @@ namespace Stimulsoft.Data.Helpers
                 return null;
 
             var match = functionRegex.Match(expression);
-            return match.Success ? match.Groups[1].Value : null;
+            return match.Success && IsBalanced(match.Groups[2].Value) ? match.Groups[1].Value : null;
+        }
+
+        /// <summary>
+        /// True when the brackets of the text close in their order: "a) + (b" is not, so "Sum(a) + Count(b)" is no
+        /// call of Sum wrapping the whole expression.
+        /// </summary>
+        private static bool IsBalanced(string text)
+        {
+            var level = 0;
+            foreach (var c in text)
+            {
+                if (c == '(') level++;
+                else if (c == ')' && --level < 0) return false;
+            }
+            return level == 0;
         }
 
         /// <summary>
@@ -97,7 +117,92 @@ namespace Stimulsoft.Data.Helpers
                 return null;
 
             var match = functionRegex.Match(expression);
-            return match.Success ? match.Groups[2].Value.Trim() : expression;
+            return match.Success && IsBalanced(match.Groups[2].Value) ? match.Groups[2].Value.Trim() : expression;
+        }
+
+        /// <summary>
+        /// Parses the expression with NCalc and gives it ready to evaluate; the names of the data ("Orders.Amount") are
+        /// its parameters. A syntax error throws EvaluationException with NCalc's message.
+        /// </summary>
+        public static global::NCalc.Expression Compile(string expression)
+        {
+            if (string.IsNullOrWhiteSpace(expression))
+                throw new EvaluationException("The expression is empty.");
+
+            var compiled = new global::NCalc.Expression(PrepareNames(expression),
+                global::NCalc.ExpressionOptions.IgnoreCaseAtBuiltInFunctions | global::NCalc.ExpressionOptions.NoCache);
+
+            if (compiled.HasErrors())
+                throw new EvaluationException($"The expression '{expression}' is not valid: {compiled.Error?.Message}");
+
+            return compiled;
+        }
+
+        /// <summary>
+        /// The names of the data (columns "Source.Column" and variables) that the expression uses, in their order.
+        /// </summary>
+        public static List<string> GetArguments(string expression)
+        {
+            return Compile(expression).GetParameterNames().Distinct().ToList();
+        }
+
+        /// <summary>
+        /// True when the text holds an expression in braces: "Total: {Sum(Orders.Amount)}".
+        /// </summary>
+        public static bool IsExpression(string text)
+        {
+            return !string.IsNullOrEmpty(text) && FetchBlocksFromExpression(text).Count > 0;
+        }
+
+        /// <summary>
+        /// True when an expression of the text reads the element itself ("{this.Title}", "{this[0]}").
+        /// </summary>
+        public static bool IsThisExpression(string text)
+        {
+            return FetchBlocksFromExpression(text).Any(b => Regex.IsMatch(b, @"\bthis\s*[\.\[]"));
+        }
+
+        /// <summary>
+        /// True when an expression of the text reads the current date or time ("{Today}", "{DateTime.Now}").
+        /// </summary>
+        public static bool IsTimeExpression(string text)
+        {
+            return FetchBlocksFromExpression(text).Any(b => Regex.IsMatch(b, @"\b(Now|Today|UtcNow|Time)\b"));
+        }
+
+        /// <summary>
+        /// NCalc reads a dotted name only in brackets: "Orders.Amount * 2" becomes "[Orders.Amount] * 2"; texts in
+        /// quotes and names already in brackets stay as they are.
+        /// </summary>
+        private static string PrepareNames(string expression)
+        {
+            var result = new StringBuilder();
+            var index = 0;
+            while (index < expression.Length)
+            {
+                var c = expression[index];
+                if (c == '\'' || c == '"' || c == '[' || c == '{')
+                {
+                    var close = c == '[' ? ']' : c == '{' ? '}' : c;
+                    var end = expression.IndexOf(close, index + 1);
+                    if (end == -1) end = expression.Length - 1;
+                    result.Append(expression, index, end - index + 1);
+                    index = end + 1;
+                    continue;
+                }
+
+                var match = nameRegex.Match(expression, index);
+                if (match.Success && match.Index == index && (index == 0 || !char.IsLetterOrDigit(expression[index - 1])))
+                {
+                    result.Append(match.Value.Contains(".") ? "[" + match.Value + "]" : match.Value);
+                    index += match.Length;
+                    continue;
+                }
+
+                result.Append(c);
+                index++;
+            }
+            return result.ToString();
         }
         #endregion
     }

@@ -18,10 +18,31 @@ namespace Stimulsoft.Data.Helpers
 
             return meters
                 .Where(m => m != null)
-                .Select(m => GetDataName(m.Expression))
+                .SelectMany(m => GetDataNames(m.Expression))
                 .Where(n => !string.IsNullOrWhiteSpace(n))
                 .Distinct()
                 .ToList();
+        }
+
+        /// <summary>
+        /// The data sources of all the columns that the expression names ("Orders" and "Customers" of
+        /// "Sum(Orders.Amount) / Count(Customers.Id)"); where it does not parse, that of its first argument.
+        /// </summary>
+        private static IEnumerable<string> GetDataNames(string expression)
+        {
+            if (string.IsNullOrWhiteSpace(expression))
+                return Enumerable.Empty<string>();
+
+            try
+            {
+                return StiExpressionHelper.GetArguments(expression)
+                    .Where(n => n.IndexOf('.') > 0)
+                    .Select(n => n.Substring(0, n.IndexOf('.')).Trim());
+            }
+            catch (Expressions.NCalc.EvaluationException)
+            {
+                return new[] { GetDataName(expression) };
+            }
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
-using Stimulsoft.Data.Comparers;
+using Stimulsoft.Data.Expressions;
 using Stimulsoft.Data.Functions;
 using Stimulsoft.Data.Helpers;
 
@@ -42,7 +42,7 @@ namespace Stimulsoft.Data.Parsers
                     var expression = Meters[index].Expression;
 
                     if (Funcs.IsMeasureFunction(expression))
-                        record[index] = Aggregate(StiExpressionHelper.GetFunction(expression), StiExpressionHelper.RemoveFunction(expression), group);
+                        record[index] = Aggregate(expression, group);
                     else
                         record[index] = group.Key[dimensionIndex++];
                 }
@@ -52,57 +52,33 @@ namespace Stimulsoft.Data.Parsers
         }
 
         /// <summary>
-        /// Empty cells (null, DBNull) take no part. With no values, Sum, Count and DistinctCount give
-        /// 0 and the others null; Sum, Avg and Median give decimals.
+        /// Empty cells (null, DBNull) take no part. A measure of one function over one column ("Sum(Orders.Amount)")
+        /// reads the column; any other expression ("Sum(Orders.Price * Orders.Quantity) / Count()") is evaluated by
+        /// StiExpressionEvaluator over the group's rows.
         /// </summary>
-        private object Aggregate(string function, string argument, IEnumerable<object[]> rows)
+        private object Aggregate(string expression, IEnumerable<object[]> rows)
         {
-            var columnIndex = Table.Columns.IndexOf(argument);
+            var function = StiExpressionHelper.GetFunction(expression);
+            var argument = StiExpressionHelper.RemoveFunction(expression);
+            var columnIndex = function == null ? -1 : Table.Columns.IndexOf(argument);
 
             // Count() without a column counts the rows of the group.
-            if (columnIndex == -1 && string.IsNullOrWhiteSpace(argument) && Funcs.ToLowerCase(function) == "count")
+            if (function != null && string.IsNullOrWhiteSpace(argument) && Funcs.ToLowerCase(function) == "count")
                 return rows.Count();
 
-            var values = columnIndex == -1
-                ? new List<object>()
-                : rows.Select(r => r[columnIndex]).Where(v => v != null && v != DBNull.Value).ToList();
-
-            switch (Funcs.ToLowerCase(function))
+            if (columnIndex == -1)
             {
-                case "count":
-                    return values.Count;
+                if (!evaluators.TryGetValue(expression, out var evaluator))
+                    evaluators[expression] = evaluator = new StiExpressionEvaluator(expression, Table, Dictionary);
 
-                case "distinctcount":
-                    return values.Distinct().Count();
-
-                case "sum":
-                    return values.Sum(v => Convert.ToDecimal(v));
-
-                case "avg":
-                    return values.Count == 0 ? (object)null : values.Average(v => Convert.ToDecimal(v));
-
-                case "median":
-                    return Median(values.Select(v => Convert.ToDecimal(v)).OrderBy(v => v).ToList());
-
-                case "min":
-                    return values.Count == 0 ? null : values.Aggregate((a, b) => StiArrayComparer.CompareValues(b, a) < 0 ? b : a);
-
-                case "max":
-                    return values.Count == 0 ? null : values.Aggregate((a, b) => StiArrayComparer.CompareValues(b, a) > 0 ? b : a);
-
-                default:
-                    return null;
+                return evaluator.EvaluateGroup(rows);
             }
+
+            var values = rows.Select(r => r[columnIndex]).Where(v => v != null && v != DBNull.Value).ToList();
+            return StiExpressionEvaluator.Aggregate(function, values);
         }
 
-        private static object Median(List<decimal> sorted)
-        {
-            if (sorted.Count == 0)
-                return null;
-
-            var middle = sorted.Count / 2;
-            return sorted.Count % 2 == 1 ? sorted[middle] : (sorted[middle - 1] + sorted[middle]) / 2;
-        }
+        private Dictionary<string, StiExpressionEvaluator> evaluators = new Dictionary<string, StiExpressionEvaluator>();
         #endregion
 
         public StiMeasureDataParser(IStiAppDictionary dictionary, DataTable table, List<IStiMeter> meters, IEnumerable<IGrouping<object[], object[]>> groups)

@@ -10,6 +10,8 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Functions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Data.Expressions.NCalc;
+using static Stimulsoft.Report.Engine.StiParser;
 
 namespace Stimulsoft.Report.Dashboard.Helpers
 {
@@ -52,7 +54,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 			if (StiOptions.Engine.DashboardTextElementExpressionParser == StiTextElementExpressionParserMode.Auto)
 				return true;
 
-			if (Data.Helpers.StiExpressionHelper.IsThisExpression(text) || Data.Helpers.StiExpressionHelper.IsTimeExpression(text))
+			if (Stimulsoft.Data.Helpers.StiExpressionHelper.IsThisExpression(text) || Stimulsoft.Data.Helpers.StiExpressionHelper.IsTimeExpression(text))
 				return true;
 
 			return ContainsVariableName(text, report);
@@ -60,7 +62,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 
 		private static bool ContainsVariableName(string text, StiReport report)
 		{
-			if (report == null || !Data.Helpers.StiExpressionHelper.IsExpression(text))
+			if (report == null || !Stimulsoft.Data.Helpers.StiExpressionHelper.IsExpression(text))
 				return false;
 
 			var value = text.ToLowerInvariant();
@@ -114,7 +116,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 		{
 			try
 			{
-				Data.Helpers.StiExpressionHelper.Compile(expression);
+				Stimulsoft.Data.Helpers.StiExpressionHelper.Compile(expression);
 				return null;
 			}
 			catch (Exception e)
@@ -128,7 +130,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 		/// </summary>
 		public static string GetUnknownNameError(string expression, IStiAppDictionary dictionary)
 		{
-			var name = Data.Helpers.StiExpressionHelper.GetArguments(expression).FirstOrDefault(
+			var name = Stimulsoft.Data.Helpers.StiExpressionHelper.GetArguments(expression).FirstOrDefault(
 				n => IsUnknownName(n, dictionary));
 
 			return name == null ? null : GetUnknownNameMessage(name);

@@ -98,6 +98,34 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void CalculatedMeasureAndDimensionAreEvaluatedOverTheGroups()
+        {
+            SalesDashboard(out _, out var table);
+            table.Columns[0].Expression = "Sales.Region + '!'";
+            table.Columns[1].Expression = "Sum(Sales.Amount * 2) / Count(Sales.Amount)";
+
+            var data = StiElementDataCache.GetOrCreate(table);
+            Assert.Equal(2, data.Rows.Count);
+            Assert.Equal(25m, Convert.ToDecimal(data.Rows.Single(r => (string)r[0] == "North!")[1]));
+            Assert.Equal(60m, Convert.ToDecimal(data.Rows.Single(r => (string)r[0] == "South!")[1]));
+        }
+
+        [Fact]
+        public void MeterExpressionErrorsNameTheSyntaxAndTheUnknownColumn()
+        {
+            var report = SalesDashboard(out _, out var table);
+            var dictionary = (IStiAppDictionary)report.Dictionary;
+
+            Assert.Null(Stimulsoft.Report.Dashboard.Helpers.StiElementExpressionValidator.GetMeterError(table.Columns[1], dictionary));
+
+            table.Columns[1].Expression = "Sum(Sales.Amount +)";
+            Assert.NotNull(Stimulsoft.Report.Dashboard.Helpers.StiElementExpressionValidator.GetMeterError(table.Columns[1], dictionary));
+
+            table.Columns[1].Expression = "Sum(Sales.Price)";
+            Assert.Contains("Sales.Price", Stimulsoft.Report.Dashboard.Helpers.StiElementExpressionValidator.GetMeterError(table.Columns[1], dictionary));
+        }
+
+        [Fact]
         public void TableElementIsPaintedByItsPainterWithItsHeaderAndRows()
         {
             SalesDashboard(out var dashboard, out var table);

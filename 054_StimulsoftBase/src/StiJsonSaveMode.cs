@@ -7,4 +7,6 @@ public enum StiJsonSaveMode
 {
     Report,
     Document,
+    /// <summary>The settings of an object copied onto another (a meter's settings taken into a new meter).</summary>
+    Template,
 }

@@ -12,5 +12,7 @@ public enum StiDateCondition
     GreaterThan,
     GreaterThanOrEqualTo,
     LessThan,
-    LessThanOrEqualTo
+    LessThanOrEqualTo,
+    /// <summary>The date lies within the range that the date picker gives (both ends included).</summary>
+    Contained
 }

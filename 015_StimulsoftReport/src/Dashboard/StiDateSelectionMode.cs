@@ -9,5 +9,8 @@ public enum StiDateSelectionMode
 {
     Single,
     Range,
-    AutoRange
+    AutoRange,
+    /// <summary>Another version's names: one date set by the property (Single), a list of the dates of the data (AutoRange).</summary>
+    Property = Single,
+    DateList = AutoRange
 }

@@ -6,5 +6,8 @@ namespace Stimulsoft.Report.Dashboard;
 public enum StiDateViewMode
 {
     DatePicker = 1,
-    Slider = 2
+    Slider = 2,
+    /// <summary>Another version's names of the date picker: a button that drops the calendar down.</summary>
+    Button = DatePicker,
+    Calendar = DatePicker
 }

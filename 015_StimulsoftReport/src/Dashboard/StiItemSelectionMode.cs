@@ -9,6 +9,8 @@ namespace Stimulsoft.Report.Dashboard
 
         Multiple,
 
-        Toggle
+        Toggle,
+        /// <summary>The tree view's name of Multiple: many items are checked at once.</summary>
+        MultiItem = Multiple
     }
 }

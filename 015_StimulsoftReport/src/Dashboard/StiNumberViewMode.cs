@@ -9,6 +9,9 @@ namespace Stimulsoft.Report.Dashboard
 
         Slider,
 
-        NumberBox
+        NumberBox,
+
+        /// <summary>A small box without padding.</summary>
+        Small
     }
 }

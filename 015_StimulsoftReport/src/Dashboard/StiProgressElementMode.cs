@@ -8,6 +8,8 @@ namespace Stimulsoft.Report.Dashboard
         Circle,
         Pie,
         Linear,
-        Value
+        Value,
+        /// <summary>The mode a new progress element takes: the circle.</summary>
+        Default = Circle
     }
 }

@@ -7,6 +7,8 @@ namespace Stimulsoft.Report.Gauge
     public enum StiGaugeCalculationMode
     {
         Auto,
-        Custom
+        Custom,
+        /// <summary>The gauge element's name of Auto: the scale runs from the minimum to the maximum of the data.</summary>
+        MinMax = Auto
     }
 }

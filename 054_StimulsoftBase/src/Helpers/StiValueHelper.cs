@@ -67,7 +67,7 @@ namespace Stimulsoft.Base.Helpers
             return TryTo<ulong>(value);
         }
 
-        public static decimal? TryToNullableDecimal(object value)
+        public static decimal? TryToNullableDecimal(this object value)
         {
             return IsEmpty(value) ? (decimal?)null : TryToNullable<decimal>(value);
         }

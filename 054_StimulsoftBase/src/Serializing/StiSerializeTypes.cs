@@ -15,6 +15,12 @@ namespace Stimulsoft.Base.Serializing
         SerializeToSaveLoad = 4,
         SerializeToDocument = 8,
         SerializeToAllExceptCode = SerializeToDesigner + SerializeToSaveLoad + SerializeToDocument,
-        SerializeToAllExceptDocument = SerializeToCode + SerializeToDesigner + SerializeToSaveLoad
+        SerializeToAllExceptDocument = SerializeToCode + SerializeToDesigner + SerializeToSaveLoad,
+        /// <summary>
+        /// The saving and loading of a report (in XML or JSON) and its copy to the clipboard are all its save-load.
+        /// </summary>
+        SerializeToSaveLoadReport = SerializeToSaveLoad,
+        SerializeToSaveReportJson = SerializeToSaveLoad,
+        SerializeToClipboard = SerializeToSaveLoad
     }
 }

@@ -11,10 +11,10 @@ namespace Stimulsoft.Data.Engine
     /// A data transformation action applied to the column of the meter whose key is Key.
     /// </summary>
     [TypeConverter(typeof(StiDataActionConverter))]
-    public class StiDataActionRule : ICloneable, IStiJsonReportObject
+    public class StiDataActionRule : StiDataRule, IStiJsonReportObject
     {
         #region ICloneable
-        public object Clone()
+        public override object Clone()
         {
             return MemberwiseClone();
         }

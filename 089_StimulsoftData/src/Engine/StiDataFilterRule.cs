@@ -10,10 +10,10 @@ namespace Stimulsoft.Data.Engine
     /// ranges). Values are kept as text, as the user typed them; with IsExpression they are report
     /// expressions, evaluated before the rule is checked.
     /// </summary>
-    public class StiDataFilterRule : ICloneable, IStiJsonReportObject
+    public class StiDataFilterRule : StiDataRule, IStiJsonReportObject
     {
         #region ICloneable
-        public object Clone()
+        public override object Clone()
         {
             return MemberwiseClone();
         }
@@ -169,6 +169,12 @@ namespace Stimulsoft.Data.Engine
         public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value)
             : this(key, path, condition, value, null)
         {
+        }
+
+        public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value, string value2, bool isEnabled, bool isExpression)
+            : this(key, path, condition, value, value2, isExpression)
+        {
+            this.IsEnabled = isEnabled;
         }
 
         public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value, string value2, bool isExpression = false)

@@ -23,6 +23,10 @@ namespace Stimulsoft.Data.Engine
 
         Preview = 16,
 
-        All = UserSorts | UserFilters
+        All = UserSorts | UserFilters,
+        /// <summary>All the data of the element (its user sorts and filters).</summary>
+        AllData = All,
+        /// <summary>The data that the elements above filter (the user filters), without sorts.</summary>
+        TopDownFilteredWithoutDataFilters = UserFilters
     }
 }

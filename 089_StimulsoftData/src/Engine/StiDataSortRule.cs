@@ -9,10 +9,10 @@ namespace Stimulsoft.Data.Engine
     /// <summary>
     /// Orders a data table by the column of the meter whose key is Key.
     /// </summary>
-    public class StiDataSortRule : ICloneable, IStiJsonReportObject
+    public class StiDataSortRule : StiDataRule, IStiJsonReportObject
     {
         #region ICloneable
-        public object Clone()
+        public override object Clone()
         {
             return MemberwiseClone();
         }

@@ -9,6 +9,8 @@ namespace Stimulsoft.Data.Engine
 
         Top,
 
-        Bottom
+        Bottom,
+        /// <summary>The pivot table's name of Top: the first items counted from the top.</summary>
+        UpCount = Top
     }
 }

@@ -11,6 +11,11 @@ namespace Stimulsoft.Data.Helpers
     public static class StiUsedDataHelper
     {
         #region Methods
+        public static List<string> GetMany(params IStiMeter[] meters)
+        {
+            return GetMany((IEnumerable<IStiMeter>)meters);
+        }
+
         public static List<string> GetMany(IEnumerable<IStiMeter> meters)
         {
             if (meters == null)

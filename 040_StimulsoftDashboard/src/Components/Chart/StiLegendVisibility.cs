@@ -10,6 +10,8 @@ namespace Stimulsoft.Dashboard.Components.Chart
         Auto,
 
         // Specifies that the legend is always visible and externally positioned.
-        Always
+        Always,
+        /// <summary>The name of False that the chart legend's Visible sets: the legend is hidden.</summary>
+        Disabled = False
     }
 }

@@ -777,7 +777,7 @@ namespace Stimulsoft.Dashboard.Components.ComboBox
 		{
 			get
 			{
-				return StiLocalization.Get("Components", nameof(StiComboBox));
+				return StiLocalization.Get("Components", "StiComboBox");
 			}
 		}
 

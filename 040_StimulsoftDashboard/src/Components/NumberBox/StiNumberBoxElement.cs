@@ -168,7 +168,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
                     case "ValueMeter":
                         // A meter of any other type comes back null after the cast, which leaves
                         // the element undefined.
-                        ValueMeter = Dashboard.Components.Helpers.StiMeterLoader.LoadFromJson((JObject)property.Value) as StiValueNumberBoxMeter;
+                        ValueMeter = Stimulsoft.Dashboard.Components.Helpers.StiMeterLoader.LoadFromJson((JObject)property.Value) as StiValueNumberBoxMeter;
                         break;
 
                     case "Style":
@@ -359,7 +359,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
         [StiCategory("Appearance")]
         [StiOrder(280)]
         [StiPropertyLevel(StiLevel.Basic)]
-        [TypeConverter(typeof(Dashboard.Components.Design.StiElementStyleConverter))]
+        [TypeConverter(typeof(Stimulsoft.Dashboard.Components.Design.StiElementStyleConverter))]
         [Description("Specifies the visual style used to draw this component.")]
         [Editor("Stimulsoft.Dashboard.Design.Components.StiElementStyleEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
         public StiElementStyleIdent Style

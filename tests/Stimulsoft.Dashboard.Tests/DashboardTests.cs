@@ -22,6 +22,7 @@ using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Dashboard.Viewer.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Data.Engine;
 using UglyToad.PdfPig;
 using Xunit;
 
@@ -108,6 +109,25 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.Equal(2, data.Rows.Count);
             Assert.Equal(25m, Convert.ToDecimal(data.Rows.Single(r => (string)r[0] == "North!")[1]));
             Assert.Equal(60m, Convert.ToDecimal(data.Rows.Single(r => (string)r[0] == "South!")[1]));
+        }
+
+        [Fact]
+        public void ComboBoxSelectionFiltersTheTableOfItsDashboard()
+        {
+            SalesDashboard(out var dashboard, out var table);
+            var comboBox = new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement { Name = "ComboBox1" };
+            comboBox.KeyMeter = new Stimulsoft.Dashboard.Components.ComboBox.StiKeyComboBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(comboBox);
+
+            // The combo box lists the regions of the data.
+            var items = Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxHelper.FetchItems(comboBox, StiElementDataCache.GetOrCreate(comboBox), false);
+            Assert.Equal(new[] { "North", "South" }, items.Select(i => i.ToString()));
+
+            // The user picks "South": the combo box sets its filter, and the table shows only that region.
+            comboBox.UserFilters = StiDataFilterCreator.CreateEqualBasedOnValue(items[1].Value, "Sales.Region", comboBox).ToList();
+            var data = StiElementDataCache.GetOrCreate(table);
+            Assert.Equal("South", Assert.Single(data.Rows)[0]);
+            Assert.Equal(30m, data.Rows[0][1]);
         }
 
         [Fact]

@@ -116,6 +116,12 @@ namespace Stimulsoft.Report
         public string ReportDescription { get; set; } = string.Empty;
 
         /// <summary>
+        /// Gets or sets the picture of the report that the report server shows as its thumbnail (none by default).
+        /// </summary>
+        [Browsable(false)]
+        public System.Drawing.Image ReportImage { get; set; }
+
+        /// <summary>
         /// Gets or sets the unique identifier of the template; it changes on each save.
         /// </summary>
         [StiSerializable]

@@ -43,7 +43,7 @@ namespace Stimulsoft.Server.Check
         {
             // Only an Azure service bus is checked. Any other configured type reports success, so
             // no finding is raised.
-            if (StiServerConfig.Storage.ServiceBusType != Objects.StiServiceBusType.Azure)
+            if (StiServerConfig.Storage.ServiceBusType != Objects.StiServiceBusType.AzureServiceBus)
             {
                 return Objects.StiTaskResult.MakeFine();
             }

@@ -93,7 +93,7 @@ namespace Stimulsoft.Server.Check
                             catch(MySqlException e)
                             {
                                 // Only this one server code counts as the service being absent.
-                                return e.Code == 0x7d3;
+                                return e.Number == 0x7d3;
                             }
                             catch (Exception)
                             {

@@ -8,7 +8,39 @@ namespace Stimulsoft.Base
     /// </summary>
     public sealed class StiCID
     {
+        #region Properties
+        public string MachineName { get; set; }
+
+        public string MachineGuid { get; set; }
+
+        public string MachineAddress { get; set; }
+
+        public string MachineUserName { get; set; }
+        #endregion
+
         #region Methods
+        /// <summary>
+        /// Whether the string is a packed identity (its JSON form with the machine's name), not a plain machine name.
+        /// </summary>
+        public static bool IsCID(string value)
+        {
+            if (string.IsNullOrWhiteSpace(value) || !value.TrimStart().StartsWith("{")) return false;
+
+            try
+            {
+                return new StiCID(value).MachineName != null;
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return false;
+            }
+        }
+
+        public string SaveToString()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+
         /// <summary>
         /// Returns the identity of this machine: its network name.
         /// </summary>
@@ -17,5 +49,17 @@ namespace Stimulsoft.Base
             return Environment.MachineName;
         }
         #endregion
+
+        public StiCID()
+        {
+        }
+
+        /// <summary>
+        /// Unpacks the identity from its JSON form.
+        /// </summary>
+        public StiCID(string cid)
+        {
+            Newtonsoft.Json.JsonConvert.PopulateObject(cid, this);
+        }
     }
 }

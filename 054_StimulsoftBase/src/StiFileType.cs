@@ -54,6 +54,8 @@ namespace Stimulsoft.Base
         Zip,
         Sta,
         Rms,
+        // The Excel 2007 XML file that the server's data export gives.
+        Excel2007Xml,
         CSV = Csv,
         DBase = Dbf,
         // The name the server's Excel data source gives its file type.

@@ -150,32 +150,32 @@ namespace Stimulsoft.Server
 
                         switch (action.Ident)
                         {
-                            case StiSchedulerActionIdent.Copy:
+                            case StiSchedulerActionIdent.CopyAction:
                                 var copy = RunCopyAction(context, action as StiCopyAction, range);
                                 if (!copy.ResultSuccess) return copy; 
                                 break;
 
-                            case StiSchedulerActionIdent.Delete:
+                            case StiSchedulerActionIdent.DeleteAction:
                                 var delete = RunDeleteAction(context, action as StiDeleteAction);
                                 if (!delete.ResultSuccess) return delete;
                                 break;
 
-                            case StiSchedulerActionIdent.Mailing:
+                            case StiSchedulerActionIdent.RunMailingAction:
                                 var mailing = RunMailingAction(context, action as StiRunMailingAction, range);
                                 if (!mailing.ResultSuccess) return mailing;
                                 break;
 
-                            case StiSchedulerActionIdent.Report:
+                            case StiSchedulerActionIdent.RunReportAction:
                                 var report = RunReportAction(context, action as StiRunReportAction, range);
                                 if (!report.ResultSuccess) return report;
                                 break;
 
-                            case StiSchedulerActionIdent.Scheduler:
+                            case StiSchedulerActionIdent.RunSchedulerAction:
                                 var scheduler = RunSchedulerAction(context, action as StiRunSchedulerAction, range);
                                 if (!scheduler.ResultSuccess) return scheduler;
                                 break;
 
-                            case StiSchedulerActionIdent.SendEmail:
+                            case StiSchedulerActionIdent.SendEmailAction:
                                 var email = RunSendEmailAction(context, action as StiSendEmailAction);
                                 if (!email.ResultSuccess) return email;
                                 break;

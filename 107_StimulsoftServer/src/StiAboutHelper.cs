@@ -10,7 +10,7 @@ namespace Stimulsoft.Server
             {
                 ProductName = StiServerLicenseKey.GetProductName(),
                 HomeUrl = StiServerConfig.Web.HomeUrl,
-                Created = global::StiVersion.Created,
+                Created = Stimulsoft.Base.StiVersion.Created,
                 Version = "2022.3.5.0",
                 Logo = StiServerLicenseKey.GetProductLogo(),
                 FavIcon = StiServerLicenseKey.GetProductFavIcon(),

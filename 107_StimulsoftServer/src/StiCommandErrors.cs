@@ -17,5 +17,16 @@ namespace Stimulsoft.Server
 
         public override string Name => "CommandErrors";
         #endregion
+
+        #region Methods
+        /// <summary>
+        /// A page of the rows, newest first (or in the order of the named column).
+        /// </summary>
+        public System.Collections.Generic.List<StiCommandError> FetchAll(int? index, int? count, string orderBy)
+        {
+            return PriviVel.SelectQuery(this).OrderByDesc(orderBy ?? StiNameH.Created).Limit(index, count).FetchAll<StiCommandError>();
+        }
+        #endregion
+
     }
 }

@@ -39,7 +39,7 @@ namespace Stimulsoft.Server
 
                     // Creating content needs Change permission, stricter than the Editing
                     // permission that readers need.
-                    if (!context.Permissions.Check(item, StiPermissions.Change, command))
+                    if (!context.Permissions.Check(item, StiPermissions.Modify, command))
                         return;
 
                     var version = new StiItemVersion

@@ -51,7 +51,7 @@ namespace Stimulsoft.Server
                             if (command.IsDenied(item, context.IsCore, $"You can get only item in your workspace! Item[{index}]"))
                                 return;
 
-                            if (!context.Permissions.Check(item, StiPermissions.Editing, command))
+                            if (!context.Permissions.Check(item, StiPermissions.View, command))
                                 return;
 
                             index++;

@@ -36,11 +36,11 @@ namespace Stimulsoft.Server
                     if (command.IsDenied(item, context.IsCore, "You can return the item resource only from your workspace!"))
                         return;
 
-                    if (!context.Permissions.Check(item, StiPermissions.Editing, command))
+                    if (!context.Permissions.Check(item, StiPermissions.View, command))
                         return;
 
                     // Snapshots are served by their own worker and ignore Offset and Length.
-                    if (item.Ident == StiItemIdent.Snapshot)
+                    if (item.Ident == StiItemIdent.ReportSnapshotItem)
                         command.ResultResource = new StiReportSnapshotWorker().GetArray(item, command.VersionKey);
 
                     else if (command.Offset == null && command.Length == null)

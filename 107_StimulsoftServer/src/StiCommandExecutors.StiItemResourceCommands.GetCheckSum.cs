@@ -35,7 +35,7 @@ namespace Stimulsoft.Server
                     if (command.IsDenied(item, context.IsCore, "You can return the checksum of the item resource only from your workspace!"))
                         return;
 
-                    if (!context.Permissions.Check(item, StiPermissions.Editing, command))
+                    if (!context.Permissions.Check(item, StiPermissions.View, command))
                         return;
 
                     // The version must exist; otherwise the request fails instead of returning a

@@ -35,7 +35,7 @@ namespace Stimulsoft.Server
                     if (command.IsDenied(item, context.IsCore, "You can return the size of the item resource only from your workspace!"))
                         return;
 
-                    if (!context.Permissions.Check(item, StiPermissions.Editing, command))
+                    if (!context.Permissions.Check(item, StiPermissions.View, command))
                         return;
 
                     // The version must exist; otherwise a null size cannot be told apart from a

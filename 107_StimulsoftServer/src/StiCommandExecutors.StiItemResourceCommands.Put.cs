@@ -36,7 +36,7 @@ namespace Stimulsoft.Server
                     if (command.IsDenied(item, context.IsCore, "You can put byte array ti the item resource only in your workspace!"))
                         return;
 
-                    if (!context.Permissions.Check(item, StiPermissions.Change, command))
+                    if (!context.Permissions.Check(item, StiPermissions.Modify, command))
                         return;
 
                     // The size comes from the item's current resource and is used to bound the

@@ -42,7 +42,7 @@ namespace Stimulsoft.Server
                     if (command.IsDenied(item, context.IsCore, "You can save the item resource only in your workspace!"))
                         return;
 
-                    if (!context.Permissions.Check(item, StiPermissions.Change, command))
+                    if (!context.Permissions.Check(item, StiPermissions.Modify, command))
                         return;
 
                     // Version information is kept only when it carries a custom message.

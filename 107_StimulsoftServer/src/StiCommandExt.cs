@@ -436,6 +436,11 @@ namespace Stimulsoft.Server
                     return new NoticeResult(command, false);
             }
 
+            internal bool IsDenied(Stimulsoft.Server.Objects.StiItem item, bool isCore, string message)
+            {
+                return StiWorkspaceExt.IsDenied(command, item, isCore, message);
+            }
+
             internal WrongResult(Stimulsoft.Server.Objects.StiCommand command)
             {
                 this.command = command;

@@ -9,7 +9,7 @@ namespace Stimulsoft.Server
         /// Turns a failed result into a StiServerException carrying its notice, so callers only get
         /// successful commands back.
         /// </summary>
-        internal static StiCommand Run(StiCommand command)
+        internal static StiCommand Run(this StiCommand command)
         {
             var result = StiCommandWorker.Core.RunOnCore(command);
 

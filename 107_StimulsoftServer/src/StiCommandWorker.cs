@@ -240,7 +240,7 @@ namespace Stimulsoft.Server
 
 			public void StopSchedulerByCommand(StiItem item, string sessionKey)
 			{
-				(item as StiSchedulerItem).SetStatus(StiSchedulerStatus.Disabled, sessionKey);
+				(item as StiSchedulerItem).SetStatus(StiSchedulerStatus.Stopped, sessionKey);
 			}
 
 			public ItemAccess(IStiExecutionContext context)

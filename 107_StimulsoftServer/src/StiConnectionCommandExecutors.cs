@@ -64,7 +64,7 @@ namespace Stimulsoft.Server
 
                     if (context.Permissions.Check(storageItem, StiPermissions.View, command)) return;
 
-                    if (context.Permissions.Check(item, StiPermissions.Edit, command)) return;
+                    if (context.Permissions.Check(item, StiPermissions.Modify, command)) return;
 
                     if (command.MakeWrong().IsNotCorrectKey(command.NotificationKey).IsNotCorrect("NotificationKey") ||
                         command.MakeWrong().IsTrue(StiNotifications.Table.Exists(command.NotificationKey)).Get("Cannot create notification with specified key because notification already exists!")) return;
@@ -303,11 +303,11 @@ namespace Stimulsoft.Server
                     var permissions = helper is StiRemoteStorageConnectionHelper
                         ? new StiCommandPermissions
                           {
-                              ItemCloudStorages = StiPermissions.Edit
+                              ItemCloudStorages = StiPermissions.Modify
                           }
                         : new StiCommandPermissions
                           {
-                              ItemDataSources = StiPermissions.Edit
+                              ItemDataSources = StiPermissions.Modify
                           };
 
                     if (!context.Permissions.Check(permissions, command).ResultSuccess) return;
@@ -356,7 +356,7 @@ namespace Stimulsoft.Server
 
                     if (context.Permissions.Check(item, StiPermissions.View, command)) return;
 
-                    if (context.Permissions.Check(storageItem, StiPermissions.Edit, command)) return;
+                    if (context.Permissions.Check(storageItem, StiPermissions.Modify, command)) return;
 
                     if (command.AllowNotifications)
                         StiNotificationCommandExt.Save(command.SessionKey, new StiNotification(command.NotificationKey, command.UserKey)

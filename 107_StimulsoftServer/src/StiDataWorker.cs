@@ -384,7 +384,7 @@ namespace Stimulsoft.Server
             private static TimeSpan? GetDataSnapshotCacheTime(StiItem item)
             {
                 // Items other than tables and queries use a daily refresh.
-                var refreshFrequency = StiRefreshFrequency.Day;
+                var refreshFrequency = StiRefreshFrequency.EachDay;
 
                 var table = item as StiDataTableItem;
                 if (table != null)

@@ -37,7 +37,7 @@ namespace Stimulsoft.Server
                 {
                     // The build is bound as a parameter rather than concatenated into the SQL
                     // text.
-                    adapter.SelectCommand.Parameters.Add("@build", version);
+                    adapter.SelectCommand.Parameters.AddWithValue("@build", version);
                     connection.Open();
                     var table = new DataTable();
                     adapter.Fill(table);

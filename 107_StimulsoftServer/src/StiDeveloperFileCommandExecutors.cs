@@ -10,7 +10,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileCommands.Delete>();
+                var command = (context.Command as StiDeveloperFileCommands.Delete);
 
                 try
                 {
@@ -39,7 +39,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileCommands.FetchAll>();
+                var command = (context.Command as StiDeveloperFileCommands.FetchAll);
 
                 try
                 {
@@ -98,7 +98,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileCommands.Get>();
+                var command = (context.Command as StiDeveloperFileCommands.Get);
 
                 try
                 {
@@ -136,7 +136,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileCommands.Save>();
+                var command = (context.Command as StiDeveloperFileCommands.Save);
 
                 try
                 {

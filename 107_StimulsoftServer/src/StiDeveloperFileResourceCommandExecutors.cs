@@ -9,7 +9,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.Create>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.Create);
 
                 try
                 {
@@ -41,7 +41,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.Get>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.Get);
 
                 try
                 {
@@ -97,7 +97,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.GetCheckSum>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.GetCheckSum);
 
                 try
                 {
@@ -126,7 +126,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.GetPermissions>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.GetPermissions);
 
                 try
                 {
@@ -146,7 +146,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.GetSize>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.GetSize);
 
                 try
                 {
@@ -175,7 +175,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.Put>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.Put);
 
                 try
                 {
@@ -216,7 +216,7 @@ namespace Stimulsoft.Server
         {
             public override void RunCommand(StiCommandContext context)
             {
-                var command = context.Command<StiDeveloperFileResourceCommands.Save>();
+                var command = (context.Command as StiDeveloperFileResourceCommands.Save);
 
                 try
                 {

@@ -135,9 +135,9 @@ namespace Stimulsoft.Server
                     return StiWorkspaceStatusType.Active;
 
                 if (prds.All(p => !p.Enabled))
-                    return StiWorkspaceStatusType.DisabledByUser;
+                    return StiWorkspaceStatusType.Disabled;
 
-                return StiWorkspaceStatusType.Expired;
+                return StiWorkspaceStatusType.Expiried;
             }
 
             /// <summary>
@@ -191,7 +191,7 @@ namespace Stimulsoft.Server
 
                 // When nothing contributed seats, including an empty workspace, the trial plan's
                 // limit is used instead of zero.
-                var maxUsers = new StiBIServerPlans.BITrial().MaxUsers;
+                var maxUsers = new StiServerPlans.BITrial().MaxUsers;
                 return usersByPlan == 0 ? maxUsers : usersByPlan;
             }
             #endregion

@@ -27,7 +27,7 @@ namespace Stimulsoft.Server {
                     var results = new List<StiDeveloperSearchResult>();
                     results.AddRange(workspaces.Select(w => new StiDeveloperSearchResult
                     {
-                        Ident = StiDeveloperSearchResultIdent.Workspace,
+                        Ident = StiDeveloperSearchResultIdent.WorkspaceName,
                         Value = w.Name,
                         Key = w.Key,
                         Created = w.Created,
@@ -35,7 +35,7 @@ namespace Stimulsoft.Server {
                     }).OrderByDescending(s => s.Created));
                     results.AddRange(users.Select(u => new StiDeveloperSearchResult
                     {
-                        Ident = StiDeveloperSearchResultIdent.User,
+                        Ident = StiDeveloperSearchResultIdent.UserName,
                         Value = u.UserName,
                         Key = u.Key,
                         Created = u.Created,
@@ -45,7 +45,7 @@ namespace Stimulsoft.Server {
                     }).OrderByDescending(s => s.Created));
                     results.AddRange(orders.Select(o => new StiDeveloperSearchResult
                     {
-                        Ident = StiDeveloperSearchResultIdent.Order,
+                        Ident = StiDeveloperSearchResultIdent.OrderId,
                         Value = o.Id,
                         Key = o.Key,
                         Created = o.Created

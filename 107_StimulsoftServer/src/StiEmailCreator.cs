@@ -18,7 +18,7 @@ namespace Stimulsoft.Server
             bool isSpecifySender)
         {
             return CreateEmail(type, user, new[] { user.UserName }, user.WorkspaceKey,
-                StiUserSettingsStorages.Table.GetLocalization(user.KeyObject.Key), tokens, isSpecifySender);
+                StiUserSettingsStorages.Table.GetLocalization(user.Key), tokens, isSpecifySender);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Stimulsoft.Server
 
             foreach (var item in attachmentItems)
             {
-                var tinyKey = TinyKey.GetOrGenerateShortKeyFromFullKey(item.Key, StiTinyKeyDocType.Item);
+                var tinyKey = TinyKey.GetOrGenerateShortKeyFromFullKey(item.Key, StiTinyKeyDocType.ReportsItem);
                 fileUrl = fileUrl.AppendFormat("{0}", GetLink(StiServerUrl.Share(tinyKey), item.Name));
             }
 

@@ -11,5 +11,13 @@ namespace Stimulsoft.Server
         public static StiExceptions Table => table ?? (table = new StiExceptions());
 
         public override string Name => "Exceptions";
+
+        /// <summary>
+        /// A page of the rows, newest first (or in the order of the named column).
+        /// </summary>
+        public System.Collections.Generic.List<StiException> FetchAll(int? index, int? count, string orderBy)
+        {
+            return PriviVel.SelectQuery(this).OrderByDesc(orderBy ?? StiNameH.Created).Limit(index, count).FetchAll<StiException>();
+        }
     }
 }

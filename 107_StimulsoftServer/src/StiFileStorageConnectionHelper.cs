@@ -76,7 +76,7 @@ namespace Stimulsoft.Server
         private static string GetFileExtension(StiItem item)
         {
             // Reports are stored as snapshots with the "mdz" extension.
-            if (item.Ident == StiItemIdent.Report)
+            if (item.Ident == StiItemIdent.ReportTemplateItem)
                 return "mdz";
 
             return item.GetFileExtension();
@@ -85,7 +85,7 @@ namespace Stimulsoft.Server
         {
             byte[] content;
 
-            if (fromItem.Ident != StiItemIdent.Report)
+            if (fromItem.Ident != StiItemIdent.ReportTemplateItem)
             {
                 content = fromItem.Key.GetContent(versionKey);
             }

@@ -232,7 +232,7 @@ namespace Stimulsoft.Server
                             endPageIndex = Math.Min(endPageIndex, count - 1);
 
                             //Iterate
-                            if (FindCommand.Options.Direction == StiFindDirection.Forward)
+                            if (FindCommand.Options.Direction == StiFindDirection.Down)
                             {
                                 for (long index = startPageIndex; index <= endPageIndex; index++)
                                 {
@@ -349,7 +349,7 @@ namespace Stimulsoft.Server
                                 endPageIndex = Math.Min(endPageIndex, report.RenderedPages.Count - 1);
 
                                 //Iterate
-                                if (FindCommand.Options.Direction == StiFindDirection.Forward)
+                                if (FindCommand.Options.Direction == StiFindDirection.Down)
                                 {
                                     for (long index = startPageIndex; index <= endPageIndex; index++)
                                     {

@@ -197,7 +197,7 @@ namespace Stimulsoft.Server
                     }
                     items = resultItems;
 
-                    StiSortType sortType = (command.Options?.SortType != null) ? ((StiSortType)command.Options.SortType) : StiSortType.ModifiedDate;
+                    StiSortType sortType = (command.Options?.SortType != null) ? ((StiSortType)command.Options.SortType) : StiSortType.ModificationDate;
                     StiSortDirection sortDirection = (command.Options?.SortDirection != null) ? ((StiSortDirection)command.Options.SortDirection) : StiSortDirection.Descending;
 
                     var sortHelper = new StiItemSortHelper(sortType, sortDirection);
@@ -238,13 +238,13 @@ namespace Stimulsoft.Server
                             return true;
 
                         case StiFolderType.Document:
-                            return ident == StiItemIdent.Report || ident == StiItemIdent.Folder;
+                            return ident == StiItemIdent.ReportTemplateItem || ident == StiItemIdent.FolderItem;
 
                         case StiFolderType.Data:
-                            return ident == StiItemIdent.File || ident == StiItemIdent.Folder;
+                            return ident == StiItemIdent.FileItem || ident == StiItemIdent.FolderItem;
 
                         case StiFolderType.Image:
-                            return IsData(ident) || ident == StiItemIdent.Folder;
+                            return IsData(ident) || ident == StiItemIdent.FolderItem;
 
                         default:
                             return false;
@@ -265,7 +265,7 @@ namespace Stimulsoft.Server
                     ident == StiItemIdent.OleDatabase ||
                     ident == StiItemIdent.OdbcDatabase ||
                     ident == StiItemIdent.NoSqlDatabase ||
-                    ident == StiItemIdent.CloudStorage ||
+                    ident == StiItemIdent.CloudStorageItem ||
                     ident == StiItemIdent.Data;
             }
         }
@@ -595,7 +595,7 @@ namespace Stimulsoft.Server
 
                     command.ResultShareLevel = sharedItem.ShareLevel;
                     command.ResultShareExpires = sharedItem.ShareExpires;
-                    command.ResultUrl = TinyKey.GetShareUrl(item.Key, StiTinyKeyDocType.Item);
+                    command.ResultUrl = TinyKey.GetShareUrl(item.Key, StiTinyKeyDocType.ReportsItem);
                 }
                 catch (Exception ex)
                 {
@@ -657,7 +657,7 @@ namespace Stimulsoft.Server
                                 if (pages.All(p => p.IsDashboard))
                                     contentType = StiItemContentType.Dashboard;
 
-                                else if (pages.All(p => p.IsFormContainer))
+                                else if (pages.All(p => p.IsForm))
                                     contentType = StiItemContentType.Form;
 
                                 else if (pages.All(p => p.IsPage))
@@ -850,7 +850,7 @@ namespace Stimulsoft.Server
                     var sharedItem = item as IStiSharedItem;
                     if (command.MakeWrong().IsNull(sharedItem).SpecifiedItemIsNot("IStiSharedItem")) return;
 
-                    command.ResultUrl = TinyKey.RefreshShortKeyAndGetShareUrl(item.Key, StiTinyKeyDocType.Item);
+                    command.ResultUrl = TinyKey.RefreshShortKeyAndGetShareUrl(item.Key, StiTinyKeyDocType.ReportsItem);
                 }
                 catch (Exception ex)
                 {
@@ -949,7 +949,7 @@ namespace Stimulsoft.Server
                         if (command.MakeWrong().IsTrue(checkWsKey && folder == null).Get("A Folder Item with specified FolderKey does not found!")) return;
 
                         if (currentItem != null && !context.Permissions.Check(currentItem, StiPermissions.Modify, command)) return;
-                        if (currentItem == null && !context.Permissions.Check(item, StiPermissions.Release, command)) return;
+                        if (currentItem == null && !context.Permissions.Check(item, StiPermissions.Create, command)) return;
 
                         if (currentItem != null)
                         {
@@ -1060,7 +1060,7 @@ namespace Stimulsoft.Server
                                 if (newSchedulerItem.Scheduler.GetStatus() == StiSchedulerStatus.WorkInProcess)
                                 {
                                     StiTaskManifestExt.RemoveAllSchedulerQueueTask(item.Key);
-                                    StiTaskManifestExt.NewQueueTask(new StiSchedulerTasks.Run { StateKey = newSchedulerItem.StateKey, SchedulerItemKey = item.Key, Type = StiSchedulerJobType.SchedulerTime });
+                                    StiTaskManifestExt.NewQueueTask(new StiSchedulerTasks.Run { StateKey = newSchedulerItem.StateKey, SchedulerItemKey = item.Key, Type = StiSchedulerJobType.Schedule });
                                 }
                             }
                         }

@@ -8,9 +8,9 @@ namespace Stimulsoft.Server
     /// Copies the stored content of one item into a new version of another, along with the
     /// per-version and per-item resources.
     /// </summary>
-    internal class StiItemCopyExt
+    internal static class StiItemCopyExt
     {
-        public static void Copy(StiItem fromItem, StiItem toItem, string userName = null)
+        public static void Copy(this StiItem fromItem, StiItem toItem, string userName = null)
         {
             if (fromItem is StiFolderItem)
                 throw new StiNotSupportedException("StiFolderItem is not supported!");

@@ -13,7 +13,7 @@ namespace Stimulsoft.Server
     /// </summary>
     internal static class StiItemDeleteExt
     {
-        internal static StiDeleteItemResult Delete(List<string> itemKeys,
+        internal static StiDeleteItemResult Delete(this List<string> itemKeys,
             bool allowSkipUndeletable,
             bool allowMoveToRecycleBin,
             bool allowFetchChilds,
@@ -32,7 +32,7 @@ namespace Stimulsoft.Server
             return Delete(items, allowSkipUndeletable, allowMoveToRecycleBin, false, userKey, progress);
         }
 
-        internal static StiDeleteItemResult Delete(List<StiItem> items,
+        internal static StiDeleteItemResult Delete(this List<StiItem> items,
             bool allowSkipUndeletable,
             bool allowMoveToRecycleBin,
             bool allowFetchChilds,

@@ -40,7 +40,7 @@ namespace Stimulsoft.Server
             if (StiKeyHelper.IsEmptyKey(workspaceKey) && attachmentItems != null)
                 workspaceKey = attachmentItems.Select(item => item.WorkspaceKey).FirstOrDefault();
 
-            var localization = user != null ? StiUserSettingsStorages.Table.GetLocalization(user.KeyObject.Key) : "En";
+            var localization = user != null ? StiUserSettingsStorages.Table.GetLocalization(user.Key) : "En";
             var separateFileName = StiEmailFileHelper.GetFileName(attachmentItems, delivery ?? StiMessageAttachmentDelivery.Link);
 
             // Items not publicly shared are raised to AuthorizedUser sharing and saved when
@@ -55,7 +55,7 @@ namespace Stimulsoft.Server
                         var sharedItem = attachmentItem as IStiSharedItem;
                         if (sharedItem != null)
                         {
-                            sharedItem.ShareLevel = StiShareLevel.AuthorizedUser;
+                            sharedItem.ShareLevel = StiShareLevel.Registered;
                             StiItems.Table.Save(attachmentItem);
                         }
                     }
@@ -79,7 +79,7 @@ namespace Stimulsoft.Server
             // Attachment delivery uses the anonymous template, link delivery the user template.
             var email = StiEmailCreator.CreateEmail(delivery == StiMessageAttachmentDelivery.Attachment
                     ? StiEmailTemplateType.EmailSendLinkToAnonymous
-                    : StiEmailTemplateType.EmailSendLinkToUser,
+                    : StiEmailTemplateType.ItemSendEmailLink,
                 user, to, workspaceKey, localization, emailTokens, isAuthorizedUser);
 
             if (delivery == StiMessageAttachmentDelivery.Attachment)

@@ -10,7 +10,7 @@ namespace Stimulsoft.Server
         /// <summary>
         /// The user is resolved from the command's session.
         /// </summary>
-        internal static void AddLog(StiItem item, StiCommand command)
+        internal static void AddLog(this StiItem item, StiCommand command)
         {
             var user = SessionKey.Do(command).User;
             if (user == null || user.IsGuest)

@@ -12,7 +12,7 @@ namespace Stimulsoft.Server
         /// Same rule as delete: when allowFetchChilds is false, children are fetched here; the list
         /// overload is then told not to fetch them again.
         /// </summary>
-        internal static StiRestoreItemResult Restore(List<string> itemKeys,
+        internal static StiRestoreItemResult Restore(this List<string> itemKeys,
             bool allowFetchChilds,
             string userKey,
             StiProgressDelegate progress = null)
@@ -32,7 +32,7 @@ namespace Stimulsoft.Server
         /// Here allowFetchChilds is never read; the table restore is always called without fetching
         /// children.
         /// </summary>
-        internal static StiRestoreItemResult Restore(List<StiItem> items, bool allowFetchChilds, string userKey, StiProgressDelegate progress = null)
+        internal static StiRestoreItemResult Restore(this List<StiItem> items, bool allowFetchChilds, string userKey, StiProgressDelegate progress = null)
         {
             if (items == null || items.Count == 0)
                 return StiRestoreItemResult.MakeWrong(StiNotice.IsNotSpecified("Items"));

@@ -22,7 +22,7 @@ namespace Stimulsoft.Server
         public int Compare(StiItem item1, StiItem item2)
         {
             int directionIndex = 1;
-            if (sortDirection == StiSortDirection.Desc) directionIndex = -1;
+            if (sortDirection == StiSortDirection.Descending) directionIndex = -1;
 
             if (item1 is StiFolderItem && item2 is StiFolderItem)
             {
@@ -42,11 +42,11 @@ namespace Stimulsoft.Server
             {
                 return SortByType(directionIndex, item1, item2);
             }
-            else if (sortType == StiSortType.DateModified)
+            else if (sortType == StiSortType.ModificationDate)
             {
                 return SortByModificationDate(directionIndex, item1, item2);
             }
-            else if (sortType == StiSortType.DateCreated)
+            else if (sortType == StiSortType.CreationDate)
             {
                 return SortByCreationDate(directionIndex, item1, item2);
             }

@@ -26,7 +26,7 @@ namespace Stimulsoft.Server
         /// Total bytes across every version of the item; null entries and versions with no stored
         /// resource add nothing, so an item without versions yields 0.
         /// </summary>
-        internal static long GetSize(string itemKey)
+        internal static long GetSize(this string itemKey)
         {
             var versions = StiItemVersions.Table.FetchAll(itemKey);
 
@@ -49,7 +49,7 @@ namespace Stimulsoft.Server
         /// <summary>
         /// Returns null both when the version record is missing and when its resource has no size.
         /// </summary>
-        internal static long? GetSize(string itemKey, string versionKey)
+        internal static long? GetSize(this string itemKey, string versionKey)
         {
             var version = Get(itemKey, versionKey);
             if (version == null) return null;
@@ -63,7 +63,7 @@ namespace Stimulsoft.Server
         /// A range read happens only when both offset and length are given; if either is null the
         /// whole content is returned.
         /// </summary>
-        internal static byte[] GetContent(string itemKey, string versionKey = null, long? offset = null, long? length = null)
+        internal static byte[] GetContent(this string itemKey, string versionKey = null, long? offset = null, long? length = null)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        internal static string GetCheckSum(string itemKey, string versionKey = null)
+        internal static string GetCheckSum(this string itemKey, string versionKey = null)
         {
             try
             {
@@ -108,7 +108,7 @@ namespace Stimulsoft.Server
         /// The existence check must run before the key is replaced, because a generated key never
         /// matches an existing record; that check chooses Create versus Save.
         /// </summary>
-        internal static string CreateContent(StiItemVersion version, long size)
+        internal static string CreateContent(this StiItemVersion version, long size)
         {
             try
             {
@@ -146,7 +146,7 @@ namespace Stimulsoft.Server
         /// Same create-or-save rule as CreateContent; with isAppend the bytes are added after the
         /// existing resource instead of replacing it.
         /// </summary>
-        internal static string InsertContent(StiItemVersion version, byte[] content, bool isAppend = false)
+        internal static string InsertContent(this StiItemVersion version, byte[] content, bool isAppend = false)
         {
             try
             {
@@ -188,7 +188,7 @@ namespace Stimulsoft.Server
         /// Writes content into the resource at the given offset, then creates or saves the version
         /// record as in CreateContent.
         /// </summary>
-        internal static string PutContent(StiItemVersion version, byte[] content, long offset)
+        internal static string PutContent(this StiItemVersion version, byte[] content, long offset)
         {
             try
             {

@@ -29,7 +29,7 @@ namespace Stimulsoft.Server
 			{
 				lock (LockObject)
 				{
-					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Commands);
+					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Command);
 					if (receivers == null || receivers.Count == 0)
 						return;
 
@@ -127,7 +127,7 @@ namespace Stimulsoft.Server
 
 				lock (LockObject)
 				{
-					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Tasks);
+					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Task);
 					receivers.ForEach(receiver =>
 					{
 						StiSignalWorker.SendToUser(receiver.UserKey, new DeleteTask
@@ -155,7 +155,7 @@ namespace Stimulsoft.Server
 
 				lock (LockObject)
 				{
-					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Tasks);
+					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Task);
 					receivers.ForEach(receiver =>
 					{
 						StiSignalWorker.SendToUser(receiver.UserKey, new NewTask
@@ -183,7 +183,7 @@ namespace Stimulsoft.Server
 
 				lock (LockObject)
 				{
-					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Tasks);
+					var receivers = StiMonitorReceivers.Table.FetchAll(StiMonitorSource.Task);
 					receivers.ForEach(receiver =>
 					{
 						StiSignalWorker.SendToUser(receiver.UserKey, new UpdateTask

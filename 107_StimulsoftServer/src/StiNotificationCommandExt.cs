@@ -8,7 +8,7 @@ namespace Stimulsoft.Server
     /// </summary>
     internal static class StiNotificationCommandExt
     {
-        internal static StiNotification Save(string sessionKey, StiNotification notification)
+        internal static StiNotification Save(this string sessionKey, StiNotification notification)
         {
             var command = new StiNotificationCommands.Save { Notification = notification };
             command.SessionKey = sessionKey;

@@ -57,7 +57,7 @@ namespace Stimulsoft.Server
         public string GetInvoicePdf()
         {
             StiReport report = this.GetReport();
-            StiResource data = this.GetResource();
+            Stimulsoft.Report.Dictionary.StiResource data = this.GetResource();
             // The resource must be registered as a database before Render, otherwise the template
             // has no data sources to bind.
             this.SetResourceAsDatabase(report, data);
@@ -78,7 +78,7 @@ namespace Stimulsoft.Server
         /// Adds the resource and, when the resource type yields a file database, registers it and
         /// builds its data sources from the JSON.
         /// </summary>
-        private void SetResourceAsDatabase(StiReport report, StiResource resource)
+        private void SetResourceAsDatabase(StiReport report, Stimulsoft.Report.Dictionary.StiResource resource)
         {
             report.Dictionary.Resources.Add(resource);
             StiFileDatabase database = this.GetDatabase(report, resource);
@@ -90,7 +90,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        private StiFileDatabase GetDatabase(StiReport report, StiResource resource)
+        private StiFileDatabase GetDatabase(StiReport report, Stimulsoft.Report.Dictionary.StiResource resource)
         {
             var database = resource.CreateFileDatabase();
             if (database == null) return null;
@@ -118,13 +118,13 @@ namespace Stimulsoft.Server
             }
         }
 
-        private StiResource GetResource()
+        private Stimulsoft.Report.Dictionary.StiResource GetResource()
         {
             var dataJson = this.GetDataJson(true).GetAwaiter().GetResult();
             // ASCII encoding replaces any non-ASCII character in the order JSON with '?', which
             // also reaches the rendered invoice.
             byte[] dataScript = new ASCIIEncoding().GetBytes(dataJson);
-            return new StiResource { Name = "data", Type = StiResourceType.DataJson, Content = dataScript };
+            return new Stimulsoft.Report.Dictionary.StiResource { Name = "data", Type = StiResourceType.Json, Content = dataScript };
         }
 
         #endregion

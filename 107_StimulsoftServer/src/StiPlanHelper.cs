@@ -44,46 +44,46 @@ namespace Stimulsoft.Server
                 switch ((StiPlanIdent)ident)
                 {
                     case StiPlanIdent.BITrial:
-                        return new Base.Plans.StiBIServerPlans.BITrial();
+                        return new StiServerPlans.BITrial();
 
                     #region Server
 
                     case StiPlanIdent.ServerTeam5:
-                        return new Base.Plans.StiServerPlans.Team5();
+                        return new StiServerPlans.Team5();
 
                     case StiPlanIdent.ServerTeam10:
-                        return new Base.Plans.StiServerPlans.Team10();
+                        return new StiServerPlans.Team10();
 
                     case StiPlanIdent.ServerTeam25:
-                        return new Base.Plans.StiServerPlans.Team25();
+                        return new StiServerPlans.Team25();
 
                     case StiPlanIdent.ServerTeam50:
-                        return new Base.Plans.StiServerPlans.Team50();
+                        return new StiServerPlans.Team50();
 
                     case StiPlanIdent.ServerBusiness:
-                        return new Base.Plans.StiServerPlans.Business();
+                        return new StiServerPlans.Business();
 
                     case StiPlanIdent.ServerEnterprise:
-                        return new Base.Plans.StiServerPlans.Enterprise();
+                        return new StiServerPlans.Enterprise();
 
                     case StiPlanIdent.ServerWorldWide:
-                        return new Base.Plans.StiServerPlans.WorldWide();
+                        return new StiServerPlans.WorldWide();
 
                     #endregion
 
                     #region BI
 
                     case StiPlanIdent.BISingle:
-                        return new Base.Plans.StiBIServerPlans.BISingle();
+                        return new StiServerPlans.BISingle();
 
                     case StiPlanIdent.BITeam:
-                        return new Base.Plans.StiBIServerPlans.BITeam();
+                        return new StiServerPlans.BITeam();
 
                     case StiPlanIdent.BISite:
-                        return new Base.Plans.StiBIServerPlans.BISite();
+                        return new StiServerPlans.BISite();
 
                     case StiPlanIdent.BIWorldWide:
-                        return new Base.Plans.StiBIServerPlans.BIWorldWide();
+                        return new StiServerPlans.BIWorldWide();
 
                         #endregion
                 }

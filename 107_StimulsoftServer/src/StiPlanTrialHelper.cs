@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Base.Plans;
 
 namespace Stimulsoft.Server
 {

@@ -30,6 +30,11 @@ namespace Stimulsoft.Server
 
         public StiProcessorStatus ProcessorStatus { get; set; } = StiProcessorStatus.NotInitialized;
 
+        /// <summary>
+        /// What the processor does now (BeginTask to EndTask), which the monitor shows.
+        /// </summary>
+        public string CurrentTask { get; private set; }
+
         protected bool StopRequired { get; private set; }
         #endregion
 
@@ -101,8 +106,21 @@ namespace Stimulsoft.Server
             {
                 Name = Name,
                 ProcessorName = ProcessorName,
-                ProcessorStatus = ProcessorStatus
+                ProcessorStatus = ProcessorStatus,
+                CurrentTask = CurrentTask
             };
+        }
+
+        protected void BeginTask(string task)
+        {
+            CurrentTask = task;
+            StiMonitorWorker.ProcessorUpdate(this);
+        }
+
+        protected void EndTask()
+        {
+            CurrentTask = null;
+            StiMonitorWorker.ProcessorUpdate(this);
         }
         #endregion
 

@@ -74,7 +74,7 @@ namespace Stimulsoft.Server
 
                 var user = SessionKey.Do(command).User;
 
-                StiReport report = workspace.Legacy == StiDeveloperCompanyLegacy.Russia
+                StiReport report = workspace.Legacy == StiDeveloperCompanyLegacy.Ru
                     ? this.GetReportRu(workspace, user)
                     : this.GetReportEn(workspace, user);
 

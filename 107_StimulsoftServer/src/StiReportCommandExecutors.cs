@@ -3,6 +3,7 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Server.Objects;
 using System;
+using Stimulsoft.Report.Import;
 using ReportCommands = Stimulsoft.Server.Objects.StiReportCommands;
 using ReportTasks = Stimulsoft.Server.Objects.StiReportTasks;
 
@@ -139,7 +140,7 @@ namespace Stimulsoft.Server
 
                     if (command.MakeWrong().IsNull(item).IsNotRecognized("Item")) return;
                     if (command.IsDenied(item, context.IsCore, "You can get only report template in your workspace!")) return;
-                    if (!context.Permissions.Check(item, StiPermissions.Read, command)) return;
+                    if (!context.Permissions.Check(item, StiPermissions.View, command)) return;
 
                     byte[] content = StiItemVersionExt.GetContent(command.ItemKey, command.VersionKey);
 
@@ -733,7 +734,7 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsNull(item).WithSpecifiedKeyIsNotFound("Item")) return;
                     if (command.IsDenied(item, context.IsCore, "You can get thumbnail only from the report in your workspace!")) return;
                     if (command.MakeWrong().IsFalse(item is StiReportTemplateItem || item is StiReportSnapshotItem).SpecifiedItemIsNot("ReportTemplateItem or ReportSnapshotItem")) return;
-                    if (!context.Permissions.Check(item, StiPermissions.Read, command)) return;
+                    if (!context.Permissions.Check(item, StiPermissions.View, command)) return;
 
                     command.ResultThumbnail = StiReportThumbnailExt.Get(item, command.Type);
                 }
@@ -767,7 +768,7 @@ namespace Stimulsoft.Server
                         return;
                     }
 
-                    if (command.ReportFormat == StiReportFormat.XtraReports)
+                    if (command.ReportFormat == StiReportFormat.DevExpressReports)
                     {
                         command.ResultUrl = @"https://importing-tools.example/Import.XtraReports";
                         command.MakeFine(true);
@@ -808,7 +809,7 @@ namespace Stimulsoft.Server
                         return StiReportingServicesHelper.Import(report);
                     case StiReportFormat.ReportSharpShooter:
                         return StiReportSharpShooterHelper.Import(report);
-                    case StiReportFormat.Rtf:
+                    case StiReportFormat.RichText:
                         return StiRtfHelper.Import(report);
                     case StiReportFormat.TelerikReports:
                         return StiTelerikReportsHelper.Import(report);

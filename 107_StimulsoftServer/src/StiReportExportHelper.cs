@@ -16,7 +16,7 @@ namespace Stimulsoft.Server
             {
                 case StiFileType.Pdf: return new StiPdfExportService();
                 case StiFileType.Xps: return new StiXpsExportService();
-                case StiFileType.Ppt2007: return new StiPpt2007ExportService();
+                case StiFileType.Pptx: return new StiPpt2007ExportService();
                 case StiFileType.Html:
                     {
                         var htmlSet = exportSet as StiHtmlExportSet;
@@ -35,7 +35,7 @@ namespace Stimulsoft.Server
                     }
                 case StiFileType.Text: return new StiTxtExportService();
                 case StiFileType.Rtf: return new StiRtfExportService();
-                case StiFileType.Word2007: return new StiWord2007ExportService();
+                case StiFileType.Docx: return new StiWord2007ExportService();
                 case StiFileType.Odt: return new StiOdtExportService();
                 case StiFileType.Excel:
                     {
@@ -46,9 +46,9 @@ namespace Stimulsoft.Server
 
                         switch (excelSet.ExcelType)
                         {
-                            case StiExcelType.Xlsx: return new StiExcel2007ExportService();
-                            case StiExcelType.Xls: return new StiExcelExportService();
-                            case StiExcelType.Xml: return new StiExcelXmlExportService();
+                            case StiExcelType.Excel2007: return new StiExcel2007ExportService();
+                            case StiExcelType.ExcelBinary: return new StiExcelExportService();
+                            case StiExcelType.ExcelXml: return new StiExcelXmlExportService();
                         }
                         break;
                     }
@@ -94,11 +94,11 @@ namespace Stimulsoft.Server
             {
                 case StiFileType.Pdf: return new StiPdfExportSettings();
                 case StiFileType.Xps: return new StiXpsExportSettings();
-                case StiFileType.Ppt2007: return new StiPpt2007ExportSettings();
+                case StiFileType.Pptx: return new StiPpt2007ExportSettings();
                 case StiFileType.Html: return new StiHtmlExportSettings();
                 case StiFileType.Text: return new StiTxtExportSettings();
                 case StiFileType.Rtf: return new StiRtfExportSettings();
-                case StiFileType.Word2007: return new StiWord2007ExportSettings();
+                case StiFileType.Docx: return new StiWord2007ExportSettings();
                 case StiFileType.Odt: return new StiOdtExportSettings();
                 case StiFileType.Excel: return new StiExcelExportSettings();
                 case StiFileType.Ods: return new StiOdsExportSettings();

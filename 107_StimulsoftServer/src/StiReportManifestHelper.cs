@@ -71,15 +71,15 @@ namespace Stimulsoft.Server
 
             // Missing or empty content defaults to the new engine.
             if (content == null || content.Length == 0)
-                return StiEngineType.NewEngine;
+                return StiEngineType.EngineV2;
 
             var report = new StiReport();
             report.LoadDocument(content);
 
             // Any engine version other than EngineV2 is reported as the old engine.
             return report.EngineVersion != Stimulsoft.Report.Engine.StiEngineVersion.EngineV2
-                ? StiEngineType.OldEngine
-                : StiEngineType.NewEngine;
+                ? StiEngineType.EngineV1
+                : StiEngineType.EngineV2;
         }
 
         public static byte[] Save(StiReportManifest manifest)

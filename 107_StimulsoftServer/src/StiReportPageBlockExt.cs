@@ -61,7 +61,7 @@ namespace Stimulsoft.Server
         }
 
 
-        internal static StiPage GetFromResourceAsPage(StiReportManifest manifest, string itemKey, long pageIndex, string versionKey = null)
+        internal static StiPage GetFromResourceAsPage(this StiReportManifest manifest, string itemKey, long pageIndex, string versionKey = null)
         {
             var pageContent = GetFromResource(manifest, itemKey, pageIndex, versionKey);
             return StiReportPageHelper.Load(pageContent);
@@ -94,7 +94,7 @@ namespace Stimulsoft.Server
         /// <summary>
         /// Returns 0 when no manifest is found.
         /// </summary>
-        internal static int GetCount(StiReportManifest manifest, string itemKey, string versionKey = null)
+        internal static int GetCount(this StiReportManifest manifest, string itemKey, string versionKey = null)
         {
             if (manifest == null)
                 manifest = StiReportManifests.Table.Get(itemKey, versionKey);

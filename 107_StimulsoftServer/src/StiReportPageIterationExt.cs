@@ -34,7 +34,7 @@ namespace Stimulsoft.Server
             return StiReportPages.Resource.Get(pageIteration.Key);
         }
 
-        internal static StiPage GetFromResourceAsPage(string itemKey, long pageIndex, string versionKey = null)
+        internal static StiPage GetFromResourceAsPage(this string itemKey, long pageIndex, string versionKey = null)
         {
             var pageContent = GetFromResource(itemKey, pageIndex, versionKey);
             return StiReportPageHelper.Load(pageContent);
@@ -84,7 +84,7 @@ namespace Stimulsoft.Server
         #endregion
 
         #region Methods.Table
-        internal static int GetCount(string itemKey, string versionKey = null)
+        internal static int GetCount(this string itemKey, string versionKey = null)
         {
             var version = StiItemVersionExt.Get(itemKey, versionKey);
             if (version == null) return 0;

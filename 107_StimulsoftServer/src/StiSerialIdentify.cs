@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using System.Security.Principal;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Licenses;
 
 namespace Stimulsoft.Server

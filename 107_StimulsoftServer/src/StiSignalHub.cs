@@ -19,7 +19,7 @@ namespace Stimulsoft.Server
                 case StiSignalsType.Cache:
                     return StiSignals.Cache.FetchAndProcessAll(sessionKey);
 
-                case StiSignalsType.Table:
+                case StiSignalsType.SqlTable:
                     return StiSignals.Table.FetchAndProcessAll(sessionKey);
 
                 default:
@@ -37,7 +37,7 @@ namespace Stimulsoft.Server
                     StiSignals.Cache.Send(signal);
                     break;
 
-                case StiSignalsType.Table:
+                case StiSignalsType.SqlTable:
                     StiSignals.Table.Create(signal);
                     break;
 

@@ -25,7 +25,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     subscriptionService.DisableRecurringBilling();
@@ -52,7 +52,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     subscriptionService.DisableRenewalNotifications();
@@ -79,7 +79,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     var subscription = subscriptionService.RetriveSubscription();
@@ -108,7 +108,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     var result = subscriptionService.RetrieveHistorySubscription();
@@ -137,7 +137,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var lastOrder = stiDeveloperProduct.LastOrder;
                     if (command.MakeWrong().IsNull(lastOrder).IsNotFound("Order")) return;
@@ -169,7 +169,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     var paymentInfo = subscriptionService.RetrievePaymentInfo();
@@ -198,7 +198,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionId = stiDeveloperProduct.SubscriptionId;
                     var subscriptionService = new Sti2CoSubscriptionService(subscriptionId);
@@ -228,7 +228,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     subscriptionService.EnableRecurringBilling();
@@ -255,7 +255,7 @@ namespace Stimulsoft.Server
 
                     var stiDeveloperProduct = StiDeveloperProducts.Table.Get(command.ProductKey);
 
-                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && command.Do().WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !command.Do().IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
+                    if (command.MakeWrong().IsTrue(stiDeveloperProduct != null && SessionKey.Do(command).WorkspaceKey != stiDeveloperProduct.WorkspaceKey && !SessionKey.Do(command).IsSupervisor && !context.IsCore).AccessDenied("You can get a product only from your workspace!")) return;
 
                     var subscriptionService = new Sti2CoSubscriptionService(stiDeveloperProduct.SubscriptionId);
                     subscriptionService.EnableRenewalNotifications();

@@ -12,7 +12,7 @@ namespace Stimulsoft.Server
     /// </summary>
     internal static class StiTaskManifestExt
     {
-        internal static void NewThreadTask(StiTaskManifest manifest)
+        internal static void NewThreadTask(this StiTaskManifest manifest)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace Stimulsoft.Server
         /// The manifest is created and announced before the task is sent, so a worker picking it up
         /// at once already finds a row to update.
         /// </summary>
-        internal static void NewQueueTask(StiTask task, StiTaskManifest manifest = null)
+        internal static void NewQueueTask(this StiTask task, StiTaskManifest manifest = null)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        internal static void MakeRunning(IStiTaskCommand task)
+        internal static void MakeRunning(this IStiTaskCommand task)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        internal static void MakeRunning(StiTask task)
+        internal static void MakeRunning(this StiTask task)
         {
             try
             {
@@ -108,7 +108,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        internal static void MakeRunning(StiTaskManifest manifest, StiTask task)
+        internal static void MakeRunning(this StiTaskManifest manifest, StiTask task)
         {
             try
             {
@@ -130,7 +130,7 @@ namespace Stimulsoft.Server
             }
         }
 
-        internal static void MakeRunning(IStiTaskCommand task, float progress)
+        internal static void MakeRunning(this IStiTaskCommand task, float progress)
         {
             try
             {
@@ -154,7 +154,7 @@ namespace Stimulsoft.Server
         /// Unlike the other overloads, this one does not reassign Key, since the manifest was
         /// looked up by task.Key.
         /// </summary>
-        internal static void MakeRunning(StiTask task, float progress)
+        internal static void MakeRunning(this StiTask task, float progress)
         {
             try
             {
@@ -220,7 +220,7 @@ namespace Stimulsoft.Server
             MakeFinished(StiKeyHelper.IsKey(taskCommand.TaskKey) ? taskCommand.TaskKey : taskCommand.ResultTaskKey, command.ResultSuccess, command.ResultNotice);
         }
 
-        internal static void MakeFinished(string taskKey, bool resultSuccess, StiNotice resultNotice)
+        internal static void MakeFinished(this string taskKey, bool resultSuccess, StiNotice resultNotice)
         {
             try
             {
@@ -229,7 +229,7 @@ namespace Stimulsoft.Server
                 // Finishing is one-shot: once Processed is set, later finish calls are ignored.
                 if (manifest.IsProcessed) return;
                 manifest.Notice = resultNotice;
-                manifest.Status = resultSuccess ? StiTaskStatus.Success : StiTaskStatus.Wrong;
+                manifest.Status = resultSuccess ? StiTaskStatus.Finished : StiTaskStatus.Error;
                 manifest.Processed = DateTime.UtcNow;
                 StiTaskManifests.Table.Save(manifest);
                 StiMonitorWorker.TaskUpdate(manifest);

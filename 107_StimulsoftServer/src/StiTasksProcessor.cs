@@ -281,43 +281,43 @@ namespace Stimulsoft.Server
         {
             switch (task.Ident)
             {
-                case StiTaskIdent.Command_ListTasks_Run:
+                case StiTaskIdent.CommandListRun:
                     RunCommandListRunTask(task as StiCommandListTasks.Run, taskLogAllowed);
                     break;
 
-                case StiTaskIdent.Monitor_Check:
+                case StiTaskIdent.MonitorCheck:
                     new StiMonitorTaskExecutors.Check().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Monitor_RetrieveProcessors:
+                case StiTaskIdent.MonitorRetrieveProcessors:
                     new StiMonitorTaskExecutors.RetrieveProcessors().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Monitor_SetProcessorStatus:
+                case StiTaskIdent.MonitorSetProcessorStatus:
                     new StiMonitorTaskExecutors.SetProcessorStatus().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Report_Export:
+                case StiTaskIdent.ReportExport:
                     new StiReportTaskExecutors.Export().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Report_ExportAndTransfer:
+                case StiTaskIdent.ReportExportAndTransfer:
                     new StiReportTaskExecutors.ExportAndTransfer().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Report_Run:
+                case StiTaskIdent.ReportRun:
                     new StiReportTaskExecutors.Run().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Report_RunAndTransfer:
+                case StiTaskIdent.ReportRunAndTransfer:
                     new StiReportTaskExecutors.RunAndTransfer().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.Report_RunMailing:
+                case StiTaskIdent.ReportRunMailing:
                     new StiReportTaskExecutors.RunMailing().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 
-                case StiTaskIdent.SchedulerItem_Run:
+                case StiTaskIdent.SchedulerRun:
                     new StiSchedulerTaskExecutors.Run().RunTask(new StiTaskContext(task, this, this, taskLogAllowed));
                     break;
 

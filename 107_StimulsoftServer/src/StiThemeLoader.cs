@@ -23,7 +23,7 @@ namespace Stimulsoft.Server
 				var theme = userSettings.Theme as Theme;
 				if (theme != null)
 				{
-					switch (theme.Style)
+					switch ((StiOffice2013ThemeStyle)theme.Style)
 					{
 						case StiOffice2013ThemeStyle.Blue:
 							return "#19478a";

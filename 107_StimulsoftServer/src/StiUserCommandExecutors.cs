@@ -214,7 +214,7 @@ namespace Stimulsoft.Server
                         WorkspaceKey = workspaceKey,
                         UserName = userName,
                         SignUpSource = source,
-                        DeveloperRole = StiDeveloperRole.Developer_Owner | StiDeveloperRole.Developer_Developer,
+                        DeveloperRole = StiDeveloperRole.Owner | StiDeveloperRole.Developer,
                         Activated = !IsUserNeedToBeActivated(noUsersInSystem, version),
                         Days = trialDays == 0 ? 30 : trialDays,
                         Expired = expired,
@@ -574,7 +574,7 @@ namespace Stimulsoft.Server
                     if (!user.Enabled)
                         return StiAuthResult.MakeWrong(StiNotice.AuthAccountCantBeUsedNow());
 
-                    if (user.DeveloperRole == StiDeveloperRole.Developer_Owner && !isAdminLogin)
+                    if (user.DeveloperRole == StiDeveloperRole.Owner && !isAdminLogin)
                         return StiAuthResult.MakeWrong(StiNotice.Create("You can't sign in here with your owner's only account! Please use a developer or creator account."));
 
                     if (!user.Activated && !StiUserHelper.IsEligibleWorkingWithoutActivation(version))
@@ -931,10 +931,10 @@ namespace Stimulsoft.Server
                             if (command.MakeWrong().IsTrue(findedUser.IsAdministrator && findedUser.Enabled && !user.Enabled && lastAdministrator && !user.IsSupervisor)
                                 .Get(StiNoticeIdent.IdentUserCantLastAdministratorUserNotEnabled)) return;
 
-                            if (command.MakeWrong().IsTrue((findedUser.DeveloperRole & StiDeveloperRole.Developer_Owner) > 0 && (user.DeveloperRole & StiDeveloperRole.Developer_Owner) == 0 && StiUsers.Table.CountByDeveloperOwner(user.WorkspaceKey) == 1)
+                            if (command.MakeWrong().IsTrue((findedUser.DeveloperRole & StiDeveloperRole.Owner) > 0 && (user.DeveloperRole & StiDeveloperRole.Owner) == 0 && StiUsers.Table.CountByDeveloperOwner(user.WorkspaceKey) == 1)
                                 .AccessDenied("You cannot switch off last owner of the developers!")) return;
 
-                            if (command.MakeWrong().IsTrue(findedUser.DeveloperRole == StiDeveloperRole.Developer_Owner && (user.DeveloperRole & StiDeveloperRole.Developer_Developer) > 0 && !StiUsersLimit.IsAllowedNewUser(findedUser.WorkspaceKey, null))
+                            if (command.MakeWrong().IsTrue(findedUser.DeveloperRole == StiDeveloperRole.Owner && (user.DeveloperRole & StiDeveloperRole.Developer) > 0 && !StiUsersLimit.IsAllowedNewUser(findedUser.WorkspaceKey, null))
                                 .AccessDenied("You cannot switch the owner to the developer!")) return;
                             if (command.MakeWrong().IsTrue(!SessionKey.Do(context.Command).IsWorkspaceEnabled)
                                 .AccessDenied("You cannot change user in the disabled workspace!")) return;
@@ -943,8 +943,8 @@ namespace Stimulsoft.Server
                         #endregion
                     }
 
-                    if (!isSupervisor && SessionKey.Do(context.Command).IsWorkspaceTrial && user.DeveloperRole == StiDeveloperRole.Developer_Owner)
-                        user.DeveloperRole = StiDeveloperRole.Developer_Owner | StiDeveloperRole.Developer_Developer;
+                    if (!isSupervisor && SessionKey.Do(context.Command).IsWorkspaceTrial && user.DeveloperRole == StiDeveloperRole.Owner)
+                        user.DeveloperRole = StiDeveloperRole.Owner | StiDeveloperRole.Developer;
 
                     StiUsers.Table.Save(user);
 
@@ -1910,7 +1910,7 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsFalse(correctPassword).IsNotCorrect("Password")) return;
 
                     var countDevelopersOwner = StiUsers.Table.CountByDeveloperOwner(user.WorkspaceKey);
-                    var isOwner = (user.DeveloperRole & StiDeveloperRole.Developer_Owner) > 0;
+                    var isOwner = (user.DeveloperRole & StiDeveloperRole.Owner) > 0;
 
                     if (isOwner && countDevelopersOwner == 1)
                         DeleteWorkspace(user);
@@ -1973,7 +1973,7 @@ namespace Stimulsoft.Server
                     var worker = SessionKey.Do(context.Command).User;
                     var workspaceKey = worker.WorkspaceKey;
 
-                    if (command.MakeWrong().IsTrue((worker.DeveloperRole & StiDeveloperRole.Developer_Owner) == 0)
+                    if (command.MakeWrong().IsTrue((worker.DeveloperRole & StiDeveloperRole.Owner) == 0)
                         .IsNotFound("Only owner user can invite a new user into a workspace.")) return;
 
                     if (!SessionKey.Do(context.Command).IsSupervisor && command.MakeWrong().IsTrue(!StiUsersLimit.IsAllowedNewUser(workspaceKey, null)).Get(StiNoticeIdent.IdentUserCantCreateNewUser)) return;
@@ -2022,7 +2022,7 @@ namespace Stimulsoft.Server
                     StiUserInvite invite = StiUserInvites.Table.Get(command.InviteKey);
                     StiUser user = StiUsers.Table.GetByName(invite.InviterUserName);
 
-                    if (command.MakeWrong().IsTrue((user.DeveloperRole & StiDeveloperRole.Developer_Owner) == 0)
+                    if (command.MakeWrong().IsTrue((user.DeveloperRole & StiDeveloperRole.Owner) == 0)
                         .IsNotFound("Only owner user can delete the invite.")) return;
 
                     if (command.MakeWrong().IsTrue(invite != null && SessionKey.Do(context.Command).WorkspaceKey != invite.ToWorkspaceKey)
@@ -2060,7 +2060,7 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsFalse(StiEmailValidator.IsValid(invite.UserName)).Get(StiNotice.AuthUserNameShouldLookLikeAnEmailAddress())) return;
 
                     var inviter = StiUsers.Table.GetByName(invite.InviterUserName);
-                    if (command.MakeWrong().IsTrue((inviter.DeveloperRole & StiDeveloperRole.Developer_Owner) == 0)
+                    if (command.MakeWrong().IsTrue((inviter.DeveloperRole & StiDeveloperRole.Owner) == 0)
                         .IsNotFound("Only owner user can invite a new user into a workspace.")) return;
 
                     if (!SessionKey.Do(context.Command).IsSupervisor && command.MakeWrong().IsTrue(!StiUsersLimit.IsAllowedNewUser(inviter.WorkspaceKey, null)).Get(StiNoticeIdent.IdentUserCantCreateNewUser)) return;
@@ -2070,7 +2070,7 @@ namespace Stimulsoft.Server
                     {
                         StiWorkspace oldWorkspace = StiWorkspaces.Table.GetByKey(user.WorkspaceKey);
                         user.WorkspaceKey = invite.ToWorkspaceKey;
-                        user.DeveloperRole = StiDeveloperRole.Developer_Developer;
+                        user.DeveloperRole = StiDeveloperRole.Developer;
                         StiUsers.Table.Save(user);
 
                         if (StiUsers.Table.FetchAll(oldWorkspace.Key, false).Count == 0)
@@ -2094,7 +2094,7 @@ namespace Stimulsoft.Server
                         if (command.MakeWrong().IsFalse(result.ResultSuccess).Get(result.ResultNotice)) return;
 
                         user = StiUsers.Table.GetByName(invite.UserName, false);
-                        user.DeveloperRole = StiDeveloperRole.Developer_Developer;
+                        user.DeveloperRole = StiDeveloperRole.Developer;
                         user.Newsletters = true;
                         StiUsers.Table.Save(user);
 
@@ -2178,7 +2178,7 @@ namespace Stimulsoft.Server
                 var command = context.Command as StiUserCommands.AddLoginWithGitHub;
                 try
                 {
-                    var userInfoList = StiAssotiateLoginHelper.GetGitHubUserInfoList(command.Token);
+                    var userInfoList = StiAssotiateLoginHelper.GetGitHubUserInfoList(command.GitHubToken);
                     string gitHubId = userInfoList["id"];
                     if (userInfoList == null || String.IsNullOrEmpty(gitHubId) || gitHubId != command.GitHubId)
                     {

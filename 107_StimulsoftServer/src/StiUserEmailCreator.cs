@@ -12,7 +12,7 @@ namespace Stimulsoft.Server
             tokens.Add(new StiEmailToken("LOGIN-URL", StiUserServerUrl.UserLogin()));
             tokens.Add(new StiEmailToken("PASSWORD", password));
 
-            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UsernamePasswordUser, user, tokens, false);
+            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UserUsernamePassword, user, tokens, false);
         }
 
         public static StiEmail CreateInviteEmail(string userName, StiUserInvite invite)
@@ -27,7 +27,7 @@ namespace Stimulsoft.Server
             tokens.Add(new StiEmailToken("INVITE-URL", StiUserServerUrl.UserInvite(invite, workspaceName)));
             tokens.Add(new StiEmailToken("WORKSPACE", workspaceName));
 
-            return StiEmailCreator.CreateEmail(StiEmailTemplateType.InviteUser, userName, tokens, false);
+            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UserInvite, userName, tokens, false);
         }
 
         public static StiEmail CreateResetPasswordEmail(StiUser user, StiUserResetPassword userResetPassword)
@@ -35,7 +35,7 @@ namespace Stimulsoft.Server
             var tokens = StiEmailUserTokenHelper.GetTokens(user).ToList();
             tokens.Add(new StiEmailToken("RESET-PASSWORD-URL", StiUserServerUrl.UserResetPassword(userResetPassword)));
 
-            return StiEmailCreator.CreateEmail(StiEmailTemplateType.ResetPasswordUser, user, tokens, false);
+            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UserResetPassword, user, tokens, false);
         }
 
         public static StiEmail CreateSubscribeNewslettersEmail(StiUser user, string password)
@@ -44,7 +44,7 @@ namespace Stimulsoft.Server
             tokens.Add(new StiEmailToken("LOGIN-URL", StiUserServerUrl.UserLogin()));
             tokens.Add(new StiEmailToken("PASSWORD", password));
 
-            return StiEmailCreator.CreateEmail(StiEmailTemplateType.SubscribeNewsUser, user, tokens, false);
+            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UserSubscribeNewsletters, user, tokens, false);
         }
 
         public static StiEmail CreateSignUpEmail(StiUser user, StiUserActivation userActivation)
@@ -52,7 +52,7 @@ namespace Stimulsoft.Server
             var tokens = StiEmailUserTokenHelper.GetTokens(user).ToList();
             tokens.Add(new StiEmailToken("ACTIVATE-URL", StiUserServerUrl.UserActivation(userActivation)));
 
-            return StiEmailCreator.CreateEmail(StiEmailTemplateType.SignUpEmail, user, tokens, false);
+            return StiEmailCreator.CreateEmail(StiEmailTemplateType.UserSignUp, user, tokens, false);
         }
         #endregion
     }

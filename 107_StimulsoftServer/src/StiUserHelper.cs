@@ -163,7 +163,7 @@ namespace Stimulsoft.Server
 			return resultWorkspaceName;
 		}
 
-		internal static StiUser ProcessUser(StiUser user, string version, global::System.Collections.Generic.List<StiDeveloperProduct> products = null)
+		internal static StiUser ProcessUser(StiUser user, string version = null, global::System.Collections.Generic.List<StiDeveloperProduct> products = null)
 		{
 			if (user == null)
 				return null;

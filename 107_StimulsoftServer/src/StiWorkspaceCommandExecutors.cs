@@ -386,7 +386,7 @@ namespace Stimulsoft.Server
                         if (command.MakeWrong().IsTrue(!workspace.Enabled && !SessionKey.Do(command).IsSupervisor).AccessDenied("Only supervisor can access the disabled workspace!"))
                             return;
 
-                        var plan = StiPlanHelper.GetPlan(workspaceKey) as StiServerPlan;
+                        var plan = StiPlanHelper.GetPlan(workspaceKey) as StiPlan;
                         workspace.IsTrial = plan.Ident == Base.Plans.StiPlanIdent.Trial;
 
                         #region Quota

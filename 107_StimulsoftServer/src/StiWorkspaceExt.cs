@@ -11,7 +11,7 @@ namespace Stimulsoft.Server
     /// </summary>
     internal static class StiWorkspaceExt
     {
-        internal static bool IsDenied(StiCommand command, StiItem item, bool isCore, string message)
+        internal static bool IsDenied(this StiCommand command, StiItem item, bool isCore, string message)
         {
             // Allowed when it is a core call, there is no item, the item is shared to this user,
             // the session's workspace matches the item's, or the session is a supervisor.
@@ -27,7 +27,7 @@ namespace Stimulsoft.Server
         /// Denied as soon as any item is denied, so the command's notice describes the first
         /// failing item. A null list is allowed.
         /// </summary>
-        internal static bool IsDenied(StiCommand command, List<StiItem> items, bool isCore, string message)
+        internal static bool IsDenied(this StiCommand command, List<StiItem> items, bool isCore, string message)
         {
             if (items == null)
                 return false;
@@ -39,6 +39,13 @@ namespace Stimulsoft.Server
             }
             return false;
         }
+
+        /// <summary>
+        /// The same check called on the item (or items) with the command.
+        /// </summary>
+        internal static bool IsDenied(this StiItem item, StiCommand command, bool isCore, string message) => IsDenied(command, item, isCore, message);
+
+        internal static bool IsDenied(this List<StiItem> items, StiCommand command, bool isCore, string message) => IsDenied(command, items, isCore, message);
 
         /// <summary>
         /// Same rules as the command overload, but the result is returned instead of written onto a
@@ -70,7 +77,7 @@ namespace Stimulsoft.Server
         /// Users have no sharing modes, so only the workspace match or supervisor rights grant
         /// access.
         /// </summary>
-        internal static bool IsDenied(StiCommand command, StiUser user, bool isCore, string message)
+        internal static bool IsDenied(this StiCommand command, StiUser user, bool isCore, string message)
         {
             if (isCore || user == null || SessionKey.Do(command).WorkspaceKey == user.WorkspaceKey || SessionKey.Do(command).IsSupervisor)
                 return false;

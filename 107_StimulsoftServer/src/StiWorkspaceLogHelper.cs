@@ -255,15 +255,15 @@ namespace Stimulsoft.Server
             /// </summary>
             public static void Save(StiWorkspace oldWorkspace, StiWorkspace newWorkspace)
             {
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.Name, oldWorkspace.Name, newWorkspace.Name);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.Address, oldWorkspace.Address, newWorkspace.Address);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.City, oldWorkspace.City, newWorkspace.City);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.State, oldWorkspace.State, newWorkspace.State);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.Country, oldWorkspace.Country, newWorkspace.Country);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.Zip, oldWorkspace.ZipCode, newWorkspace.ZipCode);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.Notes, oldWorkspace.Notes, newWorkspace.Notes);
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.ActivationsServer, oldWorkspace.MaxServerActivations.ToString(), newWorkspace.MaxServerActivations.ToString());
-                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.ActivationsDesigner, oldWorkspace.MaxDesignerActivations.ToString(), newWorkspace.MaxDesignerActivations.ToString());
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceName, oldWorkspace.Name, newWorkspace.Name);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceAddress, oldWorkspace.Address, newWorkspace.Address);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceCity, oldWorkspace.City, newWorkspace.City);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceState, oldWorkspace.State, newWorkspace.State);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceCountry, oldWorkspace.Country, newWorkspace.Country);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceZipCode, oldWorkspace.ZipCode, newWorkspace.ZipCode);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceNotes, oldWorkspace.Notes, newWorkspace.Notes);
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceMaxServerActivations, oldWorkspace.MaxServerActivations.ToString(), newWorkspace.MaxServerActivations.ToString());
+                SaveWorkspaceParameter(oldWorkspace.Key, StiWorkspaceLogProperty.WorkspaceMaxDesignerActivations, oldWorkspace.MaxDesignerActivations.ToString(), newWorkspace.MaxDesignerActivations.ToString());
             }
             
             /// <summary>

@@ -27,6 +27,19 @@ namespace Stimulsoft.Server
             return StiKeyHelper.IsKey(key) ? Get(key) : null;
         }
 
+        /// <summary>
+        /// The workspace of the key; a deleted one only where deleted ones are allowed, a disabled one only where
+        /// disabled ones are.
+        /// </summary>
+        public StiWorkspace Get(string key, bool allowDeleted, bool allowDisabled = true)
+        {
+            var workspace = GetByKey(key);
+            if (workspace == null) return null;
+            if (!allowDeleted && workspace.Deleted != null) return null;
+            if (!allowDisabled && !workspace.Enabled) return null;
+            return workspace;
+        }
+
         public StiWorkspace GetByName(string name, StiDeletedStatus status = StiDeletedStatus.NotDeleted)
         {
             return ByName(name, status).Get<StiWorkspace>();

@@ -6,7 +6,7 @@ namespace Stimulsoft.Server
     {
         public static bool IsAllowedNewWorkspace()
         {
-            var plan = StiPlanHelper.GetPlan() as Stimulsoft.Base.Plans.StiServerPlan;
+            var plan = StiPlanHelper.GetPlan() as Stimulsoft.Server.Objects.StiPlan;
             var maxWorkspaces = plan != null ? plan.MaxWorkspaces : 1;
 
             if (maxWorkspaces != null)

@@ -76,7 +76,7 @@ namespace Stimulsoft.Server {
                         NotificationKey = command.NotificationKey,
                         SchedulerItemKey = command.SchedulerItemKey,
                         StateKey = schedulerItem.StateKey,
-                        Type = StiSchedulerJobType.ManualRunning,
+                        Type = StiSchedulerJobType.Run,
                         UserKey = command.UserKey
                     }, null);
                     if (command.AllowNotifications) {
@@ -117,7 +117,7 @@ namespace Stimulsoft.Server {
                     itemName = command.Status.ToString();
                     schedulerItem.Scheduler.SetStatus(command.Status.Value);
                     schedulerItem.GenerateNewStateKey();
-                    if (command.Status.Value == StiSchedulerStatus.Active) {
+                    if (command.Status.Value == StiSchedulerStatus.Started) {
                         schedulerItem.Scheduler.ErrorNotice = null;
                         schedulerItem.Scheduler.ErrorTime = null;
                         var timeRangeScheduler = schedulerItem.Scheduler as StiTimeRangeScheduler;
@@ -126,7 +126,7 @@ namespace Stimulsoft.Server {
                         StiTaskManifestExt.NewQueueTask(new StiSchedulerTasks.Run {
                             StateKey = schedulerItem.StateKey,
                             SchedulerItemKey = command.SchedulerItemKey,
-                            Type = StiSchedulerJobType.ByScheduler
+                            Type = StiSchedulerJobType.Schedule
                         }, null);
                     } else schedulerItem.Scheduler.NextTime = null;
                     StiItems.Table.Save(schedulerItem);
@@ -204,7 +204,7 @@ namespace Stimulsoft.Server {
                     }
 
                     command.ResultLicenseKey = StiServerLicenseKey.GetLicenseKey();
-                    var plan = StiPlanHelper.GetPlan(null);
+                    var plan = StiPlanHelper.GetPlan((string)null);
                     command.ResultMaxUsersCount = plan.MaxUsers;
                     command.ResultUsedUsersCount = StiUsers.Table.CountAll(null, false, true);
                     command.ResultUsedCreatorsCount = StiUsers.Table.CountAllCreators(null, false);

@@ -103,6 +103,7 @@ namespace Stimulsoft.Server.Objects
             public string Password { get; set; }
             public string GitHubAuthCode { get; set; }
             public string GitHubToken { get; set; }
+            public string GitHubId { get; set; }
             public string Source { get; set; }
             #endregion
 

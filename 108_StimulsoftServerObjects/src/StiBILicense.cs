@@ -34,5 +34,11 @@ namespace Stimulsoft.Server.Objects
         /// The BI-license of "Custom" type.
         /// </summary>
         Custom = 6,
+
+        // Members the server's callers name.
+        Business = 7,
+        Personal = 8,
+        Professional = 9,
+        Standard = 10,
     }
 }

@@ -31,6 +31,9 @@ namespace Stimulsoft.Server.Objects
         SqlCe,
         Azure = AzureBlobStorage,
         AzureFile = AzureFileStorage,
-        File = FileSystem
+        File = FileSystem,
+
+        // Members the server's callers name.
+        Memory = 5,
     }
 }

@@ -1357,5 +1357,21 @@ namespace Stimulsoft.Server.Objects
         /// Saves the workspace log entry.
         /// </summary>
         WorkspaceLogSave = 269,
+
+        // Members the server's callers name.
+        CheckVersion = 270,
+        Delete = 271,
+        Restore = 272,
+        GetAllLoggerTasks = 273,
+        GetAllSchedulerItemTasks = 274,
+        GetAllSchedulerTasks = 275,
+        GetQueueTasks = 276,
+        GetVersionList = 277,
+        SetLicense = 278,
+        SystemDeleteEntry = 279,
+        SystemRefreshConfig = 280,
+        SystemSendConfig = 281,
+        FormGetSubmissionsInfo = 282,
+        FormSaveResponse = 283,
     }
 }

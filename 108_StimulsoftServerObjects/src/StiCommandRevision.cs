@@ -17,5 +17,8 @@ namespace Stimulsoft.Server.Objects
         V2 = 2,
         // The revision the client's software connection (065) asks for.
         Net = 3,
+
+        // Members the server's callers name.
+        Basic = 4,
     }
 }

@@ -31,9 +31,9 @@ namespace Stimulsoft.Server.Objects
                     {
                         var parameter = component as IStiText;
 
-                        if (parameter?.Text != null && parameter.GetTextInternal() != null)
+                        if (parameter?.Text != null && parameter.Text.Value != null)
                         {
-                            string text = parameter.GetTextInternal();
+                            string text = parameter.Text.Value;
 
                             //for rich texts only
                             var richText = component as StiRichText;

@@ -22,6 +22,11 @@ namespace Stimulsoft.Server.Objects
         /// <summary>
         /// JSON stores the member name, so renaming a member breaks reading of saved settings.
         /// </summary>
-        Purple = 7
+        Purple = 7,
+
+        // Members the server's callers name.
+        Browny = 8,
+        DarkGreen = 9,
+        DarkOrange = 10,
     }
 }

@@ -200,6 +200,37 @@ namespace Stimulsoft.Server.Objects
         }
         #endregion
 
+        #region Import
+        /// <summary>
+        /// Converts a template of another reporting tool into a report (its file or JSON form, with the importer's
+        /// messages); for Crystal and XtraReports it answers the address of the importing tools instead.
+        /// </summary>
+        public class Import : StiCommand
+        {
+            #region Properties
+#pragma warning disable CS0618
+            public override StiCommandIdent Ident => StiCommandIdent.ReportImport;
+#pragma warning restore CS0618
+
+            public override StiCommandPermissions Permissions => null;
+
+            public StiReportFormat ReportFormat { get; set; }
+
+            public StiReportSavingFormat ReportSavingFormat { get; set; }
+
+            public byte[] InputReport { get; set; }
+
+            public byte[] InputMemo { get; set; }
+
+            public string ResultUrl { get; set; }
+
+            public List<string> ResultMessages { get; set; }
+
+            public byte[] ResultReport { get; set; }
+            #endregion
+        }
+        #endregion
+
         #region FindText
         public class FindText : StiReportCommands.Find
         {

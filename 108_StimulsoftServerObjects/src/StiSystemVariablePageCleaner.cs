@@ -33,7 +33,7 @@ namespace Stimulsoft.Server.Objects
                 if (stiText == null)
                     continue;
 
-                stiText.Text = RemoveSystemString(stiText.Text, systemVariables, ref changed);
+                stiText.Text = RemoveSystemString((string)stiText.Text, systemVariables, ref changed);
                 stiText.TextValue = RemoveSystemString(stiText.TextValue, systemVariables, ref changed);
             }
 

@@ -148,6 +148,15 @@ namespace Stimulsoft.Server.Objects
         AppsPhp = 0x800000,
         Python = 0x400000,
         DashboardsPython = 0x1000000,
+
+        // Members the server's callers name.
+        DbsJs = 1,
+        DbsWeb = 2,
+        DbsWin = 4,
+        FxFlex = 8,
+        FxJava = 16,
+        FxJs = 32,
+        FxPhp = 64,
     }
 }
 
@@ -181,7 +190,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiDeveloperFileExtension
     {
         Exe = 1,
-        Zip
+        Zip,
+
+        // Members the server's callers name.
+        Dll = 2,
     }
 }
 
@@ -230,7 +242,33 @@ namespace Stimulsoft.Server.Objects
         AppsPhp,
         CloudForms,
         CloudApps,
-        License
+        License,
+
+        // Members the server's callers name.
+        DotNet_Designer_Mvc = 10,
+        DotNet_Designer_Mvc_Lite = 11,
+        DotNet_Viewer_Mvc = 12,
+        Ignored = 13,
+        Java_Dashboard_Designer = 14,
+        Java_Dashboard_Report = 15,
+        Java_Dashboard_Viewer = 16,
+        Java_Designer = 17,
+        Java_Designer_Fx = 18,
+        Java_Designer_Fx_Angular = 19,
+        Java_Designer_Fx_Angular_Community = 20,
+        Java_Designer_Fx_Community = 21,
+        Java_Designer_Fx_React = 22,
+        Java_Designer_Fx_React_Community = 23,
+        Java_Viewer = 24,
+        Java_Viewer_Fx = 25,
+        Java_Viewer_Fx_Angular = 26,
+        Java_Viewer_Fx_Core = 27,
+        Java_Viewer_Fx_Core_React = 28,
+        Java_Viewer_Fx_React = 29,
+        Node_Report = 30,
+        None = 31,
+        Obsolete = 32,
+        Php_Report = 33,
     }
 }
 
@@ -240,7 +278,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiDeveloperFileStatus
     {
         Trial = 1,
-        Registered
+        Registered,
+
+        // Members the server's callers name.
+        Success = 2,
     }
 }
 
@@ -260,7 +301,13 @@ namespace Stimulsoft.Server.Objects
         All = 0x01 | 0x02,
         Release = 0x01,
         Prerelease = 0x02,
-        Server = 0x04
+        Server = 0x04,
+
+        // Members the server's callers name.
+        Delta = 1,
+        Full = 2,
+        Solution = 4,
+        SolutionPart = 8,
     }
 }
 
@@ -275,7 +322,13 @@ namespace Stimulsoft.Server.Objects
         WorldWide,
         Server,
         Enterprise,
-        Developer
+        Developer,
+
+        // Members the server's callers name.
+        Dashboards = 2,
+        Designer = 3,
+        Reports = 4,
+        Ultimate = 5,
     }
 }
 
@@ -331,6 +384,40 @@ namespace Stimulsoft.Server.Objects
         AppsJs,
         AppsPhp,
         CloudAll,
+
+        // Members the server's callers name.
+        DotNet_Designer_Flash = 31,
+        DotNet_Designer_Mvc = 32,
+        DotNet_Designer_Mvc_Lite = 33,
+        DotNet_Viewer_Flash = 34,
+        DotNet_Viewer_Mvc = 35,
+        Java_Dashboard_Designer = 36,
+        Java_Dashboard_Report = 37,
+        Java_Dashboard_Viewer = 38,
+        Java_Designer_Flash = 39,
+        Java_Designer_Html5 = 40,
+        Java_Designer_Js = 41,
+        Java_Designer_Js_Angular = 42,
+        Java_Designer_Js_Angular_Community = 43,
+        Java_Designer_Js_Community = 44,
+        Java_Designer_Js_React = 45,
+        Java_Designer_Js_React_Community = 46,
+        Java_Viewer_Flash = 47,
+        Java_Viewer_Html5 = 48,
+        Java_Viewer_Js = 49,
+        Java_Viewer_Js_Angular = 50,
+        Java_Viewer_Js_Core = 51,
+        Java_Viewer_Js_Core_React = 52,
+        Java_Viewer_Js_React = 53,
+        Lifetime = 54,
+        Node_Report = 55,
+        Php_Designer_Flash = 56,
+        Php_Report = 57,
+        Php_Viewer_Flash = 58,
+        ReportDesignerWhiteLabel = 59,
+        ReportViewerWhiteLabel = 60,
+        Reports = 61,
+        Yearly = 62,
     }
 }
 
@@ -348,7 +435,10 @@ namespace Stimulsoft.Server.Objects
         Owner = 1,
         Developer,
         OwnerDeveloper,
-        Viewer
+        Viewer,
+
+        // Members the server's callers name.
+        User = 2,
     }
 }
 
@@ -410,7 +500,10 @@ namespace Stimulsoft.Server.Objects
         ItemSendEmailLink = 3,
         UserSignUp = 4,
         UserSubscribeNewsletters = 5,
-        UserUsernamePassword = 6
+        UserUsernamePassword = 6,
+
+        // Members the server's callers name.
+        EmailSendLinkToAnonymous = 7,
     }
 }
 
@@ -511,7 +604,12 @@ namespace Stimulsoft.Server.Objects
         Common = 0,
         Report = 1,
         Data = 2,
-        Scheduler = 3
+        Scheduler = 3,
+
+        // Members the server's callers name.
+        Document = 4,
+        Image = 5,
+        User = 6,
     }
 }
 
@@ -538,7 +636,11 @@ namespace Stimulsoft.Server.Objects
         Dashboard,
         Form,
         App,
-        Initial
+        Initial,
+
+        // Members the server's callers name.
+        Page = 2,
+        Screen = 3,
     }
 }
 
@@ -576,7 +678,15 @@ namespace Stimulsoft.Server.Objects
         ReportTemplateItem,
         SchedulerItem,
         MailingItem,
-        LinkItem
+        LinkItem,
+
+        // Members the server's callers name.
+        Data = 2,
+        NoSqlDatabase = 3,
+        OdbcDatabase = 4,
+        OleDatabase = 5,
+        SqlDatabase = 6,
+        StiItem = 7,
     }
 }
 
@@ -586,7 +696,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiItemResourceSaveType
     {
         Insert = 1,
-        Append
+        Append,
+
+        // Members the server's callers name.
+        Cover = 2,
     }
 }
 
@@ -597,7 +710,10 @@ namespace Stimulsoft.Server.Objects
     {
         All = 1,
         Favorites,
-        Deleted
+        Deleted,
+
+        // Members the server's callers name.
+        List = 2,
     }
 }
 
@@ -786,7 +902,22 @@ namespace Stimulsoft.Server.Objects
         Error,
         ActionWait,
         ActionRun,
-        ActionComplete
+        ActionComplete,
+
+        // Members the server's callers name.
+        Action = 2,
+        Alert = 3,
+        Blue = 4,
+        Fine = 5,
+        Loader = 6,
+        Loading = 7,
+        Ok = 8,
+        Process = 9,
+        Processing = 10,
+        Progress = 11,
+        Scheduler = 12,
+        Server = 13,
+        Yellow = 14,
     }
 }
 
@@ -888,7 +1019,11 @@ namespace Stimulsoft.Server.Objects
     {
         Schema = 1,
         Data = 2,
-        Test = 4
+        Test = 4,
+
+        // Members the server's callers name.
+        DataSet = 8,
+        Error = 16,
     }
 }
 
@@ -898,7 +1033,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiQueryType
     {
         Query = 1,
-        StoredProcedure
+        StoredProcedure,
+
+        // Members the server's callers name.
+        Table = 2,
     }
 }
 
@@ -914,7 +1052,12 @@ namespace Stimulsoft.Server.Objects
         Each4Hours,
         EachHalfDay,
         EachDay,
-        Always
+        Always,
+
+        // Members the server's callers name.
+        Immediately = 2,
+        Never = 3,
+        SessionStart = 4,
     }
 }
 
@@ -958,7 +1101,10 @@ namespace Stimulsoft.Server.Objects
         /// Xml = 0 is the default saving format.
         /// </summary>
         Xml,
-        Json
+        Json,
+
+        // Members the server's callers name.
+        File,
     }
 }
 
@@ -1015,7 +1161,10 @@ namespace Stimulsoft.Server.Objects
         Insert = 1,
         Append,
         // The name the client's upload helper (065) uses for the first chunk.
-        New = Insert
+        New = Insert,
+
+        // Members the server's callers name.
+        Save = 2,
     }
 }
 
@@ -1073,7 +1222,11 @@ namespace Stimulsoft.Server.Objects
         Stopped,
         // The names the client connection (065) uses.
         Start = Started,
-        Pause = Stopped
+        Pause = Stopped,
+
+        // Members the server's callers name.
+        Stopping = 2,
+        WorkInProcess = 3,
     }
 }
 
@@ -1136,6 +1289,29 @@ namespace Stimulsoft.Server.Objects
         SystemWorkerDatabase,
 
         SystemWorkerBinaryStorage,
+
+        // Members the server's callers name.
+        AzureRedis,
+        AzureServiceBus,
+        BinaryStorage,
+        Database,
+        Navigator,
+        Redis,
+        ServiceBus,
+        System,
+        SystemAppDataStorage,
+        SystemDatabase,
+        SystemHandler,
+        SystemQueue,
+        SystemStream,
+        SystemWorker,
+        Web,
+        WebAppDataStorage,
+        WebDatabase,
+        WebDesignerHandler,
+        WebQueue,
+        WebStream,
+        WebWorker,
     }
 }
 
@@ -1154,7 +1330,14 @@ namespace Stimulsoft.Server.Objects
         Database = 2,
         SqlQueue,
         // The name the server's queues (StiQueue) read for its own database queue, which the configuration sets as SqlQueue.
-        InternalService = SqlQueue
+        InternalService = SqlQueue,
+
+        // Members the server's callers name.
+        Queue = 3,
+        Redis = 4,
+        RedisCache = 5,
+        ServiceBus = 6,
+        ServiceBusRedis = 7,
     }
 }
 
@@ -1173,7 +1356,10 @@ namespace Stimulsoft.Server.Objects
         None,
         Internal,
         AllReports,
-        WorkspaceUsers
+        WorkspaceUsers,
+
+        // Members the server's callers name.
+        Emailed = 2,
     }
 }
 
@@ -1239,7 +1425,13 @@ namespace Stimulsoft.Server.Objects
         DatabaseEmulation = 2,
         [Obsolete("Please use StiSignalsType.DatabaseEmulation intead StiSignalsType.Database!")]
         Database = 2,
-        SqlTable
+        SqlTable,
+
+        // Members the server's callers name.
+        Azure = 3,
+        Cache = 4,
+        Redis = 5,
+        ServiceBus = 6,
     }
 }
 
@@ -1284,7 +1476,13 @@ namespace Stimulsoft.Server.Objects
     {
         Task = 1,
         Find,
-        Processors
+        Processors,
+
+        // Members the server's callers name.
+        Created = 2,
+        Ready = 3,
+        FindResult = 4,
+        TaskFind = 5,
     }
 }
 
@@ -1432,7 +1630,10 @@ namespace Stimulsoft.Server.Objects
         Invite,
         ResetPassword,
         Restore,
-        Save
+        Save,
+
+        // Members the server's callers name.
+        Change = 2,
     }
 }
 
@@ -1491,6 +1692,11 @@ namespace Stimulsoft.Server.Objects
         Newsletters,
         Registered,
         Expiried,
-        Disabled
+        Disabled,
+
+        // Members the server's callers name.
+        Active = 2,
+        License = 3,
+        TrialWithoutNewsletters = 4,
     }
 }

@@ -61,6 +61,43 @@ namespace Stimulsoft.Report.Components
         /// proportions (the new report dialog shows templates so); the page is drawn as its report
         /// stands, in design or not.
         /// </summary>
+        /// <summary>
+        /// Returns a picture of the page whose longer side is <paramref name="size"/> pixels, keeping its proportions.
+        /// </summary>
+        public Bitmap GetThumbnail(int size)
+        {
+            return GetThumbnail(size, false);
+        }
+
+        public Bitmap GetThumbnail(int size, bool isDesignTime)
+        {
+            var pageWidth = Unit.ConvertToHInches(Width);
+            var pageHeight = Unit.ConvertToHInches(Height);
+            if (pageWidth <= 0 || pageHeight <= 0) return GetThumbnail(size, size, isDesignTime);
+
+            var scale = size / Math.Max(pageWidth, pageHeight);
+            return GetThumbnail((int)Math.Round(pageWidth * scale), (int)Math.Round(pageHeight * scale), isDesignTime);
+        }
+
+        /// <summary>
+        /// Lifts every component out of the containers and bands of the page onto the page itself, at the place it
+        /// holds on the page (a flat page, as the thumbnails of the server draw it).
+        /// </summary>
+        public void MoveComponentsToPage()
+        {
+            var comps = GetComponents();
+            foreach (StiComponent comp in comps)
+            {
+                if (comp.Parent == this || comp.Parent == null) continue;
+
+                var rect = comp.ComponentToPage(comp.ClientRectangle);
+                comp.Parent.Components.Remove(comp);
+                comp.ClientRectangle = rect;
+                comp.Parent = this;
+                Components.Add(comp);
+            }
+        }
+
         public Bitmap GetThumbnail(int width, int height)
         {
             return GetThumbnail(width, height, false);

@@ -119,11 +119,27 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public bool CacheMode { get; set; }
 
+        /// <summary>
+        /// Gets or sets whether the pages may be filled on demand (LoadPageFromCache) while CacheMode is set.
+        /// </summary>
+        public bool CanUseCacheMode { get; set; }
+
+        /// <summary>
+        /// Occurs the first time a page is asked for while CacheMode and CanUseCacheMode are set: its handler fills
+        /// the page from where the pages are kept.
+        /// </summary>
+        public event EventHandler<StiSaveLoadPageEventArgs> LoadPageFromCache;
+
+        private readonly HashSet<StiPage> loadedFromCache = new HashSet<StiPage>();
+
         public StiPage this[int index]
         {
             get
             {
-                return (StiPage)List[index];
+                var page = (StiPage)List[index];
+                if (CacheMode && CanUseCacheMode && LoadPageFromCache != null && loadedFromCache.Add(page))
+                    LoadPageFromCache(this, new StiSaveLoadPageEventArgs(page, index));
+                return page;
             }
             set
             {

@@ -151,6 +151,13 @@ namespace Stimulsoft.Report.Dictionary
         [DefaultValue(false)]
         public bool Inherited { get; set; }
 
+        /// <summary>
+        /// Gets or sets a value which indicates that the report server registered this one from its own data (not saved with the report).
+        /// </summary>
+        [Browsable(false)]
+        [StiNonSerialized]
+        public bool IsCloud { get; set; }
+
         private string name = string.Empty;
         /// <summary>
         /// Gets or sets the name of the data source.

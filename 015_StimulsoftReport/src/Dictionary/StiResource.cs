@@ -174,6 +174,24 @@ namespace Stimulsoft.Report.Dictionary
         {
             return Name == Alias || string.IsNullOrEmpty(Alias) ? Name : $"{Name} [{Alias}]";
         }
+
+        /// <summary>
+        /// Returns a new file connection that reads this resource ("resource://Name") for the data resources
+        /// (JSON, XML, CSV, Excel, DBF), or null for the other kinds.
+        /// </summary>
+        public StiFileDatabase CreateFileDatabase()
+        {
+            var path = $"resource://{Name}";
+            switch (Type)
+            {
+                case StiResourceType.Json: return new StiJsonDatabase(Name, path);
+                case StiResourceType.Xml: return new StiXmlDatabase(Name, null, path);
+                case StiResourceType.Csv: return new StiCsvDatabase(Name, path);
+                case StiResourceType.Excel: return new StiExcelDatabase(Name, path);
+                case StiResourceType.Dbf: return new StiDBaseDatabase(Name, path);
+                default: return null;
+            }
+        }
         #endregion
 
         #region Constructors

@@ -13,6 +13,9 @@ namespace Stimulsoft.Base.Licenses
         Developer = 2,
         Email,
         TemporaryServer,
-        Standart
+        Standart,
+
+        // Members the server's callers name.
+        Online = 3,
     }
 }

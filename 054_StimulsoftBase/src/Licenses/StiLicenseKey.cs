@@ -65,6 +65,14 @@ namespace Stimulsoft.Base.Licenses
             return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(key));
         }
 
+        /// <summary>
+        /// The key as JSON (its signature too, where it is set).
+        /// </summary>
+        public byte[] SaveToBytes()
+        {
+            return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(this));
+        }
+
         public byte[] GetSignatureBytes()
         {
             return string.IsNullOrEmpty(Signature) ? new byte[0] : Convert.FromBase64String(Signature);

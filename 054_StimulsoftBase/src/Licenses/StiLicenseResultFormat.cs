@@ -12,6 +12,9 @@ namespace Stimulsoft.Base.Licenses
         Object = 1,
         Base64 = 2,
         RichData,
-        Text
+        Text,
+
+        // Members the server's callers name.
+        Full = 3,
     }
 }

@@ -66,5 +66,31 @@ namespace Stimulsoft.Base.Plans
         /// </summary>
         public abstract int? MaxViewers { get; }
         #endregion
+
+        #region Methods.Static
+        /// <summary>
+        /// The plan of the older cloud plan idents: an expired or trial workspace has the trial's limits, a personal
+        /// one the single plan's, a business one the team plan's, and the paid sets (reports, dashboards, storages and
+        /// their monthly payments) the enterprise plan's.
+        /// </summary>
+        public static StiCloudPlan GetPlan(StiCloudPlanIdent ident)
+        {
+            switch (ident)
+            {
+                case StiCloudPlanIdent.Expired:
+                case StiCloudPlanIdent.Trial:
+                    return new StiCloudPlans.Trial();
+
+                case StiCloudPlanIdent.Personal:
+                    return new StiCloudPlans.Single();
+
+                case StiCloudPlanIdent.Business:
+                    return new StiCloudPlans.Team();
+
+                default:
+                    return new StiCloudPlans.Enterprise();
+            }
+        }
+        #endregion
     }
 }

@@ -46,6 +46,14 @@ namespace Stimulsoft.Report
             public static bool ShowOnlyAliasForTotal { get; set; }
 
             /// <summary>
+            /// Gets or sets a value which connects a data source that names no table to the first table of its
+            /// connection's data (the report server turns it off).
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool AllowConnectToFirstTableForEmptyDataSource { get; set; } = true;
+
+            /// <summary>
             /// Gets or sets a value which shows only the alias of a page on its tab, not its name.
             /// </summary>
             [DefaultValue(false)]

@@ -14,6 +14,12 @@ namespace Stimulsoft.Report
             public static bool AllowSetCurrentDirectory { get; set; }
 
             /// <summary>
+            /// Gets or sets the character set (ECI designator) in which QR codes encode their text in byte mode (the report
+            /// server sets it from its configuration).
+            /// </summary>
+            public static Stimulsoft.Report.BarCodes.StiQRCodeECIMode BarcodeQRCodeDefaultByteModeEncoding { get; set; } = Stimulsoft.Report.BarCodes.StiQRCodeECIMode.Win1251;
+
+            /// <summary>
             /// Gets or sets whether the page footer bands stand at the bottom of the page in the designer.
             /// </summary>
             public static bool DockPageFooterToBottom { get; set; } = true;

@@ -204,7 +204,7 @@ namespace Stimulsoft.Report
         private StiReportUnitType reportUnit = StiReportUnitType.Centimeters;
 
         /// <summary>
-        /// Gets the unit object for the report unit.
+        /// Gets or sets the unit object for the report unit (the shared instances of StiUnit, compared by reference).
         /// </summary>
         [Browsable(false)]
         public StiUnit Unit
@@ -214,17 +214,24 @@ namespace Stimulsoft.Report
                 switch (ReportUnit)
                 {
                     case StiReportUnitType.HundredthsOfInch:
-                        return new StiHundredthsOfInchUnit();
+                        return StiUnit.HundredthsOfInch;
 
                     case StiReportUnitType.Inches:
-                        return new StiInchesUnit();
+                        return StiUnit.Inches;
 
                     case StiReportUnitType.Millimeters:
-                        return new StiMillimetersUnit();
+                        return StiUnit.Millimeters;
 
                     default:
-                        return new StiCentimetersUnit();
+                        return StiUnit.Centimeters;
                 }
+            }
+            set
+            {
+                if (value is StiHundredthsOfInchUnit) ReportUnit = StiReportUnitType.HundredthsOfInch;
+                else if (value is StiInchesUnit) ReportUnit = StiReportUnitType.Inches;
+                else if (value is StiMillimetersUnit) ReportUnit = StiReportUnitType.Millimeters;
+                else ReportUnit = StiReportUnitType.Centimeters;
             }
         }
 
@@ -706,6 +713,18 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public object Progress { get; set; }
+
+        /// <summary>
+        /// Gets how far the rendering has come, in percent (of the template pages rendered); 100 when it is done.
+        /// </summary>
+        [Browsable(false)]
+        public int ProgressOfRendering { get; internal set; }
+
+        /// <summary>
+        /// Gets or sets the parameters that the report server hands the report (by name), or null.
+        /// </summary>
+        [Browsable(false)]
+        public System.Collections.Hashtable ServerParameters { get; set; }
 
         /// <summary>
         /// Gets or sets the helper that links the components of a report read from JSON (set while the designer

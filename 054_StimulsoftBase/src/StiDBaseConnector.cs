@@ -12,9 +12,30 @@ namespace Stimulsoft.Base
     /// fields decimals, dates and date-times DateTime, logical fields bool (null where unknown), integer, currency
     /// and double fields their values; memo and other fields give the text they hold. Deleted records are skipped.
     /// </summary>
-    public class StiDBaseConnector
+    public class StiDBaseConnector : StiFileDataConnector
     {
+        #region Properties
+        public override StiConnectionIdent ConnectionIdent => StiConnectionIdent.DBaseDataSource;
+
+        public override string Name => "dBase";
+
+        public override StiFileType FileType => StiFileType.Dbf;
+        #endregion
+
         #region Methods
+        /// <summary>
+        /// Reads the content of a dBase file (one table, DBase-Table), or the files that the path names.
+        /// </summary>
+        public override DataSet GetDataSet(StiFileDataOptions options)
+        {
+            var dbase = (StiDBaseOptions)options;
+            if (dbase.Content == null) return GetDataSet(dbase);
+
+            var dataSet = new DataSet();
+            dataSet.Tables.Add(ReadTable(StiFileItemTable.DefaultDBaseTableName, dbase.Content, dbase));
+            return dataSet;
+        }
+
         public static StiDBaseConnector Get()
         {
             return new StiDBaseConnector();

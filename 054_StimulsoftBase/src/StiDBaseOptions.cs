@@ -4,7 +4,7 @@ namespace Stimulsoft.Base
     /// What the dBase reader reads: a .dbf file or a folder of them, in a code page (0: the one each file names),
     /// at most MaxDataRows rows a table (0: all).
     /// </summary>
-    public class StiDBaseOptions
+    public class StiDBaseOptions : StiFileDataOptions
     {
         #region Properties
         public string PathData { get; set; }
@@ -15,7 +15,12 @@ namespace Stimulsoft.Base
         #endregion
 
         #region Constructors
-        public StiDBaseOptions(string pathData, int codePage)
+        public StiDBaseOptions(byte[] content, int codePage) : base(content)
+        {
+            this.CodePage = codePage;
+        }
+
+        public StiDBaseOptions(string pathData, int codePage) : base(null)
         {
             this.PathData = pathData;
             this.CodePage = codePage;

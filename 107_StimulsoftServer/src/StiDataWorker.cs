@@ -22,7 +22,7 @@ namespace Stimulsoft.Server
                 return Register(report, attachedItemKeys, true, false, userKey, progress, true);
             }
 
-            internal static StiTaskResult RegisterData(StiReport report, List<string> attachedItemKeys, string userKey, StiProgressDelegate progress = null, bool checkUsedDataSources = true)
+            internal static StiTaskResult RegisterData(StiReport report, List<string> attachedItemKeys, string userKey = null, StiProgressDelegate progress = null, bool checkUsedDataSources = true)
             {
                 return Register(report, attachedItemKeys, true, true, userKey, progress, checkUsedDataSources);
             }

@@ -44,7 +44,7 @@ namespace Stimulsoft.Server
                 try
                 {
                     command.ResultFiles = new List<StiDeveloperFile>();
-                    var fetchFilesResponse = command.Do().IsSupervisor && !string.IsNullOrEmpty(command.UserName) && !string.IsNullOrEmpty(command.Password) ?
+                    var fetchFilesResponse = SessionKey.Do(command).IsSupervisor && !string.IsNullOrEmpty(command.UserName) && !string.IsNullOrEmpty(command.Password) ?
                         StiDeveloperFileFromAdmin.GetFiles(command.UserName, command.Password, command.FilterByType) :
                         StiDeveloperFileFromAdmin.GetFiles(command.SessionKey, command.FilterByType);
                     if (fetchFilesResponse.ResultSuccess)
@@ -90,7 +90,7 @@ namespace Stimulsoft.Server
                     return;
                 }
 
-                command.MakeFine(needReload: false);
+                command.MakeFine(false);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Stimulsoft.Server
                     if (command.MakeWrong().IsNull(file).IsNotFound("File")) return;
                     file.Url = StiDeveloperFileUrl.Create(file.Key, command.SessionKey);
 
-                    if (command.Do().IsSupervisor) command.ResultFile = file;
+                    if (SessionKey.Do(command).IsSupervisor) command.ResultFile = file;
                     else
                     {
                         //Проверка доступа к файлу

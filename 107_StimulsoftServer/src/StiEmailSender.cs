@@ -13,7 +13,7 @@ namespace Stimulsoft.Server
             return GetByUser(null, isSpecifySender, localization);
         }
 
-        internal static string GetByUserKey(string userKey, bool isSpecifySender, string localization = null)
+        internal static string GetByUserKey(string userKey, bool isSpecifySender = false, string localization = null)
         {
             return GetByUser(StiKeyHelper.IsKey(userKey) ? StiUsers.Table.Get(userKey) : null, isSpecifySender, localization);
         }

@@ -17,7 +17,7 @@ namespace Stimulsoft.Server
         /// A null versionKey is passed straight to the version table, which decides which version
         /// that selects.
         /// </summary>
-        public static StiItemVersion Get(string itemKey, string versionKey = null)
+        public static StiItemVersion Get(this string itemKey, string versionKey = null)
         {
             return StiItemVersions.Table.Get(itemKey, versionKey);
         }

@@ -10,7 +10,7 @@ namespace Stimulsoft.Server
         /// Maps a file type plus its optional export set to an exporter; a null or mismatched set
         /// falls back to the default variant of that format.
         /// </summary>
-        internal static StiExportService GetExportService(StiFileType fileType, StiExportSet exportSet)
+        internal static StiExportService GetExportService(this StiFileType fileType, StiExportSet exportSet)
         {
             switch (fileType)
             {
@@ -83,7 +83,7 @@ namespace Stimulsoft.Server
             throw new StiNotSupportedException($"A report can't be exported to FileType.{fileType} format.");
         }
 
-        internal static StiExportSettings GetExportSettings(StiFileType fileType, StiExportSet exportSet)
+        internal static StiExportSettings GetExportSettings(this StiFileType fileType, StiExportSet exportSet)
         {
             // Settings carried by the export set always win; the defaults below apply only when
             // the set is null or returns no settings.

@@ -28,8 +28,6 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Export.Tools;
-using Stimulsoft.Report.Export.Table;
 using Stimulsoft.Report.Units;
 
 using Data = Stimulsoft.Report.Dictionary.StiDataSource;
@@ -608,7 +606,7 @@ namespace Stimulsoft.Server
                     try
                     {
                         var parameters = new List<StiReportParameter>();
-                        foreach (StiParameter parameter in subReport.Parameters)
+                        foreach (Stimulsoft.Report.Components.StiParameter parameter in subReport.Parameters)
                         {
                             parameters.Add(new StiReportParameter { Name = parameter.Name, Value = parameter.Value });
                         }
@@ -789,7 +787,7 @@ namespace Stimulsoft.Server
 
                     try
                     {
-                        this.report = this.LoadReport(reportTemplateItem, task.ReportTemplateVersionKey);
+                        this.report = LoadReport(reportTemplateItem, task.ReportTemplateVersionKey);
 
                         // Compilation and the newer engine are used only when the server config
                         // allows them. Otherwise the run falls back to interpretation and
@@ -813,11 +811,11 @@ namespace Stimulsoft.Server
 
                         // Dialog forms cannot be shown on a server, so they are hidden and
                         // disabled before compiling.
-                        this.DisableAllDialogFormsInReport(this.report);
+                        DisableAllDialogFormsInReport(this.report);
 
                         StiLog.Reports.WriteInformation("Reports.[{0}].Compile", reportTemplateItem.Name);
 
-                        this.report = this.CompileReport(this.report, reportTemplateItem, task.ReportTemplateVersionKey);
+                        this.report = CompileReport(this.report, reportTemplateItem, task.ReportTemplateVersionKey);
                         // Set after compiling, because compiling may return a different report
                         // instance.
                         if (task.SkipRequestParameters) this.report.RequestParameters = false;
@@ -1433,7 +1431,7 @@ namespace Stimulsoft.Server
                     {
                         // Describes only the newest page. Consecutive pages of the same size share
                         // one range.
-                        var lastMetric = this.GetPageMetricRange(this.report.RenderedPages[this.pageIndex - 1]);
+                        var lastMetric = GetPageMetricRange(this.report.RenderedPages[this.pageIndex - 1]);
                         if (this.report.ReportUnit != StiReportUnitType.HundredthsOfInch)
                             lastMetric.ConvertToHInches(this.report.Unit);
 
@@ -2512,7 +2510,7 @@ namespace Stimulsoft.Server
                     UserKey = task.UserKey
                 };
 
-                return new StiItemWorker.Transfer(arguments).Run();
+                return new StiItemWorker.Transfer(arguments).Run(null);
             }
 
             internal StiItem CreateReportSnapshotItem(string workspaceKey, string folderKey, string snapshotName)

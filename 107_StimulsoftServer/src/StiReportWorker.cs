@@ -12,6 +12,39 @@ namespace Stimulsoft.Server
     /// </summary>
     internal static class StiReportWorker
     {
+        /// <summary>
+        /// Renders a report of the server into its snapshot (snapshotKey, in the workspace): the pages stay with the
+        /// report, which the runner then saves (as one document, as pages or as blocks of the report group).
+        /// </summary>
+        internal class Run
+        {
+            #region Fields
+            private readonly StiReport report;
+
+            private readonly string snapshotKey;
+
+            private readonly string workspaceKey;
+            #endregion
+
+            #region Methods
+            internal void RunReport(StiReportInAppDomain.Run runner, bool isSubReport, string reportGroupKey)
+            {
+                StiLog.Reports.WriteInformation("Reports.[{0}].Rendering.Snapshot.[{1}]", report.ReportName, snapshotKey);
+
+                // A sub-report renders inside its parent's run, which shows the progress; the report renders with
+                // no window of its own either way.
+                report.Render(false);
+            }
+            #endregion
+
+            internal Run(StiReport report, string snapshotKey, string workspaceKey)
+            {
+                this.report = report;
+                this.snapshotKey = snapshotKey;
+                this.workspaceKey = workspaceKey;
+            }
+        }
+
         internal static class Compile
         {
             #region Fields

@@ -25,6 +25,20 @@ namespace Stimulsoft.Server.Objects
                 dataSet.ReadXml(stream);
             }
         }
+
+        /// <summary>
+        /// Reads the snapshot's bytes after a schema given apart (XSD text), where one is given.
+        /// </summary>
+        public static void Read(this DataSet dataSet, string schema, byte[] content)
+        {
+            if (!string.IsNullOrEmpty(schema))
+            {
+                using (var reader = new StringReader(schema))
+                    dataSet.ReadXmlSchema(reader);
+            }
+
+            dataSet.Read(content);
+        }
         #endregion
     }
 }

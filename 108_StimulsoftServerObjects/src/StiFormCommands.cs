@@ -74,5 +74,55 @@ namespace Stimulsoft.Server.Objects
 
             #endregion
         }
+
+        /// <summary>
+        /// Counts the responses stored for the form given by FormKey (the form's name comes back with it).
+        /// </summary>
+        internal class GetSubmissionsInfo : StiCommand
+        {
+            #region Properties Override
+
+            public override StiCommandIdent Ident => StiCommandIdent.FormGetSubmissionsInfo;
+
+            public override StiCommandPermissions Permissions => StiCommandPermissions.CommandProcessing;
+
+            #endregion
+
+            #region Properties
+
+            public string FormKey { get; set; }
+
+            public int ResultCount { get; set; }
+
+            #endregion
+        }
+
+        /// <summary>
+        /// Open to anonymous users, as SaveSubmit: stores one response of the form given by FormKey (or its tiny
+        /// key) with the posted fields.
+        /// </summary>
+        internal class SaveResponse : StiCommand
+        {
+            #region Properties Override
+
+            public override StiCommandIdent Ident => StiCommandIdent.FormSaveResponse;
+
+            public override StiCommandPermissions Permissions => null;
+
+            public override bool IsAuthRequired => false;
+
+            #endregion
+
+            #region Properties
+
+            public string FormKey { get; set; }
+
+            /// <summary>
+            /// The posted form data, URL-encoded.
+            /// </summary>
+            public string PostData { get; set; }
+
+            #endregion
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace Stimulsoft.Server.Objects
             return Save(sr, page, allowPacking);
         }
 
+        public static byte[] Save(StiSerializing sr, StiPage page)
+        {
+            return Save(sr, page, CydeRoer.AllowPacking);
+        }
+
         public static byte[] Save(StiPage page)
         {
             var sr = new StiSerializing(new StiReportObjectStringConverter());

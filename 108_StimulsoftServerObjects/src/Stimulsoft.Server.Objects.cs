@@ -830,7 +830,10 @@ namespace Stimulsoft.Server.Objects
     public enum StiMessageAttachmentDelivery
     {
         Attachment = 1,
-        Link
+        Link,
+
+        // Members the server's callers name.
+        StiCopy = 2,
     }
 }
 

@@ -80,6 +80,15 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// The picture of the page (its longer side <paramref name="size"/> pixels) as PNG bytes.
+        /// </summary>
+        public byte[] GetThumbnailAsBytes(int size)
+        {
+            using (var bitmap = GetThumbnail(size))
+                return Stimulsoft.Base.Drawing.StiImageConverter.ImageToBytes(bitmap);
+        }
+
+        /// <summary>
         /// Lifts every component out of the containers and bands of the page onto the page itself, at the place it
         /// holds on the page (a flat page, as the thumbnails of the server draw it).
         /// </summary>

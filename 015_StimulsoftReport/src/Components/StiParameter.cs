@@ -63,6 +63,13 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         public StiExpression Expression { get; set; } = new StiExpression();
+
+        /// <summary>
+        /// Gets or sets the value that the expression gave where the sub-report was rendered (set by what evaluates it;
+        /// null before).
+        /// </summary>
+        [Browsable(false)]
+        public object Value { get; set; }
         #endregion
     }
 }

@@ -180,11 +180,14 @@ namespace Stimulsoft.Report.Engine
             placedBands.Clear();
             keepFirst = keepWhole = lastRowCopy = null;
 
+            var pageIndex = 0;
             foreach (StiPage page in Report.Pages)
             {
+                Report.ProgressOfRendering = 100 * pageIndex++ / Math.Max(1, Report.Pages.Count);
                 if (page.Enabled && !(page is Dialogs.StiForm) && StiSubReport.GetSubReportForPage(page) == null)
                     RenderPage(page);
             }
+            Report.ProgressOfRendering = 100;
         }
 
         private bool UsesTotalPageCount()

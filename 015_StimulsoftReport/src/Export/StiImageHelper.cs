@@ -61,6 +61,18 @@ namespace Stimulsoft.Report.Helpers
         /// height when both are given.
         /// </summary>
         /// <summary>
+        /// Returns the bytes of the image that the value holds: bytes are returned as they are, any other value is read
+        /// as GetImageFromObject reads it and saved; null when it holds none.
+        /// </summary>
+        public static byte[] GetImageBytesFromObject(object value)
+        {
+            if (value is byte[] bytes) return bytes;
+
+            using (var image = GetImageFromObject(value))
+                return image != null ? StiImageConverter.ImageToBytes(image) : null;
+        }
+
+        /// <summary>
         /// Returns the image rotated and flipped as the rotation says: a new bitmap when createNew is set
         /// (the image is left as it is), else the image itself, changed in place.
         /// </summary>

@@ -1,0 +1,14 @@
+namespace Stimulsoft.Base
+{
+    /// <summary>
+    /// A JSON file: its content.
+    /// </summary>
+    public class StiJsonOptions : StiFileDataOptions
+    {
+        #region Constructors
+        public StiJsonOptions(byte[] content) : base(content)
+        {
+        }
+        #endregion
+    }
+}

@@ -22,7 +22,7 @@ namespace Stimulsoft.Server
                 return Register(report, attachedItemKeys, true, false, userKey, progress, true);
             }
 
-            internal static StiTaskResult RegisterData(StiReport report, List<string> attachedItemKeys, string userKey, StiProgressDelegate progress = null, bool checkUsedDataSources = true)
+            internal static StiTaskResult RegisterData(StiReport report, List<string> attachedItemKeys, string userKey = null, StiProgressDelegate progress = null, bool checkUsedDataSources = true)
             {
                 return Register(report, attachedItemKeys, true, true, userKey, progress, checkUsedDataSources);
             }
@@ -384,7 +384,7 @@ namespace Stimulsoft.Server
             private static TimeSpan? GetDataSnapshotCacheTime(StiItem item)
             {
                 // Items other than tables and queries use a daily refresh.
-                var refreshFrequency = StiRefreshFrequency.Day;
+                var refreshFrequency = StiRefreshFrequency.EachDay;
 
                 var table = item as StiDataTableItem;
                 if (table != null)

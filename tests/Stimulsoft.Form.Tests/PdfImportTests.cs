@@ -24,14 +24,14 @@ namespace Stimulsoft.Form.Tests
             return "(\u00FE\u00FF" + string.Concat(text.Select(c => "\0" + c)) + ")";
         }
 
-        private static byte[] CreatePdfForm()
+        private static byte[] CreatePdfForm(string firstName = null)
         {
             var objects = new List<string>
             {
                 "<< /Type /Catalog /Pages 2 0 R /AcroForm << /Fields [4 0 R 5 0 R] >> >>",
                 "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [ 0 0 612 792 ] /Annots 6 0 R >>",
-                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("FirstName") + " /V (Ann) /Rect [50 700 250 720] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
+                "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + (firstName ?? TextString("FirstName")) + " /V (Ann) /Rect [50 700 250 720] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
                 "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("City") + " /V (Riga) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
                 "[ 4 0 R 5 0 R ]",
             };
@@ -65,6 +65,15 @@ namespace Stimulsoft.Form.Tests
 
             Assert.Equal("Ann", data["FirstName"]);
             Assert.Equal("Riga", data["City"]);
+        }
+
+        [Fact]
+        public void AFieldNameWrittenAsAPlainStringKeepsItsCharacters()
+        {
+            var document = StiPdfParser.Parse(CreatePdfForm("(Queen)"));
+            Hashtable data = StiPdfImportDocumentHelper.ConvertData(document);
+
+            Assert.Equal("Ann", data["Queen"]);
         }
 
         [Fact]

@@ -73,8 +73,13 @@ namespace Stimulsoft.Form.Items.Elements
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Collects the fonts of the element's label and description; the elements add the fonts of their own texts.
+        /// </summary>
         public virtual void CollectUsedFonts(StiFontsCollector fontCollector)
         {
+            (this as IStiLabeledElement)?.Label.CollectUsedFonts(fontCollector);
+            (this as IStiDescriptionedElement)?.Description.CollectUsedFonts(fontCollector);
         }
         #endregion
 

@@ -216,6 +216,11 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
                     }
                     inOutGrid.Add(descriptionElementText, 2, 1, 1, 1);
                 }
+                // A field's label, field and description are laid out from their measured heights: an element
+                // drawn smaller than they need grows downwards, so the field keeps its height.
+                if (inOutGrid.RowStretchOptions.IndexOfItemToStretch == 2)
+                    whereDraw = new StiRectangleD(whereDraw.X, whereDraw.Y, whereDraw.Width, Math.Max(whereDraw.Height, inOutGrid.Measure().Height));
+
                 // Arrange runs last, after every row and column has been filled in.
                 inOutGrid.Arrange(whereDraw);
             }

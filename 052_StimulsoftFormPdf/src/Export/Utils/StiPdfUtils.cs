@@ -328,10 +328,12 @@ namespace Stimulsoft.Form.Pdf.Export.Utils
                 if (measureGraphics == null)
                 {
                     measureGraphics = Graphics.FromImage(new Bitmap(1, 1));
-                    measureGraphics.PageUnit = GraphicsUnit.Point;
+                    measureGraphics.PageUnit = GraphicsUnit.Pixel;
                 }
 
-                return measureGraphics.MeasureString(text ?? string.Empty, font, PointF.Empty, StringFormat.GenericTypographic);
+                // Measured in pixels and turned into points (Mono's GDI+ measures in pixels whatever the page unit).
+                var size = measureGraphics.MeasureString(text ?? string.Empty, font, PointF.Empty, StringFormat.GenericTypographic);
+                return new SizeF(size.Width * 72f / measureGraphics.DpiX, size.Height * 72f / measureGraphics.DpiY);
             }
         }
 

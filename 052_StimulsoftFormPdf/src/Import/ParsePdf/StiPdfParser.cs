@@ -70,8 +70,8 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
             bool isBlock = false;
             int startOffset = 0;
             int prev = 0;
-            string txt = Encoding.UTF8.GetString(pdfBytes);
-            var stringLines = txt.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string txt = Encoding.GetEncoding("ISO-8859-1").GetString(pdfBytes);
+            var stringLines = txt.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
             doc.PdfBytes = pdfBytes;
 
             for (var position = 0; position < pdfBytes.Length; position++)
@@ -2235,6 +2235,19 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                               )
                               ].Elements.Add(singleSelection);
 
+                            continue;
+                        }
+                        // The writer gives each check box a parent field (name, value) with its one widget (place, state).
+                        var checkBoxKids = (item.Properties["Kids"] as string).Remove((item.Properties["Kids"] as string).Length - 3, 3).Remove(0, 2).Split('R');
+                        if (checkBoxKids.Length == 1)
+                        {
+                            var widget = StiPdfImportUtils.GetObjById(objForAF, int.Parse(checkBoxKids[0].Remove(checkBoxKids[0].Length - 2, 2)));
+                            StiPdfImportCheckBoxElement checkBox = StiPdfCheckBoxParser.CheckBoxParser(doc, widget);
+                            StiPdfImportUtils.FontFinder(doc, item, checkBox);
+                            StiPdfImportUtils.TooltipFinder(item, checkBox);
+                            StiPdfImportUtils.NameFinder(item, checkBox);
+                            StiPdfImportUtils.PropertyFinder(item, checkBox);
+                            doc.Pages[StiPdfImportUtils.ParentPageIndex(doc, widget)].Elements.Add(checkBox);
                             continue;
                         }
                         StiPdfImportMultipleSelectionElement multipleSelection = StiPdfMultipleSelectionParser.MultipleSelectionParser(doc, objForAF, item);

@@ -32,7 +32,7 @@ namespace Stimulsoft.Form.Pdf.Import.TextBox
                 if (!string.IsNullOrEmpty(t))
                 {
                     if (t.Length > 3 && t[3] == '\0')
-                        text = t.Remove(t.Length - 3, 3).Remove(0, 4).Replace("\0", "");
+                        text = StiPdfImportUtils.TextStringDecoder(t);
                     else if (t.Length > 2 && t[t.Length - 1] == '>')
                         text = t.Remove(t.Length - 3, 3).Remove(0, 2).Replace("\0", "");
                     else if (t.Length > 0 && t[0] == '(' && t[t.Length - 1] == ')')
@@ -50,7 +50,7 @@ namespace Stimulsoft.Form.Pdf.Import.TextBox
 
             if (string.IsNullOrEmpty(textbox.Text) && !string.IsNullOrEmpty(element.Properties["V"] as string))
             {
-                string text = (element.Properties["V"] as string).Remove((element.Properties["V"] as string).Length - 1, 1).Remove(0, 1).Replace("\\", "");
+                string text = StiPdfImportUtils.TextStringDecoder(element.Properties["V"] as string).Replace("\\", "");
                 textbox.Text = text;
             }
 

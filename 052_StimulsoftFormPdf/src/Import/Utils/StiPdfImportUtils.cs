@@ -1018,15 +1018,24 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 		{
 			if (element.Properties["T"] != null)
 			{
-                importElement.Name = (element.Properties["T"] as string).Remove((element.Properties["T"] as string).Length - 1, 1).Remove(0,3).Replace("\0", "");
+                importElement.Name = TextStringDecoder(element.Properties["T"] as string);
             }			
+		}
+
+		internal static string TextStringDecoder(string text)		//Decodes a text string: (UTF-16BE with its byte order mark) or (PDFDocEncoding)
+		{
+			if (text.Length > 1 && text[0] == '(' && text[text.Length - 1] == ')')
+				text = text.Substring(1, text.Length - 2);
+			if (text.Length > 1 && text[0] == '\u00FE' && text[1] == '\u00FF')
+				return Encoding.BigEndianUnicode.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(text.Substring(2)));
+			return text;
 		}
 
 		internal static void TooltipFinder(StiPdfImportObject element, StiPdfImportElement importElement)   //Defines  element's tooltip
 		{
 			if (element.Properties["TU"] != null)
 			{
-				importElement.Tooltip = (element.Properties["TU"] as string).Remove((element.Properties["TU"] as string).Length - 1, 1).Replace("\0", "").Remove(0, 3);
+				importElement.Tooltip = TextStringDecoder(element.Properties["TU"] as string);
 			}
 		}
 

@@ -74,7 +74,8 @@ namespace Stimulsoft.Report.Web
         {
         }
 
-        public DorlaRelActionResult(Stream data, string contentType) : this(((MemoryStream)data).ToArray(), contentType)
+        public DorlaRelActionResult(Stream data, string contentType, string fileName = null, bool showSaveFileDialog = false)
+            : this(((MemoryStream)data).ToArray(), contentType, fileName, showSaveFileDialog)
         {
         }
 

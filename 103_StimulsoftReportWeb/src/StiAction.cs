@@ -41,6 +41,17 @@ namespace Stimulsoft.Report.Web
         DesignMap,
         Print,
         Export,
-        Localization
+        Localization,
+        CreateReport,
+        SaveReport,
+        PreviewReport,
+        EmailReport,
+        Collapsing,
+        Exit,
+        GetLocalization,
+        TestConnection,
+        RetrieveColumns,
+        GetReportCode,
+        GetComponentImage
     }
 }

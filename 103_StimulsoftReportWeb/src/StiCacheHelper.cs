@@ -31,7 +31,7 @@ namespace Stimulsoft.Report.Web
                         httpContext.Cache.Remove(key);
                     else
                         httpContext.Cache.Insert(key, report, null, Cache.NoAbsoluteExpiration,
-                            TimeSpan.FromMinutes(requestParams.Cache.Timeout), CacheItemPriority.Normal, null);
+                            TimeSpan.FromMinutes(requestParams.Cache.Timeout), requestParams.Cache.Priority, null);
                     break;
             }
         }

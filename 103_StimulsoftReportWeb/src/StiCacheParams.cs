@@ -1,3 +1,5 @@
+using System.Web.Caching;
+
 namespace Stimulsoft.Report.Web
 {
     /// <summary>
@@ -16,6 +18,11 @@ namespace Stimulsoft.Report.Web
         /// The data of the dashboards is kept when the viewer switches their tabs.
         /// </summary>
         public bool UseDashboardCacheOnTabSwitch { get; set; }
+
+        /// <summary>
+        /// The priority of the cached report in the server's cache.
+        /// </summary>
+        public CacheItemPriority Priority { get; set; } = CacheItemPriority.Normal;
 
         public StiCacheHelper Helper { get; set; } = new StiCacheHelper();
     }

@@ -7,6 +7,8 @@ namespace Stimulsoft.Report.Web
     {
         None,
         Viewer,
-        ViewerFx
+        ViewerFx,
+        Designer,
+        DesignerFx
     }
 }

@@ -7,6 +7,8 @@ namespace Stimulsoft.Report.Web
     {
         Low,
         Normal,
+        // The Flash designer names the middle quality Medium.
+        Medium = Normal,
         High
     }
 }

@@ -70,6 +70,10 @@ namespace Stimulsoft.Report.Web
 
         public StiInteractionParams Interaction { get; set; } = new StiInteractionParams();
 
+        public StiDesignerParams Designer { get; set; } = new StiDesignerParams();
+
+        public StiServerParams Server { get; set; } = new StiServerParams();
+
         public string GetString(string name)
         {
             if (!this.All.ContainsKey(name) || this.All[name] == null) return null;

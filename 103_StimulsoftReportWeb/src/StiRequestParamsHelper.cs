@@ -92,6 +92,7 @@ namespace Stimulsoft.Report.Web
                 int number;
                 if (int.TryParse(requestParams.GetString("pageNumber"), out number)) requestParams.Viewer.PageNumber = number;
                 if (int.TryParse(requestParams.GetString("zoom"), out number)) requestParams.Viewer.Zoom = number;
+                requestParams.Designer.IsSaveAs = requestParams.GetString("isSaveAs") == "True";
                 if (requestParams.All.ContainsKey("useDashboardCacheOnTabSwitch"))
                     requestParams.Cache.UseDashboardCacheOnTabSwitch = requestParams.GetString("useDashboardCacheOnTabSwitch") == "True";
             }

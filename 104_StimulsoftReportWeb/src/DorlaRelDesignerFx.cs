@@ -20,6 +20,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Dictionary;
 using System.Xml;
+using DorlaRelViewerFx = Stimulsoft.Report.WebFx.DorlaRelViewerFx;
 
 namespace Stimulsoft.Report.Web
 {
@@ -2602,7 +2603,7 @@ namespace Stimulsoft.Report.Web
                 // On a normal page load the parsed params do not belong to this component. Fresh
                 // params are built so the report is cached under this control's ID, timeout and
                 // client guid.
-                if (this.RequestParams.Component != StiComponentType.DesignerFx)
+                if (this.RequestParams.ComponentType != StiComponentType.DesignerFx)
                     this.requestParams = CreateRequestParams();
 
                 // Stores the assigned report in the cache immediately, so the designer's later
@@ -3063,7 +3064,7 @@ namespace Stimulsoft.Report.Web
         {
             // Only requests aimed at the DesignerFx component are handled here. Any other request,
             // including a normal page load with no action, falls through to base.OnInit untouched.
-            if (RequestParams.Action != StiAction.Undefined && RequestParams.Component == StiComponentType.DesignerFx)
+            if (RequestParams.Action != StiAction.None && RequestParams.ComponentType == StiComponentType.DesignerFx)
             {
                 // Resource requests are served whatever Id they carry, so scripts and SWF files
                 // load even when several designers share one page. Other actions are only answered
@@ -3075,7 +3076,7 @@ namespace Stimulsoft.Report.Web
                     // Adopts the client's guid before any handler runs, so that cache lookups and
                     // any CreateRequestParams call during this request use the same key the client
                     // sent.
-                    this.ClientGuid = RequestParams.Cache.ClientGuid;
+                    this.ClientGuid = RequestParams.ClientGuid;
 
                     switch (RequestParams.Action)
                     {
@@ -3238,13 +3239,13 @@ namespace Stimulsoft.Report.Web
         {
             var parameters = new StiRequestParams();
             parameters.Action = StiAction.GetReport;
-            parameters.Component = StiComponentType.DesignerFx;
+            parameters.ComponentType = StiComponentType.DesignerFx;
             parameters.Id = this.ID;
-            // CacheTimeout is in minutes. For example, 10 gives a TimeSpan of 00:10:00.
-            parameters.Cache.Timeout = new TimeSpan(0, this.CacheTimeout, 0);
+            // CacheTimeout is in minutes.
+            parameters.Cache.Timeout = this.CacheTimeout;
             parameters.Cache.Mode = this.CacheMode;
             parameters.Cache.Priority = this.CacheItemPriority;
-            parameters.Cache.ClientGuid = this.ClientGuid;
+            parameters.ClientGuid = this.ClientGuid;
             parameters.Cache.Helper = CacheHelper;
             parameters.Server.UseRelativeUrls = this.UseRelativeUrls;
             parameters.Server.UseCompression = true;

@@ -1015,7 +1015,7 @@ namespace Stimulsoft.Report.Web
             {
                 string dataBandName = comp.Interaction.GetSortDataBandName();
 
-                List<string> cols = comp.Interaction.GetSortColumns();
+                string[] cols = comp.Interaction.GetSortColumns();
                 string col = comp.Interaction.GetSortColumnsString();
 
                 StiDataBand dataBand = report.GetComponentByName(dataBandName) as StiDataBand;

@@ -31,6 +31,11 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Methods
         /// <summary>
+        /// Returns the adapter which connects the data source to its data (null for none).
+        /// </summary>
+        public static StiDataAdapterService GetDataAdapter(StiDataSource dataSource) => dataSource?.GetDataAdapter();
+
+        /// <summary>
         /// Returns the type of the data sources which this adapter connects.
         /// </summary>
         public abstract Type GetDataSourceType();

@@ -23,6 +23,11 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiDictionary : IStiJsonReportObject, IStiAppDictionary
     {
+        /// <summary>
+        /// The user names and passwords (StiUserNameAndPassword) that the web designers keep by connection string.
+        /// </summary>
+        public static Hashtable CacheUserNamesAndPasswords { get; set; }
+
         #region IStiJsonReportObject
         public JObject SaveToJsonObject(StiJsonSaveMode mode)
         {
@@ -719,7 +724,17 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public void Load(string path)
         {
-            var bytes = File.ReadAllBytes(path);
+            Load(new MemoryStream(File.ReadAllBytes(path)));
+        }
+
+        /// <summary>
+        /// Loads the dictionary from a stream with the content of its file (see Load).
+        /// </summary>
+        public void Load(Stream source)
+        {
+            var memory = new MemoryStream();
+            source.CopyTo(memory);
+            var bytes = memory.ToArray();
             var text = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF', ' ', '\t', '\r', '\n');
 
             Clear();

@@ -47,6 +47,12 @@ namespace Stimulsoft.Report
         public bool NeedsCompiling { get; set; } = true;
 
         /// <summary>
+        /// Gets or sets the assemblies that the report's script names (a report class made from a template sets them).
+        /// </summary>
+        [Browsable(false)]
+        public string[] ReferencedAssemblies { get; set; }
+
+        /// <summary>
         /// Gets whether the report has been compiled into its CompiledReport.
         /// </summary>
         [Browsable(false)]

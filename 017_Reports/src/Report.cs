@@ -8,7 +8,7 @@ namespace Reports
     using Stimulsoft.Report.Engine;
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.Chart;
-    using Stimulsoft.Report.Map;
+    using Stimulsoft.Report.Maps;
     
     public class Report : Stimulsoft.Report.StiReport
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using LanlaRo;
+using Stimulsoft.Report;
 using System.Web;
-using LanlaRo.Dictionary;
+using Stimulsoft.Report.Dictionary;
 
 namespace obvaNo
 {

@@ -21,7 +21,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     [StiToolbox(true)]
     public abstract partial class StiComponent :
-        StiService,
+        StiBase,
         ICloneable,
         IStiName,
         IStiAlias,
@@ -387,7 +387,7 @@ namespace Stimulsoft.Report.Components
         [StiOrder(10)]
         [ParenthesizePropertyName(true)]
         [Description("Gets or sets the name of the component.")]
-        public virtual string Name
+        public override string Name
         {
             get
             {

@@ -259,6 +259,15 @@ namespace Stimulsoft.Report.Components
 
         #region Methods
         /// <summary>
+        /// Called by a report class made from a template when its rendering ends, for the texts whose values wait for the
+        /// end of the report. This engine evaluates those texts itself before the report raises EndRender
+        /// (StiEngine.Render), so none waits here.
+        /// </summary>
+        public static void CheckEndRenderRuntimes(StiReport report)
+        {
+        }
+
+        /// <summary>
         /// Sets the text (the expression) of the component.
         /// </summary>
         public void SetTextInternal(string text)

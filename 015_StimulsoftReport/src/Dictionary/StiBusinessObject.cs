@@ -258,6 +258,9 @@ namespace Stimulsoft.Report.Dictionary
                 if (items != null) return items;
 
                 var value = BusinessObjectValue;
+                // A child business object walks the list of its name in its parent's current object.
+                if (value == null && ParentBusinessObject != null && ParentBusinessObject.Current != null)
+                    value = TypeDescriptor.GetProperties(ParentBusinessObject.Current).Find(Name, true)?.GetValue(ParentBusinessObject.Current);
                 if (value == null)
                     items = new object[0];
                 else if (value is IEnumerable enumerable && !(value is string))
@@ -332,6 +335,11 @@ namespace Stimulsoft.Report.Dictionary
             }
             else Position--;
         }
+
+        /// <summary>
+        /// Gets the value of the specified column (property) of the current object.
+        /// </summary>
+        public object this[string columnName] => GetData(columnName);
 
         /// <summary>
         /// Returns the value of the specified column (property) of the current object.

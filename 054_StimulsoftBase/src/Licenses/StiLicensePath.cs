@@ -12,5 +12,21 @@ namespace Stimulsoft.Base.Licenses
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "Stimulsoft.key");
         }
+
+        /// <summary>
+        /// The key file beside the program.
+        /// </summary>
+        public static string GetStimulsoftLicenseKeyAppPath()
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Stimulsoft.key");
+        }
+
+        /// <summary>
+        /// The file of the signed-in account's licence key information (a header, then the key).
+        /// </summary>
+        public static string GetStimulsoftLicenseKeyInfoDatPath()
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "LicenseKeyInfo.dat");
+        }
     }
 }

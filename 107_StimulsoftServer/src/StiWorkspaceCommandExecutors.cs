@@ -9,10 +9,10 @@ using System.Net.Http;
 using Stimulsoft.Base;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Base.Plans;
-using Cloud = Stimulsoft.Base.Plans.StiCloudPlanIdent;
 
 namespace Stimulsoft.Server
 {
+    using Cloud = Stimulsoft.Base.Plans.StiCloudPlanIdent;
     internal static class StiWorkspaceCommandExecutors
     {
         internal class Merge : StiCommandExecutor

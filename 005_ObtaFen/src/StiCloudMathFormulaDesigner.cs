@@ -2,7 +2,6 @@ using System.Windows;
 
 using ObtaFen.Components;
 using ObtaFen.Designer;
-using ObtaFen.Toolbox;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Localization;

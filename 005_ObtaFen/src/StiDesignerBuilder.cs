@@ -29,7 +29,6 @@ using ObtaFen.Controls;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Controls.Wpf.Helpers;
 using ObtaFen.Visuals;
-using ObtaFen.Menus;
 
 namespace ObtaFen
 {

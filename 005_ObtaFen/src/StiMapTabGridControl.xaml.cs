@@ -11,7 +11,6 @@ using ObtaFen.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
-using ObtaFen.Forms;
 using Stimulsoft.Report.Maps;
 
 namespace ObtaFen

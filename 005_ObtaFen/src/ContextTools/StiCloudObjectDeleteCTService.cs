@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Actions;
 using ObtaFen.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf.ControlsV2;

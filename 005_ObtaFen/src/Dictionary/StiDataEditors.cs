@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Designer;
-using ObtaFen.Forms;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;

@@ -21,7 +21,6 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Services;
-using ObtaFen.Forms;
 using Stimulsoft.Report.Components.TextFormats;
 
 namespace ObtaFen.Dictionary

@@ -21,7 +21,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using System.Windows.Threading;
 using System.Data;
-using ObtaFen.Actions;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using TreeView = System.Windows.Controls.TreeView;
 

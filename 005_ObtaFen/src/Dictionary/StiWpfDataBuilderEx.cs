@@ -20,7 +20,6 @@ using ObtaFen.Images;
 #if STIDESIGNER
 using Stimulsoft.Shared.Designer.ToolboxReports;
 #else
-using ObtaFen.Toolbox;
 #endif
 
 namespace ObtaFen.Dictionary

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using System.Xml;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Actions;
 using ObtaFen.Components;
 using ObtaFen.Editors;
 

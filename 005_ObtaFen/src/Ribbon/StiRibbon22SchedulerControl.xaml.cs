@@ -4,7 +4,6 @@ using Stimulsoft.Base;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.TaskScheduler;
-using ObtaFen.Forms;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Services;
@@ -13,7 +12,6 @@ using System.Windows.Interop;
 using Stimulsoft.Base.Helpers;
 using System.Windows.Threading;
 using System.IO;
-using ObtaFen.Actions.Designer;
 using System.ComponentModel;
 
 namespace ObtaFen.Ribbon

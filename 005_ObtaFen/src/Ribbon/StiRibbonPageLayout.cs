@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Images;
-using ObtaFen.Actions;
 using ObtaFen.Visuals;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
@@ -173,7 +172,7 @@ namespace ObtaFen.Ribbon
             }
             else
             {
-                var selectedComponents = StiActions.Layout.States.GetSelectedComponentsCollection(this.designerControl);
+                var selectedComponents = StiCloudActions.Layout.States.GetSelectedComponentsCollection(this.designerControl);
                 // Size commands need at least two selected components, because the others are
                 // resized to match one of them.
                 bool componentCountSomeThen1 = selectedComponents.Count > 1;
@@ -220,11 +219,11 @@ namespace ObtaFen.Ribbon
                 
                 // Enabled and checked come from separate queries; a toggle can show as checked
                 // while disabled.
-                this.biLink.IsEnabled = StiActions.Layout.States.GetLinkEnabled(this.designerControl, selectedComponents);
-                this.biLock.IsEnabled = StiActions.Layout.States.GetLockEnabled(this.designerControl, selectedComponents);
+                this.biLink.IsEnabled = StiCloudActions.Layout.States.GetLinkEnabled(this.designerControl, selectedComponents);
+                this.biLock.IsEnabled = StiCloudActions.Layout.States.GetLockEnabled(this.designerControl, selectedComponents);
 
-                this.biLock.IsChecked = StiActions.Layout.States.GetLockChecked(this.designerControl);
-                this.biLink.IsChecked = StiActions.Layout.States.GetLinkChecked(this.designerControl);
+                this.biLock.IsChecked = StiCloudActions.Layout.States.GetLockChecked(this.designerControl);
+                this.biLink.IsChecked = StiCloudActions.Layout.States.GetLinkChecked(this.designerControl);
 
                 // Sorts by when each component was selected, so index 0 is the component the
                 // others are sized to. This must run before the name is read.
@@ -267,109 +266,109 @@ namespace ObtaFen.Ribbon
         private void OnAlignToGridClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignToGrid(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignToGrid(this.designerControl);
         }
 
         private void OnAlignLeftClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignLeft(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignLeft(this.designerControl);
         }
 
         private void OnAlignCenterClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignCenter(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignCenter(this.designerControl);
         }
 
         private void OnAlignRightClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignRight(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignRight(this.designerControl);
         }
 
         private void OnAlignTopClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignTop(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignTop(this.designerControl);
         }
 
         private void OnAlignMiddleClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignMiddle(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignMiddle(this.designerControl);
         }
 
         private void OnAlignBottomClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignBottom(this.designerControl);
+            StiCloudActions.Layout.InvokeAlignBottom(this.designerControl);
         }
 
         private void OnMakeHorizontalSpacingEqualClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMakeHorizontalSpacingEqual(this.designerControl);
+            StiCloudActions.Layout.InvokeMakeHorizontalSpacingEqual(this.designerControl);
         }
 
         private void OnMakeVerticalSpacingEqualClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMakeVerticalSpacingEqual(this.designerControl);
+            StiCloudActions.Layout.InvokeMakeVerticalSpacingEqual(this.designerControl);
         }
 
         private void OnCenterHorizontallyClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeCenterHorizontally(this.designerControl);
+            StiCloudActions.Layout.InvokeCenterHorizontally(this.designerControl);
         }
 
         private void OnCenterVerticallyClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeCenterVertically(this.designerControl);
+            StiCloudActions.Layout.InvokeCenterVertically(this.designerControl);
         }
 
         private void OnBringToFrontClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeBringToFront(this.designerControl);
+            StiCloudActions.Layout.InvokeBringToFront(this.designerControl);
         }
 
         private void OnSendToBackClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeSendToBack(this.designerControl);
+            StiCloudActions.Layout.InvokeSendToBack(this.designerControl);
         }
 
         private void OnMoveForwardClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMoveForward(this.designerControl);
+            StiCloudActions.Layout.InvokeMoveForward(this.designerControl);
         }
 
         private void OnMoveBackwardClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMoveBackward(this.designerControl);
+            StiCloudActions.Layout.InvokeMoveBackward(this.designerControl);
         }
 
         private void OnMakeSameSizeClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMakeSameSize(this.designerControl);
+            StiCloudActions.Layout.InvokeMakeSameSize(this.designerControl);
         }
 
         private void OnMakeSameWidthClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMakeSameWidth(this.designerControl);
+            StiCloudActions.Layout.InvokeMakeSameWidth(this.designerControl);
         }
 
         private void OnMakeSameHeightClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeMakeSameHeight(this.designerControl);
+            StiCloudActions.Layout.InvokeMakeSameHeight(this.designerControl);
         }
                 
         /// <summary>
@@ -380,7 +379,7 @@ namespace ObtaFen.Ribbon
         private void OnViewOptionsRunDialogButtonClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Native.MainMenu.InvokeOptions(this.designerControl);
+            StiCloudActions.Native.MainMenu.InvokeOptions(this.designerControl);
         }
 
         private void OnViewShowGridClick(object sender, RoutedEventArgs e)
@@ -433,7 +432,7 @@ namespace ObtaFen.Ribbon
         private void OnLockClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeLock(this.designerControl, this.biLock.IsChecked.GetValueOrDefault());
+            StiCloudActions.Layout.InvokeLock(this.designerControl, this.biLock.IsChecked.GetValueOrDefault());
         }
 
         /// <summary>
@@ -442,7 +441,7 @@ namespace ObtaFen.Ribbon
         private void OnLinkClick(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeLink(this.designerControl, this.biLink.IsChecked.GetValueOrDefault());
+            StiCloudActions.Layout.InvokeLink(this.designerControl, this.biLink.IsChecked.GetValueOrDefault());
         }
         #endregion
 

@@ -9,7 +9,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using ObtaFen.Controls;
-using ObtaFen.Menus;
 #if STIDESIGNER
 using ControlTemplates = System.Windows.Controls.ControlTemplates;
 #elif STIREPORT

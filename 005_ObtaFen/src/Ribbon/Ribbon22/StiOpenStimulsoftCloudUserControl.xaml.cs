@@ -1,5 +1,4 @@
 using Stimulsoft.Base.RecentFiles;
-using ObtaFen.RecentFiles.Items;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;

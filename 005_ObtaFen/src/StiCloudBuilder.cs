@@ -7,6 +7,7 @@ namespace ObtaFen
     using Stimulsoft.Report.Wpf;
     using Stimulsoft.Report.Wpf.ControlsV2;
     using ObtaFen.Controls;
+    using Stimulsoft.Controls.Wpf.ControlsV3;
     using System;
     using System.Drawing;
     using System.IO;

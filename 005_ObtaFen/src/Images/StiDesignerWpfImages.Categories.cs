@@ -6,9 +6,15 @@ namespace ObtaFen.Images
     {
         #region Methods
         /// <summary>A new WPF image element that shows the icon at its size.</summary>
-        public static System.Windows.Controls.Image ToDesignerImage(StiScaleImage scaleImage)
+        public static System.Windows.Controls.Image ToDesignerImage(this StiScaleImage scaleImage)
         {
             return Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(scaleImage);
+        }
+
+        /// <summary>The icon as a bitmap of its size.</summary>
+        public static System.Windows.Media.Imaging.BitmapImage ToDesignerBitmapImage(this StiScaleImage scaleImage)
+        {
+            return Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToBitmapImage(scaleImage);
         }
 
         /// <summary>Shows the icon in the image element (forceUpdate makes its WPF picture again).</summary>

@@ -33,6 +33,8 @@ using MessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using ObtaFen.Images;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Gauge.Events;
+using ObtaFen.Animation;
+using Node = Stimulsoft.Report.Wpf.Node;
 
 namespace ObtaFen.Panels
 {
@@ -64,8 +66,8 @@ namespace ObtaFen.Panels
         #endregion
 
         #region Fields
-        private StiDesignComponentCTService cloudDesignComponentService = new StiDesignComponentCTService();
-        private StiReportTreePanelService service;
+        private StiCloudDesignComponentCTService cloudDesignComponentService = new StiCloudDesignComponentCTService();
+        private StiCloudReportTreePanelService service;
         private StiDesignerControl designerControl;
 
         private FindHelper findHelper = new FindHelper();
@@ -89,7 +91,7 @@ namespace ObtaFen.Panels
         private StiTreeViewItem arrowAnimationItem;
         #endregion
 
-        public StiReportTreeControl(StiReportTreePanelService service)
+        public StiReportTreeControl(StiCloudReportTreePanelService service)
         {
             this.InitializeComponent();
 

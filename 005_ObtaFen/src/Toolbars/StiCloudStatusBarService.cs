@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 
-using WinFormsHost = Stimulsoft.Base.Drawing.StiWinFormsHost;
 using Primitives = System.Windows.Controls.Primitives;
 using Units = Stimulsoft.Report.Units;
 using Stimulsoft.Base.Server;

@@ -17,7 +17,7 @@ using Stimulsoft.Report.BarCodes;
 
 namespace ObtaFen.Tools
 {
-    public sealed class StiCreateToolService : StiToolService
+    public sealed class StiCreateToolService : StiCloudToolService
 	{
         #region Fields
         internal bool ShiftMode;

@@ -19,7 +19,7 @@ namespace ObtaFen.Visuals
 #if NETCORE
     internal sealed class StiCloudSelectionComponentsVisual : StiCloudSelectionObjectVisual
 #else
-    public sealed class StiCloudSelectionComponentsVisual : StiCloudSelectionObjectVisual
+    internal sealed class StiCloudSelectionComponentsVisual : StiCloudSelectionObjectVisual
 #endif
     {
         public StiCloudPageViewControl PageView;

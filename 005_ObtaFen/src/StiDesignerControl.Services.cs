@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Windows.Controls;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using ObtaFen.Controls;
+using ObtaFen.ContextTools;
+using ObtaFen.Panels;
+using ObtaFen.Tools;
+using ObtaFen.Toolbars;
+
+namespace ObtaFen
+{
+    /// <summary>
+    /// The designer control's services: the page view and its builder, the tools, the undo history, the
+    /// panels and the toolbox, each made with the control and handed the control in its Init.
+    /// </summary>
+    public partial class StiDesignerControl
+    {
+        #region Properties.Services
+        internal StiCloudUndoRedoService UndoRedo { get; private set; }
+
+        public StiCloudBuilder Builder { get; private set; }
+
+        public StiCloudPageView PageView { get; private set; }
+
+        public StiCloudPageViewControl PageViewControl { get; private set; }
+
+        public StiCloudSelectToolService SelectToolService { get; private set; }
+
+        public StiCreateToolService CreateTool { get; private set; }
+
+        public StiCloudStyleToolService StyleToolService { get; private set; }
+
+        public StiCloudToolService CurrentTool { get; set; }
+
+        public StiCloudReportTreePanelService ReportTreePanelService { get; private set; }
+
+        public StiCloudPanelService ActivePanelService { get; set; }
+
+        public StiCloudToolboxToolbarService ToolboxToolbarService { get; private set; }
+
+        public StiCloudToolboxStandardToolbarService ToolboxStandardToolbarService { get; private set; }
+
+        public Stimulsoft.Report.Wpf.StiCloudToolTipService ToolTipService { get; } = new Stimulsoft.Report.Wpf.StiCloudToolTipService();
+        #endregion
+
+        /// <summary>The context tools of the assembly (each a StiCloudCTService with a constructor without parameters).</summary>
+        private static List<StiCloudCTService> ContextServices
+        {
+            get
+            {
+                if (contextServices == null)
+                {
+                    contextServices = new List<StiCloudCTService>();
+                    foreach (var type in typeof(StiCloudCTService).Assembly.GetTypes())
+                    {
+                        if (type.IsAbstract || !typeof(StiCloudCTService).IsAssignableFrom(type) || type.GetConstructor(System.Type.EmptyTypes) == null) continue;
+                        contextServices.Add((StiCloudCTService)System.Activator.CreateInstance(type));
+                    }
+                }
+                return contextServices;
+            }
+        }
+        private static List<StiCloudCTService> contextServices;
+
+        #region Methods.Services
+        /// <summary>Makes the services and hands each the control (called once, from the constructor).</summary>
+        partial void InitServices()
+        {
+            this.UndoRedo = new StiCloudUndoRedoService();
+            this.UndoRedo.Init(this);
+
+            this.PageViewControl = new StiCloudPageViewControl(this);
+            this.PageView = new StiCloudPageView(this);
+            this.Builder = new StiCloudBuilder(this);
+
+            this.SelectToolService = new StiCloudSelectToolService();
+            this.SelectToolService.Init(this);
+            this.CreateTool = new StiCreateToolService();
+            this.CreateTool.Init(this);
+            this.StyleToolService = new StiCloudStyleToolService();
+            this.StyleToolService.Init(this);
+            this.CurrentTool = this.SelectToolService;
+
+            this.ReportTreePanelService = new StiCloudReportTreePanelService();
+            this.ReportTreePanelService.Init(this);
+            this.ActivePanelService = this.ReportTreePanelService;
+
+            this.ToolboxToolbarService = new StiCloudToolboxToolbarService();
+            this.ToolboxToolbarService.Init(this);
+            this.ToolboxStandardToolbarService = new StiCloudToolboxStandardToolbarService();
+            this.ToolboxStandardToolbarService.Init(this);
+
+            this.presenterPageView.Content = this.PageViewControl;
+        }
+
+        partial void SaveUndoState(string name, bool onlyCurrentPage)
+        {
+            this.UndoRedo?.Save(this, name, this.report, onlyCurrentPage);
+        }
+
+        partial void RedrawViews()
+        {
+            if (this.PageViewControl == null || this.report == null) return;
+            Visuals.StiVisualUpdater.Update(this);
+        }
+
+        partial void OnReportSet()
+        {
+            this.UndoRedo?.Clear();
+            this.Builder?.BuildReport();
+        }
+
+        /// <summary>The page the page view shows.</summary>
+        public StiPage GetCurrentPageViewPage() => this.PageViewControl?.Page ?? this.report?.GetCurrentPage();
+
+        /// <summary>The context tools that apply to the component (its top panel buttons and menu items).</summary>
+        public List<StiCloudCTService> GetComponentsContextServices(StiComponent component)
+        {
+            var services = new List<StiCloudCTService>();
+            if (component == null) return services;
+
+            foreach (var service in ContextServices)
+            {
+                var type = service.GetInterfaceType();
+                if (type == null || type.IsInstanceOfType(component))
+                    services.Add(service);
+            }
+
+            return services;
+        }
+        #endregion
+    }
+}

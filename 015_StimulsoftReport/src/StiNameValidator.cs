@@ -57,6 +57,25 @@ namespace Stimulsoft.Report
             }
             return result;
         }
+
+        /// <summary>
+        /// Returns the dotted name of a business object (the names of its parents and its own) with each name made an
+        /// identifier; with checkKeywords a keyword gets a leading '_'.
+        /// </summary>
+        public static string CorrectBusinessObjectName(string name)
+        {
+            return CorrectBusinessObjectName(name, true);
+        }
+
+        public static string CorrectBusinessObjectName(string name, bool checkKeywords)
+        {
+            if (string.IsNullOrEmpty(name)) return name;
+
+            var parts = name.Split('.');
+            for (int index = 0; index < parts.Length; index++)
+                parts[index] = CorrectName(parts[index], checkKeywords);
+            return string.Join(".", parts);
+        }
         #endregion
     }
 }

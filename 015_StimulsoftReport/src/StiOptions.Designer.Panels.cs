@@ -287,6 +287,11 @@ namespace Stimulsoft.Report
             public static class Wizards
             {
                 public static bool ShowNewDataSourceButton { get; set; } = true;
+
+                /// <summary>
+                /// Gets the labels that the label wizard offers before the built-in ones (Stimulsoft.Report.Labels.StiLabelInfo).
+                /// </summary>
+                public static System.Collections.ArrayList Labels { get; } = new System.Collections.ArrayList();
             }
 
             /// <summary>

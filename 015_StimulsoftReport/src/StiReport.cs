@@ -514,6 +514,22 @@ namespace Stimulsoft.Report
                 globalizationStrings = value;
             }
         }
+
+        /// <summary>
+        /// Sets the strings of the report to those of the culture kept in GlobalizationStrings.
+        /// </summary>
+        public void LocalizeReport(string cultureName)
+        {
+            GlobalizationStrings.LocalizeReport(cultureName);
+        }
+
+        /// <summary>
+        /// Gives the components of the report the styles of the style collection, by the styles' conditions.
+        /// </summary>
+        public void ApplyStyleCollection(string collectionName)
+        {
+            StiStyleConditionHelper.ApplyStyleCollection(this, collectionName);
+        }
         private StiGlobalizationContainerCollection globalizationStrings;
 
         /// <summary>

@@ -11,6 +11,11 @@ namespace Stimulsoft.Report.Chart
     {
         #region Properties
         /// <summary>
+        /// Gets or sets the chart whose style this is (the chart wizards and editors set it on the sample chart they draw).
+        /// </summary>
+        public IStiChart Chart { get; set; }
+
+        /// <summary>
         /// The colors given to the series (or to the values of a series when its area colors each value), in turn.
         /// </summary>
         public abstract Color[] StyleColors { get; }

@@ -403,6 +403,15 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the full name as the report's code names it: each name of the chain made an identifier.
+        /// </summary>
+        public string GetCorrectFullName()
+        {
+            var name = StiNameValidator.CorrectName(Name, false);
+            return ParentBusinessObject == null ? name : $"{ParentBusinessObject.GetCorrectFullName()}.{name}";
+        }
+
+        /// <summary>
         /// Returns the name as the dictionary shows it: its alias alone with <paramref name="onlyAlias"/>
         /// (when it has one), else as ToString().
         /// </summary>

@@ -16,6 +16,19 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         }
         #endregion
 
+        #region Properties
+        /// <summary>
+        /// Gets or sets what the item stands for beside its Tag: the kind of a group node of the data trees ("DataSources",
+        /// "BusinessObjects", "Variables"…).
+        /// </summary>
+        public object InternalTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets a second object that the data trees keep with the item (the helper of the node's path).
+        /// </summary>
+        public object InternalTag1 { get; set; }
+        #endregion
+
         #region Methods.override
         protected override DependencyObject GetContainerForItemOverride()
         {

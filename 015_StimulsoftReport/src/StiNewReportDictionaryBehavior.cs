@@ -12,6 +12,18 @@ namespace Stimulsoft.Report
         /// </summary>
         MergeDictionary,
 
-        NewDictionary
+        NewDictionary,
+
+        /// <summary>
+        /// The new report keeps its own dictionary and takes from the old one only what the NewReport options allow.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// The names of the WPF designers' options window for MergeDictionary and NewDictionary.
+        /// </summary>
+        LoadGenerateMerge = MergeDictionary,
+
+        AlwaysGenerateNew = NewDictionary
     }
 }

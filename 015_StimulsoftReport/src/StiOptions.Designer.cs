@@ -329,6 +329,12 @@ namespace Stimulsoft.Report
                 public static bool AllowRegisterRelationsFromOldReportInNewReport { get; set; }
                 public static bool AllowRegisterVariablesFromOldReportInNewReport { get; set; }
                 public static bool AllowRegisterRestrictionsFromOldReportInNewReport { get; set; }
+                public static bool AllowRegisterResourcesFromOldReportInNewReport { get; set; }
+
+                /// <summary>
+                /// Gets or sets what the dictionary of a new report takes from the report it replaces (StiDictionaryInitializer).
+                /// </summary>
+                public static StiNewReportDictionaryBehavior DictionaryBehavior { get; set; } = StiNewReportDictionaryBehavior.MergeDictionary;
             }
             #endregion
 

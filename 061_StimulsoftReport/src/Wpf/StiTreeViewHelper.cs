@@ -340,7 +340,7 @@ namespace Stimulsoft.Report.Wpf
             return stackPanel;
         }
 
-        public static void InitSelectionElementsOnRightButton(StiTreeView treeView)
+        public static void InitSelectionElementsOnRightButton(TreeView treeView)
         {
             // The tunnelling preview event lets the item be selected before the right-click
             // reaches other handlers.
@@ -351,9 +351,9 @@ namespace Stimulsoft.Report.Wpf
         {
             DependencyObject originalSource = e.OriginalSource as DependencyObject;
 
-            // The walk goes up from the clicked element until a StiTreeViewItem or the root is
+            // The walk goes up from the clicked element until a tree item (V2 or V3) or the root is
             // reached.
-            while (originalSource != null && !(originalSource is StiTreeViewItem))
+            while (originalSource != null && !(originalSource is TreeViewItem))
             {
                 var tmpSource = originalSource as FrameworkContentElement;
                 if (tmpSource != null)
@@ -369,7 +369,7 @@ namespace Stimulsoft.Report.Wpf
                 originalSource = System.Windows.Media.VisualTreeHelper.GetParent(originalSource);
             }
 
-            var treeViewItem = originalSource as StiTreeViewItem;
+            var treeViewItem = originalSource as TreeViewItem;
             if (treeViewItem != null)
             {
                 treeViewItem.IsSelected = true;

@@ -48,6 +48,27 @@ namespace Stimulsoft.Controls.Wpf.Helpers
 
             return new SolidColorBrush(Colors.Transparent);
         }
+
+        public static Color ColorToWpfColor(System.Drawing.Color color)
+        {
+            return Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+
+        public static System.Drawing.Color WpfColorToColor(Color color)
+        {
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+
+        /// <summary>
+        /// Returns the colour lighter by the value added to each of R, G and B (at most 255), with its alpha.
+        /// </summary>
+        public static Color Light(Color color, byte value)
+        {
+            return Color.FromArgb(color.A,
+                (byte)System.Math.Min(255, color.R + value),
+                (byte)System.Math.Min(255, color.G + value),
+                (byte)System.Math.Min(255, color.B + value));
+        }
         #endregion
     }
 }

@@ -43,6 +43,12 @@ namespace Stimulsoft.Report.Chart
         public Dashboard.StiElementStyleIdent StyleIdent => Core?.StyleIdent ?? Dashboard.StiElementStyleIdent.Custom;
 
         /// <summary>
+        /// Gets whether the style is one of the Office 2015 styles, which the style galleries show first (the others
+        /// after "More styles"); none of the styles written here is one.
+        /// </summary>
+        public virtual bool IsOffice2015Style => false;
+
+        /// <summary>
         /// Whether the dashboards offer the style to their chart elements (as its core says).
         /// </summary>
         public bool AllowDashboard => Core?.AllowDashboard == true;

@@ -53,6 +53,18 @@ namespace Stimulsoft.Report.Dashboard
             }
         }
 
+        /// <summary>
+        /// The number that the text gives (a number, or an expression of the report such as "{Limit * 2}"); null where it
+        /// gives none.
+        /// </summary>
+        public static decimal? ParseDecimal(string text, StiReport report)
+        {
+            var value = Parse(text, report, true, null, false, false);
+            return decimal.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var number) ||
+                   decimal.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out number)
+                ? number : (decimal?)null;
+        }
+
         private static string ParseText(string text, StiReport report, bool allowReturnNull,
             Dictionary<string, object> constants, bool onlyEvalExpressions)
         {

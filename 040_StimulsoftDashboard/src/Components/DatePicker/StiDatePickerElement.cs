@@ -263,7 +263,7 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
             var selector = new StiDataFilterRule
             {
                 ElementKey = this.Key,
-                Condition = StiDataFilterCondition.IdentityEquals,
+                Condition = StiDataFilterCondition.EqualTo,
                 Path = StiDatePickerHelper.GetValueMeterExpression(this)
             };
 

@@ -185,13 +185,13 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
         }
 
         /// <summary>
-        /// Returns null when no selection mode matches. Mixed mode, and Single mode shown as a
-        /// list, both take the range from the data rather than from a preset.
+        /// Returns null when no selection mode matches. Auto range mode, and Single mode shown as a
+        /// slider, both take the range from the data rather than from a preset.
         /// </summary>
         public static List<StiDataFilterRule> FetchDefaultUserFilters(StiDatePickerElement datePickerElement)
         {
             string columnName = GetValueMeterExpression(datePickerElement);
-            if (datePickerElement.SelectionMode == StiDateSelectionMode.Mixed || (datePickerElement.SelectionMode == StiDateSelectionMode.Single && datePickerElement.ViewMode is StiDateViewMode.List))
+            if (datePickerElement.SelectionMode == StiDateSelectionMode.AutoRange || (datePickerElement.SelectionMode == StiDateSelectionMode.Single && datePickerElement.ViewMode is StiDateViewMode.Slider))
             {
                 return GetAutoRangeDefaultUserFilters(datePickerElement, columnName);
             }
@@ -264,27 +264,27 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
         {
             switch (datePickerElement.Condition)
             {
-                case StiDateCondition.Equal:
-                    return StiDataFilterCondition.Equal;
+                case StiDateCondition.EqualTo:
+                    return StiDataFilterCondition.EqualTo;
 
                 case StiDateCondition.LessThan:
                     return StiDataFilterCondition.LessThan;
 
-                case StiDateCondition.LessThanOrEqual:
-                    return StiDataFilterCondition.LessThanOrEqual;
+                case StiDateCondition.LessThanOrEqualTo:
+                    return StiDataFilterCondition.LessThanOrEqualTo;
 
-                case StiDateCondition.GreatherThan:
-                    return StiDataFilterCondition.GreatherThan;
+                case StiDateCondition.GreaterThan:
+                    return StiDataFilterCondition.GreaterThan;
 
-                case StiDateCondition.GreatherThanOrEqual:
-                    return StiDataFilterCondition.GreatherThanOrEqual;
+                case StiDateCondition.GreaterThanOrEqualTo:
+                    return StiDataFilterCondition.GreaterThanOrEqualTo;
 
-                case StiDateCondition.NotEqual:
-                    return StiDataFilterCondition.NotEqual;
+                case StiDateCondition.NotEqualTo:
+                    return StiDataFilterCondition.NotEquals;
 
             }
 
-            return StiDataFilterCondition.Equal;
+            return StiDataFilterCondition.EqualTo;
         }
 
         internal static string GetFormatedDate(DateTime dateTime)

@@ -170,12 +170,12 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             switch (numberBoxElement.Condition)
             {
                 case StiNumberCondition.Equal:
-                    return StiDataFilterCondition.Equal;
+                    return StiDataFilterCondition.EqualTo;
 
                 case StiNumberCondition.NotEqual:
-                    return StiDataFilterCondition.NotEqual;
+                    return StiDataFilterCondition.NotEquals;
 
-                case StiNumberCondition.GreaterThan:
+                case StiNumberCondition.Greater:
                     return StiDataFilterCondition.GreaterThan;
 
                 case StiNumberCondition.LessThan:
@@ -189,7 +189,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
 
                 // Unknown conditions fall back to Equal.
                 default:
-                    return StiDataFilterCondition.Equal;
+                    return StiDataFilterCondition.EqualTo;
             }
         }
 

@@ -24,6 +24,10 @@ using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Help;
+using Stimulsoft.Data.Helpers;
+using Stimulsoft.Dashboard.Helpers;
+using Stimulsoft.Dashboard.Components.Helpers;
 
 namespace Stimulsoft.Dashboard.Components.TreeView;
 
@@ -602,7 +606,7 @@ public class StiTreeViewElement :
     {
         return StiTreeViewHelper.GetValueMeterExpressions(this).Select((m) => new StiDataFilterRule
         {
-            Condition = StiDataFilterCondition.Identity,
+            Condition = StiDataFilterCondition.EqualTo,
             ElementKey = Key,
             Path = m
         }).ToList();
@@ -684,7 +688,7 @@ public class StiTreeViewElement :
         if (meter != null)
         {
             var newMeter = new StiKeyTreeViewMeter();
-            newMeter.LoadFromJsonObject(meter.SaveToJsonObject());
+            newMeter.LoadFromJsonObject(meter.SaveToJsonObject(StiJsonSaveMode.Report));
 
             // Conversion leaves exactly one key meter.
             KeyMeters.Clear();

@@ -1,0 +1,20 @@
+using System;
+
+namespace Stimulsoft.Report
+{
+    public static class RangeTypeExt
+    {
+        #region Methods
+        /// <summary>
+        /// True for the ranges of numbers (byte, short, int, long, float, double, decimal), the types of the variables
+        /// that a number box sets as a range.
+        /// </summary>
+        public static bool IsNumericRangeType(Type type)
+        {
+            return type == typeof(ByteRange) || type == typeof(ShortRange) || type == typeof(IntRange) ||
+                   type == typeof(LongRange) || type == typeof(FloatRange) || type == typeof(DoubleRange) ||
+                   type == typeof(DecimalRange);
+        }
+        #endregion
+    }
+}

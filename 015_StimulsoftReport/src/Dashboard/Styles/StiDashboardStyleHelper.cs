@@ -22,6 +22,23 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The font of the element (its own font), Arial 10 where it has none.
+        /// </summary>
+        public static Font GetFont(IStiElement element)
+        {
+            return (element as IStiFont)?.Font ?? new Font("Arial", 10);
+        }
+
+        /// <summary>
+        /// The color of the lines that part a control element (the number box's box from its buttons): that of its
+        /// control style.
+        /// </summary>
+        public static Color GetDialogSeparatorColor(IStiElement element)
+        {
+            return GetControlStyle(element).SeparatorColor;
+        }
+
+        /// <summary>
         /// The back color of the element: its own where it sets one, else the color of its style part,
         /// else white. Without opacity the color is made solid.
         /// </summary>

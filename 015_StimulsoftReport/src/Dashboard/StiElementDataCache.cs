@@ -52,6 +52,23 @@ namespace Stimulsoft.Report.Dashboard
         }
 
         /// <summary>
+        /// Gets or creates the data of the element for its painting: the element is shown in progress
+        /// (StiComponentProgressHelper) while its data is made; null where it cannot be made.
+        /// </summary>
+        public static StiDataTable GetOrCreateWithProgress(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            Stimulsoft.Base.Helpers.StiComponentProgressHelper.Add(element);
+            try
+            {
+                return TryToGetOrCreate(element, option);
+            }
+            finally
+            {
+                Stimulsoft.Base.Helpers.StiComponentProgressHelper.Remove(element);
+            }
+        }
+
+        /// <summary>
         /// Forgets all tables (the data of the report changed).
         /// </summary>
         public static void CleanCache()

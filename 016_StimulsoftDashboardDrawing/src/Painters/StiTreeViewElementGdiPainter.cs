@@ -28,7 +28,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 
                 var dataTable = StiDbsThumbnaiModelHelper.AllowPage(element.Page) 
                     ? StiThumbnailDataHelper.Get(element)
-                    : StiElementDataCache.GetOrCreateWithProgress(element, StiDataRequestOption.SortAndExchange);
+                    : StiElementDataCache.GetOrCreateWithProgress(element, StiDataRequestOption.All);
 
                 if (IsNoResult(element, dataTable)) 
                 { 
@@ -75,9 +75,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 if (element.ShowAllValue)
                 {
                     var itemRect = new RectangleF(rect.X, rect.Y, rect.Width, itemHeight * 2);
-                    // In None mode the "All" row gets the same one-itemHeight indent as the item
+                    // In Single mode the "All" row gets the same one-itemHeight indent as the item
                     // rows; otherwise it starts at the left edge.
-                    if (element.SelectionMode == StiItemSelectionMode.None)
+                    if (element.SelectionMode == StiItemSelectionMode.Single)
                     {
                         itemRect.X += itemHeight;
                         itemRect.Width -= itemHeight;

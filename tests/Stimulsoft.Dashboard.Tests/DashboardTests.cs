@@ -170,6 +170,48 @@ namespace Stimulsoft.Dashboard.Tests
             }
         }
 
+        private static Bitmap PaintElement(Stimulsoft.Report.Components.StiComponent element, out RectangleD rect)
+        {
+            rect = element.GetPaintRectangle();
+            var bitmap = new Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1);
+            using (var g = Graphics.FromImage(bitmap))
+                StiPainter.GetPainter(element.GetType(), StiGuiMode.Gdi).Paint(element, new StiPaintEventArgs(g, RectangleD.Empty));
+            return bitmap;
+        }
+
+        [Fact]
+        public void ShapeAndComboBoxAreDrawnByTheirPaintersWithTheirData()
+        {
+            SalesDashboard(out var dashboard, out _);
+            dashboard.Zoom = 1;
+            var shape = new Stimulsoft.Dashboard.Components.Shape.StiShapeElement
+            {
+                Name = "Shape1", Left = 1, Top = 8, Width = 1, Height = 0.6,
+                Fill = new StiSolidBrush(Color.Red)
+            };
+            var comboBox = new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement { Name = "ComboBox1", Left = 3, Top = 8, Width = 2, Height = 0.4 };
+            comboBox.KeyMeter = new Stimulsoft.Dashboard.Components.ComboBox.StiKeyComboBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(shape);
+            dashboard.Components.Add(comboBox);
+
+            // The shape's atom fills the shape in its color.
+            using (var bitmap = PaintElement(shape, out var rect))
+            {
+                var center = bitmap.GetPixel((int)rect.Left + (int)rect.Width / 2, (int)rect.Top + (int)rect.Height / 2);
+                Assert.Equal(Color.Red.ToArgb(), center.ToArgb());
+            }
+
+            // The combo box writes its first value of the data and its drop-down button in dark ink.
+            using (var bitmap = PaintElement(comboBox, out var rect))
+            {
+                var dark = 0;
+                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
+                Assert.True(dark > 20, $"{dark} dark pixels");
+            }
+        }
+
         [Fact]
         public void DashboardIsSavedInMrtAndLoadsAgain()
         {

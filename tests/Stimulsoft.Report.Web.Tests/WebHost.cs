@@ -53,6 +53,8 @@ namespace Stimulsoft.Report.Web.Tests
                     "<?xml version=\"1.0\"?><configuration><system.web>" +
                     "<httpHandlers>" +
                     $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"designer.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 

@@ -1076,6 +1076,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Registers an object (or a list of objects) as a business object of the dictionary.
+        /// </summary>
+        public void RegBusinessObject(string name, object value)
+        {
+            Dictionary.RegBusinessObject(name, value);
+        }
+
+        /// <summary>
         /// Registers each business object of the collection under its name and alias.
         /// </summary>
         public void RegBusinessObject(StiDataCollection businessObjects)

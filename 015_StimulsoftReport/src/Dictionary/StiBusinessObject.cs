@@ -257,7 +257,12 @@ namespace Stimulsoft.Report.Dictionary
             {
                 if (items != null) return items;
 
+                // A child business object enumerates the property of its name of its parent's current object.
                 var value = BusinessObjectValue;
+                var parent = ParentBusinessObject?.Current;
+                if (value == null && parent != null)
+                    value = TypeDescriptor.GetProperties(parent).Find(Name, true)?.GetValue(parent);
+
                 if (value == null)
                     items = new object[0];
                 else if (value is IEnumerable enumerable && !(value is string))

@@ -598,6 +598,21 @@ namespace Stimulsoft.Report.Engine
             if (dataSource != null && TryParseColumn(asm, dataSource, null, null))
                 return true;
 
+            // Name.Child….Column of a business object: the current object of the (child) business object, whose
+            // property the column then reads.
+            var businessObject = dictionary?.BusinessObjects[name];
+            if (businessObject != null)
+            {
+                while (IsOperator(".") && tokens[tokenIndex + 1].Type == TokenType.Identifier && businessObject.BusinessObjects[tokens[tokenIndex + 1].Text] != null)
+                {
+                    businessObject = businessObject.BusinessObjects[tokens[tokenIndex + 1].Text];
+                    tokenIndex += 2;
+                }
+                asm.Add(new StiAsmCommand(StiAsmCommandType.PushValue, businessObject) { Position = first.Position });
+                asm.Add(new StiAsmCommand(StiAsmCommandType.PushProperty, nameof(StiBusinessObject.Current)) { Position = first.Position });
+                return true;
+            }
+
             var comp = report?.GetComponentByName(name);
             if (comp != null)
             {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Resources;
 using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;
 

@@ -87,6 +87,24 @@ namespace Stimulsoft.Report.MobileDesign
         /// <summary>
         /// This overload leaves the tooltip empty, so no title attribute is written.
         /// </summary>
+        /// <summary>
+        /// The kinds of buttons that the menus name (one look here).
+        /// </summary>
+        public enum ButtonTypes
+        {
+            Default
+        }
+
+        public StiButton(StiMobileDesigner designer, string buttonName, string imageName, string caption)
+            : this(designer, buttonName, imageName, caption, string.Empty)
+        {
+        }
+
+        public StiButton(StiMobileDesigner designer, string buttonName, string imageName, string caption, ButtonTypes buttonType)
+            : this(designer, buttonName, imageName, caption, string.Empty)
+        {
+        }
+
         public StiButton(StiMobileDesigner designer, string buttonName, string imageName, string caption, int width)
         {
             this.designer = designer;

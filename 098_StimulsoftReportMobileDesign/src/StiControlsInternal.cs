@@ -14,6 +14,11 @@ namespace Stimulsoft.Report.MobileDesign
 	internal class StiEmptyDropDownList : StiDropDownList
     {
         #region Methods
+        public StiEmptyDropDownList(StiMobileDesigner designer, string id, int width, int countVisibleItems, string defaultKey, bool readOnly)
+            : this(designer, id, width, countVisibleItems, defaultKey, readOnly, 0)
+        {
+        }
+
         public StiEmptyDropDownList(StiMobileDesigner designer, string id, int width, int countVisibleItems, string defaultKey, bool readOnly, int zIndex)
             : base(designer, id, width, countVisibleItems, defaultKey, "Empty", readOnly, zIndex)
         {

@@ -71,6 +71,25 @@ namespace Stimulsoft.Report.MobileDesign
         /// In this overload items is never assigned, so it is filled only at render time for
         /// "Fonts" or "Colors". Any other type besides "Empty" reaches Render with no items.
         /// </summary>
+        /// <summary>
+        /// The looks of the lists that the menus name (one look here: the list of the default layer).
+        /// </summary>
+        public enum DropDownListType
+        {
+            ZDropDownList,
+            ZDropDownListGray
+        }
+
+        public StiDropDownList(StiMobileDesigner designer, string id, int width, int countVisibleItems, string defaultKey, string[,] items, bool readOnly)
+            : this(designer, id, width, countVisibleItems, defaultKey, items, readOnly, 0)
+        {
+        }
+
+        public StiDropDownList(StiMobileDesigner designer, string id, int width, int countVisibleItems, string defaultKey, string[,] items, bool readOnly, DropDownListType listType)
+            : this(designer, id, width, countVisibleItems, defaultKey, items, readOnly, 0)
+        {
+        }
+
         public StiDropDownList(StiMobileDesigner designer, string id, int width, int countVisibleItems, string defaultKey, string typeDropDawnList, bool readOnly, int zIndex)
         {
             this.typeDropDawnList = string.Empty;

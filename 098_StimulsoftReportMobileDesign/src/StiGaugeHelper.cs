@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge;
-using Stimulsoft.Report.Components.Gauge.Primitives;
 using System.Linq;
 using System.Text;
 using System.Xml;

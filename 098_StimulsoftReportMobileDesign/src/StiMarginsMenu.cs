@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.Images;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using System.Web.UI;

@@ -1,6 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Client.Json;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using System;

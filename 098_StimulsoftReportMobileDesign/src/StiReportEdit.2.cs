@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Xml.Serialization;
 using System.Web;
-using Stimulsoft.Base.Biff8.Records;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
@@ -25,21 +24,12 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Components.ShapeTypes;
-using Stimulsoft.Base.IO;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Components.Table;
-using Stimulsoft.Server.Objects;
 using Stimulsoft.Server.Helpers;
-using Stimulsoft.Server.Client;
 using Stimulsoft.Server.Connect;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Client.Components;
-using ChartUtils = Stimulsoft.Server.Helpers.ChartUtils;
-using GaugeUtils = Stimulsoft.Server.Helpers.GaugeUtils;
-using MapUtils = Stimulsoft.Server.Helpers.MapUtils;
-using TableUtils = Stimulsoft.Server.Helpers.TableUtils;
 
 namespace Stimulsoft.Report.MobileDesign
 {

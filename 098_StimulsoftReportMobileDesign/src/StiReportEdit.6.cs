@@ -11,7 +11,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Design.PropertyTabs;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;

@@ -15,9 +15,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Gis;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Report.StartPage;
 using Stimulsoft.Report.Styles;
 
 

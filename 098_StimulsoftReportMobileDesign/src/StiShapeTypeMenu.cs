@@ -6,7 +6,6 @@ using System.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Report.Resources;
 using Stimulsoft.Report;
 using Stimulsoft.Report.BarCodes;
 

@@ -147,14 +147,14 @@ namespace Stimulsoft.Report
         /// </summary>
         /// <param name="g">Graphics to draw on.</param>
         /// <param name="rect">Rectangle of the preview.</param>
-        /// <param name="paintValue">When true, the name of the style is drawn.</param>
+        /// <param name="paintValue">When true, the style is drawn as the small value box of a property grid, without its name.</param>
         /// <param name="paintImage">When true, the style may draw its image.</param>
         public virtual void DrawStyle(Graphics g, Rectangle rect, bool paintValue, bool paintImage)
         {
             g.FillRectangle(Brushes.White, rect);
             g.DrawRectangle(Pens.Gray, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
 
-            if (!paintValue) return;
+            if (paintValue) return;
 
             using (var font = new Font("Arial", 8f))
             using (var format = new StringFormat())

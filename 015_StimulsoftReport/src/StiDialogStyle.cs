@@ -96,7 +96,7 @@ namespace Stimulsoft.Report
 
             g.DrawRectangle(Pens.Gray, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
 
-            if (!paintValue) return;
+            if (paintValue) return;
 
             using (var font = new Font("Arial", 8f))
             using (var brush = new SolidBrush(ForeColor))

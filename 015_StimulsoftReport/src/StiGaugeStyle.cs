@@ -131,7 +131,7 @@ namespace Stimulsoft.Report
             using (var pen = new Pen(BorderColor))
                 g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
 
-            if (!paintValue) return;
+            if (paintValue) return;
 
             using (var font = new Font("Arial", 8f))
             using (var brush = new SolidBrush(StiBrush.ToColor(TickLabelMajorTextBrush)))

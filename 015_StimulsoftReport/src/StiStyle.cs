@@ -28,7 +28,7 @@ namespace Stimulsoft.Report
             style.Brush = (StiBrush)Brush?.Clone();
             style.TextBrush = (StiBrush)TextBrush?.Clone();
             style.NegativeTextBrush = (StiBrush)NegativeTextBrush?.Clone();
-            style.Font = (Font)Font?.Clone();
+            style.Font = StiFontUtils.CloneFont(Font);
             style.Border = (StiBorder)Border?.Clone();
             style.Conditions = (StiStyleConditionsCollection)Conditions?.Clone();
 
@@ -241,7 +241,7 @@ namespace Stimulsoft.Report
                 this.TextBrush = (StiBrush)textBrush.TextBrush.Clone();
 
             if ((styleElements & StiStyleElements.Font) > 0 && component is IStiFont font && font.Font != null)
-                this.Font = (Font)font.Font.Clone();
+                this.Font = StiFontUtils.CloneFont(font.Font);
 
             if ((styleElements & StiStyleElements.Border) > 0 && component is IStiBorder border && border.Border != null)
                 this.Border = (StiBorder)border.Border.Clone();
@@ -265,7 +265,7 @@ namespace Stimulsoft.Report
                 textBrush.TextBrush = (StiBrush)TextBrush.Clone();
 
             if (AllowUseFont && component is IStiFont font && Font != null)
-                font.Font = (Font)Font.Clone();
+                font.Font = StiFontUtils.CloneFont(Font);
 
             if (component is IStiBorder border && Border != null)
             {
@@ -302,7 +302,7 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// Draws a preview of the style: its brush, its border and, with paintValue, its name in
+        /// Draws a preview of the style: its brush, its border and, but as a paint value, its name in
         /// its font and text brush.
         /// </summary>
         public override void DrawStyle(Graphics g, Rectangle rect, bool paintValue, bool paintImage)
@@ -331,7 +331,7 @@ namespace Stimulsoft.Report
                 }
             }
 
-            if (!paintValue) return;
+            if (paintValue) return;
 
             using (var textBrush = new SolidBrush(StiBrush.ToColor(TextBrush)))
             using (var format = new StringFormat())

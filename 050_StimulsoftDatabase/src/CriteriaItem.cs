@@ -817,6 +817,10 @@ namespace Stimulsoft.Database
                     if (exp1 == null)
                     {
                         exp1 = this.QueryBuilder.SyntaxProvider.ParseLogicalExpression(Value, false);
+                        // A condition without its left side ("> 2", "between 1 and 3", "is null") is read
+                        // against the row's expression, as the grid writes it.
+                        if (exp1 == null && this.astExpression is SQLExpressionItem)
+                            exp1 = this.QueryBuilder.SyntaxProvider.ParseLogicalExpression(((SQLExpressionItem)this.astExpression).SimpleSQL(this.QueryBuilder.GetQuoteAllIdentifiersInternal(), this.QueryBuilder.ObjectPrefixSkipping, this.QueryBuilder.MetadataContainer.DefaultDatabaseName, this.QueryBuilder.MetadataContainer.DefaultSchemaNames) + " " + Value, false);
                         if (exp1 == null)
                         {
                             // Text that does not parse becomes LIKE 'text' when it contains %, and

@@ -228,7 +228,7 @@ namespace Stimulsoft.Base
         public static JObject AddPropertyFont(this JObject jObject, string name, Font value)
         {
             if (value != null)
-                jObject.Add(name, string.Join(";", value.Name, value.Size.ToString(CultureInfo.InvariantCulture), value.Style.ToString(), value.Unit.ToString()));
+                jObject.Add(name, string.Join(";", StiFontUtils.GetFontName(value), value.Size.ToString(CultureInfo.InvariantCulture), value.Style.ToString(), value.Unit.ToString()));
             return jObject;
         }
 
@@ -263,7 +263,7 @@ namespace Stimulsoft.Base
 
         private static JObject AddPropertyFont(this JObject jObject, string name, Font value, string defaultName, float defaultSize, FontStyle defaultStyle)
         {
-            if (value != null && value.Name == defaultName && value.Size == defaultSize && value.Style == defaultStyle && value.Unit == GraphicsUnit.Point)
+            if (value != null && StiFontUtils.GetFontName(value) == defaultName && value.Size == defaultSize && value.Style == defaultStyle && value.Unit == GraphicsUnit.Point)
                 return jObject;
 
             return jObject.AddPropertyFont(name, value);

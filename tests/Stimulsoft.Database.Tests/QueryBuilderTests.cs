@@ -149,6 +149,31 @@ namespace Stimulsoft.Database.Tests
             }
         }
 
+        /// <summary>
+        /// A condition typed in the criteria grid without its left side is read against the row's expression.
+        /// </summary>
+        [Theory]
+        [InlineData("> 6", "o.amount > 6", new[] { 11, 12 })]
+        [InlineData("between 6 and 8", "o.amount Between 6 And 8", new[] { 11 })]
+        [InlineData("in (5, 9)", "o.amount In (5, 9)", new[] { 10, 12 })]
+        [InlineData("is null", "o.amount Is Null", new int[0])]
+        public void AConditionWithoutItsLeftSideIsReadAgainstTheRowsExpression(string condition, string where, int[] ids)
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var queryBuilder = CreateQueryBuilder(connection))
+            {
+                var query = queryBuilder.ActiveSubQuery.ActiveUnionSubquery;
+                var orders = query.AddObject("public.qb_orders", "o");
+                query.SelectList.AddField(orders, "id");
+                query.SelectList.AddField(orders, "amount").SetCondition(0, condition);
+
+                var sql = string.Join(" ", queryBuilder.SQL.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                Assert.EndsWith("Where " + where, sql, StringComparison.OrdinalIgnoreCase);
+                Assert.Equal(ids, ReadRows(connection, sql).Select(r => Convert.ToInt32(r[0])).OrderBy(i => i));
+            }
+        }
+
         [Fact]
         public void SqlTextIsReadBackIntoTablesColumnsAndJoins()
         {

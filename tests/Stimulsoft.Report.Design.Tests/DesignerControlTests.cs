@@ -154,6 +154,28 @@ namespace Stimulsoft.Report.Design.Tests
             File.Delete(path);
         }
 
+        /// <summary>
+        /// Ctrl+S, pressed with the focus on the designer's page, runs the application menu's Save: the report, saved
+        /// before under its name, is written there again.
+        /// </summary>
+        [Fact]
+        public void CtrlSOnThePageSavesTheReport()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsCtrlS.mrt");
+            File.Delete(path);
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.ReportFileName = path;
+                designer.ReportNeverSaved = false;
+
+                DesignerDialogs.PressCtrl(designer, 'S');
+
+                Assert.True(File.Exists(path));
+            }
+            File.Delete(path);
+        }
+
         [Fact]
         public void AReportOpenedIsAmongTheRecentFilesOfADesignerMadeAfterwards()
         {

@@ -74,6 +74,40 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+
+        /// <summary>
+        /// Presses Ctrl with a letter on the X server's keyboard, the focus on the control (as a user would: the window
+        /// raised and the pointer over it, which gives it the keyboard where no window manager runs), and lets the window
+        /// take the keys.
+        /// </summary>
+        public static void PressCtrl(Control focus, char letter)
+        {
+            var form = focus.FindForm();
+            form.BringToFront();
+            form.Activate();
+            var display = XOpenDisplay(IntPtr.Zero);
+            var point = form.PointToScreen(new System.Drawing.Point(form.ClientSize.Width / 2, form.ClientSize.Height / 2));
+            XTestFakeMotionEvent(display, -1, point.X, point.Y, IntPtr.Zero);
+            XFlush(display);
+            for (var i = 0; i < 10; i++) Application.DoEvents();
+            focus.Focus();
+            Application.DoEvents();
+            foreach (var key in new[] { (0xffe3, true), (char.ToLower(letter), true), (char.ToLower(letter), false), (0xffe3, false) })
+                XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)key.Item1), key.Item2, IntPtr.Zero);
+            XCloseDisplay(display);
+            for (var i = 0; i < 30; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
         public static IEnumerable<Control> Controls(Control control)
         {
             foreach (Control child in control.Controls)

@@ -54,5 +54,40 @@ namespace Stimulsoft.Report.Design.Tests
             });
             File.Delete(path);
         }
+            /// <summary>
+        /// The style designer's list draws each style as a row in its look that shows its name (a white style with a
+        /// black text brush leaves dark pixels only where the name is written).
+        /// </summary>
+        [Fact]
+        public void TheStyleListPaintsTheNameOfEachStyle()
+        {
+            var report = new StiReport();
+            var style = new StiStyle("Heading") { Brush = new StiSolidBrush(Color.White), TextBrush = new StiSolidBrush(Color.Black) };
+            report.Styles.Add(style);
+            Run(report, designer =>
+            {
+                using (var styleDesigner = new StiStyleDesigner(designer.Report))
+                using (var bitmap = new Bitmap(300, 40))
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    var tree = Field<TreeView>(styleDesigner, "treeViewStyles");
+                    var node = All(tree.Nodes).Single(n => n.Tag == designer.Report.Styles["Heading"]);
+                    g.Clear(Color.White);
+                    styleDesigner.GetType().GetMethod("TreeViewStyles_DrawNode", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(styleDesigner, new object[] { tree, new DrawTreeNodeEventArgs(g, node, new Rectangle(0, 0, 300, 40), 0) });
+
+                    var dark = 0;
+                    for (var x = 0; x < bitmap.Width; x++)
+                        for (var y = 0; y < bitmap.Height; y++)
+                            if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+                    Assert.True(dark > 20, $"{dark} dark pixels");
+                }
+            }, new Dictionary<string, Action<Form>>(), designer => { });
+        }
+
+        private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+        }
     }
 }

@@ -172,6 +172,29 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void AComponentAfterACrossTabInADataBandSeesTheBandsRow()
+        {
+            var table = new DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("West", 30m);
+            table.Rows.Add("East", 20m);
+            table.Rows.Add("North", 10m);
+            var report = ReportWith(table, out var page);
+
+            var band = new StiDataBand(new RectangleD(0, 0, 700, 100)) { Name = "Data", DataSourceName = "Sales" };
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 300, 100)) { Name = "CrossTab1", DataSourceName = "Sales" };
+            crossTab.Components.Add(new StiCrossRow { Name = "Row", Value = new StiExpression("{Sales.Region}") });
+            crossTab.Components.Add(new StiCrossSummary { Name = "Sum", Value = new StiExpression("{Sales.Amount}") });
+            band.Components.Add(crossTab);
+            band.Components.Add(new StiText(new RectangleD(400, 0, 100, 20), "{Sales.Region}") { Name = "After" });
+            page.Components.Add(band);
+            report.Render(false);
+
+            Assert.Equal(new[] { "West", "East", "North" }, Rendered(report).OfType<StiText>().Where(t => t.Name == "After").Select(t => t.Text.Value));
+        }
+
+        [Fact]
         public void ReportFormShowsBeforeRenderingAndItsEnteredValueReachesTheVariable()
         {
             var report = new StiReport();

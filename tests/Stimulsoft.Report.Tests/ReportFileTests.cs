@@ -93,6 +93,25 @@ namespace Stimulsoft.Report.Tests
             }
         }
 
+        /// <summary>
+        /// Where the system draws another family for a font (Mono: DejaVu Sans or Nimbus Sans for Arial), the template,
+        /// its JSON and the rendered document still name the font it was given.
+        /// </summary>
+        [Fact]
+        public void SavedTemplateAndDocumentKeepTheFontNamesTheyHold()
+        {
+            var report = new StiReport();
+            var font = new Font("Arial", 12, FontStyle.Bold);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 4, 1), "Title") { Name = "Title", Font = font });
+            report.Render(false);
+
+            foreach (var saved in new[] { report.SaveToString(), report.SaveToJsonString(), report.SaveDocumentToString() })
+            {
+                Assert.Contains("Arial", saved);
+                if (font.Name != "Arial") Assert.DoesNotContain(font.Name, saved);
+            }
+        }
+
         [Fact]
         public void TemplateRoundTripsThroughJson()
         {

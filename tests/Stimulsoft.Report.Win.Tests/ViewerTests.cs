@@ -222,6 +222,17 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        [Fact]
+        public void CtrlFOpensTheFindBarWhereverTheFocusIs()
+        {
+            using (var form = ShowForm(TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                ModalHelper.PressCtrl(Field<Control>(viewer, "view"), 'F');
+                Assert.True(Field<Control>(viewer, "tbFindBar").Visible);
+            }
+        }
+
         [Theory]
         [InlineData(".mdc")]
         [InlineData(".mdz")]

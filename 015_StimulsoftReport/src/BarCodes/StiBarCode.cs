@@ -45,7 +45,7 @@ namespace Stimulsoft.Report.BarCodes
             barCode.Border = this.Border?.Clone() as StiBorder;
             barCode.Code = this.Code?.Clone() as StiBarCodeExpression;
             barCode.barCodeType = this.barCodeType?.Clone() as StiBarCodeTypeService;
-            barCode.Font = this.Font?.Clone() as Font;
+            barCode.Font = StiFontUtils.CloneFont(this.Font);
 
             return barCode;
         }

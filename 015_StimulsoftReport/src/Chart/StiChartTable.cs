@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
+using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
@@ -16,7 +17,7 @@ namespace Stimulsoft.Report.Chart
         public virtual object Clone()
         {
             var obj = (StiChartTable)MemberwiseClone();
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             return obj;
         }
         #endregion

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Chart
         public virtual object Clone()
         {
             var obj = (StiChartTitle)MemberwiseClone();
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             obj.Brush = this.Brush?.Clone() as StiBrush;
             obj.Core = new StiChartTitleCoreXF(obj);
             return obj;

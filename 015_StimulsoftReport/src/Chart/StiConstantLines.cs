@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Chart
         public virtual object Clone()
         {
             var obj = (StiConstantLines)MemberwiseClone();
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             return obj;
         }
         #endregion

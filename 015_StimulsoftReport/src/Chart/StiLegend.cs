@@ -18,8 +18,8 @@ namespace Stimulsoft.Report.Chart
         {
             var obj = (StiLegend)MemberwiseClone();
             obj.Brush = this.Brush?.Clone() as StiBrush;
-            obj.Font = this.Font?.Clone() as Font;
-            obj.TitleFont = this.TitleFont?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
+            obj.TitleFont = StiFontUtils.CloneFont(this.TitleFont);
             return obj;
         }
         #endregion

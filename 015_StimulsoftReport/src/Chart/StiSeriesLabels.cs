@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Chart
         {
             var labels = (StiSeriesLabels)MemberwiseClone();
             labels.Brush = this.Brush?.Clone() as StiBrush;
-            labels.Font = this.Font?.Clone() as Font;
+            labels.Font = StiFontUtils.CloneFont(this.Font);
             labels.Core = new StiSeriesLabelsCoreXF(labels);
             labels.Conditions = new StiChartConditionsCollection();
             foreach (StiChartCondition condition in this.Conditions) labels.Conditions.Add((StiChartCondition)condition.Clone());

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Chart
         {
             var obj = (StiStrips)MemberwiseClone();
             obj.StripBrush = this.StripBrush?.Clone() as StiBrush;
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             return obj;
         }
         #endregion

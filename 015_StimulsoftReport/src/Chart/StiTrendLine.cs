@@ -101,7 +101,7 @@ namespace Stimulsoft.Report.Chart
         public virtual object Clone()
         {
             var trendLine = (StiTrendLine)this.MemberwiseClone();
-            trendLine.Font = (Font)this.Font.Clone();
+            trendLine.Font = StiFontUtils.CloneFont(this.Font);
             trendLine.Core = new StiTrendLineCoreXF(trendLine);
             return trendLine;
         }

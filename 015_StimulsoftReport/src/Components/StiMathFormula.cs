@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.Components
             formula.Border = this.Border?.Clone() as StiBorder;
             formula.Brush = this.Brush?.Clone() as StiBrush;
             formula.TextBrush = this.TextBrush?.Clone() as StiBrush;
-            formula.Font = this.Font?.Clone() as Font;
+            formula.Font = StiFontUtils.CloneFont(this.Font);
             return formula;
         }
         #endregion

@@ -31,7 +31,7 @@ namespace Stimulsoft.Report.Components
 
             richText.Border = this.Border?.Clone() as StiBorder;
             richText.Margins = this.Margins?.Clone() as StiMargins;
-            richText.DefaultFont = this.DefaultFont?.Clone() as Font;
+            richText.DefaultFont = StiFontUtils.CloneFont(this.DefaultFont);
 
             return richText;
         }

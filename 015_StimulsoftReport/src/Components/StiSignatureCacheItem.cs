@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Components
             this.SignatureType = signature.Mode;
 
             this.TextText = signature.Text.Text;
-            this.TextFont = (Font)signature.Text.Font?.Clone();
+            this.TextFont = StiFontUtils.CloneFont(signature.Text.Font);
             this.TextColor = signature.Text.Color;
             this.TextHorAlignment = signature.Text.HorAlignment;
             this.TextVertAlignment = signature.Text.VertAlignment;

@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.Components
         public object Clone()
         {
             var text = (StiSignatureText)MemberwiseClone();
-            text.Font = (Font)Font?.Clone();
+            text.Font = StiFontUtils.CloneFont(Font);
             return text;
         }
         #endregion

@@ -55,7 +55,7 @@ namespace Stimulsoft.Report.Components
             text.TextOptions = this.TextOptions?.Clone() as StiTextOptions;
             text.Margins = this.Margins?.Clone() as StiMargins;
             text.ExcelValue = this.ExcelValue?.Clone() as StiExcelValueExpression;
-            text.Font = this.Font?.Clone() as Font;
+            text.Font = StiFontUtils.CloneFont(this.Font);
             text.Indicator = this.Indicator?.Clone() as StiIndicator;
 
             return text;

@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Components
         public object Clone()
         {
             var watermark = (StiWatermark)MemberwiseClone();
-            watermark.font = (Font)font.Clone();
+            watermark.font = StiFontUtils.CloneFont(font);
             watermark.textBrush = (StiBrush)textBrush.Clone();
             return watermark;
         }

@@ -74,6 +74,7 @@ namespace Stimulsoft.Report.Engine
             var source = template.DataSource;
             if (source != null)
             {
+                var position = source.Position;
                 for (var index = 0; index < source.Count; index++)
                 {
                     source.Position = index;
@@ -86,7 +87,7 @@ namespace Stimulsoft.Report.Engine
                         Values = summaries.Select(s => Evaluate(s.Value, template)).ToArray()
                     });
                 }
-                source.Position = 0;
+                source.Position = position;
             }
 
             var rowLines = GetLines(records, rows.Cast<StiCrossHeader>().ToList(), r => r.Rows, r => r.RowNames);

@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Gauge
                     g.DrawLine(pen, arc.X + size / 2, arc.Y + size / 2, arc.X + size / 4, arc.Y + size / 4);
             }
 
-            if (!paintValue) return;
+            if (paintValue) return;
 
             using (var font = new Font("Arial", 8f))
             using (var brush = new SolidBrush(StiBrush.ToColor(Core.TickLabelMajorTextBrush)))

@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.Gauge
             obj.BorderBrush = this.BorderBrush?.Clone() as StiBrush;
             obj.CapBrush = this.CapBrush?.Clone() as StiBrush;
             obj.CapBorderBrush = this.CapBorderBrush?.Clone() as StiBrush;
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             obj.TextBrush = this.TextBrush?.Clone() as StiBrush;
             return obj;
         }

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Gauge
         public override object Clone()
         {
             var obj = (StiTickLabelBase)base.Clone();
-            obj.Font = this.Font?.Clone() as Font;
+            obj.Font = StiFontUtils.CloneFont(this.Font);
             obj.TextBrush = this.TextBrush?.Clone() as StiBrush;
             return obj;
         }

@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Maps
             var map = (StiMap)base.Clone(cloneProperties);
             map.Brush = this.Brush?.Clone() as StiBrush;
             map.Border = this.Border?.Clone() as StiBorder;
-            map.Font = this.Font?.Clone() as Font;
+            map.Font = StiFontUtils.CloneFont(this.Font);
             return map;
         }
         #endregion

@@ -33,7 +33,7 @@ namespace Stimulsoft.Base.Drawing
         public object Clone()
         {
             var watermark = (StiAdvancedWatermark)MemberwiseClone();
-            watermark.textFont = (Font)textFont.Clone();
+            watermark.textFont = StiFontUtils.CloneFont(textFont);
             watermark.cachedImage = null;
             return watermark;
         }
@@ -187,7 +187,7 @@ namespace Stimulsoft.Base.Drawing
         [DefaultValue("")]
         public string Text { get; set; } = string.Empty;
 
-        private Font textFont = (Font)DefaultTextFont.Clone();
+        private Font textFont = StiFontUtils.CloneFont(DefaultTextFont);
         /// <summary>
         /// Gets or sets the font of the watermark text.
         /// </summary>
@@ -200,7 +200,7 @@ namespace Stimulsoft.Base.Drawing
             }
             set
             {
-                textFont = value ?? (Font)DefaultTextFont.Clone();
+                textFont = value ?? StiFontUtils.CloneFont(DefaultTextFont);
             }
         }
 

@@ -29,6 +29,23 @@ namespace Stimulsoft.Base.Drawing
             return style;
         }
 
+        /// <summary>
+        /// A copy of the font under the name that it was made with: where the system draws another family in
+        /// its place (Mono's substitutes), Font.Clone gives the substitute's name and forgets the given one.
+        /// </summary>
+        public static Font CloneFont(Font font)
+        {
+            return font == null ? null : new Font(GetFontName(font), font.Size, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+        }
+
+        /// <summary>
+        /// The name the font was made with (not that of a family drawn in its place).
+        /// </summary>
+        public static string GetFontName(Font font)
+        {
+            return string.IsNullOrEmpty(font.OriginalFontName) ? font.Name : font.OriginalFontName;
+        }
+
         public static Font ChangeFontName(Font font, string fontName)
         {
             return new Font(fontName, font.Size, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
@@ -42,7 +59,7 @@ namespace Stimulsoft.Base.Drawing
             if (fontSize < 1)
                 fontSize = 1;
 
-            return new Font(font.FontFamily, fontSize, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+            return new Font(GetFontName(font), fontSize, font.Style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
         }
 
         public static Font ChangeFontStyleBold(Font font, bool bold)
@@ -63,7 +80,7 @@ namespace Stimulsoft.Base.Drawing
         private static Font ChangeFontStyle(Font font, FontStyle flag, bool value)
         {
             var style = value ? font.Style | flag : font.Style & ~flag;
-            return new Font(font.FontFamily, font.Size, style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
+            return new Font(GetFontName(font), font.Size, style, font.Unit, font.GdiCharSet, font.GdiVerticalFont);
         }
         #endregion
     }

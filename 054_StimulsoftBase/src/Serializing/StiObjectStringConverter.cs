@@ -40,7 +40,14 @@ namespace Stimulsoft.Base.Serializing
 
             var converter = TypeDescriptor.GetConverter(obj);
             if (converter != null && converter.CanConvertTo(typeof(string)))
-                return converter.ConvertToInvariantString(obj);
+            {
+                // A font is written under the name it was given, not that of the family drawn in its place.
+                var value = converter.ConvertToInvariantString(obj);
+                var font = obj as Font;
+                if (font != null && font.Name != StiFontUtils.GetFontName(font) && value.StartsWith(font.Name))
+                    value = StiFontUtils.GetFontName(font) + value.Substring(font.Name.Length);
+                return value;
+            }
 
             return obj.ToString();
         }

@@ -281,6 +281,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			return ProcessShortcut(keyData) || base.ProcessCmdKey(ref msg, keyData);
 		}
 
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			ShortcutDispatcher.Register(this, () => new[] {Items});
+		}
+
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			ShortcutDispatcher.Unregister(this);
+			base.OnHandleDestroyed(e);
+		}
+
 		protected virtual void PaintBackground(Graphics g)
 		{
 			g.Clear(BackColor);

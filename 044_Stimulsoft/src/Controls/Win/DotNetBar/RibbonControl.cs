@@ -407,6 +407,18 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(item!=null && item.Bounds.Contains(e.Location)) item.InternalMouseUp(e);
 		}
 
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			ShortcutDispatcher.Register(this, () => new[] {QuickToolbarItems, Items});
+		}
+
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			ShortcutDispatcher.Unregister(this);
+			base.OnHandleDestroyed(e);
+		}
+
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
 		{
 			base.OnMouseDoubleClick(e);

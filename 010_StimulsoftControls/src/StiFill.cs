@@ -30,6 +30,9 @@ namespace Stimulsoft.Controls
         Theme3Background = Background,
         Selected = 12,
         White = 13,
-        WhiteFill = White
+        WhiteFill = White,
+        // The names of the fills of other versions: the category boxes' header (Horizontal) and the old look of the buttons.
+        Horizontal = Background,
+        OldStyle = ButtonBackground
     }
 }

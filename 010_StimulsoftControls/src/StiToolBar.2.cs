@@ -33,6 +33,7 @@ namespace Stimulsoft.Controls
         ListSeparator = Separator,
         Splitter = Separator,
         Empty = Space,
+        Toggle = ToggleButton,
         Separator10 = Separator
     }
 }

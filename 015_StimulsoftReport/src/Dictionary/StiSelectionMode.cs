@@ -8,6 +8,9 @@ namespace Stimulsoft.Report.Dictionary
     {
         FromVariable,
         Nothing,
-        First
+        First,
+        // The names of another version.
+        FromVariableValue = FromVariable,
+        FirstItem = First
     }
 }

@@ -38,6 +38,16 @@ namespace Stimulsoft.Report.Dictionary
         {
             return string.IsNullOrEmpty(text) ? new string[0] : text.Split(new[] { LabelsSeparator }, System.StringSplitOptions.None);
         }
+
+        public static string[] GetLabels(string text)
+        {
+            return SplitLabels(text);
+        }
+
+        public static int GetLabelsCount(string text)
+        {
+            return SplitLabels(text).Length;
+        }
         #endregion
     }
 }

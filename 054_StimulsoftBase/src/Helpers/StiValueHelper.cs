@@ -88,7 +88,7 @@ namespace Stimulsoft.Base.Helpers
             return TryTo<DateTimeOffset>(value);
         }
 
-        public static TimeSpan TryToTimeSpan(object value)
+        public static TimeSpan TryToTimeSpan(this object value)
         {
             return TryTo<TimeSpan>(value);
         }

@@ -19,6 +19,13 @@ namespace Stimulsoft.Report.Win
         /// Gets or sets whether the input of the item takes values that the user types (null when not told).
         /// </summary>
         public bool? AllowUserValues { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the key is a date or a time, written in the Culture where the item has no label.
+        /// </summary>
+        public bool IsDateTime { get; set; }
+
+        public System.Globalization.CultureInfo Culture { get; set; }
         #endregion
 
         #region Methods
@@ -29,6 +36,9 @@ namespace Stimulsoft.Report.Win
         {
             if (!string.IsNullOrEmpty(Value) && !isKeyRequired)
                 return Value;
+
+            if (IsDateTime && Key is System.IFormattable formattable)
+                return formattable.ToString(null, Culture);
 
             return Key?.ToString() ?? string.Empty;
         }
@@ -53,6 +63,12 @@ namespace Stimulsoft.Report.Win
             : this(key, value)
         {
             this.ValueBinding = valueBinding;
+        }
+
+        public StiDialogInfoValue(object key, string value, object valueBinding, System.Globalization.CultureInfo culture)
+            : this(key, value, valueBinding)
+        {
+            this.Culture = culture;
         }
 
         public StiDialogInfoValue(object key, string value, object valueBinding, bool allowUserValues)

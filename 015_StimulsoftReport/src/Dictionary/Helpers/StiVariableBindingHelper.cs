@@ -24,7 +24,7 @@ namespace Stimulsoft.Report.Dictionary.Helpers
         /// <summary>
         /// Returns whether the binding equals one of the chosen values (compared as texts).
         /// </summary>
-        public static bool IsEqualBinding(object binding, object[] values)
+        public static bool IsEqualBinding(this object binding, object[] values)
         {
             var text = binding?.ToString();
             return values.Any(value => value?.ToString() == text);

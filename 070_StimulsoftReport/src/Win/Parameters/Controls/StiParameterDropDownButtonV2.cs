@@ -60,6 +60,11 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
         public List<StiDialogInfoValue> ListValues { get; set; }
 
         /// <summary>
+        /// Gets or sets the variable of the input whose list the button shows.
+        /// </summary>
+        public Stimulsoft.Report.Dictionary.StiVariable Variable { get; set; }
+
+        /// <summary>
         /// Gets or sets whether a value chosen is handed on by its key (else as the value itself).
         /// </summary>
         [DefaultValue(true)]

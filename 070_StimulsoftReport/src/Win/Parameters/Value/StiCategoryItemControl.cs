@@ -30,6 +30,9 @@ namespace Stimulsoft.Report.Win.Parameters.Value
 
         public StiVariable Variable { get; }
 
+        // A category row holds no value.
+        object IStiVariableControl.Value => null;
+
         #endregion
 
         #region Methods

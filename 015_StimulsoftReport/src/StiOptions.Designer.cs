@@ -488,6 +488,16 @@ namespace Stimulsoft.Report
             public static StiGlobalGuiStyle LastGlobalGuiStyle { get; set; } = StiGlobalGuiStyle.Office2010;
 
             /// <summary>
+            /// Gets or sets the look that the user picked for the windows (the window choosing the look sets it).
+            /// </summary>
+            public static StiGlobalGuiStyle GlobalGuiStyle { get; set; } = StiGlobalGuiStyle.Office2010;
+
+            /// <summary>
+            /// Gets or sets whether the user has picked the look of the windows.
+            /// </summary>
+            public static bool IsGuiTypeSelected { get; set; }
+
+            /// <summary>
             /// Returns whether the windows take the pictures of the Office 2013 look; the style helper of this version
             /// gives every window the flat (Metro) look, which those pictures belong to.
             /// </summary>

@@ -21,6 +21,19 @@ internal static class StiListExt
     }
 
     /// <summary>
+    /// Brings the list to the given count: new items (made from their index) are added at the end, the
+    /// items past the count are removed.
+    /// </summary>
+    internal static void AdjustListSize<T>(this List<T> list, int count, Func<int, T> createItem)
+    {
+        if (list.Count > count)
+            list.RemoveRange(count, list.Count - count);
+
+        while (list.Count < count)
+            list.Add(createItem(list.Count));
+    }
+
+    /// <summary>
     /// A read-only view of the list.
     /// </summary>
     internal static ReadOnlyCollection<T> AsReadOnly<T>(this IList<T> list)

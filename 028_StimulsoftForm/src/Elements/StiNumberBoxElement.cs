@@ -136,7 +136,7 @@ namespace Stimulsoft.Form.Elements
             {nameof(RangeFormat), StiNumberRangeFormat.Digits },
             {nameof(Minimum), "0"},
             {nameof(Maximum), "15" },
-            {nameof(NumberType), StiNumberType.Integer },
+            {nameof(NumberType), StiNumberType.Decimal },
             {nameof(AllowNegative), true},
             {nameof(UnitLabel), string.Empty},
             {nameof(ShowUnit), false},

@@ -39,10 +39,10 @@ namespace Stimulsoft.Form.Elements
                         Orientarion = objectToLoadFrom.ReadAsEnum<StiPageOrientation>(propertyName);
                         break;
                     case nameof(Padding):
-                        Padding = (StiPadding)objectToLoadFrom.ReadAsSpecificFormObject<StiPadding>(propertyName);
+                        Padding = objectToLoadFrom.ReadAsPadding(propertyName);
                         break;
                     case nameof(PaperKind):
-                        PaperKind = (StiPagePaperKind)objectToLoadFrom.ReadAsSpecificFormObject<StiPagePaperKind>(propertyName);
+                        PaperKind = objectToLoadFrom.ReadAsPaperKind(propertyName);
                         break;
                     case nameof(BackColor):
                         BackColor = objectToLoadFrom.ReadAsColor(propertyName);

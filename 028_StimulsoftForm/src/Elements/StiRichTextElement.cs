@@ -1,12 +1,8 @@
 using System.Collections.Generic;
-using Stimulsoft.Form.Constants;
 using Stimulsoft.Form.Elements.Base;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Serialization.Json;
-using Stimulsoft.Form.Services;
-using Stimulsoft.Form.Verification;
 
 namespace Stimulsoft.Form.Elements
 {

@@ -3,13 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
-using Stimulsoft.Form.Constants;
 using Stimulsoft.Form.Elements.Base;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Form.Localization;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Serialization.Json;
-using Stimulsoft.Form.Verification;
 
 namespace Stimulsoft.Form.Elements
 {

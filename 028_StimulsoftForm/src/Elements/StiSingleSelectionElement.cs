@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Stimulsoft.Form.Constants;
 using Stimulsoft.Form.Elements.Base;
 using Stimulsoft.Form.Localization;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Verification;
 
 namespace Stimulsoft.Form.Elements
 {

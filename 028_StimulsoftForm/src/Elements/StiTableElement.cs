@@ -4,14 +4,12 @@ using System.Drawing;
 
 using Newtonsoft.Json;
 
-using Stimulsoft.Form.Attributes;
 using Stimulsoft.Form.Expressions.Ast;
 using Stimulsoft.Form.Localization;
 using Stimulsoft.Form.Elements.Base;
 using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Properties.Table;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Settings.EditFormElement;
 
 namespace Stimulsoft.Form.Elements
 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Stimulsoft.Form.Attributes;
 using Stimulsoft.Form.Components;
 using Stimulsoft.Form.Elements.Base;
 using Stimulsoft.Form.Helpers;
 using Stimulsoft.Form.Localization;
 using Stimulsoft.Form.Serialization;
-using Stimulsoft.Form.Settings.EditFormElement;
 
 namespace Stimulsoft.Form.Elements
 {

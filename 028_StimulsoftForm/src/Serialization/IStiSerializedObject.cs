@@ -120,6 +120,14 @@ namespace Stimulsoft.Form.Serialization
         void WriteFontIfNotDefault(string propertyName, Font value, Font defaultValue);
 
         void WriteFormObjectIfNotDefault<T>(string propertyName, T value, T defaultValue) where T : StiFormObject, IEquatable<T>;
+
+        void WriteFormObjectIfNotDefault(string propertyName, StiPadding value, StiPadding defaultValue);
+
+        void WriteFormObjectIfNotDefault(string propertyName, StiPagePaperKind value, StiPagePaperKind defaultValue);
+
+        void WriteExpression(string propertyName, Stimulsoft.Form.Expressions.StiExpression value);
+
+        Stimulsoft.Form.Expressions.StiExpression ReadAsExpression(string propertyName);
         #endregion
     }
 }

@@ -189,6 +189,19 @@ namespace Stimulsoft.Form.Serialization
             this.jsonObject.Add(propertyName, jsonPadding);
         }
 
+        /// <summary>
+        /// An expression is written as the object of its nodes (the expression converter's).
+        /// </summary>
+        public override void WriteExpression(string propertyName, Stimulsoft.Form.Expressions.StiExpression value)
+        {
+            this.jsonObject.Add(propertyName, new StiJsonExpressionConverter().Visit(value));
+        }
+
+        public override Stimulsoft.Form.Expressions.StiExpression ReadAsExpression(string propertyName)
+        {
+            return new StiJsonExpressionConverter().ReverseVisit(this.AsObject(propertyName));
+        }
+
         public override StiPadding ReadAsPadding(string propertyName)
         {
             var padding = this.AsObject(propertyName);

@@ -54,6 +54,25 @@ namespace Stimulsoft.Form.Serialization
 
         public abstract StiPagePaperKind ReadAsPaperKind(string propertyName);
 
+        /// <summary>
+        /// The padding and paper kind of the older form model, written as the form writes them.
+        /// </summary>
+        public void WriteFormObjectIfNotDefault(string propertyName, StiPadding value, StiPadding defaultValue)
+        {
+            if (!value.Equals(defaultValue))
+                WritePadding(propertyName, value);
+        }
+
+        public void WriteFormObjectIfNotDefault(string propertyName, StiPagePaperKind value, StiPagePaperKind defaultValue)
+        {
+            if (!value.Equals(defaultValue))
+                WritePaperKind(propertyName, value);
+        }
+
+        public abstract void WriteExpression(string propertyName, Stimulsoft.Form.Expressions.StiExpression value);
+
+        public abstract Stimulsoft.Form.Expressions.StiExpression ReadAsExpression(string propertyName);
+
         public abstract void WriteString(string propertyName, string value);
 
         public abstract string ReadAsString(string propertyName);

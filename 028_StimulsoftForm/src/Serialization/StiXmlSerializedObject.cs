@@ -202,6 +202,19 @@ public sealed class StiXmlSerializedObject : StiSerializedObjectBase
         xElement.Add(valuesXElement);
     }
 
+    /// <summary>
+    /// An expression is written as the element of its nodes (the expression converter's) inside the property's element.
+    /// </summary>
+    public override void WriteExpression(string propertyName, Stimulsoft.Form.Expressions.StiExpression value)
+    {
+        xElement.Add(new XElement(propertyName, new StiXmlExpressionConverter().Visit(value)));
+    }
+
+    public override Stimulsoft.Form.Expressions.StiExpression ReadAsExpression(string propertyName)
+    {
+        return new StiXmlExpressionConverter().ReverseVisit(Element(propertyName).Elements().First());
+    }
+
     public override void WritePadding(string propertyName, StiPadding value)
     {
         XElement paddingXElement = new(propertyName,

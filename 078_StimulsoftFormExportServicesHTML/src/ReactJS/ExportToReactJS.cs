@@ -1,7 +1,6 @@
 using Stimulsoft.Form.Elements;
 using Stimulsoft.Form.Elements.Base;
 using Stimulsoft.Form.Export.Services.HTML;
-using Stimulsoft.Form.Export.Services.HTML.Blazor;
 using Stimulsoft.Form.Properties;
 using System.Drawing;
 using System.Text;

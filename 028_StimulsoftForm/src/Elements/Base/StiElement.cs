@@ -139,7 +139,7 @@ namespace Stimulsoft.Form.Elements.Base
                         this.TextColor = objectToLoadFrom.ReadAsColor(propertyName);
                         break;
                     case nameof(ElementPadding):
-                        this.ElementPadding = objectToLoadFrom.ReadAsSpecificFormObject<StiPadding>(propertyName);
+                        this.ElementPadding = objectToLoadFrom.ReadAsPadding(propertyName);
                         break;
                     case nameof(Geometry):
                         this.Geometry = objectToLoadFrom.ReadAsSpecificFormObject<StiRectangleGeometry>(propertyName);

@@ -1,0 +1,38 @@
+using System.IO;
+using Stimulsoft.Form.Export.Services.HTML;
+using Stimulsoft.Form.Properties;
+using Xunit;
+using OlderModel = Stimulsoft.Form.Elements;
+
+namespace Stimulsoft.Form.Tests
+{
+    public class HtmlExportTests
+    {
+        [Fact]
+        public void TheHtmlExportWritesTheFormsFields()
+        {
+            var form = OlderModel.StiFormElement.GetEmpty();
+            form.Pages[0].Elements.Add(new OlderModel.StiTextBoxElement
+            {
+                Label = "First name",
+                InitialValue = "Ann & Bob",
+                Geometry = new StiRectangleGeometry(10, 10, 200, 40)
+            });
+            form.Pages[0].Elements.Add(new OlderModel.StiCheckBoxElement
+            {
+                Text = "Agree",
+                InitialState = true,
+                Geometry = new StiRectangleGeometry(10, 60, 200, 40)
+            });
+
+            HtmlExporter.Export(form);
+
+            var html = File.ReadAllText("HTML.html");
+            File.Delete("HTML.html");
+            Assert.Contains("<input type=\"text\" id=\"First_name\" name=\"First_name\" value=\"Ann &amp; Bob\"", html);
+            Assert.Contains("<input type=\"checkbox\" checked=\"True\" id=\"Agree\"", html);
+            // Placed from the page's corner (50 + 20 + the page's padding 37) by its geometry.
+            Assert.Contains("position: absolute; Left:117px; Top:117px; Width:200px; Height:40px;", html);
+        }
+    }
+}

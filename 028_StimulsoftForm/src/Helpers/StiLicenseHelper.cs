@@ -18,5 +18,21 @@ namespace Stimulsoft.Form.Helpers
             return !StiLicenseKeyValidator.IsValid(StiProductIdent.FormsWin, key)
                 && !StiLicenseKeyValidator.IsValid(StiProductIdent.PdfForms, key);
         }
+
+        /// <summary>
+        /// The licence key in use (none without a key): the designer shows its products.
+        /// </summary>
+        public static StiLicenseKey LicenseKey()
+        {
+            return StiLicenseKeyValidator.GetLicenseKey();
+        }
+
+        /// <summary>
+        /// The name and version of the forms' assembly, which the designer page shows.
+        /// </summary>
+        public static string GetAssemblyInfo()
+        {
+            return typeof(StiLicenseHelper).Assembly.FullName;
+        }
     }
 }

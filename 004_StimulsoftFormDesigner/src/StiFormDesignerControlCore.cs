@@ -189,9 +189,9 @@ namespace Stimulsoft.Form.Designer
             return CallHostedDesignerMethodAsync("setVersionKey", JsonConvert.SerializeObject(newVersionKey ?? string.Empty));
         }
 
-        internal async Task StartPdfExportAsync(StiForm formOrDefault)
+        internal async Task StartPdfExportAsync(StiForm form)
         {
-            string formJsonString = formOrDefault?.SaveToString();
+            string formJsonString = form?.SaveToString();
             // A missing form is sent as the JavaScript literal null so the call keeps its
             // argument. The progress lock is released after the export call returns.
             await CallHostedDesignerMethodAsync("startPdfExport", formJsonString ?? "null");

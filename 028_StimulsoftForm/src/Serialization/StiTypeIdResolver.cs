@@ -25,6 +25,11 @@ internal static class StiTypeIdResolver
         {
             return typeId;
         }
+        // The older form model (Stimulsoft.Form.Elements) names its objects by their class names.
+        if (IsOlderModelType(type))
+        {
+            return type.Name;
+        }
         throw new NotImplementedException($"Id for \"{type}\" was not found.");
     }
 
@@ -34,7 +39,18 @@ internal static class StiTypeIdResolver
         {
             return type;
         }
+        var olderModelType = typeof(StiFormObject).Assembly.GetTypes().SingleOrDefault(t => t.Name == typeId && IsOlderModelType(t));
+        if (olderModelType != null)
+        {
+            return olderModelType;
+        }
         throw new SerializationException("Type \"" + typeId + "\" was not found.");
+    }
+
+    private static bool IsOlderModelType(Type type)
+    {
+        return typeof(StiFormObject).IsAssignableFrom(type) && type.Namespace != null &&
+            (type.Namespace.StartsWith("Stimulsoft.Form.Elements") || type.Namespace == "Stimulsoft.Form.Properties.Table");
     }
 
     private static void TypeIdFor<T>(string typeId)

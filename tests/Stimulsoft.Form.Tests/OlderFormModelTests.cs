@@ -6,7 +6,10 @@ using OlderModel = Stimulsoft.Form.Elements;
 
 namespace Stimulsoft.Form.Tests
 {
-    public class HtmlExportTests
+    /// <summary>
+    /// The older form model (Stimulsoft.Form.Elements): saved, loaded and exported to HTML (part 078).
+    /// </summary>
+    public class OlderFormModelTests
     {
         [Fact]
         public void TheHtmlExportWritesTheFormsFields()
@@ -33,6 +36,20 @@ namespace Stimulsoft.Form.Tests
             Assert.Contains("<input type=\"checkbox\" checked=\"True\" id=\"Agree\"", html);
             // Placed from the page's corner (50 + 20 + the page's padding 37) by its geometry.
             Assert.Contains("position: absolute; Left:117px; Top:117px; Width:200px; Height:40px;", html);
+        }
+
+        [Fact]
+        public void AFormOfTheOlderModelIsSavedAndLoaded()
+        {
+            var form = OlderModel.StiFormElement.GetEmpty();
+            form.Pages[0].Padding = new StiPadding(10, 20, 10, 20);
+            form.Pages[0].Elements.Add(new OlderModel.StiTextBoxElement { Label = "First name", InitialValue = "Ann" });
+
+            var loaded = OlderModel.StiFormElement.LoadForm(form.SaveFormToString());
+
+            Assert.Equal(20, loaded.Pages[0].Padding.Top);
+            var textBox = Assert.IsType<OlderModel.StiTextBoxElement>(Assert.Single(loaded.Pages[0].Elements));
+            Assert.Equal("Ann", textBox.InitialValue);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using Microsoft.Win32;
 using EnvDTE;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 using EnvDTE80;
 using System.IO;
 

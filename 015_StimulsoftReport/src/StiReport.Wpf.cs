@@ -14,6 +14,7 @@ namespace Stimulsoft.Report
         #region Consts
         private const string WpfViewerWindowTypeName = "Stimulsoft.Report.Viewer.StiWpfViewerWindow, Stimulsoft.Report.Wpf";
         private const string WpfPrintProviderTypeName = "Stimulsoft.Report.Print.StiWpfPrintProvider, Stimulsoft.Report.Wpf";
+        private const string WpfDesignerTypeName = "Stimulsoft.Report.WpfDesign.StiWpfDesigner, Stimulsoft.Report.WpfDesign";
         #endregion
 
         #region Methods.Wpf
@@ -82,6 +83,20 @@ namespace Stimulsoft.Report
         public void PrintWithXbap()
         {
             PrintWithWpf(true);
+        }
+
+        /// <summary>
+        /// Opens the report in the WPF designer window (Stimulsoft.Report.WpfDesign, found by the name of its type), as a
+        /// modal dialog.
+        /// </summary>
+        public void DesignWithWpf()
+        {
+            var designerType = StiTypeFinder.GetType(WpfDesignerTypeName);
+            if (designerType == null)
+                throw new Exception("Assembly 'Stimulsoft.Report.WpfDesign' is not found");
+
+            var designer = (Stimulsoft.Report.Design.IStiDesigner)StiActivator.CreateObject(designerType, this);
+            designer.ShowDialogDesigner();
         }
 
         /// <summary>

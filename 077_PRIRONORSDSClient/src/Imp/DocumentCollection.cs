@@ -29,7 +29,7 @@ namespace PRIRONOR.SDS.Client.Imp
             
             do
             {
-                var resp = Task.Run(() => _sdsClient.QueryDocuments(_queryRequestBuilder.Offset(offset).Build())).Result;
+                var resp = Task.Run(() => _sdsClient.QueryDocuments(_queryRequestBuilder.Offset(offset).Build(), System.Threading.CancellationToken.None)).Result;
                     
                 foreach (var document in resp.Documents)
                 {

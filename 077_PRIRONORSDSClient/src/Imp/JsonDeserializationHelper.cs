@@ -53,7 +53,7 @@ namespace PRIRONOR.SDS.Client.Imp
         /// <summary>
         /// Returns the untyped Json.NET object tree, or null when the body is empty.
         /// </summary>
-        public static async Task<object> DeserializeDynamic(HttpResponseMessage responseMessage)
+        public static async Task<dynamic> DeserializeDynamic(HttpResponseMessage responseMessage)
         {
             if (responseMessage == null) throw new ArgumentNullException(nameof(responseMessage));
             if (responseMessage.Content == null) return null;

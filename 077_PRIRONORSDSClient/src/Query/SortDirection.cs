@@ -1,0 +1,8 @@
+namespace PRIRONOR.SDS.Client.Query
+{
+    public enum SortDirection
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using PRIRONOR.CertificatePrintouts.Common.Facade;
-using PRIRONOR.CertificatePrintouts.Common.Model;
 
 namespace PRIRONOR.CertificatePrintouts
 {

@@ -1,5 +1,4 @@
 using PRIRONOR.CertificatePrintouts.Common.Facade;
-using PRIRONOR.CertificatePrintouts.Common.Model;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 using PRIRONOR.CertificatePrintouts.MetaInfo.Manifest;
 

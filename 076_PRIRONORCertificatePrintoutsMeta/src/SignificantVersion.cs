@@ -55,6 +55,8 @@ namespace PRIRONOR.CertificatePrintouts.MetaInfo
 
         public static explicit operator SignificantVersion(string text) => Parse(text);
 
+        public static implicit operator string(SignificantVersion version) => version.ToString();
+
         public int CompareTo(SignificantVersion other)
         {
             if (Major != other.Major) return Major.CompareTo(other.Major);

@@ -3,6 +3,7 @@ using Castle.Facilities.TypedFactory;
 using Castle.MicroKernel.Registration;
 using Castle.MicroKernel.SubSystems.Configuration;
 using Castle.Windsor;
+using PRIRONOR.CastleWindsor.Extensions;
 using PRIRONOR.CertificatePrintouts.Common.CastleWindsor;
 using PRIRONOR.CertificatePrintouts.Common.Config;
 using PRIRONOR.CertificatePrintouts.Config;

@@ -113,8 +113,8 @@ namespace PRIRONOR.CertificatePrintouts.PrintoutContract.V3
                 // The settings provider is wrapped, the settings are converted and the logger is
                 // made cross-domain before they are handed into the package domain.
                 _bridgeKeeper.InitializeBridge(
-                    dataSettingsProvider: PRIRONOR.CertificatePrintouts.Bridge.BaseContractPrintoutSettingsProvider.Wrap(_dataSettingsProvider),
-                    settings: BasePrintoutSettings.FromPrintoutSettings(_printoutSettings),
+                    settingsProvider: PRIRONOR.CertificatePrintouts.Bridge.BaseContractPrintoutSettingsProvider.Wrap(_dataSettingsProvider),
+                    printoutSettings: BasePrintoutSettings.FromPrintoutSettings(_printoutSettings),
                     logger: CreateCrossDomainLogger()
                 );
                 // Extra services are registered only after InitializeBridge has run.

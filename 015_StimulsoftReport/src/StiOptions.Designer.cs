@@ -134,6 +134,11 @@ namespace Stimulsoft.Report
             public static string DesignerTitleMask { get; set; } = "{0} - {1}";
 
             /// <summary>
+            /// Gets or sets the title of the designer window (null: the localized title).
+            /// </summary>
+            public static string DesignerTitleText { get; set; }
+
+            /// <summary>
             /// Returns the title of the designer window.
             /// </summary>
             public static string GetDesignerTitle()

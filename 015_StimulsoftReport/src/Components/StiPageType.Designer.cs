@@ -65,6 +65,22 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// A context tool of the report's pages (the tools of conditions and formats of texts).
         /// </summary>
-        Report = Page
+        Report = Page,
+
+        /// <summary>
+        /// A context tool shown as a button of the context menu's top panel, on any page kind (copy, cut,
+        /// paste, delete, order, pages, properties, select all).
+        /// </summary>
+        TopPanel = All,
+
+        /// <summary>
+        /// A context tool of the texts of a report page (the V2 designer's clear content and design tools).
+        /// </summary>
+        PrintLandscape = Page,
+
+        /// <summary>
+        /// A context tool of several selected components of any page kind (the V2 designer's align tool).
+        /// </summary>
+        MobileLandscape = All
 	}
 }

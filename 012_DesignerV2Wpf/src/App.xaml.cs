@@ -9,6 +9,7 @@ using ObtaFen.Native;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Import;
+using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
@@ -209,17 +210,17 @@ namespace DesignerV2.Wpf
             switch (arg.Substring(pos + 1).ToLowerInvariant())
             {
                 case "blank":
-                    wizardType = StiDesignerWizardServiceType.BlankReport;
+                    wizardType = StiDesignerWizardServiceType.Blank;
                     isRunWizard = true;
                     return true;
 
                 case "standard":
-                    wizardType = StiDesignerWizardServiceType.StandardReport;
+                    wizardType = StiDesignerWizardServiceType.Standard;
                     isRunWizard = true;
                     return true;
 
                 case "masterdetail":
-                    wizardType = StiDesignerWizardServiceType.MasterDetailReport;
+                    wizardType = StiDesignerWizardServiceType.MasterDetail;
                     isRunWizard = true;
                     return true;
 

@@ -15,6 +15,8 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
+using Stimulsoft.Report.Design.Panels;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.Check
 {
@@ -502,7 +504,7 @@ namespace ObtaFen.Check
             this.report = report;
 
             this.Icon = Helpers.StiDesignerIconHelper.Get();
-            this.HelpUrl = Report.Help.StiHelpProvider.Designer.ReportChecker;
+            this.HelpUrl = Stimulsoft.Report.Help.StiHelpProvider.Designer.ReportChecker;
 
             // CheckStates runs after Localize and sets the title again, so the title ends as the
             // plain localized text.

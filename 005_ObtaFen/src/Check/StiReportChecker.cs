@@ -4,6 +4,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
+using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.Check
 {

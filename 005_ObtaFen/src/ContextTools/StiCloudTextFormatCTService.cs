@@ -9,6 +9,7 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;
 using ObtaFen.Components.TextFormats;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components.TextFormats;
 
 namespace ObtaFen.ContextTools
 {

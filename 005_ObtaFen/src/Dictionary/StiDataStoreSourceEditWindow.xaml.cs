@@ -303,7 +303,7 @@ namespace ObtaFen.Dictionary
         private static bool AdapterDoesNotSupportStoredProcedures(StiDataAdapterService adapter)
         {
             // These adapters cannot use stored procedures.
-            return adapter is Report.Dictionary.Adapters.OnlineService.StiCDataConnectCloudAdapterService
+            return adapter is Stimulsoft.Report.Dictionary.Adapters.OnlineService.StiCDataConnectCloudAdapterService
                 || adapter is StiSnowflakeAdapterService
                 || adapter is StiClickHouseAdapterService
                 || adapter is StiDuckDbAdapterService
@@ -564,7 +564,7 @@ namespace ObtaFen.Dictionary
 		{
 			var sqlSource = this.dataSource as StiSqlSource;
 			var parameter = ((StiSqlSource)DataSource).AddParameter();
-            parameter.Name = StiNameCreation.CreateParameterName(sqlSource, Base.Localization.Loc.GetMain("Parameter"));
+            parameter.Name = StiNameCreation.CreateParameterName(sqlSource, Stimulsoft.Base.Localization.Loc.GetMain("Parameter"));
 			Build();
 			StiTreeViewHelper.SelectNodeByTag(this.treeViewDataSource, parameter);
 		}
@@ -956,7 +956,7 @@ namespace ObtaFen.Dictionary
                                 {
                                     var name = column.Name;
                                     if (string.IsNullOrWhiteSpace(name))
-                                        name = Base.Localization.Loc.GetMain("Column");
+                                        name = Stimulsoft.Base.Localization.Loc.GetMain("Column");
 
                                     // GetColumnName appends 1, 2, ... until the name is unused.
                                     // For example, with "Column" and "Column1" taken, it returns

@@ -43,7 +43,7 @@ namespace ObtaFen.Dictionary
             this.listBoxItem.Tag = this;
             this.dataBuilder = new StiCloudDataBuilderEx();
 
-            Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.dropDownTreeView);
+            Stimulsoft.Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.dropDownTreeView);
 
             Localize();
 

@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Wpf.Helpers;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Ribbon
 {

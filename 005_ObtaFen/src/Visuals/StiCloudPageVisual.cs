@@ -16,6 +16,7 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace ObtaFen.Visuals
 {

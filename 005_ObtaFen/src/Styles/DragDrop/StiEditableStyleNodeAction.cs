@@ -37,7 +37,7 @@ namespace ObtaFen.Styles.DragDrop
             this.panel = (Grid)this.node.Header;
             double textBoxWidth = panel.ActualWidth;
 
-            string tx = node.Tag is string ? (string)node.Tag : ((Report.StiBaseStyle)node.Tag).Name;
+            string tx = node.Tag is string ? (string)node.Tag : ((Stimulsoft.Report.StiBaseStyle)node.Tag).Name;
 
             Thickness textBoxMargin;
             if (this.node.Tag is string)
@@ -48,7 +48,7 @@ namespace ObtaFen.Styles.DragDrop
                 textBoxMargin = new Thickness(16, 0, 0, 0);
                 this.currectCollectionName = (string) this.node.Tag;
             }
-            else if (string.IsNullOrEmpty(((Report.StiBaseStyle)this.node.Tag).CollectionName))
+            else if (string.IsNullOrEmpty(((Stimulsoft.Report.StiBaseStyle)this.node.Tag).CollectionName))
             {
                 textBoxWidth -= 24;
                 textBoxMargin = new Thickness(16, 0, 0, 0);
@@ -57,7 +57,7 @@ namespace ObtaFen.Styles.DragDrop
             {
                 textBoxWidth -= 12;
                 textBoxMargin = new Thickness(6, 0, 0, 0);
-                this.currectCollectionName = ((Report.StiBaseStyle)this.node.Tag).CollectionName;
+                this.currectCollectionName = ((Stimulsoft.Report.StiBaseStyle)this.node.Tag).CollectionName;
             }
 
             this.editableTextBox = new StiTextBox

@@ -67,7 +67,7 @@ namespace ObtaFen.Styles.DragDrop
         {
             dragNode = currentTreeView.SelectedItem as StiTreeViewItem;
 
-            if (dragNode == null || !(dragNode.Tag is Report.StiBaseStyle))
+            if (dragNode == null || !(dragNode.Tag is Stimulsoft.Report.StiBaseStyle))
             {
                 dragNode = null;
                 return;
@@ -278,7 +278,7 @@ namespace ObtaFen.Styles.DragDrop
             }
 
             var node = GetNode(e.OriginalSource);
-            if (node == null || !(node.Tag is Report.StiBaseStyle)) return;
+            if (node == null || !(node.Tag is Stimulsoft.Report.StiBaseStyle)) return;
 
             dragDropCheckPos = e.GetPosition(currentTreeView);
             isDragDropCheckStarting = true;

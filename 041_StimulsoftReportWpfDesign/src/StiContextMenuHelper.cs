@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.WpfDesign
 	using Stimulsoft.Report.WpfDesign;
 	using Stimulsoft.Report.Helpers;
 	using Stimulsoft.Report.Design;
-	using Stimulsoft.Editor.WPF;
+	using Stimulsoft.Editor.Wpf;
 	using Stimulsoft.Report.Components;
 	using Stimulsoft.Report.Styles;
 	using Stimulsoft.Base;

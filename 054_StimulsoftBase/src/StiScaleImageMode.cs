@@ -12,5 +12,15 @@ public enum StiScaleImageMode
     NoScale,
     Fit,
     FitImage,
-    SmoothingHigh
+    SmoothingHigh,
+
+    /// <summary>
+    /// Fitted into the image control, keeping the proportions.
+    /// </summary>
+    FitProportional,
+
+    /// <summary>
+    /// Always shown at the scaled size of the picture.
+    /// </summary>
+    Always
 }

@@ -460,6 +460,19 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Adds the relations of every registered data set (see SynchronizeRelations(string)).
+        /// </summary>
+        public void SynchronizeRelations()
+        {
+            foreach (StiData data in DataStore)
+            {
+                if (data?.Data is DataSet dataSet)
+                    foreach (DataRelation relation in dataSet.Relations)
+                        SynchronizeRelation(relation);
+            }
+        }
+
+        /// <summary>
         /// Synchronizes the relations of the database (see SynchronizeRelations) away from the calling thread.
         /// </summary>
         public System.Threading.Tasks.Task SynchronizeRelationsAsync(string databaseName)

@@ -236,6 +236,7 @@ namespace Stimulsoft.Controls.Wpf.Images
 
                 case StiScaleImageMode.Fit:
                 case StiScaleImageMode.FitImage:
+                case StiScaleImageMode.FitProportional:
                     image.Stretch = Stretch.Uniform;
                     break;
 

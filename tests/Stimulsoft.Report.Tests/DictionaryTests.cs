@@ -13,6 +13,42 @@ namespace Stimulsoft.Report.Tests
 {
     public class DictionaryTests
     {
+        /// <summary>
+        /// A new report takes the old report's dictionary as the designer's option says: merged (its data sources and
+        /// variables beside the new report's own), or only the parts that the NewReport options allow (by default its
+        /// registered data, not its data sources).
+        /// </summary>
+        [Fact]
+        public void ANewReportTakesTheOldDictionaryAsTheOptionSays()
+        {
+            var behavior = StiOptions.Designer.NewReport.DictionaryBehavior;
+            try
+            {
+                var oldReport = new StiReport();
+                oldReport.RegData("Shop", new DataSet("Shop"));
+                oldReport.Dictionary.DataSources.Add(new StiDataTableSource("Shop.Goods", "Goods"));
+                oldReport.Dictionary.Variables.Add(new StiVariable("", "Year", "Year", typeof(int), "2024", false));
+
+                StiOptions.Designer.NewReport.DictionaryBehavior = StiNewReportDictionaryBehavior.MergeDictionary;
+                var merged = new StiReport();
+                merged.Dictionary.DataSources.Add(new StiDataTableSource("Own", "Own", "Own"));
+                Stimulsoft.Report.Helpers.StiDictionaryInitializer.Initialize(oldReport, merged);
+                Assert.NotNull(merged.Dictionary.DataSources["Goods"]);
+                Assert.NotNull(merged.Dictionary.DataSources["Own"]);
+                Assert.True(merged.Dictionary.Variables.Contains("Year"));
+
+                StiOptions.Designer.NewReport.DictionaryBehavior = StiNewReportDictionaryBehavior.None;
+                var byOptions = new StiReport();
+                Stimulsoft.Report.Helpers.StiDictionaryInitializer.Initialize(oldReport, byOptions);
+                Assert.True(byOptions.Dictionary.DataStore.Contains("Shop"));
+                Assert.Null(byOptions.Dictionary.DataSources["Goods"]);
+            }
+            finally
+            {
+                StiOptions.Designer.NewReport.DictionaryBehavior = behavior;
+            }
+        }
+
         private static string MakeDataFolder()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

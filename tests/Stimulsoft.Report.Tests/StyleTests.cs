@@ -34,6 +34,51 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(Color.Red.ToArgb(), ((StiSolidBrush)text.TextBrush).Color.ToArgb());
         }
 
+        /// <summary>
+        /// ApplyStyleCollection (the invoice wizards' theme) gives each component the style of the collection whose
+        /// conditions it meets (the band it stands in, its kind) and a data band the collection's odd-row style; styles
+        /// of other collections are not taken.
+        /// </summary>
+        [Fact]
+        public void ApplyStyleCollectionGivesComponentsTheStylesWhoseConditionsTheyMeet()
+        {
+            var report = new StiReport();
+            var page = report.Pages[0];
+            var header = new StiHeaderBand { Name = "Header" };
+            var headerText = new StiText { Name = "HeaderText" };
+            header.Components.Add(headerText);
+            var data = new StiDataBand { Name = "Data" };
+            var dataText = new StiText { Name = "DataText" };
+            data.Components.Add(dataText);
+            page.Components.Add(header);
+            page.Components.Add(data);
+
+            StiStyle Style(string name, string collection, StiStyleComponentPlacement placement)
+            {
+                var style = new StiStyle(name) { CollectionName = collection };
+                style.Conditions.Add(new StiStyleCondition
+                {
+                    Type = StiStyleConditionType.Placement | StiStyleConditionType.ComponentType,
+                    Placement = placement,
+                    ComponentType = StiStyleComponentType.Text
+                });
+                return style;
+            }
+            report.Styles.Add(Style("OtherHeader", "Other", StiStyleComponentPlacement.Header));
+            report.Styles.Add(Style("BlueHeader", "Blue", StiStyleComponentPlacement.Header));
+            report.Styles.Add(Style("BlueData", "Blue", StiStyleComponentPlacement.Data));
+            var odd = new StiStyle("BlueOdd") { CollectionName = "Blue" };
+            odd.Conditions.Add(new StiStyleCondition { Type = StiStyleConditionType.Placement, Placement = StiStyleComponentPlacement.OddStyle });
+            report.Styles.Add(odd);
+
+            report.ApplyStyleCollection("Blue");
+
+            Assert.Equal("BlueHeader", headerText.ComponentStyle);
+            Assert.Equal("BlueData", dataText.ComponentStyle);
+            Assert.Equal("BlueOdd", data.OddStyle);
+            Assert.True(string.IsNullOrEmpty(header.ComponentStyle));
+        }
+
         [Fact]
         public void ACrossTabStyleFromAStylesFileColorsTheCellsOfItsCrossTab()
         {

@@ -292,6 +292,11 @@ namespace Stimulsoft.Report
                 /// Gets the labels that the label wizard offers before the built-in ones (Stimulsoft.Report.Labels.StiLabelInfo).
                 /// </summary>
                 public static System.Collections.ArrayList Labels { get; } = new System.Collections.ArrayList();
+
+                /// <summary>
+                /// Gets the papers that the label wizard offers before the built-in ones (Stimulsoft.Report.Labels.StiPaperLabelInfo).
+                /// </summary>
+                public static System.Collections.ArrayList LabelPageSizes { get; } = new System.Collections.ArrayList();
             }
 
             /// <summary>

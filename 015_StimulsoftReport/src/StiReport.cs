@@ -1075,6 +1075,16 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Registers each item of the data collection, and with synchronize brings the dictionary in line with it.
+        /// </summary>
+        public void RegData(StiDataCollection datas, bool synchronize)
+        {
+            RegData(datas);
+            if (synchronize)
+                Dictionary.Synchronize();
+        }
+
+        /// <summary>
         /// Gets the business objects registered in the report: the data of its data store which are business objects.
         /// </summary>
         [Browsable(false)]

@@ -564,7 +564,7 @@ namespace Stimulsoft.Report.Print
 				}
 				catch (Exception exc)
 				{
-					if (StiWpfExceptionProvider.Show(exc))
+					if (Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(exc))
 						throw;
 				}
 			}

@@ -396,7 +396,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                     }
                     catch (Exception ex)
                     {
-                        StiWpfExceptionProvider.Show(ex, null, false);
+                        Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex, null, false);
                     }
                     return;
                 }

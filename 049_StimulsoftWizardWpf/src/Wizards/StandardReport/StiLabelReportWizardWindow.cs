@@ -813,7 +813,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             if (childband.Height != 0) page.Components.Add(childband);
 
             // The bordered panel marks out each label's area inside the data band.
-            StiPanel panel = StiActivator.CreateObject(StiOptions.Designer.ComponentsTypes.ComplexComponents.Panel) as StiPanel;
+            Stimulsoft.Report.Components.StiPanel panel = StiActivator.CreateObject(StiOptions.Designer.ComponentsTypes.ComplexComponents.Panel) as Stimulsoft.Report.Components.StiPanel;
             panel.Name = "Label_Area";
             panel.Border.Side = StiBorderSides.All;
 

@@ -65,6 +65,15 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             get => GetValue(DropDownContentProperty);
             set => SetValue(DropDownContentProperty, value);
         }
+
+        /// <summary>
+        /// The name under which the designers' open and save pages set DropDownContent (the list the popup shows).
+        /// </summary>
+        public object PopupContent
+        {
+            get => DropDownContent;
+            set => DropDownContent = value;
+        }
         public object CancelSearchIcon
         {
             get => GetValue(CancelSearchIconProperty);

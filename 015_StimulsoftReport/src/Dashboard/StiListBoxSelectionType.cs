@@ -9,6 +9,9 @@ namespace Stimulsoft.Report.Dashboard
 
         Check,
 
-        RadioButton
+        RadioButton,
+
+        /// <summary>The property grid's name of Single: a plain list box item.</summary>
+        ListBox = Single
     }
 }

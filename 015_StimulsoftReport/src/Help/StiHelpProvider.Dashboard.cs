@@ -15,6 +15,8 @@ namespace Stimulsoft.Report.Help
 
             public static string DataFilteringDatePicker => "user-manual/dashboards_data_filtering_date_picker.htm";
 
+            public static string DataFilteringListBox => "user-manual/dashboards_data_filtering_list_box.htm";
+
             public static string DataFilteringNumberBox => "user-manual/dashboards_data_filtering_number_box.htm";
 
             public static string DataFilteringRangeSelector => "user-manual/dashboards_data_filtering_range_selector.htm";

@@ -128,6 +128,52 @@ namespace Stimulsoft.Dashboard.Tests
             var data = StiElementDataCache.GetOrCreate(table);
             Assert.Equal("South", Assert.Single(data.Rows)[0]);
             Assert.Equal(30m, data.Rows[0][1]);
+
+            // The combo box exported alone writes the value it filters by.
+            var report = StiDashboardExportTools.ExportToReport(comboBox, new StiPdfDashboardExportSettings());
+            var texts = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
+                .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString());
+            Assert.Contains("South", texts);
+        }
+
+        [Fact]
+        public void DateDimensionsRowCountsAndMediansFollowTheDataFunctions()
+        {
+            var orders = new DataTable("Orders");
+            orders.Columns.Add("Date", typeof(DateTime));
+            orders.Columns.Add("Amount", typeof(decimal));
+            orders.Rows.Add(new DateTime(2023, 3, 5), 10m);
+            orders.Rows.Add(new DateTime(2023, 11, 20), 40m);
+            orders.Rows.Add(new DateTime(2024, 1, 2), 7m);
+            orders.Rows.Add(new DateTime(2023, 6, 1), 20m);
+            orders.Rows.Add(new DateTime(2023, 6, 9), 30m);
+            var report = new StiReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+
+            var data = Stimulsoft.Data.Engine.StiDataCreator.Create(report.Dictionary, new System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter>
+            {
+                new StiDimensionColumn("Year(Orders.Date)", "Year"),
+                new StiMeasureColumn("Count()", "Rows"),
+                new StiMeasureColumn("Median(Orders.Amount)", "Median")
+            });
+
+            // 2023 has four orders (median of 10, 20, 30, 40 is 25), 2024 one.
+            Assert.Equal(new object[] { 2023, 4, 25m }, data.Rows[0]);
+            Assert.Equal(new object[] { 2024, 1, 7m }, data.Rows[1]);
+
+            // A month dimension rounds each date to the first day of its month.
+            var months = Stimulsoft.Data.Engine.StiDataCreator.Create(report.Dictionary, new System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter>
+            {
+                new StiDimensionColumn("MonthYear(Orders.Date)", "Month"),
+                new StiMeasureColumn("Sum(Orders.Amount)", "Total")
+            });
+            Assert.Equal(50m, months.Rows.Single(r => (DateTime)r[0] == new DateTime(2023, 6, 1))[1]);
+
+            // A data source that the dictionary lacks is reported by name.
+            var error = Assert.Throws<StiDataException>(() => Stimulsoft.Data.Engine.StiDataCreator.Create(report.Dictionary,
+                new System.Collections.Generic.List<Stimulsoft.Base.Meters.IStiMeter> { new StiMeasureColumn("Sum(Invoices.Amount)", "Total") }));
+            Assert.Contains("Invoices", error.Message);
         }
 
         [Fact]

@@ -259,6 +259,36 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void TextElementWritesTheValuesOfItsMeasures()
+        {
+            SalesDashboard(out var dashboard, out _);
+            dashboard.Zoom = 1;
+            var text = new Stimulsoft.Dashboard.Components.Text.StiTextElement
+            {
+                Name = "Text1", Left = 1, Top = 8, Width = 4, Height = 1,
+                Text = "<b>Total:</b> {Total}"
+            };
+            text.Measures.Add(new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter("Sum(Sales.Amount)", "Total"));
+            dashboard.Components.Add(text);
+
+            // Exported, the text holds the sum of the amounts in place of its block.
+            var report = StiDashboardExportTools.ExportToReport(text, new StiPdfDashboardExportSettings());
+            var texts = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
+                .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString());
+            Assert.Contains("Total: 55", texts);
+
+            // Drawn by its painter, the text is written in dark ink.
+            using (var bitmap = PaintElement(text, out var rect))
+            {
+                var dark = 0;
+                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
+                Assert.True(dark > 20, $"{dark} dark pixels");
+            }
+        }
+
+        [Fact]
         public void DashboardIsSavedInMrtAndLoadsAgain()
         {
             var report = SalesDashboard(out _, out _);

@@ -41,6 +41,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
 
             if (element is StiShapeElement)
                 atom = new StiShapeAtom(element, rect, dataTable);
+            else if (element is Components.Text.StiTextElement)
+                atom = new StiTextAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

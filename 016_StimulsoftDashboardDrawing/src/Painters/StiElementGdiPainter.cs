@@ -51,7 +51,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             if (!component.IsEnabled)
                 PaintNotEnabled(g, contentRect, element);
-            else if (!IsDefined(component))
+            else if (component is Components.StiElement definedElement && !definedElement.IsDefined)
                 PaintNotDefined(g, contentRect.ToRectangleF(), element, zoom);
             else
                 PaintContent(g, contentRect, element);
@@ -65,7 +65,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         public abstract void PaintContent(Graphics g, RectangleD rect, IStiElement element);
 
         /// <summary>
-        /// True when the element has what it needs to show content (see StiElement.IsDefined).
+        /// True when the element has what it needs to show content (see StiElement.IsDefined); the drawing itself asks
+        /// the element (a text painter answers false here and still draws its text).
         /// </summary>
         public virtual bool IsDefined(StiComponent component)
         {

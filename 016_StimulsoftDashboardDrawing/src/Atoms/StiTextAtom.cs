@@ -1,0 +1,67 @@
+using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Components.Text;
+using StiTextElement = Stimulsoft.Dashboard.Components.Text.StiTextElement;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dashboard.Helpers;
+using Stimulsoft.Report.Dashboard.Styles;
+
+namespace Stimulsoft.Dashboard.Drawing.Atoms
+{
+    /// <summary>
+    /// The text of a text element: its plain text with each block that names a measure ("{Total}", by the measure's
+    /// unique name) replaced by the measure's value in the element's data, drawn in the element's fore color, wrapped
+    /// where its size mode wraps, right to left where it says so.
+    /// </summary>
+    public class StiTextAtom : StiElementAtom
+    {
+        #region Properties
+        public string Text { get; private set; }
+        #endregion
+
+        #region Methods
+        public override void Render()
+        {
+            var element = (StiTextElement)Element;
+            var text = element.GetSimpleText() ?? string.Empty;
+            var row = DataTable?.Rows.FirstOrDefault();
+
+            foreach (var pair in StiTextMeasureMeter.GetUniqueNames(element.Measures))
+            {
+                var index = DataTable?.Meters.IndexOf(pair.Value) ?? -1;
+                var value = row != null && index >= 0 && index < row.Length ? row[index] : null;
+                text = Regex.Replace(text, @"\{\s*" + Regex.Escape(pair.Key) + @"\s*\}", _ => value?.ToString() ?? string.Empty, RegexOptions.IgnoreCase);
+            }
+
+            Text = text;
+        }
+
+        public override void Paint(Graphics g)
+        {
+            if (string.IsNullOrEmpty(Text)) return;
+
+            var element = (StiTextElement)Element;
+            var scale = (float)StiElementScale.Factor(Element);
+            using (var font = new Font("Arial", 10 * scale))
+            using (var brush = new SolidBrush(StiDashboardStyleHelper.GetForeColor(Element)))
+            using (var format = new StringFormat())
+            {
+                if (element.SizeMode != StiTextSizeMode.Wrap)
+                    format.FormatFlags |= StringFormatFlags.NoWrap;
+                if (element.RightToLeft)
+                    format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+
+                g.DrawString(Text, font, brush, Location.ToRectangleF(), format);
+            }
+        }
+        #endregion
+
+        public StiTextAtom(IStiElement element, RectangleD location, StiDataTable dataTable)
+            : base(element, location, dataTable)
+        {
+        }
+    }
+}

@@ -42,6 +42,15 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
+        /// The identity in the program's own encrypted form, which is not written here (no encoder of the program's
+        /// hidden strings is made): it refuses, as the program's encryption does.
+        /// </summary>
+        public string GetEncrypt()
+        {
+            throw new NotSupportedException("The program's encryption is not available here.");
+        }
+
+        /// <summary>
         /// Returns the identity of this machine: its network name.
         /// </summary>
         public static string GetDefault()
@@ -52,6 +61,13 @@ namespace Stimulsoft.Base
 
         public StiCID()
         {
+        }
+
+        public StiCID(string machineGuid, string machineAddress, string machineName)
+        {
+            this.MachineGuid = machineGuid;
+            this.MachineAddress = machineAddress;
+            this.MachineName = machineName;
         }
 
         /// <summary>

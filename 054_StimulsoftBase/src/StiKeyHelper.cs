@@ -45,12 +45,13 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
-        /// True for a key in the form GenerateKey makes.
+        /// False only for a malformed key: an empty key is not malformed (the callers check that a key is given apart,
+        /// before or after this check), any other key must have the form GenerateKey makes.
         /// </summary>
         public static bool IsCorrectKey(this string key)
         {
             Guid guid;
-            return !IsEmptyKey(key) && Guid.TryParseExact(key, "N", out guid);
+            return IsEmptyKey(key) || Guid.TryParseExact(key, "N", out guid);
         }
 
         public static bool IsEqualKeys(string key1, string key2)

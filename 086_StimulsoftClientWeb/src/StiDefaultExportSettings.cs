@@ -70,7 +70,7 @@ namespace Stimulsoft.Client.Web
                             // Page ranges become a single string. Current becomes the page number,
                             // Pages becomes the range text such as "1-3", and any other range
                             // becomes the enum name.
-                            value = ((StiPagesRange)value).RangeType == StiRangeType.Current
+                            value = ((StiPagesRange)value).RangeType == StiRangeType.CurrentPage
                                 ? ((StiPagesRange)value).CurrentPage.ToString()
                                 : ((StiPagesRange)value).RangeType == StiRangeType.Pages ? ((StiPagesRange)value).PageRanges :((StiPagesRange)value).RangeType.ToString();
                         }

@@ -497,7 +497,7 @@ namespace Stimulsoft.Client.Web
                                 // Schedulers, report templates and snapshots share the generic
                                 // item handlers. Only the list call is filtered by item type, so
                                 // get, delete and save act on whatever item the key names.
-                                if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.Scheduler);
+                                if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.SchedulerItem);
                                 return StiRestItemCommands.Get(key, headerData);
                             }
                             if (method == HttpMethod.DELETE) return StiRestItemCommands.Delete(key, headerData);
@@ -515,7 +515,7 @@ namespace Stimulsoft.Client.Web
                         default:
                             if (method == HttpMethod.GET)
                             {
-                                if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.ReportTemplate);
+                                if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.ReportTemplateItem);
                                 return StiRestItemCommands.Get(key, headerData);
                             }
                             if (method == HttpMethod.DELETE) return StiRestItemCommands.Delete(key, headerData);
@@ -532,7 +532,7 @@ namespace Stimulsoft.Client.Web
 
                     if (method == HttpMethod.GET)
                     {
-                        if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.ReportSnapshot);
+                        if (string.IsNullOrWhiteSpace(key)) return StiRestItemCommands.FetchAll(headerData, StiItemIdent.ReportSnapshotItem);
                         return StiRestItemCommands.Get(key, headerData);
                     }
                     if (method == HttpMethod.DELETE) return StiRestItemCommands.Delete(key, headerData);

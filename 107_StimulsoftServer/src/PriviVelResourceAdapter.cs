@@ -116,9 +116,8 @@ namespace Stimulsoft.Server
 
         #region Ctor
 
-        internal PriviVelResourceAdapter()
+        internal PriviVelResourceAdapter() : this(StiServerConfig.Storage.DatabaseType)
         {
-
         }
 
         internal PriviVelResourceAdapter(PriviVelType databaseType)

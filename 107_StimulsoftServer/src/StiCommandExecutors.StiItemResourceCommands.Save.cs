@@ -59,7 +59,7 @@ namespace Stimulsoft.Server
                     };
 
                     // Cover mode overwrites the current version instead of adding a new one.
-                    command.ResultVersionKey = version.InsertContent(command.Resource, command.Type == StiItemResourceSaveType.Cover);
+                    command.ResultVersionKey = version.InsertContent(command.Resource, command.Type == StiItemResourceSaveType.Append);
 
                     // The state key is renewed after saving so that readers can see the item
                     // changed.

@@ -29,12 +29,13 @@ namespace Stimulsoft.Server
         }
 
         /// <summary>
-        /// A null ident falls back to the BI trial plan; an ident with no case below throws rather
+        /// A null ident (or Free, no licence) falls back to the BI trial plan; an ident with no case below throws rather
         /// than returning null.
         /// </summary>
         public static StiPlan GetPlan(StiPlanIdent? ident)
         {
-            if (ident == null)
+            // No licence key gives Free (StiServerLicenseKey.GetPlan): the server then runs as the BI trial.
+            if (ident == null || ident == StiPlanIdent.Free)
                 ident = StiPlanIdent.BITrial;
 
             // Always true after the fallback above; the throw below is reached only for unlisted

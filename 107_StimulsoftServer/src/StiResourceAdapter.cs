@@ -32,7 +32,7 @@ namespace Stimulsoft.Server
                     return new StiAzureFileStorageAdapter(null);
 
                 case StiBinaryStorageType.Database:
-                    // The parameterless constructor leaves the database type at its enum default.
+                    // The resources stand in the server's database (the configured database type).
                     return new PriviVelResourceAdapter();
 
                 case StiBinaryStorageType.File:

@@ -34,6 +34,6 @@ namespace Stimulsoft.Server.Objects
         File = FileSystem,
 
         // Members the server's callers name.
-        Memory = 5,
+        Memory = 6,
     }
 }

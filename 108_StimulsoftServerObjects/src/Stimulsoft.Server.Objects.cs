@@ -150,13 +150,13 @@ namespace Stimulsoft.Server.Objects
         DashboardsPython = 0x1000000,
 
         // Members the server's callers name.
-        DbsJs = 1,
-        DbsWeb = 2,
-        DbsWin = 4,
-        FxFlex = 8,
-        FxJava = 16,
-        FxJs = 32,
-        FxPhp = 64,
+        DbsJs = 33554432,
+        DbsWeb = 67108864,
+        DbsWin = 134217728,
+        FxFlex = 268435456,
+        FxJava = 536870912,
+        FxJs = 1073741824,
+        FxPhp = 2147483648,
     }
 }
 
@@ -193,7 +193,7 @@ namespace Stimulsoft.Server.Objects
         Zip,
 
         // Members the server's callers name.
-        Dll = 2,
+        Dll = 3,
     }
 }
 
@@ -245,30 +245,30 @@ namespace Stimulsoft.Server.Objects
         License,
 
         // Members the server's callers name.
-        DotNet_Designer_Mvc = 10,
-        DotNet_Designer_Mvc_Lite = 11,
-        DotNet_Viewer_Mvc = 12,
-        Ignored = 13,
-        Java_Dashboard_Designer = 14,
-        Java_Dashboard_Report = 15,
-        Java_Dashboard_Viewer = 16,
-        Java_Designer = 17,
-        Java_Designer_Fx = 18,
-        Java_Designer_Fx_Angular = 19,
-        Java_Designer_Fx_Angular_Community = 20,
-        Java_Designer_Fx_Community = 21,
-        Java_Designer_Fx_React = 22,
-        Java_Designer_Fx_React_Community = 23,
-        Java_Viewer = 24,
-        Java_Viewer_Fx = 25,
-        Java_Viewer_Fx_Angular = 26,
-        Java_Viewer_Fx_Core = 27,
-        Java_Viewer_Fx_Core_React = 28,
-        Java_Viewer_Fx_React = 29,
-        Node_Report = 30,
-        None = 31,
-        Obsolete = 32,
-        Php_Report = 33,
+        DotNet_Designer_Mvc = 39,
+        DotNet_Designer_Mvc_Lite = 40,
+        DotNet_Viewer_Mvc = 41,
+        Ignored = 42,
+        Java_Dashboard_Designer = 43,
+        Java_Dashboard_Report = 44,
+        Java_Dashboard_Viewer = 45,
+        Java_Designer = 46,
+        Java_Designer_Fx = 47,
+        Java_Designer_Fx_Angular = 48,
+        Java_Designer_Fx_Angular_Community = 49,
+        Java_Designer_Fx_Community = 50,
+        Java_Designer_Fx_React = 51,
+        Java_Designer_Fx_React_Community = 52,
+        Java_Viewer = 53,
+        Java_Viewer_Fx = 54,
+        Java_Viewer_Fx_Angular = 55,
+        Java_Viewer_Fx_Core = 56,
+        Java_Viewer_Fx_Core_React = 57,
+        Java_Viewer_Fx_React = 58,
+        Node_Report = 59,
+        None = 60,
+        Obsolete = 61,
+        Php_Report = 62,
     }
 }
 
@@ -281,7 +281,7 @@ namespace Stimulsoft.Server.Objects
         Registered,
 
         // Members the server's callers name.
-        Success = 2,
+        Success = 3,
     }
 }
 
@@ -304,10 +304,10 @@ namespace Stimulsoft.Server.Objects
         Server = 0x04,
 
         // Members the server's callers name.
-        Delta = 1,
-        Full = 2,
-        Solution = 4,
-        SolutionPart = 8,
+        Delta = 8,
+        Full = 16,
+        Solution = 32,
+        SolutionPart = 64,
     }
 }
 
@@ -325,10 +325,10 @@ namespace Stimulsoft.Server.Objects
         Developer,
 
         // Members the server's callers name.
-        Dashboards = 2,
-        Designer = 3,
-        Reports = 4,
-        Ultimate = 5,
+        Dashboards = 8,
+        Designer = 9,
+        Reports = 10,
+        Ultimate = 11,
     }
 }
 
@@ -386,38 +386,38 @@ namespace Stimulsoft.Server.Objects
         CloudAll,
 
         // Members the server's callers name.
-        DotNet_Designer_Flash = 31,
-        DotNet_Designer_Mvc = 32,
-        DotNet_Designer_Mvc_Lite = 33,
-        DotNet_Viewer_Flash = 34,
-        DotNet_Viewer_Mvc = 35,
-        Java_Dashboard_Designer = 36,
-        Java_Dashboard_Report = 37,
-        Java_Dashboard_Viewer = 38,
-        Java_Designer_Flash = 39,
-        Java_Designer_Html5 = 40,
-        Java_Designer_Js = 41,
-        Java_Designer_Js_Angular = 42,
-        Java_Designer_Js_Angular_Community = 43,
-        Java_Designer_Js_Community = 44,
-        Java_Designer_Js_React = 45,
-        Java_Designer_Js_React_Community = 46,
-        Java_Viewer_Flash = 47,
-        Java_Viewer_Html5 = 48,
-        Java_Viewer_Js = 49,
-        Java_Viewer_Js_Angular = 50,
-        Java_Viewer_Js_Core = 51,
-        Java_Viewer_Js_Core_React = 52,
-        Java_Viewer_Js_React = 53,
-        Lifetime = 54,
-        Node_Report = 55,
-        Php_Designer_Flash = 56,
-        Php_Report = 57,
-        Php_Viewer_Flash = 58,
-        ReportDesignerWhiteLabel = 59,
-        ReportViewerWhiteLabel = 60,
-        Reports = 61,
-        Yearly = 62,
+        DotNet_Designer_Flash = 48,
+        DotNet_Designer_Mvc = 49,
+        DotNet_Designer_Mvc_Lite = 50,
+        DotNet_Viewer_Flash = 51,
+        DotNet_Viewer_Mvc = 52,
+        Java_Dashboard_Designer = 53,
+        Java_Dashboard_Report = 54,
+        Java_Dashboard_Viewer = 55,
+        Java_Designer_Flash = 56,
+        Java_Designer_Html5 = 57,
+        Java_Designer_Js = 58,
+        Java_Designer_Js_Angular = 59,
+        Java_Designer_Js_Angular_Community = 60,
+        Java_Designer_Js_Community = 61,
+        Java_Designer_Js_React = 62,
+        Java_Designer_Js_React_Community = 63,
+        Java_Viewer_Flash = 64,
+        Java_Viewer_Html5 = 65,
+        Java_Viewer_Js = 66,
+        Java_Viewer_Js_Angular = 67,
+        Java_Viewer_Js_Core = 68,
+        Java_Viewer_Js_Core_React = 69,
+        Java_Viewer_Js_React = 70,
+        Lifetime = 71,
+        Node_Report = 72,
+        Php_Designer_Flash = 73,
+        Php_Report = 74,
+        Php_Viewer_Flash = 75,
+        ReportDesignerWhiteLabel = 76,
+        ReportViewerWhiteLabel = 77,
+        Reports = 78,
+        Yearly = 79,
     }
 }
 
@@ -438,7 +438,7 @@ namespace Stimulsoft.Server.Objects
         Viewer,
 
         // Members the server's callers name.
-        User = 2,
+        User = 8,
     }
 }
 
@@ -639,8 +639,8 @@ namespace Stimulsoft.Server.Objects
         Initial,
 
         // Members the server's callers name.
-        Page = 2,
-        Screen = 3,
+        Page = 7,
+        Screen = 8,
     }
 }
 
@@ -681,12 +681,13 @@ namespace Stimulsoft.Server.Objects
         LinkItem,
 
         // Members the server's callers name.
-        Data = 2,
-        NoSqlDatabase = 3,
-        OdbcDatabase = 4,
-        OleDatabase = 5,
-        SqlDatabase = 6,
-        StiItem = 7,
+        Data = 20,
+        NoSqlDatabase = 21,
+        OdbcDatabase = 22,
+        OleDatabase = 23,
+        SqlDatabase = 24,
+        StiItem = 25,
+        Account = 26,
     }
 }
 
@@ -697,9 +698,6 @@ namespace Stimulsoft.Server.Objects
     {
         Insert = 1,
         Append,
-
-        // Members the server's callers name.
-        Cover = 2,
     }
 }
 
@@ -713,7 +711,7 @@ namespace Stimulsoft.Server.Objects
         Deleted,
 
         // Members the server's callers name.
-        List = 2,
+        List = 4,
     }
 }
 
@@ -833,7 +831,7 @@ namespace Stimulsoft.Server.Objects
         Link,
 
         // Members the server's callers name.
-        StiCopy = 2,
+        StiCopy = 3,
     }
 }
 
@@ -908,19 +906,19 @@ namespace Stimulsoft.Server.Objects
         ActionComplete,
 
         // Members the server's callers name.
-        Action = 2,
-        Alert = 3,
-        Blue = 4,
-        Fine = 5,
-        Loader = 6,
-        Loading = 7,
-        Ok = 8,
-        Process = 9,
-        Processing = 10,
-        Progress = 11,
-        Scheduler = 12,
-        Server = 13,
-        Yellow = 14,
+        Action = 7,
+        Alert = 8,
+        Blue = 9,
+        Fine = 10,
+        Loader = 11,
+        Loading = 12,
+        Ok = 13,
+        Process = 14,
+        Processing = 15,
+        Progress = 16,
+        Scheduler = 17,
+        Server = 18,
+        Yellow = 19,
     }
 }
 
@@ -1039,7 +1037,7 @@ namespace Stimulsoft.Server.Objects
         StoredProcedure,
 
         // Members the server's callers name.
-        Table = 2,
+        Table = 3,
     }
 }
 
@@ -1058,9 +1056,9 @@ namespace Stimulsoft.Server.Objects
         Always,
 
         // Members the server's callers name.
-        Immediately = 2,
-        Never = 3,
-        SessionStart = 4,
+        Immediately = 9,
+        Never = 10,
+        SessionStart = 11,
     }
 }
 
@@ -1107,7 +1105,7 @@ namespace Stimulsoft.Server.Objects
         Json,
 
         // Members the server's callers name.
-        File,
+        File = 2,
     }
 }
 
@@ -1167,7 +1165,7 @@ namespace Stimulsoft.Server.Objects
         New = Insert,
 
         // Members the server's callers name.
-        Save = 2,
+        Save = 3,
     }
 }
 
@@ -1228,8 +1226,8 @@ namespace Stimulsoft.Server.Objects
         Pause = Stopped,
 
         // Members the server's callers name.
-        Stopping = 2,
-        WorkInProcess = 3,
+        Stopping = 3,
+        WorkInProcess = 4,
     }
 }
 
@@ -1294,27 +1292,27 @@ namespace Stimulsoft.Server.Objects
         SystemWorkerBinaryStorage,
 
         // Members the server's callers name.
-        AzureRedis,
-        AzureServiceBus,
-        BinaryStorage,
-        Database,
-        Navigator,
-        Redis,
-        ServiceBus,
-        System,
-        SystemAppDataStorage,
-        SystemDatabase,
-        SystemHandler,
-        SystemQueue,
-        SystemStream,
-        SystemWorker,
-        Web,
-        WebAppDataStorage,
-        WebDatabase,
-        WebDesignerHandler,
-        WebQueue,
-        WebStream,
-        WebWorker,
+        AzureRedis = 8,
+        AzureServiceBus = 9,
+        BinaryStorage = 10,
+        Database = 11,
+        Navigator = 12,
+        Redis = 13,
+        ServiceBus = 14,
+        System = 15,
+        SystemAppDataStorage = 16,
+        SystemDatabase = 17,
+        SystemHandler = 18,
+        SystemQueue = 19,
+        SystemStream = 20,
+        SystemWorker = 21,
+        Web = 22,
+        WebAppDataStorage = 23,
+        WebDatabase = 24,
+        WebDesignerHandler = 25,
+        WebQueue = 26,
+        WebStream = 27,
+        WebWorker = 28,
     }
 }
 
@@ -1336,11 +1334,11 @@ namespace Stimulsoft.Server.Objects
         InternalService = SqlQueue,
 
         // Members the server's callers name.
-        Queue = 3,
-        Redis = 4,
-        RedisCache = 5,
-        ServiceBus = 6,
-        ServiceBusRedis = 7,
+        Queue = 4,
+        Redis = 5,
+        RedisCache = 6,
+        ServiceBus = 7,
+        ServiceBusRedis = 8,
     }
 }
 
@@ -1362,7 +1360,8 @@ namespace Stimulsoft.Server.Objects
         WorkspaceUsers,
 
         // Members the server's callers name.
-        Emailed = 2,
+        Emailed = 11,
+        ReadAndWrite = 12,
     }
 }
 
@@ -1431,10 +1430,10 @@ namespace Stimulsoft.Server.Objects
         SqlTable,
 
         // Members the server's callers name.
-        Azure = 3,
-        Cache = 4,
-        Redis = 5,
-        ServiceBus = 6,
+        Azure = 4,
+        Cache = 5,
+        Redis = 6,
+        ServiceBus = 7,
     }
 }
 
@@ -1482,10 +1481,10 @@ namespace Stimulsoft.Server.Objects
         Processors,
 
         // Members the server's callers name.
-        Created = 2,
-        Ready = 3,
-        FindResult = 4,
-        TaskFind = 5,
+        Created = 4,
+        Ready = 5,
+        FindResult = 6,
+        TaskFind = 7,
     }
 }
 
@@ -1636,7 +1635,7 @@ namespace Stimulsoft.Server.Objects
         Save,
 
         // Members the server's callers name.
-        Change = 2,
+        Change = 8,
     }
 }
 
@@ -1698,8 +1697,8 @@ namespace Stimulsoft.Server.Objects
         Disabled,
 
         // Members the server's callers name.
-        Active = 2,
-        License = 3,
-        TrialWithoutNewsletters = 4,
+        Active = 6,
+        License = 7,
+        TrialWithoutNewsletters = 8,
     }
 }

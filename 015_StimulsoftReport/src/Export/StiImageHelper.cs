@@ -196,6 +196,34 @@ namespace Stimulsoft.Report.Helpers
         /// <summary>
         /// Returns whether the bytes are an SVG image.
         /// </summary>
+        public static bool IsBmp(byte[] bytes)
+        {
+            return bytes != null && bytes.Length > 2 && bytes[0] == 'B' && bytes[1] == 'M';
+        }
+
+        public static bool IsJpeg(byte[] bytes)
+        {
+            return bytes != null && bytes.Length > 3 && bytes[0] == 0xFF && bytes[1] == 0xD8 && bytes[2] == 0xFF;
+        }
+
+        public static bool IsGif(byte[] bytes)
+        {
+            return bytes != null && bytes.Length > 4 && bytes[0] == 'G' && bytes[1] == 'I' && bytes[2] == 'F' && bytes[3] == '8';
+        }
+
+        public static bool IsPng(byte[] bytes)
+        {
+            return bytes != null && bytes.Length > 8 && bytes[0] == 0x89 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
+        }
+
+        /// <summary>
+        /// Whether the bytes are an image of a kind that the program reads (PNG, JPEG, GIF, BMP, metafile, SVG).
+        /// </summary>
+        public static bool IsImage(byte[] bytes)
+        {
+            return IsPng(bytes) || IsJpeg(bytes) || IsGif(bytes) || IsBmp(bytes) || IsMetafile(bytes) || IsSvg(bytes);
+        }
+
         public static bool IsSvg(byte[] bytes)
         {
             return StiSvgHelper.IsSvg(bytes);

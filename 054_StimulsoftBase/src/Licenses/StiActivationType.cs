@@ -16,6 +16,7 @@ namespace Stimulsoft.Base.Licenses
         Standart,
 
         // Members the server's callers name.
-        Online = 3,
+        Online = 6,
+        CID = 7,
     }
 }

@@ -15,6 +15,7 @@ namespace Stimulsoft.Base.Licenses
         Text,
 
         // Members the server's callers name.
-        Full = 3,
+        Full = 5,
+        Standard = 6,
     }
 }

@@ -18,7 +18,7 @@ namespace Stimulsoft.Client.Web.NavigatorActions
     using Stimulsoft.Server;
     using Stimulsoft.Server.Connect;
     using Stimulsoft.Server.Objects;
-    using Stimulsoft.Server.Objects.StiItemCommands;
+    using static Stimulsoft.Server.Objects.StiItemCommands;
 
     internal static class StiNavigatorFileActions
     {

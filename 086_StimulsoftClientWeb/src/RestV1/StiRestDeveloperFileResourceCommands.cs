@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Client.Web.NavigatorActions;
 using Stimulsoft.Report;
-using Stimulsoft.Report.WebDesign;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
 

@@ -41,11 +41,11 @@ namespace Stimulsoft.Client.Web.RestV1
 
             // The filter is overwritten after the header is applied, so the header cannot change
             // it and the Folder check below always passes.
-            command.Options = new StiItemOptions() { FilterIdent = StiItemIdent.Report };
+            command.Options = new StiItemOptions() { FilterIdent = StiItemIdent.ReportTemplateItem };
             var result = StiCommandToServer.RunCommand(command) as StiItemCommands.FetchAll;
 
-            if (result != null && result.ResultSuccess && result.ResultItems != null && result.ResultItems.Count > 0 && command.Options != null && command.Options.FilterIdent != StiItemIdent.Folder)
-                result.ResultItems.Remove(result.ResultItems.Find(a => a.Ident == StiItemIdent.Folder));
+            if (result != null && result.ResultSuccess && result.ResultItems != null && result.ResultItems.Count > 0 && command.Options != null && command.Options.FilterIdent != StiItemIdent.FolderItem)
+                result.ResultItems.Remove(result.ResultItems.Find(a => a.Ident == StiItemIdent.FolderItem));
 
             return result;
         }
@@ -121,7 +121,7 @@ namespace Stimulsoft.Client.Web.RestV1
                         JsonConvert.PopulateObject(headerData, commandItemResource);
 
                     commandItemResource.ItemKey = newItemKey;
-                    commandItemResource.Type = StiItemResourceSaveType.Main;
+                    commandItemResource.Type = StiItemResourceSaveType.Insert;
                     commandItemResource.VersionKey = versionKey;
 
                     // The body is parsed a second time to read Resource as Base64 text; invalid
@@ -160,7 +160,7 @@ namespace Stimulsoft.Client.Web.RestV1
 
                     commandItemResource.ItemKey = key;
                     // MainAndRestore is used for updates, while a new item gets Main.
-                    commandItemResource.Type = StiItemResourceSaveType.MainAndRestore;
+                    commandItemResource.Type = StiItemResourceSaveType.Insert;
 
                     dynamic item = JToken.Parse(postData);
                     if (item != null)

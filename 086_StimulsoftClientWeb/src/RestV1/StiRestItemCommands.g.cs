@@ -1,7 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiItemCommands;
+using static Stimulsoft.Server.Objects.StiItemCommands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,14 +19,14 @@ namespace Stimulsoft.Client.Web.RestV1
             var saveCommand = new Save();
 
             if (!string.IsNullOrEmpty(postData))
-                Base.Json.JsonConvert.PopulateObject(postData, saveCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(postData, saveCommand);
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, saveCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, saveCommand);
 
             if (method == HttpMethod.PUT)
             {
-                dynamic headerObj = Base.Json.Linq.JToken.Parse(headerData);
+                dynamic headerObj = Newtonsoft.Json.Linq.JToken.Parse(headerData);
 
                 if (headerObj.destinationitemkey != null)
                 {
@@ -57,10 +57,10 @@ namespace Stimulsoft.Client.Web.RestV1
                         if (item != null)
                         {
                             if (!string.IsNullOrEmpty(postData))
-                                Base.Json.JsonConvert.PopulateObject(postData, item);
+                                Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
                             if (!string.IsNullOrEmpty(headerData))
-                                Base.Json.JsonConvert.PopulateObject(headerData, item);
+                                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, item);
 
                             item.Key = getCommand.ResultItem.Key;
                             saveCommand.Items = new List<StiItem> { item };
@@ -78,7 +78,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var deleteCommand = new Delete();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, deleteCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, deleteCommand);
 
             if (key != null)
                 deleteCommand.ItemKeys = new List<string> { key };
@@ -91,7 +91,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var fetchCommand = new FetchAll();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, fetchCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, fetchCommand);
 
             if (filteredIdent != null)
             {
@@ -99,7 +99,7 @@ namespace Stimulsoft.Client.Web.RestV1
             }
             else
             {
-                dynamic headerObj = Base.Json.Linq.JToken.Parse(headerData);
+                dynamic headerObj = Newtonsoft.Json.Linq.JToken.Parse(headerData);
                 if (headerObj.filterident != null)
                 {
                     string strFilterIdent = headerObj.filterident;
@@ -127,16 +127,16 @@ namespace Stimulsoft.Client.Web.RestV1
             var saveCommand = new Save();
 
             if (!string.IsNullOrEmpty(postData))
-                Base.Json.JsonConvert.PopulateObject(postData, saveCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(postData, saveCommand);
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, saveCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, saveCommand);
 
             StiItem attachableItem = null;
 
             if (method == HttpMethod.PUT)
             {
-                dynamic headerObj = Base.Json.Linq.JToken.Parse(headerData);
+                dynamic headerObj = Newtonsoft.Json.Linq.JToken.Parse(headerData);
 
                 if (headerObj.destinationitemkey != null)
                 {
@@ -183,10 +183,10 @@ namespace Stimulsoft.Client.Web.RestV1
                         if (item != null)
                         {
                             if (!string.IsNullOrEmpty(postData))
-                                Base.Json.JsonConvert.PopulateObject(postData, item);
+                                Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
                             if (!string.IsNullOrEmpty(headerData))
-                                Base.Json.JsonConvert.PopulateObject(headerData, item);
+                                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, item);
 
                             item.Key = getCommand.ResultItem.Key;
                             saveCommand.Items = new List<StiItem> { item };
@@ -204,7 +204,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var refreshCommand = new RefreshShareUrl();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, refreshCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, refreshCommand);
 
             refreshCommand.ItemKey = key;
 
@@ -219,12 +219,12 @@ namespace Stimulsoft.Client.Web.RestV1
                 return shareCmd.MakeWrongResult("PUT or DELETE method is required.");
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, shareCmd);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, shareCmd);
 
             if (method == HttpMethod.PUT)
             {
                 if (!string.IsNullOrEmpty(postData))
-                    Base.Json.JsonConvert.PopulateObject(postData, shareCmd);
+                    Newtonsoft.Json.JsonConvert.PopulateObject(postData, shareCmd);
                 else
                     shareCmd.ShareLevel = StiShareLevel.ReadAndWrite;
             }
@@ -239,7 +239,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var getCmd = new GetShareInfo();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, getCmd);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, getCmd);
 
             getCmd.ItemKey = key;
 
@@ -251,7 +251,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var getCommand = new Get();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, getCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, getCommand);
 
             getCommand.ItemKey = key;
 
@@ -263,7 +263,7 @@ namespace Stimulsoft.Client.Web.RestV1
             var saveCommand = new Save();
 
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, saveCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, saveCommand);
 
             if (method == HttpMethod.POST)
             {
@@ -273,7 +273,7 @@ namespace Stimulsoft.Client.Web.RestV1
                     var postItem = $"{{'Items':[{postData ?? string.Empty}]}}";
 
                     if (!string.IsNullOrEmpty(postItem))
-                        Base.Json.JsonConvert.PopulateObject(postItem, saveCommand);
+                        Newtonsoft.Json.JsonConvert.PopulateObject(postItem, saveCommand);
 
                     if (saveCommand.Items.Count == 0)
                         return saveCommand.MakeWrongResult(StiNotice.IsNotFound("Item"));
@@ -290,7 +290,7 @@ namespace Stimulsoft.Client.Web.RestV1
             if (item != null)
             {
                 if (!string.IsNullOrEmpty(postData))
-                    Base.Json.JsonConvert.PopulateObject(postData, item);
+                    Newtonsoft.Json.JsonConvert.PopulateObject(postData, item);
 
                 item.Key = strItem.ResultItem.Key;
                 saveCommand.Items = new List<StiItem> { item };

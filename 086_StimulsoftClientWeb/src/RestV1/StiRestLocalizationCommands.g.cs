@@ -1,6 +1,6 @@
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiLocalizationCommands;
+using static Stimulsoft.Server.Objects.StiLocalizationCommands;
 
 namespace Stimulsoft.Client.Web.RestV1
 {
@@ -12,7 +12,7 @@ namespace Stimulsoft.Client.Web.RestV1
         {
             var getListCommand = new GetList();
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, getListCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, getListCommand);
 
             return StiCommandToServer.RunCommand(getListCommand);
         }
@@ -21,7 +21,7 @@ namespace Stimulsoft.Client.Web.RestV1
         {
             var getCommand = new Get();
             if (!string.IsNullOrEmpty(headerData))
-                Base.Json.JsonConvert.PopulateObject(headerData, getCommand);
+                Newtonsoft.Json.JsonConvert.PopulateObject(headerData, getCommand);
 
             if (!string.IsNullOrEmpty(name))
                 getCommand.Name = name;

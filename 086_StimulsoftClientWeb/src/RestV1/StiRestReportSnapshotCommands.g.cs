@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Stimulsoft.Server;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiReportCommands;
+using static Stimulsoft.Server.Objects.StiReportCommands;
 
 namespace Stimulsoft.Client.Web.RestV1
 {

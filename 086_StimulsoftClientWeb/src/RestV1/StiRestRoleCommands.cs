@@ -4,7 +4,7 @@ namespace Stimulsoft.Client.Web.RestV1
     using Newtonsoft.Json;
     using Stimulsoft.Server;
     using Stimulsoft.Server.Objects;
-    using Stimulsoft.Server.Objects.StiRoleCommands;
+    using static Stimulsoft.Server.Objects.StiRoleCommands;
 
     internal static class StiRestRoleCommands
     {

@@ -3,7 +3,7 @@ namespace Stimulsoft.Client.Web.RestV1
     using Newtonsoft.Json;
     using Stimulsoft.Server;
     using Stimulsoft.Server.Objects;
-    using Stimulsoft.Server.Objects.StiSchedulerCommands;
+    using static Stimulsoft.Server.Objects.StiSchedulerCommands;
 
     internal static class StiRestSchedulerCommands
     {

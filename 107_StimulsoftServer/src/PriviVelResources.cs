@@ -7,17 +7,22 @@ using Stimulsoft.Server.Objects;
 namespace Stimulsoft.Server
 {
     /// <summary>
-    /// The binary resources kept in the database: one row a resource, by its partition and key, with
+    /// The binary resources kept in the database: a table a partition ("Resources-items", "Resources-report-metrics"…,
+    /// since one key, an item version's, names a resource in several partitions), one row a resource by its key, with
     /// its content, size and check sum.
     /// </summary>
     internal class PriviVelResources : StiTable<PriviVelResource>
     {
         #region Fields
         private static readonly Dictionary<PriviVelType, PriviVelResources> tables = new Dictionary<PriviVelType, PriviVelResources>();
+
+        private readonly Dictionary<string, PriviVelResources> partitions = new Dictionary<string, PriviVelResources>();
+
+        private string partition;
         #endregion
 
         #region Properties
-        public override string Name => "Resources";
+        public override string Name => partition == null ? "Resources" : $"Resources-{partition}";
         #endregion
 
         #region Methods
@@ -32,9 +37,23 @@ namespace Stimulsoft.Server
             }
         }
 
+        /// <summary>
+        /// The table of the partition.
+        /// </summary>
+        private PriviVelResources Of(string partitionKey)
+        {
+            lock (partitions)
+            {
+                if (!partitions.TryGetValue(partitionKey ?? string.Empty, out var table))
+                    partitions[partitionKey ?? string.Empty] = table = new PriviVelResources { DatabaseType = DatabaseType, partition = partitionKey ?? string.Empty };
+
+                return table;
+            }
+        }
+
         private StiQuery Select(string partitionKey, string key)
         {
-            return PriviVel.SelectQuery(this).Where("PartitionKey", partitionKey).Where(StiNameH.Key, key);
+            return PriviVel.SelectQuery(Of(partitionKey)).Where(StiNameH.Key, key);
         }
 
         private PriviVelResource GetResource(string partitionKey, string key)
@@ -48,7 +67,7 @@ namespace Stimulsoft.Server
             resource.Resource = content;
             resource.Size = content?.Length ?? 0;
             resource.CheckSum = StiCheckSumHelper.Calculate(content);
-            Save(resource);
+            Of(partitionKey).Save(resource);
         }
 
         public void Append(string partitionKey, string key, byte[] content)
@@ -82,7 +101,7 @@ namespace Stimulsoft.Server
 
         public int GetCount(string partitionKey)
         {
-            return PriviVel.SelectQuery(this).Where("PartitionKey", partitionKey).Count();
+            return PriviVel.SelectQuery(Of(partitionKey)).Count();
         }
 
         public bool Exists(string partitionKey, string key)
@@ -92,22 +111,22 @@ namespace Stimulsoft.Server
 
         public bool ExistsPartition(string partitionKey)
         {
-            return PriviVel.SelectQuery(this).Where("PartitionKey", partitionKey).Any();
+            return PriviVel.SelectQuery(Of(partitionKey)).Any();
         }
 
         public List<string> FetchAll(string partitionKey)
         {
-            return PriviVel.SelectQuery(this).Where("PartitionKey", partitionKey).FetchAll<PriviVelResource>().Select(r => r.Key).ToList();
+            return PriviVel.SelectQuery(Of(partitionKey)).FetchAll<PriviVelResource>().Select(r => r.Key).ToList();
         }
 
         public void Delete(string partitionKey, string key)
         {
-            PriviVel.DeleteQuery(this).Where("PartitionKey", partitionKey).Where(StiNameH.Key, key).Execute();
+            PriviVel.DeleteQuery(Of(partitionKey)).Where(StiNameH.Key, key).Execute();
         }
 
         public void DeletePartition(string partitionKey)
         {
-            PriviVel.DeleteQuery(this).Where("PartitionKey", partitionKey).Execute();
+            PriviVel.DeleteQuery(Of(partitionKey)).Execute();
         }
         #endregion
     }

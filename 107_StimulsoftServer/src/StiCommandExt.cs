@@ -94,12 +94,15 @@ namespace Stimulsoft.Server
         /// result.
         /// </summary>
         /// <summary>
-        /// Marks the end of a task command's run in the commands log, whatever its outcome (MakeFine or MakeWrong has
-        /// set it).
+        /// Marks the end of a task command's run, whatever its outcome (MakeFine or MakeWrong has set it): in the
+        /// commands log and in the task's manifest, which the clients' status requests read; a command that a task
+        /// started (TaskOwner) shares its owner's manifest, which the owner finishes.
         /// </summary>
         internal static void MakeFinished(this Stimulsoft.Server.Objects.StiTaskCommand command)
         {
             StiLog.Commands.WriteInformation("Commands.{0}...finished", command.ToString(false));
+            if (command.TaskOwner == null)
+                StiTaskManifestExt.MakeFinished((Stimulsoft.Server.Objects.IStiTaskCommand)command);
         }
 
         internal static void MakeFine(this Stimulsoft.Server.Objects.StiCommand command, bool isLogging = true)

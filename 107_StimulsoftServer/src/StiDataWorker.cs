@@ -367,16 +367,16 @@ namespace Stimulsoft.Server
             }
 
             /// <summary>
-            /// Only table and query items can opt out of caching with RefreshFrequency.Never; all
+            /// Only table and query items can opt out of caching with RefreshFrequency.Always; all
             /// other item kinds always use the cache.
             /// </summary>
             private static bool AllowUseCache(StiItem item)
             {
                 if (item is StiDataTableItem)
-                    return ((StiDataTableItem)item).RefreshFrequency != StiRefreshFrequency.Never;
+                    return ((StiDataTableItem)item).RefreshFrequency != StiRefreshFrequency.Always;
 
                 if (item is StiDataQueryItem)
-                    return ((StiDataQueryItem)item).RefreshFrequency != StiRefreshFrequency.Never;
+                    return ((StiDataQueryItem)item).RefreshFrequency != StiRefreshFrequency.Always;
 
                 return true;
             }

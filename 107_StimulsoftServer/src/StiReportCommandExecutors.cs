@@ -1085,7 +1085,7 @@ namespace Stimulsoft.Server
 
             private static bool AllowUseCache(StiReportTemplateItem item)
             {
-                return item.RefreshFrequency != StiRefreshFrequency.Never;
+                return item.RefreshFrequency != StiRefreshFrequency.Always;
             }
         }
     }

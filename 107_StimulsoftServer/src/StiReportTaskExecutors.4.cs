@@ -394,21 +394,21 @@ namespace Stimulsoft.Server
             }
 
             /// <summary>
-            /// Templates that refresh immediately never reuse cached results.
+            /// Templates that refresh always never reuse cached results.
             /// </summary>
             protected static bool AllowUseCache(StiReportTemplateItem item)
             {
-                return item.RefreshFrequency != StiRefreshFrequency.Immediately;
+                return item.RefreshFrequency != StiRefreshFrequency.Always;
             }
 
             /// <summary>
-            /// Defaults to SessionStart; only data table and data query items supply their own
+            /// Defaults to Once; only data table and data query items supply their own
             /// refresh frequency. A template item passed in here therefore always gets the
-            /// SessionStart time.
+            /// Once time.
             /// </summary>
             private static TimeSpan? GetReportSnapshotCacheTime(StiItem item)
             {
-                var refreshFrequency = StiRefreshFrequency.SessionStart;
+                var refreshFrequency = StiRefreshFrequency.Once;
 
                 var dataTable = item as StiDataTableItem;
 

@@ -82,11 +82,13 @@ namespace Stimulsoft.Server
         /// error next to ResultSuccess = true.
         /// </summary>
         /// <summary>
-        /// Marks the end of a task's run in the tasks log, whatever its outcome (MakeFine or MakeWrong has set it).
+        /// Marks the end of a task's run, whatever its outcome (MakeFine or MakeWrong has set it): in the tasks log and
+        /// in the task's manifest, which the clients' status requests read.
         /// </summary>
         internal static void MakeFinished(this StiTask task)
         {
             StiLog.Tasks.WriteInformation("Tasks.{0}...finished", task);
+            StiTaskManifestExt.MakeFinished(task);
         }
 
         internal static void MakeFine(this StiTask task, bool isLogging = true)

@@ -1053,12 +1053,7 @@ namespace Stimulsoft.Server.Objects
         Each4Hours,
         EachHalfDay,
         EachDay,
-        Always,
-
-        // Members the server's callers name.
-        Immediately = 9,
-        Never = 10,
-        SessionStart = 11,
+        Always
     }
 }
 

@@ -25,7 +25,7 @@ namespace Stimulsoft.Server.Objects.DraleBex
 
         public sealed class CheckIntTextAndExpression : StiAIAction
         {
-            public override StiAIButtonActionId ActionId => StiAIButtonActionId.CheckIntTextAndExpression;
+            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixIntTextAndExpression;
             public override string UserMessage => "Check the current expression for correctness.";
 
             public override string GetAIMessage(object param)
@@ -47,7 +47,7 @@ namespace Stimulsoft.Server.Objects.DraleBex
 
         public sealed class CheckTextAndExpression : StiAIAction
         {
-            public override StiAIButtonActionId ActionId => StiAIButtonActionId.CheckTextAndExpression;
+            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixTextAndExpression;
             public override string UserMessage => "Check the current expression for correctness.";
 
             public override string GetAIMessage(object param)
@@ -133,7 +133,7 @@ namespace Stimulsoft.Server.Objects.DraleBex
 
         public sealed class FixOnlyExpression : StiAIAction
         {
-            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixOnlyExpression;
+            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixExpression;
             public override string UserMessage => "Check the current expression and correct the errors.";
 
             public override string GetAIMessage(object param)
@@ -144,7 +144,7 @@ namespace Stimulsoft.Server.Objects.DraleBex
 
         public sealed class FixSqlConnectionQuery : StiAIAction
         {
-            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixSqlConnectionQuery;
+            public override StiAIButtonActionId ActionId => StiAIButtonActionId.FixConnectionString;
             public override string UserMessage => "Fix the connection string.";
 
             public override string GetAIMessage(object param)
@@ -180,7 +180,7 @@ namespace Stimulsoft.Server.Objects.DraleBex
 
         public sealed class ShowExamplesSqlConnectionQuery : StiAIAction
         {
-            public override StiAIButtonActionId ActionId => StiAIButtonActionId.ShowExamplesSqlConnectionQuery;
+            public override StiAIButtonActionId ActionId => StiAIButtonActionId.ShowExamplesConnectionString;
             public override string UserMessage => "Show examples of connection strings.";
 
             /// <summary>

@@ -540,7 +540,7 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
                 sb.AppendLine("function showButtons() {");
                 // querySelector affects only the first element with the buttons panel class. Other
                 // panels stay hidden.
-                sb.AppendFormat("document.querySelector('.{0}').style.display = 'block';", StiAIHtmlStyles.ButtonsPanel.GetStyleName(buttonStyle: true));
+                sb.AppendFormat("document.querySelector('.{0}').style.display = 'block';", StiAIHtmlStyles.ButtonsPanel.GetStyleName(true));
                 sb.AppendLine();
 
                 sb.AppendFormat("document.querySelectorAll('.{0}').forEach(function (button) {{", StiAIHtmlStyles.Button.StyleName);
@@ -608,7 +608,7 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
                 // That element must exist on the page.
                 sb.AppendLine("function showProgress() {");
                 sb.AppendLine("var progress = document.getElementById('progress');");
-                sb.AppendFormat("progress.className = \"{0}\";", StiAIHtmlStyles.ProgressEllipse.GetStyleName());
+                sb.AppendFormat("progress.className = \"{0}\";", StiAIHtmlStyles.ProgressEllipse.GetStyleName(false));
                 sb.AppendLine();
                 sb.AppendLine("scrollToBottom();");
                 sb.AppendLine("}");

@@ -80,5 +80,20 @@ namespace Stimulsoft.Report.Web.Tests
             var answer = WebHost.Instance.Request("mobile.axd", "stimulsoft_mobileviewer=mobile&stimulsoft_key=none&stimulsoft_action=NextPage", null);
             Assert.Contains("not in the cache", answer.Text);
         }
+        [Fact]
+        public void TheMobileDesignerOpensAndSavesATemplate()
+        {
+            var page = WebHost.Instance.Request("mobiledesigner.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            var query = $"stimulsoft_mobiledesigner=mobiledesigner&stimulsoft_key={key}&stimulsoft_action=";
+
+            var opened = WebHost.Instance.Request("mobiledesigner.axd", query + "OpenReport", null);
+            Assert.Contains("Orders of {Customer}", opened.Text);
+
+            var changed = opened.Text.Replace("Orders of {Customer}", "Orders by {Customer}");
+            var saved = WebHost.Instance.Request("mobiledesigner.axd", query + "SaveReport",
+                "stimulsoft_report=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(changed))));
+            Assert.Contains("Orders by {Customer}", saved.Text);
+        }
     }
 }

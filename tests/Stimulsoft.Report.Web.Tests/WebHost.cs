@@ -54,6 +54,7 @@ namespace Stimulsoft.Report.Web.Tests
                     "<httpHandlers>" +
                     $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"designer.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"mobiledesigner.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileDesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");

@@ -7,11 +7,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {
@@ -60,7 +58,7 @@ namespace Stimulsoft.Report.MvcMobile
 			literal.Text = this.caption;
 			row.Cells.Add(cellLabel);
 
-			Stimulsoft.Base.Drawing.StiJavascript javaScript = new Stimulsoft.Base.Drawing.StiJavascript();
+			StiJavascript javaScript = new StiJavascript();
             // jsObject is followed directly by "AddControl", so it must include its own trailing
             // member accessor.
             javaScript.Text = this.options.jsObject + "AddControl('" + checkBox.ID + "', 'ExportCheckBox')";

@@ -7,11 +7,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {
@@ -77,7 +75,7 @@ namespace Stimulsoft.Report.MvcMobile
             cell2.Style.Add("padding", "0 6px 0 6px");
             cell2.Controls.Add(repeater);
 
-            Stimulsoft.Base.Drawing.StiJavascript javaScript = new Stimulsoft.Base.Drawing.StiJavascript();
+            StiJavascript javaScript = new StiJavascript();
             javaScript.Text = this.options.jsObject + "AddControl('" + this.ID + "', 'ExportGroupBox')";
             cell2.Controls.Add(javaScript);
         }

@@ -7,11 +7,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {
@@ -70,7 +68,7 @@ namespace Stimulsoft.Report.MvcMobile
 			textBox.CssClass = "stiExportTextBoxes";
 			cellTextBox.Controls.Add(textBox);
 
-			Stimulsoft.Base.Drawing.StiJavascript javaScript = new Stimulsoft.Base.Drawing.StiJavascript();
+			StiJavascript javaScript = new StiJavascript();
             javaScript.Text = this.options.jsObject + "AddControl('" + textBox.ID + "', 'ExportTextBox')";
             cellTextBox.Controls.Add(javaScript);
         }

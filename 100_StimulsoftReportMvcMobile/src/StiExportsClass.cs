@@ -16,6 +16,7 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Engine;
+using Stimulsoft.Report.Web;
 
 
 
@@ -456,22 +457,22 @@ namespace Stimulsoft.Report.MvcMobile
 
             if ((bool)GetSettingsValue(security, "AllowPrintDocument"))
             {
-                settings.UserAccessPrivileges |= StiUserAccessPrivileges.Print;
+                settings.UserAccessPrivileges |= StiUserAccessPrivileges.PrintDocument;
             }
 
             if ((bool)GetSettingsValue(security, "AllowModifyContents"))
             {
-                settings.UserAccessPrivileges |= StiUserAccessPrivileges.Modify;
+                settings.UserAccessPrivileges |= StiUserAccessPrivileges.ModifyContents;
             }
 
             if ((bool)GetSettingsValue(security, "AllowCopyTextAndGraphics"))
             {
-                settings.UserAccessPrivileges |= StiUserAccessPrivileges.Copy;
+                settings.UserAccessPrivileges |= StiUserAccessPrivileges.CopyTextAndGraphics;
             }
 
             if ((bool)GetSettingsValue(security, "AllowAddOrModifyTextAnnotations"))
             {
-                settings.UserAccessPrivileges |= StiUserAccessPrivileges.Annotations;
+                settings.UserAccessPrivileges |= StiUserAccessPrivileges.AddOrModifyTextAnnotations;
             }
 
             // The key length is read from inside the security group, not the top level.

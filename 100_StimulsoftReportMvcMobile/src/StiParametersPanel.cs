@@ -7,11 +7,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {
@@ -116,7 +114,7 @@ namespace Stimulsoft.Report.MvcMobile
 			#endregion
 
 			#region executeScript
-			Stimulsoft.Base.Drawing.StiJavascript javaScript = new Stimulsoft.Base.Drawing.StiJavascript();
+			StiJavascript javaScript = new StiJavascript();
             // Registers the panel with the client object "js" + ViewerID. That object must already
             // exist when this inline script runs.
             javaScript.Text = "js" + options.ViewerID + ".AddControl('" + this.ID + "', 'ParametersPanel')";

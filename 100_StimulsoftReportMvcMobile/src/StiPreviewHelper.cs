@@ -8,7 +8,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.StaticFile;
 using System.Drawing.Imaging;
 using System.Web.UI;
 using Stimulsoft.Base;

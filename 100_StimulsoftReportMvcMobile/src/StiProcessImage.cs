@@ -7,11 +7,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {

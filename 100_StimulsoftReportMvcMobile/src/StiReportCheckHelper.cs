@@ -13,13 +13,13 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.StaticFile;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Components.TextFormats;
 using System.Reflection;
 using System.Linq;
+using StiAction = Stimulsoft.Report.Check.StiAction;
 
 namespace Stimulsoft.Report.MvcMobile
 {

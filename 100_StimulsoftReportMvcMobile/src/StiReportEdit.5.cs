@@ -23,8 +23,6 @@ using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Styles;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Gauge.Linear;
-using Stimulsoft.Report.Gauge.Radial;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Engine;

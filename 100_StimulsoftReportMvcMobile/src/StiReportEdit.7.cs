@@ -6,7 +6,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Blend;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.MvcMobile

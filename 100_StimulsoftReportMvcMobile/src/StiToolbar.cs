@@ -8,11 +8,9 @@ using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Helpers;
 using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Options;
 using Stimulsoft.Base.Drawing;
 using System.Drawing;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Preview;
 
 namespace Stimulsoft.Report.MvcMobile
 {
@@ -304,7 +302,7 @@ namespace Stimulsoft.Report.MvcMobile
 			#endregion
 
 			#region executeScript
-			Stimulsoft.Base.Drawing.StiJavascript javaScript = new Stimulsoft.Base.Drawing.StiJavascript();
+			StiJavascript javaScript = new StiJavascript();
 			javaScript.Text = "js" + this.options.ViewerID + ".AddControl('" + this.ID + "', 'ToolBar')";
 			this.Controls.Add(javaScript);
 			#endregion

@@ -509,5 +509,35 @@ namespace Stimulsoft.Report.Tests
                 Assert.Equal(0, Dark(2));
             }
         }
+        public class Shop
+        {
+            public List<Item> Items { get; } = new List<Item> { new Item { Name = "Pen" }, new Item { Name = "Ink" } };
+        }
+
+        public class Item
+        {
+            public string Name { get; set; }
+        }
+
+        /// <summary>
+        /// A data band over a child business object prints a row for each item of its parent's property, and the
+        /// texts read the child's columns by the business objects' path.
+        /// </summary>
+        [Fact]
+        public void ADataBandOverAChildBusinessObjectPrintsItsItems()
+        {
+            var report = new StiReport();
+            report.RegBusinessObject("Shop", new Shop());
+            var items = new Stimulsoft.Report.Dictionary.StiBusinessObject("", "Items", "Items", null);
+            items.Columns.Add(new Stimulsoft.Report.Dictionary.StiDataColumn("Name", typeof(string)));
+            report.Dictionary.BusinessObjects["Shop"].BusinessObjects.Add(items);
+
+            var band = new StiDataBand(new RectangleD(0, 0, 5, 1)) { BusinessObjectGuid = items.Guid };
+            band.Components.Add(Text("{Shop.Items.Name}"));
+            report.Pages[0].Components.Add(band);
+            report.Render(false);
+
+            Assert.Equal(new[] { "Pen", "Ink" }, Texts(report.RenderedPages[0]));
+        }
     }
 }

@@ -38,6 +38,16 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         [Fact]
+        public void SaveAsRaisesSaveReportAsWhoseErrorTextIsAnswered()
+        {
+            var clientGuid = Guid.NewGuid().ToString("N");
+            var parameters = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"isSaveAs\":true}")));
+            var saved = WebHost.Instance.Request("designer.axd", DesignerQuery("SaveReport", clientGuid) + "&dorlarel_parameters=" + parameters,
+                TemplateForm(ViewerPage.OrdersReport().SaveToString()));
+            Assert.Contains("<ErrorString>Saved as Orders</ErrorString>", saved.Text);
+        }
+
+        [Fact]
         public void TheDesignerAnswersOnlyItsOwnId()
         {
             var other = WebHost.Instance.Request("designer.axd", "dorlarel_component=Designer&dorlarel_action=GetReport&dorlarel_id=other&dorlarel_clientguid=x", null);

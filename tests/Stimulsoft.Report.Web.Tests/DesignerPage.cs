@@ -27,6 +27,7 @@ namespace Stimulsoft.Report.Web.Tests
                 Cache["SavedTemplate"] = args.Report.SaveToString();
                 args.ErrorCode = 0;
             };
+            designer.SaveReportAs += (sender, args) => args.ErrorString = "Saved as " + args.Report.ReportName;
             designer.PreviewReport += (sender, args) => args.Report.RegData("Orders", ViewerPage.OrdersReport().DataStore["Orders"].Data);
             form.Controls.Add(designer);
             base.OnInit(e);

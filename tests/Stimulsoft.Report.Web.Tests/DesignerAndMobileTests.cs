@@ -85,6 +85,22 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         [Fact]
+        public void TheMobileViewerRendersTheReportAgainWithTheSubmittedParameters()
+        {
+            var page = WebHost.Instance.Request("mobile.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            string Query(string action) => $"stimulsoft_mobileviewer=mobile&stimulsoft_key={key}&stimulsoft_action={action}";
+
+            var parameters = JArray.Parse(WebHost.Instance.Request("mobile.axd", Query("GetParameters"), null).Text);
+            Assert.Equal("Customer", (string)parameters[0]["name"]);
+
+            WebHost.Instance.Request("mobile.axd", Query("NextPage"), null);
+            var submitted = JObject.Parse(WebHost.Instance.Request("mobile.axd", Query("Submit") + "&stimulsoft_variables=" + Uri.EscapeDataString("{\"Customer\":\"Ann\"}"), null).Text);
+            Assert.Equal(0, (int)submitted["pageNumber"]);
+            Assert.Contains("Orders of Ann", (string)submitted["pagesArray"][0]);
+        }
+
+        [Fact]
         public void TheMobileViewerAnswersAnUnknownKeyWithAnError()
         {
             var answer = WebHost.Instance.Request("mobile.axd", "stimulsoft_mobileviewer=mobile&stimulsoft_key=none&stimulsoft_action=NextPage", null);

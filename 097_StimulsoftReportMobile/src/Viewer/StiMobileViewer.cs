@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Newtonsoft.Json;
+using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Web;
 
@@ -20,9 +21,11 @@ namespace Stimulsoft.Report.Mobile
     /// the client's requests name the viewer ("stimulsoft_mobileviewer" = its ClientID), the key ("stimulsoft_key") and
     /// an action ("stimulsoft_action"): the buttons of the pages (FirstPage, PrevPage, NextPage, LastPage, GoToPage with
     /// "stimulsoft_page"), the zoom (Zoom25…Zoom200), the view mode (ViewModeOnePage, ViewModeWholeReport), GetPages (what
-    /// the viewer shows now); each is answered with JSON: the pages shown as the HTML of the engine's HTML export, their
+    /// the viewer shows now), Submit (the values of the parameters panel, "stimulsoft_variables" as JSON: the report is
+    /// rendered again with them); each is answered with JSON: the pages shown as the HTML of the engine's HTML export, their
     /// count, the page number and the zoom. The save and print actions (Actions.SavePdf…, PrintPdf, PrintWithPreview,
-    /// PrintWithoutPreview) are answered with the exported report. Its script, styles and pictures are served by the
+    /// PrintWithoutPreview) are answered with the exported report; GetParameters with the variables that the report
+    /// requests from the user (name, alias, value). Its script, styles and pictures are served by the
     /// viewer itself ("stimulsoft_resource").
     /// </summary>
     [ToolboxData("<{0}:StiMobileViewer runat=server></{0}:StiMobileViewer>")]
@@ -232,6 +235,28 @@ namespace Stimulsoft.Report.Mobile
                     return StiExportsHelper.PrintReportResult(requestParams, report, settings);
 
                 return StiExportsHelper.ExportReportResult(requestParams, report, settings);
+            }
+
+            // The parameters panel: the variables that the report requests from the user, and their values submitted.
+            if (action == "GetParameters")
+            {
+                var variables = new ArrayList();
+                foreach (StiVariable variable in report.Dictionary.Variables)
+                {
+                    if (variable.RequestFromUser)
+                        variables.Add(new Hashtable { ["name"] = variable.Name, ["alias"] = variable.Alias, ["value"] = variable.Value });
+                }
+                return new DorlaRelActionResult(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(variables)), "application/json");
+            }
+
+            if (action == "Submit" && !report.IsDocument)
+            {
+                var values = JsonConvert.DeserializeObject<Hashtable>(Page.Request.Params["stimulsoft_variables"] ?? "{}");
+                report = StiReportHelper.GetCompiledReport(report);
+                StiVariablesHelper.ApplyReportParameters(report, values);
+                report.IsRendered = false;
+                state.Report = report;
+                state.PageNumber = 0;
             }
 
             if (!report.IsRendered) report.Render(false);

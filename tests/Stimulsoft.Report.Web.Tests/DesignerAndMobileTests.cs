@@ -38,6 +38,16 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         [Fact]
+        public void SaveAsRaisesSaveReportAsWhoseErrorTextIsAnswered()
+        {
+            var clientGuid = Guid.NewGuid().ToString("N");
+            var parameters = Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"isSaveAs\":true}")));
+            var saved = WebHost.Instance.Request("designer.axd", DesignerQuery("SaveReport", clientGuid) + "&dorlarel_parameters=" + parameters,
+                TemplateForm(ViewerPage.OrdersReport().SaveToString()));
+            Assert.Contains("<ErrorString>Saved as Orders</ErrorString>", saved.Text);
+        }
+
+        [Fact]
         public void TheDesignerAnswersOnlyItsOwnId()
         {
             var other = WebHost.Instance.Request("designer.axd", "dorlarel_component=Designer&dorlarel_action=GetReport&dorlarel_id=other&dorlarel_clientguid=x", null);
@@ -75,10 +85,41 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         [Fact]
+        public void TheMobileViewerRendersTheReportAgainWithTheSubmittedParameters()
+        {
+            var page = WebHost.Instance.Request("mobile.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            string Query(string action) => $"stimulsoft_mobileviewer=mobile&stimulsoft_key={key}&stimulsoft_action={action}";
+
+            var parameters = JArray.Parse(WebHost.Instance.Request("mobile.axd", Query("GetParameters"), null).Text);
+            Assert.Equal("Customer", (string)parameters[0]["name"]);
+
+            WebHost.Instance.Request("mobile.axd", Query("NextPage"), null);
+            var submitted = JObject.Parse(WebHost.Instance.Request("mobile.axd", Query("Submit") + "&stimulsoft_variables=" + Uri.EscapeDataString("{\"Customer\":\"Ann\"}"), null).Text);
+            Assert.Equal(0, (int)submitted["pageNumber"]);
+            Assert.Contains("Orders of Ann", (string)submitted["pagesArray"][0]);
+        }
+
+        [Fact]
         public void TheMobileViewerAnswersAnUnknownKeyWithAnError()
         {
             var answer = WebHost.Instance.Request("mobile.axd", "stimulsoft_mobileviewer=mobile&stimulsoft_key=none&stimulsoft_action=NextPage", null);
             Assert.Contains("not in the cache", answer.Text);
+        }
+        [Fact]
+        public void TheMobileDesignerOpensAndSavesATemplate()
+        {
+            var page = WebHost.Instance.Request("mobiledesigner.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            var query = $"stimulsoft_mobiledesigner=mobiledesigner&stimulsoft_key={key}&stimulsoft_action=";
+
+            var opened = WebHost.Instance.Request("mobiledesigner.axd", query + "OpenReport", null);
+            Assert.Contains("Orders of {Customer}", opened.Text);
+
+            var changed = opened.Text.Replace("Orders of {Customer}", "Orders by {Customer}");
+            var saved = WebHost.Instance.Request("mobiledesigner.axd", query + "SaveReport",
+                "stimulsoft_report=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(changed))));
+            Assert.Contains("Orders by {Customer}", saved.Text);
         }
     }
 }

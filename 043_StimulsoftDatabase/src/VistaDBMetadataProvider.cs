@@ -3,6 +3,7 @@ using System.Data;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Base;
+using Stimulsoft.Report;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
 using System.ComponentModel;

@@ -93,7 +93,13 @@ namespace Stimulsoft.Base
         GoogleDrive = GoogleDriveCloudStorage,
         OneDrive = OneDriveCloudStorage,
         SharePoint = SharePointCloudStorage,
-        ShrarePoint = SharePointCloudStorage
+        ShrarePoint = SharePointCloudStorage,
+        #endregion
+
+        #region Sql (later kinds, numbered apart so that the values above keep theirs)
+        ClickHouseDataSource = 100,
+        SnowflakeDataSource = 101,
+        UniversalDevartDataSource = 102
         #endregion
     }
 }

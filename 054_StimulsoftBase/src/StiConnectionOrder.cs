@@ -15,6 +15,12 @@ namespace Stimulsoft.Base
         SQLiteDataSource = 45,
         OdbcDataSource = 50,
         OleDbDataSource = 55,
-        ODataDataSource = 60
+        ODataDataSource = 60,
+        ClickHouseDataSource = 65,
+        SnowflakeDataSource = 70,
+        SybaseDataSource = 75,
+        TeradataDataSource = 80,
+        UniversalDevartDataSource = 85,
+        VistaDbDataSource = 90
     }
 }

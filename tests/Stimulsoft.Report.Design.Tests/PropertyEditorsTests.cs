@@ -211,6 +211,34 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A double click on a markdown component (the designer's design of the selected component) opens its markdown
+        /// editor; the text typed there is the component's after OK.
+        /// </summary>
+        [Fact]
+        public void TheMarkdownEditorOfTheSelectedMarkdownSetsItsText()
+        {
+            var report = new StiReport();
+            var markdown = new StiMarkdown { Name = "Notes", Text = "old" };
+            report.Pages[0].Components.Add(markdown);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var designer = (StiDesignerControl)window.DesignerControl;
+                markdown.Select();
+
+                ModalDialog.Run<StiMarkdownEditorForm, bool>(() => { designer.DesignSelectedComponent(); return true; }, form =>
+                {
+                    DesignerDialogs.Field<RichTextBox>(form, "textBox").Text = "# Notes";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+            }
+
+            Assert.Equal("# Notes", markdown.Text);
+        }
+
+        /// <summary>
         /// The globalization editor of the report's menu shows its no-culture page while the report has no culture;
         /// the page's link adds the culture chosen in the add culture form.
         /// </summary>

@@ -34,6 +34,21 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region RichText
+            /// <summary>
+            /// Options of the rich text exports (RTF and Word).
+            /// </summary>
+            public static class RichText
+            {
+                /// <summary>
+                /// Gets or sets whether the setup windows start with the empty space at the bottom of a page removed.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool RemoveEmptySpaceAtBottom { get; set; } = true;
+            }
+            #endregion
+
             #region Properties
             /// <summary>
             /// Gets or sets which hyperlinks the exports hold back.

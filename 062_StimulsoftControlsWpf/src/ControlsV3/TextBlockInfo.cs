@@ -1,4 +1,7 @@
 using System.ComponentModel;
+using System.Windows.Controls.Primitives;
+using Stimulsoft.Controls.Wpf.Helpers;
+using Stimulsoft.Report;
 
 namespace Stimulsoft.Controls.Wpf.ControlsV3
 {
@@ -16,6 +19,17 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         public StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.TextBlockInfo;
+        }
+
+        /// <summary>
+        /// Sets the hint of the label, shown while the forms show hints.
+        /// </summary>
+        public void SetToolTipText(string text)
+        {
+            if (text == null || !StiOptions.Appearance.ShowFormsHints)
+                return;
+
+            this.ToolTip = StiToolTipHelper.Get(text, PlacementMode.Bottom);
         }
     }
 }

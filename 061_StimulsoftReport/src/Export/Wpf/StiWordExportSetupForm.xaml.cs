@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Export.Wpf
 	/// <summary>
 	/// Provides a common setup form for Word 2007+ (docx) export dialog. 
 	/// </summary>
-	public partial class StiWordExportSetupForm : Controls.Wpf.ControlsV3.StiWindow
+	public partial class StiWordExportSetupForm : Stimulsoft.Controls.Wpf.ControlsV3.StiWindow
 	{
 		#region Properties
 		/// <summary>

@@ -190,7 +190,7 @@ namespace Stimulsoft.Report.Wpf.Export
                 // NoMoreThan. No selection falls back to Exactly.
                 switch (comboBoxImageResolutionMode.SelectedIndex)
                 {
-                    case 0: return StiImageResolutionMode.StrictSize;
+                    case 0: return StiImageResolutionMode.Auto;
                     case 1: return StiImageResolutionMode.Exactly;
                     case 2: return StiImageResolutionMode.NoMoreThan;
                     default: return StiImageResolutionMode.Exactly;
@@ -201,7 +201,7 @@ namespace Stimulsoft.Report.Wpf.Export
                 // Any other enum value leaves the current selection unchanged.
                 switch (value)
                 {
-                    case StiImageResolutionMode.StrictSize:
+                    case StiImageResolutionMode.Auto:
                         comboBoxImageResolutionMode.SelectedIndex = 0;
                         break;
                     case StiImageResolutionMode.Exactly:

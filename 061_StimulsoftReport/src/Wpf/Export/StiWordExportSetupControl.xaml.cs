@@ -100,8 +100,8 @@ namespace Stimulsoft.Report.Wpf.Export
         private void ComboBoxRestrictEditing_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // The protection password is only used when some editing restriction is chosen, so it
-            // is disabled for NoProtection.
-            documentSecurity.textBoxProtectionPassword.IsEnabled = !(this.RestrictEditing == StiWord2007RestrictEditing.NoProtection);
+            // is disabled for No.
+            documentSecurity.textBoxProtectionPassword.IsEnabled = !(this.RestrictEditing == StiWord2007RestrictEditing.No);
         }
 
         private void ComboBoxImageFormat_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -320,11 +320,11 @@ namespace Stimulsoft.Report.Wpf.Export
             set
             {
                 // These indexes match the item order added in Build.
-                if (value == StiWord2007RestrictEditing.NoProtection)
+                if (value == StiWord2007RestrictEditing.No)
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 0;
-                else if (value == StiWord2007RestrictEditing.AllowOnlyEditableFields)
+                else if (value == StiWord2007RestrictEditing.ExceptEditableFields)
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 1;
-                else if (value == StiWord2007RestrictEditing.AllowOnlyReading)
+                else if (value == StiWord2007RestrictEditing.Yes)
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 2;
             }
         }
@@ -545,13 +545,13 @@ namespace Stimulsoft.Report.Wpf.Export
 		{
             // The order of these three items fixes the indexes 0, 1 and 2 that the RestrictEditing
             // setter relies on.
-            var item2 = new StiComboBoxItem { Content = StiLocalization.Get("Buttons", "No").Replace("&", ""), Tag = StiWord2007RestrictEditing.NoProtection };
+            var item2 = new StiComboBoxItem { Content = StiLocalization.Get("Buttons", "No").Replace("&", ""), Tag = StiWord2007RestrictEditing.No };
             this.documentSecurity.comboBoxRestrictEditing.Items.Add(item2);
 
-            var item1 = new StiComboBoxItem { Content = StiLocalization.Get("Export", "ExceptEditableFields"), Tag = StiWord2007RestrictEditing.AllowOnlyEditableFields };
+            var item1 = new StiComboBoxItem { Content = StiLocalization.Get("Export", "ExceptEditableFields"), Tag = StiWord2007RestrictEditing.ExceptEditableFields };
             this.documentSecurity.comboBoxRestrictEditing.Items.Add(item1);
 
-            var item = new StiComboBoxItem { Content = StiLocalization.Get("Buttons", "Yes").Replace("&", ""), Tag = StiWord2007RestrictEditing.AllowOnlyReading };
+            var item = new StiComboBoxItem { Content = StiLocalization.Get("Buttons", "Yes").Replace("&", ""), Tag = StiWord2007RestrictEditing.Yes };
 			this.documentSecurity.comboBoxRestrictEditing.Items.Add(item);
 
             // Read-only protection stays selected until stored or passed-in settings replace it.

@@ -63,11 +63,11 @@ namespace Stimulsoft.TaskScheduler.UI.Actions
                     break;
 
                 case StiFileType.Xps:
-                    this.exportContentPresenter.Content = new StiXpsExportSetupControl() { ExportFormat = StiExportFormat.Xps };
+                    this.exportContentPresenter.Content = new StiPptExportSetupControl() { ExportFormat = StiExportFormat.Xps };
                     break;
 
                 case StiFileType.PowerPoint:
-                    this.exportContentPresenter.Content = new StiPptExportSetupControl() { ExportFormat = StiExportFormat.Pptx };
+                    this.exportContentPresenter.Content = new StiPptExportSetupControl() { ExportFormat = StiExportFormat.Ppt2007 };
                     break;
 
                 case StiFileType.Html:
@@ -164,8 +164,8 @@ namespace Stimulsoft.TaskScheduler.UI.Actions
             else if (this.exportContentPresenter.Content is StiImageGroupExportSetupControl)
                 ((StiImageGroupExportSetupControl)this.exportContentPresenter.Content).InitSettings(settings);
 
-            else if (this.exportContentPresenter.Content is StiXpsExportSetupControl)
-                ((StiXpsExportSetupControl)this.exportContentPresenter.Content).InitSettings(settings);
+            else if (this.exportContentPresenter.Content is StiPptExportSetupControl)
+                ((StiPptExportSetupControl)this.exportContentPresenter.Content).InitSettings(settings);
 
             else if (this.exportContentPresenter.Content is StiPptExportSetupControl)
                 ((StiPptExportSetupControl)this.exportContentPresenter.Content).InitSettings(settings);

@@ -83,6 +83,19 @@ namespace Stimulsoft.Report.Wpf.Export
         }
 
         /// <summary>
+        /// Shows or hides the row of the control (with its label).
+        /// </summary>
+        protected void SetRowVisible(FrameworkElement control, bool visible)
+        {
+            int row = Grid.GetRow(control);
+            foreach (UIElement child in gridSettings.Children)
+            {
+                if (Grid.GetRow(child) == row)
+                    child.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+            }
+        }
+
+        /// <summary>
         /// The control's value is stored under the key (a check box its state, an editable combo box or
         /// a text box its text, a combo box its index).
         /// </summary>

@@ -71,7 +71,7 @@ namespace ObtaFen.QuickButtons
             }
             catch (System.Exception ex)
             {
-                StiWpfExceptionProvider.Show(ex);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(ex);
             }
         }
         #endregion

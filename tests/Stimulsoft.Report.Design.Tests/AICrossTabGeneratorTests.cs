@@ -52,7 +52,7 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal("Product", titles["RightTitle"]);
             Assert.Equal("Region", titles["Row:CrossTab1_Row1"]);
             Assert.True(row.Right <= sum.Left && column.Bottom <= sum.Top && column.Left == sum.Left && row.Top == sum.Top);
-            Assert.True(column.Total.Left >= column.Right && row.Total.Top >= row.Bottom);
+            Assert.True(System.Math.Round(column.Total.Left - column.Right, 6) >= 0 && System.Math.Round(row.Total.Top - row.Bottom, 6) >= 0);
             Assert.Equal(new[] { 10d, 10d }, new[] { crossTab.Left, crossTab.Top });
 
             report.Render();

@@ -247,15 +247,20 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.Equal(Color.Red.ToArgb(), center.ToArgb());
             }
 
-            // The combo box writes its first value of the data and its drop-down button in dark ink.
-            using (var bitmap = PaintElement(comboBox, out var rect))
-            {
-                var dark = 0;
-                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
-                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
-                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
-                Assert.True(dark > 20, $"{dark} dark pixels");
-            }
+            // The combo box and the tree view box write their first value of the data and their drop-down button in
+            // dark ink.
+            var treeViewBox = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", Left = 3, Top = 9, Width = 2, Height = 0.4 };
+            treeViewBox.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            dashboard.Components.Add(treeViewBox);
+            foreach (var control in new Stimulsoft.Report.Components.StiComponent[] { comboBox, treeViewBox })
+                using (var bitmap = PaintElement(control, out var rect))
+                {
+                    var dark = 0;
+                    for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                        for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                            if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
+                    Assert.True(dark > 20, $"{control.Name}: {dark} dark pixels");
+                }
         }
 
         [Fact]

@@ -35,7 +35,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
                 // element cache.
                 var dataTable = StiDbsThumbnaiModelHelper.AllowPage(element.Page) 
                     ? StiThumbnailDataHelper.Get(element) 
-                    : StiElementDataCache.GetOrCreateWithProgress(element, StiDataRequestOption.SortAndExchange);
+                    : StiElementDataCache.GetOrCreateWithProgress(element, StiDataRequestOption.All);
 
                 if (IsNoResult(element, dataTable)) 
                 { 

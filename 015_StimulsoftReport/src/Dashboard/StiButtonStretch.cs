@@ -10,5 +10,7 @@ namespace Stimulsoft.Report.Dashboard;
 public enum StiButtonStretch
 {
     StretchXY = 0,
-    StretchX = 1
+    StretchX = 1,
+    /// <summary>The stretch a new button takes: both ways.</summary>
+    Default = StretchXY
 }

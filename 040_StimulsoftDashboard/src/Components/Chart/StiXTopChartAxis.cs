@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {

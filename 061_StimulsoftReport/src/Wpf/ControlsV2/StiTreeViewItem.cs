@@ -22,5 +22,27 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+
+        /// <summary>The object the item stands for in the designers' data trees (a column, a source, a variable…).</summary>
+        public object InternalTag { get; set; }
+
+        /// <summary>A second object of the item (the data trees keep their node helper here).</summary>
+        public object InternalTag1 { get; set; }
+
+        /// <summary>How far the item's content is moved right (the drop marks of the trees add it).</summary>
+        public double Offset { get; set; }
+
+        private System.Windows.Controls.Image imageInfo;
+
+        /// <summary>Shows an image after the item's header (the data trees mark a variable used by the column so).</summary>
+        public void SetImageInfo(System.Windows.Controls.Image image)
+        {
+            if (this.Header is System.Windows.Controls.Panel panel)
+            {
+                if (this.imageInfo != null) panel.Children.Remove(this.imageInfo);
+                if (image != null) panel.Children.Add(image);
+            }
+            this.imageInfo = image;
+        }
     }
 }

@@ -23,6 +23,7 @@ using Stimulsoft.Report.Components.ShapeTypes;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dictionary;
 using ObtaFen.Visuals;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen
 {

@@ -32,7 +32,7 @@ namespace ObtaFen.Components
 		/// <summary>
 		/// Инициализация BorderSides
 		/// </summary>
-		Report.Components.StiConditionBorderSides sidesDefault;
+		Stimulsoft.Report.Components.StiConditionBorderSides sidesDefault;
 		private bool isInitBorders = false;
 
         private StiMenuItem buttonBordersAll;
@@ -109,12 +109,12 @@ namespace ObtaFen.Components
 
             // The item check states are taken from the constructor's sides. All and None are exact
             // matches, and each side is a flag test, so a partial set checks neither All nor None.
-            buttonBordersAll.IsChecked = (this.sidesDefault == Report.Components.StiConditionBorderSides.All);
-            buttonBordersNone.IsChecked = (this.sidesDefault == Report.Components.StiConditionBorderSides.None);
-            buttonBordersLeft.IsChecked = ((this.sidesDefault & Report.Components.StiConditionBorderSides.Left) > 0);
-            buttonBordersRight.IsChecked = ((this.sidesDefault & Report.Components.StiConditionBorderSides.Right) > 0);
-            buttonBordersTop.IsChecked = ((this.sidesDefault & Report.Components.StiConditionBorderSides.Top) > 0);
-            buttonBordersBottom.IsChecked = ((this.sidesDefault & Report.Components.StiConditionBorderSides.Bottom) > 0);
+            buttonBordersAll.IsChecked = (this.sidesDefault == Stimulsoft.Report.Components.StiConditionBorderSides.All);
+            buttonBordersNone.IsChecked = (this.sidesDefault == Stimulsoft.Report.Components.StiConditionBorderSides.None);
+            buttonBordersLeft.IsChecked = ((this.sidesDefault & Stimulsoft.Report.Components.StiConditionBorderSides.Left) > 0);
+            buttonBordersRight.IsChecked = ((this.sidesDefault & Stimulsoft.Report.Components.StiConditionBorderSides.Right) > 0);
+            buttonBordersTop.IsChecked = ((this.sidesDefault & Stimulsoft.Report.Components.StiConditionBorderSides.Top) > 0);
+            buttonBordersBottom.IsChecked = ((this.sidesDefault & Stimulsoft.Report.Components.StiConditionBorderSides.Bottom) > 0);
 
             panel.Children.Add(buttonBordersAll);
             panel.Children.Add(buttonBordersNone);
@@ -405,7 +405,7 @@ namespace ObtaFen.Components
 
         public void ApplyFontToSample(System.Drawing.Font value)
         {
-            this.labelAaBbCc.FontFamily = Report.Wpf.StiTextHelper.GetFontFamily(value.FontFamily.Name);
+            this.labelAaBbCc.FontFamily = Stimulsoft.Report.Wpf.StiTextHelper.GetFontFamily(value.FontFamily.Name);
             // System.Drawing font sizes are in points and WPF FontSize is in device-independent
             // pixels at 96 per inch, so the size is scaled by 96/72 = 4/3. For example, 9 pt
             // becomes 12 px and 72 pt becomes 96 px.
@@ -459,7 +459,7 @@ namespace ObtaFen.Components
                 }
             }
 
-            foreach (StiBaseStyle baseStyle in Report.StiOptions.Designer.Styles)
+            foreach (StiBaseStyle baseStyle in Stimulsoft.Report.StiOptions.Designer.Styles)
             {
                 var control = StiStyleControlHelper.GetControl(baseStyle, true);
                 control.MouseUp += this.Control_MouseUp;
@@ -550,7 +550,7 @@ namespace ObtaFen.Components
             // The assign expression counts only if the window allows expressions, even when the
             // checkbox is ticked.
             bool styleCanAssignExpression = this.checkBoxCanAssignExpression.IsChecked.GetValueOrDefault() && conditionsWindow.AllowExpression;
-            string styleExpression = Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxAssignExpression.Text, this.report.Designer.DesignerControl, false);
+            string styleExpression = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxAssignExpression.Text, this.report.Designer.DesignerControl, false);
             bool breakIfTrue = this.checkBoxBreakIfTrue.IsChecked.GetValueOrDefault();
 
             StiConditionBorderSides borderSides;
@@ -633,7 +633,7 @@ namespace ObtaFen.Components
                     filter.Value1,
                     filter.Value2,
                     filter.DataType,
-                    Report.Design.StiExpressionPacker.UnPackExpression((string)filter.Expression, this.report.Designer.DesignerControl, false),
+                    Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression((string)filter.Expression, this.report.Designer.DesignerControl, false),
                     styleTextColor,
                     styleFillColor,
                     styleFont,
@@ -661,7 +661,7 @@ namespace ObtaFen.Components
                     styleEnabled,
                     radioButtonAnd.IsChecked.GetValueOrDefault() ? StiFilterMode.And : StiFilterMode.Or,
                     checkBoxCanAssignExpression.IsChecked.GetValueOrDefault() && conditionsWindow.AllowExpression,
-                    Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxAssignExpression.Text, this.report.Designer.DesignerControl, false))
+                    Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxAssignExpression.Text, this.report.Designer.DesignerControl, false))
                 {
                     BorderSides = borderSides,
                     Permissions = permissions,

@@ -5,6 +5,7 @@ using Stimulsoft.Base;
 using System.Collections.Generic;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Base.RecentFiles;
 
 namespace ObtaFen.Native
 {

@@ -14,6 +14,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf.Ribbon22;
 namespace ObtaFen.Ribbon
 {
 	[DesignTimeVisible(false)]

@@ -52,7 +52,7 @@ namespace ObtaFen.Viewer
         private void Build()
         {
             // The check box reflects only the HideUnlistedExports bit of PreviewSettings.
-            this.checkBoxHideUnlistedExportsInViewer.IsChecked = (report.PreviewSettings & (int)Report.Viewer.StiPreviewSettings.HideUnlistedExports) > 0;
+            this.checkBoxHideUnlistedExportsInViewer.IsChecked = (report.PreviewSettings & (int)Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports) > 0;
 
             // With no stored settings string, both lists keep their XAML content and nothing is
             // selected.
@@ -65,7 +65,7 @@ namespace ObtaFen.Viewer
             this.listBoxReportItems.Items.Clear();
             // Settings implementing IStiDashboardExportSettings go to the dashboard tab and all
             // others to the report tab. ButtonOk_Click merges both lists back into one.
-            var reports = exportSettings.Where(s => !(s is Report.Dashboard.Export.IStiDashboardExportSettings)).ToArray();
+            var reports = exportSettings.Where(s => !(s is Stimulsoft.Report.Dashboard.Export.IStiDashboardExportSettings)).ToArray();
             foreach (var adp in reports)
             {
                 this.listBoxReportItems.AddItem(adp);
@@ -80,7 +80,7 @@ namespace ObtaFen.Viewer
 
             this.listBoxDashboardItems.BeginInit();
             this.listBoxDashboardItems.Items.Clear();
-            var dashboards = exportSettings.Where(s => s is Report.Dashboard.Export.IStiDashboardExportSettings).ToArray();
+            var dashboards = exportSettings.Where(s => s is Stimulsoft.Report.Dashboard.Export.IStiDashboardExportSettings).ToArray();
             foreach (var adp in dashboards)
             {
                 this.listBoxDashboardItems.AddItem(adp);
@@ -96,28 +96,28 @@ namespace ObtaFen.Viewer
         /// Returns true only when the viewer option for the service's own format is on. Service
         /// types not listed here are always rejected.
         /// </summary>
-        internal bool AllowExportService(Report.Export.StiExportService service)
+        internal bool AllowExportService(Stimulsoft.Report.Export.StiExportService service)
         {
-            if (service is Report.Export.StiPdfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPdf) return true;
-            if (service is Report.Export.StiXpsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowXps) return true;
-            if (service is Report.Export.StiPowerPointExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPowerPoint) return true;
-            if (service is Report.Export.StiHtmlExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml) return true;
-            if (service is Report.Export.StiHtml5ExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml5) return true;
-            if (service is Report.Export.StiMhtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowMht) return true;
-            if (service is Report.Export.StiTxtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowText) return true;
-            if (service is Report.Export.StiRtfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowRtf) return true;
-            if (service is Report.Export.StiWordExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowWord) return true;
-            if (service is Report.Export.StiOdtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOdt) return true;
+            if (service is Stimulsoft.Report.Export.StiPdfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPdf) return true;
+            if (service is Stimulsoft.Report.Export.StiXpsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowXps) return true;
+            if (service is Stimulsoft.Report.Export.StiPowerPointExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowPowerPoint) return true;
+            if (service is Stimulsoft.Report.Export.StiHtmlExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml) return true;
+            if (service is Stimulsoft.Report.Export.StiHtml5ExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowHtml5) return true;
+            if (service is Stimulsoft.Report.Export.StiMhtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowMht) return true;
+            if (service is Stimulsoft.Report.Export.StiTxtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowText) return true;
+            if (service is Stimulsoft.Report.Export.StiRtfExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowRtf) return true;
+            if (service is Stimulsoft.Report.Export.StiWordExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowWord) return true;
+            if (service is Stimulsoft.Report.Export.StiOdtExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOdt) return true;
             // These two services return false before the Excel check below. If either also matches
             // StiExcelExportService, moving them after that check would let it accept them.
-            if (service is Report.Export.StiExcel2007ExportService) return false;
-            if (service is Report.Export.StiExcelXmlExportService) return false;
+            if (service is Stimulsoft.Report.Export.StiExcel2007ExportService) return false;
+            if (service is Stimulsoft.Report.Export.StiExcelXmlExportService) return false;
             // One menu entry stands for all three Excel viewer options, so any one of them being
             // on is enough.
-            if (service is Report.Export.StiExcelExportService && (Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelBiff || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcel || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelXml)) return true;
-            if (service is Report.Export.StiOdsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOds) return true;
-            if (service is Report.Export.StiDataExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowData) return true;
-            if (service is Report.Export.StiImageExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowImage) return true;
+            if (service is Stimulsoft.Report.Export.StiExcelExportService && (Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelBiff || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcel || Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowExcelXml)) return true;
+            if (service is Stimulsoft.Report.Export.StiOdsExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowOds) return true;
+            if (service is Stimulsoft.Report.Export.StiDataExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowData) return true;
+            if (service is Stimulsoft.Report.Export.StiImageExportService && Stimulsoft.Report.StiOptions.Viewer.Windows.Exports.ShowImage) return true;
 
             return false;
         }
@@ -133,9 +133,9 @@ namespace ObtaFen.Viewer
             // The hashtable only detects repeats. categories keeps each group once, in the order
             // the services are first met.
             var groups = new System.Collections.Hashtable();
-            var categories = new Report.Controls.StiStringCollection();
+            var categories = new Stimulsoft.Report.Controls.StiStringCollection();
 
-            foreach (Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
+            foreach (Stimulsoft.Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
             {
                 if (groups[service.GroupCategory] == null)
                 {
@@ -147,7 +147,7 @@ namespace ObtaFen.Viewer
             foreach (string category in categories)
             {
                 int index = 0;
-                foreach (Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
+                foreach (Stimulsoft.Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
                     if (category == service.GroupCategory && AllowExportService(service))
                     {
                         // The counter advances before the category filters below, so it counts
@@ -156,20 +156,20 @@ namespace ObtaFen.Viewer
                         var isFirstInCategory = index++ == 0;
 
                         string text;
-                        if (service is Report.Export.StiImageExportService)
+                        if (service is Stimulsoft.Report.Export.StiImageExportService)
                             text = Base.Localization.StiLocalization.Get("Export", "ExportTypeImageFile");
-                        else if (service is Report.Export.StiDataExportService)
+                        else if (service is Stimulsoft.Report.Export.StiDataExportService)
                             text = Base.Localization.StiLocalization.Get("Export", "ExportTypeDataFile");
                         else
                             text = service.ExportNameInMenu;
 
                         // Within these categories, only the named service types get a menu entry.
                         // The Meta category never gets one.
-                        if (category == "Image" && !(service is Report.Export.StiImageExportService)) continue;
+                        if (category == "Image" && !(service is Stimulsoft.Report.Export.StiImageExportService)) continue;
                         if (category == "Meta") continue;
-                        if (category == "Excel" && !(service is Report.Export.StiOdsExportService || service is Report.Export.StiExcelExportService)) continue;
-                        if (category == "Web" && !(service is Report.Export.StiHtmlExportService)) continue;
-                        if (category == "Data" && !(service is Report.Export.StiDataExportService)) continue;
+                        if (category == "Excel" && !(service is Stimulsoft.Report.Export.StiOdsExportService || service is Stimulsoft.Report.Export.StiExcelExportService)) continue;
+                        if (category == "Web" && !(service is Stimulsoft.Report.Export.StiHtmlExportService)) continue;
+                        if (category == "Data" && !(service is Stimulsoft.Report.Export.StiDataExportService)) continue;
 
                         // The trailing ellipsis of the export name is dropped from the menu text.
                         text = text.Replace("...", "");
@@ -185,7 +185,7 @@ namespace ObtaFen.Viewer
                         {
                             Header = text,
                             Icon = Stimulsoft.Report.Wpf.Helpers.StiWpfComponentImageHelper.GetExportImage(service),
-                            IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service)),
+                            IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service)),
                             Tag = service
                         };
 
@@ -207,13 +207,13 @@ namespace ObtaFen.Viewer
             // Each dashboard entry keeps its own settings object in Tag. The shared variable is
             // reassigned for each entry, but IsEnabled is computed immediately in the initializer,
             // so each entry is tested against its own object.
-            var settings = Report.Export.StiDashboardExportSettingsHelper.CreatePdfSettings();
+            var settings = Stimulsoft.Report.Export.StiDashboardExportSettingsHelper.CreatePdfSettings();
 
             var item1 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypePdfFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourcePdf(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item1.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -221,13 +221,13 @@ namespace ObtaFen.Viewer
             #endregion
 
             #region Excel
-            settings = Report.Export.StiDashboardExportSettingsHelper.CreateExcelSettings();
+            settings = Stimulsoft.Report.Export.StiDashboardExportSettingsHelper.CreateExcelSettings();
 
             var item2 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceExcel(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item2.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -235,13 +235,13 @@ namespace ObtaFen.Viewer
             #endregion
 
             #region HTML
-            settings = Report.Export.StiDashboardExportSettingsHelper.CreateHtmlSettings();
+            settings = Stimulsoft.Report.Export.StiDashboardExportSettingsHelper.CreateHtmlSettings();
 
             var item3 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeHtmlFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceHtml(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item3.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -249,13 +249,13 @@ namespace ObtaFen.Viewer
             #endregion
 
             #region Data
-            settings = Report.Export.StiDashboardExportSettingsHelper.CreateDataSettings();
+            settings = Stimulsoft.Report.Export.StiDashboardExportSettingsHelper.CreateDataSettings();
 
             var item4 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeDataFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceData(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item4.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -263,13 +263,13 @@ namespace ObtaFen.Viewer
             #endregion
 
             #region Image
-            settings = Report.Export.StiDashboardExportSettingsHelper.CreateImageSettings();
+            settings = Stimulsoft.Report.Export.StiDashboardExportSettingsHelper.CreateImageSettings();
 
             var item5 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
                 Header = Base.Localization.Loc.Get("Export", "ExportTypeImageFile").Replace("...", ""),
                 Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceImage(Base.StiImageSize.Small)),
-                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
+                IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
             item5.Click += new System.Windows.RoutedEventHandler(ItemExport_Click);
@@ -293,16 +293,16 @@ namespace ObtaFen.Viewer
             // Only the HideUnlistedExports bit is cleared and then set again from the check box;
             // all other preview flags stay as they were. For example, if the flags hold that bit
             // plus others and the box is unchecked, only that bit is removed.
-            var previewSettings = (Report.Viewer.StiPreviewSettings)(report.PreviewSettings & ~(int)Report.Viewer.StiPreviewSettings.HideUnlistedExports);
+            var previewSettings = (Stimulsoft.Report.Viewer.StiPreviewSettings)(report.PreviewSettings & ~(int)Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports);
             if (this.checkBoxHideUnlistedExportsInViewer.IsChecked == true)
-                previewSettings |= Report.Viewer.StiPreviewSettings.HideUnlistedExports;
+                previewSettings |= Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports;
             report.PreviewSettings = (int)previewSettings;
 
             // With both lists empty, ExportSettings stays null rather than holding an empty list.
             report.ExportSettings = null;
             if (this.listBoxReportItems.Items.Count > 0 || this.listBoxDashboardItems.Items.Count > 0)
             {
-                report.ExportSettings = new Report.Export.StiExportSettingsList();
+                report.ExportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
 
                 // Report settings are added before dashboard settings. Build and ButtonOpen_Click
                 // split them again by IStiDashboardExportSettings, not by position, so this order
@@ -339,8 +339,8 @@ namespace ObtaFen.Viewer
                     var buttonItem = obj as Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem;
                     if (buttonItem != null)
                     {
-                        var service = buttonItem.Tag as Report.Export.StiExportService;
-                        buttonItem.IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service));
+                        var service = buttonItem.Tag as Stimulsoft.Report.Export.StiExportService;
+                        buttonItem.IsEnabled = !this.listBoxReportItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, service));
                     }
                 }
             }
@@ -363,8 +363,8 @@ namespace ObtaFen.Viewer
                     {
                         // Dashboard entries carry a settings object in Tag, not a service, so the
                         // match uses that object.
-                        var settings = buttonItem.Tag as Report.Export.StiExportSettings;
-                        buttonItem.IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings));
+                        var settings = buttonItem.Tag as Stimulsoft.Report.Export.StiExportSettings;
+                        buttonItem.IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings));
                     }
                 }
             }
@@ -377,7 +377,7 @@ namespace ObtaFen.Viewer
             #region Dashboard
             // A settings object in Tag marks a dashboard entry. Anything else must be a report
             // export service, and the cast below throws if it is neither.
-            var settings = menuItem.Tag as Report.Export.StiExportSettings;
+            var settings = menuItem.Tag as Stimulsoft.Report.Export.StiExportSettings;
             if (settings != null)
             {
                 this.listBoxDashboardItems.AddItem(settings);
@@ -389,10 +389,10 @@ namespace ObtaFen.Viewer
             #endregion
 
             #region Report
-            var service = (Report.Export.StiExportService)menuItem.Tag;
+            var service = (Stimulsoft.Report.Export.StiExportService)menuItem.Tag;
             // Report entries hold a service, so a fresh settings object is created from it on
             // every add. Dashboard entries instead add the very object stored in the menu Tag.
-            this.listBoxReportItems.AddItem(Report.Export.StiExportServiceHelper.GetSettingsFromService(service));
+            this.listBoxReportItems.AddItem(Stimulsoft.Report.Export.StiExportServiceHelper.GetSettingsFromService(service));
             this.listBoxReportItems.SelectedIndex = this.listBoxReportItems.Items.Count - 1;
             #endregion
         }
@@ -446,14 +446,14 @@ namespace ObtaFen.Viewer
 
                 if (ofd.ShowDialog() == true && !string.IsNullOrEmpty(ofd.FileName))
                 {
-                    var exportSettings = new Report.Export.StiExportSettingsList();
+                    var exportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
                     // Any read or parse failure is caught below and reported, leaving the lists
                     // unchanged because they are cleared only after loading succeeds.
                     exportSettings.LoadFromFile(ofd.FileName);
 
                     this.listBoxReportItems.BeginInit();
                     this.listBoxReportItems.Items.Clear();
-                    var reports = exportSettings.Where(s => !(s is Report.Dashboard.Export.IStiDashboardExportSettings)).ToArray();
+                    var reports = exportSettings.Where(s => !(s is Stimulsoft.Report.Dashboard.Export.IStiDashboardExportSettings)).ToArray();
                     foreach (var adp in reports)
                     {
                         this.listBoxReportItems.AddItem(adp);
@@ -466,7 +466,7 @@ namespace ObtaFen.Viewer
 
                     this.listBoxDashboardItems.BeginInit();
                     this.listBoxDashboardItems.Items.Clear();
-                    var dashboards = exportSettings.Where(s => s is Report.Dashboard.Export.IStiDashboardExportSettings).ToArray();
+                    var dashboards = exportSettings.Where(s => s is Stimulsoft.Report.Dashboard.Export.IStiDashboardExportSettings).ToArray();
                     foreach (var adp in dashboards)
                     {
                         this.listBoxDashboardItems.AddItem(adp);
@@ -502,7 +502,7 @@ namespace ObtaFen.Viewer
 
                 if (sfd.ShowDialog() == true && !string.IsNullOrEmpty(sfd.FileName))
                 {
-                    var exportSettings = new Report.Export.StiExportSettingsList();
+                    var exportSettings = new Stimulsoft.Report.Export.StiExportSettingsList();
                     foreach (ObtaFen.Controls.StiExportSettingsListBoxItem item in this.listBoxReportItems.Items)
                     {
                         exportSettings.Add(item.ExportSettings);

@@ -1,5 +1,6 @@
 using ObtaFen.Controls;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Controls;
 
 namespace ObtaFen.Visuals
 {

@@ -8,6 +8,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Units;
+using Stimulsoft.Report.Design.Controls;
 
 namespace ObtaFen.Visuals
 {

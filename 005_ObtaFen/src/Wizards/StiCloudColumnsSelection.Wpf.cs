@@ -53,8 +53,8 @@ namespace ObtaFen.Wizards
         #endregion
 
         #region SelectedBusinessObject
-        private Report.Dictionary.StiBusinessObject selectedBusinessObject;
-        public Report.Dictionary.StiBusinessObject SelectedBusinessObject
+        private Stimulsoft.Report.Dictionary.StiBusinessObject selectedBusinessObject;
+        public Stimulsoft.Report.Dictionary.StiBusinessObject SelectedBusinessObject
         {
             get
             {
@@ -128,7 +128,7 @@ namespace ObtaFen.Wizards
         /// Sets both lists before one Build, avoiding the two rebuilds that the separate setters
         /// would cause.
         /// </summary>
-        internal void SetCheckedDataSourcesOrBusinessObjects(Report.Dictionary.StiDataSourcesCollection ds, Report.Dictionary.StiBusinessObjectsCollection bo)
+        internal void SetCheckedDataSourcesOrBusinessObjects(Stimulsoft.Report.Dictionary.StiDataSourcesCollection ds, Stimulsoft.Report.Dictionary.StiBusinessObjectsCollection bo)
         {
             this.checkedDataSources = ds;
             this.checkedBusinessObjects = bo;
@@ -136,7 +136,7 @@ namespace ObtaFen.Wizards
                 Build();
         }
 
-        public void SetDataSourceOrBusinessObject(Report.Dictionary.StiDataSource ds, Report.Dictionary.StiBusinessObject bi)
+        public void SetDataSourceOrBusinessObject(Stimulsoft.Report.Dictionary.StiDataSource ds, Stimulsoft.Report.Dictionary.StiBusinessObject bi)
         {
             this.selectedDataSource = ds;
             this.selectedBusinessObject = bi;

@@ -26,7 +26,7 @@ namespace ObtaFen.Wizards
             // left on it.
             this.aggregateFunctionsHash.Add(this.noFunction, null);
 
-            foreach (Report.Dictionary.StiAggregateFunctionService aggregateFunction in Stimulsoft.Report.StiOptions.Services.AggregateFunctions.Where(s => s.ServiceEnabled))
+            foreach (Stimulsoft.Report.Dictionary.StiAggregateFunctionService aggregateFunction in Stimulsoft.Report.StiOptions.Services.AggregateFunctions.Where(s => s.ServiceEnabled))
             {
                 // The first enabled service with a given name wins; later services with the same
                 // name are skipped, so each name appears once in the list.
@@ -176,8 +176,8 @@ namespace ObtaFen.Wizards
             }
         }
 
-        private Report.Dictionary.StiDataSource dataSource;
-        public Report.Dictionary.StiDataSource DataSource
+        private Stimulsoft.Report.Dictionary.StiDataSource dataSource;
+        public Stimulsoft.Report.Dictionary.StiDataSource DataSource
         {
             get { return this.dataSource; }
             set { this.dataSource = value; }

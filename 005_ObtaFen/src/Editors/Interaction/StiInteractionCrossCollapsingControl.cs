@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
 using ObtaFen;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
 
 namespace ObtaFen.Editors.Interaction
 {

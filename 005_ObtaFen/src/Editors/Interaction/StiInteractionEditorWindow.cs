@@ -12,6 +12,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using ObtaFen.Images;
 using Stimulsoft.Report.Components;
 using ObtaFen.Helpers;
+using Stimulsoft.Report.CrossTab;
 #endregion
 
 namespace ObtaFen.Editors.Interaction

@@ -9,6 +9,7 @@ using Stimulsoft.Base.Localization;
 using ObtaFen.Images;
 using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf.Ribbon22;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -11,6 +11,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.Ribbon22;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -12,6 +12,7 @@ using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.IO;
+using Stimulsoft.Controls.Wpf.Ribbon22;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

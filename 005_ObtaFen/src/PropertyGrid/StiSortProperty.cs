@@ -69,15 +69,15 @@ namespace ObtaFen.PropertyGrid
             // band window instead. Any other type leaves component null.
             if (component == null)
             {
-                var chart = Objs[0] as ObtaFen.Chart.StiChartCommon;
+                var chart = Objs[0] as Client.Designer.Chart.StiChartCommon;
                 if (chart != null)
                     component = chart.Chart;
             }
 
-            var window = new ObtaFen.Components.StiBandWindow(
+            var window = new Client.Designer.Components.StiBandWindow(
                 Shell.designerControl,
                 component,
-                ObtaFen.Components.StiDataSelectionControl.StartTab.Sort)
+                Client.Designer.Components.StiDataSelectionControl.StartTab.Sort)
             {
                 Owner = Shell.designerControl.Parameters.GetRootWindow()
             };
@@ -90,7 +90,7 @@ namespace ObtaFen.PropertyGrid
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            var window = (ObtaFen.Components.StiBandWindow)sender;
+            var window = (Client.Designer.Components.StiBandWindow)sender;
             // The label is re-read from the object only when the dialog was accepted; on cancel it
             // stays as it was.
             if (window.WindowDialogResult)

@@ -17,8 +17,6 @@ namespace ObtaFen
     public partial class StiDesignerControl
     {
         #region Properties.Services
-        internal StiCloudUndoRedoService UndoRedo { get; private set; }
-
         public StiCloudBuilder Builder { get; private set; }
 
         public StiCloudPageView PageView { get; private set; }
@@ -34,8 +32,6 @@ namespace ObtaFen
         public StiCloudToolService CurrentTool { get; set; }
 
         public StiCloudReportTreePanelService ReportTreePanelService { get; private set; }
-
-        public StiCloudPanelService ActivePanelService { get; set; }
 
         public StiCloudToolboxToolbarService ToolboxToolbarService { get; private set; }
 
@@ -67,9 +63,6 @@ namespace ObtaFen
         /// <summary>Makes the services and hands each the control (called once, from the constructor).</summary>
         partial void InitServices()
         {
-            this.UndoRedo = new StiCloudUndoRedoService();
-            this.UndoRedo.Init(this);
-
             this.PageViewControl = new StiCloudPageViewControl(this);
             this.PageView = new StiCloudPageView(this);
             this.Builder = new StiCloudBuilder(this);
@@ -94,11 +87,6 @@ namespace ObtaFen
             this.presenterPageView.Content = this.PageViewControl;
         }
 
-        partial void SaveUndoState(string name, bool onlyCurrentPage)
-        {
-            this.UndoRedo?.Save(this, name, this.report, onlyCurrentPage);
-        }
-
         partial void RedrawViews()
         {
             if (this.PageViewControl == null || this.report == null) return;
@@ -107,7 +95,6 @@ namespace ObtaFen
 
         partial void OnReportSet()
         {
-            this.UndoRedo?.Clear();
             this.Builder?.BuildReport();
         }
 

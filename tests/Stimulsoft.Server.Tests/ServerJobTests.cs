@@ -1,0 +1,218 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Server.Connect;
+using Stimulsoft.Server.Host;
+using Stimulsoft.Server.Objects;
+using Xunit;
+
+namespace Stimulsoft.Server.Tests
+{
+    /// <summary>
+    /// The running server (its host on a free port of this machine, storage in MariaDB) and a user of it. Users come in
+    /// through the server's own sign-up (the sign-up command itself refuses in this build, see the rules below).
+    /// </summary>
+    public class ServerFixture : IDisposable
+    {
+        public const string Password = "Secret-123";
+
+        public StiServerHost Host { get; }
+
+        public ServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            Host = StiServerHost.Start($"http://127.0.0.1:{port}/", ServerSetup.ConnectionString);
+            ServerSetup.Init();
+        }
+
+        public string NewUser()
+        {
+            var name = $"user{Guid.NewGuid():N}@example.com";
+            var result = StiUserCommandExecutors.SignUp.UserSignUp(null, "Test", "User", name, Password, null, null, out _, false, "tests", null, false, "tests");
+            Assert.True(result.ResultSuccess, result.ResultNotice?.ToString());
+            return name;
+        }
+
+        public StiServerConnection Login(string userName)
+        {
+            var connection = new StiServerConnection(Host.Url) { WaitTaskTimeout = TimeSpan.FromSeconds(60) };
+            connection.Login(userName, Password);
+            return connection;
+        }
+
+        public void Dispose() => Host.Dispose();
+    }
+
+    /// <summary>
+    /// The server's jobs as a client runs them: through the client connection (065) over the server's REST route.
+    /// </summary>
+    public class ServerJobTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture server;
+
+        public ServerJobTests(ServerFixture server) => this.server = server;
+
+        private static StiReport NewReport(string text)
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 8, 1)) { Text = text, Name = "Text1" });
+            return report;
+        }
+
+        [Fact]
+        public void LoginAndAWrongPassword()
+        {
+            var userName = server.NewUser();
+            var connection = new StiServerConnection(server.Host.Url);
+
+            var wrong = Assert.Throws<StiServerException>(() => connection.Login(userName, "Wrong-123"));
+            Assert.Equal(StiNoticeIdent.AuthUserNameOrPasswordIsNotCorrect, wrong.Notice.Ident);
+            Assert.Null(connection.SessionKey);
+
+            var login = connection.Login(userName, ServerFixture.Password);
+            Assert.True(StiKeyHelper.IsCorrectKey(login.SessionKey) && login.SessionKey != null);
+            Assert.Equal(userName, connection.Users.Current.UserName);
+            Assert.Equal(login.WorkspaceKey, connection.Workspaces.Current.Key);
+        }
+
+        [Fact]
+        public void ItemsAreSavedListedRenamedSharedAndDeleted()
+        {
+            var connection = server.Login(server.NewUser());
+
+            var folder = connection.Items.Root.NewFolder("Reports");
+            folder.Save();
+            var template = folder.NewReportTemplate("Orders");
+            template.Save();
+            var content = NewReport("Orders").SaveToByteArray();
+            template.UploadFromArray(content);
+            var data = folder.NewFile("Data", StiFileType.Json);
+            data.Save();
+            data.UploadFromArray(Encoding.UTF8.GetBytes("{\"Orders\":[{\"Id\":1}]}"));
+
+            Assert.Contains(connection.Items.Root.FetchChilds(), i => i.Key == folder.Key);
+            Assert.Equal(new[] { "Data", "Orders" }, folder.FetchChilds().Select(i => i.Name).OrderBy(n => n));
+            Assert.Equal(content, ((StiReportTemplateItem)connection.Items.GetByKey(template.Key)).DownloadToArray());
+
+            folder.SetName("Reports 2");
+            folder.Save();
+            Assert.Equal("Reports 2", connection.Items.GetByKey(folder.Key).Name);
+
+            data.SetShare(StiShareLevel.Public);
+            Assert.Equal(StiShareLevel.Public, ((StiFileItem)connection.Items.GetByKey(data.Key)).ShareLevel);
+
+            folder.Delete();
+            Assert.DoesNotContain(connection.Items.Root.FetchChilds(), i => i.Key == folder.Key);
+        }
+
+        [Fact]
+        public void ASchedulerRunsAReportToADocumentAndToPdf()
+        {
+            var connection = server.Login(server.NewUser());
+            var folder = connection.Items.Root.NewFolder("Scheduled");
+            folder.Save();
+            var template = folder.NewReportTemplate("Hello");
+            template.Save();
+            template.UploadFromArray(NewReport("Hello server").SaveToByteArray());
+
+            var snapshot = folder.NewReportSnapshot("Hello document");
+            snapshot.Save();
+            var pdf = folder.NewFile("Hello.pdf", StiFileType.Pdf);
+            pdf.Save();
+
+            var scheduler = folder.NewScheduler("Every day");
+            scheduler.AddRunReportAction(template, snapshot);
+            scheduler.AddRunReportAction(template, pdf);
+            scheduler.Save();
+            scheduler.Run();
+
+            var document = snapshot.GetDocument();
+            Assert.Single(document.RenderedPages.ToList());
+            Assert.Contains(document.RenderedPages[0].GetComponents().OfType<StiText>(), t => t.Text?.Value == "Hello server");
+
+            var bytes = pdf.DownloadToArray();
+            Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
+        }
+    }
+
+    /// <summary>
+    /// The rules the jobs rest on: what the server refuses.
+    /// </summary>
+    public class ServerRuleTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture server;
+
+        public ServerRuleTests(ServerFixture server) => this.server = server;
+
+        /// <summary>
+        /// The sign-up and the report run, view and export commands check that the server's assembly is the one its
+        /// maker signed; this build is not, so they refuse (the check stays in force).
+        /// </summary>
+        [Fact]
+        public void CommandsThatNeedTheMakersSignedBuildRefuse()
+        {
+            var connection = new StiServerConnection(server.Host.Url);
+            var signUp = Assert.Throws<StiServerException>(() => connection.RunCommand(new StiUserCommands.SignUp { UserName = $"user{Guid.NewGuid():N}@example.com", Password = ServerFixture.Password }));
+            Assert.Equal(StiNoticeIdent.AccessDenied, signUp.Notice.Ident);
+
+            connection = server.Login(server.NewUser());
+            var template = connection.Items.Root.NewReportTemplate("Report");
+            template.Save();
+            var snapshot = connection.Items.Root.NewReportSnapshot("Document");
+            snapshot.Save();
+            var run = Assert.Throws<StiServerException>(() => template.Run(snapshot));
+            Assert.Equal(StiNoticeIdent.AccessDenied, run.Notice.Ident);
+        }
+
+        [Fact]
+        public void EmailRefusesWithoutSmtp()
+        {
+            var connection = server.Login(server.NewUser());
+            var error = Assert.Throws<StiServerException>(() => connection.RunCommand(new StiEmailCommands.Send
+            {
+                Email = new StiEmail("server@example.com", new[] { "user@example.com" }, "Report", "The report")
+            }));
+            Assert.Equal("SMTP is not configured!", error.Notice.ToString());
+        }
+
+        [Fact]
+        public void ASessionThatEndedIsRefused()
+        {
+            var connection = server.Login(server.NewUser());
+            var sessionKey = connection.SessionKey;
+            connection.Items.Root.FetchChilds();
+
+            connection.Logout();
+
+            var result = StiCommandToServer.RunCommand(new StiItemCommands.FetchAll { SessionKey = sessionKey });
+            Assert.False(result.ResultSuccess);
+            Assert.Equal(StiNoticeIdent.AuthUserHasLoggedOut, result.ResultNotice.Ident);
+        }
+
+        [Fact]
+        public void AnItemOfAnotherWorkspaceIsRefused()
+        {
+            var owner = server.Login(server.NewUser());
+            var folder = owner.Items.Root.NewFolder("Private");
+            folder.Save();
+
+            var other = server.Login(server.NewUser());
+            var error = Assert.Throws<StiServerException>(() => other.Items.GetByKey(folder.Key));
+            Assert.Equal(StiNoticeIdent.NET0097, error.Notice.Ident);
+
+            var delete = StiCommandToServer.RunCommand(new StiItemCommands.Delete { SessionKey = other.SessionKey, ItemKeys = new System.Collections.Generic.List<string> { folder.Key } });
+            Assert.False(delete.ResultSuccess);
+            Assert.NotNull(owner.Items.GetByKey(folder.Key));
+        }
+    }
+}

@@ -52,7 +52,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new Objects.StiMonitorCommands.Check
                 {
-                    Part = Objects.StiServerPart.AzureRedis,
+                    Part = Objects.StiServerPart.WebWorkerAzureRedis,
                 };
                 // A reply of another type becomes null here, and reading it throws into the catch
                 // below.

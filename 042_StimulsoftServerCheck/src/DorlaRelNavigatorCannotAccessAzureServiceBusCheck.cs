@@ -52,7 +52,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new Objects.StiMonitorCommands.Check
                 {
-                    Part = Objects.StiServerPart.AzureServiceBus,
+                    Part = Objects.StiServerPart.WebWorkerAzureServiceBus,
                 };
                 // A reply of another type becomes null here, and the resulting exception is caught
                 // below.

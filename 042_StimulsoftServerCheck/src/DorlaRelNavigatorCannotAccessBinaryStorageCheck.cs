@@ -46,7 +46,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new Objects.StiMonitorCommands.Check
                 {
-                    Part = Objects.StiServerPart.BinaryStorage,
+                    Part = Objects.StiServerPart.WebWorkerBinaryStorage,
                 };
                 // If RunCommand returns another command type, 'as' yields null and reading
                 // ResultSuccess throws. The catch below turns that into a failed result.

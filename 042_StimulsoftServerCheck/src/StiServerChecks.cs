@@ -802,7 +802,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new StiMonitorCommands.Check
                 {
-                    Part = StiServerPart.Redis,
+                    Part = StiServerPart.SystemWorkerAzureRedis,
                 };
                 // If the reply is not a Check command, the "as" cast yields null and the next line
                 // throws, which the catch turns into a failed result.
@@ -891,7 +891,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new StiMonitorCommands.Check
                 {
-                    Part = StiServerPart.ServiceBus,
+                    Part = StiServerPart.SystemWorkerAzureServiceBus,
                 };
                 command = StiServer.RunCommand(command) as StiMonitorCommands.Check;
                 return new StiTaskResult
@@ -977,7 +977,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new StiMonitorCommands.Check
                 {
-                    Part = StiServerPart.BinaryStorage,
+                    Part = StiServerPart.SystemWorkerBinaryStorage,
                 };
                 command = StiServer.RunCommand(command) as StiMonitorCommands.Check;
                 return new StiTaskResult

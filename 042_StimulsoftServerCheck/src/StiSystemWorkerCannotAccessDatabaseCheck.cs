@@ -45,7 +45,7 @@ namespace Stimulsoft.Server.Check
             {
                 var command = new Objects.StiMonitorCommands.Check
                 {
-                    Part = Objects.StiServerPart.Database,
+                    Part = Objects.StiServerPart.SystemWorkerDatabase,
                 };
                 // A reply of another type becomes null here, and reading it throws into the catch
                 // below.

@@ -67,7 +67,11 @@ namespace Stimulsoft.Server.Host
             StiServerConfig.Storage.BinaryStorageType = StiBinaryStorageType.Database;
             StiServerConfigFromWebLoader.IsInitializedByWebConfig = true;
 
-            return new StiServerHost(url.EndsWith("/") ? url : url + "/");
+            // The server's own address, where its checks (042) send their commands.
+            url = url.EndsWith("/") ? url : url + "/";
+            StiServerConfig.Web.CoreUrl = url.TrimEnd('/');
+
+            return new StiServerHost(url);
         }
 
         public void Dispose()

@@ -98,7 +98,7 @@ namespace Stimulsoft.Server
                 {
                     case StiServerPart.WebDesignerHandler:
                     case StiServerPart.WebWorker:
-                    case StiServerPart.WebDatabase:
+                    case StiServerPart.WebWorkerDatabase:
                     case StiServerPart.WebAppDataStorage:
                         throw new StiNotSupportedException(string.Format("The '{0}' is not support!", part));
 
@@ -108,8 +108,8 @@ namespace Stimulsoft.Server
                     case StiServerPart.SystemWorker:
                         return StiServerPart.WebWorker;
 
-                    case StiServerPart.SystemDatabase:
-                        return StiServerPart.WebDatabase;
+                    case StiServerPart.SystemWorkerDatabase:
+                        return StiServerPart.WebWorkerDatabase;
 
                     case StiServerPart.SystemAppDataStorage:
                         return StiServerPart.WebAppDataStorage;

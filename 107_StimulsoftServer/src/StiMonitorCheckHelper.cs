@@ -14,20 +14,20 @@ namespace Stimulsoft.Server
         {
             switch (part)
             {
-                case StiServerPart.Web:
-                case StiServerPart.System:
+                case StiServerPart.WebWorkerAzureRedis:
+                case StiServerPart.SystemWorkerAzureRedis:
                     return CheckWorkerAzureRedis();
 
-                case StiServerPart.WebQueue:
-                case StiServerPart.SystemQueue:
+                case StiServerPart.WebWorkerAzureServiceBus:
+                case StiServerPart.SystemWorkerAzureServiceBus:
                     return CheckWorkerAzureServiceBus();
 
-                case StiServerPart.WebStream:
-                case StiServerPart.SystemStream:
+                case StiServerPart.WebWorkerBinaryStorage:
+                case StiServerPart.SystemWorkerBinaryStorage:
                     return CheckWorkerBinaryStorage();
 
-                case StiServerPart.WebDatabase:
-                case StiServerPart.SystemDatabase:
+                case StiServerPart.WebWorkerDatabase:
+                case StiServerPart.SystemWorkerDatabase:
                     return CheckWorkerDatabase();
 
                 default:

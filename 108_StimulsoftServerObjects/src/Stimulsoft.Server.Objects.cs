@@ -1287,27 +1287,12 @@ namespace Stimulsoft.Server.Objects
         SystemWorkerBinaryStorage,
 
         // Members the server's callers name.
-        AzureRedis = 8,
-        AzureServiceBus = 9,
-        BinaryStorage = 10,
-        Database = 11,
-        Navigator = 12,
-        Redis = 13,
-        ServiceBus = 14,
-        System = 15,
-        SystemAppDataStorage = 16,
-        SystemDatabase = 17,
-        SystemHandler = 18,
-        SystemQueue = 19,
-        SystemStream = 20,
-        SystemWorker = 21,
-        Web = 22,
-        WebAppDataStorage = 23,
-        WebDatabase = 24,
-        WebDesignerHandler = 25,
-        WebQueue = 26,
-        WebStream = 27,
-        WebWorker = 28,
+        SystemAppDataStorage = 8,
+        SystemHandler = 9,
+        SystemWorker = 10,
+        WebAppDataStorage = 11,
+        WebDesignerHandler = 12,
+        WebWorker = 13,
     }
 }
 

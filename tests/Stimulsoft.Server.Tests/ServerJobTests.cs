@@ -216,3 +216,28 @@ namespace Stimulsoft.Server.Tests
         }
     }
 }
+
+namespace Stimulsoft.Server.Tests
+{
+    /// <summary>
+    /// The server's checks (042) against the running server: its workers reach the database through the server's own
+    /// address; SMTP is not configured.
+    /// </summary>
+    public class ServerCheckTests : Xunit.IClassFixture<ServerFixture>
+    {
+        public ServerCheckTests(ServerFixture server)
+        {
+        }
+
+        [Xunit.Fact]
+        public void TheChecksFindNoSmtpAndADatabaseThatAnswers()
+        {
+            var found = new System.Collections.Generic.List<Stimulsoft.Server.Check.StiCheck>();
+            new Stimulsoft.Server.Check.StiCheckEngine().Check(check => found.Add(check));
+
+            Xunit.Assert.Contains(found, c => c is Stimulsoft.Server.Check.StiSmtpSettingsIsNotCorrectCheck);
+            Xunit.Assert.DoesNotContain(found, c => c is Stimulsoft.Server.Check.StiSystemWorkerCannotAccessDatabaseCheck
+                || c is Stimulsoft.Server.Check.DorlaRelNavigatorCannotAccessDatabaseCheck);
+        }
+    }
+}

@@ -52,7 +52,9 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal("Product", titles["RightTitle"]);
             Assert.Equal("Region", titles["Row:CrossTab1_Row1"]);
             Assert.True(row.Right <= sum.Left && column.Bottom <= sum.Top && column.Left == sum.Left && row.Top == sum.Top);
-            Assert.True(column.Total.Left >= column.Right && row.Total.Top >= row.Bottom);
+            // Within a rounding of the sums of the measured widths (with Liberation Sans for Arial, 90.20834 + 92.375 is a hair
+            // over the total's 182.58334).
+            Assert.True(column.Total.Left >= column.Right - 0.001 && row.Total.Top >= row.Bottom - 0.001);
             Assert.Equal(new[] { 10d, 10d }, new[] { crossTab.Left, crossTab.Top });
 
             report.Render();

@@ -30,6 +30,15 @@ namespace Stimulsoft.Report.Design.Ribbon
         public RibbonControl RibbonControl => ribbonControl;
 
         /// <summary>
+        /// Loads the language of the file (of the localization folder; null for the default language), keeps it in the
+        /// settings and localizes the designer.
+        /// </summary>
+        public void SelectLanguage(string localizationFile)
+        {
+            StiLocalizationHelper.SetLocalization(Designer, localizationFile);
+        }
+
+        /// <summary>
         /// Gets or sets the tab of the ribbon that shows the preview of the report; null when there is none.
         /// </summary>
         public RibbonTabItem RibbonTabPreview { get; set; }

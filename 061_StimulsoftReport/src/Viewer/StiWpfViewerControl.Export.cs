@@ -5,14 +5,16 @@ using Microsoft.Win32;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Export.Wpf;
 
 namespace Stimulsoft.Report.Viewer
 {
     /// <summary>
     /// The export of the shown document, which the save and send-by-e-mail menus of every format
-    /// run: the document goes through the engine's export service of the format, with its default
-    /// settings, to the file that the user picks, or to a file in the temp folder that goes to the
-    /// e-mail program.
+    /// run: the setup window of the format asks its settings (PDF, XPS, PowerPoint, RTF, text, Word,
+    /// ODT, ODS; the other formats take the service's defaults), then the document goes through the
+    /// engine's export service of the format to the file that the user picks, or to a file in the
+    /// temp folder that goes to the e-mail program.
     /// </summary>
     public partial class StiWpfViewerControl
     {
@@ -25,6 +27,10 @@ namespace Stimulsoft.Report.Viewer
         {
             var report = CurrentReport;
             if (report == null || service == null)
+                return;
+
+            StiExportSettings settings;
+            if (!TryGetExportSettings(service, out settings))
                 return;
 
             var name = GetDocumentFileName(report);
@@ -46,7 +52,7 @@ namespace Stimulsoft.Report.Viewer
                 fileName = dialog.FileName;
             }
 
-            if (!ExportDocument(service, fileName))
+            if (!ExportDocument(service, fileName, settings))
                 return;
 
             if (sendEMail)
@@ -57,15 +63,83 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// Exports the shown document to the file with the service and its default settings; false
-        /// when the export failed (the error is shown).
+        /// Shows the setup window of the service's format over the viewer and gives the settings
+        /// chosen; null settings (the service's defaults) for a format that has no setup window here;
+        /// false when the window is cancelled.
         /// </summary>
-        public bool ExportDocument(StiExportService service, string fileName)
+        private bool TryGetExportSettings(StiExportService service, out StiExportSettings settings)
+        {
+            settings = null;
+            System.Windows.Window form;
+            Func<StiExportSettings> read;
+            var currentPage = Math.Max(0, CurrentPrintPage);
+
+            if (service is StiPdfExportService)
+            {
+                var pdfForm = new StiPdfExportSetupForm { CurrentPage = currentPage };
+                form = pdfForm;
+                read = () => pdfForm.pdfExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiXpsExportService || service is StiPowerPointExportService)
+            {
+                var pptForm = new StiPptExportSetupForm { CurrentPage = currentPage };
+                pptForm.ExportFormat = service is StiXpsExportService ? StiExportFormat.Xps : StiExportFormat.Ppt2007;
+                form = pptForm;
+                read = () => pptForm.xpsExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiRtfExportService)
+            {
+                var rtfForm = new StiRtfExportSetupForm { CurrentPage = currentPage };
+                form = rtfForm;
+                read = () => rtfForm.rtfExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiTxtExportService)
+            {
+                var txtForm = new StiTxtExportSetupForm { CurrentPage = currentPage };
+                form = txtForm;
+                read = () => txtForm.txtExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiWordExportService)
+            {
+                var wordForm = new StiWordExportSetupForm { CurrentPage = currentPage };
+                form = wordForm;
+                read = () => wordForm.wordExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiOdtExportService)
+            {
+                var odtForm = new StiOdtExportSetupForm { CurrentPage = currentPage };
+                form = odtForm;
+                read = () => odtForm.odtExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiOdsExportService)
+            {
+                var odsForm = new StiOdsExportSetupForm { CurrentPage = currentPage };
+                form = odsForm;
+                read = () => odsForm.odsExportSetupControl.GetExportSettings();
+            }
+            else
+            {
+                return true;
+            }
+
+            form.Owner = StiWindowHelper.FindWindow(this);
+            if (form.ShowDialog() != true)
+                return false;
+
+            settings = read();
+            return true;
+        }
+
+        /// <summary>
+        /// Exports the shown document to the file with the service and the settings (null: its
+        /// default settings); false when the export failed (the error is shown).
+        /// </summary>
+        public bool ExportDocument(StiExportService service, string fileName, StiExportSettings settings = null)
         {
             try
             {
                 using (var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
-                    service.ExportTo(CurrentReport, stream, null);
+                    service.ExportTo(CurrentReport, stream, settings);
 
                 return true;
             }

@@ -15,7 +15,7 @@ namespace Stimulsoft.Accounts.Wpf
 
         public static BitmapImage GetImageSource(string name)
         {
-            return new BitmapImage(new Uri((Base.StiScale.Id == Base.SystemScaleID.None)
+            return new BitmapImage(new Uri((Base.StiScale.Id == Base.SystemScaleID.x1)
                 ? $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Images/{name}.png"
                 : $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Images/{name}_x2.png",
                 UriKind.RelativeOrAbsolute));
@@ -30,7 +30,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             string path = null;
             System.Windows.Media.Stretch stretch = System.Windows.Media.Stretch.None;
-            if (Base.StiScale.Id == Base.SystemScaleID.None)
+            if (Base.StiScale.Id == Base.SystemScaleID.x1)
             {
                 path = $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Images/{name}.png";
                 stretch = System.Windows.Media.Stretch.None;
@@ -59,7 +59,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             string path = null;
             System.Windows.Media.Stretch stretch = System.Windows.Media.Stretch.None;
-            if (Base.StiScale.Id == Base.SystemScaleID.None)
+            if (Base.StiScale.Id == Base.SystemScaleID.x1)
             {
                 path = $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Images/{name}.png";
                 stretch = System.Windows.Media.Stretch.None;
@@ -83,7 +83,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             string path = null;
             System.Windows.Media.Stretch stretch = System.Windows.Media.Stretch.None;
-            if (Base.StiScale.Id == Base.SystemScaleID.None)
+            if (Base.StiScale.Id == Base.SystemScaleID.x1)
             {
                 path = $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Wizard/Images/{name}.png";
                 stretch = System.Windows.Media.Stretch.None;
@@ -110,7 +110,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             string path = null;
             System.Windows.Media.Stretch stretch = System.Windows.Media.Stretch.None;
-            if (Base.StiScale.Id == Base.SystemScaleID.None)
+            if (Base.StiScale.Id == Base.SystemScaleID.x1)
             {
                 path = $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Wizard/Images/{name}.png";
                 stretch = System.Windows.Media.Stretch.None;
@@ -137,7 +137,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             string path = null;
             System.Windows.Media.Stretch stretch = System.Windows.Media.Stretch.None;
-            if (Base.StiScale.Id == Base.SystemScaleID.None)
+            if (Base.StiScale.Id == Base.SystemScaleID.x1)
             {
                 path = $"pack://application:,,,/Stimulsoft.Accounts.Wpf;component/Wizard/Images/{name}.png";
                 stretch = System.Windows.Media.Stretch.None;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Data;
+using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace Stimulsoft.Accounts.Wpf.ControlsV2
 {

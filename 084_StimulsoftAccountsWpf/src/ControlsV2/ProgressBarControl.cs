@@ -1,4 +1,3 @@
-using Stimulsoft.Accounts.Wpf.Helpers;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Maps;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf.Map
 {
@@ -87,7 +88,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
 
             // At any scale other than the default, the double-size image is used. It is still laid
             // out at 16x16 with Uniform stretch, so it stays sharp.
-            var content = StiScale.Id == SystemScaleID.Default1_0 ? "/Stimulsoft.Accounts.Wpf;component/Images/Maps/Edit.png": "/Stimulsoft.Accounts.Wpf;component/Images/Maps/Edit_x2.png";
+            var content = StiScale.Id == SystemScaleID.x1 ? "/Stimulsoft.Accounts.Wpf;component/Images/Maps/Edit.png": "/Stimulsoft.Accounts.Wpf;component/Images/Maps/Edit_x2.png";
             buttonEdit.Content = new System.Windows.Controls.Image()
             {
                 Width = 16, 
@@ -258,7 +259,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                 }
                 catch (Exception)
                 {
-                    Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(textBoxData, this, "Json file is not correct");
+                    Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(textBoxData, this, "Json file is not correct");
                 }
             }
         }
@@ -279,7 +280,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // previous icon is kept.
                     if (imageSource.PixelWidth != 16 || imageSource.PixelHeight != 16)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button16_100, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button16_100, this, "Image size is not correct");
                         return;
                     }
                     // The label is hidden and the buffer stored only after the size check, so
@@ -307,7 +308,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // 150% of the 16-pixel icon: 16 × 1.5 = 24 pixels square.
                     if (imageSource.PixelWidth != 24 || imageSource.PixelHeight != 24)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button16_150, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button16_150, this, "Image size is not correct");
                         return;
                     }
                     label16_150.Visibility = Visibility.Collapsed;
@@ -333,7 +334,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // 200% of the 16-pixel icon: 16 × 2 = 32 pixels square.
                     if (imageSource.PixelWidth != 32 || imageSource.PixelHeight != 32)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button16_200, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button16_200, this, "Image size is not correct");
                         return;
                     }
                     label16_200.Visibility = Visibility.Collapsed;
@@ -361,7 +362,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // at 200%.
                     if (imageSource.PixelWidth != 32 || imageSource.PixelHeight != 32)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button32_100, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button32_100, this, "Image size is not correct");
                         return;
                     }
                     label32_100.Visibility = Visibility.Collapsed;
@@ -387,7 +388,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // 150% of the 32-pixel icon: 32 × 1.5 = 48 pixels square.
                     if (imageSource.PixelWidth != 48 || imageSource.PixelHeight != 48)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button32_150, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button32_150, this, "Image size is not correct");
                         return;
                     }
                     label32_150.Visibility = Visibility.Collapsed;
@@ -413,7 +414,7 @@ namespace Stimulsoft.Accounts.Wpf.Map
                     // 200% of the 32-pixel icon: 32 × 2 = 64 pixels square.
                     if (imageSource.PixelWidth != 64 || imageSource.PixelHeight != 64)
                     {
-                        Stimulsoft.Accounts.Wpf.Controls.ErrorProviderHelper.ShowError(button32_200, this, "Image size is not correct");
+                        Stimulsoft.Accounts.Wpf.ControlsV2.ErrorProviderHelper.ShowError(button32_200, this, "Image size is not correct");
                         return;
                     }
                     label32_200.Visibility = Visibility.Collapsed;

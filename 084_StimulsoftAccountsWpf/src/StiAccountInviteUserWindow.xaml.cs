@@ -9,7 +9,8 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Wpf;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiUserCommands;
+using static Stimulsoft.Server.Objects.StiUserCommands;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Accounts.Wpf
 {

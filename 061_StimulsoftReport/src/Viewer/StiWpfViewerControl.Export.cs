@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.Viewer
     /// <summary>
     /// The export of the shown document, which the save and send-by-e-mail menus of every format
     /// run: the setup window of the format asks its settings (PDF, XPS, PowerPoint, RTF, text, Word,
-    /// ODT, ODS; the other formats take the service's defaults), then the document goes through the
+    /// Excel, Excel XML, ODT, ODS; the other formats take the service's defaults), then the document goes through the
     /// engine's export service of the format to the file that the user picks, or to a file in the
     /// temp folder that goes to the e-mail program.
     /// </summary>
@@ -110,6 +110,30 @@ namespace Stimulsoft.Report.Viewer
                 var odtForm = new StiOdtExportSetupForm { CurrentPage = currentPage };
                 form = odtForm;
                 read = () => odtForm.odtExportSetupControl.GetExportSettings();
+            }
+            else if (service is StiExcelXmlExportService)
+            {
+                var excelXmlForm = new StiExcelXmlExportSetupForm { CurrentPage = currentPage };
+                form = excelXmlForm;
+                read = () => new StiExcelXmlExportSettings { PageRange = excelXmlForm.PagesRange };
+            }
+            else if (service is StiExcelExportService)
+            {
+                var excelForm = new StiExcelExportSetupForm { CurrentPage = currentPage };
+                form = excelForm;
+                read = () =>
+                {
+                    var excelSettings = service is StiExcel2007ExportService ? new StiExcel2007ExportSettings() : new StiExcelExportSettings();
+                    excelSettings.PageRange = excelForm.PagesRange;
+                    excelSettings.ExportDataOnly = excelForm.ExportDataOnly;
+                    excelSettings.ExportObjectFormatting = excelForm.ExportObjectFormatting;
+                    excelSettings.UseOnePageHeaderAndFooter = excelForm.UseOnePageHeaderAndFooter;
+                    excelSettings.ExportEachPageToSheet = excelForm.ExportEachPageToSheet;
+                    excelSettings.ExportPageBreaks = excelForm.ExportPageBreaks;
+                    excelSettings.ImageResolution = excelForm.Resolution;
+                    excelSettings.ImageQuality = excelForm.ImageQuality;
+                    return excelSettings;
+                };
             }
             else if (service is StiOdsExportService)
             {

@@ -12,7 +12,8 @@ namespace Stimulsoft.Report.Viewer
     /// <summary>
     /// The export of the shown document, which the save and send-by-e-mail menus of every format
     /// run: the setup window of the format asks its settings (PDF, XPS, PowerPoint, RTF, text, Word,
-    /// Excel, Excel XML, ODT, ODS; the other formats take the service's defaults), then the document goes through the
+    /// Excel, Excel XML, ODT, ODS, SYLK and DIF, the images; the other formats take the service's
+    /// defaults), then the document goes through the
     /// engine's export service of the format to the file that the user picks, or to a file in the
     /// temp folder that goes to the e-mail program.
     /// </summary>
@@ -133,6 +134,37 @@ namespace Stimulsoft.Report.Viewer
                     excelSettings.ImageResolution = excelForm.Resolution;
                     excelSettings.ImageQuality = excelForm.ImageQuality;
                     return excelSettings;
+                };
+            }
+            else if (service is StiSylkExportService || service is StiDifExportService)
+            {
+                var sylkForm = new StiSylkExportSetupForm { CurrentPage = currentPage };
+                form = sylkForm;
+                read = () =>
+                {
+                    var dataSettings = service is StiSylkExportService ? (StiDataExportSettings)new StiSylkExportSettings() : new StiDifExportSettings();
+                    dataSettings.PageRange = sylkForm.PagesRange;
+                    dataSettings.ExportDataOnly = sylkForm.ExportDataOnly;
+                    dataSettings.Encoding = sylkForm.Encoding;
+                    dataSettings.UseDefaultSystemEncoding = sylkForm.UseDefaultSystemEncoding;
+                    return dataSettings;
+                };
+            }
+            else if (service is StiImageExportService)
+            {
+                // The image services take the image type from themselves.
+                var imageForm = new StiImageExportSetupForm { CurrentPage = currentPage };
+                form = imageForm;
+                read = () => new StiImageExportSettings
+                {
+                    PageRange = imageForm.PagesRange,
+                    ImageZoom = imageForm.ImageZoom,
+                    ImageResolution = imageForm.ImageResolution,
+                    ImageFormat = imageForm.ImageFormat,
+                    DitheringType = imageForm.MonochromeDitheringType,
+                    TiffCompressionScheme = imageForm.TiffCompressionScheme,
+                    CutEdges = imageForm.CutEdges,
+                    MultipleFiles = imageForm.MultipleFiles
                 };
             }
             else if (service is StiOdsExportService)

@@ -24,19 +24,19 @@ namespace Stimulsoft.Report.NetCore
 			{
 				var message = new MimeMessage();
 
-				message.From.Add(new MailboxAddress(options.AddressFrom));
-				message.To.Add(new MailboxAddress(options.AddressTo));
+				message.From.Add(MailboxAddress.Parse(options.AddressFrom));
+				message.To.Add(MailboxAddress.Parse(options.AddressTo));
 
 				foreach (var item in options.CC)
 				{
 					if (item is MailboxAddress) message.Cc.Add((MailboxAddress)item);
-					else message.Cc.Add(new MailboxAddress((string)item));
+					else message.Cc.Add(MailboxAddress.Parse((string)item));
 				}
 
 				foreach (var item in options.BCC)
 				{
 					if (item is MailboxAddress) message.Bcc.Add((MailboxAddress)item);
-					else message.Bcc.Add(new MailboxAddress((string)item));
+					else message.Bcc.Add(MailboxAddress.Parse((string)item));
 				}
 
 				message.Subject = !string.IsNullOrEmpty(options.Subject) ? options.Subject : options.AttachmentName;
@@ -48,7 +48,7 @@ namespace Stimulsoft.Report.NetCore
 
 				MimePart attachment = new MimePart(options.AttachmentType)
 				{
-					ContentObject = new ContentObject(new MemoryStream(options.AttachmentData), ContentEncoding.Default),
+					Content = new MimeContent(new MemoryStream(options.AttachmentData), ContentEncoding.Default),
 					ContentDisposition = new ContentDisposition("attachment"),
 					ContentTransferEncoding = ContentEncoding.Base64,
 					FileName = options.AttachmentName

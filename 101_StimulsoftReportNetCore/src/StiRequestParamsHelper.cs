@@ -1,4 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Rendering;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Report.NetCore;
@@ -167,6 +169,30 @@ namespace Stimulsoft.Report.NetCore
                     array.Add(((JValue)value).Value);
             }
         }
+
+		/// <summary>
+		/// The URL of the controller's actions, with "{action}" left in it for the caller to fill: the route template
+		/// (by default "{controller}/{action}") with the controller (by default the current one), relative to the
+		/// site or absolute, and with the current request's query values when asked.
+		/// </summary>
+		internal static string GetRequestUrl(ViewContext viewContext, string routeTemplate, string controller, bool useRelativeUrls, bool passQueryParameters)
+		{
+			var request = viewContext.HttpContext.Request;
+			if (string.IsNullOrEmpty(controller)) controller = viewContext.RouteData.Values["controller"] as string;
+			if (string.IsNullOrEmpty(routeTemplate)) routeTemplate = "{controller}/{action}";
+
+			var url = request.PathBase + "/" + routeTemplate.TrimStart('/').Replace("{controller}", controller);
+			if (!useRelativeUrls) url = request.Scheme + "://" + request.Host + url;
+
+			if (passQueryParameters)
+			{
+				var query = string.Join("&", request.Query.Where(q => !q.Key.StartsWith("stinetcore_"))
+					.Select(q => Uri.EscapeDataString(q.Key) + "=" + Uri.EscapeDataString(q.Value.ToString())));
+				if (query.Length > 0) url += "?" + query;
+			}
+
+			return url;
+		}
 
 		internal static string GetContentType(StiExportFormat format)
 		{

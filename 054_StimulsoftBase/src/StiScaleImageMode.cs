@@ -12,5 +12,8 @@ public enum StiScaleImageMode
     NoScale,
     Fit,
     FitImage,
-    SmoothingHigh
+    SmoothingHigh,
+    // How the Avalonia viewer resizes its pictures.
+    Scaling,
+    Downsampling
 }

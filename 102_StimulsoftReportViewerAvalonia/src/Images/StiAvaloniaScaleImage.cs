@@ -1,0 +1,29 @@
+using Avalonia;
+using Avalonia.Media.Imaging;
+using Avalonia.Platform;
+
+namespace Stimulsoft.Report.Viewer.Avalonia.Images;
+
+/// <summary>
+/// A picture of the viewer at the size it is shown; the pictures are in no part, so each is a blank (transparent)
+/// placeholder of the asked size.
+/// </summary>
+public sealed class StiAvaloniaScaleImage
+{
+    private Bitmap bitmap;
+
+    public string Name { get; }
+
+    public double Width { get; }
+
+    public double Height { get; }
+
+    public Bitmap Bitmap => bitmap ??= new WriteableBitmap(new PixelSize((int)Width, (int)Height), new Vector(96, 96), PixelFormat.Bgra8888, AlphaFormat.Premul);
+
+    public StiAvaloniaScaleImage(string name, double width, double height)
+    {
+        Name = name;
+        Width = width;
+        Height = height;
+    }
+}

@@ -22,5 +22,9 @@ public enum StiScaleImageMode
     /// <summary>
     /// Always shown at the scaled size of the picture.
     /// </summary>
-    Always
+    Always,
+
+    // How the Avalonia viewer resizes its pictures.
+    Scaling,
+    Downsampling
 }

@@ -1,0 +1,6 @@
+namespace Stimulsoft.Controls.SL
+{
+    public class StiCheckBox : StiToggleButtonBase
+    {
+    }
+}

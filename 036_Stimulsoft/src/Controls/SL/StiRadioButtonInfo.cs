@@ -1,0 +1,7 @@
+namespace Stimulsoft.Controls.SL
+{
+    /// <summary>The radio button of the option pages (a radio button with its caption as content).</summary>
+    public class StiRadioButtonInfo : StiRadioButton
+    {
+    }
+}

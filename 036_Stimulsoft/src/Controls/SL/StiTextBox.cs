@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Stimulsoft.Controls.SL
+{
+    public class StiTextBox : TextBox
+    {
+    }
+}

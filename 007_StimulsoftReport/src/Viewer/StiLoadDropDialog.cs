@@ -14,7 +14,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Base.Services;
 using Newtonsoft.Json.Converters;
-using Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Base.SL.Extensions;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.SL.RequestFromUser.Value;
 

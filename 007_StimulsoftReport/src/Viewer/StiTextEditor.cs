@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Base.SL.Extensions;
 using System.Windows.Media;
 
 

@@ -1,4 +1,5 @@
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Report.SL.Helpers;
 using Stimulsoft.Controls.SL;
 using System.ComponentModel;
 using System.Text;

@@ -1,4 +1,5 @@
 using System;
+using Stimulsoft.Report.SL.Helpers;
 using System.Linq;
 using System.Text;
 using System.Windows;

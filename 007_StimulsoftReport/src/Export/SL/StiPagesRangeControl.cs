@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Export.SL
 	{
 		#region Properties
 		private int currentPage;
-		internal Stimulsoft.Controls.SL.StiToolTipService tooltipService;
+		internal Stimulsoft.Report.SL.Helpers.StiToolTipService tooltipService;
 
 		/// <summary>
 		/// Stored without checks; GetPagesRange reads it at call time, so set it first.

@@ -1,4 +1,5 @@
 using System.Windows;
+using Stimulsoft.Report.SL.Helpers;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;

@@ -6,7 +6,7 @@ namespace Stimulsoft.Report.Export.SL.Net {
     [System.ComponentModel.DesignTimeVisibleAttribute(false)]
     public partial class StiExcelSetupForm : Stimulsoft.Controls.SL.StiWindow {
         
-        internal Stimulsoft.Controls.SL.StiToolTipService tooltipService;
+        internal Stimulsoft.Report.SL.Helpers.StiToolTipService tooltipService;
 
         internal StiPagesRangeControl pagesRange;
 

@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Export.SL.Net
     [System.ComponentModel.DesignTimeVisible(false)]
     public class StiOdsExportSetupWindow : Stimulsoft.Controls.SL.StiWindow
     {
-        internal Stimulsoft.Controls.SL.StiToolTipService tooltipService;
+        internal Stimulsoft.Report.SL.Helpers.StiToolTipService tooltipService;
         internal StiPagesRangeControl pagesRange;
         internal Stimulsoft.Controls.SL.Expander expanderExportSettings;
         internal Stimulsoft.Controls.SL.StiTextBlockInfo labelImageResolution;

@@ -1,6 +1,7 @@
 #region Using
 
 using System.Windows;
+using Stimulsoft.Report.SL.Helpers;
 using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;

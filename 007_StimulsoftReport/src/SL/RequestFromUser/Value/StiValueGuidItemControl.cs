@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Base.SL.Extensions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;

@@ -1,6 +1,6 @@
 namespace Stimulsoft.Report.SL.RequestFromUser.Value
 {
-    using Stimulsoft.Base.SL.Extensions;
+    using static Stimulsoft.Base.SL.Extensions;
     using Stimulsoft.Controls.SL;
     using Stimulsoft.Controls.SL.Base;
     using Stimulsoft.Report;

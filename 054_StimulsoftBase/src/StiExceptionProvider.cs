@@ -39,6 +39,8 @@ namespace Stimulsoft.Base
         /// Shows the exception. With messages hidden it is thrown again, unless HideExceptions is
         /// set; with rethrow, the caller is told to throw it instead (the result is true).
         /// </summary>
+        public static bool Show(Exception exception, Form owner) => Show(exception, false, owner);
+
         public static bool Show(Exception exception, bool rethrow = false, Form owner = null)
         {
             if (CustomExceptionProvider != null)

@@ -63,7 +63,7 @@ namespace Stimulsoft.Report.Export.SL
         /// </summary>
         public StiPagesRange GetPagesRange()
         {
-            var type = this.radioButtonCurrentPage.IsChecked ? StiRangeType.CurrentPage : StiRangeType.PageRange;            
+            var type = this.radioButtonCurrentPage.IsChecked ? StiRangeType.CurrentPage : StiRangeType.Pages;            
             return new StiPagesRange(type, this.textBoxCustom.Text, this.CurrentPage);
         }
 

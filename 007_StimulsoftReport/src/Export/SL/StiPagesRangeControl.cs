@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Export.SL
 			else if (this.radioButtonCurrentPage.IsChecked)
 				type = StiRangeType.CurrentPage;
 			else
-				type = StiRangeType.PageNumbers;
+				type = StiRangeType.Pages;
 
 			// The typed text and the current page are passed whatever option is chosen.
 			return new StiPagesRange(type, this.textBoxCustom.Text, this.CurrentPage);

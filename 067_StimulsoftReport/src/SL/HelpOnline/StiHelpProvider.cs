@@ -1,4 +1,5 @@
 using System;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.SL.HelpOnline
 {

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Export.SL
 	{
 		#region Properties
 		private int currentPage;
-		internal Stimulsoft.Controls.SL.StiToolTipService tooltipService;
+		internal Stimulsoft.Report.SL.Helpers.StiToolTipService tooltipService;
 
 		/// <summary>
 		/// Stored without checks; GetPagesRange reads it at call time, so set it first.
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Export.SL
 			else if (this.radioButtonCurrentPage.IsChecked)
 				type = StiRangeType.CurrentPage;
 			else
-				type = StiRangeType.PageNumbers;
+				type = StiRangeType.Pages;
 
 			// The typed text and the current page are passed whatever option is chosen.
 			return new StiPagesRange(type, this.textBoxCustom.Text, this.CurrentPage);

@@ -15,7 +15,6 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
-using Stimulsoft.Report.Design.Panels;
 using Stimulsoft.Report.Wpf;
 
 namespace ObtaFen.Check

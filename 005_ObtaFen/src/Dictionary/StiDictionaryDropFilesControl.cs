@@ -7,7 +7,6 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Panels;
 using System.IO;
-using Stimulsoft.Report.Design.Panels;
 
 #region StiDictionaryDropFilesControl
 namespace ObtaFen.Dictionary

@@ -1,6 +1,5 @@
 using ObtaFen.Controls;
 using Stimulsoft.Report.Design;
-using Stimulsoft.Report.Design.Controls;
 
 namespace ObtaFen.Visuals
 {

@@ -8,7 +8,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Units;
-using Stimulsoft.Report.Design.Controls;
 
 namespace ObtaFen.Visuals
 {

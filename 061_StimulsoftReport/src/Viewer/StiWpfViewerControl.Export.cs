@@ -19,6 +19,26 @@ namespace Stimulsoft.Report.Viewer
     /// </summary>
     public partial class StiWpfViewerControl
     {
+        #region Handlers.Export
+        /// <summary>
+        /// A format item of an export menu built by StiExportMenuHelper (its Tag is the format's export
+        /// service): saves the document in that format.
+        /// </summary>
+        internal void ItemExport_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SaveDocument((sender as System.Windows.FrameworkElement)?.Tag as StiExportService, false);
+        }
+
+        /// <summary>
+        /// A format item of a send-by-e-mail menu built by StiExportMenuHelper: sends the document in
+        /// that format.
+        /// </summary>
+        internal void ItemSendEMail_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SaveDocument((sender as System.Windows.FrameworkElement)?.Tag as StiExportService, true);
+        }
+        #endregion
+
         #region Methods.Export
         /// <summary>
         /// Exports the shown document with the service; sendEMail sends the file by e-mail instead of

@@ -10,6 +10,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Dashboard.Export;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Helpers;

@@ -335,7 +335,7 @@ namespace Stimulsoft.Report.Viewer
         #endregion
 
         #region Exports
-        private bool AllowExportService(StiExportService service)
+        internal static bool AllowExportService(StiExportService service)
         {
             // Each format is shown only when both its service type and its matching option flag
             // agree. Unlisted service types are always hidden.

@@ -7,7 +7,6 @@ using Stimulsoft.Base.Localization;
 using System.Windows.Interop;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Stimulsoft.System.Windows.Forms;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace Stimulsoft.Report.Wpf

@@ -5,6 +5,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.ComponentModel;
 using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.Wpf
 {

@@ -89,7 +89,7 @@ namespace ObtaFen.Native
         {
             if (this.designerControl != null && this.designerControl.IsCloudSaving)
             {
-                StiMessageBox.Show(
+                Stimulsoft.Controls.Wpf.StiMessageBox.Show(
                     Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this),
                     StiLocalization.Get("Cloud", "SavingToStimulsoftCloudPleaseWait"), StiOptions.Designer.GetDesignerTitle(),
                     MessageBoxButton.OK, MessageBoxImage.Information, null);

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Controls.Helpers
 		private static bool[] states;
 		private static StyleInclude[] dicts;
 		
-		private class StiAvaloniaStyles : Styles
+		private class StiAvaloniaStyles : global::Avalonia.Styling.Styles
 		{
 			public StiAvaloniaStyles()
 			{

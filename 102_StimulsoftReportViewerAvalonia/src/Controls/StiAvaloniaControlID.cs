@@ -7,6 +7,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Controls
     {
         StiDatePicker,
         StiDropDownButton,
+        StiDropDownButton2,
         StiMenuItem,
         StiPanel,
         StiTimePicker

@@ -1,3 +1,5 @@
+using Stimulsoft.Report.PropertyGrid;
+
 namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
+using Stimulsoft.Controls.SL;
 
 namespace Stimulsoft.Report.SL.Helpers
 {

@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.Export.SL
 		public StiPagesRangeControl()
 		{
 			InitializeComponent();
-            this.tooltipService = new Controls.SL.StiToolTipService();
+            this.tooltipService = new Stimulsoft.Report.SL.Helpers.StiToolTipService();
 
             this.Localize();
 			this.ThemeInitialize();

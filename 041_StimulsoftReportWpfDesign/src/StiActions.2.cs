@@ -803,7 +803,7 @@ public sealed partial class StiActions
           // The undo point is saved before the selection is removed so the cut can be undone.
           designer.UndoRedoSave($"{StiLocalization.Get("MainMenu", "menuEditCut")} {StiLocalization.Get("Report", "Components")}", true);
 
-          var group = StiWpfGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
+          var group = StiGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
           // Table cells are taken out of the copied group; the list is copied first because
           // removing items while iterating the live collection would fail.
           group.Components.ToList()
@@ -835,7 +835,7 @@ public sealed partial class StiActions
       {
         if (designer.tabControlDesigner.SelectedIndex != designer.PageCodeIndex)
         {
-          var group = StiWpfGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
+          var group = StiGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
           // Table cells are excluded from the clipboard group, the same as in cut.
           group.Components.ToList()
             .Where(comp => comp is IStiTableCell).ToList()

@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.WpfDesign
                             var text = StiWpfClipboard.Get();
                             try
                             {
-                                var group = StiWpfGroup.CreateFromString(text, "StiReport Clipboard");
+                                var group = Stimulsoft.Report.Design.StiGroup.CreateFromString(text, "StiReport Clipboard");
                                 StiWpfInsertionComponents.InsertGroups(designer, group);
                                 // Handlers are told which components were inserted;
                                 // group.Components holds the components parsed from the clipboard.

@@ -7,12 +7,12 @@ namespace Stimulsoft.Report.WpfDesign
     public class StiWpfInsertionComponents
     {
         #region Methods
-        public static void InsertGroups(StiWpfDesignerControl designer, StiWpfGroup group)
+        public static void InsertGroups(StiWpfDesignerControl designer, Stimulsoft.Report.Design.StiGroup group)
         {
             InsertGroups(designer, group, false);
         }
 
-        public static void InsertGroups(StiWpfDesignerControl designer, StiWpfGroup group, bool alignToGrid)
+        public static void InsertGroups(StiWpfDesignerControl designer, Stimulsoft.Report.Design.StiGroup group, bool alignToGrid)
         {
             // Docking is turned off for every component in the group before it is put on the
             // current page.

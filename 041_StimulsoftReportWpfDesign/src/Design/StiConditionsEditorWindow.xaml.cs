@@ -20,6 +20,7 @@ using StimulsoftColor = System.Drawing.Color;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using Font = System.Drawing.Font;
 using FontStyle = System.Drawing.FontStyle;
+using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 
 namespace Stimulsoft.Report.WpfDesign.Design
 {

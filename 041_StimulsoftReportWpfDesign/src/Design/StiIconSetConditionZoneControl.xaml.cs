@@ -9,6 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Controls.Wpf.Images;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Report.WpfDesign.Design
 {

@@ -19,6 +19,14 @@ namespace Stimulsoft.Report.Wpf
     /// </summary>
     public class StiTextHelper
     {
+        /// <summary>
+        /// The WPF family of the font name (the condition editors show their sample text in it).
+        /// </summary>
+        public static FontFamily GetFontFamily(string fontName)
+        {
+            return new FontFamily(fontName);
+        }
+
         public static Typeface GetTypeface(Alg.Font font)
         {
             FontStyle fontStyle = font.Italic ? FontStyles.Italic : FontStyles.Normal;

@@ -18,6 +18,7 @@ using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Controls.Wpf.Helpers;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

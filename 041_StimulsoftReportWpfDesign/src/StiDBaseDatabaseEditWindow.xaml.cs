@@ -34,6 +34,7 @@ using StiWindow = Stimulsoft.Controls.Wpf.ControlsV3.StiWindow;
 using StiToggleButton = Stimulsoft.Controls.Wpf.ControlsV3.StiToggleButton;
 using ErrorProviderHelper = Stimulsoft.Controls.Wpf.ControlsV3.ErrorProviderHelper;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 #endregion
 
 namespace Stimulsoft.Report.WpfDesign

@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows;
 using System;
 using System.ComponentModel;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

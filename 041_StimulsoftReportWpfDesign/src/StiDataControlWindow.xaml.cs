@@ -8,6 +8,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Globalization;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -11,6 +11,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Help;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

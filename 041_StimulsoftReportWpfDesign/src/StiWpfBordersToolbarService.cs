@@ -15,6 +15,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Images;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -24,6 +24,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.Design.Tools;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -13,6 +13,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Styles;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -14,6 +14,7 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace Stimulsoft.Report.WpfDesign.Components {
     public partial class StiWpfTableOfContentsEditorWindow : StiWpfInplaceToolWindow {

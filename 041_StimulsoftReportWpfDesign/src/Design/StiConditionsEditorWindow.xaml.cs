@@ -21,6 +21,7 @@ using ContentAlignment = System.Drawing.ContentAlignment;
 using Font = System.Drawing.Font;
 using FontStyle = System.Drawing.FontStyle;
 using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Design
 {

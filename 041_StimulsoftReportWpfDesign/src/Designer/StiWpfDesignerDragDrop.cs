@@ -12,6 +12,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Wpf.Designer;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
 namespace Stimulsoft.Report.WpfDesign.Designer;
 

@@ -49,6 +49,7 @@ using GdiFont = System.Drawing.Font;
 using GdiSize = System.Windows.Size;
 using GdiColorConverter = System.Drawing.ColorConverter;
 using GdiColorTranslator = System.Drawing.ColorTranslator;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {

@@ -85,7 +85,7 @@ namespace Stimulsoft.Report.WpfDesign
                             }
                             else
                             {
-                                var comp1 = this.values[0] as Components.StiComponent;
+                                var comp1 = this.values[0] as Stimulsoft.Report.Components.StiComponent;
                                 if (comp1 != null)
                                 {
                                     string name2 = value.ToString();

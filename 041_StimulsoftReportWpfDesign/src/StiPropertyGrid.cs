@@ -13,6 +13,7 @@ using Stimulsoft.Report;
 using System;
 using System.Collections.Generic;
 using ListBox = Stimulsoft.Controls.Wpf.ControlsV3.StiFlexibleListBox;
+using DropDownArrow = Stimulsoft.Report.Wpf.DropDownArrow;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -141,6 +141,81 @@ namespace Stimulsoft.Report.WpfDesign
         #endregion
 
         #region Properties.Services
+        private Stimulsoft.Base.Services.StiServiceContainer services;
+        /// <summary>
+        /// Gets the services of the designer: copies of the designer options' tools, panels, toolbars, main menu,
+        /// context menu and configuration services, each bound to this designer.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Base.Services.StiServiceContainer Services
+        {
+            get
+            {
+                if (services == null)
+                {
+                    services = new Stimulsoft.Base.Services.StiServiceContainer();
+                    var all = StiWpfDesignerOptions.Tools.Cast<StiWpfDesignerInitService>()
+                        .Concat(StiWpfDesignerOptions.Panels.Cast<StiWpfDesignerInitService>())
+                        .Concat(StiWpfDesignerOptions.Toolbars.Cast<StiWpfDesignerInitService>())
+                        .Concat(StiWpfDesignerOptions.MainMenu.Cast<StiWpfDesignerInitService>())
+                        .Concat(StiWpfDesignerOptions.ContextMenu.Cast<StiWpfDesignerInitService>())
+                        .Concat(StiWpfDesignerOptions.DesignerConfig.Cast<StiWpfDesignerInitService>());
+                    foreach (var service in all)
+                    {
+                        var copy = (StiWpfDesignerInitService)service.Clone();
+                        services.Add(copy);
+                        copy.Init(this);
+                    }
+                }
+                return services;
+            }
+        }
+
+        /// <summary>
+        /// Gets the create tool of the designer's services.
+        /// </summary>
+        [Browsable(false)]
+        public StiWpfCreateToolService CreateTool => Services.GetServices(typeof(StiWpfToolService)).ToArray().OfType<StiWpfCreateToolService>().FirstOrDefault();
+
+        private StiWpfPageView pageView;
+        /// <summary>
+        /// Gets the page views of the designer (the tab of each page holds one).
+        /// </summary>
+        [Browsable(false)]
+        public StiWpfPageView PageView => pageView ?? (pageView = new StiWpfPageView(this));
+
+        /// <summary>
+        /// Gets the index of the code tab, which follows the tabs of the pages.
+        /// </summary>
+        [Browsable(false)]
+        public int PageCodeIndex => Report?.Pages.Count ?? 0;
+
+        /// <summary>
+        /// Gets the index of the preview tab, which follows the code tab.
+        /// </summary>
+        [Browsable(false)]
+        public int PagePreviewIndex => PageCodeIndex + 1;
+
+        /// <summary>
+        /// Gets or sets the components that the next update of the page view redraws.
+        /// </summary>
+        [Browsable(false)]
+        public StiComponentsCollection ComponentsToUpdate { get; set; } = new StiComponentsCollection();
+
+        /// <summary>
+        /// Occurs when the zoom of the report changes.
+        /// </summary>
+        public event EventHandler ZoomChanged;
+
+        /// <summary>
+        /// Sets the zoom of the report (1 is 100%) and tells the page views, which size their pages by it.
+        /// </summary>
+        public void SetZoom(double zoom)
+        {
+            if (Report == null) return;
+            Report.Info.Zoom = zoom;
+            ZoomChanged?.Invoke(this, EventArgs.Empty);
+        }
         private StiWpfUndoRedoService undoRedo;
         /// <summary>
         /// Gets the undo service of the designer: the first of the designer options' undo services, bound to this designer.

@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Report.Helpers;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -275,7 +276,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     var message = StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded");
 
-                    var dr = StiMessageBox.Show(this, message, StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                    var dr = Stimulsoft.Controls.Wpf.StiMessageBox.Show(this, message, StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Warning);
 
                     if (dr == MessageBoxResult.No)
                     {

@@ -42,6 +42,24 @@ namespace Stimulsoft.Base
         {
             return Serialize.JObjectCollection(items, mode);
         }
+
+        /// <summary>
+        /// With checkDefaultValues, the items that save no property (all their values are the defaults) are left out.
+        /// </summary>
+        public static JObject JObjectCollection(this IEnumerable items, StiJsonSaveMode mode, bool checkDefaultValues)
+        {
+            if (!checkDefaultValues)
+                return Serialize.JObjectCollection(items, mode);
+
+            var list = new List<object>();
+            foreach (var item in items ?? new object[0])
+            {
+                var itemObject = (item as IStiJsonReportObject)?.SaveToJsonObject(mode);
+                if (itemObject != null && itemObject.Count > 0)
+                    list.Add(item);
+            }
+            return Serialize.JObjectCollection(list, mode);
+        }
         #endregion
 
         #region Methods.AddProperty

@@ -104,6 +104,14 @@ namespace Stimulsoft.Dashboard.Components
 
         #region IStiJsonReportObject.Methods
         /// <summary>
+        /// Saves the meter as a report saves it.
+        /// </summary>
+        public JObject SaveToJsonObject()
+        {
+            return SaveToJsonObject(StiJsonSaveMode.Report);
+        }
+
+        /// <summary>
         /// Saves an object to the JSON format.
         /// </summary>
         /// <param name="mode">Saving mode.</param>

@@ -31,6 +31,8 @@ namespace Stimulsoft.Data.Engine
         MapEqualTo,
         /// <summary>A condition given as an expression of its own (the filter panels offer no row for it).</summary>
         Custom,
+        /// <summary>The rule that names the element that filters (its ElementKey), with no condition of its own.</summary>
+        Is_FilterElement,
         Equals = EqualTo
     }
 }

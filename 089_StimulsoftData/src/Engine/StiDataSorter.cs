@@ -12,6 +12,15 @@ namespace Stimulsoft.Data.Engine
         /// A rule without a direction, or whose key names no meter of the table, is skipped; rows
         /// that all rules find equal keep their order.
         /// </summary>
+        /// <summary>
+        /// The sorts of an element's request: the user sorts count where the option asks for them (the report and the
+        /// level of drill-down take no part in the order).
+        /// </summary>
+        public static StiDataTable Sort(StiDataTable table, List<StiDataSortRule> sorts, object report, int level, StiDataRequestOption option)
+        {
+            return (option & StiDataRequestOption.UserSorts) > 0 ? Sort(table, sorts) : table;
+        }
+
         public static StiDataTable Sort(StiDataTable table, List<StiDataSortRule> sorts)
         {
             IOrderedEnumerable<object[]> rows = null;

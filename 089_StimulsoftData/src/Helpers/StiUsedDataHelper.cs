@@ -16,7 +16,7 @@ namespace Stimulsoft.Data.Helpers
             return GetMany((IEnumerable<IStiMeter>)meters);
         }
 
-        public static List<string> GetMany(IEnumerable<IStiMeter> meters)
+        public static List<string> GetMany(this IEnumerable<IStiMeter> meters)
         {
             if (meters == null)
                 return new List<string>();

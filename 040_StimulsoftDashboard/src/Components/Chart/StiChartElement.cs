@@ -71,6 +71,39 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiSerializable(StiSerializationVisibility.Class)]
         [Editor("Stimulsoft.Report.Components.TextFormats.Design.StiValueFormatEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public StiFormatService ValueFormat { get; set; } = new StiGeneralFormatService();
+
+        /// <summary>
+        /// The value meter whose settings (series type first) the manually entered data of the chart takes.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiValueChartMeter ManuallyEnteredChartMeter { get; set; } = new StiValueChartMeter();
+
+        /// <summary>
+        /// The sorts that the user set on the chart in the viewer.
+        /// </summary>
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataSortRule> UserSorts { get; set; } = new List<Stimulsoft.Data.Engine.StiDataSortRule>();
+
+        /// <summary>
+        /// The series type of the chart: its first value's, else its manually entered meter's.
+        /// </summary>
+        private StiChartSeriesType SeriesType => Values.Count > 0 ? Values[0].SeriesType : ManuallyEnteredChartMeter.SeriesType;
+
+        [Browsable(false)]
+        public bool IsBubbleChart => SeriesType == StiChartSeriesType.Bubble;
+
+        [Browsable(false)]
+        public bool IsScatterChart => StiChartTypes.IsScatter(SeriesType);
+
+        [Browsable(false)]
+        public bool IsRange => StiChartTypes.IsRange(SeriesType);
+
+        [Browsable(false)]
+        public bool IsFinancial => StiChartTypes.IsFinancial(SeriesType);
+
+        [Browsable(false)]
+        public bool IsHeatmapChart => StiChartTypes.IsHeatmap(SeriesType);
         #endregion
 
         #region Methods

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The progress element of a dashboard.
     /// </summary>
-    public interface IStiProgressElement : IStiElement, IStiDashboardElementStyle
+    public interface IStiProgressElement : IStiElement, IStiDashboardElementStyle, IStiManuallyEnteredData
     {
         /// <summary>
         /// Returns the conditions of the progress (a new list).

@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Dashboard
 	/// <summary>
 	/// Range selector built from three single meters: value, argument and series.
 	/// </summary>
-	public interface IStiRangeSelectorElement : IStiControlElement, IStiGroupElement
+	public interface IStiRangeSelectorElement : IStiControlElement, IStiGroupElement, IStiManuallyEnteredData
 	{
         #region Properties
         /// <summary>

@@ -36,6 +36,11 @@ namespace Stimulsoft.Report.Dashboard
 
         public static StiDataTable GetOrCreate(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
         {
+            // An element whose data is entered by hand (its DataMode) gives that table.
+            var manuallyEnteredData = (element as IStiManuallyEnteredData)?.GetManuallyEnteredDataTable();
+            if (manuallyEnteredData != null)
+                return manuallyEnteredData;
+
             var filters = GetFilters(element, option);
             var sorts = GetSorts(element, option);
             var key = GetKey(element, option, filters, sorts);

@@ -1,0 +1,97 @@
+using System.Data;
+using System.Linq;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Indicator;
+using Stimulsoft.Dashboard.Components.Progress;
+using Stimulsoft.Dashboard.Components.RangeSelector;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Helpers;
+using Xunit;
+
+namespace Stimulsoft.Dashboard.Tests
+{
+    public class IndicatorProgressRangeTests
+    {
+        private static StiReport SalesReport(out StiDashboard dashboard)
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Columns.Add("Plan", typeof(decimal));
+            sales.Rows.Add("North", 10m, 20m);
+            sales.Rows.Add("South", 30m, 25m);
+            sales.Rows.Add("North", 15m, 20m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            return report;
+        }
+
+        [Fact]
+        public void IndicatorWithManuallyEnteredDataSumsTheValuesOfEachSeries()
+        {
+            var report = SalesReport(out var dashboard);
+
+            var entered = new DataTable();
+            entered.Columns.Add("Series");
+            entered.Columns.Add("Value");
+            entered.Columns.Add("Target");
+            entered.Rows.Add("A", "10", "5");
+            entered.Rows.Add("A", "4", "");
+            entered.Rows.Add("B", "7", "");
+
+            var indicator = new StiIndicatorElement
+            {
+                Name = "Indicator1",
+                DataMode = StiDataMode.ManuallyEnteringData,
+                ManuallyEnteredData = StiStringsTableHelper.SaveDataTableToPackedString(entered)
+            };
+            dashboard.Components.Add(indicator);
+
+            var data = StiElementDataCache.GetOrCreate(indicator);
+
+            Assert.Equal(2, data.Rows.Count);
+            var a = data.Rows.Single(r => (string)r[2] == "A");
+            Assert.Equal(14m, a[0]);
+            Assert.Equal(5m, a[1]);
+            Assert.Null(data.Rows.Single(r => (string)r[2] == "B")[1]);
+        }
+
+        [Fact]
+        public void ProgressAndRangeSelectorOverDataFieldsGroupTheirValues()
+        {
+            var report = SalesReport(out var dashboard);
+
+            var progress = new StiProgressElement
+            {
+                Name = "Progress1",
+                Value = new StiValueProgressMeter("Sum(Sales.Amount)", "Amount"),
+                Target = new StiTargetProgressMeter("Max(Sales.Plan)", "Plan"),
+                Series = new StiSeriesProgressMeter("Sales.Region", "Region")
+            };
+            dashboard.Components.Add(progress);
+
+            var selector = new StiRangeSelectorElement
+            {
+                Name = "RangeSelector1",
+                Arguments = new StiArgumentRangeSelectorMeter("Sales.Region", "Region")
+            };
+            selector.Values.Add(new StiValueRangeSelectorMeter("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(selector);
+
+            var progressData = StiElementDataCache.GetOrCreate(progress);
+            var north = progressData.Rows.Single(r => r.Contains("North"));
+            Assert.Contains(25m, north);
+            Assert.Contains(20m, north);
+
+            var selectorData = StiElementDataCache.GetOrCreate(selector);
+            Assert.Equal(2, selectorData.Rows.Count);
+            Assert.Contains(30m, selectorData.Rows.Single(r => r.Contains("South")));
+        }
+    }
+}

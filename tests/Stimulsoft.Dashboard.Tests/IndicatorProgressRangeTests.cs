@@ -1,12 +1,14 @@
 using System.Data;
 using System.Linq;
 using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Dashboard.Components.Indicator;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Components.RangeSelector;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Helpers;
 using Xunit;
 
@@ -92,6 +94,28 @@ namespace Stimulsoft.Dashboard.Tests
             var selectorData = StiElementDataCache.GetOrCreate(selector);
             Assert.Equal(2, selectorData.Rows.Count);
             Assert.Contains(30m, selectorData.Rows.Single(r => r.Contains("South")));
+        }
+    
+        [Fact]
+        public void GaugeTakesItsValueAndItsScaleFromTheData()
+        {
+            var report = SalesReport(out var dashboard);
+
+            var gauge = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement
+            {
+                Name = "Gauge1",
+                Width = 200,
+                Height = 200,
+                CalculationMode = StiGaugeCalculationMode.MinMax,
+                Value = new StiValueGaugeMeter("Sum(Sales.Amount)", "Amount")
+            };
+            dashboard.Components.Add(gauge);
+
+            var scale = gauge.GetGaugeComponent().Scales.Cast<StiScaleBase>().Single();
+
+            Assert.Equal(10f, scale.Minimum);
+            Assert.Equal(30f, scale.Maximum);
+            Assert.Equal(55f, scale.Items.OfType<StiIndicatorBase>().First().ValueObj);
         }
     }
 }

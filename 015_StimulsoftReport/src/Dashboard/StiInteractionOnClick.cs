@@ -13,6 +13,8 @@ namespace Stimulsoft.Report.Dashboard
 
         ApplyFilter,
 
-        DrillDown
+        DrillDown,
+
+        JumpToDrillDownPage = DrillDown
     }
 }

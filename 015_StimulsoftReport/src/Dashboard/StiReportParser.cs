@@ -65,6 +65,15 @@ namespace Stimulsoft.Report.Dashboard
                 ? number : (decimal?)null;
         }
 
+        /// <summary>
+        /// The number that the text gives, evaluated as Parse does; 0 where it gives none.
+        /// </summary>
+        public static decimal ParseDecimal(string text, Stimulsoft.Base.IStiReport report, bool allowReturnNull,
+            Dictionary<string, object> constants, bool onlyEvalExpressions, bool throwOnError)
+        {
+            return Stimulsoft.Base.Helpers.StiValueHelper.TryToDecimal(Parse(text, report as StiReport, allowReturnNull, constants, onlyEvalExpressions, throwOnError));
+        }
+
         private static string ParseText(string text, StiReport report, bool allowReturnNull,
             Dictionary<string, object> constants, bool onlyEvalExpressions)
         {

@@ -26,6 +26,8 @@ namespace Stimulsoft.Data.Engine
         All = UserSorts | UserFilters,
         /// <summary>All the data of the element (its user sorts and filters).</summary>
         AllData = All,
+        /// <summary>The data of the element as its viewer shows it (its user sorts and filters), as AllData.</summary>
+        Data = All,
         /// <summary>The data that the elements above filter (the user filters), without sorts.</summary>
         TopDownFilteredWithoutDataFilters = UserFilters
     }

@@ -38,6 +38,8 @@ namespace Stimulsoft.Report.Components.TextFormats
         /// <summary>
         /// Large values are shortened with a suffix (K, M...).
         /// </summary>
-        UseAbbreviation = 512
+        UseAbbreviation = 512,
+
+        Abbreviation = UseAbbreviation
     }
 }

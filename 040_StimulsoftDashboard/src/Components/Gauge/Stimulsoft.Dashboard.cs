@@ -105,7 +105,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
     // the parser can read the text as dates instead of numbers.
     public StiDataTable GetManuallyEnteredDataTable()
     {
-      return this.DataMode != StiDataMode.ManuallyEnteringData ? (StiDataTable) null : StiManuallyEnteredDataParser.GetGaugeDataTable(this.ManuallyEnteredData, this.DateTimeMode, (IStiReportComponent) this);
+      return this.DataMode != StiDataMode.ManuallyEnteringData ? (StiDataTable) null : StiManuallyEnteredDataParser.GetGaugeDataTable(this.ManuallyEnteredData, this.DateTimeMode, (IStiElement) this);
     }
 
     // Copies meters from another element so it can be turned into a gauge. For the value it

@@ -405,7 +405,7 @@ namespace Stimulsoft.Base
         /// Reads a font written by AddPropertyFont; parts that are missing are taken from the
         /// default font.
         /// </summary>
-        public static Font DeserializeFont(this JProperty property, Font defaultFont)
+        public static Font DeserializeFont(this JProperty property, Font defaultFont = null)
         {
             var parts = property.Value.ToObject<string>().Split(';');
             var name = parts.Length > 0 && parts[0].Length > 0 ? parts[0] : defaultFont?.Name ?? "Arial";

@@ -1692,6 +1692,39 @@ namespace Stimulsoft.Report.Components
         {
         }
 
+        private System.ComponentModel.EventHandlerList events;
+        /// <summary>
+        /// The handlers of the events that a component keeps by a key of its own (a button's CheckedChanged).
+        /// </summary>
+        protected System.ComponentModel.EventHandlerList Events => events ?? (events = new System.ComponentModel.EventHandlerList());
+
+        /// <summary>
+        /// Calls the handlers added in Events under the key.
+        /// </summary>
+        protected void InvokeEventHandler(object key, object sender, EventArgs e)
+        {
+            (Events[key] as EventHandler)?.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// Runs the script of the event where it is no code of the report's class: a C# or VB script is compiled into
+        /// the report and runs through its handlers (InvokeEventHandler); a JavaScript report's script goes to
+        /// StiScriptHelper.InvokeScript.
+        /// </summary>
+        protected void InvokeScript(StiEvent stiEvent, object sender, EventArgs e)
+        {
+            if (!string.IsNullOrWhiteSpace(stiEvent?.Script) && StiScriptHelper.IsScriptInExpression(stiEvent.Script, Report))
+                StiScriptHelper.InvokeScript(Report, stiEvent.Script);
+        }
+
+        /// <summary>
+        /// Runs the Blockly blocks of the event. Stand-in: the program holds no Blockly runner (its Blockly editor is a
+        /// stand-in too), so no blocks run.
+        /// </summary>
+        protected void InvokeBlockly(StiEvent stiEvent, object sender, EventArgs e)
+        {
+        }
+
         public void InvokeClick(object sender, EventArgs e)
         {
             Click?.Invoke(sender, e);

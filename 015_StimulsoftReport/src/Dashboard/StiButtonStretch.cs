@@ -10,5 +10,8 @@ namespace Stimulsoft.Report.Dashboard;
 public enum StiButtonStretch
 {
     StretchXY = 0,
-    StretchX = 1
+    StretchX = 1,
+    Default = StretchXY,
+    /// <summary>The button keeps its height (it stretches across only).</summary>
+    FixHeight = StretchX
 }

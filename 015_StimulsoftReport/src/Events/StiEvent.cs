@@ -67,6 +67,20 @@ namespace Stimulsoft.Report.Events
 
         #region Methods
         /// <summary>
+        /// Keeps the script of an event of this kind for the component: an event that a component creates anew on each
+        /// read (new StiCheckedChangedEvent(this)) reads it from there.
+        /// </summary>
+        public void Set(StiComponent component, string script)
+        {
+            lock (scripts)
+                scripts.GetOrCreateValue(component)[GetType()] = script ?? string.Empty;
+            this.Script = script ?? string.Empty;
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<StiComponent, System.Collections.Generic.Dictionary<Type, string>> scripts =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<StiComponent, System.Collections.Generic.Dictionary<Type, string>>();
+
+        /// <summary>
         /// Gets the parameters of the handler method of the event.
         /// </summary>
         /// <returns>Parameters list.</returns>
@@ -113,6 +127,11 @@ namespace Stimulsoft.Report.Events
         protected StiEvent(StiComponent parent) : this(string.Empty)
         {
             this.Parent = parent;
+
+            if (parent != null)
+                lock (scripts)
+                    if (scripts.TryGetValue(parent, out var kept) && kept.TryGetValue(GetType(), out var script))
+                        this.Script = script;
         }
         #endregion
     }

@@ -511,7 +511,7 @@ namespace Stimulsoft.Dashboard.Components.Button
         // identity the dashboard uses for this button.
         List<StiDataFilterRule> IStiFilterElement.GetIdentityFilters()
         {
-            return new StiDataFilterRule() { Condition = StiDataFilterCondition.NotEqual, ElementKey = this.Key }.ToList();
+            return new StiDataFilterRule() { Condition = StiDataFilterCondition.NotEquals, ElementKey = this.Key }.ToList();
         }
 
         [DefaultValue(null)]

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Button;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Dashboard.Components.Indicator;
 using Stimulsoft.Dashboard.Components.Progress;
@@ -116,6 +117,29 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.Equal(10f, scale.Minimum);
             Assert.Equal(30f, scale.Maximum);
             Assert.Equal(55f, scale.Items.OfType<StiIndicatorBase>().First().ValueObj);
+        }
+    
+        [Fact]
+        public void ButtonRaisesCheckedChangedAndKeepsItsEventScriptInTheReport()
+        {
+            var report = SalesReport(out var dashboard);
+            var button = new StiButtonElement { Name = "Button1" };
+            button.CheckedChangedEvent = new Stimulsoft.Report.Events.StiCheckedChangedEvent("Text1.Text = \"on\";");
+            dashboard.Components.Add(button);
+
+            var raised = 0;
+            button.CheckedChanged += (sender, e) => raised++;
+            button.InvokeCheckedChanged(button, System.EventArgs.Empty);
+            Assert.Equal(1, raised);
+
+            var stream = new System.IO.MemoryStream();
+            report.Save(stream);
+            stream.Position = 0;
+            var loaded = new StiReport();
+            loaded.Load(stream);
+
+            var loadedButton = loaded.Pages.OfType<StiDashboard>().Single().Components.OfType<StiButtonElement>().Single();
+            Assert.Equal("Text1.Text = \"on\";", loadedButton.CheckedChangedEvent.Script);
         }
     }
 }

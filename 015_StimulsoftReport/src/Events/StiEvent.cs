@@ -56,7 +56,23 @@ namespace Stimulsoft.Report.Events
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
-        public string Script { get; set; } = string.Empty;
+        public string Script
+        {
+            get
+            {
+                return script;
+            }
+            set
+            {
+                script = value;
+                // An event of a component is kept for it (Set), so a script that is read in (a report loaded) stays.
+                if (Parent != null)
+                    lock (scripts)
+                        scripts.GetOrCreateValue(Parent)[GetType()] = value ?? string.Empty;
+            }
+        }
+
+        private string script = string.Empty;
 
         /// <summary>
         /// Gets or sets the component that owns the event.

@@ -38,8 +38,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             var zoom = component.Page != null ? component.Page.Zoom : 1d;
 
-            using (var brush = new SolidBrush(StiDashboardStyleHelper.GetBackColor(element, DefaultBackgroundColor)))
-                g.FillRectangle(brush, rect.ToRectangleF());
+            PaintBackground(g, rect, element);
 
             var contentRect = rect;
             var titleRect = GetPaintTitleRect(g, rect, element, zoom);
@@ -50,7 +49,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
 
             if (!component.IsEnabled)
-                PaintNotEnabled(g, contentRect, element);
+                PaintNotEnabled(g, contentRect.ToRectangleF(), element, zoom);
             else if (component is Components.StiElement definedElement && !definedElement.IsDefined)
                 PaintNotDefined(g, contentRect.ToRectangleF(), element, zoom);
             else
@@ -109,8 +108,17 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         {
         }
 
-        public virtual void PaintNotEnabled(Graphics g, RectangleD rect, IStiElement element)
+        public virtual void PaintNotEnabled(Graphics g, RectangleF rect, IStiElement element, double? zoom = null)
         {
+        }
+
+        /// <summary>
+        /// Fills the element with its back color.
+        /// </summary>
+        public virtual void PaintBackground(Graphics g, RectangleD rect, IStiElement element)
+        {
+            using (var brush = new SolidBrush(StiDashboardStyleHelper.GetBackColor(element, DefaultBackgroundColor)))
+                g.FillRectangle(brush, rect.ToRectangleF());
         }
 
         public virtual void PaintNotDefined(Graphics g, RectangleF rect, IStiElement element, double? zoom = null)

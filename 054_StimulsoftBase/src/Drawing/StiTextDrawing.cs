@@ -22,6 +22,52 @@ namespace Stimulsoft.Base.Drawing
         /// Draws the text in the rectangle; a non-zero angle (degrees, counterclockwise) turns the text
         /// around the center of the rectangle, laid out in the rectangle turned the same way.
         /// </summary>
+        /// <summary>
+        /// Draws the text wrapped by words to the width of the rectangle, its lines lineSpacing times the font's line
+        /// height apart (1: as the font sets them), each line aligned as the format says.
+        /// </summary>
+        public static void DrawStringWidth(Graphics g, string text, Font font, Brush brush, RectangleD rect, StringFormat sf, double lineSpacing)
+        {
+            if (string.IsNullOrEmpty(text))
+                return;
+
+            if (lineSpacing == 1)
+            {
+                DrawString(g, text, font, brush, rect, sf);
+                return;
+            }
+
+            var lines = new System.Collections.Generic.List<string>();
+            foreach (var paragraph in text.Replace("\r\n", "\n").Split('\n'))
+            {
+                var line = string.Empty;
+                foreach (var word in paragraph.Split(' '))
+                {
+                    var next = line.Length == 0 ? word : line + " " + word;
+                    if (line.Length > 0 && g.MeasureString(next, font).Width > rect.Width)
+                    {
+                        lines.Add(line);
+                        line = word;
+                    }
+                    else
+                        line = next;
+                }
+                lines.Add(line);
+            }
+
+            var lineHeight = font.GetHeight(g) * lineSpacing;
+            var height = lineHeight * lines.Count;
+            var top = sf.LineAlignment == StringAlignment.Center ? rect.Top + (rect.Height - height) / 2 :
+                sf.LineAlignment == StringAlignment.Far ? rect.Bottom - height : rect.Top;
+
+            using (var lineFormat = new StringFormat(sf) { LineAlignment = StringAlignment.Near })
+            {
+                lineFormat.FormatFlags |= StringFormatFlags.NoWrap;
+                for (var index = 0; index < lines.Count; index++)
+                    g.DrawString(lines[index], font, brush, new RectangleF((float)rect.Left, (float)(top + lineHeight * index), (float)rect.Width, (float)lineHeight), lineFormat);
+            }
+        }
+
         public static void DrawString(Graphics g, string text, Font font, Brush brush, RectangleD rect, StringFormat sf, float angle = 0)
         {
             if (string.IsNullOrEmpty(text))

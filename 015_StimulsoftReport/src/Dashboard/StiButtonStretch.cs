@@ -11,6 +11,7 @@ public enum StiButtonStretch
 {
     StretchXY = 0,
     StretchX = 1,
-    /// <summary>The stretch a new button takes: both ways.</summary>
-    Default = StretchXY
+    Default = StretchXY,
+    /// <summary>The button keeps its height (it stretches across only).</summary>
+    FixHeight = StretchX
 }

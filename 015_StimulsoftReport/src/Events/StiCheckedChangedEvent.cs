@@ -6,11 +6,15 @@ using Stimulsoft.Report.Components;
 namespace Stimulsoft.Report.Events
 {
     /// <summary>
-    /// Describes the CheckedChanged event (a check button of a dashboard turned on or off).
+    /// Describes the CheckedChanged event of a check control or button.
     /// </summary>
     public class StiCheckedChangedEvent : StiEvent
     {
         #region Methods
+        /// <summary>
+        /// Gets parameters for method.
+        /// </summary>
+        /// <returns>Parameters list.</returns>
         public override StiParameterInfo[] GetParameters()
         {
             return new[]
@@ -20,11 +24,19 @@ namespace Stimulsoft.Report.Events
             };
         }
 
+        /// <summary>
+        /// Gets the delegate of this event.
+        /// </summary>
+        /// <returns>The delegate of this event.</returns>
         public override Type GetEventType()
         {
             return typeof(EventHandler);
         }
 
+        /// <summary>
+        /// Returns event name.
+        /// </summary>
+        /// <returns>Event name.</returns>
         public override string ToString()
         {
             return "CheckedChanged";
@@ -32,14 +44,25 @@ namespace Stimulsoft.Report.Events
         #endregion
 
         #region this
+        /// <summary>
+        /// Creates a new StiCheckedChangedEvent.
+        /// </summary>
         public StiCheckedChangedEvent() : this(string.Empty)
         {
         }
 
+        /// <summary>
+        /// Creates a new StiCheckedChangedEvent with specified script.
+        /// </summary>
+        /// <param name="script">Default script.</param>
         public StiCheckedChangedEvent(string script) : base(script)
         {
         }
 
+        /// <summary>
+        /// Creates a new StiCheckedChangedEvent with specified parent.
+        /// </summary>
+        /// <param name="parent">Parent object.</param>
         public StiCheckedChangedEvent(StiComponent parent) : base(parent)
         {
         }

@@ -56,7 +56,23 @@ namespace Stimulsoft.Report.Events
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
-        public string Script { get; set; } = string.Empty;
+        public string Script
+        {
+            get
+            {
+                return script;
+            }
+            set
+            {
+                script = value;
+                // An event of a component is kept for it (Set), so a script that is read in (a report loaded) stays.
+                if (Parent != null)
+                    lock (scripts)
+                        scripts.GetOrCreateValue(Parent)[GetType()] = value ?? string.Empty;
+            }
+        }
+
+        private string script = string.Empty;
 
         /// <summary>
         /// Gets or sets the component that owns the event.
@@ -66,6 +82,20 @@ namespace Stimulsoft.Report.Events
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Keeps the script of an event of this kind for the component: an event that a component creates anew on each
+        /// read (new StiCheckedChangedEvent(this)) reads it from there.
+        /// </summary>
+        public void Set(StiComponent component, string script)
+        {
+            lock (scripts)
+                scripts.GetOrCreateValue(component)[GetType()] = script ?? string.Empty;
+            this.Script = script ?? string.Empty;
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<StiComponent, System.Collections.Generic.Dictionary<Type, string>> scripts =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<StiComponent, System.Collections.Generic.Dictionary<Type, string>>();
+
         /// <summary>
         /// Gets the parameters of the handler method of the event.
         /// </summary>
@@ -113,6 +143,11 @@ namespace Stimulsoft.Report.Events
         protected StiEvent(StiComponent parent) : this(string.Empty)
         {
             this.Parent = parent;
+
+            if (parent != null)
+                lock (scripts)
+                    if (scripts.TryGetValue(parent, out var kept) && kept.TryGetValue(GetType(), out var script))
+                        this.Script = script;
         }
         #endregion
     }

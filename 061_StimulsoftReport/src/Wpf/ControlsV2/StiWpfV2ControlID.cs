@@ -284,6 +284,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         VerticalTabItem,
         WizardGroupBox,
         WizardHeaderCheckBox,
-        WizardThemeButton
+        WizardThemeButton,
+        ProgressControl
     }
 }

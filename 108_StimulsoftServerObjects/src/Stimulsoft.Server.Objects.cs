@@ -756,7 +756,8 @@ namespace Stimulsoft.Server.Objects
         Developer,
         Cloud,
         Full,
-        Designer
+        Designer,
+        Standard
     }
 }
 

@@ -218,6 +218,14 @@ namespace Stimulsoft.Report
         public StiVertAlignment VertAlignment { get; set; } = StiVertAlignment.Top;
 
         /// <summary>
+        /// The spacing of the lines, a factor of the font's line height (1 = single); the table of contents' painter spaces
+        /// its heading lines by it.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(1d)]
+        public double LineSpacing { get; set; } = 1;
+
+        /// <summary>
         /// Gets or sets the image of the style.
         /// </summary>
         [Browsable(false)]

@@ -3,6 +3,8 @@ using System.Reflection;
 using System.Windows;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Helpers;
+using IStiFormRunner = Stimulsoft.Base.IStiFormRunner;
+using StiShowDialogCompleteEventHandler = Stimulsoft.Base.StiShowDialogCompleteEventHandler;
 
 namespace Stimulsoft.Report.Wpf
 {

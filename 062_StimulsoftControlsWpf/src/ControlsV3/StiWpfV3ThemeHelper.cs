@@ -253,6 +253,20 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             }
 
             /// <summary>
+            /// The brush of description texts (the hints beside a page's fields): a mid gray on the light appearances,
+            /// a light gray on the dark one.
+            /// </summary>
+            public static Media.Brush GetDescriptionForeground()
+            {
+                switch (Base.Theme.StiUXTheme.ActualAppTheme)
+                {
+                    case Base.Theme.StiAppThemeAppearance.Dark: return new Media.SolidColorBrush(Media.Color.FromRgb(170, 170, 170));
+
+                    default: return new Media.SolidColorBrush(Media.Color.FromRgb(102, 102, 102));
+                }
+            }
+
+            /// <summary>
             /// Loaded on first use and cached for the process. The Fonts file is read directly and
             /// is not merged into the shared dictionary. If the key is missing, the field stays
             /// null and the file is read again on the next call.

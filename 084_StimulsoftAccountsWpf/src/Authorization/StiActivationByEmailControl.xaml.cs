@@ -1,5 +1,4 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Cloud;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;

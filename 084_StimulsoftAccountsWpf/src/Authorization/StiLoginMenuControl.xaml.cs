@@ -274,7 +274,7 @@ namespace Stimulsoft.Accounts.Wpf.Authorization
                         {
                             FirstName = savedLicense.Owner,
                             UserName = savedLicense.UserName,
-                            DesignerSpecification = Base.StiDesignerSpecification.Server
+                            DesignerSpecification = Base.StiDesignerSpecification.Auto
                         };
                     }
 

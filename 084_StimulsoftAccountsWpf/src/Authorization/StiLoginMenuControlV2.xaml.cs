@@ -297,7 +297,7 @@ namespace Stimulsoft.Accounts.Wpf.Authorization
                         {
                             FirstName = licenseKeyFromUserFile.Owner,
                             UserName = licenseKeyFromUserFile.UserName,
-                            DesignerSpecification = StiDesignerSpecification.Enterprise
+                            DesignerSpecification = StiDesignerSpecification.Auto
                         };
                     }
 

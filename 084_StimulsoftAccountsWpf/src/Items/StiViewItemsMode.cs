@@ -13,6 +13,11 @@ namespace Stimulsoft.Accounts.Wpf.Items
         /// <summary>
         /// Only folders.
         /// </summary>
-        OnlyFolder
+        OnlyFolder,
+
+        /// <summary>
+        /// Folders and reports, to open a report.
+        /// </summary>
+        Open
     }
 }

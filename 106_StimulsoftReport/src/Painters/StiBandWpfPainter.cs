@@ -196,6 +196,14 @@ namespace Stimulsoft.Report.Painters
 		}
 
         /// <summary>
+        /// Paints what a kind of band shows inside its body on the designer surface (the table of contents its styles);
+        /// the plain band shows nothing.
+        /// </summary>
+        public virtual void PaintBandContent(StiBand band, DrawingContext dc, Rect rect)
+        {
+        }
+
+        /// <summary>
         /// Paints the band on the designer surface, then paints its child components. Painting and
         /// Painted events wrap the band's own drawing.
         /// </summary>
@@ -332,6 +340,8 @@ namespace Stimulsoft.Report.Painters
                                 }
                             }
                         }
+
+                        PaintBandContent(band, context, rect);
 
                         #region Columns & Move
                         if (component.IsDesigning)

@@ -248,10 +248,10 @@ namespace Stimulsoft.Accounts.Wpf.Items.Components
         {
             // Folders are always listed. Reports are listed only in Open mode, so folder-only mode
             // shows folders alone.
-            if (item.Ident == StiItemIdent.Folder)
+            if (item.Ident == StiItemIdent.FolderItem)
                 return true;
 
-            if (item.Ident == StiItemIdent.Report && this.ViewMode == StiViewItemsMode.Open)
+            if (item.Ident == StiItemIdent.ReportTemplateItem && this.ViewMode == StiViewItemsMode.Open)
                 return true;
 
             return false;
@@ -403,11 +403,11 @@ namespace Stimulsoft.Accounts.Wpf.Items.Components
                 VerticalAlignment = VerticalAlignment.Center,
             };
 
-            if (ident == StiItemIdent.Folder)
+            if (ident == StiItemIdent.FolderItem)
             {
                 StiControlsWpfImages.Ribbon22.Folder().InitImage(image, StiScaleImageMode.Default, false);
             }
-            else if (ident == StiItemIdent.Report)
+            else if (ident == StiItemIdent.ReportTemplateItem)
             {
                 StiControlsWpfImages.Files.ReportCloudFile().InitImage(image, StiScaleImageMode.Default, false);
             }
@@ -448,7 +448,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.Components
             var item = button.Tag as StiItem;
             if (item != null)
             {
-                if (item.Ident == StiItemIdent.Report)
+                if (item.Ident == StiItemIdent.ReportTemplateItem)
                 {
                     if (this.ViewMode == StiViewItemsMode.Open)
                     {
@@ -458,7 +458,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.Components
                         InvokeItemClick(item);
                     }
                 }
-                else if (item.Ident == StiItemIdent.Folder)
+                else if (item.Ident == StiItemIdent.FolderItem)
                 {
                     // A folder can be selected only in folder-only mode. In Open mode a single
                     // click on a folder just highlights it.
@@ -480,12 +480,12 @@ namespace Stimulsoft.Accounts.Wpf.Items.Components
             {
                 // Double-clicking a folder opens it. The key is pushed only after the refresh
                 // finishes, so during that refresh GetCurrentFolderKey still returns the parent.
-                if (item.Ident == StiItemIdent.Folder)
+                if (item.Ident == StiItemIdent.FolderItem)
                 {
                     await RefreshAsync(item.Key);
                     this.pathFolder.Add(item.Key);
                 }
-                else if (item.Ident == StiItemIdent.Report && this.ViewMode == StiViewItemsMode.Open)
+                else if (item.Ident == StiItemIdent.ReportTemplateItem && this.ViewMode == StiViewItemsMode.Open)
                 {
                     this.SelectedReportItemKey = item.Key;
                     this.SelectedReportItemName = item.Name;

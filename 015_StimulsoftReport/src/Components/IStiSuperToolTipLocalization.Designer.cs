@@ -7,6 +7,11 @@ namespace Stimulsoft.Report.Components
 	{
         #region Properties
 		string SuperTooltipText { get; }
+
+        /// <summary>
+        /// The picture of the tooltip.
+        /// </summary>
+		System.Drawing.Image SuperTooltipImage { get; }
         #endregion
 	}
 }

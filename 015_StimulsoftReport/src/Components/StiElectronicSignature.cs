@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// with an image and a text (Draw); until it is signed it shows its icon.
     /// </summary>
     [StiGdiPainter(typeof(StiElectronicSignatureGdiPainter))]
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiElectronicSignatureWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiElectronicSignature : StiSignature
     {
         #region ICloneable override

@@ -132,6 +132,26 @@ namespace Stimulsoft.Report.Components
         public virtual StiMargins Margins { get; set; } = new StiMargins();
 
         /// <summary>
+        /// Returns the rectangle (in hundredths of an inch) made smaller by the margins of the text;
+        /// with convert, the margins are multiplied by the zoom of the page (as the text's).
+        /// </summary>
+        public RectangleD ConvertTextMargins(RectangleD rect, bool convert)
+        {
+            var margins = Margins;
+            if (margins == null || margins.IsEmpty)
+                return rect;
+
+            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
+            var factor = convert && Page != null ? Page.Zoom : 1d;
+            var left = unit.ConvertToHInches(margins.Left) * factor;
+            var top = unit.ConvertToHInches(margins.Top) * factor;
+            var right = unit.ConvertToHInches(margins.Right) * factor;
+            var bottom = unit.ConvertToHInches(margins.Bottom) * factor;
+
+            return new RectangleD(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
+        }
+
+        /// <summary>
         /// Gets or sets the name of the data column whose value is the RTF text.
         /// </summary>
         [StiSerializable]

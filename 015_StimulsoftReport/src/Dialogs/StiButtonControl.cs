@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a button of a report form: a button with a dialog result closes the window with it.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiButtonControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiButtonControl : StiReportControl
     {
         #region Properties
@@ -44,6 +45,19 @@ namespace Stimulsoft.Report.Dialogs
             }
         }
         private System.Windows.Forms.DialogResult dialogResultField = System.Windows.Forms.DialogResult.None;
+
+        /// <summary>
+        /// Gets or sets the place of the text (and image) in the button.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(System.Drawing.ContentAlignment.MiddleCenter)]
+        public System.Drawing.ContentAlignment TextAlign { get; set; } = System.Drawing.ContentAlignment.MiddleCenter;
+
+        /// <summary>
+        /// Gets or sets the image shown before the text of the button.
+        /// </summary>
+        [StiSerializable]
+        public System.Drawing.Image Image { get; set; }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiButtonControl");
         #endregion

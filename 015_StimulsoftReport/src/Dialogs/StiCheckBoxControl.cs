@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a check box of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiCheckBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiCheckBoxControl : StiReportControl, IStiCheckBoxControl
     {
         #region Properties

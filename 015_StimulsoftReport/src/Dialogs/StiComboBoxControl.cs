@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a combo box of a report form: its items and the text chosen or typed.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiComboBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiComboBoxControl : StiReportControl
     {
         #region Properties

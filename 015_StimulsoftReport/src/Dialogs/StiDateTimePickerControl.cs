@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a date and time picker of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiDateTimePickerControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiDateTimePickerControl : StiReportControl, IStiDateTimePickerControl
     {
         #region Properties

@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a label of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiLabelControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiLabelControl : StiReportControl, IStiLabelControl
     {
         #region Properties
@@ -35,6 +36,13 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue("")]
         public string TextBinding { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets the place of the text in the label.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(System.Drawing.ContentAlignment.TopLeft)]
+        public System.Drawing.ContentAlignment TextAlign { get; set; } = System.Drawing.ContentAlignment.TopLeft;
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiLabelControl");
         #endregion
 

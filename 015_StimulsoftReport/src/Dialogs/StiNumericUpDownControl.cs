@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a numeric up-down of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiNumericUpDownControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiNumericUpDownControl : StiReportControl
     {
         #region Properties

@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a picture box of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiPictureBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPictureBoxControl : StiReportControl, IStiPictureBoxControl
     {
         #region Properties

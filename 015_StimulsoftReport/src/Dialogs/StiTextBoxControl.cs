@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Dialogs
     /// <summary>
     /// Describes a text box of a report form.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTextBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTextBoxControl : StiReportControl, IStiTextBoxControl
     {
         #region Properties

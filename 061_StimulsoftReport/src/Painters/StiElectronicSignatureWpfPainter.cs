@@ -22,6 +22,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Base.Theme;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiBrushHelper = Stimulsoft.Controls.Wpf.Helpers.StiBrushHelper;
 
 namespace Stimulsoft.Report.Painters
 {
@@ -206,7 +207,7 @@ namespace Stimulsoft.Report.Painters
             // border, baseline, description and icon.
             switch (signature.Mode)
             {
-                case StiSignatureMode.Text:
+                case StiSignatureMode.Type:
                 {
                     var fontFamily = StiWpfSignatureHelper.GetFont(signature.Type.Style);
 
@@ -251,7 +252,7 @@ namespace Stimulsoft.Report.Painters
                 }
                     break;
 
-                case StiSignatureMode.Handwritten:
+                case StiSignatureMode.Draw:
                 {
                     #region Image
                     if (signature.Image != null && signature.Image.Image != null)
@@ -340,7 +341,7 @@ namespace Stimulsoft.Report.Painters
 
                         // Justify only changes how lines are aligned inside MaxTextWidth. Its
                         // start position is the same as Left.
-                        if (signature.Text.HorAlignment == StiTextHorAlignment.Justify)
+                        if (signature.Text.HorAlignment == StiTextHorAlignment.Width)
                             formattedText.TextAlignment = TextAlignment.Justify;
                         
                         // An alignment value not listed below leaves the text at 0,0, which is the
@@ -351,7 +352,7 @@ namespace Stimulsoft.Report.Painters
                         switch (signature.Text.HorAlignment)
                         {
                             case StiTextHorAlignment.Left:
-                            case StiTextHorAlignment.Justify:
+                            case StiTextHorAlignment.Width:
                                 x = signRect.Left;
                                 break;
 

@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Painters
                     // The height is pinned to 22, two more than the combo and spinner painters
                     // use.
                     wpfPaintRect.Height = 22;
-                    var dateTimePickerWpf = new Stimulsoft.Report.Wpf.DatePicker();
+                    var dateTimePickerWpf = new Stimulsoft.Report.Wpf.RequestFromUser.DatePicker();
                     StiThemesHelper.LoadTheme(dateTimePickerWpf);
                     dateTimePickerWpf.Width = wpfPaintRect.Width;
                     dateTimePickerWpf.MaxWidth = wpfPaintRect.Width;

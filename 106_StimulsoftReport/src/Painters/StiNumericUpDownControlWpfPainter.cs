@@ -7,6 +7,7 @@ using Stimulsoft.Report.Events;
 using System.Windows.Controls;
 using Stimulsoft.Report.Wpf;
 using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
+using IntUpDown = Stimulsoft.Report.Wpf.ControlsV2.IntUpDown;
 
 namespace Stimulsoft.Report.Painters
 {

@@ -9,6 +9,7 @@ namespace Stimulsoft.Report.Components.Table
     /// <summary>
     /// Describes a cell of a table that shows a rich text.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTableCellRichTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTableCellRichText : StiRichText, IStiTableCell
     {
         #region IStiTableCell

@@ -18,6 +18,13 @@ namespace Stimulsoft.Report.Wpf.Help {
                 StiWpfExceptionProvider.Show(e, null, false);
             }
         }
+
+        /// <summary>
+        /// Opens the help topic in the browser of the system, at the engine's help address (StiHelpProvider).
+        /// </summary>
+        public static void ShowHelpInBrowser(string url) {
+            Stimulsoft.Report.Help.StiHelpProvider.ShowHelpInBrowser(url);
+        }
         #endregion
     }
 }

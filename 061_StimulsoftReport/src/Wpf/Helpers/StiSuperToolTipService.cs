@@ -5,6 +5,8 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;
+using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Report.Wpf.Help;
 using System;
 using System.Collections.Generic;
 using System.Linq;

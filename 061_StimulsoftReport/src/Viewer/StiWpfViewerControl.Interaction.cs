@@ -276,6 +276,48 @@ namespace Stimulsoft.Report.Viewer
         }
         #endregion
 
+        #region Methods.Report tabs
+        /// <summary>
+        /// The report tabs as the tab helper (StiReportTabHelper) drives them: the first tab is the main report
+        /// (Reports[0]), each drill-down report adds a tab; the tab bar shows while more than one tab is there.
+        /// </summary>
+        internal void SelectLastReportTab()
+        {
+            if (this.tabStripReports.Items.Count > 0)
+                this.tabStripReports.SelectedIndex = this.tabStripReports.Items.Count - 1;
+        }
+
+        internal void AddMainReportTabIfNeed()
+        {
+            if (this.tabStripReports.Items.Count > 0 || this.Report == null)
+                return;
+
+            if (this.Reports.Count == 0)
+                this.Reports.Add(this.Report);
+
+            this.tabStripReports.Items.Add(new StiTopTabItem { Header = this.Report.ReportAlias, Tag = this.Report });
+        }
+
+        internal void AddReportToTabs(StiReport report, StiDrillDownMode mode, bool checkMainReportTab)
+        {
+            if (checkMainReportTab)
+                AddMainReportTabIfNeed();
+
+            this.Reports.Add(report);
+            this.tabStripReports.Items.Add(new StiTopTabItem
+            {
+                Header = string.IsNullOrEmpty(report.ReportAlias) ? report.ReportName : report.ReportAlias,
+                Tag = report
+            });
+            this.stackPanelReports.Visibility = Visibility.Visible;
+        }
+
+        internal void EnableReportTabs()
+        {
+            this.stackPanelReports.Visibility = this.tabStripReports.Items.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
+        }
+        #endregion
+
         #region Methods.Interaction
         /// <summary>
         /// Returns the text of the hyperlink that the view shows for the component: a bookmark

@@ -4,19 +4,18 @@ using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Text;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Units;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Gauge.Styles;
 using Stimulsoft.Dashboard.Render;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Dashboard.Visuals.Gauge;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Data.Engine;
+using StiGaugeElement = Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement;
 
 namespace Stimulsoft.Dashboard.Export.Tools
 {

@@ -11,5 +11,8 @@ public enum StiButtonType
 {
     Button = 0,
     CheckBox = 1,
-    RadioButton = 2
+    RadioButton = 2,
+
+    /// <summary>The name other versions give to Button.</summary>
+    Default = Button
 }

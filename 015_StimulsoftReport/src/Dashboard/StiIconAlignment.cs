@@ -15,6 +15,12 @@ namespace Stimulsoft.Report.Dashboard
 
         Top,
 
-        Bottom
+        Bottom,
+
+        /// <summary>The icon fills the whole element behind no text.</summary>
+        Background,
+
+        /// <summary>The name other versions give to Background.</summary>
+        Fill = Background
     }
 }

@@ -3,7 +3,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Gauge;
@@ -12,6 +11,7 @@ using System.Drawing;
 using Font = System.Drawing.Font;
 using Graphics = System.Drawing.Graphics;
 using StringFormat = System.Drawing.StringFormat;
+using StiGaugeElement = Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement;
 
 namespace Stimulsoft.Dashboard.Drawing.Painters
 {

@@ -6,32 +6,22 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Stimulsoft.Dashboard.Components;
-using Stimulsoft.Dashboard.Components.Filters;
 using Stimulsoft.Dashboard.Viewer.Controls;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Dashboard.Renderers.ElementRenderer;
-using Stimulsoft.Dashboard.Viewer.Drawing;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Dashboard.Drawing;
 using Stimulsoft.Report.Dashboard.Helpers;
-using Stimulsoft.Report.Dashboard.Resources;
 using Stimulsoft.Report.Events;
-using Stimulsoft.PropertyGrid;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Interactions;
-using Stimulsoft.Dashboard.Viewer.Elements.Drawing;
 using Stimulsoft.Report.Helpers;
-using Stimulsoft.Dashboard.Components.Cards.Filters;
 using Stimulsoft.Dashboard.Components.Text;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;
-using Stimulsoft.Dashboard.Viewer.Interfaces;
-using Stimulsoft.Dashboard.Viewer.Elements.Helpers;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements
 {

@@ -39,6 +39,36 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The color of the placeholder that an element draws where it has no data (the empty scale of a
+        /// gauge): the separator color of its control style; its text takes the style's glyph color.
+        /// </summary>
+        public static Color GetDataEmptyColor(IStiElement element)
+        {
+            return GetControlStyle(element).SeparatorColor;
+        }
+
+        public static Color GetDataEmptyForeColor(IStiElement element)
+        {
+            return GetControlStyle(element).GlyphColor;
+        }
+
+        /// <summary>
+        /// The back color of a part of the element under the mouse: the hot back color of its control style.
+        /// </summary>
+        public static Color GetHotBackColor(IStiElement element)
+        {
+            return GetControlStyle(element).HotBackColor;
+        }
+
+        /// <summary>
+        /// The font of the element (see GetFont).
+        /// </summary>
+        public static Font GetElementFontFromStyle(IStiElement element)
+        {
+            return GetFont(element);
+        }
+
+        /// <summary>
         /// The back color of the element: its own where it sets one, else the color of its style part,
         /// else white. Without opacity the color is made solid.
         /// </summary>
@@ -268,6 +298,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public static StiBaseStyle ConvertToReportIndicatorStyle(IStiIndicatorElement element)
         {
             return GetCustomStyle<StiIndicatorStyle>(element) ?? new StiIndicatorStyle { PositiveColor = GetControlStyle(element).SelectedBackColor };
+        }
+
+        /// <summary>
+        /// The style of a progress element: the report progress style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiProgressElementStyle GetProgressStyle(IStiProgressElement element)
+        {
+            var reportStyle = GetCustomStyle<StiProgressStyle>(element);
+            return reportStyle != null ? new StiCustomProgressElementStyle(reportStyle) : new StiProgressElementStyle(GetStyle(element));
         }
 
         /// <summary>

@@ -36,6 +36,16 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The track (the part of the progress not reached), the band (the part reached) and the colors
+        /// of the series where each takes its own: those of the style.
+        /// </summary>
+        public Color TrackColor => GalleryTrackColor;
+
+        public Color BandColor => GalleryBandColor;
+
+        public Color[] SeriesColors => new[] { BandColor, Color.FromArgb(160, BandColor), Color.FromArgb(90, BandColor) };
+
+        /// <summary>
         /// The track of the progress in the galleries.
         /// </summary>
         protected virtual Color GalleryTrackColor => StiControlElementStyle.Get(Ident).SeparatorColor;

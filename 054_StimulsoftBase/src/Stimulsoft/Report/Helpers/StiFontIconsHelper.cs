@@ -43,6 +43,14 @@ namespace Stimulsoft.Report.Helpers
         {
             return ((char)(FirstSymbol + (int)icon)).ToString();
         }
+
+        /// <summary>
+        /// The glyph of the icon, null where no icon is set.
+        /// </summary>
+        public static string GetContent(StiFontIcons? icon)
+        {
+            return icon == null ? null : GetContent(icon.Value);
+        }
         #endregion
     }
 }

@@ -1,0 +1,44 @@
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Design
+{
+    /// <summary>
+    /// The title of the element that the designer's in-place editor focuses (the mouse is over it): the
+    /// painters draw its buttons (sort) there. The designer sets the focused component and whether the
+    /// sort button is under the mouse; none is focused outside the designer.
+    /// </summary>
+    public static class StiInplaceEditorTitleElement
+    {
+        #region Properties
+        public static StiComponent FocusedComponent { get; set; }
+
+        public static bool IsSortButtonFocused { get; set; }
+        #endregion
+
+        #region Methods
+        public static bool IsComponentFocused(StiComponent component)
+        {
+            return component != null && FocusedComponent == component;
+        }
+
+        public static bool IsSortFocused(StiComponent component)
+        {
+            return IsComponentFocused(component) && IsSortButtonFocused;
+        }
+
+        /// <summary>
+        /// The sort button: a square of the title's height at its right edge; empty where the title is
+        /// less than two such squares wide.
+        /// </summary>
+        public static RectangleD GetSimpleSortRect(RectangleD rect, StiComponent component)
+        {
+            var size = rect.Height;
+            if (size <= 0 || rect.Width < size * 2)
+                return RectangleD.Empty;
+
+            return new RectangleD(rect.Right - size, rect.Y, size, size);
+        }
+        #endregion
+    }
+}

@@ -141,5 +141,48 @@ namespace Stimulsoft.Dashboard.Tests
             var loadedButton = loaded.Pages.OfType<StiDashboard>().Single().Components.OfType<StiButtonElement>().Single();
             Assert.Equal("Text1.Text = \"on\";", loadedButton.CheckedChangedEvent.Script);
         }
+
+        [Fact]
+        public void ProgressIsDrawnAsABarOfItsValueOverItsTarget()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var progress = new StiProgressElement
+            {
+                Name = "Progress1", Left = 0, Top = 0, Width = 300, Height = 60,
+                Mode = StiProgressElementMode.Linear,
+                Value = new StiValueProgressMeter("Sum(Sales.Amount)", "Amount"),
+                Target = new StiTargetProgressMeter("Sum(Sales.Plan)", "Plan")
+            };
+            dashboard.Components.Add(progress);
+
+            var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(typeof(StiProgressElement), Stimulsoft.Base.StiGuiMode.Gdi);
+            var rect = progress.GetPaintRectangle();
+            using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    painter.Paint(progress, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+
+                // The band (55 of 65) is drawn in the style's band color from the left, the rest of the row in its
+                // track color.
+                var band = Stimulsoft.Report.Dashboard.Styles.StiDashboardStyleHelper.GetProgressStyle(progress).BandColor.ToArgb();
+                var row = Enumerable.Range((int)rect.Left, (int)rect.Width).Select(x => bitmap.GetPixel(x, (int)(rect.Top + rect.Height / 2)).ToArgb()).ToList();
+                var bandPixels = row.Count(c => c == band);
+                Assert.InRange(bandPixels / (double)row.Count, 0.6, 0.9);
+            }
+        }
+
+        [Fact]
+        public void ButtonIsExportedWithItsText()
+        {
+            var report = SalesReport(out var dashboard);
+            var button = new StiButtonElement { Name = "Button1", Left = 0, Top = 0, Width = 200, Height = 40, Text = "Apply" };
+            dashboard.Components.Add(button);
+
+            var exported = Stimulsoft.Dashboard.Export.StiDashboardExportTools.ExportToReport(button, new Stimulsoft.Dashboard.Export.Settings.StiPdfDashboardExportSettings());
+            var texts = exported.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
+                .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString());
+            Assert.Contains("Apply", texts);
+        }
     }
 }

@@ -17,6 +17,13 @@ namespace Stimulsoft.Report.Dashboard
 
         TrackColor = 8,
 
-        All = Font | TextColor | Color | TrackColor
+        All = Font | TextColor | Color | TrackColor,
+
+        /// <summary>The names other versions give to Font (a condition's font takes its name and styles).</summary>
+        FontName = Font,
+        FontBold = Font,
+        FontItalic = Font,
+        FontUnderline = Font,
+        FontStrikeout = Font
     }
 }

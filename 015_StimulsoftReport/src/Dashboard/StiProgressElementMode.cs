@@ -10,6 +10,8 @@ namespace Stimulsoft.Report.Dashboard
         Linear,
         Value,
         /// <summary>The mode a new progress element takes: the circle.</summary>
-        Default = Circle
+        Default = Circle,
+        /// <summary>The name other versions give to Linear (the bars).</summary>
+        DataBars = Linear
     }
 }

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Painters
         #region Fields
         private Graphics g;
         private Stack<SmoothingMode> smoothingModes = new Stack<SmoothingMode>();
+        private Stack<Region> clips = new Stack<Region>();
         #endregion
 
         #region Properties
@@ -127,12 +128,27 @@ namespace Stimulsoft.Report.Painters
                             if (smoothingModes.Count > 0)
                                 g.SmoothingMode = smoothingModes.Pop();
                             break;
+
+                        case StiGeomType.Ellipse:
+                            DrawEllipseGeom((StiEllipseGeom)geom);
+                            break;
+
+                        case StiGeomType.PushClip:
+                            clips.Push(g.Clip);
+                            g.SetClip(((StiPushClipGeom)geom).ClipRectangle, CombineMode.Intersect);
+                            break;
+
+                        case StiGeomType.PopClip:
+                            if (clips.Count > 0)
+                                g.Clip = clips.Pop();
+                            break;
                     }
                 }
             }
             finally
             {
                 smoothingModes.Clear();
+                clips.Clear();
                 g.Restore(state);
             }
         }
@@ -155,6 +171,25 @@ namespace Stimulsoft.Report.Painters
             {
                 if (pen != null)
                     g.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
+            }
+        }
+
+        private void DrawEllipseGeom(StiEllipseGeom geom)
+        {
+            var rect = GetRect(geom.Rect);
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
+
+            using (var brush = GetBrush(geom.Background, rect))
+            {
+                if (brush != null)
+                    g.FillEllipse(brush, rect);
+            }
+
+            using (var pen = GetPen(geom.BorderPen, rect))
+            {
+                if (pen != null)
+                    g.DrawEllipse(pen, rect);
             }
         }
 
@@ -207,7 +242,9 @@ namespace Stimulsoft.Report.Painters
                     if (brush == null)
                         return;
 
-                    if (geom.Angle == 0)
+                    if (geom.RotationMode != null)
+                        StiRotatedTextDrawing.DrawString(g, geom.Text, font, brush, rect, sf, geom.RotationMode.Value, geom.Angle, true);
+                    else if (geom.Angle == 0)
                         g.DrawString(geom.Text, font, brush, rect, sf);
                     else
                         StiRotatedTextDrawing.DrawString(g, geom.Text, font, brush, rect, sf, geom.Angle, true);

@@ -43,6 +43,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiShapeAtom(element, rect, dataTable);
             else if (element is Components.Text.StiTextElement)
                 atom = new StiTextAtom(element, rect, dataTable);
+            else if (element is Components.Progress.StiProgressElement)
+                atom = new StiProgressAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -22,6 +22,11 @@ namespace Stimulsoft.Base.Context
 
         public object Rect { get; set; }
 
+        /// <summary>
+        /// The fill while the mouse is over the rectangle (the web viewer draws it), null for none.
+        /// </summary>
+        public object HotBackground { get; set; }
+
         public StiInteractionDataGeom Interaction { get; set; }
 
         public int ElementIndex { get; set; } = -1;

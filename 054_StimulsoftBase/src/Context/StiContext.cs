@@ -91,6 +91,19 @@ namespace Stimulsoft.Base.Context
         }
 
         /// <summary>
+        /// Fills the rectangle with the brush, and with the hot brush while the mouse is over it.
+        /// </summary>
+        public void FillRectangle(object brush, object hotBrush, Rectangle rect, StiInteractionDataGeom interaction, int elementIndex = -1)
+        {
+            this.geoms.Add(new StiBorderGeom(brush, null, (RectangleF)rect)
+            {
+                HotBackground = hotBrush,
+                Interaction = interaction,
+                ElementIndex = elementIndex
+            });
+        }
+
+        /// <summary>
         /// Rect is the bounds of the path or StiPathGeom.GetBoundsState; tag is the object that draws
         /// the path.
         /// </summary>
@@ -114,6 +127,29 @@ namespace Stimulsoft.Base.Context
             this.geoms.Add(new StiTextGeom(text, font, brush, rect, sf));
         }
 
+        public void DrawEllipse(StiPenGeom pen, float x, float y, float width, float height)
+        {
+            this.geoms.Add(new StiEllipseGeom(null, pen, new RectangleF(x, y, width, height)));
+        }
+
+        public void FillEllipse(object brush, RectangleF rect, StiInteractionDataGeom interaction)
+        {
+            this.geoms.Add(new StiEllipseGeom(brush, null, rect) { Interaction = interaction });
+        }
+
+        /// <summary>
+        /// Draws the text turned by the angle about the point of the location (a point, or a rectangle)
+        /// that the rotation mode names.
+        /// </summary>
+        public void DrawRotatedString(string text, StiFontGeom font, object brush, object location, StiStringFormatGeom sf, StiRotationMode mode, float angle = 0f, bool antialiasing = true)
+        {
+            this.geoms.Add(new StiTextGeom(text, font, brush, location, sf)
+            {
+                RotationMode = mode,
+                Angle = angle
+            });
+        }
+
         public void DrawCachedShadow(RectangleF rect, StiShadowSides sides, bool isPrinting)
         {
             this.geoms.Add(new StiCachedShadowGeom(rect, sides, isPrinting));
@@ -129,6 +165,16 @@ namespace Stimulsoft.Base.Context
         public void PopSmoothingMode()
         {
             this.geoms.Add(new StiPopSmothingModeGeom());
+        }
+
+        public void PushClip(RectangleF clipRectangle)
+        {
+            this.geoms.Add(new StiPushClipGeom(clipRectangle));
+        }
+
+        public void PopClip()
+        {
+            this.geoms.Add(new StiPopClipGeom());
         }
         #endregion
 

@@ -21,6 +21,8 @@ namespace Stimulsoft.Base.Context
         public StiPenGeom BorderPen { get; set; }
 
         public object Rect { get; set; }
+
+        public StiInteractionDataGeom Interaction { get; set; }
         #endregion
 
         public StiEllipseGeom(object background, StiPenGeom borderPen, object rect)

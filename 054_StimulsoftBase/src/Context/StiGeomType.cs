@@ -25,6 +25,8 @@ namespace Stimulsoft.Base.Context
         Shadow,
         StringFormat,
         Text,
-        Translate
+        Translate,
+        PushClip,
+        PopClip
     }
 }

@@ -25,7 +25,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             if (Iterations.Count == 0) return;
 
-            var blocks = Helpers.StiElementLocationHelper.GetLocationRectangles(RectangleD.CreateFromRectangle(rectMain), Iterations.Count, Element);
+            var blocks = StiElementLocationHelper.GetLocationRectangles(RectangleD.CreateFromRectangle(rectMain), Iterations.Count, Element);
 
             if (blocks.Count < 1) return;
 

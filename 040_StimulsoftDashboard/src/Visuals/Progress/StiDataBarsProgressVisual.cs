@@ -5,6 +5,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Report.Chart;
+using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;

@@ -303,7 +303,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.Color) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.Color) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Color;
@@ -366,7 +366,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.TextColor) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.TextColor) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.TextColor;
@@ -380,7 +380,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.TrackColor) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.TrackColor) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.TrackColor;
@@ -414,7 +414,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.FontStrikeout) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.FontStrikeout) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Font.Strikeout;
@@ -428,7 +428,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.FontUnderline) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.FontUnderline) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Font.Underline;
@@ -442,7 +442,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.FontItalic) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.FontItalic) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Font.Italic;
@@ -456,7 +456,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.FontBold) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.FontBold) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Font.Bold;
@@ -470,7 +470,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
         {
             foreach (var condition in this.Element.ProgressConditions)
             {
-                if ((condition.Permissions & StiProgressPermissions.FontName) > 0 &&
+                if ((condition.Permissions & StiProgressConditionPermissions.FontName) > 0 &&
                     this.GetConditionResult(iteration, condition))
                 {
                     return condition.Font.Name;

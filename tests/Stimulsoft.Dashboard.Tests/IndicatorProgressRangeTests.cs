@@ -149,7 +149,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var progress = new StiProgressElement
             {
-                Name = "Progress1", Left = 0, Top = 0, Width = 300, Height = 60,
+                Name = "Progress1", Left = 0, Top = 0, Width = 8, Height = 4,
                 Mode = StiProgressElementMode.Linear,
                 Value = new StiValueProgressMeter("Sum(Sales.Amount)", "Amount"),
                 Target = new StiTargetProgressMeter("Sum(Sales.Plan)", "Plan")
@@ -183,6 +183,45 @@ namespace Stimulsoft.Dashboard.Tests
             var texts = exported.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
                 .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString());
             Assert.Contains("Apply", texts);
+        }
+
+        [Fact]
+        public void GaugeIsDrawnWithTheNeedleAtItsValue()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var gauge = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement
+            {
+                Name = "Gauge1", Left = 0, Top = 0, Width = 5, Height = 5,
+                CalculationMode = StiGaugeCalculationMode.Custom, MinimumValue = "0", MaximumValue = "100",
+                Value = new StiValueGaugeMeter("Sum(Sales.Amount)", "Amount")
+            };
+            dashboard.Components.Add(gauge);
+
+            System.Drawing.Bitmap Paint()
+            {
+                StiElementDataCache.CleanCache();
+                var rect = gauge.GetPaintRectangle();
+                var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1);
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    Stimulsoft.Report.Painters.StiPainter.GetPainter(gauge.GetType(), Stimulsoft.Base.StiGuiMode.Gdi)
+                        .Paint(gauge, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                return bitmap;
+            }
+
+            // The needle at 55 and at 65 (another value) is drawn at other places of the scale.
+            using (var at55 = Paint())
+            {
+                gauge.Value = new StiValueGaugeMeter("Sum(Sales.Plan)", "Plan");
+                using (var at65 = Paint())
+                {
+                    var differ = 0;
+                    for (var x = 0; x < at55.Width; x++)
+                        for (var y = 0; y < at55.Height; y++)
+                            if (at55.GetPixel(x, y) != at65.GetPixel(x, y)) differ++;
+                    Assert.True(differ > 50, $"{differ} pixels differ");
+                }
+            }
         }
     }
 }

@@ -45,6 +45,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiTextAtom(element, rect, dataTable);
             else if (element is Components.Progress.StiProgressElement)
                 atom = new StiProgressAtom(element, rect, dataTable);
+            else if (element is Components.Gauge.StiGaugeElement)
+                atom = new StiGaugeAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

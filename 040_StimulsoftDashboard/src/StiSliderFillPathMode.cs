@@ -16,6 +16,14 @@ namespace Stimulsoft.Dashboard
         NotBetween,
 
         // Specifies a mode where the slider is in right position.   
-        Right
+        Right,
+
+        // The names other versions give to the modes: the part from the start to the selection, the
+        // selection itself (between the handles), the part after it, the parts outside the selection.
+        FromSelection = Left,
+        ToSelection = Between,
+        Middle = Between,
+        Target = Right,
+        Center = NotBetween
     }
 }

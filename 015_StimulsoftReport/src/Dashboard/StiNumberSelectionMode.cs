@@ -7,6 +7,10 @@ namespace Stimulsoft.Report.Dashboard
     {
         Single,
 
-        Range
+        Range,
+
+        /// <summary>The names other versions give to Single (one value) and Range (a range entered by hand).</summary>
+        Value = Single,
+        Manual = Range
     }
 }

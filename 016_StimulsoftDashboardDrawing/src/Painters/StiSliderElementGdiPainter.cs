@@ -3,7 +3,6 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.NumberBox;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;
 using System;

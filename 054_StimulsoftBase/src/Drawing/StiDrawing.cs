@@ -120,6 +120,11 @@ namespace Stimulsoft.Base.Drawing
             g.FillEllipse(brush, rect);
         }
 
+        public static void FillEllipse(Graphics g, Color color, RectangleD rect)
+        {
+            FillEllipse(g, color, rect.ToRectangleF());
+        }
+
         /// <summary>
         /// Fills the rectangle with rounded corners of the radius, antialiased when asked.
         /// </summary>

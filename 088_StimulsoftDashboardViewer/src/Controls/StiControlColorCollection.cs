@@ -186,6 +186,15 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
         /// Order matters: the hot-selected case must be checked first or it would fall into the
         /// selected-only branch.
         /// </summary>
+        /// <summary>
+        /// The plain colors (neither selected nor hot) and the glyph color by the hot state alone.
+        /// </summary>
+        public Color GetForeColor() => GetForeColor(false, false);
+
+        public Color GetBackColor() => GetBackColor(false, false);
+
+        public Color GetGlyphColor(bool isHot) => GetGlyphColor(false, isHot);
+
         public Color GetForeColor(bool isSelected, bool isHot)
         {
             if (isSelected && isHot)

@@ -15,7 +15,7 @@ public static class StiApplyFilterParametersHelper
     public static void Init(IStiElement element, List<StiDashboardDrillDownParameter> parameters, Dictionary<string, object> constants)
     {
         var mainElements = parameters != null
-            ? parameters.Select(d => new DictionaryEntry(d.Name, StiReportParser.Parse(d.Expression, element, constants: constants))).ToList()
+            ? parameters.Select(d => new DictionaryEntry(d.Name, StiReportParser.Parse(d.Expression, element as Stimulsoft.Report.Components.StiComponent, constants: constants))).ToList()
             : null;
 
         mainElements?.ForEach(p =>

@@ -10,6 +10,7 @@ using Stimulsoft.Controls;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
+using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
 
 namespace Stimulsoft.Dashboard.Viewer.Controls.Table.Menu
 {

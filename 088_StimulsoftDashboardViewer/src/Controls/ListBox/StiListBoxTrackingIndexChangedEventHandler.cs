@@ -1,0 +1,4 @@
+namespace Stimulsoft.Dashboard.Viewer.Controls.ListBox
+{
+    public delegate void StiListBoxTrackingIndexChangedEventHandler(object sender, StiListBoxTrackingIndexChangedEventArgs e);
+}

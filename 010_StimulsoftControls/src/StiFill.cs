@@ -33,6 +33,9 @@ namespace Stimulsoft.Controls
         WhiteFill = White,
         // The names of the fills of other versions: the category boxes' header (Horizontal) and the old look of the buttons.
         Horizontal = Background,
-        OldStyle = ButtonBackground
+        OldStyle = ButtonBackground,
+        // The names of other versions for the filled back of the export forms' check boxes.
+        Opaque = Background,
+        Gray = BackgroundDark
     }
 }

@@ -54,6 +54,11 @@ namespace Stimulsoft.Report
             public static bool AllowDrawSegmentMode { get; set; }
 
             /// <summary>
+            /// Gets or sets whether the Excel export of a dashboard offers to export the data alone.
+            /// </summary>
+            public static bool ShowExportDataOnly { get; set; } = true;
+
+            /// <summary>
             /// Returns the title of the viewer window for the report alias; without an alias the mask
             /// is taken with the word "Preview".
             /// </summary>

@@ -10,7 +10,6 @@ using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Settings;
 
 namespace Stimulsoft.Dashboard.Viewer
 {

@@ -36,6 +36,14 @@ namespace Stimulsoft.Report.Help
             public static string Table => "user-manual/dashboards_table.htm";
 
             public static string WebContent => "user-manual/dashboards_web_content.htm";
+
+            public static string DashboardExcelExportSettings => "user-manual/dashboards_export_excel.htm";
+
+            public static string DashboardExportSettingsOfData => "user-manual/dashboards_export_data.htm";
+
+            public static string DashboardHtmlExportSettings => "user-manual/dashboards_export_html.htm";
+
+            public static string DashboardPdfExportSettings => "user-manual/dashboards_export_pdf.htm";
         }
     }
 }

@@ -1,5 +1,4 @@
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.Win.DotNetCore;
 using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;

@@ -722,7 +722,8 @@ namespace Stimulsoft.Report.Dashboard
         IStiItemElement,
         IStiFilterElement,
         IStiDataTransformationElement,
-        IStiGroupElement
+        IStiGroupElement,
+        IStiTextFormat
     {
         #region Methods
         /// <summary>

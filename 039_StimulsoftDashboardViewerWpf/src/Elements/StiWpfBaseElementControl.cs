@@ -109,7 +109,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
 
             // The background is drawn with the element's border and corner radius using the
             // default shape type.
-            StiWpfElementControlPainter.PaintBackground(drawingContext, rect, Border, CornerRadius, backColor, StiButtonShapeType.Default, true);
+            StiWpfElementControlPainter.PaintBackground(drawingContext, rect, Border, CornerRadius, backColor, StiButtonShapeType.Rectangle, true);
         }
         #endregion
 

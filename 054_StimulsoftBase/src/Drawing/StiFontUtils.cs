@@ -54,7 +54,7 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// Returns the font with the size; sizes below 1 are drawn as 1.
         /// </summary>
-        public static Font ChangeFontSize(Font font, float fontSize)
+        public static Font ChangeFontSize(this Font font, float fontSize)
         {
             if (fontSize < 1)
                 fontSize = 1;

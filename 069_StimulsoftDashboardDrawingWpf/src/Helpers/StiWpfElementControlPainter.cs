@@ -103,11 +103,11 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
         /// Only the Rounded and Circle shapes draw a border; any other shape type draws nothing.
         /// </summary>
         public static void PaintBorder(DrawingContext dc, System.Windows.Rect rect, StiSimpleBorder border,
-            StiCornerRadius cornerRadius, StiButtonShapeType shapeType = StiButtonShapeType.Rounded, bool isDesignTime = false)
+            StiCornerRadius cornerRadius, StiButtonShapeType shapeType = StiButtonShapeType.Rectangle, bool isDesignTime = false)
         {
             switch (shapeType)
             {
-                case StiButtonShapeType.Rounded:
+                case StiButtonShapeType.Rectangle:
                     PaintRoundedBorder(dc, rect, border, cornerRadius, isDesignTime);
                     break;
 

@@ -54,7 +54,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
 
             // Checkable button types take their icon from the checked state, ignoring the plain
             // Icon.
-            if (button.Type != StiButtonType.Standard)
+            if (button.Type != StiButtonType.Button)
                 iconKey = isChecked
                     ? state.IconSet.CheckedIcon
                     : state.IconSet.UncheckedIcon;

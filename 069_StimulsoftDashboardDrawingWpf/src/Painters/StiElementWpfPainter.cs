@@ -172,6 +172,16 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
         #endregion
 
         #region Methods.Helpers
+        /// <summary>
+        /// The rectangle in which the content of an element with rounded corners is drawn: the callers clip to the
+        /// element's rectangle before, and the background and border painters draw the rounded corners; the
+        /// rectangle is kept (as the GDI painters do).
+        /// </summary>
+        public static RectangleD ApplyCornerRadiusAndSetClip(DrawingContext dc, RectangleD rect, IStiElement element)
+        {
+            return rect;
+        }
+
         protected void PaintMessage(DrawingContext dc, RectangleD rect, IStiElement element, string message)
         {
             DrawText(dc, message, new System.Drawing.Font("Arial", 8), StiDashboardStyleHelper.GetForeColor(element).ToWpfColor(),

@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Wpf
     /// </summary>
     public static class StiHtmlTagsRender
     {
-        private static Typeface GetTypeface(StiTextRenderer.StiFontState fontState)
+        public static Typeface GetTypeface(StiTextRenderer.StiFontState fontState)
         {
             FontStyle style = fontState.FontBase.Italic ? FontStyles.Italic : FontStyles.Normal;
             FontWeight weight = fontState.FontBase.Bold ? FontWeights.Bold : FontWeights.Normal;

@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
             lock (lockObject) pages.Remove(page);
         }
 
-        public static bool AllowPage(StiPage page)
+        public static bool AllowPage(this StiPage page)
         {
             if (page == null) return false;
             lock (lockObject) return pages.Contains(page);

@@ -34,6 +34,16 @@ namespace Stimulsoft.Report.Dashboard
         }
 
         /// <summary>
+        /// Evaluates the text against the report of the element (see above); the element's controls in the viewers
+        /// call it with the element as they hold it.
+        /// </summary>
+        public static string Parse<T>(string text, T element, bool allowReturnNull = false,
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true) where T : IStiElement
+        {
+            return Parse(text, element as StiComponent, allowReturnNull, constants, onlyEvalExpressions, throwOnError);
+        }
+
+        /// <summary>
         /// As above; where throwOnError is not set, an expression that cannot be evaluated gives null
         /// (or an empty string) instead of an exception.
         /// </summary>

@@ -3,11 +3,14 @@ using Stimulsoft.Base.Drawing;
 namespace Stimulsoft.Report.Dashboard.Helpers
 {
     /// <summary>
-    /// Takes the padding of an element off its content rectangle: the painters place the element's content
-    /// inside it. The padding is in pixels, multiplied by the scale the caller gives.
+    /// Takes the padding of an element off its rectangle: the painters place the element's content
+    /// inside it.
     /// </summary>
     public static class StiPaddingHelper
     {
+        /// <summary>
+        /// The rectangle less the element's padding, the padding multiplied by the scale.
+        /// </summary>
         public static RectangleD ApplyPadding(IStiElement element, RectangleD rect, double scale = 1d)
         {
             var padding = (element as IStiPadding)?.Padding;

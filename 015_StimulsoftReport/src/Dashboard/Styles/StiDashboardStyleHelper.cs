@@ -61,6 +61,18 @@ namespace Stimulsoft.Report.Dashboard.Styles
             return allowOpacity || color.A == 255 ? color : Color.FromArgb(255, color);
         }
 
+        /// <summary>
+        /// As above; with allowExpression a color that an expression of the element gives for its ForeColor comes first.
+        /// </summary>
+        public static Color GetForeColor(IStiElement element, Color? styleColor, bool allowOpacity, bool allowExpression)
+        {
+            var color = allowExpression ? App.StiAppColorParser.GetForeColor(element, Color.Transparent) : Color.Transparent;
+            if (color.A == 0)
+                return GetForeColor(element, styleColor, allowOpacity);
+
+            return allowOpacity || color.A == 255 ? color : Color.FromArgb(255, color);
+        }
+
         public static Color GetForeColor(IStiElement element, Color? styleColor = null)
         {
             var color = (element as IStiForeColor)?.ForeColor ?? Color.Transparent;

@@ -16,6 +16,18 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// The name of the style in the galleries.
         /// </summary>
         public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
+
+        /// <summary>
+        /// The header's back, fore and hovered back colors and the grid's color of the tables of the style (the
+        /// style's accent, as its gallery tile shows them).
+        /// </summary>
+        public virtual Color HeaderBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color HeaderForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;
+
+        public virtual Color HotHeaderBackColor => StiControlElementStyle.Get(Ident).HotSelectedBackColor;
+
+        public virtual Color LineColor => StiControlElementStyle.Get(Ident).SeparatorColor;
         #endregion
 
         #region Methods

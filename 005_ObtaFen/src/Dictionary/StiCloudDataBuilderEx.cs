@@ -6,6 +6,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System;
 using System.Collections;

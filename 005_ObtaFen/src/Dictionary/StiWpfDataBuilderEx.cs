@@ -1324,10 +1324,10 @@ namespace ObtaFen.Dictionary
 		public static string GetParameterPathFromNode(StiTreeViewItem node)
 		{
 			StiDataParameter param = node.Tag as StiDataParameter;
-			StiSqlSource ds = param.DataSource;
+			var ds = param.DataSource;
 
 			var report = ds.Dictionary.Report;
-			if (report.ScriptLanguage == StiReportLanguageType.CSharp || report.ScriptLanguage == StiReportLanguageType.JavaScript)
+			if (report.ScriptLanguage == StiReportLanguageType.CSharp || report.ScriptLanguage == StiReportLanguageType.JS)
 				return ($"{StiNameValidator.CorrectName(ds.Name)}.Parameters[\"{param.Name}\"].ParameterValue");
 
 			return ($"{StiNameValidator.CorrectName(ds.Name)}.Parameters(\"{param.Name}\").ParameterValue");

@@ -29,6 +29,19 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         public object InternalTag1 { get; set; }
         #endregion
 
+        private Image imageInfo;
+
+        /// <summary>Shows an image after the item's header (the data trees mark a column that a variable of the same name stands for).</summary>
+        public void SetImageInfo(Image image)
+        {
+            if (this.Header is Panel panel)
+            {
+                if (this.imageInfo != null) panel.Children.Remove(this.imageInfo);
+                if (image != null) panel.Children.Add(image);
+            }
+            this.imageInfo = image;
+        }
+
         #region Methods.override
         protected override DependencyObject GetContainerForItemOverride()
         {

@@ -11,6 +11,7 @@ using ObtaFen.Dictionary;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Maps;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen
 {

@@ -12,6 +12,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Maps;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen
 {

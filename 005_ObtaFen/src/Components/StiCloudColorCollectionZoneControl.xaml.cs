@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;

@@ -15,6 +15,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using DropDownButton = Stimulsoft.Report.Wpf.ControlsV2.DropDownButton;
 
 namespace ObtaFen.Components
 {

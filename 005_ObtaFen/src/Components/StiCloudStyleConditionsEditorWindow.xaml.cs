@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 #endregion
 

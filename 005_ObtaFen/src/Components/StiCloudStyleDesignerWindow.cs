@@ -23,6 +23,7 @@ using ObtaFen.Components;
 using ObtaFen.PropertyGrid;
 
 using Newtonsoft.Json;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 
 namespace ObtaFen.Components

@@ -18,6 +18,7 @@ namespace ObtaFen.Components
     using Stimulsoft.Report;
     using System;
     using ContentAlignment = System.Drawing.ContentAlignment;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
     #endregion
 
     [DesignTimeVisible(false)]

@@ -14,6 +14,7 @@ using Stimulsoft.Report;
 using StiCloudActions.Native;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 #endregion
 

@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf;
 using System.Windows.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;

@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf;
 using System.ComponentModel;
 using System.Windows.Media;
 using Stimulsoft.Report;

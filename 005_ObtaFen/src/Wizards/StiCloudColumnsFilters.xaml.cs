@@ -11,6 +11,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
+using DropDownButton = Stimulsoft.Report.Wpf.ControlsV2.DropDownButton;
 
 namespace ObtaFen.Wizards
 {

@@ -120,8 +120,8 @@ namespace ObtaFen.Wizards
         {
             // Ampersands mark access keys in the localized text and are stripped so they do not
             // appear on the buttons.
-            this.buttonMarkAll.Content = Base.Localization.StiLocalization.Get("Wizards", "MarkAll").Replace("&", string.Empty);
-            this.buttonReset.Content = Base.Localization.StiLocalization.Get("Wizards", "Reset").Replace("&", string.Empty);
+            this.buttonMarkAll.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Wizards", "MarkAll").Replace("&", string.Empty);
+            this.buttonReset.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Wizards", "Reset").Replace("&", string.Empty);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace ObtaFen.Wizards
             this.aggregateFunctions = new System.Collections.Generic.List<string>();
             this.aggregateFunctionsHash = new System.Collections.Hashtable();
 
-            this.noFunction = Base.Localization.StiLocalization.Get("Wizards", "NoFunction");
+            this.noFunction = Stimulsoft.Base.Localization.StiLocalization.Get("Wizards", "NoFunction");
             this.aggregateFunctions.Add(this.noFunction);
             // Mapping the no-function entry to null makes GetItemsChanges return null for rows
             // left on it.
@@ -207,8 +207,8 @@ namespace ObtaFen.Wizards
         private void Localize()
         {
             // Localized labels may end with a colon, which is removed here for the column headers.
-            this.lbColumn.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Column").Replace(":", "");
-            this.lbFunction.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Function").Replace(":", "");
+            this.lbColumn.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Column").Replace(":", "");
+            this.lbFunction.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Function").Replace(":", "");
         }
         #endregion
 

@@ -8,6 +8,7 @@ using Size = System.Drawing.Size;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Editors.Interaction
 {

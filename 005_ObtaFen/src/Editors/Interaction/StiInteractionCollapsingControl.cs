@@ -19,6 +19,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Designer;
 using System.Reflection;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Editors.Interaction
 {

@@ -22,5 +22,18 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+
+        /// <summary>
+        /// Gets or sets the address of the help page of the window, which the help button of the
+        /// theme's title bar opens; none by default.
+        /// </summary>
+        public string HelpUrl
+        {
+            get { return (string)GetValue(HelpUrlProperty); }
+            set { SetValue(HelpUrlProperty, value); }
+        }
+
+        public static readonly System.Windows.DependencyProperty HelpUrlProperty = System.Windows.DependencyProperty.Register(
+            nameof(HelpUrl), typeof(string), typeof(StiWindow));
     }
 }

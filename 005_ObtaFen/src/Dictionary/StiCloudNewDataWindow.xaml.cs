@@ -9,6 +9,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Dictionary
 {

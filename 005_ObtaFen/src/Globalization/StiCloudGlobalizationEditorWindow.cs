@@ -26,6 +26,7 @@ using Stimulsoft.Base.Drawing;
 using FormsKeys = System.Windows.Forms.Keys;
 using Stimulsoft.Base.Design;
 using ObtaFen.Helpers;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 #endregion
 

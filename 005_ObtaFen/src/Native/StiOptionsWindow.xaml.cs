@@ -14,6 +14,7 @@ namespace ObtaFen.Native
     using Stimulsoft.Report.Design;
     using Stimulsoft.Report.Wpf;
     using System.Linq;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
     #endregion
 

@@ -8,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Native
 {
@@ -42,8 +43,8 @@ namespace ObtaFen.Native
         {
             // An ampersand marks the access key in the localized strings, while WPF uses an
             // underscore, so it is swapped.
-            this.btOk.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "_");
-            this.btCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
+            this.btOk.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "_");
+            this.btCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
 
             this.pageTitle.Header = StiLocalization.Get("FormReportSetup", "title");
 
@@ -96,7 +97,7 @@ namespace ObtaFen.Native
                 result = StiMessageBox.Show(
                     StiWindowHelper.FindWindow(this.designer),
                     StiLocalization.Get("Questions", "qnLanguageNew"),
-                    Base.StiHint.CreateHint(StiLocalization.Get("MainMenu", "menuFileReportSetup")),
+                    Stimulsoft.Base.StiHint.CreateHint(StiLocalization.Get("MainMenu", "menuFileReportSetup")),
                     MessageBoxButton.YesNo,
                     MessageBoxImage.Question) == MessageBoxResult.Yes;
             }
@@ -129,11 +130,11 @@ namespace ObtaFen.Native
                 // "class Invoice" when the name changes from Report1 to Invoice. Both names go
                 // through CorrectName first, so the script is matched on the identifier form
                 // rather than the raw text typed in the box.
-                designer.Report.Script = Base.StiLexer.ReplaceWithPrefix(designer.Report.Script, keyWord, oldScriptName, newScriptName);
+                designer.Report.Script = Stimulsoft.Base.StiLexer.ReplaceWithPrefix(designer.Report.Script, keyWord, oldScriptName, newScriptName);
                 // A second pass for "public" catches the name where it follows that keyword
                 // instead of the class keyword, such as a public constructor that shares the class
                 // name.
-                designer.Report.Script = Base.StiLexer.ReplaceWithPrefix(designer.Report.Script, "public", oldScriptName, newScriptName);
+                designer.Report.Script = Stimulsoft.Base.StiLexer.ReplaceWithPrefix(designer.Report.Script, "public", oldScriptName, newScriptName);
             }
             #endregion
 

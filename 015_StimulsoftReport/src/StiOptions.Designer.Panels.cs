@@ -193,6 +193,177 @@ namespace Stimulsoft.Report
                     public static bool ShowConfigurator { get; set; } = true;
                 }
 
+                public static class BordersToolbar
+                {
+                    public static bool ShowBorderAll { get; set; } = true;
+
+                    public static bool ShowBorderBottom { get; set; } = true;
+
+                    public static bool ShowBorderColor { get; set; } = true;
+
+                    public static bool ShowBorderLeft { get; set; } = true;
+
+                    public static bool ShowBorderNone { get; set; } = true;
+
+                    public static bool ShowBorderRight { get; set; } = true;
+
+                    public static bool ShowBorderShadow { get; set; } = true;
+
+                    public static bool ShowBorderStyle { get; set; } = true;
+
+                    public static bool ShowBorderTop { get; set; } = true;
+
+                    public static bool ShowFillBrush { get; set; } = true;
+                }
+
+                public static class FormattingToolbar
+                {
+                    public static bool ShowAlignBottom { get; set; } = true;
+
+                    public static bool ShowAlignCenter { get; set; } = true;
+
+                    public static bool ShowAlignLeft { get; set; } = true;
+
+                    public static bool ShowAlignMiddle { get; set; } = true;
+
+                    public static bool ShowAlignRight { get; set; } = true;
+
+                    public static bool ShowAlignTop { get; set; } = true;
+
+                    public static bool ShowAlignWidth { get; set; } = true;
+
+                    public static bool ShowBold { get; set; } = true;
+
+                    public static bool ShowConditions { get; set; } = true;
+
+                    public static bool ShowFont { get; set; } = true;
+
+                    public static bool ShowFontSize { get; set; } = true;
+
+                    public static bool ShowItalic { get; set; } = true;
+
+                    public static bool ShowRotateText { get; set; } = true;
+
+                    public static bool ShowTextBrush { get; set; } = true;
+
+                    public static bool ShowUnderline { get; set; } = true;
+                }
+
+                public static class LayoutToolbar
+                {
+                    public static bool ShowAlignBottom { get; set; } = true;
+
+                    public static bool ShowAlignCenter { get; set; } = true;
+
+                    public static bool ShowAlignLeft { get; set; } = true;
+
+                    public static bool ShowAlignMiddle { get; set; } = true;
+
+                    public static bool ShowAlignRight { get; set; } = true;
+
+                    public static bool ShowAlignToGrid { get; set; } = true;
+
+                    public static bool ShowAlignTop { get; set; } = true;
+
+                    public static bool ShowBringToFront { get; set; } = true;
+
+                    public static bool ShowCenterHorizontally { get; set; } = true;
+
+                    public static bool ShowCenterVertically { get; set; } = true;
+
+                    public static bool ShowLink { get; set; } = true;
+
+                    public static bool ShowLock { get; set; } = true;
+
+                    public static bool ShowMakeHorizontalSpacingEqual { get; set; } = true;
+
+                    public static bool ShowMakeSameHeight { get; set; } = true;
+
+                    public static bool ShowMakeSameSize { get; set; } = true;
+
+                    public static bool ShowMakeSameWidth { get; set; } = true;
+
+                    public static bool ShowMakeVerticalSpacingEqual { get; set; } = true;
+
+                    public static bool ShowMoveBackward { get; set; } = true;
+
+                    public static bool ShowMoveForward { get; set; } = true;
+
+                    public static bool ShowSendToBack { get; set; } = true;
+                }
+
+                public static class StandardToolbar
+                {
+                    public static bool ShowAlignToGrid { get; set; } = true;
+
+                    public static bool ShowClose { get; set; } = true;
+
+                    public static bool ShowCopy { get; set; } = true;
+
+                    public static bool ShowCut { get; set; } = true;
+
+                    public static bool ShowDelete { get; set; } = true;
+
+                    public static bool ShowFormNew { get; set; } = true;
+
+                    public static bool ShowPageDelete { get; set; } = true;
+
+                    public static bool ShowPageNew { get; set; } = true;
+
+                    public static bool ShowPageSetup { get; set; } = true;
+
+                    public static bool ShowPaste { get; set; } = true;
+
+                    public static bool ShowQuickInfo { get; set; } = true;
+
+                    public static bool ShowRedo { get; set; } = true;
+
+                    public static bool ShowReportNew { get; set; } = true;
+
+                    public static bool ShowReportOpen { get; set; } = true;
+
+                    public static bool ShowReportPreview { get; set; } = true;
+
+                    public static bool ShowReportSave { get; set; } = true;
+
+                    public static bool ShowSelectAll { get; set; } = true;
+
+                    public static bool ShowShowGrid { get; set; } = true;
+
+                    public static bool ShowShowHeaders { get; set; } = true;
+
+                    public static bool ShowShowOrder { get; set; } = true;
+
+                    public static bool ShowShowRulers { get; set; } = true;
+
+                    public static bool ShowUndo { get; set; } = true;
+                }
+
+                public static class StatusBar
+                {
+                    public static bool ShowComponentName { get; set; } = true;
+
+                    public static bool ShowLocation { get; set; } = true;
+
+                    public static bool ShowReportChecker { get; set; } = true;
+
+                    public static bool ShowUnits { get; set; } = true;
+                }
+
+                public static class StyleToolbar
+                {
+                    public static bool ShowStyleDesigner { get; set; } = true;
+
+                    public static bool ShowStyles { get; set; } = true;
+                }
+
+                public static class ZoomToolbar
+                {
+                    public static bool ShowZoomModes { get; set; } = true;
+
+                    public static bool ShowZoomSlider { get; set; } = true;
+                }
+
                 public static class DockStyleToolbar
                 {
                     public static bool ShowDockStyleTop { get; set; } = true;

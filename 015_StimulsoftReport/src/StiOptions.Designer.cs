@@ -285,6 +285,31 @@ namespace Stimulsoft.Report
             public static bool PreviewReportVisible { get; set; } = true;
 
             /// <summary>
+            /// Gets or sets whether the WPF designer shows the preview tab.
+            /// </summary>
+            public static bool WpfPreviewReportVisible { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether the HTML preview shows the report exported in this mode.
+            /// </summary>
+            public static Stimulsoft.Report.Export.StiHtmlExportMode PreviewHtmlExportMode { get; set; } = Stimulsoft.Report.Export.StiHtmlExportMode.Table;
+
+            /// <summary>
+            /// Gets or sets whether the tabs' menu offers to save a page to a file.
+            /// </summary>
+            public static bool AllowPageSaveAs { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether a data band dropped on the page starts the wizard that places its columns.
+            /// </summary>
+            public static bool AllowRunDataBandPlacementWizard { get; set; } = true;
+
+            /// <summary>
+            /// Gets or sets whether saving ignores that the report was never saved (Save does not ask for a file then).
+            /// </summary>
+            public static bool IgnoreOptionReportNeverSaved { get; set; }
+
+            /// <summary>
             /// Gets or sets whether the property grid shows the events tab.
             /// </summary>
             public static bool IsShowEventsTab { get; set; } = true;
@@ -479,6 +504,11 @@ namespace Stimulsoft.Report
                 public static bool ShowFormNew { get; set; } = true;
                 public static bool ShowScreenNew { get; set; } = true;
                 public static bool ShowDashboardNew { get; set; } = true;
+                public static bool ShowPageSetup { get; set; } = true;
+                public static bool ShowPageDelete { get; set; } = true;
+                public static bool ShowPageMoveLeft { get; set; } = true;
+                public static bool ShowPageMoveRight { get; set; } = true;
+                public static bool ShowPageClone { get; set; } = true;
             }
             #endregion
         }

@@ -59,6 +59,54 @@ namespace Stimulsoft.Report
                     return e.Handled;
                 }
 
+                /// <summary>
+                /// Occurs after components or a text are pasted in the designer.
+                /// </summary>
+                public static event EventHandler<Events.StiPastedEventArgs> Pasted;
+
+                public static void InvokePasted(object sender, Events.StiPastedEventArgs e)
+                {
+                    Pasted?.Invoke(sender, e);
+                }
+
+                /// <summary>
+                /// Occur before the designer cuts, copies or pastes the selection; a handler that sets Allow to false stops it.
+                /// </summary>
+                public static event EventHandler<Events.StiAllowClipboardOperationEventArgs> AllowCutOperation;
+                public static event EventHandler<Events.StiAllowClipboardOperationEventArgs> AllowCopyOperation;
+                public static event EventHandler<Events.StiAllowClipboardOperationEventArgs> AllowPasteOperation;
+
+                public static void InvokeAllowCutOperation(object sender, Events.StiAllowClipboardOperationEventArgs e) => AllowCutOperation?.Invoke(sender, e);
+
+                public static void InvokeAllowCopyOperation(object sender, Events.StiAllowClipboardOperationEventArgs e) => AllowCopyOperation?.Invoke(sender, e);
+
+                public static void InvokeAllowPasteOperation(object sender, Events.StiAllowClipboardOperationEventArgs e) => AllowPasteOperation?.Invoke(sender, e);
+
+                /// <summary>
+                /// Occurs before the designer opens the page setup of a page; a handler that shows its own sets Handled.
+                /// Returns true when a handler showed it.
+                /// </summary>
+                public static event HandledEventHandler RunPageSetupInDesigner;
+
+                public static bool InvokeRunPageSetupInDesigner(object sender)
+                {
+                    var e = new HandledEventArgs();
+                    RunPageSetupInDesigner?.Invoke(sender, e);
+                    return e.Handled;
+                }
+
+                /// <summary>
+                /// Occurs before the designer opens a recent file; returns true when a handler opened it (Handled).
+                /// </summary>
+                public static event HandledEventHandler OpenRecentFileInDesigner;
+
+                public static bool InvokeOpenRecentFileInDesigner(object sender, object recentFile)
+                {
+                    var e = new HandledEventArgs();
+                    OpenRecentFileInDesigner?.Invoke(sender, e);
+                    return e.Handled;
+                }
+
                 public static void InvokeReportPrintingPage(object sender, StiPrintPageEventArgs e)
                 {
                     ReportPrintingPage?.Invoke(sender, e);

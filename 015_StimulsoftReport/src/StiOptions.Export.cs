@@ -12,6 +12,11 @@ namespace Stimulsoft.Report
         /// </summary>
         public static class Export
         {
+            /// <summary>
+            /// Gets or sets whether ClearType is switched off while a WPF page is exported to a picture.
+            /// </summary>
+            public static bool DisableClearTypeDuringExport { get; set; }
+
             #region Text
             /// <summary>
             /// Options of the text exports.

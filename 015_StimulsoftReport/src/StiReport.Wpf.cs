@@ -60,6 +60,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Shows the rendered report in the WPF viewer window (the designer's preview in a window).
+        /// </summary>
+        public void ShowWithWpfRibbonGUI()
+        {
+            ShowWithWpf(false);
+        }
+
+        /// <summary>
         /// Prints the rendered report through WPF printing (the WPF print provider), with the print
         /// dialog when showPrintDialog is true; a report not yet rendered is rendered first.
         /// </summary>

@@ -790,6 +790,12 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public bool IsStopped { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the WPF designer renders the report in a thread beside its progress window.
+        /// </summary>
+        [Browsable(false)]
+        public bool UseProgressInThread { get; set; }
         #endregion
 
         #region Methods.Static

@@ -10,6 +10,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.CrossTab;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Wpf.Designer;

@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Stimulsoft.Base;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf;
@@ -92,12 +94,12 @@ public partial class StiWpfDesignerControl : UserControl, IStiWpfDesignerControl
     private void biQuickInfoMenuItem_SubmenuOpened(object sender, RoutedEventArgs e)
     {
         ((MenuItem)this.biQuickInfoNone).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.None;
-        ((MenuItem)this.biQuickInfoShowComponentsNames).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ComponentsNames;
-        ((MenuItem)this.biQuickInfoShowAliases).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.Aliases;
-        ((MenuItem)this.biQuickInfoShowContent).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.Content;
-        ((MenuItem)this.biQuickInfoShowFields).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.Fields;
-        ((MenuItem)this.biQuickInfoShowFieldsOnly).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.FieldsOnly;
-        ((MenuItem)this.biQuickInfoShowEvents).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.Events;
+        ((MenuItem)this.biQuickInfoShowComponentsNames).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowComponentsNames;
+        ((MenuItem)this.biQuickInfoShowAliases).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowAliases;
+        ((MenuItem)this.biQuickInfoShowContent).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowContent;
+        ((MenuItem)this.biQuickInfoShowFields).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowFields;
+        ((MenuItem)this.biQuickInfoShowFieldsOnly).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowFieldsOnly;
+        ((MenuItem)this.biQuickInfoShowEvents).IsChecked = this.Report.Info.QuickInfoType == StiQuickInfoType.ShowEvents;
         ((MenuItem)this.biQuickInfoOverlay).IsChecked = this.Report.Info.QuickInfoOverlay;
     }
     #endregion

@@ -19,6 +19,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using DockingTabItem = Stimulsoft.Controls.Wpf.ControlsV3.DockingTabItem;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace Stimulsoft.Report.WpfDesign
 {

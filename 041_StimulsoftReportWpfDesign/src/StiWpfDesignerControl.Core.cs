@@ -171,11 +171,16 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
+        private StiWpfCreateToolService createTool;
         /// <summary>
-        /// Gets the create tool of the designer's services.
+        /// Gets or sets the create tool (the toolbox sets it; else the one of the designer's services).
         /// </summary>
         [Browsable(false)]
-        public StiWpfCreateToolService CreateTool => Services.GetServices(typeof(StiWpfToolService)).ToArray().OfType<StiWpfCreateToolService>().FirstOrDefault();
+        public StiWpfCreateToolService CreateTool
+        {
+            get => createTool ?? (createTool = Services.GetServices(typeof(StiWpfToolService)).ToArray().OfType<StiWpfCreateToolService>().FirstOrDefault());
+            set => createTool = value;
+        }
 
         private StiWpfPageView pageView;
         /// <summary>

@@ -25,6 +25,7 @@ using Stimulsoft.Report.Design.Tools;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

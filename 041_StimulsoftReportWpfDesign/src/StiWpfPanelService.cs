@@ -56,9 +56,9 @@ namespace Stimulsoft.Report.WpfDesign
         /// <summary>
         /// Returns all registered panel services, or an empty array if there are none.
         /// </summary>
-        public static StiService[] GetPanelServices(StiWpfDesignerControl designer)
+        public static StiWpfPanelService[] GetPanelServices(StiWpfDesignerControl designer)
         {
-            return designer.Services.GetServices(typeof(StiWpfPanelService)).ToArray();
+            return designer.Services.GetServices(typeof(StiWpfPanelService)).ToArray().OfType<StiWpfPanelService>().ToArray();
         }
         #endregion
 

@@ -749,6 +749,20 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Gets whether the designer may delete the component (its restrictions allow it).
+        /// </summary>
+        public bool AllowDelete => (Restrictions & StiRestrictions.AllowDelete) > 0;
+
+        /// <summary>
+        /// Clears what the component shows (a page clears its selected components).
+        /// </summary>
+        public virtual void ClearContents()
+        {
+            if (this is StiSimpleText text && !Locked)
+                text.Text = new StiExpression(string.Empty);
+        }
+
+        /// <summary>
         /// Returns the rectangle of the component relative to its page, in the report unit.
         /// </summary>
         public RectangleD ComponentToPage(RectangleD rect)

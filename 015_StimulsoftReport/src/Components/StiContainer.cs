@@ -19,7 +19,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     [StiGdiPainter(typeof(StiContainerGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiContainerWpfPainter, Stimulsoft.Report.Wpf")]
-    public class StiContainer : StiComponent, IStiBorder, IStiBrush
+    public partial class StiContainer : StiComponent, IStiBorder, IStiBrush
     {
         #region IStiBorder
         private StiBorder border = new StiBorder();

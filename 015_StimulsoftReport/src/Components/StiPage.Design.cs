@@ -337,22 +337,6 @@ namespace Stimulsoft.Report.Components
         #endregion
 
         #region Methods.Dock
-        /// <summary>
-        /// Returns the dock style of the selected components, or null when they differ or none can dock.
-        /// </summary>
-        public object GetDockStyle()
-        {
-            return GetCommon<StiComponent>(c => c.Dockable ? (object)c.DockStyle : null);
-        }
-
-        /// <summary>
-        /// Docks the selected components that can dock.
-        /// </summary>
-        public void SetDockStyle(StiDockStyle dockStyle)
-        {
-            foreach (var comp in GetSelectedArray().Where(c => c.Dockable && !c.Locked))
-                comp.DockStyle = dockStyle;
-        }
         #endregion
 
         #region Methods.Lock
@@ -391,45 +375,7 @@ namespace Stimulsoft.Report.Components
         }
         #endregion
 
-        #region Methods.Border, Brush
-        /// <summary>
-        /// Returns the border of the selected component (the first one with a border), or null when none has one.
-        /// </summary>
-        public object GetBorder()
-        {
-            return GetSelectedArray().OfType<IStiBorder>().FirstOrDefault()?.Border;
-        }
-
-        /// <summary>
-        /// Returns the brush of the selected component (the first one with a brush), or null when none has one.
-        /// </summary>
-        public object GetBrush()
-        {
-            return GetSelectedArray().OfType<IStiBrush>().FirstOrDefault()?.Brush;
-        }
-        #endregion
-
         #region Methods.TextFormat
-        /// <summary>
-        /// Returns the text format of the selected component (the first one with a text format), or null when none has one.
-        /// </summary>
-        public StiFormatService GetTextFormat()
-        {
-            return GetSelectedArray().Select(c => c.GetFirstFormatObject()).OfType<IStiTextFormat>().FirstOrDefault()?.TextFormat;
-        }
-
-        /// <summary>
-        /// Gives the selected components with a text format a copy of the format.
-        /// </summary>
-        public void SetTextFormat(StiFormatService format)
-        {
-            foreach (var comp in GetSelectedArray().Where(c => !c.Locked))
-            {
-                if (comp.GetFirstFormatObject() is IStiTextFormat textFormat)
-                    textFormat.TextFormat = (StiFormatService)format.Clone();
-            }
-        }
-
         /// <summary>
         /// Gives the selected components with a value format a copy of the format.
         /// </summary>
@@ -440,6 +386,17 @@ namespace Stimulsoft.Report.Components
                 if (comp.GetFirstFormatObject() is IStiNumberFormat numberFormat)
                     numberFormat.ValueFormat = (StiFormatService)format.Clone();
             }
+        }
+        #endregion
+
+        #region Methods.Normalize
+        /// <summary>
+        /// Puts the components of the page in order after a component is placed: by priority, then docked.
+        /// </summary>
+        public void Normalize()
+        {
+            SortByPriority();
+            DockToContainer();
         }
         #endregion
 
@@ -468,7 +425,7 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Clears the text of the selected components that show a text.
         /// </summary>
-        public void ClearContents()
+        public override void ClearContents()
         {
             foreach (var comp in GetSelectedArray().Where(c => !c.Locked))
             {

@@ -387,6 +387,13 @@ namespace Stimulsoft.Report.Components
         public virtual float ShrinkFontToFitMinimumSize { get; set; } = 1f;
 
         /// <summary>
+        /// Gets or sets the spacing of the text's lines (1 is single spacing), as the designers' line spacing menu sets it.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(1f)]
+        public virtual float LineSpacing { get; set; } = 1f;
+
+        /// <summary>
         /// Gets or sets a value which indicates that the text is written from right to left.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.None)]

@@ -14,6 +14,14 @@ namespace Stimulsoft.Report.Helpers
     public static class StiImageHelper
     {
         /// <summary>
+        /// Returns the picture packed in the bytes, fitted into the size as GetImageFromObject fits it.
+        /// </summary>
+        public static Image FromBytes(byte[] bytes, int width, int height, bool stretch, bool multiFrame)
+        {
+            return GetImageFromObject(bytes, width, height, stretch, multiFrame);
+        }
+
+        /// <summary>
         /// Returns the image that the value holds, or null when it holds none: an image is returned
         /// as it is, bytes and base64 strings (also data URIs) are read. A vector image is drawn on a
         /// bitmap of the width and height when both are given, stretched to it or not, keeping its

@@ -210,6 +210,11 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
         public IntPtr IntPtr { get; set; }
 
         /// <summary>
+        /// The WinForms window that owns the page when a WinForms designer shows it.
+        /// </summary>
+        public System.Windows.Forms.Form FormOwner { get; set; }
+
+        /// <summary>
         /// Gets a report instance of type StiReport.
         /// </summary>
         public StiReport Report => report;

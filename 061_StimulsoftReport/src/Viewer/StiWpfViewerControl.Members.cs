@@ -916,7 +916,7 @@ namespace Stimulsoft.Report.Viewer
         /// <summary>
         /// Keeps the state of the viewer (panels, view mode) in the settings.
         /// </summary>
-        private void SaveConfig()
+        public void SaveConfig()
         {
             if (this.blockSaveConfig || !this.isConfigLoaded)
                 return;

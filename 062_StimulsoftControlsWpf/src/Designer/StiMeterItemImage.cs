@@ -68,7 +68,11 @@ public enum StiMeterItemImage
     SeriesTreemap,
     SeriesGantt,
     SeriesDoughnut,
-    SeriesBubble
+    SeriesBubble,
     #endregion
+
+    /// <summary>The item's picture when its caller names none.</summary>
+    Default
+
 }
 #endregion

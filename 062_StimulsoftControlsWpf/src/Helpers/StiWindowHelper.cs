@@ -41,7 +41,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         /// Returns the element itself when it is a window, else the window found up its logical
         /// (then visual) parents, else the window WPF reports for it; null when there is none.
         /// </summary>
-        public static Window FindWindow(FrameworkElement element)
+        public static Window FindWindow(DependencyObject element)
         {
             if (element == null)
                 return null;

@@ -14,6 +14,8 @@ namespace Stimulsoft.Report.Wpf
         public static readonly WpfPen DimGray = Create(Colors.DimGray);
 
         public static readonly WpfPen Red = Create(Colors.Red);
+
+        public static readonly WpfPen Blue = Create(Colors.Blue);
         #endregion
 
         #region Methods

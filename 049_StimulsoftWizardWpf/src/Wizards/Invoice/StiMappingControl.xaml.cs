@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using Stimulsoft.Base.Helpers;
+using Stimulsoft.Controls.Wpf.Images;
 
 namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
 {

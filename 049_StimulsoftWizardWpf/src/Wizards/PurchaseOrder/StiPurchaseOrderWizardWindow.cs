@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using Stimulsoft.Wizard.Wpf.Controls;
 using Stimulsoft.Wizard.Wpf.Wizards.Invoice;
 using Stimulsoft.Wizard.Wpf.Wizards.StandardReport;
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
 
 namespace Stimulsoft.Wizard.Wpf.Wizards.PurchaseOrder
 {

@@ -15,6 +15,7 @@ using Stimulsoft.Wizard.Wpf.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
 {

@@ -135,6 +135,14 @@ namespace Stimulsoft.Report
             [DefaultValue(false)]
             [StiSerializable]
             public static bool RenderBarCodeAsBitmap { get; set; }
+
+            /// <summary>
+            /// Gets or sets whether zip codes are drawn the older way: without upper marks and with the
+            /// segments set in by the line width.
+            /// </summary>
+            [DefaultValue(false)]
+            [StiSerializable]
+            public static bool UseOldZipCodePaintMode { get; set; }
             #endregion
 
             #region WYSIWYG

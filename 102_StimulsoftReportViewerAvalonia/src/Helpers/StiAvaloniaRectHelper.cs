@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="x">New X value.</param>
 		/// <param name="y">New Y value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetXY(Rect rect, double x, double y)
+		public static Rect SetXY(this Rect rect, double x, double y)
 		{
 			// Rect is an immutable value type, so every setter here returns a new rectangle and
 			// leaves the caller's value unchanged; the result must be assigned back to take
@@ -28,7 +28,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="rect">Rectangle.</param>
 		/// <param name="x">New X value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetX(Rect rect, double x)
+		public static Rect SetX(this Rect rect, double x)
 		{
 			// Width and height are kept, so the whole rectangle moves rather than its right edge
 			// staying in place.
@@ -41,7 +41,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="rect">Rectangle.</param>
 		/// <param name="y">New Y value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetY(Rect rect, double y)
+		public static Rect SetY(this Rect rect, double y)
 		{
 			return new Rect(rect.X, y, rect.Width, rect.Height);
 		}
@@ -52,7 +52,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="rect">Rectangle.</param>
 		/// <param name="width">New width value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetWidth(Rect rect, double width)
+		public static Rect SetWidth(this Rect rect, double width)
 		{
 			// Only the width changes and X stays put, so the rectangle grows or shrinks from its
 			// left edge. For example, (10, 20, 100, 50) with width 40 gives (10, 20, 40, 50).
@@ -65,7 +65,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="rect">Rectangle.</param>
 		/// <param name="height">New height value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetHeight(Rect rect, double height)
+		public static Rect SetHeight(this Rect rect, double height)
 		{
 			return new Rect(rect.X, rect.Y, rect.Width, height);
 		}
@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 		/// <param name="width">New width value.</param>
 		/// <param name="height">New height value.</param>
 		/// <returns>New rectangle.</returns>
-		public static Rect SetWidthHeight(Rect rect, double width, double height)
+		public static Rect SetWidthHeight(this Rect rect, double width, double height)
 		{
 			// The position is kept, so the top-left corner stays fixed while both sizes change.
 			return new Rect(rect.X, rect.Y, width, height);

@@ -9,17 +9,17 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
     static class StiAvaloniaSizeHelper
     {
         #region Methods
-        public static Size SetWidth(Size rect, double width)
+        public static Size SetWidth(this Size rect, double width)
         {
             return new Size(width, rect.Height);
         }
 
-        public static Size SetHeight(Size rect, double height)
+        public static Size SetHeight(this Size rect, double height)
         {
             return new Size(rect.Width, height);
         }
 
-        public static Size SetWidthHeight(Size rect, double width, double height)
+        public static Size SetWidthHeight(this Size rect, double width, double height)
         {
             return new Size(width, height);
         }

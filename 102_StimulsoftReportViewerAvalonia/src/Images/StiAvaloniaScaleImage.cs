@@ -20,6 +20,19 @@ public sealed class StiAvaloniaScaleImage
 
     public Bitmap Bitmap => bitmap ??= new WriteableBitmap(new PixelSize((int)Width, (int)Height), new Vector(96, 96), PixelFormat.Bgra8888, AlphaFormat.Premul);
 
+    /// <summary>
+    /// An image control that shows the picture at its size.
+    /// </summary>
+    public global::Avalonia.Controls.Image ToImage()
+    {
+        return new global::Avalonia.Controls.Image
+        {
+            Source = Bitmap,
+            Width = Width,
+            Height = Height
+        };
+    }
+
     public StiAvaloniaScaleImage(string name, double width, double height)
     {
         Name = name;

@@ -1,4 +1,4 @@
-using Stimulsoft.Drawing;
+using System.Drawing;
 using System.Resources;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Painters
             return null;
         }
 
-        public override Stimulsoft.Drawing.Bitmap GetThumbnail(StiComponent component, int width, int height, bool isDesignTime)
+        public override System.Drawing.Bitmap GetThumbnail(StiComponent component, int width, int height, bool isDesignTime)
         {
             // No thumbnail is built here, so null comes back for every size and mode.
             return null;

@@ -1,4 +1,4 @@
-using Stimulsoft.Drawing;
+using System.Drawing;
 using System.Resources;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;

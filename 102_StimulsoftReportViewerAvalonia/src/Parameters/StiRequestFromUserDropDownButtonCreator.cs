@@ -86,7 +86,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters
                             Width = 30,
                             Height = 13
                         };
-                        if (value.Key is Stimulsoft.Drawing.Image typedImage)
+                        if (value.Key is System.Drawing.Image typedImage)
                         {
                             image.Source = StiAvaloniaControlsImageHelper.GetBitmapImageFromImage(typedImage);
                         }

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Context;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Viewer;

@@ -11,7 +11,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using StiForm = Stimulsoft.System.Windows.Forms.Form;
+using StiForm = System.Windows.Forms.Form;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 {

@@ -20,8 +20,6 @@ using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Base.Meta;
 using Avalonia.Media.Immutable;
 using Avalonia.Controls.Shapes;
-using static Stimulsoft.Report.Export.Tools.StiSignatureTool;
-using static Stimulsoft.Report.Dictionary.StiSqlDataConnector.ProcessSqlAdapter;
 using Avalonia.Animation;
 using Stimulsoft.Report.Viewer.Avalonia.Dialogs;
 using Avalonia.Animation.Easings;

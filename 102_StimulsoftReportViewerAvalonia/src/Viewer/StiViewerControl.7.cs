@@ -17,7 +17,6 @@ using Stimulsoft.Report.Viewer.Avalonia.Dialogs;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;
 using Stimulsoft.Report.Viewer.Avalonia.Localization;
 using Stimulsoft.Report.Viewer.Avalonia.Theme;
-using StiReplaceDialogStandardCommands = Stimulsoft.Report.Dialogs.StiReplaceDialogStandardCommands;
 
 using ScrollBarVisibility = Avalonia.Controls.Primitives.ScrollBarVisibility;
 using TextAlignment = Avalonia.Media.TextAlignment;

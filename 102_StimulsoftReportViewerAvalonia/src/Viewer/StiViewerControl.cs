@@ -52,8 +52,6 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
         private bool IsParametersEnabled { get; set; }
 
-        public bool ShowPageSelection { get; set; }
-
         private readonly List<StiPageInfo> allPagesInfo = new();
         private readonly List<StiPageInfo> showingPages = new();
 

@@ -4,7 +4,7 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Avalonia.Media.Imaging;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Drawing.Imaging;
+using System.Drawing.Imaging;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;
 using Stimulsoft.Report.Viewer.Avalonia.Theme;
 #endregion Using

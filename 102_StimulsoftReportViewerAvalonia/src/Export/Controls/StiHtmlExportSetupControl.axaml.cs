@@ -3,7 +3,7 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Drawing.Imaging;
+using System.Drawing.Imaging;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer.Avalonia.Theme;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;

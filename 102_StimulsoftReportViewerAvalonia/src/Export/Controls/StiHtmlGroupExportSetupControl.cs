@@ -9,7 +9,7 @@ using Avalonia.Threading;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Plans;
-using Stimulsoft.Drawing.Imaging;
+using System.Drawing.Imaging;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;

@@ -72,7 +72,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
             this.labelInfo.Foreground = StiAvaloniaTheme.Current.WindowLabelForeground;
         }
 
-        public Stimulsoft.Report.StiPagesRange GetPagesRange()
+        public Stimulsoft.Report.Export.StiPagesRange GetPagesRange()
         {
             var rangeType = Stimulsoft.Report.StiRangeType.All;
             // When no radio button is checked, the last branch yields Pages, not All.
@@ -85,10 +85,10 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
 
             // The range text and CurrentPage are passed whatever option is checked; they matter
             // only for the Pages and CurrentPage types.
-            return new Stimulsoft.Report.StiPagesRange(rangeType, textBoxCustom.Text, CurrentPage);
+            return new Stimulsoft.Report.Export.StiPagesRange(rangeType, textBoxCustom.Text, CurrentPage);
         }
 
-        public void SetPagesRange(Stimulsoft.Report.StiPagesRange range)
+        public void SetPagesRange(Stimulsoft.Report.Export.StiPagesRange range)
         {
             // A range type outside these three cases leaves the radio buttons unchanged, though
             // the text is still replaced.

@@ -5,7 +5,7 @@ using Avalonia.Media.Imaging;
 using Avalonia.Platform.Storage;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Drawing.Imaging;
+using System.Drawing.Imaging;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Viewer.Avalonia.Controls;
 using Stimulsoft.Report.Viewer.Avalonia.Exceptions;
@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
     public partial class StiValueImageItemControl : UserControl, IStiValueItemControl
     {
         #region Fields
-        private Stimulsoft.Drawing.Image image = null;
+        private System.Drawing.Image image = null;
         #endregion
 
         #region Properties
@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
         {
             var imageItems = Variable.DialogInfo.GetDialogInfoItems(Variable.Type, null) as List<StiDialogInfoItem>;
 
-            HashSet<Stimulsoft.Drawing.Image> uniqueImages = new HashSet<Stimulsoft.Drawing.Image>();
+            HashSet<System.Drawing.Image> uniqueImages = new HashSet<System.Drawing.Image>();
             List<StiDialogInfoValue> imageValues = new List<StiDialogInfoValue>();
             foreach (StiImageDialogInfoItem imageItem in imageItems)
             {
@@ -129,7 +129,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                     if (file != null)
                     {
                         var stream = await file.OpenReadAsync();
-                        image = Stimulsoft.Drawing.Image.FromStream(stream);
+                        image = System.Drawing.Image.FromStream(stream);
                         // FromStream has read the stream forward, so it is rewound before Bitmap
                         // decodes the same bytes for the preview.
                         stream.Position = 0;
@@ -147,7 +147,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
         {
             if (e.NewValue is StiDialogInfoValue itemInfo)
             {
-                image = itemInfo.Key as Stimulsoft.Drawing.Image;
+                image = itemInfo.Key as System.Drawing.Image;
                 if (image == null)
                 {
                     pictureBox.Source = null;
@@ -194,14 +194,14 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
 
             Variable = variable;
             bool allowUserValues = variable.DialogInfo.AllowUserValues;
-            image = report[variable.Name] as Stimulsoft.Drawing.Image;
+            image = report[variable.Name] as System.Drawing.Image;
 
             ToolTip.SetTip(checkBoxNotAssigned, StiLocalization.Get("Report", "NotAssigned"));
 
             buttonRemove.Content = StiReportViewerImages.Actions.Remove(StiImageSize.Normal).ToImage();
             buttonOpen.Content = StiReportViewerImages.Viewer.Open().ToImage();
 
-            var items = variable.DialogInfo.GetDialogInfoItems(typeof(Stimulsoft.Drawing.Image), null) as List<StiDialogInfoItem>;
+            var items = variable.DialogInfo.GetDialogInfoItems(typeof(System.Drawing.Image), null) as List<StiDialogInfoItem>;
 
             var values = new List<StiDialogInfoValue>();
             foreach (StiImageDialogInfoItem item in items)

@@ -9,8 +9,8 @@ using Avalonia.Media.Imaging;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
-using Stimulsoft.Drawing.Imaging;
+using System.Drawing;
+using System.Drawing.Imaging;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Helpers;
@@ -219,7 +219,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         this.visual.Children.Add(shape);
     }
 
-    public void BaseDrawImage(object context, Stimulsoft.Drawing.Image image, StiReport report, float x, float y, float width, float height)
+    public void BaseDrawImage(object context, System.Drawing.Image image, StiReport report, float x, float y, float width, float height)
     {
         if (image is null)
             return;
@@ -244,7 +244,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         }
     }
 
-    public void BaseDrawString(object context, string st, Stimulsoft.Drawing.Font font, StiBrush brush, RectangleF rect, Stimulsoft.Drawing.StringFormat sf)
+    public void BaseDrawString(object context, string st, System.Drawing.Font font, StiBrush brush, RectangleF rect, System.Drawing.StringFormat sf)
     {
         var text = new TextBlock
         {
@@ -286,7 +286,7 @@ internal sealed class StiBarCodeDrawing : IStiBarCodePainter
         this.visual.Children.Add(text);
     }
 
-    public SizeF BaseMeasureString(object context, string st, Stimulsoft.Drawing.Font font)
+    public SizeF BaseMeasureString(object context, string st, System.Drawing.Font font)
     {
         // Always returns an empty size, so callers that size text from this result get zero width
         // and height.

@@ -5,7 +5,7 @@ using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.Media;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Drawing;
+using System.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;
 using Stimulsoft.Report.Viewer.Avalonia.Viewer;

@@ -1,0 +1,22 @@
+namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.List
+{
+    /// <summary>
+    /// The type of the values of a list parameter, which chooses the input of its items.
+    /// </summary>
+    public enum StiListType
+    {
+        DateTimeList = 0,
+        TimeSpanList = 1,
+        CharList = 2,
+        ByteList = 3,
+        FloatList = 4,
+        DoubleList = 5,
+        DecimalList = 6,
+        GuidList = 7,
+        StringList = 8,
+        ShortList = 9,
+        IntList = 10,
+        LongList = 11,
+        BoolList = 12
+    }
+}

@@ -159,6 +159,22 @@ namespace Stimulsoft.Report
                 public static bool InterpreteFontSizeInHtmlTagsAsInHtml { get; set; }
             }
             #endregion
+
+            #region TextDrawingMeasurement
+            /// <summary>
+            /// Options of how the viewers measure texts.
+            /// </summary>
+            public static class TextDrawingMeasurement
+            {
+                /// <summary>
+                /// Gets or sets whether a text is measured as the 2016 WPF viewer did (a fixed pad of 2 on each side),
+                /// not with a pad in proportion to the font size.
+                /// </summary>
+                [DefaultValue(false)]
+                [StiSerializable]
+                public static bool MeasurementWpfCompatibility2016 { get; set; }
+            }
+            #endregion
         }
     }
 }

@@ -26,5 +26,7 @@ public enum StiScaleImageMode
 
     // How the Avalonia viewer resizes its pictures.
     Scaling,
-    Downsampling
+    Downsampling,
+    FitSize,
+    Auto
 }

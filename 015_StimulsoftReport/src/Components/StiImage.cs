@@ -157,6 +157,19 @@ namespace Stimulsoft.Report.Components
                 PutImage(value);
             }
         }
+
+        /// <summary>
+        /// Gets the image to draw (TakeGdiImageToDraw) as the bytes of an image file, or null without an image.
+        /// </summary>
+        [Browsable(false)]
+        public byte[] ImageBytesToDraw
+        {
+            get
+            {
+                var image = TakeGdiImageToDraw();
+                return image == null ? null : StiImageConverter.ImageToBytes(image);
+            }
+        }
         #endregion
 
         #region Methods

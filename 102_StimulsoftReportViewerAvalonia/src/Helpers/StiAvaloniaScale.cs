@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 
         public static string ScaleName { get; private set; } = string.Empty;
 
-        public static SystemScaleIconID IconId { get; private set; } = SystemScaleIconID.x1_0;
+        public static SystemScaleIconID IconId { get; private set; } = SystemScaleIconID.x100;
         #endregion
 
         #region Constructors
@@ -64,31 +64,31 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
             // Factors round up to the next 0.25 step, e.g. 1.3 maps to x1_5; anything above 3.75
             // uses x4_0.
             if (Factor <= 1)
-                IconId = SystemScaleIconID.x1_0;
+                IconId = SystemScaleIconID.x100;
             else if (Factor <= 1.25)
-                IconId = SystemScaleIconID.x1_25;
+                IconId = SystemScaleIconID.x125;
             else if (Factor <= 1.5)
-                IconId = SystemScaleIconID.x1_5;
+                IconId = SystemScaleIconID.x150;
             else if (Factor <= 1.75)
-                IconId = SystemScaleIconID.x1_75;
+                IconId = SystemScaleIconID.x175;
             else if (Factor <= 2)
-                IconId = SystemScaleIconID.x2_0;
+                IconId = SystemScaleIconID.x200;
             else if (Factor <= 2.25)
-                IconId = SystemScaleIconID.x2_25;
+                IconId = SystemScaleIconID.x225;
             else if (Factor <= 2.5)
-                IconId = SystemScaleIconID.x2_5;
+                IconId = SystemScaleIconID.x250;
             else if (Factor <= 2.75)
-                IconId = SystemScaleIconID.x2_75;
+                IconId = SystemScaleIconID.x275;
             else if (Factor <= 3)
-                IconId = SystemScaleIconID.x3_0;
+                IconId = SystemScaleIconID.x300;
             else if (Factor <= 3.25)
-                IconId = SystemScaleIconID.x3_25;
+                IconId = SystemScaleIconID.x325;
             else if (Factor <= 3.5)
-                IconId = SystemScaleIconID.x3_5;
+                IconId = SystemScaleIconID.x350;
             else if (Factor <= 3.75)
-                IconId = SystemScaleIconID.x3_75;
+                IconId = SystemScaleIconID.x375;
             else
-                IconId = SystemScaleIconID.x4_0;
+                IconId = SystemScaleIconID.x400;
 
             // Cached images are cleared before subscribers hear of the change, so they reload
             // images at the new scale.

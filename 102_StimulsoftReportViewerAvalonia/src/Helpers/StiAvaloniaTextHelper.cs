@@ -4,7 +4,6 @@ using Avalonia.Layout;
 using Avalonia.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Viewer.Avalonia.Properties;
 using System;
 using System.Drawing;
 using System.Globalization;

@@ -16,7 +16,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
         #region Properties
         public string Text { get; set; } = string.Empty;
 
-        public IBrush Brush { get; set; } = Brushes.Black;
+        public IBrush Brush { get; set; } = global::Avalonia.Media.Brushes.Black;
 
         public Rect Rect { get; set; }
 
@@ -90,7 +90,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
 
         public double LineSpacing { get; set; } = 1;
 
-        public int LineLimit { get; set; }
+        public bool LineLimit { get; set; }
         #endregion
     }
 }

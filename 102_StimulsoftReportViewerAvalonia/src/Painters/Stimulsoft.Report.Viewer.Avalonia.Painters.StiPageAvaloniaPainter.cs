@@ -8,7 +8,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Functions;
 using Stimulsoft.Report.Engine;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Painters

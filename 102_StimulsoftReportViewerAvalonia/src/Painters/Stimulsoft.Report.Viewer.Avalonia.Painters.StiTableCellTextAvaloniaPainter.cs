@@ -12,7 +12,6 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Functions;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Viewer;

@@ -172,12 +172,12 @@ internal sealed class StiAvaloniaFindHelper
         {
             foreach (StiComponent comp in FindedComponents)
             {
-                comp.HighlightState = StiHighlightState.Find;
+                comp.HighlightState = StiHighlightState.Show;
             }
         }
 
         if (FindedComponents != null && FindedComponents.Count > 0)
-         FindedComponents[0].HighlightState = StiHighlightState.FindHight;
+         FindedComponents[0].HighlightState = StiHighlightState.Active;
 
         if (FindedComponents.Count > 0)
             this.CurrentComponent = this.FindedComponents[0];
@@ -226,7 +226,7 @@ internal sealed class StiAvaloniaFindHelper
         {
             foreach (StiComponent comp in this.FindedComponents)
             {
-                comp.HighlightState = StiHighlightState.Unknown;
+                comp.HighlightState = StiHighlightState.Hide;
             }
             this.FindedComponents.Clear();
             this.FindedComponents = null;

@@ -16,10 +16,8 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Data;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Report.Web;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
-using Stimulsoft.Report.Viewer.Avalonia.Resources;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 {

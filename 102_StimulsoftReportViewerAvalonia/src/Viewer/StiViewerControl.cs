@@ -28,8 +28,6 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;
-using Stimulsoft.Report.Viewer.Avalonia.Resources;
-using Stimulsoft.Report.Viewer.Avalonia.Resources.Localization;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
 

@@ -1,5 +1,6 @@
 using Avalonia.Controls;
 using Avalonia.Media;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Engine;

@@ -86,7 +86,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
 
             switch (this.comp.Mode)
             {
-                case StiSignatureMode.Text:
+                case StiSignatureMode.Type:
                 {
                     if (!string.IsNullOrEmpty(this.comp.Type.FullName))
                     {
@@ -132,7 +132,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
 
                 // Image mode can stack up to three layers in this order: picture, text, then
                 // drawing, each added only when present.
-                case StiSignatureMode.Image:
+                case StiSignatureMode.Draw:
                 {
                     if (this.comp.Image != null && this.comp.Image.Image != null)
                     {
@@ -247,7 +247,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                         {
                             case Stimulsoft.Base.Drawing.StiTextHorAlignment.Left:
                             // Justify has no single-line equivalent here and is laid out as left.
-                            case Stimulsoft.Base.Drawing.StiTextHorAlignment.Justify:
+                            case Stimulsoft.Base.Drawing.StiTextHorAlignment.Width:
                                 horOffset = 0;
                                 break;
 

@@ -3,8 +3,8 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Shapes;
 using Avalonia.Media;
+using Stimulsoft.Report.BarCodes;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Viewer.Avalonia.Viewer;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
     public class StiPageVisual : Canvas
     {
         #region Fields
-        private readonly StiViewerControl viewer;
+        private readonly IStiViewerControl viewer;
         private readonly StiPageInfo pageInfo;
         private readonly double left;
         private readonly Canvas content = new Canvas();
@@ -100,9 +100,6 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                 case StiTextInCells textInCells:
                     return new StiTextInCellsVisual(this, textInCells);
 
-                case StiText text:
-                    return new StiTextVisual(this, text);
-
                 case StiImage image:
                     return new StiImageVisual(this, image);
 
@@ -114,12 +111,6 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
 
                 case StiBarCode barCode:
                     return new StiBarCodeVisual(this, barCode);
-
-                case StiZipCode zipCode:
-                    return new StiZipCodeVisual(this, zipCode);
-
-                case StiSparkline sparkline:
-                    return new StiSparklineVisual(this, sparkline);
 
                 case StiMathFormula mathFormula:
                     return new StiMathFormulaVisual(this, mathFormula);
@@ -186,16 +177,16 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
         {
             RemoveFindResults();
 
-            var findHelper = viewer.FindHelper;
-            if (findHelper == null || pageInfo.Page == null || !IsPageContentRendered)
+            if (pageInfo.Page == null || !IsPageContentRendered)
                 return;
 
-            if (!findHelper.HashOfFindedPages.TryGetValue(pageInfo.Page, out var comps))
-                return;
-
-            foreach (var comp in comps)
+            // The find helper marks the components it found (Show) and the current one (Active).
+            foreach (StiComponent comp in pageInfo.Page.GetComponents())
             {
-                var isCurrent = comp == findHelper.CurrentComponent;
+                if (comp.HighlightState != StiHighlightState.Show && comp.HighlightState != StiHighlightState.Active)
+                    continue;
+
+                var isCurrent = comp.HighlightState == StiHighlightState.Active;
                 AddMark(comp, isCurrent ? Brushes.OrangeRed : Brushes.Orange,
                     new SolidColorBrush(Colors.Yellow, isCurrent ? 0.45 : 0.25), "find");
             }
@@ -238,7 +229,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
         #endregion
 
         #region Constructors
-        public StiPageVisual(StiViewerControl viewer, StiPageInfo pageInfo, double left)
+        public StiPageVisual(IStiViewerControl viewer, StiPageInfo pageInfo, double left)
         {
             this.viewer = viewer;
             this.pageInfo = pageInfo;
@@ -270,7 +261,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
             this.Children.Add(marks);
 
             IsActivePage = false;
-            UpdateZoomAndPosition(viewer.CurrentReport?.Info.Zoom ?? 1, pageInfo.Top);
+            UpdateZoomAndPosition(viewer?.Report?.Info.Zoom ?? 1, pageInfo.Top);
         }
         #endregion
     }

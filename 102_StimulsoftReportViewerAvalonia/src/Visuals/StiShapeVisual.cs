@@ -138,7 +138,7 @@ internal sealed class StiShapeVisual : StiComponentVisual
     private void DrawText()
     {
         if (rectComp.Width < 1 ||
-            string.IsNullOrEmpty(comp.Text))
+            string.IsNullOrEmpty(comp.Text?.Value))
             return;
 
         // The label starts at the top-left of the component. Its vertical offset can only be fixed
@@ -148,7 +148,7 @@ internal sealed class StiShapeVisual : StiComponentVisual
             Width = rectComp.Width,
             Foreground = comp.ForeColor.ToBrush(),
             RenderTransform = new TranslateTransform(rectComp.X, rectComp.Y),
-            Text = comp.Text
+            Text = comp.Text.Value
         };
         // The handler detaches itself on first run, so vertical alignment is applied once per
         // label and not on every later layout pass.

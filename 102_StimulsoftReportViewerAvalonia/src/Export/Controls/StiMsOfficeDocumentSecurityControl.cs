@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Avalonia.Controls;
 using Avalonia.Markup.Xaml;
-using Stimulsoft.Base.Imaging;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;

@@ -7,7 +7,6 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.Viewer.Avalonia.Helpers;
 using Stimulsoft.Report.Viewer.Avalonia.Theme;
 using System;

@@ -1,6 +1,5 @@
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using Stimulsoft.Report.Attributes;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Viewer.Avalonia.Images;
 using System;

@@ -136,11 +136,11 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
             var isNullStateAllowed = this.isNullStateAllowed;
             switch (variable.Selection)
             {
-                case StiSelectionMode.OnlyOneItem:
+                case StiSelectionMode.Nothing:
                     if (isNullStateAllowed)
                         this.checkBoxValue.IsChecked = null;
                     break;
-                case StiSelectionMode.OnlyFirstItem:
+                case StiSelectionMode.First:
                     // Without predefined entries, this mode falls back to undecided when that
                     // state is allowed.
                     if (listItems != null && listItems.Count > 0)
@@ -148,7 +148,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                     else if (isNullStateAllowed)
                         this.checkBoxValue.IsChecked = null;
                     break;
-                case StiSelectionMode.DefaultValue:
+                case StiSelectionMode.FromVariable:
                     bool? value = null;
 
                     if (variable.ValueObject is bool)
@@ -159,7 +159,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                     // For a variable requested from the user, its Value is parsed as an
                     // expression, with page 0 as context. A bool result overrides ValueObject. If
                     // parsing throws, the report's current value for the variable is used.
-                    if (variable.InitBy == StiVariableInitBy.RequestFromUser)
+                    if (variable.InitBy == StiVariableInitBy.Expression)
                     {
                         try
                         {

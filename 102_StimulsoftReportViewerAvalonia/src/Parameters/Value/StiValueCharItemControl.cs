@@ -8,7 +8,6 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Viewer.Avalonia.Controls;
-using Stimulsoft.Report.Viewer.Avalonia.Forms;
 using SDrawing = System.Drawing;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
@@ -213,7 +212,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
             #region Selection
             switch (variable.Selection)
             {
-                case StiSelectionMode.Value:
+                case StiSelectionMode.FromVariable:
                     #region Value
                     if (selectedValue != null)
                     {
@@ -246,7 +245,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Value
                     break;
                 #endregion
 
-                case StiSelectionMode.Null:
+                case StiSelectionMode.Nothing:
                     #region Null
                     if (checkBoxNullState != null)
                         checkBoxNullState.IsChecked = true;

@@ -1,5 +1,4 @@
 using Avalonia;
-using Stimulsoft.Base.Render;
 using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;

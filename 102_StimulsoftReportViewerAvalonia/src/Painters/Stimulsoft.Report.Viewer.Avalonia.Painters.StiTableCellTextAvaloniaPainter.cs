@@ -1,4 +1,4 @@
-using Stimulsoft.Drawing;
+using System.Drawing;
 using System.Resources;
 using Avalonia;
 using Stimulsoft.Base;
@@ -12,7 +12,6 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Functions;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Viewer;

@@ -48,6 +48,10 @@ namespace Stimulsoft.Report.Dashboard
 
                 // A failed load is not tried again.
                 isInited = true;
+
+                // The elements join the components that the designer's toolbox offers (StiDashboardElementsLoader.Load), once.
+                assembly?.GetType("Stimulsoft.Dashboard.Options.StiDashboardElementsLoader", false)
+                    ?.GetMethod("Load", BindingFlags.Public | BindingFlags.Static)?.Invoke(null, null);
             }
         }
 

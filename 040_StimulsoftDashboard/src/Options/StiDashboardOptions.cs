@@ -23,6 +23,7 @@ using Stimulsoft.Dashboard.Components.ComboBox;
 using Stimulsoft.Dashboard.Components.ListBox;
 using Stimulsoft.Dashboard.Components.TreeView;
 using Stimulsoft.Dashboard.Components.TreeViewBox;
+using StiDashboard = Stimulsoft.Dashboard.Components.StiDashboard;
 
 namespace Stimulsoft.Dashboard.Options
 {

@@ -20,7 +20,8 @@ namespace Stimulsoft.Controls
         Browse = Dots,
         OpenFile = Dots,
         Edit = Dots,
-        Image = Dots
+        Image = Dots,
+        Settings = Dots
     }
 
     public enum StiButtonAlign

@@ -25,6 +25,8 @@ public enum StiImageSize
     Size36,
     Size48x48,
     Bitmap20,
+    // The small buttons of the dashboard editors.
+    ExtraSmall,
     Default = Normal,
     // The full size (100 %), as the WPF designer's pictures name it.
     Size100 = Normal

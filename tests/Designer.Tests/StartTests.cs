@@ -128,6 +128,22 @@ namespace Designer.Tests
         }
 
         /// <summary>
+        /// "-runwizard=blankdashboard" opens the designer on a new report whose page is a dashboard (the dashboards' assemblies
+        /// beside the program), with the dashboards' elements in its toolbox.
+        /// </summary>
+        [Fact]
+        public void BlankDashboardKeyOpensADashboardPage()
+        {
+            RunStart(f => f is StiRibbonDesigner, open =>
+            {
+                var designer = (StiDesignerControl)open.OfType<StiRibbonDesigner>().Single().DesignerControl;
+                Assert.True(designer.Report.GetCurrentPage().IsDashboard);
+                Assert.Single(designer.Report.Pages.ToList());
+                Assert.Contains(StiOptions.Services.Components, c => c.GetType().Name == "StiTableElement");
+            }, "-runwizard=blankdashboard");
+        }
+
+        /// <summary>
         /// "-startscreen=true" opens the designer with the back stage of the ribbon on its welcome page (the application
         /// button holds it and is expanded); "-startscreen=false" opens the designer with the back stage closed.
         /// </summary>

@@ -11,6 +11,8 @@ namespace Stimulsoft.Report.Dashboard
 
         Toggle,
         /// <summary>The tree view's name of Multiple: many items are checked at once.</summary>
-        MultiItem = Multiple
+        MultiItem = Multiple,
+        /// <summary>The combo box editor's name of Single: one item is picked.</summary>
+        One = Single
     }
 }

@@ -9,6 +9,8 @@ namespace Stimulsoft.Report.Help
         {
             public static string Cards => "user-manual/dashboards_cards.htm";
 
+            public static string DashboardSize => "user-manual/dashboards_dashboard_size.htm";
+
             public static string DataFilteringButton => "user-manual/dashboards_data_filtering_button.htm";
 
             public static string DataFilteringComboBox => "user-manual/dashboards_data_filtering_combo_box.htm";

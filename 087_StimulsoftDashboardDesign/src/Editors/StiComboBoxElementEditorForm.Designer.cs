@@ -32,9 +32,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             this.menuExpression = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
             this.listBoxKeys = new Stimulsoft.Dashboard.Design.Controls.StiMeterListBox();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-            this.labelKey = new Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel();
+            this.labelKey = new Stimulsoft.Report.Chart.Design.StiChartGroupLabel();
             this.listBoxNames = new Stimulsoft.Dashboard.Design.Controls.StiMeterListBox();
-            this.labelName = new Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel();
+            this.labelName = new Stimulsoft.Report.Chart.Design.StiChartGroupLabel();
             this.panelUi = new Stimulsoft.Controls.StiPanel();
             this.checkBoxShowBlanks = new Stimulsoft.Controls.StiCheckBox();
             this.checkBoxShowAllValue = new Stimulsoft.Controls.StiCheckBox();
@@ -284,9 +284,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
         private Stimulsoft.Report.Design.Controls.StiButtonItemX menuExpression;
         private Stimulsoft.Dashboard.Design.Controls.StiMeterListBox listBoxKeys;
         private System.Windows.Forms.ToolTip toolTip;
-        private Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel labelKey;
+        private Stimulsoft.Report.Chart.Design.StiChartGroupLabel labelKey;
         private Stimulsoft.Dashboard.Design.Controls.StiMeterListBox listBoxNames;
-        private Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel labelName;
+        private Stimulsoft.Report.Chart.Design.StiChartGroupLabel labelName;
         private Stimulsoft.Controls.StiPanel panelUi;
         private Stimulsoft.Controls.StiLabel labelField;
         private Stimulsoft.Controls.StiCheckBox checkBoxShowAllValue;

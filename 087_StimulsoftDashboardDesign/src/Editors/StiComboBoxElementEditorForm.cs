@@ -24,6 +24,8 @@ using Stimulsoft.Dashboard.Components.ComboBox;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
+    using StiDashboard = Stimulsoft.Dashboard.Components.StiDashboard;
+
     public partial class StiComboBoxElementEditorForm : StiElementEditorForm
     {
         #region Properties

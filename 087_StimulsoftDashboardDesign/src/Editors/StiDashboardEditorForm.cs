@@ -9,7 +9,6 @@ using Stimulsoft.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Application;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Dashboard.Helper;
@@ -22,6 +21,9 @@ using Stimulsoft.Report.Help;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
+    using StiDashboard = Stimulsoft.Dashboard.Components.StiDashboard;
+    using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+
     /// <summary>
     /// Provides a way to use the special inplace editor form for different designer's tasks.
     /// </summary>

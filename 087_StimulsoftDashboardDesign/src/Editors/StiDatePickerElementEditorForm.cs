@@ -1026,7 +1026,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             this.textBoxField = new Stimulsoft.Controls.StiMultiEditBox();
             this.labelField = new Stimulsoft.Controls.StiLabel();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-            this.labelValue = new Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel();
+            this.labelValue = new Stimulsoft.Report.Chart.Design.StiChartGroupLabel();
             this.panelCondition = new Stimulsoft.Controls.StiPanel();
             this.labelCondition = new Stimulsoft.Controls.StiLabel();
             this.comboBoxCondition = new Stimulsoft.Controls.StiComboBox();

@@ -621,7 +621,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
 			this.components = new System.ComponentModel.Container();
 			this.listBoxKeys = new Stimulsoft.Dashboard.Design.Controls.StiMeterListBox();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this.labelKey = new Stimulsoft.Dashboard.Design.Controls.StiChartGroupLabel();
+			this.labelKey = new Stimulsoft.Report.Chart.Design.StiChartGroupLabel();
 			this.panelUi = new Stimulsoft.Controls.StiPanel();
 			this.checkBoxShowBlanks = new Stimulsoft.Controls.StiCheckBox();
 			this.checkBoxShowAllValue = new Stimulsoft.Controls.StiCheckBox();

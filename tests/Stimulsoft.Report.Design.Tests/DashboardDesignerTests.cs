@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Stimulsoft.Base;
+using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Table;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Dashboard;
+using Xunit;
+
+namespace Stimulsoft.Report.Design.Tests
+{
+    /// <summary>
+    /// Dashboards in the designer window (the dashboards' designer assembly beside it, as the designer program ships it).
+    /// </summary>
+    public class DashboardDesignerTests
+    {
+        public DashboardDesignerTests()
+        {
+            // A fault is thrown to the test instead of waiting in a message box.
+            StiExceptionProvider.HideMessages = true;
+        }
+
+        private static IEnumerable<BaseItem> Items(BaseItem item) =>
+            new[] { item }.Concat(item.SubItems.Cast<BaseItem>().SelectMany(Items));
+
+        private static IEnumerable<BaseItem> Items(Control control) =>
+            (control is RibbonBar bar ? bar.Items.Cast<BaseItem>().SelectMany(Items) : Enumerable.Empty<BaseItem>())
+                .Concat(control.Controls.Cast<Control>().SelectMany(Items));
+
+        private static StiDesignerControl Show(StiDesigner form)
+        {
+            form.Show();
+            Application.DoEvents();
+            return (StiDesignerControl)form.DesignerControl;
+        }
+
+        /// <summary>
+        /// The element buttons of the ribbon's Insert tab (the toolbox of the current page).
+        /// </summary>
+        private static List<ButtonItem> Toolbox(StiDesignerControl designer)
+        {
+            designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+            Application.DoEvents();
+            return Items(designer.RibbonControl).OfType<ButtonItem>().Where(b => b.Tag is StiComponent).ToList();
+        }
+
+        private static void Mouse(Control view, string name, int x, int y)
+        {
+            Cursor.Position = view.PointToScreen(new System.Drawing.Point(x, y));
+            typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        /// <summary>
+        /// New Dashboard (the page tabs' menu) puts a dashboard page after the report's page, and the toolbox of that page
+        /// lists the dashboards' elements in place of the report's components.
+        /// </summary>
+        [Fact]
+        public void NewDashboardAddsADashboardPageWhoseToolboxListsTheElements()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                Assert.DoesNotContain(Toolbox(designer), b => b.Tag is IStiElement);
+
+                StiActions.MainMenu.InvokeDashboardNew(designer);
+
+                Assert.Equal(2, designer.Report.Pages.Count);
+                Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.GetCurrentPage());
+                var tags = Toolbox(designer).Select(b => b.Tag.GetType()).ToList();
+                Assert.Contains(typeof(StiTableElement), tags);
+                Assert.Contains(typeof(Stimulsoft.Dashboard.Components.Text.StiTextElement), tags);
+                Assert.Contains(typeof(Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement), tags);
+                Assert.DoesNotContain(typeof(StiText), tags);
+            }
+        }
+
+        /// <summary>
+        /// A table element drawn with the toolbox on a dashboard, bound to the columns of a data source (the meters that the
+        /// dictionary's drop of a data source makes: the text column a dimension, the number a summed measure), is saved with
+        /// the report and read back with its columns.
+        /// </summary>
+        [Fact]
+        public void AnElementDrawnOnTheDashboardIsSavedWithItsColumns()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Toolbox(designer).First(b => b.Tag is StiTableElement).RaiseClick();
+                var view = designer.CurrentPageView.View;
+                Mouse(view, "OnMouseDown", 60, 60);
+                Mouse(view, "OnMouseMove", 300, 200);
+                Mouse(view, "OnMouseUp", 300, 200);
+
+                var element = designer.Report.GetCurrentPage().GetComponents().OfType<StiTableElement>().Single();
+                element.CreateMeters(designer.Report.Dictionary.DataSources["Sales"]);
+
+                var path = Path.Combine(Path.GetTempPath(), "DashboardDesignerTests.mrt");
+                designer.Report.Save(path);
+                var restored = new StiReport();
+                restored.Load(path);
+                var kept = restored.GetComponents().OfType<StiTableElement>().Single();
+                Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, kept.GetMeters().Select(m => m.Expression));
+            }
+        }
+    }
+}

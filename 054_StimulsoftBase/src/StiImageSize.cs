@@ -27,6 +27,8 @@ public enum StiImageSize
     Bitmap20,
     // The big pictures of the WPF designer's ribbon.
     Big,
+    // The small buttons of the dashboard editors.
+    ExtraSmall,
     Default = Normal,
     // The full size (100 %), as the WPF designer's pictures name it.
     Size100 = Normal

@@ -2,7 +2,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Editors;
 using ObtaFen.Helpers;
-using Stimulsoft.Data.Report;
 using Stimulsoft.Controls.Wpf;
 using System;
 using System.ComponentModel;

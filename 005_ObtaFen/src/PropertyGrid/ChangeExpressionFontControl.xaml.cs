@@ -1,14 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using ObtaFen.Base;
 using ObtaFen.Editors;
 using ObtaFen.Images;
 using ObtaFen.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base;
-using ObtaFen.UndoCommand;
 using Stimulsoft.Base.Localization;
 
 namespace ObtaFen.PropertyGrid

@@ -1,7 +1,6 @@
 #region Usings
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Transformers;
 using Stimulsoft.Editor;
 using Stimulsoft.Report;
 using System;

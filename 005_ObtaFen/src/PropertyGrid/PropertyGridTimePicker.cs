@@ -6,7 +6,7 @@ namespace ObtaFen.PropertyGrid
     /// Subclass used only to give the grid its own type to style and find.
     /// </summary>
     [DesignTimeVisible(false)]
-    public sealed class PropertyGridTimePicker : Stimulsoft.Report.Wpf.TimePicker
+    public sealed class PropertyGridTimePicker : Stimulsoft.Report.Wpf.ControlsV2.TimePicker
     {
     }
 }

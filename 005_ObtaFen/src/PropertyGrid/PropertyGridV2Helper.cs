@@ -16,8 +16,6 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.PropertyGrid;
-using Stimulsoft.Report.Quality;
-using Stimulsoft.Report.Web;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;

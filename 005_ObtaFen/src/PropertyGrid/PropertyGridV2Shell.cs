@@ -32,6 +32,9 @@ namespace ObtaFen.PropertyGrid
 
         public StiReport Report => this.designerControl.Report;
 
+        // This grid builds its rows from the objects' attributes (PropertyGridV2Helper), not from property objects.
+        IStiPropertiesHelper IStiPropertyGrid.PropertiesHelper => null;
+
         public bool IsMainPropertyGrid { get; set; } = true;
 
         internal string SearchText

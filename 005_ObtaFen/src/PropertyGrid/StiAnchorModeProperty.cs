@@ -15,10 +15,10 @@ namespace ObtaFen.PropertyGrid
     {
         #region Fields
         private bool locked;
-        private Controls.Wpf.ControlsV3.StiCheckBox cbTop;
-        private Controls.Wpf.ControlsV3.StiCheckBox cbBottom;
-        private Controls.Wpf.ControlsV3.StiCheckBox cbLeft;
-        private Controls.Wpf.ControlsV3.StiCheckBox cbRight;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox cbTop;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox cbBottom;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox cbLeft;
+        private Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox cbRight;
         #endregion
 
         #region Methods
@@ -124,25 +124,25 @@ namespace ObtaFen.PropertyGrid
                 Margin = new Thickness(0, 2, 0, 2)
             };
 
-            this.cbTop = new Controls.Wpf.ControlsV3.StiCheckBox
+            this.cbTop = new Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox
             {
                 Content = StiLocalization.Get("PropertyMain", "Top"),
                 Margin = new Thickness(0, 4, 0, 4)
             };
 
-            this.cbBottom = new Controls.Wpf.ControlsV3.StiCheckBox
+            this.cbBottom = new Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox
             {
                 Content = StiLocalization.Get("PropertyMain", "Bottom"),
                 Margin = new Thickness(0, 4, 0, 4)
             };
 
-            this.cbLeft = new Controls.Wpf.ControlsV3.StiCheckBox
+            this.cbLeft = new Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox
             {
                 Content = StiLocalization.Get("PropertyMain", "Left"),
                 Margin = new Thickness(0, 4, 0, 4)
             };
 
-            this.cbRight = new Controls.Wpf.ControlsV3.StiCheckBox
+            this.cbRight = new Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox
             {
                 Content = StiLocalization.Get("PropertyMain", "Right"),
                 Margin = new Thickness(0, 4, 0, 4)

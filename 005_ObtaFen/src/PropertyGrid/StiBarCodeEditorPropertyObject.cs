@@ -2,7 +2,6 @@
 using System.ComponentModel;
 using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;
-using Stimulsoft.Report.Context;
 #endregion
 
 namespace ObtaFen.PropertyGrid

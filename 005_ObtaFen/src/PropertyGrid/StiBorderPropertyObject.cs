@@ -1,7 +1,6 @@
 #region Using directives
 using System.ComponentModel;
 using Stimulsoft.Report;
-using Stimulsoft.Client.Resources;
 using Stimulsoft.Base;
 using Stimulsoft.Report.PropertyGrid;
 #endregion

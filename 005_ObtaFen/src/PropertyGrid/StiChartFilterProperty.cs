@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Base.Localization;
-using ObtaFen.WPF;
 using System.Reflection;
 using Stimulsoft.Report.Wpf.ControlsV2;
 

@@ -1,7 +1,6 @@
 using ObtaFen.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;
-using Stimulsoft.Image;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Helpers;

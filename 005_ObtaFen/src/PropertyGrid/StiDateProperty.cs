@@ -8,7 +8,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using DatePicker = Stimulsoft.Controls.Wpf.ControlsV3.DatePicker;
+using DatePicker = Stimulsoft.Controls.Wpf.ControlsV3.StiDatePicker;
 
 namespace ObtaFen.PropertyGrid
 {

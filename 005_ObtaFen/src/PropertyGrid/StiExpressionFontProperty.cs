@@ -9,7 +9,6 @@ namespace ObtaFen.PropertyGrid
     using System.Windows.Controls;
     using System.Windows.Media;
     using Stimulsoft.Controls.Wpf.ControlsV3;
-    using Stimulsoft.Controls.Wpf.Css.Enums;
     using Stimulsoft.Report;
     using Stimulsoft.Report.App;
     using Stimulsoft.Report.Components;

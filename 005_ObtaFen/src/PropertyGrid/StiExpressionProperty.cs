@@ -12,7 +12,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Theming;
 using ObtaFen.Editors;
 
 namespace ObtaFen.PropertyGrid

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 using Stimulsoft.Report.Helpers;
 using System.Windows;
 using System.Windows.Controls;

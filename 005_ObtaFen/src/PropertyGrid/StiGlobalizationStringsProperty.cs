@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Blockly;
-using ObtaFen.Themes;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.PropertyGrid;
 

@@ -7,10 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Properties;
 using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;
-using ObtaFen.Save;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace ObtaFen.PropertyGrid

@@ -7,10 +7,8 @@ using System.Windows.Input;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Localization;
-using ObtaFen.Properties;
 using ObtaFen.Images;
 using Stimulsoft.Report.PropertyGrid;
-using ObtaFen.Save;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 

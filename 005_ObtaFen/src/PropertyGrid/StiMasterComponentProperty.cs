@@ -7,8 +7,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components;
 using ObtaFen.Images;
-using ObtaFen.Properties;
-using ObtaFen.Save;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.PropertyGrid;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Imaging;
 using Stimulsoft.Base.Drawing;
 using System.Reflection;
 using Stimulsoft.Report;

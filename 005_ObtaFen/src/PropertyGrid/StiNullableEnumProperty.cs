@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Controls.Wpf.Imaging;
 
 using System.Reflection;
 using ObtaFen.Helpers;

@@ -11,7 +11,6 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Print;
-using Stimulsoft.Controls.Wpf.Primitives;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace ObtaFen.PropertyGrid

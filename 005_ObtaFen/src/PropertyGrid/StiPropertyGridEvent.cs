@@ -1,6 +1,5 @@
 #region Using directives
 using Stimulsoft.Base;
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Base.Blocks;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Events;

@@ -16,6 +16,14 @@ namespace ObtaFen.PropertyGrid
             this.Shell = (PropertyGridV2Shell)shell;
         }
 
+        public StiPropertyState(IPropertyGridV2Shell shell, bool isContainPreviews, bool notSupportEvaluation, bool notSupportExpression)
+            : this(shell)
+        {
+            this.IsContainPreviews = isContainPreviews;
+            this.NotSupportEvaluation = notSupportEvaluation;
+            this.NotSupportExpression = notSupportExpression;
+        }
+
         public StiPropertyState(IPropertyGridV2Shell shell, bool updatePage, bool updatePropertyGrid,
             bool updateOnlyComponents, bool updateSelection)
         {
@@ -39,5 +47,11 @@ namespace ObtaFen.PropertyGrid
         public bool UpdateOnlyComponents { get; set; }
 
         public bool UpdateSelection { get; }
+
+        public bool IsContainPreviews { get; }
+
+        public bool NotSupportEvaluation { get; }
+
+        public bool NotSupportExpression { get; }
     }
 }

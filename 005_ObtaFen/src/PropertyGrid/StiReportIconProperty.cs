@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components;
-using Stimulsoft.Controls.Wpf.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base;
-using Stimulsoft.Localization;
 using System.ComponentModel;
 
 

@@ -1,5 +1,4 @@
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls.Wpf.Docking;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Print;

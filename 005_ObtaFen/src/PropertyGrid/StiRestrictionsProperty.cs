@@ -9,6 +9,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace ObtaFen.PropertyGrid
 {

@@ -2,7 +2,6 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Controls;
-using Stimulsoft.Controls.WPF.Internal;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;

@@ -10,6 +10,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace ObtaFen.PropertyGrid
 {

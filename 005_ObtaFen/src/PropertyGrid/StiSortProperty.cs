@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using Stimulsoft.Report.PropertyGrid;
 
 namespace ObtaFen.PropertyGrid
 {

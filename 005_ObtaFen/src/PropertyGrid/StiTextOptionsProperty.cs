@@ -1,11 +1,9 @@
 using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Wpf.ControlsV2;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.Json;
 using Stimulsoft.Report.PropertyGrid;
 using System.ComponentModel;
 using System.Drawing;

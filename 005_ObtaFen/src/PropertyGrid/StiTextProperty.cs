@@ -1,7 +1,6 @@
 using ObtaFen.Editors;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Themes;
 using Stimulsoft.Report.Components;
 using System;
 using System.ComponentModel;

@@ -7,7 +7,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components;
 using ObtaFen.Images;
-using ObtaFen.Themes;
 using Stimulsoft.Controls;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;

@@ -10,7 +10,11 @@ namespace Stimulsoft.Report.PropertyGrid
     /// </summary>
     public abstract class StiPropertyObject
     {
-        public string PropertyName { get; protected set; }
+        protected string propertyName;
+
+        public string PropertyName { get => propertyName; protected set => propertyName = value; }
+
+        public StiPropertyObjectId ObjectId { get; set; }
 
         public abstract IStiProperty GetProperty(IStiPropertyGrid progGrid, object[] obj);
 

@@ -16,14 +16,11 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Drawing.Design;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Controls.Wpf.Styles;
 using System.Drawing.Design;
 using Stimulsoft.Controls.Wpf;
-using Stimulsoft.Controls.Win.DrawingControls;
 using Stimulsoft.Base.Events;
 using Image = System.Windows.Controls.Image;
 using SizeF = System.Drawing.SizeF;
-using Stimulsoft.Controls.Wpf.Browsers.Dialogs;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 
 

@@ -1,9 +1,7 @@
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Editors;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Designer.Events;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Gauge.Events;
 using Stimulsoft.Report.Helpers;

@@ -6,7 +6,6 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Classes;
 using ObtaFen.Components;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;

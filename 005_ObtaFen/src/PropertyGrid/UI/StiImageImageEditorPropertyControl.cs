@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Theme;
 using Stimulsoft.Report.Components;
 
 namespace ObtaFen.PropertyGrid.UI

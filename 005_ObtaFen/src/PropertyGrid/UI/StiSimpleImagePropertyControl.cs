@@ -2,11 +2,9 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components;
-using ObtaFen.Plugins;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dialogs;
-using Stimulsoft.Report.Localization;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;

@@ -1,9 +1,7 @@
 using ObtaFen.Editors;
-using ObtaFen.Components.Main;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Base;
 using System;

@@ -53,6 +53,14 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
+        /// Tells whether the font name is one of the custom families (fonts loaded into the collection, not installed).
+        /// </summary>
+        public static bool IsCustomFont(string fontName)
+        {
+            return Instance.Families.Any(f => string.Equals(f.Name, fontName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
         /// Returns the installed families and the custom families, by their names.
         /// </summary>
         public static List<FontFamily> GetFontFamilies()

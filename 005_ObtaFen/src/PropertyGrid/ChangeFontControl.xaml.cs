@@ -114,7 +114,7 @@ namespace ObtaFen.PropertyGrid
             // Custom fonts are not installed system fonts, so they are built from the family held
             // by StiFontCollection rather than by name.
             if (StiFontCollection.IsCustomFont(name))
-                return new Font(StiFontCollection.GetFontFamily(name, FontStyle.Regular, false), fontSize, fontStyle);
+                return new Font(StiFontCollection.GetFontFamily(name, System.Drawing.FontStyle.Regular, false), fontSize, fontStyle);
 
             return new Font(name, fontSize, fontStyle);
         }
@@ -146,12 +146,12 @@ namespace ObtaFen.PropertyGrid
             // Rebuilds the style from the current font's other flags, then takes Bold from the
             // checkbox. Each flag is XOR-ed into Regular (0) at most once, so ^= acts the same as
             // |=. For example, Italic plus a checked Bold gives Italic|Bold.
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
-            if (this.font.Italic) fontStyle ^= FontStyle.Italic;
-            if (this.font.Strikeout) fontStyle ^= FontStyle.Strikeout;
-            if (this.font.Underline) fontStyle ^= FontStyle.Underline;
-            if (this.cbFontBold.IsChecked ?? false) fontStyle ^= FontStyle.Bold;
+            if (this.font.Italic) fontStyle ^= System.Drawing.FontStyle.Italic;
+            if (this.font.Strikeout) fontStyle ^= System.Drawing.FontStyle.Strikeout;
+            if (this.font.Underline) fontStyle ^= System.Drawing.FontStyle.Underline;
+            if (this.cbFontBold.IsChecked ?? false) fontStyle ^= System.Drawing.FontStyle.Bold;
 
             // Font is immutable, so each style change creates a new instance and notifies the
             // editor.
@@ -164,12 +164,12 @@ namespace ObtaFen.PropertyGrid
             if (this.Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
-            if (this.font.Bold) fontStyle ^= FontStyle.Bold;
-            if (this.font.Strikeout) fontStyle ^= FontStyle.Strikeout;
-            if (this.font.Underline) fontStyle ^= FontStyle.Underline;
-            if (this.cbFontItalic.IsChecked ?? false) fontStyle ^= FontStyle.Italic;
+            if (this.font.Bold) fontStyle ^= System.Drawing.FontStyle.Bold;
+            if (this.font.Strikeout) fontStyle ^= System.Drawing.FontStyle.Strikeout;
+            if (this.font.Underline) fontStyle ^= System.Drawing.FontStyle.Underline;
+            if (this.cbFontItalic.IsChecked ?? false) fontStyle ^= System.Drawing.FontStyle.Italic;
 
             this.font = GetFont(this.font.Name, this.font.Size, fontStyle);
             OnFontChange();
@@ -180,12 +180,12 @@ namespace ObtaFen.PropertyGrid
             if (this.Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
-            if (this.font.Bold) fontStyle ^= FontStyle.Bold;
-            if (this.font.Strikeout) fontStyle ^= FontStyle.Strikeout;
-            if (this.font.Italic) fontStyle ^= FontStyle.Italic;
-            if (this.cbFontUnderline.IsChecked ?? false) fontStyle ^= FontStyle.Underline;
+            if (this.font.Bold) fontStyle ^= System.Drawing.FontStyle.Bold;
+            if (this.font.Strikeout) fontStyle ^= System.Drawing.FontStyle.Strikeout;
+            if (this.font.Italic) fontStyle ^= System.Drawing.FontStyle.Italic;
+            if (this.cbFontUnderline.IsChecked ?? false) fontStyle ^= System.Drawing.FontStyle.Underline;
 
             this.font = GetFont(this.font.Name, this.font.Size, fontStyle);
             OnFontChange();
@@ -196,12 +196,12 @@ namespace ObtaFen.PropertyGrid
             if (this.Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
-            if (this.font.Bold) fontStyle ^= FontStyle.Bold;
-            if (this.font.Underline) fontStyle ^= FontStyle.Underline;
-            if (this.font.Italic) fontStyle ^= FontStyle.Italic;
-            if (this.cbFontStrikeout.IsChecked ?? false) fontStyle ^= FontStyle.Strikeout;
+            if (this.font.Bold) fontStyle ^= System.Drawing.FontStyle.Bold;
+            if (this.font.Underline) fontStyle ^= System.Drawing.FontStyle.Underline;
+            if (this.font.Italic) fontStyle ^= System.Drawing.FontStyle.Italic;
+            if (this.cbFontStrikeout.IsChecked ?? false) fontStyle ^= System.Drawing.FontStyle.Strikeout;
 
             this.font = GetFont(this.font.Name, this.font.Size, fontStyle);
             OnFontChange();

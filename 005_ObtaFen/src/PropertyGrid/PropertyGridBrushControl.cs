@@ -1,6 +1,8 @@
 #region Usings
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Editor;
 using Stimulsoft.Report;
 using System;

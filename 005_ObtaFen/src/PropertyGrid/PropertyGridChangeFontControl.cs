@@ -155,19 +155,19 @@ namespace ObtaFen.PropertyGrid
             if (Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
             if (font.Italic)
-                fontStyle ^= FontStyle.Italic;
+                fontStyle ^= System.Drawing.FontStyle.Italic;
 
             if (font.Strikeout)
-                fontStyle ^= FontStyle.Strikeout;
+                fontStyle ^= System.Drawing.FontStyle.Strikeout;
 
             if (font.Underline)
-                fontStyle ^= FontStyle.Underline;
+                fontStyle ^= System.Drawing.FontStyle.Underline;
 
             if (cbFontBold.IsChecked == true)
-                fontStyle ^= FontStyle.Bold;
+                fontStyle ^= System.Drawing.FontStyle.Bold;
 
             font = GetFont(font.Name, font.Size, fontStyle);
             OnFontChange();
@@ -178,19 +178,19 @@ namespace ObtaFen.PropertyGrid
             if (Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
             if (font.Bold)
-                fontStyle ^= FontStyle.Bold;
+                fontStyle ^= System.Drawing.FontStyle.Bold;
 
             if (font.Strikeout)
-                fontStyle ^= FontStyle.Strikeout;
+                fontStyle ^= System.Drawing.FontStyle.Strikeout;
 
             if (font.Underline)
-                fontStyle ^= FontStyle.Underline;
+                fontStyle ^= System.Drawing.FontStyle.Underline;
 
             if (cbFontItalic.IsChecked == true)
-                fontStyle ^= FontStyle.Italic;
+                fontStyle ^= System.Drawing.FontStyle.Italic;
 
             font = GetFont(font.Name, font.Size, fontStyle);
             OnFontChange();
@@ -201,19 +201,19 @@ namespace ObtaFen.PropertyGrid
             if (Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
             if (font.Bold)
-                fontStyle ^= FontStyle.Bold;
+                fontStyle ^= System.Drawing.FontStyle.Bold;
 
             if (font.Strikeout)
-                fontStyle ^= FontStyle.Strikeout;
+                fontStyle ^= System.Drawing.FontStyle.Strikeout;
 
             if (font.Italic)
-                fontStyle ^= FontStyle.Italic;
+                fontStyle ^= System.Drawing.FontStyle.Italic;
 
             if (cbFontUnderline.IsChecked == true)
-                fontStyle ^= FontStyle.Underline;
+                fontStyle ^= System.Drawing.FontStyle.Underline;
 
             font = GetFont(font.Name, font.Size, fontStyle);
             OnFontChange();
@@ -224,19 +224,19 @@ namespace ObtaFen.PropertyGrid
             if (Lock)
                 return;
 
-            FontStyle fontStyle = FontStyle.Regular;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
 
             if (font.Bold)
-                fontStyle ^= FontStyle.Bold;
+                fontStyle ^= System.Drawing.FontStyle.Bold;
 
             if (font.Underline)
-                fontStyle ^= FontStyle.Underline;
+                fontStyle ^= System.Drawing.FontStyle.Underline;
 
             if (font.Italic)
-                fontStyle ^= FontStyle.Italic;
+                fontStyle ^= System.Drawing.FontStyle.Italic;
 
             if (cbFontStrikeout.IsChecked == true)
-                fontStyle ^= FontStyle.Strikeout;
+                fontStyle ^= System.Drawing.FontStyle.Strikeout;
 
             font = GetFont(font.Name, font.Size, fontStyle);
             OnFontChange();

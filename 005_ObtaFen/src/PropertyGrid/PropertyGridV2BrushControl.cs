@@ -1,5 +1,6 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf;
 using ObtaFen.Helpers;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;

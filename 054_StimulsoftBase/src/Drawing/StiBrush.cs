@@ -76,6 +76,20 @@ namespace Stimulsoft.Base.Drawing
         }
 
         /// <summary>
+        /// Draws the brush into an image of the given size (the sample that the brush editors show).
+        /// </summary>
+        public Image GetImage(int width, int height)
+        {
+            var image = new Bitmap(width, height);
+            using (var g = Graphics.FromImage(image))
+            using (var gdiBrush = GetBrush(this, new RectangleF(0, 0, width, height)))
+            {
+                g.FillRectangle(gdiBrush, 0, 0, width, height);
+            }
+            return image;
+        }
+
+        /// <summary>
         /// Creates the GDI+ brush which fills the rectangle the way the specified brush does.
         /// </summary>
         public static Brush GetBrush(StiBrush brush, RectangleF rect)

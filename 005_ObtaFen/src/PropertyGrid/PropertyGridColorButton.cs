@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.PropertyGrid
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.PropertyGrid
 {

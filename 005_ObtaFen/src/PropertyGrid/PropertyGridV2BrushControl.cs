@@ -476,7 +476,7 @@ namespace ObtaFen.PropertyGrid
         /// Changes the existing solid brush in place, then goes through SetSolidBrush so the change
         /// is reported. If the brush is some other type, SetSolidBrush converts it instead.
         /// </summary>
-        private void ColotBtnSolidBrushChanged(object sender, StiColorChangedEventArgs e)
+        private void ColotBtnSolidBrushChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (!this.Lock)
             {
@@ -523,7 +523,7 @@ namespace ObtaFen.PropertyGrid
         /// Wired to both the fore and back colour buttons, so both colours are copied on every
         /// change.
         /// </summary>
-        private void ColotBtnHatchForeColorBrushChanged(object sender, StiColorChangedEventArgs e)
+        private void ColotBtnHatchForeColorBrushChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (!this.Lock)
             {
@@ -596,7 +596,7 @@ namespace ObtaFen.PropertyGrid
             }
         }
 
-        private void LinearGradientChange(object sender, StiColorChangedEventArgs e)
+        private void LinearGradientChange(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (!this.Lock)
             {
@@ -642,7 +642,7 @@ namespace ObtaFen.PropertyGrid
                 (float)this.tbGlareScale.Value);
         }
 
-        private void GlareSelectedColorChanged(object sender, StiColorChangedEventArgs e)
+        private void GlareSelectedColorChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (!this.Lock)
             {
@@ -702,7 +702,7 @@ namespace ObtaFen.PropertyGrid
             return new StiGlassBrush(this.GetForeColor(this.brush), true, (float)this.tbGlassBlend.Value);
         }
 
-        private void GlassColorChangedChange(object sender, StiColorChangedEventArgs e)
+        private void GlassColorChangedChange(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (!this.Lock)
             {

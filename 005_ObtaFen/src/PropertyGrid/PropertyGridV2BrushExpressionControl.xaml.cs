@@ -13,6 +13,7 @@ using System.ComponentModel.Design;
 using ObtaFen.Helpers;
 using ColorExt = Stimulsoft.Base.Drawing.ColorExt;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.Wpf;
 using ObtaFen.Editors;
 using System.Drawing.Drawing2D;
@@ -495,7 +496,7 @@ namespace ObtaFen.PropertyGrid
             return new StiSolidBrush(StiColorUtils.MixingColors(GetForeColor(brush), GetBackColor(brush), 255));
         }
 
-        private void ColotBtnSolid_BrushChanged(object sender, StiColorChangedEventArgs e)
+        private void ColotBtnSolid_BrushChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (this.Lock) return;
             var sb = brush as StiSolidBrush;
@@ -525,7 +526,7 @@ namespace ObtaFen.PropertyGrid
             return new StiHatchBrush(style, GetForeColor(brush), GetBackColor(brush));
         }
 
-        private void ColotBtnHatchForeColor_BrushChanged(object sender, StiColorChangedEventArgs e)
+        private void ColotBtnHatchForeColor_BrushChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (this.Lock) return;
             var hb = brush as StiHatchBrush;
@@ -577,7 +578,7 @@ namespace ObtaFen.PropertyGrid
             SetGradientBrush();
         }
 
-        private void LinearGradient_SelectedColorChanged(object sender, StiColorChangedEventArgs e)
+        private void LinearGradient_SelectedColorChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (this.Lock) return;
             var gb = brush as StiGradientBrush;
@@ -614,7 +615,7 @@ namespace ObtaFen.PropertyGrid
                 (float) this.tbGlareFocus.Value, (float) this.tbGlareScale.Value);
         }
 
-        private void GlareSelectedColor_SelectedColorChanged(object sender, StiColorChangedEventArgs e)
+        private void GlareSelectedColor_SelectedColorChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (this.Lock) return;
             var gb = brush as StiGlareBrush;
@@ -665,7 +666,7 @@ namespace ObtaFen.PropertyGrid
             return new StiGlassBrush(GetForeColor(brush), true, (float)this.tbGlassBlend.Value);
         }
 
-        private void Glass_ColorChangedChange(object sender, StiColorChangedEventArgs e)
+        private void Glass_ColorChangedChange(object sender, Stimulsoft.Report.Wpf.ControlsV2.StiColorChangedEventArgs e)
         {
             if (this.Lock) return;
             var gb = brush as StiGlassBrush;

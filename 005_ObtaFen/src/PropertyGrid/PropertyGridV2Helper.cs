@@ -20,6 +20,8 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Engine;
+using Stimulsoft.Report.Export;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -847,49 +849,49 @@ namespace ObtaFen.PropertyGrid
                         case StiWpfEditorType.AddRemoveRowCollection:
                             break;
 
-                        case StiWpfEditorType.Style:
+                        case StiWpfEditorType.StyleEditor:
                             // The style editor is the one forced editor here created with
                             // notSupportExpression set to true by name.
                             var styleState = new StiPropertyState(expander.Shell, isContainPreviews: false, notSupportEvaluation: false, notSupportExpression: true);
                             stack.Children.Add(new StiStyleEditorPropertyControl(styleState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.PaperSize:
+                        case StiWpfEditorType.PaperSizeEditor:
                             var paperSizeState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiPaperSizeEditorPropertyControl(paperSizeState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.PageOrientation:
+                        case StiWpfEditorType.PageOrientationEditor:
                             var pageOrientationState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiPageOrientationEditorPropertyControl(pageOrientationState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.Watermark:
+                        case StiWpfEditorType.WatermarkEditor:
                             var watermarkState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiWatermarkEditorPropertyControl(watermarkState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.BorderSides:
+                        case StiWpfEditorType.BorderSidesEditor:
                             var borderSidesState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiBorderSidesEditorPropertyControl(borderSidesState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.ConditionsCollection:
+                        case StiWpfEditorType.ConditionsCollectionEditor:
                             var conditionsCollectionState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiConditionsCollectionEditorPropertyControl(conditionsCollectionState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.Interaction:
+                        case StiWpfEditorType.InteractionEditor:
                             var interactionState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiInteractionEditorPropertyControl(interactionState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.ReportIcon:
+                        case StiWpfEditorType.ReportIconEditor:
                             var reportIconState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiReportIconEditorPropertyControl(reportIconState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.BarCodeType:
+                        case StiWpfEditorType.BarCodeTypeServiceEditor:
                             var barcodeTypeState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiBarCodeTypeServiceEditorPropertyControl(barcodeTypeState, item, expander.Objs));
                             break;
@@ -899,7 +901,7 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiSimpleImagePropertyControl(simpleImageState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.ChartLabels:
+                        case StiWpfEditorType.ChartLabelsEditor:
                             var chartLabelsState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiChartLabelsEditorPropertyControl(chartLabelsState, item, expander.Objs));
                             break;
@@ -924,7 +926,7 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiDataRelationPropertyControl(dataRelationState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.FiltersCollection:
+                        case StiWpfEditorType.Filters:
                             var FiltersCollectionState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiFiltersCollectionPropertyControl(FiltersCollectionState, item, expander.Objs));
                             break;
@@ -975,7 +977,7 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiMathFormulaExpressionEditorPropertyControl(mathFormulaExpressionState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.ShapeType:
+                        case StiWpfEditorType.ShapeTypeService:
                             var shapeTypeState = new StiPropertyState(expander.Shell, false, false, true);
                             stack.Children.Add(new StiShapeTypeServiceEditorPropertyControl(shapeTypeState, item, expander.Objs));
                             break;
@@ -1040,7 +1042,7 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiCalculationModePropertyControl(calculationModeState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.StylesCollection:
+                        case StiWpfEditorType.Styles:
                             var stylesCollectionState = new StiPropertyState(expander.Shell, false, false, true);
                             stack.Children.Add(new StiStylesPropertyControl(stylesCollectionState, item, expander.Objs));
                             break;
@@ -1055,12 +1057,12 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiCulturePropertyControl(cultureState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.RenderToCollection:
+                        case StiWpfEditorType.RenderTo:
                             var renderToState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiRenderToPropertyControl(renderToState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.StyleConditionsCollection:
+                        case StiWpfEditorType.StyleConditions:
                             var styleConditionsState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiStyleConditionsEditorPropertyControl(styleConditionsState, item, expander.Objs));
                             break;
@@ -1075,7 +1077,7 @@ namespace ObtaFen.PropertyGrid
                             stack.Children.Add(new StiEnumFlagsShiftModePropertyControl(EnumFlagsShiftModeState, item, expander.Objs));
                             break;
 
-                        case StiWpfEditorType.DataParameterType:
+                        case StiWpfEditorType.DataParameterTypeEditor:
                             var DataParameterTypeState = new StiPropertyState(expander.Shell);
                             stack.Children.Add(new StiDataParameterTypeEditorControl(DataParameterTypeState, item, expander.Objs));
                             break;

@@ -2,6 +2,7 @@ namespace ObtaFen.PropertyGrid
 {
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Report.Wpf;
+    using Stimulsoft.Report.Wpf.ControlsV2;
     using System;
     using System.ComponentModel;
     using System.Windows;

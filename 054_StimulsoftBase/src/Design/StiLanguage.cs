@@ -118,6 +118,16 @@ namespace Stimulsoft.Base.Design
         EnumFlagsShiftMode = 52,
         DataParameterTypeEditor = 53,
         ReportScriptLanguage = 54,
-        StiColumnEditor = 55
+        StiColumnEditor = 55,
+        Collection = 56,
+        RegRowCollection = 57,
+        RelationsCollection = 58,
+        TotalsCollection = 59,
+        AddUpDownItemCollection = 60,
+        AddRemoveUpDownItemCollection = 61,
+        AddRemoveRowCollection = 62,
+        String = 63,
+        EnterString = 64,
+        ImageBytes = 65
     }
 }

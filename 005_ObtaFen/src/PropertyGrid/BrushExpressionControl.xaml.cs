@@ -883,7 +883,7 @@ namespace ObtaFen.PropertyGrid
             var ci = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = Base.StiCultureInfo.GetEN(false);
+                System.Threading.Thread.CurrentThread.CurrentCulture = Stimulsoft.Base.StiCultureInfo.GetEN(false);
                 switch (value)
                 {
                     case Stimulsoft.Base.Drawing.StiSolidBrush sb:

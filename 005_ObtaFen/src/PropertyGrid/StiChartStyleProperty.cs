@@ -24,7 +24,7 @@ namespace ObtaFen.PropertyGrid
             this.defaultValue = ((StiChart)Objs[0]).Style.Core.StyleId;
             var comboBox = new StiComboBox();
             comboBox.SetValue(Grid.ColumnProperty, 1);
-            var styleString = Base.Localization.StiLocalization.Get("Chart", "Style");
+            var styleString = Stimulsoft.Base.Localization.StiLocalization.Get("Chart", "Style");
             // Index runs from 1 to 25, giving items "<Style>01" to "<Style>25". Numbers below 10
             // are padded to two digits.
             for (int index = 0; ++index < 26;) 

@@ -72,7 +72,7 @@ namespace ObtaFen.PropertyGrid
 
             // The target must be a StiComponent; the cast throws otherwise. The window opens on
             // the DataSource tab.
-            StiBandWindow form = new StiBandWindow(Shell.designerControl, (Report.Components.StiComponent)obj, StiDataSelectionControl.StartTab.DataSource)
+            StiBandWindow form = new StiBandWindow(Shell.designerControl, (Stimulsoft.Report.Components.StiComponent)obj, StiDataSelectionControl.StartTab.DataSource)
             {
                 Owner = Shell.designerControl.Parameters.GetRootWindow()
             };

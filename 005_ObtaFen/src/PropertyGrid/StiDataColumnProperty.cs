@@ -107,9 +107,9 @@ namespace ObtaFen.PropertyGrid
                 };
                 this.treeView.Items.Add(item1);
                 
-                foreach (var dataColumn in hierarchical.DataSource.Columns.OfType<Report.Dictionary.StiDataColumn>())
+                foreach (var dataColumn in hierarchical.DataSource.Columns.OfType<Stimulsoft.Report.Dictionary.StiDataColumn>())
                 {
-                    if (dataColumn is Report.Dictionary.StiCalcDataColumn)
+                    if (dataColumn is Stimulsoft.Report.Dictionary.StiCalcDataColumn)
                         continue;
 
                     var item = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
@@ -129,9 +129,9 @@ namespace ObtaFen.PropertyGrid
                 };
                 this.treeView.Items.Add(item1);
                 
-                foreach (var dataColumn in hierarchical.BusinessObject.Columns.OfType<Report.Dictionary.StiDataColumn>())
+                foreach (var dataColumn in hierarchical.BusinessObject.Columns.OfType<Stimulsoft.Report.Dictionary.StiDataColumn>())
                 {
-                    if (dataColumn is Report.Dictionary.StiCalcDataColumn)
+                    if (dataColumn is Stimulsoft.Report.Dictionary.StiCalcDataColumn)
                         continue;
 
                     var item = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
@@ -166,7 +166,7 @@ namespace ObtaFen.PropertyGrid
             }
             else if (item != null)
             {
-                var dataColumn = item.Tag as Report.Dictionary.StiDataColumn;
+                var dataColumn = item.Tag as Stimulsoft.Report.Dictionary.StiDataColumn;
                 if (dataColumn != null)
                 {
                     // A band stores the bare column name; other owners store the full path built

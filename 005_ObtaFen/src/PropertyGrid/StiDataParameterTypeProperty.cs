@@ -43,7 +43,7 @@ namespace ObtaFen.PropertyGrid
 
             // The enum type comes from the source, so the choices differ by database; the cast
             // fails if the data source is not a StiSqlSource.
-            var enumType = ((Report.Dictionary.StiSqlSource)dp.DataSource).GetParameterTypesEnum();
+            var enumType = ((Stimulsoft.Report.Dictionary.StiSqlSource)dp.DataSource).GetParameterTypesEnum();
             var enums = System.Enum.GetValues(enumType);
             object[] enumsArray = new object[enums.Length];
             enums.CopyTo(enumsArray, 0);

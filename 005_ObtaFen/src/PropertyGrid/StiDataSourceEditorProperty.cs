@@ -49,7 +49,7 @@ namespace ObtaFen.PropertyGrid
         private void OnButtonClick(object sender, RoutedEventArgs e)
         {
             // Only Objs[0] is passed; the cast throws if it is not a StiComponent.
-            StiBandWindow form = new StiBandWindow(Shell.designerControl, (Report.Components.StiComponent)Objs[0], StiDataSelectionControl.StartTab.DataSource)
+            StiBandWindow form = new StiBandWindow(Shell.designerControl, (Stimulsoft.Report.Components.StiComponent)Objs[0], StiDataSelectionControl.StartTab.DataSource)
             {
                 Owner = Shell.designerControl.Parameters.GetRootWindow()
             };

@@ -59,7 +59,7 @@ namespace ObtaFen.PropertyGrid
             }
             catch (Exception ex)
             {
-                Base.StiExceptionProvider.Show(ex);
+                Stimulsoft.Base.StiExceptionProvider.Show(ex);
             }
         }
         

@@ -50,7 +50,7 @@ namespace ObtaFen.PropertyGrid
             // Stops the routed click from reaching ancestors.
             e.Handled = true;
             // The "as" cast passes null to the launcher when Objs[0] is not a StiImage.
-            StiModalDialogLauncher.RunImageEditorWindow(Shell.designerControl, Objs[0] as Report.Components.StiImage, null, null);
+            StiModalDialogLauncher.RunImageEditorWindow(Shell.designerControl, Objs[0] as Stimulsoft.Report.Components.StiImage, null, null);
         }
         #endregion
 

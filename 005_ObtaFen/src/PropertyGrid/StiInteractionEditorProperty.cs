@@ -48,7 +48,7 @@ namespace ObtaFen.PropertyGrid
             e.Handled = true;
             // Opens on the PageBookmark tab; a first object that is not a StiComponent is passed
             // as null.
-            var form = new StiInteractionEditorWindow(Shell.designerControl, Objs[0] as Report.Components.StiComponent, StiInteractionEditorWindow.StartTab.PageBookmark)
+            var form = new StiInteractionEditorWindow(Shell.designerControl, Objs[0] as Stimulsoft.Report.Components.StiComponent, StiInteractionEditorWindow.StartTab.PageBookmark)
             {
                 Owner = Shell.designerControl.Parameters.GetRootWindow()
             };

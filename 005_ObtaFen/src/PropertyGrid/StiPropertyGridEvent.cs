@@ -55,7 +55,7 @@ namespace ObtaFen.PropertyGrid
             else if (script.StartsWith("<xml xmlns=\"https://developers.google.com/blockly/xml\">"))
             {
                 this.textBox.FontWeight = FontWeights.SemiBold;
-                this.textBox.Text = "(" + Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
+                this.textBox.Text = "(" + Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
             }
             else
             {
@@ -107,7 +107,7 @@ namespace ObtaFen.PropertyGrid
             else if (script.StartsWith("<xml xmlns=\"https://developers.google.com/blockly/xml\">"))
             {
                 this.textBox.FontWeight = FontWeights.SemiBold;
-                this.textBox.Text = "(" + Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
+                this.textBox.Text = "(" + Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
             }
             else
             {

@@ -122,7 +122,7 @@ namespace ObtaFen.PropertyGrid
             {
                 Width = 28,
                 Height = 24,
-                ToolTip = StiToolTipHelper.Get(Base.Localization.Loc.Get("FormRichTextEditor", "Insert"), System.Windows.Controls.Primitives.PlacementMode.Absolute),
+                ToolTip = StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("FormRichTextEditor", "Insert"), System.Windows.Controls.Primitives.PlacementMode.Absolute),
                 Content = StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Function())
             };
             buttonExpression.SetValue(Grid.ColumnProperty, 2);

@@ -51,8 +51,8 @@ namespace ObtaFen.PropertyGrid
             // Every editor passes UpdateView so a change to alignment, stretch or aspect ratio is
             // redrawn on the surface immediately.
             this.AddCheckBox(ref panel, draw, "AspectRatio", draw.AspectRatio, this.UpdateView);
-            this.AddComboBoxEnum(ref panel, draw, "HorAlignment", typeof(Base.Drawing.StiHorAlignment), draw.HorAlignment, this.UpdateView);
-            this.AddComboBoxEnum(ref panel, draw, "VertAlignment", typeof(Base.Drawing.StiVertAlignment), draw.VertAlignment, this.UpdateView);
+            this.AddComboBoxEnum(ref panel, draw, "HorAlignment", typeof(Stimulsoft.Base.Drawing.StiHorAlignment), draw.HorAlignment, this.UpdateView);
+            this.AddComboBoxEnum(ref panel, draw, "VertAlignment", typeof(Stimulsoft.Base.Drawing.StiVertAlignment), draw.VertAlignment, this.UpdateView);
             this.AddCheckBox(ref panel, draw, "Stretch", draw.Stretch, this.UpdateView);
 
             expander.Content = panel;

@@ -62,7 +62,7 @@ namespace ObtaFen.PropertyGrid
                 }
             }
 
-            else if (Objs[0] is Report.BarCodes.StiQRCodeBarCodeType qr)
+            else if (Objs[0] is Stimulsoft.Report.BarCodes.StiQRCodeBarCodeType qr)
             {
                 var window = new Client.Designer.Components.StiSimpleImageEditorWindow(Shell.designerControl, qr.Image)
                 {

@@ -68,10 +68,10 @@ namespace ObtaFen.PropertyGrid
             this.AddColorButton(ref panel, labels, "Color", labels.Color.ToWpfColor(), null);
             this.AddFontControl(ref panel, labels, "Font", labels.Font, null);
             this.AddTextBoxString(ref panel, labels, "Format", labels.Format, null);
-            this.AddComboBoxEnum(ref panel, labels, "Placement", typeof(Report.Chart.StiLabelsPlacement), labels.Placement, null);
+            this.AddComboBoxEnum(ref panel, labels, "Placement", typeof(Stimulsoft.Report.Chart.StiLabelsPlacement), labels.Placement, null);
             this.AddTextBoxFloat(ref panel, labels, "Step", labels.Step, null);
             this.AddTextBoxString(ref panel, labels, "TextAfter", labels.TextAfter, null);
-            this.AddComboBoxEnum(ref panel, labels, "TextAlignment", typeof(Report.Chart.StiMarkerAlignment), labels.TextAlignment, null);
+            this.AddComboBoxEnum(ref panel, labels, "TextAlignment", typeof(Stimulsoft.Report.Chart.StiMarkerAlignment), labels.TextAlignment, null);
             this.AddTextBoxString(ref panel, labels, "TextBefore", labels.TextBefore, null);
             this.AddTextBoxFloat(ref panel, labels, "Width", labels.Width, null);
             this.AddCheckBox(ref panel, labels, "WordWrap", labels.WordWrap, null);

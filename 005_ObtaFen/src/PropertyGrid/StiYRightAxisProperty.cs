@@ -82,10 +82,10 @@ namespace ObtaFen.PropertyGrid
             this.AddColorButton(ref panel, labels, "Color", labels.Color.ToWpfColor(), null);
             this.AddFontControl(ref panel, labels, "Font", labels.Font, null);
             this.AddTextBoxString(ref panel, labels, "Format", labels.Format, null);
-            this.AddComboBoxEnum(ref panel, labels, "Placement", typeof(Report.Chart.StiLabelsPlacement), labels.Placement, null);
+            this.AddComboBoxEnum(ref panel, labels, "Placement", typeof(Stimulsoft.Report.Chart.StiLabelsPlacement), labels.Placement, null);
             this.AddTextBoxFloat(ref panel, labels, "Step", labels.Step, null);
             this.AddTextBoxString(ref panel, labels, "TextAfter", labels.TextAfter, null);
-            this.AddComboBoxEnum(ref panel, labels, "TextAlignment", typeof(Report.Chart.StiMarkerAlignment), labels.TextAlignment, null);
+            this.AddComboBoxEnum(ref panel, labels, "TextAlignment", typeof(Stimulsoft.Report.Chart.StiMarkerAlignment), labels.TextAlignment, null);
             this.AddTextBoxString(ref panel, labels, "TextBefore", labels.TextBefore, null);
             this.AddTextBoxFloat(ref panel, labels, "Width", labels.Width, null);
             this.AddCheckBox(ref panel, labels, "WordWrap", labels.WordWrap, null);
@@ -146,7 +146,7 @@ namespace ObtaFen.PropertyGrid
             this.AddCheckBox(ref panel, title, "AllowApplyStyle", title.AllowApplyStyle, null);
             this.AddCheckBox(ref panel, title, "Antialiasing", title.Antialiasing, null);
             this.AddColorButton(ref panel, title, "Color", title.Color.ToWpfColor(), null);
-            this.AddComboBoxEnum(ref panel, title, "Direction", typeof(Report.Chart.StiDirection), title.Direction, null);
+            this.AddComboBoxEnum(ref panel, title, "Direction", typeof(Stimulsoft.Report.Chart.StiDirection), title.Direction, null);
             this.AddFontControl(ref panel, title, "Font", title.Font, null);
             this.AddTextBoxString(ref panel, title, "Text", title.Text, null);
 

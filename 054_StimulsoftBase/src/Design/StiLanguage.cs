@@ -44,7 +44,19 @@ namespace Stimulsoft.Base.Design
         /// Unlike Positive, this also accepts zero.
         /// </summary>
         GreaterThanOrEqualToZero = 2,
-        GreaterThanOrEqualToOne = 3
+        GreaterThanOrEqualToOne = 3,
+        All = 4,
+        PositiveValues = 5,
+        PositiveAndZeroValues = 6,
+        NegativeValues = 7,
+        ZeroOrGreaterValues = 8,
+        PositiveZeroOrGreaterValues = 9,
+        OnlyPositiveIncludingZero = 10,
+        OnlyPositiveNotIncludingZero = 11,
+        OnlyNegative = 12,
+        From0To2147483647 = 13,
+        From1To2147483647 = 14,
+        From2To2147483647 = 15
     }
 
     public enum StiPlatformType

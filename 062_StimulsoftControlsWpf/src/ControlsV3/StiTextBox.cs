@@ -13,6 +13,11 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             StiWpfV3ThemeHelper.LoadControlTheme(this);
         }
 
+        /// <summary>
+        /// Set by an editor while the user types and cleared when the text is applied, so the text is applied once.
+        /// </summary>
+        public bool IsChanged { get; set; }
+
         public virtual StiWpfV3ControlID GetV3ID()
         {
             return StiWpfV3ControlID.StiTextBox;

@@ -114,7 +114,7 @@ namespace ObtaFen.PropertyGrid.UI
             #region Add ButtonInsert
 
             var buttonExpression = new StiButton { Width = 28, Height = 24 };
-            buttonExpression.ToolTip = StiToolTipHelper.Get(Base.Localization.Loc.Get("FormRichTextEditor", "Insert"));
+            buttonExpression.ToolTip = StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("FormRichTextEditor", "Insert"));
             buttonExpression.Content = StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Function());
             buttonExpression.SetValue(Grid.ColumnProperty, 2);
             buttonExpression.Click += ButtonExpression_Click;

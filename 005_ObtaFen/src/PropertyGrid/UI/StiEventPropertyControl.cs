@@ -131,7 +131,7 @@ namespace ObtaFen.PropertyGrid.UI
                 value is StiGetExcelSheetEvent ||
                 value is StiGetExcelValueEvent ||
                 value is StiGetValueEvent ||
-                value is Report.Gauge.Events.StiGetTextEvent;
+                value is Stimulsoft.Report.Gauge.Events.StiGetTextEvent;
             var blocksEditorWindow = StiBlocklyEditorCreator.GetBlocklyEditorWindow(value.Script, report, value, isGetExpression);
             if (blocksEditorWindow == null)
             {

@@ -75,10 +75,10 @@ namespace ObtaFen.PropertyGrid.UI
             {
                 switch (detailsAttribute.PermissibleNumberValues)
                 {
-                    case Base.Design.StiPermissibleNumberValues.Any:
+                    case Stimulsoft.Base.Design.StiPermissibleNumberValues.Any:
                         break;
 
-                    case Base.Design.StiPermissibleNumberValues.ZeroOrGreaterValues:
+                    case Stimulsoft.Base.Design.StiPermissibleNumberValues.ZeroOrGreaterValues:
                         if (val < 0)
                         {
                             PropertyGridV2Helper.ShowError(this.propertyState.Shell);
@@ -89,7 +89,7 @@ namespace ObtaFen.PropertyGrid.UI
                         }
                         break;
 
-                    case Base.Design.StiPermissibleNumberValues.PositiveZeroOrGreaterValues:
+                    case Stimulsoft.Base.Design.StiPermissibleNumberValues.PositiveZeroOrGreaterValues:
                         // This case admits the same range as ZeroOrGreaterValues: zero and above.
                         if (val >= 0) break;
 
@@ -99,7 +99,7 @@ namespace ObtaFen.PropertyGrid.UI
                         textBox.IsChanged = false;
                         return;
 
-                    case Base.Design.StiPermissibleNumberValues.PositiveValues:
+                    case Stimulsoft.Base.Design.StiPermissibleNumberValues.PositiveValues:
                         // Here "positive" means at least 1, so 0.5 is rejected. The negated
                         // comparison also rejects NaN, which TryParse can yield.
                         if (!(val >= 1))

@@ -45,7 +45,7 @@ namespace ObtaFen.PropertyGrid.UI
             }
 
             if (emptyCount == this.objs.Length)
-                this.textBox.Text = "[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]";
+                this.textBox.Text = "[" + Stimulsoft.Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]";
             else if (str == null)
                 this.textBox.Text = "";
             else

@@ -25,13 +25,13 @@ namespace ObtaFen.PropertyGrid.UI
         /// </summary>
         private string CheckActualValue()
         {
-            Report.Components.TextFormats.StiFormatService value = (Report.Components.TextFormats.StiFormatService)this.objs[0].GetType().GetProperty(this.property.Name).GetValue(this.objs[0]);
+            Stimulsoft.Report.Components.TextFormats.StiFormatService value = (Stimulsoft.Report.Components.TextFormats.StiFormatService)this.objs[0].GetType().GetProperty(this.property.Name).GetValue(this.objs[0]);
 
             if (this.objs.Length > 1)
             {
                 for (int index = 1; index < this.objs.Length; index++)
                 {
-                    Report.Components.TextFormats.StiFormatService newValue = (Report.Components.TextFormats.StiFormatService)this.objs[index].GetType().GetProperty(this.property.Name).GetValue(this.objs[index]);
+                    Stimulsoft.Report.Components.TextFormats.StiFormatService newValue = (Stimulsoft.Report.Components.TextFormats.StiFormatService)this.objs[index].GetType().GetProperty(this.property.Name).GetValue(this.objs[index]);
 
                     if (value.GetType() != newValue.GetType())
                     {

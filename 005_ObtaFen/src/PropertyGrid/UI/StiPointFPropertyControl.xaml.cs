@@ -97,8 +97,8 @@ namespace ObtaFen.PropertyGrid.UI
 
             // Exactly one of the two flags is set, depending on whether the first selected object
             // is a page.
-            var update = this.objs[0] is Report.Components.StiPage;
-            var updatePage = !(this.objs[0] is Report.Components.StiPage);
+            var update = this.objs[0] is Stimulsoft.Report.Components.StiPage;
+            var updatePage = !(this.objs[0] is Stimulsoft.Report.Components.StiPage);
 
             propertyState.Shell.UpdateReport(update, updatePage, false, false, false);
 

@@ -66,7 +66,7 @@ namespace ObtaFen.PropertyGrid.UI
             // Reordering items means changing both places.
             var itemsList = new List<ScriptItem>
             {
-				new ScriptItem(Base.Localization.Loc.GetMain("Platform"), Base.Localization.Loc.GetReport("LabelPlatform"))
+				new ScriptItem(Stimulsoft.Base.Localization.Loc.GetMain("Platform"), Stimulsoft.Base.Localization.Loc.GetReport("LabelPlatform"))
 				{
 					FontWeight = FontWeights.SemiBold
 				},

@@ -2,7 +2,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Editors;
 using ObtaFen.Helpers;
-using Stimulsoft.Data.Report;
 using Stimulsoft.Controls.Wpf;
 using System;
 using System.ComponentModel;
@@ -884,7 +883,7 @@ namespace ObtaFen.PropertyGrid
             var ci = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = Base.StiCultureInfo.GetEN(false);
+                System.Threading.Thread.CurrentThread.CurrentCulture = Stimulsoft.Base.StiCultureInfo.GetEN(false);
                 switch (value)
                 {
                     case Stimulsoft.Base.Drawing.StiSolidBrush sb:

@@ -1,6 +1,5 @@
 #region Using directives
 using Stimulsoft.Base;
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Base.Blocks;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Events;
@@ -56,7 +55,7 @@ namespace ObtaFen.PropertyGrid
             else if (script.StartsWith("<xml xmlns=\"https://developers.google.com/blockly/xml\">"))
             {
                 this.textBox.FontWeight = FontWeights.SemiBold;
-                this.textBox.Text = "(" + Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
+                this.textBox.Text = "(" + Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
             }
             else
             {
@@ -108,7 +107,7 @@ namespace ObtaFen.PropertyGrid
             else if (script.StartsWith("<xml xmlns=\"https://developers.google.com/blockly/xml\">"))
             {
                 this.textBox.FontWeight = FontWeights.SemiBold;
-                this.textBox.Text = "(" + Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
+                this.textBox.Text = "(" + Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Blocks") + ")";
             }
             else
             {

@@ -44,7 +44,19 @@ namespace Stimulsoft.Base.Design
         /// Unlike Positive, this also accepts zero.
         /// </summary>
         GreaterThanOrEqualToZero = 2,
-        GreaterThanOrEqualToOne = 3
+        GreaterThanOrEqualToOne = 3,
+        All = 4,
+        PositiveValues = 5,
+        PositiveAndZeroValues = 6,
+        NegativeValues = 7,
+        ZeroOrGreaterValues = 8,
+        PositiveZeroOrGreaterValues = 9,
+        OnlyPositiveIncludingZero = 10,
+        OnlyPositiveNotIncludingZero = 11,
+        OnlyNegative = 12,
+        From0To2147483647 = 13,
+        From1To2147483647 = 14,
+        From2To2147483647 = 15
     }
 
     public enum StiPlatformType
@@ -118,6 +130,16 @@ namespace Stimulsoft.Base.Design
         EnumFlagsShiftMode = 52,
         DataParameterTypeEditor = 53,
         ReportScriptLanguage = 54,
-        StiColumnEditor = 55
+        StiColumnEditor = 55,
+        Collection = 56,
+        RegRowCollection = 57,
+        RelationsCollection = 58,
+        TotalsCollection = 59,
+        AddUpDownItemCollection = 60,
+        AddRemoveUpDownItemCollection = 61,
+        AddRemoveRowCollection = 62,
+        String = 63,
+        EnterString = 64,
+        ImageBytes = 65
     }
 }

@@ -3,11 +3,9 @@ using Stimulsoft.Base.Localization;
 using ObtaFen.Dictionary;
 using ObtaFen.Helpers;
 using ObtaFen.Styles;
-using ObtaFen.Worker;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Editor.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
@@ -116,7 +114,7 @@ namespace ObtaFen.PropertyGrid.UI
             #region Add ButtonInsert
 
             var buttonExpression = new StiButton { Width = 28, Height = 24 };
-            buttonExpression.ToolTip = StiToolTipHelper.Get(Base.Localization.Loc.Get("FormRichTextEditor", "Insert"));
+            buttonExpression.ToolTip = StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("FormRichTextEditor", "Insert"));
             buttonExpression.Content = StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Function());
             buttonExpression.SetValue(Grid.ColumnProperty, 2);
             buttonExpression.Click += ButtonExpression_Click;

@@ -1,9 +1,7 @@
-using Stimulsoft.Base.Blockly;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Editors;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Designer.Events;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Gauge.Events;
 using Stimulsoft.Report.Helpers;
@@ -133,7 +131,7 @@ namespace ObtaFen.PropertyGrid.UI
                 value is StiGetExcelSheetEvent ||
                 value is StiGetExcelValueEvent ||
                 value is StiGetValueEvent ||
-                value is Report.Gauge.Events.StiGetTextEvent;
+                value is Stimulsoft.Report.Gauge.Events.StiGetTextEvent;
             var blocksEditorWindow = StiBlocklyEditorCreator.GetBlocklyEditorWindow(value.Script, report, value, isGetExpression);
             if (blocksEditorWindow == null)
             {

@@ -226,13 +226,6 @@ namespace Stimulsoft.Report.Components
         }
         #endregion
 
-        /// <summary>
-        /// Gets or sets the spacing of the text's lines, in lines (1 is single spacing).
-        /// </summary>
-        [Browsable(false)]
-        [DefaultValue(1d)]
-        public virtual double LineSpacing { get; set; } = 1;
-
         #region IStiGlobalizationProvider
         /// <summary>
         /// The localized string of a text is its text.

@@ -1,6 +1,5 @@
 using Stimulsoft.Accounts.Wpf;
 using Stimulsoft.Base;
-using Stimulsoft.Editor.Drawing;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -223,5 +223,44 @@ namespace Stimulsoft.Dashboard.Tests
                 }
             }
         }
+
+        [Fact]
+        public void IndicatorArrowRisesWhereTheValueReachesItsTarget()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var indicator = new StiIndicatorElement
+            {
+                Name = "Indicator1", Left = 0, Top = 0, Width = 6, Height = 3,
+                Value = new StiValueIndicatorMeter("Sum(Sales.Amount)", "Amount"),
+                Target = new StiTargetIndicatorMeter("Sum(Sales.Plan)", "Plan")
+            };
+            dashboard.Components.Add(indicator);
+
+            int CountPixels(System.Drawing.Color color)
+            {
+                StiElementDataCache.CleanCache();
+                var rect = indicator.GetPaintRectangle();
+                using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                        Stimulsoft.Report.Painters.StiPainter.GetPainter(indicator.GetType(), Stimulsoft.Base.StiGuiMode.Gdi)
+                            .Paint(indicator, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                    var count = 0;
+                    for (var x = 0; x < bitmap.Width; x++)
+                        for (var y = 0; y < bitmap.Height; y++)
+                            if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb()) count++;
+                    return count;
+                }
+            }
+
+            // 55 against the plan of 65 falls (red); against the largest plan, 25, it rises (green).
+            var positive = Stimulsoft.Dashboard.Visuals.Indicator.StiIndicatorVisual.PositiveColor;
+            var negative = Stimulsoft.Dashboard.Visuals.Indicator.StiIndicatorVisual.NegativeColor;
+            Assert.True(CountPixels(negative) > 20 && CountPixels(positive) == 0);
+
+            indicator.Target = new StiTargetIndicatorMeter("Max(Sales.Plan)", "Plan");
+            Assert.True(CountPixels(positive) > 20 && CountPixels(negative) == 0);
+        }
     }
 }

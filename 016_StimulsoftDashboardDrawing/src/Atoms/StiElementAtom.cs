@@ -47,6 +47,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiProgressAtom(element, rect, dataTable);
             else if (element is Components.Gauge.StiGaugeElement)
                 atom = new StiGaugeAtom(element, rect, dataTable);
+            else if (element is Components.Indicator.StiIndicatorElement)
+                atom = new StiIndicatorAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -81,6 +81,30 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The dashboard's designer opens its editor (StiDashboardEditorForm, found by the dashboard's designer attribute), whose
+        /// OK takes the width typed into the dashboard.
+        /// </summary>
+        [Fact]
+        public void TheDashboardsEditorResizesTheDashboard()
+        {
+            using (var form = new StiRibbonDesigner(StiReport.CreateNewDashboard()))
+            {
+                var designer = Show(form);
+                var dashboard = (StiComponent)designer.Report.GetCurrentPage();
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, dashboard.GetType()).Design(dashboard);
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiDashboardEditorForm>().Single();
+                T Field<T>(string name) => (T)editor.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                Field<Control>("textBoxWidth").Text = "800";
+                Field<Button>("buttonOk").PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal(800, dashboard.Width);
+                Assert.False(editor.Visible);
+            }
+        }
+
+        /// <summary>
         /// A table element drawn with the toolbox on a dashboard, bound to the columns of a data source (the meters that the
         /// dictionary's drop of a data source makes: the text column a dimension, the number a summed measure), is saved with
         /// the report and read back with its columns.

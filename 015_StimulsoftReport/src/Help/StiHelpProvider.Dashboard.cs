@@ -9,6 +9,8 @@ namespace Stimulsoft.Report.Help
         {
             public static string Cards => "user-manual/dashboards_cards.htm";
 
+            public static string Dashboards => "user-manual/dashboards.htm";
+
             public static string DashboardSize => "user-manual/dashboards_dashboard_size.htm";
 
             public static string DataFilteringButton => "user-manual/dashboards_data_filtering_button.htm";
@@ -16,6 +18,8 @@ namespace Stimulsoft.Report.Help
             public static string DataFilteringComboBox => "user-manual/dashboards_data_filtering_combo_box.htm";
 
             public static string DataFilteringDatePicker => "user-manual/dashboards_data_filtering_date_picker.htm";
+
+            public static string DataFilteringFilters => "user-manual/dashboards_data_filtering_filters.htm";
 
             public static string DataFilteringListBox => "user-manual/dashboards_data_filtering_list_box.htm";
 

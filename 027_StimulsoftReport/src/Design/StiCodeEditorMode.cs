@@ -33,6 +33,10 @@ namespace Stimulsoft.Report.Design
 		EditorText = 0,
 		EditorDashboardExpression = ShowDictionary | DataExpression | ExpressionTitle,
 		EditorDashboardTextExpression = ShowDictionary | Expression | DataExpression | ExpressionTitle,
+		/// <summary>
+		/// The dashboard editors' name of EditorDashboardExpression.
+		/// </summary>
+		DesignExpression = EditorDashboardExpression,
 		EditorExpression = ShowDictionary | ExpressionTitle,
 		EditorTextExpression = ShowDictionary | Expression | ExpressionTitle,
 		/// <summary>

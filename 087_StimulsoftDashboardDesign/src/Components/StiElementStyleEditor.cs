@@ -31,6 +31,8 @@ namespace Stimulsoft.Dashboard.Design.Components
 
         private static string LocEditStyles => Loc.Get("Report", "EditStyles");
 
+        private StiReport Report => (this.component as StiComponent)?.Report;
+
         #endregion
 
         #region Event Handlers

@@ -12,7 +12,6 @@ using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Dashboard.Design.Editors

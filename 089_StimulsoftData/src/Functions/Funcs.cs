@@ -9,9 +9,9 @@ namespace Stimulsoft.Data.Functions
     {
         #region Methods
         /// <summary>
-        /// Folds a function name for comparison; null stays null.
+        /// Folds a function name (or an identifier, as an extension) for comparison; null stays null.
         /// </summary>
-        public static string ToLowerCase(string value)
+        public static string ToLowerCase(this string value)
         {
             return value?.ToLowerInvariant();
         }

@@ -91,6 +91,8 @@ namespace Stimulsoft.Report
 
                     public static bool ShowXml { get; set; } = true;
 
+                    public static bool ShowJson { get; set; } = true;
+
                     public static bool ShowDif { get; set; } = true;
 
                     public static bool ShowSylk { get; set; } = true;

@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Data.Helpers;

@@ -11,7 +11,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     /// Loads each control's theme XAML at most once into one shared StiV3ResourceDictionary, and
     /// rebuilds those files when the theme changes.
     /// </summary>
-    internal static class StiWpfV3ThemeHelper
+    public static class StiWpfV3ThemeHelper
     {
         private static bool[] states;
         private static ResourceDictionary[] dicts;

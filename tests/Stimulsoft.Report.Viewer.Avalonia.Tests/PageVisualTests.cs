@@ -1,0 +1,60 @@
+using System.Linq;
+using Avalonia.Controls.Shapes;
+using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Viewer.Avalonia.Visuals;
+using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
+using Xunit;
+
+namespace Stimulsoft.Report.Viewer.Avalonia.Tests
+{
+    /// <summary>
+    /// A page of a report rendered by the engine, shown as the viewer shows it (StiPageVisual).
+    /// </summary>
+    public class PageVisualTests
+    {
+        private static StiPage RenderPage()
+        {
+            var report = new StiReport();
+            var page = report.Pages[0];
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            title.Components.Add(new StiShape(new RectangleD(0, 0, 2, 1)) { Name = "Shape1" });
+            title.Components.Add(new StiCheckBox(new RectangleD(3, 0, 1, 1)) { Name = "CheckBox1" });
+            page.Components.Add(title);
+            report.Render(false);
+            return report.RenderedPages[0];
+        }
+
+        [AvaloniaFact]
+        public void ThePageShowsItsComponentsAtTheirPlacesAndMarksTheFoundOne()
+        {
+            var page = RenderPage();
+            var pageInfo = new StiPageInfo(page, 10);
+            var visual = new StiPageVisual(null, pageInfo, 10);
+
+            visual.RenderPageContent();
+
+            var shape = page.GetComponents().OfType<StiShape>().Single();
+            var check = page.GetComponents().OfType<StiCheckBox>().Single();
+            Assert.IsType<StiShapeVisual>(visual.Visuals[shape]);
+            Assert.IsType<StiCheckBoxVisual>(visual.Visuals[check]);
+            // Each visual stands where its component does: the check box to the right of the shape.
+            var shapeX = ((global::Avalonia.Media.TranslateTransform)visual.Visuals[shape].RenderTransform).X;
+            var checkX = ((global::Avalonia.Media.TranslateTransform)visual.Visuals[check].RenderTransform).X;
+            Assert.Equal(page.Unit.ConvertToHInches(3d), checkX - shapeX, 0);
+
+            // The zoom scales the sheet.
+            visual.UpdateZoomAndPosition(0.5, 10);
+            Assert.Equal(pageInfo.Width * 0.5, visual.Width, 3);
+
+            // The find helper marks the components it found; the page draws a mark over each.
+            check.HighlightState = StiHighlightState.Active;
+            visual.ShowFindResults();
+            Assert.Single(visual.GetVisualDescendants().OfType<Rectangle>(), r => (string)r.Tag == "find");
+            visual.RemoveFindResults();
+            Assert.DoesNotContain(visual.GetVisualDescendants().OfType<Rectangle>(), r => (string)r.Tag == "find");
+        }
+    }
+}

@@ -114,8 +114,6 @@ namespace Stimulsoft.Report
                     public static bool ShowSvg { get; set; } = true;
 
                     public static bool ShowSvgz { get; set; } = true;
-
-                    public static bool ShowJson { get; set; } = true;
                 }
 
                 public static class WPFViewer

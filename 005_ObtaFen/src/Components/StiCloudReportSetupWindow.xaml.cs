@@ -9,6 +9,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.CodeDom;
 using System;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Components
 {

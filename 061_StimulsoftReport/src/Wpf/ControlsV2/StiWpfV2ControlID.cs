@@ -28,6 +28,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         CloudVerticalTabControl,
         CloudVerticalTabItem,
         ColorBox,
+        DatePicker,
         DemoOpenWhiteButton,
         DemoWindowClose,
         DemoWindowMaximize,

@@ -28,6 +28,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         CloudVerticalTabControl,
         CloudVerticalTabItem,
         ColorBox,
+        DatePicker,
         DemoOpenWhiteButton,
         DemoWindowClose,
         DemoWindowMaximize,
@@ -284,7 +285,6 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         VerticalTabItem,
         WizardGroupBox,
         WizardHeaderCheckBox,
-        WizardThemeButton,
-        ProgressControl
+        WizardThemeButton
     }
 }

@@ -1,4 +1,5 @@
 using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Chart.Design;
 using System;
 
 namespace Stimulsoft.Dashboard.Design.Controls

@@ -24,5 +24,15 @@ namespace Stimulsoft.Report.Design.Controls
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool IsVerticalScrollBarVisible => StiListBoxPainter.IsVerticalScrollbarVisible(this);
+
+        /// <summary>
+        /// The index of the item under the point; -1 where no item stands there (IndexFromPoint gives the nearest item,
+        /// also below the last one).
+        /// </summary>
+        protected int IndexFromPointV2(System.Drawing.Point point)
+        {
+            var index = IndexFromPoint(point);
+            return index >= 0 && index < Items.Count && GetItemRectangle(index).Contains(point) ? index : -1;
+        }
     }
 }

@@ -1,0 +1,985 @@
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Dashboard;
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Stimulsoft.Controls;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Dictionary.Design;
+using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Components;
+using Stimulsoft.Report.Design.Images;
+using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Design.Editors;
+using Stimulsoft.Data.Helpers;
+using Stimulsoft.Data.Engine;
+
+namespace Stimulsoft.Dashboard.Design.Controls
+{
+    /// <summary>
+    /// The list of the filter rules of an element in its filters editor: a data column dropped on it from the dictionary
+    /// adds a rule on that column (equal to a value still to be given); the rules are moved or copied (Shift) by dragging,
+    /// reordered (Ctrl+Up/Down) and removed with their close button or Delete; each change is raised for the editor to
+    /// write into the element. Drawn as the element editors' meter lists are.
+    /// </summary>
+    public sealed class StiDataFilterListBox : Stimulsoft.Report.Design.Controls.StiItemListBox
+    {
+        #region Fields
+
+        private Point dragOrigin;
+        private int hotTrackingIndex = -1;
+        private bool isDragging;
+        private bool isCurrentlySelected;
+        private bool isCloseButtonOver;
+        private bool isDragOverFromDictionary;
+        private int currentSelectedIndex = -1;
+
+        private bool showCreateNewFieldLabel;
+        private bool isMouseOverCreateNewFieldLabel;
+        #endregion
+
+        #region Properties
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool AllowImage { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool AllowMultipleElements { get; set; } = true;
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool AllowDragItems { get; set; } = true;
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiDesignerControl Designer { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiElementEditorForm Editor { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        internal bool IsCurrentlySelected
+        {
+            get
+            {
+                return isCurrentlySelected;
+            }
+            set
+            {
+                if (isCurrentlySelected != value)
+                {
+                    isCurrentlySelected = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        private bool IsCloseButtonOver
+        {
+            get
+            {
+                return isCloseButtonOver;
+            }
+            set
+            {
+                if (isCloseButtonOver != value)
+                {
+                    isCloseButtonOver = value;
+                    InvalidateCloseButton();
+                }
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        private bool IsDragOverFromDictionary
+        {
+            get
+            {
+                return isDragOverFromDictionary;
+            }
+            set
+            {
+                if (isDragOverFromDictionary != value)
+                {
+                    isDragOverFromDictionary = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public StiDataFilterItem SelectedFilterItem
+        {
+            get
+            {
+                if (SelectedIndex < 0 || SelectedIndex >= Items.Count) return null;
+
+                return Items[SelectedIndex] as StiDataFilterItem;
+            }
+            set
+            {
+                // A null value, or an item not in the list, clears the selection (index -1).
+                SelectedIndex = value != null ? Items.IndexOf(value) : -1;
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool ShowCreateNewFieldLabel
+        {
+            get
+            {
+                return this.showCreateNewFieldLabel;
+            }
+            set
+            {
+                if (this.showCreateNewFieldLabel != value)
+                {
+                    this.showCreateNewFieldLabel = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        private bool IsMouseOverCreateNewFieldLabel
+        {
+            get
+            {
+                return isMouseOverCreateNewFieldLabel;
+            }
+            set
+            {
+                if (isMouseOverCreateNewFieldLabel != value)
+                {
+                    isMouseOverCreateNewFieldLabel = value;
+                    InvalidateCreateNewField();
+                }
+            }
+        }
+        #endregion
+
+        #region Events
+        public event EventHandler ElementsConverting;
+
+        public event StiElementChangedEventHandler ElementsChanged;
+
+        public event EventHandler ElementsDragEnter;
+
+        public event EventHandler ElementsDragDrop;
+
+        public event EventHandler ElementsSelectedChanged;
+
+        public event EventHandler CreateNewFieldLabelClicked;
+        #endregion
+
+        #region Overrides
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            // The list is owner-drawn, so the previously selected row must be repainted by hand.
+            // Otherwise it keeps its highlight after the selection moves away.
+            if (currentSelectedIndex != -1 && currentSelectedIndex != SelectedIndex)
+                InvalidateItem(currentSelectedIndex);
+
+            base.OnSelectedIndexChanged(e);
+            InvalidateItem(SelectedIndex);
+            currentSelectedIndex = SelectedIndex;
+
+            if (SelectedFilterItem != null)
+                ElementsSelectedChanged?.Invoke(this, e);
+
+            ApplyCurrentlySelected();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+
+            if (e.KeyCode == Keys.Delete)
+            {
+                e.Handled = true;
+                DeleteItem();
+            }
+            // Ctrl+Up and Ctrl+Down reorder the selected item. Delete removes it.
+            if (e.KeyCode == Keys.Up && (ModifierKeys & Keys.Control) > 0)
+            {
+                e.Handled = true;
+                MoveItemUp();
+            }
+            if (e.KeyCode == Keys.Down && (ModifierKeys & Keys.Control) > 0)
+            {
+                e.Handled = true;
+                MoveItemDown();
+            }
+        }
+
+        protected override void OnGotFocus(EventArgs e)
+        {
+            base.OnGotFocus(e);
+            ApplyCurrentlySelected();
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            // Scrolling shifts the custom-painted content, so the whole control is repainted after
+            // any scrollbar message.
+            if (StiListBoxPainter.IsVerticalScrollbar(m)) Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (Items.Count == 0)
+            {
+                this.OnPaintDataDragDropLabel(e.Graphics);
+                this.OnPaintCreateNewFieldLabel(e.Graphics);
+            }
+
+            // Rows are painted here as well as through OnDrawItem, so they appear even though the
+            // background painting is replaced.
+            OnPaintItems(e.Graphics);
+        }
+
+        private void OnPaintDataDragDropLabel(Graphics g)
+        {
+            if (Items.Count != 0)
+                return;
+
+            string label = Loc.Get("Dashboard", "DragDropDataFromDictionary");
+            var rect = this.GetDataDragDropLabelRect();
+            if (this.ShowCreateNewFieldLabel)
+            {
+                // With the link shown, the hint takes the upper half minus 10 scaled px and is
+                // bottom-aligned, which leaves the lower half for the "or" line and the link.
+                rect.Height /= 2;
+                rect.Height -= StiScaleUI.I10;
+            }
+
+            using (var sf = new StringFormat())
+            using (var font = StiElementConsts.DragDrop.Font.GetGdiFont())
+            using (var brush = new SolidBrush(StiElementConsts.DragDrop.Font.Color))
+            {
+                sf.Alignment = StringAlignment.Center;
+                sf.LineAlignment = this.ShowCreateNewFieldLabel ? StringAlignment.Far : StringAlignment.Center;
+
+                g.DrawString(label, font, brush, rect, sf);
+            }
+        }
+
+        private void OnPaintCreateNewFieldLabel(Graphics g)
+        {
+            if (Items.Count != 0 || !this.ShowCreateNewFieldLabel)
+                return;
+
+            Color linkColor = this.IsMouseOverCreateNewFieldLabel ? StiUX.HyperlinkMouseOver : StiUX.Hyperlink;
+
+            using (var sf = new StringFormat())
+            using (var font = StiElementConsts.DragDrop.Font.GetGdiFont())
+            using (var brush = new SolidBrush(linkColor))
+            using (var brushSecondary = new SolidBrush(StiElementConsts.DragDrop.Font.Color))
+            using (var penSecondary = new Pen(StiElementConsts.DragDrop.Font.Color))
+            {
+                sf.Alignment = StringAlignment.Center;
+                sf.LineAlignment = StringAlignment.Center;
+
+                // Calculate the rectangle for the "Or" text
+                var labelRect = this.GetDataDragDropLabelRect();
+                // The "or" separator is a 20 px strip centred on the vertical middle of the hint
+                // area.
+                var rctClickHere = new Rectangle(labelRect.X, labelRect.Y + labelRect.Height / 2 - StiScaleUI.I10, labelRect.Width, StiScaleUI.I20);
+
+                // Draw the "Or" text
+                int labelCenterX = rctClickHere.X + rctClickHere.Width / 2;
+                int labelCenterY = rctClickHere.Y + rctClickHere.Height / 2;
+
+                string label = Loc.GetEnum("StiFilterModeOr").ToLowerInvariant();
+                int labelWidth = (int)Math.Ceiling(g.MeasureString(label, font).Width) + StiScaleUI.I4;
+                var rectOr = new Rectangle(rctClickHere.X + (rctClickHere.Width - labelWidth) / 2, rctClickHere.Y, labelWidth, rctClickHere.Height);
+                g.DrawString(label, font, brushSecondary, rectOr, sf);
+
+                // Calculate line segment positions - to center
+                int leftLineEndX = Math.Max(labelCenterX - StiScaleUI.I(100), rctClickHere.X);
+                int rightLineStartX = Math.Min(labelCenterX + StiScaleUI.I(100), rctClickHere.Right);
+
+                // Draw line segments: left side | gap for "Or" text | right side
+                g.DrawLine(penSecondary, leftLineEndX, labelCenterY, rectOr.X, labelCenterY);
+                g.DrawLine(penSecondary, rectOr.Right, labelCenterY, rightLineStartX, labelCenterY);
+
+                // Draw the "Create new field" text
+                string label1, label2;
+                GetCreateNewFieldLabels(out label1, out label2);
+
+                var rectLabel1 = this.GetCreateNewFieldRect(StiHorAlignment.Left);
+                var rectLabel2 = this.GetCreateNewFieldRect(StiHorAlignment.Right);
+
+                sf.Alignment = StringAlignment.Near;
+                sf.FormatFlags |= StringFormatFlags.NoClip;
+                g.DrawString(label1, font, brush, rectLabel1, sf);
+                g.DrawString(label2, font, brushSecondary, rectLabel2, sf);
+            }
+        }
+
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            // The stock background is replaced by a border whose look depends on the item count
+            // and the drag-over state.
+            StiListBoxPainter.PaintBorder(e.Graphics, ClientRectangle, Items.Count, IsDragOverFromDictionary, false);
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            // Windows Forms passes -1 when there is no item to draw.
+            if (e.Index == -1) return;
+
+            var graphics = e.Graphics;
+            bool isSelected = SelectedIndex == e.Index;
+            bool isHotTracking = e.Index == hotTrackingIndex;
+
+            var back = StiControlPaint.GetItemBackground(isSelected, isHotTracking, IsCurrentlySelected);
+            var fore = StiControlPaint.GetItemForeground(isSelected, isHotTracking, IsCurrentlySelected);
+
+            var rect = e.Bounds;
+            rect.Inflate(-StiScaleUI.I2, -StiScaleUI.I1);
+            // The first row is moved down one pixel so its rounded background clears the top
+            // border.
+            if (e.Index == 0)
+            {
+                rect.Y++;
+                rect.Height--;
+            }
+
+            StiButtonHelper.DrawButtonBackground(graphics, rect, back, StiUX.DefaultItemCornerRadius);
+            const TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis;
+
+            // Leaves 24 scaled px for the icon, or a 4 px indent when images are off.
+            int imageWidth = (int)((AllowImage ? 24 : 4) * StiScaleUI.X);
+            rect.X += imageWidth;
+            rect.Width -= imageWidth;
+
+            var item = Items[e.Index] as StiDataFilterItem;
+            string text = item.ToString();
+            // Items with no text show a bracketed "data not defined" placeholder instead of an
+            // empty row.
+            if (string.IsNullOrWhiteSpace(text)) text = "[" + Loc.Get("Dashboard", "DataNotDefined") + "]";
+
+            TextRenderer.DrawText(graphics, text, Font, rect, fore, flags);
+
+            if (isHotTracking)
+            {
+                StiListBoxPainter.PaintCloseButton(e.Graphics, e.Bounds, e.Index == 0, IsCloseButtonOver);
+            }
+        }
+
+        private void OnPaintItems(Graphics g)
+        {
+            for (int index = 0; index < Items.Count; index++)
+            {
+                var rect = GetItemRectangle(index);
+                OnDrawItem(new DrawItemEventArgs(g, Font, rect, index, DrawItemState.Focus));
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+
+            Focus();
+            dragOrigin = e.Location;
+
+            // The link is hit-tested before the rows. GetCreateNewFieldRect is empty while items
+            // exist, so this never catches a click on a row.
+            if (this.GetCreateNewFieldRect(StiHorAlignment.Left).Contains(e.Location))
+            {
+                if (this.ShowCreateNewFieldLabel)
+                    this.InvokeCreateNewFieldLabelClicked();
+
+                return;
+            }
+
+            var item = GetItemAt(e.Location);
+            if (item == null) return;
+
+            // The close button is the strip of CloseButtonWidth at the right edge, left of the
+            // vertical scrollbar when one is shown. A press there deletes the row instead of
+            // selecting it.
+            if (GetLeftFrameOfCloseButton() < e.X && GetRightFrameOfCloseButton() > e.X)
+            {
+                BeginUpdate();
+
+                item.Text = item.Text; //for invoke...
+
+                StiDataFilterItem newItem = null;
+                // The neighbour to select is chosen before the removal, while NextItem and
+                // PrevItem still point at it. It is the next item if there is one, otherwise the
+                // previous. Deleting a row that is not selected clears the selection.
+                if (SelectedFilterItem == item)
+                {
+                    if (item.NextItem != null)
+                        newItem = item.NextItem;
+
+                    else if (item.PrevItem != null)
+                        newItem = item.PrevItem;
+                }
+
+                SelectedFilterItem = newItem;
+
+                Items.Remove(item);
+                EndUpdate();
+
+                // The deleted column is read from the removed item, which is still held here, so
+                // listeners learn which column went away.
+                ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateDeletingArgs(item?.Filter?.Path));
+            }
+            else
+            {
+                SelectedFilterItem = item;
+            }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+
+            IsDragOverFromDictionary = false;
+            // Releasing the mouse ends any drag state, so the next move can start a new drag.
+            isDragging = false;
+            Invalidate();
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+
+            IsCloseButtonOver = GetLeftFrameOfCloseButton() < e.X && e.X < GetRightFrameOfCloseButton();
+            this.IsMouseOverCreateNewFieldLabel = this.ShowCreateNewFieldLabel && this.GetCreateNewFieldRect(StiHorAlignment.Left).Contains(e.Location);
+
+            RefreshHotTracking();
+            if (AllowDragItems && !isDragging && e.Button == MouseButtons.Left && IsOutsideDragZone(e.Location) && SelectedItem != null)
+            {
+                isDragging = true;
+                DoDragDrop(SelectedItem, DragDropEffects.Copy);
+            }
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            IsCloseButtonOver = false;
+            IsMouseOverCreateNewFieldLabel = false;
+            RefreshHotTracking();
+        }
+
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            RefreshHotTracking();
+        }
+
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            base.OnDragDrop(e);
+
+            if (Designer == null)
+                return;
+
+            isDragging = false;
+            IsDragOverFromDictionary = false;
+
+            var dictControl = e.Data.GetData(typeof(StiDictionaryControl));
+            // A drop coming from the dictionary adds nothing here. Subscribers to ElementsDragDrop
+            // build the items.
+            if (dictControl != null && (StiDragDropColumnHelper.IsDataColumnOrVariableOrTableElementDragged(Designer) || StiDragDropColumnHelper.IsBusinessObjectDragged(Designer)))
+            {
+                // A data column dropped from the dictionary adds a rule on it.
+                var path = StiDragDropColumnHelper.GetDraggedDataColumnPath(Designer);
+                if (!string.IsNullOrEmpty(path))
+                {
+                    SelectedFilterItem = AddItem(new StiDataFilterRule(path, StiDataFilterCondition.EqualTo));
+                    ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
+                }
+
+                ElementsDragDrop?.Invoke(this, EventArgs.Empty);
+                return;
+            }
+
+            var filterItem = e.Data.GetData(typeof(StiDataFilterItem)) as StiDataFilterItem;
+            if (filterItem != null)
+            {
+                var itemCopy = SelectedFilterItem;
+
+                if (filterItem != itemCopy)
+                {
+                    BeginUpdate();
+
+                    // The selected row is the insert position. OnDragOver keeps the selection on
+                    // the row under the cursor during the drag.
+                    int index = itemCopy != null ? Items.IndexOf(itemCopy) : -1;
+
+                    var source = filterItem.List;
+                    // Holding Shift keeps the item in its source list, which makes a copy. Without
+                    // Shift the item is moved.
+                    if ((ModifierKeys & Keys.Shift) == 0)
+                        source.Items.Remove(filterItem);
+
+                    // A clone is inserted, so the source and this list never share one item
+                    // instance.
+                    var newItem = filterItem.Clone() as StiDataFilterItem;
+                    // When only one element is allowed, or nothing is selected, the dropped item
+                    // replaces the whole content.
+                    if (AllowMultipleElements && index != -1)
+                        InsertItem(index, newItem);
+
+                    else
+                    {
+                        Items.Clear();
+                        AddItem(newItem);
+                    }
+
+                    // Conversion is raised only for items that come from another list. Reordering
+                    // within this list keeps the item as it is.
+                    if (!ReferenceEquals(source, this))
+                        ElementsConverting?.Invoke(newItem, e);
+
+                    SelectedFilterItem = newItem;
+
+                    EndUpdate();
+
+                    ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
+                }
+            }
+        }
+
+        protected override void OnDragEnter(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+
+            if (Designer == null)
+                return;
+
+            var dictControl = e.Data.GetData(typeof(StiDictionaryControl));
+            if (dictControl != null && (StiDragDropColumnHelper.IsDataColumnOrVariableOrTableElementDragged(Designer) || StiDragDropColumnHelper.IsBusinessObjectDragged(Designer)))
+            {
+                e.Effect = DragDropEffects.Copy;
+                ElementsDragEnter?.Invoke(this, EventArgs.Empty);
+                IsDragOverFromDictionary = true;
+                return;
+            }
+
+            var filterItem = e.Data.GetData(typeof(StiDataFilterItem)) as StiDataFilterItem;
+            // An item dragged over its own list does not light up the drop border. It still gets
+            // the Copy effect below, so it can be dropped to reorder.
+            if (filterItem != null && !ReferenceEquals(filterItem.List, this))
+            {
+                e.Effect = DragDropEffects.Copy;
+                ElementsDragEnter?.Invoke(this, EventArgs.Empty);
+                IsDragOverFromDictionary = true;
+                return;
+            }
+
+            var valueItem = e.Data.GetData(typeof(StiDataFilterItem)) as StiDataFilterItem;
+            if (valueItem != null)
+            {
+                e.Effect = DragDropEffects.Copy;
+            }
+            else
+            {
+                e.Effect = DragDropEffects.None;
+            }
+        }
+
+        protected override void OnDragLeave(EventArgs e)
+        {
+            base.OnDragLeave(e);
+
+            isDragging = false;
+            // The field is set directly, and the repaint follows on the next line.
+            isDragOverFromDictionary = false;
+            Invalidate();
+        }
+
+        protected override void OnDragOver(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+
+            // Hovering during a drag moves the selection. This selection decides where OnDragDrop
+            // inserts the item.
+            var item = GetItemAt(PointToClient(Cursor.Position));
+            if (item != null)
+                SelectedFilterItem = item;
+        }
+        #endregion
+
+        #region Methods
+        private void ApplyCurrentlySelected()
+        {
+            // An empty list never claims the active state, so the others keep theirs.
+            if (Items.Count == 0) return;
+
+            // Only one list box in the editor shows the active selection colours. Every other
+            // StiDataFilterListBox under Editor is switched off before this one is switched
+            // on.
+            var allColorItems = GetAll(Editor, typeof(StiDataFilterListBox)).Where(c => c != this).Cast<StiDataFilterListBox>();
+            allColorItems.ToList().ForEach(c => c.IsCurrentlySelected = false);
+
+            IsCurrentlySelected = true;
+        }
+
+        public IEnumerable<Control> GetAll(Control control, Type type)
+        {
+            if (control == null)
+                return new List<Control>();
+
+            var controlList = control.Controls.Cast<Control>();
+
+            // Walks the whole control tree below the given control, listing descendants before
+            // direct children. The type match is exact, so subclasses are not returned. A null
+            // control yields an empty sequence.
+            return controlList.SelectMany(ctrl => GetAll(ctrl, type))
+                              .Concat(controlList)
+                              .Where(c => c.GetType() == type);
+        }
+
+        private bool IsOutsideDragZone(Point location)
+        {
+            int width = SystemInformation.DragSize.Width;
+            int height = SystemInformation.DragSize.Height;
+            // The dead zone is centred on the mouse-down point. With a DragSize of 4×4, a drag
+            // starts only once the mouse is more than about 2 px away on either axis.
+            Rectangle rectangle = new Rectangle(dragOrigin.X - width / 2, dragOrigin.Y - height / 2, width, height);
+
+            return !rectangle.Contains(location);
+        }
+
+        public void DeleteItem()
+        {
+            if (SelectedFilterItem == null) return;
+
+            BeginUpdate();
+
+            var deletingDataColumn = SelectedFilterItem?.Filter?.Path;
+
+            StiDataFilterItem newItem = null;
+            if (SelectedFilterItem.NextItem != null)
+                newItem = SelectedFilterItem.NextItem;
+
+            else if (SelectedFilterItem.PrevItem != null)
+                newItem = SelectedFilterItem.PrevItem;
+
+            Items.Remove(SelectedFilterItem);
+            SelectedFilterItem = newItem;
+            EndUpdate();
+
+            ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateDeletingArgs(deletingDataColumn));
+
+            Editor?.RefreshElementView();
+        }
+
+        public void Clear()
+        {
+            // Nothing is cleared while no item is selected.
+            if (SelectedFilterItem == null) return;
+
+            BeginUpdate();
+
+            Items.Clear();
+
+            EndUpdate();
+
+            ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateClearingAllArgs());
+
+            Editor?.RefreshElementView();
+        }
+
+        public void MoveItemUp()
+        {
+            try
+            {
+                BeginUpdate();
+
+                // Editor refreshes are held off while the item is removed and reinserted, so no
+                // intermediate state is shown.
+                if (Editor != null)
+                    Editor.LockRefresh = true;
+
+                int index = Items.IndexOf(SelectedFilterItem);
+
+                // The top item stays where it is.
+                if (index > 0)
+                {
+                    var item = SelectedFilterItem;
+
+                    Items.Remove(item);
+                    InsertItem(index - 1, item);
+
+                    SelectedFilterItem = item;
+                }
+
+                if (Editor != null)
+                    Editor.LockRefresh = false;
+
+                EndUpdate();
+
+                ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
+
+                Editor?.RefreshElementView();
+            }
+            catch
+            {
+            }
+        }
+
+        public void MoveItemDown()
+        {
+            try
+            {
+                BeginUpdate();
+
+                if (Editor != null)
+                    Editor.LockRefresh = true;
+
+                int index = Items.IndexOf(SelectedFilterItem);
+
+                // The bottom item stays where it is.
+                if (index < Items.Count - 1)
+                {
+                    var item = SelectedFilterItem;
+
+                    Items.Remove(item);
+                    InsertItem(index + 1, item);
+
+                    SelectedFilterItem = item;
+                }
+
+                if (Editor != null)
+                    Editor.LockRefresh = false;
+
+                EndUpdate();
+                ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
+
+                Editor.RefreshElementView();
+            }
+            catch
+            {
+            }
+        }
+
+        private void InvalidateCloseButton()
+        {
+            var rect = new Rectangle(
+                Width - StiListBoxPainter.CloseButtonWidth - 1,
+                1,
+                StiListBoxPainter.CloseButtonWidth,
+                Height - 2);
+
+            if (IsVerticalScrollBarVisible)
+                rect.X -= SystemInformation.VerticalScrollBarWidth;
+
+            Invalidate(rect);
+        }
+
+        public int GetItemIndexAt(Point p)
+        {
+            // The hit test uses the current cursor position, converted to client coordinates.
+            var local = PointToClient(Cursor.Position);
+            return IndexFromPoint(local);
+        }
+
+        public StiDataFilterItem GetItemAt(Point p)
+        {
+            int index = GetItemIndexAt(p);
+            if (index < 0 || index >= Items.Count) return null;
+
+            return Items[index] as StiDataFilterItem;
+        }
+
+        public StiDataFilterItem GetItemAtMouse()
+        {
+            return GetItemAt(PointToClient(Cursor.Position));
+        }
+
+        public List<StiDataFilterItem> ToItems()
+        {
+            return Items.Cast<StiDataFilterItem>().ToList();
+        }
+
+        public void SetSelectedText(string text)
+        {
+            if (SelectedFilterItem == null) return;
+
+            SelectedFilterItem.Text = text;
+            InvalidateItem(SelectedIndex);
+        }
+
+        public StiDataFilterItem FirstItem()
+        {
+            return Items.Cast<StiDataFilterItem>().FirstOrDefault();
+        }
+
+        public StiDataFilterItem LastItem()
+        {
+            return Items.Cast<StiDataFilterItem>().LastOrDefault();
+        }
+
+        private void RefreshHotTracking()
+        {
+            var local = PointToClient(Cursor.Position);
+            int index = IndexFromPoint(local);
+
+            if (hotTrackingIndex == index) return;
+
+            int oldHotTracking = hotTrackingIndex;
+            hotTrackingIndex = index;
+            InvalidateItem(oldHotTracking);
+            InvalidateItem(hotTrackingIndex);
+        }
+
+        private void InvalidateItem(int index)
+        {
+            // Both -1 and indexes past the end are ignored, so stale hot-tracking or selection
+            // indexes can be passed after a removal.
+            if (index == -1 || index >= Items.Count) return;
+
+            Invalidate(GetItemRectangle(index));
+        }
+
+        public void InsertItem(int index, StiDataFilterItem item)
+        {
+            // Every item records its owning list. Drag and drop relies on this to find the source
+            // and to tell same-list moves apart.
+            item.List = this;
+            Items.Insert(index, item);
+        }
+
+        public void AddItems(IEnumerable<StiDataFilterRule> filters)
+        {
+            if (filters == null)
+                return;
+
+            foreach (var filter in filters)
+            {
+                AddItem(filter);
+            }
+        }
+
+        public StiDataFilterItem AddItem(StiDataFilterRule filter)
+        {
+            if (filter == null) return null;
+
+            var item = new StiDataFilterItem(filter.Path, filter);
+            AddItem(item);
+
+            return item;
+        }
+
+        public void AddItem(StiDataFilterItem item)
+        {
+            item.List = this;
+            Items.Add(item);
+        }
+
+        public void SelectFirstItem()
+        {
+            SelectedFilterItem = FirstItem();
+        }
+
+        private int GetRightFrameOfCloseButton()
+        {
+            return Width - (IsVerticalScrollBarVisible ? SystemInformation.VerticalScrollBarWidth : 0);
+        }
+
+        private int GetLeftFrameOfCloseButton()
+        {
+            return Width - StiListBoxPainter.CloseButtonWidth - (IsVerticalScrollBarVisible ? SystemInformation.VerticalScrollBarWidth : 0);
+        }
+
+        private Rectangle GetDataDragDropLabelRect()
+        {
+            var rect = new Rectangle(0, 0, Width, Height);
+            rect.Inflate(-StiScaleUI.I10, -StiScaleUI.I10);
+
+            return rect;
+        }
+
+        private void InvalidateCreateNewField()
+        {
+            this.Invalidate(this.GetCreateNewFieldRect(StiHorAlignment.Left));
+        }
+
+        private Rectangle GetCreateNewFieldRect(StiHorAlignment alignment)
+        {
+            if (Items.Count != 0 || !this.ShowCreateNewFieldLabel)
+                return Rectangle.Empty;
+
+            using (var font = StiElementConsts.DragDrop.Font.GetGdiFont())
+            {
+                var rectClickHere = this.GetDataDragDropLabelRect();
+                // The link row starts 6 scaled px below the middle. Painting and hit-testing both
+                // use this method, so the clickable area matches the drawn text.
+                rectClickHere = new Rectangle(rectClickHere.X, rectClickHere.Y + rectClickHere.Height / 2 + StiScaleUI.I6, rectClickHere.Width, StiScaleUI.I20);
+
+                string label1, label2;
+                GetCreateNewFieldLabels(out label1, out label2);
+
+                int labelWidth1 = this.MeasureLabelWidth(label1, font);
+                int labelWidth2 = this.MeasureLabelWidth(label2, font);
+                int totalLabelWidth = labelWidth1 + labelWidth2;
+                // Both labels are centred as one run. Max(0, …) keeps the start inside the area
+                // when the text is wider than it.
+                int startX = rectClickHere.X + Math.Max(0, (rectClickHere.Width - totalLabelWidth) / 2);
+
+                var rectLabel1 = new Rectangle(startX, rectClickHere.Y, labelWidth1 + StiScaleUI.I2, rectClickHere.Height);
+                // The right label starts exactly where the left one ends. Only the left part is
+                // the clickable link.
+                var rectLabel2 = new Rectangle(startX + labelWidth1, rectClickHere.Y, labelWidth2 + StiScaleUI.I2, rectClickHere.Height);
+
+                return alignment == StiHorAlignment.Left ? rectLabel1 : rectLabel2;
+            }
+        }
+
+        private int MeasureLabelWidth(string text, Font font)
+        {
+            if (string.IsNullOrEmpty(text))
+                return 0;
+
+            using (var graphics = this.CreateGraphics())
+            {
+                var size = graphics.MeasureString(text, font);
+                return (int)Math.Ceiling(size.Width);
+            }
+        }
+
+        private static void GetCreateNewFieldLabels(out string labelLeft, out string labelRight)
+        {
+            labelLeft = StiLocalization.Get("FormDictionaryDesigner", "ClickHere") + ", ";
+            labelRight = Loc.GetReport("ClickHereToCreateNewField");
+        }
+        
+        internal void InvokeCreateNewFieldLabelClicked()
+        {
+            this.CreateNewFieldLabelClicked?.Invoke(this, EventArgs.Empty);
+        }
+        #endregion
+
+        public StiDataFilterListBox()
+        {
+            // Drops are needed for both dictionary columns and items from other lists.
+            AllowDrop = true;
+        }
+    }
+}

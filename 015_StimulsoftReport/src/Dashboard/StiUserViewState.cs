@@ -9,6 +9,11 @@ namespace Stimulsoft.Report.Dashboard
         public string Key { get; set; }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// The kind of the series the chart showed in this view state (the viewers' view state buttons show its icon).
+        /// </summary>
+        public StiChartSeriesType SeriesType { get; set; }
         #endregion
     }
 }

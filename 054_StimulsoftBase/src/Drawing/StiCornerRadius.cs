@@ -79,6 +79,20 @@ namespace Stimulsoft.Base.Drawing
             return TopLeft.GetHashCode() ^ TopRight.GetHashCode() ^ BottomRight.GetHashCode() ^ BottomLeft.GetHashCode();
         }
 
+        /// <summary>
+        /// A code of the four radii in their order, for the caches of painted shapes.
+        /// </summary>
+        public int GetUniqueCode()
+        {
+            unchecked
+            {
+                var code = TopLeft.GetHashCode();
+                code = code * 397 ^ TopRight.GetHashCode();
+                code = code * 397 ^ BottomRight.GetHashCode();
+                return code * 397 ^ BottomLeft.GetHashCode();
+            }
+        }
+
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", TopLeft, TopRight, BottomRight, BottomLeft);

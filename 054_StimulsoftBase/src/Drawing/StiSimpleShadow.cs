@@ -56,6 +56,22 @@ namespace Stimulsoft.Base.Drawing
         {
             return Color.GetHashCode() ^ Location.GetHashCode() ^ Size.GetHashCode() ^ Visible.GetHashCode();
         }
+
+        /// <summary>
+        /// A code of all the shadow's values, for the caches of painted shadows: shadows that differ in any value get
+        /// different codes (where the hash code's plain XOR can give two of them the same).
+        /// </summary>
+        public int GetUniqueCode()
+        {
+            unchecked
+            {
+                var code = Color.ToArgb();
+                code = code * 397 ^ Location.X;
+                code = code * 397 ^ Location.Y;
+                code = code * 397 ^ Size;
+                return code * 397 ^ (Visible ? 1 : 0);
+            }
+        }
         #endregion
 
         #region Constructors

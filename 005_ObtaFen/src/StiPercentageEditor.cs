@@ -27,13 +27,13 @@ namespace ObtaFen
             this.locked = true;
 
             // Each override flag is read as a bit of State; any set bit turns its checkbox on.
-            this.checkDecimalDigits.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits) > 0;
-            this.checkDecimalSeparator.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator) > 0;
-            this.checkGroupSeparator.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator) > 0;
-            this.checkGroupSize.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSize) > 0;
-            this.checkNegativePattern.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.NegativePattern) > 0;
-            this.checkPercentageSymbol.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.PercentageSymbol) > 0;
-            this.checkPositivePattern.IsChecked = (service.State & Stimulsoft.Report.Components.StiTextFormatState.PositivePattern) > 0;
+            this.checkDecimalDigits.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits) > 0;
+            this.checkDecimalSeparator.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator) > 0;
+            this.checkGroupSeparator.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator) > 0;
+            this.checkGroupSize.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize) > 0;
+            this.checkNegativePattern.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern) > 0;
+            this.checkPercentageSymbol.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PercentageSymbol) > 0;
+            this.checkPositivePattern.IsChecked = (service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PositivePattern) > 0;
 
             this.checkBoxUseGroupSeparator.IsChecked = service.UseGroupSeparator;
             this.checkBoxUseLocalSetting.IsChecked = service.UseLocalSetting;
@@ -213,15 +213,15 @@ namespace ObtaFen
             // its bit; skipped while locked so loading keeps the stored State.
             if (!this.locked)
             {
-                Stimulsoft.Report.Components.StiTextFormatState state = Stimulsoft.Report.Components.StiTextFormatState.None;
+                Stimulsoft.Report.Components.TextFormats.StiTextFormatState state = Stimulsoft.Report.Components.TextFormats.StiTextFormatState.None;
 
-                if (this.checkDecimalDigits.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits; }
-                if (this.checkDecimalSeparator.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator; }
-                if (this.checkGroupSeparator.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator; }
-                if (this.checkGroupSize.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.GroupSize; }
-                if (this.checkNegativePattern.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.NegativePattern; }
-                if (this.checkPositivePattern.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.PositivePattern; }
-                if (this.checkPercentageSymbol.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.StiTextFormatState.PercentageSymbol; }
+                if (this.checkDecimalDigits.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits; }
+                if (this.checkDecimalSeparator.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator; }
+                if (this.checkGroupSeparator.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator; }
+                if (this.checkGroupSize.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize; }
+                if (this.checkNegativePattern.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern; }
+                if (this.checkPositivePattern.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PositivePattern; }
+                if (this.checkPercentageSymbol.IsChecked.GetValueOrDefault()) { state |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PercentageSymbol; }
 
                 this.service.State = state;
             }

@@ -12,6 +12,8 @@ using SystemDrawing = System.Drawing;
 using SystemWindowsMedia = System.Windows.Media;
 using System.ComponentModel;
 
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+
 namespace Stimulsoft.Report.WpfDesign
 {
     [DesignTimeVisible(false)]

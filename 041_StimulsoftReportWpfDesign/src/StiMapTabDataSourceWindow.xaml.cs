@@ -21,6 +21,8 @@ using Image = System.Windows.Controls.Image;
 
 #endregion
 
+using DropDownButtonWithBorder = Stimulsoft.Report.Wpf.ControlsV2.DropDownButtonWithBorder;
+
 namespace Stimulsoft.Report.WpfDesign
 {
     public partial class StiMapTabDataSourceWindow : Window

@@ -10,6 +10,8 @@ using System.Windows.Media;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf;
 
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+
 namespace Stimulsoft.Report.WpfDesign
 {
 	/// <summary>

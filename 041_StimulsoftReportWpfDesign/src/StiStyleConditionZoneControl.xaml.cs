@@ -182,13 +182,13 @@ namespace Stimulsoft.Report.WpfDesign
                     text.Append(", " + StiLocalization.Get("PropertyEnum", "ContentAlignmentBottomRight"));
                 if ((this.location & StiStyleLocation.Left) > 0)
                     text.Append(", " + StiLocalization.Get("PropertyEnum", "HorizontalAlignmentLeft"));
-                if ((this.location & StiStyleLocation.CenterHorizontally) > 0)
+                if ((this.location & StiStyleLocation.CenterHorizontal) > 0)
                     text.Append(", " + StiLocalization.Get("Toolbars", "CenterHorizontally"));
                 if ((this.location & StiStyleLocation.Right) > 0)
                     text.Append(", " + StiLocalization.Get("PropertyEnum", "HorizontalAlignmentRight"));
                 if ((this.location & StiStyleLocation.Top) > 0)
                     text.Append(", " + StiLocalization.Get("PropertyEnum", "StiVertAlignmentTop"));
-                if ((this.location & StiStyleLocation.CenterVertically) > 0)
+                if ((this.location & StiStyleLocation.CenterVertical) > 0)
                     text.Append(", " + StiLocalization.Get("Toolbars", "CenterVertically"));
                 if ((this.location & StiStyleLocation.Bottom) > 0)
                     text.Append(", " + StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom"));
@@ -364,7 +364,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void buttonLocation_Checked(object sender, RoutedEventArgs e)
         {
-            this.Location = StiStyleLocation.Undefined;
+            this.Location = StiStyleLocation.None;
             foreach (object obj in this.menuLocation.Children)
             {
                 if (obj is MenuItem)
@@ -646,7 +646,7 @@ namespace Stimulsoft.Report.WpfDesign
             }; 
             this.buttonLocationRemoveAll.Click += (a, b) =>
             {
-                this.Location = StiStyleLocation.Undefined;
+                this.Location = StiStyleLocation.None;
                 foreach (object obj in this.menuLocation.Children)
                 {
                     if (obj is MenuItem)
@@ -697,8 +697,8 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonItemLeft.IsChecked = (this.location & StiStyleLocation.Left) > 0;
 
             this.buttonItemCenterHorizontally.Header = StiLocalization.Get("Toolbars", "CenterHorizontally");
-            this.buttonItemCenterHorizontally.Tag = StiStyleLocation.CenterHorizontally;
-            this.buttonItemCenterHorizontally.IsChecked = (this.location & StiStyleLocation.CenterHorizontally) > 0;
+            this.buttonItemCenterHorizontally.Tag = StiStyleLocation.CenterHorizontal;
+            this.buttonItemCenterHorizontally.IsChecked = (this.location & StiStyleLocation.CenterHorizontal) > 0;
 
             this.buttonItemRight.Header = StiLocalization.Get("PropertyEnum", "HorizontalAlignmentRight");
             this.buttonItemRight.Tag = StiStyleLocation.Right;
@@ -709,8 +709,8 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonItemTop.IsChecked = (this.location & StiStyleLocation.Top) > 0;
 
             this.buttonItemCenterVertically.Header = StiLocalization.Get("Toolbars", "CenterVertically");
-            this.buttonItemCenterVertically.Tag = StiStyleLocation.CenterVertically;
-            this.buttonItemCenterVertically.IsChecked = (this.location & StiStyleLocation.CenterVertically) > 0;
+            this.buttonItemCenterVertically.Tag = StiStyleLocation.CenterVertical;
+            this.buttonItemCenterVertically.IsChecked = (this.location & StiStyleLocation.CenterVertical) > 0;
 
             this.buttonItemBottom.Header = StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom");
             this.buttonItemBottom.Tag = StiStyleLocation.Bottom;

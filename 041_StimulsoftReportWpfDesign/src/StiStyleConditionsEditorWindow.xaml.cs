@@ -8,6 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+
 namespace Stimulsoft.Report.WpfDesign
 {
     /// <summary>

@@ -22,5 +22,10 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
+
+        /// <summary>
+        /// Gets or sets the page of the help that the window's help button opens.
+        /// </summary>
+        public string HelpUrl { get; set; }
     }
 }

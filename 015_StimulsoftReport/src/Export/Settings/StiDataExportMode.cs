@@ -11,6 +11,7 @@ namespace Stimulsoft.Report.Export
     {
         Data = 1,
         Headers = 2,
+        DataAndHeaders = 3,
         Footers = 4,
         HeadersFooters = 6,
         DataAndHeadersFooters = 7,

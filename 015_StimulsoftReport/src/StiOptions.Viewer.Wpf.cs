@@ -51,8 +51,6 @@ namespace Stimulsoft.Report
 
                     public static bool ShowData { get; set; } = true;
 
-                    public static bool ShowJson { get; set; } = true;
-
                     public static bool ShowExcelBiff { get; set; } = true;
 
                     public static bool ShowHtml5 { get; set; } = true;

@@ -262,5 +262,36 @@ namespace Stimulsoft.Dashboard.Tests
             indicator.Target = new StiTargetIndicatorMeter("Max(Sales.Plan)", "Plan");
             Assert.True(CountPixels(positive) > 20 && CountPixels(negative) == 0);
         }
+
+        [Fact]
+        public void NumberBoxIsDrawnWithItsValue()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var numberBox = new Stimulsoft.Dashboard.Components.NumberBox.StiNumberBoxElement
+            {
+                Name = "NumberBox1", Left = 0, Top = 0, Width = 5, Height = 1, InitialValue = "20"
+            };
+            numberBox.ValueMeter = new Stimulsoft.Dashboard.Components.NumberBox.StiValueNumberBoxMeter("Sales.Amount", "Amount");
+            dashboard.Components.Add(numberBox);
+
+            var rect = numberBox.GetPaintRectangle();
+            using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    g.Clear(System.Drawing.Color.White);
+                    Stimulsoft.Report.Painters.StiPainter.GetPainter(numberBox.GetType(), Stimulsoft.Base.StiGuiMode.Gdi)
+                        .Paint(numberBox, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                }
+
+                // The value is written in dark ink in the box.
+                var dark = 0;
+                for (var x = 0; x < bitmap.Width; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
+                Assert.True(dark > 20, $"{dark} dark pixels");
+            }
+        }
     }
 }

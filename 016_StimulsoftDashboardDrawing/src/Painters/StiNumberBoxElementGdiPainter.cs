@@ -63,8 +63,10 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
             else
             {
+                // The value keeps clear of the button, a square of the box's height at its right end.
+                var buttonSize = System.Math.Min(rect.Height, 24 * scale);
                 var text = value is decimal number ? FormatValue(element, number) : null;
-                PaintValue(g, rect, element, text, scale);
+                PaintValue(g, new RectangleF(rect.X, rect.Y, rect.Width - buttonSize, rect.Height), element, text, scale);
                 PaintButton(g, rect, element, scale, true);
             }
         }

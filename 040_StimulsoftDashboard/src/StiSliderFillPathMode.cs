@@ -24,6 +24,8 @@ namespace Stimulsoft.Dashboard
         ToSelection = Between,
         Middle = Between,
         Target = Right,
-        Center = NotBetween
+        Center = NotBetween,
+        WithFill = Between,
+        WithoutFill = None
     }
 }

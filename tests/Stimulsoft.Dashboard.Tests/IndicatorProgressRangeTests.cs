@@ -293,5 +293,33 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(dark > 20, $"{dark} dark pixels");
             }
         }
+
+        [Fact]
+        public void DatePickerIsDrawnWithTheDateOfItsFilter()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var datePicker = new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement { Name = "DatePicker1", Left = 0, Top = 0, Width = 6, Height = 1 };
+            datePicker.UserFilters.Add(new StiDataFilterRule { Condition = StiDataFilterCondition.EqualTo, Value = "01/15/2024" });
+            dashboard.Components.Add(datePicker);
+
+            var rect = datePicker.GetPaintRectangle();
+            using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    g.Clear(System.Drawing.Color.White);
+                    Stimulsoft.Report.Painters.StiPainter.GetPainter(datePicker.GetType(), Stimulsoft.Base.StiGuiMode.Gdi)
+                        .Paint(datePicker, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                }
+
+                // The date is written in dark ink at the left of the box, before its button.
+                var dark = 0;
+                for (var x = 0; x < bitmap.Width / 2; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
+                Assert.True(dark > 20, $"{dark} dark pixels");
+            }
+        }
     }
 }

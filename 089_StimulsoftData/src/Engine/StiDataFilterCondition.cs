@@ -33,6 +33,9 @@ namespace Stimulsoft.Data.Engine
         Custom,
         /// <summary>The rule that names the element that filters (its ElementKey), with no condition of its own.</summary>
         Is_FilterElement,
-        Equals = EqualTo
+        Equals = EqualTo,
+        // The names other versions give to the filter that lets no row through (a control where nothing is picked).
+        IsFalse = IsAlwaysFalse,
+        Nothing = IsAlwaysFalse
     }
 }

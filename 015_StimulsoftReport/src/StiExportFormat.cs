@@ -45,6 +45,7 @@ namespace Stimulsoft.Report
         Word = 40,
         PowerPoint = 41,
         Data = 42,
+        DashboardSvg = 43,
         Document = 1000
     }
 }

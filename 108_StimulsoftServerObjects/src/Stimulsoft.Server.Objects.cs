@@ -818,7 +818,8 @@ namespace Stimulsoft.Server.Objects
         Azure,
         Web,
         System,
-        Unknown
+        Unknown,
+        Client
     }
 }
 

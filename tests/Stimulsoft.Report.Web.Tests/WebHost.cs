@@ -56,7 +56,6 @@ namespace Stimulsoft.Report.Web.Tests
                     $"<add verb=\"*\" path=\"designer.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobiledesigner.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileDesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
-                    $"<add verb=\"*\" path=\"navigator.axd\" type=\"Stimulsoft.Report.Web.Tests.NavigatorClientPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 

@@ -819,7 +819,8 @@ namespace Stimulsoft.Server.Objects
         Azure,
         Web,
         System,
-        Unknown
+        Unknown,
+        Client
     }
 }
 

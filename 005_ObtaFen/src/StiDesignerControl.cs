@@ -32,6 +32,12 @@ namespace ObtaFen
         #region Properties.Static
         /// <summary>The pen brush of page borders and cut lines.</summary>
         public static Brush GlobalStokeBrush { get; set; } = Brushes.Gray;
+
+        /// <summary>The brush of the selection marks and of the table lines of the page view.</summary>
+        public static SolidColorBrush GlobalSelectionBrush { get; set; } = Brushes.DodgerBlue;
+
+        /// <summary>The pen brush of the frame round the selected components.</summary>
+        public static Brush GlobalSelectionStokeBrush { get; set; } = Brushes.DimGray;
         #endregion
 
         #region Properties

@@ -41,7 +41,7 @@ namespace ObtaFen.Controls
             if (CurrentPage.Brush is StiSolidBrush && ((StiSolidBrush)CurrentPage.Brush).Color == System.Drawing.Color.Transparent)
                 StiWpfDrawing.DrawRectangle(dc, System.Windows.Media.Brushes.White, new Pen(borderBrush, this.BorderSize), rect);
             else
-                StiWpfDrawing.DrawRectangle(dc, StiBrushHelper.BrushToWpfBrush(CurrentPage.Brush), new Pen(borderBrush, this.BorderSize), rect);
+                StiWpfDrawing.DrawRectangle(dc, Stimulsoft.Report.Wpf.StiBrushHelper.BrushToWpfBrush(CurrentPage.Brush), new Pen(borderBrush, this.BorderSize), rect);
 
         }
 	}

@@ -1,3 +1,4 @@
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Helpers;

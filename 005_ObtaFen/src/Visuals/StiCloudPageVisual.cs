@@ -120,7 +120,7 @@ namespace ObtaFen.Visuals
                 // visible on the canvas.
                 var pageBrush = page.Brush is StiSolidBrush && ((StiSolidBrush)page.Brush).Color.A == 0 ?
                     Brushes.White : 
-                    StiBrushHelper.BrushToWpfBrush(page.Brush);
+                    Stimulsoft.Report.Wpf.StiBrushHelper.BrushToWpfBrush(page.Brush);
 
                 StiWpfDrawing.DrawRectangle(dc, pageBrush, new Pen(StiDesignerControl.GlobalStokeBrush, BorderSize), rect);
 

@@ -1,3 +1,4 @@
+using StiWpfDrawing = Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls.Primitives;

@@ -24,11 +24,11 @@ namespace ObtaFen.Visuals
                 // The fill alpha is 50 of 255, so the items stay visible through it.
                 fillColor.A = 50;
 
-                Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, new SolidColorBrush(fillColor),
+                Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, new SolidColorBrush(fillColor),
                       new Pen(new SolidColorBrush(System.Windows.Media.Colors.White), 4), rect);
             }
 
-            Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, null,
+            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(dc, null,
              new Pen(StiDesignerControl.GlobalSelectionBrush, 2), rect);
         }
     }

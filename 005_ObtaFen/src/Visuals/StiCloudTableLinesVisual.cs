@@ -51,7 +51,7 @@ namespace ObtaFen.Visuals
                 // NaN positions are skipped because a line cannot be placed there.
                 if (!double.IsNaN(x))
                 {
-                    Stimulsoft.Report.Wpf.StiWpfDrawing.DrawLine(dc, pen,
+                    Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawLine(dc, pen,
                         new System.Windows.Point(x, rectangle.Y),
                             new System.Windows.Point(x, rectangle.Bottom));
                 }
@@ -61,7 +61,7 @@ namespace ObtaFen.Visuals
             {
                 if (!double.IsNaN(y))
                 {
-                    Stimulsoft.Report.Wpf.StiWpfDrawing.DrawLine(dc, pen,
+                    Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawLine(dc, pen,
                         new System.Windows.Point(rectangle.X, y),
                             new System.Windows.Point(rectangle.Right, y));
                 }

@@ -98,5 +98,22 @@ namespace Stimulsoft.Base.Drawing
         /// A click on the square of a page footer band docked to the bottom of the page.
         /// </summary>
         ClickOnPageFooterBandSquare = 19,
+
+        /// <summary>
+        /// The V2 designer's actions: moving the selection, changing it, resizing by a side or a corner,
+        /// changing the height of a table row or the width of a table column.
+        /// </summary>
+        MoveSelection = 20,
+        ChangeSelection = 21,
+        ResizeLeft = 22,
+        ResizeRight = 23,
+        ResizeTop = 24,
+        ResizeBottom = 25,
+        ResizeTopLeft = 26,
+        ResizeTopRight = 27,
+        ResizeBottomLeft = 28,
+        ResizeBottomRight = 29,
+        ChangeRowHeight = 30,
+        ChangeColumnWidth = 31,
     }
 }

@@ -19,17 +19,9 @@ namespace ObtaFen
         #region Properties.Services
         public StiCloudBuilder Builder { get; private set; }
 
-        public StiCloudPageView PageView { get; private set; }
-
-        public StiCloudPageViewControl PageViewControl { get; private set; }
-
-        public StiCloudSelectToolService SelectToolService { get; private set; }
-
         public StiCreateToolService CreateTool { get; private set; }
 
         public StiCloudStyleToolService StyleToolService { get; private set; }
-
-        public StiCloudToolService CurrentTool { get; set; }
 
         public StiCloudReportTreePanelService ReportTreePanelService { get; private set; }
 
@@ -63,17 +55,12 @@ namespace ObtaFen
         /// <summary>Makes the services and hands each the control (called once, from the constructor).</summary>
         partial void InitServices()
         {
-            this.PageViewControl = new StiCloudPageViewControl(this);
-            this.PageView = new StiCloudPageView(this);
             this.Builder = new StiCloudBuilder(this);
 
-            this.SelectToolService = new StiCloudSelectToolService();
-            this.SelectToolService.Init(this);
             this.CreateTool = new StiCreateToolService();
             this.CreateTool.Init(this);
             this.StyleToolService = new StiCloudStyleToolService();
             this.StyleToolService.Init(this);
-            this.CurrentTool = this.SelectToolService;
 
             this.ReportTreePanelService = new StiCloudReportTreePanelService();
             this.ReportTreePanelService.Init(this);
@@ -83,23 +70,12 @@ namespace ObtaFen
             this.ToolboxToolbarService.Init(this);
             this.ToolboxStandardToolbarService = new StiCloudToolboxStandardToolbarService();
             this.ToolboxStandardToolbarService.Init(this);
-
-            this.presenterPageView.Content = this.PageViewControl;
-        }
-
-        partial void RedrawViews()
-        {
-            if (this.PageViewControl == null || this.report == null) return;
-            Visuals.StiVisualUpdater.Update(this);
         }
 
         partial void OnReportSet()
         {
             this.Builder?.BuildReport();
         }
-
-        /// <summary>The page the page view shows.</summary>
-        public StiPage GetCurrentPageViewPage() => this.PageViewControl?.Page ?? this.report?.GetCurrentPage();
 
         /// <summary>The context tools that apply to the component (its top panel buttons and menu items).</summary>
         public List<StiCloudCTService> GetComponentsContextServices(StiComponent component)

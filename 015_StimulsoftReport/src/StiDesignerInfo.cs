@@ -143,6 +143,12 @@ namespace Stimulsoft.Report
         public bool IsTableMode { get; set; }
 
         /// <summary>
+        /// Gets or sets the action the designer's select tool performs now (moving, resizing, selecting).
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Base.Drawing.StiAction CurrentAction { get; set; }
+
+        /// <summary>
         /// Gets or sets whether components are drawn as in the designer even outside it.
         /// </summary>
         [Browsable(false)]

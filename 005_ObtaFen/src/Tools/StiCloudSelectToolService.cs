@@ -53,7 +53,7 @@ namespace ObtaFen.Tools
         internal bool IsCreatingComponent = false;
         internal bool IsShiftMode = false;
         private bool selectedInsideContainer = false;
-        private bool requereUpdateSelectedObjects = false;
+        internal bool requereUpdateSelectedObjects = false;
         private System.Drawing.Rectangle oldRect = System.Drawing.Rectangle.Empty;
         internal RectangleD oldSelectedRect = RectangleD.Empty;
         private bool copyCheck = false;

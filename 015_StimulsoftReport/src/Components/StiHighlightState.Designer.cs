@@ -14,7 +14,8 @@ namespace Stimulsoft.Report.Components
         Changed = 7,
         OnOtherPageSelected = 8,
         Editor = 9,
-        Focused = 10
+        Focused = 10,
+        Hover = 11
         #endregion
     }
 }

@@ -354,6 +354,55 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Returns the component under the point as the designer's page view finds it (the point in the
+        /// coordinates of the container, in the report unit): the deepest one, but inside a table its
+        /// cells only with includeTableCells; without, the table itself, whose cells the select tool
+        /// then takes in table mode.
+        /// </summary>
+        public StiComponent GetComponentInControl(double x, double y, bool includeTableCells, StiGuiMode guiMode)
+        {
+            for (var index = this.Components.Count - 1; index >= 0; index--)
+            {
+                var comp = this.Components[index];
+                var rect = comp.ClientRectangle;
+                if (x < rect.Left || x > rect.Right || y < rect.Top || y > rect.Bottom) continue;
+
+                if (comp is Table.StiTable && !includeTableCells)
+                    return comp;
+
+                if (comp is StiContainer cont)
+                    return cont.GetComponentInControl(x - rect.Left, y - rect.Top, includeTableCells, guiMode) ?? cont;
+
+                return comp;
+            }
+            return null;
+        }
+
+        /// <summary>Returns the first selected component of the container, its children searched in order (null when none is).</summary>
+        public StiComponent GetFirstSelectableCompanent()
+        {
+            var comps = GetSelectedComponents();
+            return comps.Count > 0 ? comps[0] : null;
+        }
+
+        /// <summary>
+        /// Returns the rectangle round the selected components, relative to the page, in the report unit
+        /// (empty when none is selected).
+        /// </summary>
+        public RectangleD GetSelectedRectangleWithChilds()
+        {
+            var result = RectangleD.Empty;
+            var first = true;
+            foreach (StiComponent comp in GetSelectedComponentsWithChilds())
+            {
+                var rect = comp.ComponentToPage(comp.ClientRectangle);
+                result = first ? rect : RectangleD.Union(result, rect);
+                first = false;
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Returns the region in which the docked components of the container are placed, in the
         /// coordinates of the container.
         /// </summary>

@@ -617,7 +617,7 @@ namespace ObtaFen.Native
             if (this.nativeViewerWindow != null && this.designerControl.Report != null)
             {
                 // The slider holds a percentage and report zoom is a factor, so 150 becomes 1.5.
-                this.designerControl.Report.Info.Zoom = designerControl.ZoomToolbarService.sliderZoom.Value / 100;
+                this.designerControl.Report.Info.Zoom = designerControl.ZoomToolbarService.SliderZoom.Value / 100;
                 this.nativeViewerWindow = null;
             }
         }

@@ -523,7 +523,7 @@ namespace ObtaFen.Tools
                 }
             }
 
-            if (StiDimensionLinesHelper.IsAllowLocationDimensionLine(this.Report.Info.CurrentAction))
+            if (StiCloudDimensionLinesHelper.IsAllowLocationDimensionLine(this.Report.Info.CurrentAction))
             {
                 // Location dimension lines need 50 px to the left and 16 px above.
                 rectScreen.X -= 50;

@@ -763,6 +763,16 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Returns the rectangle of a selected component moved and sized by the page's offset (the
+        /// designer's drag of the selection, OffsetRectangle); a component not selected keeps its rectangle.
+        /// </summary>
+        public static RectangleD DoOffsetRect(StiComponent comp, RectangleD rect, RectangleD offset)
+        {
+            if (comp == null || !comp.IsSelected) return rect;
+            return new RectangleD(rect.X + offset.X, rect.Y + offset.Y, rect.Width + offset.Width, rect.Height + offset.Height);
+        }
+
+        /// <summary>
         /// Returns the rectangle of the component relative to its page, in the report unit.
         /// </summary>
         public RectangleD ComponentToPage(RectangleD rect)

@@ -378,6 +378,22 @@ namespace Stimulsoft.Report.Components
             return null;
         }
 
+        /// <summary>
+        /// Makes the rectangles of the container's components (and of theirs) normal again after a resize
+        /// dragged a side past the opposite one: no negative width or height.
+        /// </summary>
+        public void Normalize()
+        {
+            foreach (StiComponent comp in this.Components)
+            {
+                var rect = comp.ClientRectangle;
+                if (rect.Width < 0 || rect.Height < 0)
+                    comp.ClientRectangle = rect.Normalize();
+
+                (comp as StiContainer)?.Normalize();
+            }
+        }
+
         /// <summary>Returns the first selected component of the container, its children searched in order (null when none is).</summary>
         public StiComponent GetFirstSelectableCompanent()
         {

@@ -394,6 +394,19 @@ namespace Stimulsoft.Report.Components
             }
         }
 
+        /// <summary>
+        /// Returns the first selected component docked in its container (its DockStyle not None, as bands
+        /// are): its move or resize places its neighbours again (null when none is).
+        /// </summary>
+        public StiComponent GetDockableComponent()
+        {
+            foreach (StiComponent comp in GetSelectedComponents())
+            {
+                if (comp.DockStyle != StiDockStyle.None) return comp;
+            }
+            return null;
+        }
+
         /// <summary>Returns the first selected component of the container, its children searched in order (null when none is).</summary>
         public StiComponent GetFirstSelectableCompanent()
         {

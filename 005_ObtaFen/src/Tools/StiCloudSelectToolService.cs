@@ -53,7 +53,7 @@ namespace ObtaFen.Tools
         internal bool IsCreatingComponent = false;
         internal bool IsShiftMode = false;
         private bool selectedInsideContainer = false;
-        private bool requereUpdateSelectedObjects = false;
+        internal bool requereUpdateSelectedObjects = false;
         private System.Drawing.Rectangle oldRect = System.Drawing.Rectangle.Empty;
         internal RectangleD oldSelectedRect = RectangleD.Empty;
         private bool copyCheck = false;
@@ -523,7 +523,7 @@ namespace ObtaFen.Tools
                 }
             }
 
-            if (StiDimensionLinesHelper.IsAllowLocationDimensionLine(this.Report.Info.CurrentAction))
+            if (StiCloudDimensionLinesHelper.IsAllowLocationDimensionLine(this.Report.Info.CurrentAction))
             {
                 // Location dimension lines need 50 px to the left and 16 px above.
                 rectScreen.X -= 50;

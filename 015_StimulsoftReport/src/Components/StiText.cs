@@ -536,18 +536,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public RectangleD ConvertTextMargins(RectangleD rect, bool convert)
         {
-            var margins = Margins;
-            if (margins == null || margins.IsEmpty)
-                return rect;
-
-            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
-            var factor = convert && Page != null ? Page.Zoom : 1d;
-            var left = unit.ConvertToHInches(margins.Left) * factor;
-            var top = unit.ConvertToHInches(margins.Top) * factor;
-            var right = unit.ConvertToHInches(margins.Right) * factor;
-            var bottom = unit.ConvertToHInches(margins.Bottom) * factor;
-
-            return new RectangleD(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
+            return ConvertMargins(rect, Margins, convert);
         }
 
         /// <summary>

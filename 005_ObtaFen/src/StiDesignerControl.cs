@@ -483,6 +483,7 @@ namespace ObtaFen
             this.ZoomToolbarService.Init(this);
             InitPageView();
             InitServices();
+            InitPropertyGrid();
             SetReport(this.Parameters.Report);
         }
 
@@ -493,6 +494,9 @@ namespace ObtaFen
 
         /// <summary>Makes the page view, the tools, the panels and the toolbox (StiDesignerControl.Services.cs).</summary>
         partial void InitServices();
+
+        /// <summary>Makes the properties panel (StiDesignerControl.PropertyGrid.cs).</summary>
+        partial void InitPropertyGrid();
 
     }
 }

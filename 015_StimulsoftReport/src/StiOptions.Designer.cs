@@ -490,7 +490,7 @@ namespace Stimulsoft.Report
                 public static bool AllowEditStyle { get; set; } = true;
                 public static bool AllowShowConfiguration { get; set; } = true;
                 public static bool AllowShowChoosePropertyLevel { get; set; } = true;
-                public static StiLevel PropertyLevel { get; set; } = StiLevel.Standard;
+                public static StiLevel? PropertyLevel { get; set; } = StiLevel.Standard;
             }
             #endregion
 

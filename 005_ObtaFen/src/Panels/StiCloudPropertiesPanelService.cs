@@ -396,10 +396,10 @@ namespace ObtaFen.Panels
             this.buttonExpression.Click += buttonExpressionClick;
             toolBar.Items.Add(this.buttonExpression);
             
-            // Shown only when StiOptions.Designer.ShowEventsTab is set.
+            // Shown only when StiOptions.Designer.IsShowEventsTab is set.
             this.buttonEvents = new StiToggleButton
             {
-                Visibility = StiOptions.Designer.ShowEventsTab ? Visibility.Visible : Visibility.Collapsed,
+                Visibility = StiOptions.Designer.IsShowEventsTab ? Visibility.Visible : Visibility.Collapsed,
                 Margin = new Thickness(0, 0, 1, 0),
                 Content = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.PropertyGrid.Events())
             };

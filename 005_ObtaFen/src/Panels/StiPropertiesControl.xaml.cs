@@ -47,7 +47,7 @@ namespace ObtaFen.Panels
             // restored.
             StiSettings.Load();
             this.buttonSortItems.IsChecked = StiSettings.GetBool("Designer", "PropertiesSortItems", false);
-            this.buttonEvents.Visibility = StiOptions.Designer.ShowEventsTab ? Visibility.Visible : Visibility.Collapsed;
+            this.buttonEvents.Visibility = StiOptions.Designer.IsShowEventsTab ? Visibility.Visible : Visibility.Collapsed;
             this.presenterPropertyGrid.Content = propertyGridShell.GetPropertyGrid();
             this.menuItemConfigBasic.Tag = StiLevel.Basic;
             this.menuItemConfigStandard.Tag = StiLevel.Standard;

@@ -42,7 +42,7 @@ namespace ObtaFen.PropertyGrid
     /// Builds the property panel's content: lists properties or events of the selected objects by
     /// category and creates an editor for each property when its category is first expanded.
     /// </summary>
-    internal static class PropertyGridV2Helper
+    internal static partial class PropertyGridV2Helper
     {
         #region Methods
         /// <summary>
@@ -101,7 +101,7 @@ namespace ObtaFen.PropertyGrid
         /// removed from the translation so dialog-style labels read as plain names. Without a
         /// translation the raw name is kept.
         /// </summary>
-        internal static string GetLocalizeProperty(string propertyName, bool parenthesizePropertyName = false)
+        internal static string GetLocalizeProperty(this string propertyName, bool parenthesizePropertyName = false)
         {
             if (IsLocalizePropertyGrid)
             {

@@ -10,7 +10,7 @@ namespace ObtaFen.PropertyGrid
     /// Base for one property-grid row: a fixed-width localized name label with a lazily built
     /// tooltip, plus an editor the subclass places in column 1.
     /// </summary>
-    public abstract class StiProperty : ContentControl, IStiProperty
+    public abstract partial class StiProperty : ContentControl, IStiProperty
     {
         #region Constants
         private const double FirstColumnWidth = 140.00d;
@@ -57,7 +57,7 @@ namespace ObtaFen.PropertyGrid
             this.Shell.UpdateReport(UpdatePage, UpdateOnlyComponents, UpdatePropertyGrid, false, false);
         }
 
-        protected void UpdateReport(bool updatePage, bool updateOnlyComponents, bool updatePropertyGrid, bool updateSelection, bool allowAnimation = false)
+        protected void UpdateReport(bool updatePage, bool updateOnlyComponents, bool updatePropertyGrid, bool updateSelection = false, bool allowAnimation = false)
         {
             this.Shell.UpdateReport(updatePage, updateOnlyComponents, updatePropertyGrid, updateSelection, allowAnimation);
         }
@@ -220,7 +220,7 @@ namespace ObtaFen.PropertyGrid
             Shell.OnGlobalChangeValue(PropertyName, null, null, null);
         }
 
-        protected void AddExpander(StackPanel expanderContent, string propName, RoutedEventHandler handler)
+        protected void AddExpander(ref StackPanel expanderContent, string propName, RoutedEventHandler handler)
         {
             var expanderWeight = new PropertyGridV2Expander
             {

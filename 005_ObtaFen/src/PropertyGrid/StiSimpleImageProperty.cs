@@ -50,7 +50,7 @@ namespace ObtaFen.PropertyGrid
             // barcode type open no dialog and only get the focus reset.
             if (Objs[0] is StiStyle style)
             {
-                var window = new Client.Designer.Components.StiSimpleImageEditorWindow(Shell.designerControl, style.Image)
+                var window = new ObtaFen.Components.StiSimpleImageEditorWindow(Shell.designerControl, style.Image)
                 {
                     Owner = Shell.designerControl.Parameters.GetRootWindow()
                 };
@@ -64,7 +64,7 @@ namespace ObtaFen.PropertyGrid
 
             else if (Objs[0] is Stimulsoft.Report.BarCodes.StiQRCodeBarCodeType qr)
             {
-                var window = new Client.Designer.Components.StiSimpleImageEditorWindow(Shell.designerControl, qr.Image)
+                var window = new ObtaFen.Components.StiSimpleImageEditorWindow(Shell.designerControl, qr.Image)
                 {
                     Owner = Shell.designerControl.Parameters.GetRootWindow()
                 };

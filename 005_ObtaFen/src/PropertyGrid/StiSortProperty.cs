@@ -70,15 +70,15 @@ namespace ObtaFen.PropertyGrid
             // band window instead. Any other type leaves component null.
             if (component == null)
             {
-                var chart = Objs[0] as Client.Designer.Chart.StiChartCommon;
+                var chart = Objs[0] as ObtaFen.Chart.StiChartCommon;
                 if (chart != null)
                     component = chart.Chart;
             }
 
-            var window = new Client.Designer.Components.StiBandWindow(
+            var window = new ObtaFen.Components.StiBandWindow(
                 Shell.designerControl,
                 component,
-                Client.Designer.Components.StiDataSelectionControl.StartTab.Sort)
+                ObtaFen.Components.StiDataSelectionControl.StartTab.Sort)
             {
                 Owner = Shell.designerControl.Parameters.GetRootWindow()
             };
@@ -91,7 +91,7 @@ namespace ObtaFen.PropertyGrid
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            var window = (Client.Designer.Components.StiBandWindow)sender;
+            var window = (ObtaFen.Components.StiBandWindow)sender;
             // The label is re-read from the object only when the dialog was accepted; on cancel it
             // stays as it was.
             if (window.WindowDialogResult)

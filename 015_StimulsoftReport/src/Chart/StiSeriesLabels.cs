@@ -105,6 +105,60 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable(StiSerializationVisibility.List)]
         [Editor("Stimulsoft.Report.Chart.Design.StiChartConditionsEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public StiChartConditionsCollection Conditions { get; set; } = new StiChartConditionsCollection();
+
+        /// <summary>Gets or sets what the legend shows of a value (the designers' label settings).</summary>
+        [StiSerializable]
+        [DefaultValue(StiSeriesLabelsValueType.Value)]
+        public StiSeriesLabelsValueType LegendValueType { get; set; } = StiSeriesLabelsValueType.Value;
+
+        /// <summary>Gets or sets where the marker stands beside the label's text.</summary>
+        [StiSerializable]
+        [DefaultValue(StiMarkerAlignment.Left)]
+        public StiMarkerAlignment MarkerAlignment { get; set; } = StiMarkerAlignment.Left;
+
+        /// <summary>Gets or sets the size of the marker beside the label's text.</summary>
+        [StiSerializable]
+        public SizeF MarkerSize { get; set; } = new SizeF(8, 6);
+
+        /// <summary>Gets or sets whether a marker in the series' color stands beside the label's text.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool MarkerVisible { get; set; }
+
+        /// <summary>Gets or sets whether labels that would overlap are moved apart.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool PreventIntersection { get; set; }
+
+        /// <summary>Gets or sets whether labels of null values are shown.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool ShowNulls { get; set; } = true;
+
+        /// <summary>Gets or sets whether labels of zero values are shown.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool ShowZeros { get; set; } = true;
+
+        /// <summary>Gets or sets the step between the values that get a label (0: each value).</summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int Step { get; set; }
+
+        /// <summary>Gets or sets whether the labels take the color of their series.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool UseSeriesColor { get; set; }
+
+        /// <summary>Gets or sets the width of a label's text (0: as wide as the text).</summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int Width { get; set; }
+
+        /// <summary>Gets or sets whether a label's text wraps within its width.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool WordWrap { get; set; }
         #endregion
 
         #region Methods

@@ -9,6 +9,11 @@ namespace Stimulsoft.Report.Components
     public enum StiAnchorMode
     {
         /// <summary>
+        /// Specifies that no side is anchored.
+        /// </summary>
+        None = 0,
+
+        /// <summary>
         /// Specifies that the top ShapeRectangle is anchored. 
         /// </summary>
         Top = 1,

@@ -34,10 +34,10 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             set => this.Content = value;
         }
 
-        public bool ShowLeftSeparator
+        public Visibility ShowLeftSeparator
         {
-            get => this.leftSeparator.Visibility == Visibility.Visible;
-            set => this.leftSeparator.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
+            get => this.leftSeparator.Visibility;
+            set => this.leftSeparator.Visibility = value;
         }
 
         public StiDockingPanelItemV2()

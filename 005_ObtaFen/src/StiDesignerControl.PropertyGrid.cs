@@ -1,0 +1,28 @@
+using ObtaFen.Panels;
+
+namespace ObtaFen
+{
+    /// <summary>
+    /// The designer control's properties panel: the panel service that holds the property grid (its shell,
+    /// `PropertyGridV2Shell`), made with the other panels and fed with the selection on `SelectedObjectsChanged`.
+    /// </summary>
+    public partial class StiDesignerControl
+    {
+        #region Properties.PropertyGrid
+        /// <summary>The properties panel (a tab of the panels' tab control) with the property grid.</summary>
+        public StiCloudPropertiesPanelService PropertiesPanelService { get; private set; }
+
+        /// <summary>Whether the designer offers the properties panel.</summary>
+        public bool ShowPanelProperties { get; set; } = true;
+        #endregion
+
+        #region Methods.PropertyGrid
+        /// <summary>Makes the properties panel and puts its tab among the panels (called once, from the constructor).</summary>
+        partial void InitPropertyGrid()
+        {
+            this.PropertiesPanelService = new StiCloudPropertiesPanelService();
+            this.PropertiesPanelService.Init(this);
+        }
+        #endregion
+    }
+}

@@ -16,6 +16,15 @@ namespace Stimulsoft.Report
 
         Ask,
 
-        Deny
+        Deny,
+
+        /// <summary>
+        /// The names the V2 designer's calculation mode rows give the settings (aliases): compile at once, ask first.
+        /// </summary>
+        Access = Allow,
+
+        Enable = Allow,
+
+        Question = Ask
     }
 }

@@ -24,6 +24,15 @@ namespace Stimulsoft.Report
 
         AlwaysAlowBlocks = Blocks,
 
-        AlwaysAlowScripts = Code
+        AlwaysAlowScripts = Code,
+
+        /// <summary>
+        /// The names the V2 designer's event row gives the modes (aliases): by the scripts, blocks, C#/VB.NET code.
+        /// </summary>
+        CodeAutomatically = Auto,
+
+        BlocksScript = Blocks,
+
+        CSharpOrVBNetScript = Code
     }
 }

@@ -109,6 +109,14 @@ namespace Stimulsoft.Report
 
         [StiSerializable]
         public Color LabelForeground { get; set; } = Color.FromArgb(60, 60, 60);
+
+        /// <summary>Gets or sets the colors of the heatmap kind of map.</summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiHeatmapStyleData Heatmap { get; set; } = new StiHeatmapStyleData();
+
+        /// <summary>Gets or sets the colors of the heatmap-with-group kind of map.</summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiHeatmapWithGroupStyleData HeatmapWithGroup { get; set; } = new StiHeatmapWithGroupStyleData();
         #endregion
 
         #region Methods

@@ -507,6 +507,11 @@ namespace Stimulsoft.Report
                     /// Gets or sets whether an event opens in the code editor or in the blocks editor.
                     /// </summary>
                     public static StiDefaultScriptMode DefaultScriptMode { get; set; } = StiDefaultScriptMode.Auto;
+
+                    /// <summary>
+                    /// Gets or sets whether a new event (no script yet) opens in the blocks editor.
+                    /// </summary>
+                    public static bool BlocksScriptEditorByDefault { get; set; }
                 }
 
                 public static class ChartEditor

@@ -110,6 +110,14 @@ namespace Stimulsoft.Report
         [Category("Report")]
         public string ReportAuthor { get; set; } = string.Empty;
 
+        /// <summary>
+        /// Gets or sets the report's icon (the bytes of an image file), which the designers edit in its own row.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public byte[] ReportIcon { get; set; }
+
         [StiSerializable]
         [DefaultValue("")]
         [Category("Report")]
@@ -269,6 +277,14 @@ namespace Stimulsoft.Report
         [DefaultValue(StiCalculationMode.Compilation)]
         [Category("Engine")]
         public StiCalculationMode CalculationMode { get; set; } = StiCalculationMode.Compilation;
+
+        /// <summary>
+        /// Sets how the report's expressions are calculated (the designers' calculation mode rows).
+        /// </summary>
+        public void SetCalculationMode(StiCalculationMode mode)
+        {
+            this.CalculationMode = mode;
+        }
 
         [StiSerializable]
         [DefaultValue(StiEngineVersion.EngineV2)]

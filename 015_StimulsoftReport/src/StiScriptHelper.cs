@@ -55,7 +55,7 @@ namespace Stimulsoft.Report
         /// True when the scripts of the report's events can run: the program compiles and runs C# and VB
         /// scripts; a JavaScript report's scripts do not run here.
         /// </summary>
-        public static bool IsAllowScriptsToRun(StiReport report)
+        public static bool IsAllowScriptsToRun(this StiReport report)
         {
             return report == null || report.ScriptLanguage != StiReportLanguageType.JS;
         }

@@ -963,6 +963,12 @@ namespace ObtaFen.Dictionary
 			return false;
 		}
 
+		/// <summary>The icon of a data column of the type (the property grid's column lists).</summary>
+		public static Image GetDataColumnImageFromType(Type type)
+		{
+			return GetDataColumnImageFromType(type, true);
+		}
+
 		private static Image GetDataColumnImageFromType(Type type, bool isDataColumn)
 		{
 			if (type == typeof(bool) || type == typeof(bool?))

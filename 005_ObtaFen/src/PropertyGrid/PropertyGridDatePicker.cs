@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.PropertyGrid
 {

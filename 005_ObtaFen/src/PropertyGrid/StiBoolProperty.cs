@@ -15,6 +15,7 @@ using ObtaFen.Editors;
 using Stimulsoft.Report.Components;
 
 using DesignerLoc = Stimulsoft.Base.Localization.StiLocalization;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace ObtaFen.PropertyGrid
 {

@@ -36,7 +36,7 @@ namespace ObtaFen.PropertyGrid
                 comboBox.Items.Add(item);
             }
             comboBox.SelectionChanged += this.OnComboBoxSelectionChanged;
-            var grid = StiProperty.CreateGrid(null, 32);
+            var grid = this.CreateGrid(null, 32);
             grid.Children.Add(comboBox);
         }
 

@@ -100,7 +100,7 @@ namespace ObtaFen.PropertyGrid
             var color = GetValue();
             if (color != null) this.colorButton.SelectedBrush = color.Value.ToWpfBrush();
 
-            this.colorButton.SelectedColorChanged += new StiColorChangedEventHandler(OnSelectedColorChanged);
+            this.colorButton.SelectedColorChanged += new Stimulsoft.Controls.Wpf.ControlsV3.StiColorChangedEventHandler(OnSelectedColorChanged);
 
             // Expression support is decided from the first selected object's property alone.
             var propertyInfo = this.Objs[0].GetType().GetProperty(this.PropertyName);
@@ -126,7 +126,7 @@ namespace ObtaFen.PropertyGrid
             grid.Children.Add(this.colorButton);
         }
 
-        private void OnSelectedColorChanged(object sender, StiColorChangedEventArgs e)
+        private void OnSelectedColorChanged(object sender, Stimulsoft.Controls.Wpf.ControlsV3.StiColorChangedEventArgs e)
         {
             this.SetNewValue(e.Color.ToNetColor());
         }

@@ -20,6 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
+using StiTableStyle = Stimulsoft.Report.StiTableStyle;
 namespace ObtaFen.PropertyGrid
 {
     [DesignTimeVisible(false)]

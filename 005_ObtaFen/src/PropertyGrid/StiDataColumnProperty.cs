@@ -102,7 +102,7 @@ namespace ObtaFen.PropertyGrid
             {
                 var item1 = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                 {
-                    Header = ObtaFen.Dictionary.StiDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
+                    Header = ObtaFen.Dictionary.StiWpfDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
                         Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
                 };
                 this.treeView.Items.Add(item1);
@@ -114,8 +114,8 @@ namespace ObtaFen.PropertyGrid
 
                     var item = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                     {
-                        Header = ObtaFen.Dictionary.StiDataBuilderEx.GetNodeContent(dataColumn.Name,
-                            ObtaFen.Dictionary.StiDataBuilderEx.GetDataColumnImageFromType(dataColumn.Type)), Tag = dataColumn
+                        Header = ObtaFen.Dictionary.StiWpfDataBuilderEx.GetNodeContent(dataColumn.Name,
+                            ObtaFen.Dictionary.StiWpfDataBuilderEx.GetDataColumnImageFromType(dataColumn.Type)), Tag = dataColumn
                     };
                     this.treeView.Items.Add(item);
                 }
@@ -124,7 +124,7 @@ namespace ObtaFen.PropertyGrid
             {
                 var item1 = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                 {
-                    Header = ObtaFen.Dictionary.StiDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
+                    Header = ObtaFen.Dictionary.StiWpfDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
                         Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
                 };
                 this.treeView.Items.Add(item1);
@@ -136,8 +136,8 @@ namespace ObtaFen.PropertyGrid
 
                     var item = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
                     {
-                        Header = ObtaFen.Dictionary.StiDataBuilderEx.GetNodeContent(dataColumn.Name,
-                            ObtaFen.Dictionary.StiDataBuilderEx.GetDataColumnImageFromType(dataColumn.Type)), Tag = dataColumn
+                        Header = ObtaFen.Dictionary.StiWpfDataBuilderEx.GetNodeContent(dataColumn.Name,
+                            ObtaFen.Dictionary.StiWpfDataBuilderEx.GetDataColumnImageFromType(dataColumn.Type)), Tag = dataColumn
                     };
                     this.treeView.Items.Add(item);
                 }
@@ -145,7 +145,7 @@ namespace ObtaFen.PropertyGrid
             else
             {
                 // Any other object gets the full dictionary tree of the designer's report.
-                var dataBuilder = new ObtaFen.Dictionary.StiDataBuilderEx();
+                var dataBuilder = new ObtaFen.Dictionary.StiWpfDataBuilderEx();
                 dataBuilder.BuildTreeView(Shell.designerControl.Report, this.treeView, null);
             }
 
@@ -171,7 +171,7 @@ namespace ObtaFen.PropertyGrid
                 {
                     // A band stores the bare column name; other owners store the full path built
                     // from the tree node.
-                    var columnName = hierarchical != null ? dataColumn.Name : ObtaFen.Dictionary.StiDataBuilderEx.GetColumnPathFromNode(item, true);
+                    var columnName = hierarchical != null ? dataColumn.Name : ObtaFen.Dictionary.StiWpfDataBuilderEx.GetColumnPathFromNode(item, true);
                     this.button.Header = columnName;
                     this.SetNewValue(columnName);
                 }

@@ -111,7 +111,8 @@ namespace ObtaFen.PropertyGrid
 
             // Only the first selected object is handed to the control; expression changes are
             // still written to every object.
-            var f = new ChangeExpressionFontControl(this.Objs[0], this.defaultValue, this.PropertyName, this.Shell);
+            var f = new ChangeExpressionFontControl(this.Objs[0], this.defaultValue, new StiPropertyState(this.Shell),
+                new StiPropertyDetails(this.Objs[0].GetType().GetProperty(this.PropertyName), 0, true, false, null, null, null, false));
             f.FontChange += this.ChangeFontControl_FontChange;
             f.ExpressionChange += this.ChangeFontControl_ExpressionChange;
             f.Margin = new Thickness(0, 2, 2, 2);

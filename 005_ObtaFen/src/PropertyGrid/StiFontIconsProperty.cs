@@ -60,7 +60,7 @@ namespace ObtaFen.PropertyGrid
                 {
                     VerticalAlignment = VerticalAlignment.Center,
                     FontSize = 10,
-                    FontFamily = StiTextHelper.GetStimulsoftFontFamily(),
+                    FontFamily = StiWpfV3ThemeHelper.Resources.GetStimulsoftFontFamily(),
                     Text = StiFontIconsHelper.GetContent(this.iconValue)
                 }
             };
@@ -75,7 +75,7 @@ namespace ObtaFen.PropertyGrid
         {
             var wrapPanel = new WrapPanel { Margin = new Thickness(6) };
             var values = Enum.GetValues(typeof(StiFontIcons));
-            var fontFamily = StiTextHelper.GetStimulsoftFontFamily();
+            var fontFamily = StiWpfV3ThemeHelper.Resources.GetStimulsoftFontFamily();
             // Walks the enum from its last value to its first, so the panel shows icons in reverse
             // declaration order.
             for (var index = values.Length - 1; index >= 0; index--)
@@ -112,7 +112,7 @@ namespace ObtaFen.PropertyGrid
             {
                 VerticalAlignment = VerticalAlignment.Center,
                 FontSize = 10,
-                FontFamily = StiTextHelper.GetStimulsoftFontFamily(),
+                FontFamily = StiWpfV3ThemeHelper.Resources.GetStimulsoftFontFamily(),
                 Text = StiFontIconsHelper.GetContent(this.iconValue)
             };
             // The popup is closed before the value is written to the selected objects.

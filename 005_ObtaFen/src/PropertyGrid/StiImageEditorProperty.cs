@@ -1,3 +1,4 @@
+using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Base.Drawing;

@@ -17,6 +17,7 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.PropertyGrid;
+using DropDownArrow = Stimulsoft.Report.Wpf.ControlsV2.DropDownArrow;
 #endregion
 
 namespace ObtaFen.PropertyGrid

@@ -40,6 +40,13 @@ namespace Stimulsoft.Report.BarCodes
         [DefaultValue(StiQRCodeErrorCorrectionLevel.Level1)]
         [Description("Gets or sets the error correction level.")]
         public StiQRCodeErrorCorrectionLevel ErrorCorrectionLevel { get; set; } = StiQRCodeErrorCorrectionLevel.Level1;
+
+        /// <summary>
+        /// Gets or sets the image (bytes of an image file) the designer keeps for the code's center.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        public byte[] Image { get; set; }
         #endregion
 
         #region Methods

@@ -39,5 +39,11 @@ namespace Stimulsoft.Report.Chart
         string TextBefore { get; set; }
 
         string TextAfter { get; set; }
+
+        float Step { get; set; }
+
+        StiMarkerAlignment TextAlignment { get; set; }
+
+        bool WordWrap { get; set; }
     }
 }

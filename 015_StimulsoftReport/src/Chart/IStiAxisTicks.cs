@@ -27,5 +27,10 @@ namespace Stimulsoft.Report.Chart
         /// Gets or sets the distance between major ticks; 0 lets the chart choose it.
         /// </summary>
         int Step { get; set; }
+
+        /// <summary>
+        /// The length of the ticks under the labels.
+        /// </summary>
+        float LengthUnderLabels { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 
 namespace Stimulsoft.Report.Chart
 {
@@ -19,5 +20,17 @@ namespace Stimulsoft.Report.Chart
         string TextBefore { get; set; }
 
         string TextAfter { get; set; }
+
+        StiBrush Brush { get; set; }
+
+        bool DrawBorder { get; set; }
+
+        string Format { get; set; }
+
+        bool RotationLabels { get; set; }
+
+        float Width { get; set; }
+
+        bool WordWrap { get; set; }
     }
 }

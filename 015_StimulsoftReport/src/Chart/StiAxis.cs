@@ -21,6 +21,7 @@ namespace Stimulsoft.Report.Chart
             obj.Ticks = this.Ticks?.Clone() as IStiAxisTicks;
             obj.Title = this.Title?.Clone() as IStiAxisTitle;
             obj.Range = this.Range?.Clone() as IStiAxisRange;
+            obj.Interaction = this.Interaction?.Clone() as IStiAxisInteraction;
             obj.Info = new StiAxisInfoXF();
             return obj;
         }
@@ -54,6 +55,15 @@ namespace Stimulsoft.Report.Chart
 
         [StiSerializable(StiSerializationVisibility.Class)]
         public IStiAxisRange Range { get; set; } = new StiAxisRange();
+
+        /// <summary>Gets or sets how the axis responds in the viewer (its scroll bar, range scrolling).</summary>
+        [StiSerializable]
+        public IStiAxisInteraction Interaction { get; set; } = new StiAxisInteraction();
+
+        /// <summary>Gets or sets whether the axis' scale is logarithmic.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool LogarithmicScale { get; set; }
 
         [StiSerializable]
         public Color LineColor { get; set; } = Color.FromArgb(140, 140, 140);

@@ -26,13 +26,15 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(StiLabelsPlacement.OneLine)]
         public StiLabelsPlacement Placement { get; set; } = StiLabelsPlacement.OneLine;
 
+        /// <summary>Gets or sets the step between the arguments that get a label (0: each).</summary>
         [StiSerializable]
         [DefaultValue(0f)]
-        public float Width { get; set; }
+        public float Step { get; set; }
 
+        /// <summary>Gets or sets how a label's text stands within its width.</summary>
         [StiSerializable]
-        [DefaultValue("")]
-        public string Format { get; set; } = string.Empty;
+        [DefaultValue(StiMarkerAlignment.Right)]
+        public StiMarkerAlignment TextAlignment { get; set; } = StiMarkerAlignment.Right;
 
         #endregion
     }

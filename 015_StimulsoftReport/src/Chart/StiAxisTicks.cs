@@ -58,6 +58,10 @@ namespace Stimulsoft.Report.Chart
         [DefaultValue(0)]
         public int Step { get; set; }
 
+        [StiSerializable]
+        [DefaultValue(0f)]
+        public float LengthUnderLabels { get; set; }
+
         #endregion
     }
 }

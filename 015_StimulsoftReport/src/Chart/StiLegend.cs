@@ -93,6 +93,21 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         public SizeF MarkerSize { get; set; } = new SizeF(10, 10);
 
+        /// <summary>Gets or sets whether series without a title are left out of the legend.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool HideSeriesWithEmptyTitle { get; set; }
+
+        /// <summary>Gets or sets where a marker stands beside its title.</summary>
+        [StiSerializable]
+        [DefaultValue(StiMarkerAlignment.Left)]
+        public StiMarkerAlignment MarkerAlignment { get; set; } = StiMarkerAlignment.Left;
+
+        /// <summary>Gets or sets whether the markers have a border.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool MarkerBorder { get; set; } = true;
+
         [StiSerializable]
         [DefaultValue(0)]
         public int Columns { get; set; }

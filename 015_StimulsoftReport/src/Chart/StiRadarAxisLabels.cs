@@ -56,6 +56,33 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue("")]
         public string TextAfter { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(0f)]
+        public float Width { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string Format { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the brush behind a label.</summary>
+        [StiSerializable]
+        public StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
+
+        /// <summary>Gets or sets whether a label has a border in its color.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool DrawBorder { get; set; }
+
+        /// <summary>Gets or sets whether the labels turn along their axis.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool RotationLabels { get; set; } = true;
+
+        /// <summary>Gets or sets whether a label's text wraps within its width.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool WordWrap { get; set; }
         #endregion
     }
 }

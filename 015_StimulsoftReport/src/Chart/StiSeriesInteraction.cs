@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Chart
 {
@@ -15,6 +16,12 @@ namespace Stimulsoft.Report.Chart
         {
             var interaction = (StiSeriesInteraction)MemberwiseClone();
             interaction.ParentSeries = null;
+            interaction.Hyperlink = (StiHyperlinkExpression)this.Hyperlink?.Clone();
+            interaction.Tag = (StiTagExpression)this.Tag?.Clone();
+            interaction.ToolTip = (StiToolTipExpression)this.ToolTip?.Clone();
+            interaction.ListOfHyperlinks = (StiExpression)this.ListOfHyperlinks?.Clone();
+            interaction.ListOfTags = (StiExpression)this.ListOfTags?.Clone();
+            interaction.ListOfToolTips = (StiExpression)this.ListOfToolTips?.Clone();
             return interaction;
         }
         #endregion
@@ -35,6 +42,47 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue(false)]
         public bool DrillDownEnabled { get; set; }
+
+        /// <summary>Gets or sets the report (a file path) which the drill-down of the series opens.</summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string DrillDownReport { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the hyperlink of a value, and the data column that gives it.</summary>
+        [StiSerializable]
+        public StiHyperlinkExpression Hyperlink { get; set; } = new StiHyperlinkExpression();
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string HyperlinkDataColumn { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the list of the hyperlinks of the values.</summary>
+        [StiSerializable]
+        public StiExpression ListOfHyperlinks { get; set; } = new StiExpression();
+
+        /// <summary>Gets or sets the tag of a value, and the data column that gives it.</summary>
+        [StiSerializable]
+        public StiTagExpression Tag { get; set; } = new StiTagExpression();
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TagDataColumn { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the list of the tags of the values.</summary>
+        [StiSerializable]
+        public StiExpression ListOfTags { get; set; } = new StiExpression();
+
+        /// <summary>Gets or sets the tool tip of a value, and the data column that gives it.</summary>
+        [StiSerializable]
+        public StiToolTipExpression ToolTip { get; set; } = new StiToolTipExpression();
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string ToolTipDataColumn { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the list of the tool tips of the values.</summary>
+        [StiSerializable]
+        public StiExpression ListOfToolTips { get; set; } = new StiExpression();
 
         /// <summary>
         /// Gets or sets the unique identifier of the page which the drill-down of the series opens.

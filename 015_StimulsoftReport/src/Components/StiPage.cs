@@ -583,6 +583,14 @@ namespace Stimulsoft.Report.Components
         public bool TitleBeforeHeader { get; set; }
 
         /// <summary>
+        /// Gets or sets the page's icon (the bytes of an image file) shown on its tab, which the designers edit in its own row.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public byte[] Icon { get; set; }
+
+        /// <summary>
         /// Gets or sets a value which indicates that the page is stretched to the print area when printing.
         /// </summary>
         [StiSerializable]

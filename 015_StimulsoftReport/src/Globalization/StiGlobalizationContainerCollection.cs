@@ -50,6 +50,23 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Moves the strings kept for a component under its old name to its new name, in each culture (the designer
+        /// renames a component).
+        /// </summary>
+        public void RenameComponent(StiComponent component, string oldName, string newName)
+        {
+            var prefix = oldName + ".";
+            foreach (StiGlobalizationContainer container in List)
+            {
+                foreach (StiGlobalizationItem item in container.Items)
+                {
+                    if (item.PropertyName.StartsWith(prefix, System.StringComparison.Ordinal))
+                        item.PropertyName = newName + "." + item.PropertyName.Substring(prefix.Length);
+                }
+            }
+        }
+
+        /// <summary>
         /// Adds to each culture the strings of the report that it does not hold yet.
         /// </summary>
         public void FillItemsFromReport()

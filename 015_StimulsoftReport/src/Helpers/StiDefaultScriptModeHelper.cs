@@ -14,7 +14,7 @@ namespace Stimulsoft.Report.Helpers
         /// True when an event of the report holds a blocks script (the Blockly XML, which the saved report
         /// keeps XML-escaped).
         /// </summary>
-        public static bool UsedBlocksScript(StiReport report)
+        public static bool UsedBlocksScript(this StiReport report)
         {
             if (report == null)
                 return false;

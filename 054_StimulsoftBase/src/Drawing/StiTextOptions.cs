@@ -48,6 +48,16 @@ namespace Stimulsoft.Base.Drawing
         [StiSerializable]
         [DefaultValue(StringTrimming.None)]
         public StringTrimming Trimming { get; set; } = StringTrimming.None;
+
+        /// <summary>Gets or sets the distance between the tab stops of the text.</summary>
+        [StiSerializable]
+        [DefaultValue(40f)]
+        public float DistanceBetweenTabs { get; set; } = 40f;
+
+        /// <summary>Gets or sets the offset of the first tab stop of the text.</summary>
+        [StiSerializable]
+        [DefaultValue(40f)]
+        public float FirstTabOffset { get; set; } = 40f;
         #endregion
 
         #region Methods
@@ -59,7 +69,9 @@ namespace Stimulsoft.Base.Drawing
                 options.WordWrap == WordWrap && 
                 options.Angle == Angle && 
                 options.HotkeyPrefix == HotkeyPrefix && 
-                options.Trimming == Trimming;
+                options.Trimming == Trimming &&
+                options.DistanceBetweenTabs == DistanceBetweenTabs &&
+                options.FirstTabOffset == FirstTabOffset;
         }
 
         public override int GetHashCode()

@@ -129,7 +129,7 @@ namespace ObtaFen.PropertyGrid.UI
             // the designer shows its result. No new value is applied, and oldValue stays as it
             // was.
             StiAppExpressionHelper.SetExpression(objs[0], property.Name, control.Expression);
-            StiAppParser.ProcessExpressions(objs[0] as StiComponent, false, null);
+            StiAppParser.ProcessExpressions(objs[0] as StiComponent, false);
 
             bool isReport = objs[0] is StiPage;
             this.propertyState.Shell.UpdateReport(isReport, !isReport, false, false, false);

@@ -18,6 +18,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using StiDataBindingsCollection = Stimulsoft.Base.Design.StiDataBindingsCollection;
 
 namespace ObtaFen.PropertyGrid.UI
 {
@@ -404,7 +405,7 @@ namespace ObtaFen.PropertyGrid.UI
             // applies the whole report data tree is shown.
             if (band != null && !band.IsDataSourceEmpty)
             {
-                var itemNone = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
+                var itemNone = new StiTreeViewItem { Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
                     StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Close())) };
                 treeView.Items.Add(itemNone);
 
@@ -414,8 +415,8 @@ namespace ObtaFen.PropertyGrid.UI
                     {
                         var item = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(column.Name,
-                            StiDataBuilderEx.GetDataColumnImageFromType(column.Type)),
+                            Header = StiWpfDataBuilderEx.GetNodeContent(column.Name,
+                            StiWpfDataBuilderEx.GetDataColumnImageFromType(column.Type)),
                             Tag = column
                         };
                         treeView.Items.Add(item);
@@ -424,7 +425,7 @@ namespace ObtaFen.PropertyGrid.UI
             }
             else if (band != null && !band.IsBusinessObjectEmpty)
             {
-                var itemNone = new StiTreeViewItem { Header = StiDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
+                var itemNone = new StiTreeViewItem { Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("MainMenu", "menuViewQuickInfoNone"),
                     StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Close())) };
                 treeView.Items.Add(itemNone);
 
@@ -434,8 +435,8 @@ namespace ObtaFen.PropertyGrid.UI
                     {
                         var item = new StiTreeViewItem
                         {
-                            Header = StiDataBuilderEx.GetNodeContent(column.Name,
-                            StiDataBuilderEx.GetDataColumnImageFromType(column.Type)),
+                            Header = StiWpfDataBuilderEx.GetNodeContent(column.Name,
+                            StiWpfDataBuilderEx.GetDataColumnImageFromType(column.Type)),
                             Tag = column
                         };
                         treeView.Items.Add(item);
@@ -444,7 +445,7 @@ namespace ObtaFen.PropertyGrid.UI
             }
             else
             {
-                var dataBuilder = new StiDataBuilderEx();
+                var dataBuilder = new StiWpfDataBuilderEx();
                 dataBuilder.BuildTreeView(this.propertyState.Shell.designerControl.Report, treeView, null);
             }
             this.button.DropDownContent = treeView;
@@ -474,7 +475,7 @@ namespace ObtaFen.PropertyGrid.UI
                     // the column.
                     string value = band != null
                         ? column.Name
-                        : StiDataBuilderEx.GetColumnPathFromNode(selectedItem, true);
+                        : StiWpfDataBuilderEx.GetColumnPathFromNode(selectedItem, true);
 
                     this.button.Header = value;
                     ApplyNewValue(value);

@@ -81,7 +81,7 @@ namespace ObtaFen.PropertyGrid.UI
 
         #region Handlers
 
-        private void ButtonColor_SelectedColorChanged(object sender, StiColorChangedEventArgs e)
+        private void ButtonColor_SelectedColorChanged(object sender, Stimulsoft.Controls.Wpf.ControlsV3.StiColorChangedEventArgs e)
         {
             ApplyNewValue(this.colorButton.SelectedColor.ToNetColor());
         }

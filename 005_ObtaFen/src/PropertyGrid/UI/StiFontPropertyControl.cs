@@ -184,7 +184,7 @@ namespace ObtaFen.PropertyGrid.UI
             foreach (var obj in this.objs)
             {
                 StiAppExpressionHelper.SetExpression(obj, this.property.Name, ctrl.Expression);
-                StiAppParser.ProcessExpressions(obj as StiComponent, false, null);
+                StiAppParser.ProcessExpressions(obj as StiComponent, false);
             }
 
             bool isWatermarkReportChanged = objs[0] is StiWatermark;

@@ -94,7 +94,7 @@ namespace ObtaFen.PropertyGrid.UI
             // value preselected. The handler is attached only after filling, so building the list
             // writes nothing back.
             StiEnumHelper.FillNullableValues(this.comboBox, Nullable.GetUnderlyingType(property.Type), this.oldValue,
-                new DelegateGetComboBoxItem(StiEnumHelper.GetPropertyGridComboBoxItem), StiPropertyGridComboBoxItem.PropertyGridColumnsDefaultWidth);
+                new DelegateGetComboBoxItem(StiEnumHelper.GetPropertyGridComboBoxItem));
 
             comboBox.SelectionChanged += new SelectionChangedEventHandler(this.ComboBox_SelectionChanged);
 

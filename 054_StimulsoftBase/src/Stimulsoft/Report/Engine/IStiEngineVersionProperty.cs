@@ -7,7 +7,12 @@ namespace Stimulsoft.Report.Engine
         /// </summary>
         All,
         EngineV1,
-        EngineV2
+        EngineV2,
+
+        /// <summary>
+        /// The name the V2 designer's engine version row gives the unset value (an alias of All), which it does not offer.
+        /// </summary>
+        None = All
     }
 
     public interface IStiEngineVersionProperty

@@ -12,7 +12,6 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
 using ObtaFen;
-using PropertyGridEx;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using ObtaFen.PropertyGrid;

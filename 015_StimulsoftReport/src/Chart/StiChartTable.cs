@@ -11,13 +11,15 @@ namespace Stimulsoft.Report.Chart
     /// The table of the chart: the values of the series under the area, a row a series (its marker and title) and a
     /// column an argument, with grid lines; hidden unless Visible.
     /// </summary>
-    public class StiChartTable : System.ICloneable, IStiJsonReportObject
+    public class StiChartTable : IStiChartTable
     {
         #region ICloneable
         public virtual object Clone()
         {
             var obj = (StiChartTable)MemberwiseClone();
             obj.Font = StiFontUtils.CloneFont(this.Font);
+            obj.Header = this.Header?.Clone() as IStiChartTableHeader;
+            obj.DataCells = this.DataCells?.Clone() as IStiChartTableDataCells;
             return obj;
         }
         #endregion
@@ -76,6 +78,14 @@ namespace Stimulsoft.Report.Chart
         [StiSerializable]
         [DefaultValue(false)]
         public bool Visible { get; set; }
+
+        /// <summary>Gets or sets the header row of the table (the arguments).</summary>
+        [StiSerializable]
+        public IStiChartTableHeader Header { get; set; } = new StiChartTableHeader();
+
+        /// <summary>Gets or sets the value cells of the table.</summary>
+        [StiSerializable]
+        public IStiChartTableDataCells DataCells { get; set; } = new StiChartTableDataCells();
         #endregion
     }
 }

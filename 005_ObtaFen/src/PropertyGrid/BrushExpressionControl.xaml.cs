@@ -849,7 +849,7 @@ namespace ObtaFen.PropertyGrid
                 , expr
                 , StiCodeEditorMode.EditorAppExpression
                 , true
-                , "\"Red\"", "\"33ff95\"", "MyStringVariable", "MyData.MyColumn > 0 ? \"Red\" : \"Green\"")
+                , new[] { "\"Red\"", "\"33ff95\"", "MyStringVariable", "MyData.MyColumn > 0 ? \"Red\" : \"Green\"" })
             {
                 Owner = this.shell.designerControl.Parameters.GetRootWindow()
             };

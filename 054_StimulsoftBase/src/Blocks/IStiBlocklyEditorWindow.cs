@@ -18,6 +18,6 @@ public interface IStiBlocklyEditorWindow
     /// <summary>
     /// Two ways to show: by native handle and center point, or by a WPF owner object.
     /// </summary>
-    bool? ShowDialog(nint? intPtr, PointD? centerOwner);
+    bool? ShowDialog(nint? intPtr, PointD? centerOwner = null);
     bool? ShowWpfDialog(object owner);
 }

@@ -97,12 +97,12 @@ namespace ObtaFen.PropertyGrid
             image.PutImage(defaultValue);
 
             StiModalDialogLauncher.RunImageEditorWindow(Shell.designerControl,
-                image, null, EditorWindow_Closed, StiImageEditorWindow.StartTab.None);
+                image, null, EditorWindow_Closed, StiCloudImageEditorWindow.StartTab.None);
         }
 
         private void EditorWindow_Closed(object sender, EventArgs e)
         {
-            var window = (StiImageEditorWindow)sender;
+            var window = (StiCloudImageEditorWindow)sender;
 
             // The text and the property change only when the editor was confirmed. Focus is reset
             // either way.

@@ -75,12 +75,12 @@ namespace ObtaFen.PropertyGrid.UI
             e.Handled = true;
             // The editor opens for the first object only; one that is not a StiImage is passed as
             // null.
-            StiModalDialogLauncher.RunImageEditorWindow(this.propertyState.Shell.designerControl, objs[0] as StiImage, null, this.Window_Closed, StiImageEditorWindow.StartTab.File);
+            StiModalDialogLauncher.RunImageEditorWindow(this.propertyState.Shell.designerControl, objs[0] as StiImage, null, this.Window_Closed, StiCloudImageEditorWindow.StartTab.File);
         }
 
         private void Window_Closed(object sender, System.EventArgs e)
         {
-            var window = (StiImageEditorWindow)sender;
+            var window = (StiCloudImageEditorWindow)sender;
 
             if (window.ResDialogResult)
             {

@@ -441,6 +441,9 @@ namespace Stimulsoft.Report.Chart
         #region StiComponent override
         public override StiComponentId ComponentId => StiComponentId.StiChart;
 
+        /// <summary>The painter hides the chart's border while the mouse is over it.</summary>
+        public override bool InvalidateOnMouseOver => true;
+
         public override string LocalizedName => StiLocalization.Get("Components", "StiChart");
 
         public override string LocalizedCategory => StiLocalization.Get("Report", "Components");

@@ -1219,6 +1219,13 @@ namespace Stimulsoft.Report.Components
         public StiHighlightState HighlightState { get; set; } = StiHighlightState.Hide;
 
         /// <summary>
+        /// Gets a value which indicates that the designer redraws the component when the mouse moves over it
+        /// (its painter shows the hovered state, HighlightState).
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool InvalidateOnMouseOver => false;
+
+        /// <summary>
         /// Gets or sets a value which indicates that the component was already rendered.
         /// </summary>
         [Browsable(false)]

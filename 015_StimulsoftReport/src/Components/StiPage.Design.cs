@@ -414,6 +414,63 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Moves and sizes the selected components by the offset that the designer's drag gave (the page's
+        /// OffsetRectangle once the drag ends: X and Y move, Width and Height size them), as the drag showed
+        /// them (StiComponent.DoOffsetRect); the children of a selected container move with it, locked components stay.
+        /// </summary>
+        public void ChangePosition(RectangleD offset)
+        {
+            ChangePosition(this, offset);
+        }
+
+        private static void ChangePosition(StiContainer container, RectangleD offset)
+        {
+            foreach (StiComponent comp in container.Components)
+            {
+                if (comp.IsSelected)
+                {
+                    if (!comp.Locked)
+                        comp.ClientRectangle = DoOffsetRect(comp, comp.ClientRectangle, offset);
+                }
+                else if (comp is StiContainer cont)
+                    ChangePosition(cont, offset);
+            }
+        }
+
+        /// <summary>
+        /// Selects the components (at any depth) whose rectangles meet the selection frame (relative to the
+        /// page, in the report unit).
+        /// </summary>
+        public void SelectInRectangle(RectangleD rect)
+        {
+            SelectInRectangle(this, rect, false);
+        }
+
+        /// <summary>
+        /// Selects the components whose rectangles meet the selection frame, as SelectInRectangle, but a band
+        /// only when the frame holds it wholly: a frame drawn over a part of a band selects its components.
+        /// </summary>
+        public void SelectInRectangleCheckBands(RectangleD rect)
+        {
+            SelectInRectangle(this, rect, true);
+        }
+
+        private static void SelectInRectangle(StiContainer container, RectangleD rect, bool checkBands)
+        {
+            foreach (StiComponent comp in container.Components)
+            {
+                var compRect = comp.ComponentToPage(comp.ClientRectangle);
+                if (!compRect.IntersectsWith(rect)) continue;
+
+                if (!checkBands || !(comp is StiBand) || rect.Contains(compRect))
+                    comp.Select();
+
+                if (comp is StiContainer cont)
+                    SelectInRectangle(cont, rect, checkBands);
+            }
+        }
+
+        /// <summary>
         /// Removes the selected components (but not locked or restricted ones) from their containers.
         /// </summary>
         public void RemoveAllSelected()

@@ -251,6 +251,9 @@ namespace Stimulsoft.Report.Maps
         #region StiComponent override
         public override StiComponentId ComponentId => StiComponentId.StiMap;
 
+        /// <summary>The painter hides the map's border while the mouse is over it.</summary>
+        public override bool InvalidateOnMouseOver => true;
+
         public override string LocalizedName => StiLocalization.Get("Components", "StiMap");
 
         public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;

@@ -367,6 +367,45 @@ namespace Stimulsoft.Report.Components.Table
         }
 
         /// <summary>
+        /// Fits the cells to the size of the table (after the table took its place, a docked one the width of its
+        /// container): the columns share the table's width and the rows its height, each keeping its share of
+        /// the sizes the cells had (even shares where they had none).
+        /// </summary>
+        public void AutoSizeCells()
+        {
+            var cells = GetCells();
+            if (cells.Count == 0 || ColumnCount == 0) return;
+
+            var widths = cells[0].Select(c => c.Width).ToArray();
+            var totalWidth = widths.Sum();
+            var left = 0d;
+            for (var column = 0; column < ColumnCount; column++)
+            {
+                var width = totalWidth > 0 ? Width * widths[column] / totalWidth : Width / ColumnCount;
+                foreach (var row in cells)
+                {
+                    row[column].Left = left;
+                    row[column].Width = width;
+                }
+                left += width;
+            }
+
+            var heights = cells.Select(r => r[0].Height).ToArray();
+            var totalHeight = heights.Sum();
+            var top = 0d;
+            for (var row = 0; row < cells.Count; row++)
+            {
+                var height = totalHeight > 0 ? Height * heights[row] / totalHeight : Height / cells.Count;
+                foreach (var cell in cells[row])
+                {
+                    cell.Top = top;
+                    cell.Height = height;
+                }
+                top += height;
+            }
+        }
+
+        /// <summary>
         /// Selects all cells of the table (and nothing else on its page).
         /// </summary>
         public void SelectAll()

@@ -36,5 +36,16 @@ namespace Stimulsoft.Report.Maps.Helpers
 
             return true;
         }
+
+        /// <summary>
+        /// Returns true where the map identifier names a custom map found so far (not one of the built-in maps).
+        /// </summary>
+        public static bool IsCustom(string mapIdent)
+        {
+            if (string.IsNullOrEmpty(mapIdent)) return false;
+
+            lock (lockObject)
+                return maps.ContainsKey(mapIdent);
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace ObtaFen
             {
                 this.editor.Text = value;
                 // Highlighting follows the report's script language, or C# when no report is set.
-                this.LangType = this.Report?.ScriptLanguage ?? StiReportLanguageType.CS;
+                this.LangType = this.Report?.ScriptLanguage ?? StiReportLanguageType.CSharp;
             }
         }
 
@@ -80,7 +80,7 @@ namespace ObtaFen
                 {
                     langType = value;
 
-                    if (langType == StiReportLanguageType.CS || langType == StiReportLanguageType.Js)
+                    if (langType == StiReportLanguageType.CSharp || langType == StiReportLanguageType.JS)
                     {
                         editor.SyntaxHighlighting = Stimulsoft.Editor.Wpf.Highlighting.HighlightingManager.Instance.GetDefinitionByExtension(".cs");
                     }

@@ -78,7 +78,7 @@ namespace ObtaFen
                     langType = value;
                     // JS shares the C# definition; every other language gets the VB one.
                     string ext = (langType == StiReportLanguageType.CSharp || langType == StiReportLanguageType.JS) ? ".cs" : ".vb";
-                    editor.SyntaxHighlighting = Editor.Wpf.Highlighting.HighlightingManager.Instance.GetDefinitionByExtension(ext);
+                    editor.SyntaxHighlighting = Stimulsoft.Editor.Wpf.Highlighting.HighlightingManager.Instance.GetDefinitionByExtension(ext);
                 }
             }
         }
@@ -174,15 +174,15 @@ namespace ObtaFen
             }
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
             var aggrServ = treeItem.Tag as StiAggregateFunctionService;
             if (aggrServ != null)

@@ -210,6 +210,8 @@ namespace ObtaFen
             this.report.IsDesigning = true;
             if (this.report.CurrentPage >= this.report.Pages.Count) this.report.CurrentPage = 0;
 
+            LoadDesignerParam();
+
             this.textAliasesHash.Clear();
             this.SelectedObjects = null;
             this.UndoRedo.Clear();
@@ -302,6 +304,8 @@ namespace ObtaFen
         /// <summary>The selection is shown in the property grid.</summary>
         public void AddSelectedToPropertyGrid(bool refresh = false)
         {
+            if (this.LockAddSelectedToPropertyGrid) return;
+
             var selected = this.SelectedComponentsOnPage;
             if (selected.Count == 0)
             {

@@ -319,6 +319,16 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Unpacks the script (ScriptPack's reverse): the region of the generated code is filled with the code
+        /// of the template, as the code tab shows it with the generated code.
+        /// </summary>
+        public void ScriptUnpack()
+        {
+            if (string.IsNullOrEmpty(Script)) return;
+            Script = GetCompileSource();
+        }
+
+        /// <summary>
         /// Replaces the script by the class of a new report in the script's language, with the code
         /// of the template in its generated region; the designer calls it when the language changes.
         /// </summary>

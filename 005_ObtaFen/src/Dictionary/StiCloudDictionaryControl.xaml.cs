@@ -7,11 +7,11 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf.Designer;
-using Stimulsoft.Report.Wpf.Nodes;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign;
 using Stimulsoft.Report;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1479,7 +1479,7 @@ namespace ObtaFen.Dictionary
 
             tvDataNodes = new Nodes();
 
-            tvData.InitSelectionElementsOnRightButton();
+            StiTreeViewHelper.InitSelectionElementsOnRightButton(tvData);
             tvData.BorderBrush = null;
 
             tvData.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(tvDataSelectedItemChanged);

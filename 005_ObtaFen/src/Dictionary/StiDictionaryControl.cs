@@ -13,6 +13,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Report.WpfDesign;
 using System;
 using System.Collections;
@@ -1786,7 +1787,7 @@ namespace ObtaFen.Dictionary
         /// These two searches walk treeViewDataNodes, a separate Nodes collection filled by other
         /// code, not the items of treeViewData.
         /// </summary>
-        private static Stimulsoft.Controls.Wpf.Node GetNodeByKey(Nodes nodes, string key)
+        private static Stimulsoft.Controls.Wpf.Node GetNodeByKey(Stimulsoft.Controls.Wpf.Nodes nodes, string key)
         {
             foreach (Stimulsoft.Controls.Wpf.Node node in nodes)
             {
@@ -1799,7 +1800,7 @@ namespace ObtaFen.Dictionary
             return null;
         }
 
-        private static Stimulsoft.Controls.Wpf.Node GetNodeByTag(Nodes nodes, object tag)
+        private static Stimulsoft.Controls.Wpf.Node GetNodeByTag(Stimulsoft.Controls.Wpf.Nodes nodes, object tag)
         {
             foreach (Stimulsoft.Controls.Wpf.Node node in nodes)
             {

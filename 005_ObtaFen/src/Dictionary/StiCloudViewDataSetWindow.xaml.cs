@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
 
 namespace ObtaFen.Dictionary
 {

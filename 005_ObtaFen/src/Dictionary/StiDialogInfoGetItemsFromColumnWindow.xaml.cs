@@ -41,7 +41,7 @@ namespace ObtaFen.Dictionary
             treeViewColumnValues.Tag = textBoxColumnValues;
 
             //Add them to Treeview
-            var dataBuilderEx = new StiCloudDataBuilderEx();
+            var dataBuilderEx = new StiWpfDataBuilderEx();
             dataBuilderEx.BuildTreeView(report, treeViewColumnKeys, textBoxColumnKeys.Text);
             dataBuilderEx.BuildTreeView(report, treeViewColumnValues, textBoxColumnValues.Text);
 
@@ -84,9 +84,9 @@ namespace ObtaFen.Dictionary
             if (selectedItem != null)
             {
                 // Nodes that are not data columns write NoColumn instead of a path.
-                string columnPath = StiCloudDataBuilderEx.NoColumn;
+                string columnPath = StiWpfDataBuilderEx.NoColumn;
                 if (selectedItem.Tag is StiDataColumn)
-                    columnPath = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
+                    columnPath = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
 
                 // The tree's Tag holds its target text box, set in the constructor, so one handler
                 // serves both trees.

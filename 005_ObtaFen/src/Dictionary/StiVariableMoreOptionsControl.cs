@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MessageBox = Stimulsoft.Base.StiMessageBox;
+using MessageBox = Stimulsoft.Report.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

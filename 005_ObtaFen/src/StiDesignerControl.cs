@@ -436,9 +436,10 @@ namespace ObtaFen
 
         public Point DragDropOffset { get; private set; }
 
-        public void DragDropStartAnimation(StiComponentsCollection components)
+        public void DragDropStartAnimation(StiComponent[] components)
         {
-            this.DragDropAnimation = components;
+            this.DragDropAnimation = new StiComponentsCollection();
+            this.DragDropAnimation.AddRange(components);
             this.DragDropOldCurrentPosition = new Point(0, 0);
         }
 

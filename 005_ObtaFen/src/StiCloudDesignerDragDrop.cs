@@ -10,7 +10,6 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components.Design;
-using Stimulsoft.Editor.Data;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Components;
@@ -24,6 +23,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Dictionary;
 using ObtaFen.Visuals;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
 namespace ObtaFen
 {

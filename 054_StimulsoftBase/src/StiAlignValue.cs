@@ -23,7 +23,7 @@ namespace Stimulsoft.Base
         /// Returns the first grid line at or above the value, so that a size never shrinks; the
         /// value itself when aligning is off or the grid has no size.
         /// </summary>
-        public static double AlignToMaxGrid(double value, double gridSize, bool aligningToGrid)
+        public static double AlignToMaxGrid(this double value, double gridSize, bool aligningToGrid)
         {
             if (!aligningToGrid || gridSize <= 0) return value;
 

@@ -488,67 +488,67 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Images
         {
             switch (currentScaleID)
             {
-                case SystemScaleIconID.W100_H100:
+                case SystemScaleIconID.x100:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W150_H150;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W200_H200;
                     return StiWpfScaleIconID.W100_H100;
 
-                case SystemScaleIconID.W125_H125:
+                case SystemScaleIconID.x125:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W175_H175;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W250_H250;
                     return StiWpfScaleIconID.W125_H125;
 
-                case SystemScaleIconID.W150_H150:
+                case SystemScaleIconID.x150:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W225_H225;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W300_H300;
                     return StiWpfScaleIconID.W150_H150;
 
-                case SystemScaleIconID.W175_H175:
+                case SystemScaleIconID.x175:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W250_H250;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W350_H350;
                     return StiWpfScaleIconID.W175_H175;
 
-                case SystemScaleIconID.W200_H200:
+                case SystemScaleIconID.x200:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W300_H300;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W400_H400;
                     return StiWpfScaleIconID.W200_H200;
 
-                case SystemScaleIconID.W225_H225:
+                case SystemScaleIconID.x225:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W325_H325;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W450_H450;
                     return StiWpfScaleIconID.W225_H225;
 
-                case SystemScaleIconID.W250_H250:
+                case SystemScaleIconID.x250:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W375_H375;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W500_H500;
                     return StiWpfScaleIconID.W250_H250;
 
-                case SystemScaleIconID.W275_H275:
+                case SystemScaleIconID.x275:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W400_H400;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W550_H550;
                     return StiWpfScaleIconID.W275_H275;
 
-                case SystemScaleIconID.W300_H300:
+                case SystemScaleIconID.x300:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W450_H450;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W600_H600;
                     return StiWpfScaleIconID.W300_H300;
 
-                case SystemScaleIconID.W325_H325:
+                case SystemScaleIconID.x325:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W475_H475;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W650_H650;
                     return StiWpfScaleIconID.W325_H325;
 
-                case SystemScaleIconID.W350_H350:
+                case SystemScaleIconID.x350:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W525_H525;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W700_H700;
                     return StiWpfScaleIconID.W350_H350;
 
-                case SystemScaleIconID.W375_H375:
+                case SystemScaleIconID.x375:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W550_H550;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W750_H750;
                     return StiWpfScaleIconID.W375_H375;
 
-                case SystemScaleIconID.W400_H400:
+                case SystemScaleIconID.x400:
                     if (size == StiImageSize.Small) return StiWpfScaleIconID.W600_H600;
                     if (size == StiImageSize.Large) return StiWpfScaleIconID.W800_H800;
                     return StiWpfScaleIconID.W400_H400;
@@ -608,43 +608,43 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Images
                 case StiImageSize.Normal:
                     switch (currentScaleID)
                     {
-                        case SystemScaleIconID.W100_H100:
+                        case SystemScaleIconID.x100:
                             return "";
 
-                        case SystemScaleIconID.W125_H125:
+                        case SystemScaleIconID.x125:
                             return "_x1_25";
 
-                        case SystemScaleIconID.W150_H150:
+                        case SystemScaleIconID.x150:
                             return "_x1_5";
 
-                        case SystemScaleIconID.W175_H175:
+                        case SystemScaleIconID.x175:
                             return "_x1_75";
 
-                        case SystemScaleIconID.W200_H200:
+                        case SystemScaleIconID.x200:
                             return "_x2";
 
-                        case SystemScaleIconID.W225_H225:
+                        case SystemScaleIconID.x225:
                             return "_x2_25";
 
-                        case SystemScaleIconID.W250_H250:
+                        case SystemScaleIconID.x250:
                             return "_x2_5";
 
-                        case SystemScaleIconID.W275_H275:
+                        case SystemScaleIconID.x275:
                             return "_x2_75";
 
-                        case SystemScaleIconID.W300_H300:
+                        case SystemScaleIconID.x300:
                             return "_x3";
 
-                        case SystemScaleIconID.W325_H325:
+                        case SystemScaleIconID.x325:
                             return "_x3_25";
 
-                        case SystemScaleIconID.W350_H350:
+                        case SystemScaleIconID.x350:
                             return "_x3_5";
 
-                        case SystemScaleIconID.W375_H375:
+                        case SystemScaleIconID.x375:
                             return "_x3_75";
 
-                        case SystemScaleIconID.W400_H400:
+                        case SystemScaleIconID.x400:
                             return "_x4";
                     }
                     break;
@@ -652,43 +652,43 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Images
                 case StiImageSize.Small:
                     switch (currentScaleID)
                     {
-                        case SystemScaleIconID.W100_H100:
+                        case SystemScaleIconID.x100:
                             return "_x1_5";
 
-                        case SystemScaleIconID.W125_H125:
+                        case SystemScaleIconID.x125:
                             return "_x1_75";
 
-                        case SystemScaleIconID.W150_H150:
+                        case SystemScaleIconID.x150:
                             return "_x2_25";
 
-                        case SystemScaleIconID.W175_H175:
+                        case SystemScaleIconID.x175:
                             return "_x2_5";
 
-                        case SystemScaleIconID.W200_H200:
+                        case SystemScaleIconID.x200:
                             return "_x3";
 
-                        case SystemScaleIconID.W225_H225:
+                        case SystemScaleIconID.x225:
                             return "_x3_25";
 
-                        case SystemScaleIconID.W250_H250:
+                        case SystemScaleIconID.x250:
                             return "_x3_75";
 
-                        case SystemScaleIconID.W275_H275:
+                        case SystemScaleIconID.x275:
                             return "_x4";
 
-                        case SystemScaleIconID.W300_H300:
+                        case SystemScaleIconID.x300:
                             return "_x4_5";
 
-                        case SystemScaleIconID.W325_H325:
+                        case SystemScaleIconID.x325:
                             return "_x4_75";
 
-                        case SystemScaleIconID.W350_H350:
+                        case SystemScaleIconID.x350:
                             return "_x5_25";
 
-                        case SystemScaleIconID.W375_H375:
+                        case SystemScaleIconID.x375:
                             return "_x5_5";
 
-                        case SystemScaleIconID.W400_H400:
+                        case SystemScaleIconID.x400:
                             return "_x6";
                     }
                     break;
@@ -696,43 +696,43 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Images
                 case StiImageSize.Large:
                     switch (currentScaleID)
                     {
-                        case SystemScaleIconID.W100_H100:
+                        case SystemScaleIconID.x100:
                             return "_x2";
 
-                        case SystemScaleIconID.W125_H125:
+                        case SystemScaleIconID.x125:
                             return "_x2_5";
 
-                        case SystemScaleIconID.W150_H150:
+                        case SystemScaleIconID.x150:
                             return "_x3";
 
-                        case SystemScaleIconID.W175_H175:
+                        case SystemScaleIconID.x175:
                             return "_x3_5";
 
-                        case SystemScaleIconID.W200_H200:
+                        case SystemScaleIconID.x200:
                             return "_x4";
 
-                        case SystemScaleIconID.W225_H225:
+                        case SystemScaleIconID.x225:
                             return "_x4_5";
 
-                        case SystemScaleIconID.W250_H250:
+                        case SystemScaleIconID.x250:
                             return "_x5";
 
-                        case SystemScaleIconID.W275_H275:
+                        case SystemScaleIconID.x275:
                             return "_x5_5";
 
-                        case SystemScaleIconID.W300_H300:
+                        case SystemScaleIconID.x300:
                             return "_x6";
 
-                        case SystemScaleIconID.W325_H325:
+                        case SystemScaleIconID.x325:
                             return "_x6_5";
 
-                        case SystemScaleIconID.W350_H350:
+                        case SystemScaleIconID.x350:
                             return "_x7";
 
-                        case SystemScaleIconID.W375_H375:
+                        case SystemScaleIconID.x375:
                             return "_x7_5";
 
-                        case SystemScaleIconID.W400_H400:
+                        case SystemScaleIconID.x400:
                             return "_x8";
                     }
                     break;

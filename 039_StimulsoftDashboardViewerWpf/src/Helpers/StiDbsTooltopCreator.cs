@@ -1,7 +1,6 @@
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Theme;
 using Stimulsoft.Dashboard.Viewer.Wpf.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;

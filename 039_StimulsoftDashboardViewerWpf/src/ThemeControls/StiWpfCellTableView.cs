@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.Dialogs;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Data;

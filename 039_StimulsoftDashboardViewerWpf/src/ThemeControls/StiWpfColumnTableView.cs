@@ -211,7 +211,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
             string suffix = null;
             // At basic scale the single-size image is drawn at its native size. Other scales load
             // the "_x2" image and scale it down uniformly into the same fixed box.
-            if (StiScale.Id == SystemScaleID.Basic)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 suffix = ".png";
                 if (imageSort != null)

@@ -1,5 +1,4 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Diagnostics;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Dashboard.Components.OnlineMap;

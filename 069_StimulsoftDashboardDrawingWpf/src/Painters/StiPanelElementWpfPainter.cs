@@ -6,7 +6,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Painters;
-using Stimulsoft.Report.Dashboard.Painters;
 using Stimulsoft.Report.Events;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters

@@ -1,5 +1,4 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Diagnostics;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Events;
 using Stimulsoft.Base.Localization;
@@ -7,8 +6,6 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Progress;
 using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
-using Stimulsoft.Dashboard.Themes;
-using Stimulsoft.Dashboard.Visuals.Common;
 using Stimulsoft.Dashboard.Visuals.Progress;
 using Stimulsoft.Dashboard.Visuals.Progress.Helpers;
 using Stimulsoft.Report.Components;

@@ -6,6 +6,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using Point = System.Windows.Point;
+using RibbonWinApi = Stimulsoft.Controls.Wpf.ControlsV3.RibbonWinApi;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {

@@ -7,7 +7,7 @@ using RibbonWinApi = Stimulsoft.Controls.Wpf.ControlsV3.RibbonWinApi;
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
     /// <summary>
-    /// The window procedure hook of the borderless V2 windows (RibbonWindow, StiWindowV2, StiWithoutTransparencyWindow):
+    /// The window procedure hook of the borderless V2 windows (RibbonWindow, StiRibbonWindowV2, StiWindowV2, StiWithoutTransparencyWindow):
     /// a maximized window fills the work area of its monitor instead of covering the taskbar (WM_GETMINMAXINFO), and
     /// keeps its minimum size; the borders of the windows move and size them themselves.
     /// </summary>

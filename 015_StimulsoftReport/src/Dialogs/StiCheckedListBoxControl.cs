@@ -1,0 +1,38 @@
+using System.ComponentModel;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.Components;
+
+namespace Stimulsoft.Report.Dialogs
+{
+    /// <summary>
+    /// Describes a checked list box of a report form: its items, each with a check box.
+    /// </summary>
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiCheckedListBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
+    public class StiCheckedListBoxControl : StiReportControl
+    {
+        #region Properties
+        /// <summary>
+        /// Gets or sets the items of the list box.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        public StiArrayList Items { get; set; } = new StiArrayList();
+
+        public override string LocalizedName => StiLocalization.Get("Dialogs", "StiCheckedListBoxControl");
+        #endregion
+
+        public override StiComponent CreateNew()
+        {
+            return new StiCheckedListBoxControl();
+        }
+
+        public StiCheckedListBoxControl() : this(RectangleD.Empty)
+        {
+        }
+
+        public StiCheckedListBoxControl(RectangleD rect) : base(rect)
+        {
+        }
+    }
+}

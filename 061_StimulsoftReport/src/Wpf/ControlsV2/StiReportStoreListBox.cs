@@ -1,4 +1,3 @@
-using Stimulsoft.Report.Wpf.Controls;
 using Stimulsoft.Report.Wpf.Images;
 using System;
 using System.ComponentModel;

@@ -6,5 +6,7 @@ namespace Stimulsoft.Report.Dialogs
     public interface IStiTextBoxControl : IStiReportControl
     {
         string Text { get; set; }
+
+        string TextBinding { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Stimulsoft.Report.Wpf.Designer
     /// <summary>
     /// Report is settable, so callers cannot assume it stays the same between calls.
     /// </summary>
-    public interface IStiWpfDesignerControl
+    public interface IStiWpfDesignerControl : Stimulsoft.Report.Design.IStiDesignerBase
     {
         StiReport Report { get; set; }
 

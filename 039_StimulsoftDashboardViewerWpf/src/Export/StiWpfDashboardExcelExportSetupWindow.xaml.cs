@@ -1,5 +1,4 @@
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls.Wpf.Design;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;

@@ -1,6 +1,4 @@
 using System.Windows.Media;
-using StiBaseFigureElement = Stimulsoft.Dashboard.Components.BaseFigure.StiBaseFigureElement;
-using StiRoundedRectangleFigureElement = Stimulsoft.Dashboard.Components.RoundedRectangleFigure.StiRoundedRectangleFigureElement;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Dashboard.Drawing.Wpf.Atoms;
 using Stimulsoft.Base.Drawing;

@@ -10,8 +10,6 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Export;
-using Stimulsoft.Report.Export.Output;
-using Stimulsoft.Report.Export.Tools;
 using Stimulsoft.Report.Helpers;
 using System.Drawing;
 using System.Windows;

@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
-using Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Base.SL.Extensions;
 
 using Stimulsoft.Report;
 using Stimulsoft.Report.SL.PropertyGrid;

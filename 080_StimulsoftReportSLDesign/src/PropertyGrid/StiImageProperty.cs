@@ -4,7 +4,6 @@ using System.Windows;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Report;
-using Stimulsoft.Base.Styles;
 using Stimulsoft.Report.SL.PropertyGrid;
 using Stimulsoft.Report.Components;
 using System.Reflection;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Stimulsoft.Report.SLDesign.PropertyGrid
+namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>
     /// Values are implicit and follow declaration order, so inserting or reordering a member

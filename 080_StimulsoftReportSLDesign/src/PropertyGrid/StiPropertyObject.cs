@@ -9,11 +9,10 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.SL.PropertyGrid;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.SLDesign.PropertyGrid;
-using Stimulsoft.Report.SLDesign.Dialogs.DialogCalc;
 using Stimulsoft.Report.Design;
 
 
-namespace Stimulsoft.Report.SLDesign.PropertyGrid
+namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>
     /// Base for one property-grid entry: subclasses turn an entry into the editable property shown

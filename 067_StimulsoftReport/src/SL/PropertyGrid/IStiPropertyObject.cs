@@ -1,5 +1,3 @@
-using Stimulsoft.Report.PropertyGrid;
-
 namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>

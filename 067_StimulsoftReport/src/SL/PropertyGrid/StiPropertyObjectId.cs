@@ -2,492 +2,505 @@ namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>
     /// The names of the rows of the property grid: each property object of the designer says by one of these which
-    /// property it edits (the names its callers use).
+    /// property it edits (the names its callers use). A reference type (a property object starts with none, null);
+    /// ToString gives the row's name, which a property object made from an id alone takes as its property's name.
     /// </summary>
-    public enum StiPropertyObjectId
+    public sealed class StiPropertyObjectId
     {
-        Alias,
-        AllowApplyBorderColor,
-        AllowApplyBrush,
-        AllowApplyBrushNegative,
-        AllowApplyColorNegative,
-        AllowApplyStyle,
-        AllowHtmlTags,
-        AllowUseBackColor,
-        AllowUseBorderFormatting,
-        AllowUseBorderSides,
-        AllowUseBorderSidesFromLocation,
-        AllowUseBrush,
-        AllowUseFont,
-        AllowUseForeColor,
-        AllowUseHorAlignment,
-        AllowUseImage,
-        AllowUseTextBrush,
-        AllowUseTextOptions,
-        AllowUseVertAlignment,
-        AnchorMode,
-        Angle,
-        Antialiasing,
-        Area,
-        Argument,
-        ArgumentDataColumn,
-        AspectRatio,
-        AutoCalculateCenterPoint,
-        AutoLocalizeReportOnRun,
-        AutoScale,
-        AutoSeriesColorDataColumn,
-        AutoSeriesKeyDataColumn,
-        AutoSeriesTitleDataColumn,
-        AutoWidth,
-        AutoWidthType,
-        AxisValue,
-        BackColor,
-        BarCodeEditor,
-        BarCodePropertyObject,
-        BarCodeTypePropertyObject,
-        BasicStyleColor,
-        BoolDialogInfoKey,
-        Border,
-        BorderBrush,
-        BorderColor,
-        BorderWidth,
-        BottomSide,
-        BoxAndWhiskerArea,
-        BreakIfLessThan,
-        Brush,
-        BrushType,
-        BusinessObject,
-        CacheAllData,
-        CalcInvisible,
-        CalculationMode,
-        CanBreak,
-        CanGrow,
-        CanShrink,
-        CellDockStyle,
-        CellHeight,
-        CellType,
-        CellWidth,
-        Center,
-        CenterPoint,
-        CharDialogInfoKey,
-        ChartConditions,
-        ChartEditor,
-        ChartFilters,
-        ChartOptions3D,
-        ChartStyle,
-        ChartTable,
-        ChartTitle,
-        ChartTopN,
-        ChartTrendLine,
-        CheckBoxValues,
-        CheckStyleForFalse,
-        CheckStyleForTrue,
-        Checked,
-        CloneContainer,
-        ClusteredColumnArea,
-        ClusteredColumnAreaPropertyObject,
-        Code,
-        Collate,
-        Color,
-        ColumnCount,
-        ColumnDirection,
-        ColumnGaps,
-        ColumnWidth,
-        Columns,
-        ComponentStyle,
-        Condition,
-        Conditions,
-        ConstantLines,
-        Container,
-        ContinuousText,
-        ContourColor,
-        ConvertNulls,
-        CornerRadius,
-        CountData,
-        CrossTabEditor,
-        Crossing,
-        CutPieList,
-        DataBandEditor,
-        DataColumn,
-        DataParameterSize,
-        DataParameterType,
-        DataRelation,
-        DataSource,
-        DataSourceEditor,
-        DataSourceProperty,
-        DateDialogInfoKey,
-        DecimalDialogInfoKey,
-        Description,
-        DialogInfoValue,
-        Diameter,
-        DisplayValue,
-        Distance,
-        DockStyle,
-        DockableTable,
-        DoubleDialogInfoKey,
-        Editable,
-        EmptyBorderBrush,
-        EmptyBorderWidth,
-        EmptyBrush,
-        EmptyValue,
-        Enabled,
-        EndCap,
-        EndValue,
-        EndWidth,
-        EnumeratorSeparator,
-        EnumeratorType,
-        EvenStyle,
-        ExcelSheet,
-        ExcelValue,
-        ExportAsImage,
-        Expression,
-        FilterEngine,
-        FilterOn,
-        FilterProperty,
-        Filters,
-        FixedWidth,
-        Font,
-        FontProperty,
-        Font_Expression,
-        FooterCanBreak,
-        FooterCanGrow,
-        FooterCanShrink,
-        FooterPrintAtBottom,
-        FooterPrintIfEmpty,
-        FooterPrintOn,
-        FooterPrintOnAllPages,
-        FooterPrintOnEvenOddPages,
-        FooterRowsCount,
-        Footers,
-        ForeColor,
-        Format,
-        FunnelArea,
-        Globalization,
-        GlobalizationStrings,
-        GlobalizedName,
-        GridLines,
-        GroupHeaderEditor,
-        GroupHeaderExpression,
-        GrowToHeight,
-        GuidDialogInfoKey,
-        HeaderCanBreak,
-        HeaderCanGrow,
-        HeaderCanShrink,
-        HeaderDockStyle,
-        HeaderPrintAtBottom,
-        HeaderPrintIfEmpty,
-        HeaderPrintOn,
-        HeaderPrintOnAllPages,
-        HeaderPrintOnEvenOddPages,
-        HeaderRowsCount,
-        Headers,
-        Heatmap,
-        HeatmapArea,
-        HeatmapWithGroup,
-        Height,
-        HideZeros,
-        HorAlignment,
-        HorSpacing,
-        Image,
-        ImageData,
-        ImageDialogInfoKey,
-        ImageDictionaryProperty,
-        ImageHorAlignment,
-        ImageRotation,
-        ImageURL,
-        ImageVertAlignment,
-        Indent,
-        Interaction,
-        InteractionCollection,
-        Interlacing,
-        IsReversed,
-        KeepChildTogether,
-        KeepCrossTabTogether,
-        KeepDetailsTogether,
-        KeepFooterTogether,
-        KeepGroupFooterTogether,
-        KeepGroupHeaderTogether,
-        KeepGroupTogether,
-        KeepHeaderTogether,
-        KeepReportSummaryTogether,
-        KeepSubReportTogether,
-        KeyDataColumn,
-        LabelRotationMode,
-        LabelsOffset,
-        LargeHeight,
-        LargeHeightFactor,
-        Left,
-        LeftSide,
-        Legend,
-        Lighting,
-        Line,
-        LineColor,
-        LineColorNegative,
-        LineMarker,
-        LineStyle,
-        LineWidth,
-        LinesOfUnderline,
-        Linked,
-        ListOfArguments,
-        ListOfValues,
-        ListOfValuesClose,
-        ListOfValuesEnd,
-        ListOfValuesHigh,
-        ListOfValuesLow,
-        ListOfValuesOpen,
-        ListOfWeights,
-        Locked,
-        LongDialogInfoKey,
-        MajorInterval,
-        Map,
-        Margins,
-        Marker,
-        MarkerProperty,
-        MasterComponent,
-        MasterKeyDataColumn,
-        MaxHeight,
-        MaxNumberOfLines,
-        MaxSize,
-        MaxValue,
-        MaxWidth,
-        Maximum,
-        MergeHeaders,
-        MinHeight,
-        MinRowsInColumn,
-        MinSize,
-        MinValue,
-        MinWidth,
-        Minimum,
-        MinorInterval,
-        MultipleFactor,
-        Name,
-        NameInSource,
-        NewColumnAfter,
-        NewColumnBefore,
-        NewPageAfter,
-        NewPageBefore,
-        NullableLabelRotationMode,
-        NullableMaximumValue,
-        NullableMinimumValue,
-        NullableOffset,
-        NullableOffsetAngle,
-        NullablePlacement,
-        NullableRelativeHeight,
-        NullableRelativeWidth,
-        NumberOfCopies,
-        NumberOfPass,
-        OddStyle,
-        Offset,
-        OffsetAngle,
-        OnlyText,
-        OracleConnectionString,
-        OracleDataSource,
-        OracleEnlist,
-        OracleIntegratedSecurity,
-        OracleLoadBalanceTimeout,
-        OracleMaxPoolSize,
-        OracleMinPoolSize,
-        OracleOmitOracleConnectionName,
-        OraclePassword,
-        OraclePersistSecurityInfo,
-        OraclePooling,
-        OracleUnicode,
-        OracleUserID,
-        Orientation,
-        PageBrush,
-        PageHeight,
-        PageOrientation,
-        PageProperty,
-        PageWidth,
-        ParametersOrientation,
-        ParentValue,
-        Placement,
-        PointAtCenter,
-        Position,
-        PreviewMode,
-        PrintAtBottom,
-        PrintHeadersFootersFromPreviousPage,
-        PrintIfDetailEmpty,
-        PrintIfEmpty,
-        PrintOn,
-        PrintOnAllPages,
-        PrintOnEvenOddPages,
-        PrintOnPreviousPage,
-        PrintTitleOnAllPages,
-        Printable,
-        ProcessAtEnd,
-        ProcessingDuplicates,
-        Radius,
-        RadiusMode,
-        RangeCharFromDialogInfo,
-        RangeCharToDialogInfo,
-        RangeColorMode,
-        RangeDateFromDialogInfo,
-        RangeDateToDialogInfo,
-        RangeDecimalFromDialogInfo,
-        RangeDecimalToDialogInfo,
-        RangeDoubleFromDialogInfo,
-        RangeDoubleToDialogInfo,
-        RangeExpressionFromDialogInfo,
-        RangeExpressionToDialogInfo,
-        RangeGuidFromDialogInfo,
-        RangeGuidToDialogInfo,
-        RangeLongFromDialogInfo,
-        RangeLongToDialogInfo,
-        RangeStringFromDialogInfo,
-        RangeStringToDialogInfo,
-        RangeTimeFromDialogInfo,
-        RangeTimeToDialogInfo,
-        Ratio,
-        ReferencedAssemblies,
-        Relation,
-        RelativeHeight,
-        RelativeWidth,
-        ReportAlias,
-        ReportAuthor,
-        ReportCacheMode,
-        ReportDescription,
-        ReportName,
-        ReportUnit,
-        RequestParameters,
-        ResetPageNumber,
-        Restrictions,
-        RibbonColumnArea,
-        RightSide,
-        RightToLeft,
-        Rotation,
-        Round,
-        RowCount,
-        ScriptLanguage,
-        SegmentPerHeight,
-        SegmentPerWidth,
-        Series,
-        SeriesCenterHeatmapLabels,
-        SeriesInteraction,
-        SeriesLabels,
-        ShapeType,
-        ShiftMode,
-        ShowBehind,
-        ShowInLegend,
-        ShowLabelText,
-        ShowNulls,
-        ShowPercents,
-        ShowQuietZones,
-        ShowSeriesLabels,
-        ShowShadow,
-        ShowTotal,
-        ShowValue,
-        ShowZeros,
-        ShrinkFontToFit,
-        ShrinkFontToFitMinimumSize,
-        SignatureDescription,
-        SignatureDraw,
-        SignatureIcon,
-        SimpleImageProperty,
-        Size,
-        SizeFloat,
-        SizeMode,
-        Skin,
-        SkipFirst,
-        SkipIndices,
-        SkipMajorValues,
-        SkipValues,
-        Sort,
-        SortBy,
-        SortDirection,
-        SortType,
-        StartAngle,
-        StartCap,
-        StartNewPageIfLessThan,
-        StartValue,
-        StartWidth,
-        StopBeforePage,
-        StopBeforePrint,
-        StoreImagesInResources,
-        Stretch,
-        StringDialogInfoKey,
-        StripBrush,
-        Strips,
-        Style,
-        StyleCollectionName,
-        StyleColors,
-        StyleConditions,
-        StyleConditionsPropertyObject,
-        StyleName,
-        StylesCollectionName,
-        SubReportDesignerPropertyObject,
-        SubReportPage,
-        Summary,
-        SummaryValues,
-        SweepAngle,
-        TableAutoWidth,
-        Tension,
-        Text,
-        TextAngle,
-        TextBrush,
-        TextEditorPropertyObject,
-        TextFormat,
-        TextFormatPropertyObject,
-        TextFormatStr,
-        TextNotEdit,
-        TextOptions,
-        TextOptionsPropertyObject,
-        TextStr,
-        TimeDialogInfoKey,
-        Title,
-        TitleBeforeHeader,
-        TitleColor,
-        TitleVisible,
-        Top,
-        TopSide,
-        TopmostLine,
-        Type,
-        TypePropertyObject,
-        UnlimitedBreakable,
-        UnlimitedHeight,
-        UseExternalReport,
-        UseParentStyles,
-        UseRangeColor,
-        UseStyleOfSummaryInColumnTotal,
-        UseStyleOfSummaryInRowTotal,
-        UseValuesFromTheSpecifiedRange,
-        UserDefinedPropertyId,
-        Value,
-        ValueClose,
-        ValueDataColumn,
-        ValueDataColumnClose,
-        ValueDataColumnEnd,
-        ValueDataColumnHigh,
-        ValueDataColumnLow,
-        ValueDataColumnOpen,
-        ValueEnd,
-        ValueExpr,
-        ValueF,
-        ValueHigh,
-        ValueLow,
-        ValueOpen,
-        VertAlignment,
-        VertSpacing,
-        Visible,
-        Watermark,
-        WatermarkPropertyObject,
-        Weight,
-        WeightDataColumn,
-        Width,
-        WordWrap,
-        Wrap,
-        WrapGap,
-        XAxisPropertyObject,
-        XRadarAxisPropertyObject,
-        XTopAxisPropertyObject,
-        YAxis,
-        YAxisPropertyObject,
-        YRadarAxisPropertyObject,
-        YRightAxisPropertyObject,
-        Zoom,
-        fAngle,
-        fWidth,
-        iHorSpacing,
-        iVertSpacing
+        private readonly string name;
+
+        private StiPropertyObjectId(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+
+        public static readonly StiPropertyObjectId Alias = new StiPropertyObjectId("Alias");
+        public static readonly StiPropertyObjectId AllowApplyBorderColor = new StiPropertyObjectId("AllowApplyBorderColor");
+        public static readonly StiPropertyObjectId AllowApplyBrush = new StiPropertyObjectId("AllowApplyBrush");
+        public static readonly StiPropertyObjectId AllowApplyBrushNegative = new StiPropertyObjectId("AllowApplyBrushNegative");
+        public static readonly StiPropertyObjectId AllowApplyColorNegative = new StiPropertyObjectId("AllowApplyColorNegative");
+        public static readonly StiPropertyObjectId AllowApplyStyle = new StiPropertyObjectId("AllowApplyStyle");
+        public static readonly StiPropertyObjectId AllowHtmlTags = new StiPropertyObjectId("AllowHtmlTags");
+        public static readonly StiPropertyObjectId AllowUseBackColor = new StiPropertyObjectId("AllowUseBackColor");
+        public static readonly StiPropertyObjectId AllowUseBorderFormatting = new StiPropertyObjectId("AllowUseBorderFormatting");
+        public static readonly StiPropertyObjectId AllowUseBorderSides = new StiPropertyObjectId("AllowUseBorderSides");
+        public static readonly StiPropertyObjectId AllowUseBorderSidesFromLocation = new StiPropertyObjectId("AllowUseBorderSidesFromLocation");
+        public static readonly StiPropertyObjectId AllowUseBrush = new StiPropertyObjectId("AllowUseBrush");
+        public static readonly StiPropertyObjectId AllowUseFont = new StiPropertyObjectId("AllowUseFont");
+        public static readonly StiPropertyObjectId AllowUseForeColor = new StiPropertyObjectId("AllowUseForeColor");
+        public static readonly StiPropertyObjectId AllowUseHorAlignment = new StiPropertyObjectId("AllowUseHorAlignment");
+        public static readonly StiPropertyObjectId AllowUseImage = new StiPropertyObjectId("AllowUseImage");
+        public static readonly StiPropertyObjectId AllowUseTextBrush = new StiPropertyObjectId("AllowUseTextBrush");
+        public static readonly StiPropertyObjectId AllowUseTextOptions = new StiPropertyObjectId("AllowUseTextOptions");
+        public static readonly StiPropertyObjectId AllowUseVertAlignment = new StiPropertyObjectId("AllowUseVertAlignment");
+        public static readonly StiPropertyObjectId AnchorMode = new StiPropertyObjectId("AnchorMode");
+        public static readonly StiPropertyObjectId Angle = new StiPropertyObjectId("Angle");
+        public static readonly StiPropertyObjectId Antialiasing = new StiPropertyObjectId("Antialiasing");
+        public static readonly StiPropertyObjectId Area = new StiPropertyObjectId("Area");
+        public static readonly StiPropertyObjectId Argument = new StiPropertyObjectId("Argument");
+        public static readonly StiPropertyObjectId ArgumentDataColumn = new StiPropertyObjectId("ArgumentDataColumn");
+        public static readonly StiPropertyObjectId AspectRatio = new StiPropertyObjectId("AspectRatio");
+        public static readonly StiPropertyObjectId AutoCalculateCenterPoint = new StiPropertyObjectId("AutoCalculateCenterPoint");
+        public static readonly StiPropertyObjectId AutoLocalizeReportOnRun = new StiPropertyObjectId("AutoLocalizeReportOnRun");
+        public static readonly StiPropertyObjectId AutoScale = new StiPropertyObjectId("AutoScale");
+        public static readonly StiPropertyObjectId AutoSeriesColorDataColumn = new StiPropertyObjectId("AutoSeriesColorDataColumn");
+        public static readonly StiPropertyObjectId AutoSeriesKeyDataColumn = new StiPropertyObjectId("AutoSeriesKeyDataColumn");
+        public static readonly StiPropertyObjectId AutoSeriesTitleDataColumn = new StiPropertyObjectId("AutoSeriesTitleDataColumn");
+        public static readonly StiPropertyObjectId AutoWidth = new StiPropertyObjectId("AutoWidth");
+        public static readonly StiPropertyObjectId AutoWidthType = new StiPropertyObjectId("AutoWidthType");
+        public static readonly StiPropertyObjectId AxisValue = new StiPropertyObjectId("AxisValue");
+        public static readonly StiPropertyObjectId BackColor = new StiPropertyObjectId("BackColor");
+        public static readonly StiPropertyObjectId BarCodeEditor = new StiPropertyObjectId("BarCodeEditor");
+        public static readonly StiPropertyObjectId BarCodePropertyObject = new StiPropertyObjectId("BarCodePropertyObject");
+        public static readonly StiPropertyObjectId BarCodeTypePropertyObject = new StiPropertyObjectId("BarCodeTypePropertyObject");
+        public static readonly StiPropertyObjectId BasicStyleColor = new StiPropertyObjectId("BasicStyleColor");
+        public static readonly StiPropertyObjectId BoolDialogInfoKey = new StiPropertyObjectId("BoolDialogInfoKey");
+        public static readonly StiPropertyObjectId Border = new StiPropertyObjectId("Border");
+        public static readonly StiPropertyObjectId BorderBrush = new StiPropertyObjectId("BorderBrush");
+        public static readonly StiPropertyObjectId BorderColor = new StiPropertyObjectId("BorderColor");
+        public static readonly StiPropertyObjectId BorderWidth = new StiPropertyObjectId("BorderWidth");
+        public static readonly StiPropertyObjectId BottomSide = new StiPropertyObjectId("BottomSide");
+        public static readonly StiPropertyObjectId BoxAndWhiskerArea = new StiPropertyObjectId("BoxAndWhiskerArea");
+        public static readonly StiPropertyObjectId BreakIfLessThan = new StiPropertyObjectId("BreakIfLessThan");
+        public static readonly StiPropertyObjectId Brush = new StiPropertyObjectId("Brush");
+        public static readonly StiPropertyObjectId BrushType = new StiPropertyObjectId("BrushType");
+        public static readonly StiPropertyObjectId BusinessObject = new StiPropertyObjectId("BusinessObject");
+        public static readonly StiPropertyObjectId CacheAllData = new StiPropertyObjectId("CacheAllData");
+        public static readonly StiPropertyObjectId CalcInvisible = new StiPropertyObjectId("CalcInvisible");
+        public static readonly StiPropertyObjectId CalculationMode = new StiPropertyObjectId("CalculationMode");
+        public static readonly StiPropertyObjectId CanBreak = new StiPropertyObjectId("CanBreak");
+        public static readonly StiPropertyObjectId CanGrow = new StiPropertyObjectId("CanGrow");
+        public static readonly StiPropertyObjectId CanShrink = new StiPropertyObjectId("CanShrink");
+        public static readonly StiPropertyObjectId CellDockStyle = new StiPropertyObjectId("CellDockStyle");
+        public static readonly StiPropertyObjectId CellHeight = new StiPropertyObjectId("CellHeight");
+        public static readonly StiPropertyObjectId CellType = new StiPropertyObjectId("CellType");
+        public static readonly StiPropertyObjectId CellWidth = new StiPropertyObjectId("CellWidth");
+        public static readonly StiPropertyObjectId Center = new StiPropertyObjectId("Center");
+        public static readonly StiPropertyObjectId CenterPoint = new StiPropertyObjectId("CenterPoint");
+        public static readonly StiPropertyObjectId CharDialogInfoKey = new StiPropertyObjectId("CharDialogInfoKey");
+        public static readonly StiPropertyObjectId ChartConditions = new StiPropertyObjectId("ChartConditions");
+        public static readonly StiPropertyObjectId ChartEditor = new StiPropertyObjectId("ChartEditor");
+        public static readonly StiPropertyObjectId ChartFilters = new StiPropertyObjectId("ChartFilters");
+        public static readonly StiPropertyObjectId ChartOptions3D = new StiPropertyObjectId("ChartOptions3D");
+        public static readonly StiPropertyObjectId ChartStyle = new StiPropertyObjectId("ChartStyle");
+        public static readonly StiPropertyObjectId ChartTable = new StiPropertyObjectId("ChartTable");
+        public static readonly StiPropertyObjectId ChartTitle = new StiPropertyObjectId("ChartTitle");
+        public static readonly StiPropertyObjectId ChartTopN = new StiPropertyObjectId("ChartTopN");
+        public static readonly StiPropertyObjectId ChartTrendLine = new StiPropertyObjectId("ChartTrendLine");
+        public static readonly StiPropertyObjectId CheckBoxValues = new StiPropertyObjectId("CheckBoxValues");
+        public static readonly StiPropertyObjectId CheckStyleForFalse = new StiPropertyObjectId("CheckStyleForFalse");
+        public static readonly StiPropertyObjectId CheckStyleForTrue = new StiPropertyObjectId("CheckStyleForTrue");
+        public static readonly StiPropertyObjectId Checked = new StiPropertyObjectId("Checked");
+        public static readonly StiPropertyObjectId CloneContainer = new StiPropertyObjectId("CloneContainer");
+        public static readonly StiPropertyObjectId ClusteredColumnArea = new StiPropertyObjectId("ClusteredColumnArea");
+        public static readonly StiPropertyObjectId ClusteredColumnAreaPropertyObject = new StiPropertyObjectId("ClusteredColumnAreaPropertyObject");
+        public static readonly StiPropertyObjectId Code = new StiPropertyObjectId("Code");
+        public static readonly StiPropertyObjectId Collate = new StiPropertyObjectId("Collate");
+        public static readonly StiPropertyObjectId Color = new StiPropertyObjectId("Color");
+        public static readonly StiPropertyObjectId ColumnCount = new StiPropertyObjectId("ColumnCount");
+        public static readonly StiPropertyObjectId ColumnDirection = new StiPropertyObjectId("ColumnDirection");
+        public static readonly StiPropertyObjectId ColumnGaps = new StiPropertyObjectId("ColumnGaps");
+        public static readonly StiPropertyObjectId ColumnWidth = new StiPropertyObjectId("ColumnWidth");
+        public static readonly StiPropertyObjectId Columns = new StiPropertyObjectId("Columns");
+        public static readonly StiPropertyObjectId ComponentStyle = new StiPropertyObjectId("ComponentStyle");
+        public static readonly StiPropertyObjectId Condition = new StiPropertyObjectId("Condition");
+        public static readonly StiPropertyObjectId Conditions = new StiPropertyObjectId("Conditions");
+        public static readonly StiPropertyObjectId ConstantLines = new StiPropertyObjectId("ConstantLines");
+        public static readonly StiPropertyObjectId Container = new StiPropertyObjectId("Container");
+        public static readonly StiPropertyObjectId ContinuousText = new StiPropertyObjectId("ContinuousText");
+        public static readonly StiPropertyObjectId ContourColor = new StiPropertyObjectId("ContourColor");
+        public static readonly StiPropertyObjectId ConvertNulls = new StiPropertyObjectId("ConvertNulls");
+        public static readonly StiPropertyObjectId CornerRadius = new StiPropertyObjectId("CornerRadius");
+        public static readonly StiPropertyObjectId CountData = new StiPropertyObjectId("CountData");
+        public static readonly StiPropertyObjectId CrossTabEditor = new StiPropertyObjectId("CrossTabEditor");
+        public static readonly StiPropertyObjectId Crossing = new StiPropertyObjectId("Crossing");
+        public static readonly StiPropertyObjectId CutPieList = new StiPropertyObjectId("CutPieList");
+        public static readonly StiPropertyObjectId DataBandEditor = new StiPropertyObjectId("DataBandEditor");
+        public static readonly StiPropertyObjectId DataColumn = new StiPropertyObjectId("DataColumn");
+        public static readonly StiPropertyObjectId DataParameterSize = new StiPropertyObjectId("DataParameterSize");
+        public static readonly StiPropertyObjectId DataParameterType = new StiPropertyObjectId("DataParameterType");
+        public static readonly StiPropertyObjectId DataRelation = new StiPropertyObjectId("DataRelation");
+        public static readonly StiPropertyObjectId DataSource = new StiPropertyObjectId("DataSource");
+        public static readonly StiPropertyObjectId DataSourceEditor = new StiPropertyObjectId("DataSourceEditor");
+        public static readonly StiPropertyObjectId DataSourceProperty = new StiPropertyObjectId("DataSourceProperty");
+        public static readonly StiPropertyObjectId DateDialogInfoKey = new StiPropertyObjectId("DateDialogInfoKey");
+        public static readonly StiPropertyObjectId DecimalDialogInfoKey = new StiPropertyObjectId("DecimalDialogInfoKey");
+        public static readonly StiPropertyObjectId Description = new StiPropertyObjectId("Description");
+        public static readonly StiPropertyObjectId DialogInfoValue = new StiPropertyObjectId("DialogInfoValue");
+        public static readonly StiPropertyObjectId Diameter = new StiPropertyObjectId("Diameter");
+        public static readonly StiPropertyObjectId DisplayValue = new StiPropertyObjectId("DisplayValue");
+        public static readonly StiPropertyObjectId Distance = new StiPropertyObjectId("Distance");
+        public static readonly StiPropertyObjectId DockStyle = new StiPropertyObjectId("DockStyle");
+        public static readonly StiPropertyObjectId DockableTable = new StiPropertyObjectId("DockableTable");
+        public static readonly StiPropertyObjectId DoubleDialogInfoKey = new StiPropertyObjectId("DoubleDialogInfoKey");
+        public static readonly StiPropertyObjectId Editable = new StiPropertyObjectId("Editable");
+        public static readonly StiPropertyObjectId EmptyBorderBrush = new StiPropertyObjectId("EmptyBorderBrush");
+        public static readonly StiPropertyObjectId EmptyBorderWidth = new StiPropertyObjectId("EmptyBorderWidth");
+        public static readonly StiPropertyObjectId EmptyBrush = new StiPropertyObjectId("EmptyBrush");
+        public static readonly StiPropertyObjectId EmptyValue = new StiPropertyObjectId("EmptyValue");
+        public static readonly StiPropertyObjectId Enabled = new StiPropertyObjectId("Enabled");
+        public static readonly StiPropertyObjectId EndCap = new StiPropertyObjectId("EndCap");
+        public static readonly StiPropertyObjectId EndValue = new StiPropertyObjectId("EndValue");
+        public static readonly StiPropertyObjectId EndWidth = new StiPropertyObjectId("EndWidth");
+        public static readonly StiPropertyObjectId EnumeratorSeparator = new StiPropertyObjectId("EnumeratorSeparator");
+        public static readonly StiPropertyObjectId EnumeratorType = new StiPropertyObjectId("EnumeratorType");
+        public static readonly StiPropertyObjectId EvenStyle = new StiPropertyObjectId("EvenStyle");
+        public static readonly StiPropertyObjectId ExcelSheet = new StiPropertyObjectId("ExcelSheet");
+        public static readonly StiPropertyObjectId ExcelValue = new StiPropertyObjectId("ExcelValue");
+        public static readonly StiPropertyObjectId ExportAsImage = new StiPropertyObjectId("ExportAsImage");
+        public static readonly StiPropertyObjectId Expression = new StiPropertyObjectId("Expression");
+        public static readonly StiPropertyObjectId FilterEngine = new StiPropertyObjectId("FilterEngine");
+        public static readonly StiPropertyObjectId FilterOn = new StiPropertyObjectId("FilterOn");
+        public static readonly StiPropertyObjectId FilterProperty = new StiPropertyObjectId("FilterProperty");
+        public static readonly StiPropertyObjectId Filters = new StiPropertyObjectId("Filters");
+        public static readonly StiPropertyObjectId FixedWidth = new StiPropertyObjectId("FixedWidth");
+        public static readonly StiPropertyObjectId Font = new StiPropertyObjectId("Font");
+        public static readonly StiPropertyObjectId FontProperty = new StiPropertyObjectId("FontProperty");
+        public static readonly StiPropertyObjectId Font_Expression = new StiPropertyObjectId("Font_Expression");
+        public static readonly StiPropertyObjectId FooterCanBreak = new StiPropertyObjectId("FooterCanBreak");
+        public static readonly StiPropertyObjectId FooterCanGrow = new StiPropertyObjectId("FooterCanGrow");
+        public static readonly StiPropertyObjectId FooterCanShrink = new StiPropertyObjectId("FooterCanShrink");
+        public static readonly StiPropertyObjectId FooterPrintAtBottom = new StiPropertyObjectId("FooterPrintAtBottom");
+        public static readonly StiPropertyObjectId FooterPrintIfEmpty = new StiPropertyObjectId("FooterPrintIfEmpty");
+        public static readonly StiPropertyObjectId FooterPrintOn = new StiPropertyObjectId("FooterPrintOn");
+        public static readonly StiPropertyObjectId FooterPrintOnAllPages = new StiPropertyObjectId("FooterPrintOnAllPages");
+        public static readonly StiPropertyObjectId FooterPrintOnEvenOddPages = new StiPropertyObjectId("FooterPrintOnEvenOddPages");
+        public static readonly StiPropertyObjectId FooterRowsCount = new StiPropertyObjectId("FooterRowsCount");
+        public static readonly StiPropertyObjectId Footers = new StiPropertyObjectId("Footers");
+        public static readonly StiPropertyObjectId ForeColor = new StiPropertyObjectId("ForeColor");
+        public static readonly StiPropertyObjectId Format = new StiPropertyObjectId("Format");
+        public static readonly StiPropertyObjectId FunnelArea = new StiPropertyObjectId("FunnelArea");
+        public static readonly StiPropertyObjectId Globalization = new StiPropertyObjectId("Globalization");
+        public static readonly StiPropertyObjectId GlobalizationStrings = new StiPropertyObjectId("GlobalizationStrings");
+        public static readonly StiPropertyObjectId GlobalizedName = new StiPropertyObjectId("GlobalizedName");
+        public static readonly StiPropertyObjectId GridLines = new StiPropertyObjectId("GridLines");
+        public static readonly StiPropertyObjectId GroupHeaderEditor = new StiPropertyObjectId("GroupHeaderEditor");
+        public static readonly StiPropertyObjectId GroupHeaderExpression = new StiPropertyObjectId("GroupHeaderExpression");
+        public static readonly StiPropertyObjectId GrowToHeight = new StiPropertyObjectId("GrowToHeight");
+        public static readonly StiPropertyObjectId GuidDialogInfoKey = new StiPropertyObjectId("GuidDialogInfoKey");
+        public static readonly StiPropertyObjectId HeaderCanBreak = new StiPropertyObjectId("HeaderCanBreak");
+        public static readonly StiPropertyObjectId HeaderCanGrow = new StiPropertyObjectId("HeaderCanGrow");
+        public static readonly StiPropertyObjectId HeaderCanShrink = new StiPropertyObjectId("HeaderCanShrink");
+        public static readonly StiPropertyObjectId HeaderDockStyle = new StiPropertyObjectId("HeaderDockStyle");
+        public static readonly StiPropertyObjectId HeaderPrintAtBottom = new StiPropertyObjectId("HeaderPrintAtBottom");
+        public static readonly StiPropertyObjectId HeaderPrintIfEmpty = new StiPropertyObjectId("HeaderPrintIfEmpty");
+        public static readonly StiPropertyObjectId HeaderPrintOn = new StiPropertyObjectId("HeaderPrintOn");
+        public static readonly StiPropertyObjectId HeaderPrintOnAllPages = new StiPropertyObjectId("HeaderPrintOnAllPages");
+        public static readonly StiPropertyObjectId HeaderPrintOnEvenOddPages = new StiPropertyObjectId("HeaderPrintOnEvenOddPages");
+        public static readonly StiPropertyObjectId HeaderRowsCount = new StiPropertyObjectId("HeaderRowsCount");
+        public static readonly StiPropertyObjectId Headers = new StiPropertyObjectId("Headers");
+        public static readonly StiPropertyObjectId Heatmap = new StiPropertyObjectId("Heatmap");
+        public static readonly StiPropertyObjectId HeatmapArea = new StiPropertyObjectId("HeatmapArea");
+        public static readonly StiPropertyObjectId HeatmapWithGroup = new StiPropertyObjectId("HeatmapWithGroup");
+        public static readonly StiPropertyObjectId Height = new StiPropertyObjectId("Height");
+        public static readonly StiPropertyObjectId HideZeros = new StiPropertyObjectId("HideZeros");
+        public static readonly StiPropertyObjectId HorAlignment = new StiPropertyObjectId("HorAlignment");
+        public static readonly StiPropertyObjectId HorSpacing = new StiPropertyObjectId("HorSpacing");
+        public static readonly StiPropertyObjectId Image = new StiPropertyObjectId("Image");
+        public static readonly StiPropertyObjectId ImageData = new StiPropertyObjectId("ImageData");
+        public static readonly StiPropertyObjectId ImageDialogInfoKey = new StiPropertyObjectId("ImageDialogInfoKey");
+        public static readonly StiPropertyObjectId ImageDictionaryProperty = new StiPropertyObjectId("ImageDictionaryProperty");
+        public static readonly StiPropertyObjectId ImageHorAlignment = new StiPropertyObjectId("ImageHorAlignment");
+        public static readonly StiPropertyObjectId ImageRotation = new StiPropertyObjectId("ImageRotation");
+        public static readonly StiPropertyObjectId ImageURL = new StiPropertyObjectId("ImageURL");
+        public static readonly StiPropertyObjectId ImageVertAlignment = new StiPropertyObjectId("ImageVertAlignment");
+        public static readonly StiPropertyObjectId Indent = new StiPropertyObjectId("Indent");
+        public static readonly StiPropertyObjectId Interaction = new StiPropertyObjectId("Interaction");
+        public static readonly StiPropertyObjectId InteractionCollection = new StiPropertyObjectId("InteractionCollection");
+        public static readonly StiPropertyObjectId Interlacing = new StiPropertyObjectId("Interlacing");
+        public static readonly StiPropertyObjectId IsReversed = new StiPropertyObjectId("IsReversed");
+        public static readonly StiPropertyObjectId KeepChildTogether = new StiPropertyObjectId("KeepChildTogether");
+        public static readonly StiPropertyObjectId KeepCrossTabTogether = new StiPropertyObjectId("KeepCrossTabTogether");
+        public static readonly StiPropertyObjectId KeepDetailsTogether = new StiPropertyObjectId("KeepDetailsTogether");
+        public static readonly StiPropertyObjectId KeepFooterTogether = new StiPropertyObjectId("KeepFooterTogether");
+        public static readonly StiPropertyObjectId KeepGroupFooterTogether = new StiPropertyObjectId("KeepGroupFooterTogether");
+        public static readonly StiPropertyObjectId KeepGroupHeaderTogether = new StiPropertyObjectId("KeepGroupHeaderTogether");
+        public static readonly StiPropertyObjectId KeepGroupTogether = new StiPropertyObjectId("KeepGroupTogether");
+        public static readonly StiPropertyObjectId KeepHeaderTogether = new StiPropertyObjectId("KeepHeaderTogether");
+        public static readonly StiPropertyObjectId KeepReportSummaryTogether = new StiPropertyObjectId("KeepReportSummaryTogether");
+        public static readonly StiPropertyObjectId KeepSubReportTogether = new StiPropertyObjectId("KeepSubReportTogether");
+        public static readonly StiPropertyObjectId KeyDataColumn = new StiPropertyObjectId("KeyDataColumn");
+        public static readonly StiPropertyObjectId LabelRotationMode = new StiPropertyObjectId("LabelRotationMode");
+        public static readonly StiPropertyObjectId LabelsOffset = new StiPropertyObjectId("LabelsOffset");
+        public static readonly StiPropertyObjectId LargeHeight = new StiPropertyObjectId("LargeHeight");
+        public static readonly StiPropertyObjectId LargeHeightFactor = new StiPropertyObjectId("LargeHeightFactor");
+        public static readonly StiPropertyObjectId Left = new StiPropertyObjectId("Left");
+        public static readonly StiPropertyObjectId LeftSide = new StiPropertyObjectId("LeftSide");
+        public static readonly StiPropertyObjectId Legend = new StiPropertyObjectId("Legend");
+        public static readonly StiPropertyObjectId Lighting = new StiPropertyObjectId("Lighting");
+        public static readonly StiPropertyObjectId Line = new StiPropertyObjectId("Line");
+        public static readonly StiPropertyObjectId LineColor = new StiPropertyObjectId("LineColor");
+        public static readonly StiPropertyObjectId LineColorNegative = new StiPropertyObjectId("LineColorNegative");
+        public static readonly StiPropertyObjectId LineMarker = new StiPropertyObjectId("LineMarker");
+        public static readonly StiPropertyObjectId LineStyle = new StiPropertyObjectId("LineStyle");
+        public static readonly StiPropertyObjectId LineWidth = new StiPropertyObjectId("LineWidth");
+        public static readonly StiPropertyObjectId LinesOfUnderline = new StiPropertyObjectId("LinesOfUnderline");
+        public static readonly StiPropertyObjectId Linked = new StiPropertyObjectId("Linked");
+        public static readonly StiPropertyObjectId ListOfArguments = new StiPropertyObjectId("ListOfArguments");
+        public static readonly StiPropertyObjectId ListOfValues = new StiPropertyObjectId("ListOfValues");
+        public static readonly StiPropertyObjectId ListOfValuesClose = new StiPropertyObjectId("ListOfValuesClose");
+        public static readonly StiPropertyObjectId ListOfValuesEnd = new StiPropertyObjectId("ListOfValuesEnd");
+        public static readonly StiPropertyObjectId ListOfValuesHigh = new StiPropertyObjectId("ListOfValuesHigh");
+        public static readonly StiPropertyObjectId ListOfValuesLow = new StiPropertyObjectId("ListOfValuesLow");
+        public static readonly StiPropertyObjectId ListOfValuesOpen = new StiPropertyObjectId("ListOfValuesOpen");
+        public static readonly StiPropertyObjectId ListOfWeights = new StiPropertyObjectId("ListOfWeights");
+        public static readonly StiPropertyObjectId Locked = new StiPropertyObjectId("Locked");
+        public static readonly StiPropertyObjectId LongDialogInfoKey = new StiPropertyObjectId("LongDialogInfoKey");
+        public static readonly StiPropertyObjectId MajorInterval = new StiPropertyObjectId("MajorInterval");
+        public static readonly StiPropertyObjectId Map = new StiPropertyObjectId("Map");
+        public static readonly StiPropertyObjectId Margins = new StiPropertyObjectId("Margins");
+        public static readonly StiPropertyObjectId Marker = new StiPropertyObjectId("Marker");
+        public static readonly StiPropertyObjectId MarkerProperty = new StiPropertyObjectId("MarkerProperty");
+        public static readonly StiPropertyObjectId MasterComponent = new StiPropertyObjectId("MasterComponent");
+        public static readonly StiPropertyObjectId MasterKeyDataColumn = new StiPropertyObjectId("MasterKeyDataColumn");
+        public static readonly StiPropertyObjectId MaxHeight = new StiPropertyObjectId("MaxHeight");
+        public static readonly StiPropertyObjectId MaxNumberOfLines = new StiPropertyObjectId("MaxNumberOfLines");
+        public static readonly StiPropertyObjectId MaxSize = new StiPropertyObjectId("MaxSize");
+        public static readonly StiPropertyObjectId MaxValue = new StiPropertyObjectId("MaxValue");
+        public static readonly StiPropertyObjectId MaxWidth = new StiPropertyObjectId("MaxWidth");
+        public static readonly StiPropertyObjectId Maximum = new StiPropertyObjectId("Maximum");
+        public static readonly StiPropertyObjectId MergeHeaders = new StiPropertyObjectId("MergeHeaders");
+        public static readonly StiPropertyObjectId MinHeight = new StiPropertyObjectId("MinHeight");
+        public static readonly StiPropertyObjectId MinRowsInColumn = new StiPropertyObjectId("MinRowsInColumn");
+        public static readonly StiPropertyObjectId MinSize = new StiPropertyObjectId("MinSize");
+        public static readonly StiPropertyObjectId MinValue = new StiPropertyObjectId("MinValue");
+        public static readonly StiPropertyObjectId MinWidth = new StiPropertyObjectId("MinWidth");
+        public static readonly StiPropertyObjectId Minimum = new StiPropertyObjectId("Minimum");
+        public static readonly StiPropertyObjectId MinorInterval = new StiPropertyObjectId("MinorInterval");
+        public static readonly StiPropertyObjectId MultipleFactor = new StiPropertyObjectId("MultipleFactor");
+        public static readonly StiPropertyObjectId Name = new StiPropertyObjectId("Name");
+        public static readonly StiPropertyObjectId NameInSource = new StiPropertyObjectId("NameInSource");
+        public static readonly StiPropertyObjectId NewColumnAfter = new StiPropertyObjectId("NewColumnAfter");
+        public static readonly StiPropertyObjectId NewColumnBefore = new StiPropertyObjectId("NewColumnBefore");
+        public static readonly StiPropertyObjectId NewPageAfter = new StiPropertyObjectId("NewPageAfter");
+        public static readonly StiPropertyObjectId NewPageBefore = new StiPropertyObjectId("NewPageBefore");
+        public static readonly StiPropertyObjectId NullableLabelRotationMode = new StiPropertyObjectId("NullableLabelRotationMode");
+        public static readonly StiPropertyObjectId NullableMaximumValue = new StiPropertyObjectId("NullableMaximumValue");
+        public static readonly StiPropertyObjectId NullableMinimumValue = new StiPropertyObjectId("NullableMinimumValue");
+        public static readonly StiPropertyObjectId NullableOffset = new StiPropertyObjectId("NullableOffset");
+        public static readonly StiPropertyObjectId NullableOffsetAngle = new StiPropertyObjectId("NullableOffsetAngle");
+        public static readonly StiPropertyObjectId NullablePlacement = new StiPropertyObjectId("NullablePlacement");
+        public static readonly StiPropertyObjectId NullableRelativeHeight = new StiPropertyObjectId("NullableRelativeHeight");
+        public static readonly StiPropertyObjectId NullableRelativeWidth = new StiPropertyObjectId("NullableRelativeWidth");
+        public static readonly StiPropertyObjectId NumberOfCopies = new StiPropertyObjectId("NumberOfCopies");
+        public static readonly StiPropertyObjectId NumberOfPass = new StiPropertyObjectId("NumberOfPass");
+        public static readonly StiPropertyObjectId OddStyle = new StiPropertyObjectId("OddStyle");
+        public static readonly StiPropertyObjectId Offset = new StiPropertyObjectId("Offset");
+        public static readonly StiPropertyObjectId OffsetAngle = new StiPropertyObjectId("OffsetAngle");
+        public static readonly StiPropertyObjectId OnlyText = new StiPropertyObjectId("OnlyText");
+        public static readonly StiPropertyObjectId OracleConnectionString = new StiPropertyObjectId("OracleConnectionString");
+        public static readonly StiPropertyObjectId OracleDataSource = new StiPropertyObjectId("OracleDataSource");
+        public static readonly StiPropertyObjectId OracleEnlist = new StiPropertyObjectId("OracleEnlist");
+        public static readonly StiPropertyObjectId OracleIntegratedSecurity = new StiPropertyObjectId("OracleIntegratedSecurity");
+        public static readonly StiPropertyObjectId OracleLoadBalanceTimeout = new StiPropertyObjectId("OracleLoadBalanceTimeout");
+        public static readonly StiPropertyObjectId OracleMaxPoolSize = new StiPropertyObjectId("OracleMaxPoolSize");
+        public static readonly StiPropertyObjectId OracleMinPoolSize = new StiPropertyObjectId("OracleMinPoolSize");
+        public static readonly StiPropertyObjectId OracleOmitOracleConnectionName = new StiPropertyObjectId("OracleOmitOracleConnectionName");
+        public static readonly StiPropertyObjectId OraclePassword = new StiPropertyObjectId("OraclePassword");
+        public static readonly StiPropertyObjectId OraclePersistSecurityInfo = new StiPropertyObjectId("OraclePersistSecurityInfo");
+        public static readonly StiPropertyObjectId OraclePooling = new StiPropertyObjectId("OraclePooling");
+        public static readonly StiPropertyObjectId OracleUnicode = new StiPropertyObjectId("OracleUnicode");
+        public static readonly StiPropertyObjectId OracleUserID = new StiPropertyObjectId("OracleUserID");
+        public static readonly StiPropertyObjectId Orientation = new StiPropertyObjectId("Orientation");
+        public static readonly StiPropertyObjectId PageBrush = new StiPropertyObjectId("PageBrush");
+        public static readonly StiPropertyObjectId PageHeight = new StiPropertyObjectId("PageHeight");
+        public static readonly StiPropertyObjectId PageOrientation = new StiPropertyObjectId("PageOrientation");
+        public static readonly StiPropertyObjectId PageProperty = new StiPropertyObjectId("PageProperty");
+        public static readonly StiPropertyObjectId PageWidth = new StiPropertyObjectId("PageWidth");
+        public static readonly StiPropertyObjectId ParametersOrientation = new StiPropertyObjectId("ParametersOrientation");
+        public static readonly StiPropertyObjectId ParentValue = new StiPropertyObjectId("ParentValue");
+        public static readonly StiPropertyObjectId Placement = new StiPropertyObjectId("Placement");
+        public static readonly StiPropertyObjectId PointAtCenter = new StiPropertyObjectId("PointAtCenter");
+        public static readonly StiPropertyObjectId Position = new StiPropertyObjectId("Position");
+        public static readonly StiPropertyObjectId PreviewMode = new StiPropertyObjectId("PreviewMode");
+        public static readonly StiPropertyObjectId PrintAtBottom = new StiPropertyObjectId("PrintAtBottom");
+        public static readonly StiPropertyObjectId PrintHeadersFootersFromPreviousPage = new StiPropertyObjectId("PrintHeadersFootersFromPreviousPage");
+        public static readonly StiPropertyObjectId PrintIfDetailEmpty = new StiPropertyObjectId("PrintIfDetailEmpty");
+        public static readonly StiPropertyObjectId PrintIfEmpty = new StiPropertyObjectId("PrintIfEmpty");
+        public static readonly StiPropertyObjectId PrintOn = new StiPropertyObjectId("PrintOn");
+        public static readonly StiPropertyObjectId PrintOnAllPages = new StiPropertyObjectId("PrintOnAllPages");
+        public static readonly StiPropertyObjectId PrintOnEvenOddPages = new StiPropertyObjectId("PrintOnEvenOddPages");
+        public static readonly StiPropertyObjectId PrintOnPreviousPage = new StiPropertyObjectId("PrintOnPreviousPage");
+        public static readonly StiPropertyObjectId PrintTitleOnAllPages = new StiPropertyObjectId("PrintTitleOnAllPages");
+        public static readonly StiPropertyObjectId Printable = new StiPropertyObjectId("Printable");
+        public static readonly StiPropertyObjectId ProcessAtEnd = new StiPropertyObjectId("ProcessAtEnd");
+        public static readonly StiPropertyObjectId ProcessingDuplicates = new StiPropertyObjectId("ProcessingDuplicates");
+        public static readonly StiPropertyObjectId Radius = new StiPropertyObjectId("Radius");
+        public static readonly StiPropertyObjectId RadiusMode = new StiPropertyObjectId("RadiusMode");
+        public static readonly StiPropertyObjectId RangeCharFromDialogInfo = new StiPropertyObjectId("RangeCharFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeCharToDialogInfo = new StiPropertyObjectId("RangeCharToDialogInfo");
+        public static readonly StiPropertyObjectId RangeColorMode = new StiPropertyObjectId("RangeColorMode");
+        public static readonly StiPropertyObjectId RangeDateFromDialogInfo = new StiPropertyObjectId("RangeDateFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeDateToDialogInfo = new StiPropertyObjectId("RangeDateToDialogInfo");
+        public static readonly StiPropertyObjectId RangeDecimalFromDialogInfo = new StiPropertyObjectId("RangeDecimalFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeDecimalToDialogInfo = new StiPropertyObjectId("RangeDecimalToDialogInfo");
+        public static readonly StiPropertyObjectId RangeDoubleFromDialogInfo = new StiPropertyObjectId("RangeDoubleFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeDoubleToDialogInfo = new StiPropertyObjectId("RangeDoubleToDialogInfo");
+        public static readonly StiPropertyObjectId RangeExpressionFromDialogInfo = new StiPropertyObjectId("RangeExpressionFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeExpressionToDialogInfo = new StiPropertyObjectId("RangeExpressionToDialogInfo");
+        public static readonly StiPropertyObjectId RangeGuidFromDialogInfo = new StiPropertyObjectId("RangeGuidFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeGuidToDialogInfo = new StiPropertyObjectId("RangeGuidToDialogInfo");
+        public static readonly StiPropertyObjectId RangeLongFromDialogInfo = new StiPropertyObjectId("RangeLongFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeLongToDialogInfo = new StiPropertyObjectId("RangeLongToDialogInfo");
+        public static readonly StiPropertyObjectId RangeStringFromDialogInfo = new StiPropertyObjectId("RangeStringFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeStringToDialogInfo = new StiPropertyObjectId("RangeStringToDialogInfo");
+        public static readonly StiPropertyObjectId RangeTimeFromDialogInfo = new StiPropertyObjectId("RangeTimeFromDialogInfo");
+        public static readonly StiPropertyObjectId RangeTimeToDialogInfo = new StiPropertyObjectId("RangeTimeToDialogInfo");
+        public static readonly StiPropertyObjectId Ratio = new StiPropertyObjectId("Ratio");
+        public static readonly StiPropertyObjectId ReferencedAssemblies = new StiPropertyObjectId("ReferencedAssemblies");
+        public static readonly StiPropertyObjectId Relation = new StiPropertyObjectId("Relation");
+        public static readonly StiPropertyObjectId RelativeHeight = new StiPropertyObjectId("RelativeHeight");
+        public static readonly StiPropertyObjectId RelativeWidth = new StiPropertyObjectId("RelativeWidth");
+        public static readonly StiPropertyObjectId ReportAlias = new StiPropertyObjectId("ReportAlias");
+        public static readonly StiPropertyObjectId ReportAuthor = new StiPropertyObjectId("ReportAuthor");
+        public static readonly StiPropertyObjectId ReportCacheMode = new StiPropertyObjectId("ReportCacheMode");
+        public static readonly StiPropertyObjectId ReportDescription = new StiPropertyObjectId("ReportDescription");
+        public static readonly StiPropertyObjectId ReportName = new StiPropertyObjectId("ReportName");
+        public static readonly StiPropertyObjectId ReportUnit = new StiPropertyObjectId("ReportUnit");
+        public static readonly StiPropertyObjectId RequestParameters = new StiPropertyObjectId("RequestParameters");
+        public static readonly StiPropertyObjectId ResetPageNumber = new StiPropertyObjectId("ResetPageNumber");
+        public static readonly StiPropertyObjectId Restrictions = new StiPropertyObjectId("Restrictions");
+        public static readonly StiPropertyObjectId RibbonColumnArea = new StiPropertyObjectId("RibbonColumnArea");
+        public static readonly StiPropertyObjectId RightSide = new StiPropertyObjectId("RightSide");
+        public static readonly StiPropertyObjectId RightToLeft = new StiPropertyObjectId("RightToLeft");
+        public static readonly StiPropertyObjectId Rotation = new StiPropertyObjectId("Rotation");
+        public static readonly StiPropertyObjectId Round = new StiPropertyObjectId("Round");
+        public static readonly StiPropertyObjectId RowCount = new StiPropertyObjectId("RowCount");
+        public static readonly StiPropertyObjectId ScriptLanguage = new StiPropertyObjectId("ScriptLanguage");
+        public static readonly StiPropertyObjectId SegmentPerHeight = new StiPropertyObjectId("SegmentPerHeight");
+        public static readonly StiPropertyObjectId SegmentPerWidth = new StiPropertyObjectId("SegmentPerWidth");
+        public static readonly StiPropertyObjectId Series = new StiPropertyObjectId("Series");
+        public static readonly StiPropertyObjectId SeriesCenterHeatmapLabels = new StiPropertyObjectId("SeriesCenterHeatmapLabels");
+        public static readonly StiPropertyObjectId SeriesInteraction = new StiPropertyObjectId("SeriesInteraction");
+        public static readonly StiPropertyObjectId SeriesLabels = new StiPropertyObjectId("SeriesLabels");
+        public static readonly StiPropertyObjectId ShapeType = new StiPropertyObjectId("ShapeType");
+        public static readonly StiPropertyObjectId ShiftMode = new StiPropertyObjectId("ShiftMode");
+        public static readonly StiPropertyObjectId ShowBehind = new StiPropertyObjectId("ShowBehind");
+        public static readonly StiPropertyObjectId ShowInLegend = new StiPropertyObjectId("ShowInLegend");
+        public static readonly StiPropertyObjectId ShowLabelText = new StiPropertyObjectId("ShowLabelText");
+        public static readonly StiPropertyObjectId ShowNulls = new StiPropertyObjectId("ShowNulls");
+        public static readonly StiPropertyObjectId ShowPercents = new StiPropertyObjectId("ShowPercents");
+        public static readonly StiPropertyObjectId ShowQuietZones = new StiPropertyObjectId("ShowQuietZones");
+        public static readonly StiPropertyObjectId ShowSeriesLabels = new StiPropertyObjectId("ShowSeriesLabels");
+        public static readonly StiPropertyObjectId ShowShadow = new StiPropertyObjectId("ShowShadow");
+        public static readonly StiPropertyObjectId ShowTotal = new StiPropertyObjectId("ShowTotal");
+        public static readonly StiPropertyObjectId ShowValue = new StiPropertyObjectId("ShowValue");
+        public static readonly StiPropertyObjectId ShowZeros = new StiPropertyObjectId("ShowZeros");
+        public static readonly StiPropertyObjectId ShrinkFontToFit = new StiPropertyObjectId("ShrinkFontToFit");
+        public static readonly StiPropertyObjectId ShrinkFontToFitMinimumSize = new StiPropertyObjectId("ShrinkFontToFitMinimumSize");
+        public static readonly StiPropertyObjectId SignatureDescription = new StiPropertyObjectId("SignatureDescription");
+        public static readonly StiPropertyObjectId SignatureDraw = new StiPropertyObjectId("SignatureDraw");
+        public static readonly StiPropertyObjectId SignatureIcon = new StiPropertyObjectId("SignatureIcon");
+        public static readonly StiPropertyObjectId SimpleImageProperty = new StiPropertyObjectId("SimpleImageProperty");
+        public static readonly StiPropertyObjectId Size = new StiPropertyObjectId("Size");
+        public static readonly StiPropertyObjectId SizeFloat = new StiPropertyObjectId("SizeFloat");
+        public static readonly StiPropertyObjectId SizeMode = new StiPropertyObjectId("SizeMode");
+        public static readonly StiPropertyObjectId Skin = new StiPropertyObjectId("Skin");
+        public static readonly StiPropertyObjectId SkipFirst = new StiPropertyObjectId("SkipFirst");
+        public static readonly StiPropertyObjectId SkipIndices = new StiPropertyObjectId("SkipIndices");
+        public static readonly StiPropertyObjectId SkipMajorValues = new StiPropertyObjectId("SkipMajorValues");
+        public static readonly StiPropertyObjectId SkipValues = new StiPropertyObjectId("SkipValues");
+        public static readonly StiPropertyObjectId Sort = new StiPropertyObjectId("Sort");
+        public static readonly StiPropertyObjectId SortBy = new StiPropertyObjectId("SortBy");
+        public static readonly StiPropertyObjectId SortDirection = new StiPropertyObjectId("SortDirection");
+        public static readonly StiPropertyObjectId SortType = new StiPropertyObjectId("SortType");
+        public static readonly StiPropertyObjectId StartAngle = new StiPropertyObjectId("StartAngle");
+        public static readonly StiPropertyObjectId StartCap = new StiPropertyObjectId("StartCap");
+        public static readonly StiPropertyObjectId StartNewPageIfLessThan = new StiPropertyObjectId("StartNewPageIfLessThan");
+        public static readonly StiPropertyObjectId StartValue = new StiPropertyObjectId("StartValue");
+        public static readonly StiPropertyObjectId StartWidth = new StiPropertyObjectId("StartWidth");
+        public static readonly StiPropertyObjectId StopBeforePage = new StiPropertyObjectId("StopBeforePage");
+        public static readonly StiPropertyObjectId StopBeforePrint = new StiPropertyObjectId("StopBeforePrint");
+        public static readonly StiPropertyObjectId StoreImagesInResources = new StiPropertyObjectId("StoreImagesInResources");
+        public static readonly StiPropertyObjectId Stretch = new StiPropertyObjectId("Stretch");
+        public static readonly StiPropertyObjectId StringDialogInfoKey = new StiPropertyObjectId("StringDialogInfoKey");
+        public static readonly StiPropertyObjectId StripBrush = new StiPropertyObjectId("StripBrush");
+        public static readonly StiPropertyObjectId Strips = new StiPropertyObjectId("Strips");
+        public static readonly StiPropertyObjectId Style = new StiPropertyObjectId("Style");
+        public static readonly StiPropertyObjectId StyleCollectionName = new StiPropertyObjectId("StyleCollectionName");
+        public static readonly StiPropertyObjectId StyleColors = new StiPropertyObjectId("StyleColors");
+        public static readonly StiPropertyObjectId StyleConditions = new StiPropertyObjectId("StyleConditions");
+        public static readonly StiPropertyObjectId StyleConditionsPropertyObject = new StiPropertyObjectId("StyleConditionsPropertyObject");
+        public static readonly StiPropertyObjectId StyleName = new StiPropertyObjectId("StyleName");
+        public static readonly StiPropertyObjectId StylesCollectionName = new StiPropertyObjectId("StylesCollectionName");
+        public static readonly StiPropertyObjectId SubReportDesignerPropertyObject = new StiPropertyObjectId("SubReportDesignerPropertyObject");
+        public static readonly StiPropertyObjectId SubReportPage = new StiPropertyObjectId("SubReportPage");
+        public static readonly StiPropertyObjectId Summary = new StiPropertyObjectId("Summary");
+        public static readonly StiPropertyObjectId SummaryValues = new StiPropertyObjectId("SummaryValues");
+        public static readonly StiPropertyObjectId SweepAngle = new StiPropertyObjectId("SweepAngle");
+        public static readonly StiPropertyObjectId TableAutoWidth = new StiPropertyObjectId("TableAutoWidth");
+        public static readonly StiPropertyObjectId Tension = new StiPropertyObjectId("Tension");
+        public static readonly StiPropertyObjectId Text = new StiPropertyObjectId("Text");
+        public static readonly StiPropertyObjectId TextAngle = new StiPropertyObjectId("TextAngle");
+        public static readonly StiPropertyObjectId TextBrush = new StiPropertyObjectId("TextBrush");
+        public static readonly StiPropertyObjectId TextEditorPropertyObject = new StiPropertyObjectId("TextEditorPropertyObject");
+        public static readonly StiPropertyObjectId TextFormat = new StiPropertyObjectId("TextFormat");
+        public static readonly StiPropertyObjectId TextFormatPropertyObject = new StiPropertyObjectId("TextFormatPropertyObject");
+        public static readonly StiPropertyObjectId TextFormatStr = new StiPropertyObjectId("TextFormatStr");
+        public static readonly StiPropertyObjectId TextNotEdit = new StiPropertyObjectId("TextNotEdit");
+        public static readonly StiPropertyObjectId TextOptions = new StiPropertyObjectId("TextOptions");
+        public static readonly StiPropertyObjectId TextOptionsPropertyObject = new StiPropertyObjectId("TextOptionsPropertyObject");
+        public static readonly StiPropertyObjectId TextStr = new StiPropertyObjectId("TextStr");
+        public static readonly StiPropertyObjectId TimeDialogInfoKey = new StiPropertyObjectId("TimeDialogInfoKey");
+        public static readonly StiPropertyObjectId Title = new StiPropertyObjectId("Title");
+        public static readonly StiPropertyObjectId TitleBeforeHeader = new StiPropertyObjectId("TitleBeforeHeader");
+        public static readonly StiPropertyObjectId TitleColor = new StiPropertyObjectId("TitleColor");
+        public static readonly StiPropertyObjectId TitleVisible = new StiPropertyObjectId("TitleVisible");
+        public static readonly StiPropertyObjectId Top = new StiPropertyObjectId("Top");
+        public static readonly StiPropertyObjectId TopSide = new StiPropertyObjectId("TopSide");
+        public static readonly StiPropertyObjectId TopmostLine = new StiPropertyObjectId("TopmostLine");
+        public static readonly StiPropertyObjectId Type = new StiPropertyObjectId("Type");
+        public static readonly StiPropertyObjectId TypePropertyObject = new StiPropertyObjectId("TypePropertyObject");
+        public static readonly StiPropertyObjectId UnlimitedBreakable = new StiPropertyObjectId("UnlimitedBreakable");
+        public static readonly StiPropertyObjectId UnlimitedHeight = new StiPropertyObjectId("UnlimitedHeight");
+        public static readonly StiPropertyObjectId UseExternalReport = new StiPropertyObjectId("UseExternalReport");
+        public static readonly StiPropertyObjectId UseParentStyles = new StiPropertyObjectId("UseParentStyles");
+        public static readonly StiPropertyObjectId UseRangeColor = new StiPropertyObjectId("UseRangeColor");
+        public static readonly StiPropertyObjectId UseStyleOfSummaryInColumnTotal = new StiPropertyObjectId("UseStyleOfSummaryInColumnTotal");
+        public static readonly StiPropertyObjectId UseStyleOfSummaryInRowTotal = new StiPropertyObjectId("UseStyleOfSummaryInRowTotal");
+        public static readonly StiPropertyObjectId UseValuesFromTheSpecifiedRange = new StiPropertyObjectId("UseValuesFromTheSpecifiedRange");
+        public static readonly StiPropertyObjectId UserDefinedPropertyId = new StiPropertyObjectId("UserDefinedPropertyId");
+        public static readonly StiPropertyObjectId Value = new StiPropertyObjectId("Value");
+        public static readonly StiPropertyObjectId ValueClose = new StiPropertyObjectId("ValueClose");
+        public static readonly StiPropertyObjectId ValueDataColumn = new StiPropertyObjectId("ValueDataColumn");
+        public static readonly StiPropertyObjectId ValueDataColumnClose = new StiPropertyObjectId("ValueDataColumnClose");
+        public static readonly StiPropertyObjectId ValueDataColumnEnd = new StiPropertyObjectId("ValueDataColumnEnd");
+        public static readonly StiPropertyObjectId ValueDataColumnHigh = new StiPropertyObjectId("ValueDataColumnHigh");
+        public static readonly StiPropertyObjectId ValueDataColumnLow = new StiPropertyObjectId("ValueDataColumnLow");
+        public static readonly StiPropertyObjectId ValueDataColumnOpen = new StiPropertyObjectId("ValueDataColumnOpen");
+        public static readonly StiPropertyObjectId ValueEnd = new StiPropertyObjectId("ValueEnd");
+        public static readonly StiPropertyObjectId ValueExpr = new StiPropertyObjectId("ValueExpr");
+        public static readonly StiPropertyObjectId ValueF = new StiPropertyObjectId("ValueF");
+        public static readonly StiPropertyObjectId ValueHigh = new StiPropertyObjectId("ValueHigh");
+        public static readonly StiPropertyObjectId ValueLow = new StiPropertyObjectId("ValueLow");
+        public static readonly StiPropertyObjectId ValueOpen = new StiPropertyObjectId("ValueOpen");
+        public static readonly StiPropertyObjectId VertAlignment = new StiPropertyObjectId("VertAlignment");
+        public static readonly StiPropertyObjectId VertSpacing = new StiPropertyObjectId("VertSpacing");
+        public static readonly StiPropertyObjectId Visible = new StiPropertyObjectId("Visible");
+        public static readonly StiPropertyObjectId Watermark = new StiPropertyObjectId("Watermark");
+        public static readonly StiPropertyObjectId WatermarkPropertyObject = new StiPropertyObjectId("WatermarkPropertyObject");
+        public static readonly StiPropertyObjectId Weight = new StiPropertyObjectId("Weight");
+        public static readonly StiPropertyObjectId WeightDataColumn = new StiPropertyObjectId("WeightDataColumn");
+        public static readonly StiPropertyObjectId Width = new StiPropertyObjectId("Width");
+        public static readonly StiPropertyObjectId WordWrap = new StiPropertyObjectId("WordWrap");
+        public static readonly StiPropertyObjectId Wrap = new StiPropertyObjectId("Wrap");
+        public static readonly StiPropertyObjectId WrapGap = new StiPropertyObjectId("WrapGap");
+        public static readonly StiPropertyObjectId XAxisPropertyObject = new StiPropertyObjectId("XAxisPropertyObject");
+        public static readonly StiPropertyObjectId XRadarAxisPropertyObject = new StiPropertyObjectId("XRadarAxisPropertyObject");
+        public static readonly StiPropertyObjectId XTopAxisPropertyObject = new StiPropertyObjectId("XTopAxisPropertyObject");
+        public static readonly StiPropertyObjectId YAxis = new StiPropertyObjectId("YAxis");
+        public static readonly StiPropertyObjectId YAxisPropertyObject = new StiPropertyObjectId("YAxisPropertyObject");
+        public static readonly StiPropertyObjectId YRadarAxisPropertyObject = new StiPropertyObjectId("YRadarAxisPropertyObject");
+        public static readonly StiPropertyObjectId YRightAxisPropertyObject = new StiPropertyObjectId("YRightAxisPropertyObject");
+        public static readonly StiPropertyObjectId Zoom = new StiPropertyObjectId("Zoom");
+        public static readonly StiPropertyObjectId fAngle = new StiPropertyObjectId("fAngle");
+        public static readonly StiPropertyObjectId fWidth = new StiPropertyObjectId("fWidth");
+        public static readonly StiPropertyObjectId iHorSpacing = new StiPropertyObjectId("iHorSpacing");
+        public static readonly StiPropertyObjectId iVertSpacing = new StiPropertyObjectId("iVertSpacing");
     }
 }

@@ -1,0 +1,12 @@
+using Stimulsoft.Controls.SL;
+
+namespace Stimulsoft.Report.SLDesign.PropertyGrid
+{
+    /// <summary>
+    /// A button of a property grid row that stays pressed (a pen style, a cap, an alignment): a click toggles
+    /// IsChecked and raises CheckedChanged.
+    /// </summary>
+    public class PropertyGridCheckedButton : StiToggleButtonBase
+    {
+    }
+}

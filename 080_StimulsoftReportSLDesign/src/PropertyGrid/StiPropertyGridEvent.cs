@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private void btn_Click(object sender, RoutedEventArgs e)
         {
             var textEditorWindow = new StiSLTextEditorWindow(
-                this.propertyGrid.designerControl.Report, this.propertyGrid.DesignerControl,
+                this.propertyGrid.DesignerControl.Report, this.propertyGrid.DesignerControl,
                 this.textBox.Text, StiCodeEditorMode.EditorCode);
             // The script is applied only when the window closes, whatever way it was closed.
             textEditorWindow.Closed += this.textEditorWindow_Closed;
@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             // Applies the editor's text to every selected object, replacing any scripts that
             // differed.
             SetNewValue(textEditorWindow.TextValue);
-            if (this.propertyGrid.designerControl != null) this.propertyGrid.designerControl.ResetFocus();
+            if (this.propertyGrid.designerControl != null) this.propertyGrid.DesignerControl.ResetFocus();
         }
         #endregion
 

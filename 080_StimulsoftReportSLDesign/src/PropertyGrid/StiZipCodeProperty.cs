@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private void btn_Click(object sender, RoutedEventArgs e)
         {
             var editorWindow = new StiSLTextEditorWindow(
-                this.propertyGrid.designerControl.Report,
+                this.propertyGrid.DesignerControl.Report,
                 this.CheckValue(),
                 StiCodeEditorMode.EditorText);
 

@@ -72,6 +72,25 @@ namespace Stimulsoft.Report
         #endregion
 
         #region Methods
+        private static readonly System.Collections.Generic.Dictionary<StiLoadServiceType, System.Collections.Generic.List<StiService>> loadedServices =
+            new System.Collections.Generic.Dictionary<StiLoadServiceType, System.Collections.Generic.List<StiService>>();
+
+        /// <summary>
+        /// The services loaded for one kind (the SL code's lists): the data adapters come from the configuration, the
+        /// other kinds hold what the programs register; the same list is given each time, so an added service stays.
+        /// </summary>
+        public static System.Collections.Generic.List<StiService> GetServices(StiLoadServiceType type)
+        {
+            if (!loadedServices.TryGetValue(type, out var list))
+            {
+                list = new System.Collections.Generic.List<StiService>();
+                if (type == StiLoadServiceType.DataAdapters || type == StiLoadServiceType.AdapterService)
+                    list.AddRange(Services.GetServices(typeof(Stimulsoft.Report.Dictionary.StiDataAdapterService), false));
+                loadedServices[type] = list;
+            }
+            return list;
+        }
+
         /// <summary>
         /// The services of the lists of StiOptions.Services, in the order the programs offer them.
         /// </summary>

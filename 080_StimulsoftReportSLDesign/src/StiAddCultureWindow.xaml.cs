@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.SL;
+using Stimulsoft.Report.SL;
 
 namespace Stimulsoft.Report.SLDesign
 {

@@ -8,6 +8,7 @@ using Stimulsoft.Report.Dictionary;
 using system = System.Windows;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.SLDesign.Helpers;
+using Stimulsoft.Report.SL;
 
 namespace Stimulsoft.Report.SLDesign
 {

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.SLDesign
 	using Stimulsoft.Report.Design;
 	using Stimulsoft.Report.Dictionary;
 	using Stimulsoft.Report.Units;
+	using StiAction = Stimulsoft.Base.Drawing.StiAction;
 
     /// <summary>
     /// Design-time handler for point primitives; both hit tests always answer None, so the mouse

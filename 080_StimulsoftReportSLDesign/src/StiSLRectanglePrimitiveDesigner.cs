@@ -14,6 +14,7 @@ using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Units;
+using StiAction = Stimulsoft.Base.Drawing.StiAction;
 
 namespace Stimulsoft.Report.SLDesign
 {

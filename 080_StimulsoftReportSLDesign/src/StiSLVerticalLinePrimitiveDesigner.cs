@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.SLDesign
 	using Stimulsoft.Report.Design;
 	using Stimulsoft.Report.Dictionary;
 	using Stimulsoft.Report.Units;
+	using StiAction = Stimulsoft.Base.Drawing.StiAction;
 
     public class StiSLVerticalLinePrimitiveDesigner : StiComponentDesigner
     {

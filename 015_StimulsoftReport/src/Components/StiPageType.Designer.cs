@@ -81,6 +81,11 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// A context tool of several selected components of any page kind (the V2 designer's align tool).
         /// </summary>
-        MobileLandscape = All
+        MobileLandscape = All,
+
+        /// <summary>
+        /// A context tool of several selected components of any page kind (the SL designer's copy, cut, delete).
+        /// </summary>
+        MultiSelectedComponents = All
 	}
 }

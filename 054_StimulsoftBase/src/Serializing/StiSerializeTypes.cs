@@ -21,6 +21,7 @@ namespace Stimulsoft.Base.Serializing
         /// </summary>
         SerializeToSaveLoadReport = SerializeToSaveLoad,
         SerializeToSaveReportJson = SerializeToSaveLoad,
-        SerializeToClipboard = SerializeToSaveLoad
+        SerializeToClipboard = SerializeToSaveLoad,
+        SerializeToSaveUndoRedo = SerializeToSaveLoad
     }
 }

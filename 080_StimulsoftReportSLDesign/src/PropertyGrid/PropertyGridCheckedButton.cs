@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Input;
 using Stimulsoft.Controls.SL;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid
@@ -8,5 +10,12 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     /// </summary>
     public class PropertyGridCheckedButton : StiToggleButtonBase
     {
+        public event RoutedEventHandler Click;
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (IsEnabled) Click?.Invoke(this, new RoutedEventArgs());
+        }
     }
 }

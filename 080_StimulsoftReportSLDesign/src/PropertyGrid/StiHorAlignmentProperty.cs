@@ -1,4 +1,5 @@
 using System.Windows;
+using Stimulsoft.Report.SL.PropertyGrid;
 using System.Windows.Media;
 using System.Reflection;
 using System.Windows.Controls;

@@ -64,6 +64,14 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         }
 
         /// <summary>
+        /// Gives the keyboard back to the designer after a row's editor has written its value.
+        /// </summary>
+        protected void DesignerResetFocus()
+        {
+            (propertyGrid.DesignerControl as StiSLDesignerControl)?.ResetFocus();
+        }
+
+        /// <summary>
         /// The shown name of a property: localized when the grid localizes, else the property's own name.
         /// </summary>
         protected string GetLocalizedName(string name)

@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+using Stimulsoft.Report.SL;
+
 namespace Stimulsoft.Report.SLDesign.Wizards {
     
     

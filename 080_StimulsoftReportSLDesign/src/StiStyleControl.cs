@@ -7,7 +7,7 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Base.SL.Extensions;
 using System.ComponentModel;
 using Stimulsoft.Report.SLDesign.Helpers;
 using System.Windows.Resources;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Stimulsoft.Report.SL.PropertyGrid;
+using Stimulsoft.Report.PropertyGrid;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid

@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         /// </summary>
         protected void DesignerResetFocus()
         {
-            (propertyGrid.DesignerControl as StiSLDesignerControl)?.ResetFocus();
+            propertyGrid.DesignerControl?.ResetFocus();
         }
 
         /// <summary>

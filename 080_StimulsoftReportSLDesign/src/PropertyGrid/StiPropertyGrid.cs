@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Stimulsoft.Report.Design;
 using Stimulsoft.Report.SL.PropertyGrid;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid
@@ -17,7 +16,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     public class StiPropertyGrid : ContentControl, IStiPropertyGrid
     {
         #region Fields
-        internal IStiDesignerBase designerControl;
+        internal StiSLDesignerControl designerControl;
         private object selectedObject;
         private readonly StackPanel rows = new StackPanel();
         private static readonly Dictionary<StiPropertyGridImage, ImageSource> images = new Dictionary<StiPropertyGridImage, ImageSource>();
@@ -31,7 +30,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         #endregion
 
         #region Properties
-        public IStiDesignerBase DesignerControl
+        public StiSLDesignerControl DesignerControl
         {
             get { return designerControl; }
             set { designerControl = value; }

@@ -1,6 +1,7 @@
-namespace Stimulsoft.Controls.SL
+namespace Stimulsoft
 {
-    /// <summary>The themes of the Silverlight controls (their dictionaries are Themes/&lt;name&gt;Theme.xaml).</summary>
+    /// <summary>The themes of the Silverlight controls (their dictionaries are Themes/&lt;name&gt;Theme.xaml); in the namespace
+    /// that all its callers see (the controls, the SL helpers, the designer's host page).</summary>
     public enum StiSilverlightThemes
     {
         DefaultTheme,

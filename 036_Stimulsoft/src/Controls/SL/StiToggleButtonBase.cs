@@ -24,9 +24,23 @@ namespace Stimulsoft.Controls.SL
 
         public event StiCheckedChangedEventHandler CheckedChanged;
 
+        /// <summary>
+        /// Raised when the button becomes checked (after CheckedChanged).
+        /// </summary>
+        public event RoutedEventHandler Checked;
+
+        /// <summary>
+        /// Raised when the button becomes unchecked (after CheckedChanged).
+        /// </summary>
+        public event RoutedEventHandler Unchecked;
+
         protected virtual void OnCheckedChanged()
         {
             CheckedChanged?.Invoke(this, EventArgs.Empty);
+            if (IsChecked)
+                Checked?.Invoke(this, new RoutedEventArgs());
+            else
+                Unchecked?.Invoke(this, new RoutedEventArgs());
         }
 
         protected virtual void OnToggle()

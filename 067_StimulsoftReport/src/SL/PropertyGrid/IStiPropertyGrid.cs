@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Media;
-using Stimulsoft.Report.Design;
+using Stimulsoft.Report.SLDesign;
 
 namespace Stimulsoft.Report.SL.PropertyGrid
 {
@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.SL.PropertyGrid
         /// <summary>
         /// Gets the designer whose selection the grid edits.
         /// </summary>
-        IStiDesignerBase DesignerControl { get; }
+        StiSLDesignerControl DesignerControl { get; }
 
         /// <summary>
         /// True when the rows show the localized names of the properties, false for the plain names.

@@ -8,6 +8,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 	using Stimulsoft.Controls.SL;
 	using Stimulsoft.Base.Localization;
 	using System.Reflection;
+	using System.Data;
 	using Stimulsoft.Report.Dictionary;
 	using Stimulsoft.Report.SLDesign.Helpers;
 	using Stimulsoft.Report.SL.PropertyGrid;

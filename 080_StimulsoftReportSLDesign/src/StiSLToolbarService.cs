@@ -2,15 +2,12 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Print;
-using Stimulsoft.Report.Debug;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Events;
-using Stimulsoft.Report.Design.Panels;
 using System.Windows.Controls;
 using Stimulsoft.Report.Check;
 using System.Windows.Browser;
 using System.Windows.Controls.Primitives;
-using Stimulsoft.Report.Design.Panels.SL;
 
 namespace Stimulsoft.Report.SLDesign
 {

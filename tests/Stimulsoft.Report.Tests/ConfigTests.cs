@@ -73,5 +73,29 @@ namespace Stimulsoft.Report.Tests
             Assert.Contains("(", ex.Message);
             Assert.Null(report.CompiledReport);
         }
+
+        [Fact]
+        public void LoadedServiceListsKeepWhatIsRegisteredAndTakeTheAdaptersFromTheConfiguration()
+        {
+            // The SL designer registers its undo/redo service once and takes it back from the same list later.
+            var undoRedo = StiConfig.GetServices(StiLoadServiceType.UndoRedo);
+            var service = new StiPdfExportService();
+            undoRedo.Add(service);
+            try
+            {
+                Assert.Same(undoRedo, StiConfig.GetServices(StiLoadServiceType.UndoRedo));
+                Assert.Contains(service, StiConfig.GetServices(StiLoadServiceType.UndoRedo));
+                Assert.Empty(StiConfig.GetServices(StiLoadServiceType.DatabaseList));
+
+                // The data adapters are those of the configuration.
+                var adapters = StiConfig.GetServices(StiLoadServiceType.DataAdapters);
+                Assert.NotEmpty(adapters);
+                Assert.All(adapters, adapter => Assert.IsAssignableFrom<Stimulsoft.Report.Dictionary.StiDataAdapterService>(adapter));
+            }
+            finally
+            {
+                undoRedo.Remove(service);
+            }
+        }
     }
 }

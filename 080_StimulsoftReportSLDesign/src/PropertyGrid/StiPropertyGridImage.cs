@@ -1,6 +1,6 @@
 using System;
 
-namespace Stimulsoft.Report.SLDesign.PropertyGrid
+namespace Stimulsoft.Report.SL.PropertyGrid
 {
     /// <summary>
     /// Values are implicit and follow declaration order, so inserting or reordering a member
@@ -61,5 +61,26 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         CapStyleSquare,
         CapStyleStealth,
         CapStyleNone,
+        // The images that the rows name and the list above did not hold.
+        CapArrow,
+        CapDiamond,
+        CapNone,
+        CapOpen,
+        CapOval,
+        CapSquare,
+        CapStealth,
+        ExpressionsEditor,
+        PenDash,
+        PenDashDot,
+        PenDashDotDot,
+        PenDot,
+        PenDouble,
+        PenNone,
+        PenSolid,
+        PropertyGridImage13,
+        PropertyGridImage14,
+        PropertyGridImage16,
+        PropertyTextBox,
+        Reference,
     }
 }

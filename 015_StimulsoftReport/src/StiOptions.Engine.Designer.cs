@@ -42,6 +42,21 @@ namespace Stimulsoft.Report
                 public static event DragDropFromDictionaryEventHandler DragDropFromDictionary;
 
                 public static void InvokeDragDropFromDictionary(object sender, StiDragDropFromDictionaryEventArgs e) => DragDropFromDictionary?.Invoke(sender, e);
+
+                /// <summary>
+                /// Occurs when a hyperlink of a dashboard element or tooltip is clicked in a viewer.
+                /// </summary>
+                public static event EventHandler<Stimulsoft.Report.Events.StiHyperlinkClickEventArgs> HyperlinkClick;
+
+                /// <summary>
+                /// Raises HyperlinkClick; true where a handler opened the hyperlink itself.
+                /// </summary>
+                public static bool InvokeHyperlinkClick(object sender, string hyperlink)
+                {
+                    var e = new Stimulsoft.Report.Events.StiHyperlinkClickEventArgs(hyperlink);
+                    HyperlinkClick?.Invoke(sender, e);
+                    return e.Handled;
+                }
             }
         }
     }

@@ -54,6 +54,21 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region Pdf
+            /// <summary>
+            /// Options of the PDF export.
+            /// </summary>
+            public static class Pdf
+            {
+                /// <summary>
+                /// Gets or sets whether the export may call the native libraries of Windows (fonts, the screen's graphics).
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowInvokeWindowsLibraries { get; set; } = true;
+            }
+            #endregion
+
             #region Properties
             /// <summary>
             /// Gets or sets which hyperlinks the exports hold back.

@@ -78,6 +78,15 @@ namespace Stimulsoft.Dashboard.Export.Tools
         }
 
         /// <summary>
+        /// The value in the text format of the control element, where it has one.
+        /// </summary>
+        protected string Format(IStiControlElement element, object value)
+        {
+            var format = (element as IStiTextFormat)?.TextFormat;
+            return format != null ? format.Format(value) : value?.ToString();
+        }
+
+        /// <summary>
         /// The data of the element (its meters over the report's data, with the filters of its dashboard).
         /// </summary>
         protected StiDataTable GetDataTable(IStiElement element)

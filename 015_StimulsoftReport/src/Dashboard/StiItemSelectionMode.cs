@@ -12,6 +12,8 @@ namespace Stimulsoft.Report.Dashboard
         Toggle,
         /// <summary>The tree view's name of Multiple: many items are checked at once.</summary>
         MultiItem = Multiple,
+        /// <summary>The list box's name of Multiple.</summary>
+        Multi = Multiple,
         /// <summary>The combo box editor's name of Single: one item is picked.</summary>
         One = Single
     }

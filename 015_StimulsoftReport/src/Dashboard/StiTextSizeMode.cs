@@ -17,6 +17,9 @@ namespace Stimulsoft.Report.Dashboard
 
         Scale,
 
-        EllipsisText
+        EllipsisText,
+
+        /// <summary>The text at its size, wrapped, shrunk where it does not fit.</summary>
+        ActualSizeWarp
     }
 }

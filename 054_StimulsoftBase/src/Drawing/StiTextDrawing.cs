@@ -102,6 +102,15 @@ namespace Stimulsoft.Base.Drawing
         }
 
         /// <summary>
+        /// Draws the text unturned at the scale.
+        /// </summary>
+        public static void DrawString(Graphics g, string text, Font font, Brush brush, RectangleD rect, StiTextOptions textOptions,
+            StiTextHorAlignment horAlignment, StiVertAlignment vertAlignment, bool antialiasing, double scale)
+        {
+            DrawString(g, text, font, brush, rect, textOptions, horAlignment, vertAlignment, antialiasing, 0f, scale);
+        }
+
+        /// <summary>
         /// Draws the text in the rectangle with the options (word wrap, right to left, trimming, hotkey prefix), the
         /// alignments and the angle given, its font scaled by the scale, antialiased when asked.
         /// </summary>

@@ -72,7 +72,7 @@ namespace Stimulsoft.Base.Helpers
             return IsEmpty(value) ? (decimal?)null : TryToNullable<decimal>(value);
         }
 
-        public static DateTime TryToDateTime(object value)
+        public static DateTime TryToDateTime(this object value)
         {
             return TryTo<DateTime>(value);
         }

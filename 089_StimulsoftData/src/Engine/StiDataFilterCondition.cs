@@ -34,6 +34,7 @@ namespace Stimulsoft.Data.Engine
         /// <summary>The rule that names the element that filters (its ElementKey), with no condition of its own.</summary>
         Is_FilterElement,
         Equals = EqualTo,
+        NotEqualTo = NotEquals,
         // The names other versions give to the filter that lets no row through (a control where nothing is picked).
         IsFalse = IsAlwaysFalse,
         Nothing = IsAlwaysFalse

@@ -54,6 +54,14 @@ namespace Stimulsoft.Report.Dashboard
             return GetDataColumnFromExpression(dashboard, expression).IsDateType();
         }
 
+        /// <summary>
+        /// Whether the expression names a date column of the data of the element's report.
+        /// </summary>
+        public static bool IsDateDataColumnInExpression(IStiElement element, string expression)
+        {
+            return GetDataColumnFromExpression((element as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression).IsDateType();
+        }
+
         public static bool IsTimeDataColumnInExpression(IStiDashboard dashboard, string expression)
         {
             return GetDataColumnFromExpression(dashboard, expression).IsTimeType();

@@ -1,12 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Dashboard.Components.DateCondition;
 using Stimulsoft.Dashboard.Components.DatePicker;
-using Stimulsoft.Dashboard.Components.Viewers;
-using Stimulsoft.Dashboard.Viewer.Controls.Data;
-using Stimulsoft.Dashboard.Viewer.Controls.Drawing;
-using Stimulsoft.Dashboard.Viewer.Controls.ToolTip;
-using Stimulsoft.Dashboard.Viewer.Paint;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;

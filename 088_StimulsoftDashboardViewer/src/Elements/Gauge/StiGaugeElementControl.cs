@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.Gauge;
-using Stimulsoft.Dashboard.Viewer.Design;
 using Stimulsoft.Dashboard.Visuals.Gauge;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Dashboard.Viewer.Painters;
 using Stimulsoft.Dashboard.Components.Image;
 using Stimulsoft.Dashboard.Drawing.Atoms;
 using Stimulsoft.Report.App;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Dashboard.Viewer.Design;
 using Stimulsoft.Dashboard.Components.Indicator;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;

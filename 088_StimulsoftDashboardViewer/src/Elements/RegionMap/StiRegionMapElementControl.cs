@@ -8,7 +8,6 @@ using Stimulsoft.Dashboard.Components.RegionMap;
 using Stimulsoft.Dashboard.Drawing.Atoms;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Interactions;
-using Stimulsoft.Report.Localization;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Painters.Context.Animation;
 using Stimulsoft.Dashboard.Viewer.Controls;

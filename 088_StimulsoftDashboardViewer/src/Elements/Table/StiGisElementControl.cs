@@ -20,7 +20,6 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Data.Extensions;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Dashboard.Localization;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements.Table
 {

@@ -17,7 +17,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Dashboard.Localization;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements.Table
 {

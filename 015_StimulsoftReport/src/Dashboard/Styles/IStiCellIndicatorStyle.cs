@@ -5,5 +5,10 @@ namespace Stimulsoft.Report.Dashboard.Styles
     /// </summary>
     public interface IStiCellIndicatorStyle
     {
+        System.Drawing.Color CellIndicatorPositive { get; }
+
+        System.Drawing.Color CellIndicatorNegative { get; }
+
+        System.Drawing.Color CellIndicatorNeutral { get; }
     }
 }

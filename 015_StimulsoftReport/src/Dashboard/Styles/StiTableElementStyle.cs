@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
     /// <summary>
     /// The colors of a style of the table elements of a dashboard.
     /// </summary>
-    public class StiTableElementStyle : StiBaseStyle
+    public class StiTableElementStyle : StiBaseStyle, IStiCellIndicatorStyle
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
@@ -28,6 +28,44 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public virtual Color HotHeaderBackColor => StiControlElementStyle.Get(Ident).HotSelectedBackColor;
 
         public virtual Color LineColor => StiControlElementStyle.Get(Ident).SeparatorColor;
+
+        /// <summary>
+        /// The cells' back and fore colors (plain, every second row, selected) of the tables of the style.
+        /// </summary>
+        public virtual Color CellBackColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        public virtual Color CellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        public virtual Color AlternatingCellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        public virtual Color SelectedCellForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;
+
+        /// <summary>
+        /// The data bars of the cells: positive values in the style's accent, negative ones red, and where they overlap.
+        /// </summary>
+        public virtual Color CellDataBarsPositive => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color CellDataBarsNegative => Color.FromArgb(0xFF, 0xD9, 0x53, 0x4F);
+
+        public virtual Color CellDataBarsOverlapped => Color.FromArgb(0xFF, 0x7F, 0x7F, 0x7F);
+
+        /// <summary>
+        /// The indicators of the cells: rising green, falling red, level amber.
+        /// </summary>
+        public virtual Color CellIndicatorPositive => Color.FromArgb(0xFF, 0x5C, 0xB8, 0x5C);
+
+        public virtual Color CellIndicatorNegative => Color.FromArgb(0xFF, 0xD9, 0x53, 0x4F);
+
+        public virtual Color CellIndicatorNeutral => Color.FromArgb(0xFF, 0xF0, 0xAD, 0x4E);
+
+        /// <summary>
+        /// The sparklines of the cells (the style's accent) and the win/loss columns.
+        /// </summary>
+        public virtual Color CellSparkline => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color CellWinLossPositive => CellIndicatorPositive;
+
+        public virtual Color CellWinLossNegative => CellIndicatorNegative;
         #endregion
 
         #region Methods

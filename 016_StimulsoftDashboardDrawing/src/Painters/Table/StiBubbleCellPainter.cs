@@ -142,7 +142,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.Table
 			maxHeight -= 2;
 
 			var maxRange = Math.Max(Math.Abs(min), Math.Abs(max));
-			var size = (double)Math.Abs(maxHeight * value / maxRange);
+			var size = (double)Math.Abs((decimal)maxHeight * value / maxRange);
 
 			switch (obj.HorAlignment)
 			{

@@ -7,6 +7,9 @@ namespace Stimulsoft.Dashboard.Components.Table
         Solid,
 
         // Specifies that the component will be filled with a gradient.
-        Gradient
+        Gradient,
+
+        // Specifies the fill that the table's style gives (drawn solid).
+        Default
     }
 }

@@ -7,6 +7,9 @@ namespace Stimulsoft.Dashboard.Components.Table
         LeftToRight,
 
         // Specifies the direction is right-to-left.
-        RighToLeft
+        RighToLeft,
+
+        // Specifies that the bars grow from the middle of the cell: negative values to the left, positive to the right.
+        Center
     }
 }

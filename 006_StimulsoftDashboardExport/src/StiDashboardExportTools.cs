@@ -62,7 +62,7 @@ namespace Stimulsoft.Dashboard.Export
         }
 
         /// <summary>
-        /// The rendered report that shows the dashboard (or the one element) on one page.
+        /// The rendered report that shows the dashboard (or the one element) on its page and the pages its tools add.
         /// </summary>
         public static StiReport ExportToReport(IStiElement element, StiDashboardExportSettings settings)
         {
@@ -71,8 +71,10 @@ namespace Stimulsoft.Dashboard.Export
             if (sourceReport != null)
                 report.ReportUnit = sourceReport.ReportUnit;
 
-            var page = report.Pages[0];
+            // The tools write into the rendered pages (a tool whose content runs over the page adds the pages that follow).
+            var page = new StiPage(report);
             page.Margins = new StiMargins(0, 0, 0, 0);
+            report.RenderedPages.Add(page);
 
             var component = (StiComponent)element;
             var isDashboard = element is IStiDashboard;
@@ -105,7 +107,7 @@ namespace Stimulsoft.Dashboard.Export
                 RenderElement(element, panel, new RectangleD(0, 0, pageWidth, pageHeight), settings);
             }
 
-            report.Render(false);
+            report.IsRendered = true;
             return report;
         }
 

@@ -137,6 +137,25 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void ListBoxExportWritesItsItemsOverThePagesItNeeds()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var listBox = new Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement { Name = "ListBox1", Width = 6, Height = 1 };
+            listBox.KeyMeter = new Stimulsoft.Dashboard.Components.ListBox.StiKeyListBoxMeter("Sales.Region", "Region");
+            listBox.SelectionMode = Stimulsoft.Report.Dashboard.StiItemSelectionMode.Multiple;
+            dashboard.Components.Add(listBox);
+            listBox.UserFilters = StiDataFilterCreator.CreateEqualBasedOnValue("South", "Sales.Region", listBox).ToList();
+
+            // Each region of the data is written as an item; the items that the short element cannot hold go on to the next page.
+            var report = StiDashboardExportTools.ExportToReport(listBox, new StiPdfDashboardExportSettings());
+            Assert.True(report.RenderedPages.Count > 1);
+            var components = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>().SelectMany(p => p.GetComponentsList()).ToList();
+            var texts = components.OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString()).ToList();
+            Assert.Contains("North", texts);
+            Assert.Contains("South", texts);
+        }
+
+        [Fact]
         public void DateDimensionsRowCountsAndMediansFollowTheDataFunctions()
         {
             var orders = new DataTable("Orders");

@@ -186,6 +186,25 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void GaugeIsExportedAsAGaugeAtItsValue()
+        {
+            var report = SalesReport(out var dashboard);
+            var gauge = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement
+            {
+                Name = "Gauge1", Width = 200, Height = 200,
+                CalculationMode = StiGaugeCalculationMode.Custom, MinimumValue = "0", MaximumValue = "100",
+                Value = new StiValueGaugeMeter("Sum(Sales.Amount)", "Amount")
+            };
+            dashboard.Components.Add(gauge);
+
+            var exported = Stimulsoft.Dashboard.Export.StiDashboardExportTools.ExportToReport(gauge, new Stimulsoft.Dashboard.Export.Settings.StiPdfDashboardExportSettings());
+            var exportedGauge = exported.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
+                .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Gauge.StiGauge>().Single();
+            var scale = exportedGauge.Scales.Cast<StiScaleBase>().Single();
+            Assert.Equal(55f, scale.Items.OfType<StiIndicatorBase>().First().ValueObj);
+        }
+
+        [Fact]
         public void GaugeIsDrawnWithTheNeedleAtItsValue()
         {
             var report = SalesReport(out var dashboard);

@@ -137,6 +137,13 @@ namespace Stimulsoft.Report.Gauge
         [DefaultValue(null)]
         [StiCategory("Appearance")]
         public IStiGaugeStyle Style { get; set; }
+
+        /// <summary>
+        /// The animations of the gauge's last drawing, from which the next drawing animates.
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; } =
+            new System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation>();
         #endregion
 
         #region Methods

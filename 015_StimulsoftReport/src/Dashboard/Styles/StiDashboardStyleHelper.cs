@@ -177,6 +177,16 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
         #region Methods.Report styles
         /// <summary>
+        /// The gauge style of an element: the dark gauge style where the element's style is dark, else the blue one.
+        /// </summary>
+        public static Stimulsoft.Report.Gauge.IStiGaugeStyle GetGaugeStyle(IStiElement element)
+        {
+            return IsDarkStyle(element)
+                ? (Stimulsoft.Report.Gauge.IStiGaugeStyle)new Stimulsoft.Report.Gauge.StiGaugeStyleXF27()
+                : new Stimulsoft.Report.Gauge.StiGaugeStyleXF25();
+        }
+
+        /// <summary>
         /// The chart style of a dashboard style (the one chart style of the dashboards, StiStyle29).
         /// </summary>
         public static IStiChartStyle GetChartStyle(StiElementStyleIdent style)

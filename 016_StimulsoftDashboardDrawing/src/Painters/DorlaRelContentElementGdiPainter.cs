@@ -20,7 +20,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         {
             // The error state is reset first so a failure from an earlier paint does not linger
             // once this paint succeeds; the catch block sets it again on failure.
-            Data.Engine.StiErrorStack.SetOk(element.GetKey());
+            Stimulsoft.Report.Dashboard.Helpers.StiErrorStack.SetOk(element.GetKey());
 
             // The graphics state is saved here and restored in the finally block, so the caller's
             // state comes back even when painting throws.
@@ -103,7 +103,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
             catch (Exception e)
             {
-                Data.Engine.StiErrorStack.SetError(element.GetKey(), e.Message);
+                Stimulsoft.Report.Dashboard.Helpers.StiErrorStack.SetError(element.GetKey(), e.Message);
 
                 PaintError(g, rect.ToRectangleF(), element);
             }

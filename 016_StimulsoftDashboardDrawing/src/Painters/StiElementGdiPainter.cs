@@ -101,6 +101,30 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         }
 
         /// <summary>
+        /// Draws the title text of the element at the top of the rectangle (over its title's back color) and returns the
+        /// place it takes: the height the text measures, at most the rectangle's; empty where the title is hidden or blank.
+        /// </summary>
+        public static RectangleD PaintTitle(Graphics g, RectangleD rect, IStiTitleElement element, string titleText)
+        {
+            var title = element?.Title;
+            if (title == null || !title.Visible || string.IsNullOrWhiteSpace(titleText))
+                return RectangleD.Empty;
+
+            var size = Stimulsoft.Dashboard.Helpers.StiTitleMeasureHelper.MeasureTitle(g, rect, title, titleText);
+            var titleRect = new RectangleD(rect.X, rect.Y, rect.Width, System.Math.Min(size.Height, rect.Height));
+
+            if (title.BackColor.A > 0)
+            {
+                using (var brush = new SolidBrush(title.BackColor))
+                    g.FillRectangle(brush, titleRect.ToRectangleF());
+            }
+
+            var foreColor = StiDashboardStyleHelper.GetForeColor(element as IStiElement, title.ForeColor);
+            DrawText(g, titleText, title.Font, foreColor, titleRect, title.HorAlignment);
+            return titleRect;
+        }
+
+        /// <summary>
         /// Draws the check box of the title of an element that lets the user switch its filters (none
         /// here; the elements that sort or filter add their buttons).
         /// </summary>
@@ -124,6 +148,27 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         public virtual void PaintNotDefined(Graphics g, RectangleF rect, IStiElement element, double? zoom = null)
         {
             PaintMessage(g, new RectangleD(rect.X, rect.Y, rect.Width, rect.Height), element, Loc.Get("Dashboard", "NotDefined"));
+        }
+
+        /// <summary>
+        /// The message of an element that is not defined yet, in the middle of its place. The ident names the kind of the
+        /// element (its picture where one ships; none does, so the message alone is drawn).
+        /// </summary>
+        protected void PaintNotDefinedStatus(Graphics g, RectangleF rect, IStiElement element, string message, string ident, double? zoom = null)
+        {
+            PaintMessage(g, new RectangleD(rect.X, rect.Y, rect.Width, rect.Height), element,
+                string.IsNullOrEmpty(message) ? Loc.Get("Dashboard", "NotDefined") : message);
+        }
+
+        /// <summary>
+        /// The kind of the element ("Image" of an image element): its type name without the prefix and the suffix.
+        /// </summary>
+        protected virtual string GetElementIdent(object element)
+        {
+            var name = element?.GetType().Name ?? string.Empty;
+            if (name.StartsWith("Sti")) name = name.Substring(3);
+            if (name.EndsWith("Element")) name = name.Substring(0, name.Length - "Element".Length);
+            return name;
         }
 
         public virtual void PaintNoResult(Graphics g, RectangleD rect, IStiElement element, double? zoom = null)

@@ -36,14 +36,14 @@ namespace Stimulsoft.Report.Painters
                     new PointF(points[points.Length - 1].X, (float)rect.Bottom),
                     new PointF(points[0].X, (float)rect.Bottom)
                 };
-                var path = new List<StiSegmentGeom> { new StiLinesSegmentGeom(area.ToArray()), new StiCloseFigureSegmentGeom() };
-                context.FillPath(Color.FromArgb(100, color), path, rect.ToRectangleF(), null);
+                area.Add(points[0]);
+                context.FillPath(Color.FromArgb(100, color), Segments(area), rect.ToRectangleF(), null);
             }
 
             if (points.Length > 1)
             {
                 var pen = new StiPenGeom(color) { Thickness = (float)(1.5 * zoom) };
-                context.DrawPath(pen, new List<StiSegmentGeom> { new StiLinesSegmentGeom(points) }, rect.ToRectangleF());
+                context.DrawPath(pen, Segments(points), rect.ToRectangleF());
             }
 
             var size = (float)(4 * zoom);
@@ -63,6 +63,17 @@ namespace Stimulsoft.Report.Painters
                 Mark(System.Array.IndexOf(numbers, StiColumnSparklinesCellPainter.Max(numbers)));
                 Mark(System.Array.IndexOf(numbers, StiColumnSparklinesCellPainter.Min(numbers)));
             }
+        }
+
+        /// <summary>
+        /// The line segments from each point to the next.
+        /// </summary>
+        private static List<StiSegmentGeom> Segments(IList<PointF> points)
+        {
+            var segments = new List<StiSegmentGeom>();
+            for (var index = 1; index < points.Count; index++)
+                segments.Add(new StiLineSegmentGeom(points[index - 1], points[index]));
+            return segments;
         }
     }
 }

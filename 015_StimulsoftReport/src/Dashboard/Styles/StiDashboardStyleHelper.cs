@@ -323,6 +323,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The style of an indicator element: the report indicator style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiIndicatorElementStyle GetIndicatorStyle(IStiIndicatorElement element)
+        {
+            var reportStyle = GetCustomStyle<StiIndicatorStyle>(element);
+            return reportStyle != null ? new StiCustomIndicatorElementStyle(reportStyle) : new StiIndicatorElementStyle(GetStyle(element));
+        }
+
+        /// <summary>
         /// The style of a progress element: the report progress style it names (Custom), else its built-in style.
         /// </summary>
         public static StiProgressElementStyle GetProgressStyle(IStiProgressElement element)

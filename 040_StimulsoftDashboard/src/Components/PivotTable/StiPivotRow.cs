@@ -66,6 +66,22 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         [StiSerializable]
         [Browsable(false)]
         public StiSortDirection SortDirection { get; set; } = StiSortDirection.Asc;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public Stimulsoft.Base.StiTableColumnVisibility Visibility { get; set; } = Stimulsoft.Base.StiTableColumnVisibility.True;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string VisibilityExpression { get; set; }
+
+        /// <summary>
+        /// What a click on the header of the item does in the viewer (its drill-down).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public Stimulsoft.Dashboard.Interactions.StiPivotTableItemDashboardInteraction DashboardInteraction { get; set; } =
+            new Stimulsoft.Dashboard.Interactions.StiPivotTableItemDashboardInteraction();
         #endregion
 
         #region Constructors

@@ -57,6 +57,26 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             using (var pen = new Pen(Color.Gray))
                 g.DrawLine(pen, (float)rect.Left, (float)(rect.Top + rowHeight), (float)rect.Right, (float)(rect.Top + rowHeight));
         }
+
+        /// <summary>
+        /// The size of the header row of the table at its width: the widths of the columns' header texts in the column
+        /// font, each with a margin of a few points on both sides, and the height of the row.
+        /// </summary>
+        public static SizeD MeasureHeaders(StiTableElement table)
+        {
+            using (var bitmap = new Bitmap(1, 1))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                var font = table.GetColumnFont();
+                double width = 0;
+                foreach (var column in table.Columns)
+                {
+                    var text = string.IsNullOrEmpty(column.Label) ? column.Expression : column.Label;
+                    width += g.MeasureString(text ?? string.Empty, font).Width + 8;
+                }
+                return new SizeD(width, font.SizeInPoints / 72d * 100d * 2d);
+            }
+        }
         #endregion
     }
 }

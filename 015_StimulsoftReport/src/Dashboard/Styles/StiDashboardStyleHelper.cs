@@ -177,6 +177,16 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
         #region Methods.Report styles
         /// <summary>
+        /// The gauge style of an element: the dark gauge style where the element's style is dark, else the blue one.
+        /// </summary>
+        public static Stimulsoft.Report.Gauge.IStiGaugeStyle GetGaugeStyle(IStiElement element)
+        {
+            return IsDarkStyle(element)
+                ? (Stimulsoft.Report.Gauge.IStiGaugeStyle)new Stimulsoft.Report.Gauge.StiGaugeStyleXF27()
+                : new Stimulsoft.Report.Gauge.StiGaugeStyleXF25();
+        }
+
+        /// <summary>
         /// The chart style of a dashboard style (the one chart style of the dashboards, StiStyle29).
         /// </summary>
         public static IStiChartStyle GetChartStyle(StiElementStyleIdent style)
@@ -310,6 +320,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public static StiBaseStyle ConvertToReportIndicatorStyle(IStiIndicatorElement element)
         {
             return GetCustomStyle<StiIndicatorStyle>(element) ?? new StiIndicatorStyle { PositiveColor = GetControlStyle(element).SelectedBackColor };
+        }
+
+        /// <summary>
+        /// The style of an indicator element: the report indicator style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiIndicatorElementStyle GetIndicatorStyle(IStiIndicatorElement element)
+        {
+            var reportStyle = GetCustomStyle<StiIndicatorStyle>(element);
+            return reportStyle != null ? new StiCustomIndicatorElementStyle(reportStyle) : new StiIndicatorElementStyle(GetStyle(element));
         }
 
         /// <summary>

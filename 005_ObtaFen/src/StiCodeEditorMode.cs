@@ -21,6 +21,10 @@ namespace ObtaFen
         OkButtonOnly = 0x400,
         IgnoreAskOnClosing = 0x800,
         ExpressionTitle = 0x1000,
+        /// <summary>
+        /// The editor holds the report's script (the code tab): it writes its text back into the report. The report code flag.
+        /// </summary>
+        Script = ReportCode,
         
         /// <summary>
         /// Presets use + on distinct single bits, so adding a flag already in the sum would carry

@@ -6,7 +6,7 @@ using Stimulsoft.Base.TaskScheduler;
 using Stimulsoft.Base.Wizards;
 using ObtaFen.Images;
 using ObtaFen.Native;
-using ObtaFen.Tools;
+//TMPusing ObtaFen.Tools;
 using ObtaFen.Wizards;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
@@ -28,6 +28,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon
 {

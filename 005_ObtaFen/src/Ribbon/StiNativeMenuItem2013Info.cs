@@ -164,7 +164,7 @@ namespace ObtaFen.Ribbon
 
             // This handler is attached only to buttons whose Tag is an IStiWizardService from the
             // configured list.
-            var wizardService = (Base.Wizards.IStiWizardService)((RibbonButton)sender).Tag;
+            var wizardService = (Stimulsoft.Base.Wizards.IStiWizardService)((RibbonButton)sender).Tag;
             var report = wizardService.Run(
                 this.nativateRibbonMenu.designerControl,
                 this.nativateRibbonMenu.designerControl.Parameters.GetRootWindow(),
@@ -204,7 +204,7 @@ namespace ObtaFen.Ribbon
             // again after being removed from the tree.
             this.Loaded -= ThisLoaded;
 
-            var wizardServices = Base.Wizards.StiWizardSettings.CurrentWizards;
+            var wizardServices = Stimulsoft.Base.Wizards.StiWizardSettings.CurrentWizards;
             var standardServices = new System.Collections.Generic.List<Services.StiWizardService>
             {
                 new Services.StiBlankReportWizardService()
@@ -266,7 +266,7 @@ namespace ObtaFen.Ribbon
                 {
                     // Blank-report wizards are skipped because a blank report button is always
                     // added first by the loop above.
-                    if (designerWizard.ReportType != Base.Wizards.StiDesignerWizardReportType.BlankReport)
+                    if (designerWizard.ReportType != Stimulsoft.Base.Wizards.StiDesignerWizardReportType.BlankReport)
                     {
                         var container = new StackPanel { Margin = new Thickness(4), IsHitTestVisible = false };
                         var textBlock = new TextBlock

@@ -217,10 +217,10 @@ namespace ObtaFen.Ribbon {
 			    else {
 				    // Forms are checked before dashboards, so a file that matches both gets the
 				    // forms icon.
-				    if (Base.Helpers.StiReportContentHelper.ContainsForms(recentFile.FileName))
+				    if (Stimulsoft.Base.Helpers.StiReportContentHelper.ContainsForms(recentFile.FileName))
 					    designerImage = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.Forms());
 
-				    else if (Base.Helpers.StiReportContentHelper.ContainsDbs(recentFile.FileName))
+				    else if (Stimulsoft.Base.Helpers.StiReportContentHelper.ContainsDbs(recentFile.FileName))
 					    designerImage = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.DashboardFile());
 
 				    else

@@ -88,7 +88,7 @@ namespace ObtaFen.Ribbon
             nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
 
             var passwordWindow = new StiSavePasswordWindow();
-            passwordWindow.Owner = Report.Wpf.StiWindowHelper.FindWindow(nativateRibbonMenu.DesignerControl);
+            passwordWindow.Owner = Stimulsoft.Report.Wpf.StiWindowHelper.FindWindow(nativateRibbonMenu.DesignerControl);
 
             // ShowDialog returns bool?, so only an explicit OK applies the password; cancel or
             // closing the window leaves the report as it was.

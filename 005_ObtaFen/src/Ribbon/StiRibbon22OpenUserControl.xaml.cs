@@ -14,7 +14,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Stimulsoft.Controls.Wpf.Ribbon22;
+using Stimulsoft.Controls.Wpf;
 namespace ObtaFen.Ribbon
 {
 	[DesignTimeVisible(false)]

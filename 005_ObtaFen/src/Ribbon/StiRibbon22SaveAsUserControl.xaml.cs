@@ -10,7 +10,7 @@ using StimulsoftV2 = Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Base;
 using ObtaFen.Ribbon.Ribbon22;
 using System.ComponentModel;
-using Stimulsoft.Controls.Wpf.Ribbon22;
+using Stimulsoft.Report;
 
 namespace ObtaFen.Ribbon
 {

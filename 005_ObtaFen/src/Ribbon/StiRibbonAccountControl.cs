@@ -18,7 +18,7 @@ namespace ObtaFen.Ribbon
         /// </summary>
         public void Localize()
         {
-            this.groupLabel.Text = Base.Localization.StiLocalization.Get("Cloud", "Account");
+            this.groupLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Cloud", "Account");
         }
         #endregion
 
@@ -34,7 +34,7 @@ namespace ObtaFen.Ribbon
 
             // The account control gets the root window handle so its own dialogs can be parented
             // to the designer window.
-            this.presenter.Content = Base.Server.StiAccountSettings.CurrentAccount.AccountCreater.GetAccountControl(nativateRibbonMenu.DesignerControl.Parameters.GetRootWindowHandle());
+            this.presenter.Content = Stimulsoft.Base.Server.StiAccountSettings.CurrentAccount.AccountCreater.GetAccountControl(nativateRibbonMenu.DesignerControl.Parameters.GetRootWindowHandle());
             Localize();
         }
     }

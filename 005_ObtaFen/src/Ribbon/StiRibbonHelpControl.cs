@@ -23,16 +23,16 @@ namespace ObtaFen.Ribbon
         /// </summary>
         public void Localize()
         {
-            this.groupLabel.Text = Base.Localization.StiLocalization.Get("Buttons", "Help");
-            this.buttonHelpDocumentationLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpDocumentation");
+            this.groupLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Help");
+            this.buttonHelpDocumentationLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpDocumentation");
             // The support caption may carry an ampersand as an access-key marker, which a
             // TextBlock would show as a literal character.
-            this.buttonHelpSupportLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpSupport").Replace("&", "");
-            this.buttonHelpVideosLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpVideos");
-            this.buttonHelpSamplesLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpSamples");
-            this.buttonHelpForumLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpForum");
-            this.buttonHelpDemosLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpDemos");
-            this.buttonHelpTrainingCoursesLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuHelpTrainingCourses");
+            this.buttonHelpSupportLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpSupport").Replace("&", "");
+            this.buttonHelpVideosLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpVideos");
+            this.buttonHelpSamplesLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpSamples");
+            this.buttonHelpForumLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpForum");
+            this.buttonHelpDemosLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpDemos");
+            this.buttonHelpTrainingCoursesLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuHelpTrainingCourses");
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace ObtaFen.Ribbon
 
             // This waits 50 ms, longer than the 20 ms the other buttons use.
             await Task.Delay(50);
-            Report.Help.StiHelpProvider.ShowHelpInBrowser(Report.Help.StiHelpProvider.Introduction);
+            Stimulsoft.Report.Help.StiHelpProvider.ShowHelpInBrowser(Stimulsoft.Report.Help.StiHelpProvider.Introduction);
         }
 
         private async void buttonHelpSupport_Click(object sender, RoutedEventArgs e)

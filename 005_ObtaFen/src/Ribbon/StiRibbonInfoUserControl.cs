@@ -25,17 +25,17 @@ namespace ObtaFen.Ribbon
         #region Methods
         public void Localize()
         {
-            this.groupLabel.Text = Base.Localization.StiLocalization.Get("ReportInfo", "Info");
-            this.textBlockButtonReportOptions.Text = Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptions");
-            this.textBlockButtonProtectDocument.Text = Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPassword");
-            this.textBlockButtonCheckIssues.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
+            this.groupLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "Info");
+            this.textBlockButtonReportOptions.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptions");
+            this.textBlockButtonProtectDocument.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPassword");
+            this.textBlockButtonCheckIssues.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
 
-            this.textBlockReportOptionsTitle.Text = Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptions");
-            this.textBlockReportOptions.Text = Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptionsAdditionalDescription");
-            this.textBlockProtectDocumentTitle.Text = Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPasswordDescription");
-            this.textBlockProtectDocument.Text = Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPasswordAdditionalDescription");
-            this.textBlockCheckIssuesTitle.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
-            this.textBlockCheckIssues.Text = Base.Localization.StiLocalization.Get("ReportInfo", "CheckIssuesAdditionalDescription");
+            this.textBlockReportOptionsTitle.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptions");
+            this.textBlockReportOptions.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "ReportOptionsAdditionalDescription");
+            this.textBlockProtectDocumentTitle.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPasswordDescription");
+            this.textBlockProtectDocument.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "EncryptWithPasswordAdditionalDescription");
+            this.textBlockCheckIssuesTitle.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
+            this.textBlockCheckIssues.Text = Stimulsoft.Base.Localization.StiLocalization.Get("ReportInfo", "CheckIssuesAdditionalDescription");
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace ObtaFen.Ribbon
                         saveDialog.DefaultExt = "mrx";
                         saveDialog.Filter = new StiEncryptedReportSLService().GetFilter();
                         saveDialog.RestoreDirectory = true;
-                        saveDialog.Title = StiHint.CreateHint(Base.Localization.StiLocalization.Get("MainMenu", "menuFileReportSaveAs"));
+                        saveDialog.Title = StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileReportSaveAs"));
                         saveDialog.FileName = Path.GetFileNameWithoutExtension(filePathMrx);
                         saveDialog.FilterIndex = 1;
 

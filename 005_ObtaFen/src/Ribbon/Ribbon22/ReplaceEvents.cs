@@ -13,12 +13,9 @@ using Stimulsoft.Base.Server;
 using ObtaFen.Images;
 using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using ContextMenu = Stimulsoft.Report.Wpf.ControlsV2.ContextMenu;
 using FontFamily = System.Windows.Media.FontFamily;
-using ListViewItem = Stimulsoft.Report.Wpf.ControlsV2.ListViewItem;
-using ToolTip = Stimulsoft.Report.Wpf.ControlsV2.ToolTip;
 using UserControl = System.Windows.Controls.UserControl;
-using Window = Stimulsoft.Report.Wpf.ControlsV2.Window;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -12,6 +12,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Data;
 using System.IO;
+using Stimulsoft.Base.Wpf.SaveLoad;
 
 
 #endregion

@@ -10,6 +10,7 @@ using ObtaFen.Images;
 using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Controls.Wpf.Ribbon22;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {
@@ -30,11 +31,11 @@ namespace ObtaFen.Ribbon.Ribbon22
 
         public void Localize()
         {
-            this.labelHeaderName.Text = Base.Localization.Loc.GetCleaned("Report", "LabelName");
+            this.labelHeaderName.Text = Stimulsoft.Base.Localization.Loc.GetCleaned("Report", "LabelName");
             this.labelHeaderDateModified.Text = StiLocalization.Get("RecentFiles", "DateModified");
 
-            this.menuItemDocumentsOpen.Header = Base.Localization.Loc.Get("Buttons", "Open");
-            this.menuItemDocumentsDeleteFile.Header = Base.Localization.Loc.Get("Cloud", "DeleteFile");
+            this.menuItemDocumentsOpen.Header = Stimulsoft.Base.Localization.Loc.Get("Buttons", "Open");
+            this.menuItemDocumentsDeleteFile.Header = Stimulsoft.Base.Localization.Loc.Get("Cloud", "DeleteFile");
             this.menuItemDocumentsCopyPathToClipboard.Header = StiLocalization.Get("RecentFiles", "CopyPathToClipboard");
             this.menuItemDocumentsPinToList.Header = StiLocalization.Get("RecentFiles", "PinToList");
             this.menuItemDocumentsUnpinFromList.Header = StiLocalization.Get("RecentFiles", "UnpinFromList");

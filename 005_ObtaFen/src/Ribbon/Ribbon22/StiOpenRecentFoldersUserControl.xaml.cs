@@ -12,6 +12,8 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Ribbon22;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

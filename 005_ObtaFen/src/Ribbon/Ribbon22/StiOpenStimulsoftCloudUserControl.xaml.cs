@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {
@@ -56,13 +58,13 @@ namespace ObtaFen.Ribbon.Ribbon22
         public void Localize()
         {
             this.buttonChangeCurrentFolderLabel.Text = @"Stimulsoft Cloud";
-            this.buttonSortByNameLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Name");
-            this.buttonSortByDateModifiedLabel.Text = Base.Localization.StiLocalization.Get("RecentFiles", "DateModified");
-            this.buttonNewFolderLabel.Text = Base.Localization.StiLocalization.Get("Cloud", "FolderWindowTitleNew");
-            this.menuItemOpen.Header = Base.Localization.StiLocalization.Get("Buttons", "Open");
-            this.menuItemDelete.Header = Base.Localization.StiLocalization.Get("Buttons", "Delete");
-            this.menuItemPinToRecentList.Header = Base.Localization.StiLocalization.Get("RecentFiles", "PinToRecentList");
-            this.buttonUpLevel.ToolTip = StiToolTipHelper.Get(Base.Localization.StiLocalization.Get("RecentFiles", "SelectToNavigateUpOneLevel"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
+            this.buttonSortByNameLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Name");
+            this.buttonSortByDateModifiedLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("RecentFiles", "DateModified");
+            this.buttonNewFolderLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Cloud", "FolderWindowTitleNew");
+            this.menuItemOpen.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Open");
+            this.menuItemDelete.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Delete");
+            this.menuItemPinToRecentList.Header = Stimulsoft.Base.Localization.StiLocalization.Get("RecentFiles", "PinToRecentList");
+            this.buttonUpLevel.ToolTip = StiToolTipHelper.Get(Stimulsoft.Base.Localization.StiLocalization.Get("RecentFiles", "SelectToNavigateUpOneLevel"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
         }
 
         private void DoScaling()

@@ -14,6 +14,8 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 using WinClipboard = System.Windows.Clipboard;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

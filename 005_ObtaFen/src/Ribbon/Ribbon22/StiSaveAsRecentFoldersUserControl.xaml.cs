@@ -13,6 +13,8 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.IO;
 using Stimulsoft.Controls.Wpf.Ribbon22;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -18,6 +18,8 @@ using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using MouseButtonEventArgs = System.Windows.Input.MouseButtonEventArgs;
 using RotateTransform = System.Windows.Media.RotateTransform;
 using UserControl = System.Windows.Controls.UserControl;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Ribbon.Ribbon22
 {

@@ -6,6 +6,7 @@ using Stimulsoft.Base.RecentFiles;
 using ObtaFen.Images;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiToolTip = Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip;
 
 
 namespace ObtaFen.Ribbon.Ribbon22

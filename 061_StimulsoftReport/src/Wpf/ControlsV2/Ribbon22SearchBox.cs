@@ -63,6 +63,15 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
         public static readonly DependencyProperty DropDownContentProperty = DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(Ribbon22SearchBox));
 
+        /// <summary>
+        /// The name under which the designer's open and save pages set DropDownContent (the list the popup shows).
+        /// </summary>
+        public object PopupContent
+        {
+            get => DropDownContent;
+            set => DropDownContent = value;
+        }
+
         public object CancelSearchIcon
         {
             get

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
     /// built, added, removed or looked up by index.
     /// </summary>
     [DesignTimeVisible(false)]
+    [System.Windows.Markup.ContentProperty(nameof(Items))]
     public sealed class Ribbon22TabControlTop : Control, IStiWpfV2Control
     {
         #region Fields

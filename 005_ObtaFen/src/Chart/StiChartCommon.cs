@@ -87,7 +87,7 @@ namespace ObtaFen.Chart
         /// Read-only here: the data source is shown and edited through the attached editor, not
         /// assigned through this wrapper.
         /// </summary>
-        [StiWpfEditor(StiWpfEditorType.DataSourceSimple)]
+        [StiWpfEditor(StiWpfEditorType.DataSource)]
         public StiDataSource DataSource
         {
             get
@@ -97,9 +97,9 @@ namespace ObtaFen.Chart
         }
 
         /// <summary>
-        /// Read-only like DataSource; uses the same simple data-source editor.
+        /// Read-only like DataSource; edited through the business object editor.
         /// </summary>
-        [StiWpfEditor(StiWpfEditorType.DataSourceSimple)]
+        [StiWpfEditor(StiWpfEditorType.BusinessObject)]
         public StiBusinessObject BusinessObject
         {
             get

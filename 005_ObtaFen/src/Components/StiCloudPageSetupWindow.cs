@@ -338,7 +338,7 @@ namespace ObtaFen.Components
             }
         }
 
-        private Report.Wpf.ControlsV2.StiToggleButton CreateGalleryButton(string name, Image image, object tag)
+        private Stimulsoft.Report.Wpf.ControlsV2.StiToggleButton CreateGalleryButton(string name, Image image, object tag)
         {
             return new Report.Wpf.ControlsV2.StiToggleButton
             {

@@ -17,6 +17,7 @@ using System.Windows.Input;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using ObtaFen.Designer;
 
 namespace ObtaFen.Components
 {

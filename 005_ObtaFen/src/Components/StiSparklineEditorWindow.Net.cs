@@ -7,7 +7,7 @@ using ObtaFen.Controls;
 using ObtaFen.Dictionary;
 using ObtaFen.Designer;
 using ObtaFen.Helpers;
-using Stimulsoft.Controls.Wpf.Extensions;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using Stimulsoft.Controls.Wpf.Designer;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;

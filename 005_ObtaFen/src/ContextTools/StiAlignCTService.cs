@@ -9,7 +9,6 @@ using System.Drawing;
 using ObtaFen.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Control = Stimulsoft.Controls.Wpf.ControlsV3.Control;
 
 namespace ObtaFen.ContextTools
 {

@@ -1,7 +1,6 @@
 using System;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Control = Stimulsoft.Controls.Wpf.ControlsV3.Control;
 
 namespace ObtaFen.ContextTools
 {

@@ -7,7 +7,6 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Control = Stimulsoft.Controls.Wpf.ControlsV3.Control;
 
 namespace ObtaFen.ContextTools
 {

@@ -16,7 +16,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.App;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Controls.Wpf;
-using Control = Stimulsoft.Controls.Wpf.ControlsV3.Control;
 
 namespace ObtaFen.ContextTools
 {

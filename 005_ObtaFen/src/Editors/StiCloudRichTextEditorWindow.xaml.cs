@@ -28,6 +28,7 @@ using System.Windows.Documents;
 using Newtonsoft.Json;
 using Stimulsoft.Report.Helpers;
 using System.Xml;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Editors
 {

@@ -32,6 +32,7 @@ using KCL = System.ComponentModel;
 using SCLD = System.Collections.Specialized;
 using STRE = System.Text.RegularExpressions;
 using ControlsV2 = Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Report.Labels;
 
 namespace ObtaFen.Wizards
 {

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ViewerAndDesignerStyles = ObtaFen.StiClientDesignerStyles;
 
 namespace ObtaFen.Wizards
 {

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Report.CrossTab;
 
 namespace ObtaFen.Editors.Interaction
 {

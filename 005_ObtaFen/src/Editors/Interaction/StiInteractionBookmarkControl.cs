@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Drawing = System.Drawing;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace ObtaFen.Editors.Interaction
 {

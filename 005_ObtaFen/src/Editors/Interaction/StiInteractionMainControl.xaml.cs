@@ -9,6 +9,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using ObtaFen.Images;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace ObtaFen.Editors.Interaction
 {
@@ -327,7 +328,7 @@ namespace ObtaFen.Editors.Interaction
 
         Stimulsoft.Report.Components.StiInteraction interaction;
         Stimulsoft.Report.Components.StiBandInteraction bandInteraction;
-        Stimulsoft.Report.Components.StiCrossHeaderInteraction crossHeaderInteraction;
+        Stimulsoft.Report.CrossTab.StiCrossHeaderInteraction crossHeaderInteraction;
         Stimulsoft.Report.Components.StiComponent comp;
         #endregion
 
@@ -344,7 +345,7 @@ namespace ObtaFen.Editors.Interaction
             // interaction. That null hides the matching group box and makes the band and
             // cross-header read and write methods return early.
             this.bandInteraction = this.interaction as Stimulsoft.Report.Components.StiBandInteraction;
-            this.crossHeaderInteraction = this.interaction as Stimulsoft.Report.Components.StiCrossHeaderInteraction;
+            this.crossHeaderInteraction = this.interaction as Stimulsoft.Report.CrossTab.StiCrossHeaderInteraction;
             this.Localize();
             this.DoScaling();
             // Runs after Localize so the hyperlink type items already exist when ReadHyperlink

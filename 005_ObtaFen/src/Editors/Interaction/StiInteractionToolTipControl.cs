@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace ObtaFen.Editors.Interaction
 {

@@ -231,6 +231,16 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         {
             return StiWpfV2ControlID.DropDownButtonWithBorder;
         }
+
+        /// <summary>
+        /// The brush of the line between the button and its arrow part.
+        /// </summary>
+        public System.Windows.Media.Brush ArrowBorderBrush
+        {
+            get => (System.Windows.Media.Brush)GetValue(ArrowBorderBrushProperty);
+            set => SetValue(ArrowBorderBrushProperty, value);
+        }
+        public static readonly DependencyProperty ArrowBorderBrushProperty = DependencyProperty.Register(nameof(ArrowBorderBrush), typeof(System.Windows.Media.Brush), typeof(DropDownButtonWithBorder));
     }
 
     /// <summary>

@@ -15,6 +15,10 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using System;
 using System.Reflection;
+using StiRtfHelper = Stimulsoft.Report.Import.StiRtfHelper;
+using StiLoadPasswordWindow = ObtaFen.Password.StiCloudLoadPasswordWindow;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace DesignerV2.Wpf
 {

@@ -1116,6 +1116,16 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Registers the DataSet under its name, and with synchronize brings the dictionary in line with it.
+        /// </summary>
+        public void RegData(DataSet dataSet, bool synchronize)
+        {
+            RegData((object)dataSet);
+            if (synchronize)
+                Dictionary.Synchronize();
+        }
+
+        /// <summary>
         /// Gets the business objects registered in the report: the data of its data store which are business objects.
         /// </summary>
         [Browsable(false)]

@@ -15,6 +15,7 @@ using ObtaFen.Images;
 using Stimulsoft.Report.Design;
 using Color = System.Drawing.Color;
 using ContentAlignment = System.Drawing.ContentAlignment;
+using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
 
 namespace ObtaFen.Components
 {

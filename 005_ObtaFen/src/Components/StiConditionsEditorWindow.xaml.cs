@@ -19,6 +19,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Wpf;
+using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
 
 namespace ObtaFen.Components
 {

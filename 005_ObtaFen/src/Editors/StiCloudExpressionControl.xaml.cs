@@ -16,7 +16,6 @@ using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Data;
-using StiPopupImageConverter = ObtaFen.Localization.StiPopupImageConverter;
 
 namespace ObtaFen.Editors
 {

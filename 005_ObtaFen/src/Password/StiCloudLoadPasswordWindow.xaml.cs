@@ -27,6 +27,21 @@ namespace ObtaFen.Password
                 return this.passwordBoxPassword.Password;
             }
         }
+
+        /// <summary>
+        /// The file whose password is asked, shown in the window.
+        /// </summary>
+        public string FileName
+        {
+            get
+            {
+                return this.labelFileName.Text;
+            }
+            set
+            {
+                this.labelFileName.Text = value;
+            }
+        }
         #endregion
 
         #region Methods
@@ -90,6 +105,13 @@ namespace ObtaFen.Password
         /// Creates the object.
         /// </summary>
         /// <param name="fileName">Path to loaded cloud file.</param>
+        /// <summary>
+        /// Creates the window before any designer exists (the program's start with an encrypted file); FileName names the file.
+        /// </summary>
+        public StiCloudLoadPasswordWindow() : this(null, null)
+        {
+        }
+
         public StiCloudLoadPasswordWindow(StiDesignerControl designerControl, string fileName)
         {
             InitializeComponent();

@@ -13,6 +13,7 @@ using System.Windows.Media.Animation;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using Stimulsoft.Report;
+using StiChartStyle = Stimulsoft.Report.Chart.StiChartStyle;
 
 namespace ObtaFen.Chart
 {
@@ -39,7 +40,7 @@ namespace ObtaFen.Chart
         /// <summary>
         /// Double-click moves on only when this is set.
         /// </summary>
-        public IStiCloudChartWizardWindow WizardWindow;
+        public IStiChartWizardWindow WizardWindow;
         #endregion Fields
 
         #region Events

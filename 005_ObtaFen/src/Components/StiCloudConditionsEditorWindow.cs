@@ -16,6 +16,8 @@ using Stimulsoft.Report.Design;
 using Color = System.Drawing.Color;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
+using StiTextBox = Stimulsoft.Report.Wpf.ControlsV2.StiTextBox;
+using DropDownButton = Stimulsoft.Report.Wpf.ControlsV2.DropDownButton;
 
 namespace ObtaFen.Components
 {

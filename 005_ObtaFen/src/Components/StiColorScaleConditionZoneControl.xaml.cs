@@ -14,7 +14,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Controls;
 using Stimulsoft.Report.Wpf;
 using Extensions = Stimulsoft.Controls.Wpf.Extensions;
-using StiRichTextBox = Stimulsoft.Report.Controls.StiRichTextBox;
 using Stimulsoft.Base.Drawing;
 using Image = System.Windows.Controls.Image;
 using Stimulsoft.Base.Design;

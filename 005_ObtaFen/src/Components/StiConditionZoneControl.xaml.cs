@@ -19,7 +19,6 @@ using Stimulsoft.Report.Wpf.Helpers;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ObtaFen.Editors;
-using StiDialogResult = Stimulsoft.Report.Dialogs.StiDialogResult;
 using Color = System.Drawing.Color;
 using FontStyle = System.Drawing.FontStyle;
 

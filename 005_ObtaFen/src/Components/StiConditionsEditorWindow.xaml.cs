@@ -20,6 +20,7 @@ using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Wpf;
 using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
+using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 
 namespace ObtaFen.Components
 {

@@ -330,7 +330,7 @@ namespace ObtaFen.Styles
         /// The in-place rename editor that is running, if any. Escape closes it before it can close
         /// the window.
         /// </summary>
-        internal ObtaFen.Styles.Adorners.StiEditableStyleNodeAction EditableAction { get; set; }
+        internal ObtaFen.Styles.DragDrop.StiEditableStyleNodeAction EditableAction { get; set; }
 
         /// <summary>
         /// Shows or hides the "get style from selected components" button.
@@ -1589,7 +1589,7 @@ namespace ObtaFen.Styles
             StiTreeViewItem node = treeViewStyles.SelectedItem as StiTreeViewItem;
             if (node == null) return;
 
-            EditableAction = ObtaFen.Styles.Adorners.StiEditableStyleNodeAction.Run(this, node);
+            EditableAction = ObtaFen.Styles.DragDrop.StiEditableStyleNodeAction.Run(this, node);
         }
 
         /// <summary>

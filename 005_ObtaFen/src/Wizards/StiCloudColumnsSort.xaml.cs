@@ -425,7 +425,7 @@ namespace ObtaFen.Wizards
         #endregion
 
         #region Methods.TreeView
-        private void BuildTreeView(Controls.StiCloudSortZoneControl sortZoneControl)
+        private void BuildTreeView(StiCloudSortZoneControl sortZoneControl)
         {
             sortZoneControl.treeView.Items.Clear();
             // The first node is always the no-sort entry. The tree falls back to selecting it when

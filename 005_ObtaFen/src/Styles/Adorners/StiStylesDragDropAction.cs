@@ -5,6 +5,7 @@ using System.Windows.Media;
 
 using Stimulsoft.Report;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using ObtaFen.Styles.DragDrop;
 
 namespace ObtaFen.Styles.Adorners
 {

@@ -39,9 +39,9 @@ namespace ObtaFen.Editors
             {
                 if (value != null)
                 {
-                    // C# and VB6 reports both get ".cs" highlighting and every other language gets
+                    // C# and JavaScript reports both get ".cs" highlighting and every other language gets
                     // ".vb"; a null report leaves the current highlighting as it is.
-                    var extression = value.ScriptLanguage == StiReportLanguageType.CSharp || value.ScriptLanguage == StiReportLanguageType.VB6 ? ".cs" : ".vb";
+                    var extression = value.ScriptLanguage == StiReportLanguageType.CSharp || value.ScriptLanguage == StiReportLanguageType.JS ? ".cs" : ".vb";
                     Editor.SyntaxHighlighting = HighlightingManager.Instance.GetDefinitionByExtension(extression);
                 }
             }

@@ -186,7 +186,7 @@ namespace ObtaFen
 
         public void InvokeShowingReportCheckerResults(object args) => ShowingReportCheckerResults?.Invoke(args, args as EventArgs ?? EventArgs.Empty);
 
-        public void InvokeShowingReportRenderingMessages(object args) => ShowingReportRenderingMessages?.Invoke(args, args as EventArgs ?? EventArgs.Empty);
+        public void InvokeShowingReportRenderingMessages(object args = null) => ShowingReportRenderingMessages?.Invoke(args, args as EventArgs ?? EventArgs.Empty);
 
         public void InvokeSelectedStylesChanged() => SelectedStylesChanged?.Invoke(this, EventArgs.Empty);
         #endregion

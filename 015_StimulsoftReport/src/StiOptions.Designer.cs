@@ -139,6 +139,11 @@ namespace Stimulsoft.Report
             public static string DesignerTitleText { get; set; }
 
             /// <summary>
+            /// Gets or sets how the V2 designer's preview renders the report (WPF by default, or GDI).
+            /// </summary>
+            public static StiGuiMode DesignerV2RenderMode { get; set; } = StiGuiMode.Wpf;
+
+            /// <summary>
             /// Returns the title of the designer window.
             /// </summary>
             public static string GetDesignerTitle()
@@ -454,6 +459,7 @@ namespace Stimulsoft.Report
                 public static bool ShowMainMenuOptions { get; set; } = true;
                 public static bool ShowMainMenuExit { get; set; } = true;
                 public static bool ShowMainMenuHelp { get; set; }
+                public static bool ShowAbout { get; set; } = true;
             }
             #endregion
 
@@ -474,6 +480,11 @@ namespace Stimulsoft.Report
                 public static Func<byte[], StiImportResult> ImportMicrosoftReportingServices { get; set; }
                 public static Func<byte[], StiImportResult> ImportXtraReports { get; set; }
                 public static Func<byte[], StiImportResult> ImportListAndLabel { get; set; }
+
+                /// <summary>
+                /// Gets or sets whether the open and save pages of the main menu show the recent files.
+                /// </summary>
+                public static bool ShowFileRecentFiles { get; set; } = true;
             }
             #endregion
 

@@ -16,6 +16,8 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Wpf;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiWpfExceptionProvider = Stimulsoft.Report.Wpf.StiWpfExceptionProvider;
 
 namespace ObtaFen.Check
 {

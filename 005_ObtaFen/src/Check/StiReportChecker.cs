@@ -5,6 +5,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Report.Wpf;
+using StiWpfExceptionProvider = Stimulsoft.Report.Wpf.StiWpfExceptionProvider;
 
 namespace ObtaFen.Check
 {

@@ -28,6 +28,7 @@ using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Helpers;
 using Stimulsoft.Report.Wpf.Images;
+using StiWpfExceptionProvider = Stimulsoft.Report.Wpf.StiWpfExceptionProvider;
 
 namespace ObtaFen.Native
 {

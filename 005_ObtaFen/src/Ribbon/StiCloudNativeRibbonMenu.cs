@@ -29,6 +29,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using Stimulsoft.Controls.Wpf;
+using StiAccountMessageEventArgs = Stimulsoft.Base.Server.StiAccountMessageEventArgs;
 
 namespace ObtaFen.Ribbon
 {

@@ -24,7 +24,7 @@ namespace ObtaFen.Ribbon
 
             // At 100 percent the bitmap is drawn at its own pixel size with Stretch.None, so the
             // plain file must already match the requested size.
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Images/{0}.png", name);
             }
@@ -55,7 +55,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Images/{0}.png", name);
             }
@@ -84,7 +84,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Images/{0}.png", name);
             }
@@ -109,7 +109,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Images/{0}.png", name);
             }
@@ -135,7 +135,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/PropertyGrid/Images/{0}.png", name);
             }
@@ -164,7 +164,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Dictionary/Images/{0}.png", name);
             }
@@ -192,7 +192,7 @@ namespace ObtaFen.Ribbon
             string path;
             Stretch stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/Dictionary/Images/{0}.png", name);
             }

@@ -32,13 +32,13 @@ namespace ObtaFen.Ribbon
             // Closing the application menu first keeps it from staying open behind the dialog that
             // the action opens.
             nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            StiCloudActions.MainMenu.InvokeReportSetup(nativateRibbonMenu.designerControl);
+            StiCloudActions.MainMenu.InvokeReportSetup(nativateRibbonMenu.DesignerControl);
         }
 
         private void ButtonProtectDocument_Click(object sender, RoutedEventArgs e)
         {
             nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            var savePasswordWindow = new StiSavePasswordWindow { Owner = StiWindowHelper.FindWindow(nativateRibbonMenu.designerControl) };
+            var savePasswordWindow = new StiSavePasswordWindow { Owner = StiWindowHelper.FindWindow(nativateRibbonMenu.DesignerControl) };
             // Nothing changes unless the dialog returns true, so cancelling or closing it leaves
             // the report untouched.
             if (savePasswordWindow.ShowDialog() == true)
@@ -46,11 +46,11 @@ namespace ObtaFen.Ribbon
                 // Disables the option straight away, matching what RefreshState would decide once
                 // the name ends in ".mrx".
                 gridProtectDocument.IsEnabled = false;
-                var designerControl = nativateRibbonMenu.designerControl;
+                var designerControl = nativateRibbonMenu.DesignerControl;
                 // Path.ChangeExtension replaces the last extension, or adds one if there is none.
                 // For example, "Sales.mrt" becomes "Sales.mrx" and "Sales" becomes "Sales.mrx".
                 // This keeps RefreshState disabling the encrypt option from now on.
-                designerControl.ReportFileName = Path.ChangeExtension(nativateRibbonMenu.designerControl.ReportFileName, ".mrx");
+                designerControl.ReportFileName = Path.ChangeExtension(nativateRibbonMenu.DesignerControl.ReportFileName, ".mrx");
                 designerControl.ReportKey = savePasswordWindow.Password;
                 // The file name and key are both set before the refresh, so the file is rewritten
                 // with both in effect.
@@ -61,7 +61,7 @@ namespace ObtaFen.Ribbon
         private void ButtonCheckIssues_Click(object sender, RoutedEventArgs e)
         {
             nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            StiCloudReportChecker.RunReportChecker(nativateRibbonMenu.designerControl);
+            StiCloudReportChecker.RunReportChecker(nativateRibbonMenu.DesignerControl);
         }
         #endregion
 
@@ -75,7 +75,7 @@ namespace ObtaFen.Ribbon
 
         /// <summary>
         /// Needs a menu with a designer control. The handlers and RefreshState read
-        /// nativateRibbonMenu.designerControl without checking it.
+        /// nativateRibbonMenu.DesignerControl without checking it.
         /// </summary>
         public StiNativeMenuItem2013InfoUserControl(StiCloudNativeRibbonMenu nativateRibbonMenu)
         {
@@ -124,7 +124,7 @@ namespace ObtaFen.Ribbon
         {
             // Encryption stays available only while the file name does not end in ".mrx". The
             // check is case-sensitive, and ReportFileName must not be null here.
-            this.gridProtectDocument.IsEnabled = !nativateRibbonMenu.designerControl.ReportFileName.EndsWith(".mrx");
+            this.gridProtectDocument.IsEnabled = !nativateRibbonMenu.DesignerControl.ReportFileName.EndsWith(".mrx");
         }
     }
 
@@ -152,7 +152,7 @@ namespace ObtaFen.Ribbon
             // Tag holds the service set in ThisLoaded. This handler is attached only to buttons
             // whose Tag is a StiWizardService.
             Services.StiWizardService wizardService = (Services.StiWizardService)((RibbonButton)sender).Tag;
-            wizardService.InvokeWizard(nativateRibbonMenu.designerControl);
+            wizardService.InvokeWizard(nativateRibbonMenu.DesignerControl);
         }
 
         private async void OnWizardsReportClick(object sender, RoutedEventArgs e)
@@ -166,15 +166,15 @@ namespace ObtaFen.Ribbon
             // configured list.
             var wizardService = (Stimulsoft.Base.Wizards.IStiWizardService)((RibbonButton)sender).Tag;
             var report = wizardService.Run(
-                this.nativateRibbonMenu.designerControl,
-                this.nativateRibbonMenu.designerControl.Parameters.GetRootWindow(),
-                this.nativateRibbonMenu.designerControl.Report) as StiReport;
+                this.nativateRibbonMenu.DesignerControl,
+                this.nativateRibbonMenu.DesignerControl.Parameters.GetRootWindow(),
+                this.nativateRibbonMenu.DesignerControl.Report) as StiReport;
 
             // A null result, either from the wizard or because the result is not a StiReport,
             // leaves the current report in place.
             if (report != null)
             {
-                this.nativateRibbonMenu.designerControl.Report = report;
+                this.nativateRibbonMenu.DesignerControl.Report = report;
             }
         }
         #endregion

@@ -34,7 +34,7 @@ namespace ObtaFen.Ribbon {
             this.nativateRibbonMenu = nativateRibbonMenu;
             // The recent list is filled only when a designer control exists, since the hook and
             // the list entries need it.
-            if (nativateRibbonMenu.designerControl != null)
+            if (nativateRibbonMenu.DesignerControl != null)
                 RefreshRibbonRecentFiles();
 
             // Either option can hide the recent list; both must be on for it to show.
@@ -91,7 +91,7 @@ namespace ObtaFen.Ribbon {
 
             if (importResult.Report != null) {
                 // Setting Report replaces the designer's current report with the imported one.
-                this.nativateRibbonMenu.designerControl.Report = importResult.Report;
+                this.nativateRibbonMenu.DesignerControl.Report = importResult.Report;
             }
             else {
                 if (importResult.Errors != null && importResult.Errors.Count > 0) {
@@ -188,7 +188,7 @@ namespace ObtaFen.Ribbon {
                 // The hook receives the stored entry and returns what to display; its Visible flag
                 // can hide an entry, so each button's visibility is set from it rather than
                 // assumed.
-                var recentFile = StiOptions.Engine.GlobalEvents.InvokeDisplayRecentFileInDesigner(this.nativateRibbonMenu.designerControl, 
+                var recentFile = StiOptions.Engine.GlobalEvents.InvokeDisplayRecentFileInDesigner(this.nativateRibbonMenu.DesignerControl, 
                     nativateRibbonMenu.RecentFiles.Get(index_file));
 
                 recentButton.Visibility = recentFile.Visible ? Visibility.Visible : Visibility.Collapsed;
@@ -268,7 +268,7 @@ namespace ObtaFen.Ribbon {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
             var button = sender as RibbonButton;
             var recentFile = button.Tag as StiRecentFile;
-            await StiCloudActions.Native.MainMenu.InvokeRecentFileAsync(this.nativateRibbonMenu.designerControl, recentFile);
+            await StiCloudActions.Native.MainMenu.InvokeRecentFileAsync(this.nativateRibbonMenu.DesignerControl, recentFile);
         }
 
         /// <summary>
@@ -328,11 +328,11 @@ namespace ObtaFen.Ribbon {
                             // ReportKey is cleared and ReportNeverSaved is set to false before the
                             // item key and file name are set, so the designer treats the report as
                             // one stored in the cloud item, not as a new local file.
-                            this.nativateRibbonMenu.designerControl.ReportKey = null;
-                            this.nativateRibbonMenu.designerControl.Report = report;
-                            this.nativateRibbonMenu.designerControl.ReportNeverSaved = false;
-                            this.nativateRibbonMenu.designerControl.ReportItemKey = form.ReportItemKey;
-                            this.nativateRibbonMenu.designerControl.ReportFileName = report.ReportFile;
+                            this.nativateRibbonMenu.DesignerControl.ReportKey = null;
+                            this.nativateRibbonMenu.DesignerControl.Report = report;
+                            this.nativateRibbonMenu.DesignerControl.ReportNeverSaved = false;
+                            this.nativateRibbonMenu.DesignerControl.ReportItemKey = form.ReportItemKey;
+                            this.nativateRibbonMenu.DesignerControl.ReportFileName = report.ReportFile;
                             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
 
                             // Cloud entries are stored as cloud\<item key>\<report file>. The
@@ -343,7 +343,7 @@ namespace ObtaFen.Ribbon {
 
                             // This runs last, after the report and its file name are set, so the
                             // refresh sees the new file name.
-                            this.nativateRibbonMenu.designerControl.RefreshReportFile();
+                            this.nativateRibbonMenu.DesignerControl.RefreshReportFile();
                         }
                     }
                 } catch {
@@ -353,17 +353,17 @@ namespace ObtaFen.Ribbon {
 
         void ButtonOpen_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            StiCloudActions.MainMenu.InvokeReportOpen(this.nativateRibbonMenu.designerControl);
+            StiCloudActions.MainMenu.InvokeReportOpen(this.nativateRibbonMenu.DesignerControl);
         }
 
         private void ButtonActiveReports_Click(object sender, RoutedEventArgs e) {
             // Each import handler follows the same order: close the menu, let the designer handle
             // the current report, read the chosen file, and run the import.
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
+            if (this.nativateRibbonMenu.DesignerControl != null) {
                 // When TestReportSave returns true, the import stops and the current report is
                 // left as it is.
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -392,8 +392,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonComponentOne_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -418,8 +418,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonFastReport_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -444,8 +444,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonMicrosoftReportingServices_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -470,8 +470,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonReportSharpShooter_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -496,8 +496,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonRTF_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -522,8 +522,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonTelerikReporting_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 
@@ -548,8 +548,8 @@ namespace ObtaFen.Ribbon {
 
         private void ButtonVisualFoxPro_Click(object sender, RoutedEventArgs e) {
             this.nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            if (this.nativateRibbonMenu.designerControl != null) {
-                if (this.nativateRibbonMenu.designerControl.TestReportSave())
+            if (this.nativateRibbonMenu.DesignerControl != null) {
+                if (this.nativateRibbonMenu.DesignerControl.TestReportSave())
                     return;
             }
 

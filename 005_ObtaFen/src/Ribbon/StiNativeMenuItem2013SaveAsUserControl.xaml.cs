@@ -84,12 +84,12 @@ namespace ObtaFen.Ribbon
 					double top = coord.Y + 100;
 					IntPtr intPtrForm = new WindowInteropHelper(window).Handle;
 
-					var report = nativateRibbonMenu.designerControl.Report;
+					var report = nativateRibbonMenu.DesignerControl.Report;
 					string reportFileName = report.ReportFile;
 					// Uses the designer's file name without folder or extension.
 					// "C:\Reports\Invoice.mrt" becomes "Invoice".
-					if (nativateRibbonMenu.designerControl != null) reportFileName = System.IO.Path.GetFileNameWithoutExtension(nativateRibbonMenu.designerControl.ReportFileName);
-					var cloudSaveWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetCloudSaveWindow(report, nativateRibbonMenu.designerControl.ReportKey, reportFileName);
+					if (nativateRibbonMenu.DesignerControl != null) reportFileName = System.IO.Path.GetFileNameWithoutExtension(nativateRibbonMenu.DesignerControl.ReportFileName);
+					var cloudSaveWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetCloudSaveWindow(report, nativateRibbonMenu.DesignerControl.ReportKey, reportFileName);
 
 					// The designer is only changed when the dialog is confirmed and returns a
 					// report item key.
@@ -99,12 +99,12 @@ namespace ObtaFen.Ribbon
 						var newReport = cloudSaveWindow.Report as StiReport;
 						if (!string.IsNullOrEmpty(cloudSaveWindow.ReportItemKey) && newReport != null)
 						{
-							nativateRibbonMenu.designerControl.Report = newReport;
+							nativateRibbonMenu.DesignerControl.Report = newReport;
 							// Marks the report as saved and records its cloud key and file name so
 							// later saves target the cloud item.
-							nativateRibbonMenu.designerControl.ReportNeverSaved = false;
-							nativateRibbonMenu.designerControl.ReportItemKey = cloudSaveWindow.ReportItemKey;
-							nativateRibbonMenu.designerControl.ReportFileName = newReport.ReportFile;
+							nativateRibbonMenu.DesignerControl.ReportNeverSaved = false;
+							nativateRibbonMenu.DesignerControl.ReportItemKey = cloudSaveWindow.ReportItemKey;
+							nativateRibbonMenu.DesignerControl.ReportFileName = newReport.ReportFile;
 							nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
 
 							if (StiOptions.Designer.CanDesignerChangeReportFileName)
@@ -112,9 +112,9 @@ namespace ObtaFen.Ribbon
 								// Recent-file entry of the form "cloud\key\file". Key "abc" and
 								// file "Invoice.mrt" give "cloud\abc\Invoice.mrt".
 								string tmpReportDir = string.Format("cloud\\{0}\\{1}", cloudSaveWindow.ReportItemKey, newReport.ReportFile);
-								nativateRibbonMenu.designerControl.AddRecentFile(tmpReportDir, cloudSaveWindow.ReportItemKey);
+								nativateRibbonMenu.DesignerControl.AddRecentFile(tmpReportDir, cloudSaveWindow.ReportItemKey);
 							}
-							nativateRibbonMenu.designerControl.RefreshReportFile();
+							nativateRibbonMenu.DesignerControl.RefreshReportFile();
 						}
 						#endregion
 					}
@@ -146,7 +146,7 @@ namespace ObtaFen.Ribbon
                 if (!result) return;
             }
 
-            StiCloudActions.Native.MainMenu.InvokeReportSaveAs(nativateRibbonMenu.designerControl);
+            StiCloudActions.Native.MainMenu.InvokeReportSaveAs(nativateRibbonMenu.DesignerControl);
         } 
         #endregion
     }

@@ -42,13 +42,13 @@ namespace ObtaFen.Ribbon
             // builds the scheduler content only once.
             this.Loaded -= new RoutedEventHandler(This_Loaded);
 
-            var schedulerItemsControl = StiTaskSchedulerSettings.Current.GetSchedulerItemsControl(nativateRibbonMenu.designerControl.Parameters.GetRootWindowHandle());
+            var schedulerItemsControl = StiTaskSchedulerSettings.Current.GetSchedulerItemsControl(nativateRibbonMenu.DesignerControl.Parameters.GetRootWindowHandle());
             // With no scheduler control, the group stays empty.
             if (schedulerItemsControl != null)
             {
                 schedulerItemsControl.AutoSaveReport += SchedulerItemsControl_AutoSaveReport;
                 this.groupScheduler.Content = schedulerItemsControl;
-                schedulerItemsControl.Update(nativateRibbonMenu.designerControl.Report, nativateRibbonMenu.designerControl.ReportFileName);
+                schedulerItemsControl.Update(nativateRibbonMenu.DesignerControl.Report, nativateRibbonMenu.DesignerControl.ReportFileName);
             }
         }
 
@@ -57,12 +57,12 @@ namespace ObtaFen.Ribbon
         /// </summary>
         private void SchedulerItemsControl_AutoSaveReport(object sender, StiSchedulerSaveReportEventArgs e)
         {
-            if (!System.IO.File.Exists(this.nativateRibbonMenu.designerControl.ReportFileName))
+            if (!System.IO.File.Exists(this.nativateRibbonMenu.DesignerControl.ReportFileName))
             {
-                StiCloudActions.MainMenu.InvokeReportSave(nativateRibbonMenu.designerControl);
+                StiCloudActions.MainMenu.InvokeReportSave(nativateRibbonMenu.DesignerControl);
             }
             // Set whether or not the save above ran.
-            e.Path = this.nativateRibbonMenu.designerControl.ReportFileName;
+            e.Path = this.nativateRibbonMenu.DesignerControl.ReportFileName;
         } 
         #endregion
     }

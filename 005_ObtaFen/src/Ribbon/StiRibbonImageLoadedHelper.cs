@@ -18,9 +18,9 @@ namespace ObtaFen.Ribbon
             var source = "";
             var stretch = Stretch.None;
 
-            // Any scale other than SystemScaleID.None loads the "_x2" file, so every icon name
+            // Any scale other than 100 percent (SystemScaleID.x1) loads the "_x2" file, so every icon name
             // used here needs both a normal and an "_x2" picture in the same folder.
-            if (StiScale.Id == SystemScaleID.None)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 source = $"/ObtaFen;component/Images/{name}.png";
                 // At standard scaling the picture is shown at its own pixel size, so width and
@@ -54,7 +54,7 @@ namespace ObtaFen.Ribbon
             var source = "";
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.None)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 source = $"/ObtaFen;component/Images/{name}.png";
                 stretch = Stretch.None;
@@ -77,7 +77,7 @@ namespace ObtaFen.Ribbon
             var source = "";
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.None)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 source = $"/ObtaFen;component/PropertyGrid/Images/{name}.png";
                 stretch = Stretch.None;
@@ -103,7 +103,7 @@ namespace ObtaFen.Ribbon
             var source = "";
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.None)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 source = $"/ObtaFen;component/Dictionary/Images/{name}.png";
                 stretch = Stretch.None;
@@ -132,7 +132,7 @@ namespace ObtaFen.Ribbon
             var source = "";
             var stretch = Stretch.None;
 
-            if (StiScale.Id == SystemScaleID.None)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 source = $"/ObtaFen;component/Dictionary/Images/{name}.png";
                 stretch = Stretch.None;

@@ -29,6 +29,27 @@ namespace Stimulsoft.Base.RecentFiles
         public DateTime DateModified { get; set; }
 
         public StiReportContentType ContentType { get; set; }
+
+        /// <summary>
+        /// The file as the designer's settings keep it: the path of a local file, "cloud\key\name" of a cloud item.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string FileName => IsCloud ? "cloud\\" + CloudKey + "\\" + Name : Path;
         #endregion
+
+        public StiRecentFile()
+        {
+        }
+
+        /// <summary>
+        /// A file of the designer's settings list: a local file (no cloud key) or a cloud item with its key.
+        /// </summary>
+        public StiRecentFile(string fileName, string name, string cloudKey)
+        {
+            this.Name = name;
+            this.CloudKey = cloudKey;
+            this.IsCloud = cloudKey != null;
+            this.Path = this.IsCloud ? null : fileName;
+        }
     }
 }

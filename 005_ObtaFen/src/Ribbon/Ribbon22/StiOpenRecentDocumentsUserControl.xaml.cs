@@ -457,8 +457,8 @@ namespace ObtaFen.Ribbon.Ribbon22
 
                 // Only one of pin and unpin is visible, matching the file's current state; both
                 // menu items run the same toggle.
-                this.menuItemDocumentsPinToList.Visibility = Stimulsoft.Report.Wpf.Extensions.ToVisibility(!f.IsPinned);
-                this.menuItemDocumentsUnpinFromList.Visibility = Stimulsoft.Report.Wpf.Extensions.ToVisibility(f.IsPinned);
+                this.menuItemDocumentsPinToList.Visibility = Stimulsoft.Controls.Wpf.Extensions.ToVisibility(!f.IsPinned);
+                this.menuItemDocumentsUnpinFromList.Visibility = Stimulsoft.Controls.Wpf.Extensions.ToVisibility(f.IsPinned);
 
                 this.menuItemDocumentsPinToList.IsEnabled = true;
                 this.menuItemDocumentsUnpinFromList.IsEnabled = true;

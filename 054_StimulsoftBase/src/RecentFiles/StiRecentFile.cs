@@ -31,10 +31,10 @@ namespace Stimulsoft.Base.RecentFiles
         public StiReportContentType ContentType { get; set; }
 
         /// <summary>
-        /// The file as the designer's settings keep it: the path of a local file, "cloud\key\name" of a cloud item.
+        /// The file as the designer's settings keep it: the path of a local file, "cloud\\key\\name" of a cloud item.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
-        public string FileName => IsCloud ? "cloud\\" + CloudKey + "\\" + Name : Path;
+        public string FileName { get; set; }
         #endregion
 
         public StiRecentFile()
@@ -42,14 +42,16 @@ namespace Stimulsoft.Base.RecentFiles
         }
 
         /// <summary>
-        /// A file of the designer's settings list: a local file (no cloud key) or a cloud item with its key.
+        /// A file of the designer's settings list: a local file, or a cloud item when a key is given.
         /// </summary>
-        public StiRecentFile(string fileName, string name, string cloudKey)
+        public StiRecentFile(string fileName, string name, object cloudKey)
         {
+            this.FileName = fileName;
             this.Name = name;
-            this.CloudKey = cloudKey;
-            this.IsCloud = cloudKey != null;
-            this.Path = this.IsCloud ? null : fileName;
+            this.CloudKey = cloudKey as string;
+            this.IsCloud = this.CloudKey != null;
+            if (!this.IsCloud)
+                this.Path = fileName;
         }
     }
 }

@@ -180,6 +180,14 @@ namespace Stimulsoft.Report.Wpf
             return (Color)obj;
         }
 
+        /// <summary>
+        /// The brush of the application's theme under the name, or null.
+        /// </summary>
+        public static Brush GetBrush(string name)
+        {
+            return GetResource(name, Application.Current?.Resources) as Brush;
+        }
+
         public static Brush GetBrush(string name, Control control, Brush defaultBrush)
         {
             var brush = StiThemesHelper.GetResource(name, control) as Brush;

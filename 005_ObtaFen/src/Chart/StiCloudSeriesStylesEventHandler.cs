@@ -1,9 +1,7 @@
-using Stimulsoft.Report.Chart;
-
 namespace ObtaFen.Chart
 {
     /// <summary>
-    /// The chart styles list's selection: the chosen chart style.
+    /// The chart styles list's selection: the index of the chosen style.
     /// </summary>
-    public delegate void StiCloudSeriesStylesEventHandler(object sender, StiChartStyle style);
+    public delegate void StiCloudSeriesStylesEventHandler(object sender, int index);
 }

@@ -23,6 +23,7 @@ using ObtaFen.Images;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Painters;
+using StiTextBox = Stimulsoft.Report.Wpf.ControlsV2.StiTextBox;
 
 namespace ObtaFen.Chart
 {

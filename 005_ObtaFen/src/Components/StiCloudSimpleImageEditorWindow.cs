@@ -96,11 +96,11 @@ namespace ObtaFen.Components
             this.buttonOK.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", string.Empty);
             this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", string.Empty);
 
-            buttonOpen.ToolTip = Stimulsoft.Report.Wpf.StiToolTipHelper.Get(
+            buttonOpen.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(
                     Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Open"),
                     System.Windows.Controls.Primitives.PlacementMode.Bottom);
 
-            buttonRemove.ToolTip = Stimulsoft.Report.Wpf.StiToolTipHelper.Get(
+            buttonRemove.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(
                     Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Remove"),
                     System.Windows.Controls.Primitives.PlacementMode.Bottom);
         }

@@ -63,7 +63,7 @@ namespace ObtaFen.Wizards
                 {
                     // A null Tag would make the Hashtable throw, so nodes that are checked must
                     // carry a Tag.
-                    if (node.IsChecked.GetValueOrDefault()) strs[node.Tag] = node.Tag;
+                    if (node.IsChecked) strs[node.Tag] = node.Tag;
                     if (node.Items.Count > 0) this.BuildStrs(strs, node.Items);
                 }
             }

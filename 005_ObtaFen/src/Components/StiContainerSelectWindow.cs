@@ -114,7 +114,7 @@ namespace ObtaFen.Components
                     item.Content = comp.Name;
                     this.listBoxPanels.Items.Add(item);
 
-                    if (comp == this.component.Container)
+                    if (comp == ((IStiClone)this.component).Container)
                         this.listBoxPanels.SelectedIndex = this.listBoxPanels.Items.Count - 1;
                 }
             }
@@ -145,9 +145,9 @@ namespace ObtaFen.Components
                 this.designerControl.Report.IsModified = true;
 
             if (this.listBoxPanels.SelectedIndex > 0)
-                this.component.Container = (StiContainer)this.datas[this.listBoxPanels.SelectedIndex - 1];
+                ((IStiClone)this.component).Container = (StiContainer)this.datas[this.listBoxPanels.SelectedIndex - 1];
             else
-                this.component.Container = null;
+                ((IStiClone)this.component).Container = null;
 
             this.DialogResult = true;
         }

@@ -152,9 +152,9 @@ namespace ObtaFen.ContextTools
             var itemTypeCheckbox = new StiMenuItem()
             {
                 Header = "Convert to CheckBox",
-                Tag = StiTablceCellType.Checkbox
+                Tag = StiTablceCellType.CheckBox
             };
-            if (types.Contains(StiTablceCellType.Checkbox)) itemTypeCheckbox.IsChecked = true;
+            if (types.Contains(StiTablceCellType.CheckBox)) itemTypeCheckbox.IsChecked = true;
             itemTypeCheckbox.Click += ButtonConvert_Click;
             itemTypeCheckbox.Icon = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Toolbox16.GetByName("StiCheckBox"));
             menuItem.Items.Add(itemTypeCheckbox);

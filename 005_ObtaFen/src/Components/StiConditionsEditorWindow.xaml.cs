@@ -19,6 +19,8 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Wpf;
+using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
+using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 
 namespace ObtaFen.Components
 {

@@ -29,6 +29,29 @@ namespace Stimulsoft.Base.RecentFiles
         public DateTime DateModified { get; set; }
 
         public StiReportContentType ContentType { get; set; }
+
+        /// <summary>
+        /// The file as the designer's settings keep it: the path of a local file, "cloud\\key\\name" of a cloud item.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string FileName { get; set; }
         #endregion
+
+        public StiRecentFile()
+        {
+        }
+
+        /// <summary>
+        /// A file of the designer's settings list: a local file, or a cloud item when a key is given.
+        /// </summary>
+        public StiRecentFile(string fileName, string name, object cloudKey)
+        {
+            this.FileName = fileName;
+            this.Name = name;
+            this.CloudKey = cloudKey as string;
+            this.IsCloud = this.CloudKey != null;
+            if (!this.IsCloud)
+                this.Path = fileName;
+        }
     }
 }

@@ -566,7 +566,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     break;
 
-                case StiAppsColumnType.Double:
+                case StiAppsColumnType.Float:
                     {
                         if (e.Value is string val && string.IsNullOrEmpty(val) && column.Column.IsNull)
                             return null;
@@ -598,7 +598,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     break;
 
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                     try
                     {
                         newValue = StiValueHelper.TryToBool(e.Value);
@@ -609,7 +609,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     break;
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     {
                         if (e.Value is string val && string.IsNullOrEmpty(val) && column.Column.IsNull)
                             return null;
@@ -767,7 +767,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     colInt.MinimumWidth = StiScaleUI.I(30);
                     return colInt;
 
-                case StiAppsColumnType.Double:
+                case StiAppsColumnType.Float:
                     var colDouble = new DataGridViewTextBoxColumn();
                     colDouble.DefaultCellStyle.Format = "G17";
                     colDouble.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
@@ -785,18 +785,18 @@ namespace Stimulsoft.Report.Design.Dictionary
                     colDateTime.MinimumWidth = StiScaleUI.I(30);
                     return colDateTime;
 
-                case StiAppsColumnType.Bool:
+                case StiAppsColumnType.Boolean:
                     var colBool = new DataGridViewCheckBoxColumn();                    
                     colBool.MinimumWidth = StiScaleUI.I(30);
                     return colBool;
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     var colDecimal = new DataGridViewTextBoxColumn();
                     colDecimal.DefaultCellStyle.Format = "N2";
                     colDecimal.MinimumWidth = StiScaleUI.I(30);
                     return colDecimal;
                 
-                case StiAppsColumnType.Image:
+                case StiAppsColumnType.Binary:
                     var colImage = new DataGridViewImageColumn();                    
                     colImage.MinimumWidth = StiScaleUI.I(30);
                     return colImage;
@@ -911,7 +911,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     break;
 
-                case StiAppsColumnType.Double:
+                case StiAppsColumnType.Float:
                     {
                         if (string.IsNullOrEmpty(newValue) && column.Column.IsNull)
                             return;
@@ -924,7 +924,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     break;
 
-                case StiAppsColumnType.Decimal:
+                case StiAppsColumnType.Money:
                     {
                         if (string.IsNullOrEmpty(newValue) && column.Column.IsNull)
                             return;

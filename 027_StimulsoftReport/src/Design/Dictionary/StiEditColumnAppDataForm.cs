@@ -171,8 +171,8 @@ namespace Stimulsoft.Report.Design.Dictionary
                 this.Close();
                 StiMessageBox.Show(
                     this, 
-                    Stimulsoft.Report.Localization.StiLocalization.Get("Dialogs", "Error") + ": " + result.Error,
-                    Stimulsoft.Report.Localization.StiLocalization.Get("General", "Warning"),
+                    Stimulsoft.Base.Localization.StiLocalization.Get("Dialogs", "Error") + ": " + result.Error,
+                    Stimulsoft.Base.Localization.StiLocalization.Get("General", "Warning"),
                     MessageBoxButtons.OK, 
                     MessageBoxIcon.Error);
                 return;

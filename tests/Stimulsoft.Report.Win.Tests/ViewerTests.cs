@@ -323,5 +323,30 @@ namespace Stimulsoft.Report.Win.Tests
                 Assert.Contains("Second page", text);
             }
         }
+
+        [Fact]
+        public void SignatureButtonSignsTheElectronicSignatureOfThePage()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiElectronicSignature { Name = "Signature1", ClientRectangle = new RectangleD(1, 1, 10, 3) });
+            report.Render(false);
+
+            using (var form = ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var button = Field<ButtonItem>(viewer, "tbSignature");
+                Assert.True(button.Visible);
+
+                ModalHelper.Run(() => button.RaiseClick(), modal =>
+                {
+                    Field<Control>(modal, "textBoxFullName").Text = "John Smith";
+                    Field<Button>(modal, "buttonSign").PerformClick();
+                });
+
+                var signature = report.RenderedPages[0].GetComponents().OfType<StiElectronicSignature>().Single();
+                Assert.True(signature.AlreadySigned);
+                Assert.Equal("John Smith", signature.Type.FullName);
+            }
+        }
     }
 }

@@ -598,7 +598,7 @@ namespace Stimulsoft.Report.Viewer
             if (string.IsNullOrEmpty(fullName) && string.IsNullOrEmpty(initials))
                 fullName = StiLocalization.Get("PropertyMain", "FullName");
 
-            var currentLeft = this.DisplayRectangle.X + StiScaleUI.XXI(12);
+            float currentLeft = this.DisplayRectangle.X + StiScaleUI.XXI(12);
 
             if (!string.IsNullOrEmpty(fullName))
             {
@@ -637,7 +637,7 @@ namespace Stimulsoft.Report.Viewer
         private void DropDownButtonChangeStyle_Click(object sender, EventArgs e)
         {
             var styles = Enum.GetValues(typeof(StiSignatureStyle));
-            var panel = new StiPanel
+            var panel = new Stimulsoft.Controls.StiPanel
             {
                 AllowDrawBorder = true,
                 Width = StiScaleUI.XXI(324),

@@ -128,8 +128,17 @@ namespace Stimulsoft.Report.Viewer
         {
         }
 
+        /// <summary>
+        /// Opens the signature form on the electronic signatures of the rendered pages (found by BuildComponentsOnPages).
+        /// </summary>
         internal void ButtonSignatureEditor_Click(object sender, EventArgs e)
         {
+            if (signaturesList.Count == 0) return;
+
+            using (var form = new StiSetSignaturesForm(this, signaturesList))
+            {
+                form.ShowDialog(this);
+            }
         }
 
         internal void ButtonClearSignture_Click(object sender, EventArgs e)

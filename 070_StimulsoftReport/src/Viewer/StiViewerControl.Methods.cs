@@ -61,7 +61,7 @@ namespace Stimulsoft.Report.Viewer
             tbParameters.Visible = showParametersButton;
             tbResources.Visible = false;
             tbEditor.Visible = showEditor && isEditableComponentsPresent;
-            tbSignature.Visible = false;
+            tbSignature.Visible = tbSignature.Enabled = showSignature && signaturesList.Count > 0;
             tbFind.Visible = showFind;
             tbFullScreen.Visible = showFullScreen;
             tbZoomOnePage.Visible = showZoomOnePage;
@@ -298,6 +298,7 @@ namespace Stimulsoft.Report.Viewer
         {
             componentsOnPages = new StiComponentsCollection();
             isEditableComponentsPresent = false;
+            signaturesList.Clear();
             if (CurrentReport?.RenderedPages == null) return;
 
             foreach (StiPage page in CurrentReport.RenderedPages)
@@ -306,6 +307,7 @@ namespace Stimulsoft.Report.Viewer
                 {
                     componentsOnPages.Add(component);
                     if (component is IStiEditable editable && editable.Editable) isEditableComponentsPresent = true;
+                    if (component is StiElectronicSignature signature) signaturesList.Add(signature);
                 }
             }
         }

@@ -511,6 +511,28 @@ namespace Stimulsoft.Report
                 public static bool ShowPageClone { get; set; } = true;
             }
             #endregion
+
+            #region WebView2
+            /// <summary>
+            /// Options of the browser windows (WebView2) of the designer and the viewers: the folder of their user data.
+            /// </summary>
+            public static class WebView2
+            {
+                /// <summary>The folder of the user data; empty: LocalApplicationData\Stimulsoft\WebView2.</summary>
+                public static string UserDataFolder { get; set; }
+
+                /// <summary>The user data folder (UserDataFolder, or the default one), made when it is missing.</summary>
+                public static string GetFolder()
+                {
+                    var path = string.IsNullOrEmpty(UserDataFolder)
+                        ? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "WebView2")
+                        : UserDataFolder;
+
+                    System.IO.Directory.CreateDirectory(path);
+                    return path;
+                }
+            }
+            #endregion
         }
 
         /// <summary>

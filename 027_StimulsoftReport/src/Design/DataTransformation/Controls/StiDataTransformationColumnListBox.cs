@@ -434,7 +434,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
             var g = e.Graphics;
             var rectItem = new Rectangle(0, e.Bounds.Y, this.Width, e.Bounds.Height);
 
-            using (var buttonIcon = StiReportDesignImages.Controls.Remove())
+            using (var buttonIcon = StiReportDesignImages.SystemParts.Remove(StiImageSize.Default, false))
             {
                 var zoneRect = GetCloseZoneRect();
                 var zoneRectItem = new Rectangle(zoneRect.Left, rectItem.Y, zoneRect.Width, rectItem.Height);
@@ -624,7 +624,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
             var dictControl = e.Data.GetData(typeof(StiDictionaryControl));
             // A dictionary drag is accepted only when the editor allows data columns or bands;
             // otherwise it falls through and gets no effect, because it is not a column.
-            if (dictControl != null && StiDragDropColumnHelper.IsDataColumnOrDataBandDragged(this.Designer) && this.Editor.IsDataColumnOrDataBandAllowed(this.Designer))
+            if (dictControl != null && StiDragDropColumnHelper.IsDataColumnOrDataBandDragged(this.Designer) && this.Editor.IsDragDropAllowed(this.Designer))
             {
                 e.Effect = DragDropEffects.Move;
                 this.ElementsDragEnter?.Invoke(this, EventArgs.Empty);
@@ -841,7 +841,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
 
                 var text = Clipboard.GetText();
                 var item = new StiDataTransformationColumn();
-                item.LoadFromJsonObject(Base.Json.Linq.JObject.Parse(text));
+                item.LoadFromJsonObject(Newtonsoft.Json.Linq.JObject.Parse(text));
 
                 var itemIndex = this.Items.IndexOf(this.SelectedDataColumnItem);
                 if (itemIndex != -1)

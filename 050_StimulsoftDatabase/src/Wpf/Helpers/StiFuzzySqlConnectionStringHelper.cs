@@ -264,7 +264,7 @@ namespace Stimulsoft.Database.Wpf.Helpers
         /// Each property collects the value given under any of its listed keywords. Values are kept
         /// as strings, so all validation happens in TryExtractValidPropertiesToBuilder.
         /// </summary>
-        private class FuzzySqlConnectionStringBuilder : Stimulsoft.Database.Connection.StiConnectionStringBuilderBase
+        private class FuzzySqlConnectionStringBuilder : Stimulsoft.Database.StiConnectionStringBuilderBase
         {
             [KeywordAttribute("Data Source")]
             [KeywordAttribute("addr")]

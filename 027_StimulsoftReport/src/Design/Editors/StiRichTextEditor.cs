@@ -13,7 +13,7 @@ namespace Stimulsoft.Report.Design.Editors
     public sealed class StiRichTextEditor
     {
         #region EditText
-        public static DialogResult EditText(StiReport report, ref string text, bool showExpressionButton, bool isPacked = true, bool showOpenSaveButtons = true)
+        public static DialogResult EditText(StiReport report, ref string text, bool showExpressionButton = false, bool isPacked = true, bool showOpenSaveButtons = true)
         {
             // Packed input is name-decoded first and then unpacked, the reverse of the write-back
             // below.

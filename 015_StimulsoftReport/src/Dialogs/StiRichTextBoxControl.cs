@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -7,18 +8,39 @@ using Stimulsoft.Report.Components;
 namespace Stimulsoft.Report.Dialogs
 {
     /// <summary>
-    /// Describes a rich text box of a report form: its text in RTF.
+    /// Describes a rich text box of a report form: its text is RTF, edited in the rich text editor of the designer.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiRichTextBoxControlDesigner, Stimulsoft.Report.Design")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiRichTextBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
-    public class StiRichTextBoxControl : StiReportControl
+    public class StiRichTextBoxControl : StiReportControl, IStiRichTextBoxControl
     {
         #region Properties
         /// <summary>
-        /// Gets or sets the text of the box in RTF.
+        /// Gets or sets the text (RTF) of the rich text box.
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
-        public string RtfText { get; set; } = "";
+        [Editor("Stimulsoft.Report.Components.Design.StiRichTextExpressionEditor, Stimulsoft.Report.Design", typeof(UITypeEditor))]
+        public string Text
+        {
+            get { return textField; }
+            set
+            {
+                textField = value;
+                OnPropertyUpdate(nameof(Text));
+            }
+        }
+        private string textField = "";
+
+        /// <summary>
+        /// Gets or sets the RTF of the box, as its WPF painter reads it: the box's Text.
+        /// </summary>
+        [Browsable(false)]
+        public string RtfText
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiRichTextBoxControl");
         #endregion

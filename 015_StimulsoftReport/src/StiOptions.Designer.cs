@@ -214,6 +214,11 @@ namespace Stimulsoft.Report
             /// Gets or sets the intervals of the auto save, in minutes, that the options form offers.
             /// </summary>
             public static int[] AutoSaveIntervals { get; set; } = { 1, 3, 5, 10, 15, 20, 30, 60 };
+
+            /// <summary>
+            /// Gets or sets how many levels of relations the dictionary trees open below a data source; zero or less is no limit.
+            /// </summary>
+            public static int MaxLevelOfDictionaryObjects { get; set; }
             #endregion
 
             #region Configuration
@@ -648,6 +653,17 @@ namespace Stimulsoft.Report
                 public static void InvokeCreatedReportInDesigner(object sender) => CreatedReportInDesigner?.Invoke(sender, EventArgs.Empty);
                 public static void InvokeSavingPageInDesigner(object sender, EventArgs e) => SavingPageInDesigner?.Invoke(sender, e);
                 public static void InvokeLoadingPageInDesigner(object sender, EventArgs e) => LoadingPageInDesigner?.Invoke(sender, e);
+
+                /// <summary>
+                /// Raises LoadingPageInDesigner; returns true when a handler loaded the page itself.
+                /// </summary>
+                public static bool InvokeLoadingPageInDesigner(object sender)
+                {
+                    var e = new StiLoadingObjectEventArgs();
+                    LoadingPageInDesigner?.Invoke(sender, e);
+                    return e.Processed;
+                }
+
                 public static void InvokePreviewingReportInDesigner(object sender) => PreviewingReportInDesigner?.Invoke(sender, EventArgs.Empty);
                 public static void InvokeReportChangedInDesigner(object sender, EventArgs e) => ReportChangedInDesigner?.Invoke(sender, e);
                 public static void InvokeSavingConfigurationInDesigner(object sender, EventArgs e) => SavingConfigurationInDesigner?.Invoke(sender, e);

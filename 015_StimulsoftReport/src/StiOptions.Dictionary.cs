@@ -34,6 +34,26 @@ namespace Stimulsoft.Report
                 [DefaultValue(true)]
                 [StiSerializable]
                 public static bool AllowUseJsonObjects { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets a value which lets the dictionary show the properties of a business object's types.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowUseProperties { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets a value which lets the dictionary show the public fields of a business object's types.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowUseFields { get; set; } = true;
+
+                /// <summary>
+                /// Gets or sets which members of a business object's types the dictionary shows.
+                /// </summary>
+                [StiSerializable]
+                public static StiPropertiesProcessingType PropertiesProcessingType { get; set; } = StiPropertiesProcessingType.AllBrowsable;
             }
             #endregion
 

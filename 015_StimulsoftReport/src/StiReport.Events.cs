@@ -63,6 +63,22 @@ namespace Stimulsoft.Report
         public event EventHandler Printed;
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// Returns the script events of the report itself (the report tree lists those with a script): the report holds
+        /// none of its own, its events are .NET events.
+        /// </summary>
+        public Stimulsoft.Report.Events.StiEventsCollection GetEvents()
+        {
+            return new Stimulsoft.Report.Events.StiEventsCollection();
+        }
+
+        /// <summary>
+        /// Gets or sets whether the designers show no message box of their own for errors (a host that reports them itself).
+        /// </summary>
+        public static bool HideMessages { get; set; }
+        #endregion
+
         #region Methods.Invoke
         public void InvokeBeginRender()
         {

@@ -6,7 +6,6 @@ using System.Windows;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Editor.DatabaseEditors;
 using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;

@@ -33,6 +33,7 @@ using System.Windows.Media;
 using System.Xml;
 using WinFormsHost = System.Windows.Forms.Integration.WindowsFormsHost;
 using WinFormsControls = System.Windows.Forms;
+using StiNoCultureControl = Stimulsoft.Report.WpfDesign.Globalization.StiNoCultureControl;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -15,6 +15,7 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Gauge.Helpers;
 using Stimulsoft.Base.Localization;
+using IStiSeries = Stimulsoft.Report.Chart.IStiSeries;
 
 namespace Stimulsoft.Report.WpfDesign
 {

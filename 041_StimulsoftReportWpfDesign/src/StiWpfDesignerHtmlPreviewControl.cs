@@ -8,6 +8,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -24,6 +24,8 @@ using System.Windows.Media;
 using Colors = System.Windows.Media.Colors;
 using Point = System.Windows.Point;
 using Stimulsoft.Report.CrossTab; 
+using Node = Stimulsoft.Controls.Wpf.Node;
+using Nodes = Stimulsoft.Controls.Wpf.Nodes;
 #endregion
 
 namespace Stimulsoft.Report.WpfDesign

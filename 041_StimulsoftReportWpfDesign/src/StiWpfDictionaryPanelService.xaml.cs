@@ -11,16 +11,12 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
-using Stimulsoft.Editor.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.WpfDesign.Animation;
 using Stimulsoft.Report.Wpf;
-using ShResourcesWpfR = Stimulsoft.Report.Wpf.Resources.StiStringResourcesR;
-using StiDesigner = Stimulsoft.Report.Designer.StiDesigner;
-using ShResourcesWpfL = Stimulsoft.Report.Wpf.Resources.StiLocalizedStringResourcesL;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -18,6 +18,7 @@ using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Base.Server;
 using System.Windows.Media.Animation;
+using StiBrushHelper = Stimulsoft.Controls.Wpf.Helpers.StiBrushHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

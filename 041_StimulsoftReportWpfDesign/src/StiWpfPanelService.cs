@@ -14,6 +14,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
+using DockingTabItem = Stimulsoft.Controls.Wpf.ControlsV3.DockingTabItem;
 
 namespace Stimulsoft.Report.WpfDesign
 {

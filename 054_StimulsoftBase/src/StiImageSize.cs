@@ -31,5 +31,7 @@ public enum StiImageSize
     ExtraSmall,
     Default = Normal,
     // The full size (100 %), as the WPF designer's pictures name it.
-    Size100 = Normal
+    Size100 = Normal,
+    // No size asked for: the picture at its own (normal) size.
+    NotSet = Normal
 }

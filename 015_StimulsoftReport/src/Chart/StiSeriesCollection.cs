@@ -31,6 +31,11 @@ namespace Stimulsoft.Report.Chart
             return List.Add(series);
         }
 
+        public int Add(IStiSeries series)
+        {
+            return Add((StiSeries)series);
+        }
+
         public void AddRange(IEnumerable<StiSeries> series)
         {
             foreach (var item in series) Add(item);

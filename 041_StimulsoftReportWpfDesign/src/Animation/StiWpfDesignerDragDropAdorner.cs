@@ -138,7 +138,7 @@ namespace Stimulsoft.Report.WpfDesign.Animation
                 StiPainter painter = StiPainter.GetPainter(component.GetType(), Base.StiGuiMode.Wpf);
                 if (painter is StiImageWpfPainter)
                 {
-                    var image = ConvertImageToWpfImage(((StiImageWpfPainter)painter).GetImageForDragDrop(component), true);
+                    var image = ConvertImageToWpfImage(((StiImageWpfPainter)painter).GetImageForDragDrop(component, ref factor), true);
                     images[index] = image;
 
                     FullSize.Width += image.Width;

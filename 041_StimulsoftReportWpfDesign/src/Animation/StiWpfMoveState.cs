@@ -16,6 +16,10 @@ namespace Stimulsoft.Report.WpfDesign.Animation
         /// <summary>
         /// None.
         /// </summary>
-        None
+        None,
+        /// <summary>
+        /// A variable moved onto a category (it goes into that category).
+        /// </summary>
+        MoveCategory
     }
 }

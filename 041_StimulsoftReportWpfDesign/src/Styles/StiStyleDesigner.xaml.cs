@@ -26,6 +26,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Report.WpfDesign.Styles.DragDrop;
+using StiStyleDesignerChangeName = Stimulsoft.Report.Design.Styles.StiStyleDesignerChangeName;
 
 namespace Stimulsoft.Report.WpfDesign.Styles
 {

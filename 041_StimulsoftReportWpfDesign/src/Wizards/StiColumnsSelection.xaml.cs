@@ -12,6 +12,7 @@ using Stimulsoft.Report.WpfDesign.Dictionary;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Controls.Primitives;
+using Node = Stimulsoft.Controls.Wpf.Node;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {
@@ -280,7 +281,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                 {
                     if (node.Tag is StiDataColumn)
                     {
-                        if (node.IsChecked.GetValueOrDefault()) return true;
+                        if (node.IsChecked) return true;
                     }
                     bool value = ColumnsIsSelected(node.Items);
                     if (value) return true;

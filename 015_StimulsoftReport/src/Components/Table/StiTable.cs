@@ -367,6 +367,15 @@ namespace Stimulsoft.Report.Components.Table
         }
 
         /// <summary>
+        /// Fits the cells to the table's size: the columns share its width, the rows its height.
+        /// </summary>
+        public void AutoSizeCells()
+        {
+            DistributeColumns();
+            DistributeRows();
+        }
+
+        /// <summary>
         /// Selects all cells of the table (and nothing else on its page).
         /// </summary>
         public void SelectAll()

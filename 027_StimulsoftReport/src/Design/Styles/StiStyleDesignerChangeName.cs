@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Design.Styles
     /// <summary>
     /// Pairs a style's previous name with its new name; both can be reassigned.
     /// </summary>
-    internal sealed class StiStyleDesignerChangeName
+    public sealed class StiStyleDesignerChangeName
     {
         #region Properties
         public string OldName { get; set; }

@@ -168,6 +168,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Draws the preview of the style (with its name and image) in the rectangle; nothing where there is no style.
+        /// </summary>
+        public static void DrawStyle(Graphics g, Rectangle rect, StiBaseStyle style)
+        {
+            style?.DrawStyle(g, rect, false, true);
+        }
+
+        /// <summary>
         /// Draws the style as an item of a list: the selection's back where the state is selected, then the style.
         /// </summary>
         public static void DrawStyle(Graphics g, Rectangle rect, StiBaseStyle style, DrawItemState state, bool paintValue, bool paintImage)

@@ -47,6 +47,11 @@ namespace Stimulsoft.Report
                 StiOptions.Configuration.IsWPF = value;
             }
         }
+
+        /// <summary>
+        /// Gets or sets whether the program is a web one (the designers then start no local editors or programs).
+        /// </summary>
+        public static bool IsWeb { get; set; }
         #endregion
 
         #region Fields

@@ -479,6 +479,53 @@ namespace Stimulsoft.Report
                 public static Func<byte[], StiImportResult> ImportMicrosoftReportingServices { get; set; }
                 public static Func<byte[], StiImportResult> ImportXtraReports { get; set; }
                 public static Func<byte[], StiImportResult> ImportListAndLabel { get; set; }
+
+                // The items of the WPF designer's main menu that are shown (all by default) and the web pages its help items open
+                // (none set here: a host sets them).
+                public static bool ShowEdit { get; set; } = true;
+                public static bool ShowEditClearContents { get; set; } = true;
+                public static bool ShowEditCopy { get; set; } = true;
+                public static bool ShowEditCut { get; set; } = true;
+                public static bool ShowEditDelete { get; set; } = true;
+                public static bool ShowEditPaste { get; set; } = true;
+                public static bool ShowEditRedo { get; set; } = true;
+                public static bool ShowEditSelectAll { get; set; } = true;
+                public static bool ShowEditUndo { get; set; } = true;
+                public static bool ShowFile { get; set; } = true;
+                public static bool ShowFileExit { get; set; } = true;
+                public static bool ShowFileFormNew { get; set; } = true;
+                public static bool ShowFilePageDelete { get; set; } = true;
+                public static bool ShowFilePageNew { get; set; } = true;
+                public static bool ShowFilePageOpen { get; set; } = true;
+                public static bool ShowFilePageSaveAs { get; set; } = true;
+                public static bool ShowFilePageSetup { get; set; } = true;
+                public static bool ShowFileRecentFiles { get; set; } = true;
+                public static bool ShowFileReportNew { get; set; } = true;
+                public static bool ShowFileReportOpen { get; set; } = true;
+                public static bool ShowFileReportPreview { get; set; } = true;
+                public static bool ShowFileReportSave { get; set; } = true;
+                public static bool ShowFileReportSaveAs { get; set; } = true;
+                public static bool ShowFileReportSetup { get; set; } = true;
+                public static bool ShowHelp { get; set; } = true;
+                public static bool ShowHelpAboutProgramm { get; set; } = true;
+                public static bool ShowHelpFaqPage { get; set; } = true;
+                public static bool ShowHelpProductHomePage { get; set; } = true;
+                public static bool ShowHelpSupport { get; set; } = true;
+                public static bool ShowSelectLanguage { get; set; } = true;
+                public static bool ShowToolsOptions { get; set; } = true;
+                public static bool ShowView { get; set; } = true;
+                public static bool ShowViewAlignToGrid { get; set; } = true;
+                public static bool ShowViewNormal { get; set; } = true;
+                public static bool ShowViewPageBreakPreview { get; set; } = true;
+                public static bool ShowViewShowGrid { get; set; } = true;
+                public static bool ShowViewShowHeaders { get; set; } = true;
+                public static bool ShowViewShowOrder { get; set; } = true;
+                public static bool ShowViewShowRulers { get; set; } = true;
+                public static bool ShowViewToolbars { get; set; } = true;
+                public static string ProductHomePageWPF { get; set; } = string.Empty;
+                public static string FaqPageWPF { get; set; } = string.Empty;
+                public static string Support { get; set; } = string.Empty;
+                public static string SupportPage { get; set; } = string.Empty;
             }
             #endregion
 

@@ -185,7 +185,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     // A selection made only of table cells cannot be cut, since cells do not exist
                     // outside their table.
-                    var isTableCellQuery = designer.SelectedComponentsOnPage.ToList().All(comp => comp is Components.Table.IStiTableCell);
+                    var isTableCellQuery = designer.SelectedComponentsOnPage.ToList().All(comp => comp is Stimulsoft.Report.Components.Table.IStiTableCell);
                     if (isTableCellQuery)
                         return false;
 
@@ -202,7 +202,7 @@ namespace Stimulsoft.Report.WpfDesign
                         return false;
 
                     // Same rule as for cut: a selection made only of table cells cannot be copied.
-                    var isTableCellQuery = designer.SelectedComponentsOnPage.ToList().All(comp => comp is Components.Table.IStiTableCell);
+                    var isTableCellQuery = designer.SelectedComponentsOnPage.ToList().All(comp => comp is Stimulsoft.Report.Components.Table.IStiTableCell);
                     if (isTableCellQuery)
                         return false;
 

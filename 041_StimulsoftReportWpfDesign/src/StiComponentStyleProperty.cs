@@ -333,7 +333,7 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 if (this.comp is Dialogs.StiReportControl)
                     this.styleType = typeof(StiDialogStyle);
-                else if (this.comp is Components.Table.StiTable)
+                else if (this.comp is Stimulsoft.Report.Components.Table.StiTable)
                     this.styleType = typeof(StiTableStyle);
                 else if (this.comp is Chart.StiChart)
                     this.styleType = typeof(StiChartStyle);

@@ -16,7 +16,6 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.WpfDesign.Dictionary;
-using DataTable = Stimulsoft.Data.DataTable;
 using Message = System.Windows.Forms.Message;
 using MessageBox = System.Windows.MessageBox;
 using Image = System.Drawing.Image;

@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // type as the created component, since both come from
                 // componentForCreate.GetType(); this holds for the other casts below too.
                 if (component is StiText && ((StiText)componentForCreate).TextFormat != null)
-                    ((StiText)component).TextFormat = ((StiText)componentForCreate).TextFormat.Clone() as Components.TextFormats.StiFormatService;
+                    ((StiText)component).TextFormat = ((StiText)componentForCreate).TextFormat.Clone() as Stimulsoft.Report.Components.TextFormats.StiFormatService;
 
                 if (component is StiImage)
                 {

@@ -577,7 +577,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (item != null)
             {
                 if (item.Tag == null || item.Tag is Events.StiEvent) return;
-                if (item.Tag is StiReport || item.Tag is StiPage || item.Tag is Components.Table.IStiTableCell) return;
+                if (item.Tag is StiReport || item.Tag is StiPage || item.Tag is Stimulsoft.Report.Components.Table.IStiTableCell) return;
 
                 this.dragElement = item;
                 this.isDown = true;

@@ -25,6 +25,22 @@ namespace Stimulsoft.Report.Components
         {
             service.Load(this, path);
         }
+
+        /// <summary>
+        /// Saves the page with its components to the stream in the XML page format (the designer's page duplicate).
+        /// </summary>
+        public void Save(System.IO.Stream stream)
+        {
+            new StiXmlPageSLService().Save(this, stream);
+        }
+
+        /// <summary>
+        /// Loads the page with its components from a stream in the XML page format.
+        /// </summary>
+        public void Load(System.IO.Stream stream)
+        {
+            new StiXmlPageSLService().Load(this, stream);
+        }
         #endregion
     }
 }

@@ -1,12 +1,21 @@
 using System.Collections;
+using System.Collections.Generic;
 
 namespace Stimulsoft.Report
 {
     /// <summary>
     /// The localized strings of one culture of a report.
     /// </summary>
-    public class StiGlobalizationItemsCollection : CollectionBase
+    public class StiGlobalizationItemsCollection : CollectionBase, IEnumerable<StiGlobalizationItem>
     {
+        #region IEnumerable<StiGlobalizationItem>
+        public new IEnumerator<StiGlobalizationItem> GetEnumerator()
+        {
+            foreach (StiGlobalizationItem item in InnerList)
+                yield return item;
+        }
+        #endregion
+
         #region Methods
         public void Add(StiGlobalizationItem item)
         {

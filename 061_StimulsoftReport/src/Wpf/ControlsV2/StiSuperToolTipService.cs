@@ -175,6 +175,11 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             Add(comp, res);
         }
 
+        public void SetDesignerToolTip(FrameworkElement comp, FrameworkElement yContainer, string headerText, string bodyText)
+        {
+            SetDesignerToolTip(comp, yContainer, headerText, bodyText, null, null, null);
+        }
+
         public void SetDesignerToolTip(FrameworkElement comp, FrameworkElement yContainer, string headerText, string bodyText, string bodyKey, string headerHotKey, string url)
         {
             var textBlockHeader = new TextBlock();

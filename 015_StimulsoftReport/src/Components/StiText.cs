@@ -371,6 +371,11 @@ namespace Stimulsoft.Report.Components
         public virtual bool AllowHtmlTags { get; set; }
 
         /// <summary>
+        /// Returns whether the text is laid out with its html tags as formatting.
+        /// </summary>
+        public bool CheckAllowHtmlTags() => AllowHtmlTags;
+
+        /// <summary>
         /// Gets or sets a value which indicates that the font size shrinks until the text fits the component.
         /// </summary>
         [StiSerializable]

@@ -52,6 +52,13 @@ namespace Stimulsoft.Report.Components
         public StiZipCodeExpression Code { get; set; } = new StiZipCodeExpression("1234567890");
 
         /// <summary>
+        /// Gets or sets a value which indicates whether a mark is drawn above each digit.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool UpperMarks { get; set; }
+
+        /// <summary>
         /// Gets or sets the calculated code of the rendered report.
         /// </summary>
         [Browsable(false)]
@@ -84,6 +91,16 @@ namespace Stimulsoft.Report.Components
             return new RectangleD(rect.X + index * cell * 1.25 + cell * 0.125, rect.Y + (rect.Height - height) / 2, cell, height);
         }
 
+        /// <summary>
+        /// Returns the cell as above, and the upper mark over it: the cell's width, an eighth of it high, a quarter of it above.
+        /// </summary>
+        public RectangleD CalculateRect(RectangleD rect, int length, int index, out RectangleD upperMarkRect)
+        {
+            var cell = CalculateRect(rect, length, index);
+            upperMarkRect = new RectangleD(cell.X, cell.Y - cell.Width * 0.375, cell.Width, cell.Width * 0.125);
+            return cell;
+        }
+
         public override StiComponent CreateNew()
         {
             return new StiZipCode();
@@ -99,6 +116,7 @@ namespace Stimulsoft.Report.Components
             jObject.AddPropertyColor(nameof(ForeColor), ForeColor, Color.Black);
             jObject.AddPropertyFloat(nameof(Size), Size, 4f);
             jObject.AddPropertyStringNullOrEmpty(nameof(Code), Code?.Value);
+            jObject.AddPropertyBool(nameof(UpperMarks), UpperMarks);
             if (mode == StiJsonSaveMode.Document)
                 jObject.AddPropertyStringNullOrEmpty(nameof(CodeValue), CodeValue);
             return jObject;
@@ -115,6 +133,7 @@ namespace Stimulsoft.Report.Components
                     case nameof(Brush): Brush = property.DeserializeBrush(); break;
                     case nameof(ForeColor): ForeColor = property.DeserializeColor(); break;
                     case nameof(Size): Size = property.DeserializeFloat(); break;
+                    case nameof(UpperMarks): UpperMarks = property.DeserializeBool(); break;
                     case nameof(Code): Code = new StiZipCodeExpression(property.DeserializeString()); break;
                     case nameof(CodeValue): CodeValue = property.DeserializeString(); break;
                 }

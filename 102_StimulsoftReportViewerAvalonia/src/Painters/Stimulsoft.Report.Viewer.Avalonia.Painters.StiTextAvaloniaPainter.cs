@@ -74,7 +74,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Painters
                 // HTML-tagged text takes its own renderer, which bypasses the Avalonia layout path
                 // below.
                 if (textComp.CheckAllowHtmlTags())
-                    return StiWysiwygTextRender.MeasureString(width, textComp.Font, comp as StiText);
+                    return StiTypographicTextRender.MeasureString(width, textComp.Font, comp as StiText);
 
                 // Unbounded height lets wrapping grow downward; only the width constrains each
                 // line.

@@ -112,7 +112,7 @@ internal sealed class StiAvaloniaFindHelper
                     {
                         var txt = c as StiText;
                         if (txt != null && txt.AllowHtmlTags)
-                            textToFind = StiTextHelper.HtmlToPlainText(textObj.Text);
+                            textToFind = Stimulsoft.Base.Drawing.StiTextRenderer.GetPlainTextFromHtmlTags(textObj.Text.Value);
 
                         if (!matchCase)
                             textToFind = textToFind.ToUpper(CultureInfo.InvariantCulture);

@@ -59,9 +59,9 @@ public partial class StiSeatLimitWindow : Window
 
     private void DoTheming()
     {
-        Background = Theme.StiAvaloniaTheme.Current.WindowBrush;
-        buttonUpgrade.Background = Theme.StiAvaloniaTheme.Current.AccentBrush;
-        textBlockTitle.Foreground = Theme.StiAvaloniaTheme.Current.WindowLabelForeground;
+        Background = Avalonia.Theme.StiAvaloniaTheme.Current.WindowBrush;
+        buttonUpgrade.Background = Avalonia.Theme.StiAvaloniaTheme.Current.AccentBrush;
+        textBlockTitle.Foreground = Avalonia.Theme.StiAvaloniaTheme.Current.WindowLabelForeground;
     }
 
     private void InputElement_KeyDown(object sender, KeyEventArgs e)

@@ -54,6 +54,41 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region Pdf
+            /// <summary>
+            /// Options of the PDF export.
+            /// </summary>
+            public static class Pdf
+            {
+                /// <summary>
+                /// Gets or sets whether the setup window locks the digital signature row (its check box, picker button and text).
+                /// </summary>
+                [DefaultValue(false)]
+                [StiSerializable]
+                public static bool DisableDigitalSignatureButtonInExportMenu { get; set; }
+
+                /// <summary>
+                /// Options of the PDF document's security.
+                /// </summary>
+                public static class Security
+                {
+                    /// <summary>
+                    /// Gets or sets the user password that the setup window starts with.
+                    /// </summary>
+                    [DefaultValue("")]
+                    [StiSerializable]
+                    public static string DefaultUserPassword { get; set; } = "";
+
+                    /// <summary>
+                    /// Gets or sets the owner password that the setup window starts with.
+                    /// </summary>
+                    [DefaultValue("")]
+                    [StiSerializable]
+                    public static string DefaultOwnerPassword { get; set; } = "";
+                }
+            }
+            #endregion
+
             #region Properties
             /// <summary>
             /// Gets or sets which hyperlinks the exports hold back.

@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.Export
     /// dictionary from the passwords and the user's rights, and encrypts the strings and streams of
     /// each object with RC4 (revisions 2 and 3) or AES (revisions 4, 5 and 6).
     /// </summary>
-    internal sealed class StiPdfSecurity
+    public sealed class StiPdfSecurity
     {
         #region Fields
         private static readonly byte[] padding =
@@ -115,6 +115,17 @@ namespace Stimulsoft.Report.Export
                     return iv.Concat(encrypted).ToArray();
                 }
             }
+        }
+
+        /// <summary>
+        /// Stands in for the Windows certificate picker (CryptUI), which is not here: no certificate is chosen,
+        /// so the thumbprint, subject and issuer are null.
+        /// </summary>
+        public static string GetCertificateThumbprintFromCryptoUI(bool useLocalMachine, out string subject, out string issuer)
+        {
+            subject = null;
+            issuer = null;
+            return null;
         }
 
         private static byte[] Rc4(byte[] rc4Key, byte[] data)

@@ -269,15 +269,15 @@ public partial class StiExcelGroupExportSetupControl : UserControl
             // The index order 0..2 must match the order of items in the security control's combo.
             switch (value)
             {
-                case StiExcel2007RestrictEditing.Formatting:
+                case StiExcel2007RestrictEditing.No:
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 0;
                     break;
 
-                case StiExcel2007RestrictEditing.Contents:
+                case StiExcel2007RestrictEditing.ExceptEditableFields:
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 1;
                     break;
 
-                case StiExcel2007RestrictEditing.FormattingAndContents:
+                case StiExcel2007RestrictEditing.Yes:
                     this.documentSecurity.comboBoxRestrictEditing.SelectedIndex = 2;
                     break;
             }
@@ -441,7 +441,7 @@ public partial class StiExcelGroupExportSetupControl : UserControl
                 var excel = new Stimulsoft.Report.Export.StiExcelExportSettings();
                 // Excel and Excel97 share StiExcelExportSettings, so ExcelType must be set to
                 // select the 97-2003 BIFF output.
-                excel.ExcelType = StiExcelType.Excel97;
+                excel.ExcelType = StiExcelType.ExcelBinary;
                 excel.PageRange = this.PagesRange;
                 excel.UseOnePageHeaderAndFooter = this.UseOnePageHeaderAndFooter;
                 excel.DataExportMode = this.DataExportMode;
@@ -715,7 +715,7 @@ public partial class StiExcelGroupExportSetupControl : UserControl
 
         // The stored value is matched against each item's Tag, not used as an index. An unmatched
         // value runs the loop to Items.Count, and the check below turns that into index 0.
-        int restrictEditing = StiSettings.GetInt(this.settingsName, "RestrictEditing", (int)StiExcel2007RestrictEditing.Formatting);
+        int restrictEditing = StiSettings.GetInt(this.settingsName, "RestrictEditing", (int)StiExcel2007RestrictEditing.No);
         int index = 0;
         foreach (ComboBoxItem item in this.documentSecurity.comboBoxRestrictEditing.Items)
         {

@@ -433,9 +433,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
                 {
                     switch (this.comboBoxComplianceMode.SelectedIndex)
                     {
-                        case 0: return StiPdfComplianceMode.PdfA1;
-                        case 1: return StiPdfComplianceMode.PdfA2;
-                        case 2: return StiPdfComplianceMode.PdfA3;
+                        case 0: return StiPdfComplianceMode.A1;
+                        case 1: return StiPdfComplianceMode.A2;
+                        case 2: return StiPdfComplianceMode.A3;
                     }
                 }
                 return StiPdfComplianceMode.None;
@@ -449,15 +449,15 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Export.Controls
                     case StiPdfComplianceMode.None:
                         this.checkBoxPdfACompliance.IsChecked = false;
                         break;
-                    case StiPdfComplianceMode.PdfA1:
+                    case StiPdfComplianceMode.A1:
                         this.checkBoxPdfACompliance.IsChecked = true;
                         this.comboBoxComplianceMode.SelectedIndex = 0;
                         break;
-                    case StiPdfComplianceMode.PdfA2:
+                    case StiPdfComplianceMode.A2:
                         this.checkBoxPdfACompliance.IsChecked = true;
                         this.comboBoxComplianceMode.SelectedIndex = 1;
                         break;
-                    case StiPdfComplianceMode.PdfA3:
+                    case StiPdfComplianceMode.A3:
                         this.checkBoxPdfACompliance.IsChecked = true;
                         this.comboBoxComplianceMode.SelectedIndex = 2;
                         break;

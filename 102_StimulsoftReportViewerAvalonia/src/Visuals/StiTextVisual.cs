@@ -143,13 +143,13 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
 
 
             var direction = indicator.Direction;
-            // Auto picks its direction from the text's right-to-left option. It falls back to
+            // Default (auto) picks its direction from the text's right-to-left option. It falls back to
             // left-to-right when there is no component or text options.
-            if (indicator.Direction == StiDataBarDirection.Auto)
+            if (indicator.Direction == StiDataBarDirection.Default)
             {
                 if (comp != null)
                 {
-                    if (comp.TextOptions != null && comp.TextOptions.RightToLeft) direction = StiDataBarDirection.RightToLeft;
+                    if (comp.TextOptions != null && comp.TextOptions.RightToLeft) direction = StiDataBarDirection.RighToLeft;
                     else direction = StiDataBarDirection.LeftToRight;
                 }
                 else direction = StiDataBarDirection.LeftToRight;
@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
 
             if (rectFull.Width > 0 && rectFull.Height > 0)
             {
-                if (indicator.BrushType == StiBrushType.Gradient)
+                if (indicator.BrushType == global::Stimulsoft.Report.Components.StiBrushType.Gradient)
                 {
                     global::Avalonia.Rect rect;
 

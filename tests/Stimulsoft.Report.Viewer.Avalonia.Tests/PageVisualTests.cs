@@ -56,5 +56,34 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             visual.RemoveFindResults();
             Assert.DoesNotContain(visual.GetVisualDescendants().OfType<Rectangle>(), r => (string)r.Tag == "find");
         }
+
+        [AvaloniaFact]
+        public void ADataBarGrowsFromTheZeroLineLeftForANegativeValueAndRightForAPositiveOne()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            title.Components.Add(new StiText(new RectangleD(0, 0, 4, 1)) { Name = "Negative" });
+            title.Components.Add(new StiText(new RectangleD(5, 0, 4, 1)) { Name = "Positive" });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+            var texts = page.GetComponents().OfType<StiText>().ToList();
+            texts[0].Indicator = new StiDataBarIndicator { Minimum = -100, Maximum = 100, Value = -50 };
+            texts[1].Indicator = new StiDataBarIndicator { Minimum = -100, Maximum = 100, Value = 50 };
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+
+            foreach (var text in texts)
+            {
+                var textVisual = visual.Visuals[text];
+                var bar = textVisual.GetVisualDescendants().OfType<Rectangle>().Single(r => r.Fill is global::Avalonia.Media.LinearGradientBrush);
+                var barCenter = ((global::Avalonia.Media.TranslateTransform)bar.RenderTransform).X + bar.Width / 2;
+                if (text.Name == "Negative")
+                    Assert.True(barCenter < textVisual.Width / 2);
+                else
+                    Assert.True(barCenter > textVisual.Width / 2);
+            }
+        }
     }
 }

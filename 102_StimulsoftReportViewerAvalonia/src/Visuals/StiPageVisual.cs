@@ -100,6 +100,12 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                 case StiTextInCells textInCells:
                     return new StiTextInCellsVisual(this, textInCells);
 
+                case StiText text:
+                    return new StiTextVisual(this, text);
+
+                case StiZipCode zipCode:
+                    return new StiZipCodeVisual(this, zipCode);
+
                 case StiImage image:
                     return new StiImageVisual(this, image);
 

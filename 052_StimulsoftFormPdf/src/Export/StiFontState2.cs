@@ -1,3 +1,6 @@
+using Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.HTMLParser;
+using Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.TextRenderer;
+
 namespace Stimulsoft.Form.Pdf.Export
 {
 	internal class StiFontState2 : StiFontState

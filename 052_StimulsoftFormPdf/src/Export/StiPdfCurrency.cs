@@ -1,5 +1,4 @@
 using Stimulsoft.Form.Export;
-using Stimulsoft.Form.Export.Properties;
 
 namespace Stimulsoft.Form.Pdf.Export
 {

@@ -1,3 +1,4 @@
+using Antlr.Runtime;
 using System;
 
 namespace Stimulsoft.Form.Expressions.Antlr.Runtime.Tree

@@ -1,3 +1,4 @@
+using Antlr.Runtime.Tree;
 using Stimulsoft.Form.Expressions.Antlr.Runtime.Misc;
 
 namespace Stimulsoft.Form.Expressions.Antlr.Runtime.Tree

@@ -8,5 +8,15 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter.TextParser.TextRenderer
     internal class StiFontState
     {
         internal Font FontBase;
+
+        internal string FontName;
+
+        internal double Ascend;
+
+        internal double Descend;
+
+        internal int EmValue;
+
+        internal double LineHeight;
     }
 }

@@ -24,6 +24,12 @@ namespace Stimulsoft.Report
             public static bool IsWeb { get; set; }
 
             /// <summary>
+            /// Gets or sets a value which is true when the engine runs in the forms designer (set by its window at start).
+            /// </summary>
+            [DefaultValue(false)]
+            public static bool IsForm { get; set; }
+
+            /// <summary>
             /// Gets a value which is true when the engine runs in a WinForms application, that is
             /// neither in a WPF nor in a web one.
             /// </summary>

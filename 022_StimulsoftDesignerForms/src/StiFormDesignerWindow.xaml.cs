@@ -31,6 +31,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Wizard.Wpf.Wizards;
 using Window = System.Windows.Window;
+using StiAccountMessageEventArgs = Stimulsoft.Base.Server.StiAccountMessageEventArgs;
+using StiException = Stimulsoft.Form.Exceptions.StiException;
 
 namespace Stimulsoft.Designer.Forms
 {
@@ -509,7 +511,7 @@ namespace Stimulsoft.Designer.Forms
                 {
                     StiMessageBox.Show(
                         owner: this,
-                        messageText: "Selected Report does not contain Form",
+                        messageBoxText: "Selected Report does not contain Form",
                         caption: "Warning",
                         button: MessageBoxButton.OK,
                         icon: MessageBoxImage.Warning);
@@ -611,7 +613,7 @@ namespace Stimulsoft.Designer.Forms
 
             var cloudSavingWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetCloudSaveWindow(
                 report: report,
-                folderKey: null,
+                password: null,
                 fileName: formName);
 
             bool? cloudSavingDialogResult;
@@ -621,7 +623,7 @@ namespace Stimulsoft.Designer.Forms
                 // The designer is locked while the modal cloud dialog is open so that it cannot be
                 // edited underneath.
                 await formDesigner.Core.LockInteractionsAsync();
-                cloudSavingDialogResult = cloudSavingWindow.ShowDialog(GetThisWindowHandle());
+                cloudSavingDialogResult = cloudSavingWindow.ShowDialog(GetThisWindowHandle(), null, null);
             }
             finally
             {
@@ -1065,7 +1067,7 @@ namespace Stimulsoft.Designer.Forms
                 if (!(formReadWriter is StiCloudFormReadWriter))
                 {
                     var shouldSaveToCloud = StiMessageBox.Show(this,
-                        messageText: "Would you like to save the Form to Stimulsoft Cloud?",
+                        messageBoxText: "Would you like to save the Form to Stimulsoft Cloud?",
                         caption: StiLocalization.Get("Buttons", "Export"),
                         MessageBoxButton.YesNo,
                         MessageBoxImage.Information) == MessageBoxResult.Yes;

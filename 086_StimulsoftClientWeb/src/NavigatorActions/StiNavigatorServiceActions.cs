@@ -117,7 +117,8 @@ namespace Stimulsoft.Client.Web.NavigatorActions
         {
             try
             {
-                var report = new StiReport();
+                // 200 hundredths of an inch: a code of two inches.
+                var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
                 var barCode = new StiBarCode(new RectangleD(0, 0, 200, 200))
                 {
                     BarCodeType = new StiQRCodeBarCodeType(),

@@ -25,6 +25,14 @@ namespace Stimulsoft.Report.Export
         public static void WriteGauge(XmlWriter writer, StiSvgData svgData, bool needAnimation, bool isStyleSample,
             StiInteractionDataGeom interactionDataGeom, StiBrush hotBrush)
         {
+            WriteGauge(writer, svgData, 1f, needAnimation);
+        }
+
+        /// <summary>
+        /// Writes the gauge of the data at its place, drawn at the zoom (the mobile designer's gauge samples).
+        /// </summary>
+        public static void WriteGauge(XmlWriter writer, StiSvgData svgData, float zoom, bool needAnimation)
+        {
             var gauge = svgData.Component as StiGauge;
             var width = (int)Math.Ceiling(svgData.Width);
             var height = (int)Math.Ceiling(svgData.Height);
@@ -35,7 +43,7 @@ namespace Stimulsoft.Report.Export
             using (var g = Graphics.FromImage(bitmap))
             using (var stream = new MemoryStream())
             {
-                new StiGaugeGdiPainter().DrawGauge(g, gauge, new RectangleF(0, 0, width, height), 1f);
+                new StiGaugeGdiPainter().DrawGauge(g, gauge, new RectangleF(0, 0, width, height), zoom);
                 bitmap.Save(stream, ImageFormat.Png);
                 bytes = stream.ToArray();
             }
@@ -47,6 +55,15 @@ namespace Stimulsoft.Report.Export
             writer.WriteAttributeString("height", ToString(height));
             writer.WriteAttributeString("href", "data:image/png;base64," + Convert.ToBase64String(bytes));
             writer.WriteEndElement();
+        }
+
+        /// <summary>
+        /// Gives the SVG fill style of the brush (its color; the rectangle it fills is the brush's place).
+        /// </summary>
+        public static string WriteFillBrush(XmlWriter writer, StiBrush brush, RectangleF rect)
+        {
+            var color = StiBrush.ToColor(brush);
+            return $"fill:#{color.R:X2}{color.G:X2}{color.B:X2};fill-opacity:{ToString(color.A / 255d)}";
         }
 
         /// <summary>

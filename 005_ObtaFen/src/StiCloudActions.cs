@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 namespace ObtaFen
 {
     #region using
@@ -1656,7 +1657,7 @@ namespace ObtaFen
 
                     try
                     {                        
-                        var cloudGroup = StiCloudGroup.CreateFromString(clipboard, "StiReport Clipboard");
+                        var cloudGroup = StiReportDesign::Stimulsoft.Report.Design.StiGroup.CreateFromString(clipboard, "StiReport Clipboard");
 
                         StiCloudInsertionComponents.InsertGroups(designer, cloudGroup, false);
                         designer.PageViewControl.View.InvalidateVisual();
@@ -1749,7 +1750,7 @@ namespace ObtaFen
 
                     designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditCut") + " " + StiLocalization.Get("Report", "Components"), true);
 
-                    var group = StiCloudGroup.GetGroupFromPage(page);
+                    var group = StiReportDesign::Stimulsoft.Report.Design.StiGroup.GetGroupFromPage(page);
                     StiCloudClipboard.Set(group.ToString("StiReport Clipboard"));
 
                     page.RemoveAllSelected();
@@ -1767,7 +1768,7 @@ namespace ObtaFen
                 if (designer.Report == null)
                     return;
 
-                var group = StiCloudGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
+                var group = StiReportDesign::Stimulsoft.Report.Design.StiGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
                 StiCloudClipboard.Set(group.ToString("StiReport Clipboard"));
                 // Refreshes the ribbon so Paste reflects the new clipboard content.
                 designer.RibbonMenu.RefreshOnlyRibbonDesign();

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System.Windows;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Tools;
@@ -12,7 +13,7 @@ namespace ObtaFen
     /// </summary>
     internal static class StiCloudInsertionComponents
     {
-        public static void InsertGroups(StiDesignerControl designer, StiCloudGroup group, bool alignToGrid)
+        public static void InsertGroups(StiDesignerControl designer, StiReportDesign::Stimulsoft.Report.Design.StiGroup group, bool alignToGrid)
         {
             // Docking is turned off on every grouped component before insertion, so Insert places
             // them by Left and Top only.

@@ -11,7 +11,7 @@ namespace ObtaFen
     public partial class StiDesignerControl
     {
         #region Properties.PageView
-        public StiCloudPageViewControl PageViewControl { get; private set; }
+        public StiCloudPageViewControl PageViewControl { get; internal set; }
 
         public StiCloudPageView PageView { get; private set; }
 

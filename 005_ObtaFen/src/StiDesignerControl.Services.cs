@@ -70,6 +70,11 @@ namespace ObtaFen
             this.ToolboxToolbarService.Init(this);
             this.ToolboxStandardToolbarService = new StiCloudToolboxStandardToolbarService();
             this.ToolboxStandardToolbarService.Init(this);
+
+            this.DictionaryPanelService = new StiCloudDictionaryPanelService();
+            this.DictionaryPanelService.Init(this);
+            this.StatusBarService = new StiCloudStatusBarService();
+            this.StatusBarService.Init(this);
         }
 
         partial void OnReportSet()

@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ObtaFen.Chart;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 #endregion
 
 namespace ObtaFen.PropertyGrid

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
@@ -1231,7 +1232,7 @@ namespace ObtaFen.Tools
                                     var rec1 = comps[0].ComponentToPage(comps[0].ClientRectangle);
 
                                     StiCloudClipboard.LocalMode = true;
-                                    var group = StiCloudGroup.GetGroupFromPage(this.Designer.Report.GetCurrentPage());
+                                    var group = StiReportDesign::Stimulsoft.Report.Design.StiGroup.GetGroupFromPage(this.Designer.Report.GetCurrentPage());
                                     // The selection goes through the internal clipboard in local
                                     // mode and is pasted, so the copies become the new selection.
                                     StiCloudClipboard.Set(group.ToString("StiReport Clipboard"));

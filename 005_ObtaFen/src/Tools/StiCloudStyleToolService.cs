@@ -66,7 +66,7 @@ namespace ObtaFen.Tools
             if (selectedComponents.Count > 0)
             {
                 // Only the first selected component supplies the style when several are selected.
-                this.Designer.CurrentStyle = Report.StiBaseStyle.GetStyle(selectedComponents[0]);
+                this.Designer.CurrentStyle = Stimulsoft.Report.StiBaseStyle.GetStyle(selectedComponents[0]);
                 this.Action = StiStyleToolAction.SetStyle;
             }
         }
@@ -97,7 +97,7 @@ namespace ObtaFen.Tools
                 // leave the current style and mode unchanged.
                 if (component != null && !(component is StiPage))
                 {
-                    this.Designer.CurrentStyle = Report.StiBaseStyle.GetStyle(component);
+                    this.Designer.CurrentStyle = Stimulsoft.Report.StiBaseStyle.GetStyle(component);
                     this.Action = StiStyleToolAction.SetStyle;
                 }
             }

@@ -2368,7 +2368,7 @@ namespace ObtaFen
 
                     if (component is IStiElement || component is IStiDashboard)
                     {
-                        StiInplaceEditor.OnInteractionEditorClick(component);
+                        StiReportDesign::Stimulsoft.Report.Design.StiInplaceEditor.OnInteractionEditorClick(component);
                     }
                     else
                     {
@@ -2409,7 +2409,7 @@ namespace ObtaFen
                             // A StiChartStyle is applied by name as a custom style, and the name
                             // is stored on the chart. Other styles go to ApplyStyle as
                             // IStiChartStyle.
-                            if (style is StiChartStyle)
+                            if (style is Stimulsoft.Report.StiChartStyle)
                             {
                                 chart.CustomStyleName = style.Name;
                                 chart.Core.ApplyStyle(new StiCustomStyle(style.Name));
@@ -2695,17 +2695,17 @@ namespace ObtaFen
                                 StiCacheCleaner.Clean(designer.Report);
 
                                 #region Check Account
-                                if (recentFile.FileName.StartsWith("cloud"))
+                                if (recentFile.Path.StartsWith("cloud"))
                                 {
                                     await designer.OpenRecentCloudFile(recentFile);
                                 }
                                 else
                                 {
-                                    bool result = designer.OpenFile(recentFile.FileName);
+                                    bool result = designer.OpenFile(recentFile.Path);
 
                                     if (result)
                                     {
-                                        var fileInfo = new FileInfo(recentFile.FileName);
+                                        var fileInfo = new FileInfo(recentFile.Path);
                                         designer.RefreshReportFile();
                                     }
                                 }

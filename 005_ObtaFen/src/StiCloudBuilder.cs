@@ -53,7 +53,7 @@ namespace ObtaFen
             ((RibbonPageButtonV2)this.panelReportPages.Children[value]).IsChecked = true;
         }
 
-        public void AddNewPage(StiPage page, Boolean isChecked)
+        public void AddNewPage(StiPage page, Boolean isChecked = true)
         {
             // Tag is read from the report, so the page must already be in report.Pages. The tab
             // fades in from zero opacity over 300 ms.

@@ -3,6 +3,8 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Table;
+using ObtaFen.Wizards;
 
 namespace ObtaFen.Tools
 {
@@ -10,7 +12,8 @@ namespace ObtaFen.Tools
     /// The data band placement wizard of the V2 designer (in no part): its callers, the select tool and the tool
     /// service, make it for a data band that got a data source, give it an owner and show it modally. It shows the
     /// designer's placement wizard form (Stimulsoft.Report.Design's StiDataBandPlacementWizardForm: the columns to
-    /// place, with or without a header and footer band; OK lays them into the band) and answers true on OK.
+    /// place, with or without a header and footer band; OK lays them into the band) and answers true on OK;
+    /// that form offers no table, so the placement is always the band's.
     /// </summary>
     public sealed class StiCloudDataBandPlacementWizardWindow
     {
@@ -22,6 +25,12 @@ namespace ObtaFen.Tools
         #region Properties
         /// <summary>The window the wizard is shown over.</summary>
         public Window Owner { get; set; }
+
+        /// <summary>What the wizard made of the columns: the placement form lays them into the band itself.</summary>
+        public StiPlacementCompanentWizard PlacementCompanent => StiPlacementCompanentWizard.DataBand;
+
+        /// <summary>The table made instead of the band's components (none: the placement form offers no table).</summary>
+        public StiTable Table => null;
         #endregion
 
         #region Methods

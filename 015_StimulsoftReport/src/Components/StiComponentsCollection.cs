@@ -244,6 +244,11 @@ namespace Stimulsoft.Report.Components
                 owner = value;
             }
         }
+
+        /// <summary>
+        /// The object that locks the collection while it is walked (the collection's own SyncRoot).
+        /// </summary>
+        public object SyncRoot => ((ICollection)this).SyncRoot;
         #endregion
 
         #region Constructors

@@ -72,6 +72,35 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Takes into the font of each selected component only the parts of the given font that are asked for
+        /// (family, size, and each of bold, italic, underline, strikeout); the other parts stay.
+        /// </summary>
+        public void SetFont(Font font, bool setFontFamily, bool setSize, bool setStyleBold, bool setStyleItalic,
+            bool setStyleUnderline, bool setStyleStrikeout)
+        {
+            foreach (var comp in GetSelectedUnlocked<IStiFont>())
+            {
+                var old = comp.Font;
+                var family = setFontFamily || old == null ? font.FontFamily : old.FontFamily;
+                var size = setSize || old == null ? font.Size : old.Size;
+
+                var style = old?.Style ?? font.Style;
+                style = TakeStyle(style, font.Style, FontStyle.Bold, setStyleBold);
+                style = TakeStyle(style, font.Style, FontStyle.Italic, setStyleItalic);
+                style = TakeStyle(style, font.Style, FontStyle.Underline, setStyleUnderline);
+                style = TakeStyle(style, font.Style, FontStyle.Strikeout, setStyleStrikeout);
+
+                comp.Font = new Font(family, size, style, old?.Unit ?? font.Unit);
+            }
+        }
+
+        private static FontStyle TakeStyle(FontStyle style, FontStyle from, FontStyle part, bool take)
+        {
+            if (!take) return style;
+            return (from & part) != 0 ? style | part : style & ~part;
+        }
+
+        /// <summary>
         /// Makes the font of each selected component one point bigger.
         /// </summary>
         public void GrowFont()

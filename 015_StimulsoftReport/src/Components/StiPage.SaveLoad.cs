@@ -25,6 +25,22 @@ namespace Stimulsoft.Report.Components
         {
             service.Load(this, path);
         }
+
+        /// <summary>
+        /// Saves the page with its components to the stream (the XML page format; the designer copies a page so).
+        /// </summary>
+        public void Save(System.IO.Stream stream)
+        {
+            new StiXmlPageSLService().Save(this, stream);
+        }
+
+        /// <summary>
+        /// Loads the page with its components from the stream (the XML page format).
+        /// </summary>
+        public void Load(System.IO.Stream stream)
+        {
+            new StiXmlPageSLService().Load(this, stream);
+        }
         #endregion
     }
 }

@@ -16,14 +16,21 @@ namespace Stimulsoft.Report.Components
         {
             if (comps == null) return;
 
-            var incorrect = new List<StiComponent>();
-            Collect(comps, incorrect);
-
-            foreach (var comp in incorrect)
+            // A line removed for a lost point leaves its other point alone: repeat until nothing is left to remove.
+            while (true)
             {
-                var parentComps = comp.Parent != null ? comp.Parent.Components : comps;
-                if (parentComps.Contains(comp))
-                    parentComps.Remove(comp);
+                var incorrect = new List<StiComponent>();
+                Collect(comps, incorrect);
+                if (incorrect.Count == 0) return;
+
+                foreach (var comp in incorrect)
+                {
+                    var parentComps = comp.Parent != null ? comp.Parent.Components : comps;
+                    if (parentComps.Contains(comp))
+                        parentComps.Remove(comp);
+                    else
+                        return;
+                }
             }
         }
 

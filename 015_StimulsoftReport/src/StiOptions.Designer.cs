@@ -410,6 +410,20 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region Restrictions
+            /// <summary>
+            /// Options of the restrictions of the components in the designer.
+            /// </summary>
+            public static class Restrictions
+            {
+                /// <summary>
+                /// When true, the designer's commands also change the components whose restrictions forbid a change
+                /// (AllowChange off); false by default.
+                /// </summary>
+                public static bool IgnoreAllowChange { get; set; }
+            }
+            #endregion
+
             #region Ribbon
             /// <summary>
             /// Options of the ribbon of the designer.

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 namespace ObtaFen
 {
     #region using
@@ -1656,7 +1657,7 @@ namespace ObtaFen
 
                     try
                     {                        
-                        var cloudGroup = StiCloudGroup.CreateFromString(clipboard, "StiReport Clipboard");
+                        var cloudGroup = StiReportDesign::Stimulsoft.Report.Design.StiGroup.CreateFromString(clipboard, "StiReport Clipboard");
 
                         StiCloudInsertionComponents.InsertGroups(designer, cloudGroup, false);
                         designer.PageViewControl.View.InvalidateVisual();
@@ -1749,7 +1750,7 @@ namespace ObtaFen
 
                     designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditCut") + " " + StiLocalization.Get("Report", "Components"), true);
 
-                    var group = StiCloudGroup.GetGroupFromPage(page);
+                    var group = StiReportDesign::Stimulsoft.Report.Design.StiGroup.GetGroupFromPage(page);
                     StiCloudClipboard.Set(group.ToString("StiReport Clipboard"));
 
                     page.RemoveAllSelected();
@@ -1767,7 +1768,7 @@ namespace ObtaFen
                 if (designer.Report == null)
                     return;
 
-                var group = StiCloudGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
+                var group = StiReportDesign::Stimulsoft.Report.Design.StiGroup.GetGroupFromPage(designer.Report.GetCurrentPage());
                 StiCloudClipboard.Set(group.ToString("StiReport Clipboard"));
                 // Refreshes the ribbon so Paste reflects the new clipboard content.
                 designer.RibbonMenu.RefreshOnlyRibbonDesign();
@@ -2367,7 +2368,7 @@ namespace ObtaFen
 
                     if (component is IStiElement || component is IStiDashboard)
                     {
-                        StiInplaceEditor.OnInteractionEditorClick(component);
+                        StiReportDesign::Stimulsoft.Report.Design.StiInplaceEditor.OnInteractionEditorClick(component);
                     }
                     else
                     {
@@ -2408,7 +2409,7 @@ namespace ObtaFen
                             // A StiChartStyle is applied by name as a custom style, and the name
                             // is stored on the chart. Other styles go to ApplyStyle as
                             // IStiChartStyle.
-                            if (style is StiChartStyle)
+                            if (style is Stimulsoft.Report.StiChartStyle)
                             {
                                 chart.CustomStyleName = style.Name;
                                 chart.Core.ApplyStyle(new StiCustomStyle(style.Name));
@@ -2694,17 +2695,17 @@ namespace ObtaFen
                                 StiCacheCleaner.Clean(designer.Report);
 
                                 #region Check Account
-                                if (recentFile.FileName.StartsWith("cloud"))
+                                if (recentFile.Path.StartsWith("cloud"))
                                 {
                                     await designer.OpenRecentCloudFile(recentFile);
                                 }
                                 else
                                 {
-                                    bool result = designer.OpenFile(recentFile.FileName);
+                                    bool result = designer.OpenFile(recentFile.Path);
 
                                     if (result)
                                     {
-                                        var fileInfo = new FileInfo(recentFile.FileName);
+                                        var fileInfo = new FileInfo(recentFile.Path);
                                         designer.RefreshReportFile();
                                     }
                                 }

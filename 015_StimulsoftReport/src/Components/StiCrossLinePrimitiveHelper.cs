@@ -3,49 +3,53 @@ using System.Collections.Generic;
 namespace Stimulsoft.Report.Components
 {
     /// <summary>
-    /// Keeps the cross-line primitives of a page whole after components were removed (the designers' Delete): a cross line
-    /// whose start or end point is gone is removed, and so is a point primitive whose cross line is gone.
+    /// Keeps the cross-line primitives (vertical lines, rectangles) of a container whole after components were
+    /// deleted: a primitive that lost its start or end point goes, and so does a point whose primitive is gone.
     /// </summary>
     public static class StiCrossLinePrimitiveHelper
     {
         /// <summary>
-        /// Removes the incorrect cross lines of the collection (a page's components) and the orphan points in it and in its
-        /// containers.
+        /// Removes, from the components and the components inside them, the cross-line primitives without their
+        /// start and end points and the point primitives without their cross-line primitive.
         /// </summary>
         public static void RemoveIncorrectLinesFromContainer(StiComponentsCollection comps)
         {
             if (comps == null) return;
 
-            var lines = new List<StiCrossLinePrimitive>();
+            // A line removed for a lost point leaves its other point alone: repeat until nothing is left to remove.
+            while (true)
+            {
+                var incorrect = new List<StiComponent>();
+                Collect(comps, incorrect);
+                if (incorrect.Count == 0) return;
+
+                foreach (var comp in incorrect)
+                {
+                    var parentComps = comp.Parent != null ? comp.Parent.Components : comps;
+                    if (parentComps.Contains(comp))
+                        parentComps.Remove(comp);
+                    else
+                        return;
+                }
+            }
+        }
+
+        private static void Collect(StiComponentsCollection comps, List<StiComponent> incorrect)
+        {
             foreach (StiComponent comp in comps)
             {
                 var line = comp as StiCrossLinePrimitive;
                 if (line != null && (line.GetStartPoint() == null || line.GetEndPoint() == null))
-                    lines.Add(line);
-            }
+                    incorrect.Add(comp);
 
-            foreach (var line in lines)
-                comps.Remove(line);
-
-            RemoveOrphanPoints(comps);
-        }
-
-        private static void RemoveOrphanPoints(StiComponentsCollection comps)
-        {
-            var points = new List<StiPointPrimitive>();
-            foreach (StiComponent comp in comps)
-            {
                 var point = comp as StiPointPrimitive;
                 if (point != null && point.GetCrossLinePrimitive() == null)
-                    points.Add(point);
+                    incorrect.Add(comp);
 
-                var cont = comp as StiContainer;
-                if (cont != null)
-                    RemoveOrphanPoints(cont.Components);
+                var container = comp as StiContainer;
+                if (container != null)
+                    Collect(container.Components, incorrect);
             }
-
-            foreach (var point in points)
-                comps.Remove(point);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Saves the page with its components to the stream in the XML page format (the designer's page duplicate).
+        /// Saves the page with its components to the stream (the XML page format; the designer copies a page so).
         /// </summary>
         public void Save(System.IO.Stream stream)
         {
@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Loads the page with its components from a stream in the XML page format.
+        /// Loads the page with its components from the stream (the XML page format).
         /// </summary>
         public void Load(System.IO.Stream stream)
         {

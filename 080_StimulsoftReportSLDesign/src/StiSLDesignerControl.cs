@@ -92,6 +92,11 @@ namespace Stimulsoft.Report.SLDesign
 
         public string ReportItemKey { get; set; }
 
+        /// <summary>
+        /// The Google Docs entry the report was opened from (a later save targets it).
+        /// </summary>
+        public Stimulsoft.Cloud.GoogleDocs.StiDocumentEntry GoogleDocsEntry { get; set; }
+
         public string ReportFileName
         {
             get { return report?.ReportFile; }

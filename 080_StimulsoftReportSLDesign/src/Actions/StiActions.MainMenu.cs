@@ -74,6 +74,23 @@ namespace Stimulsoft.Report.SLDesign
             }
 
             /// <summary>
+            /// Opens a report from the user's Google Docs (the window asks to save a changed report first).
+            /// </summary>
+            public static bool InvokeReportOpenFromGoogleDocs(StiSLDesignerControl designer)
+            {
+                try
+                {
+                    StiReportOpenGoogleDocsDialog.OpenReport(designer);
+                    return true;
+                }
+                catch (Exception e)
+                {
+                    StiExceptionProvider.Show(e);
+                }
+                return false;
+            }
+
+            /// <summary>
             /// Saves the report into the file it came from; a report never saved asks where (Save As).
             /// </summary>
             public static bool InvokeReportSave(StiSLDesignerControl designer)
@@ -212,6 +229,22 @@ namespace Stimulsoft.Report.SLDesign
                 {
                     StiExceptionProvider.Show(e);
                 }
+            }
+
+            /// <summary>
+            /// The page setup: a handler of the engine's RunPageSetupInDesigner may show its own; else the current
+            /// page is selected, so that the property grid shows its setup (paper, margins, orientation, columns).
+            /// </summary>
+            public static void InvokePageSetup(StiSLDesignerControl designer)
+            {
+                var page = designer?.Report?.GetCurrentPage();
+                if (page == null) return;
+                if (StiOptions.Engine.GlobalEvents.InvokeRunPageSetupInDesigner(designer)) return;
+
+                page.ResetSelection();
+                page.Select();
+                designer.InvokeSelectedObjectsChanged();
+                designer.Refresh();
             }
 
             /// <summary>

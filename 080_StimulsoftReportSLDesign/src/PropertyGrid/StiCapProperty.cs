@@ -90,7 +90,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
             if (sender == btArrow)
             {
-                this.defaultValue.Style = StiCapStyle.ClosedArrow;
+                this.defaultValue.Style = StiCapStyle.Arrow;
                 btArrow.IsChecked = true;
             }
             else if (sender == btDiamond)
@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             }
             else if (sender == btOpen)
             {
-                this.defaultValue.Style = StiCapStyle.OpenArrow;
+                this.defaultValue.Style = StiCapStyle.Open;
                 btOpen.IsChecked = true;
             }
             else if (sender == btOval)
@@ -226,7 +226,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             };
 
             // Any style not matched here falls through to Stealth.
-            if (this.defaultValue.Style == StiCapStyle.ClosedArrow)
+            if (this.defaultValue.Style == StiCapStyle.Arrow)
                 btArrow.IsChecked = true;
 
             else if (this.defaultValue.Style == StiCapStyle.Diamond)
@@ -235,7 +235,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             else if (this.defaultValue.Style == StiCapStyle.None)
                 btNone.IsChecked = true;
 
-            else if (this.defaultValue.Style == StiCapStyle.OpenArrow)
+            else if (this.defaultValue.Style == StiCapStyle.Open)
                 btOpen.IsChecked = true;
 
             else if (this.defaultValue.Style == StiCapStyle.Oval)

@@ -49,7 +49,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards.Controls
         {
             get
             {
-                return checkBox.IsChecked.Value;
+                return checkBox.IsChecked;
             }
             set
             {

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.MvcMobile
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.Components.Design;
     using Stimulsoft.Report.Dictionary;
+    using Stimulsoft.Report.Engine;
     using Stimulsoft.Report.BarCodes;
     using Stimulsoft.Report.Chart;
 
@@ -1184,7 +1185,7 @@ namespace Stimulsoft.Report.MvcMobile
                 {
                     // Sorting is applied before the variables, and both only clear IsRendered, so
                     // a single render below picks up every change made in this request.
-                    StiParametersClass.FillDialogInfoItems(report);
+                    Stimulsoft.Report.Web.StiVariablesHelper.FillDialogInfoItems(report);
                     if (xmlSortingParameters != null)
                     {
                         ApplyInteractionSorting(report, xmlSortingParameters);

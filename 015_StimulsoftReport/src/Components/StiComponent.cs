@@ -871,6 +871,20 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Returns the rectangle in which the component is painted, relative to the page; with useScale it is
+        /// multiplied by the zoom of the page as the designer paints it (the mobile designer's image tags).
+        /// </summary>
+        public RectangleD GetPaintRectangle(bool convertToHInches, bool useZoom, bool useScale)
+        {
+            var rect = GetPaintRectangle(convertToHInches, useZoom);
+            var page = this.Page;
+            if (useScale && !useZoom && page != null)
+                rect = new RectangleD(rect.X * page.Zoom, rect.Y * page.Zoom, rect.Width * page.Zoom, rect.Height * page.Zoom);
+
+            return rect;
+        }
+
+        /// <summary>
         /// Places the component at the rectangle given relative to its page, in the report unit.
         /// </summary>
         public void SetPaintRectangle(RectangleD rect)

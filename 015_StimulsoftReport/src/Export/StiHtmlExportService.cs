@@ -178,6 +178,15 @@ namespace Stimulsoft.Report.Export
         }
 
         /// <summary>
+        /// Returns the script that animates the vector charts of the exports done so far. This export draws every chart
+        /// as an image (whatever the settings' ChartType asks), so there is no such script: the answer is empty.
+        /// </summary>
+        public string GetChartScript()
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
         /// Adds the image to the files of the archive and returns its name; null when the images
         /// stand in the document.
         /// </summary>

@@ -13,6 +13,11 @@ namespace Stimulsoft.Report.Export
     {
         #region Properties
         /// <summary>
+        /// Gets or sets how the charts are asked to be written. The engine's HTML export draws every chart as an image.
+        /// </summary>
+        public StiHtmlChartType ChartType { get; set; } = StiHtmlChartType.AnimatedVector;
+
+        /// <summary>
         /// Gets or sets the kind of web document.
         /// </summary>
         public StiHtmlType HtmlType { get; set; } = StiHtmlType.Html;

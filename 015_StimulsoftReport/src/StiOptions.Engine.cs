@@ -33,6 +33,21 @@ namespace Stimulsoft.Report
             }
             #endregion
 
+            #region Watermark
+            /// <summary>
+            /// Options of the watermarks of the dashboards.
+            /// </summary>
+            public static class Watermark
+            {
+                /// <summary>
+                /// Gets or sets whether the {…} expressions of a watermark's text are evaluated.
+                /// </summary>
+                [DefaultValue(true)]
+                [StiSerializable]
+                public static bool AllowExpression { get; set; } = true;
+            }
+            #endregion
+
             #region ReportResources
             /// <summary>
             /// Options of the report resources that the engine keeps on disk.

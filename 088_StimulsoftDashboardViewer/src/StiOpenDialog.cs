@@ -8,7 +8,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
 using Newtonsoft.Json;
-using Stimulsoft.Base.Json.Attributes;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Newtonsoft.Json.Converters;
@@ -37,7 +36,7 @@ namespace Stimulsoft.Dashboard.Viewer
         /// When openDialog is false no dialog is shown, so fileName must name the file. A non-null
         /// fileName also replaces the file picked in the dialog.
         /// </summary>
-        public void Run(bool openDialog = true, string fileName = null, bool clearAfter = true)
+        public void Run(bool openDialog = true, string fileName = null, bool clearAfter = true, dynamic owner = null)
         {
             try
             {

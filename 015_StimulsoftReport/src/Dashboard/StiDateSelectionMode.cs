@@ -12,5 +12,8 @@ public enum StiDateSelectionMode
     AutoRange,
     /// <summary>Another version's names: one date set by the property (Single), a list of the dates of the data (AutoRange).</summary>
     Property = Single,
-    DateList = AutoRange
+    DateList = AutoRange,
+    /// <summary>Another version's names: one date (Single), a range of dates (Range).</summary>
+    SingleDate = Single,
+    RangeContinuous = Range
 }

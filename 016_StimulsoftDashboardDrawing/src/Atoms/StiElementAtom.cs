@@ -31,6 +31,13 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
         }
 
         public abstract void Paint(Graphics g);
+
+        /// <summary>
+        /// Lets go of what Render prepared (the viewer's element control calls it when the atom is replaced).
+        /// </summary>
+        public virtual void Dispose()
+        {
+        }
         #endregion
 
         #region Methods.Static
@@ -49,6 +56,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiGaugeAtom(element, rect, dataTable);
             else if (element is Components.Indicator.StiIndicatorElement)
                 atom = new StiIndicatorAtom(element, rect, dataTable);
+            else if (element is Components.Chart.StiChartElement)
+                atom = new StiChartAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -33,7 +33,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             {
                 // Watermark text is parsed as an expression only when the engine option allows it;
                 // otherwise it is drawn as written.
-                var text = Stimulsoft.Report.StiOptions.Engine.Watermark.AllowExpression ? Stimulsoft.Report.Helpers.StiExpressionHelper.ParseText(page, watermark.Text, false) : watermark.Text;
+                var text = Stimulsoft.Report.StiOptions.Engine.Watermark.AllowExpression ? Stimulsoft.Data.Helpers.StiExpressionHelper.ParseText(page, watermark.Text, false) : watermark.Text;
                 Stimulsoft.Base.Drawing.StiAdvancedWatermarkGdiPainter.PaintWatermark(g, watermark, null, rect, zoom, text);
             }
         }

@@ -28,7 +28,7 @@ public class StiGaugeControl : StiAtomElementControl
 {
     #region Fields
     private Stimulsoft.Controls.StiHyperlinkToolTip toolTipHyperlink;
-    private Controls.StiInteractiveHtmlToolTip toolTipHtml;
+    private StiInteractiveHtmlToolTip toolTipHtml;
     #endregion
 
     #region Properties

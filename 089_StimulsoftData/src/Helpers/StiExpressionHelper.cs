@@ -111,6 +111,37 @@ namespace Stimulsoft.Data.Helpers
             return blocks;
         }
 
+        /// <summary>
+        /// The text with each of its {…} blocks replaced by the value of the block's expression (evaluated as a meter's
+        /// expression, the names taking the values of the variables of the component's dictionary); a block that cannot
+        /// be evaluated is kept as written. A text that gives nothing is null where allowReturnNull is set, else empty.
+        /// </summary>
+        public static string ParseText(Stimulsoft.Base.IStiAppComponent component, string text, bool allowReturnNull = true)
+        {
+            if (string.IsNullOrEmpty(text))
+                return allowReturnNull ? text : text ?? string.Empty;
+
+            var dictionary = component?.GetApp()?.GetDictionary();
+            var result = Regex.Replace(text, @"\{([^{}]*)\}", match =>
+            {
+                var block = match.Groups[1].Value.Trim();
+                if (block.Length == 0)
+                    return match.Value;
+
+                try
+                {
+                    var value = new Stimulsoft.Data.Expressions.StiExpressionEvaluator(block, new System.Data.DataTable(), dictionary).Evaluate(null);
+                    return value?.ToString() ?? string.Empty;
+                }
+                catch (System.Exception)
+                {
+                    return match.Value;
+                }
+            });
+
+            return result.Length == 0 && allowReturnNull ? null : result;
+        }
+
         public static string RemoveFunction(string expression)
         {
             if (expression == null)

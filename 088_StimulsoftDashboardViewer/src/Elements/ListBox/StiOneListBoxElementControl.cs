@@ -59,7 +59,7 @@ public class StiOneListBoxElementControl : StiListBoxElementControl
 
     private StiHintTextBox SearchBox { get; set; }
 
-    private Panel SeparatorPanel { get; set; }
+    private System.Windows.Forms.Panel SeparatorPanel { get; set; }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     [Browsable(false)]

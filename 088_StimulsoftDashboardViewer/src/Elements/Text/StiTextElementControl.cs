@@ -22,6 +22,7 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Data.Helpers;
 using Timer = System.Windows.Forms.Timer;
+using StiTextElement = Stimulsoft.Dashboard.Components.Text.StiTextElement;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements.Text
 {

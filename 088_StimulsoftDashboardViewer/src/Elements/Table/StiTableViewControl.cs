@@ -1,0 +1,25 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Stimulsoft.Dashboard.Viewer.Elements.Table
+{
+    /// <summary>
+    /// The grid of a table element in the viewer: one column for each column of the element, one row for each row
+    /// of its data, read only.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class StiTableViewControl : DataGridView
+    {
+        public StiTableViewControl()
+        {
+            this.ReadOnly = true;
+            this.AllowUserToAddRows = false;
+            this.AllowUserToDeleteRows = false;
+            this.AllowUserToResizeRows = false;
+            this.RowHeadersVisible = false;
+            this.BorderStyle = BorderStyle.None;
+            this.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            this.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+        }
+    }
+}

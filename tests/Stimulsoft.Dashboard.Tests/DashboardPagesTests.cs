@@ -41,6 +41,40 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void RegionMapElementIsPaintedWithTheRegionsOfItsMap()
+        {
+            var report = new StiReport();
+            var dashboard = new StiDashboard { Name = "Dashboard1", Zoom = 1 };
+            report.Pages.Add(dashboard);
+            var regionMap = new Stimulsoft.Dashboard.Components.RegionMap.StiRegionMapElement
+            {
+                Name = "RegionMap1", Left = 0, Top = 0, Width = 6, Height = 4, MapIdent = "USA"
+            };
+            dashboard.Components.Add(regionMap);
+
+            var painter = StiPainter.GetPainter(regionMap.GetType(), StiGuiMode.Gdi);
+            Assert.Equal("StiRegionMapElementGdiPainter", painter?.GetType().Name);
+
+            var rect = regionMap.GetPaintRectangle();
+            using (var bitmap = new Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    painter.Paint(regionMap, new StiPaintEventArgs(g, RectangleD.Empty));
+
+                // The regions without data are filled in gray.
+                var regions = 0;
+                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                    {
+                        var pixel = bitmap.GetPixel(x, y);
+                        if (pixel.A == 255 && pixel.R == pixel.G && pixel.G == pixel.B && pixel.R > 120 && pixel.R < 230) regions++;
+                    }
+
+                Assert.True(regions > rect.Width * rect.Height / 10, $"{regions} region pixels");
+            }
+        }
+
+        [Fact]
         public void PagesOfSubReportsAndDrillDownsAreNotPagesOfTheirOwn()
         {
             var report = new StiReport();

@@ -58,6 +58,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiIndicatorAtom(element, rect, dataTable);
             else if (element is Components.Chart.StiChartElement)
                 atom = new StiChartAtom(element, rect, dataTable);
+            else if (element is Components.RegionMap.StiRegionMapElement)
+                atom = new StiRegionMapAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -57,6 +57,41 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         [StiSerializable]
         [Browsable(false)]
         public StiFormatService TextFormat { get; set; } = new StiGeneralFormatService();
+
+        [StiSerializable]
+        [Browsable(false)]
+        public Stimulsoft.Base.Drawing.StiHorAlignment HorAlignment { get; set; } = Stimulsoft.Base.Drawing.StiHorAlignment.Right;
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public StiTableColumnSize Size { get; set; } = new StiTableColumnSize();
+
+        [StiSerializable]
+        [Browsable(false)]
+        public StiTableColumnVisibility Visibility { get; set; } = StiTableColumnVisibility.True;
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string VisibilityExpression { get; set; }
+
+        /// <summary>
+        /// Whether the summary aggregates the values of its rows or computes its expression over measures already aggregated.
+        /// </summary>
+        [StiSerializable]
+        [Browsable(false)]
+        public StiSummaryCalculationMode SummaryCalculationMode { get; set; } = StiSummaryCalculationMode.Values;
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public IStiDashboardInteraction DashboardInteraction { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public bool ShowHyperlink { get; set; }
+
+        [StiSerializable]
+        [Browsable(false)]
+        public string HyperlinkPattern { get; set; }
         #endregion
 
         #region Constructors

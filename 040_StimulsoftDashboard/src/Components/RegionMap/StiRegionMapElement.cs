@@ -1,12 +1,14 @@
 using System.ComponentModel;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Dashboard.Components.RegionMap
 {
     /// <summary>
     /// The region map element.
     /// </summary>
+    [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiRegionMapElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + Stimulsoft.Report.StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiRegionMapElement : StiElement, IStiRegionMapElement
     {
         #region IStiDashboardElementStyle
@@ -44,5 +46,13 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         [Browsable(false)]
         public string MapIdent { get; set; } = string.Empty;
         #endregion
+
+        /// <summary>
+        /// Where the values of the map's regions come from: entered by hand or bound data columns.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(Stimulsoft.Report.Maps.StiMapSource.Manual)]
+        [Browsable(false)]
+        public Stimulsoft.Report.Maps.StiMapSource DataFrom { get; set; } = Stimulsoft.Report.Maps.StiMapSource.Manual;
     }
 }

@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.CrossTab
         /// Gives a field the look of the fields of the cross-tab: the colors of the cross-tab style or the text
         /// style that the cross-tab names, else a gray frame around its text (a header field also in bold when it is new).
         /// </summary>
-        public void ApplyFieldStyle(StiCrossField field, bool isNew)
+        public void ApplyFieldStyle(StiCrossField field, bool isNew = true)
         {
             var style = Report?.Styles[CrossTabStyle];
             if (style is StiStyle || style is StiCrossTabStyle)

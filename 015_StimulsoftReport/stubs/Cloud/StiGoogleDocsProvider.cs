@@ -9,6 +9,12 @@ namespace Stimulsoft.Cloud.GoogleDocs
     {
         public bool IsLogged { get; private set; }
 
+        public string StatusString => "Not signed in";
+
+#pragma warning disable CS0067 // nothing is ever done, so no progress is told
+        public event System.EventHandler Progress;
+#pragma warning restore CS0067
+
         public void Login(string login, string password)
         {
             IsLogged = false;
@@ -18,6 +24,10 @@ namespace Stimulsoft.Cloud.GoogleDocs
         {
             IsLogged = false;
         }
+
+        public List<StiDocumentEntry> GetDocs() => throw NotSignedIn();
+
+        public void Rename(StiDocumentEntry entry, string title) => throw NotSignedIn();
 
         public List<string> GetDocsForSilverlight() => throw NotSignedIn();
 

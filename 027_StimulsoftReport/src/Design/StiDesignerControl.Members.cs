@@ -179,6 +179,18 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         [Browsable(false)]
         public string ReportKey { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Google Docs document the report was last opened from or saved to (the cloud dialog's entry).
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Cloud.GoogleDocs.StiDocumentEntry GoogleDocsEntry { get; set; }
+
+        /// <summary>
+        /// Gets or sets the kind of toolbox last built (None makes the next build of the toolbox run).
+        /// </summary>
+        [Browsable(false)]
+        public StiToolboxType ToolboxType { get; set; }
         #endregion
 
         #region Properties.States

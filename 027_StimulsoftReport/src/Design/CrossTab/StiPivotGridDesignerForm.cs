@@ -442,9 +442,9 @@ namespace Stimulsoft.Report.Design.CrossTab
         {
             var formSize = Size;
             var displayRect = StiConvert.RectangleToScreen(this.DesignerControl, this.CrossTab.GetDisplayRectangle());
-            displayRect = this.DesignerControl.PageView.GetCurrentPageView().view.RectangleToScreen(displayRect);
+            displayRect = this.DesignerControl.PageView.GetCurrentPageView().View.RectangleToScreen(displayRect);
             var pageRect = StiConvert.RectangleToScreen(this.DesignerControl, this.CrossTab.Page.GetDisplayRectangle());
-            pageRect = this.DesignerControl.PageView.GetCurrentPageView().view.RectangleToScreen(pageRect);
+            pageRect = this.DesignerControl.PageView.GetCurrentPageView().View.RectangleToScreen(pageRect);
 
             var buttonNeedSpase = displayRect.Right + StiInplaceEditor.ButtonMargin + StiInplaceEditor.ButtonSize;
             var isGoodOnLeftSide = buttonNeedSpase > pageRect.Width;
@@ -1161,7 +1161,7 @@ namespace Stimulsoft.Report.Design.CrossTab
         private void OnButtonSummaryDirectionClick(object sender, EventArgs e)
         {
             CrossTab.SummaryDirection = CrossTab.SummaryDirection == StiSummaryDirection.LeftToRight
-                ? StiSummaryDirection.TopToBottom
+                ? StiSummaryDirection.UpToDown
                 : StiSummaryDirection.LeftToRight;
             // UpdateFormSize runs after the rebuild so the button image reflects the new
             // direction.
@@ -1455,7 +1455,7 @@ namespace Stimulsoft.Report.Design.CrossTab
             this.listBoxSummary.Editor = this;
 
             this.CrossTab.SummaryDirection = this.CrossTab.SummaryDirection == StiSummaryDirection.LeftToRight
-                ? StiSummaryDirection.TopToBottom
+                ? StiSummaryDirection.UpToDown
                 : StiSummaryDirection.LeftToRight;
 
             // Build runs before AttachEvents, so filling the lists does not trigger this form's

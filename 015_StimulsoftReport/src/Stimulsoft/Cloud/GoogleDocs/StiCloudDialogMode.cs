@@ -1,0 +1,13 @@
+namespace Stimulsoft.Cloud.GoogleDocs
+{
+    /// <summary>
+    /// What the cloud dialog is opened for: to open or save a report template or a rendered document.
+    /// </summary>
+    public enum StiCloudDialogMode
+    {
+        OpenReport,
+        OpenDocument,
+        SaveReport,
+        SaveDocument
+    }
+}

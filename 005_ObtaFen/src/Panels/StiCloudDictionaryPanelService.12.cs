@@ -8,7 +8,7 @@ namespace ObtaFen.Panels
     /// Dictionary panel whose parameters hold no state of their own; every property reads and
     /// writes the designer-wide options, so a change here affects every designer in the process.
     /// </summary>
-    public sealed class StiCloudDictionaryPanelService : StiCloudPanelService
+    public sealed partial class StiCloudDictionaryPanelService : StiCloudPanelService
     {
         #region Properties
 

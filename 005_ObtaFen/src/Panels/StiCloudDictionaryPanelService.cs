@@ -37,38 +37,6 @@ namespace ObtaFen.Panels
         private TreeViewItem selectedNode;
         #endregion
 
-        #region Properties.Duplicate
-        public bool ShowDuplicateForVariable { get; set; }
-
-        public bool ShowDuplicateForDataSource { get; set; }
-
-        public bool ShowDuplicateForDataRelation { get; set; }
-
-        public bool ShowDuplicateForDataConnection { get; set; }
-
-        public bool ShowDuplicateForResource { get; set; }
-        #endregion
-
-        #region Properties.Properties
-        public bool ShowPropertiesForVariable { get; set; }
-
-        public bool ShowPropertiesForDataSource { get; set; }
-
-        public bool ShowPropertiesForBusinessObject { get; set; }
-
-        public bool ShowPropertiesForDataColumn { get; set; }
-
-        public bool ShowPropertiesForDataRelation { get; set; }
-
-        public bool ShowPropertiesForDataParameter { get; set; }
-
-        public bool ShowPropertiesForDataConnection { get; set; }
-        #endregion
-
-        #region Properties.ConnectionNewMenuItem
-        public bool ShowConnectionNewMenuItem { get; set; }
-        #endregion
-
         #region Methods
         internal void DictionaryCheck()
         {

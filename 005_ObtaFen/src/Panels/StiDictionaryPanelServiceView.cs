@@ -11,7 +11,7 @@ namespace ObtaFen.Panels;
 public partial class StiDictionaryPanelServiceView : UserControl
 {
     #region Fields
-    private StiDictionaryPanelService service;
+    private StiCloudDictionaryPanelService service;
     #endregion
 
     #region Methods
@@ -20,7 +20,7 @@ public partial class StiDictionaryPanelServiceView : UserControl
     /// handlers that all forward to this.service. Scaling runs last so that the named elements
     /// exist when their images are set.
     /// </summary>
-    public StiDictionaryPanelServiceView(StiDictionaryPanelService service)
+    public StiDictionaryPanelServiceView(StiCloudDictionaryPanelService service)
     {
         this.service = service;
         this.InitializeComponent();

@@ -12,7 +12,6 @@ namespace ObtaFen.Ribbon
     /// <summary>
     /// Interaction logic for StiRibbonMenuControl.xaml
     /// </summary>
-    [DesignTimeVisible(false)]
     public sealed partial class StiRibbonMenuControl : UserControl
     {
         #region Methods

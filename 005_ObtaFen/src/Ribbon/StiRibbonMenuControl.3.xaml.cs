@@ -23,7 +23,6 @@ namespace ObtaFen.Ribbon
     /// <summary>
     /// Represents a ribbon bar.
     /// </summary>
-    [DesignTimeVisible(false)]
     public sealed partial class StiRibbonMenuControl : UserControl
     {
         #region Layout
@@ -449,36 +448,6 @@ namespace ObtaFen.Ribbon
         }
         #endregion
 
-        #region Methods.Toolbar
-        /// <summary>
-        /// Tab handlers only forward to the matching component-level method of the same name, with
-        /// no arguments.
-        /// </summary>
-        public void TabDesign_Checked(object sender, EventArgs e)
-        {
-            TabDesignComponent_Checked();
-        }
-
-        public void TabDesignInsert_Checked(object sender, EventArgs e)
-        {
-            TabInsertComponent_Checked();
-        }
-
-        public void TabDesignReport_Checked(object sender, EventArgs e)
-        {
-            TabDesignReport_Checked();
-        }
-
-        private void TabDesignLayout_Checked(object sender, EventArgs e)
-        {
-            TabDesignLayout_Checked();
-        }
-
-        public void TabDesignPage_Checked(object sender, EventArgs e)
-        {
-            TabDesignPage_Checked();
-        }
-        #endregion
 
         #region Methods.Controls 
 

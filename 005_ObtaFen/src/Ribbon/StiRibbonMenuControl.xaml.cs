@@ -26,7 +26,6 @@ using System.Windows.Markup;
 namespace ObtaFen.Ribbon
 {
     #region Class StiRibbonMenuControl
-    [DesignTimeVisible(false)]
     public sealed partial class StiRibbonMenuControl : UserControl
     {
         internal void CheckState()

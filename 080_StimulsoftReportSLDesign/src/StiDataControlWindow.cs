@@ -66,7 +66,7 @@ namespace Stimulsoft.Report.SLDesign
         {
             StiTreeViewItem root = new StiTreeViewItem()
             {
-                Header = StiHeaderHelper.GetNodeContent(StiLocalization.Get("Database", "Connection"), Base.StiDictionaryImageId.Connection)
+                Header = StiHeaderHelper.GetNodeContent(StiLocalization.Get("Database", "Connection"), StiDictionaryImageId.Connection)
             };
 
             // Only database names are listed, one level deep, in the dictionary's order; an empty
@@ -75,7 +75,7 @@ namespace Stimulsoft.Report.SLDesign
             {
                 StiTreeViewItem dataItemNode = new StiTreeViewItem()
                 {
-                    Header = StiHeaderHelper.GetNodeContent(database.Name, Base.StiDictionaryImageId.Database)
+                    Header = StiHeaderHelper.GetNodeContent(database.Name, StiDictionaryImageId.Database)
                 };
 
                 root.Items.Add(dataItemNode);

@@ -51,6 +51,16 @@ namespace Stimulsoft.Report.SLDesign.Helpers
 
             return stackPanel;
         }
+
+        /// <summary>
+        /// The text of a tree row whose header GetNodeContent made (its last part, the text); empty for other rows.
+        /// </summary>
+        public static string GetTextFromNode(this object node)
+        {
+            var panel = (node as HeaderedItemsControl)?.Header as StackPanel;
+            if (panel == null || panel.Children.Count == 0) return string.Empty;
+            return (panel.Children[panel.Children.Count - 1] as TextBlock)?.Text ?? string.Empty;
+        }
         #endregion
     }
 }

@@ -12,6 +12,34 @@ namespace Stimulsoft.Controls.SL
         /// </summary>
         public new event StiTreeViewDoubleClickEventHandlers MouseDoubleClick;
 
+        /// <summary>
+        /// The selected item; setting an item of the tree selects it.
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value is TreeViewItem item) item.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Opens every item of the tree.
+        /// </summary>
+        public void ExpandAll()
+        {
+            foreach (var item in Items)
+                if (item is TreeViewItem treeItem) Expand(treeItem);
+        }
+
+        private static void Expand(TreeViewItem item)
+        {
+            item.IsExpanded = true;
+            foreach (var child in item.Items)
+                if (child is TreeViewItem childItem) Expand(childItem);
+        }
+
         protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
         {
             base.OnMouseDoubleClick(e);

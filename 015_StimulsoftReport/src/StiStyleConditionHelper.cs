@@ -54,6 +54,15 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Returns whether the component meets each part of the condition that its type names.
         /// </summary>
+        /// <summary>
+        /// Returns whether the style applies to the component: one of its conditions matches it.
+        /// </summary>
+        public static bool IsAllowStyle(StiComponent component, StiBaseStyle style)
+        {
+            return style?.Conditions != null && style.Conditions.Count > 0 &&
+                   style.Conditions.Cast<StiStyleCondition>().Any(c => IsMatch(c, component));
+        }
+
         public static bool IsMatch(StiStyleCondition condition, StiComponent component)
         {
             if ((condition.Type & StiStyleConditionType.ComponentType) != 0 &&

@@ -43,6 +43,22 @@ namespace Stimulsoft.Base
         }
 
         /// <summary>
+        /// Returns the family of the font name in its regular style (see the overload with a style).
+        /// </summary>
+        public static FontFamily GetFontFamily(string fontName, bool onlyCustomFonts)
+        {
+            return GetFontFamily(fontName, FontStyle.Regular, onlyCustomFonts);
+        }
+
+        /// <summary>
+        /// Creates a font of the name (a custom family first, then the installed one), the size and the style.
+        /// </summary>
+        public static Font CreateFont(string fontName, float size, FontStyle style)
+        {
+            return new Font(GetFontFamily(fontName, style, false), size, style);
+        }
+
+        /// <summary>
         /// Returns the family of the font name, a custom family first, then the installed one; null for a name that
         /// is neither.
         /// </summary>

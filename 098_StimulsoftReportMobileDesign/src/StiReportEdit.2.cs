@@ -85,7 +85,7 @@ namespace Stimulsoft.Report.MobileDesign
             callbackResult["compPositions"] = componentPositions;
         }
 
-        private static Hashtable GetIconSetItemObject(StiIconSetItem iconSetItem)
+        internal static Hashtable GetIconSetItemObject(StiIconSetItem iconSetItem)
         {
             if (iconSetItem == null) return null;
 
@@ -98,7 +98,7 @@ namespace Stimulsoft.Report.MobileDesign
             };
         }
 
-        private static StiIconSetItem GetIconSetItemFromObject(object iconSetItemObject)
+        internal static StiIconSetItem GetIconSetItemFromObject(object iconSetItemObject)
         {
             if (iconSetItemObject == null) return null;
 
@@ -490,7 +490,7 @@ namespace Stimulsoft.Report.MobileDesign
             return shape;
         }
 
-        private static void ApplyStyleCollection(StiComponent comp, StiStylesCollection stylesCollection)
+        internal static void ApplyStyleCollection(StiComponent comp, StiStylesCollection stylesCollection)
         {
             // Pages never take a component style from the collection.
             if (comp is StiPage) return;
@@ -505,12 +505,12 @@ namespace Stimulsoft.Report.MobileDesign
                         var isEven = false;
                         foreach (StiStyleCondition condition in style.Conditions)
                         {
-                            if ((condition.Placement & StiStylePlacement.DataOddStyle) > 0)
+                            if ((condition.Placement & StiStyleComponentPlacement.OddStyle) > 0)
                             {
                                 isOdd = true;
                                 break;
                             }
-                            if ((condition.Placement & StiStylePlacement.DataEvenStyle) > 0)
+                            if ((condition.Placement & StiStyleComponentPlacement.EvenStyle) > 0)
                             {
                                 isEven = true;
                                 break;

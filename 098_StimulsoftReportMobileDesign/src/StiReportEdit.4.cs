@@ -161,7 +161,7 @@ namespace Stimulsoft.Report.MobileDesign
                 map["value1"] = filter.Value1.ToString();
                 map["value2"] = filter.Value2.ToString();
 
-                string expValue = ((StiFilter)filter).Expression.Value;
+                string expValue = ((StiFilter)filter).Expression;
                 // Braces are removed only when both ends have them. Example: "{Total > 5}" becomes
                 // "Total > 5", while "{Total" is kept unchanged.
                 if (!string.IsNullOrEmpty(expValue) && expValue.StartsWith("{") && expValue.EndsWith("}"))
@@ -362,7 +362,7 @@ namespace Stimulsoft.Report.MobileDesign
 
                 // Uses the same brace stripping as GetFiltersObject, so both paths send
                 // expressions in the same form.
-                string expValue = condition.Expression.Value;
+                string expValue = condition.Expression;
                 if (!string.IsNullOrEmpty(expValue) && expValue.StartsWith("{") && expValue.EndsWith("}"))
                 {
                     expValue = expValue.Substring(1, expValue.Length - 2);

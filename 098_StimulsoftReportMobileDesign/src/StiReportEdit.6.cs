@@ -502,7 +502,7 @@ namespace Stimulsoft.Report.MobileDesign
             filter.Value2 = (string)filterObject["value2"];
             // A non-empty expression is wrapped in braces, so "x > 0" is stored as "{x > 0}". An
             // empty expression stays empty.
-            filter.Expression.Value = ((string)filterObject["expression"] != string.Empty) ? "{" + (string)filterObject["expression"] + "}" : string.Empty;
+            filter.Expression = ((string)filterObject["expression"] != string.Empty) ? "{" + (string)filterObject["expression"] + "}" : string.Empty;
 
             return filter;
         }

@@ -189,7 +189,7 @@ namespace Stimulsoft.Report.MobileDesign
         {
             var condition = new StiDataBarCondition(
                 (string)conditionObject["Column"],
-                (StiBrushType)Enum.Parse(typeof(StiBrushType), (string)conditionObject["BrushType"]),
+                (Components.StiBrushType)Enum.Parse(typeof(Components.StiBrushType), (string)conditionObject["BrushType"]),
                 StrToColor((string)conditionObject["PositiveColor"]),
                 StrToColor((string)conditionObject["NegativeColor"]),
                 (bool)conditionObject["ShowBorder"],

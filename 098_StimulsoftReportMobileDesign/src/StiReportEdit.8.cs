@@ -73,7 +73,7 @@ namespace Stimulsoft.Report.MobileDesign
                 if (table != null)
                 {                    
                     table.DistributeRows();
-                    callbackResult["cells"] = StiTableHelper.GetTableCellsProperties(component as StiTable, zoom);
+                    callbackResult["cells"] = GetTableCells(component as StiTable, zoom);
                 }
                 #endregion
             }

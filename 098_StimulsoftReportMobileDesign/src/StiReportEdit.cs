@@ -360,6 +360,8 @@ namespace Stimulsoft.Report.MobileDesign {
 
         public static void AddComponentToPage(StiComponent component, StiPage currentPage) {
             currentPage.Components.Add(component);
+            if (string.IsNullOrEmpty(component.Name))
+                component.Name = StiNameCreation.CreateName(currentPage.Report, StiNameCreation.GenerateName(component));
             component.Select();
         }
 
@@ -457,7 +459,7 @@ namespace Stimulsoft.Report.MobileDesign {
             return props;
         }
 
-        private static Hashtable GetPageIndexes(StiReport report) {
+        internal static Hashtable GetPageIndexes(StiReport report) {
             var props = new Hashtable();
             for (int index = 0; index < report.Pages.Count; index++) {
                 // Maps each page name to its zero-based index, given as text.

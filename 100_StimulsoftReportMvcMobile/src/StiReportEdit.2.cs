@@ -170,7 +170,7 @@ namespace Stimulsoft.Report.MvcMobile
                 filterObject["condition"] = filter.Condition.ToString();
                 filterObject["value1"] = filter.Value1.ToString();
                 filterObject["value2"] = filter.Value2.ToString();
-                filterObject["expression"] = filter.Expression.Value;
+                filterObject["expression"] = filter.Expression;
             }
             return filtersArray;
         }
@@ -362,7 +362,7 @@ namespace Stimulsoft.Report.MvcMobile
                 filterObject["condition"] = condition.Condition.ToString();
                 filterObject["value1"] = condition.Value1.ToString();
                 filterObject["value2"] = condition.Value2.ToString();
-                filterObject["expression"] = condition.Expression.Value;
+                filterObject["expression"] = condition.Expression;
 
                 conditionObject["Filters"] = StiEncodingHelper.Encode(JSON.Encode(filtersArray));
             }

@@ -511,7 +511,7 @@ namespace Stimulsoft.Report.MvcMobile
 
                 Value2 = (string)filterObject["value2"],
 
-                Expression = { Value = (string)filterObject["expression"] }
+                Expression = (string)filterObject["expression"]
             };
         }
 
@@ -688,7 +688,7 @@ namespace Stimulsoft.Report.MvcMobile
         {
             return new StiDataBarCondition(
                     (string)conditionObject["Column"],
-                    (StiBrushType)Enum.Parse(typeof(StiBrushType), (string)conditionObject["BrushType"]),
+                    (Components.StiBrushType)Enum.Parse(typeof(Components.StiBrushType), (string)conditionObject["BrushType"]),
                     StrToColor((string)conditionObject["PositiveColor"]),
                     StrToColor((string)conditionObject["NegativeColor"]),
                     (bool)conditionObject["ShowBorder"],

@@ -269,8 +269,8 @@ namespace Stimulsoft.Report.MvcMobile
                     if (param["additionalParams"] != null)
                     {
                         var additionalParams = (Hashtable)param["additionalParams"];
-                        ((component as StiTable).RowCount = Convert.ToInt32(additionalParams["rowCount"]));
-                        ((component as StiTable).ColumnCount = Convert.ToInt32(additionalParams["columnCount"]));
+                        (component as StiTable).RowCount = Convert.ToInt32(additionalParams["rowCount"]);
+                        (component as StiTable).ColumnCount = Convert.ToInt32(additionalParams["columnCount"]);
                     };
 
                     break;
@@ -414,7 +414,7 @@ namespace Stimulsoft.Report.MvcMobile
                 if ((string)param["command"] == "ResizeComponent" && component is StiTable)
                 {
                     (component as StiTable).DistributeRows();
-                    callbackResult["cells"] = StiTableHelper.GetTableCellsProperties(component as StiTable, zoom);
+                    callbackResult["cells"] = GetTableCells(component as StiTable, zoom);
                 }
             }
 

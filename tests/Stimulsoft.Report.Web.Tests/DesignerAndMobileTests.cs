@@ -121,5 +121,29 @@ namespace Stimulsoft.Report.Web.Tests
                 "stimulsoft_report=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(changed))));
             Assert.Contains("Orders by {Customer}", saved.Text);
         }
+
+        [Fact]
+        public void TheMobileDesignerAddsAComponentThatTheSavedTemplateHolds()
+        {
+            var page = WebHost.Instance.Request("mobiledesigner.axd", "", null);
+            var key = Regex.Match(page.Text, "stimulsoft_key=([0-9a-f]+)").Groups[1].Value;
+            var query = $"stimulsoft_mobiledesigner=mobiledesigner&stimulsoft_key={key}&stimulsoft_action=";
+            WebHost.Instance.Request("mobiledesigner.axd", query + "OpenReport", null);
+
+            // The report as the client reads it: its pages with their components.
+            var reportObject = JObject.Parse((string)JObject.Parse(WebHost.Instance.Request("mobiledesigner.axd", query + "GetReportObject", null).Text)["reportObject"]);
+            var pageName = (string)reportObject["pages"][0]["name"];
+            Assert.Contains(reportObject["pages"][0]["components"], c => (string)c["name"] == "Title");
+
+            var param = "{\"pageName\":\"" + pageName + "\",\"typeComponent\":\"StiText\",\"componentRect\":\"20!300!100!20\",\"zoom\":\"1\"}";
+            var created = JObject.Parse(WebHost.Instance.Request("mobiledesigner.axd", query + "CreateComponent",
+                "stimulsoft_parameters=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.UTF8.GetBytes(param)))).Text);
+            Assert.Equal("StiText", (string)created["typeComponent"]);
+            Assert.Equal(pageName, (string)created["parentName"]);
+
+            var saved = WebHost.Instance.Request("mobiledesigner.axd", query + "SaveReport", null);
+            Assert.StartsWith("Text", (string)created["name"]);
+            Assert.Contains((string)created["name"], saved.Text);
+        }
     }
 }

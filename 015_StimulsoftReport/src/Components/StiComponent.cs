@@ -927,6 +927,14 @@ namespace Stimulsoft.Report.Components
             }
         }
 
+        /// <summary>
+        /// Returns the container which holds the component (its parent).
+        /// </summary>
+        public StiContainer GetContainer()
+        {
+            return Parent;
+        }
+
         private StiPage page;
         /// <summary>
         /// Gets or sets the page on which the component is placed.

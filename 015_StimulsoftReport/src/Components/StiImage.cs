@@ -182,6 +182,14 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// Removes the image of the component.
+        /// </summary>
+        public virtual void ResetImage()
+        {
+            this.Image = null;
+        }
+
+        /// <summary>
         /// Sets the image of the component.
         /// </summary>
         public virtual void PutImage(Image image)

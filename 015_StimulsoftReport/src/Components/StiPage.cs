@@ -583,6 +583,14 @@ namespace Stimulsoft.Report.Components
         public bool TitleBeforeHeader { get; set; }
 
         /// <summary>
+        /// Gets or sets the number of the page before which printing stops (0: all pages are printed).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        [StiCategory("PageAdditional")]
+        public int StopBeforePrint { get; set; }
+
+        /// <summary>
         /// Gets or sets the page's icon (the bytes of an image file) shown on its tab, which the designers edit in its own row.
         /// </summary>
         [StiSerializable]

@@ -59,6 +59,13 @@ namespace Stimulsoft.Report.Components
         public bool UpperMarks { get; set; }
 
         /// <summary>
+        /// Gets or sets a value which indicates whether the code keeps the proportions of its digits.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Ratio { get; set; } = true;
+
+        /// <summary>
         /// Gets or sets the calculated code of the rendered report.
         /// </summary>
         [Browsable(false)]

@@ -129,6 +129,68 @@ namespace Stimulsoft.Report.CrossTab
         [DefaultValue(StiFilterMode.And)]
         public StiFilterMode FilterMode { get; set; } = StiFilterMode.And;
 
+        /// <summary>
+        /// Gets or sets a value which indicates whether the filters are applied.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool FilterOn { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets what applies the filters: the report engine or the query of the data source.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiFilterEngine.ReportEngine)]
+        public StiFilterEngine FilterEngine { get; set; } = StiFilterEngine.ReportEngine;
+
+        /// <summary>
+        /// Gets the relation that DataRelationName names, or null.
+        /// </summary>
+        [Browsable(false)]
+        public StiDataRelation DataRelation => string.IsNullOrEmpty(DataRelationName) ? null : Report?.Dictionary?.Relations[DataRelationName];
+
+        /// <summary>
+        /// Gets or sets the text of the cells that have no value.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        public string EmptyValue { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the cross-tab is printed when its data source is empty.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool PrintIfEmpty { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the cross-tab is laid out from right to left.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool RightToLeft { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the columns that do not fit the width are wrapped below.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Wrap { get; set; }
+
+        /// <summary>
+        /// Gets or sets the gap between the wrapped parts of the cross-tab.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0d)]
+        public double WrapGap { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value which indicates whether the title of the cross-tab is printed on all pages.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool PrintTitleOnAllPages { get; set; } = true;
+
         public override StiComponentId ComponentId => StiComponentId.StiCrossTab;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiCrossTab");

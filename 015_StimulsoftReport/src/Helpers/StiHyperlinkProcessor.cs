@@ -22,6 +22,8 @@ namespace Stimulsoft.Report.Helpers
         public const string FileIdent = "file://";
 
         public const string DataColumnIdent = "datacolumn://";
+
+        public const string ServerIdent = "server://";
         #endregion
 
         #region Methods.Names
@@ -38,6 +40,10 @@ namespace Stimulsoft.Report.Helpers
         public static bool IsVariableHyperlink(string hyperlink) => IsHyperlink(hyperlink, VariableIdent);
 
         public static bool IsFileHyperlink(string hyperlink) => IsHyperlink(hyperlink, FileIdent);
+
+        public static bool IsServerHyperlink(string hyperlink) => IsHyperlink(hyperlink, ServerIdent);
+
+        public static string GetServerNameFromHyperlink(string hyperlink) => GetName(hyperlink, ServerIdent);
 
         public static string GetResourceNameFromHyperlink(string hyperlink) => GetName(hyperlink, ResourceIdent);
 

@@ -87,6 +87,14 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
+        /// Returns the components of the group.
+        /// </summary>
+        public StiComponentsCollection GetComponents()
+        {
+            return Components;
+        }
+
+        /// <summary>
         /// Puts the components of the group on the page, selected and with names not yet taken in its report.
         /// </summary>
         public void InsertIntoPage(StiPage page)

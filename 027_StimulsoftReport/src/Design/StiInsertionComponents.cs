@@ -33,8 +33,16 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public static void InsertGroups(StiDesignerControl designer, StiGroup group, bool alignToGrid)
         {
+            InsertGroups(designer.Report.GetCurrentPage(), group);
+            Insert(designer, alignToGrid);
+        }
+
+        /// <summary>
+        /// Puts the group on the page (the components that the page type can hold, as the page's own).
+        /// </summary>
+        public static void InsertGroups(StiPage page, StiGroup group)
+        {
             var components = group.Components.ToList();
-            var page = designer.Report.GetCurrentPage();
             components = StiComponentsByPageTypeFiltrator.Filter(page, components);
 
             foreach (StiComponent component in components)
@@ -58,7 +66,6 @@ namespace Stimulsoft.Report.Design
             }
 
             group.InsertIntoPage(page);
-            Insert(designer, alignToGrid);
         }
 
         public static void InsertComponents(StiDesignerControl designer, StiComponentsCollection comps)

@@ -181,6 +181,14 @@ namespace Stimulsoft.Base.Drawing
         }
 
         /// <summary>
+        /// Returns the rectangle aligned to the grid of the size.
+        /// </summary>
+        public RectangleD AlignToGrid(double gridSize)
+        {
+            return AlignToGrid(gridSize, true);
+        }
+
+        /// <summary>
         /// Returns the rectangle with its location and size rounded to the grid when aligning is on.
         /// </summary>
         public RectangleD AlignToGrid(double gridSize, bool aligningToGrid)

@@ -22,6 +22,26 @@ namespace Stimulsoft.Base.Drawing
             }
         }
 
+        /// <summary>
+        /// Draws the metafile of the bytes on a transparent image of the size and returns it as PNG bytes.
+        /// </summary>
+        public static byte[] MetafileToPngBytes(byte[] bytes, int width, int height)
+        {
+            if (bytes == null)
+                return null;
+
+            using (var metafile = new Metafile(new MemoryStream(bytes)))
+            using (var bitmap = new System.Drawing.Bitmap(width, height))
+            using (var stream = new MemoryStream())
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    g.DrawImage(metafile, 0, 0, width, height);
+
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
         public static Metafile StringToMetafile(string str)
         {
             if (string.IsNullOrEmpty(str))

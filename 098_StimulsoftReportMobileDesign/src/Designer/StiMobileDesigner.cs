@@ -14,7 +14,8 @@ namespace Stimulsoft.Report.MobileDesign
     /// ("stimulsoft_mobiledesigner" = its ClientID, "stimulsoft_action", the key of the edited report "stimulsoft_key"):
     /// OpenReport (the template to edit: the GetReport event gives it, or the report set to the control; the answer is
     /// the template), SaveReport (the template that the client sends as "stimulsoft_report", Base64 of its text; the
-    /// SaveReport event stores it; the answer is the saved template). The edited report is kept in the server's cache
+    /// SaveReport event stores it; the answer is the saved template), and the editing commands of the report editing
+    /// (AddPage, CreateComponent, ChangeRectComponent…: see RunEditCommand). The edited report is kept in the server's cache
     /// under its key (ReportGuid), with its undo steps (UndoArray), the designer's clipboard and the copied component.
     /// Its pictures are served by the designer itself ("stimulsoft_resource": blank placeholders, as no part holds them).
     /// </summary>
@@ -167,7 +168,55 @@ namespace Stimulsoft.Report.MobileDesign
                             "text/xml", false, null, false);
                         break;
                     }
+
+                default:
+                    RunEditCommand(request.Params["stimulsoft_action"], request.Params["stimulsoft_parameters"]);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// Runs an editing command of the report editing (StiReportEdit) on the edited report: the command's values come as
+        /// "stimulsoft_parameters" (Base64 of a JSON object), the answer is the command's result as JSON. An unknown command
+        /// or no edited report gives no answer (the page).
+        /// </summary>
+        private void RunEditCommand(string action, string parameters)
+        {
+            var report = Report;
+            if (report == null || string.IsNullOrEmpty(action)) return;
+
+            var param = (string.IsNullOrEmpty(parameters) ? null : JSON.Decode(Encoding.UTF8.GetString(Convert.FromBase64String(parameters)))) as Hashtable ?? new Hashtable();
+            var callbackResult = new Hashtable { ["command"] = action };
+            report.Info.ForceDesigningMode = true;
+
+            switch (action)
+            {
+                case "GetReportObject": callbackResult["reportObject"] = StiReportEdit.WriteReportInObject(report); break;
+                case "AddPage": StiReportEdit.AddPage(report, param, callbackResult); break;
+                case "RemovePage": StiReportEdit.RemovePage(report, param, callbackResult); break;
+                case "DuplicatePage": StiReportEdit.DuplicatePage(report, param, callbackResult); break;
+                case "PageMove": StiReportEdit.PageMove(report, param, callbackResult); break;
+                case "CreateComponent": StiReportEdit.CreateComponent(report, param, callbackResult); break;
+                case "RemoveComponent": StiReportEdit.RemoveComponent(report, param, callbackResult); break;
+                case "ChangeRectComponent": StiReportEdit.ChangeRectComponent(report, param, callbackResult); break;
+                case "RenameComponent": StiReportEdit.RenameComponent(report, param, callbackResult); break;
+                case "ReadAllPropertiesFromString": StiReportEdit.ReadAllPropertiesFromString(report, param, callbackResult); break;
+                case "SetReportProperties": StiReportEdit.SetReportProperties(report, param, callbackResult); break;
+                case "SetEventValue": StiReportEdit.SetEventValue(report, param, callbackResult); break;
+                case "ChangeSizeComponents": StiReportEdit.ChangeSizeComponents(report, param, callbackResult); break;
+                case "AlignToGridComponents": StiReportEdit.AlignToGridComponents(report, param, callbackResult); break;
+                case "ChangeArrangeComponents": StiReportEdit.ChangeArrangeComponents(report, param, callbackResult); break;
+                case "CreateTextComponentFromDictionary": StiReportEdit.CreateTextComponentFromDictionary(report, param, callbackResult); break;
+                case "CreateImageComponentFromDictionary": StiReportEdit.CreateImageComponentFromDictionary(report, param, callbackResult); break;
+                case "CreateDataComponentFromDictionary": StiReportEdit.CreateDataComponentFromDictionary(report, param, callbackResult); break;
+                case "SetToClipboard": StiReportEdit.SetToClipboard(this, report, param, callbackResult); break;
+                case "GetFromClipboard": StiReportEdit.GetFromClipboard(this, report, param, callbackResult); break;
+                case "CreateMovingCopyComponent": StiReportEdit.CreateMovingCopyComponent(this, report, param, callbackResult); break;
+                default: return;
+            }
+
+            Report = report;
+            StiReportResponse.ResponseString(JSON.Encode(callbackResult), "application/json", false, null, false);
         }
 
         protected override void CreateChildControls()

@@ -46,6 +46,100 @@ namespace Stimulsoft.Report.Components.Table
         [DefaultValue(true)]
         public bool DockableTable { get; set; } = true;
 
+        /// <summary>
+        /// Gets or sets how the table fits its width: not at all, to the page or to its own width.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiTableAutoWidth.None)]
+        public StiTableAutoWidth AutoWidth { get; set; } = StiTableAutoWidth.None;
+
+        /// <summary>
+        /// Gets or sets which columns change their width when the table fits its width.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiTableAutoWidthType.None)]
+        public StiTableAutoWidthType AutoWidthType { get; set; } = StiTableAutoWidthType.None;
+
+        /// <summary>Gets or sets on which pages the header rows print.</summary>
+        [StiSerializable]
+        [DefaultValue(StiPrintOnType.AllPages)]
+        public StiPrintOnType HeaderPrintOn { get; set; } = StiPrintOnType.AllPages;
+
+        /// <summary>Gets or sets whether the header rows can grow.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool HeaderCanGrow { get; set; } = true;
+
+        /// <summary>Gets or sets whether the header rows can shrink.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool HeaderCanShrink { get; set; }
+
+        /// <summary>Gets or sets whether the header rows can break.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool HeaderCanBreak { get; set; }
+
+        /// <summary>Gets or sets whether the header rows print at the bottom of the page.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool HeaderPrintAtBottom { get; set; }
+
+        /// <summary>Gets or sets whether the header rows print when the data source is empty.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool HeaderPrintIfEmpty { get; set; } = true;
+
+        /// <summary>Gets or sets whether the header rows print on all pages.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool HeaderPrintOnAllPages { get; set; } = true;
+
+        /// <summary>Gets or sets whether the header rows print on even and odd pages.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool HeaderPrintOnEvenOddPages { get; set; }
+
+        /// <summary>Gets or sets on which pages the footer rows print.</summary>
+        [StiSerializable]
+        [DefaultValue(StiPrintOnType.AllPages)]
+        public StiPrintOnType FooterPrintOn { get; set; } = StiPrintOnType.AllPages;
+
+        /// <summary>Gets or sets whether the footer rows can grow.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool FooterCanGrow { get; set; } = true;
+
+        /// <summary>Gets or sets whether the footer rows can shrink.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FooterCanShrink { get; set; }
+
+        /// <summary>Gets or sets whether the footer rows can break.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FooterCanBreak { get; set; }
+
+        /// <summary>Gets or sets whether the footer rows print at the bottom of the page.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FooterPrintAtBottom { get; set; }
+
+        /// <summary>Gets or sets whether the footer rows print when the data source is empty.</summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool FooterPrintIfEmpty { get; set; } = true;
+
+        /// <summary>Gets or sets whether the footer rows print on all pages.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FooterPrintOnAllPages { get; set; }
+
+        /// <summary>Gets or sets whether the footer rows print on even and odd pages.</summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FooterPrintOnEvenOddPages { get; set; }
+
         private StiTableStyleFX tableStyleFX;
         /// <summary>
         /// Gets or sets the built-in style of the table; set, it gives the table's cells its colors.

@@ -36,6 +36,20 @@ namespace Stimulsoft.Report.Components.Table
         [Browsable(false)]
         public int Column { get; set; }
 
+        /// <summary>
+        /// Gets or sets a value which indicates whether the cell keeps its width when the table fits its width.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool FixedWidth { get; set; }
+
+        /// <summary>
+        /// Gets or sets how the cell is docked in its row.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiDockStyle.None)]
+        public StiDockStyle CellDockStyle { get; set; } = StiDockStyle.None;
+
         [StiSerializable]
         [DefaultValue(false)]
         public bool Join { get; set; }

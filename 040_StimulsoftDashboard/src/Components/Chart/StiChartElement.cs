@@ -151,12 +151,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// </summary>
         public StiSeries GetChartSeries()
         {
-            var type = Values.Count > 0 ? Values[0].SeriesType : StiChartSeriesType.ClusteredColumn;
-            var seriesType = typeof(StiSeries).Assembly.GetType($"Stimulsoft.Report.Chart.Sti{type}Series", false, true);
-
-            return seriesType != null && !seriesType.IsAbstract && typeof(StiSeries).IsAssignableFrom(seriesType)
-                ? (StiSeries)Activator.CreateInstance(seriesType)
-                : new StiClusteredColumnSeries();
+            return StiChartSeriesCreator.New(Values.Count > 0 ? Values[0].SeriesType : StiChartSeriesType.ClusteredColumn);
         }
         #endregion
     }

@@ -26,6 +26,16 @@ namespace Stimulsoft.Dashboard
         Target = Right,
         Center = NotBetween,
         WithFill = Between,
-        WithoutFill = None
+        WithoutFill = None,
+        // The names of the WPF number box slider's version: the fill left of the value, between the handles,
+        // right of the value (or of the second handle), outside the handles, and no fill.
+        LeftValue = Left,
+        RightValue = Between,
+        MinMax = Right,
+        MultiPart = NotBetween,
+        MiddleValues = None,
+        // The WPF date slider's names: from the left edge up to the handle, between the two handles.
+        LeftToRight = Left,
+        BetweenValues = Between
     }
 }

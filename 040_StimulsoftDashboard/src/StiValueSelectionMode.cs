@@ -7,6 +7,10 @@ namespace Stimulsoft.Dashboard
         Single,
 
         // Specifies the selection of a value range.
-        Range
+        Range,
+
+        // The names of the WPF number box slider's version.
+        Value = Single,
+        MinimumMaximum = Range
     }
 }

@@ -75,10 +75,13 @@ namespace Stimulsoft.Report.Components
 
         #region Methods
         /// <summary>
-        /// Returns the values of the data column over the rows that its data source walks now.
+        /// Returns the values of the data column over the rows that its data source walks now; a rendered sparkline
+        /// returns the values it keeps.
         /// </summary>
         public double[] FetchValues()
         {
+            if (Values != null) return Values;
+
             var parts = (ValueDataColumn ?? string.Empty).Split(new[] { '.' }, 2);
             var source = parts.Length == 2 ? GetDataSource() : null;
             if (source == null) return new double[0];

@@ -12,5 +12,7 @@ public enum StiDateSelectionMode
     AutoRange,
     /// <summary>Another version's names: one date set by the property (Single), a list of the dates of the data (AutoRange).</summary>
     Property = Single,
-    DateList = AutoRange
+    DateList = AutoRange,
+    /// <summary>The WPF painter's name of AutoRange.</summary>
+    AutomaticRange = AutoRange
 }

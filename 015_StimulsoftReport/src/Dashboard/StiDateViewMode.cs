@@ -9,5 +9,7 @@ public enum StiDateViewMode
     Slider = 2,
     /// <summary>Another version's names of the date picker: a button that drops the calendar down.</summary>
     Button = DatePicker,
-    Calendar = DatePicker
+    Calendar = DatePicker,
+    /// <summary>The WPF painter's name of the date picker.</summary>
+    Picker = DatePicker
 }

@@ -21,6 +21,8 @@ namespace Stimulsoft.Report.Dashboard
         Background,
 
         /// <summary>The name other versions give to Background.</summary>
-        Fill = Background
+        Fill = Background,
+        /// <summary>The name the WPF button painter gives to Background.</summary>
+        OnlyIcon = Background
     }
 }

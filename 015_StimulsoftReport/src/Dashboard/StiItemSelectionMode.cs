@@ -15,6 +15,9 @@ namespace Stimulsoft.Report.Dashboard
         /// <summary>The list box's name of Multiple.</summary>
         Multi = Multiple,
         /// <summary>The combo box editor's name of Single: one item is picked.</summary>
-        One = Single
+        One = Single,
+        /// <summary>The WPF tree view painter's names: one item picked (Common), items checked by their boxes (Checkbox).</summary>
+        Common = Single,
+        Checkbox = Multiple
     }
 }

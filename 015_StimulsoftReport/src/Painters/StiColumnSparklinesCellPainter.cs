@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Painters
     /// </summary>
     public static class StiColumnSparklinesCellPainter
     {
-        public static void Draw(StiContext context, RectangleD rect, object[] values, Color positiveColor, Color negativeColor)
+        public static void Draw(StiContext context, RectangleD rect, System.Collections.IEnumerable values, Color positiveColor, Color negativeColor)
         {
             var numbers = StiSparklinesCellPainterHelper.ToDecimals(values);
             if (numbers.Length == 0 || rect.Width <= 0 || rect.Height <= 0) return;

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.Painters
     /// </summary>
     public static class StiLineSparklinesCellPainter
     {
-        public static void Draw(StiContext context, RectangleD rect, object[] values, double zoom, Color color, bool isArea,
+        public static void Draw(StiContext context, RectangleD rect, System.Collections.IEnumerable values, double zoom, Color color, bool isArea,
             bool showFirstLastPoints, bool showHighLowPoints)
         {
             var numbers = StiSparklinesCellPainterHelper.ToDecimals(values);

@@ -8,9 +8,9 @@ namespace Stimulsoft.Report.Painters
     /// </summary>
     internal static class StiSparklinesCellPainterHelper
     {
-        internal static decimal[] ToDecimals(object[] values)
+        internal static decimal[] ToDecimals(System.Collections.IEnumerable values)
         {
-            return values?.Select(v => StiValueHelper.TryToDecimal(v)).ToArray() ?? new decimal[0];
+            return values?.Cast<object>().Select(v => StiValueHelper.TryToDecimal(v)).ToArray() ?? new decimal[0];
         }
     }
 }

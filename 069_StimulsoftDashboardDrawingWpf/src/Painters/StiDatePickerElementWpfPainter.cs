@@ -8,7 +8,6 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Components.DatePicker;
-using Stimulsoft.Dashboard.Components.DatePicker.Slider;
 using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Report;

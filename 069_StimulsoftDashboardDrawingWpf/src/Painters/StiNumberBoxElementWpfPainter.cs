@@ -1,12 +1,9 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Diagnostics;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Events;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Dashboard.Components.NumberBox;
-using Stimulsoft.Dashboard.Themes;
-using Stimulsoft.Dashboard.Visuals.Common;
 using Stimulsoft.Data;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;

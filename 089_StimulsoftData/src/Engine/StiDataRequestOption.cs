@@ -29,6 +29,8 @@ namespace Stimulsoft.Data.Engine
         /// <summary>The data of the element as its viewer shows it (its user sorts and filters), as AllData.</summary>
         Data = All,
         /// <summary>The data that the elements above filter (the user filters), without sorts.</summary>
-        TopDownFilteredWithoutDataFilters = UserFilters
+        TopDownFilteredWithoutDataFilters = UserFilters,
+        /// <summary>The data of the element as its control shows it (its user sorts and filters), as All.</summary>
+        Container = All
     }
 }

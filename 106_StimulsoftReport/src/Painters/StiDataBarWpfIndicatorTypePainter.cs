@@ -54,15 +54,15 @@ namespace Stimulsoft.Report.Painters
                 float widthOfBar = rectF.Width * Math.Abs(indicator.Value) / summOfMinimumAndMaximum;
 
                 StiDataBarDirection direction = indicator.Direction;
-                // AccordingToLocalization resolves to RightToLeft only for a StiText whose
+                // Default (the direction of the text) resolves to RighToLeft only for a StiText whose
                 // TextOptions requests it.
-                if (direction == StiDataBarDirection.AccordingToLocalization)
+                if (direction == StiDataBarDirection.Default)
                 {
                     if (component is StiText)
                     {
                         if (((StiText)component).TextOptions != null && ((StiText)component).TextOptions.RightToLeft)
                         {
-                            direction = StiDataBarDirection.RightToLeft;
+                            direction = StiDataBarDirection.RighToLeft;
                         }
                         else
                         {
@@ -110,7 +110,7 @@ namespace Stimulsoft.Report.Painters
 
                 if (rectF.Width > 0 && rectF.Height > 0)
                 {
-                    if (indicator.BrushType == StiBrushType.Gradient)
+                    if (indicator.BrushType == Components.StiBrushType.Gradient)
                     {
                         RectangleD rectNine = RectangleD.Empty;
                         if (direction == StiDataBarDirection.LeftToRight)

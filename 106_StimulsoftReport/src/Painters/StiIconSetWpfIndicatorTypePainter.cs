@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.Painters
             }
 
             StiIconSetIndicator indicator = text.Indicator as StiIconSetIndicator;
-            if (indicator != null && indicator.Icon != StiIconSetType.None)
+            if (indicator != null && indicator.Icon != StiIcon.None)
             {
                 BitmapSource source = StiWpfIconSetHelper.GetImageSource(indicator.Icon);
                 // The icon size follows zoom at every level, so at zoom 2 a 16x16 source becomes

@@ -54,10 +54,10 @@ namespace Stimulsoft.Report.Wpf
             if (assembly == null)
                 InitAssembly();
 
-            // Icons are embedded PNG resources in the report assembly and are named after the enum
-            // value. An unknown name yields a null stream, and the Bitmap constructor then fails.
+            // Icons are embedded PNG resources in the report assembly and are named after the enum value.
             var stream = assembly.GetManifestResourceStream(string.Format("Stimulsoft.Report.Components.Indicators.Images.{0}.png", icon.ToString()));
-            var imageReport = new System.Drawing.Bitmap(stream);
+            // No icon pictures ship: a missing one is a blank placeholder of the icon's size (16x16).
+            var imageReport = stream != null ? new System.Drawing.Bitmap(stream) : new System.Drawing.Bitmap(16, 16);
             return StiImageHelper.GetWpfBitmapImageFromImage(imageReport);
         }
 
@@ -67,7 +67,8 @@ namespace Stimulsoft.Report.Wpf
                 InitAssembly();
 
             var stream = assembly.GetManifestResourceStream(string.Format("Stimulsoft.Report.Components.Indicators.Images.{0}.png", name));
-            var imageReport = new System.Drawing.Bitmap(stream);
+            // No icon pictures ship: a missing one is a blank placeholder of the icon's size (16x16).
+            var imageReport = stream != null ? new System.Drawing.Bitmap(stream) : new System.Drawing.Bitmap(16, 16);
             return StiImageHelper.GetWpfBitmapImageFromImage(imageReport);
         }
 

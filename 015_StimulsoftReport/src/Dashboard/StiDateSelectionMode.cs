@@ -15,5 +15,7 @@ public enum StiDateSelectionMode
     DateList = AutoRange,
     /// <summary>Another version's names: one date (Single), a range of dates (Range).</summary>
     SingleDate = Single,
-    RangeContinuous = Range
+    RangeContinuous = Range,
+    /// <summary>The WPF painter's name of AutoRange.</summary>
+    AutomaticRange = AutoRange
 }

@@ -386,6 +386,26 @@ namespace Stimulsoft.Report.Tests
             }
         }
 
+        /// <summary>
+        /// The icon set of an icon set condition gives as many icons as its name counts (the designers' conditions editors
+        /// split 0..100 by that count), each a real icon; the full set offers every icon.
+        /// </summary>
+        [Fact]
+        public void IconSetsGiveTheIconsTheirNamesCount()
+        {
+            foreach (StiIconSet set in System.Enum.GetValues(typeof(StiIconSet)))
+            {
+                var icons = StiIconSetHelper.GetIconSet(set);
+                if (set == StiIconSet.None || set == StiIconSet.Full) continue;
+
+                Assert.Equal(set.ToString().Last() - '0', icons.Length);
+                Assert.DoesNotContain(StiIcon.None, icons);
+                Assert.Equal(icons.Length, icons.Distinct().Count());
+            }
+            Assert.Equal(System.Enum.GetValues(typeof(StiIcon)).Length, StiIconSetHelper.GetIconSet(StiIconSet.Full).Length);
+            Assert.Equal(new[] { StiIcon.ArrowUpGreen, StiIcon.ArrowRightYellow, StiIcon.ArrowDownRed }, StiIconSetHelper.GetIconSet(StiIconSet.ArrowsColored3));
+        }
+
         [Fact]
         public void IntelligentMailBarCodePaintsTheBarsOfTheSpecification()
         {

@@ -76,7 +76,7 @@ namespace Stimulsoft.Report.Dialogs
         {
             if (StiOptions.Configuration.IsWPF)
             {
-                var type = Type.GetType("Stimulsoft.Report.Wpf.StiWpfDialogsProvider, Stimulsoft.Report.Wpf", false);
+                var type = Type.GetType("Stimulsoft.Report.Dialogs.StiWpfDialogsProvider, Stimulsoft.Report.Wpf", false);
                 if (type != null)
                     return (StiDialogsProvider)Activator.CreateInstance(type, report);
             }

@@ -262,7 +262,7 @@ namespace Stimulsoft.Report.Dialogs
             }
         }
 
-        private void OnSelectedDateChanged(object sender, Stimulsoft.Report.Wpf.DateSelectedChangedRoutedEventArgs e)
+        private void OnSelectedDateChanged(object sender, Stimulsoft.Report.Wpf.ControlsV2.DateSelectedChangedRoutedEventArgs e)
         {
             OnValueChanged(sender, new System.Windows.RoutedEventArgs());
         }
@@ -752,7 +752,7 @@ namespace Stimulsoft.Report.Dialogs
 
 		protected virtual System.Windows.FrameworkElement ConvertReportControlToNumericUpDown(StiNumericUpDownControl numericUpDownControl)
 		{
-			Stimulsoft.Report.Wpf.IntUpDown numericUpDown = new Stimulsoft.Report.Wpf.IntUpDown();
+			Stimulsoft.Report.Wpf.ControlsV2.IntUpDown numericUpDown = new Stimulsoft.Report.Wpf.ControlsV2.IntUpDown();
             numericUpDownControl.ControlWpf = numericUpDown;
             this.ConvertReportControlToControl(numericUpDown, numericUpDownControl);
 			if (numericUpDownControl.ValueBinding.Length > 0)
@@ -784,7 +784,7 @@ namespace Stimulsoft.Report.Dialogs
 
 		protected virtual System.Windows.FrameworkElement ConvertReportControlToDateTimePicker(StiDateTimePickerControl dateTimePickerControl)
 		{
-			Stimulsoft.Report.Wpf.DatePicker dateTimePicker = new Stimulsoft.Report.Wpf.DatePicker();
+			Stimulsoft.Report.Wpf.RequestFromUser.DatePicker dateTimePicker = new Stimulsoft.Report.Wpf.RequestFromUser.DatePicker();
             dateTimePickerControl.ControlWpf = dateTimePicker;
             this.ConvertReportControlToControl(dateTimePicker, dateTimePickerControl);
 			// The date value binding uses TagValueBinding, which the base method above has already
@@ -814,7 +814,7 @@ namespace Stimulsoft.Report.Dialogs
 			dateTimePicker.MaxDate = dateTimePickerControl.MaxDate;
 			dateTimePicker.MinDate = dateTimePickerControl.MinDate;
 			dateTimePicker.CurrentlySelectedDate = dateTimePickerControl.Value;
-            dateTimePicker.SelectedDateChanged += new Stimulsoft.Report.Wpf.DateSelectedChangedEventHandler(OnSelectedDateChanged);
+            dateTimePicker.SelectedDateChanged += new Stimulsoft.Report.Wpf.ControlsV2.DateSelectedChangedEventHandler(OnSelectedDateChanged);
 		    return dateTimePicker;
 		}
 		
@@ -1134,7 +1134,7 @@ namespace Stimulsoft.Report.Dialogs
 		{
 		}
 
-		protected virtual void ConvertNumericUpDownToReportControl(StiNumericUpDownControl numericUpDownControl, Stimulsoft.Report.Wpf.IntUpDown numericUpDown)
+		protected virtual void ConvertNumericUpDownToReportControl(StiNumericUpDownControl numericUpDownControl, Stimulsoft.Report.Wpf.ControlsV2.IntUpDown numericUpDown)
 		{
             this.ConvertControlToReportControl(numericUpDownControl, numericUpDown);
 			numericUpDownControl.Minimum = numericUpDown.Minimum;
@@ -1142,7 +1142,7 @@ namespace Stimulsoft.Report.Dialogs
 			numericUpDownControl.Value = numericUpDown.Value;
 		}
 
-		protected virtual void ConvertDateTimePickerToReportControl(StiDateTimePickerControl dateTimePickerControl, Stimulsoft.Report.Wpf.DatePicker dateTimePicker)
+		protected virtual void ConvertDateTimePickerToReportControl(StiDateTimePickerControl dateTimePickerControl, Stimulsoft.Report.Wpf.RequestFromUser.DatePicker dateTimePicker)
 		{
             this.ConvertControlToReportControl(dateTimePickerControl, dateTimePicker);
             dateTimePickerControl.MaxDate = dateTimePicker.MaxDate;
@@ -1210,11 +1210,11 @@ namespace Stimulsoft.Report.Dialogs
 				}
 				if (control is Stimulsoft.Report.Dialogs.StiNumericUpDownControl)
 				{
-                    this.ConvertNumericUpDownToReportControl(control as Stimulsoft.Report.Dialogs.StiNumericUpDownControl, ctrl as Stimulsoft.Report.Wpf.IntUpDown);
+                    this.ConvertNumericUpDownToReportControl(control as Stimulsoft.Report.Dialogs.StiNumericUpDownControl, ctrl as Stimulsoft.Report.Wpf.ControlsV2.IntUpDown);
 				}
 				if (control is Stimulsoft.Report.Dialogs.StiDateTimePickerControl)
 				{
-                    this.ConvertDateTimePickerToReportControl(control as Stimulsoft.Report.Dialogs.StiDateTimePickerControl, ctrl as Stimulsoft.Report.Wpf.DatePicker);
+                    this.ConvertDateTimePickerToReportControl(control as Stimulsoft.Report.Dialogs.StiDateTimePickerControl, ctrl as Stimulsoft.Report.Wpf.RequestFromUser.DatePicker);
 				}
                 if (control.IsReportContainer)
                 {

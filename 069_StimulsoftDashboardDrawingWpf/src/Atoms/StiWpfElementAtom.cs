@@ -9,7 +9,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
     /// <summary>
     /// The drawing of one element's content at a place (its location) from its data on a WPF DrawingContext:
     /// Get makes the atom of the element's kind and renders it, Paint draws it (the WPF side of 016's
-    /// StiElementAtom). An element whose kind has no atom gives none, and PaintElement then draws nothing.
+    /// StiElementAtom): the progress and indicator atoms. An element whose kind has no atom gives none, and PaintElement
+    /// then draws nothing.
     /// </summary>
     public abstract class StiWpfElementAtom
     {
@@ -36,9 +37,13 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
         public static StiWpfElementAtom Get(RectangleD rect, IStiElement element, StiDataTable dataTable,
             StiAnimationEngine animationEngine = null, bool isAnimationAllowed = true)
         {
-            // The atoms of the elements' kinds (cards, indicator, progress, online map…) come in here as they
-            // build; until then an element gives none.
+            // The atoms of the other kinds (cards, gauge, chart, online map…) come in here as they build; until then
+            // such an element gives none.
             StiWpfElementAtom atom = null;
+            if (element is Stimulsoft.Dashboard.Components.Progress.StiProgressElement)
+                atom = new StiWpfProgressAtom(element, rect, dataTable);
+            else if (element is Stimulsoft.Dashboard.Components.Indicator.StiIndicatorElement)
+                atom = new StiWpfIndicatorAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

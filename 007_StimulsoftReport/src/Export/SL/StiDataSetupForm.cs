@@ -249,7 +249,7 @@ namespace Stimulsoft.Report.Export.SL
 
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_data.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_data.htm");
         }
 
         /// <summary>

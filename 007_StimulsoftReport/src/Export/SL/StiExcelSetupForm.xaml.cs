@@ -244,7 +244,7 @@ namespace Stimulsoft.Report.Export.SL
 
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets.htm");
         }
 
         /// <summary>

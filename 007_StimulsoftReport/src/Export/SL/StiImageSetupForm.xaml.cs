@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Export.SL
 
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_images.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_images.htm");
         }
 
         /// <summary>

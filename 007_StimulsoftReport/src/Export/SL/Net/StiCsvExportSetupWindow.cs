@@ -97,7 +97,7 @@ namespace Stimulsoft.Report.Export.SL.Net
         #region events
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_data_csv.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_data_csv.htm");
         }
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)

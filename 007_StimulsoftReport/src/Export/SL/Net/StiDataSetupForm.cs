@@ -175,7 +175,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 		private void ThisHelpButtonClick(object sender, EventArgs e)
 		{
 			string helpUrl = "online/user-manual/exports_web_documents_html.htm";
-			Controls.SL.StiHelpProvider.ShowHelpViewer(helpUrl);
+			Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(helpUrl);
 		}
 
 		/// <summary>

@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.Export.SL.Net
         #region methods
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_data_dif.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_data_dif.htm");
         }
 
         private void ButtonOkClick(object sender, RoutedEventArgs e)

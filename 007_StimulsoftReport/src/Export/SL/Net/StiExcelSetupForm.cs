@@ -155,7 +155,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 		{
 			// This path is relative to the help viewer's base location.
 			string helpUrl = "user-manual/exports_spreadsheets_excel.htm";
-			Controls.SL.StiHelpProvider.ShowHelpViewer(helpUrl);
+			Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(helpUrl);
 		}
 
 		private void Windows_Loaded(object sender, RoutedEventArgs routedEventArgs)

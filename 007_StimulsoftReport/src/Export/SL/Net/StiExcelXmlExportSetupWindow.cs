@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets_exce_excel_xml.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets_exce_excel_xml.htm");
         }
 
         private void Window_Closed(object sender, EventArgs e)

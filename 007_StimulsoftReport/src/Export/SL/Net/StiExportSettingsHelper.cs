@@ -1,7 +1,7 @@
 namespace Stimulsoft.Report.Export.SL.Net
 {
     using Stimulsoft.Base;
-    using Stimulsoft.Base.SL.Localization;
+    using Stimulsoft.Base.Localization;
     using Stimulsoft.Controls.SL;
     using Stimulsoft.Report;
     using Stimulsoft.Report.SL.Helpers;

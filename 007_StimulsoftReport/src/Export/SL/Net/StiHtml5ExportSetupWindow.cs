@@ -116,7 +116,7 @@ namespace Stimulsoft.Report.Export.SL.Net
         /// </summary>
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_web_documents_html5.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_web_documents_html5.htm");
         }
 
         /// <summary>

@@ -138,7 +138,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                 "online/user-manual/exports_web_documents_html.htm" :
                 "user-manual/exports_web_documents_mht.htm";
 
-            StiHelpProvider.ShowHelpViewer(url);
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(url);
         }
 
         /// <summary>

@@ -245,7 +245,7 @@ namespace Stimulsoft.Report.Export.SL.Net
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
             const string helpUrl = "online/user-manual/exports_web_documents_html.htm";
-            StiHelpProvider.ShowHelpViewer(helpUrl);
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(helpUrl);
         }
 
         private void Windows_Loaded(object sender, RoutedEventArgs routedEventArgs)

@@ -277,7 +277,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                     url = "user-manual/exports_images_compressed_svg.htm";
                     break;
             }
-            StiHelpProvider.ShowHelpViewer(url);
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(url);
         }
 
         private void Window_Closed(object sender, EventArgs e)

@@ -74,7 +74,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 
         private void ThisHelpButtonClick(object sender, System.EventArgs e)
         {
-            Stimulsoft.Controls.SL.StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets_ods.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_spreadsheets_ods.htm");
         }
 
         private void buttonOk_Click(object sender, System.Windows.RoutedEventArgs e)

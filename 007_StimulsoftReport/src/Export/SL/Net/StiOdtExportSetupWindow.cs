@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 
         private void ThisHelpButtonClick(object sender, System.EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer("user-manual/exports_text_formats_word2007_2010_odt.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer("user-manual/exports_text_formats_word2007_2010_odt.htm");
         }
 
         private void Window_Closed(object sender, System.EventArgs e)

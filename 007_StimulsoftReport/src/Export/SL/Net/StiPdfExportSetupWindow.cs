@@ -296,7 +296,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 
         private void ThisHelpButtonClick(object sender, EventArgs e)
         {
-            StiHelpProvider.ShowHelpViewer(@"user-manual/exports_formats_with_fixed_page_layout_pdf.htm");
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(@"user-manual/exports_formats_with_fixed_page_layout_pdf.htm");
         }
 
         private void ButtonOkClick(object sender, RoutedEventArgs e)

@@ -131,7 +131,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                 ? "user-manual/exports_formats_with_fixed_page_layout_xps.htm"
                 : "user-manual/exports_formats_with_fixed_page_layout_microsoft_power_point_2007_2010.htm";
 
-            StiHelpProvider.ShowHelpViewer(url);
+            Stimulsoft.Report.SL.HelpOnline.StiHelpProvider.ShowHelpViewer(url);
 		}
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)

@@ -172,6 +172,74 @@ namespace Stimulsoft.Report
                     public static bool ShowRelationNewMenuItem { get; set; } = true;
 
                     public static bool ShowUseAliases { get; set; } = true;
+
+                    public static bool ShowActionsButton { get; set; } = true;
+
+                    public static bool ShowCalcColumnNewMenuItem { get; set; } = true;
+
+                    public static bool ShowCategoryNewMenuItem { get; set; } = true;
+
+                    public static bool ShowColumnNewMenuItem { get; set; } = true;
+
+                    public static bool ShowContextMenu { get; set; } = true;
+
+                    public static bool ShowDataParameterNewMenuItem { get; set; } = true;
+
+                    public static bool ShowDataSourcesNewMenuItem { get; set; } = true;
+
+                    public static bool ShowDataTransformationNewMenuItem { get; set; } = true;
+
+                    public static bool ShowDeleteButton { get; set; } = true;
+
+                    public static bool ShowDeleteMenuItem { get; set; } = true;
+
+                    public static bool ShowDictMergeMenuItem { get; set; } = true;
+
+                    public static bool ShowDictNewMenuItem { get; set; } = true;
+
+                    public static bool ShowDictOpenMenuItem { get; set; } = true;
+
+                    public static bool ShowDictSaveMenuItem { get; set; } = true;
+
+                    public static bool ShowDictXmlExportMenuItem { get; set; } = true;
+
+                    public static bool ShowDictXmlImportMenuItem { get; set; } = true;
+
+                    public static bool ShowDictXmlMergeMenuItem { get; set; } = true;
+
+                    public static bool ShowDownButton { get; set; } = true;
+
+                    public static bool ShowDuplicateMenuItem { get; set; } = true;
+
+                    public static bool ShowEditButton { get; set; } = true;
+
+                    public static bool ShowEditMenuItem { get; set; } = true;
+
+                    public static bool ShowMakeThisRelationActive { get; set; } = true;
+
+                    public static bool ShowMarkUsedMenuItem { get; set; } = true;
+
+                    public static bool ShowNewButton { get; set; } = true;
+
+                    public static bool ShowPropertiesMenuItem { get; set; } = true;
+
+                    public static bool ShowRelationsImportMenuItem { get; set; } = true;
+
+                    public static bool ShowRemoveUnusedMenuItem { get; set; } = true;
+
+                    public static bool ShowResourceNewMenuItem { get; set; } = true;
+
+                    public static bool ShowSaveResource { get; set; } = true;
+
+                    public static bool ShowSortItemsButton { get; set; } = true;
+
+                    public static bool ShowSynchronizeMenuItem { get; set; } = true;
+
+                    public static bool ShowUpButton { get; set; } = true;
+
+                    public static bool ShowVariableNewMenuItem { get; set; } = true;
+
+                    public static bool ShowViewDataMenuItem { get; set; } = true;
                 }
             }
             #endregion

@@ -175,6 +175,23 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void MapMenuFindsTheReportsCustomMapsWithTheirIcons()
+        {
+            var report = new StiReport();
+            var map = "{\"Name\":\"Campus\",\"Width\":100,\"Height\":50,\"Icon\":\"AAEC\",\"Paths\":[{\"Key\":\"A\",\"Data\":\"M0,0 L10,0 L10,10 Z\"}]}";
+            report.Dictionary.Resources.Add(new StiResource("Campus", StiResourceType.CustomMap, System.Text.Encoding.UTF8.GetBytes(map)));
+            report.Dictionary.Resources.Add(new StiResource("Notes", StiResourceType.TextFromFile, new byte[] { 1 }));
+
+            Stimulsoft.Report.Maps.Helpers.StiCustomMapFinder.Init(report);
+            var maps = Stimulsoft.Report.Maps.Helpers.StiCustomMapFinder.GetMaps();
+
+            Assert.Equal(new[] { "Campus" }, maps.Keys.ToArray());
+            Assert.Equal(100f, maps["Campus"].Width);
+            Assert.Equal("AAEC", Stimulsoft.Report.Maps.Helpers.StiCustomMapFinder.GetIcon(report, "Campus"));
+            Assert.Null(Stimulsoft.Report.Maps.Helpers.StiCustomMapFinder.GetIcon(report, "Notes"));
+        }
+
+        [Fact]
         public void GeoJsonDatabaseMakesARowOfEachFeature()
         {
             var geoJson = "{\"type\":\"FeatureCollection\",\"features\":[" +

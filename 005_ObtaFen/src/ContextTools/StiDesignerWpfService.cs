@@ -181,7 +181,7 @@ namespace ObtaFen.ContextTools
                 // The undo point is saved before the editor opens, so a cancelled dialog still
                 // leaves an undo entry. The edits made on confirm can then be rolled back in one
                 // step.
-                designer.UndoRedoSave(Base.Localization.Loc.Get("PropertyMain", "Interaction"), true);
+                designer.UndoRedoSave(Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "Interaction"), true);
 
                 List<StiComponent> comps = designer.GetSelected().ToList();
                 StiComponent comp = comps.FirstOrDefault();

@@ -21,7 +21,7 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataSource { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataSource; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataSource = value; }
+        public bool ShowEditForDataSource { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataSource; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataSource = value; }
 
         /// <summary>
         /// Same pattern as above. Only the option name differs, and the getter and setter must name
@@ -31,37 +31,37 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForBusinessObject { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForBusinessObject; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForBusinessObject = value; }
+        public bool ShowEditForBusinessObject { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForBusinessObject; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForBusinessObject = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataColumn { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataColumn; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataColumn = value; }
+        public bool ShowEditForDataColumn { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataColumn; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataColumn = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataRelation { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataRelation; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataRelation = value; }
+        public bool ShowEditForDataRelation { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataRelation; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataRelation = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataParameter { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataParameter; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataParameter = value; }
+        public bool ShowEditForDataParameter { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataParameter; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataParameter = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataConnection { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataConnection; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataConnection = value; }
+        public bool ShowEditForDataConnection { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataConnection; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataConnection = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditForDataTransformation { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataTransformation; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataTransformation = value; }
+        public bool ShowEditForDataTransformation { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataTransformation; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditForDataTransformation = value; }
 
         /// <summary>
         /// The ShowDeleteFor group mirrors the ShowEditFor group kind for kind, with variables and
@@ -72,55 +72,55 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForVariable { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForVariable; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForVariable = value; }
+        public bool ShowDeleteForVariable { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForVariable; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForVariable = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForResource { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForResource; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForResource = value; }
+        public bool ShowDeleteForResource { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForResource; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForResource = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataSource { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataSource; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataSource = value; }
+        public bool ShowDeleteForDataSource { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataSource; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataSource = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForBusinessObject { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForBusinessObject; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForBusinessObject = value; }
+        public bool ShowDeleteForBusinessObject { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForBusinessObject; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForBusinessObject = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataColumn { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataColumn; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataColumn = value; }
+        public bool ShowDeleteForDataColumn { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataColumn; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataColumn = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataRelation { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataRelation; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataRelation = value; }
+        public bool ShowDeleteForDataRelation { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataRelation; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataRelation = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataParameter { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataParameter; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataParameter = value; }
+        public bool ShowDeleteForDataParameter { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataParameter; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataParameter = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataConnection { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataConnection; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataConnection = value; }
+        public bool ShowDeleteForDataConnection { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataConnection; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataConnection = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteForDataTransformation { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataTransformation; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataTransformation = value; }
+        public bool ShowDeleteForDataTransformation { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataTransformation; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteForDataTransformation = value; }
 
         /// <summary>
         /// Together with the next toggle, this governs behaviour inside the panel rather than a
@@ -130,19 +130,19 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowUseAliases { get => Report.StiOptions.Designer.Panels.Dictionary.ShowUseAliases; set => Report.StiOptions.Designer.Panels.Dictionary.ShowUseAliases = value; }
+        public bool ShowUseAliases { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowUseAliases; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowUseAliases = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowCreateFieldOnDoubleClick { get => Report.StiOptions.Designer.Panels.Dictionary.ShowCreateFieldOnDoubleClick; set => Report.StiOptions.Designer.Panels.Dictionary.ShowCreateFieldOnDoubleClick = value; }
+        public bool ShowCreateFieldOnDoubleClick { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCreateFieldOnDoubleClick; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCreateFieldOnDoubleClick = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowCreateLabel { get => Report.StiOptions.Designer.Panels.Dictionary.ShowCreateLabel; set => Report.StiOptions.Designer.Panels.Dictionary.ShowCreateLabel = value; }
+        public bool ShowCreateLabel { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCreateLabel; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCreateLabel = value; }
 
         /// <summary>
         /// From here on, the toggles cover the toolbar buttons. Each maps one to one to an engine
@@ -153,13 +153,13 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowActionsButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowActionsButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowActionsButton = value; }
+        public bool ShowActionsButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowActionsButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowActionsButton = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowNewButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowNewButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowNewButton = value; }
+        public bool ShowNewButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowNewButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowNewButton = value; }
 
         /// <summary>
         /// The toolbar delete and edit buttons are separate from the per-kind ShowDeleteFor and
@@ -169,37 +169,37 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDeleteButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteButton = value; }
+        public bool ShowDeleteButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDeleteButton = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowEditButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowEditButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowEditButton = value; }
+        public bool ShowEditButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEditButton = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowSaveResource { get => Report.StiOptions.Designer.Panels.Dictionary.ShowSaveResource; set => Report.StiOptions.Designer.Panels.Dictionary.ShowSaveResource = value; }
+        public bool ShowSaveResource { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSaveResource; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSaveResource = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowUpButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowUpButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowUpButton = value; }
+        public bool ShowUpButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowUpButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowUpButton = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDownButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDownButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDownButton = value; }
+        public bool ShowDownButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDownButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDownButton = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowSortItemsButton { get => Report.StiOptions.Designer.Panels.Dictionary.ShowSortItemsButton; set => Report.StiOptions.Designer.Panels.Dictionary.ShowSortItemsButton = value; }
+        public bool ShowSortItemsButton { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSortItemsButton; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSortItemsButton = value; }
 
         /// <summary>
         /// From here, the toggles cover the dictionary menu items for opening, saving, merging,
@@ -210,43 +210,43 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictXmlMergeMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlMergeMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlMergeMenuItem = value; }
+        public bool ShowDictXmlMergeMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlMergeMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlMergeMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictXmlExportMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlExportMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlExportMenuItem = value; }
+        public bool ShowDictXmlExportMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlExportMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlExportMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictXmlImportMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlImportMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlImportMenuItem = value; }
+        public bool ShowDictXmlImportMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlImportMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictXmlImportMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictSaveMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictSaveMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictSaveMenuItem = value; }
+        public bool ShowDictSaveMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictSaveMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictSaveMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictMergeMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictMergeMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictMergeMenuItem = value; }
+        public bool ShowDictMergeMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictMergeMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictMergeMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictOpenMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictOpenMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictOpenMenuItem = value; }
+        public bool ShowDictOpenMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictOpenMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictOpenMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDictNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDictNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDictNewMenuItem = value; }
+        public bool ShowDictNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDictNewMenuItem = value; }
 
         /// <summary>
         /// Obsolete alias kept so older callers still compile. It holds no state of its own and
@@ -266,7 +266,7 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowConnectionNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem = value; }
+        public bool ShowConnectionNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem = value; }
 
         /// <summary>
         /// The NewMenuItem toggles control the entries for creating each dictionary item kind. Each
@@ -276,37 +276,37 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDataTransformationNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDataTransformationNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDataTransformationNewMenuItem = value; }
+        public bool ShowDataTransformationNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataTransformationNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataTransformationNewMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowRelationNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowRelationNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowRelationNewMenuItem = value; }
+        public bool ShowRelationNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowRelationNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowRelationNewMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDataSourceNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem = value; }
+        public bool ShowDataSourceNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowBusinessObjectNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowBusinessObjectNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowBusinessObjectNewMenuItem = value; }
+        public bool ShowBusinessObjectNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowBusinessObjectNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowBusinessObjectNewMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowColumnNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowColumnNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowColumnNewMenuItem = value; }
+        public bool ShowColumnNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowColumnNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowColumnNewMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDataParameterNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDataParameterNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDataParameterNewMenuItem = value; }
+        public bool ShowDataParameterNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataParameterNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataParameterNewMenuItem = value; }
 
         /// <summary>
         /// One of only two toggles whose declared default is false. DefaultValue does not set the
@@ -318,7 +318,7 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(false)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDataSourcesNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourcesNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourcesNewMenuItem = value; }
+        public bool ShowDataSourcesNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourcesNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDataSourcesNewMenuItem = value; }
 
         /// <summary>
         /// The second false-default toggle. The same rule applies: keep this attribute equal to the
@@ -328,7 +328,7 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(false)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowRelationsImportMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowRelationsImportMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowRelationsImportMenuItem = value; }
+        public bool ShowRelationsImportMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowRelationsImportMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowRelationsImportMenuItem = value; }
 
         /// <summary>
         /// From here, the toggles cover context menu items on existing dictionary entries. They
@@ -338,25 +338,25 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowSynchronizeMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowSynchronizeMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowSynchronizeMenuItem = value; }
+        public bool ShowSynchronizeMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSynchronizeMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowSynchronizeMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowViewDataMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowViewDataMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowViewDataMenuItem = value; }
+        public bool ShowViewDataMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowViewDataMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowViewDataMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowPropertiesMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowPropertiesMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowPropertiesMenuItem = value; }
+        public bool ShowPropertiesMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowPropertiesMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowPropertiesMenuItem = value; }
 
         [StiServiceParam]
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowDuplicateMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowDuplicateMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowDuplicateMenuItem = value; }
+        public bool ShowDuplicateMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDuplicateMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowDuplicateMenuItem = value; }
 
         /// <summary>
         /// Last toggle in the group. Any toggle added after it needs the same four attributes and a
@@ -366,7 +366,7 @@ namespace ObtaFen.Panels
         [Browsable(false)]
         [DefaultValue(true)]
         [StiCategory("Parameters", StiCategorySource.Wrapper)]
-        public bool ShowCategoryNewMenuItem { get => Report.StiOptions.Designer.Panels.Dictionary.ShowCategoryNewMenuItem; set => Report.StiOptions.Designer.Panels.Dictionary.ShowCategoryNewMenuItem = value; }
+        public bool ShowCategoryNewMenuItem { get => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCategoryNewMenuItem; set => Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowCategoryNewMenuItem = value; }
         #endregion
     }
 }

@@ -468,7 +468,7 @@ namespace ObtaFen.Panels
             using (var dialog = new System.Windows.Forms.OpenFileDialog())
             {
                 dialog.Filter = StiSLService.GetDictionaryFilters(StiSLActions.Load);
-                dialog.Title = StiHint.CreateHint(Base.Localization.StiLocalization.Get("MainMenu", "menuFileOpen"));
+                dialog.Title = StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileOpen"));
                 dialog.RestoreDirectory = true;
 
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -503,7 +503,7 @@ namespace ObtaFen.Panels
                 dialog.Filter = StiSLService.GetDictionaryFilters(StiSLActions.Save);
                 dialog.RestoreDirectory = true;
                 dialog.Title = StiHint.CreateHint(StiLocalization.Get("MainMenu", "menuFileSaveAs"));
-                dialog.FileName = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "title");
+                dialog.FileName = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "title");
                 // The dct extension is appended when the user types a file name without an
                 // extension.
                 dialog.DefaultExt = "dct";
@@ -526,7 +526,7 @@ namespace ObtaFen.Panels
                 dialog.Filter = StiSLService.GetDictionaryFilters(StiSLActions.Merge);
                 // The menu text is stripped of the ampersand access-key marker before being used
                 // as the dialog title.
-                dialog.Title = Base.Localization.StiLocalization.Get("MainMenu", "menuFileMerge").Replace("&", "");
+                dialog.Title = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileMerge").Replace("&", "");
                 dialog.RestoreDirectory = true;
 
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

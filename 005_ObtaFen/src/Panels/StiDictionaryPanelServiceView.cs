@@ -42,70 +42,70 @@ public partial class StiDictionaryPanelServiceView : UserControl
     /// </summary>
     internal void Localize()
     {
-        this.buttonShowMore.Content = Base.Localization.StiLocalization.Get("Buttons", "ShowMore");
+        this.buttonShowMore.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "ShowMore");
         this.noDataControl.Localize();
 
         // The "&" characters are stripped because the shared main-menu strings carry access-key
         // markers that should not appear in this header.
-        this.menuItemNewLabel.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuFileNew").Replace("&", "");
-        this.menuItemActionsItemLabel.Text = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions");
-        this.miDictNew.Header = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryNew");
-        this.miDictOpen.Header = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryOpen");
-        this.miDictMerge.Header = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryMerge");
-        this.miDictSave.Header = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionarySaveAs");
-        this.miDictXmlImport.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuFileImportXMLSchema");
-        this.miDictXmlExport.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuFileExportXMLSchema");
-        this.miDictXmlMerge.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuFileMergeXMLSchema");
-        this.miSynchronize.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditSynchronize");
-        this.miDatabaseNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
+        this.menuItemNewLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileNew").Replace("&", "");
+        this.menuItemActionsItemLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions");
+        this.miDictNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryNew");
+        this.miDictOpen.Header = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryOpen");
+        this.miDictMerge.Header = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionaryMerge");
+        this.miDictSave.Header = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DictionarySaveAs");
+        this.miDictXmlImport.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileImportXMLSchema");
+        this.miDictXmlExport.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileExportXMLSchema");
+        this.miDictXmlMerge.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuFileMergeXMLSchema");
+        this.miSynchronize.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditSynchronize");
+        this.miDatabaseNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
         // Both data source items get the same "new data source" caption, so on screen they are
         // told apart only by their position and by which one is visible.
-        this.miDatabaseNewFromResource.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
-        this.miBusinessObjectNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew");
-        this.miColumnNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditColumnNew");
-        this.miCalcColumnNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditCalcColumnNew");
-        this.miDataParameterNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataParameterNew");
-        this.miRelationNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditRelationNew");
-        this.miCategoryNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditCategoryNew");
-        this.miVariableNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditVariableNew");
-        this.miResourceNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditResourceNew");
-        this.miEmbedAllData.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEmbedAllDataToResources");
+        this.miDatabaseNewFromResource.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
+        this.miBusinessObjectNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew");
+        this.miColumnNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditColumnNew");
+        this.miCalcColumnNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditCalcColumnNew");
+        this.miDataParameterNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataParameterNew");
+        this.miRelationNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditRelationNew");
+        this.miCategoryNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditCategoryNew");
+        this.miVariableNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditVariableNew");
+        this.miResourceNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditResourceNew");
+        this.miEmbedAllData.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEmbedAllDataToResources");
 
-        this.ciDatabaseNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
-        this.ciDatabaseNewFromResource.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
-        this.ciBusinessObjectNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew");
-        this.ciColumnNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditColumnNew");
-        this.ciCalcColumnNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditCalcColumnNew");
-        this.ciDataParameterNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataParameterNew");
-        this.ciRelationNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditRelationNew");
-        this.ciCategoryNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditCategoryNew");
-        this.ciVariableNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditVariableNew");
-        this.ciFunctionNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditFunctionNew");
-        this.ciResourceNew.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditResourceNew").Replace("&", "");
-        this.ciViewData.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditViewData");
-        this.ciMakeThisRelationActive.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuMakeThisRelationActive");
-        this.ciEdit.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditEdit");
-        this.ciDuplicate.Header = Base.Localization.StiLocalization.Get("Buttons", "Duplicate");
-        this.ciSaveResource.Header = Base.Localization.StiLocalization.Get("Buttons", "Save");
-        this.ciProperties.Header = Base.Localization.StiLocalization.Get("Panels", "Properties");
+        this.ciDatabaseNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
+        this.ciDatabaseNewFromResource.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataSourceNew");
+        this.ciBusinessObjectNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew");
+        this.ciColumnNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditColumnNew");
+        this.ciCalcColumnNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditCalcColumnNew");
+        this.ciDataParameterNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDataParameterNew");
+        this.ciRelationNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditRelationNew");
+        this.ciCategoryNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditCategoryNew");
+        this.ciVariableNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditVariableNew");
+        this.ciFunctionNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditFunctionNew");
+        this.ciResourceNew.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditResourceNew").Replace("&", "");
+        this.ciViewData.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditViewData");
+        this.ciMakeThisRelationActive.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuMakeThisRelationActive");
+        this.ciEdit.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditEdit");
+        this.ciDuplicate.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Duplicate");
+        this.ciSaveResource.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Save");
+        this.ciProperties.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Panels", "Properties");
         // The ampersand is removed so the raw access-key marker from the main-menu string is not
         // shown in the menu.
-        this.ciDelete.Header = Base.Localization.StiLocalization.Get("MainMenu", "menuEditDelete").Replace("&", string.Empty);
-        this.ciExpandAll.Header = Base.Localization.StiLocalization.Get("Report", "ExpandAll");
-        this.ciCollapseAll.Header = Base.Localization.StiLocalization.Get("Report", "CollapseAll");
+        this.ciDelete.Header = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDelete").Replace("&", string.Empty);
+        this.ciExpandAll.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "ExpandAll");
+        this.ciCollapseAll.Header = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "CollapseAll");
 
 
-        this.menuItemNew.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewItem"));
-        this.buttonEdit.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("MainMenu", "menuEditEdit"));
-        this.buttonDelete.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("MainMenu", "menuEditDelete"));
-        this.buttonUp.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("Buttons", "Up"));
-        this.buttonDown.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("Buttons", "Down"));
-        this.buttonSettings.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("Export", "Settings"));
+        this.menuItemNew.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewItem"));
+        this.buttonEdit.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditEdit"));
+        this.buttonDelete.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditDelete"));
+        this.buttonUp.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Up"));
+        this.buttonDown.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Down"));
+        this.buttonSettings.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("Export", "Settings"));
 
         // Sets the same label as the Actions line above; the tooltip on the next line uses that
         // same key.
-        this.menuItemActionsItemLabel.Text = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions");
-        this.menuActions.ToolTip = Base.StiHint.CreateHint(Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions"));
+        this.menuItemActionsItemLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions");
+        this.menuActions.ToolTip = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "Actions"));
     }
 
     /// <summary>
@@ -247,7 +247,7 @@ public partial class StiDictionaryPanelServiceView : UserControl
         this.menuNewSeparator1.Visibility = this.miDatabaseNew.Visibility == Visibility.Visible || this.miDatabaseNewFromResource.Visibility == Visibility.Visible ? Visibility.Visible : Visibility.Collapsed;
         // The business object item is shown only when a report is loaded and it uses EngineV2.
         // With no report, or any other engine, the item is collapsed.
-        this.miBusinessObjectNew.Visibility = this.service.Report != null && this.service.Report.EngineVersion == Report.Engine.StiEngineVersion.EngineV2 ? Visibility.Visible : Visibility.Collapsed;
+        this.miBusinessObjectNew.Visibility = this.service.Report != null && this.service.Report.EngineVersion == Stimulsoft.Report.Engine.StiEngineVersion.EngineV2 ? Visibility.Visible : Visibility.Collapsed;
 
         // Same order as in the context menu: DictionaryCheck first, then read IsEmptyDictionary.
         // Swapping the two lines would show or hide the Relation item based on a stale value.
@@ -316,7 +316,7 @@ public partial class StiDictionaryPanelServiceView : UserControl
         }
 
         //NEW
-        this.ciDatabaseNew.Visibility = Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem ? Visibility.Visible : Visibility.Collapsed;
+        this.ciDatabaseNew.Visibility = Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowConnectionNewMenuItem ? Visibility.Visible : Visibility.Collapsed;
 
         // Reads the current visibility of Save, Edit, Properties and Delete as they stand when the
         // menu opens. This method never sets those four items, so whatever sets them must run
@@ -344,7 +344,7 @@ public partial class StiDictionaryPanelServiceView : UserControl
         }
 
         // Same rule as the toolbar New menu: the item needs a loaded report that uses EngineV2.
-        this.ciBusinessObjectNew.Visibility = this.service.Report != null && this.service.Report.EngineVersion == Report.Engine.StiEngineVersion.EngineV2 ? Visibility.Visible : Visibility.Collapsed;
+        this.ciBusinessObjectNew.Visibility = this.service.Report != null && this.service.Report.EngineVersion == Stimulsoft.Report.Engine.StiEngineVersion.EngineV2 ? Visibility.Visible : Visibility.Collapsed;
 
         // DictionaryCheck runs before IsEmptyDictionary is read, so the Relation item reflects the
         // dictionary as it is now rather than as it was at the last check. A relation item is
@@ -452,12 +452,12 @@ public partial class StiDictionaryPanelServiceView : UserControl
     {
         // Expand and collapse act directly on the tree inside the dictionary control and do not go
         // through the service.
-        Report.Wpf.StiTreeViewHelper.ExpandAll(this.dictionaryControl.treeViewData);
+        Stimulsoft.Report.Wpf.StiTreeViewHelper.ExpandAll(this.dictionaryControl.treeViewData);
     }
 
     private void CiCollapseAll_Click(object sender, RoutedEventArgs e)
     {
-        Report.Wpf.StiTreeViewHelper.CollapseAll(this.dictionaryControl.treeViewData);
+        Stimulsoft.Report.Wpf.StiTreeViewHelper.CollapseAll(this.dictionaryControl.treeViewData);
     }
 
     private void ButtonShowMore_Click(object sender, RoutedEventArgs e)

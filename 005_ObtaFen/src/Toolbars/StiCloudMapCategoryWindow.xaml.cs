@@ -205,7 +205,7 @@ namespace ObtaFen.Toolbars
                 // An entry with no category is filed under All.
                 switch (item.Category ?? StiMapCategory.All)
                 {
-                    case StiMapCategory.Popular:
+                    case StiMapCategory.PopularMaps:
                         // The Popular entry only supplies the popular button list. The loop below
                         // needs that entry to exist, or `all` stays null.
                         all = item.Infos;
@@ -295,7 +295,7 @@ namespace ObtaFen.Toolbars
             {
                 switch (category)
                 {
-                    case StiMapCategory.Popular:
+                    case StiMapCategory.PopularMaps:
                         break;
 
                     case StiMapCategory.Custom:

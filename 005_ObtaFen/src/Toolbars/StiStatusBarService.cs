@@ -61,7 +61,7 @@ namespace ObtaFen.Toolbars
 
             if (textBlockCheckReport != null)
             {
-                textBlockCheckReport.Text = Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
+                textBlockCheckReport.Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues");
             }
         }
         #endregion
@@ -123,7 +123,7 @@ namespace ObtaFen.Toolbars
                     Foreground = Brushes.White,
                     Margin = new Thickness(8, 0, 0, 0),
                     VerticalAlignment = VerticalAlignment.Center,
-                    Text = Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues")
+                    Text = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuCheckIssues")
                 };
 
                 // The counts panel starts collapsed and is only shown once a check has produced at
@@ -200,7 +200,7 @@ namespace ObtaFen.Toolbars
                 {
                     if (this.labelReportSaving != null)
                     {
-                        this.labelReportSaving.Text = Base.Localization.StiLocalization.Get("DesignerFx", "LoadingReport");
+                        this.labelReportSaving.Text = Stimulsoft.Base.Localization.StiLocalization.Get("DesignerFx", "LoadingReport");
                     }
                     this.panelCloudProgress.Visibility = Visibility.Visible;
                 };
@@ -208,7 +208,7 @@ namespace ObtaFen.Toolbars
                 {
                     if (this.labelReportSaving != null)
                     {
-                        this.labelReportSaving.Text = Base.Localization.StiLocalization.Get("DesignerFx", "LoadingReport");
+                        this.labelReportSaving.Text = Stimulsoft.Base.Localization.StiLocalization.Get("DesignerFx", "LoadingReport");
                     }
                     this.panelCloudProgress.Visibility = Visibility.Collapsed;
                 };
@@ -279,7 +279,7 @@ namespace ObtaFen.Toolbars
             this.Designer.IsCloudSaving = false;
             if (this.labelReportSaving != null)
             {
-                this.labelReportSaving.Text = Base.Localization.StiLocalization.Get("DesignerFx", "SavingReport");
+                this.labelReportSaving.Text = Stimulsoft.Base.Localization.StiLocalization.Get("DesignerFx", "SavingReport");
             }
             this.panelCloudProgress.Visibility = Visibility.Collapsed;
         }
@@ -291,7 +291,7 @@ namespace ObtaFen.Toolbars
             this.Designer.IsCloudSaving = true;
             if (this.labelReportSaving != null)
             {
-                this.labelReportSaving.Text = Base.Localization.StiLocalization.Get("DesignerFx", "SavingReport");
+                this.labelReportSaving.Text = Stimulsoft.Base.Localization.StiLocalization.Get("DesignerFx", "SavingReport");
             }
             this.panelCloudProgress.Visibility = Visibility.Visible;
         }
@@ -430,28 +430,28 @@ namespace ObtaFen.Toolbars
             var miCentimeters = new StiMenuItem
             {
                 IsChecked = Designer.Report.Unit is StiCentimetersUnit,
-                Header = Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeCentimeters")
+                Header = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeCentimeters")
             };
             miCentimeters.Click += MenuItemCentimeters_Click;
 
             var miHundrethofInches = new StiMenuItem
             {
                 IsChecked = Designer.Report.Unit is StiHundredthsOfInchUnit,
-                Header = Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeHundredthsOfInch")
+                Header = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeHundredthsOfInch")
             };
             miHundrethofInches.Click += MenuItemHundredthsOfInch_Click;
 
             var miInches = new StiMenuItem
             {
                 IsChecked = Designer.Report.Unit is StiInchesUnit,
-                Header = Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeInches")
+                Header = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeInches")
             };
             miInches.Click += MenuItemInches_Click;
 
             var miMillimeters = new StiMenuItem
             {
                 IsChecked = Designer.Report.Unit is StiMillimetersUnit,
-                Header = Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeMillimeters")
+                Header = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyEnum", "StiReportUnitTypeMillimeters")
             };
             miMillimeters.Click += MenuItemMillimeters_Click;
 

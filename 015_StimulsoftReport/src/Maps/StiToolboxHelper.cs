@@ -16,6 +16,37 @@ namespace Stimulsoft.Report.Maps
     /// </summary>
     public static class StiToolboxHelper
     {
+        #region Methods.Maps
+        /// <summary>
+        /// Returns the map menu by category: the popular maps (the world and the continents), a
+        /// category for each continent with the maps of its countries and cities (the groups of the
+        /// WinForms designer's map selection), and All with every map.
+        /// </summary>
+        public static List<StiMapToolboxInfo> GetMapToolboxItems()
+        {
+            return new List<StiMapToolboxInfo>
+            {
+                MapCategory(StiMapCategory.PopularMaps, StiMapID.World, StiMapID.NorthAmerica, StiMapID.SouthAmerica, StiMapID.Europe, StiMapID.Oceania, StiMapID.Asia),
+                MapCategory(StiMapCategory.Europe, StiMapID.Europe, StiMapID.Germany, StiMapID.Moscow, StiMapID.France, StiMapID.Italy,
+                    StiMapID.Spain, StiMapID.GreatBritain, StiMapID.UnitedKingdom, StiMapID.Belgium, StiMapID.Croatia, StiMapID.NetherlandsEurope, StiMapID.Turkey),
+                MapCategory(StiMapCategory.NorthAmerica, StiMapID.NorthAmerica, StiMapID.UnitedStates, StiMapID.UsaAlaska, StiMapID.UsaCanada),
+                MapCategory(StiMapCategory.SouthAmerica, StiMapID.SouthAmerica),
+                MapCategory(StiMapCategory.Asia, StiMapID.Asia),
+                MapCategory(StiMapCategory.Oceania, StiMapID.Oceania, StiMapID.AustraliaOceania),
+                MapCategory(StiMapCategory.All, (StiMapID[])Enum.GetValues(typeof(StiMapID)))
+            };
+        }
+
+        private static StiMapToolboxInfo MapCategory(StiMapCategory category, params StiMapID[] ids)
+        {
+            var infos = new List<StiMapToolboxInfo>();
+            foreach (var id in ids)
+                infos.Add(new StiMapToolboxInfo(id));
+
+            return new StiMapToolboxInfo(category, infos);
+        }
+        #endregion
+
         #region Methods.Shapes
         /// <summary>
         /// Returns the shapes of the toolbox by group (the key is the group's localization key in

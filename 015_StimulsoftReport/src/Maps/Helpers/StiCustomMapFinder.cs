@@ -47,5 +47,72 @@ namespace Stimulsoft.Report.Maps.Helpers
             lock (lockObject)
                 return maps.ContainsKey(mapIdent);
         }
+
+        /// <summary>
+        /// Forgets the maps found so far and finds the custom maps of the report's resources.
+        /// </summary>
+        public static void Init(StiReport report)
+        {
+            Clear();
+            if (report?.Dictionary?.Resources == null) return;
+
+            foreach (Dictionary.StiResource resource in report.Dictionary.Resources)
+                IsCorrectMap(report, resource.Name);
+        }
+
+        /// <summary>
+        /// Returns the shapes of the custom maps found so far by their names (maps whose JSON holds no shapes are left out).
+        /// </summary>
+        public static Dictionary<string, StiMapSvgContainer> GetMaps()
+        {
+            var result = new Dictionary<string, StiMapSvgContainer>();
+            lock (lockObject)
+            {
+                foreach (var pair in maps)
+                {
+                    try
+                    {
+                        var container = Newtonsoft.Json.JsonConvert.DeserializeObject<StiMapSvgContainer>(System.Text.Encoding.UTF8.GetString(pair.Value));
+                        if (container != null) result[pair.Key] = container;
+                    }
+                    catch (Newtonsoft.Json.JsonException)
+                    {
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the icon (base64) that the JSON of the report's custom map holds, or null.
+        /// </summary>
+        public static string GetIcon(StiReport report, string resourceName)
+        {
+            var resource = report?.Dictionary?.Resources[resourceName];
+            if (resource?.Content == null || resource.Content.Length == 0) return null;
+
+            try
+            {
+                var json = Newtonsoft.Json.Linq.JObject.Parse(System.Text.Encoding.UTF8.GetString(resource.Content));
+                return (string)json["Icon"];
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The icon of a custom map whose JSON holds none: a blank 32x32 PNG.
+        /// </summary>
+        public static byte[] GetDefaultIcon()
+        {
+            using (var bitmap = new System.Drawing.Bitmap(32, 32))
+            using (var stream = new System.IO.MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
     }
 }

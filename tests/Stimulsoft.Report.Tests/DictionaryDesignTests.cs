@@ -175,6 +175,23 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DraggedVariableCategoryMovesItsVariablesOntoTheTarget()
+        {
+            var variables = new StiDictionary().Variables;
+            foreach (var (name, category) in new[] { ("A1", "A"), ("B1", "B"), ("A2", "A"), ("C1", "C") })
+                variables.Add(new StiVariable(category, name, name, typeof(string), string.Empty, false));
+
+            variables.MoveCategoryTo("A", "C");
+            Assert.Equal(new[] { "B1", "C1", "A1", "A2" }, variables.Items.Select(v => v.Name).ToArray());
+
+            variables.MoveCategoryTo("A", "B");
+            Assert.Equal(new[] { "A1", "A2", "B1", "C1" }, variables.Items.Select(v => v.Name).ToArray());
+            Assert.Equal(2, variables.GetFirstCategoryIndex("B"));
+            Assert.True(variables.ContainsCategory("C"));
+            Assert.Equal("Category", variables.GenerateEmptyCategoryName().Substring(0, 8));
+        }
+
+        [Fact]
         public void MapMenuFindsTheReportsCustomMapsWithTheirIcons()
         {
             var report = new StiReport();

@@ -395,9 +395,9 @@ namespace ObtaFen.Panels
                         Owner = this.Designer.Parameters.GetRootWindow()
                     };
                     parameterEditForm.textBoxName.Text = parameter.Name;
-                    parameterEditForm.textBoxValue.Text = parameter.Value;
+                    parameterEditForm.textBoxValue.Text = parameter.Expression;
                     parameterEditForm.Title = StiLocalization.Get("FormDictionaryDesigner", "DataParameterEdit");
-                    parameterEditForm.BuildVeriables(parameter.Value);
+                    parameterEditForm.BuildVeriables(parameter.Expression);
 
                     // The type choices come from the enum that the owning SQL source reports. The
                     // stored Type is that enum's integer value.
@@ -452,20 +452,20 @@ namespace ObtaFen.Panels
                         // no variable selected it falls back to the text box.
                         if (parameterEditForm.tabControl.SelectedIndex == 0)
                         {
-                            parameter.Value = parameterEditForm.textBoxValue.Text;
+                            parameter.Expression = parameterEditForm.textBoxValue.Text;
                         }
                         else
                         {
                             if (parameterEditForm.treeViewVariables.SelectedItem == null)
                             {
-                                parameter.Value = parameterEditForm.textBoxValue.Text;
+                                parameter.Expression = parameterEditForm.textBoxValue.Text;
                             }
                             else
                             {
                                 var varTag = (StiVariable)((StiTreeViewItem)parameterEditForm.treeViewVariables.SelectedItem).Tag;
                                 // A variable binding is stored as the variable name in braces, for
                                 // example "{Var1}".
-                                parameter.Value = "{" + varTag.Name + "}";
+                                parameter.Expression = "{" + varTag.Name + "}";
                             }
                         }
 

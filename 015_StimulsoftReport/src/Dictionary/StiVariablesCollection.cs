@@ -132,6 +132,66 @@ namespace Stimulsoft.Report.Dictionary
             }
         }
 
+        /// <summary>
+        /// True when a variable of the collection (or the category's own entry) is in the category.
+        /// </summary>
+        public bool ContainsCategory(string category)
+        {
+            return InnerList.Cast<StiVariable>().Any(v => v.Category == category);
+        }
+
+        /// <summary>
+        /// The index of the first variable of the category, or -1.
+        /// </summary>
+        public int GetFirstCategoryIndex(string category)
+        {
+            for (var index = 0; index < InnerList.Count; index++)
+            {
+                if (((StiVariable)InnerList[index]).Category == category)
+                    return index;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Moves the variables of a category, in their order, onto the target category (as a drag in the
+        /// dictionary drops it): before the target category when that comes before them, after its last
+        /// variable when it comes after them.
+        /// </summary>
+        public void MoveCategoryTo(string category, string targetCategory)
+        {
+            if (category == targetCategory) return;
+
+            var fromIndex = GetFirstCategoryIndex(category);
+            var toIndex = GetFirstCategoryIndex(targetCategory);
+            if (fromIndex < 0 || toIndex < 0) return;
+
+            var moved = InnerList.Cast<StiVariable>().Where(v => v.Category == category).ToList();
+            foreach (var variable in moved)
+                InnerList.Remove(variable);
+
+            var insertAt = fromIndex < toIndex
+                ? InnerList.Cast<StiVariable>().ToList().FindLastIndex(v => v.Category == targetCategory) + 1
+                : GetFirstCategoryIndex(targetCategory);
+            InnerList.InsertRange(insertAt, moved);
+        }
+
+        /// <summary>
+        /// A category name that no variable uses yet: "Category", then "Category2", "Category3"…
+        /// </summary>
+        public string GenerateEmptyCategoryName()
+        {
+            var baseName = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Category");
+            if (string.IsNullOrEmpty(baseName)) baseName = "Category";
+
+            var name = baseName;
+            var index = 2;
+            while (ContainsCategory(name))
+                name = baseName + index++;
+
+            return name;
+        }
+
         public void Remove(StiVariable item)
         {
             List.Remove(item);

@@ -41,6 +41,18 @@ namespace Stimulsoft.Base
             return GetTable(null, content);
         }
 
+        /// <summary>
+        /// Reads the CSV content in the code page (0: UTF-8) with the first character of the separator (none: a comma).
+        /// </summary>
+        public static DataTable GetTable(byte[] content, int codePage, string separator)
+        {
+            if (content == null) return null;
+
+            var encoding = codePage == 0 ? Encoding.UTF8 : Encoding.GetEncoding(codePage);
+            var delimiter = string.IsNullOrEmpty(separator) ? ',' : separator[0];
+            return ReadTable("Table", encoding.GetString(content), delimiter);
+        }
+
         private static DataTable GetTable(string path, byte[] content)
         {
             if (content == null) return null;

@@ -71,6 +71,16 @@ namespace Stimulsoft.Base
             }
             return 0;
         }
+
+        /// <summary>
+        /// Reads the table of the content of a .dbf file in the code page (0: the one the file names), at most
+        /// maxDataRows rows (none or 0: all).
+        /// </summary>
+        public static System.Data.DataTable GetTable(byte[] content, int codePage, int? maxDataRows = null)
+        {
+            var options = new StiDBaseOptions(content, codePage) { MaxDataRows = maxDataRows.GetValueOrDefault() };
+            return StiDBaseConnector.Get().ReadTable(StiFileItemTable.DefaultDBaseTableName, content, options);
+        }
         #endregion
     }
 }

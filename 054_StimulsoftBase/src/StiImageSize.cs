@@ -29,6 +29,8 @@ public enum StiImageSize
     Big,
     // The small buttons of the dashboard editors.
     ExtraSmall,
+    // The math formula pieces' buttons (50 by 50).
+    Size50x50,
     Default = Normal,
     // The full size (100 %), as the WPF designer's pictures name it.
     Size100 = Normal,

@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Controls.Wpf;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

@@ -24,6 +24,7 @@ using Image = System.Windows.Controls.Image;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using LinkLabel = System.Windows.Documents.Hyperlink;
 using TextBox = System.Windows.Controls.TextBox;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

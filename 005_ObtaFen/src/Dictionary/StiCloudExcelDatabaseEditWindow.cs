@@ -18,6 +18,7 @@ using ObtaFen.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

@@ -22,6 +22,7 @@ using StiResourceTypeHelper = Stimulsoft.Report.Helpers.StiResourceTypeHelper;
 using System.IO;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Controls.Wpf;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

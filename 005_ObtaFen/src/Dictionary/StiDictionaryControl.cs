@@ -1727,7 +1727,7 @@ namespace ObtaFen.Dictionary
 
                 if (function.Arguments != null)
                 {
-                    foreach (StiUserFunctionArgument argument in function.Arguments)
+                    foreach (StiUserFunctionArgumentValue argument in function.Arguments)
                     {
                         this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
                         this.information.Inlines.Add(new Run { Text = " " });
@@ -1748,7 +1748,7 @@ namespace ObtaFen.Dictionary
 
                 if (function.Arguments != null)
                 {
-                    foreach (StiUserFunctionArgument argument in function.Arguments)
+                    foreach (StiUserFunctionArgumentValue argument in function.Arguments)
                     {
                         this.information.Inlines.Add(new Run { Text = argument.Name });
                         this.information.Inlines.Add(new Run { Text = " As " });
@@ -1963,7 +1963,7 @@ namespace ObtaFen.Dictionary
                     this.information.Inlines.Add(new Bold(new Run(StiLocalization.Get("PropertyMain", "Parameters"))));
                     this.information.Inlines.Add(new LineBreak());
                     
-                    foreach (StiUserFunctionArgument argument in userFunction.Arguments)
+                    foreach (StiUserFunctionArgumentValue argument in userFunction.Arguments)
                     {
                         if (!string.IsNullOrEmpty(argument.Description))
                         {   

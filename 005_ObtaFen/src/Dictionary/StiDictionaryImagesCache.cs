@@ -40,9 +40,9 @@ namespace ObtaFen.Dictionary
             string iconName = name;
             // Any scale other than 100 percent uses the "_x2" file, the same as the Ribbon
             // helpers.
-            if (scale != SystemScaleID.SCALE_100_PERCENTS) iconName += "_x2";
+            if (scale != SystemScaleID.x1) iconName += "_x2";
 
-            image.Stretch = scale != SystemScaleID.SCALE_100_PERCENTS ? Stretch.Uniform : Stretch.None;
+            image.Stretch = scale != SystemScaleID.x1 ? Stretch.Uniform : Stretch.None;
             image.Source = new BitmapImage(new Uri(imagePath + iconName + ".png", UriKind.RelativeOrAbsolute));
             image.IsHitTestVisible = false;
             image.Width = size;
@@ -54,11 +54,11 @@ namespace ObtaFen.Dictionary
             var scale = StiScale.Id;
 
             string iconName = name;
-            if (scale != SystemScaleID.SCALE_100_PERCENTS) iconName += "_x2";
+            if (scale != SystemScaleID.x1) iconName += "_x2";
 
             return new Image()
             {
-                Stretch = scale != SystemScaleID.SCALE_100_PERCENTS ? Stretch.Uniform : Stretch.None,
+                Stretch = scale != SystemScaleID.x1 ? Stretch.Uniform : Stretch.None,
                 Source = new BitmapImage(new Uri(imagePath + iconName + ".png", UriKind.RelativeOrAbsolute)),
                 IsHitTestVisible = false,
                 Width = width,
@@ -82,7 +82,7 @@ namespace ObtaFen.Dictionary
             if (image == null)
             {
                 string iconName = id.ToString();
-                if (scale != SystemScaleID.SCALE_100_PERCENTS) iconName += "_x2";
+                if (scale != SystemScaleID.x1) iconName += "_x2";
 
                 image = new BitmapImage(new Uri(imagePath + iconName + ".png", UriKind.RelativeOrAbsolute));
                 images[index] = image;
@@ -92,7 +92,7 @@ namespace ObtaFen.Dictionary
             // while the bitmap source can be shared.
             return new Image()
             {
-                Stretch = scale != SystemScaleID.SCALE_100_PERCENTS ? Stretch.Uniform : Stretch.None,
+                Stretch = scale != SystemScaleID.x1 ? Stretch.Uniform : Stretch.None,
                 Source = image,
                 Width = 16,
                 Height = 16,

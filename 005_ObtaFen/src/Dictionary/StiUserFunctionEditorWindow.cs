@@ -69,7 +69,7 @@ namespace ObtaFen.Dictionary
         private StiReport report = null;
         private bool isEditMode = false;
         private StiUserFunction function = null;
-        private StiUserFunctionArgument lastSelectedArgument = null;
+        private StiUserFunctionArgumentValue lastSelectedArgument = null;
         private StiUserFunction defaultFunction = null;
         #endregion
 
@@ -318,7 +318,7 @@ namespace ObtaFen.Dictionary
                 this.panelNoBlocky.Visibility = Visibility.Visible;
             }
 
-            foreach (StiUserFunctionArgument arg in this.function.Arguments)
+            foreach (StiUserFunctionArgumentValue arg in this.function.Arguments)
             {
                 var item = new StiTreeViewItemWithDelete {Tag = arg, Header = arg.ToString()};
                 item.DeleteClick += this.NodeArgument_DeleteClick;
@@ -367,7 +367,7 @@ namespace ObtaFen.Dictionary
                         {Foreground = new SolidColorBrush(Color.FromArgb(255, 59, 138, 213))});
                     this.labelFunctionHeader.Inlines.Add(new Run(this.function.Name + "(") {Foreground = Brushes.DimGray});
                     var flag = true;
-                    foreach (StiUserFunctionArgument arg in this.function.Arguments)
+                    foreach (StiUserFunctionArgumentValue arg in this.function.Arguments)
                     {
                         if (!flag)
                         {
@@ -386,7 +386,7 @@ namespace ObtaFen.Dictionary
                         this.labelFunctionHeader.Inlines.Add(new Run("Function " + this.function.Name + "(")
                             {Foreground = Brushes.DimGray});
                         var flag2 = true;
-                        foreach (StiUserFunctionArgument arg in this.function.Arguments)
+                        foreach (StiUserFunctionArgumentValue arg in this.function.Arguments)
                         {
                             if (!flag2)
                             {
@@ -415,7 +415,7 @@ namespace ObtaFen.Dictionary
                         this.labelFunctionHeader.Inlines.Add(new Run(this.function.Name + "(")
                             {Foreground = Brushes.DimGray});
                         var flag3 = true;
-                        foreach (StiUserFunctionArgument arg in this.function.Arguments)
+                        foreach (StiUserFunctionArgumentValue arg in this.function.Arguments)
                         {
                             if (!flag3)
                             {
@@ -524,8 +524,8 @@ namespace ObtaFen.Dictionary
             this.defaultFunction.Arguments.Clear();
             foreach (StiTreeViewItemWithDelete item in this.listBoxArguments.Items)
             {
-                var arg = item.Tag as StiUserFunctionArgument;
-                var newArg = (StiUserFunctionArgument)arg.Clone();
+                var arg = item.Tag as StiUserFunctionArgumentValue;
+                var newArg = (StiUserFunctionArgumentValue)arg.Clone();
                 this.defaultFunction.Arguments.Add(newArg);
             }
 
@@ -551,7 +551,7 @@ namespace ObtaFen.Dictionary
             }
 
             var item = this.listBoxArguments.SelectedItem as StiTreeViewItem;
-            this.lastSelectedArgument = item?.Tag as StiUserFunctionArgument;
+            this.lastSelectedArgument = item?.Tag as StiUserFunctionArgumentValue;
             if (this.lastSelectedArgument == null)
             {
                 this.SetPanelArgumentTypeVisibleState(false);
@@ -646,7 +646,7 @@ namespace ObtaFen.Dictionary
                 var node = this.listBoxArguments.SelectedItem as StiTreeViewItem;
                 // The tree header is rebuilt from the argument so the shown text follows the new
                 // type.
-                node.Header = ((StiUserFunctionArgument)node.Tag).ToString();
+                node.Header = ((StiUserFunctionArgumentValue)node.Tag).ToString();
                 this.UpdateScriptArguments();
             }
         }
@@ -663,7 +663,7 @@ namespace ObtaFen.Dictionary
             {
                 this.lastSelectedArgument.Name = this.textBoxArgumentName.Text;
                 var node = this.listBoxArguments.SelectedItem as StiTreeViewItem;
-                node.Header = ((StiUserFunctionArgument)node.Tag).ToString();
+                node.Header = ((StiUserFunctionArgumentValue)node.Tag).ToString();
                 this.UpdateScriptArguments();
             }
         }
@@ -681,7 +681,7 @@ namespace ObtaFen.Dictionary
                 {
                     this.lastSelectedArgument.Name = this.textBoxArgumentName.Text;
                     var node = this.listBoxArguments.SelectedItem as StiTreeViewItem;
-                    node.Header = ((StiUserFunctionArgument)node.Tag).ToString();
+                    node.Header = ((StiUserFunctionArgumentValue)node.Tag).ToString();
                     this.UpdateScriptArguments();
                 }
             }
@@ -698,7 +698,7 @@ namespace ObtaFen.Dictionary
                 var find = false;
                 foreach (StiTreeViewItemWithDelete item in this.listBoxArguments.Items)
                 {
-                    var arg = item.Tag as StiUserFunctionArgument;
+                    var arg = item.Tag as StiUserFunctionArgumentValue;
                     if (arg.Name == name)
                     {
                         find = true;
@@ -715,7 +715,7 @@ namespace ObtaFen.Dictionary
 
             // New arguments start as Object; the user can change the type once the argument is
             // selected.
-            var newArg = new StiUserFunctionArgument(name, StiUserFunctionArgumentType.Object);
+            var newArg = new StiUserFunctionArgumentValue(name, StiUserFunctionArgumentType.Object);
             this.function.Arguments.Add(newArg);
             var newItem = new StiTreeViewItemWithDelete {Tag = newArg, Header = newArg.ToString()};
             newItem.DeleteClick += this.NodeArgument_DeleteClick;

@@ -86,7 +86,7 @@ namespace ObtaFen.Helpers
         {
             string path;
             Stretch stretch = Stretch.None;
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/{0}.png", icon);
             }
@@ -106,7 +106,7 @@ namespace ObtaFen.Helpers
         {
             string path;
             Stretch stretch = Stretch.None;
-            if (StiScale.Id == SystemScaleID.SCALE_100_PERCENTS)
+            if (StiScale.Id == SystemScaleID.x1)
             {
                 path = string.Format("/ObtaFen;component/{0}.png", icon);
             }

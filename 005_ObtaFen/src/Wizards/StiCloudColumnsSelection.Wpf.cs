@@ -1,3 +1,5 @@
+using ObtaFen.Images;
+
 namespace ObtaFen.Wizards
 {
     #region StiCloudColumnsSelection

@@ -175,6 +175,21 @@ namespace Stimulsoft.Report.Dictionary
                 report.Dictionary.DataSources.Add(source);
             }
         }
+
+        /// <summary>
+        /// True where the database offers a builder of its connection string (the connection windows then show their
+        /// build button); none of the databases here has one.
+        /// </summary>
+        public virtual bool CanEditConnectionString => false;
+
+        /// <summary>
+        /// Opens the builder of the connection string and returns the string it makes; without a builder the string
+        /// stays as it is.
+        /// </summary>
+        public virtual string EditConnectionString(string connectionString)
+        {
+            return connectionString;
+        }
         #endregion
 
         #region Constructors

@@ -1,6 +1,7 @@
 #region Using
 
 using System;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Net.Http;
@@ -26,6 +27,14 @@ namespace Stimulsoft.Report.Dictionary
         {
             var jObject = base.SaveToJsonObject(mode);
             jObject.AddPropertyEnum(nameof(Version), Version, StiODataVersion.V4);
+
+            if (Headers.Count > 0)
+            {
+                var headers = new JObject();
+                foreach (string key in Headers.Keys)
+                    headers.Add(key, Headers[key]);
+                jObject.Add(nameof(Headers), headers);
+            }
             return jObject;
         }
 
@@ -36,6 +45,13 @@ namespace Stimulsoft.Report.Dictionary
             var property = jObject.Property(nameof(Version));
             if (property != null)
                 this.Version = property.DeserializeEnum<StiODataVersion>();
+
+            this.Headers = new NameValueCollection();
+            if (jObject.Property(nameof(Headers))?.Value is JObject headers)
+            {
+                foreach (var header in headers.Properties())
+                    this.Headers.Add(header.Name, (string)header.Value);
+            }
         }
         #endregion
 
@@ -47,6 +63,12 @@ namespace Stimulsoft.Report.Dictionary
         [StiCategory("Data")]
         [DefaultValue(StiODataVersion.V4)]
         public StiODataVersion Version { get; set; } = StiODataVersion.V4;
+
+        /// <summary>
+        /// Gets or sets the HTTP headers (name and value) that each request to the service sends.
+        /// </summary>
+        [Browsable(false)]
+        public NameValueCollection Headers { get; set; } = new NameValueCollection();
 
         [Browsable(false)]
         public override StiConnectionType ConnectionType => StiConnectionType.Rest;
@@ -109,6 +131,8 @@ namespace Stimulsoft.Report.Dictionary
             using (var request = new HttpRequestMessage(HttpMethod.Get, address))
             {
                 request.Headers.Accept.ParseAdd("application/json");
+                foreach (string key in Headers.Keys)
+                    request.Headers.TryAddWithoutValidation(key, Headers[key]);
 
                 var response = client.SendAsync(request).GetAwaiter().GetResult();
                 response.EnsureSuccessStatusCode();

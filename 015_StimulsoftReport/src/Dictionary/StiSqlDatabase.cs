@@ -249,6 +249,21 @@ namespace Stimulsoft.Report.Dictionary
             information.Views.ForEach(t => Add(t, StiSqlSourceType.Table));
             information.StoredProcedures.ForEach(t => Add(t, StiSqlSourceType.StoredProcedure));
         }
+
+        /// <summary>
+        /// True where the database offers a builder of its connection string (the connection windows then show their
+        /// build button); none of the databases here has one.
+        /// </summary>
+        public virtual bool CanEditConnectionString => false;
+
+        /// <summary>
+        /// Opens the builder of the connection string and returns the string it makes; without a builder the string
+        /// stays as it is.
+        /// </summary>
+        public virtual string EditConnectionString(string connectionString)
+        {
+            return connectionString;
+        }
         #endregion
 
         #region Constructors

@@ -84,6 +84,21 @@ namespace Stimulsoft.Report.Dictionary
             return IndexOf(name) != -1;
         }
 
+        /// <summary>
+        /// Returns true when a category of this name (case-insensitive) holds a variable or stands as a category item.
+        /// </summary>
+        public bool ContainsCategory(string name)
+        {
+            if (name == null) return false;
+
+            foreach (StiVariable variable in List)
+            {
+                if (string.Equals(variable.Category, name, StringComparison.InvariantCultureIgnoreCase))
+                    return true;
+            }
+            return false;
+        }
+
         public int IndexOf(StiVariable item)
         {
             return List.IndexOf(item);

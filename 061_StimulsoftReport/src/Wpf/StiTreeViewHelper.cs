@@ -177,7 +177,7 @@ namespace Stimulsoft.Report.Wpf
             return GetNodeByTag(treeView.Items, tag);
         }
 
-        public static void SelectNodeByTag(StiTreeView treeView, object tag)
+        public static void SelectNodeByTag(this StiTreeView treeView, object tag)
         {
             var item = GetNodeByTag(treeView, tag);
             if (item != null)
@@ -251,7 +251,7 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
-        public static void ExpandAll(StiTreeView treeView)
+        public static void ExpandAll(this TreeView treeView)
         {
             ExpandAll(treeView.Items);
         }
@@ -340,7 +340,7 @@ namespace Stimulsoft.Report.Wpf
             return stackPanel;
         }
 
-        public static void InitSelectionElementsOnRightButton(TreeView treeView)
+        public static void InitSelectionElementsOnRightButton(this TreeView treeView)
         {
             // The tunnelling preview event lets the item be selected before the right-click
             // reaches other handlers.

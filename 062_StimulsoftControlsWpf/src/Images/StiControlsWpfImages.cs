@@ -145,6 +145,9 @@ namespace Stimulsoft.Controls.Wpf.Images
                 case StiImageSize.Large:
                     return 2;
 
+                case StiImageSize.Size50x50:
+                    return 50 / 16d;
+
                 default:
                     return 1;
             }

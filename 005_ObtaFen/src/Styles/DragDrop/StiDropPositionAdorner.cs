@@ -20,9 +20,9 @@ namespace ObtaFen.Styles.DragDrop
             // ends up under the group row and not under its expanded children. Style nodes use
             // their actual height.
             if (node.Tag is string)
-                this.yOffset = pos == StiStylesDragDropAction.DropPosition.Before ? -1 : 23;
+                this.yOffset = pos == StiStylesDragDropAction.DropPosition.Up ? -1 : 23;
             else
-                this.yOffset = pos == StiStylesDragDropAction.DropPosition.Before ? -1.0 : node.ActualHeight - 1;
+                this.yOffset = pos == StiStylesDragDropAction.DropPosition.Up ? -1.0 : node.ActualHeight - 1;
 
             this.overrideElement = new Rectangle()
             {

@@ -96,7 +96,7 @@ namespace Stimulsoft.Report.Wpf.Images
         /// <summary>
         /// A new WPF image element that shows the icon at its size.
         /// </summary>
-        public static System.Windows.Controls.Image ToReportWpfImage(StiScaleImage scaleImage)
+        public static System.Windows.Controls.Image ToReportWpfImage(this StiScaleImage scaleImage)
         {
             return StiControlsWpfImages.ToImage(scaleImage);
         }
@@ -365,6 +365,14 @@ namespace Stimulsoft.Report.Wpf.Images
             public static StiScaleImage TableCellRichText()
             {
                 return GetImage("ComponentsPainters.TableCellRichText", 12);
+            }
+        }
+
+        public static class LeftArrow
+        {
+            public static StiScaleImage Default()
+            {
+                return GetImage("LeftArrow.Default");
             }
         }
 

@@ -96,6 +96,49 @@ namespace Stimulsoft.Report.Tests
             }
         }
 
+        [Fact]
+        public void ConnectionWindowsReadEachFileOfAFolderAsATable()
+        {
+            // The CSV and dBase connection windows, given a folder, load each file of their kind and read it as a table.
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "b.csv"), System.Text.Encoding.GetEncoding(1251).GetBytes("Name;Qty\nЧай;2\n"));
+            File.WriteAllText(Path.Combine(folder, "a.csv"), "X;Y\n1;2\n");
+            File.WriteAllBytes(Path.Combine(folder, "Sales.dbf"), MakeDbf());
+            try
+            {
+                var files = Stimulsoft.Base.StiUniversalDataLoader.LoadMutiple(new StiReport(), folder, "*.csv");
+                Assert.Equal(new[] { "a", "b" }, files.Select(f => f.Name).ToArray());
+
+                var table = Stimulsoft.Base.StiCsvHelper.GetTable(files[1].Array, 1251, ";");
+                Assert.Equal(new[] { "Name", "Qty" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray());
+                Assert.Equal("Чай", table.Rows[0]["Name"]);
+
+                var dbf = Stimulsoft.Base.StiUniversalDataLoader.LoadMutiple(new StiReport(), folder, "*.dbf").Single();
+                Assert.Equal(2, Stimulsoft.Base.StiDBaseHelper.GetTable(dbf.Array, 0, null).Rows.Count);
+                Assert.Single(Stimulsoft.Base.StiDBaseHelper.GetTable(dbf.Array, 0, 1).Rows);
+
+                Assert.Null(Stimulsoft.Base.StiUniversalDataLoader.LoadMutiple(new StiReport(), folder, "*.json"));
+                Assert.Null(Stimulsoft.Base.StiUniversalDataLoader.LoadMutiple(new StiReport(), Path.Combine(folder, "a.csv"), "*.csv"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void CategoryNameIsTakenByAnyVariableOfItWhateverTheCase()
+        {
+            // The category edit windows refuse a name that a category of the variables already has.
+            var variables = new StiReport().Dictionary.Variables;
+            variables.Add(new StiVariable("Sales", "Year", "Year", typeof(int), "2024", false));
+
+            Assert.True(variables.ContainsCategory("sales"));
+            Assert.False(variables.ContainsCategory("Year"));
+            Assert.False(variables.ContainsCategory(null));
+        }
+
         private static byte[] MakeDbf()
         {
             // Fields: NAME C(8), QTY N(4), SOLD D(8), PAID L(1); three records, the second deleted.

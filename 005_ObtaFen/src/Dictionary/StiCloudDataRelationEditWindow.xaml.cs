@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.ComponentModel;
+using StiRelationListBoxItem = Stimulsoft.Report.Wpf.ControlsV2.StiRelationListBoxItem;
 
 #endregion
 

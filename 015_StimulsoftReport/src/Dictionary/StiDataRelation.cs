@@ -430,6 +430,13 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         public StiDataRelation(string nameInSource, string name, string alias, StiDataSource parentSource, StiDataSource childSource,
+            string[] parentColumns, string[] childColumns, bool active)
+            : this(nameInSource, name, alias, parentSource, childSource, parentColumns, childColumns, null)
+        {
+            this.Active = active;
+        }
+
+        public StiDataRelation(string nameInSource, string name, string alias, StiDataSource parentSource, StiDataSource childSource,
             string[] parentColumns, string[] childColumns, bool active, StiDataJoinType joinType)
             : this(nameInSource, name, alias, parentSource, childSource, parentColumns, childColumns, null)
         {

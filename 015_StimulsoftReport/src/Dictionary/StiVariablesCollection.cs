@@ -148,14 +148,6 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// True when a variable of the collection (or the category's own entry) is in the category.
-        /// </summary>
-        public bool ContainsCategory(string category)
-        {
-            return InnerList.Cast<StiVariable>().Any(v => v.Category == category);
-        }
-
-        /// <summary>
         /// The index of the first variable of the category, or -1.
         /// </summary>
         public int GetFirstCategoryIndex(string category)

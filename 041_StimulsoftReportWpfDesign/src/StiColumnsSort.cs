@@ -14,6 +14,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Localization;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -27,6 +27,7 @@ using Stimulsoft.Report.WpfDesign.Styles;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using System.ComponentModel;
 using Stimulsoft.Report.Helpers;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 using Color = System.Drawing.Color;
 using FontStyle = System.Drawing.FontStyle;
 using FontFamily = System.Drawing.FontFamily;

@@ -13,6 +13,7 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.WpfDesign.Animation;
 using Stimulsoft.Base;
+using StiCheckBox = Stimulsoft.Report.Wpf.ControlsV2.StiCheckBox;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Engine;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -24,6 +24,8 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -37,10 +37,10 @@ namespace Stimulsoft.Report.WpfDesign {
             if (database is Stimulsoft.Report.Dictionary.StiXmlDatabase) {
                 result = new StiWpfDataEditors().XmlDatabaseEdit(database as Stimulsoft.Report.Dictionary.StiXmlDatabase, newConnection, designer, report, ownerWindow);
             }
-            else if (database is Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase) {
+            else if (database is Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase) {
                 // Google Sheets takes the dictionary explicitly and passes it on for cache
                 // cleaning when credentials change.
-                result = new StiWpfDataEditors().ShowGoogleSheetsDatabseEditForm(database as Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase,  designer, dictionary, report, newConnection, ownerWindow);
+                result = new StiWpfDataEditors().ShowGoogleSheetsDatabseEditForm(database as Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase,  designer, dictionary, report, newConnection, ownerWindow);
             }
 
             else if (database is Stimulsoft.Report.Dictionary.StiExcelDatabase) {
@@ -91,7 +91,7 @@ namespace Stimulsoft.Report.WpfDesign {
         /// <summary>
         /// Always reports OK without showing anything, so callers treat it as a successful edit.
         /// </summary>
-        public System.Windows.Forms.DialogResult GoogleAnalyticsDatabaseEdit(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleAnalyticsDatabase stiGoogleAnalyticsDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool isNewDatabase) {
+        public System.Windows.Forms.DialogResult GoogleAnalyticsDatabaseEdit(Stimulsoft.Report.Dictionary.StiGoogleAnalyticsDatabase stiGoogleAnalyticsDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool isNewDatabase) {
             return System.Windows.Forms.DialogResult.OK;
         }
 
@@ -99,7 +99,7 @@ namespace Stimulsoft.Report.WpfDesign {
         /// The synchronous editor runs on a thread-pool thread through Task.Run, and the awaited
         /// result is passed through unchanged.
         /// </summary>
-        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> GoogleAnalyticsDatabaseEditAsync(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleAnalyticsDatabase stiGoogleAnalyticsDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool isNewDatabase) {
+        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> GoogleAnalyticsDatabaseEditAsync(Stimulsoft.Report.Dictionary.StiGoogleAnalyticsDatabase stiGoogleAnalyticsDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool isNewDatabase) {
             System.Windows.Forms.DialogResult result = await System.Threading.Tasks.Task.Run(() => {
                 return GoogleAnalyticsDatabaseEdit(stiGoogleAnalyticsDatabase, dictionary, isNewDatabase);
             });
@@ -107,7 +107,7 @@ namespace Stimulsoft.Report.WpfDesign {
             return result;
         }
 
-        public System.Windows.Forms.DialogResult FirebaseDatabaseEdit(Stimulsoft.Report.Dictionary.Databases.Google.StiFirebaseDatabase firebaseDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public System.Windows.Forms.DialogResult FirebaseDatabaseEdit(Stimulsoft.Report.Dictionary.StiFirebaseDatabase firebaseDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             // Routed through the general dispatcher with no designer, so the custom handler hook
             // still applies.
             return EditConnection(firebaseDatabase, dictionary, null, dictionary.Report, newDatabase);
@@ -117,7 +117,7 @@ namespace Stimulsoft.Report.WpfDesign {
         /// Same Task.Run pattern as the other async wrappers: the editor call runs off the calling
         /// thread.
         /// </summary>
-        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> FirebaseDatabaseEditAsync(Stimulsoft.Report.Dictionary.Databases.Google.StiFirebaseDatabase firebaseDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> FirebaseDatabaseEditAsync(Stimulsoft.Report.Dictionary.StiFirebaseDatabase firebaseDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             System.Windows.Forms.DialogResult result = await System.Threading.Tasks.Task.Run(() => {
                 return FirebaseDatabaseEdit(firebaseDatabase, dictionary, newDatabase);
             });
@@ -125,11 +125,11 @@ namespace Stimulsoft.Report.WpfDesign {
             return result;
         }
 
-        public System.Windows.Forms.DialogResult BigQueryDatabaseEdit(Stimulsoft.Report.Dictionary.Databases.Google.StiBigQueryDatabase bigQueryDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public System.Windows.Forms.DialogResult BigQueryDatabaseEdit(Stimulsoft.Report.Dictionary.StiBigQueryDatabase bigQueryDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             return EditConnection(bigQueryDatabase, dictionary, null, dictionary.Report, newDatabase);
         }
 
-        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> BigQueryDatabaseEditAsync(Stimulsoft.Report.Dictionary.Databases.Google.StiBigQueryDatabase bigQueryDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public async System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> BigQueryDatabaseEditAsync(Stimulsoft.Report.Dictionary.StiBigQueryDatabase bigQueryDatabase, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             System.Windows.Forms.DialogResult result = await System.Threading.Tasks.Task.Run(() => {
                 return BigQueryDatabaseEdit(bigQueryDatabase, dictionary, newDatabase);
             });
@@ -585,7 +585,7 @@ namespace Stimulsoft.Report.WpfDesign {
             return editForm.DialogResult == true ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel;
         }
 
-        public System.Windows.Forms.DialogResult ShowGoogleSheetsDatabseEditForm(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase database, StiWpfDesignerControl designer, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.StiReport report, bool newDatabase) {
+        public System.Windows.Forms.DialogResult ShowGoogleSheetsDatabseEditForm(Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase database, StiWpfDesignerControl designer, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.StiReport report, bool newDatabase) {
             // Overload without owner window; the designer is still used for parenting if given.
             return ShowGoogleSheetsDatabseEditForm(database, designer, dictionary, report, newDatabase, null);
         }
@@ -594,7 +594,7 @@ namespace Stimulsoft.Report.WpfDesign {
         /// Google Sheets editor. The package check uses a connector created without a connection
         /// string, and credential changes invalidate cached data.
         /// </summary>
-        public System.Windows.Forms.DialogResult ShowGoogleSheetsDatabseEditForm(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase database, StiWpfDesignerControl designer, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.StiReport report, bool newDatabase, System.Windows.Window ownerWindow = null) {
+        public System.Windows.Forms.DialogResult ShowGoogleSheetsDatabseEditForm(Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase database, StiWpfDesignerControl designer, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.StiReport report, bool newDatabase, System.Windows.Window ownerWindow = null) {
             // The connector is created from null because this connection is described by its
             // client and spreadsheet fields rather than a connection string.
             var googleSheetsConnector = database.CreateConnector(null);
@@ -892,13 +892,13 @@ namespace Stimulsoft.Report.WpfDesign {
             return form.DialogResult == true;
         }
 
-        public System.Windows.Forms.DialogResult GoogleSheetsDatabaseEdit(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public System.Windows.Forms.DialogResult GoogleSheetsDatabaseEdit(Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             // Always reports OK without opening a window. The interactive Google Sheets editor is
             // ShowGoogleSheetsDatabseEditForm.
             return System.Windows.Forms.DialogResult.OK;
         }
 
-        public System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> GoogleSheetsDatabaseEditAsync(Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+        public System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> GoogleSheetsDatabaseEditAsync(Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
             // Completes with OK on a thread-pool thread without any user interaction.
             return System.Threading.Tasks.Task.Run(() => {
                 return System.Windows.Forms.DialogResult.OK;
@@ -964,6 +964,31 @@ namespace Stimulsoft.Report.WpfDesign {
             });
 
             return result;
+        }
+            // An HTTP or NocoDB connection keeps its settings in its connection string: edited in the NoSQL window.
+        public System.Windows.Forms.DialogResult HttpDatabaseEdit(Stimulsoft.Report.Dictionary.ZenmezaHttpDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+            return NoSqlDatabaseEdit(database, dictionary, newDatabase);
+        }
+
+        public System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> HttpDatabaseEditAsync(Stimulsoft.Report.Dictionary.ZenmezaHttpDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+            return NoSqlDatabaseEditAsync(database, dictionary, newDatabase);
+        }
+
+        public System.Windows.Forms.DialogResult NocoDatabaseEdit(Stimulsoft.Report.Dictionary.ZenmezaNocoDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+            return NoSqlDatabaseEdit(database, dictionary, newDatabase);
+        }
+
+        public System.Threading.Tasks.Task<System.Windows.Forms.DialogResult> NocoDatabaseEditAsync(Stimulsoft.Report.Dictionary.ZenmezaNocoDatabase database, Stimulsoft.Report.Dictionary.StiDictionary dictionary, bool newDatabase) {
+            return NoSqlDatabaseEditAsync(database, dictionary, newDatabase);
+        }
+
+        // A user source is a data store source: edited in the data store window.
+        public bool DbUserAdapterEdit(Stimulsoft.Report.Dictionary.StiDbUserAdapterService adapter, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.Dictionary.StiDataSource dataSource) {
+            return DataStoreAdapterEdit(adapter, dictionary, dataSource);
+        }
+
+        public bool DbUserAdapterNew(Stimulsoft.Report.Dictionary.StiDbUserAdapterService adapter, Stimulsoft.Report.Dictionary.StiDictionary dictionary, Stimulsoft.Report.Dictionary.StiDataSource dataSource) {
+            return DataStoreAdapterNew(adapter, dictionary, dataSource);
         }
     }
 }

@@ -23,6 +23,8 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Report.WpfDesign.Components;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Base.Services;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

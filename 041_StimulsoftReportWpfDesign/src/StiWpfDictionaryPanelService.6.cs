@@ -19,6 +19,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.WpfDesign.Designer;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 using Loc = Stimulsoft.Base.Localization.StiLocalization;
 
 namespace Stimulsoft.Report.WpfDesign

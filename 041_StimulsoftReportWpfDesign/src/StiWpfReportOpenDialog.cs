@@ -15,6 +15,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.WpfDesign.Designer;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -8,6 +8,7 @@ using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.Wpf;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace Stimulsoft.Report.WpfDesign
 {

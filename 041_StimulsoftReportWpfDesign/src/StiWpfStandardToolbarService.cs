@@ -14,6 +14,7 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report;
+using Localization = Stimulsoft.Base.Localization;
 
 
 namespace Stimulsoft.Report.WpfDesign

@@ -24,6 +24,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

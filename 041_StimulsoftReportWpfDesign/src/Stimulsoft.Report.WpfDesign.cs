@@ -95,42 +95,42 @@ namespace Stimulsoft.Report.WpfDesign
                     this.cbNegativePattern.IsEnabled = this.checkNegativePattern.IsChecked.GetValueOrDefault();
                     this.cbCurrencySymbol.IsEnabled = this.checkCurrencySymbol.IsChecked.GetValueOrDefault();
                     // Start from no flags so a cleared checkbox also clears its flag.
-                    Stimulsoft.Report.Components.StiTextFormatState textFormatState = 0;
+                    Stimulsoft.Report.Components.TextFormats.StiTextFormatState textFormatState = 0;
                     if (this.checkDecimalDigits.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits;
                     }
                     if (this.checkDecimalSeparator.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator;
                     }
                     if (this.checkGroupSeparator.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator;
                     }
                     if (this.checkGroupSize.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.GroupSize;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize;
                     }
                     if (this.checkNegativePattern.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.NegativePattern;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern;
                     }
                     if (this.checkPositivePattern.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.PositivePattern;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PositivePattern;
                     }
                     if (this.checkCurrencySymbol.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.Symbol;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.Symbol;
                     }
                     if (this.checkBoxUseAbbreviation.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.UseAbbreviation;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation;
                     }
                     if (this.checkBoxNegativeInRed.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.StiTextFormatState.NegativeInRed;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed;
                     }
                     this.service.State = textFormatState;
                 }
@@ -230,23 +230,23 @@ namespace Stimulsoft.Report.WpfDesign
             this.locked = true;
             // Each override checkbox reflects one StiTextFormatState flag; a flag counts as set
             // when masking it leaves a nonzero value.
-            this.checkDecimalDigits.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalDigits) 
+            this.checkDecimalDigits.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalDigits) 
                         > 0));
-            this.checkDecimalSeparator.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.DecimalSeparator) 
+            this.checkDecimalSeparator.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.DecimalSeparator) 
                         > 0));
-            this.checkGroupSeparator.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSeparator) 
+            this.checkGroupSeparator.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSeparator) 
                         > 0));
-            this.checkGroupSize.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.GroupSize) 
+            this.checkGroupSize.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.GroupSize) 
                         > 0));
-            this.checkPositivePattern.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.PositivePattern) 
+            this.checkPositivePattern.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.PositivePattern) 
                         > 0));
-            this.checkNegativePattern.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.NegativePattern) 
+            this.checkNegativePattern.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern) 
                         > 0));
-            this.checkCurrencySymbol.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.Symbol) 
+            this.checkCurrencySymbol.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.Symbol) 
                         > 0));
-            this.checkBoxUseAbbreviation.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.UseAbbreviation) 
+            this.checkBoxUseAbbreviation.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation) 
                         > 0));
-            this.checkBoxNegativeInRed.IsChecked = (((service.State & Stimulsoft.Report.Components.StiTextFormatState.NegativeInRed) 
+            this.checkBoxNegativeInRed.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed) 
                         > 0));
             this.cbUseGroupSeparator.IsChecked = service.UseGroupSeparator;
             this.cbUseLocalSetting.IsChecked = service.UseLocalSetting;

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Check
 {

@@ -20,6 +20,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Images;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 

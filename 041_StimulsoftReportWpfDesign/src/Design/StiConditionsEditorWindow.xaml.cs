@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 using StimulsoftColor = System.Drawing.Color;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using Font = System.Drawing.Font;

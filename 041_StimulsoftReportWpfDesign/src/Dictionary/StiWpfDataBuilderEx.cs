@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
     /// variables by their type, and the expression paths of the nodes (column, parameter and property paths through the
     /// relations up to their data source or business object).
     /// </summary>
-    public sealed class StiWpfDataBuilderEx
+    public sealed partial class StiWpfDataBuilderEx
     {
         #region Properties
         /// <summary>

@@ -10,6 +10,7 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Wpf.Designer;
 using System;
 using System.Windows;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
 namespace Stimulsoft.Wizard.Wpf.Designer
 {

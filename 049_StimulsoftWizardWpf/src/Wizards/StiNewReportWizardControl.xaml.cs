@@ -27,6 +27,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 #endregion
 
 namespace Stimulsoft.Wizard.Wpf.Wizards

@@ -199,6 +199,16 @@ namespace Stimulsoft.Base.RecentFiles
             }
         }
 
+        /// <summary>
+        /// Empties the list of recent files, stores it and tells its change.
+        /// </summary>
+        public void RemoveAllFile()
+        {
+            RecentFiles.Clear();
+            Save();
+            InvokeRecentFilesChanged();
+        }
+
         public void RemoveFolder(StiRecentFolder folder)
         {
             RecentFolders.Remove(folder);

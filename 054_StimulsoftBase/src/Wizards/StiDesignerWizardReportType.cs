@@ -9,6 +9,12 @@ namespace Stimulsoft.Base.Wizards
         Dashboard,
         Screen,
         Form,
-        Application
+        Application,
+        // the kinds the wizard pages and the report store name beside the above
+        Standard,
+        LightReport,
+        ReportDesign,
+        ReportDocument,
+        UI
     }
 }

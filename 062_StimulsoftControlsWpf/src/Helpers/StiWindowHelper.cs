@@ -41,7 +41,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         /// Returns the element itself when it is a window, else the window found up its logical
         /// (then visual) parents, else the window WPF reports for it; null when there is none.
         /// </summary>
-        public static Window FindWindow(DependencyObject element)
+        public static Window FindWindow(this DependencyObject element)
         {
             if (element == null)
                 return null;
@@ -59,6 +59,16 @@ namespace Stimulsoft.Controls.Wpf.Helpers
             }
 
             return Window.GetWindow(element);
+        }
+
+        /// <summary>
+        /// Returns the native handle of the window that holds the element (for WinForms dialogs owned by it); zero when
+        /// there is none.
+        /// </summary>
+        public static System.IntPtr FindWindowHandler(this DependencyObject element)
+        {
+            var window = FindWindow(element);
+            return window == null ? System.IntPtr.Zero : new System.Windows.Interop.WindowInteropHelper(window).Handle;
         }
 
         /// <summary>

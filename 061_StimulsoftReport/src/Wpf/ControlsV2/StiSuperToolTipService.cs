@@ -180,6 +180,14 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             SetDesignerToolTip(comp, yContainer, headerText, bodyText, null, null, null);
         }
 
+        /// <summary>
+        /// The V3 designer's form: contentId is the body's key in the HelpDesigner category, helpTag the help page.
+        /// </summary>
+        public void SetDesignerToolTip(FrameworkElement comp, FrameworkElement yContainer, string headerText, string bodyText = null, string contentId = null, string helpTag = null)
+        {
+            SetDesignerToolTip(comp, yContainer, headerText, bodyText, contentId, null, helpTag);
+        }
+
         public void SetDesignerToolTip(FrameworkElement comp, FrameworkElement yContainer, string headerText, string bodyText, string bodyKey, string headerHotKey, string url)
         {
             var textBlockHeader = new TextBlock();

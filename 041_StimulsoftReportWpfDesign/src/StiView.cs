@@ -178,7 +178,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // Screen point is cast to int and converted to page units before hit-testing, so
             // fractions of a pixel are dropped.
-            component = PageViewControl.Page.GetComponentInControl(this.Designer.XToPage((int)pos.X), this.Designer.YToPage((int)pos.Y), true, StiGuiMode.Wpf, true);
+            component = PageViewControl.Page.GetComponentInControl(this.Designer.XToPage((int)pos.X), this.Designer.YToPage((int)pos.Y), true, StiGuiMode.Wpf);
             if (component != null)
                 return StiComponentDesigner.GetComponentDesigner(this.Designer, component.GetType(), StiGuiMode.Wpf) as StiWpfComponentDesigner;
 

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.WpfDesign.Check
 	using Stimulsoft.Report.Design;
 	using Stimulsoft.Report.Helper;
 	using Stimulsoft.Report.Wpf;
+	using PixelBitmap = System.Windows.Controls.Image;
 
 	[ToolboxItem(false)]
 	public partial class CheckControl : System.Windows.Controls.UserControl
@@ -251,7 +252,7 @@ namespace Stimulsoft.Report.WpfDesign.Check
                         // Any other action changes the report and then removes this entry, because
                         // the problem it reported is taken as resolved.
                         actionAction.Invoke(report, check.Element, check.ElementName);
-                        checksControl.RemoveCheckControl(this);
+                        checksControl.RemoveCheckControl(this, check);
                     });
                 }
                 stackPanelActions.Children.Add(button);

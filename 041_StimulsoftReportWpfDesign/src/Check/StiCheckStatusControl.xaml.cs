@@ -14,6 +14,7 @@ using Stimulsoft.Report.WCFService;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using StiCheckControl = Stimulsoft.Report.WpfDesign.Check.CheckControl;
 
 namespace Stimulsoft.Report.WpfDesign.Check
 {

@@ -10,6 +10,11 @@ namespace Stimulsoft.Report.Components
 
         StiGroupConditionExpression Condition { get; set; }
         StiGroupSortDirection SortDirection { get; set; }
+
+        /// <summary>
+        /// The report of the group (the condition editor builds its column tree from it).
+        /// </summary>
+        StiReport Report { get; }
         #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace Stimulsoft.Base.Server
 
         IStiReport Report { get; }
 
-        bool? ShowDialog(IntPtr intPtr, double? left, double? top);
+        bool? ShowDialog(IntPtr intPtr, double? left = null, double? top = null);
 
         /// <summary>
         /// A dynamic argument defers the choice between these two overloads to run time.

@@ -15,6 +15,19 @@ namespace Stimulsoft.Report
                    type == typeof(LongRange) || type == typeof(FloatRange) || type == typeof(DoubleRange) ||
                    type == typeof(DecimalRange);
         }
+
+        /// <summary>
+        /// True for the ranges of numbers, as the menus of the variables ask it of a variable's type.
+        /// </summary>
+        public static bool IsNumericOrIntegerRangeType(this Type type)
+        {
+            return IsNumericRangeType(type);
+        }
+
+        public static bool IsDateRangeType(this Type type)
+        {
+            return type == typeof(DateTimeRange);
+        }
         #endregion
     }
 }

@@ -144,6 +144,14 @@ namespace Stimulsoft.Report.Dictionary
                 List.RemoveAt(index);
         }
 
+        /// <summary>
+        /// The variables of the category (the category's own item left out).
+        /// </summary>
+        public List<StiVariable> GetAllVariablesOfCategory(string category)
+        {
+            return InnerList.Cast<StiVariable>().Where(v => v.Category == category && !v.IsCategory).ToList();
+        }
+
         public List<StiVariable> ToList()
         {
             return InnerList.Cast<StiVariable>().ToList();

@@ -857,6 +857,49 @@ namespace Stimulsoft.Dashboard.Design.Controls
         }
 
         /// <summary>
+        /// Renames the selected meter in place: a text box over its row; Enter or leaving the box gives the meter
+        /// and its item the new label, Escape keeps the old one.
+        /// </summary>
+        public void BeginEdit()
+        {
+            var item = SelectedMeterItem;
+            if (item == null) return;
+
+            var rect = GetItemRectangle(SelectedIndex);
+            rect.Inflate(-StiScaleUI.I3, -StiScaleUI.I3);
+
+            var textBox = new TextBox { Text = item.Text, Left = rect.X, Width = rect.Width };
+            textBox.Top = rect.Y + (rect.Height - textBox.Height) / 2;
+
+            var done = false;
+            void Finish(bool accept)
+            {
+                if (done) return;
+                done = true;
+                if (accept && item.Meter != null && textBox.Text != item.Text)
+                {
+                    item.Meter.Label = textBox.Text;
+                    item.Text = textBox.Text;
+                    ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
+                }
+                Controls.Remove(textBox);
+                textBox.Dispose();
+                Invalidate();
+            }
+
+            textBox.KeyDown += (sender, e) =>
+            {
+                if (e.KeyCode == Keys.Enter) Finish(true);
+                else if (e.KeyCode == Keys.Escape) Finish(false);
+            };
+            textBox.Leave += (sender, e) => Finish(true);
+
+            Controls.Add(textBox);
+            textBox.SelectAll();
+            textBox.Focus();
+        }
+
+        /// <summary>
         /// Puts a copy of the selected meter after it and selects the copy.
         /// </summary>
         public void DuplicateItem()

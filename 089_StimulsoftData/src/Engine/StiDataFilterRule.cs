@@ -107,6 +107,32 @@ namespace Stimulsoft.Data.Engine
                 return hash;
             }
         }
+
+        /// <summary>
+        /// The rule as the filter lists show it: its column, condition and the values the condition takes
+        /// ("Region EqualTo North", "Amount Between 1 - 5", "Region IsNull").
+        /// </summary>
+        public string GetStringRepresentation()
+        {
+            switch (Condition)
+            {
+                case StiDataFilterCondition.Between:
+                case StiDataFilterCondition.NotBetween:
+                    return $"{Path} {Condition} {Value} - {Value2}";
+
+                case StiDataFilterCondition.IsNull:
+                case StiDataFilterCondition.IsNotNull:
+                case StiDataFilterCondition.IsEmpty:
+                case StiDataFilterCondition.IsNotEmpty:
+                case StiDataFilterCondition.IsBlank:
+                case StiDataFilterCondition.IsNotBlank:
+                case StiDataFilterCondition.IsAlwaysFalse:
+                    return $"{Path} {Condition}";
+
+                default:
+                    return $"{Path} {Condition} {Value}";
+            }
+        }
         #endregion
 
         #region Properties

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
+using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
@@ -32,6 +33,29 @@ namespace Stimulsoft.Report.Dashboard
         private static IStiAppDataColumn GetDataColumnFromExpression(IStiAppDictionary dictionary, string expression)
         {
             return Stimulsoft.Data.Engine.StiQueryObjectExt.GetDataColumnFromExpression(dictionary, expression);
+        }
+
+        /// <summary>
+        /// The data column that an expression names in the dictionary of the query object's report (a dashboard, an element).
+        /// </summary>
+        public static IStiAppDataColumn GetDataColumnFromExpression(IStiQueryObject query, string expression)
+        {
+            return GetDataColumnFromExpression((query as StiComponent)?.Report?.Dictionary as IStiAppDictionary, expression);
+        }
+
+        public static bool IsNumericDataColumnInExpression(IStiQueryObject query, string expression)
+        {
+            return GetDataColumnFromExpression(query, expression).IsNumericType();
+        }
+
+        public static bool IsDateDataColumnInExpression(IStiQueryObject query, string expression)
+        {
+            return GetDataColumnFromExpression(query, expression).IsDateType();
+        }
+
+        public static bool IsTimeDataColumnInExpression(IStiQueryObject query, string expression)
+        {
+            return GetDataColumnFromExpression(query, expression).IsTimeType();
         }
 
         public static bool IsNumericDataColumnInExpression(IStiDashboard dashboard, string expression)

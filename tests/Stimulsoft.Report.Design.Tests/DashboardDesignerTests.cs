@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Table;
@@ -137,6 +138,42 @@ namespace Stimulsoft.Report.Design.Tests
                 restored.Load(path);
                 var kept = restored.GetComponents().OfType<StiTableElement>().Single();
                 Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, kept.GetMeters().Select(m => m.Expression));
+            }
+        }
+
+        /// <summary>
+        /// The table element's designer opens its editor with the element's columns; a measure switched to a dimension (as
+        /// its expression menu does when a date function is picked for it) becomes a dimension column of the element.
+        /// </summary>
+        [Fact]
+        public void TheTableDesignerOpensItsEditorWhichSwitchesAMeasureToADimension()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var element = new StiTableElement(new RectangleD(0, 0, 300, 200));
+            report.GetCurrentPage().Components.Add(element);
+            element.CreateMeters(report.Dictionary.DataSources["Sales"]);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTableElementEditorForm>().Single();
+                var list = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single();
+                Assert.Equal(new[] { "Region", "Amount" }, list.ToItems().Select(i => i.Text));
+
+                list.SelectedMeterItem = list.LastItem();
+                editor.SwitchCurrentMeterToDimension();
+
+                Assert.IsType<StiDimensionColumn>(element.Columns[1]);
+                Assert.Equal("Sum(Sales.Amount)", element.Columns[1].Expression);
+                editor.Close();
             }
         }
     }

@@ -103,7 +103,14 @@ namespace Stimulsoft.Report.SLDesign
                 {
                     if (StiOptions.Engine.GlobalEvents.InvokeSavingReportInDesigner(designer, false, StiSaveEventSource.MainMenu)) return true;
 
-                    designer.Report.Save(designer.ReportFileName);
+                    // The service whose filter names the file's extension (a packed .mrz stays packed); else XML.
+                    var extension = Path.GetExtension(designer.ReportFileName).ToLowerInvariant();
+                    var service = StiSLService.GetReportSLServices(StiSLActions.Save)
+                        .Find(s => !string.IsNullOrEmpty(extension) && s.GetFilter().ToLowerInvariant().Contains("*" + extension));
+                    if (service != null)
+                        designer.Report.Save(service, designer.ReportFileName);
+                    else
+                        designer.Report.Save(designer.ReportFileName);
                     StiOptions.Engine.GlobalEvents.InvokeSavedReportInDesigner(designer);
                     return true;
                 }

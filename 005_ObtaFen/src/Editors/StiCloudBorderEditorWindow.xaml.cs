@@ -11,6 +11,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Editors
 {

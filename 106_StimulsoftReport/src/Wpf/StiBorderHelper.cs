@@ -12,6 +12,14 @@ namespace Stimulsoft.Report.Wpf
 	{
 		#region Methods
 		/// <summary>
+		/// The dash pattern of a border side's style (null: solid, double or none), as Controls.Wpf's pen style helper gives it.
+		/// </summary>
+		public static DoubleCollection GetBorderStyle(StiPenStyle style)
+		{
+			return Stimulsoft.Controls.Wpf.Helpers.StiPenStyleHelper.GetStrokeDashArray(style);
+		}
+
+		/// <summary>
 		/// Uses white as the colour that fills the gap of a double line.
 		/// </summary>
 		public static void Paint(StiBorder border, DrawingContext dc, Rect rect)

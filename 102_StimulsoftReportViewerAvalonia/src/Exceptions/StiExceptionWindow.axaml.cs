@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Exceptions
             this.textBoxNumber.Text = $"{date.Year}{date.Month}{date.Day}{random}";
             this.textBoxMessage.Text = exception.Message;
 
-            this.textBoxApplication.Text = Stimulsoft.System.Windows.Forms.Application.ProductName;
+            this.textBoxApplication.Text = global::System.Windows.Forms.Application.ProductName;
             if (version != null)
                 this.textBoxVersion.Text = $"Version: {version.Major}.{version.Minor}.{version.Build} from 25 August 2026";
 
@@ -137,9 +137,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Exceptions
 
                 .AppendLine($"Application: {this.textBoxApplication.Text}")
                 .AppendLine($"Version:     {this.textBoxVersion.Text}")
-                .AppendLine($"MachineName: {global::System.Environment.MachineName}")
+                .AppendLine($"MachineName: {(global::System.Environment.MachineName)}")
                 .AppendLine($"OSVersion:   {this.textBoxUserName.Text}")
-                .AppendLine($"UserName:    {global::System.Environment.UserName}")
+                .AppendLine($"UserName:    {(global::System.Environment.UserName)}")
 
                 .AppendLine();
 

@@ -473,7 +473,7 @@ namespace ObtaFen.Panels
 				{
 					var ext = System.IO.Path.GetExtension(file).ToLowerInvariant();
 					var type = StiResourceTypeHelper.GetTypeFromExtension(ext);
-                    if (type != null && StiResourceTypeHelper.PossibleConvertToDataSource((StiResourceType)type))
+                    if (type != null && StiResourceTypeHelper.IsPossibleToConvertToDataSource((StiResourceType)type))
                     {
 						allExtensionsIsOk = true;
 						break;

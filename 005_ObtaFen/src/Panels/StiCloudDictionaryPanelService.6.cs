@@ -247,35 +247,35 @@ namespace ObtaFen.Panels
             {
                 // Each data resource becomes the matching file database, with its data path
                 // pointing at the embedded resource by name.
-                case StiResourceType.DataCsv:
+                case StiResourceType.Csv:
                     database = new StiCsvDatabase
                     {
                         PathData = $"resource://{resource.Name}"
                     };
                     break;
 
-                case StiResourceType.DataDbf:
+                case StiResourceType.Dbf:
                     database = new StiDBaseDatabase
                     {
                         PathData = $"resource://{resource.Name}"
                     };
                     break;
 
-                case StiResourceType.DataExcel:
+                case StiResourceType.Excel:
                     database = new StiExcelDatabase
                     {
                         PathData = $"resource://{resource.Name}"
                     };
                     break;
 
-                case StiResourceType.DataJson:
+                case StiResourceType.Json:
                     database = new StiJsonDatabase
                     {
                         PathData = $"resource://{resource.Name}"
                     };
                     break;
 
-                case StiResourceType.DataXml:
+                case StiResourceType.Xml:
                     database = new StiXmlDatabase
                     {
                         PathData = $"resource://{resource.Name}"
@@ -284,7 +284,7 @@ namespace ObtaFen.Panels
 
                 // A schema resource sets the schema path of an XML database instead of its data
                 // path.
-                case StiResourceType.Schema:
+                case StiResourceType.Xsd:
                     database = new StiXmlDatabase
                     {
                         PathSchema = $"resource://{resource.Name}"

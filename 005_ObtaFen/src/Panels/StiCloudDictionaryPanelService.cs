@@ -357,7 +357,7 @@ namespace ObtaFen.Panels
             if (isResource)
             {
                 var resource = (StiResource)tagValue;
-                if (StiResourceTypeHelper.PossibleConvertToDataSource(resource.Type))
+                if (StiResourceTypeHelper.IsPossibleToConvertToDataSource(resource.Type))
                 {
                     var iconName = StiResourceTypeHelper.GetDataSourceIconName(resource.Type);
                     var header = $"{StiLocalization.Get("MainMenu", "menuEditDataSourceNew").Replace("...", string.Empty)} [{resource.Name}]"; 

@@ -452,12 +452,12 @@ public partial class StiDictionaryPanelServiceView : UserControl
     {
         // Expand and collapse act directly on the tree inside the dictionary control and do not go
         // through the service.
-        Stimulsoft.Report.Wpf.StiTreeViewHelper.ExpandAll(this.dictionaryControl.treeViewData);
+        Stimulsoft.Report.Wpf.StiTreeViewHelper.ExpandAll(this.dictionaryControl.tvData);
     }
 
     private void CiCollapseAll_Click(object sender, RoutedEventArgs e)
     {
-        Stimulsoft.Report.Wpf.StiTreeViewHelper.CollapseAll(this.dictionaryControl.treeViewData);
+        Stimulsoft.Report.Wpf.StiTreeViewHelper.CollapseAll(this.dictionaryControl.tvData);
     }
 
     private void ButtonShowMore_Click(object sender, RoutedEventArgs e)

@@ -75,6 +75,25 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
+        /// Returns the name of the kind of data a resource holds, which names its icon ("Resource" + name) in the
+        /// dictionary's "new data source from the resource" command; null for a resource that holds no data.
+        /// </summary>
+        public static string GetDataSourceIconName(StiResourceType type)
+        {
+            switch (type)
+            {
+                case StiResourceType.Xml: return "Xml";
+                case StiResourceType.Xsd: return "Xsd";
+                case StiResourceType.Json: return "Json";
+                case StiResourceType.Csv: return "Csv";
+                case StiResourceType.Excel: return "Excel";
+                case StiResourceType.Dbf: return "Dbf";
+                case StiResourceType.Gis: return "Gis";
+                default: return null;
+            }
+        }
+
+        /// <summary>
         /// Returns whether the file's extension is that of a picture.
         /// </summary>
         public static bool IsImageType(string extension)

@@ -34,6 +34,17 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         private System.Windows.Controls.Image imageInfo;
 
+        /// <summary>Hides the item's expander (the style and cross-tab trees, whose items have no children).</summary>
+        public bool HideColumnExpander { get; set; }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+
+            if (HideColumnExpander && GetTemplateChild("Expander") is System.Windows.UIElement expander)
+                expander.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
         /// <summary>Shows an image after the item's header (the data trees mark a variable used by the column so).</summary>
         public void SetImageInfo(System.Windows.Controls.Image image)
         {

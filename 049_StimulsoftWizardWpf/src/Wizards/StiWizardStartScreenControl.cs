@@ -547,7 +547,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
         private void BuildRecent()
         {
             this.listBoxRecentReports.Children.Clear();
-            StiRecentFile[] recentFiles = StiRecent.Current.RecentFiles;
+            var recentFiles = StiRecent.Current.RecentFiles;
             foreach (StiRecentFile recentFile in recentFiles)
             {
                 Image image = new Image

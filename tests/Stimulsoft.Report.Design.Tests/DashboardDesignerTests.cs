@@ -176,5 +176,36 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The gauge element's designer opens its editor; New Field of its expression menu on the value list gives the gauge
+        /// a summed value meter, selected in the list, whose expression the editor shows.
+        /// </summary>
+        [Fact]
+        public void TheGaugeDesignerOpensItsEditorWhoseNewFieldGivesTheGaugeAValue()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement();
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiGaugeElementEditorForm>().Single();
+                var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                var box = editor.Controls.OfType<TextBox>().Single();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiGaugeExpressionMenu(menu, box, editor, lists.Last()).CreateItems();
+                ((BaseItem)menu.SubItems[0]).RaiseClick();
+
+                Assert.Equal("Sum()", element.Value.Expression);
+                Assert.Same(element.Value, lists.Last().SelectedMeterItem.Meter);
+                Assert.Equal("Sum()", box.Text);
+                editor.Close();
+            }
+        }
     }
 }

@@ -42,7 +42,7 @@ namespace Stimulsoft.Accounts.Wpf.NuGet
                     SourceRepository repository = Repository.Factory.GetCoreV3("https://api.nuget.org/v3/index.json");
                     PackageMetadataResource resource = await repository.GetResourceAsync<PackageMetadataResource>();
 
-                    IEnumerable<IPackageSearchMetadata> searchMetadata = await resource.GetMetadataAsync(packageId, true, true, logger, cancellationToken);
+                    IEnumerable<IPackageSearchMetadata> searchMetadata = await resource.GetMetadataAsync(packageId, true, true, cache, logger, cancellationToken);
 
                     // String comparison, so "1.0" does not match a listed "1.0.0"; the first
                     // matching entry is returned.
@@ -166,7 +166,7 @@ namespace Stimulsoft.Accounts.Wpf.NuGet
                 // packages; it is deleted at the end, but not if an exception is thrown first.
                 string str = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
                 PackagePathResolver pathResolver = new PackagePathResolver(str, true);
-                PackageExtractionContext extractionContext = new PackageExtractionContext(NullLogger.Instance);
+                PackageExtractionContext extractionContext = new PackageExtractionContext(PackageSaveMode.Defaultv3, XmlDocFileSaveMode.None, null, NullLogger.Instance);
                 // Lowest dependency behaviour picks the minimum allowed version of each
                 // dependency, matching the minimum versions collected by
                 // GetPackageDependenciesAsync.
@@ -194,7 +194,7 @@ namespace Stimulsoft.Accounts.Wpf.NuGet
                     {
                         DownloadResource downloadResource = await sourcePackageDependencyInfo.Source.GetResourceAsync<DownloadResource>(CancellationToken.None);
                         DownloadResourceResult downloadResourceResult = await downloadResource.GetDownloadResourceResultAsync(sourcePackageDependencyInfo, new PackageDownloadContext(cacheContext), SettingsUtility.GetGlobalPackagesFolder(settings), NullLogger.Instance, CancellationToken.None);
-                        await PackageExtractor.ExtractPackageAsync(downloadResourceResult.PackageStream, pathResolver, extractionContext, CancellationToken.None);
+                        await PackageExtractor.ExtractPackageAsync(sourcePackageDependencyInfo.Source.PackageSource.Source, downloadResourceResult.PackageStream, pathResolver, extractionContext, CancellationToken.None);
                         packageReaderBase = downloadResourceResult.PackageReader;
                         installedPath = pathResolver.GetInstalledPath(sourcePackageDependencyInfo);
                     }
@@ -349,7 +349,7 @@ namespace Stimulsoft.Accounts.Wpf.NuGet
                 DependencyInfoResource dependencyInfoResource = await repository.GetResourceAsync<DependencyInfoResource>();
                 // Each repository is asked in turn; a package found in several sources resolves
                 // once per source but is stored once by the identity comparer.
-                SourcePackageDependencyInfo dependencyInfo = await dependencyInfoResource.ResolvePackage(package, framework, logger, CancellationToken.None);
+                SourcePackageDependencyInfo dependencyInfo = await dependencyInfoResource.ResolvePackage(package, framework, cacheContext, logger, CancellationToken.None);
                 if (dependencyInfo != null)
                 {
                     availablePackages.Add(dependencyInfo);

@@ -85,5 +85,35 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
                     Assert.True(barCenter > textVisual.Width / 2);
             }
         }
+
+        [AvaloniaFact]
+        public void ASparklineDrawsAColumnForEachValueOfItsDataInTheColorOfItsSign()
+        {
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Value", typeof(double));
+            foreach (var value in new[] { 3d, -2d, 5d })
+                table.Rows.Add(value);
+            var report = new StiReport();
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            title.Components.Add(new StiSparkline(new RectangleD(0, 0, 4, 1))
+                { Name = "Sparkline1", Type = StiSparklineType.Column, ValueDataColumn = "Sales.Value" });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+
+            var sparkline = page.GetComponents().OfType<StiSparkline>().Single();
+            var columns = visual.Visuals[sparkline].GetVisualDescendants().OfType<Rectangle>()
+                .Where(r => r.Fill is global::Avalonia.Media.ISolidColorBrush).OrderBy(global::Avalonia.Controls.Canvas.GetLeft).ToList();
+            Assert.Equal(3, columns.Count);
+            var colors = columns.Select(r => ((global::Avalonia.Media.ISolidColorBrush)r.Fill).Color).ToList();
+            Assert.Equal(colors[0], colors[2]);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), (int)colors[1].ToUInt32());
+            Assert.True(columns[2].Height > columns[0].Height);
+        }
     }
 }

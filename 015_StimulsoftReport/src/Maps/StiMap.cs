@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json;
@@ -237,6 +238,17 @@ namespace Stimulsoft.Report.Maps
         {
             return string.IsNullOrWhiteSpace(MapData) ? new List<StiMapData>()
                 : JsonConvert.DeserializeObject<List<StiMapData>>(MapData) ?? new List<StiMapData>();
+        }
+
+        /// <summary>
+        /// Returns the default data of a map: one entry a region of its shapes, with the region's key and name and no
+        /// value (empty when no map of that name ships).
+        /// </summary>
+        public static List<StiMapData> GetDefaultMapData(StiReport report, string mapIdent, string language)
+        {
+            var container = StiMapLoader.LoadResource(report, mapIdent, language);
+            return container == null ? new List<StiMapData>()
+                : container.Paths.Select(path => new StiMapData(path.Key) { Name = path.EnglishName }).ToList();
         }
 
         /// <summary>

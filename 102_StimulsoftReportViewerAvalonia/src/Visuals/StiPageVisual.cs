@@ -127,6 +127,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                 case StiHorizontalLinePrimitive line:
                     return new StiHorizontalLinePrimitiveVisual(this, line);
 
+                case StiSparkline sparkline:
+                    return new StiSparklineVisual(this, sparkline);
+
                 case StiContainer container:
                     return new StiContainerVisual(this, container);
             }

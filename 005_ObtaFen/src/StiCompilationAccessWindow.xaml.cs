@@ -94,7 +94,7 @@ namespace ObtaFen
             e.Handled = true;
             // Remembering safe mode makes the helper force interpretation for later reports
             // without asking.
-            if (this.checkBoxDoNotAskMeAgain.IsChecked == true) StiOptions.Designer.CompilationAccess = StiCompilationAccess.AllowInSafeMode;
+            if (this.checkBoxDoNotAskMeAgain.IsChecked == true) StiOptions.Designer.CompilationAccess = StiCompilationAccess.ForceInterpretation;
             this.Result = AccessResult.Yes;
             this.DialogResult = true;
         }

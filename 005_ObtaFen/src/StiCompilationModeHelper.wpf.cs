@@ -24,11 +24,11 @@ namespace ObtaFen
 				case StiCompilationAccess.Allow:
 					return true;
 
-				case StiCompilationAccess.AllowInSafeMode:
+				case StiCompilationAccess.ForceInterpretation:
 					newReport.CalculationMode = StiCalculationMode.Interpretation;
 					return true;
 
-				case StiCompilationAccess.AllowWithConfirmation:
+				case StiCompilationAccess.Ask:
 					return ShowAsk(owner, newReport);
 
 				// Any other access setting denies opening and only shows a warning.

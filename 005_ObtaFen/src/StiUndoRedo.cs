@@ -48,7 +48,7 @@ namespace ObtaFen
 
 			using (var writer = new StringWriter(sb))
 			{
-                serializing.Serialize(obj, writer, "StiUndoRedo", StiSerializeTypes.SerializeToAll, StiSerializeHeaders.AddAll);
+                serializing.Serialize(obj, writer, "StiUndoRedo", StiSerializeTypes.SerializeToAll, StiSerializeHeaders.All);
 				writer.Close();
 			}
 

@@ -9,6 +9,9 @@ namespace Stimulsoft.Report
     [Flags]
     public enum StiStyleComponentType
     {
+        /// <summary>No component type (the style condition zone's starting value).</summary>
+        None = 0,
+
         /// <summary>
         /// Flags with no zero member; Text | Chart equals 17.
         /// </summary>

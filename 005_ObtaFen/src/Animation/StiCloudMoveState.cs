@@ -6,6 +6,8 @@ namespace ObtaFen.Animation {
     {
         Move,
         Add,
-        None
+        None,
+        /// <summary>A category dragged onto another place of the variables tree (StiMoveVariablesAdorner).</summary>
+        Rename
     }
 }

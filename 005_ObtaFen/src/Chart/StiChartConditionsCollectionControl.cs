@@ -64,7 +64,7 @@ namespace ObtaFen.Chart
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValue");
                         break;
 
-                    case StiFilterItem.EndValue:
+                    case StiFilterItem.ValueEnd:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueEnd");
                         break;
 
@@ -82,7 +82,7 @@ namespace ObtaFen.Chart
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueOpen");
                         break;
 
-                    case StiFilterItem.ValueClosed:
+                    case StiFilterItem.ValueClose:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose");
                         break;
 
@@ -217,12 +217,12 @@ namespace ObtaFen.Chart
 
                 var filterItem = StiFilterItem.Argument;
                 if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValue")) filterItem = StiFilterItem.Value;
-                else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueEnd")) filterItem = StiFilterItem.EndValue;
+                else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueEnd")) filterItem = StiFilterItem.ValueEnd;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemArgument")) filterItem = StiFilterItem.Argument;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemSource")) filterItem = StiFilterItem.Argument;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemTarget")) filterItem = StiFilterItem.Target;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueOpen")) filterItem = StiFilterItem.ValueOpen;
-                else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose")) filterItem = StiFilterItem.ValueClosed;
+                else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose")) filterItem = StiFilterItem.ValueClose;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueLow")) filterItem = StiFilterItem.ValueLow;
                 else if (zone.comboBoxItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueHigh")) filterItem = StiFilterItem.ValueHigh;
 

@@ -231,7 +231,7 @@ namespace ObtaFen.Dictionary
         {
             // Only map resources that carry content are offered; a resource of the right type with
             // null content is left out of the gallery.
-            return this.report.Dictionary.Resources.ToList().Where(v => v.Type == StiResourceType.ResourceGis && v.Content != null).ToList();
+            return this.report.Dictionary.Resources.ToList().Where(v => v.Type == StiResourceType.Gis && v.Content != null).ToList();
         }
 
         private bool IsEditMode()

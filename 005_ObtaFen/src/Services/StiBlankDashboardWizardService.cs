@@ -28,7 +28,7 @@ namespace ObtaFen.Services
         /// <summary>
         /// Overrides the base default of Report so this wizard is treated as a dashboard.
         /// </summary>
-        public override StiDesignerWizardReportType ReportType => StiDesignerWizardReportType.DashboardReport;
+        public override StiDesignerWizardReportType ReportType => StiDesignerWizardReportType.Dashboard;
 
         public override void InvokeWizard(StiDesignerControl designerControl)
         {

@@ -56,9 +56,9 @@ namespace ObtaFen.Styles
                 if ((placement & StiStyleComponentPlacement.OddStyle) > 0) sb.Append(", " + StiLocalization.Get("PropertyMain", "OddStyle"));
                 if ((placement & StiStyleComponentPlacement.EvenStyle) > 0) sb.Append(", " + StiLocalization.Get("PropertyMain", "EvenStyle"));
                 if ((placement & StiStyleComponentPlacement.Table) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiTable"));
-                if ((placement & StiStyleComponentPlacement.HierarchicalData) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiHierarchicalBand"));
+                if ((placement & StiStyleComponentPlacement.HierarchicalBand) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiHierarchicalBand"));
                 if ((placement & StiStyleComponentPlacement.Child) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiChildBand"));
-                if ((placement & StiStyleComponentPlacement.EmptyData) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiEmptyBand"));
+                if ((placement & StiStyleComponentPlacement.Empty) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiEmptyBand"));
                 if ((placement & StiStyleComponentPlacement.Overlay) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiOverlayBand"));
                 if ((placement & StiStyleComponentPlacement.Panel) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiPanel"));
                 if ((placement & StiStyleComponentPlacement.Page) > 0) sb.Append(", " + StiLocalization.Get("Components", "StiPage"));
@@ -372,12 +372,12 @@ namespace ObtaFen.Styles
             this.buttonItemEvenStyle.IsChecked = (this.Placement & StiStyleComponentPlacement.EvenStyle) > 0;
             this.buttonItemTable.Tag = StiStyleComponentPlacement.Table;
             this.buttonItemTable.IsChecked = (this.Placement & StiStyleComponentPlacement.Table) > 0;
-            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.HierarchicalData;
-            this.buttonItemHierarchicalData.IsChecked = (this.Placement & StiStyleComponentPlacement.HierarchicalData) > 0;
+            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.HierarchicalBand;
+            this.buttonItemHierarchicalData.IsChecked = (this.Placement & StiStyleComponentPlacement.HierarchicalBand) > 0;
             this.buttonItemChild.Tag = StiStyleComponentPlacement.Child;
             this.buttonItemChild.IsChecked = (this.Placement & StiStyleComponentPlacement.Child) > 0;
-            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.EmptyData;
-            this.buttonItemEmptyData.IsChecked = (this.Placement & StiStyleComponentPlacement.EmptyData) > 0;
+            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.Empty;
+            this.buttonItemEmptyData.IsChecked = (this.Placement & StiStyleComponentPlacement.Empty) > 0;
             this.buttonItemOverlay.Tag = StiStyleComponentPlacement.Overlay;
             this.buttonItemOverlay.IsChecked = (this.Placement & StiStyleComponentPlacement.Overlay) > 0;
             this.buttonItemPanel.Tag = StiStyleComponentPlacement.Panel;

@@ -27,6 +27,11 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// Gets or sets a second object that the data trees keep with the item (the helper of the node's path).
         /// </summary>
         public object InternalTag1 { get; set; }
+
+        /// <summary>
+        /// Gets or sets how far the item's content is moved right (the dictionary's drop marks add it).
+        /// </summary>
+        public double Offset { get; set; }
         #endregion
 
         private Image imageInfo;

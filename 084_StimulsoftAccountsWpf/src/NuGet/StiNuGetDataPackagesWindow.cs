@@ -1,4 +1,3 @@
-using Stimulsoft.Accounts.Wpf.Controls.V3;
 using Stimulsoft.Accounts.Wpf.Exceptions;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Server;

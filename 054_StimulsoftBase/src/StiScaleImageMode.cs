@@ -28,5 +28,8 @@ public enum StiScaleImageMode
     Scaling,
     Downsampling,
     FitSize,
-    Auto
+    Auto,
+
+    // Scaled by the screen's horizontal DPI (the accounts' NuGet window logo).
+    UsingDpiX
 }

@@ -8,6 +8,32 @@ namespace Stimulsoft.Base.Helpers
     /// </summary>
     public static class StiSvgHelper
     {
+        #region Fields
+        /// <summary>
+        /// The version of the Stimulsoft.Svg library that the NuGet window downloads.
+        /// </summary>
+        public const string AssemblyVersion = "2026.4.1";
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// True while a load of the SVG library was tried; the NuGet window clears it after a download so that the next use loads it.
+        /// </summary>
+        public static bool TryToLoadAssembly { get; set; }
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Raised when the NuGet window has finished a download of the SVG library (also after a failed one).
+        /// </summary>
+        public static event EventHandler SvgLoaded;
+
+        public static void InvokeSvgLoaded()
+        {
+            SvgLoaded?.Invoke(null, EventArgs.Empty);
+        }
+        #endregion
+
         #region Methods
         /// <summary>
         /// True when the bytes hold an SVG document: the text start (after a byte order mark, blanks, an XML

@@ -26,7 +26,7 @@ using Stimulsoft.Accounts.Wpf.Exceptions;
 
 namespace Stimulsoft.Accounts.Wpf.NuGet
 {
-    public class StiNuGetDownloader : IStiNuGetDownloader
+    public partial class StiNuGetDownloader : IStiNuGetDownloader
     {
         #region Fields
         /// <summary>

@@ -93,27 +93,48 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             table.Columns.Add("Value", typeof(double));
             foreach (var value in new[] { 3d, -2d, 5d })
                 table.Rows.Add(value);
-            var report = new StiReport();
-            report.RegData(table);
-            report.Dictionary.Synchronize();
-            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
-            title.Components.Add(new StiSparkline(new RectangleD(0, 0, 4, 1))
-                { Name = "Sparkline1", Type = StiSparklineType.Column, ValueDataColumn = "Sales.Value" });
-            report.Pages[0].Components.Add(title);
-            report.Render(false);
-            var page = report.RenderedPages[0];
-
-            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
-            visual.RenderPageContent();
-
-            var sparkline = page.GetComponents().OfType<StiSparkline>().Single();
-            var columns = visual.Visuals[sparkline].GetVisualDescendants().OfType<Rectangle>()
+            var sparklineVisual = RenderSparkline(table, new StiSparkline(new RectangleD(0, 0, 4, 1)) { Type = StiSparklineType.Column });
+            var columns = sparklineVisual.GetVisualDescendants().OfType<Rectangle>()
                 .Where(r => r.Fill is global::Avalonia.Media.ISolidColorBrush).OrderBy(global::Avalonia.Controls.Canvas.GetLeft).ToList();
             Assert.Equal(3, columns.Count);
             var colors = columns.Select(r => ((global::Avalonia.Media.ISolidColorBrush)r.Fill).Color).ToList();
             Assert.Equal(colors[0], colors[2]);
             Assert.Equal(System.Drawing.Color.Red.ToArgb(), (int)colors[1].ToUInt32());
             Assert.True(columns[2].Height > columns[0].Height);
+        }
+
+        [AvaloniaFact]
+        public void ALineSparklineDrawsOneLineThroughItsValuesAndMarksItsFirstAndLastPoints()
+        {
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Value", typeof(double));
+            foreach (var value in new[] { 3d, -2d, 5d })
+                table.Rows.Add(value);
+
+            var sparklineVisual = RenderSparkline(table, new StiSparkline(new RectangleD(0, 0, 4, 1)) { Type = StiSparklineType.Line, ShowFirstLastPoints = true });
+
+            var line = Assert.Single(sparklineVisual.GetVisualDescendants().OfType<Path>());
+            Assert.Null(line.Fill);
+            Assert.Equal(sparklineVisual.Width, line.Data.Bounds.Width, 0);
+            Assert.Equal(2, sparklineVisual.GetVisualDescendants().OfType<Ellipse>().Count());
+        }
+
+        private static StiComponentVisual RenderSparkline(System.Data.DataTable table, StiSparkline sparkline)
+        {
+            var report = new StiReport();
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 2));
+            sparkline.Name = "Sparkline1";
+            sparkline.ValueDataColumn = "Sales.Value";
+            title.Components.Add(sparkline);
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+            return visual.Visuals[page.GetComponents().OfType<StiSparkline>().Single()];
         }
     }
 }

@@ -19,6 +19,13 @@ namespace Stimulsoft.Report
         public static partial class Designer
         {
             /// <summary>
+            /// Gets or sets a value which fills the author of a new report with the name of the signed-in user.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool StoreUserNameInReportAuthor { get; set; } = true;
+
+            /// <summary>
             /// Gets or sets which expressions of dashboard elements the designer checks.
             /// </summary>
             [DefaultValue(StiDashboardExpressionCheckMode.Expressions)]

@@ -840,6 +840,22 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Gets or sets the number from which a wizard that rebuilds the pages counts the names of the new ones.
+        /// </summary>
+        public int IndexName { get; set; }
+
+        /// <summary>
+        /// Returns a new report whose only page is an empty form, for the wizard of a new form.
+        /// </summary>
+        public static StiReport CreateNewFormUI()
+        {
+            var report = new StiReport();
+            report.Pages.Clear();
+            report.Pages.Add(new Dialogs.StiForm(report));
+            return report;
+        }
+
+        /// <summary>
         /// Returns a new report whose only page is an empty dashboard; throws
         /// StiDashboardNotSupportedException where the dashboards' assembly is not found.
         /// </summary>

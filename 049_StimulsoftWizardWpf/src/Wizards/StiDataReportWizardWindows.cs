@@ -359,7 +359,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
 
                 var xmlDatabase = new StiXmlDatabase("Demo", @"resource://StimulsoftDemoXSD", @"resource://StimulsoftDemoXML");
                 ResultReport.Dictionary.Databases.Add(xmlDatabase);
-                xmlDatabase.Synchronize(ResultReport);
+                xmlDatabase.CreateDataSources(ResultReport.Dictionary);
             }
 
             // The panel is rebuilt so it shows the new sources before the dialog closes.

@@ -28,6 +28,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 #endregion
 
 namespace Stimulsoft.Wizard.Wpf.Wizards
@@ -1070,7 +1072,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
                 // instead of being returned to this designer.
                 if (report.ContainsForm && !StiOptions.Configuration.IsForm)
                 {
-                    StiDesignerFormLauncher.RunDesigner(string.Empty, "-startscreen=false", this.IntPtr);
+                    Stimulsoft.Report.Design.StiDesignerFormLauncher.RunDesigner(string.Empty, "-startscreen=false", this.IntPtr);
                 }
                 else
                 {

@@ -648,7 +648,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
                 this.listBoxRecentReports.Children.Add(button);
             }
             // An empty list shows a hint message instead of buttons.
-            if (recentFiles.Length == 0)
+            if (recentFiles.Count == 0)
             {
                 var tb = new TextBlock
                 {

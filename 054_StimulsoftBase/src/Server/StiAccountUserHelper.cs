@@ -1,11 +1,11 @@
 namespace Stimulsoft.Base.Server
 {
-	internal static class StiAccountUserHelper
+	public static class StiAccountUserHelper
 	{
 		/// <summary>
 		/// Returns an empty string for a null user, never null.
 		/// </summary>
-		internal static string GetFriendlyName(IStiAccountUser user)
+		public static string GetFriendlyName(IStiAccountUser user)
 		{
 			if (user == null)
 				return string.Empty;

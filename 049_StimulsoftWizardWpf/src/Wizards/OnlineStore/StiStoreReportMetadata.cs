@@ -41,7 +41,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.OnlineStore
         public StiReport Run(object owner, object baseReport)
         {
             // Without a service, returns the stored report itself, which may be null.
-            return WizardService != null ? WizardService.Run(owner, baseReport) as StiReport : this.Report;
+            return WizardService != null ? WizardService.Run(null, owner, baseReport) as StiReport : this.Report;
         }
         #endregion
     }

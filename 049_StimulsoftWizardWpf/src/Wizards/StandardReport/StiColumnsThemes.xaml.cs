@@ -205,13 +205,13 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                                 // Header is tested before footer and data rows, so a style whose
                                 // placement sets several flags is drawn only in the first matching
                                 // position.
-                                if ((condition.Placement & StiStyleConditionPlacement.Header) > 0)
+                                if ((condition.Placement & StiStyleComponentPlacement.Header) > 0)
                                 { DrawElementIcon(dc, style, 1); break; }
-                                if ((condition.Placement & StiStyleConditionPlacement.Footer) > 0)                
+                                if ((condition.Placement & StiStyleComponentPlacement.Footer) > 0)                
                                 { DrawElementIcon(dc, style, 25); break; }
-                                if ((condition.Placement & StiStyleConditionPlacement.DataOddStyle) > 0)              
+                                if ((condition.Placement & StiStyleComponentPlacement.OddStyle) > 0)              
                                 { DrawElementIcon(dc, style, 7); DrawElementIcon(dc, style, 19); break; }
-                                if ((condition.Placement & StiStyleConditionPlacement.DataEvenStyle) > 0)               
+                                if ((condition.Placement & StiStyleComponentPlacement.EvenStyle) > 0)               
                                 { DrawElementIcon(dc, style, 13); }
                                 break;
                             }

@@ -207,5 +207,36 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The text element's designer opens its editor with the element's measures; New Measure of its expression menu adds
+        /// a summed measure to the element, shown last in the list and selected.
+        /// </summary>
+        [Fact]
+        public void TheTextDesignerOpensItsEditorWhoseNewMeasureIsAddedAndSelected()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.Text.StiTextElement();
+            element.Measures.Add(new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter { Expression = "Count()" });
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTextElementEditorForm>().Single();
+                var list = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiTextExpressionMenu(menu, new TextBox(), editor, list).CreateItems();
+                ((BaseItem)menu.SubItems[0]).RaiseClick();
+
+                Assert.Equal(new[] { "Count()", "Sum(DataSource.Field)" }, element.Measures.Select(m => m.Expression));
+                Assert.Equal(2, list.Items.Count);
+                Assert.Same(element.Measures[1], list.SelectedMeterItem.Meter);
+                editor.Close();
+            }
+        }
     }
 }

@@ -238,5 +238,36 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The tree view box element's designer (its own, not the tree view's it derives from) opens its editor with the
+        /// box's key levels; a level deleted in the list is gone from the box.
+        /// </summary>
+        [Fact]
+        public void TheTreeViewBoxDesignerOpensItsEditorWhereALevelIsDeleted()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement();
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeViewBox.StiKeyTreeViewBoxMeter("Sales.Region", "Region"));
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeViewBox.StiKeyTreeViewBoxMeter("Sales.City", "City"));
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTreeViewBoxElementEditorForm>().Single();
+                var list = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single();
+                Assert.Equal(new[] { "Region", "City" }, list.ToItems().Select(i => i.Text));
+
+                list.SelectedMeterItem = list.FirstItem();
+                list.DeleteItem();
+
+                Assert.Equal(new[] { "Sales.City" }, element.KeyMeters.Select(m => m.Expression));
+                editor.Close();
+            }
+        }
     }
 }

@@ -7,7 +7,7 @@ using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Dashboard.Components.TreeViewBox
 {
-    public class StiKeyTreeViewBoxMeter : StiDimensionMeter, IStiValueMeter
+    public class StiKeyTreeViewBoxMeter : TreeView.StiKeyTreeViewMeter
     {
         /// <summary>
         /// Excluded from JSON because the name is computed from the current localization.

@@ -21,6 +21,7 @@ namespace Stimulsoft.Dashboard.Components.TreeViewBox
     [StiServiceBitmap(typeof(StiElement), "Stimulsoft.Dashboard.Images.Toolbox.StiTreeViewBox.png")]
     [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiTreeViewBoxElementExportTool, Stimulsoft.Dashboard.Export, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiTreeViewBoxElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiTreeViewBoxElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiTreeViewBoxElement : StiTreeViewElement, IStiTreeViewBoxElement, IStiFixedHeightElement
     {
         #region IStiJsonReportObject.override

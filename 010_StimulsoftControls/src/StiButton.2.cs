@@ -21,7 +21,8 @@ namespace Stimulsoft.Controls
         OpenFile = Dots,
         Edit = Dots,
         Image = Dots,
-        Settings = Dots
+        Settings = Dots,
+        Custom = Dots
     }
 
     public enum StiButtonAlign

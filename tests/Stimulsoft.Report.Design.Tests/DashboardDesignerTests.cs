@@ -269,5 +269,31 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The tree view element's designer opens its editor (the first commit's form) with the tree's key levels.
+        /// </summary>
+        [Fact]
+        public void TheTreeViewDesignerOpensItsEditorWithItsLevels()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.TreeView.StiTreeViewElement();
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.City", "City"));
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTreeViewElementEditorForm>().Single();
+                IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+                var list = All(editor).OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().First();
+                Assert.Equal(new[] { "Region", "City" }, list.ToItems().Select(i => i.Text));
+                editor.Close();
+            }
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Stimulsoft.Data.Helpers
         /// The label of the meter where one is set; else the column its expression reads, without the function and the
         /// data source ("Sum(Orders.Amount)" gives "Amount"), or the expression itself where it is no column's path.
         /// </summary>
-        public static string GetLabel(IStiMeter meter)
+        public static string GetLabel(this IStiMeter meter)
         {
             if (meter == null)
                 return null;

@@ -207,5 +207,93 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The text element's designer opens its editor with the element's measures; New Measure of its expression menu adds
+        /// a summed measure to the element, shown last in the list and selected.
+        /// </summary>
+        [Fact]
+        public void TheTextDesignerOpensItsEditorWhoseNewMeasureIsAddedAndSelected()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.Text.StiTextElement();
+            element.Measures.Add(new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter { Expression = "Count()" });
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTextElementEditorForm>().Single();
+                var list = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiTextExpressionMenu(menu, new TextBox(), editor, list).CreateItems();
+                ((BaseItem)menu.SubItems[0]).RaiseClick();
+
+                Assert.Equal(new[] { "Count()", "Sum(DataSource.Field)" }, element.Measures.Select(m => m.Expression));
+                Assert.Equal(2, list.Items.Count);
+                Assert.Same(element.Measures[1], list.SelectedMeterItem.Meter);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The tree view box element's designer (its own, not the tree view's it derives from) opens its editor with the
+        /// box's key levels; a level deleted in the list is gone from the box.
+        /// </summary>
+        [Fact]
+        public void TheTreeViewBoxDesignerOpensItsEditorWhereALevelIsDeleted()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement();
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeViewBox.StiKeyTreeViewBoxMeter("Sales.Region", "Region"));
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeViewBox.StiKeyTreeViewBoxMeter("Sales.City", "City"));
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTreeViewBoxElementEditorForm>().Single();
+                var list = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().Single();
+                Assert.Equal(new[] { "Region", "City" }, list.ToItems().Select(i => i.Text));
+
+                list.SelectedMeterItem = list.FirstItem();
+                list.DeleteItem();
+
+                Assert.Equal(new[] { "Sales.City" }, element.KeyMeters.Select(m => m.Expression));
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The tree view element's designer opens its editor (the first commit's form) with the tree's key levels.
+        /// </summary>
+        [Fact]
+        public void TheTreeViewDesignerOpensItsEditorWithItsLevels()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.TreeView.StiTreeViewElement();
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            element.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.City", "City"));
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTreeViewElementEditorForm>().Single();
+                IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+                var list = All(editor).OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().First();
+                Assert.Equal(new[] { "Region", "City" }, list.ToItems().Select(i => i.Text));
+                editor.Close();
+            }
+        }
     }
 }

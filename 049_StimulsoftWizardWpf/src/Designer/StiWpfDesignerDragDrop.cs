@@ -80,7 +80,7 @@ namespace Stimulsoft.Wizard.Wpf.Designer
             // is never placed on a page; the settings below are copied onto it explicitly.
             var componentDesigner       = StiComponentDesigner.GetComponentDesigner(designer, componentForCreate.GetType(), guiMode);
             StiComponent newComponent   = componentDesigner.CreateComponent(componentForCreate.GetType(), Base.Drawing.RectangleD.Empty);            
-            StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new Report.Events.StiComponentCreationEventArgs(designer, newComponent));
+            StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new StiComponentCreationEventArgs(designer, newComponent));
 
             #region Copy Properties
             // Shape type and text format are cloned so the new component does not share the
@@ -145,7 +145,7 @@ namespace Stimulsoft.Wizard.Wpf.Designer
                 if (designer.Report.GetCurrentPage() is IStiForm)
                 {
                     textLabelComponent = StiDialogsProvider.GetProvider(designer.Report).CreateLabelControl() as StiComponent;
-                    StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new Report.Events.StiComponentCreationEventArgs(designer, textLabelComponent));
+                    StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new StiComponentCreationEventArgs(designer, textLabelComponent));
 
                     (textLabelComponent as IStiLabelControl).Text = textForLabel;
                 }
@@ -153,7 +153,7 @@ namespace Stimulsoft.Wizard.Wpf.Designer
                 {
                     var textType = StiOptions.Designer.ComponentsTypes.SimpleComponents.Text;
                     textLabelComponent = StiComponentDesigner.GetComponentDesigner(designer, textType, guiMode).CreateComponent(textType, Base.Drawing.RectangleD.Empty) as StiText;
-                    StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new Report.Events.StiComponentCreationEventArgs(designer, textLabelComponent));
+                    StiOptions.Engine.GlobalEvents.InvokeComponentCreated(designer, new StiComponentCreationEventArgs(designer, textLabelComponent));
 
                     (textLabelComponent as StiText).Text = textForLabel;
                 }

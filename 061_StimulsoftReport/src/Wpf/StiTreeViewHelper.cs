@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.Wpf
             return SelectNode(strs, 0, nodes, report);
         }
 
-        public static bool SelectNode(string str, StiTreeViewItem node, StiReport report)
+        public static bool SelectNode(string str, TreeViewItem node, StiReport report)
         {
             var strs = str.Split('.');
 

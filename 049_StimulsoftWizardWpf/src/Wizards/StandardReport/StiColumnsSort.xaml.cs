@@ -12,6 +12,7 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Wizard.Wpf.Dictionary;
 using Stimulsoft.Report.Wpf;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
 {

@@ -7,6 +7,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Stimulsoft.Base;
+using Stimulsoft.Dashboard.Components.Button;
+using Stimulsoft.Report.Design.Components;
+using Stimulsoft.Report.Design.Controls;
+using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.CrossTab;
@@ -63,6 +67,26 @@ namespace Stimulsoft.Report.Design.Tests
 
             Assert.Equal(UITypeEditorEditStyle.DropDown, editor.GetEditStyle(host));
             return editor.EditValue(host, host, property.GetValue(component));
+        }
+
+        [Fact]
+        public void TheIconEditorOfADashboardButtonSetsTheIconFoundBySearch()
+        {
+            var value = Edit(new StiButtonElementIconSet(), "Icon", control =>
+            {
+                control.Controls.OfType<StiSearchBox>().Single().Text = "PieChart";
+                var picker = control.Controls.OfType<Panel>().Single().Controls.OfType<StiFontIconSelectionControl>().Single();
+                using (var bitmap = new Bitmap(picker.Width, picker.Height))
+                    picker.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+
+                // The user clicks the one icon that the search leaves.
+                var click = typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                for (var y = 0; y < picker.Height && picker.SelectedIcon == null; y += 4)
+                for (var x = 0; x < picker.Width && picker.SelectedIcon == null; x += 4)
+                    click.Invoke(picker, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            });
+
+            Assert.Equal(StiFontIcons.PieChart, value);
         }
 
         [Fact]

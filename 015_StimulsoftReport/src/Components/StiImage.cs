@@ -8,6 +8,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.UndoRedo;
 using Stimulsoft.Report.Painters;
 
@@ -129,6 +130,13 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// Gets or sets the rotation of the image.
         /// </summary>
+        /// <summary>
+        /// The icon of the icon font that the image shows; null where it shows none.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        public virtual StiFontIcons? Icon { get; set; }
+
         [StiSerializable]
         [DefaultValue(StiImageRotation.None)]
         [Description("Gets or sets value which indicates how the image is rotated before output.")]

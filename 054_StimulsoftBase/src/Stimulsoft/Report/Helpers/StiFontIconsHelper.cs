@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Stimulsoft.Base;
 
 namespace Stimulsoft.Report.Helpers
@@ -15,6 +19,45 @@ namespace Stimulsoft.Report.Helpers
         /// StiFontIcons, so the text of an icon turns back into the icon.
         /// </summary>
         private const int FirstSymbol = 0xE000;
+
+        /// <summary>
+        /// The groups of the icon font's own symbols (Appleinc to Fonticons), each with the first words of the names of its
+        /// icons; a name goes to the first group that holds its first words, a symbol no group names is a web application icon.
+        /// </summary>
+        private static readonly (StiFontIconGroup Group, string[] Names)[] GroupNames =
+        {
+            (StiFontIconGroup.PaymentIcons, new[] { "CreditCard", "Paypal", "GoogleWallet", "CcVisa", "CcMastercard", "CcDiscover",
+                "CcAmex", "CcPaypal", "CcStripe", "CcJcb", "CcDinersClub" }),
+            (StiFontIconGroup.AccessibilityIcons, new[] { "Wheelchair", "Tty", "Cc", "Blind", "Braille", "Deaf", "LowVision",
+                "SignLanguage", "UniversalAccess", "AssistiveListening", "AudioDescription", "AmericanSignLanguage" }),
+            (StiFontIconGroup.HandIcons, new[] { "Hand", "Thumbs" }),
+            (StiFontIconGroup.TransportationIcons, new[] { "Ambulance", "Bicycle", "Bus", "Car", "Taxi", "FighterJet", "Motorcycle",
+                "Plane", "Rocket", "Ship", "SpaceShuttle", "Subway", "Train", "Truck" }),
+            (StiFontIconGroup.GenderIcons, new[] { "Venus", "Mars", "Mercury", "Transgender", "Neuter", "Genderless", "Male", "Female" }),
+            (StiFontIconGroup.FileTypeIcons, new[] { "File" }),
+            (StiFontIconGroup.SpinnerIcons, new[] { "Spinner", "CircleONotch", "Refresh", "Cog" }),
+            (StiFontIconGroup.FormControlIcons, new[] { "CheckSquare", "Square", "SquareO", "CircleO", "CircleThin", "DotCircle",
+                "PlusSquare", "MinusSquare", "InusSquare", "Toggle" }),
+            (StiFontIconGroup.CurrencyIcons, new[] { "Eur", "Gbp", "Usd", "Inr", "Jpy", "Rub", "Krw", "Btc", "Try", "Ils", "Money", "Viacoin" }),
+            (StiFontIconGroup.TextEditorIcons, new[] { "Font", "Bold", "Italic", "Text", "Align", "List", "Outdent", "Indent",
+                "Strikethrough", "Underline", "Table", "Columns", "Clipboard", "Undo", "Repeat", "Link", "ChainBroken", "Paperclip",
+                "Eraser", "Scissors", "Superscript", "Subscript", "Header", "Paragraph", "FloppyO", "FilesO", "Th", "Clone" }),
+            (StiFontIconGroup.DirectionalIcons, new[] { "Arrow", "Arrows", "Chevron", "Angle", "Caret", "LongArrow", "Exchange",
+                "LevelUp", "LevelDown" }),
+            (StiFontIconGroup.VideoPlayerIcons, new[] { "Play", "Pause", "Stop", "Forward", "Backward", "Eject", "Expand", "Compress",
+                "StepBackward", "StepForward", "FastBackward", "FastForward", "Random", "YoutubePlay" }),
+            (StiFontIconGroup.BrandIcons, new[] { "Appleinc", "Windows", "Twitter", "Facebook", "Linkedin", "Github", "Pinterest",
+                "GooglePlus", "Google", "Youtube", "Xing", "Dropbox", "StackOverflow", "Instagram", "Flickr", "Adn", "Bitbucket", "Tumblr",
+                "Apple", "Android", "Linux", "Dribbble", "Skype", "Foursquare", "Trello", "Gratipay", "Vk", "Weibo", "Renren", "Pagelines",
+                "StackExchange", "Vimeo", "Slack", "Wordpress", "Openid", "Yahoo", "Reddit", "Stumbleupon", "Delicious", "Digg",
+                "PiedPiper", "Drupal", "Joomla", "Behance", "Steam", "Spotify", "Deviantart", "Soundcloud", "Vine", "Codepen", "Jsfiddle",
+                "Rebel", "Empire", "Git", "HackerNews", "TencentWeibo", "Qq", "Weixin", "Slideshare", "Twitch", "Yelp", "Lastfm",
+                "Ioxhost", "Angellist", "Meanpath", "Buysellads", "Connectdevelop", "Dashcube", "Forumbee", "Leanpub", "Sellsy",
+                "Shirtsinbulk", "Simplybuilt", "Skyatlas", "Whatsapp", "Medium", "YCombinator", "OptinMonster", "Opencart",
+                "Expeditedssl", "Gg", "Tripadvisor", "Odnoklassniki", "GetPocket", "WikipediaW", "Safari", "Chrome", "Firefox", "Opera",
+                "InternetExplorer", "Contao", "Px500", "Amazon", "Houzz", "BlackTie", "Fonticons", "Maxcdn", "Html5", "Css3" }),
+            (StiFontIconGroup.MedicalIcons, new[] { "Heartbeat", "Heart", "HospitalO", "HSquare", "Medkit", "Stethoscope", "UserMd" })
+        };
         #endregion
 
         #region Methods
@@ -50,6 +93,39 @@ namespace Stimulsoft.Report.Helpers
         public static string GetContent(StiFontIcons? icon)
         {
             return icon == null ? null : GetContent(icon.Value);
+        }
+
+        /// <summary>
+        /// Returns the icons of a group in the order of StiFontIcons. The sets and symbols before the icon font's own
+        /// (Latin5 to ManWoman) and the dashboards' own after it are the other icons; no icon is of the group None.
+        /// </summary>
+        public static List<StiFontIcons> GetFontIcons(StiFontIconGroup group)
+        {
+            return Enum.GetValues(typeof(StiFontIcons)).Cast<StiFontIcons>()
+                .Where(icon => icon != StiFontIcons.None && GetGroup(icon) == group).ToList();
+        }
+
+        private static StiFontIconGroup GetGroup(StiFontIcons icon)
+        {
+            if (icon < StiFontIcons.Appleinc || icon > StiFontIcons.Fonticons) return StiFontIconGroup.OtherIcons;
+
+            var name = icon.ToString();
+            if (name.Contains("Chart")) return StiFontIconGroup.ChartIcons;
+
+            foreach (var group in GroupNames)
+            {
+                if (group.Names.Any(n => name.StartsWith(n, StringComparison.Ordinal) && (name.Length == n.Length || !char.IsLower(name[n.Length]))))
+                    return group.Group;
+            }
+            return StiFontIconGroup.WebApplicationIcons;
+        }
+
+        /// <summary>
+        /// Returns the title of a group: the words of its name.
+        /// </summary>
+        public static string GetGroupIconsName(StiFontIconGroup group)
+        {
+            return Regex.Replace(group.ToString(), "\\B([A-Z])", " $1");
         }
         #endregion
     }

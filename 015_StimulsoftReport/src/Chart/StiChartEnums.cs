@@ -11,7 +11,9 @@ namespace Stimulsoft.Report.Chart
         Series,
         EndValue,
         Weight,
-        Target
+        Target,
+        /// <summary>The points of the dashboards' chart element (its default condition field).</summary>
+        Points
     }
 
     public enum StiChartEditorType

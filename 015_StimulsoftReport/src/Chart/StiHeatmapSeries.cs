@@ -22,12 +22,6 @@ namespace Stimulsoft.Report.Chart
         #endregion
 
         #region Properties
-        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
-        public object[] XValues { get; set; } = new object[0];
-
-        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
-        public object[] YValues { get; set; } = new object[0];
-
         [StiSerializable]
         public Color BorderColor { get; set; } = Color.White;
 

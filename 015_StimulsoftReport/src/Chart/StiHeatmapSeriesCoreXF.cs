@@ -48,6 +48,26 @@ namespace Stimulsoft.Report.Chart
             }
         }
 
+        /// <summary>
+        /// The colors of the cells from the least to the greatest value: the series' color faint, then full.
+        /// </summary>
+        public Color[] GetHeatmapColors()
+        {
+            var color = ((StiHeatmapSeries)Series).Color;
+            return new[] { Color.FromArgb(40, color), color };
+        }
+
+        /// <summary>
+        /// The values of all heatmap series of the chart (of this series where it is in no chart), empty ones left out.
+        /// </summary>
+        public double[] GetAllValues()
+        {
+            var chart = ((StiSeries)Series).Chart;
+            var seriesList = chart != null ? chart.Series.Cast<StiSeries>().OfType<StiHeatmapSeries>() : new[] { (StiHeatmapSeries)Series };
+
+            return seriesList.SelectMany(s => s.Values).Where(v => v != null).Select(v => v.Value).ToArray();
+        }
+
         public StiHeatmapSeriesCoreXF(IStiSeries series) : base(series)
         {
         }

@@ -273,8 +273,43 @@ namespace Stimulsoft.Report.Chart
         [Browsable(false)]
         public string ServiceName => Core?.LocalizedName;
 
+        /// <summary>
+        /// Set on the series that the dashboards' chart builder makes.
+        /// </summary>
         [Browsable(false)]
-        public bool IsDashboard => false;
+        public bool IsDashboard { get; set; }
+
+        /// <summary>
+        /// The tooltips of the series' points, by index (the dashboards' chart builder fills them).
+        /// </summary>
+        [Browsable(false)]
+        public string[] ToolTips { get; set; }
+
+        /// <summary>
+        /// Whether a click on the series opens a drill-down (that of its interaction).
+        /// </summary>
+        [Browsable(false)]
+        public bool DrillDownEnabled
+        {
+            get
+            {
+                return Interaction?.DrillDownEnabled ?? false;
+            }
+            set
+            {
+                if (Interaction != null)
+                    Interaction.DrillDownEnabled = value;
+            }
+        }
+
+        /// <summary>
+        /// The X and Y values of the points of a series that has them (the heatmap's cells).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        public object[] XValues { get; set; } = new object[0];
+
+        [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
+        public object[] YValues { get; set; } = new object[0];
         #endregion
 
         #region Methods

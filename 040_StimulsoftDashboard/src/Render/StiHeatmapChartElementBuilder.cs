@@ -111,7 +111,7 @@ namespace Stimulsoft.Dashboard.Render
             var max = allValues.Max();
 
             var interaction = element.DashboardInteraction as StiChartDashboardInteraction;
-            if (interaction.OnHover == StiInteractionOnHover.ToolTip)
+            if (interaction.OnHover == StiInteractionOnHover.ShowToolTip)
             {
                 series.ToolTips = new string[count];
                 for (var index = 0; index < count; index++)

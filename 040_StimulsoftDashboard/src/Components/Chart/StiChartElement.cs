@@ -7,6 +7,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Dashboard.Interactions;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
@@ -44,7 +45,43 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public string CustomStyleName { get; set; } = string.Empty;
         #endregion
 
+        #region ICloneable
+        /// <summary>
+        /// The clone holds copies of the meters and the interaction (the painters trim the values of a clone).
+        /// </summary>
+        public override object Clone(bool cloneProperties)
+        {
+            var clone = (StiChartElement)base.Clone(cloneProperties);
+
+            clone.Values = Values.Select(v => v.Clone() as StiValueChartMeter).ToList();
+            clone.Arguments = Arguments.Select(a => a.Clone() as StiArgumentChartMeter).ToList();
+            clone.Series = Series?.Clone() as StiSeriesChartMeter;
+            clone.DashboardInteraction = (DashboardInteraction as ICloneable)?.Clone() as IStiDashboardInteraction;
+
+            return clone;
+        }
+        #endregion
+
         #region Properties
+        /// <summary>
+        /// The argument meters of the chart: the argument of the values at the same place (the only one serves all).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiArgumentChartMeter> Arguments { get; set; } = new List<StiArgumentChartMeter>();
+
+        /// <summary>
+        /// The meter whose values split the data into series (null where the chart has one series for each value).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSeriesChartMeter Series { get; set; }
+
+        [Browsable(false)]
+        [TypeConverter(typeof(Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionConverter))]
+        [StiSerializable(StiSerializationVisibility.Reference)]
+        public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new StiChartDashboardInteraction();
+
         /// <summary>
         /// The value meters of the chart: a series for each.
         /// </summary>
@@ -107,6 +144,26 @@ namespace Stimulsoft.Dashboard.Components.Chart
         #endregion
 
         #region Methods
+        public override List<IStiMeter> FetchAllMeters()
+        {
+            return GetMeters();
+        }
+
+        /// <summary>
+        /// The meters that make the chart's data: its arguments, its series meter and its values.
+        /// </summary>
+        public override List<IStiMeter> GetMeters()
+        {
+            var meters = new List<IStiMeter>();
+            meters.AddRange(Arguments);
+
+            if (Series != null)
+                meters.Add(Series);
+
+            meters.AddRange(Values);
+            return meters;
+        }
+
         public List<IStiChartElementCondition> FetchChartConditions()
         {
             return ChartConditions.ToList();
@@ -117,13 +174,14 @@ namespace Stimulsoft.Dashboard.Components.Chart
             return Values.Cast<IStiMeter>().ToList();
         }
 
-        /// <summary>
-        /// The chart holds value meters alone: no arguments, X or Y values, series or sort-by meter.
-        /// </summary>
         public List<IStiMeter> FetchAllArguments()
         {
-            return new List<IStiMeter>();
+            return Arguments.Cast<IStiMeter>().ToList();
         }
+
+        /// <summary>
+        /// The chart holds no X or Y value or sort-by meter.
+        /// </summary>
 
         public List<IStiMeter> FetchAllXValues()
         {
@@ -137,7 +195,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         public IStiMeter GetSeries()
         {
-            return null;
+            return Series;
         }
 
         public IStiMeter GetSortBy()

@@ -428,7 +428,7 @@ namespace Stimulsoft.Report.Chart
 
         public override string ToString()
         {
-            return string.IsNullOrEmpty(Title) ? ServiceName : Title;
+            return string.IsNullOrEmpty(CoreTitle) ? ServiceName : CoreTitle;
         }
         #endregion
 

@@ -14,6 +14,11 @@ namespace Stimulsoft.Report.Design
         public static StiComponent FocusedComponent { get; set; }
 
         public static bool IsSortButtonFocused { get; set; }
+
+        /// <summary>
+        /// The view-state button under the mouse (-1: none).
+        /// </summary>
+        public static int FocusedViewStateIndex { get; set; } = -1;
         #endregion
 
         #region Methods
@@ -38,6 +43,25 @@ namespace Stimulsoft.Report.Design
                 return RectangleD.Empty;
 
             return new RectangleD(rect.Right - size, rect.Y, size, size);
+        }
+
+        public static bool IsViewStateFocused(StiComponent component, int index)
+        {
+            return IsComponentFocused(component) && FocusedViewStateIndex == index;
+        }
+
+        /// <summary>
+        /// The view-state button of the index: squares of the title's height leftwards from its right edge, after the
+        /// sort button where the element has one; empty where the title is too narrow for it and one more square.
+        /// </summary>
+        public static RectangleD GetSimpleViewStateRect(RectangleD rect, StiComponent component, bool isAllowUserSorting, int index)
+        {
+            var size = rect.Height;
+            var position = index + (isAllowUserSorting ? 2 : 1);
+            if (size <= 0 || rect.Width < size * (position + 1))
+                return RectangleD.Empty;
+
+            return new RectangleD(rect.Right - size * position, rect.Y, size, size);
         }
         #endregion
     }

@@ -82,6 +82,28 @@ namespace Stimulsoft.Report.Painters
         }
 
         /// <summary>
+        /// Draws the chart with its brush at the zoom given (the report's where none), and its border when asked.
+        /// </summary>
+        public void DrawChart(StiChart chart, Graphics g, RectangleF rect, bool drawBorder, bool useMargins, double? zoom)
+        {
+            var saveZoom = chart.Report.Info.Zoom;
+            if (zoom != null)
+                chart.Report.Info.Zoom = zoom.Value;
+
+            try
+            {
+                StiDrawing.FillRectangle(g, chart.Brush, rect);
+                DrawChart(chart, g, rect, useMargins);
+                if (drawBorder)
+                    PaintBorder(chart, g, rect, (float)chart.Report.Info.Zoom, true, true);
+            }
+            finally
+            {
+                chart.Report.Info.Zoom = saveZoom;
+            }
+        }
+
+        /// <summary>
         /// Paints the chart with its brush and, when asked, its border; a chart without border sides
         /// gets a dashed frame in the designer.
         /// </summary>

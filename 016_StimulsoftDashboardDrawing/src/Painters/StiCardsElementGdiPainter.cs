@@ -1,6 +1,5 @@
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Cards;
-using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Visuals.Cards;
 using Stimulsoft.Dashboard.Visuals.Cards.Elements;

@@ -4,7 +4,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Helpers;
-using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Dashboard.Render;
 using Stimulsoft.Dashboard.Visuals;
 using System.Drawing;

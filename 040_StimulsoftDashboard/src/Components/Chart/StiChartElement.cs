@@ -3,18 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Data.Helpers;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Dashboard.Interactions;
+using Stimulsoft.Dashboard.Components.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
     /// <summary>
     /// The chart element.
     /// </summary>
-    public class StiChartElement : StiElement, IStiChartElement
+    [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement
     {
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;
@@ -56,6 +61,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
             clone.Values = Values.Select(v => v.Clone() as StiValueChartMeter).ToList();
             clone.Arguments = Arguments.Select(a => a.Clone() as StiArgumentChartMeter).ToList();
             clone.Series = Series?.Clone() as StiSeriesChartMeter;
+            clone.Title = (Title as ICloneable)?.Clone() as IStiTitle;
             clone.DashboardInteraction = (DashboardInteraction as ICloneable)?.Clone() as IStiDashboardInteraction;
 
             return clone;
@@ -81,6 +87,28 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [TypeConverter(typeof(Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionConverter))]
         [StiSerializable(StiSerializationVisibility.Reference)]
         public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new StiChartDashboardInteraction();
+
+        [StiSerializable(StiSerializationVisibility.Reference)]
+        [TypeConverter(typeof(StiTitleConverter))]
+        public IStiTitle Title { get; set; } = new StiTitle();
+
+        /// <summary>
+        /// The views of the chart that the user saved (the series type and meters of each) and the one shown.
+        /// </summary>
+        [Browsable(false)]
+        public List<StiUserViewState> UserViewStates { get; set; } = new List<StiUserViewState>();
+
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public string SelectedViewStateKey { get; set; }
+
+        /// <summary>
+        /// Whether the title shows the name of the selected view instead of the chart's title.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool ShowViewTitle { get; set; }
 
         /// <summary>
         /// The value meters of the chart: a series for each.
@@ -162,6 +190,11 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
             meters.AddRange(Values);
             return meters;
+        }
+
+        public override List<string> RetrieveUsedDataNames()
+        {
+            return StiUsedDataHelper.GetMany(GetMeters());
         }
 
         public List<IStiChartElementCondition> FetchChartConditions()

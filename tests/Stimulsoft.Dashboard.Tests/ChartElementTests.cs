@@ -1,0 +1,57 @@
+using System.Data;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Chart;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using Xunit;
+
+namespace Stimulsoft.Dashboard.Tests
+{
+    public class ChartElementTests
+    {
+        [Fact]
+        public void ChartElementDrawsTheColumnsOfItsData()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 10m);
+            sales.Rows.Add("South", 30m);
+            sales.Rows.Add("East", 20m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1", Zoom = 1 };
+            report.Pages.Add(dashboard);
+
+            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 8, Height = 5 };
+            chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
+            chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
+            dashboard.Components.Add(chart);
+
+            StiElementDataCache.CleanCache();
+            var rect = chart.GetPaintRectangle();
+            using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    g.Clear(System.Drawing.Color.White);
+                    var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(chart.GetType(), Stimulsoft.Base.StiGuiMode.Gdi);
+                    Assert.IsType<Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter>(painter);
+                    painter.Paint(chart, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                }
+
+                // The columns are drawn in the style's colors: many pixels are neither white nor gray.
+                var colored = 0;
+                for (var x = 0; x < bitmap.Width; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                    {
+                        var c = bitmap.GetPixel(x, y);
+                        if (System.Math.Max(c.R, System.Math.Max(c.G, c.B)) - System.Math.Min(c.R, System.Math.Min(c.G, c.B)) > 40) colored++;
+                    }
+                Assert.True(colored > 200, $"{colored} colored pixels");
+            }
+        }
+    }
+}

@@ -23,5 +23,6 @@ public enum StiChartLabelsPosition
     TwoColumns = 11,
     Value = 12,
     Total = 13,
-    Auto = 14
+    Auto = 14,
+    Inside = 15
 }

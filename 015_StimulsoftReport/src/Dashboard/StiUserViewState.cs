@@ -14,6 +14,11 @@ namespace Stimulsoft.Report.Dashboard
         /// The kind of the series the chart showed in this view state (the viewers' view state buttons show its icon).
         /// </summary>
         public StiChartSeriesType SeriesType { get; set; }
+
+        /// <summary>
+        /// The element's settings of this view state, packed (the element writes and reads it when it switches).
+        /// </summary>
+        public string State { get; set; }
         #endregion
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Report.Helpers;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
@@ -19,7 +20,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     /// </summary>
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
-    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement
+    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates
     {
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;
@@ -61,6 +62,15 @@ namespace Stimulsoft.Dashboard.Components.Chart
             clone.Values = Values.Select(v => v.Clone() as StiValueChartMeter).ToList();
             clone.Arguments = Arguments.Select(a => a.Clone() as StiArgumentChartMeter).ToList();
             clone.Series = Series?.Clone() as StiSeriesChartMeter;
+            clone.EndValues = EndValues.Select(v => v.Clone() as StiEndValueChartMeter).ToList();
+            clone.CloseValues = CloseValues.Select(v => v.Clone() as StiCloseValueChartMeter).ToList();
+            clone.LowValues = LowValues.Select(v => v.Clone() as StiLowValueChartMeter).ToList();
+            clone.HighValues = HighValues.Select(v => v.Clone() as StiHighValueChartMeter).ToList();
+            clone.Weights = Weights.Select(v => v.Clone() as StiWeightChartMeter).ToList();
+            clone.XValues = XValues.Select(v => v.Clone() as StiXChartMeter).ToList();
+            clone.YValues = YValues.Select(v => v.Clone() as StiYChartMeter).ToList();
+            clone.SortBy = SortBy?.Clone() as StiSortByChartMeter;
+            clone.IndicatorValue = IndicatorValue?.Clone() as StiIndicatorValueChartMeter;
             clone.Title = (Title as ICloneable)?.Clone() as IStiTitle;
             clone.DashboardInteraction = (DashboardInteraction as ICloneable)?.Clone() as IStiDashboardInteraction;
 
@@ -87,6 +97,74 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [TypeConverter(typeof(Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionConverter))]
         [StiSerializable(StiSerializationVisibility.Reference)]
         public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new StiChartDashboardInteraction();
+
+        /// <summary>
+        /// The end values (ranges), the close, low and high values (financial charts, their open values in Values), the
+        /// weights (bubbles) and the X and Y values (heatmaps) of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiEndValueChartMeter> EndValues { get; set; } = new List<StiEndValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiCloseValueChartMeter> CloseValues { get; set; } = new List<StiCloseValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiLowValueChartMeter> LowValues { get; set; } = new List<StiLowValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiHighValueChartMeter> HighValues { get; set; } = new List<StiHighValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiWeightChartMeter> Weights { get; set; } = new List<StiWeightChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiXChartMeter> XValues { get; set; } = new List<StiXChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiYChartMeter> YValues { get; set; } = new List<StiYChartMeter>();
+
+        /// <summary>
+        /// The meter the series are sorted by, and the value that the chart's area indicator shows.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSortByChartMeter SortBy { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiIndicatorValueChartMeter IndicatorValue { get; set; }
+
+        /// <summary>
+        /// The icon of the chart's pictorial series (none where not set).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public StiFontIcons? Icon { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(StiColumnShape3D.Box)]
+        [Browsable(false)]
+        public StiColumnShape3D ColumnShape { get; set; } = StiColumnShape3D.Box;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [Browsable(false)]
+        public bool RoundValues { get; set; } = true;
+
+        /// <summary>
+        /// The filters that the user set on the chart in the viewer.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataFilterRule> UserFilters { get; set; } = new List<Stimulsoft.Data.Engine.StiDataFilterRule>();
 
         [StiSerializable(StiSerializationVisibility.Reference)]
         [TypeConverter(typeof(StiTitleConverter))]
@@ -169,6 +247,45 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         [Browsable(false)]
         public bool IsHeatmapChart => StiChartTypes.IsHeatmap(SeriesType);
+
+        [Browsable(false)]
+        public bool IsStackedChart => StiChartTypes.IsStacked(SeriesType);
+
+        [Browsable(false)]
+        public bool IsAxisAreaChart => StiChartTypes.IsAxisArea(SeriesType);
+
+        [Browsable(false)]
+        public bool IsAxisAreaChart3D => StiChartTypes.IsAxisAreaChart3D(SeriesType);
+
+        [Browsable(false)]
+        public bool IsLineChart3D => StiChartTypes.IsLine3D(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPieChart => StiChartTypes.IsPie(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPie3dChart => StiChartTypes.IsPie3d(SeriesType);
+
+        [Browsable(false)]
+        public bool IsDoughnutChart => StiChartTypes.IsDoughnut(SeriesType);
+
+        [Browsable(false)]
+        public bool IsSunburstChart => StiChartTypes.IsSunburst(SeriesType);
+
+        [Browsable(false)]
+        public bool IsFunnelChart => StiChartTypes.IsFunnel(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPictorialStackedChart => StiChartTypes.IsPictorialStacked(SeriesType);
+
+        [Browsable(false)]
+        public bool IsTreemapChart => StiChartTypes.IsTreemap(SeriesType);
+
+        [Browsable(false)]
+        public bool IsRadarChart => StiChartTypes.IsRadar(SeriesType);
+
+        [Browsable(false)]
+        public bool IsWaterfallChart => StiChartTypes.IsWaterfall(SeriesType);
         #endregion
 
         #region Methods
@@ -178,7 +295,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         }
 
         /// <summary>
-        /// The meters that make the chart's data: its arguments, its series meter and its values.
+        /// The meters that make the chart's data: its arguments, its series meter and its values of each kind.
         /// </summary>
         public override List<IStiMeter> GetMeters()
         {
@@ -189,12 +306,34 @@ namespace Stimulsoft.Dashboard.Components.Chart
                 meters.Add(Series);
 
             meters.AddRange(Values);
+            meters.AddRange(EndValues);
+            meters.AddRange(CloseValues);
+            meters.AddRange(LowValues);
+            meters.AddRange(HighValues);
+            meters.AddRange(Weights);
+            meters.AddRange(XValues);
+            meters.AddRange(YValues);
             return meters;
         }
 
         public override List<string> RetrieveUsedDataNames()
         {
             return StiUsedDataHelper.GetMany(GetMeters());
+        }
+
+        public void SwitchSelectedViewState(string newKey)
+        {
+            StiChartUserViewStatesHelper.SwitchSelectedViewState(this, newKey);
+        }
+
+        public Newtonsoft.Json.Linq.JObject SaveToJsonForViewState()
+        {
+            return StiChartUserViewStatesHelper.SaveToJsonObject(this);
+        }
+
+        public void LoadFromJsonForViewState(Newtonsoft.Json.Linq.JObject jObject)
+        {
+            StiChartUserViewStatesHelper.LoadFromJsonObject(this, jObject);
         }
 
         public List<IStiChartElementCondition> FetchChartConditions()

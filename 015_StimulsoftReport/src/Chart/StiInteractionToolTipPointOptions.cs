@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace Stimulsoft.Report.Chart
@@ -12,6 +13,17 @@ namespace Stimulsoft.Report.Chart
         public Point? ToolTipPoint { get; set; }
 
         public StiToolTipAlignment ToolTipAlignment { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Moves the point by the offset (from the coordinates of a part to those of the whole).
+        /// </summary>
+        public void Offset(float x, float y)
+        {
+            if (ToolTipPoint != null)
+                ToolTipPoint = new Point(ToolTipPoint.Value.X + (int)Math.Round(x), ToolTipPoint.Value.Y + (int)Math.Round(y));
+        }
         #endregion
     }
 }

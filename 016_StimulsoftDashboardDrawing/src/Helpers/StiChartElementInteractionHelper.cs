@@ -157,7 +157,7 @@ namespace Stimulsoft.Dashboard.Drawing.Helpers
 
         public static IStiGeomInteraction GetInteraction(StiChart chart, StiChartElement chartElement, RectangleD chartRect, float x, float y, out StiCellGeom chartGeom, float zoom, Type typeNotUse = null)
         {
-            return GetGeomAt(chart, chartElement, chartRect, x, y, out chartGeom, zoom, typeNotUse);
+            return GetGeomAt(chart, chartElement, chartRect, x, y, out chartGeom, zoom, typeNotUse) as IStiGeomInteraction;
         }
 
         public static List<IStiGeomInteraction> GetInteractions(StiChart chart, StiChartElement chartElement, RectangleD chartRect, float x, float y, out StiCellGeom chartGeom, float zoom, Type typeNotUse = null)

@@ -69,6 +69,19 @@ namespace Stimulsoft.Base.Context
         }
 
         public abstract void Draw(StiContext context);
+
+        /// <summary>
+        /// Lets go of the child cells (the tree of a render that is not kept).
+        /// </summary>
+        public virtual void Dispose()
+        {
+            if (this.childGeoms == null) return;
+
+            foreach (var geom in this.childGeoms)
+                geom.Dispose();
+
+            this.childGeoms.Clear();
+        }
         #endregion
 
         public StiCellGeom(RectangleF clientRectangle)

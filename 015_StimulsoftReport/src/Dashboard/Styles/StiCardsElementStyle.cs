@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Dashboard.Styles
     /// <summary>
     /// The colors of a style of the cards elements of a dashboard.
     /// </summary>
-    public class StiCardsElementStyle : StiBaseStyle
+    public class StiCardsElementStyle : StiBaseStyle, IStiCellIndicatorStyle
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
@@ -16,6 +16,38 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// The name of the style in the galleries.
         /// </summary>
         public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
+
+        /// <summary>
+        /// The cards' lines and the cells' colors: as the tables of the same style draw them.
+        /// </summary>
+        public virtual Color LineColor => StiControlElementStyle.Get(Ident).SeparatorColor;
+
+        public virtual Color CellBackColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        public virtual Color CellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        public virtual Color CellDataBarsPositive => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color CellDataBarsNegative => Color.FromArgb(0xFF, 0xD9, 0x53, 0x4F);
+
+        public virtual Color CellDataBarsOverlapped => Color.FromArgb(0xFF, 0x7F, 0x7F, 0x7F);
+
+        public virtual Color CellIndicatorPositive => Color.FromArgb(0xFF, 0x5C, 0xB8, 0x5C);
+
+        public virtual Color CellIndicatorNegative => Color.FromArgb(0xFF, 0xD9, 0x53, 0x4F);
+
+        public virtual Color CellIndicatorNeutral => Color.FromArgb(0xFF, 0xF0, 0xAD, 0x4E);
+
+        public virtual Color CellSparkline => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color CellWinLossPositive => CellIndicatorPositive;
+
+        public virtual Color CellWinLossNegative => CellIndicatorNegative;
+
+        /// <summary>
+        /// The colors of the cards' series, one for each in turn.
+        /// </summary>
+        public virtual Color[] SeriesColors => GallerySeriesColors;
         #endregion
 
         #region Methods

@@ -20,6 +20,12 @@ namespace Stimulsoft.Report.Dashboard.Styles
         protected override Color GalleryLineColor => CardsStyle.LineColor;
 
         protected override Color[] GallerySeriesColors => CardsStyle.SeriesColors ?? new Color[0];
+
+        public override Color LineColor => CardsStyle.LineColor;
+
+        public override Color CellBackColor => CardsStyle.BackColor;
+
+        public override Color CellForeColor => CardsStyle.ForeColor;
         #endregion
 
         #region Methods

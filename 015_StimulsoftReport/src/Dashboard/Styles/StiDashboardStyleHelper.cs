@@ -247,6 +247,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The style of a cards element: the report cards style it names (Custom), else its built-in style.
+        /// </summary>
+        public static StiCardsElementStyle GetCardsStyle(IStiCardsElement element)
+        {
+            var reportStyle = GetCustomStyle<StiCardsStyle>(element);
+            return reportStyle != null ? new StiCustomCardsElementStyle(reportStyle) : new StiCardsElementStyle(GetStyleIdent(element));
+        }
+
+        /// <summary>
         /// A report table style with the colors of the table element's style.
         /// </summary>
         public static StiBaseStyle GetCopyTableStyle(IStiTableElement table, StiTableElementStyle style)

@@ -142,6 +142,15 @@ namespace Stimulsoft.Report.Painters
                             if (clips.Count > 0)
                                 g.Clip = clips.Pop();
                             break;
+
+                        case StiGeomType.Image:
+                            var imageGeom = (StiImageGeom)geom;
+                            using (var image = StiImageConverter.TryBytesToImage(imageGeom.Image))
+                            {
+                                if (image != null)
+                                    g.DrawImage(image, imageGeom.Rect);
+                            }
+                            break;
                     }
                 }
             }

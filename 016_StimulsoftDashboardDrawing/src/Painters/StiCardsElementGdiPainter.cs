@@ -2,7 +2,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Cards;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Visuals.Cards;
-using Stimulsoft.Dashboard.Visuals.Cards.Elements;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Stimulsoft.Data.Engine;

@@ -117,14 +117,41 @@ namespace Stimulsoft.Base.Context
             });
         }
 
+        public void FillPath(object brush, List<StiSegmentGeom> path, object rect)
+        {
+            this.FillPath(brush, path, rect, null);
+        }
+
         public void DrawPath(StiPenGeom pen, List<StiSegmentGeom> path, object rect)
         {
             this.geoms.Add(new StiPathGeom(null, pen, path, rect, null));
         }
 
+        /// <summary>
+        /// As above; tag is the object that draws the path.
+        /// </summary>
+        public void DrawPath(StiPenGeom pen, List<StiSegmentGeom> path, object rect, object tag)
+        {
+            this.geoms.Add(new StiPathGeom(null, pen, path, rect, tag));
+        }
+
         public void DrawString(string text, StiFontGeom font, object brush, RectangleF rect, StiStringFormatGeom sf)
         {
             this.geoms.Add(new StiTextGeom(text, font, brush, rect, sf));
+        }
+
+        public void FillEllipse(object brush, float x, float y, float width, float height)
+        {
+            this.geoms.Add(new StiEllipseGeom(brush, null, new RectangleF(x, y, width, height)));
+        }
+
+        /// <summary>
+        /// Draws the image (its bytes) stretched over the rectangle.
+        /// </summary>
+        public void DrawImage(byte[] image, RectangleF rect)
+        {
+            if (image != null)
+                this.geoms.Add(new StiImageGeom(image, rect));
         }
 
         public void DrawEllipse(StiPenGeom pen, float x, float y, float width, float height)
@@ -147,6 +174,19 @@ namespace Stimulsoft.Base.Context
             {
                 RotationMode = mode,
                 Angle = angle
+            });
+        }
+
+        /// <summary>
+        /// As above, the text wrapped within the maximal width.
+        /// </summary>
+        public void DrawRotatedString(string text, StiFontGeom font, object brush, object location, StiStringFormatGeom sf, StiRotationMode mode, float angle, bool antialiasing, float maximalWidth)
+        {
+            this.geoms.Add(new StiTextGeom(text, font, brush, location, sf)
+            {
+                RotationMode = mode,
+                Angle = angle,
+                MaximalWidth = (int)maximalWidth
             });
         }
 

@@ -27,6 +27,7 @@ namespace Stimulsoft.Base.Context
         Text,
         Translate,
         PushClip,
-        PopClip
+        PopClip,
+        Image
     }
 }

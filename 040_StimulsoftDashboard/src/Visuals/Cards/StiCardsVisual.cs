@@ -985,13 +985,13 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
         private string GetToolTip(StiCardsColumn column)
         {
             var interaction = GetInteraction(column);
-            return StiReportParser.Parse(interaction?.ToolTip, this.Element, false, GetConstants(), refType: true, isSplit: false);
+            return StiReportParser.Parse(interaction?.ToolTip, this.Element, false, GetConstants(), true, false);
         }
 
         private string GetHyperlink(StiCardsColumn column)
         {
             var interaction = GetInteraction(column);
-            return StiReportParser.Parse(interaction?.Hyperlink, this.Element, false, GetConstants(), refType: true, isSplit: false);
+            return StiReportParser.Parse(interaction?.Hyperlink, this.Element, false, GetConstants(), true, false);
         }
 
         private StiCardsColumnDashboardInteraction GetInteraction(StiCardsColumn column)

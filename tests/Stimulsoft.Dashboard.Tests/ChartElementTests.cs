@@ -1,7 +1,9 @@
 using System.Data;
 using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.Cards;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Report;
+
 using Stimulsoft.Report.Dashboard;
 using Xunit;
 
@@ -9,8 +11,7 @@ namespace Stimulsoft.Dashboard.Tests
 {
     public class ChartElementTests
     {
-        [Fact]
-        public void ChartElementDrawsTheColumnsOfItsData()
+        private static StiDashboard SalesDashboard()
         {
             var sales = new DataTable("Sales");
             sales.Columns.Add("Region", typeof(string));
@@ -24,25 +25,27 @@ namespace Stimulsoft.Dashboard.Tests
             report.Dictionary.Synchronize();
             var dashboard = new StiDashboard { Name = "Dashboard1", Zoom = 1 };
             report.Pages.Add(dashboard);
+            return dashboard;
+        }
 
-            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 8, Height = 5 };
-            chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
-            chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
-            dashboard.Components.Add(chart);
-
+        /// <summary>
+        /// Paints the element through the painter the engine finds for it; counts the pixels that are neither white
+        /// nor gray (drawn in the style's colors).
+        /// </summary>
+        private static int ColoredPixels(Stimulsoft.Report.Components.StiComponent element, System.Type painterType)
+        {
             StiElementDataCache.CleanCache();
-            var rect = chart.GetPaintRectangle();
+            var rect = element.GetPaintRectangle();
             using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
             {
                 using (var g = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     g.Clear(System.Drawing.Color.White);
-                    var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(chart.GetType(), Stimulsoft.Base.StiGuiMode.Gdi);
-                    Assert.IsType<Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter>(painter);
-                    painter.Paint(chart, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+                    var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(element.GetType(), Stimulsoft.Base.StiGuiMode.Gdi);
+                    Assert.IsType(painterType, painter);
+                    painter.Paint(element, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
                 }
 
-                // The columns are drawn in the style's colors: many pixels are neither white nor gray.
                 var colored = 0;
                 for (var x = 0; x < bitmap.Width; x++)
                     for (var y = 0; y < bitmap.Height; y++)
@@ -50,8 +53,32 @@ namespace Stimulsoft.Dashboard.Tests
                         var c = bitmap.GetPixel(x, y);
                         if (System.Math.Max(c.R, System.Math.Max(c.G, c.B)) - System.Math.Min(c.R, System.Math.Min(c.G, c.B)) > 40) colored++;
                     }
-                Assert.True(colored > 200, $"{colored} colored pixels");
+                return colored;
             }
+        }
+
+        [Fact]
+        public void ChartElementDrawsTheColumnsOfItsData()
+        {
+            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 8, Height = 5 };
+            chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
+            chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
+            SalesDashboard().Components.Add(chart);
+
+            var colored = ColoredPixels(chart, typeof(Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter));
+            Assert.True(colored > 200, $"{colored} colored pixels");
+        }
+
+        [Fact]
+        public void CardsElementDrawsTheDataBarsOfItsCards()
+        {
+            var cards = new StiCardsElement { Name = "Cards1", Left = 0, Top = 0, Width = 8, Height = 5 };
+            cards.Columns.Add(new StiDimensionCardsColumn { Expression = "Sales.Region", Label = "Region" });
+            cards.Columns.Add(new StiDataBarsCardsColumn { Expression = "Sum(Sales.Amount)", Label = "Amount" });
+            SalesDashboard().Components.Add(cards);
+
+            var colored = ColoredPixels(cards, typeof(Stimulsoft.Dashboard.Drawing.Painters.StiCardsElementGdiPainter));
+            Assert.True(colored > 50, $"{colored} colored pixels");
         }
     }
 }

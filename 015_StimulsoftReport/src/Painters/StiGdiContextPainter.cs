@@ -52,12 +52,15 @@ namespace Stimulsoft.Report.Painters
 
         public override SizeF MeasureString(string text, StiFontGeom font)
         {
+            // A Graphics is not safe across threads (the cards measure their cells in parallel).
+            lock (g)
             using (var gdiFont = GetFont(font))
                 return g.MeasureString(text ?? string.Empty, gdiFont);
         }
 
         public override SizeF MeasureString(string text, StiFontGeom font, int width, StiStringFormatGeom sf)
         {
+            lock (g)
             using (var gdiFont = GetFont(font))
             using (var gdiSf = GetStringFormat(sf))
                 return g.MeasureString(text ?? string.Empty, gdiFont, width, gdiSf);
@@ -70,6 +73,7 @@ namespace Stimulsoft.Report.Painters
 
         public override RectangleF MeasureRotatedString(string text, StiFontGeom font, RectangleF rect, StiStringFormatGeom sf, StiRotationMode mode, float angle)
         {
+            lock (g)
             using (var gdiFont = GetFont(font))
             using (var gdiSf = GetStringFormat(sf))
                 return StiRotatedTextDrawing.MeasureString(g, text, gdiFont, rect, gdiSf, mode, angle);
@@ -77,6 +81,7 @@ namespace Stimulsoft.Report.Painters
 
         public override RectangleF MeasureRotatedString(string text, StiFontGeom font, PointF point, StiStringFormatGeom sf, StiRotationMode mode, float angle, int maximalWidth)
         {
+            lock (g)
             using (var gdiFont = GetFont(font))
             using (var gdiSf = GetStringFormat(sf))
                 return StiRotatedTextDrawing.MeasureString(g, text, gdiFont, point, gdiSf, mode, angle, maximalWidth);

@@ -60,6 +60,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiChartAtom(element, rect, dataTable);
             else if (element is Components.RegionMap.StiRegionMapElement)
                 atom = new StiRegionMapAtom(element, rect, dataTable);
+            else if (element is Components.Cards.StiCardsElement)
+                atom = new StiCardsAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

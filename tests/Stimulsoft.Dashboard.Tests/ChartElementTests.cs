@@ -3,7 +3,6 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Cards;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Report;
-
 using Stimulsoft.Report.Dashboard;
 using Xunit;
 

@@ -1,4 +1,12 @@
+using System.Drawing;
+using System.Windows.Media;
+using Stimulsoft.Base.Context;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Components.Cards;
 using Stimulsoft.Dashboard.Visuals.Cards;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms;
 

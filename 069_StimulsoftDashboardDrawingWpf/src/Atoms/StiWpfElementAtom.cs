@@ -37,13 +37,17 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
         public static StiWpfElementAtom Get(RectangleD rect, IStiElement element, StiDataTable dataTable,
             StiAnimationEngine animationEngine = null, bool isAnimationAllowed = true)
         {
-            // The atoms of the other kinds (cards, gauge, chart, online map…) come in here as they build; until then
+            // The atoms of the other kinds (gauge, online map…) come in here as they build; until then
             // such an element gives none.
             StiWpfElementAtom atom = null;
             if (element is Stimulsoft.Dashboard.Components.Progress.StiProgressElement)
                 atom = new StiWpfProgressAtom(element, rect, dataTable);
             else if (element is Stimulsoft.Dashboard.Components.Indicator.StiIndicatorElement)
                 atom = new StiWpfIndicatorAtom(element, rect, dataTable);
+            else if (element is Stimulsoft.Dashboard.Components.Chart.StiChartElement)
+                atom = new StiWpfChartAtom(element, rect, dataTable);
+            else if (element is Stimulsoft.Dashboard.Components.Cards.StiCardsElement)
+                atom = new StiWpfCardsAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

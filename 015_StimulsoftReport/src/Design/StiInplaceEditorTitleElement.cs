@@ -15,6 +15,8 @@ namespace Stimulsoft.Report.Design
 
         public static bool IsSortButtonFocused { get; set; }
 
+        public static bool IsSelectColumnsButtonFocused { get; set; }
+
         /// <summary>
         /// The view-state button under the mouse (-1: none).
         /// </summary>
@@ -43,6 +45,24 @@ namespace Stimulsoft.Report.Design
                 return RectangleD.Empty;
 
             return new RectangleD(rect.Right - size, rect.Y, size, size);
+        }
+
+        public static bool IsSelectColumnsFocused(StiComponent component)
+        {
+            return IsComponentFocused(component) && IsSelectColumnsButtonFocused;
+        }
+
+        /// <summary>
+        /// The select-columns button of a table: the square left of the sort button; empty where the title is less
+        /// than three such squares wide.
+        /// </summary>
+        public static RectangleD GetSimpleSelectColumnsRect(RectangleD rect, StiComponent component)
+        {
+            var size = rect.Height;
+            if (size <= 0 || rect.Width < size * 3)
+                return RectangleD.Empty;
+
+            return new RectangleD(rect.Right - size * 2, rect.Y, size, size);
         }
 
         public static bool IsViewStateFocused(StiComponent component, int index)

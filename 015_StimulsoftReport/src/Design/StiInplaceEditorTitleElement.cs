@@ -14,6 +14,13 @@ namespace Stimulsoft.Report.Design
         public static StiComponent FocusedComponent { get; set; }
 
         public static bool IsSortButtonFocused { get; set; }
+
+        public static bool IsSelectColumnsButtonFocused { get; set; }
+
+        /// <summary>
+        /// The view-state button under the mouse (-1: none).
+        /// </summary>
+        public static int FocusedViewStateIndex { get; set; } = -1;
         #endregion
 
         #region Methods
@@ -38,6 +45,43 @@ namespace Stimulsoft.Report.Design
                 return RectangleD.Empty;
 
             return new RectangleD(rect.Right - size, rect.Y, size, size);
+        }
+
+        public static bool IsSelectColumnsFocused(StiComponent component)
+        {
+            return IsComponentFocused(component) && IsSelectColumnsButtonFocused;
+        }
+
+        /// <summary>
+        /// The select-columns button of a table: the square left of the sort button; empty where the title is less
+        /// than three such squares wide.
+        /// </summary>
+        public static RectangleD GetSimpleSelectColumnsRect(RectangleD rect, StiComponent component)
+        {
+            var size = rect.Height;
+            if (size <= 0 || rect.Width < size * 3)
+                return RectangleD.Empty;
+
+            return new RectangleD(rect.Right - size * 2, rect.Y, size, size);
+        }
+
+        public static bool IsViewStateFocused(StiComponent component, int index)
+        {
+            return IsComponentFocused(component) && FocusedViewStateIndex == index;
+        }
+
+        /// <summary>
+        /// The view-state button of the index: squares of the title's height leftwards from its right edge, after the
+        /// sort button where the element has one; empty where the title is too narrow for it and one more square.
+        /// </summary>
+        public static RectangleD GetSimpleViewStateRect(RectangleD rect, StiComponent component, bool isAllowUserSorting, int index)
+        {
+            var size = rect.Height;
+            var position = index + (isAllowUserSorting ? 2 : 1);
+            if (size <= 0 || rect.Width < size * (position + 1))
+                return RectangleD.Empty;
+
+            return new RectangleD(rect.Right - size * position, rect.Y, size, size);
         }
         #endregion
     }

@@ -1,9 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.Cards;
-using Stimulsoft.Dashboard.Painters;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Visuals.Cards;
-using Stimulsoft.Dashboard.Visuals.Cards.Elements;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Stimulsoft.Data.Engine;

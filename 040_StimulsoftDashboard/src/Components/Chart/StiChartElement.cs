@@ -3,17 +3,24 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Stimulsoft.Base.Meters;
+using Stimulsoft.Report.Helpers;
+using Stimulsoft.Data.Helpers;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Painters;
+using Stimulsoft.Dashboard.Interactions;
+using Stimulsoft.Dashboard.Components.Design;
 
 namespace Stimulsoft.Dashboard.Components.Chart
 {
     /// <summary>
     /// The chart element.
     /// </summary>
-    public class StiChartElement : StiElement, IStiChartElement
+    [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates
     {
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;
@@ -44,7 +51,143 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public string CustomStyleName { get; set; } = string.Empty;
         #endregion
 
+        #region ICloneable
+        /// <summary>
+        /// The clone holds copies of the meters and the interaction (the painters trim the values of a clone).
+        /// </summary>
+        public override object Clone(bool cloneProperties)
+        {
+            var clone = (StiChartElement)base.Clone(cloneProperties);
+
+            clone.Values = Values.Select(v => v.Clone() as StiValueChartMeter).ToList();
+            clone.Arguments = Arguments.Select(a => a.Clone() as StiArgumentChartMeter).ToList();
+            clone.Series = Series?.Clone() as StiSeriesChartMeter;
+            clone.EndValues = EndValues.Select(v => v.Clone() as StiEndValueChartMeter).ToList();
+            clone.CloseValues = CloseValues.Select(v => v.Clone() as StiCloseValueChartMeter).ToList();
+            clone.LowValues = LowValues.Select(v => v.Clone() as StiLowValueChartMeter).ToList();
+            clone.HighValues = HighValues.Select(v => v.Clone() as StiHighValueChartMeter).ToList();
+            clone.Weights = Weights.Select(v => v.Clone() as StiWeightChartMeter).ToList();
+            clone.XValues = XValues.Select(v => v.Clone() as StiXChartMeter).ToList();
+            clone.YValues = YValues.Select(v => v.Clone() as StiYChartMeter).ToList();
+            clone.SortBy = SortBy?.Clone() as StiSortByChartMeter;
+            clone.IndicatorValue = IndicatorValue?.Clone() as StiIndicatorValueChartMeter;
+            clone.Title = (Title as ICloneable)?.Clone() as IStiTitle;
+            clone.DashboardInteraction = (DashboardInteraction as ICloneable)?.Clone() as IStiDashboardInteraction;
+
+            return clone;
+        }
+        #endregion
+
         #region Properties
+        /// <summary>
+        /// The argument meters of the chart: the argument of the values at the same place (the only one serves all).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiArgumentChartMeter> Arguments { get; set; } = new List<StiArgumentChartMeter>();
+
+        /// <summary>
+        /// The meter whose values split the data into series (null where the chart has one series for each value).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSeriesChartMeter Series { get; set; }
+
+        [Browsable(false)]
+        [TypeConverter(typeof(Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionConverter))]
+        [StiSerializable(StiSerializationVisibility.Reference)]
+        public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new StiChartDashboardInteraction();
+
+        /// <summary>
+        /// The end values (ranges), the close, low and high values (financial charts, their open values in Values), the
+        /// weights (bubbles) and the X and Y values (heatmaps) of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiEndValueChartMeter> EndValues { get; set; } = new List<StiEndValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiCloseValueChartMeter> CloseValues { get; set; } = new List<StiCloseValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiLowValueChartMeter> LowValues { get; set; } = new List<StiLowValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiHighValueChartMeter> HighValues { get; set; } = new List<StiHighValueChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiWeightChartMeter> Weights { get; set; } = new List<StiWeightChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiXChartMeter> XValues { get; set; } = new List<StiXChartMeter>();
+
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiYChartMeter> YValues { get; set; } = new List<StiYChartMeter>();
+
+        /// <summary>
+        /// The meter the series are sorted by, and the value that the chart's area indicator shows.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSortByChartMeter SortBy { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiIndicatorValueChartMeter IndicatorValue { get; set; }
+
+        /// <summary>
+        /// The icon of the chart's pictorial series (none where not set).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public StiFontIcons? Icon { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(StiColumnShape3D.Box)]
+        [Browsable(false)]
+        public StiColumnShape3D ColumnShape { get; set; } = StiColumnShape3D.Box;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        [Browsable(false)]
+        public bool RoundValues { get; set; } = true;
+
+        /// <summary>
+        /// The filters that the user set on the chart in the viewer.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataFilterRule> UserFilters { get; set; } = new List<Stimulsoft.Data.Engine.StiDataFilterRule>();
+
+        [StiSerializable(StiSerializationVisibility.Reference)]
+        [TypeConverter(typeof(StiTitleConverter))]
+        public IStiTitle Title { get; set; } = new StiTitle();
+
+        /// <summary>
+        /// The views of the chart that the user saved (the series type and meters of each) and the one shown.
+        /// </summary>
+        [Browsable(false)]
+        public List<StiUserViewState> UserViewStates { get; set; } = new List<StiUserViewState>();
+
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public string SelectedViewStateKey { get; set; }
+
+        /// <summary>
+        /// Whether the title shows the name of the selected view instead of the chart's title.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool ShowViewTitle { get; set; }
+
         /// <summary>
         /// The value meters of the chart: a series for each.
         /// </summary>
@@ -104,9 +247,95 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         [Browsable(false)]
         public bool IsHeatmapChart => StiChartTypes.IsHeatmap(SeriesType);
+
+        [Browsable(false)]
+        public bool IsStackedChart => StiChartTypes.IsStacked(SeriesType);
+
+        [Browsable(false)]
+        public bool IsAxisAreaChart => StiChartTypes.IsAxisArea(SeriesType);
+
+        [Browsable(false)]
+        public bool IsAxisAreaChart3D => StiChartTypes.IsAxisAreaChart3D(SeriesType);
+
+        [Browsable(false)]
+        public bool IsLineChart3D => StiChartTypes.IsLine3D(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPieChart => StiChartTypes.IsPie(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPie3dChart => StiChartTypes.IsPie3d(SeriesType);
+
+        [Browsable(false)]
+        public bool IsDoughnutChart => StiChartTypes.IsDoughnut(SeriesType);
+
+        [Browsable(false)]
+        public bool IsSunburstChart => StiChartTypes.IsSunburst(SeriesType);
+
+        [Browsable(false)]
+        public bool IsFunnelChart => StiChartTypes.IsFunnel(SeriesType);
+
+        [Browsable(false)]
+        public bool IsPictorialStackedChart => StiChartTypes.IsPictorialStacked(SeriesType);
+
+        [Browsable(false)]
+        public bool IsTreemapChart => StiChartTypes.IsTreemap(SeriesType);
+
+        [Browsable(false)]
+        public bool IsRadarChart => StiChartTypes.IsRadar(SeriesType);
+
+        [Browsable(false)]
+        public bool IsWaterfallChart => StiChartTypes.IsWaterfall(SeriesType);
         #endregion
 
         #region Methods
+        public override List<IStiMeter> FetchAllMeters()
+        {
+            return GetMeters();
+        }
+
+        /// <summary>
+        /// The meters that make the chart's data: its arguments, its series meter and its values of each kind.
+        /// </summary>
+        public override List<IStiMeter> GetMeters()
+        {
+            var meters = new List<IStiMeter>();
+            meters.AddRange(Arguments);
+
+            if (Series != null)
+                meters.Add(Series);
+
+            meters.AddRange(Values);
+            meters.AddRange(EndValues);
+            meters.AddRange(CloseValues);
+            meters.AddRange(LowValues);
+            meters.AddRange(HighValues);
+            meters.AddRange(Weights);
+            meters.AddRange(XValues);
+            meters.AddRange(YValues);
+            return meters;
+        }
+
+        public override List<string> RetrieveUsedDataNames()
+        {
+            return StiUsedDataHelper.GetMany(GetMeters());
+        }
+
+        public void SwitchSelectedViewState(string newKey)
+        {
+            StiChartUserViewStatesHelper.SwitchSelectedViewState(this, newKey);
+        }
+
+        public Newtonsoft.Json.Linq.JObject SaveToJsonForViewState()
+        {
+            return StiChartUserViewStatesHelper.SaveToJsonObject(this);
+        }
+
+        public void LoadFromJsonForViewState(Newtonsoft.Json.Linq.JObject jObject)
+        {
+            StiChartUserViewStatesHelper.LoadFromJsonObject(this, jObject);
+        }
+
         public List<IStiChartElementCondition> FetchChartConditions()
         {
             return ChartConditions.ToList();
@@ -117,13 +346,14 @@ namespace Stimulsoft.Dashboard.Components.Chart
             return Values.Cast<IStiMeter>().ToList();
         }
 
-        /// <summary>
-        /// The chart holds value meters alone: no arguments, X or Y values, series or sort-by meter.
-        /// </summary>
         public List<IStiMeter> FetchAllArguments()
         {
-            return new List<IStiMeter>();
+            return Arguments.Cast<IStiMeter>().ToList();
         }
+
+        /// <summary>
+        /// The chart holds no X or Y value or sort-by meter.
+        /// </summary>
 
         public List<IStiMeter> FetchAllXValues()
         {
@@ -137,7 +367,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         public IStiMeter GetSeries()
         {
-            return null;
+            return Series;
         }
 
         public IStiMeter GetSortBy()

@@ -16,11 +16,11 @@ namespace Stimulsoft.Base.Helpers
         }
 
         /// <summary>
-        /// The data type of a cell: that of a data column, else object.
+        /// The data type of a cell: that of a data column or variable, else object.
         /// </summary>
         public static System.Type ToDataType(this IStiAppDataCell cell)
         {
-            return (cell as IStiAppDataColumn)?.GetDataType() ?? typeof(object);
+            return (cell as IStiAppDataColumn)?.GetDataType() ?? (cell as IStiAppVariable)?.GetCellType() ?? typeof(object);
         }
 
         public static bool IsDateType(this IStiAppDataColumn column)

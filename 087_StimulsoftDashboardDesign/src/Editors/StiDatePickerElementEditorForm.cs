@@ -23,6 +23,10 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Design.Editors.Menu;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Design.Controls;
+using Stimulsoft.Report.Chart.Design;
+using StiPanel = Stimulsoft.Controls.StiPanel;
+using Range = Stimulsoft.Report.Range;
+using Stimulsoft.Base.Helpers;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
@@ -623,15 +627,15 @@ namespace Stimulsoft.Dashboard.Design.Editors
         {
             switch (DatePickerElement.InitialRangeSelection)
             {
-                case StiInitialDateRangeSelection.Tomorrow:
+                case StiInitialDateRangeSelection.NextDay:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDayTomorrow;
                     break;
 
-                case StiInitialDateRangeSelection.Today:
+                case StiInitialDateRangeSelection.CurrentDay:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDayToday;
                     break;
 
-                case StiInitialDateRangeSelection.Yesterday:
+                case StiInitialDateRangeSelection.PreviousDay:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDayYesterday;
                     break;
 
@@ -683,19 +687,19 @@ namespace Stimulsoft.Dashboard.Design.Editors
                     this.comboBoxInitialRangeSelection.SelectedItem = LocQuarterPrevious;
                     break;
 
-                case StiInitialDateRangeSelection.FirstQuarter:
+                case StiInitialDateRangeSelection.Next1Quarter:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocQuarterFirst;
                     break;
 
-                case StiInitialDateRangeSelection.SecondQuarter:
+                case StiInitialDateRangeSelection.Next2Quarter:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocQuarterSecond;
                     break;
 
-                case StiInitialDateRangeSelection.ThirdQuarter:
+                case StiInitialDateRangeSelection.Next3Quarter:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocQuarterThird;
                     break;
 
-                case StiInitialDateRangeSelection.FourthQuarter:
+                case StiInitialDateRangeSelection.Next4Quarter:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocQuarterFourth;
                     break;
 
@@ -711,19 +715,19 @@ namespace Stimulsoft.Dashboard.Design.Editors
                     this.comboBoxInitialRangeSelection.SelectedItem = LocYearPrevious;
                     break;
 
-                case StiInitialDateRangeSelection.WeekToDate:
+                case StiInitialDateRangeSelection.WeekTillToday:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDateToWeek;
                     break;
 
-                case StiInitialDateRangeSelection.MonthToDate:
+                case StiInitialDateRangeSelection.MonthTillToday:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDateToMonth;
                     break;
 
-                case StiInitialDateRangeSelection.QuarterToDate:
+                case StiInitialDateRangeSelection.QuarterTillToday:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDateToQuarter;
                     break;
 
-                case StiInitialDateRangeSelection.YearToDate:
+                case StiInitialDateRangeSelection.YearTillToday:
                     this.comboBoxInitialRangeSelection.SelectedItem = LocDateToYear;
                     break;
             }
@@ -825,11 +829,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
         {
             var str = this.comboBoxInitialRangeSelection.SelectedItem.ToString();
             if (str == LocDayTomorrow)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Tomorrow;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.NextDay;
             else if (str == LocDayToday)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Today;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.CurrentDay;
             else if (str == LocDayYesterday)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Yesterday;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.PreviousDay;
             else if (str == LocLast7Days)
                 DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Last7Days;
             else if (str == LocLast14Days)
@@ -855,13 +859,13 @@ namespace Stimulsoft.Dashboard.Design.Editors
             else if (str == LocQuarterPrevious)
                 DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.PreviousQuarter;
             else if (str == LocQuarterFirst)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.FirstQuarter;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Next1Quarter;
             else if (str == LocQuarterSecond)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.SecondQuarter;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Next2Quarter;
             else if (str == LocQuarterThird)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.ThirdQuarter;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Next3Quarter;
             else if (str == LocQuarterFourth)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.FourthQuarter;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.Next4Quarter;
             else if (str == LocYearNext)
                 DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.NextYear;
             else if (str == LocYearCurrent)
@@ -869,13 +873,13 @@ namespace Stimulsoft.Dashboard.Design.Editors
             else if (str == LocYearPrevious)
                 DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.PreviousYear;
             else if (str == LocDateToWeek)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.WeekToDate;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.WeekTillToday;
             else if (str == LocDateToMonth)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.MonthToDate;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.MonthTillToday;
             else if (str == LocDateToQuarter)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.QuarterToDate;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.QuarterTillToday;
             else if (str == LocDateToYear)
-                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.YearToDate;
+                DatePickerElement.InitialRangeSelection = StiInitialDateRangeSelection.YearTillToday;
 
             RefreshElementView();
             RefreshUiPanel();
@@ -1131,7 +1135,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             // 
             // textBoxField
             // 
-            this.textBoxField.ButtonIconKind2 = Stimulsoft.Controls.StiButtonIconKind.ExpandDowns;
+            this.textBoxField.ButtonIconKind2 = Stimulsoft.Controls.StiButtonIconKind.DropDownArrow;
             this.textBoxField.Dock = System.Windows.Forms.DockStyle.Top;
             this.textBoxField.Location = new System.Drawing.Point(12, 126);
             this.textBoxField.Margin = new System.Windows.Forms.Padding(2);

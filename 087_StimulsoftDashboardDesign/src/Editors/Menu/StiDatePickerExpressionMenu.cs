@@ -2,7 +2,6 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Dashboard.Components.DatePicker;
 using Stimulsoft.Report.Design.Controls;
-using Stimulsoft.Report.Design.Expression;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Dashboard.Design.Editors.Menu

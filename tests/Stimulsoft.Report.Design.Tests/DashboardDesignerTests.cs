@@ -295,5 +295,75 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// A column of the dictionary dropped on a meter list of an element's editor (the drag holds a text of the column, as the
+        /// dictionary's drag does).
+        /// </summary>
+        private static void DropColumn(StiDesignerControl designer, Control list, string column)
+        {
+            designer.PageView.DraggingComponent = new StiText { Text = "{" + column + "}" };
+            var drop = (EventHandler)list.GetType().GetField("ElementsDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            drop(list, EventArgs.Empty);
+        }
+
+        private static Stimulsoft.Dashboard.Design.Controls.StiMeterListBox List(Form editor, string name) =>
+            (Stimulsoft.Dashboard.Design.Controls.StiMeterListBox)editor.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+
+        private static (StiReport, T) DashboardWith<T>(T element) where T : StiComponent
+        {
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Date", typeof(DateTime));
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            report.GetCurrentPage().Components.Add(element);
+            return (report, element);
+        }
+
+        /// <summary>
+        /// The combo box element's designer opens its editor; a column dropped on its keys list becomes the combo box's key.
+        /// </summary>
+        [Fact]
+        public void TheComboBoxDesignerOpensItsEditorWhereAColumnBecomesItsKey()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiComboBoxElementEditorForm>().Single();
+                var keys = List(editor, "listBoxKeys");
+                DropColumn(designer, keys, "Sales.Region");
+
+                Assert.Equal("Sales.Region", element.KeyMeter.Expression);
+                Assert.Same(element.KeyMeter, keys.SelectedMeterItem.Meter);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The date picker element's designer opens its editor; a date column dropped on its value list becomes the picker's value.
+        /// </summary>
+        [Fact]
+        public void TheDatePickerDesignerOpensItsEditorWhereADateColumnBecomesItsValue()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiDatePickerElementEditorForm>().Single();
+                DropColumn(designer, List(editor, "listBoxValues"), "Sales.Date");
+
+                Assert.Equal("Sales.Date", element.ValueMeter.Expression);
+                editor.Close();
+            }
+        }
     }
 }

@@ -27,6 +27,8 @@ namespace Stimulsoft.Report.Help
 
             public static string DataFilteringRangeSelector => "user-manual/dashboards_data_filtering_range_selector.htm";
 
+            public static string DataFilteringTopN => "user-manual/dashboards_data_filtering_top_n.htm";
+
             public static string DataFilteringTreeView => "user-manual/dashboards_data_filtering_tree_view.htm";
 
             public static string Gauge => "user-manual/dashboards_gauge.htm";

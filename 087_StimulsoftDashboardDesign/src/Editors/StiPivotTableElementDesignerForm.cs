@@ -11,8 +11,8 @@ using Stimulsoft.Report.Components.TextFormats;
 namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
-    /// The pivot table element's designer form: the lists of its rows, columns and summaries, filled from the
-    /// element's meters; a summary of shares of the grand total shows its values as percents.
+    /// The pivot table element's designer form: the lists of its rows, columns and summaries, written back on a
+    /// change, and the expression of the meter selected in them; a summary of shares of the grand total shows its values as percents.
     /// </summary>
     public class StiPivotTableElementDesignerForm : StiElementEditorForm
     {
@@ -20,6 +20,13 @@ namespace Stimulsoft.Dashboard.Design.Editors
         internal readonly StiMeterListBox listBoxColumns;
         internal readonly StiMeterListBox listBoxRows;
         internal readonly StiMeterListBox listBoxSummaries;
+        private readonly TextBox textBoxField;
+        private StiMeterListBox selectedListBox;
+        private bool lockRefresh;
+        #endregion
+
+        #region Properties
+        private StiPivotTableElement PivotTableElement => Element as StiPivotTableElement;
         #endregion
 
         #region Methods
@@ -29,12 +36,30 @@ namespace Stimulsoft.Dashboard.Design.Editors
             listBoxRows.Items.Clear();
             listBoxSummaries.Items.Clear();
 
-            if (Element == null) return;
+            if (PivotTableElement == null) return;
 
-            var meters = Element.GetMeters();
-            listBoxColumns.AddItems(meters.OfType<StiPivotColumn>(), StiMeterItemImage.Dimension);
-            listBoxRows.AddItems(meters.OfType<StiPivotRow>(), StiMeterItemImage.Dimension);
-            listBoxSummaries.AddItems(meters.OfType<StiPivotSummary>(), StiMeterItemImage.Measure);
+            listBoxColumns.AddItems(PivotTableElement.Columns, StiMeterItemImage.Dimension);
+            listBoxRows.AddItems(PivotTableElement.Rows, StiMeterItemImage.Dimension);
+            listBoxSummaries.AddItems(PivotTableElement.Summaries, StiMeterItemImage.Measure);
+        }
+
+        public override void WritePropertiesToElement()
+        {
+            if (PivotTableElement == null) return;
+
+            PivotTableElement.Columns = listBoxColumns.ToItems().Select(i => i.Meter).OfType<StiPivotColumn>().ToList();
+            PivotTableElement.Rows = listBoxRows.ToItems().Select(i => i.Meter).OfType<StiPivotRow>().ToList();
+            PivotTableElement.Summaries = listBoxSummaries.ToItems().Select(i => i.Meter).OfType<StiPivotSummary>().ToList();
+        }
+
+        /// <summary>
+        /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
+        /// </summary>
+        internal void RefreshExpression()
+        {
+            lockRefresh = true;
+            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
+            lockRefresh = false;
         }
 
         /// <summary>
@@ -49,7 +74,16 @@ namespace Stimulsoft.Dashboard.Design.Editors
         private StiMeterListBox AddList()
         {
             var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this };
-            list.ElementsChanged += (sender, args) => RefreshElementView();
+            list.ElementsChanged += (sender, args) =>
+            {
+                WritePropertiesToElement();
+                RefreshElementView();
+            };
+            list.ElementsSelectedChanged += (sender, args) =>
+            {
+                selectedListBox = list;
+                RefreshExpression();
+            };
             Controls.Add(list);
             return list;
         }
@@ -59,6 +93,17 @@ namespace Stimulsoft.Dashboard.Design.Editors
         {
             Text = Loc.Get("Components", "StiPivotTableElement");
             ClientSize = new Size(240, 320);
+
+            textBoxField = new TextBox { Dock = DockStyle.Top };
+            textBoxField.TextChanged += (sender, args) =>
+            {
+                var meter = selectedListBox?.SelectedMeterItem?.Meter;
+                if (lockRefresh || meter == null) return;
+
+                meter.Expression = textBoxField.Text;
+                RefreshElementView();
+            };
+            Controls.Add(textBoxField);
 
             listBoxSummaries = AddList();
             listBoxRows = AddList();

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.PivotTable
@@ -45,6 +48,58 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         /// </summary>
         [Browsable(false)]
         public List<IStiPivotTableElementCondition> PivotTableConditions { get; set; } = new List<IStiPivotTableElementCondition>();
+
+        /// <summary>
+        /// The dimensions whose values make the rows of the pivot.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(StiMeterListConverter))]
+        [Browsable(false)]
+        public List<StiPivotRow> Rows { get; set; } = new List<StiPivotRow>();
+
+        /// <summary>
+        /// The dimensions whose values make the columns of the pivot.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(StiMeterListConverter))]
+        [Browsable(false)]
+        public List<StiPivotColumn> Columns { get; set; } = new List<StiPivotColumn>();
+
+        /// <summary>
+        /// The measures summed in the cells of the pivot.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(StiMeterListConverter))]
+        [Browsable(false)]
+        public List<StiPivotSummary> Summaries { get; set; } = new List<StiPivotSummary>();
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The copy gets copies of the meters, so it shares no list with this element.
+        /// </summary>
+        public override object Clone(bool cloneProperties)
+        {
+            var element = (StiPivotTableElement)base.Clone(cloneProperties);
+            element.Rows = Rows.Select(m => (StiPivotRow)m.Clone()).ToList();
+            element.Columns = Columns.Select(m => (StiPivotColumn)m.Clone()).ToList();
+            element.Summaries = Summaries.Select(m => (StiPivotSummary)m.Clone()).ToList();
+            return element;
+        }
+
+        public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The columns, rows and summaries of the pivot, in a new list.
+        /// </summary>
+        public override List<IStiMeter> GetMeters()
+        {
+            var meters = new List<IStiMeter>();
+            meters.AddRange(Columns);
+            meters.AddRange(Rows);
+            meters.AddRange(Summaries);
+            return meters;
+        }
         #endregion
     }
 }

@@ -7,6 +7,7 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Dashboard.Design.Controls;
+using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Controls;
 using System.Collections.Generic;
 using System.Linq;

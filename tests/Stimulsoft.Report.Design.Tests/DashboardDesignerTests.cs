@@ -365,5 +365,27 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The pivot table element's designer opens its form; a column dropped on its rows list becomes a row of the pivot.
+        /// </summary>
+        [Fact]
+        public void ThePivotTableDesignerOpensItsFormWhereAColumnBecomesARow()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.PivotTable.StiPivotTableElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiPivotTableElementDesignerForm>().Single();
+                DropColumn(designer, List(editor, "listBoxRows"), "Sales.Region");
+
+                Assert.Equal(new[] { "Sales.Region" }, element.Rows.Select(r => r.Expression));
+                Assert.Empty(element.Columns);
+                editor.Close();
+            }
+        }
     }
 }

@@ -6,13 +6,16 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
     /// The pivot table element's designer form: the lists of its rows, columns and summaries, written back on a
-    /// change, and the expression of the meter selected in them; a summary of shares of the grand total shows its values as percents.
+    /// change (a column dropped from the dictionary adds a row, column or summary), and the expression of the
+    /// meter selected in them; a summary of shares of the grand total shows its values as percents.
     /// </summary>
     public class StiPivotTableElementDesignerForm : StiElementEditorForm
     {
@@ -71,14 +74,36 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 summary.TextFormat = new StiPercentageFormatService();
         }
 
+        /// <summary>
+        /// A column or variable dragged from the dictionary onto a list becomes a row, column or summary of the pivot.
+        /// </summary>
+        private void DropDataColumn(StiMeterListBox list)
+        {
+            var cell = StiDragDropColumnHelper.GetDraggedDataColumnOrVariable(Designer);
+            if (cell == null || PivotTableElement == null) return;
+
+            if (list == listBoxSummaries)
+                PivotTableElement.Summaries.Add(StiMeterHelper.Pivot.GetSummary(cell));
+            else if (list == listBoxRows)
+                PivotTableElement.Rows.Add(StiMeterHelper.Pivot.GetRow(cell));
+            else
+                PivotTableElement.Columns.Add(StiMeterHelper.Pivot.GetColumn(cell));
+
+            Designer.PageView.ResetDragging();
+            ReadPropertiesFromElement();
+            list.SelectedMeterItem = list.LastItem();
+            RefreshElementView();
+        }
+
         private StiMeterListBox AddList()
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this };
+            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, Designer = Designer };
             list.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
                 RefreshElementView();
             };
+            list.ElementsDragDrop += (sender, args) => DropDataColumn(list);
             list.ElementsSelectedChanged += (sender, args) =>
             {
                 selectedListBox = list;

@@ -11,6 +11,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// <summary>
     /// The pivot table element.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiPivotTableElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiPivotTableElement : StiElement, IStiPivotTableElement
     {
         #region IStiDashboardElementStyle

@@ -387,5 +387,31 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The text element's field menu (data sources, variables, measures) puts a measure picked in it into the element's
+        /// text, where the editor shows it.
+        /// </summary>
+        [Fact]
+        public void TheTextFieldMenuPutsAMeasureIntoTheElementsText()
+        {
+            var measure = new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter { Expression = "Count()" };
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Text.StiTextElement());
+            element.Measures.Add(measure);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTextElementEditorForm>().Single();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiTextFieldMenu(designer.Report, menu, editor, element).Create();
+                menu.SubItems.Cast<BaseItem>().Single(i => i.Tag == measure).RaiseClick();
+
+                Assert.Equal("{" + measure.GetUniqueName() + "}", element.Text);
+                editor.Close();
+            }
+        }
     }
 }

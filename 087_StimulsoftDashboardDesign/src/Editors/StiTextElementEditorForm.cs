@@ -10,13 +10,20 @@ using Stimulsoft.Report.Chart.Design;
 namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
-    /// The text element's editor: the list of its measures (the values its text refers to), dropped from the dictionary,
-    /// reordered and removed in the list; a change is written back.
+    /// The text element's editor: its text, the list of its measures (the values its text refers to), dropped from the
+    /// dictionary, reordered and removed in the list, and the expression of the selected measure; a change is written back.
     /// </summary>
     public class StiTextElementEditorForm : StiElementEditorForm
     {
+        #region Fields
+        private readonly TextBox textBoxField;
+        private bool lockRefresh;
+        #endregion
+
         #region Properties
         internal StiMeterListBox MeasuresListBox { get; }
+
+        internal StiHtmlTextEditorControl TextEditorControl { get; }
 
         private StiTextElement TextElement => Element as StiTextElement;
         #endregion
@@ -24,6 +31,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
         #region Methods
         public override void ReadPropertiesFromElement()
         {
+            lockRefresh = true;
+            TextEditorControl.HtmlText = TextElement?.Text;
+            lockRefresh = false;
             ReadMeasures();
         }
 
@@ -46,6 +56,22 @@ namespace Stimulsoft.Dashboard.Design.Editors
         }
 
         /// <summary>
+        /// Puts the caret into the expression of the selected measure, all of it selected.
+        /// </summary>
+        public void GoToExpressionEditor()
+        {
+            textBoxField.Focus();
+            textBoxField.SelectAll();
+        }
+
+        private void RefreshExpression()
+        {
+            lockRefresh = true;
+            textBoxField.Text = MeasuresListBox.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
+            lockRefresh = false;
+        }
+
+        /// <summary>
         /// Selects the last measure of the list (the one just added).
         /// </summary>
         public void SelectLastMeter()
@@ -57,7 +83,26 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiTextElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiTextElement");
-            ClientSize = new Size(240, 200);
+            ClientSize = new Size(240, 320);
+
+            TextEditorControl = new StiHtmlTextEditorControl { Dock = DockStyle.Top, Height = 120 };
+            TextEditorControl.RichTextBox.TextChanged += (sender, args) =>
+            {
+                if (lockRefresh || TextElement == null) return;
+
+                TextElement.Text = TextEditorControl.HtmlText;
+                RefreshElementView();
+            };
+
+            textBoxField = new TextBox { Dock = DockStyle.Bottom };
+            textBoxField.TextChanged += (sender, args) =>
+            {
+                var meter = MeasuresListBox.SelectedMeterItem?.Meter;
+                if (lockRefresh || meter == null) return;
+
+                meter.Expression = textBoxField.Text;
+                RefreshElementView();
+            };
 
             MeasuresListBox = new StiMeterListBox { Dock = DockStyle.Fill, Editor = this };
             MeasuresListBox.ElementsChanged += (sender, args) =>
@@ -65,7 +110,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 WritePropertiesToElement();
                 RefreshElementView();
             };
+            MeasuresListBox.ElementsSelectedChanged += (sender, args) => RefreshExpression();
             Controls.Add(MeasuresListBox);
+            Controls.Add(textBoxField);
+            Controls.Add(TextEditorControl);
 
             ReadPropertiesFromElement();
         }

@@ -316,6 +316,7 @@ namespace Stimulsoft.Report.Design.Tests
             var table = new System.Data.DataTable("Sales");
             table.Columns.Add("Region", typeof(string));
             table.Columns.Add("Date", typeof(DateTime));
+            table.Columns.Add("Amount", typeof(decimal));
             report.RegData(table);
             report.Dictionary.Synchronize();
             report.GetCurrentPage().Components.Add(element);
@@ -410,6 +411,31 @@ namespace Stimulsoft.Report.Design.Tests
                 menu.SubItems.Cast<BaseItem>().Single(i => i.Tag == measure).RaiseClick();
 
                 Assert.Equal("{" + measure.GetUniqueName() + "}", element.Text);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The chart element's designer opens its editor; a number column dropped on its values becomes a summed value, a
+        /// text column dropped on its arguments an argument.
+        /// </summary>
+        [Fact]
+        public void TheChartDesignerOpensItsEditorWhereColumnsBecomeValuesAndArguments()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Chart.StiChartElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiChartElementEditorForm>().Single();
+                var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                DropColumn(designer, lists[2], "Sales.Amount");
+                DropColumn(designer, lists[1], "Sales.Region");
+
+                Assert.Equal(new[] { "Sum(Sales.Amount)" }, element.Values.Select(v => v.Expression));
+                Assert.Equal(new[] { "Sales.Region" }, element.Arguments.Select(a => a.Expression));
                 editor.Close();
             }
         }

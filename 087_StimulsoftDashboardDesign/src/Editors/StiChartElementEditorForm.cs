@@ -3,6 +3,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Design.Controls;
+using Stimulsoft.Report.Chart.Design;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {

@@ -60,6 +60,9 @@ namespace Stimulsoft.Report.Chart.Design
         SeriesTreemap,
         SeriesGantt,
         SeriesDoughnut,
-        SeriesBubble
+        SeriesBubble,
+
+        /// <summary>The picture of the values of a chart that is not a bubble chart (their X and Y).</summary>
+        Scatter
     }
 }

@@ -13,6 +13,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     /// <summary>
     /// The chart element.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiChartElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiChartElement : StiElement, IStiChartElement
     {
         #region IStiDashboardElementStyle
@@ -51,6 +52,20 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiSerializable(StiSerializationVisibility.List)]
         [Browsable(false)]
         public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
+
+        /// <summary>
+        /// The argument meters of the chart: the argument of the values at the same place (the only one serves all).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiArgumentChartMeter> Arguments { get; set; } = new List<StiArgumentChartMeter>();
+
+        /// <summary>
+        /// The meter whose values split the data into series (null where the chart has one series for each value).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSeriesChartMeter Series { get; set; }
 
         /// <summary>
         /// The conditions of the chart (the shell keeps them while the report is open, not in its file).
@@ -118,11 +133,11 @@ namespace Stimulsoft.Dashboard.Components.Chart
         }
 
         /// <summary>
-        /// The chart holds value meters alone: no arguments, X or Y values, series or sort-by meter.
+        /// The chart holds value, argument and series meters: no X or Y values or sort-by meter.
         /// </summary>
         public List<IStiMeter> FetchAllArguments()
         {
-            return new List<IStiMeter>();
+            return Arguments.Cast<IStiMeter>().ToList();
         }
 
         public List<IStiMeter> FetchAllXValues()
@@ -137,7 +152,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         public IStiMeter GetSeries()
         {
-            return null;
+            return Series;
         }
 
         public IStiMeter GetSortBy()

@@ -439,5 +439,30 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The image element's designer opens its editor; a column picked in its image menu becomes the image's hyperlink.
+        /// </summary>
+        [Fact]
+        public void TheImageDesignerOpensItsEditorWhoseMenuBindsTheImageToAColumn()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Image.StiImageElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiImageElementEditorForm>().Single();
+                var menu = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiImageExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, null).CreateItems();
+                var field = (ButtonItem)menu.SubItems[0];
+                typeof(ButtonItem).GetMethod("OnPopupOpen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(field, new object[] { new PopupOpenEventArgs() });
+                field.SubItems.Cast<BaseItem>().Single(i => i.Text == "Region").RaiseClick();
+
+                Assert.Equal("datacolumn://Sales.Region", element.ImageHyperlink);
+                editor.Close();
+            }
+        }
     }
 }

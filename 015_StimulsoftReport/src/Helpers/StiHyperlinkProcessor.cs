@@ -70,14 +70,14 @@ namespace Stimulsoft.Report.Helpers
         #region Methods.DataColumn
         /// <summary>
         /// The column that the hyperlink names where it is the name of a column of a data source of the
-        /// report ("Products.Url"); null where it names none.
+        /// report ("Products.Url", or with the data column ident); null where it names none.
         /// </summary>
         public static string GetRealDataColumnFromHyperlink(StiReport report, string hyperlink)
         {
             if (report == null || string.IsNullOrWhiteSpace(hyperlink))
                 return null;
 
-            var name = hyperlink.Trim();
+            var name = (GetDataColumnNameFromHyperlink(hyperlink) ?? hyperlink).Trim();
             var index = name.IndexOf('.');
             if (index <= 0)
                 return null;
@@ -86,6 +86,14 @@ namespace Stimulsoft.Report.Helpers
             var column = dataSource?.Columns[name.Substring(index + 1)];
 
             return column == null ? null : $"{dataSource.Name}.{column.Name}";
+        }
+
+        /// <summary>
+        /// The column of the report's dictionary that a name ("Products.Url") names; null where it names none.
+        /// </summary>
+        public static Dictionary.StiDataColumn GetDataColumn(StiReport report, string dataColumn)
+        {
+            return report == null ? null : Dictionary.StiDataColumn.GetDataColumnFromColumnName(report.Dictionary, dataColumn);
         }
         #endregion
 

@@ -7,6 +7,7 @@ namespace Stimulsoft.Dashboard.Components.Image
     /// <summary>
     /// The image element.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiImageElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiImageElement : StiElement, IStiImageElement
     {
         #region IStiImageElement

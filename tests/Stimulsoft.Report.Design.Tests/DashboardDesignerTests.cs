@@ -295,5 +295,174 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// A column of the dictionary dropped on a meter list of an element's editor (the drag holds a text of the column, as the
+        /// dictionary's drag does).
+        /// </summary>
+        private static void DropColumn(StiDesignerControl designer, Control list, string column)
+        {
+            designer.PageView.DraggingComponent = new StiText { Text = "{" + column + "}" };
+            var drop = (EventHandler)list.GetType().GetField("ElementsDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            drop(list, EventArgs.Empty);
+        }
+
+        private static Stimulsoft.Dashboard.Design.Controls.StiMeterListBox List(Form editor, string name) =>
+            (Stimulsoft.Dashboard.Design.Controls.StiMeterListBox)editor.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+
+        private static (StiReport, T) DashboardWith<T>(T element) where T : StiComponent
+        {
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Date", typeof(DateTime));
+            table.Columns.Add("Amount", typeof(decimal));
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            report.GetCurrentPage().Components.Add(element);
+            return (report, element);
+        }
+
+        /// <summary>
+        /// The combo box element's designer opens its editor; a column dropped on its keys list becomes the combo box's key.
+        /// </summary>
+        [Fact]
+        public void TheComboBoxDesignerOpensItsEditorWhereAColumnBecomesItsKey()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiComboBoxElementEditorForm>().Single();
+                var keys = List(editor, "listBoxKeys");
+                DropColumn(designer, keys, "Sales.Region");
+
+                Assert.Equal("Sales.Region", element.KeyMeter.Expression);
+                Assert.Same(element.KeyMeter, keys.SelectedMeterItem.Meter);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The date picker element's designer opens its editor; a date column dropped on its value list becomes the picker's value.
+        /// </summary>
+        [Fact]
+        public void TheDatePickerDesignerOpensItsEditorWhereADateColumnBecomesItsValue()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiDatePickerElementEditorForm>().Single();
+                DropColumn(designer, List(editor, "listBoxValues"), "Sales.Date");
+
+                Assert.Equal("Sales.Date", element.ValueMeter.Expression);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The pivot table element's designer opens its form; a column dropped on its rows list becomes a row of the pivot.
+        /// </summary>
+        [Fact]
+        public void ThePivotTableDesignerOpensItsFormWhereAColumnBecomesARow()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.PivotTable.StiPivotTableElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiPivotTableElementDesignerForm>().Single();
+                DropColumn(designer, List(editor, "listBoxRows"), "Sales.Region");
+
+                Assert.Equal(new[] { "Sales.Region" }, element.Rows.Select(r => r.Expression));
+                Assert.Empty(element.Columns);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The text element's field menu (data sources, variables, measures) puts a measure picked in it into the element's
+        /// text, where the editor shows it.
+        /// </summary>
+        [Fact]
+        public void TheTextFieldMenuPutsAMeasureIntoTheElementsText()
+        {
+            var measure = new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter { Expression = "Count()" };
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Text.StiTextElement());
+            element.Measures.Add(measure);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTextElementEditorForm>().Single();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiTextFieldMenu(designer.Report, menu, editor, element).Create();
+                menu.SubItems.Cast<BaseItem>().Single(i => i.Tag == measure).RaiseClick();
+
+                Assert.Equal("{" + measure.GetUniqueName() + "}", element.Text);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The chart element's designer opens its editor; a number column dropped on its values becomes a summed value, a
+        /// text column dropped on its arguments an argument.
+        /// </summary>
+        [Fact]
+        public void TheChartDesignerOpensItsEditorWhereColumnsBecomeValuesAndArguments()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Chart.StiChartElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiChartElementEditorForm>().Single();
+                var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                DropColumn(designer, lists[2], "Sales.Amount");
+                DropColumn(designer, lists[1], "Sales.Region");
+
+                Assert.Equal(new[] { "Sum(Sales.Amount)" }, element.Values.Select(v => v.Expression));
+                Assert.Equal(new[] { "Sales.Region" }, element.Arguments.Select(a => a.Expression));
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The image element's designer opens its editor; a column picked in its image menu becomes the image's hyperlink.
+        /// </summary>
+        [Fact]
+        public void TheImageDesignerOpensItsEditorWhoseMenuBindsTheImageToAColumn()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Image.StiImageElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiImageElementEditorForm>().Single();
+                var menu = new Stimulsoft.Report.Design.Controls.StiButtonItemX();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiImageExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, null).CreateItems();
+                var field = (ButtonItem)menu.SubItems[0];
+                typeof(ButtonItem).GetMethod("OnPopupOpen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(field, new object[] { new PopupOpenEventArgs() });
+                field.SubItems.Cast<BaseItem>().Single(i => i.Text == "Region").RaiseClick();
+
+                Assert.Equal("datacolumn://Sales.Region", element.ImageHyperlink);
+                editor.Close();
+            }
+        }
     }
 }

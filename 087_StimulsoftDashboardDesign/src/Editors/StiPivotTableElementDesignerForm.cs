@@ -6,13 +6,16 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
     /// <summary>
-    /// The pivot table element's designer form: the lists of its rows, columns and summaries, filled from the
-    /// element's meters; a summary of shares of the grand total shows its values as percents.
+    /// The pivot table element's designer form: the lists of its rows, columns and summaries, written back on a
+    /// change (a column dropped from the dictionary adds a row, column or summary), and the expression of the
+    /// meter selected in them; a summary of shares of the grand total shows its values as percents.
     /// </summary>
     public class StiPivotTableElementDesignerForm : StiElementEditorForm
     {
@@ -20,6 +23,13 @@ namespace Stimulsoft.Dashboard.Design.Editors
         internal readonly StiMeterListBox listBoxColumns;
         internal readonly StiMeterListBox listBoxRows;
         internal readonly StiMeterListBox listBoxSummaries;
+        private readonly TextBox textBoxField;
+        private StiMeterListBox selectedListBox;
+        private bool lockRefresh;
+        #endregion
+
+        #region Properties
+        private StiPivotTableElement PivotTableElement => Element as StiPivotTableElement;
         #endregion
 
         #region Methods
@@ -29,12 +39,30 @@ namespace Stimulsoft.Dashboard.Design.Editors
             listBoxRows.Items.Clear();
             listBoxSummaries.Items.Clear();
 
-            if (Element == null) return;
+            if (PivotTableElement == null) return;
 
-            var meters = Element.GetMeters();
-            listBoxColumns.AddItems(meters.OfType<StiPivotColumn>(), StiMeterItemImage.Dimension);
-            listBoxRows.AddItems(meters.OfType<StiPivotRow>(), StiMeterItemImage.Dimension);
-            listBoxSummaries.AddItems(meters.OfType<StiPivotSummary>(), StiMeterItemImage.Measure);
+            listBoxColumns.AddItems(PivotTableElement.Columns, StiMeterItemImage.Dimension);
+            listBoxRows.AddItems(PivotTableElement.Rows, StiMeterItemImage.Dimension);
+            listBoxSummaries.AddItems(PivotTableElement.Summaries, StiMeterItemImage.Measure);
+        }
+
+        public override void WritePropertiesToElement()
+        {
+            if (PivotTableElement == null) return;
+
+            PivotTableElement.Columns = listBoxColumns.ToItems().Select(i => i.Meter).OfType<StiPivotColumn>().ToList();
+            PivotTableElement.Rows = listBoxRows.ToItems().Select(i => i.Meter).OfType<StiPivotRow>().ToList();
+            PivotTableElement.Summaries = listBoxSummaries.ToItems().Select(i => i.Meter).OfType<StiPivotSummary>().ToList();
+        }
+
+        /// <summary>
+        /// The expression box shows the expression of the meter selected in the list last selected (empty for none).
+        /// </summary>
+        internal void RefreshExpression()
+        {
+            lockRefresh = true;
+            textBoxField.Text = selectedListBox?.SelectedMeterItem?.Meter?.Expression ?? string.Empty;
+            lockRefresh = false;
         }
 
         /// <summary>
@@ -46,10 +74,41 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 summary.TextFormat = new StiPercentageFormatService();
         }
 
+        /// <summary>
+        /// A column or variable dragged from the dictionary onto a list becomes a row, column or summary of the pivot.
+        /// </summary>
+        private void DropDataColumn(StiMeterListBox list)
+        {
+            var cell = StiDragDropColumnHelper.GetDraggedDataColumnOrVariable(Designer);
+            if (cell == null || PivotTableElement == null) return;
+
+            if (list == listBoxSummaries)
+                PivotTableElement.Summaries.Add(StiMeterHelper.Pivot.GetSummary(cell));
+            else if (list == listBoxRows)
+                PivotTableElement.Rows.Add(StiMeterHelper.Pivot.GetRow(cell));
+            else
+                PivotTableElement.Columns.Add(StiMeterHelper.Pivot.GetColumn(cell));
+
+            Designer.PageView.ResetDragging();
+            ReadPropertiesFromElement();
+            list.SelectedMeterItem = list.LastItem();
+            RefreshElementView();
+        }
+
         private StiMeterListBox AddList()
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this };
-            list.ElementsChanged += (sender, args) => RefreshElementView();
+            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, Designer = Designer };
+            list.ElementsChanged += (sender, args) =>
+            {
+                WritePropertiesToElement();
+                RefreshElementView();
+            };
+            list.ElementsDragDrop += (sender, args) => DropDataColumn(list);
+            list.ElementsSelectedChanged += (sender, args) =>
+            {
+                selectedListBox = list;
+                RefreshExpression();
+            };
             Controls.Add(list);
             return list;
         }
@@ -59,6 +118,17 @@ namespace Stimulsoft.Dashboard.Design.Editors
         {
             Text = Loc.Get("Components", "StiPivotTableElement");
             ClientSize = new Size(240, 320);
+
+            textBoxField = new TextBox { Dock = DockStyle.Top };
+            textBoxField.TextChanged += (sender, args) =>
+            {
+                var meter = selectedListBox?.SelectedMeterItem?.Meter;
+                if (lockRefresh || meter == null) return;
+
+                meter.Expression = textBoxField.Text;
+                RefreshElementView();
+            };
+            Controls.Add(textBoxField);
 
             listBoxSummaries = AddList();
             listBoxRows = AddList();

@@ -18,6 +18,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     /// <summary>
     /// The chart element.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiChartElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates
@@ -196,6 +197,20 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
 
         /// <summary>
+        /// The argument meters of the chart: the argument of the values at the same place (the only one serves all).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [Browsable(false)]
+        public List<StiArgumentChartMeter> Arguments { get; set; } = new List<StiArgumentChartMeter>();
+
+        /// <summary>
+        /// The meter whose values split the data into series (null where the chart has one series for each value).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiSeriesChartMeter Series { get; set; }
+
+        /// <summary>
         /// The conditions of the chart (the shell keeps them while the report is open, not in its file).
         /// </summary>
         [Browsable(false)]
@@ -346,6 +361,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
             return Values.Cast<IStiMeter>().ToList();
         }
 
+        /// <summary>
+        /// The chart holds value, argument and series meters: no X or Y values or sort-by meter.
+        /// </summary>
         public List<IStiMeter> FetchAllArguments()
         {
             return Arguments.Cast<IStiMeter>().ToList();

@@ -92,7 +92,7 @@ public partial class StiPercentageEditor : UserControl, IStiFormatEditor
             (this.checkGroupSize.IsChecked.GetValueOrDefault() ? StiTextFormatState.GroupSize : 0) |
             (this.checkNegativePattern.IsChecked.GetValueOrDefault() ? StiTextFormatState.NegativePattern : 0) |
             (this.checkPositivePattern.IsChecked.GetValueOrDefault() ? StiTextFormatState.PositivePattern : 0) |
-            (this.checkPercentageSymbol.IsChecked.GetValueOrDefault() ? StiTextFormatState.Symbol : 0);
+            (this.checkPercentageSymbol.IsChecked.GetValueOrDefault() ? StiTextFormatState.PercentageSymbol : 0);
         this.nsDecimalDigits.IsEnabled = this.checkDecimalDigits.IsChecked.GetValueOrDefault();
         this.cbDecimalSeparator.IsEnabled = this.checkDecimalSeparator.IsChecked.GetValueOrDefault();
         this.cbGroupSeparator.IsEnabled = this.checkGroupSeparator.IsChecked.GetValueOrDefault();
@@ -180,7 +180,7 @@ public partial class StiPercentageEditor : UserControl, IStiFormatEditor
         this.checkGroupSize.IsChecked = new bool?((service.State & StiTextFormatState.GroupSize) > 0);
         this.checkPositivePattern.IsChecked = new bool?((service.State & StiTextFormatState.PositivePattern) > 0);
         this.checkNegativePattern.IsChecked = new bool?((service.State & StiTextFormatState.NegativePattern) > 0);
-        this.checkPercentageSymbol.IsChecked = new bool?((service.State & StiTextFormatState.Symbol) > 0);
+        this.checkPercentageSymbol.IsChecked = new bool?((service.State & StiTextFormatState.PercentageSymbol) > 0);
         this.cbUseGroupSeparator.IsChecked = new bool?(service.UseGroupSeparator);
         this.cbUseLocalSetting.IsChecked = new bool?(service.UseLocalSetting);
         this.cbDecimalSeparator.Text = service.DecimalSeparator;

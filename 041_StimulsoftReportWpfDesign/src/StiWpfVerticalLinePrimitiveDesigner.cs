@@ -59,22 +59,22 @@ namespace Stimulsoft.Report.WpfDesign
                 // a move, and corner handles become a pure horizontal resize on their side.
                 switch (result)
                 {
-                    case StiAction.SizeNorth:
-                    case StiAction.SizeSouth:
+                    case StiAction.SizeTop:
+                    case StiAction.SizeBottom:
                         {
                             result = StiAction.Move;
                             break;
                         }
-                    case StiAction.SizeSouthWest:
-                    case StiAction.SizeNorthWest:
+                    case StiAction.SizeLeftBottom:
+                    case StiAction.SizeLeftTop:
                         {
-                            result = StiAction.SizeWest;
+                            result = StiAction.SizeLeft;
                             break;
                         }
-                    case StiAction.SizeSouthEast:
-                    case StiAction.SizeNorthEast:
+                    case StiAction.SizeRightBottom:
+                    case StiAction.SizeRightTop:
                         {
-                            result = StiAction.SizeEast;
+                            result = StiAction.SizeRight;
                             break;
                         }
                 }

@@ -122,7 +122,7 @@ namespace Stimulsoft.Report.WpfDesign
                     }
                     if (this.checkCurrencySymbol.IsChecked.GetValueOrDefault())
                     {
-                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.Symbol;
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.CurrencySymbol;
                     }
                     if (this.checkBoxUseAbbreviation.IsChecked.GetValueOrDefault())
                     {
@@ -242,7 +242,7 @@ namespace Stimulsoft.Report.WpfDesign
                         > 0));
             this.checkNegativePattern.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativePattern) 
                         > 0));
-            this.checkCurrencySymbol.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.Symbol) 
+            this.checkCurrencySymbol.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.CurrencySymbol) 
                         > 0));
             this.checkBoxUseAbbreviation.IsChecked = (((service.State & Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation) 
                         > 0));

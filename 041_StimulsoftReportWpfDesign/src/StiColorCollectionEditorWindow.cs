@@ -129,8 +129,8 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void DoScaling()
         {
-            this.tbMoveUp.Content = Actions.MoveUp().ToImage();
-            this.tbMoveDown.Content = Actions.MoveDown().ToImage();
+            this.tbMoveUp.Content = StiControlsWpfImages.Actions.MoveUp().ToImage();
+            this.tbMoveDown.Content = StiControlsWpfImages.Actions.MoveDown().ToImage();
         }
 
         /// <summary>

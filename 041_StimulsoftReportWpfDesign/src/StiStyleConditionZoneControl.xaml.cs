@@ -58,11 +58,11 @@ namespace Stimulsoft.Report.WpfDesign
                     text.Append(", " + StiLocalization.Get("PropertyMain", "EvenStyle"));
                 if ((this.placement & StiStyleComponentPlacement.Table) > 0)
                     text.Append(", " + StiLocalization.Get("Components", "StiTable"));
-                if ((this.placement & StiStyleComponentPlacement.HierarchicalData) > 0)
+                if ((this.placement & StiStyleComponentPlacement.HierarchicalBand) > 0)
                     text.Append(", " + StiLocalization.Get("Components", "StiHierarchicalBand"));
                 if ((this.placement & StiStyleComponentPlacement.Child) > 0)
                     text.Append(", " + StiLocalization.Get("Components", "StiChildBand"));
-                if ((this.placement & StiStyleComponentPlacement.EmptyData) > 0)
+                if ((this.placement & StiStyleComponentPlacement.Empty) > 0)
                     text.Append(", " + StiLocalization.Get("Components", "StiEmptyBand"));
                 if ((this.placement & StiStyleComponentPlacement.Overlay) > 0)
                     text.Append(", " + StiLocalization.Get("Components", "StiOverlayBand"));
@@ -254,7 +254,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void buttonItemOddStyle_Checked(object sender, RoutedEventArgs e)
         {
-            this.Placement = StiStyleComponentPlacement.Undefined;
+            this.Placement = StiStyleComponentPlacement.None;
             foreach (object obj in this.menuPlacement.Children)
             {
                 MenuItem item = obj as MenuItem;
@@ -316,7 +316,7 @@ namespace Stimulsoft.Report.WpfDesign
             // `|=` goes through the setter, so the caption and tooltip are regenerated once per
             // checked item. With 5 ticked bands that means 6 setter calls, and the last one leaves
             // the final text.
-            this.Placement = StiStyleComponentPlacement.Undefined;
+            this.Placement = StiStyleComponentPlacement.None;
             foreach (object obj in this.menuPlacement.Children)
             {
                 if (obj is MenuItem)
@@ -345,7 +345,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void buttonComponentType_Checked(object sender, RoutedEventArgs e)
         {
-            this.ComponentType = StiStyleComponentType.Undefined;
+            this.ComponentType = StiStyleComponentType.None;
             foreach (object obj in this.menuComponentType.Children)
             {
                 if (obj is MenuItem)
@@ -484,7 +484,7 @@ namespace Stimulsoft.Report.WpfDesign
             // ignores an empty value, the caption still shows the previous selection.
             this.buttonPlacementRemoveAll.Click += (a, b) =>
             {
-                this.Placement = StiStyleComponentPlacement.Undefined;
+                this.Placement = StiStyleComponentPlacement.None;
                 foreach (object obj in this.menuPlacement.Children)
                 {
                     if (obj is MenuItem)
@@ -555,16 +555,16 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonItemTable.IsChecked = (this.placement & StiStyleComponentPlacement.Table) > 0;
 
             this.buttonItemHierarchicalData.Header = StiLocalization.Get("Components", "StiHierarchicalBand");
-            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.HierarchicalData;
-            this.buttonItemHierarchicalData.IsChecked = (this.placement & StiStyleComponentPlacement.HierarchicalData) > 0;
+            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.HierarchicalBand;
+            this.buttonItemHierarchicalData.IsChecked = (this.placement & StiStyleComponentPlacement.HierarchicalBand) > 0;
 
             this.buttonItemChild.Header = StiLocalization.Get("Components", "StiChildBand");
             this.buttonItemChild.Tag = StiStyleComponentPlacement.Child;
             this.buttonItemChild.IsChecked = (this.placement & StiStyleComponentPlacement.Child) > 0;
 
             this.buttonItemEmptyData.Header = StiLocalization.Get("Components", "StiEmptyBand");
-            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.EmptyData;
-            this.buttonItemEmptyData.IsChecked = (this.placement & StiStyleComponentPlacement.EmptyData) > 0;
+            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.Empty;
+            this.buttonItemEmptyData.IsChecked = (this.placement & StiStyleComponentPlacement.Empty) > 0;
 
             this.buttonItemOverlay.Header = StiLocalization.Get("Components", "StiOverlayBand");
             this.buttonItemOverlay.Tag = StiStyleComponentPlacement.Overlay;
@@ -595,7 +595,7 @@ namespace Stimulsoft.Report.WpfDesign
             }; 
             this.buttonComponentTypeRemoveAll.Click += (a, b) =>
             {
-                this.ComponentType = StiStyleComponentType.Undefined;
+                this.ComponentType = StiStyleComponentType.None;
                 foreach (object obj in this.menuComponentType.Children)
                 {
                     if (obj is MenuItem)

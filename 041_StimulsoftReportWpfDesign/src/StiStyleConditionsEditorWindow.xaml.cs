@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 
 using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                     var item = childItem as NodeTreeViewItem;
                     if (item != null)
                     {
-                        if (item.IsChecked.GetValueOrDefault())
+                        if (item.IsChecked)
                         {
                             result.Add(item.Tag as StiDataColumn);
                         }
@@ -61,7 +61,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                 // case.
                 foreach (NodeTreeViewItem item in ((NodeTreeViewItem)this.treeViewBusinessObjectsStore.Items[0]).Items)
                 {
-                    if (item.IsChecked.GetValueOrDefault())
+                    if (item.IsChecked)
                     {
                         result.Add(item.Tag as StiBusinessObjectData);
                     }

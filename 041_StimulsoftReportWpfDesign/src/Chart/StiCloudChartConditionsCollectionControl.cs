@@ -84,19 +84,19 @@ namespace Stimulsoft.Report.WpfDesign.Chart
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemTarget");
                         break;
 
-                    case StiFilterItem.Open:
+                    case StiFilterItem.ValueOpen:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueOpen");
                         break;
 
-                    case StiFilterItem.Close:
+                    case StiFilterItem.ValueClose:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose");
                         break;
 
-                    case StiFilterItem.Low:
+                    case StiFilterItem.ValueLow:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueLow");
                         break;
 
-                    case StiFilterItem.High:
+                    case StiFilterItem.ValueHigh:
                         item = StiLocalization.Get("PropertyEnum", "StiFilterItemValueHigh");
                         break;
                 }
@@ -219,10 +219,10 @@ namespace Stimulsoft.Report.WpfDesign.Chart
                 else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemArgument")) filterItem = StiFilterItem.Column;
                 else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemSource")) filterItem = StiFilterItem.Column;
                 else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemTarget")) filterItem = StiFilterItem.Target;
-                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueOpen")) filterItem = StiFilterItem.Open;
-                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose")) filterItem = StiFilterItem.Close;
-                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueLow")) filterItem = StiFilterItem.Low;
-                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueHigh")) filterItem = StiFilterItem.High;
+                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueOpen")) filterItem = StiFilterItem.ValueOpen;
+                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueClose")) filterItem = StiFilterItem.ValueClose;
+                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueLow")) filterItem = StiFilterItem.ValueLow;
+                else if (level.cbItem.Text == StiLocalization.Get("PropertyEnum", "StiFilterItemValueHigh")) filterItem = StiFilterItem.ValueHigh;
 
                 StiFilterCondition filterCondition = StiFilterHelper.ConvertStringToCondition(level.cbCondition.Text);
                 StiFilterDataType filterDataType = StiFilterHelper.ConvertStringToDataType(level.cbDataType.Text);

@@ -16,7 +16,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
 
         public StiSeries Series { get; set; }
 
-        public StiChartSeriesType SeriesType { get; set; } = StiChartSeriesType.Column;
+        public StiChartSeriesType SeriesType { get; set; } = StiChartSeriesType.ClusteredColumn;
 
         public List<StiDataColumnMeter> ToList()
         {

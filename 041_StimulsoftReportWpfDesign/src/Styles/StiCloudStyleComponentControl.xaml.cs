@@ -1,5 +1,6 @@
 #region Using
 using Stimulsoft.Base;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using System.ComponentModel;

@@ -1,4 +1,5 @@
 #region Using
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;

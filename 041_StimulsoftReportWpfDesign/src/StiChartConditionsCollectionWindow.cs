@@ -13,6 +13,7 @@ using SystemWindowsMedia = System.Windows.Media;
 using System.ComponentModel;
 
 using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -128,11 +128,11 @@ namespace Stimulsoft.Wizard.Wpf.Helpers
         public static BitmapImage GetSuperBitmapImage(string path)
         {
             var iconId = StiScale.IconId;
-            // Caps the scale at 128x128, so larger scales reuse that file and those files need not
+            // Caps the scale at x200 (128x128), so larger scales reuse that file and those files need not
             // exist.
-            if (iconId > SystemScaleIconID.Icons128x128)
+            if (iconId > SystemScaleIconID.x200)
             {
-                iconId = SystemScaleIconID.Icons128x128;
+                iconId = SystemScaleIconID.x200;
             }
 
             // This URI is relative and has no pack scheme, unlike the other loaders.

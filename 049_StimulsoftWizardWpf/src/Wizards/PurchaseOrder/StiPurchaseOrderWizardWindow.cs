@@ -118,21 +118,21 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.PurchaseOrder
             // Detached before every switch and attached again only on the data source step, so the
             // handler never stacks up and never fires on other steps.
             if (dataSourcePanel != null)
-                this.dataSourcePanel.tvDataSources.SelectedItemChanged -= this.OnTvDataSourcesSelectedItemChanged;
+                this.dataSourcePanel.treeViewDataSources.SelectedItemChanged -= this.OnTvDataSourcesSelectedItemChanged;
             switch (this.selectedIndex)
             {
                 #region Data Source
                 case TabIndexDataSource:
                     if (dataSourcePanel == null)
                     {
-                        dataSourcePanel = new StiDataSourcePanel { Report = this.report };
+                        dataSourcePanel = new StiDataSourcePanel(this, null) { Report = this.report };
                         this.presenterDataSource.Content = this.dataSourcePanel;
                         dataSourcePanel.Build();
                     }
-                    this.dataSourcePanel.tvDataSources.SelectedItemChanged += this.OnTvDataSourcesSelectedItemChanged;
+                    this.dataSourcePanel.treeViewDataSources.SelectedItemChanged += this.OnTvDataSourcesSelectedItemChanged;
                     // Next is enabled only when a data source node is selected, not a connection
                     // or category node.
-                    this.buttonNext.IsEnabled = this.dataSourcePanel.tvDataSources.SelectedItem != null && ((TreeViewItem)this.dataSourcePanel.tvDataSources.SelectedItem).Tag is StiDataSource;
+                    this.buttonNext.IsEnabled = this.dataSourcePanel.treeViewDataSources.SelectedItem != null && ((TreeViewItem)this.dataSourcePanel.treeViewDataSources.SelectedItem).Tag is StiDataSource;
                     break;
                 #endregion
 

@@ -24,13 +24,13 @@ namespace Stimulsoft.Accounts.Wpf
         /// Panel for linking a Google sign-in to an existing account. token and email come from
         /// ShowPanel args and are kept until the password is sent.
         /// </summary>
-        private StiAuthorizationWindow authorizationWindow;
+        private IStiAuthorizationPanelHost authorizationWindow;
         private string token;
         private string email;
         #endregion
 
         #region Methods
-        public StiEnterPasswordControl(StiAuthorizationWindow authorizationWindow)
+        public StiEnterPasswordControl(IStiAuthorizationPanelHost authorizationWindow)
         {
             InitializeComponent();
 

@@ -30,7 +30,7 @@ namespace Stimulsoft.Accounts.Wpf
     {
         #region Fields
 
-        private StiAuthorizationWindow authorizationWindow;
+        private IStiAuthorizationPanelHost authorizationWindow;
 
         /// <summary>
         /// Earlier user names, trimmed and without duplicates. This list is filled once by
@@ -42,7 +42,7 @@ namespace Stimulsoft.Accounts.Wpf
 
         #region Methods
 
-        public StiLoginControl(StiAuthorizationWindow authorizationWindow)
+        public StiLoginControl(IStiAuthorizationPanelHost authorizationWindow)
         {
             InitializeComponent();
 
@@ -572,7 +572,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             try
             {
-                var token = await StiAuthGoogleService.AuthProcessedAsync(authorizationWindow);
+                var token = await StiAuthGoogleService.AuthProcessedAsync((Window)authorizationWindow);
                 await LoginWithGoogle(token);
             }
             catch (Exception ex)
@@ -633,7 +633,7 @@ namespace Stimulsoft.Accounts.Wpf
         {
             try
             {
-                var token = await StiAuthFacebookService.AuthProcessedAsync(authorizationWindow);
+                var token = await StiAuthFacebookService.AuthProcessedAsync((Window)authorizationWindow);
                 await LoginWithGoogle(token);
             }
             catch (Exception ex)

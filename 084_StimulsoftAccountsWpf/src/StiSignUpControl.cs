@@ -28,7 +28,7 @@ namespace Stimulsoft.Accounts.Wpf
     public partial class StiSignUpControl : UserControl, IStiLocalize
     {
         #region Fields
-        private StiAuthorizationWindow authorizationWindow;
+        private IStiAuthorizationPanelHost authorizationWindow;
 
         /// <summary>
         /// At most one of these messages is non-null after validation. ShowErrorMessage reads them
@@ -41,7 +41,7 @@ namespace Stimulsoft.Accounts.Wpf
         #endregion
 
         #region Constructor
-        public StiSignUpControl(StiAuthorizationWindow authorizationWindow)
+        public StiSignUpControl(IStiAuthorizationPanelHost authorizationWindow)
         {
             this.InitializeComponent();
             this.authorizationWindow = authorizationWindow;
@@ -550,7 +550,7 @@ namespace Stimulsoft.Accounts.Wpf
 
             try
             {
-                tocken = await Authorization.Social.StiAuthGoogleService.AuthProcessedAsync(this.authorizationWindow);
+                tocken = await Authorization.Social.StiAuthGoogleService.AuthProcessedAsync((Window)this.authorizationWindow);
                 // No token returns before the progress indicator is shown. The finally block still
                 // runs and leaves the control enabled.
                 if (string.IsNullOrEmpty(tocken))

@@ -845,6 +845,17 @@ namespace Stimulsoft.Report
         public int IndexName { get; set; }
 
         /// <summary>
+        /// Returns a new report whose only page is an empty form container, the report of a new form of the forms designer.
+        /// </summary>
+        public static StiReport CreateNewForm()
+        {
+            var report = new StiReport();
+            report.Pages.Clear();
+            report.Pages.Add(new Design.Forms.StiFormContainer(report));
+            return report;
+        }
+
+        /// <summary>
         /// Returns a new report whose only page is an empty form, for the wizard of a new form.
         /// </summary>
         public static StiReport CreateNewFormUI()

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
+using Stimulsoft.Accounts.Wpf;
 using Stimulsoft.Accounts.Wpf.Authorization;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
@@ -650,10 +651,10 @@ namespace Stimulsoft.Designer.Forms
             {
                 var fullPath = await StiRecent.Connector.GetFullPathAsync(cloudSavingWindow.ReportItemKey);
                 StiRecent.Current.AddCloudFile(
-                    path: savedFormName,
-                    key: cloudSavingWindow.ReportItemKey,
+                    name: savedFormName,
+                    itemKey: cloudSavingWindow.ReportItemKey,
                     folderKey: formCloudItem.FolderKey,
-                    thumbnailSource: fullPath);
+                    fullPath: fullPath);
             }
 
             return true;
@@ -786,7 +787,7 @@ namespace Stimulsoft.Designer.Forms
         {
             HideFileMenu();
 
-            Window window = new StiAboutWindow();
+            Window window = new Report.WpfDesign.StiAboutWindow();
             window.Owner = this;
             window.ShowDialog();
         }

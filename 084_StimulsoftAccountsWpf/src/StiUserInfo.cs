@@ -111,6 +111,6 @@ namespace Stimulsoft.Accounts.Wpf
             StiRecentMenuHelper.InvokeAccountChanged();
         }
 
-        internal static StiServerConnection Connection { get; } = new StiServerConnection(StimulsoftCloudAddress);
+        public static StiServerConnection Connection { get; } = new StiServerConnection(StimulsoftCloudAddress);
     }
 }

@@ -105,7 +105,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// Otherwise it is found or added at application level, and the control itself is left
         /// unchanged.
         /// </summary>
-        internal static void InitTheme(Control control)
+        public static void InitTheme(Control control)
         {
             if (control == null)
                 return;

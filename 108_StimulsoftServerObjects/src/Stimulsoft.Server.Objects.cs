@@ -641,6 +641,7 @@ namespace Stimulsoft.Server.Objects
         // Members the server's callers name.
         Page = 7,
         Screen = 8,
+        FormContainer = 9,
     }
 }
 

@@ -298,6 +298,12 @@ namespace Stimulsoft.Report.Components
         public bool IsPage => !IsDashboard;
 
         /// <summary>
+        /// Gets a value which indicates that the page holds a form of the forms designer.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsFormContainer => this is Report.Design.Forms.StiFormContainer;
+
+        /// <summary>
         /// Gets or sets the index of the page in the rendered report.
         /// </summary>
         [Browsable(false)]

@@ -13,7 +13,7 @@ namespace Stimulsoft.Accounts.Wpf.Helper
         /// </summary>
         internal static StiItemContentType GetItemContentType(StiReport report)
         {
-            if (report.ContainsOnlyDashboard)
+            if (report.Pages.ContainsOnlyDashboards)
                 return StiItemContentType.Dashboard;
 
             if (report.Pages.ToList().Where(p => p.Enabled).All(p => p.IsFormContainer))

@@ -20,18 +20,13 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             var builder = new StiStandardReportBuilder(this.report, this.reportLayout, dataSources);
             foreach (StiDataSource dataSource in dataSources)
             {
-                // With several sources the order page holds a node a source (Tag: its name) over its columns.
-                var columns = this.columnsOrder.OrderedColumns.Items;
-                if (dataSources.Count > 1)
-                    columns = columns.OfType<TreeViewItem>().FirstOrDefault(n => n.Tag as string == dataSource.Name)?.Items ?? new TreeViewItem().Items;
-
                 var groupTab = GetTabContent<StiColumnsGroup>(this.tabControlGroups, dataSource);
                 var groupNode = groupTab?.treeViewColumnsGroup.Items.OfType<NodeTreeViewItem>().FirstOrDefault(n => n.Tag == dataSource);
 
                 // The first relation node is "not assigned".
                 var relationItem = GetTabContent<StiColumnsRelation>(this.tabControlRelation, dataSource)?.treeViewRelations.SelectedItem as TreeViewItem;
 
-                builder.AddDataSource(dataSource, columns, groupNode?.Items,
+                builder.AddDataSource(dataSource, StiStandardReportBuilder.GetColumnPaths(this.columnsOrder.OrderedColumns.Items, dataSource), groupNode?.Items,
                     this.sorts.FirstOrDefault(s => s.DataSource == dataSource),
                     this.filters.FirstOrDefault(f => f.DataSource == dataSource),
                     this.tabControlTotals.Items.OfType<TabItem>().Select(t => t.Content).OfType<StiColumnsTotals>().FirstOrDefault(t => t.DataSource == dataSource),

@@ -34,16 +34,15 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
 
         #region Methods
         /// <summary>
-        /// Adds one source: columns are the column order page's nodes (Tag: the column path), groups the group page's
-        /// nodes of this source, relation the relation to the source before it (null: none).
+        /// Adds one source: paths are its columns in the order page's order, groups the group page's nodes of this source,
+        /// relation the relation to the source before it (null: none).
         /// </summary>
-        public void AddDataSource(StiDataSource dataSource, ItemCollection columns, ItemCollection groups,
+        public void AddDataSource(StiDataSource dataSource, List<string> paths, ItemCollection groups,
             StiColumnsSort sort, StiColumnsFilters filters, StiColumnsTotals totals, StiDataRelation relation)
         {
             var cleanName = sourcesCount == 1 ? string.Empty : StiNameValidator.CorrectName(dataSource.Name);
             var groupColumns = groups == null ? new List<StiDataColumn>() : groups.OfType<NodeTreeViewItem>()
                 .Where(n => n.GetCheckBox().IsChecked == true && n.Tag is StiDataColumn).Select(n => (StiDataColumn)n.Tag).ToList();
-            var paths = columns.OfType<TreeViewItem>().Select(n => n.Tag as string).Where(p => !string.IsNullOrEmpty(p)).ToList();
             var totalTexts = GetTotals(totals, paths);
 
             StiHeaderBand headerBand = null;
@@ -235,6 +234,19 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
         private double AlignToGrid(double value)
         {
             return StiAlignValue.AlignToGrid(value, page.GridSize, Report.Info.AlignToGrid);
+        }
+        /// <summary>
+        /// The column paths (the leaves' tags) of the source in the order page's tree, in its order: the leaves stand at the
+        /// top or, where the page groups the columns by source, under a node a source; a path starts with its source's name.
+        /// </summary>
+        public static List<string> GetColumnPaths(ItemCollection orderedColumns, StiDataSource dataSource)
+        {
+            var names = new[] { dataSource.Name + ".", StiNameValidator.CorrectName(dataSource.Name) + "." };
+
+            return orderedColumns.OfType<TreeViewItem>()
+                .SelectMany(n => n.Items.Count > 0 ? n.Items.OfType<TreeViewItem>() : new[] { n })
+                .Select(n => n.Tag as string)
+                .Where(p => p != null && names.Any(p.StartsWith)).ToList();
         }
         #endregion
 

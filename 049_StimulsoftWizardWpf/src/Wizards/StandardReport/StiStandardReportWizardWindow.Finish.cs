@@ -19,7 +19,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             var builder = new StiStandardReportBuilder(this.report, this.reportLayout, new StiDataSourcesCollection(null) { dataSource });
             var groupNode = this.columnsGroup.treeViewColumnsGroup.Items.OfType<NodeTreeViewItem>().FirstOrDefault(n => n.Tag == dataSource);
 
-            builder.AddDataSource(dataSource, this.columnsOrder.OrderedColumns.Items, groupNode?.Items,
+            builder.AddDataSource(dataSource, StiStandardReportBuilder.GetColumnPaths(this.columnsOrder.OrderedColumns.Items, dataSource), groupNode?.Items,
                 this.columnsSort, this.filtersControl, this.columnsTotals, null);
 
             this.createdReport = builder.Finish(this.columnsThemes.StylesCollection);

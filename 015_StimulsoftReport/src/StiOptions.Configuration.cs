@@ -30,6 +30,12 @@ namespace Stimulsoft.Report
             public static bool IsForm { get; set; }
 
             /// <summary>
+            /// Gets or sets a value which is true when the engine runs in an Avalonia application (set by its viewer).
+            /// </summary>
+            [DefaultValue(false)]
+            public static bool IsAvalonia { get; set; }
+
+            /// <summary>
             /// Gets a value which is true when the engine runs in a WinForms application, that is
             /// neither in a WPF nor in a web one.
             /// </summary>

@@ -27,6 +27,21 @@ namespace Stimulsoft.Report
                 public static event CancelEventHandler SavingDocumentInViewer;
 
                 /// <summary>
+                /// Occurs before a viewer opens the report of a drill-down; a handler may replace or clear its name.
+                /// </summary>
+                public static event EventHandler<StiCheckDrillDownReportEventArgs> CheckDrillDownReport;
+
+                public static void InvokeCheckDrillDownReport(object sender, StiCheckDrillDownReportEventArgs e) => CheckDrillDownReport?.Invoke(sender, e);
+
+                /// <summary>
+                /// Occurs when a viewer takes the report of a drill-down (the sender is the component); a handler may
+                /// give another report or cancel it.
+                /// </summary>
+                public static event Events.StiGetDrillDownReportEventHandler GetDrillDownReport;
+
+                public static void InvokeGetDrillDownReport(object sender, Events.StiGetDrillDownReportEventArgs e) => GetDrillDownReport?.Invoke(sender, e);
+
+                /// <summary>
                 /// Returns true when a handler stopped the load.
                 /// </summary>
                 public static bool InvokeLoadingDocumentInViewer(StiReport report)

@@ -91,6 +91,11 @@ namespace Stimulsoft.Report
                 /// sets it when the viewer is the program's only window).
                 /// </summary>
                 public static bool ShowInTaskbar { get; set; }
+
+                /// <summary>
+                /// Gets or sets whether the viewer outlines the page that is selected.
+                /// </summary>
+                public static bool ShowPageSelection { get; set; } = true;
             }
         }
 

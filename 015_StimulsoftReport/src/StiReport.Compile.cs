@@ -59,6 +59,14 @@ namespace Stimulsoft.Report
         public bool IsCompiled => CompiledReport != null;
 
         /// <summary>
+        /// Returns whether the report must be compiled before it runs: it is calculated by compilation and is not compiled yet.
+        /// </summary>
+        public bool CheckNeedsCompiling()
+        {
+            return NeedsCompiling && !IsCompiled && CalculationMode == StiCalculationMode.Compilation && !StiOptions.Engine.ForceInterpretationMode;
+        }
+
+        /// <summary>
         /// Gets the language of the report's script, with the provider of its code.
         /// </summary>
         [Browsable(false)]

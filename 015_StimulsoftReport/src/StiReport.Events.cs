@@ -61,6 +61,16 @@ namespace Stimulsoft.Report
         /// Occurs after the report was printed.
         /// </summary>
         public event EventHandler Printed;
+
+        /// <summary>
+        /// Occurs when a viewer must draw a component again (the sender is the component, or the report for all).
+        /// </summary>
+        public event EventHandler Paint;
+
+        /// <summary>
+        /// Occurs when a viewer must go to a component of the rendered report.
+        /// </summary>
+        public event StiGotoCompEventHandler GotoComp;
         #endregion
 
         #region Methods

@@ -85,6 +85,14 @@ namespace Stimulsoft.Report
                     GetResourceFontNames(resource.Name);
             }
         }
+
+        /// <summary>
+        /// Takes the fonts that a loaded document carries (its font resources) into the custom fonts.
+        /// </summary>
+        public void LoadDocumentFonts()
+        {
+            LoadFonts();
+        }
         #endregion
     }
 }

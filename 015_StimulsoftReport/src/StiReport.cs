@@ -673,6 +673,18 @@ namespace Stimulsoft.Report
         public bool IsInteractionRendering { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the report is being rendered again with the values that a viewer's parameters panel submitted.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsReportRenderingAfterSubmit { get; set; }
+
+        /// <summary>
+        /// Gets or sets the time in seconds after which a viewer renders the report again; 0 renders it once.
+        /// </summary>
+        [DefaultValue(0)]
+        public int RefreshTime { get; set; }
+
+        /// <summary>
         /// Gets or sets the root of the bookmarks of the rendered report.
         /// </summary>
         [Browsable(false)]
@@ -927,6 +939,17 @@ namespace Stimulsoft.Report
                 page.GetComponents(ref comps);
             }
             return comps;
+        }
+
+        /// <summary>
+        /// Returns the components of the type on the rendered pages, containers before their content.
+        /// </summary>
+        public List<T> GetRenderedComponents<T>() where T : StiComponent
+        {
+            var comps = new StiComponentsCollection();
+            foreach (StiPage page in RenderedPages)
+                page.GetComponents(ref comps);
+            return comps.OfType<T>().ToList();
         }
 
         /// <summary>

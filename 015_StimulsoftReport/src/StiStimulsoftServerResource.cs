@@ -15,6 +15,8 @@ namespace Stimulsoft.Report
         public delegate string StiGetRichTextDelegate(StiRichText richText, string key);
 
         public delegate StiReport StiGetSubReportDelegate(StiSubReport subReport, string key);
+
+        public delegate StiReport StiGetDrillDownReportDelegate(StiComponent component, string key);
         #endregion
 
         #region Properties
@@ -23,6 +25,8 @@ namespace Stimulsoft.Report
         public static StiGetRichTextDelegate GetRichTextDelegate { get; set; }
 
         public static StiGetSubReportDelegate GetSubReportDelegate { get; set; }
+
+        public static StiGetDrillDownReportDelegate GetDrillDownReportDelegate { get; set; }
         #endregion
 
         #region Methods
@@ -31,6 +35,8 @@ namespace Stimulsoft.Report
         public static string GetRichText(StiRichText richText, string key) => GetRichTextDelegate?.Invoke(richText, key);
 
         public static StiReport GetSubReport(StiSubReport subReport, string key) => GetSubReportDelegate?.Invoke(subReport, key);
+
+        public static StiReport GetDrillDownReport(StiComponent component, string key) => GetDrillDownReportDelegate?.Invoke(component, key);
         #endregion
     }
 }

@@ -1817,6 +1817,16 @@ namespace Stimulsoft.Report.Components
             MouseLeave?.Invoke(sender, e);
         }
 
+        /// <summary>
+        /// Occurs when a viewer takes the report of the component's drill-down.
+        /// </summary>
+        public event StiGetDrillDownReportEventHandler GetDrillDownReport;
+
+        public void InvokeGetDrillDownReport(object sender, StiGetDrillDownReportEventArgs e)
+        {
+            GetDrillDownReport?.Invoke(sender, e);
+        }
+
         public void InvokePainting(StiComponent sender, StiPaintEventArgs e)
         {
             Painting?.Invoke(sender, e);

@@ -1107,7 +1107,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PrintEnabled.HasValue == true)
                 return config.PrintEnabled.GetValueOrDefault(true);
 
-            return (Settings & StiViewerSettings.ToolbarPrintButton) > 0 && this.ShowReportPrint;
+            return (Settings & StiPreviewSettings.Print) > 0 && this.ShowReportPrint;
         }
 
         private bool GetReportOpenVisibility()
@@ -1115,7 +1115,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.OpenEnabled.HasValue == true)
                 return config.OpenEnabled.GetValueOrDefault(true);
 
-            return (Settings & StiViewerSettings.ToolbarOpenButton) > 0 && this.ShowReportOpen && !this.IsCacheMode;
+            return (Settings & StiPreviewSettings.Open) > 0 && this.ShowReportOpen && !this.IsCacheMode;
         }
 
         private bool GetReportSaveVisibility()
@@ -1123,7 +1123,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.SaveEnabled.HasValue == true)
                 return config.SaveEnabled.GetValueOrDefault(true);
 
-            return (Settings & StiViewerSettings.ToolbarSaveButton) > 0 && this.ShowReportSave;
+            return (Settings & StiPreviewSettings.Save) > 0 && this.ShowReportSave;
         }
 
         private bool GetReportSendEMailVisibility()
@@ -1131,7 +1131,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.SendEMailEnabled.HasValue == true)
                 return config.SendEMailEnabled.GetValueOrDefault(true);
 
-            return (this.Settings & StiViewerSettings.ToolbarSendEmailButton) > 0 && this.ShowReportSendEMail;
+            return (this.Settings & StiPreviewSettings.SendEMail) > 0 && this.ShowReportSendEMail;
         }
 
         private bool GetSaveDocumentFileVisibility()
@@ -1156,7 +1156,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 return config.ToolEditorEnabled.GetValueOrDefault(true);
 
             // The editor button also needs editable components in the report.
-            return ((this.Settings & StiViewerSettings.ToolbarEditorButton) > 0) && this.ShowToolEditor
+            return ((this.Settings & StiPreviewSettings.Editor) > 0) && this.ShowToolEditor
                 && this.isEditableComponentsPresent;
         }
 
@@ -1167,7 +1167,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
             // The signature button also needs at least one collected signature, so it stays hidden
             // until RefreshSignature finds some.
-            return ((this.Settings & StiViewerSettings.ToolbarSignButton) > 0) && this.ShowSignature &&
+            return ((this.Settings & StiPreviewSettings.Editor) > 0) && this.ShowSignature &&
                 this.signaturesList.Count > 0;
         }
 
@@ -1176,7 +1176,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.ToolFindEnabled.HasValue == true)
                 return config.ToolFindEnabled.GetValueOrDefault(true);
 
-            return (this.Settings & StiViewerSettings.ToolbarFindButton) > 0 && this.ShowToolFind;
+            return (this.Settings & StiPreviewSettings.Find) > 0 && this.ShowToolFind;
         }
 
         private bool GetParametersVisibility()
@@ -1186,7 +1186,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (StiOptions.Viewer.Windows.ShowParametersButton != null)
                 return StiOptions.Viewer.Windows.ShowParametersButton.GetValueOrDefault(false);
 
-            return (Settings & StiViewerSettings.ToolbarParametersButton) > 0 && this.ShowParameters;
+            return (Settings & StiPreviewSettings.Parameters) > 0 && this.ShowParameters;
         }
 
         private bool GetResourcesVisibility()
@@ -1201,7 +1201,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (StiOptions.Viewer.Windows.ShowBookmarksPanel != null)
                 return StiOptions.Viewer.Windows.ShowBookmarksPanel.GetValueOrDefault(false);
 
-            return (Settings & StiViewerSettings.ToolbarViewModeBookmarks) > 0 && this.ShowBookmarks;
+            return (Settings & StiPreviewSettings.Bookmarks) > 0 && this.ShowBookmarks;
         }
 
         private bool GetThumbnailsVisibility()
@@ -1219,7 +1219,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PageNewEnabled.HasValue == true)
                 return config.PageNewEnabled.GetValueOrDefault(true);
 
-            return this.ShowPageNew && (this.Settings & StiViewerSettings.ToolbarPageNewButton) > 0 && !this.IsCacheMode;
+            return this.ShowPageNew && (this.Settings & StiPreviewSettings.PageNew) > 0 && !this.IsCacheMode;
         }
 
         private bool GetPageDeleteVisibility()
@@ -1236,7 +1236,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PageDeleteEnabled.HasValue == true)
                 return config.PageDeleteEnabled.GetValueOrDefault(true);
 
-            return (this.Settings & StiViewerSettings.ToolbarPageDeleteButton) > 0 && this.ShowPageDelete;
+            return (this.Settings & StiPreviewSettings.PageDelete) > 0 && this.ShowPageDelete;
         }
 
         private bool GetPageDesignVisibility()
@@ -1247,7 +1247,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PageDesignEnabled.HasValue == true)
                 return config.PageDesignEnabled.GetValueOrDefault(true);
 
-            return this.ShowPageDesign && (this.Settings & StiViewerSettings.ToolbarDesignButton) > 0 && !this.IsCacheMode;
+            return this.ShowPageDesign && (this.Settings & StiPreviewSettings.PageDesign) > 0 && !this.IsCacheMode;
         }
 
         private bool GetPageSizeVisibility()
@@ -1258,7 +1258,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PageSizeEnabled.HasValue == true)
                 return config.PageSizeEnabled.GetValueOrDefault(true);
 
-            return this.ShowPageSize && (this.Settings & StiViewerSettings.ToolbarPageSizeButton) > 0 && !this.IsCacheMode;
+            return this.ShowPageSize && (this.Settings & StiPreviewSettings.PageSize) > 0 && !this.IsCacheMode;
         }
 
         private bool GetPageFirstVisibility()
@@ -1266,7 +1266,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.FirstPageEnabled.HasValue == true)
                 return config.FirstPageEnabled.GetValueOrDefault(true);
 
-            return (this.Settings & StiViewerSettings.ToolbarFirstPageButton) > 0 && this.ShowPageFirst;
+            return (this.Settings & StiPreviewSettings.PageControl) > 0 && this.ShowPageFirst;
         }
         #endregion
     }

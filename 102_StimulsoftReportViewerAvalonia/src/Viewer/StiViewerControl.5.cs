@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PreviousPageEnabled != null)
                 return config.PreviousPageEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowHotControlButtons) > 0) && ShowPagePrevious;
+            return ((Settings & StiPreviewSettings.PageControl) > 0) && ShowPagePrevious;
         }
 
         private bool GetPageGoToVisibility()
@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.PageControlEnabled != null)
                 return config.PageControlEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowHotControlButtons) > 0) && ShowPageGoTo;
+            return ((Settings & StiPreviewSettings.PageControl) > 0) && ShowPageGoTo;
         }
 
         private bool GetPageNextVisibility()
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.NextPageEnabled != null)
                 return config.NextPageEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowHotControlButtons) > 0) && ShowPageNext;
+            return ((Settings & StiPreviewSettings.PageControl) > 0) && ShowPageNext;
         }
 
         private bool GetPageLastVisibility()
@@ -58,7 +58,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.LastPageEnabled != null)
                 return config.LastPageEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowHotControlButtons) > 0) && ShowPageLast;
+            return ((Settings & StiPreviewSettings.PageControl) > 0) && ShowPageLast;
         }
 
         private bool GetFindToolBarVisibility()
@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.ToolbarEnabled != null)
                 return config.ToolbarEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowToolBar) > 0) && ShowMainToolBar;
+            return ((Settings & StiPreviewSettings.Toolbar) > 0) && ShowMainToolBar;
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
             if (config?.ZoomEnabled != null)
                 return config.ZoomEnabled ?? true;
 
-            return ((Settings & ViewerSettings.ShowZoom) > 0) && ShowSliderZoom;
+            return ((Settings & StiPreviewSettings.Zoom) > 0) && ShowSliderZoom;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
             // Unlike the other buttons, Close is shown when either the Settings flag or ShowClose
             // is set.
-            return ((Settings & ViewerSettings.ShowClose) > 0) || ShowClose;
+            return ((Settings & StiPreviewSettings.Close) > 0) || ShowClose;
         }
 
         private bool GetIsToolEditorEnabled()
@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 return config.ToolEditorEnabled ?? true;
 
             // The editor switch also needs editable components to be found in the report.
-            return (Settings & ViewerSettings.ShowToolEditor) > 0 && ShowToolEditor && isEditableComponentsPresent;
+            return (Settings & StiPreviewSettings.Editor) > 0 && ShowToolEditor && isEditableComponentsPresent;
         }
 
         private void UpdateControlsState()
@@ -183,15 +183,15 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
             separatorClose.IsVisible = buttonClose.IsVisible = GetCloseVisibility();
 
-            var isSettingsStatusBar = (Settings & ViewerSettings.ShowStatusBar) > 0;
+            var isSettingsStatusBar = (Settings & StiPreviewSettings.StatusBar) > 0;
             pageControlToolBar.IsVisible = isSettingsStatusBar && ShowStatusBar;
 
             scrollViewerView.HorizontalScrollBarVisibility =
-                ((Settings & ViewerSettings.ShowHorizontalScrollBar) > 0) && ShowHorScrollBar ?
+                ((Settings & StiPreviewSettings.HorScrollBar) > 0) && ShowHorScrollBar ?
                 ScrollBarVisibility.Visible : ScrollBarVisibility.Hidden;
 
             scrollViewerView.VerticalScrollBarVisibility =
-                ((Settings & ViewerSettings.ShowVerticalScrollBar) > 0) && ShowVertScrollBar ?
+                ((Settings & StiPreviewSettings.VertScrollBar) > 0) && ShowVertScrollBar ?
                 ScrollBarVisibility.Visible : ScrollBarVisibility.Hidden;
 
             buttonToolFindSwitch.IsChecked = reportEnabled && IsToolFindActivated;

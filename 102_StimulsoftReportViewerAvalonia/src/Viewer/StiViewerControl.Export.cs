@@ -449,12 +449,6 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                         // the cases only matters if one of these types derives from another.
                         switch (excelExportService)
                         {
-                            case StiExcelExportService xlsExportService:
-                                {
-                                    xlsExportService.ExportExcel(report, stream, exportSettings);
-                                    break;
-                                }
-
                             case StiExcel2007ExportService xlsxExportService:
                                 {
                                     xlsxExportService.ExportExcel(report, stream, exportSettings);
@@ -464,6 +458,12 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                             case StiExcelXmlExportService xlsXmlExportService:
                                 {
                                     xlsXmlExportService.ExportExcel(report, stream, exportSettings);
+                                    break;
+                                }
+
+                            case StiExcelExportService xlsExportService:
+                                {
+                                    xlsExportService.ExportExcel(report, stream, exportSettings);
                                     break;
                                 }
                         }

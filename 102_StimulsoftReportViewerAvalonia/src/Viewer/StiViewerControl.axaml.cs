@@ -15,6 +15,7 @@ using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Viewer.Avalonia;
+using Stimulsoft.Report.Viewer.Avalonia.Helpers;
 using Stimulsoft.Report.Viewer.Avalonia.Visuals.Info;
 using Stimulsoft.Report.Chart;
 
@@ -676,7 +677,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                     }
                     else if (report.ToLowerInvariant().EndsWith(".dll", StringComparison.InvariantCulture))
                     {
-                        newReport = StiReport.GetReportFromAssembly(report);
+                        newReport = StiReport.GetReportFromAssembly(report, false);
                     }
                     else
                     {
@@ -728,7 +729,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 foreach (StiPage page in report.Pages)
                 {
                     if ((interaction != null && interaction.DrillDownPageGuid == page.Guid) ||
-                        (seriesInteraction != null && ((StiSeries)seriesInteraction.Series).DrillDownPageGuid == page.Guid))
+                        (seriesInteraction != null && ((StiSeriesInteraction)seriesInteraction.Series.Interaction).DrillDownPageGuid == page.Guid))
                     {
                         newPage = page;
                         break;
@@ -740,7 +741,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                     foreach (StiPage page in this.MainReport.Pages)
                     {
                         if ((interaction != null && interaction.DrillDownPageGuid == page.Guid) ||
-                            (seriesInteraction != null && ((StiSeries)seriesInteraction.Series).DrillDownPageGuid == page.Guid))
+                            (seriesInteraction != null && ((StiSeriesInteraction)seriesInteraction.Series.Interaction).DrillDownPageGuid == page.Guid))
                         {
                             newPage = page;
                             report = this.MainReport;

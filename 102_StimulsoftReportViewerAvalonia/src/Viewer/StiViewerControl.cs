@@ -157,8 +157,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 if (CurrentReport == null)
                     return 0;
 
-                CurrentReport.GetPageNumber(CurrentPrintPage, out int page, out int subpage);
-                return page;
+                return CurrentReport.GetPageNumber(CurrentPrintPage);
             }
             set
             {
@@ -349,7 +348,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
 
         public StiViewerControl()
         {
-            InitializeComponent(true);
+            InitializeComponent();
             StiAvaloniaScale.FactorChanged += AvaloniaScale_FactorChanged;
             config = StiOptions.Services.ViewerConfig.FirstOrDefault();
 

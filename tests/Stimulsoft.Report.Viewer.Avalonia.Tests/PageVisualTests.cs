@@ -119,6 +119,33 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             Assert.Equal(2, sparklineVisual.GetVisualDescendants().OfType<Ellipse>().Count());
         }
 
+        [AvaloniaFact]
+        public void AChartAndAGaugeAreDrawnAsPicturesOnceTheirPageIsShown()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 4));
+            var chart = new Stimulsoft.Report.Chart.StiChart(new RectangleD(0, 0, 4, 3)) { Name = "Chart1" };
+            chart.Series.Add(new Stimulsoft.Report.Chart.StiClusteredColumnSeries { Values = new double?[] { 1, 3, 2 } });
+            var gauge = new Stimulsoft.Report.Gauge.StiGauge(new RectangleD(5, 0, 3, 3)) { Name = "Gauge1" };
+            gauge.Scales.Add(new Stimulsoft.Report.Gauge.StiRadialScale());
+            title.Components.AddRange(new StiComponent[] { chart, gauge });
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+            new global::Avalonia.Controls.Window { Content = visual }.Show();
+
+            var drawn = page.GetComponents().Cast<StiComponent>().Where(c => c is Stimulsoft.Report.Chart.StiChart || c is Stimulsoft.Report.Gauge.StiGauge).ToList();
+            Assert.Equal(2, drawn.Count);
+            foreach (var comp in drawn)
+            {
+                var picture = Assert.Single(visual.Visuals[comp].GetVisualDescendants().OfType<global::Avalonia.Controls.Image>());
+                Assert.Equal(visual.Visuals[comp].Width, picture.Width, 0);
+            }
+        }
+
         private static StiComponentVisual RenderSparkline(System.Data.DataTable table, StiSparkline sparkline)
         {
             var report = new StiReport();

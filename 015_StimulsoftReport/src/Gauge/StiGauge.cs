@@ -125,6 +125,18 @@ namespace Stimulsoft.Report.Gauge
         [StiCategory("Appearance")]
         public bool AllowApplyStyle { get; set; } = true;
 
+        /// <summary>
+        /// Gets or sets whether a viewer draws the gauge with its animation.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsAnimation { get; set; }
+
+        /// <summary>
+        /// Gets or sets the context painter that a viewer draws the gauge with.
+        /// </summary>
+        [Browsable(false)]
+        public StiGaugeContextPainter Painter { get; set; }
+
         [StiSerializable]
         [DefaultValue("")]
         [StiCategory("Appearance")]

@@ -130,6 +130,12 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                 case StiSparkline sparkline:
                     return new StiSparklineVisual(this, sparkline);
 
+                case Stimulsoft.Report.Chart.StiChart chart:
+                    return new StiChartVisual(this, chart, viewer as Stimulsoft.Report.Viewer.Avalonia.Viewer.StiViewerControl);
+
+                case Stimulsoft.Report.Gauge.StiGauge gauge:
+                    return new StiGaugeVisual(this, gauge, viewer as Stimulsoft.Report.Viewer.Avalonia.Viewer.StiViewerControl);
+
                 case StiContainer container:
                     return new StiContainerVisual(this, container);
             }

@@ -636,6 +636,13 @@ namespace Stimulsoft.Report
         public Hashtable Variables { get; set; } = new Hashtable();
 
         /// <summary>
+        /// Seconds after which the viewer refreshes the report's data (0: it does not).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int RefreshTime { get; set; }
+
+        /// <summary>
         /// Gets or sets the value of the variable with the given name while the report runs.
         /// </summary>
         public object this[string name]
@@ -677,12 +684,6 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public bool IsReportRenderingAfterSubmit { get; set; }
-
-        /// <summary>
-        /// Gets or sets the time in seconds after which a viewer renders the report again; 0 renders it once.
-        /// </summary>
-        [DefaultValue(0)]
-        public int RefreshTime { get; set; }
 
         /// <summary>
         /// Gets or sets the root of the bookmarks of the rendered report.

@@ -636,6 +636,13 @@ namespace Stimulsoft.Report
         public Hashtable Variables { get; set; } = new Hashtable();
 
         /// <summary>
+        /// Seconds after which the viewer refreshes the report's data (0: it does not).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int RefreshTime { get; set; }
+
+        /// <summary>
         /// Gets or sets the value of the variable with the given name while the report runs.
         /// </summary>
         public object this[string name]
@@ -671,6 +678,12 @@ namespace Stimulsoft.Report
         /// </summary>
         [Browsable(false)]
         public bool IsInteractionRendering { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the report is being rendered again with the values that a viewer's parameters panel submitted.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsReportRenderingAfterSubmit { get; set; }
 
         /// <summary>
         /// Gets or sets the root of the bookmarks of the rendered report.
@@ -938,6 +951,17 @@ namespace Stimulsoft.Report
                 page.GetComponents(ref comps);
             }
             return comps;
+        }
+
+        /// <summary>
+        /// Returns the components of the type on the rendered pages, containers before their content.
+        /// </summary>
+        public List<T> GetRenderedComponents<T>() where T : StiComponent
+        {
+            var comps = new StiComponentsCollection();
+            foreach (StiPage page in RenderedPages)
+                page.GetComponents(ref comps);
+            return comps.OfType<T>().ToList();
         }
 
         /// <summary>

@@ -181,7 +181,7 @@ namespace Stimulsoft.Report.SL
 
             // Wrapping follows the text box's WordWrap flag.
             StiFontHelper.testTextBlock.TextWrapping = textBox.WordWrap ? System.Windows.TextWrapping.Wrap : System.Windows.TextWrapping.NoWrap;
-            StiFontHelper.testTextBlock.Text = textBox.Text;
+            StiFontHelper.testTextBlock.Text = textBox.Text.Value;
 
             // Both dimensions get 2 added.
             return new Stimulsoft.Base.Drawing.SizeD(StiFontHelper.testTextBlock.ActualWidth + 2, StiFontHelper.testTextBlock.ActualHeight + 2);

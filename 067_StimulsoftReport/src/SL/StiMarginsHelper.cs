@@ -19,10 +19,10 @@ namespace Stimulsoft.Report.SL
             // Each side gets one extra unit, and left and right get one more below. So 50
             // hundredths at zoom 1 gives 51 on top and bottom and 52 on left and right.
             Thickness thickness = new Thickness(
-                (page.ConvertToHInches(unit, margins.Left) * page.Zoom) + 1,
-                (page.ConvertToHInches(unit, margins.Top) * page.Zoom) + 1,
-                (page.ConvertToHInches(unit, margins.Right) * page.Zoom) + 1,
-                (page.ConvertToHInches(unit, margins.Bottom) * page.Zoom) + 1);
+                (unit.ConvertToHInches(margins.Left) * page.Zoom) + 1,
+                (unit.ConvertToHInches(margins.Top) * page.Zoom) + 1,
+                (unit.ConvertToHInches(margins.Right) * page.Zoom) + 1,
+                (unit.ConvertToHInches(margins.Bottom) * page.Zoom) + 1);
 
             thickness.Left += 1;
             thickness.Right += 1;

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.SL;
 using System;
 using System.Windows;
 using System.Windows.Input;
@@ -130,8 +131,8 @@ namespace Stimulsoft.Report.Export.SL.Net
             this.checkBoxExportDataOnly.ToolTipText = StiLocalization.Get("HelpViewer", "ExportDataOnly");
             this.checkBoxUseDefaultSystemEncoding.ToolTipText = StiLocalization.Get("HelpViewer", "UseDefaultSystemEncoding");
 
-            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
         }
         #endregion
 

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.SL;
 using System;
 using System.Windows;
 using System.Windows.Input;
@@ -45,8 +46,8 @@ namespace Stimulsoft.Report.Export.SL.Net
         private void Localize()
         {
             this.Title = StiLocalization.Get("Export", "title");
-            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
         }
 
         private void ThisHelpButtonClick(object sender, EventArgs e)

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.SL;
 using System;
 using Stimulsoft.Report.SL.Helpers;
 using System.Windows;
@@ -22,7 +23,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 		#endregion
 
 		#region Properties
-		private StiExportFormat exportFormat = StiExportFormat.Bmp;
+		private StiExportFormat exportFormat = StiExportFormat.ImageBmp;
 		public StiExportFormat ExportFormat
 		{
 			get 
@@ -152,7 +153,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                     return StiTiffCompressionScheme.CCITT4;
 
                 else if (this.cbTiffCompressionScheme.SelectedIndex == 3)
-                    return StiTiffCompressionScheme.Lzw;
+                    return StiTiffCompressionScheme.LZW;
 
                 else if (this.cbTiffCompressionScheme.SelectedIndex == 4)
                     return StiTiffCompressionScheme.Rle;
@@ -161,7 +162,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                     return StiTiffCompressionScheme.None;
 
                 else
-                    return StiTiffCompressionScheme.NotUsed;
+                    return StiTiffCompressionScheme.Default;
             }
         }
 
@@ -178,7 +179,7 @@ namespace Stimulsoft.Report.Export.SL.Net
                     return StiMonochromeDitheringType.Ordered;
                 
                 else if (this.cbDitheringType.SelectedIndex == 2)
-                    return StiMonochromeDitheringType.Threshold;
+                    return StiMonochromeDitheringType.None;
 
                 else
                     return StiMonochromeDitheringType.Ordered;
@@ -241,39 +242,39 @@ namespace Stimulsoft.Report.Export.SL.Net
             // A format with no case leaves url null when it reaches ShowHelpViewer.
             switch (this.exportFormat)
             {
-                case StiExportFormat.Bmp:
+                case StiExportFormat.ImageBmp:
                     url = "user-manual/exports_images_bmp.htm";
                     break;
 
-                case StiExportFormat.Gif:
+                case StiExportFormat.ImageGif:
                     url = "user-manual/exports_images_gif.htm";
                     break;
 
-                case StiExportFormat.Png:
+                case StiExportFormat.ImagePng:
                     url = "user-manual/exports_images_png.htm";
                     break;
 
-                case StiExportFormat.Tiff:
+                case StiExportFormat.ImageTiff:
                     url = "user-manual/exports_images_tiff.htm";
                     break;
 
-                case StiExportFormat.Jpeg:
+                case StiExportFormat.ImageJpeg:
                     url = "user-manual/exports_images_jpeg.htm";
                     break;
 
-                case StiExportFormat.Pcx:
+                case StiExportFormat.ImagePcx:
                     url = "user-manual/exports_images_pcx.htm";
                     break;
 
-                case StiExportFormat.Emf:
+                case StiExportFormat.ImageEmf:
                     url = "user-manual/exports_images_emf.htm";
                     break;
 
-                case StiExportFormat.Svg:
+                case StiExportFormat.ImageSvg:
                     url = "user-manual/exports_images_svg.htm";
                     break;
 
-                case StiExportFormat.SvgCompressed:
+                case StiExportFormat.ImageSvgz:
                     url = "user-manual/exports_images_compressed_svg.htm";
                     break;
             }
@@ -360,8 +361,8 @@ namespace Stimulsoft.Report.Export.SL.Net
 
             this.expanderExportSettings.Header = StiLocalization.Get("Export", "Settings");
 			
-			this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-			this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+			this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+			this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
 
             this.labelImageResolution.ToolTipText = StiLocalization.Get("HelpViewer", "ImageResolution");
             this.labelType.ToolTipText = StiLocalization.Get("HelpViewer", "TypeExport");
@@ -381,55 +382,55 @@ namespace Stimulsoft.Report.Export.SL.Net
             switch (this.comboBoxType.SelectedIndex)
             {
                 case 0:
-                    this.ExportFormat = StiExportFormat.Bmp;
+                    this.ExportFormat = StiExportFormat.ImageBmp;
                     break;
 
                 case 1:
-                    this.ExportFormat = StiExportFormat.Gif;
+                    this.ExportFormat = StiExportFormat.ImageGif;
                     break;
 
                 case 2:
-                    this.ExportFormat = StiExportFormat.Jpeg;
+                    this.ExportFormat = StiExportFormat.ImageJpeg;
                     break;
 
                 case 3:
-                    this.ExportFormat = StiExportFormat.Pcx;
+                    this.ExportFormat = StiExportFormat.ImagePcx;
                     break;
 
                 case 4:
-                    this.ExportFormat = StiExportFormat.Png;
+                    this.ExportFormat = StiExportFormat.ImagePng;
                     break;
 
                 case 5:
-                    this.ExportFormat = StiExportFormat.Tiff;
+                    this.ExportFormat = StiExportFormat.ImageTiff;
                     break;
 
                 case 6:
-                    this.ExportFormat = StiExportFormat.Emf;
+                    this.ExportFormat = StiExportFormat.ImageEmf;
                     break;
 
                 case 7:
-                    this.ExportFormat = StiExportFormat.Svg;
+                    this.ExportFormat = StiExportFormat.ImageSvg;
                     break;
 
                 case 8:
-                    this.ExportFormat = StiExportFormat.SvgCompressed;
+                    this.ExportFormat = StiExportFormat.ImageSvgz;
                     break;
             }
             #endregion
 
             // Every format but TIFF always exports multiple files. Only TIFF lets the user clear
             // this box, which is why it is enabled for TIFF alone.
-            if (this.ExportFormat != StiExportFormat.Tiff)
+            if (this.ExportFormat != StiExportFormat.ImageTiff)
                 this.checkBoxMultipleFiles.IsChecked = true;
 
-            this.MultipleFilesEnabled = this.ExportFormat == StiExportFormat.Tiff;
+            this.MultipleFilesEnabled = this.ExportFormat == StiExportFormat.ImageTiff;
 
-            this.TiffCompressionSchemeEnabled = this.ExportFormat == StiExportFormat.Tiff;
+            this.TiffCompressionSchemeEnabled = this.ExportFormat == StiExportFormat.ImageTiff;
 
             // Monochrome is offered only for raster formats; EMF, SVG and SVGZ disable it. A
             // current Monochrome selection then drops to Grayscale.
-            this.MonochromeEnabled = (this.ExportFormat != StiExportFormat.Emf) && this.ExportFormat != StiExportFormat.Svg && this.ExportFormat != StiExportFormat.SvgCompressed;
+            this.MonochromeEnabled = (this.ExportFormat != StiExportFormat.ImageEmf) && this.ExportFormat != StiExportFormat.ImageSvg && this.ExportFormat != StiExportFormat.ImageSvgz;
         }
         #endregion
 	}

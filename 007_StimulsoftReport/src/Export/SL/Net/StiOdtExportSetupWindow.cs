@@ -1,5 +1,6 @@
 #region Using
 
+using Stimulsoft.Report.SL;
 using System.Windows;
 using Stimulsoft.Report.SL.Helpers;
 using System.Windows.Controls;
@@ -136,8 +137,8 @@ namespace Stimulsoft.Report.Export.SL.Net
             this.Title = string.Format("{0} - {1}",
                 StiLocalization.Get("Export", "ExportTypeWriterFile").Replace("...", ""),
                 StiLocalization.Get("Export", "title").Replace("&", "_"));
-            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
 
             this.labelImageResolution.ToolTipText = StiLocalization.Get("HelpViewer", "ImageResolution");
             this.labelImageQuality.ToolTipText = StiLocalization.Get("HelpViewer", "ImageQuality");

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.SL;
 using System;
 using Stimulsoft.Report.SL.Helpers;
 using System.Windows;
@@ -111,8 +112,8 @@ namespace Stimulsoft.Report.Export.SL.Net
             this.labelImageResolution.Text = StiLocalization.Get("Export", "ImageResolution");
             this.checkBoxExportRtfTextAsImage.Content = StiLocalization.Get("Export", "ExportRtfTextAsImage");
 
-            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
 
             this.labelImageResolution.ToolTipText = StiLocalization.Get("HelpViewer", "ImageResolution");
             this.checkBoxExportRtfTextAsImage.ToolTipText = StiLocalization.Get("HelpViewer", "ExportRtfTextAsImage");

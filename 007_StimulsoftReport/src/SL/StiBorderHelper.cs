@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using System.Windows.Media.Animation;
 using Stimulsoft.Base.Drawing;
 
@@ -56,7 +57,7 @@ namespace Stimulsoft.Report.SL
             Pen dashPen = null;
             // This pen is one unit wide. The simple branch later sets the width to Size; each
             // advanced side replaces the pen with its own.
-            Pen borderPen = new Pen(new SolidColorBrush(border.Color), 1);
+            Pen borderPen = new Pen(new SolidColorBrush(border.Color.ToWpfColor()), 1);
             if (border.Style == StiPenStyle.Double)
             {                
                 // dashPen exists only for double styles and stays null otherwise; every draw call
@@ -98,7 +99,7 @@ namespace Stimulsoft.Report.SL
                     // rectangle's edge instead of the inner one.
                     startX = rectIn.Left;
                     endX = rectIn.Right;
-                    borderPen = new Pen(new SolidColorBrush(adborder.TopSide.Color), adborder.TopSide.Size);
+                    borderPen = new Pen(new SolidColorBrush(adborder.TopSide.Color.ToWpfColor()), adborder.TopSide.Size);
                     borderPen.DashStyle = StiPenHelper.GetPenStyle(adborder.TopSide.Style);
                     if (!border.IsLeftBorderSidePresent)
                     {
@@ -139,7 +140,7 @@ namespace Stimulsoft.Report.SL
                     }
                     startY = rectIn.Top;
                     endY = rectIn.Bottom;
-                    borderPen = new Pen(new SolidColorBrush(adborder.LeftSide.Color), adborder.LeftSide.Size);
+                    borderPen = new Pen(new SolidColorBrush(adborder.LeftSide.Color.ToWpfColor()), adborder.LeftSide.Size);
                     borderPen.DashStyle = StiPenHelper.GetPenStyle(adborder.LeftSide.Style);
                     if (!border.IsTopBorderSidePresent)
                     {
@@ -178,7 +179,7 @@ namespace Stimulsoft.Report.SL
                     }
                     startX = rectIn.Left;
                     endX = rectIn.Right;
-                    borderPen = new Pen(new SolidColorBrush(adborder.BottomSide.Color), adborder.BottomSide.Size);
+                    borderPen = new Pen(new SolidColorBrush(adborder.BottomSide.Color.ToWpfColor()), adborder.BottomSide.Size);
                     borderPen.DashStyle = StiPenHelper.GetPenStyle(adborder.BottomSide.Style);
                     if (!border.IsLeftBorderSidePresent)
                     {
@@ -217,7 +218,7 @@ namespace Stimulsoft.Report.SL
                     }
                     startY = rectIn.Top;
                     endY = rectIn.Bottom;
-                    borderPen = new Pen(new SolidColorBrush(adborder.RightSide.Color), adborder.RightSide.Size);
+                    borderPen = new Pen(new SolidColorBrush(adborder.RightSide.Color.ToWpfColor()), adborder.RightSide.Size);
                     borderPen.DashStyle = StiPenHelper.GetPenStyle(adborder.RightSide.Style);
                     if (!border.IsTopBorderSidePresent)
                     {

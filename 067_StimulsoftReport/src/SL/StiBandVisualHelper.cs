@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.SL;
@@ -44,8 +45,8 @@ namespace Stimulsoft.Report.SL
             gradientBrush.EndPoint = new Point(0.5, 1);
             // The gradient runs top to bottom, from HeaderStartColor at offset 0 to HeaderEndColor
             // at offset 1.
-            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderStartColor, 0));
-            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderEndColor, 1));
+            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderStartColor.ToWpfColor(), 0));
+            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderEndColor.ToWpfColor(), 1));
             border.Background = gradientBrush;
 
             TextBlock headerText = new TextBlock();
@@ -105,8 +106,8 @@ namespace Stimulsoft.Report.SL
             LinearGradientBrush gradientBrush = new LinearGradientBrush();
             gradientBrush.StartPoint = new Point(0.5, 0);
             gradientBrush.EndPoint = new Point(0.5, 1);
-            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderStartColor, 0));
-            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderEndColor, 1));
+            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderStartColor.ToWpfColor(), 0));
+            gradientBrush.GradientStops.Add(Extensions.Get(new GradientStop(), band.HeaderEndColor.ToWpfColor(), 1));
             // Unlike DrawHeader, the gradient is set on the grid itself and the border only draws
             // the outline.
             headerGrid.Background = gradientBrush;
@@ -133,7 +134,7 @@ namespace Stimulsoft.Report.SL
         {
             // Color is a struct, so setting A changes only this local copy and leaves
             // band.HeaderEndColor as it was.
-            System.Windows.Media.Color color = band.HeaderEndColor;
+            System.Windows.Media.Color color = band.HeaderEndColor.ToWpfColor();
             color.A = 40;
             panel.Background = new SolidColorBrush(color);
         }

@@ -8,6 +8,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.SL.Helpers;
 using System.Windows.Media;
+using static Stimulsoft.Controls.Wpf.Extensions;
 
 namespace Stimulsoft.Report.SL
 {
@@ -30,12 +31,12 @@ namespace Stimulsoft.Report.SL
             }                
             else if (brush is StiSolidBrush)
             {
-                return new SolidColorBrush(((StiSolidBrush)brush).Color);
+                return new SolidColorBrush(((StiSolidBrush)brush).Color.ToWpfColor());
             }                
             else if (brush is StiGradientBrush)
             {
                 StiGradientBrush gBrush = brush as StiGradientBrush;               
-                return StiLinearGradientBrushHelper.Get(gBrush.StartColor, gBrush.EndColor, gBrush.Angle);
+                return StiLinearGradientBrushHelper.Get(gBrush.StartColor.ToWpfColor(), gBrush.EndColor.ToWpfColor(), gBrush.Angle);
             }
             else if (brush is StiHatchBrush)
             {
@@ -47,9 +48,9 @@ namespace Stimulsoft.Report.SL
                 // Three stops put the start colour at both ends and the end colour at Focus, so
                 // the end colour peaks there and fades back. Focus serves as a 0..1 stop offset.
                 System.Windows.Media.GradientStopCollection linearGradientBrushGradientStops = new GradientStopCollection();         
-                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.StartColor, 0));
-                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.EndColor, gBrush.Focus));
-                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.StartColor, 1));
+                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.StartColor.ToWpfColor(), 0));
+                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.EndColor.ToWpfColor(), gBrush.Focus));
+                linearGradientBrushGradientStops.Add(StiGradientStopHelper.Get(gBrush.StartColor.ToWpfColor(), 1));
            
                 System.Windows.Media.LinearGradientBrush brush1 = new LinearGradientBrush(linearGradientBrushGradientStops, gBrush.Angle);
 
@@ -71,7 +72,7 @@ namespace Stimulsoft.Report.SL
             }
             else if (brush is StiSolidBrush)
             {
-                var color = ((StiSolidBrush) brush).Color;
+                var color = ((StiSolidBrush) brush).Color.ToWpfColor();
                 color.A = 255;
 
                 return new SolidColorBrush(color);
@@ -79,8 +80,8 @@ namespace Stimulsoft.Report.SL
             else if (brush is StiGradientBrush)
             {
                 StiGradientBrush gBrush = brush as StiGradientBrush;
-                var startColor = gBrush.StartColor;
-                var endColor = gBrush.EndColor;
+                var startColor = gBrush.StartColor.ToWpfColor();
+                var endColor = gBrush.EndColor.ToWpfColor();
 
                 // Both endpoints are made opaque, and the glare branch below does the same.
                 startColor.A = endColor.A = 255;
@@ -91,8 +92,8 @@ namespace Stimulsoft.Report.SL
             {
                 StiGlareBrush gBrush = brush as StiGlareBrush;
 
-                var startColor = gBrush.StartColor;
-                var endColor = gBrush.EndColor;
+                var startColor = gBrush.StartColor.ToWpfColor();
+                var endColor = gBrush.EndColor.ToWpfColor();
 
                 startColor.A = endColor.A = 255;
 

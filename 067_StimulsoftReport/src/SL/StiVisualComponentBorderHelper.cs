@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Media;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
 using Stimulsoft.Base.Drawing;
@@ -39,7 +40,7 @@ namespace Stimulsoft.Report.SL
             {
                 var border1 = new Border();
                 var border2 = new Border();
-                border1.BorderBrush = new SolidColorBrush(border.Color);
+                border1.BorderBrush = new SolidColorBrush(border.Color.ToWpfColor());
                 border2.BorderBrush = border1.BorderBrush;
                 border1.BorderThickness = new Thickness(
                     border.IsLeftBorderSidePresent ? 1 : 0,
@@ -76,7 +77,7 @@ namespace Stimulsoft.Report.SL
             else if (border.Style == StiPenStyle.Solid)
             {
                 var solidBorder = new Border();
-                solidBorder.BorderBrush = new SolidColorBrush(border.Color);
+                solidBorder.BorderBrush = new SolidColorBrush(border.Color.ToWpfColor());
                 // Sides that are not present get zero thickness, so only the selected sides are
                 // drawn.
                 solidBorder.BorderThickness = new Thickness(
@@ -133,7 +134,7 @@ namespace Stimulsoft.Report.SL
                 }
 
                 path.Data = geometry;
-                path.Stroke = new SolidColorBrush(border.Color);
+                path.Stroke = new SolidColorBrush(border.Color.ToWpfColor());
                 path.StrokeThickness = border.Size;
 
                 // The dash pattern for the style is applied to the path.
@@ -159,7 +160,7 @@ namespace Stimulsoft.Report.SL
             visBorder.Width = rect.Width;
             visBorder.Height = rect.Height;
 
-            visBorder.BorderBrush = new SolidColorBrush(border.Color);
+            visBorder.BorderBrush = new SolidColorBrush(border.Color.ToWpfColor());
 
             // Thickness is truncated and clamped to the range 1 to 5, then scaled up only when
             // zoom is above 1. For example, size 2.7 at zoom 1.5 gives 2, then (int)(1.5 * 2) = 3;

@@ -24,7 +24,8 @@ namespace Stimulsoft.Report.SL
             FormattedText formText = new FormattedText(
                 textInfo.Text == null ? string.Empty : textInfo.Text,                
                 CultureInfo.InvariantCulture,
-                textInfo.FlowDirection, 
+                textInfo.FlowDirection,
+                new Typeface(textInfo.FontName),
                 textInfo.FontSize, 
                 textInfo.Brush);
 

@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     public class StiChartStyleProperty : StiProperty
     {
         #region Fields
-        private StiChartStyleId defaultValue;
+        private Stimulsoft.Report.Chart.StiChartStyleId defaultValue;
         #endregion
 
         #region Handlers
@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             string indexStr = index.ToString();
             if (index < 10) indexStr = "0" + indexStr;
 
-            StiChartStyle style = StiActivator.CreateObject("Stimulsoft.Report.Chart.StiStyle" + indexStr) as StiChartStyle;
+            Stimulsoft.Report.Chart.StiChartStyle style = StiActivator.CreateObject("Stimulsoft.Report.Chart.StiStyle" + indexStr) as Stimulsoft.Report.Chart.StiChartStyle;
             // If the class name cannot be created as a StiChartStyle, the selection is ignored and
             // the chart is left unchanged.
             if (style == null) return;

@@ -85,19 +85,33 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         protected Grid CreateGrid(string text, double height)
         {
             HorizontalContentAlignment = HorizontalAlignment.Stretch;
+            var grid = MakeGrid(text ?? GetLocalizedName(localizeName ?? propertyName), height);
+            this.Content = grid;
+            return grid;
+        }
+
+        /// <summary>
+        /// Makes the grid of a sub-row (the named part of the property, then its editor's column), which the caller
+        /// places in its expander.
+        /// </summary>
+        protected Grid AddGrid(string name, double height)
+        {
+            return MakeGrid(GetLocalizedName(name), height);
+        }
+
+        private static Grid MakeGrid(string text, double height)
+        {
             var grid = new Grid { Height = height };
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(FirstColumnWidth, GridUnitType.Pixel) });
             grid.ColumnDefinitions.Add(new ColumnDefinition());
 
             grid.Children.Add(new TextBlock
             {
-                Text = text ?? GetLocalizedName(localizeName ?? propertyName),
+                Text = text,
                 TextTrimming = TextTrimming.WordEllipsis,
                 VerticalAlignment = VerticalAlignment.Center,
                 Margin = new Thickness(4, 0, 0, 0)
             });
-
-            this.Content = grid;
             return grid;
         }
 

@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards {
 
         public StiHighlightComponentControl() {
             this.InitializeComponent();
-            if (Stimulsoft.Controls.SL.StiApplicationHelper.IsInDesignMode) {
+            if (Stimulsoft.Report.SL.StiApplicationHelper.IsInDesignMode) {
                 return;
             }
             this.Localize();

@@ -25,7 +25,7 @@ namespace Stimulsoft.Report.SLDesign
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
 
-                var xmlReader = new System.NetXml.XmlTextReader(stream);
+                var xmlReader = new System.Xml.XmlTextReader(stream);
                 // The two reads expect one node, such as an XML declaration, before the root
                 // element.
                 xmlReader.Read();

@@ -90,13 +90,13 @@ namespace Stimulsoft.Report.SLDesign
 
 				// A vertical line has no width to resize, so corner handles reduce to resizing the
 				// top or bottom end.
-				if (actionPoint == StiAction.ResizeTopLeftCorner ||
-					actionPoint == StiAction.ResizeTopRightCorner)
+				if (actionPoint == StiAction.ResizeTopLeft ||
+					actionPoint == StiAction.ResizeTopRight)
 				{
 					actionPoint = StiAction.ResizeTop;
 				}
-				else if (actionPoint == StiAction.ResizeBottomLeftCorner ||
-					actionPoint == StiAction.ResizeBottomRightCorner)
+				else if (actionPoint == StiAction.ResizeBottomLeft ||
+					actionPoint == StiAction.ResizeBottomRight)
 				{
 					actionPoint = StiAction.ResizeBottom;
 				}

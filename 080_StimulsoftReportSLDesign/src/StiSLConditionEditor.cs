@@ -6,7 +6,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Controls.SL;
-using Stimulsoft.Report.Web.Gui;
 using RichTextBox=System.Windows.Controls.RichTextBox;
 using System;
 

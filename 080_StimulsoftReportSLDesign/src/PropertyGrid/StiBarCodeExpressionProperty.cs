@@ -10,7 +10,6 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.SL.PropertyGrid;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Design.SyntaxEditorProvider;
 using System.Reflection;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Localization;
-using SLData;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid
 {

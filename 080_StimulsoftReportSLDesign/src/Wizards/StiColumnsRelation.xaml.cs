@@ -10,7 +10,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.SLDesign.Helpers;
 using Stimulsoft.Controls.SL;
-using Stimulsoft.Report.SLDesign.Windows;
 
 #endregion
 

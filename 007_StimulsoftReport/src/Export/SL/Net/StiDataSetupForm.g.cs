@@ -3,7 +3,6 @@
 namespace Stimulsoft.Report.Export.SL.Net {
     
     
-    [System.ComponentModel.DesignTimeVisibleAttribute(false)]
     public partial class StiDataSetupForm : Stimulsoft.Controls.SL.StiWindow {
         
         internal Stimulsoft.Report.SL.Helpers.StiToolTipService tooltipService;

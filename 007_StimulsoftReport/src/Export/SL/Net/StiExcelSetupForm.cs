@@ -7,6 +7,7 @@ using System.Windows.Media.Animation;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report;
+using Stimulsoft.Report.SL.Helpers;
 using Size = System.Windows.Size;
 
 namespace Stimulsoft.Report.Export.SL.Net
@@ -115,27 +116,27 @@ namespace Stimulsoft.Report.Export.SL.Net
 		private void Localize()
 		{
 			this.Title = string.Format("{0} - {1}",
-				Localization.StiLocalization.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
-				Localization.StiLocalization.Get("Export", "title").Replace("&", "_"));
+				StiLocalization.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
+				StiLocalization.Get("Export", "title").Replace("&", "_"));
 
-			this.checkBoxUseOnePageHeaderAndFooter.Content = Localization.StiLocalization.Get("Export", "UseOnePageHeaderAndFooter");
-			this.checkBoxExportDataOnly.Content = Localization.StiLocalization.Get("Export", "ExportDataOnly");
-			this.checkBoxExportObjectFormatting.Content = Localization.StiLocalization.Get("Export", "ExportObjectFormatting");
-			this.checkBoxExportEachPageToSheet.Content = Localization.StiLocalization.Get("Export", "ExportEachPageToSheet");
-			this.checkBoxExportPageBreaks.Content = Localization.StiLocalization.Get("Export", "ExportPageBreaks");
-            this.expanderExportSettings.Header = Localization.StiLocalization.Get("Export", "Settings");
-			this.labelImageQuality.Text = Localization.StiLocalization.Get("Export", "ImageQuality");
-			this.labelImageResolution.Text = Localization.StiLocalization.Get("Export", "ImageResolution");
-			this.buttonOk.Content = Localization.StiLocalization.GetEx("Buttons", "Ok");
-			this.buttonCancel.Content = Localization.StiLocalization.GetEx("Buttons", "Cancel");
-			this.labelImageResolution.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ImageResolution");
-			this.labelImageQuality.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ImageQuality");
-			this.labelType.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "TypeExport");
-			this.checkBoxExportDataOnly.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ExportDataOnly");
-			this.checkBoxExportObjectFormatting.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ExportObjectFormatting");
-			this.checkBoxUseOnePageHeaderAndFooter.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "UseOnePageHeaderAndFooter");
-			this.checkBoxExportEachPageToSheet.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ExportEachPageToSheet");
-			this.checkBoxExportPageBreaks.ToolTipText = Localization.StiLocalization.Get("HelpViewer", "ExportPageBreaks");
+			this.checkBoxUseOnePageHeaderAndFooter.Content = StiLocalization.Get("Export", "UseOnePageHeaderAndFooter");
+			this.checkBoxExportDataOnly.Content = StiLocalization.Get("Export", "ExportDataOnly");
+			this.checkBoxExportObjectFormatting.Content = StiLocalization.Get("Export", "ExportObjectFormatting");
+			this.checkBoxExportEachPageToSheet.Content = StiLocalization.Get("Export", "ExportEachPageToSheet");
+			this.checkBoxExportPageBreaks.Content = StiLocalization.Get("Export", "ExportPageBreaks");
+            this.expanderExportSettings.Header = StiLocalization.Get("Export", "Settings");
+			this.labelImageQuality.Text = StiLocalization.Get("Export", "ImageQuality");
+			this.labelImageResolution.Text = StiLocalization.Get("Export", "ImageResolution");
+			this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+			this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
+			this.labelImageResolution.ToolTipText = StiLocalization.Get("HelpViewer", "ImageResolution");
+			this.labelImageQuality.ToolTipText = StiLocalization.Get("HelpViewer", "ImageQuality");
+			this.labelType.ToolTipText = StiLocalization.Get("HelpViewer", "TypeExport");
+			this.checkBoxExportDataOnly.ToolTipText = StiLocalization.Get("HelpViewer", "ExportDataOnly");
+			this.checkBoxExportObjectFormatting.ToolTipText = StiLocalization.Get("HelpViewer", "ExportObjectFormatting");
+			this.checkBoxUseOnePageHeaderAndFooter.ToolTipText = StiLocalization.Get("HelpViewer", "UseOnePageHeaderAndFooter");
+			this.checkBoxExportEachPageToSheet.ToolTipText = StiLocalization.Get("HelpViewer", "ExportEachPageToSheet");
+			this.checkBoxExportPageBreaks.ToolTipText = StiLocalization.Get("HelpViewer", "ExportPageBreaks");
 
 		}
 		#endregion
@@ -254,7 +255,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 		{
 			InitializeComponent();
 			// In the designer, skip settings and event wiring; only the layout is loaded.
-			if (Stimulsoft.Controls.SL.StiApplicationHelper.IsInDesignMode) return;
+			if (Stimulsoft.Report.SL.StiApplicationHelper.IsInDesignMode) return;
 
 			this.Loaded += new RoutedEventHandler(Windows_Loaded);
 
@@ -280,7 +281,7 @@ namespace Stimulsoft.Report.Export.SL.Net
 			this.checkBoxExportPageBreaks.IsChecked = Report.StiSettings.GetBool(this.Name, "ExportPageBreaks", this.checkBoxExportPageBreaks.IsChecked);
 		    this.expanderExportSettings.IsExpanded = Report.StiSettings.GetBool(this.Name, "ExportSettings", !this.expanderExportSettings.IsExpanded);
 		    this.pagesRange.expander.IsExpanded = Report.StiSettings.GetBool(this.Name, "PagesRanges", !pagesRange.expander.IsExpanded);
-		    this.comboBoxImageResolution.SelectedItem = Report.StiSettings.Get(this.Name, "ImageResolution");
+		    this.comboBoxImageResolution.SelectedItem = Report.StiSettings.Get(this.Name, "ImageResolution", null);
 		}
 
 		#endregion

@@ -18,7 +18,7 @@ namespace Stimulsoft.Report.Export.SL.Net
         internal Stimulsoft.Controls.SL.StiButton buttonCancel;
         private bool _contentLoaded;
 
-        internal Stimulsoft.Report.StiPagesRange PagesRange
+        internal Stimulsoft.Report.Export.StiPagesRange PagesRange
         {
             get
             {

@@ -1,5 +1,5 @@
+using Stimulsoft.Report.SL;
 using System;
-using System.Net.Browser;
 
 using System.Windows;
 using System.Windows.Controls;

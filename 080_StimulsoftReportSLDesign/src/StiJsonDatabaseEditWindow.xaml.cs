@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.SL;
+using Stimulsoft.Report.SL;
+using Stimulsoft.Report.SL.HelpOnline;
 
 namespace Stimulsoft.Report.SLDesign
 {
@@ -17,8 +19,8 @@ namespace Stimulsoft.Report.SLDesign
 			labelAlias.Text = StiLocalization.Get("Report", "LabelAlias");
 			lbPathData.Text = StiLocalization.Get("FormDatabaseEdit", "PathData");
 
-			buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-			buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+			buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+			buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
 		}
 		#endregion
 
@@ -34,7 +36,7 @@ namespace Stimulsoft.Report.SLDesign
             // DialogResult is left unset.
             if (tbName.Text.Trim().Length == 0)
             {
-                this.error.Message = string.Format(StiLocalization.Get("Errors", "FieldRequire"), StiLocalization.GetEx("Report", "LabelName", 8));
+                this.error.Message = string.Format(StiLocalization.Get("Errors", "FieldRequire"), StiLocalization.GetEx("Report", "LabelName"));
                 this.error.Show();
                 tbName.Focus();
             }

@@ -52,8 +52,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
 
             // Handlers of the creating event may replace the width; the box's current width is
             // passed as the starting value.
-            StiNewRequestFromUserDialogCreatingEventArgs stiNewRequestFromUserDialogCreatingEventArgs = new StiNewRequestFromUserDialogCreatingEventArgs(btInfo.variable, this.textBox.Width);
-            StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(stiNewRequestFromUserDialogCreatingEventArgs);
+            StiNewRequestFromUserDialogCreatingEventArgs stiNewRequestFromUserDialogCreatingEventArgs = new StiNewRequestFromUserDialogCreatingEventArgs(btInfo.variable, (int)this.textBox.Width);
+            StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(stiNewRequestFromUserDialogCreatingEventArgs);
             this.textBox.Width = stiNewRequestFromUserDialogCreatingEventArgs.Width;
         }
 		#endregion

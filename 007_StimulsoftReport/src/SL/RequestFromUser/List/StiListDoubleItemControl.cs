@@ -12,13 +12,13 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
 		{
 			get
 			{
-				if (this.btInfo.type == Stimulsoft.Report.SL.StiListType.FloatList)
+				if (this.btInfo.type == StiListType.FloatList)
 				{
 					float valueFloat = 0;
 					float.TryParse(this.textBox.Text, out valueFloat);
 					return valueFloat;
 				}
-				else if (this.btInfo.type == Stimulsoft.Report.SL.StiListType.DoubleList)
+				else if (this.btInfo.type == StiListType.DoubleList)
 				{
 					double valueDouble = 0;
 					double.TryParse(this.textBox.Text, out valueDouble);
@@ -44,13 +44,13 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
             this.btInfo.buttonXControl.RemoveItem(this);
         }
 
-        private Stimulsoft.Report.SL.ButtonListInfo btInfo;
+        private ButtonListInfo btInfo;
 		/// <summary>
 		/// btInfo must be assigned before InitializeComponent and the creation event, because the
 		/// event reads btInfo.variable.
 		/// </summary>
 		public StiListDoubleItemControl(
-			Stimulsoft.Report.SL.ButtonListInfo btInfo,
+			ButtonListInfo btInfo,
 			Stimulsoft.Report.Dictionary.StiDialogInfoItem infoItem)
 		{
 			this.btInfo = btInfo;
@@ -73,8 +73,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
 
             // The creation event may replace the text box width; whatever width the handlers leave
             // in args is applied.
-            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(this.btInfo.variable, this.textBox.Width);
-            Stimulsoft.Report.StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(args);
+            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(this.btInfo.variable, (int)this.textBox.Width);
+            Stimulsoft.Report.StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);
             this.textBox.Width = args.Width;
 		}
 	}

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
 		{
             get
             {
-                return Helpers.StiGlobalHelper.StringToGuid(this.textBox.Text);
+                return StiGuidHelper.Parse(this.textBox.Text);
             }
 		}
 
@@ -34,8 +34,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
             this.textBox.Text = System.Guid.NewGuid().ToString();
         }
 
-        private Stimulsoft.Report.SL.ButtonListInfo btInfo;
-        public StiListGuidItemControl(Stimulsoft.Report.SL.ButtonListInfo btInfo, Stimulsoft.Report.Dictionary.StiDialogInfoItem infoItem)
+        private ButtonListInfo btInfo;
+        public StiListGuidItemControl(ButtonListInfo btInfo, Stimulsoft.Report.Dictionary.StiDialogInfoItem infoItem)
 		{
 			this.btInfo = btInfo;
 			this.InitializeComponent();
@@ -50,8 +50,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.List
 
             // Runs after the width above, so handlers see 204 for GUID items and may still
             // override it.
-            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(this.btInfo.variable, this.textBox.Width);
-            Stimulsoft.Report.StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(args);
+            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(this.btInfo.variable, (int)this.textBox.Width);
+            Stimulsoft.Report.StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);
             this.textBox.Width = args.Width;
 		}
 	}

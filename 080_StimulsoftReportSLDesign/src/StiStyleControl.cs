@@ -8,6 +8,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Stimulsoft.Base.Drawing;
 using static Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Controls.Wpf.Extensions;
+using Stimulsoft.Report.SL;
 using System.ComponentModel;
 using Stimulsoft.Report.SLDesign.Helpers;
 using System.Windows.Resources;
@@ -65,14 +67,14 @@ namespace Stimulsoft.Report.SLDesign
 				#region Brush
 				if (style.AllowUseBrush)
 				{
-					stiStyle.rect.Fill = style.Brush.ToSLBrush();
+					stiStyle.rect.Fill = StiBrushHelper.BrushToSLBrush(style.Brush);
 				}
 				#endregion
 
 				#region TextBrush
 				if (style.AllowUseTextBrush)
 				{
-					stiStyle.name.Foreground = style.TextBrush.ToSLBrush();
+					stiStyle.name.Foreground = StiBrushHelper.BrushToSLBrush(style.TextBrush);
 				}
 				#endregion
 
@@ -139,7 +141,7 @@ namespace Stimulsoft.Report.SLDesign
 				{
 					if (style.Border.Side != StiBorderSides.None)
 					{
-						stiStyle.rect.Stroke = new SolidColorBrush(style.Border.Color);
+						stiStyle.rect.Stroke = new SolidColorBrush(style.Border.Color.ToWpfColor());
 						stiStyle.rect.StrokeThickness = style.Border.Size;
 						// The dotted outline is always applied here, whatever the pen style, so
 						// the tile shows the preview's own frame rather than the real border line.
@@ -181,7 +183,7 @@ namespace Stimulsoft.Report.SLDesign
 							// its stroke is always 1 pixel thick.
 							stiStyle.rect2.Visibility = Visibility.Visible;
 							stiStyle.rect2.StrokeDashArray = dashArray;
-							stiStyle.rect2.Stroke = new SolidColorBrush(style.Border.Color);
+							stiStyle.rect2.Stroke = new SolidColorBrush(style.Border.Color.ToWpfColor());
 							stiStyle.rect2.StrokeThickness = 1;
 							break;
 						case StiPenStyle.Solid:
@@ -211,8 +213,8 @@ namespace Stimulsoft.Report.SLDesign
 
 				// The top row uses a lightened shade of the style colour and the bottom row uses
 				// the colour itself, so the tile hints at a header above the cells.
-				stiStyle.rectCrossTabTop.Fill = new SolidColorBrush(StiColorUtils.Light(crossTabStyle.Color, 50));
-				stiStyle.rectCrossTabBottom.Fill = new SolidColorBrush(crossTabStyle.Color);
+				stiStyle.rectCrossTabTop.Fill = new SolidColorBrush(StiColorUtils.Light(crossTabStyle.Color, 50).ToWpfColor());
+				stiStyle.rectCrossTabBottom.Fill = new SolidColorBrush(crossTabStyle.Color.ToWpfColor());
 				stiStyle.nameCrossTab.Text = crossTabStyle.Name;
 			}
 			#endregion
@@ -230,12 +232,12 @@ namespace Stimulsoft.Report.SLDesign
                 stiStyle.rectChart.StrokeDashArray = dashArray;
 				stiStyle.nameChart.Text = chartStyle.Name;
 
-				Color[] colors = chartStyle.StyleColors;
+				System.Drawing.Color[] colors = chartStyle.StyleColors;
 				// Each palette colour gets its own equal-width star column in the 8-pixel strip.
 				// An empty palette adds no columns, so the strip shows nothing.
 				for (int index = 0; index < colors.Length; index++)
 				{
-					Color color = colors[index];
+					Color color = colors[index].ToWpfColor();
 					stiStyle.contentChart.ColumnDefinitions.Add(new ColumnDefinition());
 					Border border = new Border()
 					{
@@ -245,7 +247,7 @@ namespace Stimulsoft.Report.SLDesign
 					stiStyle.contentChart.Children.Add(border);
 				}
 
-				stiStyle.nameChart.Foreground = new SolidColorBrush(chartStyle.BasicStyleColor);
+				stiStyle.nameChart.Foreground = new SolidColorBrush(chartStyle.BasicStyleColor.ToWpfColor());
 			}
 			#endregion
 
@@ -261,8 +263,8 @@ namespace Stimulsoft.Report.SLDesign
                 stiStyle.rectDialog.Stroke = Brushes.Gray;
                 stiStyle.rectDialog.StrokeDashArray = dashArray;
                 stiStyle.nameDialog.Text = dialogStyle.Name;
-                stiStyle.rectDialog.Fill = new SolidColorBrush(dialogStyle.BackColor);
-                stiStyle.nameDialog.Foreground = new SolidColorBrush(dialogStyle.ForeColor);
+                stiStyle.rectDialog.Fill = new SolidColorBrush(dialogStyle.BackColor.ToWpfColor());
+                stiStyle.nameDialog.Foreground = new SolidColorBrush(dialogStyle.ForeColor.ToWpfColor());
             }
             #endregion
 

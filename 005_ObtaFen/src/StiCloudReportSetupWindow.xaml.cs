@@ -9,6 +9,7 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Units;
 using System;
 using System.ComponentModel;
+using CloudMessageBox = Stimulsoft.Controls.Wpf.CloudMessageBox;
 
 namespace ObtaFen
 {

@@ -41,6 +41,12 @@ namespace Stimulsoft.Report
 
                 public string Path { get; }
 
+                /// <summary>
+                /// The dictionary the designer's hints take their styles from: the theme's own (for the default
+                /// theme the default dictionary of Report.Wpf).
+                /// </summary>
+                public string CloudToolTipPath => string.IsNullOrEmpty(Path) ? "/Stimulsoft.Report.Wpf;component/Themes/Default.xaml" : Path;
+
                 public StiThemeInfo(string name, string path)
                 {
                     this.Name = name;

@@ -156,7 +156,8 @@ namespace ObtaFen.Animation
 
                 if (painter is StiImageWpfPainter)
                 {
-                    var previewImage = (painter as StiImageWpfPainter).GetImageForDragDrop(components[index]);
+                    float zoom = 0.5f;
+                    var previewImage = (painter as StiImageWpfPainter).GetImageForDragDrop(components[index], ref zoom);
 
                     System.Windows.Controls.Image image = ConvertImageToWpfImage(previewImage, true);
 

@@ -55,7 +55,7 @@ namespace ObtaFen.ContextTools
 
                 // For a joined cell, both its own column and the column of its first joined cell
                 // are collected, so the leftmost column it spans is counted.
-                if (component.Join)
+                if ((component as IStiTableCell)?.Join == true)
                 {
                     var componentIndex = this.table.Components.IndexOf(component);
                     var actualRowIndex = componentIndex / this.table.ColumnCount;
@@ -63,7 +63,7 @@ namespace ObtaFen.ContextTools
                     // ColumnCount; with 4 columns, index 9 is row 2, column 1.
                     columnsStack.Push(componentIndex - (actualRowIndex * this.table.ColumnCount));
 
-                    componentIndex = this.table.Components.IndexOf(component.GetJoinComponentByIndex(0));
+                    componentIndex = this.table.Components.IndexOf(((IStiTableCell)component).GetJoinComponentByIndex(0));
                     actualRowIndex = componentIndex / this.table.ColumnCount;
                     columnsStack.Push(componentIndex - (actualRowIndex * this.table.ColumnCount));
                 }

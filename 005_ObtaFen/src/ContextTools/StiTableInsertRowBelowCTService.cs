@@ -52,9 +52,9 @@ namespace ObtaFen.ContextTools
                 var component = components[index];
 
                 // For a joined cell only the first joined cell's row is used.
-                if (component.Join)
+                if ((component as IStiTableCell)?.Join == true)
                 {
-                    var componentIndex = this.table.Components.IndexOf(component.GetJoinComponentByIndex(0));
+                    var componentIndex = this.table.Components.IndexOf(((IStiTableCell)component).GetJoinComponentByIndex(0));
                     // Integer division by ColumnCount gives the row; with 5 columns, index 12 is
                     // row 2.
                     rowsStack.Push(componentIndex / this.table.ColumnCount);

@@ -343,7 +343,7 @@ namespace ObtaFen.Dictionary
             // The connection string is built from the current field values, so the list reflects
             // what is typed right now.
             var connector = StiAzureBlobStorageConnector.Get(this.ConnectionString);
-            this.comboBoxContainerName.ItemsSource = connector.GetContainerNamesList(null);
+            this.comboBoxContainerName.ItemsSource = connector.GetContainerNamesList();
         }
 
         private void ComboBoxBlobName_DropDown(object sender, EventArgs e)
@@ -357,7 +357,7 @@ namespace ObtaFen.Dictionary
                 return;
 
             var connector = StiAzureBlobStorageConnector.Get(this.ConnectionString);
-            this.comboBoxBlobName.ItemsSource = connector.GetBlobNamesList(null);
+            this.comboBoxBlobName.ItemsSource = connector.GetBlobNamesList();
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace ObtaFen.Dictionary
                     NodeTreeViewItem node = item as NodeTreeViewItem;
                     if (node != null)
                     {
-                        if (node.IsChecked.GetValueOrDefault())
+                        if (node.IsChecked)
                         {
                             // Tag holds the StiDataColumn assigned in BuildChildBusinessObjects,
                             // so the result keeps the order in which the columns were added to the
@@ -87,7 +87,7 @@ namespace ObtaFen.Dictionary
             {
                 foreach (NodeTreeViewItem node in (this.treeViewBusinessObjectsStore.Items[0] as NodeTreeViewItem).Items)
                 {
-                    if (node.IsChecked.GetValueOrDefault())
+                    if (node.IsChecked)
                     {
                         // Tag holds the StiBusinessObjectData assigned in
                         // BuildBusinessObjectsStore.

@@ -15,7 +15,7 @@ namespace ObtaFen.Panels
         #region Properties
         public abstract Image Logo { get; }
 
-        public bool IsActive => Designer.ActivePanelService == this;
+        public bool IsActive => (object)Designer.ActivePanelService == this;
 
         public abstract bool IsEnabled { get; }
         #endregion

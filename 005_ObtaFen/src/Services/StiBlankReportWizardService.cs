@@ -23,7 +23,7 @@ namespace ObtaFen.Services
         }
         #endregion        
 
-        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.BlankReport;
+        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.Blank;
 
         public override void InvokeWizard(StiDesignerControl designerControl)
         {

@@ -82,13 +82,13 @@ namespace ObtaFen.Wizards
             this.treeViewRelations.Items.Clear();
             // The "not assigned" entry is always first, has no Tag and starts selected, so a
             // caller reading the selected Tag gets null when no relation is picked.
-            var itemN = new StiTreeViewItem() { Header = Designer.Dictionary.StiCloudDataBuilderEx.GetNodeContent("[" + StiLocalization.Get("Report", "NotAssigned") + "]", StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Close())) };
+            var itemN = new StiTreeViewItem() { Header = ObtaFen.Dictionary.StiCloudDataBuilderEx.GetNodeContent("[" + StiLocalization.Get("Report", "NotAssigned") + "]", StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.Close())) };
             this.treeViewRelations.Items.Add(itemN);
             ((StiTreeViewItem)this.treeViewRelations.Items[0]).IsSelected = true;
 
             foreach (StiDataRelation relation in addRelations)
             {
-                var item = new StiTreeViewItem() { Header = Designer.Dictionary.StiCloudDataBuilderEx.GetNodeContent(relation.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.DataRelation())), Tag = relation };
+                var item = new StiTreeViewItem() { Header = ObtaFen.Dictionary.StiCloudDataBuilderEx.GetNodeContent(relation.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.DataRelation())), Tag = relation };
                 this.treeViewRelations.Items.Add(item);
             }
 

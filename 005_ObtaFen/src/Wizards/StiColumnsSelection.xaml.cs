@@ -209,7 +209,7 @@ namespace ObtaFen.Wizards
 
         public void BuildDataSource(StiDataSource dataSource)
         {
-            var builder = new Designer.Dictionary.StiWpfDataBuilder();
+            var builder = new ObtaFen.Dictionary.StiWpfDataBuilder();
             var item = new NodeTreeViewItem();
 
             Node node = new Node();
@@ -228,7 +228,7 @@ namespace ObtaFen.Wizards
 
         public void BuildBusinessObject(StiBusinessObject dataSource)
         {
-            var builder = new Designer.Dictionary.StiWpfDataBuilder();
+            var builder = new ObtaFen.Dictionary.StiWpfDataBuilder();
             // Shows "Name [Alias]" only when the alias is set and differs, e.g. Orders with alias
             // Sales gives "Orders [Sales]".
             var name = (!string.IsNullOrEmpty(dataSource.Alias) && dataSource.Alias != dataSource.Name) ? dataSource.Name + " [" + dataSource.Alias + "]" : dataSource.Name;

@@ -86,6 +86,11 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// A context tool of several selected components of any page kind (the SL designer's copy, cut, delete).
         /// </summary>
-        MultiSelectedComponents = All
+        MultiSelectedComponents = All,
+
+        /// <summary>
+        /// A context tool of the report's pages that works on a table (the V2 designer's table tool).
+        /// </summary>
+        Table = Page
 	}
 }

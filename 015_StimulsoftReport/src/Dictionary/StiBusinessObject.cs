@@ -301,6 +301,16 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods.Enumerator
+        /// <summary>
+        /// Connects the business object: its objects are read afresh from the registered object (or the parent's
+        /// current one) at the next access.
+        /// </summary>
+        public void Connect()
+        {
+            items = null;
+            Position = 0;
+        }
+
         public void First()
         {
             items = null;

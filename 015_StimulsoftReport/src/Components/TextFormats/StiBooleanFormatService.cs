@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the boolean format: the values which mean true and false, and the strings which show them.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiBooleanEditor, Stimulsoft.Report.WpfDesign")]
     public class StiBooleanFormatService : StiFormatService
     {
         #region StiService override

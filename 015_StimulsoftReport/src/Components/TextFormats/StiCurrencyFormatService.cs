@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the currency format: a number format with a symbol and the patterns of positive and negative values.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiCurrencyEditor, Stimulsoft.Report.WpfDesign")]
     public class StiCurrencyFormatService : StiNumberFormatService
     {
         #region StiService override

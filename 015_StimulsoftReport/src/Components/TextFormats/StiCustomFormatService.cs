@@ -5,6 +5,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the custom format: the string of the format is any .NET format string.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiCustomEditor, Stimulsoft.Report.WpfDesign")]
     public class StiCustomFormatService : StiFormatService
     {
         #region StiService override

@@ -7,6 +7,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the date format: the string of the format is a .NET date and time format string.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiDateEditor, Stimulsoft.Report.WpfDesign")]
     public class StiDateFormatService : StiFormatService
     {
         #region StiService override

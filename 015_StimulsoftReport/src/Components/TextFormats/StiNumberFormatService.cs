@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the number format: digits, separators, grouping and the pattern of negative numbers.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiNumberEditor, Stimulsoft.Report.WpfDesign")]
     public class StiNumberFormatService : StiFormatService
     {
         #region StiService override

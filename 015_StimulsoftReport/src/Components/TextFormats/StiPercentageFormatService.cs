@@ -10,6 +10,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the percentage format: a number format with a symbol and the patterns of positive and negative values.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiPercentageEditor, Stimulsoft.Report.WpfDesign")]
     public class StiPercentageFormatService : StiNumberFormatService
     {
         #region StiService override

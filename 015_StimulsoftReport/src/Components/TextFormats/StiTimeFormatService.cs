@@ -7,6 +7,7 @@ namespace Stimulsoft.Report.Components.TextFormats
     /// <summary>
     /// Describes the time format: the string of the format is a .NET date and time format string.
     /// </summary>
+    [StiWpfFormatEditor("Stimulsoft.Report.WpfDesign.StiTimeEditor, Stimulsoft.Report.WpfDesign")]
     public class StiTimeFormatService : StiFormatService
     {
         #region StiService override

@@ -197,20 +197,6 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
 
         /// <summary>
-        /// The argument meters of the chart: the argument of the values at the same place (the only one serves all).
-        /// </summary>
-        [StiSerializable(StiSerializationVisibility.List)]
-        [Browsable(false)]
-        public List<StiArgumentChartMeter> Arguments { get; set; } = new List<StiArgumentChartMeter>();
-
-        /// <summary>
-        /// The meter whose values split the data into series (null where the chart has one series for each value).
-        /// </summary>
-        [StiSerializable(StiSerializationVisibility.Class)]
-        [Browsable(false)]
-        public StiSeriesChartMeter Series { get; set; }
-
-        /// <summary>
         /// The conditions of the chart (the shell keeps them while the report is open, not in its file).
         /// </summary>
         [Browsable(false)]

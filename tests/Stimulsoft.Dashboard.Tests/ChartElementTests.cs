@@ -69,6 +69,30 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void ChartElementKeepsItsMetersAndTitleInMrtAndJson()
+        {
+            var dashboard = SalesDashboard();
+            var chart = new StiChartElement { Name = "Chart1", Width = 8, Height = 5 };
+            chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
+            chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.Pie));
+            chart.Title.Text = "Sales";
+            dashboard.Components.Add(chart);
+
+            var fromMrt = new StiReport();
+            fromMrt.LoadFromString(dashboard.Report.SaveToString());
+            var fromJson = new StiReport();
+            fromJson.LoadFromJson(dashboard.Report.SaveToJsonString());
+
+            foreach (var loaded in new[] { fromMrt, fromJson })
+            {
+                var copy = (StiChartElement)loaded.GetComponentByName("Chart1");
+                Assert.Equal("Sales.Region", copy.Arguments[0].Expression);
+                Assert.Equal(StiChartSeriesType.Pie, copy.Values[0].SeriesType);
+                Assert.Equal("Sales", copy.Title.Text);
+            }
+        }
+
+        [Fact]
         public void CardsElementDrawsTheDataBarsOfItsCards()
         {
             var cards = new StiCardsElement { Name = "Cards1", Left = 0, Top = 0, Width = 8, Height = 5 };

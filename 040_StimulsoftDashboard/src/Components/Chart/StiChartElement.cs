@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Data.Helpers;
@@ -51,6 +53,78 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public string CustomStyleName { get; set; } = string.Empty;
         #endregion
 
+        #region Methods.Json
+        /// <summary>
+        /// The meters and the user's filters and sorts as a view state keeps them (StiChartUserViewStatesHelper), with the
+        /// title, style, formats, views and interaction of the chart.
+        /// </summary>
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+            jObject.Merge(StiChartUserViewStatesHelper.SaveToJsonObject(this));
+
+            jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Auto);
+            jObject.AddPropertyStringNullOrEmpty(nameof(CustomStyleName), CustomStyleName);
+            jObject.AddPropertyBool(nameof(ShowViewTitle), ShowViewTitle);
+            jObject.AddPropertyStringNullOrEmpty(nameof(SelectedViewStateKey), SelectedViewStateKey);
+
+            if (Title != null)
+                jObject.AddPropertyJObject(nameof(Title), Title.SaveToJsonObject(mode));
+            if (DashboardInteraction != null)
+                jObject.AddPropertyJObject(nameof(DashboardInteraction), DashboardInteraction.SaveToJsonObject(mode));
+            if (ArgumentFormat != null && !(ArgumentFormat is StiGeneralFormatService))
+                jObject.AddPropertyJObject(nameof(ArgumentFormat), ArgumentFormat.SaveToJsonObject(mode));
+            if (ValueFormat != null && !(ValueFormat is StiGeneralFormatService))
+                jObject.AddPropertyJObject(nameof(ValueFormat), ValueFormat.SaveToJsonObject(mode));
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+            StiChartUserViewStatesHelper.LoadFromJsonObject(this, jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Style):
+                        Style = property.DeserializeEnum<StiElementStyleIdent>();
+                        break;
+
+                    case nameof(CustomStyleName):
+                        CustomStyleName = property.DeserializeString();
+                        break;
+
+                    case nameof(ShowViewTitle):
+                        ShowViewTitle = property.DeserializeBool();
+                        break;
+
+                    case nameof(SelectedViewStateKey):
+                        SelectedViewStateKey = property.DeserializeString();
+                        break;
+
+                    case nameof(Title):
+                        Title = StiTitle.CreateFromJsonObject(property.Value as JObject);
+                        break;
+
+                    case nameof(DashboardInteraction):
+                        DashboardInteraction = Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionLoader.LoadInteractionFromJsonObject(property.Value as JObject);
+                        break;
+
+                    case nameof(ArgumentFormat):
+                        ArgumentFormat = StiFormatService.CreateFromJsonObject(property.Value as JObject);
+                        break;
+
+                    case nameof(ValueFormat):
+                        ValueFormat = StiFormatService.CreateFromJsonObject(property.Value as JObject);
+                        break;
+                }
+            }
+        }
+        #endregion
+
         #region ICloneable
         /// <summary>
         /// The clone holds copies of the meters and the interaction (the painters trim the values of a clone).
@@ -95,7 +169,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         [Browsable(false)]
         [TypeConverter(typeof(Stimulsoft.Dashboard.Interactions.Design.StiDashboardInteractionConverter))]
-        [StiSerializable(StiSerializationVisibility.Reference)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new StiChartDashboardInteraction();
 
         /// <summary>
@@ -166,7 +240,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Browsable(false)]
         public List<Stimulsoft.Data.Engine.StiDataFilterRule> UserFilters { get; set; } = new List<Stimulsoft.Data.Engine.StiDataFilterRule>();
 
-        [StiSerializable(StiSerializationVisibility.Reference)]
+        [StiSerializable(StiSerializationVisibility.Class)]
         [TypeConverter(typeof(StiTitleConverter))]
         public IStiTitle Title { get; set; } = new StiTitle();
 

@@ -117,7 +117,9 @@ namespace Stimulsoft.Report.Chart
 
             foreach (StiSeries series in seriesList)
             {
-                for (var index = 0; index < series.Values.Length; index++)
+                // A financial series may hold its points in its open values alone (the dashboards' charts).
+                var count = series is StiFinancialSeries financial ? Math.Max(series.Values.Length, financial.ValuesOpen.Length) : series.Values.Length;
+                for (var index = 0; index < count; index++)
                 {
                     var key = GetArgumentKey(series, index);
                     if (!Arguments.Contains(key)) Arguments.Add(key);

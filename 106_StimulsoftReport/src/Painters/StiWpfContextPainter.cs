@@ -186,6 +186,12 @@ namespace Stimulsoft.Report.Painters
                     case StiGeomType.PopTransform:
                         PopTransformGeom(geom as StiPopTransformGeom);
                         break;
+                    case StiGeomType.Image:
+                        var imageGeom = (StiImageGeom)geom;
+                        var imageSource = StiWpfImageHelper.GetImageSource(imageGeom.Image);
+                        if (imageSource != null)
+                            dc.DrawImage(imageSource, GetRect(imageGeom.Rect));
+                        break;
                 }
             }
         }

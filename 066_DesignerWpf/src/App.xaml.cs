@@ -14,11 +14,14 @@ using Stimulsoft.Report.Import;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Components.Styles;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Accounts.Wpf.Exceptions;
+using StiRtfHelper = Stimulsoft.Report.Import.StiRtfHelper;
+using StiLoadPasswordWindow = ObtaFen.Password.StiCloudLoadPasswordWindow;
+using StiWpfExceptionProvider = Stimulsoft.Accounts.Wpf.Exceptions.StiWpfExceptionProvider;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace Designer.Wpf
 {

@@ -464,5 +464,32 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The online map element's designer opens its editor; New Field of its menu on the latitude list gives the map a
+        /// latitude meter, and a column dropped on the location list becomes its location.
+        /// </summary>
+        [Fact]
+        public void TheOnlineMapDesignerOpensItsEditorWhereItsMetersAreSet()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.OnlineMap.StiOnlineMapElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiOnlineMapElementEditorForm>().Single();
+                var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiOnlineMapExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, lists.Last()).CreateItems();
+                ((BaseItem)menu.SubItems[0]).RaiseClick();
+                DropColumn(designer, lists[lists.Count - 3], "Sales.Region");
+
+                Assert.NotNull(element.Latitude);
+                Assert.Equal("Sales.Region", element.Location.Expression);
+                editor.Close();
+            }
+        }
     }
 }

@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Stimulsoft.Base.Meters;
+using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.OnlineMap
@@ -5,6 +10,7 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
     /// <summary>
     /// The online map element.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiOnlineMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiOnlineMapElement : StiElement, IStiOnlineMapElement
     {
         /// <summary>
@@ -16,5 +22,82 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
         /// What colors the locations: one color, a group or a value.
         /// </summary>
         public StiOnlineMapLocationColorType LocationColorType { get; set; } = StiOnlineMapLocationColorType.Single;
+
+        #region Meters
+        /// <summary>
+        /// The meters of the map's points: their coordinates or location, the value, color and argument of a location, and the
+        /// GIS data with its color, line size and description (each null where not set).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLatitudeMapMeter Latitude { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLongitudeMapMeter Longitude { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLocationMapMeter Location { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLocationValueMapMeter LocationValue { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLocationColorMapMeter LocationColorMeter { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiLocationArgumentMapMeter LocationArgument { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiGisMapMeter Gis { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiGisMapColorMeter GisColor { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiGisMapLineSizeMeter LineSize { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiGisMapDescriptionMeter Description { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The copy gets copies of the meters, so it shares none with this element.
+        /// </summary>
+        public override object Clone(bool cloneProperties)
+        {
+            var element = (StiOnlineMapElement)base.Clone(cloneProperties);
+            element.Latitude = Latitude?.Clone() as StiLatitudeMapMeter;
+            element.Longitude = Longitude?.Clone() as StiLongitudeMapMeter;
+            element.Location = Location?.Clone() as StiLocationMapMeter;
+            element.LocationValue = LocationValue?.Clone() as StiLocationValueMapMeter;
+            element.LocationColorMeter = LocationColorMeter?.Clone() as StiLocationColorMapMeter;
+            element.LocationArgument = LocationArgument?.Clone() as StiLocationArgumentMapMeter;
+            element.Gis = Gis?.Clone() as StiGisMapMeter;
+            element.GisColor = GisColor?.Clone() as StiGisMapColorMeter;
+            element.LineSize = LineSize?.Clone() as StiGisMapLineSizeMeter;
+            element.Description = Description?.Clone() as StiGisMapDescriptionMeter;
+            return element;
+        }
+
+        public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The meters that are set, in a new list.
+        /// </summary>
+        public override List<IStiMeter> GetMeters()
+        {
+            return new IStiMeter[] { Latitude, Longitude, Location, LocationValue, LocationColorMeter, LocationArgument, Gis, GisColor, LineSize, Description }.Where(m => m != null).ToList();
+        }
+        #endregion
     }
 }

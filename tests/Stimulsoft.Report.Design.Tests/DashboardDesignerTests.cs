@@ -491,5 +491,33 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+
+        /// <summary>
+        /// The region map element's designer opens its editor; a column dropped on its key list becomes the map's key, and
+        /// New Field of its columns menu on the value list gives the map a value meter.
+        /// </summary>
+        [Fact]
+        public void TheRegionMapDesignerOpensItsEditorWhereItsKeyAndValueAreSet()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.RegionMap.StiRegionMapElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiRegionMapElementEditorForm>().Single();
+                var columns = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Editors.RegionMap.StiRegionMapDataControl>().Single().ColumnsControl;
+                var lists = columns.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                DropColumn(designer, lists[4], "Sales.Region");
+                var menu = new ButtonItem();
+                new Stimulsoft.Dashboard.Design.Editors.Menu.StiRegionMapColumnsExpressionMenu(menu, editor.Controls.OfType<TextBox>().Single(), editor, lists[2]).CreateItems();
+                ((BaseItem)menu.SubItems[0]).RaiseClick();
+
+                Assert.Equal("Sales.Region", element.KeyMeter.Expression);
+                Assert.NotNull(element.ValueMeter);
+                editor.Close();
+            }
+        }
     }
 }

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Painters;
@@ -9,6 +12,7 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
     /// The region map element.
     /// </summary>
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiRegionMapElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + Stimulsoft.Report.StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiRegionMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiRegionMapElement : StiElement, IStiRegionMapElement
     {
         #region IStiDashboardElementStyle
@@ -54,5 +58,56 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         [DefaultValue(Stimulsoft.Report.Maps.StiMapSource.Manual)]
         [Browsable(false)]
         public Stimulsoft.Report.Maps.StiMapSource DataFrom { get; set; } = Stimulsoft.Report.Maps.StiMapSource.Manual;
+
+        #region Meters
+        /// <summary>
+        /// The meters of the map's data: the key that names a region, its name, value, group and color (each null where not set).
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiKeyMapMeter KeyMeter { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiNameMapMeter NameMeter { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiValueMapMeter ValueMeter { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiGroupMapMeter GroupMeter { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [Browsable(false)]
+        public StiColorMapMeter ColorMeter { get; set; }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The copy gets copies of the meters, so it shares none with this element.
+        /// </summary>
+        public override object Clone(bool cloneProperties)
+        {
+            var element = (StiRegionMapElement)base.Clone(cloneProperties);
+            element.KeyMeter = KeyMeter?.Clone() as StiKeyMapMeter;
+            element.NameMeter = NameMeter?.Clone() as StiNameMapMeter;
+            element.ValueMeter = ValueMeter?.Clone() as StiValueMapMeter;
+            element.GroupMeter = GroupMeter?.Clone() as StiGroupMapMeter;
+            element.ColorMeter = ColorMeter?.Clone() as StiColorMapMeter;
+            return element;
+        }
+
+        public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The meters that are set, in a new list.
+        /// </summary>
+        public override List<IStiMeter> GetMeters()
+        {
+            return new IStiMeter[] { KeyMeter, NameMeter, ValueMeter, GroupMeter, ColorMeter }.Where(m => m != null).ToList();
+        }
+        #endregion
     }
 }

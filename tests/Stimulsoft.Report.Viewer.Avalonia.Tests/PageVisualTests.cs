@@ -146,6 +146,30 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Tests
             }
         }
 
+        [AvaloniaFact]
+        public void AMapDrawsTheRegionsOfItsMapAsFilledOutlines()
+        {
+            var report = new StiReport();
+            var title = new StiReportTitleBand(new RectangleD(0, 0, 10, 4));
+            var map = new Stimulsoft.Report.Maps.StiMap(new RectangleD(0, 0, 6, 4)) { Name = "Map1", MapIdent = "USA" };
+            map.SetMapData(new System.Collections.Generic.List<Stimulsoft.Report.Maps.StiMapData> { new("CA") { Value = "10" } });
+            title.Components.Add(map);
+            report.Pages[0].Components.Add(title);
+            report.Render(false);
+            var page = report.RenderedPages[0];
+
+            var visual = new StiPageVisual(null, new StiPageInfo(page, 10), 10);
+            visual.RenderPageContent();
+            new global::Avalonia.Controls.Window { Content = visual }.Show();
+
+            // The regions come in batches of ten (the first at once, the next ones by a timer), each a path of its
+            // outline, within the visual.
+            var mapVisual = visual.Visuals[page.GetComponents().OfType<Stimulsoft.Report.Maps.StiMap>().Single()];
+            var regions = mapVisual.GetVisualDescendants().OfType<Path>().ToList();
+            Assert.Equal(10, regions.Count);
+            Assert.All(regions, region => Assert.True(region.Data.Bounds.Width > 0 && region.Fill != null));
+        }
+
         private static StiComponentVisual RenderSparkline(System.Data.DataTable table, StiSparkline sparkline)
         {
             var report = new StiReport();

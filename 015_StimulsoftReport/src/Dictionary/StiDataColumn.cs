@@ -268,6 +268,25 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the values of a column given by its path ("DataSource.Column" or "DataSource.ParentRelation.Column"),
+        /// one a row of the data source that the path begins with (at most maxRows of them where it is not negative);
+        /// empty where the path names no data source. The data source is left on its first row.
+        /// </summary>
+        public static System.Collections.Generic.List<object> GetDataListFromDataColumn(StiDictionary dictionary, string column, int maxRows = -1)
+        {
+            var values = new System.Collections.Generic.List<object>();
+            var dataSource = dictionary?.DataSources[column?.Split('.')[0] ?? string.Empty];
+            if (dataSource == null)
+                return values;
+
+            for (dataSource.First(); !dataSource.IsEof && (maxRows < 0 || values.Count < maxRows); dataSource.Next())
+                values.Add(GetDataFromDataColumn(dictionary, column));
+
+            dataSource.First();
+            return values;
+        }
+
+        /// <summary>
         /// Returns the data source of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"): the data source which the last part of the path belongs to.
         /// </summary>

@@ -121,6 +121,14 @@ namespace Stimulsoft.Report.Maps
         public bool ShowZeros { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the values are shown abbreviated (1.2K, 3.4M).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [StiCategory("Map")]
+        public bool ShortValue { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the regions get the colors of the style each in turn (else one color).
         /// </summary>
         [StiSerializable]
@@ -152,6 +160,22 @@ namespace Stimulsoft.Report.Maps
         public static StiMapStyle GetMapStyle(StiMapStyleIdent ident)
         {
             return new StiMapStyleFX(ident);
+        }
+
+        /// <summary>
+        /// Returns the style the map is drawn in (a map style of the report that it names, else its MapStyle).
+        /// </summary>
+        public static StiMapStyle GetMapStyle(StiMap map)
+        {
+            return map.GetCurrentStyle() ?? GetMapStyle(map.MapStyle);
+        }
+
+        /// <summary>
+        /// Returns the colors of the style the map is drawn in, which its regions or groups take in turn.
+        /// </summary>
+        public Color[] GetCurrentStyleColors()
+        {
+            return GetMapStyle(this).Colors;
         }
 
         [StiSerializable]

@@ -18,6 +18,11 @@ namespace Stimulsoft.Report.Maps
         public List<StiMapSvg> Paths { get; set; } = new List<StiMapSvg>();
 
         /// <summary>
+        /// The scale of the labels of the map's regions (null: the labels keep the map's font size).
+        /// </summary>
+        public double? TextScale { get; set; }
+
+        /// <summary>
         /// The regions by their keys (filled when the map is loaded).
         /// </summary>
         [JsonIgnore]

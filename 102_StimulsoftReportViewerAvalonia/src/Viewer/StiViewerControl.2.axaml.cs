@@ -456,7 +456,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Viewer
                 {
                     ItemsSource = new Binding("Items"),
                     Content = new Func<IServiceProvider, object>(_ => new TemplateResult<Control>(
-                        new TextBlock { [!TextBlock.TextProperty] = new Binding() }, new NameScope()))
+                        new TextBlock { [!TextBlock.TextProperty] = new Binding("Text") }, new NameScope()))
                 }
             }, "treeViewBookmarks");
             treeViewBookmarks.SelectionChanged += TreeViewBookmarks_SelectionChanged;

@@ -136,6 +136,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals
                 case Stimulsoft.Report.Gauge.StiGauge gauge:
                     return new StiGaugeVisual(this, gauge, viewer as Stimulsoft.Report.Viewer.Avalonia.Viewer.StiViewerControl);
 
+                case Stimulsoft.Report.Maps.StiMap map:
+                    return new StiMapVisual(this, map, viewer as Stimulsoft.Report.Viewer.Avalonia.Viewer.StiViewerControl);
+
                 case StiContainer container:
                     return new StiContainerVisual(this, container);
             }

@@ -428,7 +428,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                     UpdateNone();
                     break;
 
-                case StiMapType.Grouped:
+                case StiMapType.Group:
                     UpdateGrouped();
                     break;
 
@@ -515,7 +515,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                     }
                     return defaultBrush;
 
-                case StiMapType.Grouped:
+                case StiMapType.Group:
                     // Regions with no group, or an unknown group, use the style default.
                     if (data == null ||
                         data.Group == null ||
@@ -682,7 +682,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                     RenderIndividual();
                     break;
 
-                case StiMapType.Grouped:
+                case StiMapType.Group:
                     RenderGrouped();
                     break;
 
@@ -1524,7 +1524,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                 panel.Children.Add(dataText);
             }
 
-            if (map.MapType == StiMapType.Grouped || map.MapType == StiMapType.HeatmapWithGroup)
+            if (map.MapType == StiMapType.Group || map.MapType == StiMapType.HeatmapWithGroup)
             {
                 // The total sums every parseable value that shares the region's group. When the
                 // group is null, it sums all entries that have no group.
@@ -1882,7 +1882,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                 // maximum gives 0 (the base colour unchanged) and the minimum gives 0.85, so the
                 // adjustment always stays between 0 and 0.85.
                 float percent = (float)(0.85 * (max - value) / (max - min));
-                return StiColorHelper.ToBrush(mode == StiHeatmapFillMode.Lighten ? StiColorUtils.ChangeLightness(color, percent) : StiColorUtils.ChangeDarkness(color, percent));
+                return StiColorHelper.ToBrush(mode == StiHeatmapFillMode.Lightness ? StiColorUtils.ChangeLightness(color, percent) : StiColorUtils.ChangeDarkness(color, percent));
             }
         }
 
@@ -1971,7 +1971,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
                     return StiColorHelper.ToBrush(color);
                 }
 
-                return StiColorHelper.ToBrush(mode == StiHeatmapFillMode.Lighten ? StiColorUtils.ChangeLightness(color, (float)(0.85f * (bounds[1] - value) / (bounds[1] - bounds[0]))) : StiColorUtils.ChangeDarkness(color, (float)(0.85f * (bounds[1] - value) / (bounds[1] - bounds[0]))));
+                return StiColorHelper.ToBrush(mode == StiHeatmapFillMode.Lightness ? StiColorUtils.ChangeLightness(color, (float)(0.85f * (bounds[1] - value) / (bounds[1] - bounds[0]))) : StiColorUtils.ChangeDarkness(color, (float)(0.85f * (bounds[1] - value) / (bounds[1] - bounds[0]))));
             }
         }
 

@@ -86,8 +86,8 @@ namespace Stimulsoft.Report.SLDesign
         {
             this.Title = StiLocalization.Get("FormGlobalizationEditor", "title");
             this.labelName.Text = StiLocalization.Get("PropertyMain", "Name");
-            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok", 0);
-            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", 0);
+            this.buttonOk.Content = StiLocalization.GetEx("Buttons", "Ok");
+            this.buttonCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
         }
 
         private void buttonOkClick(object sender, RoutedEventArgs e)

@@ -11,6 +11,8 @@ using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.SL.Helpers;
 using Stimulsoft.Report.SL;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.SLDesign
 {
@@ -60,7 +62,7 @@ namespace Stimulsoft.Report.SLDesign
             // entries other windows stored since this dialog opened instead of overwriting them
             // with a stale copy.
             StiSettings.Load();
-            StiWindowSettings.Save(this);
+            StiWindowHelper.SaveStateWindow(this);
             StiSettings.Save();
         }
         #endregion
@@ -77,7 +79,7 @@ namespace Stimulsoft.Report.SLDesign
                 this.lbPath.Content = string.Format(Loc.Get("Wizards", "PathTo"), dbType);
 
 				StiSettings.Load();
-				StiWindowSettings.Load(this);
+				StiWindowHelper.LoadStateWindow(this);
 
                 // Focus is deferred to Loaded and preceded by UpdateLayout, because the text box
                 // cannot take focus before it has been laid out in the visual tree.

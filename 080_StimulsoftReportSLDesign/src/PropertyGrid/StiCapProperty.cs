@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using System.Windows.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
@@ -274,10 +275,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
             PropertyGridColorButton colorButton = new PropertyGridColorButton { Margin = new Thickness(3, 0, 2, 0) };
             colorButton.SetValue(Grid.ColumnProperty, 1);
-            colorButton.SelectedBrush = new SolidColorBrush(this.defaultValue.Color);
+            colorButton.SelectedBrush = new SolidColorBrush(this.defaultValue.Color.ToWpfColor());
             colorButton.SelectedColorChanged += (sender, e) =>
             {
-                this.defaultValue.Color = e.Color;
+                this.defaultValue.Color = e.Color.ToGdiColor();
                 SetNewValue(null);
             };
 

@@ -7,6 +7,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     using Stimulsoft.Report.SL.PropertyGrid;
     using System.Reflection;
     using System.Windows.Media;
+    using static Stimulsoft.Controls.Wpf.Extensions;
     #endregion
 
     /// <summary>
@@ -45,10 +46,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             var prInfo = type.GetProperty(this.propertyName);
             // The picker starts from the first item's colour. This unboxing cast throws if the
             // property is not a Color.
-            var selecetColor = (System.Windows.Media.Color)prInfo.GetValue(this.objs[0], null);
+            var selecetColor = ((System.Drawing.Color)prInfo.GetValue(this.objs[0], null)).ToWpfColor();
             colorBox.SelectedBrush = new System.Windows.Media.SolidColorBrush(selecetColor);
             // Every colour change is applied immediately; there is no confirm step.
-            colorBox.SelectedColorChanged += (sender, e) => this.SetNewValue(e.Color);
+            colorBox.SelectedColorChanged += (sender, e) => this.SetNewValue(e.Color.ToGdiColor());
             grid.Children.Add(colorBox); 
 		}
     }

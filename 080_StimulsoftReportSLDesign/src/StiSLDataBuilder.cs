@@ -857,7 +857,7 @@ namespace Stimulsoft.Report.SLDesign
                         // A member is hidden only when it is marked Browsable(false) and the
                         // processing type is Attributes. Under any other setting every public
                         // member is listed.
-                        if (prop == null || prop.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)prop[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.Attributes)
+                        if (prop == null || prop.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)prop[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.AllBrowsable)
                         {
                             StiTreeViewItem node = new StiTreeViewItem();
                             node.Header = StiHeaderHelper.GetNodeContent(property.Name, StiSLDictionaryImageCache.GetImage(StiDictionaryImageId.BusinessObject));
@@ -875,7 +875,7 @@ namespace Stimulsoft.Report.SLDesign
                     foreach (FieldInfo field in fieldsArray)
                     {
                         object[] fld = field.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), true);
-                        if (fld == null || fld.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)fld[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.Attributes)
+                        if (fld == null || fld.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)fld[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.AllBrowsable)
                         {
                             StiTreeViewItem node = new StiTreeViewItem();
                             node.Header = StiHeaderHelper.GetNodeContent(field.Name, StiSLDictionaryImageCache.GetImage(StiDictionaryImageId.BusinessObject));
@@ -916,7 +916,7 @@ namespace Stimulsoft.Report.SLDesign
                     foreach (PropertyInfo property in propertiesArray)
                     {
                         object[] prop = property.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), true);
-                        if (prop == null || prop.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)prop[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.Attributes)
+                        if (prop == null || prop.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)prop[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.AllBrowsable)
                         {
                             var node = new Wizards.Controls.TreeViewCheckBoxItem(property.Name, StiDictionaryImageId.BusinessObject);
                             node.Tag = property;
@@ -934,7 +934,7 @@ namespace Stimulsoft.Report.SLDesign
                     foreach (FieldInfo field in fieldsArray)
                     {
                         object[] fld = field.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), true);
-                        if (fld == null || fld.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)fld[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.Attributes)
+                        if (fld == null || fld.Length <= 0 || ((System.ComponentModel.BrowsableAttribute)fld[0]).Browsable || StiOptions.Dictionary.BusinessObjects.PropertiesProcessingType != StiPropertiesProcessingType.AllBrowsable)
                         {
                             var node = new Wizards.Controls.TreeViewCheckBoxItem(field.Name, StiDictionaryImageId.BusinessObject);
                             if (m_MouseMoveDelegate != null) node.CheckedChanged += new System.Windows.RoutedEventHandler(m_MouseMoveDelegate);

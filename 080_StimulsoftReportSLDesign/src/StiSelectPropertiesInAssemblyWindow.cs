@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.SLDesign.ImageCache;
 using System.Windows.Threading;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.SLDesign
 {
@@ -194,7 +195,7 @@ namespace Stimulsoft.Report.SLDesign
 			// Stored settings are reloaded before this window's settings are written, and then
 			// saved again.
 			StiSettings.Load();
-			StiWindowSettings.Save(this);
+			StiWindowHelper.SaveStateWindow(this);
 			StiSettings.Save();
 		}
 		#endregion
@@ -210,7 +211,7 @@ namespace Stimulsoft.Report.SLDesign
 
 			Localize();
 			StiSettings.Load();
-			StiWindowSettings.Load(this);
+			StiWindowHelper.LoadStateWindow(this);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 #region Using
-using Stimulsoft.Controls.SL.RichTextBoxControl;
 #endregion
 
 namespace Stimulsoft.Report.SL

@@ -275,8 +275,8 @@ namespace Stimulsoft.Report.SL
         /// </summary>
         static StiToolTipHelper()
         {
-            toolTipBackgound = StiSLThemesHelper.GetBrush("SuperToolTipBackgound") as LinearGradientBrush;
-            toolTipBackgoundPropGrid = StiSLThemesHelper.GetBrush("SuperToolTipBackgoundPropGrid") as LinearGradientBrush;
+            toolTipBackgound = Stimulsoft.Controls.SL.StiThemesHelper.GetBrush("SuperToolTipBackgound") as LinearGradientBrush;
+            toolTipBackgoundPropGrid = Stimulsoft.Controls.SL.StiThemesHelper.GetBrush("SuperToolTipBackgoundPropGrid") as LinearGradientBrush;
         }
         #endregion
     }

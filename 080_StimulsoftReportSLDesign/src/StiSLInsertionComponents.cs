@@ -21,7 +21,7 @@ namespace Stimulsoft.Report.SLDesign
         /// <param name="designer">Main class for all designer.</param>
         /// <param name="alignToGrid">Specifies whether align to grid</param>
         /// <param name="group">Group of components.</param>
-        public static void InsertGroups(StiSLDesignerControl designer, StiSLGroup group, bool alignToGrid = false)
+        public static void InsertGroups(StiSLDesignerControl designer, StiGroup group, bool alignToGrid = false)
         {
             foreach (StiComponent comp in group.Components)
                 comp.Dockable = false;

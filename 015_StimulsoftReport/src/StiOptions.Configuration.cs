@@ -39,6 +39,16 @@ namespace Stimulsoft.Report
             /// Gets the folder of the program, in which a compiled report is written and run.
             /// </summary>
             public static string ApplicationDirectory => System.AppDomain.CurrentDomain.BaseDirectory;
+
+            /// <summary>
+            /// Gets or sets the file of the engine's settings (StiSettings); null or empty: the default file.
+            /// </summary>
+            public static string DefaultReportSettingsPath { get; set; }
+
+            /// <summary>
+            /// Gets or sets the file of the engine's configuration that a program keeps beside its settings.
+            /// </summary>
+            public static string DefaultReportConfigPath { get; set; }
         }
     }
 }

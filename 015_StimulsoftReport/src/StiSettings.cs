@@ -33,6 +33,9 @@ namespace Stimulsoft.Report
         {
             get
             {
+                if (!string.IsNullOrEmpty(StiOptions.Configuration.DefaultReportSettingsPath))
+                    return StiOptions.Configuration.DefaultReportSettingsPath;
+
                 var path = Path.Combine("Stimulsoft", "Stimulsoft.Report.Settings.xml");
 
                 if (StiBaseOptions.FullTrust)

@@ -722,7 +722,7 @@ namespace Stimulsoft.Server.Check
                 {
                     // Everything is fetched in one call with a very large page size instead of
                     // paging, so the whole table is held in memory at once.
-                    var exceptions = StiExceptions.Table.FetchAll(0, 100000000, null);
+                    var exceptions = StiExceptions.Table.FetchAll(0, 100000000, (string)null);
                     var check = new StiSystemExceptionsCheck();
                     check.errorCount = exceptions.Count;
                     check.Actions.Add(new StiShowAllSystemExceptionsAction(exceptions));

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Stimulsoft.Report.Wpf.Controls.Helpers;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace Stimulsoft.Server.Controller

@@ -1,15 +1,12 @@
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf.ControlsV2;
-using Stimulsoft.Server.Controller.Settings;
 using System.Windows.Controls;
 using System.Windows;
 using System.ComponentModel;
 using Stimulsoft.Server.Check;
 using System;
-using Stimulsoft.Server.Controller.Provider;
 using Stimulsoft.Server.Controller.Images;
 using Stimulsoft.Base;
-using Stimulsoft.Server.Clean;
 using System.IO;
 
 namespace Stimulsoft.Server.Controller

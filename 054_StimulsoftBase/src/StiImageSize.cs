@@ -31,6 +31,8 @@ public enum StiImageSize
     ExtraSmall,
     // The math formula pieces' buttons (50 by 50).
     Size50x50,
+    // The big status picture of the server controller's tab.
+    Size128,
     Default = Normal,
     // The full size (100 %), as the WPF designer's pictures name it.
     Size100 = Normal,

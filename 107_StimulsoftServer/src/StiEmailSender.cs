@@ -8,7 +8,7 @@ namespace Stimulsoft.Server
     internal static class StiEmailSender
     {
         #region Methods
-        internal static string GetSystem(bool isSpecifySender, string localization = null)
+        internal static string GetSystem(bool isSpecifySender = false, string localization = null)
         {
             return GetByUser(null, isSpecifySender, localization);
         }

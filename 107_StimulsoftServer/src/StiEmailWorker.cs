@@ -19,6 +19,15 @@ namespace Stimulsoft.Server
             return StiTaskResult.MakeFine();
         }
 
+        /// <summary>
+        /// Sends the e-mail at once through the configured SMTP server (the controller's test of its SMTP settings); a
+        /// failure throws.
+        /// </summary>
+        internal static void SendEmail(StiEmail email)
+        {
+            StiEmailAgent.SendEmail(email, null, null);
+        }
+
         internal static StiTaskResult SendSystemEmail(string to, string subject, string body, byte[] attachment, string attachmentName)
         {
             return SendSystemEmail(new[] { to }, subject, body, attachment, attachmentName);

@@ -19,5 +19,17 @@ namespace Stimulsoft.Server
         {
             return PriviVel.SelectQuery(this).OrderByDesc(orderBy ?? StiNameH.Created).Limit(index, count).FetchAll<StiException>();
         }
+
+        /// <summary>
+        /// A page of the rows created after the time (all rows when it is null), newest first.
+        /// </summary>
+        public System.Collections.Generic.List<StiException> FetchAll(int? index, int? count, System.DateTime? createdAfter)
+        {
+            var query = PriviVel.SelectQuery(this);
+            if (createdAfter != null)
+                query = query.Where(StiNameH.Created, Op.Greater, createdAfter.Value);
+
+            return query.OrderByDesc(StiNameH.Created).Limit(index, count).FetchAll<StiException>();
+        }
     }
 }

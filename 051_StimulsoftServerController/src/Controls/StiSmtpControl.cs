@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Stimulsoft.Server.Controller.Helpers;
 using Stimulsoft.Server.Objects;
 
 namespace Stimulsoft.Server.Controller.Controls

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using Stimulsoft.Report.Wpf.Images;
 
 namespace Stimulsoft.Report.Wpf.ControlsV2
 {
@@ -22,7 +23,22 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// (the default), on its left, or below it (Bottom). The offsets move the message.
         /// </summary>
         public static void ShowError(FrameworkElement control, FrameworkElement secondControl, string text,
+            StiErrorAlignment alignment, bool showMarker)
+        {
+            ShowError(control, secondControl, text, alignment, showMarker, 0, 0);
+        }
+
+        public static void ShowError(FrameworkElement control, FrameworkElement secondControl, string text,
             StiErrorAlignment alignment, bool showMarker, double horizontalOffset, double verticalOffset)
+        {
+            ShowError(control, secondControl, text, alignment, showMarker, horizontalOffset, verticalOffset, MessageControlType.Error);
+        }
+
+        /// <summary>
+        /// As above; an Information message shows the information icon in place of the error icon.
+        /// </summary>
+        public static void ShowError(FrameworkElement control, FrameworkElement secondControl, string text,
+            StiErrorAlignment alignment, bool showMarker, double horizontalOffset, double verticalOffset, MessageControlType messageType)
         {
             var target = PresentationSource.FromVisual(control) != null ? control : secondControl;
             if (target == null || PresentationSource.FromVisual(target) == null) return;
@@ -37,12 +53,20 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 StaysOpen = false,
                 Child = new ErrorMessageControl { Text = text }
             };
+            if (messageType == MessageControlType.Information)
+                ((ErrorMessageControl)popup.Child).Icon = StiReportWpfImages.ErrorMessageControl.Information().ToReportWpfBitmapImage();
 
             switch (alignment)
             {
                 case StiErrorAlignment.Left:
                     popup.Placement = PlacementMode.Left;
                     popup.HorizontalOffset = 13 + horizontalOffset;
+                    popup.VerticalOffset = verticalOffset;
+                    break;
+
+                case StiErrorAlignment.TopLeft:
+                    popup.Placement = PlacementMode.Top;
+                    popup.HorizontalOffset = horizontalOffset;
                     popup.VerticalOffset = verticalOffset;
                     break;
 

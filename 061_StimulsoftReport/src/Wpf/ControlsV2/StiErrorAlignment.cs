@@ -18,6 +18,11 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// <summary>
         /// Message with error will be aligned to bottom.
         /// </summary>
-        Bottom
+        Bottom,
+
+        /// <summary>
+        /// Message will be placed above the control, from its left edge.
+        /// </summary>
+        TopLeft
     }
 }

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Stimulsoft.Report.Gauge;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Painters;
 using System.ComponentModel;

@@ -181,7 +181,7 @@ namespace Stimulsoft.Report.WpfDesign
             #region Scales
             // Scales are shown in the order of Gauge.Scales. The move buttons reorder that list,
             // so the tree always mirrors the model order.
-            foreach (Components.Gauge.Primitives.StiScaleBase scale in Gauge.Scales)
+            foreach (StiScaleBase scale in Gauge.Scales)
             {
                 StiTreeViewItem scaleNode;
                 // Any scale that is not a StiLinearScale is built as a radial scale. A new scale

@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.WpfDesign.Toolbars
                 // The Popular entry is not a real category. Its maps get their own buttons,
                 // separate from the shared per-ID buttons.
                 StiMapCategory category = info.Category.GetValueOrDefault();
-                if (category == StiMapCategory.Popular)
+                if (category == StiMapCategory.PopularMaps)
                 {
                     popularMaps = info.Infos;
                     continue;
@@ -255,7 +255,7 @@ namespace Stimulsoft.Report.WpfDesign.Toolbars
             var categories = Enum.GetValues(typeof(StiMapCategory));
             foreach (StiMapCategory category in categories)
             {
-                if (category != StiMapCategory.Popular)
+                if (category != StiMapCategory.PopularMaps)
                 {
                     // Custom is listed only if at least one custom button exists.
                     if (category != StiMapCategory.Custom || this.customMapsButtons.Count != 0)

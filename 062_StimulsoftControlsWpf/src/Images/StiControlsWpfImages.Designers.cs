@@ -146,11 +146,29 @@ namespace Stimulsoft.Controls.Wpf.Images
         public static partial class Meters
         {
             public static StiScaleImage GetByName(string name, StiImageSize size = StiImageSize.Default) => GetImage("Meters." + name, 16, size);
+
+            /// <summary>
+            /// The meter's icon and its white variant (for a selected item).
+            /// </summary>
+            public static void GetByName(Stimulsoft.Controls.Wpf.Designer.StiMeterItemImage? image, out StiScaleImage icon, out StiScaleImage iconWhite)
+            {
+                icon = GetImage("Meters." + image, 16, StiImageSize.Default);
+                iconWhite = GetImage("Meters." + image + "White", 16, StiImageSize.Default);
+            }
         }
 
         public static partial class MetersCharts
         {
             public static StiScaleImage GetByEnum(StiImageSize size = StiImageSize.Default) => GetImage("MetersCharts.GetByEnum", 16, size);
+
+            /// <summary>
+            /// The chart meter's icon and its white variant (for a selected item).
+            /// </summary>
+            public static void GetByEnum(Stimulsoft.Controls.Wpf.Designer.StiMeterItemImage? image, out StiScaleImage icon, out StiScaleImage iconWhite)
+            {
+                icon = GetImage("MetersCharts." + image, 16, StiImageSize.Default);
+                iconWhite = GetImage("MetersCharts." + image + "White", 16, StiImageSize.Default);
+            }
         }
 
         public static partial class Ribbon

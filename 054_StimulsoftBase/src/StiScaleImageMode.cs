@@ -31,5 +31,11 @@ public enum StiScaleImageMode
     Auto,
 
     // Scaled by the screen's horizontal DPI (the accounts' NuGet window logo).
-    UsingDpiX
+    UsingDpiX,
+
+    // The V3 designer's pictures: scaled to the box (its menu's info page), stretched without keeping the ratio (the
+    // simple image editor's buttons), shown with the theme's brightness (the group condition window's pages).
+    Scale,
+    IgnoreRatio,
+    Brightness
 }

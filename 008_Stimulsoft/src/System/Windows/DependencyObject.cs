@@ -1,5 +1,3 @@
-using Stimulsoft.System.ComponentModel;
-using Stimulsoft.System.Collections;
 using Stimulsoft.System.Windows.Media;
 using Stimulsoft.System.Windows;
 using Stimulsoft.System.Windows.Threading;

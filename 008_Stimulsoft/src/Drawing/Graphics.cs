@@ -1,0 +1,6 @@
+namespace Stimulsoft.Drawing
+{
+    public class Graphics
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Stimulsoft.System.Windows.Forms
+{
+    public class Control
+    {
+    }
+}

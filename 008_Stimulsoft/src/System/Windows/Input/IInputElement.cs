@@ -1,0 +1,6 @@
+namespace Stimulsoft.System.Windows.Input
+{
+    public interface IInputElement
+    {
+    }
+}

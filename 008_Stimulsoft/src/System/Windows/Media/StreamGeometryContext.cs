@@ -1,0 +1,6 @@
+namespace Stimulsoft.System.Windows.Media
+{
+    public abstract class StreamGeometryContext
+    {
+    }
+}

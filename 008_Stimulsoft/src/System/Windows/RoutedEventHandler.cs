@@ -1,0 +1,4 @@
+namespace Stimulsoft.System.Windows
+{
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Stimulsoft.System.Windows
+{
+    public delegate void SizeChangedEventHandler(object sender, SizeChangedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace Stimulsoft.System.Windows
+{
+    public enum Visibility
+    {
+        Visible,
+        Hidden,
+        Collapsed
+    }
+}

@@ -8,6 +8,21 @@ namespace Stimulsoft.Report.Dialogs
     /// </summary>
     public class StiArrayList : ArrayList
     {
+        public void AddCore(object value)
+        {
+            base.Add(value);
+        }
+
+        public void AddRangeCore(ICollection values)
+        {
+            base.AddRange(values);
+        }
+
+        public void ClearCore()
+        {
+            base.Clear();
+        }
+
         public StiArrayList()
         {
         }

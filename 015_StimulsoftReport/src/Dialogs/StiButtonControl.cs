@@ -59,6 +59,14 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         public System.Drawing.Image Image { get; set; }
 
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Default { get; set; } = false;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Cancel { get; set; } = false;
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiButtonControl");
         #endregion
 

@@ -59,6 +59,13 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue("")]
         public string TextBinding { get; set; } = string.Empty;
+        public event EventHandler CheckedChanged;
+
+        public void InvokeCheckedChanged(EventArgs e)
+        {
+            CheckedChanged?.Invoke(this, e);
+        }
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiCheckBoxControl");
         #endregion
 

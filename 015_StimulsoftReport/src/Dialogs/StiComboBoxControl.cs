@@ -41,7 +41,7 @@ namespace Stimulsoft.Report.Dialogs
         /// Gets or sets the items of the combo box.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
-        public string[] Items { get; set; } = new string[0];
+        public StiArrayList Items { get; set; } = new StiArrayList();
 
         /// <summary>
         /// Gets or sets the data column whose values are the items.
@@ -49,6 +49,38 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue("")]
         public string ItemsBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Sorted { get; set; } = false;
+
+        [Browsable(false)]
+        public int SelectedIndex { get; set; }
+
+        [Browsable(false)]
+        public object SelectedItem { get; set; }
+
+        [Browsable(false)]
+        public object SelectedValue { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string SelectedItemBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string SelectedValueBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(System.Windows.Forms.ComboBoxStyle.DropDown)]
+        public System.Windows.Forms.ComboBoxStyle DropDownStyle { get; set; } = System.Windows.Forms.ComboBoxStyle.DropDown;
+
+        public event EventHandler SelectedIndexChanged;
+
+        public void InvokeSelectedIndexChanged(EventArgs e)
+        {
+            SelectedIndexChanged?.Invoke(this, e);
+        }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiComboBoxControl");
         #endregion

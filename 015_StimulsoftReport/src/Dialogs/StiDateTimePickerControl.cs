@@ -52,6 +52,33 @@ namespace Stimulsoft.Report.Dialogs
         }
         private System.Windows.Forms.DateTimePickerFormat formatField = System.Windows.Forms.DateTimePickerFormat.Long;
 
+        [StiSerializable]
+        [DefaultValue(typeof(DateTime), "1/1/1753")]
+        public DateTime MinDate { get; set; } = System.Windows.Forms.DateTimePicker.MinimumDateTime;
+
+        [StiSerializable]
+        [DefaultValue(typeof(DateTime), "12/31/9998")]
+        public DateTime MaxDate { get; set; } = System.Windows.Forms.DateTimePicker.MaximumDateTime;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string MinDateBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string MaxDateBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Today { get; set; } = false;
+
+        public event EventHandler ValueChanged;
+
+        public void InvokeValueChanged(EventArgs e)
+        {
+            ValueChanged?.Invoke(this, e);
+        }
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiDateTimePickerControl");
         #endregion
 

@@ -262,7 +262,7 @@ namespace Stimulsoft.Report.Dialogs
 
                 case StiComboBoxControl comboBox:
                     var combo = new ComboBox();
-                    var items = comboBox.ItemsBinding.Length > 0 ? GetBindingValues(comboBox.ItemsBinding) : comboBox.Items;
+                    var items = comboBox.ItemsBinding.Length > 0 ? GetBindingValues(comboBox.ItemsBinding) : comboBox.Items.ToArray();
                     combo.Items.AddRange(items.Select(i => (object)Convert.ToString(i)).ToArray());
                     combo.Text = comboBox.TextBinding.Length > 0 ? Convert.ToString(GetBindingValue(comboBox.TextBinding)) : comboBox.Text;
                     return combo;

@@ -49,6 +49,26 @@ namespace Stimulsoft.Report.Dialogs
         [Browsable(false)]
         public DialogResult DialogResult { get; set; } = DialogResult.None;
 
+        [StiSerializable]
+        [DefaultValue(FormWindowState.Normal)]
+        public FormWindowState WindowState { get; set; } = FormWindowState.Normal;
+
+        [StiSerializable]
+        [DefaultValue(FormStartPosition.CenterScreen)]
+        public FormStartPosition StartPosition { get; set; } = FormStartPosition.CenterScreen;
+
+        [Browsable(false)]
+        public Point Location => new Point((int)Left, (int)Top);
+
+        [Browsable(false)]
+        public Size Size => new Size((int)Width, (int)Height);
+
+        /// <summary>
+        /// Gets or sets the window that the WPF dialogs provider shows for the form.
+        /// </summary>
+        [Browsable(false)]
+        public object ControlWpf { get; set; }
+
         public override string LocalizedName => StiLocalization.Get("Components", "StiForm");
         #endregion
 
@@ -111,6 +131,11 @@ namespace Stimulsoft.Report.Dialogs
         public event EventHandler ClosedForm;
 
         /// <summary>
+        /// Occurs when the window of the form is about to close; the handler may cancel it.
+        /// </summary>
+        public event CancelEventHandler ClosingForm;
+
+        /// <summary>
         /// Occurs when the report asks the window of the form to close.
         /// </summary>
         public event EventHandler FormClose;
@@ -123,6 +148,11 @@ namespace Stimulsoft.Report.Dialogs
         public void InvokeLoadForm(EventArgs e)
         {
             LoadForm?.Invoke(this, e);
+        }
+
+        public void InvokeClosingForm(CancelEventArgs e)
+        {
+            ClosingForm?.Invoke(this, e);
         }
 
         public void InvokeClosedForm(EventArgs e)
@@ -152,6 +182,8 @@ namespace Stimulsoft.Report.Dialogs
             jObject.AddPropertyStringNullOrEmpty(nameof(Text), Text);
             jObject.AddPropertyEnum(nameof(StartMode), StartMode, StiFormStartMode.OnStart);
             jObject.AddPropertyBool(nameof(Visible), Visible, true);
+            jObject.AddPropertyEnum(nameof(WindowState), WindowState, FormWindowState.Normal);
+            jObject.AddPropertyEnum(nameof(StartPosition), StartPosition, FormStartPosition.CenterScreen);
             jObject.AddPropertyColor(nameof(BackColor), BackColor, SystemColors.Control);
             jObject.AddPropertyFont(nameof(Font), Font);
             if (!string.IsNullOrEmpty(loadFormEvent?.Script))
@@ -169,6 +201,8 @@ namespace Stimulsoft.Report.Dialogs
                     case nameof(Text): Text = property.DeserializeString(); break;
                     case nameof(StartMode): StartMode = property.DeserializeEnum<StiFormStartMode>(); break;
                     case nameof(Visible): Visible = property.DeserializeBool(); break;
+                    case nameof(WindowState): WindowState = property.DeserializeEnum<FormWindowState>(); break;
+                    case nameof(StartPosition): StartPosition = property.DeserializeEnum<FormStartPosition>(); break;
                     case nameof(BackColor): BackColor = property.DeserializeColor(); break;
                     case nameof(Font): Font = property.DeserializeFont(Font); break;
                     case nameof(LoadFormEvent): LoadFormEvent.LoadFromJsonObject((JObject)property.Value); break;

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Stimulsoft.Base.Drawing;
@@ -35,6 +36,13 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable(StiSerializationVisibility.List)]
         [Editor("Stimulsoft.Report.Dialogs.Design.StiGridColumnsEditor, Stimulsoft.Report.Design", typeof(UITypeEditor))]
         public StiGridColumnsCollection Columns { get; }
+
+        public event EventHandler PositionChanged;
+
+        public void InvokePositionChanged(EventArgs e)
+        {
+            PositionChanged?.Invoke(this, e);
+        }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiGridControl");
         #endregion

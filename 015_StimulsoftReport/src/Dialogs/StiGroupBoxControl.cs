@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
@@ -19,6 +20,10 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue("")]
         public string Text { get; set; } = "";
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TextBinding { get; set; } = string.Empty;
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiGroupBoxControl");
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
@@ -18,6 +19,42 @@ namespace Stimulsoft.Report.Dialogs
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         public StiArrayList Items { get; set; } = new StiArrayList();
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string ItemsBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool Sorted { get; set; } = false;
+
+        [Browsable(false)]
+        public int SelectedIndex { get; set; }
+
+        [Browsable(false)]
+        public object SelectedItem { get; set; }
+
+        [Browsable(false)]
+        public object SelectedValue { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string SelectedItemBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string SelectedValueBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue(System.Windows.Forms.SelectionMode.One)]
+        public System.Windows.Forms.SelectionMode SelectionMode { get; set; } = System.Windows.Forms.SelectionMode.One;
+
+        public event EventHandler SelectedIndexChanged;
+
+        public void InvokeSelectedIndexChanged(EventArgs e)
+        {
+            SelectedIndexChanged?.Invoke(this, e);
+        }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiListBoxControl");
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
@@ -11,6 +12,13 @@ namespace Stimulsoft.Report.Dialogs
     public class StiListViewControl : StiReportControl
     {
         #region Properties
+        public event EventHandler SelectedIndexChanged;
+
+        public void InvokeSelectedIndexChanged(EventArgs e)
+        {
+            SelectedIndexChanged?.Invoke(this, e);
+        }
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiListViewControl");
         #endregion
 

@@ -84,6 +84,21 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue("")]
         public string ValueBinding { get; set; } = string.Empty;
+        [StiSerializable]
+        [DefaultValue("")]
+        public string MinimumBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string MaximumBinding { get; set; } = string.Empty;
+
+        public event EventHandler ValueChanged;
+
+        public void InvokeValueChanged(EventArgs e)
+        {
+            ValueChanged?.Invoke(this, e);
+        }
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiNumericUpDownControl");
         #endregion
 

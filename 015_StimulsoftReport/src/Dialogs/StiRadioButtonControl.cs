@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
@@ -26,6 +27,21 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue(false)]
         public bool Checked { get; set; }
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string CheckedBinding { get; set; } = string.Empty;
+
+        [StiSerializable]
+        [DefaultValue("")]
+        public string TextBinding { get; set; } = string.Empty;
+
+        public event EventHandler CheckedChanged;
+
+        public void InvokeCheckedChanged(EventArgs e)
+        {
+            CheckedChanged?.Invoke(this, e);
+        }
 
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiRadioButtonControl");
         #endregion

@@ -38,6 +38,60 @@ namespace Stimulsoft.Report.Dialogs
 
         [Browsable(false)]
         public StiForm Form => Page as StiForm;
+
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool Visible { get; set; } = true;
+
+        [Browsable(false)]
+        public Point Location => new Point((int)Left, (int)Top);
+
+        [Browsable(false)]
+        public Size Size => new Size((int)Width, (int)Height);
+
+        /// <summary>
+        /// Gets whether the control holds other controls (its Components); the engine's controls hold none.
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool IsReportContainer => false;
+
+        [Browsable(false)]
+        public virtual StiComponentsCollection Components => components ?? (components = new StiComponentsCollection());
+        private StiComponentsCollection components;
+
+        /// <summary>
+        /// Gets or sets the WPF element that the WPF dialogs provider shows for the control.
+        /// </summary>
+        [Browsable(false)]
+        public object ControlWpf { get; set; }
+        #endregion
+
+        #region Events
+        public event EventHandler Enter;
+        public event EventHandler Leave;
+        public event System.Windows.Forms.MouseEventHandler MouseDown;
+        public event System.Windows.Forms.MouseEventHandler MouseUp;
+        public event System.Windows.Forms.MouseEventHandler MouseMove;
+
+        public void InvokeEnter(EventArgs e) => Enter?.Invoke(this, e);
+
+        public void InvokeLeave(EventArgs e) => Leave?.Invoke(this, e);
+
+        public void InvokeMouseDown(System.Windows.Forms.MouseEventArgs e) => MouseDown?.Invoke(this, e);
+
+        public void InvokeMouseUp(System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
+
+        public void InvokeMouseMove(System.Windows.Forms.MouseEventArgs e) => MouseMove?.Invoke(this, e);
+
+        /// <summary>
+        /// Gives the control the values of its Tag and ToolTip expressions where no binding or event gave one (no script
+        /// runs here).
+        /// </summary>
+        public void InvokeEvents()
+        {
+            if (TagValue == null && !string.IsNullOrEmpty(Tag?.Value)) TagValue = Tag.Value;
+            if (ToolTipValue == null && !string.IsNullOrEmpty(ToolTip?.Value)) ToolTipValue = ToolTip.Value;
+        }
         #endregion
 
         #region Methods

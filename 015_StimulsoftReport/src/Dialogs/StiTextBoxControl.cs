@@ -85,6 +85,14 @@ namespace Stimulsoft.Report.Dialogs
         }
         private char passwordCharField = '\0';
 
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool AcceptsReturn { get; set; } = false;
+
+        [StiSerializable]
+        [DefaultValue(false)]
+        public bool AcceptsTab { get; set; } = false;
+
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiTextBoxControl");
         #endregion
 

@@ -268,6 +268,25 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the values of a column given by its path in all rows of its data source; the dialogs providers fill
+        /// their lists with it.
+        /// </summary>
+        public static object[] GetDatasFromDataColumn(StiDictionary dictionary, string column)
+        {
+            var dataSource = GetDataSourceFromDataColumn(dictionary, column);
+            if (dataSource == null) return new object[0];
+
+            var values = new object[dataSource.Count];
+            for (var index = 0; index < values.Length; index++)
+            {
+                dataSource.Position = index;
+                values[index] = GetDataFromDataColumn(dictionary, column);
+            }
+            dataSource.Position = 0;
+            return values;
+        }
+
+        /// <summary>
         /// Returns the data source of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"): the data source which the last part of the path belongs to.
         /// </summary>

@@ -775,9 +775,9 @@ namespace Stimulsoft.Report.Dialogs
 
 			// Minimum and Maximum are set before Value so the value is checked against the final
 			// range and not against the defaults.
-			numericUpDown.Minimum = numericUpDownControl.Minimum;
-			numericUpDown.Maximum = numericUpDownControl.Maximum;
-			numericUpDown.Value = numericUpDownControl.Value;
+			numericUpDown.Minimum = (int)numericUpDownControl.Minimum;
+			numericUpDown.Maximum = (int)numericUpDownControl.Maximum;
+			numericUpDown.Value = (int)numericUpDownControl.Value;
 			numericUpDown.ValueChanged += new System.Windows.RoutedEventHandler(OnValueChanged); 
 		    return numericUpDown;
 		}
@@ -1447,7 +1447,8 @@ namespace Stimulsoft.Report.Dialogs
 				if (formControl.Visible)
 				{
 					// The progress window is hidden so it does not cover the modal dialog.
-					if (report.Progress != null && report.Progress.IsVisible) report.Progress.Hide();
+					var progress = report.Progress as Stimulsoft.Report.Wpf.StiProgressInformation;
+					if (progress != null && progress.IsVisible) progress.Hide();
 
 					try
 					{

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// signer's text, a drawn signature or an image), which texts (Options), their direction and wrapping.
     /// </summary>
     [StiGdiPainter(typeof(StiPdfDigitalSignatureElementGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiPdfDigitalSignatureElementWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPdfDigitalSignatureElement : StiSignature
     {
         #region ICloneable override
@@ -65,6 +66,34 @@ namespace Stimulsoft.Report.Components
         public override StiComponent CreateNew()
         {
             return new StiPdfDigitalSignatureElement();
+        }
+
+        /// <summary>
+        /// Returns the components that show the field, placed relative to it: the drawn signature or the image of its
+        /// appearance filling the field, and a text with the signer's name, the reason and the location that are given
+        /// and that the options ask for (they come from the certificate when the PDF is signed).
+        /// </summary>
+        public StiComponentsCollection RenderContent(string name, string reason, string location)
+        {
+            var components = new StiComponentsCollection();
+            var rect = new RectangleD(0, 0, Width, Height);
+
+            var bytes = Appearance == StiPdfDigitalSignatureAppearanceType.Draw ? SignatureDrawBytes :
+                Appearance == StiPdfDigitalSignatureAppearanceType.Image ? SignatureImageBytes : null;
+            if (bytes != null)
+                components.Add(new StiImage(rect) { ImageBytes = bytes, Stretch = true, AspectRatio = true, Page = Page });
+
+            var lines = new System.Collections.Generic.List<string>();
+            if ((Options & StiPdfDigitalSignatureAppearanceOptions.Name) != 0 && !string.IsNullOrEmpty(name)) lines.Add(name);
+            if ((Options & StiPdfDigitalSignatureAppearanceOptions.Reason) != 0 && !string.IsNullOrEmpty(reason)) lines.Add(reason);
+            if ((Options & StiPdfDigitalSignatureAppearanceOptions.Location) != 0 && !string.IsNullOrEmpty(location)) lines.Add(location);
+            if (lines.Count > 0)
+            {
+                var text = new StiText(rect) { Text = string.Join("\n", lines), Page = Page };
+                text.TextOptions = new StiTextOptions { WordWrap = BreakWord, RightToLeft = RightToLeft };
+                components.Add(text);
+            }
+            return components;
         }
         #endregion
 

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiRichTextDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiRichTextGdiPainter))]
+    [StiWpfPainter("Stimulsoft.Report.Painters.StiRichTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRichText :
         StiSimpleText,
         IStiBorder,

@@ -90,7 +90,7 @@ namespace Stimulsoft.Report.Painters
                     if (richText.BackColor == System.Drawing.Color.Transparent && richText.IsDesigning)
                         backColor = System.Windows.Media.Color.FromArgb(150, 255, 255, 255);
 
-                    Report.Wpf.StiWpfDrawing.DrawRectangle(g, new System.Windows.Media.SolidColorBrush(backColor), null, rect2);
+                    Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(g, new System.Windows.Media.SolidColorBrush(backColor), null, rect2);
 
 
                     // While designing, a bound data column shows a placeholder caption instead of
@@ -150,7 +150,7 @@ namespace Stimulsoft.Report.Painters
                             // scaled to fill the rectangle.
                             vb.Stretch = Stretch.None;
 
-                            Report.Wpf.StiWpfDrawing.DrawRectangle(g, vb, null, rect2);
+                            Stimulsoft.Controls.Wpf.Helpers.StiWpfDrawing.DrawRectangle(g, vb, null, rect2);
 
                             g.Pop();
                         }

@@ -54,11 +54,11 @@ namespace Stimulsoft.Report.Dialogs
 
         [StiSerializable]
         [DefaultValue(typeof(DateTime), "1/1/1753")]
-        public DateTime MinDate { get; set; } = System.Windows.Forms.DateTimePicker.MinimumDateTime;
+        public DateTime MinDate { get; set; } = new DateTime(1753, 1, 1);
 
         [StiSerializable]
         [DefaultValue(typeof(DateTime), "12/31/9998")]
-        public DateTime MaxDate { get; set; } = System.Windows.Forms.DateTimePicker.MaximumDateTime;
+        public DateTime MaxDate { get; set; } = new DateTime(9998, 12, 31);
 
         [StiSerializable]
         [DefaultValue("")]

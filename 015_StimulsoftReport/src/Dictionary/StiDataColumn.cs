@@ -287,6 +287,15 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Returns the values of a column given by its path in all rows of its data source; the dialogs providers fill
+        /// their lists with it.
+        /// </summary>
+        public static object[] GetDatasFromDataColumn(StiDictionary dictionary, string column)
+        {
+            return GetDataListFromDataColumn(dictionary, column).ToArray();
+        }
+
+        /// <summary>
         /// Returns the data source of a column given by its path ("DataSource.Column" or
         /// "DataSource.ParentRelation.Column"): the data source which the last part of the path belongs to.
         /// </summary>

@@ -183,23 +183,23 @@ namespace ObtaFen
 							{
 								// Rows in the 32x32 icon, each 6 pixels high: header at 1, odd
 								// rows at 7 and 19, even row at 13, footer at 25.
-								if ((condition.Placement & Stimulsoft.Report.StiPlacement.Header) > 0)
+								if ((condition.Placement & StiStyleComponentPlacement.Header) > 0)
 								{
 									DrawElementIcon(dc, style, 1);
 									break;
 								}
-								else if ((condition.Placement & Stimulsoft.Report.StiPlacement.Footer) > 0)
+								else if ((condition.Placement & StiStyleComponentPlacement.Footer) > 0)
 								{
 									DrawElementIcon(dc, style, 25);
 									break;
 								}
-								else if ((condition.Placement & Stimulsoft.Report.StiPlacement.OddRow) > 0)
+								else if ((condition.Placement & StiStyleComponentPlacement.OddStyle) > 0)
 								{
 									DrawElementIcon(dc, style, 7);
 									DrawElementIcon(dc, style, 19);
 									break;
 								}
-								else if ((condition.Placement & Stimulsoft.Report.StiPlacement.EvenRow) > 0)
+								else if ((condition.Placement & StiStyleComponentPlacement.EvenStyle) > 0)
 								{
 									DrawElementIcon(dc, style, 13);
 									break;

@@ -31,5 +31,8 @@ public enum StiScaleImageMode
     Auto,
 
     // Scaled by the screen's horizontal DPI (the accounts' NuGet window logo).
-    UsingDpiX
+    UsingDpiX,
+
+    // The picture of the size that the screen's DPI scale takes (the V2 wizard's empty filter page).
+    GetImageIndexFromDpiScale
 }

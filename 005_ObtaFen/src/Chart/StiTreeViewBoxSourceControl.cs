@@ -20,7 +20,7 @@ namespace ObtaFen.Chart
         #region Fields
 
         private StiTreeView treeView;
-        private Dictionary.StiCloudDataBuilderEx dataBuilder;
+        private Dictionary.StiWpfDataBuilderEx dataBuilder;
 
         #endregion
 
@@ -96,7 +96,7 @@ namespace ObtaFen.Chart
             // shows NoColumn in the text box.
             if (treeViewItem.Tag is StiDataColumn)
             {
-                columnPath = Dictionary.StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
+                columnPath = Dictionary.StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
             }
 
             this.textBoxDictionary.Text = columnPath == null ? Dictionary.StiCloudDataBuilderEx.NoColumn : columnPath;
@@ -129,7 +129,7 @@ namespace ObtaFen.Chart
             // must not run there.
             if (DesignerProperties.GetIsInDesignMode(this)) return;
 
-            this.dataBuilder = new Dictionary.StiCloudDataBuilderEx();
+            this.dataBuilder = new Dictionary.StiWpfDataBuilderEx();
 
             this.treeView = new StiTreeView { Margin = new Thickness(2), BorderThickness = new Thickness(0), Width = 250, Height = 300 };
             StiTreeViewHelper.InitSelectionElementsOnRightButton(this.treeView);

@@ -18,7 +18,7 @@ namespace ObtaFen.Dictionary
     public partial class StiGroupZoneControl : UserControl
     {
         #region Fields
-        private readonly StiCloudDataBuilderEx dataBuilder = new StiCloudDataBuilderEx();
+        private readonly StiWpfDataBuilderEx dataBuilder = new StiWpfDataBuilderEx();
         private StiColumnsGroup owner = null;
         #endregion
 

@@ -21,7 +21,7 @@ namespace ObtaFen.Dictionary
 
         private string prevValue;
 
-        private readonly StiCloudDataBuilderEx dataBuilder;
+        private readonly StiWpfDataBuilderEx dataBuilder;
 
         public StiResultsZoneControl(StiColumnsResults owner)
         {
@@ -41,7 +41,7 @@ namespace ObtaFen.Dictionary
             // ListBoxItem_DeleteClick passes listBoxItem to the owner, so the owner removes the
             // item rather than this control.
             this.listBoxItem.Tag = this;
-            this.dataBuilder = new StiCloudDataBuilderEx();
+            this.dataBuilder = new StiWpfDataBuilderEx();
 
             Stimulsoft.Report.Wpf.StiTreeViewHelper.InitSelectionElementsOnRightButton(this.dropDownTreeView);
 

@@ -17,6 +17,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using ImageSize = Stimulsoft.Base.StiImageSize;
 using Application = System.Windows.Forms.Application;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace ObtaFen.Wizards
 {
@@ -26,7 +27,7 @@ namespace ObtaFen.Wizards
         #region Fields
         internal StiDesignerControl designerControl = null;
 
-        private StiCloudDataBuilderEx dataBuilder;
+        private StiWpfDataBuilderEx dataBuilder;
         private StiReport report;
         
         /// <summary>
@@ -159,7 +160,7 @@ namespace ObtaFen.Wizards
                 // and AddLevel turns an empty column back into the placeholder.
                 string column = zoneControl.comboBoxColumnRun.Header.ToString();
 
-                if (column == StiCloudDataBuilderEx.NoColumn)
+                if (column == StiWpfDataBuilderEx.NoColumn)
                     column = string.Empty;
 
                 var filter = new StiFilter(
@@ -305,7 +306,7 @@ namespace ObtaFen.Wizards
             this.designerControl = designerControl;
             OwnerWindow = ownerWindow;
 
-            dataBuilder = new StiCloudDataBuilderEx();
+            dataBuilder = new StiWpfDataBuilderEx();
 
             DoScaling();
             Localize();
@@ -361,7 +362,7 @@ namespace ObtaFen.Wizards
             zoneControl.comboBoxItem.SelectedItem = item;
 
             if (string.IsNullOrEmpty(column))
-                column = StiCloudDataBuilderEx.NoColumn;
+                column = StiWpfDataBuilderEx.NoColumn;
 
             zoneControl.comboBoxColumnRun.Header = column;
             zoneControl.textBoxExpression.Text = expression;
@@ -439,7 +440,7 @@ namespace ObtaFen.Wizards
             filterZoneControl.treeView.BeginInit();
 
             var noColumnItemNode = new StiTreeViewItem();
-            noColumnItemNode.Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
+            noColumnItemNode.Header = StiWpfDataBuilderEx.GetNodeContent(StiWpfDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close().ToImage());
             // The NoColumn node is always at index 0, so it is the fallback selection when the
             // current column cannot be found in the tree.
             filterZoneControl.treeView.Items.Add(noColumnItemNode);
@@ -451,7 +452,7 @@ namespace ObtaFen.Wizards
 
             bool isSelected = false;
             string currentName = filterZoneControl.comboBoxColumnRun.Header.ToString();
-            if (currentName != StiCloudDataBuilderEx.NoColumn)
+            if (currentName != StiWpfDataBuilderEx.NoColumn)
                 isSelected = StiTreeViewHelper.SelectNode(currentName, filterZoneControl.treeView.Items, report);
 
             if (!isSelected)
@@ -469,16 +470,16 @@ namespace ObtaFen.Wizards
             var treeView = sender as StiTreeView;
             var selectedItem = treeView.SelectedItem as StiTreeViewItem;
 
-            string path = StiCloudDataBuilderEx.NoColumn;
+            string path = StiWpfDataBuilderEx.NoColumn;
             if (selectedItem.Tag is StiDataColumn)
             {
-                string pathWithAlias = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
+                string pathWithAlias = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
                 // For data sources, the column path is taken after the first dot, which drops the
                 // source alias. For example, "Orders.Customer.Name" becomes "Customer.Name".
                 // Business objects use the path without the alias instead.
                 int pos = pathWithAlias.IndexOf(".", StringComparison.InvariantCulture);
                 if (BusinessObject != null)
-                    path = StiCloudDataBuilderEx.GetColumnPathFromNode(selectedItem, false);
+                    path = StiWpfDataBuilderEx.GetColumnPathFromNode(selectedItem, false);
                 else
                     path = pathWithAlias.Substring(pos + 1);
             }

@@ -344,7 +344,7 @@ namespace ObtaFen.Wizards
                         else
                             newNode.Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(node), StiControlsWpfImages.Dictionary.ColumnsOrder().ToImage());
 
-                        newNode.Tag = StiCloudDataBuilderEx.GetColumnPathFromNode(node);
+                        newNode.Tag = StiWpfDataBuilderEx.GetColumnPathFromNode(node);
                         // When the path helper returns a path ending in a dot, the tag falls back
                         // to the dotted path built during the walk.
                         if (((string)newNode.Tag).EndsWith(".", StringComparison.InvariantCulture))

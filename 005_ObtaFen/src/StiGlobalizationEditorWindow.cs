@@ -213,7 +213,7 @@ namespace ObtaFen
 			// it closes.
 			this.designerControl.Unlock(this.windowState);
 			
-			StiWpfDesignerDragDrop.DragDropComplete -= this.Window_DragDropComplete;
+			Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= this.Window_DragDropComplete;
 			this.expressionCodeEditor.PreviewDragOver -= new DragEventHandler(this.Editor_PreviewDragOver);
 			this.expressionCodeEditor.PreviewDragEnter -= new DragEventHandler(this.Editor_PreviewDragOver);
 			this.expressionCodeEditor.PreviewDrop -= new DragEventHandler(this.Editor_PreviewDrop);
@@ -614,11 +614,11 @@ namespace ObtaFen
 		{
 			// Drops only count while the designer's drag is active, so other drag sources are
 			// ignored.
-			if (!StiWpfDesignerDragDrop.ActivateDragDrop)
+			if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop)
 				return;
 
 			e.Handled = true;
-			this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+			this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
 
 			if (string.IsNullOrEmpty(this.textDrag))
 				return;

@@ -74,7 +74,7 @@ namespace ObtaFen
             this.windowState = designerControl.Lock(false, true, StiLockPanelsState.Dictionary,
 				StiLockSelectedPanel.Dictionary);
 
-			StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(this.Window_DragDropComplete);
+			Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(this.Window_DragDropComplete);
 
 			this.expressionCodeEditor.PreviewDragOver += new DragEventHandler(this.Editor_PreviewDragOver);
 			this.expressionCodeEditor.PreviewDragEnter += new DragEventHandler(this.Editor_PreviewDragOver);

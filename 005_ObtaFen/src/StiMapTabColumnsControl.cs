@@ -186,7 +186,7 @@ namespace ObtaFen
             // The dragged text arrives wrapped in braces, as OnControlDragEnter checks, so the
             // first and last characters are cut off. For example, "{Orders.Country}" becomes
             // "Orders.Country". This assumes the text is at least two characters long.
-            var text = StiWpfDesignerDragDrop.DragText.Substring(1, StiWpfDesignerDragDrop.DragText.Length - 2);
+            var text = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Substring(1, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Length - 2);
             // Only the first slot whose bounds hold the drop point takes the field. A drop between
             // slots matches none and returns false, so nothing is saved and the map does not
             // redraw.
@@ -277,15 +277,15 @@ namespace ObtaFen
 
         private void OnControlDragEnter(object sender, DragEventArgs e)
         {
-            if (StiWpfDesignerDragDrop.IsActive &&
-                StiWpfDesignerDragDrop.DragText != null &&
-                StiWpfDesignerDragDrop.DragText.StartsWith("{") &&
-                StiWpfDesignerDragDrop.DragText.EndsWith("}"))
+            if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.IsActive &&
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText != null &&
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.StartsWith("{") &&
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.EndsWith("}"))
             {
                 // A drag is accepted only if the braced text names a column in this report's
                 // dictionary. Any other text, such as a plain string or an unknown column, leaves
                 // isActiveDragDrop false, and DragOver then shows no drop effect.
-                var dataColumn = StiDataColumn.GetDataColumnFromColumnName(this.map.Report.Dictionary, StiWpfDesignerDragDrop.DragText.Substring(1, StiWpfDesignerDragDrop.DragText.Length - 2), false);
+                var dataColumn = StiDataColumn.GetDataColumnFromColumnName(this.map.Report.Dictionary, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Substring(1, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Length - 2), false);
                 if (dataColumn != null)
                 {
                     this.isActiveDragDrop = true;

@@ -162,7 +162,7 @@ namespace ObtaFen
             // DragText is accepted on enter only in the form "{column}", so dropping the first and
             // last characters leaves the column name; for example "{Orders.Lat}" gives
             // "Orders.Lat".
-            var text = StiWpfDesignerDragDrop.DragText.Substring(1, StiWpfDesignerDragDrop.DragText.Length - 2);
+            var text = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Substring(1, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Length - 2);
             
             // A drop outside both boxes returns false, so the designer view is not refreshed.
             if (Contains(e, this.listBoxLatitude))
@@ -219,10 +219,10 @@ namespace ObtaFen
             // Only braced text that resolves to a column of the report dictionary counts as a
             // valid drag; anything else leaves isActiveDragDrop false, and DragOver then shows no
             // drop effect.
-            if (StiWpfDesignerDragDrop.IsActive && StiWpfDesignerDragDrop.DragText != null &&
-                StiWpfDesignerDragDrop.DragText.StartsWith("{") && StiWpfDesignerDragDrop.DragText.EndsWith("}"))
+            if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.IsActive && Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText != null &&
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.StartsWith("{") && Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.EndsWith("}"))
             {
-                var dataColumn = StiDataColumn.GetDataColumnFromColumnName(this.map.Report.Dictionary, StiWpfDesignerDragDrop.DragText.Substring(1, StiWpfDesignerDragDrop.DragText.Length - 2), false);
+                var dataColumn = StiDataColumn.GetDataColumnFromColumnName(this.map.Report.Dictionary, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Substring(1, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragText.Length - 2), false);
                 if (dataColumn != null)
                 {
                     this.isActiveDragDrop = true;

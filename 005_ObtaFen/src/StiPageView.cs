@@ -33,8 +33,8 @@ namespace ObtaFen
         /// </summary>
         public void ResetDragging()
         {
-            StiWpfDesignerDragDrop.DraggingComponent = null;
-            StiWpfDesignerDragDrop.DraggingLabelComponent = null;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent = null;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingLabelComponent = null;
             Designer.GetCurrentPageViewPage().OffsetRectangle = RectangleD.Empty;
             Designer.SelectToolService.Action = StiAction.None;
             Designer.SelectToolService.IsDragDropComponent = false;

@@ -15,6 +15,7 @@ using Stimulsoft.Report.Wpf;
 using System;
 using System.IO;
 using System.Windows;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen
 {

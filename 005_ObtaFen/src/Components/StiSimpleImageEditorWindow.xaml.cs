@@ -19,6 +19,7 @@ using System.ComponentModel;
 using Stimulsoft.Report.Wpf.Helpers;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.Components
 {

@@ -14,6 +14,8 @@ using ObtaFen.Controls;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.Dictionary
 {

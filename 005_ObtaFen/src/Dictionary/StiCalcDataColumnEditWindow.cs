@@ -89,7 +89,7 @@ namespace ObtaFen.Dictionary
             this.Loaded -= new RoutedEventHandler(This_Loaded);
             // A static event, so it must be removed in This_Closed; otherwise the static event
             // keeps this window reachable after it closes.
-            StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(Window_DragDropComplete);
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(Window_DragDropComplete);
 
             this.textBoxValue.AllowDrop = true;
             this.textBoxValue.PreviewDragOver += this.Editor_PreviewDragOver;
@@ -102,7 +102,7 @@ namespace ObtaFen.Dictionary
 
         private void This_Closed(object sender, EventArgs e)
         {
-            StiWpfDesignerDragDrop.DragDropComplete -= new EventHandler(Window_DragDropComplete);
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= new EventHandler(Window_DragDropComplete);
 
             this.textBoxValue.PreviewDragOver -= this.Editor_PreviewDragOver;
             this.textBoxValue.PreviewDragEnter -= this.Editor_PreviewDragOver;
@@ -407,7 +407,7 @@ namespace ObtaFen.Dictionary
         {
             // Ignored unless a designer drag is active, so ordinary drops such as files keep the
             // default text box behaviour.
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop)
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop)
                 return;
 
             e.Handled = true;
@@ -416,7 +416,7 @@ namespace ObtaFen.Dictionary
             if (this.indexChar == -99)
                 return;
 
-            this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+            this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
             if (string.IsNullOrEmpty(this.textDrag))
                 return;
             

@@ -26,6 +26,7 @@ using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using Drawing = System.Drawing;
 using Image = System.Windows.Controls.Image;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

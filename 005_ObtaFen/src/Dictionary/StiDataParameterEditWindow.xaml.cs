@@ -106,7 +106,7 @@ namespace ObtaFen.Dictionary
 
             // Static event: it must be removed in This_Closed or the closed window stays
             // referenced and keeps receiving callbacks.
-            StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(Window_DragDropComplete);
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += new EventHandler(Window_DragDropComplete);
 
             this.textBoxValue.AllowDrop = true;
             this.textBoxValue.PreviewDragOver += new DragEventHandler(this.Editor_PreviewDragOver);
@@ -122,7 +122,7 @@ namespace ObtaFen.Dictionary
         /// </summary>
         private void This_Closed(object sender, EventArgs e)
         {
-            StiWpfDesignerDragDrop.DragDropComplete -= new EventHandler(Window_DragDropComplete);
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= new EventHandler(Window_DragDropComplete);
 
             this.textBoxValue.PreviewDragOver -= new DragEventHandler(this.Editor_PreviewDragOver);
             this.textBoxValue.PreviewDragEnter -= new DragEventHandler(this.Editor_PreviewDragOver);
@@ -376,11 +376,11 @@ namespace ObtaFen.Dictionary
 
         internal void Editor_PreviewDrop(object sender, DragEventArgs e)
         {
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
             e.Handled = true;
             // No drag-over position was recorded for this drag, so the drop is ignored.
             if (this.indexChar == -99) return;
-            this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+            this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
             if (string.IsNullOrEmpty(this.textDrag)) return;
 
             // A drop past the text or onto the last character appends, since Insert at that index

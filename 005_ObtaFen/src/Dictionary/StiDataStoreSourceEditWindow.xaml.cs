@@ -23,6 +23,7 @@ using System.Windows.Threading;
 using System.Data;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using TreeView = System.Windows.Controls.TreeView;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Dictionary
 {

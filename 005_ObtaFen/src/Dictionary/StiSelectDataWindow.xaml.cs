@@ -16,6 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace ObtaFen.Dictionary
 {

@@ -31,6 +31,7 @@ using ObtaFen.Animation;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace ObtaFen.Editors
 {
@@ -198,7 +199,7 @@ namespace ObtaFen.Editors
             this.expressionSummaryControl.OnOpened(StiCodeEditorMode.EditorExpression);
             // Static event; it is removed in This_Closed, otherwise the static list would keep
             // this window alive after closing.
-            StiWpfDesignerDragDrop.DragDropComplete += Window_DragDropComplete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += Window_DragDropComplete;
 
             // Data column tab opens when the condition matches a tree node or is empty. Anything
             // else is treated as a free expression and opens the expression tab. Both branches
@@ -246,7 +247,7 @@ namespace ObtaFen.Editors
         {
             StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(647, 400));
             this.expressionSummaryControl.OnClosed();
-            StiWpfDesignerDragDrop.DragDropComplete -= Window_DragDropComplete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= Window_DragDropComplete;
             this.Editor.PreviewDragOver -= Editor_PreviewDragOver;
             this.Editor.PreviewDragEnter -= Editor_PreviewDragOver;
             this.Editor.PreviewDrop -= Editor_PreviewDrop;
@@ -559,11 +560,11 @@ namespace ObtaFen.Editors
         {
             // Drops are taken only when a designer drag is active, so drops from other sources
             // fall through to the editor's default handling.
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
 
             e.Handled = true;
 
-            this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode as StiTreeViewItem);
+            this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode as StiTreeViewItem);
             // GetDragDropText never returns null, so an unknown node appends nothing rather than
             // stopping here.
             if (this.textDrag == null) return;
@@ -573,11 +574,11 @@ namespace ObtaFen.Editors
 
         internal void EditorExpressionSummary_PreviewDrop(object sender, DragEventArgs e)
         {
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
 
             e.Handled = true;
 
-            this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode as StiTreeViewItem);
+            this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode as StiTreeViewItem);
             if (this.textDrag == null) return;
 
             this.expressionSummaryControl.Editor.Text += this.textDrag;

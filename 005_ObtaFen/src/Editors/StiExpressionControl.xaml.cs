@@ -62,7 +62,7 @@ namespace ObtaFen.Editors
         public void OnOpened(StiCodeEditorMode editorMode)
         {
             this.editorMode = editorMode;
-            StiWpfDesignerDragDrop.DragDropComplete += Window_DragDropComplete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += Window_DragDropComplete;
 
             Editor.PreviewDragOver += Editor_PreviewDragOver;
             // DragEnter shares the DragOver handler so the Move effect is already set when the
@@ -73,7 +73,7 @@ namespace ObtaFen.Editors
 
         public void OnClosed()
         {
-            StiWpfDesignerDragDrop.DragDropComplete -= Window_DragDropComplete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= Window_DragDropComplete;
 
             Editor.PreviewDragOver -= Editor_PreviewDragOver;
             Editor.PreviewDragEnter -= Editor_PreviewDragOver;
@@ -169,10 +169,10 @@ namespace ObtaFen.Editors
         {
             // Drops that do not come from the designer's own drag-drop are left unhandled, so the
             // editor's default drop behavior still applies.
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
             e.Handled = true;
 
-            textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+            textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
             if (string.IsNullOrEmpty(textDrag)) return;
 
             // The dropped text is always appended at the end, not at the drop point. Selecting it

@@ -28,6 +28,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Help;
 using Stimulsoft.Report.Wpf;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace ObtaFen.Editors
 {

@@ -28,6 +28,8 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
 using ColumnDefinition = System.Windows.Controls.ColumnDefinition;
+using StiPanel = Stimulsoft.Controls.Wpf.ControlsV3.StiPanel;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace ObtaFen.Editors
 {
@@ -766,7 +768,7 @@ namespace ObtaFen.Editors
             this.treeViewSystemVariables.InitSelectionElementsOnRightButton();
             this.dropDownTreeView.InitSelectionElementsOnRightButton();
 
-            StiWpfDesignerDragDrop.DragDropComplete += this.WindowDragDrop_Complete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete += this.WindowDragDrop_Complete;
         }
 
         /// <summary>
@@ -779,7 +781,7 @@ namespace ObtaFen.Editors
 
             this.designerControl.DictionaryPanelService.DoubleClick -= this.DictionaryPanelService_DoubleClick;
 
-            StiWpfDesignerDragDrop.DragDropComplete -= this.WindowDragDrop_Complete;
+            Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropComplete -= this.WindowDragDrop_Complete;
 
             this.Editor.PreviewDragOver -= this.Editor_PreviewDragOver;
             this.Editor.PreviewDragEnter -= this.Editor_PreviewDragOver;
@@ -1312,7 +1314,7 @@ namespace ObtaFen.Editors
 
         internal void Editor_PreviewDrop(object sender, DragEventArgs e)
         {
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
             e.Handled = true;
 
             if (sender is TextBox textBox)
@@ -1324,7 +1326,7 @@ namespace ObtaFen.Editors
                     return;
                 }
 
-                this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+                this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
                 if (this.textDrag == null)
                 {
                     return;
@@ -1362,7 +1364,7 @@ namespace ObtaFen.Editors
 
             if (sender is Stimulsoft.Editor.Wpf.TextEditor viewEditor)
             {
-                this.textDrag = GetDragDropText(StiWpfDesignerDragDrop.DragDropNode);
+                this.textDrag = GetDragDropText(Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropNode);
                 if (this.textDrag == null)
                 {
                     return;

@@ -365,7 +365,7 @@ namespace ObtaFen.Editors
         {
             // Drops are ignored while the designer's own drag and drop is active, so a designer
             // drag is not inserted here as text.
-            if (StiWpfDesignerDragDrop.ActivateDragDrop) return;
+            if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop) return;
 
             if (!e.Data.GetDataPresent(DataFormats.Text))
                 return;

@@ -22,6 +22,7 @@ namespace ObtaFen.Panels {
     using Stimulsoft.Report.Wpf;
     using Stimulsoft.Report.Wpf.ControlsV2;
     using Stimulsoft.Report.Wpf.Designer;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
     public sealed partial class StiCloudDictionaryPanelService : StiCloudPanelService {
 

@@ -21,6 +21,8 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using ObtaFen.Dictionary;
 using ObtaFen.Designer;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 
 namespace ObtaFen.Panels
 {
@@ -332,7 +334,7 @@ namespace ObtaFen.Panels
                     {
                         // This flag is only true during this drag; it is reset right after
                         // StartDragDrop returns.
-                        StiWpfDesignerDragDrop.DragDropDataBand = true;
+                        Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropDataBand = true;
 
                         component = StiActivator.CreateObject(typeof(StiDataBand)) as StiDataBand;
 
@@ -369,8 +371,8 @@ namespace ObtaFen.Panels
                     name = null;
                 }
 
-                StiWpfDesignerDragDrop.StartDragDrop(this.Designer, component, this.rootControl.dictionaryControl, node, text, name, StiGuiMode.Wpf);
-                StiWpfDesignerDragDrop.DragDropDataBand = false;
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.StartDragDrop(this.Designer, component, this.rootControl.dictionaryControl, node, text, name, StiGuiMode.Wpf);
+                Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropDataBand = false;
             }
         }
 

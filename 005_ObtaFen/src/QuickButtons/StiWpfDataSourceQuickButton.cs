@@ -12,6 +12,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Loc = Stimulsoft.Base.Localization.StiLocalization;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.QuickButtons
 {

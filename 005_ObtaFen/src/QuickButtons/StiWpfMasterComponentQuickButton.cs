@@ -4,6 +4,7 @@ using ObtaFen.Visuals;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
+using StiPanel = Stimulsoft.Report.Components.StiPanel;
 
 namespace ObtaFen.QuickButtons
 {

@@ -16,6 +16,7 @@ using ObtaFen.Images;
 using ObtaFen.Dictionary;
 using ObtaFen.Visuals;
 using Stimulsoft.Report.Wpf;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.QuickButtons
 {    

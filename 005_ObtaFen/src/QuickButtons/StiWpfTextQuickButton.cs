@@ -10,6 +10,7 @@ using Stimulsoft.Report.Dictionary;
 using System;
 using System.Windows;
 using Stimulsoft.Report.Wpf;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.QuickButtons
 {

@@ -29,6 +29,8 @@ using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiChartStyle = Stimulsoft.Report.StiChartStyle;
+using StiTableStyle = Stimulsoft.Report.StiTableStyle;
 
 namespace ObtaFen.Styles
 {

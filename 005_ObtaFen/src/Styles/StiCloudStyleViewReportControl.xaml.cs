@@ -10,6 +10,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
+using StiColorHelper = Stimulsoft.Report.Wpf.StiColorHelper;
 
 namespace ObtaFen.Styles
 {

@@ -27,6 +27,8 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Gauge;
 using System.Linq;
+using StiChartStyle = Stimulsoft.Report.StiChartStyle;
+using StiTableStyle = Stimulsoft.Report.StiTableStyle;
 
 namespace ObtaFen.Styles
 {

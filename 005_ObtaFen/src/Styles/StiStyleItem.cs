@@ -25,6 +25,7 @@ using Stimulsoft.Report.Painters;
 using Image = System.Windows.Controls.Image;
 using ImageSource = System.Windows.Media.ImageSource;
 using Stretch = System.Windows.Media.Stretch;
+using StiTableStyle = Stimulsoft.Report.StiTableStyle;
 
 namespace ObtaFen.Styles
 {

@@ -30,6 +30,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Stimulsoft.Report.Toolbox;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
 namespace ObtaFen.Toolbars
 {

@@ -28,6 +28,7 @@ using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Chart;
 using ObtaFen.Images;
 using ObtaFen.Visuals;
+using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 
 namespace ObtaFen.Toolbars
 {

@@ -22,6 +22,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
+using StiPanel = Stimulsoft.Report.Components.StiPanel;
 
 namespace ObtaFen.Toolbars
 {

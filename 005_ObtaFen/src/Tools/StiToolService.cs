@@ -172,7 +172,7 @@ namespace ObtaFen.Tools
 
         public virtual void OnDragOver(object sender, DragEventArgs e)
         {
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop)
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop)
                 return;
 
             Point pos = e.GetPosition(this.Designer);
@@ -181,14 +181,14 @@ namespace ObtaFen.Tools
             if (this.Designer.DragDropAnimation == null)
             {
                 this.Designer.DragDropOldCurrentPosition = new Point(0, 0);
-                var components = new StiComponent[StiWpfDesignerDragDrop.DraggingLabelComponent == null ? 1 : 2];
+                var components = new StiComponent[Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingLabelComponent == null ? 1 : 2];
                 int count = 0;
-                if (StiWpfDesignerDragDrop.DraggingLabelComponent != null)
+                if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingLabelComponent != null)
                 {
-                    components[count] = StiWpfDesignerDragDrop.DraggingLabelComponent;
+                    components[count] = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingLabelComponent;
                     count++;
                 }
-                components[count] = StiWpfDesignerDragDrop.DraggingComponent;
+                components[count] = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent;
                 this.Designer.DragDropStartAnimation(components);
             }
             else
@@ -211,7 +211,7 @@ namespace ObtaFen.Tools
 
                     #region OnDragOverHighlight
                     // Only a dragged text component can highlight a text target to drop into.
-                    if (StiWpfDesignerDragDrop.DraggingComponent is StiText)
+                    if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent is StiText)
                     {
                         StiPage currentPage = this.Designer.Report.GetCurrentPage();
 
@@ -219,7 +219,7 @@ namespace ObtaFen.Tools
                         double cursPosX = currentPage.Unit.ConvertFromHInches(p.X) - currentPage.Margins.Left;
                         double cursPosY = currentPage.Unit.ConvertFromHInches(p.Y) - currentPage.Margins.Top;
 
-                        var rect = new RectangleD(cursPosX, cursPosY, StiWpfDesignerDragDrop.DraggingComponent.Width, StiWpfDesignerDragDrop.DraggingComponent.Height);
+                        var rect = new RectangleD(cursPosX, cursPosY, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent.Width, Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent.Height);
 
                         var comp = this.Designer.SelectToolService.GetTextInControl(currentPage, rect.X, rect.Y);
 
@@ -262,15 +262,15 @@ namespace ObtaFen.Tools
 
         public void OnDrop(object sender, DragEventArgs e)
         {
-            if (!StiWpfDesignerDragDrop.ActivateDragDrop)
+            if (!Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.ActivateDragDrop)
                 return;
 
             this.isHighlightStateEnabled = false;
             this.Designer.DragDropStopAnimation();
             e.Handled = true;
 
-            StiComponent component = StiWpfDesignerDragDrop.DraggingComponent;
-            StiComponent labelComponent = StiWpfDesignerDragDrop.DraggingLabelComponent;
+            StiComponent component = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent;
+            StiComponent labelComponent = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingLabelComponent;
 
             StiPage page = this.Designer.Report.GetCurrentPage();
             if (page == null)
@@ -355,7 +355,7 @@ namespace ObtaFen.Tools
             // Only a data band with a data source or business object opens the placement wizard.
             // Cancelling removes the band; choosing a table replaces the band with the wizard's
             // table on the page.
-            if (StiWpfDesignerDragDrop.DragDropDataBand)
+            if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DragDropDataBand)
             {
                 var dataBand = component as StiDataBand;
                 if ((dataBand != null) && ((dataBand.DataSource != null) || (dataBand.BusinessObjectGuid != null)))
@@ -380,9 +380,9 @@ namespace ObtaFen.Tools
             }
             else
             {
-                if (StiWpfDesignerDragDrop.DraggingComponent is StiMap)
+                if (Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent is StiMap)
                 {
-                    var map = (StiMap)StiWpfDesignerDragDrop.DraggingComponent;
+                    var map = (StiMap)Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop.DraggingComponent;
                     // Custom maps skip the category chooser. The map designer opens only after a
                     // map ID was picked and changes are allowed.
                     if (!StiCustomMapFinder.IsCustom(map.MapIdent))

@@ -62,6 +62,11 @@ namespace Stimulsoft.Report
                 /// Gets or sets whether QuickBooks Online is offered; it is not reached here, so it is not.
                 /// </summary>
                 public static bool ShowQuickBooksDatabase { get; set; }
+
+                /// <summary>
+                /// Gets or sets whether data.world is offered; it is not reached here, so it is not.
+                /// </summary>
+                public static bool ShowDataWorldDatabase { get; set; }
             }
         }
     }

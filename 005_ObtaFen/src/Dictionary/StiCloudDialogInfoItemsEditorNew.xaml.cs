@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.Extensions;
 using ObtaFen;
 using Stimulsoft.Report.Dictionary;
 

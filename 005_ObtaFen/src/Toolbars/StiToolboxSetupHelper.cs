@@ -18,7 +18,7 @@ namespace ObtaFen.Toolbars
             {
                 // An active in-place editor is closed first, so editing ends before the toolbox
                 // window takes focus.
-                if (StiInplaceEditor.IsEditorActivated)
+                if (StiWpfInplaceDesigner.IsEditorActivated)
                 {
                     StiWpfInplaceDesigner.Close(true);
                 }

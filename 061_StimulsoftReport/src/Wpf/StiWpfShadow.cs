@@ -38,6 +38,14 @@ namespace Stimulsoft.Report.Wpf
                 FillCorner(dc, new Rect(rect.Right, rect.Bottom, size, size), isPrinting);
         }
 
+        /// <summary>
+        /// Draws the shadow on all sides of a page or preview (on screen, not printing).
+        /// </summary>
+        public static void DrawShadow(DrawingContext dc, Rect rect)
+        {
+            DrawCachedShadow(dc, rect, StiShadowSides.All, false);
+        }
+
         private static void FillStrip(DrawingContext dc, Rect rect, bool horizontal, bool isPrinting)
         {
             if (rect.Width <= 0 || rect.Height <= 0)

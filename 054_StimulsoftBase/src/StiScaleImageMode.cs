@@ -37,5 +37,8 @@ public enum StiScaleImageMode
     // simple image editor's buttons), shown with the theme's brightness (the group condition window's pages).
     Scale,
     IgnoreRatio,
-    Brightness
+    Brightness,
+
+    // The picture of the size that the screen's DPI scale takes (the V2 wizard's empty filter page).
+    GetImageIndexFromDpiScale
 }

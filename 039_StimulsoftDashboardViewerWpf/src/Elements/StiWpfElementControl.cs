@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Stimulsoft.Report;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Drawing.Wpf.Painters;
-using Stimulsoft.Report.Dashboard.Visualization;
 using Stimulsoft.Report.Components;
 using System.Collections.Generic;
 using Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers;
@@ -17,7 +16,6 @@ using Stimulsoft.Report.App;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Engine;
 using System.Windows.Threading;
-using Stimulsoft.Report.Dashboard.Variables;
 using DrawingColor = System.Drawing.Color;
 
 namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements

@@ -23,11 +23,8 @@ using Stimulsoft.Controls.Avalonia;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Dashboard.Components.ActionButtons;
-using Stimulsoft.Dashboard.Components.Drawing;
 using Stimulsoft.Dashboard.Export;
 using Stimulsoft.Dashboard.Interactions;
-using Stimulsoft.Dashboard.Styles.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Events;
 

@@ -21,6 +21,14 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
 
         public StiCellGeom LastChartGeom { get; private set; }
 
+        /// <summary>The canvas of the chart element's control (cleared when it shows no chart).</summary>
+        public System.Windows.Controls.Canvas Canvas { get; set; }
+
+        public IStiWpfInfographicsChartControl InfographicsViewerControl { get; set; }
+
+        /// <summary>Whether the chart answers clicks and hovers (it has arguments, series or heatmap values).</summary>
+        public bool IsAllowInteractive { get; set; }
+
         protected StiChartElement ChartElement => Element as StiChartElement;
         #endregion
 

@@ -124,7 +124,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
         public static IStiGeomInteraction GetInteraction(StiChart chart, StiChartElement chartElement, 
             RectangleD chartRect, float x, float y, out StiCellGeom chartGeom, float zoom, System.Type typeNotUse = null)
         {
-            return GetGeomAt(chart, chartElement, chartRect, x, y, out chartGeom, zoom, typeNotUse);
+            return GetGeomAt(chart, chartElement, chartRect, x, y, out chartGeom, zoom, typeNotUse) as IStiGeomInteraction;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dashboard;
-using Stimulsoft.Report.Dashboard.Viewer;
 using Stimulsoft.Dashboard.Viewer.Wpf.Elements;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls;

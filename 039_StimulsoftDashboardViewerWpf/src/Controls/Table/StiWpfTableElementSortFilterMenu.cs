@@ -4,7 +4,6 @@ using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Dashboard.Components.Table;
-using Stimulsoft.Dashboard.Resources;
 using Stimulsoft.Dashboard.Viewer.Wpf.Helpers;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls.Helpers;

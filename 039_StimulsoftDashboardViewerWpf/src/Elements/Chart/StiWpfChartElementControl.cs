@@ -21,7 +21,7 @@ using Stimulsoft.Data.Engine;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Chart;
-using Stimulsoft.Report.Chart.Geoms.Series.Pie;
+using Stimulsoft.Base.Context;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Engine;
@@ -111,7 +111,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
                 // The cached geoms hold the old pie angles, so hit-testing would miss the rotated
                 // slices until the cache is reset.
-                StiChartInteractionHelper.ResetChartGeomCache();
+                StiChartElementInteractionHelper.ResetChartGeomCache();
             }
         }
         #endregion
@@ -729,7 +729,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
         private void ProcessChartInteractionDispose()
         {
-            StiChartInteractionHelper.ResetChartGeomCache();
+            StiChartElementInteractionHelper.ResetChartGeomCache();
 
             try
             {
@@ -940,7 +940,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
             var zoom = GetZoom();
             // Vertical constant lines are excluded from the click hit-test, so they do not block
             // clicks on the points behind them.
-            var chartInteraction = StiChartElementInteractionHelper.GetInteraction(ChartAtom.Chart, ChartElement, rect, (float)point.X, (float)point.Y, out _, zoom * (float)StiScaleUI.X, typeof(StiConstantLinesVerticalGeom));
+            var chartInteraction = StiChartElementInteractionHelper.GetInteraction(ChartAtom.Chart, ChartElement, rect, (float)point.X, (float)point.Y, out _, zoom * (float)StiScaleUI.X, typeof(StiConstantLinesGeom));
             if (chartInteraction == null)
                 return new StiWpfChartInteractionResult();
 

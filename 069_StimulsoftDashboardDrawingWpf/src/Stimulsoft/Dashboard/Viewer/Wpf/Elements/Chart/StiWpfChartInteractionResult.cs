@@ -11,7 +11,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
         internal string HyperlinkString { get; set; }
 
-        internal Base.Context.StiSeriesInteractionData InteractionData { get; set; }
+        internal Report.Chart.StiSeriesInteractionData InteractionData { get; set; }
 
         internal Report.Chart.IStiGeomInteraction Geom { get; set; }
         #endregion

@@ -3,7 +3,6 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Dashboard.Components.Gauge;
 using Stimulsoft.Report.Components;
-using Stimulsoft.Report.Components.Gauge;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Gauge;
@@ -12,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Media;
 using Stimulsoft.Base.Dashboard;
+using StiGaugeElement = Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement;
 using Stimulsoft.Report.Wpf;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters

@@ -1,7 +1,6 @@
 #region Using
 using Stimulsoft.Report.Gauge.GaugeGeoms;
 using Stimulsoft.Report.Gauge;
-using Stimulsoft.Report.Enums;
 using System.Drawing;
 using System.Windows.Controls;
 using System.Windows;

@@ -146,7 +146,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf
 		{
 			var value = g.Interaction.Value;
 
-			if (!value.HasValue) return null;
+			if (value == null) return null;
 
 			return value.ToString();
 		}

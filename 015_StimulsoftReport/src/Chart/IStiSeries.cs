@@ -44,6 +44,11 @@ namespace Stimulsoft.Report.Chart
         object[] Arguments { get; set; }
 
         /// <summary>
+        /// The values that the top N gathered in its "Others" point (null where nothing was gathered).
+        /// </summary>
+        object OriginalTopNValues { get; set; }
+
+        /// <summary>
         /// Gets the title the series is shown with (its title evaluated when the report rendered).
         /// </summary>
         string CoreTitle { get; set; }

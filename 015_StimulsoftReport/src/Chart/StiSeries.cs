@@ -69,6 +69,16 @@ namespace Stimulsoft.Report.Chart
         public object[] Arguments { get; set; } = new object[0];
 
         /// <summary>
+        /// The arguments before they were formatted for showing (null where they were not); the filters of a dashboard
+        /// chart's points take them.
+        /// </summary>
+        [Browsable(false)]
+        public object[] OriginalArguments { get; set; }
+
+        [Browsable(false)]
+        public object OriginalTopNValues { get; set; }
+
+        /// <summary>
         /// Gets or sets the data column (Source.Column) whose value in each row is a value of the series.
         /// </summary>
         [StiSerializable]

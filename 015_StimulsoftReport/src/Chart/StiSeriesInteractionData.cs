@@ -18,6 +18,16 @@ namespace Stimulsoft.Report.Chart
         public object Argument { get; set; }
 
         public object Value { get; set; }
+
+        public object EndValue { get; set; }
+
+        /// <summary>The X and Y of the point (a heatmap's cell).</summary>
+        public object X { get; set; }
+
+        public object Y { get; set; }
+
+        /// <summary>The argument before it was formatted (an array where the chart has several arguments).</summary>
+        public object OriginalArgument { get; set; }
         #endregion
 
         public StiSeriesInteractionData(IStiArea area, IStiSeries series, int pointIndex)

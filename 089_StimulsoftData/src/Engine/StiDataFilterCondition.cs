@@ -33,6 +33,8 @@ namespace Stimulsoft.Data.Engine
         Custom,
         /// <summary>The rule that names the element that filters (its ElementKey), with no condition of its own.</summary>
         Is_FilterElement,
+        // A pair of columns, each equal to its value (Path = Value and Path2 = Value2): the point of a chart with an argument and a series.
+        PairEqualTo,
         Equals = EqualTo,
         NotEqualTo = NotEquals,
         // The names other versions give to the filter that lets no row through (a control where nothing is picked).

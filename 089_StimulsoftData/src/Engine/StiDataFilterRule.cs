@@ -26,6 +26,7 @@ namespace Stimulsoft.Data.Engine
 
             jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
             jObject.AddPropertyStringNullOrEmpty(nameof(Path), Path);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Path2), Path2);
             jObject.AddPropertyEnum(nameof(Condition), Condition, StiDataFilterCondition.EqualTo);
             jObject.AddPropertyStringNullOrEmpty(nameof(Value), Value);
             jObject.AddPropertyStringNullOrEmpty(nameof(Value2), Value2);
@@ -49,6 +50,10 @@ namespace Stimulsoft.Data.Engine
 
                     case nameof(Path):
                         Path = property.DeserializeString();
+                        break;
+
+                    case nameof(Path2):
+                        Path2 = property.DeserializeString();
                         break;
 
                     case nameof(Condition):
@@ -97,6 +102,7 @@ namespace Stimulsoft.Data.Engine
             {
                 var hash = Key?.GetHashCode() ?? 0;
                 hash = hash * 397 ^ (Path?.GetHashCode() ?? 0);
+                hash = hash * 397 ^ (Path2?.GetHashCode() ?? 0);
                 hash = hash * 397 ^ Condition.GetHashCode();
                 hash = hash * 397 ^ (Value?.GetHashCode() ?? 0);
                 hash = hash * 397 ^ (Value2?.GetHashCode() ?? 0);
@@ -120,6 +126,9 @@ namespace Stimulsoft.Data.Engine
                 case StiDataFilterCondition.NotBetween:
                     return $"{Path} {Condition} {Value} - {Value2}";
 
+                case StiDataFilterCondition.PairEqualTo:
+                    return $"{Path}, {Path2} {Condition} {Value}, {Value2}";
+
                 case StiDataFilterCondition.IsNull:
                 case StiDataFilterCondition.IsNotNull:
                 case StiDataFilterCondition.IsEmpty:
@@ -141,6 +150,10 @@ namespace Stimulsoft.Data.Engine
 
         [StiSerializable]
         public string Path { get; set; }
+
+        /// <summary>The second column of a PairEqualTo rule (equal to Value2).</summary>
+        [StiSerializable]
+        public string Path2 { get; set; }
 
         [StiSerializable]
         public StiDataFilterCondition Condition { get; set; }
@@ -201,6 +214,12 @@ namespace Stimulsoft.Data.Engine
             : this(key, path, condition, value, value2, isExpression)
         {
             this.IsEnabled = isEnabled;
+        }
+
+        public StiDataFilterRule(string key, string path, string path2, StiDataFilterCondition condition, string value, string value2)
+            : this(key, path, condition, value, value2)
+        {
+            this.Path2 = path2;
         }
 
         public StiDataFilterRule(string key, string path, StiDataFilterCondition condition, string value, string value2, bool isExpression = false)

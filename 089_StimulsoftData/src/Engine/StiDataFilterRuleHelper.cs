@@ -54,7 +54,9 @@ namespace Stimulsoft.Data.Engine
                 .Select(r => new
                 {
                     Index = table.Columns.IndexOf(r.Path),
-                    Check = GetCheck(r)
+                    Index2 = r.Condition == StiDataFilterCondition.PairEqualTo ? table.Columns.IndexOf(r.Path2) : -1,
+                    Check = GetCheck(r),
+                    Check2 = r.Condition == StiDataFilterCondition.PairEqualTo ? GetCheck(new StiDataFilterRule(r.Path2, StiDataFilterCondition.EqualTo, r.Value2)) : null
                 })
                 .ToList();
 
@@ -62,7 +64,7 @@ namespace Stimulsoft.Data.Engine
 
             foreach (DataRow row in table.Rows)
             {
-                var passes = checks.Select(c => c.Index != -1 && c.Check(row[c.Index]));
+                var passes = checks.Select(c => c.Index != -1 && c.Check(row[c.Index]) && (c.Check2 == null || c.Index2 != -1 && c.Check2(row[c.Index2])));
 
                 if (checks.Count == 0 || (mode == StiDataFilterMode.And ? passes.All(p => p) : passes.Any(p => p)))
                     result.ImportRow(row);
@@ -83,6 +85,7 @@ namespace Stimulsoft.Data.Engine
             switch (rule.Condition)
             {
                 case StiDataFilterCondition.MapEqualTo:
+                case StiDataFilterCondition.PairEqualTo:
                     return GetCheck(Copy(rule, StiDataFilterCondition.EqualTo));
 
                 case StiDataFilterCondition.EqualTo:
@@ -151,6 +154,7 @@ namespace Stimulsoft.Data.Engine
             {
                 case StiDataFilterCondition.EqualTo:
                 case StiDataFilterCondition.MapEqualTo:
+                case StiDataFilterCondition.PairEqualTo:
                 case StiDataFilterCondition.Contains:
                 case StiDataFilterCondition.BeginsWith:
                 case StiDataFilterCondition.EndsWith:

@@ -23,8 +23,32 @@ namespace Stimulsoft.Dashboard.Components.Chart
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiChartElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
-    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates
+    public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates, Stimulsoft.Data.Engine.IStiDrillDownElement
     {
+        #region IStiDrillDownElement
+        /// <summary>
+        /// The argument the chart shows: the user drills down from one argument to the next (the level), each level
+        /// filtered by the point picked above it.
+        /// </summary>
+        [Browsable(false)]
+        public int DrillDownCurrentLevel { get; set; }
+
+        [Browsable(false)]
+        public int DrillDownLevelCount => Arguments.Count;
+
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataFilterRule> DrillDownFilters { get; set; }
+
+        [Browsable(false)]
+        public List<List<Stimulsoft.Data.Engine.StiDataFilterRule>> DrillDownFiltersList { get; set; } = new List<List<Stimulsoft.Data.Engine.StiDataFilterRule>>();
+        #endregion
+
+        /// <summary>
+        /// The first arguments the chart shows (by their values), the rest left out or gathered in "Others".
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Data.Engine.StiDataTopN TopN { get; set; } = new Stimulsoft.Data.Engine.StiDataTopN();
+
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;
         /// <summary>

@@ -12,6 +12,7 @@ using Stimulsoft.Dashboard.Drawing.Wpf.Atoms;
 using Stimulsoft.Dashboard.Drawing.Wpf.Controls;
 using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 using Stimulsoft.Dashboard.Drawing.Wpf.Painters;
+using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Dashboard.Viewer.Wpf;
 using Stimulsoft.Dashboard.Viewer.Wpf.Controls;

@@ -104,6 +104,19 @@ namespace Stimulsoft.Data.Tests
         }
 
         [Fact]
+        public void PairEqualToKeepsTheRowsOfAChartPoint()
+        {
+            var table = MakeTable("T", new[] { "T.Month", "T.Region" }, new[] { typeof(string), typeof(string) },
+                new object[] { "Jan", "North" }, new object[] { "Jan", "South" }, new object[] { "Feb", "North" });
+
+            // A chart point of argument Jan in series North.
+            var rule = new StiDataFilterRule("0", "T.Month", "T.Region", StiDataFilterCondition.PairEqualTo, "Jan", "North");
+            var result = StiDataFilterRuleHelper.Filter(table, new List<StiDataFilterRule> { rule });
+
+            Assert.Equal(new[] { "Jan|North" }, result.Rows.Cast<DataRow>().Select(r => r[0] + "|" + r[1]));
+        }
+
+        [Fact]
         public void TextAndNullConditionsOfTheTableMenusFilterTextCells()
         {
             var table = MakeTable("T", new[] { "T.S" }, new[] { typeof(string) },

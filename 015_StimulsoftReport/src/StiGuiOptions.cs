@@ -16,6 +16,14 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the progress window of WinForms, owned by the window given.
+        /// </summary>
+        public static IStiProgressInformation GetProgressInformation(System.Windows.Forms.Form owner)
+        {
+            return new StiProgressInformation(owner);
+        }
+
+        /// <summary>
         /// Returns the progress window of the user interface, owned by the window given; null when
         /// that interface's assembly is not at hand.
         /// </summary>

@@ -83,6 +83,9 @@ namespace Stimulsoft.Report
                     System.Enum.GetValues(typeof(Dashboard.StiElementStyleIdent)).Cast<Dashboard.StiElementStyleIdent>()
                         .Where(ident => ident != Dashboard.StiElementStyleIdent.Auto && ident != Dashboard.StiElementStyleIdent.Custom);
 
+                public static List<Dashboard.Styles.StiDashboardStyle> DashboardStyles { get; } =
+                    Idents.Select(ident => new Dashboard.Styles.StiDashboardStyle(ident)).ToList();
+
                 public static List<Dashboard.Styles.StiIndicatorElementStyle> IndicatorStyles { get; } =
                     Idents.Select(ident => new Dashboard.Styles.StiIndicatorElementStyle(ident)).ToList();
 

@@ -91,7 +91,44 @@ namespace Stimulsoft.Report
                 /// sets it when the viewer is the program's only window).
                 /// </summary>
                 public static bool ShowInTaskbar { get; set; }
+
+                /// <summary>
+                /// The state, least size and icon (null: the program's) of the viewer windows.
+                /// </summary>
+                public static System.Windows.Forms.FormWindowState ViewerWindowState { get; set; } = System.Windows.Forms.FormWindowState.Maximized;
+
+                public static System.Drawing.Size MinimumSize { get; set; } = System.Drawing.Size.Empty;
+
+                public static System.Drawing.Icon ViewerIcon { get; set; }
+
+                /// <summary>
+                /// Whether the dashboard viewer shows its toolbar and its buttons; null leaves it to the report's
+                /// dashboard viewer settings.
+                /// </summary>
+                public static bool? ShowToolbar { get; set; }
+
+                public static bool? ShowSaveButton { get; set; }
+
+                public static bool? ShowOpenButton { get; set; }
+
+                public static bool? ShowFullScreen { get; set; }
+
+                public static bool? ShowPageDesignButton { get; set; }
+
+                public static bool? ShowRefreshButton { get; set; }
+
+                public static bool? ShowResetAllFiltersButton { get; set; }
             }
+
+            /// <summary>
+            /// How the dashboard viewer refreshes: its data only, or its element controls made again (Full).
+            /// </summary>
+            public static StiViewerRefreshingMode DashboardViewerRefreshing { get; set; } = StiViewerRefreshingMode.DataOnly;
+
+            /// <summary>
+            /// Gets or sets whether the viewer opens a document whose report must be compiled.
+            /// </summary>
+            public static bool AllowOpenDocumentWithCompilation { get; set; }
         }
 
         /// <summary>
@@ -139,6 +176,12 @@ namespace Stimulsoft.Report
 
         public static partial class Engine
         {
+            /// <summary>
+            /// Gets or sets whether the viewers load documents in a thread beside the window's (the window then waits
+            /// on it and keeps answering).
+            /// </summary>
+            public static bool AllowProgressInThread { get; set; }
+
             /// <summary>
             /// The events that the program raises for every report.
             /// </summary>

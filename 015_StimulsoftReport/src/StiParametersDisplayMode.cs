@@ -12,6 +12,12 @@ namespace Stimulsoft.Report
         /// </summary>
         Dialog,
 
-        Panel
+        Panel,
+
+        /// <summary>
+        /// The parameters are asked neither in a dialog nor in a panel (the dashboard viewer then shows its parameters
+        /// button).
+        /// </summary>
+        NoDialog
     }
 }

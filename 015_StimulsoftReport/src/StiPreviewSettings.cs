@@ -44,6 +44,9 @@ namespace Stimulsoft.Report
         /// </summary>
         HideUnlistedExportsInTheViewer = OnlyExportSettings,
 
+        // The name the dashboard viewer's save menu reads.
+        ReportExportSetting = OnlyExportSettings,
+
         // The older names of the flags that the preview settings form of the designer reads.
         ScrollBarVertical = VertScrollBar,
         ScrollBarHorizontal = HorScrollBar,

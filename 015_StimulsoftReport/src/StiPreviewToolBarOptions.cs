@@ -23,9 +23,18 @@ namespace Stimulsoft.Report
         public StiDashboardViewerUIIconSet? DashboardIconSet { get; set; }
 
         /// <summary>
+        /// Gets or sets where the dashboard viewer's toolbar puts its buttons, and whether it lists them in reverse.
+        /// </summary>
+        [DefaultValue(StiHorAlignment.Left)]
+        public StiHorAlignment DashboardToolbarHorAlignment { get; set; } = StiHorAlignment.Left;
+
+        [DefaultValue(false)]
+        public bool DashboardToolbarReverse { get; set; }
+
+        /// <summary>
         /// Gets whether every option keeps its default value.
         /// </summary>
         [Browsable(false)]
-        public bool IsDefault => ReportIconSet == null && DashboardIconSet == null;
+        public bool IsDefault => ReportIconSet == null && DashboardIconSet == null && DashboardToolbarHorAlignment == StiHorAlignment.Left && !DashboardToolbarReverse;
     }
 }

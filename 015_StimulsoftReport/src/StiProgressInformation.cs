@@ -5,7 +5,7 @@ namespace Stimulsoft.Report
 	/// <summary>
 	/// Represents fields and methods for using progress information.
 	/// </summary>
-	public sealed class StiProgressInformation
+	public sealed class StiProgressInformation : IStiProgressInformation
 	{
 		public class StopProgressException : Exception
 		{
@@ -352,6 +352,32 @@ namespace Stimulsoft.Report
 		private delegate void StartMarqueeDelegate();
 		private delegate void UpdateDelegate(string value, int progressValue);
 		#endregion
+
+        #region IStiProgressInformation
+        private bool isMarquee;
+
+        /// <summary>
+        /// The viewers' progress: a marquee shows where the length of the work is not known; IsBreaked answers whether
+        /// the user cancelled (it is not set from outside).
+        /// </summary>
+        bool IStiProgressInformation.IsBreaked
+        {
+            get => IsBreaked;
+            set { }
+        }
+
+        bool IStiProgressInformation.IsMarquee
+        {
+            get => isMarquee;
+            set => isMarquee = value;
+        }
+
+        void IStiProgressInformation.Start(string title)
+        {
+            Start(title);
+            if (isMarquee) StartMarquee();
+        }
+        #endregion
 
         public StiProgressInformation() : this(null)
         {

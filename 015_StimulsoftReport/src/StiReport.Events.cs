@@ -37,14 +37,14 @@ namespace Stimulsoft.Report
         /// Occurs when a property of a component changes that its control must show again; the sender
         /// is the component, the arguments name the property.
         /// </summary>
-        public event System.ComponentModel.PropertyChangedEventHandler RefreshControl;
+        public event Events.StiReportControlUpdateEventHandler RefreshControl;
 
         /// <summary>
         /// Raises RefreshControl for the property of the component.
         /// </summary>
         public void InvokeRefreshControl(object component, string propertyName)
         {
-            RefreshControl?.Invoke(component, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            RefreshControl?.Invoke(component, new Events.StiReportControlUpdateEventArgs(propertyName));
         }
 
         /// <summary>

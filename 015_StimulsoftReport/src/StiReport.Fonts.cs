@@ -77,6 +77,14 @@ namespace Stimulsoft.Report
         /// <summary>
         /// Takes the fonts of the report's font resources into the custom fonts, so that its components find them.
         /// </summary>
+        /// <summary>
+        /// Takes the fonts a loaded document carries among its resources into the custom fonts (as LoadFonts).
+        /// </summary>
+        public void LoadDocumentFonts()
+        {
+            LoadFonts();
+        }
+
         public void LoadFonts()
         {
             foreach (Stimulsoft.Report.Dictionary.StiResource resource in Dictionary.Resources)

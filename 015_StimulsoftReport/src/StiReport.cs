@@ -636,6 +636,41 @@ namespace Stimulsoft.Report
         public Hashtable Variables { get; set; } = new Hashtable();
 
         /// <summary>
+        /// The variables whose values the user changed in the viewer (their parameters), by name.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable ModifiedVariables { get; set; } = new Hashtable();
+
+        /// <summary>
+        /// The viewer control that shows the report (set by the viewer; null where none shows it).
+        /// </summary>
+        [Browsable(false)]
+        public object ViewerControl { get; set; }
+
+        /// <summary>
+        /// Seconds after which the dashboard viewer goes to the next dashboard (0: it does not).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int ScrollTime { get; set; }
+
+        /// <summary>
+        /// Seconds after which the viewer refreshes the report's data (0: it does not).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(0)]
+        public int RefreshTime { get; set; }
+
+        /// <summary>
+        /// Localizes the report to its culture (the current one where it names none) when AutoLocalizeReportOnRun is set.
+        /// </summary>
+        public void ProcessAutoLocalizeReportOnRun()
+        {
+            if (AutoLocalizeReportOnRun)
+                LocalizeReport(string.IsNullOrEmpty(GetParsedCulture()) ? CultureInfo.CurrentCulture.Name : GetParsedCulture());
+        }
+
+        /// <summary>
         /// Gets or sets the value of the variable with the given name while the report runs.
         /// </summary>
         public object this[string name]

@@ -158,7 +158,7 @@ namespace Stimulsoft.Dashboard.Viewer
                         case StiImageType.Pcx:
                             return Loc.Get("FileFilters", "PcxFiles");
 
-                        case StiImageType.Metafile:
+                        case StiImageType.Emf:
                             return Loc.Get("FileFilters", "EmfFiles");
 
                         case StiImageType.Svg:

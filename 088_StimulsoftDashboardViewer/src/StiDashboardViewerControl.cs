@@ -433,7 +433,7 @@ namespace Stimulsoft.Dashboard.Viewer
                 // every such variable counts.
                 this.panelDialogs.Visible =
                     reportForCheck != null &&
-                    this.Report.ParametersDisplayMode == StiParametersDisplayMode.ViewerPanel &&
+                    this.Report.ParametersDisplayMode == StiParametersDisplayMode.Panel &&
                     reportForCheck.Dictionary.Variables.ToList().Any(v =>
                     {
                         var variableName = StiCodeDomSerializator.ReplaceSymbols(v.Name);
@@ -826,14 +826,14 @@ namespace Stimulsoft.Dashboard.Viewer
                 // Stretch, and an empty dashboard, fill the holder with no scroll bars. Fit scales
                 // to the holder width and scrolls vertically. Left, Center and Right keep the
                 // design size and may scroll both ways.
-                if (this.Alignment == StiDashboardContentAlignment.Stretch || this.panelElements.IsEmptyDashboard)
+                if (this.Alignment == StiDashboardContentAlignment.StretchXY || this.panelElements.IsEmptyDashboard)
                 {
                     this.panelElements.Dock = DockStyle.Fill;
 
                     this.panelHScrollBar.Visible = false;
                     this.VScrollBar.Visible = false;
                 }
-                else if (this.Alignment == StiDashboardContentAlignment.Fit)
+                else if (this.Alignment == StiDashboardContentAlignment.StretchX)
                 {
                     this.VScrollBar.Value = 0;
                     this.panelHScrollBar.Visible = false;
@@ -900,7 +900,7 @@ namespace Stimulsoft.Dashboard.Viewer
                 // The free height is split among the non-fixed bands. With height 600, no margins,
                 // factor 1, design height 500 and 100 fixed: (600 − 100) / (500 − 100) = 1.25.
                 var scaleY = (height - this.dashboardVerticallyMargin * 2 - StiScaleUI.I(fixedHeightSum)) / (this.Dashboard.Height - fixedHeightSum);
-                if (this.Alignment == StiDashboardContentAlignment.Fit)
+                if (this.Alignment == StiDashboardContentAlignment.StretchX)
                 {
                     // Fit, Left, Center and Right keep the aspect ratio, so the vertical scale is
                     // replaced by the horizontal one.
@@ -1090,8 +1090,8 @@ namespace Stimulsoft.Dashboard.Viewer
             // scaled pixels or less.
             if (deviceWidth <= 0) deviceWidth = 480;
 
-		    var surfaceViewMode = this.Width <= StiScaleUI.I(deviceWidth) ? StiSurfaceViewMode.Mobile : StiSurfaceViewMode.Standard;
-            var dashboardViewMode = surfaceViewMode == StiSurfaceViewMode.Standard ? StiDashboardViewMode.Standard : StiDashboardViewMode.Mobile;
+		    var surfaceViewMode = this.Width <= StiScaleUI.I(deviceWidth) ? StiSurfaceViewMode.Mobile : StiSurfaceViewMode.Desktop;
+            var dashboardViewMode = surfaceViewMode == StiSurfaceViewMode.Desktop ? StiDashboardViewMode.Desktop : StiDashboardViewMode.Mobile;
 
             // On a mode change, existing controls are dropped only when the dashboard has panels,
             // because panel children are parented to panel controls.
@@ -2827,7 +2827,7 @@ internal void RefreshViewerButtons(StiReport report)
         {
             // Bit 512 controls the parameters button. It also needs request-from-user variables,
             // ViewerPanel mode and EnableParametersButton having been called.
-            if (report != null && this.parametersVisible && this.GetIsDashboard() && this.Report.Dictionary.IsRequestFromUserVariablesPresent && report.ParametersDisplayMode == StiParametersDisplayMode.ViewerPanel && ((int)report.DashboardViewerSettings & 512) > 0)
+            if (report != null && this.parametersVisible && this.GetIsDashboard() && this.Report.Dictionary.IsRequestFromUserVariablesPresent && report.ParametersDisplayMode == StiParametersDisplayMode.Panel && ((int)report.DashboardViewerSettings & 512) > 0)
                 return StiOptions.Viewer.Windows.ShowParametersButton.GetValueOrDefault(true);
 
             return false;

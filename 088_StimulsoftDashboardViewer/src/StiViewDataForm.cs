@@ -398,7 +398,7 @@ namespace Stimulsoft.Dashboard.Viewer
             // matched by DataPropertyName.
             if (this.sortColumn != dataGrid.Columns[e.ColumnIndex].DataPropertyName) return;
 
-            StiDataSortDirection direction = this.sortAscending ? StiDataSortDirection.Asc : StiDataSortDirection.Desc;
+            StiDataSortDirection direction = this.sortAscending ? StiDataSortDirection.Ascending : StiDataSortDirection.Descending;
 
             Image sortImage = GetSortImage(e, direction);
 
@@ -420,7 +420,7 @@ namespace Stimulsoft.Dashboard.Viewer
             var mouse = dataGrid.PointToClient(Cursor.Position);
             bool mouseOver = e.CellBounds.Contains(mouse);
 
-            if (direction == StiDataSortDirection.Asc)
+            if (direction == StiDataSortDirection.Ascending)
             {
                 return mouseOver
                     ? StiReportImages.Actions.SortArrowAscMouseOverWhite(dpiSize: true)

@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// A dashboard element: a report component that the dashboards assembly implements.
     /// </summary>
-    public interface IStiElement : IStiReportComponent, IStiQueryObject
+    public interface IStiElement : IStiReportComponent, IStiQueryObject, IStiElementKey
     {
         #region Properties
         /// <summary>
@@ -26,6 +26,13 @@ namespace Stimulsoft.Report.Dashboard
         /// True when the element queries data (an element whose content is all fixed does not).
         /// </summary>
         bool IsQuerable { get; }
+
+        /// <summary>
+        /// True when the element has what it needs to show content.
+        /// </summary>
+        bool IsDefined { get; }
+
+        bool IsEnabled { get; }
 
         StiReport Report { get; set; }
 

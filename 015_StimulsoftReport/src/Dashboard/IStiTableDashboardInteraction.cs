@@ -17,6 +17,8 @@ namespace Stimulsoft.Report.Dashboard
         public bool DrillDownFiltered { get; set; }
 
         public bool FullRowSelect { get; set; }
+
+        public bool AllowUserColumnSelection { get; set; }
         #endregion
     }
 }

@@ -34,6 +34,14 @@ namespace Stimulsoft.Report.Dashboard
             }
         }
 
+        /// <summary>
+        /// The data of the element with all its filters and sorts (made where it is not kept yet); null where it cannot be made.
+        /// </summary>
+        public static StiDataTable Get(IStiElement element)
+        {
+            return TryToGetOrCreate(element);
+        }
+
         public static StiDataTable GetOrCreate(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
         {
             // An element whose data is entered by hand (its DataMode) gives that table.

@@ -38,7 +38,7 @@ namespace Stimulsoft.Report.Dashboard
         /// call it with the element as they hold it.
         /// </summary>
         public static string Parse<T>(string text, T element, bool allowReturnNull = false,
-            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true) where T : IStiElement
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true) where T : Stimulsoft.Base.IStiReportComponent
         {
             return Parse(text, element as StiComponent, allowReturnNull, constants, onlyEvalExpressions, throwOnError);
         }

@@ -89,6 +89,16 @@ namespace Stimulsoft.Report.Engine
         #endregion
 
         #region Methods.Static
+        /// <summary>
+        /// Gives a report that is interpreted a fresh table of the values of its variables while it runs: empty, so the
+        /// parser reads each variable from the dictionary (its value, or its expression) until the report sets it.
+        /// </summary>
+        public static void PrepareReportVariables(StiReport report)
+        {
+            if (report != null)
+                report.Variables = new System.Collections.Hashtable();
+        }
+
         public static object ParseTextValue(string inputExpression, StiComponent component)
         {
             return ParseTextValue(inputExpression, component, component, null);

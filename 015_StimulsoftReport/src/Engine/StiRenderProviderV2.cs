@@ -35,6 +35,19 @@ namespace Stimulsoft.Report.Engine
         }
 
         /// <summary>
+        /// Connects the report to its data before it is shown: the data sources that connect on start (all of them with
+        /// connectAll), with the databases, and loads their data.
+        /// </summary>
+        public static void ConnectToData(StiReport report, bool connectAll)
+        {
+            if (report?.Dictionary == null) return;
+
+            var dataSources = report.Dictionary.DataSources.Cast<Dictionary.StiDataSource>()
+                .Where(d => connectAll || d.ConnectOnStart).ToList();
+            report.Dictionary.Connect(true, dataSources, true);
+        }
+
+        /// <summary>
         /// Returns whether a component or dashboard element of another page of the report opens this page by drill-down.
         /// </summary>
         public static bool IsUsedAsDrillDownPage(StiPage page)

@@ -232,6 +232,14 @@ namespace Stimulsoft.Report.Helpers
             return IsPng(bytes) || IsJpeg(bytes) || IsGif(bytes) || IsBmp(bytes) || IsMetafile(bytes) || IsSvg(bytes);
         }
 
+        /// <summary>
+        /// Whether the value is an image, or the bytes of one (a cell of a data grid).
+        /// </summary>
+        public static bool IsImage(object value)
+        {
+            return value is Image || value is byte[] bytes && IsImage(bytes);
+        }
+
         public static bool IsSvg(byte[] bytes)
         {
             return StiSvgHelper.IsSvg(bytes);

@@ -15,10 +15,11 @@ namespace Stimulsoft.Report.Helpers
             StiLogService.Write(type, exception);
         }
 
-        public static void Log(this Exception exception, object sender, string message)
+        public static StiLoggedException Log(this Exception exception, object sender, string message)
         {
             var type = sender as Type ?? sender?.GetType();
             StiLogService.Write(type, $"{message} {exception}");
+            return new StiLoggedException(exception);
         }
         #endregion
     }

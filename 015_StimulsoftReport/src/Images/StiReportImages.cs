@@ -65,6 +65,26 @@ namespace Stimulsoft.Report.Images
         }
         #endregion
 
+        #region Actions
+        /// <summary>
+        /// The white sort arrows of the headers of a data grid (the viewer's view data window), plain and under the
+        /// mouse; dpiSize asks for the image scaled to the screen's DPI.
+        /// </summary>
+        public static class Actions
+        {
+            private static Image Get(string name, bool dpiSize, bool allowCache) =>
+                GetImage($"Actions.{name}", dpiSize && StiScaleUI.Factor >= 1.5 ? StiImageSize.Double : StiImageSize.Normal, allowCache);
+
+            public static Image SortArrowAscWhite(bool dpiSize = false, bool allowCache = true) => Get("SortArrowAscWhite", dpiSize, allowCache);
+
+            public static Image SortArrowAscMouseOverWhite(bool dpiSize = false, bool allowCache = true) => Get("SortArrowAscMouseOverWhite", dpiSize, allowCache);
+
+            public static Image SortArrowDescWhite(bool dpiSize = false, bool allowCache = true) => Get("SortArrowDescWhite", dpiSize, allowCache);
+
+            public static Image SortArrowDescMouseOverWhite(bool dpiSize = false, bool allowCache = true) => Get("SortArrowDescMouseOverWhite", dpiSize, allowCache);
+        }
+        #endregion
+
         #region Dictionary
         public static class Dictionary
         {

@@ -160,6 +160,23 @@ namespace Stimulsoft.Report.Painters
         public virtual void PaintEvents(StiComponent component, Graphics g, RectangleD rect)
         {
         }
+                /// <summary>
+        /// Draws the turning arc of a component that waits for its data in the middle of the rectangle: a quarter of a
+        /// circle from the angle given, three quarters once the wait has lasted long.
+        /// </summary>
+        public static void PaintProgress(Graphics g, RectangleD rect, Stimulsoft.Base.Helpers.StiProgressStatus status, float angle)
+        {
+            var size = Math.Min(rect.Width, rect.Height);
+            if (size <= 4) return;
+
+            var radius = (float)(size / 4);
+            var sweep = status == Stimulsoft.Base.Helpers.StiProgressStatus.Long ? 270f : 90f;
+            var x = (float)(rect.X + rect.Width / 2) - radius;
+            var y = (float)(rect.Y + rect.Height / 2) - radius;
+
+            using (var pen = new Pen(Color.FromArgb(0x19, 0x47, 0x8a), (float)Math.Max(2, size / 25)))
+                g.DrawArc(pen, x, y, radius * 2, radius * 2, angle, sweep);
+        }
         #endregion
     }
 }

@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// of the element to PaintContent. An element that is not defined (it has no meters yet), whose data
     /// gives no rows, or that fails, draws a message in place of its content.
     /// </summary>
-    public abstract class StiElementGdiPainter : StiComponentGdiPainter
+    public class StiElementGdiPainter : StiComponentGdiPainter
     {
         #region Properties
         /// <summary>
@@ -61,7 +61,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// <summary>
         /// Draws the content of the element (its data) in the rectangle below its title.
         /// </summary>
-        public abstract void PaintContent(Graphics g, RectangleD rect, IStiElement element);
+        public virtual void PaintContent(Graphics g, RectangleD rect, IStiElement element)
+        {
+        }
 
         /// <summary>
         /// True when the element has what it needs to show content (see StiElement.IsDefined); the drawing itself asks
@@ -89,6 +91,20 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
 
             var height = (title.Font?.SizeInPoints ?? 8f) / 72d * 100d * 2d * zoom;
             return new RectangleD(rect.Left, rect.Top, rect.Width, System.Math.Min(height, rect.Height));
+        }
+
+        /// <summary>
+        /// The place the title text takes at the top of the rectangle (as PaintTitle draws it); empty where the title is
+        /// hidden or blank.
+        /// </summary>
+        public static RectangleD GetPaintTitleRect(Graphics g, RectangleD rect, IStiTitleElement element, string titleText)
+        {
+            var title = element?.Title;
+            if (title == null || !title.Visible || string.IsNullOrWhiteSpace(titleText))
+                return RectangleD.Empty;
+
+            var size = Stimulsoft.Dashboard.Helpers.StiTitleMeasureHelper.MeasureTitle(g, rect, title, titleText);
+            return new RectangleD(rect.X, rect.Y, rect.Width, System.Math.Min(size.Height, rect.Height));
         }
 
         public virtual void PaintTitle(Graphics g, RectangleD rect, IStiElement element)
@@ -189,12 +205,12 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         /// <summary>
         /// True where the element queries data and gets no table.
         /// </summary>
-        protected bool IsNoResult(IStiElement element, StiDataTable dataTable)
+        public bool IsNoResult(IStiElement element, StiDataTable dataTable)
         {
             return element.IsQuerable && dataTable == null;
         }
 
-        protected bool IsEmptyData(IStiElement element, StiDataTable dataTable)
+        public bool IsEmptyData(IStiElement element, StiDataTable dataTable)
         {
             return element.IsQuerable && dataTable != null && dataTable.Rows.Count == 0;
         }

@@ -14,6 +14,40 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// </summary>
     public class StiTableElementGdiPainter : StiElementGdiPainter
     {
+        #region Methods.Colors
+        /// <summary>
+        /// The back color of a data cell: the data back color the table sets, else the element's back color over the
+        /// style's cell color (every row alike).
+        /// </summary>
+        public static Color GetBackgroundColor(IStiElement element, StiTableCells cells, StiTableElementStyle style, bool isOddRow)
+        {
+            if (cells != null && cells.Data.BackColor.A > 0)
+                return cells.Data.BackColor;
+
+            return StiDashboardStyleHelper.GetBackColor(element, style.CellBackColor);
+        }
+
+        /// <summary>
+        /// The fore color of a data cell: the data fore color the table sets, else the style's (its alternating one on
+        /// every second row).
+        /// </summary>
+        public static Color GetForegroundColor(StiTableCells cells, StiTableElementStyle style, bool isOddRow)
+        {
+            if (cells != null && cells.Data.ForeColor.A > 0)
+                return cells.Data.ForeColor;
+
+            return isOddRow ? style.AlternatingCellForeColor : style.CellForeColor;
+        }
+
+        /// <summary>
+        /// The back color of a selected cell whose table sets its data back color: that color made darker.
+        /// </summary>
+        public static Color GetSelectedBackColor(Color backColor)
+        {
+            return StiColorUtils.Dark(backColor, 40);
+        }
+        #endregion
+
         #region Methods
         public override void PaintContent(Graphics g, RectangleD rect, IStiElement element)
         {

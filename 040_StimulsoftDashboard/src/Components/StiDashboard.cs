@@ -156,6 +156,11 @@ namespace Stimulsoft.Dashboard.Components
         /// Returns the elements of the dashboard: with nested, also those of its panels. With a group,
         /// only the elements of that group; without one, the elements of no group.
         /// </summary>
+        public List<IStiElement> GetElements()
+        {
+            return GetElements(false);
+        }
+
         public List<IStiElement> GetElements(bool nested, string group = null)
         {
             var elements = (nested ? GetComponents() : Components).ToList()
@@ -333,6 +338,18 @@ namespace Stimulsoft.Dashboard.Components
         public bool IsDesktopSurfaceSelected => !IsMobileSurfaceSelected;
 
         private StiSurfaceViewMode SurfaceViewMode { get; set; } = StiSurfaceViewMode.Desktop;
+
+        /// <summary>
+        /// The view of the dashboard that is shown: the mobile one where its mobile surface is selected.
+        /// </summary>
+        [Browsable(false)]
+        public StiDashboardViewMode DashboardViewMode => IsMobileSurfaceSelected ? StiDashboardViewMode.Mobile : StiDashboardViewMode.Desktop;
+
+        /// <summary>
+        /// The viewer shows no tab for the dashboard (one that is opened only by a drill-down).
+        /// </summary>
+        [Browsable(false)]
+        public bool SkipDashboard { get; set; }
         #endregion
 
         #region Properties

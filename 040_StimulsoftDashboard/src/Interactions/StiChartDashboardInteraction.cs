@@ -116,6 +116,13 @@ namespace Stimulsoft.Dashboard.Interactions
         [StiSerializable]
         public bool ShowViewDataButton { get; set; } = true;
 
+        /// <summary>
+        /// How the viewer shows the buttons of the chart's saved views.
+        /// </summary>
+        [DefaultValue(StiInteractionViewsState.Default)]
+        [Browsable(false)]
+        public StiInteractionViewsState ViewsState { get; set; } = StiInteractionViewsState.Default;
+
         [Browsable(false)]
         public bool IsDefaultLayout =>
             ShowFullScreenButton &&

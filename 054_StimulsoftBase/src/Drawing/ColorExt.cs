@@ -23,6 +23,14 @@ namespace Stimulsoft.Base.Drawing
         {
             return Color.FromArgb(alpha, color);
         }
+
+        /// <summary>
+        /// Returns the color made lighter by adding the value to each channel (StiColorUtils.Light).
+        /// </summary>
+        public static Color Light(this Color color, byte value)
+        {
+            return StiColorUtils.Light(color, value);
+        }
         #endregion
     }
 }

@@ -102,6 +102,42 @@ namespace Stimulsoft.Base.Licences
         }
 
 
+        /// <summary>
+        /// With a key set: true where MonoMod's runtime detours are loaded in the program (they can patch its methods).
+        /// </summary>
+        internal static bool ValidateMonoModPatches()
+        {
+            if (StiLicense.LicenseKey == null) return false;
+
+            try
+            {
+                return AppDomain.CurrentDomain.GetAssemblies()
+                    .Any(a => a.GetName().Name.StartsWith("MonoMod.RuntimeDetour", StringComparison.OrdinalIgnoreCase));
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// With a key set: true where the native Detours library is loaded in the process.
+        /// </summary>
+        internal static bool ValidateDetourPatches()
+        {
+            if (StiLicense.LicenseKey == null) return false;
+
+            try
+            {
+                return System.Diagnostics.Process.GetCurrentProcess().Modules.Cast<System.Diagnostics.ProcessModule>()
+                    .Any(m => m.ModuleName.StartsWith("detours", StringComparison.OrdinalIgnoreCase));
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
         internal static bool ValidateWrongLicenseKey()
         {
             if (StiLicense.LicenseKey == null) return false;

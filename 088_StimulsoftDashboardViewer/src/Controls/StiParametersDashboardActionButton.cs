@@ -8,7 +8,31 @@ namespace Stimulsoft.Dashboard.Viewer.Controls
     [ToolboxItem(false)]
     public class StiParametersDashboardActionButton : StiActionButton
     {
+        #region Properties
+        private bool isChecked;
+        /// <summary>
+        /// The parameters panel is open: the button is drawn pressed.
+        /// </summary>
+        public bool Checked
+        {
+            get => isChecked;
+            set
+            {
+                isChecked = value;
+                Invalidate();
+            }
+        }
+        #endregion
+
         #region Methods
+        protected override void PaintBackground(Graphics g, Rectangle rect)
+        {
+            if (Checked)
+                Stimulsoft.Base.Drawing.StiDrawing.FillRectangle(g, Colors.GetBackColor(true, false), rect);
+            else
+                base.PaintBackground(g, rect);
+        }
+
 
         /// <summary>
         /// Shows the parameters action image.

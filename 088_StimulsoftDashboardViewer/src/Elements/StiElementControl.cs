@@ -68,7 +68,7 @@ public abstract class StiElementControl :
     {
         get
         {
-            return (this.Element is IStiManuallyEnteredData) && ((IStiManuallyEnteredData)this.Element).DataMode == StiDataMode.ManualInput;
+            return (this.Element is IStiManuallyEnteredData) && ((IStiManuallyEnteredData)this.Element).DataMode == StiDataMode.ManuallyEnteringData;
         }
     }
 

@@ -22,6 +22,7 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Dashboard.Components.Text;
 using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;
+using StiDashboard = Stimulsoft.Dashboard.Components.StiDashboard;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements
 {
@@ -107,7 +108,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
             IsInitialized = true;
         }
 
-        public virtual void SetDefaultSelection(bool lockRefresh)
+        public virtual void SetDefaultSelection(bool lockRefresh = false)
         {
         }
 

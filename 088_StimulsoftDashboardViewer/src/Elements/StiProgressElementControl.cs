@@ -166,7 +166,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
 
             // A load that has run long enough gets the long-progress look; the helper decides from
             // progressTick.
-            var status = StiComponentProgressHelper.IsLongProgress(this.progressTick) ? StiProgressStatus.LongProgress : StiProgressStatus.SmallProgress;
+            var status = StiComponentProgressHelper.IsLongProgress(this.progressTick) ? StiProgressStatus.Long : StiProgressStatus.Short;
             StiComponentGdiPainter.PaintProgress(g, RectangleD.CreateFromRectangle(GetProgressRect()), status, this.currentProgressValue);
         }
 

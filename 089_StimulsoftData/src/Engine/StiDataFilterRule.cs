@@ -142,6 +142,11 @@ namespace Stimulsoft.Data.Engine
         [StiSerializable]
         public string Path { get; set; }
 
+        /// <summary>
+        /// A second column of the rule (the viewer trims it for its filter text); no rule of this program sets it.
+        /// </summary>
+        public string Path2 { get; set; }
+
         [StiSerializable]
         public StiDataFilterCondition Condition { get; set; }
 

@@ -12,6 +12,16 @@ namespace Stimulsoft.Data.Engine
     {
         #region Methods
         /// <summary>
+        /// The enabled rules as one text joined with " and " ("Region EqualTo North and Amount Between 1 - 5"), as the
+        /// viewer shows an element's filters. The callers give no column names, types or culture (the rules' paths and
+        /// values are written as they stand).
+        /// </summary>
+        public static string GetDataTableFilterQuery(List<StiDataFilterRule> rules, List<string> columnNames, List<Type> columnTypes, CultureInfo culture)
+        {
+            return string.Join(" and ", (rules ?? new List<StiDataFilterRule>()).Where(r => r != null && r.IsEnabled).Select(r => r.GetStringRepresentation()));
+        }
+
+        /// <summary>
         /// Makes the filter that checks a rule's condition. The rule's values are read as numbers
         /// in the invariant culture ("2.5"); a value that is no number matches nothing.
         /// </summary>

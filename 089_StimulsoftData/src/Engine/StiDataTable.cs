@@ -37,21 +37,32 @@ namespace Stimulsoft.Data.Engine
         /// </summary>
         public DataTable ToNetTable()
         {
+            return ToNetTable(false, true, false);
+        }
+
+        /// <summary>
+        /// As above, with the options of the viewers: useKeys names the columns by the meters' keys; useDBNull writes
+        /// null values as DBNull (else null); objectColumns makes every column of type object (a grid then shows images
+        /// and mixed values as they are).
+        /// </summary>
+        public DataTable ToNetTable(bool useKeys, bool useDBNull, bool objectColumns)
+        {
             var table = new DataTable();
 
             for (var index = 0; index < Meters.Count; index++)
             {
-                var name = Meters[index]?.Label ?? Meters[index]?.Key ?? $"Column{index + 1}";
+                var name = (useKeys ? Meters[index]?.Key : Meters[index]?.Label ?? Meters[index]?.Key) ?? $"Column{index + 1}";
                 var uniqueName = name;
                 for (var number = 1; table.Columns.Contains(uniqueName); number++)
                     uniqueName = name + number;
 
                 var value = Rows.Select(r => index < r.Length ? r[index] : null).FirstOrDefault(v => v != null && v != DBNull.Value);
-                table.Columns.Add(uniqueName, value?.GetType() ?? typeof(object));
+                table.Columns.Add(uniqueName, objectColumns ? typeof(object) : value?.GetType() ?? typeof(object));
             }
 
+            var empty = useDBNull ? DBNull.Value : null;
             foreach (var row in Rows)
-                table.Rows.Add(Enumerable.Range(0, Meters.Count).Select(i => i < row.Length && row[i] != null ? row[i] : DBNull.Value).ToArray());
+                table.Rows.Add(Enumerable.Range(0, Meters.Count).Select(i => i < row.Length && row[i] != null ? row[i] : empty).ToArray());
 
             return table;
         }

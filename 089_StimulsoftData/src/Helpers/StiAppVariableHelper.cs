@@ -20,5 +20,13 @@ namespace Stimulsoft.Data.Helpers
             var values = cache[oldKey];
             if (values != null) cache[newKey] = values;
         }
+
+        /// <summary>
+        /// As above, by the keys of the two reports (a copy of a report keeps the values of the first).
+        /// </summary>
+        public static void MakeTheSameCache(Stimulsoft.Base.IStiAppCell oldReport, Stimulsoft.Base.IStiAppCell newReport)
+        {
+            MakeTheSameCache(oldReport?.GetKey(), newReport?.GetKey());
+        }
     }
 }

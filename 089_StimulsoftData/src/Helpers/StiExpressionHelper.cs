@@ -112,6 +112,20 @@ namespace Stimulsoft.Data.Helpers
         }
 
         /// <summary>
+        /// The expression with its {…} blocks replaced, in their order, by the values given (the values of the meters the
+        /// blocks made); a block without a value is kept as written.
+        /// </summary>
+        public static string ReplaceExpressionBlocksByValues(string expression, System.Collections.Generic.List<string> values)
+        {
+            if (string.IsNullOrEmpty(expression) || values == null)
+                return expression;
+
+            var index = 0;
+            return Regex.Replace(expression, @"\{([^{}]*)\}", m =>
+                m.Groups[1].Value.Trim().Length == 0 || index >= values.Count ? m.Value : values[index++]);
+        }
+
+        /// <summary>
         /// The text with each of its {…} blocks replaced by the value of the block's expression (evaluated as a meter's
         /// expression, the names taking the values of the variables of the component's dictionary); a block that cannot
         /// be evaluated is kept as written. A text that gives nothing is null where allowReturnNull is set, else empty.

@@ -11,6 +11,11 @@ namespace Stimulsoft.Report.Dashboard.Styles
     {
         #region Properties
         public StiElementStyleIdent Ident { get; }
+
+        /// <summary>
+        /// The accent of the style (the band of its gallery tile): the selected back color of its controls.
+        /// </summary>
+        public Color TitleBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
         #endregion
 
         #region Methods

@@ -113,6 +113,14 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The fore color of the element's title (as its painter draws the title).
+        /// </summary>
+        public static Color GetTitleForeColor(IStiElement element)
+        {
+            return GetForeColor(element, (element as IStiTitleElement)?.Title?.ForeColor);
+        }
+
+        /// <summary>
         /// The back color of the dashboard: its own where it sets one, else white.
         /// </summary>
         public static Color GetDashboardBackColor(IStiSurface dashboard)
@@ -238,6 +246,15 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public static StiTableElementStyle GetTableStyle(App.IStiTableUI table)
         {
             return GetTableStyle((object)table);
+        }
+
+        /// <summary>
+        /// The style of the grid that shows an element's data (the viewer's view data window): the table style the
+        /// element names (Custom), else the built-in one of its style.
+        /// </summary>
+        public static StiTableElementStyle GetStyleForDataViewTable(IStiElement element)
+        {
+            return GetTableStyle((object)element);
         }
 
         private static StiTableElementStyle GetTableStyle(object table)

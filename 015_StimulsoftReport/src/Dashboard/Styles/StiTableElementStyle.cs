@@ -40,6 +40,8 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
         public virtual Color SelectedCellForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;
 
+        public virtual Color SelectedCellBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
         /// <summary>
         /// The data bars of the cells: positive values in the style's accent, negative ones red, and where they overlap.
         /// </summary>

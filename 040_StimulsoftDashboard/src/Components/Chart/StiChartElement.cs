@@ -46,6 +46,29 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         #region Properties
         /// <summary>
+        /// The saved views of the chart (the viewer's view states menu) and the key of the one shown.
+        /// </summary>
+        [Browsable(false)]
+        public List<StiUserViewState> UserViewStates { get; set; } = new List<StiUserViewState>();
+
+        [Browsable(false)]
+        public string SelectedViewStateKey { get; set; }
+
+        /// <summary>
+        /// What the chart does in the viewer when its values are clicked or hovered.
+        /// </summary>
+        [Browsable(false)]
+        public virtual IStiDashboardInteraction DashboardInteraction { get; set; } = new Stimulsoft.Dashboard.Interactions.StiChartDashboardInteraction();
+
+        /// <summary>
+        /// The title shows the name of the selected view instead of the element's title.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(false)]
+        [Browsable(false)]
+        public bool ShowViewTitle { get; set; }
+
+        /// <summary>
         /// The value meters of the chart: a series for each.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]

@@ -1020,7 +1020,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
 
         private static Image GetFilterMultiOptionImage(IStiElement element)
         {
-            StiDashboardViewerUIIconSet iconSet = element.Report.PreviewToolBarOptions.DashboardIconSet;
+            StiDashboardViewerUIIconSet iconSet = element.Report.PreviewToolBarOptions.DashboardIconSet ?? StiDashboardViewerUIIconSet.Monoline;
             StiControlTheme theme = StiDashboardStyleHelper.IsDarkStyle(element)
                 ? StiControlTheme.Dark
                 : StiControlTheme.Light;

@@ -472,7 +472,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
                 // gives a viewport width of 800.
                 if (element is IStiDashboard &&
                     viewer != null &&
-                    ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.FitToSize)
+                    ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.StretchXY)
                 {
                     var drEx = settings as IStiDashboardScaleMode;
                     if (drEx != null && drEx.ScaleMode == StiDashboardScaleMode.ByTheSmallestRatio)

@@ -28,6 +28,23 @@ public class StiAnimationEngine : IDisposable
         timer.Start();
     }
 
+    /// <summary>
+    /// Runs the animation for the seconds given (the element's drawing goes back before it changes), then finishes.
+    /// </summary>
+    public void StartReverse(double duration)
+    {
+        Start();
+
+        var stopTimer = new Timer { Interval = Math.Max(1, (int)(duration * 1000)) };
+        stopTimer.Tick += (s, e) =>
+        {
+            stopTimer.Stop();
+            stopTimer.Dispose();
+            Finish();
+        };
+        stopTimer.Start();
+    }
+
     public void Continue()
     {
         timer?.Start();

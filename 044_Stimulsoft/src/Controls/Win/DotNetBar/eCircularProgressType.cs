@@ -9,6 +9,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		Dot,
 		Donut,
 		Spoke,
-		Pie
+		Pie,
+		Wheel
 	}
 }

@@ -330,9 +330,21 @@ namespace Stimulsoft.Controls
 
         protected virtual void DrawImage(Graphics g, Rectangle imageRect)
         {
-            if (Image != null)
+            if (!string.IsNullOrEmpty(Symbol))
+            {
+                using (var brush = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
+                using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                    g.DrawString(Symbol, StiFontAwesome.Font, brush, imageRect, format);
+            }
+            else if (Image != null)
                 StiButtonHelper.DrawButtonImage(g, imageRect, Image, Enabled);
         }
+
+        /// <summary>
+        /// A glyph of the icon font that the button draws in place of its image; empty draws the image.
+        /// </summary>
+        [DefaultValue("")]
+        public string Symbol { get; set; } = string.Empty;
 
         protected override void PaintText(Graphics g, Rectangle rect)
         {

@@ -9,7 +9,7 @@ namespace Stimulsoft.Report
         /// True for the ranges of numbers (byte, short, int, long, float, double, decimal), the types of the variables
         /// that a number box sets as a range.
         /// </summary>
-        public static bool IsNumericRangeType(Type type)
+        public static bool IsNumericRangeType(this Type type)
         {
             return type == typeof(ByteRange) || type == typeof(ShortRange) || type == typeof(IntRange) ||
                    type == typeof(LongRange) || type == typeof(FloatRange) || type == typeof(DoubleRange) ||
@@ -22,6 +22,14 @@ namespace Stimulsoft.Report
         public static bool IsNumericOrIntegerRangeType(this Type type)
         {
             return IsNumericRangeType(type);
+        }
+
+        /// <summary>
+        /// True for every range type (a variable that a control sets as a range).
+        /// </summary>
+        public static bool IsRangeType(this Type type)
+        {
+            return type != null && typeof(Range).IsAssignableFrom(type);
         }
 
         public static bool IsDateRangeType(this Type type)

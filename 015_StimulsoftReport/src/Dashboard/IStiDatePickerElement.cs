@@ -8,5 +8,10 @@ namespace Stimulsoft.Report.Dashboard
         void AddValueMeter(Stimulsoft.Base.IStiAppDataCell cell);
 
         Stimulsoft.Base.Meters.IStiMeter GetValueMeter();
+
+        /// <summary>
+        /// How the date picker shows itself (a button, a calendar or a slider).
+        /// </summary>
+        StiDateViewMode ViewMode { get; set; }
     }
 }

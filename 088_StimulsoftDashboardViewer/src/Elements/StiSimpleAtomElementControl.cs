@@ -98,7 +98,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
 
             // Returns early when there is nothing to do on click or hover, so no tooltip is made
             // and the cursor stays as it is.
-            if (Interaction == null || (Interaction.OnClick == StiInteractionOnClick.Nothing && Interaction.OnHover == StiInteractionOnHover.Nothing)) return;
+            if (Interaction == null || (Interaction.OnClick == StiInteractionOnClick.None && Interaction.OnHover == StiInteractionOnHover.None)) return;
 
             if (Interaction.OnHover == StiInteractionOnHover.ShowToolTip)
             {

@@ -20,7 +20,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
 
             // Only OneValue gets the single-value control; every other selection mode falls
             // through to the multi-value control.
-            if (comboBox.SelectionMode == StiItemSelectionMode.OneValue)
+            if (comboBox.SelectionMode == StiItemSelectionMode.Single)
                 return new StiOneComboBoxElementControl(element);
 
             else

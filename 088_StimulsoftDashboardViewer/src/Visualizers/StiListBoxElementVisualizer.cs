@@ -26,7 +26,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
             {
                 // Within the horizontal layout, OneValue means single selection and every other
                 // mode means multiple selection.
-                if (listBox.SelectionMode == StiItemSelectionMode.OneValue)
+                if (listBox.SelectionMode == StiItemSelectionMode.Single)
                     return new StiOneHorizontalListBoxElementControl(element);
 
                 else
@@ -36,7 +36,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
             else
             {
                 // The vertical layout follows the same selection rule as the horizontal one.
-                if (listBox.SelectionMode == StiItemSelectionMode.OneValue)
+                if (listBox.SelectionMode == StiItemSelectionMode.Single)
                     return new StiOneListBoxElementControl(element);
 
                 else

@@ -19,7 +19,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
 
             // Here TextBox is the tested value, so every view mode other than TextBox gets the
             // slider control.
-            if (numberBox.ViewMode == StiNumberViewMode.TextBox)
+            if (numberBox.ViewMode != StiNumberViewMode.Slider)
                 return new StiNumberBoxElementControl(element);
 
             else

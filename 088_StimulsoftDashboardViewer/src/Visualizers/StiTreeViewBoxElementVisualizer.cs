@@ -20,7 +20,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
 
             // Only OneValue gets the single-value control; all other selection modes get the
             // multi-value control.
-            if (treeViewBox.SelectionMode == StiItemSelectionMode.OneValue)
+            if (treeViewBox.SelectionMode == StiItemSelectionMode.Single)
                 return new StiOneTreeViewBoxElementControl(element);
 
             else

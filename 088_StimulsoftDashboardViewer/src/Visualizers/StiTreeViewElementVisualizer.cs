@@ -20,7 +20,7 @@ namespace Stimulsoft.Dashboard.Viewer.Visualizers
 
             // Only OneValue gets the single-value control; all other selection modes get the
             // multi-value control.
-            if (treeView.SelectionMode == StiItemSelectionMode.OneValue)
+            if (treeView.SelectionMode == StiItemSelectionMode.Single)
                 return new StiOneTreeViewElementControl(element);
 
             else

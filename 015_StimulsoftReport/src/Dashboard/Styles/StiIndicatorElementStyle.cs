@@ -16,6 +16,19 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// The name of the style in the galleries.
         /// </summary>
         public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
+
+        /// <summary>
+        /// The tooltips of the elements of the style in the viewer: the back and text of its controls, square corners and
+        /// a line of its separator color.
+        /// </summary>
+        public virtual Stimulsoft.Base.Drawing.StiBrush ToolTipBrush => new Stimulsoft.Base.Drawing.StiSolidBrush(StiControlElementStyle.Get(Ident).BackColor);
+
+        public virtual Stimulsoft.Base.Drawing.StiBrush ToolTipTextBrush => new Stimulsoft.Base.Drawing.StiSolidBrush(StiControlElementStyle.Get(Ident).ForeColor);
+
+        public virtual Stimulsoft.Base.Drawing.StiCornerRadius ToolTipCornerRadius => new Stimulsoft.Base.Drawing.StiCornerRadius();
+
+        public virtual Stimulsoft.Base.Drawing.StiSimpleBorder ToolTipBorder => new Stimulsoft.Base.Drawing.StiSimpleBorder(
+            Stimulsoft.Base.Drawing.StiBorderSides.All, StiControlElementStyle.Get(Ident).SeparatorColor, 1, Stimulsoft.Base.Drawing.StiPenStyle.Solid);
         #endregion
 
         #region Methods

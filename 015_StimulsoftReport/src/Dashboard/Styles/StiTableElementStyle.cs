@@ -43,6 +43,13 @@ namespace Stimulsoft.Report.Dashboard.Styles
         public virtual Color SelectedCellBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
 
         /// <summary>
+        /// The back and fore colors of the footer under the table (its page buttons): those of its cells.
+        /// </summary>
+        public virtual Color FooterBackColor => CellBackColor;
+
+        public virtual Color FooterForeColor => CellForeColor;
+
+        /// <summary>
         /// The data bars of the cells: positive values in the style's accent, negative ones red, and where they overlap.
         /// </summary>
         public virtual Color CellDataBarsPositive => StiControlElementStyle.Get(Ident).SelectedBackColor;

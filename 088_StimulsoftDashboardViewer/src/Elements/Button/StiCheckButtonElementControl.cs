@@ -2,6 +2,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Button;
 using Stimulsoft.Dashboard.Drawing.Painters;
 using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Events;
 using System;

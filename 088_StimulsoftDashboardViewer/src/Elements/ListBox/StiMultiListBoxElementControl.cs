@@ -178,7 +178,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ListBox
                 }
                 else if (GetIsAllItemUnchecked())
                 {
-                    ListBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.Equal).ToList();
+                    ListBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.EqualTo).ToList();
                 }
                 else
                 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Dashboard.Viewer.Controls.Table;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements.Table
 {

@@ -128,7 +128,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeView
             if (GetIsAllItemChecked())
                 TreeViewElement.UserFilters = new List<StiDataFilterRule>();
             else if (GetIsAllItemUnchecked())
-                TreeViewElement.UserFilters = new StiDataFilterRule(field, StiDataFilterCondition.NotNull).ToList();
+                TreeViewElement.UserFilters = new StiDataFilterRule(field, StiDataFilterCondition.IsNotNull).ToList();
             else
             {
                 // The Where below passes nothing while isFullPath is true, so in full-path mode

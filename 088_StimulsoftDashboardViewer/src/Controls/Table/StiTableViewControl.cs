@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Stimulsoft.Dashboard.Viewer.Elements.Table
+namespace Stimulsoft.Dashboard.Viewer.Controls.Table
 {
     /// <summary>
     /// The grid of a table element in the viewer: one column for each column of the element, one row for each row

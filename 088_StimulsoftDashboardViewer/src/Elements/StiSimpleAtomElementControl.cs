@@ -85,7 +85,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
         {
             get
             {
-                return Interaction.OnClick == StiInteractionOnClick.Hyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)
+                return Interaction.OnClick == StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)
                        || Interaction.OnClick == StiInteractionOnClick.ShowDashboard;
             }
         }
@@ -125,7 +125,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
                 hyperlinkText = string.Empty;
 
             // The hand cursor stays until OnMouseLeave; nothing here puts the default cursor back.
-            if (Interaction.OnClick == StiInteractionOnClick.Hyperlink && !string.IsNullOrWhiteSpace(hyperlinkText))
+            if (Interaction.OnClick == StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(hyperlinkText))
                 Cursor = Cursors.Hand;
 
             if (Interaction.OnClick == StiInteractionOnClick.ShowDashboard)
@@ -151,7 +151,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements
                 case StiInteractionOnClick.ShowDashboard:
                     OnClick_ShowDashboard();
                     break;
-                case StiInteractionOnClick.Hyperlink:
+                case StiInteractionOnClick.OpenHyperlink:
                     OnClick_OpenHyperlink();
                     break;
             }

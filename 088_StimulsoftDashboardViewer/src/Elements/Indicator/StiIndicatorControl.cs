@@ -85,7 +85,7 @@ public class StiIndicatorControl : StiAtomElementControl
         if (this.Interaction == null || (this.Interaction.OnClick == StiInteractionOnClick.None && this.Interaction.OnHover == StiInteractionOnHover.None))
             return;
 
-        if (this.Interaction.OnHover == StiInteractionOnHover.ToolTip)
+        if (this.Interaction.OnHover == StiInteractionOnHover.ShowToolTip)
         {
             var text = !string.IsNullOrEmpty(this.ToolTipString) ? this.ToolTipString : string.Empty;
             if (!string.IsNullOrEmpty(text))
@@ -118,13 +118,13 @@ public class StiIndicatorControl : StiAtomElementControl
         }
 
         string text2 = !string.IsNullOrEmpty(this.HyperlinkString) ? this.HyperlinkString : string.Empty;
-        if ((this.Interaction.OnClick == StiInteractionOnClick.Hyperlink) && !string.IsNullOrWhiteSpace(text2))
+        if ((this.Interaction.OnClick == StiInteractionOnClick.OpenHyperlink) && !string.IsNullOrWhiteSpace(text2))
             this.Cursor = Cursors.Hand;
         // Drill-down shows the hand cursor even when there is no link text. Hyperlink clicks need
         // non-blank link text.
-        if (this.Interaction.OnClick == StiInteractionOnClick.ShowDashboardDrillDown)
+        if (this.Interaction.OnClick == StiInteractionOnClick.ShowDashboard)
             this.Cursor = Cursors.Hand;
-        if (this.Interaction.OnHover == StiInteractionOnHover.Hyperlink && !string.IsNullOrWhiteSpace(text2))
+        if (this.Interaction.OnHover == StiInteractionOnHover.ShowHyperlink && !string.IsNullOrWhiteSpace(text2))
         {
             if (this.toolTipHyperlink == null)
                 this.toolTipHyperlink = new StiHyperlinkToolTip();
@@ -158,15 +158,15 @@ public class StiIndicatorControl : StiAtomElementControl
 
         switch (this.Interaction.OnClick)
         {
-            case StiInteractionOnClick.ApplyFilterDrillDown:
+            case StiInteractionOnClick.ApplyFilter:
                 this.OnClick_ApplyFilter();
                 break;
 
-            case StiInteractionOnClick.ShowDashboardDrillDown:
+            case StiInteractionOnClick.ShowDashboard:
                 this.OnClick_ShowDashboard();
                 break;
 
-            case StiInteractionOnClick.Hyperlink:
+            case StiInteractionOnClick.OpenHyperlink:
                 this.OnClick_OpenHyperlink();
                 break;
         }

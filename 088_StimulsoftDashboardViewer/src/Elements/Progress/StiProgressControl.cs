@@ -70,7 +70,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Progress
             // or hover action.
             if (this.Interaction == null || (this.Interaction.OnClick == StiInteractionOnClick.None && this.Interaction.OnHover == StiInteractionOnHover.None)) return;
 
-            if (this.Interaction.OnHover == StiInteractionOnHover.Tooltip)
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowToolTip)
             {
                 var toolTipString = !string.IsNullOrEmpty(this.ToolTipString) ? this.ToolTipString : "";
 
@@ -121,7 +121,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Progress
                 this.Cursor = Cursors.Hand;
             }
 
-            if (this.Interaction.OnHover == StiInteractionOnHover.HyperlinkTooltip && !string.IsNullOrWhiteSpace(hyperlink))
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowHyperlink && !string.IsNullOrWhiteSpace(hyperlink))
             {
                 if (this.toolTipHyperlink == null)
                 {

@@ -98,6 +98,40 @@ namespace Stimulsoft.Dashboard.Tests
         }
     
         [Fact]
+        public void RangeSelectorIsPaintedByItsPainterAsTheAreaOfItsValues()
+        {
+            SalesReport(out var dashboard);
+            dashboard.Zoom = 1;
+            var selector = new StiRangeSelectorElement
+            {
+                Name = "RangeSelector1",
+                Width = 300,
+                Height = 150,
+                Arguments = new StiArgumentRangeSelectorMeter("Sales.Region", "Region")
+            };
+            selector.Values.Add(new StiValueRangeSelectorMeter("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(selector);
+
+            var painter = Stimulsoft.Report.Painters.StiPainter.GetPainter(typeof(StiRangeSelectorElement), Stimulsoft.Base.StiGuiMode.Gdi);
+            Assert.Equal("StiRangeSelectorElementGdiPainter", painter?.GetType().Name);
+
+            var rect = selector.GetPaintRectangle();
+            using (var bitmap = new System.Drawing.Bitmap((int)rect.Right + 1, (int)rect.Bottom + 1))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    painter.Paint(selector, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
+
+                // The area of the two regions' sums is filled in the style's accent, a colored (not gray) tint.
+                var tinted = 0;
+                for (var x = (int)rect.Left; x < (int)rect.Right; x++)
+                    for (var y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                        if (bitmap.GetPixel(x, y).GetSaturation() > 0.2f) tinted++;
+
+                Assert.True(tinted > 1000, $"{tinted} tinted pixels");
+            }
+        }
+
+        [Fact]
         public void GaugeTakesItsValueAndItsScaleFromTheData()
         {
             var report = SalesReport(out var dashboard);

@@ -534,6 +534,18 @@ namespace Stimulsoft.Dashboard.Components.ListBox
         [DefaultValue(null)]
         public int SelectedIndex { get; set; }
 
+        /// <summary>
+        /// The key, label and index of the item under the mouse in the viewer (-1: none), for the element's expressions.
+        /// </summary>
+        [Browsable(false)]
+        public string TrackingKey { get; set; }
+
+        [Browsable(false)]
+        public string TrackingLabel { get; set; }
+
+        [Browsable(false)]
+        public int TrackingIndex { get; set; } = -1;
+
         [StiSerializable]
         [TypeConverter(typeof(StiBoolConverter))]
         [Editor("Stimulsoft.Base.Drawing.Design.StiBoolEditor, Stimulsoft.Report.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(UITypeEditor))]

@@ -45,17 +45,6 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         #region Properties
         /// <summary>
-        /// The column and row meters of the pivot table (its headers across and down).
-        /// </summary>
-        [StiSerializable(StiSerializationVisibility.List)]
-        [Browsable(false)]
-        public List<StiPivotColumn> Columns { get; set; } = new List<StiPivotColumn>();
-
-        [StiSerializable(StiSerializationVisibility.List)]
-        [Browsable(false)]
-        public List<StiPivotRow> Rows { get; set; } = new List<StiPivotRow>();
-
-        /// <summary>
         /// The fonts and colors of the pivot table's cells.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]

@@ -18,6 +18,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.PropertyGrid;
 using Image = System.Windows.Controls.Image;
+using StiButton = Stimulsoft.Controls.Wpf.ControlsV3.StiButton;
 
 #endregion
 

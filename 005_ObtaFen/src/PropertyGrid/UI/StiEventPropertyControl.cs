@@ -167,7 +167,8 @@ namespace ObtaFen.PropertyGrid.UI
                 script,
                 StiCodeEditorMode.EditorCode,
                 null,
-                TextEditorWindow_Closed);
+                TextEditorWindow_Closed,
+                null);
             #endregion
         }
 

@@ -42,11 +42,11 @@ namespace Stimulsoft.Report.BarCodes
         public StiQRCodeErrorCorrectionLevel ErrorCorrectionLevel { get; set; } = StiQRCodeErrorCorrectionLevel.Level1;
 
         /// <summary>
-        /// Gets or sets the image (bytes of an image file) the designer keeps for the code's center.
+        /// Gets or sets the image the designer keeps for the code's center.
         /// </summary>
         [StiSerializable]
         [DefaultValue(null)]
-        public byte[] Image { get; set; }
+        public Image Image { get; set; }
         #endregion
 
         #region Methods

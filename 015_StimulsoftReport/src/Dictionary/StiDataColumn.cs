@@ -264,7 +264,12 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public static object GetDataFromDataColumn(StiDictionary dictionary, string column)
         {
-            return Components.Design.StiFileImageEditor.GetDataFromDataColumn(dictionary, column);
+            var cols = column.Split('.');
+            var ds = dictionary.DataSources[cols[0]];
+            for (var index = 1; ds != null && index < cols.Length - 1; index++)
+                ds = ds.GetParentDataSource(cols[index]);
+
+            return cols.Length > 1 ? ds?[cols[cols.Length - 1]] : null;
         }
 
         /// <summary>

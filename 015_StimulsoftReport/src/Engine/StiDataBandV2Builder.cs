@@ -60,6 +60,36 @@ namespace Stimulsoft.Report.Engine
         {
             masterBand.DataBandInfoV2.Headers = null;
         }
+
+        /// <summary>
+        /// Finds the footer bands of the data band (the footer bands right after it in its container, past its
+        /// group footers and child bands) and keeps them in its DataBandInfoV2, split by PrintOnAllPages.
+        /// </summary>
+        public void FindFooters(StiDataBand masterBand)
+        {
+            var onAllPages = new StiComponentsCollection();
+            var onLastPage = new StiComponentsCollection();
+            var comps = masterBand.Parent?.Components;
+            if (comps != null)
+            {
+                for (var index = comps.IndexOf(masterBand) + 1; index < comps.Count; index++)
+                {
+                    if (comps[index] is StiFooterBand footer) (footer.PrintOnAllPages ? onAllPages : onLastPage).Add(footer);
+                    else if (!(comps[index] is StiGroupFooterBand) && !(comps[index] is StiChildBand)) break;
+                }
+            }
+            masterBand.DataBandInfoV2.FootersOnAllPages = onAllPages;
+            masterBand.DataBandInfoV2.FootersOnLastPage = onLastPage;
+        }
+
+        /// <summary>
+        /// Forgets the footer bands that FindFooters found for the data band.
+        /// </summary>
+        public void ResetFooters(StiDataBand masterBand)
+        {
+            masterBand.DataBandInfoV2.FootersOnAllPages = null;
+            masterBand.DataBandInfoV2.FootersOnLastPage = null;
+        }
         #endregion
     }
 }

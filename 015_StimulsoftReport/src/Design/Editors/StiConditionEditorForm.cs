@@ -89,6 +89,46 @@ namespace Stimulsoft.Report.Design.Editors
 				this.Icon = StiAppIcons.GetDesignerIcon();
 		}
 
+		/// <summary>
+		/// The page the form opens on: the group's condition or its summary (the summary's expression, type and sort direction).
+		/// </summary>
+		public enum StartPage
+		{
+			Expression,
+			Summary
+		}
+
+		private StiGroupHeaderBand summaryBand;
+		private TextBox textBoxSummary;
+		private ComboBox comboBoxSummaryType;
+		private ComboBox comboBoxSummarySort;
+
+		public StiConditionEditorForm(IStiGroup group, StartPage? startPage) : this(group)
+		{
+			summaryBand = group as StiGroupHeaderBand;
+			if (summaryBand == null) return;
+
+			var pageSummary = new StiTabulatorPage { Text = StiLocalization.Get("PropertyMain", "Summary"), Dock = DockStyle.Fill };
+			textBoxSummary = new TextBox { Text = summaryBand.SummaryExpression.Value, Bounds = new Rectangle(8, 8, 400, 21) };
+			comboBoxSummaryType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Bounds = new Rectangle(8, 40, 192, 21), DataSource = Enum.GetValues(typeof(StiGroupSummaryType)) };
+			comboBoxSummarySort = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Bounds = new Rectangle(8, 72, 192, 21), DataSource = Enum.GetValues(typeof(StiGroupSortDirection)) };
+			pageSummary.Controls.AddRange(new Control[] { textBoxSummary, comboBoxSummaryType, comboBoxSummarySort });
+			TabControl.Controls.Add(pageSummary);
+			comboBoxSummaryType.BindingContext = comboBoxSummarySort.BindingContext = this.BindingContext;
+			comboBoxSummaryType.SelectedItem = summaryBand.SummaryType;
+			comboBoxSummarySort.SelectedItem = summaryBand.SummarySortDirection;
+
+			if (startPage == StartPage.Summary) TabControl.SelectedTab = pageSummary;
+		}
+
+		private void SaveSummary()
+		{
+			if (summaryBand == null) return;
+			summaryBand.SummaryExpression.Value = textBoxSummary.Text;
+			summaryBand.SummaryType = (StiGroupSummaryType)comboBoxSummaryType.SelectedItem;
+			summaryBand.SummarySortDirection = (StiGroupSortDirection)comboBoxSummarySort.SelectedItem;
+		}
+
 		private void Localize()
 		{
 			this.btOk.Text = StiLocalization.Get("Buttons", "Ok");
@@ -282,6 +322,7 @@ namespace Stimulsoft.Report.Design.Editors
 		#region Events
 		private void btOk_Click(object sender, System.EventArgs e)
 		{
+			SaveSummary();
 			// The combo box holds localized text, so the choice is mapped back by comparing
 			// against the same localized strings used when filling it.
 			if (comboBoxSortDirection.Text == StiLocalization.Get("PropertyEnum", "StiGroupSortDirectionAscending"))

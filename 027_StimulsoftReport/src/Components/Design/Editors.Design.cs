@@ -18,6 +18,7 @@ using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Design.CrossTab;
 using Stimulsoft.Report.Design.DataTransformation;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.Design.Chart.Editor;
 using Stimulsoft.Report.Design.Components;
 using Stimulsoft.Report.Design.Inplace;
 using Stimulsoft.Report.Dashboard;
@@ -27,6 +28,9 @@ using Stimulsoft.Data.Engine;
 
 namespace Stimulsoft.Report.Components.Design
 {
+    using StiCheckBox = Stimulsoft.Controls.StiCheckBox;
+    using StiPanel = Stimulsoft.Controls.StiPanel;
+
     /// <summary>
     /// Represents the editor for a editing the DataSource name.
     /// </summary>

@@ -1,0 +1,22 @@
+using System;
+using Stimulsoft.Base;
+using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Design;
+
+namespace Stimulsoft.Report.Dashboard
+{
+    /// <summary>
+    /// Finds the WinForms designer of the interaction of a dashboard element: the type that the element's
+    /// StiElementInteractionDesignerAttribute names (in the dashboard designer assembly); null where it names none or that assembly is not loaded.
+    /// </summary>
+    public static class StiElementInteractionDesigner
+    {
+        public static StiComponentDesigner GetDesigner(IStiDesignerBase designer, Type componentType)
+        {
+            var attrs = componentType.GetCustomAttributes(typeof(StiElementInteractionDesignerAttribute), true);
+            var type = attrs.Length > 0 ? StiTypeFinder.GetType(((StiElementInteractionDesignerAttribute)attrs[0]).DesignerTypeName) : null;
+
+            return type != null ? StiActivator.CreateObject(type, designer) as StiComponentDesigner : null;
+        }
+    }
+}

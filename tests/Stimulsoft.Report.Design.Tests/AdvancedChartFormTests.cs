@@ -57,6 +57,40 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheDataSourceOfTheChartTabsGridIsChosenForTheChartInTheBandForm()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var products = new StiDataTableSource("Products", "Products");
+            report.Dictionary.DataSources.Add(products);
+            var chart = new StiChart { Name = "Chart1" };
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                // The chart tab's grid names the data source editor on StiChartCommon's DataSource.
+                var common = new StiChartCommon(chart);
+                var property = TypeDescriptor.GetProperties(common)["DataSource"];
+                var editor = Assert.IsType<StiDataSourceEditor>(property.GetEditor(typeof(UITypeEditor)));
+
+                ModalDialog.Run<StiBandForm, object>(
+                    () => editor.EditValue(new EditorContext(common, property), null, null), form =>
+                    {
+                        var tree = Field<TreeView>(Field<StiDataSelectionControl>(form, "DataSelection"), "tvDataSources");
+                        Func<TreeNodeCollection, TreeNode> find = null;
+                        find = nodes => nodes.Cast<TreeNode>().Select(n => n.Tag == products ? n : find(n.Nodes)).FirstOrDefault(n => n != null);
+                        tree.SelectedNode = find(tree.Nodes);
+                        Field<Button>(form, "btOk").PerformClick();
+                    });
+
+                Assert.Equal("Products", chart.DataSourceName);
+            }
+        }
+
+        [Fact]
         public void TheDataRelationOfTheChartTabsGridIsChosenForTheChartInTheBandForm()
         {
             StiExceptionProvider.HideMessages = true;

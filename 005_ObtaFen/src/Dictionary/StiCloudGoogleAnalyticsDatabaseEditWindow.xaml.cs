@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.Win32;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Helpers;
 using ObtaFen.Images;

@@ -1304,7 +1304,7 @@ namespace ObtaFen.Dictionary
         /// false). The outcome comes from the window's ResDialogResult, not from a ShowDialog
         /// return value.
         /// </summary>
-        public static async System.Threading.Tasks.Task<bool> DataStoreAdapterEditAsync(StiDesignerControl designerControl, StiDataStoreAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource, System.Windows.Window ownerWindow)
+        public static async System.Threading.Tasks.Task<bool> DataStoreAdapterEditAsync(StiDesignerControl designerControl, StiDataAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource, System.Windows.Window ownerWindow)
         {
             var parentWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
 

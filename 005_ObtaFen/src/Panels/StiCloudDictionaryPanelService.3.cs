@@ -302,7 +302,7 @@ namespace ObtaFen.Panels
                 return StiCloudDataEditors.CrossTabAdapterEdit(this.Designer, dictionary, dataSource, ownerWindow);
 
             else
-                return await StiCloudDataEditors.DataStoreAdapterEditAsync(this.Designer, adapter as StiDataStoreAdapterService, this.Designer.Report.Dictionary, dataSource, ownerWindow);
+                return await StiCloudDataEditors.DataStoreAdapterEditAsync(this.Designer, adapter as StiDataAdapterService, this.Designer.Report.Dictionary, dataSource, ownerWindow);
         }
 
 		private async Task<bool> AdapterNewAsync(StiDataAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource, Window ownerWindow)
@@ -316,7 +316,7 @@ namespace ObtaFen.Panels
                 return StiCloudDataEditors.CrossTabAdapterNew(this.Designer, dictionary, dataSource, ownerWindow);           
 
             else
-				return await StiCloudDataEditors.DataStoreAdapterNewAsync(this.Designer, adapter as StiDataStoreAdapterService, this.Designer.Report.Dictionary, dataSource, ownerWindow);
+				return await StiCloudDataEditors.DataStoreAdapterNewAsync(this.Designer, adapter as StiDataAdapterService, this.Designer.Report.Dictionary, dataSource, ownerWindow);
 		}
         
 		//Get current source

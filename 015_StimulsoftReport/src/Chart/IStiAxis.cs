@@ -31,5 +31,11 @@ namespace Stimulsoft.Report.Chart
         IStiAxisArea Area { get; set; }
 
         StiAxisInfoXF Info { get; set; }
+
+        IStiAxisInteraction Interaction { get; set; }
+
+        bool LogarithmicScale { get; set; }
+
+        StiArrowStyle ArrowStyle { get; set; }
     }
 }

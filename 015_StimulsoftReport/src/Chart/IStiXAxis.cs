@@ -33,5 +33,7 @@ namespace Stimulsoft.Report.Chart
         /// Gets or sets whether the axis starts from zero.
         /// </summary>
         bool StartFromZero { get; set; }
+
+        IStiAxisRange Range { get; set; }
     }
 }

@@ -23,5 +23,7 @@ namespace Stimulsoft.Report.Chart
         /// Gets or sets the range of the values along the axis (automatic, or from its minimum to its maximum).
         /// </summary>
         IStiAxisRange Range { get; set; }
+
+        bool StartFromZero { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     /// subclass's editor in the second; it holds the selected objects, the property it edits and how the designer
     /// is redrawn after a change.
     /// </summary>
-    public abstract class StiProperty : ContentControl, IStiProperty
+    public abstract partial class StiProperty : ContentControl, IStiProperty
     {
         #region Constants
         private const double FirstColumnWidth = 120d;

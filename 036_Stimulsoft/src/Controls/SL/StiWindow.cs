@@ -19,6 +19,21 @@ namespace Stimulsoft.Controls.SL
 
         public bool HasHelpButton { get; set; }
 
+        private bool dialogResult;
+        /// <summary>
+        /// True when the window was accepted. The window is shown without waiting (Show), so setting the result
+        /// closes it and the caller reads it when the window has closed.
+        /// </summary>
+        public new bool DialogResult
+        {
+            get { return dialogResult; }
+            set
+            {
+                dialogResult = value;
+                Close();
+            }
+        }
+
         private FrameworkElement additionalAreaOfMovement;
         public FrameworkElement AdditionalAreaOfMovement
         {

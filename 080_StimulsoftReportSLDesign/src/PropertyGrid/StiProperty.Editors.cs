@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.SL;
+using Stimulsoft.Report.Components;
 using Stimulsoft.Report.SLDesign.Helpers;
 using static Stimulsoft.Controls.Wpf.Extensions;
 
@@ -139,11 +140,17 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             }, update);
         }
 
+        /// <summary>The text of an expression (its Value), under the name of the property that holds it.</summary>
+        protected void AddTextBoxExpression(ref StackPanel panel, StiExpression expression, string propName, Action update = null)
+        {
+            AddTextBox(panel, expression, propName, expression.Value, text => text, update, "Value");
+        }
+
         /// <summary>
         /// A text box that applies its text on Enter or when it loses the focus changed; a text that does not parse
         /// shows the grid's error and goes back to the last value.
         /// </summary>
-        private void AddTextBox(StackPanel panel, object obj, string propName, string text, Func<string, object> parse, Action update)
+        private void AddTextBox(StackPanel panel, object obj, string propName, string text, Func<string, object> parse, Action update, string targetName = null)
         {
             var grid = AddGrid(propName, 22);
             var textBox = new PropertyGridTextBox { Text = text };
@@ -161,7 +168,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
                     return;
                 }
                 lastText = textBox.Text;
-                SetPartValue(obj, propName, parsed, update);
+                SetPartValue(obj, targetName ?? propName, parsed, update);
             }
 
             textBox.KeyDown += (s, e) =>

@@ -1,3 +1,4 @@
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -147,7 +148,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
                     Height = 24,
                     Content = GetIcon("Format.png")
                 };
-                designerControl.tooltipService.SetSimpleToolTip(item, StiLocalization.GetEx("MainMenu", "menuContextTextFormat", 2), PlacementMode.Bottom);
+                designerControl.tooltipService.SetSimpleToolTip(item, StiLocalization.GetEx("MainMenu", "menuContextTextFormat"), PlacementMode.Bottom);
                 item.Click += new RoutedEventHandler(miTextFormatClick);
 
                 return item;

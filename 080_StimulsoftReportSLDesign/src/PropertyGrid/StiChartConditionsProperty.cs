@@ -14,6 +14,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
+using Stimulsoft.Report.SLDesign.Chart.Design;
 using Stimulsoft.Report.SL.PropertyGrid;
 using Stimulsoft.Controls.SL;
 

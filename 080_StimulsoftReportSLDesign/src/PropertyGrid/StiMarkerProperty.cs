@@ -10,6 +10,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Stimulsoft.Report.SLDesign.Helpers;
 using Stimulsoft.Report.SLDesign.Chart;
+using static Stimulsoft.Controls.Wpf.Extensions;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid
 {
@@ -113,12 +114,12 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             PropertyGridColorButton colorButton = new PropertyGridColorButton()
             {
                 Margin = new Thickness(3, 0, 2, 0),
-                SelectedBrush = new SolidColorBrush(defaultValue.BorderColor)
+                SelectedBrush = new SolidColorBrush(defaultValue.BorderColor.ToWpfColor())
             };
             colorButton.SetValue(Grid.ColumnProperty, 1);
             colorButton.SelectedColorChanged += delegate(object sender, StiColorChangedEventArgs e)
             {
-                defaultValue.BorderColor = e.Color;
+                defaultValue.BorderColor = e.Color.ToGdiColor();
                 if (!StiSeriesEditorWindow.isShow)
                     this.UpdateReport(false, true, false, false);
             };

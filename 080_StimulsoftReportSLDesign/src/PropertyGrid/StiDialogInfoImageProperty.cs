@@ -32,7 +32,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 			// one.
 			StiImage image = new StiImage();
 			image.Page = this.propertyGrid.DesignerControl.Report.Pages[0];
-			image.Image = this.defaultValue;
+			image.Image = this.defaultValue == null ? null : Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImage(this.defaultValue, this.defaultValue.PixelWidth, this.defaultValue.PixelHeight);
 			StiSLImageEditorWindow windowImageEditor = new StiSLImageEditorWindow(image, StiSLImageEditorWindow.StartTab.Image);
 			windowImageEditor.Closed += new EventHandler(imageEditorWindow_Closed);
 			windowImageEditor.Show();
@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 			if (imageWindow.DialogResult)
 			{
 				// A confirmed dialog that returns null clears the image on all selected objects.
-				this.defaultValue = imageWindow.image.Image;
+				this.defaultValue = Stimulsoft.Controls.Wpf.Extensions.ToBitmapImage(imageWindow.image.Image);
 				this.textBox.Text = this.defaultValue == null ? "[" + StiLocalization.Get("Report", "NotAssigned") + "]" : "[" + StiLocalization.Get("PropertyMain", "Image") + "]";
                 this.SetNewValue(null);
 			}

@@ -54,6 +54,18 @@ namespace Stimulsoft.Report.Chart
 
         public virtual Color TitleColor => Color.FromArgb(60, 60, 60);
 
+        /// <summary>
+        /// The tooltips of the chart in the viewer: white back, text of the labels' color, square corners and a line of
+        /// the legend's border color.
+        /// </summary>
+        public virtual StiBrush ToolTipBrush => new StiSolidBrush(Color.White);
+
+        public virtual StiBrush ToolTipTextBrush => new StiSolidBrush(LegendLabelsColor);
+
+        public virtual StiCornerRadius ToolTipCornerRadius => new StiCornerRadius();
+
+        public virtual StiSimpleBorder ToolTipBorder => new StiSimpleBorder(StiBorderSides.All, LegendBorderColor, 1, StiPenStyle.Solid);
+
         public virtual string LocalizedName => GetType().Name.Replace("StiStyleCoreXF", "Style");
 
         /// <summary>

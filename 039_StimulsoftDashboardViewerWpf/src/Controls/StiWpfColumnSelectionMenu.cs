@@ -39,7 +39,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls
 
                     var column = item.Tag as StiWpfColumnDrawing;
                     column.Visible = !column.Visible;
-                    column.Column.Visibility = column.Visible ? StiTableColumnVisibility.Visible : StiTableColumnVisibility.Hidden;
+                    column.Column.Visibility = column.Visible ? StiTableColumnVisibility.True : StiTableColumnVisibility.False;
                     // ChangeVisibleState is raised only around the update and resize calls and
                     // cleared right after them.
                     column.ChangeVisibleState = true;

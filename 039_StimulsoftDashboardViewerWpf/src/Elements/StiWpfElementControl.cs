@@ -69,7 +69,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
             {
                 var element = Element as IStiManuallyEnteredData;
                 // False when the element does not support manual data entry.
-                return element?.DataMode == StiDataMode.ManuallyEnteredData;
+                return element?.DataMode == StiDataMode.ManuallyEnteringData;
             }
         }
         #endregion

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Drawing.Wpf.Painters;
 using Stimulsoft.Report.Dashboard;

@@ -53,8 +53,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
         private string HyperlinkString { get; set; }
 
         protected bool IsInteractionSpecified =>
-            (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.Hyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)) ||
-            (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.Drilldown);
+            (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(HyperlinkString)) ||
+            (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.DrillDown);
         #endregion
 
         #region Methods
@@ -82,7 +82,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
             if (Interaction == null || (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.None && Interaction.OnHover == Report.Dashboard.StiInteractionOnHover.None))
                 return;
 
-            if (Interaction.OnHover == Report.Dashboard.StiInteractionOnHover.ToolTip)
+            if (Interaction.OnHover == Report.Dashboard.StiInteractionOnHover.ShowToolTip)
             {
                 var tooltipInVar = !string.IsNullOrEmpty(ToolTipString) ? ToolTipString : "";
 
@@ -126,19 +126,19 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
 
             var hyperlinkString = !string.IsNullOrEmpty(HyperlinkString) ? HyperlinkString : "";
 
-            if (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.Hyperlink)
+            if (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.OpenHyperlink)
             {
                 Cursor = !string.IsNullOrWhiteSpace(hyperlinkString) ? Cursors.Hand : Cursors.Arrow;
                 isDefaultCursor = false;
             }
 
-            if (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.Drilldown)
+            if (Interaction.OnClick == Report.Dashboard.StiInteractionOnClick.DrillDown)
             {
                 Cursor = Cursors.Hand;
                 isDefaultCursor = false;
             }
 
-            if (Interaction.OnHover == Report.Dashboard.StiInteractionOnHover.Hyperlink)
+            if (Interaction.OnHover == Report.Dashboard.StiInteractionOnHover.ShowHyperlink)
             {
                 if (!string.IsNullOrWhiteSpace(hyperlinkString))
                 {
@@ -187,11 +187,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements
 
             switch (Interaction.OnClick)
             {
-                case Report.Dashboard.StiInteractionOnClick.Drilldown:
+                case Report.Dashboard.StiInteractionOnClick.DrillDown:
                     OnClick_ShowDashboard();
                     break;
 
-                case Report.Dashboard.StiInteractionOnClick.Hyperlink:
+                case Report.Dashboard.StiInteractionOnClick.OpenHyperlink:
                     OnClick_OpenHyperlink();
                     break;
             }

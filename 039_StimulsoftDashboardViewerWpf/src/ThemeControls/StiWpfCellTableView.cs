@@ -105,11 +105,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
             var backcolor = this.IsSelected ? style.SelectedCellBackColor.ToWpfBrush() : GetBackgroundColor(style, Row.RowIndex).ToWpfBrush();
             StiWpfDrawing.DrawRectangle(drawingContext, backcolor, null, cellRect.ToRect());
 
-            var columnNum = StiMeterExt.IndexOf(element.Columns.Where(c => c.GetVisible(element.Report)), column);
+            var columnNum = element.Columns.Where(c => StiTableColumnVisibilityHelper.GetVisible(c, element.Report)).ToList().IndexOf(column);
 
             if (columnNum != 0)
             {
-                drawingContext.DrawLine(style.LineColor.ToWpfPen(1), cellRect.Left, cellRect.Top, cellRect.Left, cellRect.Bottom);
+                drawingContext.DrawLine(style.LineColor.ToWpfPen(1), new Point(cellRect.Left, cellRect.Top), new Point(cellRect.Left, cellRect.Bottom));
             }
 
             var objs = Row.Objs;
@@ -174,7 +174,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
         internal void ProcessClick(MouseButtonEventArgs e)
         {
-            if (GetInteraction(column).OnClick == StiInteractionOnClick.Filter)
+            if (GetInteraction(column).OnClick == StiInteractionOnClick.ApplyFilter)
             {
                 var formattedValue = GetFormattedValue();
                 var isFilterMultiOption = StiWpfActionButtonsHelper.GetFilterMultiOption(Row.TableControl.Element);
@@ -184,11 +184,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                     if (Row.TableControl.Element.UserFilters == null)
                         Row.TableControl.Element.UserFilters = new System.Collections.Generic.List<StiDataFilterRule>();
 
-                    Row.TableControl.Element.UserFilters.Add(new StiDataFilterRule(Row.TableControl.GetColumnPath(column), StiDataFilterCondition.Equal, formattedValue));
+                    Row.TableControl.Element.UserFilters.Add(new StiDataFilterRule(Row.TableControl.GetColumnPath(column), StiDataFilterCondition.EqualTo, formattedValue));
                 }
                 else
                 {
-                    Row.TableControl.Element.UserFilters = new StiDataFilterRule(Row.TableControl.GetColumnPath(column), StiDataFilterCondition.Equal, formattedValue).ToList();
+                    Row.TableControl.Element.UserFilters = new StiDataFilterRule(Row.TableControl.GetColumnPath(column), StiDataFilterCondition.EqualTo, formattedValue).ToList();
                 }
 
                 Row.TableControl.ElementControl.RefreshViewerData();

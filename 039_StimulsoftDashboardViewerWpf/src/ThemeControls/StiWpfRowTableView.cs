@@ -62,8 +62,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
             var interaction = TableControl.GetInteraction(colDrawing);
             if (interaction == null) return false;
 
-            if (interaction.OnClick == StiInteractionOnClick.ShowDashboard || interaction.OnClick == StiInteractionOnClick.Drilldown 
-                || interaction.OnClick == StiInteractionOnClick.ShowHyperlink)
+            if (interaction.OnClick == StiInteractionOnClick.ShowDashboard || interaction.OnClick == StiInteractionOnClick.DrillDown 
+                || interaction.OnClick == StiInteractionOnClick.OpenHyperlink)
             {
                 return true;
             }

@@ -254,7 +254,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
             }
 
             this.selectionMode = ((StiTableDashboardInteraction)element.DashboardInteraction).FullRowSelect
-                ? StiTableSelectionMode.RowSelect
+                ? StiTableSelectionMode.FullRowSelect
                 : StiTableSelectionMode.CellSelect;
 
             this.CreateContextMenu();
@@ -586,7 +586,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                     var columnDrawing = new StiWpfColumnDrawing(tableColumn, dataType);
                     columnDrawing.Visible = false;
 
-                    if (tableColumn.Visibility == StiTableColumnVisibility.Hidden)
+                    if (tableColumn.Visibility == StiTableColumnVisibility.False)
                     {
                         columnDrawing.Visible = false;
                     }
@@ -615,7 +615,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
                 var columnDrawing1 = new StiWpfColumnDrawing(tableColumn, dataType1);
 
-                if (tableColumn.Visibility == StiTableColumnVisibility.Hidden)
+                if (tableColumn.Visibility == StiTableColumnVisibility.False)
                 {
                     columnDrawing1.Visible = false;
                 }
@@ -851,7 +851,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
                 var unselectRow = false;
 
-                if (!selectedCellExists && this.selectionData != null && this.selectionMode == StiTableSelectionMode.RowSelect)
+                if (!selectedCellExists && this.selectionData != null && this.selectionMode == StiTableSelectionMode.FullRowSelect)
                 {
                     var objs = this.NetTable.DefaultView[index].Row.ItemArray;
                     if (this.selectionData.CheckData(objs) && rowTableView.Children.Count > 0)
@@ -1079,7 +1079,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
         public string GetColumnPath(StiTableColumn tableColumn)
         {
             string expression = StiExpressionHelper.RemoveFunction(tableColumn.Expression);
-            var column = StiDataExpressionHelper.GetDataColumnFromExpression(this.Element.Page as StiDashboard, expression) as StiDataColumn;
+            var column = StiDataExpressionHelper.GetDataColumnFromExpression(this.Element.Page as IStiDashboard, expression) as StiDataColumn;
             if (column?.DataSource == null)
             {
                 return null;
@@ -1347,11 +1347,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                 }
 
                 this.Element.UserFilters.Add(
-                    new StiDataFilterRule(this.GetColumnPath(tableColumn), StiDataFilterCondition.Equal, strValue));
+                    new StiDataFilterRule(this.GetColumnPath(tableColumn), StiDataFilterCondition.EqualTo, strValue));
             }
             else
             {
-                this.Element.UserFilters = new StiDataFilterRule(this.GetColumnPath(tableColumn), StiDataFilterCondition.Equal, strValue).ToList();
+                this.Element.UserFilters = new StiDataFilterRule(this.GetColumnPath(tableColumn), StiDataFilterCondition.EqualTo, strValue).ToList();
             }
 
             this.RefreshViewerData();

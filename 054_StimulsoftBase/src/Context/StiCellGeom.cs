@@ -47,6 +47,26 @@ namespace Stimulsoft.Base.Context
                 this.childGeoms = new List<StiCellGeom>();
         }
 
+        /// <summary>
+        /// The rectangle of the given geom, one of this geom's or of its children's, offset by the rectangles of the
+        /// geoms that hold it; empty where this geom does not hold it.
+        /// </summary>
+        public RectangleF GetRect(StiCellGeom geom)
+        {
+            if (geom == this) return ClientRectangle;
+
+            foreach (var child in ChildGeoms ?? new List<StiCellGeom>())
+            {
+                var rect = child.GetRect(geom);
+                if (!rect.IsEmpty)
+                {
+                    rect.Offset(ClientRectangle.Location);
+                    return rect;
+                }
+            }
+            return RectangleF.Empty;
+        }
+
         public virtual bool Contains(float x, float y)
         {
             return this.ClientRectangle.Contains(x, y);

@@ -59,6 +59,17 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
 
             dc.DrawLine(new Pen(Brushes.Gray, 1), new Point(rect.Left, rect.Top + rowHeight), new Point(rect.Right, rect.Top + rowHeight));
         }
+        /// <summary>
+        /// Draws one cell's value of a table, formatted by its column's text format, in the style's cell fore color.
+        /// </summary>
+        public static void DrawCell(DrawingContext dc, RectangleD rect, StiTableElement element, object[] objs, int rowIndex, string[] keys,
+            StiTableColumn column, double scale, StiTableElementStyle style, object value, decimal minValue = 0, decimal maxValue = 100,
+            object process = null, bool selected = false)
+        {
+            var text = StiTextFormatHelper.FormatBasedOnColumnType(element, column.TextFormat, column, value);
+            var color = selected ? style.SelectedCellForeColor : style.CellForeColor;
+            DrawText(dc, text, element.GetDataFont(), color.ToWpfColor(), rect, column.HorAlignment);
+        }
         #endregion
     }
 }

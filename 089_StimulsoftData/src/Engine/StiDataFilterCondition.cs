@@ -39,6 +39,8 @@ namespace Stimulsoft.Data.Engine
         NotEqualTo = NotEquals,
         // The names other versions give to the filter that lets no row through (a control where nothing is picked).
         IsFalse = IsAlwaysFalse,
-        Nothing = IsAlwaysFalse
+        Nothing = IsAlwaysFalse,
+        // The name another version gives to a rule that lets every row through; this engine makes no such rule.
+        True = -1
     }
 }

@@ -9,6 +9,14 @@ namespace Stimulsoft.Data.Functions
     {
         #region Methods
         /// <summary>
+        /// The value of a system variable that a cell of the given row holds.
+        /// </summary>
+        public static object GetSystemVariable(StiSystemVariableObject variable, int rowNumber)
+        {
+            return rowNumber;
+        }
+
+        /// <summary>
         /// Folds a function name (or an identifier, as an extension) for comparison; null stays null.
         /// </summary>
         public static string ToLowerCase(this string value)

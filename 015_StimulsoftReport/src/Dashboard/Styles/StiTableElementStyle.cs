@@ -36,6 +36,8 @@ namespace Stimulsoft.Report.Dashboard.Styles
 
         public virtual Color CellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
 
+        public virtual Color AlternatingCellBackColor => CellBackColor;
+
         public virtual Color AlternatingCellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
 
         public virtual Color SelectedCellForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;

@@ -14,6 +14,7 @@ using Stimulsoft.Dashboard.Viewer.Wpf.Elements.Table;
 using Stimulsoft.Dashboard.Viewer.Wpf.Helpers;
 using Stimulsoft.Dashboard.Viewer.Wpf.Images;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls;
+using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;

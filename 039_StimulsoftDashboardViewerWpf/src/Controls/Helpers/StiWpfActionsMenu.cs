@@ -186,7 +186,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
                         // the viewer's panel size as its viewport, so the export matches what is
                         // on screen. Any other element, alignment or scale mode keeps the viewport
                         // from the dialog settings.
-                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.FillSpace && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
+                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.StretchXY && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
                         {
                             // One pixel is taken off each side. For example, a panel 1200 by 800
                             // wide gives a viewport of 1199 by 799.
@@ -240,7 +240,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
 
                         var exportSettings = (StiExcelDashboardExportSettings)window.GetExportSettings();
 
-                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.FillSpace && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
+                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.StretchXY && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
                         {
                             exportSettings.ViewportWidth = this.Viewer.panelElements.ActualWidth - 1;
                             exportSettings.ViewportHeight = this.Viewer.panelElements.ActualHeight - 1;
@@ -289,7 +289,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
 
                         var exportSettings = (StiHtmlDashboardExportSettings)window.GetExportSettings();
 
-                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.FillSpace && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
+                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.StretchXY && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
                         {
                             exportSettings.ViewportWidth = this.Viewer.panelElements.ActualWidth - 1;
                             exportSettings.ViewportHeight = this.Viewer.panelElements.ActualHeight - 1;
@@ -378,7 +378,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
 
                         var exportSettings = (StiImageDashboardExportSettings)window.GetExportSettings();
 
-                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.FillSpace && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
+                        if (element is IStiDashboard && this.Viewer != null && ((IStiDashboard)element).ContentAlignment == StiDashboardContentAlignment.StretchXY && exportSettings.ScaleMode == StiDashboardScaleMode.ScaleToFill)
                         {
                             exportSettings.ViewportWidth = this.Viewer.panelElements.ActualWidth - 1;
                             exportSettings.ViewportHeight = this.Viewer.panelElements.ActualHeight - 1;

@@ -71,13 +71,13 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
             foreach (StiListBoxItemWithDelete item in listBoxFilters.Items)
             {
                 var zone = item.Tag as StiWpfTableElementFilterZoneControl;
-                var condition = StiFilterHelper.ConvertStringToCondition(zone.comboBoxCondition.Text);
+                var condition = (StiDataFilterCondition)StiFilterHelper.ConvertStringToCondition(zone.comboBoxCondition.Text);
                 // The boolean combo, when shown, wins; otherwise the expression flag chooses the
                 // text box or the value combo.
                 var value = zone.comboBoxBoolean.Visibility == Visibility.Visible ? zone.comboBoxBoolean.Text : zone.checkBoxExpression.IsChecked == true ? zone.textBoxValue.Text : zone.comboBoxValue.Text;
                 // A second value is kept only for the two Between conditions and is null
                 // otherwise.
-                var value2 = (condition == StiDataFilterCondition.Between || condition == StiDataFilterCondition.BetweenIncluding) ? (zone.checkBoxExpression.IsChecked == true ? zone.textBoxValue2.Text : zone.comboBoxValue2.Text) : null;
+                var value2 = (condition == StiDataFilterCondition.Between || condition == StiDataFilterCondition.NotBetween) ? (zone.checkBoxExpression.IsChecked == true ? zone.textBoxValue2.Text : zone.comboBoxValue2.Text) : null;
 
                 if (columnType.IsDateType())
                 {
@@ -113,7 +113,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
         private void AddFilter()
         {
             var lastItem = listBoxFilters.Items.Count > 0 ? listBoxFilters.Items[listBoxFilters.Items.Count - 1] as StiListBoxItemWithDelete : null;
-            var condition = lastItem != null ? (StiDataFilterCondition)StiFilterHelper.ConvertStringToCondition(((StiWpfTableElementFilterZoneControl)lastItem.Tag).comboBoxCondition.Text) : StiDataFilterCondition.Equal;
+            var condition = lastItem != null ? (StiDataFilterCondition)StiFilterHelper.ConvertStringToCondition(((StiWpfTableElementFilterZoneControl)lastItem.Tag).comboBoxCondition.Text) : StiDataFilterCondition.EqualTo;
 
             AddFilter(condition);
         }

@@ -402,12 +402,12 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
 
             var conditions = new StiDataFilterCondition[]
             {
-                StiDataFilterCondition.Equal,
-                StiDataFilterCondition.NotEqual,
+                StiDataFilterCondition.EqualTo,
+                StiDataFilterCondition.NotEqualTo,
                 StiDataFilterCondition.GreaterThan,
-                StiDataFilterCondition.GreaterThanOrEqual,
+                StiDataFilterCondition.GreaterThanOrEqualTo,
                 StiDataFilterCondition.LessThan,
-                StiDataFilterCondition.LessThanOrEqual,
+                StiDataFilterCondition.LessThanOrEqualTo,
                 StiDataFilterCondition.Between,
                 StiDataFilterCondition.NotBetween
             };
@@ -448,12 +448,12 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
 
             var conditions = new StiDataFilterCondition[]
             {
-                StiDataFilterCondition.Equal,
-                StiDataFilterCondition.NotEqual,
+                StiDataFilterCondition.EqualTo,
+                StiDataFilterCondition.NotEqualTo,
                 StiDataFilterCondition.GreaterThan,
-                StiDataFilterCondition.GreaterThanOrEqual,
+                StiDataFilterCondition.GreaterThanOrEqualTo,
                 StiDataFilterCondition.LessThan,
-                StiDataFilterCondition.LessThanOrEqual,
+                StiDataFilterCondition.LessThanOrEqualTo,
                 StiDataFilterCondition.Between,
                 StiDataFilterCondition.NotBetween
             };
@@ -489,8 +489,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
 
             var conditions = new StiDataFilterCondition[]
             {
-                StiDataFilterCondition.Equal,
-                StiDataFilterCondition.NotEqual
+                StiDataFilterCondition.EqualTo,
+                StiDataFilterCondition.NotEqualTo
             };
 
             foreach (var condition in conditions)
@@ -510,10 +510,10 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
 
             var conditions = new StiDataFilterCondition[]
             {
-                StiDataFilterCondition.Equal,
-                StiDataFilterCondition.NotEqual,
+                StiDataFilterCondition.EqualTo,
+                StiDataFilterCondition.NotEqualTo,
                 StiDataFilterCondition.Contains,
-                StiDataFilterCondition.StartsWith,
+                StiDataFilterCondition.BeginsWith,
                 StiDataFilterCondition.EndsWith,
                 StiDataFilterCondition.NotContains,
                 StiDataFilterCondition.IsEmpty,
@@ -648,7 +648,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
         {
             var filters = Filters.Where(r => r.Key == ColumnKey || (r.Key == null && r.Path == ColumnPath));
 
-            if (groupType == StiDataFilterConditionGroupType.Inclusion)
+            if (groupType == StiDataFilterConditionGroupType.Equals)
             {
                 if (value == null)
                 {
@@ -663,7 +663,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                     return filters.Any(r => r.Value == value);
                 }
             }
-            else if (groupType == StiDataFilterConditionGroupType.Exception)
+            else if (groupType == StiDataFilterConditionGroupType.NotEquals)
             {
                 if (value == null)
                 {
@@ -716,26 +716,26 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
 
             if (!selectedFilters.Any())
             {
-                return StiDataFilterConditionGroupType.None;
+                return StiDataFilterConditionGroupType.All;
             }
 
             // The group type decides how CheckCondition reads the existing rules. Only pure
             // Equal/IsEmpty/IsNull rules or pure NotEqual/IsNotEmpty/IsNotNull rules map back to
             // ticks. A mix, such as rules from the custom dialog, gives InclusionAndException, and
             // every item shows unticked.
-            if (selectedFilters.All(r => r.Condition == StiDataFilterCondition.Equal ||
+            if (selectedFilters.All(r => r.Condition == StiDataFilterCondition.EqualTo ||
                 r.Condition == StiDataFilterCondition.IsEmpty || r.Condition == StiDataFilterCondition.IsNull))
             {
-                return StiDataFilterConditionGroupType.Inclusion;
+                return StiDataFilterConditionGroupType.Equals;
             }
-            else if (selectedFilters.All(r => r.Condition == StiDataFilterCondition.NotEqual ||
+            else if (selectedFilters.All(r => r.Condition == StiDataFilterCondition.NotEqualTo ||
                 r.Condition == StiDataFilterCondition.IsNotEmpty || r.Condition == StiDataFilterCondition.IsNotNull))
             {
-                return StiDataFilterConditionGroupType.Exception;
+                return StiDataFilterConditionGroupType.NotEquals;
             }
             else
             {
-                return StiDataFilterConditionGroupType.InclusionAndException;
+                return StiDataFilterConditionGroupType.Unknown;
             }
         }
 
@@ -758,7 +758,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
             // filtered out, rather than leaving the column unfiltered.
             if (count == 0)
             {
-                Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.In));
+                Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.IsAlwaysFalse));
                 return;
             }
 
@@ -766,11 +766,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
             // otherwise unchecked items become NotEqual/IsNotEmpty/IsNotNull rules, so the rule
             // count stays at most about half the items. Example: 10 items with 5 checked gives 5
             // inclusion rules; with 6 checked it gives 4 exception rules.
-            var conditionGroupType = count <= FilterItems.Count / 2 ? StiDataFilterConditionGroupType.Inclusion : StiDataFilterConditionGroupType.Exception;
+            var conditionGroupType = count <= FilterItems.Count / 2 ? StiDataFilterConditionGroupType.Equals : StiDataFilterConditionGroupType.NotEquals;
 
             FilterItems.ForEach(i =>
             {
-                if (conditionGroupType == StiDataFilterConditionGroupType.Inclusion && i.IsCheckedMenuItem)
+                if (conditionGroupType == StiDataFilterConditionGroupType.Equals && i.IsCheckedMenuItem)
                 {
                     if (i.FilterString == null)
                     {
@@ -782,10 +782,10 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                     }
                     else
                     {
-                        Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.Equal, i.FilterString));
+                        Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.EqualTo, i.FilterString));
                     }
                 }
-                else if (conditionGroupType == StiDataFilterConditionGroupType.Exception && !i.IsCheckedMenuItem)
+                else if (conditionGroupType == StiDataFilterConditionGroupType.NotEquals && !i.IsCheckedMenuItem)
                 {
                     if (i.FilterString == null)
                     {
@@ -797,7 +797,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                     }
                     else
                     {
-                        Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.NotEqual, i.FilterString));
+                        Filters.Add(new StiDataFilterRule(ColumnKey, ColumnPath, StiDataFilterCondition.NotEqualTo, i.FilterString));
                     }
                 }
             });

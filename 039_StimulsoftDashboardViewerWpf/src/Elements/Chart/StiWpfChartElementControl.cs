@@ -309,7 +309,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
             var editToolTipString = !string.IsNullOrEmpty(chartInteraction.ToolTipString) ? chartInteraction.ToolTipString : "";
 
-            var style = ((StiChartStyle)ChartAtom.Chart.Style).Core;
+            var style = ((Stimulsoft.Report.Chart.StiChartStyle)ChartAtom.Chart.Style).Core;
 
             if (!string.IsNullOrEmpty(editToolTipString) && !string.IsNullOrWhiteSpace(interaction.ToolTip))
             {
@@ -419,7 +419,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
         public void ShowHyperlink(string str, MouseEventArgs mouseEventArgs)
         {
-            var style = ((StiChartStyle)ChartAtom.Chart.Style).Core;
+            var style = ((Stimulsoft.Report.Chart.StiChartStyle)ChartAtom.Chart.Style).Core;
 
             htmlTooltipText = null;
             toolTipCreator = null;
@@ -462,11 +462,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
                 },
 
                 Background = style.ToolTipBrush.ToWpfBrush(),
-                BorderBrush = style.ToolTipBorder.Color.ToWpfSolidColorBrush(),
+                BorderBrush = StiColorHelper.ToWpfSolidColorBrush(style.ToolTipBorder.Color),
                 Foreground = style.ToolTipTextBrush.ToWpfBrush(),
 
                 StrokeThickness = style.ToolTipBorder.Size,
-                BorderStyle = style.ToolTipBorder.Style.GetStrokeDashArray(),
+                BorderStyle = StiPenStyleHelper.GetStrokeDashArray(style.ToolTipBorder.Style),
                 CornerRadius = style.ToolTipCornerRadius.TopRight,
                 Padding = new Thickness(10),
             };

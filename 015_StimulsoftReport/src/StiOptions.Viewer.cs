@@ -105,6 +105,11 @@ namespace Stimulsoft.Report
                 public static System.Drawing.Icon ViewerIcon { get; set; }
 
                 /// <summary>
+                /// The icon of the WPF dashboard viewer's window (an ImageSource); null keeps the application's.
+                /// </summary>
+                public static object ViewerWpfIcon { get; set; }
+
+                /// <summary>
                 /// Whether the dashboard viewer shows its toolbar and its buttons; null leaves it to the report's
                 /// dashboard viewer settings.
                 /// </summary>

@@ -37,6 +37,20 @@ namespace Stimulsoft.Report.App
         }
 
         /// <summary>
+        /// The value of the expression of the property as a string, or the default where the component has no
+        /// expression for it (or, with emptyIsDefault, where the expression gives an empty string).
+        /// </summary>
+        public static string ParseStringExpressionOrDefault(object component, string propName, string defaultValue, bool emptyIsDefault = false)
+        {
+            var expression = StiAppExpressionHelper.GetExpressionValue(component, propName);
+            if (string.IsNullOrWhiteSpace(expression))
+                return defaultValue;
+
+            var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true);
+            return emptyIsDefault && string.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+
+        /// <summary>
         /// Gives each property of the component (each one of an array) for which an expression is set the value of
         /// the expression, converted to the property's type; an expression that cannot be evaluated or gives no value
         /// of that type leaves its property as it is. With processChildren the components of a container follow.

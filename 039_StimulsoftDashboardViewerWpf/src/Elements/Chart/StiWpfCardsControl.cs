@@ -75,7 +75,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
                 return;
             }
 
-            if (this.Interaction.OnHover == StiInteractionOnHover.Tooltip) {
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowToolTip) {
                 var text = !string.IsNullOrEmpty(this.ToolTipString) ? this.ToolTipString : "";
 
                 if (!string.IsNullOrEmpty(text)) {
@@ -110,16 +110,16 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
 
             // The hand cursor is set here but only reset in OnMouseLeave. Moving onto a card with
             // no link keeps the hand cursor.
-            if (this.Interaction.OnClick == StiInteractionOnClick.Hyperlink && !string.IsNullOrWhiteSpace(_Hyperlink)) {
+            if (this.Interaction.OnClick == StiInteractionOnClick.OpenHyperlink && !string.IsNullOrWhiteSpace(_Hyperlink)) {
                 this.Cursor = System.Windows.Input.Cursors.Hand;
             }
-            if (this.Interaction.OnClick == StiInteractionOnClick.Drill) {
+            if (this.Interaction.OnClick == StiInteractionOnClick.DrillDown) {
                 this.Cursor = System.Windows.Input.Cursors.Hand;
             }
 
             // The hyperlink tooltip shares the same popup field with the HTML tooltip. Whichever
             // one runs last sets its content.
-            if (this.Interaction.OnHover == StiInteractionOnHover.Hyperlink && !string.IsNullOrWhiteSpace(_Hyperlink)) {
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowHyperlink && !string.IsNullOrWhiteSpace(_Hyperlink)) {
                 var colors = StiControlColorCollection.GetActionColors(this.Element);
                 if (this.toolTip == null) {
                     this.toolTip = new StiToolTip() {
@@ -167,11 +167,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
             }
 
             switch (this.Interaction.OnClick) {
-                case StiInteractionOnClick.Drill:
+                case StiInteractionOnClick.DrillDown:
                     this.OnClick_ShowDashboard();
                     break;
 
-                case StiInteractionOnClick.Hyperlink:
+                case StiInteractionOnClick.OpenHyperlink:
                     this.OnClick_OpenHyperlink();
                     break;
             }

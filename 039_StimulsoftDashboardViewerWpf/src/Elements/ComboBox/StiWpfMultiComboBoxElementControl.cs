@@ -185,7 +185,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ComboBox
                 {
                     // With nothing checked a single NotExistInList rule is used rather than an
                     // empty list, which would mean no filtering.
-                    this.ComboBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.NotExistInList)
+                    this.ComboBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.IsAlwaysFalse)
                         .ToList();
                 }
                 else

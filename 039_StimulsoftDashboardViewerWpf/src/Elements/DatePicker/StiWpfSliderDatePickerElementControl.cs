@@ -120,7 +120,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
 
                 slider.SelectionMode = Stimulsoft.Report.Range.IsRangeType(variable?.Type)
                     ? StiDateSelectionMode.Range
-                    : StiDateSelectionMode.Date;
+                    : StiDateSelectionMode.Single;
             }
 
             if (this.Element is IStiControlElement element)
@@ -259,7 +259,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
                     if (valueMeterExpression == null)
                         return;
 
-                    if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Date)
+                    if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Single)
                     {
                         this.DatePickerElement.UserFilters = new StiDataFilterRule(
                             valueMeterExpression,
@@ -316,7 +316,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
         {
             if (this.DatePickerElement == null)
                 return;
-            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Date)
+            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Single)
             {
                 this.DatePickerElement.SelectedValue = this.SliderControl.SelectionStart;
                 this.DatePickerElement.SelectedKey = SelectionStartStr;
@@ -351,7 +351,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
 
                 this.SliderControl.SelectionStart = date;
 
-                this.SliderControl.SelectionMode = StiDateSelectionMode.Date;
+                this.SliderControl.SelectionMode = StiDateSelectionMode.Single;
             }
         }
 
@@ -395,7 +395,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
         private void Slider_SelectionEndChanged(object sender, EventArgs e)
         {
             // In Date mode only the start carries the value, so end movements are ignored.
-            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Date) 
+            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.Single) 
                 return;
 
             this.UpdateSelectionProps();
@@ -407,8 +407,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
             // Date mode shares the auto path: the bounds come from the data's min and max. Rows
             // whose first column is not a DateTime are skipped. With no dates at all, the bounds
             // and selection are left as they were.
-            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.RangeAuto
-                || this.DatePickerElement.SelectionMode == StiDateSelectionMode.Date)
+            if (this.DatePickerElement.SelectionMode == StiDateSelectionMode.AutoRange
+                || this.DatePickerElement.SelectionMode == StiDateSelectionMode.Single)
             {
                 this.RefreshSelectionValueRangeAuto(dataTable);
             }

@@ -21,6 +21,8 @@ using Stimulsoft.Report.Helpers;
 
 namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Images
 {
+    using Image = System.Windows.Controls.Image;
+
     /// <summary>
     /// Shows an image element; GIF data is animated frame by frame, and any other image is drawn by
     /// the base atom rendering.

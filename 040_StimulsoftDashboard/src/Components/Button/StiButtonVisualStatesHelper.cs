@@ -13,7 +13,7 @@ namespace Stimulsoft.Dashboard.Components.Button
         /// Builds the base state from the element's own settings. A style brush or a default/null
         /// brush is swapped for a solid brush made from the control style's colour.
         /// </summary>
-        public static StiButtonVisualState GetDefault(StiButtonElement element)
+        public static StiButtonVisualState GetDefault(this StiButtonElement element)
         {
             var style = StiDashboardStyleHelper.GetControlStyle(element);
             var font = StiDashboardStyleHelper.GetElementFontFromStyle(element, element.Font);
@@ -43,7 +43,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             return state;
         }
 
-        public static StiButtonVisualState GetPressed(StiButtonElement element)
+        public static StiButtonVisualState GetPressed(this StiButtonElement element)
         {
             var style = StiDashboardStyleHelper.GetControlStyle(element);
             var defaultState = GetDefault(element);
@@ -69,7 +69,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             return state;
         }
 
-        public static StiButtonVisualState GetHovered(StiButtonElement element)
+        public static StiButtonVisualState GetHovered(this StiButtonElement element)
         {
             var style = StiDashboardStyleHelper.GetControlStyle(element);
             var defaultState = GetDefault(element);
@@ -91,7 +91,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             return state;
         }
 
-        public static StiButtonVisualState GetChecked(StiButtonElement element)
+        public static StiButtonVisualState GetChecked(this StiButtonElement element)
         {
             var style = StiDashboardStyleHelper.GetControlStyle(element);
             var defaultState = GetDefault(element);

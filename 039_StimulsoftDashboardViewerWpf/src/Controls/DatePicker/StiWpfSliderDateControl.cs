@@ -150,10 +150,10 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.DatePicker
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public StiDateSelectionMode SelectionMode 
         {
-            get => this.IsRangeSelection ? StiDateSelectionMode.Multiple : StiDateSelectionMode.Single;
+            get => this.IsRangeSelection ? StiDateSelectionMode.Range : StiDateSelectionMode.Single;
             // Both range modes map to range selection, but the getter returns only Multiple, so
             // Multiple_OnlyBusinessDays does not survive a round trip.
-            set =>this.IsRangeSelection = value == StiDateSelectionMode.Multiple || value == StiDateSelectionMode.Multiple_OnlyBusinessDays;
+            set =>this.IsRangeSelection = value == StiDateSelectionMode.Range || value == StiDateSelectionMode.AutoRange;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -165,7 +165,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.DatePicker
             {
                 // Only plain Multiple fills the path between the handles. Every other mode,
                 // including the business-days range, draws no fill.
-                return this.SelectionMode != StiDateSelectionMode.Multiple ? StiSliderFillPathMode.None : StiSliderFillPathMode.Between;
+                return this.SelectionMode != StiDateSelectionMode.Range ? StiSliderFillPathMode.None : StiSliderFillPathMode.Between;
             }
         }
 
@@ -448,7 +448,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.DatePicker
                 var penBetween = trackPen;
                 var penEnd = trackPen;
 
-                if (fillPathMode == StiSliderFillPathMode.ToLeft)
+                if (fillPathMode == StiSliderFillPathMode.Left)
                 {
                     penStart = pathPen;
                 }
@@ -456,11 +456,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.DatePicker
                 {
                     penBetween = pathPen;
                 }
-                else if (fillPathMode == StiSliderFillPathMode.ToRight)
+                else if (fillPathMode == StiSliderFillPathMode.Right)
                 {
                     penEnd = pathPen;
                 }
-                else if (fillPathMode == StiSliderFillPathMode.BothSides)
+                else if (fillPathMode == StiSliderFillPathMode.NotBetween)
                 {
                     penStart = penEnd = pathPen;
                 }
@@ -482,12 +482,12 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.DatePicker
                 var penStart = trackPen;
                 var penEnd = trackPen;
 
-                if (fillPathMode == StiSliderFillPathMode.ToLeft)
+                if (fillPathMode == StiSliderFillPathMode.Left)
                 {
                     penStart = pathPen;
                     penEnd = trackPen;
                 }
-                else if (fillPathMode == StiSliderFillPathMode.ToRight)
+                else if (fillPathMode == StiSliderFillPathMode.Right)
                 {
                     penStart = trackPen;
                     penEnd = pathPen;

@@ -11,7 +11,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Helpers;
-using Stimulsoft.Dashboard.Viewer.Wpf.Share;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;

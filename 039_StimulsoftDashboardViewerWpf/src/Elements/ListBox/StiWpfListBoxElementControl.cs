@@ -3,7 +3,6 @@
 
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Components.ListBox;
-using Stimulsoft.Dashboard.Viewer.Wpf.Elements.Import;
 using Stimulsoft.Report.Dashboard;
 using System.Collections.Generic;
 using System.Windows;

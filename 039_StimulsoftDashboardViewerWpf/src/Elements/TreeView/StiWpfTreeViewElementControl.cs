@@ -1,7 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components.TreeView;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls;
-using Stimulsoft.Dashboard.Viewer.Wpf.ViewModels;
 using Stimulsoft.Report.Dashboard;
 
 

@@ -62,7 +62,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ListBox
         {
             // Radio buttons are used only for a vertical list with the SingleRadioButton selection
             // type; every other case gets plain items.
-            var createItemDelegate = ListBoxElement.Orientation == StiItemOrientation.Vertical && ListBoxElement.SelectionType == StiListBoxSelectionType.SingleRadioButton
+            var createItemDelegate = ListBoxElement.Orientation == StiItemOrientation.Vertical && ListBoxElement.SelectionType == StiListBoxSelectionType.RadioButton
                 ? new CreateItemDelegate1(CreateRadioButtonListBoxItem)
                 : new CreateItemDelegate1(CreateOneListBoxItem);
 

@@ -133,7 +133,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeView
             if (GetIsAllItemChecked())
                 TreeViewElement.UserFilters = new List<StiDataFilterRule>();
             else if (GetIsAllItemUnchecked())
-                TreeViewElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.NotIn).ToList();
+                TreeViewElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.IsAlwaysFalse).ToList();
             else
                 TreeViewElement.UserFilters = GetCheckedNodes()
                     .Select(i => i.Tag)

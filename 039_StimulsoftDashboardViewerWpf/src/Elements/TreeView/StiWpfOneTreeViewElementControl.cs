@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls;
 using Stimulsoft.Dashboard.Components.TreeView;

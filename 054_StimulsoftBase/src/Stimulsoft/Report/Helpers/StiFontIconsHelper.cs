@@ -71,6 +71,20 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
+        /// Draws the icon in the color on a new transparent image of the size, which the caller disposes.
+        /// </summary>
+        public static Image ConvertFontIconToImage(StiFontIcons icon, Color color, int width, int height)
+        {
+            var image = new Bitmap(Math.Max(1, width), Math.Max(1, height));
+            using (var g = Graphics.FromImage(image))
+            using (var family = GetFontFamilyIcons())
+            using (var font = new Font(family, Math.Max(1, height) * 0.75f, GraphicsUnit.Pixel))
+            using (var brush = new SolidBrush(color))
+                g.DrawString(GetContent(icon), font, brush, 0, 0);
+            return image;
+        }
+
+        /// <summary>
         /// Returns the font that the icons are drawn with (see GetFontFamilyIcons).
         /// </summary>
         public static StiFont GetFont()

@@ -1,6 +1,4 @@
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls.Wpf.Primitives;
-using Stimulsoft.Controls.Wpf.Theme;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.ListBox;
 using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;

@@ -74,7 +74,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Panel
         {
             var component = this.Element as Report.Components.StiComponent;
             // The element is assumed to be a StiComponent; other element types give null here.
-            var result = Report.App.StiAppParser.ParseStringExpressionOrDefault(component, nameof(component.Style), component.ComponentStyle, true);
+            var result = Report.App.StiAppParser.ParseStringExpressionOrDefault(component, "Style", component.ComponentStyle, true);
             return result;
         }
 

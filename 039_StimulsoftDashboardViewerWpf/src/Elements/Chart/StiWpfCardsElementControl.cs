@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using Stimulsoft.Dashboard.Drawing;
 using Stimulsoft.Report.Dashboard.Helpers;
 using System.Drawing;
-using Stimulsoft.Dashboard.Viewer.Controls.Elements;
 using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Viewer;
 using System.Windows.Media;

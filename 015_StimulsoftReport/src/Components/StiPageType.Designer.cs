@@ -91,6 +91,18 @@ namespace Stimulsoft.Report.Components
         /// <summary>
         /// A context tool of the report's pages that works on a table (the V2 designer's table tool).
         /// </summary>
-        Table = Page
+        Table = Page,
+
+        /// <summary>
+        /// A context tool of a component of any page kind (the V3 designer's delete, paste, select all, order,
+        /// properties and size tools).
+        /// </summary>
+        Object = All,
+
+        /// <summary>
+        /// A context tool of one component of a report page (the V3 designer's design, interaction and clear
+        /// content tools).
+        /// </summary>
+        Blank = Page
 	}
 }

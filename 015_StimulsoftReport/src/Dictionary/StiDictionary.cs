@@ -11,6 +11,7 @@ using System.Text;
 
 using Stimulsoft.Base;
 using Stimulsoft.Base.Serializing;
+using Stimulsoft.Report.SaveLoad;
 using Newtonsoft.Json.Linq;
 
 #endregion
@@ -762,6 +763,106 @@ namespace Stimulsoft.Report.Dictionary
                     new StiSerializing(new StiReportObjectStringConverter()).Deserialize(this, stream, "StiDictionary");
                 }
             }
+        }
+
+        /// <summary>
+        /// Loads the dictionary from the file by the service, in place of its items.
+        /// </summary>
+        public void Load(StiDictionarySLService service, string path)
+        {
+            Clear();
+            using (var stream = File.OpenRead(path))
+                service.Load(this, stream);
+        }
+
+        /// <summary>
+        /// Saves the dictionary to the file by the service.
+        /// </summary>
+        public void Save(StiDictionarySLService service, string path)
+        {
+            using (var stream = new FileStream(path, FileMode.Create, FileAccess.Write))
+                service.Save(this, stream);
+        }
+
+        /// <summary>
+        /// Adds the items of the dictionary that the service loads from the file which this one does not have yet.
+        /// </summary>
+        public void Merge(StiDictionarySLService service, string path)
+        {
+            var dictionary = new StiDictionary(Report);
+            using (var stream = File.OpenRead(path))
+                service.Load(dictionary, stream);
+
+            foreach (PriviVel database in dictionary.Databases)
+                if (!Databases.Contains(database.Name)) Databases.Add(database);
+            foreach (StiDataSource dataSource in dictionary.DataSources)
+                if (!DataSources.Contains(dataSource.Name)) DataSources.Add(dataSource);
+            foreach (StiDataRelation relation in dictionary.Relations)
+                if (!Relations.Contains(relation.Name)) Relations.Add(relation);
+            foreach (StiVariable variable in dictionary.Variables)
+                if (!Variables.Contains(variable.Name)) Variables.Add(variable);
+            foreach (StiBusinessObject businessObject in dictionary.BusinessObjects)
+                if (!BusinessObjects.Contains(businessObject.Name)) BusinessObjects.Add(businessObject);
+            foreach (StiResource resource in dictionary.Resources)
+                if (!Resources.Contains(resource.Name)) Resources.Add(resource);
+        }
+
+        /// <summary>
+        /// Adds the tables (with their columns) and relations of the schema of the data set as data sources and
+        /// relations that the dictionary does not have yet; the schema's data set is not kept registered.
+        /// </summary>
+        public void MergeXMLSchema(DataSet dataSet)
+        {
+            var data = new StiData(dataSet.DataSetName, dataSet);
+            DataStore.Add(data);
+            try
+            {
+                Synchronize();
+            }
+            finally
+            {
+                DataStore.Remove(data);
+            }
+        }
+
+        /// <summary>
+        /// Takes the data sources and relations of the schema of the data set in place of the dictionary's items.
+        /// </summary>
+        public void ImportXMLSchema(DataSet dataSet)
+        {
+            Clear();
+            MergeXMLSchema(dataSet);
+        }
+
+        /// <summary>
+        /// Returns a data set of this name with a table (of typed columns) for each data source and the relations
+        /// between them, whose schema describes the dictionary.
+        /// </summary>
+        public DataSet ExportXMLSchema(string dataSetName)
+        {
+            var dataSet = new DataSet(dataSetName);
+            foreach (StiDataSource dataSource in DataSources)
+            {
+                var table = dataSet.Tables.Add(dataSource.Name);
+                foreach (StiDataColumn column in dataSource.Columns)
+                    if (!table.Columns.Contains(column.Name))
+                        table.Columns.Add(column.Name, column.Type ?? typeof(object));
+            }
+
+            foreach (StiDataRelation relation in Relations)
+            {
+                var parent = relation.ParentSource == null ? null : dataSet.Tables[relation.ParentSource.Name];
+                var child = relation.ChildSource == null ? null : dataSet.Tables[relation.ChildSource.Name];
+                if (parent == null || child == null || dataSet.Relations.Contains(relation.NameInSource)) continue;
+
+                var parentColumns = relation.ParentColumns.Select(c => parent.Columns[c]).ToArray();
+                var childColumns = relation.ChildColumns.Select(c => child.Columns[c]).ToArray();
+                if (parentColumns.Length == 0 || parentColumns.Length != childColumns.Length ||
+                    parentColumns.Contains(null) || childColumns.Contains(null)) continue;
+
+                dataSet.Relations.Add(relation.NameInSource, parentColumns, childColumns, false);
+            }
+            return dataSet;
         }
 
         /// <summary>

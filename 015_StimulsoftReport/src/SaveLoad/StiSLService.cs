@@ -113,6 +113,28 @@ namespace Stimulsoft.Report.SaveLoad
         }
 
         /// <summary>
+        /// Returns the enabled dictionary services that allow the action; a file dialog's filter index (1-based)
+        /// follows this order.
+        /// </summary>
+        public static List<StiDictionarySLService> GetDictionarySLServices(StiSLActions action)
+        {
+            var services = new StiDictionarySLService[]
+            {
+                new StiXmlDictionarySLService()
+            };
+
+            return services.Where(s => s.ServiceEnabled && s.IsAllowed(action)).ToList();
+        }
+
+        /// <summary>
+        /// Returns the filters of the dictionary services that allow the action, joined for a file dialog.
+        /// </summary>
+        public static string GetDictionaryFilters(StiSLActions action)
+        {
+            return string.Join("|", GetDictionarySLServices(action).Select(s => s.GetFilter()));
+        }
+
+        /// <summary>
         /// Returns the enabled document services that allow the action, in the order XML,
         /// packed, encrypted, JSON; a file dialog's filter index (1-based) follows this order.
         /// </summary>

@@ -40,6 +40,11 @@ namespace Stimulsoft.Report
         ContextMenu = 33554432,
 
         /// <summary>
+        /// The viewer's panel of the report's resources.
+        /// </summary>
+        Resources = 67108864,
+
+        /// <summary>
         /// The name of OnlyExportSettings in the designer's export settings editor.
         /// </summary>
         HideUnlistedExportsInTheViewer = OnlyExportSettings,
@@ -54,6 +59,8 @@ namespace Stimulsoft.Report
         ToolFind = Find,
         Thumbnails = Thumbs,
         CloseButton = Close,
+        ViewMode = PageViewMode,
+        VerScrollBar = VertScrollBar,
 
         /// <summary>
         /// Every flag that a report sets by default (the default value of StiReport.PreviewSettings).

@@ -32,9 +32,19 @@ namespace Stimulsoft.Report
         public bool DashboardToolbarReverse { get; set; }
 
         /// <summary>
+        /// Gets or sets where the report viewer's toolbar puts its buttons, and whether it lists them in reverse.
+        /// </summary>
+        [DefaultValue(StiHorAlignment.Left)]
+        public StiHorAlignment ReportToolbarHorAlignment { get; set; } = StiHorAlignment.Left;
+
+        [DefaultValue(false)]
+        public bool ReportToolbarReverse { get; set; }
+
+        /// <summary>
         /// Gets whether every option keeps its default value.
         /// </summary>
         [Browsable(false)]
-        public bool IsDefault => ReportIconSet == null && DashboardIconSet == null && DashboardToolbarHorAlignment == StiHorAlignment.Left && !DashboardToolbarReverse;
+        public bool IsDefault => ReportIconSet == null && DashboardIconSet == null && DashboardToolbarHorAlignment == StiHorAlignment.Left && !DashboardToolbarReverse &&
+            ReportToolbarHorAlignment == StiHorAlignment.Left && !ReportToolbarReverse;
     }
 }

@@ -8,6 +8,7 @@ using Stimulsoft.Report.Wpf;
 using StBrushHelper = Stimulsoft.Report.Wpf.StiBrushHelper;
 using StColorHelper = Stimulsoft.Report.Wpf.StiColorHelper;
 using System.Windows.Shapes;
+using static Stimulsoft.Controls.Wpf.Extensions;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -2,7 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Editor.Wpf;
+using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.WpfDesign.Dictionary;
 using Stimulsoft.Editor.Wpf.Highlighting;
 using Stimulsoft.Editor.Wpf.Indentation.CSharp;
 
@@ -25,6 +29,11 @@ namespace Stimulsoft.Report.WpfDesign
         /// The text editor.
         /// </summary>
         public TextEditor editor { get; }
+
+        /// <summary>
+        /// The report's dictionary beside the editor; a double-click on an item inserts its text at the caret.
+        /// </summary>
+        public StiWpfDictionaryControl dictionaryControl { get; }
 
         public StiReport Report { get; set; }
 
@@ -92,6 +101,50 @@ namespace Stimulsoft.Report.WpfDesign
         public void CloseEditor() => SaveScript();
 
         /// <summary>
+        /// Puts the caret on the line and column (both from 0) and scrolls to it.
+        /// </summary>
+        public void Goto(int line, int column)
+        {
+            if (line < 0 || line >= editor.LineCount) return;
+            editor.Focus();
+            editor.CaretIndex = Math.Min(editor.Text.Length, editor.GetCharacterIndexFromLineIndex(line) + Math.Max(0, column));
+            editor.ScrollToLine(line);
+        }
+
+        public void HideDictionary() => dictionaryControl.Visibility = Visibility.Collapsed;
+
+        /// <summary>
+        /// The text an item of the dictionary tree stands for in an expression, without braces (null for what
+        /// cannot be inserted, such as a data source).
+        /// </summary>
+        public static string GetTextFromDictionaryTree(StiReport report, StiTreeViewItem treeItem, StiCodeEditorMode editorMode)
+        {
+            var tag = treeItem?.Tag;
+            string text = null;
+            if (tag is string str) text = str;
+            else if (tag is StiDataColumn) text = StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+            else if (tag is StiDataParameter) text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
+            else if (tag is System.Reflection.PropertyInfo) text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+            else if (tag is StiAggregateFunctionService aggregate) text = aggregate.ServiceName + "()";
+            else if (tag is StiVariable variable) text = StiVariable.GetExpressionString(variable);
+            else if (tag is StiFunction function)
+                text = $"{function.FunctionName}({(function.ArgumentNames.Length != 0 ? new string(',', function.ArgumentNames.Length - 1) : string.Empty)})";
+            else if (tag is StiFormatService format) text = "Format(\"" + format.NativeFormatString + "\", \"\")";
+            else if (tag is StiResource resource) text = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateResourceName(resource.Name);
+
+            if (text != null && text.StartsWith("{") && text.EndsWith("}")) text = text.Substring(1, text.Length - 2);
+            return text?.Replace("IDENT", "");
+        }
+
+        private void DictionaryDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var text = GetTextFromDictionaryTree(Report, dictionaryControl.tvData.SelectedItem as StiTreeViewItem, codeEditorMode);
+            if (string.IsNullOrEmpty(text)) return;
+            if ((codeEditorMode & StiCodeEditorMode.Expression) != 0) text = "{" + text + "}";
+            editor.SelectedText = text;
+        }
+
+        /// <summary>
         /// Writes a changed script back to the report (packed again when it was shown with its generated code).
         /// </summary>
         public void SaveScript()
@@ -116,11 +169,17 @@ namespace Stimulsoft.Report.WpfDesign
         public StiWpfCodeEditor()
         {
             editor = new TextEditor();
-            Content = editor;
+            dictionaryControl = new StiWpfDictionaryControl { Width = 200 };
+            var panel = new DockPanel();
+            DockPanel.SetDock(dictionaryControl, Dock.Right);
+            panel.Children.Add(dictionaryControl);
+            panel.Children.Add(editor);
+            Content = panel;
             if (DesignerProperties.GetIsInDesignMode(this)) return;
 
             editor.TextArea.IndentationStrategy = new CSharpIndentationStrategy(editor.Options);
             editor.LostFocus += (sender, e) => CloseEditor();
+            dictionaryControl.tvData.MouseDoubleClick += DictionaryDoubleClick;
         }
     }
 }

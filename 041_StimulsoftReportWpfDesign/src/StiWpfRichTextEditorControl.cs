@@ -1,3 +1,4 @@
+using static Stimulsoft.Controls.Wpf.Extensions;
 namespace Stimulsoft.Report.WpfDesign
 {
     /// <summary>

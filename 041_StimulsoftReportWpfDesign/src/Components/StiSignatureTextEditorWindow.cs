@@ -272,10 +272,10 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 {
                     int fontSize;
                     if (!int.TryParse(this.comboBoxFontSize.Text, out fontSize)) fontSize = 8;
-                    FontStyle fontStyle = FontStyle.Regular;
-                    if (this.buttonBold.IsChecked == true) fontStyle |= FontStyle.Bold;
-                    if (this.buttonItalic.IsChecked == true) fontStyle |= FontStyle.Italic;
-                    if (this.buttonUnderline.IsChecked == true) fontStyle |= FontStyle.Underline;
+                    FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+                    if (this.buttonBold.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Bold;
+                    if (this.buttonItalic.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Italic;
+                    if (this.buttonUnderline.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Underline;
 
                     font = new Font(this.comboBoxFont.SelectedFont, (float)fontSize, fontStyle);
                 }
@@ -319,10 +319,10 @@ namespace Stimulsoft.Report.WpfDesign.Components
             e.Handled = true;
             if (locked) return;
 
-            FontStyle fontStyle = FontStyle.Regular;
-            if (this.buttonBold.IsChecked == true) fontStyle |= FontStyle.Bold;
-            if (this.textEditor.Font.Italic) fontStyle |= FontStyle.Italic;
-            if (this.textEditor.Font.Underline) fontStyle |= FontStyle.Underline;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+            if (this.buttonBold.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Bold;
+            if (this.textEditor.Font.Italic) fontStyle |= System.Drawing.FontStyle.Italic;
+            if (this.textEditor.Font.Underline) fontStyle |= System.Drawing.FontStyle.Underline;
 
             // The caret and selection are saved and restored around SelectAll so the user's
             // position survives the whole-text change.
@@ -341,10 +341,10 @@ namespace Stimulsoft.Report.WpfDesign.Components
             e.Handled = true;
             if (locked) return;
 
-            FontStyle fontStyle = FontStyle.Regular;
-            if (this.textEditor.Font.Bold) fontStyle |= FontStyle.Bold;
-            if (this.buttonItalic.IsChecked == true) fontStyle |= FontStyle.Italic;
-            if (this.textEditor.Font.Underline) fontStyle |= FontStyle.Underline;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+            if (this.textEditor.Font.Bold) fontStyle |= System.Drawing.FontStyle.Bold;
+            if (this.buttonItalic.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Italic;
+            if (this.textEditor.Font.Underline) fontStyle |= System.Drawing.FontStyle.Underline;
 
             int selectionStart = this.textEditor.SelectionStart;
             int selectionLength = this.textEditor.SelectionLength;
@@ -361,10 +361,10 @@ namespace Stimulsoft.Report.WpfDesign.Components
             e.Handled = true;
             if (locked) return;
 
-            FontStyle fontStyle = FontStyle.Regular;
-            if (this.textEditor.Font.Bold) fontStyle |= FontStyle.Bold;
-            if (this.textEditor.Font.Italic) fontStyle |= FontStyle.Italic;
-            if (this.buttonUnderline.IsChecked == true) fontStyle |= FontStyle.Underline;
+            FontStyle fontStyle = System.Drawing.FontStyle.Regular;
+            if (this.textEditor.Font.Bold) fontStyle |= System.Drawing.FontStyle.Bold;
+            if (this.textEditor.Font.Italic) fontStyle |= System.Drawing.FontStyle.Italic;
+            if (this.buttonUnderline.IsChecked == true) fontStyle |= System.Drawing.FontStyle.Underline;
 
             int selectionStart = this.textEditor.SelectionStart;
             int selectionLength = this.textEditor.SelectionLength;

@@ -15,6 +15,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf;
 using Color = System.Windows.Media.Color;
+using static Stimulsoft.Controls.Wpf.Extensions;
 
 namespace Stimulsoft.Report.WpfDesign.Controls
 {

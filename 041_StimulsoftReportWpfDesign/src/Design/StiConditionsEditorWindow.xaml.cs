@@ -725,9 +725,9 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
             // Strikeout is not mapped to a toggle here. Only bold, italic and underline are
             // reflected from the font style.
-            control.tbFontStyleBold.IsChecked = (font.Style & FontStyle.Bold) > 0;
-            control.tbFontStyleItalic.IsChecked = (font.Style & FontStyle.Italic) > 0;
-            control.tbFontStyleUnderline.IsChecked = (font.Style & FontStyle.Underline) > 0;
+            control.tbFontStyleBold.IsChecked = (font.Style & System.Drawing.FontStyle.Bold) > 0;
+            control.tbFontStyleItalic.IsChecked = (font.Style & System.Drawing.FontStyle.Italic) > 0;
+            control.tbFontStyleUnderline.IsChecked = (font.Style & System.Drawing.FontStyle.Underline) > 0;
 
             control.checkBoxCanAssignExpression.IsChecked = canAssignExpression;
             control.textBoxAssignExpression.Text = assignExpression;

@@ -22,12 +22,12 @@ namespace Stimulsoft.Controls.Wpf.Helpers
             return addHashtag ? "#" + hex : hex;
         }
 
-        public static SolidColorBrush ToWpfSolidColorBrush(Color color)
+        public static SolidColorBrush ToWpfSolidColorBrush(this Color color)
         {
             return new SolidColorBrush(color);
         }
 
-        public static SolidColorBrush ToWpfSolidColorBrush(System.Drawing.Color color)
+        public static SolidColorBrush ToWpfSolidColorBrush(this System.Drawing.Color color)
         {
             return new SolidColorBrush(Color.FromArgb(color.A, color.R, color.G, color.B));
         }
@@ -54,7 +54,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
             return Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
-        public static System.Drawing.Color WpfColorToColor(Color color)
+        public static System.Drawing.Color WpfColorToColor(this Color color)
         {
             return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
@@ -62,12 +62,23 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         /// <summary>
         /// Returns the colour lighter by the value added to each of R, G and B (at most 255), with its alpha.
         /// </summary>
-        public static Color Light(Color color, byte value)
+        public static Color Light(this Color color, byte value)
         {
             return Color.FromArgb(color.A,
                 (byte)System.Math.Min(255, color.R + value),
                 (byte)System.Math.Min(255, color.G + value),
                 (byte)System.Math.Min(255, color.B + value));
+        }
+
+        /// <summary>
+        /// Returns the colour darker by the value taken from each of R, G and B (at least 0), with its alpha.
+        /// </summary>
+        public static Color Dark(this Color color, byte value)
+        {
+            return Color.FromArgb(color.A,
+                (byte)System.Math.Max(0, color.R - value),
+                (byte)System.Math.Max(0, color.G - value),
+                (byte)System.Math.Max(0, color.B - value));
         }
         #endregion
     }

@@ -44,6 +44,37 @@ namespace Stimulsoft.Report
                 public static void InvokeDragDropFromDictionary(object sender, StiDragDropFromDictionaryEventArgs e) => DragDropFromDictionary?.Invoke(sender, e);
 
                 /// <summary>
+                /// Occur when the Actions, New or Edit menu of the designer's dictionary opens.
+                /// </summary>
+                public static event EventHandler DictionaryMenuActionsOpenInDesigner;
+                public static event EventHandler DictionaryMenuNewOpenInDesigner;
+                public static event EventHandler DictionaryMenuEditOpenInDesigner;
+
+                public static void InvokeDictionaryMenuActionsOpenInDesigner(object sender) => DictionaryMenuActionsOpenInDesigner?.Invoke(sender, EventArgs.Empty);
+
+                public static void InvokeDictionaryMenuNewOpenInDesigner(object sender) => DictionaryMenuNewOpenInDesigner?.Invoke(sender, EventArgs.Empty);
+
+                public static void InvokeDictionaryMenuEditOpenInDesigner(object sender) => DictionaryMenuEditOpenInDesigner?.Invoke(sender, EventArgs.Empty);
+
+                /// <summary>
+                /// Occurs when the designer's dictionary imports or merges an XML schema, before the schema's data set
+                /// goes into the dictionary (a handler may change the data set).
+                /// </summary>
+                public static event EventHandler<StiImportXmlSchemaEventArg> ImportXmlSchema;
+
+                public static void InvokeImportXmlSchema(object sender, StiImportXmlSchemaEventArg e) => ImportXmlSchema?.Invoke(sender, e);
+
+                public class StiImportXmlSchemaEventArg : EventArgs
+                {
+                    public System.Data.DataSet DataSet { get; }
+
+                    public StiImportXmlSchemaEventArg(System.Data.DataSet dataSet)
+                    {
+                        DataSet = dataSet;
+                    }
+                }
+
+                /// <summary>
                 /// Occurs when a hyperlink of a dashboard element or tooltip is clicked in a viewer.
                 /// </summary>
                 public static event EventHandler<Stimulsoft.Report.Events.StiHyperlinkClickEventArgs> HyperlinkClick;

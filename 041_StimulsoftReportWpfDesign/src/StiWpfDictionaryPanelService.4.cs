@@ -25,6 +25,7 @@ using Stimulsoft.Report.Check;
 using Stimulsoft.Base.Services;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using GlobalEvents = Stimulsoft.Report.StiOptions.Engine.GlobalEvents;
 
 namespace Stimulsoft.Report.WpfDesign
 {

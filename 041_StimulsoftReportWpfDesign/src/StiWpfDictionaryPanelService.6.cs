@@ -21,6 +21,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.WpfDesign.Designer;
 using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
 using Loc = Stimulsoft.Base.Localization.StiLocalization;
+using DropDownArrow = Stimulsoft.Report.Wpf.DropDownArrow;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -70,7 +71,7 @@ namespace Stimulsoft.Report.WpfDesign
                     dragDropResource = true;
                     // The same resource name is both the dropped text and the URL stored on the
                     // created component.
-                    dragDropDataSourceText = Helpers.StiHyperlinkProcessor.CreateResourceName(resource.Name);
+                    dragDropDataSourceText = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateResourceName(resource.Name);
                     labelText = resource.Alias;
                     dragDropText = dragDropDataSourceText;
                 }

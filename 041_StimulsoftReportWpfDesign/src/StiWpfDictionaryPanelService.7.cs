@@ -9,6 +9,7 @@ using Stimulsoft.Base.Serializing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
+using DropDownArrow = Stimulsoft.Report.Wpf.DropDownArrow;
 
 
 namespace Stimulsoft.Report.WpfDesign

@@ -632,6 +632,22 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Removes the data sources and relations that the report does not use (see RetrievalData), with the relations
+        /// of the removed sources.
+        /// </summary>
+        public void RemoveUnusedData()
+        {
+            RetrievalData(out var usedRelations, out var usedDataSources, out _);
+
+            foreach (var dataSource in DataSources.Cast<StiDataSource>().Where(d => !usedDataSources.ContainsKey(d)).ToList())
+                DataSources.Remove(dataSource);
+
+            foreach (var relation in Relations.Cast<StiDataRelation>().Where(r => !usedRelations.ContainsKey(r) ||
+                !DataSources.Contains(r.ParentSource?.Name) || !DataSources.Contains(r.ChildSource?.Name)).ToList())
+                Relations.Remove(relation);
+        }
+
+        /// <summary>
         /// Sorts the items of the dictionary (connections, data sources, relations, business objects, variables
         /// and resources) by their names, ascending.
         /// </summary>

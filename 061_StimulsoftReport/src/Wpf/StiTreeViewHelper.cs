@@ -134,7 +134,7 @@ namespace Stimulsoft.Report.Wpf
         /// that last child is a TextBlock. Otherwise the header is read as a string, which gives
         /// null for any non-string header.
         /// </summary>
-        public static string GetTextFromNode(TreeViewItem item)
+        public static string GetTextFromNode(this TreeViewItem item)
         {
             var stackPanel = item.Header as StackPanel;
             if (stackPanel != null)
@@ -271,7 +271,7 @@ namespace Stimulsoft.Report.Wpf
         /// <summary>
         /// Collapses the items of a tree of either generation (V2 or V3 tree view).
         /// </summary>
-        public static void CollapseAll(TreeView treeView)
+        public static void CollapseAll(this TreeView treeView)
         {
             // The whole recursive collapse sits between BeginInit and EndInit. Entries that are
             // not tree items are skipped together with their subtrees.

@@ -328,5 +328,44 @@ namespace Stimulsoft.Report.Tests
             squares.Last();
             Assert.Equal(4, squares["Square"]);
         }
+
+        /// <summary>
+        /// The dictionary panel's save and merge: a dictionary saved to a .dct file by its service is merged into another
+        /// one beside its own items; an XML schema's tables and relation come in as data sources and a relation.
+        /// </summary>
+        [Fact]
+        public void ADictionaryFileMergesAndASchemaImports()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                var report = new StiReport();
+                report.Dictionary.Variables.Add(new StiVariable("", "Year", "Year", typeof(int), "2024", false));
+                var service = Stimulsoft.Report.SaveLoad.StiSLService.GetDictionarySLServices(Stimulsoft.Report.SaveLoad.StiSLActions.Save)[0];
+                report.Dictionary.Save(service, path);
+
+                var other = new StiReport();
+                other.Dictionary.Variables.Add(new StiVariable("", "Own", "Own", typeof(string), "", false));
+                other.Dictionary.Merge(service, path);
+                Assert.True(other.Dictionary.Variables.Contains("Year"));
+                Assert.True(other.Dictionary.Variables.Contains("Own"));
+
+                var schema = new DataSet("Shop");
+                var goods = schema.Tables.Add("Goods");
+                goods.Columns.Add("Id", typeof(int));
+                var orders = schema.Tables.Add("Orders");
+                orders.Columns.Add("GoodId", typeof(int));
+                schema.Relations.Add("GoodOrders", goods.Columns["Id"], orders.Columns["GoodId"], false);
+                other.Dictionary.ImportXMLSchema(schema);
+                Assert.Equal(2, other.Dictionary.DataSources.Count);
+                Assert.Equal(1, other.Dictionary.Relations.Count);
+                Assert.False(other.Dictionary.Variables.Contains("Own"));
+                Assert.Equal(2, other.Dictionary.ExportXMLSchema("Shop").Tables.Count);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

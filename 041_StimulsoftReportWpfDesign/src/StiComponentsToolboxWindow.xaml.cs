@@ -18,6 +18,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Help;
 using StiCheckBox = Stimulsoft.Controls.Wpf.ControlsV3.StiCheckBox;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiPanel = Stimulsoft.Report.Components.StiPanel;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -31,6 +31,7 @@ using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExcepti
 using Color = System.Drawing.Color;
 using FontStyle = System.Drawing.FontStyle;
 using FontFamily = System.Drawing.FontFamily;
+using StiFontResourceHelper = Stimulsoft.Report.Wpf.Helpers.StiFontResourceHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -26,6 +26,7 @@ using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiImageHelper = Stimulsoft.Report.Helpers.StiImageHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -19,6 +19,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Units;
+using StiPanel = Stimulsoft.Controls.Wpf.ControlsV3.StiPanel;
 
 namespace Stimulsoft.Report.WpfDesign
 {

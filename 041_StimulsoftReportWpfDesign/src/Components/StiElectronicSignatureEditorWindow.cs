@@ -23,6 +23,7 @@ using Stimulsoft.Report.Wpf.Images;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Components
 {

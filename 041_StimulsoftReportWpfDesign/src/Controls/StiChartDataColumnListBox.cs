@@ -16,6 +16,7 @@ using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Report.WpfDesign.Chart;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.WpfDesign.Helpers;
+using StiDragDropColumnHelper = Stimulsoft.Report.WpfDesign.Helpers.StiDragDropColumnHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Controls
 {

@@ -21,6 +21,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Stimulsoft.Report.Help;
+using StiPanel = Stimulsoft.Report.Components.StiPanel;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {

@@ -8,6 +8,8 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report;
+using StiBrushHelper = Stimulsoft.Controls.Wpf.Helpers.StiBrushHelper;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {

@@ -5,5 +5,11 @@ namespace Stimulsoft.Report.Chart
     /// </summary>
     public abstract class StiAxisArea3D : StiAxisArea, IStiAxisArea3D
     {
+        /// <summary>
+        /// The turn of the area, in degrees, that dragging it in the dashboards viewer changes (the flat drawing keeps none).
+        /// </summary>
+        public double RotationX { get; set; }
+
+        public double RotationY { get; set; }
     }
 }

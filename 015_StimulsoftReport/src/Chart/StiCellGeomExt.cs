@@ -25,6 +25,14 @@ namespace Stimulsoft.Report.Chart
             return geoms;
         }
 
+        /// <summary>
+        /// The place of a part of the chart: the geoms are placed in the chart's coordinates, so it is the part's own.
+        /// </summary>
+        public static System.Drawing.RectangleF GetRect(this StiCellGeom parent, StiCellGeom geom)
+        {
+            return geom.ClientRectangle;
+        }
+
         private static void CollectGeomsAt(StiCellGeom parent, float x, float y, Type typeNotUse, List<IStiGeomInteraction> geoms, bool firstOnly)
         {
             if (parent?.ChildGeoms == null) return;

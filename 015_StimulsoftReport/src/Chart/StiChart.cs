@@ -396,6 +396,13 @@ namespace Stimulsoft.Report.Chart
         public bool IsAnimation { get; set; }
 
         /// <summary>
+        /// The animations of the chart's last drawing, from which the next drawing animates.
+        /// </summary>
+        [Browsable(false)]
+        public System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; } =
+            new System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation>();
+
+        /// <summary>
         /// Gets or sets which editor the designer opens on the chart, the simple or the advanced one; null until
         /// the designer first opens one (it then follows the designer's option).
         /// </summary>

@@ -303,7 +303,11 @@ namespace Stimulsoft.Report.Chart
         Right,
         Top,
         Bottom,
-        Center
+        Center,
+        TopCenter,
+        LeftCenter,
+        RightCenter,
+        BottomCenter
     }
 
     /// <summary>

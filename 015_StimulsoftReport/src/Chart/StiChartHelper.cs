@@ -13,5 +13,13 @@ namespace Stimulsoft.Report.Chart
         {
             return chart != null && chart.IsAnimation;
         }
+
+        /// <summary>
+        /// Returns whether a chart drawn with the second series can animate from the first: both are of one kind.
+        /// </summary>
+        public static bool GetAnimationCompatibilitySeries(StiSeries series1, StiSeries series2)
+        {
+            return series1 != null && series2 != null && series1.GetType() == series2.GetType();
+        }
     }
 }

@@ -54,5 +54,10 @@ namespace Stimulsoft.Report.Dashboard
         /// The format of the chart's values.
         /// </summary>
         Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; }
+
+        /// <summary>
+        /// The animations of the chart's last drawing in the viewer, from which the next drawing animates.
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; }
     }
 }

@@ -49,6 +49,12 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [Browsable(false)]
         public Stimulsoft.Data.Engine.StiDataTopN TopN { get; set; } = new Stimulsoft.Data.Engine.StiDataTopN();
 
+        /// <summary>
+        /// The animations of the chart's last drawing in the viewer, from which the next drawing animates.
+        /// </summary>
+        [Browsable(false)]
+        public List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; } = new List<Stimulsoft.Base.Context.Animation.StiAnimation>();
+
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;
         /// <summary>

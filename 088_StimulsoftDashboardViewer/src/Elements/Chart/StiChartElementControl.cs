@@ -168,7 +168,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
 
                         var options = tooltipPoint;
                         var rect = toolTipMain.MeasureSize();
-                        var toolTipPoint = options.ToolTipPoint.GetValueOrDefault();
+                        PointF toolTipPoint = options.ToolTipPoint.GetValueOrDefault();
                         // With size w×h, gap g = StiScaleUI.XXI(4d) and anchor (200,150):
                         // TopCenter gives (200 - w/2, 150 - h - g). LeftCenter gives (200 - w - g,
                         // 150 - h/2). Any other alignment keeps the anchor as it is.
@@ -264,7 +264,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
                     series.StartAngle += deltaX;
 
                     Invalidate();
-                    StiChartInteractionHelper.ResetChartGeomCache();
+                    StiChartElementInteractionHelper.ResetChartGeomCache();
                 }
                 else
                 {
@@ -279,7 +279,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
                         startPoint = new Point(e.X, e.Y);
 
                         Invalidate();
-                        StiChartInteractionHelper.ResetChartGeomCache();
+                        StiChartElementInteractionHelper.ResetChartGeomCache();
                     }
                 }
             }
@@ -297,7 +297,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
                 series.StartAngle += e.Delta / 70;
 
                 Invalidate();
-                StiChartInteractionHelper.ResetChartGeomCache();
+                StiChartElementInteractionHelper.ResetChartGeomCache();
             }
         }
 
@@ -709,7 +709,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
 
         private void ProcessChartInteractionDispose()
         {
-            StiChartInteractionHelper.ResetChartGeomCache();
+            StiChartElementInteractionHelper.ResetChartGeomCache();
 
             try
             {
@@ -759,7 +759,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
             if (options.UpdateContext)
             {
                 Invalidate();
-                StiChartInteractionHelper.ResetChartGeomCache();
+                StiChartElementInteractionHelper.ResetChartGeomCache();
             }
         }
 
@@ -798,7 +798,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
                 return;
 
             Invalidate();
-            StiChartInteractionHelper.ResetChartGeomCache();
+            StiChartElementInteractionHelper.ResetChartGeomCache();
 
             if (!options.RecallEvent)
                 return;
@@ -1013,7 +1013,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
             if (options.UpdateContext)
             {
                 Invalidate();
-                StiChartInteractionHelper.ResetChartGeomCache();
+                StiChartElementInteractionHelper.ResetChartGeomCache();
             }
 
             result.HyperlinkString = options.InteractionHyperlink;

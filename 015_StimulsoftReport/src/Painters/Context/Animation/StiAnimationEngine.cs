@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Stimulsoft.Report.Components;
 
 namespace Stimulsoft.Report.Painters.Context.Animation;
 
@@ -14,7 +15,19 @@ public class StiAnimationEngine : IDisposable
     #endregion
 
     #region Events
-    public event EventHandler Animation;
+    /// <summary>Raised on each tick with the component animated (null: any).</summary>
+    public event Action<StiComponent> Animation;
+
+    /// <summary>Raised when a reverse run has finished.</summary>
+    public event Action ReverseEnd;
+    #endregion
+
+    #region Properties
+    public double Speed { get; set; } = 1;
+
+    public object Tag { get; set; }
+
+    public bool IsReverse { get; private set; }
     #endregion
 
     #region Methods
@@ -23,7 +36,7 @@ public class StiAnimationEngine : IDisposable
         if (timer == null)
         {
             timer = new Timer { Interval = 30 };
-            timer.Tick += (s, e) => Animation?.Invoke(this, EventArgs.Empty);
+            timer.Tick += (s, e) => Animation?.Invoke(null);
         }
         timer.Start();
     }
@@ -33,6 +46,7 @@ public class StiAnimationEngine : IDisposable
     /// </summary>
     public void StartReverse(double duration)
     {
+        IsReverse = true;
         Start();
 
         var stopTimer = new Timer { Interval = Math.Max(1, (int)(duration * 1000)) };
@@ -41,6 +55,8 @@ public class StiAnimationEngine : IDisposable
             stopTimer.Stop();
             stopTimer.Dispose();
             Finish();
+            IsReverse = false;
+            ReverseEnd?.Invoke();
         };
         stopTimer.Start();
     }

@@ -92,6 +92,18 @@ namespace Stimulsoft.Report
         [StiSerializable]
         public Color DefaultColor { get; set; } = Color.FromArgb(200, 200, 200);
 
+        /// <summary>
+        /// The tooltips of the map in the dashboards viewer: white back, black text, square corners, a light gray line.
+        /// </summary>
+        public virtual Stimulsoft.Base.Drawing.StiBrush ToolTipBrush => new Stimulsoft.Base.Drawing.StiSolidBrush(Color.White);
+
+        public virtual Stimulsoft.Base.Drawing.StiBrush ToolTipTextBrush => new Stimulsoft.Base.Drawing.StiSolidBrush(Color.Black);
+
+        public virtual Stimulsoft.Base.Drawing.StiCornerRadius ToolTipCornerRadius => new Stimulsoft.Base.Drawing.StiCornerRadius();
+
+        public virtual Stimulsoft.Base.Drawing.StiSimpleBorder ToolTipBorder => new Stimulsoft.Base.Drawing.StiSimpleBorder(
+            Stimulsoft.Base.Drawing.StiBorderSides.All, Color.FromArgb(200, 200, 200), 1, Stimulsoft.Base.Drawing.StiPenStyle.Solid);
+
         [StiSerializable]
         public Color IndividualColor { get; set; } = Color.FromArgb(68, 114, 196);
 

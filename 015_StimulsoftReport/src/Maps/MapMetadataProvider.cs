@@ -37,7 +37,10 @@ public enum StiMapSource
     [StiSerializable]
     Manual,
     [StiSerializable]
-    DataColumns
+    DataColumns,
+    // The dashboards' region maps: the map's shapes from a file.
+    [StiSerializable]
+    File
 }
 
 /// <summary>

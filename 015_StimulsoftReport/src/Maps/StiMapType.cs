@@ -15,6 +15,9 @@ namespace Stimulsoft.Report.Maps
         Individual,
         Group,
         Heatmap,
-        HeatmapWithGroup
+        HeatmapWithGroup,
+        // The dashboards' region maps: the value of a region with the total of its group (in its tooltip), over the region's color or alone.
+        TotalValue,
+        AreaAndTotalValue
     }
 }

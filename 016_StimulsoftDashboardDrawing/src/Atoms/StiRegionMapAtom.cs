@@ -19,6 +19,18 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
         #region Properties
         public StiMap Map { get; private set; }
 
+        /// <summary>
+        /// The data of the map as the viewer reads it (made by Render).
+        /// </summary>
+        public Helpers.StiRegionMapContext Context { get; private set; }
+
+        /// <summary>
+        /// The keys of the regions picked in the viewer, and of the region under the mouse.
+        /// </summary>
+        public System.Collections.Generic.List<string> CheckedMapKeys { get; set; }
+
+        public string MouseOverMapKey { get; set; }
+
         protected StiRegionMapElement RegionMapElement => Element as StiRegionMapElement;
         #endregion
 
@@ -31,6 +43,7 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 MapIdent = RegionMapElement?.MapIdent,
                 DataFrom = RegionMapElement?.DataFrom ?? StiMapSource.Manual
             };
+            Context = new Helpers.StiRegionMapContext(RegionMapElement, DataTable, Painters.StiGdiDbsMapContextPainter.GetMapStyle(RegionMapElement));
         }
 
         public override void Paint(Graphics g)

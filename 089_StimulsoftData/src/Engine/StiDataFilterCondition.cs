@@ -39,6 +39,8 @@ namespace Stimulsoft.Data.Engine
         NotEqualTo = NotEquals,
         // The names other versions give to the filter that lets no row through (a control where nothing is picked).
         IsFalse = IsAlwaysFalse,
-        Nothing = IsAlwaysFalse
+        Nothing = IsAlwaysFalse,
+        // The name the region map's viewer gives to the rule of a region it picks.
+        Include = MapEqualTo
     }
 }

@@ -59,6 +59,40 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         [Browsable(false)]
         public Stimulsoft.Report.Maps.StiMapSource DataFrom { get; set; } = Stimulsoft.Report.Maps.StiMapSource.Manual;
 
+        /// <summary>
+        /// How the map colors its regions and what its tooltips total.
+        /// </summary>
+        public Stimulsoft.Report.Maps.StiMapType MapType { get; set; } = Stimulsoft.Report.Maps.StiMapType.Individual;
+
+        /// <summary>
+        /// The language of the regions' names.
+        /// </summary>
+        public string Language { get; set; } = "en";
+
+        /// <summary>
+        /// Whether the regions show their values, and zero values too.
+        /// </summary>
+        public bool ShowValue { get; set; } = true;
+
+        public bool ShowZeros { get; set; } = true;
+
+        /// <summary>
+        /// The format of the regions' values.
+        /// </summary>
+        public Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; } = new Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService();
+
+        /// <summary>
+        /// What hovering and clicking a region does in the viewer.
+        /// </summary>
+        [Browsable(false)]
+        public IStiDashboardInteraction DashboardInteraction { get; set; } = new Stimulsoft.Dashboard.Interactions.StiRegionMapDashboardInteraction();
+
+        /// <summary>
+        /// The regions picked in the viewer, as the rules that filter the other elements.
+        /// </summary>
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataFilterRule> UserFilters { get; set; } = new List<Stimulsoft.Data.Engine.StiDataFilterRule>();
+
         #region Meters
         /// <summary>
         /// The meters of the map's data: the key that names a region, its name, value, group and color (each null where not set).

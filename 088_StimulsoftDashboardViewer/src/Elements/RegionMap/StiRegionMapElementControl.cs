@@ -7,6 +7,7 @@ using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.RegionMap;
 using Stimulsoft.Dashboard.Drawing.Atoms;
 using Stimulsoft.Dashboard.Drawing.Helpers;
+using Stimulsoft.Dashboard.Drawing.Painters;
 using Stimulsoft.Dashboard.Interactions;
 using Stimulsoft.Report.Painters;
 using Stimulsoft.Report.Painters.Context.Animation;
@@ -242,7 +243,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.RegionMap
                 if (this.RegionMapElement.KeyMeter == null)
                     return null;
 
-                var dataColumn = StiDataExpressionHelper.GetDataColumnFromExpression(Element.Page as StiDashboard, ((StiMeter)this.RegionMapElement.KeyMeter).Expression) as StiDataColumn;
+                var dataColumn = StiDataExpressionHelper.GetDataColumnFromExpression(Element.Page as Stimulsoft.Dashboard.Components.StiDashboard, ((StiMeter)this.RegionMapElement.KeyMeter).Expression) as StiDataColumn;
                 if (dataColumn?.DataSource == null)
                     return null;
 

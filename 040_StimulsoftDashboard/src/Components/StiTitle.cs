@@ -19,7 +19,7 @@ namespace Stimulsoft.Dashboard.Components
     [JsonObject]
     [TypeConverter(typeof(StiTitleConverter))]
     [RefreshProperties(RefreshProperties.All)]
-    public class StiTitle : ICloneable, IStiJsonReportObject, IStiTitle
+    public class StiTitle : ICloneable, IStiJsonReportObject, IStiTitle, Stimulsoft.Report.Dashboard.IStiTitlePadding
     {
         #region IStiJsonReportObject
 

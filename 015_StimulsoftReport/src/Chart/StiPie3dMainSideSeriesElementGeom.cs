@@ -4,7 +4,8 @@ using Stimulsoft.Base.Drawing;
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// The geom of a side of a 3D pie's slice: the viewer compares such geoms by their hash key.
+    /// Base of the cells that draw the sides of a 3D pie slice. The engine draws 3D pies flat, so it makes none; the
+    /// dashboards viewer tells them apart when it keeps the selection of a clicked slice.
     /// </summary>
     public abstract class StiPie3dMainSideSeriesElementGeom : StiSeriesElementGeom
     {

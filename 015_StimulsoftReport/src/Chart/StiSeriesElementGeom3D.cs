@@ -4,7 +4,8 @@ using Stimulsoft.Base.Drawing;
 namespace Stimulsoft.Report.Chart
 {
     /// <summary>
-    /// The element geom of a series of a 3D chart: the viewer compares such geoms by their hash key.
+    /// Base of the cells that draw one value of a 3D series. The engine draws 3D charts flat, so it makes none; the
+    /// dashboards viewer tells them apart when it keeps the selection of a clicked part.
     /// </summary>
     public abstract class StiSeriesElementGeom3D : StiSeriesElementGeom
     {

@@ -41,6 +41,8 @@ namespace Stimulsoft.Data.Engine
         IsFalse = IsAlwaysFalse,
         Nothing = IsAlwaysFalse,
         // The name another version gives to a rule that lets every row through; this engine makes no such rule.
-        True = -1
+        True = -1,
+        // The name the region map's viewer gives to the rule of a region it picks.
+        Include = MapEqualTo
     }
 }

@@ -21,6 +21,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
     /// The chart element.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiChartElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiChartElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiChartElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiChartElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiChartElement : StiElement, IStiChartElement, IStiTitleElement, IStiUserViewStates, Stimulsoft.Data.Engine.IStiDrillDownElement
@@ -48,6 +49,12 @@ namespace Stimulsoft.Dashboard.Components.Chart
         /// </summary>
         [Browsable(false)]
         public Stimulsoft.Data.Engine.StiDataTopN TopN { get; set; } = new Stimulsoft.Data.Engine.StiDataTopN();
+
+        /// <summary>
+        /// The animations of the chart's last drawing in the viewer, from which the next drawing animates.
+        /// </summary>
+        [Browsable(false)]
+        public List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; } = new List<Stimulsoft.Base.Context.Animation.StiAnimation>();
 
         #region IStiDashboardElementStyle
         private StiElementStyleIdent style = StiElementStyleIdent.Auto;

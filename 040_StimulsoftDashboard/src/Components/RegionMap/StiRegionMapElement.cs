@@ -11,6 +11,7 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
     /// <summary>
     /// The region map element.
     /// </summary>
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiRegionMapElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiRegionMapElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + Stimulsoft.Report.StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiRegionMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiRegionMapElement : StiElement, IStiRegionMapElement
@@ -58,6 +59,40 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         [DefaultValue(Stimulsoft.Report.Maps.StiMapSource.Manual)]
         [Browsable(false)]
         public Stimulsoft.Report.Maps.StiMapSource DataFrom { get; set; } = Stimulsoft.Report.Maps.StiMapSource.Manual;
+
+        /// <summary>
+        /// How the map colors its regions and what its tooltips total.
+        /// </summary>
+        public Stimulsoft.Report.Maps.StiMapType MapType { get; set; } = Stimulsoft.Report.Maps.StiMapType.Individual;
+
+        /// <summary>
+        /// The language of the regions' names.
+        /// </summary>
+        public string Language { get; set; } = "en";
+
+        /// <summary>
+        /// Whether the regions show their values, and zero values too.
+        /// </summary>
+        public bool ShowValue { get; set; } = true;
+
+        public bool ShowZeros { get; set; } = true;
+
+        /// <summary>
+        /// The format of the regions' values.
+        /// </summary>
+        public Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; } = new Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService();
+
+        /// <summary>
+        /// What hovering and clicking a region does in the viewer.
+        /// </summary>
+        [Browsable(false)]
+        public IStiDashboardInteraction DashboardInteraction { get; set; } = new Stimulsoft.Dashboard.Interactions.StiRegionMapDashboardInteraction();
+
+        /// <summary>
+        /// The regions picked in the viewer, as the rules that filter the other elements.
+        /// </summary>
+        [Browsable(false)]
+        public List<Stimulsoft.Data.Engine.StiDataFilterRule> UserFilters { get; set; } = new List<Stimulsoft.Data.Engine.StiDataFilterRule>();
 
         #region Meters
         /// <summary>

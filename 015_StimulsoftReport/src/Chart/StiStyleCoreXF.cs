@@ -83,16 +83,6 @@ namespace Stimulsoft.Report.Chart
         /// </summary>
         public virtual StiChartStyleId StyleId => (StiChartStyleId)System.Enum.Parse(typeof(StiChartStyleId), GetType().Name.Replace("StiStyleCoreXF", "StiStyle"));
 
-        /// <summary>
-        /// The tooltips of the chart in the dashboards viewer: white back, black text, square corners, a light gray line.
-        /// </summary>
-        public virtual StiBrush ToolTipBrush => new StiSolidBrush(Color.White);
-
-        public virtual StiBrush ToolTipTextBrush => new StiSolidBrush(Color.Black);
-
-        public virtual StiCornerRadius ToolTipCornerRadius => new StiCornerRadius();
-
-        public virtual StiSimpleBorder ToolTipBorder => new StiSimpleBorder(StiBorderSides.All, Color.FromArgb(200, 200, 200), 1, StiPenStyle.Solid);
         #endregion
 
         #region Methods

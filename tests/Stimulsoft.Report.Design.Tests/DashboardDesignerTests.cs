@@ -519,5 +519,66 @@ namespace Stimulsoft.Report.Design.Tests
                 editor.Close();
             }
         }
+            /// <summary>
+        /// The shape element's designer opens its editor; a border size set there is the shape's.
+        /// </summary>
+        [Fact]
+        public void TheShapeDesignerOpensItsEditorWhereTheBorderSizeIsSet()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Shape.StiShapeElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiShapeElementEditorForm>().Single();
+                editor.Controls.OfType<NumericUpDown>().Single().Value = 3;
+
+                Assert.Equal(3f, element.Size);
+                Assert.Equal("StiRectangleShapeType", editor.Controls.OfType<ComboBox>().Single().SelectedItem.GetType().Name);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The interaction designer opens the interaction editor of a progress element, which shows the element's interaction.
+        /// </summary>
+        [Fact]
+        public void TheInteractionDesignerOpensTheElementsInteraction()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Progress.StiProgressElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                new Stimulsoft.Dashboard.Design.Designers.StiElementInteractionDesigner(designer).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiElementInteractionEditorForm>().Single();
+                Assert.NotNull(element.DashboardInteraction);
+                Assert.Same(element.DashboardInteraction, editor.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single().SelectedObject);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The indicator's conditions editor (its Conditions property) opens the conditions form, whose Add gives the
+        /// indicator a condition.
+        /// </summary>
+        [Fact]
+        public void TheIndicatorConditionsEditorAddsACondition()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Indicator.StiIndicatorElement());
+            ModalDialog.Run<Stimulsoft.Dashboard.Design.Editors.Indicator.StiIndicatorElementConditionsEditorForm, object>(
+                () => new Stimulsoft.Dashboard.Design.Components.StiIndicatorConditionsEditor().EditValue(new EditorContext(element, null), null, null),
+                f =>
+                {
+                    var buttons = f.Controls.OfType<Panel>().Single().Controls.OfType<Button>().ToList();
+                    buttons.Single(b => b.Text == "Add").PerformClick();
+                    buttons.Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+                });
+
+            Assert.Single(element.IndicatorConditions);
+        }
     }
 }

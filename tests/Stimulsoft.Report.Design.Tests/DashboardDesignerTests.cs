@@ -580,5 +580,29 @@ namespace Stimulsoft.Report.Design.Tests
 
             Assert.Single(element.IndicatorConditions);
         }
+            /// <summary>
+        /// Conditions of the designer (a chart element with a value selected) open the chart's conditions form, whose Add and OK give the
+        /// chart a condition.
+        /// </summary>
+        [Fact]
+        public void TheConditionsCommandOpensTheChartsConditionsForm()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Chart.StiChartElement());
+            element.Values.Add(new Stimulsoft.Dashboard.Components.Chart.StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                designer.SelectedObject = element;
+                ModalDialog.Run<Stimulsoft.Dashboard.Design.Editors.Chart.StiChartElementConditionEditorForm, bool>(
+                    () => { StiActions.Style.InvokeConditions(designer); return true; },
+                    f =>
+                    {
+                        ((ButtonItem)f.GetType().GetField("buttonAdd", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).RaiseClick();
+                        ((Button)f.GetType().GetField("buttonOk", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).PerformClick();
+                    });
+
+                Assert.Single(element.ChartConditions);
+            }
+        }
     }
 }

@@ -47,12 +47,13 @@ namespace Stimulsoft.Report.Dashboard
 
         /// <summary>
         /// Returns the editor of the conditions of the element (the form named after the element's
-        /// type, as StiChartElementConditionsEditorForm for StiChartElement); null when there is none.
+        /// type, as StiChartElementConditionsEditorForm for StiChartElement, or its older name StiChartElementConditionEditorForm);
+        /// null when there is none.
         /// </summary>
         public static Form GetElementConditionsEditorFormFactory(IStiElement element)
         {
             var name = element.GetType().Name + "ConditionsEditorForm";
-            return CreateForm(t => t.Name == name, element);
+            return CreateForm(t => t.Name == name || t.Name == name.Replace("Conditions", "Condition"), element);
         }
 
         /// <summary>

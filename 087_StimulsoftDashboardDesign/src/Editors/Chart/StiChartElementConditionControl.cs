@@ -10,7 +10,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Data.Engine;
-using Stimulsoft.Dashboard.Design.Forms;
+using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;

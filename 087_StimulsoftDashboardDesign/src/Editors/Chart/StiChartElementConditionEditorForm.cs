@@ -14,6 +14,7 @@ using Stimulsoft.Report.Dashboard.Editor;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Images;
 using Stimulsoft.Report.Help;
+using Stimulsoft.Report.Chart.Design;
 
 namespace Stimulsoft.Dashboard.Design.Editors.Chart
 {
@@ -47,7 +48,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
             this.chartElement = (StiChartElement)chartElement;
             // Edits go to clones, so Cancel or Escape leaves the chart's own conditions untouched
             // until OK.
-            this.cloneChartConditions = this.chartElement.ChartConditions.ConvertAll(item => (StiChartElementCondition)item.Clone());
+            this.cloneChartConditions = this.chartElement.ChartConditions.ConvertAll(item => (StiChartElementCondition)((StiChartElementCondition)item).Clone());
             // The working list is reversed before controls are built, and SaveConditions writes
             // back in panel control order without reversing again. For rules A, B, C the panel
             // receives C, B, A.
@@ -64,7 +65,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
         #region Methods
         private void DoScaling()
         {
-            this.buttonAdd.Image = StiImageResizer.GetImage(this.buttonAdd.Image, null);
+            this.buttonAdd.Image = StiImageResizer.GetImage(this.buttonAdd.Image);
             this.buttonRemove.Image = StiReportDesignImages.Actions.Remove(StiImageSize.Normal);
         }
 
@@ -135,7 +136,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
             }
 
             // The chart's list is replaced wholesale, not merged.
-            this.chartElement.ChartConditions = conditionsNew;
+            this.chartElement.ChartConditions = conditionsNew.ConvertAll(c => (IStiChartElementCondition)c);
         }
 
         private void UpdateStateGroupLines()

@@ -114,6 +114,17 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public bool RoundCorners { get; set; } = true;
 
 		/// <summary>
+		/// Gets the colors the bar is drawn with.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ColorScheme ColorScheme { get; } = new ColorScheme();
+
+		/// <summary>
+		/// Gets or sets the color of the line drawn under a single-line bar (Empty: none).
+		/// </summary>
+		public System.Drawing.Color SingleLineColor { get; set; } = System.Drawing.Color.Empty;
+
+		/// <summary>
 		/// Gets or sets whether the bar takes the whole width of its dock side.
 		/// </summary>
 		[DefaultValue(false)]

@@ -7,6 +7,8 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	{
 		Toolbar,
 		MenuBar,
-		StatusBar
+		StatusBar,
+		/// <summary>Another name of Toolbar (the older designers' files).</summary>
+		ToolBar = Toolbar
 	}
 }

@@ -110,6 +110,18 @@ namespace Stimulsoft.Report.Components
         public StiConditionPermissions Permissions { get; set; } = StiConditionPermissions.All;
 
         /// <summary>
+        /// Gets or sets the icon (an image) that the condition shows in the cell it holds for, its size and where it stands.
+        /// </summary>
+        [Browsable(false)]
+        public byte[] Icon { get; set; }
+
+        [Browsable(false)]
+        public System.Drawing.Size? IconSize { get; set; }
+
+        [Browsable(false)]
+        public System.Drawing.ContentAlignment IconAlignment { get; set; } = System.Drawing.ContentAlignment.MiddleLeft;
+
+        /// <summary>
         /// Gets or sets the name of the style which the component gets when the condition is true.
         /// </summary>
         [StiSerializable]

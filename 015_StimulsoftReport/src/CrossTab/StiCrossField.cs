@@ -33,6 +33,24 @@ namespace Stimulsoft.Report.CrossTab
         /// </summary>
         [Browsable(false)]
         public virtual string CellText => Text?.Value;
+
+        /// <summary>
+        /// Gets or sets what the conditions that hold for the cell change (none while no condition holds).
+        /// </summary>
+        [Browsable(false)]
+        public StiConditionPermissions ConditionPermissions { get; set; } = StiConditionPermissions.None;
+
+        /// <summary>
+        /// Gets or sets the background that a condition that holds gives the cell.
+        /// </summary>
+        [Browsable(false)]
+        public StiBrush ConditionBrush { get; set; }
+
+        /// <summary>
+        /// Gets or sets the text brush that a condition that holds gives the cell.
+        /// </summary>
+        [Browsable(false)]
+        public StiBrush ConditionTextBrush { get; set; }
         #endregion
 
         #region Json

@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.CrossTab
     /// The base of the rows and columns of a cross-tab: the values of its expression split the data, each value is
     /// a header cell (shown as its display value), and its total gives the totals over the values.
     /// </summary>
-    public abstract class StiCrossHeader : StiCrossField
+    public abstract class StiCrossHeader : StiCrossCell
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)
@@ -62,6 +62,27 @@ namespace Stimulsoft.Report.CrossTab
         [StiSerializable]
         [DefaultValue(false)]
         public bool PrintOnAllPages { get; set; }
+
+        /// <summary>
+        /// Gets or sets which values of the header are kept (the first or last N by a measure), the rest shown as others or dropped.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Data.Engine.StiDataTopN TopN { get; set; }
+
+        /// <summary>
+        /// Gets or sets the key of the dashboard meter that the header stands for.
+        /// </summary>
+        [Browsable(false)]
+        public string MeterKey { get; set; }
+
+        /// <summary>
+        /// Gets or sets the expression that tells whether the values of the header open to the headers under them.
+        /// </summary>
+        [Browsable(false)]
+        public string ExpandExpression { get; set; }
+
+        [Browsable(false)]
+        public bool IsExpanded { get; set; } = true;
 
         /// <summary>
         /// Gets or sets the identifier (Guid) of the total of the header.

@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.CrossTab
     /// <summary>
     /// Describes a summary of a cross-tab: the values of its expression totalled in each cell, in its text format.
     /// </summary>
-    public class StiCrossSummary : StiCrossField
+    public class StiCrossSummary : StiCrossCell
     {
         #region ICloneable override
         public override object Clone(bool cloneProperties)
@@ -42,6 +42,31 @@ namespace Stimulsoft.Report.CrossTab
         [StiSerializable]
         [DefaultValue(false)]
         public bool ShowPercents { get; set; }
+
+        /// <summary>
+        /// Gets the columns of the data that a summary over several of them takes (the column name is the key, the
+        /// measure that fills it the value).
+        /// </summary>
+        [Browsable(false)]
+        public System.Collections.Hashtable Arguments { get; } = new System.Collections.Hashtable();
+
+        /// <summary>
+        /// Gets or sets whether the value is an expression over several columns (Arguments), not one column.
+        /// </summary>
+        [Browsable(false)]
+        public bool ComplexExpression { get; set; }
+
+        [Browsable(false)]
+        public StiSummaryCalculationMode SummaryCalculationMode { get; set; } = StiSummaryCalculationMode.Values;
+
+        [Browsable(false)]
+        public bool DisabledByCondition { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the tooltip of the cell opens as a hyperlink.
+        /// </summary>
+        [Browsable(false)]
+        public bool TooltipAsHyperlink { get; set; }
 
         /// <summary>
         /// Gets the text of the cell of the summary in the designers' grid: its value.

@@ -92,6 +92,12 @@ namespace Stimulsoft.Report.CrossTab
         public StiCrossTabInfo CrossTabInfo { get; } = new StiCrossTabInfo();
 
         /// <summary>
+        /// Gets where the cross-tab starts to print its grid.
+        /// </summary>
+        [Browsable(false)]
+        public StiCrossTabInfoV1 CrossTabInfoV1 { get; } = new StiCrossTabInfoV1();
+
+        /// <summary>
         /// Gets or sets the name of the relation by which the data source of the cross-tab is joined to its master.
         /// </summary>
         [StiSerializable]
@@ -227,6 +233,14 @@ namespace Stimulsoft.Report.CrossTab
         /// <summary>
         /// Builds the grid of the fields of the cross-tab (CrossTabInfo.Cross).
         /// </summary>
+        /// <summary>
+        /// Moves the data source of the cross-tab to its next row.
+        /// </summary>
+        public void Next()
+        {
+            DataSource?.Next();
+        }
+
         public void BuildCross(bool designTime)
         {
             StiCrossTabHelper.BuildCross(this, designTime);

@@ -1,3 +1,7 @@
+using System.Drawing;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Components;
+
 namespace Stimulsoft.Report.Dashboard
 {
     /// <summary>
@@ -5,5 +9,42 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiPivotTableElementCondition
     {
+        StiPivotTableConditionType ConditionType { get; set; }
+
+        StiFilterCondition Condition { get; set; }
+
+        StiFilterDataType DataType { get; set; }
+
+        string Value { get; set; }
+
+        string KeyValueMeter { get; set; }
+
+        string DestinationValueMeter { get; set; }
+
+        StiConditionPermissions Permissions { get; set; }
+
+        Color BackColor { get; set; }
+
+        Color TextColor { get; set; }
+
+        Font Font { get; set; }
+
+        StiIconAlignment IconAlignment { get; set; }
+
+        Size? IconSize { get; }
+
+        byte[] GetIcon(bool isExporting);
+
+        StiDataTopNMode TopNMode { get; set; }
+
+        int TopNCount { get; set; }
+
+        string MeasureField { get; set; }
+
+        bool TopNConditionCell { get; set; }
+
+        bool TopNConditionHeader { get; set; }
+
+        bool TopNConditionTotal { get; set; }
     }
 }

@@ -14,6 +14,18 @@ namespace Stimulsoft.Report.Dashboard
         #endregion
 
         #region Methods
+        public static object Get(IStiElement element)
+        {
+            lock (lockObject)
+                return element != null && cache.TryGetValue(element, out var container) ? container : null;
+        }
+
+        public static void Put(IStiElement element, object container)
+        {
+            lock (lockObject)
+                cache[element] = container;
+        }
+
         public static void Remove(IStiElement element)
         {
             if (element == null) return;

@@ -15,6 +15,12 @@ namespace Stimulsoft.Report.Dictionary
     /// </summary>
     public class StiDataSourcesCollection : CollectionBase, ICloneable, IStiCollectionNameExists
     {
+        /// <summary>
+        /// Gets the data sources whose names hold spaces, under their names lowercased without the spaces, which the
+        /// parser finds them by while it reads an expression.
+        /// </summary>
+        public Hashtable CachedDataSources { get; } = new Hashtable();
+
         #region IStiCollectionNameExists
         public bool ExistsName(string name)
         {

@@ -24,6 +24,11 @@ namespace Stimulsoft.Report.Engine
         public StiReport Report { get; }
 
         /// <summary>
+        /// Gets what the parser keeps of the expressions it rewrote while the report renders (by a key of the caller's).
+        /// </summary>
+        public System.Collections.Hashtable ParserConversionStore { get; } = new System.Collections.Hashtable();
+
+        /// <summary>
         /// Totals registered for interpretation mode; null until the first one is registered.
         /// </summary>
         public StiAggregatesRegistry AggregatesRegistry { get; set; }

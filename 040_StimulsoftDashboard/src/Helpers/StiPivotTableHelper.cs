@@ -465,7 +465,7 @@ namespace Stimulsoft.Dashboard.Helpers
                         // other cells.
                         if (StiOptions.Engine.CrossTab.MemoryOptimization)
                         {
-                            if ((cell.Field as StiSimpleText).Text == null || (cell.Field as StiSimpleText).Text == "")
+                            if ((cell.Field as StiSimpleText).Text == null || (cell.Field as StiSimpleText).Text.Value == "")
                             {
                                 if (!cell.FieldCloned)
                                 {
@@ -693,7 +693,7 @@ namespace Stimulsoft.Dashboard.Helpers
                             try
                             {
                                 var parameters = new StiParserParameters { ReturnAsmList = true };
-                                var result = StiParser.ParseTextValue(summaryField.Value, summaryField, null, parameters) as List<StiParser.StiAsmCommand>;
+                                var result = StiParser.ParseTextValue(summaryField.Value?.Value, summaryField, null, parameters) as List<StiParser.StiAsmCommand>;
                                 var dsCommands = result.Where(c => c.Type == StiParser.StiAsmCommandType.PushDataSourceField).ToList();
 
                                 if (dsCommands.Count > 1)
@@ -731,7 +731,7 @@ namespace Stimulsoft.Dashboard.Helpers
                             // cross-tab evaluates conditions against the pivot table's columns.
                             summaryField.Conditions.Cast<StiBaseCondition>().ToList().ForEach(condition =>
                             {
-                                var exp = "{" + (condition as StiFilter).Expression.Value + "}";
+                                var exp = "{" + (condition as StiFilter).Expression + "}";
                                 try
                                 {
                                     var parameters = new StiParserParameters { ReturnAsmList = true };
@@ -1072,7 +1072,7 @@ namespace Stimulsoft.Dashboard.Helpers
                             var field = cross.Cells[rowFieldsRow - 1][row].Field as StiText;
                             if (field != null)
                             {
-                                field.Border = new StiBorder(StiBorderSides.Bottom + StiBorderSides.Left + StiBorderSides.Right + StiBorderSides.Top, style.LineColor, 1 * zoom, StiPenStyle.Solid);
+                                field.Border = new StiBorder(StiBorderSides.Bottom | StiBorderSides.Left | StiBorderSides.Right | StiBorderSides.Top, style.LineColor, 1 * zoom, StiPenStyle.Solid);
                             }
                         }
                     }
@@ -1421,7 +1421,7 @@ namespace Stimulsoft.Dashboard.Helpers
                     s1.Hyperlink.Value = pivotSummary.HyperlinkPattern;
                 }
 
-                if (pivotSummary.DashboardInteraction?.OnHover == StiInteractionOnHover.ToolTip)
+                if (pivotSummary.DashboardInteraction?.OnHover == StiInteractionOnHover.ShowToolTip)
                 {
                     if (!string.IsNullOrEmpty(pivotSummary.DashboardInteraction?.ToolTip))
                     {
@@ -1431,7 +1431,7 @@ namespace Stimulsoft.Dashboard.Helpers
 
                 // With hover set to hyperlink, the hyperlink pattern is placed in the tooltip and
                 // flagged, so the viewer opens it as a link on hover.
-                if (pivotSummary.DashboardInteraction?.OnHover == StiInteractionOnHover.Hyperlink)
+                if (pivotSummary.DashboardInteraction?.OnHover == StiInteractionOnHover.ShowHyperlink)
                 {
                     if (!string.IsNullOrEmpty(pivotSummary.HyperlinkPattern))
                     {

@@ -63,6 +63,14 @@ namespace Stimulsoft.Base.Drawing
         }
         #endregion
 
+        /// <summary>
+        /// Returns the size with its width and height times the factor.
+        /// </summary>
+        public SizeD Multiply(double factor)
+        {
+            return new SizeD(Width * factor, Height * factor);
+        }
+
         #region Constructors
         public SizeD(double width, double height)
         {

@@ -115,6 +115,34 @@ namespace Stimulsoft.Report.CrossTab.Core
         /// Returns the rectangle of the cell at the column x and the row y of the grid of the cross-tab, in the units of
         /// its report.
         /// </summary>
+        /// <summary>
+        /// Mirrors the grid of the cross-tab left to right: the first column becomes the last, a cell that spans
+        /// columns starts where its span ended.
+        /// </summary>
+        public static void MakeRightToLeft(StiCrossTab crossTab)
+        {
+            var cells = crossTab.CrossTabInfo.Cross?.Cells;
+            if (cells == null) return;
+            var count = cells.Length;
+            var mirrored = new StiCell[count][];
+            for (var x = 0; x < count; x++) mirrored[x] = new StiCell[cells[x].Length];
+            for (var x = 0; x < count; x++)
+            for (var y = 0; y < cells[x].Length; y++)
+            {
+                var cell = cells[x][y];
+                if (cell.ParentCell != cell) continue;
+                var left = count - x - cell.Width;
+                for (var dx = 0; dx < cell.Width; dx++)
+                for (var dy = 0; dy < cell.Height; dy++)
+                    mirrored[left + dx][y + dy] = dx == 0 && dy == 0 ? cell : new StiCell { ParentCell = cell };
+            }
+            for (var x = 0; x < count; x++)
+            {
+                for (var y = 0; y < cells[x].Length; y++) cells[x][y] = mirrored[x][y] ?? new StiCell();
+            }
+            System.Array.Reverse(crossTab.CrossTabInfo.Cross.Widths);
+        }
+
         public static RectangleM GetCellRect(StiCrossTab crossTab, int x, int y)
         {
             return crossTab.CrossTabInfo.Cross.GetCellRect(x, y);

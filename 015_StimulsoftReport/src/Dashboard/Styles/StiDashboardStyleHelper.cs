@@ -257,6 +257,14 @@ namespace Stimulsoft.Report.Dashboard.Styles
             return GetTableStyle((object)element);
         }
 
+        /// <summary>
+        /// The style of a pivot table element: the built-in one of its style.
+        /// </summary>
+        public static StiPivotElementStyle GetPivotTableStyle(IStiPivotTableElement pivot)
+        {
+            return new StiPivotElementStyle(GetStyleIdent(pivot));
+        }
+
         private static StiTableElementStyle GetTableStyle(object table)
         {
             var reportStyle = GetCustomStyle<StiTableStyle>(table);

@@ -16,6 +16,35 @@ namespace Stimulsoft.Report.Dashboard.Styles
         /// The name of the style in the galleries.
         /// </summary>
         public virtual string LocalizedName => StiLocalization.Get("PropertyEnum", "StiElementStyleIdent" + Ident);
+
+        /// <summary>
+        /// The colors of the headers, the cells and the lines of the pivot: those of the control style of Ident.
+        /// </summary>
+        public virtual Color ColumnHeaderBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color ColumnHeaderForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;
+
+        public virtual Color HotColumnHeaderBackColor => StiControlElementStyle.Get(Ident).HotSelectedBackColor;
+
+        public virtual Color RowHeaderBackColor => Color.FromArgb(90, ColumnHeaderBackColor);
+
+        public virtual Color RowHeaderForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        public virtual Color HotRowHeaderBackColor => Color.FromArgb(150, ColumnHeaderBackColor);
+
+        public virtual Color LineColor => StiControlElementStyle.Get(Ident).SeparatorColor;
+
+        public virtual Color CellBackColor => StiControlElementStyle.Get(Ident).BackColor;
+
+        public virtual Color CellForeColor => StiControlElementStyle.Get(Ident).ForeColor;
+
+        public virtual Color AlternatingCellBackColor => CellBackColor;
+
+        public virtual Color AlternatingCellForeColor => CellForeColor;
+
+        public virtual Color SelectedCellBackColor => StiControlElementStyle.Get(Ident).SelectedBackColor;
+
+        public virtual Color SelectedCellForeColor => StiControlElementStyle.Get(Ident).SelectedForeColor;
         #endregion
 
         #region Methods

@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// <summary>
     /// A column dimension of a pivot table element: its values make the columns of the pivot.
     /// </summary>
-    public class StiPivotColumn : StiDimensionMeter, IStiPivotColumn
+    public class StiPivotColumn : StiDimensionMeter, IStiPivotColumn, IStiPivotItem
     {
         #region Properties
         [Browsable(false)]

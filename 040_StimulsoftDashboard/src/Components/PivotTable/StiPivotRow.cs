@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// <summary>
     /// A row dimension of a pivot table element: its values make the rows of the pivot.
     /// </summary>
-    public class StiPivotRow : StiDimensionMeter, IStiPivotRow
+    public class StiPivotRow : StiDimensionMeter, IStiPivotRow, IStiPivotItem
     {
         #region Properties
         [Browsable(false)]

@@ -1,3 +1,4 @@
+using Stimulsoft.Report.CrossTab.Core;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Components;
@@ -16,7 +17,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// <summary>
     /// A summary (measure) of a pivot table element: aggregated in each cell of the pivot.
     /// </summary>
-    public class StiPivotSummary : StiMeasureMeter, IStiPivotSummary
+    public class StiPivotSummary : StiMeasureMeter, IStiPivotSummary, IStiPivotItem
     {
         #region Properties
         [Browsable(false)]

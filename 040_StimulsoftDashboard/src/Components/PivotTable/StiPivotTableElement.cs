@@ -80,6 +80,25 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         [TypeConverter(typeof(StiMeterListConverter))]
         [Browsable(false)]
         public List<StiPivotSummary> Summaries { get; set; } = new List<StiPivotSummary>();
+
+        /// <summary>
+        /// Whether several summaries stand one under another (UpToDown) or side by side.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(Stimulsoft.Report.CrossTab.Core.StiSummaryDirection.LeftToRight)]
+        [Browsable(false)]
+        public Stimulsoft.Report.CrossTab.Core.StiSummaryDirection SummaryDirection { get; set; } = Stimulsoft.Report.CrossTab.Core.StiSummaryDirection.LeftToRight;
+
+        /// <summary>
+        /// The text of the totals (empty: the localized "Total").
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [Browsable(false)]
+        public string TotalLabel { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public IStiTitle Title { get; set; } = new StiTitle();
         #endregion
 
         #region Methods
@@ -96,6 +115,22 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         }
 
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The fonts of the data cells, the row and column headers and the totals.
+        /// </summary>
+        public System.Drawing.Font GetDataFont() => Cells.Data.Font;
+
+        public System.Drawing.Font GetRowFont() => Cells.Rows.Font;
+
+        public System.Drawing.Font GetColumnFont() => Cells.Columns.Font;
+
+        public System.Drawing.Font GetTotalFont() => Cells.Totals.Font;
+
+        /// <summary>
+        /// The columns, rows and summaries of the pivot, as meters.
+        /// </summary>
+        public List<StiMeter> GetAllMeters() => GetMeters().Cast<StiMeter>().ToList();
 
         /// <summary>
         /// The columns, rows and summaries of the pivot, in a new list.

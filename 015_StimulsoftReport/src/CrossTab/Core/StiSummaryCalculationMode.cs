@@ -1,4 +1,4 @@
-namespace Stimulsoft.Dashboard.Components.PivotTable
+namespace Stimulsoft.Report.CrossTab.Core
 {
     /// <summary>
     /// How a summary of a pivot table is calculated: over the values of the rows of its cell (Values), or as an expression

@@ -38,6 +38,17 @@ namespace Stimulsoft.Report.CrossTab
         /// Gets or sets what the conditions that hold for the cell change (none while no condition holds).
         /// </summary>
         [Browsable(false)]
+        public object OriginalValue { get; set; }
+
+        /// <summary>
+        /// Places the field at the given rectangle (in the units of its page) where it is painted.
+        /// </summary>
+        public void SetDirectDisplayRectangle(RectangleD rect)
+        {
+            ClientRectangle = rect;
+        }
+
+        [Browsable(false)]
         public StiConditionPermissions ConditionPermissions { get; set; } = StiConditionPermissions.None;
 
         /// <summary>

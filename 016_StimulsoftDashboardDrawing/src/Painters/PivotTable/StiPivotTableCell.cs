@@ -9,7 +9,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.PivotTable;
-using Stimulsoft.Dashboard.Styles;
 using Stimulsoft.Dashboard.Drawing.Painters.PivotTable;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Components;
@@ -21,7 +20,6 @@ using Stimulsoft.Report.Painters;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
-using Stimulsoft.Report.Dashboard.Styles.Rows;
 using System.Windows.Forms;
 using System.ComponentModel;
 

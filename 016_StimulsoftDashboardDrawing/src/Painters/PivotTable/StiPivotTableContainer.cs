@@ -1,0 +1,198 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Stimulsoft.Base;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Components.PivotTable;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+using Stimulsoft.Report.CrossTab;
+using Stimulsoft.Report.CrossTab.Core;
+using Stimulsoft.Report.Dashboard.Styles;
+using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Painters;
+
+namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
+{
+    /// <summary>
+    /// Holds the laid-out pivot grid for GDI+: rows of cells made from the cross-tab's cells, the widths and offsets of
+    /// the columns, and the selected cell; it paints the cells through their fields' painters.
+    /// </summary>
+    public class StiPivotTableContainer
+    {
+        #region Properties
+        internal List<StiPivotTableRow> Rows { get; set; } = new List<StiPivotTableRow>();
+
+        internal List<StiPivotTableColumn> Columns { get; set; } = new List<StiPivotTableColumn>();
+
+        internal int MaxRowLevel { get; set; }
+
+        internal int MaxColLevel { get; set; }
+
+        internal StiReport Report { get; set; }
+
+        internal StiPivotTableCell SelectedCell { get; set; }
+
+        internal StiPivotTableElement PivotTable { get; set; }
+
+        internal StiPainter Painter { get; set; }
+
+        /// <summary>
+        /// The control that shows the grid (none while the grid is only painted).
+        /// </summary>
+        public Control Control { get; set; }
+
+        public int HeaderHeight { get; set; }
+
+        public int HeaderWidth { get; set; }
+        #endregion
+
+        #region Events
+        public event EventHandler<StiValueEventArgs> OpenLinkHandler;
+
+        public event EventHandler<StiValueEventArgs> NewTab;
+        #endregion
+
+        #region Methods
+        internal void OpenLink(StiValueEventArgs e) => OpenLinkHandler?.Invoke(this, e);
+
+        internal void OpenNewTab(StiValueEventArgs e) => NewTab?.Invoke(this, e);
+
+        /// <summary>
+        /// Rebuilds the grid from the cross-tab's cells (Cells[column][row]); a cell covered by the span of another
+        /// points to it as Parent, and the headers learn the cells under them (DependedCells) and their totals.
+        /// </summary>
+        public void MakeGrid(StiCross cross, StiPivotTableElement pivot)
+        {
+            Rows = new List<StiPivotTableRow>();
+            Columns = new List<StiPivotTableColumn>();
+            SelectedCell = null;
+            PivotTable = pivot;
+            Report = cross.Report ?? pivot.Report;
+            Painter = StiPainter.GetPainter(typeof(StiText), StiGuiMode.Gdi);
+
+            var cells = cross.Cells;
+            foreach (var width in cross.Widths)
+                Columns.Add(new StiPivotTableColumn(Math.Round((double)Report.Unit.ConvertToHInches(width))));
+
+            if (cells != null && cells.Length > 0)
+            {
+                foreach (var height in cross.Heights)
+                    Rows.Add(new StiPivotTableRow(this, Math.Round((double)Report.Unit.ConvertToHInches(height))));
+
+                var owners = new Hashtable();
+                var headers = new Hashtable();
+                var children = new Hashtable();
+                for (var column = 0; column < cells.Length; column++)
+                for (var row = 0; row < cells[column].Length; row++)
+                {
+                    var cell = cells[column][row];
+                    var control = new StiPivotTableCell(this)
+                    {
+                        RowSpan = cell.Height, ColSpan = cell.Width, Row = row, Column = column, Level = cell.Level,
+                        Width = Columns[column].Width, Height = Rows[row].Height, ParentGuid = cell.ParentGuid, Text = cell.Text,
+                        IsHeader = !cell.IsCrossSummary && !(cell.Field is StiCrossSummary)
+                    };
+
+                    if (cell.Field != null)
+                    {
+                        control.IsTotal = cell.Field is StiCrossTotal && cell.ParentCell == cell;
+                        control.Field = (StiCrossField)cell.Field.Clone(false);
+                        control.Field.Page = cell.Field.Page ?? pivot.Page;
+                        control.Field.SetTextInternal(cell.Text);
+                        control.Field.OriginalValue = cell.Value;
+                    }
+
+                    if (cell.ParentCell == cell)
+                    {
+                        owners[cell] = control;
+                        if (!string.IsNullOrEmpty(cell.Guid))
+                        {
+                            headers[cell.Guid] = control;
+                            control.IsColumn = cell.Field is StiCrossColumn;
+                        }
+                    }
+                    else if (cell.ParentCell != null)
+                        control.Parent = owners[cell.ParentCell] as StiPivotTableCell;
+
+                    if (!string.IsNullOrEmpty(cell.ParentGuid) && cell.ParentCell == cell)
+                    {
+                        if (children[cell.ParentGuid] == null) children[cell.ParentGuid] = new List<StiPivotTableCell>();
+                        ((List<StiPivotTableCell>)children[cell.ParentGuid]).Add(control);
+                    }
+
+                    Rows[row].Cells.Add(control);
+                }
+
+                foreach (string guid in headers.Keys)
+                {
+                    if (!(children[guid] is List<StiPivotTableCell> list)) continue;
+                    var header = (StiPivotTableCell)headers[guid];
+                    header.DependedCells = new List<StiPivotTableCell>();
+                    foreach (var child in list)
+                    {
+                        if (child.IsTotal) header.TotalCell = child;
+                        else header.DependedCells.Add(child);
+
+                        if (header.IsColumn) MaxColLevel = Math.Max(MaxColLevel, child.Level);
+                        else MaxRowLevel = Math.Max(MaxRowLevel, child.Level);
+                    }
+                    header.Opened = true;
+                }
+            }
+
+            HeaderHeight = pivot.Columns.Count + (pivot.Rows.Count > 0 ? 1 : 0);
+            HeaderWidth = (pivot.Rows.Count == 0 ? 1 : pivot.Rows.Count) + (pivot.Summaries.Count > 1 ? 1 : 0);
+            UpdateSize();
+        }
+
+        /// <summary>
+        /// Lays the visible columns and rows out one after another (a hidden one takes no room).
+        /// </summary>
+        public void UpdateSize()
+        {
+            double left = 0;
+            foreach (var column in Columns)
+            {
+                column.Left = left;
+                if (column.Visible) left += column.Width;
+            }
+
+            double top = 0;
+            for (var index = 0; index < Rows.Count; index++)
+            {
+                Rows[index].Top = top;
+                Rows[index].IsEven = index % 2 == 0;
+                if (Rows[index].Visible) top += Rows[index].Height;
+            }
+
+            Control?.Invalidate();
+        }
+
+        /// <summary>
+        /// Paints the cells of the visible columns and rows, scrolled by the given offsets.
+        /// </summary>
+        public void GridPaint(PaintEventArgs e, bool isDesigner, int scrollLeft = 0, int scrollTop = 0)
+        {
+            var style = StiDashboardStyleHelper.GetPivotTableStyle(PivotTable);
+            foreach (var row in Rows)
+            {
+                if (!row.Visible) continue;
+                foreach (var cell in row.Cells)
+                {
+                    if (!Columns[cell.Column].Visible || cell.Parent != null) continue;
+                    cell.Paint(e, cell.GetCellRect(0), isDesigner, style, true, scrollLeft, scrollTop);
+                }
+            }
+        }
+        #endregion
+
+        public StiPivotTableContainer(Control control, StiPivotTableElement pivot)
+        {
+            Control = control;
+            PivotTable = pivot;
+        }
+    }
+}

@@ -84,7 +84,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         [StiSerializable(StiSerializationVisibility.List)]
         [Browsable(false)]
-        public IStiDashboardInteraction DashboardInteraction { get; set; }
+        public IStiDashboardInteraction DashboardInteraction { get; set; } = new Stimulsoft.Dashboard.Interactions.StiPivotTableItemDashboardInteraction();
 
         [StiSerializable]
         [Browsable(false)]

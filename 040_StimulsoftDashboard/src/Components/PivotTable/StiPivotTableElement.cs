@@ -117,6 +117,11 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
 
         /// <summary>
+        /// The names of the data that the columns, rows and summaries of the pivot read.
+        /// </summary>
+        public override List<string> RetrieveUsedDataNames() => Stimulsoft.Data.Helpers.StiUsedDataHelper.GetMany(GetMeters());
+
+        /// <summary>
         /// The fonts of the data cells, the row and column headers and the totals.
         /// </summary>
         public System.Drawing.Font GetDataFont() => Cells.Data.Font;

@@ -1,0 +1,63 @@
+using System.Data;
+using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.PivotTable;
+using Stimulsoft.Dashboard.Drawing.Painters.PivotTable;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Dashboard;
+using Xunit;
+
+namespace Stimulsoft.Dashboard.Tests
+{
+    public class PivotTableElementTests
+    {
+        [Fact]
+        public void PivotTableElementDrawsItsGroupsAndSummaries()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(int));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 2020, 10m);
+            sales.Rows.Add("North", 2021, 15m);
+            sales.Rows.Add("South", 2020, 30m);
+            sales.Rows.Add("South", 2021, 20m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1", Zoom = 1 };
+            report.Pages.Add(dashboard);
+            var pivot = new StiPivotTableElement { Name = "Pivot1", Left = 0, Top = 0, Width = 8, Height = 4 };
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region"));
+            pivot.Columns.Add(new StiPivotColumn("Sales.Year", "Year"));
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(pivot);
+
+            StiElementDataCache.CleanCache();
+            new StiPivotTableCreator().Create(pivot, StiElementDataCache.GetOrCreate(pivot));
+            var container = (StiPivotTableContainer)StiPivotToContainerCache.Get(pivot);
+
+            // The regions head the rows, the years the columns, the sums fill the cells between them.
+            var texts = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.SelectMany(
+                StiPivotTableToCrossTabCache.Get(pivot).CrossTabInfo.Cross.Cells, c => c), c => c.Text));
+            Assert.Contains("North", texts);
+            Assert.Contains("2021", texts);
+            Assert.Contains(texts, t => t != null && t.StartsWith("30"));
+
+            using (var bitmap = new System.Drawing.Bitmap(600, 300))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    g.Clear(System.Drawing.Color.White);
+                    container.GridPaint(new System.Windows.Forms.PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, 600, 300)), false);
+                }
+
+                var drawn = 0;
+                for (var x = 0; x < bitmap.Width; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.9f) drawn++;
+                Assert.True(drawn > 200, $"{drawn} drawn pixels");
+            }
+        }
+    }
+}

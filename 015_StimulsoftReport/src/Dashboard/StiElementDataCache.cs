@@ -82,6 +82,25 @@ namespace Stimulsoft.Report.Dashboard
         }
 
         /// <summary>
+        /// Makes the pivot of the element from its data through the creator and gives the grid container kept for it
+        /// (StiPivotToContainerCache); null where the data or the pivot cannot be made.
+        /// </summary>
+        public static object GetOrCreatePivot(IStiPivotTableElement element, IStiPivotTableCreator creator, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            try
+            {
+                var dataTable = GetOrCreate(element, option);
+                if (dataTable == null) return null;
+                creator.Create(element, dataTable);
+                return StiPivotToContainerCache.Get(element);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Forgets all tables (the data of the report changed).
         /// </summary>
         public static void CleanCache()

@@ -2,7 +2,6 @@ using Stimulsoft.Dashboard.Components.Image;
 using Stimulsoft.Dashboard.Visualizers;
 using Stimulsoft.Dashboard.Viewer.Visualizers;
 using System.Windows.Forms;
-using Stimulsoft.Dashboard.Viewer.Elements.Image;
 using Stimulsoft.Dashboard.Viewer.Elements.PivotTable;
 using Stimulsoft.Report.Dashboard;
 

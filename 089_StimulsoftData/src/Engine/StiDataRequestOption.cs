@@ -24,6 +24,10 @@ namespace Stimulsoft.Data.Engine
         Preview = 16,
 
         All = UserSorts | UserFilters,
+        /// <summary>The user sorts of the element, as UserSorts.</summary>
+        WithSorting = UserSorts,
+        /// <summary>The user filters of the element, as UserFilters.</summary>
+        WithFilters = UserFilters,
         /// <summary>All the data of the element (its user sorts and filters).</summary>
         AllData = All,
         /// <summary>The data of the element as its viewer shows it (its user sorts and filters), as AllData.</summary>

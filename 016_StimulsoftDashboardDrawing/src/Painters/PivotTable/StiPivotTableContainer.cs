@@ -35,6 +35,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
 
         internal StiPivotTableCell SelectedCell { get; set; }
 
+        internal StiPivotTableCell MouseEnterCell { get; set; }
+
         internal StiPivotTableElement PivotTable { get; set; }
 
         internal StiPainter Painter { get; set; }
@@ -53,6 +55,13 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
         public event EventHandler<StiValueEventArgs> OpenLinkHandler;
 
         public event EventHandler<StiValueEventArgs> NewTab;
+
+        public event EventHandler AfterSizeUpdate;
+
+        /// <summary>
+        /// Raised with the hovered cell as sender, or a null sender when the pointer leaves every cell.
+        /// </summary>
+        public event EventHandler<StiPivotTableElementTooltipEventArgs> TooltipHandler;
         #endregion
 
         #region Methods
@@ -149,9 +158,124 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
         }
 
         /// <summary>
-        /// Lays the visible columns and rows out one after another (a hidden one takes no room).
+        /// Opened states of the headers by their text, kept over a rebuild of the grid.
+        /// </summary>
+        private Dictionary<string, bool> savedStates;
+
+        public void Clear()
+        {
+            Rows = new List<StiPivotTableRow>();
+            Columns = new List<StiPivotTableColumn>();
+            SelectedCell = null;
+            MouseEnterCell = null;
+        }
+
+        public void SaveState()
+        {
+            savedStates = new Dictionary<string, bool>();
+            foreach (var cell in HeaderCells())
+                savedStates[cell.Row + ":" + cell.Column + ":" + cell.Text] = cell.Opened;
+        }
+
+        public void RestoreState()
+        {
+            if (savedStates == null) return;
+            foreach (var cell in HeaderCells())
+            {
+                if (savedStates.TryGetValue(cell.Row + ":" + cell.Column + ":" + cell.Text, out var opened) && opened != cell.Opened)
+                    cell.ChangeTotal(opened, false);
+            }
+            savedStates = null;
+            UpdateSize();
+        }
+
+        /// <summary>
+        /// Opens or closes every header that has cells under it.
+        /// </summary>
+        public void ExpandCollapse(bool expand)
+        {
+            foreach (var cell in HeaderCells())
+                cell.ChangeTotal(expand, false);
+            UpdateSize();
+        }
+
+        private List<StiPivotTableCell> HeaderCells()
+        {
+            var list = new List<StiPivotTableCell>();
+            foreach (var row in Rows)
+                foreach (var cell in row.Cells)
+                    if (cell.DependedCells != null && cell.TotalCell != null && cell.Parent == null) list.Add(cell);
+            return list;
+        }
+
+        /// <summary>
+        /// Follows Parent links up to the cell that owns the span; a null cell returns null.
+        /// </summary>
+        public StiPivotTableCell GetParent(StiPivotTableCell cell)
+        {
+            return cell?.Parent != null ? GetParent(cell.Parent) : cell;
+        }
+
+        /// <summary>
+        /// Returns the neighbouring visible cell in the arrow's direction, or the same cell at the edge or before a header.
+        /// </summary>
+        public StiPivotTableCell FindSelectableCell(StiPivotTableCell cell, Keys key)
+        {
+            int column = cell.Column, row = cell.Row;
+            int dx = key == Keys.Right ? 1 : key == Keys.Left ? -1 : 0;
+            int dy = key == Keys.Down ? 1 : key == Keys.Up ? -1 : 0;
+            if (dx == 0 && dy == 0) return cell;
+            do { column += dx; row += dy; }
+            while (column >= 0 && column < Columns.Count && row >= 0 && row < Rows.Count && !(Columns[column].Visible && Rows[row].Visible));
+
+            if (column < 0 || column >= Columns.Count || row < 0 || row >= Rows.Count) return cell;
+            var found = Rows[row].Cells[column];
+            return found.IsHeader ? cell : found;
+        }
+
+        /// <summary>
+        /// Sends enter, leave and move to the owning cell under the point (container coordinates), and raises
+        /// TooltipHandler for it; leaving the grid clears MouseEnterCell.
+        /// </summary>
+        public void OnMouseMove(int x, int y)
+        {
+            StiPivotTableCell cell = null;
+            for (var r = 0; r < Rows.Count && cell == null; r++)
+            {
+                var row = Rows[r];
+                if (!row.Visible || y < row.Top || y > row.Top + row.Height) continue;
+                for (var c = 0; c < Columns.Count && c < row.Cells.Count; c++)
+                {
+                    var column = Columns[c];
+                    if (column.Visible && x >= column.Left && x <= column.Left + column.Width)
+                    {
+                        cell = GetParent(row.Cells[c]);
+                        break;
+                    }
+                }
+            }
+
+            if (cell == MouseEnterCell) return;
+
+            MouseEnterCell?.OnMouseLeave(EventArgs.Empty);
+            MouseEnterCell = cell;
+            MouseEnterCell?.OnMouseEnter(EventArgs.Empty);
+            TooltipHandler?.Invoke(cell, new StiPivotTableElementTooltipEventArgs(new Point(x, y)));
+        }
+
+        /// <summary>
+        /// Lays the visible columns and rows out one after another (a hidden one takes no room), then raises AfterSizeUpdate.
         /// </summary>
         public void UpdateSize()
+        {
+            UpdateWidthAndHeight();
+            AfterSizeUpdate?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Lays the visible columns and rows out one after another (a hidden one takes no room).
+        /// </summary>
+        public void UpdateWidthAndHeight()
         {
             double left = 0;
             foreach (var column in Columns)
@@ -169,6 +293,23 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
             }
 
             Control?.Invalidate();
+        }
+
+        /// <summary>
+        /// Paints the grid with the given style: the body cells when content is true, else the header cells only.
+        /// </summary>
+        public void GridPaint(PaintEventArgs e, StiPivotElementStyle style, int scrollLeft, int scrollTop,
+            bool isDesigner = false, object tag = null, bool content = false)
+        {
+            foreach (var row in Rows)
+            {
+                if (!row.Visible) continue;
+                foreach (var cell in row.Cells)
+                {
+                    if (!Columns[cell.Column].Visible || cell.Parent != null || cell.IsHeader == content) continue;
+                    cell.Paint(e, cell.GetCellRect(0), isDesigner, style, content, scrollLeft, scrollTop);
+                }
+            }
         }
 
         /// <summary>

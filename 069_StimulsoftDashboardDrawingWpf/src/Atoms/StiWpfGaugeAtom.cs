@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Drawing.Wpf.Painters;
+using Stimulsoft.Report.Painters;
 using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Dashboard.Render;
 using Stimulsoft.Dashboard.Visuals.Gauge;

@@ -5,7 +5,7 @@ using Stimulsoft.Gauge.Painters;
 using Stimulsoft.Report.Gauge;
 using Stimulsoft.Report.Wpf;
 
-namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
+namespace Stimulsoft.Report.Painters
 {
     /// <summary>
     /// Draws a gauge into a WPF drawing context: the gauge's geoms are drawn by the engine's GDI gauge painter into a

@@ -65,8 +65,8 @@ namespace Stimulsoft.Report.Web
             mainCell.VerticalAlign = VerticalAlign.Middle;
 
             Table formTable = new Table();
-            formTable.Width = Unit.Pixel(form.Width);
-            formTable.Height = Unit.Pixel(form.Height);
+            formTable.Width = Unit.Pixel((int)form.Width);
+            formTable.Height = Unit.Pixel((int)form.Height);
             mainCell.Controls.Add(formTable);
 
             TableRow titleRow = new TableRow();

@@ -43,6 +43,10 @@ namespace Stimulsoft.Report.Dialogs
         [StiSerializable]
         [DefaultValue(System.Drawing.ContentAlignment.TopLeft)]
         public System.Drawing.ContentAlignment TextAlign { get; set; } = System.Drawing.ContentAlignment.TopLeft;
+
+        [StiSerializable]
+        [DefaultValue(System.Windows.Forms.RightToLeft.No)]
+        public System.Windows.Forms.RightToLeft RightToLeft { get; set; } = System.Windows.Forms.RightToLeft.No;
         public override string LocalizedName => StiLocalization.Get("Dialogs", "StiLabelControl");
         #endregion
 

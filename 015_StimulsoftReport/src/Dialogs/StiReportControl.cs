@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Dialogs
     /// control of the dialog window; its properties follow the control and the control follows them.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiReportControlDesigner, Stimulsoft.Report.Design")]
-    public abstract class StiReportControl : StiComponent, IStiReportControl
+    public abstract class StiReportControl : StiContainer, IStiReportControl
     {
         #region Properties
         [StiSerializable]

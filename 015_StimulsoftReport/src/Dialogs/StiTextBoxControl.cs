@@ -57,6 +57,10 @@ namespace Stimulsoft.Report.Dialogs
         /// Gets or sets the number of characters that can be typed.
         /// </summary>
         [StiSerializable]
+        [DefaultValue(true)]
+        public bool WordWrap { get; set; } = true;
+
+        [StiSerializable]
         [DefaultValue(32767)]
         public int MaxLength
         {

@@ -38,7 +38,7 @@ namespace Stimulsoft.Dashboard.Design.Components
             var element = context.Instance as StiChartElement;
             var report = element?.Report;
 
-            using (var form = new Editors.Chart.StiChartElementConditionsEditorForm(element))
+            using (var form = new Editors.Chart.StiChartElementConditionEditorForm(element))
             {
                 // Owning the form by the designer control keeps it above the designer. This step
                 // is skipped when any link in the chain is null.
@@ -48,7 +48,7 @@ namespace Stimulsoft.Dashboard.Design.Components
 
             // The form edits the element's collection, so that collection is returned rather than
             // the incoming value.
-            return element.Conditions;
+            return element.ChartConditions;
         }
 
         #endregion

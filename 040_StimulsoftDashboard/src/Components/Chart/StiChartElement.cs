@@ -109,6 +109,10 @@ namespace Stimulsoft.Dashboard.Components.Chart
             if (ValueFormat != null && !(ValueFormat is StiGeneralFormatService))
                 jObject.AddPropertyJObject(nameof(ValueFormat), ValueFormat.SaveToJsonObject(mode));
 
+            jObject.AddPropertyJObject(nameof(ConstantLines), StiJsonReportObjectHelper.Serialize.JObjectCollection(ConstantLines, mode, false));
+            jObject.AddPropertyJObject(nameof(TrendLines), StiJsonReportObjectHelper.Serialize.JObjectCollection(TrendLines, mode, false));
+            jObject.AddPropertyJObject(nameof(Strips), StiJsonReportObjectHelper.Serialize.JObjectCollection(Strips, mode, false));
+
             return jObject;
         }
 
@@ -152,6 +156,18 @@ namespace Stimulsoft.Dashboard.Components.Chart
                     case nameof(ValueFormat):
                         ValueFormat = StiFormatService.CreateFromJsonObject(property.Value as JObject);
                         break;
+
+                    case nameof(ConstantLines):
+                        ConstantLines = ((JObject)property.Value).Properties().Select(p => StiChartConstantLines.LoadFromJson((JObject)p.Value)).ToList();
+                        break;
+
+                    case nameof(TrendLines):
+                        TrendLines = ((JObject)property.Value).Properties().Select(p => StiChartTrendLine.LoadFromJson((JObject)p.Value)).ToList();
+                        break;
+
+                    case nameof(Strips):
+                        Strips = ((JObject)property.Value).Properties().Select(p => StiChartStrips.LoadFromJson((JObject)p.Value)).ToList();
+                        break;
                 }
             }
         }
@@ -179,6 +195,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
             clone.IndicatorValue = IndicatorValue?.Clone() as StiIndicatorValueChartMeter;
             clone.Title = (Title as ICloneable)?.Clone() as IStiTitle;
             clone.DashboardInteraction = (DashboardInteraction as ICloneable)?.Clone() as IStiDashboardInteraction;
+            clone.ConstantLines = ConstantLines.Select(l => l.Clone() as StiChartConstantLines).ToList();
+            clone.TrendLines = TrendLines.Select(l => l.Clone() as StiChartTrendLine).ToList();
+            clone.Strips = Strips.Select(l => l.Clone() as StiChartStrips).ToList();
 
             return clone;
         }
@@ -300,6 +319,30 @@ namespace Stimulsoft.Dashboard.Components.Chart
         [StiSerializable(StiSerializationVisibility.List)]
         [Browsable(false)]
         public List<StiValueChartMeter> Values { get; set; } = new List<StiValueChartMeter>();
+
+        /// <summary>
+        /// The constant lines of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(Design.StiChartConstantLinesConverter))]
+        [Editor("Stimulsoft.Dashboard.Design.Components.StiChartConstantLinesEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
+        public List<StiChartConstantLines> ConstantLines { get; set; } = new List<StiChartConstantLines>();
+
+        /// <summary>
+        /// The trend lines of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(Design.StiChartTrendLinesConverter))]
+        [Editor("Stimulsoft.Dashboard.Design.Components.StiChartTrendLinesEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
+        public List<StiChartTrendLine> TrendLines { get; set; } = new List<StiChartTrendLine>();
+
+        /// <summary>
+        /// The strips of the chart.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.List)]
+        [TypeConverter(typeof(Design.StiChartStripsConverter))]
+        [Editor("Stimulsoft.Dashboard.Design.Components.StiChartStripsEditor, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a", typeof(System.Drawing.Design.UITypeEditor))]
+        public List<StiChartStrips> Strips { get; set; } = new List<StiChartStrips>();
 
         /// <summary>
         /// The conditions of the chart (the shell keeps them while the report is open, not in its file).

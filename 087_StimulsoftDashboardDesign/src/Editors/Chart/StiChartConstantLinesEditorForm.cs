@@ -16,6 +16,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Design.Panels;
+using Stimulsoft.Report.Design.PropertyGrid;
 using Stimulsoft.Dashboard.Design.Controls;
 
 namespace Stimulsoft.Dashboard.Design.Editors.Chart

@@ -31,10 +31,12 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
         /// A series entry in the field list: its label is shown, its key is saved in the rule, and
         /// its series type decides whether marker settings apply.
         /// </summary>
-        private class StiChartMeterComboBoxItem
+        internal class StiChartMeterComboBoxItem
         {
             #region Properties
             public string Text { get; set; }
+
+            public StiChartConditionalField Field { get; set; }
 
             public string Key { get; set; }
 

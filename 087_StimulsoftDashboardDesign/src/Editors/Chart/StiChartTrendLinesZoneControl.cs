@@ -51,8 +51,8 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
             biSize3 = new StiButtonItemX();
             biSize4 = new StiButtonItemX();
             biSize5 = new StiButtonItemX();
-            labelWidth = new Controls.Win.StiHitTestVisibleLabel();
-            labelStyle = new Controls.Win.StiHitTestVisibleLabel();
+            labelWidth = new Stimulsoft.Controls.Win.StiHitTestVisibleLabel();
+            labelStyle = new Stimulsoft.Controls.Win.StiHitTestVisibleLabel();
             buttonBorderStyle = new StiButtonX();
             buttonSolid = new StiButtonItemX();
             buttonDash = new StiButtonItemX();
@@ -61,9 +61,9 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
             buttonDot = new StiButtonItemX();
             buttonNone = new StiButtonItemX();
             colorBoxColor = new StiColorBoxUX();
-            labelColor = new Controls.Win.StiHitTestVisibleLabel();
-            labelType = new Controls.Win.StiHitTestVisibleLabel();
-            lbFieldIs = new Controls.Win.StiHitTestVisibleLabel();
+            labelColor = new Stimulsoft.Controls.Win.StiHitTestVisibleLabel();
+            labelType = new Stimulsoft.Controls.Win.StiHitTestVisibleLabel();
+            lbFieldIs = new Stimulsoft.Controls.Win.StiHitTestVisibleLabel();
             SuspendLayout();
             // 
             // comboBoxType
@@ -398,7 +398,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
             // constructor is not modified.
             return new StiChartTrendLine
             {
-                KeyValueMeter = this.comboBoxField.SelectedItem != null ? ((StiChartMeterComboBoxItem)this.comboBoxField.SelectedItem).Key : "",
+                KeyValueMeter = this.comboBoxField.SelectedItem != null ? ((StiChartElementConditionControl.StiChartMeterComboBoxItem)this.comboBoxField.SelectedItem).Key : "",
                 Type = this.GetSelectedType(),
                 LineColor = this.colorBoxColor.SelectedColor,
                 LineStyle = this.penStyle,
@@ -512,7 +512,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
                 if (counts[label] != 1)
                     label = label + " - " + Loc.GetMain("Value");
 
-                var item = new StiChartMeterComboBoxItem
+                var item = new StiChartElementConditionControl.StiChartMeterComboBoxItem
                 {
                     Text = label,
                     Key = meter.Key,
@@ -638,10 +638,10 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
         private System.ComponentModel.IContainer components = null;
 
         private StiColorBoxUX colorBoxColor;
-        private Controls.Win.StiHitTestVisibleLabel labelColor;
-        private Controls.Win.StiHitTestVisibleLabel lbFieldIs;
-        private Controls.Win.StiHitTestVisibleLabel labelType;
-        private Controls.Win.StiHitTestVisibleLabel labelStyle;
+        private Stimulsoft.Controls.Win.StiHitTestVisibleLabel labelColor;
+        private Stimulsoft.Controls.Win.StiHitTestVisibleLabel lbFieldIs;
+        private Stimulsoft.Controls.Win.StiHitTestVisibleLabel labelType;
+        private Stimulsoft.Controls.Win.StiHitTestVisibleLabel labelStyle;
         private StiButtonX buttonBorderStyle;
         private StiButtonItemX buttonSolid;
         private StiButtonItemX buttonDash;
@@ -650,7 +650,7 @@ namespace Stimulsoft.Dashboard.Design.Editors.Chart
         private StiButtonItemX buttonDot;
         private StiButtonItemX buttonNone;
         private StiButtonX buttonSize;
-        private Controls.Win.StiHitTestVisibleLabel labelWidth;
+        private Stimulsoft.Controls.Win.StiHitTestVisibleLabel labelWidth;
         private StiButtonItemX biSize1;
         private StiButtonItemX biSize2;
         private StiButtonItemX biSize3;

@@ -65,6 +65,14 @@ namespace Stimulsoft.Report.Dashboard
         }
 
         /// <summary>
+        /// Makes the data of the element anew (the cache is neither read nor filled).
+        /// </summary>
+        public static StiDataTable Create(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            return StiDataAnalyzer.Analyze(element, option, GetFilters(element, option), GetSorts(element, option));
+        }
+
+        /// <summary>
         /// Gets or creates the data of the element for its painting: the element is shown in progress
         /// (StiComponentProgressHelper) while its data is made; null where it cannot be made.
         /// </summary>

@@ -45,7 +45,7 @@ public class StiDataTransformationElementDesigner : StiElementDesigner
 	protected override StiInplaceEditorForm CreateEditorForm(object comp)
 	{
 		StiComponent stiComponent = comp as StiComponent;
-		IStiDesignerBase designer = stiComponent.Report.Designer;
+		var designer = stiComponent.Report.Designer;
 		element = comp as StiElement;
 		filterCase = element as IStiTransformFilters;
 		sortCase = element as IStiTransformSorts;

@@ -26,6 +26,7 @@ namespace Stimulsoft.Data.Engine
             var jObject = new JObject();
 
             jObject.AddPropertyStringNullOrEmpty(nameof(Key), Key);
+            jObject.AddPropertyStringNullOrEmpty(nameof(Path), Path);
             jObject.AddPropertyEnum(nameof(Type), Type, default(StiDataActionType));
 
             return jObject;
@@ -43,6 +44,10 @@ namespace Stimulsoft.Data.Engine
 
                     case nameof(Type):
                         Type = property.DeserializeEnum<StiDataActionType>();
+                        break;
+
+                    case nameof(Path):
+                        Path = property.DeserializeString();
                         break;
                 }
             }
@@ -72,6 +77,12 @@ namespace Stimulsoft.Data.Engine
 
         [StiSerializable]
         public StiDataActionType Type { get; set; }
+
+        /// <summary>
+        /// The column of the action by its name (the transformation's designer names the columns so).
+        /// </summary>
+        [StiSerializable]
+        public string Path { get; set; }
         #endregion
     }
 }

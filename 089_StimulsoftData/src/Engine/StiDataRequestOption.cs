@@ -23,6 +23,9 @@ namespace Stimulsoft.Data.Engine
 
         Preview = 16,
 
+        /// <summary>The columns of the element's meters (named by their labels) for its data transformation's designer.</summary>
+        ColumnKeys = 32,
+
         All = UserSorts | UserFilters,
         /// <summary>The user sorts of the element, as UserSorts.</summary>
         WithSorting = UserSorts,

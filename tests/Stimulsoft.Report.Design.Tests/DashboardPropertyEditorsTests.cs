@@ -13,10 +13,10 @@ using Xunit;
 namespace Stimulsoft.Report.Design.Tests
 {
     /// <summary>
-    /// The dashboard chart's constant lines, strips and trend lines, each through the editor its property names for the
-    /// property grid of the designer.
+    /// Dashboard elements' properties through the editors they name for the property grid of the designer: the chart's
+    /// constant lines, strips and trend lines, an element's data transformation.
     /// </summary>
-    public class DashboardChartEditorsTests
+    public class DashboardPropertyEditorsTests
     {
         private static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
@@ -89,6 +89,41 @@ namespace Stimulsoft.Report.Design.Tests
 
             var line = Assert.Single((List<StiChartTrendLine>)lines);
             Assert.Equal(chart.Values[0].Key, line.KeyValueMeter);
+        }
+    
+        [Fact]
+        public void TheDataTransformationOfAProgressOpensItsEditorOverItsColumns()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Rows.Add("North");
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var element = new Stimulsoft.Dashboard.Components.Progress.StiProgressElement
+            {
+                Series = new Stimulsoft.Dashboard.Components.Progress.StiSeriesProgressMeter("Sales.Region", "Region")
+            };
+            element.TransformFilters.Add(new Stimulsoft.Data.Engine.StiDataFilterRule { Path = "Region", Value = "North" });
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var descriptor = TypeDescriptor.GetProperties(element)["DataTransformation"];
+                var context = new EditorContext(element, descriptor);
+                ((UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor))).EditValue(context, context, null);
+                Application.DoEvents();
+
+                var form = Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single();
+                Assert.Equal(new[] { "Region" }, form.Transformation.Columns.Cast<Stimulsoft.Report.Dictionary.StiDataColumn>().Select(c => c.Name));
+                Assert.Equal("Source.Region", element.TransformFilters[0].Path);
+                form.Close();
+            }
+            Assert.Equal("Region", element.TransformFilters[0].Path);
         }
     }
 }

@@ -1,265 +1,100 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using System.ComponentModel.Design;
-using Stimulsoft.Report;
-using Stimulsoft.Report.Design.Inplace;
-using Stimulsoft.Report.Design;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Base.Drawing;
-using Stimulsoft.Report.Components;
-using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Controls;
-using Stimulsoft.Report.Design.Panels;
-using Stimulsoft.Report.Design.PropertyGrid;
+using Stimulsoft.Dashboard.Components.Chart;
 using Stimulsoft.Dashboard.Design.Controls;
+using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Inplace;
+using Stimulsoft.Report.Design.Panels;
 
 namespace Stimulsoft.Dashboard.Design.Editors.Chart
 {
     /// <summary>
-    /// The strips of a chart element in a list; the selected strip is edited in the property grid.
+    /// The strips of a chart element in a list beside the property grid, which edits the selected strip (as the constant
+    /// lines form does); OK writes the list back to the chart's Strips.
     /// </summary>
     public class StiChartStripsEditorForm : StiInplaceToolForm
     {
-        #region Fields & Properties
-        private StiChartElement chart;
+        #region Fields
+        private readonly StiChartElement chart;
+        private readonly StiChartStripListBox listBoxItems = new StiChartStripListBox { Dock = DockStyle.Fill };
+        private readonly StiButton buttonAddStrip = new StiButton { Dock = DockStyle.Top };
+        private readonly StiButton buttonOk = new StiButton { Dock = DockStyle.Right };
+        private readonly StiButton buttonCancel = new StiButton { Dock = DockStyle.Right, DialogResult = DialogResult.Cancel };
 
-        private StiReport Report => chart?.Report;
-
-        private StiDesignerControl Designer => Report?.Designer?.DesignerControl as StiDesignerControl;
-
-        private StiReportPropertyGrid PropertyGrid => StiPropertiesPanelHelper.GetPropertyGrid(Designer);
+        private StiDesignerControl Designer => chart?.Report?.Designer?.DesignerControl as StiDesignerControl;
         #endregion
 
         #region Methods
-        private void Build()
-        {
-            if (this.chart.Strips == null)
-                return;
-            foreach (StiChartStrips item in this.chart.Strips)
-            {
-                this.listBoxItems.Items.Add(item);
-            }
-            if (this.listBoxItems.Items.Count > 0)
-                this.listBoxItems.SelectedIndex = 0;
-        }
-
-        public override void DoScaling()
-        {
-            this.listBoxItems.ItemHeight = StiScaleUI.I(24);
-        }
-
         public override void Localize()
         {
-            Text = StiLocalization.Get("Chart", "StripsEditorForm");
-            this.buttonOk.Text = StiLocalization.Get("Buttons", "Ok");
-            this.buttonCancel.Text = StiLocalization.Get("Buttons", "Cancel");
-            this.buttonAddStrip.Text = StiLocalization.Get("Chart", "AddStrip");
-            this.buttonAddStrip.Width = TextRenderer.MeasureText(this.buttonAddStrip.Text, this.buttonAddStrip.Font).Width + StiScaleUI.I8;
+            Text = Loc.GetMain("Strips");
+            buttonOk.Text = StiLocalization.Get("Buttons", "Ok");
+            buttonCancel.Text = StiLocalization.Get("Buttons", "Cancel");
+            buttonAddStrip.Text = StiLocalization.Get("Chart", "AddStrip");
             StiPropertiesPanelService.SetDisplayValue(Designer, Loc.GetMain("Strips"));
-        }
-
-        private void FillStrips()
-        {
-            this.chart.Strips.Clear();
-            this.chart.Strips.AddRange(this.listBoxItems.Items.Cast<StiChartStrips>().ToArray());
-        }
-        #endregion
-
-        #region Handlers
-        private void ButtonAddStrip_Click(object sender, EventArgs e)
-        {
-            var item = new StiChartStrips();
-            this.listBoxItems.Items.Add(item);
-            this.listBoxItems.SelectedItem = item;
-            this.listBoxItems.Focus();
-        }
-
-        private void ListBoxItems_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            if (this.listBoxItems.SelectedItem != null)
-                StiPropertiesPanelHelper.ActivatePanel(Designer, this.listBoxItems.SelectedItem);
-        }
-        #endregion
-
-        #region Handlers
-        private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
-        {
-            this.listBoxItems.Invalidate();
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);
             StiPropertiesPanelService.SetDisplayValue(Designer, null);
-            this.PropertyGrid.SelectedObject = this.chart;
-            PropertyGrid.PropertyValueChanged -= PropertyGrid_PropertyValueChanged;
+            StiPropertiesPanelHelper.SetPropertyGrid(Designer, chart);
+            var grid = StiPropertiesPanelHelper.GetPropertyGrid(Designer);
+            if (grid != null) grid.PropertyValueChanged -= PropertyGrid_PropertyValueChanged;
+        }
+        #endregion
+
+        #region Handlers
+        private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e) => listBoxItems.Invalidate();
+
+        private void ButtonAddStrip_Click(object sender, EventArgs e)
+        {
+            var item = new StiChartStrips();
+            listBoxItems.Items.Add(item);
+            listBoxItems.SelectedStrip = item;
+            listBoxItems.Focus();
         }
 
-        private void This_KeyDown(object sender, KeyEventArgs e)
+        private void ButtonOk_Click(object sender, EventArgs e)
         {
-            if (e.KeyCode == Keys.Escape)
-            {
-                e.Handled = true;
-                Close();
-            }
-        }
-
-        private void This_OkClick(object sender, EventArgs e)
-        {
-            Designer.UndoRedoSave(Loc.Get("PropertyMain", "Strips"), true);
-
-            this.FillStrips();
-
-            this.DialogResult = DialogResult.OK;
+            Designer?.UndoRedoSave(Loc.Get("PropertyMain", "Strips"), true);
+            chart.Strips.Clear();
+            chart.Strips.AddRange(listBoxItems.Items.Cast<StiChartStrips>());
+            DialogResult = DialogResult.OK;
             Close();
         }
-
-        private void This_CancelClick(object sender, EventArgs e)
-        {
-            Close();
-        }
         #endregion
 
-        #region IDisposable
-        private IContainer components = null;
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (this.components != null))
-                this.components.Dispose();
-
-            base.Dispose(disposing);
-        }
-        #endregion
-
-        #region Designer generated code
-
-        private StiButtonPanel stiGroupLine1;
-        private StiButton buttonCancel;
-        private StiButton buttonOk;
-        private StiChartStripListBox listBoxItems;
-        private StiButton buttonAddStrip;
-        private StiToolButton separatorButtons;
-
-        private void InitializeComponent()
-        {
-            this.stiGroupLine1 = new StiButtonPanel();
-            this.buttonOk = new StiButton();
-            this.separatorButtons = new StiToolButton();
-            this.buttonCancel = new StiButton();
-            this.buttonAddStrip = new StiButton();
-            this.listBoxItems = new StiChartStripListBox();
-            this.stiGroupLine1.SuspendLayout();
-            this.SuspendLayout();
-            // stiGroupLine1
-            this.stiGroupLine1.Controls.Add(this.buttonOk);
-            this.stiGroupLine1.Controls.Add(this.separatorButtons);
-            this.stiGroupLine1.Controls.Add(this.buttonCancel);
-            this.stiGroupLine1.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.stiGroupLine1.Location = new System.Drawing.Point(0, 810);
-            this.stiGroupLine1.Margin = new System.Windows.Forms.Padding(6);
-            this.stiGroupLine1.Name = "stiGroupLine1";
-            this.stiGroupLine1.Size = new System.Drawing.Size(612, 100);
-            this.stiGroupLine1.TabIndex = 2;
-            // buttonOk
-            this.buttonOk.Dock = System.Windows.Forms.DockStyle.Right;
-            this.buttonOk.Location = new System.Drawing.Point(272, 24);
-            this.buttonOk.Margin = new System.Windows.Forms.Padding(6);
-            this.buttonOk.Name = "buttonOk";
-            this.buttonOk.Size = new System.Drawing.Size(150, 52);
-            this.buttonOk.TabIndex = 0;
-            this.buttonOk.Text = "Ok";
-            this.buttonOk.UseVisualStyleBackColor = true;
-            this.buttonOk.Click += new System.EventHandler(this.This_OkClick);
-            // separatorButtons
-            this.separatorButtons.Dock = System.Windows.Forms.DockStyle.Right;
-            this.separatorButtons.Location = new System.Drawing.Point(422, 24);
-            this.separatorButtons.Name = "separatorButtons";
-            this.separatorButtons.Size = new System.Drawing.Size(16, 52);
-            this.separatorButtons.Style = StiToolBarButtonStyle.Separator;
-            this.separatorButtons.TabIndex = 10;
-            // buttonCancel
-            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.buttonCancel.Dock = System.Windows.Forms.DockStyle.Right;
-            this.buttonCancel.Location = new System.Drawing.Point(438, 24);
-            this.buttonCancel.Margin = new System.Windows.Forms.Padding(6);
-            this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(150, 52);
-            this.buttonCancel.TabIndex = 1;
-            this.buttonCancel.Text = "Cancel";
-            this.buttonCancel.UseVisualStyleBackColor = true;
-            this.buttonCancel.Click += new System.EventHandler(this.This_CancelClick);
-            // buttonAddStrip
-            this.buttonAddStrip.AutoWidth = true;
-            this.buttonAddStrip.FixedHeight = true;
-            this.buttonAddStrip.Location = new System.Drawing.Point(24, 29);
-            this.buttonAddStrip.Margin = new System.Windows.Forms.Padding(6);
-            this.buttonAddStrip.Name = "buttonAddStrip";
-            this.buttonAddStrip.Size = new System.Drawing.Size(237, 52);
-            this.buttonAddStrip.TabIndex = 0;
-            this.buttonAddStrip.Text = "Add Strip";
-            this.buttonAddStrip.UseVisualStyleBackColor = true;
-            this.buttonAddStrip.Click += new System.EventHandler(this.ButtonAddStrip_Click);
-            // listBoxItems
-            this.listBoxItems.AllowDrop = true;
-            this.listBoxItems.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.listBoxItems.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
-            this.listBoxItems.Location = new System.Drawing.Point(24, 94);
-            this.listBoxItems.Margin = new System.Windows.Forms.Padding(6, 6, 6, 0);
-            this.listBoxItems.Name = "listBoxItems";
-            this.listBoxItems.Size = new System.Drawing.Size(564, 693);
-            this.listBoxItems.SelectedIndexChanged += new EventHandler(this.ListBoxItems_SelectedIndexChanged);
-            this.listBoxItems.TabIndex = 1;
-            // StiChartStripsEditorForm
-            this.AcceptButton = this.buttonOk;
-            this.AllowDrop = true;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.buttonCancel;
-            this.ClientSize = new System.Drawing.Size(612, 910);
-            this.Controls.Add(this.buttonAddStrip);
-            this.Controls.Add(this.listBoxItems);
-            this.Controls.Add(this.stiGroupLine1);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.KeyPreview = true;
-            this.Margin = new System.Windows.Forms.Padding(6);
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.MinimumSize = new System.Drawing.Size(554, 656);
-            this.Name = "StiChartStripsEditorForm";
-            this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-            this.Text = "Strips";
-            this.KeyDown += new KeyEventHandler(this.This_KeyDown);
-            this.stiGroupLine1.ResumeLayout(false);
-            this.ResumeLayout(false);
-        }
-        #endregion
-
-        #region Constructors
         public StiChartStripsEditorForm(StiChartElement chart)
         {
-            StiFormExt.InitializeNetCoreFont(this);
-            this.DoubleBuffered = true;
-            InitializeComponent();
-            if (this.DesignMode)
-                return;
-
             this.chart = chart;
-            DoScaling();
+
+            var buttons = new Panel { Dock = DockStyle.Bottom, Height = StiScaleUI.I(40), Padding = new Padding(StiScaleUI.I8) };
+            buttons.Controls.AddRange(new Control[] { buttonOk, buttonCancel });
+            Controls.AddRange(new Control[] { listBoxItems, buttonAddStrip, buttons });
+            ClientSize = new System.Drawing.Size(StiScaleUI.I(300), StiScaleUI.I(450));
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            ShowIcon = ShowInTaskbar = MaximizeBox = MinimizeBox = false;
+            AcceptButton = buttonOk;
+            CancelButton = buttonCancel;
+            listBoxItems.ItemHeight = StiScaleUI.I(24);
+
+            buttonAddStrip.Click += ButtonAddStrip_Click;
+            buttonOk.Click += ButtonOk_Click;
+            buttonCancel.Click += (s, e) => Close();
+            listBoxItems.SelectedIndexChanged += (s, e) => StiPropertiesPanelHelper.ActivatePanel(Designer, listBoxItems.SelectedItem);
+
+            var grid = StiPropertiesPanelHelper.GetPropertyGrid(Designer);
+            if (grid != null) grid.PropertyValueChanged += PropertyGrid_PropertyValueChanged;
+
             Localize();
-            this.Build();
-            this.ShowIcon = false;
-            
-            PropertyGrid.PropertyValueChanged += this.PropertyGrid_PropertyValueChanged;
+            listBoxItems.Items.AddRange(chart.Strips.Cast<object>().ToArray());
+            if (listBoxItems.Items.Count > 0)
+                listBoxItems.SelectedIndex = 0;
         }
-        #endregion
     }
 }

@@ -36,6 +36,9 @@ namespace Stimulsoft.Dashboard
         MiddleValues = None,
         // The WPF date slider's names: from the left edge up to the handle, between the two handles.
         LeftToRight = Left,
-        BetweenValues = Between
+        BetweenValues = Between,
+        // The WPF number box slider's other names: between the handles, both parts outside them.
+        Range = Between,
+        All = NotBetween
     }
 }

@@ -12,6 +12,9 @@ namespace Stimulsoft.Report.Dashboard
         NumberBox,
 
         /// <summary>A small box without padding.</summary>
-        Small
+        Small,
+
+        /// <summary>Another version's name of the number box (the input field).</summary>
+        Field = NumberBox
     }
 }

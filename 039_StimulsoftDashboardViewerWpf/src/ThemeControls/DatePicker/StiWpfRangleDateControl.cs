@@ -4,8 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls.Calendar;
 using Stimulsoft.Dashboard.Viewer.Wpf.Controls;
-using Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls.Base;
 using Stimulsoft.Data.Extensions;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls.DatePicker

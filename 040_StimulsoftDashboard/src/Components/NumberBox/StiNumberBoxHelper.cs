@@ -20,7 +20,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
     {
         #region Methods
 
-        public static object GetInitialValue(StiNumberBoxElement element)
+        public static object GetInitialValue(this StiNumberBoxElement element)
         {
             if (IsRange(element))
                 return GetRangeInitialValue(element);
@@ -160,12 +160,12 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
 
         #region Helper Methods
 
-        internal static string GetValueMeterExpression(StiNumberBoxElement numberBoxElement)
+        public static string GetValueMeterExpression(this StiNumberBoxElement numberBoxElement)
         {
             return numberBoxElement.ValueMeter?.Expression;
         }
 
-        internal static StiDataFilterCondition GetCondition(StiNumberBoxElement numberBoxElement)
+        public static StiDataFilterCondition GetCondition(this StiNumberBoxElement numberBoxElement)
         {
             switch (numberBoxElement.Condition)
             {
@@ -193,12 +193,12 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             }
         }
 
-        internal static IStiAppVariable GetVariableSpecifiedAsValue(StiNumberBoxElement element)
+        public static IStiAppVariable GetVariableSpecifiedAsValue(this StiNumberBoxElement element)
         {
             return StiVariableExpressionHelper.GetVariableSpecifiedAsExpression(element, element.GetValueMeter()?.Expression);
         }
 
-        internal static bool IsRange(StiNumberBoxElement element)
+        public static bool IsRange(this StiNumberBoxElement element)
         {
             // When the value meter names a variable, the variable's type decides range mode and
             // SelectionMode is ignored.
@@ -211,12 +211,12 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             return element.SelectionMode == StiNumberSelectionMode.Range;
         }
 
-        internal static bool IsVariableSpecifiedAsValue(StiNumberBoxElement element)
+        public static bool IsVariableSpecifiedAsValue(this StiNumberBoxElement element)
         {
             return StiVariableExpressionHelper.IsVariableSpecifiedAsExpression(element, element.GetValueMeter()?.Expression);
         }
 
-        internal static DecimalRange GetMinMaxRange(StiNumberBoxElement element)
+        public static DecimalRange GetMinMaxRange(this StiNumberBoxElement element)
         {
             if (element.MinMaxMode == StiNumberMinMaxMode.Auto)
                 return GetAutoRange(element);

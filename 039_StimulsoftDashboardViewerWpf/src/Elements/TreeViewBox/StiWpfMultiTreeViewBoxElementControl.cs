@@ -52,7 +52,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
                     return null;
 
                 // The last key meter is used; null when the element has none.
-                return keyMeters.LastOrDefault();
+                return keyMeters.LastOrDefault() as StiKeyTreeViewBoxMeter;
             }
         }
         #endregion
@@ -103,7 +103,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
             {
                 // No item is chosen, so a Not_Exist rule on the key column is set instead of an
                 // empty list, which would mean no filtering.
-                this.TreeViewBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.Not_Exist).ToList();
+                this.TreeViewBoxElement.UserFilters = new StiDataFilterRule(columnName, StiDataFilterCondition.IsAlwaysFalse).ToList();
             }
             else
             {
@@ -216,7 +216,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
             this.TreeViewBoxElement.SelectedValue = nodes.Count() > 1 ? nodes.Select(i => (i.Tag as StiTreeItem).Key).ToArray() : nodes.Select(i => i.Tag as StiTreeItem).FirstOrDefault()?.Key;
             // With keys 1 and 2 and a list separator of ",", this becomes "1, 2"; null keys are
             // dropped from the joined text.
-            this.TreeViewBoxElement.SelectedValueObject = nodes.Count() > 1 ? string.Join(separator, nodes.Select(i => (i.Tag as StiTreeItem).Key).Where(i => i != null)) : nodes.Select(i => i.Tag as StiTreeItem).FirstOrDefault()?.Key?.ToString();
+            this.TreeViewBoxElement.SelectedKey = nodes.Count() > 1 ? string.Join(separator, nodes.Select(i => (i.Tag as StiTreeItem).Key).Where(i => i != null)) : nodes.Select(i => i.Tag as StiTreeItem).FirstOrDefault()?.Key?.ToString();
             this.TreeViewBoxElement.SelectedLabel = string.Join(separator, nodes.Select(i => i.Header as string));
 
             // IndexOf returns -1 when the selected item is not a top-level item or nothing is

@@ -24,5 +24,10 @@ namespace Stimulsoft.Report.Dashboard
         /// The format of the element's value.
         /// </summary>
         Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; }
+
+        /// <summary>
+        /// The animations of the last drawn gauge, from which the next drawing animates.
+        /// </summary>
+        System.Collections.Generic.List<Stimulsoft.Base.Context.Animation.StiAnimation> PreviousAnimations { get; set; }
     }
 }

@@ -12,9 +12,6 @@ namespace Stimulsoft.Report.Dashboard
         NumberBox,
 
         /// <summary>A small box without padding.</summary>
-        Small,
-
-        /// <summary>Another version's name of the number box (the input field).</summary>
-        Field = NumberBox
+        Small
     }
 }

@@ -32,6 +32,13 @@ namespace Stimulsoft.Report.Gauge
         public virtual StiBrush NeedleCapBrush { get; set; } = new StiSolidBrush(Color.White);
 
         public virtual StiBrush BarBrush { get; set; } = new StiSolidBrush(Color.FromArgb(35, 154, 218));
+
+        /// <summary>
+        /// The text color of the gauge's tooltips, and the width of their border.
+        /// </summary>
+        public virtual Color ForeColor { get; set; } = Color.FromArgb(90, 90, 90);
+
+        public virtual double BorderWidth { get; set; } = 1d;
         #endregion
 
         #region Methods

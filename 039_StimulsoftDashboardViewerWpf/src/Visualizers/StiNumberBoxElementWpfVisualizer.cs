@@ -12,7 +12,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Visualizers
             var numberBox = element as IStiNumberBoxElement;
             // Only Field mode gets the input box; every other view mode uses the slider. The
             // element must implement IStiNumberBoxElement.
-            if (numberBox!.ViewMode == StiNumberViewMode.Field)
+            if (numberBox!.ViewMode == StiNumberViewMode.NumberBox)
             {
                 return new StiWpfNumberBoxElementControl((StiWpfDashboardViewerControl)viewer, element);
             }           

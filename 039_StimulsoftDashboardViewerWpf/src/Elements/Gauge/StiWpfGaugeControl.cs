@@ -184,7 +184,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
                 return;
             }
 
-            if (this.Interaction.OnHover == StiInteractionOnHover.Tooltip)
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowToolTip)
             {
                 string tt = !string.IsNullOrEmpty(ToolTipString) ? ToolTipString : "";
 
@@ -229,13 +229,13 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
             {
                 this.Cursor = Cursors.Hand;
             }
-            if (this.Interaction.OnClick == StiInteractionOnClick.ShowInSeparateWindow)
+            if (this.Interaction.OnClick == StiInteractionOnClick.ShowDashboard)
             {
                 this.Cursor = Cursors.Hand;
             }
             // The hyperlink tooltip is rebuilt only when the link text changes, which stops it
             // flickering as the mouse moves over the same link.
-            if (this.Interaction.OnHover == StiInteractionOnHover.HyperLink && !string.IsNullOrWhiteSpace(hlink) && this.lastHyperlink != hlink)
+            if (this.Interaction.OnHover == StiInteractionOnHover.ShowHyperlink && !string.IsNullOrWhiteSpace(hlink) && this.lastHyperlink != hlink)
             {
                 this.lastHyperlink = hlink;
 

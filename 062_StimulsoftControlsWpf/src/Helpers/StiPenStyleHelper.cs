@@ -13,7 +13,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
         /// The stroke dash array of the style, in line widths as WPF's own dash styles give them; null for a
         /// solid, double or absent line.
         /// </summary>
-        public static DoubleCollection GetStrokeDashArray(StiPenStyle style)
+        public static DoubleCollection GetStrokeDashArray(this StiPenStyle style)
         {
             switch (style)
             {

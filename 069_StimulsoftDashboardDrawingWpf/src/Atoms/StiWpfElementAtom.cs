@@ -9,7 +9,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
     /// <summary>
     /// The drawing of one element's content at a place (its location) from its data on a WPF DrawingContext:
     /// Get makes the atom of the element's kind and renders it, Paint draws it (the WPF side of 016's
-    /// StiElementAtom): the progress, indicator, chart, cards, gauge, region map and image atoms. An element whose kind has no atom gives none, and PaintElement
+    /// StiElementAtom): the progress, indicator, chart, cards, gauge, region map, image, shape and text atoms. An element whose kind has no atom gives none, and PaintElement
     /// then draws nothing.
     /// </summary>
     public abstract class StiWpfElementAtom
@@ -54,6 +54,10 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
                 atom = new StiWpfRegionMapAtom(element, rect, dataTable);
             else if (element is Stimulsoft.Dashboard.Components.Image.StiImageElement)
                 atom = new StiWpfImageAtom(element, rect, dataTable);
+            else if (element is Stimulsoft.Dashboard.Components.Shape.StiShapeElement)
+                atom = new StiWpfShapeAtom(element, rect, dataTable);
+            else if (element is Stimulsoft.Dashboard.Components.Text.StiTextElement)
+                atom = new StiWpfTextAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -1,0 +1,57 @@
+using System;
+using System.Drawing;
+using System.Windows.Media;
+using Stimulsoft.Base.Drawing;
+using Stimulsoft.Dashboard.Drawing.Atoms;
+using Stimulsoft.Data.Engine;
+using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Wpf;
+
+namespace Stimulsoft.Dashboard.Drawing.Wpf.Atoms
+{
+    /// <summary>
+    /// The shape of a shape element in WPF: 016's StiShapeAtom renders it and draws it into a picture at twice
+    /// the size, drawn over the location.
+    /// </summary>
+    public class StiWpfShapeAtom : StiWpfElementAtom
+    {
+        #region Fields
+        private StiShapeAtom atom;
+        #endregion
+
+        #region Methods
+        public override void Render()
+        {
+            atom = new StiShapeAtom(Element, new RectangleD(0, 0, Location.Width, Location.Height), DataTable);
+            atom.Render();
+        }
+
+        public override void Paint(DrawingContext dc)
+        {
+            if (atom == null) return;
+
+            const float scale = 2f;
+            var rect = Location.ToRectangleF();
+            var width = (int)Math.Ceiling(rect.Width * scale);
+            var height = (int)Math.Ceiling(rect.Height * scale);
+            if (width < 1 || height < 1) return;
+
+            using (var bitmap = new Bitmap(width, height))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    g.ScaleTransform(scale, scale);
+                    atom.Paint(g);
+                }
+
+                dc.DrawImage(StiWpfImageHelper.GetImageSource(bitmap), new System.Windows.Rect(rect.X, rect.Y, rect.Width, rect.Height));
+            }
+        }
+        #endregion
+
+        public StiWpfShapeAtom(IStiElement element, RectangleD location, StiDataTable dataTable)
+            : base(element, location, dataTable)
+        {
+        }
+    }
+}

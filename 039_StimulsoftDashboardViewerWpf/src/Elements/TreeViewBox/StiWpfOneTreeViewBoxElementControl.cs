@@ -47,6 +47,12 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
             TreeViewBoxControl.CurrentTreeView.SelectedItemChanged += CurrentTreeView_SelectedItemChanged;
         }
 
+        public override void SetDefaultSelection(bool lockRefresh)
+        {
+            base.SetDefaultSelection(lockRefresh);
+            UpdateSelectionProps();
+        }
+
         protected override void RefreshFilter()
         {
             var node = TreeViewBoxControl.CurrentTreeView.SelectedItem as StiWpfOneTreeViewItem;

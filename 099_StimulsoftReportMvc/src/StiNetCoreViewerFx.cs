@@ -20,6 +20,8 @@ using Stimulsoft.System.Security.Cryptography;
 using Stimulsoft.System.Web;
 using Stimulsoft.System.Web.UI;
 using Stimulsoft.System.Web.UI.WebControls;
+using StiNetCoreViewer = Stimulsoft.Report.NetCore.StiNetCoreViewer;
+using StiVersionHelper = Stimulsoft.Report.NetCore.StiVersionHelper;
 
 namespace Stimulsoft.Report.Mvc
 {

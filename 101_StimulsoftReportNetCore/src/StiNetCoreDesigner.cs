@@ -78,7 +78,7 @@ namespace Stimulsoft.Report.NetCore
 						// Blocks on the async call; a non-OK status keeps the URL text, which is
 						// then unrecognized.
 						var response = httpClient.GetAsync(report).Result;
-						if (response.StatusCode == System.Net.HttpStatusCode.OK)
+						if (response.StatusCode == global::System.Net.HttpStatusCode.OK)
 						{
 							report = response.Content.ReadAsStringAsync().Result;
 						}
@@ -286,7 +286,7 @@ namespace Stimulsoft.Report.NetCore
         /// <summary>
         /// One HttpClient shared by all requests.
         /// </summary>
-        private static HttpClient httpClient = new System.Net.Http.HttpClient();
+        private static HttpClient httpClient = new global::System.Net.Http.HttpClient();
         #endregion
     }
 }

@@ -10,6 +10,7 @@ using System.Net;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
+using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json;
 using System.IO;
 using System.Linq;
@@ -297,6 +298,43 @@ namespace Stimulsoft.Report.NetCore
             return StiRequestParamsHelper.Get(sender)?.Interaction;
         }
 
+        #endregion
+
+        #region Methods.Fx
+        /// <summary>
+        /// The URL of the controller's actions for the Flash components (StiNetCoreViewerFx, StiNetCoreDesignerFx); the
+        /// port number is the request's.
+        /// </summary>
+        internal static string GetRequestUrl(IHtmlHelper htmlHelper, string template, string controller, bool useRelativeUrls, bool passQueryParameters, int portNumber)
+        {
+            return StiRequestParamsHelper.GetRequestUrl(htmlHelper.ViewContext, template, controller, useRelativeUrls, passQueryParameters);
+        }
+
+        /// <summary>
+        /// The route values of the page of a Flash component, which its client sends back.
+        /// </summary>
+        public static RouteValueDictionary GetRouteValues(Stimulsoft.Report.Web.StiRequestParams requestParams)
+        {
+            var routeValues = new RouteValueDictionary();
+            if (requestParams.Routes != null)
+            {
+                foreach (string key in requestParams.Routes.Keys) routeValues.Add(key, requestParams.Routes[key]);
+            }
+            return routeValues;
+        }
+
+        /// <summary>
+        /// The e-mail that a Flash viewer's request asks to send (address, subject, message).
+        /// </summary>
+        public static Stimulsoft.Report.Web.StiEmailOptions GetEmailOptions(Stimulsoft.Report.Web.StiRequestParams requestParams)
+        {
+            return new Stimulsoft.Report.Web.StiEmailOptions
+            {
+                AddressTo = requestParams.GetString("dorlarel_email"),
+                Subject = requestParams.GetString("dorlarel_subject"),
+                Body = requestParams.GetString("dorlarel_message")
+            };
+        }
         #endregion
 
         #region Constructor

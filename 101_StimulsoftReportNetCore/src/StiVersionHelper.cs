@@ -37,6 +37,11 @@ namespace Stimulsoft.Report.NetCore
         /// </summary>
         public static string ReportVersion => $"Stimulsoft Reports {AssemblyVersion}";
 
+        /// <summary>
+        /// Gets the program's version (Base's), as the Flash components pass it to their clients.
+        /// </summary>
+        public static string ProductVersion => Stimulsoft.Base.StiVersion.Version + " ";
+
 		#endregion
 	}
 }

@@ -111,7 +111,7 @@ namespace Stimulsoft.Report.NetCore.DataAdapters
 
         private string GetType(Type columnType)
         {
-            var typeCode = System.Type.GetTypeCode(columnType);
+            var typeCode = global::System.Type.GetTypeCode(columnType);
 
             if (typeCode >= TypeCode.SByte && typeCode <= TypeCode.Decimal)
                 return "number";

@@ -4,7 +4,7 @@ namespace Stimulsoft.System.Security.Cryptography
 {
     /// <summary>
     /// Look-alike of the framework's RSACryptoServiceProvider over .NET's RSA: reads a public key from its XML and
-    /// verifies a signature.
+    /// verifies a signature (the key size is the imported key's).
     /// </summary>
     public sealed class RSACryptoServiceProvider : IDisposable
     {

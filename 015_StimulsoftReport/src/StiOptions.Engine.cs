@@ -188,6 +188,13 @@ namespace Stimulsoft.Report
                 [DefaultValue(false)]
                 [StiSerializable]
                 public static bool MeasurementWpfCompatibility2016 { get; set; }
+
+                /// <summary>
+                /// Gets or sets the factor by which the height of a WPF-measured cross-tab cell with html tags is multiplied.
+                /// </summary>
+                [DefaultValue(1d)]
+                [StiSerializable]
+                public static double MeasurementFactorWpfWithHtmlInCrossTab { get; set; } = 1d;
             }
             #endregion
         }

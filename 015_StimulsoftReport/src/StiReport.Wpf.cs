@@ -17,6 +17,13 @@ namespace Stimulsoft.Report
         private const string WpfDesignerTypeName = "Stimulsoft.Report.WpfDesign.StiWpfDesigner, Stimulsoft.Report.WpfDesign";
         #endregion
 
+        #region Properties.Wpf
+        /// <summary>
+        /// Gets whether the report is shown and measured in WPF (set when the WPF controls load).
+        /// </summary>
+        public bool IsWpf => StiOptions.Configuration.IsWPF;
+        #endregion
+
         #region Methods.Wpf
         /// <summary>
         /// Renders the report in a WPF program. The forms and the progress of the render are those of

@@ -101,6 +101,22 @@ namespace Stimulsoft.Report.Dashboard
         }
 
         /// <summary>
+        /// GetOrCreatePivot while the element's progress is shown.
+        /// </summary>
+        public static object GetOrCreatePivotWithProgress(IStiPivotTableElement element, IStiPivotTableCreator creator, StiDataRequestOption option = StiDataRequestOption.All)
+        {
+            Stimulsoft.Base.Helpers.StiComponentProgressHelper.Add(element);
+            try
+            {
+                return GetOrCreatePivot(element, creator, option);
+            }
+            finally
+            {
+                Stimulsoft.Base.Helpers.StiComponentProgressHelper.Remove(element);
+            }
+        }
+
+        /// <summary>
         /// Forgets all tables (the data of the report changed).
         /// </summary>
         public static void CleanCache()

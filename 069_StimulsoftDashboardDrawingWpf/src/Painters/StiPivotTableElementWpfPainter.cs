@@ -1,15 +1,9 @@
 using Stimulsoft.Base;
-using Stimulsoft.Base.Diagnostics;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Events;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 using Stimulsoft.Dashboard.Components.PivotTable;
-using Stimulsoft.Dashboard.Themes;
-using Stimulsoft.Dashboard.Visuals.Common;
-using Stimulsoft.Dashboard.Visuals.PivotTable;
-using Stimulsoft.Dashboard.Visuals.PivotTable.Styles;
-using Stimulsoft.Dashboard.Visuals.PivotTable.Styles.Helpers;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;

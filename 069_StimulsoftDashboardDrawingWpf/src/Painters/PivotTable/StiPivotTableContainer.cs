@@ -18,14 +18,12 @@ using System.Windows.Media;
 using System.Diagnostics.CodeAnalysis;
 using Stimulsoft.Dashboard.Drawing.Wpf.Controls;
 using Stimulsoft.Report.Dashboard.Styles;
-using Stimulsoft.Report.Components.Text;
 using Stimulsoft.Report.Wpf;
 using ContentAlignment = System.Drawing.ContentAlignment;
 using Stimulsoft.Report.Components.TextFormats;
 using System.Collections;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Engine;
-using Stimulsoft.Base.Drawing.Wysiwyg;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Helpers;
@@ -584,7 +582,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.PivotTable
 
         public void GridPaint(StiPivotElementStyle style, bool isDesigner = false)
         {
-            if (this.Rows == null)
+            // The creator's container (the painter's) has no canvas to lay the cells on.
+            if (this.Rows == null || this.canvas == null)
                 return;
 
             // Painting is skipped until the canvas has been laid out with a non-zero size.

@@ -1,5 +1,7 @@
 #region Using directives
+using System.Collections.Generic;
 using System.ComponentModel;
+using Stimulsoft.Report.Export;
 using Stimulsoft.Base.Serializing;
 #endregion
 
@@ -36,6 +38,11 @@ namespace Stimulsoft.Report
                 [DefaultValue("-")]
                 [StiSerializable]
                 public static string CheckBoxTextForFalse { get; set; } = "-";
+
+                /// <summary>
+                /// Gets the collections of the printers' escape codes that the text export and the dot-matrix viewers offer; none by default.
+                /// </summary>
+                public static List<StiEscapeCodesCollection> EscapeCodesCollectionList { get; } = new List<StiEscapeCodesCollection>();
             }
             #endregion
 

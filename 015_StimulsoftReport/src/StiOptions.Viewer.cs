@@ -71,6 +71,17 @@ namespace Stimulsoft.Report
             }
 
             /// <summary>
+            /// The options of the dot-matrix viewers.
+            /// </summary>
+            public static class DotMatrix
+            {
+                /// <summary>
+                /// Gets or sets the encodings that the dot-matrix viewers offer; null offers every encoding of the system.
+                /// </summary>
+                public static System.Text.Encoding[] DefaultEncodings { get; set; }
+            }
+
+            /// <summary>
             /// The options of the viewer window.
             /// </summary>
             public static partial class Windows

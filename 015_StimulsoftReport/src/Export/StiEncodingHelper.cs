@@ -15,7 +15,7 @@ namespace Stimulsoft.Report.Export
         #endregion
 
         #region Methods
-        private static List<Encoding> GetEncodings()
+        private static List<Encoding> GetEncodingList()
         {
             if (encodings == null)
             {
@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Export
         /// </summary>
         public static string[] GetEncodingNames()
         {
-            return GetEncodings().Select(e => e.EncodingName).ToArray();
+            return GetEncodingList().Select(e => e.EncodingName).ToArray();
         }
 
         /// <summary>
@@ -51,7 +51,31 @@ namespace Stimulsoft.Report.Export
         /// </summary>
         public static Encoding GetEncodingFromName(string name)
         {
-            return GetEncodings().FirstOrDefault(e => e.EncodingName == name) ?? Encoding.Default;
+            return GetEncodingList().FirstOrDefault(e => e.EncodingName == name) ?? Encoding.Default;
+        }
+
+        /// <summary>
+        /// Returns the encodings, in the order of their names.
+        /// </summary>
+        public static Encoding[] GetEncodings()
+        {
+            return GetEncodingList().ToArray();
+        }
+
+        /// <summary>
+        /// Returns the names of the encodings given.
+        /// </summary>
+        public static string[] GetEncodingNames(Encoding[] encodings)
+        {
+            return encodings.Select(e => e.EncodingName).ToArray();
+        }
+
+        /// <summary>
+        /// Returns the encoding of the name among the encodings given; the default encoding of the system for a name that is not there.
+        /// </summary>
+        public static Encoding GetEncodingFromName(string name, Encoding[] encodings)
+        {
+            return encodings.FirstOrDefault(e => e.EncodingName == name) ?? Encoding.Default;
         }
         #endregion
     }

@@ -18,7 +18,30 @@ namespace Stimulsoft.Report.Print
 	/// </summary>
 	public class StiDotMatrixPrintProvider
 	{
+        #region Fields
+        private bool useEscapeCodes;
+        private string escapeCodesCollectionName;
+        #endregion
+
         #region Methods
+
+        /// <summary>
+        /// Prints the report's text to a dot-matrix printer, with the escape codes of the named collection where they are used.
+        /// </summary>
+        public static void PrintToDotMatrixPrinter(StiReport report, string printerName, Encoding encoding, bool drawBorder, StiTxtBorderType borderType, bool killSpaceLines, bool killSpaceGraphLines, bool putFeedPageCode, bool cutLongLines, float zoomX, float zoomY, int fromPage, int toPage, bool useEscapeCodes, string escapeCodesCollectionName)
+        {
+            new StiDotMatrixPrintProvider { useEscapeCodes = useEscapeCodes, escapeCodesCollectionName = escapeCodesCollectionName }
+                .Print(report, printerName, encoding, drawBorder, borderType, killSpaceLines, killSpaceGraphLines, putFeedPageCode, cutLongLines, zoomX, zoomY, fromPage, toPage);
+        }
+
+        /// <summary>
+        /// Returns the report's text for a dot-matrix printer, with the escape codes of the named collection where they are used.
+        /// </summary>
+        public static string GetReportForDotMatrixReport(StiReport report, Encoding encoding, bool drawBorder, StiTxtBorderType borderType, bool killSpaceLines, bool killSpaceGraphLines, bool putFeedPageCode, bool cutLongLines, float zoomX, float zoomY, StiPagesRange pagesRange, bool useEscapeCodes, string escapeCodesCollectionName)
+        {
+            var text = report.GetReportForDotMatrixReport(encoding, drawBorder, borderType, killSpaceLines, killSpaceGraphLines, putFeedPageCode, cutLongLines, zoomX, zoomY, pagesRange);
+            return useEscapeCodes ? StiEscapeCodesCollection.GetEscapeCodesCollection(escapeCodesCollectionName).Apply(text) : text;
+        }
 
         public virtual void Print(StiReport report, string printerName, Encoding encoding, bool drawBorder, StiTxtBorderType borderType, bool killSpaceLines, bool killSpaceGraphLines, bool putFeedPageCode, bool cutLongLines, float zoomX, float zoomY, int fromPage, int toPage)
         {
@@ -58,8 +81,8 @@ namespace Stimulsoft.Report.Print
                 {
                     // The range and printer are read back from PrinterSettings, because the dialog
                     // may change them. E.g. "3-5".
-                    string rep = report.GetReportForDotMatrixReport(null, drawBorder, borderType, killSpaceLines, killSpaceGraphLines, putFeedPageCode, cutLongLines, zoomX, zoomY, 
-                        new StiPagesRange(StiRangeType.Pages, string.Format("{0}-{1}", printDoc.PrinterSettings.FromPage, printDoc.PrinterSettings.ToPage), 0));
+                    string rep = GetReportForDotMatrixReport(report, null, drawBorder, borderType, killSpaceLines, killSpaceGraphLines, putFeedPageCode, cutLongLines, zoomX, zoomY, 
+                        new StiPagesRange(StiRangeType.Pages, string.Format("{0}-{1}", printDoc.PrinterSettings.FromPage, printDoc.PrinterSettings.ToPage), 0), useEscapeCodes, escapeCodesCollectionName);
                         
                     StiRawPrinterHelper.SendStringToPrinter(printDoc.PrinterSettings.PrinterName, report.ReportAlias, rep, encoding);
                 }

@@ -6,6 +6,9 @@ namespace Stimulsoft.Base.Licenses
     public enum StiLicensePlatform
     {
         Net = 0,
-        Web = 1
+        Web = 1,
+
+        // The name the WPF viewers pass: they are checked against the .NET products, as Net.
+        WPF = Net
     }
 }

@@ -3,6 +3,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Export;
+using Stimulsoft.Report.Print;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.Images;
 using System;
@@ -148,8 +149,8 @@ namespace Stimulsoft.Report.Viewer
             {
                 // The text is rebuilt only for these two preview modes. In any other mode the box
                 // keeps its current text.
-                if ((CurrentReport.PreviewMode == StiPreviewMode.NotModified) ||
-                      (CurrentReport.PreviewMode == StiPreviewMode.Edited))
+                if ((CurrentReport.PreviewMode == StiPreviewMode.DotMatrix) ||
+                      (CurrentReport.PreviewMode == StiPreviewMode.StandardAndDotMatrix))
                 {
                     RefreshDotMatrixReport();
                 }

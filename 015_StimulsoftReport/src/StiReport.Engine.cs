@@ -13,6 +13,13 @@ namespace Stimulsoft.Report
         [Browsable(false)]
         public StiEngine Engine { get; set; }
 
+        private Data.XDataEngine dataEngine;
+        /// <summary>
+        /// Gets the engine that joins the data of the report's infographics and runs their queries.
+        /// </summary>
+        [Browsable(false)]
+        public Data.XDataEngine DataEngine => dataEngine ?? (dataEngine = new Data.XDataEngine(this));
+
         /// <summary>
         /// Gets or sets the number of the page being rendered or printed (from 1).
         /// </summary>

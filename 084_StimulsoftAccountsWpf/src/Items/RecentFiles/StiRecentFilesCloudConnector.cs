@@ -1,5 +1,6 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Server;
+using Stimulsoft.Client.Items;
 using Stimulsoft.Server.Connect;
 using Stimulsoft.Server.Objects;
 using System;
@@ -53,13 +54,13 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
             {
                 level.InitDefault();
 
-                var ii = await Authorization.StiUserInfo.Connection.Items.FetchAllChildsAsync(level.Key);
+                var ii = await StiUserInfo.Connection.Items.FetchAllChildsAsync(level.Key);
                 foreach (var item in ii)
                 {
                     switch (item.Ident)
                     {
                         // Items that are neither folders nor report templates are skipped.
-                        case StiItemIdent.Folder:
+                        case StiItemIdent.FolderItem:
                             {
                                 var levelItem = level.AddFolder();
                                 levelItem.Name = item.Name;
@@ -70,7 +71,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                             }
                             break;
 
-                        case StiItemIdent.ReportTemplate:
+                        case StiItemIdent.ReportTemplateItem:
                             {
                                 var reportItem = (StiReportTemplateItem)item;
                                 var levelItem = level.AddFile();
@@ -96,7 +97,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
             {
                 if (folderKey != null)
                 {
-                    var folderItem = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey) as StiFolderItem;
+                    var folderItem = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey) as StiFolderItem;
                     if (folderItem != null)
                     {
                         var newFolderItem = folderItem.NewFolder(folderName);
@@ -107,7 +108,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 }
                 else
                 {
-                    var newFolderItem = Authorization.StiUserInfo.Connection.Items.Root.NewFolder(folderName);
+                    var newFolderItem = StiUserInfo.Connection.Items.Root.NewFolder(folderName);
                     await newFolderItem.SaveAsync();
 
                     return newFolderItem.Key;
@@ -127,7 +128,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
         {
             try
             {
-                var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
+                var item = await StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
                 if (item == null) return null;
 
                 var sb = new StringBuilder();
@@ -140,7 +141,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                     string folderKey = item.FolderKey;
                     while (folderKey != null)
                     {
-                        var folderItem = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey) as StiFolderItem;
+                        var folderItem = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey) as StiFolderItem;
                         if (folderItem == null) break;
 
                         sb.Insert(0, folderItem.Name + "\\");
@@ -172,7 +173,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
             try
             {
                 // Returns the error message on failure, or null on success.
-                await Authorization.StiUserInfo.Connection.Items.DeleteByKeyAsync(itemKey, true, false);
+                await StiUserInfo.Connection.Items.DeleteByKeyAsync(itemKey, true, false);
                 return null;
             }
             catch (Exception ex)
@@ -185,7 +186,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
         {
             try
             {
-                var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
+                var item = await StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
                 // Any error during the lookup counts as the item not existing.
                 if (item != null) return true;
             }
@@ -205,7 +206,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 // ends up ordered from root to item.
                 while (true)
                 {
-                    var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
+                    var item = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
                     // A missing item anywhere on the chain aborts the whole operation, and the
                     // file structure is left unchanged.
                     if (item == null) return;
@@ -238,7 +239,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
             this.InvokeOpenReportStart();
             try
             {
-                var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
+                var item = await StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
                 var itemReport = item as StiReportTemplateItem;
                 if (itemReport == null) return null;
 
@@ -279,7 +280,7 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
         {
             try
             {
-                var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
+                var item = await StiUserInfo.Connection.Items.GetByKeyAsync(itemKey);
                 var report = item as StiReportTemplateItem;
                 // A key that is not a report template returns null, the same value as success, so
                 // the caller cannot tell the two apart.
@@ -308,11 +309,11 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 StiFolderItem folderItem;
                 if (string.IsNullOrEmpty(folderKey))
                 {
-                    folderItem = Authorization.StiUserInfo.Connection.Items.Root;
+                    folderItem = StiUserInfo.Connection.Items.Root;
                 }
                 else
                 {
-                    var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
+                    var item = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
                     folderItem = item as StiFolderItem;
                 }
                 // Returning null here, instead of a result with Error set, means the folder key
@@ -346,11 +347,11 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 StiFolderItem folderItem;
                 if (string.IsNullOrEmpty(folderKey))
                 {
-                    folderItem = Authorization.StiUserInfo.Connection.Items.Root;
+                    folderItem = StiUserInfo.Connection.Items.Root;
                 }
                 else
                 {
-                    var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
+                    var item = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
                     folderItem = item as StiFolderItem;
                 }
                 if (folderItem == null) return null;
@@ -382,11 +383,11 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
                 StiFolderItem folderItem;
                 if (string.IsNullOrEmpty(folderKey))
                 {
-                    folderItem = Authorization.StiUserInfo.Connection.Items.Root;
+                    folderItem = StiUserInfo.Connection.Items.Root;
                 }
                 else
                 {
-                    var item = await Authorization.StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
+                    var item = await StiUserInfo.Connection.Items.GetByKeyAsync(folderKey);
                     folderItem = item as StiFolderItem;
                 }
                 if (folderItem == null) return null;
@@ -425,9 +426,9 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
         {
             switch (type)
             {
-                case StiItemContentType.cmr: return StiRecentItemContentType.cmr;
-                case StiItemContentType.mdc: return StiRecentItemContentType.mdc;
-                default: return StiRecentItemContentType.Unknown;
+                case StiItemContentType.Dashboard: return StiRecentItemContentType.Dashboard;
+                case StiItemContentType.Form: return StiRecentItemContentType.Form;
+                default: return StiRecentItemContentType.Report;
             }
         }
         #endregion

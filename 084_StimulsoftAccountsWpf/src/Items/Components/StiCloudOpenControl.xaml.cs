@@ -1,17 +1,10 @@
 using Stimulsoft.Base.Server;
-using Stimulsoft.Client.Drive;
-using Stimulsoft.Client.Json;
-using Stimulsoft.Client.Objects;
-using Stimulsoft.Controls.Wpf.Code;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Controls.Wpf;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Stimulsoft.Accounts.Wpf.Base;
-using Stimulsoft.Accounts.Wpf.Base.Internal;
 
 namespace Stimulsoft.Accounts.Wpf.Items.Components
 {

@@ -1,4 +1,5 @@
 using Stimulsoft.Base;
+using Stimulsoft.Controls.Wpf.Designer;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;

@@ -17,6 +17,16 @@ namespace Stimulsoft.Report
             /// </summary>
             public static bool ShowHyperlinkToolTip { get; set; } = true;
 
+            /// <summary>
+            /// Gets or sets the colour of the glyph of an editable image in the WPF viewer (drawn opaque under the mouse).
+            /// </summary>
+            public static System.Drawing.Color EditableImageForeground { get; set; } = System.Drawing.Color.FromArgb(180, System.Drawing.Color.White);
+
+            /// <summary>
+            /// Gets or sets the colour behind the glyph of an editable image in the WPF viewer.
+            /// </summary>
+            public static System.Drawing.Color EditableImageBackground { get; set; } = System.Drawing.Color.FromArgb(100, System.Drawing.Color.Black);
+
             public static partial class Windows
             {
                 /// <summary>

@@ -171,6 +171,14 @@ namespace Stimulsoft.Report.Helpers
             }
         }
 
+        /// <summary>
+        /// Returns the bytes of the image file.
+        /// </summary>
+        public static byte[] BytesFromFile(string file)
+        {
+            return File.ReadAllBytes(file);
+        }
+
         public static Image FromFile(string file, int width = 0, int height = 0)
         {
             return StiImageConverter.BytesToImage(File.ReadAllBytes(file), width, height);

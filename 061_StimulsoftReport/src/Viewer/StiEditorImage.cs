@@ -296,7 +296,7 @@ namespace Stimulsoft.Report.Viewer
         {
             var ofd = new Microsoft.Win32.OpenFileDialog
             {
-                Filter = Helpers.StiFileDialogHelper.GetImageFilter(),
+                Filter = StiFileDialogHelper.GetImageFilter(),
                 RestoreDirectory = true
             };
 
@@ -311,7 +311,7 @@ namespace Stimulsoft.Report.Viewer
                     this.image.File = string.Empty;
                     this.image.DataColumn = string.Empty;
                     this.image.Icon = null;
-                    this.image.ImageURLValue = null;
+                    this.image.ImageURL.Value = string.Empty;
                     this.image.ImageBytes = Helpers.StiImageHelper.BytesFromFile(ofd.FileName);
 
                     InvalidateVisual();

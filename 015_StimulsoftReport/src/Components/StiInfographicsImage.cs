@@ -146,6 +146,19 @@ namespace Stimulsoft.Report.Components
         public double InfographicsHeight { get; set; }
 
         /// <summary>
+        /// Gets the infographics area of the element as it is shown: its position and size at the zoom of the report.
+        /// </summary>
+        [Browsable(false)]
+        public RectangleD InfographicsDisplayRectangle
+        {
+            get
+            {
+                var zoom = Report != null ? Report.Info.Zoom : 1d;
+                return new RectangleD(InfographicsLeft * zoom, InfographicsTop * zoom, InfographicsWidth * zoom, InfographicsHeight * zoom);
+            }
+        }
+
+        /// <summary>
         /// Docking is fixed at None and assignments are ignored, so a layout pass cannot move or
         /// resize the component.
         /// </summary>

@@ -21,7 +21,7 @@ namespace Stimulsoft.Report.Painters
             // Alpha 100 of 255 keeps the green shading translucent so the picture and text drawn
             // afterwards stay visible.
             color.A = 100;
-            Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(color), null, new System.Windows.Rect(rectInfD.X, rectInfD.Y, rectInfD.Width, rectInfD.Height));
+            StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(color), null, new System.Windows.Rect(rectInfD.X, rectInfD.Y, rectInfD.Width, rectInfD.Height));
 
             // The image to draw is refreshed before painting, because ImageToDraw is tested below
             // to decide whether the source text is needed.

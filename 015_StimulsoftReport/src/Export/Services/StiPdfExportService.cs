@@ -28,6 +28,12 @@ namespace Stimulsoft.Report.Export
     /// </summary>
     public class StiPdfExportService : StiExportService
     {
+        /// <summary>
+        /// Occurs where a handler splits the texts into lines by its own measuring (the WPF text helper subscribes); the export
+        /// itself lays the texts out as the GDI painters do and raises it for none.
+        /// </summary>
+        public static event Func<object, StiSplitTextIntoLinesEventArgs, string> SplitTextIntoLinesEvent;
+
         #region StiExportService
         public override StiExportFormat ExportFormat => StiExportFormat.Pdf;
 

@@ -179,6 +179,12 @@ namespace Stimulsoft.Base.RecentFiles
             AddFile(file, f => f.IsCloud && f.CloudKey == itemKey, addFirst, save, sortByDate);
         }
 
+        public void AddGoogleDriveFile(string name, string fileId, string fullPath, bool addFirst = true, bool save = true, bool sortByDate = true)
+        {
+            var file = new StiRecentFile { Name = name, Path = fullPath, GoogleDriveKey = fileId, IsGoogleDrive = true, DateModified = DateTime.Now };
+            AddFile(file, f => f.IsGoogleDrive && f.GoogleDriveKey == fileId, addFirst, save, sortByDate);
+        }
+
         public void AddCloudFolder(string name, string itemKey, string fullPath, bool addFirst = true, bool save = true, bool sortByDate = true)
         {
             var folder = new StiRecentFolder { Name = name, Path = fullPath, CloudKey = itemKey, IsCloud = true, DateModified = DateTime.Now };

@@ -194,6 +194,12 @@ namespace Stimulsoft.Report.Design.Ribbon
 
         public Task<bool> OpenGoogleDriveFileAsync(string id) => Task.FromResult(false);
 
+        public void CloseMenu() => this.Designer.CloseBackStage();
+
+        public Task<byte[]> SaveReportToByteArray() => Task.FromResult(this.Designer.Report?.SaveToByteArray());
+
+        public string GetReportName() => this.Designer.Report?.ReportName;
+
         /// <summary>
         /// Shows the open dialog of the designer, starting in the folder given (or its last one).
         /// </summary>

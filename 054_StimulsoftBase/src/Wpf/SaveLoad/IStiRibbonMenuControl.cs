@@ -41,6 +41,21 @@ namespace Stimulsoft.Base.Wpf.SaveLoad
         Task<bool> OpenGoogleDriveFileAsync(string id);
 
         /// <summary>
+        /// Closes the menu (the Google Drive pages close it before their sign-in).
+        /// </summary>
+        void CloseMenu();
+
+        /// <summary>
+        /// Returns the designed report saved to bytes (the Google Drive save page uploads them).
+        /// </summary>
+        Task<byte[]> SaveReportToByteArray();
+
+        /// <summary>
+        /// Returns the name of the designed report (the Google Drive save page's file name).
+        /// </summary>
+        string GetReportName();
+
+        /// <summary>
         /// Shows the open dialog of the designer, starting in the folder given (or its last one).
         /// </summary>
         Task ProcessBrowseReportAsync(string initDirectory = null);

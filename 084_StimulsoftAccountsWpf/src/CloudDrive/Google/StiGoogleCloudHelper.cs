@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Newtonsoft.Json;
+using Stimulsoft.Base;
 
 namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
 {
@@ -11,6 +13,34 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
         private static string GetTokensPath()
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Stimulsoft", "GoogleDrive.dat");
+        }
+
+        /// <summary>
+        /// Returns the saved tokens; null without a file or with one that cannot be read.
+        /// </summary>
+        internal static StiGoogleToken LoadTokensFromFile()
+        {
+            try
+            {
+                var path = GetTokensPath();
+                if (!File.Exists(path)) return null;
+
+                return JsonConvert.DeserializeObject<StiGoogleToken>(StiEncryption.Decrypt(File.ReadAllText(path), ""));
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the tokens for the next sign-in, as the account keeps its user.
+        /// </summary>
+        internal static void SaveTokensToFile(StiGoogleToken token)
+        {
+            var path = GetTokensPath();
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, StiEncryption.Encrypt(JsonConvert.SerializeObject(token), ""));
         }
 
         internal static void DeleteTokensFile()

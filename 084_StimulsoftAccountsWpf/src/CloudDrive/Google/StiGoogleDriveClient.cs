@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiUserCommands;
+using static Stimulsoft.Server.Objects.StiUserCommands;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -258,19 +258,19 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     case StiResourceType.Json:
                         mimeType = "mimeType='application/json'";
                         break;
-                    case StiResourceType.PdfFile:
+                    case StiResourceType.Pdf:
                         mimeType = "mimeType='application/pdf'";
                         break;
                     case StiResourceType.Report:
                         mimeType = "fileExtension='mrt'";
                         break;
-                    case StiResourceType.DataStore:
+                    case StiResourceType.ReportSnapshot:
                         mimeType = "fileExtension='mdc'";
                         break;
                     case StiResourceType.Rtf:
                         mimeType = "fileExtension='rtf'";
                         break;
-                    case StiResourceType.Text:
+                    case StiResourceType.Txt:
                         mimeType = "mimeType='text/plain'";
                         break;
                     case StiResourceType.Word:

@@ -14,7 +14,7 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Server.Objects;
-using Stimulsoft.Server.Objects.StiUserCommands;
+using static Stimulsoft.Server.Objects.StiUserCommands;
 using System;
 using System.Collections.Generic;
 using System.IO;

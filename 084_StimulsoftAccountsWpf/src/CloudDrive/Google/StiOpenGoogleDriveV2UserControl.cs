@@ -5,7 +5,6 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
-using Stimulsoft.Controls.Wpf.EditorItems;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Dictionary;
@@ -198,13 +197,13 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     this.buttonSortByNameImage.RenderTransform = new RotateTransform(180);
                     break;
 
-                case StiRecentFileStructureSort.DateAsc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                     this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
                     this.buttonSortByDateModifiedImage.RenderTransform = null;
                     break;
 
-                case StiRecentFileStructureSort.DateDesc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                     this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
                     this.buttonSortByDateModifiedImage.RenderTransform = new RotateTransform(180);
@@ -282,7 +281,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                                 files = files.OrderByDescending(x => x.Name).ToArray();
                             break;
 
-                        case StiRecentFileStructureSort.DateAsc:
+                        case StiRecentFileStructureSort.DateModifiedAsc:
                             if (folders != null)
                                 folders = folders.OrderBy(x => x.ModifiedTime).ToArray();
 
@@ -290,7 +289,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                                 files = files.OrderBy(x => x.ModifiedTime).ToArray();
                             break;
 
-                        case StiRecentFileStructureSort.DateDesc:
+                        case StiRecentFileStructureSort.DateModifiedDesc:
                             if (folders != null)
                                 folders = folders.OrderByDescending(x => x.ModifiedTime).ToArray();
 
@@ -733,8 +732,8 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     break;
 
                 case StiRecentFileStructureSort.NameDesc:
-                case StiRecentFileStructureSort.DateAsc:
-                case StiRecentFileStructureSort.DateDesc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     this.sort = StiRecentFileStructureSort.NameAsc;
                     break;
             }
@@ -752,12 +751,12 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
             {
                 case StiRecentFileStructureSort.NameAsc:
                 case StiRecentFileStructureSort.NameDesc:
-                case StiRecentFileStructureSort.DateDesc:
-                    this.sort = StiRecentFileStructureSort.DateAsc;
+                case StiRecentFileStructureSort.DateModifiedDesc:
+                    this.sort = StiRecentFileStructureSort.DateModifiedAsc;
                     break;
 
-                case StiRecentFileStructureSort.DateAsc:
-                    this.sort = StiRecentFileStructureSort.DateDesc;
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                    this.sort = StiRecentFileStructureSort.DateModifiedDesc;
                     break;
             }
 

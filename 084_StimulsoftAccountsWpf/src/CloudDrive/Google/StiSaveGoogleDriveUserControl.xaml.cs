@@ -90,10 +90,10 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
 
         public void DoScaling()
         {
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(StiImageSize.Size32), buttonNewFolderImage, StiScaleImageMode.UseDefault, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(StiImageSize.Size32), buttonNewFolderImage, StiScaleImageMode.Default, false);
 
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), buttonSortByNameImage, StiScaleImageMode.UseDefault, false);
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), buttonSortByDateModifiedImage, StiScaleImageMode.UseDefault, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), buttonSortByNameImage, StiScaleImageMode.Default, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), buttonSortByDateModifiedImage, StiScaleImageMode.Default, false);
             buttonUpLevel.Content = StiControlsWpfImages.ToImage(StiControlsWpfImages.Ribbon22.LevelUp(StiImageSize.Size24));
         }
 
@@ -324,7 +324,7 @@ namespace Stimulsoft.Accounts.Wpf.CloudDrive.Google
                     var stackPanel = new StackPanel { Orientation = Orientation.Horizontal };
 
                     var img = new Image();
-                    StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Browse(StiImageSize.Size32), img, StiScaleImageMode.UseDefault, false);
+                    StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Browse(StiImageSize.Size32), img, StiScaleImageMode.Default, false);
 
                     var tb = new TextBlock
                     {

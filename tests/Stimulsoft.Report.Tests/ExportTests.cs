@@ -84,6 +84,29 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DotMatrixTextPutsInTheEscapeCodesOfTheChosenCollection()
+        {
+            var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 200, 20), "<#B>Bold") { Name = "Text1" });
+            report.Render(false);
+
+            var codes = new StiEscapeCodesCollection("Printer") { { "B", "\u001bE" } };
+            StiOptions.Export.Text.EscapeCodesCollectionList.Add(codes);
+            try
+            {
+                string Text(bool useEscapeCodes) => Print.StiDotMatrixPrintProvider.GetReportForDotMatrixReport(report, null, false,
+                    StiTxtBorderType.Simple, false, false, false, false, 1f, 1f, StiPagesRange.All, useEscapeCodes, "Printer");
+
+                Assert.Contains("\u001bEBold", Text(true));
+                Assert.Contains("<#B>Bold", Text(false));
+            }
+            finally
+            {
+                StiOptions.Export.Text.EscapeCodesCollectionList.Remove(codes);
+            }
+        }
+
+        [Fact]
         public void TextExportLaysTheRowsOutBetweenTheirBordersAndTheDotMatrixTextFollowsTheOptions()
         {
             var report = OrdersReport(newPageAfterRow: false);

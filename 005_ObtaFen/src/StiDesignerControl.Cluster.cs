@@ -31,7 +31,7 @@ namespace ObtaFen
         public StiCloudStatusBarService StatusBarService { get; private set; }
 
         /// <summary>The dictionary panel (a tab of the panels' tab control).</summary>
-        public StiCloudDictionaryPanelService DictionaryPanelService { get; private set; }
+        public StiCloudDictionaryPanelService DictionaryPanelService { get; internal set; }
 
         /// <summary>Whether the designer offers the report tree panel.</summary>
         public bool ShowPanelReportTree { get; set; } = true;

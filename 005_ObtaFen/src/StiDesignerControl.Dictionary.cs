@@ -31,6 +31,11 @@ namespace ObtaFen
         /// Whether the dictionary panel is offered.
         /// </summary>
         public bool ShowPanelDictionary { get; set; } = true;
+
+        /// <summary>
+        /// The expanded nodes of the dictionary's tree, kept while the designer lives (the panel's tree rebuilds from it).
+        /// </summary>
+        internal Stimulsoft.Report.WpfDesign.StiWpfNodesMemory WpfNodesMemory { get; } = new Stimulsoft.Report.WpfDesign.StiWpfNodesMemory();
         #endregion
     }
 }

@@ -54,30 +54,24 @@ namespace ObtaFen
         #endregion
 
         /// <summary>
-        /// Shows the window modelessly and completes when it closes. Completion is replaced on
-        /// every call, so only the most recent await is released. Calling this twice on one window
-        /// subscribes OnStiWindowClosed twice.
+        /// Shows the window modelessly and completes when it closes. Each call awaits its own
+        /// completion (the cloud windows are V2 windows, the others V3: both are a Window).
         /// </summary>
-        public static async Task ShowAsync(this StiWindow window)
+        public static async Task ShowAsync(this Window window)
         {
             // The handler is attached before Show so a close during Show still completes the task.
-            window.Closed += OnStiWindowClosed;
-            window.Completion = new TaskCompletionSource<string>();
-            var task = window.Completion;
+            var completion = new TaskCompletionSource<string>();
+            EventHandler closed = null;
+            closed = (sender, e) =>
+            {
+                // The handler unsubscribes itself so each Closed raise completes the task once.
+                window.Closed -= closed;
+                completion.SetResult("close");
+            };
+            window.Closed += closed;
 
             window.Show();
-            await task.Task;
-        }
-
-        /// <summary>
-        /// The handler unsubscribes itself so each Closed raise completes the Completion exactly
-        /// once. A second SetResult on the same source would throw.
-        /// </summary>
-        private static void OnStiWindowClosed(object sender, EventArgs e)
-        {
-            var window = (StiWindow)sender;
-            window.Closed -= OnStiWindowClosed;
-            window.Completion.SetResult("close");
+            await completion.Task;
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using DialogResult = System.Windows.Forms.DialogResult;
+using CloudMessageBox = Stimulsoft.Controls.Wpf.CloudMessageBox;
 
 namespace ObtaFen.Panels
 {

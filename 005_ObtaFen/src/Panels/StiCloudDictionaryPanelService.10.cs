@@ -703,7 +703,7 @@ namespace ObtaFen.Panels
                     // In data-set mode the list comes from columns, so the manual keys, values and
                     // checked states are cleared. Binding fields are kept only while value binding
                     // is on.
-                    if (variable.DialogInfo.ItemsInitializationType == StiItemsInitializationType.DataSet)
+                    if (variable.DialogInfo.ItemsInitializationType == StiItemsInitializationType.Columns)
                     {
                         variable.DialogInfo.KeysColumn = variableEditWindow.VariableKeysColumn;
                         variable.DialogInfo.ValuesColumn = variableEditWindow.VariableValuesColumn;

@@ -402,7 +402,7 @@ namespace ObtaFen.Panels
                         // left as it is.
                         if (databases.Count > 0 || components.Count > 0)
                         {
-                            var resourceWindow = new StiCloudDeleteUsedResourceWindow(resource, databases, components)
+                            var resourceWindow = new ObtaFen.Components.StiDeleteUsedResourceWindow(resource, databases, components)
                             {
                                 Owner = StiWindowHelper.FindWindow(Designer.DesignerControl as StiDesignerControl)
                             };

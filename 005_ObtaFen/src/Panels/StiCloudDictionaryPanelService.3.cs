@@ -27,6 +27,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Key = System.Windows.Input.Key;
+using DropDownArrow = Stimulsoft.Report.Wpf.ControlsV2.DropDownArrow;
+using StiAction = Stimulsoft.Base.Drawing.StiAction;
 
 namespace ObtaFen.Panels
 {
@@ -81,7 +83,7 @@ namespace ObtaFen.Panels
 			// Only SQL databases can skip the schema wizard. Every other database gets the data
 			// selection window even when SkipSchemaWizard is set.
 			if (result.SkipSchemaWizard && database is StiSqlDatabase)
-				await StiCloudReportNewConnection.InvokeDataStoreSourceEditAsync(this.Designer, null, (StiSqlDatabase)database);
+				await StiCloudReportNewConnection.InvokeDataStoreSourceEditAsync(this.Designer, null, (StiSqlDatabase)database, null);
 			else
 			{
                 var dataWizard = new StiCloudSelectDataWindow(this.Designer, this.Designer.Report, database) { Owner = this.Designer.Parameters.GetRootWindow() };

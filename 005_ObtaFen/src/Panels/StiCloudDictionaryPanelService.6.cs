@@ -304,7 +304,7 @@ namespace ObtaFen.Panels
             database.Alias = name;
 
             StiCloudReportNewConnection.CreateNewConnectionResult result = null;
-            var res = await StiCloudDataEditors.EditConnectionAsync(Designer, Designer.Report, database, true);
+            var res = await StiCloudDataEditors.EditConnectionAsync(Designer, Designer.Report, database, true, null);
 
             // A result exists only when the connection editor returns OK. Any other answer ends
             // here with the dictionary untouched.

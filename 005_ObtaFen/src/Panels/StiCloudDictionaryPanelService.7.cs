@@ -17,6 +17,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using ObtaFen.Dictionary;
 using Range = Stimulsoft.Report.Range;
+using CloudMessageBox = Stimulsoft.Controls.Wpf.CloudMessageBox;
 
 namespace ObtaFen.Panels
 {
@@ -132,10 +133,33 @@ namespace ObtaFen.Panels
                 this.Designer.UndoRedo.UndoStackPop();
         }
 
+        /// <summary>
+        /// A new user function, of the selected function's category, added once its editor returns OK (as the
+        /// WinForms panel does).
+        /// </summary>
+        internal void ProcessFunctionNew()
+        {
+            var userFunction = new StiUserFunction { Name = StiNameCreation.CreateUserFunctionName(this.Designer.Report, null) };
+            var item = ((TreeView)this.rootControl.dictionaryControl.tvData).SelectedItem as StiTreeViewItem;
+            if (item?.Tag is StiUserFunction current)
+            {
+                userFunction.Category = current.Category;
+                userFunction.CustomCategory = current.CustomCategory;
+            }
+
+            var form = new StiUserFunctionEditorWindow(this.Designer, this.Designer.Report, userFunction, false) { Owner = this.Designer.Parameters.GetRootWindow() };
+            if (form.ShowDialog() == true)
+            {
+                this.Designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditFunctionNew"));
+                this.Designer.Report.Dictionary.UserFunctions.Add(userFunction);
+                BuildDictionary();
+            }
+        }
+
         internal void ProcessVariableNew()
         {
             var item = ((TreeView)this.rootControl.dictionaryControl.tvData).SelectedItem as StiTreeViewItem;
-            var form = new StiCloudVariableEditWindow(this.Designer, this.Designer.Report) { Tag = item, Owner = this.Designer.Parameters.GetRootWindow() };
+            var form = new StiCloudVariableEditWindow(this.Designer, this.Designer.Report, null) { Tag = item, Owner = this.Designer.Parameters.GetRootWindow() };
             form.Title = StiLocalization.Get("FormDictionaryDesigner", "VariableNew");
             form.VariableType = typeof(string);
             form.VariableReadOnly = false;
@@ -339,7 +363,7 @@ namespace ObtaFen.Panels
             // Unlike ProcessCategoryNew, the undo point is saved only after the dialog is
             // accepted. The pop in the else branch below can therefore remove an undo entry this
             // call did not push.
-            var form = new StiCloudResourceEditWindow(this.Designer, this.Designer.Report) { Title = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew")), Owner = this.Designer.Parameters.GetRootWindow() };
+            var form = new StiCloudResourceEditWindow(this.Designer, this.Designer.Report, false, StiResourceType.Image, null) { Title = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew")), Owner = this.Designer.Parameters.GetRootWindow() };
             // The suggested resource name is made unique within the report before the dialog
             // opens.
             form.SetBaseName(StiNameCreation.CreateName(this.Report, StiLocalization.Get("PropertyMain", "Resource")));

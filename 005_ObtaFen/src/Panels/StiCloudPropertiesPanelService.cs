@@ -32,6 +32,8 @@ namespace ObtaFen.Panels
         public override Image Logo => StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Panels.Properties());
         
         internal PropertyGridV2Shell propertyGridShell;
+
+        internal PropertyGridV2Shell PropertyGridShell => propertyGridShell;
         
         private Border configurationPanel;
 

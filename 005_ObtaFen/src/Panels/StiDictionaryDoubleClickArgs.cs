@@ -1,5 +1,5 @@
 using System;
-using Stimulsoft.Controls.Wpf.ControlsV3;
+using Stimulsoft.Report.Wpf.ControlsV2;
 
 namespace ObtaFen.Panels
 {

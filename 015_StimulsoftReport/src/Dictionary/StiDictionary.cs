@@ -926,9 +926,9 @@ namespace Stimulsoft.Report.Dictionary
 
         /// <summary>
         /// Connects the data sources given (null: those which connect on start), and the databases first with
-        /// <paramref name="connectToDatabases"/>.
+        /// <paramref name="connectToDatabases"/> (by default).
         /// </summary>
-        public void Connect(bool loadData, List<StiDataSource> dataSources, bool connectToDatabases)
+        public void Connect(bool loadData, List<StiDataSource> dataSources, bool connectToDatabases = true)
         {
             if (connectToDatabases)
                 ConnectToDatabases(Databases.ToList(), loadData);

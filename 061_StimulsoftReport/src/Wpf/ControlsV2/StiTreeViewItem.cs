@@ -45,6 +45,12 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 expander.Visibility = System.Windows.Visibility.Collapsed;
         }
 
+        /// <summary>Sets the item's offset from its depth, 19 a level (the dictionary calls it after moving an item).</summary>
+        public void UpdateFirstColumn()
+        {
+            this.Offset = this.Parent is StiTreeViewItem parent ? parent.Offset + 19 : (this.Parent == null ? 19 : 0);
+        }
+
         /// <summary>Shows an image after the item's header (the data trees mark a variable used by the column so).</summary>
         public void SetImageInfo(System.Windows.Controls.Image image)
         {

@@ -412,7 +412,7 @@ namespace ObtaFen
             StiCodeEditorMode editorMode,
             Window owner,
             EventHandler closedHandler,
-            object tag,
+            object tag = null,
             Visibility showSwitchToBlocksButton = Visibility.Collapsed)
         {
             if (textEditorWindow != null)

@@ -328,7 +328,7 @@ namespace ObtaFen.Check
         #region Methods.InitImages
         private void InitImages()
         {
-            this.buttonSettings.Content = StiDictionaryPanelService.GetSettingsContent();
+            this.buttonSettings.Content = StiCloudDictionaryPanelService.GetSettingsContent();
         }
         #endregion
 

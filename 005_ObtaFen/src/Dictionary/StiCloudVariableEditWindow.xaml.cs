@@ -18,6 +18,9 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 
 using Image = System.Drawing.Image;
+using StiImageHelper = Stimulsoft.Report.Helpers.StiImageHelper;
+using DropDownButton = Stimulsoft.Report.Wpf.ControlsV2.DropDownButton;
+using Stimulsoft.Controls.Wpf;
 
 namespace ObtaFen.Dictionary
 {
@@ -150,7 +153,7 @@ namespace ObtaFen.Dictionary
                         return StiVariableSortDirection.None;
 
                     case 1:
-                        return StiVariableSortDirection.Asсending;
+                        return StiVariableSortDirection.Ascending;
 
                     default:
                         return StiVariableSortDirection.Descending;
@@ -164,7 +167,7 @@ namespace ObtaFen.Dictionary
                         this.comboBoxSortDirection.SelectedIndex = 0;
                         break;
 
-                    case StiVariableSortDirection.Asсending:
+                    case StiVariableSortDirection.Ascending:
                         this.comboBoxSortDirection.SelectedIndex = 1;
                         break;
 
@@ -711,20 +714,20 @@ namespace ObtaFen.Dictionary
             {
                 int index = this.comboBoxSortField.SelectedIndex;
                 if (index == 0)
-                    return StiVariableSortField.Key;
+                    return StiVariableSortField.Keys;
 
-                return StiVariableSortField.Value;
+                return StiVariableSortField.Values;
             }
 
             set
             {
                 switch (value)
                 {
-                    case StiVariableSortField.Key:
+                    case StiVariableSortField.Keys:
                         this.comboBoxSortField.SelectedIndex = 0;
                         break;
 
-                    case StiVariableSortField.Value:
+                    case StiVariableSortField.Values:
                         this.comboBoxSortField.SelectedIndex = 1;
                         break;
                 }
@@ -1013,7 +1016,7 @@ namespace ObtaFen.Dictionary
 
                     if (isDateTime)
                     {
-                        this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.DateAndTime;
+                        this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.Long;
                         this.panelInitByDateTime.Visibility = Visibility.Visible;
                         this.panelInitByValue.Visibility = Visibility.Collapsed;
                         this.panelInitByExpression.Visibility = Visibility.Collapsed;
@@ -1099,8 +1102,8 @@ namespace ObtaFen.Dictionary
 
                     if (isDateTime)
                     {
-                        this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.DateAndTime;
-                        this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.DateAndTime;
+                        this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.Long;
+                        this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.Long;
                         this.panelInitByDateTime.Visibility = Visibility.Collapsed;
                         this.panelInitByValue.Visibility = Visibility.Collapsed;
                         this.panelInitByExpression.Visibility = Visibility.Collapsed;

@@ -93,7 +93,7 @@ namespace ObtaFen.Panels
             this.buttonSortItems.Icon                 = StiDesignerWpfImages.Actions.SortAZ().ToInteractiveImage();
             this.buttonProperties.Content             = StiDesignerWpfImages.PropertyGrid.Properties().ToInteractiveImage();
             this.buttonEvents.Content                 = StiDesignerWpfImages.Actions.Events().ToInteractiveImage();
-            this.buttonSettings.Content               = StiDictionaryPanelService.GetSettingsContent();
+            this.buttonSettings.Content               = StiCloudDictionaryPanelService.GetSettingsContent();
             this.menuItemExpandAll.Icon               = StiDesignerWpfImages.Actions.ExpandAll().ToInteractiveImage();
             this.menuItemCollapseAll.Icon             = StiDesignerWpfImages.Actions.CollapseAll().ToInteractiveImage();
         }

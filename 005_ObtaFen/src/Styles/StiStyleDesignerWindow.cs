@@ -170,7 +170,7 @@ namespace ObtaFen.Styles
 
             buttonClearFind.Content = StiControlsWpfImages.ToImage(StiControlsWpfImages.SystemParts.Remove());
 
-            buttonSettings.Content = Panels.StiDictionaryPanelService.GetSettingsContent();
+            buttonSettings.Content = Panels.StiCloudDictionaryPanelService.GetSettingsContent();
             miShowComponentStyle.Icon = StiControlsWpfImages.ToImage(StiDesignerWpfImages.Styles.Style());
             miShowChartStyle.Icon = StiControlsWpfImages.ToImage(StiControlsWpfImages.Toolbox.ChartElement());
             miShowGaugeStyle.Icon = StiControlsWpfImages.ToImage(StiControlsWpfImages.Toolbox.Gauge());

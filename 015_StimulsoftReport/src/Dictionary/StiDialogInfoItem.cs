@@ -61,6 +61,26 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The text of the item in the designer's lists: its label, else its key (a range as "from - to"), a date
+        /// in the date-time type's format.
+        /// </summary>
+        public string ToString(StiDateTimeType dateTimeType)
+        {
+            if (!string.IsNullOrEmpty(Value)) return Value;
+
+            var text = KeyToString(KeyObject, dateTimeType);
+            return KeyObjectTo == null ? text : text + " - " + KeyToString(KeyObjectTo, dateTimeType);
+        }
+
+        private static string KeyToString(object key, StiDateTimeType dateTimeType)
+        {
+            if (key is DateTime date)
+                return dateTimeType == StiDateTimeType.Date ? date.ToShortDateString() : dateTimeType == StiDateTimeType.Time ? date.ToShortTimeString() : date.ToString();
+
+            return key?.ToString() ?? string.Empty;
+        }
+
         protected static T ToKey<T>(object key)
         {
             return key is T value ? value : (T)StiReport.ChangeType(key, typeof(T), true);

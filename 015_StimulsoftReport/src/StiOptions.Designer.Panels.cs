@@ -18,6 +18,12 @@ namespace Stimulsoft.Report
             public static bool IsBICreatorDesigner { get; set; }
 
             /// <summary>
+            /// Gets or sets whether the designer runs for beginners (it then offers no business objects and
+            /// no choice of connectors of a family).
+            /// </summary>
+            public static bool IsBeginnerDesigner { get; set; }
+
+            /// <summary>
             /// Gets or sets whether the designer runs for developers: it offers every kind of data.
             /// </summary>
             public static bool IsDeveloperDesigner { get; set; }

@@ -21,6 +21,17 @@ namespace Stimulsoft.Report
             [StiSerializable]
             public static StiAutoSynchronizeMode AutoSynchronize { get; set; } = StiAutoSynchronizeMode.IfDictionaryEmpty;
 
+            /// <summary>
+            /// The application's keys for the data.world sign-in (an outside service, not reached here: none ships,
+            /// so they stay empty).
+            /// </summary>
+            public static class DataWorld
+            {
+                public static string ClientId { get; set; } = string.Empty;
+
+                public static string ClientSecret { get; set; } = string.Empty;
+            }
+
             #region BusinessObjects
             /// <summary>
             /// Options of the business objects.

@@ -636,7 +636,7 @@ namespace ObtaFen.Dictionary
             formDatabaseEdit.textBoxAlias.Text = database.Alias;
             formDatabaseEdit.textBoxQuery.Text = database.Query;
             formDatabaseEdit.textBoxUrl.Text = database.EndPoint;
-            formDatabaseEdit.Headers = database.Headers;
+            formDatabaseEdit.Headers = database.GetHeadersPacked();
 
             if (formDatabaseEdit.ShowDialog() == true)
             {
@@ -645,7 +645,7 @@ namespace ObtaFen.Dictionary
                 // them clears the cache.
                 if (database.Query != formDatabaseEdit.textBoxQuery.Text ||
                     database.EndPoint != formDatabaseEdit.textBoxUrl.Text ||
-                    database.Headers != headers)
+                    database.GetHeadersPacked() != headers)
                 {
                     StiCacheCleaner.Clean(report.Dictionary);
                 }
@@ -1118,7 +1118,7 @@ namespace ObtaFen.Dictionary
         {
             var parentWindow = ownerWindow ?? designer.Parameters.GetRootWindow();
 
-            StiCloudXmlDatabaseEditWindow formDatabaseEdit = new StiCloudXmlDatabaseEditWindow(designer, report, newDatabase ? null : database.Name)
+            StiXmlDatabaseEditWindow formDatabaseEdit = new StiXmlDatabaseEditWindow(designer, report, newDatabase ? null : database.Name)
             {
                 Title = newDatabase
                     ? Loc.Get("FormDatabaseEdit", "XmlNew")

@@ -42,6 +42,17 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the filter of every file that the dictionary takes as a resource; where no language holds its
+        /// text, the filter is named by its key.
+        /// </summary>
+        public static string GetAllResourceFilter()
+        {
+            var pattern = string.Join(";", GetAllResourceExtensions().Select(ext => "*" + ext));
+            var name = StiLocalization.Get("FileFilters", "AllFiles", false) ?? "AllFiles";
+            return $"{name} ({pattern})|{pattern}";
+        }
+
+        /// <summary>
         /// Returns the filter of the image files that the report's images take; where no language holds
         /// its text, the filter is named by its key.
         /// </summary>

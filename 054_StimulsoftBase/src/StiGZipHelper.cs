@@ -59,12 +59,12 @@ namespace Stimulsoft.Base
             return ConvertByteArrayToString(Unpack(Convert.FromBase64String(str)));
         }
 
-        public static byte[] ConvertStringToByteArray(string str)
+        public static byte[] ConvertStringToByteArray(this string str)
         {
             return str == null ? null : Encoding.UTF8.GetBytes(str);
         }
 
-        public static string ConvertByteArrayToString(byte[] bytes)
+        public static string ConvertByteArrayToString(this byte[] bytes)
         {
             return bytes == null ? null : Encoding.UTF8.GetString(bytes);
         }

@@ -22,6 +22,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using Stimulsoft.Controls.Wpf;
+using Stimulsoft.Controls.Wpf.Helpers;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using Drawing = System.Drawing;

@@ -11,6 +11,8 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiGdiRichTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiGdiRichTextBox;
+using StiRtfSelectionAlign = Stimulsoft.Controls.Wpf.ControlsV3.StiRtfSelectionAlign;
 
 namespace ObtaFen.Editors
 {

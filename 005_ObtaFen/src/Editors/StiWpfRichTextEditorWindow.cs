@@ -32,7 +32,7 @@ namespace ObtaFen.Editors
         #region Methods
         private void Localize()
         {
-            this.Title = Base.Localization.StiLocalization.Get("Components", "StiRichText");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("Components", "StiRichText");
             // WPF marks access keys with an underscore, so the "&" access-key marker in the
             // localized text is converted.
             this.buttonOk.Content = StiLocalization.Get("Buttons", "Ok").Replace("&", "_");

@@ -18,7 +18,7 @@ namespace ObtaFen.Images
         }
 
         /// <summary>Shows the icon in the image element (forceUpdate makes its WPF picture again).</summary>
-        public static void InitImage(System.Windows.Controls.Image image, StiScaleImage scaleImage, bool forceUpdate = false)
+        public static void InitImage(this System.Windows.Controls.Image image, StiScaleImage scaleImage, bool forceUpdate = false)
         {
             Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(scaleImage, image, StiScaleImageMode.Normal, forceUpdate);
         }

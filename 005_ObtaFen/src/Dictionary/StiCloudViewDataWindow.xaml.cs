@@ -153,7 +153,7 @@ namespace ObtaFen.Dictionary
             {
                 // Parameters are only looked for when the source allows expressions. Otherwise the
                 // window gets an empty list.
-                var parameters = source.AllowExpressions ? StiCodeDomExpressionHelper.GetLexem(source.SqlCommand) : new List<string>();
+                var parameters = source.AllowExpressions ? Stimulsoft.Report.Components.StiExpression.GetLexem(source.SqlCommand) : new List<string>();
                 bool? result = null;
 
                 var windoExpressions = new StiCloudSqlExpressionsWindow(this.designerControl, source, parameters, source.Dictionary.Report);

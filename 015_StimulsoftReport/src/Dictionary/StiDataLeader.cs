@@ -29,6 +29,14 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Registers the data of the connection in the dictionary (with or without loading the rows).
+        /// </summary>
+        public static void RegData(PriviVel database, StiDictionary dictionary, bool loadData)
+        {
+            database?.RegData(dictionary, loadData);
+        }
+
+        /// <summary>
         /// Disconnects the data source from its data through its adapter.
         /// </summary>
         public static void Disconnect(StiDataSource dataSource)

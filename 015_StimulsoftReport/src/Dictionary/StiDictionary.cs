@@ -938,6 +938,24 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Connects the virtual data sources (built from the rows of the others), as the view data window asks.
+        /// </summary>
+        public void ConnectVirtualDataSources()
+        {
+            foreach (var source in DataSources.ToList().OfType<StiVirtualSource>())
+                source.Connect(true);
+        }
+
+        /// <summary>
+        /// Connects the data transformations (built from the rows of the others), as the view data window asks.
+        /// </summary>
+        public void ConnectDataTransformations()
+        {
+            foreach (var source in DataSources.ToList().OfType<StiDataTransformation>())
+                source.Connect(true);
+        }
+
+        /// <summary>
         /// Renames the connection; its data sources (whose name in source is the connection's name, or begins with
         /// it followed by the name of a table) keep taking their rows from it.
         /// </summary>

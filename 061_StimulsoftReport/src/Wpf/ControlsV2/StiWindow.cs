@@ -24,6 +24,18 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         public virtual StiWpfV2ThemeMode ThemeMode => StiWpfV2ThemeMode.Default;
 
         /// <summary>
+        /// Gets or sets whether the title bar shows the window's icon (as the V3 window).
+        /// </summary>
+        public bool ShowIcon
+        {
+            get { return (bool)GetValue(ShowIconProperty); }
+            set { SetValue(ShowIconProperty, value); }
+        }
+
+        public static readonly System.Windows.DependencyProperty ShowIconProperty = System.Windows.DependencyProperty.Register(
+            nameof(ShowIcon), typeof(bool), typeof(StiWindow), new System.Windows.PropertyMetadata(true));
+
+        /// <summary>
         /// Gets or sets the address of the help page of the window, which the help button of the
         /// theme's title bar opens; none by default.
         /// </summary>

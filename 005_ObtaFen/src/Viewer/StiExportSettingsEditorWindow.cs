@@ -18,24 +18,24 @@ namespace ObtaFen.Viewer
         #region Methods
         public override void Localize()
         {
-            this.Title = Base.Localization.Loc.Get("Export", "title");
+            this.Title = Stimulsoft.Base.Localization.Loc.Get("Export", "title");
 
             // The access-key marker is removed from the button captions.
-            this.buttonOk.Content = Base.Localization.Loc.Get("Buttons", "Ok").Replace("&", "");
-            this.buttonCancel.Content = Base.Localization.Loc.Get("Buttons", "Cancel").Replace("&", "");
+            this.buttonOk.Content = Stimulsoft.Base.Localization.Loc.Get("Buttons", "Ok").Replace("&", "");
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.Loc.Get("Buttons", "Cancel").Replace("&", "");
 
-            this.buttonAddReportLabel.Text = Base.Localization.Loc.Get("Buttons", "Add");
-            this.buttonAddDashboardLabel.Text = Base.Localization.Loc.Get("Buttons", "Add");
+            this.buttonAddReportLabel.Text = Stimulsoft.Base.Localization.Loc.Get("Buttons", "Add");
+            this.buttonAddDashboardLabel.Text = Stimulsoft.Base.Localization.Loc.Get("Buttons", "Add");
 
-            this.checkBoxHideUnlistedExportsInViewer.Content = Base.Localization.Loc.GetReport("HideUnlistedExportsInTheViewer");
+            this.checkBoxHideUnlistedExportsInViewer.Content = Stimulsoft.Base.Localization.Loc.GetReport("HideUnlistedExportsInTheViewer");
 
-            this.pageReportLabel.Text = Base.Localization.Loc.GetCleaned("Components", "StiReport");
-            this.pageDashboardLabel.Text = Base.Localization.Loc.GetCleaned("Components", "StiDashboard");
+            this.pageReportLabel.Text = Stimulsoft.Base.Localization.Loc.GetCleaned("Components", "StiReport");
+            this.pageDashboardLabel.Text = Stimulsoft.Base.Localization.Loc.GetCleaned("Components", "StiDashboard");
 
-            this.buttonOpenReport.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Base.Localization.Loc.Get("Buttons", "Open"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
-            this.buttonSaveReport.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Base.Localization.Loc.Get("Buttons", "Save"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
-            this.buttonOpenDashboard.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Base.Localization.Loc.Get("Buttons", "Open"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
-            this.buttonSaveDashboard.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Base.Localization.Loc.Get("Buttons", "Save"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
+            this.buttonOpenReport.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("Buttons", "Open"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
+            this.buttonSaveReport.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("Buttons", "Save"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
+            this.buttonOpenDashboard.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("Buttons", "Open"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
+            this.buttonSaveDashboard.ToolTip = Stimulsoft.Controls.Wpf.Helpers.StiToolTipHelper.Get(Stimulsoft.Base.Localization.Loc.Get("Buttons", "Save"), System.Windows.Controls.Primitives.PlacementMode.Bottom);
         }
 
         private void DoScaling()
@@ -45,14 +45,14 @@ namespace ObtaFen.Viewer
             this.buttonOpenDashboard.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile());
             this.buttonSaveDashboard.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(ObtaFen.Images.StiDesignerWpfImages.Actions.SaveFile());
 
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Report(Base.StiImageSize.Medium), this.imageTabReport);
-            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Dashboard(Base.StiImageSize.Medium), this.imageTabDashboard);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Report(Stimulsoft.Base.StiImageSize.Medium), this.imageTabReport);
+            Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.InitImage(ObtaFen.Images.StiDesignerWpfImages.Tasks.Dashboard(Stimulsoft.Base.StiImageSize.Medium), this.imageTabDashboard);
         }
 
         private void Build()
         {
             // The check box reflects only the HideUnlistedExports bit of PreviewSettings.
-            this.checkBoxHideUnlistedExportsInViewer.IsChecked = (report.PreviewSettings & (int)Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports) > 0;
+            this.checkBoxHideUnlistedExportsInViewer.IsChecked = (report.PreviewSettings & (int)Stimulsoft.Report.StiPreviewSettings.HideUnlistedExportsInTheViewer) > 0;
 
             // With no stored settings string, both lists keep their XAML content and nothing is
             // selected.
@@ -133,7 +133,7 @@ namespace ObtaFen.Viewer
             // The hashtable only detects repeats. categories keeps each group once, in the order
             // the services are first met.
             var groups = new System.Collections.Hashtable();
-            var categories = new Stimulsoft.Report.Controls.StiStringCollection();
+            var categories = new System.Collections.Generic.List<string>();
 
             foreach (Stimulsoft.Report.Export.StiExportService service in Stimulsoft.Report.StiOptions.Services.Exports.Where(s => s.ServiceEnabled))
             {
@@ -157,9 +157,9 @@ namespace ObtaFen.Viewer
 
                         string text;
                         if (service is Stimulsoft.Report.Export.StiImageExportService)
-                            text = Base.Localization.StiLocalization.Get("Export", "ExportTypeImageFile");
+                            text = Stimulsoft.Base.Localization.StiLocalization.Get("Export", "ExportTypeImageFile");
                         else if (service is Stimulsoft.Report.Export.StiDataExportService)
-                            text = Base.Localization.StiLocalization.Get("Export", "ExportTypeDataFile");
+                            text = Stimulsoft.Base.Localization.StiLocalization.Get("Export", "ExportTypeDataFile");
                         else
                             text = service.ExportNameInMenu;
 
@@ -211,8 +211,8 @@ namespace ObtaFen.Viewer
 
             var item1 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
-                Header = Base.Localization.Loc.Get("Export", "ExportTypePdfFile").Replace("...", ""),
-                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourcePdf(Base.StiImageSize.Small)),
+                Header = Stimulsoft.Base.Localization.Loc.Get("Export", "ExportTypePdfFile").Replace("...", ""),
+                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourcePdf(Stimulsoft.Base.StiImageSize.Small)),
                 IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
@@ -225,8 +225,8 @@ namespace ObtaFen.Viewer
 
             var item2 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
-                Header = Base.Localization.Loc.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
-                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceExcel(Base.StiImageSize.Small)),
+                Header = Stimulsoft.Base.Localization.Loc.Get("Export", "ExportTypeExcelFile").Replace("...", ""),
+                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceExcel(Stimulsoft.Base.StiImageSize.Small)),
                 IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
@@ -239,8 +239,8 @@ namespace ObtaFen.Viewer
 
             var item3 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
-                Header = Base.Localization.Loc.Get("Export", "ExportTypeHtmlFile").Replace("...", ""),
-                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceHtml(Base.StiImageSize.Small)),
+                Header = Stimulsoft.Base.Localization.Loc.Get("Export", "ExportTypeHtmlFile").Replace("...", ""),
+                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceHtml(Stimulsoft.Base.StiImageSize.Small)),
                 IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
@@ -253,8 +253,8 @@ namespace ObtaFen.Viewer
 
             var item4 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
-                Header = Base.Localization.Loc.Get("Export", "ExportTypeDataFile").Replace("...", ""),
-                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceData(Base.StiImageSize.Small)),
+                Header = Stimulsoft.Base.Localization.Loc.Get("Export", "ExportTypeDataFile").Replace("...", ""),
+                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceData(Stimulsoft.Base.StiImageSize.Small)),
                 IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
@@ -267,8 +267,8 @@ namespace ObtaFen.Viewer
 
             var item5 = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem
             {
-                Header = Base.Localization.Loc.Get("Export", "ExportTypeImageFile").Replace("...", ""),
-                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceImage(Base.StiImageSize.Small)),
+                Header = Stimulsoft.Base.Localization.Loc.Get("Export", "ExportTypeImageFile").Replace("...", ""),
+                Icon = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToInteractiveImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.ResourceImage(Stimulsoft.Base.StiImageSize.Small)),
                 IsEnabled = !this.listBoxDashboardItems.Items.Cast<ObtaFen.Controls.StiExportSettingsListBoxItem>().Any(c => Stimulsoft.Report.Export.StiExportSettingsList.IsEqualExport(c.ExportSettings, settings)),
                 Tag = settings
             };
@@ -288,14 +288,14 @@ namespace ObtaFen.Viewer
 
         private void ButtonOk_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.Designer.UndoRedoSave(Base.Localization.Loc.GetMain("ExportSettings"), true);
+            this.Designer.UndoRedoSave(Stimulsoft.Base.Localization.Loc.GetMain("ExportSettings"), true);
 
             // Only the HideUnlistedExports bit is cleared and then set again from the check box;
             // all other preview flags stay as they were. For example, if the flags hold that bit
             // plus others and the box is unchecked, only that bit is removed.
-            var previewSettings = (Stimulsoft.Report.Viewer.StiPreviewSettings)(report.PreviewSettings & ~(int)Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports);
+            var previewSettings = (Stimulsoft.Report.StiPreviewSettings)(report.PreviewSettings & ~(int)Stimulsoft.Report.StiPreviewSettings.HideUnlistedExportsInTheViewer);
             if (this.checkBoxHideUnlistedExportsInViewer.IsChecked == true)
-                previewSettings |= Stimulsoft.Report.Viewer.StiPreviewSettings.HideUnlistedExports;
+                previewSettings |= Stimulsoft.Report.StiPreviewSettings.HideUnlistedExportsInTheViewer;
             report.PreviewSettings = (int)previewSettings;
 
             // With both lists empty, ExportSettings stays null rather than holding an empty list.
@@ -439,8 +439,8 @@ namespace ObtaFen.Viewer
             {
                 var ofd = new Microsoft.Win32.OpenFileDialog
                 {
-                    Filter = Base.Localization.Loc.Get("FileFilters", "JsonFiles"),
-                    Title = Base.StiHint.CreateHint(Base.Localization.Loc.GetMain("ExportSettings")),
+                    Filter = Stimulsoft.Base.Localization.Loc.Get("FileFilters", "JsonFiles"),
+                    Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.Loc.GetMain("ExportSettings")),
                     RestoreDirectory = true
                 };
 
@@ -480,7 +480,7 @@ namespace ObtaFen.Viewer
             }
             catch (System.Exception ex)
             {
-                Base.StiExceptionProvider.Show(ex);
+                Stimulsoft.Base.StiExceptionProvider.Show(ex);
             }
         }
 
@@ -493,10 +493,10 @@ namespace ObtaFen.Viewer
             {
                 var sfd = new Microsoft.Win32.SaveFileDialog
                 {
-                    Filter = Base.Localization.Loc.Get("FileFilters", "JsonFiles"),
+                    Filter = Stimulsoft.Base.Localization.Loc.Get("FileFilters", "JsonFiles"),
                     RestoreDirectory = true,
-                    Title = Base.StiHint.CreateHint(Base.Localization.Loc.GetMain("ExportSettings")),
-                    FileName = Base.Localization.Loc.GetMain("ExportSettings"),
+                    Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.Loc.GetMain("ExportSettings")),
+                    FileName = Stimulsoft.Base.Localization.Loc.GetMain("ExportSettings"),
                     DefaultExt = "json"
                 };
 
@@ -517,7 +517,7 @@ namespace ObtaFen.Viewer
             }
             catch (System.Exception ex)
             {
-                Base.StiExceptionProvider.Show(ex);
+                Stimulsoft.Base.StiExceptionProvider.Show(ex);
             }
         }
 

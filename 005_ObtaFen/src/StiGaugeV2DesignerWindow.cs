@@ -123,7 +123,7 @@ namespace ObtaFen
                     this.buttonHalfCircular.IsChecked = true;
                     break;
 
-                case StiGaugeType.VerticalLinear:
+                case StiGaugeType.Linear:
                     this.buttonVerticalLinear.IsChecked = true;
                     break;
 
@@ -413,8 +413,8 @@ namespace ObtaFen
             this.buttonHorizontalLinear.IsChecked = false;
             this.buttonBullet.IsChecked = false;
 
-            gauge.Type = StiGaugeType.VerticalLinear;
-            StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.VerticalLinear, true, false);
+            gauge.Type = StiGaugeType.Linear;
+            StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.Linear, true, false);
             this.IndicatorColumn = this.textBoxExpression.Text;
 
             var isAuto = (string)this.comboBoxCalculationMode?.SelectedItem == Loc.Get("PropertyEnum", "StiGaugeCalculationModeAuto");

@@ -139,7 +139,7 @@ namespace ObtaFen.Components
         private void BuildGallery()
         {
             var resources = this.component.Report.Dictionary.Resources.ToList().Where(v => 
-                (v.Type == StiResourceType.Report || v.Type == StiResourceType.ReportDocument) &&
+                (v.Type == StiResourceType.Report || v.Type == StiResourceType.ReportSnapshot) &&
                 v.Content != null).ToList();
             this.groupBoxGallery.Visibility = resources.Any() ? Visibility.Visible : Visibility.Collapsed;
             this.wrapPanelGallery.Children.Clear();
@@ -198,7 +198,7 @@ namespace ObtaFen.Components
                 StiPage page;
                 // A ReportDocument holds already rendered pages, so its thumbnail comes from
                 // RenderedPages. A report template uses its first design page instead.
-                if (resource.Type == StiResourceType.ReportDocument)
+                if (resource.Type == StiResourceType.ReportSnapshot)
                 {
                     report.LoadDocument(resource.Content);
                     page = report.RenderedPages[0];
@@ -503,15 +503,15 @@ namespace ObtaFen.Components
             }
             if (treeItem.Tag is StiDataColumn)
             {
-                str = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
+                str = "{" + StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false) + "}";
             }
             if (treeItem.Tag is StiDataParameter)
             {
-                str = StiCloudDataBuilderEx.GetParameterPathFromNode((StiTreeViewItem)treeItem);
+                str = StiWpfDataBuilderEx.GetParameterPathFromNode((StiTreeViewItem)treeItem);
             }
             if (treeItem.Tag is PropertyInfo)
             {
-                str = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode((StiTreeViewItem)treeItem);
+                str = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode((StiTreeViewItem)treeItem);
             }
             if (treeItem.Tag is StiAggregateFunctionService)
             {
@@ -628,7 +628,7 @@ namespace ObtaFen.Components
             {
                 var param = item.Tag as StiParameter;
                 this.textBoxName.Text = param.Name;
-                this.editor.Text = param.Expression;
+                this.editor.Text = param.Expression?.Value;
             }
             
             this.CheckStates();

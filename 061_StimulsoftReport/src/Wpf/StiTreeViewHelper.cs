@@ -187,6 +187,32 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
+        /// <summary>
+        /// Selects the item of a V3 tree (the trees of the V3 windows) whose Tag is the object, as for a V2 tree.
+        /// </summary>
+        public static void SelectNodeByTag(this Stimulsoft.Controls.Wpf.ControlsV3.StiTreeView treeView, object tag)
+        {
+            var item = FindNodeByTag(treeView.Items, tag);
+            if (item != null)
+            {
+                item.IsSelected = true;
+                item.BringIntoView();
+            }
+        }
+
+        private static TreeViewItem FindNodeByTag(ItemCollection nodes, object tag)
+        {
+            foreach (var node in nodes)
+            {
+                if (!(node is TreeViewItem item)) continue;
+                if (item.Tag == tag) return item;
+
+                var subNode = FindNodeByTag(item.Items, tag);
+                if (subNode != null) return subNode;
+            }
+            return null;
+        }
+
         public static StiTreeViewItem GetTreeViewItemUnderMouse(StiTreeView treeView)
         {
             return GetTreeViewItemUnderMouse(treeView.Items);

@@ -24,6 +24,12 @@ namespace Stimulsoft.Report
             public static bool IsBeginnerDesigner { get; set; }
 
             /// <summary>
+            /// Gets or sets whether the designer's data windows read a connection's tables in the background
+            /// (they show their progress meanwhile).
+            /// </summary>
+            public static bool AllowAsyncDataCommands { get; set; } = true;
+
+            /// <summary>
             /// Gets or sets whether the designer runs for developers: it offers every kind of data.
             /// </summary>
             public static bool IsDeveloperDesigner { get; set; }

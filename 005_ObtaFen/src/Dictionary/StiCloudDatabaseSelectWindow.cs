@@ -172,9 +172,9 @@ namespace ObtaFen.Dictionary
 
             #region Azure Databases
 
-            if (dict.ContainsKey(StiConnectionType.Cloud))
+            if (dict.ContainsKey(StiConnectionType.Azure))
             {
-                var databases = dict[StiConnectionType.Cloud].OrderBy(x => x.ConnectionOrder);
+                var databases = dict[StiConnectionType.Azure].OrderBy(x => x.ConnectionOrder);
 
                 foreach (var database in databases)
                 {
@@ -294,7 +294,7 @@ namespace ObtaFen.Dictionary
 
             // Object adapters are filtered by ServiceEnabled and by the designer specification
             // helper. They are sorted by name, because adapters have no ConnectionOrder.
-            var adapters = StiOptions.Services.DataAdapters.Where(x => x.ServiceEnabled && x.IsObjectAdapter);
+            var adapters = StiOptions.Services.DataAdapters.Where(x => x.ServiceEnabled && x.IsObjectAdapter).ToList();
             adapters = Helpers.StiDesignerSpecificationHelper.CheckShowDatabases(adapters);
             // When the beginner designer is active, the Objects category is not created. Adding to
             // cacheCategories[Objects] would then throw KeyNotFoundException if any object
@@ -640,7 +640,7 @@ namespace ObtaFen.Dictionary
             // "DatabaseSelectWindow". The two sections are separate keys.
             this.checkBoxSkipSchemaWizard.IsChecked = StiSettings.GetBool("PriviVelSelectWindow", "SkipSchemaWizard", false);
 
-            StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(770, 440));
+            StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(770, 440), false);
             this.Build();
             this.Localize();
 

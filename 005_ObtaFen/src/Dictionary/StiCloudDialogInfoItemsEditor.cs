@@ -454,8 +454,8 @@ namespace ObtaFen.Dictionary
             var wind = new StiCloudDialogInfoGetItemsFromColumnWindow(this.designerControl, this.editForm.report) { Owner = this };
             if (wind.ShowDialog() == true)
             {
-                var keys = Stimulsoft.Report.Dictionary.StiDataColumn.GetDatasFromDataColumn(this.editForm.report.Dictionary, wind.textBoxColumnKeys.Text, null, false, true);
-                var values = Stimulsoft.Report.Dictionary.StiDataColumn.GetDatasFromDataColumn(this.editForm.report.Dictionary, wind.textBoxColumnValues.Text, null, false, true);
+                var keys = Stimulsoft.Report.Dictionary.StiDataColumn.GetDatasFromDataColumn(this.editForm.report.Dictionary, wind.textBoxColumnKeys.Text);
+                var values = Stimulsoft.Report.Dictionary.StiDataColumn.GetDatasFromDataColumn(this.editForm.report.Dictionary, wind.textBoxColumnValues.Text);
 
                 if (keys != null || values != null)
                 {
@@ -475,8 +475,8 @@ namespace ObtaFen.Dictionary
                         var item = this.NewDialogInfoItem();
                         // Keys are converted to the variable's type and display values to string,
                         // so each entry matches the variable it belongs to.
-                        item.KeyObject = StiConvert.ChangeType(key, this.variableType);
-                        item.Value = StiConvert.ChangeType(value, typeof(string)) as string;
+                        item.KeyObject = Stimulsoft.Base.StiConvert.ChangeType(key, this.variableType);
+                        item.Value = Stimulsoft.Base.StiConvert.ChangeType(value, typeof(string)) as string;
                         this.items.Add(item);
                     }
 

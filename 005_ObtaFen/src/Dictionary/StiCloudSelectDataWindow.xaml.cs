@@ -70,7 +70,7 @@ namespace ObtaFen.Dictionary
 
                     for (int index = 0; (index < (this.information?.Tables.Count).GetValueOrDefault()); index++)
                     {
-                        yield return new StiTableItem((this.information?.Tables[index]), check);
+                        yield return new StiTableItem((this.information?.Tables[index]), null, check);
                     }
                 }
             }

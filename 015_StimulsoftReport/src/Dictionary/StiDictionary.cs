@@ -926,15 +926,33 @@ namespace Stimulsoft.Report.Dictionary
 
         /// <summary>
         /// Connects the data sources given (null: those which connect on start), and the databases first with
-        /// <paramref name="connectToDatabases"/>.
+        /// <paramref name="connectToDatabases"/> (by default).
         /// </summary>
-        public void Connect(bool loadData, List<StiDataSource> dataSources, bool connectToDatabases)
+        public void Connect(bool loadData, List<StiDataSource> dataSources, bool connectToDatabases = true)
         {
             if (connectToDatabases)
                 ConnectToDatabases(Databases.ToList(), loadData);
 
             foreach (var dataSource in dataSources ?? DataSources.ToList().Where(d => d.ConnectOnStart).ToList())
                 dataSource.Connect(loadData);
+        }
+
+        /// <summary>
+        /// Connects the virtual data sources (built from the rows of the others), as the view data window asks.
+        /// </summary>
+        public void ConnectVirtualDataSources()
+        {
+            foreach (var source in DataSources.ToList().OfType<StiVirtualSource>())
+                source.Connect(true);
+        }
+
+        /// <summary>
+        /// Connects the data transformations (built from the rows of the others), as the view data window asks.
+        /// </summary>
+        public void ConnectDataTransformations()
+        {
+            foreach (var source in DataSources.ToList().OfType<StiDataTransformation>())
+                source.Connect(true);
         }
 
         /// <summary>

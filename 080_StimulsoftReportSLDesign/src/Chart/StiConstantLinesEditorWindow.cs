@@ -10,10 +10,10 @@ namespace Stimulsoft.Report.SLDesign.Chart
     using Stimulsoft.Report.Engine;
     using Stimulsoft.Report.Events;
     using Stimulsoft.Report.SLDesign.Helpers;
+    using Stimulsoft.Controls.Wpf.Helpers;
     using Stimulsoft.Report.SLDesign.ImageCache;
     using Stimulsoft.Report.SLDesign.PropertyGrid;
     using Stimulsoft.Report.SL;
-    using Stimulsoft.Report.SL.Editors;
     using Stimulsoft.Report.SL.Helpers;
     using Stimulsoft.Report.Units;
     using System;
@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
 
             this.ThemeInitialize();
             // Saved window settings are loaded before the chart is assigned and the tree is built.
-            StiWindowSettings.Load(this);
+            StiWindowHelper.LoadStateWindow(this);
 
             this.chart = chart;
             this.Localize();
@@ -274,7 +274,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
         {
             // Window settings are saved before the global settings are written, so the stored
             // settings include this window's values.
-            StiWindowSettings.Save(this);
+            StiWindowHelper.SaveStateWindow(this);
             StiSettings.Save();
 
             this.toolTipService.Dispose();

@@ -15,6 +15,7 @@ using Stimulsoft.Report.SL;
 using Stimulsoft.Report.SL.Helpers;
 using Stimulsoft.Report.SLDesign.ImageCache;
 using Stimulsoft.Report.SLDesign.Helpers;
+using Stimulsoft.Controls.Wpf.Helpers;
 
 #endregion
 
@@ -42,7 +43,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
 
             // Both gradient colours have alpha 100 of 255, so the strip is about 40% opaque and
             // chart content behind it stays visible.
-            strip.StripBrush = new StiGradientBrush(Color.FromArgb(100, 250, 240, 150), Color.FromArgb(100, 150, 120, 60), 90);
+            strip.StripBrush = new StiGradientBrush(System.Drawing.Color.FromArgb(100, 250, 240, 150), System.Drawing.Color.FromArgb(100, 150, 120, 60), 90);
             this.Build();
             this.UpdateState();
             // Selection is set only after Build, because Build replaces every node and a node
@@ -146,7 +147,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
         {
             // Saves the window's size and position, then writes settings; the tooltip service is
             // disposed last because the window is no longer used.
-            StiWindowSettings.Save(this);
+            StiWindowHelper.SaveStateWindow(this);
             StiSettings.Save();
 
             this.tooltipService.Dispose();
@@ -272,7 +273,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
                 return;
 
             this.ThemeInitialize();
-            StiWindowSettings.Load(this);
+            StiWindowHelper.LoadStateWindow(this);
             
             this.chart = chart;
             this.imageRemove.Source = StiSLDictionaryImageCache.GetSource(StiDictionaryImageId.DictionaryRemove16);

@@ -39,6 +39,14 @@ namespace Stimulsoft.Report.SLDesign.ImageCache
             };
         }
 
+        /// <summary>
+        /// The cached bitmap of the id, for an image the caller already holds.
+        /// </summary>
+        public static BitmapImage GetSource(StiDictionaryImageId id)
+        {
+            return imageCache.ContainsKey(id) ? imageCache[id] : CreateImage(id);
+        }
+
         static BitmapImage CreateImage(StiDictionaryImageId id)
         {
             BitmapImage image = new BitmapImage(new Uri(string.Format("/Stimulsoft.Report.SLDesign;component/Dictionary/Images/{0}.png", id.ToString()), UriKind.RelativeOrAbsolute));

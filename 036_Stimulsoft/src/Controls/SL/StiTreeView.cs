@@ -13,14 +13,38 @@ namespace Stimulsoft.Controls.SL
         public new event StiTreeViewDoubleClickEventHandlers MouseDoubleClick;
 
         /// <summary>
+        /// Raised with the newly selected item.
+        /// </summary>
+        public new event StiTreeViewHandler SelectedItemChanged;
+
+        /// <summary>
+        /// Raised with the item of the tree that was opened, or closed.
+        /// </summary>
+        public event StiTreeViewHandler Expanded;
+        public event StiTreeViewHandler Collapsed;
+
+        public StiTreeView()
+        {
+            AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler((s, e) => Expanded?.Invoke(this, new StiTreeViewEventArgs(e.OriginalSource as StiTreeViewItem))));
+            AddHandler(TreeViewItem.CollapsedEvent, new RoutedEventHandler((s, e) => Collapsed?.Invoke(this, new StiTreeViewEventArgs(e.OriginalSource as StiTreeViewItem))));
+        }
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            SelectedItemChanged?.Invoke(this, new StiTreeViewEventArgs(e.NewValue as StiTreeViewItem));
+        }
+
+        /// <summary>
         /// The selected item; setting an item of the tree selects it.
         /// </summary>
-        public new object SelectedItem
+        public new StiTreeViewItem SelectedItem
         {
-            get { return base.SelectedItem; }
+            get { return base.SelectedItem as StiTreeViewItem; }
             set
             {
-                if (value is TreeViewItem item) item.IsSelected = true;
+                if (value != null) value.IsSelected = true;
+                else if (base.SelectedItem is TreeViewItem selected) selected.IsSelected = false;
             }
         }
 

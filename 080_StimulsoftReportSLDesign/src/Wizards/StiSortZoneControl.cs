@@ -12,10 +12,10 @@ namespace Stimulsoft.Report.SLDesign.Wizards
             InitializeComponent();
             // The designer surface has no image cache or tree, so setup stops after
             // InitializeComponent.
-            if (Stimulsoft.Controls.SL.StiApplicationHelper.IsInDesignMode)
+            if (Stimulsoft.Report.SL.StiApplicationHelper.IsInDesignMode)
                 return;
 
-            imageFunction.Source = (System.Windows.Media.ImageSource)Stimulsoft.Report.SLDesign.ImageCache.StiSLDictionaryImageCache.GetSource((Stimulsoft.Base.StiDictionaryImageId)128);
+            imageFunction.Source = (System.Windows.Media.ImageSource)Stimulsoft.Report.SLDesign.ImageCache.StiSLDictionaryImageCache.GetSource((Stimulsoft.Report.StiDictionaryImageId)128);
             TreeViewControl = new Stimulsoft.Controls.SL.StiTreeView();
             buttonColumn.Content = string.Empty;
             buttonColumn.DropDownContent = TreeViewControl;

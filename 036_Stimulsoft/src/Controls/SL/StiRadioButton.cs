@@ -3,9 +3,11 @@ using System.Windows.Controls;
 
 namespace Stimulsoft.Controls.SL
 {
-    /// <summary>A radio button: a click checks it and clears the others of its parent panel.</summary>
+    /// <summary>A radio button: a click checks it and clears the others of its parent panel (of its GroupName).</summary>
     public class StiRadioButton : StiToggleButtonBase
     {
+        public string GroupName { get; set; }
+
         protected override void OnToggle()
         {
             if (IsChecked) return;
@@ -15,7 +17,7 @@ namespace Stimulsoft.Controls.SL
             foreach (UIElement child in panel.Children)
             {
                 var radio = child as StiRadioButton;
-                if (radio != null && radio != this) radio.IsChecked = false;
+                if (radio != null && radio != this && radio.GroupName == GroupName) radio.IsChecked = false;
             }
         }
     }

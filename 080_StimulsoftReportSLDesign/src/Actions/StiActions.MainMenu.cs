@@ -158,6 +158,35 @@ namespace Stimulsoft.Report.SLDesign
             }
             #endregion
 
+            #region Report setup
+            /// <summary>
+            /// The report's setup: the report is selected, so that the property grid shows its settings.
+            /// </summary>
+            public static void InvokeReportSetup(StiSLDesignerControl designer)
+            {
+                if (designer?.Report == null) return;
+                designer.Report.Select();
+                designer.InvokeSelectedObjectsChanged();
+                designer.Refresh();
+            }
+
+            /// <summary>
+            /// The report's globalization strings in their window; the designer is redrawn when it closes.
+            /// </summary>
+            public static void InvokeGlobalizationStringsEditor(StiSLDesignerControl designer)
+            {
+                if (designer?.Report == null) return;
+                designer.UndoRedoSave(StiLocalization.Get("FormGlobalizationEditor", "title"));
+                var window = new StiGlobalizationEditorWindow(designer.Report);
+                window.Closed += (sender, e) =>
+                {
+                    designer.Refresh();
+                    designer.ResetFocus();
+                };
+                window.Show();
+            }
+            #endregion
+
             #region Page
             /// <summary>
             /// Adds a page read from a file to the report (names taken in the report are made new).

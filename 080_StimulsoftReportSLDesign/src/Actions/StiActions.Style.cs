@@ -33,6 +33,23 @@ namespace Stimulsoft.Report.SLDesign
                     StiExceptionProvider.Show(e);
                 }
             }
+
+            /// <summary>
+            /// The report's styles in the style designer window; the designer is redrawn when it closes.
+            /// </summary>
+            public static void InvokeStyleDesigner(StiSLDesignerControl designer)
+            {
+                if (designer?.Report == null) return;
+                designer.UndoRedoSave(StiLocalization.Get("Toolbars", "StyleDesigner"));
+                var window = new StiStyleDesignerWindow(designer);
+                window.Closed += (sender, e) =>
+                {
+                    designer.Refresh();
+                    designer.InvokeSelectedObjectsChanged();
+                    designer.ResetFocus();
+                };
+                window.Show();
+            }
             #endregion
         }
     }

@@ -59,7 +59,7 @@ namespace Stimulsoft.Report.SLDesign
             }
             catch (System.Exception ex)
             {
-                StiExceptionProvider.Show(ex);
+                Stimulsoft.Base.StiExceptionProvider.Show(ex);
             }
         }
         /// <summary>

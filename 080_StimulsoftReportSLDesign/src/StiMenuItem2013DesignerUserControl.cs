@@ -65,7 +65,7 @@ namespace Stimulsoft.Report.SLDesign
             {
                 // Exceptions from navigation are reported instead of being passed back to the
                 // input system.
-                StiExceptionProvider.Show(ex);
+                Stimulsoft.Base.StiExceptionProvider.Show(ex);
             }
         }
         public void Localize()

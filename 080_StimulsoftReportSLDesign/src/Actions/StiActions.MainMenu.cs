@@ -185,6 +185,21 @@ namespace Stimulsoft.Report.SLDesign
                 };
                 window.Show();
             }
+
+            /// <summary>
+            /// The designer's options in their window; the designer is redrawn when it closes.
+            /// </summary>
+            public static void InvokeOptions(StiSLDesignerControl designer)
+            {
+                if (designer?.Report == null) return;
+                var window = new StiOptionsWindow(designer);
+                window.Closed += (sender, e) =>
+                {
+                    designer.Refresh();
+                    designer.ResetFocus();
+                };
+                window.Show();
+            }
             #endregion
 
             #region Page

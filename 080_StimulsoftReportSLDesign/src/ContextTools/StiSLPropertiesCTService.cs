@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
             }
             catch (Exception exc)
             {
-                StiExceptionProvider.Show(exc);
+                Stimulsoft.Base.StiExceptionProvider.Show(exc);
             }
         }
 

@@ -244,8 +244,35 @@ namespace Stimulsoft.Report.SLDesign
             UndoRedo.Save(name, report, onlyCurrentPage);
         }
 
+        /// <summary>
+        /// The page views of the page tabs.
+        /// </summary>
+        public StiSLPageView PageView { get; }
+
+        public StiSLSelectTool SelectTool { get; } = new StiSLSelectTool();
+
+        /// <summary>
+        /// One tab a page of the report, each with the page's view (made anew when the pages changed).
+        /// </summary>
+        private void UpdatePageTabs()
+        {
+            var pages = report?.Pages;
+            bool same = pages != null && tabControlDesigner.Items.Count == pages.Count;
+            for (int index = 0; same && index < pages.Count; index++)
+                same = ((tabControlDesigner.Items[index] as TabItem)?.Content as StiSLPageViewControl)?.Page == pages[index];
+            if (same) return;
+
+            tabControlDesigner.Items.Clear();
+            if (pages == null) return;
+            foreach (StiPage page in pages)
+                tabControlDesigner.Items.Add(new TabItem { Header = page.Name, Content = new StiSLPageViewControl(this, page) });
+            tabControlDesigner.SelectedIndex = Math.Max(0, Math.Min(report.CurrentPage, pages.Count - 1));
+        }
+
         public void Refresh()
         {
+            UpdatePageTabs();
+            PageView.GetCurrentPageView()?.SetPageVisualLocation(true);
             InvalidateVisual();
             DesignerSLMenu?.RefreshControlState();
         }
@@ -299,6 +326,7 @@ namespace Stimulsoft.Report.SLDesign
 
         public StiSLDesignerControl()
         {
+            PageView = new StiSLPageView(this);
             var root = new DockPanel();
             DockPanel.SetDock(progressLabel, Dock.Top);
             DockPanel.SetDock(tabControlPanels, Dock.Right);

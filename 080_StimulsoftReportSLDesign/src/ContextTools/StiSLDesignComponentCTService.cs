@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
             }
             catch (Exception exc)
             {
-                StiExceptionProvider.Show(exc);
+                Stimulsoft.Base.StiExceptionProvider.Show(exc);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
                 };
                 // The numeric argument to GetEx is passed through to the localization lookup
                 // unchanged.
-                designerControl.tooltipService.SetSimpleToolTip(item, StiLocalization.GetEx("MainMenu", "menuContextDesign", 2), PlacementMode.Bottom);
+                designerControl.tooltipService.SetSimpleToolTip(item, StiLocalization.GetEx("MainMenu", "menuContextDesign"), PlacementMode.Bottom);
                 item.Click += new RoutedEventHandler(miDesignComponentClick);
 
                 return item;

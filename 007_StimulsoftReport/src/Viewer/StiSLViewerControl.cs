@@ -9,7 +9,6 @@ namespace Stimulsoft.Report.Viewer
 	using System.Threading;
 	using System.Windows.Browser;
 	using System.Windows.Threading;
-	using Stimulsoft.Report.Localization;
 	using Stimulsoft.Report.Components;
 	using Stimulsoft.Report.SL.VisualComponents.Viewer;
 	using Stimulsoft.Report.Engine;

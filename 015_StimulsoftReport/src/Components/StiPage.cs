@@ -309,6 +309,14 @@ namespace Stimulsoft.Report.Components
         [Browsable(false)]
         public int PageIndex { get; set; }
 
+        /// <summary>
+        /// The index of the page among its report's rendered pages; -1 when it is not one of them.
+        /// </summary>
+        public int GetRenderedPageIndex()
+        {
+            return Report?.RenderedPages?.IndexOf(this) ?? -1;
+        }
+
         private StiComponentsCollection selectedComponents;
         /// <summary>
         /// Gets the components which are selected on the page in the designer.

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Viewer
         {
             this.Title = StiLocalization.Get("Buttons", "Print");
             this.btPrint.Content = StiLocalization.Get("Buttons", "Print");
-            this.btCancel.Content = StiLocalization.GetEx("Buttons", "Cancel", false);
+            this.btCancel.Content = StiLocalization.GetEx("Buttons", "Cancel");
             this.labelPrint.Text = StiLocalization.Get("A_WebViewer", "PrintContinue");
         }
 

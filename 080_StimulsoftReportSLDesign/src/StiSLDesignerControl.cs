@@ -65,6 +65,16 @@ namespace Stimulsoft.Report.SLDesign
         /// </summary>
         public string WebUri { get; set; }
 
+        /// <summary>
+        /// How the preview's viewer takes the rendered pages from the host page's handler.
+        /// </summary>
+        public StiPageLoadingMode PageLoadingMode { get; set; } = StiPageLoadingMode.AllPages;
+
+        /// <summary>
+        /// The preview tab's control (it joins itself to the designer).
+        /// </summary>
+        public StiSLDesignerPreviewControl DesignerPreviewControl { get; set; }
+
         public IStiSLDesignerMenu DesignerSLMenu { get; set; }
 
         public StiMenuEx ButtonLanguage => DesignerSLMenu?.RibbonButtonLanguage;

@@ -141,6 +141,11 @@ namespace Stimulsoft.Report.Viewer
         /// The address of the host page's viewer handler; empty without a host.
         /// </summary>
         public string WebUri { get; set; }
+
+        /// <summary>
+        /// How the rendered pages come from the host page's handler.
+        /// </summary>
+        public StiPageLoadingMode PageLoadingMode { get; set; } = StiPageLoadingMode.AllPages;
         #endregion
 
         #region Events

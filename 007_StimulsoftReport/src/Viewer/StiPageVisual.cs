@@ -3,8 +3,9 @@ using System.Windows.Media;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.SL.VisualComponents.Viewer;
 
-namespace Stimulsoft.Report.SL.VisualComponents.Viewer
+namespace Stimulsoft.Report.Viewer
 {
     /// <summary>
     /// A rendered page in the viewer: the paper and the page's components, each painted by its painter at its place

@@ -8,6 +8,7 @@ namespace Stimulsoft.Report.Viewer
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.SL.Helpers;
     using Stimulsoft.Report.SL.VisualComponents.Viewer;
+    using Stimulsoft.Report.Viewer.SL.Engine.ImagesXaml;
 
     /// <summary>
     /// The other half of the Silverlight viewer control (in no part; written from the calls of its first half and of
@@ -311,15 +312,15 @@ namespace Stimulsoft.Report.Viewer
             treeViewBookmarks.Items.Clear();
             var root = report?.Bookmark;
             if (root != null && root.Bookmarks.Count > 0)
-                treeViewBookmarks.Items.Add(CreateBookmarkItem(root));
+                treeViewBookmarks.Items.Add(CreateBookmarkItem(root, StiBookmarksImage.Report));
             SetBookmarksPanelVisibility(isBookmarksActivated && treeViewBookmarks.Items.Count > 0);
         }
 
-        private static StiTreeViewItem CreateBookmarkItem(StiBookmark bookmark)
+        private static StiTreeViewItem CreateBookmarkItem(StiBookmark bookmark, StiBookmarksImage image)
         {
-            var item = new StiTreeViewItem { Header = bookmark.Text, Tag = bookmark, IsExpanded = true };
+            var item = new StiTreeViewItem { Header = Helpers.StiBookmarksHelper.GetTreeViewContent(bookmark.Text, image), Tag = bookmark, IsExpanded = true };
             foreach (var child in bookmark.Bookmarks)
-                item.Items.Add(CreateBookmarkItem(child));
+                item.Items.Add(CreateBookmarkItem(child, child.Bookmarks.Count > 0 ? StiBookmarksImage.Items : StiBookmarksImage.Item));
             return item;
         }
 

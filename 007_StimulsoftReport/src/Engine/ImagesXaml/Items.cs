@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace Stimulsoft.Report.Viewer.SL.Engine.ImagesXaml
+{
+    /// <summary>
+    /// The bookmarks tree's icon of a bookmark with bookmarks under it: its drawing is in no part, so a blank 16x16 placeholder.
+    /// </summary>
+    public class Items : Canvas
+    {
+        public Items()
+        {
+            Width = 16;
+            Height = 16;
+        }
+    }
+}

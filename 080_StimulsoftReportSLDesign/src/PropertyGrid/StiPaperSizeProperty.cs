@@ -12,6 +12,7 @@ using Stimulsoft.Report.SL.PropertyGrid;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report.SLDesign;
 using Stimulsoft.Report.SL.WinControls;
+using PaperSize = Stimulsoft.Report.SL.WinControls.PaperSize;
 
 namespace Stimulsoft.Report.SLDesign.PropertyGrid
 {

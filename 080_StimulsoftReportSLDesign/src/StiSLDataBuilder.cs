@@ -83,6 +83,21 @@ namespace Stimulsoft.Report.SLDesign
             treeView.MouseDoubleClick += new StiTreeViewDoubleClickEventHandlers(mouseDoubleClick);
         }
 
+        /// <summary>
+        /// A row of the tree was opened: the builder fills the whole tree when it builds it, so the row's children
+        /// are there already.
+        /// </summary>
+        public void ExpandedDataObject(StiTreeViewItem item, bool includeCalcColumn, StiMouseMoveDelegate mouseMove, bool includeBusinessObjects)
+        {
+        }
+
+        /// <summary>
+        /// A row of the tree was closed: its children stay (the tree is built whole).
+        /// </summary>
+        public static void CollapsedDataObject(StiTreeViewItem item, object tag)
+        {
+        }
+
         public static string GetParameterPathFromNode(StiTreeViewItem node)
         {
             // The node must be tagged with a parameter whose data source belongs to a dictionary

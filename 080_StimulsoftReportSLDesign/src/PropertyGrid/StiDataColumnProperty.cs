@@ -24,7 +24,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 		StiTopMenuItemEx topMenuItemEx;
 		StiTreeView treeView;
 		PropertyGridDropDownButton btn;
-		StiDataBuilder dataBuilderEx;
+		StiSLDataBuilder dataBuilderEx;
 		#endregion 
 
 		#region EventHandlers
@@ -86,7 +86,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 			this.treeView.Width = 200;
 			this.treeView.Height = 250;
 			this.treeView.BorderBrush = null;
-			this.dataBuilderEx = new StiDataBuilder();
+			this.dataBuilderEx = new StiSLDataBuilder();
 
 			// A grid hosted outside the designer carries the report in its Tag instead.
 			StiReport report = null;
@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 			}
 			// The current text is passed in so the builder can locate the column that is already
 			// chosen.
-			StiDataBuilder.BuildTreeView(this.dataBuilderEx, report, this.treeView, this.textBox.Text, new StiMouseDoubleClickDelegate(this.treeView_MouseDoubleClick));
+			StiSLDataBuilder.BuildTreeView(report, this.treeView, this.textBox.Text, new StiMouseDoubleClickDelegate(this.treeView_MouseDoubleClick));
 			this.topMenuItemEx.Items.Add(this.treeView);
             this.topMenuItemEx.DropDownButton = btn;
 
@@ -169,7 +169,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
 		private void TreeView_Collapsed(object sender, StiTreeViewEventArgs e)
 		{
-			StiDataBuilder.CollapsedDataObject(e.Item, e.Item.Tag);
+			StiSLDataBuilder.CollapsedDataObject(e.Item, e.Item.Tag);
 		}
 
 		/// <summary>

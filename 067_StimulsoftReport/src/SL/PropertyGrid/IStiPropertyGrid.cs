@@ -30,6 +30,11 @@ namespace Stimulsoft.Report.SL.PropertyGrid
         /// </summary>
         void UpdateReport(bool updatePage, bool updateOnlyComponents, bool updatePropertyGrid, bool updateSelection);
 
+        /// <summary>
+        /// The grid's tag (a grid shown outside the designer holds its report there).
+        /// </summary>
+        object Tag { get; }
+
         ImageSource GetImage(StiPropertyGridImage image);
 
         Image GetImageControl(StiPropertyGridImage image);

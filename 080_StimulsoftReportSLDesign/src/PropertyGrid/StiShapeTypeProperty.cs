@@ -43,38 +43,38 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
             switch (defaultValue)
             {
-                case StiShapeId.StiArrowShape: shapeType = new StiArrowShapeType(); break;
-                case StiShapeId.StiBentArrowShape: shapeType = new StiBentArrowShapeType(); break;
-                case StiShapeId.StiChevronShape: shapeType = new StiChevronShapeType(); break;
-                case StiShapeId.StiComplexArrowShape: shapeType = new StiComplexArrowShapeType(); break;
-                case StiShapeId.StiDiagonalDownLineShape: shapeType = new StiDiagonalDownLineShapeType(); break;
-                case StiShapeId.StiDiagonalUpLineShape: shapeType = new StiDiagonalUpLineShapeType(); break;
-                case StiShapeId.StiDivisionShape: shapeType = new StiDivisionShapeType(); break;
-                case StiShapeId.StiEqualShape: shapeType = new StiEqualShapeType(); break;
-                case StiShapeId.StiFlowchartCardShape: shapeType = new StiFlowchartCardShapeType(); break;
-                case StiShapeId.StiFlowchartCollateShape: shapeType = new StiFlowchartCollateShapeType(); break;
-                case StiShapeId.StiFlowchartDecisionShape: shapeType = new StiFlowchartDecisionShapeType(); break;
-                case StiShapeId.StiFlowchartManualInputShape: shapeType = new StiFlowchartManualInputShapeType(); break;
-                case StiShapeId.StiFlowchartOffPageConnectorShape: shapeType = new StiFlowchartOffPageConnectorShapeType(); break;
-                case StiShapeId.StiFlowchartPreparationShape: shapeType = new StiFlowchartPreparationShapeType(); break;
-                case StiShapeId.StiFlowchartSortShape: shapeType = new StiFlowchartSortShapeType(); break;
-                case StiShapeId.StiFrameShape: shapeType = new StiFrameShapeType(); break;
-                case StiShapeId.StiHorizontalLineShape: shapeType = new StiHorizontalLineShapeType(); break;
-                case StiShapeId.StiLeftAndRightLineShape: shapeType = new StiLeftAndRightLineShapeType(); break;
-                case StiShapeId.StiMinusShape: shapeType = new StiMinusShapeType(); break;
-                case StiShapeId.StiMultiplyShape: shapeType = new StiMultiplyShapeType(); break;
-                case StiShapeId.StiOvalShape: shapeType = new StiOvalShapeType(); break;
-                case StiShapeId.StiParallelogramShape: shapeType = new StiParallelogramShapeType(); break;
-                case StiShapeId.StiPlusShape: shapeType = new StiPlusShapeType(); break;
-                case StiShapeId.StiRectangleShape: shapeType = new StiRectangleShapeType(); break;
-                case StiShapeId.StiRegularPentagonShape: shapeType = new StiRegularPentagonShapeType(); break;
-                case StiShapeId.StiRoundedRectangleShape: shapeType = new StiRoundedRectangleShapeType(); break;
-                case StiShapeId.StiSnipDiagonalSideCornerRectangleShape: shapeType = new StiSnipDiagonalSideCornerRectangleShapeType(); break;
-                case StiShapeId.StiSnipSameSideCornerRectangleShape: shapeType = new StiSnipSameSideCornerRectangleShapeType(); break;
-                case StiShapeId.StiTopAndBottomLineShape: shapeType = new StiTopAndBottomLineShapeType(); break;
-                case StiShapeId.StiTrapezoidShape: shapeType = new StiTrapezoidShapeType(); break;
-                case StiShapeId.StiTriangleShape: shapeType = new StiTriangleShapeType(); break;
-                case StiShapeId.StiVerticalLineShape: shapeType = new StiVerticalLineShapeType(); break;
+                case StiShapeId.StiArrowShapeType: shapeType = new StiArrowShapeType(); break;
+                case StiShapeId.StiBentArrowShapeType: shapeType = new StiBentArrowShapeType(); break;
+                case StiShapeId.StiChevronShapeType: shapeType = new StiChevronShapeType(); break;
+                case StiShapeId.StiComplexArrowShapeType: shapeType = new StiComplexArrowShapeType(); break;
+                case StiShapeId.StiDiagonalDownLineShapeType: shapeType = new StiDiagonalDownLineShapeType(); break;
+                case StiShapeId.StiDiagonalUpLineShapeType: shapeType = new StiDiagonalUpLineShapeType(); break;
+                case StiShapeId.StiDivisionShapeType: shapeType = new StiDivisionShapeType(); break;
+                case StiShapeId.StiEqualShapeType: shapeType = new StiEqualShapeType(); break;
+                case StiShapeId.StiFlowchartCardShapeType: shapeType = new StiFlowchartCardShapeType(); break;
+                case StiShapeId.StiFlowchartCollateShapeType: shapeType = new StiFlowchartCollateShapeType(); break;
+                case StiShapeId.StiFlowchartDecisionShapeType: shapeType = new StiFlowchartDecisionShapeType(); break;
+                case StiShapeId.StiFlowchartManualInputShapeType: shapeType = new StiFlowchartManualInputShapeType(); break;
+                case StiShapeId.StiFlowchartOffPageConnectorShapeType: shapeType = new StiFlowchartOffPageConnectorShapeType(); break;
+                case StiShapeId.StiFlowchartPreparationShapeType: shapeType = new StiFlowchartPreparationShapeType(); break;
+                case StiShapeId.StiFlowchartSortShapeType: shapeType = new StiFlowchartSortShapeType(); break;
+                case StiShapeId.StiFrameShapeType: shapeType = new StiFrameShapeType(); break;
+                case StiShapeId.StiHorizontalLineShapeType: shapeType = new StiHorizontalLineShapeType(); break;
+                case StiShapeId.StiLeftAndRightLineShapeType: shapeType = new StiLeftAndRightLineShapeType(); break;
+                case StiShapeId.StiMinusShapeType: shapeType = new StiMinusShapeType(); break;
+                case StiShapeId.StiMultiplyShapeType: shapeType = new StiMultiplyShapeType(); break;
+                case StiShapeId.StiOvalShapeType: shapeType = new StiOvalShapeType(); break;
+                case StiShapeId.StiParallelogramShapeType: shapeType = new StiParallelogramShapeType(); break;
+                case StiShapeId.StiPlusShapeType: shapeType = new StiPlusShapeType(); break;
+                case StiShapeId.StiRectangleShapeType: shapeType = new StiRectangleShapeType(); break;
+                case StiShapeId.StiRegularPentagonShapeType: shapeType = new StiRegularPentagonShapeType(); break;
+                case StiShapeId.StiRoundedRectangleShapeType: shapeType = new StiRoundedRectangleShapeType(); break;
+                case StiShapeId.StiSnipDiagonalSideCornerRectangleShapeType: shapeType = new StiSnipDiagonalSideCornerRectangleShapeType(); break;
+                case StiShapeId.StiSnipSameSideCornerRectangleShapeType: shapeType = new StiSnipSameSideCornerRectangleShapeType(); break;
+                case StiShapeId.StiTopAndBottomLineShapeType: shapeType = new StiTopAndBottomLineShapeType(); break;
+                case StiShapeId.StiTrapezoidShapeType: shapeType = new StiTrapezoidShapeType(); break;
+                case StiShapeId.StiTriangleShapeType: shapeType = new StiTriangleShapeType(); break;
+                case StiShapeId.StiVerticalLineShapeType: shapeType = new StiVerticalLineShapeType(); break;
             }
 
             // One new instance is created per selection change and the same instance is assigned
@@ -124,7 +124,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
                 defaultValue = newValue.ServiceId;
             }
             else
-                defaultValue = StiShapeId.NoneStiShape;
+                defaultValue = StiShapeId.StiShapeTypeService;
         }
 
         /// <summary>
@@ -138,162 +138,162 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
             var item = new PropertyGridComboBoxItem();
             // The Tag records the intended id, but selection handling uses only the list position.
-            item.Tag = StiShapeId.StiSnipDiagonalSideCornerRectangleShape;
+            item.Tag = StiShapeId.StiSnipDiagonalSideCornerRectangleShapeType;
             item.Content = "Snip Diagonal Side Corner Rectangle";
             comboBox.Items.Add(item);
 
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiSnipSameSideCornerRectangleShape;
+            item.Tag = StiShapeId.StiSnipSameSideCornerRectangleShapeType;
             item.Content = "Snip Same Side Corner Rectangle";
             comboBox.Items.Add(item);
 
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiTrapezoidShape;
+            item.Tag = StiShapeId.StiTrapezoidShapeType;
             item.Content = "Trapezoid";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiRegularPentagonShape;
+            item.Tag = StiShapeId.StiRegularPentagonShapeType;
             item.Content = "Regular Pentagon";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiPlusShape;
+            item.Tag = StiShapeId.StiPlusShapeType;
             item.Content = "Plus";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiParallelogramShape;
+            item.Tag = StiShapeId.StiParallelogramShapeType;
             item.Content = "Parallelogram";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiMultiplyShape;
+            item.Tag = StiShapeId.StiMultiplyShapeType;
             item.Content = "Multiply";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiMinusShape;
+            item.Tag = StiShapeId.StiMinusShapeType;
             item.Content = "Minus";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFrameShape;
+            item.Tag = StiShapeId.StiFrameShapeType;
             item.Content = "Frame";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartSortShape;
+            item.Tag = StiShapeId.StiFlowchartSortShapeType;
             item.Content = "Flowchart Sort";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartPreparationShape;
+            item.Tag = StiShapeId.StiFlowchartPreparationShapeType;
             item.Content = "Flowchart Preparation";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartOffPageConnectorShape;
+            item.Tag = StiShapeId.StiFlowchartOffPageConnectorShapeType;
             item.Content = "Flowchart Off Page Connector";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartManualInputShape;
+            item.Tag = StiShapeId.StiFlowchartManualInputShapeType;
             item.Content = "Flowchart Manual Input";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartDecisionShape;
+            item.Tag = StiShapeId.StiFlowchartDecisionShapeType;
             item.Content = "Flowchart Decision";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartCollateShape;
+            item.Tag = StiShapeId.StiFlowchartCollateShapeType;
             item.Content = "Flowchart Collate";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiFlowchartCardShape;
+            item.Tag = StiShapeId.StiFlowchartCardShapeType;
             item.Content = "Flowchart Card";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiEqualShape;
+            item.Tag = StiShapeId.StiEqualShapeType;
             item.Content = "Equal";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiDivisionShape;
+            item.Tag = StiShapeId.StiDivisionShapeType;
             item.Content = "Division";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiChevronShape;
+            item.Tag = StiShapeId.StiChevronShapeType;
             item.Content = "Chevron";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiBentArrowShape;
+            item.Tag = StiShapeId.StiBentArrowShapeType;
             item.Content = "Bent Arrow";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiComplexArrowShape;
+            item.Tag = StiShapeId.StiComplexArrowShapeType;
             item.Content = "Complex Arrow";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiVerticalLineShape;
+            item.Tag = StiShapeId.StiVerticalLineShapeType;
             item.Content = "Vertical Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiTriangleShape;
+            item.Tag = StiShapeId.StiTriangleShapeType;
             item.Content = "Triangle";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiTopAndBottomLineShape;
+            item.Tag = StiShapeId.StiTopAndBottomLineShapeType;
             item.Content = "Top and Bottom Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiRoundedRectangleShape;
+            item.Tag = StiShapeId.StiRoundedRectangleShapeType;
             item.Content = "Rounded Rectangle";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiRectangleShape;
+            item.Tag = StiShapeId.StiRectangleShapeType;
             item.Content = "Rectangle";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiOvalShape;
+            item.Tag = StiShapeId.StiOvalShapeType;
             item.Content = "Oval";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiLeftAndRightLineShape;
+            item.Tag = StiShapeId.StiLeftAndRightLineShapeType;
             item.Content = "Left and Right Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiHorizontalLineShape;
+            item.Tag = StiShapeId.StiHorizontalLineShapeType;
             item.Content = "Horizontal Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiDiagonalUpLineShape;
+            item.Tag = StiShapeId.StiDiagonalUpLineShapeType;
             item.Content = "Diagonal Up Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiDiagonalDownLineShape;
+            item.Tag = StiShapeId.StiDiagonalDownLineShapeType;
             item.Content = "Diagonal Down Line";
 
             comboBox.Items.Add(item);
             item = new PropertyGridComboBoxItem();
-            item.Tag = StiShapeId.StiArrowShape;
+            item.Tag = StiShapeId.StiArrowShapeType;
             item.Content = "Arrow";
 
             comboBox.Items.Add(item);

@@ -28,6 +28,12 @@ namespace Stimulsoft.Report.Components.ShapeTypes
         public override Type ServiceType => typeof(StiShapeTypeService);
 
         /// <summary>
+        /// Gets the id of the shape type (the ids are named after the types; StiShapeTypeService for another).
+        /// </summary>
+        [Browsable(false)]
+        public StiShapeId ServiceId => Enum.TryParse(GetType().Name, out StiShapeId id) ? id : StiShapeId.StiShapeTypeService;
+
+        /// <summary>
         /// Gets a service name: the localized name of the shape.
         /// </summary>
         public override string ServiceName => StiLocalization.Get("Shapes", GetType().Name.Replace("Sti", string.Empty).Replace("ShapeType", string.Empty));

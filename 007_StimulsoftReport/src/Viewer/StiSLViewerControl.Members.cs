@@ -60,6 +60,12 @@ namespace Stimulsoft.Report.Viewer
         internal StiToolTipService tooltipService = new StiToolTipService();
 
         /// <summary>
+        /// The values of the variables' data columns that the host page sends (a variable's name, then rows of key,
+        /// value and label); none without a host.
+        /// </summary>
+        internal static System.Collections.Generic.Dictionary<string, object> dataColumnsVariables;
+
+        /// <summary>
         /// The report as the server had it (the rendered report is read against it).
         /// </summary>
         internal StiReport BaseReport;

@@ -21,6 +21,8 @@ namespace Stimulsoft.Controls.SL
         #endregion
 
         #region Properties
+        protected Popup Popup => popup;
+
         public object DropDownContent
         {
             get { return popup.Child; }

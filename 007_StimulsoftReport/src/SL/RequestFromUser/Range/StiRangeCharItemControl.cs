@@ -16,11 +16,11 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Range
 			}
 		}
 
-		public Stimulsoft.Report.StiRequestFromUserType RequestFromUserType
+		public Stimulsoft.Report.Dictionary.StiRequestFromUserType RequestFromUserType
 		{
             get
             {
-                return Stimulsoft.Report.StiRequestFromUserType.RangeChar;
+                return Stimulsoft.Report.Dictionary.StiRequestFromUserType.RangeChar;
             }
 		}
 		#endregion
@@ -54,7 +54,7 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Range
 			dropDownButton.Margin = new System.Windows.Thickness(-1);
 			this.dropDownBorder.Child = dropDownButton;
 
-			requestFromUserButton.ItemChanged += new Stimulsoft.Report.SL.StiRequestFromUserInfoValueEventHandlers(this.dropDownButton_ItemChanged);
+			requestFromUserButton.ItemChanged += new Stimulsoft.Report.SL.RequestFromUser.StiRequestFromUserInfoValueEventHandlers(this.dropDownButton_ItemChanged);
 
 			System.Collections.Generic.List<StiDialogInfoRange> items = new System.Collections.Generic.List<StiDialogInfoRange>();
 
@@ -113,8 +113,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Range
 
             // Both boxes take the single width the creation event returns, measured from
             // textBoxFrom.
-            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(variable, this.textBoxFrom.Width);
-            Stimulsoft.Report.StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(args);
+            Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Stimulsoft.Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(variable, (int)this.textBoxFrom.Width);
+            Stimulsoft.Report.StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);
             this.textBoxFrom.Width = args.Width;
             this.textBoxTo.Width = args.Width;
 		}

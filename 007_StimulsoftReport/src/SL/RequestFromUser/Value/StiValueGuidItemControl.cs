@@ -4,12 +4,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Stimulsoft.Base.Localization;
 using static Stimulsoft.Base.SL.Extensions;
+using static Stimulsoft.Controls.Wpf.Extensions;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Engine;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Viewer;
-using Stimulsoft.Controls.SL.Base;
 using System.Collections.Generic;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report.SL.Helpers;
@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
                 // With user values allowed, the typed text is parsed and the last list key is the
                 // fallback. Otherwise the result comes only from the list selection.
                 return variable.DialogInfo.AllowUserValues
-                    ? StiGlobalHelper.StringToGuid(textBox.Text, oldValue)
+                    ? StiGuidHelper.Parse(textBox.Text)
                     : (Guid)_oldValue.Key;
             }
         }
@@ -136,10 +136,10 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
             viewerControl.tooltipService.SetSimpleToolTip(
                 checkBoxNotAssigned, StiLocalization.Get("Report", "NotAssigned"), PlacementMode.Bottom);
 
-            var args = new StiNewRequestFromUserDialogCreatingEventArgs(variable, textBox.Width);
+            var args = new StiNewRequestFromUserDialogCreatingEventArgs(variable, (int)textBox.Width);
             // Handlers of this event may change the width, so the adjusted width is read back and
             // used for both the text box and the popup offset.
-            StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(args);
+            StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);
             textBox.Width = args.Width;
 
             if (variable.InitBy == StiVariableInitBy.Expression)

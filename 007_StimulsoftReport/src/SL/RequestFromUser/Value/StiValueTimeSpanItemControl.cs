@@ -1,8 +1,8 @@
 namespace Stimulsoft.Report.SL.RequestFromUser.Value
 {
     using static Stimulsoft.Base.SL.Extensions;
+    using static Stimulsoft.Controls.Wpf.Extensions;
     using Stimulsoft.Controls.SL;
-    using Stimulsoft.Controls.SL.Base;
     using Stimulsoft.Report;
     using Stimulsoft.Report.Components;
     using Stimulsoft.Report.Dictionary;
@@ -114,8 +114,8 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
 
             // Listeners may change the width; the returned width drives both the picker and the
             // drop-down offset.
-            var args = new StiNewRequestFromUserDialogCreatingEventArgs(variable, this.timePicker.Width);
-            StiOptions.Engine.InvokeNewRequestFromUserDialogCreating(args);
+            var args = new StiNewRequestFromUserDialogCreatingEventArgs(variable, (int)this.timePicker.Width);
+            StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);
             this.timePicker.Width = args.Width;
 
             this.dropDownButton = new StiRequestFromUserDropDownButton();

@@ -10,6 +10,7 @@ using System.Windows.Media.Animation;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report.SL.Export;
+using Stimulsoft.Report.SL;
 using System.ComponentModel;
 
 namespace Stimulsoft.Report.Export.SL
@@ -79,7 +80,7 @@ namespace Stimulsoft.Report.Export.SL
         /// <summary>
         /// Get pages range of the exported file.
         /// </summary>
-        public Stimulsoft.Report.StiPagesRange PagesRange
+        public Stimulsoft.Report.Export.StiPagesRange PagesRange
         {
             get
             {

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.SL.MessageBox;
-using Stimulsoft.Report.StiSLResourceService;
 using Stimulsoft.Controls.SL;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.SL;

@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Viewer
     {
         #region Fields
         private bool ignoreEscapeKey;
-        private bool isBookmarksActivated = true;
+        private bool isBookmarksActivated;
         private bool isToolEditorActivated;
         private bool isToolFindActivated;
         private bool isHandModeActivated;

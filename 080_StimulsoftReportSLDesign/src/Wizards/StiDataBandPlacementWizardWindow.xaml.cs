@@ -13,6 +13,10 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.SL;
+using Stimulsoft.Report.SL.HelpOnline;
+using Stimulsoft.Report.SLDesign.Helpers;
+using Stimulsoft.Report.SLDesign.Wizards.Controls;
 
 namespace Stimulsoft.Report.SLDesign.Wizards
 {
@@ -221,7 +225,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards
                     // column. Otherwise it uses the whole tag, or the part after the last dot for
                     // a dotted path.
                     int indexOfDot = item.Tag.ToString().LastIndexOf('.');
-                    StiDataColumn column = StiDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
+                    StiDataColumn column = StiSLDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
                     if (column != null)
                     {
                         textHeader.Text = column.Alias;
@@ -240,7 +244,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards
 
                 #region Add Column Content
 
-                StiDataColumn dataColumn = StiDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
+                StiDataColumn dataColumn = StiSLDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
                 // Image and byte array columns get an image component, bool columns get a
                 // checkbox, and everything else, including unresolved paths, gets a text
                 // component.
@@ -366,7 +370,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards
 					// band layout. Alias wins, then the whole header if it has no dot, else the
 					// part after the last dot.
 					int indexOfDot = item.Header.ToString().LastIndexOf('.');
-					StiDataColumn column = StiDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
+					StiDataColumn column = StiSLDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
 					if (column != null)
 					{
 						headerCell.Text = column.Alias;
@@ -383,7 +387,7 @@ namespace Stimulsoft.Report.SLDesign.Wizards
 					j++;
 				}
 
-				StiDataColumn dataColumn = StiDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
+				StiDataColumn dataColumn = StiSLDataBuilder.GetColumnFromPath(item.Tag as string, dataBand.Report.Dictionary);
 				if (dataColumn != null)
 				{
 					if (dataColumn.Type == typeof(System.Drawing.Image) || dataColumn.Type == typeof(byte[]))

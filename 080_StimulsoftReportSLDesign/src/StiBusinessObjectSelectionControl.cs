@@ -9,7 +9,6 @@ namespace Stimulsoft.Report.SLDesign
     using System.Windows.Media.Animation;
     using Stimulsoft.Base;
     using Stimulsoft.Report.Dictionary;
-    using Stimulsoft.Report.Wizards.Sources;
     using Stimulsoft.Controls.SL;
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Report.SLDesign.Wizards;
@@ -25,7 +24,7 @@ namespace Stimulsoft.Report.SLDesign
     {
         #region Fields
         private StiComponent component;
-        StiDataBuilder dataBuilder = new StiDataBuilder();
+        StiSLDataBuilder dataBuilder = new StiSLDataBuilder();
         #endregion
 
         #region Properties
@@ -118,7 +117,7 @@ namespace Stimulsoft.Report.SLDesign
             businessObjects.Header = StiHeaderHelper.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"), StiDictionaryImageId.BusinessObjects);
 
             StiDictionary dictionary = component.Page.Report.Dictionary;
-            dataBuilder.BuildBusinessObjects(dictionary.BusinessObjects, businessObjects.Items, dictionary, null, false, false);
+            dataBuilder.BuildBusinessObjects(dictionary.BusinessObjects, businessObjects, null, false);
 
             tvBusinessObjects.Items.Add(businessObjects);
 
@@ -256,7 +255,7 @@ namespace Stimulsoft.Report.SLDesign
 
         private void TreeViewCollapsed(object sender, StiTreeViewEventArgs e)
         {
-            StiDataBuilder.CollapsedDataObject(e.Item, e.Item.Tag);
+            StiSLDataBuilder.CollapsedDataObject(e.Item, e.Item.Tag);
         }
     }
 }

@@ -39,6 +39,27 @@ namespace Stimulsoft.Report.SL
         /// When no child matches, the deepest node reached so far is returned, so a partly matching
         /// path still gives a useful node.
         /// </summary>
+        /// <summary>
+        /// Selects the row of the tree whose tag is the component's business object (searched through the rows and
+        /// their children); the selected row stays when there is none.
+        /// </summary>
+        public static void SelectBusinessObjectNode(Stimulsoft.Report.Components.IStiBusinessObject component, ItemCollection items, StiTreeViewItem selectedItem)
+        {
+            var businessObject = component?.BusinessObject;
+            if (businessObject == null) return;
+            foreach (var item in items)
+            {
+                var node = item as StiTreeViewItem;
+                if (node == null) continue;
+                if (node.Tag == businessObject)
+                {
+                    node.IsSelected = true;
+                    return;
+                }
+                SelectBusinessObjectNode(component, node.Items, selectedItem);
+            }
+        }
+
         public static StiTreeViewItem SelectNode(StiTreeViewItem node, string[] strs, int index)
         {
             StiTreeViewItem findNode = null;

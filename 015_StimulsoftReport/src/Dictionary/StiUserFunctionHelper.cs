@@ -38,6 +38,47 @@ namespace Stimulsoft.Report.Dictionary
             var arguments = string.Join(", ", function.Arguments.ToList().Select(a => a.ToString()));
             return $"{function.Name}({arguments}): {function.ReturnType}";
         }
+
+        /// <summary>
+        /// Whether the function returns a number (an integer, floating or decimal type).
+        /// </summary>
+        public static bool IsNumericReturnType(StiUserFunctionReturnType returnType)
+        {
+            return returnType != null && returnType.Type >= StiUserFunctionArgumentType.Byte && returnType.Type <= StiUserFunctionArgumentType.Decimal;
+        }
+
+        /// <summary>
+        /// The first line of the function's code in the script language: "public double Name(int a, string b)" or
+        /// "Public Function Name(a As Integer, b As String) As Double", with "static"/"Shared" where asked.
+        /// </summary>
+        public static string GenerateFirstLineScript(StiReportLanguageType language, StiUserFunction function, bool isStatic)
+        {
+            var isVB = language == StiReportLanguageType.VB;
+            var names = isVB ? VBTypeNames : CSharpTypeNames;
+            var arguments = string.Join(", ", function.Arguments.ToList().Select(a => isVB
+                ? $"{a.Name} As {names[(int)a.Type]}" : $"{names[(int)a.Type]} {a.Name}"));
+
+            return isVB
+                ? $"Public {(isStatic ? "Shared " : "")}Function {function.Name}({arguments}) As {names[(int)function.ReturnType.Type]}"
+                : $"public {(isStatic ? "static " : "")}{names[(int)function.ReturnType.Type]} {function.Name}({arguments})";
+        }
+        #endregion
+
+        #region Fields.Static
+        /// <summary>
+        /// The type names of StiUserFunctionArgumentType in its order.
+        /// </summary>
+        private static readonly string[] CSharpTypeNames =
+        {
+            "object", "string", "char", "bool", "byte", "sbyte", "short", "ushort", "int", "uint", "long", "ulong", "float",
+            "double", "decimal", "DateTime", "DateTimeOffset", "TimeSpan", "byte[]", "object[]"
+        };
+
+        private static readonly string[] VBTypeNames =
+        {
+            "Object", "String", "Char", "Boolean", "Byte", "SByte", "Short", "UShort", "Integer", "UInteger", "Long", "ULong",
+            "Single", "Double", "Decimal", "DateTime", "DateTimeOffset", "TimeSpan", "Byte()", "Object()"
+        };
         #endregion
     }
 }

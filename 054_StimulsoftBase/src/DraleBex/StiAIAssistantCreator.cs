@@ -270,7 +270,7 @@ namespace Stimulsoft.Base.DraleBex
         {
             if (winformsWindowType == null)
             {
-                winformsWindowType = Type.GetType("Stimulsoft.Accounts.Wpf.DraleBex.StiDraleBexV2Form, Stimulsoft.Accounts.Wpf");
+                winformsWindowType = Type.GetType("Stimulsoft.Accounts.Wpf.DraleBex.StiDraleBexForm, Stimulsoft.Accounts.Wpf");
                 if (winformsWindowType == null)
                     return;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Cache;
@@ -13,7 +14,7 @@ using Stimulsoft.Base.DraleBex;
 using Stimulsoft.Base.Theme;
 using Stimulsoft.Client;
 using Stimulsoft.Server.Objects.DraleBex;
-using Stimulsoft.Server.Objects.DraleBex.Html.StiAIHtmlElements;
+using static Stimulsoft.Server.Objects.DraleBex.Html.StiAIHtmlElements;
 using Stimulsoft.Accounts.Wpf.Authorization;
 
 
@@ -21,6 +22,16 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 {
     public abstract class StiAIChatSession : IStiAIChatSession
     {
+        #region Events
+        public event Action<IStiAIChatSession> ChatClosed;
+
+        public event EventHandler CloseChatForm;
+
+        public event Action<string> AddMessageToChat;
+
+        public event Action<string> ShowRetryButton;
+        #endregion
+
         #region Fields
 
         /// <summary>
@@ -68,6 +79,10 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
         /// </summary>
         public virtual bool AllowApplyValue => false;
 
+        public virtual bool AllowAddFiles => false;
+
+        public virtual string[] AddFileExtensions => null;
+
         /// <summary>
         /// Gets an actual scrip type.
         /// </summary>
@@ -76,6 +91,11 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
         #region Methods
         public abstract Task<string> DoAsync(string message);
+
+        public virtual Task DropFilesAsync(List<string> fileName)
+        {
+            return Task.CompletedTask;
+        }
 
         protected virtual string GetWelcomeMessage()
         {
@@ -102,7 +122,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 // every other HTTPS connection in the process.
                 ServicePointManager.SecurityProtocol = StiClientConfiguration.SecurityProtocol;
 
-                var rRequest = WebRequest.Create($@"https://ai.stimulsoft.com/{commandName}");
+                var rRequest = WebRequest.Create($@"https://ai.service.example/{commandName}");
                 
                 rRequest.Headers.Add("SessionKey", StiUserInfo.Connection.SessionKey);
                 rRequest.Proxy = StiProxy.GetProxy();
@@ -201,7 +221,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             this.History = null;
 
             this.HtmlGenerator.Clear();
-            this.HtmlGenerator.AddElement(new MessageSender(isAI: true));
+            this.HtmlGenerator.AddElement(new MessageSender(isAIAssistent: true));
             this.HtmlGenerator.AddElement(new OnlyText(this.GetWelcomeMessage(), true));
         }
 

@@ -13,11 +13,9 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Styles;
 using Stimulsoft.Server.Objects;
 using Stimulsoft.Server.Objects.DraleBex;
-using Stimulsoft.Server.Objects.DraleBex.StiAIActions;
+using static Stimulsoft.Server.Objects.DraleBex.StiAIActions;
 using Stimulsoft.Server.Objects.DraleBex.Html;
-using Stimulsoft.Server.Objects.DraleBex.TextCommands;
 using Stimulsoft.Accounts.Wpf.Authorization;
-using Stimulsoft.Server.Objects.DraleBex.WebCommands;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,7 +71,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                 try
                 {
-                    var result = Base.Json.JsonConvert.DeserializeObject<StiResponseCommand>(resultText);
+                    var result = JsonConvert.DeserializeObject<StiResponseCommand>(resultText);
                     if (result.ResultNotice != null)
                     {
                         StiMessageBox.Show(result.ResultNotice.ToString(), "Stimulsoft Designer");
@@ -200,14 +198,14 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 if (stiReport != null)
                 {
                     if (stiReport.ScriptLanguage == StiReportLanguageType.CSharp)
-                        return StHtmlScriptType.CS;
+                        return StHtmlScriptType.CSharp;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.JS)
                         return StHtmlScriptType.JS;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.VB)
-                        return StHtmlScriptType.VB;
+                        return StHtmlScriptType.VBNet;
                 }
 
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {
@@ -265,7 +263,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                                 dataTables.Add(stiDataTableDetail);
 
-                                foreach (StiDataColumn dataColumn in dataSource.Columns)
+                                foreach (Stimulsoft.Report.Dictionary.StiDataColumn dataColumn in dataSource.Columns)
                                 {
                                     stiDataColumnDatails.Add(new StiColumnDetail(dataColumn.Name, dataColumn.Type.ToString()));
                                 }
@@ -319,6 +317,10 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
         {
             public Globalization() : base(null)
             {
+            }
+            public override Task<string> DoAsync(string message)
+            {
+                return Task.FromResult<string>(null);
             }
             public override StHtmlScriptType GetScriptType()
             {
@@ -465,7 +467,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
             public override StHtmlScriptType GetScriptType()
             {
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {
@@ -523,7 +525,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                                 dataTables.Add(stiDataTableDetail);
 
-                                foreach (StiDataColumn dataColumn in dataSource.Columns)
+                                foreach (Stimulsoft.Report.Dictionary.StiDataColumn dataColumn in dataSource.Columns)
                                 {
                                     stiDataColumnDatails.Add(new StiColumnDetail(dataColumn.Name, dataColumn.Type.ToString()));
                                 }
@@ -600,14 +602,14 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 if (stiReport != null)
                 {
                     if (stiReport.ScriptLanguage == StiReportLanguageType.CSharp)
-                        return StHtmlScriptType.CS;
+                        return StHtmlScriptType.CSharp;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.JS)
                         return StHtmlScriptType.JS;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.VB)
-                        return StHtmlScriptType.VB;
+                        return StHtmlScriptType.VBNet;
                 }
 
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {
@@ -666,7 +668,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                                 dataTables.Add(stiDataTableDetail);
 
-                                foreach (StiDataColumn dataColumn in dataSource.Columns)
+                                foreach (Stimulsoft.Report.Dictionary.StiDataColumn dataColumn in dataSource.Columns)
                                 {
                                     stiDataColumnDatails.Add(new StiColumnDetail(dataColumn.Name, dataColumn.Type.ToString()));
                                 }
@@ -837,14 +839,14 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 if (stiReport != null)
                 {
                     if (stiReport.ScriptLanguage == StiReportLanguageType.CSharp)
-                        return StHtmlScriptType.CS;
+                        return StHtmlScriptType.CSharp;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.JS)
                         return StHtmlScriptType.JS;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.VB)
-                        return StHtmlScriptType.VB;
+                        return StHtmlScriptType.VBNet;
                 }
 
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {
@@ -901,7 +903,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                                 dataTables.Add(stiDataTableDetail);
 
-                                foreach (StiDataColumn dataColumn in dataSource.Columns)
+                                foreach (Stimulsoft.Report.Dictionary.StiDataColumn dataColumn in dataSource.Columns)
                                 {
                                     stiDataColumnDatails.Add(new StiColumnDetail(dataColumn.Name, dataColumn.Type.ToString()));
                                 }
@@ -975,7 +977,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             }
             public override StHtmlScriptType GetScriptType()
             {
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override StiAIAction[] ButtonActions => new StiAIAction[]
             {
@@ -1058,14 +1060,14 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 if (stiReport != null)
                 {
                     if (stiReport.ScriptLanguage == StiReportLanguageType.CSharp)
-                        return StHtmlScriptType.CS;
+                        return StHtmlScriptType.CSharp;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.JS)
                         return StHtmlScriptType.JS;
                     if (stiReport.ScriptLanguage == StiReportLanguageType.VB)
-                        return StHtmlScriptType.VB;
+                        return StHtmlScriptType.VBNet;
                 }
 
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {
@@ -1108,7 +1110,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         }
                         
                         dataTables = new List<StiDataTableDetail>();
-                        foreach (StiDataSource dataSource in stiReport.Dictionary.DataSources)
+                        foreach (Stimulsoft.Report.Dictionary.StiDataSource dataSource in stiReport.Dictionary.DataSources)
                         {
                             var tableName = dataSource.Name + ".";
 
@@ -1124,7 +1126,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                                 dataTables.Add(stiDataTableDetail);
 
-                                foreach (StiDataColumn dataColumn in dataSource.Columns)
+                                foreach (Stimulsoft.Report.Dictionary.StiDataColumn dataColumn in dataSource.Columns)
                                 {
                                     stiDataColumnDatails.Add(new StiColumnDetail(dataColumn.Name, dataColumn.Type.ToString()));
                                 }
@@ -1194,7 +1196,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
             public override StHtmlScriptType GetScriptType()
             {
-                return StHtmlScriptType.CS;
+                return StHtmlScriptType.CSharp;
             }
             public override async Task<string> DoAsync(string message)
             {

@@ -5,7 +5,6 @@ using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Server.Objects.DraleBex;
 using Stimulsoft.Server.Objects.DraleBex.Html;
-using Stimulsoft.Server.Objects.Editor.DraleBex.AIEditors;
 using Stimulsoft.Report;
 using Stimulsoft.Controls;
 using System;
@@ -78,7 +77,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
                 // The test reads the session passed in, but RunCustomActionAsync reads the session
                 // the open form was built with.
-                if (session.CustomAction != Base.DraleBex.StiAIButtonActionId.NoAction)
+                if (session.CustomAction != Base.DraleBex.StiAIButtonActionId.None)
                 {
                     // The action is deferred by 50 ms on a dispatcher timer, not run inline, so
                     // ShowAI returns before the request starts. The timer stops on its first tick,
@@ -135,7 +134,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
             // While waiting, the page shows only the user's message and a Stop button.
             this.HtmlGenerator.Reset();
-            this.HtmlGenerator.AddElement(new StiAIHtmlElements.Group2(false, userMessage));
+            this.HtmlGenerator.AddElement(new StiAIHtmlElements.Group2(false, userMessage, false));
             this.HtmlGenerator.AddGlobalButtonElement(StiGlobalButtonType.Stop);
             this.WebView.CoreWebView2.NavigateToString(this.HtmlGenerator.GenerateHtml());
 
@@ -293,7 +292,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -315,7 +314,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -336,7 +335,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -357,7 +356,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -378,7 +377,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -399,7 +398,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -420,7 +419,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -441,7 +440,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -462,7 +461,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -479,7 +478,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             var session = (StiAIChatSessions.DatabaseQuery)this.session;
             try
             {
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -493,7 +492,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             // Uses the base session type, so this action works with any kind of session.
             try
             {
-                var result = await this.session.DoAsync(action.GetAIMessage());
+                var result = await this.session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -513,7 +512,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -533,7 +532,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                     return null;
                 }
 
-                var result = await session.DoAsync(action.GetAIMessage());
+                var result = await session.DoAsync(action.GetAIMessage(null));
                 return result;
             }
             catch
@@ -554,18 +553,18 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 switch (exampleName)
                 {
                     case "sql":
-                        return StHtmlScriptType.Sql;
+                        return StHtmlScriptType.SQL;
 
                     case "csharp":
                         return StHtmlScriptType.CSharp;
 
                     case "vb":
                     case "vbnet":
-                        return StHtmlScriptType.VbNet;
+                        return StHtmlScriptType.VBNet;
 
                     case "js":
                     case "javascript":
-                        return StHtmlScriptType.JavaScript;
+                        return StHtmlScriptType.JS;
 
                     case "xml":
                     case "blockly":
@@ -600,22 +599,22 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         // pressed, and WebView_WebMessageReceived finds the example by it.
                         string copyButtonId = this.session.GetAvailableButtonCopyId();
                         string blocklyCode = PrepareXmlCharacters(builder);
-                        var buttonType = StiCodeExampleButtonType.Clipboard;
+                        var buttonType = StiCodeExampleButtonType.Copy;
                         // The test runs on text that is already escaped, so the XML start has to
                         // be matched in its entity form.
                         if (this.session is StiAIChatSessions.Blockly && blocklyCode.StartsWith("&lt;xml xmlns=&quot;https://"))
                         {
-                            buttonType = StiCodeExampleButtonType.BlocklyToBlockly;
+                            buttonType = StiCodeExampleButtonType.SetBlockly;
                             exampleName = "Blockly";
                         }
                         // Any session that allows applying values overrides the Blockly button
                         // type chosen above, so its blocks get the apply button.
                         if (this.session.AllowApplyValue)
                         {
-                            buttonType = StiCodeExampleButtonType.SimpleCodeApply;
+                            buttonType = StiCodeExampleButtonType.Apply;
                         }
                         var script = GetScriptType(exampleName);
-                        items.Add(new StiAIHtmlElements.CodeExample(exampleName, blocklyCode, copyButtonId) { Script = script, ButtonType = buttonType });
+                        items.Add(new StiAIHtmlElements.CodeExample(exampleName, blocklyCode, copyButtonId, false) { Script = script, ButtonType = buttonType });
                         builder.Clear();
                         exampleName = null;
                         continue;
@@ -627,7 +626,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                             var result = builder.ToString();
                             result = result.TrimStart();
                             result = result.TrimEnd();
-                            items.Add(new StiAIHtmlElements.OnlyText(result));
+                            items.Add(new StiAIHtmlElements.OnlyText(result, false));
                             builder.Clear();
                         }
                         // The text after the backticks is the language name, for example "```sql"
@@ -648,10 +647,10 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 {
                     string copyButtonId = this.session.GetAvailableButtonCopyId();
                     string blocklyCode = this.PrepareXmlCharacters(builder);
-                    var buttonType = StiCodeExampleButtonType.Clipboard;
+                    var buttonType = StiCodeExampleButtonType.Copy;
                     if (this.session is StiAIChatSessions.EventScript && blocklyCode.StartsWith("&lt;xml xmlns=&quot;https://"))
                     {
-                        buttonType = StiCodeExampleButtonType.BlocklyToBlockly;
+                        buttonType = StiCodeExampleButtonType.SetBlockly;
                         exampleName = "Blockly";
                     }
 
@@ -666,17 +665,17 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                         this.session is StiAIChatSessions.UserFunction ||
                         this.session is StiAIChatSessions.DatabaseQuery)
                     {
-                        buttonType = StiCodeExampleButtonType.SimpleCodeApply;
+                        buttonType = StiCodeExampleButtonType.Apply;
                     }
                     var script = GetScriptType(exampleName);
-                    items.Add(new StiAIHtmlElements.CodeExample(exampleName, blocklyCode, copyButtonId) { Script = script, ButtonType = buttonType });
+                    items.Add(new StiAIHtmlElements.CodeExample(exampleName, blocklyCode, copyButtonId, false) { Script = script, ButtonType = buttonType });
                 }
                 else
                 {
                     var result = builder.ToString();
                     result = result.TrimStart();
                     result = result.TrimEnd();
-                    items.Add(new StiAIHtmlElements.OnlyText(result));
+                    items.Add(new StiAIHtmlElements.OnlyText(result, false));
                 }
             }
 
@@ -693,7 +692,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
         private async Task Process_UserMessage(string inputText)
         {
             this.HtmlGenerator.Reset();
-            this.HtmlGenerator.AddElement(new StiAIHtmlElements.Group2(false, inputText));
+            this.HtmlGenerator.AddElement(new StiAIHtmlElements.Group2(false, inputText, false));
             this.HtmlGenerator.AddGlobalButtonElement(StiGlobalButtonType.Stop);
             this.webView.CoreWebView2.NavigateToString(this.HtmlGenerator.GenerateHtml());
 
@@ -717,7 +716,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
         internal async Task RunCustomActionAsync()
         {
-            if (this.session.CustomAction == Base.DraleBex.StiAIButtonActionId.NoAction)
+            if (this.session.CustomAction == Base.DraleBex.StiAIButtonActionId.None)
                 return;
 
             var action = this.session.ButtonActions.FirstOrDefault(x => x.ActionId == this.session.CustomAction);
@@ -728,7 +727,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
 
             // The action is cleared before it runs, so a second activation or a re-initialisation
             // does not repeat it.
-            this.session.CustomAction = Base.DraleBex.StiAIButtonActionId.NoAction;
+            this.session.CustomAction = Base.DraleBex.StiAIButtonActionId.None;
             this.session.ClearAndInitChat();
             await this.RunActionAsync(action);
         }
@@ -796,8 +795,8 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
                 result = result.Replace("&quot;", "\"");
                 result = result.Replace("&apos;", "'");
 
-                if (codeExample.ButtonType == StiCodeExampleButtonType.SimpleCodeApply ||
-                    codeExample.ButtonType == StiCodeExampleButtonType.BlocklyToBlockly)
+                if (codeExample.ButtonType == StiCodeExampleButtonType.Apply ||
+                    codeExample.ButtonType == StiCodeExampleButtonType.SetBlockly)
                     this.session.Editor.ApplyValue(result);
                 else
                     Clipboard.SetText(result);
@@ -817,7 +816,7 @@ namespace Stimulsoft.Accounts.Wpf.DraleBex
             this.webView.CoreWebView2.Settings.AreDevToolsEnabled = false;
             // A custom action asked for at construction can only run here, because CoreWebView2 is
             // null until this point.
-            if (this.session.CustomAction != Base.DraleBex.StiAIButtonActionId.NoAction)
+            if (this.session.CustomAction != Base.DraleBex.StiAIButtonActionId.None)
                 await this.RunCustomActionAsync();
             else
                 this.webView.CoreWebView2.NavigateToString(this.HtmlGenerator.GenerateHtml());

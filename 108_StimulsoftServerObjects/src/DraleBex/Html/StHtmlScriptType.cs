@@ -13,6 +13,8 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
 
         SQL = 3,
 
-        XML = 4
+        XML = 4,
+
+        Blockly = 5
     }
 }

@@ -368,6 +368,11 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
                         this.ButtonText = "Skip";
                         break;
 
+                    case StiGlobalButtonType.NewChat:
+                        this.ButtonId = "buttonNewChat";
+                        this.ButtonText = "New Chat";
+                        break;
+
                     default:
                         throw new NotSupportedException();
                 }

@@ -7,6 +7,7 @@ namespace Stimulsoft.Server.Objects.DraleBex.Html
     {
         Stop = 0,
 
-        Skip = 1
+        Skip = 1,
+        NewChat = 2
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in: the publish window (src/Publish/StiPublishWindow*, left out: it needs the code editor Stimulsoft.Editor.Wpf and
-// the publish service, which no part holds). Publishing is not reached: the window says so, and its dialog calls of a
+// Stand-in: the publish window (src/Publish/StiPublishWindow*, left out: it needs the publish code builders of
+// Stimulsoft.Report.Publish, which no part holds). Publishing is not reached: the window says so, and its dialog calls of a
 // handle answer false.
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Server;

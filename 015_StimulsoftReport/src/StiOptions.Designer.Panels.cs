@@ -544,6 +544,32 @@ namespace Stimulsoft.Report
             public static class Editors
             {
                 /// <summary>
+                /// Gets or sets whether the text editors' gallery offers to connect to its sample data.
+                /// </summary>
+                public static bool AllowConnectToDataInGallery { get; set; } = true;
+
+                /// <summary>
+                /// Occurs before the designer opens its form of a connection; a handler that edits it sets the result.
+                /// </summary>
+                public static event EventHandler<Events.StiEditCustomConnectionEventArgs> EditCustomConnection;
+
+                public static void InvokeEditCustomConnection(Events.StiEditCustomConnectionEventArgs e)
+                {
+                    EditCustomConnection?.Invoke(null, e);
+                }
+
+                /// <summary>
+                /// Options of the gauge editor.
+                /// </summary>
+                public static class GaugeEditor
+                {
+                    /// <summary>
+                    /// Gets or sets whether the designer opens the older gauge editor.
+                    /// </summary>
+                    public static bool AllowOldEditor { get; set; }
+                }
+
+                /// <summary>
                 /// Occurs before the designer opens its form of a data source; a handler that edits it sets the result.
                 /// </summary>
                 public static event EventHandler<Events.StiEditDataStoreAdapterEventArgs> EditDataStoreAdapter;

@@ -11,6 +11,8 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Localization;
 using System.IO;
 using Stimulsoft.Base.Context;
+using Stimulsoft.Base.RecentFiles;
+using Stimulsoft.Report.Events;
 
 namespace Stimulsoft.Report.WpfDesign
 {

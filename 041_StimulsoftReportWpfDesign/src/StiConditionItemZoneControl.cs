@@ -229,6 +229,11 @@ namespace Stimulsoft.Report.WpfDesign
         }
 		#endregion
 		
+		#region Fields
+		// The highlight condition that holds this filter row (set by the conditions editor).
+		internal StiConditionZoneControl conditionZoneControl;
+		#endregion
+
 		#region Constructor
 		public StiConditionItemZoneControl()
             : this(null)

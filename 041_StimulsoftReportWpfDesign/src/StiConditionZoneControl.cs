@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.WpfDesign
         private StiComponent component;
         internal bool lockCanAssignExpression;
         internal bool blockUpdateSample;
-        private StiConditionsEditorWindow conditionsWindow;
+        private Design.StiConditionsEditorWindow conditionsWindow;
         #endregion
 
         #region Properties
@@ -646,7 +646,7 @@ namespace Stimulsoft.Report.WpfDesign
             StiReport report, 
             bool allowAssignExpression, 
             StiComponent component, 
-            StiConditionsEditorWindow conditionsWindow)
+            Design.StiConditionsEditorWindow conditionsWindow)
         {
             InitializeComponent();
             // In the XAML designer, only the markup is built. Report, component and window are

@@ -129,7 +129,7 @@ namespace Stimulsoft.Report.WpfDesign
                     StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode = StiDefaultScriptMode.Auto;
                     break;
                 case 1:
-                    StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode = StiDefaultScriptMode.Block;
+                    StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode = StiDefaultScriptMode.Blocks;
                     break;
                 case 2:
                     StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode = StiDefaultScriptMode.Code;
@@ -566,7 +566,7 @@ namespace Stimulsoft.Report.WpfDesign
                 case StiDefaultScriptMode.Auto:
                     this.comboBoxDefaultScriptMode.SelectedIndex = 0;
                     break;
-                case StiDefaultScriptMode.Block:
+                case StiDefaultScriptMode.Blocks:
                     this.comboBoxDefaultScriptMode.SelectedIndex = 1;
                     break;
                 case StiDefaultScriptMode.Code:

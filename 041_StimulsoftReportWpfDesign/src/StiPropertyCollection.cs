@@ -810,7 +810,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             #region DataColumn
 
-            else if (((value is StiComponent || value is StiDataBindingsCollection) && IsDataColumnEditor(descriptors[0]))
+            else if (((value is StiComponent || value is Base.Design.StiDataBindingsCollection) && IsDataColumnEditor(descriptors[0]))
                 || ((descriptors[0].Name == "ValueDataColumn"
                      || descriptors[0].Name == "ArgumentDataColumn"
                      || descriptors[0].Name == "ValueDataColumnEnd"
@@ -832,7 +832,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // At most one of these casts applies to a given owner. The matched one decides how
                 // the report and the column tree are found.
                 var widgetValue = value as StiComponent;
-                var dataBindingsValue = value as StiDataBindingsCollection;
+                var dataBindingsValue = value as Base.Design.StiDataBindingsCollection;
                 var seriesParentValue = value as IStiSeriesParent;
                 var interactionValue = value as StiSeriesInteraction;
                 var hiBand = value as StiHierarchicalBand;
@@ -1045,7 +1045,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if (isEvent)
                     propertyDescriptors = GetEventPropertiesFromComponents(val);
                 else
-                    propertyDescriptors = StiPropertiesGetter.GetPropertiesFromComponent(val, new object[] { val }, System.Windows.Forms.PropertySort.CategorizedAlphabetical, Base.StiGuiMode.Wpf);
+                    propertyDescriptors = Base.StiPropertiesGetter.GetPropertiesFromComponent(val, new object[] { val }, System.Windows.Forms.PropertySort.CategorizedAlphabetical, Base.StiGuiMode.Wpf);
 
                 var hash = new Hashtable();
                 foreach (PropertyDescriptor pd in propertyDescriptors)

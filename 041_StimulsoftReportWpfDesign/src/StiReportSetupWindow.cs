@@ -126,9 +126,9 @@ namespace Stimulsoft.Report.WpfDesign
             // must match exactly what Localize added to the combo box. Anything other than the
             // single-pass text becomes Double.
             if (this.comboBoxNumberOfPass.Text == StiLocalization.Get("PropertyEnum", "StiNumberOfPassSinglePass"))
-                designer.Report.NumberOfPass = StiNumberOfPass.Single;
+                designer.Report.NumberOfPass = StiNumberOfPass.SinglePass;
             else
-                designer.Report.NumberOfPass = StiNumberOfPass.Double;
+                designer.Report.NumberOfPass = StiNumberOfPass.DoublePass;
 
             // If the text matches none of the three cache mode strings, the report keeps its
             // current cache mode.
@@ -173,7 +173,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // Any value other than Single is shown as double pass, matching how the OK handler
             // maps the text back.
-            if (designer.Report.NumberOfPass == StiNumberOfPass.Single)
+            if (designer.Report.NumberOfPass == StiNumberOfPass.SinglePass)
                 this.comboBoxNumberOfPass.Text = StiLocalization.Get("PropertyEnum", "StiNumberOfPassSinglePass");
             else
                 this.comboBoxNumberOfPass.Text = StiLocalization.Get("PropertyEnum", "StiNumberOfPassDoublePass");

@@ -362,7 +362,7 @@ namespace Stimulsoft.Report.WpfDesign
             // While the select tool is resizing, the pointer can leave the canvas; subscribing to
             // the designer's preview events keeps the resize going outside it. The flag stops a
             // second subscription.
-            if (this.Designer.CurrentTool != null && this.Designer.CurrentTool is StiWpfSelectToolService && (this.Designer.CurrentTool as StiWpfSelectToolService).Action == Base.Drawing.StiAction.Resize && !this.isLostMouseMove)
+            if (this.Designer.CurrentTool != null && this.Designer.CurrentTool is StiWpfSelectToolService && (this.Designer.CurrentTool as StiWpfSelectToolService).Action.ToString().StartsWith("Resize") && !this.isLostMouseMove)
             {
                 this.isLostMouseMove = true;
                 this.Designer.PreviewMouseMove += this.Designer_PreviewMouseMove;

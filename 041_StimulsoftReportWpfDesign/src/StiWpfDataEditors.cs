@@ -565,7 +565,7 @@ namespace Stimulsoft.Report.WpfDesign {
             // Combo index 0 means SeparatedByRelations; every other XmlType shows as index 1. The
             // read-back below maps index 0 back to SeparatedByRelations and any other index to
             // SampleSchema, so the item order in the combo box must stay as it is.
-            editForm.comboBoxXmlType.SelectedIndex = database.XmlType == Stimulsoft.Report.StiXmlType.SeparatedByRelations ? 0 : 1;
+            editForm.comboBoxXmlType.SelectedIndex = database.XmlType == Stimulsoft.Report.StiXmlType.AdoNetXml ? 0 : 1;
 
             editForm.ShowDialog();
             if (editForm.DialogResult == true) {
@@ -573,8 +573,8 @@ namespace Stimulsoft.Report.WpfDesign {
                 database.PathSchema = editForm.bePathSchema.Text;
                 database.PathData = editForm.bePathData.Text;
                 database.XmlType = editForm.comboBoxXmlType.SelectedIndex == 0
-                            ? Stimulsoft.Report.StiXmlType.SeparatedByRelations
-                            : Stimulsoft.Report.StiXmlType.SampleSchema;
+                            ? Stimulsoft.Report.StiXmlType.AdoNetXml
+                            : Stimulsoft.Report.StiXmlType.Xml;
 
                 report.Dictionary.RenameDatabase(database, editForm.tbName.Text);
 

@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.WpfDesign
             // in Table mode.
             if (StiGaugeV2InitHelper.AllowOldEditor)
             {
-                gauge.Mode = StiScaleMode.Value;
+                gauge.Mode = StiScaleMode.V1;
 
                 // Take the undo snapshot before the editor changes the gauge, so one undo restores
                 // its prior state.
@@ -39,7 +39,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
             else
             {
-                gauge.Mode = StiScaleMode.Table;
+                gauge.Mode = StiScaleMode.V2;
 
                 component.Report.Designer.UndoRedoSave(StiLocalization.Get("Chart", "Series"), true);
                 var designWindow = new StiCloudGaugeV2DesignerWindow((StiWpfDesignerControl)this.Designer, gauge)

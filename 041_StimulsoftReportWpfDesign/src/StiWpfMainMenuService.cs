@@ -1802,7 +1802,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             #region Recent files
             var recentFiles = StiRecent.Current.RecentFiles;
-            var count = recentFiles.Length;
+            var count = recentFiles.Count;
 
             if (!ShowFileRecentFiles)
                 count = 0;
@@ -1908,7 +1908,7 @@ namespace Stimulsoft.Report.WpfDesign
                     SetMenuChecked("miViewNormal", Designer.Report.Info.ViewMode == StiViewMode.Normal);
 
                 if (ShowViewPageBreakPreview)
-                    SetMenuChecked("miViewPageBreakPreview", Designer.Report.Info.ViewMode == StiViewMode.Page);
+                    SetMenuChecked("miViewPageBreakPreview", Designer.Report.Info.ViewMode == StiViewMode.PageBreakPreview);
 
                 SetMenuEnabled("miViewShowGrid", true);
                 SetMenuEnabled("miViewAlignToGrid", true);

@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // The groups table is filled here and must be handed back to SetConditions so the
                 // edited conditions are written in the same grouping.
                 conds = StiConditionsHelper.GetConditions(comps, ref groups);
-                var form = new StiConditionsEditorWindow(designerControl.Report, conds, comps[0])
+                var form = new Design.StiConditionsEditorWindow(designerControl.Report, conds, comps[0])
                 {
                     Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designerControl)
                 };

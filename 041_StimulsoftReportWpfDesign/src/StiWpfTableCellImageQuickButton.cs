@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var menuItemConvertToCheckBox = new StiMenuItem
                 {
                     Header = "Convert to CheckBox",
-                    Tag = StiTablceCellType.Check,
+                    Tag = StiTablceCellType.CheckBox,
                     Icon = StiControlsWpfImages.Toolbox.CheckBox(StiImageSize.Size16x16)
                 };
                 menuItemConvertToCheckBox.Click += convertTo_Click;

@@ -7,5 +7,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     public abstract class StiBaseCondition : StiFilter
     {
+        /// <summary>The designer's data that rides along with the condition while it is edited (not saved).</summary>
+        public object Tag { get; set; }
     }
 }

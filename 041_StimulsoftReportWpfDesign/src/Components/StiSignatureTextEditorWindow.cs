@@ -115,7 +115,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
 
             this.buttonColor.SelectedColor = this.textEditor.SelectionColor.ToWpfColor();
             this.buttonHorLeft.IsChecked = this.textEditor.SelectionAlignment == StiRtfSelectionAlign.Left;
-            this.buttonHorCenter.IsChecked = this.textEditor.SelectionAlignment == StiRtfSelectionAlign.Centered;
+            this.buttonHorCenter.IsChecked = this.textEditor.SelectionAlignment == StiRtfSelectionAlign.Center;
             this.buttonHorRight.IsChecked = this.textEditor.SelectionAlignment == StiRtfSelectionAlign.Right;
 
             this.locked = false;
@@ -179,7 +179,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
                     break;
 
                 case StiTextHorAlignment.Center:
-                    this.textEditor.SelectionAlignment = StiRtfSelectionAlign.Centered;
+                    this.textEditor.SelectionAlignment = StiRtfSelectionAlign.Center;
                     break;
 
                 case StiTextHorAlignment.Right:
@@ -237,7 +237,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 case StiRtfSelectionAlign.Left:
                     this.signtureText.HorAlignment = StiTextHorAlignment.Left;
                     break;
-                case StiRtfSelectionAlign.Centered:
+                case StiRtfSelectionAlign.Center:
                     this.signtureText.HorAlignment = StiTextHorAlignment.Center;
                     break;
                 case StiRtfSelectionAlign.Right:
@@ -411,7 +411,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
             int selectionLength = this.textEditor.SelectionLength;
 
             this.textEditor.SelectAll();
-            this.textEditor.SelectionAlignment = StiRtfSelectionAlign.Centered;
+            this.textEditor.SelectionAlignment = StiRtfSelectionAlign.Center;
 
             this.textEditor.Select(selectionStart, selectionLength);
         }

@@ -23,6 +23,7 @@ using Font = System.Drawing.Font;
 using FontStyle = System.Drawing.FontStyle;
 using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
+using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
 
 namespace Stimulsoft.Report.WpfDesign.Design
 {
@@ -228,16 +229,16 @@ namespace Stimulsoft.Report.WpfDesign.Design
                         permissions |= StiConditionPermissions.FontSize;
 
                     if (control.buttonItemAllowFontBold.IsChecked)
-                        permissions |= StiConditionPermissions.FontBold;
+                        permissions |= StiConditionPermissions.FontStyleBold;
 
                     if (control.buttonItemAllowFontItalic.IsChecked)
-                        permissions |= StiConditionPermissions.FontItalic;
+                        permissions |= StiConditionPermissions.FontStyleItalic;
 
                     if (control.buttonItemAllowFontUnderline.IsChecked)
-                        permissions |= StiConditionPermissions.FontUnderline;
+                        permissions |= StiConditionPermissions.FontStyleUnderline;
 
                     if (control.buttonItemAllowFontStrikeout.IsChecked)
-                        permissions |= StiConditionPermissions.FontStrikeout;
+                        permissions |= StiConditionPermissions.FontStyleStrikeout;
 
                     if (control.buttonItemAllowTextColor.IsChecked)
                         permissions |= StiConditionPermissions.TextColor;
@@ -334,7 +335,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
                     // Default, 1 LeftToRight, 2 RightToLeft. An index outside these stays Default.
                     var direction = StiDataBarDirection.Default;
                     if (control.comboBoxDirection.SelectedIndex == 1) direction = StiDataBarDirection.LeftToRight;
-                    if (control.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RightToLeft;
+                    if (control.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RighToLeft;
 
                     // For data bars, index 3 is Minimum. The color scale combo has only three
                     // entries, so its mapping stops at Value.
@@ -589,7 +590,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
                         // The surrounding braces added by GetFilterCondition are stripped before
                         // the expression is shown for editing.
-                        expression = filter.Expression.Value.Trim();
+                        expression = filter.Expression.Trim();
                         if (expression.StartsWith("{", System.StringComparison.InvariantCulture)) expression = expression.Substring(1);
                         if (expression.EndsWith("}", System.StringComparison.InvariantCulture)) expression = expression.Substring(0, expression.Length - 1);
                         expression = StiExpressionPacker.PackExpression(expression, report.Designer.DesignerControl, false);
@@ -698,8 +699,8 @@ namespace Stimulsoft.Report.WpfDesign.Design
                 StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString"), string.Empty,
                 StimulsoftColor.Red, StimulsoftColor.Transparent, new Font("Arial", 8), true, false, string.Empty, null, string.Empty,
                 StiConditionBorderSides.NotAssigned,
-                StiConditionPermissions.FontName | StiConditionPermissions.FontSize | StiConditionPermissions.FontBold |
-                StiConditionPermissions.FontItalic | StiConditionPermissions.FontUnderline | StiConditionPermissions.FontStrikeout |
+                StiConditionPermissions.FontName | StiConditionPermissions.FontSize | StiConditionPermissions.FontStyleBold |
+                StiConditionPermissions.FontStyleItalic | StiConditionPermissions.FontStyleUnderline | StiConditionPermissions.FontStyleStrikeout |
                 StiConditionPermissions.TextColor | StiConditionPermissions.BackColor | StiConditionPermissions.Borders, false);
         }
 
@@ -743,10 +744,10 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
             control.buttonItemAllowFontName.IsChecked = (perms & StiConditionPermissions.FontName) > 0;
             control.buttonItemAllowFontSize.IsChecked = (perms & StiConditionPermissions.FontSize) > 0;
-            control.buttonItemAllowFontBold.IsChecked = (perms & StiConditionPermissions.FontBold) > 0;
-            control.buttonItemAllowFontItalic.IsChecked = (perms & StiConditionPermissions.FontItalic) > 0;
-            control.buttonItemAllowFontUnderline.IsChecked = (perms & StiConditionPermissions.FontUnderline) > 0;
-            control.buttonItemAllowFontStrikeout.IsChecked = (perms & StiConditionPermissions.FontStrikeout) > 0;
+            control.buttonItemAllowFontBold.IsChecked = (perms & StiConditionPermissions.FontStyleBold) > 0;
+            control.buttonItemAllowFontItalic.IsChecked = (perms & StiConditionPermissions.FontStyleItalic) > 0;
+            control.buttonItemAllowFontUnderline.IsChecked = (perms & StiConditionPermissions.FontStyleUnderline) > 0;
+            control.buttonItemAllowFontStrikeout.IsChecked = (perms & StiConditionPermissions.FontStyleStrikeout) > 0;
             control.buttonItemAllowTextColor.IsChecked = (perms & StiConditionPermissions.TextColor) > 0;
             control.buttonItemAllowBackColor.IsChecked = (perms & StiConditionPermissions.BackColor) > 0;
             control.buttonItemAllowBorders.IsChecked = (perms & StiConditionPermissions.Borders) > 0;
@@ -852,7 +853,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
             control.comboBoxDirection.Items.Add(StiLocalization.Get("PropertyEnum", "StiLegendDirectionRightToLeft"));
             if (direction == StiDataBarDirection.Default) control.comboBoxDirection.SelectedIndex = 0;
             if (direction == StiDataBarDirection.LeftToRight) control.comboBoxDirection.SelectedIndex = 1;
-            if (direction == StiDataBarDirection.RightToLeft) control.comboBoxDirection.SelectedIndex = 2;
+            if (direction == StiDataBarDirection.RighToLeft) control.comboBoxDirection.SelectedIndex = 2;
 
             control.comboBoxMinimum.Items.Clear();
             control.comboBoxMinimum.Items.Add(StiLocalization.Get("PropertyMain", "Auto"));
@@ -999,11 +1000,11 @@ namespace Stimulsoft.Report.WpfDesign.Design
         private void AddLevelIconSet()
         {
             this.AddLevelIconSet(string.Empty, StiIconSet.None, ContentAlignment.MiddleLeft,
-              new StiIconSetItem(StiIcon.None, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
-              new StiIconSetItem(StiIcon.None, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
-              new StiIconSetItem(StiIcon.None, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
-              new StiIconSetItem(StiIcon.None, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
-              new StiIconSetItem(StiIcon.None, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
+              new StiIconSetItem(StiIcon.None, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
+              new StiIconSetItem(StiIcon.None, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
+              new StiIconSetItem(StiIcon.None, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
+              new StiIconSetItem(StiIcon.None, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
+              new StiIconSetItem(StiIcon.None, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
               null, true);
         }
 
@@ -1053,7 +1054,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
             if (applyDefault)
             {
-                control.ApplyIconSet(StiIconSet.Arrows4);
+                control.ApplyIconSet(StiIconSet.ArrowsColored4);
             }
 
             this.listBoxConditions.Items.Add(control.itemView);
@@ -1070,7 +1071,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
                 // Any operation other than GreaterThanOrEqual shows as index 0, which reads back
                 // as LessThan.
-                comboBoxOperation.SelectedIndex = item.Operation == StiIconSetOperation.GreaterThanOrEqual ? 1 : 0;
+                comboBoxOperation.SelectedIndex = item.Operation == StiIconSetOperation.MoreThanOrEqual ? 1 : 0;
                 comboBoxType.Items.Clear();
                 comboBoxType.Items.Add(StiLocalization.Get("FormFormatEditor", "Percentage"));
                 comboBoxType.Items.Add(StiLocalization.Get("PropertyMain", "Value"));
@@ -1102,7 +1103,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
             var item = new StiIconSetItem
             {
                 Icon = (StiIcon)buttonIcon.Tag,
-                Operation = comboBoxOperation.SelectedIndex == 0 ? StiIconSetOperation.LessThan : StiIconSetOperation.GreaterThanOrEqual,
+                Operation = comboBoxOperation.SelectedIndex == 0 ? StiIconSetOperation.MoreThan : StiIconSetOperation.MoreThanOrEqual,
                 ValueType = comboBoxType.SelectedIndex == 0 ? StiIconSetValueType.Percent : StiIconSetValueType.Value
             };
 
@@ -1124,7 +1125,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
             if (applyDefault)
             {
-                control.ApplyIconSet(StiIconSet.Arrows4);
+                control.ApplyIconSet(StiIconSet.ArrowsColored4);
             }
 
             // The row is added only if the control has not already added it, so a rule never shows

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+
+namespace Stimulsoft.Report.WpfDesign
+{
+    /// <summary>
+    /// Property-grid item of a brush: the value of the selected objects, read and written as a property.
+    /// </summary>
+    public class StiBrushProperty : StiProperty
+    {
+        public StiBrushProperty(object[] values, List<PropertyDescriptor> properties)
+            : base(values, properties)
+        {
+        }
+    }
+}

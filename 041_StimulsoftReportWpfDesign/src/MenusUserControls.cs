@@ -13,6 +13,7 @@ using System.IO;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report.Events;
+using RibbonButton = Stimulsoft.Report.Wpf.ControlsV2.RibbonButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -1,5 +1,6 @@
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Design;
 
 namespace Stimulsoft.Report.WpfDesign
 {

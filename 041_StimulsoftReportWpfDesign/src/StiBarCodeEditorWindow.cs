@@ -290,19 +290,19 @@ namespace Stimulsoft.Report.WpfDesign
             switch (this.comboBoxAngle.SelectedIndex)
             {
                 case 0:
-                    this.barCode.Angle = Components.StiAngle.Angle0;
+                    this.barCode.Angle = Stimulsoft.Report.Components.StiAngle.Angle0;
                     break;
 
                 case 1:
-                    this.barCode.Angle = Components.StiAngle.Angle90;
+                    this.barCode.Angle = Stimulsoft.Report.Components.StiAngle.Angle90;
                     break;
 
                 case 2:
-                    this.barCode.Angle = Components.StiAngle.Angle180;
+                    this.barCode.Angle = Stimulsoft.Report.Components.StiAngle.Angle180;
                     break;
 
                 case 3:
-                    this.barCode.Angle = Components.StiAngle.Angle270;
+                    this.barCode.Angle = Stimulsoft.Report.Components.StiAngle.Angle270;
                     break;
             }
 

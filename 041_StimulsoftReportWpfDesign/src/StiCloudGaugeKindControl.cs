@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using Binding = System.Windows.Data.Binding;
+using CloudRadioButton = Stimulsoft.Report.Wpf.ControlsV2.CloudRadioButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

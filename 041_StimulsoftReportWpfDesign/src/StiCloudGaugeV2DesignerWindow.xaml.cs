@@ -225,7 +225,7 @@ namespace Stimulsoft.Report.WpfDesign
                     case StiGaugeType.HalfCircular:
                         scale.Maximum = 150;
                         break;
-                    case StiGaugeType.VerticalLinear:
+                    case StiGaugeType.Linear:
                     case StiGaugeType.HorizontalLinear:
                     case StiGaugeType.Bullet:
                         scale.Maximum = 100;
@@ -326,8 +326,8 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonBullet.IsChecked = false;
 
             //Type
-            this.gauge.Type = StiGaugeType.VerticalLinear;
-            StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.VerticalLinear);
+            this.gauge.Type = StiGaugeType.Linear;
+            StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.Linear);
 
             this.IndicatorColumn = this.textBoxExpression.Text;
 
@@ -394,7 +394,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.buttonBullet.IsChecked = true;
 
             //Type
-            this.gauge.Type = StiGaugeType.VerticalLinear;
+            this.gauge.Type = StiGaugeType.Linear;
             StiGaugeV2InitHelper.Init(this.gauge, StiGaugeType.Bullet);
 
             this.IndicatorColumn = this.textBoxExpression.Text;

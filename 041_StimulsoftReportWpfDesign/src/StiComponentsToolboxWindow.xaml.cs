@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.WpfDesign
                     method = StiToolboxSetup.Reports.IsComponentVisible;
                     break;
 
-                case StiToolboxMode.Dashboard:
+                case StiToolboxMode.Dashboards:
                     method = StiToolboxSetup.Dashboards.IsComponentVisible;
                     break;
 
@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if ((toolboxAtts.Length <= 0) || !toolboxAtts[0].Enable)
                     continue;
 
-                if (dashboardElements != null && dashboardElements.Contains(service) && this.mode != StiToolboxMode.Dashboard)
+                if (dashboardElements != null && dashboardElements.Contains(service) && this.mode != StiToolboxMode.Dashboards)
                     continue;
 
                 if (mode == StiToolboxMode.Report)
@@ -135,7 +135,7 @@ namespace Stimulsoft.Report.WpfDesign
                     if (service is StiPage || service is IStiReportControl)
                         continue;
                 }
-                else if (mode == StiToolboxMode.Dashboard)
+                else if (mode == StiToolboxMode.Dashboards)
                 {
                     // In Dashboard mode only non-dashboard dashboard elements are kept. Because of
                     // the earlier skip, no component reaches this point in that mode, so the tree

@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.WpfDesign
             // Collects distinct categories in first-seen order, which fixes the order of groups in
             // the menu.
             Hashtable hashtable = new Hashtable();
-            Stimulsoft.Report.Controls.StiStringCollection categoryList = new Stimulsoft.Report.Controls.StiStringCollection();
+            Stimulsoft.Controls.StiStringCollection categoryList = new Stimulsoft.Controls.StiStringCollection();
             foreach (StiWpfCTService service in services)
             {
                 if (hashtable[service.GroupCategory] == null)

@@ -11,6 +11,7 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Wizards;
+using RibbonButton = Stimulsoft.Report.Wpf.ControlsV2.RibbonButton;
 #endregion
 
 namespace Stimulsoft.Report.WpfDesign

@@ -132,7 +132,7 @@ namespace Stimulsoft.Report.WpfDesign
                 foreach (var wizard in wizards)
                 {
                     // Wizards of type Dashboard1 get no tile on this page.
-                    if (wizard.ReportType != StiDesignerWizardReportType.Dashboard1)
+                    if (wizard.ReportType != StiDesignerWizardReportType.Dashboard)
                     {
                         var wizardsReportLabel = new TextBlock { Text = wizard.ServiceName, TextAlignment = TextAlignment.Center, Margin = new Thickness(2, 8, 2, 4) };
 

@@ -10,6 +10,8 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
+using RibbonButton = Stimulsoft.Report.Wpf.ControlsV2.RibbonButton;
+using Stimulsoft.Base.RecentFiles;
 
 namespace Stimulsoft.Report.WpfDesign
 {

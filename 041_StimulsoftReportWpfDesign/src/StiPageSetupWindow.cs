@@ -613,13 +613,13 @@ namespace Stimulsoft.Report.WpfDesign
 			}
 			// The hyperlink is set after the image because both setters call CheckStates. Neither
 			// setter resets the gallery flags.
-			this.WatermarkImage = this.page.Watermark.TakeImage();
+			this.WatermarkImage = this.page.Watermark.ImageBytes;
 			this.WatermarkImageHyperlink = this.page.Watermark.ImageHyperlink;
 
 			// An embedded image wins over a hyperlink. A variable is checked before a resource.
 			if (this.page.Watermark.ExistImage())
 			{
-				this.WatermarkImage = this.page.Watermark.TakeImage();
+				this.WatermarkImage = this.page.Watermark.ImageBytes;
 			}
 			else if (this.IsVariableFromGallery)
 			{
@@ -986,7 +986,7 @@ namespace Stimulsoft.Report.WpfDesign
 			{
 				using (var openFileDialog = new System.Windows.Forms.OpenFileDialog())
 				{
-					openFileDialog.Filter = Stimulsoft.Report.Helpers.StiFileDialogHelper.GetImageFilter();
+					openFileDialog.Filter = Stimulsoft.Report.StiFileDialogHelper.GetImageFilter();
 					openFileDialog.RestoreDirectory = true;
 
 					if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

@@ -7,6 +7,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Cloud.GoogleDocs;
+using StiLogService = Stimulsoft.Base.StiLogService;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -66,7 +66,7 @@ namespace Stimulsoft.Report.WpfDesign
                     // the descriptor's name, instead of from Value.
                     var colors = values[0].GetType().GetProperty(properties[0].Name).GetValue(values[0]) as System.Drawing.Color[];
                     var editor = new StiColorCollectionEditorWindow(colors);
-                    editor.Owner = Helpers.StiWindowHelper.FindWindow(this.Button);
+                    editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.Button);
                     if (editor.ShowDialog() == true)
                     {
                         // Only a confirmed dialog assigns the new array; the result is not

@@ -63,7 +63,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     var conditions = style.Conditions;
                     var editor = new Styles.StiStyleConditionsEditorWindow(conditions);
-                    editor.Owner = Helpers.StiWindowHelper.FindWindow(this.Button);
+                    editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.Button);
                     if (editor.ShowDialog() == true)
                     {
                         // The editor works on the same collection instance, so Value is set to

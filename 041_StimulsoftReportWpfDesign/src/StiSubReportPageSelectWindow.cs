@@ -429,7 +429,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // Setting these texts raises the TextChanged handlers, which write the same values
                 // back into the selected parameter.
                 this.textBoxName.Text = parameter.Name;
-                this.textBoxExpression.Text = parameter.Expression;
+                this.textBoxExpression.Text = parameter.Expression?.Value;
             }
 
             CheckStates();

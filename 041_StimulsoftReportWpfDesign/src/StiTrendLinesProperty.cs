@@ -33,16 +33,16 @@ namespace Stimulsoft.Report.WpfDesign
         {
             get
             {
-                if (Value is Chart.StiTrendLineNone) 
+                if (Value is Stimulsoft.Report.Chart.StiTrendLineNone) 
                     return StiLocalization.Get("Chart", "LabelsNone");
                 
-                else if (Value is Chart.StiTrendLineLinear) 
+                else if (Value is Stimulsoft.Report.Chart.StiTrendLineLinear) 
                     return StiLocalization.Get("PropertyMain", "Linear");
                 
-                else if (Value is Chart.StiTrendLineExponential) 
+                else if (Value is Stimulsoft.Report.Chart.StiTrendLineExponential) 
                     return StiLocalization.Get("PropertyMain", "Exponential");
                 
-                else if (Value is Chart.StiTrendLineLogarithmic) 
+                else if (Value is Stimulsoft.Report.Chart.StiTrendLineLogarithmic) 
                     return StiLocalization.Get("PropertyMain", "Logarithmic");
 
                 else
@@ -53,13 +53,13 @@ namespace Stimulsoft.Report.WpfDesign
                 if ((value != null) && (Value != null))
                 {
                     if (value == StiLocalization.Get("Chart", "LabelsNone"))
-                        Value = new Chart.StiTrendLineNone();
+                        Value = new Stimulsoft.Report.Chart.StiTrendLineNone();
                     else if (value == StiLocalization.Get("PropertyMain", "Linear"))
-                        Value = new Chart.StiTrendLineLinear();
+                        Value = new Stimulsoft.Report.Chart.StiTrendLineLinear();
                     else if (value == StiLocalization.Get("PropertyMain", "Exponential"))
-                        Value = new Chart.StiTrendLineExponential();
+                        Value = new Stimulsoft.Report.Chart.StiTrendLineExponential();
                     else if (value == StiLocalization.Get("PropertyMain", "Logarithmic"))
-                        Value = new Chart.StiTrendLineLogarithmic();
+                        Value = new Stimulsoft.Report.Chart.StiTrendLineLogarithmic();
                 }
             }
         }           

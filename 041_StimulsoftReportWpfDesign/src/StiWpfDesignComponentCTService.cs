@@ -6,6 +6,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Controls.Wpf.Images;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -30,7 +31,7 @@ namespace Stimulsoft.Report.WpfDesign
             designer.UndoRedoSave(StiLocalization.Get("Buttons", "Design"), true);
 
             // Uses the component stored when the menu was built, not the current selection.
-            var componentDesigner = Components.Design.StiComponentDesigner.GetComponentDesigner(this.designer, component.GetType(), StiGuiMode.Wpf);
+            var componentDesigner = Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(this.designer, component.GetType(), StiGuiMode.Wpf);
             componentDesigner.Design(component);
 
             // Re-selecting and refreshing redraws the component with any changes made in the

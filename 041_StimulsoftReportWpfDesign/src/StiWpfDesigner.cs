@@ -51,16 +51,16 @@ namespace Stimulsoft.Report.WpfDesign
                 base.ShowDialog();
                 if (((StiWpfDesignerControl)this.DesignerControl).messageBoxResult == System.Windows.MessageBoxResult.Yes)
                 {
-                    return DialogResult.OK;
+                    return System.Windows.Forms.DialogResult.OK;
                 }
-                return DialogResult.Cancel;
+                return System.Windows.Forms.DialogResult.Cancel;
             }
             // A null DialogResult, for example when the window is closed from the title bar, is
             // counted as Cancel.
             if (this.ShowDialog().GetValueOrDefault())
-                return DialogResult.OK;
+                return System.Windows.Forms.DialogResult.OK;
             else
-                return DialogResult.Cancel;
+                return System.Windows.Forms.DialogResult.Cancel;
         }
 
         /// <summary>

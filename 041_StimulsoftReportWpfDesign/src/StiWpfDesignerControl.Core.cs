@@ -345,6 +345,15 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
+        /// Redraws the page views, with the builder's animation when asked.
+        /// </summary>
+        public void Refresh(bool allowAnimation)
+        {
+            if (report == null) return;
+            Builder.RefreshDesigner(allowAnimation);
+        }
+
+        /// <summary>
         /// Applies the current theme to the page views.
         /// </summary>
         public void ApplyCurrentTheme()

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using DropDownArrow = Stimulsoft.Report.Wpf.ControlsV2.DropDownArrow;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -486,7 +487,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void RefreshFont()
         {
-            System.Drawing.Font font = this.Report != null ? this.Report.GetCurrentPage().GetFont() : null;
+            System.Drawing.Font font = this.Report != null ? this.Report.GetCurrentPage().GetFont() as System.Drawing.Font : null;
             if (font != null)
             {
                 #region Enables

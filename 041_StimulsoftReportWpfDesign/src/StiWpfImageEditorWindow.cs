@@ -415,14 +415,14 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 // The text box holds the packed form shown to the user. It is unpacked back to the
                 // stored expression form before being assigned.
-                this.imageComp.ImageData.Value = Design.StiExpressionPacker.UnPackExpression(this.textBoxExpression.Text, this.imageComp.Report.Designer, true);
+                this.imageComp.ImageData.Value = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxExpression.Text, this.imageComp.Report.Designer, true);
             }
             #endregion
 
             #region Hyperlink
             else if (this.TabControl.SelectedItem == this.pageHyperlink)
             {
-                this.imageComp.ImageURL.Value = Design.StiExpressionPacker.UnPackExpression(this.textBoxHyperlink.Text, this.imageComp.Report.Designer, true);
+                this.imageComp.ImageURL.Value = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(this.textBoxHyperlink.Text, this.imageComp.Report.Designer, true);
             }
             #endregion
 
@@ -480,7 +480,7 @@ namespace Stimulsoft.Report.WpfDesign
             str = str.PackExpression(this.imageComp.Report.Designer, false);
             if (StiWpfTextEditor.EditText(this.imageComp.Report, ref str, StiCodeEditorMode.EditorExpression))
             {
-                this.textBoxExpression.Text = Design.StiExpressionPacker.UnPackExpression(str, this.imageComp.Report.Designer, false);
+                this.textBoxExpression.Text = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(str, this.imageComp.Report.Designer, false);
             }
             this.textBoxExpression.Focus();
             this.textBoxExpression.Select(0, 0);
@@ -493,7 +493,7 @@ namespace Stimulsoft.Report.WpfDesign
             str = str.PackExpression(this.imageComp.Report.Designer, false);
             if (StiWpfTextEditor.EditText(this.imageComp.Report, ref str, StiCodeEditorMode.EditorExpression))
             {
-                this.textBoxHyperlink.Text = Design.StiExpressionPacker.UnPackExpression(str, this.imageComp.Report.Designer, false);
+                this.textBoxHyperlink.Text = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(str, this.imageComp.Report.Designer, false);
                 // Refreshes the preview for the edited link. A link typed straight into the text
                 // box does not trigger a reload.
                 await TryLoadImageFromHyperlinkAsync(this.textBoxHyperlink.Text);

@@ -26,6 +26,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using DropDownArrow = Stimulsoft.Report.Wpf.ControlsV2.DropDownArrow;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -15,6 +15,11 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     public partial class StiPage
     {
+        /// <summary>
+        /// Converts a value in hundredths of an inch into the given unit.
+        /// </summary>
+        public double ConvertFromHInches(StiUnit unit, double value) => unit.ConvertFromHInches(value);
+
         #region Properties
         /// <summary>
         /// Gets or sets the unit the page uses while it stands without a report (a page read back alone);

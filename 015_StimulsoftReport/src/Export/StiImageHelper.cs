@@ -202,6 +202,22 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
+        /// Returns the bytes of the file when it holds an image that can be read; null otherwise.
+        /// </summary>
+        public static byte[] TryBytesFromFile(string path)
+        {
+            try
+            {
+                var bytes = File.ReadAllBytes(path);
+                return StiImageConverter.TryBytesToImage(bytes, 0, 0) != null ? bytes : null;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Returns whether the bytes are an SVG image.
         /// </summary>
         public static bool IsBmp(byte[] bytes)

@@ -24,6 +24,7 @@ using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
+using StiSignatureCacheButton = Stimulsoft.Report.Wpf.ControlsV2.StiSignatureCacheButton;
 
 namespace Stimulsoft.Report.WpfDesign.Components
 {

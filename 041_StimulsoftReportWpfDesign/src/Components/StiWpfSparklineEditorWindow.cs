@@ -21,6 +21,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using StiWpfHelpProvider = Stimulsoft.Report.Wpf.Help.StiWpfHelpProvider;
 
 namespace Stimulsoft.Report.WpfDesign.Components;
 

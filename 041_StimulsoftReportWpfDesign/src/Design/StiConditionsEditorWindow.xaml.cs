@@ -23,7 +23,6 @@ using Font = System.Drawing.Font;
 using FontStyle = System.Drawing.FontStyle;
 using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
 using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
-using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
 
 namespace Stimulsoft.Report.WpfDesign.Design
 {
@@ -322,7 +321,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
                     var control = item.Tag as StiDataBarConditionZoneControl;
                     // Brush index 0 is Solid and any other index is Gradient. This matches the
                     // two-item list built in AddLevelDataBarControl.
-                    var brushType = control.comboBoxBrush.SelectedIndex == 0 ? StiBrushType.Solid : StiBrushType.Gradient;
+                    var brushType = control.comboBoxBrush.SelectedIndex == 0 ? Stimulsoft.Report.Components.StiBrushType.Solid : Stimulsoft.Report.Components.StiBrushType.Gradient;
                     var positiveColor = StiColorHelper.WpfColorToColor(control.colorBoxPositiveColor.SelectedColor);
                     var negativeColor = StiColorHelper.WpfColorToColor(control.colorBoxNegativeColor.SelectedColor);
                     // Border index 0 is None in the combo list, so any other selection turns the
@@ -821,12 +820,12 @@ namespace Stimulsoft.Report.WpfDesign.Design
         /// </summary>
         private void AddLevelDataBar()
         {
-            this.AddLevelDataBar(string.Empty, StiBrushType.Gradient, StimulsoftColor.Green, StimulsoftColor.Red, false,
+            this.AddLevelDataBar(string.Empty, Stimulsoft.Report.Components.StiBrushType.Gradient, StimulsoftColor.Green, StimulsoftColor.Red, false,
                 StimulsoftColor.DarkGreen, StimulsoftColor.DarkRed, StiDataBarDirection.Default,
                 StiMinimumType.Auto, 0, StiMaximumType.Auto, 100, null);
         }
 
-        private StiDataBarConditionZoneControl AddLevelDataBarControl(string column, StiBrushType brushType, StimulsoftColor positiveColor, StimulsoftColor negativeColor, bool showBorder,
+        private StiDataBarConditionZoneControl AddLevelDataBarControl(string column, Stimulsoft.Report.Components.StiBrushType brushType, StimulsoftColor positiveColor, StimulsoftColor negativeColor, bool showBorder,
             StimulsoftColor positiveBorderColor, StimulsoftColor negativeBorderColor, StiDataBarDirection direction, StiMinimumType minimum, float minimumValue,
             StiMaximumType maximum, float maximumValue, object tag)
         {
@@ -840,7 +839,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
             control.comboBoxBrush.Items.Add(StiLocalization.Get("Report", "StiGradientBrush"));
             // The combo lists are rebuilt each time, so the index mapping here must stay in step
             // with the one in FillConditions.
-            control.comboBoxBrush.SelectedIndex = brushType == StiBrushType.Gradient ? 1 : 0;
+            control.comboBoxBrush.SelectedIndex = brushType == Stimulsoft.Report.Components.StiBrushType.Gradient ? 1 : 0;
 
             control.comboBoxBorders.Items.Clear();
             control.comboBoxBorders.Items.Add(StiLocalization.Get("PropertyEnum", "StiPenStyleNone"));
@@ -903,7 +902,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
             return control;
         }
 
-        private void AddLevelDataBar(string column, StiBrushType brushType, StimulsoftColor positiveColor, StimulsoftColor negativeColor, bool showBorder,
+        private void AddLevelDataBar(string column, Stimulsoft.Report.Components.StiBrushType brushType, StimulsoftColor positiveColor, StimulsoftColor negativeColor, bool showBorder,
             StimulsoftColor positiveBorderColor, StimulsoftColor negativeBorderColor, StiDataBarDirection direction, StiMinimumType minimum, float minimumValue,
             StiMaximumType maximum, float maximumValue, object tag)
         {

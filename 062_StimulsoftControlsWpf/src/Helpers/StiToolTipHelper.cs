@@ -31,6 +31,21 @@ namespace Stimulsoft.Controls.Wpf.Helpers
             };
         }
 
+        /// <summary>
+        /// A tooltip placed with its vertical and horizontal offsets from the place, its text wrapped at the width.
+        /// </summary>
+        public static ToolTip Get(string text, double offset, PlacementMode placement, double horizontalOffset, double maxWidth)
+        {
+            return new StiToolTip
+            {
+                Content = new TextBlock { Text = text, TextWrapping = System.Windows.TextWrapping.Wrap },
+                Placement = placement,
+                VerticalOffset = offset,
+                HorizontalOffset = horizontalOffset,
+                MaxWidth = maxWidth
+            };
+        }
+
         public static ToolTip Get(string text, PlacementMode placement)
         {
             return new StiToolTip

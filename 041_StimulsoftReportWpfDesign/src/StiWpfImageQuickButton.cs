@@ -73,7 +73,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.imageComponent.DataColumn = StiDataBuilder.GetColumnPathFromNode((menu.Tag as WinForms.TreeNode), true);
             // The alias cache is cleared so the refresh rebuilds the displayed text from the new
             // binding.
-            designer.DesignerControl.TextAliasesHash.Clear();
+            (designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designer.Refresh();
 
             e.Handled = true;
@@ -85,7 +85,7 @@ namespace Stimulsoft.Report.WpfDesign
             designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             
             this.imageComponent.DataColumn = string.Empty;
-            designer.DesignerControl.TextAliasesHash.Clear();
+            (designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designer.Refresh();
         }
 

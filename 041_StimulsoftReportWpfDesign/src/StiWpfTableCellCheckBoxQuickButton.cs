@@ -150,7 +150,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.checkBoxComponent.Checked.Value = GetColumnPathFromNode(menuItem.Tag as System.Windows.Forms.TreeNode);
             // Cached text aliases are cleared so the redraw shows the new expression rather than a
             // stale alias.
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
             // Marks the routed event handled so it does not travel further up the menu.
             e.Handled = true;
@@ -162,7 +162,7 @@ namespace Stimulsoft.Report.WpfDesign
             designerControl.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             // An empty Checked expression is what Clear Contents leaves behind.
             this.checkBoxComponent.Checked.Value = string.Empty;
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
         }
 

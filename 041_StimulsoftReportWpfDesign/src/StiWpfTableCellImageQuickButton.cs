@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign
             designerControl.UndoRedoSave(StiLocalization.Get("Components", "StiImage"), true);
             this.imageComponent.DataColumn = GetColumnPathFromNode(menuItem.Tag as System.Windows.Forms.TreeNode);
             // Cached text aliases are cleared so the redraw reflects the new binding.
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
             e.Handled = true;
         }
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.WpfDesign
             designerControl.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             // An empty DataColumn is what Clear Contents leaves behind.
             this.imageComponent.DataColumn = string.Empty;
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
         }
 

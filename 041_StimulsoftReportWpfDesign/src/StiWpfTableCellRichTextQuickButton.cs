@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf.Images;
 namespace Stimulsoft.Report.WpfDesign
 {
     /// <summary>
@@ -48,7 +49,7 @@ namespace Stimulsoft.Report.WpfDesign
             richTextComponent.DataColumn = GetColumnPathFromNode(((System.Windows.FrameworkElement)item).Tag as System.Windows.Forms.TreeNode);
 			// Aliases are cleared so the designer rebuilds the displayed text from the new
 			// binding.
-			designer.DesignerControl.TextAliasesHash.Clear();
+			(designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designer.Refresh();
             e.Handled = true;
         }
@@ -59,7 +60,7 @@ namespace Stimulsoft.Report.WpfDesign
 
 			designer.UndoRedoSave(Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
 			richTextComponent.DataColumn = string.Empty;
-			designer.DesignerControl.TextAliasesHash.Clear();
+			(designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
 			designer.Refresh();
 		}
 

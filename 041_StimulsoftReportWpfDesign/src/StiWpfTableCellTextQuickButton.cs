@@ -1,3 +1,4 @@
+using Stimulsoft.Controls.Wpf.Images;
 namespace Stimulsoft.Report.WpfDesign
 {
     /// <summary>
@@ -64,7 +65,7 @@ namespace Stimulsoft.Report.WpfDesign
             // The text type is set to DataColumn to match the expression just written.
             textComponent.Type = Stimulsoft.Report.Components.StiSystemTextType.DataColumn;
 
-            designer.DesignerControl.TextAliasesHash.Clear();
+            (designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designer.Refresh();
             // A simple update after Refresh lets the designer pick up the new text and type.
             StiWpfUpdater.SimpleUpdate(designer);            
@@ -101,7 +102,7 @@ namespace Stimulsoft.Report.WpfDesign
             // plain string.
             textComponent.Text = (Stimulsoft.Report.Components.StiExpression)string.Empty;
 
-            designer.DesignerControl.TextAliasesHash.Clear();
+            (designer.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designer.Refresh();
         }
 

@@ -17,7 +17,7 @@ namespace Stimulsoft.Report.Design
         /// Returns the expression as the editors show it. With <paramref name="adjustToReport"/> the text holds its
         /// expressions in braces, as the texts of a report do; else the whole text is one expression.
         /// </summary>
-        public static string PackExpression(string expression, IStiDesigner designer, bool adjustToReport = false)
+        public static string PackExpression(this string expression, IStiDesigner designer, bool adjustToReport = false)
         {
             if (designer == null || !designer.UseAliases) return expression;
 
@@ -27,7 +27,7 @@ namespace Stimulsoft.Report.Design
         /// <summary>
         /// Returns the expression that the editor shows (see PackExpression) as the report keeps it.
         /// </summary>
-        public static string UnPackExpression(string expression, IStiDesigner designer, bool adjustToReport = false)
+        public static string UnPackExpression(this string expression, IStiDesigner designer, bool adjustToReport = false)
         {
             if (designer == null || !designer.UseAliases) return expression;
 

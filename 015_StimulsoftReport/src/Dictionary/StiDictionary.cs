@@ -938,6 +938,36 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Connects as Connect does; a connection that fails is logged, not thrown.
+        /// </summary>
+        public void TryConnect(bool loadData, List<StiDataSource> dataSources)
+        {
+            try
+            {
+                Connect(loadData, dataSources, true);
+            }
+            catch (Exception e)
+            {
+                Stimulsoft.Base.StiLogService.Write(GetType(), e);
+            }
+        }
+
+        /// <summary>
+        /// Disconnects as Disconnect does; a disconnection that fails is logged, not thrown.
+        /// </summary>
+        public void TryDisconnect()
+        {
+            try
+            {
+                Disconnect();
+            }
+            catch (Exception e)
+            {
+                Stimulsoft.Base.StiLogService.Write(GetType(), e);
+            }
+        }
+
+        /// <summary>
         /// Renames the connection; its data sources (whose name in source is the connection's name, or begins with
         /// it followed by the name of a table) keep taking their rows from it.
         /// </summary>

@@ -102,6 +102,14 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
+        /// Returns whether the file's extension is that of a text (plain or rich).
+        /// </summary>
+        public static bool IsTextType(string extension)
+        {
+            return extension != null && StiFileDialogHelper.TextExts.Contains(extension.ToLowerInvariant());
+        }
+
+        /// <summary>
         /// Returns the filter of the file dialogs for the files of the kind of resource, null for a kind of no file.
         /// </summary>
         public static string GetFilter(StiResourceType type)

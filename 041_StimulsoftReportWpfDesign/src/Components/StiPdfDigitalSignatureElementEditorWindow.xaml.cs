@@ -117,13 +117,13 @@ namespace Stimulsoft.Report.WpfDesign.Components
             // the signature, so loading does not write the same values back or push a designer
             // update for each box.
             this.lockChanged = true;
-            this.checkBoxName.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowName);
-            this.checkBoxDate.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDate);
-            this.checkBoxReason.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowReason);
-            this.checkBoxDistinguishedName.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDistinguishedName);
-            this.checkBoxLocation.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLocation);
-            this.checkBoxLabels.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLabels);
-            this.checkBoxLogo.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLogo);
+            this.checkBoxName.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Name);
+            this.checkBoxDate.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Date);
+            this.checkBoxReason.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Reason);
+            this.checkBoxDistinguishedName.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.DistinguishedName);
+            this.checkBoxLocation.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Location);
+            this.checkBoxLabels.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Labels);
+            this.checkBoxLogo.IsChecked = rights.HasFlag(Report.Components.StiPdfDigitalSignatureAppearanceOptions.Logo);
             this.checkBoxRightToLeft.IsChecked = this.signature.RightToLeft;
 
             // The draw bytes are shown as an image inside the InkCanvas rather than as strokes;
@@ -474,9 +474,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             // Each check box sets or clears its own flag, leaving the other option flags as they
             // are.
             if (this.checkBoxName.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowName;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Name;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowName;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Name;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -487,9 +487,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 return;
 
             if (this.checkBoxDate.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDate;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Date;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDate;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Date;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -500,9 +500,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 return;
 
             if (this.checkBoxReason.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowReason;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Reason;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowReason;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Reason;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -512,9 +512,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             if (this.lockChanged)
                 return;
             if (this.checkBoxDistinguishedName.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDistinguishedName;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.DistinguishedName;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowDistinguishedName;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.DistinguishedName;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -524,9 +524,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             if (this.lockChanged)
                 return;
             if (this.checkBoxLocation.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLocation;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Location;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLocation;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Location;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -536,9 +536,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             if (this.lockChanged)
                 return;
             if (this.checkBoxLabels.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLabels;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Labels;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLabels;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Labels;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }
@@ -548,9 +548,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             if (this.lockChanged)
                 return;
             if (this.checkBoxLogo.IsChecked.GetValueOrDefault())
-                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLogo;
+                this.signature.Options |= Report.Components.StiPdfDigitalSignatureAppearanceOptions.Logo;
             else
-                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.ShowLogo;
+                this.signature.Options &= ~Report.Components.StiPdfDigitalSignatureAppearanceOptions.Logo;
 
             StiWpfDesignerUpdate.Update(designerControl, this.signature);
         }

@@ -10,6 +10,22 @@ namespace Stimulsoft.Report.Wpf
     /// </summary>
     public class StiRtfHelper
     {
+        /// <summary>
+        /// Returns whether the text is rich text (RTF).
+        /// </summary>
+        public static bool IsRtfText(string text)
+        {
+            return text != null && text.TrimStart().StartsWith(@"{\rtf", System.StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// Returns whether the bytes hold rich text (RTF).
+        /// </summary>
+        public static bool IsRtfBytes(byte[] bytes)
+        {
+            return bytes != null && bytes.Length > 4 && IsRtfText(System.Text.Encoding.ASCII.GetString(bytes, 0, System.Math.Min(bytes.Length, 16)));
+        }
+
         public static string ConvertFlowDocumentToRtf(Stream stream)
         {
             var TB1 = new RichTextBox();

@@ -96,7 +96,7 @@ namespace Stimulsoft.Report.Helpers
         /// <summary>
         /// Returns the text of the icon: its symbol in the icon font.
         /// </summary>
-        public static string GetContent(StiFontIcons icon)
+        public static string GetContent(this StiFontIcons icon)
         {
             return ((char)(FirstSymbol + (int)icon)).ToString();
         }
@@ -104,7 +104,7 @@ namespace Stimulsoft.Report.Helpers
         /// <summary>
         /// The glyph of the icon, null where no icon is set.
         /// </summary>
-        public static string GetContent(StiFontIcons? icon)
+        public static string GetContent(this StiFontIcons? icon)
         {
             return icon == null ? null : GetContent(icon.Value);
         }

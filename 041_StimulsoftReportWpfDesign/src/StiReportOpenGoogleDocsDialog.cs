@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // against whatever report it now holds.
                 if (designer != null && designer.Report != null)
                 {
-                    designer.Report.Dictionary.Connect(false, null);
+                    designer.Report.Dictionary.Connect(false, null, true);
                     designer.Builder.BuildReport();
                     designer.InvokeBuidingToolbox();
                     designer.Builder.InvalidateRulers();

@@ -25,6 +25,26 @@ namespace Stimulsoft.Report.WpfDesign
         internal static bool DragDropDataBand = false;
         public static string DragText { get; set; } = null;
 
+        /// <summary>
+        /// The element the drag started from (the dictionary control for its items) while a drag runs.
+        /// </summary>
+        public static UIElement DragDropSender { get; private set; }
+
+        /// <summary>
+        /// The dictionary node dragged while a drag from the dictionary runs.
+        /// </summary>
+        public static Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem DragDropNode { get; private set; }
+
+        /// <summary>
+        /// Set by a window that took the dropped item itself, so the designer does not also show it in the properties.
+        /// </summary>
+        public static bool IgnoreAddSelectedToProperties { get; set; }
+
+        /// <summary>
+        /// Occurs when a drag started here ends (dropped or not).
+        /// </summary>
+        public static event EventHandler DragDropComplete;
+
         #endregion
 
         #region Methods
@@ -36,6 +56,26 @@ namespace Stimulsoft.Report.WpfDesign
         public static DragDropEffects StartDragDrop(StiWpfDesignerControl designer, StiComponent componentForCreate, UIElement dragDropSender, string textForTextComponent)
         {
             return StartDragDrop(designer, componentForCreate, dragDropSender, textForTextComponent, null);
+        }
+
+        /// <summary>
+        /// Starts the drag of a component made from a dictionary node; the sender and the node are known while it runs.
+        /// </summary>
+        public static DragDropEffects StartDragDrop(StiWpfDesignerControl designer, StiComponent componentForCreate, UIElement dragDropSender,
+            Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem dragDropNode, string textForTextComponent, string textForLabel, StiGuiMode guiMode)
+        {
+            DragDropSender = dragDropSender;
+            DragDropNode = dragDropNode;
+            try
+            {
+                return StartDragDrop(designer, componentForCreate, dragDropSender, textForTextComponent, textForLabel);
+            }
+            finally
+            {
+                DragDropSender = null;
+                DragDropNode = null;
+                DragDropComplete?.Invoke(null, EventArgs.Empty);
+            }
         }
 
         public static DragDropEffects StartDragDrop(StiWpfDesignerControl designer, StiComponent componentForCreate, UIElement dragDropSender, string textForTextComponent, string textForLabel)

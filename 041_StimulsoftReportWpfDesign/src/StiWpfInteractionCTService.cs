@@ -55,7 +55,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     // Serialized once and loaded into each other component so they become copies,
                     // not shared references.
-                    var jObject = comp.Interaction.SaveToJsonObject();
+                    var jObject = comp.Interaction.SaveToJsonObject(StiJsonSaveMode.Report);
 
                     selected.Where(c => c != comp)
                         .ToList()

@@ -112,7 +112,7 @@ namespace Stimulsoft.Report.WpfDesign
             textComponent = component as Stimulsoft.Report.Components.Table.StiTableCell;
             // Captured before the menu is built so BuildDataSource receives the cell's current
             // text.
-            componentContent = textComponent.Text;
+            componentContent = textComponent.Text?.Value;
 
 			var mi = new Stimulsoft.Controls.Wpf.ControlsV3.StiMenuItem()
 			{

@@ -2,6 +2,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows;
 using System.Windows.Input;
+using StiStyleBasedHelper = Stimulsoft.Report.Design.Styles.StiStyleBasedHelper;
 
 namespace Stimulsoft.Report.WpfDesign.Styles
 {

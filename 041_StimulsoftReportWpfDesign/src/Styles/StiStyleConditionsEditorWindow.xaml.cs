@@ -241,7 +241,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                 case StiStyleConditionOperation.LessThanOrEqualTo:
                     return StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThanOrEqualTo");
 
-                case StiStyleConditionOperation.Contaning:
+                case StiStyleConditionOperation.Containing:
                     return StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining");
 
                 case StiStyleConditionOperation.NotContaining:
@@ -281,7 +281,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                 return StiStyleConditionOperation.LessThanOrEqualTo;
 
             if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining"))
-                return StiStyleConditionOperation.Contaning;
+                return StiStyleConditionOperation.Containing;
 
             if (operation == StiLocalization.Get("PropertyEnum", "StiFilterConditionNotContaining"))
                 return StiStyleConditionOperation.NotContaining;

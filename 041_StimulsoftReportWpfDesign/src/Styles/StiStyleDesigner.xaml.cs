@@ -671,7 +671,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             if (styleType != null)
             {
                 // The info offered depends on whether the current page is a dashboard.
-                var styleInfo = Report.Styles.Helpers.StiStyleBasedHelper.GetInfo(styleType, this.designerControl.Report.GetCurrentPage().IsDashboard);
+                var styleInfo = Stimulsoft.Report.Design.Styles.StiStyleBasedHelper.GetInfo(styleType, this.designerControl.Report.GetCurrentPage().IsDashboard);
                 if (styleInfo != null)
                 {
                     var window = new StiCreateStyleBasedWindow(styleInfo) { Owner = this };

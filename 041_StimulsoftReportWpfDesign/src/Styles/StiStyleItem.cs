@@ -14,6 +14,7 @@ using Stimulsoft.Report.Painters;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
+using StiPlacement = Stimulsoft.Report.Dashboard.StiPlacement;
 
 #endregion
 
@@ -482,7 +483,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                     // The gallery rectangle is 6 scaled pixels smaller than the
                                     // bitmap, which leaves a margin at the right and bottom. The
                                     // label inset of 12 keeps the label inside that drawn area.
-                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Good, true, true);
+                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Check, true, true);
                                     styleName = indicatorStyle.LocalizedName;
                                 }
                                 else if (selectedStyle is StiIndicatorStyle)
@@ -490,7 +491,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                     // A report indicator style is wrapped in the custom element
                                     // style so that both kinds share one gallery drawing routine.
                                     var indicatorStyle = new StiCustomIndicatorElementStyle((StiIndicatorStyle)selectedStyle);
-                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Good, true, true);
+                                    indicatorStyle.DrawStyleForGallery(g, new System.Drawing.Rectangle(0, 0, imageWidth - StiScaleUI.XXI(6), imageHeight - StiScaleUI.YYI(6)), Stimulsoft.Report.Helpers.StiFontIcons.Check, true, true);
                                     styleName = indicatorStyle.LocalizedName;
                                 }
 

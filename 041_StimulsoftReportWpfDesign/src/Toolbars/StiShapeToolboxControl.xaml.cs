@@ -125,7 +125,7 @@ namespace Stimulsoft.Report.WpfDesign.Toolbars
                 image.VerticalAlignment = VerticalAlignment.Center;
                 // Primitives get the designer's cloud tooltip in place of the plain service-name
                 // text used for shapes.
-                this.designer.ToolTipService.SetCloudToolboxToolTip(image, element, image);
+                this.designer.ToolTipService.SetCloudToolboxToolTip(image, element, image, false);
             }
             return image;
         }

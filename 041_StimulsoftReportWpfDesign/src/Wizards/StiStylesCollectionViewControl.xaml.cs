@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                                 // Odd rows sit at y 55, 75, 115 and 155, and even rows at 65, 105,
                                 // 125 and 165, so they interleave with the group header rows at
                                 // 45, 95 and 145.
-                                if ((condition.Placement & StiStyleComponentPlacement.DataOddStyle) > 0)
+                                if ((condition.Placement & StiStyleComponentPlacement.OddStyle) > 0)
                                 {
                                     DrawElement(dc, 10, 55, width - 20, 10, style, new string[] {  
                                         "Alfreds Futterkiste",  
@@ -115,7 +115,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                                         "357-8542545" }, 5);
                                     break;
                                 }
-                                if ((condition.Placement & StiStyleComponentPlacement.DataEvenStyle) > 0)
+                                if ((condition.Placement & StiStyleComponentPlacement.EvenStyle) > 0)
                                 {
                                     DrawElement(dc, 10, 65, width - 20, 10, style, new string[] {  
                                         "Around the Horn",  

@@ -187,6 +187,31 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
+        /// <summary>
+        /// Selects the item of any tree (the V3 trees too) whose tag is the object, and brings it into view.
+        /// </summary>
+        public static void SelectNodeByTag(System.Windows.Controls.TreeView treeView, object tag)
+        {
+            var item = FindItemByTag(treeView.Items, tag);
+            if (item != null)
+            {
+                item.IsSelected = true;
+                item.BringIntoView();
+            }
+        }
+
+        private static TreeViewItem FindItemByTag(ItemCollection items, object tag)
+        {
+            foreach (var obj in items)
+            {
+                if (!(obj is TreeViewItem item)) continue;
+                if (Equals(item.Tag, tag)) return item;
+                var sub = FindItemByTag(item.Items, tag);
+                if (sub != null) return sub;
+            }
+            return null;
+        }
+
         public static StiTreeViewItem GetTreeViewItemUnderMouse(StiTreeView treeView)
         {
             return GetTreeViewItemUnderMouse(treeView.Items);

@@ -22,11 +22,11 @@ namespace Stimulsoft.Report.WpfDesign.Styles.DragDrop
             // group header instead of under its expanded children.
             if (node.Tag is string)
             {
-                this.yOffset = (pos == StiStylesDragDropAction.DropPosition.Top ? -1 : 23);
+                this.yOffset = (pos == StiStylesDragDropAction.DropPosition.Up ? -1 : 23);
             }
             else
             {
-                this.yOffset = (pos == StiStylesDragDropAction.DropPosition.Top ? -1 : node.ActualHeight - 1);
+                this.yOffset = (pos == StiStylesDragDropAction.DropPosition.Up ? -1 : node.ActualHeight - 1);
             }
 
             var r = new Rectangle

@@ -13,6 +13,7 @@ using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Services;
 using Stimulsoft.Base;
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -1,3 +1,4 @@
+using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
 namespace Stimulsoft.Report.WpfDesign
 {
 	using Stimulsoft.Base;

@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// Fills all four pages from the current text and type of systemText, then opens on the
         /// page that best matches that text. The component is only changed in btOk_Click.
         /// </summary>
-        public StiWpfSystemTextEditorWindow(Stimulsoft.Report.StiReport report, Stimulsoft.Report.Components.StiText systemText, Stimulsoft.Report.StiCodeEditorMode editorMode)
+        public StiWpfSystemTextEditorWindow(Stimulsoft.Report.StiReport report, Stimulsoft.Report.Components.StiText systemText, StiCodeEditorMode editorMode)
         {
             Lock = true;
             InitializeComponent();

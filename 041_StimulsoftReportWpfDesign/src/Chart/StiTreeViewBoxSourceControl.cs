@@ -4,7 +4,7 @@ using System.Windows.Media.Animation;
 using Stimulsoft.Report.WpfDesign.Dictionary;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
-using Stimulsoft.Report.Wpf.Controls;
+using Stimulsoft.Report.Wpf.ControlsV2;
 using System.ComponentModel;
 using System.Reflection;
 

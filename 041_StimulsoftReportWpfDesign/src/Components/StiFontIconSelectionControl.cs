@@ -12,6 +12,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Dictionary;
+using RibbonToggleButton = Stimulsoft.Report.Wpf.ControlsV2.RibbonToggleButton;
 
 namespace Stimulsoft.Report.WpfDesign.Components
 {

@@ -1,6 +1,7 @@
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using System.ComponentModel;
+using Stimulsoft.Report.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign.Editors.Interaction
 {

@@ -8,20 +8,20 @@ using Stimulsoft.Controls.Wpf.Images;
 namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 {
     /// <summary>
-    /// Interaction logic for ElledorSaveAsThisPCUserControl.xaml
+    /// Interaction logic for StiSaveAsThisPCUserControl.xaml
     /// </summary>
     [System.ComponentModel.DesignTimeVisible(false)]
-    public partial class ElledorSaveAsThisPCUserControl : UserControl
+    public partial class StiSaveAsThisPCUserControl : UserControl
     {
         #region Fields
-        private ElledorMenuItem2013SaveAsUserControl rootControl;
+        private StiMenuItem2013SaveAsUserControl rootControl;
         #endregion
 
 
         /// <summary>
         /// rootControl performs the actual save when a folder is chosen.
         /// </summary>
-        public ElledorSaveAsThisPCUserControl(ElledorMenuItem2013SaveAsUserControl rootControl)
+        public StiSaveAsThisPCUserControl(StiMenuItem2013SaveAsUserControl rootControl)
         {
             this.InitializeComponent();
             this.rootControl = rootControl;
@@ -32,8 +32,8 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
         public void Localize()
         {
-            this.menuItemSave.Header = Base.Localization.ElledorLocalization.Get("Buttons", "Save");
-            this.menuItemCopyPathToClipboard.Header = Base.Localization.ElledorLocalization.Get("RecentFiles", "CopyPathToClipboard");
+            this.menuItemSave.Header = Base.Localization.StiLocalization.Get("Buttons", "Save");
+            this.menuItemCopyPathToClipboard.Header = Base.Localization.StiLocalization.Get("RecentFiles", "CopyPathToClipboard");
         }
 
         private void FillItems()
@@ -45,16 +45,16 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var myDocumentsPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             // The projects path comes from a lookup by this GUID; if it yields no existing
             // directory the entry is simply left out.
-            var myProjectsPath = Base.RecentFiles.ElledorRecentFileStructure.GetPath("{374DE290-123F-4565-9164-39C4925E467B}");
+            var myProjectsPath = Base.RecentFiles.StiRecentFileStructure.GetPath("{374DE290-123F-4565-9164-39C4925E467B}");
 
             //First step - fill fixed local directories
-            var dirs = new System.Collections.Generic.List<Base.RecentFiles.ElledorRecentFileStructureItem>();
+            var dirs = new System.Collections.Generic.List<Base.RecentFiles.StiRecentFileStructureItem>();
             // A special folder can be missing or redirected to a path that does not exist; such
             // folders are skipped rather than listed with a path that cannot be saved to.
             if (System.IO.Directory.Exists(desktopPath))
             {
                 var dirDesktop = new System.IO.DirectoryInfo(desktopPath);
-                dirs.Add(new Base.RecentFiles.ElledorRecentFileStructureItem()
+                dirs.Add(new Base.RecentFiles.StiRecentFileStructureItem()
                 {
                     Name = dirDesktop.Name,
                     Path = dirDesktop.FullName,
@@ -64,7 +64,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             if (System.IO.Directory.Exists(myDocumentsPath))
             {
                 var dirMyDocuments = new System.IO.DirectoryInfo(myDocumentsPath);
-                dirs.Add(new Base.RecentFiles.ElledorRecentFileStructureItem()
+                dirs.Add(new Base.RecentFiles.StiRecentFileStructureItem()
                 {
                     Name = dirMyDocuments.Name,
                     Path = dirMyDocuments.FullName,
@@ -74,7 +74,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             if (System.IO.Directory.Exists(myProjectsPath))
             {
                 var dirMyProjects = new System.IO.DirectoryInfo(myProjectsPath);
-                dirs.Add(new Base.RecentFiles.ElledorRecentFileStructureItem()
+                dirs.Add(new Base.RecentFiles.StiRecentFileStructureItem()
                 {
                     Name = dirMyProjects.Name,
                     Path = dirMyProjects.FullName,
@@ -95,7 +95,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                 // reading their volume label or root would throw.
                 if (drive.IsReady)
                 {
-                    var dir = new Base.RecentFiles.ElledorRecentFileStructureItem()
+                    var dir = new Base.RecentFiles.StiRecentFileStructureItem()
                     {
                         Name = drive.Name,
                         Path = drive.RootDirectory.FullName,
@@ -114,13 +114,13 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         /// Each item carries its folder record in Tag; the save and copy handlers cast Tag back to
         /// that type, so it must always be set here.
         /// </summary>
-        private Ribbon22FileStructureListBoxItem CreateFolderItem(Base.RecentFiles.ElledorRecentFileStructureItem dir)
+        private Ribbon22FileStructureListBoxItem CreateFolderItem(Base.RecentFiles.StiRecentFileStructureItem dir)
         {
             var item = new Ribbon22FileStructureListBoxItem()
             {
-                Icon = ElledorControlsWpfImages.Ribbon22.Folder(Base.ElledorImageSize.Large).ToImage(),
+                Icon = StiControlsWpfImages.Ribbon22.Folder(Base.StiImageSize.Large).ToImage(),
                 Tag = dir,
-                ToolTip = new ElledorToolTip()
+                ToolTip = new StiToolTip()
                 {
                     Content = new System.Windows.Controls.TextBlock()
                     {
@@ -148,7 +148,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                 item.Text = dir.VolumeLabel + " (" + name + ")";
             else
                 item.Text = dir.DriveType == System.IO.DriveType.Fixed
-                    ? string.Format(Base.Localization.ElledorLocalization.Get("RecentFiles", "LocalDisk"), name)
+                    ? string.Format(Base.Localization.StiLocalization.Get("RecentFiles", "LocalDisk"), name)
                     : name;
 
             return item;
@@ -173,7 +173,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var itemRect = new Rect(0, 0, listBoxItem.ActualWidth, listBoxItem.ActualHeight);
             if (itemRect.Contains(e.GetPosition(listBoxItem)))
             {
-                var item = (Base.RecentFiles.ElledorRecentFileStructureItem)listBoxItem.Tag;
+                var item = (Base.RecentFiles.StiRecentFileStructureItem)listBoxItem.Tag;
                 this.rootControl.SaveToLocalFolder(item.Path);
             }
         }
@@ -186,7 +186,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var listBoxItem = this.listBoxFolders.SelectedItem as Ribbon22FileStructureListBoxItem;
             if (listBoxItem == null) return;
 
-            var item = (Base.RecentFiles.ElledorRecentFileStructureItem)listBoxItem.Tag;
+            var item = (Base.RecentFiles.StiRecentFileStructureItem)listBoxItem.Tag;
             this.rootControl.SaveToLocalFolder(item.Path);
         }
 
@@ -197,7 +197,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var listBoxItem = this.listBoxFolders.SelectedItem as Ribbon22FileStructureListBoxItem;
             if (listBoxItem == null) return;
 
-            var item = (Base.RecentFiles.ElledorRecentFileStructureItem)listBoxItem.Tag;
+            var item = (Base.RecentFiles.StiRecentFileStructureItem)listBoxItem.Tag;
 
             try
             {

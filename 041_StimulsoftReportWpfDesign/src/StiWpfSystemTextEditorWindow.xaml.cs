@@ -1010,7 +1010,7 @@ namespace Stimulsoft.Report.WpfDesign
             string text = this.buttonEditCondition.Text;
             // The text is replaced only when the editor reports acceptance, so cancelling keeps
             // the old condition.
-            if (StiWpfTextEditor.EditText(this.report, ref text, Report.StiCodeEditorMode.EditorCode))
+            if (StiWpfTextEditor.EditText(this.report, ref text, StiCodeEditorMode.EditorCode))
                 this.buttonEditCondition.Text = text;
         }
 

@@ -102,7 +102,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                     this.buttonSortByNameImage.RenderTransform = null;
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     this.buttonSortByNameImage.Visibility = Visibility.Visible;
                     this.buttonSortByDateModifiedImage.Visibility = Visibility.Collapsed;
                     this.buttonSortByNameImage.RenderTransform = new RotateTransform(180);
@@ -114,7 +114,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                     this.buttonSortByDateModifiedImage.RenderTransform = null;
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                     this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
                     this.buttonSortByDateModifiedImage.RenderTransform = new RotateTransform(180);
@@ -156,7 +156,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                         files = currentLevel.Files.OrderBy(x => x.Name).ToArray();
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     if (currentLevel.Folders != null)
                         folders = currentLevel.Folders.OrderByDescending(x => x.Name).ToArray();
                     if (currentLevel.Files != null)
@@ -170,7 +170,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                         files = currentLevel.Files.OrderBy(x => x.DateModified).ToArray();
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     if (currentLevel.Folders != null)
                         folders = currentLevel.Folders.OrderByDescending(x => x.DateModified).ToArray();
                     if (currentLevel.Files != null)
@@ -384,7 +384,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                             files = level.Files.OrderBy(x => x.Name).ToArray();
                         break;
 
-                    case StiRecentFileStructureSort.NameDescending:
+                    case StiRecentFileStructureSort.NameDesc:
                         if (level.Folders != null)
                             folders = level.Folders.OrderByDescending(x => x.Name).ToArray();
                         if (level.Files != null)
@@ -398,7 +398,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
                             files = level.Files.OrderBy(x => x.DateModified).ToArray();
                         break;
 
-                    case StiRecentFileStructureSort.DateModifiedDescending:
+                    case StiRecentFileStructureSort.DateModifiedDesc:
                         if (level.Folders != null)
                             folders = level.Folders.OrderByDescending(x => x.DateModified).ToArray();
                         if (level.Files != null)
@@ -491,15 +491,15 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
 
             switch (cloudFileStructure.Sort) {
                 case StiRecentFileStructureSort.DateModified:
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     cloudFileStructure.Sort = StiRecentFileStructureSort.Name;
                     break;
 
                 case StiRecentFileStructureSort.Name:
-                    cloudFileStructure.Sort = StiRecentFileStructureSort.NameDescending;
+                    cloudFileStructure.Sort = StiRecentFileStructureSort.NameDesc;
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     cloudFileStructure.Sort = StiRecentFileStructureSort.Name;
                     break;
 
@@ -511,15 +511,15 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22 {
 
             switch (cloudFileStructure.Sort) {
                 case StiRecentFileStructureSort.Name:
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     cloudFileStructure.Sort = StiRecentFileStructureSort.DateModified;
                     break;
 
                 case StiRecentFileStructureSort.DateModified:
-                    cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedDescending;
+                    cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedDesc;
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     cloudFileStructure.Sort = StiRecentFileStructureSort.DateModified;
                     break;
 

@@ -119,7 +119,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         {
             switch (this.cloudFileStructure.Sort)
             {
-                case StiRecentFileStructureSort.NameAscending:
+                case StiRecentFileStructureSort.NameAsc:
                     {
                         this.buttonSortByNameImage.Visibility = System.Windows.Visibility.Visible;
                         this.buttonSortByDateModifiedImage.Visibility = System.Windows.Visibility.Collapsed;
@@ -127,7 +127,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     {
                         this.buttonSortByNameImage.Visibility = System.Windows.Visibility.Visible;
                         this.buttonSortByDateModifiedImage.Visibility = System.Windows.Visibility.Collapsed;
@@ -135,7 +135,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedAscending:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
                         this.buttonSortByNameImage.Visibility = System.Windows.Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = System.Windows.Visibility.Visible;
@@ -143,7 +143,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
                         this.buttonSortByNameImage.Visibility = System.Windows.Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = System.Windows.Visibility.Visible;
@@ -192,7 +192,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             // chosen order applies within each group.
             switch (this.cloudFileStructure.Sort)
             {
-                case StiRecentFileStructureSort.NameAscending:
+                case StiRecentFileStructureSort.NameAsc:
                     {
                         if (currentLevel.Folders != null)
                             folders = currentLevel.Folders.OrderBy(x => x.Name).ToArray();
@@ -202,7 +202,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
+                case StiRecentFileStructureSort.NameDesc:
                     {
                         if (currentLevel.Folders != null)
                             folders = currentLevel.Folders.OrderByDescending(x => x.Name).ToArray();
@@ -212,7 +212,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedAscending:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
                         if (currentLevel.Folders != null)
                             folders = currentLevel.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -222,7 +222,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     }
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
                         if (currentLevel.Folders != null)
                             folders = currentLevel.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -445,7 +445,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             {
                 switch (this.cloudFileStructure.Sort)
                 {
-                    case StiRecentFileStructureSort.NameAscending:
+                    case StiRecentFileStructureSort.NameAsc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderBy(x => x.Name).ToArray();
@@ -455,7 +455,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                         }
                         break;
 
-                    case StiRecentFileStructureSort.NameDescending:
+                    case StiRecentFileStructureSort.NameDesc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderByDescending(x => x.Name).ToArray();
@@ -465,7 +465,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                         }
                         break;
 
-                    case StiRecentFileStructureSort.DateModifiedAscending:
+                    case StiRecentFileStructureSort.DateModifiedAsc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -475,7 +475,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                         }
                         break;
 
-                    case StiRecentFileStructureSort.DateModifiedDescending:
+                    case StiRecentFileStructureSort.DateModifiedDesc:
                         {
                             if (level.Folders != null)
                                 folders = level.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -767,17 +767,17 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             // A first click on Name starts ascending; further clicks toggle the direction.
             switch (this.cloudFileStructure.Sort)
             {
-                case StiRecentFileStructureSort.DateModifiedAscending:
-                case StiRecentFileStructureSort.DateModifiedDescending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameAscending;
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameAsc;
                     break;
 
-                case StiRecentFileStructureSort.NameAscending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameDescending;
+                case StiRecentFileStructureSort.NameAsc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameDesc;
                     break;
 
-                case StiRecentFileStructureSort.NameDescending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameAscending;
+                case StiRecentFileStructureSort.NameDesc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.NameAsc;
                     break;
             }
 
@@ -792,17 +792,17 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             // direction.
             switch (this.cloudFileStructure.Sort)
             {
-                case StiRecentFileStructureSort.NameAscending:
-                case StiRecentFileStructureSort.NameDescending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedAscending;
+                case StiRecentFileStructureSort.NameAsc:
+                case StiRecentFileStructureSort.NameDesc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedAsc;
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedAscending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedDescending;
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedDesc;
                     break;
 
-                case StiRecentFileStructureSort.DateModifiedDescending:
-                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedAscending;
+                case StiRecentFileStructureSort.DateModifiedDesc:
+                    this.cloudFileStructure.Sort = StiRecentFileStructureSort.DateModifiedAsc;
                     break;
             }
 

@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         public object GoogleDocsEntry { get; set; }
 
-        public StiNodesMemory WpfNodesMemory => NodesMemory;
+        public StiWpfNodesMemory WpfNodesMemory { get; } = new StiWpfNodesMemory();
 
         public List<StiRecentFile> RecentFiles => StiRecent.Current.RecentFiles;
         #endregion

@@ -26,6 +26,7 @@ using Stimulsoft.Base.Services;
 using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 using GlobalEvents = Stimulsoft.Report.StiOptions.Engine.GlobalEvents;
+using StiDeleteUsedResourceWindow = ObtaFen.Components.StiDeleteUsedResourceWindow;
 
 namespace Stimulsoft.Report.WpfDesign
 {

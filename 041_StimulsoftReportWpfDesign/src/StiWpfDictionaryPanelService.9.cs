@@ -224,7 +224,7 @@ namespace Stimulsoft.Report.WpfDesign
             DictionaryControl.tvData.SelectedItemChanged += tvData_SelectedItemChanged;
             // This handler is added through AddHandler on the preview event. It then sees mouse
             // moves before child tree items handle them, which drag start detection needs.
-            DictionaryControl.tvData.AddHandler(PreviewMouseMoveEvent, new MouseEventHandler(OnTvDataPreviewMouseMove));
+            DictionaryControl.tvData.AddHandler(UIElement.PreviewMouseMoveEvent, new MouseEventHandler(OnTvDataPreviewMouseMove));
             DictionaryControl.tvData.KeyDown += OnTvDataKeyDown;
 
             // The menus are created after the toolbar exists and before localization can touch

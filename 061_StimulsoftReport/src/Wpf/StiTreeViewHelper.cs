@@ -276,6 +276,28 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
+        /// <summary>
+        /// The next sibling of a V3 tree's item, as GetNextVisibleItem does for the V2 trees.
+        /// </summary>
+        public static Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem GetNextVisibleItem(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item)
+        {
+            TreeViewItem current = item;
+            while (current != null)
+            {
+                var items = (current.Parent as ItemsControl)?.Items;
+                if (items == null) return null;
+
+                int i = items.IndexOf(current);
+                if (i != -1 && i < items.Count - 1)
+                    return items[i + 1] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
+                if (current.Parent is TreeView)
+                    return items.Count > 0 ? items[0] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem : null;
+
+                current = current.Parent as TreeViewItem;
+            }
+            return null;
+        }
+
         public static void ExpandAll(this TreeView treeView)
         {
             ExpandAll(treeView.Items);

@@ -179,10 +179,7 @@ namespace Stimulsoft.Report.WpfDesign
                     setStyleBold,
                     setStyleItalic,
                     setStyleUnderline,
-                    setStyleStrikeout,
-                    true,
-                    true,
-                    true);
+                    setStyleStrikeout);
 
                 // The designer is rebuilt after every call, so callers that batch several SetFont
                 // calls pay for one refresh each.

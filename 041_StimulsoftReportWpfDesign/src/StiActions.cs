@@ -22,6 +22,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Windows;
 using System.Windows.Interop;
+using Stimulsoft.Wizard.Wpf.Wizards.StandardReport;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -668,7 +669,7 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 try
                 {
-                    StiStandardReportWizardWindow wizard = new StiStandardReportWizardWindow(designer.Report);
+                    StiStandardReportWizardWindow wizard = new StiStandardReportWizardWindow(designer.Report, designer);
                     wizard.Owner = StiWindowHelper.FindWindow(designer);
                     // The dialog result is nullable, and a false or empty result leaves the
                     // current report in place.

@@ -253,6 +253,22 @@ namespace Stimulsoft.Report.WpfDesign
             }
         }
 
+        /// <summary>
+        /// The one object the grid shows (null: none), as the first of SelectedObjects.
+        /// </summary>
+        public object SelectedObject
+        {
+            get
+            {
+                var objects = this.SelectedObjects;
+                return objects != null && objects.Length > 0 ? objects[0] : null;
+            }
+            set
+            {
+                this.SelectedObjects = value != null ? new[] { value } : null;
+            }
+        }
+
         public static readonly DependencyProperty SelectedObjectsProperty =
             DependencyProperty.Register("SelectedObjects", typeof(object[]), typeof(StiPropertyGrid), new FrameworkPropertyMetadata(null, OnSelectedObjectsChanged));
         

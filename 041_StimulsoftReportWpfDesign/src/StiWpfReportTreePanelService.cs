@@ -1093,7 +1093,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var comps = new List<StiComponent>();
                 this.Designer.Report.GetCurrentPage().RemoveAllSelected(ref comps);
 
-                this.Designer.ComponentsToUpdate = comps;
+                this.Designer.ComponentsToUpdate.AddRange(comps);
                 this.Designer.Refresh();
                 return;
             }

@@ -194,6 +194,24 @@ namespace Stimulsoft.Report.Components
         }
         #endregion
 
+        #region Methods.Lock
+        /// <summary>
+        /// Returns whether the selected components are locked (as the first of them is), or null when none is selected.
+        /// </summary>
+        public object GetLock()
+        {
+            return GetSelectedList().FirstOrDefault()?.Locked;
+        }
+
+        /// <summary>
+        /// Returns whether the selected components are linked (as the first of them is), or null when none is selected.
+        /// </summary>
+        public object GetLink()
+        {
+            return GetSelectedList().FirstOrDefault()?.Linked;
+        }
+        #endregion
+
         #region Methods.Text
         public object GetWordWrap()
         {

@@ -480,8 +480,20 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public void RemoveAllSelected()
         {
+            var removed = new System.Collections.Generic.List<StiComponent>();
+            RemoveAllSelected(ref removed);
+        }
+
+        /// <summary>
+        /// Removes the selected components as RemoveAllSelected does and adds them to the list.
+        /// </summary>
+        public void RemoveAllSelected(ref System.Collections.Generic.List<StiComponent> removed)
+        {
             foreach (var comp in GetSelectedArray().Where(c => !c.Locked && c.Parent != null && !(c is StiPage)))
+            {
                 comp.Parent.Components.Remove(comp);
+                removed.Add(comp);
+            }
         }
 
         /// <summary>

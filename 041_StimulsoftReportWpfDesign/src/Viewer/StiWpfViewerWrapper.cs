@@ -42,8 +42,41 @@ namespace Stimulsoft.Report.WpfDesign.Viewer
         {
             get
             {
-                return this.viewer.Settings;
+                return ToPreviewSettings(this.viewer.Settings);
             }
+        }
+
+        // The viewer's settings named as the report's preview settings.
+        private static StiPreviewSettings ToPreviewSettings(Stimulsoft.Report.Viewer.StiViewerSettings settings)
+        {
+            var pairs = new[]
+            {
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPrintButton, StiPreviewSettings.Print),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowOpenButton, StiPreviewSettings.Open),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowSaveButton, StiPreviewSettings.Save),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowSendEMailButton, StiPreviewSettings.SendEMail),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageControlPanel, StiPreviewSettings.PageControl),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowFindButton, StiPreviewSettings.Find),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageViewModeButtons, StiPreviewSettings.PageViewMode),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowZoomControlPanel, StiPreviewSettings.Zoom),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowBookmarksButton, StiPreviewSettings.Bookmarks),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowParametersButton, StiPreviewSettings.Parameters),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowThumbsButton, StiPreviewSettings.Thumbs),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowToolbar, StiPreviewSettings.Toolbar),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowStatusBar, StiPreviewSettings.StatusBar),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowVertScrollBar, StiPreviewSettings.VertScrollBar),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowHorScrollBar, StiPreviewSettings.HorScrollBar),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageNewButton, StiPreviewSettings.PageNew),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageDeleteButton, StiPreviewSettings.PageDelete),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageDesignButton, StiPreviewSettings.PageDesign),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowPageSizeButton, StiPreviewSettings.PageSize),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowContextMenu, StiPreviewSettings.ContextMenu),
+                (Stimulsoft.Report.Viewer.StiViewerSettings.ShowResourcesButton, StiPreviewSettings.Resources)
+            };
+            StiPreviewSettings result = 0;
+            foreach (var (from, to) in pairs)
+                if ((settings & from) != 0) result |= to;
+            return result;
         }
 
         /// <summary>

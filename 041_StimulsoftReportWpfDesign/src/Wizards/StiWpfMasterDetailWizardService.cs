@@ -2,6 +2,7 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
+using Stimulsoft.Wizard.Wpf.Wizards.StandardReport;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {
@@ -19,7 +20,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
         /// </summary>
         public override StiReport CreateReport(StiReport report)
         {
-            StiMasterDetailReportWizardWindow wizard = new StiMasterDetailReportWizardWindow(report);
+            StiMasterDetailReportWizardWindow wizard = new StiMasterDetailReportWizardWindow(report, report.Designer?.DesignerControl);
 
             var res = wizard.ShowDialog();
             if (res != null && (bool)res)

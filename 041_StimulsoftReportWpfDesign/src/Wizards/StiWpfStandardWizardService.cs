@@ -3,6 +3,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report;
+using Stimulsoft.Wizard.Wpf.Wizards.StandardReport;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards
 {
@@ -20,7 +21,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
         /// </summary>
         public override StiReport CreateReport(StiReport report)
         {
-            StiStandardReportWizardWindow wizard = new StiStandardReportWizardWindow(report);
+            StiStandardReportWizardWindow wizard = new StiStandardReportWizardWindow(report, report.Designer?.DesignerControl);
             if (report.Designer != null)
             {
                 wizard.Owner = StiWindowHelper.FindWindow(report.Designer.DesignerControl as StiWpfDesignerControl);

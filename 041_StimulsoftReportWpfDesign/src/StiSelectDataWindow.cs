@@ -18,6 +18,7 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Exceptions;
 using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiParseResultsHelper = Stimulsoft.Report.WCFService.StiParseResultsHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

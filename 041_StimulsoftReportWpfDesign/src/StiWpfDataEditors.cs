@@ -645,7 +645,7 @@ namespace Stimulsoft.Report.WpfDesign {
                 if ((database.ClientId != editWindow.textBoxClientId.Text) || (database.ClientSecret != editWindow.textBoxClientSecret.Text) || (database.SpreadsheetId != editWindow.textBoxSpreadsheetId.Text)) {
                     // Cleans through the dictionary parameter, while the rename below uses the
                     // report's dictionary.
-                    Stimulsoft.Report.Dashboard.StiCacheCleaner.Clean(dictionary);
+                    Stimulsoft.Report.StiCacheCleaner.Clean(dictionary);
                 }
 
                 database.Alias = editWindow.textBoxAlias.Text;

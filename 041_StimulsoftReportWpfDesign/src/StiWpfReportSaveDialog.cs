@@ -9,6 +9,7 @@ using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.Wpf;
 using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
+using StiDataResourceHelper = Stimulsoft.Report.Helpers.StiDataResourceHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.WpfDesign
     public sealed class StiWcfStiStoredProceduresItem : StiStoredProceduresItemBase
 	{	
 		#region Fields
-		public readonly PriviVelBuildHelper.TableHelper helper;
+		public readonly PriviVelBuildHelper.TableInfo helper;
 		#endregion
 
 		#region Properties
@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// Each field of the procedure becomes a column item in the same order; a helper with no
         /// fields yields an empty item array.
         /// </summary>
-        public StiWcfStiStoredProceduresItem(PriviVelBuildHelper.TableHelper helper)      
+        public StiWcfStiStoredProceduresItem(PriviVelBuildHelper.TableInfo helper)      
 		{
             // The helper is kept, and its table name serves as the procedure name.
             this.helper = helper;
@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.items = new StiSystemDataColumnItemBase[count];
             for (; i < count; i++)
             {
-                PriviVelBuildHelper.FieldHelper fi = helper.fieldHelper[i];
+                PriviVelBuildHelper.TableInfoField fi = helper.fieldHelper[i];
                 this.items[i] = new StiWcfStiSystemDataColumnItem(fi);
             }
 		}

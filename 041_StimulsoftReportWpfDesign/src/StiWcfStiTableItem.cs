@@ -11,7 +11,7 @@ namespace Stimulsoft.Report.WpfDesign
 		#region Fields
 		public readonly string tableName;
 
-        private readonly List<PriviVelBuildHelper.FieldHelper> fieldHelper;
+        private readonly List<PriviVelBuildHelper.TableInfoField> fieldHelper;
 		#endregion
 
 		#region Properties
@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// Builds one column item per field, in the helper's field order; an empty field list gives
         /// an empty item array, a null list throws.
         /// </summary>
-        public StiWcfStiTableItem(PriviVelBuildHelper.TableHelper tbl)      
+        public StiWcfStiTableItem(PriviVelBuildHelper.TableInfo tbl)      
 		{
             this.tableName = tbl.tableName;
             // The list is kept by reference, so later changes to it are not reflected in items,
@@ -40,7 +40,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.items = new StiSystemDataColumnItemBase[count];
             for (; i < count; i++)
             {
-                PriviVelBuildHelper.FieldHelper fi = this.fieldHelper[i];
+                PriviVelBuildHelper.TableInfoField fi = this.fieldHelper[i];
                 this.items[i] = new StiWcfStiSystemDataColumnItem(fi);
             }
 		}

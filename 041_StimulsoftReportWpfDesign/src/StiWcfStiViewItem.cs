@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.WpfDesign
 	{
 
 		#region Fields
-        public readonly PriviVelBuildHelper.TableHelper helper;
+        public readonly PriviVelBuildHelper.TableInfo helper;
 		#endregion
 
 		#region Properties
@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// Creates one column item per field of the view, keeping the field order; zero fields give
         /// an empty array.
         /// </summary>
-        public StiWcfStiViewItem(PriviVelBuildHelper.TableHelper helper)      
+        public StiWcfStiViewItem(PriviVelBuildHelper.TableInfo helper)      
 		{
             // Name is read through this helper on every access, so a later change to its table
             // name shows through.
@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             for (; i < count; i++)
             {
-                PriviVelBuildHelper.FieldHelper fi = helper.fieldHelper[i];
+                PriviVelBuildHelper.TableInfoField fi = helper.fieldHelper[i];
                 this.items[i] = new StiWcfStiSystemDataColumnItem(fi);
             }
 		}

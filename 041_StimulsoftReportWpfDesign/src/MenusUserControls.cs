@@ -11,6 +11,9 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Base.Localization;
 using System.IO;
 using Stimulsoft.Base.Context;
+using Stimulsoft.Base.RecentFiles;
+using Stimulsoft.Report.Events;
+using RibbonButton = Stimulsoft.Report.Wpf.ControlsV2.RibbonButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -7,6 +7,7 @@ using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Cloud.GoogleDocs;
+using StiLogService = Stimulsoft.Base.StiLogService;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -80,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // against whatever report it now holds.
                 if (designer != null && designer.Report != null)
                 {
-                    designer.Report.Dictionary.Connect(false, null);
+                    designer.Report.Dictionary.Connect(false, null, true);
                     designer.Builder.BuildReport();
                     designer.InvokeBuidingToolbox();
                     designer.Builder.InvalidateRulers();

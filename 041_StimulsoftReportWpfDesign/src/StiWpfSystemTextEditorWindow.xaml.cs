@@ -51,7 +51,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// Fills all four pages from the current text and type of systemText, then opens on the
         /// page that best matches that text. The component is only changed in btOk_Click.
         /// </summary>
-        public StiWpfSystemTextEditorWindow(Stimulsoft.Report.StiReport report, Stimulsoft.Report.Components.StiText systemText, Stimulsoft.Report.StiCodeEditorMode editorMode)
+        public StiWpfSystemTextEditorWindow(Stimulsoft.Report.StiReport report, Stimulsoft.Report.Components.StiText systemText, StiCodeEditorMode editorMode)
         {
             Lock = true;
             InitializeComponent();
@@ -1010,7 +1010,7 @@ namespace Stimulsoft.Report.WpfDesign
             string text = this.buttonEditCondition.Text;
             // The text is replaced only when the editor reports acceptance, so cancelling keeps
             // the old condition.
-            if (StiWpfTextEditor.EditText(this.report, ref text, Report.StiCodeEditorMode.EditorCode))
+            if (StiWpfTextEditor.EditText(this.report, ref text, StiCodeEditorMode.EditorCode))
                 this.buttonEditCondition.Text = text;
         }
 

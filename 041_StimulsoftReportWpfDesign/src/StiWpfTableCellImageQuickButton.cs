@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign
             designerControl.UndoRedoSave(StiLocalization.Get("Components", "StiImage"), true);
             this.imageComponent.DataColumn = GetColumnPathFromNode(menuItem.Tag as System.Windows.Forms.TreeNode);
             // Cached text aliases are cleared so the redraw reflects the new binding.
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
             e.Handled = true;
         }
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.WpfDesign
             designerControl.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditClearContents"), true);
             // An empty DataColumn is what Clear Contents leaves behind.
             this.imageComponent.DataColumn = string.Empty;
-            designerControl.DesignerControl.TextAliasesHash.Clear();
+            (designerControl.DesignerControl as StiWpfDesignerControl)?.TextAliasesHash.Clear();
             designerControl.Refresh();
         }
 
@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.WpfDesign
                 var menuItemConvertToCheckBox = new StiMenuItem
                 {
                     Header = "Convert to CheckBox",
-                    Tag = StiTablceCellType.Check,
+                    Tag = StiTablceCellType.CheckBox,
                     Icon = StiControlsWpfImages.Toolbox.CheckBox(StiImageSize.Size16x16)
                 };
                 menuItemConvertToCheckBox.Click += convertTo_Click;

@@ -15,6 +15,11 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     public partial class StiPage
     {
+        /// <summary>
+        /// Converts a value in hundredths of an inch into the given unit.
+        /// </summary>
+        public double ConvertFromHInches(StiUnit unit, double value) => unit.ConvertFromHInches(value);
+
         #region Properties
         /// <summary>
         /// Gets or sets the unit the page uses while it stands without a report (a page read back alone);
@@ -475,8 +480,20 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public void RemoveAllSelected()
         {
+            var removed = new System.Collections.Generic.List<StiComponent>();
+            RemoveAllSelected(ref removed);
+        }
+
+        /// <summary>
+        /// Removes the selected components as RemoveAllSelected does and adds them to the list.
+        /// </summary>
+        public void RemoveAllSelected(ref System.Collections.Generic.List<StiComponent> removed)
+        {
             foreach (var comp in GetSelectedArray().Where(c => !c.Locked && c.Parent != null && !(c is StiPage)))
+            {
                 comp.Parent.Components.Remove(comp);
+                removed.Add(comp);
+            }
         }
 
         /// <summary>

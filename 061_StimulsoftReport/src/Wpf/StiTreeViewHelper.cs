@@ -188,11 +188,11 @@ namespace Stimulsoft.Report.Wpf
         }
 
         /// <summary>
-        /// Selects the item of a V3 tree (the trees of the V3 windows) whose Tag is the object, as for a V2 tree.
+        /// Selects the item of any tree (the V3 trees too) whose tag is the object, and brings it into view.
         /// </summary>
-        public static void SelectNodeByTag(this Stimulsoft.Controls.Wpf.ControlsV3.StiTreeView treeView, object tag)
+        public static void SelectNodeByTag(this System.Windows.Controls.TreeView treeView, object tag)
         {
-            var item = FindNodeByTag(treeView.Items, tag);
+            var item = FindItemByTag(treeView.Items, tag);
             if (item != null)
             {
                 item.IsSelected = true;
@@ -200,15 +200,14 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
-        private static TreeViewItem FindNodeByTag(ItemCollection nodes, object tag)
+        private static TreeViewItem FindItemByTag(ItemCollection items, object tag)
         {
-            foreach (var node in nodes)
+            foreach (var obj in items)
             {
-                if (!(node is TreeViewItem item)) continue;
-                if (item.Tag == tag) return item;
-
-                var subNode = FindNodeByTag(item.Items, tag);
-                if (subNode != null) return subNode;
+                if (!(obj is TreeViewItem item)) continue;
+                if (Equals(item.Tag, tag)) return item;
+                var sub = FindItemByTag(item.Items, tag);
+                if (sub != null) return sub;
             }
             return null;
         }
@@ -275,6 +274,28 @@ namespace Stimulsoft.Report.Wpf
                         return treeView.Items[i + 1] as StiTreeViewItem;
                 }
             }
+        }
+
+        /// <summary>
+        /// The next sibling of a V3 tree's item, as GetNextVisibleItem does for the V2 trees.
+        /// </summary>
+        public static Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem GetNextVisibleItem(Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem item)
+        {
+            TreeViewItem current = item;
+            while (current != null)
+            {
+                var items = (current.Parent as ItemsControl)?.Items;
+                if (items == null) return null;
+
+                int i = items.IndexOf(current);
+                if (i != -1 && i < items.Count - 1)
+                    return items[i + 1] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
+                if (current.Parent is TreeView)
+                    return items.Count > 0 ? items[0] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem : null;
+
+                current = current.Parent as TreeViewItem;
+            }
+            return null;
         }
 
         public static void ExpandAll(this TreeView treeView)

@@ -160,7 +160,7 @@ namespace Stimulsoft.Cloud.GoogleDocs
         }
 
         #region Utils
-        internal static string GetFileName(StiReport report, StiCloudDialogMode mode)
+        public static string GetFileName(StiReport report, StiCloudDialogMode mode)
         {
             // The alias wins over the name unless it is null or empty, so a report with alias
             // "Sales" and name "Report1" gets "Sales".

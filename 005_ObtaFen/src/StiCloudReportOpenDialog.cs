@@ -77,7 +77,7 @@ namespace ObtaFen
                 // dictionary reconnected and the surface rebuilt.
                 if (designer.Report != null)
                 {
-                    designer.Report.Dictionary.Connect(false, null);
+                    designer.Report.Dictionary.Connect(false, null, true);
                     designer.Builder.BuildReport();
                     designer.Builder.InvalidateRulers();
                 }
@@ -109,7 +109,7 @@ namespace ObtaFen
                 if (!StiOptions.Engine.GlobalEvents.InvokeLoadingReportInDesigner(designer))
                 {
                     success = OpenReportInternal(designer, path);
-                    ObtaFen.RecentFiles.StiRecent.Current.AddLocalFile(path, false, true);
+                    Stimulsoft.Base.RecentFiles.StiRecent.Current.AddLocalFile(path, false, true);
                     designer.WindowTitle = Path.GetFileNameWithoutExtension(path) + " - " + Stimulsoft.Base.Localization.StiLocalization.Get("FormDesigner", "title");
                 }
             }
@@ -121,7 +121,7 @@ namespace ObtaFen
             {
                 if (designer.Report != null)
                 {
-                    designer.Report.Dictionary.Connect(false, null);
+                    designer.Report.Dictionary.Connect(false, null, true);
                     designer.Builder.BuildReport();
                     designer.Builder.InvalidateRulers();
                 }
@@ -161,7 +161,7 @@ namespace ObtaFen
             {
                 if (designer.Report != null)
                 {
-                    designer.Report.Dictionary.Connect(false, null);
+                    designer.Report.Dictionary.Connect(false, null, true);
                     designer.Builder.BuildReport();
                     designer.Builder.InvalidateRulers();
                 }

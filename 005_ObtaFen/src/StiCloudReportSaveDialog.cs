@@ -122,7 +122,7 @@ namespace ObtaFen
                                 Environment.CurrentDirectory = StiOptions.Configuration.ApplicationDirectory;
 
                             report.CompiledReport = null;
-                            report.CompileStandaloneReport(saveYourFileDialog.FullFileName, StiStandaloneReportType.WinForms);
+                            report.CompileStandaloneReport(saveYourFileDialog.FullFileName, StiStandaloneReportType.Show);
 
                             if (report.CompilerResults.Errors.Count > 0)
                                 designer.InvokeShowingCompilerResults(report.CompilerResults);
@@ -180,7 +180,7 @@ namespace ObtaFen
                                         if (report.Info.AutoSaveReportToReportClass)
                                             report.SaveReportSourceCode(Path.ChangeExtension(saveYourFileDialog.FullFileName, report.Language.GetProvider().FileExtension));
 
-                                        StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, needSave: false, fromFileMenu: true);
+                                        StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
                                     }
                                     else
                                     {
@@ -188,7 +188,7 @@ namespace ObtaFen
                                         report.Save(ssl, saveYourFileDialog.FullFileName);
                                         if (report.Info.AutoSaveReportToReportClass) report.SaveReportSourceCode(Path.ChangeExtension(saveYourFileDialog.FullFileName, report.Language.GetProvider().FileExtension));
 
-                                        StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, needSave: false, fromFileMenu: true);
+                                        StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
                                     }
                                     break;
                                 case ".mrz":
@@ -205,13 +205,13 @@ namespace ObtaFen
                                         }
                                     }
 
-                                    StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, needSave: false, fromFileMenu: true);
+                                    StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
                                     break;
                                 case ".mrx":
                                     report.SaveEncryptedReport(saveYourFileDialog.FileNameWithExtension, password);
                                     if (report.Info.AutoSaveReportToReportClass) report.SaveReportSourceCode(Path.ChangeExtension(saveYourFileDialog.FullFileName, report.Language.GetProvider().FileExtension));
 
-                                    StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, needSave: false, fromFileMenu: true);
+                                    StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
                                     break;
                             }
                             // The modified flag is only cleared for report file formats. Compiling
@@ -320,7 +320,7 @@ namespace ObtaFen
                         // order.
                         var filterIndex = 1;
                         if (!string.IsNullOrEmpty(designer.ReportKey)) filterIndex = 2;
-                        else if (report.IsJsonReport) filterIndex = 4;
+                        else if (System.IO.File.Exists(designer.ReportFileName) && StiReport.IsJsonFile(designer.ReportFileName)) filterIndex = 4;
                         saveFileDialog.FilterIndex = filterIndex;
                         if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !string.IsNullOrEmpty(saveFileDialog.FileName))
                         {
@@ -331,7 +331,7 @@ namespace ObtaFen
 
                             // The file is added to the recent list right after the dialog, before
                             // the format is written. It stays there even if the write fails.
-                            StiRecent.Current.AddLocalFile(saveFileDialog.FileName, needSave: false, fromFileMenu: true);
+                            StiRecent.Current.AddLocalFile(saveFileDialog.FileName, save: false);
 
                             string fileExt = Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant();
                             string password = string.Empty;
@@ -382,7 +382,7 @@ namespace ObtaFen
                                     Environment.CurrentDirectory = StiOptions.Configuration.ApplicationDirectory;
 
                                 report.CompiledReport = null;
-                                report.CompileStandaloneReport(saveFileDialog.FileName, StiStandaloneReportType.WinForms);
+                                report.CompileStandaloneReport(saveFileDialog.FileName, StiStandaloneReportType.Show);
 
                                 if (report.CompilerResults.Errors.Count > 0)
                                     designer.InvokeShowingCompilerResults(report.CompilerResults);

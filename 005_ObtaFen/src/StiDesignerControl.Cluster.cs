@@ -19,7 +19,7 @@ namespace ObtaFen
     /// the redraws after a command, the components marked for repaint, the current style, the auto save,
     /// the status bar and dictionary panel, the highlight popup, the quick buttons and small layout helpers.
     /// </summary>
-    public partial class StiDesignerControl
+    public partial class StiDesignerControl : Stimulsoft.Report.Wpf.Designer.IStiWpfDesignerControl
     {
         #region Fields
         private StiHighlightComponentService highlightComponentService;
@@ -217,5 +217,33 @@ namespace ObtaFen
             return (img ?? StiControlsWpfImages.Toolbox.Component()).ToBitmapImage();
         }
         #endregion
-    }
+    
+        #region Methods.Tools
+        /// <summary>Makes the select tool the page view's tool again (after a drag from the toolbox or the dictionary).</summary>
+        public void ActivateSelectTool() => this.SelectToolService.Activate();
+        #endregion
+
+        #region Methods.RecentFiles
+        /// <summary>Puts a file (or a cloud item with its key) at the head of the recent files kept in the settings.</summary>
+        public void AddRecentFile(string file, object key = null)
+        {
+            var recentFiles = new ObtaFen.Native.StiRecentFileHelper();
+            recentFiles.Read();
+            recentFiles.Add(file, key);
+        }
+
+        /// <summary>Opens a report file in the designer; true when it was opened.</summary>
+        public bool OpenFile(string path) => StiCloudReportOpenDialog.OpenReport(this, path);
+
+        /// <summary>
+        /// A report of the cloud cannot be opened: no cloud service is reached here.
+        /// </summary>
+        public System.Threading.Tasks.Task OpenRecentCloudFile(Stimulsoft.Base.RecentFiles.StiRecentFile recentFile)
+        {
+            Stimulsoft.Controls.Wpf.StiMessageBox.Show(Window.GetWindow(this), Stimulsoft.Base.Localization.StiLocalization.Get("Cloud", "NotLoggedIn"),
+                Stimulsoft.Base.Localization.StiLocalization.Get("FormDesigner", "title"), MessageBoxButton.OK, MessageBoxImage.Information);
+            return System.Threading.Tasks.Task.FromResult(0);
+        }
+        #endregion
+}
 }

@@ -5,6 +5,7 @@ using Stimulsoft.Report.Components;
 using ObtaFen.Controls;
 using ObtaFen.ContextTools;
 using ObtaFen.Panels;
+using ObtaFen.Ribbon;
 using ObtaFen.Tools;
 using ObtaFen.Toolbars;
 
@@ -51,6 +52,9 @@ namespace ObtaFen
         }
         private static List<StiCloudCTService> contextServices;
 
+        /// <summary>The ribbon's tabs (home, insert, report, layout) that act on the selection.</summary>
+        internal StiRibbonMenuControl RibbonMenu { get; private set; }
+
         #region Methods.Services
         /// <summary>Makes the services and hands each the control (called once, from the constructor).</summary>
         partial void InitServices()
@@ -65,6 +69,11 @@ namespace ObtaFen
             this.ReportTreePanelService = new StiCloudReportTreePanelService();
             this.ReportTreePanelService.Init(this);
             this.ActivePanelService = this.ReportTreePanelService;
+
+            // The ribbon's tabs go above the page tabs; the toolbox fills its insert tab.
+            this.RibbonMenu = new StiRibbonMenuControl(this);
+            DockPanel.SetDock(this.RibbonMenu, System.Windows.Controls.Dock.Top);
+            ((DockPanel)this.ribbonWindowBorder.Child).Children.Insert(1, this.RibbonMenu);
 
             this.ToolboxToolbarService = new StiCloudToolboxToolbarService();
             this.ToolboxToolbarService.Init(this);

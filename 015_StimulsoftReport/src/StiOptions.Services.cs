@@ -16,6 +16,11 @@ namespace Stimulsoft.Report
         public static partial class Services
         {
             /// <summary>
+            /// Gets or sets whether the designers' toolboxes offer the signature component.
+            /// </summary>
+            public static bool AllowSignature { get; set; } = true;
+
+            /// <summary>
             /// Gets the export services that the export menus of the viewers and the designer
             /// list (an image or data format of its own is exported through the image or data
             /// service, whose settings choose the format).

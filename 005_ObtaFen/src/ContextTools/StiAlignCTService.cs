@@ -160,55 +160,55 @@ namespace ObtaFen.ContextTools
             // Marking the click handled keeps it from routing further up the menu tree once the
             // action has run.
             e.Handled = true;
-            StiActions.Layout.InvokeAlignToGrid(designer);
+            StiCloudActions.Layout.InvokeAlignToGrid(designer);
         }
 
         private void ButtonAlignLeft_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignLeft(designer);
+            StiCloudActions.Layout.InvokeAlignLeft(designer);
         }
 
         private void ButtonAlignCenter_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignCenter(designer);
+            StiCloudActions.Layout.InvokeAlignCenter(designer);
         }
 
         private void ButtonAlignRight_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignRight(designer);
+            StiCloudActions.Layout.InvokeAlignRight(designer);
         }
 
         private void ButtonAlignTop_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignTop(designer);
+            StiCloudActions.Layout.InvokeAlignTop(designer);
         }
 
         private void ButtonAlignMiddle_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignMiddle(designer);
+            StiCloudActions.Layout.InvokeAlignMiddle(designer);
         }
 
         private void ButtonAlignBottom_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeAlignBottom(designer);
+            StiCloudActions.Layout.InvokeAlignBottom(designer);
         }
 
         private void ButtonCenterVertically_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeCenterVertically(designer);
+            StiCloudActions.Layout.InvokeCenterVertically(designer);
         }
 
         private void ButtonCenterHorizontally_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            StiActions.Layout.InvokeCenterHorizontally(designer);
+            StiCloudActions.Layout.InvokeCenterHorizontally(designer);
         }
 
         #endregion

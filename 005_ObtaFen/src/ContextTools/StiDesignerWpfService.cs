@@ -304,7 +304,7 @@ namespace ObtaFen.ContextTools
             menu.IsOpen = false;
             #endregion
 
-            StiActions.Clipboard.InvokeCopy(designer);
+            StiCloudActions.Clipboard.InvokeCopy(designer);
         }
         #endregion
     }
@@ -365,7 +365,7 @@ namespace ObtaFen.ContextTools
             menu.IsOpen = false;
             #endregion
 
-            StiActions.Clipboard.InvokeCut(designer);
+            StiCloudActions.Clipboard.InvokeCut(designer);
         }
         #endregion
     }
@@ -431,7 +431,7 @@ namespace ObtaFen.ContextTools
             menu.IsOpen = false;
             #endregion
 
-            StiActions.Clipboard.InvokeDelete(designer);
+            StiCloudActions.Clipboard.InvokeDelete(designer);
         }
         #endregion
     }
@@ -494,7 +494,7 @@ namespace ObtaFen.ContextTools
             menu.IsOpen = false;
             #endregion
 
-            StiActions.Clipboard.InvokePaste(designer);
+            StiCloudActions.Clipboard.InvokePaste(designer);
         }
         #endregion
     }
@@ -554,7 +554,7 @@ namespace ObtaFen.ContextTools
             menu.IsOpen = false;
             #endregion
 
-            StiActions.Clipboard.InvokeSelectAll(designer);
+            StiCloudActions.Clipboard.InvokeSelectAll(designer);
         }
         #endregion
     }
@@ -655,22 +655,22 @@ namespace ObtaFen.ContextTools
 
         private void ButtonBringToFront_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeBringToFront(designer);
+            StiCloudActions.Layout.InvokeBringToFront(designer);
         }
 
         private void ButtonSendToBack_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeSendToBack(designer);
+            StiCloudActions.Layout.InvokeSendToBack(designer);
         }
 
         private void ButtonMoveForward_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMoveForward(designer);
+            StiCloudActions.Layout.InvokeMoveForward(designer);
         }
 
         private void ButtonMoveBackward_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMoveBackward(designer);
+            StiCloudActions.Layout.InvokeMoveBackward(designer);
         }
         #endregion
     }
@@ -719,7 +719,7 @@ namespace ObtaFen.ContextTools
         #region Handlers
         private void MenuItem_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.MainMenu.InvokePageDelete(designer);
+            StiCloudActions.MainMenu.InvokePageDelete(designer);
         }
         #endregion
     }
@@ -763,7 +763,7 @@ namespace ObtaFen.ContextTools
         #region Handlers
         private void MenuItem_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.MainMenu.InvokePageDuplicate(designer);
+            StiCloudActions.MainMenu.InvokePageDuplicate(designer);
         }
         #endregion
     }
@@ -807,7 +807,7 @@ namespace ObtaFen.ContextTools
         #region Handlers
         private void ButtonPageNew_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.MainMenu.InvokePageNew(designer);
+            StiCloudActions.MainMenu.InvokePageNew(designer);
         }
         #endregion
     }

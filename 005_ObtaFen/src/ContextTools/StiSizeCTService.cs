@@ -101,27 +101,27 @@ namespace ObtaFen.ContextTools
 
         private void ButtonMakeSameSize_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMakeSameSize(designer);
+            StiCloudActions.Layout.InvokeMakeSameSize(designer);
         }
 
         private void ButtonMakeSameWidth_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMakeSameWidth(designer);
+            StiCloudActions.Layout.InvokeMakeSameWidth(designer);
         }
 
         private void ButtonMakeSameHeight_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMakeSameHeight(designer);
+            StiCloudActions.Layout.InvokeMakeSameHeight(designer);
         }
 
         private void ButtonMakeHorizontalSpacingEqual_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMakeHorizontalSpacingEqual(designer);
+            StiCloudActions.Layout.InvokeMakeHorizontalSpacingEqual(designer);
         }
 
         private void ButtonMakeVerticalSpacingEqual_Click(object sender, RoutedEventArgs e)
         {
-            StiActions.Layout.InvokeMakeVerticalSpacingEqual(designer);
+            StiCloudActions.Layout.InvokeMakeVerticalSpacingEqual(designer);
         }
     }
 }

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using Stimulsoft.Base;
 using ObtaFen.Dictionary;
 using ObtaFen.Images;
@@ -64,7 +65,7 @@ namespace ObtaFen.QuickButtons
         public delegate void StiSetFieldDelegate(object sender, RoutedEventArgs e);
         public delegate void StiSetBusinessObjectFieldDelegate(object sender, RoutedEventArgs e);
 
-        private static StiCloudDataBuilder dataBuilder = new StiCloudDataBuilder();
+        private static StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder dataBuilder = new StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder();
 
         public static void BuildDataSource(StiContextMenu contextMenu, StiDataBand dataBand, string componentContent, StiSetFieldDelegate OnSetField)
         {
@@ -83,7 +84,7 @@ namespace ObtaFen.QuickButtons
                 if (treeNode.Nodes.Count > 0)
                     itemRoute.Icon = StiDesignerWpfImages.Dictionary16.Relation().ToDesignerImage();
                 else if (treeNode.Tag is StiDataColumn)
-                    itemRoute.Icon = StiCloudDataBuilderEx.GetImagePathFromColumn((StiDataColumn)treeNode.Tag);
+                    itemRoute.Icon = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilderEx.GetImagePathFromColumn((StiDataColumn)treeNode.Tag);
 
                 if (treeNode.Nodes.Count > 0)
                     FillMenuItems(treeNode, itemRoute, componentContent, OnSetField);
@@ -206,7 +207,7 @@ namespace ObtaFen.QuickButtons
                 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return $"{{{StiCloudDataBuilder.GetColumnPathFromNode(treeNode, false, false)}}}";
+            return $"{{{StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(treeNode, false, false)}}}";
         }
 
         private static void SetChecked(StiMenuItem item)

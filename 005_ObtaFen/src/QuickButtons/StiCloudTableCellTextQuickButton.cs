@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 namespace ObtaFen.QuickButtons
 {
     #region Using
@@ -73,7 +74,7 @@ namespace ObtaFen.QuickButtons
             this.textComponent = this.component as StiTableCell;
             // The current text is captured before the menu is built, and the data source builder
             // uses it to compare against each column path.
-            this.componentContent = this.textComponent.Text;
+            this.componentContent = (string)this.textComponent.Text;
 
             #region TextFormat
             var miSetTextFormat = new StiMenuItem
@@ -152,7 +153,7 @@ namespace ObtaFen.QuickButtons
         {
             // The column path is wrapped in braces so that the text is an expression, for example
             // a path Orders.Id becomes "{Orders.Id}".
-            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return "{" + StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

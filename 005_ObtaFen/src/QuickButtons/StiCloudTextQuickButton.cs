@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 namespace ObtaFen.QuickButtons
 {
     #region Using
@@ -59,7 +60,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return "{" + StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         #region Methods.Events
@@ -73,7 +74,7 @@ namespace ObtaFen.QuickButtons
                 // The component is expected to implement IStiText, and the next line dereferences
                 // it without a check.
                 textComponent = component as IStiText;
-                componentContent = textComponent.Text;
+                componentContent = (string)textComponent.Text;
 
                 #region TextFormat
                 var miSetTextFormat = new StiMenuItem

@@ -197,18 +197,18 @@ namespace ObtaFen.Ribbon
             this.buttonContentAlignBottom.IsEnabled = vertAlignment != null;
             // Rotate and line spacing get their state from the designer actions, not from page
             // values.
-            this.buttonRotateText.IsEnabled = StiActions.ContentAlignment.States.GetRotateTextEnabled(this.designerControl);
+            this.buttonRotateText.IsEnabled = StiCloudActions.ContentAlignment.States.GetRotateTextEnabled(this.designerControl);
             this.buttonWordWrap.IsEnabled = wordWrap != null;
-            this.buttonLineSpacing.IsEnabled = StiActions.ContentAlignment.States.GetLineSpacingEnabled(this.designerControl);
+            this.buttonLineSpacing.IsEnabled = StiCloudActions.ContentAlignment.States.GetLineSpacingEnabled(this.designerControl);
 
-            this.buttonContentAlignLeft.IsChecked = StiActions.ContentAlignment.States.GetAlignLeftChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
-            this.buttonContentAlignCenter.IsChecked = StiActions.ContentAlignment.States.GetAlignCenterChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
-            this.buttonContentAlignRight.IsChecked = StiActions.ContentAlignment.States.GetAlignRightChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
-            this.buttonContentAlignWidth.IsChecked = StiActions.ContentAlignment.States.GetAlignWidthChecked(this.designerControl, textHorAlignment, crossHorAlignment);
-            this.buttonContentAlignTop.IsChecked = StiActions.ContentAlignment.States.GetAlignTopChecked(this.designerControl, vertAlignment);
-            this.buttonContentAlignMiddle.IsChecked = StiActions.ContentAlignment.States.GetAlignMiddleChecked(this.designerControl, vertAlignment);
-            this.buttonContentAlignBottom.IsChecked = StiActions.ContentAlignment.States.GetAlignBottomChecked(this.designerControl, vertAlignment);
-            this.buttonWordWrap.IsChecked = StiActions.ContentAlignment.States.GetWordWrapChecked(this.designerControl);
+            this.buttonContentAlignLeft.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignLeftChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
+            this.buttonContentAlignCenter.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignCenterChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
+            this.buttonContentAlignRight.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignRightChecked(this.designerControl, textHorAlignment, horAlignment, crossHorAlignment);
+            this.buttonContentAlignWidth.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignWidthChecked(this.designerControl, textHorAlignment, crossHorAlignment);
+            this.buttonContentAlignTop.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignTopChecked(this.designerControl, vertAlignment);
+            this.buttonContentAlignMiddle.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignMiddleChecked(this.designerControl, vertAlignment);
+            this.buttonContentAlignBottom.IsChecked = StiCloudActions.ContentAlignment.States.GetAlignBottomChecked(this.designerControl, vertAlignment);
+            this.buttonWordWrap.IsChecked = StiCloudActions.ContentAlignment.States.GetWordWrapChecked(this.designerControl);
             
             // Border
             var border = page.GetBorder();
@@ -273,11 +273,11 @@ namespace ObtaFen.Ribbon
             else
             {
                 this.buttonConditions.IsEnabled = this.designerControl.SelectedObjects.Length != 0;
-                this.biConditionsMarker.Visibility = StiActions.Style.States.GetConditionsMarked(this.designerControl).ToVisibility();
+                this.biConditionsMarker.Visibility = StiCloudActions.Style.States.GetConditionsMarked(this.designerControl).ToVisibility();
             }
 
-            this.buttonInteraction.IsEnabled = StiActions.Style.States.GetInteractionEnabled(this.designerControl);
-            this.biInteractionMarker.Visibility = StiActions.Style.States.GetInteractionMarked(this.designerControl).ToVisibility();
+            this.buttonInteraction.IsEnabled = StiCloudActions.Style.States.GetInteractionEnabled(this.designerControl);
+            this.biInteractionMarker.Visibility = StiCloudActions.Style.States.GetInteractionMarked(this.designerControl).ToVisibility();
 
             // Once a report exists, the style buttons are always enabled and the style gallery is
             // rebuilt.

@@ -211,7 +211,7 @@ namespace ObtaFen.Toolbars
                 this.mouseMove = 0;
 
                 var btn = (StiToolboxMenuItemV2)sender;
-                var barCode = new StiBarCode { BarCodeType = ((StiBarCodeTypeService)btn.Tag).CreateNew() };
+                var barCode = new StiBarCode { BarCodeType = StiActivator.CreateObject(btn.Tag.GetType()) as StiBarCodeTypeService };
 
                 Designer.CreateTool.ComponentForCreating = barCode;
                 Designer.CurrentTool = Designer.CreateTool;
@@ -337,7 +337,7 @@ namespace ObtaFen.Toolbars
 	        foreach (var btn in ToolBar.Items.OfType<ToggleButton>())
 	        {
 		        var component = (StiComponent)btn.Tag;
-		        this.Designer.ToolTipService.SetCloudToolboxToolTip(btn, component, btn);
+		        this.Designer.ToolTipService.SetCloudToolboxToolTip(btn, component, btn, false);
 	        }
         }
 
@@ -643,7 +643,7 @@ namespace ObtaFen.Toolbars
             Designer.SelectToolService.CheckSubreport(currentComponent);
             Designer.SelectToolService.IsDragDropComponent = false;
             Designer.SelectToolService.IsCreatingComponent = false;
-            Designer.AddSelectedToPropertyGrid(currentComponent);
+            Designer.AddSelectedToPropertyGrid();
 
             Designer.PageView.IsDrawSelection = false;
             StiVisualUpdater.Update(Designer, false);
@@ -746,7 +746,7 @@ namespace ObtaFen.Toolbars
 
             if (StiOptions.Services.AllowSignature)
             {
-                listComponents.Add(new StiSignature());
+                listComponents.Add(new StiElectronicSignature());
             }
 
             RefreshGroupComponents(groupBandButton, listComponents);
@@ -788,7 +788,7 @@ namespace ObtaFen.Toolbars
                 new StiCrossTab(),
                 new StiSparkline(),
                 new StiMathFormula(),
-                new StiSignature()
+                new StiElectronicSignature()
             };
             RefreshGroupComponents(groupComponensButton, listComponents);
         }
@@ -1001,7 +1001,7 @@ namespace ObtaFen.Toolbars
                     {
                         var menuItem = new StiToolboxMenuItemV2 
                         { 
-                            Icon = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.BarCode.GetByName(barCodeType.ComponentId.ToString())),
+                            Icon = StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.BarCode.GetByName(barCodeType.GetType().Name)),
                             Header = barCodeType.ServiceName,
                             Tag = barCodeType,
                             MinHeight = 24
@@ -1053,7 +1053,7 @@ namespace ObtaFen.Toolbars
 
         private void CreateGaugeItem(StiContextMenu contextMenu)
         {
-			var infos = StiToolboxHelper.GetGaugeToolboxItems(true);
+			var infos = StiToolboxHelper.GetAllGaugeToolboxItems(true).ToArray();
 
             foreach (var info in infos)
             {

@@ -29,6 +29,7 @@ using Stimulsoft.Report.Chart;
 using ObtaFen.Images;
 using ObtaFen.Visuals;
 using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
+using DropDownArrow = Stimulsoft.Report.Wpf.ControlsV2.DropDownArrow;
 
 namespace ObtaFen.Toolbars
 {
@@ -637,7 +638,7 @@ namespace ObtaFen.Toolbars
 
             // The signature component is offered only when the signature service is allowed.
             if (StiOptions.Services.AllowSignature)
-                components.Add(new StiSignature());
+                components.Add(new StiElectronicSignature());
 
             StiCloudListToolboxHelper.FillSmall(groupComponensButton, this, components, Designer, groupComponensButton);
         }
@@ -666,7 +667,7 @@ namespace ObtaFen.Toolbars
                 {
                     foreach (var service in list)
                     {
-                        var button = CreateBarCodeButton(new StiInfographicsToolboxInfo(service, service.ServiceName, service.ComponentId.ToString()));
+                        var button = CreateBarCodeButton(new StiInfographicsToolboxInfo(service, service.ServiceName, service.GetType().Name));
 
                         // The click handler casts each item's Tag to a bar code type service.
                         button.Click += new RoutedEventHandler(OnMenuItemBarCodeClick);
@@ -750,7 +751,7 @@ namespace ObtaFen.Toolbars
 
             groupGaugeButton.Items.Clear();
 
-            StiInfographicsToolboxInfo[] infosMenu = StiToolboxHelper.GetGaugeToolboxItems(true);
+            StiInfographicsToolboxInfo[] infosMenu = StiToolboxHelper.GetAllGaugeToolboxItems(true).ToArray();
             foreach (StiInfographicsToolboxInfo infoItem in infosMenu)
             {
                 RibbonMainMenuItem backgroundColorMenuItem = new RibbonMainMenuItem
@@ -949,7 +950,7 @@ namespace ObtaFen.Toolbars
             {
                 var component = sender as StiMenuItem;
                 var result = new StiBarCode();
-                result.BarCodeType = ((StiBarCodeTypeService)component.Tag).CreateNew();
+                result.BarCodeType = StiActivator.CreateObject(component.Tag.GetType()) as StiBarCodeTypeService;
 
                 Designer.CreateTool.ComponentForCreating = result;
                 Designer.CurrentTool = Designer.CreateTool;
@@ -1013,7 +1014,7 @@ namespace ObtaFen.Toolbars
             Designer.SelectToolService.IsDragDropComponent = false;
             Designer.SelectToolService.IsCreatingComponent = false;
 
-            Designer.AddSelectedToPropertyGrid(newComp);
+            Designer.AddSelectedToPropertyGrid();
             Designer.PageView.IsDrawSelection = false;
             StiVisualUpdater.Update(Designer, removeReportParts: false);
             Designer.Refresh();
@@ -1152,7 +1153,7 @@ namespace ObtaFen.Toolbars
                         Designer.SelectToolService.IsDragDropFromToolBox = true;
                         // Toolbox drags never carry a data band.
                         StiWpfDesignerDragDrop.DragDropDataBand = false;
-                        StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl);
+                        StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl, StiGuiMode.Wpf);
                         Designer.SelectToolService.IsDragDropFromToolBox = false;
                     }
                     else if (button.Tag is StiInfographicsToolboxInfo)
@@ -1194,7 +1195,7 @@ namespace ObtaFen.Toolbars
                         {
                             Designer.SelectToolService.IsDragDropFromToolBox = true;
                             StiWpfDesignerDragDrop.DragDropDataBand = false;
-                            StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl);
+                            StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl, StiGuiMode.Wpf);
                             Designer.SelectToolService.IsDragDropFromToolBox = false;
                         }
                     }
@@ -1226,7 +1227,7 @@ namespace ObtaFen.Toolbars
 
                         Designer.SelectToolService.IsDragDropFromToolBox = true;
                         StiWpfDesignerDragDrop.DragDropDataBand = false;
-                        StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl);
+                        StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl, StiGuiMode.Wpf);
                         Designer.SelectToolService.IsDragDropFromToolBox = false;
                     }
                     else if (button.Tag is StiInfographicsToolboxInfo)
@@ -1266,7 +1267,7 @@ namespace ObtaFen.Toolbars
                         {
                             Designer.SelectToolService.IsDragDropFromToolBox = true;
                             StiWpfDesignerDragDrop.DragDropDataBand = false;
-                            StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl);
+                            StiWpfDesignerDragDrop.StartDragDrop(Designer, component, Designer.ribbonTabControl, StiGuiMode.Wpf);
                             Designer.SelectToolService.IsDragDropFromToolBox = false;
                         }
                     }

@@ -74,7 +74,7 @@ namespace ObtaFen.Tools
         protected override void OnDeactivated(EventArgs e)
         {
             // Unchecks the ribbon button so it matches the tool being switched off.
-            this.Designer.RibbonMenu.biCopyStyle.IsChecked = false;
+            this.Designer.RibbonMenu.buttonCopyStyle.IsChecked = false;
         }
 
         public override void OnClick(object sender, MouseButtonEventArgs e)

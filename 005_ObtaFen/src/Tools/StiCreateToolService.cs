@@ -196,11 +196,11 @@ namespace ObtaFen.Tools
             // bottom-right corner.
             if (newComponent is StiTable)
             {
-                this.Designer.SelectToolService.Action = StiAction.SizingColumn;
+                this.Designer.SelectToolService.Action = StiAction.ChangeColumnWidth;
             }
             else
             {
-                this.Designer.SelectToolService.Action = StiAction.SizingBottomRight;
+                this.Designer.SelectToolService.Action = StiAction.ResizeBottomRight;
             }
 
             this.Designer.Report.Info.IsComponentsMoving = true;

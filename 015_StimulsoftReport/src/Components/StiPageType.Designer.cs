@@ -103,6 +103,12 @@ namespace Stimulsoft.Report.Components
         /// A context tool of one component of a report page (the V3 designer's design, interaction and clear
         /// content tools).
         /// </summary>
-        Blank = Page
+        Blank = Page,
+
+        /// <summary>
+        /// A context tool of the report's pages that the V2 designer's context menu shows (copy, cut, paste,
+        /// delete, order, select all).
+        /// </summary>
+        ContextMenu = Page
 	}
 }

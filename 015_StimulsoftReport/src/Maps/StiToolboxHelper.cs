@@ -276,7 +276,7 @@ namespace Stimulsoft.Report.Maps
             var list = new List<StiInfographicsToolboxInfo>();
             foreach (StiGaugeType type in Enum.GetValues(typeof(StiGaugeType)))
             {
-                list.Add(new StiInfographicsToolboxInfo(type, StiLocalization.Get("PropertyEnum", $"StiGaugeType{type}"), type.ToString()));
+                list.Add(new StiInfographicsToolboxInfo(type, StiLocalization.Get("PropertyEnum", $"StiGaugeType{type}"), type.ToString()) { ItemType = StiInfographicsItemType.Gauge });
             }
             return list;
         }
@@ -291,11 +291,11 @@ namespace Stimulsoft.Report.Maps
             return new List<StiInfographicsToolboxInfo>
             {
                 new StiInfographicsToolboxInfo(typeof(StiElectronicSignature),
-                    StiLocalization.Get("Components", nameof(StiElectronicSignature)), nameof(StiElectronicSignature)),
+                    StiLocalization.Get("Components", nameof(StiElectronicSignature)), nameof(StiElectronicSignature)) { ItemType = StiInfographicsItemType.Signature },
                 new StiInfographicsToolboxInfo(typeof(StiPdfDigitalSignature),
-                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignature)), nameof(StiPdfDigitalSignature)),
+                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignature)), nameof(StiPdfDigitalSignature)) { ItemType = StiInfographicsItemType.Signature },
                 new StiInfographicsToolboxInfo(typeof(StiPdfDigitalSignatureElement),
-                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignatureElement)), nameof(StiPdfDigitalSignatureElement))
+                    StiLocalization.Get("Components", nameof(StiPdfDigitalSignatureElement)), nameof(StiPdfDigitalSignatureElement)) { ItemType = StiInfographicsItemType.Signature }
             };
         }
         #endregion

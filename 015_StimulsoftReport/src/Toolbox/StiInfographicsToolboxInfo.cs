@@ -23,6 +23,11 @@ namespace Stimulsoft.Report.Toolbox
         public bool BeginGroup;
 
         public List<StiInfographicsToolboxInfo> Infos;
+
+        /// <summary>
+        /// The kind of component the entry makes (a chart of the Tag's series, a gauge, a signature).
+        /// </summary>
+        public StiInfographicsItemType ItemType;
         #endregion
 
         public StiInfographicsToolboxInfo(object tag, string locName, string icon)

@@ -54,6 +54,15 @@ namespace Stimulsoft.Base.Helpers
 
             return text.StartsWith("<svg", StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// An SVG document drawn as a bitmap of the given size. The SVG library that would draw it is not
+        /// part of this program, so the bitmap is a blank (transparent) placeholder of that size.
+        /// </summary>
+        public static System.Drawing.Image ConvertSvgToImage(byte[] bytes, int width, int height, bool keepAspectRatio, bool alignCenter, bool scaleToFit)
+        {
+            return new System.Drawing.Bitmap(Math.Max(1, width), Math.Max(1, height));
+        }
         #endregion
     }
 }

@@ -329,8 +329,8 @@ namespace Stimulsoft.Report.Wpf
         public void SetCloudToolboxToolTip(
             FrameworkElement comp,
             StiComponent service,
-            FrameworkElement yContainer, 
-            bool dockBottom)
+            FrameworkElement yContainer = null, 
+            bool dockBottom = false)
         {
             var componentName = service.GetType().Name;
 

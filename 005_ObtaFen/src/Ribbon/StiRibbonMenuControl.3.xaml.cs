@@ -1083,40 +1083,40 @@ namespace ObtaFen.Ribbon
                 item.IsChecked = false;
             }
 
-            switch (Stimulsoft.Base.StiOptions.Designer.QuickInformationMode)
+            switch (this.designerControl.Report.Info.QuickInfoType)
             {
-                case StiShowQuickInformationMode.None:
+                case Stimulsoft.Report.Design.StiQuickInfoType.None:
                     biQuickInfoNone.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.ComponentsNames:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowComponentsNames:
                     biQuickInfoShowComponentsNames.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Aliases:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowAliases:
                     biQuickInfoShowAliases.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Content:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowContent:
                     biQuickInfoShowContent.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Fields:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFields:
                     biQuickInfoShowFields.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.FieldsOnly:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFieldsOnly:
                     biQuickInfoShowFieldsOnly.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Events:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowEvents:
                     biQuickInfoShowEvents.IsChecked = true;
                     break;
             }
 
             // The overlay item is a separate on/off flag, independent of which display mode is
             // selected.
-            biQuickInfoOverlay.IsChecked = Stimulsoft.Base.StiOptions.Designer.QuickInformationOverlay;
+            biQuickInfoOverlay.IsChecked = this.designerControl.Report.Info.QuickInfoOverlay;
         }
 
         private void biQuickInfoNone_Click(object sender, RoutedEventArgs e)

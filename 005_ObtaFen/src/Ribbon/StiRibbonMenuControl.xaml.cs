@@ -348,6 +348,26 @@ namespace ObtaFen.Ribbon
         }
         #endregion
 
+        #region Fields
+        /// <summary>The designer whose selection and report the ribbon edits.</summary>
+        internal StiDesignerControl designerControl;
+
+        /// <summary>The layout tab's bars (arrange, page layout), made when the tab is first shown.</summary>
+        internal StiRibbonPageLayout ribbonPageLayout;
+
+        internal bool isBuildToolbox;
+        internal bool isBuildReportToolbox;
+        private bool isChangingComboBoxFont;
+        private bool lockRefreshRibbon;
+        private bool updateRibbonTabInsert;
+        private bool updateRibbonTabReport;
+
+        private StiRibbonHandlers ribbonHandlers;
+
+        /// <summary>The commands that the ribbon's buttons run.</summary>
+        private StiRibbonHandlers ribbon => ribbonHandlers ?? (ribbonHandlers = new StiRibbonHandlers(this));
+        #endregion
+
         #region Handlers
         private bool updateRibbonTabDesign;
 

@@ -1,0 +1,70 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls.Wpf.Helpers;
+using Stimulsoft.Report;
+using Stimulsoft.Report.Components;
+
+namespace ObtaFen.Ribbon
+{
+    /// <summary>
+    /// The ribbon's page tab (margins, orientation, columns) and the style gallery of the home tab.
+    /// </summary>
+    public sealed partial class StiRibbonMenuControl
+    {
+        #region Methods.PageSetup
+        private void biMarginsNormal_Click(object sender, RoutedEventArgs e) => StiCloudActions.Page.InvokeMarginsNormal(this.designerControl);
+
+        private void biMarginsNarrow_Click(object sender, RoutedEventArgs e) => StiCloudActions.Page.InvokeMarginsNarrow(this.designerControl);
+
+        private void biMarginsWide_Click(object sender, RoutedEventArgs e) => StiCloudActions.Page.InvokeMarginsWide(this.designerControl);
+
+        private void ChangePageOrientation(StiPageOrientation orientation)
+        {
+            if (orientation == StiPageOrientation.Portrait) StiCloudActions.Page.InvokeOrientationPortrait(this.designerControl);
+            else StiCloudActions.Page.InvokeOrientationLandscape(this.designerControl);
+        }
+
+        private void ChangeColumnsCount(int count)
+        {
+            if (count == 1) StiCloudActions.Page.InvokeColumnsOne(this.designerControl);
+            else if (count == 2) StiCloudActions.Page.InvokeColumnsTwo(this.designerControl);
+            else StiCloudActions.Page.InvokeColumnsThree(this.designerControl);
+        }
+
+        private static ImageSource ConvertToImageSource(System.Drawing.Image image) => image.GetImageSource();
+
+        /// <summary>The page tab's page setup group and its buttons.</summary>
+        internal void LocalizeBarPageSetup()
+        {
+            this.ribbonBarPageSetup.Header = StiLocalization.Get("Toolbars", "ToolbarPageSetup");
+            this.biMarginsLabel.Text = StiLocalization.Get("PropertyMain", "Margins");
+            this.biOrientationLabel.Text = StiLocalization.Get("PropertyMain", "Orientation");
+            this.biPageSizeLabel.Text = StiLocalization.Get("PropertyMain", "Size");
+            this.biColumnsLabel.Text = StiLocalization.Get("PropertyMain", "Columns");
+            this.biWatermarkLabel.Text = StiLocalization.Get("PropertyMain", "Watermark");
+            this.menuItemOrientationPortrait.Header = StiLocalization.Get("PropertyEnum", "StiPageOrientationPortrait");
+            this.menuItemOrientationLandscape.Header = StiLocalization.Get("PropertyEnum", "StiPageOrientationLandscape");
+        }
+        #endregion
+
+        #region Methods.Styles
+        /// <summary>Fills the style gallery with the report's styles; a click applies the style to the selection.</summary>
+        internal void BuildStyles()
+        {
+            this.galleryStyles.Children.Clear();
+
+            var report = this.designerControl?.Report;
+            if (report == null) return;
+
+            foreach (StiBaseStyle style in report.Styles)
+            {
+                var button = new Button { Content = style.Name, Tag = style, Margin = new Thickness(2) };
+                button.Click += (sender, e) => StiCloudActions.Style.InvokeSelectStyle(this.designerControl, (StiBaseStyle)((Button)sender).Tag);
+                this.galleryStyles.Children.Add(button);
+            }
+        }
+        #endregion
+    }
+}

@@ -2522,6 +2522,12 @@ namespace ObtaFen
                 }
 
                 /// <summary>
+                /// Marked when the first selected component has conditions.
+                /// </summary>
+                public static bool GetConditionsMarked(StiDesignerControl designer) =>
+                    designer.SelectedComponentsOnPage.ToList().FirstOrDefault() is IStiConditions component && component.Conditions?.Count > 0;
+
+                /// <summary>
                 /// On dashboards, an element counts as marked when its dashboard interaction
                 /// differs from the default; a missing interaction counts as unmarked. Other pages
                 /// use IsDefaultExt.

@@ -27,6 +27,9 @@ namespace ObtaFen
         #endregion
 
         #region Properties.Cluster
+        /// <summary>True once the control has been unloaded from its window (the designer closed): the ribbon then refreshes nothing.</summary>
+        public bool IsDisposed { get; private set; }
+
         /// <summary>The status bar (component name, report checker, zoom) at the foot of the designer.</summary>
         public StiCloudStatusBarService StatusBarService { get; private set; }
 

@@ -60,6 +60,7 @@ namespace ObtaFen
         partial void InitServices()
         {
             this.Builder = new StiCloudBuilder(this);
+            this.Unloaded += (sender, e) => this.IsDisposed = true;
 
             this.CreateTool = new StiCreateToolService();
             this.CreateTool.Init(this);

@@ -84,7 +84,7 @@ namespace ObtaFen.QuickButtons
                 if (treeNode.Nodes.Count > 0)
                     itemRoute.Icon = StiDesignerWpfImages.Dictionary16.Relation().ToDesignerImage();
                 else if (treeNode.Tag is StiDataColumn)
-                    itemRoute.Icon = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilderEx.GetImagePathFromColumn((StiDataColumn)treeNode.Tag);
+                    itemRoute.Icon = StiCloudDataBuilderEx.GetImagePathFromColumn((StiDataColumn)treeNode.Tag);
 
                 if (treeNode.Nodes.Count > 0)
                     FillMenuItems(treeNode, itemRoute, componentContent, OnSetField);
@@ -207,7 +207,7 @@ namespace ObtaFen.QuickButtons
                 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return $"{{{StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(treeNode, false, false)}}}";
+            return $"{{{(StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder.GetColumnPathFromNode(treeNode, false, false))}}}";
         }
 
         private static void SetChecked(StiMenuItem item)

@@ -83,7 +83,7 @@ namespace ObtaFen.Ribbon
         private void ButtonReportOptions_Click(object sender, RoutedEventArgs e)
         {
             nativateRibbonMenu.ribbonApplicationButton.IsChecked = false;
-            StiActions.MainMenu.InvokeReportSetup(nativateRibbonMenu.DesignerControl);
+            StiCloudActions.MainMenu.InvokeReportSetup(nativateRibbonMenu.DesignerControl);
         }
 
         /// <summary>

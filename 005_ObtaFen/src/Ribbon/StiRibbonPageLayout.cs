@@ -64,7 +64,7 @@ namespace ObtaFen.Ribbon
             this.ribbonBarArrange.OverflowButtonText = StiLocalization.Get("Toolbars", "ToolbarArrange");
 
             //Fill ToolTips
-            StiSuperToolTipService toolTipService = this.designerControl.ToolTipService;
+            var toolTipService = this.designerControl.ToolTipService;
             // Every tooltip on this page links to the same help topic.
             string helpUrl = StiHelpProvider.Designer.RibbonTabLayoutArrange;
 

@@ -48,7 +48,7 @@ namespace ObtaFen.Ribbon
             // A report with no file on disk cannot be scheduled, so it is saved first. The path is
             // read again afterwards because saving may have set it.
             if (!System.IO.File.Exists(this.nativateRibbonMenu.DesignerControl.ReportFileName))
-                StiActions.MainMenu.InvokeReportSave(this.nativateRibbonMenu.DesignerControl);
+                StiCloudActions.MainMenu.InvokeReportSave(this.nativateRibbonMenu.DesignerControl);
 
             // Receives the file name even if the save was cancelled, in which case the file may
             // still not exist.

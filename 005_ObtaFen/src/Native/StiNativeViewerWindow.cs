@@ -20,7 +20,7 @@ namespace ObtaFen.Native
             InitializeComponent();
             this.Icon = ObtaFen.Helpers.StiDesignerIconHelper.Get();
 
-            this.ribbonWindowBorder.TabControlSize = StiRibbonAppWindowBorder.RibbonWindowBorder2016Size.Size94;
+            this.ribbonWindowBorder.TabControlSize = StiRibbonAppWindowBorder.RibbonWindowBorder2016Size.Viewer;
             this.ribbonWindowBorder.SetOwnerWindow(this);
 
             // With no alias the title is just the localized viewer title; otherwise it becomes

@@ -186,10 +186,10 @@ namespace ObtaFen.Editors.Interaction
 
         private void DoScaling()
         {
-            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionCommon(StiImageSize.Size24x24), this.pageCommonImage, iScaleMode: StiScaleImageMode.Pixel, isAntialiasing: false);
-            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionDrillDown(StiImageSize.Size24x24), this.pageDrillDownImage, iScaleMode: StiScaleImageMode.Pixel, isAntialiasing: false);
-            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionDrillDownParameters(StiImageSize.Size24x24), this.pageDrillDownParametersImage, iScaleMode: StiScaleImageMode.Pixel, isAntialiasing: false);
-            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionSort(StiImageSize.Size24x24), this.pageSortImage, iScaleMode: StiScaleImageMode.Pixel, isAntialiasing: false);
+            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionCommon(StiImageSize.Size24x24), this.pageCommonImage);
+            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionDrillDown(StiImageSize.Size24x24), this.pageDrillDownImage);
+            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionDrillDownParameters(StiImageSize.Size24x24), this.pageDrillDownParametersImage);
+            StiControlsWpfImages.InitImage(StiDesignerWpfImages.Tasks.InteractionSort(StiImageSize.Size24x24), this.pageSortImage);
         }
 
         private void SelectTabPage(StartTab pageState)

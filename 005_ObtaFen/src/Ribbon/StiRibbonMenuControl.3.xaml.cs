@@ -886,9 +886,9 @@ namespace ObtaFen.Ribbon
 
             // The preview width is the widest display rectangle across all pages, so every margin
             // preview is drawn at the same scale. With no pages the width stays 0.
-            foreach (StiComponent component in StiReportObject.PageList)
+            foreach (StiComponent component in this.designerControl.Report.Pages)
             {
-                widths = Math.Max(widths, component.DisplayRectangle.Width);
+                widths = Math.Max(widths, (int)component.DisplayRectangle.Width);
             }
 
             StiPage page1 = currentPage;
@@ -972,7 +972,7 @@ namespace ObtaFen.Ribbon
 
             // The hatch brush is a GDI resource, so it is disposed right after filling. The white
             // inner rectangle then leaves only a two-pixel hatched border.
-            using (DrawingBrush pen = StiBrush.ToGdiHatchBrush(new StiRepeatHatchBrush(System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.White, null, 1)))
+            using (DrawingBrush pen = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.White))
             {
                 g.FillRectangle(pen, 0, 0, image.Width, image.Height);
             }
@@ -981,7 +981,7 @@ namespace ObtaFen.Ribbon
 
             // The paper dimensions are converted with the current page unit's millimetre factor
             // and printed with no decimals, for example "A4 (210 mm x 297 mm)".
-            string name = $"{StiPageManager.GetPageSizeName(pageSize.RawKind)} ({StiUnit.Convert(pageSize.PaperWidth, currentPage.Page.Unit.MillimetersFactor, 100):F0} mm x {StiUnit.Convert(pageSize.PaperHeight, currentPage.Page.Unit.MillimetersFactor, 100):F0} mm)";
+            string name = $"{StiPageManager.GetPageSizeName(pageSize.RawKind)} ({Stimulsoft.Report.Units.StiUnit.Millimeters.ConvertFromHInches(pageSize.PaperWidth):F0} mm x {Stimulsoft.Report.Units.StiUnit.Millimeters.ConvertFromHInches(pageSize.PaperHeight):F0} mm)";
 
             using (var font = new Font("Arial",6))
             using (StringFormat format = new StringFormat())

@@ -1,3 +1,4 @@
+using System.Drawing.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -31,6 +32,51 @@ namespace ObtaFen.Ribbon
             if (count == 1) StiCloudActions.Page.InvokeColumnsOne(this.designerControl);
             else if (count == 2) StiCloudActions.Page.InvokeColumnsTwo(this.designerControl);
             else StiCloudActions.Page.InvokeColumnsThree(this.designerControl);
+        }
+
+        /// <summary>
+        /// Fills the page size menu with the common paper sizes (each with its preview); a click gives the current page
+        /// that paper in its orientation.
+        /// </summary>
+        private void UpdateSameSizesButtons()
+        {
+            var page = currentPage;
+            if (page == null) return;
+
+            this.biPageSizeMenuItem.Items.Clear();
+            var sizes = new[]
+            {
+                new StiPageSize((int)PaperKind.Letter, 850, 1100), new StiPageSize((int)PaperKind.Legal, 850, 1400),
+                new StiPageSize((int)PaperKind.Executive, 725, 1050), new StiPageSize((int)PaperKind.A3, 1169, 1654),
+                new StiPageSize((int)PaperKind.A4, 827, 1169), new StiPageSize((int)PaperKind.A5, 583, 827),
+                new StiPageSize((int)PaperKind.B5, 693, 984)
+            };
+            foreach (var size in sizes)
+            {
+                var item = new MenuItem
+                {
+                    Header = new System.Windows.Controls.Image { Source = PaperImage(160, 24, size), Width = 160, Height = 24 },
+                    IsChecked = (int)page.PaperSize == size.RawKind,
+                    Tag = size
+                };
+                item.Click += (sender, e) => SetPageSize((StiPageSize)((MenuItem)sender).Tag);
+                this.biPageSizeMenuItem.Items.Add(item);
+            }
+        }
+
+        private void SetPageSize(StiPageSize size)
+        {
+            var page = currentPage;
+            if (page == null) return;
+
+            this.designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "PaperSize"), false);
+            var landscape = page.Orientation == StiPageOrientation.Landscape;
+            var width = page.Unit.ConvertFromHInches(landscape ? size.PaperHeight : size.PaperWidth);
+            var height = page.Unit.ConvertFromHInches(landscape ? size.PaperWidth : size.PaperHeight);
+            page.PaperSize = (PaperKind)size.RawKind;
+            page.PageWidth = width;
+            page.PageHeight = height;
+            ObtaFen.Visuals.StiVisualUpdater.Update(this.designerControl);
         }
 
         private static ImageSource ConvertToImageSource(System.Drawing.Image image) => image.GetImageSource();

@@ -364,6 +364,13 @@ namespace ObtaFen.Ribbon
 
         private StiRibbonHandlers ribbonHandlers;
 
+        /// <summary>The controls that the show-more button reveals, and those it has revealed, in group order.</summary>
+        private readonly System.Collections.Generic.List<StiRibbonRelatedControl> relatedHelpControls = new System.Collections.Generic.List<StiRibbonRelatedControl>();
+        private readonly System.Collections.Generic.List<StiRibbonRelatedControl> relatedHelpControlsPositions = new System.Collections.Generic.List<StiRibbonRelatedControl>();
+
+        /// <summary>The page that the page tab's menus show.</summary>
+        private StiPage currentPage => this.designerControl?.Report?.GetCurrentPage();
+
         /// <summary>The commands that the ribbon's buttons run.</summary>
         private StiRibbonHandlers ribbon => ribbonHandlers ?? (ribbonHandlers = new StiRibbonHandlers(this));
         #endregion

@@ -31,6 +31,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Stimulsoft.Report.Toolbox;
 using StiCheckBox = Stimulsoft.Report.Components.StiCheckBox;
+using StiToolBar = Stimulsoft.Controls.Wpf.ControlsV3.StiToolBar;
 
 namespace ObtaFen.Toolbars
 {

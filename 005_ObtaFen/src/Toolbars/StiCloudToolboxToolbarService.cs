@@ -767,6 +767,17 @@ namespace ObtaFen.Toolbars
             }
         }
 
+        /// <summary>
+        /// Fills the ribbon's report tab (built when the tab is first shown): its report setup group gets the button that
+        /// opens the report setup window.
+        /// </summary>
+        public void BuildReportToolbox()
+        {
+            var button = CreateNewItemToolboxButton("StiReport", (sender, e) => StiCloudActions.MainMenu.InvokeReportSetup(Designer));
+            ((TextBlock)((StackPanel)button.Content).Children[1]).Text = StiLocalization.GetCleaned("MainMenu", "menuFileReportSetup");
+            Designer.RibbonMenu.ribbonBarReportSetUpPanel.Children.Add(button);
+        }
+
         private RibbonBigButton CreateNewItemToolboxButton(string item, RoutedEventHandler click)
         {
             var imageBtn = new StackPanel();

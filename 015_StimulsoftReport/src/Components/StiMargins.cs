@@ -13,6 +13,13 @@ namespace Stimulsoft.Report.Components
     {
         #region Fields
         public static StiMargins Empty => new StiMargins();
+
+        /// <summary>
+        /// The margin of the V2 ribbon's normal margins preset, in hundredths of an inch (1 cm); the narrow one is half of it.
+        /// </summary>
+        public static double NormalMargin => 39;
+
+        public static double NarrowMargin => 19.5;
         #endregion
 
         #region ICloneable

@@ -20,6 +20,12 @@ namespace ObtaFen
         internal StiReport Report { get; set; } = null;
 
         internal bool StartScreen { get; set; } = false;
+
+        /// <summary>
+        /// The window that hosts the designer, which owns its question boxes (the owner window here: no cloud navigator
+        /// hosts it).
+        /// </summary>
+        internal Window Navigator => this.OwnerWindow;
         #endregion
 
         /// <summary>

@@ -26,6 +26,13 @@ namespace Stimulsoft.Report
             public static bool StoreUserNameInReportAuthor { get; set; } = true;
 
             /// <summary>
+            /// Gets or sets a value which shows the watermark tab of the page setup window.
+            /// </summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool ShowWatermarkInPageSetup { get; set; } = true;
+
+            /// <summary>
             /// Gets or sets which expressions of dashboard elements the designer checks.
             /// </summary>
             [DefaultValue(StiDashboardExpressionCheckMode.Expressions)]

@@ -301,7 +301,7 @@ namespace ObtaFen.Components
                 {
                     using (Image img = variable.ValueObject as Image)
                     {
-                        Report.Wpf.ControlsV2.StiToggleButton button = CreateGalleryButton(variable.Name, img, variable);
+                        Stimulsoft.Report.Wpf.ControlsV2.StiToggleButton button = CreateGalleryButton(variable.Name, img, variable);
                         // Preselects the thumbnail that the current hyperlink already points at.
                         button.IsChecked = (variableName == variable.Name);
                         button.ToolTip = $"{StiLocalization.Get("PropertyMain", "Variable")}: {variable.Name}";
@@ -323,7 +323,7 @@ namespace ObtaFen.Components
                     {
                         using (Image img = Image.FromStream(stream))
                         {
-                            Report.Wpf.ControlsV2.StiToggleButton button = CreateGalleryButton(resource.Name, img, resource);
+                            Stimulsoft.Report.Wpf.ControlsV2.StiToggleButton button = CreateGalleryButton(resource.Name, img, resource);
                             button.IsChecked = (resourceName == resource.Name);
                             button.Checked += this.GalleryButton_Checked;
                             button.ToolTip = $"{StiLocalization.Get("PropertyMain", "Resource")}: {resource.Name}";
@@ -340,7 +340,7 @@ namespace ObtaFen.Components
 
         private Stimulsoft.Report.Wpf.ControlsV2.StiToggleButton CreateGalleryButton(string name, Image image, object tag)
         {
-            return new Report.Wpf.ControlsV2.StiToggleButton
+            return new Stimulsoft.Report.Wpf.ControlsV2.StiToggleButton
             {
                 Background = new SolidColorBrush(Colors.LightGray),
                 Tag = new ImageData()
@@ -408,22 +408,22 @@ namespace ObtaFen.Components
 
         private byte[] GetVariableImage()
         {
-            return Report.Helpers.StiHyperlinkProcessor.GetBytes(page.Report, WatermarkImageHyperlink, false, false);
+            return Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetBytes(page.Report, WatermarkImageHyperlink, false, false);
         }
 
         private byte[] GetResourceImage()
         {
-            return Report.Helpers.StiHyperlinkProcessor.GetBytes(page.Report, WatermarkImageHyperlink, false, false);
+            return Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetBytes(page.Report, WatermarkImageHyperlink, false, false);
         }
 
         private string GetVariableNameFromExpression()
         {
-            return Report.Helpers.StiHyperlinkProcessor.GetVariableNameFromHyperlink(WatermarkImageHyperlink);
+            return Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetVariableNameFromHyperlink(WatermarkImageHyperlink);
         }
 
         private string GetResourceNameFromHyperlink()
         {
-            return Report.Helpers.StiHyperlinkProcessor.GetResourceNameFromHyperlink(WatermarkImageHyperlink);
+            return Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetResourceNameFromHyperlink(WatermarkImageHyperlink);
         }
 
         private void BuildListOfPageSizes()
@@ -511,14 +511,14 @@ namespace ObtaFen.Components
                     {
                         Specification = resource.Name;
                         isResourceGalleryActivated = true;
-                        WatermarkImageHyperlink = Report.Helpers.StiHyperlinkProcessor.CreateResourceName(resource.Name);
+                        WatermarkImageHyperlink = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateResourceName(resource.Name);
                     }
 
                     if (data.Data is StiVariable variable)
                     {
                         Specification = variable.Name;
                         isVariableGalleryActivated = true;
-                        WatermarkImageHyperlink = Report.Helpers.StiHyperlinkProcessor.CreateVariableName(variable.Name);
+                        WatermarkImageHyperlink = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateVariableName(variable.Name);
                     }
                 }
             }
@@ -637,7 +637,7 @@ namespace ObtaFen.Components
 
             // The hyperlink must be set before the gallery checks below, because
             // IsVariableFromGallery and IsResourceFromGallery parse WatermarkImageHyperlink.
-            this.WatermarkImage = page.Watermark.TakeImage();
+            this.WatermarkImage = StiImageConverter.ImageToBytes(page.Watermark.TakeImage(), false);
             this.WatermarkImageHyperlink = page.Watermark.ImageHyperlink;
 
             // An embedded image takes priority over a gallery link. Only when no image is stored
@@ -645,7 +645,7 @@ namespace ObtaFen.Components
             // gallery flags.
             if (page.Watermark.ExistImage())
             {
-                this.WatermarkImage = page.Watermark.TakeImage();
+                this.WatermarkImage = StiImageConverter.ImageToBytes(page.Watermark.TakeImage(), false);
             }
             else if (IsVariableFromGallery)
             {
@@ -721,7 +721,7 @@ namespace ObtaFen.Components
             this.Hide();
 
             StiModalDialogLauncher.RunTextEditorWindow(this.designerControl, this.page.Report, this.textBoxWatermarkEnabledExpression.Text, StiCodeEditorMode.EditorCode,
-                 null, this.ButtonEditConditionRunClosed);
+                 null, this.ButtonEditConditionRunClosed, null);
         }
 
         private void ButtonEditConditionRunClosed(object sender, EventArgs e)
@@ -737,7 +737,7 @@ namespace ObtaFen.Components
 
         private async void ButtonOK_Click(object sender, RoutedEventArgs e)
         {
-            Report.Wpf.Controls.Helpers.ErrorProviderHelper.CloseAllMessages();
+            Stimulsoft.Controls.Wpf.ControlsV3.ErrorProviderHelper.CloseAllMessages();
 
             double paperWidth = this.textBoxWidth.Value;
             double paperHeight = this.textBoxHeight.Value;
@@ -757,14 +757,14 @@ namespace ObtaFen.Components
             // rejected, because 5 + 5 >= 10.
             if (left + right >= paperWidth)
             {
-                Report.Wpf.Controls.Helpers.ErrorProviderHelper.ShowError2(this.textBoxLeft, StiLocalization.Get("FormOptions", "MessageLeftRightNotValid"));
+                Stimulsoft.Controls.Wpf.ControlsV3.ErrorProviderHelper.ShowError2(this.textBoxLeft, StiLocalization.Get("FormOptions", "MessageLeftRightNotValid"));
                 this.textBoxLeft.Focus();
                 return;
             }
 
             if (top + bottom >= paperHeight)
             {
-                Report.Wpf.Controls.Helpers.ErrorProviderHelper.ShowError2(this.textBoxTop, StiLocalization.Get("FormOptions", "MessageTopBottomNotValid"));
+                Stimulsoft.Controls.Wpf.ControlsV3.ErrorProviderHelper.ShowError2(this.textBoxTop, StiLocalization.Get("FormOptions", "MessageTopBottomNotValid"));
                 this.textBoxTop.Focus();
                 return;
             }
@@ -976,8 +976,8 @@ namespace ObtaFen.Components
                 }
                 else
                 {
-                    width = Math.Round(this.page.ConvertFromHInches(this.page.Unit, width), 2);
-                    height = Math.Round(this.page.ConvertFromHInches(this.page.Unit, height), 2);
+                    width = Math.Round(this.page.Unit.ConvertFromHInches(width), 2);
+                    height = Math.Round(this.page.Unit.ConvertFromHInches(height), 2);
                 }
 
                 // Paper sizes are listed in portrait. In landscape, width and height are written
@@ -1064,7 +1064,7 @@ namespace ObtaFen.Components
             {
                 var openDialog = new Microsoft.Win32.OpenFileDialog
                 {
-                    Filter = Report.Helpers.StiFileDialogHelper.GetImageFilter(),
+                    Filter = Stimulsoft.Report.StiFileDialogHelper.GetImageFilter(),
                     RestoreDirectory = true,
                 };
                 if (openDialog.ShowDialog() == true)
@@ -1072,7 +1072,7 @@ namespace ObtaFen.Components
                     bool continueOpenImage = true;
                     // Files above the report resource size limit are still accepted if the user
                     // answers Yes.
-                    if (new FileInfo(openDialog.FileName).Length > Report.StiOptions.Engine.ReportResources.MaximumSize)
+                    if (new FileInfo(openDialog.FileName).Length > Stimulsoft.Report.StiOptions.Engine.ReportResources.MaximumSize)
                     {
                         var result = StiMessageBox.Show(this, StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"), StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNo, MessageBoxImage.Question);
                         if (result == MessageBoxResult.No)
@@ -1082,7 +1082,7 @@ namespace ObtaFen.Components
                     }
                     if (continueOpenImage)
                     {
-                        this.WatermarkImage = Report.Helpers.StiImageHelper.TryBytesFromFile(openDialog.FileName);
+                        this.WatermarkImage = Stimulsoft.Report.Helpers.StiImageHelper.TryBytesFromFile(openDialog.FileName);
                         // A file image replaces any gallery link, so ButtonOK_Click stores its
                         // bytes instead of a hyperlink.
                         this.WatermarkImageHyperlink = null;
@@ -1094,7 +1094,7 @@ namespace ObtaFen.Components
             }
             catch (Exception ex)
             {
-                Report.Wpf.StiWpfExceptionProvider.Show(ex);
+                Stimulsoft.Report.Wpf.StiWpfExceptionProvider.Show(ex);
             }
         }
 
@@ -1175,7 +1175,7 @@ namespace ObtaFen.Components
 
             string value = StiExpressionPacker.PackExpression(this.textBoxWatermarkText.Text, page.Report.Designer, false);
             StiModalDialogLauncher.RunTextEditorWindow(this.designerControl, this.page.Report, value, StiCodeEditorMode.EditorExpression,
-                             null, this.TextBoxExpressionWindowClosed);
+                             null, this.TextBoxExpressionWindowClosed, null);
         }
 
         private void TextBoxExpressionWindowClosed(object sender, EventArgs e)
@@ -1214,9 +1214,9 @@ namespace ObtaFen.Components
                 foreach (string path in data.Where(f => f != null))
                 {
                     string extension = Path.GetExtension(path).ToLowerInvariant();
-                    if (Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(extension) == Report.Dictionary.StiResourceType.Image)
+                    if (Stimulsoft.Report.Helpers.StiResourceTypeHelper.GetTypeFromExtension(extension) == Stimulsoft.Report.Dictionary.StiResourceType.Image)
                     {
-                        WatermarkImage = Report.Helpers.StiImageHelper.TryBytesFromFile(path);
+                        WatermarkImage = Stimulsoft.Report.Helpers.StiImageHelper.TryBytesFromFile(path);
                         WatermarkImageHyperlink = null;
                         Specification = null;
                         isVariableGalleryActivated = false;

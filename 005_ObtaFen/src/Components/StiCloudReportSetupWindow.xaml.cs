@@ -168,7 +168,7 @@ namespace ObtaFen.Components
 			// script. Answering No leaves the report untouched.
 			if (oldLanguage != language)
 			{
-                apply = CloudMessageBox.Show(designerControl.Parameters.Navigator, StiLocalization.Get("Questions", "qnLanguageNew"),
+                apply = Stimulsoft.Controls.Wpf.CloudMessageBox.Show(designerControl.Parameters.Navigator, StiLocalization.Get("Questions", "qnLanguageNew"),
                     StiHint.CreateHint(StiLocalization.Get("MainMenu", "menuFileReportSetup")),
                     MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes;
 			}

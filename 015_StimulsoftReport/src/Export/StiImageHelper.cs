@@ -193,6 +193,22 @@ namespace Stimulsoft.Report.Helpers
         }
 
         /// <summary>
+        /// Returns the bytes of the file when they hold an image; null when the file cannot be read or holds none.
+        /// </summary>
+        public static byte[] TryBytesFromFile(string file)
+        {
+            try
+            {
+                var bytes = File.ReadAllBytes(file);
+                return IsImage(bytes) || IsSvg(bytes) ? bytes : null;
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Returns the image of the bytes (a vector image drawn on a bitmap of the width and
         /// height); null when they hold no image that can be read.
         /// </summary>

@@ -34,11 +34,6 @@ namespace Stimulsoft.Report
             public static bool UseSimpleGlobalizationEditor { get; set; }
 
             /// <summary>
-            /// Gets or sets whether the page setup window shows its watermark tab.
-            /// </summary>
-            public static bool ShowWatermarkInPageSetup { get; set; } = true;
-
-            /// <summary>
             /// The properties that the designer's property grid shows.
             /// </summary>
             public static class Properties

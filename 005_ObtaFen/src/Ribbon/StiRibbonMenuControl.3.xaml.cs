@@ -886,9 +886,9 @@ namespace ObtaFen.Ribbon
 
             // The preview width is the widest display rectangle across all pages, so every margin
             // preview is drawn at the same scale. With no pages the width stays 0.
-            foreach (StiComponent component in StiReportObject.PageList)
+            foreach (StiComponent component in this.designerControl.Report.Pages)
             {
-                widths = Math.Max(widths, component.DisplayRectangle.Width);
+                widths = Math.Max(widths, (int)component.DisplayRectangle.Width);
             }
 
             StiPage page1 = currentPage;
@@ -972,7 +972,7 @@ namespace ObtaFen.Ribbon
 
             // The hatch brush is a GDI resource, so it is disposed right after filling. The white
             // inner rectangle then leaves only a two-pixel hatched border.
-            using (DrawingBrush pen = StiBrush.ToGdiHatchBrush(new StiRepeatHatchBrush(System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.White, null, 1)))
+            using (DrawingBrush pen = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, System.Drawing.Color.FromArgb(100, 100, 100), System.Drawing.Color.White))
             {
                 g.FillRectangle(pen, 0, 0, image.Width, image.Height);
             }
@@ -981,7 +981,7 @@ namespace ObtaFen.Ribbon
 
             // The paper dimensions are converted with the current page unit's millimetre factor
             // and printed with no decimals, for example "A4 (210 mm x 297 mm)".
-            string name = $"{StiPageManager.GetPageSizeName(pageSize.RawKind)} ({StiUnit.Convert(pageSize.PaperWidth, currentPage.Page.Unit.MillimetersFactor, 100):F0} mm x {StiUnit.Convert(pageSize.PaperHeight, currentPage.Page.Unit.MillimetersFactor, 100):F0} mm)";
+            string name = $"{StiPageManager.GetPageSizeName(pageSize.RawKind)} ({Stimulsoft.Report.Units.StiUnit.Millimeters.ConvertFromHInches(pageSize.PaperWidth):F0} mm x {Stimulsoft.Report.Units.StiUnit.Millimeters.ConvertFromHInches(pageSize.PaperHeight):F0} mm)";
 
             using (var font = new Font("Arial",6))
             using (StringFormat format = new StringFormat())
@@ -1083,40 +1083,40 @@ namespace ObtaFen.Ribbon
                 item.IsChecked = false;
             }
 
-            switch (Stimulsoft.Base.StiOptions.Designer.QuickInformationMode)
+            switch (this.designerControl.Report.Info.QuickInfoType)
             {
-                case StiShowQuickInformationMode.None:
+                case Stimulsoft.Report.Design.StiQuickInfoType.None:
                     biQuickInfoNone.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.ComponentsNames:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowComponentsNames:
                     biQuickInfoShowComponentsNames.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Aliases:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowAliases:
                     biQuickInfoShowAliases.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Content:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowContent:
                     biQuickInfoShowContent.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Fields:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFields:
                     biQuickInfoShowFields.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.FieldsOnly:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowFieldsOnly:
                     biQuickInfoShowFieldsOnly.IsChecked = true;
                     break;
 
-                case StiShowQuickInformationMode.Events:
+                case Stimulsoft.Report.Design.StiQuickInfoType.ShowEvents:
                     biQuickInfoShowEvents.IsChecked = true;
                     break;
             }
 
             // The overlay item is a separate on/off flag, independent of which display mode is
             // selected.
-            biQuickInfoOverlay.IsChecked = Stimulsoft.Base.StiOptions.Designer.QuickInformationOverlay;
+            biQuickInfoOverlay.IsChecked = this.designerControl.Report.Info.QuickInfoOverlay;
         }
 
         private void biQuickInfoNone_Click(object sender, RoutedEventArgs e)

@@ -17,6 +17,7 @@ namespace ObtaFen.Dictionary
     using Stimulsoft.Report.Wpf;
     using Stimulsoft.Report.Wpf.ControlsV2;
     using DatePicker = Stimulsoft.Report.Wpf.ControlsV2.DatePicker;
+    using StiTextBox = Stimulsoft.Report.Wpf.ControlsV2.StiTextBox;
     #endregion
 
     /// <summary>
@@ -66,7 +67,7 @@ namespace ObtaFen.Dictionary
 
             if (string.IsNullOrWhiteSpace(parameter.Expression)) return null;
 
-            var stiText = new Report.Components.StiText();
+            var stiText = new Stimulsoft.Report.Components.StiText();
             stiText.Name = "**ParameterValueCalculation**";
             // The temporary text component needs a page for the parser, so the report must have at
             // least one page.
@@ -79,7 +80,7 @@ namespace ObtaFen.Dictionary
             if (!strExp.TrimEnd().EndsWith("}"))
                 strExp += "}";
 
-            return Report.Engine.StiParser.ParseTextValue(strExp, stiText);
+            return Stimulsoft.Report.Engine.StiParser.ParseTextValue(strExp, stiText);
         }
         /// <summary>
         /// Resolves an expression for display in this order: a dictionary variable with the same
@@ -132,12 +133,12 @@ namespace ObtaFen.Dictionary
             var text = stiText;
             var strExp = exp2.StartsWith("{") && exp2.EndsWith("}") ? exp2 : "{" + exp2 + "}";
             var variableValueUsed = false;
-            var value = Report.Engine.StiParser.ParseTextValue(strExp, text, text, ref variableValueUsed, false, true);
+            var value = Stimulsoft.Report.Engine.StiParser.ParseTextValue(strExp, text, text, ref variableValueUsed, false, true);
             // When the parser yields null, the expression with its braces stripped is shown
             // instead.
             if (value == null)
                 return exp;
-            return Convert.ToString(Report.Engine.StiParser.ParseTextValue(strExp, text));
+            return Convert.ToString(Stimulsoft.Report.Engine.StiParser.ParseTextValue(strExp, text));
         }
         public void Localize()
         {
@@ -345,7 +346,7 @@ namespace ObtaFen.Dictionary
                         var val = new DatePicker
                         {
                             Width = 100,
-                            Format = System.Windows.Forms.DateTimePickerFormat.Short,
+                            DateTimeFormat = StiDateTimeFormat.Short,
                         };
 
                         Canvas.SetLeft(val, 154);

@@ -154,6 +154,14 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Returns the value which the query takes for this parameter (null when none is set).
+        /// </summary>
+        public object GetParameterValue()
+        {
+            return ParameterValue;
+        }
+
         public override string ToString()
         {
             return Name;

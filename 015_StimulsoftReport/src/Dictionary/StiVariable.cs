@@ -495,6 +495,21 @@ namespace Stimulsoft.Report.Dictionary
             return variable?.Name;
         }
 
+        /// <summary>
+        /// Returns the value of the variable in the report: the value the running report holds, else its expression's
+        /// value (InitBy Expression), else its value.
+        /// </summary>
+        public object Eval(StiReport report)
+        {
+            if (report?.Variables != null && report.Variables.ContainsKey(Name))
+                return report[Name];
+
+            if (report != null && InitBy == StiVariableInitBy.Expression)
+                return Stimulsoft.Report.Engine.StiParser.ParseTextValue(report, new Stimulsoft.Report.Components.StiExpression("{" + Value + "}"));
+
+            return ValueObject;
+        }
+
         private static object ConvertValue(string value, Type type)
         {
             if (type == typeof(string)) return value;

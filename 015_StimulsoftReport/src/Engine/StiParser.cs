@@ -29,6 +29,7 @@ namespace Stimulsoft.Report.Engine
         private readonly Dictionary<string, List<StiAsmCommand>> cache = new Dictionary<string, List<StiAsmCommand>>();
         // The values of the arguments while the body of a user function is evaluated, by the names of its arguments.
         private Dictionary<string, object> functionArguments;
+        private bool variableValueUsed;
 
         private static readonly Dictionary<string, Type> staticTypes = new Dictionary<string, Type>
         {
@@ -132,6 +133,28 @@ namespace Stimulsoft.Report.Engine
                 return asm;
 
             return parser.ExecuteAsm(asm);
+        }
+
+        /// <summary>
+        /// As above; <paramref name="variableValueUsed"/> tells whether a variable of the report was read. With
+        /// <paramref name="returnNullOnError"/> an expression that does not parse or run gives null.
+        /// </summary>
+        public static object ParseTextValue(string inputExpression, StiComponent component, object sender, ref bool variableValueUsed,
+            bool returnAsmList, bool returnNullOnError)
+        {
+            var parameters = new StiParserParameters { ReturnAsmList = returnAsmList, Parser = new StiParser() };
+            try
+            {
+                return ParseTextValue(inputExpression, component, sender, parameters);
+            }
+            catch when (returnNullOnError)
+            {
+                return null;
+            }
+            finally
+            {
+                variableValueUsed |= parameters.Parser.variableValueUsed;
+            }
         }
 
         /// <summary>
@@ -1043,6 +1066,7 @@ namespace Stimulsoft.Report.Engine
 
         private object GetVariableValue(string name)
         {
+            variableValueUsed = true;
             if (report.Variables.ContainsKey(name))
                 return report[name];
 

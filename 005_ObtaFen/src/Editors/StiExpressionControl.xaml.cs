@@ -2,6 +2,7 @@ using ObtaFen.Animation;
 using ObtaFen.Dictionary;
 using ObtaFen.Designer;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Report.Dictionary;

@@ -2118,7 +2118,7 @@ namespace ObtaFen.Dictionary
         /// anything to show, then business objects. Tries to select the node matching columnText
         /// and returns true only when that succeeded.
         /// </summary>
-        public bool BuildTreeView(StiReport report, StiTreeView treeView, string columnText)
+        public bool BuildTreeView(StiReport report, TreeView treeView, string columnText)
         {
             treeView.BeginInit();
 

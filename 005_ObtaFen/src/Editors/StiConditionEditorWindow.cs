@@ -32,6 +32,7 @@ using Stimulsoft.Base.Services;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Components.TextFormats;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace ObtaFen.Editors
 {
@@ -614,7 +615,7 @@ namespace ObtaFen.Editors
             this.expressionSummaryControl.Editor.BorderThickness = new Thickness(0);
             this.expressionSummaryControl.Editor.Margin = new Thickness(0);
 
-            HelpUrl = Report.Help.StiHelpProvider.Report.GrouppingConditions;
+            HelpUrl = Stimulsoft.Report.Help.StiHelpProvider.Report.GrouppingConditions;
 
             // Only the dictionary panel stays enabled while the dialog is open. The internal state
             // is the variant restored on expression or summary tabs, with the dictionary docked

@@ -30,6 +30,7 @@ using Stimulsoft.Report.Wpf;
 using ColumnDefinition = System.Windows.Controls.ColumnDefinition;
 using StiPanel = Stimulsoft.Controls.Wpf.ControlsV3.StiPanel;
 using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiTreeViewItem = Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
 namespace ObtaFen.Editors
 {
@@ -245,7 +246,7 @@ namespace ObtaFen.Editors
                 this.comboBoxSummaryFunction.Items.Add(func.ServiceName);
             }
 
-            if (stiSystemTextType == StiSystemTextType.Summary || stiSystemTextType == StiSystemTextType.None)
+            if (stiSystemTextType == StiSystemTextType.Totals || stiSystemTextType == StiSystemTextType.None)
             {
                 // Only a text wrapped entirely in braces, such as {Sum(DataBand1,Products.Price)},
                 // is tried as a total. Everything between the first '(' and the last ')' is split
@@ -423,7 +424,7 @@ namespace ObtaFen.Editors
             }
             else if (stiSystemTextType == StiSystemTextType.SystemVariables)
                 this.tabControl.SelectedIndex = TabIndexSystemVariables;
-            else if (stiSystemTextType == StiSystemTextType.Summary)
+            else if (stiSystemTextType == StiSystemTextType.Totals)
             {
                 this.tabControl.SelectedIndex = TabIndexTotals;
             }
@@ -465,7 +466,7 @@ namespace ObtaFen.Editors
             this.comboBoxDataBand.SelectedIndex = -1;
             this.comboBoxDataBand.Text = string.Empty;
 
-            if (stiSystemTextType == StiSystemTextType.Summary || stiSystemTextType == StiSystemTextType.None)
+            if (stiSystemTextType == StiSystemTextType.Totals || stiSystemTextType == StiSystemTextType.None)
             {
                 if (text.Trim().StartsWith("{") && text.Trim().EndsWith("}"))
                 {
@@ -606,7 +607,7 @@ namespace ObtaFen.Editors
             if (BuildDataColumn(systemText)) return;
 
             if (stiSystemTextType == StiSystemTextType.SystemVariables) return;
-            if (stiSystemTextType == StiSystemTextType.Summary) return;
+            if (stiSystemTextType == StiSystemTextType.Totals) return;
             #endregion
 
             this.Editor.Text = text;
@@ -941,7 +942,7 @@ namespace ObtaFen.Editors
             if (this.tabControl.SelectedIndex == 3)
             {
                 this.systemText.Text = StiExpressionPacker.UnPackExpression(this.GetSummaryText(), this.systemText.Report.Designer, false);
-                this.systemText.Type = StiSystemTextType.Summary;
+                this.systemText.Type = StiSystemTextType.Totals;
             }
             //dataColumn
             else if (this.tabControl.SelectedIndex == 1)

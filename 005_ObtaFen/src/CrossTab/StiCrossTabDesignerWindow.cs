@@ -18,6 +18,7 @@ using Stimulsoft.Report.Components.TextFormats;
 using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Base.Localization;
 using System.ComponentModel;
@@ -187,7 +188,7 @@ namespace ObtaFen.CrossTab
         /// </summary>
         private string GetColumn()
         {
-            return "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(tvDataSourceColumns.SelectedItem as StiTreeViewItem, false) + "}";
+            return "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(tvDataSourceColumns.SelectedItem as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem, false) + "}";
         }
 
         private void UpdatePropertyGrid()
@@ -1618,7 +1619,7 @@ namespace ObtaFen.CrossTab
         /// </summary>
         private void OnDataSourcesExpanded(object sender, RoutedEventArgs e)
         {
-            var treeItem = e.Source as StiTreeViewItem;
+            var treeItem = e.Source as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
 
             if (treeItem != null && treeItem.Items.Count == 1 && treeItem.Items[0] is StiEmptyTreeViewItem)
                 builder.ExpandedDataObject(treeItem, false, false);
@@ -1673,7 +1674,7 @@ namespace ObtaFen.CrossTab
 
         private void tvData_Expanded(object sender, RoutedEventArgs e)
         {
-            var item = e.OriginalSource as StiTreeViewItem;
+            var item = e.OriginalSource as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             var obj = item.Tag;
             if (obj != null)
             {
@@ -1691,7 +1692,7 @@ namespace ObtaFen.CrossTab
         /// </summary>
         private void tvData1_Expanded(object sender, RoutedEventArgs e)
         {
-            var item = e.OriginalSource as StiTreeViewItem;
+            var item = e.OriginalSource as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             var obj = item.Tag;
             if (obj != null)
             {

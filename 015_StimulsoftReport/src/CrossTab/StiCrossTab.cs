@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.CrossTab
     /// </summary>
     [StiDesigner("Stimulsoft.Report.CrossTab.Design.StiCrossTabDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
-    public class StiCrossTab : StiContainer, IStiSort
+    public class StiCrossTab : StiContainer, IStiSort, IStiDataSource, IStiBusinessObject
     {
         #region Properties
         /// <summary>
@@ -238,8 +238,55 @@ namespace Stimulsoft.Report.CrossTab
         /// </summary>
         public void Next()
         {
-            DataSource?.Next();
+            if (DataSource != null) DataSource.Next();
+            else BusinessObject?.Next();
         }
+
+        #region IStiDataSource, IStiBusinessObject
+        /// <summary>
+        /// The rows of the cross-tab are those of its data source, else of its business object.
+        /// </summary>
+        private IStiEnumerator Data => (IStiEnumerator)DataSource ?? BusinessObject;
+
+        [Browsable(false)]
+        public bool IsDataSourceEmpty => DataSource == null;
+
+        [Browsable(false)]
+        public bool IsBusinessObjectEmpty => BusinessObject == null;
+
+        [Browsable(false)]
+        public int Position
+        {
+            get { return Data?.Position ?? 0; }
+            set { if (Data != null) Data.Position = value; }
+        }
+
+        [Browsable(false)]
+        public int Count => Data?.Count ?? 0;
+
+        [Browsable(false)]
+        public bool IsEof
+        {
+            get { return Data?.IsEof ?? true; }
+            set { if (Data != null) Data.IsEof = value; }
+        }
+
+        [Browsable(false)]
+        public bool IsBof
+        {
+            get { return Data?.IsBof ?? true; }
+            set { if (Data != null) Data.IsBof = value; }
+        }
+
+        [Browsable(false)]
+        public bool IsEmpty => Count == 0;
+
+        public void First() => Data?.First();
+
+        public void Prior() => Data?.Prior();
+
+        public void Last() => Data?.Last();
+        #endregion
 
         public void BuildCross(bool designTime)
         {

@@ -26,6 +26,8 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using Stimulsoft.Controls.Wpf;
+using StiImageHelper = Stimulsoft.Report.Helpers.StiImageHelper;
 using WinForms = System.Windows.Forms;
 
 namespace ObtaFen.Components
@@ -654,7 +656,7 @@ namespace ObtaFen.Components
             this.imageComp = image;
             // This is the first assignment to ImageBytes. Through the setter it also sets the
             // preview and the save and remove buttons.
-            this.ImageBytes = image.TakeImage();
+            this.ImageBytes = image.ImageBytes;
 
             this.textBoxExpression.Text = StiExpressionPacker.PackExpression(image.ImageData.Value, image.Report.Designer, true);
             this.textBoxHyperlink.Text = StiExpressionPacker.PackExpression(image.ImageURL.Value, image.Report.Designer, true);

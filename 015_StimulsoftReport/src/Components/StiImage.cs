@@ -137,6 +137,12 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(null)]
         public virtual StiFontIcons? Icon { get; set; }
 
+        /// <summary>
+        /// The colour of the icon that the image shows (the icon colour of the dashboards' elements by default).
+        /// </summary>
+        [StiSerializable]
+        public virtual Color IconColor { get; set; } = Color.FromArgb(68, 114, 196);
+
         [StiSerializable]
         [DefaultValue(StiImageRotation.None)]
         [Description("Gets or sets value which indicates how the image is rotated before output.")]

@@ -48,6 +48,7 @@ namespace ObtaFen.Components.ImageEditor
 
         #region Fields
         private DropDownButton parentButton;
+        private Popup parentPopup;
         private ToggleButton selectedButton;
 
         private bool showEmptyIcon;
@@ -117,6 +118,15 @@ namespace ObtaFen.Components.ImageEditor
             Localize();
 
             this.Loaded += This_Loaded;
+        }
+
+        /// <summary>
+        /// The selection shown in a popup (the image editor's icon button), which a click on an icon closes.
+        /// </summary>
+        public StiFontIconSelectionControl(Popup parentPopup, StiFontIcons? selectedIcon, Color iconColor, bool showCustomIcon = false, bool showEmptyIcon = false)
+            : this((DropDownButton)null, selectedIcon, iconColor, showCustomIcon, showEmptyIcon)
+        {
+            this.parentPopup = parentPopup;
         }
 
         private void Build()
@@ -302,6 +312,7 @@ namespace ObtaFen.Components.ImageEditor
 
             // The popup closes on every click, including a click on the already selected icon.
             this.parentButton?.ClosePopup();
+            if (this.parentPopup != null) this.parentPopup.IsOpen = false;
 
             if (this.selectedButton != button)
             {

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using ObtaFen.Controls;
 using ObtaFen.Helpers;
 using Stimulsoft.Controls.Wpf.ControlsV3;
+using StiStyleBasedHelper = StiReportDesign::Stimulsoft.Report.Design.Styles.StiStyleBasedHelper;
 using Stimulsoft.Report;
 
 namespace ObtaFen.Styles

@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -26,6 +27,7 @@ using Image = System.Windows.Controls.Image;
 using ImageSource = System.Windows.Media.ImageSource;
 using Stretch = System.Windows.Media.Stretch;
 using StiTableStyle = Stimulsoft.Report.StiTableStyle;
+using StiStyleBasedHelper = StiReportDesign::Stimulsoft.Report.Design.Styles.StiStyleBasedHelper;
 
 namespace ObtaFen.Styles
 {
@@ -893,7 +895,7 @@ namespace ObtaFen.Styles
             {
                 Width = width,
                 Height = height,
-                Stretch = StiScaleUI.Id == SystemScaleID.@default ? Stretch.None : Stretch.Uniform,
+                Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform,
                 Source = GetSource(false)
             };
         }

@@ -15,7 +15,6 @@ using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.CrossTab;
-using ObtaFen.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -121,7 +120,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if (chart is StiCrossTab crossTab)
                 {
                     var designer = chart.Report.Designer.DesignerControl as StiWpfDesignerControl;
-                    var windowDataSelection = new Client.Designer.CrossTab.StiWpfCrossTabDesignerWindow(designer, crossTab, Client.Designer.CrossTab.StiWpfCrossTabDesignerWindow.StartTab.DataRelation);
+                    var windowDataSelection = new StiWpfCrossTabDesignerWindow(designer, crossTab, StiWpfCrossTabDesignerWindow.StartTab.DataRelation);
                     windowDataSelection.Owner = StiWindowHelper.FindWindow(designer);
                     windowDataSelection.ShowDialog();
                 }

@@ -15,7 +15,6 @@ using Stimulsoft.Report.WpfDesign.Images;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.CrossTab;
-using ObtaFen.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -131,7 +130,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if (component is StiCrossTab crossTab)
                 {
                     var designer = component.Report.Designer.DesignerControl as StiWpfDesignerControl;
-                    var windowDataSelection = new Client.Designer.CrossTab.StiWpfCrossTabDesignerWindow(designer, crossTab);
+                    var windowDataSelection = new StiWpfCrossTabDesignerWindow(designer, crossTab);
                     windowDataSelection.Owner = StiWindowHelper.FindWindow(designer);
                     windowDataSelection.ShowDialog();
                 }

@@ -4,7 +4,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.WpfDesign.Chart;
-using ObtaFen.CrossTab;
 using Stimulsoft.Controls.Wpf.Helpers;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -5,7 +5,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Controls;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.CrossTab;
-using ObtaFen.CrossTab;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Wpf.Helpers;

@@ -6,7 +6,6 @@ using Stimulsoft.Report.CrossTab;
 using Stimulsoft.Report.WpfDesign.Designer;
 using System.Windows;
 using Stimulsoft.Controls.Wpf.Helpers;
-using ObtaFen.CrossTab;
 
 namespace Stimulsoft.Report.WpfDesign
 {

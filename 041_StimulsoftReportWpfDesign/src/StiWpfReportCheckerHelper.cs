@@ -10,7 +10,6 @@ using Stimulsoft.Report.Helpers;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.WpfDesign.Design;
 using Stimulsoft.Report.CrossTab;
-using ObtaFen.CrossTab;
 using Stimulsoft.Report.WpfDesign.Editors.Interaction;
 
 namespace Stimulsoft.Report.WpfDesign

@@ -8,7 +8,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Report.CrossTab;
-using ObtaFen.CrossTab;
 using Stimulsoft.Report;
 
 namespace Stimulsoft.Report.WpfDesign.Wizards

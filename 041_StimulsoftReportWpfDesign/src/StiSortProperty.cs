@@ -164,13 +164,13 @@ namespace Stimulsoft.Report.WpfDesign
                     // window rather than the button's.
                     var designer = component.Report.Designer.DesignerControl as StiWpfDesignerControl;
                     var editor = new StiWpfCrossTabDesignerWindow(designer, component as StiCrossTab, StiWpfCrossTabDesignerWindow.StartTab.Sort);
-                    editor.Owner = Helpers.StiWindowHelper.FindWindow(designer);
+                    editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(designer);
                     editor.ShowDialog();
                 }
                 else
                 {
                     var editor = new StiBandWindow(component, StiDataSelectionControl.StartTab.Sort);
-                    editor.Owner = Helpers.StiWindowHelper.FindWindow(this.Button);
+                    editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.Button);
                     editor.ShowDialog();
                 }
 

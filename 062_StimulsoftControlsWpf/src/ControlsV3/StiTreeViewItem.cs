@@ -32,6 +32,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// Gets or sets how far the item's content is moved right (the dictionary's drop marks add it).
         /// </summary>
         public double Offset { get; set; }
+
+        /// <summary>Hides the item's expander (the style designer's tree, whose items have no children).</summary>
+        public bool HideColumnExpander { get; set; }
         #endregion
 
         private Image imageInfo;
@@ -48,6 +51,14 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         }
 
         #region Methods.override
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+
+            if (HideColumnExpander && GetTemplateChild("Expander") is UIElement expander)
+                expander.Visibility = Visibility.Collapsed;
+        }
+
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new StiTreeViewItem();

@@ -137,6 +137,12 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(null)]
         public virtual StiFontIcons? Icon { get; set; }
 
+        /// <summary>
+        /// The color of the image's icon (Icon); the WPF designer's image editor sets it.
+        /// </summary>
+        [StiSerializable]
+        public virtual Color IconColor { get; set; } = Color.Black;
+
         [StiSerializable]
         [DefaultValue(StiImageRotation.None)]
         [Description("Gets or sets value which indicates how the image is rotated before output.")]

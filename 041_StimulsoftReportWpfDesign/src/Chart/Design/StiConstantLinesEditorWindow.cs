@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
         {
             // Saves the window's size and position on close. The 552 by 516 default matches the
             // XAML size.
-            Wpf.StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(552, 516), true);
+            Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(552, 516), true);
         }
         #endregion
 
@@ -231,7 +231,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
             this.Localize();
             // The saved window state is restored before the list is built, with 552 by 516 as the
             // default size.
-            Wpf.StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(552, 516), true, true);
+            Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(552, 516), true, true);
             this.Build();
             this.UpdateState();
         }

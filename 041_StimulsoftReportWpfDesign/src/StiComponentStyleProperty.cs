@@ -1,7 +1,6 @@
 extern alias StiControlsWpf;
 
 using StiControlsWpf::Stimulsoft.Controls.Wpf.ControlsV3;
-using StiControlsWpf::Stimulsoft.Controls.Wpf.ControlsV3.FilesProvider;
 using StiControlsWpf::Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report.Components;

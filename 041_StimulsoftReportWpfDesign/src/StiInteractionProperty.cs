@@ -47,9 +47,9 @@ namespace Stimulsoft.Report.WpfDesign
             var interaction = values[0] as StiInteraction;
             if (interaction == null)
             {
-                if (values[0] is StiXBottomAxis)
+                if (values[0] is StiXAxis)
                 {
-                    var axis = (StiXBottomAxis)values[0];
+                    var axis = (StiXAxis)values[0];
                     interaction = axis.Interaction as StiInteraction;
                 }
                 else if (!(values[0] is StiClusteredColumnSeries))

@@ -11,6 +11,8 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.WpfDesign.Designer;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Styles;
+using StiDashboardDataListBox = Stimulsoft.Controls.Wpf.ControlsV3.StiDashboardDataListBox;
+using StiDashboardDataListBoxItem = Stimulsoft.Controls.Wpf.ControlsV3.StiDashboardDataListBoxItem;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
         #region Methods
         private void Build()
         {
-            System.Windows.Media.SolidColorBrush foreColorBrush = Stimulsoft.Report.Wpf.Extensions.ToWpfBrush(this.iconColor);
+            System.Windows.Media.SolidColorBrush foreColorBrush = Stimulsoft.Controls.Wpf.Extensions.ToWpfBrush(this.iconColor);
 
             #region Empty Icon
 
@@ -146,7 +146,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
             {
                 Width = 28,
                 Height = 28,
-                Visibility = Stimulsoft.Report.Wpf.Extensions.ToVisibility(showEmptyIcon),
+                Visibility = Stimulsoft.Controls.Wpf.Extensions.ToVisibility(showEmptyIcon),
                 Foreground = foreColorBrush,
                 Content = StiLocalization.Get("ChartRibbon", "AxesTicksNone")
             };

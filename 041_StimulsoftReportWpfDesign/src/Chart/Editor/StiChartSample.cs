@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Stimulsoft.Report.Components;
 using System.ComponentModel;
-using Rectangle = Stimulsoft.Base.Drawing.StiRectangleF;
 
 namespace Stimulsoft.Report.WpfDesign.Chart.Editor
 {

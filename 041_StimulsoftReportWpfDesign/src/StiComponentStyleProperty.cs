@@ -118,15 +118,15 @@ namespace Stimulsoft.Report.WpfDesign
                         {
                             // Each list entry is built with true, while the preview shown in the
                             // field is built from the same style with false.
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
                                 // Tag carries the style the clicked control was built from.
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiDialogStyle;
                                 // Value takes the style's name, not the style object.
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -139,13 +139,13 @@ namespace Stimulsoft.Report.WpfDesign
                         //TableStyle
                         else if (styleBase.GetType() == typeof(StiTableStyle))
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiTableStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -156,13 +156,13 @@ namespace Stimulsoft.Report.WpfDesign
                         //ChartStyle
                         else if (styleBase.GetType() == typeof(StiChartStyle))
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiChartStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -173,13 +173,13 @@ namespace Stimulsoft.Report.WpfDesign
                         //CrossTabStyle
                         else if (styleBase.GetType() == typeof(StiCrossTabStyle))
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiCrossTabStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -190,13 +190,13 @@ namespace Stimulsoft.Report.WpfDesign
                         //GaugeStyle
                         else if (styleBase.GetType() == typeof(StiGaugeStyle))
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiGaugeStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -207,13 +207,13 @@ namespace Stimulsoft.Report.WpfDesign
                         //MapStyle
                         else if (styleBase.GetType() == typeof(StiMapStyle))
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                            var styleControl = StiStyleControl.GetControl(styleBase, true);
                             styleControl.MouseDown += ((snd, args) =>
                             {
-                                var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = snd as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiMapStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -226,13 +226,13 @@ namespace Stimulsoft.Report.WpfDesign
                 else if (styleBase is StiStyle)
                 {
                     //Style
-                    var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(styleBase, true);
+                    var styleControl = StiStyleControl.GetControl(styleBase, true);
                     styleControl.MouseDown += ((snd, args) =>
                     {
-                        var selectedControl = snd as WpfDesign.Styles.StiStyleControl;
+                        var selectedControl = snd as StiStyleControl;
                         var selectedStyle = selectedControl.Tag as StiStyle;
                         this.Value = selectedStyle.Name;
-                        this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                        this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                         this.DropDownButton.ClosePopup();
                     });
                     Styles.Add(styleControl);
@@ -244,7 +244,7 @@ namespace Stimulsoft.Report.WpfDesign
             // The field preview appears only when the component's style name matched a listed
             // style.
             if (this.SelectedStyle != null)
-                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(this.SelectedStyle, false);
+                this.StyleControl = StiStyleControl.GetControl(this.SelectedStyle, false);
             UpdateText();
         }
 
@@ -295,13 +295,13 @@ namespace Stimulsoft.Report.WpfDesign
                     {
                         if (itemStyle is StiStyle)
                         {
-                            var styleControl = WpfDesign.Styles.StiStyleControl.GetControl(itemStyle, true);
+                            var styleControl = StiStyleControl.GetControl(itemStyle, true);
                             styleControl.MouseDown += ((sender, e) =>
                             {
-                                var selectedControl = sender as WpfDesign.Styles.StiStyleControl;
+                                var selectedControl = sender as StiStyleControl;
                                 var selectedStyle = selectedControl.Tag as StiStyle;
                                 this.Value = selectedStyle.Name;
-                                this.StyleControl = WpfDesign.Styles.StiStyleControl.GetControl(selectedStyle, false);
+                                this.StyleControl = StiStyleControl.GetControl(selectedStyle, false);
                                 this.DropDownButton.ClosePopup();
                             });
                             Styles.Add(styleControl);
@@ -334,7 +334,7 @@ namespace Stimulsoft.Report.WpfDesign
                     this.styleType = typeof(StiDialogStyle);
                 else if (this.comp is Stimulsoft.Report.Components.Table.StiTable)
                     this.styleType = typeof(StiTableStyle);
-                else if (this.comp is Chart.StiChart)
+                else if (this.comp is Stimulsoft.Report.Chart.StiChart)
                     this.styleType = typeof(StiChartStyle);
                 else if (this.comp is CrossTab.StiCrossTab)
                     this.styleType = typeof(StiCrossTabStyle);

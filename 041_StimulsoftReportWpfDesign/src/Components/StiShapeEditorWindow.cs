@@ -118,7 +118,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 string shapeName = shape.ShapeType.GetType().Name;
                 // Arrow types with a direction use a direction-specific toolbox image, named as
                 // the type name followed by the direction name.
-                if (arrowShape != null && arrowShape.Direction != StiShapeDirection.None)
+                if (arrowShape != null)
                     shapeName += arrowShape.Direction.ToString();
 
                 // The image is looked up by class name, so a shape type without a matching toolbox

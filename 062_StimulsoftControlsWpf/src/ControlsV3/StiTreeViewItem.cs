@@ -33,7 +33,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// </summary>
         public double Offset { get; set; }
 
-        /// <summary>Hides the item's expander (the cross-tab window's field trees, whose items have no children).</summary>
+        /// <summary>Hides the item's expander (trees whose items have no children: the cross-tab window's fields, the style designer's tree).</summary>
         public bool HideColumnExpander { get; set; }
         #endregion
 

@@ -91,7 +91,7 @@ namespace ObtaFen.Toolbars
         /// Every header panel holds the image at index 0 and the TextBlock at index 1, so the text
         /// is always reached as Children[1].
         /// </summary>
-        private void LocalizeToolbox()
+        internal void LocalizeToolbox()
         {
             if (setupToolboxButton != null)
             {
@@ -773,9 +773,18 @@ namespace ObtaFen.Toolbars
         /// </summary>
         public void BuildReportToolbox()
         {
-            var button = CreateNewItemToolboxButton("StiReport", (sender, e) => StiCloudActions.MainMenu.InvokeReportSetup(Designer));
-            ((TextBlock)((StackPanel)button.Content).Children[1]).Text = StiLocalization.GetCleaned("MainMenu", "menuFileReportSetup");
-            Designer.RibbonMenu.ribbonBarReportSetUpPanel.Children.Add(button);
+            reportSetupButton = CreateNewItemToolboxButton("StiReport", (sender, e) => StiCloudActions.MainMenu.InvokeReportSetup(Designer));
+            LocalizeReportToolbox();
+            Designer.RibbonMenu.ribbonBarReportSetUpPanel.Children.Add(reportSetupButton);
+        }
+
+        private RibbonBigButton reportSetupButton;
+
+        /// <summary>Relabels the report tab's setup button (after the toolbox setup window).</summary>
+        public void LocalizeReportToolbox()
+        {
+            if (reportSetupButton != null)
+                ((TextBlock)((StackPanel)reportSetupButton.Content).Children[1]).Text = StiLocalization.GetCleaned("MainMenu", "menuFileReportSetup");
         }
 
         private RibbonBigButton CreateNewItemToolboxButton(string item, RoutedEventHandler click)

@@ -64,6 +64,11 @@ namespace Stimulsoft.Report
             public static bool AllowSaveToSourceCode { get; set; } = true;
 
             /// <summary>
+            /// Gets or sets whether the save dialog also offers the source code of the report class for Silverlight.
+            /// </summary>
+            public static bool AllowSaveToSourceCodeForSilverlight { get; set; }
+
+            /// <summary>
             /// Gets or sets whether the save dialog offers the source code for reports that inherit the template.
             /// </summary>
             public static bool AllowSaveSourceCodeForInheritedReports { get; set; } = true;

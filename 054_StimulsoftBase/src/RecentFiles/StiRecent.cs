@@ -51,6 +51,11 @@ namespace Stimulsoft.Base.RecentFiles
         /// save); kept in the file with the lists.
         /// </summary>
         public string LocalDefaultFolder { get; set; }
+
+        /// <summary>
+        /// Gets or sets the Guid of the recent folder that the save window marks as the default one.
+        /// </summary>
+        public string SaveAsDefaultFolder { get; set; }
         #endregion
 
         #region Events

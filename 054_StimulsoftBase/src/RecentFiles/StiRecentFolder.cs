@@ -20,6 +20,11 @@ namespace Stimulsoft.Base.RecentFiles
         public bool IsPinned { get; set; }
 
         public DateTime DateModified { get; set; }
+
+        /// <summary>
+        /// The folder's identity in the recent list (kept in the file with it).
+        /// </summary>
+        public string Guid { get; set; } = System.Guid.NewGuid().ToString();
         #endregion
     }
 }

@@ -25,5 +25,16 @@ namespace Stimulsoft.Base.Server
         /// Returns the text of the error, or null when the item is deleted.
         /// </summary>
         Task<string> DeleteItemAsync(string itemKey);
+
+        Task<StiRecentCreateReportTemplateResult> CreateReportTemplateAsync(object report, string folderKey, string reportName, byte[] reportByteArray,
+            string changes = null, Stimulsoft.Accounts.Wpf.StiProgressDelegate progress = null);
+
+        /// <summary>
+        /// Returns the text of the error, or null when the data is written.
+        /// </summary>
+        Task<string> UpdateReportTemplateDataAsync(string itemKey, byte[] reportByteArray, string changes, Stimulsoft.Accounts.Wpf.StiProgressDelegate progress = null);
+
+        Task<System.Collections.Generic.List<IStiRecentCloudFileStructureItem>> GetReportTemplateListByNameAsync(string folderKey, string reportName,
+            CreateRecentCloudFileStructureItem createItem);
     }
 }

@@ -375,7 +375,7 @@ namespace ObtaFen.Ribbon.Ribbon22
                 Path = folder.Path.Replace("\\", " » "),
                 Icon = folder.IsCloud ? StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Actions.BigCloud()) : StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Ribbon22.Folder()),
                 TextDefault = StiLocalization.Get("PropertyMain", "Default"),
-                ToolTip = new StiToolTip
+                ToolTip = new Stimulsoft.Controls.Wpf.ControlsV3.StiToolTip
                 {
                     Placement = PlacementMode.Bottom,
                     Content = new TextBlock

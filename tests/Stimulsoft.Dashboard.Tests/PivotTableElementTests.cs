@@ -57,6 +57,13 @@ namespace Stimulsoft.Dashboard.Tests
                     for (var y = 0; y < bitmap.Height; y++)
                         if (bitmap.GetPixel(x, y).GetBrightness() < 0.9f) drawn++;
                 Assert.True(drawn > 200, $"{drawn} drawn pixels");
+
+                // The sums are written in the body cells (white, their texts dark) inside the cells' margins.
+                var written = 0;
+                for (var x = 60; x < 146; x++)
+                    for (var y = 52; y < 100; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) written++;
+                Assert.True(written > 20, $"{written} text pixels");
             }
         }
     }

@@ -812,20 +812,19 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Returns the rectangle (in hundredths of an inch) made smaller by the margins (in the page's unit); with convert,
-        /// the margins are multiplied by the zoom of the page.
+        /// Returns the rectangle (in hundredths of an inch) made smaller by the margins (in hundredths of an inch, whatever
+        /// the page's unit); with convert, the margins are multiplied by the zoom of the page.
         /// </summary>
         protected RectangleD ConvertMargins(RectangleD rect, StiMargins margins, bool convert)
         {
             if (margins == null || margins.IsEmpty)
                 return rect;
 
-            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
             var factor = convert && Page != null ? Page.Zoom : 1d;
-            var left = unit.ConvertToHInches(margins.Left) * factor;
-            var top = unit.ConvertToHInches(margins.Top) * factor;
-            var right = unit.ConvertToHInches(margins.Right) * factor;
-            var bottom = unit.ConvertToHInches(margins.Bottom) * factor;
+            var left = margins.Left * factor;
+            var top = margins.Top * factor;
+            var right = margins.Right * factor;
+            var bottom = margins.Bottom * factor;
 
             return new RectangleD(rect.X + left, rect.Y + top, rect.Width - left - right, rect.Height - top - bottom);
         }

@@ -468,7 +468,7 @@ namespace Stimulsoft.Report.Components
             var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
             var width = unit.ConvertToHInches(Width);
             var margins = Margins ?? new StiMargins();
-            var textWidth = Math.Max(1, width - unit.ConvertToHInches(margins.Left + margins.Right));
+            var textWidth = Math.Max(1, width - margins.Left - margins.Right);
 
             SizeF size;
             using (var bitmap = new Bitmap(1, 1))
@@ -494,8 +494,8 @@ namespace Stimulsoft.Report.Components
                 size.Height = Math.Min(size.Height, lineHeight * MaxNumberOfLines);
             }
 
-            var resultWidth = AutoWidth ? size.Width + unit.ConvertToHInches(margins.Left + margins.Right) : width;
-            var resultHeight = size.Height + unit.ConvertToHInches(margins.Top + margins.Bottom);
+            var resultWidth = AutoWidth ? size.Width + margins.Left + margins.Right : width;
+            var resultHeight = size.Height + margins.Top + margins.Bottom;
 
             return new SizeD(unit.ConvertFromHInches(resultWidth), unit.ConvertFromHInches(resultHeight));
         }
@@ -632,7 +632,7 @@ namespace Stimulsoft.Report.Components
                 return;
 
             var margins = Margins ?? new StiMargins();
-            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
+            var unit = Units.StiUnit.HundredthsOfInch; // the margins of a text are in hundredths of an inch
             var textRect = new RectangleF(
                 rect.X + (float)(unit.ConvertToHInches(margins.Left) * zoom),
                 rect.Y + (float)(unit.ConvertToHInches(margins.Top) * zoom),

@@ -62,18 +62,7 @@ namespace Stimulsoft.Report.Painters
             if (string.IsNullOrEmpty(value) || text.Font == null)
                 return;
 
-            var margins = text.Margins;
-            if (margins != null)
-            {
-                var unit = text.Page != null ? text.Page.Unit : null;
-                double left = unit != null ? unit.ConvertToHInches(margins.Left) : margins.Left;
-                double top = unit != null ? unit.ConvertToHInches(margins.Top) : margins.Top;
-                double right = unit != null ? unit.ConvertToHInches(margins.Right) : margins.Right;
-                double bottom = unit != null ? unit.ConvertToHInches(margins.Bottom) : margins.Bottom;
-
-                rect = new RectangleD(rect.X + left * zoom, rect.Y + top * zoom,
-                    rect.Width - (left + right) * zoom, rect.Height - (top + bottom) * zoom);
-            }
+            rect = text.ConvertTextMargins(rect, true);
 
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;

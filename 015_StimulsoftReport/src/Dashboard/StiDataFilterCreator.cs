@@ -16,7 +16,7 @@ namespace Stimulsoft.Report.Dashboard
         /// (null, DBNull) makes a rule for a blank cell. Numbers are written in the invariant culture, as the rules
         /// read them.
         /// </summary>
-        public static StiDataFilterRule CreateEqualBasedOnValue(object value, string path, IStiElement element)
+        public static StiDataFilterRule CreateEqualBasedOnValue(object value, string path, object element)
         {
             var isBlank = value == null || value == DBNull.Value;
 

@@ -244,7 +244,7 @@ public class StiOneListBoxElementControl : StiListBoxElementControl
     {
         var colorCollection = this.GetColorCollection();
 
-        this.SeparatorPanel = new Panel
+        this.SeparatorPanel = new System.Windows.Forms.Panel
         {
             Height = StiScaleUI.I4,
             Dock = DockStyle.Top,

@@ -14,6 +14,7 @@ using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Helpers;
+using Stimulsoft.Data.Helpers;
 
 #endregion
 

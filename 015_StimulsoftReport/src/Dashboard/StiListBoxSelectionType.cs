@@ -12,6 +12,9 @@ namespace Stimulsoft.Report.Dashboard
         RadioButton,
 
         /// <summary>The property grid's name of Single: a plain list box item.</summary>
-        ListBox = Single
+        ListBox = Single,
+
+        /// <summary>The horizontal list box's name of RadioButton: one item is picked.</summary>
+        OneItem = RadioButton
     }
 }

@@ -40,6 +40,7 @@ namespace Stimulsoft.Data.Engine
         // The names other versions give to the filter that lets no row through (a control where nothing is picked).
         IsFalse = IsAlwaysFalse,
         Nothing = IsAlwaysFalse,
+        Empty = IsAlwaysFalse,
         // The name another version gives to a rule that lets every row through; this engine makes no such rule.
         True = -1,
         // The name the region map's viewer gives to the rule of a region it picks.

@@ -10,6 +10,7 @@ using Stimulsoft.Dashboard.Drawing.Helpers;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Styles;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Data.Engine;
 
 namespace Stimulsoft.Dashboard.Viewer.Elements.ListBox
 {

@@ -46,7 +46,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                             AspectRatio = component.AspectRatio,
                             HorAlignment = component.HorAlignment,
                             VertAlignment = component.VertAlignment,
-                            Brush = new StiSolidBrush(StiDashboardStyleHelper.GetBackColor(element, isAllowOpacity: isAllowOpacity)),
+                            Brush = new StiSolidBrush(StiDashboardStyleHelper.GetBackColor(element, null, isAllowOpacity)),
                             ImageBytes = image
                         };
                         components.Add(imageElement);
@@ -68,7 +68,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                         IconColor = component.IconColor,
                         HorAlignment = component.HorAlignment,
                         VertAlignment = component.VertAlignment,
-                        Brush = new StiSolidBrush(StiDashboardStyleHelper.GetBackColor(element, isAllowOpacity: isAllowOpacity)),
+                        Brush = new StiSolidBrush(StiDashboardStyleHelper.GetBackColor(element, null, isAllowOpacity)),
                         Page = destination.Page
                     };
                     imageElement.PutImageToDraw(imageElement.GetImageFromSource());

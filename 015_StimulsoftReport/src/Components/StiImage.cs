@@ -237,6 +237,33 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
+        /// The color of the icon (Icon) that the image shows.
+        /// </summary>
+        [StiSerializable]
+        public virtual Color IconColor { get; set; } = Color.DimGray;
+
+        /// <summary>
+        /// Sets the image that the component draws.
+        /// </summary>
+        public void PutImageToDraw(Image image)
+        {
+            ImageToDraw = image;
+        }
+
+        /// <summary>
+        /// The image that the source gives: the image of the component, else for an icon a blank picture of the
+        /// component's size (no icon font ships).
+        /// </summary>
+        public Image GetImageFromSource()
+        {
+            if (Image != null || Icon == null)
+                return Image;
+
+            var unit = Page?.Unit ?? Units.StiUnit.HundredthsOfInch;
+            return new Bitmap(Math.Max(1, (int)unit.ConvertToHInches(Width)), Math.Max(1, (int)unit.ConvertToHInches(Height)));
+        }
+
+        /// <summary>
         /// Drops the image to draw that the component keeps, so that it is taken again from the source of the
         /// image (in the designer, from its image or file).
         /// </summary>

@@ -62,6 +62,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
                 atom = new StiRegionMapAtom(element, rect, dataTable);
             else if (element is Components.Cards.StiCardsElement)
                 atom = new StiCardsAtom(element, rect, dataTable);
+            else if (element is Components.Image.StiImageElement)
+                atom = new StiImageAtom(element, rect, dataTable);
 
             atom?.Render();
             return atom;

@@ -1,6 +1,9 @@
 using System.ComponentModel;
+using System.Drawing;
+using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Helpers;
 
 namespace Stimulsoft.Dashboard.Components.Image
 {
@@ -15,6 +18,41 @@ namespace Stimulsoft.Dashboard.Components.Image
         [DefaultValue("")]
         [Browsable(false)]
         public string ImageHyperlink { get; set; } = string.Empty;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// The image shown, as the bytes of an image file; null where the hyperlink or the icon gives it.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        [Browsable(false)]
+        public byte[] Image { get; set; }
+
+        /// <summary>
+        /// The icon of the icon font shown where the element has no image.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        public StiFontIcons? Icon { get; set; }
+
+        [StiSerializable]
+        public Color IconColor { get; set; } = Color.DimGray;
+
+        /// <summary>
+        /// The image keeps its proportions in the element.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(true)]
+        public bool AspectRatio { get; set; } = true;
+
+        [StiSerializable]
+        [DefaultValue(StiHorAlignment.Center)]
+        public StiHorAlignment HorAlignment { get; set; } = StiHorAlignment.Center;
+
+        [StiSerializable]
+        [DefaultValue(StiVertAlignment.Center)]
+        public StiVertAlignment VertAlignment { get; set; } = StiVertAlignment.Center;
         #endregion
     }
 }

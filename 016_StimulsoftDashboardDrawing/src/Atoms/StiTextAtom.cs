@@ -39,6 +39,15 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
             Text = text;
         }
 
+        /// <summary>
+        /// The address of the element's link (the href of its first link tag) where the point is over the text, else null.
+        /// </summary>
+        public string GetHyperlinkUnderMouse(Point point)
+        {
+            var link = Regex.Match(((StiTextElement)Element).Text ?? string.Empty, @"<a\s[^>]*href\s*=\s*[""']([^""']+)[""']", RegexOptions.IgnoreCase);
+            return link.Success && !string.IsNullOrEmpty(Text) && Location.ToRectangleF().Contains(point) ? link.Groups[1].Value : null;
+        }
+
         public override void Paint(Graphics g)
         {
             if (string.IsNullOrEmpty(Text)) return;

@@ -106,6 +106,13 @@ namespace Stimulsoft.Dashboard.Components.Text
         public override bool IsQuerable => Measures.Count > 0;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiText");
+
+        /// <summary>
+        /// The text is an expression of the report (it has blocks in braces and no measures to put into them): the
+        /// viewer shows it without querying data.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsReportParserExpression => Measures.Count == 0 && Text != null && Regex.IsMatch(Text, @"\{[^{}]+\}");
         #endregion
 
         #region IStiTextElement

@@ -4,12 +4,17 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Helpers;
+using Stimulsoft.Report.Painters;
+using Stimulsoft.Dashboard.Export;
 
 namespace Stimulsoft.Dashboard.Components.Image
 {
     /// <summary>
     /// The image element.
     /// </summary>
+    [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiImageElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiImageElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiImageElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiImageElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiImageElement : StiElement, IStiImageElement
     {

@@ -26,6 +26,7 @@ namespace Stimulsoft.Dashboard.Components.Text
     [StiServiceBitmap(typeof(StiElement), "Stimulsoft.Dashboard.Images.Toolbox.StiText.png")]
     [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiTextElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiTextElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiTextElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiTextElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiTextElement : StiElement, IStiTextElement
     {
@@ -106,6 +107,13 @@ namespace Stimulsoft.Dashboard.Components.Text
         public override bool IsQuerable => Measures.Count > 0;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiText");
+
+        /// <summary>
+        /// The text is an expression of the report (it has blocks in braces and no measures to put into them): the
+        /// viewer shows it without querying data.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsReportParserExpression => Measures.Count == 0 && Text != null && Regex.IsMatch(Text, @"\{[^{}]+\}");
         #endregion
 
         #region IStiTextElement

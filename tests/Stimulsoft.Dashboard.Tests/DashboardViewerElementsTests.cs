@@ -45,5 +45,35 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(100, 180).ToArgb());
             }
         }
+        /// <summary>
+        /// The viewer's visualizers of the gauge and indicator elements (as the dashboard viewer finds them by the
+        /// elements' types) give their element controls, which draw.
+        /// </summary>
+        [Fact]
+        public void GaugeAndIndicatorElementsGetTheirViewerControls()
+        {
+            var report = new StiReport();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var gauge = new Components.Gauge.StiGaugeElement { Name = "Gauge1", Width = 200, Height = 200 };
+            var indicator = new Components.Indicator.StiIndicatorElement { Name = "Indicator1", Width = 200, Height = 100 };
+            dashboard.Components.Add(gauge);
+            dashboard.Components.Add(indicator);
+
+            var gaugeVisualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(gauge.GetType(), Base.StiGuiMode.Gdi);
+            var indicatorVisualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(indicator.GetType(), Base.StiGuiMode.Gdi);
+            using (var gaugeControl = gaugeVisualizer.Render(gauge))
+            using (var indicatorControl = indicatorVisualizer.Render(indicator))
+            {
+                Assert.IsType<Viewer.Elements.Gauge.StiGaugeElementControl>(gaugeControl);
+                Assert.IsType<Viewer.Elements.Indicator.StiIndicatorElementControl>(indicatorControl);
+                foreach (var control in new[] { gaugeControl, indicatorControl })
+                {
+                    control.Size = new Size(200, 100);
+                    using (var bitmap = new Bitmap(200, 100))
+                        control.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+                }
+            }
+        }
     }
 }

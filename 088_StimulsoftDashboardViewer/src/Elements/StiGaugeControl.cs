@@ -161,14 +161,14 @@ public class StiGaugeControl : StiAtomElementControl
                 if (!string.IsNullOrWhiteSpace(Interaction.ToolTip))
                 {
                     if (toolTipHtml == null)
-                        toolTipHtml = new Controls.StiInteractiveHtmlToolTip();
+                        toolTipHtml = new StiInteractiveHtmlToolTip();
 
                     // The HTML tooltip is recreated instead of updated when the text changes; the
                     // old instance is disposed first so it does not linger.
                     if (toolTipHtml.HtmlText != toolTip)
                     {
                         toolTipHtml.Dispose();
-                        toolTipHtml = new Controls.StiInteractiveHtmlToolTip();
+                        toolTipHtml = new StiInteractiveHtmlToolTip();
                         toolTipHtml.SetHtmlToolTip(this, toolTip);
                     }
                 }

@@ -27,6 +27,7 @@ using Stimulsoft.Report.Engine;
 using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Dashboard.Helpers;
+using StiWysiwygTextRender = Stimulsoft.Report.Painters.StiTypographicTextRender;
 
 namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.PivotTable
 {

@@ -27,7 +27,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 				TreeViewBoxControl.Colors = GetColorCollection();
 		}
 
-		public StiKeyTreeViewBoxMeter KeyMeter
+		public StiKeyTreeViewMeter KeyMeter
 		{
 			get
 			{
@@ -88,7 +88,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 			{
 				// Nothing checked filters every row out through a single NotExist rule on the key
 				// expression.
-				TreeViewBoxElement.UserFilters = new StiDataFilterRule(KeyMeter.Expression, StiDataFilterCondition.NotExist).ToList();
+				TreeViewBoxElement.UserFilters = new StiDataFilterRule(KeyMeter.Expression, StiDataFilterCondition.IsAlwaysFalse).ToList();
 			}
 			else
 			{
@@ -218,7 +218,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 						return;
 					}
 
-					selectAllNode.State = StiCheckState.Intermediate;
+					selectAllNode.State = StiCheckState.Indeterminate;
 				}
 			}
 			finally

@@ -96,7 +96,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 			{
 				// A null key is shown as an empty string, but the Tag keeps the original item with
 				// its null key.
-				StiTreeNode node = new StiTreeNode(StiTreeViewBoxHelper.Format(TreeViewBoxElement, item.Key ?? string.Empty))
+				StiTreeNode node = new StiTreeNode(StiTreeViewHelper.Format(TreeViewBoxElement, item.Key ?? string.Empty))
 				{
 					Checked = true,
 					Tag = item,

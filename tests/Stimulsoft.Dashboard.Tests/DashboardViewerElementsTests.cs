@@ -75,5 +75,32 @@ namespace Stimulsoft.Dashboard.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// The combo box and tree view box elements get their viewer controls by selection mode (the tree view box
+        /// element carries no visualizer attribute of its own, so its visualizer is taken directly).
+        /// </summary>
+        [Fact]
+        public void ComboBoxAndTreeViewBoxElementsGetTheirViewerControls()
+        {
+            var report = new StiReport();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var comboBox = new Components.ComboBox.StiComboBoxElement { Name = "ComboBox1", SelectionMode = Report.Dashboard.StiItemSelectionMode.Single };
+            var treeViewBox = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", SelectionMode = Report.Dashboard.StiItemSelectionMode.Multiple };
+            dashboard.Components.Add(comboBox);
+            dashboard.Components.Add(treeViewBox);
+
+            var comboBoxVisualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(comboBox.GetType(), Base.StiGuiMode.Gdi);
+            using (var oneControl = comboBoxVisualizer.Render(comboBox))
+            using (var treeViewBoxControl = new Viewer.Visualizers.StiTreeViewBoxElementVisualizer().Render(treeViewBox))
+            {
+                Assert.IsType<Viewer.Elements.ComboBox.StiOneComboBoxElementControl>(oneControl);
+                Assert.IsType<Viewer.Elements.TreeViewBox.StiMultiTreeViewBoxElementControl>(treeViewBoxControl);
+            }
+            comboBox.SelectionMode = Report.Dashboard.StiItemSelectionMode.Multiple;
+            using (var multiControl = comboBoxVisualizer.Render(comboBox))
+                Assert.IsType<Viewer.Elements.ComboBox.StiMultiComboBoxElementControl>(multiControl);
+        }
     }
 }

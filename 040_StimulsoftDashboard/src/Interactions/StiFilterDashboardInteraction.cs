@@ -20,6 +20,8 @@ namespace Stimulsoft.Dashboard.Interactions
 
         internal override StiAvailableInteractionOnClick AvailableOnClick => StiAvailableInteractionOnClick.ApplyFilter;
 
+        protected override StiInteractionOnClick DefaultOnClick => StiInteractionOnClick.ApplyFilter;
+
         [Browsable(false)]
         internal override StiAvailableInteractionOnDataManipulation AvailableOnDataManipulation => StiAvailableInteractionOnDataManipulation.None;
         #endregion

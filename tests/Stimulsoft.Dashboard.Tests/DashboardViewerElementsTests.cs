@@ -77,8 +77,7 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
-        /// The combo box and tree view box elements get their viewer controls by selection mode (the tree view box
-        /// element carries no visualizer attribute of its own, so its visualizer is taken directly).
+        /// The combo box and tree view box elements get their viewer controls by selection mode.
         /// </summary>
         [Fact]
         public void ComboBoxAndTreeViewBoxElementsGetTheirViewerControls()
@@ -93,7 +92,7 @@ namespace Stimulsoft.Dashboard.Tests
 
             var comboBoxVisualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(comboBox.GetType(), Base.StiGuiMode.Gdi);
             using (var oneControl = comboBoxVisualizer.Render(comboBox))
-            using (var treeViewBoxControl = new Viewer.Visualizers.StiTreeViewBoxElementVisualizer().Render(treeViewBox))
+            using (var treeViewBoxControl = ((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(treeViewBox.GetType(), Base.StiGuiMode.Gdi)).Render(treeViewBox))
             {
                 Assert.IsType<Viewer.Elements.ComboBox.StiOneComboBoxElementControl>(oneControl);
                 Assert.IsType<Viewer.Elements.TreeViewBox.StiMultiTreeViewBoxElementControl>(treeViewBoxControl);

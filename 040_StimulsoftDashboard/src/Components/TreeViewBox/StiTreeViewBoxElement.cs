@@ -21,6 +21,8 @@ namespace Stimulsoft.Dashboard.Components.TreeViewBox
     [StiServiceBitmap(typeof(StiElement), "Stimulsoft.Dashboard.Images.Toolbox.StiTreeViewBox.png")]
     [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiTreeViewBoxElementExportTool, Stimulsoft.Dashboard.Export, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiTreeViewBoxElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiTreeViewBoxElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiWpfVisualizer("Stimulsoft.Dashboard.Viewer.Wpf.Visualizers.StiTreeViewBoxElementWpfVisualizer, Stimulsoft.Dashboard.Viewer.Wpf, Version=" + StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiTreeViewBoxElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiTreeViewBoxElement : StiTreeViewElement, IStiTreeViewBoxElement, IStiFixedHeightElement
     {

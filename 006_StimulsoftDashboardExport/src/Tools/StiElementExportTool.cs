@@ -94,7 +94,16 @@ namespace Stimulsoft.Dashboard.Export.Tools
             return StiElementDataCache.GetOrCreate(element);
         }
 
-        private static byte[] PaintToImage(IStiElement element, RectangleD rect)
+        /// <summary>
+        /// Draws the element into the rect of the graphics; by default its GDI painter draws it.
+        /// </summary>
+        protected virtual void PaintContent(Graphics g, RectangleD rect, IStiElement element)
+        {
+            var component = (StiComponent)element;
+            StiPainter.GetPainter(component.GetType(), StiGuiMode.Gdi).Paint(component, new StiPaintEventArgs(g, rect));
+        }
+
+        private byte[] PaintToImage(IStiElement element, RectangleD rect)
         {
             var component = element as StiComponent;
             var painter = component == null ? null : StiPainter.GetPainter(component.GetType(), StiGuiMode.Gdi);
@@ -104,7 +113,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
             using (var g = Graphics.FromImage(bitmap))
             using (var stream = new MemoryStream())
             {
-                painter.Paint(component, new StiPaintEventArgs(g, new RectangleD(0, 0, rect.Width, rect.Height)));
+                PaintContent(g, new RectangleD(0, 0, rect.Width, rect.Height), element);
                 bitmap.Save(stream, ImageFormat.Png);
                 return stream.ToArray();
             }

@@ -2,6 +2,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Drawing.Painters;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Painters;
 using System;
 using Stimulsoft.Data.Engine;

@@ -132,6 +132,36 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void RangeSelectorExportsAsThePictureItsPainterDraws()
+        {
+            SalesReport(out var dashboard);
+            var selector = new StiRangeSelectorElement
+            {
+                Name = "RangeSelector1",
+                Width = 300,
+                Height = 150,
+                Arguments = new StiArgumentRangeSelectorMeter("Sales.Region", "Region")
+            };
+            selector.Values.Add(new StiValueRangeSelectorMeter("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(selector);
+
+            var report = Stimulsoft.Dashboard.Export.StiDashboardExportTools.ExportToReport(selector, new Stimulsoft.Dashboard.Export.Settings.StiPdfDashboardExportSettings());
+            var image = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>().SelectMany(p => p.GetComponentsList())
+                .OfType<Stimulsoft.Report.Components.StiImage>().Single(i => i.Name == "RangeSelector1_Content");
+
+            // The area of the regions' sums is painted in the style's accent, a colored (not gray) tint.
+            using (var bitmap = (System.Drawing.Bitmap)image.TakeImage())
+            {
+                var tinted = 0;
+                for (var x = 0; x < bitmap.Width; x++)
+                    for (var y = 0; y < bitmap.Height; y++)
+                        if (bitmap.GetPixel(x, y).GetSaturation() > 0.2f) tinted++;
+
+                Assert.True(tinted > 1000, $"{tinted} tinted pixels");
+            }
+        }
+
+        [Fact]
         public void GaugeTakesItsValueAndItsScaleFromTheData()
         {
             var report = SalesReport(out var dashboard);

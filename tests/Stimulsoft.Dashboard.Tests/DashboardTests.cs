@@ -156,6 +156,19 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void WebContentExportCarriesItsAddressIntoTheReport()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var web = new Stimulsoft.Dashboard.Components.WebContent.DorlaRelContentElement { Name = "Web1", Width = 6, Height = 4, URL = "https://example.com/" };
+            dashboard.Components.Add(web);
+
+            var report = StiDashboardExportTools.ExportToReport(web, new StiPdfDashboardExportSettings());
+            var content = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>().SelectMany(p => p.GetComponentsList())
+                .OfType<Stimulsoft.Report.Components.DorlaRelContent>().Single();
+            Assert.Equal("https://example.com/", content.URL);
+        }
+
+        [Fact]
         public void DateDimensionsRowCountsAndMediansFollowTheDataFunctions()
         {
             var orders = new DataTable("Orders");

@@ -169,6 +169,24 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void RegionMapExportsAsAMapInTheStyleOfTheElement()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var regionMap = new Stimulsoft.Dashboard.Components.RegionMap.StiRegionMapElement { Name = "Map1", Width = 6, Height = 4, MapIdent = "USA", Style = StiElementStyleIdent.Dark,
+                DataFrom = Stimulsoft.Report.Maps.StiMapSource.DataColumns, KeyMeter = new Stimulsoft.Dashboard.Components.RegionMap.StiKeyMapMeter("Sales.Region", "Region"),
+                ValueMeter = new Stimulsoft.Dashboard.Components.RegionMap.StiValueMapMeter("Sum(Sales.Amount)", "Amount") };
+            dashboard.Components.Add(regionMap);
+
+            // The map reads the element's data and takes the map style that stands for the element's Dark style.
+            var report = StiDashboardExportTools.ExportToReport(regionMap, new StiPdfDashboardExportSettings());
+            var map = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>().SelectMany(p => p.GetComponentsList())
+                .OfType<Stimulsoft.Report.Maps.StiMap>().Single();
+            Assert.Equal("USA", map.MapIdent);
+            Assert.Equal(Stimulsoft.Report.Maps.StiMapStyleIdent.Style27, map.MapStyle);
+            Assert.Equal(2, map.DataTable.Rows.Count);
+        }
+
+        [Fact]
         public void DateDimensionsRowCountsAndMediansFollowTheDataFunctions()
         {
             var orders = new DataTable("Orders");

@@ -79,7 +79,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
 
             // Data is attached only when the map reads from data; other sources use the element's
             // own MapData.
-            if (regionMapElement.DataFrom == StiMapSource.Data)
+            if (regionMapElement.DataFrom == StiMapSource.DataColumns)
             {
                 map.DataTable = StiElementDataCache.TryToGetOrCreate(regionMapElement, StiDataRequestOption.All);
                 // The element's report dictionary replaces the destination report's dictionary so

@@ -232,6 +232,38 @@ namespace Stimulsoft.Report.Maps
         [DefaultValue("")]
         [StiCategory("Data")]
         public string ColorDataColumn { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Whether the map stands for a dashboard's region map element (its export).
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDashboardMode { get; set; }
+
+        [StiSerializable]
+        [StiCategory("Map")]
+        public bool ShowLegend { get; set; } = true;
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Map")]
+        public Components.TextFormats.StiFormatService ValueFormat { get; set; } = new Components.TextFormats.StiGeneralFormatService();
+
+        [StiSerializable]
+        [StiCategory("Map")]
+        public bool ShowBubble { get; set; }
+
+        [StiSerializable]
+        [StiCategory("Map")]
+        public bool Show3D { get; set; }
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        [StiCategory("Appearance")]
+        public StiMapLabels Labels { get; set; } = new StiMapLabels();
+
+        /// <summary>
+        /// The data of a dashboard's region map element that the map shows, where it reads from data.
+        /// </summary>
+        [Browsable(false)]
+        public Stimulsoft.Data.Engine.StiDataTable DataTable { get; set; }
         #endregion
 
         #region Methods

@@ -258,6 +258,16 @@ namespace Stimulsoft.Report.Dashboard.Styles
         }
 
         /// <summary>
+        /// The built-in map style that stands for the style of a region map element (Style25 where none does).
+        /// </summary>
+        public static Maps.StiMapStyleIdent GetMapStyleIdent(IStiElement element)
+        {
+            var style = GetStyle(element);
+            return System.Enum.GetValues(typeof(Maps.StiMapStyleIdent)).Cast<Maps.StiMapStyleIdent>()
+                .Where(i => new Maps.StiMapStyleFX(i).StyleIdent == style).DefaultIfEmpty(Maps.StiMapStyleIdent.Style25).First();
+        }
+
+        /// <summary>
         /// The style of a pivot table element: the built-in one of its style.
         /// </summary>
         public static StiPivotElementStyle GetPivotTableStyle(IStiPivotTableElement pivot)

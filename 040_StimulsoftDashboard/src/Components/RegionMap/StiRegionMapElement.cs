@@ -14,6 +14,7 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
     [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiRegionMapElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiRegionMapElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=" + Stimulsoft.Report.StiOptions.Engine.AssemblyVersion + ", Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiRegionMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Export.StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiRegionMapElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiRegionMapElement : StiElement, IStiRegionMapElement
     {
         #region IStiDashboardElementStyle
@@ -78,6 +79,32 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         public bool ShowZeros { get; set; } = true;
 
         /// <summary>
+        /// Whether the values are drawn as bubbles, the regions' color for each region and the map in 3D.
+        /// </summary>
+        public bool ShowBubble { get; set; }
+
+        public bool ColorEach { get; set; } = true;
+
+        public bool Show3D { get; set; }
+
+        /// <summary>
+        /// Which name of the regions is shown.
+        /// </summary>
+        public Stimulsoft.Report.Maps.StiDisplayNameType ShowName { get; set; } = Stimulsoft.Report.Maps.StiDisplayNameType.Short;
+
+        /// <summary>
+        /// The typed data of the regions as JSON (a list of StiMapData), where the data is not read from columns.
+        /// </summary>
+        public string MapData { get; set; }
+
+        /// <summary>
+        /// The font of the regions' labels and their colors.
+        /// </summary>
+        public System.Drawing.Font Font { get; set; } = new System.Drawing.Font("Arial", 8);
+
+        public Stimulsoft.Report.Maps.StiMapLabels Labels { get; set; } = new Stimulsoft.Report.Maps.StiMapLabels();
+
+        /// <summary>
         /// The format of the regions' values.
         /// </summary>
         public Stimulsoft.Report.Components.TextFormats.StiFormatService ValueFormat { get; set; } = new Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService();
@@ -135,6 +162,8 @@ namespace Stimulsoft.Dashboard.Components.RegionMap
         }
 
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        public override List<string> RetrieveUsedDataNames() => Stimulsoft.Data.Helpers.StiUsedDataHelper.GetMany(GetMeters());
 
         /// <summary>
         /// The meters that are set, in a new list.

@@ -89,6 +89,8 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
             return element;
         }
 
+        public IStiMeter GetGisMeter() => this.Gis;
+
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
 
         /// <summary>

@@ -1,68 +1,10 @@
-using System.Collections.Generic;
-using Stimulsoft.Base;
-using Stimulsoft.Base.Drawing;
-
 namespace Stimulsoft.Report.Dashboard.Helpers
 {
     /// <summary>
-    /// Where the mouse is over a gauge element in the viewer, and the item under it (its value, series
-    /// and target: the constants of the tooltip and hyperlink) where the gauge's drawing sets one.
+    /// Where the mouse is over a gauge element in the viewer, and the item under it (its value, series and target: the
+    /// constants of the tooltip and hyperlink).
     /// </summary>
-    public static class StiGaugeElementMouseOverHelper
+    public abstract class StiGaugeElementMouseOverHelper : StiElementMouseOverHelper<StiGaugeElementMouseOverData>
     {
-        #region Fields
-        private static readonly Dictionary<IStiElement, PointD> elementToMouseOverPoint = new Dictionary<IStiElement, PointD>();
-        private static readonly Dictionary<IStiElement, StiGaugeElementMouseOverData> elementToMouseOverData = new Dictionary<IStiElement, StiGaugeElementMouseOverData>();
-        #endregion
-
-        #region Methods
-        /// <summary>
-        /// A new point forgets the item found at the last one.
-        /// </summary>
-        public static void SetMouseOverPoint(IStiElement element, PointD point)
-        {
-            lock (elementToMouseOverPoint)
-            {
-                elementToMouseOverPoint[element] = point;
-                elementToMouseOverData.Remove(element);
-            }
-        }
-
-        /// <summary>
-        /// The point, multiplied by StiScale.Factor with applyScale; null where the mouse is not over the element.
-        /// </summary>
-        public static PointD? GetMouseOverPoint(IStiElement element, bool applyScale = true)
-        {
-            lock (elementToMouseOverPoint)
-            {
-                if (element == null || !elementToMouseOverPoint.TryGetValue(element, out var point))
-                    return null;
-
-                var scale = applyScale ? StiScale.Factor : 1d;
-                return new PointD(point.X * scale, point.Y * scale);
-            }
-        }
-
-        public static void SetMouseOverData(IStiElement element, StiGaugeElementMouseOverData data)
-        {
-            lock (elementToMouseOverPoint)
-                elementToMouseOverData[element] = data;
-        }
-
-        public static StiGaugeElementMouseOverData GetMouseOverData(IStiElement element)
-        {
-            lock (elementToMouseOverPoint)
-                return element != null && elementToMouseOverData.TryGetValue(element, out var data) ? data : null;
-        }
-
-        public static void ResetMouseOver(IStiElement element)
-        {
-            lock (elementToMouseOverPoint)
-            {
-                elementToMouseOverPoint.Remove(element);
-                elementToMouseOverData.Remove(element);
-            }
-        }
-        #endregion
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for the online map-tile service: it serves no tiles and calls no network. Pages are blank
 // and images are empty (null), which the map controls and atoms show as an empty map.
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
+using Stimulsoft.Base.Gis;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.OnlineMap
@@ -12,5 +14,7 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
             "<html><body></body></html>";
 
         public static byte[] GetImage(IStiElement element, Size size, Hashtable mapData, string key, bool isResizing) => null;
+
+        public static byte[] GetImage(Size size, string bingKey, List<string> pushPins, StiGeoMapProviderType provider, int onePointZoom) => null;
     }
 }

@@ -1,3 +1,5 @@
+using Stimulsoft.Base.Meters;
+
 namespace Stimulsoft.Report.Dashboard
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace Stimulsoft.Report.Dashboard
     /// </summary>
     public interface IStiOnlineMapElement : IStiElement
     {
+        IStiMeter GetGisMeter();
     }
 }

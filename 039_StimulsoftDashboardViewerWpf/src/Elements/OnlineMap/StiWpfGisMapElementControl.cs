@@ -31,7 +31,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.OnlineMap
             get
             {
                 if (this.mapData == null)
-                    this.mapData = Helpers.StiOnlineMapHelper.CalculateMapData(this.DataTable, this.OnlineMapElement);
+                    this.mapData = Stimulsoft.Dashboard.Helpers.StiOnlineMapHelper.CalculateMapData(this.DataTable, this.OnlineMapElement);
                 return this.mapData;
             }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Stimulsoft.Base.Gis;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dashboard;
@@ -22,6 +23,27 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
         /// What colors the locations: one color, a group or a value.
         /// </summary>
         public StiOnlineMapLocationColorType LocationColorType { get; set; } = StiOnlineMapLocationColorType.Single;
+
+        /// <summary>
+        /// The map-tile provider of the GIS map, and how the GIS data is drawn on it.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(StiGeoMapProviderType.OpenStreetMap)]
+        public StiGeoMapProviderType Provider { get; set; } = StiGeoMapProviderType.OpenStreetMap;
+
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiOnlineMapGisSettings GisSettings { get; set; } = new StiOnlineMapGisSettings();
+
+        /// <summary>
+        /// The user's key of the Bing map service, and the zoom of a map that shows one point.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(null)]
+        public string UserBingKey { get; set; }
+
+        [StiSerializable]
+        [DefaultValue(10)]
+        public int OnePointZoom { get; set; } = 10;
 
         #region Meters
         /// <summary>
@@ -86,6 +108,7 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
             element.GisColor = GisColor?.Clone() as StiGisMapColorMeter;
             element.LineSize = LineSize?.Clone() as StiGisMapLineSizeMeter;
             element.Description = Description?.Clone() as StiGisMapDescriptionMeter;
+            element.GisSettings = GisSettings?.Clone() as StiOnlineMapGisSettings;
             return element;
         }
 

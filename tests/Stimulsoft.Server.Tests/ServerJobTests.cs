@@ -99,6 +99,12 @@ namespace Stimulsoft.Server.Tests
             var data = folder.NewFile("Data", StiFileType.Json);
             data.Save();
             data.UploadFromArray(Encoding.UTF8.GetBytes("{\"Orders\":[{\"Id\":1}]}"));
+            var image = folder.NewFile("Logo.png", StiFileType.Image);
+            image.Save();
+            template.AttachItem(image);
+            Assert.Equal(new[] { image.Key }, ((StiReportTemplateItem)connection.Items.GetByKey(template.Key)).AttachedItems);
+            template.DetachItem(image);
+            image.Delete();
 
             Assert.Contains(connection.Items.Root.FetchChilds(), i => i.Key == folder.Key);
             Assert.Equal(new[] { "Data", "Orders" }, folder.FetchChilds().Select(i => i.Name).OrderBy(n => n));
@@ -116,7 +122,7 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
-        public void ASchedulerRunsAReportToADocumentAndToPdf()
+        public void ASchedulerRunsAReportToADocumentPdfAndExcel()
         {
             var connection = server.Login(server.NewUser());
             var folder = connection.Items.Root.NewFolder("Scheduled");
@@ -129,10 +135,13 @@ namespace Stimulsoft.Server.Tests
             snapshot.Save();
             var pdf = folder.NewFile("Hello.pdf", StiFileType.Pdf);
             pdf.Save();
+            var excel = folder.NewFile("Hello.xlsx", StiFileType.Excel);
+            excel.Save();
 
             var scheduler = folder.NewScheduler("Every day");
             scheduler.AddRunReportAction(template, snapshot);
             scheduler.AddRunReportAction(template, pdf);
+            scheduler.AddRunReportAction(template, excel);
             scheduler.Save();
             scheduler.Run();
 
@@ -142,6 +151,7 @@ namespace Stimulsoft.Server.Tests
 
             var bytes = pdf.DownloadToArray();
             Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
+            Assert.Equal("PK", Encoding.ASCII.GetString(excel.DownloadToArray(), 0, 2));
         }
     }
 

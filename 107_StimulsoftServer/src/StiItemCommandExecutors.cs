@@ -15,7 +15,7 @@ using System.Text;
 
 namespace Stimulsoft.Server
 {
-    internal static class StiItemCommandExecutors
+    internal static partial class StiItemCommandExecutors
     {
         #region Helpers
 

@@ -109,6 +109,7 @@ namespace Stimulsoft.Server.Tests
             Assert.Contains(connection.Items.Root.FetchChilds(), i => i.Key == folder.Key);
             Assert.Equal(new[] { "Data", "Orders" }, folder.FetchChilds().Select(i => i.Name).OrderBy(n => n));
             Assert.Equal(content, ((StiReportTemplateItem)connection.Items.GetByKey(template.Key)).DownloadToArray());
+            Assert.Equal(template.Key, connection.Items.GetByPath("Reports/Orders").Single().Key);
 
             folder.SetName("Reports 2");
             folder.Save();

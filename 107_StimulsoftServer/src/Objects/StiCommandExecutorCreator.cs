@@ -188,6 +188,7 @@ namespace Stimulsoft.Server.Objects
                 // GetByName is also defined for workspaces, so this case must keep the item
                 // namespace.
                 case StiCommandIdent.ItemGetByName: return new Stimulsoft.Server.StiItemCommandExecutors.GetByName();
+                case StiCommandIdent.ItemGetByPath: return new Stimulsoft.Server.StiItemCommandExecutors.GetByPath();
                 case StiCommandIdent.ItemGetAttachedItems: return new Stimulsoft.Server.StiItemCommandExecutors.GetAttachedItems();
                 case StiCommandIdent.ItemGetAttachedItemResources: return new Stimulsoft.Server.StiItemCommandExecutors.GetAttachedItemResources();
                 case StiCommandIdent.ItemGetImage: return new Stimulsoft.Server.StiItemCommandExecutors.GetImage();

@@ -9,7 +9,7 @@ namespace Stimulsoft.Base
     /// A message passed between the server and its clients: an identifier, the arguments that fill its
     /// placeholders, or a custom text when no identifier fits.
     /// </summary>
-    public class StiNotice
+    public class StiNotice : StiObject
     {
         #region Properties
         public StiNoticeIdent Ident { get; set; }

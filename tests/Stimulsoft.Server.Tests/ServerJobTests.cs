@@ -196,6 +196,27 @@ namespace Stimulsoft.Server.Tests
             Assert.Equal("SMTP is not configured!", error.Notice.ToString());
         }
 
+        /// <summary>
+        /// A scheduler that mails a report to a contact list fails (here for want of the e-mail templates, else of SMTP);
+        /// the task's notice, kept with its manifest, reaches the client.
+        /// </summary>
+        [Fact]
+        public void AFailedTaskAnswersWithItsNotice()
+        {
+            var connection = server.Login(server.NewUser());
+            var template = connection.Items.Root.NewReportTemplate("Mailed");
+            template.Save();
+            template.UploadFromArray(new StiReport().SaveToByteArray());
+            var contacts = connection.Items.Root.NewContactList("People", "user@example.com");
+            contacts.Save();
+            var scheduler = connection.Items.Root.NewScheduler("Mail");
+            scheduler.AddRunReportAction(template, contacts, StiFileType.Pdf);
+            scheduler.Save();
+
+            var error = Assert.Throws<StiServerException>(() => scheduler.Run());
+            Assert.NotEqual("", error.Notice?.ToString() ?? "");
+        }
+
         [Fact]
         public void ASessionThatEndedIsRefused()
         {

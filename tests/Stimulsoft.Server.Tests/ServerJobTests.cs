@@ -99,10 +99,17 @@ namespace Stimulsoft.Server.Tests
             var data = folder.NewFile("Data", StiFileType.Json);
             data.Save();
             data.UploadFromArray(Encoding.UTF8.GetBytes("{\"Orders\":[{\"Id\":1}]}"));
+            var image = folder.NewFile("Logo.png", StiFileType.Image);
+            image.Save();
+            template.AttachItem(image);
+            Assert.Equal(new[] { image.Key }, ((StiReportTemplateItem)connection.Items.GetByKey(template.Key)).AttachedItems);
+            template.DetachItem(image);
+            image.Delete();
 
             Assert.Contains(connection.Items.Root.FetchChilds(), i => i.Key == folder.Key);
             Assert.Equal(new[] { "Data", "Orders" }, folder.FetchChilds().Select(i => i.Name).OrderBy(n => n));
             Assert.Equal(content, ((StiReportTemplateItem)connection.Items.GetByKey(template.Key)).DownloadToArray());
+            Assert.Equal(template.Key, connection.Items.GetByPath("Reports/Orders").Single().Key);
 
             folder.SetName("Reports 2");
             folder.Save();
@@ -116,7 +123,7 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
-        public void ASchedulerRunsAReportToADocumentAndToPdf()
+        public void ASchedulerRunsAReportToADocumentPdfAndExcel()
         {
             var connection = server.Login(server.NewUser());
             var folder = connection.Items.Root.NewFolder("Scheduled");
@@ -129,10 +136,13 @@ namespace Stimulsoft.Server.Tests
             snapshot.Save();
             var pdf = folder.NewFile("Hello.pdf", StiFileType.Pdf);
             pdf.Save();
+            var excel = folder.NewFile("Hello.xlsx", StiFileType.Excel);
+            excel.Save();
 
             var scheduler = folder.NewScheduler("Every day");
             scheduler.AddRunReportAction(template, snapshot);
             scheduler.AddRunReportAction(template, pdf);
+            scheduler.AddRunReportAction(template, excel);
             scheduler.Save();
             scheduler.Run();
 
@@ -142,6 +152,7 @@ namespace Stimulsoft.Server.Tests
 
             var bytes = pdf.DownloadToArray();
             Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
+            Assert.Equal("PK", Encoding.ASCII.GetString(excel.DownloadToArray(), 0, 2));
         }
     }
 
@@ -183,6 +194,27 @@ namespace Stimulsoft.Server.Tests
                 Email = new StiEmail("server@example.com", new[] { "user@example.com" }, "Report", "The report")
             }));
             Assert.Equal("SMTP is not configured!", error.Notice.ToString());
+        }
+
+        /// <summary>
+        /// A scheduler that mails a report to a contact list fails (here for want of the e-mail templates, else of SMTP);
+        /// the task's notice, kept with its manifest, reaches the client.
+        /// </summary>
+        [Fact]
+        public void AFailedTaskAnswersWithItsNotice()
+        {
+            var connection = server.Login(server.NewUser());
+            var template = connection.Items.Root.NewReportTemplate("Mailed");
+            template.Save();
+            template.UploadFromArray(new StiReport().SaveToByteArray());
+            var contacts = connection.Items.Root.NewContactList("People", "user@example.com");
+            contacts.Save();
+            var scheduler = connection.Items.Root.NewScheduler("Mail");
+            scheduler.AddRunReportAction(template, contacts, StiFileType.Pdf);
+            scheduler.Save();
+
+            var error = Assert.Throws<StiServerException>(() => scheduler.Run());
+            Assert.NotEqual("", error.Notice?.ToString() ?? "");
         }
 
         [Fact]

@@ -161,11 +161,11 @@ namespace Stimulsoft.Report.SLDesign
         }
 
         /// <summary>
-        /// True when the designer has a server to call: the host page (no WCF service is configured here).
+        /// True when the designer has a server to call: the host page or the host's WCF service.
         /// </summary>
         public bool IsWebOrWCF()
         {
-            return IsWeb();
+            return IsWeb() || StiOptions.Silverlight.WCFService.UseWCFService;
         }
 
         public void ResetFocus()

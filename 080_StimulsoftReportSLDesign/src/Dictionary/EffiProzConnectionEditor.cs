@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using Stimulsoft.Report.SL;
 using Stimulsoft.Report.SL.Helpers;
 using Stimulsoft.Base.Localization;
 using System.ComponentModel;

@@ -101,5 +101,51 @@ namespace Stimulsoft.Dashboard.Tests
             using (var multiControl = comboBoxVisualizer.Render(comboBox))
                 Assert.IsType<Viewer.Elements.ComboBox.StiMultiComboBoxElementControl>(multiControl);
         }
+
+        /// <summary>
+        /// The online map element with GIS data gets, through its visualizer, the GIS element control, whose map draws
+        /// the geometries of its rows in their colors (no map tiles under them).
+        /// </summary>
+        [Fact]
+        public void OnlineMapWithGisDataDrawsItsGeometries()
+        {
+            var shapes = new System.Data.DataTable("Shapes");
+            shapes.Columns.Add("Geometry", typeof(string));
+            shapes.Columns.Add("Color", typeof(string));
+            shapes.Rows.Add("POLYGON ((0 0, 10 0, 10 10, 0 10, 0 0))", "Blue");
+            shapes.Rows.Add("LINESTRING (0 0, 10 10)", "Green");
+            shapes.Rows.Add("{\"type\":\"Point\",\"coordinates\":[8,2]}", "Red");
+
+            var report = new StiReport();
+            report.RegData("Shapes", shapes);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var map = new Components.OnlineMap.StiOnlineMapElement { Name = "OnlineMap1", Width = 200, Height = 200 };
+            map.Gis = new Components.OnlineMap.StiGisMapMeter("Shapes.Geometry", "Geometry");
+            map.GisColor = new Components.OnlineMap.StiGisMapColorMeter("Shapes.Color", "Color");
+            dashboard.Components.Add(map);
+
+            Report.Dashboard.StiElementDataCache.CleanCache();
+            Report.Dashboard.StiElementDataCache.GetOrCreate(map);
+            var visualizer = (Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(map.GetType(), Base.StiGuiMode.Gdi);
+            using (var control = (Viewer.Elements.Table.StiGisElementControl)visualizer.Render(map))
+            using (var bitmap = new Bitmap(200, 200))
+            {
+                control.Size = new Size(200, 200);
+                control.RefreshStatus(false);
+                Assert.Equal(new Rectangle(0, 0, 200, 200), control.Child.Bounds);
+                control.Child.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 200));
+
+                // The square fills the map inside a margin of 20: tinted blue inside, its blue edge at x = 20; the point
+                // (8, 2) is a placemark in the icon color; the corners outside it stay white.
+                var inside = bitmap.GetPixel(40, 100);
+                Assert.True(inside.B == 255 && inside.R < 250, inside.ToString());
+                var edge = bitmap.GetPixel(20, 100);
+                Assert.True(edge.B > 200 && edge.R < 100, edge.ToString());
+                Assert.Equal(Color.FromArgb(68, 114, 196).ToArgb(), bitmap.GetPixel(148, 148).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(5, 5).ToArgb());
+            }
+        }
     }
 }

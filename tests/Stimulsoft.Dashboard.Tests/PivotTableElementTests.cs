@@ -66,5 +66,52 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(written > 20, $"{written} text pixels");
             }
         }
+            /// <summary>
+        /// The pivot table exported to PDF by the dashboard export writes its headers and sums (its tool renders the
+        /// cross-tab that the pivot converts to).
+        /// </summary>
+        [Fact]
+        public void PivotTableExportsItsGroupsAndSummariesToPdf()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(int));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 2020, 10m);
+            sales.Rows.Add("North", 2021, 15m);
+            sales.Rows.Add("South", 2020, 30m);
+            sales.Rows.Add("South", 2021, 20m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var pivot = new StiPivotTableElement { Name = "Pivot1", Width = 600, Height = 300 };
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region"));
+            pivot.Columns.Add(new StiPivotColumn("Sales.Year", "Year"));
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(pivot);
+            StiElementDataCache.CleanCache();
+
+            var file = System.IO.Path.GetTempFileName();
+            try
+            {
+                Assert.True(Export.StiDashboardExportTools.ExportToFile(pivot, file, new Export.Settings.StiPdfDashboardExportSettings(), true));
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(file))
+                {
+                    var words = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(
+                        System.Linq.Enumerable.SelectMany(pdf.GetPages(), p => p.GetWords()), w => w.Text));
+                    Assert.Contains("North", words);
+                    Assert.Contains("South", words);
+                    Assert.Contains("2021", words);
+                    Assert.Contains(words, w => w.StartsWith("30"));
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.PivotTable;
@@ -18,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using StiCell = Stimulsoft.Report.CrossTab.Core.StiCell;
 
 namespace Stimulsoft.Dashboard.Export.Tools
 {

@@ -205,6 +205,61 @@ namespace Stimulsoft.Report.Engine
             copy.Height = heights.Sum();
         }
 
+        /// <summary>
+        /// Places the cells of the laid-out grid of the cross-tab (CrossTabInfo.Cross: its widths and heights in the units
+        /// of the container), from the start column and row of the parameters, into their container as texts in the look
+        /// of their fields, the first at the corner of their destination rectangle. A cell that starts beyond the bounds
+        /// is left out; unless ForceNoBreak, the page that holds the container gets the segments that the cells run over.
+        /// </summary>
+        public void RenderCrossTabUnlimitedBreakable(StiCrossTabParams pars, StiCrossTab crossTab, StiContainer container, RectangleM bounds)
+        {
+            var cross = crossTab.CrossTabInfo?.Cross;
+            if (cross?.Cells == null) return;
+
+            var target = pars.DestinationContainer ?? container;
+            var coordX = cross.CoordX;
+            var coordY = cross.CoordY;
+            var left = pars.DestinationRectangle.Left - (pars.StartColumn < coordX.Length ? coordX[pars.StartColumn] : 0);
+            var top = pars.DestinationRectangle.Top - (pars.StartRow < coordY.Length ? coordY[pars.StartRow] : 0);
+            decimal right = 0, bottom = 0;
+
+            for (var x = pars.StartColumn; x < cross.Cells.Length; x++)
+            for (var y = pars.StartRow; y < cross.Cells[x].Length; y++)
+            {
+                var cell = cross.Cells[x][y];
+                if (cell == null || cell.ParentCell != null && cell.ParentCell != cell) continue;
+
+                var rect = new RectangleM(left + coordX[x], top + coordY[y],
+                    cross.Widths.Skip(x).Take(cell.Width).Sum(), cross.Heights.Skip(y).Take(cell.Height).Sum());
+                if (rect.Left >= bounds.Right || rect.Top >= bounds.Bottom) continue;
+
+                var text = new StiText(rect.ToRectangleD()) { Text = new StiExpression(cell.Text ?? string.Empty), Page = target.Page };
+                var field = cell.Field;
+                if (field != null)
+                {
+                    text.Name = field.Name;
+                    text.Border = field.Border?.Clone() as StiBorder;
+                    text.Brush = (field.ConditionBrush ?? field.Brush)?.Clone() as StiBrush;
+                    text.TextBrush = (field.ConditionTextBrush ?? field.TextBrush)?.Clone() as StiBrush;
+                    text.Font = field.Font;
+                    text.HorAlignment = field.HorAlignment;
+                    text.VertAlignment = field.VertAlignment;
+                    text.Margins = field.Margins?.Clone() as StiMargins;
+                    text.TextOptions = field.TextOptions;
+                }
+                target.Components.Add(text);
+                right = Math.Max(right, rect.Right);
+                bottom = Math.Max(bottom, rect.Bottom);
+            }
+
+            var page = target as StiPage;
+            for (var parent = target.Parent; page == null && parent != null; parent = parent.Parent) page = parent as StiPage;
+            if (pars.ForceNoBreak || page == null || page.Width <= 0 || page.Height <= 0) return;
+
+            page.SegmentPerWidth = Math.Max(page.SegmentPerWidth, (int)Math.Ceiling((double)(target.Left + (double)right) / page.Width));
+            page.SegmentPerHeight = Math.Max(page.SegmentPerHeight, (int)Math.Ceiling((double)(target.Top + (double)bottom) / page.Height));
+        }
+
         private class Record
         {
             public object[] Rows;

@@ -54,7 +54,7 @@ namespace Stimulsoft.Dashboard.Helpers
                 {
                     var cell = cells[i][j];
 
-                    if (cell.CellType == StiCellType.Header || cell.CellType == StiCellType.SumHeader)
+                    if (cell.CellType == StiCellType.Header || cell.CellType == StiCellType.RowTotal || cell.CellType == StiCellType.SumHeader)
                     {
                         left = left == -1 ? j : left;
                         right = Math.Max(j, right);

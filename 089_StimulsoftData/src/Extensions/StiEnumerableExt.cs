@@ -20,6 +20,14 @@ namespace Stimulsoft.Data.Extensions
         }
 
         /// <summary>
+        /// The values of one column of the rows as texts (null where a row is shorter or the value is null or DBNull).
+        /// </summary>
+        public static IEnumerable<string> GetStringArrayItem(this IEnumerable<object[]> rows, int index)
+        {
+            return rows.GetArrayItem(index).Select(ToString);
+        }
+
+        /// <summary>
         /// The rows whose value in the column reads as the text given (null and DBNull as null).
         /// </summary>
         public static IEnumerable<object[]> WhereArrayItemStringEqualsTo(this IEnumerable<object[]> rows, int index, string value)

@@ -9,6 +9,22 @@ namespace Stimulsoft.Report.CrossTab.Core
         Header,
         SumHeader,
         ColHeader,
-        ColTotal
+        ColTotal,
+
+        /// <summary>
+        /// A total of the row headers (Header is a value of them).
+        /// </summary>
+        RowTotal,
+
+        /// <summary>
+        /// The names the dashboards' pivot export gives: the cross-tab's title and totals titles and a blank body cell
+        /// (none of which the grid over data makes), and other names of the headers above.
+        /// </summary>
+        Title,
+        Totals,
+        BlankField,
+        RowHeader = Header,
+        ColumnHeader = ColHeader,
+        ColumnTotal = ColTotal
     }
 }

@@ -34,12 +34,27 @@ namespace Stimulsoft.Report.CrossTab.Core
         /// <summary>
         /// Gets the widths of the columns of the grid, in the units of the report.
         /// </summary>
-        public decimal[] Widths { get; private set; }
+        public decimal[] Widths { get; set; }
 
         /// <summary>
         /// Gets the heights of the rows of the grid, in the units of the report.
         /// </summary>
-        public decimal[] Heights { get; private set; }
+        public decimal[] Heights { get; set; }
+
+        /// <summary>
+        /// Gets the left of each column (the widths of the columns before it), from the widths as they are now.
+        /// </summary>
+        public decimal[] CoordX => Coords(Widths);
+
+        /// <summary>
+        /// Gets the top of each row (the heights of the rows before it), from the heights as they are now.
+        /// </summary>
+        public decimal[] CoordY => Coords(Heights);
+
+        /// <summary>
+        /// Gets or sets whether the sizes were converted to hundredths of inch (by the dashboards' pivot export).
+        /// </summary>
+        public bool SizesConverted { get; set; }
 
         /// <summary>
         /// Gets or sets the widest a column may grow when the grid sizes itself, in the units of the report.
@@ -53,6 +68,14 @@ namespace Stimulsoft.Report.CrossTab.Core
         #endregion
 
         #region Methods
+        private static decimal[] Coords(decimal[] sizes)
+        {
+            if (sizes == null) return null;
+            var coords = new decimal[sizes.Length];
+            for (var index = 1; index < sizes.Length; index++) coords[index] = coords[index - 1] + sizes[index - 1];
+            return coords;
+        }
+
         /// <summary>
         /// Puts the field in the cell at the column x and the row y, spanning the given columns and rows.
         /// </summary>
@@ -161,7 +184,7 @@ namespace Stimulsoft.Report.CrossTab.Core
         /// <summary>
         /// Gets the cells of the grid after Init or Create: Cells[column][row].
         /// </summary>
-        public StiCell[][] Cells { get; private set; }
+        public StiCell[][] Cells { get; set; }
 
         public bool DesignTime { get; set; }
 
@@ -301,7 +324,7 @@ namespace Stimulsoft.Report.CrossTab.Core
                 {
                     var level = key.Values.Length;
                     var total = rowFields[level].Total as StiCrossField ?? rowFields[level];
-                    var cell = SetCell(level, y, rowFields.Count - level, height, total, total.CellText, StiCellType.Header);
+                    var cell = SetCell(level, y, rowFields.Count - level, height, total, total.CellText, StiCellType.RowTotal);
                     cell.Level = level;
                     cell.Guid = System.Guid.NewGuid().ToString();
                     cell.ParentGuid = key.ParentGuid;

@@ -10,6 +10,7 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
     /// <summary>
     /// The online map element.
     /// </summary>
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiOnlineMapElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiOnlineMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiOnlineMapElement : StiElement, IStiOnlineMapElement
     {
@@ -22,6 +23,19 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
         /// What colors the locations: one color, a group or a value.
         /// </summary>
         public StiOnlineMapLocationColorType LocationColorType { get; set; } = StiOnlineMapLocationColorType.Single;
+
+        /// <summary>
+        /// The map-tile service whose map lies under the GIS data.
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue(Stimulsoft.Base.Gis.StiGeoMapProviderType.OpenStreetMap)]
+        public Stimulsoft.Base.Gis.StiGeoMapProviderType Provider { get; set; } = Stimulsoft.Base.Gis.StiGeoMapProviderType.OpenStreetMap;
+
+        /// <summary>
+        /// How the GIS data is drawn: its color, line size, placemarks and language.
+        /// </summary>
+        [StiSerializable(StiSerializationVisibility.Class)]
+        public StiOnlineMapGisSettings GisSettings { get; set; } = new StiOnlineMapGisSettings();
 
         #region Meters
         /// <summary>
@@ -86,12 +100,18 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
             element.GisColor = GisColor?.Clone() as StiGisMapColorMeter;
             element.LineSize = LineSize?.Clone() as StiGisMapLineSizeMeter;
             element.Description = Description?.Clone() as StiGisMapDescriptionMeter;
+            element.GisSettings = GisSettings?.Clone() as StiOnlineMapGisSettings;
             return element;
         }
 
         public IStiMeter GetGisMeter() => this.Gis;
 
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The names of the data that the meters read.
+        /// </summary>
+        public override List<string> RetrieveUsedDataNames() => Stimulsoft.Data.Helpers.StiUsedDataHelper.GetMany(GetMeters());
 
         /// <summary>
         /// The meters that are set, in a new list.

@@ -12,6 +12,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// The pivot table element.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiPivotTableElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Export.StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiPivotTableElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiPivotTableElement : StiElement, IStiPivotTableElement
     {
         #region IStiDashboardElementStyle
@@ -99,6 +100,12 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         [Browsable(false)]
         public IStiTitle Title { get; set; } = new StiTitle();
+
+        /// <summary>
+        /// Gets or sets whether the export is converting the pivot table into a cross-tab.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsPivotTableExporting { get; set; }
         #endregion
 
         #region Methods

@@ -82,7 +82,7 @@ namespace Stimulsoft.Dashboard.Tests
             sales.Rows.Add("South", 2020, 30m);
             sales.Rows.Add("South", 2021, 20m);
 
-            var report = new StiReport();
+            var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
             report.RegData("Sales", sales);
             report.Dictionary.Synchronize();
             var dashboard = new StiDashboard { Name = "Dashboard1" };

@@ -450,8 +450,10 @@ namespace Stimulsoft.Dashboard.Helpers
             var style = StiDashboardStyleHelper.GetPivotTableStyle(pivot);
             var cells = crossTab.CrossTabInfo.Cross.Cells;
             var headersBounds = GetHeadersBounds(cells);
-            int height = headersBounds.Bottom + 1;
-            int width = headersBounds.Right + 1;
+            // The cells are Cells[column][row]: the column headers start after the header columns (X), the row headers
+            // below the header rows (Y).
+            int height = headersBounds.Top;
+            int width = headersBounds.Left;
 
             for (var i = 0; i < cells.Length; i++)
             {
@@ -1134,7 +1136,7 @@ namespace Stimulsoft.Dashboard.Helpers
             var engine = new StiEngine(report);
             report.Engine = engine;
 
-            var page = new StiPage();
+            var page = new StiPage(report);
             report.Pages.Add(page);
             report.Dictionary.Variables = pivot.Report.Dictionary.Variables;
             report.Dictionary.DataSources = pivot.Report.Dictionary.DataSources;

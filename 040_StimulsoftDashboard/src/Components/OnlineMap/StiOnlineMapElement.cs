@@ -11,6 +11,7 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
     /// <summary>
     /// The online map element.
     /// </summary>
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiOnlineMapElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiOnlineMapElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiOnlineMapElement : StiElement, IStiOnlineMapElement
     {
@@ -115,6 +116,11 @@ namespace Stimulsoft.Dashboard.Components.OnlineMap
         public IStiMeter GetGisMeter() => this.Gis;
 
         public override List<IStiMeter> FetchAllMeters() => GetMeters();
+
+        /// <summary>
+        /// The names of the data that the meters read.
+        /// </summary>
+        public override List<string> RetrieveUsedDataNames() => Stimulsoft.Data.Helpers.StiUsedDataHelper.GetMany(GetMeters());
 
         /// <summary>
         /// The meters that are set, in a new list.

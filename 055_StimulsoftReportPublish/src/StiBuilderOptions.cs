@@ -53,6 +53,11 @@ namespace Stimulsoft.Report.Publish
         public string ThemeStyle { get; set; }
 
         public string ThemeBackground { get; set; }
+
+        /// <summary>
+        /// A standalone application carries the product's libraries.
+        /// </summary>
+        public bool IncludeStandaloneLibs { get; set; }
         #endregion
 
         #region Properties.Data

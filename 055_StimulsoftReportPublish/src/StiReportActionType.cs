@@ -7,6 +7,15 @@ namespace Stimulsoft.Report.Publish
     {
         Show,
         Design,
-        Export
+        Export,
+        /// <summary>
+        /// The newer names of the actions: the viewer shows the report, the designer designs it.
+        /// </summary>
+        Preview = Show,
+        Designer = Design,
+        /// <summary>
+        /// The viewer shows the pages of the report one after another in one scrolled sheet.
+        /// </summary>
+        ContinuousPreview = 3
     }
 }

@@ -12,6 +12,16 @@ namespace Stimulsoft.Report.Publish
         ByteArray,
         Resource,
         Assembly,
-        Class
+        Class,
+        /// <summary>
+        /// The report packed into a string in the code.
+        /// </summary>
+        PackedString,
+        /// <summary>
+        /// A rendered report (document) file, or the document or report saved in the code.
+        /// </summary>
+        DocumentFile,
+        ReportSnapshot,
+        DocumentSnapshot
     }
 }

@@ -44,6 +44,18 @@ namespace Stimulsoft.Report.Publish.Builders
         #endregion
 
         #region Methods.Code
+        /// <summary>
+        /// A using line for each namespace of ProjectReferences, and a blank line.
+        /// </summary>
+        protected override void AppendUsings()
+        {
+            foreach (var reference in ProjectReferences)
+            {
+                AppendCodeLine("using {0};", reference);
+            }
+            AppendCodeLine();
+        }
+
         protected override void AppendLicenseKeyFile(int tabs)
         {
             AppendCodeLine(tabs, "Stimulsoft.Base.StiLicense.LoadFromFile({0});", ToCSharpString(Path.Combine(LicenseKeyFolder, "license.key")));

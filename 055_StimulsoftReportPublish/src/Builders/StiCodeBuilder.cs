@@ -174,6 +174,18 @@ namespace Stimulsoft.Report.Publish.Builders
             AppendCodeLine();
         }
 
+        /// <summary>
+        /// Loads the licence key and the report, gives the report its data and sets its parameters, as the options say.
+        /// </summary>
+        protected void AppendReportPrepare(int tabs)
+        {
+            AppendLicenseKey(tabs);
+            AppendReportLoad(tabs);
+            AppendRemoveConnections(tabs);
+            AppendDefineConnections(tabs);
+            AppendReportParameters(tabs);
+        }
+
         protected void AppendReportSave(int tabs)
         {
             AppendReportSaveToFile(tabs);
@@ -281,6 +293,11 @@ namespace Stimulsoft.Report.Publish.Builders
 
         #region Methods.Names
         /// <summary>
+        /// The name of the report's file in the application (in ReportsFolder).
+        /// </summary>
+        public string ReportFileName => GetReportFileName();
+
+        /// <summary>
         /// The name of the report's file in the application.
         /// </summary>
         protected string GetReportFileName()
@@ -378,6 +395,24 @@ namespace Stimulsoft.Report.Publish.Builders
             return IsDashboardsPresent
                 ? string.Format("Sti{0}DashboardExportSettings", Options.ExportFormat)
                 : string.Format("Sti{0}ExportSettings", Options.ExportFormat);
+        }
+
+        /// <summary>
+        /// The name of the file that the export action writes: "Report" with the extension of the chosen format.
+        /// </summary>
+        protected string GetExportFileName()
+        {
+            var format = Options.ExportFormat.ToString();
+            if (format.StartsWith("Image")) return "Report." + format.Substring(5).ToLowerInvariant();
+
+            switch (Options.ExportFormat)
+            {
+                case StiExportFormat.Excel2007: return "Report.xlsx";
+                case StiExportFormat.Word2007: return "Report.docx";
+                case StiExportFormat.Ppt2007: return "Report.pptx";
+                case StiExportFormat.Text: return "Report.txt";
+                default: return "Report." + format.ToLowerInvariant();
+            }
         }
 
         /// <summary>

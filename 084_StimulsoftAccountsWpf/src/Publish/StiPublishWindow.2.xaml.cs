@@ -11,8 +11,6 @@ using Newtonsoft.Json.Linq;
 using Stimulsoft.Base.Licenses;
 using Stimulsoft.Base.Server;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Added;
-using Stimulsoft.Report.Blockly;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
@@ -21,6 +19,7 @@ using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Publish;
+using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 
 namespace Stimulsoft.Accounts.Wpf.Publish

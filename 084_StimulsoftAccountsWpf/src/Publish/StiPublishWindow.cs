@@ -9,7 +9,6 @@ using Stimulsoft.Editor.Wpf;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Publish;
-using Stimulsoft.Controls.Wpf.Win32;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Controls.Primitives;
 using Stimulsoft.Base.Server;

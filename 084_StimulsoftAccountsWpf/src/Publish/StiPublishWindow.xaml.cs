@@ -12,10 +12,6 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report.Publish;
 using Stimulsoft.Report.Publish.Builders;
-using Stimulsoft.Report.Web;
-using Stimulsoft.Accounts.Wpf.Code;
-using Stimulsoft.Accounts.Wpf.Dialogs;
-using Stimulsoft.Controls.Wpf.Design;
 using Stimulsoft.Controls.Wpf.ControlsV3;
 using System.Windows.Controls.Primitives;
 using SMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
@@ -23,7 +19,6 @@ using Stimulsoft.Base.Plans;
 using Stimulsoft.Controls.Wpf.Helpers;
 using System.Diagnostics.CodeAnalysis;
 using Stimulsoft.Editor.Wpf;
-using Stimulsoft.Report.Resources;
 
 namespace Stimulsoft.Accounts.Wpf.Publish
 {

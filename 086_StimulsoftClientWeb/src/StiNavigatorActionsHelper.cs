@@ -124,6 +124,8 @@ namespace Stimulsoft.Client.Web
         /// <returns>Result of request processing in the format JSON or XML.</returns>
         public static string ProcessRequest(HttpContext context)
         {
+            // The server's settings (the site's web configuration) before any action reaches its storage.
+            StiServerConfigFromWebLoader.Load();
             string command = context.Request.QueryString["command"];
             // The command has up to three slash-separated parts: command/key/action. Any extra
             // parts are ignored.

@@ -139,7 +139,8 @@ namespace Stimulsoft.Server
         /// </summary>
         private static bool IsDeclared(StiServerConfigurationSection section)
         {
-            return section.SectionInformation.IsDeclared
+            // Mono answers IsDeclared with false for every section: there the element's presence in the file tells it.
+            return (section.SectionInformation.IsDeclared || section.ElementInformation.IsPresent)
                 && (!string.IsNullOrWhiteSpace(section.Storage.MySqlConnectionString)
                 || !string.IsNullOrWhiteSpace(section.Storage.MsSqlConnectionString)
                 || !string.IsNullOrWhiteSpace(section.Storage.SqlCeConnectionString)

@@ -107,7 +107,7 @@ namespace Stimulsoft.WebHost
 
         private class WorkerRequest : SimpleWorkerRequest
         {
-            private readonly string method;
+            private readonly string method, path;
             private readonly Dictionary<string, string> headers;
             private readonly byte[] body;
             private readonly ManualResetEvent done;
@@ -118,12 +118,20 @@ namespace Stimulsoft.WebHost
                 : base(page, query, new StringWriter())
             {
                 this.method = method;
+                path = "/" + page;
                 this.headers = headers;
                 this.body = body;
                 this.done = done;
             }
 
             public override string GetHttpVerbName() => method;
+
+            // The whole path names the file (the base class takes a page in a folder, "1/login", as "1" with path info "/login").
+            public override string GetUriPath() => path;
+            public override string GetFilePath() => path;
+            public override string GetPathInfo() => string.Empty;
+            public override string GetRawUrl() => string.IsNullOrEmpty(GetQueryString()) ? path : path + "?" + GetQueryString();
+            public override string GetFilePathTranslated() => Path.Combine(HttpRuntime.AppDomainAppPath, path.TrimStart('/'));
 
             public override string GetKnownRequestHeader(int index)
             {
@@ -135,6 +143,14 @@ namespace Stimulsoft.WebHost
             {
                 headers.TryGetValue(name, out var value);
                 return value;
+            }
+
+            public override string[][] GetUnknownRequestHeaders()
+            {
+                var unknown = new List<string[]>();
+                foreach (var header in headers)
+                    if (GetKnownRequestHeaderIndex(header.Key) < 0) unknown.Add(new[] { header.Key, header.Value });
+                return unknown.ToArray();
             }
 
             public override byte[] GetPreloadedEntityBody() => body;

@@ -30,6 +30,12 @@ namespace Stimulsoft.Report.Web.Tests
     {
         private static WebHost host;
 
+        /// <summary>
+        /// The Navigator site's server storage: MariaDB on this machine (as .ci/run prepares it), or STI_TEST_MARIADB.
+        /// </summary>
+        private static readonly string MariaDb = Environment.GetEnvironmentVariable("STI_TEST_MARIADB")
+            ?? "Server=127.0.0.1;Database=sti;User ID=sti;Password=sti";
+
         public static WebHost Instance
         {
             get
@@ -50,12 +56,16 @@ namespace Stimulsoft.Report.Web.Tests
 
                 var assembly = typeof(WebHost).Assembly.GetName().Name;
                 File.WriteAllText(Path.Combine(dir, "web.config"),
-                    "<?xml version=\"1.0\"?><configuration><system.web>" +
+                    "<?xml version=\"1.0\"?><configuration>" +
+                    "<configSections><section name=\"stimulsoft.server\" type=\"Stimulsoft.Server.StiServerConfigurationSection, Stimulsoft.Server\" /></configSections>" +
+                    $"<stimulsoft.server><storage databaseType=\"MySql\" binaryStorageType=\"Database\" mySqlConnectionString=\"{MariaDb}\" /></stimulsoft.server>" +
+                    "<system.web>" +
                     "<httpHandlers>" +
                     $"<add verb=\"*\" path=\"viewer.axd\" type=\"Stimulsoft.Report.Web.Tests.ViewerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"designer.axd\" type=\"Stimulsoft.Report.Web.Tests.DesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobiledesigner.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileDesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
+                    "<add verb=\"*\" path=\"1/*\" type=\"Navigator.Web.RestV1Handler, Navigator.Web\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 
@@ -83,11 +93,11 @@ namespace Stimulsoft.Report.Web.Tests
         /// <summary>
         /// Sends a request (a form body for POST) and returns the answer.
         /// </summary>
-        public WebResponse Request(string page, string query, string form)
+        public WebResponse Request(string page, string query, string form, string[][] headers = null)
         {
             using (var done = new ManualResetEvent(false))
             {
-                var request = new WorkerRequest(page, query, form, done);
+                var request = new WorkerRequest(page, query, form, done) { Headers = headers };
                 HttpRuntime.ProcessRequest(request);
                 done.WaitOne(TimeSpan.FromSeconds(60));
                 return request.Response;
@@ -96,6 +106,8 @@ namespace Stimulsoft.Report.Web.Tests
 
         private class WorkerRequest : SimpleWorkerRequest
         {
+            private readonly string path;
+            public string[][] Headers;
             private readonly byte[] body;
             private readonly ManualResetEvent done;
             private readonly MemoryStream output = new MemoryStream();
@@ -104,11 +116,18 @@ namespace Stimulsoft.Report.Web.Tests
             public WorkerRequest(string page, string query, string form, ManualResetEvent done)
                 : base(page, query, new StringWriter())
             {
+                this.path = "/" + page;
                 this.body = form != null ? Encoding.UTF8.GetBytes(form) : null;
                 this.done = done;
             }
 
             public override string GetHttpVerbName() => body != null ? "POST" : "GET";
+
+            // The whole path names the file (the base class takes a page in a folder, "1/login", as "1" with path info).
+            public override string GetUriPath() => path;
+            public override string GetFilePath() => path;
+            public override string GetPathInfo() => string.Empty;
+            public override string GetRawUrl() => string.IsNullOrEmpty(GetQueryString()) ? path : path + "?" + GetQueryString();
 
             public override string GetKnownRequestHeader(int index)
             {
@@ -116,6 +135,8 @@ namespace Stimulsoft.Report.Web.Tests
                 if (body != null && index == HeaderContentLength) return body.Length.ToString();
                 return base.GetKnownRequestHeader(index);
             }
+
+            public override string[][] GetUnknownRequestHeaders() => Headers;
 
             public override byte[] GetPreloadedEntityBody() => body;
 

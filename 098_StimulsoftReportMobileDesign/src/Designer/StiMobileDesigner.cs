@@ -125,6 +125,13 @@ namespace Stimulsoft.Report.MobileDesign
             if (Page == null || HttpContext.Current == null) return;
 
             var request = Page.Request;
+            if (request.QueryString["stimulsoft_resource"] == "StiMobileDesigner.js")
+            {
+                using (var stream = typeof(StiMobileDesigner).Assembly.GetManifestResourceStream("Stimulsoft.Report.MobileDesign.Scripts.StiMobileDesigner.js"))
+                using (var reader = new System.IO.StreamReader(stream))
+                    StiReportResponse.ResponseString(reader.ReadToEnd(), "text/javascript", true, null, false);
+                return;
+            }
             if (request.QueryString["stimulsoft_resource"] != null)
             {
                 StiReportResponse.ResponseBuffer(BlankImage, "image/gif", true, null, false);
@@ -239,6 +246,9 @@ namespace Stimulsoft.Report.MobileDesign
             writer.Write("<script type=\"text/javascript\">");
             writer.Write($"var {ClientID}_Url = \"{HttpUtility.JavaScriptStringEncode(url)}\";");
             writer.Write("</script>");
+            // The client (a stand-in script) opens the template and saves it.
+            writer.Write($"<script type=\"text/javascript\" src=\"{GetImageUrl("StiMobileDesigner.js")}\"></script>");
+            writer.Write($"<script type=\"text/javascript\">stiMobileDesignerInit(\"{ClientID}\", {ClientID}_Url);</script>");
         }
         #endregion
 

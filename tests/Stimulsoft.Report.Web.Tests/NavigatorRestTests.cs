@@ -18,5 +18,16 @@ namespace Stimulsoft.Report.Web.Tests
             Assert.True((string)login["Ident"] == "UserLogin", answer.Text);
             Assert.Equal((int)StiNoticeIdent.AuthUserNameOrPasswordIsNotCorrect, (int)login["ResultNotice"]["Ident"]);
         }
+
+        [Fact]
+        public void TheClientsPageGetsItsScript()
+        {
+            // The script that the client's page asks for: the client's scripts with the server's collections filled in.
+            var answer = WebHost.Instance.Request("navigator.axd", "stiwebclient_script=WebClientScripts", null);
+            Assert.True(answer.Status == 200, answer.Text);
+            Assert.StartsWith("text/javascript", answer.ContentType);
+            Assert.Contains("function StiCloudReportsWebClient(options)", answer.Text);
+            Assert.Contains("\"localTimeZoneId\"", answer.Text);
+        }
     }
 }

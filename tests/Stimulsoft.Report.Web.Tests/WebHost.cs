@@ -66,6 +66,7 @@ namespace Stimulsoft.Report.Web.Tests
                     $"<add verb=\"*\" path=\"mobiledesigner.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileDesignerPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
                     "<add verb=\"*\" path=\"1/*\" type=\"Navigator.Web.RestV1Handler, Navigator.Web\" />" +
+                    $"<add verb=\"*\" path=\"navigator.axd\" type=\"Stimulsoft.Report.Web.Tests.NavigatorPage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 

@@ -41,6 +41,11 @@ namespace Stimulsoft.Dashboard.Tests
             chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
             dashboard.Components.Add(chart);
 
+            // The trial notice (a modal form 3 s after the viewer opens, without a licence key) is closed as its user closes it.
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) => Application.OpenForms.OfType<Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n => n.AcceptButton.PerformClick());
+            closer.Start();
+
             report.Show();
             var form = Application.OpenForms.Cast<Form>().Single(f => f is Viewer.StiDashboardViewerForm);
             try
@@ -68,6 +73,7 @@ namespace Stimulsoft.Dashboard.Tests
             finally
             {
                 form.Close();
+                closer.Dispose();
             }
         }
     }

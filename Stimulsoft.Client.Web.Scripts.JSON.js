@@ -1,1 +1,0 @@
-// JSON.js of the Navigator web client: a plain stand-in (empty), as no part holds the client; browsers have JSON.

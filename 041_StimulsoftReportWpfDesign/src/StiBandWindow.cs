@@ -16,6 +16,7 @@ using Stimulsoft.Report.Maps;
 using Stimulsoft.Report.Toolbox;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.WpfDesign.Images;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -204,7 +204,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // Only database resources that have content are listed. An empty list hides the whole
             // group.
-            return report.Dictionary.Resources.ToList().Where(v => v.Type == StiResourceType.Database && v.Content != null).ToList();
+            return report.Dictionary.Resources.ToList().Where(v => v.Type == StiResourceType.Dbf && v.Content != null).ToList();
         }
 
         private bool IsEditMode()
@@ -309,7 +309,7 @@ namespace Stimulsoft.Report.WpfDesign
                                     }
                                 }
 
-                                xmlResource = new StiResource(xmlName, xmlName, StiResourceType.DatabaseXml, stream.ToArray());
+                                xmlResource = new StiResource(xmlName, xmlName, StiResourceType.Xml, stream.ToArray());
                             }
 
                             using (var stream = new MemoryStream())
@@ -329,7 +329,7 @@ namespace Stimulsoft.Report.WpfDesign
                                     }
                                 }
 
-                                xsdResource = new StiResource(xsdName, xsdName, StiResourceType.DatabaseXsd, stream.ToArray());
+                                xsdResource = new StiResource(xsdName, xsdName, StiResourceType.Xsd, stream.ToArray());
                             }
 
                             ds.Dispose();

@@ -171,7 +171,7 @@ namespace Stimulsoft.Report.WpfDesign
             // Only spreadsheet resources that actually hold content are offered.
             return this.report.Dictionary.Resources
                     .ToList()
-                .Where(v => v.Type == StiResourceType.DataBaseXls && v.Content != null).ToList();
+                .Where(v => v.Type == StiResourceType.Excel && v.Content != null).ToList();
         }
         #endregion
 

@@ -844,7 +844,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if (widgetValue != null)
                     report = widgetValue.Report;
                 else if (dataBindingsValue != null)
-                    report = dataBindingsValue.Control.Report;
+                    report = ((StiComponent)dataBindingsValue.Control).Report;
 
                 var property = new StiDataColumnProperty(values, descriptors) { PropertyGrid = PropertyGrid };
                 propertyCollection.Add(property);
@@ -924,7 +924,7 @@ namespace Stimulsoft.Report.WpfDesign
                     }
                     else if (dataBindingsValue != null)
                     {
-                        dataBuilder.BuildTreeView(dataBindingsValue.Control.Report, property.TreeView, null);
+                        dataBuilder.BuildTreeView(((StiComponent)dataBindingsValue.Control).Report, property.TreeView, null);
                     }
                     else if (seriesParentValue != null)
                     {

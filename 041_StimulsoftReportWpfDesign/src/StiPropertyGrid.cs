@@ -650,6 +650,13 @@ namespace Stimulsoft.Report.WpfDesign
         /// Without stored values the defaults stay: categorized and properties. The button is built
         /// last, before Localize and before the template adds it to the toolbar.
         /// </summary>
+        /// <summary>
+        /// The grid that the editor windows' layouts make, without a designer.
+        /// </summary>
+        public StiPropertyGrid() : this(null)
+        {
+        }
+
         public StiPropertyGrid(StiWpfDesignerControl designer)
         {
             this.Designer = designer;

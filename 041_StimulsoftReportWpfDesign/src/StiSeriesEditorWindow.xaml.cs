@@ -1,4 +1,7 @@
 using StiWindow = Stimulsoft.Report.Wpf.ControlsV2.StiWindow;
+using RibbonMainMenuItem = Stimulsoft.Report.Wpf.ControlsV2.RibbonMainMenuItem;
+using RibbonMenuItem = Stimulsoft.Report.Wpf.ControlsV2.RibbonMenuItem;
+using StiChartEditorWindow = Stimulsoft.Report.WpfDesign.Chart.Design.StiChartEditorWindow;
 namespace Stimulsoft.Report.WpfDesign
 {
 	using Stimulsoft.Base;

@@ -131,7 +131,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (result is bool)
                 return (bool)result;
 
-            var convertedResult = StiConvert.ChangeType(result, typeof(bool));
+            var convertedResult = Stimulsoft.Base.StiConvert.ChangeType(result, typeof(bool));
             if (convertedResult is bool)
                 return (bool)convertedResult;
 
@@ -215,7 +215,7 @@ namespace Stimulsoft.Report.WpfDesign
                                 {
                                     // For other types, a value that cannot be converted leaves the
                                     // previous ParameterValue in place without an error.
-                                    parameter.ParameterValue = StiConvert.ChangeType(strValue, currentType);
+                                    parameter.ParameterValue = Stimulsoft.Base.StiConvert.ChangeType(strValue, currentType);
                                 }
                                 catch
                                 {

@@ -62,7 +62,7 @@ namespace Stimulsoft.Report.WpfDesign
                 (a, b) =>
                 {
                     var conditions = style.Conditions;
-                    var editor = new Styles.StiStyleConditionsEditorWindow(conditions);
+                    var editor = new StiStyleConditionsEditorWindow(conditions);
                     editor.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this.Button);
                     if (editor.ShowDialog() == true)
                     {

@@ -294,7 +294,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception exception)
                 {
-                    StiDataExceptionProvider.Show(exception, false, null);
+                    StiExceptionProvider.Show(exception, false, null);
                     this.ShowErrorMessage(exception.Message);
                 }
                 #endregion
@@ -334,7 +334,7 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 // Expression lexems are gathered only when the source allows expressions.
                 // Otherwise an empty list is passed to the window.
-                var lexems = source.AllowExpressions ? StiCodeDomExpressionHelper.GetLexem(source.SqlCommand) : new List<string>();
+                var lexems = source.AllowExpressions ? Stimulsoft.Report.Components.StiExpression.GetLexem(source.SqlCommand) : new List<string>();
                 bool? dialogResult = true;
 
                 var win = new StiSqlExpressionsWindow(source, lexems, source.Dictionary.Report);

@@ -16,6 +16,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.SaveLoad;
 using Stimulsoft.Report.WpfDesign.Designer;
 using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
+using StiLoadPasswordWindow = ObtaFen.Password.StiCloudLoadPasswordWindow;
 
 namespace Stimulsoft.Report.WpfDesign
 {

@@ -255,7 +255,7 @@ namespace Stimulsoft.Report.WpfDesign
             // The text is parsed back into the summary controls only for Summary or Dbs types, and
             // only when it is a single braced call such as
             // "{cSumIfRunning(DataBand1,Products.Price,x>1)}".
-            if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Summary || systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Dbs)
+            if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Totals || systemTextType == Stimulsoft.Report.Components.StiSystemTextType.None)
             {
                 if (srcText.Trim().StartsWith("{", StringComparison.InvariantCulture) && srcText.Trim().EndsWith("}", StringComparison.InvariantCulture))
                 {
@@ -440,7 +440,7 @@ namespace Stimulsoft.Report.WpfDesign
                     this.TabControl.SelectedIndex = 2;
                     // Changing the local type here lets the fallback below choose the System
                     // Variables page even when the stored type differs.
-                    systemTextType = Stimulsoft.Report.Components.StiSystemTextType.System;
+                    systemTextType = Stimulsoft.Report.Components.StiSystemTextType.SystemVariables;
                 }
             }
             #endregion
@@ -452,11 +452,11 @@ namespace Stimulsoft.Report.WpfDesign
             }
             else
             {
-                if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.System)
+                if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.SystemVariables)
                 {
                     this.TabControl.SelectedIndex = 2;
                 }
-                else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Summary)
+                else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Totals)
                 {
                     this.TabControl.SelectedIndex = 3;
                 }
@@ -489,7 +489,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.comboBoxDataBand.Text = string.Empty;
 
             #region Parse Summary Function
-            if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Summary || systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Dbs)
+            if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Totals || systemTextType == Stimulsoft.Report.Components.StiSystemTextType.None)
             {
                 if (text.Trim().StartsWith("{", StringComparison.InvariantCulture) && text.Trim().EndsWith("}", StringComparison.InvariantCulture))
                 {
@@ -635,7 +635,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if ("{" + st + "}" == text)
                 {
                     tvi.IsSelected = true;
-                    systemTextType = Stimulsoft.Report.Components.StiSystemTextType.System;
+                    systemTextType = Stimulsoft.Report.Components.StiSystemTextType.SystemVariables;
 
                     break;
                 }
@@ -649,11 +649,11 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 return;
             }
-            else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.System)
+            else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.SystemVariables)
             {
                 return;
             }
-            else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Summary)
+            else if (systemTextType == Stimulsoft.Report.Components.StiSystemTextType.Totals)
             {
                 return;
             }
@@ -940,7 +940,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // The summary text is rebuilt from the controls rather than taken from the summary
                 // editor.
                 this.systemText.Text = Report.Design.StiExpressionPacker.UnPackExpression(GetSummaryText(), this.systemText.Report.Designer, false);
-                this.systemText.Type = Stimulsoft.Report.Components.StiSystemTextType.Summary;
+                this.systemText.Type = Stimulsoft.Report.Components.StiSystemTextType.Totals;
             }
             else if (this.TabControl.SelectedIndex == TabIndexDataColumn)
             {
@@ -980,7 +980,7 @@ namespace Stimulsoft.Report.WpfDesign
                         break;
                     }
                 }
-                this.systemText.Type = Stimulsoft.Report.Components.StiSystemTextType.System;
+                this.systemText.Type = Stimulsoft.Report.Components.StiSystemTextType.SystemVariables;
             }
             else if (this.TabControl.SelectedIndex == TabIndexExpression)
             {

@@ -42,6 +42,8 @@ namespace Stimulsoft.Report.Components
         TrafficLightsRimmed3 = 24,
         TrafficLightsUnrimmed3 = 25,
 
-        Triangles3 = 26
+        Triangles3 = 26,
+
+        QuartersGreenRed5 = 27
     }
 }

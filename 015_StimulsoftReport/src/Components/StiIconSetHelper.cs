@@ -47,6 +47,9 @@ namespace Stimulsoft.Report.Components
                 case StiIconSet.QuartersGreen5:
                     return new[] { StiIcon.QuarterFullGreen, StiIcon.QuarterThreeFourthGreen, StiIcon.QuarterHalfGreen, StiIcon.QuarterQuarterGreen, StiIcon.QuarterNoneGreen };
 
+                case StiIconSet.QuartersGreenRed5:
+                    return new[] { StiIcon.QuarterFullGreen, StiIcon.QuarterThreeFourthGreen, StiIcon.QuarterHalf, StiIcon.QuarterQuarterRed, StiIcon.QuarterNoneRed };
+
                 case StiIconSet.QuartersRed5:
                     return new[] { StiIcon.QuarterFullRed, StiIcon.QuarterThreeFourthRed, StiIcon.QuarterHalfRed, StiIcon.QuarterQuarterRed, StiIcon.QuarterNoneRed };
 

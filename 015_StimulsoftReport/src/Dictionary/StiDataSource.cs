@@ -674,6 +674,17 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
+        /// Connects the data source to its data, with connectToDatabases the dictionary's databases first.
+        /// </summary>
+        public void Connect(bool loadData, bool connectToDatabases)
+        {
+            if (connectToDatabases && Dictionary != null)
+                Dictionary.Connect(loadData, new System.Collections.Generic.List<StiDataSource> { this });
+            else
+                Connect(loadData);
+        }
+
+        /// <summary>
         /// Disconnects the data source from its data.
         /// </summary>
         public virtual void Disconnect()

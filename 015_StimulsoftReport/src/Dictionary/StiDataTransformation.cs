@@ -122,6 +122,14 @@ namespace Stimulsoft.Report.Dictionary
             return StiDataAnalyzer.Analyze(this, option, Filters, Sorts);
         }
 
+        /// <summary>
+        /// Connects the transformation to its rows, as the designer's view data window asks them.
+        /// </summary>
+        public void ConnectToData(StiDataRequestOption option)
+        {
+            Connect(true);
+        }
+
         protected override Type GetDataAdapterType()
         {
             return typeof(StiDataTransformationAdapterService);

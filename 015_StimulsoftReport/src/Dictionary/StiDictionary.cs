@@ -942,8 +942,16 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public void ConnectVirtualDataSources()
         {
+            ConnectVirtualDataSources(true);
+        }
+
+        /// <summary>
+        /// Connects the virtual data sources; without loadData only their structure is taken.
+        /// </summary>
+        public void ConnectVirtualDataSources(bool loadData)
+        {
             foreach (var source in DataSources.ToList().OfType<StiVirtualSource>())
-                source.Connect(true);
+                source.Connect(loadData);
         }
 
         /// <summary>

@@ -64,6 +64,14 @@ namespace Stimulsoft.Report.Dictionary
         /// <summary>
         /// A rendered report kept in the report (the drill-down pages of the interaction editor's gallery).
         /// </summary>
-        CachedRenderedReport
+        CachedRenderedReport,
+
+        /// <summary>
+        /// Kinds that the V3 WPF designer's resource window names.
+        /// </summary>
+        Html,
+        DataSet,
+        Resx,
+        HelpFile
     }
 }

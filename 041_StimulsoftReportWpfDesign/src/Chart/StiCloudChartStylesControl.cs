@@ -16,6 +16,8 @@ using WpfControls = System.Windows.Controls;
 
 namespace Stimulsoft.Report.WpfDesign.Chart;
 
+using StiChartStyle = Stimulsoft.Report.Chart.StiChartStyle;
+
 /// <summary>
 /// Interaction logic for StiCloudChartStylesControl.xaml
 /// </summary>

@@ -416,7 +416,7 @@ namespace Stimulsoft.Report.WpfDesign.Check
             }
 
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
-            openFileDialog.Filter = SaveLoad.StiSLService.GetReportFilters(SaveLoad.StiSLActions.All, false);
+            openFileDialog.Filter = SaveLoad.StiSLService.GetReportFilters(SaveLoad.StiSLActions.Load);
             openFileDialog.Title = StiLocalization.Get("MainMenu", "menuFileReportOpen").Replace("&", "").Replace("...", "");
             openFileDialog.RestoreDirectory = true;
             if (openFileDialog.ShowDialog().GetValueOrDefault() && (openFileDialog.FileName != string.Empty))

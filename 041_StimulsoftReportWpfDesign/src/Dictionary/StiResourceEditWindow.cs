@@ -48,29 +48,29 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         private bool IsMapType => ResourceType == StiResourceType.CustomMap;
 
         private bool IsTextType =>
-            (ResourceType == StiResourceType.Data) ||
-            (ResourceType == StiResourceType.DataXml) ||
-            (ResourceType == StiResourceType.Text) ||
+            (ResourceType == StiResourceType.Csv) ||
+            (ResourceType == StiResourceType.Xml) ||
+            (ResourceType == StiResourceType.Txt) ||
             (ResourceType == StiResourceType.Json) ||
             (ResourceType == StiResourceType.Html);
 
         private bool IsRtfType => (ResourceType == StiResourceType.Rtf);
 
         private bool IsDataType =>
-            (ResourceType == StiResourceType.Data) ||
-            (ResourceType == StiResourceType.DataXml) ||
+            (ResourceType == StiResourceType.Csv) ||
+            (ResourceType == StiResourceType.Xml) ||
             (ResourceType == StiResourceType.Json) ||
             (ResourceType == StiResourceType.DataSet) ||
             (ResourceType == StiResourceType.Resx);
 
         private bool IsFontType =>
-            (ResourceType == StiResourceType.Ttf) ||
-            (ResourceType == StiResourceType.Otf) ||
-            (ResourceType == StiResourceType.Woff);
+            (ResourceType == StiResourceType.FontTtf) ||
+            (ResourceType == StiResourceType.FontOtf) ||
+            (ResourceType == StiResourceType.FontWoff);
 
         private bool IsReportType =>
             (ResourceType == StiResourceType.Report) ||
-            (ResourceType == StiResourceType.ReportDocument);
+            (ResourceType == StiResourceType.ReportSnapshot);
 
         public bool CopyModeActivated { get; private set; }
 
@@ -177,7 +177,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                 StiPage page;
 
                 var report = new StiReport();
-                if (ResourceType == StiResourceType.ReportDocument)
+                if (ResourceType == StiResourceType.ReportSnapshot)
                 {
                     report.LoadDocument(ResourceBuffer);
                     page = report.RenderedPages[0];
@@ -361,10 +361,10 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                 (ResourceType == StiResourceType.Rtf) ||
                 (ResourceType == StiResourceType.Pdf) ||
                 (ResourceType == StiResourceType.DataSet) ||
-                (ResourceType == StiResourceType.Text) ||
+                (ResourceType == StiResourceType.Txt) ||
                 (ResourceType == StiResourceType.Image) ||
                 (ResourceType == StiResourceType.Report) ||
-                (ResourceType == StiResourceType.ReportDocument));
+                (ResourceType == StiResourceType.ReportSnapshot));
 
             textBlockDropFileHere.Visibility = (isBuffer ? Visibility.Collapsed : Visibility.Visible);
 
@@ -621,7 +621,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                 try
                 {
                     var report = new StiReport();
-                    if (ResourceType == StiResourceType.ReportDocument)
+                    if (ResourceType == StiResourceType.ReportSnapshot)
                     {
                         report.LoadDocument(ResourceBuffer);
                     }

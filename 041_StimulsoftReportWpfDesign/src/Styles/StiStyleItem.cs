@@ -14,6 +14,8 @@ using Stimulsoft.Report.Painters;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
+using Stimulsoft.Report.Dashboard.Styles;
+using Stimulsoft.Report.Design.Styles;
 using StiPlacement = Stimulsoft.Report.Dashboard.StiPlacement;
 
 #endregion
@@ -457,7 +459,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                                 }
                             }
 
-                            imageSource = ToBitmapImage(bmp);
+                            imageSource = ToBitmapImage((System.Drawing.Bitmap)bmp);
                         }
 
                         // Reset after the bitmap is disposed, because the map painter may use the

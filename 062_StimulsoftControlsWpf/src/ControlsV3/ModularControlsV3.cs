@@ -87,7 +87,11 @@ public enum StiDateTimeFormat
     Long,
     Short,
     Time,
-    ShortTime
+    ShortTime,
+    /// <summary>
+    /// Date and time of day (the general pattern).
+    /// </summary>
+    DateTime
 }
 public enum StiErrorAlignment
 {

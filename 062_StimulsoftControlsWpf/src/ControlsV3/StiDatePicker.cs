@@ -53,6 +53,23 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         public DateTimePickerFormat Format { get; set; } = DateTimePickerFormat.Long;
 
         /// <summary>
+        /// Sets Format (and CustomFormat for date and time) by the kind of value shown.
+        /// </summary>
+        public StiDateTimeFormat DateTimeFormat
+        {
+            get { return dateTimeFormat; }
+            set
+            {
+                dateTimeFormat = value;
+                Format = value == StiDateTimeFormat.Short ? DateTimePickerFormat.Short
+                    : value == StiDateTimeFormat.Time || value == StiDateTimeFormat.ShortTime ? DateTimePickerFormat.Time
+                    : value == StiDateTimeFormat.DateTime ? DateTimePickerFormat.Custom : DateTimePickerFormat.Long;
+                if (value == StiDateTimeFormat.DateTime) CustomFormat = "G";
+            }
+        }
+        private StiDateTimeFormat dateTimeFormat = StiDateTimeFormat.Long;
+
+        /// <summary>
         /// The pattern of the date shown when Format is Custom.
         /// </summary>
         public string CustomFormat { get; set; }

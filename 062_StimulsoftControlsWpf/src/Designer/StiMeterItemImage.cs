@@ -72,7 +72,10 @@ public enum StiMeterItemImage
     #endregion
 
     /// <summary>The item's picture when its caller names none.</summary>
-    Default
+    Default,
+
+    /// <summary>A data column's item (the sparkline's value column).</summary>
+    Column
 
 }
 #endregion

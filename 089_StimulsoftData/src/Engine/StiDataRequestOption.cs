@@ -38,6 +38,8 @@ namespace Stimulsoft.Data.Engine
         /// <summary>The data that the elements above filter (the user filters), without sorts.</summary>
         TopDownFilteredWithoutDataFilters = UserFilters,
         /// <summary>The data of the element as its control shows it (its user sorts and filters), as All.</summary>
-        Container = All
+        Container = All,
+        /// <summary>The data as the designer's view data window asks it (all rows, without the elements' user sorts and filters).</summary>
+        Designer = 64
     }
 }

@@ -49,6 +49,14 @@ namespace Stimulsoft.Report.Maps.Helpers
         }
 
         /// <summary>
+        /// Returns true where a custom map of that name was found so far.
+        /// </summary>
+        public static bool ContainsName(string name)
+        {
+            return IsCustom(name);
+        }
+
+        /// <summary>
         /// Forgets the maps found so far and finds the custom maps of the report's resources.
         /// </summary>
         public static void Init(StiReport report)

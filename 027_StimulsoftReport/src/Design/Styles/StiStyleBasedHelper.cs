@@ -13,6 +13,11 @@ namespace Stimulsoft.Report.Design.Styles
     /// </summary>
     public static class StiStyleBasedHelper
     {
+        /// <summary>
+        /// The scale that the WPF designers' style previews are drawn at while set (null: the system's).
+        /// </summary>
+        public static double? WindowsScaleInternal { get; set; }
+
         #region class StyleInfo
         public class StyleInfo
         {

@@ -14,6 +14,8 @@ using Stimulsoft.Report.WpfDesign.Chart.Design;
 
 namespace Stimulsoft.Report.WpfDesign.Chart.Designer
 {
+    using StiChartStyle = Stimulsoft.Report.Chart.StiChartStyle;
+
     [DesignTimeVisible(false)]
     public partial class StiChartStylesControl : UserControl
     {

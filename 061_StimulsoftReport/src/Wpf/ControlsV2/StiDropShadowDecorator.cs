@@ -54,6 +54,11 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
                 StiDropShadowHelper.DrawShadow(dc, cornerRadius, rect, color);
             }
+            else if (offsetMode == StiOffsetMode.Right)
+            {
+                var rect = new Rect(new Point(offset + offsetLocation.X, offsetLocation.Y), new Size(RenderSize.Width, RenderSize.Height));
+                StiDropShadowHelper.DrawShadow(dc, cornerRadius, rect, color);
+            }
             else if (offsetMode == StiOffsetMode.Bottom)
             {
                 // Square corners: the shadow moves down by Offset and widens by Offset on each

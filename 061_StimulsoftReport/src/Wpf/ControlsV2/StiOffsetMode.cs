@@ -18,6 +18,11 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// <summary>
         /// Items box will be offset against main window by bottom.
         /// </summary>
-        Bottom
+        Bottom,
+
+        /// <summary>
+        /// The shadow moves right by the offset (the pages manager's page tiles).
+        /// </summary>
+        Right
     }
 }

@@ -69,10 +69,10 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
         private void DoScaling()
         {
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(), this.buttonChangeCurrentFolderImage, StiScaleImageMode.Null, false);
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(), this.buttonNewFolderImage, StiScaleImageMode.Null, false);
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), this.buttonSortByNameImage, StiScaleImageMode.Null, false);
-            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), this.buttonSortByDateModifiedImage, StiScaleImageMode.Null, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(), this.buttonChangeCurrentFolderImage, StiScaleImageMode.None, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Folder(), this.buttonNewFolderImage, StiScaleImageMode.None, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), this.buttonSortByNameImage, StiScaleImageMode.None, false);
+            StiControlsWpfImages.InitImage(StiControlsWpfImages.Ribbon22.Sort(), this.buttonSortByDateModifiedImage, StiScaleImageMode.None, false);
             this.textBoxSearch.Icon = StiControlsWpfImages.Actions.Search().ToImage();
             this.textBoxSearch.CancelSearchIcon = StiControlsWpfImages.SystemParts.Remove().ToImage();
             this.buttonUpLevel.Content = StiControlsWpfImages.Ribbon22.LevelUp().ToImage();
@@ -137,28 +137,28 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         {
             switch (fileStructure.Sort)
             {
-                case StiRecentFileStructureSort.ByNameAsc:
+                case StiRecentFileStructureSort.NameAsc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Visible;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByNameImage.RenderTransform = null;
                         return;
                     }
-                case StiRecentFileStructureSort.ByNameDesc:
+                case StiRecentFileStructureSort.NameDesc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Visible;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByNameImage.RenderTransform = new RotateTransform(180);
                         return;
                     }
-                case StiRecentFileStructureSort.ByDateAsc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
                         this.buttonSortByDateModifiedImage.RenderTransform = null;
                         return;
                     }
-                case StiRecentFileStructureSort.ByDateDesc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
                         this.buttonSortByNameImage.Visibility = Visibility.Collapsed;
                         this.buttonSortByDateModifiedImage.Visibility = Visibility.Visible;
@@ -205,7 +205,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             {
                 switch (fileStructure.Sort)
                 {
-                    case StiRecentFileStructureSort.ByNameAsc:
+                    case StiRecentFileStructureSort.NameAsc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderBy(x => x.Name).ToArray();
@@ -215,7 +215,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByNameDesc:
+                    case StiRecentFileStructureSort.NameDesc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderByDescending(x => x.Name).ToArray();
@@ -225,7 +225,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByDateAsc:
+                    case StiRecentFileStructureSort.DateModifiedAsc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -235,7 +235,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByDateDesc:
+                    case StiRecentFileStructureSort.DateModifiedDesc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -333,7 +333,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                 // order as the main list.
                 switch (fileStructure.Sort)
                 {
-                    case StiRecentFileStructureSort.ByNameAsc:
+                    case StiRecentFileStructureSort.NameAsc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderBy(x => x.Name).ToArray();
@@ -343,7 +343,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByNameDesc:
+                    case StiRecentFileStructureSort.NameDesc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderByDescending(x => x.Name).ToArray();
@@ -353,7 +353,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByDateAsc:
+                    case StiRecentFileStructureSort.DateModifiedAsc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderBy(x => x.DateModified).ToArray();
@@ -363,7 +363,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
                             break;
                         }
-                    case StiRecentFileStructureSort.ByDateDesc:
+                    case StiRecentFileStructureSort.DateModifiedDesc:
                         {
                             if (currentLevel.Folders != null)
                                 folders = currentLevel.Folders.OrderByDescending(x => x.DateModified).ToArray();
@@ -632,20 +632,20 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             // always starts ascending.
             switch (fileStructure.Sort)
             {
-                case StiRecentFileStructureSort.ByDateAsc:
-                case StiRecentFileStructureSort.ByDateDesc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
-                        fileStructure.Sort = StiRecentFileStructureSort.ByNameAsc;
+                        fileStructure.Sort = StiRecentFileStructureSort.NameAsc;
                         break;
                     }
-                case StiRecentFileStructureSort.ByNameAsc:
+                case StiRecentFileStructureSort.NameAsc:
                     {
-                        fileStructure.Sort = StiRecentFileStructureSort.ByNameDesc;
+                        fileStructure.Sort = StiRecentFileStructureSort.NameDesc;
                         break;
                     }
-                case StiRecentFileStructureSort.ByNameDesc:
+                case StiRecentFileStructureSort.NameDesc:
                     {
-                        fileStructure.Sort = StiRecentFileStructureSort.ByNameAsc;
+                        fileStructure.Sort = StiRecentFileStructureSort.NameAsc;
                         break;
                     }
             }
@@ -659,20 +659,20 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
             switch (fileStructure.Sort)
             {
-                case StiRecentFileStructureSort.ByNameAsc:
-                case StiRecentFileStructureSort.ByNameDesc:
+                case StiRecentFileStructureSort.NameAsc:
+                case StiRecentFileStructureSort.NameDesc:
                     {
-                        this.fileStructure.Sort = StiRecentFileStructureSort.ByDateAsc;
+                        this.fileStructure.Sort = StiRecentFileStructureSort.DateModifiedAsc;
                         break;
                     }
-                case StiRecentFileStructureSort.ByDateAsc:
+                case StiRecentFileStructureSort.DateModifiedAsc:
                     {
-                        this.fileStructure.Sort = StiRecentFileStructureSort.ByDateDesc;
+                        this.fileStructure.Sort = StiRecentFileStructureSort.DateModifiedDesc;
                         break;
                     }
-                case StiRecentFileStructureSort.ByDateDesc:
+                case StiRecentFileStructureSort.DateModifiedDesc:
                     {
-                        this.fileStructure.Sort = StiRecentFileStructureSort.ByDateAsc;
+                        this.fileStructure.Sort = StiRecentFileStructureSort.DateModifiedAsc;
                         break;
                     }
             }
@@ -687,7 +687,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             // The dialog receives the current level, which it can use to check the new name.
             // NewFolder may still report a message even on success, so the message is shown
             // regardless of the result.
-            var form = new StiNewFolderWindow(fileStructure.CurrentLevel) { Owner = StiWindowHelper.FindWindow(rootControl.DesignerControl) };
+            var form = new Stimulsoft.Controls.Wpf.Ribbon22.StiNewFolderWindow(fileStructure.CurrentLevel) { Owner = StiWindowHelper.FindWindow(rootControl.DesignerControl) };
             if (form.ShowDialog() == true)
             {
                 var result = this.fileStructure.NewFolder(form.ItemName, out string message);
@@ -893,7 +893,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             if (fileItem.IsFolder)
                 StiRecent.Current.AddLocalFolder(fileItem.Path, true, true, true);
             else
-                StiRecent.Current.AddLocalFile(fileItem.Path, true, true, true, null);
+                StiRecent.Current.AddLocalFile(fileItem.Path, true, true, true);
         }
 
         /// <summary>

@@ -39,6 +39,9 @@ public enum StiScaleImageMode
     IgnoreRatio,
     Brightness,
 
+    // Scaled to the box's height, keeping the ratio (the V3 designer's save-to-cloud page).
+    RatioHeight,
+
     // The picture of the size that the screen's DPI scale takes (the V2 wizard's empty filter page).
     GetImageIndexFromDpiScale
 }

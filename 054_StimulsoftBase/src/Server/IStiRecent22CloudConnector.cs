@@ -36,5 +36,12 @@ namespace Stimulsoft.Base.Server
 
         Task<System.Collections.Generic.List<IStiRecentCloudFileStructureItem>> GetReportTemplateListByNameAsync(string folderKey, string reportName,
             CreateRecentCloudFileStructureItem createItem);
+
+        /// <summary>
+        /// The largest file (in bytes) that the account may save, and the message shown when a file is larger.
+        /// </summary>
+        int GetMaxFileSize();
+
+        string GetQuotaMaximumFileSizeExceededText();
     }
 }

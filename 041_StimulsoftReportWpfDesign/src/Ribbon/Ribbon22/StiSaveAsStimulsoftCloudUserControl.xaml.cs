@@ -747,7 +747,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         {
             e.Handled = true;
 
-            var controlsForm = new StiNewCloudFolderWindow(this.cloudFileStructure)
+            var controlsForm = new Stimulsoft.Controls.Wpf.Ribbon22.StiNewCloudFolderWindow(this.cloudFileStructure)
             {
                 Owner = StiWindowHelper.FindWindow(this.rootControl.DesignerControl)
             };

@@ -276,11 +276,6 @@ namespace Stimulsoft.Accounts.Wpf.Items.RecentFiles
             return StiQuotaHelper.GetMaxFileSize();
         }
 
-        public string GetQuotaMaximumFileSizeExceededText()
-        {
-            return StiQuotaHelper.GetQuotaMaximumFileSizeExceededText(GetMaxFileSize());
-        }
-
         public async Task<string> UpdateReportTemplateDataAsync(string itemKey, byte[] reportByteArray, string changes, StiProgressDelegate progress)
         {
             try

@@ -1,0 +1,10 @@
+namespace Stimulsoft.Report.Chart
+{
+    /// <summary>
+    /// The area of a stacked polar chart; it has no constant lines, strips or data table.
+    /// </summary>
+    public interface IStiPolarStackedArea :
+        IStiPolarArea
+    {
+    }
+}

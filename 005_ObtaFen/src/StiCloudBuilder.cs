@@ -26,7 +26,7 @@ namespace ObtaFen
         #region Fields
         private StackPanel panelReportPages;
         private Boolean lockPagesChecked;
-        private RibbonPageButtonV2 codePage;
+        internal RibbonPageButtonV2 codePage;
         #endregion
 
         #region Properies

@@ -19,9 +19,9 @@ namespace ObtaFen
     public partial class StiDesignerControl
     {
         #region Fields.Layout
-        internal Border ribbonWindowBorder;
+        internal StiRibbonWindowBorderV2 ribbonWindowBorder;
         internal Grid designerRootPanel;
-        internal TabControl ribbonTabControl;
+        internal Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonTabControl ribbonTabControl;
         internal TabItem tabItemDesigner;
         internal TabItem tabItemViewer;
         internal ToolBarTray toolBarTrayLeft;
@@ -55,7 +55,7 @@ namespace ObtaFen
             this.tabItemDesigner = new TabItem { Header = StiLocalization.Get("Report", "Designer") };
             this.tabItemViewer = new TabItem { Header = StiLocalization.Get("FormViewer", "title") };
 
-            this.ribbonTabControl = new TabControl();
+            this.ribbonTabControl = new Stimulsoft.Controls.Wpf.ControlsV3.StiRibbonTabControl();
             this.ribbonTabControl.Items.Add(this.tabItemDesigner);
             this.ribbonTabControl.Items.Add(this.tabItemViewer);
 
@@ -64,7 +64,7 @@ namespace ObtaFen
             ribbonPanel.Children.Add(this.quickButtonReportSave);
             ribbonPanel.Children.Add(this.ribbonTabControl);
 
-            this.ribbonWindowBorder = new Border { Child = ribbonPanel };
+            this.ribbonWindowBorder = new StiRibbonWindowBorderV2 { Content = ribbonPanel };
             Grid.SetRow(this.ribbonWindowBorder, 0);
             this.designerRootPanel.Children.Add(this.ribbonWindowBorder);
             #endregion

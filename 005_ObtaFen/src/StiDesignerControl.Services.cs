@@ -74,7 +74,11 @@ namespace ObtaFen
             // The ribbon's tabs go above the page tabs; the toolbox fills its insert tab.
             this.RibbonMenu = new StiRibbonMenuControl(this);
             DockPanel.SetDock(this.RibbonMenu, System.Windows.Controls.Dock.Top);
-            ((DockPanel)this.ribbonWindowBorder.Child).Children.Insert(1, this.RibbonMenu);
+            ((DockPanel)this.ribbonWindowBorder.Content).Children.Insert(1, this.RibbonMenu);
+
+            // The application menu (File): its button and right-hand buttons go into the ribbon window border.
+            this.NativeRibbonMenu = new StiCloudNativeRibbonMenu(this, this.Parameters.StartScreen);
+            this.NativeRibbonMenu.Init();
 
             this.ToolboxToolbarService = new StiCloudToolboxToolbarService();
             this.ToolboxToolbarService.Init(this);

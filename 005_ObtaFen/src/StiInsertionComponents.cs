@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using Stimulsoft.Base.Drawing;
 using ObtaFen.Tools;
 using Stimulsoft.Report.Components;
@@ -9,7 +10,7 @@ namespace ObtaFen
 {
     internal static class StiInsertionComponents
     {
-        public static void InsertGroups(StiDesignerControl designer, StiGroup group, bool alignToGrid)
+        public static void InsertGroups(StiDesignerControl designer, StiReportDesign::Stimulsoft.Report.Design.StiGroup group, bool alignToGrid)
         {
             foreach (StiComponent comp in group.Components) comp.Dockable = false;
             group.InsertIntoPage(designer.Report.GetCurrentPage());

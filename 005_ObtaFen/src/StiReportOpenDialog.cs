@@ -16,6 +16,7 @@ using System;
 using System.IO;
 using System.Windows;
 using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
+using StiLoadPasswordWindow = ObtaFen.Password.StiCloudLoadPasswordWindow;
 
 namespace ObtaFen
 {

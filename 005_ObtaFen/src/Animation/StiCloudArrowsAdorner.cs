@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
 using Stimulsoft.Report.Wpf.ControlsV2;
+using StiTreeViewItem = Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
 using Stimulsoft.Report.Components;
 using ObtaFen.Images;
 

@@ -128,7 +128,7 @@ namespace ObtaFen.Native
             }
 
             
-            StiWpfInplaceDesigner.Close(true);
+            ObtaFen.Designer.StiWpfInplaceDesigner.Close(true);
 
             StiOptions.Engine.GlobalEvents.InvokeClosedDesigner(this.designerControl, EventArgs.Empty);
 
@@ -148,7 +148,7 @@ namespace ObtaFen.Native
                 
             }
 
-            var parameters = new StiCloudDesignerParameters
+            var parameters = new StiDesignerParameters
             {
                 OwnerWindow = this,
                 Report = this.report,

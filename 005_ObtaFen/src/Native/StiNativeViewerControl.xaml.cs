@@ -86,7 +86,6 @@ namespace ObtaFen.Native
             this.viewerControl.panelBookmarks.BorderThickness = new Thickness(0, 0, 1, 0);
 
             this.viewerControl.panelDialogs.Margin = new Thickness(0, 0, 0, 2);
-            this.viewerControl.panelDialogs.BorderThickness = new Thickness(0, 0, 0, 1);
 
             this.viewerControl.panelResources.Margin = new Thickness(0, 2, 0, 0);
             this.viewerControl.panelResources.BorderThickness = new Thickness(0, 1, 0, 0);
@@ -148,8 +147,10 @@ namespace ObtaFen.Native
 			this.buttonViewModeMultiplePages.SetBinding(VisibilityProperty, new Binding("ViewModeMultiplePagesVisibility") { Source = this.viewerControl });
 			this.buttonViewModeMultiplePages.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsViewModeMultiplePagesChecked") { Source = this.viewerControl });
 
-			this.tbSaveDocumentFile.Click += this.viewerControl.tbSaveDocumentFile_Click;
-			this.tbSendEMailDocumentFile.Click += this.viewerControl.tbSendEMailDocumentFile_Click;
+			this.tbSaveDocumentFile.Command = StiWpfViewerControl.ReportSaveDocumentCommand;
+			this.tbSaveDocumentFile.CommandTarget = this.viewerControl;
+			this.tbSendEMailDocumentFile.Command = StiWpfViewerControl.ReportSendEMailDocumentCommand;
+			this.tbSendEMailDocumentFile.CommandTarget = this.viewerControl;
 
 
 			// The ribbon and status bar replace the viewer's built-in toolbars, so those are

@@ -37,7 +37,7 @@ namespace ObtaFen.Native
         internal bool IsDesignerMode;
         #endregion
 
-        public RibbonWindowBorder2016 RibbonWindowBorder
+        public StiRibbonWindowBorderV2 RibbonWindowBorder
         {
             get
             {
@@ -53,28 +53,28 @@ namespace ObtaFen.Native
                 this.Title = value;
             }
         }
-        public RibbonTabControl2016 RibbonTabControl
+        public StiRibbonTabControlV2 RibbonTabControl
         {
             get
             {
                 return this.ribbonTabControl;
             }
         }
-        public DesignerEmptyTabItem TabItemDesigner
+        public StiDesignerEmptyTabItemV2 TabItemDesigner
         {
             get
             {
                 return this.tabItemDesigner;
             }
         }
-        public DesignerEmptyTabItem TabItemCode
+        public StiDesignerEmptyTabItemV2 TabItemCode
         {
             get
             {
                 return this.tabItemCode;
             }
         }
-        public DesignerEmptyTabItem TabItemViewer
+        public StiDesignerEmptyTabItemV2 TabItemViewer
         {
             get
             {
@@ -257,7 +257,7 @@ namespace ObtaFen.Native
             if (DesignerProperties.GetIsInDesignMode(this))
             return;
 
-            ribbonWindowBorder.TabControlSize = RibbonWindowBorder2016.RibbonWindowBorder2016Size.R122;
+            ribbonWindowBorder.TabControlSize = StiRibbonWindowBorderV2.RibbonWindowBorder2016Size.Designer;
             StiWindowHelper.LoadStateWindow(this, new System.Drawing.Size(800, 600), true, false);
             
             WindowTitle = StiLocalization.Get("FormDesigner", "title");

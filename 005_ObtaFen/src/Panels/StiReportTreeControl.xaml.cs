@@ -34,7 +34,7 @@ using ObtaFen.Images;
 using Stimulsoft.Report.Dialogs;
 using Stimulsoft.Report.Gauge.Events;
 using ObtaFen.Animation;
-using Node = Stimulsoft.Report.Wpf.Node;
+using Node = Stimulsoft.Controls.Wpf.Node;
 
 namespace ObtaFen.Panels
 {
@@ -1013,7 +1013,7 @@ namespace ObtaFen.Panels
 
                 if (component != null)
                 {
-                    StiActions.Clipboard.InvokeDelete(this.designerControl);
+                    StiCloudActions.Clipboard.InvokeDelete(this.designerControl);
                 }
             }
             else if (e.Key == Key.Escape && isDragging)

@@ -73,16 +73,13 @@ namespace ObtaFen.PropertyGrid
         }
 
         /// <summary>
-        /// After switching mode the code tab is unchecked in both ribbon and builder, then the
+        /// After switching mode the builder's code tab is unchecked, then the
         /// builder is told the code page is now off.
         /// </summary>
         private void SetCalculationMode(StiReport report, StiCalculationMode mode)
         {
             report.SetCalculationMode(mode);
 
-            if (Shell.designerControl.RibbonMenu != null && Shell.designerControl.RibbonMenu.miCode != null)
-                Shell.designerControl.RibbonMenu.miCode.IsChecked = false;
-            
             Shell.designerControl.Builder.codePage.IsChecked = false;
             Shell.designerControl.Builder.UpdateCodePageState(Shell.designerControl.Builder.codePage.IsChecked == true);
         }

@@ -1,3 +1,5 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
 using System.Linq;
 using System.Windows;
 using Stimulsoft.Base;
@@ -150,7 +152,7 @@ namespace ObtaFen.QuickButtons
             // All image sources are reset first so only the newly chosen data column drives the
             // image.
             this.imageComponent.ResetAllImageProperties();
-            this.imageComponent.DataColumn = StiCloudDataBuilder.GetColumnPathFromNode(button.Tag as System.Windows.Forms.TreeNode, true, false);
+            this.imageComponent.DataColumn = StiDataBuilder.GetColumnPathFromNode(button.Tag as System.Windows.Forms.TreeNode, true, false);
             // The cached rendered image is dropped so the next paint reflects the new source.
             this.imageComponent.ResetImageToDraw();
             this.designerControl.DesignerControl.TextAliasesHash.Clear();

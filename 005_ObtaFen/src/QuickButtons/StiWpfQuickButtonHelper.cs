@@ -1,3 +1,5 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
 using System;
 using System.Collections;
 using System.Reflection;
@@ -82,7 +84,7 @@ namespace ObtaFen.QuickButtons
         #endregion
 
         #region Methods
-        private static StiCloudDataBuilder dataBuilder = new StiCloudDataBuilder();
+        private static StiDataBuilder dataBuilder = new StiDataBuilder();
 
         /// <summary>
         /// Appends one menu item per top-level node of the band's data source. Items that have
@@ -133,7 +135,7 @@ namespace ObtaFen.QuickButtons
             var businessObject = dataBand.BusinessObject.GetTopParentBusinessObject();
             string textToWrite = businessObject.Name;
             
-            foreach (var businessObject2 in businessObject.BusinessObjects)
+            foreach (StiBusinessObject businessObject2 in businessObject.BusinessObjects)
             {
                 if (businessObject2.Columns.Count > 0 || businessObject2.BusinessObjects.Count > 0)
                 {
@@ -176,7 +178,7 @@ namespace ObtaFen.QuickButtons
 
         private static void FillMenuItems(StiBusinessObject businessObject, StiMenuItem item, string textToSet, StiSetBusinessObjectFieldDelegate OnSetBusinessObjectField)
         {
-            foreach (var businessObject2 in businessObject.BusinessObjects)
+            foreach (StiBusinessObject businessObject2 in businessObject.BusinessObjects)
             {
                 if (businessObject2.Columns.Count > 0 || businessObject2.BusinessObjects.Count > 0)
                 {
@@ -270,7 +272,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode, false, false) + "}";
+            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode, false, false) + "}";
         }
 
         /// <summary>

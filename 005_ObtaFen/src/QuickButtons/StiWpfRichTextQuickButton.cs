@@ -1,3 +1,5 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
 using System;
 using System.Windows;
 using System.Windows.Forms;
@@ -63,7 +65,7 @@ namespace ObtaFen.QuickButtons
         /// </summary>
         private string GetColumnPathFromNode(TreeNode treeNode)
         {
-            return "{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode, true, false) + "}";
+            return "{" + StiDataBuilder.GetColumnPathFromNode(treeNode, true, false) + "}";
         }
 
         public StiWpfRichTextQuickButton(StiDesignerControl designerControl):base(designerControl)

@@ -1,3 +1,6 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
+using ObtaFen.Images;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -50,8 +53,8 @@ namespace ObtaFen.QuickButtons
             this.button = new StiQuickToggleButton
             {
                 ToolTip = this.Name,
-                ImageNormal = StiControlsWpfImages.ToBitmapImage(Images.QuickButtons.Text()),
-                ImagePressed = StiControlsWpfImages.ToBitmapImage(Images.QuickButtons.TextPressed()),
+                ImageNormal = StiControlsWpfImages.ToBitmapImage(StiDesignerWpfImages.QuickButtons.Text()),
+                ImagePressed = StiControlsWpfImages.ToBitmapImage(StiDesignerWpfImages.QuickButtons.TextPressed()),
                 Tag = this
             };
             this.button.Click += new RoutedEventHandler(buttonClick);
@@ -148,7 +151,7 @@ namespace ObtaFen.QuickButtons
         /// </summary>
         private static string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
-            return string.Format("{{{0}}}", StiCloudDataBuilder.GetColumnPathFromNode(treeNode));
+            return string.Format("{{{0}}}", StiDataBuilder.GetColumnPathFromNode(treeNode));
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

@@ -1,3 +1,6 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
+using ObtaFen.Images;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -58,8 +61,8 @@ namespace ObtaFen.QuickButtons
             this.button = new StiQuickToggleButton
             {
                 ToolTip = this.Name,
-                ImageNormal = StiControlsWpfImages.ToBitmapImage(Images.QuickButtons.Text()),
-                ImagePressed = StiControlsWpfImages.ToBitmapImage(Images.QuickButtons.TextPressed()),
+                ImageNormal = StiControlsWpfImages.ToBitmapImage(StiDesignerWpfImages.QuickButtons.Text()),
+                ImagePressed = StiControlsWpfImages.ToBitmapImage(StiDesignerWpfImages.QuickButtons.TextPressed()),
                 Tag = this
             };
             this.button.Click += new RoutedEventHandler(buttonClick);
@@ -150,7 +153,7 @@ namespace ObtaFen.QuickButtons
             // column.
             designerControl.UndoRedoSave(StiLocalization.Get("Components", "StiRichText"), true);
             // Stored as a plain column path without braces, as for the image cell.
-            this.richTextComponent.DataColumn = StiCloudDataBuilder.GetColumnPathFromNode(item.Tag as System.Windows.Forms.TreeNode);
+            this.richTextComponent.DataColumn = StiDataBuilder.GetColumnPathFromNode(item.Tag as System.Windows.Forms.TreeNode);
             // Cached aliases are cleared so the cell's shown text is rebuilt from the new column.
             designerControl.DesignerControl.TextAliasesHash.Clear();
 

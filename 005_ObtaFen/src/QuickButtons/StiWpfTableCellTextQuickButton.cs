@@ -1,3 +1,5 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components.TextFormats;
 using ObtaFen.Images;
@@ -59,7 +61,7 @@ namespace ObtaFen.QuickButtons
             // The cell and its text are read again on each click, so the menu always reflects the
             // current selection and content.
             textComponent = component as StiTableCell;
-            componentContent = textComponent.Text;
+            componentContent = (string)textComponent.Text;
 
             #region Change Text Format & Clear Text
             var addItem = new StiMenuItem
@@ -135,7 +137,7 @@ namespace ObtaFen.QuickButtons
         private string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
             // Wraps the column path in braces to make a text expression.
-            return @"{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return @"{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void OnSetField(object sender, RoutedEventArgs e)

@@ -1,3 +1,5 @@
+extern alias StiReportDesign;
+using StiDataBuilder = StiReportDesign::Stimulsoft.Report.Dictionary.StiDataBuilder;
 using Stimulsoft.Base.Localization;
 using ObtaFen.Components.TextFormats;
 using ObtaFen.Images;
@@ -52,7 +54,7 @@ namespace ObtaFen.QuickButtons
 
         private static string GetColumnPathFromNode(System.Windows.Forms.TreeNode treeNode)
         {
-            return @"{" + StiCloudDataBuilder.GetColumnPathFromNode(treeNode) + "}";
+            return @"{" + StiDataBuilder.GetColumnPathFromNode(treeNode) + "}";
         }
 
         private void buttonClick(object sender, RoutedEventArgs e)
@@ -64,7 +66,7 @@ namespace ObtaFen.QuickButtons
                 var menu = new StiContextMenu();
 
                 textComponent = component as IStiText;
-                componentContent = textComponent.Text;
+                componentContent = (string)textComponent.Text;
 
                 #region Change Text Format & Clear Text
                 var addItem = new StiMenuItem

@@ -8,6 +8,8 @@ using ObtaFen.Images;
 using ObtaFen.Native;
 //TMPusing ObtaFen.Tools;
 using ObtaFen.Wizards;
+using ObtaFen.Tools;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Table;
@@ -505,13 +507,13 @@ namespace ObtaFen.Ribbon
                 // DesignerControl.Report is still the previous report here. For a blank report not
                 // made by the data wizard, the new dictionary is initialized from that previous
                 // report.
-                if (arg != null && arg.IsBlankReport && !arg.IsCreatedReportFromDataWizard)
+                if (arg != null && arg.IsBlankReport() && !arg.IsNewReportFromDataWizard)
                     StiDictionaryInitializer.Initialize(this.DesignerControl.Report, report);
 
                 report.Dictionary.Synchronize();
                 this.DesignerControl.Report = report;
 
-                if (arg != null && arg.IsCreatedReportFromDataWizard)
+                if (arg != null && arg.IsNewReportFromDataWizard)
                 {
                     // The data-wizard path places a band for the first data source in the
                     // dictionary.
@@ -673,7 +675,7 @@ namespace ObtaFen.Ribbon
         /// </summary>
         private void RibbonApplicationButton_Checked(object sender, RoutedEventArgs e)
         {
-            if (this.tabPreview.IsChecked == true)
+            if (this.tabPreview.IsSelected)
             {
                 this.DesignerControl.ribbonTabControl.SelectedIndex = 0;
             }
@@ -950,7 +952,7 @@ namespace ObtaFen.Ribbon
         {
             this.ribbonApplicationButton.IsChecked = false;
             await Task.Delay(500);
-            StiHelpViewerForm.Show(@"user-manual/index.html");
+            Stimulsoft.Report.Wpf.Help.StiWpfHelpProvider.ShowHelpViewer(@"user-manual/index.html");
         }
 
         private async void biSelectLanguageOpened(object sender, RoutedEventArgs e)
@@ -966,7 +968,7 @@ namespace ObtaFen.Ribbon
         /// </summary>
         private void OnTabsSelectionChanged(object sender, RoutedEventArgs e)
         {
-            if (this.tabPreview.IsChecked == true)
+            if (this.tabPreview.IsSelected)
             {
                 this.IsPreviewMode = true;
 

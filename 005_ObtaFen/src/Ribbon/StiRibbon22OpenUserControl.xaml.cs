@@ -246,7 +246,7 @@ namespace ObtaFen.Ribbon
 		private void CurrentAccount_UserInfoChanged(object sender, EventArgs e)
 		{
 			TextBlock textBlock = this.labelStimulsoftCloudFullName;
-			StiAccountSettings currentAccount = StiAccountSettings.CurrentAccount;
+			IStiAccount currentAccount = StiAccountSettings.CurrentAccount;
 			string user;
 			if (currentAccount == null)
 			{

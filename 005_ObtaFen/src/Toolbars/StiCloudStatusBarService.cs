@@ -475,6 +475,15 @@ namespace ObtaFen.Toolbars
 		/// The balloon appears only when the last check produced messages; it is anchored to
 		/// sbpReportChecker, which is null when the report checker option is off.
 		/// </summary>
+		/// <summary>
+		/// After the checker or the viewer's rendering messages changed the results: this status bar shows no counts,
+		/// it shows the checker's balloon over its button when there are messages.
+		/// </summary>
+		internal void UpdateCheckHelperButton()
+		{
+			designerShowingReportCheckerResults(this, EventArgs.Empty);
+		}
+
 		private void designerShowingReportCheckerResults(object sender, EventArgs e)
 		{
 			if (!Designer.CheckHelper.IsMessagesPresent)

@@ -13,6 +13,9 @@ namespace Stimulsoft.Report.Help
         /// Gets or sets the address of the online help that the topics are relative to.
         /// </summary>
         public static string HelpUrl { get; set; } = string.Empty;
+
+        /// <summary>The start page of the user manual (the help menu's introduction).</summary>
+        public static string Introduction => "user-manual/index.html";
         #endregion
 
         #region Methods
@@ -41,6 +44,8 @@ namespace Stimulsoft.Report.Help
         public static partial class Viewer
         {
             public static string ViewerControl => "user-manual/viewer.htm";
+
+            public static string ToolBar => "user-manual/viewing_reports_basic_toolbar_of_report_viewer.htm";
 
             public static string ExportsPowerPoint => "user-manual/viewer_exports_powerpoint.htm";
         }

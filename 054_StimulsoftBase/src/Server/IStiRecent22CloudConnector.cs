@@ -36,5 +36,15 @@ namespace Stimulsoft.Base.Server
 
         Task<System.Collections.Generic.List<IStiRecentCloudFileStructureItem>> GetReportTemplateListByNameAsync(string folderKey, string reportName,
             CreateRecentCloudFileStructureItem createItem);
+
+        /// <summary>
+        /// Returns the loaded report (a StiLoadResult) or the exception that stopped the download.
+        /// </summary>
+        Task<object> GetReportAsync(string itemKey);
+
+        /// <summary>The largest report, in bytes, that the account may save to the cloud.</summary>
+        int GetMaxFileSize();
+
+        string GetQuotaMaximumFileSizeExceededText();
     }
 }

@@ -895,7 +895,7 @@ namespace Stimulsoft.Report.Viewer
         /// <summary>
         /// Reads the state of the viewer that the user left (panels, view mode) from the settings.
         /// </summary>
-        private void LoadConfig()
+        internal void LoadConfig()
         {
             this.blockSaveConfig = true;
             try

@@ -55,11 +55,8 @@ namespace ObtaFen.PropertyGrid.UI
             var report = (StiReport)objs[0];	        
             report.SetCalculationMode(newValue);
 
-			// Whatever the new mode, the code page toggles are unchecked. RibbonMenu and its code
-			// item are checked for null first.
-			if (this.propertyState.Shell.designerControl.RibbonMenu != null && 
-				this.propertyState.Shell.designerControl.RibbonMenu.miCode != null)
-				this.propertyState.Shell.designerControl.RibbonMenu.miCode.IsChecked = false;
+			// Whatever the new mode, the code tab is unchecked (the V2 ribbon holds no code item; the
+			// code tab is the builder's page button).
 
 			this.propertyState.Shell.designerControl.Builder.codePage.IsChecked = false;
 			this.propertyState.Shell.designerControl.Builder.UpdateCodePageState(

@@ -20,9 +20,9 @@ namespace ObtaFen
         {
             // Any component other than a StiMathFormula reaches the window as null. The owner
             // keeps the editor above the designer's root window and closes it with that window.
-            return new StiMathFormulaEditorWindow(Designer, component as StiMathFormula)
+            return new StiMathFormulaEditorWindow((StiDesignerControl)Designer, component as StiMathFormula)
             {
-                Owner = Designer.Parameters.GetRootWindow()
+                Owner = ((StiDesignerControl)Designer).Parameters.GetRootWindow()
             };
         }
         #endregion

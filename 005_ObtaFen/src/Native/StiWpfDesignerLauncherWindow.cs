@@ -6,6 +6,7 @@ using System.Windows.Input;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.ControlsV2;
 using ComBox = System.Windows.Controls.ComboBox;
 using MessageBox = System.Windows.MessageBox;
 using Button = System.Windows.Controls.Button;

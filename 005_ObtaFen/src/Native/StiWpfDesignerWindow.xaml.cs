@@ -8,6 +8,7 @@ namespace ObtaFen.Native
     using Stimulsoft.Base.Localization;
     using Stimulsoft.Report;
     using Stimulsoft.Report.Wpf;
+    using Stimulsoft.Report.Wpf.ControlsV2;
 
     internal sealed partial class StiWpfDesignerWindow : CloudMainWindow
     {

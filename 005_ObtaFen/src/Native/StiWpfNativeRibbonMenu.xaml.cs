@@ -11,6 +11,7 @@ using Stimulsoft.Base.Server;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Wpf;
+using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Help;
 using System.Windows.Media;
 using System.Windows.Media.Animation;

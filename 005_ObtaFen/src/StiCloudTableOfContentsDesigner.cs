@@ -16,7 +16,7 @@ namespace ObtaFen
         /// </summary>
         protected override Designer.StiWpfInplaceEditorWindow CreateEditorForm(object component)
         {
-            StiTableOfContentsEditorWindow editForm = new StiTableOfContentsEditorWindow(component as StiTableOfContents);
+            var editForm = new StiCloudTableOfContentsEditorWindow(component as StiTableOfContents);
             editForm.Owner = ((StiDesignerControl)this.Designer).Parameters.GetRootWindow();
 
             return editForm;

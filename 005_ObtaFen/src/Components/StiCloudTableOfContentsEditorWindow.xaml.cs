@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
+using ObtaFen.Designer;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;

@@ -55,6 +55,12 @@ namespace ObtaFen.Designer
         #region Methods
         protected abstract StiWpfInplaceEditorWindow CreateEditorForm(object component);
 
+        /// <summary>Whether the editor opens in the middle of the screen (not over its owner).</summary>
+        public virtual bool IsAllowCenterWindow(object component)
+        {
+            return false;
+        }
+
         public override DialogResult Design(StiComponent component)
         {
             DesignComponent(component);
@@ -74,7 +80,8 @@ namespace ObtaFen.Designer
             var window = CreateEditorForm(component);
             if (window == null) return;
 
-            if (window.Owner != null) window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            if (IsAllowCenterWindow(component)) window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            else if (window.Owner != null) window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             AddEditor(window, component as StiComponent);
             window.Show();
         }

@@ -32,6 +32,11 @@ namespace Stimulsoft.Report
             [StiSerializable]
             public static bool ShowWatermarkInPageSetup { get; set; } = true;
 
+            /// <summary>Whether the designer options show the page that picks the look of the designer (colour scheme and style).</summary>
+            [DefaultValue(true)]
+            [StiSerializable]
+            public static bool ShowSelectTypeOfGuiOption { get; set; } = true;
+
             /// <summary>
             /// Gets or sets which expressions of dashboard elements the designer checks.
             /// </summary>

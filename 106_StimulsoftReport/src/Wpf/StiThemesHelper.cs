@@ -20,6 +20,40 @@ namespace Stimulsoft.Report.Wpf
     {
         public static event RoutedEventHandler LoadedTheme;
 
+        /// <summary>A theme dictionary marked with its kind (the options window finds the Office 2013 one by its Tag).</summary>
+        public class StiResourceDictionary : ResourceDictionary
+        {
+            public string Tag;
+        }
+
+        /// <summary>While set, LoadTheme leaves controls alone (a theme dictionary is being swapped).</summary>
+        public static bool SkipLoadingThemeForControls { get; set; }
+
+        /// <summary>The Office 2013 colour scheme and style the designer options keep in the settings (White and Blue when none).</summary>
+        public static void GetOffice2013ThemeInfo(out StiOffice2013Theme theme, out StiOffice2013ThemeStyle style)
+        {
+            StiSettings.Load();
+            theme = (StiOffice2013Theme)StiSettings.GetInt("CloudTheme", "Theme", 0);
+            style = (StiOffice2013ThemeStyle)StiSettings.GetInt("CloudTheme", "Style", 0);
+        }
+
+        public static void SetOffice2013ThemeInfo(StiOffice2013Theme theme, StiOffice2013ThemeStyle style)
+        {
+            StiSettings.Load();
+            StiSettings.Set("CloudTheme", "Theme", (int)theme);
+            StiSettings.Set("CloudTheme", "Style", (int)style);
+            StiSettings.Save();
+        }
+
+        /// <summary>Loads the theme into each window of the application.</summary>
+        public static void LoadTheme(Application application)
+        {
+            foreach (Window window in application.Windows)
+            {
+                LoadTheme(window);
+            }
+        }
+
         /// <summary>
         /// Reapplies the theme to every open window and its visual tree. This does nothing when
         /// theme loading is off.
@@ -98,6 +132,8 @@ namespace Stimulsoft.Report.Wpf
         /// </summary>
         public static void LoadTheme(Control control)
         {
+            if (SkipLoadingThemeForControls) return;
+
             if (StiOptions.Wpf.LoadTheme)
             {
                 var resources = new ResourceDictionary();

@@ -38,6 +38,11 @@ namespace Stimulsoft.Base.Server
             CreateRecentCloudFileStructureItem createItem);
 
         /// <summary>
+        /// Returns the loaded report (a StiLoadResult) or the exception that stopped the download.
+        /// </summary>
+        Task<object> GetReportAsync(string itemKey);
+
+        /// <summary>
         /// The largest file (in bytes) that the account may save, and the message shown when a file is larger.
         /// </summary>
         int GetMaxFileSize();

@@ -413,7 +413,7 @@ namespace ObtaFen
             Window owner,
             EventHandler closedHandler,
             object tag = null,
-            Visibility showSwitchToBlocksButton = Visibility.Collapsed)
+            Visibility? showSwitchToBlocksButton = Visibility.Collapsed)
         {
             if (textEditorWindow != null)
             {
@@ -429,7 +429,7 @@ namespace ObtaFen
                 Owner = ownerWindow
             };
             // The switch button is hidden by default and shown only when the caller asks for it.
-            textEditorWindow.buttonSwitchToBlocks.Visibility = showSwitchToBlocksButton;
+            textEditorWindow.buttonSwitchToBlocks.Visibility = showSwitchToBlocksButton ?? Visibility.Collapsed;
 
             textEditorWindow.Closed += (s, e) =>
             {

@@ -127,6 +127,21 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
+        /// Returns the name of a new parameter of the SQL source: the given name when no parameter of the source has
+        /// it, else the name with the first free number.
+        /// </summary>
+        public static string CreateParameterName(StiSqlSource sqlSource, string baseName)
+        {
+            var name = StiNameValidator.CorrectName(baseName);
+            if (!sqlSource.Parameters.Contains(name)) return name;
+
+            for (var index = 1; ; index++)
+            {
+                if (!sqlSource.Parameters.Contains(name + index)) return name + index;
+            }
+        }
+
+        /// <summary>
         /// Returns the name of a new relation of the report.
         /// </summary>
         public static string CreateRelationName(StiReport report)

@@ -47,6 +47,20 @@ namespace Stimulsoft.Report
             }
 
             /// <summary>
+            /// The data source editor.
+            /// </summary>
+            public static class DataSourceEditor
+            {
+                /// <summary>
+                /// Whether the query builder runs on the connection: those whose dialect and metadata it knows (SQL Server,
+                /// PostgreSQL, MySQL, SQLite; Stimulsoft.Database's activator picks them by the connection).
+                /// </summary>
+                public static bool IsQueryBuilderSupported(Stimulsoft.Report.Dictionary.PriviVel database) =>
+                    database?.GetType() == typeof(Stimulsoft.Report.Dictionary.StiSqlDatabase) || database is Stimulsoft.Report.Dictionary.StiPostgreSQLDatabase ||
+                    database is Stimulsoft.Report.Dictionary.StiMySqlDatabase || database is Stimulsoft.Report.Dictionary.StiSQLiteDatabase;
+            }
+
+            /// <summary>
             /// The designer's help: a program may show its own help instead of the product's help pages.
             /// </summary>
             public static class CustomHelp

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Net.Http;
+using Newtonsoft.Json.Linq;
 
 namespace Stimulsoft.Base
 {
@@ -55,6 +58,30 @@ namespace Stimulsoft.Base
             catch (Exception exception)
             {
                 return StiTestConnectionResult.MakeWrong(exception.InnerException?.Message ?? exception.Message);
+            }
+        }
+
+        /// <summary>
+        /// Returns the columns of an entity set: the properties of its first item (its OData annotations aside), as
+        /// text, the type its values travel as.
+        /// </summary>
+        public List<StiDataColumnSchema> GetColumns(string collectionName)
+        {
+            var address = ConnectionString.TrimEnd('/') + "/" + collectionName + "?$top=1";
+            using (var client = new HttpClient())
+            using (var request = new HttpRequestMessage(HttpMethod.Get, address))
+            {
+                request.Headers.Accept.ParseAdd("application/json");
+                var response = client.SendAsync(request).GetAwaiter().GetResult();
+                response.EnsureSuccessStatusCode();
+
+                var token = JToken.Parse(response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+                var items = token["value"] ?? token["d"]?["results"] ?? token["d"];
+                var item = (items as JArray)?.FirstOrDefault() as JObject ?? items as JObject;
+
+                return item == null ? new List<StiDataColumnSchema>() : item.Properties()
+                    .Where(p => !p.Name.Contains("@") && p.Name != "__metadata")
+                    .Select(p => new StiDataColumnSchema(p.Name, typeof(string))).ToList();
             }
         }
 

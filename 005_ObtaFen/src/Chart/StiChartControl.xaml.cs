@@ -59,7 +59,7 @@ namespace ObtaFen.Chart
             // Constant lines, strips and table pages are hidden for polar, polar stacked and
             // Sankey areas. The legend page is hidden only for Sankey.
             this.pageConstantLines.Visibility = this.pageStrips.Visibility = this.pageTable.Visibility =
-                (chartWindow.Chart.Area is IStiPolarArea || chartWindow.Chart.Area is IStiPolarStackedArea || chartWindow.Chart.Area is IStiSankeyArea)
+                (chartWindow.Chart.Area is IStiSankeyArea)
                 ? Visibility.Collapsed : Visibility.Visible;
 
             this.pageLegend.Visibility = (chartWindow.Chart.Area is IStiSankeyArea) ? Visibility.Collapsed : Visibility.Visible;

@@ -377,7 +377,7 @@ namespace ObtaFen.Chart
             // The wizard edits this.Chart directly. If it is cancelled, this window is shown again
             // with those edits still in the clone.
             this.Hide();
-            var wizard = new StiChartWizardWindow(this.Chart)
+            var wizard = new Stimulsoft.Wizard.Wpf.Wizards.Chart.StiChartWizardWindow(this.Chart, this.DesignerControl)
             {
                 Owner = this.DesignerControl.Parameters.GetRootWindow()
             };

@@ -165,7 +165,7 @@ namespace ObtaFen.Chart
 
                             chartCloned.Report.Info.Zoom = 1.0;
 
-                            chartCloned.DrawChart(g, bounds, false, false, 1);
+                            chartCloned.DrawChart(g, bounds, false, false);
 
                             chartCloned.Report.Info.Zoom = zoom;
 

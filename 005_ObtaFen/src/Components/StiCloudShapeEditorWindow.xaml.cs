@@ -80,7 +80,7 @@ namespace ObtaFen.Components
 
             // Setting control values here can raise their change handlers. These write the same
             // values back to tempShape and redraw the preview before the window is shown.
-            this.textBoxText.Text = this.tempShape.Text;
+            this.textBoxText.Text = this.tempShape.Text.Value;
             this.colorBoxBackgroundColor.SelectedColor = this.tempShape.BackgroundColor.ToWpfColor();
             this.colorBoxForeColor.SelectedColor = this.tempShape.ForeColor.ToWpfColor();
             this.colorBoxBorderColor.SelectedColor = this.tempShape.BorderColor.ToWpfColor();
@@ -119,7 +119,7 @@ namespace ObtaFen.Components
             this.DoScale();
             this.Localize();
             
-            shapeControl = new StiCloudShapeToolboxControl(designerControl, shapeControl, new RoutedEventHandler(this.ButtonType_Click));
+            shapeControl = new StiCloudShapeToolboxControl(designerControl, shapeControl, new RoutedEventHandler(this.ButtonType_Click), null);
             this.buttonType.DropDownContent = shapeControl;
 
             RefreshButtonType();
@@ -318,7 +318,7 @@ namespace ObtaFen.Components
 
             var t = typeof(StiShape);
             string name = (string)textBlock.Tag;
-            string localize = t.Name.Get(name, false);
+            string localize = StiLocalization.Get(t.Name, name, false);
 
             // The description is looked up on StiShape first and then on each base type up to
             // object. If none has one, only the localized property name is shown.
@@ -331,7 +331,7 @@ namespace ObtaFen.Components
                     if (tp == null || tp == typeof(object))
                         break;
 
-                    localize = tp.Name.Get(name, false);
+                    localize = StiLocalization.Get(tp.Name, name, false);
                     if (localize != null) break;
                 }
             }

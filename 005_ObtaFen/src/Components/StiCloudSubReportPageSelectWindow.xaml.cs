@@ -707,7 +707,7 @@ namespace ObtaFen.Components
                 // Setting these texts raises TextBoxNameTextChanged and EditorTextChanged. They
                 // write the same values back into the now-selected parameter.
                 this.textBoxName.Text = parameter.Name;
-                this.editor.Text = parameter.Expression;
+                this.editor.Text = parameter.Expression.Value;
             }
             this.CheckStates();
         }

@@ -42,7 +42,7 @@ namespace ObtaFen.Components
 		private StiDesignerControl designerControl;
 		private StiDataRelation selectedRelation;
 		private StiDataRelationsCollection relations;
-		private StiCloudDataBuilderEx builder;
+		private StiWpfDataBuilderEx builder;
 		private StiComponent component;
 		#endregion
 
@@ -111,23 +111,23 @@ namespace ObtaFen.Components
 
 		public void Localize()
 		{
-			this.pageDataSourceLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "DataSource");
-			this.pageDataSourceDataRelationLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Relation");
-			this.pageDataSourceMasterComponentLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "MasterComponent");
-			this.pageDataSourceSortLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Sort");
-			this.pageDataSourceFiltersLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Filters");
-			this.pageBusinessObjectSortLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Sort");
-			this.pageBusinessObjectFiltersLabel.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Filters");
+			this.pageDataSourceLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "DataSource");
+			this.pageDataSourceDataRelationLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Relation");
+			this.pageDataSourceMasterComponentLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "MasterComponent");
+			this.pageDataSourceSortLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Sort");
+			this.pageDataSourceFiltersLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Filters");
+			this.pageBusinessObjectSortLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Sort");
+			this.pageBusinessObjectFiltersLabel.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Filters");
 
 			// The colon is stripped from the localized labels used here.
-			this.labelCountData.Text = Base.Localization.StiLocalization.Get("Report", "LabelCountData").Replace(":", "");
-			this.buttonNewDataSource.Content = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew").Replace(":", "");
-			this.buttonNewBusinessObject.Content = Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew").Replace("...", string.Empty).Replace(":", "");
-			this.buttonNewDataRelation.Content = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "RelationNew").Replace(":", "");
+			this.labelCountData.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "LabelCountData").Replace(":", "");
+			this.buttonNewDataSource.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew").Replace(":", "");
+			this.buttonNewBusinessObject.Content = Stimulsoft.Base.Localization.StiLocalization.Get("MainMenu", "menuEditBusinessObjectNew").Replace("...", string.Empty).Replace(":", "");
+			this.buttonNewDataRelation.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "RelationNew").Replace(":", "");
 
-			this.labelDataSourceEmptyData.Text = Base.Localization.Loc.GetMain("NoElements");
-			this.labelDataRelationEmptyData.Text = Base.Localization.Loc.GetMain("NoElements");
-			this.labelMasterComponentEmptyData.Text = Base.Localization.Loc.GetMain("NoElements");
+			this.labelDataSourceEmptyData.Text = Stimulsoft.Base.Localization.Loc.GetMain("NoElements");
+			this.labelDataRelationEmptyData.Text = Stimulsoft.Base.Localization.Loc.GetMain("NoElements");
+			this.labelMasterComponentEmptyData.Text = Stimulsoft.Base.Localization.Loc.GetMain("NoElements");
 		}
 
 		private void DoScaling()
@@ -175,7 +175,7 @@ namespace ObtaFen.Components
 			{
 				var dataSourcesNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
 				{
-					Header = StiCloudDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
+					Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "DataSources"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.DataSources())),
 					IsExpanded = true
 				};
 				this.treeViewDataSources.Items.Add(dataSourcesNode);
@@ -232,7 +232,7 @@ namespace ObtaFen.Components
                 {
                     IsExpanded = true
                 };
-                businessObjecstNode.Header = StiCloudDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
+                businessObjecstNode.Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject()));
                 this.treeViewDataSources.Items.Add(businessObjecstNode);
 
                 // Lists business objects without their columns. Children are filled lazily when a
@@ -280,7 +280,7 @@ namespace ObtaFen.Components
 
 			var nodeNone = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem()
             {
-				Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+				Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Stimulsoft.Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
 			};
 			this.treeViewRelations.Items.Add(nodeNone);
 			nodeNone.IsSelected = true;
@@ -388,7 +388,7 @@ namespace ObtaFen.Components
             
             var noneNode = new Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem
             {
-                Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
+                Header = StiTreeViewContentCreator.GetNodeBoldContent("[" + Stimulsoft.Base.Localization.StiLocalization.Get("Report", "NotAssigned") + "]", Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.ToImage(Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close()))
             };
             this.treeViewMasterComponent.Items.Add(noneNode);
 			noneNode.IsSelected = true;
@@ -641,7 +641,7 @@ namespace ObtaFen.Components
 		{
 			if (this.component != null && this.component.Report != null && this.component.Report.Designer != null)
 			{
-				this.component.Report.Designer.UndoRedoSave(Base.Localization.StiLocalization.Get("Components", "StiDataBand"), true);
+				this.component.Report.Designer.UndoRedoSave(Stimulsoft.Base.Localization.StiLocalization.Get("Components", "StiDataBand"), true);
 			}
 
 			var dataSource = this.GetSelectedDataSource();
@@ -782,7 +782,7 @@ namespace ObtaFen.Components
 			this.treeViewRelations.InitSelectionElementsOnRightButton();
 			this.treeViewMasterComponent.InitSelectionElementsOnRightButton();
 
-			this.builder = new StiCloudDataBuilderEx();
+			this.builder = new StiWpfDataBuilderEx();
 			this.filtersDataSourceControl.OwnerWindow = ownerWindow;
 			this.filtersBusinessObjectControl.OwnerWindow = ownerWindow;
 

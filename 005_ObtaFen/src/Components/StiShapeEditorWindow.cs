@@ -124,7 +124,7 @@ namespace ObtaFen.Components
                 // is appended so each direction gets its own icon, e.g. StiArrowShapeType plus a
                 // direction suffix.
                 var serviceName = shape.ShapeType.GetType().Name;
-                if (arrowComponent != null && arrowComponent.Direction != StiShapeDirection.None)
+                if (arrowComponent != null)
                     serviceName += arrowComponent.Direction;
 
                 var image = StiControlsWpfImages.ToImage(StiControlsWpfImages.Toolbox.GetByName(serviceName));
@@ -363,8 +363,8 @@ namespace ObtaFen.Components
                 designerControl, 
                 designerControl.Report, 
                 textBoxText.Text, 
-                textEditorMode: StiCodeEditorMode.EditorCode, 
-                windowClosedHandler: TextBoxText_WindowClosed);
+                StiCodeEditorMode.EditorCode, 
+                null, TextBoxText_WindowClosed);
         }
 
         private void TextBoxText_WindowClosed(object sender, EventArgs e)
@@ -398,7 +398,7 @@ namespace ObtaFen.Components
 
             // From here on every control edits the live shape directly, so the page shows changes
             // at once. Cancelling relies on cloneShape, not on undoing these edits.
-            textBoxText.Text = this.shape.Text;
+            textBoxText.Text = this.shape.Text.Value;
             colorBoxBackColor.SelectedColor = this.shape.BackgroundColor.ToWpfColor();
             colorBoxForeColor.SelectedColor = this.shape.ForeColor.ToWpfColor();
             colorBoxBorderColor.SelectedColor = this.shape.BorderColor.ToWpfColor();
@@ -424,7 +424,7 @@ namespace ObtaFen.Components
             LocalizeInternal();
 
             //shape control
-            shapeControl = new StiCloudShapeToolboxControl(designerControl, shapeControl, ButtonType_Click);
+            shapeControl = new StiCloudShapeToolboxControl(designerControl, shapeControl, ButtonType_Click, null);
             buttonType.DropDownContent = shapeControl;
             RefreshButtonType();
             RefreshButtonBorderStyle();

@@ -321,17 +321,17 @@ namespace ObtaFen.Dictionary
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is StiAggregateFunctionService aggregate)

@@ -18,6 +18,7 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report;
 using Stimulsoft.Report.CodeDom;
 using Stimulsoft.Report.Dictionary;
+using Stimulsoft.Report.Data;
 using Stimulsoft.Report.Wpf;
 using System.Windows.Threading;
 using System.Data;
@@ -69,7 +70,7 @@ namespace ObtaFen.Dictionary
             this.labelQueryTimeout.Text = StiLocalization.Get("Report", "LabelQueryTimeout").Replace(":", "");
             // Only SQL sources other than MongoDB, Cassandra and OData get the combined "Columns &
             // Parameters" header.
-            this.groupBoxColumns.Header = dataSource is StiSqlSource && !(dataSource is StiMongoDbSource) && !(dataSource is StiCassandraSource) && !(dataSource is StiODataSource) 
+            this.groupBoxColumns.Header = dataSource is StiSqlSource && !(dataSource is StiMongoDbSource) && !(dataSource is StiODataSource) 
                 ? string.Format("{0} & {1}", StiLocalization.Get("PropertyMain", "Columns"), StiLocalization.Get("PropertyMain", "Parameters")) 
                 : StiLocalization.Get("PropertyMain", "Columns");
 			this.tbSQL.Header = StiLocalization.Get("QueryBuilder", "Query");
@@ -295,7 +296,7 @@ namespace ObtaFen.Dictionary
         {
             if (dataSource == null) return false;
 
-            var database = dataSource.GetConnection() as PriviVel;
+            var database = this.GetDatabase();
             if (database == null) return false;
 
             return StiOptions.Designer.DataSourceEditor.IsQueryBuilderSupported(database);
@@ -304,11 +305,7 @@ namespace ObtaFen.Dictionary
         private static bool AdapterDoesNotSupportStoredProcedures(StiDataAdapterService adapter)
         {
             // These adapters cannot use stored procedures.
-            return adapter is Stimulsoft.Report.Dictionary.Adapters.OnlineService.StiCDataConnectCloudAdapterService
-                || adapter is StiSnowflakeAdapterService
-                || adapter is StiClickHouseAdapterService
-                || adapter is StiDuckDbAdapterService
-                || adapter is StiMsAnalysisServicesAdapterService;
+            return adapter is StiDuckDbAdapterService;
         }
         #endregion
 
@@ -433,8 +430,8 @@ namespace ObtaFen.Dictionary
                 // Expressions in the command are resolved through StiSqlExpressionsWindow, which
                 // is shown only when CheckResult reports something to fill. Cancelling it skips
                 // execution.
-                var lexem = StiCodeDomExpressionHelper.GetLexem(sqlSource.SqlCommand);
-                var window = new StiSqlExpressionsWindow(sqlSource, lexem, DataSource.Dictionary.Report) { Tag = dataStore};
+                var lexem = Stimulsoft.Report.Components.StiExpression.GetLexem(sqlSource.SqlCommand);
+                var window = new StiCloudSqlExpressionsWindow(this.designerControl, sqlSource, lexem, DataSource.Dictionary.Report) { Tag = dataStore};
 
                 if (window.CheckResult)
                 {
@@ -451,7 +448,7 @@ namespace ObtaFen.Dictionary
                     // The temporary copy borrows the real dictionary so that its connections
                     // resolve. The finally block disconnects both, even on failure.
                     dataStore.Dictionary = DataSource.Dictionary;
-                    dataStore.Dictionary.ConnectToDatabases(true, true);
+                    dataStore.Dictionary.ConnectToDatabases(dataStore.Dictionary.Databases.ToList(), true);
 
                     dataStore.Connect(true);
 
@@ -626,7 +623,7 @@ namespace ObtaFen.Dictionary
                 newDataStoreSource.Connect(false);
                 Build();
 
-			    var window = new StiViewDataWindow(this.designerControl, newDataStoreSource) {Owner = this, Title = StiLocalization.Get("FormDictionaryDesigner", "ViewQuery")};
+			    var window = new StiCloudViewDataWindow(this.designerControl, newDataStoreSource) {Owner = this, Title = StiLocalization.Get("FormDictionaryDesigner", "ViewQuery")};
 			    window.ShowDialog();
 			}
 			catch (Exception ex)
@@ -689,7 +686,7 @@ namespace ObtaFen.Dictionary
 
 			try
             {
-                var databaseAsm = PriviVelAssembly.GetAssembly();
+                var databaseAsm = StiAssemblyFinder.GetAssembly("Stimulsoft.Database.dll");
                 if (databaseAsm != null)
                 {
                     // The query builder is found by type name at run time, so it works only when
@@ -717,10 +714,10 @@ namespace ObtaFen.Dictionary
                                 metaProvider = adapter.GetMetadataProvider(connection);
                             }
 
-                            var activator = StiActivator.CreateObject(runQueryBuilderActivatorType) as IStiQueryBuilderActivator;
+
                             // OnSaveQuery can push text while the builder is open; a non-null
                             // return replaces the command again.
-                            var queryText = activator.RunQueryBuilder(connection, this.tbSqlCommand.Text, OnSaveQuery, null, syntaxProvider, metaProvider) as string;
+                            var queryText = runQueryBuilderActivatorType.GetMethod("RunQueryBuilder").Invoke(null, new object[] { connection, this.tbSqlCommand.Text, new EventHandler(OnSaveQuery), null, syntaxProvider, metaProvider }) as string;
                             if (queryText != null)
                             {
                                 this.tbSqlCommand.Text = queryText;
@@ -820,7 +817,7 @@ namespace ObtaFen.Dictionary
 
                 // Sources that are neither SQL nor Google Sheets synchronize their columns from
                 // the matched store entry and return here. Sheets sources go on to the path below.
-                if (!(DataSource is StiSqlSource) && !(DataSource is StiGoogleSheetsSource))
+                if (!(DataSource is StiSqlSource))
 				{
 					var dataStore = DataSource as StiDataStoreSource;
 					if (string.IsNullOrWhiteSpace(dataStore?.NameInSource))
@@ -864,8 +861,8 @@ namespace ObtaFen.Dictionary
                         return;
                     }
 
-                    var lexem = StiCodeDomExpressionHelper.GetLexem(sqlSource.SqlCommand);
-                    var window = new StiSqlExpressionsWindow(sqlSource, lexem, DataSource.Dictionary.Report);
+                    var lexem = Stimulsoft.Report.Components.StiExpression.GetLexem(sqlSource.SqlCommand);
+                    var window = new StiCloudSqlExpressionsWindow(this.designerControl, sqlSource, lexem, DataSource.Dictionary.Report);
                     
                     if (window.CheckResult)
                     {
@@ -899,7 +896,7 @@ namespace ObtaFen.Dictionary
                     {
                         if (dataStore.NameInSource.ToLowerInvariant() == this.buttonEditNameInSource.Text.ToLowerInvariant() && this.textBoxName.Text.ToLowerInvariant() == dataStore.Name.ToLowerInvariant())
                         {
-                            var odata = dataStore.GetConnection() as StiODataDatabase;
+                            var odata = dataStore.GetDatabase() as StiODataDatabase;
                             if (odata == null) break;
 
                             columns = new StiDataColumnsCollection();
@@ -929,7 +926,8 @@ namespace ObtaFen.Dictionary
                                     this.dataSource.Dictionary.Connect(false, new List<StiDataSource> { this.dataSource });
                                     StiDataLeader.Connect(this.dataSource, true);
                                     var columnsList = this.dataSource.DataTable.Columns.Cast<DataColumn>().Select(c => new StiDataColumn(c.ColumnName, c.Caption, c.DataType)).ToList();
-                                    var columns2 = new StiDataColumnsCollection(columnsList);
+                                    var columns2 = new StiDataColumnsCollection();
+                                    columns2.AddRange(columnsList.ToArray());
                                     if (columns2.Count > 0)
                                         columns = columns2;
                                 }
@@ -1041,8 +1039,8 @@ namespace ObtaFen.Dictionary
 				return;
 			}
 
-			var lexem = StiCodeDomExpressionHelper.GetLexem(sqlSource.SqlCommand);
-			var window = new StiSqlExpressionsWindow(sqlSource, lexem, DataSource.Dictionary.Report) { Owner = this };
+			var lexem = Stimulsoft.Report.Components.StiExpression.GetLexem(sqlSource.SqlCommand);
+			var window = new StiCloudSqlExpressionsWindow(this.designerControl, sqlSource, lexem, DataSource.Dictionary.Report) { Owner = this };
 		    
             bool? runWizard = true;
 			if (window.CheckResult)

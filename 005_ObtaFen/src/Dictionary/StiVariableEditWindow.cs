@@ -1068,7 +1068,7 @@ namespace ObtaFen.Dictionary {
                 // marker.
                 string columnName = StiCloudDataBuilderEx.NoColumn;
                 if (item.Tag is StiDataColumn) {
-                    columnName = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(item);
+                    columnName = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(item);
                 }
 
                 // This relies on This_Loaded having stored the owning DropDownButton in the tree's

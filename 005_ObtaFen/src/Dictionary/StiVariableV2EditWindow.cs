@@ -15,7 +15,6 @@ using Stimulsoft.Controls.Wpf.ControlsV3;
 using Stimulsoft.Controls.Wpf.Helpers;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Controls.Wpf.Exceptions;
-using Stimulsoft.Editor.Commands;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -1769,7 +1768,7 @@ namespace ObtaFen.Dictionary
             if (tv?.SelectedItem is StiTreeViewItem nd)
             {
                 var ss = StiCloudDataBuilderEx.NoColumn;
-                if (nd.Tag is StiDataColumn) ss = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(nd);
+                if (nd.Tag is StiDataColumn) ss = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(nd);
                 var btn = tv.Tag as DropDownButton;
                 if (btn != null)
                 {

@@ -3,9 +3,6 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Check;
 using Stimulsoft.Report.Dashboard;
-using StiPoint = Stimulsoft.Base.Drawing.StiPoint;
-using StiSize = Stimulsoft.Base.Drawing.StiSize;
-using StiMargins = Stimulsoft.Base.Drawing.StiMargins;
 using StiColor = Stimulsoft.Base.Drawing.StiColor;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base;
@@ -24,7 +21,6 @@ using System.Windows.Forms;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using HelpProvider = Stimulsoft.Base.HelpProvider;
 using UserControl = System.Windows.Controls.UserControl;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using KeyEventHandler = System.Windows.Input.KeyEventHandler;
@@ -1237,7 +1233,7 @@ namespace ObtaFen.Dictionary
         /// Edits an existing data-store source (isNew false) and returns the window's own result
         /// flag rather than a DialogResult.
         /// </summary>
-        public static async Task<bool> DataStoreAdapterEditAsync(StiDesignerControl designerControl, StiDataStoreAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource, Window ownerWindow)
+        public static async Task<bool> DataStoreAdapterEditAsync(StiDesignerControl designerControl, StiDataAdapterService adapter, StiDictionary dictionary, StiDataSource dataSource, Window ownerWindow)
         {
             var ownerWpfWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
             var editWindow = new StiDataStoreSourceEditWindow(designerControl, dictionary, adapter, dataSource as StiDataStoreSource, false) { Title = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceEdit") };

@@ -624,7 +624,7 @@ namespace ObtaFen.Editors
 
         private string GetCurrentDataColumn()
         {
-            return StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
+            return StiWpfDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
         }
 
         private void DataColumnGallery_Click(object sender, RoutedEventArgs e)
@@ -1064,7 +1064,7 @@ namespace ObtaFen.Editors
                         dataColumnValue = string.Empty;
 
                     if (((StiTreeViewItem)this.treeViewDataColumn.SelectedItem).Tag is StiDataColumn)
-                        dataColumnValue = StiCloudDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
+                        dataColumnValue = StiWpfDataBuilderEx.GetColumnPathFromNode(this.treeViewDataColumn.SelectedItem as StiTreeViewItem);
                 }
 
                 this.richText.DataColumn = dataColumnValue;

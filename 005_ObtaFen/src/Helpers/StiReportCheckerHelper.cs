@@ -52,7 +52,7 @@ namespace ObtaFen.Helpers
 
         public static void InvokeCrossTabEditor(StiDesignerControl designerControl, StiCrossTab crossTab)
         {
-            StiModalDialogLauncher.RunCrossTabDesignerWindow(designerControl, crossTab);
+            StiModalDialogLauncher.RunCrossTabDesignerWindow(designerControl, crossTab, null, null);
         }
 
         public static void InvokeRichTextEditor(StiDesignerControl designerControl, StiRichText richText)

@@ -97,21 +97,21 @@ namespace ObtaFen.Wizards
             {
                 // The placeholder is wrapped in brackets. Code elsewhere compares the header text
                 // against this value to tell empty levels from real ones.
-                return "[" + Base.Localization.StiLocalization.Get("FormBand", "NoSort") + "]";
+                return "[" + Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "NoSort") + "]";
             }
         }
         private static string Asc
         {
             get
             {
-                return Base.Localization.StiLocalization.Get("FormBand", "Ascending");
+                return Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "Ascending");
             }
         }
         private static string Desc
         {
             get
             {
-                return Base.Localization.StiLocalization.Get("FormBand", "Descending");
+                return Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "Descending");
             }
         }
         #endregion
@@ -122,7 +122,7 @@ namespace ObtaFen.Wizards
         /// </summary>
         private void Localize()
         {
-            this.buttonAddLevel.Content = Base.Localization.StiLocalization.Get("FormBand", "AddSort").Replace("&", "").Replace(":", "");
+            this.buttonAddLevel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "AddSort").Replace("&", "").Replace(":", "");
         }
 
         private void DoScale()
@@ -414,11 +414,11 @@ namespace ObtaFen.Wizards
                 {
                     // The first level is captioned "Sort by" and every later level "Then by", so
                     // this runs after every add, remove or reorder.
-                    control.panelSort.Text = Base.Localization.StiLocalization.Get("FormBand", "SortBy");
+                    control.panelSort.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "SortBy");
                 }
                 else
                 {
-                    control.panelSort.Text = Base.Localization.StiLocalization.Get("FormBand", "ThenBy");
+                    control.panelSort.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "ThenBy");
                 }
             }
         }
@@ -450,7 +450,7 @@ namespace ObtaFen.Wizards
             bool selected = false;
             if ((sortZoneControl.buttonColumn.Header as string) != NoSort)
             {
-                selected = Report.Wpf.StiTreeViewHelper.SelectNode((string)sortZoneControl.buttonColumn.Header, (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)sortZoneControl.treeView.Items[0], this.designerControl.Report);
+                selected = Stimulsoft.Report.Wpf.StiTreeViewHelper.SelectNode((string)sortZoneControl.buttonColumn.Header, (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)sortZoneControl.treeView.Items[0], this.designerControl.Report);
             }
 
             if (!selected)
@@ -509,8 +509,8 @@ namespace ObtaFen.Wizards
         private void TreeViewMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            Report.Wpf.ControlsV2.StiTreeView treeView = sender as Report.Wpf.ControlsV2.StiTreeView;
-            Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = treeView.SelectedItem as Report.Wpf.ControlsV2.StiTreeViewItem;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeView treeView = sender as Stimulsoft.Report.Wpf.ControlsV2.StiTreeView;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = treeView.SelectedItem as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             string column = NoSort;
             // Only column nodes give a column. Double-clicking any other node resets the level to
             // no sort.
@@ -530,7 +530,7 @@ namespace ObtaFen.Wizards
                     // each ancestor node, and everything before that point is dropped.
                     dotIndex = fullpath.Length;
                     int levelCount = 0;
-                    for (Report.Wpf.ControlsV2.StiTreeViewItem item = treeViewItem.Parent as Report.Wpf.ControlsV2.StiTreeViewItem; item != null; item = item.Parent as Report.Wpf.ControlsV2.StiTreeViewItem)
+                    for (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item = treeViewItem.Parent as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem; item != null; item = item.Parent as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)
                     {
                         levelCount++;
                     }
@@ -622,7 +622,7 @@ namespace ObtaFen.Wizards
         private void TreeViewCollapsed(object sender, RoutedEventArgs e)
         {
             bool rebuildData = false;
-            Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = e.OriginalSource as Report.Wpf.ControlsV2.StiTreeViewItem;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = e.OriginalSource as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             object tag = treeViewItem.InternalTag;
             if (tag != null)
             {

@@ -30,7 +30,7 @@ namespace ObtaFen.Wizards
         #region Properties
         internal StiDesignerControl designerControl;
 
-        private StiCloudDataBuilderEx dataBuilder;
+        private StiWpfDataBuilderEx dataBuilder;
 
 		[Browsable(false)]
         public StiDataSource DataSource
@@ -484,7 +484,7 @@ namespace ObtaFen.Wizards
 
             if (selectedItem.Tag is StiDataColumn)
             {
-                var nameComplete = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
+                var nameComplete = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(selectedItem);
                 var columnName = (selectedItem.Tag as StiDataColumn);
 
                 // For a data-source column, the leading segment before the first dot is dropped,
@@ -629,7 +629,7 @@ namespace ObtaFen.Wizards
 
             this.designerControl = designerControl;
 
-            this.dataBuilder = new StiCloudDataBuilderEx();
+            this.dataBuilder = new StiWpfDataBuilderEx();
 
 			DoScaling();
             Localize();

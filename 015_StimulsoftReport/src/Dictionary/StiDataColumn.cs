@@ -413,6 +413,11 @@ namespace Stimulsoft.Report.Dictionary
             this.Type = type;
             this.Key = key;
         }
+
+        public StiDataColumn(string nameInSource, string name, string alias, Type type, string key, bool primaryKey) : this(nameInSource, name, alias, type, key)
+        {
+            this.PrimaryKey = primaryKey;
+        }
         #endregion
     }
 }

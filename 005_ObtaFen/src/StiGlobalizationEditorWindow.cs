@@ -551,14 +551,14 @@ namespace ObtaFen
 			adornerLayer.Add(this.stringAdorner);
 		}
 
-		private string GetDragDropText(StiTreeViewItem treeItem)
+		private string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
 		{
 			string text = null;
 
 			if (treeItem.Tag is string) text = treeItem.Tag.ToString();
-			if (treeItem.Tag is StiDataColumn) text = "{" + StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem) + "}";
-			if (treeItem.Tag is StiDataParameter) text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
-            if (treeItem.Tag is PropertyInfo) text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+			if (treeItem.Tag is StiDataColumn) text = "{" + StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem) + "}";
+			if (treeItem.Tag is StiDataParameter) text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
+            if (treeItem.Tag is PropertyInfo) text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
 
             StiAggregateFunctionService aggregateService = treeItem.Tag as StiAggregateFunctionService;
             if (aggregateService != null) text = aggregateService.ServiceName + "()";

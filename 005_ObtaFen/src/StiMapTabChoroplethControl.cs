@@ -189,13 +189,13 @@ namespace ObtaFen
                 switch (this.comboBoxDataFrom.SelectedIndex)
                 {
                     case 0:
-                        return StiMapSource.Columns;
+                        return StiMapSource.DataColumns;
 
                     case 1:
                         return StiMapSource.Manual;
                 }
 
-                return StiMapSource.Columns;
+                return StiMapSource.DataColumns;
             }
         }
 
@@ -287,7 +287,7 @@ namespace ObtaFen
             // This handler is attached before the index is set. Setting the index therefore runs
             // it, which selects the tab, fills the language list, sets 3D visibility and creates
             // the columns editor if needed.
-            this.comboBoxDataFrom.SelectedIndex = map.DataFrom == StiMapSource.Columns ? 0 : 1;
+            this.comboBoxDataFrom.SelectedIndex = map.DataFrom == StiMapSource.DataColumns ? 0 : 1;
 
             this.Loaded += this.This_Loaded;
         }
@@ -454,7 +454,7 @@ namespace ObtaFen
 
             switch (this.map.DataFrom)
             {
-                case StiMapSource.Columns:
+                case StiMapSource.DataColumns:
                     // The columns editor is created once on first use and then kept. Switching
                     // back and forth reuses the same instance.
                     if (this.columnsControl == null)

@@ -108,20 +108,20 @@ namespace ObtaFen
             // are cleared before the snapshot below, so Cancel does not bring them back.
             if (string.IsNullOrEmpty(this.map.DataSourceName) && string.IsNullOrEmpty(this.map.BusinessObjectGuid))
             {
-                this.map.DataColumnKey = null;
-                this.map.DataColumnName = null;
-                this.map.DataColumnValue = null;
-                this.map.DataColumnGroup = null;
-                this.map.DataColumnColor = null;
+                this.map.KeyDataColumn = null;
+                this.map.NameDataColumn = null;
+                this.map.ValueDataColumn = null;
+                this.map.GroupDataColumn = null;
+                this.map.ColorDataColumn = null;
             }
 
             // The snapshot is taken after the clearing above and is what OnWindowClosed writes
             // back on Cancel.
-            this.dataColumnKey = this.map.DataColumnKey;
-            this.dataColumnName = this.map.DataColumnName;
-            this.dataColumnValue = this.map.DataColumnValue;
-            this.dataColumnGroup = this.map.DataColumnGroup;
-            this.dataColumnColor = this.map.DataColumnColor;
+            this.dataColumnKey = this.map.KeyDataColumn;
+            this.dataColumnName = this.map.NameDataColumn;
+            this.dataColumnValue = this.map.ValueDataColumn;
+            this.dataColumnGroup = this.map.GroupDataColumn;
+            this.dataColumnColor = this.map.ColorDataColumn;
             this.dataSourceName = this.map.DataSourceName;
             this.businessObjectGuid = this.map.BusinessObjectGuid;
                         
@@ -135,11 +135,11 @@ namespace ObtaFen
 
             // An empty column shows the NoColumn text. BuildColumns compares the header against
             // this text to decide whether to look for a node to select.
-            this.dropButtonColumnKey.Header = string.IsNullOrEmpty(this.map.DataColumnKey) ? StiCloudDataBuilderEx.NoColumn : this.map.DataColumnKey;
-            this.dropButtonColumnName.Header = string.IsNullOrEmpty(this.map.DataColumnName) ? StiCloudDataBuilderEx.NoColumn : this.map.DataColumnName;
-            this.dropButtonColumnValue.Header = string.IsNullOrEmpty(this.map.DataColumnValue) ? StiCloudDataBuilderEx.NoColumn : this.map.DataColumnValue;
-            this.dropButtonColumnGroup.Header = string.IsNullOrEmpty(this.map.DataColumnGroup) ? StiCloudDataBuilderEx.NoColumn : this.map.DataColumnGroup;
-            this.dropButtonColumnColor.Header = string.IsNullOrEmpty(this.map.DataColumnColor) ? StiCloudDataBuilderEx.NoColumn : this.map.DataColumnColor;
+            this.dropButtonColumnKey.Header = string.IsNullOrEmpty(this.map.KeyDataColumn) ? StiCloudDataBuilderEx.NoColumn : this.map.KeyDataColumn;
+            this.dropButtonColumnName.Header = string.IsNullOrEmpty(this.map.NameDataColumn) ? StiCloudDataBuilderEx.NoColumn : this.map.NameDataColumn;
+            this.dropButtonColumnValue.Header = string.IsNullOrEmpty(this.map.ValueDataColumn) ? StiCloudDataBuilderEx.NoColumn : this.map.ValueDataColumn;
+            this.dropButtonColumnGroup.Header = string.IsNullOrEmpty(this.map.GroupDataColumn) ? StiCloudDataBuilderEx.NoColumn : this.map.GroupDataColumn;
+            this.dropButtonColumnColor.Header = string.IsNullOrEmpty(this.map.ColorDataColumn) ? StiCloudDataBuilderEx.NoColumn : this.map.ColorDataColumn;
             
             StiDictionaryImagesCache.SetImage(ref this.imageNewBusinessObject, "BusinessObjectNew", 16);
             StiDictionaryImagesCache.SetImage(ref this.imageNewDataSource, "DataSourceNew", 16);
@@ -167,18 +167,18 @@ namespace ObtaFen
 
         public void Localize()
         {
-            this.Title = Base.Localization.StiLocalization.Get("Map", "LinkDataForm");
-            this.labelNewDataSource.Text = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew");
-            this.labelNewBusinessObject.Text = Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
-            this.labelColumnKey.Text = Base.Localization.StiLocalization.Get("PropertyMain", "Key") + ":";
-            this.labelColumnName.Text = Base.Localization.StiLocalization.Get("Report", "LabelName");
-            this.labelColumnValue.Text = Base.Localization.StiLocalization.Get("Report", "LabelValue");
-            this.labelColumnGroup.Text = Base.Localization.StiLocalization.Get("FormTitles", "GroupConditionForm") + ":";
-            this.labelColumnColor.Text = Base.Localization.StiLocalization.Get("Report", "LabelColor");
-            this.groupBoxColumns.Header = Base.Localization.StiLocalization.Get("FormCrossTabDesigner", "Columns");
+            this.Title = Stimulsoft.Base.Localization.StiLocalization.Get("Map", "LinkDataForm");
+            this.labelNewDataSource.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew");
+            this.labelNewBusinessObject.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "NewBusinessObject");
+            this.labelColumnKey.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Key") + ":";
+            this.labelColumnName.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "LabelName");
+            this.labelColumnValue.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "LabelValue");
+            this.labelColumnGroup.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormTitles", "GroupConditionForm") + ":";
+            this.labelColumnColor.Text = Stimulsoft.Base.Localization.StiLocalization.Get("Report", "LabelColor");
+            this.groupBoxColumns.Header = Stimulsoft.Base.Localization.StiLocalization.Get("FormCrossTabDesigner", "Columns");
             // WPF marks access keys with '_' rather than '&', so the localized text is converted.
-            this.buttonOk.Content = Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "_");
-            this.buttonCancel.Content = Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
+            this.buttonOk.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Ok").Replace("&", "_");
+            this.buttonCancel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
         }
 
         private void BuildDataSources()
@@ -187,7 +187,7 @@ namespace ObtaFen
             this.tvDataSources.Items.Clear();
             var nodeNone = new StiTreeViewItem()
             {
-                Header = StiTreeViewHelper.GetCloudNodeContent($"[{Base.Localization.StiLocalization.Get("Report", "NotAssigned")}]", "Close.png")
+                Header = StiTreeViewHelper.GetCloudNodeContent($"[{Stimulsoft.Base.Localization.StiLocalization.Get("Report", "NotAssigned")}]", "Close.png")
             };
             this.tvDataSources.Items.Add(nodeNone);           
             // The "not assigned" node is selected first. A node matching the map's current source
@@ -245,7 +245,7 @@ namespace ObtaFen
                 var businessObjectsNode = new StiTreeViewItem()
                     {
                         IsExpanded = true,
-                        Header = StiCloudDataBuilderEx.GetNodeContent(Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiImagesID.BusinessObject)
+                        Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiImagesID.BusinessObject)
                     };
                 this.tvDataSources.Items.Add(businessObjectsNode);
 
@@ -334,11 +334,11 @@ namespace ObtaFen
             // gets back the source and columns saved in the constructor.
             if (!this.ResDialogResult)
             {
-                this.map.DataColumnKey = this.dataColumnKey;
-                this.map.DataColumnName = this.dataColumnName;
-                this.map.DataColumnValue = this.dataColumnValue;
-                this.map.DataColumnGroup = this.dataColumnGroup;
-                this.map.DataColumnColor = this.dataColumnColor;
+                this.map.KeyDataColumn = this.dataColumnKey;
+                this.map.NameDataColumn = this.dataColumnName;
+                this.map.ValueDataColumn = this.dataColumnValue;
+                this.map.GroupDataColumn = this.dataColumnGroup;
+                this.map.ColorDataColumn = this.dataColumnColor;
 
                 this.map.DataSourceName = this.dataSourceName;
                 this.map.BusinessObjectGuid = this.businessObjectGuid;
@@ -405,11 +405,11 @@ namespace ObtaFen
 
             // Column names belong to the previous source, so every selection change drops them and
             // rebuilds the drop-downs from the new source.
-            this.map.DataColumnKey = null;
-            this.map.DataColumnName = null;
-            this.map.DataColumnValue = null;
-            this.map.DataColumnGroup = null;
-            this.map.DataColumnColor = null;
+            this.map.KeyDataColumn = null;
+            this.map.NameDataColumn = null;
+            this.map.ValueDataColumn = null;
+            this.map.GroupDataColumn = null;
+            this.map.ColorDataColumn = null;
 
             this.dropButtonColumnKey.Header = StiCloudDataBuilderEx.NoColumn;
             this.dropButtonColumnName.Header = StiCloudDataBuilderEx.NoColumn;
@@ -463,11 +463,11 @@ namespace ObtaFen
                 }
 
                 // Any tree not matched here is taken to be the colour tree.
-                if (treeView == this.treeViewColumnKey) this.map.DataColumnKey = dataColumnName;
-                else if (treeView == this.treeViewColumnName) this.map.DataColumnName = dataColumnName;
-                else if (treeView == this.treeViewColumnValue) this.map.DataColumnValue = dataColumnName;
-                else if (treeView == this.treeViewColumnGroup) this.map.DataColumnGroup = dataColumnName;
-                else this.map.DataColumnColor = dataColumnName;             
+                if (treeView == this.treeViewColumnKey) this.map.KeyDataColumn = dataColumnName;
+                else if (treeView == this.treeViewColumnName) this.map.NameDataColumn = dataColumnName;
+                else if (treeView == this.treeViewColumnValue) this.map.ValueDataColumn = dataColumnName;
+                else if (treeView == this.treeViewColumnGroup) this.map.GroupDataColumn = dataColumnName;
+                else this.map.ColorDataColumn = dataColumnName;             
             }
 
             var dropButton = treeView.Tag as DropDownButtonWithBorder;

@@ -81,10 +81,10 @@ namespace ObtaFen
 
             // A column bound to a data column takes its values from the data, so the grid only
             // allows editing fields that are not linked.
-            this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnName);
-            this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnValue);
-            this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnGroup);
-            this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnColor);
+            this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.NameDataColumn);
+            this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.ValueDataColumn);
+            this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.GroupDataColumn);
+            this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.ColorDataColumn);
 
             StiDictionaryImagesCache.SetImage(ref this.iconLinkData, "DataSource", 16);
 
@@ -155,10 +155,10 @@ namespace ObtaFen
             // a cancelled dialog leaves them unchanged.
             if (tabDataSourceWindow.ResDialogResult)
             {
-                this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnName);
-                this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnValue);
-                this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnGroup);
-                this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnColor);
+                this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.NameDataColumn);
+                this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.ValueDataColumn);
+                this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.GroupDataColumn);
+                this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.ColorDataColumn);
 
                 if (this.map.DataSource != null)
                 {

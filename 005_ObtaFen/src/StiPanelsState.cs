@@ -16,7 +16,7 @@ namespace ObtaFen
 
         public bool RibbonTabControlInabled;
 
-        public Stimulsoft.Controls.Wpf.ControlsV3.StiDockingPanelItem TabControlPanelsSelectedItem;
+        public Stimulsoft.Report.Wpf.ControlsV2.StiDockingPanelItemV2 TabControlPanelsSelectedItem;
 
         public bool BlurEffectVisibility;
 

@@ -310,7 +310,7 @@ namespace ObtaFen.Dictionary
 
         // Builds the expression text for a dragged dictionary node; when a Tag matches several
         // checks, the last match wins.
-        string GetDragDropText(StiTreeViewItem treeItem)
+        string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
         {
             string text = null;
 
@@ -321,17 +321,17 @@ namespace ObtaFen.Dictionary
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is System.Reflection.PropertyInfo)
             {
-                text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is StiAggregateFunctionService aggregate)

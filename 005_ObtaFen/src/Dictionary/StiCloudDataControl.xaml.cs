@@ -40,7 +40,7 @@ namespace ObtaFen.Dictionary
                 // The business-object adapter skips DataSet, DataTable, IDbConnection and
                 // StiUserData entries.
                 if (dataAdapter is StiBusinessObjectAdapterService && (data.Data is DataSet || data.Data is DataTable ||
-                    data.Data is IDbConnection || data.Data is StiUserData))
+                    data.Data is IDbConnection))
                     continue;
 
                 var types = dataAdapter.GetDataTypes();

@@ -191,7 +191,7 @@ namespace ObtaFen.Dictionary
                 }
                 else if (dataSource != null)
                 {
-                    dataSource.Connect(false, true);
+                    dataSource.Connect(false);
                     designer.DictionaryPanelService.BuildDictionary();
                     designer.DictionaryPanelService.DictionaryControl.SelectedDataSourceByTag(dataSource);
                 }

@@ -41,8 +41,7 @@ namespace ObtaFen.Dictionary
                 if ((dataAdapter is StiBusinessObjectAdapterService) &&
                     ((data.Data is System.Data.DataSet) ||
                     (data.Data is System.Data.DataTable) ||
-                    (data.Data is System.Data.IDbConnection) ||
-                    (data.Data is StiUserData)))
+                    (data.Data is System.Data.IDbConnection)))
                     continue;
 
                 Type[] types = dataAdapter.GetDataTypes();

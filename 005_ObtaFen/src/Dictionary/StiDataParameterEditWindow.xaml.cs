@@ -285,7 +285,7 @@ namespace ObtaFen.Dictionary
         /// Later type checks overwrite earlier ones, so the last matching tag type decides the
         /// text.
         /// </summary>
-        private string GetDragDropText(StiTreeViewItem treeItem)
+        private string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
         {
             string text = null;
 
@@ -296,17 +296,17 @@ namespace ObtaFen.Dictionary
 
             if (treeItem.Tag is StiDataColumn)
             {
-                text = StiWpfDataBuilderEx.GetColumnPathFromNode(treeItem, false);
+                text = StiCloudDataBuilderEx.GetColumnPathFromNode(treeItem, false);
             }
 
             if (treeItem.Tag is StiDataParameter)
             {
-                text = StiWpfDataBuilderEx.GetParameterPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetParameterPathFromNode(treeItem);
             }
 
             if (treeItem.Tag is PropertyInfo)
             {
-                text = StiWpfDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
+                text = StiCloudDataBuilderEx.GetPropertyInfoPathFromNode(treeItem);
             }
 
             var service = treeItem.Tag as StiAggregateFunctionService;

@@ -140,7 +140,7 @@ namespace ObtaFen.Dictionary
             buttonOk.Content = StiLocalization.Get("Buttons", "Ok").Replace("&", "_");
             buttonCancel.Content = StiLocalization.Get("Buttons", "Cancel").Replace("&", "_");
             this.labelItemQueries.Text = StiLocalization.Get("FormDictionaryDesigner", "Queries").Replace(":", "");
-            this.labelItemTables.Text = SelectedDatabase is StiMongoDbDatabase || SelectedDatabase is StiCassandraDatabase
+            this.labelItemTables.Text = SelectedDatabase is StiMongoDbDatabase
                 ? StiLocalization.Get("QueryBuilder", "Collections").Replace(":", "")
                 : StiLocalization.Get("QueryBuilder", "Tables").Replace(":", "");
             this.labelItemViews.Text = StiLocalization.Get("QueryBuilder", "Views");

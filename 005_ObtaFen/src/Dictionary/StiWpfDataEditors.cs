@@ -27,6 +27,7 @@ using KeyEventHandler = System.Windows.Input.KeyEventHandler;
 using Point = System.Windows.Point;
 using Stimulsoft.Controls.Wpf;
 using Color = System.Windows.Media.Color;
+using StiMessageBox = Stimulsoft.Controls.Wpf.StiMessageBox;
 using System.Threading.Tasks;
 
 namespace ObtaFen.Dictionary
@@ -54,19 +55,19 @@ namespace ObtaFen.Dictionary
                 return GraphQLEdit(designer, report, database as StiGraphQLDatabase, newConnection, ownerWindow);
             }
 
-            else if (database is Stimulsoft.Report.Dictionary.Databases.Google.StiBigQueryDatabase)
+            else if (database is Stimulsoft.Report.Dictionary.StiBigQueryDatabase)
             {
-                return BigQueryEdit(designer, report, database as Stimulsoft.Report.Dictionary.Databases.Google.StiBigQueryDatabase, newConnection, ownerWindow);
+                return BigQueryEdit(designer, report, database as Stimulsoft.Report.Dictionary.StiBigQueryDatabase, newConnection, ownerWindow);
             }
 
-            else if (database is Stimulsoft.Report.Dictionary.Databases.Google.StiFirebaseDatabase)
+            else if (database is Stimulsoft.Report.Dictionary.StiFirebaseDatabase)
             {
-                return FirebaseEdit(designer, report, database as Stimulsoft.Report.Dictionary.Databases.Google.StiFirebaseDatabase, newConnection, ownerWindow);
+                return FirebaseEdit(designer, report, database as Stimulsoft.Report.Dictionary.StiFirebaseDatabase, newConnection, ownerWindow);
             }
 
-            else if (database is Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleAnalyticsDatabase)
+            else if (database is Stimulsoft.Report.Dictionary.StiGoogleAnalyticsDatabase)
             {
-                return GoogleAnalyticsEdit(designer, report, database as Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleAnalyticsDatabase, newConnection, ownerWindow);
+                return GoogleAnalyticsEdit(designer, report, database as Stimulsoft.Report.Dictionary.StiGoogleAnalyticsDatabase, newConnection, ownerWindow);
             }
 
             else if (database is StiCsvDatabase)
@@ -89,9 +90,9 @@ namespace ObtaFen.Dictionary
                 return DataWorldDatabaseEdit(designer, report, database as StiDataWorldDatabase, report.Dictionary, newConnection, ownerWindow);
             }
 
-            else if (database is Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase)
+            else if (database is Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase)
             {
-                return ShowGoogleSheetsDatabseEditForm(designer, report, database as Stimulsoft.Report.Dictionary.Databases.Google.StiGoogleSheetsDatabase, newConnection, ownerWindow);
+                return ShowGoogleSheetsDatabseEditForm(designer, report, database as Stimulsoft.Report.Dictionary.StiGoogleSheetsDatabase, newConnection, ownerWindow);
             }
 
             else if (database is StiExcelDatabase)
@@ -170,8 +171,8 @@ namespace ObtaFen.Dictionary
             }
 
             form.Title = newDatabase
-                ? string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connectorName)
-                : string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connectorName);
+                ? string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connectorName)
+                : string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connectorName);
             form.textBoxName.Text = database.Name;
             form.textBoxAlias.Text = database.Alias;
             form.textBoxOwner.Text = database.Owner;
@@ -304,8 +305,8 @@ namespace ObtaFen.Dictionary
                 form.Owner = ownerWpfWindow;
 
             form.Title = newDatabase
-                ? string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connectorName)
-                : string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connectorName);
+                ? string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connectorName)
+                : string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connectorName);
             form.textBoxName.Text = database.Name;
             form.textBoxAlias.Text = database.Alias;
 
@@ -364,58 +365,58 @@ namespace ObtaFen.Dictionary
             switch (database.GetType().ToString())
             {
                 case "Stimulsoft.Report.DB2Database":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "DB2Edit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "DB2New");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "DB2Edit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "DB2New");
                     break;
 
                 case "Stimulsoft.Report.FirebirdDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "FirebirdEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "FirebirdNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "FirebirdEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "FirebirdNew");
                     break;
 
                 case "Stimulsoft.Report.InformixDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "InformixEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "InformixNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "InformixEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "InformixNew");
                     break;
 
                 case "Stimulsoft.Report.MySqlDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "MySQLEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "MySQLNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "MySQLEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "MySQLNew");
                     break;
 
                 case "Stimulsoft.Report.OracleClient":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleNew");
                     break;
 
                 case "Stimulsoft.Report.OracleODP":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleODPEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleODPNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleODPEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "OracleODPNew");
                     break;
 
                 case "Stimulsoft.Report.PostgreSQL":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "PostgreSQLEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "PostgreSQLNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "PostgreSQLEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "PostgreSQLNew");
                     break;
 
                 case "Stimulsoft.Report.SqlCeDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SqlCeEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SqlCeNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SqlCeEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SqlCeNew");
                     break;
 
                 case "Stimulsoft.Report.SQLiteDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SQLiteEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SQLiteNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SQLiteEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "SQLiteNew");
                     break;
 
                 case "Stimulsoft.Report.UniDirectDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "UniDirectEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "UniDirectNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "UniDirectEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "UniDirectNew");
                     break;
 
                 case "Stimulsoft.Report.VistaDBDatabase":
-                    newFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "VistaDBEdit");
-                    editFormTitle = Base.Localization.StiLocalization.Get("FormDatabaseEdit", "VistaDBNew");
+                    newFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "VistaDBEdit");
+                    editFormTitle = Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "VistaDBNew");
                     break;
             }
 
@@ -967,8 +968,8 @@ namespace ObtaFen.Dictionary
                 wpfForm.Owner = ownerWpfWindow;
             
             wpfForm.Title = newDatabase
-                ? string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connector.Name)
-                : string.Format(Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connector.Name);
+                ? string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "NewConnection"), connector.Name)
+                : string.Format(Stimulsoft.Base.Localization.StiLocalization.Get("FormDatabaseEdit", "EditConnection"), connector.Name);
 
             if (database is StiODataDatabase)
             {
@@ -1090,7 +1091,7 @@ namespace ObtaFen.Dictionary
             wpfForm.textBoxPathSchema.Text = database.PathSchema;
             wpfForm.textBoxPathData.Text = database.PathData;
             // Index 0 means List; every other XmlType is shown as index 1.
-            wpfForm.comboBoxXmlType.SelectedIndex = database.XmlType != StiXmlType.List ? 1 : 0;
+            wpfForm.comboBoxXmlType.SelectedIndex = database.XmlType != StiXmlType.AdoNetXml ? 1 : 0;
 
             if (wpfForm.ShowDialog() == true)
             {
@@ -1099,7 +1100,7 @@ namespace ObtaFen.Dictionary
                 database.PathData = wpfForm.textBoxPathData.Text;
                 // The reverse mapping is 0 to List and anything else to Node, so a type other than
                 // List or Node comes back as Node after OK.
-                database.XmlType = wpfForm.comboBoxXmlType.SelectedIndex == 0 ? StiXmlType.List : StiXmlType.Node;
+                database.XmlType = wpfForm.comboBoxXmlType.SelectedIndex == 0 ? StiXmlType.AdoNetXml : StiXmlType.Xml;
 
                 StiReport checkReport = report ?? designer.Report;
                 checkReport.Dictionary.RenameDatabase(database, wpfForm.textBoxName.Text);
@@ -1278,7 +1279,7 @@ namespace ObtaFen.Dictionary
         {
             var ownerWpfWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
             // The title is passed through StiHint.CreateHint before it is shown.
-            var newForm = new StiVirtualSourceEditWindow(designerControl, dictionary, dataSource as StiVirtualSource) { Title = Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew")) };
+            var newForm = new StiVirtualSourceEditWindow(designerControl, dictionary, dataSource as StiVirtualSource) { Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew")) };
             if (ownerWpfWindow != null)
             {
                 newForm.Owner = ownerWpfWindow;
@@ -1293,7 +1294,7 @@ namespace ObtaFen.Dictionary
         public static bool CrossTabAdapterNew(StiDesignerControl designerControl, StiDictionary dictionary, StiDataSource dataSource, Window ownerWindow)
         {
             var ownerWpfWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
-            var newForm = new StiCrossTabDataSourceEditWindow(designerControl, dictionary, dataSource as StiCrossTabDataSource, true) { Title = Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew")) };
+            var newForm = new StiCrossTabDataSourceEditWindow(designerControl, dictionary, dataSource as StiCrossTabDataSource, true) { Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceNew")) };
             if (ownerWpfWindow != null)
             {
                 newForm.Owner = ownerWpfWindow;
@@ -1307,7 +1308,7 @@ namespace ObtaFen.Dictionary
         public static bool CrossTabAdapterEdit(StiDesignerControl designerControl, StiDictionary dictionary, StiDataSource dataSource, Window ownerWindow)
         {
             var ownerWpfWindow = ownerWindow ?? designerControl.Parameters.GetRootWindow();
-            var editForm = new StiCrossTabDataSourceEditWindow(designerControl, dictionary, dataSource as StiCrossTabDataSource, false) { Title = Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceEdit")) };
+            var editForm = new StiCrossTabDataSourceEditWindow(designerControl, dictionary, dataSource as StiCrossTabDataSource, false) { Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "DataSourceEdit")) };
             if (ownerWpfWindow != null)
             {
                 editForm.Owner = ownerWpfWindow;

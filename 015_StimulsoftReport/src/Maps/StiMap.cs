@@ -208,6 +208,22 @@ namespace Stimulsoft.Report.Maps
         [StiCategory("Data")]
         public string DataSourceName { get; set; } = string.Empty;
 
+        [Browsable(false)]
+        public Stimulsoft.Report.Dictionary.StiDataSource DataSource => Report?.Dictionary?.DataSources?[DataSourceName];
+
+        /// <summary>
+        /// Gets or sets the unique identifier of the business object of the map, as the chart's (the map's data
+        /// window offers it beside the data sources).
+        /// </summary>
+        [StiSerializable]
+        [DefaultValue("")]
+        [StiCategory("Data")]
+        public string BusinessObjectGuid { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public Stimulsoft.Report.Dictionary.StiBusinessObject BusinessObject =>
+            string.IsNullOrEmpty(BusinessObjectGuid) ? null : Report?.Dictionary?.BusinessObjects?.GetByGuid(BusinessObjectGuid);
+
         [StiSerializable]
         [DefaultValue("")]
         [StiCategory("Data")]

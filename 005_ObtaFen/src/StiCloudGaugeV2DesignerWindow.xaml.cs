@@ -296,7 +296,7 @@ namespace ObtaFen
             this.buttonVerticalLinear.IsChecked = true;
             this.buttonHorizontalLinear.IsChecked = false;
             this.buttonBullet.IsChecked = false;
-            this.gauge.Type = StiGaugeType.VerticalLinear;
+            this.gauge.Type = StiGaugeType.Linear;
             StiGaugeV2InitHelper.Init(this.gauge, this.gauge.Type, true, false);
             IndicatorColumn = textBoxExpression.Text;
 
@@ -509,7 +509,7 @@ namespace ObtaFen
             {
                 case StiGaugeType.FullCircular: this.buttonFullCircular.IsChecked = true; break;
                 case StiGaugeType.HalfCircular: this.buttonHalfCircular.IsChecked = true; break;
-                case StiGaugeType.VerticalLinear: this.buttonVerticalLinear.IsChecked = true; break;
+                case StiGaugeType.Linear: this.buttonVerticalLinear.IsChecked = true; break;
                 case StiGaugeType.HorizontalLinear: this.buttonHorizontalLinear.IsChecked = true; break;
                 case StiGaugeType.Bullet: this.buttonBullet.IsChecked = true; break;
             }

@@ -181,7 +181,7 @@ namespace ObtaFen.Components
             this.buttonOK.Content = StiLocalization.Get("Buttons", "Ok").Replace("&", "");
             this.buttonCancel.Content = StiLocalization.Get("Buttons", "Cancel").Replace("&", "");
             this.buttonMoreOptions.Content = StiLocalization.Get("Buttons", "MoreOptions");
-            this.checkBoxMirrorMargins.Content = Base.Localization.Loc.Get("PropertyMain", "MirrorMargins");
+            this.checkBoxMirrorMargins.Content = Stimulsoft.Base.Localization.Loc.Get("PropertyMain", "MirrorMargins");
             this.labelWatermarkEnabled.Text = StiLocalization.Get("PropertyMain", "Enabled");
             this.labelWatermarkEnabledExpression.Text = StiLocalization.Get("PropertyMain", "Expression");
             this.labelSize.Text = StiLocalization.Get("FormPageSetup", "Size").Replace(":", "");
@@ -199,7 +199,7 @@ namespace ObtaFen.Components
             this.checkBoxRightToLeft.Content = StiLocalization.Get("PropertyMain", "RightToLeft");
             this.labelWatermarkAngle.Text = StiLocalization.Get("FormPageSetup", "labelAngle").Replace(":", "");
             this.labelSelectFont.Text = StiLocalization.Get("FormPageSetup", "labelSelectFont").Replace(":", "");
-            this.labelSelectBrush.Text = Base.Localization.Loc.GetCleaned("FormPageSetup", "labelSelectBrush").Replace(":", "");
+            this.labelSelectBrush.Text = Stimulsoft.Base.Localization.Loc.GetCleaned("FormPageSetup", "labelSelectBrush").Replace(":", "");
             this.buttonWatermarkFont.Content = StiLocalization.Get("PropertyMain", "Font");
             this.checkBoxWatermarkRightToLeft.Content = StiLocalization.Get("PropertyMain", "RightToLeft");
             this.checkBoxWatermarkShowBehind.Content = StiLocalization.Get("PropertyMain", "ShowBehind");
@@ -212,7 +212,7 @@ namespace ObtaFen.Components
             this.labelWatermarkImageTransparency.Text = StiLocalization.Get("FormPageSetup", "labelImageTransparency").Replace(":", "");
             this.groupBoxWatermarkImage.Header = StiLocalization.Get("FormPageSetup", "groupImage");
             this.groupBoxWatermarkText.Header = StiLocalization.Get("FormPageSetup", "groupText");
-            this.labelConditionWatermark.Text = StiExpressionTipHelper.Get(Base.StiExpressionTip.Band).FirstOrDefault();
+            this.labelConditionWatermark.Text = StiExpressionTipHelper.Get(Stimulsoft.Base.StiExpressionTip.Band).FirstOrDefault();
             this.comboBoxWatermarkEnabled.Items.Clear();
             this.comboBoxWatermarkEnabled.Items.Add(StiLocalization.Get("PropertyMain", "Enabled"));
             this.comboBoxWatermarkEnabled.Items.Add(StiLocalization.Get("PropertyMain", "Disabled"));
@@ -465,13 +465,12 @@ namespace ObtaFen.Components
             this.textBoxBottom.Value = this.page.Margins.Bottom;
             this.checkBoxMirrorMargins.IsChecked = this.page.MirrorMargins;
             
-            // The page is cast to StiPanel for the column settings. The same cast is used again in
-            // ButtonOK_Click.
-            this.intUpDownNumberOfColumns.Value = ((StiPanel)this.page).Columns;
-            this.textBoxColumnWidth.Text = ((StiPanel)this.page).ColumnWidth.ToString();
-            this.textBoxColumnGaps.Text = ((StiPanel)this.page).ColumnGaps.ToString();
-            this.checkBoxGapAfterLastColumn.IsChecked = ((StiPanel)this.page).GapAfterLastColumn;
-            this.checkBoxRightToLeft.IsChecked = ((StiPanel)this.page).RightToLeft;
+            // The column settings are the page's own (ButtonOK_Click writes them back).
+            this.intUpDownNumberOfColumns.Value = this.page.Columns;
+            this.textBoxColumnWidth.Text = this.page.ColumnWidth.ToString();
+            this.textBoxColumnGaps.Text = this.page.ColumnGaps.ToString();
+            this.checkBoxGapAfterLastColumn.IsChecked = this.page.GapAfterLastColumn;
+            this.checkBoxRightToLeft.IsChecked = this.page.RightToLeft;
 
             // BuildListOfPageSizes only adds items, so the list is cleared first.
             this.comboBoxSize.Items.Clear();
@@ -548,13 +547,13 @@ namespace ObtaFen.Components
             // The first assignment puts the embedded image in the preview. The branches below then
             // replace it with the image of the gallery variable or resource the hyperlink names,
             // when there is no embedded image.
-            this.WatermarkImage = page.Watermark.TakeImage();
+            this.WatermarkImage = page.Watermark.ImageBytes;
             this.WatermarkImageHyperlink = page.Watermark.ImageHyperlink;
 
             // An embedded image wins over a hyperlink. Only when none exists is the hyperlink
             // matched against the gallery.
             if (this.page.Watermark.ExistImage())
-                this.WatermarkImage = this.page.Watermark.TakeImage();
+                this.WatermarkImage = this.page.Watermark.ImageBytes;
 
             else if (this.IsVariableFromGallery)
             {
@@ -776,11 +775,11 @@ namespace ObtaFen.Components
             this.page.PageHeight = this.textBoxHeight.Value;
             this.page.Margins = new StiMargins(this.textBoxLeft.Value, this.textBoxRight.Value, this.textBoxTop.Value, this.textBoxBottom.Value);
 
-            ((StiPanel)page).Columns = this.intUpDownNumberOfColumns.Value;
-            ((StiPanel)page).ColumnWidth = columnWidth;
-            ((StiPanel)page).ColumnGaps = columnGaps;
-            ((StiPanel)page).GapAfterLastColumn = this.checkBoxGapAfterLastColumn.IsChecked == true;
-            ((StiPanel)page).RightToLeft = this.checkBoxRightToLeft.IsChecked == true;
+            page.Columns = this.intUpDownNumberOfColumns.Value;
+            page.ColumnWidth = columnWidth;
+            page.ColumnGaps = columnGaps;
+            page.GapAfterLastColumn = this.checkBoxGapAfterLastColumn.IsChecked == true;
+            page.RightToLeft = this.checkBoxRightToLeft.IsChecked == true;
 
             // A gallery selection keeps only the hyperlink. A file or dropped image is stored as
             // bytes with PutImage, and null clears the image.

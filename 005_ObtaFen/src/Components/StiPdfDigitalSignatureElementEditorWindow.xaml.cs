@@ -60,7 +60,7 @@ public sealed partial class StiPdfDigitalSignatureElementEditorWindow : StiWpfIn
 
         // Properties stay editable while the rest of the designer is locked; the returned state
         // must be passed back to Unlock when the window closes.
-        this.windowState = this.designerControl.Lock(lockControl: false, lockParameters: true, state: StiLockPanelsState.Properties, selectPanel: StiLockSelectedPanel.Properties);
+        this.windowState = this.designerControl.Lock(false, true, StiLockPanelsState.Properties, StiLockSelectedPanel.Properties);
 
         // Switched back to true in the close handler, so these two calls have to stay paired.
         this.designerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = false;
@@ -125,10 +125,10 @@ public sealed partial class StiPdfDigitalSignatureElementEditorWindow : StiWpfIn
 
     private void DoScaling()
     {
-        this.buttonPaintClear.Content = Images.StiControlsWpfImages.Actions.Remove().ToImage();
+        this.buttonPaintClear.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.Remove().ToImage();
 
-        this.buttonImageOpen.Content = Images.StiControlsWpfImages.Actions.OpenFile().ToImage();
-        this.buttonImageRemove.Content = Images.StiControlsWpfImages.Actions.Remove().ToImage();
+        this.buttonImageOpen.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.OpenFile().ToImage();
+        this.buttonImageRemove.Content = Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Actions.Remove().ToImage();
     }
 
     private void Build()

@@ -23,6 +23,9 @@ namespace ObtaFen.Designer
         public bool LockRefresh { get; set; }
 
         public virtual bool AllowResize => true;
+
+        /// <summary>Whether the edited component has the data the window's option panels show.</summary>
+        public virtual bool IsAnyPresent => false;
         #endregion
 
         #region Methods
@@ -31,6 +34,11 @@ namespace ObtaFen.Designer
         }
 
         protected virtual void AttachEvents()
+        {
+        }
+
+        /// <summary>Fits the window's height to the panels it shows.</summary>
+        protected virtual void CalculateWindowHeight()
         {
         }
 

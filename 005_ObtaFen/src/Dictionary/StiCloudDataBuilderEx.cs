@@ -152,6 +152,35 @@ namespace ObtaFen.Dictionary
 
             return panel;
         }
+
+        /// <summary>
+        /// Builds a user function header as GetFunctionContent does, "Name (T1, T2) : R", with the argument and
+        /// return types named in the script language.
+        /// </summary>
+        public static StackPanel GetUserFunctionContent(StiUserFunction function, StiReportLanguageType language, Image image)
+        {
+            var panel = new StackPanel { IsHitTestVisible = false, Orientation = Orientation.Horizontal };
+            image.Margin = new Thickness(0, 1, 0, 1);
+
+            var tb = new TextBlock { VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(6, 0, 0, 0) };
+            tb.Inlines.AddRun($"{function.Name} (");
+
+            var index = 0;
+            foreach (StiUserFunctionArgumentValue argument in function.Arguments)
+            {
+                tb.Inlines.AddRun(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language), Brushes.Navy);
+                if (++index != function.Arguments.Count)
+                    tb.Inlines.AddRun(", ");
+            }
+
+            tb.Inlines.AddRun(") : ");
+            tb.Inlines.AddRun(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language), Brushes.Navy);
+
+            panel.Children.Add(image);
+            panel.Children.Add(tb);
+
+            return panel;
+        }
         #endregion
 
         #region GetNodeContent

@@ -172,7 +172,7 @@ namespace ObtaFen.Dictionary
         }
 
         internal StiTreeViewItem DraggedNode = null;
-        StiCloudDataBuilderEx dataBuilderEx;
+        StiWpfDataBuilderEx dataBuilderEx;
 
         internal Stimulsoft.Controls.Wpf.Nodes treeViewDataNodes;
         internal StiDesignerControl Designer;
@@ -357,7 +357,7 @@ namespace ObtaFen.Dictionary
 
                 // The Report null check sits only here; with no report the V1 list is used.
                 var systemVariables = this.Designer.Report != null && this.Designer.Report.EngineVersion == StiEngineVersion.EngineV2 ?
-                    StiSystemVariablesHelper.GetSystemVariablesV2() : StiSystemVariablesHelper.GetSystemVariablesV1();
+                    StiSystemVariablesHelper.GetSystemVariablesV2() : StiSystemVariablesHelper.GetSystemVariables(this.Designer.Report);
 
                 var icons = new Image[]
                 {
@@ -1588,7 +1588,7 @@ namespace ObtaFen.Dictionary
 
             // dataBuilderEx is created on the first call only; UseAliases reads it, so that
             // property throws before Build has run with a report.
-            if (dataBuilderEx == null) dataBuilderEx = new StiCloudDataBuilderEx(this.Designer, this.UsedRelations, this.UsedDataSources, this.UsedColumns);
+            if (dataBuilderEx == null) dataBuilderEx = new StiWpfDataBuilderEx(this.Designer, this.UsedRelations, this.UsedDataSources, this.UsedColumns);
 
             if (NodesMemory != null) NodesMemory.SaveExpNodes(treeViewData);
             treeViewData.Items.Clear();
@@ -1655,7 +1655,7 @@ namespace ObtaFen.Dictionary
         {
             if (language == StiReportLanguageType.CSharp || language == StiReportLanguageType.JS)
             {                
-                this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = Brushes.Navy });
                 this.information.Inlines.Add(new Run { Text = "  " });
                 this.information.Inlines.Add(new Bold(new Run(function.FunctionName)));
                 this.information.Inlines.Add(new Run {Text = @" ("});
@@ -1669,7 +1669,7 @@ namespace ObtaFen.Dictionary
                         // Array-typed arguments print their name only, without a type.
                         if (!type.IsArray)
                         {
-                            this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                            this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = Brushes.Navy });
                             this.information.Inlines.Add(new Run { Text = " " });
                         }
                         this.information.Inlines.Add(new Run { Text = name });
@@ -1695,7 +1695,7 @@ namespace ObtaFen.Dictionary
 
                         this.information.Inlines.Add(new Run { Text = name });
                         this.information.Inlines.Add(new Run { Text = " As " });
-                        this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(function.ConvertTypeToString(type, language)) { Foreground = Brushes.Navy });
 
                         index++;
                         if (index != function.ArgumentTypes.Length) this.information.Inlines.Add(new Run { Text = ", " });
@@ -1706,7 +1706,7 @@ namespace ObtaFen.Dictionary
                 if (function.ReturnType != typeof(void))
                 {
                     this.information.Inlines.Add(new Run {Text= " As "});                    
-                    this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                    this.information.Inlines.Add(new Run(function.ConvertTypeToString(function.ReturnType, language)) { Foreground = Brushes.Navy });
                 }
             }
         }
@@ -1719,7 +1719,7 @@ namespace ObtaFen.Dictionary
         {
             if (language == StiReportLanguageType.CSharp || language == StiReportLanguageType.JS)
             {
-                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = Brushes.Navy });
                 this.information.Inlines.Add(new Run { Text = "  " });
                 this.information.Inlines.Add(new Bold(new Run(function.Name)));
                 this.information.Inlines.Add(new Run { Text = " (" });
@@ -1729,7 +1729,7 @@ namespace ObtaFen.Dictionary
                 {
                     foreach (StiUserFunctionArgumentValue argument in function.Arguments)
                     {
-                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = Brushes.Navy });
                         this.information.Inlines.Add(new Run { Text = " " });
                         this.information.Inlines.Add(new Run { Text = argument.Name });
                         index++;
@@ -1752,7 +1752,7 @@ namespace ObtaFen.Dictionary
                     {
                         this.information.Inlines.Add(new Run { Text = argument.Name });
                         this.information.Inlines.Add(new Run { Text = " As " });
-                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                        this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(argument.Type, language)) { Foreground = Brushes.Navy });
 
                         index++;
                         if (index != function.Arguments.Count) this.information.Inlines.Add(new Run { Text = ", " });
@@ -1761,7 +1761,7 @@ namespace ObtaFen.Dictionary
 
                 this.information.Inlines.Add(new Run { Text = ")" });
                 this.information.Inlines.Add(new Run { Text = " As " });
-                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = StiCloudDataBuilderEx.ArgumentBrush });
+                this.information.Inlines.Add(new Run(StiUserFunctionHelper.ConvertArgumentTypeToString(function.ReturnType, language)) { Foreground = Brushes.Navy });
             }
         }
         #endregion

@@ -49,7 +49,7 @@ namespace ObtaFen.Trial
             this.Title = StiLocalization.Get("FormDesigner", "title");
             this.buttonUpgrade.Content = StiLocalization.Get("Buttons", "Upgrade");
             // Every phase other than TrialExpired shows the running-trial text.
-            this.textBlockTitle.Text = this.phase == StiTrialPhase.TrialExpired ?
+            this.textBlockTitle.Text = this.phase == StiTrialPhase.Expired ?
                 StiLocalization.Get("Notices", "YourTrialHasExpired") :
                 StiLocalization.Get("Notices", "YouUsingTrialVersion");
         }
@@ -83,7 +83,7 @@ namespace ObtaFen.Trial
             // Any way of closing an expired-trial notice ends the whole application, whether by
             // Escape, Upgrade or the title bar. During a running trial, closing only dismisses the
             // notice.
-            if (this.phase == StiTrialPhase.TrialExpired)
+            if (this.phase == StiTrialPhase.Expired)
                 Application.Current.Shutdown();
         }
         #endregion

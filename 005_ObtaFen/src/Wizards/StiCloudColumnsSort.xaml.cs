@@ -149,12 +149,12 @@ namespace ObtaFen.Wizards
 
         internal void RefreshChecked(System.Windows.Controls.Control control)
         {
-            Controls.StiCloudSortZoneControl filter = control as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl filter = control as StiCloudSortZoneControl;
             if (filter != null)
             {
                 // Only one level stays checked at a time, so the move buttons act on a single
                 // level.
-                foreach (Controls.StiCloudSortZoneControl childControl in this.zcSorts.Children)
+                foreach (StiCloudSortZoneControl childControl in this.zcSorts.Children)
                 {
                     if (childControl != control)
                     {
@@ -171,7 +171,7 @@ namespace ObtaFen.Wizards
         internal int GetSelectedIndex()
         {
             int index = 0;
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 if (control.IsChecked)
                 {
@@ -261,7 +261,7 @@ namespace ObtaFen.Wizards
         private void SetSorts()
         {
             List<string> list = new List<string>();
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 string column = control.buttonColumn.Header as string;
                 if (column != StiCloudColumnsSort.NoSort)
@@ -367,7 +367,7 @@ namespace ObtaFen.Wizards
         {
             this.dataSource = dataSource;
             this.businessObject = businessObject;
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 // Removing the handler before adding it keeps a single subscription, even when a
                 // handler was already attached.
@@ -378,7 +378,7 @@ namespace ObtaFen.Wizards
 
         private void AddLevel(string column, string order)
         {
-            Controls.StiCloudSortZoneControl sortZoneControl = new Controls.StiCloudSortZoneControl(this);
+            StiCloudSortZoneControl sortZoneControl = new StiCloudSortZoneControl(this);
             sortZoneControl.Margin = new Thickness(0, 6, 0, 6);
             sortZoneControl.treeView.AddHandler(System.Windows.Controls.TreeViewItem.ExpandedEvent, new RoutedEventHandler(this.TreeViewExpanded));
             sortZoneControl.treeView.AddHandler(System.Windows.Controls.TreeViewItem.CollapsedEvent, new RoutedEventHandler(this.TreeViewCollapsed));
@@ -409,7 +409,7 @@ namespace ObtaFen.Wizards
         {
             for (int index = this.zcSorts.Children.Count - 1; index >= 0; index--)
             {
-                Controls.StiCloudSortZoneControl control = this.zcSorts.Children[index] as Controls.StiCloudSortZoneControl;
+                StiCloudSortZoneControl control = this.zcSorts.Children[index] as StiCloudSortZoneControl;
                 if (index == 0)
                 {
                     // The first level is captioned "Sort by" and every later level "Then by", so
@@ -469,7 +469,7 @@ namespace ObtaFen.Wizards
         private void ButtonExpressionClick(object sender, RoutedEventArgs e)
         {
             Button button = sender as Button;
-            Controls.StiCloudSortZoneControl sortZoneControl = button.Tag as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl sortZoneControl = button.Tag as StiCloudSortZoneControl;
 
             string columnName = sortZoneControl.buttonColumn.Header as string;
             if (columnName == NoSort) columnName = string.Empty;
@@ -484,7 +484,7 @@ namespace ObtaFen.Wizards
             Editors.StiCloudTextEditorWindow window = (Editors.StiCloudTextEditorWindow)sender;
             if (window.ResDialogResult)
             {
-                Controls.StiCloudSortZoneControl sortZoneControl = window.Tag as Controls.StiCloudSortZoneControl;
+                StiCloudSortZoneControl sortZoneControl = window.Tag as StiCloudSortZoneControl;
                 string textValue = window.TextValue;
                 // An empty or whitespace-only expression clears the level back to the placeholder.
                 if (textValue.Trim().Length == 0)
@@ -543,7 +543,7 @@ namespace ObtaFen.Wizards
                 column = fullpath.Substring(dotIndex + 1);
             }
 
-            Controls.StiCloudSortZoneControl sortZoneControl = treeView.Tag as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl sortZoneControl = treeView.Tag as StiCloudSortZoneControl;
             sortZoneControl.buttonColumn.Header = column;
             sortZoneControl.buttonColumn.IsChecked = false;
             this.SetSorts();
@@ -599,7 +599,7 @@ namespace ObtaFen.Wizards
             // UpdateDSBOInSortZoneControls hooks it back so the tree rebuilds after a source
             // change.
             button.Click -= this.ButtonColumnClick;
-            BuildTreeView(button.Tag as Controls.StiCloudSortZoneControl);
+            BuildTreeView(button.Tag as StiCloudSortZoneControl);
         }
 
         private void TreeViewExpanded(object sender, RoutedEventArgs e)

@@ -578,6 +578,12 @@ namespace Stimulsoft.Report.Components
         public virtual double ColumnGaps { get; set; }
 
         /// <summary>
+        /// Gets or sets a value which indicates that the gap is kept after the last column (as the panel's).
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool GapAfterLastColumn { get; set; }
+
+        /// <summary>
         /// Returns the width of a column: the set column width, or the printable width shared out among the columns.
         /// </summary>
         public double GetColumnWidth()

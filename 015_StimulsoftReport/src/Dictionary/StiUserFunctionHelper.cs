@@ -64,6 +64,20 @@ namespace Stimulsoft.Report.Dictionary
         }
         #endregion
 
+        /// <summary>
+        /// The name of the type in the language's script (VB's for VB, C#'s otherwise), as the first line of the script
+        /// writes it.
+        /// </summary>
+        public static string ConvertArgumentTypeToString(StiUserFunctionArgumentType type, StiReportLanguageType language)
+        {
+            return (language == StiReportLanguageType.VB ? VBTypeNames : CSharpTypeNames)[(int)type];
+        }
+
+        public static string ConvertArgumentTypeToString(StiUserFunctionReturnType returnType, StiReportLanguageType language)
+        {
+            return ConvertArgumentTypeToString(returnType.Type, language);
+        }
+
         #region Fields.Static
         /// <summary>
         /// The type names of StiUserFunctionArgumentType in its order.

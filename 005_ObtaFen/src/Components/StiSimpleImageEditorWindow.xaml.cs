@@ -48,7 +48,7 @@ namespace ObtaFen.Components
                 {
                     // The bytes are re-encoded as PNG whatever format the file was loaded from;
                     // each read of this property encodes again.
-                    Image.ConvertAndSave(ms, System.Drawing.Imaging.ImageFormat.Png);
+                    Image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                     return ms.ToArray();
                 }
             }
@@ -117,7 +117,7 @@ namespace ObtaFen.Components
                     {
                         // The file is loaded through the helper with the sizes 100 and 100 passed
                         // as they stand.
-                        Image = StiImageHelper.FromFile(dialog.FileName, 100, 100);
+                        Image = Stimulsoft.Report.Helpers.StiImageHelper.FromFile(dialog.FileName, 100, 100);
 
                         imageExample.Source = this.Image.GetImageSource();
                     }
@@ -179,7 +179,7 @@ namespace ObtaFen.Components
                     bmp.StreamSource = new MemoryStream(bytes);
                     bmp.EndInit();
 
-                    this.imageExample.Source = bytes.GetImageSource();
+                    this.imageExample.Source = bmp;
                 }
                 catch { }
             }

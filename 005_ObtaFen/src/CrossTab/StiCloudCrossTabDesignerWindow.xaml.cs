@@ -1855,7 +1855,7 @@ namespace ObtaFen.CrossTab
 					var sumHeader = comp as StiCrossSummaryHeader;
                     if (sumHeader != null)
                     {
-                        if (this.selectedCrossTab.SummaryDirection == StiSummaryDirection.Horizontal)
+                        if (this.selectedCrossTab.SummaryDirection == StiSummaryDirection.LeftToRight)
                         {
                             microLeft = left;
                             microTop = top;
@@ -1879,10 +1879,10 @@ namespace ObtaFen.CrossTab
 			this.toolButtonSummaryDirection.Visibility = this.tvSummary.Items.Count > 1 ?
 				System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
-			this.imageSummaryDirectionHorizontal.Visibility = this.selectedCrossTab.SummaryDirection == StiSummaryDirection.Horizontal ?
+			this.imageSummaryDirectionHorizontal.Visibility = this.selectedCrossTab.SummaryDirection == StiSummaryDirection.LeftToRight ?
 				System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
-			this.imageSummaryDirectionVertical.Visibility = this.selectedCrossTab.SummaryDirection == StiSummaryDirection.Vertical ?
+			this.imageSummaryDirectionVertical.Visibility = this.selectedCrossTab.SummaryDirection == StiSummaryDirection.UpToDown ?
 				System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
 			this.InvalidateCrossTab();
@@ -2533,13 +2533,13 @@ namespace ObtaFen.CrossTab
 
 		private void toolButtonSummaryDirectionClick(object sender, System.Windows.RoutedEventArgs e)
 		{
-			if (this.selectedCrossTab.SummaryDirection == StiSummaryDirection.Horizontal)
+			if (this.selectedCrossTab.SummaryDirection == StiSummaryDirection.LeftToRight)
 			{
-				this.selectedCrossTab.SummaryDirection = StiSummaryDirection.Vertical;
+				this.selectedCrossTab.SummaryDirection = StiSummaryDirection.UpToDown;
 			}
 			else
 			{
-				this.selectedCrossTab.SummaryDirection = StiSummaryDirection.Horizontal;
+				this.selectedCrossTab.SummaryDirection = StiSummaryDirection.LeftToRight;
 			}
 
 			this.UpdateCrossTab();

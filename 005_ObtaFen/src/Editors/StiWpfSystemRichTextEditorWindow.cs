@@ -234,7 +234,7 @@ namespace ObtaFen.Editors
         private string GetColumnString(StiDataColumn column)
         {
             var columnPath = column.GetColumnPath();
-            var columnValues = StiDataColumn.GetDataListFromDataColumn(this.report.Dictionary, columnPath, 3, false);
+            var columnValues = StiDataColumn.GetDataListFromDataColumn(this.report.Dictionary, columnPath, 3);
 
             foreach (var value in columnValues)
             {
@@ -551,7 +551,7 @@ namespace ObtaFen.Editors
         private bool IsRtfColumn(StiDataColumn column)
         {
             var columnPath = column.GetColumnPath();
-            var columnValues = StiDataColumn.GetDataListFromDataColumn(this.report.Dictionary, columnPath, 3, false);
+            var columnValues = StiDataColumn.GetDataListFromDataColumn(this.report.Dictionary, columnPath, 3);
 
             foreach (var value in columnValues)
             {
@@ -1160,7 +1160,7 @@ namespace ObtaFen.Editors
             this.fileHistoryList = this.CheckPathFiles(this.fileHistoryList);
             this.hyperlinkHistoryList = this.CheckPathFiles(this.hyperlinkHistoryList);
 
-            StiWindowHelper.LoadStateWindow(this, new Size(706, 450));
+            StiWindowHelper.LoadStateWindow(this, new Size(706, 450), true);
         }
         #endregion
     }

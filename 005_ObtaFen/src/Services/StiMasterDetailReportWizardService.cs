@@ -20,16 +20,17 @@ namespace ObtaFen.Services
         }
         #endregion        
 
-        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.MasterDetailReport;
+        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.MasterDetail;
 
         public override void InvokeWizard(StiDesignerControl designerControl)
         {
-            // The wizard window receives the designer control; any report it builds is applied by
-            // the window, not here.
-            var lwwWindow = new StiMasterDetailReportWizardWindow(designerControl);
+            // The wizard program's window builds a new report from the designer's dictionary; OK gives it to the
+            // designer.
+            var lwwWindow = new Stimulsoft.Wizard.Wpf.Wizards.StandardReport.StiMasterDetailReportWizardWindow(designerControl.Report, designerControl);
             // Owned by the designer's root window; ShowDialog blocks until the wizard closes.
             lwwWindow.Owner = designerControl.Parameters.GetRootWindow();
-            lwwWindow.ShowDialog();
+            if (lwwWindow.ShowDialog() == true && lwwWindow.CreatedReport != null)
+                designerControl.Report = lwwWindow.CreatedReport;
         }
     }
 }

@@ -20,16 +20,17 @@ namespace ObtaFen.Services
         }
         #endregion        
 
-        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.StandardReport;
+        public override StiDesignerWizardServiceType ServiceType => StiDesignerWizardServiceType.Standard;
 
         public override void InvokeWizard(StiDesignerControl designerControl)
         {
-            // The wizard window receives the designer control; any report it builds is applied by
-            // the window, not here.
-            var swwWindow = new StiStandardReportWizardWindow(designerControl);
+            // The wizard program's window builds a new report from the designer's dictionary; OK gives it to the
+            // designer.
+            var swwWindow = new Stimulsoft.Wizard.Wpf.Wizards.StandardReport.StiStandardReportWizardWindow(designerControl.Report, designerControl);
             // Owned by the designer's root window; ShowDialog blocks until the wizard closes.
             swwWindow.Owner = designerControl.Parameters.GetRootWindow();
-            swwWindow.ShowDialog();
+            if (swwWindow.ShowDialog() == true && swwWindow.CreatedReport != null)
+                designerControl.Report = swwWindow.CreatedReport;
         }
     }
 }

@@ -65,12 +65,12 @@ namespace ObtaFen.Styles
                 if ((this.placement & StiStyleComponentPlacement.ColumnHeader) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiColumnHeaderBand"));
                 if ((this.placement & StiStyleComponentPlacement.ColumnFooter) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiColumnFooterBand"));
                 if ((this.placement & StiStyleComponentPlacement.Data) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiDataBand"));
-                if ((this.placement & StiStyleComponentPlacement.OddRow) > 0) comps.Append(", " + StiLocalization.Get("PropertyMain", "OddStyle"));
-                if ((this.placement & StiStyleComponentPlacement.EvenRow) > 0) comps.Append(", " + StiLocalization.Get("PropertyMain", "EvenStyle"));
+                if ((this.placement & StiStyleComponentPlacement.OddStyle) > 0) comps.Append(", " + StiLocalization.Get("PropertyMain", "OddStyle"));
+                if ((this.placement & StiStyleComponentPlacement.EvenStyle) > 0) comps.Append(", " + StiLocalization.Get("PropertyMain", "EvenStyle"));
                 if ((this.placement & StiStyleComponentPlacement.Table) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiTable"));
-                if ((this.placement & StiStyleComponentPlacement.Hierarchy) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiHierarchicalBand"));
+                if ((this.placement & StiStyleComponentPlacement.HierarchicalBand) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiHierarchicalBand"));
                 if ((this.placement & StiStyleComponentPlacement.Child) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiChildBand"));
-                if ((this.placement & StiStyleComponentPlacement.NoData) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiEmptyBand"));
+                if ((this.placement & StiStyleComponentPlacement.Empty) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiEmptyBand"));
                 if ((this.placement & StiStyleComponentPlacement.Overlay) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiOverlayBand"));
                 if ((this.placement & StiStyleComponentPlacement.Panel) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiPanel"));
                 if ((this.placement & StiStyleComponentPlacement.Page) > 0) comps.Append(", " + StiLocalization.Get("Components", "StiPage"));
@@ -128,7 +128,7 @@ namespace ObtaFen.Styles
                 if ((this.componentType & StiStyleComponentType.Image) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeImage"));
                 if ((this.componentType & StiStyleComponentType.CrossTab) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCrossTab"));
                 if ((this.componentType & StiStyleComponentType.Chart) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeChart"));
-                if ((this.componentType & StiStyleComponentType.Checkbox) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCheckBox"));
+                if ((this.componentType & StiStyleComponentType.CheckBox) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiStyleComponentTypeCheckBox"));
                 
                 // This strips the leading ", " as in Placement. A value of 0 leaves the previous
                 // header and tooltip unchanged.
@@ -167,10 +167,10 @@ namespace ObtaFen.Styles
                 if ((this.location & StiStyleLocation.BottomCenter) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "ContentAlignmentBottomCenter"));
                 if ((this.location & StiStyleLocation.BottomRight) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "ContentAlignmentBottomRight"));
                 if ((this.location & StiStyleLocation.Left) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "HorizontalAlignmentLeft"));
-                if ((this.location & StiStyleLocation.CenterHorizontally) > 0) comps.Append(", " + StiLocalization.Get("Toolbars", "CenterHorizontally"));
+                if ((this.location & StiStyleLocation.CenterHorizontal) > 0) comps.Append(", " + StiLocalization.Get("Toolbars", "CenterHorizontally"));
                 if ((this.location & StiStyleLocation.Right) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "HorizontalAlignmentRight"));
                 if ((this.location & StiStyleLocation.Top) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiVertAlignmentTop"));
-                if ((this.location & StiStyleLocation.CenterVertically) > 0) comps.Append(", " + StiLocalization.Get("Toolbars", "CenterVertically"));
+                if ((this.location & StiStyleLocation.CenterVertical) > 0) comps.Append(", " + StiLocalization.Get("Toolbars", "CenterVertically"));
                 if ((this.location & StiStyleLocation.Bottom) > 0) comps.Append(", " + StiLocalization.Get("PropertyEnum", "StiVertAlignmentBottom")); 
                 
                 // This strips the leading ", ". A value of 0 leaves the previous header and
@@ -333,8 +333,8 @@ namespace ObtaFen.Styles
                         var placement = (StiStyleComponentPlacement)checkBox.Tag;
                         switch (placement)
                         {
-                            case StiStyleComponentPlacement.EvenRow:
-                            case StiStyleComponentPlacement.OddRow:
+                            case StiStyleComponentPlacement.EvenStyle:
+                            case StiStyleComponentPlacement.OddStyle:
                                 break;
 
                             default:
@@ -387,18 +387,18 @@ namespace ObtaFen.Styles
             this.buttonItemData.Tag = StiStyleComponentPlacement.Data;
             this.buttonItemData.IsChecked = (this.Placement & StiStyleComponentPlacement.Data) > 0;
 
-            this.buttonItemOddStyle.Tag = StiStyleComponentPlacement.OddRow;
-            this.buttonItemOddStyle.IsChecked = (this.Placement & StiStyleComponentPlacement.OddRow) > 0;
-            this.buttonItemEvenStyle.Tag = StiStyleComponentPlacement.EvenRow;
-            this.buttonItemEvenStyle.IsChecked = (this.Placement & StiStyleComponentPlacement.EvenRow) > 0;
+            this.buttonItemOddStyle.Tag = StiStyleComponentPlacement.OddStyle;
+            this.buttonItemOddStyle.IsChecked = (this.Placement & StiStyleComponentPlacement.OddStyle) > 0;
+            this.buttonItemEvenStyle.Tag = StiStyleComponentPlacement.EvenStyle;
+            this.buttonItemEvenStyle.IsChecked = (this.Placement & StiStyleComponentPlacement.EvenStyle) > 0;
             this.buttonItemTable.Tag = StiStyleComponentPlacement.Table;
             this.buttonItemTable.IsChecked = (this.Placement & StiStyleComponentPlacement.Table) > 0;
-            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.Hierarchy;
-            this.buttonItemHierarchicalData.IsChecked = (this.Placement & StiStyleComponentPlacement.Hierarchy) > 0;
+            this.buttonItemHierarchicalData.Tag = StiStyleComponentPlacement.HierarchicalBand;
+            this.buttonItemHierarchicalData.IsChecked = (this.Placement & StiStyleComponentPlacement.HierarchicalBand) > 0;
             this.buttonItemChild.Tag = StiStyleComponentPlacement.Child;
             this.buttonItemChild.IsChecked = (this.Placement & StiStyleComponentPlacement.Child) > 0;
-            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.NoData;
-            this.buttonItemEmptyData.IsChecked = (this.Placement & StiStyleComponentPlacement.NoData) > 0;
+            this.buttonItemEmptyData.Tag = StiStyleComponentPlacement.Empty;
+            this.buttonItemEmptyData.IsChecked = (this.Placement & StiStyleComponentPlacement.Empty) > 0;
             this.buttonItemOverlay.Tag = StiStyleComponentPlacement.Overlay;
             this.buttonItemOverlay.IsChecked = (this.Placement & StiStyleComponentPlacement.Overlay) > 0;
             this.buttonItemPanel.Tag = StiStyleComponentPlacement.Panel;
@@ -447,8 +447,8 @@ namespace ObtaFen.Styles
             this.buttonItemCrossTab.IsChecked = (this.ComponentType & StiStyleComponentType.CrossTab) > 0;
             this.buttonItemChart.Tag = StiStyleComponentType.Chart;
             this.buttonItemChart.IsChecked = (this.ComponentType & StiStyleComponentType.Chart) > 0;
-            this.buttonItemCheckBox.Tag = StiStyleComponentType.Checkbox;
-            this.buttonItemCheckBox.IsChecked = (this.ComponentType & StiStyleComponentType.Checkbox) > 0;
+            this.buttonItemCheckBox.Tag = StiStyleComponentType.CheckBox;
+            this.buttonItemCheckBox.IsChecked = (this.ComponentType & StiStyleComponentType.CheckBox) > 0;
             #endregion
 
             #region Location
@@ -502,14 +502,14 @@ namespace ObtaFen.Styles
             this.buttonItemBottomRight.IsChecked = ((this.Location & StiStyleLocation.BottomRight) > 0);
             this.buttonItemLeft.Tag = StiStyleLocation.Left;
             this.buttonItemLeft.IsChecked = ((this.Location & StiStyleLocation.Left) > 0);
-            this.buttonItemCenterHorizontally.Tag = StiStyleLocation.CenterHorizontally;
-            this.buttonItemCenterHorizontally.IsChecked = ((this.Location & StiStyleLocation.CenterHorizontally) > 0);
+            this.buttonItemCenterHorizontally.Tag = StiStyleLocation.CenterHorizontal;
+            this.buttonItemCenterHorizontally.IsChecked = ((this.Location & StiStyleLocation.CenterHorizontal) > 0);
             this.buttonItemRight.Tag = StiStyleLocation.Right;
             this.buttonItemRight.IsChecked = ((this.Location & StiStyleLocation.Right) > 0);
             this.buttonItemTop.Tag = StiStyleLocation.Top;
             this.buttonItemTop.IsChecked = ((this.Location & StiStyleLocation.Top) > 0);
-            this.buttonItemCenterVertically.Tag = StiStyleLocation.CenterVertically;
-            this.buttonItemCenterVertically.IsChecked = ((this.Location & StiStyleLocation.CenterVertically) > 0);
+            this.buttonItemCenterVertically.Tag = StiStyleLocation.CenterVertical;
+            this.buttonItemCenterVertically.IsChecked = ((this.Location & StiStyleLocation.CenterVertical) > 0);
             this.buttonItemBottom.Tag = StiStyleLocation.Bottom;
             this.buttonItemBottom.IsChecked = ((this.Location & StiStyleLocation.Bottom) > 0);
             #endregion
@@ -545,8 +545,8 @@ namespace ObtaFen.Styles
                     var placement = (StiStyleComponentPlacement)checkBox.Tag;
                     switch (placement)
                     {
-                        case StiStyleComponentPlacement.EvenRow:
-                        case StiStyleComponentPlacement.OddRow:
+                        case StiStyleComponentPlacement.EvenStyle:
+                        case StiStyleComponentPlacement.OddStyle:
                             // Odd and even boxes keep their own state; only the band boxes are
                             // cleared.
                             continue;
@@ -599,7 +599,7 @@ namespace ObtaFen.Styles
                 var placement = (StiStyleComponentPlacement)checkBox.Tag;
                 // Any box that is not added here is forced to unchecked. This is also what clears
                 // the odd and even boxes when a band is picked.
-                if (checkBox.IsChecked.GetValueOrDefault() && placement != StiStyleComponentPlacement.EvenRow && placement != StiStyleComponentPlacement.OddRow)
+                if (checkBox.IsChecked.GetValueOrDefault() && placement != StiStyleComponentPlacement.EvenStyle && placement != StiStyleComponentPlacement.OddStyle)
                     this.Placement |= placement;
                 else
                     checkBox.IsChecked = false;

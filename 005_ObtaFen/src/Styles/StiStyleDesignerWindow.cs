@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -29,6 +30,7 @@ using Stimulsoft.Report.Gauge;
 using System.Linq;
 using StiChartStyle = Stimulsoft.Report.StiChartStyle;
 using StiTableStyle = Stimulsoft.Report.StiTableStyle;
+using StiStyleBasedHelper = StiReportDesign::Stimulsoft.Report.Design.Styles.StiStyleBasedHelper;
 
 namespace ObtaFen.Styles
 {
@@ -590,7 +592,7 @@ namespace ObtaFen.Styles
                 image.Height = height;
                 // At the default scale the bitmap already matches the logical size. Otherwise it
                 // is scaled uniformly to fit.
-                image.Stretch = StiScaleUI.Id == SystemScaleID.Default ? Stretch.None : Stretch.Uniform;
+                image.Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform;
                 return image;
             }
         }
@@ -1271,7 +1273,7 @@ namespace ObtaFen.Styles
                 grid.Children.Add(ellipse);
             }
 
-            return new StiTreeViewItem { Header = grid, Tag = style, MinFirstColumnWidth = 2, HideColumnExpander = true };
+            return new StiTreeViewItem { Header = grid, Tag = style, HideColumnExpander = true };
         }
 
         /// <summary>
@@ -1289,7 +1291,7 @@ namespace ObtaFen.Styles
                 Width = 32,
                 Height = 32,
                 Margin = new Thickness(0, 2, 0, 2),
-                Stretch = StiScaleUI.Id == SystemScaleID.Default ? Stretch.None : Stretch.Uniform,
+                Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform,
                 Source = isExpanded ? bitmapOpen : bitmapOpen1
             };
 

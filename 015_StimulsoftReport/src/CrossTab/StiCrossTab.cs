@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.CrossTab
     /// </summary>
     [StiDesigner("Stimulsoft.Report.CrossTab.Design.StiCrossTabDesigner, Stimulsoft.Report.Design")]
     [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
-    public class StiCrossTab : StiContainer, IStiSort, IStiDataSource, IStiBusinessObject
+    public class StiCrossTab : StiContainer, IStiSort, IStiDataSource, IStiBusinessObject, IStiFilter, IStiDataRelation
     {
         #region Properties
         /// <summary>

@@ -93,12 +93,12 @@ namespace ObtaFen.Dictionary
         {
             columnsFilters.BuildFilters(dataSource.Filters);
 
-            if (dataSource.FilterMode == StiFilterMode.FilterProcessing)
+            if (dataSource.FilterMode == StiFilterMode.And)
             {
                 this.columnsFilters.comboBoxFilterMode.SelectedIndex = 0;
             }
 
-            else if (dataSource.FilterMode == StiFilterMode.ResultProcessing)
+            else if (dataSource.FilterMode == StiFilterMode.Or)
             {
                 this.columnsFilters.comboBoxFilterMode.SelectedIndex = 1;
             }
@@ -150,12 +150,12 @@ namespace ObtaFen.Dictionary
             // Save FilterMode
             if (this.columnsFilters.comboBoxFilterMode.SelectedIndex == 0)
             {
-                dataSourceWithParam.FilterMode = StiFilterMode.FilterProcessing;
+                dataSourceWithParam.FilterMode = StiFilterMode.And;
             }
 
             else if (this.columnsFilters.comboBoxFilterMode.SelectedIndex == 1)
             {
-                dataSourceWithParam.FilterMode = StiFilterMode.ResultProcessing;
+                dataSourceWithParam.FilterMode = StiFilterMode.Or;
             }
             columnsFilters.FillFilters(dataSourceWithParam.Filters);
 

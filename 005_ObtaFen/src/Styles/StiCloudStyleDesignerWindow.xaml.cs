@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,6 +32,7 @@ using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using StiChartStyle = Stimulsoft.Report.StiChartStyle;
 using StiTableStyle = Stimulsoft.Report.StiTableStyle;
+using StiStyleBasedHelper = StiReportDesign::Stimulsoft.Report.Design.Styles.StiStyleBasedHelper;
 
 namespace ObtaFen.Styles
 {
@@ -629,7 +631,7 @@ namespace ObtaFen.Styles
             // result replaces the passed style, and cancelling adds nothing.
             if (styleType != null)
             {
-                var styleInfo = StiStyleBasedHelper.GetInfo(styleType);
+                var styleInfo = StiStyleBasedHelper.GetInfo(styleType, false);
                 if (styleInfo != null)
                 {
                     var window = new StiCreateStyleBasedWindow(styleInfo) {Owner = this};
@@ -641,7 +643,7 @@ namespace ObtaFen.Styles
                 }
             }
 
-            style.PropName = GenerateNewStyleName(baseName);
+            style.Name = GenerateNewStyleName(baseName);
             var group = GetCurrentSelectedGroup();
             // The style is added to HashAllStyles before the type filter is switched on. The
             // filter handler's Contains check then sees it and rebuilds, but HashStyles does not

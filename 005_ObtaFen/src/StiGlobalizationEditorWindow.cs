@@ -551,7 +551,7 @@ namespace ObtaFen
 			adornerLayer.Add(this.stringAdorner);
 		}
 
-		private string GetDragDropText(StiTreeViewItem treeItem)
+		private string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
 		{
 			string text = null;
 

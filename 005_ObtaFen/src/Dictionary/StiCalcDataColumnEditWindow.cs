@@ -310,7 +310,7 @@ namespace ObtaFen.Dictionary
 
         // Builds the expression text for a dragged dictionary node; when a Tag matches several
         // checks, the last match wins.
-        string GetDragDropText(StiTreeViewItem treeItem)
+        string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
         {
             string text = null;
 

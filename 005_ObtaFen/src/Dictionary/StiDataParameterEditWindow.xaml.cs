@@ -285,7 +285,7 @@ namespace ObtaFen.Dictionary
         /// Later type checks overwrite earlier ones, so the last matching tag type decides the
         /// text.
         /// </summary>
-        private string GetDragDropText(StiTreeViewItem treeItem)
+        private string GetDragDropText(Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeItem)
         {
             string text = null;
 

@@ -97,21 +97,21 @@ namespace ObtaFen.Wizards
             {
                 // The placeholder is wrapped in brackets. Code elsewhere compares the header text
                 // against this value to tell empty levels from real ones.
-                return "[" + Base.Localization.StiLocalization.Get("FormBand", "NoSort") + "]";
+                return "[" + Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "NoSort") + "]";
             }
         }
         private static string Asc
         {
             get
             {
-                return Base.Localization.StiLocalization.Get("FormBand", "Ascending");
+                return Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "Ascending");
             }
         }
         private static string Desc
         {
             get
             {
-                return Base.Localization.StiLocalization.Get("FormBand", "Descending");
+                return Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "Descending");
             }
         }
         #endregion
@@ -122,7 +122,7 @@ namespace ObtaFen.Wizards
         /// </summary>
         private void Localize()
         {
-            this.buttonAddLevel.Content = Base.Localization.StiLocalization.Get("FormBand", "AddSort").Replace("&", "").Replace(":", "");
+            this.buttonAddLevel.Content = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "AddSort").Replace("&", "").Replace(":", "");
         }
 
         private void DoScale()
@@ -149,12 +149,12 @@ namespace ObtaFen.Wizards
 
         internal void RefreshChecked(System.Windows.Controls.Control control)
         {
-            Controls.StiCloudSortZoneControl filter = control as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl filter = control as StiCloudSortZoneControl;
             if (filter != null)
             {
                 // Only one level stays checked at a time, so the move buttons act on a single
                 // level.
-                foreach (Controls.StiCloudSortZoneControl childControl in this.zcSorts.Children)
+                foreach (StiCloudSortZoneControl childControl in this.zcSorts.Children)
                 {
                     if (childControl != control)
                     {
@@ -171,7 +171,7 @@ namespace ObtaFen.Wizards
         internal int GetSelectedIndex()
         {
             int index = 0;
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 if (control.IsChecked)
                 {
@@ -261,7 +261,7 @@ namespace ObtaFen.Wizards
         private void SetSorts()
         {
             List<string> list = new List<string>();
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 string column = control.buttonColumn.Header as string;
                 if (column != StiCloudColumnsSort.NoSort)
@@ -367,7 +367,7 @@ namespace ObtaFen.Wizards
         {
             this.dataSource = dataSource;
             this.businessObject = businessObject;
-            foreach (Controls.StiCloudSortZoneControl control in this.zcSorts.Children)
+            foreach (StiCloudSortZoneControl control in this.zcSorts.Children)
             {
                 // Removing the handler before adding it keeps a single subscription, even when a
                 // handler was already attached.
@@ -378,7 +378,7 @@ namespace ObtaFen.Wizards
 
         private void AddLevel(string column, string order)
         {
-            Controls.StiCloudSortZoneControl sortZoneControl = new Controls.StiCloudSortZoneControl(this);
+            StiCloudSortZoneControl sortZoneControl = new StiCloudSortZoneControl(this);
             sortZoneControl.Margin = new Thickness(0, 6, 0, 6);
             sortZoneControl.treeView.AddHandler(System.Windows.Controls.TreeViewItem.ExpandedEvent, new RoutedEventHandler(this.TreeViewExpanded));
             sortZoneControl.treeView.AddHandler(System.Windows.Controls.TreeViewItem.CollapsedEvent, new RoutedEventHandler(this.TreeViewCollapsed));
@@ -409,16 +409,16 @@ namespace ObtaFen.Wizards
         {
             for (int index = this.zcSorts.Children.Count - 1; index >= 0; index--)
             {
-                Controls.StiCloudSortZoneControl control = this.zcSorts.Children[index] as Controls.StiCloudSortZoneControl;
+                StiCloudSortZoneControl control = this.zcSorts.Children[index] as StiCloudSortZoneControl;
                 if (index == 0)
                 {
                     // The first level is captioned "Sort by" and every later level "Then by", so
                     // this runs after every add, remove or reorder.
-                    control.panelSort.Text = Base.Localization.StiLocalization.Get("FormBand", "SortBy");
+                    control.panelSort.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "SortBy");
                 }
                 else
                 {
-                    control.panelSort.Text = Base.Localization.StiLocalization.Get("FormBand", "ThenBy");
+                    control.panelSort.Text = Stimulsoft.Base.Localization.StiLocalization.Get("FormBand", "ThenBy");
                 }
             }
         }
@@ -450,7 +450,7 @@ namespace ObtaFen.Wizards
             bool selected = false;
             if ((sortZoneControl.buttonColumn.Header as string) != NoSort)
             {
-                selected = Report.Wpf.StiTreeViewHelper.SelectNode((string)sortZoneControl.buttonColumn.Header, (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)sortZoneControl.treeView.Items[0], this.designerControl.Report);
+                selected = Stimulsoft.Report.Wpf.StiTreeViewHelper.SelectNode((string)sortZoneControl.buttonColumn.Header, (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)sortZoneControl.treeView.Items[0], this.designerControl.Report);
             }
 
             if (!selected)
@@ -469,7 +469,7 @@ namespace ObtaFen.Wizards
         private void ButtonExpressionClick(object sender, RoutedEventArgs e)
         {
             Button button = sender as Button;
-            Controls.StiCloudSortZoneControl sortZoneControl = button.Tag as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl sortZoneControl = button.Tag as StiCloudSortZoneControl;
 
             string columnName = sortZoneControl.buttonColumn.Header as string;
             if (columnName == NoSort) columnName = string.Empty;
@@ -484,7 +484,7 @@ namespace ObtaFen.Wizards
             Editors.StiCloudTextEditorWindow window = (Editors.StiCloudTextEditorWindow)sender;
             if (window.ResDialogResult)
             {
-                Controls.StiCloudSortZoneControl sortZoneControl = window.Tag as Controls.StiCloudSortZoneControl;
+                StiCloudSortZoneControl sortZoneControl = window.Tag as StiCloudSortZoneControl;
                 string textValue = window.TextValue;
                 // An empty or whitespace-only expression clears the level back to the placeholder.
                 if (textValue.Trim().Length == 0)
@@ -509,8 +509,8 @@ namespace ObtaFen.Wizards
         private void TreeViewMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            Report.Wpf.ControlsV2.StiTreeView treeView = sender as Report.Wpf.ControlsV2.StiTreeView;
-            Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = treeView.SelectedItem as Report.Wpf.ControlsV2.StiTreeViewItem;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeView treeView = sender as Stimulsoft.Report.Wpf.ControlsV2.StiTreeView;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = treeView.SelectedItem as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             string column = NoSort;
             // Only column nodes give a column. Double-clicking any other node resets the level to
             // no sort.
@@ -530,7 +530,7 @@ namespace ObtaFen.Wizards
                     // each ancestor node, and everything before that point is dropped.
                     dotIndex = fullpath.Length;
                     int levelCount = 0;
-                    for (Report.Wpf.ControlsV2.StiTreeViewItem item = treeViewItem.Parent as Report.Wpf.ControlsV2.StiTreeViewItem; item != null; item = item.Parent as Report.Wpf.ControlsV2.StiTreeViewItem)
+                    for (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem item = treeViewItem.Parent as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem; item != null; item = item.Parent as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem)
                     {
                         levelCount++;
                     }
@@ -543,7 +543,7 @@ namespace ObtaFen.Wizards
                 column = fullpath.Substring(dotIndex + 1);
             }
 
-            Controls.StiCloudSortZoneControl sortZoneControl = treeView.Tag as Controls.StiCloudSortZoneControl;
+            StiCloudSortZoneControl sortZoneControl = treeView.Tag as StiCloudSortZoneControl;
             sortZoneControl.buttonColumn.Header = column;
             sortZoneControl.buttonColumn.IsChecked = false;
             this.SetSorts();
@@ -599,7 +599,7 @@ namespace ObtaFen.Wizards
             // UpdateDSBOInSortZoneControls hooks it back so the tree rebuilds after a source
             // change.
             button.Click -= this.ButtonColumnClick;
-            BuildTreeView(button.Tag as Controls.StiCloudSortZoneControl);
+            BuildTreeView(button.Tag as StiCloudSortZoneControl);
         }
 
         private void TreeViewExpanded(object sender, RoutedEventArgs e)
@@ -622,7 +622,7 @@ namespace ObtaFen.Wizards
         private void TreeViewCollapsed(object sender, RoutedEventArgs e)
         {
             bool rebuildData = false;
-            Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = e.OriginalSource as Report.Wpf.ControlsV2.StiTreeViewItem;
+            Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem treeViewItem = e.OriginalSource as Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem;
             object tag = treeViewItem.InternalTag;
             if (tag != null)
             {

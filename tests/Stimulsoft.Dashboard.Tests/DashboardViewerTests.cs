@@ -41,9 +41,15 @@ namespace Stimulsoft.Dashboard.Tests
             chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
             dashboard.Components.Add(chart);
 
-            // The trial notice (a modal form 3 s after the viewer opens, without a licence key) is closed as its user closes it.
+            // The trial notice (a modal form 3 s after the viewer opens, without a licence key; its timer outlives the
+            // viewer) is awaited and closed as its user closes it, so that it does not block a later test.
+            var noticeClosed = false;
             var closer = new Timer { Interval = 100 };
-            closer.Tick += (s, e) => Application.OpenForms.OfType<Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n => n.AcceptButton.PerformClick());
+            closer.Tick += (s, e) => Application.OpenForms.OfType<Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n =>
+            {
+                n.AcceptButton.PerformClick();
+                noticeClosed = true;
+            });
             closer.Start();
 
             report.Show();
@@ -72,6 +78,12 @@ namespace Stimulsoft.Dashboard.Tests
             }
             finally
             {
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (!noticeClosed && watch.Elapsed.TotalSeconds < 6)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
                 form.Close();
                 closer.Dispose();
             }

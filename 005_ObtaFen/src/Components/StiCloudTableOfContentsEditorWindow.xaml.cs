@@ -16,6 +16,7 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 using Stimulsoft.Report.Wpf.Designer;
 using Stimulsoft.Report.Wpf.Images;
 using ObtaFen.Images;
+using StiCheckBox = Stimulsoft.Report.Wpf.ControlsV2.StiCheckBox;
 
 namespace ObtaFen.Components
 {

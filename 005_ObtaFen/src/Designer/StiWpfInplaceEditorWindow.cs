@@ -26,6 +26,10 @@ namespace ObtaFen.Designer
 
         /// <summary>Whether the edited component has the data the window's option panels show.</summary>
         public virtual bool IsAnyPresent => false;
+
+        protected bool IsFormClosed { get; set; }
+
+        protected static object FormClosingObject = new object();
         #endregion
 
         #region Methods

@@ -493,6 +493,11 @@ namespace Stimulsoft.Report.Wpf.Images
             {
                 return GetImage("SystemParts.Remove");
             }
+
+            public static StiScaleImage DropDown()
+            {
+                return GetImage("SystemParts.DropDown");
+            }
         }
 
         public static class Viewer

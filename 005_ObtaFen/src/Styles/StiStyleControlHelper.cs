@@ -32,7 +32,7 @@ namespace ObtaFen.Styles
             if (baseStyle is StiStyle style)
             {
                 #region StiStyleComponentControl
-                var control = new StiStyleComponentControl(style, margins, true);
+                var control = new StiCloudStyleComponentControl(style, margins, true);
 
                 // With useOffset false the preview's margin is cleared after construction, so the
                 // margins argument has no effect on its outer offset.
@@ -45,31 +45,31 @@ namespace ObtaFen.Styles
             else if (baseStyle is StiCrossTabStyle styleCrossTab)
             {
                 #region StiStyleCrossTabControl
-                return new StiStyleCrossTabControl(styleCrossTab);
+                return new StiCloudStyleCrossTabControl(styleCrossTab);
                 #endregion            
             }
             else if (baseStyle is StiGaugeStyle styleGauge)
             {
                 #region StiStyleGaugeControl
-                return new StiStyleGaugeControl(styleGauge);
+                return new StiCloudStyleGaugeControl(styleGauge);
                 #endregion            
             }
             else if (baseStyle is StiMapStyle styleMap)
             {
                 #region StiStyleMapControl
-                return new StiStyleMapControl(styleMap);
+                return new StiCloudStyleMapControl(styleMap);
                 #endregion            
             }
             else if (baseStyle is StiIndicatorStyle styleIndicator)
             {
                 #region StiStyleIndicatorControl
-                return new StiStyleIndicatorControl(styleIndicator);
+                return new StiCloudStyleIndicatorControl(styleIndicator);
                 #endregion            
             }
             else if (baseStyle is StiChartStyle styleChart)
             {
                 #region StiStyleChartControl
-                var control = new StiStyleChartControl(styleChart, margins);
+                var control = new StiCloudStyleChartControl(styleChart, margins);
 
                 if (!useOffset)
                     control.styleChart.Margin = new Thickness(0);
@@ -86,7 +86,7 @@ namespace ObtaFen.Styles
             else if (baseStyle is StiDialogStyle styleDialog)
             {
                 #region StiStyleDialogControl
-                var control = new StiStyleDialogControl(styleDialog, margins);
+                var control = new StiCloudStyleDialogControl(styleDialog, margins);
 
                 if (!useOffset)
                     control.styleDialog.Margin = new Thickness(0);

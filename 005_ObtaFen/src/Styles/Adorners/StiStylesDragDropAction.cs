@@ -116,7 +116,7 @@ namespace ObtaFen.Styles.Adorners
 
             // The data object is this action itself; handlers here read the drag state from fields
             // instead of from the data.
-            DragDrop.DoDragDrop(this.styleWindow, this, DragDropEffects.Move);
+            System.Windows.DragDrop.DoDragDrop(this.styleWindow, this, DragDropEffects.Move);
             this.lastDragDropOriginalSource = null!;
 
             // isHandledDrop is set only in OnDrop when a target node exists; otherwise the node
@@ -259,7 +259,7 @@ namespace ObtaFen.Styles.Adorners
                         // selected as a target.
                         if (item.Tag is not string)
                         {
-                            this.positionAdorner = new StiDropPositionAdorner(item, this.dropPosition);
+                            this.positionAdorner = new StiDropPositionAdorner(item, (ObtaFen.Styles.DragDrop.StiStylesDragDropAction.DropPosition)this.dropPosition);
                             this.positionAdorner.Show();
                         }
                     }

@@ -10,7 +10,7 @@ namespace ObtaFen.Styles.DragDrop
     internal sealed class StiDropPositionAdorner : StiAdorner
     {
         #region Methods
-        public StiDropPositionAdorner(StiTreeViewItem node, StiStylesDragDropAction.DropPosition pos)
+        public StiDropPositionAdorner(System.Windows.Controls.TreeViewItem node, StiStylesDragDropAction.DropPosition pos)
             : base(node)
         {
             // Unlike the base class, this adorner is visible as soon as it is created.

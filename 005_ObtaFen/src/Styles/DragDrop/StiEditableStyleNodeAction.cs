@@ -10,7 +10,8 @@ namespace ObtaFen.Styles.DragDrop
     {
         #region Fields
         private StiCloudStyleDesignerWindow window;
-        private StiTreeViewItem node;
+        private StiStyleDesignerWindow styleWindow;
+        private TreeViewItem node;
         private StiTextBox editableTextBox;
         private Grid panel;
         private bool isActive;
@@ -27,6 +28,16 @@ namespace ObtaFen.Styles.DragDrop
         public static StiEditableStyleNodeAction Run(StiCloudStyleDesignerWindow window, StiTreeViewItem node)
         {
             var action = new StiEditableStyleNodeAction(window, node);
+            action.Start();
+            return action;
+        }
+
+        /// <summary>
+        /// The same edit in the style designer window whose tree is of the V3 controls.
+        /// </summary>
+        public static StiEditableStyleNodeAction Run(StiStyleDesignerWindow window, Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem node)
+        {
+            var action = new StiEditableStyleNodeAction(null, null) { styleWindow = window, node = node };
             action.Start();
             return action;
         }
@@ -100,10 +111,12 @@ namespace ObtaFen.Styles.DragDrop
                 // An unchanged group name makes no call; styles are always passed on, even when
                 // the name has not changed.
                 if (oldName == newName) return;
-                this.window.InvokeRenameGroup(this.node, newName);
+                if (this.styleWindow != null) this.styleWindow.InvokeRenameGroup((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.node, newName);
+                else this.window.InvokeRenameGroup((StiTreeViewItem)this.node, newName);
             }
             else {
-                this.window.InvokeRenameStyle(this.node, newName);
+                if (this.styleWindow != null) this.styleWindow.InvokeRenameStyle((Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)this.node, newName);
+                else this.window.InvokeRenameStyle((StiTreeViewItem)this.node, newName);
             }
         }
 
@@ -114,7 +127,8 @@ namespace ObtaFen.Styles.DragDrop
             if (!this.isActive) return;
 
             // Clears the window's reference to this edit so a new one can start.
-            this.window.EditableAction = null;
+            if (this.styleWindow != null) this.styleWindow.EditableAction = null;
+            else this.window.EditableAction = null;
             this.isActive = false;
 
             this.editableTextBox.PreviewKeyDown -= OnTextBoxKeyDown;

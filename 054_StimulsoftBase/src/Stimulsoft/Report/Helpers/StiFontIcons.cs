@@ -707,5 +707,9 @@ public enum StiFontIcons
     ArrowUpFilled = 638,
     LineMinus = 639,
     LineUp = 640,
-    TriangleUpFilled = 641
+    TriangleUpFilled = 641,
+    /// <summary>
+    /// The icon of the style designer's samples of indicator styles.
+    /// </summary>
+    Indicator = 642
 }

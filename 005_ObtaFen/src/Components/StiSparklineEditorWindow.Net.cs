@@ -24,6 +24,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using StiWpfDesignerDragDrop = Stimulsoft.Report.Wpf.Designer.StiWpfDesignerDragDrop;
+using StiWpfHelpProvider = Stimulsoft.Report.Wpf.Help.StiWpfHelpProvider;
 
 namespace ObtaFen.Components
 {
@@ -193,7 +195,7 @@ namespace ObtaFen.Components
                         return;
 
                     var chartDataColumn = new StiDataColumnMeter(dataColumn);
-                    var chartItem = new StiChartItem(chartDataColumn.DataColumn, chartDataColumn, StiMeterItemImage.Document);
+                    var chartItem = new StiChartItem(chartDataColumn.DataColumn, chartDataColumn, StiMeterItemImage.Column);
 
                     // A sparkline holds one value column, so a drop replaces any existing item.
                     listBoxValues.Items.Clear();

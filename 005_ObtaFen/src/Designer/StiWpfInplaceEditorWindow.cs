@@ -42,6 +42,13 @@ namespace ObtaFen.Designer
         {
         }
 
+        /// <summary>Moves the window up when it would pass the bottom of the primary working area.</summary>
+        public virtual void CalculateWindowPosition()
+        {
+            if (Top + ActualHeight > System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Bottom)
+                Top = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Bottom - Height;
+        }
+
         /// <summary>Fills the window's controls from the edited component.</summary>
         public virtual void RefreshUiPanel()
         {

@@ -239,7 +239,7 @@ namespace ObtaFen.Dictionary
                 // The count taken before creation is the index of the new database if exactly one
                 // was appended at the end.
                 var count = this.designerControl.Report.Dictionary.Databases.Count;
-                var ret = await this.designerControl.DictionaryPanelService.InvokeConnectionNewAsync();
+                var ret = await this.designerControl.DictionaryPanelService.InvokeDataSourceNewAsync();
 
                 if (ret)
                 {

@@ -520,8 +520,8 @@ public sealed partial class StiDialogInfoItemsEditor
                     dataSourceValues.Dictionary.Connect(true, null, true);
             }
 
-            object[] keys = StiDataColumn.GetDatasFromDataColumn(report.Dictionary, winSelectColumns.textBoxColumnKeys.Text, null, false, true);
-            object[] values = StiDataColumn.GetDatasFromDataColumn(report.Dictionary, winSelectColumns.textBoxColumnValues.Text, null, false, true);
+            object[] keys = StiDataColumn.GetDatasFromDataColumn(report.Dictionary, winSelectColumns.textBoxColumnKeys.Text);
+            object[] values = StiDataColumn.GetDatasFromDataColumn(report.Dictionary, winSelectColumns.textBoxColumnValues.Text);
 
             // A column that returns no data is treated as zero rows so the length arithmetic below
             // works.
@@ -543,7 +543,7 @@ public sealed partial class StiDialogInfoItemsEditor
                 var value = index < values.Length ? values[index] : null;
                 // The key is converted to the variable type and shown as text, so GetItems can
                 // parse it back with the typed helpers. The label is converted to string.
-                var rowItem = new RowItem { Index = index + 1, Key = StiConvert.ChangeType(key, variableType).ToString(), Label = StiConvert.ChangeType(value, typeof(string)) as string };
+                var rowItem = new RowItem { Index = index + 1, Key = Stimulsoft.Base.StiConvert.ChangeType(key, variableType).ToString(), Label = Stimulsoft.Base.StiConvert.ChangeType(value, typeof(string)) as string };
                 rowItems.Add(rowItem);
             }
 

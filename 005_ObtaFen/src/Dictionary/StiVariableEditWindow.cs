@@ -24,6 +24,10 @@ using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Wpf;
 using Stimulsoft.Report.Helpers;
 using Image = System.Drawing.Image;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
+using StiImageHelper = Stimulsoft.Report.Helpers.StiImageHelper;
+using StiWindowHelper = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper;
+using StiWpfExceptionProvider = Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider;
 
 namespace ObtaFen.Dictionary {
     public sealed partial class StiVariableEditWindow : StiWindow {
@@ -471,15 +475,15 @@ namespace ObtaFen.Dictionary {
         public StiVariableSortField VariableSortField {
             get {
                 var index = comboBoxSortField.SelectedIndex;
-                // Only index 0 means Key; every other index, including -1, means Label.
-                return index == 0 ? StiVariableSortField.Key : StiVariableSortField.Label;
+                // Only index 0 means Keys; every other index, including -1, means Values.
+                return index == 0 ? StiVariableSortField.Keys : StiVariableSortField.Values;
             }
             set {
                 switch (value) {
-                    case StiVariableSortField.Key:
+                    case StiVariableSortField.Keys:
                         comboBoxSortField.SelectedIndex = 0;
                         break;
-                    case StiVariableSortField.Label:
+                    case StiVariableSortField.Values:
                         comboBoxSortField.SelectedIndex = 1;
                         break;
                 }
@@ -746,7 +750,7 @@ namespace ObtaFen.Dictionary {
                         var isDateTime = asIt.Type == typeof(DateTime) || asIt.Type == typeof(DateTimeOffset) || asIt.Type == typeof(DateTime?) || asIt.Type == typeof(DateTimeOffset?); // can be chosen by Date Picker
                         var isTime = asIt.Type == typeof(TimeSpan) || asIt.Type == typeof(TimeSpan?);
                         if (isDateTime) {
-                            this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.DateAndTime;
+                            this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.DateTime;
                             this.panelInitByDateTime.Visibility = Visibility.Visible;
                             this.panelInitByValue.Visibility = Visibility.Collapsed;
                             this.panelInitByExpression.Visibility = Visibility.Collapsed;
@@ -759,7 +763,7 @@ namespace ObtaFen.Dictionary {
                             this.panelInitByExpressionRange.Visibility = Visibility.Collapsed;
                         }
                         else if (isTime) {
-                            this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.TimeOfDay;
+                            this.dateTimePickerDefaultValue.DateTimeFormat = StiDateTimeFormat.Time;
                             this.panelInitByDateTime.Visibility = Visibility.Visible;
                             this.panelInitByValue.Visibility = Visibility.Collapsed;
                             this.panelInitByExpression.Visibility = Visibility.Collapsed;
@@ -816,8 +820,8 @@ namespace ObtaFen.Dictionary {
                         var isDateTime = asIt.Type == typeof(DateTime) || asIt.Type == typeof(DateTime?) || asIt.Type == typeof(DateTimeOffset) || asIt.Type == typeof(DateTimeOffset?); // can be chosen by Date Picker
                         var isTime = asIt.Type == typeof(TimeSpan) || asIt.Type == typeof(TimeSpan?);
                         if (isDateTime) {
-                            this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.DateAndTime;
-                            this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.DateAndTime;
+                            this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.DateTime;
+                            this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.DateTime;
                             this.panelInitByDateTime.Visibility = Visibility.Collapsed;
                             this.panelInitByValue.Visibility = Visibility.Collapsed;
                             this.panelInitByExpression.Visibility = Visibility.Collapsed;
@@ -830,8 +834,8 @@ namespace ObtaFen.Dictionary {
                             this.panelInitByExpressionRange.Visibility = Visibility.Collapsed;
                         }
                         else if (isTime) {
-                            this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.TimeOfDay;
-                            this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.TimeOfDay;
+                            this.dateTimePickerDefaultValueFrom.DateTimeFormat = StiDateTimeFormat.Time;
+                            this.dateTimePickerDefaultValueTo.DateTimeFormat = StiDateTimeFormat.Time;
                             this.panelInitByDateTime.Visibility = Visibility.Collapsed;
                             this.panelInitByValue.Visibility = Visibility.Collapsed;
                             this.panelInitByExpression.Visibility = Visibility.Collapsed;

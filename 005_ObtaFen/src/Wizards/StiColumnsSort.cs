@@ -21,6 +21,7 @@ using Stimulsoft.Controls.Wpf;
 using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Wpf;
 using System.Reflection;
+using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
 
 namespace ObtaFen.Wizards
 {
@@ -215,7 +216,7 @@ namespace ObtaFen.Wizards
             var res = new List<string>();
             foreach (StiListBoxItemWithDelete it in this.listBoxSorts.Items)
             {
-                var view = (StiCloudSortZoneControl)it.Tag;
+                var view = (StiSortZoneControl)it.Tag;
 
                 var column = (string)view.buttonColumn.Header;
                 // Levels still showing the "no sort" header add nothing, so the trailing blank
@@ -333,7 +334,7 @@ namespace ObtaFen.Wizards
 
             foreach (StiListBoxItemWithDelete it in this.listBoxSorts.Items)
             {
-                var view = (StiCloudSortZoneControl)it.Tag;
+                var view = (StiSortZoneControl)it.Tag;
                 // Removing before adding keeps the handler attached exactly once, whether or not
                 // the first open has already detached it.
                 view.buttonColumn.Click -= ButtonColumn_Click;
@@ -343,7 +344,7 @@ namespace ObtaFen.Wizards
 
         private void AddLevel(string column, string order)
         {
-            var levelView = new StiCloudSortZoneControl(this);
+            var levelView = new StiSortZoneControl(this);
             levelView.treeView.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(TreeView_Expanded));
             levelView.treeView.AddHandler(TreeViewItem.CollapsedEvent, new RoutedEventHandler(TreeView_Collapsed));
             // Expressions can only be entered when no business object is set.
@@ -373,7 +374,7 @@ namespace ObtaFen.Wizards
             for (int index = this.listBoxSorts.Items.Count - 1; index >= 0; index--)
             {
                 var it = (StiListBoxItemWithDelete)this.listBoxSorts.Items[index];
-                var view = (StiCloudSortZoneControl)it.Tag;
+                var view = (StiSortZoneControl)it.Tag;
 
                 // Only the top row is labelled "Sort by" and all rows after it "Then by". This is
                 // recomputed after every add, remove or edit because the row order can change.
@@ -382,7 +383,7 @@ namespace ObtaFen.Wizards
             }
         }
 
-        private void BuildTreeView(StiCloudSortZoneControl sortZoneControl)
+        private void BuildTreeView(StiSortZoneControl sortZoneControl)
         {
             sortZoneControl.treeView.Items.Clear();
             sortZoneControl.treeView.BeginInit();
@@ -428,7 +429,7 @@ namespace ObtaFen.Wizards
         private void ButtonExpression_Click(object sender, RoutedEventArgs e)
         {
             var buttonExpression = sender as Button;
-            var sortZoneControl = buttonExpression.Tag as StiCloudSortZoneControl;
+            var sortZoneControl = buttonExpression.Tag as StiSortZoneControl;
             var text = sortZoneControl.buttonColumn.Header as string;
 
             // The "no sort" header is not passed into the editor as text, so the editor opens
@@ -448,7 +449,7 @@ namespace ObtaFen.Wizards
 
             if (expressionEditorForm.ResDialogResult)
             {
-                var sortZoneControl = (StiCloudSortZoneControl)expressionEditorForm.Tag;
+                var sortZoneControl = (StiSortZoneControl)expressionEditorForm.Tag;
                 var str = expressionEditorForm.TextValue;
                 // Text that is empty or only whitespace turns the level back into "no sort", so
                 // SetSorts drops it.
@@ -520,7 +521,7 @@ namespace ObtaFen.Wizards
                 name = nameComplete.Substring(startIndex + 1);
             }
 
-            var sortZoneControl = treeView.Tag as StiCloudSortZoneControl;
+            var sortZoneControl = treeView.Tag as StiSortZoneControl;
             sortZoneControl.buttonColumn.Header = name;
             sortZoneControl.buttonColumn.IsChecked = false;
 
@@ -551,7 +552,7 @@ namespace ObtaFen.Wizards
             // after the source changes.
             button.Click -= ButtonColumn_Click;
 
-	        BuildTreeView(button.Tag as StiCloudSortZoneControl);
+	        BuildTreeView(button.Tag as StiSortZoneControl);
         }
 
 		private void TreeView_Expanded(object sender, RoutedEventArgs e)

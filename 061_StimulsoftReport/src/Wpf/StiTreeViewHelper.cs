@@ -340,6 +340,14 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
+        /// <summary>
+        /// The content of a node of the V2 designer's lists: the image file the caller names ("Folder.png") and the text.
+        /// </summary>
+        public static StackPanel GetCloudNodeContent(string text, string imageName)
+        {
+            return StiWpfXamlHelper.GetNodeContent(text, StiWpfImageHelper.GetImageFromResource(imageName));
+        }
+
         public static StackPanel GetNodeContent(string text, Stimulsoft.Base.StiScaleImage scaleImage)
         {
             return GetNodeContent(null, text, null, scaleImage);

@@ -22,6 +22,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         /// <summary>Gets whether the window's key presses go first to WindowKeyDown.</summary>
         public virtual bool AllowPreviewKeyDown => false;
+
+        /// <summary>Gets or sets the control that takes the focus when the window is opened.</summary>
+        public UIElement FocusableControl { get; set; }
         #endregion
 
         #region Events
@@ -78,7 +81,11 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         public CloudMainWindow()
         {
-            this.Loaded += (sender, e) => this.OnOpened();
+            this.Loaded += (sender, e) =>
+            {
+                this.FocusableControl?.Focus();
+                this.OnOpened();
+            };
         }
     }
 }

@@ -343,7 +343,7 @@ namespace ObtaFen
         #region Buttons
         private void ButtonAddCulture_Click(object sender, RoutedEventArgs e)
 		{
-			StiAddCultureWindow addWindow = new StiAddCultureWindow()
+			var addWindow = new StiCloudAddCultureWindow(this.designerControl)
             {
                 Owner = StiWindowHelper.FindWindow(this.report.Designer.DesignerControl as StiDesignerControl)
 			};

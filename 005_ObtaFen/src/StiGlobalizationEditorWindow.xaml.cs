@@ -67,7 +67,7 @@ namespace ObtaFen
 
             this.expressionCodeEditor.Report = report;
             this.expressionCodeEditor.Init(report, StiCodeEditorMode.EditorExpression);
-            this.expressionCodeEditor.editor.TextChanged += new EventHandler(this.CodeEditorExpression_TextChanged);
+            this.expressionCodeEditor.editor.TextChanged += new TextChangedEventHandler(this.CodeEditorExpression_TextChanged);
 
             // The designer panels stay locked with the dictionary panel selected until This_Closed
             // unlocks them with this state.

@@ -255,7 +255,7 @@ namespace ObtaFen
             else
             {
                 StiControlsWpfImages.InitImage(StiDesignerWpfImages.Map.GetByName(map.MapIdent), 
-                    buttonMapTypeImage, StiScaleImageMode.Proportionally, false);
+                    buttonMapTypeImage, StiScaleImageMode.FitProportional, false);
                 this.buttonMapTypeImage.Width = 32;
                 this.buttonMapTypeImage.Height = 32;
             }
@@ -265,7 +265,7 @@ namespace ObtaFen
             if (Enum.TryParse(map.MapIdent, out StiMapID mapId))
             {
                 this.buttonMapTypeLabel.Text = StiLocalization.IsBeRu 
-                    ? StiMapLoc.GetRu(mapId) : StiMapLoc.GetEn(mapId);
+                    ? new StiMapToolboxInfo(mapId).LocRuName : new StiMapToolboxInfo(mapId).LocEnName;
             }
             else
             {
@@ -538,7 +538,7 @@ namespace ObtaFen
                 if (Enum.TryParse(map.MapIdent, out StiMapID mapId))
                 {
                     this.buttonMapTypeLabel.Text = StiLocalization.IsBeRu 
-                        ? StiMapLoc.GetRu(mapId) : StiMapLoc.GetEn(mapId);
+                        ? new StiMapToolboxInfo(mapId).LocRuName : new StiMapToolboxInfo(mapId).LocEnName;
                 }
                 else
                 {
@@ -561,7 +561,7 @@ namespace ObtaFen
                 else
                 {
                     StiControlsWpfImages.InitImage(StiDesignerWpfImages.Map.GetByName(map.MapIdent),
-                        buttonMapTypeImage, StiScaleImageMode.Proportionally, false);
+                        buttonMapTypeImage, StiScaleImageMode.FitProportional, false);
                     this.buttonMapTypeImage.Width = 32;
                     this.buttonMapTypeImage.Height = 32;
                 }

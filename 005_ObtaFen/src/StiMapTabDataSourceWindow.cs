@@ -92,7 +92,7 @@ namespace ObtaFen
             // back to Unlock in OnWindowClosed.
             this.windowState = this.designerControl.Lock(false, true, StiLockPanelsState.Properties, StiLockSelectedPanel.Properties);
             // Reset to true in OnWindowClosed.
-            this.designerControl.PropertiesPanelService.propertyGrid.IsMainPropertyGrid = false;
+            this.designerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = false;
 
             if (!StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem)
                 this.buttonNewDataSource.IsEnabled = false;
@@ -245,7 +245,7 @@ namespace ObtaFen
                 var businessObjectsNode = new StiTreeViewItem()
                     {
                         IsExpanded = true,
-                        Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiImagesID.BusinessObject)
+                        Header = StiCloudDataBuilderEx.GetNodeContent(Stimulsoft.Base.Localization.StiLocalization.Get("Report", "BusinessObjects"), StiDictionaryImagesCache.GetImage(StiImagesID.BusinessObject))
                     };
                 this.tvDataSources.Items.Add(businessObjectsNode);
 
@@ -255,7 +255,7 @@ namespace ObtaFen
                 this.builder.BuildBusinessObjects(this.map.Report.Dictionary.BusinessObjects, businessObjectsNode.Items, this.map.Report.Dictionary, false, false);
 
                 // Selects the map's current business object, if the tree holds it.
-                StiTreeViewHelper.SelectBusinessObjectNode(this.map, this.tvDataSources.Items);
+                if (this.map.BusinessObject != null) this.tvDataSources.SelectNodeByTag(this.map.BusinessObject);
             }
             #endregion
 
@@ -278,7 +278,7 @@ namespace ObtaFen
             treeView.BeginInit();
 
             // Index 0 is always the "no column" entry. The fallback below relies on that position.
-            var none = new StiTreeViewItem() { Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NoColumn, StiImagesID.Close) };
+            var none = new StiTreeViewItem() { Header = StiCloudDataBuilderEx.GetNodeContent(StiCloudDataBuilderEx.NoColumn, StiDictionaryImagesCache.GetImage(StiImagesID.Close)) };
             treeView.Items.Add(none);
 
             // A data source takes precedence. A business object is used only when the map has no
@@ -298,7 +298,7 @@ namespace ObtaFen
             var columnName = dropButton.Header.ToString();
             if (columnName != StiCloudDataBuilderEx.NoColumn)
             {
-                isSelected = StiTreeViewHelper.SelectNode(columnName, treeView.Items);
+                isSelected = StiTreeViewHelper.SelectNode(columnName, treeView.Items, this.map.Report);
             }
 
             // Nothing matched, either because no column is set or because the stored name is not
@@ -319,7 +319,7 @@ namespace ObtaFen
 
             this.BuildDataSources();
             
-            this.designerControl.PropertiesPanelService.propertyGrid.SelectedObject = null;            
+            this.designerControl.PropertiesPanelService.PropertyGridShell.SelectedObject = null;            
             // Subscribed only after the first build. BuildDataSources selects nodes itself, and an
             // earlier subscription would make that clear the map's saved column settings.
             this.tvDataSources.SelectedItemChanged += this.OnDataSourcesSelectedItemChanged;
@@ -327,7 +327,7 @@ namespace ObtaFen
 
         private void OnWindowClosed(object sender, EventArgs e)
         {
-            this.designerControl.PropertiesPanelService.propertyGrid.IsMainPropertyGrid = true;
+            this.designerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = true;
             this.designerControl.Unlock(this.windowState);
 
             // Cancel, Escape and the title-bar close all leave this false. In each case the map

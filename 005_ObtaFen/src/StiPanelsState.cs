@@ -18,6 +18,9 @@ namespace ObtaFen
 
         public Stimulsoft.Report.Wpf.ControlsV2.StiDockingPanelItemV2 TabControlPanelsSelectedItem;
 
+        /// <summary>The index of the selected panel tab (the cloud interaction window's state; nothing applies it).</summary>
+        public int TabControlPanelsSelectedIndex;
+
         public bool BlurEffectVisibility;
 
         public object[] ProperyGridSelectedObjects;

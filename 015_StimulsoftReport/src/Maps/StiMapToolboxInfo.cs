@@ -26,6 +26,17 @@ namespace Stimulsoft.Report.Maps
 
         /// <summary>The maps of a category entry.</summary>
         public List<StiMapToolboxInfo> Infos { get; }
+
+        /// <summary>The languages the map's region names come in; null: one only (the map loader reads one file per map).</summary>
+        public string[] Language { get; }
+
+        /// <summary>Whether the map can be shown in 3D; no painter here draws maps in 3D.</summary>
+        public bool Allow3D { get; }
+        #endregion
+
+        #region Methods
+        /// <summary>Returns the name of a language of the map in that language; the code itself, as no names are kept.</summary>
+        public string GetLangOriginalName(string lang) => lang;
         #endregion
 
         #region Constructors

@@ -340,6 +340,20 @@ namespace Stimulsoft.Report.Wpf
             }
         }
 
+        /// <summary>
+        /// A node header of the cloud designer's trees: the picture of that name among ObtaFen's dictionary images, then the text.
+        /// </summary>
+        public static StackPanel GetCloudNodeContent(string text, string imageName)
+        {
+            var stackPanel = GetNodeContent(text, (Stimulsoft.Base.StiScaleImage)null);
+            stackPanel.Children.Insert(0, new Image
+            {
+                Stretch = System.Windows.Media.Stretch.None,
+                Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/ObtaFen;component/Dictionary/Images/" + imageName, UriKind.RelativeOrAbsolute))
+            });
+            return stackPanel;
+        }
+
         public static StackPanel GetNodeContent(string text, Stimulsoft.Base.StiScaleImage scaleImage)
         {
             return GetNodeContent(null, text, null, scaleImage);

@@ -31,7 +31,7 @@ namespace ObtaFen.Editors.Interaction
         /// position in tabControl.Items, so the enum order has to match the order of the tabs in
         /// the XAML.
         /// </summary>
-        private StiCloudInteractionEditorWindowPageState pageState = StiCloudInteractionEditorWindowPageState.Collapsed;
+        private StiCloudInteractionEditorWindowPageState pageState = StiCloudInteractionEditorWindowPageState.PageCollapsed;
         private StiDesignerControl designerControl = null;
         private StiInteraction interaction = null;
         private StiBandInteraction bandInteraction = null;
@@ -139,7 +139,7 @@ namespace ObtaFen.Editors.Interaction
                 return;
 
             this.Name = StiWindowHelper.GetName(this);
-            StiWindowHelper.LoadStateWindow(this, new Size(640, 500), false, true);
+            Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.LoadStateWindow(this, new Size(640, 500), false, true);
 
             this.designerControl = designerControl;
             this.interaction = interaction;
@@ -206,7 +206,7 @@ namespace ObtaFen.Editors.Interaction
         {
             // The default size passed here (650x500) is not the same as the one used when loading
             // (640x500).
-            StiWindowHelper.SaveStateWindow(this, new Size(650, 500), false);
+            Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.SaveStateWindow(this, new Size(650, 500), false);
             this.designerControl.Unlock(this.windowState);
         }
 
@@ -255,14 +255,14 @@ namespace ObtaFen.Editors.Interaction
                 {
                     this.drilldownControl = new StiInteractionDrilldownControl(this.designerControl, this.interaction);
                     this.pageDrilldown.Content = this.drilldownControl;
-                    this.drilldownControl.listBoxDrillDownPages.Focus();
+                    this.drilldownControl.listBoxPanels.Focus();
                 }
             }
             else if (this.pageDrilldownParameters.IsSelected)
             {
                 if (this.drilldownParametersControl == null)
                 {
-                    this.drilldownParametersControl = new StiInteractionDrilldownParametersControl(this.designerControl, this.interaction);
+                    this.drilldownParametersControl = new StiInteractionDrilldownParametersControl(this.designerControl, this.interaction.ParentComponent, this.interaction);
                     this.pageDrilldownParameters.Content = this.drilldownParametersControl;
                     this.drilldownParametersControl.listBoxParameters.Focus();
                 }
@@ -271,7 +271,7 @@ namespace ObtaFen.Editors.Interaction
             {
                 if (this.sortControl == null)
                 {
-                    this.sortControl = new StiInteractionSortControl(this.designerControl, this.interaction);
+                    this.sortControl = new StiInteractionSortControl(this.interaction.ParentComponent, this.interaction);
                     this.pageSort.Content = this.sortControl;
                 }
                 // The Sort and Selection pages lock the whole designer. Every other page keeps the

@@ -45,6 +45,16 @@ namespace Stimulsoft.Report
         Resources = 67108864,
 
         /// <summary>
+        /// The viewer's help button.
+        /// </summary>
+        Help = 134217728,
+
+        /// <summary>
+        /// The viewer's signature tool.
+        /// </summary>
+        Signature = 0x40000000,
+
+        /// <summary>
         /// The name of OnlyExportSettings in the designer's export settings editor.
         /// </summary>
         HideUnlistedExportsInTheViewer = OnlyExportSettings,

@@ -317,7 +317,7 @@ namespace ObtaFen.Components
                 }
                 else
                 {
-                    this.labelAaBbCc.Foreground = new SolidColorBrush(((System.Drawing.Color)textColor).ColorToWpfColor());
+                    this.labelAaBbCc.Foreground = new SolidColorBrush(Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor((System.Drawing.Color)textColor));
                 }
 
                 if (style.AllowUseBrush)
@@ -326,7 +326,7 @@ namespace ObtaFen.Components
                 }
                 else
                 {
-                    this.labelAaBbCc.Background = new SolidColorBrush(((System.Drawing.Color)backColor).ColorToWpfColor());
+                    this.labelAaBbCc.Background = new SolidColorBrush(Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ColorToWpfColor((System.Drawing.Color)backColor));
                 }
 
                 return;
@@ -586,13 +586,13 @@ namespace ObtaFen.Components
 
             if (this.buttonItemAllowFontName.IsChecked) permissions |= StiConditionPermissions.FontName;
             if (this.buttonItemAllowFontSize.IsChecked) permissions |= StiConditionPermissions.FontSize;
-            if (this.buttonItemAllowFontBold.IsChecked) permissions |= StiConditionPermissions.FontBold;
-            if (this.buttonItemAllowFontItalic.IsChecked) permissions |= StiConditionPermissions.FontItalic;
-            if (this.buttonItemAllowFontUnderline.IsChecked) permissions |= StiConditionPermissions.FontUnderline;
-            if (this.buttonItemAllowFontStrikeout.IsChecked) permissions |= StiConditionPermissions.FontStrikeout;
+            if (this.buttonItemAllowFontBold.IsChecked) permissions |= StiConditionPermissions.FontStyleBold;
+            if (this.buttonItemAllowFontItalic.IsChecked) permissions |= StiConditionPermissions.FontStyleItalic;
+            if (this.buttonItemAllowFontUnderline.IsChecked) permissions |= StiConditionPermissions.FontStyleUnderline;
+            if (this.buttonItemAllowFontStrikeout.IsChecked) permissions |= StiConditionPermissions.FontStyleStrikeout;
             if (this.buttonItemAllowTextColor.IsChecked) permissions |= StiConditionPermissions.TextColor;
             if (this.buttonItemAllowBackColor.IsChecked) permissions |= StiConditionPermissions.BackColor;
-            if (this.buttonItemAllowBorders.IsChecked) permissions |= StiConditionPermissions.Border;
+            if (this.buttonItemAllowBorders.IsChecked) permissions |= StiConditionPermissions.Borders;
             // This bit is inverted compared with its neighbours. The Enabled permission is set
             // when the menu item is unchecked. Changing it to match the other items would flip
             // what is saved for the enabled state.

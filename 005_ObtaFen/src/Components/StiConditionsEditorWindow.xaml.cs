@@ -21,6 +21,7 @@ using Stimulsoft.Report.Helper;
 using Stimulsoft.Report.Wpf;
 using StiBrushType = Stimulsoft.Report.Components.StiBrushType;
 using StiTextBox = Stimulsoft.Controls.Wpf.ControlsV3.StiTextBox;
+using StiColorHelper = Stimulsoft.Controls.Wpf.Helpers.StiColorHelper;
 
 namespace ObtaFen.Components
 {
@@ -166,10 +167,10 @@ namespace ObtaFen.Components
             zoneControl.textBoxAssignExpression.Text = assignExpression;
             zoneControl.buttonItemAllowFontName.IsChecked = (perms & StiConditionPermissions.FontName) > 0;
             zoneControl.buttonItemAllowFontSize.IsChecked = (perms & StiConditionPermissions.FontSize) > 0;
-            zoneControl.buttonItemAllowFontBold.IsChecked = (perms & StiConditionPermissions.FontBold) > 0;
-            zoneControl.buttonItemAllowFontItalic.IsChecked = (perms & StiConditionPermissions.FontItalic) > 0;
-            zoneControl.buttonItemAllowFontUnderline.IsChecked = (perms & StiConditionPermissions.FontUnderline) > 0;
-            zoneControl.buttonItemAllowFontStrikeout.IsChecked = (perms & StiConditionPermissions.FontStrikeout) > 0;
+            zoneControl.buttonItemAllowFontBold.IsChecked = (perms & StiConditionPermissions.FontStyleBold) > 0;
+            zoneControl.buttonItemAllowFontItalic.IsChecked = (perms & StiConditionPermissions.FontStyleItalic) > 0;
+            zoneControl.buttonItemAllowFontUnderline.IsChecked = (perms & StiConditionPermissions.FontStyleUnderline) > 0;
+            zoneControl.buttonItemAllowFontStrikeout.IsChecked = (perms & StiConditionPermissions.FontStyleStrikeout) > 0;
             zoneControl.buttonItemAllowTextColor.IsChecked = (perms & StiConditionPermissions.TextColor) > 0;
             zoneControl.buttonItemAllowBackColor.IsChecked = (perms & StiConditionPermissions.BackColor) > 0;
             zoneControl.buttonItemAllowBorders.IsChecked = (perms & StiConditionPermissions.Borders) > 0;
@@ -277,7 +278,7 @@ namespace ObtaFen.Components
                 zoneControl.comboBoxDirection.SelectedIndex = 0;
             if (direction == StiDataBarDirection.LeftToRight)
                 zoneControl.comboBoxDirection.SelectedIndex = 1;
-            if (direction == StiDataBarDirection.RightToLeft)
+            if (direction == StiDataBarDirection.RighToLeft)
                 zoneControl.comboBoxDirection.SelectedIndex = 2;
 
             zoneControl.comboBoxMinimum.Items.Clear();
@@ -291,7 +292,7 @@ namespace ObtaFen.Components
                 zoneControl.comboBoxMinimum.SelectedIndex = 1;
             if (minimum == StiMinimumType.Value)
                 zoneControl.comboBoxMinimum.SelectedIndex = 2;
-            if (minimum == StiMinimumType.MinimumColumn)
+            if (minimum == StiMinimumType.Minimum)
                 zoneControl.comboBoxMinimum.SelectedIndex = 3;
             zoneControl.textBoxMinimum.Text = minimumValue.ToString();
 
@@ -306,7 +307,7 @@ namespace ObtaFen.Components
                 zoneControl.comboBoxMaximum.SelectedIndex = 1;
             if (maximum == StiMaximumType.Value)
                 zoneControl.comboBoxMaximum.SelectedIndex = 2;
-            if (maximum == StiMaximumType.MaximumColumn)
+            if (maximum == StiMaximumType.Maximum)
                 zoneControl.comboBoxMaximum.SelectedIndex = 3;
             zoneControl.textBoxMaximum.Text = maximumValue.ToString();
 
@@ -458,10 +459,10 @@ namespace ObtaFen.Components
         /// </summary>
         private void AddLevelIconSetItem()
         {
-            var condition = new StiIconSetCondition(string.Empty, StiIconSet.FiveRatings, System.Drawing.ContentAlignment.MiddleLeft,
-                    new StiIconSetItem(StiIcon.ZeroRating, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 67),
-                    new StiIconSetItem(StiIcon.TwoRatings, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 33),
-                    new StiIconSetItem(StiIcon.FourRatings, StiIconSetOperation.GreaterThanOrEqual, StiIconSetValueType.Percent, 0),
+            var condition = new StiIconSetCondition(string.Empty, StiIconSet.Ratings5, System.Drawing.ContentAlignment.MiddleLeft,
+                    new StiIconSetItem(StiIcon.Rating0, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 67),
+                    new StiIconSetItem(StiIcon.Rating2, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 33),
+                    new StiIconSetItem(StiIcon.Rating4, StiIconSetOperation.MoreThanOrEqual, StiIconSetValueType.Percent, 0),
                     null, null)
             {
                 Tag = null
@@ -535,7 +536,7 @@ namespace ObtaFen.Components
             zoneControl.dropDownButtonColumnRun.Header = column;
 
             if (applyDefault)
-                zoneControl.ApplyIconSet(StiIconSet.FiveRatings);
+                zoneControl.ApplyIconSet(StiIconSet.Ratings5);
 
             this.presenterConditions.Content = zoneControl;
 
@@ -556,7 +557,7 @@ namespace ObtaFen.Components
                 buttonIcon.Header = StiWpfIconSetHelper.GetImage(item.Icon);
                 // Operation index 1 means GreaterThan and anything else GreaterThanOrEqual,
                 // matching the reverse mapping in GetItemFromIconSetControl.
-                comboBoxOperation.SelectedIndex = item.Operation == StiIconSetOperation.GreaterThan ? 1 : 0;
+                comboBoxOperation.SelectedIndex = item.Operation == StiIconSetOperation.MoreThan ? 1 : 0;
                 comboBoxType.Items.Clear();
                 comboBoxType.Items.Add(StiLocalization.Get("FormFormatEditor", "Percentage"));
                 comboBoxType.Items.Add(StiLocalization.Get("PropertyMain", "Value"));
@@ -590,7 +591,7 @@ namespace ObtaFen.Components
             var item = new StiIconSetItem
             {
                 Icon = (StiIcon)buttonIcon.Tag,
-                Operation = comboBoxOperation.SelectedIndex == 0 ? StiIconSetOperation.GreaterThanOrEqual : StiIconSetOperation.GreaterThan,
+                Operation = comboBoxOperation.SelectedIndex == 0 ? StiIconSetOperation.MoreThanOrEqual : StiIconSetOperation.MoreThan,
                 ValueType = comboBoxType.SelectedIndex == 0 ? StiIconSetValueType.Percent : StiIconSetValueType.Value          
             };
 
@@ -613,7 +614,7 @@ namespace ObtaFen.Components
             var zoneControl = AddLevelIconSetControl(column, iconSet, contentAlignment, item1, item2, item3, item4, item5, tag, false);
 
             if (applyDefault)
-                zoneControl.ApplyIconSet(StiIconSet.FiveRatings);
+                zoneControl.ApplyIconSet(StiIconSet.Ratings5);
 
             this.presenterConditions.Content = zoneControl;
 
@@ -670,7 +671,7 @@ namespace ObtaFen.Components
 
                 try
                 {
-                    System.Windows.Forms.Application.CurrentCulture = Base.StiCultureInfo.GetEN(false);
+                    System.Windows.Forms.Application.CurrentCulture = Stimulsoft.Base.StiCultureInfo.GetEN(false);
                     itemView.textBoxValue1.Text = value1;
                     itemView.textBoxValue2.Text = value2;
                 }
@@ -860,7 +861,7 @@ namespace ObtaFen.Components
 
                 try
                 {
-                    System.Windows.Forms.Application.CurrentCulture = Base.StiCultureInfo.GetEN(false);
+                    System.Windows.Forms.Application.CurrentCulture = Stimulsoft.Base.StiCultureInfo.GetEN(false);
                     value1 = control.textBoxValue1.Text;
                     value2 = control.textBoxValue2.Text;
                 }
@@ -983,7 +984,7 @@ namespace ObtaFen.Components
                 {
                     // Surrounding braces are removed before packing, the reverse of the wrapping
                     // done in GetFilterCondition.
-                    var expression = filter.Expression.Value.Trim();
+                    var expression = filter.Expression.Trim();
                     if (expression.StartsWith("{", StringComparison.InvariantCulture))
                         expression = expression.Substring(1);
                     if (expression.EndsWith("}", StringComparison.InvariantCulture))
@@ -1151,9 +1152,9 @@ namespace ObtaFen.Components
             if (treeViewItem != null)
             {
                 string column = StiCloudDataBuilderEx.NoColumn;
-                if (treeViewItem.Tag is Report.Dictionary.StiDataColumn)
+                if (treeViewItem.Tag is Stimulsoft.Report.Dictionary.StiDataColumn)
                 {
-                    column = StiCloudDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
+                    column = StiWpfDataBuilderEx.GetColumnPathFromNodeWithAlias(treeViewItem);
                 }
 
                 // The tree's Tag holds the zone control that opened the column picker, and

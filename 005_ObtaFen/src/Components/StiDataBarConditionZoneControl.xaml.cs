@@ -97,7 +97,7 @@ namespace ObtaFen.Components
 
             var direction = StiDataBarDirection.Default;
             if (this.comboBoxDirection.SelectedIndex == 1) direction = StiDataBarDirection.LeftToRight;
-            if (this.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RightToLeft;
+            if (this.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RighToLeft;
 
             var shape = StiDataBarShape.Rectangle;
             if (this.comboBoxShape.SelectedIndex == 1) shape = StiDataBarShape.Rounded;
@@ -163,7 +163,7 @@ namespace ObtaFen.Components
 
                         var direction = StiDataBarDirection.Default;
                         if (this.comboBoxDirection.SelectedIndex == 1) direction = StiDataBarDirection.LeftToRight;
-                        if (this.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RightToLeft;
+                        if (this.comboBoxDirection.SelectedIndex == 2) direction = StiDataBarDirection.RighToLeft;
 
                         var shape = StiDataBarShape.Rectangle;
                         if (this.comboBoxShape.SelectedIndex == 1) shape = StiDataBarShape.Rounded;

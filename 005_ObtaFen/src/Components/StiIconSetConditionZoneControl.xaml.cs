@@ -164,7 +164,7 @@ using DropDownButton = Stimulsoft.Controls.Wpf.ControlsV3.DropDownButton;
             // them.
             if (iconSet == StiIconSet.None) return null;
             if (iconSet == StiIconSet.Full) return null;
-            return StiControlsWpfImages.ToImage(StiDesignerWpfImages.IconSets.GetByName(iconSet));
+            return StiControlsWpfImages.ToImage(StiDesignerWpfImages.IconSets.GetByName(iconSet.ToString()));
         }
 
         private static void SetIconControl(DropDownButtonBase buttonIcon, Panel panel, StiIcon icon)

@@ -1,6 +1,7 @@
 using Stimulsoft.Base;
 using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Localization;
+using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.Server;
 using ObtaFen.Images;
 using Stimulsoft.Report;
@@ -212,7 +213,7 @@ namespace ObtaFen.Ribbon {
 			    // Cloud entries choose a dashboard or report icon from the entry's Tag string,
 			    // while local entries are checked by file name in the branch below.
 			    if (recentFile.FileName.StartsWith("cloud"))
-				    designerImage = StiDashboardRecentHelper.ContainsDbs(recentFile.RecentFile.Tag as string) ? StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.DashboardCloudFile()) : StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.ReportCloudFile());
+				    designerImage = StiDashboardRecentHelper.ContainsDbs(recentFile.RecentFile.CloudKey) ? StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.DashboardCloudFile()) : StiDesignerWpfImages.ToDesignerImage(StiDesignerWpfImages.Files.ReportCloudFile());
 
 			    else {
 				    // Forms are checked before dashboards, so a file that matches both gets the
@@ -339,7 +340,7 @@ namespace ObtaFen.Ribbon {
                             // "cloud" prefix is what RefreshRibbonRecentFiles tests to choose the
                             // label and icon.
                             string recentFileName = $"cloud\\{form.ReportItemKey}\\{report.ReportFile}";
-                            this.nativateRibbonMenu.RecentFiles.Add(recentFileName);
+                            this.nativateRibbonMenu.RecentFiles.Add(recentFileName, form.ReportItemKey);
 
                             // This runs last, after the report and its file name are set, so the
                             // refresh sees the new file name.

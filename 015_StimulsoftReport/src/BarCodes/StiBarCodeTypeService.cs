@@ -25,6 +25,11 @@ namespace Stimulsoft.Report.BarCodes
         #region StiService override
         public override string ServiceCategory => "BarCodes";
 
+        /// <summary>
+        /// The id of the bar code kind, which names its images in the designers.
+        /// </summary>
+        public virtual StiComponentId ComponentId => StiComponentId.StiBarCode;
+
         public override Type ServiceType => typeof(StiBarCodeTypeService);
         #endregion
 

@@ -19,6 +19,7 @@ namespace Stimulsoft.Report.Components
         TextColor = 64,
         BackColor = 128,
         Borders = 256,
-        All = Font | TextColor | BackColor | Borders
+        All = Font | TextColor | BackColor | Borders,
+        Enabled = 512
     }
 }

@@ -19,6 +19,10 @@ namespace Stimulsoft.Report.Components
         public float MinimumValue { get; set; }
         public StiMaximumType MaximumType { get; set; }
         public float MaximumValue { get; set; }
+        public int Padding { get; set; }
+        public int CornerRadius { get; set; }
+        public StiDataBarTextPlacement TextPlacement { get; set; }
+        public StiDataBarShape Shape { get; set; }
 
         public StiDataBarCondition(string column, StiBrushType brushType, Color positiveColor, Color negativeColor, bool showBorder,
             Color positiveBorderColor, Color negativeBorderColor, StiDataBarDirection direction,
@@ -36,6 +40,19 @@ namespace Stimulsoft.Report.Components
             this.MinimumValue = minimumValue;
             this.MaximumType = maximumType;
             this.MaximumValue = maximumValue;
+        }
+
+        public StiDataBarCondition(string column, StiBrushType brushType, Color positiveColor, Color negativeColor, bool showBorder,
+            Color positiveBorderColor, Color negativeBorderColor, StiDataBarDirection direction,
+            StiMinimumType minimumType, float minimumValue, StiMaximumType maximumType, float maximumValue,
+            int padding, int cornerRadius, StiDataBarTextPlacement textPlacement, StiDataBarShape shape)
+            : this(column, brushType, positiveColor, negativeColor, showBorder, positiveBorderColor, negativeBorderColor,
+                direction, minimumType, minimumValue, maximumType, maximumValue)
+        {
+            this.Padding = padding;
+            this.CornerRadius = cornerRadius;
+            this.TextPlacement = textPlacement;
+            this.Shape = shape;
         }
     }
 }

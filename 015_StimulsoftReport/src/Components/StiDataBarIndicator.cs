@@ -30,5 +30,11 @@ namespace Stimulsoft.Report.Components
         public float Minimum { get; set; }
 
         public float Maximum { get; set; } = 100;
+
+        public int Padding { get; set; }
+
+        public int CornerRadius { get; set; }
+
+        public StiDataBarShape Shape { get; set; }
     }
 }

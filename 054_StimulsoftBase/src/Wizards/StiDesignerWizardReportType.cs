@@ -15,6 +15,7 @@ namespace Stimulsoft.Base.Wizards
         LightReport,
         ReportDesign,
         ReportDocument,
-        UI
+        UI,
+        BlankReport
     }
 }

@@ -280,5 +280,24 @@ namespace Stimulsoft.Report.Tests
                 Assert.True(Count(bmp, Spot(o, 170, 20), c => Near(c, Color.Blue)) > 0, "border");
             }
         }
+
+        /// <summary>
+        /// The data bar of a conditions window's preview: a value of 75 between 0 and 100 fills three quarters of the
+        /// rectangle in the positive color (solid brush) and leaves the rest unpainted.
+        /// </summary>
+        [Fact]
+        public void DataBarIndicatorFillsItsShareOfTheRectangle()
+        {
+            var text = new StiText { Indicator = new StiDataBarIndicator { BrushType = Stimulsoft.Report.Components.StiBrushType.Solid, Value = 75, Maximum = 100 } };
+            using (var bmp = new Bitmap(100, 10))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                new Stimulsoft.Report.Painters.StiDataBarGdiIndicatorTypePainter().Paint(g, text, new RectangleD(0, 0, 100, 10));
+
+                Assert.Equal(Color.Green.ToArgb(), bmp.GetPixel(50, 5).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(90, 5).ToArgb());
+            }
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             this.cloudGaugeDesigner = cloudGaugeDesigner;
             this.gauge = cloudGaugeDesigner.Gauge;
-            this.propertyGrid = cloudGaugeDesigner.propertyGrid;
+            this.propertyGrid = cloudGaugeDesigner.PropertyGrid;
             this.gaugePanel.Gauge = gauge;
 
             this.Loaded += ThisLoaded;
@@ -52,8 +52,8 @@ namespace Stimulsoft.Report.WpfDesign
         private void ButtonKind_Checked(object sender, RoutedEventArgs e)
         {
             var button = (CloudRadioButton)sender;
-            var gaugeKind = (StiGaugeKind)button.Tag;
-            gauge.Kind = gaugeKind;
+            var gaugeKind = (StiGaugeType)button.Tag;
+            gauge.Type = gaugeKind;
             this.gaugePanel.InvalidateVisual();
             // Both previews share the edited gauge, so the panel in this tab and the designer's
             // main panel must be redrawn after Kind changes.
@@ -63,15 +63,15 @@ namespace Stimulsoft.Report.WpfDesign
         public void BuildKind()
         {
             CleanButtonKindPanel();
-            var values = Enum.GetValues(typeof(StiGaugeKind));
-            foreach (StiGaugeKind kind in values)
+            var values = Enum.GetValues(typeof(StiGaugeType));
+            foreach (StiGaugeType kind in values)
             {
                 var clonedGauge = cloudGaugeDesigner.Gauge.Clone() as StiGauge;
                 // Scales are cleared so each tile previews only the kind's own look, not the
                 // edited gauge's scales; the original gauge keeps its scales because only the
                 // clone is changed.
                 clonedGauge.Scales.Clear();
-                clonedGauge.Kind = kind;
+                clonedGauge.Type = kind;
                 var kindPanel = new StiGaugePanelControl
                 {
                     Width = 116, 
@@ -114,10 +114,10 @@ namespace Stimulsoft.Report.WpfDesign
                     Content = grid,
                     HorizontalContentAlignment = HorizontalAlignment.Center,
                     Tag = kind,
-                    IsChecked = (kind == cloudGaugeDesigner.Gauge.Kind)
+                    IsChecked = (kind == cloudGaugeDesigner.Gauge.Type)
                 };
                 // The handler is hooked after IsChecked is set, so building the tiles never
-                // reassigns gauge.Kind; only a user's choice does.
+                // reassigns gauge.Type; only a user's choice does.
                 checkbox.Checked += ButtonKind_Checked;
                 panelKind.Children.Add(checkbox);
             }

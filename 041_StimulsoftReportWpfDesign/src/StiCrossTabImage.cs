@@ -37,9 +37,9 @@ namespace Stimulsoft.Report.WpfDesign
             dc.PushTransform(new TranslateTransform(-rect.X + 5, -rect.Y + 5));
             StiPaintEventArgs eargs = new StiPaintEventArgs(dc, rect);
             
-            // The painter for this type in WPF mode is assumed to be a StiCrossTabWpfPainter; any
+            // The painter for this type in WPF mode is the containers' one (StiContainerWpfPainter); any
             // other painter gives null here.
-            StiCrossTabWpfPainter painter = StiPainter.GetPainter(this.SelectedCrossTab.GetType(), StiGuiMode.Wpf) as StiCrossTabWpfPainter;
+            StiContainerWpfPainter painter = StiPainter.GetPainter(this.SelectedCrossTab.GetType(), StiGuiMode.Wpf) as StiContainerWpfPainter;
             painter.PaintComponents(this.SelectedCrossTab, eargs);
 
             foreach (StiComponent component in this.SelectedCrossTab.Components)

@@ -77,7 +77,7 @@ namespace Stimulsoft.Report.WpfDesign
 			};
 			// IsChecked is set before Checked is subscribed, so preselecting the current map does
 			// not run OnCountryChecked and rebuild the map visual.
-			if (this.map.MapID == mapId) button.IsChecked = true;
+			if (this.map.MapIdent == mapId.ToString()) button.IsChecked = true;
 			button.Checked += OnCountryChecked;
 			button.MouseDoubleClick += OnCountryDoubleClick;
 			return button;
@@ -120,7 +120,7 @@ namespace Stimulsoft.Report.WpfDesign
 
 			// Forces open the group that holds the current map, whatever was saved, so its checked
 			// button is created and visible. A MapID not listed here leaves every group as saved.
-			switch (this.map.MapID)
+			switch (Enum.TryParse(this.map.MapIdent, out StiMapID currentId) ? currentId : (StiMapID?)null)
 			{
 				case StiMapID.World:
 					this.expanderWorld.IsExpanded = true;
@@ -164,9 +164,9 @@ namespace Stimulsoft.Report.WpfDesign
             // A single click already raises Checked and swaps the map, so usually only the tab
             // switch below runs. The rebuild here covers a double click that arrives without a
             // Checked change.
-            if (mapId != map.MapID)
+            if (mapId.ToString() != map.MapIdent)
             {
-                map.MapID = mapId;
+                map.MapIdent = mapId.ToString();
                 map.MapData = null;
                 designerWindow.mapVisual.Render();
                 // A new visual is created for the new MapID, and the designer defaults are taken
@@ -187,7 +187,7 @@ namespace Stimulsoft.Report.WpfDesign
 			var button = (CloudMapRadioButton)sender;
 			var mapId = (StiMapID)button.Tag;
 
-			map.MapID = mapId;
+			map.MapIdent = mapId.ToString();
 			// MapData is cleared together with the MapID change so the new visual is not given
 			// data belonging to the previous map.
 			map.MapData = null;

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using CloudRadioButton = Stimulsoft.Report.Wpf.ControlsV2.CloudRadioButton;
 
 namespace Stimulsoft.Report.WpfDesign
 {
@@ -64,10 +65,9 @@ namespace Stimulsoft.Report.WpfDesign
 			{
 				using (var g = Graphics.FromImage(bitmap))
 				{
-					var painter = new StiGdiMapContextPainter(g, map);
-					painter.Render(true);
+					new StiMapGdiPainter().PaintMap(map, g, new RectangleF(0, 0, 200, 100));
 				}
-				image.Source = StiWpfImageHelper.GetImageSource(bitmap);
+				image.Source = StiImageHelper.GetImageSource(bitmap);
 			}
 			return image;
         }

@@ -21,6 +21,9 @@ using Image = System.Windows.Controls.Image;
 
 #endregion
 
+using Stimulsoft.Controls.Wpf.Images;
+using StiTreeViewItem = Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
+using StiEmptyTreeViewItem = Stimulsoft.Controls.Wpf.ControlsV3.StiEmptyTreeViewItem;
 using DropDownButtonWithBorder = Stimulsoft.Report.Wpf.ControlsV2.DropDownButtonWithBorder;
 
 namespace Stimulsoft.Report.WpfDesign
@@ -79,21 +82,21 @@ namespace Stimulsoft.Report.WpfDesign
             // removed source would otherwise be shown and restored.
             if (string.IsNullOrEmpty(this.map.DataSourceName) && string.IsNullOrEmpty(this.map.BusinessObjectGuid))
             {
-                this.map.DataColumnKey = null;
-                this.map.DataColumnName = null;
-                this.map.DataColumnValue = null;
-                this.map.DataColumnGroup = null;
-                this.map.DataColumnColor = null;
+                this.map.KeyDataColumn = null;
+                this.map.NameDataColumn = null;
+                this.map.ValueDataColumn = null;
+                this.map.GroupDataColumn = null;
+                this.map.ColorDataColumn = null;
             }
 
             // The snapshot is taken after the clearing above. If the map has neither a data source
             // nor a business object, cancelling restores the cleared columns, not the values the
             // map held before the dialog opened.
-            this.dataColumnKey = this.map.DataColumnKey;
-            this.dataColumnName = this.map.DataColumnName;
-            this.dataColumnValue = this.map.DataColumnValue;
-            this.dataColumnGroup = this.map.DataColumnGroup;
-            this.dataColumnColor = this.map.DataColumnColor;
+            this.dataColumnKey = this.map.KeyDataColumn;
+            this.dataColumnName = this.map.NameDataColumn;
+            this.dataColumnValue = this.map.ValueDataColumn;
+            this.dataColumnGroup = this.map.GroupDataColumn;
+            this.dataColumnColor = this.map.ColorDataColumn;
             this.dataSourceName = this.map.DataSourceName;
             this.businessObjectGuid = this.map.BusinessObjectGuid;
 
@@ -107,11 +110,11 @@ namespace Stimulsoft.Report.WpfDesign
 
             // An empty or null column is shown as the shared NoColumn text, which BuildColumns
             // later treats as "select nothing".
-            this.dropButtonColumnKey.Header = string.IsNullOrEmpty(this.map.DataColumnKey) ? StiWpfDataBuilderEx.NoColumn : this.map.DataColumnKey;
-            this.dropButtonColumnName.Header = string.IsNullOrEmpty(this.map.DataColumnName) ? StiWpfDataBuilderEx.NoColumn : this.map.DataColumnName;
-            this.dropButtonColumnValue.Header = string.IsNullOrEmpty(this.map.DataColumnValue) ? StiWpfDataBuilderEx.NoColumn : this.map.DataColumnValue;
-            this.dropButtonColumnGroup.Header = string.IsNullOrEmpty(this.map.DataColumnGroup) ? StiWpfDataBuilderEx.NoColumn : this.map.DataColumnGroup;
-            this.dropButtonColumnColor.Header = string.IsNullOrEmpty(this.map.DataColumnColor) ? StiWpfDataBuilderEx.NoColumn : this.map.DataColumnColor;
+            this.dropButtonColumnKey.Header = string.IsNullOrEmpty(this.map.KeyDataColumn) ? StiWpfDataBuilderEx.NoColumn : this.map.KeyDataColumn;
+            this.dropButtonColumnName.Header = string.IsNullOrEmpty(this.map.NameDataColumn) ? StiWpfDataBuilderEx.NoColumn : this.map.NameDataColumn;
+            this.dropButtonColumnValue.Header = string.IsNullOrEmpty(this.map.ValueDataColumn) ? StiWpfDataBuilderEx.NoColumn : this.map.ValueDataColumn;
+            this.dropButtonColumnGroup.Header = string.IsNullOrEmpty(this.map.GroupDataColumn) ? StiWpfDataBuilderEx.NoColumn : this.map.GroupDataColumn;
+            this.dropButtonColumnColor.Header = string.IsNullOrEmpty(this.map.ColorDataColumn) ? StiWpfDataBuilderEx.NoColumn : this.map.ColorDataColumn;
 
             // All five trees share the same handlers; the handlers tell the trees apart by sender.
             this.treeViewColumnKey.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(this.TreeViewExpanded));
@@ -158,15 +161,15 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void InitImage()
         {
-            StiDictionaryImagesCache.SetImage(ref this.imageBusinessObjectNew, "BusinessObjectNew", 16, 16);
-            StiDictionaryImagesCache.SetImage(ref this.imageDataSourceNew, "DataSourceNew", 16, 16);
+            StiControlsWpfImages.Dictionary.BusinessObject().InitImage(this.imageBusinessObjectNew);
+            StiControlsWpfImages.Dictionary.DataSource().InitImage(this.imageDataSourceNew);
         }
 
         private void BuildDataSources()
         {
             this.tvDataSources.Items.Clear();
 
-            var item0 = new StiTreeViewItem { Header = StiTreeViewHelper.GetNodeContent(string.Format("[{0}]", StiLocalization.Get("Report", "NotAssigned")), "Close.png") };
+            var item0 = new StiTreeViewItem { Header = StiTreeViewHelper.GetNodeContent(string.Format("[{0}]", StiLocalization.Get("Report", "NotAssigned")), StiControlsWpfImages.Dictionary.Close()) };
             this.tvDataSources.Items.Add(item0);
             // The "not assigned" node is selected first so something is always selected. A node
             // matching the map's source or business object is selected later and takes over.
@@ -180,7 +183,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     StiTreeViewItem node = new StiTreeViewItem();
 
-                    node.Header = StiTreeViewHelper.GetNodeContent(dataSource.ToString(), path2013 + "DataSource.png");
+                    node.Header = StiTreeViewHelper.GetNodeContent(dataSource.ToString(), StiControlsWpfImages.Dictionary.DataSource());
                     node.Tag = dataSource;
 
                     string catName = dataSource.GetCategoryName();
@@ -200,7 +203,7 @@ namespace Stimulsoft.Report.WpfDesign
                     if (nodeCat == null)
                     {
                         nodeCat = new StiTreeViewItem();
-                        nodeCat.Header = StiTreeViewHelper.GetNodeContent(catName, path2013 + "Connection.png");
+                        nodeCat.Header = StiTreeViewHelper.GetNodeContent(catName, StiControlsWpfImages.Dictionary.Database());
 
                         this.tvDataSources.Items.Add(nodeCat);
                     }
@@ -216,7 +219,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             if (this.map.Report.Dictionary.BusinessObjects.Count > 0)
             {
-                StiTreeViewItem node = new StiTreeViewItem { IsExpanded = true, Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"), StiImagesID.BusinessObject) };
+                StiTreeViewItem node = new StiTreeViewItem { IsExpanded = true, Header = StiWpfDataBuilderEx.GetNodeContent(StiLocalization.Get("Report", "BusinessObjects"), StiControlsWpfImages.Dictionary.BusinessObject()) };
                 this.tvDataSources.Items.Add(node);
 
                 // Only the objects themselves are listed in the source tree. Their columns appear
@@ -224,7 +227,7 @@ namespace Stimulsoft.Report.WpfDesign
                 this.builder.ShowColumns = false;
                 this.builder.BuildBusinessObjects(this.map.Report.Dictionary.BusinessObjects, node.Items, this.map.Report.Dictionary, false, false);
 
-                Report.Wpf.StiTreeViewHelper.SelectBusinessObjectNode(map, this.tvDataSources.Items);
+                Report.Wpf.StiTreeViewHelper.SelectNodeByTag(this.tvDataSources, map.BusinessObject);
             }
 
             StiTreeViewHelper.ExpandAll(this.tvDataSources);
@@ -242,7 +245,7 @@ namespace Stimulsoft.Report.WpfDesign
             // BeginInit and EndInit batch the rebuild of a tree that may hold many columns.
             treeView.BeginInit();
 
-            StiTreeViewItem item = new StiTreeViewItem { Header = StiWpfDataBuilderEx.GetNodeContent(StiWpfDataBuilderEx.NoColumn, StiImagesID.Close) };
+            StiTreeViewItem item = new StiTreeViewItem { Header = StiWpfDataBuilderEx.GetNodeContent(StiWpfDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close()) };
             treeView.Items.Add(item);
 
             if (this.map.DataSource != null)
@@ -260,7 +263,7 @@ namespace Stimulsoft.Report.WpfDesign
             string text = dropButton.Header.ToString();
             if (text != StiWpfDataBuilderEx.NoColumn)
             {
-                nodeSelected = StiTreeViewHelper.SelectNode(text, treeView.Items);
+                nodeSelected = StiTreeViewHelper.SelectNode(text, treeView.Items, this.map.Report);
             }
 
             // Falls back to the first item, which is always the "no column" entry added above.
@@ -338,11 +341,11 @@ namespace Stimulsoft.Report.WpfDesign
             // Any change of source drops all five column bindings, because paths from one source
             // have no meaning in another. The headers are reset before the rebuild because
             // BuildColumns reselects by header text.
-            this.map.DataColumnKey = null;
-            this.map.DataColumnName = null;
-            this.map.DataColumnValue = null;
-            this.map.DataColumnGroup = null;
-            this.map.DataColumnColor = null;
+            this.map.KeyDataColumn = null;
+            this.map.NameDataColumn = null;
+            this.map.ValueDataColumn = null;
+            this.map.GroupDataColumn = null;
+            this.map.ColorDataColumn = null;
 
             this.dropButtonColumnKey.Header = StiWpfDataBuilderEx.NoColumn;
             this.dropButtonColumnName.Header = StiWpfDataBuilderEx.NoColumn;
@@ -375,11 +378,11 @@ namespace Stimulsoft.Report.WpfDesign
             // so both must count as "not accepted".
             if (this.DialogResult == null || this.DialogResult == false)
             {
-                this.map.DataColumnKey = this.dataColumnKey;
-                this.map.DataColumnName = this.dataColumnName;
-                this.map.DataColumnValue = this.dataColumnValue;
-                this.map.DataColumnGroup = this.dataColumnGroup;
-                this.map.DataColumnColor = this.dataColumnColor;
+                this.map.KeyDataColumn = this.dataColumnKey;
+                this.map.NameDataColumn = this.dataColumnName;
+                this.map.ValueDataColumn = this.dataColumnValue;
+                this.map.GroupDataColumn = this.dataColumnGroup;
+                this.map.ColorDataColumn = this.dataColumnColor;
                 this.map.DataSourceName = this.dataSourceName;
                 this.map.BusinessObjectGuid = this.businessObjectGuid;
             }
@@ -413,23 +416,23 @@ namespace Stimulsoft.Report.WpfDesign
 
                 if (treeView == this.treeViewColumnKey)
                 {
-                    this.map.DataColumnKey = path;
+                    this.map.KeyDataColumn = path;
                 }
                 else if (treeView == this.treeViewColumnName)
                 {
-                    this.map.DataColumnName = path;
+                    this.map.NameDataColumn = path;
                 }
                 else if (treeView == this.treeViewColumnValue)
                 {
-                    this.map.DataColumnValue = path;
+                    this.map.ValueDataColumn = path;
                 }
                 else if (treeView == this.treeViewColumnGroup)
                 {
-                    this.map.DataColumnGroup = path;
+                    this.map.GroupDataColumn = path;
                 }
                 else
                 {
-                    this.map.DataColumnColor = path;
+                    this.map.ColorDataColumn = path;
                 }
             }
 

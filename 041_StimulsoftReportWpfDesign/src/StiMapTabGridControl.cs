@@ -91,10 +91,10 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 // A grid column is locked whenever the map takes that field from a bound data
                 // column, so the user cannot edit a value that comes from data.
-                this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnName);
-                this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnValue);
-                this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnGroup);
-                this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnColor);
+                this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.NameDataColumn);
+                this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.ValueDataColumn);
+                this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.GroupDataColumn);
+                this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.ColorDataColumn);
 
                 // A data source has priority over a business object. The button shows the linked
                 // name at full opacity, or the dimmed default caption when nothing is linked.
@@ -140,10 +140,10 @@ namespace Stimulsoft.Report.WpfDesign
 
             // This and the link button state below repeat the logic in buttonLinkData_Click and
             // must be kept the same as it.
-            this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnName);
-            this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnValue);
-            this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnGroup);
-            this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.DataColumnColor);
+            this.columnName.IsReadOnly = !string.IsNullOrEmpty(this.map.NameDataColumn);
+            this.columnValue.IsReadOnly = !string.IsNullOrEmpty(this.map.ValueDataColumn);
+            this.columnGroup.IsReadOnly = !string.IsNullOrEmpty(this.map.GroupDataColumn);
+            this.columnColor.IsReadOnly = !string.IsNullOrEmpty(this.map.ColorDataColumn);
 
             if (this.map.DataSource != null)
             {

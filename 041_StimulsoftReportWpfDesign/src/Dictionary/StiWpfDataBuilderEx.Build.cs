@@ -32,6 +32,11 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         /// Whether the parameters of SQL data sources are shown beside their columns.
         /// </summary>
         public bool ShowParameters { get; set; }
+
+        /// <summary>
+        /// Whether columns are shown (a tree of the sources alone shows none).
+        /// </summary>
+        public bool ShowColumns { get; set; } = true;
         #endregion
 
         #region Methods.Nodes
@@ -83,6 +88,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         #region Methods.Build
         private void BuildColumns(StiDataColumnsCollection columns, ItemCollection items, bool includeCalcColumn)
         {
+            if (!ShowColumns) return;
             foreach (StiDataColumn column in columns)
             {
                 if (IsSkipColumn(column)) continue;

@@ -27,10 +27,10 @@ namespace Stimulsoft.Report.WpfDesign
         {
             var backGrid = new Grid();
 
-            var shadow = new DropShadowDecorator();
+            var shadow = new Stimulsoft.Report.Wpf.ControlsV2.StiDropShadowDecorator();
             shadow.HorizontalAlignment = HorizontalAlignment.Center;
             shadow.Color = Colors.LightGray;
-            shadow.OffsetMode = StiOffsetMode.Linear;
+            shadow.OffsetMode = Stimulsoft.Report.Wpf.ControlsV2.StiOffsetMode.Shift;
             shadow.Offset = 5;
             shadow.CornerRadius = new CornerRadius(1);
             // The right and bottom margin of 5 leaves room for the shadow, which is drawn 5 pixels

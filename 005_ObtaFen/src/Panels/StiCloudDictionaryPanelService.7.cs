@@ -1,3 +1,4 @@
+extern alias StiReportDesign;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -147,12 +148,15 @@ namespace ObtaFen.Panels
                 userFunction.CustomCategory = current.CustomCategory;
             }
 
-            var form = new StiUserFunctionEditorWindow(this.Designer, this.Designer.Report, userFunction, false) { Owner = this.Designer.Parameters.GetRootWindow() };
-            if (form.ShowDialog() == true)
+            // ObtaFen's own user function window is another version's; the WinForms designer's editor serves.
+            using (var form = new StiReportDesign::Stimulsoft.Report.Design.Dictionary.StiUserFunctionEditorForm(this.Designer.Report, userFunction, false))
             {
-                this.Designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditFunctionNew"));
-                this.Designer.Report.Dictionary.UserFunctions.Add(userFunction);
-                BuildDictionary();
+                if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    this.Designer.UndoRedoSave(StiLocalization.Get("MainMenu", "menuEditFunctionNew"));
+                    this.Designer.Report.Dictionary.UserFunctions.Add(userFunction);
+                    BuildDictionary();
+                }
             }
         }
 

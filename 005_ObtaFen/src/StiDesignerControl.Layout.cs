@@ -50,7 +50,7 @@ namespace ObtaFen
                 Height = 22,
                 ToolTip = StiLocalization.Get("MainMenu", "menuFileSave").Replace("&", string.Empty)
             };
-            this.quickButtonReportSave.Click += (sender, e) => SaveReport();
+            // Its click is the application menu's (StiCloudNativeRibbonMenu: InvokeReportSave).
 
             this.tabItemDesigner = new TabItem { Header = StiLocalization.Get("Report", "Designer") };
             this.tabItemViewer = new TabItem { Header = StiLocalization.Get("FormViewer", "title") };

@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Controls;
 using ObtaFen.Panels;
 
 namespace ObtaFen
@@ -22,6 +24,15 @@ namespace ObtaFen
         {
             this.PropertiesPanelService = new StiCloudPropertiesPanelService();
             this.PropertiesPanelService.Init(this);
+            this.tabControlPanels.SelectionChanged += TabControlPanels_SelectionChanged;
+        }
+
+        /// <summary>The panel whose tab is selected (its tab's Tag) becomes the active panel and is activated.</summary>
+        private void TabControlPanels_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.OriginalSource != this.tabControlPanels || !((this.tabControlPanels.SelectedItem as FrameworkElement)?.Tag is Panels.StiCloudPanelService panel)) return;
+            this.ActivePanelService = panel;
+            panel.Activate();
         }
         #endregion
     }

@@ -96,12 +96,12 @@ namespace ObtaFen
 
         public bool UpdateAllComponents { get; set; }
 
-        public StiCheckHelper CheckHelper { get; set; }
+        public StiCheckHelper CheckHelper { get; set; } = new StiCheckHelper();
 
         public StiBaseStyle CurrentStyle { get; set; }
 
-        /// <summary>The components whose views are rebuilt by the next redraw (null: all of them).</summary>
-        public StiComponentsCollection ComponentsToUpdate { get; set; }
+        /// <summary>The components whose views are rebuilt by the next redraw (empty: all of them).</summary>
+        public StiComponentsCollection ComponentsToUpdate { get; set; } = new StiComponentsCollection();
 
         public object SelectedObject
         {
@@ -233,20 +233,20 @@ namespace ObtaFen
         }
 
         /// <summary>
-        /// Saves the report before the designer closes when the user asks for it; false when the user
-        /// cancels.
+        /// Asks to save a modified report before it is closed or replaced; true when the user cancels (the
+        /// callers then keep the report).
         /// </summary>
         public bool TestReportSave()
         {
-            if (this.report == null || !this.report.IsModified) return true;
+            if (this.report == null || !this.report.IsModified) return false;
 
             var result = Stimulsoft.Controls.Wpf.StiMessageBox.Show(this.Parameters?.GetRootWindow(),
                 StiLocalization.Get("Questions", "qnSaveChanges").Replace("{0}", this.report.ReportName ?? string.Empty),
                 StiOptions.Designer.GetDesignerTitle(), MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
 
-            if (result == MessageBoxResult.Cancel) return false;
-            if (result == MessageBoxResult.Yes) return SaveReport();
-            return true;
+            if (result == MessageBoxResult.Cancel) return true;
+            if (result == MessageBoxResult.Yes) return !SaveReport();
+            return false;
         }
 
         /// <summary>Saves the report to its file, or asks for one when it has none.</summary>
@@ -285,7 +285,7 @@ namespace ObtaFen
         /// <summary>Asks to save a modified report when the designer window closes.</summary>
         public void CheckClosing(CancelEventArgs e)
         {
-            if (!TestReportSave()) e.Cancel = true;
+            if (TestReportSave()) e.Cancel = true;
         }
 
         /// <summary>Ends the edits in progress before the designer closes.</summary>
@@ -350,7 +350,7 @@ namespace ObtaFen
         /// <summary>Redraws the views of the report.</summary>
         public new void Refresh()
         {
-            this.ComponentsToUpdate = null;
+            this.ComponentsToUpdate = new StiComponentsCollection();
             RedrawViews();
             InvokeRefreshStatusBar();
         }
@@ -360,7 +360,7 @@ namespace ObtaFen
         /// <summary>Redraws the views of the report; allowAnimation lets the page view animate the components' moves.</summary>
         public void Refresh(bool allowAnimation)
         {
-            this.ComponentsToUpdate = null;
+            this.ComponentsToUpdate = new StiComponentsCollection();
             RedrawViews(allowAnimation);
             InvokeRefreshStatusBar();
         }

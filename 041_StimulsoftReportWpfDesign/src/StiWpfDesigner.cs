@@ -454,11 +454,10 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 finally
                 {
-                    // The finally block assigns baseReport whether or not OpenReport succeeded, so
-                    // whatever OpenReport loaded is replaced by baseReport. The dictionary, the
-                    // page build, the toolbox and the rulers are then refreshed, in that order,
-                    // for the report now assigned.
-                    if (baseReport != null)
+                    // When OpenReport did not load the file, baseReport is assigned (a report it
+                    // loaded stays). The dictionary, the page build, the toolbox and the rulers
+                    // are then refreshed, in that order, for the report now assigned.
+                    if (baseReport != null && !reportOpened)
                     {
                         this.designerControl.Report = baseReport;
                         this.designerControl.Report.Dictionary.Connect();

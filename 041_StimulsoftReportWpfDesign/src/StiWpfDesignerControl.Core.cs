@@ -51,7 +51,10 @@ namespace Stimulsoft.Report.WpfDesign
                 if (report == value) return;
                 report = value;
                 if (report != null)
+                {
                     report.IsDesigning = true;
+                    report.Designer = this;
+                }
 
                 ReportNeverSaved = true;
                 UndoRedo?.Clear();

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.BarCodes
     /// Describes the bar code component: the code of its Code expression drawn as the bar code of its type.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiBarCodeDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfBarCodeDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiBarCodeGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiBarCodeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiBarCode :

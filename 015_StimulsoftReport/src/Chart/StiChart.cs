@@ -20,6 +20,7 @@ namespace Stimulsoft.Report.Chart
     /// the labels of the values, all in the colors of the chart style.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Chart.Design.StiChartDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfChartDesigner, Stimulsoft.Report.WpfDesign")]
     [StiToolbox(true)]
     [StiGdiPainter(typeof(StiChartGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiChartWpfPainter, Stimulsoft.Report.Wpf")]

@@ -15,6 +15,7 @@ namespace Stimulsoft.Report.Components
     /// between its minimal and maximal height.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiBandDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfBandDesigner, Stimulsoft.Report.WpfDesign")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiBandWpfPainter, Stimulsoft.Report.Wpf")]
     public abstract class StiBand : StiContainer, IStiResetPageNumber
     {

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the clone: a container which shows a copy of the components of another container.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiCloneDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfCloneDesigner, Stimulsoft.Report.WpfDesign")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiCloneWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiClone :
         StiContainer,

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// A band which is printed once for each row of its data: a data source, a business object, or
     /// a fixed number of rows. A data band can be the detail of a master component.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfDataBandDesigner, Stimulsoft.Report.WpfDesign")]
     public class StiDataBand : StiDynamicBand,
         IStiDataSource,
         IStiBusinessObject,

@@ -13,6 +13,7 @@ namespace Stimulsoft.Report.Components
     /// is signed in the viewer by the typed full name and initials in a signature style (Type) or by a drawn signature
     /// with an image and a text (Draw); until it is signed it shows its icon.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfElectronicSignatureDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiElectronicSignatureGdiPainter))]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiElectronicSignatureWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiElectronicSignature : StiSignature

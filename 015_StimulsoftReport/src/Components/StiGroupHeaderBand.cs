@@ -9,6 +9,7 @@ namespace Stimulsoft.Report.Components
     /// <summary>
     /// A band which is printed at the beginning of each group of the data of its data band.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfGroupHeaderBandDesigner, Stimulsoft.Report.WpfDesign")]
     public class StiGroupHeaderBand : StiDynamicBand, IStiGroup, IStiKeepGroupTogether, IStiKeepGroupHeaderTogether, IStiPrintOnAllPages, IStiStartNewPage
     {
         #region IStiGroup

@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the horizontal line primitive, with caps at its ends.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiHorizontalLinePrimitiveDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfHorizontalLinePrimitiveDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiHorizontalLinePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiHorizontalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiHorizontalLinePrimitive : StiLinePrimitive

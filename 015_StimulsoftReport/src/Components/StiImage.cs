@@ -19,6 +19,7 @@ namespace Stimulsoft.Report.Components
     /// column or an expression.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiImageDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfImageDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiImageGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiImageWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiImage :

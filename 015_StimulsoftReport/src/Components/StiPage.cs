@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// The client rectangle of a page is its printable area, inside the margins.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiPageDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfPageDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiPageGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiPageWpfPainter, Stimulsoft.Report.Wpf")]
     public partial class StiPage : StiContainer, IStiResetPageNumber

@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// document; on the page it shows its placeholder text.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiPdfDigitalSignatureDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfPdfDigitalSignatureDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiPdfDigitalSignatureGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiPdfDigitalSignatureWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPdfDigitalSignature : StiSignature

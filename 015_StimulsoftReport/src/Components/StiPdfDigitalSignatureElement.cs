@@ -12,6 +12,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the appearance element of a PDF digital signature: what the signed field shows (Appearance: the
     /// signer's text, a drawn signature or an image), which texts (Options), their direction and wrapping.
     /// </summary>
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfPdfDigitalSignatureElementDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiPdfDigitalSignatureElementGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiPdfDigitalSignatureElementWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiPdfDigitalSignatureElement : StiSignature

@@ -12,6 +12,7 @@ namespace Stimulsoft.Report.Components
     /// end of a cross-line primitive in the bands of a page.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiPointPrimitiveDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfPointPrimitiveDesigner, Stimulsoft.Report.WpfDesign")]
     public abstract class StiPointPrimitive : StiPrimitive
     {
         #region Properties

@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the rectangle primitive: each of its four sides can be shown or hidden.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiRectanglePrimitiveDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfRectanglePrimitiveDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiRectanglePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiRectanglePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRectanglePrimitive : StiCrossLinePrimitive

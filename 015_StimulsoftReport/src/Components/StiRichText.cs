@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the component which shows a text in the RTF format.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiRichTextDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfRichTextDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiRichTextGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiRichTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRichText :

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// with an optional text inside.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiShapeDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfShapeDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiShapeGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiShapeWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiShape :

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Components
     /// band walks) drawn small, as a line, an area, columns or win and loss marks.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiSparklineDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfSparklineDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiSparklineGdiPainter))]
     public class StiSparkline : StiComponent, IStiBorder, IStiBrush
     {

@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the sub-report: a container which shows the content of another page of the report or of an external report.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiSubReportDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfSubReportDesigner, Stimulsoft.Report.WpfDesign")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiSubReportWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiSubReport : StiContainer
     {

@@ -19,6 +19,7 @@ namespace Stimulsoft.Report.Components
     /// allowed in a report: the first one enabled.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiTableOfContentsDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfTableOfContentsDesigner, Stimulsoft.Report.WpfDesign")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiTableOfContentsWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiTableOfContents : StiBand
     {

@@ -23,6 +23,7 @@ namespace Stimulsoft.Report.Components
     /// border, alignment, text format and text options.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiTextDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfTextDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiTextGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiTextWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiText :

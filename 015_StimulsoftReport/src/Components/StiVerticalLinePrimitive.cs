@@ -14,6 +14,7 @@ namespace Stimulsoft.Report.Components
     /// Describes the vertical line primitive, with caps at its ends.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiVerticalLinePrimitiveDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfVerticalLinePrimitiveDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiVerticalLinePrimitiveGdiPainter))]
     [StiWpfPainter("Stimulsoft.Report.Painters.StiVerticalLinePrimitiveWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiVerticalLinePrimitive : StiCrossLinePrimitive

@@ -21,6 +21,7 @@ namespace Stimulsoft.Report.CrossTab
     /// render puts the cells in their place.
     /// </summary>
     [StiDesigner("Stimulsoft.Report.CrossTab.Design.StiCrossTabDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfCrossTabDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiCrossTabGdiPainter))]
     public class StiCrossTab : StiContainer, IStiSort, IStiDataSource, IStiBusinessObject, IStiFilter, IStiDataRelation
     {

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Dialogs
     /// dialog window before the report is rendered (or after it, by its StartMode).
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiFormDesigner, Stimulsoft.Report.Design")]
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfFormDesigner, Stimulsoft.Report.WpfDesign")]
     public class StiForm : StiPage, IStiForm
     {
         #region Properties

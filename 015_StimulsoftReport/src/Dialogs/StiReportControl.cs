@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Dialogs
     /// control of the dialog window; its properties follow the control and the control follows them.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiReportControlDesigner, Stimulsoft.Report.Design")]
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfReportControlDesigner, Stimulsoft.Report.WpfDesign")]
     public abstract class StiReportControl : StiContainer, IStiReportControl
     {
         #region Properties

@@ -11,6 +11,7 @@ namespace Stimulsoft.Report.Dialogs
     /// Describes a rich text box of a report form: its text is RTF, edited in the rich text editor of the designer.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiRichTextBoxControlDesigner, Stimulsoft.Report.Design")]
+    [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfRichTextBoxControlDesigner, Stimulsoft.Report.WpfDesign")]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiRichTextBoxControlWpfPainter, Stimulsoft.Report.Wpf")]
     public class StiRichTextBoxControl : StiReportControl, IStiRichTextBoxControl
     {

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Gauge
     /// </summary>
     [StiToolbox(true)]
     [StiDesigner("Stimulsoft.Gauge.Design.StiGaugeDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfGaugeDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiGaugeGdiPainter))]
     [Engine.StiV2Builder(typeof(Engine.StiGaugeV2Builder))]
     public class StiGauge :

@@ -21,6 +21,7 @@ namespace Stimulsoft.Report.Maps
     /// </summary>
     [StiToolbox(true)]
     [StiDesigner("Stimulsoft.Report.Map.Design.StiMapDesigner, Stimulsoft.Report.Design")]
+    [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfMapDesigner, Stimulsoft.Report.WpfDesign")]
     [StiGdiPainter(typeof(StiMapGdiPainter))]
     [Engine.StiV2Builder(typeof(Engine.StiMapV2Builder))]
     public class StiMap :

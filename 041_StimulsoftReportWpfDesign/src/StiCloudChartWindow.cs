@@ -92,33 +92,7 @@ namespace Stimulsoft.Report.WpfDesign
             body.Children.Add(tabControl);
             body.Children.Add(content);
 
-            var buttonOk = new StiButton { Content = StiLocalization.Get("Buttons", "Ok"), MinWidth = 80, Margin = new Thickness(0, 0, 6, 0), IsDefault = true };
-            var buttonCancel = new StiButton { Content = StiLocalization.Get("Buttons", "Cancel"), MinWidth = 80, IsCancel = true };
-            buttonOk.Click += (s, e) =>
-            {
-                Save();
-                this.DialogResult = true;
-            };
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 8, 0, 0) };
-            buttons.Children.Add(buttonOk);
-            buttons.Children.Add(buttonCancel);
-
-            var panel = new DockPanel { Margin = new Thickness(8) };
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            panel.Children.Add(buttons);
-            panel.Children.Add(body);
-            this.Content = panel;
-
-            this.Closed += (s, e) => StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(900, 600));
-            this.KeyDown += (s, e) =>
-            {
-                if (e.Key == Key.Escape)
-                {
-                    e.Handled = true;
-                    this.Close();
-                }
-            };
+            StiCodeWindowHelper.SetContent(this, body, () => Save(), new System.Drawing.Size(900, 600));
         }
     }
 }

@@ -41,35 +41,13 @@ namespace Stimulsoft.Report.WpfDesign
                 }
             }
 
-            var buttonOk = new StiButton { Content = StiLocalization.Get("Buttons", "Ok"), MinWidth = 80, Margin = new Thickness(0, 0, 6, 0), IsDefault = true };
-            var buttonCancel = new StiButton { Content = StiLocalization.Get("Buttons", "Cancel"), MinWidth = 80, IsCancel = true };
-            RoutedEventHandler ok = (s, e) =>
+            System.Action save = () => Page = listBox.SelectedIndex > 0 ? pages[listBox.SelectedIndex] : null;
+            listBox.MouseDoubleClick += (s, e) =>
             {
-                Page = listBox.SelectedIndex > 0 ? pages[listBox.SelectedIndex] : null;
+                save();
                 this.DialogResult = true;
             };
-            buttonOk.Click += ok;
-            listBox.MouseDoubleClick += (s, e) => ok(s, null);
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 8, 0, 0) };
-            buttons.Children.Add(buttonOk);
-            buttons.Children.Add(buttonCancel);
-
-            var panel = new DockPanel { Margin = new Thickness(8) };
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            panel.Children.Add(buttons);
-            panel.Children.Add(listBox);
-            this.Content = panel;
-
-            this.Closed += (s, e) => StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(300, 400));
-            this.KeyDown += (s, e) =>
-            {
-                if (e.Key == Key.Escape)
-                {
-                    e.Handled = true;
-                    this.Close();
-                }
-            };
+            StiCodeWindowHelper.SetContent(this, listBox, save, new System.Drawing.Size(300, 400));
         }
     }
 }

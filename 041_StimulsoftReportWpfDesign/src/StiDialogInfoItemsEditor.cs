@@ -83,34 +83,11 @@ namespace Stimulsoft.Report.WpfDesign
             grid.Columns.Add(new DataGridTextColumn { Header = StiLocalization.Get("PropertyMain", "Key"), Binding = new System.Windows.Data.Binding(nameof(Row.Key)), Width = new DataGridLength(1, DataGridLengthUnitType.Star) });
             grid.Columns.Add(new DataGridTextColumn { Header = StiLocalization.Get("PropertyMain", "Label"), Binding = new System.Windows.Data.Binding(nameof(Row.Label)), Width = new DataGridLength(1, DataGridLengthUnitType.Star) });
 
-            var buttonOk = new StiButton { Content = StiLocalization.Get("Buttons", "Ok"), MinWidth = 80, Margin = new Thickness(0, 0, 6, 0), IsDefault = true };
-            var buttonCancel = new StiButton { Content = StiLocalization.Get("Buttons", "Cancel"), MinWidth = 80, IsCancel = true };
-            buttonOk.Click += (s, e) =>
+            StiCodeWindowHelper.SetContent(this, grid, () =>
             {
-                grid.CommitEdit(DataGridEditingUnit.Row, true);
-                Save();
-                this.DialogResult = true;
-            };
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 8, 0, 0) };
-            buttons.Children.Add(buttonOk);
-            buttons.Children.Add(buttonCancel);
-
-            var panel = new DockPanel { Margin = new Thickness(8) };
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            panel.Children.Add(buttons);
-            panel.Children.Add(grid);
-            this.Content = panel;
-
-            this.Closed += (s, e) => StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(450, 400));
-            this.KeyDown += (s, e) =>
-            {
-                if (e.Key == Key.Escape)
-                {
-                    e.Handled = true;
-                    this.Close();
-                }
-            };
+                    grid.CommitEdit(DataGridEditingUnit.Row, true);
+                    Save();
+            }, new System.Drawing.Size(450, 400));
         }
     }
 }

@@ -39,48 +39,25 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
             tabControl.Items.Add(new TabItem { Header = StiLocalization.Get("PropertyMain", "Type"), Content = typesControl });
             tabControl.Items.Add(new TabItem { Header = StiLocalization.Get("PropertyMain", "Style"), Content = stylesControl });
 
-            var buttonOk = new StiButton { Content = StiLocalization.Get("Buttons", "Ok"), MinWidth = 80, Margin = new Thickness(0, 0, 6, 0), IsDefault = true };
-            var buttonCancel = new StiButton { Content = StiLocalization.Get("Buttons", "Cancel"), MinWidth = 80, IsCancel = true };
-            buttonOk.Click += (s, e) =>
+            StiCodeWindowHelper.SetContent(this, tabControl, () =>
             {
-                var typeIndex = typesControl.SelectedIndex;
-                if (typeIndex >= 0 && typeIndex < areas.Length && areas[typeIndex].GetType() != chart.Area?.GetType())
-                {
-                    chart.Area = (StiArea)((StiArea)areas[typeIndex]).Clone();
-                    var count = System.Math.Max(1, chart.Series.Count);
-                    chart.Series.Clear();
-                    for (var index = 0; index < count; index++)
-                        chart.Series.Add((StiSeries)StiActivator.CreateObject(chart.Area.GetDefaultSeriesType()));
-                }
-
-                var styleIndex = stylesControl.SelectedIndex;
-                if (styleIndex >= 0 && styleIndex < styles.Count)
-                {
-                    chart.Style = (Stimulsoft.Report.Chart.StiChartStyle)styles[styleIndex].Clone();
-                    chart.Core.ApplyStyle(chart.Style);
-                }
-                this.DialogResult = true;
-            };
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 8, 0, 0) };
-            buttons.Children.Add(buttonOk);
-            buttons.Children.Add(buttonCancel);
-
-            var panel = new DockPanel { Margin = new Thickness(8) };
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            panel.Children.Add(buttons);
-            panel.Children.Add(tabControl);
-            this.Content = panel;
-
-            this.Closed += (s, e) => StiWindowHelper.SaveStateWindow(this, new System.Drawing.Size(700, 500));
-            this.KeyDown += (s, e) =>
-            {
-                if (e.Key == Key.Escape)
-                {
-                    e.Handled = true;
-                    this.Close();
-                }
-            };
+                    var typeIndex = typesControl.SelectedIndex;
+                    if (typeIndex >= 0 && typeIndex < areas.Length && areas[typeIndex].GetType() != chart.Area?.GetType())
+                    {
+                        chart.Area = (StiArea)((StiArea)areas[typeIndex]).Clone();
+                        var count = System.Math.Max(1, chart.Series.Count);
+                        chart.Series.Clear();
+                        for (var index = 0; index < count; index++)
+                            chart.Series.Add((StiSeries)StiActivator.CreateObject(chart.Area.GetDefaultSeriesType()));
+                    }
+    
+                    var styleIndex = stylesControl.SelectedIndex;
+                    if (styleIndex >= 0 && styleIndex < styles.Count)
+                    {
+                        chart.Style = (Stimulsoft.Report.Chart.StiChartStyle)styles[styleIndex].Clone();
+                        chart.Core.ApplyStyle(chart.Style);
+                    }
+            }, new System.Drawing.Size(700, 500));
         }
     }
 }

@@ -227,6 +227,23 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new object[] { "Pad", "Cap" }, orders.Rows[1].GetChildRows(relation).Select(r => r["Name"]).ToArray());
         }
 
+        [Fact]
+        public void AdoNetXmlDatabaseTypesItsColumnsByItsSchemaResource()
+        {
+            var demo = new DataSet("Demo");
+            demo.Tables.Add("Orders").Columns.Add("Amount", typeof(decimal));
+            demo.Tables["Orders"].Rows.Add(12.5m);
+            var schema = new MemoryStream();
+            demo.WriteXmlSchema(schema);
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("DemoXSD", StiResourceType.Xsd, schema.ToArray()));
+            report.Dictionary.Resources.Add(new StiResource("DemoXML", StiResourceType.Xml, Encoding.UTF8.GetBytes(demo.GetXml())));
+            report.Dictionary.Databases.Add(new StiXmlDatabase("Demo", "resource://DemoXSD", "resource://DemoXML"));
+
+            var dataSet = ((StiXmlDatabase)report.Dictionary.Databases["Demo"]).GetDataSet();
+            Assert.Equal(typeof(decimal), dataSet.Tables["Orders"].Columns["Amount"].DataType);
+        }
+
         private static StiReport MakeOrdersReport()
         {
             var orders = new DataTable("Orders");

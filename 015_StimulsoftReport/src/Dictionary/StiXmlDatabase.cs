@@ -110,8 +110,14 @@ namespace Stimulsoft.Report.Dictionary
 
             var dataSet = new DataSet();
 
-            if (!string.IsNullOrWhiteSpace(PathSchema) && File.Exists(PathSchema))
-                dataSet.ReadXmlSchema(PathSchema);
+            if (!string.IsNullOrWhiteSpace(PathSchema))
+            {
+                // The schema, as the data, from a file or from what PathSchema names as a hyperlink (a resource of the report…).
+                var schema = File.Exists(PathSchema) ? File.ReadAllBytes(PathSchema) : Stimulsoft.Report.Helpers.StiHyperlinkProcessor.GetBytes(Dictionary?.Report, PathSchema, false, false);
+                if (schema != null)
+                    using (var schemaStream = new MemoryStream(schema))
+                        dataSet.ReadXmlSchema(schemaStream);
+            }
 
             using (var stream = new MemoryStream(content))
             {

@@ -260,7 +260,7 @@ namespace ObtaFen.PropertyGrid
         }
 
         /// <summary>
-        /// Writes the value into the object (converted to the property's type where it is another number type),
+        /// Saves an undo point, writes the value into the object (converted to the property's type where it is another number type),
         /// updates the report with the row's flags, raises the value change and calls the caller's update.
         /// </summary>
         private void SetPartValue(object obj, string propName, object value, PropertyGridV2UpdateDelegate update)
@@ -275,6 +275,7 @@ namespace ObtaFen.PropertyGrid
             }
 
             var oldValue = property.GetValue(obj);
+            this.Shell.designerControl?.UndoRedoSave(PropertyGridV2Helper.GetLocalizeProperty(propName));
             property.SetValue(obj, value);
 
             this.UpdateReport();

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -1312,6 +1313,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
         [StiCategory("Behavior")]
+        [StiWpfEditor(StiWpfEditorType.InteractionEditor)]
         public virtual StiInteraction Interaction
         {
             get
@@ -1345,6 +1347,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Appearance")]
+        [StiWpfEditor(StiWpfEditorType.ConditionsCollectionEditor)]
         public virtual StiConditionsCollection Conditions
         {
             get

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Design;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -460,6 +461,7 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(null)]
         [StiCategory("Data")]
         [StiOrder(130)]
+        [StiWpfEditor(StiWpfEditorType.MasterComponent)]
         public virtual StiComponent MasterComponent
         {
             get
@@ -491,6 +493,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [StiCategory("Data")]
+        [StiWpfEditor(StiWpfEditorType.Sort)]
         public virtual string[] Sort { get; set; } = new string[0];
         #endregion
 
@@ -501,6 +504,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Data")]
+        [StiWpfEditor(StiWpfEditorType.Filters)]
         public virtual StiFiltersCollection Filters
         {
             get

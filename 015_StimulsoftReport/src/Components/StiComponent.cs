@@ -1293,6 +1293,7 @@ namespace Stimulsoft.Report.Components
         [StiSerializable]
         [DefaultValue("")]
         [StiCategory("Appearance")]
+        [StiWpfEditor(StiWpfEditorType.StyleEditor)]
         public virtual string ComponentStyle
         {
             get

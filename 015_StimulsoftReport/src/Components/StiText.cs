@@ -137,6 +137,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets the format of the text.")]
+        [Stimulsoft.Base.Design.StiWpfEditor(Stimulsoft.Base.Design.StiWpfEditorType.TextFormat)]
         public virtual StiFormatService TextFormat
         {
             get

@@ -101,18 +101,19 @@ namespace Stimulsoft.Base.Drawing
 
         /// <summary>
         /// The V2 designer's actions: moving the selection, changing it, resizing by a side or a corner,
-        /// changing the height of a table row or the width of a table column.
+        /// changing the height of a table row or the width of a table column. The resize actions are the
+        /// size actions under the names of the V2 select tool (the designers answer the size actions).
         /// </summary>
         MoveSelection = 20,
         ChangeSelection = 21,
-        ResizeLeft = 22,
-        ResizeRight = 23,
-        ResizeTop = 24,
-        ResizeBottom = 25,
-        ResizeTopLeft = 26,
-        ResizeTopRight = 27,
-        ResizeBottomLeft = 28,
-        ResizeBottomRight = 29,
+        ResizeLeft = SizeLeft,
+        ResizeRight = SizeRight,
+        ResizeTop = SizeTop,
+        ResizeBottom = SizeBottom,
+        ResizeTopLeft = SizeLeftTop,
+        ResizeTopRight = SizeRightTop,
+        ResizeBottomLeft = SizeLeftBottom,
+        ResizeBottomRight = SizeRightBottom,
         ChangeRowHeight = 30,
         ChangeColumnWidth = 31,
     }

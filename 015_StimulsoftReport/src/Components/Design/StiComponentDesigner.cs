@@ -22,6 +22,7 @@ namespace Stimulsoft.Report.Components.Design
 	{
 		#region Fields
 		private static Dictionary<string, Type> designerTypes = new Dictionary<string, Type>();
+		private static Dictionary<Type, Dictionary<Type, Type>> registeredWpfDesigners = new Dictionary<Type, Dictionary<Type, Type>>();
 		private static object lockObject = new object();
 		#endregion
 
@@ -41,11 +42,43 @@ namespace Stimulsoft.Report.Components.Design
 		/// </summary>
 		public static StiComponentDesigner GetComponentDesigner(IStiDesignerBase designer, Type componentType, StiGuiMode guiMode)
 		{
-			var designerType = GetDesignerType(componentType, guiMode);
+			var designerType = (guiMode == StiGuiMode.Wpf ? GetRegisteredWpfDesignerType(designer, componentType) : null) ?? GetDesignerType(componentType, guiMode);
 			if (designerType == null)
 				return new StiComponentDesigner(designer);
 
 			return StiActivator.CreateObject(designerType, designer) as StiComponentDesigner ?? new StiComponentDesigner(designer);
+		}
+
+		/// <summary>
+		/// Hands the WPF component designers of a designer control type to the lookup (component type to
+		/// designer type): for a designer of that type they come before the designer named by the
+		/// component's StiWpfDesigner attribute.
+		/// </summary>
+		public static void RegisterWpfDesigners(Type designerControlType, Dictionary<Type, Type> componentDesigners)
+		{
+			lock (lockObject) registeredWpfDesigners[designerControlType] = componentDesigners;
+		}
+
+		/// <summary>
+		/// The designer registered by the asking designer's type for the component type or its nearest
+		/// registered base type.
+		/// </summary>
+		private static Type GetRegisteredWpfDesignerType(IStiDesignerBase designer, Type componentType)
+		{
+			lock (lockObject)
+			{
+				foreach (var pair in registeredWpfDesigners)
+				{
+					if (!pair.Key.IsInstanceOfType(designer)) continue;
+
+					for (var type = componentType; type != null; type = type.BaseType)
+					{
+						Type designerType;
+						if (pair.Value.TryGetValue(type, out designerType)) return designerType;
+					}
+				}
+			}
+			return null;
 		}
 
 		private static Type GetDesignerType(Type componentType, StiGuiMode guiMode)
@@ -95,18 +128,20 @@ namespace Stimulsoft.Report.Components.Design
 		/// <summary>
 		/// The same test for the designers that override the form with forGetDesigner (true when the
 		/// designer is looked up for the point, which finds a component even where its restrictions
-		/// allow no action).
+		/// allow no action). A selected, unlocked component answers its eight sizing handles first.
 		/// </summary>
 		public virtual StiAction GetActionFromPoint(double x, double y, StiComponent component, bool forGetDesigner)
 		{
-			var rect = component.SelectRectangle;
+			var sizeRect = component.SelectRectangle;
+			var rect = sizeRect;
+			var size = 0d;
 			if (component.Page != null)
 			{
-				var size = component.Page.Unit.ConvertFromHInches(4d);
+				size = component.Page.Unit.ConvertFromHInches(4d);
 				rect.Inflate(size, size);
 			}
 
-			return rect.Contains(x, y) ? StiAction.Move : StiAction.None;
+			return StiActionUtils.PointInRect(size, x, y, sizeRect, rect, component.IsSelected, component.Locked || component.Inherited);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -48,6 +49,17 @@ namespace Stimulsoft.Server.Controller
                     notifyIcon.Icon = new System.Drawing.Icon(stream);
                 }
             }
+        }
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Occurs when the icon is clicked.
+        /// </summary>
+        public event EventHandler Click
+        {
+            add { notifyIcon.Click += value; }
+            remove { notifyIcon.Click -= value; }
         }
         #endregion
 

@@ -32,6 +32,14 @@ namespace Stimulsoft.Server.Controller
             timer.Tick += Timer_Tick;
         }
 
+        /// <summary>
+        /// Starts the checks: the program calls it at its start.
+        /// </summary>
+        public void Start()
+        {
+            timer.Start();
+        }
+
 
         void Timer_Tick(object sender, EventArgs e)
         {

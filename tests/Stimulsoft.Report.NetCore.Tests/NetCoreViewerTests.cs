@@ -73,6 +73,17 @@ namespace Stimulsoft.Report.NetCore.Tests
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(await response.Content.ReadAsByteArrayAsync(), 0, 4));
         }
 
+        [Theory]
+        [InlineData("Html")]
+        [InlineData("Html5")]
+        public async Task ExportAnswersTheHtmlOfTheReport(string format)
+        {
+            var response = await Post("/Viewer/ExportReport", "ExportReport", "{\"exportFormat\":\"" + format + "\",\"fileName\":\"Orders\"}");
+
+            Assert.Equal("text/html", response.Content.Headers.ContentType.MediaType);
+            Assert.Contains("Order 60", await response.Content.ReadAsStringAsync());
+        }
+
         [Fact]
         public async Task InteractionsRenderWithTheParametersOrEchoTheClientsSteps()
         {

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: TypeForwardedTo(typeof(System.Web.HttpUtility))]
+[assembly: TypeForwardedTo(typeof(System.Web.UI.HtmlTextWriter))]

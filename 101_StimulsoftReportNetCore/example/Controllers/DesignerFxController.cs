@@ -6,9 +6,11 @@ using Stimulsoft.Report.Mvc;
 
 namespace NetCore.Example.Controllers
 {
-    /// <summary>Answers the Flash designer's requests: the template to open.</summary>
+    /// <summary>Answers the Flash designer's requests: the template to open, then its events (resources, preview, export).</summary>
     public class DesignerFxController : Controller
     {
         public IActionResult GetReport() => StiNetCoreDesignerFx.GetReportResult(this, SampleReport.Create());
+
+        public IActionResult DesignerEvent() => StiNetCoreDesignerFx.DesignerEventResult(this);
     }
 }

@@ -392,11 +392,14 @@ namespace Designer.WinForms
             // This stays null for "blank" and when no wizard key was given.
             StiOptions.Designer.RunSpecificWizardAfterLoad = wizardType;
 
+            var designer = StiOptions.Windows.IsRibbonGuiEnabled()
+                ? new Stimulsoft.Report.Design.StiRibbonDesigner(report)
+                : new Stimulsoft.Report.Design.StiDesigner(report);
+            // A report loaded from a file keeps it (ReportFile), and Save writes it there, as after the open dialog.
+            if (!string.IsNullOrEmpty(report.ReportFile)) designer.ReportNeverSaved = false;
+
             // Application.Run blocks until the designer closes, which ends the program.
-            if (StiOptions.Windows.IsRibbonGuiEnabled())
-                Application.Run(new Stimulsoft.Report.Design.StiRibbonDesigner(report));
-            else
-                Application.Run(new Stimulsoft.Report.Design.StiDesigner(report));
+            Application.Run(designer);
         }
 
         private static void RunStyleDesignerInReportDesigner(StiReport report)

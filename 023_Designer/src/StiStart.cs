@@ -615,6 +615,8 @@ namespace Designer
             // A wizard start always suppresses the start screen, whatever "-startscreen" said.
             if (isRunWizard) isStartScreen = false;
             ribbonDesigner = new StiRibbonDesigner(report, cloudReport, storeReportKey, isStartScreen);
+            // A report loaded from a file keeps it (ReportFile), and Save writes it there, as after the open dialog.
+            if (!string.IsNullOrEmpty(report.ReportFile)) ribbonDesigner.ReportNeverSaved = false;
             Application.Run(ribbonDesigner);
         }
 

@@ -558,6 +558,8 @@ namespace Designer.Wpf
             // report can be null here when no file or data argument was given, and the designer
             // receives it as is.
             var designer = new StiWpfDesigner(report, this.isStartScreen);
+            // A report loaded from a file keeps it (ReportFile), and Save writes it there, as after the open dialog.
+            if (!string.IsNullOrEmpty(report?.ReportFile)) designer.ReportNeverSaved = false;
             designer.Show();
         }
 

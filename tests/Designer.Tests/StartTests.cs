@@ -204,6 +204,34 @@ namespace Designer.Tests
         }
 
         /// <summary>
+        /// A template given to the start is saved to its file: Save writes it in place, with no dialog asking for a name.
+        /// </summary>
+        [Fact]
+        public void TemplateGivenToTheStartIsSavedToItsFile()
+        {
+            Directory.CreateDirectory(Folder);
+            var path = Path.Combine(Folder, "Saved.mrt");
+            SampleReport().Save(path);
+
+            RunStart(f => f is StiRibbonDesigner, open =>
+            {
+                var designer = (StiDesignerControl)open.OfType<StiRibbonDesigner>().Single().DesignerControl;
+                designer.Report.Pages[0].Components.Cast<StiText>().Single().Text = "Saved in place";
+                // A dialog that opens (Save As) is noted and closed.
+                Form dialog = null;
+                EventHandler idle = (s, e) => (dialog = dialog ?? Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !open.Contains(f)))?.Close();
+                Application.Idle += idle;
+                try { StiActions.MainMenu.InvokeReportSave(designer); }
+                finally { Application.Idle -= idle; }
+                Assert.Null(dialog);
+            }, path);
+
+            var saved = new StiReport();
+            saved.Load(path);
+            Assert.Equal("Saved in place", saved.Pages[0].Components.Cast<StiText>().Single().Text.Value);
+        }
+
+        /// <summary>
         /// The older start's "-sd" opens the style designer over the report designer, whose property grid it edits in.
         /// </summary>
         [Fact]

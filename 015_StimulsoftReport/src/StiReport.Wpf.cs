@@ -13,6 +13,7 @@ namespace Stimulsoft.Report
     {
         #region Consts
         private const string WpfViewerWindowTypeName = "Stimulsoft.Report.Viewer.StiWpfViewerWindow, Stimulsoft.Report.Wpf";
+        private const string WpfDashboardViewerWindowTypeName = "Stimulsoft.Dashboard.Viewer.Wpf.StiWpfDashboardViewerWindow, Stimulsoft.Dashboard.Viewer.Wpf";
         private const string WpfPrintProviderTypeName = "Stimulsoft.Report.Print.StiWpfPrintProvider, Stimulsoft.Report.Wpf";
         private const string WpfDesignerTypeName = "Stimulsoft.Report.WpfDesign.StiWpfDesigner, Stimulsoft.Report.WpfDesign";
         #endregion
@@ -48,15 +49,17 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// Shows the rendered report in the WPF viewer window, as a modal dialog when dialogWindow is true.
+        /// Shows the rendered report in the WPF viewer window (the WPF dashboard viewer window for a report with
+        /// dashboards), as a modal dialog when dialogWindow is true.
         /// </summary>
         public void ShowWithWpf(bool dialogWindow)
         {
-            var windowType = StiTypeFinder.GetType(WpfViewerWindowTypeName);
+            var typeName = ContainsDashboard ? WpfDashboardViewerWindowTypeName : WpfViewerWindowTypeName;
+            var windowType = StiTypeFinder.GetType(typeName);
             if (windowType == null)
-                throw new Exception("Assembly 'Stimulsoft.Report.Wpf' is not found");
+                throw new Exception($"Assembly '{typeName.Substring(typeName.IndexOf(',') + 1).Trim()}' is not found");
 
-            if (!IsRendered)
+            if (!IsRendered && !ContainsDashboard)
                 RenderWithWpf(false);
 
             var window = (IStiViewerForm)StiActivator.CreateObject(windowType, this);

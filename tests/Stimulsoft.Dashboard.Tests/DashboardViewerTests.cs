@@ -88,5 +88,20 @@ namespace Stimulsoft.Dashboard.Tests
                 closer.Dispose();
             }
         }
+
+        /// <summary>
+        /// report.ShowWithWpf() of a report with a dashboard opens the WPF dashboards viewer window, found by its type
+        /// name as Show() finds the WinForms one: without its assembly (WPF does not run here) it names that assembly.
+        /// </summary>
+        [Fact]
+        public void ShowWithWpfLooksForTheWpfDashboardViewer()
+        {
+            var report = new StiReport();
+            report.Pages.Clear();
+            report.Pages.Add(new StiDashboard { Name = "Dashboard1" });
+
+            var error = Assert.Throws<System.Exception>(() => report.ShowWithWpf());
+            Assert.Equal("Assembly 'Stimulsoft.Dashboard.Viewer.Wpf' is not found", error.Message);
+        }
     }
 }

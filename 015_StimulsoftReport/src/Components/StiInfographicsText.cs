@@ -123,6 +123,19 @@ namespace Stimulsoft.Report.Components
         public double InfographicsHeight { get; set; }
 
         /// <summary>
+        /// Gets the infographics area of the text as it is shown: its position and size at the zoom of the report.
+        /// </summary>
+        [Browsable(false)]
+        public RectangleD InfographicsDisplayRectangle
+        {
+            get
+            {
+                var zoom = Report != null ? Report.Info.Zoom : 1d;
+                return new RectangleD(InfographicsLeft * zoom, InfographicsTop * zoom, InfographicsWidth * zoom, InfographicsHeight * zoom);
+            }
+        }
+
+        /// <summary>
         /// As with the table, docking and min/max size are fixed and their setters ignore input.
         /// </summary>
         [StiNonSerialized]

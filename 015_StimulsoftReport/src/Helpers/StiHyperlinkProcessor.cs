@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using Stimulsoft.Base.Drawing;
+using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.Helpers
 {
@@ -52,6 +53,27 @@ namespace Stimulsoft.Report.Helpers
         public static string GetFileNameFromHyperlink(string hyperlink) => GetName(hyperlink, FileIdent);
 
         public static string GetDataColumnNameFromHyperlink(string hyperlink) => GetName(hyperlink, DataColumnIdent);
+
+        /// <summary>
+        /// The hyperlink as the designers name it where its content is not shown: the kind of the source and its
+        /// name for a resource, variable, file or data column, else the hyperlink itself.
+        /// </summary>
+        public static string HyperlinkToString(string hyperlink)
+        {
+            if (IsResourceHyperlink(hyperlink))
+                return $"{StiLocalization.Get("PropertyMain", "Resource")}: {GetResourceNameFromHyperlink(hyperlink)}";
+
+            if (IsVariableHyperlink(hyperlink))
+                return $"{StiLocalization.Get("PropertyMain", "Variable")}: {GetVariableNameFromHyperlink(hyperlink)}";
+
+            if (IsFileHyperlink(hyperlink))
+                return $"{StiLocalization.Get("PropertyMain", "File")}: {GetFileNameFromHyperlink(hyperlink)}";
+
+            if (IsHyperlink(hyperlink, DataColumnIdent))
+                return $"{StiLocalization.Get("PropertyMain", "DataColumn")}: {GetDataColumnNameFromHyperlink(hyperlink)}";
+
+            return hyperlink;
+        }
 
         private static bool IsHyperlink(string hyperlink, string ident)
         {

@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Painters
                             {
                                 wColor = System.Windows.Media.Color.FromArgb((byte)150, (byte)255, (byte)255, (byte)255);
                             }
-                            Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(wColor), null, rect);
+                            StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(wColor), null, rect);
                         }
                         if (e.DrawBorderFormatting)
                         {
@@ -93,11 +93,10 @@ namespace Stimulsoft.Report.Painters
                             // gray label naming the source.
                             if ((!string.IsNullOrEmpty(text.DataColumn) || (!string.IsNullOrEmpty(text.DataUrl.Value))) && text.IsDesigning)
                             {
-                                // RenderMetafile is tried only once, when no image exists yet; a
-                                // second null check is needed because rendering can still leave
-                                // Image empty.
-                                if (text.Image == null) text.RenderMetafile();
-                                if (text.Image == null)
+                                // The picture of the RTF; a text with no RTF yet gets none and
+                                // shows the gray label.
+                                var image = GetRtfImage(text);
+                                if (image == null)
                                 {
                                     string stringToDisplay = null;
                                     string dataUrl = text.DataUrl != null ? text.DataUrl.Value : null;
@@ -126,11 +125,11 @@ namespace Stimulsoft.Report.Painters
                                 }
                                 else
                                 {
-                                    var imageSource = Stimulsoft.Report.Wpf.StiImageHelper.GetImageSource(text.Image);
+                                    var imageSource = Stimulsoft.Report.Wpf.StiImageHelper.GetImageSource(image);
                                     // The image is never scaled up: each side uses the smaller of
                                     // the image and the rect, anchored at the top-left corner.
-                                    var imageWidth = rect.Width > text.Image.Width ? text.Image.Width : rect.Width;
-                                    var imageHeight = rect.Height > text.Image.Height ? text.Image.Height : rect.Height;
+                                    var imageWidth = rect.Width > image.Width ? image.Width : rect.Width;
+                                    var imageHeight = rect.Height > image.Height ? image.Height : rect.Height;
 
                                     var imageRect = new System.Windows.Rect(rect.X, rect.Y, imageWidth, imageHeight);
                                     dc.DrawImage(imageSource, imageRect);
@@ -170,7 +169,7 @@ namespace Stimulsoft.Report.Painters
                                     // paired with it.
                                     var brush = new System.Windows.Media.VisualBrush(richTextBox);
                                     brush.Stretch = System.Windows.Media.Stretch.None;
-                                    Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, brush, null, rect);
+                                    StiWpfDrawing.DrawRectangle(dc, brush, null, rect);
                                     dc.Pop();
                                 }
                                 else
@@ -257,7 +256,7 @@ namespace Stimulsoft.Report.Painters
                 {
                     wColor = System.Windows.Media.Color.FromArgb((byte) 150, (byte) 255, (byte) 255, (byte) 255);
                 }
-                Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(wColor),
+                StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(wColor),
                     null, rect);
 
                 // DataUrl is read here without a null check, although the value is tested for null
@@ -267,8 +266,8 @@ namespace Stimulsoft.Report.Painters
                 {
                     if (richText.IsDesigning)
                     {
-                        if (richText.Image == null) richText.RenderMetafile();
-                        if (richText.Image == null)
+                        var image = GetRtfImage(richText);
+                        if (image == null)
                         {
                             string stringToDisplay = null;
                             string dataUrl = richText.DataUrl != null ? richText.DataUrl.Value : null;
@@ -297,9 +296,9 @@ namespace Stimulsoft.Report.Painters
                         }
                         else
                         {
-                            var imageSource = Stimulsoft.Report.Wpf.StiImageHelper.GetImageSource(richText.Image);
-                            var imageWidth = rect.Width > richText.Image.Width ? richText.Image.Width : rect.Width;
-                            var imageHeight = rect.Height > richText.Image.Height ? richText.Image.Height : rect.Height;
+                            var imageSource = Stimulsoft.Report.Wpf.StiImageHelper.GetImageSource(image);
+                            var imageWidth = rect.Width > image.Width ? image.Width : rect.Width;
+                            var imageHeight = rect.Height > image.Height ? image.Height : rect.Height;
 
                             var imageRect = new System.Windows.Rect(rect.X, rect.Y, imageWidth, imageHeight);
                             dc.DrawImage(imageSource, imageRect);
@@ -330,7 +329,7 @@ namespace Stimulsoft.Report.Painters
 
                     var brush = new System.Windows.Media.VisualBrush(richTextBox);
                     brush.Stretch = System.Windows.Media.Stretch.None;
-                    Stimulsoft.Report.Wpf.StiWpfDrawing.DrawRectangle(dc, brush, null, rect);
+                    StiWpfDrawing.DrawRectangle(dc, brush, null, rect);
                     dc.Pop();
                 }
                 else
@@ -362,6 +361,18 @@ namespace Stimulsoft.Report.Painters
                     dc.DrawImage(rtb, rect);
                 }
             }
+        }
+
+        /// <summary>
+        /// The picture of the rich text, drawn from its RTF (the engine's rich text draws it each time and keeps
+        /// none); null when the text holds no RTF.
+        /// </summary>
+        private static System.Drawing.Image GetRtfImage(Stimulsoft.Report.Components.StiRichText richText)
+        {
+            if (string.IsNullOrEmpty(richText.RtfText)) return null;
+
+            var zoom = 1f;
+            return richText.GetImage(ref zoom, Stimulsoft.Report.StiExportFormat.ImagePng);
         }
 
         private void SetZero(object sender, System.EventArgs e)

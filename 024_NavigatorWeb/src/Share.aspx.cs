@@ -79,7 +79,7 @@ namespace Navigator.Web
         /// Writes the whole buffer as the only body of the response and ends it. With a file name
         /// it is sent as an attachment and no cache headers are added. Without one it is cached
         /// publicly for a year or not stored at all. Any exception from flushing or ending is
-        /// swallowed.
+        /// swallowed, but for the abort with which End ends the page.
         /// </summary>
         private void ResponseBuffer(byte[] buffer, string fileName, bool enableBrowserCache = false, string contentType = null)
         {
@@ -117,6 +117,8 @@ namespace Navigator.Web
                 if (StiOptions.Web.AllowUseResponseFlush) Page.Response.Flush();
                 Page.Response.End();
             }
+            // End ends the page by aborting its thread; under Mono the catch-all below can stop that abort.
+            catch (System.Threading.ThreadAbortException) { throw; }
             catch { }
         }
 
@@ -161,6 +163,8 @@ namespace Navigator.Web
                     {
                         try
                         {
+                            // The server's settings (the site's web configuration) before the tiny key reaches its storage.
+                            StiServerConfigFromWebLoader.Load();
                             shareKey = TinyKey.GetFullKeyFromShortKey(shareKey);
                         }
                         catch (Exception ex)
@@ -192,24 +196,23 @@ namespace Navigator.Web
                         return;
                     }
 
-                    // View alone is rejected. Cooperative and Administrative levels reuse the
-                    // caller's own session key. View_Detail logs in as a guest to obtain a session
-                    // key.
-                    if (commandGetShareInfo.ResultShareLevel == StiShareLevel.View)
+                    // Private is rejected. Registered and Team levels reuse the caller's own
+                    // session key. Public logs in as a guest to obtain a session key.
+                    if (commandGetShareInfo.ResultShareLevel == StiShareLevel.Private)
                     {
                         this.ResponseSharedResourceNotFoundError("The specified item is not shared.");
                         return;
                     }
-                    else if (commandGetShareInfo.ResultShareLevel == StiShareLevel.Cooperative ||
-                             commandGetShareInfo.ResultShareLevel == StiShareLevel.Administrative)
+                    else if (commandGetShareInfo.ResultShareLevel == StiShareLevel.Registered ||
+                             commandGetShareInfo.ResultShareLevel == StiShareLevel.Team)
                     {
-                        sessionKey = DorlaRelViewer.GetRequestParams()?.GetString("sessionkey");
+                        sessionKey = StiRequestParamsHelper.Get()?.GetString("sessionkey");
                     }
-                    else if (commandGetShareInfo.ResultShareLevel == StiShareLevel.View_Detail)
+                    else if (commandGetShareInfo.ResultShareLevel == StiShareLevel.Public)
                     {
                         sessionKey = (StiCommandToServer.RunCommand(new StiUserCommands.Login
                         {
-                            AuthType = StiServerAuthType.Guest,
+                            AuthType = StiServerAuthType.Anonymous,
                             OAuthId = StiGuestKeyHelper.EncodeKey(StiServerFile.GuestKey.GetOrCreateGuestKey())
                         }) as StiUserCommands.Login)?.ResultSessionKey;
                     }
@@ -283,11 +286,11 @@ namespace Navigator.Web
                             shareAction != "download" && 
                             (commandGetItem.ResultItem is StiReportTemplateItem || commandGetItem.ResultItem is StiReportSnapshotItem);
 
-                        // For Cooperative or Administrative shares, the viewer control renders the
-                        // report itself. The report is supplied later by the GetReport handler,
-                        // using the client's parameters.
-                        if ((commandGetShareInfo.ResultShareLevel == StiShareLevel.Cooperative ||
-                             commandGetShareInfo.ResultShareLevel == StiShareLevel.Administrative) &&
+                        // For Registered or Team shares, the viewer control renders the report
+                        // itself. The report is supplied later by the GetReport handler, using the
+                        // client's parameters.
+                        if ((commandGetShareInfo.ResultShareLevel == StiShareLevel.Registered ||
+                             commandGetShareInfo.ResultShareLevel == StiShareLevel.Team) &&
                             isReportOrSnapshot)
                         {
                             return;
@@ -326,14 +329,14 @@ namespace Navigator.Web
                             {
                                 case StiFileType.Pdf: contentType = "application/pdf"; fileExt = "pdf"; break;
                                 case StiFileType.Xps: contentType = "application/vnd.ms-xpsdocument"; fileExt = "xps"; break;
-                                case StiFileType.Ppt2007: contentType = "application/vnd.ms-powerpoint"; fileExt = "ppt"; break;
+                                case StiFileType.Pptx: contentType = "application/vnd.ms-powerpoint"; fileExt = "ppt"; break;
                                 case StiFileType.Html: contentType = "text/html"; fileExt = "html"; break;
                                 case StiFileType.Text: contentType = "text/plain"; fileExt = "txt"; break;
                                 case StiFileType.Rtf: contentType = "application/msword"; fileExt = "rtf"; break;
                                 case StiFileType.Csv: contentType = "application/vnd.ms-excel"; fileExt = "csv"; break;
                                 case StiFileType.Excel2007: contentType = "application/vnd.ms-excel"; fileExt = "xlsx"; break;
-                                case StiFileType.Png: contentType = "image/png"; fileExt = "png"; break;
-                                case StiFileType.Word2007: contentType = "application/msword"; fileExt = "docx"; break;
+                                case StiFileType.ImagePng: contentType = "image/png"; fileExt = "png"; break;
+                                case StiFileType.Docx: contentType = "application/msword"; fileExt = "docx"; break;
                                 case StiFileType.Json: contentType = "application/json"; fileExt = "json"; break;
                                 case StiFileType.Xml: contentType = "text/xml"; fileExt = "xml"; break;
                                 case StiFileType.Xsd: contentType = "text/xml"; fileExt = "xsd"; break;
@@ -366,7 +369,7 @@ namespace Navigator.Web
             // is cleared.
             e.RequestParams.CloudPlanIdent = StiVersionX.IsSvr ? "Trial" : null;
 
-            var hash = e.RequestParams.GetHashtable("formValues") as Hashtable;
+            var hash = e.RequestParams.FormValues;
             if (hash != null && hash["dorlarel_parameters"] != null)
             {
                 // The viewer posts its parameters as Base64-encoded UTF-8 JSON. Fetching the item
@@ -426,11 +429,8 @@ namespace Navigator.Web
                 var tepmlateItem = item as StiReportTemplateItem;
                 if (tepmlateItem.AttachedItems != null && tepmlateItem.AttachedItems.Count > 0)
                 {
-                    var hash = DorlaRelDesigner.GetReportAttachedItemsFormSharedItem(item.Key, new ArrayList(tepmlateItem.AttachedItems.ToArray()), sessionKey);
-                    if (hash != null && hash["Data"] != null)
-                    {
-                        DorlaRelDesigner.CreateDataSourcesFromAttachedItem(report, hash["Data"] as ArrayList);
-                    }
+                    // The shared template's attached items give their data, as the server's own render registers them.
+                    StiDataWorker.Report.RegisterData(report, tepmlateItem.AttachedItems, SessionKey.Do(sessionKey).UserKey);
                 }
 
                 return report;

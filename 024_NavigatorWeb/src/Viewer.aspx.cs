@@ -8,7 +8,9 @@ using Stimulsoft.Server.Connect;
 using Stimulsoft.Server.Objects;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Web;
 using System.Web.UI;
@@ -38,8 +40,10 @@ namespace Navigator.Web
             {
                 var parameters = GetViewerParameters();
 
+                // The client names its theme (Office2013WhiteBlue…); the viewer's theme is the one whose name begins it.
                 if (parameters.Contains("themeName"))
-                    StiCloudReportsWebViewer.Theme = (StiViewerTheme)Enum.Parse(typeof(StiViewerTheme), parameters["themeName"] as string);
+                    foreach (DorlaRelViewerTheme theme in Enum.GetValues(typeof(DorlaRelViewerTheme)))
+                        if ((parameters["themeName"] as string).StartsWith(theme.ToString())) StiCloudReportsWebViewer.Theme = theme;
 
                 if (parameters.Contains("localizationName"))
                     StiCloudReportsWebViewer.Localization = "Localization/" + parameters["localizationName"]?.ToString() + ".xml";
@@ -217,9 +221,11 @@ namespace Navigator.Web
                             report.Load(commandGet.ResultResource);
                             if (parameters["attachedItems"] != null)
                             {
-                                var dataDictionary = DorlaRelDesigner.GetReportAttachedItems(JsonConvert.DeserializeObject<ArrayList>(parameters["attachedItems"] as string), parameters["sessionKey"] as string);
-                                if (dataDictionary["Data"] != null)
-                                    DorlaRelDesigner.CreateDataSourcesFromAttachedItem(report, dataDictionary["Data"] as ArrayList);
+                                // The attached items that the session may get give their data to the report, as the server's own render registers them.
+                                var sessionKey = parameters["sessionKey"] as string;
+                                var attachedItems = JsonConvert.DeserializeObject<List<string>>(parameters["attachedItems"] as string)
+                                    .Where(itemKey => StiCommandToServer.RunCommand(new StiItemCommands.Get { ItemKey = itemKey, SessionKey = sessionKey }).ResultSuccess).ToList();
+                                StiDataWorker.Report.RegisterData(report, attachedItems, SessionKey.Do(sessionKey).UserKey);
                             }
                         }
                         else

@@ -159,6 +159,22 @@ namespace Stimulsoft.Report.Web
         [DefaultValue(StiPrintDestination.Default)]
         [Category("Behavior")]
         public StiPrintDestination PrintDestination { get; set; } = StiPrintDestination.Default;
+
+        /// <summary>
+        /// Gets or sets how long, in seconds, a page lets the viewer's client wait for an answer (the Navigator site
+        /// sets the server's RequestTimeoutViewer); the toolbar's callbacks are ASP.NET's, which do not limit it.
+        /// </summary>
+        [DefaultValue(30)]
+        [Category("Behavior")]
+        public int RequestTimeout { get; set; } = 30;
+
+        /// <summary>
+        /// Gets or sets the language file that a page names for the viewer (the Navigator site's "Localization/&lt;name&gt;.xml");
+        /// the viewer's texts are those of the language loaded for the application (StiLocalization).
+        /// </summary>
+        [DefaultValue(null)]
+        [Category("Appearance")]
+        public string Localization { get; set; }
         #endregion
 
         #region Properties.Export
@@ -235,6 +251,27 @@ namespace Stimulsoft.Report.Web
         protected virtual void OnReportExport(StiExportDataEventArgs e)
         {
             ReportExport?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Occurs when the viewer has no report after the page's load (none set, none in the cache); the handler gives
+        /// it from the request's parameters.
+        /// </summary>
+        public event StiReportDataEventHandler GetReport;
+
+        protected virtual void OnGetReport(StiReportDataEventArgs e)
+        {
+            GetReport?.Invoke(this, e);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (GetReport == null || Page == null || DesignMode || Report != null) return;
+
+            var args = new StiReportDataEventArgs(StiRequestParamsHelper.Get(), null);
+            OnGetReport(args);
+            if (args.Report != null) Report = args.Report;
         }
         #endregion
 

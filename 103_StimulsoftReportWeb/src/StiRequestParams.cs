@@ -74,6 +74,12 @@ namespace Stimulsoft.Report.Web
 
         public StiServerParams Server { get; set; } = new StiServerParams();
 
+        /// <summary>
+        /// The cloud plan that a page's GetReport handler names for the report (the Navigator's share page: "Trial" on the
+        /// server's build); this viewer limits nothing by it.
+        /// </summary>
+        public string CloudPlanIdent { get; set; }
+
         public string GetString(string name)
         {
             if (!this.All.ContainsKey(name) || this.All[name] == null) return null;

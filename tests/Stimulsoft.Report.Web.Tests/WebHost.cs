@@ -67,6 +67,8 @@ namespace Stimulsoft.Report.Web.Tests
                     $"<add verb=\"*\" path=\"mobile.axd\" type=\"Stimulsoft.Report.Web.Tests.MobileViewerPage, {assembly}\" />" +
                     "<add verb=\"*\" path=\"1/*\" type=\"Navigator.Web.RestV1Handler, Navigator.Web\" />" +
                     $"<add verb=\"*\" path=\"navigator.axd\" type=\"Stimulsoft.Report.Web.Tests.NavigatorPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"navviewer.axd\" type=\"Stimulsoft.Report.Web.Tests.NavigatorViewerPage, {assembly}\" />" +
+                    $"<add verb=\"*\" path=\"navshare.axd\" type=\"Stimulsoft.Report.Web.Tests.NavigatorSharePage, {assembly}\" />" +
                     $"<add verb=\"*\" path=\"mvc.axd\" type=\"Stimulsoft.Report.Web.Tests.MvcRequestHandler, {assembly}\" />" +
                     "</httpHandlers></system.web></configuration>");
 
@@ -76,6 +78,11 @@ namespace Stimulsoft.Report.Web.Tests
         }
 
         public override object InitializeLifetimeService() => null;
+
+        /// <summary>
+        /// Runs a static method in the application's domain (where its server and its cache are) and returns its result.
+        /// </summary>
+        public string[] Run(Func<string[]> method) => method();
 
         /// <summary>
         /// The assemblies of ASP.NET MVC stand beside bin (in lib), so that ASP.NET does not run their start methods

@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Navigator.Web.Viewer" %>
+<%@ Register Assembly="Stimulsoft.Report.Web" Namespace="Stimulsoft.Report.Web" TagPrefix="sti" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title>Viewer</title></head>
+<body>
+    <form id="form1" runat="server">
+        <sti:DorlaRelViewer ID="StiCloudReportsWebViewer" runat="server" />
+    </form>
+</body>
+</html>

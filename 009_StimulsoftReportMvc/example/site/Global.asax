@@ -1,0 +1,1 @@
+<%@ Application Inherits="Mvc.Example.MvcApplication" Language="C#" %>

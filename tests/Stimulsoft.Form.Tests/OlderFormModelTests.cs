@@ -33,9 +33,25 @@ namespace Stimulsoft.Form.Tests
             var html = File.ReadAllText("HTML.html");
             File.Delete("HTML.html");
             Assert.Contains("<input type=\"text\" id=\"First_name\" name=\"First_name\" value=\"Ann &amp; Bob\"", html);
-            Assert.Contains("<input type=\"checkbox\" checked=\"True\" id=\"Agree\"", html);
+            Assert.Contains("<input type=\"checkbox\" checked id=\"Agree\"", html);
             // Placed from the page's corner (50 + 20 + the page's padding 37) by its geometry.
             Assert.Contains("position: absolute; Left:117px; Top:117px; Width:200px; Height:40px;", html);
+        }
+
+        [Fact]
+        public void TheHtmlExportTicksOnlyATickedCheckBox()
+        {
+            var form = OlderModel.StiFormElement.GetEmpty();
+            form.Pages[0].Elements.Add(new OlderModel.StiCheckBoxElement { Text = "Ticked", InitialState = true });
+            form.Pages[0].Elements.Add(new OlderModel.StiCheckBoxElement { Text = "Unticked", InitialState = false });
+
+            HtmlExporter.Export(form);
+
+            var html = File.ReadAllText("HTML.html");
+            File.Delete("HTML.html");
+            Assert.Matches("<input [^>]*\\bchecked\\b[^>]*id=\"Ticked\"", html);
+            Assert.Matches("<input type=\"checkbox\" id=\"Unticked\"", html);
+            Assert.DoesNotMatch("<input [^>]*\\bchecked\\b[^>]*id=\"Unticked\"", html);
         }
 
         [Fact]

@@ -154,15 +154,15 @@ template: ""<div style ='position: absolute;left:{{left}};top:{{top}};width:{{wi
                     // ng-non-bindable stops AngularJS from evaluating {{ }} that may appear in
                     // user text. The label text doubles as the element id, which links the label
                     // to the input.
-                    renderController.Add($"<input type='checkbox' checked='{checkBox.InitialState}' id='{Encode(checkBox.Label)}' ng-non-bindable><label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label>");
+                    renderController.Add($"<input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{Encode(checkBox.Label)}' ng-non-bindable><label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label>");
                 }
                 else if (checkBox.LabelAlignment == StiLabelAlignment.Left)
                 {
-                    renderController.Add($"<label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label><input type='checkbox' checked='{checkBox.InitialState}' id='{Encode(checkBox.Label)}' ng-non-bindable>");
+                    renderController.Add($"<label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label><input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{Encode(checkBox.Label)}' ng-non-bindable>");
                 }
                 else
                 {
-                    renderController.Add($"<input type='checkbox' checked='{checkBox.InitialState}' id='{Encode(checkBox.Label)}' ng-non-bindable><label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label>");
+                    renderController.Add($"<input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{Encode(checkBox.Label)}' ng-non-bindable><label for='{Encode(checkBox.Label)}' ng-non-bindable>{Encode(checkBox.Label)}</label>");
                 }
 
                 // Closes the wrapper div and the template string literal, then the object property

@@ -299,24 +299,22 @@ namespace Stimulsoft.Form.Export.Services.HTML.HTML
             {
                 renderComponent.Add(
                     "<p>" + EncodeHtml(checkBox.Label) + "</p>");
-                // The checked attribute is present whatever InitialState holds, because HTML reads
-                // the attribute's presence, not its value.
                 renderComponent.Add(
-                    $"<input type=\"checkbox\" checked=\"{checkBox.InitialState}\" id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}><label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label>\r\n");
+                    $"<input type=\"checkbox\" {(checkBox.InitialState ? "checked " : "")}id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}><label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label>\r\n");
             }
             else if (checkBox.LabelAlignment == StiLabelAlignment.Right)
             {
                 renderComponent.Add(
                     "<p>" + EncodeHtml(checkBox.Label) + "</p>");
                 renderComponent.Add(
-                $"<label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label><input type=\"checkbox\" checked=\"{checkBox.InitialState}\" id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}>\r\n");
+                $"<label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label><input type=\"checkbox\" {(checkBox.InitialState ? "checked " : "")}id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}>\r\n");
             }
             else
             {
                 renderComponent.Add(
                    "<p>" + EncodeHtml(checkBox.Label) + "</p>");
                 renderComponent.Add(
-                    $"<input type=\"checkbox\" checked=\"{checkBox.InitialState}\" id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}><label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label>\r\n");
+                    $"<input type=\"checkbox\" {(checkBox.InitialState ? "checked " : "")}id=\"{EncodeHtml(checkBox.Text)}\" {validationStyle}><label for=\"{EncodeHtml(checkBox.Text)}\">{EncodeHtml(checkBox.Text)}</label>\r\n");
             }
             if (checkBox.Description != null)
             {

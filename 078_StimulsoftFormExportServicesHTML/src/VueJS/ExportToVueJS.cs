@@ -142,15 +142,15 @@ props:['left','top','width','height']
         // before the label.
         if (checkBox.LabelAlignment == StiLabelAlignment.Right)
         {
-          renderTemplate.Add($"<input type='checkbox' checked='{checkBox.InitialState}' id='{checkBoxLabel}'><label for='{checkBoxLabel}'>{checkBoxLabel}</label>");
+          renderTemplate.Add($"<input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{checkBoxLabel}'><label for='{checkBoxLabel}'>{checkBoxLabel}</label>");
         }
         else if (checkBox.LabelAlignment == StiLabelAlignment.Left)
         {
-          renderTemplate.Add($"<label for='{checkBoxLabel}'>{checkBoxLabel}</label><input type='checkbox' checked='{checkBox.InitialState}' id='{checkBoxLabel}'>");
+          renderTemplate.Add($"<label for='{checkBoxLabel}'>{checkBoxLabel}</label><input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{checkBoxLabel}'>");
         }
         else
         {
-          renderTemplate.Add($"<input type='checkbox' checked='{checkBox.InitialState}' id='{checkBoxLabel}'><label for='{checkBoxLabel}'>{checkBoxLabel}</label>");
+          renderTemplate.Add($"<input type='checkbox' {(checkBox.InitialState ? "checked " : "")}id='{checkBoxLabel}'><label for='{checkBoxLabel}'>{checkBoxLabel}</label>");
         }
         renderTemplate.Add(@"</div>
 </template>

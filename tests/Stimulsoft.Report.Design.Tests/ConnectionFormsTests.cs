@@ -110,6 +110,47 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Editing a Sybase ADS connection from the dictionary: its connection form's Build opens 043's Sybase ADS
+        /// connection editor, and the string that editor builds becomes the connection's.
+        /// </summary>
+        [Fact]
+        public void ASybaseAdsConnectionsBuildOpensItsConnectionEditor()
+        {
+            var report = new StiReport();
+            var database = new StiSybaseAdsDatabase { Name = "Ads", Alias = "Ads" };
+            report.Dictionary.Databases.Add(database);
+            Form editor = null;
+            var built = false;
+
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var open = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (open is SybaseAdsConnectionEditor)
+                    {
+                        editor = open;
+                        Controls(open).First(c => c.Name == "tAdsDataSource").Text = "/data/shop.add";
+                        Controls(open).Single(c => c.Name == "tAdsUser").Text = "sti";
+                        ((Button)Controls(open).Single(c => c.Name == "bOk")).PerformClick();
+                    }
+                    else if (open is StiSqlDatabaseEditForm form)
+                    {
+                        var button = Controls(form).OfType<Button>().Single(b => b.Text == (built ? "Ok" : "Build"));
+                        built = true;
+                        form.BeginInvoke((Action)button.PerformClick);
+                    }
+                };
+                timer.Start();
+
+                Assert.Equal(DialogResult.OK, database.Edit(report.Dictionary, false));
+            }
+
+            Assert.NotNull(editor);
+            Assert.Equal(@"Data Source=/data;User ID=sti;password=;Initial Catalog=shop.add;ServerType=REMOTE|LOCAL;", database.ConnectionString);
+        }
+
+        /// <summary>
         /// The dictionary's new connection: the picker offers the kinds of connections that the engine has, and the one
         /// picked opens its connection form (cancelled here, so no connection is made).
         /// </summary>

@@ -15,7 +15,8 @@ namespace Stimulsoft.Report.Dictionary.Design
     /// Dialog of an SQL connection: its name, alias, connection string (highlighted as a connection
     /// string), whether the user name and password are asked before connecting, and for OData the
     /// protocol version. Test opens a connection with the entered string through the database's
-    /// adapter and tells the result. The OK result is set only after the name passes validation.
+    /// adapter and tells the result; Build, shown where the database has a builder of its connection
+    /// string, opens that builder. The OK result is set only after the name passes validation.
     /// </summary>
     public class StiSqlDatabaseEditForm : StiForm
     {
@@ -32,6 +33,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         private StiLabel labelNumberVersion;
         private StiButtonPanel panelButtons;
         private StiButton buttonTest;
+        private StiButton buttonBuild;
         private StiButton buttonOk;
         private StiButton buttonCancel;
         public StiTextBox tbName;
@@ -50,6 +52,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             labelNumberVersion.Text = Loc.GetCleaned("FormDatabaseEdit", "Version");
             checkBoxPromptUserNameAndPassword.Text = StiLocalization.Get("FormDatabaseEdit", "PromptUserNameAndPassword");
             buttonTest.Text = StiLocalization.Get("DesignerFx", "TestConnection");
+            buttonBuild.Text = StiLocalization.Get("Buttons", "Build");
             buttonOk.Text = StiLocalization.Get("Buttons", "Ok");
             buttonCancel.Text = StiLocalization.Get("Buttons", "Cancel");
         }
@@ -77,6 +80,11 @@ namespace Stimulsoft.Report.Dictionary.Design
             Cursor = Cursors.Default;
 
             MessageBox.Show(this, message, StiLocalization.Get("DesignerFx", "TestConnection"));
+        }
+
+        private void ButtonBuild_Click(object sender, EventArgs e)
+        {
+            textBoxConnectionString.SourceCode = database.EditConnectionString(textBoxConnectionString.SourceCode);
         }
 
         private void ButtonOk_Click(object sender, EventArgs e)
@@ -138,14 +146,16 @@ namespace Stimulsoft.Report.Dictionary.Design
             comboBoxNumberVersion.SelectedIndex = 1;
 
             buttonTest = new StiButton { Location = new Point(12, 12), Size = new Size(120, 24), TabIndex = 5, Anchor = AnchorStyles.Top | AnchorStyles.Left };
+            buttonBuild = new StiButton { Location = new Point(140, 12), Size = new Size(76, 24), TabIndex = 5, Anchor = AnchorStyles.Top | AnchorStyles.Left };
             buttonOk = new StiButton { Location = new Point(292, 12), Size = new Size(76, 24), TabIndex = 6, Anchor = AnchorStyles.Top | AnchorStyles.Right };
             buttonCancel = new StiButton { Location = new Point(376, 12), Size = new Size(76, 24), TabIndex = 7, Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };
             panelButtons = new StiButtonPanel { Dock = DockStyle.Bottom, Height = 48 };
-            panelButtons.Controls.AddRange(new Control[] { buttonTest, buttonOk, buttonCancel });
+            panelButtons.Controls.AddRange(new Control[] { buttonTest, buttonBuild, buttonOk, buttonCancel });
 
             tbName.Enter += TextBoxName_Enter;
             tbName.Leave += TextBoxName_Leave;
             buttonTest.Click += ButtonTest_Click;
+            buttonBuild.Click += ButtonBuild_Click;
             buttonOk.Click += ButtonOk_Click;
 
             AcceptButton = buttonOk;
@@ -177,6 +187,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 
             // Only OData connections have a protocol version.
             labelNumberVersion.Visible = comboBoxNumberVersion.Visible = typeof(StiODataDatabase).IsInstanceOfType(database);
+            buttonBuild.Visible = database.CanEditConnectionString;
 
             Localize();
         }

@@ -72,9 +72,13 @@ namespace Stimulsoft.Report
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The saved connections whose database type is among the databases the options offer (the picker names each by
+        /// its type's service and makes it again from that type).
+        /// </summary>
         public List<Item> GetRecentConnections()
         {
-            return connections.Select(c => new Item { Name = $"{c.DataAdapterType}.{c.Name}", Connection = c }).ToList();
+            return connections.Where(c => StiOptions.Services.Databases.Any(d => d.GetType().Name == c.DataAdapterType)).Select(c => new Item { Name = $"{c.DataAdapterType}.{c.Name}", Connection = c }).ToList();
         }
 
         /// <summary>

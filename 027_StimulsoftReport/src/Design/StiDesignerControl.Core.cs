@@ -232,6 +232,12 @@ namespace Stimulsoft.Report.Design
         [Browsable(false)]
         public StiDesignerRTPreviewControl DesignerRTPreviewControl { get; set; }
 
+        /// <summary>
+        /// The preview tab of the Silverlight viewer; the tab sets itself here when it is made.
+        /// </summary>
+        [Browsable(false)]
+        public StiDesignerSLPreviewControl DesignerSLPreviewControl { get; set; }
+
         [Browsable(false)]
         public Bar DockBarLeft { get; set; }
 

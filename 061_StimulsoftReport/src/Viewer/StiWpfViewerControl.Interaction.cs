@@ -343,11 +343,22 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// A signature is signed in the signatures window (StiSetSignaturesWindow), which is not built:
-        /// it needs the signature cache of the signing forms, which no part holds.
+        /// A click on an electronic signature opens the signatures window (StiSetSignaturesWindow) on the
+        /// report's electronic signatures; it signs them in place and draws their pages again. The window is
+        /// built in Stimulsoft.Report.WpfDesign, which builds on this assembly, so it is found by its type name.
         /// </summary>
         private void ProcessSignatureMouseDown(StiComponent comp)
         {
+            if (!(comp is StiElectronicSignature))
+                return;
+
+            var windowType = StiTypeFinder.GetType("Stimulsoft.Report.Wpf.Viewer.StiSetSignaturesWindow, Stimulsoft.Report.WpfDesign");
+            if (windowType == null)
+                return;
+
+            var window = (Window)StiActivator.CreateObject(windowType, this, CurrentReport.GetRenderedComponents<StiElectronicSignature>());
+            window.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this);
+            window.ShowDialog();
         }
 
         /// <summary>

@@ -19,9 +19,11 @@ using Stimulsoft.Controls.Wpf.Images;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Viewer;
 using Stimulsoft.Report.Wpf.Images;
+using Stimulsoft.Report.WpfDesign.Components;
 using Color = System.Drawing.Color;
 using Image = System.Windows.Controls.Image;
 using Orientation = System.Windows.Controls.Orientation;
+using StiSignatureCacheButton = Stimulsoft.Report.Wpf.ControlsV2.StiSignatureCacheButton;
 
 namespace Stimulsoft.Report.Wpf.Viewer
 {
@@ -214,12 +216,11 @@ namespace Stimulsoft.Report.Wpf.Viewer
             // The page's position in RenderedPages is used as the index into the viewer's visuals;
             // anything other than a page visual there is skipped.
             int index = report.RenderedPages.IndexOf(currentSignature.Page);
-            if (viewerControl.view.Visuals[index] is StiPageVisual pageVisual)
+            if (viewerControl.view.Visuals[index] is StiPageVisual)
             {
-                // The cached page content is cleared first, otherwise the refresh would show the
-                // old unsigned rendering.
-                pageVisual.ClearContentPresent();
-                viewerControl.RefreshPageVisual(pageVisual, currentSignature.Page);
+                // The page's drawn content is cleared and drawn again, otherwise the view would
+                // keep the old unsigned rendering.
+                viewerControl.RerenderPageContent(index);
             }
         }
 
@@ -657,7 +658,7 @@ namespace Stimulsoft.Report.Wpf.Viewer
             // the outline stays on the field.
             if (this.FlowDirection == System.Windows.FlowDirection.RightToLeft)
             {
-                var coordX = pageVisual.actualWidth - rect.Left + pageVisual.actualX + pageVisual.actualX - rect.Width;
+                var coordX = pageVisual.destWidth - rect.Left + pageVisual.destLeft + pageVisual.destLeft - rect.Width;
 
                 rect.X = coordX;
             }
@@ -666,14 +667,17 @@ namespace Stimulsoft.Report.Wpf.Viewer
             // sits outside the field's edge.
             rect.Inflate(2, 2);
             var rect2 = new Rect(rect.Left, rect.Top, rect.Width, rect.Height);
-            selectionVisual.RectVisual = rect2;
-            selectionVisual.FillColor = selectionVisual.actualFillColor = StiSelectionVisual.GetFillColor();
+            selectionVisual.Left = rect2.Left;
+            selectionVisual.Top = rect2.Top;
+            selectionVisual.Width = rect2.Width;
+            selectionVisual.Height = rect2.Height;
+            selectionVisual.FillColor = StiSelectionVisual.GetFillColor();
 
             // The visual is added only once; later calls just change its rect.
             if (!viewerControl.view.Visuals.Contains(selectionVisual))
             {
                 viewerControl.view.AddVisual(selectionVisual);
-                selectionVisual.AnimateOpacityTo(1, 0, 0);
+                selectionVisual.AnimateOpacityTo(1, TimeSpan.Zero, TimeSpan.Zero);
             }
         }
 
@@ -867,7 +871,7 @@ namespace Stimulsoft.Report.Wpf.Viewer
             StiUXTheme.ThemeChanged -= StiUXTheme_ThemeChanged;
             // The hex string includes alpha, which the constructor turns back into an opaque
             // colour.
-            StiSettings.Set("ElectronicSignatureEditorForm", "DrawColor", StiColorHelper.ToHex(buttonPaintColor.SelectedColor, true));
+            StiSettings.Set("ElectronicSignatureEditorForm", "DrawColor", Stimulsoft.Controls.Wpf.Helpers.StiColorHelper.ToHex(buttonPaintColor.SelectedColor, true));
             StiSettings.Save();
             // The outline is removed so it does not stay in the viewer after the dialog closes.
             RemoveHighlights();

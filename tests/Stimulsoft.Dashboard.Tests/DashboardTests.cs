@@ -98,6 +98,77 @@ namespace Stimulsoft.Dashboard.Tests
             }
         }
 
+        /// <summary>
+        /// A dashboard saved to its .mrt and loaded again reads its data from the XML database the file names (as the
+        /// report's own render does): its table exports the rows.
+        /// </summary>
+        [Fact]
+        public void ADashboardLoadedFromItsFileExportsTheRowsOfItsDatabase()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var shop = new DataSet("Shop");
+                var sales = shop.Tables.Add("Sales");
+                sales.Columns.Add("Region", typeof(string));
+                sales.Columns.Add("Amount", typeof(decimal));
+                sales.Rows.Add("North", 10m);
+                sales.Rows.Add("South", 30m);
+                string xsd = Path.Combine(dir, "shop.xsd"), xml = Path.Combine(dir, "shop.xml"), mrt = Path.Combine(dir, "shop.mrt");
+                shop.WriteXmlSchema(xsd);
+                shop.WriteXml(xml);
+
+                var report = new StiReport();
+                report.Dictionary.Databases.Add(new Stimulsoft.Report.Dictionary.StiXmlDatabase("Shop", xsd, xml));
+                report.RegData("Shop", shop);
+                report.Dictionary.Synchronize();
+                var dashboard = new StiDashboard { Name = "Dashboard1" };
+                report.Pages.Add(dashboard);
+                var table = new StiTableElement { Name = "Table1", Width = 6, Height = 4 };
+                table.Columns.Add(new StiDimensionColumn("Sales.Region", "Region"));
+                table.Columns.Add(new StiMeasureColumn("Sum(Sales.Amount)", "Total"));
+                dashboard.Components.Add(table);
+                report.Save(mrt);
+
+                var loaded = new StiReport();
+                loaded.Load(mrt);
+                StiElementDataCache.CleanCache();
+                var pdf = Path.Combine(dir, "shop.pdf");
+                Assert.True(StiDashboardExportTools.ExportToFile(loaded.Pages.OfType<StiDashboard>().Single(), pdf, new StiPdfDashboardExportSettings(), true));
+                using (var document = PdfDocument.Open(pdf))
+                {
+                    var text = string.Join(" ", document.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
+                    Assert.Contains("North", text);
+                    Assert.Contains("30", text);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The meters that a list box holds alone (its key, saved as a reference) are kept in its .mrt and in the code of
+        /// its compiled report.
+        /// </summary>
+        [Fact]
+        public void AListBoxKeepsItsKeyInItsFileAndItsCompiledReport()
+        {
+            var report = SalesDashboard(out var dashboard, out _);
+            var listBox = new Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement { Name = "ListBox1", Width = 6, Height = 4 };
+            listBox.KeyMeter = new Stimulsoft.Dashboard.Components.ListBox.StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(listBox);
+
+            var loaded = new StiReport();
+            loaded.Load(report.SaveToByteArray());
+            Assert.Equal("Sales.Region", ((Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement)loaded.GetComponentByName("ListBox1")).KeyMeter?.Expression);
+
+            report.Compile();
+            Assert.Equal("Sales.Region", ((Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement)report.CompiledReport.GetComponentByName("ListBox1")).KeyMeter?.Expression);
+        }
+
         [Fact]
         public void CalculatedMeasureAndDimensionAreEvaluatedOverTheGroups()
         {

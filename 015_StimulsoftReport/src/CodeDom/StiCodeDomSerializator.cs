@@ -99,9 +99,10 @@ namespace Stimulsoft.Report.CodeDom
             expressions[report] = new CodeThisReferenceExpression();
             WriteProperties(new CodeThisReferenceExpression(), report);
 
-            foreach (var reference in references)
+            // A reference may make an object that sets references of its own.
+            for (var index = 0; index < references.Count; index++)
             {
-                reference();
+                references[index]();
             }
 
             StiCodeDomTotals.Serialize(this, report);
@@ -318,6 +319,13 @@ namespace Stimulsoft.Report.CodeDom
                     {
                         if (expressions.TryGetValue(value, out var reference))
                             Statements.Add(Assign(propExpr, reference));
+                        // An object that only the reference holds (the meters of a dashboard element) is made in its place.
+                        else if (visibility == StiSerializationVisibility.Reference && !(value is StiComponent || value is StiReport || value is StiDataSource))
+                        {
+                            var created = CreateObject(value);
+                            if (created != null)
+                                Statements.Add(Assign(propExpr, created));
+                        }
                     });
                 }
                 return;

@@ -55,7 +55,7 @@ namespace Stimulsoft.Report.Dictionary
         DataTable IStiAppDataSource.GetDataTable(bool allowConnectToData)
         {
             if (DataTable == null && allowConnectToData)
-                Connect(true);
+                Connect(true, true);
 
             return GetDataTable();
         }

@@ -349,11 +349,12 @@ namespace Stimulsoft.Base.Serializing
         {
             writer.WriteStartElement(name);
 
-            if (visibility == StiSerializationVisibility.Reference)
+            // A reference names an object written elsewhere; an object that only the reference holds (the meters and
+            // the interaction of a dashboard element) is written in its place.
+            int refId;
+            if (visibility == StiSerializationVisibility.Reference && refIds.TryGetValue(value, out refId))
             {
-                int id;
-                if (refIds.TryGetValue(value, out id))
-                    writer.WriteAttributeString("isRef", id.ToString());
+                writer.WriteAttributeString("isRef", refId.ToString());
             }
             else if (IsSimple(value.GetType()))
             {

@@ -31,7 +31,7 @@ namespace Stimulsoft.Report.App
 
             try
             {
-                var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true)?.Trim();
+                var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true, null, false)?.Trim();
                 if (string.IsNullOrEmpty(value)) return color;
 
                 return value.StartsWith("#")

@@ -32,7 +32,7 @@ namespace Stimulsoft.Report.App
             if (string.IsNullOrWhiteSpace(expression))
                 return defaultValue;
 
-            var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true);
+            var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true, null, false);
             return bool.TryParse(value?.Trim(), out var result) ? result : invalidValue;
         }
 
@@ -46,7 +46,7 @@ namespace Stimulsoft.Report.App
             if (string.IsNullOrWhiteSpace(expression))
                 return defaultValue;
 
-            var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true);
+            var value = StiReportParser.Parse(expression, (component as StiComponent)?.Report, true, null, false);
             return emptyIsDefault && string.IsNullOrEmpty(value) ? defaultValue : value;
         }
 

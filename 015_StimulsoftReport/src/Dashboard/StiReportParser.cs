@@ -12,14 +12,14 @@ namespace Stimulsoft.Report.Dashboard
     {
         #region Methods
         /// <summary>
-        /// Returns the text with its expressions evaluated. With onlyEvalExpressions only the {…} parts
+        /// Returns the text with its expressions evaluated. With onlyEvalExpressions (by default) only the {…} parts
         /// of the text are evaluated and the rest is kept; otherwise a text that holds no {…} part is
         /// taken as one expression. The constants are values that the expressions may name besides the
         /// variables of the report. A null result is returned as null only when allowReturnNull is set,
         /// else as an empty string.
         /// </summary>
         public static string Parse(string text, StiReport report, bool allowReturnNull = false,
-            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false)
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = true)
         {
             return Parse(text, report, allowReturnNull, constants, onlyEvalExpressions, true);
         }
@@ -28,7 +28,7 @@ namespace Stimulsoft.Report.Dashboard
         /// Evaluates the text against the report of the component (see above).
         /// </summary>
         public static string Parse(string text, StiComponent component, bool allowReturnNull = false,
-            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true)
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = true, bool throwOnError = true)
         {
             return Parse(text, component?.Report, allowReturnNull, constants, onlyEvalExpressions, throwOnError);
         }
@@ -38,7 +38,7 @@ namespace Stimulsoft.Report.Dashboard
         /// call it with the element as they hold it.
         /// </summary>
         public static string Parse<T>(string text, T element, bool allowReturnNull = false,
-            Dictionary<string, object> constants = null, bool onlyEvalExpressions = false, bool throwOnError = true) where T : Stimulsoft.Base.IStiReportComponent
+            Dictionary<string, object> constants = null, bool onlyEvalExpressions = true, bool throwOnError = true) where T : Stimulsoft.Base.IStiReportComponent
         {
             return Parse(text, element as StiComponent, allowReturnNull, constants, onlyEvalExpressions, throwOnError);
         }

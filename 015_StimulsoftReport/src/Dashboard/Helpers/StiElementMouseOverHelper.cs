@@ -7,6 +7,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
     /// <summary>
     /// Where the mouse is over an element in the viewer, and the item under it that the element's visual found while
     /// drawing (its data: the constants of the tooltip and hyperlink); each element kind keeps its own (a closed type a kind).
+    /// A viewer's control asks for its element before it has drawn one (no element yet): that asks for nothing.
     /// </summary>
     public abstract class StiElementMouseOverHelper<TData> where TData : class
     {
@@ -21,6 +22,8 @@ namespace Stimulsoft.Report.Dashboard.Helpers
         /// </summary>
         public static void SetMouseOverPoint(IStiElement element, PointD point)
         {
+            if (element == null) return;
+
             lock (elementToMouseOverPoint)
             {
                 elementToMouseOverPoint[element] = point;
@@ -57,6 +60,8 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 
         public static void ResetMouseOver(IStiElement element)
         {
+            if (element == null) return;
+
             lock (elementToMouseOverPoint)
             {
                 elementToMouseOverPoint.Remove(element);

@@ -60,6 +60,11 @@ namespace Stimulsoft.Report.Dashboard
 
                 dataTable = StiDataAnalyzer.Analyze(element, option, filters, sorts);
                 cache[key] = dataTable;
+
+                // The cross-tab of a pivot table is made from its data: new data (other filters) drops the old one.
+                if (element is IStiPivotTableElement)
+                    StiPivotTableToCrossTabCache.Remove(element);
+
                 return dataTable;
             }
         }

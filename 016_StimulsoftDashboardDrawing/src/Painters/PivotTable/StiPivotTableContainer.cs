@@ -292,11 +292,21 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
                 if (Rows[index].Visible) top += Rows[index].Height;
             }
 
+            // The control of the grid takes the size of the grid inside the scrolled panel of the element's control,
+            // which fills that control.
+            if (Control != null)
+            {
+                Control.Size = new Size((int)left, (int)top);
+                if (Control.Parent?.Parent != null)
+                    Control.Parent.Bounds = Control.Parent.Parent.ClientRectangle;
+            }
+
             Control?.Invalidate();
         }
 
         /// <summary>
-        /// Paints the grid with the given style: the body cells when content is true, else the header cells only.
+        /// Paints the grid with the given style: all its cells when content is true (the control of the grid paints
+        /// them), else the header cells only.
         /// </summary>
         public void GridPaint(PaintEventArgs e, StiPivotElementStyle style, int scrollLeft, int scrollTop,
             bool isDesigner = false, object tag = null, bool content = false)
@@ -306,7 +316,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters.PivotTable
                 if (!row.Visible) continue;
                 foreach (var cell in row.Cells)
                 {
-                    if (!Columns[cell.Column].Visible || cell.Parent != null || cell.IsHeader == content) continue;
+                    if (!Columns[cell.Column].Visible || cell.Parent != null || !cell.IsHeader && !content) continue;
                     cell.Paint(e, cell.GetCellRect(0), isDesigner, style, content, scrollLeft, scrollTop);
                 }
             }

@@ -12,6 +12,8 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     /// The pivot table element.
     /// </summary>
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiPivotTableElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiPivotTableElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Report.Painters.StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiPivotTableElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Dashboard.Export.StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiPivotTableElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiPivotTableElement : StiElement, IStiPivotTableElement
     {

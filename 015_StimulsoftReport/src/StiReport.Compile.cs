@@ -231,6 +231,14 @@ namespace Stimulsoft.Report
                     parameters.ReferencedAssemblies.Add(location);
             }
 
+            // The assemblies of the pages and components of the report (a dashboard and its elements), whose types
+            // the generated code names.
+            foreach (var assembly in GetComponents().Cast<StiComponent>().Select(c => c.GetType().Assembly).Distinct())
+            {
+                if (!string.IsNullOrEmpty(assembly.Location) && !parameters.ReferencedAssemblies.Contains(assembly.Location))
+                    parameters.ReferencedAssemblies.Add(assembly.Location);
+            }
+
             using (var provider = Language.GetProvider().CreateCodeProvider())
             {
                 CompilerResults = provider.CompileAssemblyFromSource(parameters, sources);
@@ -378,7 +386,8 @@ namespace Stimulsoft.Report
 
         private string GetNewScript()
         {
-            var className = CodeGenerator.IsValidLanguageIndependentIdentifier(ReportName) ? ReportName : "Report";
+            // A member may not be named as its class: a report with a page or component of its name gets the class Report.
+            var className = CodeGenerator.IsValidLanguageIndependentIdentifier(ReportName) && GetComponentByName(ReportName) == null ? ReportName : "Report";
 
             if (ScriptLanguage == StiReportLanguageType.VB)
                 return

@@ -459,6 +459,66 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The Preview tab of a report with a dashboard (named as the report) shows it in the viewer of dashboards, which
+        /// draws its elements with their data; the trial notice of that viewer is closed as its user closes it.
+        /// </summary>
+        [Fact]
+        public void ThePreviewTabOfADashboardShowsTheDashboardViewer()
+        {
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 10m);
+            sales.Rows.Add("South", 30m);
+            var report = new StiReport { ReportName = "Orchard" };
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            report.Pages.Clear();
+            var dashboard = new Stimulsoft.Dashboard.Components.StiDashboard { Name = "Orchard" };
+            report.Pages.Add(dashboard);
+            var table = new Stimulsoft.Dashboard.Components.Table.StiTableElement { Name = "Table1", Width = 300, Height = 200 };
+            table.Columns.Add(new Stimulsoft.Dashboard.Components.Table.StiDimensionColumn("Sales.Region", "Region"));
+            dashboard.Components.Add(table);
+
+            var noticeClosed = false;
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) => Application.OpenForms.OfType<Stimulsoft.Dashboard.Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n =>
+            {
+                n.AcceptButton.PerformClick();
+                noticeClosed = true;
+            });
+            closer.Start();
+            try
+            {
+                using (var form = new StiRibbonDesigner(report))
+                {
+                    var designer = Show(form);
+                    designer.RibbonControl.SelectedRibbonTabItem = designer.GetRibbonViewerTab();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 1000 || !noticeClosed && watch.Elapsed.TotalSeconds < 6)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+
+                    var viewers = All(designer.DesignerPreviewControl.ViewerControl).ToList();
+                    Assert.False(viewers.OfType<Stimulsoft.Report.Viewer.StiViewerControl>().Single().Visible);
+                    var viewer = viewers.OfType<Stimulsoft.Dashboard.Viewer.StiDashboardViewerControl>().Single();
+                    Assert.True(viewer.Visible);
+                    var grid = All(viewer).OfType<Stimulsoft.Dashboard.Viewer.Controls.Table.StiTableViewControl>().Single();
+                    Assert.Equal(2, grid.Rows.Count);
+                }
+            }
+            finally
+            {
+                closer.Dispose();
+            }
+        }
+
+        private static IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
         [Fact]
         public void TheCodeTabShowsTheScriptWhichCompiles()
         {

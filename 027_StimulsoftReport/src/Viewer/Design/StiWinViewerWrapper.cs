@@ -7,14 +7,21 @@ namespace Stimulsoft.Report.Viewer.Design
 {
     /// <summary>
     /// Hosts the WinForms viewer control of Stimulsoft.Report.Win in the preview tab of the
-    /// designer, filling this control, and passes the report and the state of its buttons on.
+    /// designer, filling this control, and passes the report and the state of its buttons on. A
+    /// report with dashboards is shown in the viewer of dashboards (Stimulsoft.Dashboard.Viewer)
+    /// in its place, as StiReport.Show opens the window of that viewer for it.
     /// </summary>
     [Browsable(false)]
     [ToolboxItem(false)]
     public class StiWinViewerWrapper : Control
     {
+        #region Consts
+        private const string DashboardViewerTypeName = "Stimulsoft.Dashboard.Viewer.StiDashboardViewerControl, Stimulsoft.Dashboard.Viewer";
+        #endregion
+
         #region Fields
         private readonly StiViewerControl viewer;
+        private Control dashboardViewer;
         #endregion
 
         #region Properties
@@ -30,11 +37,20 @@ namespace Stimulsoft.Report.Viewer.Design
         {
             get
             {
-                return viewer.Report;
+                return dashboardViewer != null && dashboardViewer.Visible ? ((IStiViewerControl)dashboardViewer).Report : viewer.Report;
             }
             set
             {
-                viewer.Report = value;
+                var showDashboards = value != null && value.ContainsDashboard && GetDashboardViewer(value) != null;
+
+                if (dashboardViewer != null)
+                {
+                    ((IStiViewerControl)dashboardViewer).Report = showDashboards ? value : null;
+                    dashboardViewer.Visible = showDashboards;
+                }
+
+                viewer.Report = showDashboards ? null : value;
+                viewer.Visible = !showDashboards;
             }
         }
 
@@ -97,6 +113,22 @@ namespace Stimulsoft.Report.Viewer.Design
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The viewer of dashboards, made for the first report with dashboards; null where its assembly is not there.
+        /// </summary>
+        private Control GetDashboardViewer(StiReport report)
+        {
+            if (dashboardViewer != null) return dashboardViewer;
+
+            var type = Stimulsoft.Base.StiTypeFinder.GetType(DashboardViewerTypeName);
+            if (type == null) return null;
+
+            dashboardViewer = (Control)Stimulsoft.Base.StiActivator.CreateObject(type, report, -1);
+            dashboardViewer.Dock = DockStyle.Fill;
+            Controls.Add(dashboardViewer);
+            return dashboardViewer;
+        }
+
         /// <summary>
         /// Hides the open button of the viewer while no rendered report is shown.
         /// </summary>

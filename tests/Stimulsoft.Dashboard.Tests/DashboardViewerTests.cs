@@ -1,8 +1,15 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Chart;
+using Stimulsoft.Dashboard.Components.ListBox;
+using Stimulsoft.Dashboard.Components.PivotTable;
+using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
 using Xunit;
@@ -87,6 +94,215 @@ namespace Stimulsoft.Dashboard.Tests
                 form.Close();
                 closer.Dispose();
             }
+        }
+    
+        /// <summary>
+        /// Collects the errors the viewer reports (in place of its error boxes).
+        /// </summary>
+        private class ErrorList : IStiCustomExceptionProvider
+        {
+            public List<Exception> Errors { get; } = new List<Exception>();
+
+            public void Show(Exception exception) => Errors.Add(exception);
+        }
+
+        /// <summary>
+        /// A report over the "Sales" rows (region, year, amount) with an empty dashboard.
+        /// </summary>
+        private static StiReport SalesReport(out StiDashboard dashboard, bool withRows = true)
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Year", typeof(int));
+            sales.Columns.Add("Amount", typeof(decimal));
+            if (withRows)
+            {
+                sales.Rows.Add("North", 2023, 10m);
+                sales.Rows.Add("South", 2023, 30m);
+                sales.Rows.Add("South", 2024, 5m);
+                sales.Rows.Add("East", 2024, 20m);
+            }
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            report.Pages.Clear();
+            dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            return report;
+        }
+
+        private static StiListBoxElement ListBox(StiDashboard dashboard)
+        {
+            var listBox = new StiListBoxElement { Name = "ListBox1", Left = 0, Top = 0, Width = 150, Height = 200 };
+            listBox.KeyMeter = new StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(listBox);
+            return listBox;
+        }
+
+        private static StiPivotTableElement PivotTable(StiDashboard dashboard)
+        {
+            var pivot = new StiPivotTableElement { Name = "Pivot1", Left = 0, Top = 210, Width = 400, Height = 200 };
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region"));
+            pivot.Columns.Add(new StiPivotColumn("Sales.Year", "Year"));
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(pivot);
+            return pivot;
+        }
+
+        private static StiTableElement Table(StiDashboard dashboard)
+        {
+            var table = new StiTableElement { Name = "Table1", Left = 160, Top = 0, Width = 300, Height = 200 };
+            table.Columns.Add(new StiDimensionColumn("Sales.Region", "Region"));
+            table.Columns.Add(new StiMeasureColumn("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(table);
+            return table;
+        }
+
+        private static void Wait(int milliseconds)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Opens the report as report.Show() does, lets it draw, and gives its window to the check; the trial notice is
+        /// closed as its user closes it (see ShowOpensTheDashboardViewerThatDrawsTheChart). Returns the errors the
+        /// viewer reported.
+        /// </summary>
+        private static List<Exception> InViewer(StiReport report, Action<Form> check)
+        {
+            var errors = new ErrorList();
+            var provider = StiExceptionProvider.CustomExceptionProvider;
+            StiExceptionProvider.CustomExceptionProvider = errors;
+
+            var noticeClosed = false;
+            var closer = new Timer { Interval = 100 };
+            closer.Tick += (s, e) => Application.OpenForms.OfType<Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n =>
+            {
+                n.AcceptButton.PerformClick();
+                noticeClosed = true;
+            });
+            closer.Start();
+
+            Form form = null;
+            try
+            {
+                report.Show();
+                form = Application.OpenForms.Cast<Form>().Single(f => f is Viewer.StiDashboardViewerForm);
+                Wait(1000);
+                check(form);
+            }
+            finally
+            {
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (!noticeClosed && watch.Elapsed.TotalSeconds < 6)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                form?.Close();
+                closer.Dispose();
+                StiExceptionProvider.CustomExceptionProvider = provider;
+            }
+            return errors.Errors;
+        }
+
+        private static void Draw(Control control)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(control.Width, control.Height))
+                control.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, control.Width, control.Height));
+        }
+
+        /// <summary>
+        /// The viewer of a dashboard whose list box and pivot table have no rows yet shows both elements; their
+        /// controls draw (their empty-data message) without throwing.
+        /// </summary>
+        [Fact]
+        public void TheViewerDrawsAListBoxAndAPivotTableWithoutRows()
+        {
+            var report = SalesReport(out var dashboard, false);
+            ListBox(dashboard);
+            PivotTable(dashboard);
+
+            var errors = InViewer(report, form =>
+            {
+                Draw(All(form).OfType<Viewer.Elements.ListBox.StiOneListBoxElementControl>().Single());
+                Draw(All(form).OfType<Viewer.Elements.PivotTable.StiPivotTableElementControl>().Single());
+            });
+            Assert.Empty(errors);
+        }
+
+        /// <summary>
+        /// The viewer opens a dashboard whose elements show their default titles (the names of their kinds) without an
+        /// error.
+        /// </summary>
+        [Fact]
+        public void TheViewerShowsTheDefaultTitlesOfElementsWithoutAnError()
+        {
+            var report = SalesReport(out var dashboard);
+            Table(dashboard);
+            dashboard.Components.Add(new Components.Gauge.StiGaugeElement
+            {
+                Name = "Gauge1", Left = 0, Top = 210, Width = 200, Height = 200,
+                Value = new Components.Gauge.StiValueGaugeMeter("Sum(Sales.Amount)", "Amount")
+            });
+
+            var errors = InViewer(report, form => { });
+            Assert.Empty(errors.Select(e => e.Message));
+        }
+
+        /// <summary>
+        /// The viewer's area holds the controls of the dashboard's elements with their data: the table shows a row for
+        /// each region.
+        /// </summary>
+        [Fact]
+        public void TheViewerShowsTheElementsWithTheirData()
+        {
+            var report = SalesReport(out var dashboard);
+            Table(dashboard);
+
+            InViewer(report, form =>
+            {
+                var grid = All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single();
+                Assert.Equal(new[] { "East", "North", "South" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).OrderBy(v => v));
+            });
+        }
+
+        /// <summary>
+        /// A click on an item of the list box in the viewer filters the other elements: the table and the pivot table
+        /// show that region alone.
+        /// </summary>
+        [Fact]
+        public void ClickingAListBoxItemInTheViewerFiltersTheOtherElements()
+        {
+            var report = SalesReport(out var dashboard);
+            ListBox(dashboard);
+            Table(dashboard);
+            var pivot = PivotTable(dashboard);
+
+            InViewer(report, form =>
+            {
+                var list = All(form).OfType<Viewer.Controls.ListBox.StiListBox>().Single();
+                var index = list.Items.Cast<StiListBoxItem>().ToList().FindIndex(i => i.Label == "South");
+                var place = list.GetItemRectangle(index);
+                foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, place.X + 5, place.Y + place.Height / 2, 0) });
+
+                // The list box applies the choice after its 300 ms wait, the viewer draws its data after its own.
+                Wait(1500);
+
+                var grid = All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single();
+                Assert.Equal(new object[] { "South" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                var texts = StiPivotTableToCrossTabCache.Get(pivot).CrossTabInfo.Cross.Cells.SelectMany(c => c).Select(c => c.Text).ToList();
+                Assert.Contains("South", texts);
+                Assert.DoesNotContain("North", texts);
+            });
         }
     }
 }

@@ -14,6 +14,8 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Dashboard.Design.Designers.StiPivotTableElementDesigner, Stimulsoft.Dashboard.Design, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Dashboard.Visualizers.StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiPivotTableElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Report.Painters.StiGdiPainter("Stimulsoft.Dashboard.Drawing.Painters.StiPivotTableElementGdiPainter, Stimulsoft.Dashboard.Drawing, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Dashboard.Drawing.Wpf.Painters.StiPivotTableElementWpfPainter, Stimulsoft.Dashboard.Drawing.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
+    [Stimulsoft.Dashboard.Visualizers.StiWpfVisualizer("Stimulsoft.Dashboard.Viewer.Wpf.Visualizers.StiPivotTableElementWpfVisualizer, Stimulsoft.Dashboard.Viewer.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [Stimulsoft.Dashboard.Export.StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiPivotTableElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     public class StiPivotTableElement : StiElement, IStiPivotTableElement
     {

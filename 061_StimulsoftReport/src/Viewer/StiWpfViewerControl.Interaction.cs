@@ -343,20 +343,29 @@ namespace Stimulsoft.Report.Viewer
         }
 
         /// <summary>
-        /// A click on an electronic signature opens the signatures window (StiSetSignaturesWindow) on the
-        /// report's electronic signatures; it signs them in place and draws their pages again. The window is
-        /// built in Stimulsoft.Report.WpfDesign, which builds on this assembly, so it is found by its type name.
+        /// A click on an electronic signature opens the signatures window, as the toolbar's signature button does.
         /// </summary>
         private void ProcessSignatureMouseDown(StiComponent comp)
         {
-            if (!(comp is StiElectronicSignature))
+            if (comp is StiElectronicSignature)
+                OpenSignatures();
+        }
+
+        /// <summary>
+        /// Opens the signatures window (StiSetSignaturesWindow) on the electronic signatures of the rendered pages
+        /// (signaturesList, filled by AssignNewReport); it signs them in place and draws their pages again. The window is
+        /// built in Stimulsoft.Report.WpfDesign, which builds on this assembly, so it is found by its type name.
+        /// </summary>
+        private void OpenSignatures()
+        {
+            if (signaturesList.Count == 0)
                 return;
 
             var windowType = StiTypeFinder.GetType("Stimulsoft.Report.Wpf.Viewer.StiSetSignaturesWindow, Stimulsoft.Report.WpfDesign");
             if (windowType == null)
                 return;
 
-            var window = (Window)StiActivator.CreateObject(windowType, this, CurrentReport.GetRenderedComponents<StiElectronicSignature>());
+            var window = (Window)StiActivator.CreateObject(windowType, this, signaturesList);
             window.Owner = Stimulsoft.Controls.Wpf.Helpers.StiWindowHelper.FindWindow(this);
             window.ShowDialog();
         }

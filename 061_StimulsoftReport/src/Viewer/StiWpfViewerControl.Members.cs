@@ -36,7 +36,7 @@ namespace Stimulsoft.Report.Viewer
         private bool showResources = true;
         private bool showSignature = true;
         private bool showSliderZoomSeparator = true;
-        private readonly List<StiComponent> signaturesList = new List<StiComponent>();
+        private readonly List<StiElectronicSignature> signaturesList = new List<StiElectronicSignature>();
         private readonly Cursor cursorHandMove = Cursors.Hand;
         private readonly double tapMoveThreshold = 10;
         private readonly double tapScaleThreshold = 0.05;
@@ -483,7 +483,8 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// Shows the pages of the current report from its first page: the page visuals, the page
-        /// label, the bookmarks, the thumbnails and the state of the buttons are built anew.
+        /// label, the bookmarks, the thumbnails, the list of electronic signatures and the state of the
+        /// buttons are built anew.
         /// </summary>
         private void AssignNewReport()
         {
@@ -494,6 +495,8 @@ namespace Stimulsoft.Report.Viewer
             this.currentPrintPage = CurrentReport != null && CurrentReport.RenderedPages.Count > 0 ? 0 : -1;
 
             CheckEditableComponents();
+            signaturesList.Clear();
+            if (CurrentReport != null) signaturesList.AddRange(CurrentReport.GetRenderedComponents<StiElectronicSignature>());
             SetZoomByDefault();
             UpdatePagesPlacement(false, 1);
             RefreshPageNofM();

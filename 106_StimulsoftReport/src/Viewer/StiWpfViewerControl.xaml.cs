@@ -239,6 +239,12 @@ namespace Stimulsoft.Report.Viewer
             RaiseEvent(args);
             if (!args.Handled) OnToolEditorDisable(args);
         }
+        public void InvokeToolSignatureSwitch()
+        {
+            RoutedEventArgs args = new RoutedEventArgs(ToolSignatureSwitchEvent);
+            RaiseEvent(args);
+            if (!args.Handled) OpenSignatures();
+        }
 
         /// <summary>
         /// The full-screen default runs only when no listener marks FullScreenEvent handled.

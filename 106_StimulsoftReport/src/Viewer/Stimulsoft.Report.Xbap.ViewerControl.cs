@@ -363,6 +363,10 @@ namespace Stimulsoft.Report.Viewer
                 viewer.InvokeToolEditorDisable();
                 return;
             }
+            if (args.Command == ToolSignatureSwitchCommand) {
+                viewer.InvokeToolSignatureSwitch();
+                return;
+            }
             // Full screen has a single command and no Enable or Disable pair. Its availability
             // depends only on IsFullScreenEnabled.
             if (args.Command == FullScreenCommand) {
@@ -901,6 +905,12 @@ namespace Stimulsoft.Report.Viewer
             
             if (args.Command == ToolEditorDisableCommand) {
                 args.CanExecute = viewer.IsToolEditorEnabled && viewer.IsToolEditorChecked;
+                return;
+            }
+            
+            // The signature tool has only its Switch command; its flag has no property of its own.
+            if (args.Command == ToolSignatureSwitchCommand) {
+                args.CanExecute = (bool)viewer.GetValue(IsToolSignatureEnabledProperty);
                 return;
             }
             

@@ -48,6 +48,22 @@ namespace Stimulsoft.Controls.Tests
         }
 
         [Fact]
+        public void AnItemAddedAgainMovesFromTheContainerThatHeldIt()
+        {
+            // The ribbon designer moves the same buttons between its containers at each change of its layout.
+            var first = new ItemContainer();
+            var second = new ItemContainer();
+            var item = new ButtonItem("item", "Item");
+            first.SubItems.Add(item);
+            second.SubItems.AddRange(new BaseItem[] { item });
+            second.SubItems.AddRange(new BaseItem[] { item });
+
+            Assert.Empty(first.SubItems);
+            Assert.Single(second.SubItems);
+            Assert.Same(second, item.Parent);
+        }
+
+        [Fact]
         public void HiddenItemIsNotLaidOutAndFarItemStandsAtTheEnd()
         {
             using (var bar = new TestBar { Size = new Size(300, 30) })

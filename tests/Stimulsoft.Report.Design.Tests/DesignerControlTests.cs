@@ -222,6 +222,48 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// A click on each tab of the ribbon shows its panel under the tabs, each group as wide and high as its buttons.
+        /// </summary>
+        [Fact]
+        public void EachRibbonTabShowsItsGroupsWithTheirButtonsUnderTheTabs()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var ribbon = Show(form).RibbonControl;
+                foreach (var tab in ribbon.Items.OfType<RibbonTabItem>().Where(t => t.Panel != null).ToList())
+                {
+                    var x = tab.Bounds.X + tab.Bounds.Width / 2;
+                    var y = tab.Bounds.Y + tab.Bounds.Height / 2;
+                    Mouse(ribbon, "OnMouseDown", MouseButtons.Left, x, y);
+                    Mouse(ribbon, "OnMouseUp", MouseButtons.Left, x, y);
+                    Application.DoEvents();
+
+                    Assert.True(tab.Panel.Visible && tab.Panel.Top >= tab.Bounds.Bottom, tab.Name);
+                    foreach (var bar in tab.Panel.Controls.OfType<RibbonBar>().Where(b => b.Visible))
+                        foreach (var item in bar.Items.Cast<BaseItem>().Where(i => i.Visible))
+                            Assert.True(bar.ClientRectangle.Contains(item.Bounds), bar.Text + ": " + item.Name);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheBackStagesNewPageStartsABlankReport()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.Report.IsModified = false;
+                var backStage = designer.GetRibbonApplicationButton().Tag;
+                var items = Field<FlowLayoutPanel>(backStage, "reportFlowItems").Controls.Cast<Control>().ToList();
+                Assert.Contains(items, i => i.Text == StiDesignerOptions.Wizards[0].ServiceName);
+
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items[0], new object[] { EventArgs.Empty });
+
+                Assert.Empty(designer.Report.GetCurrentPage().Components);
+            }
+        }
+
         [Fact]
         public void TheRibbonDesignerWritesItsQuickAccessToolbarAtItsClose()
         {

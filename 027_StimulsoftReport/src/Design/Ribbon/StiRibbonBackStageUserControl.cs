@@ -13,7 +13,10 @@ using Stimulsoft.Base.RecentFiles;
 using Stimulsoft.Base.TaskScheduler;
 using Stimulsoft.Base.Wpf.SaveLoad;
 using Stimulsoft.Controls.Win.DotNetBar;
+using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Design.Check;
+using Stimulsoft.Report.Design.Controls;
+using Stimulsoft.Report.Design.Images;
 
 namespace Stimulsoft.Report.Design.Ribbon
 {
@@ -347,6 +350,54 @@ namespace Stimulsoft.Report.Design.Ribbon
             }
         }
 
+        /// <summary>
+        /// Fills the groups of the new page: a blank report and the designer's wizards, and a blank dashboard
+        /// where the dashboards' designer is loaded; a group left empty is hidden.
+        /// </summary>
+        private void FillNewItems()
+        {
+            AddNewItem(reportFlowItems, StiLocalization.Get("Wizards", "BlankReport"), StiReportDesignImages.Wizard.BlankReport(StiImageSize.Large, true),
+                () => StiActions.MainMenu.InvokeReportNewBlank(this.Designer));
+
+            foreach (var wizard in StiDesignerOptions.Wizards.Where(w => w.ServiceEnabled))
+            {
+                AddNewItem(reportFlowItems, wizard.ServiceName, wizard.Image, () =>
+                {
+                    if (this.Designer.TestReportSave()) return;
+                    var report = wizard.CreateReport(this.Designer.Report);
+                    if (report != null) StiActions.MainMenu.InvokeRegNewReport(this.Designer, report);
+                });
+            }
+
+            if (StiDashboardDesignAssembly.IsAssemblyLoaded)
+                AddNewItem(dashboardFlowItems, StiLocalization.Get("FormOptions", "BlankDashboard"), StiReportDesignImages.Wizard.BlankDashboard(StiImageSize.Large, true),
+                    () => StiActions.MainMenu.InvokeDashboardNewBlank(this.Designer));
+
+            foreach (var group in new[] { reportFlowItems, dashboardFlowItems, formFlowItems })
+                group.Visible = group.Controls.Count > 0;
+        }
+
+        /// <summary>
+        /// Adds to the group a button of the image over the text that closes the back stage and runs the action.
+        /// </summary>
+        private void AddNewItem(FlowLayoutPanel group, string text, Image image, Action action)
+        {
+            var button = new StiToolButtonX
+            {
+                Text = text,
+                Image = image,
+                TextInLine = false,
+                DrawBorder = true,
+                Size = new Size(StiScaleUI.XXI(94), StiScaleUI.YYI(94))
+            };
+            button.Click += (sender, e) =>
+            {
+                this.Designer.CloseBackStage();
+                action();
+            };
+            group.Controls.Add(button);
+        }
+
         public void Localize()
         {
             this.buttonNew.Text = StiLocalization.Get("MainMenu", "menuFileNew").Replace("&", "");
@@ -543,6 +594,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             this.Designer = designer;
             InitializeComponent();
             Localize();
+            FillNewItems();
         }
     }
 }

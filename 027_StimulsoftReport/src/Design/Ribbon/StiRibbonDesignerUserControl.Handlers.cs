@@ -633,10 +633,14 @@ namespace Stimulsoft.Report.Design.Ribbon
         }
 
         /// <summary>
-        /// Lays out the items at the right of the strip of the ribbon anew.
+        /// Lays out the items at the right of the strip of the ribbon anew, the chooser of the ribbon's layout
+        /// at the strip's right end.
         /// </summary>
         private void CalculateRightButtonsSize()
         {
+            var typeButton = ribbonControl.Controls["ribbonTypeChangeButton"];
+            if (typeButton != null)
+                typeButton.Location = new Point(ribbonControl.Width - typeButton.Width - StiScaleUI.I2, (ribbonControl.DisplayRectangle.Top - typeButton.Height) / 2);
             ribbonControl.RecalcLayout();
         }
         #endregion

@@ -442,7 +442,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(IsOnMenu) width+=24;
 			if(HasExpandPart) width+=SystemInformation.VerticalScrollBarWidth;
 			var height=top ? imageSize.Height+textSize.Height+10 : Math.Max(Math.Max(imageSize.Height, textSize.Height)+8, 22);
-			Bounds=new Rectangle(Bounds.Location, new Size(width, height));
+			Bounds=new Rectangle(Bounds.Location, new Size(FixedSize.Width>0 ? FixedSize.Width : width, FixedSize.Height>0 ? FixedSize.Height : height));
 		}
 
 		public override void Paint(ItemPaintArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -147,7 +148,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		}
 
 		/// <summary>
-		/// Lays the items out above the title and, with AutoSizeItems, takes the width they need.
+		/// Lays the items out above the title and takes the width they need.
 		/// </summary>
 		public override void RecalcLayout()
 		{
@@ -155,20 +156,55 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			m_InLayout=true;
 			try
 			{
-				var area=new Rectangle(0, 0, AutoSizeItems ? 10000 : ClientSize.Width, Math.Max(0, ClientSize.Height-TitleHeight));
-				var size=LayoutItems(area);
-				if(AutoSizeItems)
-				{
-					var titleWidth=TitleVisible ? TextRenderer.MeasureText(Text ?? "", Font).Width+8+(DialogLauncherVisible ? TitleHeight : 0) : 0;
-					var width=Math.Max(size.Width, titleWidth);
-					if(Width!=width) Width=width;
-				}
+				var titleWidth=TitleVisible ? TextRenderer.MeasureText(Text ?? "", Font).Width+8+(DialogLauncherVisible ? TitleHeight : 0) : 0;
+				var width=Math.Max(LayoutColumns(ClientSize.Height-TitleHeight), titleWidth);
+				if(Width!=width) Width=width;
 			}
 			finally
 			{
 				m_InLayout=false;
 			}
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Places the items in columns from the left: an item stands under the one before while the column has
+		/// room for it (so small buttons stand in rows, as on a ribbon), and a column lower than the tallest item
+		/// is centred on it. Returns the width the items take.
+		/// </summary>
+		private int LayoutColumns(int height)
+		{
+			var items=new List<BaseItem>();
+			var tallest=0;
+			foreach(BaseItem item in DisplayedItems)
+			{
+				if(!item.Visible) continue;
+				item.Orientation=LayoutOrientation;
+				item.RecalcSize();
+				items.Add(item);
+				tallest=Math.Max(tallest, item.Bounds.Height);
+			}
+			var left=PaddingLeft;
+			for(var first=0; first<items.Count; )
+			{
+				if(items[first].BeginGroup) left+=6;
+				var last=first;
+				var used=items[first].Bounds.Height;
+				while(last+1<items.Count && !items[last+1].BeginGroup && PaddingTop+used+items[last+1].Bounds.Height<=height-PaddingBottom)
+					used+=items[++last].Bounds.Height;
+				var y=PaddingTop+Math.Max(0, tallest-used)/2;
+				var width=0;
+				for(var index=first; index<=last; index++)
+				{
+					var bounds=items[index].Bounds;
+					items[index].Bounds=new Rectangle(left, y, bounds.Width, bounds.Height);
+					y+=bounds.Height;
+					width=Math.Max(width, bounds.Width);
+				}
+				left+=width;
+				first=last+1;
+			}
+			return left+PaddingRight;
 		}
 
 		protected override void PaintBackground(Graphics g)

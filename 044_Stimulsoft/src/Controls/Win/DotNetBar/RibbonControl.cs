@@ -208,6 +208,14 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			get {return Math.Max((RibbonStripFont ?? Font).Height+12, 28);}
 		}
 
+		/// <summary>
+		/// Gets the area under the strip, where the docked panels stand.
+		/// </summary>
+		public override Rectangle DisplayRectangle
+		{
+			get {return new Rectangle(0, StripHeight, ClientSize.Width, Math.Max(0, ClientSize.Height-StripHeight));}
+		}
+
 		private int PanelHeight
 		{
 			get

@@ -3,7 +3,8 @@ using System.Collections.ObjectModel;
 namespace Stimulsoft.Controls.Win.DotNetBar
 {
 	/// <summary>
-	/// The sub items of an item; adding an item makes the owner its parent.
+	/// The sub items of an item; adding an item makes the owner its parent and takes it out of the
+	/// collection that held it before.
 	/// </summary>
 	public class SubItemsCollection: Collection<BaseItem>
 	{
@@ -44,6 +45,13 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		protected override void InsertItem(int index, BaseItem item)
 		{
+			var former=item.Parent?.SubItems;
+			var at=former?.IndexOf(item) ?? -1;
+			if(at>=0)
+			{
+				former.RemoveAt(at);
+				if(former==this && at<index) index--;
+			}
 			base.InsertItem(index, item);
 			item.Parent=m_Owner;
 			item.OnContainerChanged();

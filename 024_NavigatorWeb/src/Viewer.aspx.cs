@@ -169,6 +169,8 @@ namespace Navigator.Web
                         }
                     }
                 }
+                else
+                    StiCloudReportsWebViewer.Report = GetReportFromServer(parameters);
             }
         }
 

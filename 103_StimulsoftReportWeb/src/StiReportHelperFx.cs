@@ -408,8 +408,8 @@ namespace Stimulsoft.Report.Web
             if (report == null)
                 return DorlaRelActionResult.EmptyReportResult();
 
-            // Only a first GetReport on a template compiles it here; other actions arrive with a
-            // report already prepared by GetInteractionResult.
+            // Only a first GetReport on a template compiles and renders it here; other actions arrive
+            // with a report already prepared by GetInteractionResult.
             if (!report.IsDocument && requestParams.Action == StiAction.GetReport)
             {
                 report = StiReportHelper.GetCompiledReport(report);
@@ -418,6 +418,7 @@ namespace Stimulsoft.Report.Web
                 if (!string.IsNullOrEmpty(errorString)) return DorlaRelActionResult.StringResult(requestParams, errorString);
 
                 StiVariablesHelper.FillDialogInfoItems(report);
+                if (!report.IsRendered) report.Render(false);
             }
 
             // Interactions are read before the snapshot swaps components for images, so component

@@ -68,9 +68,11 @@ namespace Stimulsoft.Report.Web.Tests
             var xml = new System.Xml.XmlDocument();
             xml.LoadXml(answer.Text);
             var snapshot = xml.SelectSingleNode("/Container/ReportSnapshot");
-            // The Flash client renders a template itself: the snapshot says that it is no rendered document.
+            // The template is rendered before its snapshot, which says that it is no rendered document.
             Assert.Equal("False", snapshot.FirstChild.Attributes["isDocument"].Value);
-            Assert.Equal("StiSerializer", snapshot.FirstChild.Name);
+            var pages = snapshot.SelectSingleNode("StiSerializer/RenderedPages");
+            Assert.Equal("3", pages.Attributes["count"].Value);
+            Assert.Contains("Jones", pages.ChildNodes[1].OuterXml);
         }
     }
 }

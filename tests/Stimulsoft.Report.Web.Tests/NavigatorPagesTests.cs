@@ -12,7 +12,7 @@ namespace Stimulsoft.Report.Web.Tests
     [Collection("Web application")]
     public class NavigatorPagesTests
     {
-        private const string Data = "{\"Orders\":[{\"Name\":\"Smith\"}]}";
+        private const string Data = "{\"Orders\":[{\"Name\":\"Smith\"},{\"Name\":\"Jones\"},{\"Name\":\"Brown\"}]}";
 
         /// <summary>
         /// In the application's domain: a user of the Navigator site's server, signed in; a report template of theirs and
@@ -66,6 +66,26 @@ namespace Stimulsoft.Report.Web.Tests
             var callback = WebHost.Instance.Request("navshare.axd", null, "__CALLBACKID=StiCloudReportsShareViewer&__CALLBACKPARAM=FirstPage&__EVENTTARGET=&__EVENTARGUMENT=" +
                 $"&__VIEWSTATE={Uri.EscapeDataString(viewState)}&dorlarel_parameters={Uri.EscapeDataString(parameters)}");
             Assert.True(callback.Text.Contains("Orders of Nobody"), callback.Text);
+        }
+
+        [Fact]
+        public void TheViewerPageShowsAndPagesTheTemplateOfItsSession()
+        {
+            var user = WebHost.Instance.Run(UserWithItems);
+            var form = $"themeName=Office2013WhiteBlue&windowTitle=Orders&reportTemplateItemKey={user[1]}&attachedItems=%5B%22{user[2]}%22%5D&sessionKey=";
+
+            // Viewer.aspx as the client posts it: page 1 of the template over the attached JSON; the viewer's callback pages it, its postback saves the PDF.
+            var page = WebHost.Instance.Request("navviewer.axd", null, form + user[0]);
+            Assert.True(page.Text.Contains("Smith") && !page.Text.Contains("Jones"), page.Text);
+            var next = WebHost.Instance.Request("navviewer.axd", null, ViewerTests.Callback(page.Text, "StiCloudReportsWebViewer", "NextPage"));
+            Assert.True(next.Text.Contains("Jones") && !next.Text.Contains("Smith"), next.Text);
+            var pdf = WebHost.Instance.Request("navviewer.axd", null, ViewerTests.PostBack(page.Text, "StiCloudReportsWebViewer", "SavePdf"));
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf.Body))
+                Assert.Equal(3, document.NumberOfPages);
+
+            // Another session gets the empty viewer.
+            var other = WebHost.Instance.Request("navviewer.axd", null, form + StiKeyHelper.GenerateKey());
+            Assert.True(other.Status == 200 && other.Text.Contains("StiCloudReportsWebViewer") && !other.Text.Contains("Smith"), other.Text);
         }
     }
 }

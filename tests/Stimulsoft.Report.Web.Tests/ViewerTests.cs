@@ -15,13 +15,13 @@ namespace Stimulsoft.Report.Web.Tests
             return match.Success ? HttpUtility.HtmlDecode(match.Groups[1].Value) : string.Empty;
         }
 
-        private static string PostBack(string html, string target, string argument)
+        internal static string PostBack(string html, string target, string argument)
         {
             return $"__EVENTTARGET={HttpUtility.UrlEncode(target)}&__EVENTARGUMENT={HttpUtility.UrlEncode(argument)}" +
                    $"&__VIEWSTATE={HttpUtility.UrlEncode(Field(html, "__VIEWSTATE"))}";
         }
 
-        private static string Callback(string html, string target, string argument)
+        internal static string Callback(string html, string target, string argument)
         {
             return $"__CALLBACKID={HttpUtility.UrlEncode(target)}&__CALLBACKPARAM={HttpUtility.UrlEncode(argument)}" +
                    $"&__VIEWSTATE={HttpUtility.UrlEncode(Field(html, "__VIEWSTATE"))}&__EVENTTARGET=&__EVENTARGUMENT=";

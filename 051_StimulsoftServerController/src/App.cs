@@ -32,6 +32,10 @@ namespace Stimulsoft.Server.Controller
                 new Uri("pack://application:,,,/Stimulsoft.Server.Controller;component/app.net.ico", UriKind.RelativeOrAbsolute));
             notifyIcon.Click += NotifyIcon_Click;
 
+            // The saved settings and the current configuration are loaded (as the manager window loads it) before the
+            // check, which queries the configured storage.
+            StiControllerSettings.Load();
+            StiServerConfigFromFileLoader.LoadAndSaveIfRequired(StiControllerSettings.CurrentConfig == null ? null : StiControllerSettings.CurrentConfig + ".config");
             StiExceptionsCheckService.CheckService.Start();
         }
         #endregion

@@ -54,6 +54,7 @@ namespace Stimulsoft.Server.Controller
                 StiControllerSettings.CurrentConfig = addConfigurationWindow.tbConfigName.Text;
                 StiControllerSettings.Configurations.Add(StiControllerSettings.CurrentConfig);
                 StiControllerSettings.Configurations.Sort();
+                StiControllerSettings.Save();
 
                 // Configurations is sorted, so this is the new name's position among named
                 // configurations.

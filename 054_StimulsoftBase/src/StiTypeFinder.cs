@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 
 namespace Stimulsoft.Base
 {
@@ -61,7 +63,15 @@ namespace Stimulsoft.Base
                 if (types.TryGetValue(typeName, out type)) return type;
             }
 
-            type = Type.GetType(typeName, false);
+            try
+            {
+                type = Type.GetType(typeName, false);
+            }
+            catch (FileLoadException)
+            {
+                // The name's version and key are not those of the assembly built (0x80131040): the assembly of its simple name serves.
+                type = Type.GetType(typeName, assemblyName => Assembly.Load(assemblyName.Name), null, false);
+            }
 
             if (type == null)
             {

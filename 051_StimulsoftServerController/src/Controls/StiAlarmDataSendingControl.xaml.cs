@@ -54,6 +54,7 @@ namespace Stimulsoft.Server.Controller.Controls
         {
             StiControllerSettings.DataSending.Emails = this.textBoxEmail.Text;
             StiControllerSettings.DataSending.Subject = this.textBoxSubject.Text;
+            StiControllerSettings.Save();
 
             // The parent view is not notified here.
             IsChanged = false;

@@ -17,7 +17,7 @@ namespace Stimulsoft.Dashboard.Export
     /// report components by their export tools (StiExportTool.GetTool, named by the StiExportTool
     /// attribute of each element), on a page of a new report of the dashboard's size, which the
     /// engine's export of the settings' format then writes (PDF, image, Excel, data, HTML, document).
-    /// An element whose type names no export tool is left out.
+    /// An element whose type names no export tool is exported as the picture its painter draws.
     /// </summary>
     public static class StiDashboardExportTools
     {
@@ -113,7 +113,7 @@ namespace Stimulsoft.Dashboard.Export
 
         private static void RenderElement(IStiElement element, StiPanel panel, RectangleD rect, StiDashboardExportSettings settings)
         {
-            StiExportTool.GetTool(element.GetType())?.Render(element, panel, rect, settings);
+            (StiExportTool.GetTool(element.GetType()) ?? new StiElementExportTool()).Render(element, panel, rect, settings);
         }
         #endregion
     }

@@ -35,7 +35,10 @@ namespace Stimulsoft.Dashboard.Viewer
                     if (!string.IsNullOrEmpty(exportPath) && Directory.Exists(exportPath))
                         sd.InitialDirectory = exportPath;
 
-                    sd.Filter = GetFilter(settings);
+                    // Where no language holds the filter its text is the key alone, which the dialog refuses:
+                    // the key then names the files of the extension.
+                    var filter = GetFilter(settings);
+                    sd.Filter = filter.Contains("|") ? filter : $"{filter} (*.{GetDefaultExtension(settings)})|*.{GetDefaultExtension(settings)}";
                     sd.RestoreDirectory = true;
                     sd.Title = StiHint.CreateHint(StiLocalization.Get("Buttons", "Export"));
                     sd.FileName = CorrectFileName(fileName);

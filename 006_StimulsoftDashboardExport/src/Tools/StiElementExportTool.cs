@@ -16,10 +16,11 @@ namespace Stimulsoft.Dashboard.Export.Tools
 {
     /// <summary>
     /// The base of the tools that export one element: the element's own components (RenderContent) over
-    /// its back color and border. An element whose tool adds no components of its own is drawn by its
-    /// GDI painter (Stimulsoft.Dashboard.Drawing, found by name) into an image.
+    /// its back color and border. An element whose tool adds no components of its own, or that names no
+    /// tool (this one serves it), is drawn by its GDI painter (Stimulsoft.Dashboard.Drawing, found by name)
+    /// into an image.
     /// </summary>
-    public abstract class StiElementExportTool : StiExportTool
+    public class StiElementExportTool : StiExportTool
     {
         #region Methods
         public override void Render(IStiElement element, StiPanel destination, RectangleD rect, StiDashboardExportSettings settings)

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The indicator element of a dashboard.
     /// </summary>
-    public interface IStiIndicatorElement : IStiElement, IStiDashboardElementStyle, IStiManuallyEnteredData
+    public interface IStiIndicatorElement : IStiElement, IStiDashboardElementStyle, IStiManuallyEnteredData, IStiElementInteraction
     {
         /// <summary>
         /// Returns the conditions of the indicator (a new list).

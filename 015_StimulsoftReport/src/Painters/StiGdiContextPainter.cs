@@ -94,15 +94,13 @@ namespace Stimulsoft.Report.Painters
 
         /// <summary>
         /// Draws the geoms in list order; a push geom holds until its pop. Geoms that carry no
-        /// drawing of their own are skipped.
+        /// drawing of their own are skipped. The geoms stand where they were laid out (in the rect).
         /// </summary>
         public override void Render(RectangleF rect, List<StiGeom> geoms)
         {
             var state = g.Save();
             try
             {
-                g.TranslateTransform(rect.X, rect.Y);
-
                 foreach (var geom in geoms)
                 {
                     switch (geom.Type)

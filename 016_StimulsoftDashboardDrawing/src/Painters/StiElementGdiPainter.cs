@@ -14,7 +14,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
     /// <summary>
     /// The base of the GDI painters of the dashboards' elements: it fills the element with its back
     /// color, draws its title (IStiTitleElement) over the top of it and its border, and leaves the rest
-    /// of the element to PaintContent. An element that is not defined (it has no meters yet), whose data
+    /// of the element to PaintContent; it draws in the rectangle it is given (the element's place on
+    /// its page where that is empty). An element that is not defined (it has no meters yet), whose data
     /// gives no rows, or that fails, draws a message in place of its content.
     /// </summary>
     public class StiElementGdiPainter : StiComponentGdiPainter
@@ -33,7 +34,7 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             var element = component as IStiElement;
             if (g == null || element == null) return;
 
-            var rect = component.GetPaintRectangle();
+            var rect = e.ClipRectangle.IsEmpty ? component.GetPaintRectangle() : e.ClipRectangle;
             if (rect.Width <= 0 || rect.Height <= 0) return;
 
             var zoom = component.Page != null ? component.Page.Zoom : 1d;

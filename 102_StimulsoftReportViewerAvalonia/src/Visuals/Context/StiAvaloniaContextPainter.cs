@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Visuals.Context
 
         /// <summary>
         /// Adds a shape to the canvas for each border, ellipse and path geom, in list order, moved by the rect's
-        /// location as the GDI painter moves its graphics.
+        /// location.
         /// </summary>
         public override void Render(RectangleF rect, List<StiGeom> geoms)
         {

@@ -34,6 +34,8 @@ namespace Stimulsoft.Report
                 new StiRtfExportService(),
                 new StiOdtExportService(),
                 new StiExcelExportService(),
+                new StiExcel2007ExportService(),
+                new StiExcelXmlExportService(),
                 new StiOdsExportService(),
                 new StiHtmlExportService(),
                 new StiHtml5ExportService(),

@@ -919,6 +919,7 @@ namespace Stimulsoft.Report
                 throw new StiDashboardNotSupportedException();
 
             report.Pages.Clear();
+            dashboard.Name = StiNameCreation.CreateName(report, StiNameCreation.GenerateName(dashboard));
             report.Pages.Add(dashboard);
             return report;
         }
@@ -1294,8 +1295,10 @@ namespace Stimulsoft.Report
             Info = new StiDesignerInfo(this);
             Clear(true);
 
-            // A new report starts with one empty page.
-            Pages.Add(new StiPage(this));
+            // A new report starts with one empty page, named as the designer names a new page (Page1).
+            var page = new StiPage(this);
+            page.Name = StiNameCreation.CreateName(this, StiNameCreation.GenerateName(page));
+            Pages.Add(page);
         }
 
         public StiReport(IContainer container) : this()

@@ -248,5 +248,17 @@ namespace Designer.Tests
                 StiOptions.Designer.ShowDesignerInStylesMode = false;
             }
         }
+
+        /// <summary>
+        /// A PostgreSQL connection tests in the designer program: its provider stands beside the program. Needs the
+        /// PostgreSQL server that .ci/run starts here (user, password and database "sti"), or another named by STI_TEST_POSTGRES.
+        /// </summary>
+        [Fact]
+        public void APostgreSqlConnectionTestsBesideTheProgram()
+        {
+            var connectionString = Environment.GetEnvironmentVariable("STI_TEST_POSTGRES") ?? "Host=127.0.0.1;Port=5432;Username=sti;Password=sti;Database=sti";
+            var database = new Stimulsoft.Report.Dictionary.StiPostgreSQLDatabase("Pg", connectionString);
+            Assert.Equal("ConnectionSuccessfull", database.GetDataAdapter().TestConnection(connectionString));
+        }
     }
 }

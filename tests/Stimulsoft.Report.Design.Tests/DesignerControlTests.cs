@@ -632,5 +632,33 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(3f, shape.Size);
             }
         }
+
+        /// <summary>
+        /// A new report's page is Page1 on its tab (a new dashboard's Dashboard1).
+        /// </summary>
+        [Fact]
+        public void ANewReportShowsItsPageAsPage1()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+                Assert.Equal("Page1", Show(form).TabControl.Controls[0].Text);
+
+            Assert.Equal("Dashboard1", StiReport.CreateNewDashboard().Pages[0].Name);
+        }
+
+        /// <summary>
+        /// Bands made in code stand where code leaves them (at the top); the designer shows them one under another.
+        /// </summary>
+        [Fact]
+        public void BandsMadeInCodeStandOneUnderAnotherInTheDesigner()
+        {
+            var report = new StiReport();
+            var bands = new StiBand[] { new StiHeaderBand { Height = 1 }, new StiDataBand { Height = 1 }, new StiFooterBand { Height = 1 } };
+            report.Pages[0].Components.AddRange(bands);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                Show(form);
+                Assert.Equal(new[] { 0d, 1d, 2d }, bands.Select(b => b.Top));
+            }
+        }
     }
 }

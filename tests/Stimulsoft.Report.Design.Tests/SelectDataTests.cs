@@ -64,5 +64,28 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Empty(form.treeViewObjects.Nodes);
             }
         }
+
+        /// <summary>
+        /// The tables of a new JSON file connection: OK makes a data source of a ticked table, read from the file's data.
+        /// </summary>
+        [Fact]
+        public void ATickedTableOfAJsonFileBecomesADataSource()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SelectDataTests.json");
+            System.IO.File.WriteAllText(path, "{\"items\":[{\"id\":1,\"title\":\"Apple\"}]}");
+            var report = new StiReport();
+            var database = new StiJsonDatabase("Shop", path);
+            report.Dictionary.Databases.Add(database);
+
+            using (var form = new StiSelectDataForm(report, database))
+            {
+                form.Show();
+                form.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "Ok").PerformClick();
+            }
+
+            var source = Assert.IsType<StiDataTableSource>(report.Dictionary.DataSources.ToList().Single());
+            Assert.Equal("Shop.items", source.NameInSource);
+            Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
+        }
     }
 }

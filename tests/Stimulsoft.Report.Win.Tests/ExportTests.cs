@@ -135,5 +135,32 @@ namespace Stimulsoft.Report.Win.Tests
                 }
             }
         }
+
+        [Fact]
+        public void SaveMenuWritesAnXlsxWorkbook()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "viewer-export-test.xlsx");
+            File.Delete(path);
+            using (var form = ViewerTests.ShowForm(ViewerTests.TwoPageReport()))
+            {
+                var viewer = form.ViewerControl;
+                var save = ViewerTests.Field<ButtonItem>(viewer, "tbSave");
+                typeof(StiViewerControl).GetMethod("ButtonSave_PopupOpen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(viewer, new object[] { save, new PopupOpenEventArgs() });
+                var item = save.SubItems.Cast<BaseItem>().Single(i => (i.Tag as StiExportService)?.DefaultExtension == "xlsx");
+
+                ModalHelper.Run(() => item.RaiseClick(),
+                    setup => setup.AcceptButton.PerformClick(),
+                    dialog =>
+                    {
+                        dialog.Controls.OfType<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>()))
+                            .OfType<ComboBox>().Single(c => c.Text == "Report").Text = path;
+                        dialog.AcceptButton.PerformClick();
+                    });
+            }
+
+            using (var archive = ZipFile.OpenRead(path))
+                Assert.NotNull(archive.GetEntry("xl/workbook.xml"));
+        }
     }
 }

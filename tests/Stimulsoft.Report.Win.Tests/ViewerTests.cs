@@ -175,6 +175,23 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void ASavedDocumentOpenedAgainKeepsItsBookmarks()
+        {
+            var stream = new System.IO.MemoryStream();
+            TwoPageReport().SaveDocument(stream);
+            stream.Position = 0;
+            var document = new StiReport();
+            document.LoadDocument(stream);
+
+            using (var form = ShowForm(document))
+            {
+                var tree = Field<StiViewerTreeView>(form.ViewerControl, "tvBookmarks");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Chapter two");
+                Assert.Equal(1, form.ViewerControl.CurrentPrintPage);
+            }
+        }
+
+        [Fact]
         public void FullScreenShowsTheCurrentPageInItsOwnWindow()
         {
             using (var form = ShowForm(TwoPageReport()))

@@ -1451,15 +1451,17 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Gets or sets the computed value of the bookmark.
+        /// Gets or sets the computed value of the bookmark; a saved document keeps it for its viewers.
         /// </summary>
         [Browsable(false)]
+        [StiSerializable(StiSerializeTypes.SerializeToDocument)]
         public object BookmarkValue { get; set; }
 
         /// <summary>
-        /// Gets or sets the computed value of the hyperlink.
+        /// Gets or sets the computed value of the hyperlink; a saved document keeps it for its viewers.
         /// </summary>
         [Browsable(false)]
+        [StiSerializable(StiSerializeTypes.SerializeToDocument)]
         public object HyperlinkValue { get; set; }
 
         /// <summary>
@@ -1469,9 +1471,10 @@ namespace Stimulsoft.Report.Components
         public object TagValue { get; set; }
 
         /// <summary>
-        /// Gets or sets the computed value of the tool tip.
+        /// Gets or sets the computed value of the tool tip; a saved document keeps it for its viewers.
         /// </summary>
         [Browsable(false)]
+        [StiSerializable(StiSerializeTypes.SerializeToDocument)]
         public object ToolTipValue { get; set; }
 
         /// <summary>

@@ -170,6 +170,26 @@ namespace Stimulsoft.Report.Dictionary
             info.Relations.AddRange(dataSet.Relations.Cast<DataRelation>());
             return info;
         }
+
+        /// <summary>
+        /// Adds a data source for each selected table (its name in source "DatabaseName.TableName"), with the selected
+        /// columns; a name taken in the dictionary gets a number.
+        /// </summary>
+        public override void ApplyDatabaseInformation(PriviVelInformation information, StiReport report, PriviVelInformation informationAll = null)
+        {
+            foreach (var table in information.Tables)
+            {
+                var name = table.TableName;
+                for (var index = 1; report.Dictionary.DataSources.Contains(name); index++)
+                    name = table.TableName + index;
+
+                var source = new StiDataTableSource($"{Name}.{table.TableName}", name, name);
+                foreach (DataColumn column in table.Columns)
+                    source.Columns.Add(new StiDataColumn(column.ColumnName, column.DataType));
+
+                report.Dictionary.DataSources.Add(source);
+            }
+        }
         #endregion
 
         #region Constructors

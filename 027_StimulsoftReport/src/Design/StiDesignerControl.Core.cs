@@ -283,7 +283,13 @@ namespace Stimulsoft.Report.Design
             if (parent != null) report.Designer = parent;
             if (report.Pages.Count == 0) report.Pages.Add(new StiPage(report));
             if (report.CurrentPage < 0 || report.CurrentPage >= report.Pages.Count) report.CurrentPage = 0;
-            foreach (StiPage page in report.Pages) page.Zoom = report.Info.Zoom;
+            // The docked components (the bands) stand where their dock places them: a report made in code leaves
+            // them where they were made, which its rendering ignores but the page view draws.
+            foreach (StiPage page in report.Pages)
+            {
+                page.Zoom = report.Info.Zoom;
+                page.DockToContainer();
+            }
 
             // The undo keeps its history: an undo of the whole report sets the restored report here, and
             // the commands that open or make another report clear it themselves.

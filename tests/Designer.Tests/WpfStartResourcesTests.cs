@@ -8,8 +8,8 @@ using Xunit;
 namespace Designer.Tests
 {
     /// <summary>
-    /// The WPF starts (compiled only here) load these resources by pack URI on their way to their first window: each must
-    /// stand in the .g.resources of the assembly that the URI names, as WPF looks it up (lower case, a page as .baml).
+    /// The WPF starts (compiled only here) load these resources by pack URI on their way to their first window (and one it opens): each
+    /// must stand in the .g.resources of the assembly that the URI names, as WPF looks it up (lower case, a page as .baml).
     /// </summary>
     public class WpfStartResourcesTests
     {
@@ -19,6 +19,7 @@ namespace Designer.Tests
         [InlineData("Stimulsoft.Report.Wpf", "images/about.png")]
         [InlineData("Stimulsoft.Report.Xbap", "themes/office2010whitetheme.baml")]           // 061/014: the viewer control's theme
         [InlineData("Stimulsoft.Report.WpfDesign", "propertygrid/stipropertygridtheme.baml")] // 066: the properties panel's grid
+        [InlineData("Stimulsoft.Report.WpfDesign", "styles/stistylescreatewindow.baml")]     // 066: the style designer's new style collection window
         [InlineData("Stimulsoft.Dashboard.Viewer.Wpf", "themes/listboxtheme.xaml")]          // 039: the elements' themes
         [InlineData("Stimulsoft.Dashboard.Viewer.Wpf", "themes/tabletheme.baml")]
         [InlineData("Stimulsoft.Accounts.Wpf", "themes/v2/stipasswordbox.baml")]             // 084: the sign-in window

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Database
@@ -64,6 +65,9 @@ namespace Stimulsoft.Database
                 queryBuilder.MetadataProvider = metadataProvider as BaseMetadataProvider ?? defaultMetadataProvider;
                 queryBuilder.RefreshMetadata();
                 queryBuilder.SyncSQL = sql ?? string.Empty;
+                // ShowDialog (under Mono) disables every open form, the boxes of the tables just read among them: they are
+                // forms inside the builder (TopLevel false), enabled again once it shows.
+                form.Shown += (sender, e) => { foreach (var box in Application.OpenForms.OfType<DataSourceControl>().ToList()) box.Enabled = true; };
 
                 var owner = designer as IWin32Window;
                 var result = owner != null ? form.ShowDialog(owner) : form.ShowDialog();

@@ -126,6 +126,30 @@ namespace Stimulsoft.Database.Tests
             }
         }
 
+        /// <summary>
+        /// The builder's window opened on a query (the data source form's Run Query Builder): the box of the table read
+        /// from it takes the mouse, as the box of a table added from the tree does.
+        /// </summary>
+        [Fact]
+        public void TheTableOfTheQueryIsEnabledInTheBuilderWindow()
+        {
+            CreateTables();
+            var enabled = new List<bool>();
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<StiQueryBuilderForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Application.Idle -= idle;
+                enabled.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DataSourceControl").Select(f => f.Enabled));
+                form.Close();
+            };
+            Application.Idle += idle;
+            using (var connection = new NpgsqlConnection(ConnectionString))
+                StiQueryBuilderActivator.RunQueryBuilder(connection, "select * from qb_orders where amount < 50", null, null, null, null);
+            Assert.Equal(new[] { true }, enabled);
+        }
+
         [Fact]
         public void QueryBuiltWithAJoinGivesItsSqlAndReturnsRows()
         {

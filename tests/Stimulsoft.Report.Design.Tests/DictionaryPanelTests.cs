@@ -166,6 +166,78 @@ namespace Stimulsoft.Report.Design.Tests
             }, panel => Assert.Same(edited, report.Dictionary.DataSources[0]), panel => Assert.NotNull(Node(panel, edited)));
         }
 
+        private static StiSqlSource AddSource(StiReport report, string sql)
+        {
+            report.Dictionary.Databases.Add(new StiPostgreSQLDatabase("Items", ConnectionString));
+            var source = new StiSqlSource("Items", "Items", "Items", sql);
+            report.Dictionary.DataSources.Add(source);
+            return source;
+        }
+
+        /// <summary>
+        /// Edit of a SQL source: a query with a syntax error, Retrieve Columns (the server's error is shown), the query
+        /// mended, Retrieve Columns again: the source takes the mended query and its columns.
+        /// </summary>
+        [Fact]
+        public void RetrieveColumnsAfterAFailedOneReadsTheMendedQuery()
+        {
+            CreateItemsTable();
+            var report = new StiReport();
+            var source = AddSource(report, "select id from sti_dict_items");
+            Run(report, "buttonEdit", new Dictionary<string, Action<Form>>
+            {
+                ["StiDataStoreSourceEditForm"] = edit =>
+                {
+                    var sql = DesignerDialogs.Field<Control>(edit, "tbSqlCommand");
+                    sql.Text = "select id, title fro sti_dict_items";
+                    Click(DesignerDialogs.Field<Control>(edit, "tbRetrieveColumns"));
+                    sql.Text = "select id, title from sti_dict_items";
+                    Click(DesignerDialogs.Field<Control>(edit, "tbRetrieveColumns"));
+                    Accept(edit);
+                },
+                ["MessageBoxForm"] = error => error.Close()
+            }, panel =>
+            {
+                Assert.Equal("select id, title from sti_dict_items", source.SqlCommand);
+                Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
+            }, panel => Assert.NotNull(Node(panel, source)));
+        }
+
+        /// <summary>
+        /// View Data of the selected SQL source: its window shows the rows that the query reads.
+        /// </summary>
+        [Fact]
+        public void ViewDataShowsTheRowsOfTheSelectedSource()
+        {
+            var report = new StiReport();
+            var source = AddSource(report, "select 1 as id, 'Ann' as title");
+            Run(report, "itemViewData", new Dictionary<string, Action<Form>>(), panel =>
+            {
+                using (var view = Application.OpenForms.OfType<StiViewDataForm>().Single())
+                    Assert.Equal("Ann", ((DataSet)DesignerDialogs.Field<DataGrid>(view, "dataGrid").DataSource).Tables[0].Rows[0]["title"]);
+            }, panel => Assert.NotNull(Node(panel, source)));
+        }
+
+        /// <summary>
+        /// A click on the selected source, as the tree takes the mouse from the window system, keeps it selected (View
+        /// Data, enabled by the selection, reads it).
+        /// </summary>
+        [Fact]
+        public void AClickOnTheSelectedSourceKeepsItSelected()
+        {
+            var report = new StiReport();
+            var source = AddSource(report, "select 1 as id");
+            DesignerDialogs.Run(report, designer =>
+            {
+                var panel = StiDictionaryPanelService.GetService(designer);
+                var node = Node(panel, source);
+                foreach (var name in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(node.TreeView,
+                        new object[] { new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 4, node.Bounds.Y + 4, 0) });
+                Assert.Same(source, panel.DictionaryControl.tvData.SelectedNode?.Tag);
+            }, new Dictionary<string, Action<Form>>(), designer => { });
+        }
+
         private static DataSet Shop()
         {
             var data = new DataSet("Shop");

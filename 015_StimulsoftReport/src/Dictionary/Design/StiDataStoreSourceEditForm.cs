@@ -1258,7 +1258,9 @@ namespace Stimulsoft.Report.Dictionary.Design
 
 		private void tbRetrieveColumns_Click(object sender, System.EventArgs e)
 		{
-            dictionary.Connect(false);
+            // The connections alone: the edited source still holds the query that the last retrieve kept in it,
+            // which may be the failing one that this click mends.
+            dictionary.Connect(false, new List<StiDataSource>());
 			SaveParam(ref dataSource);
             StiDataStoreSource targetDataSource = dataSource;
             if (!(targetDataSource is StiSqlSource))

@@ -457,9 +457,10 @@ namespace Stimulsoft.Report.Design.Panels
             if (e.Node != null && e.Node.Tag != null && 
                 this.buttonEdit.Enabled && !StiInplaceEditor.IsEditorActivated)
             {
-                // Clearing the selection before the click completes lets the click select the node
-                // again and raise AfterSelect, even when it was already selected.
+                // Clearing the selection and selecting the node again raises AfterSelect, even when
+                // it was already selected (under Mono the click has selected it before this event).
                 DictionaryControl.tvData.SelectedNode = null;
+                DictionaryControl.tvData.SelectedNode = e.Node;
             }
         }        
         

@@ -47,6 +47,32 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The series editor that the chart editor's Series button opens lists the chart's series; removing the selected
+        /// one removes it from the chart and selects the next.
+        /// </summary>
+        [Fact]
+        public void TheSeriesEditorListsTheChartsSeriesAndRemovesTheSelectedOne()
+        {
+            var chart = new StiChart();
+            var first = new StiClusteredColumnSeries();
+            var second = new StiLineSeries();
+            chart.Series.Add(first);
+            chart.Series.Add(second);
+
+            using (var form = new StiSeriesEditorForm(chart))
+            {
+                var tree = Field<TreeView>(form, "tvChart");
+                Assert.Equal(new object[] { first, second }, tree.Nodes.Cast<TreeNode>().Select(n => n.Tag));
+
+                tree.SelectedNode = tree.Nodes[0];
+                Invoke(form, "tbRemove_Click");
+
+                Assert.Same(second, Assert.Single(chart.Series.Cast<StiSeries>()));
+                Assert.Same(second, tree.SelectedNode.Tag);
+            }
+        }
+
         [Fact]
         public void TheFiltersEditorWritesBackTheFiltersItShowsByTheirNames()
         {

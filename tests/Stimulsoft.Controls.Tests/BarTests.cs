@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Win.DotNetBar;
@@ -60,6 +61,77 @@ namespace Stimulsoft.Controls.Tests
                 Assert.Null(bar.GetItemAt(new Point(5, 10)));
                 Assert.Equal(bar.ClientSize.Width - bar.PaddingRight, far.Bounds.Right);
             }
+        }
+
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+
+        /// <summary>
+        /// An item of a button's popup menu, clicked with the X server's mouse, opens a window: a key typed there reaches it
+        /// (the closed menu keeps no hold of the keyboard, which under Mono threw on the disposed drop-down).
+        /// </summary>
+        [Fact]
+        public void KeyReachesTheWindowThatAChosenMenuItemOpens()
+        {
+            using (var form = new Form { Size = new Size(300, 200), StartPosition = FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var bar = new Bar { Dock = DockStyle.Top };
+                var save = new ButtonItem("save", "Save");
+                var pdf = new ButtonItem("pdf", "Pdf");
+                save.SubItems.Add(pdf);
+                bar.Items.Add(save);
+                form.Controls.Add(bar);
+                form.Show();
+                string typed = null;
+                pdf.Click += (s, e) =>
+                {
+                    using (var dialog = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(400, 50) })
+                    {
+                        var box = new TextBox();
+                        dialog.Controls.Add(box);
+                        var timer = new Timer { Interval = 50 };
+                        var ticks = 0;
+                        timer.Tick += (s2, e2) =>
+                        {
+                            if (ticks++ == 2) Press(dialog.PointToScreen(new Point(5, 5)), 'a', 0);
+                            if (box.Text.Length > 0 || ticks > 60) dialog.Close();
+                        };
+                        timer.Start();
+                        try { dialog.ShowDialog(form); typed = box.Text; }
+                        catch (ObjectDisposedException) { typed = "thrown"; }
+                        timer.Dispose();
+                    }
+                };
+                Application.DoEvents();
+                save.Popup(form.PointToScreen(new Point(10, 40)));
+                Application.DoEvents();
+                var panel = pdf.ContainerControl;
+                Press(panel.PointToScreen(new Point(pdf.Bounds.X + pdf.Bounds.Width / 2, pdf.Bounds.Y + pdf.Bounds.Height / 2)), '\0', 1);
+                for (var i = 0; i < 500 && typed == null; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                Assert.Equal("a", typed);
+            }
+        }
+
+        /// <summary>
+        /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button.
+        /// </summary>
+        private static void Press(Point point, char key, uint button)
+        {
+            var display = XOpenDisplay(IntPtr.Zero);
+            XTestFakeMotionEvent(display, -1, point.X, point.Y, IntPtr.Zero);
+            foreach (var down in new[] { true, false })
+                if (button > 0) XTestFakeButtonEvent(display, button, down, IntPtr.Zero);
+                else XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)key), down, IntPtr.Zero);
+            XCloseDisplay(display);
         }
     }
 }

@@ -131,7 +131,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				}
 			};
 			dropDown.Items.Add(new ToolStripControlHost(panel) {Margin=Padding.Empty, Padding=Padding.Empty, AutoSize=false, Size=panel.Size});
-			dropDown.Closed+=(s, e) => BeginDispose(dropDown);
+			dropDown.Closed+=(s, e) =>
+			{
+				MenuPanel.ReleaseKeyboard(dropDown);
+				BeginDispose(dropDown);
+			};
 			dropDown.Show(screenPoint);
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Stimulsoft.Controls.Win.DotNetBar
@@ -102,8 +103,19 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			}
 			var dropDown=m_DropDown;
 			m_DropDown=null;
+			ReleaseKeyboard(dropDown);
 			Closed?.Invoke(this, EventArgs.Empty);
 			BeginInvokeDispose(dropDown);
+		}
+
+		/// <summary>
+		/// Lets a closed drop-down go of the keyboard. Mono's ToolStripDropDown takes the keyboard capture when it shows
+		/// and gives it back only when Mono itself dismisses it, not on Close: its message loop would then send the next
+		/// key or click to the hidden (and, once disposed, throw on the) drop-down.
+		/// </summary>
+		internal static void ReleaseKeyboard(ToolStripDropDown dropDown)
+		{
+			typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance|BindingFlags.NonPublic)?.SetValue(dropDown, false);
 		}
 
 		private void BeginInvokeDispose(ToolStripDropDown dropDown)

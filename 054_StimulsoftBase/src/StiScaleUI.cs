@@ -89,11 +89,14 @@ namespace Stimulsoft.Base
 
         public static int I(double value) => StiScale.I(value);
 
+        // Read by reflection: Mono's controls have no DeviceDpi, and a method that names it does not compile there.
+        private static readonly global::System.Reflection.PropertyInfo DeviceDpi = typeof(global::System.Windows.Forms.Control).GetProperty("DeviceDpi");
+
         /// <summary>
-        /// Scales the value for the control's screen; with no control, for the program's scale.
+        /// Scales the value for the control's screen; with no control, or no DeviceDpi (Mono), for the program's scale.
         /// </summary>
         public static int I(int value, global::System.Windows.Forms.Control control) =>
-            control == null ? I(value) : (int)global::System.Math.Round(value * control.DeviceDpi / 96d);
+            control == null || DeviceDpi == null ? I(value) : (int)global::System.Math.Round(value * (int)DeviceDpi.GetValue(control) / 96d);
 
         public static System.Drawing.Size I(System.Drawing.Size size) => new System.Drawing.Size(I(size.Width), I(size.Height));
 

@@ -166,6 +166,25 @@ namespace Stimulsoft.Report.Design.Tests
             }, panel => Assert.Same(edited, report.Dictionary.DataSources[0]), panel => Assert.NotNull(Node(panel, edited)));
         }
 
+        /// <summary>
+        /// New connection in a report that has one: the picker offers the report's connection among its kinds.
+        /// </summary>
+        [Fact]
+        public void TheNewConnectionPickerOffersTheReportsConnection()
+        {
+            var report = new StiReport();
+            report.Dictionary.Databases.Add(new StiPostgreSQLDatabase("Shop", ConnectionString));
+            string offered = null;
+            Run(report, "itemConnectionNew", new Dictionary<string, Action<Form>>
+            {
+                ["PriviVelSelectForm"] = picker =>
+                {
+                    offered = Controls(picker).OfType<PriviVelToggleButton>().FirstOrDefault()?.Text;
+                    picker.DialogResult = DialogResult.Cancel;
+                }
+            }, panel => Assert.Equal("Shop", offered));
+        }
+
         private static DataSet Shop()
         {
             var data = new DataSet("Shop");

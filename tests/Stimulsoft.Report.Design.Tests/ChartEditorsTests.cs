@@ -124,6 +124,31 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// A double click on a chart of the page opens the simple chart editor beside it at its least width.
+        /// </summary>
+        [Fact]
+        public void TheSimpleChartEditorOpensAtItsLeastWidth()
+        {
+            var report = new StiReport();
+            var chart = new StiChart { Name = "Chart1" };
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var designer = (StiDesignerControl)window.DesignerControl;
+                designer.Report.GetComponentByName("Chart1").Select();
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(designer.CurrentPageView.View, new object[] { EventArgs.Empty });
+
+                var editor = Assert.Single(window.OwnedForms.OfType<StiChartEditorFormV2>());
+                Assert.InRange(editor.Width, editor.MinimumSize.Width, editor.MinimumSize.Width * 2);
+                editor.Close();
+            }
+        }
+
         [Fact]
         public void TheMapCategoriesFormOffersTheMapsThatShipAndGivesTheChosenOne()
         {

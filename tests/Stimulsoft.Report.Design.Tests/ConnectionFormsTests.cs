@@ -80,6 +80,22 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The SQL connection form's OK and Cancel stand at its right edge, where the mouse finds them.
+        /// </summary>
+        [Fact]
+        public void TheSqlConnectionFormsOkAndCancelStandWithinIt()
+        {
+            using (var form = new StiSqlDatabaseEditForm(new StiReport(), new StiMySqlDatabase("Shop", string.Empty), "Shop"))
+            {
+                form.Show();
+                var ok = DesignerDialogs.Field<Control>(form, "buttonOk");
+                var cancel = DesignerDialogs.Field<Control>(form, "buttonCancel");
+                Assert.Equal(form.ClientSize.Width - 12, cancel.Right);
+                Assert.Equal(cancel.Left - 8, ok.Right);
+            }
+        }
+
         [Fact]
         public void ANewPostgreSqlConnectionOpensItsFormWhoseTestConnectsOrTellsTheServersError()
         {

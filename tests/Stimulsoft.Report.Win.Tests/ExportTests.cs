@@ -52,6 +52,23 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        /// <summary>
+        /// The page range widened by its form (as the export form's anchor does) keeps the box of the pages within its group.
+        /// </summary>
+        [Fact]
+        public void ThePagesBoxOfThePageRangeStandsWithinItsGroup()
+        {
+            using (var form = new Form())
+            {
+                var range = new StiPagesRangeControl();
+                form.Controls.Add(range);
+                form.Show();
+                range.Width = 420;
+                var box = ModalHelper.Find<Stimulsoft.Controls.StiTextBox>(range);
+                Assert.Equal(range.Width - 16, box.Right);
+            }
+        }
+
         [Fact]
         public void PdfOfTheSaveMenuTakesThePasswordAndPageRangeOfTheExportForm()
         {

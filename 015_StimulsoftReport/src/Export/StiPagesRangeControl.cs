@@ -92,6 +92,7 @@ namespace Stimulsoft.Report.Export
             labelInfo.Size = new Size(288, 36);
             labelInfo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
+            groupBoxRange.Size = new Size(316, 136);
             groupBoxRange.Controls.Add(radioButtonAll);
             groupBoxRange.Controls.Add(radioButtonCurrentPage);
             groupBoxRange.Controls.Add(radioButtonPages);

@@ -149,7 +149,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             buttonBuild = new StiButton { Location = new Point(140, 12), Size = new Size(76, 24), TabIndex = 5, Anchor = AnchorStyles.Top | AnchorStyles.Left };
             buttonOk = new StiButton { Location = new Point(292, 12), Size = new Size(76, 24), TabIndex = 6, Anchor = AnchorStyles.Top | AnchorStyles.Right };
             buttonCancel = new StiButton { Location = new Point(376, 12), Size = new Size(76, 24), TabIndex = 7, Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };
-            panelButtons = new StiButtonPanel { Dock = DockStyle.Bottom, Height = 48 };
+            panelButtons = new StiButtonPanel { Dock = DockStyle.Bottom, Size = new Size(464, 48) };
             panelButtons.Controls.AddRange(new Control[] { buttonTest, buttonBuild, buttonOk, buttonCancel });
 
             tbName.Enter += TextBoxName_Enter;

@@ -24,6 +24,11 @@ namespace Stimulsoft.Controls {
             CalculateFormStartPosition();
         }
 
+        // Windows keeps a form at least MinimumSize; Mono sizes an AutoSize form to its content without it.
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) {
+            base.SetBoundsCore(x, y, Math.Max(width, MinimumSize.Width), Math.Max(height, MinimumSize.Height), specified);
+        }
+
         private const int DWMWA_CAPTION_COLOR = 35;        
         protected override void OnPaintBackground(PaintEventArgs e) {
             e.Graphics.Clear(StiUX.Background);

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +12,7 @@ using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
+using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Panels;
 using Xunit;
 
@@ -352,6 +355,156 @@ namespace Stimulsoft.Report.Design.Tests
                 });
                 Assert.Equal("Total sales", Title(designer).Text.Value);
             }
+        }
+
+        /// <summary>
+        /// Each key typed in the text editor stays, also while the completion list that a letter opens is shown.
+        /// </summary>
+        [Fact]
+        public void TheTextEditorKeepsEveryKeyTyped()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                Title(designer).Select();
+                var typed = ModalDialog.Run<Stimulsoft.Report.Design.Editors.StiSystemTextEditorForm, string>(() =>
+                {
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(designer.CurrentPageView.View, new object[] { EventArgs.Empty });
+                    return Title(designer).Text.Value;
+                }, f =>
+                {
+                    var editor = Field<Stimulsoft.Report.Design.Editors.StiCodeEditor>(f, "codeEditorExpression");
+                    editor.Text = "";
+                    DesignerDialogs.Type(editor.Editor, "sum of");
+                    Field<Button>(f, "buttonOk").PerformClick();
+                });
+                Assert.Equal("sum of", typed);
+            }
+        }
+
+        /// <summary>
+        /// A press on a category of the Insert tab (Cross-bands) whose menu is closed with no choice leaves no component
+        /// to create: a press on the page then goes to the select tool, and a component picked next is drawn.
+        /// </summary>
+        [Fact]
+        public void AfterACategoryClosedWithNoChoiceTheNextComponentIsDrawn()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+                Items(designer.RibbonControl).OfType<ButtonItem>().First(b => b.Tag?.GetType() == typeof(StiText)).RaiseClick();
+                var crossBands = Items(designer.RibbonControl).OfType<ButtonItem>().First(b => b.SubItems.OfType<ButtonItem>().Any(i => i.Tag is StiCrossDataBand));
+                typeof(BaseItem).GetMethod("InternalMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(crossBands, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                crossBands.Expanded = false;
+
+                var view = designer.CurrentPageView.View;
+                Mouse(view, "OnMouseDown", MouseButtons.Left, 60, 60);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, 60, 60);
+                Assert.Same(designer.SelectTool, designer.CurrentTool);
+
+                Draw<StiText>(designer, 40, 40, 120, 30);
+                Assert.Single(designer.Report.GetCurrentPage().GetComponents().OfType<StiText>());
+            }
+        }
+
+        /// <summary>
+        /// Hands each key to the key processing of the controls (PreProcessMessage) before it is dispatched, as the
+        /// program's message loop (Application.Run) does and Application.DoEvents does not under Mono.
+        /// </summary>
+        private sealed class KeyProcessing : IMessageFilter
+        {
+            public bool PreFilterMessage(ref Message m) =>
+                m.Msg == 0x100 && Control.FromChildHandle(m.HWnd) is Control control && control.PreProcessMessage(ref m);
+        }
+
+        /// <summary>
+        /// Ctrl+C and Ctrl+V pressed on the page copy the selected component and paste a copy; Ctrl+Z takes the paste back
+        /// and Ctrl+Y does it again, pressed where the designer puts the keyboard after an undo (the page view).
+        /// </summary>
+        [Fact]
+        public void TheClipboardAndUndoKeysWorkOnThePage()
+        {
+            var keys = new KeyProcessing();
+            Application.AddMessageFilter(keys);
+            try
+            {
+                using (var form = new StiRibbonDesigner(ReportWithTitle()))
+                {
+                    var designer = Show(form);
+                    Func<int> texts = () => designer.Report.GetCurrentPage().GetComponents().OfType<StiText>().Count();
+                    Title(designer).Select();
+
+                    DesignerDialogs.PressCtrl(designer.CurrentPageView.View, 'C');
+                    DesignerDialogs.PressCtrl(designer.CurrentPageView.View, 'V');
+                    Assert.Equal(2, texts());
+                    DesignerDialogs.PressCtrl(designer.CurrentPageView, 'Z');
+                    Assert.Equal(1, texts());
+                    DesignerDialogs.PressCtrl(designer.CurrentPageView, 'Y');
+                    Assert.Equal(2, texts());
+                }
+            }
+            finally
+            {
+                Application.RemoveMessageFilter(keys);
+            }
+        }
+
+        /// <summary>
+        /// A right click on the tab strip opens the page tabs' menu, whose Show Code Tab adds the code tab with the report's
+        /// script.
+        /// </summary>
+        [Fact]
+        public void TheTabStripsMenuShowsTheCodeTab()
+        {
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                var menu = Field<ButtonItem>(designer, "cmPageContextMenu");
+                var opened = false;
+                menu.PopupOpen += (s, e) => opened = true;
+                Mouse(Field<Control>(designer, "TabControl"), "OnMouseUp", MouseButtons.Right, 5, 5);
+                menu.ClosePopup();
+                Assert.True(opened);
+
+                var showCodeTab = Field<ButtonItem>(designer, "ciShowCodeTab");
+                // The menu shows the code tab where it is not shown (the choice is kept in the settings between runs).
+                if (designer.PageCodeIndex != -1) showCodeTab.RaiseClick();
+                showCodeTab.RaiseClick();
+                try
+                {
+                    var tabs = Field<Stimulsoft.Controls.StiTabControl>(designer, "TabControl");
+                    tabs.SelectedTabIndex = designer.PageCodeIndex;
+                    Assert.Contains("public class Report", tabs.SelectedTab.Controls.OfType<StiDesignerCodeControl>().Single().Editor.Text);
+                }
+                finally
+                {
+                    if (designer.PageCodeIndex != -1) showCodeTab.RaiseClick();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An event of a component, edited from the property grid, opens the event editor: the script typed in its code
+        /// editor becomes the event's.
+        /// </summary>
+        [Fact]
+        public void TheGridEditsAnEventInTheCodeEditor()
+        {
+            var text = ReportWithTitle().Pages[0].Components.OfType<StiText>().Single();
+            var property = TypeDescriptor.GetProperties(text)["ClickEvent"];
+            var context = new EditorContext(text, property);
+            var editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
+            Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
+
+            ModalDialog.Run<Stimulsoft.Report.Design.Editors.StiEventEditorForm, object>(
+                () => editor.EditValue(context, new System.ComponentModel.Design.ServiceContainer(), text.ClickEvent), f =>
+                {
+                    Field<Stimulsoft.Report.Design.Editors.StiCodeEditor>(f, "codeEditor").Text = "Title.Text = \"Hi\";";
+                    Field<Button>(f, "btOk").PerformClick();
+                });
+            Assert.Equal("Title.Text = \"Hi\";", text.ClickEvent.Script);
         }
 
         private static IEnumerable<GridItem> Items(GridItem item) =>

@@ -86,7 +86,16 @@ namespace Stimulsoft.Report.Design.Tests
         /// raised and the pointer over it, which gives it the keyboard where no window manager runs), and lets the window
         /// take the keys.
         /// </summary>
-        public static void PressCtrl(Control focus, char letter)
+        public static void PressCtrl(Control focus, char letter) =>
+            Press(focus, new[] { (0xffe3, true), (char.ToLower(letter), true), (char.ToLower(letter), false), (0xffe3, false) });
+
+        /// <summary>
+        /// Types the text (lower-case letters and spaces) key by key on the X server's keyboard, the focus on the control.
+        /// </summary>
+        public static void Type(Control focus, string text) =>
+            Press(focus, text.SelectMany(c => new[] { ((int)c, true), ((int)c, false) }));
+
+        private static void Press(Control focus, IEnumerable<(int, bool)> keys)
         {
             var form = focus.FindForm();
             form.BringToFront();
@@ -98,7 +107,7 @@ namespace Stimulsoft.Report.Design.Tests
             for (var i = 0; i < 10; i++) Application.DoEvents();
             focus.Focus();
             Application.DoEvents();
-            foreach (var key in new[] { (0xffe3, true), (char.ToLower(letter), true), (char.ToLower(letter), false), (0xffe3, false) })
+            foreach (var key in keys)
                 XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)key.Item1), key.Item2, IntPtr.Zero);
             XCloseDisplay(display);
             for (var i = 0; i < 30; i++)

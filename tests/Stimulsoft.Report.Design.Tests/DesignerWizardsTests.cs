@@ -81,6 +81,52 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Standard report walked with Next through each page (order, sort, filters, groups, totals, layout), each
+        /// painted as it shows, to Finish.
+        /// </summary>
+        [Fact]
+        public void TheStandardWizardShowsEachOfItsPagesInTurn()
+        {
+            // A fault in a page's painting is kept here instead of stopping the run in the error dialog.
+            var errors = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler failed = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += failed;
+            try
+            {
+                Run(ReportOverCustomers(), designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+                {
+                    ["StiNewForm"] = ChooseWizard("StandardReport"),
+                    ["StiStandardReportWizardForm"] = form =>
+                    {
+                        var sources = Field<StiDataSourcePanel>(form, "pnAvailableDataSources").tvDataSources;
+                        sources.SelectedNode = sources.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Customers");
+                        var wizard = Field<StiWizard>(form, "Wizard");
+                        wizard.SelectedIndex = 1;
+                        foreach (TreeNode column in Field<StiColumnsSelection>(form, "columnsSelection").tvColumns.Nodes)
+                            column.Checked = true;
+                        var pages = wizard.Controls.OfType<StiWizardPage>().Count();
+                        for (var page = 2; page < pages; page++)
+                        {
+                            Field<Button>(wizard, "buttonNext").PerformClick();
+                            for (var i = 0; i < 20; i++) Application.DoEvents();
+                        }
+                        Assert.Equal(pages - 1, wizard.SelectedIndex);
+                        Field<Button>(wizard, "buttonFinish").PerformClick();
+                    }
+                }, designer =>
+                {
+                    var band = designer.Report.GetComponents().OfType<StiDataBand>().Single();
+                    Assert.Equal(new[] { "{Customers.Name}", "{Customers.City}" }, band.Components.OfType<StiText>().Select(t => t.Text.Value));
+                });
+            }
+            finally
+            {
+                Application.ThreadException -= failed;
+            }
+            Assert.Empty(errors);
+        }
+
+        /// <summary>
         /// Master-detail report: the customers and their orders checked in that order, with the relation between them
         /// chosen, give a master band and a detail band over the relation.
         /// </summary>

@@ -11,8 +11,11 @@ namespace Stimulsoft.Report.Events
 {
     /// <summary>
     /// The base class of the report events. An event holds the script that runs when the event
-    /// occurs; each concrete event names the delegate and the parameters of its handler.
+    /// occurs; each concrete event names the delegate and the parameters of its handler. The property grid edits
+    /// it in the designer's event editor (both types named: the engine runs on .NET too, where the editors' base is not).
     /// </summary>
+    [Editor("Stimulsoft.Report.Events.Design.StiEventEditor, Stimulsoft.Report.Design",
+        "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
     public abstract class StiEvent : ICloneable
     {
         #region ICloneable

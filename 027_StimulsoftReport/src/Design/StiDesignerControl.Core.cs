@@ -556,11 +556,43 @@ namespace Stimulsoft.Report.Design
 
         #region Methods.Keys
         /// <summary>
+        /// Runs the keys pressed while the page's view has the keyboard, or the page view control that holds it
+        /// (which the designer focuses after undo, redo and its menus).
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            var pageView = CurrentPageView;
+            if (pageView != null && (pageView.Focused || pageView.View.Focused))
+            {
+                var e = new KeyEventArgs(keyData);
+                ProcessKey(e);
+                if (e.Handled) return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
         /// Runs the action of a key pressed on a page.
         /// </summary>
         public void ProcessKey(KeyEventArgs e)
         {
             if (report == null) return;
+
+            // The clipboard and undo keys, which the designer's bars hand on to the page (AutoDispatchShortcuts).
+            if (e.Modifiers == Keys.Control)
+            {
+                e.Handled = true;
+                switch (e.KeyCode)
+                {
+                    case Keys.Z: StiActions.Clipboard.InvokeUndo(this); return;
+                    case Keys.Y: StiActions.Clipboard.InvokeRedo(this); return;
+                    case Keys.X: StiActions.Clipboard.InvokeCut(this); return;
+                    case Keys.C: StiActions.Clipboard.InvokeCopy(this); return;
+                    case Keys.V: StiActions.Clipboard.InvokePaste(this); return;
+                    case Keys.A: StiActions.Clipboard.InvokeSelectAll(this); return;
+                }
+                e.Handled = false;
+            }
 
             switch (e.KeyCode)
             {
@@ -720,6 +752,8 @@ namespace Stimulsoft.Report.Design
             this.IsRibbonGuiMode = isRibbonGuiMode;
             this.PageView = new StiPageView(this);
             this.Builder = new StiBuilder(this);
+            // The menu of the page tabs (new, rename, delete, move, setup, the code tab) opens on a right click of the tab strip.
+            this.ContextMenuBar.SetContextMenuEx(this.TabControl, this.cmPageContextMenu);
 
             if (isRibbonGuiMode)
             {

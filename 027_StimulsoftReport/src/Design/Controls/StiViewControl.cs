@@ -235,12 +235,6 @@ namespace Stimulsoft.Report.Design.Controls
             }
             return base.IsInputKey(keyData);
         }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            Designer?.ProcessKey(e);
-        }
         #endregion
 
         public StiViewControl()

@@ -195,9 +195,9 @@ namespace Stimulsoft.Report.Design.Controls
 
             else
             {
-                // Assumes a parent is set. The separator is drawn only when there are other
-                // children, so a lone item has no line.
-                if (this.Parent.Controls.Count > 1)
+                // The separator is drawn only when there are other children, so a lone item has
+                // no line. Mono paints an item still after it is taken out of its container.
+                if (this.Parent != null && this.Parent.Controls.Count > 1)
                 {
                     StiDrawing.DrawLine(g, StiUX.Separator,
                         rect.X + StiScaleUI.I4,

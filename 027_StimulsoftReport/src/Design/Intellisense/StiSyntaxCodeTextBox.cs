@@ -2705,6 +2705,13 @@ namespace Stimulsoft.Report.Design.Intellisense
 		protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus(e);
+			// Mono focuses a form that is shown, though it asks to be shown without activation:
+			// the focus that a popup of the editor takes comes back, and the popups stay open
+			if (completionWindow.ContainsFocus || signatureWindow.ContainsFocus || hoverWindow.ContainsFocus)
+			{
+				Focus();
+				return;
+			}
 			caretTimer.Stop();
 			caretVisible = false;
 			HideAllPopups();

@@ -1497,6 +1497,7 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void CategoryButton_Click(object sender, EventArgs e)
         {
             this.Designer.CreateTool.ComponentForCreating = null;
+            this.Designer.SelectTool.Activate();
         }
 
         private void CategoryShapeButton_Click(object sender, EventArgs e)

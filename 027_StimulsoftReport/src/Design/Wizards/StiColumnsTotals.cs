@@ -197,7 +197,7 @@ namespace Stimulsoft.Report.Design.Wizards
             // Re-enables editing of the function cell on every format pass.
             if (e.ColumnIndex == 1)
             {
-                DataGridViewTextBoxCell cell = (DataGridViewTextBoxCell)this.dgTotals[e.ColumnIndex, e.RowIndex];
+                DataGridViewCell cell = this.dgTotals[e.ColumnIndex, e.RowIndex];
 
                 cell.ReadOnly = false;
             }

@@ -65,6 +65,22 @@ namespace Stimulsoft.Dashboard.Tests
             return report;
         }
 
+        /// <summary>
+        /// A table's data transformation, as its editor keeps it (the table's columns named by their labels), filters and
+        /// sorts the rows of the table's data.
+        /// </summary>
+        [Fact]
+        public void ATablesDataTransformationFiltersAndSortsItsRows()
+        {
+            SalesDashboard(out _, out var table);
+            table.TransformFilters.Add(new StiDataFilterRule { Path = "Total", Condition = StiDataFilterCondition.GreaterThan, Value = "20" });
+            table.TransformSorts.Add(new StiDataSortRule("Total", StiDataSortDirection.Descending));
+            Assert.Equal(new object[] { "South", "North" }, StiElementDataCache.Create(table).Rows.Select(r => r[0]));
+
+            table.TransformFilters[0].Value = "26";
+            Assert.Equal(new object[] { "South" }, StiElementDataCache.Create(table).Rows.Select(r => r[0]));
+        }
+
         [Fact]
         public void TableElementDataIsGroupedAndTheDashboardExportsToPdfAndImage()
         {

@@ -319,5 +319,26 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.DoesNotContain("North", texts);
             });
         }
+
+        /// <summary>
+        /// A new dashboard (as the blank dashboard's wizard makes it) is laid out by its viewer at its size: its element stands
+        /// inside the viewer's panel of the elements.
+        /// </summary>
+        [Fact]
+        public void TheViewerOfANewDashboardHoldsItsElements()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var dashboard = (StiDashboard)report.Pages[0];
+            // The designer places an element in the unit of its report (its default size is given in hundredths of an inch).
+            Table(dashboard).ClientRectangle = dashboard.Unit.ConvertFromHInches(new Stimulsoft.Base.Drawing.RectangleD(100, 100, 300, 200));
+
+            InViewer(report, form =>
+            {
+                var control = All(form).OfType<Viewer.Elements.Table.StiTableElementControl>().Single();
+                // The element's holder stands in the viewer's panel of the elements.
+                var holder = control.Parent;
+                Assert.True(holder.Parent.ClientRectangle.Contains(holder.Bounds), holder.Parent.Size + " " + holder.Bounds);
+            });
+        }
     }
 }

@@ -82,6 +82,22 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The blank dashboard of the back stage's New page takes the report's place in the unit its viewer lays it out in.
+        /// </summary>
+        [Fact]
+        public void TheBlankDashboardIsMeasuredInTheUnitOfItsViewer()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                StiActions.MainMenu.InvokeDashboardNewBlank(designer);
+
+                Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.Pages.Cast<StiPage>().Single());
+                Assert.IsType<Stimulsoft.Report.Units.StiHundredthsOfInchUnit>(designer.Report.Unit);
+            }
+        }
+
+        /// <summary>
         /// The dashboard's designer opens its editor (StiDashboardEditorForm, found by the dashboard's designer attribute), whose
         /// OK takes the width typed into the dashboard.
         /// </summary>
@@ -602,6 +618,84 @@ namespace Stimulsoft.Report.Design.Tests
                     });
 
                 Assert.Single(element.ChartConditions);
+            }
+        }
+
+        /// <summary>
+        /// A new dashboard over the "Sales" rows (region, amount) in the designer window.
+        /// </summary>
+        private static StiRibbonDesigner SalesDesigner()
+        {
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("South", 25m);
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            return new StiRibbonDesigner(report);
+        }
+
+        /// <summary>
+        /// Drags the dictionary's node of the item with the mouse to the point of the target.
+        /// </summary>
+        private static void DragFromDictionary(StiDesignerControl designer, object tag, Control target, System.Drawing.Point point)
+        {
+            Stimulsoft.Report.Design.Panels.StiDictionaryPanelHelper.ActivatePanel(designer);
+            var dictionary = Stimulsoft.Report.Design.Panels.StiDictionaryPanelService.GetService(designer).DictionaryControl;
+            dictionary.tvData.Nodes[0].ExpandAll();
+            dictionary.SelectNodeByTag(tag);
+            dictionary.tvData.SelectedNode.EnsureVisible();
+            Application.DoEvents();
+            var bounds = dictionary.tvData.SelectedNode.Bounds;
+            var tree = dictionary.tvData;
+            // A press on the selected node of the focused tree would edit its name.
+            tree.SelectedNode = tree.Nodes[0];
+            DesignerDialogs.Drag(tree, new System.Drawing.Point(bounds.X + 5, bounds.Y + bounds.Height / 2), target, point);
+        }
+
+        /// <summary>
+        /// A data source dragged from the dictionary and dropped on the dashboard gives a table element of its default size.
+        /// </summary>
+        [Fact]
+        public void ADataSourceDroppedOnTheDashboardGivesATableOfItsSize()
+        {
+            using (var form = SalesDesigner())
+            {
+                var designer = Show(form);
+                DragFromDictionary(designer, designer.Report.Dictionary.DataSources["Sales"], designer.CurrentPageView.View, new System.Drawing.Point(100, 100));
+
+                var table = designer.Report.GetCurrentPage().GetComponents().OfType<StiTableElement>().Single();
+                Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, table.GetMeters().Select(m => m.Expression));
+                Assert.Equal(new SizeD(280, 280), table.ClientRectangle.Size);
+            }
+        }
+
+        /// <summary>
+        /// A column dragged from the dictionary and let go over the values of the chart's editor becomes the chart's value.
+        /// (The drop is taken where the pointer stands in the designer's window and its data handed to the editor's list:
+        /// Mono's drag here reaches no other window.)
+        /// </summary>
+        [Fact]
+        public void AColumnDroppedOnTheChartsEditorBecomesItsValue()
+        {
+            using (var form = SalesDesigner())
+            {
+                var designer = Show(form);
+                var element = new Stimulsoft.Dashboard.Components.Chart.StiChartElement();
+                designer.Report.GetCurrentPage().Components.Add(element);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiChartElementEditorForm>().Single();
+                editor.Left = form.Right;
+                var values = editor.GetType().GetProperty("ValuesListBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+                var view = designer.CurrentPageView.View;
+                view.DragDrop += (s, e) => typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(values, new object[] { e });
+                DragFromDictionary(designer, designer.Report.Dictionary.DataSources["Sales"].Columns["Amount"], view, new System.Drawing.Point(100, 100));
+
+                Assert.Equal("Sum(Sales.Amount)", element.Values.Single().Expression);
+                editor.Close();
             }
         }
     }

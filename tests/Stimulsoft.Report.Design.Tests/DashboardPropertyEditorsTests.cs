@@ -125,5 +125,51 @@ namespace Stimulsoft.Report.Design.Tests
             }
             Assert.Equal("Region", element.TransformFilters[0].Path);
         }
+
+        /// <summary>
+        /// The table's data transformation opens its editor from the property grid over the table's rows, whose column
+        /// header's click opens the menu of its sorts and filters.
+        /// </summary>
+        [Fact]
+        public void TheDataTransformationOfATableOpensItsEditorOverItsRows()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = StiReport.CreateNewDashboard();
+            var table = new System.Data.DataTable("Sales");
+            table.Columns.Add("Region", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("South", 25m);
+            table.Rows.Add("North", 10m);
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var element = new Stimulsoft.Dashboard.Components.Table.StiTableElement();
+            element.CreateMeters(report.Dictionary.DataSources["Sales"]);
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var descriptor = TypeDescriptor.GetProperties(element)["DataTransformation"];
+                var context = new EditorContext(element, descriptor);
+                ((UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor))).EditValue(context, context, null);
+                Application.DoEvents();
+
+                var form = Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single();
+                var grid = Field<DataGridView>(form, "dataGridSample");
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (grid.Rows.Count == 0 && watch.Elapsed.TotalSeconds < 5)
+                    Application.DoEvents();
+                Assert.Equal(2, grid.Rows.Count);
+
+                var header = grid.GetCellDisplayRectangle(0, -1, false);
+                foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid,
+                        new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + 5, header.Y + header.Height / 2, 0) });
+                Assert.True(Field<ContextMenuStrip>(form, "sortFilterContextMenu").Visible);
+                form.Close();
+            }
+        }
     }
 }

@@ -80,6 +80,50 @@ namespace Stimulsoft.Report.Design.Tests
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+
+        /// <summary>
+        /// Drags with the X server's mouse from the point of the source to the point of the target, as a user does: the
+        /// button pressed over the source, the pointer moved (the drag loop then runs, whose timer steps the pointer on)
+        /// and the button let go over the target.
+        /// </summary>
+        public static void Drag(Control source, System.Drawing.Point from, Control target, System.Drawing.Point to)
+        {
+            var display = XOpenDisplay(IntPtr.Zero);
+            var start = source.PointToScreen(from);
+            var end = target.PointToScreen(to);
+            void Move(int x, int y) { XTestFakeMotionEvent(display, -1, x, y, IntPtr.Zero); XFlush(display); }
+
+            Move(start.X, start.Y);
+            XTestFakeButtonEvent(display, 1, true, IntPtr.Zero);
+            XFlush(display);
+            for (var i = 0; i < 10; i++) Application.DoEvents();
+
+            var step = 0;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                if (++step <= 20)
+                    Move(start.X + (end.X - start.X) * step / 20, start.Y + (end.Y - start.Y) * step / 20);
+                else if (step == 30)
+                {
+                    timer.Stop();
+                    XTestFakeButtonEvent(display, 1, false, IntPtr.Zero);
+                    XFlush(display);
+                }
+            };
+            timer.Start();
+            Move(start.X + 5, start.Y);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (timer.Enabled && watch.Elapsed.TotalSeconds < 10)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            timer.Dispose();
+            XCloseDisplay(display);
+            for (var i = 0; i < 10; i++) Application.DoEvents();
+        }
 
         /// <summary>
         /// Presses Ctrl with a letter on the X server's keyboard, the focus on the control (as a user would: the window

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Newtonsoft.Json;
 using Stimulsoft.Data.Engine;
@@ -8,8 +10,8 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// Keeps the data tables of dashboard elements. A table is made (StiDataAnalyzer) from the element's
     /// meters with its data filters, the filters that the other elements of its dashboard set on it
-    /// (user filters) and its sorts, and is kept under a key of the element and of all these, so a
-    /// change of any of them makes a new table.
+    /// (user filters) and its sorts, then passed through its data transformation (Transform), and is kept under a key of
+    /// the element and of all these, so a change of any of them makes a new table.
     /// </summary>
     public static class StiElementDataCache
     {
@@ -58,7 +60,7 @@ namespace Stimulsoft.Report.Dashboard
                 if (cache.TryGetValue(key, out var dataTable))
                     return dataTable;
 
-                dataTable = StiDataAnalyzer.Analyze(element, option, filters, sorts);
+                dataTable = Transform(element, option, StiDataAnalyzer.Analyze(element, option, filters, sorts));
                 cache[key] = dataTable;
 
                 // The cross-tab of a pivot table is made from its data: new data (other filters) drops the old one.
@@ -74,7 +76,7 @@ namespace Stimulsoft.Report.Dashboard
         /// </summary>
         public static StiDataTable Create(IStiElement element, StiDataRequestOption option = StiDataRequestOption.All)
         {
-            return StiDataAnalyzer.Analyze(element, option, GetFilters(element, option), GetSorts(element, option));
+            return Transform(element, option, StiDataAnalyzer.Analyze(element, option, GetFilters(element, option), GetSorts(element, option)));
         }
 
         /// <summary>
@@ -145,9 +147,6 @@ namespace Stimulsoft.Report.Dashboard
             if (element is IStiDataFilters dataFilters && dataFilters.DataFilters != null)
                 filters.AddRange(dataFilters.DataFilters);
 
-            if ((option & StiDataRequestOption.Summary) == 0 && element is IStiTransformFilters transformFilters && transformFilters.TransformFilters != null)
-                filters.AddRange(transformFilters.TransformFilters);
-
             if ((option & StiDataRequestOption.UserFilters) > 0 && (element as Components.StiComponent)?.Page is IStiDashboard dashboard)
                 filters.AddRange(dashboard.GetUserFilters(element) ?? new List<StiDataFilterRule>());
 
@@ -160,9 +159,6 @@ namespace Stimulsoft.Report.Dashboard
 
             if ((option & StiDataRequestOption.UserSorts) > 0 && element is IStiUserSorts userSorts && userSorts.UserSorts != null)
                 sorts.AddRange(userSorts.UserSorts.Where(s => s.Key != StiDataSortVariation.Ident));
-
-            if ((option & StiDataRequestOption.Summary) == 0 && element is IStiTransformSorts transformSorts && transformSorts.TransformSorts != null)
-                sorts.AddRange(transformSorts.TransformSorts);
 
             return sorts;
         }
@@ -177,7 +173,33 @@ namespace Stimulsoft.Report.Dashboard
                 option.ToString(),
                 string.Join(";", meters),
                 JsonConvert.SerializeObject(filters),
-                JsonConvert.SerializeObject(sorts));
+                JsonConvert.SerializeObject(sorts),
+                JsonConvert.SerializeObject((element as IStiTransformFilters)?.TransformFilters),
+                JsonConvert.SerializeObject((element as IStiTransformSorts)?.TransformSorts));
+        }
+
+        /// <summary>
+        /// The element's data through its data transformation, which works on the element's columns as its designer
+        /// shows them (named by their labels): the filters name a column in Path, the sorts in Key. The summary and the
+        /// transformation's designer (ColumnKeys) take the data without it.
+        /// </summary>
+        private static StiDataTable Transform(IStiElement element, StiDataRequestOption option, StiDataTable table)
+        {
+            if ((option & (StiDataRequestOption.Summary | StiDataRequestOption.ColumnKeys)) > 0 || table == null || table.Meters.Count == 0)
+                return table;
+
+            var filters = (element as IStiTransformFilters)?.TransformFilters;
+            if (filters != null && filters.Count > 0)
+            {
+                var rows = StiDataFilterRuleHelper.Filter(table.ToNetTable(), filters).Rows.Cast<DataRow>();
+                table = new StiDataTable(table.Meters, rows.Select(r => r.ItemArray.Select(v => v == DBNull.Value ? null : v).ToArray()).ToList());
+            }
+
+            var sorts = (element as IStiTransformSorts)?.TransformSorts;
+            if (sorts != null && sorts.Count > 0)
+                table = StiDataSorter.Sort(table, sorts.Select(s => new StiDataSortRule(table.Meters.FirstOrDefault(m => m?.Label == s.Key)?.Key ?? s.Key, s.Direction)).ToList());
+
+            return table;
         }
         #endregion
     }

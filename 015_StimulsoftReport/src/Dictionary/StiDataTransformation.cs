@@ -72,9 +72,13 @@ namespace Stimulsoft.Report.Dictionary
             return Dictionary;
         }
 
+        /// <summary>
+        /// The data sources of the names, neither this transformation nor one of its name (the one that its editor copies:
+        /// an element's transformation is named as its source).
+        /// </summary>
         public IEnumerable<IStiAppDataSource> GetDataSources(IEnumerable<string> dataNames)
         {
-            return StiDataSourcePicker.Fetch(this, null, dataNames, Dictionary?.FetchDataSources()?.Where(s => s != this));
+            return StiDataSourcePicker.Fetch(this, null, dataNames, Dictionary?.FetchDataSources()?.Where(s => !(s is StiDataTransformation t && t.Name == Name)));
         }
 
         /// <summary>

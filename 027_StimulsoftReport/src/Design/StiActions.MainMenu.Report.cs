@@ -164,12 +164,7 @@ namespace Stimulsoft.Report.Design
                     {
                         designer.dontAskSaveReportInDesigner = true;
 
-                        var report = new StiReport();
-                        if (isDashboard)
-                        {
-                            report.Pages.Clear();
-                            report.Pages.Add(StiDashboardCreator.CreateDashboard(report) as StiPage);
-                        }
+                        var report = isDashboard ? StiReport.CreateNewDashboard() : new StiReport();
                         InvokeRegNewReport(designer, report);
 
                         designer.dontAskSaveReportInDesigner = false;

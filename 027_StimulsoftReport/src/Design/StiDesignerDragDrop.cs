@@ -55,6 +55,11 @@ namespace Stimulsoft.Report.Design
             DragText = text;
             IgnoreAddSelectedToProperties = false;
 
+            // A component made without a size takes its default one (in hundredths of an inch) in the unit of the page.
+            var page = designer.Report?.GetCurrentPage();
+            if (component != null && page != null && component.ClientRectangle.IsEmpty)
+                component.ClientRectangle = page.Unit.ConvertFromHInches(component.DefaultClientRectangle).AlignToGrid(page.GridSize, designer.Report.Info.AlignToGrid);
+
             designer.PageView.DraggingComponent = component;
             designer.PageView.DraggingLabelComponent = null;
             if (component != null && designer.CreateLabel && !string.IsNullOrEmpty(textLabel))
@@ -65,7 +70,8 @@ namespace Stimulsoft.Report.Design
 
             try
             {
-                control.DoDragDrop((object)component ?? text ?? string.Empty, DragDropEffects.Copy | DragDropEffects.Move);
+                // The dictionary drags itself: the drop targets of the element editors take its drags by its type.
+                control.DoDragDrop(control is Stimulsoft.Report.Dictionary.Design.StiDictionaryControl ? control : (object)component ?? text ?? string.Empty, DragDropEffects.Copy | DragDropEffects.Move);
             }
             finally
             {

@@ -99,6 +99,14 @@ namespace Stimulsoft.Data.Expressions
                 return;
             }
 
+            // All leaves the values of a column unaggregated: on a row it gives the row's value (the data transformation's
+            // designer reads the columns of an element so).
+            if (function == "all" && args.Parameters.Count() == 1)
+            {
+                args.Result = args.Parameters.Evaluate(0);
+                return;
+            }
+
             if (Funcs.GetDateDimensionFunctions().Any(f => Funcs.ToLowerCase(f) == function) && args.Parameters.Count() == 1)
             {
                 var value = args.Parameters.Evaluate(0);

@@ -1453,7 +1453,8 @@ namespace Stimulsoft.Report.Design.DataTransformation
             this.dataGridSample.RowHeadersWidth = 82;
             this.dataGridSample.Size = new Size(397, 165);
             this.dataGridSample.TabIndex = 0;
-            this.dataGridSample.CellMouseClick += this.DataGridSample_CellMouseClick;
+            // The header's click opens its sort and filter menu (Mono raises CellMouseClick for the cells only).
+            this.dataGridSample.ColumnHeaderMouseClick += this.DataGridSample_CellMouseClick;
             this.dataGridSample.CellPainting += this.DataGridSample_CellPainting;
             this.dataGridSample.CurrentCellChanged += this.DataGridSample_CurrentCellChanged;
             this.dataGridSample.DataError += this.DataGridSample_DataError;

@@ -55,7 +55,7 @@ namespace Stimulsoft.Report.Design.Tests
 
         /// <summary>
         /// Standard report: a registered table chosen with its columns gives the designer a report whose data band
-        /// prints a text of each column.
+        /// prints a text of each column, its bands one under another.
         /// </summary>
         [Fact]
         public void TheStandardWizardMakesADataBandWithTheChosenColumns()
@@ -77,6 +77,8 @@ namespace Stimulsoft.Report.Design.Tests
                 var band = designer.Report.GetComponents().OfType<StiDataBand>().Single();
                 Assert.Equal("Customers", band.DataSourceName);
                 Assert.Equal(new[] { "{Customers.Name}", "{Customers.City}" }, band.Components.OfType<StiText>().Select(t => t.Text.Value));
+                var header = designer.Report.GetComponents().OfType<StiHeaderBand>().Single();
+                Assert.True(header.Top > 0 && band.Top >= header.Bottom, "the title, header and data bands stand one under another");
             });
         }
 

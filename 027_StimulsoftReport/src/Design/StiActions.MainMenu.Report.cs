@@ -83,6 +83,8 @@ namespace Stimulsoft.Report.Design
                     if (designer.Report == null) designer.Report = new StiReport();
                     designer.Report.LoadFromString(content);
                     designer.Report.IsModified = isModified;
+                    // The bands stand where they dock, as in a report the designer is given (a wizard leaves them at the top).
+                    foreach (StiPage page in designer.Report.Pages) page.DockToContainer();
 
                     designer.Report.ResetSelection();
                     designer.Report.Pages[0].Select();

@@ -80,6 +80,20 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A report with an empty dictionary: the panel's no-data view (its link to a new connection, Show More) stands in
+        /// front of the dictionary's control, which fills the panel as the view does.
+        /// </summary>
+        [Fact]
+        public void AnEmptyDictionaryShowsItsNoDataViewInFrontOfTheTree()
+        {
+            DesignerDialogs.Run(new StiReport(), designer => { }, new Dictionary<string, Action<Form>>(), designer =>
+            {
+                var view = DesignerDialogs.Field<Control>(StiDictionaryPanelService.GetService(designer), "controlNoData");
+                Assert.Equal(0, view.Parent.Controls.GetChildIndex(view));
+            });
+        }
+
+        /// <summary>
         /// New connection: the PostgreSQL kind picked in the connection picker, its connection string typed in its
         /// form, then a table checked among the server's: the connection and a data source of that table with its
         /// columns are in the dictionary and its tree.

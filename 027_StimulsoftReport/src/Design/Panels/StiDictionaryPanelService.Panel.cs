@@ -234,6 +234,8 @@ namespace Stimulsoft.Report.Design.Panels
             this.controlNoData.ButtonShowMore.Visible = showNoData;
             this.DictionaryControl.panelSearch.Visible = !showNoData && this.Designer.DictionarySearch;
             this.DictionaryControl.tvData.Visible = !showNoData;
+            // The view and the dictionary control both fill the panel: the view stands in front.
+            if (showNoData) this.controlNoData.BringToFront();
         }
 
         /// <summary>

@@ -250,6 +250,30 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The ribbon's layout chosen single-line, the Insert and Home tabs clicked, then classic chosen again: the Home
+        /// tab's groups stand side by side, none over another.
+        /// </summary>
+        [Fact]
+        public void TheRibbonsGroupsStandSideBySideAfterItsLayoutIsChangedAndBack()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var ribbon = Show(form).RibbonDesignerUserControl;
+                ribbon.ribbonTypeSingleLine.RaiseClick();
+                foreach (var tab in new[] { ribbon.ribbonTabInsert, ribbon.ribbonTabHome })
+                {
+                    Mouse(ribbon.RibbonControl, "OnMouseDown", MouseButtons.Left, tab.Bounds.X + 4, tab.Bounds.Y + 4);
+                    Mouse(ribbon.RibbonControl, "OnMouseUp", MouseButtons.Left, tab.Bounds.X + 4, tab.Bounds.Y + 4);
+                    Application.DoEvents();
+                }
+                ribbon.ribbonTypeClassic.RaiseClick();
+
+                var bars = ribbon.ribbonPanelHome.Controls.OfType<RibbonBar>().Where(b => b.Visible).OrderBy(b => b.Left).ToList();
+                Assert.All(bars.Skip(1).Zip(bars, (bar, before) => bar.Left >= before.Right), Assert.True);
+            }
+        }
+
         [Fact]
         public void TheBackStagesNewPageStartsABlankReport()
         {

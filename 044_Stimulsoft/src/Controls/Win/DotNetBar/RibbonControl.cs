@@ -141,8 +141,9 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			{
 				if(m_LayoutType==value) return;
 				m_LayoutType=value;
-				RecalcLayout();
+				// Laid out once the handlers have put the bars' items for the layout (and resumed the panels' layout).
 				RibbonTypeChanged?.Invoke(this, EventArgs.Empty);
+				RecalcLayout();
 			}
 		}
 		private RibbonLayoutType m_LayoutType=RibbonLayoutType.RibbonOffice2007;

@@ -855,5 +855,21 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(new[] { 0d, 1d, 2d }, bands.Select(b => b.Top));
             }
         }
+
+        /// <summary>
+        /// A wizard's report (its bands left at the top) taken as the designer's new report shows them one under another.
+        /// </summary>
+        [Fact]
+        public void AWizardsBandsStandOneUnderAnotherInTheDesigner()
+        {
+            var made = new StiReport();
+            made.Pages[0].Components.AddRange(new StiBand[] { new StiHeaderBand { Height = 1 }, new StiDataBand { Height = 1 } });
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                StiActions.MainMenu.InvokeRegNewReport(designer, made);
+                Assert.Equal(new[] { 0d, 1d }, designer.Report.Pages[0].Components.OfType<StiBand>().Select(b => b.Top));
+            }
+        }
     }
 }

@@ -83,6 +83,9 @@ namespace Stimulsoft.Report.Design
                     if (designer.Report == null) designer.Report = new StiReport();
                     designer.Report.LoadFromString(content);
                     designer.Report.IsModified = isModified;
+                    // The bands stand where their dock places them, as for a report the designer is given (a wizard
+                    // leaves each band where it made it, at the top).
+                    foreach (StiPage page in designer.Report.Pages) page.DockToContainer();
 
                     designer.Report.ResetSelection();
                     designer.Report.Pages[0].Select();

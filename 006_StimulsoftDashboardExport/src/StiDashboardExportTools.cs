@@ -66,10 +66,8 @@ namespace Stimulsoft.Dashboard.Export
         /// </summary>
         public static StiReport ExportToReport(IStiElement element, StiDashboardExportSettings settings)
         {
-            var sourceReport = element.Report;
-            var report = new StiReport();
-            if (sourceReport != null)
-                report.ReportUnit = sourceReport.ReportUnit;
+            // The report is in the dashboard's unit (hundredths of an inch), in which its size and its elements' places are.
+            var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
 
             // The tools write into the rendered pages (a tool whose content runs over the page adds the pages that follow).
             var page = new StiPage(report);

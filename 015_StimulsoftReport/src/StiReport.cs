@@ -913,8 +913,7 @@ namespace Stimulsoft.Report
         /// </summary>
         public static StiReport CreateNewDashboard()
         {
-            // A dashboard is sized in hundredths of an inch, the unit in which its viewer lays it out.
-            var report = new StiReport { ReportUnit = StiReportUnitType.HundredthsOfInch };
+            var report = new StiReport();
             var dashboard = Dashboard.StiDashboardCreator.CreateDashboard(report) as StiPage;
             if (dashboard == null)
                 throw new StiDashboardNotSupportedException();

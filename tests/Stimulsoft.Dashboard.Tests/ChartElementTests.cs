@@ -59,7 +59,7 @@ namespace Stimulsoft.Dashboard.Tests
         [Fact]
         public void ChartElementDrawsTheColumnsOfItsData()
         {
-            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 8, Height = 5 };
+            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 320, Height = 200 };
             chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
             chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
             SalesDashboard().Components.Add(chart);
@@ -95,7 +95,7 @@ namespace Stimulsoft.Dashboard.Tests
         [Fact]
         public void CardsElementDrawsTheDataBarsOfItsCards()
         {
-            var cards = new StiCardsElement { Name = "Cards1", Left = 0, Top = 0, Width = 8, Height = 5 };
+            var cards = new StiCardsElement { Name = "Cards1", Left = 0, Top = 0, Width = 320, Height = 200 };
             cards.Columns.Add(new StiDimensionCardsColumn { Expression = "Sales.Region", Label = "Region" });
             cards.Columns.Add(new StiDataBarsCardsColumn { Expression = "Sum(Sales.Amount)", Label = "Amount" });
             SalesDashboard().Components.Add(cards);

@@ -48,7 +48,7 @@ namespace Stimulsoft.Dashboard.Tests
             report.Pages.Add(dashboard);
             var regionMap = new Stimulsoft.Dashboard.Components.RegionMap.StiRegionMapElement
             {
-                Name = "RegionMap1", Left = 0, Top = 0, Width = 6, Height = 4, MapIdent = "USA"
+                Name = "RegionMap1", Left = 0, Top = 0, Width = 240, Height = 160, MapIdent = "USA"
             };
             dashboard.Components.Add(regionMap);
 

@@ -53,10 +53,10 @@ namespace Stimulsoft.Dashboard.Tests
             table = new StiTableElement
             {
                 Name = "Table1",
-                Left = 1,
-                Top = 1,
-                Width = 12,
-                Height = 6
+                Left = 40,
+                Top = 40,
+                Width = 480,
+                Height = 240
             };
             table.Columns.Add(new StiDimensionColumn("Sales.Region", "Region"));
             table.Columns.Add(new StiMeasureColumn("Sum(Sales.Amount)", "Total"));
@@ -79,6 +79,21 @@ namespace Stimulsoft.Dashboard.Tests
 
             table.TransformFilters[0].Value = "26";
             Assert.Equal(new object[] { "South" }, StiElementDataCache.Create(table).Rows.Select(r => r[0]));
+        }
+
+        /// <summary>
+        /// A table's data is made of its own columns (the viewer finds each column's values by its column), also where a copy
+        /// of it under the same key (a rendered page's) asked for its data first.
+        /// </summary>
+        [Fact]
+        public void ATablesDataIsMadeOfItsOwnColumnsAfterItsCopysData()
+        {
+            SalesDashboard(out var dashboard, out var table);
+            table.GetKey();
+            var copy = (StiTableElement)((StiDashboard)dashboard.Clone(true, true)).Components[0];
+
+            Assert.Same(copy.Columns[0], StiElementDataCache.GetOrCreate(copy).Meters[0]);
+            Assert.Same(table.Columns[0], StiElementDataCache.GetOrCreate(table).Meters[0]);
         }
 
         [Fact]
@@ -141,7 +156,7 @@ namespace Stimulsoft.Dashboard.Tests
                 report.Dictionary.Synchronize();
                 var dashboard = new StiDashboard { Name = "Dashboard1" };
                 report.Pages.Add(dashboard);
-                var table = new StiTableElement { Name = "Table1", Width = 6, Height = 4 };
+                var table = new StiTableElement { Name = "Table1", Width = 240, Height = 160 };
                 table.Columns.Add(new StiDimensionColumn("Sales.Region", "Region"));
                 table.Columns.Add(new StiMeasureColumn("Sum(Sales.Amount)", "Total"));
                 dashboard.Components.Add(table);
@@ -369,10 +384,10 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var shape = new Stimulsoft.Dashboard.Components.Shape.StiShapeElement
             {
-                Name = "Shape1", Left = 1, Top = 8, Width = 1, Height = 0.6,
+                Name = "Shape1", Left = 40, Top = 320, Width = 40, Height = 24,
                 Fill = new StiSolidBrush(Color.Red)
             };
-            var comboBox = new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement { Name = "ComboBox1", Left = 3, Top = 8, Width = 2, Height = 0.4 };
+            var comboBox = new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement { Name = "ComboBox1", Left = 120, Top = 320, Width = 80, Height = 16 };
             comboBox.KeyMeter = new Stimulsoft.Dashboard.Components.ComboBox.StiKeyComboBoxMeter("Sales.Region", "Region");
             dashboard.Components.Add(shape);
             dashboard.Components.Add(comboBox);
@@ -386,7 +401,7 @@ namespace Stimulsoft.Dashboard.Tests
 
             // The combo box and the tree view box write their first value of the data and their drop-down button in
             // dark ink.
-            var treeViewBox = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", Left = 3, Top = 9, Width = 2, Height = 0.4 };
+            var treeViewBox = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", Left = 120, Top = 360, Width = 80, Height = 16 };
             treeViewBox.KeyMeters.Add(new Stimulsoft.Dashboard.Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
             dashboard.Components.Add(treeViewBox);
             foreach (var control in new Stimulsoft.Report.Components.StiComponent[] { comboBox, treeViewBox })
@@ -407,7 +422,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var text = new Stimulsoft.Dashboard.Components.Text.StiTextElement
             {
-                Name = "Text1", Left = 1, Top = 8, Width = 4, Height = 1,
+                Name = "Text1", Left = 40, Top = 320, Width = 160, Height = 40,
                 Text = "<b>Total:</b> {Total}"
             };
             text.Measures.Add(new Stimulsoft.Dashboard.Components.Text.StiTextMeasureMeter("Sum(Sales.Amount)", "Total"));
@@ -446,7 +461,7 @@ namespace Stimulsoft.Dashboard.Tests
             var table = dashboard.Components.OfType<StiTableElement>().Single();
             Assert.Equal(new[] { "Sales.Region", "Sum(Sales.Amount)" }, table.Columns.Select(c => c.Expression));
             Assert.Equal("Total", table.Columns[1].Label);
-            Assert.Equal(12, table.Width);
+            Assert.Equal(480, table.Width);
         }
 
         [Fact]

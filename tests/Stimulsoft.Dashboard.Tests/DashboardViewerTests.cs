@@ -321,24 +321,28 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
-        /// A new dashboard (as the blank dashboard's wizard makes it) is laid out by its viewer at its size: its element stands
-        /// inside the viewer's panel of the elements.
+        /// A dashboard added behind the report page of a report in centimetres (as the designer's New Dashboard adds it) is
+        /// measured in hundredths of an inch, as its viewer lays it out: the viewer opens on the report page, and the
+        /// dashboard's tab shows its element inside the viewer's panel of the elements.
         /// </summary>
         [Fact]
-        public void TheViewerOfANewDashboardHoldsItsElements()
+        public void TheViewerOfADashboardAddedToAReportInCentimetresHoldsItsElements()
         {
-            var report = StiReport.CreateNewDashboard();
-            var dashboard = (StiDashboard)report.Pages[0];
-            // The designer places an element in the unit of its report (its default size is given in hundredths of an inch).
-            Table(dashboard).ClientRectangle = dashboard.Unit.ConvertFromHInches(new Stimulsoft.Base.Drawing.RectangleD(100, 100, 300, 200));
+            var report = new StiReport();
+            var dashboard = (StiDashboard)StiDashboardCreator.CreateDashboard(report);
+            dashboard.Name = "Dashboard1";
+            report.Pages.Add(dashboard);
+            Table(dashboard);
 
-            InViewer(report, form =>
+            Assert.Empty(InViewer(report, form =>
             {
-                var control = All(form).OfType<Viewer.Elements.Table.StiTableElementControl>().Single();
-                // The element's holder stands in the viewer's panel of the elements.
-                var holder = control.Parent;
+                var tab = All(form).OfType<Viewer.Controls.StiTabButton>().Single(b => b.Text == "Dashboard1");
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, new object[] { EventArgs.Empty });
+                Wait(500);
+
+                var holder = All(form).OfType<Viewer.Elements.Table.StiTableElementControl>().Single().Parent;
                 Assert.True(holder.Parent.ClientRectangle.Contains(holder.Bounds), holder.Parent.Size + " " + holder.Bounds);
-            });
+            }));
         }
     }
 }

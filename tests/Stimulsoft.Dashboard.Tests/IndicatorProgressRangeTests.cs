@@ -213,7 +213,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var progress = new StiProgressElement
             {
-                Name = "Progress1", Left = 0, Top = 0, Width = 8, Height = 4,
+                Name = "Progress1", Left = 0, Top = 0, Width = 320, Height = 160,
                 Mode = StiProgressElementMode.Linear,
                 Value = new StiValueProgressMeter("Sum(Sales.Amount)", "Amount"),
                 Target = new StiTargetProgressMeter("Sum(Sales.Plan)", "Plan")
@@ -275,7 +275,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var gauge = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement
             {
-                Name = "Gauge1", Left = 0, Top = 0, Width = 5, Height = 5,
+                Name = "Gauge1", Left = 0, Top = 0, Width = 200, Height = 200,
                 CalculationMode = StiGaugeCalculationMode.Custom, MinimumValue = "0", MaximumValue = "100",
                 Value = new StiValueGaugeMeter("Sum(Sales.Amount)", "Amount")
             };
@@ -314,7 +314,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var indicator = new StiIndicatorElement
             {
-                Name = "Indicator1", Left = 0, Top = 0, Width = 6, Height = 3,
+                Name = "Indicator1", Left = 0, Top = 0, Width = 240, Height = 120,
                 Value = new StiValueIndicatorMeter("Sum(Sales.Amount)", "Amount"),
                 Target = new StiTargetIndicatorMeter("Sum(Sales.Plan)", "Plan")
             };
@@ -353,7 +353,7 @@ namespace Stimulsoft.Dashboard.Tests
             dashboard.Zoom = 1;
             var numberBox = new Stimulsoft.Dashboard.Components.NumberBox.StiNumberBoxElement
             {
-                Name = "NumberBox1", Left = 0, Top = 0, Width = 5, Height = 1, InitialValue = "20"
+                Name = "NumberBox1", Left = 0, Top = 0, Width = 200, Height = 40, InitialValue = "20"
             };
             numberBox.ValueMeter = new Stimulsoft.Dashboard.Components.NumberBox.StiValueNumberBoxMeter("Sales.Amount", "Amount");
             dashboard.Components.Add(numberBox);
@@ -382,7 +382,7 @@ namespace Stimulsoft.Dashboard.Tests
         {
             var report = SalesReport(out var dashboard);
             dashboard.Zoom = 1;
-            var datePicker = new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement { Name = "DatePicker1", Left = 0, Top = 0, Width = 6, Height = 1 };
+            var datePicker = new Stimulsoft.Dashboard.Components.DatePicker.StiDatePickerElement { Name = "DatePicker1", Left = 0, Top = 0, Width = 240, Height = 40 };
             datePicker.UserFilters.Add(new StiDataFilterRule { Condition = StiDataFilterCondition.EqualTo, Value = "01/15/2024" });
             dashboard.Components.Add(datePicker);
 

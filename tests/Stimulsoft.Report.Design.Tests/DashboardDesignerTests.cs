@@ -73,6 +73,7 @@ namespace Stimulsoft.Report.Design.Tests
 
                 Assert.Equal(2, designer.Report.Pages.Count);
                 Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.GetCurrentPage());
+                Assert.Equal("Dashboard1", designer.Report.GetCurrentPage().Name);
                 var tags = Toolbox(designer).Select(b => b.Tag.GetType()).ToList();
                 Assert.Contains(typeof(StiTableElement), tags);
                 Assert.Contains(typeof(Stimulsoft.Dashboard.Components.Text.StiTextElement), tags);
@@ -82,7 +83,8 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
-        /// The blank dashboard of the back stage's New page takes the report's place in the unit its viewer lays it out in.
+        /// The blank dashboard of the back stage's New page takes the report's place, measured in the unit its viewer lays
+        /// it out in.
         /// </summary>
         [Fact]
         public void TheBlankDashboardIsMeasuredInTheUnitOfItsViewer()
@@ -93,8 +95,26 @@ namespace Stimulsoft.Report.Design.Tests
                 StiActions.MainMenu.InvokeDashboardNewBlank(designer);
 
                 Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.Pages.Cast<StiPage>().Single());
-                Assert.IsType<Stimulsoft.Report.Units.StiHundredthsOfInchUnit>(designer.Report.Unit);
+                Assert.IsType<Stimulsoft.Report.Units.StiHundredthsOfInchUnit>(designer.Report.GetCurrentPage().Unit);
             }
+        }
+
+        /// <summary>
+        /// A dashboard read from its file, in a designer where nothing asked for the dashboards' assembly before (its elements
+        /// not yet among the components), has a toolbox that lists the elements.
+        /// </summary>
+        [Fact]
+        public void ADashboardReadFromItsFileHasAToolboxOfTheElements()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DashboardDesignerTests.Read.mrt");
+            StiReport.CreateNewDashboard().Save(path);
+            StiOptions.Services.Components.RemoveAll(Stimulsoft.Dashboard.Options.StiDashboardElementsLoader.FetchAll().Contains);
+            typeof(StiDashboardAssembly).GetField("isInited", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+
+            var report = new StiReport();
+            report.Load(path);
+            using (var form = new StiRibbonDesigner(report))
+                Assert.Contains(Toolbox(Show(form)), b => b.Tag is StiTableElement);
         }
 
         /// <summary>

@@ -193,6 +193,9 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public override void Convert(StiUnit oldUnit, StiUnit newUnit, bool isReportSnapshot = false)
         {
+            // A dashboard keeps its unit (Unit) and its elements their places.
+            if (IsDashboard) return;
+
             this.pageWidth = newUnit.ConvertFromHInches(oldUnit.ConvertToHInches(this.pageWidth));
             this.pageHeight = newUnit.ConvertFromHInches(oldUnit.ConvertToHInches(this.pageHeight));
             this.ColumnWidth = newUnit.ConvertFromHInches(oldUnit.ConvertToHInches(this.ColumnWidth));
@@ -254,10 +257,11 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Gets the unit of the report of the page; a page without a report uses centimeters.
+        /// Gets the unit of the report of the page; a page without a report uses centimeters. A dashboard measures in
+        /// hundredths of an inch whatever the report's unit (its viewers, elements and size editor take it so).
         /// </summary>
         [Browsable(false)]
-        public StiUnit Unit => Report?.Unit ?? ReportUnit ?? StiUnit.Centimeters;
+        public StiUnit Unit => IsDashboard ? StiUnit.HundredthsOfInch : Report?.Unit ?? ReportUnit ?? StiUnit.Centimeters;
 
         private double zoom = 1d;
         /// <summary>
@@ -280,11 +284,11 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Gets the step of the designer grid in the unit of the report; a page without a report
+        /// Gets the step of the designer grid in the unit of the page; a page without a report
         /// uses centimeters, whose step is 0.2.
         /// </summary>
         [Browsable(false)]
-        public double GridSize => Report?.Info != null ? Report.Info.GridSize : 0.2d;
+        public double GridSize => Report?.Info != null ? (IsDashboard ? Report.Info.GridSizeHundredthsOfInch : Report.Info.GridSize) : 0.2d;
 
         /// <summary>
         /// Gets a value which indicates that the page is a dashboard.
@@ -803,17 +807,19 @@ namespace Stimulsoft.Report.Components
         public StiPage(StiReport report)
         {
             this.report = report;
+            // A page is known by its Guid (the dashboard viewer keeps the report of each page under it).
+            NewGuid();
 
-            if (report != null && report.Unit != null && !(report.Unit is StiCentimetersUnit))
+            if (!(Unit is StiCentimetersUnit))
             {
                 var centimeters = StiUnit.Centimeters;
-                this.pageWidth = report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(this.pageWidth));
-                this.pageHeight = report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(this.pageHeight));
+                this.pageWidth = Unit.ConvertFromHInches(centimeters.ConvertToHInches(this.pageWidth));
+                this.pageHeight = Unit.ConvertFromHInches(centimeters.ConvertToHInches(this.pageHeight));
                 this.margins = new StiMargins(
-                    report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
-                    report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
-                    report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
-                    report.Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)));
+                    Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
+                    Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
+                    Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)),
+                    Unit.ConvertFromHInches(centimeters.ConvertToHInches(1d)));
             }
         }
         #endregion

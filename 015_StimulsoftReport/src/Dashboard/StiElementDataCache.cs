@@ -169,7 +169,8 @@ namespace Stimulsoft.Report.Dashboard
 
             return string.Join("|",
                 element.Report?.GetHashCode().ToString(),
-                (element as IStiElementKey)?.Key ?? element.GetHashCode().ToString(),
+                // The element itself, not its key: a copy of it (a rendered page's) has a table of its own meters.
+                element.GetHashCode().ToString(),
                 option.ToString(),
                 string.Join(";", meters),
                 JsonConvert.SerializeObject(filters),

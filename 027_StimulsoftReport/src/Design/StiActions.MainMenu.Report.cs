@@ -432,6 +432,8 @@ namespace Stimulsoft.Report.Design
 
                 if (!string.IsNullOrEmpty(pageName))
                     page.Name = checkName ? StiNameCreation.CreateName(designer.Report, pageName) : pageName;
+                else
+                    page.Name = StiNameCreation.CreateName(designer.Report, StiNameCreation.GenerateName(page));
 
                 if (index == -1)
                 {
@@ -439,11 +441,7 @@ namespace Stimulsoft.Report.Design
                     designer.Report.Pages.Add(page);
                 }
                 else
-                {
-                    if (string.IsNullOrEmpty(pageName))
-                        page.Name = StiNameCreation.CreateName(designer.Report, StiNameCreation.GenerateName(page));
                     designer.Report.Pages.Insert(index, page);
-                }
 
                 designer.Builder.BuildReport();
                 designer.TabControl.SelectedTabIndex = index;

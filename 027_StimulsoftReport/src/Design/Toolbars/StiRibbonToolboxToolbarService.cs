@@ -346,6 +346,9 @@ namespace Stimulsoft.Report.Design.Toolbars
 
             this.CreateNewItemRibbonBar();
 
+            // The elements join the components when the dashboards' assembly is first asked for, which a dashboard read
+            // from a file does not do.
+            StiDashboardAssembly.LoadAssembly();
             var sevices = StiOptions.Services.Components.Where(s => s.ServiceEnabled && s is IStiElement && !(s is IStiDashboard));
 
             foreach (var component in sevices)

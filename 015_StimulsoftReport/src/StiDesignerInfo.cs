@@ -38,7 +38,25 @@ namespace Stimulsoft.Report
         /// </summary>
         public bool FillComponent { get; set; } = true;
 
-        public bool ShowHeaders { get; set; } = true;
+        private bool showHeaders = true;
+        /// <summary>
+        /// Gets or sets whether the bands show their title strips in the designer. The strips take space
+        /// above the bands, so the pages of a designed report dock again when it changes.
+        /// </summary>
+        public bool ShowHeaders
+        {
+            get
+            {
+                return showHeaders;
+            }
+            set
+            {
+                if (showHeaders == value) return;
+                showHeaders = value;
+                if (Report != null && Report.IsDesigning)
+                    foreach (Components.StiPage page in Report.Pages) page.DockToContainer();
+            }
+        }
 
         public bool ShowRulers { get; set; } = true;
 

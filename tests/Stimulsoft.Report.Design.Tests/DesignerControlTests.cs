@@ -876,7 +876,55 @@ namespace Stimulsoft.Report.Design.Tests
             using (var form = new StiRibbonDesigner(report))
             {
                 Show(form);
-                Assert.Equal(new[] { 0d, 1d, 2d }, bands.Select(b => b.Top));
+                // Each below the title strip that the designer shows above it.
+                Assert.Equal(new[] { 0d, 1d, 2d }, bands.Select((b, i) => Math.Round(b.Top - (i + 1) * b.HeaderSpace, 6)));
+            }
+        }
+
+        /// <summary>
+        /// Each band shows its title strip in the space left above it, a click on the strip selects the band, an
+        /// empty text shows its markers when not selected, and Show Headers takes the strips and their space away.
+        /// </summary>
+        [Fact]
+        public void BandsShowTheirTitleStripsAndShowHeadersHidesThem()
+        {
+            var report = new StiReport();
+            var text = new StiText(new RectangleD(1, 0.5, 3, 1)) { Name = "Text1" };
+            var data = new StiDataBand { Name = "DataBand1", Height = 2 };
+            data.Components.Add(text);
+            report.Pages[0].Components.AddRange(new StiBand[] { new StiHeaderBand { Height = 1 }, data, new StiFooterBand { Height = 1 } });
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                designer.Report.Info.ShowHeaders = true;
+                var view = designer.CurrentPageView.View;
+                Func<System.Drawing.Point> onStrip = () =>
+                    new System.Drawing.Point(StiViewControl.GetComponentRect(data).Right - 10, StiViewControl.GetComponentRect(data).Y - 3);
+                Func<System.Drawing.Color> paint = () =>
+                {
+                    using (var bitmap = new System.Drawing.Bitmap(view.Width, view.Height))
+                    {
+                        view.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size));
+                        // The corner marker of the text.
+                        var corner = StiViewControl.GetComponentRect(text).Location;
+                        Assert.Contains(Enumerable.Range(0, 9), i => bitmap.GetPixel(corner.X - 1 + i % 3, corner.Y - 1 + i / 3).GetBrightness() < 0.5f);
+                        return bitmap.GetPixel(onStrip().X, onStrip().Y);
+                    }
+                };
+
+                // The data band's strip runs from light to darker blue.
+                var color = paint();
+                Assert.True(color.B - color.R > 15, color.ToString());
+                Assert.Equal(1 + 2 * data.HeaderSpace, data.Top, 6);
+                Mouse(view, "OnMouseDown", MouseButtons.Left, onStrip().X, onStrip().Y);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, onStrip().X, onStrip().Y);
+                Assert.True(data.IsSelected);
+
+                designer.RibbonDesignerUserControl.biViewShowHeaders.RaiseClick();
+                designer.Report.GetCurrentPage().ResetSelection();
+                color = paint();
+                Assert.False(color.B - color.R > 15, color.ToString());
+                Assert.Equal(1d, data.Top);
             }
         }
     }

@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Components
     /// </summary>
     [StiDesigner("Stimulsoft.Report.Components.Design.StiBandDesigner, Stimulsoft.Report.Design")]
     [StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfBandDesigner, Stimulsoft.Report.WpfDesign")]
+    [Stimulsoft.Report.Painters.StiGdiPainter(typeof(Stimulsoft.Report.Painters.StiBandGdiPainter))]
     [Stimulsoft.Report.Painters.StiWpfPainter("Stimulsoft.Report.Painters.StiBandWpfPainter, Stimulsoft.Report.Wpf")]
     public abstract class StiBand : StiContainer, IStiResetPageNumber
     {
@@ -158,6 +159,25 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [Browsable(false)]
         public virtual double HeaderSize => 16;
+
+        /// <summary>
+        /// Gets the space, in the report unit, that the title strip takes above the band in the designer (the
+        /// docking leaves it free): none for cross bands, outside the designer or with the headers hidden.
+        /// </summary>
+        [Browsable(false)]
+        public double HeaderSpace => !IsCross && IsDesigning && Report.Info.ShowHeaders && Page != null ? Page.Unit.ConvertFromHInches(HeaderSize) : 0;
+
+        /// <summary>
+        /// The band is selected by its title strip too.
+        /// </summary>
+        public override RectangleD SelectRectangle
+        {
+            get
+            {
+                var rect = base.SelectRectangle;
+                return new RectangleD(rect.X, rect.Y - HeaderSpace, rect.Width, rect.Height + HeaderSpace);
+            }
+        }
 
         /// <summary>
         /// Returns the title of the band in the designer: its kind and its name.

@@ -453,16 +453,18 @@ namespace Stimulsoft.Report.Components
             {
                 if (!comp.Dockable || comp.DockStyle == StiDockStyle.None) continue;
 
+                // A band leaves free the space of its title strip above it in the designer.
+                var header = comp is StiBand band ? band.HeaderSpace : 0;
                 switch (comp.DockStyle)
                 {
                     case StiDockStyle.Top:
-                        comp.ClientRectangle = new RectangleD(free.Left, free.Top, free.Width, comp.Height);
-                        free = new RectangleD(free.Left, free.Top + comp.Height, free.Width, free.Height - comp.Height);
+                        comp.ClientRectangle = new RectangleD(free.Left, free.Top + header, free.Width, comp.Height);
+                        free = new RectangleD(free.Left, free.Top + header + comp.Height, free.Width, free.Height - header - comp.Height);
                         break;
 
                     case StiDockStyle.Bottom:
                         comp.ClientRectangle = new RectangleD(free.Left, free.Bottom - comp.Height, free.Width, comp.Height);
-                        free = new RectangleD(free.Left, free.Top, free.Width, free.Height - comp.Height);
+                        free = new RectangleD(free.Left, free.Top, free.Width, free.Height - comp.Height - header);
                         break;
 
                     case StiDockStyle.Left:

@@ -123,12 +123,24 @@ namespace Stimulsoft.Report.Painters
 
         #region Methods.Designer
         /// <summary>
-        /// Paints the corner markers that show the bounds of the component in the designer.
+        /// Paints the markers that show the bounds of the component in the designer, as the designer's
+        /// MarkersStyle asks: the corners or a dashed rectangle.
         /// </summary>
         public virtual void PaintMarkers(StiComponent component, Graphics g, RectangleD rect)
         {
             if (!component.IsDesigning || rect.Width <= 0 || rect.Height <= 0)
                 return;
+
+            var info = component.Report.Info;
+            if (info.MarkersStyle == StiMarkersStyle.None || (info.IsComponentsMoving && !info.DrawMarkersWhenMoving))
+                return;
+
+            if (info.MarkersStyle == StiMarkersStyle.DashedRectangle)
+            {
+                using (var pen = new Pen(Color.DimGray) { DashStyle = DashStyle.Dash })
+                    g.DrawRectangle(pen, (float)rect.X, (float)rect.Y, (float)rect.Width, (float)rect.Height);
+                return;
+            }
 
             float x = (float)rect.X;
             float y = (float)rect.Y;

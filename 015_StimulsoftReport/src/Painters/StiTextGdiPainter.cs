@@ -41,6 +41,9 @@ namespace Stimulsoft.Report.Painters
                     {
                         StiDrawing.FillRectangle(g, text.Brush, rect);
                         PaintText(text, g, rect, zoom);
+
+                        if (text.HighlightState == StiHighlightState.Hide && text.Border.Side != StiBorderSides.All)
+                            PaintMarkers(text, g, rect);
                     }
 
                     PaintBorder(text, g, rect.ToRectangleF(), zoom, e.DrawBorderFormatting, e.DrawTopmostBorderSides);

@@ -48,6 +48,9 @@ namespace Stimulsoft.Report.Painters
                             PaintImage(view, image, g, rect.ToRectangleF(), zoom);
                             g.Restore(state);
                         }
+
+                        if (view.HighlightState == StiHighlightState.Hide && border?.Side != StiBorderSides.All)
+                            PaintMarkers(view, g, rect);
                     }
 
                     PaintBorder(view, g, rect.ToRectangleF(), zoom, e.DrawBorderFormatting, e.DrawTopmostBorderSides);

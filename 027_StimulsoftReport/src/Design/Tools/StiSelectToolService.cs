@@ -152,7 +152,7 @@ namespace Stimulsoft.Report.Design.Tools
         }
 
         /// <summary>
-        /// Finds the topmost component of the page at the point (page units).
+        /// Finds the topmost component of the page at the point (page units); a band is found by its title strip too.
         /// </summary>
         private StiComponent GetComponentAt(StiPage page, PointD point)
         {
@@ -160,8 +160,7 @@ namespace Stimulsoft.Report.Design.Tools
             foreach (StiComponent comp in page.GetComponents())
             {
                 if (!comp.Enabled && !comp.IsDesigning) continue;
-                var rect = comp.GetPaintRectangle(false, false);
-                if (rect.Contains(point.X, point.Y)) found = comp;
+                if (comp.SelectRectangle.Contains(point.X, point.Y)) found = comp;
             }
             return found;
         }

@@ -9,8 +9,9 @@ namespace Stimulsoft.Report
 {
     /// <summary>
     /// The configuration of the report programs: the services they offer (the viewer and dot-matrix
-    /// viewer configurations, the export services, the chart styles, areas and series labels and the
-    /// data adapters, whose editors the dictionary opens, of StiOptions.Services), the localization and
+    /// viewer configurations, the export services, the chart styles, areas and series labels, the
+    /// data adapters, whose editors the dictionary opens, and the aggregate functions of the totals, which
+    /// the wizards and the text editor offer, of StiOptions.Services), the localization and
     /// the kind of program.
     /// </summary>
     public static class StiConfig
@@ -108,6 +109,7 @@ namespace Stimulsoft.Report
                 .Concat(StiOptions.Services.ChartAreas)
                 .Concat(StiOptions.Services.ChartSerieLabels)
                 .Concat(StiOptions.Services.DataAdapters)
+                .Concat(StiOptions.Services.AggregateFunctions)
                 .ToArray();
         }
 

@@ -476,6 +476,25 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The toolbox setup opened from the Insert tab and cancelled puts the toolbox back and shows the Insert tab again.
+        /// </summary>
+        [Fact]
+        public void TheToolboxSetupCancelledLeavesTheInsertTab()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+                Items(designer.RibbonControl).OfType<ButtonItem>().First(b => b.Text == Stimulsoft.Base.Localization.StiLocalization.Get("FormDesigner", "SetupToolbox")).RaiseClick();
+                var setup = Application.OpenForms.OfType<Stimulsoft.Report.Design.Toolbars.StiComponentsToolboxForm>().Single();
+                Field<Button>(setup, "buttonCancel").PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal("ribbonTabInsert", designer.RibbonControl.SelectedRibbonTabItem.Name);
+            }
+        }
+
+        /// <summary>
         /// Hands each key to the key processing of the controls (PreProcessMessage) before it is dispatched, as the
         /// program's message loop (Application.Run) does and Application.DoEvents does not under Mono.
         /// </summary>

@@ -83,6 +83,54 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Standard report with totals: Count and Sum picked in the totals page's combos for the two columns, then Finish
+        /// on that page, give a footer whose texts render the count of the rows and the sum of the amounts.
+        /// </summary>
+        [Fact]
+        public void TheStandardWizardTotalsTheChosenColumns()
+        {
+            var table = new DataTable("Orders");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            table.Rows.Add("Ann", 10.5m);
+            table.Rows.Add("Bob", 20m);
+            var report = new StiReport();
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+
+            Run(report, designer => StiReportNewDialog.CreateNewReport(designer), new Dictionary<string, Action<Form>>
+            {
+                ["StiNewForm"] = ChooseWizard("StandardReport"),
+                ["StiStandardReportWizardForm"] = form =>
+                {
+                    var sources = Field<StiDataSourcePanel>(form, "pnAvailableDataSources").tvDataSources;
+                    sources.SelectedNode = sources.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Orders");
+                    var wizard = Field<StiWizard>(form, "Wizard");
+                    wizard.SelectedIndex = 1;
+                    foreach (TreeNode column in Field<StiColumnsSelection>(form, "columnsSelection").tvColumns.Nodes)
+                        column.Checked = true;
+                    wizard.SelectedIndex = 6;
+                    var grid = Field<DataGridView>(Field<Control>(form, "wpTotals").Controls[0], "dgTotals");
+                    foreach (var (row, function) in new[] { (0, "Count"), (1, "Sum") })
+                    {
+                        grid.CurrentCell = grid[1, row];
+                        grid.BeginEdit(false);
+                        ((ComboBox)grid.EditingControl).SelectedItem = function;
+                    }
+                    Field<Button>(wizard, "buttonFinish").PerformClick();
+                }
+            }, designer =>
+            {
+                var footer = designer.Report.GetComponents().OfType<StiFooterBand>().Single();
+                Assert.Equal(new[] { "{Count()}", "{Sum(Orders.Amount)}" }, footer.Components.OfType<StiText>().Select(t => t.Text.Value));
+                designer.Report.Render(false);
+                var texts = designer.Report.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value).ToList();
+                Assert.Contains("2", texts);
+                Assert.Contains("30.5", texts);
+            });
+        }
+
+        /// <summary>
         /// Standard report walked with Next through each page (order, sort, filters, groups, totals, layout), each
         /// painted as it shows, to Finish.
         /// </summary>

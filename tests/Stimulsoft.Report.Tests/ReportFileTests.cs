@@ -183,6 +183,17 @@ namespace Stimulsoft.Report.Tests
             }
         }
 
+        /// <summary>
+        /// The open dialog's filter of the templates pairs each format with its files' pattern (no language file ships, so
+        /// the format's name is its key).
+        /// </summary>
+        [Fact]
+        public void TheTemplatesFilterGivesEachFormatItsPattern()
+        {
+            var parts = Stimulsoft.Report.SaveLoad.StiSLService.GetReportFilters(Stimulsoft.Report.SaveLoad.StiSLActions.Open).Split('|');
+            Assert.Equal(new[] { "*.mrt", "*.mrt", "*.mrz", "*.mrx" }, parts.Where((part, index) => index % 2 == 1));
+        }
+
         [Fact]
         public void SavedPageIsAddedToAnotherReportInItsUnit()
         {

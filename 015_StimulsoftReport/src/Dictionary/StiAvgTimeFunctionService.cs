@@ -17,6 +17,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "AvgTime";
+
         protected override void Reset()
         {
             ticks = 0;

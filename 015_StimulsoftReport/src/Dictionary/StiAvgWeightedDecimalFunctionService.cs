@@ -17,6 +17,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "AvgWeighted";
+
         protected override void Reset()
         {
             sum = 0;

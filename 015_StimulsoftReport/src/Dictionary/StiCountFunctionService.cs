@@ -16,6 +16,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "Count";
+
         public override bool RecureParam => false;
 
         protected override void Reset()

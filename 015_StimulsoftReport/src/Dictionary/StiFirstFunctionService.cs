@@ -17,6 +17,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "First";
+
         protected override void Reset()
         {
             result = null;

@@ -16,6 +16,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "MaxTime";
+
         protected override void Reset()
         {
             result = null;

@@ -16,6 +16,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "MinStr";
+
         protected override void Reset()
         {
             result = null;

@@ -18,6 +18,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "ModeI";
+
         protected override void Reset()
         {
             values.Clear();

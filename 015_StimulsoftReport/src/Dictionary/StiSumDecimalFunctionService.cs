@@ -16,6 +16,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "Sum";
+
         protected override void Reset()
         {
             sum = 0;

@@ -16,6 +16,8 @@ namespace Stimulsoft.Report.Dictionary
         #endregion
 
         #region Methods
+        public override string ServiceName => "SumTime";
+
         protected override void Reset()
         {
             sum = TimeSpan.Zero;

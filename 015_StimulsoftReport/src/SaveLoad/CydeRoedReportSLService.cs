@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.SaveLoad
 {
@@ -47,7 +46,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "PackedReportFiles");
+            return StiReportSaveFormatHelper.GetFilter("PackedReportFiles", "*.mrz");
         }
         #endregion
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Stimulsoft.Base.Helpers;
-using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.SaveLoad
 {
@@ -51,7 +50,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "EncryptedDocumentFiles");
+            return StiReportSaveFormatHelper.GetFilter("EncryptedDocumentFiles", "*.mdx");
         }
         #endregion
     }

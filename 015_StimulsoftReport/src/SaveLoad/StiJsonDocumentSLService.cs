@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using Stimulsoft.Base;
-using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.SaveLoad
 {
@@ -38,7 +37,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "JsonDocumentFiles");
+            return StiReportSaveFormatHelper.GetFilter("JsonDocumentFiles", "*.mdc");
         }
         #endregion
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Stimulsoft.Base.Localization;
 
 namespace Stimulsoft.Report.SaveLoad
 {
@@ -36,7 +35,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "ReportJsonFiles");
+            return StiReportSaveFormatHelper.GetFilter("ReportJsonFiles", "*.mrt");
         }
         #endregion
     }

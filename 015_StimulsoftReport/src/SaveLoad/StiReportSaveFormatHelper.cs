@@ -66,7 +66,7 @@ namespace Stimulsoft.Report.SaveLoad
         /// and the pattern, so the dialog still gets a valid filter whose text is what the save dialog
         /// compares with the key.
         /// </summary>
-        private static string GetFilter(string key, string pattern, object language = null, string extension = null)
+        internal static string GetFilter(string key, string pattern, object language = null, string extension = null)
         {
             var filter = StiLocalization.Get("FileFilters", key, false);
             return filter != null ? string.Format(filter, language, extension, extension) : $"{key}|{pattern}";

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Dictionary;
 
@@ -51,7 +50,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "DictionaryFiles");
+            return StiReportSaveFormatHelper.GetFilter("DictionaryFiles", "*.dct");
         }
         #endregion
     }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.SaveLoad
@@ -74,7 +73,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "DocumentFiles");
+            return StiReportSaveFormatHelper.GetFilter("DocumentFiles", "*.mdc");
         }
         #endregion
     }

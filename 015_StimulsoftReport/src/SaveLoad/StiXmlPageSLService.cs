@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dialogs;
@@ -58,7 +57,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "PageFiles");
+            return StiReportSaveFormatHelper.GetFilter("PageFiles", "*.pg");
         }
         #endregion
     }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 
 namespace Stimulsoft.Report.SaveLoad
@@ -65,7 +64,7 @@ namespace Stimulsoft.Report.SaveLoad
 
         public override string GetFilter()
         {
-            return StiLocalization.Get("FileFilters", "ReportFiles");
+            return StiReportSaveFormatHelper.GetFilter("ReportFiles", "*.mrt");
         }
         #endregion
     }

@@ -361,11 +361,11 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Returns the application button of the ribbon (it stands on the quick access toolbar), null without the ribbon.
+        /// Returns the application button of the ribbon (it stands first among the ribbon's items), null without the ribbon.
         /// </summary>
         public ApplicationButton GetRibbonApplicationButton()
         {
-            return RibbonControl?.QuickToolbarItems.OfType<ApplicationButton>().FirstOrDefault();
+            return RibbonControl?.Items.OfType<ApplicationButton>().FirstOrDefault();
         }
 
         /// <summary>

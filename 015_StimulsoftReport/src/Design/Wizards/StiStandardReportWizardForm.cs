@@ -1156,7 +1156,7 @@ namespace Stimulsoft.Report.Design.Wizards
 						StiColumnsTotals ct = this.totals[sortIndex] as StiColumnsTotals;
 						// The totals list holds one entry per column position. Entry index-1
 						// belongs to the current column.
-						if (ct != null && ct.Totals.Count > index)
+						if (ct != null && ct.Totals.Count >= index)
 						{
 							totalsKey = ct.Totals[index-1] as string;
 							// Columns set to the localized "no function" text get no footer cell.

@@ -216,10 +216,12 @@ namespace Stimulsoft.Report.Design.Wizards
         }
 
         /// <summary>
-        /// Refreshes Totals as soon as the user picks a function in the combo.
+        /// Refreshes Totals as soon as the user picks a function in the combo (the pick goes into the row first:
+        /// Totals is read from the rows, and Finish on this page reads no more).
         /// </summary>
         private void Combo_SelectedIndexChanged(object sender, EventArgs e)
         {
+            this.dgTotals.CommitEdit(DataGridViewDataErrorContexts.Commit);
             this.CreateTotals();
         }
         #endregion Event handlers

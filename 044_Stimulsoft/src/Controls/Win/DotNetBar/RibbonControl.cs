@@ -454,6 +454,15 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				get {return false;}
 			}
 
+			/// <summary>
+			/// The application button given to the quick access toolbar stands first among the items of the strip,
+			/// before the tabs (Items[0], so the first tab is Items[1]).
+			/// </summary>
+			protected internal override void OnItemAdded(BaseItem item)
+			{
+				if(this==m_Ribbon.m_QatItems && item is ApplicationButton) m_Ribbon.Items.Insert(0, item);
+			}
+
 			public override void Refresh()
 			{
 				m_Ribbon.RecalcLayout();

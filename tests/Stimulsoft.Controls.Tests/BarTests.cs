@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Controls.Win.DotNetBar.Events;
@@ -16,6 +17,48 @@ namespace Stimulsoft.Controls.Tests
                 OnMouseMove(e);
                 if (down) OnMouseDown(e);
                 else OnMouseUp(e);
+            }
+        }
+
+        private class TestRibbonBar : RibbonBar
+        {
+            public void Move(Point p) => OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+        }
+
+        private class TestRibbon : RibbonControl
+        {
+            public void Move(Point p) => OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+        }
+
+        /// <summary>
+        /// The designer gives its ribbon buttons super tooltips (SuperTooltip.SetSuperTooltip) and its quick access buttons
+        /// Tooltip texts: the mouse on such an item makes them the tooltip of the group's bar and of the ribbon, shown also
+        /// while the window is not the active one (as it never is under Xvfb without a window manager).
+        /// </summary>
+        [Fact]
+        public void TheMouseOnAnItemGivesItsContainerTheItemsTooltip()
+        {
+            using (var superTooltip = new SuperTooltip())
+            using (var bar = new TestRibbonBar { Size = new Size(200, 90) })
+            using (var ribbon = new TestRibbon { Size = new Size(400, 150) })
+            {
+                var text = new ButtonItem("text", "Text");
+                bar.Items.Add(text);
+                bar.RecalcLayout();
+                superTooltip.SetSuperTooltip(text, new SuperTooltipInfo("StiText", null, "A text", null, null, eTooltipColor.System));
+                var save = new ButtonItem("save", "Save") { Tooltip = "Save the report" };
+                ribbon.QuickToolbarItems.Add(save);
+                ribbon.RecalcLayout();
+
+                bar.Move(new Point(text.Bounds.X + 2, text.Bounds.Y + 2));
+                ribbon.Move(new Point(save.Bounds.X + 2, save.Bounds.Y + 2));
+
+                var barTip = (ToolTip)typeof(Bar).GetField("m_ToolTip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bar);
+                var ribbonTip = (ToolTip)typeof(RibbonControl).GetField("m_ToolTip", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(ribbon);
+                Assert.Equal("StiText", barTip.ToolTipTitle);
+                Assert.Equal("A text", barTip.GetToolTip(bar));
+                Assert.Equal("Save the report", ribbonTip?.GetToolTip(ribbon));
+                Assert.True(barTip.ShowAlways && ribbonTip.ShowAlways);
             }
         }
 

@@ -411,9 +411,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 
 		private void ShowTooltip(BaseItem item)
 		{
-			if(m_ToolTip==null) m_ToolTip=new ToolTip();
-			var text=item?.Tooltip;
-			m_ToolTip.SetToolTip(this, string.IsNullOrEmpty(text) ? null : text);
+			SuperTooltip.SetItemTooltip(ref m_ToolTip, this, item);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -181,6 +181,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		public string Tooltip { get; set; } = "";
 
 		/// <summary>
+		/// Gets the super tooltip component that holds the super tooltip of the item, shown instead of Tooltip.
+		/// </summary>
+		internal SuperTooltip SuperTooltip { get; set; }
+
+		/// <summary>
 		/// Gets the keyboard shortcuts that run the item.
 		/// </summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]

@@ -21,6 +21,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		private BaseItem m_MouseOverItem=null;
 		private BaseItem m_MouseDownItem=null;
 		private bool m_InLayout=false;
+		private ToolTip m_ToolTip=null;
 		#endregion
 
 		#region Constructors
@@ -390,6 +391,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				m_MouseOverItem?.InternalMouseLeave();
 				m_MouseOverItem=item;
 				item?.InternalMouseEnter();
+				SuperTooltip.SetItemTooltip(ref m_ToolTip, this, item);
 			}
 			item?.InternalMouseMove(e);
 		}
@@ -399,6 +401,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			base.OnMouseLeave(e);
 			m_MouseOverItem?.InternalMouseLeave();
 			m_MouseOverItem=null;
+			SuperTooltip.SetItemTooltip(ref m_ToolTip, this, null);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
@@ -432,6 +435,12 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			base.OnMouseDoubleClick(e);
 			if(GetItemAt(e.Location) is RibbonTabItem) Expanded=!Expanded;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing) m_ToolTip?.Dispose();
+			base.Dispose(disposing);
 		}
 		#endregion
 

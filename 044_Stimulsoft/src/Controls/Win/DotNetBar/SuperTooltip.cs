@@ -33,6 +33,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			if(info==null) m_Tooltips.Remove(component);
 			else m_Tooltips[component]=info;
+			if(component is BaseItem item) item.SuperTooltip=info==null ? null : this;
 		}
 
 		/// <summary>
@@ -71,8 +72,26 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			if(m_ToolTip==null) m_ToolTip=new ToolTip();
 			m_ToolTip.ToolTipTitle=info.HeaderVisible ? info.HeaderText ?? "" : "";
 			m_Shown=control;
+			m_ToolTip.Show(GetText(info), control, control.PointToClient(screenPosition));
+		}
+
+		private static string GetText(SuperTooltipInfo info)
+		{
 			var text=string.IsNullOrEmpty(info.FooterText) || !info.FooterVisible ? info.BodyText : info.BodyText+Environment.NewLine+info.FooterText;
-			m_ToolTip.Show(string.IsNullOrEmpty(text) ? " " : text, control, control.PointToClient(screenPosition));
+			return string.IsNullOrEmpty(text) ? " " : text;
+		}
+
+		/// <summary>
+		/// Gives the container control the tooltip of the item under the mouse (its super tooltip, else its Tooltip text),
+		/// shown when the mouse rests there; shown in an inactive window too, as toolbars' tooltips are.
+		/// </summary>
+		internal static void SetItemTooltip(ref ToolTip toolTip, Control control, BaseItem item)
+		{
+			if(toolTip==null) toolTip=new ToolTip {ShowAlways=true};
+			var info=item?.SuperTooltip?.GetSuperTooltip(item);
+			toolTip.ToolTipTitle=info!=null && info.HeaderVisible ? info.HeaderText ?? "" : "";
+			var text=info!=null ? GetText(info) : item?.Tooltip;
+			toolTip.SetToolTip(control, string.IsNullOrEmpty(text) ? null : text);
 		}
 
 		/// <summary>

@@ -439,5 +439,85 @@ namespace Stimulsoft.Report.Design.Tests
             }, panel => Assert.NotNull(Node(panel, report.Dictionary.DataSources["Orders"])));
             Directory.Delete(folder, true);
         }
+
+        private static StiDataSource AddCsvSource(StiReport report, string folder)
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "fruit.csv"), "id,name\n1,apple\n2,pear\n");
+            var database = new StiCsvDatabase("Csv", folder);
+            report.Dictionary.Databases.Add(database);
+            database.CreateDataSourcesAsync(report.Dictionary).Wait();
+            return report.Dictionary.DataSources["fruit"];
+        }
+
+        /// <summary>
+        /// A right click on a source in the tree, as the window system gives it, opens the panel's menu for the source;
+        /// its View Data opens the source's view data window.
+        /// </summary>
+        [Fact]
+        public void ARightClickOnASourceOpensItsMenu()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "DictionaryPanelMenu");
+            var report = new StiReport();
+            var source = AddCsvSource(report, folder);
+            DesignerDialogs.Run(report, designer =>
+            {
+                var panel = StiDictionaryPanelService.GetService(designer);
+                var tree = panel.DictionaryControl.tvData;
+                var node = Node(panel, source);
+                // The right click does not select: the menu is the node's under the mouse.
+                tree.SelectedNode = tree.Nodes[0];
+                var point = new System.Drawing.Point(node.Bounds.X + 4, node.Bounds.Y + 4);
+                Cursor.Position = tree.PointToScreen(point);
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree,
+                    new object[] { new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0) });
+                var menu = Assert.IsAssignableFrom<ButtonItem>(designer.ContextMenuBar.GetContextMenuEx(tree));
+                Assert.True(menu.Expanded);
+                menu.SubItems.Cast<BaseItem>().Single(i => i.Text == "ViewData").RaiseClick();
+                menu.ClosePopup();
+            }, new Dictionary<string, Action<Form>>(), designer =>
+            {
+                Application.OpenForms.OfType<StiViewDataForm>().Single(f => f.Text.StartsWith("fruit")).Close();
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The view data window (View Data) of a CSV connection's source and of registered data, which the designer
+        /// connects with their structure alone: it shows their rows.
+        /// </summary>
+        [Fact]
+        public void ViewDataShowsTheRowsOfFileAndRegisteredSources()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "DictionaryPanelViewData");
+            var report = new StiReport();
+            report.RegData(Shop());
+            StiDictionary.DoAutoSynchronize(report);
+            var csv = AddCsvSource(report, folder);
+            report.Dictionary.Connect(false, null, true);
+            foreach (var source in new[] { csv, report.Dictionary.DataSources["Customers"] })
+                using (var view = new StiViewDataForm(source))
+                    Assert.Equal(source == csv ? "apple" : "Ann",
+                        ((DataSet)DesignerDialogs.Field<DataGrid>(view, "dataGrid").DataSource).Tables[0].Rows[0]["name"].ToString());
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Show More Data Sources in the connection picker: its list of kinds, longer now, scrolls.
+        /// </summary>
+        [Fact]
+        public void ThePickerScrollsAfterShowMore()
+        {
+            Run(new StiReport(), "itemConnectionNew", new Dictionary<string, Action<Form>>
+            {
+                ["PriviVelSelectForm"] = picker =>
+                {
+                    Click(DesignerDialogs.Field<Control>(picker, "buttonShowMoreDataSources"));
+                    var items = DesignerDialogs.Field<ScrollableControl>(picker, "panelItems");
+                    Assert.Equal(items.Controls.Cast<Control>().Sum(c => c.Height) > items.ClientSize.Height, items.VerticalScroll.Visible);
+                    picker.DialogResult = DialogResult.Cancel;
+                }
+            }, panel => { });
+        }
     }
 }

@@ -145,9 +145,9 @@ namespace Stimulsoft.Report.Design.Dictionary
             {
                 foreach (PriviVel database in dataSource.Dictionary.Databases)
                 {
-                    // XML databases whose name appears in the table's NameInSource are registered
-                    // and connected before the rows are shown.
-                    if (database is StiXmlDatabase &&
+                    // File databases (XML, JSON, CSV...) whose name appears in the table's NameInSource
+                    // are registered and connected before the rows are shown.
+                    if (database is StiFileDatabase &&
                         ((StiDataTableSource)this.dataSource).NameInSource != null &&
                         ((StiDataTableSource)this.dataSource).NameInSource.IndexOf(database.Name) != -1)
                     {
@@ -180,10 +180,11 @@ namespace Stimulsoft.Report.Design.Dictionary
 					MessageBox.Show(ex.Message);
 				}
 			}
-			else if (dataSource.IsConnected)
+			else
 			{
-				// Other table sources are shown only if already connected; otherwise the grid is
-				// left as it was.
+				// Other table sources take their rows here: the designer connects the dictionary
+				// with their structure alone.
+				dataSource.Connect(true);
 				dataGrid.DataSource = source.DataTable.DataSet;
 				dataGrid.DataMember = source.DataTable.TableName;
 			}

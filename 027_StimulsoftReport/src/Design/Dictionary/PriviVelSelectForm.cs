@@ -609,6 +609,9 @@ namespace Stimulsoft.Report.Design.Dictionary
             else this.panelItems.Controls.Add(ststegory);
 
             this.panelItems.ResumeLayout(true);
+            // Mono measures the scroll range before it docks the categories, where new ones still stand at the top:
+            // a second pass measures them where they were docked.
+            this.panelItems.PerformLayout();
         }
 
         /// <summary>

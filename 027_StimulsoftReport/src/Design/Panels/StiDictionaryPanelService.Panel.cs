@@ -40,6 +40,7 @@ namespace Stimulsoft.Report.Design.Panels
         private ButtonItem buttonDown;
         private ButtonItem buttonSort;
         private ButtonItem buttonSettings;
+        private ButtonItem contextMenu;
 
         private ButtonItem itemConnectionNew;
         private ButtonItem itemConnectionNewFromResource;
@@ -539,6 +540,40 @@ namespace Stimulsoft.Report.Design.Panels
             if (tag is StiDataRelation) return ShowClipboardForDataRelation;
             if (tag is PriviVel) return ShowClipboardForDataConnection;
             return false;
+        }
+
+        /// <summary>
+        /// The tree's context menu, made afresh on each popup from the items that serve the node as DictionaryCheck
+        /// left them: the new items, View Data, Edit and Delete, then Expand All and Collapse All.
+        /// </summary>
+        private void ContextMenu_PopupOpen(object sender, PopupOpenEventArgs e)
+        {
+            // The menu is the node's under the mouse: a right click leaves the selection as it was.
+            var tree = this.DictionaryControl.tvData;
+            var node = tree.GetNodeAt(tree.PointToClient(Cursor.Position));
+            if (node != null) tree.SelectedNode = node;
+
+            this.contextMenu.SubItems.Clear();
+            e.Cancel = !StiOptions.Designer.Panels.Dictionary.ShowContextMenu;
+
+            var items = this.buttonNew.SubItems.OfType<ButtonItem>().Concat(new[] { this.itemViewData, this.buttonEdit, this.buttonDelete });
+            foreach (var item in items.Where(i => i.Visible && i.Enabled))
+            {
+                var copy = CreateItem(null, (s, a) => item.RaiseClick());
+                copy.Image = item.Image;
+                copy.Text = string.IsNullOrEmpty(item.Text) ? item.Tooltip : item.Text;
+                copy.BeginGroup = item.BeginGroup || item == this.itemViewData || item == this.buttonEdit;
+                this.contextMenu.SubItems.Add(copy);
+            }
+
+            var expandAll = CreateItem(null, (s, a) => tree.ExpandAll());
+            expandAll.Text = StiLocalization.Get("Report", "ExpandAll");
+            expandAll.Visible = this.ShowExpandAllMenuItem;
+            expandAll.BeginGroup = true;
+            var collapseAll = CreateItem(null, (s, a) => tree.CollapseAll());
+            collapseAll.Text = StiLocalization.Get("Report", "CollapseAll");
+            collapseAll.Visible = this.ShowCollapseAllMenuItem;
+            this.contextMenu.SubItems.AddRange(new BaseItem[] { expandAll, collapseAll });
         }
         #endregion
 
@@ -1230,6 +1265,11 @@ namespace Stimulsoft.Report.Design.Panels
             this.DictionaryControl.tvData.DragOver += TreeViewData_DragOver;
             this.DictionaryControl.tvData.DragEnter += TreeViewData_DragEnter;
             this.DictionaryControl.tvData.DragDrop += TreeViewData_DragDropAsync;
+
+            this.contextMenu = CreateItem(null, null);
+            this.contextMenu.PopupOpen += ContextMenu_PopupOpen;
+            designer.ContextMenuBar.Items.Add(this.contextMenu);
+            designer.ContextMenuBar.SetContextMenuEx(this.DictionaryControl.tvData, this.contextMenu);
 
             this.controlNoData = new StiDictionaryNoDataControl
             {

@@ -147,5 +147,64 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(5, 5).ToArgb());
             }
         }
+    
+
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern System.IntPtr XOpenDisplay(System.IntPtr name);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(System.IntPtr display, System.IntPtr keysym);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XCloseDisplay(System.IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(System.IntPtr display, int screen, int x, int y, System.IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(System.IntPtr display, uint button, bool press, System.IntPtr delay);
+        [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(System.IntPtr display, uint keycode, bool press, System.IntPtr delay);
+
+        /// <summary>
+        /// A date picked with the X server's mouse in the date picker's calendar is the picker's date, and a key typed
+        /// next reaches the window (the closed and disposed calendar drop-down keeps no hold of the keyboard, which under
+        /// Mono threw on it).
+        /// </summary>
+        [Fact]
+        public void KeyReachesTheWindowAfterADateIsPicked()
+        {
+            using (var form = new System.Windows.Forms.Form { Size = new Size(300, 300), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var picker = new Viewer.Controls.DatePicker.StiDateTimePicker(new Components.DatePicker.StiDatePickerElement()) { Dock = System.Windows.Forms.DockStyle.Top };
+                var box = new System.Windows.Forms.TextBox { Dock = System.Windows.Forms.DockStyle.Bottom };
+                form.Controls.Add(box);
+                form.Controls.Add(picker);
+                picker.SelectionStart = new System.DateTime(2001, 1, 1);
+                var calendar = new System.Windows.Forms.MonthCalendar().Size;
+                string typed = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                var ticks = 0;
+                timer.Tick += (s, e) =>
+                {
+                    ticks++;
+                    if (ticks == 2) Press(picker.PointToScreen(new Point(picker.Width / 2, picker.Height / 2)), '\0', 1);
+                    if (ticks == 12) Press(picker.PointToScreen(new Point(calendar.Width / 2, picker.Height + calendar.Height / 2)), '\0', 1);
+                    if (ticks == 22) box.Focus();
+                    if (ticks == 24) Press(box.PointToScreen(new Point(5, 5)), 'a', 0);
+                    if (box.Text.Length > 0 || ticks > 80) form.Close();
+                };
+                timer.Start();
+                try { form.ShowDialog(); typed = box.Text; }
+                catch (System.ObjectDisposedException) { typed = "thrown"; }
+                timer.Dispose();
+
+                Assert.Equal("a", typed);
+                Assert.NotEqual(new System.DateTime(2001, 1, 1), picker.SelectionStart);
+            }
+        }
+
+        /// <summary>
+        /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button.
+        /// </summary>
+        private static void Press(Point point, char key, uint button)
+        {
+            var display = XOpenDisplay(System.IntPtr.Zero);
+            XTestFakeMotionEvent(display, -1, point.X, point.Y, System.IntPtr.Zero);
+            foreach (var down in new[] { true, false })
+                if (button > 0) XTestFakeButtonEvent(display, button, down, System.IntPtr.Zero);
+                else XTestFakeKeyEvent(display, XKeysymToKeycode(display, (System.IntPtr)key), down, System.IntPtr.Zero);
+            XCloseDisplay(display);
+        }
     }
 }

@@ -146,7 +146,11 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.DatePicker
                 selectionEnd = (IsRange ? args.End : args.Start).Date;
                 OnDateChanged();
             };
-            dropDown.Closed += (sender, args) => dropDown.Dispose();
+            dropDown.Closed += (sender, args) =>
+            {
+                Stimulsoft.Controls.Win.DotNetBar.MenuPanel.ReleaseKeyboard(dropDown);
+                dropDown.Dispose();
+            };
             dropDown.Show(this, new Point(0, Height));
         }
         #endregion

@@ -113,7 +113,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// and gives it back only when Mono itself dismisses it, not on Close: its message loop would then send the next
 		/// key or click to the hidden (and, once disposed, throw on the) drop-down.
 		/// </summary>
-		internal static void ReleaseKeyboard(ToolStripDropDown dropDown)
+		public static void ReleaseKeyboard(ToolStripDropDown dropDown)
 		{
 			typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance|BindingFlags.NonPublic)?.SetValue(dropDown, false);
 		}

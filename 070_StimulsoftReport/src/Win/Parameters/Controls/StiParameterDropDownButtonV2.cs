@@ -177,6 +177,7 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
         {
             var item = ListBox?.SelectedItem;
             dropDown?.Close();
+            Stimulsoft.Controls.Win.DotNetBar.MenuPanel.ReleaseKeyboard(dropDown);
 
             if (item is StiDialogInfoRange range)
                 ItemChanged?.Invoke(this, new StiParameterInfoValueEventArgs(range, range.Value));

@@ -253,6 +253,26 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A key typed in the dictionary's search box clears the tree's selection but leaves View Data enabled: its click
+        /// then opens nothing (it threw, and the designer ended).
+        /// </summary>
+        [Fact]
+        public void ViewDataWithNothingSelectedOpensNothing()
+        {
+            var report = new StiReport();
+            var source = AddSource(report, "select 1 as id");
+            Run(report, "itemViewData", new Dictionary<string, Action<Form>>(),
+                panel => Assert.Empty(Application.OpenForms.OfType<StiViewDataForm>()),
+                panel =>
+                {
+                    Assert.NotNull(Node(panel, source));
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(
+                        panel.DictionaryControl.SearchBox, new object[] { new KeyEventArgs(Keys.Z) });
+                    Assert.Null(panel.DictionaryControl.tvData.SelectedNode);
+                });
+        }
+
+        /// <summary>
         /// New connection in a report that has one: the picker offers the report's connection among its kinds.
         /// </summary>
         [Fact]

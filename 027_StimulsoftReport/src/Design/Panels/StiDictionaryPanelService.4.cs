@@ -24,7 +24,7 @@ namespace Stimulsoft.Report.Design.Panels
         /// </summary>
         private void ItemViewData_Click(object sender, EventArgs e)
         {
-            var dataSource = (DictionaryControl.tvData.SelectedNode.Tag as StiDataSource);
+            var dataSource = (DictionaryControl.tvData.SelectedNode?.Tag as StiDataSource);
             try
             {
                 if (dataSource != null)
@@ -54,7 +54,7 @@ namespace Stimulsoft.Report.Design.Panels
 
             // A node's tag is either a data source or a business object, so at most one of these
             // two blocks opens a form.
-            var businessObject = (DictionaryControl.tvData.SelectedNode.Tag as StiBusinessObject);
+            var businessObject = (DictionaryControl.tvData.SelectedNode?.Tag as StiBusinessObject);
             try
             {
                 if (businessObject != null)

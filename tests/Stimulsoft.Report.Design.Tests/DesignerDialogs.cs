@@ -126,6 +126,24 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Clicks with the X server's mouse at a point of the control and lets the window take the click.
+        /// </summary>
+        public static void Click(Control control, System.Drawing.Point point)
+        {
+            var display = XOpenDisplay(IntPtr.Zero);
+            point = control.PointToScreen(point);
+            XTestFakeMotionEvent(display, -1, point.X, point.Y, IntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, true, IntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, false, IntPtr.Zero);
+            XCloseDisplay(display);
+            for (var i = 0; i < 30; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
         /// Presses Ctrl with a letter on the X server's keyboard, the focus on the control (as a user would: the window
         /// raised and the pointer over it, which gives it the keyboard where no window manager runs), and lets the window
         /// take the keys.

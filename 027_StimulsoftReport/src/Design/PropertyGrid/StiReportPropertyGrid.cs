@@ -949,6 +949,8 @@ namespace Stimulsoft.Report.Design.PropertyGrid
         {
             var p = this.buttonSettings.PointToScreen(new Point(0, 0));
             p.Y += this.buttonSettings.Height + StiScaleUI.I1;
+            // The menu replaces the toolbar's overflow popup, which may hold the button (Windows closes it as the menu opens, Mono does not).
+            this.ToolBar.CloseMorePopup();
 
             this.contextMenu.PopupMenu(p);
         }

@@ -108,6 +108,31 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserDateIsShownAndRendersWithTheEnteredDay()
+        {
+            var report = new StiReport();
+            var day = new StiVariable("", "Day", "Day", "", typeof(System.DateTime), "", false, StiVariableInitBy.Value, true);
+            day.DialogInfo.DateTimeType = StiDateTimeType.Date;
+            day.ValueObject = new System.DateTime(2021, 5, 17);
+            report.Dictionary.Variables.Add(day);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Day.Year}/{Day.Month}/{Day.Day} {Day.Hour}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var picker = ModalHelper.Find<Stimulsoft.Controls.StiDateTimePicker>(viewer.Parameters.Controls.Single());
+                Assert.Equal(new System.DateTime(2021, 5, 17), picker.Value.Date);
+                picker.Value = new System.DateTime(2015, 3, 1, 10, 0, 0);
+
+                viewer.Parameters.Submit();
+
+                // A date-only variable takes midnight of the day picked.
+                Assert.Equal("2015/3/1 0", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserStringRendersWithTheEnteredText()
         {
             var report = new StiReport();

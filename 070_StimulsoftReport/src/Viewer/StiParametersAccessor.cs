@@ -60,7 +60,7 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings,
-        /// the images and the numbers and characters have.
+        /// the images, the dates and the numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Viewer
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
                 type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
                 type == typeof(string) || type == typeof(TextValue) || type == typeof(Image) || type == typeof(Bitmap) ||
-                IsNumber(type) || type == typeof(char) || type == typeof(char?) || GetListType(type) != null;
+                IsNumber(type) || type == typeof(char) || type == typeof(char?) || IsDateTime(type) || GetListType(type) != null;
         }
 
         /// <summary>
@@ -88,6 +88,11 @@ namespace Stimulsoft.Report.Viewer
         {
             return type == typeof(double) || type == typeof(double?) || type == typeof(float) || type == typeof(float?) ||
                 type == typeof(decimal) || type == typeof(decimal?);
+        }
+
+        private static bool IsDateTime(Type type)
+        {
+            return type == typeof(DateTime) || type == typeof(DateTime?);
         }
 
         /// <summary>
@@ -127,6 +132,9 @@ namespace Stimulsoft.Report.Viewer
 
             if (type == typeof(char) || type == typeof(char?))
                 return new StiValueCharItemControl(variable, report, report.Variables);
+
+            if (IsDateTime(type))
+                return new StiValueDateTimeItemControl(variable, report, report.Variables);
 
             if (type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange))
                 return new StiRangeDoubleItemControl(variable, report);

@@ -133,6 +133,29 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserTimeIsShownAndRendersWithTheEnteredTime()
+        {
+            var report = new StiReport();
+            var time = new StiVariable("", "Time", "Time", "", typeof(System.TimeSpan), "", false, StiVariableInitBy.Value, true);
+            time.ValueObject = new System.TimeSpan(1, 30, 0);
+            report.Dictionary.Variables.Add(time);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Time.Hours}:{Time.Minutes}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var picker = ModalHelper.Find<Stimulsoft.Controls.StiTimeSpanPicker>(viewer.Parameters.Controls.Single());
+                Assert.Equal(new System.TimeSpan(1, 30, 0), picker.Value);
+                picker.Value = new System.TimeSpan(2, 45, 0);
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("2:45", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserStringRendersWithTheEnteredText()
         {
             var report = new StiReport();

@@ -60,7 +60,7 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// Returns whether Win/Parameters has an input for the type: the ranges, the lists, the strings,
-        /// the images, the dates and the numbers and characters have.
+        /// the images, the dates, the times and the numbers and characters have.
         /// </summary>
         private static bool HasInput(Type type)
         {
@@ -69,7 +69,8 @@ namespace Stimulsoft.Report.Viewer
                 type == typeof(StringRange) || type == typeof(CharRange) || type == typeof(GuidRange) ||
                 type == typeof(DateTimeRange) || type == typeof(TimeSpanRange) ||
                 type == typeof(string) || type == typeof(TextValue) || type == typeof(Image) || type == typeof(Bitmap) ||
-                IsNumber(type) || type == typeof(char) || type == typeof(char?) || IsDateTime(type) || GetListType(type) != null;
+                IsNumber(type) || type == typeof(char) || type == typeof(char?) || IsDateTime(type) ||
+                type == typeof(TimeSpan) || type == typeof(TimeSpan?) || GetListType(type) != null;
         }
 
         /// <summary>
@@ -135,6 +136,9 @@ namespace Stimulsoft.Report.Viewer
 
             if (IsDateTime(type))
                 return new StiValueDateTimeItemControl(variable, report, report.Variables);
+
+            if (type == typeof(TimeSpan) || type == typeof(TimeSpan?))
+                return new StiValueTimeSpanItemControl(variable, report, report.Variables);
 
             if (type == typeof(DoubleRange) || type == typeof(FloatRange) || type == typeof(DecimalRange))
                 return new StiRangeDoubleItemControl(variable, report);

@@ -901,6 +901,33 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A click on a band that holds a text selects the band alone (the grid shows it), and a drag moves the text with it.
+        /// </summary>
+        [Fact]
+        public void AClickOnABandSelectsItAloneAndADragMovesItsTextWithIt()
+        {
+            var report = new StiReport();
+            var text = new StiText(new RectangleD(1, 0.5, 3, 1)) { Name = "Text1" };
+            var data = new StiDataBand { Name = "DataBand1", Height = 2 };
+            data.Components.Add(text);
+            report.Pages[0].Components.Add(data);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                var view = designer.CurrentPageView.View;
+                var rect = StiViewControl.GetComponentRect(data);
+                Mouse(view, "OnMouseDown", MouseButtons.Left, rect.Right - 10, rect.Bottom - 5);
+                Assert.Equal(new object[] { data }, designer.GetSelectedObjects());
+
+                var top = data.Top;
+                Mouse(view, "OnMouseMove", MouseButtons.Left, rect.Right - 10, rect.Bottom + 35);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, rect.Right - 10, rect.Bottom + 35);
+                Assert.True(data.Top > top);
+                Assert.Equal(new RectangleD(1, 0.5, 3, 1), text.ClientRectangle);
+            }
+        }
+
+        /// <summary>
         /// Each band shows its title strip in the space left above it, a click on the strip selects the band, an
         /// empty text shows its markers when not selected, and Show Headers takes the strips and their space away.
         /// </summary>

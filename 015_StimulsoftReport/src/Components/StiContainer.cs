@@ -295,7 +295,8 @@ namespace Stimulsoft.Report.Components
         }
 
         /// <summary>
-        /// Returns the selected components of the container; all components of a selected nested container count.
+        /// Returns the selected components of the container and of its nested containers (the components of a
+        /// selected container only where they are selected themselves).
         /// </summary>
         public StiComponentsCollection GetSelectedComponents()
         {
@@ -309,6 +310,11 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         public void GetSelectedComponents(ref StiComponentsCollection comps)
         {
+            GetSelectedComponents(ref comps, false);
+        }
+
+        private void GetSelectedComponents(ref StiComponentsCollection comps, bool withChilds)
+        {
             foreach (StiComponent comp in this.Components)
             {
                 if (comp.IsSelected)
@@ -316,21 +322,22 @@ namespace Stimulsoft.Report.Components
 
                 if (comp is StiContainer cont)
                 {
-                    if (cont.IsSelected)
+                    if (withChilds && cont.IsSelected)
                         cont.GetComponents(ref comps);
                     else
-                        cont.GetSelectedComponents(ref comps);
+                        cont.GetSelectedComponents(ref comps, withChilds);
                 }
             }
         }
 
         /// <summary>
-        /// Returns the selected components of the container with the components of its selected nested containers
-        /// (as GetSelectedComponents counts them).
+        /// Returns the selected components of the container with all components of its selected nested containers.
         /// </summary>
         public StiComponentsCollection GetSelectedComponentsWithChilds()
         {
-            return GetSelectedComponents();
+            var comps = new StiComponentsCollection(null);
+            GetSelectedComponents(ref comps, true);
+            return comps;
         }
 
         /// <summary>

@@ -411,8 +411,8 @@ namespace Stimulsoft.Report.Design
         /// </summary>
         public void DesignSelectedComponent()
         {
-            // A selected container brings its components into the selection; they go with it (as the clipboard's group
-            // takes them), so a band or cross-tab with components is still the one component to design.
+            // A component selected with its container goes with it (as the clipboard's group takes it), so a band or
+            // cross-tab selected with its components is still the one component to design.
             var selected = SelectedComponentsOnPage.ToList().Where(c => !(c.Parent is StiContainer p && !(p is StiPage) && IsInSelection(p))).ToList();
             var component = selected.Count == 1 ? selected[0] : null;
             if (component == null) return;

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using Stimulsoft.Base.Drawing;
@@ -84,12 +85,25 @@ namespace Stimulsoft.Dashboard.Export
             settings.ViewportWidth = pageWidth;
             settings.ViewportHeight = pageHeight;
 
-            var panel = new StiPanel(new RectangleD(0, 0, pageWidth, pageHeight))
+            // A PDF scaled to its paper: the page takes the paper of the settings (the orientation turns it), and the
+            // elements are scaled by the smaller ratio of the page to the dashboard (or the element) to fit on it.
+            var pdfSettings = settings as StiPdfDashboardExportSettings;
+            var paperSizes = pdfSettings?.ScaleMode == StiDashboardScaleMode.PaperSize ? StiOptions.Print.CustomPaperSizes ?? new PrinterSettings().PaperSizes : null;
+            var paper = paperSizes?.Cast<PaperSize>().FirstOrDefault(p => p.Kind == pdfSettings.PaperSize);
+            if (paper != null)
+            {
+                page.PageWidth = paper.Width;
+                page.PageHeight = paper.Height;
+                page.Orientation = pdfSettings.Orientation;
+            }
+
+            var panel = new StiPanel(new RectangleD(0, 0, page.PageWidth, page.PageHeight))
             {
                 Name = "Dashboard",
                 Page = page
             };
             page.Components.Add(panel);
+            var scale = StiExportTool.GetScaleFactor(panel, settings);
 
             if (isDashboard)
             {
@@ -98,11 +112,11 @@ namespace Stimulsoft.Dashboard.Export
                     .Where(e => ((StiComponent)e).IsEnabled);
 
                 foreach (var child in elements)
-                    RenderElement(child, panel, ((StiComponent)child).ClientRectangle, settings);
+                    RenderElement(child, panel, ((StiComponent)child).ClientRectangle.Multiply(scale), settings);
             }
             else
             {
-                RenderElement(element, panel, new RectangleD(0, 0, pageWidth, pageHeight), settings);
+                RenderElement(element, panel, new RectangleD(0, 0, pageWidth * scale, pageHeight * scale), settings);
             }
 
             report.IsRendered = true;

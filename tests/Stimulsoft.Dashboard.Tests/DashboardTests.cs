@@ -130,6 +130,36 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// The PDF that its export window scales to the paper (A4, landscape) is on that paper, turned, with the dashboard's
+        /// elements scaled to fit it.
+        /// </summary>
+        [Fact]
+        public void PdfScaledToThePaperIsOnThePaperTurnedByItsOrientation()
+        {
+            SalesDashboard(out var dashboard, out var table);
+            dashboard.Width = dashboard.Height = 2000;
+            StiOptions.Print.CustomPaperSizes = new System.Drawing.Printing.PrinterSettings.PaperSizeCollection(new[]
+                { new System.Drawing.Printing.PaperSize("A4", 827, 1169) { RawKind = (int)System.Drawing.Printing.PaperKind.A4 } });
+            try
+            {
+                var report = StiDashboardExportTools.ExportToReport(dashboard, new StiPdfDashboardExportSettings
+                {
+                    PaperSize = System.Drawing.Printing.PaperKind.A4,
+                    Orientation = Stimulsoft.Report.Components.StiPageOrientation.Landscape,
+                    ScaleMode = StiDashboardScaleMode.PaperSize
+                });
+                var page = report.RenderedPages[0];
+                Assert.Equal(new[] { 1169d, 827d }, new[] { page.PageWidth, page.PageHeight });
+                var background = page.GetComponentsList().Single(c => c.Name == "Table1_Background");
+                Assert.Equal(table.ClientRectangle.Multiply(827 / 2000d), background.ClientRectangle);
+            }
+            finally
+            {
+                StiOptions.Print.CustomPaperSizes = null;
+            }
+        }
+
+        /// <summary>
         /// A dashboard saved to its .mrt and loaded again reads its data from the XML database the file names (as the
         /// report's own render does): its table exports the rows.
         /// </summary>
@@ -236,6 +266,22 @@ namespace Stimulsoft.Dashboard.Tests
             var texts = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>()
                 .SelectMany(p => p.GetComponentsList()).OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text?.ToString());
             Assert.Contains("South", texts);
+        }
+
+        /// <summary>
+        /// A combo box that sets no color of its own (Transparent) is exported in the text color of its style.
+        /// </summary>
+        [Fact]
+        public void ComboBoxExportWritesItsValueInTheColorOfItsStyle()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var comboBox = new Stimulsoft.Dashboard.Components.ComboBox.StiComboBoxElement { Name = "ComboBox1" };
+            comboBox.KeyMeter = new Stimulsoft.Dashboard.Components.ComboBox.StiKeyComboBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(comboBox);
+
+            var report = StiDashboardExportTools.ExportToReport(comboBox, new StiPdfDashboardExportSettings());
+            var text = report.RenderedPages[0].GetComponentsList().OfType<Stimulsoft.Report.Components.StiText>().Single(t => t.Name == "ComboBox1_Content");
+            Assert.Equal(255, ((StiSolidBrush)text.TextBrush).Color.A);
         }
 
         [Fact]

@@ -127,6 +127,34 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Closing an element's data transformation editor redraws the design view, which shows the element with its rules.
+        /// </summary>
+        [Fact]
+        public void ClosingTheDataTransformationEditorRedrawsTheDesigner()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = StiReport.CreateNewDashboard();
+            var element = new Stimulsoft.Dashboard.Components.Table.StiTableElement();
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var descriptor = TypeDescriptor.GetProperties(element)["DataTransformation"];
+                var context = new EditorContext(element, descriptor);
+                ((UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor))).EditValue(context, context, null);
+                Application.DoEvents();
+
+                var refreshed = false;
+                ((StiDesignerControl)window.DesignerControl).RefreshDesigner += (s, e) => refreshed = true;
+                Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single().Close();
+                Assert.True(refreshed);
+            }
+        }
+
+        /// <summary>
         /// The table's data transformation opens its editor from the property grid over the table's rows, whose column
         /// header's click opens the menu of its sorts and filters.
         /// </summary>

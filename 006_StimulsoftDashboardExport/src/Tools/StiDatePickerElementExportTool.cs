@@ -6,6 +6,7 @@ using Stimulsoft.Dashboard.Export.Settings;
 using Stimulsoft.Data.Engine;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dashboard.Styles;
 
 namespace Stimulsoft.Dashboard.Export.Tools
 {
@@ -38,8 +39,8 @@ namespace Stimulsoft.Dashboard.Export.Tools
             if (element is IStiFont font && font.Font != null)
                 text.Font = font.Font;
 
-            if (element is IStiForeColor foreColor)
-                text.TextBrush = new StiSolidBrush(foreColor.ForeColor);
+            // The element's own color, else (Transparent, its default) that of its control style.
+            text.TextBrush = new StiSolidBrush(StiDashboardStyleHelper.GetForeColor(element, StiDashboardStyleHelper.GetControlStyle(element).ForeColor));
 
             destination.Components.Add(text);
         }

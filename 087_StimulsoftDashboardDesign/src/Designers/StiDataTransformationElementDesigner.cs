@@ -151,7 +151,7 @@ public class StiDataTransformationElementDesigner : StiElementDesigner
 	}
 
 	/// <summary>
-	/// Copies rules back whatever the dialog result, then drops the temporary report.
+	/// Copies rules back whatever the dialog result, drops the temporary report and redraws the designer.
 	/// </summary>
 	private void Form_FormClosed(object sender, FormClosedEventArgs e)
 	{
@@ -199,6 +199,8 @@ public class StiDataTransformationElementDesigner : StiElementDesigner
 		}
 		report.Dispose();
 		report = null;
+		// The design view draws the element with its new rules.
+		Designer?.DesignerControl?.Refresh();
 	}
 
 	public StiDataTransformationElementDesigner(IStiDesignerBase designer)

@@ -1,10 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.PropertyGrid;
 using Xunit;
@@ -34,6 +40,53 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Contains(Items(root), i => i.PropertyDescriptor?.Name == "Name" && Equals(i.Value, "Text1"));
             }
         }
+
+        /// <summary>
+        /// The data band's data source row of the grid opens the band form, whose pick becomes the band's source;
+        /// its filters and sort rows name the editors that open the same form.
+        /// </summary>
+        [Fact]
+        public void TheDataSourceOfADataBandIsChosenInTheBandFormFromTheGrid()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var report = new StiReport();
+            var suppliers = new StiDataTableSource("Suppliers", "Suppliers");
+            report.Dictionary.DataSources.Add(new StiDataTableSource("Customers", "Customers"));
+            report.Dictionary.DataSources.Add(suppliers);
+            var band = new StiDataBand { Name = "DataBand1", DataSourceName = "Customers" };
+            report.Pages[0].Components.Add(band);
+
+            using (var form = new Form())
+            using (var propertyGrid = new StiReportPropertyGrid { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(propertyGrid);
+                form.Show();
+                propertyGrid.SelectedObject = band;
+
+                var root = propertyGrid.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single().SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                Func<string, GridItem> row = name => Items(root).Single(i => i.PropertyDescriptor?.Name == name);
+                Func<string, object> editor = name => row(name).PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+                Assert.IsType<StiFiltersCollectionEditor>(editor("Filters"));
+                Assert.IsType<StiSortEditor>(editor("Sort"));
+
+                var item = row("DataSource");
+                ModalDialog.Run<StiBandForm, object>(
+                    () => ((UITypeEditor)editor("DataSource")).EditValue((ITypeDescriptorContext)item, (IServiceProvider)item, item.Value), bandForm =>
+                    {
+                        var tree = Field<TreeView>(Field<StiDataSelectionControl>(bandForm, "DataSelection"), "tvDataSources");
+                        Func<TreeNodeCollection, TreeNode> find = null;
+                        find = nodes => nodes.Cast<TreeNode>().Select(n => n.Tag == suppliers ? n : find(n.Nodes)).FirstOrDefault(n => n != null);
+                        tree.SelectedNode = find(tree.Nodes);
+                        Field<Button>(bandForm, "btOk").PerformClick();
+                    });
+
+                Assert.Equal("Suppliers", band.DataSourceName);
+            }
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
         /// <summary>
         /// A level picked by mouse from the settings button, which a narrow grid shows in its toolbar's overflow popup,

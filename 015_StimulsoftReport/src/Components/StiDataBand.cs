@@ -226,14 +226,16 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
-        [StiCategory("Data")]
-        [StiOrder(100)]
+        [Browsable(false)]
         public virtual string DataSourceName { get; set; } = string.Empty;
 
         /// <summary>
         /// Gets the data source of the band from the dictionary of its report, or null.
         /// </summary>
-        [Browsable(false)]
+        [StiCategory("Data")]
+        [StiOrder(100)]
+        [Editor("Stimulsoft.Report.Components.Design.StiDataSourceEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        [StiWpfEditor(StiWpfEditorType.DataSource)]
         public virtual StiDataSource DataSource
         {
             get
@@ -435,14 +437,16 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [DefaultValue("")]
-        [StiCategory("Data")]
-        [StiOrder(120)]
+        [Browsable(false)]
         public virtual string DataRelationName { get; set; } = string.Empty;
 
         /// <summary>
         /// Gets the relation of the band from the dictionary of its report, or null.
         /// </summary>
-        [Browsable(false)]
+        [StiCategory("Data")]
+        [StiOrder(120)]
+        [Editor("Stimulsoft.Report.Components.Design.StiDataRelationEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        [StiWpfEditor(StiWpfEditorType.DataRelation)]
         public virtual StiDataRelation DataRelation
         {
             get
@@ -461,6 +465,7 @@ namespace Stimulsoft.Report.Components
         [DefaultValue(null)]
         [StiCategory("Data")]
         [StiOrder(130)]
+        [Editor("Stimulsoft.Report.Components.Design.StiMasterComponentEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [StiWpfEditor(StiWpfEditorType.MasterComponent)]
         public virtual StiComponent MasterComponent
         {
@@ -493,6 +498,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable]
         [StiCategory("Data")]
+        [Editor("Stimulsoft.Report.Components.Design.StiSortEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [StiWpfEditor(StiWpfEditorType.Sort)]
         public virtual string[] Sort { get; set; } = new string[0];
         #endregion
@@ -504,6 +510,7 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [StiCategory("Data")]
+        [Editor("Stimulsoft.Report.Components.Design.StiFiltersCollectionEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [StiWpfEditor(StiWpfEditorType.Filters)]
         public virtual StiFiltersCollection Filters
         {

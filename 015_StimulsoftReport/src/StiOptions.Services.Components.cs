@@ -35,7 +35,7 @@ namespace Stimulsoft.Report
                 new StiRoundedRectanglePrimitive(), new StiPanel(), new StiClone(), new StiCheckBox(), new StiSubReport(),
                 new StiZipCode(), new StiChart(), new StiGauge(), new StiMap(), new StiSparkline(), new StiMathFormula(),
                 new StiElectronicSignature(), new StiPdfDigitalSignature(), new StiPdfDigitalSignatureElement(), new StiMarkdown(), new StiCrossTab(), new StiWinControl(),
-                new StiInfographicsChart(), new StiInfographicsMap(), new StiInfographicsTable(),
+                new StiInfographicsTable(),
 
                 new StiButtonControl(), new StiCheckBoxControl(), new StiComboBoxControl(), new StiDateTimePickerControl(),
                 new StiLabelControl(), new StiNumericUpDownControl(), new StiPictureBoxControl(), new StiTextBoxControl(),

@@ -181,7 +181,49 @@ namespace Stimulsoft.Controls.Tests
         }
 
         /// <summary>
-        /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button.
+        /// The X server's pointer passes over a menu item that has a sub menu and moves on to the next item: the sub menu
+        /// closes, and a click outside then closes the menu (it had lost Mono's keyboard capture to the sub menu).
+        /// </summary>
+        [Fact]
+        public void AClickOutsideClosesAMenuWhoseSubMenuTheMousePassedOver()
+        {
+            using (var form = new Form { Size = new Size(300, 300), StartPosition = FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var bar = new Bar { Dock = DockStyle.Top };
+                var insert = new ButtonItem("insert", "Insert");
+                var chart = new ButtonItem("chart", "Chart");
+                var text = new ButtonItem("text", "Text");
+                chart.SubItems.Add(new ButtonItem("line", "Line"));
+                insert.SubItems.AddRange(new BaseItem[] { chart, text });
+                bar.Items.Add(insert);
+                form.Controls.Add(bar);
+                bool? chartOpen = null;
+                var ticks = 0;
+                var timer = new Timer { Interval = 30 };
+                // Mono's message loop (not DoEvents) is the one that dismisses drop-downs on an outside click.
+                timer.Tick += (s, e) =>
+                {
+                    var item = ++ticks < 20 ? chart : text;
+                    if (ticks == 1) insert.Popup(form.PointToScreen(new Point(10, 40)));
+                    else if (ticks < 40) Press(item.ContainerControl.PointToScreen(new Point(item.Bounds.X + 10 + ticks % 2, item.Bounds.Y + 5)), '\0', 0);
+                    else if (ticks == 40)
+                    {
+                        chartOpen = chart.Expanded;
+                        Press(form.PointToScreen(new Point(200, 200)), '\0', 1);
+                    }
+                    else if (!insert.Expanded || ticks > 100) form.Close();
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.False(chartOpen);
+                Assert.False(insert.Expanded);
+            }
+        }
+
+        /// <summary>
+        /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button (if any).
         /// </summary>
         private static void Press(Point point, char key, uint button)
         {
@@ -189,7 +231,7 @@ namespace Stimulsoft.Controls.Tests
             XTestFakeMotionEvent(display, -1, point.X, point.Y, IntPtr.Zero);
             foreach (var down in new[] { true, false })
                 if (button > 0) XTestFakeButtonEvent(display, button, down, IntPtr.Zero);
-                else XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)key), down, IntPtr.Zero);
+                else if (key > 0) XTestFakeKeyEvent(display, XKeysymToKeycode(display, (IntPtr)key), down, IntPtr.Zero);
             XCloseDisplay(display);
         }
     }

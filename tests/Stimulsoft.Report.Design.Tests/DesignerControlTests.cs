@@ -251,6 +251,24 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The Insert tab's Components drop-down lists each of its items once: the chart types and the gauge types too.
+        /// </summary>
+        [Fact]
+        public void TheInsertTabsComponentsListEachItemOnce()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var ribbon = Show(form).RibbonControl;
+                ribbon.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+                var components = Items(ribbon).OfType<ButtonItem>().Single(b => b.SubItems.Cast<BaseItem>().Any(i => i.Tag is StiText));
+                var texts = components.SubItems.Cast<BaseItem>().Select(i => i.Text).ToList();
+
+                Assert.Contains("StiGaugeTypeBullet", texts);
+                Assert.Equal(texts.Distinct(), texts);
+            }
+        }
+
+        /// <summary>
         /// The ribbon's layout chosen single-line, the Insert and Home tabs clicked, then classic chosen again: the Home
         /// tab's groups stand side by side, none over another.
         /// </summary>

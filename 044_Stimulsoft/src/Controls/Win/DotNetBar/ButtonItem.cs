@@ -508,6 +508,10 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			IsMouseOver=true;
 			Invalidate();
+			// The mouse on an item of a menu closes the sub menu another item of it has open.
+			if(IsOnMenu && Parent!=null)
+				foreach(BaseItem item in Parent.SubItems)
+					if(item!=this) item.Expanded=false;
 			if(IsOnMenu && VisibleSubItems>0 && Enabled) Expanded=true;
 		}
 

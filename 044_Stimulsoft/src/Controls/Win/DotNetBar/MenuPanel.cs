@@ -104,6 +104,11 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			var dropDown=m_DropDown;
 			m_DropDown=null;
 			ReleaseKeyboard(dropDown);
+			// A closed sub menu gives the keyboard back to the open menu it came from: Mono dismisses that one on an
+			// outside click or Escape only while it holds the capture, which the sub menu took from it on Show.
+			var parent=(m_Owner.ContainerControl as MenuPanel)?.m_DropDown;
+			if(parent!=null && parent.Visible)
+				foreach(var active in new[] {false, true}) KeyboardActive?.SetValue(parent, active);
 			Closed?.Invoke(this, EventArgs.Empty);
 			BeginInvokeDispose(dropDown);
 		}
@@ -115,8 +120,10 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		/// </summary>
 		public static void ReleaseKeyboard(ToolStripDropDown dropDown)
 		{
-			typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance|BindingFlags.NonPublic)?.SetValue(dropDown, false);
+			KeyboardActive?.SetValue(dropDown, false);
 		}
+
+		private static readonly PropertyInfo KeyboardActive=typeof(ToolStrip).GetProperty("KeyboardActive", BindingFlags.Instance|BindingFlags.NonPublic);
 
 		private void BeginInvokeDispose(ToolStripDropDown dropDown)
 		{

@@ -1,5 +1,8 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Stimulsoft.Controls;
+using Stimulsoft.Report.Design.Wizards;
 using Stimulsoft.Report.Dictionary;
 using Xunit;
 
@@ -90,6 +93,25 @@ namespace Stimulsoft.Report.Design.Tests
             builder.ExpandedNode(node, true);
 
             Assert.Empty(node.Nodes);
+        }
+
+        /// <summary>
+        /// The band form's sort page drops down its data source with the columns of the source and of its relations'
+        /// sources; a column picked through a relation is the sort.
+        /// </summary>
+        [Fact]
+        public void TheSortPageSortsByAColumnPickedThroughARelation()
+        {
+            var report = CreateReport();
+            using (var page = new StiColumnsSort { DataSource = report.Dictionary.DataSources["Orders"] })
+            {
+                var box = ((StiSortZoneControl)DesignerDialogs.Field<Control>(page, "zcSorts").Controls[0]).cbColumn;
+                box.ShowDropDown();
+                var column = Child(Child(DesignerDialogs.Field<TreeView>(box, "treeView").Nodes[1], "Customers"), "ID");
+                typeof(StiTreeViewBox).GetMethod("PickNode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { column });
+
+                Assert.Equal(new[] { "ASC", "Customers", "ID" }, page.Sort);
+            }
         }
     }
 }

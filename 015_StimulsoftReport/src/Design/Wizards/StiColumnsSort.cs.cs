@@ -510,7 +510,7 @@ namespace Stimulsoft.Report.Design.Wizards
             if (this.DataSource == null && this.BusinessObject != null)
                 builder.BuildBusinessObject(this.BusinessObject, ref newNode, false);
             else
-                builder.BuildDataSource(this.DataSource, ref newNode, false);
+                builder.BuildDataSource(this.DataSource, ref newNode, false, true);
 
             // Node 0 is always the NoSort entry and node 1 the data source tree, which is why
             // SelectNode starts from e.Nodes[1].

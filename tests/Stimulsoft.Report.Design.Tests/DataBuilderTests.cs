@@ -113,5 +113,23 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(new[] { "ASC", "Customers", "ID" }, page.Sort);
             }
         }
+
+        [Fact]
+        public void TheFilterPageFiltersOnAColumnPickedThroughARelation()
+        {
+            var report = CreateReport();
+            using (var page = new StiColumnsFilters { DataSource = report.Dictionary.DataSources["Orders"] })
+            {
+                DesignerDialogs.Field<Button>(page, "btAddFilter").PerformClick();
+                var box = ((StiFilterZoneControl)DesignerDialogs.Field<Control>(page, "zcFilters").Controls[0]).cbColumn;
+                box.ShowDropDown();
+                var column = Child(Child(DesignerDialogs.Field<TreeView>(box, "treeView").Nodes[0], "Customers"), "ID");
+                typeof(StiTreeViewBox).GetMethod("PickNode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { column });
+
+                var filters = new Stimulsoft.Report.Components.StiFiltersCollection();
+                page.FillFilters(filters);
+                Assert.Equal("Customers.ID", filters[0].Column);
+            }
+        }
     }
 }

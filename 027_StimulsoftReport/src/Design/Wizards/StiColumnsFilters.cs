@@ -263,7 +263,7 @@ namespace Stimulsoft.Report.Design.Wizards
             e.TreeView.ImageList = StiDataBuilder.Images;
             var node = new TreeNodeEx();
             if (this.dataSource != null)
-                new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false);
+                new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false, true);
             else
                 new StiDataBuilder().BuildBusinessObject(this.businessObject, ref node, false);
             if (node != null && node.Nodes.Count > 0) e.Nodes.Add(node);

@@ -659,7 +659,7 @@ namespace Stimulsoft.Report.Design.Tests
         /// <summary>
         /// Drags the dictionary's node of the item with the mouse to the point of the target.
         /// </summary>
-        private static void DragFromDictionary(StiDesignerControl designer, object tag, Control target, System.Drawing.Point point)
+        internal static void DragFromDictionary(StiDesignerControl designer, object tag, Control target, System.Drawing.Point point)
         {
             Stimulsoft.Report.Design.Panels.StiDictionaryPanelHelper.ActivatePanel(designer);
             var dictionary = Stimulsoft.Report.Design.Panels.StiDictionaryPanelService.GetService(designer).DictionaryControl;

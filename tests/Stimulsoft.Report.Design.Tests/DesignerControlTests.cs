@@ -945,6 +945,91 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        private static StiDataBand BandOverOrders(StiReport report)
+        {
+            var table = new System.Data.DataTable("orders");
+            table.Columns.Add("Fruit", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal));
+            report.RegData(table);
+            report.Dictionary.Synchronize();
+            var band = new StiDataBand { Name = "DataBand1", Height = 2, DataSourceName = "orders" };
+            band.Components.Add(new StiText(new RectangleD(0.2, 0.2, 2, 0.5)) { Name = "Text1", Text = "{orders.Fruit}" });
+            report.Pages[0].Components.Add(band);
+            return band;
+        }
+
+        /// <summary>
+        /// A text dragged with the mouse from the page into a data band becomes the band's, and dragged out again the page's.
+        /// </summary>
+        [Fact]
+        public void ATextMovedIntoABandIsTheBandsAndMovedOutThePagesAgain()
+        {
+            var report = new StiReport();
+            var band = BandOverOrders(report);
+            var text = new StiText(new RectangleD(1, 10, 2, 0.5)) { Name = "Text2" };
+            report.Pages[0].Components.Add(text);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                var view = designer.CurrentPageView.View;
+                Action<System.Drawing.Point> drag = to =>
+                {
+                    var from = StiViewControl.GetComponentRect(text);
+                    Mouse(view, "OnMouseDown", MouseButtons.Left, from.X + 5, from.Y + 5);
+                    Mouse(view, "OnMouseMove", MouseButtons.Left, to.X + 5, to.Y + 5);
+                    Mouse(view, "OnMouseUp", MouseButtons.Left, to.X + 5, to.Y + 5);
+                };
+
+                var inBand = StiViewControl.GetComponentRect(band);
+                drag(new System.Drawing.Point(inBand.X + inBand.Width / 2, inBand.Y + 10));
+                Assert.Same(band, text.Parent);
+                Assert.Same(text, band.Components[1]);
+
+                drag(new System.Drawing.Point(inBand.X + inBand.Width / 2, inBand.Bottom + 60));
+                Assert.Same(report.Pages[0], text.Parent);
+            }
+        }
+
+        /// <summary>
+        /// A text of a band copied and pasted stands in the band, as its copy.
+        /// </summary>
+        [Fact]
+        public void ATextPastedOverABandIsTheBands()
+        {
+            var report = new StiReport();
+            var band = BandOverOrders(report);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                designer.SelectedObject = band.Components[0];
+                StiActions.Clipboard.InvokeCopy(designer);
+                StiActions.Clipboard.InvokePaste(designer);
+
+                Assert.Equal(new[] { "{orders.Fruit}", "{orders.Fruit}" }, band.Components.OfType<StiText>().Select(t => t.Text.Value));
+                Assert.Single(report.Pages[0].Components);
+            }
+        }
+
+        /// <summary>
+        /// A column dragged from the dictionary onto a data band is a text of the column in the band.
+        /// </summary>
+        [Fact]
+        public void AColumnDroppedOnABandIsATextOfTheColumnInTheBand()
+        {
+            var report = new StiReport();
+            var band = BandOverOrders(report);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                var rect = StiViewControl.GetComponentRect(band);
+                DashboardDesignerTests.DragFromDictionary(designer, report.Dictionary.DataSources["orders"].Columns["Amount"],
+                    designer.CurrentPageView.View, new System.Drawing.Point(rect.X + 40, rect.Y + 10));
+
+                Assert.Equal("{orders.Amount}", band.Components.OfType<StiText>().Last().Text.Value);
+                Assert.Single(report.Pages[0].Components);
+            }
+        }
+
         /// <summary>
         /// Each band shows its title strip in the space left above it, a click on the strip selects the band, an
         /// empty text shows its markers when not selected, and Show Headers takes the strips and their space away.

@@ -10,7 +10,7 @@ namespace Stimulsoft.Report.Design
     /// dictionary a text (with its label) that shows a column, a variable or a total. While the
     /// drag runs the page view holds the component (DraggingComponent) and the text dragged
     /// (DragText), which other drop targets of the designer (the element editors) read; the select
-    /// tool puts the component on the page where it is dropped (Drop).
+    /// tool puts the component into the container where it is dropped (Drop).
     /// </summary>
     public static class StiDesignerDragDrop
     {
@@ -60,6 +60,10 @@ namespace Stimulsoft.Report.Design
             if (component != null && page != null && component.ClientRectangle.IsEmpty)
                 component.ClientRectangle = page.Unit.ConvertFromHInches(component.DefaultClientRectangle).AlignToGrid(page.GridSize, designer.Report.Info.AlignToGrid);
 
+            // The text of the dictionary shows the item dragged (a rich text keeps its own).
+            if (component is IStiText textComponent && !(component is StiRichText) && !string.IsNullOrEmpty(text))
+                textComponent.Text = text;
+
             designer.PageView.DraggingComponent = component;
             designer.PageView.DraggingLabelComponent = null;
             if (component != null && designer.CreateLabel && !string.IsNullOrEmpty(textLabel))
@@ -81,8 +85,8 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Puts the dragged component (and its label, above it) on the current page at the cursor,
-        /// names them and selects the component. False when no component is dragged.
+        /// Puts the dragged component (and its label, above it) at the cursor, each into the container
+        /// under it on the current page, names them and selects the component. False when no component is dragged.
         /// </summary>
         public static bool Drop(StiDesignerControl designer)
         {
@@ -100,6 +104,8 @@ namespace Stimulsoft.Report.Design
                 component.Name = StiNameCreation.CreateName(designer.Report, StiNameCreation.GenerateName(component));
 
             page.ResetSelection();
+            page.Components.Add(component);
+            Tools.StiSelectToolService.PlaceInContainer(component);
 
             var label = designer.PageView.DraggingLabelComponent;
             if (label != null)
@@ -108,9 +114,9 @@ namespace Stimulsoft.Report.Design
                 label.Top = position.Y - label.Height;
                 label.Name = StiNameCreation.CreateName(designer.Report, StiNameCreation.GenerateName(label));
                 page.Components.Add(label);
+                Tools.StiSelectToolService.PlaceInContainer(label);
             }
 
-            page.Components.Add(component);
             component.Select();
 
             if (!IgnoreAddSelectedToProperties)

@@ -95,7 +95,8 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Puts the components of the group on the page, selected and with names not yet taken in its report.
+        /// Puts the components of the group on the page (each into the container under it, as a band), selected and
+        /// with names not yet taken in its report.
         /// </summary>
         public void InsertIntoPage(StiPage page)
         {
@@ -114,6 +115,7 @@ namespace Stimulsoft.Report.Design
                     if (page.Report != null && !StiNameCreation.IsValidName(page.Report, item.Name))
                         item.Name = StiNameCreation.CreateName(page.Report, StiNameCreation.GenerateName(item));
                 }
+                Tools.StiSelectToolService.PlaceInContainer(comp);
                 comp.Select();
             }
         }

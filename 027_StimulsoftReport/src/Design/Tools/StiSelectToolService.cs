@@ -419,6 +419,12 @@ namespace Stimulsoft.Report.Design.Tools
             if (Action == StiAction.CreateRectangle && CreatedComponent != null)
                 FinishCreating();
 
+            if ((Action == StiAction.Move || Action == StiAction.MoveResize) && Designer.Report.Info.IsComponentsMoving)
+            {
+                foreach (var comp in startRects.Keys.Where(c => c.DockStyle == StiDockStyle.None))
+                    PlaceInContainer(comp);
+            }
+
             FinishAction();
         }
 
@@ -450,22 +456,26 @@ namespace Stimulsoft.Report.Design.Tools
         }
 
         /// <summary>
-        /// The drawn component goes into the container under its top-left corner where it may stand
-        /// there (a text drawn on a band is the band's), then docks as its kind does (the create tool
-        /// left it undocked while it was drawn).
+        /// The component drawn, moved, pasted or dropped goes into the container under its top-left corner
+        /// where it may stand there (a text on a band is the band's, one on no band the page's; one that
+        /// stays in its container keeps its place among the others), then docks as its kind does (the
+        /// create tool left it undocked while it was drawn).
         /// </summary>
-        private static void PlaceInContainer(StiComponent comp)
+        internal static void PlaceInContainer(StiComponent comp)
         {
             var page = comp.Page;
             var rect = comp.GetPaintRectangle(false, false);
-            comp.Parent.Components.Remove(comp);
+            var parent = comp.Parent;
+            var index = parent.Components.IndexOf(comp);
+            parent.Components.Remove(comp);
 
             StiComponent target = page.GetComponentInPoint(rect.X, rect.Y);
             while (target != null && !(target is StiContainer && comp.CanContainIn(target)))
                 target = target.Parent;
 
             var container = target as StiContainer ?? page;
-            container.Components.Add(comp);
+            if (container == parent) container.Components.Insert(index, comp);
+            else container.Components.Add(comp);
             comp.SetPaintRectangle(rect);
 
             comp.Dockable = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -490,6 +491,20 @@ namespace ObtaFen
             InitServices();
             InitPropertyGrid();
             SetReport(this.Parameters.Report);
+            this.Loaded += RunServiceWizard;
+        }
+
+        /// <summary>Runs the wizard asked on the command line (ServiceWizardType) once, after the control is loaded.</summary>
+        private void RunServiceWizard(object sender, RoutedEventArgs e)
+        {
+            this.Loaded -= RunServiceWizard;
+            var services = new Services.StiWizardService[]
+            {
+                new Services.StiBlankReportWizardService(), new Services.StiStandardReportWizardService(),
+                new Services.StiMasterDetailReportWizardService(), new Services.StiLabelReportWizardService(),
+                new Services.StiBlankDashboardWizardService()
+            };
+            services.FirstOrDefault(s => s.ServiceType == this.ServiceWizardType)?.InvokeWizard(this);
         }
 
         partial void BuildLayout();

@@ -94,6 +94,7 @@ namespace Stimulsoft.Controls
 
                 SuspendLayout();
                 collapsed = value;
+                var oldHeight = Height;
 
                 if (value)
                 {
@@ -111,6 +112,11 @@ namespace Stimulsoft.Controls
 
                 ResumeLayout();
                 Invalidate();
+
+                // A box that stands on its form takes the form's height with it (the setup forms are laid
+                // out for the collapsed box, their buttons docked at the bottom).
+                if (Parent is Form form)
+                    form.Height += Height - oldHeight;
             }
         }
 

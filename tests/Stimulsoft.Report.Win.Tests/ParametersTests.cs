@@ -133,6 +133,27 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserDateWithNoValueOpensThePanelAndRendersWithThePickedDay()
+        {
+            var report = new StiReport();
+            // An empty value is DateTime's 0001-01-01, before the picker's first date.
+            report.Dictionary.Variables.Add(new StiVariable("", "Day", "Day", "", typeof(System.DateTime), "", false, StiVariableInitBy.Value, true));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Day.Year}/{Day.Month}/{Day.Day}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var picker = ModalHelper.Find<Stimulsoft.Controls.StiDateTimePicker>(viewer.Parameters.Controls.Single());
+                picker.Value = new System.DateTime(2015, 3, 1);
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("2015/3/1", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserTimeIsShownAndRendersWithTheEnteredTime()
         {
             var report = new StiReport();

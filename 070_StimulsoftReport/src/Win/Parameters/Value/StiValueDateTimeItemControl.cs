@@ -120,14 +120,12 @@ namespace Stimulsoft.Report.Win.Parameters.Value
             }
             else if (e.NewValue is StiDialogInfoValue dialogInfoValue)
             {
-                this.dateTimePicker.Value = (DateTime)dialogInfoValue.Key;
-                this.dateTimePicker.IsNullState = false;
+                SetPickerValue((DateTime)dialogInfoValue.Key);
                 InvokeSelectedValue((DateTime)dialogInfoValue.Key);
             }
             else if (e.NewValue is DateTime dateTime)
             {
-                this.dateTimePicker.Value = dateTime;
-                this.dateTimePicker.IsNullState = false;
+                SetPickerValue(dateTime);
                 InvokeSelectedValue(dateTime);
             }
 
@@ -163,10 +161,7 @@ namespace Stimulsoft.Report.Win.Parameters.Value
             {
                 case StiSelectionMode.FirstItem:
                     if (list.Count > 0 && list[0].Key is DateTime first)
-                    {
-                        this.dateTimePicker.Value = first;
-                        this.dateTimePicker.IsNullState = false;
-                    }
+                        SetPickerValue(first);
                     else
                         this.dateTimePicker.Enabled = false;
                     return;
@@ -177,10 +172,7 @@ namespace Stimulsoft.Report.Win.Parameters.Value
                         : this.Variable.ValueObject;
 
                     if (key is DateTime dateTime)
-                    {
-                        this.dateTimePicker.Value = dateTime;
-                        this.dateTimePicker.IsNullState = false;
-                    }
+                        SetPickerValue(dateTime);
                     break;
 
                 default:
@@ -190,13 +182,23 @@ namespace Stimulsoft.Report.Win.Parameters.Value
             if (current.ContainsKey(this.Variable.Name))
             {
                 if (current[this.Variable.Name] is DateTime value)
-                {
-                    this.dateTimePicker.Value = value;
-                    this.dateTimePicker.IsNullState = false;
-                }
+                    SetPickerValue(value);
                 else if (current[this.Variable.Name] == null)
                     this.dateTimePicker.IsNullState = true;
             }
+        }
+
+        /// <summary>
+        /// A date outside the picker's range (an empty DateTime is 0001-01-01) leaves the picker at
+        /// its current value, as a range bound that is no date does.
+        /// </summary>
+        private void SetPickerValue(DateTime value)
+        {
+            if (value < this.dateTimePicker.MinDate || value > this.dateTimePicker.MaxDate)
+                return;
+
+            this.dateTimePicker.Value = value;
+            this.dateTimePicker.IsNullState = false;
         }
 
         public StiValueDateTimeItemControl(StiVariable variable, StiReport report, Hashtable variablesCurrentValues)

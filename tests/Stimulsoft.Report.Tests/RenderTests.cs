@@ -22,9 +22,9 @@ namespace Stimulsoft.Report.Tests
         private static List<string> Texts(StiPage page)
         {
             var texts = new List<string>();
-            foreach (StiComponent band in page.Components)
+            foreach (StiContainer band in page.Components.OfType<StiContainer>())
             {
-                foreach (StiComponent comp in ((StiContainer)band).Components)
+                foreach (StiComponent comp in band.Components)
                 {
                     if (comp is StiText text) texts.Add(text.Text.Value);
                 }
@@ -461,6 +461,58 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { 0d, 1, 2, 0, 1 }, rows.Select(b => b.Top));
             Assert.Equal(new[] { false, false, false, true, true },
                 rows.Select(b => ((StiText)b.Components[0]).Brush is StiSolidBrush brush && brush.Color == Color.Red));
+        }
+
+        [Fact]
+        public void PageColumnsAreFilledDownOneAfterAnotherThenTheNextPage()
+        {
+            var report = OrdersReport(out var page);
+            page.PageWidth = 10;
+            page.PageHeight = 2;
+            page.Margins.Left = page.Margins.Right = page.Margins.Top = page.Margins.Bottom = 0;
+            page.Columns = 2;
+            page.ColumnGaps = 1;
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            dataBand.Components.Add(Text("{Orders.Name}"));
+            page.Components.Add(dataBand);
+
+            report.Render();
+
+            // Columns 4.5 wide with a gap of 1: two rows down the first, two down the second, the fifth on page 2.
+            Assert.Equal(2, report.RenderedPages.Count);
+            var rows = report.RenderedPages[0].Components.Cast<StiContainer>().ToList();
+            Assert.Equal(new[] { "x", "y", "z", "w" }, Texts(report.RenderedPages[0]));
+            Assert.Equal(new[] { 0d, 0, 5.5, 5.5 }, rows.Select(b => b.Left));
+            Assert.Equal(new[] { 0d, 1, 0, 1 }, rows.Select(b => b.Top));
+            Assert.Equal(new[] { 4.5, 4.5, 4.5, 4.5 }, rows.Select(b => b.Width));
+            Assert.Equal(new[] { "v" }, Texts(report.RenderedPages[1]));
+            Assert.Equal(0d, ((StiComponent)report.RenderedPages[1].Components[0]).Left);
+        }
+
+        [Fact]
+        public void AGroupHeaderIsFoundPastAFreeComponentBeforeItsDataBand()
+        {
+            var report = OrdersReport(out var page);
+            var groupHeader = new StiGroupHeaderBand(new RectangleD(0, 0, 10, 1));
+            groupHeader.Condition = new StiGroupConditionExpression("{Orders.Category}");
+            groupHeader.Components.Add(Text("Group {Orders.Category}"));
+            page.Components.Add(groupHeader);
+            page.Components.Add(new StiText(new RectangleD(12, 0, 3, 1), "Free"));
+
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders" };
+            dataBand.Components.Add(Text("{Orders.Name}"));
+            page.Components.Add(dataBand);
+            page.Components.Add(new StiText(new RectangleD(12, 2, 3, 1), "Free too"));
+
+            var groupFooter = new StiGroupFooterBand(new RectangleD(0, 0, 10, 1));
+            groupFooter.Components.Add(Text("Total {Sum(Orders.Amount)}"));
+            page.Components.Add(groupFooter);
+
+            report.Render();
+
+            Assert.Equal(
+                new[] { "Group A", "x", "y", "Total 30", "Group B", "z", "w", "Total 70", "Group C", "v", "Total 50" },
+                Texts(report.RenderedPages[0]));
         }
 
         [Fact]

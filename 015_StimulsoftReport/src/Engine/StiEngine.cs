@@ -54,6 +54,8 @@ namespace Stimulsoft.Report.Engine
         private int column;
         private int rowInColumn;
         private double columnTop;
+        private int pageColumn;
+        private double pageColumnTop;
         private readonly Dictionary<StiGroupHeaderBand, int[]> groupRows = new Dictionary<StiGroupHeaderBand, int[]>();
         private readonly Dictionary<StiDataBand, int> groupFirstRows = new Dictionary<StiDataBand, int>();
         private readonly List<int> pageCounts = new List<int>();
@@ -300,7 +302,7 @@ namespace Stimulsoft.Report.Engine
             {
                 if (comps[i] is StiHeaderBand header) headers.Insert(0, header);
                 else if (comps[i] is StiGroupHeaderBand groupHeader) groupHeaders.Insert(0, groupHeader);
-                else if (!(comps[i] is StiChildBand)) break;
+                else if (comps[i] is StiBand && !(comps[i] is StiChildBand)) break;
             }
 
             var footers = new List<StiFooterBand>();
@@ -309,7 +311,7 @@ namespace Stimulsoft.Report.Engine
             {
                 if (comps[i] is StiFooterBand footer) footers.Add(footer);
                 else if (comps[i] is StiGroupFooterBand groupFooter) groupFooters.Add(groupFooter);
-                else if (!(comps[i] is StiChildBand)) break;
+                else if (comps[i] is StiBand && !(comps[i] is StiChildBand)) break;
             }
 
             // The first group footer closes the innermost group.
@@ -650,7 +652,17 @@ namespace Stimulsoft.Report.Engine
                     endOfPage.Insert(0, pageEndTexts[index]);
                     pageEndTexts.RemoveAt(index);
                 }
-                BreakPage(100);
+                // A page with columns goes on at the top of its next column (with the headers printed on all pages).
+                if (pageColumn + 1 < templatePage.Columns)
+                {
+                    pageColumn++;
+                    currentY = pageColumnTop;
+                    foreach (var header in repeatedHeaders)
+                        PlaceBand(header);
+                    firstFreeY = currentY;
+                }
+                else
+                    BreakPage(100);
                 pageEndTexts.AddRange(endOfPage);
                 PlaceKeptCopies(kept);
                 EvaluateTexts(band, copy, ShowsPage);
@@ -701,6 +713,7 @@ namespace Stimulsoft.Report.Engine
                 foreach (var copy in kept)
                 {
                     renderedPage.Components.Remove(copy);
+                    copy.Left -= PageColumnLeft;
                     var placed = placedBands[copy];
                     if (placed.Key is StiDataBand dataBand && pageRows.TryGetValue(dataBand, out var rows))
                         rows[1] = Math.Min(rows[1], placed.Value - 1);
@@ -724,6 +737,7 @@ namespace Stimulsoft.Report.Engine
 
                 offset = offset ?? currentY - copy.Top;
                 copy.Top += offset.Value;
+                copy.Left += PageColumnLeft;
                 renderedPage.Components.Add(copy);
                 currentY = Math.Max(currentY, copy.Top + copy.Height);
 
@@ -965,6 +979,8 @@ namespace Stimulsoft.Report.Engine
             var outerPage = renderedPage;
             var outer = new[] { currentY, freeBottom, firstFreeY };
             var outerKept = new[] { keepFirst, keepWhole, lastRowCopy };
+            var outerColumn = pageColumn;
+            pageColumn = 0;
             renderedPage = (StiPage)page.Clone(true, false);
             currentY = firstFreeY = 0;
             freeBottom = double.MaxValue;
@@ -986,6 +1002,7 @@ namespace Stimulsoft.Report.Engine
                 keepFirst = outerKept[0];
                 keepWhole = outerKept[1];
                 lastRowCopy = outerKept[2];
+                pageColumn = outerColumn;
             }
         }
 
@@ -1123,6 +1140,7 @@ namespace Stimulsoft.Report.Engine
             freeBottom = templatePage.PageHeight - templatePage.Margins.Top - templatePage.Margins.Bottom - footersHeight;
 
             // The headers printed on all pages of the data (or group) being rendered come again.
+            pageColumnTop = currentY;
             foreach (var header in repeatedHeaders)
                 PlaceBand(header);
 
@@ -1150,6 +1168,14 @@ namespace Stimulsoft.Report.Engine
         private void AddCopy(StiComponent copy, double top)
         {
             RemoveDisabled((StiContainer)copy);
+
+            // On a page with columns a band, but for the page header and footer, takes the width of a column, in the
+            // column being filled.
+            if (renderedPage.Columns > 1 && !(copy is StiPageHeaderBand || copy is StiPageFooterBand))
+            {
+                copy.Width = Math.Min(copy.Width, renderedPage.GetColumnWidth());
+                copy.Left += PageColumnLeft;
+            }
             copy.Top = top;
             renderedPage.Components.Add(copy);
             currentY = Math.Max(currentY, top + copy.Height);
@@ -1165,8 +1191,15 @@ namespace Stimulsoft.Report.Engine
             }
         }
 
+        /// <summary>
+        /// The offset of the column of the page being filled from the first one.
+        /// </summary>
+        private double PageColumnLeft => pageColumn * (renderedPage.GetColumnWidth() + renderedPage.ColumnGaps);
+
         private void FinishPage()
         {
+            pageColumn = 0;
+
             // The page totals of the page headers are known once the rows of the page are placed.
             foreach (var pair in pageEndTexts)
                 EvaluateText(pair.Key, pair.Value);

@@ -815,7 +815,7 @@ namespace Stimulsoft.Report.Engine
                         {
                             if (level-- == 0) return groupHeader;
                         }
-                        else if (!(comps[index] is StiHeaderBand))
+                        else if (comps[index] is StiBand && !(comps[index] is StiHeaderBand) && !(comps[index] is StiChildBand))
                             break;
                     }
                     return null;

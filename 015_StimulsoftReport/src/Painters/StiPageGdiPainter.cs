@@ -73,7 +73,10 @@ namespace Stimulsoft.Report.Painters
                     PaintTopWatermark(page, g, RectangleF.Empty);
 
                     if (page.IsDesigning)
+                    {
                         PaintContentBorder(g, page, width, height);
+                        PaintColumns(g, page, pageHeight);
+                    }
 
                     PaintBorder(page, g, new RectangleF(0, 0, (float)(width * zoom), (float)(height * zoom)), (float)zoom, e.DrawBorderFormatting, e.DrawTopmostBorderSides);
                 }
@@ -144,6 +147,30 @@ namespace Stimulsoft.Report.Painters
                 for (double y = step; y < height * page.Zoom; y += step)
                     for (double x = step; x < width * page.Zoom; x += step)
                         g.FillRectangle(brush, (float)x, (float)y, 1, 1);
+            }
+        }
+
+        /// <summary>
+        /// Draws the columns of the page in the designer: a dashed line at the end of each column and one after its gap.
+        /// </summary>
+        public virtual void PaintColumns(Graphics g, StiPage page, double height)
+        {
+            if (page.Columns < 2) return;
+
+            double columnWidth = page.Unit.ConvertToHInches(page.GetColumnWidth()) * page.Zoom;
+            double columnGaps = page.Unit.ConvertToHInches(page.ColumnGaps) * page.Zoom;
+            float bottom = (float)(height * page.Zoom);
+            using (var pen = new Pen(Color.Red))
+            {
+                pen.DashStyle = DashStyle.Dash;
+                double x = columnWidth;
+                for (int index = 1; index < page.Columns; index++)
+                {
+                    g.DrawLine(pen, (float)x, 0, (float)x, bottom);
+                    g.DrawLine(pen, (float)(x + columnGaps), 0, (float)(x + columnGaps), bottom);
+                    x += columnWidth + columnGaps;
+                }
+                g.DrawLine(pen, (float)x, 0, (float)x, bottom);
             }
         }
 

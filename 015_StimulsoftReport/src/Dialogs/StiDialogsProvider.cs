@@ -163,16 +163,11 @@ namespace Stimulsoft.Report.Dialogs
 
             foreach (var reportControl in this.formControl.Components.OfType<StiReportControl>())
             {
-                var control = CreateControl(reportControl);
+                var control = GetControl(reportControl);
                 if (control == null) continue;
 
                 var rect = unit.ConvertToHInches(reportControl.ClientRectangle);
                 control.SetBounds((int)rect.Left, (int)rect.Top, (int)rect.Width, (int)rect.Height);
-                control.Font = reportControl.Font;
-                control.ForeColor = reportControl.ForeColor;
-                if (!(control is TextBox || control is ComboBox || control is DateTimePicker || control is NumericUpDown))
-                    control.BackColor = reportControl.BackColor;
-                control.Enabled = reportControl.Enabled;
                 control.Click += (sender, e) =>
                 {
                     reportControl.InvokeClick(reportControl, e);
@@ -227,6 +222,23 @@ namespace Stimulsoft.Report.Dialogs
 
         #region Methods.Controls
         /// <summary>
+        /// Makes the Windows Forms control of a report control as the window shows it, in its font, colors and state
+        /// (the design view draws it); null for a kind of control that the window does not show.
+        /// </summary>
+        public Control GetControl(StiReportControl reportControl)
+        {
+            var control = CreateControl(reportControl);
+            if (control == null) return null;
+
+            control.Font = reportControl.Font;
+            control.ForeColor = reportControl.ForeColor;
+            if (!(control is TextBox || control is ComboBox || control is DateTimePicker || control is NumericUpDown))
+                control.BackColor = reportControl.BackColor;
+            control.Enabled = reportControl.Enabled;
+            return control;
+        }
+
+        /// <summary>
         /// Makes the Windows Forms control of a report control, with the values of the report control (those of its
         /// bindings where it has them).
         /// </summary>
@@ -248,8 +260,8 @@ namespace Stimulsoft.Report.Dialogs
 
                 case StiButtonControl button:
                     var buttonControl = new Button { Text = button.Text, DialogResult = button.DialogResult };
-                    if (button.DialogResult == DialogResult.OK) form.AcceptButton = buttonControl;
-                    if (button.DialogResult == DialogResult.Cancel) form.CancelButton = buttonControl;
+                    if (form != null && button.DialogResult == DialogResult.OK) form.AcceptButton = buttonControl;
+                    if (form != null && button.DialogResult == DialogResult.Cancel) form.CancelButton = buttonControl;
                     return buttonControl;
 
                 case StiCheckBoxControl checkBox:

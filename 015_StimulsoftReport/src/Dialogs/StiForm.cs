@@ -218,6 +218,11 @@ namespace Stimulsoft.Report.Dialogs
 
         public StiForm(StiReport report) : base(report)
         {
+            // A form has the size of a window (the default size of a Windows Forms form; a hundredth of an inch is a
+            // pixel of the window) and no margins, as the designer lays out forms.
+            Margins = new StiMargins(0, 0, 0, 0);
+            PageWidth = Unit.ConvertFromHInches(300d);
+            PageHeight = Unit.ConvertFromHInches(300d);
         }
     }
 }

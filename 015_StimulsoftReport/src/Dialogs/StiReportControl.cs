@@ -16,6 +16,7 @@ namespace Stimulsoft.Report.Dialogs
     /// The base of the controls of a report form: a component of the form that the dialogs provider shows as a
     /// control of the dialog window; its properties follow the control and the control follows them.
     /// </summary>
+    [Stimulsoft.Report.Painters.StiGdiPainter(typeof(Stimulsoft.Report.Painters.StiReportControlGdiPainter))]
     [Stimulsoft.Report.Components.Design.StiDesigner("Stimulsoft.Report.Dialogs.Design.StiReportControlDesigner, Stimulsoft.Report.Design")]
     [Stimulsoft.Report.Components.Design.StiWpfDesigner("Stimulsoft.Report.WpfDesign.StiWpfReportControlDesigner, Stimulsoft.Report.WpfDesign")]
     public abstract class StiReportControl : StiContainer, IStiReportControl

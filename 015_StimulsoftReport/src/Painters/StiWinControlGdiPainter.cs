@@ -7,7 +7,7 @@ namespace Stimulsoft.Report.Painters
 {
     /// <summary>
     /// Gdi painter of the component that shows a Windows Forms control: the control drawn into a bitmap of the size
-    /// of the component, then the border.
+    /// of the component, then the border (of a component that has one).
     /// </summary>
     public class StiWinControlGdiPainter : StiComponentGdiPainter
     {
@@ -16,8 +16,9 @@ namespace Stimulsoft.Report.Painters
             if (!(e.Context is Graphics))
                 throw new Exception("StiGdiPainter can work only with System.Drawing.Graphics context!");
 
-            var winControl = (StiWinControl)component;
-            if (!e.DrawBorderFormatting && e.DrawTopmostBorderSides && (winControl.Border == null || !winControl.Border.Topmost))
+            var winControl = component;
+            var border = (component as IStiBorder)?.Border;
+            if (!e.DrawBorderFormatting && e.DrawTopmostBorderSides && (border == null || !border.Topmost))
                 return;
 
             if (e.DrawBorderFormatting)
@@ -29,7 +30,7 @@ namespace Stimulsoft.Report.Painters
                 float zoom = winControl.Page != null ? (float)winControl.Page.Zoom : 1f;
                 if (e.DrawBorderFormatting)
                 {
-                    using (var control = winControl.GetControl())
+                    using (var control = GetControl(winControl))
                     {
                         if (control != null)
                         {
@@ -49,6 +50,14 @@ namespace Stimulsoft.Report.Painters
             e.Cancel = false;
             if (e.DrawBorderFormatting)
                 winControl.InvokePainted(winControl, e);
+        }
+
+        /// <summary>
+        /// Makes the control that the component shows.
+        /// </summary>
+        protected virtual System.Windows.Forms.Control GetControl(StiComponent component)
+        {
+            return ((StiWinControl)component).GetControl();
         }
     }
 }

@@ -514,11 +514,22 @@ namespace Stimulsoft.Report.Design.Tests
             report.RegData(Shop());
             StiDictionary.DoAutoSynchronize(report);
             var csv = AddCsvSource(report, folder);
+            // A second source of the connection's table, as New Data Source makes it (fruit2).
+            StiDataSource copy;
+            using (var form = new StiDataSourcesNewForm(report.Dictionary))
+            {
+                var node = form.dataControl.tvData.Nodes.Cast<TreeNode>().SelectMany(c => c.Nodes.Cast<TreeNode>()).Single(n => n.Text == "fruit");
+                var adapter = (StiDataAdapterService)node.Parent.Tag;
+                copy = adapter.Create(report.Dictionary);
+                adapter.SetDataSourceNames((StiData)node.Tag, copy);
+            }
             report.Dictionary.Connect(false, null, true);
-            foreach (var source in new[] { csv, report.Dictionary.DataSources["Customers"] })
+            foreach (var source in new[] { copy, csv, report.Dictionary.DataSources["Customers"] })
                 using (var view = new StiViewDataForm(source))
-                    Assert.Equal(source == csv ? "apple" : "Ann",
-                        ((DataSet)DesignerDialogs.Field<DataGrid>(view, "dataGrid").DataSource).Tables[0].Rows[0]["name"].ToString());
+                {
+                    var grid = DesignerDialogs.Field<DataGrid>(view, "dataGrid");
+                    Assert.Equal(source.Name.StartsWith("fruit") ? "apple" : "Ann", ((DataSet)grid.DataSource).Tables[grid.DataMember].Rows[0]["name"].ToString());
+                }
             Directory.Delete(folder, true);
         }
 

@@ -403,6 +403,11 @@ namespace Stimulsoft.Report.Tests
             loaded.Render();
             Assert.Equal(new[] { "A", "x", "z", "B", "y" }, Texts(loaded.RenderedPages[0]));
 
+            // Compiled (as the designer's preview renders it), the relation keeps its columns.
+            loaded.Compile();
+            loaded.Render(false);
+            Assert.Equal(new[] { "A", "x", "z", "B", "y" }, Texts(loaded.RenderedPages[0]));
+
             // The sub-report shows its rows in two columns, and its band grows with them.
             var renderedTitle = (StiContainer)report.RenderedPages[0].Components[0];
             var subRows = ((StiContainer)renderedTitle.Components[0]).Components.Cast<StiContainer>().ToList();

@@ -81,8 +81,12 @@ namespace Stimulsoft.Report.Dictionary
                 name = data.Name + index;
             }
 
+            // A table of a registered data set is named through the data set ("DataSet.Table"), as the dictionary names
+            // its own sources, so the data set's database is found for it.
+            var dataSet = (data.Data as DataTable)?.DataSet;
+            var holder = dataSet == null ? null : dataSource.Dictionary?.DataStore.Cast<StiData>().FirstOrDefault(d => d.Data == dataSet);
             if (dataSource is StiDataTableSource tableSource)
-                tableSource.NameInSource = data.Name;
+                tableSource.NameInSource = holder != null ? $"{holder.Name}.{data.Name}" : data.Name;
             dataSource.Name = name;
             dataSource.Alias = string.IsNullOrEmpty(data.Alias) ? name : data.Alias;
         }

@@ -57,21 +57,11 @@ namespace Stimulsoft.Report.Design
                     if (designer.Report != null) designer.Report.CurrentPage = 0;
                     report.CurrentPage = 0;
 
-                    // The new report takes the data of the old one only where the options ask for it.
+                    // The new report takes the data of the old one as the options say (StiOptions.Designer.NewReport): a
+                    // wizard's report (the cross-tab's) names the old report's sources without holding them.
                     if (designer.Report != null && designer.Report != report)
                     {
-                        var oldDictionary = designer.Report.Dictionary;
-                        if (StiOptions.Designer.NewReport.AllowRegisterDataStoreFromOldReportInNewReport)
-                            foreach (StiData data in oldDictionary.DataStore) report.Dictionary.DataStore.Add(data);
-                        if (StiOptions.Designer.NewReport.AllowRegisterDatabasesFromOldReportInNewReport)
-                            foreach (PriviVel database in oldDictionary.Databases) report.Dictionary.Databases.Add(database);
-                        if (StiOptions.Designer.NewReport.AllowRegisterDataSourcesFromOldReportInNewReport)
-                            foreach (StiDataSource dataSource in oldDictionary.DataSources) report.Dictionary.DataSources.Add(dataSource);
-                        if (StiOptions.Designer.NewReport.AllowRegisterRelationsFromOldReportInNewReport)
-                            foreach (StiDataRelation relation in oldDictionary.Relations) report.Dictionary.Relations.Add(relation);
-                        if (StiOptions.Designer.NewReport.AllowRegisterVariablesFromOldReportInNewReport)
-                            foreach (StiVariable variable in oldDictionary.Variables) report.Dictionary.Variables.Add(variable);
-
+                        Stimulsoft.Report.Helpers.StiDictionaryInitializer.Initialize(designer.Report, report);
                         report.Tag = designer.Report.Tag;
                     }
 

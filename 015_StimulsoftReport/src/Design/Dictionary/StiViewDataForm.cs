@@ -476,5 +476,14 @@ namespace Stimulsoft.Report.Design.Dictionary
 		{
 			if (e.KeyCode == Keys.Escape)Close();
 		}
+
+		// The grid's cell editor keeps Escape from the form's key preview (Mono): the form closes on it here.
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData != Keys.Escape) return base.ProcessCmdKey(ref msg, keyData);
+
+			Close();
+			return true;
+		}
 	}
 }

@@ -95,6 +95,8 @@ namespace Stimulsoft.Controls {
                 this.Location.Y < parentScreen.WorkingArea.Y ||
                 parentScreen.DeviceName != currentScreen.DeviceName) {
                 this.CenterToParent();
+                // Windows keeps the centred form in the working area; Mono leaves it where the centre puts it.
+                this.Location = new Point(Math.Max(this.Left, parentScreen.WorkingArea.X), Math.Max(this.Top, parentScreen.WorkingArea.Y));
             }
         }
     }

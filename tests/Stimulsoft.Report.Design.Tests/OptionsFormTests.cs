@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Stimulsoft.Controls;
+using Stimulsoft.Report.SaveLoad;
 using Xunit;
 using static Stimulsoft.Report.Design.Tests.DesignerDialogs;
 
@@ -51,6 +53,58 @@ namespace Stimulsoft.Report.Design.Tests
                 StiSettings.Load();
                 StiSettings.Set("StiDesigner", "ShowGrid", true);
                 StiSettings.Set("StiDesigner", "GridSizeCentimetres", 0.2);
+                StiSettings.Save();
+            }
+        }
+
+        /// <summary>
+        /// The options form's drop-downs and check boxes show the settings the designer reads (the designer's options,
+        /// the report's default save format, the settings file) and OK writes the changed ones back.
+        /// </summary>
+        [Fact]
+        public void TheOptionsFormShowsAndWritesBackItsOtherSettings()
+        {
+            StiOptions.Designer.CompilationAccess = StiCompilationAccess.Ask;
+            try
+            {
+                Run(new StiReport(), designer => StiActions.MainMenu.InvokeOptions(designer), new Dictionary<string, Action<Form>>
+                {
+                    ["StiOptionsForm"] = form =>
+                    {
+                        var compilationAccess = Field<StiComboBox>(form, "comboBoxCompilationAccess");
+                        var saveFormat = Field<StiComboBox>(form, "comboBoxDefaultSaveFormat");
+                        var storeUserName = Field<StiCheckBox>(form, "checkBoxStoreUserNameInReportAuthor");
+                        var showDialogForms = Field<StiCheckBox>(form, "checkBoxShowDialogForms");
+                        Assert.Equal(4, compilationAccess.Items.Count);
+                        Assert.Equal(2, compilationAccess.SelectedIndex);
+                        Assert.Equal(0, saveFormat.SelectedIndex);
+                        Assert.True(storeUserName.Checked);
+                        Assert.False(showDialogForms.Checked);
+
+                        compilationAccess.SelectedIndex = 3;
+                        saveFormat.SelectedIndex = 2;
+                        storeUserName.Checked = false;
+                        showDialogForms.Checked = true;
+                        form.AcceptButton.PerformClick();
+                    }
+                }, designer =>
+                {
+                    Assert.Equal(StiCompilationAccess.Deny, StiOptions.Designer.CompilationAccess);
+                    Assert.False(StiOptions.Designer.StoreUserNameInReportAuthor);
+                    Assert.Equal(StiReportSaveFormatId.PackedTemplate, designer.Report.Info.DefaultSaveFormat);
+
+                    StiSettings.Load();
+                    Assert.True(StiSettings.GetBool("Designer", "ShowDialogFormsV1", false));
+                    Assert.Equal(StiReportSaveFormatId.PackedTemplate, (StiReportSaveFormatId)StiSettings.Get("StiDesigner", "DefaultSaveFormat", StiReportSaveFormatId.XmlTemplate));
+                });
+            }
+            finally
+            {
+                StiOptions.Designer.CompilationAccess = StiCompilationAccess.Allow;
+                StiOptions.Designer.StoreUserNameInReportAuthor = true;
+                StiSettings.Load();
+                StiSettings.Set("Designer", "ShowDialogFormsV1", false);
+                StiSettings.Set("StiDesigner", "DefaultSaveFormat", StiReportSaveFormatId.XmlTemplate);
                 StiSettings.Save();
             }
         }

@@ -5,20 +5,24 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Stimulsoft.Base;
 using Stimulsoft.Base.DraleBex;
+using Stimulsoft.Base.Extensions;
 using Stimulsoft.Base.Functions;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.TaskScheduler;
+using Stimulsoft.Base.Theme;
 using Stimulsoft.Controls;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Gauge.Helpers;
+using Stimulsoft.Report.SaveLoad;
 using StiForm = Stimulsoft.Controls.StiForm;
 
 namespace Stimulsoft.Report.Design
 {
     /// <summary>
     /// The options of the designer: the settings of the report's designer info (grid, markers,
-    /// quick info, view options, auto save), the ribbon layout, the property grid's search, the
-    /// SMTP settings of the scheduler and the connected assemblies of functions. Nothing is written
-    /// back until OK.
+    /// quick info, view options, auto save, default save format), the designer's options and those of
+    /// the settings file that the designer reads, the SMTP settings of the scheduler and the connected
+    /// assemblies of functions. Nothing is written back until OK.
     /// </summary>
     public partial class StiOptionsForm
     {
@@ -27,6 +31,11 @@ namespace Stimulsoft.Report.Design
         private StiDesignerControl designer;
         private IStiSmtpSettingsAIChatSession aiChatSession;
         private List<StiFunctionAssembliesConfig.StiFunctionAssembly> functionAssemblies;
+
+        // The values of the drop-downs whose enums give one value several names, in the order of their items.
+        private static readonly StiCompilationAccess[] compilationAccesses = { StiCompilationAccess.Allow, StiCompilationAccess.ForceInterpretation, StiCompilationAccess.Ask, StiCompilationAccess.Deny };
+        private static readonly StiDefaultScriptMode[] defaultScriptModes = { StiDefaultScriptMode.Auto, StiDefaultScriptMode.Blocks, StiDefaultScriptMode.Code };
+        private static readonly StiNewReportDictionaryBehavior[] dictionaryBehaviors = { StiNewReportDictionaryBehavior.MergeDictionary, StiNewReportDictionaryBehavior.NewDictionary, StiNewReportDictionaryBehavior.None };
 
         private Stimulsoft.Controls.StiButton buttonOk;
         private Stimulsoft.Controls.StiButton buttonCancel;
@@ -265,6 +274,8 @@ namespace Stimulsoft.Report.Design
             // The auto save intervals are listed in the order of the options; the report's is selected.
             comboBoxAutoSaveTime.SelectedIndex = Array.IndexOf(StiOptions.Designer.AutoSaveIntervals, info.AutoSaveInterval);
             comboBoxAutoSaveTime.Enabled = checkBoxEnableAutoSave.Checked;
+
+            comboBoxDefaultSaveFormat.SelectedIndex = StiReportSaveFormatHelper.GetAvailableDefaultFormats().FindIndex(format => format.Id == info.DefaultSaveFormat);
         }
 
         private void BuildSmtp(StiSmtpConfig config)
@@ -310,6 +321,25 @@ namespace Stimulsoft.Report.Design
             comboBoxRibbonLayoutType.Items.Clear();
             foreach (StiRibbonLayoutType layoutType in Enum.GetValues(typeof(StiRibbonLayoutType)))
                 comboBoxRibbonLayoutType.Items.Add(layoutType);
+
+            // The formats follow the helper's list, which OK indexes again.
+            foreach (var format in StiReportSaveFormatHelper.GetAvailableDefaultFormats())
+                comboBoxDefaultSaveFormat.Items.Add(format.Description);
+
+            comboBoxCompilationAccess.Items.AddRange(new object[] { Loc.GetEnum("StiCompilationAccessAllow"), Loc.GetEnum("StiCompilationAccessForceInterpretation"), Loc.GetEnum("StiCompilationAccessAsk"), Loc.GetEnum("StiCompilationAccessDeny") });
+            comboBoxDefaultScriptMode.Items.AddRange(new object[] { StiLocalization.Get("PropertyMain", "Auto"), StiLocalization.Get("PropertyMain", "Blocks"), StiLocalization.Get("FormDesigner", "Code") });
+            comboBoxNewReportDictionaryBehavior.Items.AddRange(new object[] { Loc.GetEnum("StiNewReportDictionaryBehaviorMergeDictionary"), Loc.GetEnum("StiNewReportDictionaryBehaviorNewDictionary"), Loc.GetEnum("StiNewReportDictionaryBehaviorNone") });
+            comboBoxChartEditor.Items.AddRange(new object[] { StiLocalization.Get("PropertyMain", "Simple"), StiLocalization.Get("PropertyMain", "Advanced") });
+            comboBoxGaugeEditor.Items.AddRange(new object[] { StiLocalization.Get("PropertyMain", "Simple"), StiLocalization.Get("PropertyMain", "Advanced") });
+
+            foreach (StiWelcomeScreenType screenType in Enum.GetValues(typeof(StiWelcomeScreenType)))
+                comboBoxStartScreen.Items.Add(screenType);
+            foreach (StiFontName fontName in Enum.GetValues(typeof(StiFontName)))
+                comboBoxFontCulture.Items.Add(fontName);
+            foreach (StiThemeAppearance appearance in Enum.GetValues(typeof(StiThemeAppearance)))
+                comboBoxAppearance.Items.Add(appearance);
+            foreach (Options.StiDesignerScaleMode scaleMode in Enum.GetValues(typeof(Options.StiDesignerScaleMode)))
+                comboBoxDesignerScaleMode.Items.Add(scaleMode);
         }
 
         private static double ParseGridSize(string text, double value)
@@ -368,10 +398,41 @@ namespace Stimulsoft.Report.Design
             if (comboBoxAutoSaveTime.SelectedIndex >= 0)
                 info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[comboBoxAutoSaveTime.SelectedIndex];
             info.EnableAutoSaveMode = checkBoxEnableAutoSave.Checked;
+            if (comboBoxDefaultSaveFormat.SelectedIndex >= 0)
+                info.DefaultSaveFormat = StiReportSaveFormatHelper.GetAvailableDefaultFormats()[comboBoxDefaultSaveFormat.SelectedIndex].Id;
 
             if (comboBoxRibbonLayoutType.SelectedItem is StiRibbonLayoutType ribbonLayoutType)
                 StiOptions.Designer.Ribbon.RibbonLayoutType = ribbonLayoutType;
             StiOptions.Designer.PropertyGrid.ShowSearch = checkBoxShowSearch.Checked;
+
+            if (comboBoxCompilationAccess.SelectedIndex >= 0)
+                StiOptions.Designer.CompilationAccess = compilationAccesses[comboBoxCompilationAccess.SelectedIndex];
+            if (comboBoxDefaultScriptMode.SelectedIndex >= 0)
+                StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode = defaultScriptModes[comboBoxDefaultScriptMode.SelectedIndex];
+            if (comboBoxNewReportDictionaryBehavior.SelectedIndex >= 0)
+                StiOptions.Designer.NewReport.DictionaryBehavior = dictionaryBehaviors[comboBoxNewReportDictionaryBehavior.SelectedIndex];
+            StiOptions.Designer.Editors.ChartEditor.SimpleEditorByDefault = comboBoxChartEditor.SelectedIndex == 0;
+            StiGaugeV2InitHelper.AllowOldEditor = comboBoxGaugeEditor.SelectedIndex == 1;
+            if (comboBoxStartScreen.SelectedItem is StiWelcomeScreenType welcomeScreen)
+                StiOptions.Designer.Ribbon.WelcomeScreen = welcomeScreen;
+            if (comboBoxFontCulture.SelectedItem is StiFontName fontName)
+                FontFamilyExt.FontName = fontName;
+            if (comboBoxDesignerScaleMode.SelectedItem is Options.StiDesignerScaleMode scaleMode)
+                StiOptions.Designer.DesignerScale = scaleMode;
+            if (comboBoxAppearance.SelectedItem is StiThemeAppearance appearance && appearance != StiUXTheme.Appearance)
+                StiUXTheme.ApplyNewTheme(appearance, StiUXTheme.AccentColor, true);
+            StiOptions.Designer.StoreUserNameInReportAuthor = checkBoxStoreUserNameInReportAuthor.Checked;
+
+            // The settings file keeps these; the toolbox and the Insert tab are built again where one of them changed.
+            StiSettings.Load();
+            var rebuildToolbox = checkBoxShowToolbox.Checked != StiSettings.GetBool("CloudDesigner", "ShowStandardToolbox", true) ||
+                checkBoxShowInsertTab.Checked != StiSettings.GetBool("CloudDesigner", "ShowInsertTab", true) ||
+                checkBoxShowDialogForms.Checked != StiSettings.GetBool("Designer", "ShowDialogFormsV1", false);
+            StiSettings.Set("CloudDesigner", "ShowStandardToolbox", checkBoxShowToolbox.Checked);
+            StiSettings.Set("CloudDesigner", "ShowInsertTab", checkBoxShowInsertTab.Checked);
+            StiSettings.Set("Designer", "ShowDialogFormsV1", checkBoxShowDialogForms.Checked);
+            StiSettings.Set("Cloud", "RequestChangesWhenSavingToCloud", checkBoxRequestChanges.Checked);
+            StiSettings.Save();
 
             GetSmtpConfig().TrySave();
 
@@ -381,6 +442,8 @@ namespace Stimulsoft.Report.Design
 
             designer.Builder.BuildReport();
             designer.SaveDesignerParam();
+            if (rebuildToolbox)
+                designer.InvokeBuidingToolbox();
 
             this.DialogResult = DialogResult.OK;
             Close();
@@ -467,6 +530,28 @@ namespace Stimulsoft.Report.Design
 
             comboBoxRibbonLayoutType.SelectedItem = StiOptions.Designer.Ribbon.RibbonLayoutType;
             checkBoxShowSearch.Checked = StiOptions.Designer.PropertyGrid.ShowSearch;
+
+            comboBoxCompilationAccess.SelectedIndex = Array.IndexOf(compilationAccesses, StiOptions.Designer.CompilationAccess);
+            comboBoxDefaultScriptMode.SelectedIndex = Array.IndexOf(defaultScriptModes, StiOptions.Designer.Editors.ScriptEditor.DefaultScriptMode);
+            comboBoxNewReportDictionaryBehavior.SelectedIndex = Array.IndexOf(dictionaryBehaviors, StiOptions.Designer.NewReport.DictionaryBehavior);
+            comboBoxChartEditor.SelectedIndex = StiOptions.Designer.Editors.ChartEditor.SimpleEditorByDefault ? 0 : 1;
+            comboBoxGaugeEditor.SelectedIndex = StiGaugeV2InitHelper.AllowOldEditor ? 1 : 0;
+            comboBoxStartScreen.SelectedItem = StiOptions.Designer.Ribbon.WelcomeScreen;
+            comboBoxFontCulture.SelectedItem = FontFamilyExt.FontName;
+            comboBoxDesignerScaleMode.SelectedItem = StiOptions.Designer.DesignerScale;
+            comboBoxAppearance.SelectedItem = StiUXTheme.Appearance;
+            checkBoxStoreUserNameInReportAuthor.Checked = StiOptions.Designer.StoreUserNameInReportAuthor;
+
+            StiSettings.Load();
+            checkBoxShowToolbox.Checked = StiSettings.GetBool("CloudDesigner", "ShowStandardToolbox", true);
+            checkBoxShowInsertTab.Checked = StiSettings.GetBool("CloudDesigner", "ShowInsertTab", true);
+            checkBoxShowDialogForms.Checked = StiSettings.GetBool("Designer", "ShowDialogFormsV1", false);
+            checkBoxRequestChanges.Checked = StiSettings.GetBool("Cloud", "RequestChangesWhenSavingToCloud", true);
+
+            // No setting of the grid is kept in points; the layout's placeholder is not shown. Functions are taken
+            // from the program's folder only (ButtonAddFunction_Click).
+            textBoxPoints.Text = string.Empty;
+            labelApplicationPath.Text = AppDomain.CurrentDomain.BaseDirectory;
 
             foreach (var assembly in functionAssemblies)
                 treeViewFunctions.Nodes.Add(new TreeNode { Tag = assembly });

@@ -278,7 +278,8 @@ namespace Stimulsoft.Report.Design.Tests
             }, designer =>
             {
                 Assert.Empty(Assert.Single(designer.Report.Pages.ToList()).Components.ToList());
-                Assert.Empty(designer.Report.Dictionary.DataSources.ToList());
+                // The new report's dictionary is merged with the old one's (StiOptions.Designer.NewReport.DictionaryBehavior).
+                Assert.NotNull(designer.Report.Dictionary.DataSources["Customers"]);
             });
         }
 

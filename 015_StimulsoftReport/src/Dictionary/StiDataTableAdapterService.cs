@@ -77,8 +77,9 @@ namespace Stimulsoft.Report.Dictionary
             var dataName = data.Name ?? string.Empty;
             var isOwnName = string.Equals(dataName, nameInSource, StringComparison.InvariantCultureIgnoreCase);
 
+            // A table of a data set answers its name through the data set too ("DataSetName.TableName").
             if (data.Data is DataTable table)
-                return isOwnName ? table : null;
+                return isOwnName || table.DataSet != null && nameInSource.EndsWith("." + dataName, StringComparison.InvariantCultureIgnoreCase) ? table : null;
 
             if (data.Data is DataView view)
                 return isOwnName ? view.ToTable(view.Table?.TableName) : null;

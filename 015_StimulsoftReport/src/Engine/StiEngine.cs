@@ -183,6 +183,7 @@ namespace Stimulsoft.Report.Engine
             reportEndTexts.Clear();
             reportEndCharts.Clear();
             placedBands.Clear();
+            collapsingIndexes.Clear();
             keepFirst = keepWhole = lastRowCopy = null;
 
             var pageIndex = 0;
@@ -348,6 +349,12 @@ namespace Stimulsoft.Report.Engine
             var outerWhole = keepWhole;
             var keepsWhole = dataBand.KeepGroupTogether && OnPage(keepWhole) == null;
             var groupWhole = new StiComponent[groupHeaders.Count];
+
+            // A group that a viewer collapsed (the outermost one, else groupHeaders.Count) prints no inner groups and rows,
+            // and no footer of its own with CollapseGroupFooter.
+            var collapsed = groupHeaders.Count;
+            StiGroupFooterBand FooterOf(int level) => level > collapsed ||
+                level == collapsed && ((StiBandInteraction)groupHeaders[level].Interaction).CollapseGroupFooter ? null : groupFootersOfHeaders[level];
             void StartWhole(StiComponent copy)
             {
                 if (!keepsWhole || copy == null) return;
@@ -374,14 +381,15 @@ namespace Stimulsoft.Report.Engine
                     dataBand.Position = row - 1;
                     for (var level = groupHeaders.Count - 1; level >= changed; level--)
                     {
-                        RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], row - 1);
+                        RenderGroupFooter(groupHeaders[level], FooterOf(level), row - 1);
                         if (groupWhole[level] != null) keepWhole = outerWhole;
                     }
+                    if (collapsed >= changed) collapsed = groupHeaders.Count;
                 }
                 dataBand.Position = row;
                 if (changed < groupHeaders.Count) groupFirstRows[dataBand] = row;
 
-                for (var level = changed; level < groupHeaders.Count; level++)
+                for (var level = changed; level < groupHeaders.Count && level <= collapsed; level++)
                 {
                     var groupHeader = groupHeaders[level];
                     if (row > 0 && level == changed && groupHeader.StartNewPage)
@@ -394,6 +402,7 @@ namespace Stimulsoft.Report.Engine
 
                     groupHeader.InvokeBeginRender();
                     var copy = RenderBand(groupHeader);
+                    if (IsCollapsed(groupHeader, copy)) collapsed = level;
                     StartWhole(copy);
                     groupWhole[level] = groupHeader.KeepGroupTogether && OnPage(keepWhole) == null ? copy : null;
                     if (groupWhole[level] != null) keepWhole = copy;
@@ -401,12 +410,19 @@ namespace Stimulsoft.Report.Engine
                     if (groupHeader.PrintOnAllPages) repeatedHeaders.Add(groupHeader);
                 }
 
+                // The rows of a collapsed group are not printed: its header is kept with none.
+                if (collapsed < groupHeaders.Count)
+                {
+                    keepFirst = null;
+                    continue;
+                }
                 if (row > 0 && changed == groupHeaders.Count && dataBand.StartNewPage)
                     BreakPage(dataBand.StartNewPageIfLessThan);
 
                 dataBand.InvokeRendering();
                 // The row, with the headers kept with it, is kept with its details and the footers after it.
                 var rowCopy = RenderBand(dataBand);
+                var detailsCollapsed = IsCollapsed(dataBand, rowCopy);
                 StartWhole(rowCopy);
                 rowCopy = rowCopy == null ? null : OnPage(keepFirst) ?? rowCopy;
                 keepFirst = null;
@@ -414,13 +430,13 @@ namespace Stimulsoft.Report.Engine
                 if (pageRows.TryGetValue(dataBand, out var rows)) rows[1] = row;
                 else pageRows[dataBand] = new[] { row, row };
 
-                RenderDetails(dataBand, rowCopy);
+                if (!detailsCollapsed) RenderDetails(dataBand, rowCopy);
             }
 
             dataBand.Position = keys.Count - 1;
             for (var level = groupHeaders.Count - 1; level >= 0; level--)
             {
-                RenderGroupFooter(groupHeaders[level], groupFootersOfHeaders[level], keys.Count - 1);
+                RenderGroupFooter(groupHeaders[level], FooterOf(level), keys.Count - 1);
                 if (groupWhole[level] != null) keepWhole = outerWhole;
             }
 
@@ -857,6 +873,7 @@ namespace Stimulsoft.Report.Engine
             ApplyConditions(template, copy);
             copy.BookmarkValue = EvaluateProperty(template.Bookmark?.Value, template);
             copy.HyperlinkValue = EvaluateProperty(template.Hyperlink?.Value, template);
+            copy.DrillDownParameters = GetDrillDownParameters(template);
             copy.TagValue = EvaluateProperty(template.Tag?.Value, template);
             copy.ToolTipValue = EvaluateProperty(template.ToolTip?.Value, template);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Controls.Win.DotNetBar;
@@ -210,8 +211,59 @@ namespace Stimulsoft.Report.Viewer
             PreparePreview();
         }
 
+        /// <summary>
+        /// A left click on the components of the shown pages raises their click events, then sorts by the column of a
+        /// sortable header, opens a drill-down in a new tab or follows the hyperlink of the component; without a sort
+        /// a band that collapses turns collapsed or expanded. A sort or a collapse renders the report again.
+        /// </summary>
         internal void View_Click(object sender, EventArgs e)
         {
+            if (View.IsLockPaint || CurrentReport == null || !(e is MouseEventArgs args) || args.Button != MouseButtons.Left) return;
+
+            var comps = new StiComponentsCollection();
+            foreach (StiPage page in GetVisiblePages())
+            {
+                comps.AddRange(page.GetComponents());
+                comps.Add(page);
+            }
+
+            var interactionWasProcessed = false;
+            foreach (StiComponent comp in comps)
+            {
+                if (!GetComponentRect(comp).Contains(args.Location)) continue;
+
+                comp.InvokeClick(comp, EventArgs.Empty);
+                CurrentReport.InvokeClick(comp, EventArgs.Empty);
+                StiOptions.Engine.GlobalEvents.InvokeClick(comp, EventArgs.Empty);
+
+                var interaction = comp.Interaction;
+                if (interaction != null && ProcessInteractionSorting(interaction, (ModifierKeys & Keys.Control) > 0))
+                {
+                    interactionWasProcessed = true;
+                    break;
+                }
+                if (interaction != null && interaction.DrillDownEnabled)
+                {
+                    ProcessDrillDown(comp, interaction);
+                    return;
+                }
+                if (!string.IsNullOrEmpty(comp.HyperlinkValue?.ToString()))
+                    ProcessHyperlinkString(comp.HyperlinkValue.ToString());
+            }
+
+            if (!interactionWasProcessed)
+            {
+                foreach (StiComponent comp in comps)
+                {
+                    if (comp.Interaction is StiBandInteraction bandInteraction && bandInteraction.CollapsingEnabled && GetComponentRect(comp).Contains(args.Location))
+                    {
+                        ProcessCollapsing((StiContainer)comp);
+                        interactionWasProcessed = true;
+                    }
+                }
+            }
+
+            if (interactionWasProcessed) RenderInteraction();
         }
 
         internal void View_DoubleClick(object sender, EventArgs e)
@@ -258,6 +310,9 @@ namespace Stimulsoft.Report.Viewer
                 hScrollBar.Value = Math.Max(0, Math.Min(max, hScrollBar.Value + dx));
                 view.Invalidate();
             }
+            else if (CurrentReport != null)
+                view.Cursor = GetVisiblePages().Cast<StiPage>().SelectMany(page => page.GetComponents().Cast<StiComponent>())
+                    .Any(comp => IsClickable(comp) && GetComponentRect(comp).Contains(e.Location)) ? Cursors.Hand : Cursors.Arrow;
         }
 
         internal void View_MouseLeave(object sender, EventArgs e)

@@ -10,6 +10,8 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report.Components;
+using Stimulsoft.Report.Engine;
+using Stimulsoft.Report.Events;
 using Stimulsoft.Report.Export;
 using Stimulsoft.Report.Render;
 
@@ -898,6 +900,213 @@ namespace Stimulsoft.Report.Viewer
         {
             pbFindProgress.Maximum = Math.Max(1, e.Maximum);
             pbFindProgress.Value = e.Value;
+        }
+        #endregion
+
+        #region Methods.Interaction
+        /// <summary>
+        /// Whether a click on the rendered component does something: a hyperlink, a sortable header, a drill-down or a
+        /// band that collapses.
+        /// </summary>
+        private static bool IsClickable(StiComponent comp)
+        {
+            var interaction = comp.Interaction;
+            return !string.IsNullOrEmpty(comp.HyperlinkValue?.ToString()) || interaction != null &&
+                (interaction.SortingEnabled && !string.IsNullOrEmpty(interaction.SortingColumn) || interaction.DrillDownEnabled ||
+                interaction is StiBandInteraction bandInteraction && bandInteraction.CollapsingEnabled);
+        }
+
+        /// <summary>
+        /// Follows a hyperlink: "###" and a component's Guid, "##" and a tag, "#" and a bookmark go to that component;
+        /// another hyperlink goes to the global HyperlinkClick event, and where no handler takes it, it is started.
+        /// </summary>
+        public bool ProcessHyperlinkString(string hyperlink)
+        {
+            Func<StiComponent, bool> match;
+            if (hyperlink.StartsWith("###")) match = comp => comp.Guid == hyperlink.Substring(3);
+            else if (hyperlink.StartsWith("##")) match = comp => comp.TagValue?.ToString() == hyperlink.Substring(2);
+            else if (hyperlink.StartsWith("#")) match = comp => comp.BookmarkValue?.ToString() == hyperlink.Substring(1);
+            else
+            {
+                if (StiOptions.Engine.GlobalEvents.InvokeHyperlinkClick(this, hyperlink)) return false;
+                try
+                {
+                    StiProcess.Start(hyperlink);
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    StiLogService.Write(GetType(), $"Hyperlink start ({hyperlink})...ERROR");
+                    StiLogService.Write(GetType(), ex.Message);
+                    return false;
+                }
+            }
+
+            foreach (StiPage page in CurrentReport.RenderedPages)
+            {
+                var component = match(page) ? page : page.GetComponents().Cast<StiComponent>().FirstOrDefault(match);
+                if (component == null) continue;
+
+                GotoBookmarkComponent(component);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Sorts the data band of a sortable header by its column: in the other direction where the band sorts by the
+        /// column, else by the column alone (added to the sorting with Ctrl). Returns whether the band was sorted.
+        /// </summary>
+        private bool ProcessInteractionSorting(StiInteraction interaction, bool addColumn)
+        {
+            var report = CurrentReport.CompiledReport ?? CurrentReport;
+            if (!interaction.SortingEnabled || !(report.GetComponentByName(interaction.GetSortDataBandName()) is StiDataBand dataBand)) return false;
+
+            var column = interaction.GetSortColumnsString();
+            if (StiSortHelper.GetColumnIndexInSorting(dataBand.Sort, column) >= 0)
+                dataBand.Sort = StiSortHelper.ChangeColumnSortDirection(dataBand.Sort, column);
+            else
+                dataBand.Sort = StiSortHelper.AddColumnToSorting(addColumn ? dataBand.Sort : null, column, true);
+            return true;
+        }
+
+        /// <summary>
+        /// Turns the rendered band collapsed or expanded in the collapsing states of the report, by its name and
+        /// collapsing index.
+        /// </summary>
+        private void ProcessCollapsing(StiContainer container)
+        {
+            var report = CurrentReport.CompiledReport ?? CurrentReport;
+            if (report.InteractionCollapsingStates == null) report.InteractionCollapsingStates = new Hashtable();
+
+            var name = container.CollapsingTreePath + container.Name;
+            if (!(report.InteractionCollapsingStates[name] is Hashtable states))
+                report.InteractionCollapsingStates[name] = states = new Hashtable();
+
+            states[container.CollapsingIndex] = !StiDataBandV2Builder.IsCollapsed(container, false);
+        }
+
+        /// <summary>
+        /// Renders the report of the tab again after a sort or a collapse and shows it where it was.
+        /// </summary>
+        private void RenderInteraction()
+        {
+            var scroll = vScrollBar.Value;
+            CurrentReport.IsInteractionRendering = true;
+            try
+            {
+                CurrentReport.Render(false);
+            }
+            finally
+            {
+                CurrentReport.IsInteractionRendering = false;
+            }
+
+            lockRefreshReports = true;
+            try
+            {
+                Report = CurrentReport;
+            }
+            finally
+            {
+                lockRefreshReports = false;
+            }
+            vScrollBar.Value = Math.Min(scroll, Math.Max(0, vScrollBar.Maximum - vScrollBar.LargeChange + 1));
+        }
+
+        /// <summary>
+        /// Opens the drill-down of the component in a new tab: its report (loaded from a file or an assembly, or given
+        /// by the GetDrillDownReport events), or a page of this report alone; rendered with the values of the component's
+        /// drill-down parameters as its variables.
+        /// </summary>
+        public void ProcessDrillDown(StiComponent comp, StiInteraction interaction)
+        {
+            var page = interaction.DrillDownPage;
+            var drillDownReport = !string.IsNullOrEmpty(interaction.DrillDownReport) || page == null
+                ? GetDrillDownReport(comp, interaction.DrillDownReport)
+                : GetDrillDownPageReport(page);
+            if (drillDownReport == null) return;
+
+            if (comp.DrillDownParameters != null)
+            {
+                foreach (var parameter in comp.DrillDownParameters)
+                    drillDownReport[parameter.Key] = parameter.Value;
+            }
+
+            drillDownReport.IsInteractionRendering = true;
+            try
+            {
+                drillDownReport.Render(false);
+            }
+            finally
+            {
+                drillDownReport.IsInteractionRendering = false;
+            }
+
+            ReportTabHelper.AddReportToTabs(page, drillDownReport, interaction.DrillDownMode);
+            ReportTabHelper.SelectLastReportTab();
+        }
+
+        /// <summary>
+        /// The drill-down report of the component (a report file or a ".dll"), as the global CheckDrillDownReport event
+        /// names it and the GetDrillDownReport events give or cancel it; null where there is none.
+        /// </summary>
+        private StiReport GetDrillDownReport(StiComponent comp, string fileName)
+        {
+            var check = new StiCheckDrillDownReportEventArgs(fileName);
+            StiOptions.Engine.GlobalEvents.InvokeCheckDrillDownReport(CurrentReport, check);
+
+            var args = new StiGetDrillDownReportEventArgs();
+            if (!string.IsNullOrEmpty(check.DrillDownReport))
+            {
+                if (check.DrillDownReport.ToLowerInvariant().EndsWith(".dll", StringComparison.InvariantCulture))
+                    args.Report = StiReport.GetReportFromAssembly(check.DrillDownReport, false);
+                else
+                {
+                    args.Report = new StiReport();
+                    args.Report.Load(check.DrillDownReport);
+                    args.Report.Compile();
+                }
+            }
+
+            comp.InvokeGetDrillDownReport(comp, args);
+            StiOptions.Engine.GlobalEvents.InvokeGetDrillDownReport(comp, args);
+            return args.Cancel ? null : args.Report;
+        }
+
+        /// <summary>
+        /// A copy of this report that renders the page alone (named after the page), on the data of this report.
+        /// </summary>
+        private StiReport GetDrillDownPageReport(StiPage drillDownPage)
+        {
+            var newReport = new StiReport();
+            using (var stream = new MemoryStream())
+            {
+                CurrentReport.Save(stream);
+                stream.Seek(0, SeekOrigin.Begin);
+                newReport.Load(stream);
+            }
+            newReport.RegData(CurrentReport.DataStore, false);
+            newReport.RegBusinessObject(CurrentReport.BusinessObjectsStore, false);
+
+            foreach (StiPage page in newReport.Pages)
+            {
+                page.Enabled = page.Name == drillDownPage.Name;
+                page.Skip = false;
+            }
+
+            // A drill-down to the page itself from the page opens no further tab.
+            foreach (StiComponent comp in newReport.GetComponents())
+            {
+                if (comp.Interaction != null && comp.Interaction.DrillDownPageGuid == drillDownPage.Guid)
+                    comp.Interaction.DrillDownPage = null;
+            }
+
+            if (newReport.ReportAlias == CurrentReport.ReportAlias)
+                newReport.ReportAlias = string.IsNullOrEmpty(drillDownPage.Alias) ? drillDownPage.Name : drillDownPage.Alias;
+            if (newReport.ReportDescription == CurrentReport.ReportDescription)
+                newReport.ReportDescription = newReport.ReportAlias;
+            return newReport;
         }
         #endregion
 

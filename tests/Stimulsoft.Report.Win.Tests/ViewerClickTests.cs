@@ -64,15 +64,16 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         /// <summary>
-        /// Scrolls the viewer to the rendered text and clicks on it with the left button as the view raises it.
+        /// Scrolls the viewer to the rendered text and clicks on it with the left button as the view raises it (or moves
+        /// the mouse over it).
         /// </summary>
-        private static void Click(StiViewerControl viewer, string text)
+        private static void Click(StiViewerControl viewer, string text, string handler = "OnClick", MouseButtons button = MouseButtons.Left)
         {
             var comp = viewer.CurrentReport.RenderedPages.Cast<StiPage>().SelectMany(p => p.GetComponents().OfType<StiText>()).First(t => t.Text.Value == text);
             viewer.ScrollToComponent(comp);
             var rect = (Rectangle)typeof(StiViewerControl).GetMethod("GetComponentRect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(viewer, new object[] { comp });
-            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(viewer.View, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rect.X + 2, rect.Y + 2, 0) });
+            typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(viewer.View, new object[] { new MouseEventArgs(button, 1, rect.X + 2, rect.Y + 2, 0) });
         }
 
         private static string[] Texts(StiViewerControl viewer)
@@ -87,6 +88,8 @@ namespace Stimulsoft.Report.Win.Tests
             {
                 var viewer = form.ViewerControl;
                 viewer.CurrentPrintPage = 1;
+                Click(viewer, "Go to Cherry", "OnMouseMove", MouseButtons.None);
+                Assert.Same(Cursors.Hand, viewer.View.Cursor);
 
                 Click(viewer, "Go to Cherry");
                 Assert.Equal(0, viewer.CurrentPrintPage);

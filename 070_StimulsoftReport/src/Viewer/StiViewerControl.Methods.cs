@@ -1017,7 +1017,7 @@ namespace Stimulsoft.Report.Viewer
         /// <summary>
         /// Opens the drill-down of the component in a new tab: its report (loaded from a file or an assembly, or given
         /// by the GetDrillDownReport events), or a page of this report alone; rendered with the values of the component's
-        /// drill-down parameters as its variables.
+        /// drill-down parameters as its variables (of its compiled report, which is the one rendered).
         /// </summary>
         public void ProcessDrillDown(StiComponent comp, StiInteraction interaction)
         {
@@ -1030,7 +1030,7 @@ namespace Stimulsoft.Report.Viewer
             if (comp.DrillDownParameters != null)
             {
                 foreach (var parameter in comp.DrillDownParameters)
-                    drillDownReport[parameter.Key] = parameter.Value;
+                    (drillDownReport.CompiledReport ?? drillDownReport)[parameter.Key] = parameter.Value;
             }
 
             drillDownReport.IsInteractionRendering = true;
@@ -1049,7 +1049,7 @@ namespace Stimulsoft.Report.Viewer
 
         /// <summary>
         /// The drill-down report of the component (a report file or a ".dll"), as the global CheckDrillDownReport event
-        /// names it and the GetDrillDownReport events give or cancel it; null where there is none.
+        /// names it and the GetDrillDownReport events give or cancel it; null where there is none or it fails to load.
         /// </summary>
         private StiReport GetDrillDownReport(StiComponent comp, string fileName)
         {
@@ -1057,20 +1057,27 @@ namespace Stimulsoft.Report.Viewer
             StiOptions.Engine.GlobalEvents.InvokeCheckDrillDownReport(CurrentReport, check);
 
             var args = new StiGetDrillDownReportEventArgs();
-            if (!string.IsNullOrEmpty(check.DrillDownReport))
+            try
             {
-                if (check.DrillDownReport.ToLowerInvariant().EndsWith(".dll", StringComparison.InvariantCulture))
-                    args.Report = StiReport.GetReportFromAssembly(check.DrillDownReport, false);
-                else
+                if (!string.IsNullOrEmpty(check.DrillDownReport))
                 {
-                    args.Report = new StiReport();
-                    args.Report.Load(check.DrillDownReport);
-                    args.Report.Compile();
+                    if (check.DrillDownReport.ToLowerInvariant().EndsWith(".dll", StringComparison.InvariantCulture))
+                        args.Report = StiReport.GetReportFromAssembly(check.DrillDownReport, false);
+                    else
+                    {
+                        args.Report = new StiReport();
+                        args.Report.Load(check.DrillDownReport);
+                        args.Report.Compile();
+                    }
                 }
-            }
 
-            comp.InvokeGetDrillDownReport(comp, args);
-            StiOptions.Engine.GlobalEvents.InvokeGetDrillDownReport(comp, args);
+                comp.InvokeGetDrillDownReport(comp, args);
+                StiOptions.Engine.GlobalEvents.InvokeGetDrillDownReport(comp, args);
+            }
+            catch
+            {
+                return null;
+            }
             return args.Cancel ? null : args.Report;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
@@ -106,9 +107,14 @@ namespace Stimulsoft.Controls
                     Height = ResHeight;
                 }
 
-                // Children are hidden while the box is folded, so they cannot take focus.
+                // Children are hidden while the box is folded, so they cannot take focus. A combo box whose window
+                // was made while it was hidden stays unseen under Mono when shown: its window is made again.
                 foreach (Control control in Controls)
+                {
                     control.Visible = !value;
+                    if (!value && control is ComboBox && control.IsHandleCreated)
+                        typeof(Control).GetMethod("RecreateHandle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+                }
 
                 ResumeLayout();
                 Invalidate();

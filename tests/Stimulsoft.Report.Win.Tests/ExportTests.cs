@@ -69,6 +69,22 @@ namespace Stimulsoft.Report.Win.Tests
             }
         }
 
+        /// <summary>
+        /// The image setup form's settings, expanded, stand above its buttons: the form takes the height of its group.
+        /// </summary>
+        [Fact]
+        public void TheExpandedSettingsOfASetupFormStandAboveItsButtons()
+        {
+            using (var form = new StiImageExportSetupForm())
+            {
+                form.Show();
+                var settings = form.Controls.OfType<Stimulsoft.Controls.StiGroupBox>().Single(g => g.AllowCollapse);
+                settings.Collapsed = true;
+                settings.Collapsed = false;
+                Assert.True(form.Controls.OfType<Stimulsoft.Controls.StiGroupLine>().Single().Top >= settings.Bottom);
+            }
+        }
+
         [Fact]
         public void PdfOfTheSaveMenuTakesThePasswordAndPageRangeOfTheExportForm()
         {

@@ -131,5 +131,73 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal("Customers.ID", filters[0].Column);
             }
         }
+
+        public class Item
+        {
+            public string Name { get; set; }
+            public decimal Price { get; set; }
+        }
+
+        /// <summary>
+        /// The band form's filter and sort pages list the columns of a business object (its tree built whole, no
+        /// "Loading" node); the sort by Price picked on the sort page orders the band's rows.
+        /// </summary>
+        [Fact]
+        public void TheSortAndFilterPagesListABusinessObjectsColumnsAndItsSortByPriceOrdersTheRows()
+        {
+            var report = new StiReport();
+            report.Dictionary.RegBusinessObject("Cat", "Items", "Items",
+                new[] { new Item { Name = "a", Price = 5 }, new Item { Name = "b", Price = 30 }, new Item { Name = "c", Price = 12 } });
+            var items = report.Dictionary.BusinessObjects["Items"];
+            items.Columns.Add(new StiDataColumn("Name", typeof(string)));
+            items.Columns.Add(new StiDataColumn("Price", typeof(decimal)));
+
+            using (var filters = new StiColumnsFilters { BusinessObject = items })
+            {
+                DesignerDialogs.Field<Button>(filters, "btAddFilter").PerformClick();
+                var box = ((StiFilterZoneControl)DesignerDialogs.Field<Control>(filters, "zcFilters").Controls[0]).cbColumn;
+                box.ShowDropDown();
+                Assert.Equal(new[] { "Name", "Price" }, DesignerDialogs.Field<TreeView>(box, "treeView").Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+
+            using (var page = new StiColumnsSort { BusinessObject = items })
+            {
+                var box = ((StiSortZoneControl)DesignerDialogs.Field<Control>(page, "zcSorts").Controls[0]).cbColumn;
+                box.ShowDropDown();
+                var column = Child(DesignerDialogs.Field<TreeView>(box, "treeView").Nodes[1], "Price");
+                typeof(StiTreeViewBox).GetMethod("PickNode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { column });
+
+                var band = new Stimulsoft.Report.Components.StiDataBand(new Stimulsoft.Base.Drawing.RectangleD(0, 0, 10, 1)) { BusinessObjectGuid = items.Guid, Sort = page.Sort };
+                band.Components.Add(new Stimulsoft.Report.Components.StiText(new Stimulsoft.Base.Drawing.RectangleD(0, 0, 5, 1), "{Items.Name}"));
+                report.Pages[0].Components.Add(band);
+                report.Render(false);
+            }
+
+            Assert.Equal(new[] { "a", "c", "b" }, report.RenderedPages[0].GetComponents().OfType<Stimulsoft.Report.Components.StiText>().Select(t => t.Text.Value));
+        }
+
+        /// <summary>
+        /// A row added on the shown filter or sort page has its column box inside the row, where its drop-down button
+        /// is reached (under Mono a row made one pixel wide kept its children's anchors from that width).
+        /// </summary>
+        [Fact]
+        public void ARowAddedOnTheShownPageHasItsColumnBoxInsideTheRow()
+        {
+            using (var form = new Form { Width = 1200, Height = 400 })
+            {
+                var filters = new StiColumnsFilters { Dock = DockStyle.Left, Width = 560 };
+                var sort = new StiColumnsSort { Dock = DockStyle.Fill };
+                form.Controls.AddRange(new Control[] { sort, filters });
+                form.Show();
+
+                DesignerDialogs.Field<Button>(filters, "btAddFilter").PerformClick();
+                DesignerDialogs.Field<StiToolButton>(sort, "tbAddLevel").PerformClick();
+
+                var filterRow = (StiFilterZoneControl)DesignerDialogs.Field<Control>(filters, "zcFilters").Controls[0];
+                Assert.InRange(filterRow.cbColumn.Right, 1, filterRow.ClientSize.Width);
+                var sortRow = (StiSortZoneControl)DesignerDialogs.Field<Control>(sort, "zcSorts").Controls[0];
+                Assert.InRange(sortRow.cbColumn.Right, 1, sortRow.cbOrder.Left);
+            }
+        }
     }
 }

@@ -61,6 +61,32 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { "x 50", "y 100" }, texts);
         }
 
+        /// <summary>
+        /// The generated code sets the array properties of the template (a data band's Sort): the compiled report's
+        /// band renders its rows in the sort's order.
+        /// </summary>
+        [Fact]
+        public void CompiledReportKeepsTheSortOfItsDataBand()
+        {
+            var orders = new DataTable("Orders");
+            orders.Columns.Add("Amount", typeof(int));
+            foreach (var amount in new[] { 5, 30, 12 })
+                orders.Rows.Add(amount);
+
+            var report = new StiReport();
+            report.RegData("Orders", orders);
+            report.Dictionary.Synchronize();
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { Name = "DataBand1", DataSourceName = "Orders", Sort = new[] { "DESC", "Amount" } };
+            dataBand.Components.Add(new StiText(new RectangleD(0, 0, 5, 1), "{Orders.Amount}") { Name = "Text1" });
+            report.Pages[0].Components.Add(dataBand);
+
+            report.Compile();
+            report.Render(false);
+
+            Assert.Equal(new[] { "DESC", "Amount" }, ((StiDataBand)report.CompiledReport.GetComponentByName("DataBand1")).Sort);
+            Assert.Equal(new[] { "30", "12", "5" }, report.RenderedPages[0].GetComponents().OfType<StiText>().Select(t => t.Text.Value));
+        }
+
         [Fact]
         public void RenamedReportClassSavesAsSourceAndRunsAsStandaloneProgram()
         {

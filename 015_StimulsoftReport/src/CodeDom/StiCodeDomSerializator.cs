@@ -338,7 +338,7 @@ namespace Stimulsoft.Report.CodeDom
                 return;
             }
 
-            if (visibility == StiSerializationVisibility.List && value is IEnumerable)
+            if ((visibility == StiSerializationVisibility.List || value is Array) && value is IEnumerable)
             {
                 WriteList(propExpr, prop, fresh, ((IEnumerable)value).Cast<object>().ToList());
                 return;

@@ -251,6 +251,7 @@ namespace Stimulsoft.Report.Dictionary
 
         #region Properties.Enumerator
         private object[] items;
+        private object[] setItems;
         private object[] Items
         {
             get
@@ -307,13 +308,30 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public void Connect()
         {
-            items = null;
+            items = setItems = null;
             Position = 0;
+        }
+
+        /// <summary>
+        /// Sets the objects (in their order) that the business object walks until it is connected again.
+        /// </summary>
+        public void SetItems(object[] objects)
+        {
+            items = setItems = objects;
+            Position = 0;
+        }
+
+        /// <summary>
+        /// Returns the objects that the business object walks.
+        /// </summary>
+        public object[] GetItems()
+        {
+            return Items;
         }
 
         public void First()
         {
-            items = null;
+            items = setItems;
             Position = 0;
             IsBof = IsEof = Count == 0;
         }

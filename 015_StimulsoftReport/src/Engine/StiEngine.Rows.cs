@@ -11,13 +11,19 @@ namespace Stimulsoft.Report.Engine
         /// <summary>
         /// Gives the data source of the band the rows it walks: the rows that pass its filters, in the order of
         /// its groups (by their sort direction) and of its sort. Returns the group condition values of each row.
-        /// A band without a data source keeps its rows.
+        /// A business object walks its objects (of the current master row) in the order of the groups and the sort.
+        /// A band without a data source or business object keeps its rows.
         /// </summary>
         private static List<object[]> PrepareRows(StiDataBand dataBand, List<StiGroupHeaderBand> groupHeaders)
         {
             var source = dataBand.DataSource;
             var sourceRows = source?.Rows;
-            var sort = source != null ? StiDataFilterHelper.GetSorts(dataBand.Sort, dataBand.DataSourceName) : new List<KeyValuePair<string, bool>>();
+            var businessObject = source == null ? dataBand.BusinessObject : null;
+            businessObject?.Connect();
+            var objects = businessObject?.GetItems();
+            var sort = source != null ? StiDataFilterHelper.GetSorts(dataBand.Sort, dataBand.DataSourceName)
+                : businessObject != null ? StiDataFilterHelper.GetSorts(dataBand.Sort, businessObject.GetFullName())
+                : new List<KeyValuePair<string, bool>>();
             var filter = source != null && (dataBand.FilterOn && dataBand.Filters.Count > 0 || !dataBand.PrintIfDetailEmpty && GetDetails(dataBand).Any());
 
             var entries = new List<Tuple<int, object[], object[]>>();
@@ -31,7 +37,7 @@ namespace Stimulsoft.Report.Engine
                 entries.Add(Tuple.Create(index, keys, sortValues));
             }
 
-            if (source == null || !filter && sort.Count == 0 && groupHeaders.All(g => g.SortDirection == StiGroupSortDirection.None))
+            if (source == null && businessObject == null || !filter && sort.Count == 0 && groupHeaders.All(g => g.SortDirection == StiGroupSortDirection.None))
                 return entries.Select(e => e.Item2).ToList();
 
             var comparer = Comparer<Tuple<int, object[], object[]>>.Create((a, b) =>
@@ -52,7 +58,10 @@ namespace Stimulsoft.Report.Engine
 
             // OrderBy is stable: rows that compare equal keep their order.
             var ordered = entries.OrderBy(e => e, comparer).ToList();
-            source.SetRows(ordered.Select(e => sourceRows[e.Item1]).ToArray());
+            if (source != null)
+                source.SetRows(ordered.Select(e => sourceRows[e.Item1]).ToArray());
+            else
+                businessObject.SetItems(ordered.Select(e => objects[e.Item1]).ToArray());
             return ordered.Select(e => e.Item2).ToList();
         }
 

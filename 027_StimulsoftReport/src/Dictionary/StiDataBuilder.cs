@@ -355,11 +355,16 @@ namespace Stimulsoft.Report.Dictionary
                 AddLoadingNode(dataNode);
         }
 
-        /// <summary>
-        /// Makes the node the business object's node; its content is built when the node is expanded. A null business
-        /// object sets the node to null.
-        /// </summary>
         public void BuildBusinessObject(StiBusinessObject businessObject, ref TreeNodeEx dataNode, bool includeCalcColumn)
+        {
+            BuildBusinessObject(businessObject, ref dataNode, includeCalcColumn, false);
+        }
+
+        /// <summary>
+        /// Makes the node the business object's node; its content (child objects and columns) is built at once when
+        /// buildAll is set, else when the node is expanded. A null business object sets the node to null.
+        /// </summary>
+        public void BuildBusinessObject(StiBusinessObject businessObject, ref TreeNodeEx dataNode, bool includeCalcColumn, bool buildAll)
         {
             if (businessObject == null)
             {
@@ -368,7 +373,10 @@ namespace Stimulsoft.Report.Dictionary
             }
 
             SetBusinessObjectNode(dataNode, businessObject);
-            AddLoadingNode(dataNode);
+            if (buildAll)
+                BuildBusinessObjectContent(businessObject, dataNode, includeCalcColumn);
+            else
+                AddLoadingNode(dataNode);
         }
 
         /// <summary>
@@ -383,10 +391,10 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// Adds the business objects under the node, each with a "Loading" child; with showCategories the objects
-        /// of a category stand under the category's node.
+        /// Adds the business objects under the node, each with a "Loading" child (with buildAll, with its content);
+        /// with showCategories the objects of a category stand under the category's node.
         /// </summary>
-        public void BuildBusinessObjects(StiBusinessObjectsCollection objects, TreeNode parentNode, bool includeCalcColumn, bool showCategories)
+        public void BuildBusinessObjects(StiBusinessObjectsCollection objects, TreeNode parentNode, bool includeCalcColumn, bool showCategories, bool buildAll = false)
         {
             foreach (StiBusinessObject businessObject in objects)
             {
@@ -395,7 +403,10 @@ namespace Stimulsoft.Report.Dictionary
 
                 var objectNode = new TreeNodeEx();
                 SetBusinessObjectNode(objectNode, businessObject);
-                AddLoadingNode(objectNode);
+                if (buildAll)
+                    BuildBusinessObjectContent(businessObject, objectNode, includeCalcColumn);
+                else
+                    AddLoadingNode(objectNode);
 
                 if (showCategories && !string.IsNullOrEmpty(businessObject.Category))
                 {
@@ -502,6 +513,12 @@ namespace Stimulsoft.Report.Dictionary
 
             if (dataSource.Parameters.Count > 0)
                 BuildParameters(dataSource, parentNode);
+        }
+
+        private void BuildBusinessObjectContent(StiBusinessObject businessObject, TreeNode parentNode, bool includeCalcColumn)
+        {
+            BuildBusinessObjects(businessObject.BusinessObjects, parentNode, includeCalcColumn, false, true);
+            BuildColumns(businessObject.Columns, parentNode, includeCalcColumn, false);
         }
 
         private void BuildRelations(StiDataRelationsCollection relations, TreeNode parentNode, bool includeCalcColumn, bool buildAll)

@@ -448,7 +448,6 @@ namespace Stimulsoft.Report.Design.Wizards
 
             sortZone.cbOrder.SelectedIndexChanged += new System.EventHandler(this.cbOrder_SelectedIndexChanged);
 
-            sortZone.Width = 1;
             this.zcSorts.Controls.Add(sortZone);
         }
 
@@ -508,7 +507,7 @@ namespace Stimulsoft.Report.Design.Wizards
 
             TreeNodeEx newNode = new TreeNodeEx();
             if (this.DataSource == null && this.BusinessObject != null)
-                builder.BuildBusinessObject(this.BusinessObject, ref newNode, false);
+                builder.BuildBusinessObject(this.BusinessObject, ref newNode, false, true);
             else
                 builder.BuildDataSource(this.DataSource, ref newNode, false, true);
 

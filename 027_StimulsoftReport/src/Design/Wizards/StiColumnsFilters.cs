@@ -221,7 +221,6 @@ namespace Stimulsoft.Report.Design.Wizards
             zone.cbColumn.TreeNodesFill += new StiTreeViewBox.TreeNodesFillEventHandler(this.cbColumn_TreeNodesFill);
             zone.cbColumn.ValueChanged += new StiTreeViewBox.ValueChangedEventHandler(this.cbColumn_ValueChanged);
 
-            zone.Width = 1;
             this.zcFilters.Controls.Add(zone);
             this.zcFilters.Controls.SetChildIndex(zone, 0);
             UpdateStates();
@@ -265,7 +264,7 @@ namespace Stimulsoft.Report.Design.Wizards
             if (this.dataSource != null)
                 new StiDataBuilder().BuildDataSource(this.dataSource, ref node, false, true);
             else
-                new StiDataBuilder().BuildBusinessObject(this.businessObject, ref node, false);
+                new StiDataBuilder().BuildBusinessObject(this.businessObject, ref node, false, true);
             if (node != null && node.Nodes.Count > 0) e.Nodes.Add(node);
         }
 

@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace Stimulsoft.Controls;
 
 /// <summary>
-/// A panel with a header that shows its text above a separator line; the controls of the panel are
-/// placed below the header.
+/// A panel with a header that shows its text above a separator line. The header takes no room from the
+/// layout: the controls are placed below it by their locations, docked ones by the panel's top Padding.
 /// </summary>
 [ToolboxItem(false)]
 public class StiHeaderPanel : Panel,
@@ -80,21 +80,6 @@ public class StiHeaderPanel : Panel,
         }
     }
     private int headerHeight = 22;
-
-    /// <summary>
-    /// The area below the header, where the controls of the panel are laid out.
-    /// </summary>
-    public override Rectangle DisplayRectangle
-    {
-        get
-        {
-            var rect = base.DisplayRectangle;
-            var height = StiScaleUI.I(this.HeaderHeight);
-            rect.Y += height;
-            rect.Height -= height;
-            return rect;
-        }
-    }
     #endregion
 
     #region Methods.Override

@@ -59,7 +59,8 @@ namespace Stimulsoft.Report.Design.Tests
 
         /// <summary>
         /// The options form's drop-downs and check boxes show the settings the designer reads (the designer's options,
-        /// the report's default save format, the settings file) and OK writes the changed ones back.
+        /// the report's default save format, the settings file) and OK writes the changed ones back; the second row of
+        /// a two-row group (Request Changes) lies within its group.
         /// </summary>
         [Fact]
         public void TheOptionsFormShowsAndWritesBackItsOtherSettings()
@@ -75,6 +76,10 @@ namespace Stimulsoft.Report.Design.Tests
                         var saveFormat = Field<StiComboBox>(form, "comboBoxDefaultSaveFormat");
                         var storeUserName = Field<StiCheckBox>(form, "checkBoxStoreUserNameInReportAuthor");
                         var showDialogForms = Field<StiCheckBox>(form, "checkBoxShowDialogForms");
+                        var requestChanges = Field<Control>(form, "panelRequestChanges");
+                        Field<StiTabControl>(form, "TabControl").SelectedTab = Field<StiTabPage>(form, "pageSaving");
+                        Application.DoEvents();
+                        Assert.InRange(requestChanges.Bottom, 0, requestChanges.Parent.ClientSize.Height);
                         Assert.Equal(4, compilationAccess.Items.Count);
                         Assert.Equal(2, compilationAccess.SelectedIndex);
                         Assert.Equal(0, saveFormat.SelectedIndex);

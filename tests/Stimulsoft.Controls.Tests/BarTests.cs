@@ -62,6 +62,28 @@ namespace Stimulsoft.Controls.Tests
             }
         }
 
+        /// <summary>
+        /// A ribbon tab hidden at the start and shown later (the designer's Show Insert Tab) takes its place on the strip again: the tab
+        /// after it moves aside instead of being painted over.
+        /// </summary>
+        [Fact]
+        public void ATabShownLaterTakesItsPlaceOnTheStrip()
+        {
+            using (var ribbon = new TestRibbon { Size = new Size(400, 150) })
+            {
+                var home = new RibbonTabItem { Text = "Home" };
+                var insert = new RibbonTabItem { Text = "Insert" };
+                var report = new RibbonTabItem { Text = "Report" };
+                ribbon.Items.AddRange(new BaseItem[] { home, insert, report });
+                insert.Visible = false;
+                ribbon.RecalcLayout();
+
+                insert.Visible = true;
+
+                Assert.True(home.Bounds.Right <= insert.Bounds.Left && insert.Bounds.Right <= report.Bounds.Left);
+            }
+        }
+
         [Fact]
         public void ClickOnItemAndShortcutRunIt()
         {

@@ -347,6 +347,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 		{
 			var bar=ContainerControl as Bar;
 			if(bar!=null) bar.RecalcLayout();
+			else if(m_ContainerControl==null && Parent!=null && !Parent.ShowsSubItemsInPopup) Parent.Refresh();
 			else ContainerControl?.Invalidate();
 		}
 

@@ -426,6 +426,37 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The editors of the indicator, the gauge and the table take a column dropped from the dictionary on their lists
+        /// (the value list within the editor's window): the indicator's and the gauge's value sums it, the table gets it
+        /// as its column.
+        /// </summary>
+        [Fact]
+        public void TheIndicatorGaugeAndTableEditorsTakeAColumnDroppedOnTheirLists()
+        {
+            var indicator = new Stimulsoft.Dashboard.Components.Indicator.StiIndicatorElement();
+            var gauge = new Stimulsoft.Dashboard.Components.Gauge.StiGaugeElement();
+            var (report, table) = DashboardWith(new StiTableElement());
+            report.GetCurrentPage().Components.AddRange(new StiComponent[] { indicator, gauge });
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                foreach (var element in new StiComponent[] { indicator, gauge, table })
+                {
+                    Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                    Application.DoEvents();
+                    var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiElementEditorForm>().Single();
+                    var lists = editor.Controls.OfType<Stimulsoft.Dashboard.Design.Controls.StiMeterListBox>().ToList();
+                    Assert.True(lists.Last().Top >= 0);
+                    DropColumn(designer, lists.Last(), "Sales.Amount");
+                    editor.Close();
+                }
+                Assert.Equal("Sum(Sales.Amount)", indicator.Value.Expression);
+                Assert.Equal("Sum(Sales.Amount)", gauge.Value.Expression);
+                Assert.Equal(new[] { "Sum(Sales.Amount)" }, table.Columns.Select(c => c.Expression));
+            }
+        }
+
+        /// <summary>
         /// The text element's field menu (data sources, variables, measures) puts a measure picked in it into the element's
         /// text, where the editor shows it.
         /// </summary>

@@ -155,6 +155,42 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Over a CSV file registered from its folder (as the designer's -data= registers it), the table's data
+        /// transformation editor shows the table's rows.
+        /// </summary>
+        [Fact]
+        public void TheDataTransformationOfATableOverACsvFileShowsItsRows()
+        {
+            StiExceptionProvider.HideMessages = true;
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csv-" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "sales.csv"), "Region,Fruit,Amount\nNorth,Apple,10\nSouth,Pear,25\nEast,Plum,7\nNorth,Pear,12\nSouth,Apple,30\nEast,Apple,5\nNorth,Plum,8\nSouth,Plum,14\n");
+            var report = StiReport.CreateNewDashboard();
+            Stimulsoft.Report.Dictionary.StiFriendlyData.GetFromFolder(folder).ForEach(d => report.RegData(d));
+            Stimulsoft.Report.Dictionary.StiDictionary.DoAutoSynchronize(report);
+            var element = new Stimulsoft.Dashboard.Components.Table.StiTableElement();
+            element.CreateMeters(report.Dictionary.DataSources[0]);
+            report.GetCurrentPage().Components.Add(element);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+
+                var descriptor = TypeDescriptor.GetProperties(element)["DataTransformation"];
+                var context = new EditorContext(element, descriptor);
+                ((UITypeEditor)descriptor.GetEditor(typeof(UITypeEditor))).EditValue(context, context, null);
+                var form = Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single();
+                var grid = Field<DataGridView>(form, "dataGridSample");
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (grid.Rows.Count == 0 && watch.Elapsed.TotalSeconds < 5)
+                    Application.DoEvents();
+                Assert.Equal(8, grid.Rows.Count);
+                form.Close();
+            }
+        }
+
+        /// <summary>
         /// The table's data transformation opens its editor from the property grid over the table's rows, whose column
         /// header's click opens the menu of its sorts and filters.
         /// </summary>

@@ -103,6 +103,27 @@ namespace Stimulsoft.Dashboard.Design.Editors
         }
 
         /// <summary>
+        /// Makes the list take a column or variable dragged from the dictionary: the call adds it to the element as its
+        /// meter, the lists are read again and the new meter selected.
+        /// </summary>
+        protected StiMeterListBox TakeDroppedColumn(StiMeterListBox list, Action<IStiAppDataCell> add)
+        {
+            list.Designer = Designer;
+            list.ElementsDragDrop += (sender, args) =>
+            {
+                var cell = StiDragDropColumnHelper.GetDraggedDataColumnOrVariable(Designer);
+                if (cell == null) return;
+
+                add(cell);
+                Designer.PageView.ResetDragging();
+                ReadPropertiesFromElement();
+                list.SelectedMeterItem = list.LastItem();
+                RefreshElementView();
+            };
+            return list;
+        }
+
+        /// <summary>
         /// Makes the list as high as its items (one item where only one is allowed or none is there, else
         /// one more than it holds for a column to be dropped below them).
         /// </summary>

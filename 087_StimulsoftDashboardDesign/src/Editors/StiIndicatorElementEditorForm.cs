@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Indicator;
@@ -62,9 +64,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             lockRefresh = false;
         }
 
-        private StiMeterListBox AddList()
+        private StiMeterListBox AddList(Action<IStiAppDataCell> add)
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false };
+            var list = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false }, add);
             list.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
@@ -83,7 +85,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiIndicatorElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiIndicatorElement");
-            ClientSize = new Size(240, 200);
+            ClientSize = new Size(240, 320);
 
             textBoxField = new TextBox { Dock = DockStyle.Top };
             textBoxField.TextChanged += (sender, args) =>
@@ -96,9 +98,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             };
             Controls.Add(textBoxField);
 
-            SeriesListBox = AddList();
-            TargetsListBox = AddList();
-            ValuesListBox = AddList();
+            SeriesListBox = AddList(cell => IndicatorElement?.AddSeries(cell));
+            TargetsListBox = AddList(cell => IndicatorElement?.AddTarget(cell));
+            ValuesListBox = AddList(cell => IndicatorElement?.AddValue(cell));
 
             ReadPropertiesFromElement();
         }

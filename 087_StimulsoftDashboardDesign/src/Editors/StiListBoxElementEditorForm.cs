@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.ListBox;
@@ -41,9 +43,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             ListBoxElement.NameMeter = NamesListBox.FirstItem()?.Meter as StiNameListBoxMeter;
         }
 
-        private StiMeterListBox AddList()
+        private StiMeterListBox AddList(Action<IStiAppDataCell> add)
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false };
+            var list = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false }, add);
             list.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
@@ -57,10 +59,10 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiListBoxElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiListBoxElement");
-            ClientSize = new Size(240, 120);
+            ClientSize = new Size(240, 200);
 
-            NamesListBox = AddList();
-            KeysListBox = AddList();
+            NamesListBox = AddList(cell => ListBoxElement?.AddNameMeter(cell));
+            KeysListBox = AddList(cell => ListBoxElement?.AddKeyMeter(cell));
 
             ReadPropertiesFromElement();
         }

@@ -42,7 +42,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiNumberBoxElement");
             ClientSize = new Size(240, 60);
 
-            ValuesListBox = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false };
+            ValuesListBox = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false }, cell => NumberBoxElement?.AddValueMeter(cell));
             ValuesListBox.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();

@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Progress;
@@ -62,9 +64,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             lockRefresh = false;
         }
 
-        private StiMeterListBox AddList()
+        private StiMeterListBox AddList(Action<IStiAppDataCell> add)
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false };
+            var list = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = false }, add);
             list.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
@@ -83,7 +85,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiProgressElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiProgressElement");
-            ClientSize = new Size(240, 200);
+            ClientSize = new Size(240, 320);
 
             textBoxField = new TextBox { Dock = DockStyle.Top };
             textBoxField.TextChanged += (sender, args) =>
@@ -96,9 +98,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             };
             Controls.Add(textBoxField);
 
-            SeriesListBox = AddList();
-            TargetsListBox = AddList();
-            ValuesListBox = AddList();
+            SeriesListBox = AddList(cell => ProgressElement?.AddSeries(cell));
+            TargetsListBox = AddList(cell => ProgressElement?.AddTarget(cell));
+            ValuesListBox = AddList(cell => ProgressElement?.AddValue(cell));
 
             ReadPropertiesFromElement();
         }

@@ -1,6 +1,8 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.RangeSelector;
@@ -47,9 +49,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             RangeSelectorElement.Series = SeriesListBox.FirstItem()?.Meter as StiSeriesRangeSelectorMeter;
         }
 
-        private StiMeterListBox AddList(bool allowMultipleElements)
+        private StiMeterListBox AddList(bool allowMultipleElements, Action<IStiAppDataCell> add)
         {
-            var list = new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = allowMultipleElements };
+            var list = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Top, Editor = this, AllowMultipleElements = allowMultipleElements }, add);
             list.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();
@@ -63,11 +65,11 @@ namespace Stimulsoft.Dashboard.Design.Editors
         public StiRangeSelectorElementEditorForm(StiElement element) : base(element)
         {
             Text = Loc.Get("Components", "StiRangeSelectorElement");
-            ClientSize = new Size(240, 200);
+            ClientSize = new Size(240, 320);
 
-            SeriesListBox = AddList(false);
-            ArgumentsListBox = AddList(false);
-            ValuesListBox = AddList(true);
+            SeriesListBox = AddList(false, cell => RangeSelectorElement?.AddSeriesMeter(cell));
+            ArgumentsListBox = AddList(false, cell => RangeSelectorElement?.AddArgumentMeter(cell));
+            ValuesListBox = AddList(true, cell => RangeSelectorElement?.AddValueMeter(cell));
 
             ReadPropertiesFromElement();
         }

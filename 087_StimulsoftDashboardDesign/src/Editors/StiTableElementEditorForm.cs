@@ -101,7 +101,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiTableElement");
             ClientSize = new Size(240, 320);
 
-            listBoxColumns = new StiMeterListBox { Dock = DockStyle.Fill, Editor = this };
+            listBoxColumns = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Fill, Editor = this }, cell => TableElement?.CreateMeter(cell));
             listBoxColumns.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();

@@ -104,7 +104,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
                 RefreshElementView();
             };
 
-            MeasuresListBox = new StiMeterListBox { Dock = DockStyle.Fill, Editor = this };
+            MeasuresListBox = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Fill, Editor = this }, cell => TextElement?.GetMeasure(cell));
             MeasuresListBox.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();

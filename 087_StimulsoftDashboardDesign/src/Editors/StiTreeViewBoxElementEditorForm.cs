@@ -44,7 +44,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Text = Loc.Get("Components", "StiTreeViewBoxElement");
             ClientSize = new Size(240, 200);
 
-            KeysListBox = new StiMeterListBox { Dock = DockStyle.Fill, Editor = this };
+            KeysListBox = TakeDroppedColumn(new StiMeterListBox { Dock = DockStyle.Fill, Editor = this }, cell => TreeViewBoxElement?.AddKey(cell));
             KeysListBox.ElementsChanged += (sender, args) =>
             {
                 WritePropertiesToElement();

@@ -189,12 +189,14 @@ namespace Stimulsoft.Report
         /// Gets or sets the brush that fills the components.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
+        [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiBrushConverter))]
         public StiBrush Brush { get; set; } = new StiSolidBrush(Color.Transparent);
 
         /// <summary>
         /// Gets or sets the brush of the text.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
+        [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiBrushConverter))]
         public StiBrush TextBrush { get; set; } = new StiSolidBrush(Color.Black);
 
         /// <summary>

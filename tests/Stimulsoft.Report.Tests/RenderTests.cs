@@ -8,6 +8,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.TextFormats;
+using Stimulsoft.Report.Dictionary;
 using Xunit;
 
 namespace Stimulsoft.Report.Tests
@@ -412,6 +413,67 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(2, renderedTitle.Height);
         }
     
+
+        private static StiReport CustomerOrdersReport(string[] sort)
+        {
+            var data = new DataSet("Shop");
+            var customers = data.Tables.Add("Customers");
+            customers.Columns.Add("Id", typeof(int));
+            customers.Columns.Add("Name", typeof(string));
+            customers.Rows.Add(1, "Carol");
+            customers.Rows.Add(2, "Alice");
+            customers.Rows.Add(3, "Bob");
+            var orders = data.Tables.Add("Orders");
+            orders.Columns.Add("CustomerId", typeof(int));
+            orders.Columns.Add("Amount", typeof(int));
+            orders.Rows.Add(1, 10);
+            orders.Rows.Add(2, 20);
+            orders.Rows.Add(3, 30);
+            orders.Rows.Add(2, 40);
+
+            var report = new StiReport();
+            report.RegData(data);
+            report.Dictionary.Synchronize();
+            var sources = report.Dictionary.DataSources;
+            report.Dictionary.Relations.Add(new StiDataRelation("Cust", sources["Customers"], sources["Orders"], new[] { "Id" }, new[] { "CustomerId" }));
+
+            var page = report.Pages.Count > 0 ? report.Pages[0] : null;
+            if (page == null)
+            {
+                page = new StiPage(report);
+                report.Pages.Add(page);
+            }
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 10, 1)) { DataSourceName = "Orders", Sort = sort };
+            dataBand.Components.Add(Text("{Orders.Cust.Name} {Orders.Amount}"));
+            page.Components.Add(dataBand);
+            return report;
+        }
+
+        [Fact]
+        public void AColumnIsReadThroughARelationInBothCalculationModes()
+        {
+            var report = CustomerOrdersReport(new string[0]);
+            var expected = new[] { "Carol 10", "Alice 20", "Bob 30", "Alice 40" };
+
+            report.CalculationMode = StiCalculationMode.Interpretation;
+            report.Render();
+            Assert.Equal(expected, Texts(report.RenderedPages[0]));
+
+            report.CalculationMode = StiCalculationMode.Compilation;
+            report.Compile();
+            Assert.False(report.CompilerResults.Errors.HasErrors);
+            report.Render(false);
+            Assert.Equal(expected, Texts(report.RenderedPages[0]));
+        }
+
+        [Fact]
+        public void ADataBandIsSortedByAColumnThroughARelation()
+        {
+            var report = CustomerOrdersReport(new[] { "ASC", "Cust", "Name", "DESC", "Amount" });
+            report.Compile();
+            report.Render(false);
+            Assert.Equal(new[] { "Alice 40", "Alice 20", "Bob 30", "Carol 10" }, Texts(report.RenderedPages[0]));
+        }
 
         [Fact]
         public void GetValueHandlersAndCompiledGetValueScriptsGiveTheValueOfTheirText()

@@ -338,7 +338,9 @@ namespace Stimulsoft.Report.CodeDom
                 return;
             }
 
-            if (visibility == StiSerializationVisibility.List && value is IEnumerable)
+            // An array of simple values (a relation's columns, a band's sort) is made whole, as a list is filled.
+            if (visibility == StiSerializationVisibility.List && value is IEnumerable ||
+                value is Array && IsSimple(value.GetType().GetElementType()))
             {
                 WriteList(propExpr, prop, fresh, ((IEnumerable)value).Cast<object>().ToList());
                 return;

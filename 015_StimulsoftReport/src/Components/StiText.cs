@@ -113,6 +113,8 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
         [Description("Gets or sets a brush to fill a component.")]
+        [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiExpressionBrushConverter))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiExpressionBrushEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual StiBrush Brush { get; set; } = new StiEmptyBrush();
 
         /// <summary>
@@ -120,6 +122,8 @@ namespace Stimulsoft.Report.Components
         /// </summary>
         [StiSerializable(StiSerializationVisibility.Class)]
         [Description("The brush of the component, which is used to display text.")]
+        [TypeConverter(typeof(Stimulsoft.Base.Drawing.Design.StiExpressionBrushConverter))]
+        [Editor("Stimulsoft.Base.Drawing.Design.StiExpressionBrushEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
         public virtual StiBrush TextBrush { get; set; } = new StiSolidBrush(Color.Black);
 
         /// <summary>

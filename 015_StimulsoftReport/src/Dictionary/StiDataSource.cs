@@ -434,11 +434,41 @@ namespace Stimulsoft.Report.Dictionary
             var allRows = Rows;
             if (index < 0 || index >= allRows.Length) return null;
 
-            var row = allRows[index];
             var column = Columns[columnName];
             if (column is StiCalcDataColumn calcColumn)
                 return GetCalcValue(calcColumn, index);
 
+            return GetData(allRows[index], column, columnName);
+        }
+
+        /// <summary>
+        /// Returns the value of the specified column in the parent row which the current row refers to through the
+        /// parent relations named in turn (Source.Relation….Column); without relations, in the current row. Null
+        /// where a row has no parent row.
+        /// </summary>
+        public object GetParentData(IList<string> relationNames, string columnName)
+        {
+            if (relationNames == null || relationNames.Count == 0)
+                return GetData(columnName);
+
+            var dataSource = this;
+            var row = CurrentRow;
+            foreach (var relationName in relationNames)
+            {
+                var relation = dataSource.FindParentRelation(relationName);
+                row = GetParentRow(relation, row);
+                if (row == null) return null;
+                dataSource = relation.ParentSource;
+            }
+
+            var column = dataSource.Columns[columnName];
+            return column is StiCalcDataColumn
+                ? dataSource.GetData(columnName, Array.IndexOf(dataSource.Rows, row))
+                : GetData(row, column, columnName);
+        }
+
+        private static object GetData(DataRow row, StiDataColumn column, string columnName)
+        {
             var nameInData = column != null ? column.NameInSource : columnName;
 
             if (!string.IsNullOrEmpty(nameInData) && row.Table.Columns.Contains(nameInData))
@@ -591,8 +621,11 @@ namespace Stimulsoft.Report.Dictionary
         /// </summary>
         public DataRow GetParentRow(string relationName)
         {
-            var relation = FindParentRelation(relationName);
-            var row = CurrentRow;
+            return GetParentRow(FindParentRelation(relationName), CurrentRow);
+        }
+
+        private static DataRow GetParentRow(StiDataRelation relation, DataRow row)
+        {
             if (relation?.ParentSource == null || row == null) return null;
 
             var parentTable = relation.ParentSource.DataTable;

@@ -677,19 +677,33 @@ namespace Stimulsoft.Report.Engine
             if (!IsOperator(".") || tokens[tokenIndex + 1].Type != TokenType.Identifier)
                 return false;
 
+            // Source.Relation….Column: the names of parent relations come before the column of the parent source.
+            var path = dataSource.Name;
+            var relationNames = new List<string>();
+            var columnSource = dataSource;
             var columnToken = tokens[tokenIndex + 1];
-            if (dataSource.Columns[columnToken.Text] == null)
-                throw Error($"'{dataSource.Name}' does not contain a definition for '{columnToken.Text}'.", ParserErrorCode.ItemDoesNotContainDefinition, columnToken, dataSource.Name, columnToken.Text);
+            while (columnSource.Columns[columnToken.Text] == null && columnSource.GetParentDataSource(columnToken.Text) != null &&
+                   tokens[tokenIndex + 2].Type == TokenType.Operator && tokens[tokenIndex + 2].Text == "." && tokens[tokenIndex + 3].Type == TokenType.Identifier)
+            {
+                relationNames.Add(columnToken.Text);
+                path += "." + columnToken.Text;
+                columnSource = columnSource.GetParentDataSource(columnToken.Text);
+                tokenIndex += 2;
+                columnToken = tokens[tokenIndex + 1];
+            }
+            if (columnSource.Columns[columnToken.Text] == null)
+                throw Error($"'{columnSource.Name}' does not contain a definition for '{columnToken.Text}'.", ParserErrorCode.ItemDoesNotContainDefinition, columnToken, columnSource.Name, columnToken.Text);
 
             tokenIndex += 2;
             var info = new StiParserDataSourceFieldInfo
             {
                 DataSource = dataSource,
+                RelationNames = relationNames,
                 ColumnName = columnToken.Text,
                 AggregateComponent = aggregateComponent,
                 AggregateDataBand = aggregateDataBand
             };
-            asm.Add(new StiAsmCommand(StiAsmCommandType.PushDataSourceField, $"{dataSource.Name}.{columnToken.Text}", info) { Position = columnToken.Position });
+            asm.Add(new StiAsmCommand(StiAsmCommandType.PushDataSourceField, $"{path}.{columnToken.Text}", info) { Position = columnToken.Position });
             return true;
         }
 
@@ -763,7 +777,7 @@ namespace Stimulsoft.Report.Engine
                 dataBand = fieldInfo.AggregateDataBand;
                 if (arguments.Count == 0 && StiAggregateFunctionFactory.GetInfo(functionType).RequiresArgument)
                 {
-                    var field = new StiParserDataSourceFieldInfo { DataSource = fieldInfo.DataSource, ColumnName = fieldInfo.ColumnName };
+                    var field = new StiParserDataSourceFieldInfo { DataSource = fieldInfo.DataSource, RelationNames = fieldInfo.RelationNames, ColumnName = fieldInfo.ColumnName };
                     arguments.Add(new List<StiAsmCommand> { new StiAsmCommand(StiAsmCommandType.PushDataSourceField, target.Parameter1, field) });
                 }
             }
@@ -965,7 +979,7 @@ namespace Stimulsoft.Report.Engine
                 case StiAsmCommandType.PushDataSourceField:
                     {
                         var info = (StiParserDataSourceFieldInfo)command.Parameter2;
-                        var value = info.DataSource.GetData(info.ColumnName);
+                        var value = info.DataSource.GetParentData(info.RelationNames, info.ColumnName);
                         stack.Push(value == DBNull.Value ? null : value);
                         break;
                     }

@@ -65,6 +65,7 @@ namespace Stimulsoft.Base.Drawing
     /// <summary>
     /// Describes the border of a component: its sides, color, size, line style and shadow.
     /// </summary>
+    [Editor("Stimulsoft.Base.Drawing.Design.StiBorderEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
     public class StiBorder : ICloneable
     {
         #region ICloneable

@@ -10,6 +10,7 @@ namespace Stimulsoft.Base.Drawing
     /// The base class for all brushes of the report components.
     /// </summary>
     [JsonConverter(typeof(StiBrushJsonConverter))]
+    [Editor("Stimulsoft.Base.Drawing.Design.StiBrushEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
     public abstract class StiBrush : ICloneable
     {
         #region ICloneable

@@ -28,7 +28,7 @@ namespace Stimulsoft.Report.Design.Editors
         /// <summary>
         /// The syntax editor.
         /// </summary>
-        public StiSyntaxCodeTextBox Editor { get; }
+        public StiSyntaxCodeTextBox Editor { get; private set; }
 
         /// <summary>
         /// The dictionary beside the editor, null until Init with a mode that shows it.
@@ -215,6 +215,24 @@ namespace Stimulsoft.Report.Design.Editors
         {
             if (Editor.IsSearchFormVisible())
                 Editor.ClearSearchScope();
+        }
+
+        /// <summary>
+        /// A syntax editor that a form puts into the control (as the forms' designer code does) is the editor, in
+        /// the place of the control's own.
+        /// </summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+
+            if (Editor == null || e.Control == Editor || !(e.Control is StiSyntaxCodeTextBox editor))
+                return;
+
+            var ownEditor = Editor;
+            Editor = editor;
+            Controls.SetChildIndex(editor, Controls.GetChildIndex(ownEditor));
+            Controls.Remove(ownEditor);
+            ownEditor.Dispose();
         }
 
         private void CreateDictionary(StiReport report, bool isDataExpression)

@@ -67,7 +67,10 @@ namespace Stimulsoft.Report.Design.Intellisense
             listBox.Items.AddRange(shown.Cast<object>().ToArray());
             if (listBox.Items.Count > 0)
             {
-                var exact = shown.FindIndex(i => i.DisplayText.StartsWith(prefix, StringComparison.Ordinal));
+                // The item of the name typed whole comes before the longer names that start with it.
+                var exact = shown.FindIndex(i => i.DisplayText == prefix);
+                if (exact < 0)
+                    exact = shown.FindIndex(i => i.DisplayText.StartsWith(prefix, StringComparison.Ordinal));
                 listBox.SelectedIndex = exact >= 0 ? exact : 0;
             }
             listBox.EndUpdate();

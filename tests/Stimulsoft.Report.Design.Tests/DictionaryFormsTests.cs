@@ -90,6 +90,25 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void NewCalculatedColumnTakesTheValueTypedInTheBoxThatShows()
+        {
+            using (var form = new StiCalcDataColumnEditForm(new StiReport(), false))
+            {
+                form.Show();
+                form.textBoxName.Text = form.textBoxAlias.Text = "Double";
+                form.comboBoxType.Items.AddRange(Stimulsoft.Base.StiTypeWrapper.GetTypeWrappers());
+                form.comboBoxType.SelectedIndex = 0;
+                var box = DesignerDialogs.Field<Stimulsoft.Report.Design.Intellisense.StiSyntaxCodeTextBox>(form, "syntaxEdit1");
+                box.Text = "orders.Amount * 2";
+
+                ((Button)form.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Same(box, form.CodeEditor.Editor);
+                Assert.Equal("orders.Amount * 2", form.CodeEditor.Text);
+            }
+        }
+
+        [Fact]
         public void NewResourceTakesItsFileAndAFreeName()
         {
             var report = new StiReport();

@@ -103,6 +103,15 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheBrushRowOfATextSetsTheKindClickedAndItsBorderRowOpensTheBorderForm()
+        {
+            var text = new StiText();
+
+            Assert.IsType<Stimulsoft.Base.Drawing.StiHatchBrush>(Edit(text, "Brush", Click(2)));
+            Assert.IsType<Stimulsoft.Base.Drawing.Design.StiBorderEditor>(TypeDescriptor.GetProperties(text)["Border"].GetEditor(typeof(UITypeEditor)));
+        }
+
+        [Fact]
         public void ADropDownClosedWithoutAClickKeepsTheValue()
         {
             var markdown = new StiMarkdown { CanBreak = true };

@@ -55,6 +55,10 @@ namespace Stimulsoft.Report.Design
             DragText = text;
             IgnoreAddSelectedToProperties = false;
 
+            // A text dragged from the dictionary shows the expression of its item ({orders.Cust.Name}).
+            if (component is StiText stiText && text != null)
+                stiText.Text = text;
+
             // A component made without a size takes its default one (in hundredths of an inch) in the unit of the page.
             var page = designer.Report?.GetCurrentPage();
             if (component != null && page != null && component.ClientRectangle.IsEmpty)
@@ -111,6 +115,7 @@ namespace Stimulsoft.Report.Design
             }
 
             page.Components.Add(component);
+            Tools.StiSelectToolService.PlaceInContainer(component);
             component.Select();
 
             if (!IgnoreAddSelectedToProperties)

@@ -450,11 +450,11 @@ namespace Stimulsoft.Report.Design.Tools
         }
 
         /// <summary>
-        /// The drawn component goes into the container under its top-left corner where it may stand
+        /// The drawn (or dropped) component goes into the container under its top-left corner where it may stand
         /// there (a text drawn on a band is the band's), then docks as its kind does (the create tool
         /// left it undocked while it was drawn).
         /// </summary>
-        private static void PlaceInContainer(StiComponent comp)
+        internal static void PlaceInContainer(StiComponent comp)
         {
             var page = comp.Page;
             var rect = comp.GetPaintRectangle(false, false);

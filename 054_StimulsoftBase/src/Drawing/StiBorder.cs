@@ -65,7 +65,8 @@ namespace Stimulsoft.Base.Drawing
     /// <summary>
     /// Describes the border of a component: its sides, color, size, line style and shadow.
     /// </summary>
-    [Editor("Stimulsoft.Base.Drawing.Design.StiBorderEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+    // The editor's base type by its name: .NET, where the engine runs too, has no UITypeEditor in System.Drawing.
+    [Editor("Stimulsoft.Base.Drawing.Design.StiBorderEditor, Stimulsoft.Report.Design", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
     public class StiBorder : ICloneable
     {
         #region ICloneable

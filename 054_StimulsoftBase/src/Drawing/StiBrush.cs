@@ -10,7 +10,8 @@ namespace Stimulsoft.Base.Drawing
     /// The base class for all brushes of the report components.
     /// </summary>
     [JsonConverter(typeof(StiBrushJsonConverter))]
-    [Editor("Stimulsoft.Base.Drawing.Design.StiBrushEditor, Stimulsoft.Report.Design", typeof(System.Drawing.Design.UITypeEditor))]
+    // The editor's base type by its name: .NET, where the engine runs too, has no UITypeEditor in System.Drawing.
+    [Editor("Stimulsoft.Base.Drawing.Design.StiBrushEditor, Stimulsoft.Report.Design", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
     public abstract class StiBrush : ICloneable
     {
         #region ICloneable

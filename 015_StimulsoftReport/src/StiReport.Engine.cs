@@ -77,6 +77,7 @@ namespace Stimulsoft.Report
             // A compiled report renders its compiled instance, whose pages are this report's rendered pages.
             if (CompiledReport != null)
             {
+                CompiledReport.IsInteractionRendering = IsInteractionRendering;
                 CompiledReport.Render(showProgress);
                 RenderedPages = CompiledReport.RenderedPages;
                 IsRendered = CompiledReport.IsRendered;
@@ -86,8 +87,8 @@ namespace Stimulsoft.Report
             Dictionary.Connect();
 
             // The forms of the report are shown first (those started at the end after the rendering): one closed
-            // without OK stops the report.
-            if (ContainsForm && !IsPreviewDialogs && !Dialogs.StiDialogsProvider.GetProvider(this).Render(this, Dialogs.StiFormStartMode.OnStart))
+            // without OK stops the report. A render again for a viewer's interaction shows them no more.
+            if (ContainsForm && !IsPreviewDialogs && !IsInteractionRendering && !Dialogs.StiDialogsProvider.GetProvider(this).Render(this, Dialogs.StiFormStartMode.OnStart))
             {
                 IsStopped = true;
                 return;
@@ -99,7 +100,7 @@ namespace Stimulsoft.Report
             {
                 Engine.Render();
                 IsRendered = true;
-                if (ContainsForm && !IsPreviewDialogs)
+                if (ContainsForm && !IsPreviewDialogs && !IsInteractionRendering)
                     Dialogs.StiDialogsProvider.GetProvider(this).Render(this, Dialogs.StiFormStartMode.OnEnd);
             }
             finally

@@ -139,12 +139,21 @@ namespace Stimulsoft.Report.Win.Tests
         [Fact]
         public void SortableHeaderRendersTheBandSortedAndCollapsingGroupCollapses()
         {
-            using (var form = ShowForm(SalesReport()))
+            // The report's dialog (its load event hides it) is shown as the report renders, not again as a click renders it.
+            var report = SalesReport();
+            var dialog = new Dialogs.StiForm(report);
+            var shown = 0;
+            dialog.LoadForm += (sender, e) => { shown++; dialog.Visible = false; };
+            report.Pages.Add(dialog);
+            report.Render(false);
+            dialog.Visible = true;
+            using (var form = ShowForm(report))
             {
                 var viewer = form.ViewerControl;
                 Click(viewer, "Fruit");
                 Click(viewer, "Fruit");
                 Assert.Equal(new[] { "Fruit", "Region North", "Cherry", "Details", "Banana", "Details", "Region South", "Apple", "Details" }, Texts(viewer));
+                Assert.Equal(1, shown);
 
                 Click(viewer, "Region North");
                 Assert.Equal(new[] { "Fruit", "Region North", "Region South", "Apple", "Details" }, Texts(viewer));

@@ -26,6 +26,7 @@ namespace Stimulsoft.Report
                 new StiGroupHeaderBand(), new StiGroupFooterBand(), new StiHeaderBand(), new StiFooterBand(),
                 new StiColumnHeaderBand(), new StiColumnFooterBand(), new StiDataBand(), new StiHierarchicalBand(),
                 new StiChildBand(), new StiEmptyBand(), new StiOverlayBand(), new StiTable(),
+                new StiTableOfContents(),
 
                 new StiCrossGroupHeaderBand(), new StiCrossGroupFooterBand(), new StiCrossHeaderBand(),
                 new StiCrossFooterBand(), new StiCrossDataBand(),

@@ -251,7 +251,8 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
-        /// The Insert tab's Components drop-down lists each of its items once: the chart types and the gauge types too.
+        /// The Insert tab's Components drop-down lists each of its items once, and so does the gauges' drop-down of
+        /// their own category beside it.
         /// </summary>
         [Fact]
         public void TheInsertTabsComponentsListEachItemOnce()
@@ -261,10 +262,14 @@ namespace Stimulsoft.Report.Design.Tests
                 var ribbon = Show(form).RibbonControl;
                 ribbon.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
                 var components = Items(ribbon).OfType<ButtonItem>().Single(b => b.SubItems.Cast<BaseItem>().Any(i => i.Tag is StiText));
-                var texts = components.SubItems.Cast<BaseItem>().Select(i => i.Text).ToList();
+                var gauges = Items(ribbon).OfType<ButtonItem>().Single(b => b.SubItems.Cast<BaseItem>().Any(i => i.Text == "StiGaugeTypeBullet"));
 
-                Assert.Contains("StiGaugeTypeBullet", texts);
-                Assert.Equal(texts.Distinct(), texts);
+                Assert.NotSame(components, gauges);
+                foreach (var button in new[] { components, gauges })
+                {
+                    var texts = button.SubItems.Cast<BaseItem>().Select(i => i.Text).ToList();
+                    Assert.Equal(texts.Distinct(), texts);
+                }
             }
         }
 

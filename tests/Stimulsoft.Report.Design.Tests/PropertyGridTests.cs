@@ -85,6 +85,48 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// A series' Value and Argument rows stand in the grid (Mono's grid hid their categories, named as the
+        /// properties); set there, they bind the chart, whose rendered copy takes the values of the rows.
+        /// </summary>
+        [Fact]
+        public void TheValueAndArgumentOfASeriesSetInTheGridBindTheRenderedChart()
+        {
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Fruit", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("Apple", 10m);
+            sales.Rows.Add("Pear", 20m);
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var series = new Stimulsoft.Report.Chart.StiClusteredColumnSeries();
+            var chart = new Stimulsoft.Report.Chart.StiChart(new Stimulsoft.Base.Drawing.RectangleD(0, 0, 10, 5)) { Name = "Chart1", DataSourceName = "Sales" };
+            chart.Series.Add(series);
+            report.Pages[0].Components.Add(chart);
+
+            using (var form = new Form())
+            using (var propertyGrid = new StiReportPropertyGrid { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(propertyGrid);
+                form.Show();
+                propertyGrid.SelectedObject = series;
+
+                var root = propertyGrid.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single().SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                foreach (var (name, text) in new[] { ("Value", "{Sales.Amount}"), ("Argument", "{Sales.Fruit}") })
+                {
+                    var property = Items(root).Single(i => i.PropertyDescriptor?.Name == name).PropertyDescriptor;
+                    property.SetValue(series, property.Converter.ConvertFrom(text));
+                }
+            }
+
+            report.Render();
+            var rendered = report.RenderedPages[0].Components.OfType<Stimulsoft.Report.Chart.StiChart>().Single().Series[0];
+            Assert.Equal(new double?[] { 10, 20 }, rendered.Values);
+            Assert.Equal(new object[] { "Apple", "Pear" }, rendered.Arguments);
+        }
+
         private static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 

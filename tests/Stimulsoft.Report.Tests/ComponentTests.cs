@@ -344,6 +344,42 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal(new[] { "Mid|Amount", "x|2" }, lines);
         }
 
+        /// <summary>
+        /// A new table has its 5 × 5 cells; a changed ColumnCount or RowCount adds or removes cells, which stay row
+        /// after row and share the table's size; a saved table loads its cells once and prints them.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TableCountsMakeItsCellsRowAfterRow(bool json)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("Pen");
+            var report = ReportWith(table, out var page);
+
+            var grid = new StiTable { Name = "Table1", DataSourceName = "Items" };
+            Assert.Equal(25, grid.Components.Count);
+            page.Components.Add(grid);
+            grid.ClientRectangle = new RectangleD(0, 0, 300, 100);
+            grid.CreateCell();
+
+            grid.ColumnCount = 3;
+            grid.RowCount = 6;
+            Assert.Equal(18, grid.Components.Count);
+            Assert.Equal(new[] { 0d, 100d, 200d }, grid.Components.Cast<StiComponent>().Take(3).Select(c => c.Left).ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, grid.Components.Cast<IStiTableCell>().Skip(15).Select(c => c.Column).ToArray());
+            Assert.Equal(new[] { 300d, 100d }, new[] { grid.Width, grid.Height });
+            grid.ColumnCount = 2;
+            grid.RowCount = 1;
+            Assert.Equal(new[] { 0d, 150d }, grid.Components.Cast<StiComponent>().Select(c => c.Left).ToArray());
+            ((StiTableCell)grid.Components[1]).Text = new StiExpression("{Items.Name}");
+
+            var loaded = SavedAndLoaded(report, table, json);
+            Assert.Equal(2, ((StiTable)loaded.GetComponentByName("Table1")).Components.Count);
+            Assert.Equal("Pen", loaded.RenderedPages[0].Components.Cast<StiContainer>().Single().Components.Cast<StiText>().Last().Text.Value);
+        }
+
         [Fact]
         public void SparklineAndZipCodeRenderTheirDataAndPaintIt()
         {

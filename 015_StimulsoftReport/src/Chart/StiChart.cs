@@ -454,7 +454,7 @@ namespace Stimulsoft.Report.Chart
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiChart");
 
-        public override string LocalizedCategory => StiLocalization.Get("Report", "Components");
+        public override string LocalizedCategory => StiLocalization.Get("Components", "StiChart");
 
         public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;
 

@@ -163,6 +163,8 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiShape");
 
+        public override string LocalizedCategory => StiLocalization.Get("Report", "Shapes");
+
         public override StiComponent CreateNew()
         {
             return new StiShape();

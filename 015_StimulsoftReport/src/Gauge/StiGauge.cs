@@ -185,6 +185,8 @@ namespace Stimulsoft.Report.Gauge
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiGauge");
 
+        public override string LocalizedCategory => StiLocalization.Get("Components", "StiGauge");
+
         public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;
 
         public override int ToolboxPosition => 510;

@@ -341,6 +341,8 @@ namespace Stimulsoft.Report.Maps
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiMap");
 
+        public override string LocalizedCategory => StiLocalization.Get("Components", "StiMap");
+
         public override StiToolboxCategory ToolboxCategory => StiToolboxCategory.Components;
 
         public override int ToolboxPosition => 520;

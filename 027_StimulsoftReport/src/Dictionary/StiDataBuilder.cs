@@ -298,16 +298,17 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         /// <summary>
-        /// Adds the data sources of the dictionary and, unless only data sources are asked for, its business objects.
+        /// Adds the data sources of the dictionary and, unless only data sources are asked for, its business objects;
+        /// with buildAll the content of the data sources is built at once.
         /// </summary>
-        public void Build(TreeNodeCollection nodes, StiDictionary dictionary, bool dictionaryDesign, bool includeCalcColumn, bool dataSourcesOnly = false)
+        public void Build(TreeNodeCollection nodes, StiDictionary dictionary, bool dictionaryDesign, bool includeCalcColumn, bool dataSourcesOnly = false, bool buildAll = false)
         {
             foreach (StiDataSource data in dictionary.DataSources)
             {
                 if (!dictionary.Restrictions.IsAllowShow(data.Name, StiDataType.DataSource)) continue;
 
                 var dataNode = new TreeNodeEx();
-                BuildDataSource(data, ref dataNode, includeCalcColumn, false);
+                BuildDataSource(data, ref dataNode, includeCalcColumn, buildAll);
                 nodes.Add(dataNode);
             }
 

@@ -16,13 +16,71 @@ namespace Stimulsoft.Report.Components.Table
     public class StiTable : StiDataBand, IStiTableComponent
     {
         #region Properties
+        private int columnCount = 5;
+        /// <summary>
+        /// Gets or sets the number of the columns: a change adds columns at the right, or removes the last ones, and
+        /// the columns share the width of the table.
+        /// </summary>
         [StiSerializable]
         [DefaultValue(5)]
-        public int ColumnCount { get; set; } = 5;
+        public int ColumnCount
+        {
+            get
+            {
+                return columnCount;
+            }
+            set
+            {
+                if (value > 0 && value != columnCount && HasCellsOfCounts())
+                {
+                    var width = Width;
+                    if (value > columnCount)
+                    {
+                        while (columnCount < value)
+                            InsertColumn(columnCount, columnCount - 1);
+                    }
+                    else
+                        DeleteColumns(value, columnCount - 1);
 
+                    Width = width;
+                    AutoSizeCells();
+                }
+                columnCount = value;
+            }
+        }
+
+        private int rowCount = 5;
+        /// <summary>
+        /// Gets or sets the number of the rows: a change adds rows at the bottom, or removes the last ones, and the rows
+        /// share the height of the table.
+        /// </summary>
         [StiSerializable]
         [DefaultValue(5)]
-        public int RowCount { get; set; } = 5;
+        public int RowCount
+        {
+            get
+            {
+                return rowCount;
+            }
+            set
+            {
+                if (value > 0 && value != rowCount && HasCellsOfCounts())
+                {
+                    var height = Height;
+                    if (value > rowCount)
+                    {
+                        while (rowCount < value)
+                            InsertRow(rowCount, rowCount - 1);
+                    }
+                    else
+                        DeleteRows(value, rowCount - 1);
+
+                    Height = height;
+                    AutoSizeCells();
+                }
+                rowCount = value;
+            }
+        }
 
         /// <summary>
         /// Gets or sets the number of the first rows that are the header of the table.
@@ -211,6 +269,15 @@ namespace Stimulsoft.Report.Components.Table
         }
 
         /// <summary>
+        /// Returns whether the components are the cells of the counts, as a change of a count takes them; a report
+        /// being loaded reads its cells from the file.
+        /// </summary>
+        private bool HasCellsOfCounts()
+        {
+            return Report?.IsSerializing != true && Components.Count > 0 && Components.Count == columnCount * rowCount;
+        }
+
+        /// <summary>
         /// Returns the tops of the rows of cells, from the top.
         /// </summary>
         internal double[] GetRowTops()
@@ -394,7 +461,7 @@ namespace Stimulsoft.Report.Components.Table
                     cell.Top -= bottom - top;
             }
 
-            RowCount -= lastRow - firstRow + 1;
+            rowCount -= lastRow - firstRow + 1;
             Height -= bottom - top;
             NumberCells();
             return deleted;
@@ -421,7 +488,7 @@ namespace Stimulsoft.Report.Components.Table
                     cell.Left -= right - left;
             }
 
-            ColumnCount -= lastColumn - firstColumn + 1;
+            columnCount -= lastColumn - firstColumn + 1;
             Width -= right - left;
             NumberCells();
             return deleted;
@@ -538,7 +605,7 @@ namespace Stimulsoft.Report.Components.Table
                 Components.Insert(row * ColumnCount + column, NewCell(sample, new RectangleD(left, sample.Top, width, sample.Height)));
             }
 
-            ColumnCount++;
+            columnCount++;
             Width += width;
             NumberCells();
         }
@@ -560,7 +627,7 @@ namespace Stimulsoft.Report.Components.Table
                 Components.Insert(row * ColumnCount, NewCell(sample, new RectangleD(sample.Left, top, sample.Width, height)));
             }
 
-            RowCount++;
+            rowCount++;
             Height += height;
             NumberCells();
         }
@@ -631,6 +698,7 @@ namespace Stimulsoft.Report.Components.Table
 
         public StiTable(RectangleD rect) : base(rect)
         {
+            CreateCell();
         }
     }
 }

@@ -1002,7 +1002,7 @@ namespace Stimulsoft.Report.Chart.Design
             };
             e.Nodes.Add(nodeNone);
 
-            dataBuilder.Build(e.Nodes, this.chart.Report.Dictionary, false, true);
+            dataBuilder.Build(e.Nodes, this.chart.Report.Dictionary, false, true, false, true);
             e.TreeView.ImageList = StiDataBuilder.Images;
 
             // The box's text is a dotted column path: its node is selected when the tree opens.

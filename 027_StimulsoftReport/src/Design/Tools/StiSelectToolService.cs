@@ -441,6 +441,8 @@ namespace Stimulsoft.Report.Design.Tools
             // The drawn component gets the next free name of its kind, as a dropped one does.
             comp.Name = StiNameCreation.CreateName(Designer.Report, StiNameCreation.GenerateName(comp));
             PlaceInContainer(comp);
+            // A drawn table makes its cells again in the size it took, named after it.
+            (comp as Stimulsoft.Report.Components.Table.StiTable)?.CreateCell();
 
             CheckSubreport(comp);
             Designer.Report.IsModified = true;

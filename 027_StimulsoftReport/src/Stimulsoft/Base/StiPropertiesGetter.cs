@@ -37,6 +37,17 @@ namespace Stimulsoft.Base
             if (propertySort == PropertySort.Alphabetical)
                 props = props.OrderBy(prop => prop.DisplayName, StringComparer.CurrentCultureIgnoreCase);
 
+            // Mono's grid looks the category of a property up among the grid's items by their labels before its
+            // categories, so it filed the properties of a category named as a property (a series' Value and Argument)
+            // under that property and showed neither: there such a category ends in a space that no name has.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                var names = props.Select(prop => prop.DisplayName).ToList();
+                props = props.Select(prop => names.Contains(prop.Category)
+                    ? TypeDescriptor.CreateProperty(prop.ComponentType, prop, new CategoryAttribute(prop.Category + " "))
+                    : prop).ToList();
+            }
+
             return new PropertyDescriptorCollection(props.ToArray());
         }
     }

@@ -170,6 +170,23 @@ namespace Stimulsoft.Report.Design.Chart.Editor
         #endregion
 
         #region Handlers
+        /// <summary>
+        /// The form grows with its font (where the font measures wider than the one it was laid out in, as under Mono,
+        /// it is wider than 1280 px): on a narrower screen it takes the screen's width, from its left edge, and scrolls
+        /// to its controls.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            var area = Screen.FromControl(this).WorkingArea;
+            if (this.Width > area.Width)
+            {
+                this.AutoScroll = true;
+                this.Bounds = new Rectangle(area.Left, this.Top, area.Width, this.Height);
+            }
+        }
+
         private void This_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
         {
             StiHelpProvider.ShowHelpViewer("user-manual/index.html?reports_internals_charts_editor.htm");

@@ -87,7 +87,7 @@ namespace Stimulsoft.Report.Design.Tests
 
         /// <summary>
         /// A series' Value and Argument rows stand in the grid (Mono's grid hid their categories, named as the
-        /// properties); set there, they bind the chart, whose rendered copy takes the values of the rows.
+        /// properties); set there, they bind the chart, whose rendered copy takes the sums of the rows of each argument.
         /// </summary>
         [Fact]
         public void TheValueAndArgumentOfASeriesSetInTheGridBindTheRenderedChart()
@@ -97,6 +97,7 @@ namespace Stimulsoft.Report.Design.Tests
             sales.Columns.Add("Amount", typeof(decimal));
             sales.Rows.Add("Apple", 10m);
             sales.Rows.Add("Pear", 20m);
+            sales.Rows.Add("Apple", 5m);
             var report = new StiReport();
             report.RegData("Sales", sales);
             report.Dictionary.Synchronize();
@@ -123,7 +124,7 @@ namespace Stimulsoft.Report.Design.Tests
 
             report.Render();
             var rendered = report.RenderedPages[0].Components.OfType<Stimulsoft.Report.Chart.StiChart>().Single().Series[0];
-            Assert.Equal(new double?[] { 10, 20 }, rendered.Values);
+            Assert.Equal(new double?[] { 15, 20 }, rendered.Values);
             Assert.Equal(new object[] { "Apple", "Pear" }, rendered.Arguments);
         }
 

@@ -380,6 +380,30 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal("Pen", loaded.RenderedPages[0].Components.Cast<StiContainer>().Single().Components.Cast<StiText>().Last().Text.Value);
         }
 
+        /// <summary>
+        /// A table of contents prints a line a bookmarked text: the text and the page it was printed on.
+        /// </summary>
+        [Fact]
+        public void TableOfContentsListsTheBookmarksWithTheirPages()
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            foreach (var name in new[] { "Apple", "Pear", "Plum" }) table.Rows.Add(name);
+            var report = ReportWith(table, out var page);
+            page.PageHeight = 1000;
+            page.Margins = new StiMargins(0, 0, 0, 0);
+
+            page.Components.Add(new StiTableOfContents(new RectangleD(0, 0, 400, 100)) { Name = "Contents" });
+            var dataBand = new StiDataBand(new RectangleD(0, 0, 400, 450)) { DataSourceName = "Items" };
+            dataBand.Components.Add(new StiText(new RectangleD(0, 0, 200, 20), "{Items.Name}") { Bookmark = new StiBookmarkExpression("{Items.Name}") });
+            page.Components.Add(dataBand);
+            report.Render();
+
+            var lines = report.RenderedPages[0].Components.Cast<StiContainer>().Take(3)
+                .Select(line => string.Join("|", line.Components.Cast<StiText>().Select(t => t.Text.Value.TrimEnd('.', ' '))));
+            Assert.Equal(new[] { "1|Apple", "1|Pear", "2|Plum" }, lines);
+        }
+
         [Fact]
         public void SparklineAndZipCodeRenderTheirDataAndPaintIt()
         {

@@ -24,8 +24,8 @@ namespace Stimulsoft.Report.Chart
         public virtual object Clone()
         {
             var series = (StiSeries)MemberwiseClone();
-            series.Values = (double?[])this.Values?.Clone();
-            series.Arguments = (object[])this.Arguments?.Clone();
+            series.Values = (double?[])this.values?.Clone();
+            series.Arguments = (object[])this.arguments?.Clone();
             series.Value = this.Value?.Clone() as StiValueExpression;
             series.ListOfValues = this.ListOfValues?.Clone() as StiListOfValuesExpression;
             series.Argument = this.Argument?.Clone() as StiArgumentExpression;
@@ -62,11 +62,45 @@ namespace Stimulsoft.Report.Chart
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
         [Browsable(false)]
-        public double?[] Values { get; set; } = new double?[0];
+        public double?[] Values
+        {
+            get
+            {
+                // In the designer a series of the report's template shows its typed list (without expressions), else
+                // its values, else sample values, as the targets of a sankey series do.
+                if (!IsDesigned) return values;
+                if (!string.IsNullOrEmpty(ListOfValues?.Value) && !ListOfValues.Value.Contains("{")) return GetValuesFromString(ListOfValues.Value);
+                return values == null || values.Length == 0 ? new double?[] { 1, 3, 2, 4, 3, 5 } : values;
+            }
+            set
+            {
+                values = value;
+            }
+        }
+        private double?[] values = new double?[0];
 
         [StiSerializable(StiSerializationVisibility.List, StiSerializeTypes.SerializeToDocument)]
         [Browsable(false)]
-        public object[] Arguments { get; set; } = new object[0];
+        public object[] Arguments
+        {
+            get
+            {
+                if (IsDesigned && !string.IsNullOrEmpty(ListOfArguments?.Value) && !ListOfArguments.Value.Contains("{"))
+                    return GetArgumentsFromString(ListOfArguments.Value);
+                return arguments;
+            }
+            set
+            {
+                arguments = value;
+            }
+        }
+        private object[] arguments = new object[0];
+
+        /// <summary>
+        /// Whether the series is shown in the designer: of a chart of the template (not a rendered copy), not of a
+        /// dashboard.
+        /// </summary>
+        private bool IsDesigned => Chart != null && Chart.IsDesigning && !IsDashboard && Chart.Report.Pages.Contains(Chart.Page);
 
         /// <summary>
         /// The arguments before they were formatted for showing (null where they were not); the filters of a dashboard

@@ -10,8 +10,9 @@ namespace Stimulsoft.Report.Engine
 {
     /// <summary>
     /// Builds the rendered copy of a chart: each series gets its values and arguments, from the rows of the data
-    /// (its value and argument columns or expressions, row by row), else from its typed lists; a key column splits
-    /// the rows into one series a key (series from data); then the values are filtered, sorted and cut to their top N.
+    /// (its value and argument columns or expressions, the rows of one argument summed), else from its typed lists; a
+    /// key column splits the rows into one series a key (series from data); then the values are filtered, sorted and
+    /// cut to their top N.
     /// The rows are those of the chart: related to the current row of its master, passing its filters, in the order of
     /// its sort, or its CountData rows when it has no data source.
     /// </summary>
@@ -185,6 +186,14 @@ namespace Stimulsoft.Report.Engine
 
         private static void SetValues(StiSeries series, List<Row> rows)
         {
+            // The rows of one argument make one point of the sum of their values (the points of a scatter series and
+            // the links of a sankey series stand each on their own).
+            if (!(series is StiScatterSeries || series is StiSankeySeries))
+                rows = rows.GroupBy(r => r.Argument ?? r).Select(g => g.Count() == 1 ? g.First() : new Row
+                {
+                    Value = g.Sum(r => r.Value), ValueEnd = g.Sum(r => r.ValueEnd), Argument = g.Key, Financial = g.First().Financial
+                }).ToList();
+
             series.Values = rows.Select(r => r.Value).ToArray();
             series.Arguments = rows.Select(r => r.Argument).ToArray();
             if (series is StiRangeSeries range) range.ValuesEnd = rows.Select(r => r.ValueEnd).ToArray();

@@ -69,6 +69,7 @@ namespace Stimulsoft.Report.Engine
         private StiComponent keepFirst;
         private StiComponent keepWhole;
         private StiComponent lastRowCopy;
+        private List<(string Text, int Page, int Level)> contentsEntries = new List<(string Text, int Page, int Level)>();
         #endregion
 
         #region Methods
@@ -123,14 +124,23 @@ namespace Stimulsoft.Report.Engine
 
             Report.TotalPageCount = Report.TotalPageCountThrough = 0;
             lastPageCounts = new int[0];
+            contentsEntries.Clear();
             RenderPages();
 
             // A text that shows the number of pages (or whether its page is the last) needs a second pass, which knows
-            // that number: the pages of the whole report and of each numbering of the first pass.
-            if (UsesTotalPageCount())
+            // that number: the pages of the whole report and of each numbering of the first pass. A table of contents
+            // lists the bookmarks on the pages where the pass before placed them; its lines move them, so the passes
+            // go on (three at most) until they stay.
+            var usesTotal = UsesTotalPageCount();
+            var contents = Report.GetComponents().OfType<StiTableOfContents>().FirstOrDefault(t => t.Enabled);
+            for (var pass = 0; pass < 3; pass++)
             {
-                lastPageCounts = pageCounts.ToArray();
-                Report.TotalPageCountThrough = Report.RenderedPages.Count;
+                var entries = contents == null ? contentsEntries : ReadContents();
+                if (!(usesTotal && pass == 0) && entries.SequenceEqual(contentsEntries)) break;
+
+                contentsEntries = entries;
+                lastPageCounts = usesTotal ? pageCounts.ToArray() : lastPageCounts;
+                Report.TotalPageCountThrough = usesTotal ? Report.RenderedPages.Count : 0;
                 RenderPages();
             }
 
@@ -266,6 +276,9 @@ namespace Stimulsoft.Report.Engine
 
                 if (comp is Components.Table.StiTable table)
                     RenderTable(table);
+
+                else if (comp is StiTableOfContents tableOfContents && tableOfContents.IsFirstInReport)
+                    RenderTableOfContents(tableOfContents);
 
                 else if (comp is StiDataBand dataBand && dataBand.MasterComponent == null)
                     RenderDataBand(dataBand);
@@ -548,6 +561,71 @@ namespace Stimulsoft.Report.Engine
                 foreach (var band in bands)
                     comps.Remove(band);
                 comps.Insert(index, table);
+            }
+        }
+
+        /// <summary>
+        /// The bookmarks of the rendered pages, in their order: the text, the page (from 1) and the level (the number of
+        /// bookmarked containers around it).
+        /// </summary>
+        private List<(string Text, int Page, int Level)> ReadContents()
+        {
+            var entries = new List<(string Text, int Page, int Level)>();
+            void Read(StiContainer cont, int page, int level)
+            {
+                foreach (StiComponent comp in cont.Components)
+                {
+                    var text = comp.BookmarkValue?.ToString();
+                    if (!string.IsNullOrEmpty(text)) entries.Add((text, page, level));
+                    if (comp is StiContainer child) Read(child, page, string.IsNullOrEmpty(text) ? level : level + 1);
+                }
+            }
+            for (var index = 0; index < Report.RenderedPages.Count; index++)
+                Read(Report.RenderedPages[index], index + 1, 0);
+            return entries;
+        }
+
+        /// <summary>
+        /// Prints the table of contents as a line a bookmark (of the pass before): its text with a leader of dots and
+        /// its page at the right, in the style of its level (the last style for the deeper ones), indented by level
+        /// within the margins of the table, as the designer draws its sample lines.
+        /// </summary>
+        private void RenderTableOfContents(StiTableOfContents contents)
+        {
+            var styles = contents.GetStylesList();
+            var margins = contents.Margins;
+            foreach (var entry in contentsEntries)
+            {
+                var style = styles.Count == 0 ? null : styles[Math.Min(entry.Level, styles.Count - 1)];
+                var font = style != null && style.AllowUseFont && style.Font != null ? style.Font : new StiText().Font;
+                var height = Report.Unit.ConvertFromHInches(font.SizeInPoints / 72 * 100 * 1.5 * (style?.LineSpacing ?? 1));
+                var indent = Report.Unit.ConvertFromHInches(contents.Indent) * entry.Level;
+                var width = contents.Width - margins.Left - margins.Right - indent;
+                var left = margins.Left + (contents.RightToLeft ? 0 : indent);
+
+                var line = new StiChildBand(new RectangleD(contents.Left, 0, contents.Width, height + margins.Top + margins.Bottom))
+                {
+                    Name = contents.Name,
+                    Parent = contents.Parent
+                };
+                var number = new StiText(new RectangleD(left, margins.Top, width, height), entry.Page.ToString())
+                {
+                    HorAlignment = contents.RightToLeft ? StiTextHorAlignment.Left : StiTextHorAlignment.Right
+                };
+                var heading = new StiText(new RectangleD(left, margins.Top, width, height), entry.Text + " " + new string('.', 300))
+                {
+                    HorAlignment = contents.RightToLeft ? StiTextHorAlignment.Right : StiTextHorAlignment.Left,
+                    WordWrap = false
+                };
+                // The heading leaves the room of the page number, its dots cut there.
+                heading.Width -= Report.Unit.ConvertFromHInches(font.SizeInPoints / 72 * 100 * entry.Page.ToString().Length);
+                if (contents.RightToLeft) heading.Left += width - heading.Width;
+                foreach (var text in new[] { number, heading })
+                {
+                    style?.SetStyleToComponent(text);
+                    line.Components.Add(text);
+                }
+                PrintBand(line);
             }
         }
 

@@ -208,7 +208,7 @@ namespace Stimulsoft.Report.Design.Tools
 		public override void OnMouseDown(object sender, MouseEventArgs e)
 		{
 			// Only a left click creates a component; ComponentForCreating must be set beforehand,
-			// since only its type is used to create a new instance.
+			// since its type is used to create a new instance.
 			base.OnMouseDown (sender, e);
 			if (e.Button == MouseButtons.Left)
 			{
@@ -216,6 +216,9 @@ namespace Stimulsoft.Report.Design.Tools
 				var componentDesigner = StiComponentDesigner.GetComponentDesigner(Designer, sourceComp.GetType());
 
 				var comp = componentDesigner.CreateComponent(sourceComp.GetType(), RectangleD.Empty);
+				// The shape keeps the type picked for it (the Insert tab's shapes), as the WPF create tool does.
+				if (sourceComp is StiShape shape)
+					((StiShape)comp).ShapeType = shape.ShapeType;
 
                 StiOptions.Engine.GlobalEvents.InvokeComponentCreated(Designer, new StiComponentCreationEventArgs(Designer, comp));
 

@@ -332,6 +332,28 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// New data transformation: the editor opens beside the dictionary over a new transformation (the panel gave it
+        /// none, and the designer ended); a source's column added and OK make the transformation, listed in the tree.
+        /// </summary>
+        [Fact]
+        public void ANewDataTransformationComesFromThePanel()
+        {
+            var report = new StiReport();
+            report.RegData(Shop());
+            report.Dictionary.Synchronize();
+            Run(report, "itemDataTransformationNew", new Dictionary<string, Action<Form>>(), panel =>
+            {
+                var form = Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single();
+                DesignerDialogs.Field<ListBox>(form, "listBoxColumns").Items.Add(Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm
+                    .CreateTransformationColumnFromDataColumn(report.Dictionary.DataSources["Customers"].Columns["Name"]));
+                Click(DesignerDialogs.Field<Control>(form, "buttonOk"));
+                var transformation = report.Dictionary.DataSources.OfType<StiDataTransformation>().Single();
+                Assert.Equal("Name", transformation.Columns[0].Name);
+                Assert.NotNull(Node(panel, transformation));
+            });
+        }
+
+        /// <summary>
         /// New relation on the selected data source: the parent source and the columns chosen in the form make the
         /// relation, listed under its child source.
         /// </summary>

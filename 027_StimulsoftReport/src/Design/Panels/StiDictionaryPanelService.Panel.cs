@@ -351,14 +351,10 @@ namespace Stimulsoft.Report.Design.Panels
 
         public virtual void InvokeDataTransformationNew()
         {
-            using (var form = new Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm())
-            {
-                if (this.Designer != null)
-                    this.Designer.AddOwnedForm(form);
+            var transformation = new StiDataTransformation { Dictionary = this.Report.Dictionary };
+            transformation.Name = transformation.Alias = StiNameCreation.CreateName(this.Report, "DataTransformation");
 
-                form.ShowDialog();
-            }
-            this.BuildDictionary();
+            new Stimulsoft.Report.Components.Design.StiDataTransformationDesigner(this.Designer).DesignComponent(transformation);
         }
 
         public virtual void InvokeBusinessObjectNew()

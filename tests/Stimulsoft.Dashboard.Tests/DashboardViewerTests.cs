@@ -321,6 +321,31 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A number given in the number box in the viewer filters the other elements: the table shows the regions of
+        /// the amounts greater than it alone.
+        /// </summary>
+        [Fact]
+        public void ANumberGivenInTheNumberBoxFiltersTheTable()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Components.Add(new Components.NumberBox.StiNumberBoxElement
+            {
+                Name = "NumberBox1", Left = 0, Top = 0, Width = 150, Height = 30,
+                ValueMeter = new Components.NumberBox.StiValueNumberBoxMeter("Sales.Amount", "Amount")
+            });
+            Table(dashboard);
+
+            InViewer(report, form =>
+            {
+                All(form).OfType<Viewer.Controls.NumberBox.StiNumberBoxControl>().Single().SelectionFrom = 15;
+                Wait(1500);
+
+                var grid = All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single();
+                Assert.Equal(new object[] { "East", "South" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+            });
+        }
+
+        /// <summary>
         /// A dashboard added behind the report page of a report in centimetres (as the designer's New Dashboard adds it) is
         /// measured in hundredths of an inch, as its viewer lays it out: the viewer opens on the report page, and the
         /// dashboard's tab shows its element inside the viewer's panel of the elements.

@@ -1036,6 +1036,31 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// CreateLabel ticked in the dictionary's options menu holds after the settings file is read again, as the
+        /// designer's forms read it: a column dropped on a band then brings its label above its text.
+        /// </summary>
+        [Fact]
+        public void CreateLabelTickedInTheDictionaryMenuGivesADroppedColumnItsLabel()
+        {
+            var report = new StiReport();
+            var band = BandOverOrders(report);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                var item = Field<ButtonItem>(StiDictionaryPanelService.GetService(designer), "itemCreateLabel");
+                item.Checked = true;
+                StiSettings.Load();
+                var rect = StiViewControl.GetComponentRect(band);
+                DashboardDesignerTests.DragFromDictionary(designer, report.Dictionary.DataSources["orders"].Columns["Amount"],
+                    designer.CurrentPageView.View, new System.Drawing.Point(rect.X + 40, rect.Y + 30));
+                item.Checked = false;
+
+                var texts = band.Components.OfType<StiText>().ToList();
+                Assert.True(texts.Single(t => t.Text.Value == "Amount").Bottom <= texts.Single(t => t.Text.Value == "{orders.Amount}").Top);
+            }
+        }
+
+        /// <summary>
         /// Each band shows its title strip in the space left above it, a click on the strip selects the band, an
         /// empty text shows its markers when not selected, and Show Headers takes the strips and their space away.
         /// </summary>

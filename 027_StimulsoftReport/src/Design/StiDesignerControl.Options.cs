@@ -39,7 +39,9 @@ namespace Stimulsoft.Report.Design
             }
             set
             {
+                StiSettings.Load();
                 StiSettings.Set("Designer", "CreateFieldOnDoubleClick", value);
+                StiSettings.Save();
             }
         }
 
@@ -54,7 +56,9 @@ namespace Stimulsoft.Report.Design
             }
             set
             {
+                StiSettings.Load();
                 StiSettings.Set("Designer", "CreateLabel", value);
+                StiSettings.Save();
             }
         }
 
@@ -69,7 +73,9 @@ namespace Stimulsoft.Report.Design
             }
             set
             {
+                StiSettings.Load();
                 StiSettings.Set("Designer", "DictionarySearch", value);
+                StiSettings.Save();
             }
         }
 

@@ -53,6 +53,7 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
     public class StiNumberBoxElement : StiElement,
         IStiNumberBoxElement,
         IStiFilterElement,
+        IStiUserFilters,
         IStiConvertibleElement,
         IStiFont,
         IStiForeColor,

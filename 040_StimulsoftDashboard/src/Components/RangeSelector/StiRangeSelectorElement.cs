@@ -46,7 +46,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
     [StiExportTool("Stimulsoft.Dashboard.Export.Tools.StiRangeSelectorElementExportTool, Stimulsoft.Dashboard.Export, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiGdiVisualizer("Stimulsoft.Dashboard.Viewer.Visualizers.StiRangeSelectorElementVisualizer, Stimulsoft.Dashboard.Viewer, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
     [StiWpfVisualizer("Stimulsoft.Dashboard.Viewer.Wpf.Visualizers.StiRangeSelectorElementWpfVisualizer, Stimulsoft.Dashboard.Viewer.Wpf, Version=2026.1.6.0, Culture=neutral, PublicKeyToken=ebe6666cba19647a")]
-    public class StiRangeSelectorElement : StiElement, IStiRangeSelectorElement, IStiFilterElement
+    public class StiRangeSelectorElement : StiElement, IStiRangeSelectorElement, IStiFilterElement, IStiUserFilters
     {
         #region Methods.IStiJsonReportObject
         public override JObject SaveToJsonObject(StiJsonSaveMode mode)

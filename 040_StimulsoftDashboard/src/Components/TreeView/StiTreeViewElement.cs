@@ -44,6 +44,7 @@ public class StiTreeViewElement :
     StiElement,
     IStiTreeViewElement,
     IStiFilterElement,
+    IStiUserFilters,
     IStiGlobalizationProvider
 {
     #region Properties

@@ -132,6 +132,27 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The band form builds its filter pages once for the data source and once for the business object: a band's
+        /// filter is shown in one row, and OK keeps one filter.
+        /// </summary>
+        [Fact]
+        public void TheBandFormShowsABandsFilterOnceAndOkKeepsIt()
+        {
+            var report = CreateReport();
+            var band = new Stimulsoft.Report.Components.StiDataBand { DataSourceName = "Orders" };
+            band.Filters.Add(new Stimulsoft.Report.Components.StiFilter(Stimulsoft.Report.Components.StiFilterItem.Value, "CustomerID",
+                Stimulsoft.Report.Components.StiFilterCondition.EqualTo, "1", "", Stimulsoft.Report.Components.StiFilterDataType.Numeric, ""));
+            report.Pages[0].Components.Add(band);
+
+            using (var form = new Stimulsoft.Report.Components.Design.StiBandForm(band, Stimulsoft.Report.Components.Design.StiDataSelectionControl.StartTab.Filters))
+            {
+                form.Show();
+                DesignerDialogs.Field<Button>(form, "btOk").PerformClick();
+            }
+            Assert.Single(band.Filters);
+        }
+
         public class Item
         {
             public string Name { get; set; }

@@ -167,10 +167,11 @@ namespace Stimulsoft.Report.Design.Wizards
         }
 
         /// <summary>
-        /// Adds a row for each of the given filters.
+        /// Shows a row for each of the given filters in place of the rows shown before.
         /// </summary>
         public void BuildFilters(StiFiltersCollection filters)
         {
+            this.zcFilters.Controls.Clear();
             foreach (StiFilter filter in filters)
             {
                 var zone = AddLevel();

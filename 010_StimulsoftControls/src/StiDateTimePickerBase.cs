@@ -140,8 +140,8 @@ namespace Stimulsoft.Controls
 
                     // Without visual styles the native frame is replaced: erase with the window
                     // DC, render the client area, repaint, then draw the border last so it lies on
-                    // top. Result 1 marks the message handled, and base is never called on this
-                    // path.
+                    // top. Result 1 marks the message handled; where no window DC is had (Mono has
+                    // no user32), base handles the message, or the control is never repainted.
                     case Win32.WM_NCPAINT:
                         {
                             if (ParentControl.IsRenderWithVisualStyles)
@@ -166,10 +166,11 @@ namespace Stimulsoft.Controls
                                 }
                                 catch
                                 {
+                                    base.WndProc(ref m);
                                 }
                             }
-                            // Returning here skips the shared break path. The visual-styles branch
-                            // has already called base, and the other branch must not reach it.
+                            // Returning here skips the shared break path. Each branch has already
+                            // called base where it must.
                             return;
                         }
 

@@ -133,6 +133,34 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Remove Filter removes the row clicked last: a click on it leaves that row focused.
+        /// </summary>
+        [Fact]
+        public void RemoveFilterRemovesTheFocusedRow()
+        {
+            using (var form = new Form())
+            {
+                var page = new StiColumnsFilters { Dock = DockStyle.Fill };
+                form.Controls.Add(page);
+                form.Show();
+                var add = DesignerDialogs.Field<Button>(page, "btAddFilter");
+                var rows = DesignerDialogs.Field<Control>(page, "zcFilters").Controls;
+                add.PerformClick();
+                var first = rows[0];
+                add.PerformClick();
+                rows[0].Focus();
+
+                // The left button pressed and released on Remove Filter, through the button's own messages.
+                var remove = DesignerDialogs.Field<Button>(page, "btRemoveFilter");
+                var wndProc = typeof(Button).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (var msg in new[] { 0x201, 0x202 })
+                    wndProc.Invoke(remove, new object[] { Message.Create(remove.Handle, msg, (System.IntPtr)(msg == 0x201 ? 1 : 0), (System.IntPtr)0x00050005) });
+
+                Assert.Equal(new[] { first }, rows.Cast<Control>());
+            }
+        }
+
+        /// <summary>
         /// The band form builds its filter pages once for the data source and once for the business object: a band's
         /// filter is shown in one row, and OK keeps one filter.
         /// </summary>

@@ -288,7 +288,7 @@ namespace Stimulsoft.Report.Design.Wizards
         {
             this.panelTop = new Panel();
             this.btAddFilter = new Button();
-            this.btRemoveFilter = new Button();
+            this.btRemoveFilter = new StiButtonNotSelectable();
             this.rbAnd = new RadioButton();
             this.rbOr = new RadioButton();
             this.cbFilterOn = new CheckBox();

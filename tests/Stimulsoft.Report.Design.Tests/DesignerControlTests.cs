@@ -10,10 +10,12 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Report;
+using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Design.Controls;
 using Stimulsoft.Report.Design.Panels;
+using Stimulsoft.Report.Gauge;
 using Xunit;
 
 namespace Stimulsoft.Report.Design.Tests
@@ -270,6 +272,33 @@ namespace Stimulsoft.Report.Design.Tests
                     var texts = button.SubItems.Cast<BaseItem>().Select(i => i.Text).ToList();
                     Assert.Equal(texts.Distinct(), texts);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A chart and a gauge picked by their type in the Insert tab are drawn as that type: the chart with the series
+        /// picked, the gauge of the type picked.
+        /// </summary>
+        [Fact]
+        public void AChartAndAGaugePickedByTheirTypeAreDrawnAsThatType()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
+                var view = designer.CurrentPageView.View;
+                foreach (var tag in new object[] { typeof(StiClusteredColumnSeries), StiGaugeType.Bullet })
+                {
+                    typeof(BaseItem).GetMethod("InternalMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(
+                        Items(designer.RibbonControl).OfType<ButtonItem>().First(b => Equals(b.Tag, tag)), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    Mouse(view, "OnMouseDown", MouseButtons.Left, 40, 40);
+                    Mouse(view, "OnMouseMove", MouseButtons.Left, 240, 200);
+                    Mouse(view, "OnMouseUp", MouseButtons.Left, 240, 200);
+                }
+
+                var components = designer.Report.GetCurrentPage().GetComponents();
+                Assert.IsType<StiClusteredColumnSeries>(components.OfType<StiChart>().Single().Series.Cast<object>().Single());
+                Assert.Equal(StiGaugeType.Bullet, components.OfType<StiGauge>().Single().Type);
             }
         }
 

@@ -10,6 +10,9 @@ using Stimulsoft.Report.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
 using Stimulsoft.Report.Events;
+using Stimulsoft.Report.Chart;
+using Stimulsoft.Report.Gauge;
+using Stimulsoft.Report.Gauge.Helpers;
 
 #endregion
 
@@ -219,6 +222,19 @@ namespace Stimulsoft.Report.Design.Tools
 				// The shape keeps the type picked for it (the Insert tab's shapes), as the WPF create tool does.
 				if (sourceComp is StiShape shape)
 					((StiShape)comp).ShapeType = shape.ShapeType;
+				// The chart keeps the series picked for it (a copy, so charts drawn from one pick share none), the gauge its type.
+				if (sourceComp is StiChart chart && chart.Series.Count > 0)
+					((StiChart)comp).Series.Add((StiSeries)chart.Series[0].Clone());
+				if (sourceComp is StiGauge gauge && !StiGaugeV2InitHelper.AllowOldEditor)
+				{
+					((StiGauge)comp).Type = gauge.Type;
+					StiGaugeV2InitHelper.Init((StiGauge)comp, gauge.Type, true);
+				}
+				else if (sourceComp is StiGauge oldGauge && oldGauge.Scales.Count > 0)
+				{
+					if (oldGauge.Scales[0] is StiLinearScale) StiGaugeHelper.DefaultLinearGauge((StiGauge)comp, Designer.Report);
+					else StiGaugeHelper.DefaultRadialGauge((StiGauge)comp, Designer.Report);
+				}
 
                 StiOptions.Engine.GlobalEvents.InvokeComponentCreated(Designer, new StiComponentCreationEventArgs(Designer, comp));
 

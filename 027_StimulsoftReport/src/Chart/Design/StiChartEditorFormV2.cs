@@ -522,6 +522,8 @@ namespace Stimulsoft.Report.Chart.Design
             Close();
 
             new StiChartDesigner(Designer).Design(Chart);
+            // The advanced form's OK puts its edited copy in the chart's place: the grid shows that one.
+            Designer?.AddSelectedToPropertyGrid();
         }
 
         private void This_OkClick(object sender, EventArgs e)

@@ -587,9 +587,12 @@ namespace Stimulsoft.Report.Tests
             Assert.Equal('>', (char)bytes[range[2] - 1]);
 
             var signed = bytes.Take((int)range[1]).Concat(bytes.Skip((int)range[2])).ToArray();
-            var hex = text.Substring((int)range[1] + 1, (int)(range[2] - range[1] - 2)).TrimEnd('0');
-            if (hex.Length % 2 == 1) hex += "0";
-            var der = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+            var hex = text.Substring((int)range[1] + 1, (int)(range[2] - range[1] - 2));
+            var contents = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+            // The signature is as long as its DER header says; the zeros after it only fill the placeholder.
+            int lengthBytes = contents[1] < 0x80 ? 0 : contents[1] & 0x7f;
+            var derLength = lengthBytes == 0 ? contents[1] : contents.Skip(2).Take(lengthBytes).Aggregate(0, (n, b) => n * 256 + b);
+            var der = contents.Take(2 + lengthBytes + derLength).ToArray();
             var cms = new System.Security.Cryptography.Pkcs.SignedCms(new System.Security.Cryptography.Pkcs.ContentInfo(signed), true);
             cms.Decode(der);
             cms.CheckSignature(true);

@@ -1189,16 +1189,11 @@ namespace Stimulsoft.Report
         }
 
         /// <summary>
-        /// Registers each item of the data collection under its name and alias.
+        /// Registers each item of the data collection under its name and alias; a business object stays a business object.
         /// </summary>
         public void RegData(StiDataCollection datas)
         {
-            if (datas == null || datas == DataStore) return;
-
-            foreach (var data in datas.ToList())
-            {
-                DataStore.RegData(data.Name, data.Alias, data.Data);
-            }
+            DataStore.RegData(datas);
         }
 
         /// <summary>

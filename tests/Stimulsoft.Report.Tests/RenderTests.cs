@@ -636,6 +636,8 @@ namespace Stimulsoft.Report.Tests
         public class Item
         {
             public string Name { get; set; }
+
+            public decimal Price { get; set; }
         }
 
         /// <summary>
@@ -657,6 +659,26 @@ namespace Stimulsoft.Report.Tests
             report.Render(false);
 
             Assert.Equal(new[] { "Pen", "Ink" }, Texts(report.RenderedPages[0]));
+        }
+
+        /// <summary>
+        /// Compiled (as the designer's preview renders it), a data band over a registered business object prints its
+        /// items in the band's sort order: the compiled report takes the business object with the data store.
+        /// </summary>
+        [Fact]
+        public void ACompiledDataBandOverARegisteredBusinessObjectPrintsItsItemsSorted()
+        {
+            var report = new StiReport();
+            report.Dictionary.RegBusinessObject("Cat", "Items", "Items", new List<Item> { new Item { Name = "pear", Price = 7 }, new Item { Name = "kiwi", Price = 40 }, new Item { Name = "plum", Price = 3 } });
+            report.Dictionary.Synchronize();
+
+            var band = new StiDataBand(new RectangleD(0, 0, 5, 1)) { BusinessObjectGuid = report.Dictionary.BusinessObjects["Items"].Guid, Sort = new[] { "DESC", "Price" } };
+            band.Components.Add(Text("{Items.Name}"));
+            report.Pages[0].Components.Add(band);
+            report.Compile();
+            report.Render(false);
+
+            Assert.Equal(new[] { "kiwi", "pear", "plum" }, Texts(report.RenderedPages[0]));
         }
     }
 }

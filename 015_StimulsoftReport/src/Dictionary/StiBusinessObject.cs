@@ -258,8 +258,9 @@ namespace Stimulsoft.Report.Dictionary
             {
                 if (items != null) return items;
 
-                var value = BusinessObjectValue;
-                // A child business object walks the list of its name in its parent's current object.
+                // A top business object walks its registered object, else its data in the data store (all that a compiled
+                // report or a loaded copy gets); a child business object walks the list of its name in its parent's current object.
+                var value = BusinessObjectValue ?? (ParentBusinessObject == null ? GetBusinessObjectData()?.Data : null);
                 if (value == null && ParentBusinessObject != null && ParentBusinessObject.Current != null)
                     value = TypeDescriptor.GetProperties(ParentBusinessObject.Current).Find(Name, true)?.GetValue(ParentBusinessObject.Current);
                 if (value == null)

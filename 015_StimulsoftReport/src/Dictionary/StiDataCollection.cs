@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Dictionary
 
         /// <summary>
         /// Registers each item of the specified collection under its name and alias; data with the
-        /// same name is replaced.
+        /// same name is replaced. A business object stays a business object.
         /// </summary>
         public void RegData(StiDataCollection datas)
         {
@@ -92,7 +92,8 @@ namespace Stimulsoft.Report.Dictionary
 
             foreach (var data in datas.ToList())
             {
-                RegData(data.Name, data.Alias, data.Data);
+                Remove(data.Name);
+                Add(data.IsBusinessObjectData ? data : new StiData(data.Name, data.Alias, data.Data));
             }
         }
 

@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Helpers
                     foreach (StiDataSource dataSource in oldDictionary.DataSources)
                         if (!dictionary.DataSources.Contains(dataSource.Name)) dictionary.DataSources.Add(dataSource);
                     foreach (StiDataRelation relation in oldDictionary.Relations)
-                        if (!dictionary.Relations.Contains(relation)) dictionary.Relations.Add(relation);
+                        if (!dictionary.Relations.Contains(relation.Name)) dictionary.Relations.Add(relation);
                     foreach (StiVariable variable in oldDictionary.Variables)
                         if (!dictionary.Variables.Contains(variable.Name)) dictionary.Variables.Add(variable);
                     foreach (StiResource resource in oldDictionary.Resources)

@@ -124,6 +124,52 @@ namespace Reports.Browser.Tests
             Assert.Contains(data, File.ReadAllText(Path.Combine(folder, "Connections", item.GetAttribute("connectionFile"))));
         }
 
+        /// <summary>
+        /// Edit of a kept PostgreSQL connection (the browser gives its form no dictionary) opens the connection's form;
+        /// the name changed there is kept in Reports.xml, which a browser started again reads back.
+        /// </summary>
+        [Fact]
+        public void EditOfAKeptConnectionKeepsItsNewName()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.Delete(Path.Combine(folder, "Reports.xml"));
+            var names = new System.Collections.Generic.Queue<string>(new[] { "Shop", "Store" });
+            var handled = new System.Collections.Generic.HashSet<Form>();
+
+            using (var browser = new StiBrowserForm())
+            {
+                browser.IsDesignTime = true;
+                var tree = Field<TreeView>(browser, "tvReports");
+                tree.SelectedNode = tree.Nodes[0];
+
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (!open.Visible || !handled.Add(open)) continue;
+                        if (open is Stimulsoft.Report.Design.Dictionary.PriviVelSelectForm picker)
+                            Controls(picker).OfType<Button>().First(b => b.Visible && b.Text == "StiPostgreSQLDatabase").PerformClick();
+                        else if (open is Stimulsoft.Report.Dictionary.Design.StiSqlDatabaseEditForm sqlForm)
+                        {
+                            sqlForm.textBoxConnectionString.SourceCode = "Host=127.0.0.1;Username=sti;Password=sti;Database=sti";
+                            sqlForm.tbName.Text = names.Dequeue();
+                            sqlForm.AcceptButton.PerformClick();
+                        }
+                        return;
+                    }
+                };
+                timer.Start();
+                Click(browser, "toolButtonNewConnection_Click");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                Click(browser, "toolButtonEdit_Click");
+                timer.Dispose();
+            }
+
+            using (var again = new StiBrowserForm())
+                Assert.Equal("Store", Field<TreeView>(again, "tvReports").Nodes[0].Nodes[0].Text);
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control child in parent.Controls)

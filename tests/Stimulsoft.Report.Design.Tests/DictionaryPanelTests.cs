@@ -427,6 +427,32 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A business object made in the dictionary, selected: New Column (enabled for it) adds a column to it, and
+        /// Edit opens its form, whose name is kept.
+        /// </summary>
+        [Fact]
+        public void ABusinessObjectMadeInTheDictionaryTakesAColumnAndItsEdit()
+        {
+            var report = new StiReport();
+            var business = new StiBusinessObject(string.Empty, "Biz1", "Biz1", null);
+            report.Dictionary.BusinessObjects.Add(business);
+            Run(report, "itemColumnNew", new Dictionary<string, Action<Form>> { ["StiDataColumnEditForm"] = Accept },
+                panel => Assert.Equal("Column", Assert.Single(business.Columns.ToList()).Name), panel =>
+                {
+                    Assert.NotNull(Node(panel, business));
+                    Assert.True(DesignerDialogs.Field<BaseItem>(panel, "itemCalcColumnNew").Enabled);
+                });
+            Run(report, "buttonEdit", new Dictionary<string, Action<Form>>
+            {
+                ["StiBusinessObjectEditForm"] = edit =>
+                {
+                    DesignerDialogs.Field<Control>(edit, "textBoxName").Text = "Biz2";
+                    Accept(edit);
+                }
+            }, panel => Assert.Equal("Biz2", business.Name), panel => Assert.NotNull(Node(panel, business)));
+        }
+
+        /// <summary>
         /// Synchronize, answered Yes: the registered data's tables become data sources with their columns, and the
         /// tree lists them.
         /// </summary>

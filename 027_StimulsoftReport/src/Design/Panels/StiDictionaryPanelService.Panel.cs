@@ -491,7 +491,7 @@ namespace Stimulsoft.Report.Design.Panels
 
             this.buttonEdit.Enabled = tag != null && !isInherited && IsEditShown(tag);
 
-            this.itemColumnNew.Enabled = this.itemCalcColumnNew.Enabled = tag is StiDataSource || tag is StiDataColumn;
+            this.itemColumnNew.Enabled = this.itemCalcColumnNew.Enabled = tag is StiDataSource || tag is StiBusinessObject || tag is StiDataColumn;
             this.itemDataParameterNew.Enabled = sn != null && GetSqlSource(sn) != null;
             this.itemViewData.Enabled = tag is StiDataSource || tag is StiBusinessObject;
             this.itemRelationNew.Enabled = this.Report != null && this.Report.Dictionary.DataSources.Count > 0;
@@ -633,7 +633,7 @@ namespace Stimulsoft.Report.Design.Panels
         }
 
         /// <summary>
-        /// Opens the editor of the selected connection, data source, relation, column, parameter,
+        /// Opens the editor of the selected connection, data source, business object, relation, column, parameter,
         /// variable or category (015's older panel held this handler as its Edit item).
         /// </summary>
         private void ButtonEdit_Click(object sender, EventArgs e)
@@ -712,6 +712,22 @@ namespace Stimulsoft.Report.Design.Panels
                     }
 
                     if (this.Designer.UndoRedo != null && this.Designer.UndoRedo.CanUndo) this.Designer.UndoRedo.UndoStackPop();
+                }
+
+                else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiBusinessObject)
+                {
+                    this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "BusinessObjectEdit"));
+                    var businessObject = this.DictionaryControl.tvData.SelectedNode.Tag as StiBusinessObject;
+                    using (var form = new StiBusinessObjectEditForm(businessObject, false))
+                    {
+                        if (this.Designer != null) this.Designer.AddOwnedForm(form);
+                        if (form.ShowDialog() == DialogResult.OK)
+                        {
+                            this.BuildDictionary();
+                            this.DictionaryControl.SelectNodeByTag(businessObject);
+                        }
+                        else if (this.Designer.UndoRedo != null && this.Designer.UndoRedo.CanUndo) this.Designer.UndoRedo.UndoStackPop();
+                    }
                 }
 
                 else if (this.DictionaryControl.tvData.SelectedNode.Tag is StiDataRelation)

@@ -345,7 +345,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private DialogResult ShowSqlDatabaseEditForm(StiSqlDatabase database, StiDictionary dictionary, bool newDatabase, string connectorName)
         {
-            using (var form = new StiSqlDatabaseEditForm(dictionary.Report, database, newDatabase ? null : database.Name))
+            using (var form = new StiSqlDatabaseEditForm(dictionary?.Report, database, newDatabase ? null : database.Name))
             {
                 dictionary?.Report?.Designer?.DesignerControl?.AddOwnedForm(form);
                 if (newDatabase)
@@ -375,7 +375,9 @@ namespace Stimulsoft.Report.Dictionary.Design
                         ((StiODataDatabase)database).Version = form.comboBoxNumberVersion.SelectedItem.ToString() == "3"
                             ? StiODataVersion.V3 : StiODataVersion.V4;
 
-                    dictionary.RenameDatabase(database, form.tbName.Text);
+                    // A connection kept outside a report (the reports browser's) comes with no dictionary.
+                    if (dictionary != null) dictionary.RenameDatabase(database, form.tbName.Text);
+                    else database.Name = form.tbName.Text;
 
                     StiRecentConnections.RecentConnections?.AddAndSave(database);
                     StiRecentConnections.RecentConnections = null;

@@ -434,6 +434,27 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// Bands clicked in from the Insert tab start on grid lines below their title strips, so a text drawn from
+        /// the first grid row of each band is that band's.
+        /// </summary>
+        [Fact]
+        public void ATextDrawnFromTheFirstGridRowOfABandIsTheBands()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                var grid = designer.Report.GetCurrentPage().GridSize;
+                foreach (var y in new[] { 120, 400 })
+                {
+                    var band = Draw<StiDataBand>(designer, 40, y, 0, 0);
+                    Assert.Equal(Math.Round(band.Top / grid) * grid, band.Top, 6);
+                    var text = Draw<StiText>(designer, StiConvert.XToScreen(designer, band.Left) + 20, StiConvert.YToScreen(designer, band.Top) + 2, 100, 10);
+                    Assert.Same(band, text.Parent);
+                }
+            }
+        }
+
         [Fact]
         public void ThePropertyGridChangesThePropertyOfTheSelectedComponent()
         {

@@ -162,10 +162,11 @@ namespace Stimulsoft.Report.Components
 
         /// <summary>
         /// Gets the space, in the report unit, that the title strip takes above the band in the designer (the
-        /// docking leaves it free): none for cross bands, outside the designer or with the headers hidden.
+        /// docking leaves it free), on the page's grid (at least one step) so the band starts on a grid line:
+        /// none for cross bands, outside the designer or with the headers hidden.
         /// </summary>
         [Browsable(false)]
-        public double HeaderSpace => !IsCross && IsDesigning && Report.Info.ShowHeaders && Page != null ? Page.Unit.ConvertFromHInches(HeaderSize) : 0;
+        public double HeaderSpace => !IsCross && IsDesigning && Report.Info.ShowHeaders && Page != null ? System.Math.Max(Page.GridSize, StiAlignValue.AlignToGrid(Page.Unit.ConvertFromHInches(HeaderSize), Page.GridSize, true)) : 0;
 
         /// <summary>
         /// The band is selected by its title strip too.

@@ -33,7 +33,8 @@ namespace Stimulsoft.Report.Painters
                 return;
 
             var zoom = (float)band.Page.Zoom;
-            var header = new RectangleF(rect.X, rect.Y - (float)band.HeaderSize * zoom, rect.Width, (float)band.HeaderSize * zoom);
+            var size = (float)band.Page.Unit.ConvertToHInches(band.HeaderSpace) * zoom;
+            var header = new RectangleF(rect.X, rect.Y - size, rect.Width, size);
             using (var brush = new LinearGradientBrush(header, band.HeaderStartColor, band.HeaderEndColor, 90f))
                 g.FillRectangle(brush, header);
             g.DrawRectangle(Pens.DimGray, header.X, header.Y, header.Width, header.Height);

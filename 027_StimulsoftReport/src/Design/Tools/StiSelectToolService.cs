@@ -429,7 +429,8 @@ namespace Stimulsoft.Report.Design.Tools
         }
 
         /// <summary>
-        /// A component drawn without a size gets the default size of its kind.
+        /// A component drawn without a size gets the default size of its kind, on the grid as a dropped one
+        /// (so the bands under a band clicked in start on grid lines).
         /// </summary>
         private void FinishCreating()
         {
@@ -437,11 +438,11 @@ namespace Stimulsoft.Report.Design.Tools
             var rect = comp.GetPaintRectangle(false, false);
             if (rect.Width <= 0 || rect.Height <= 0)
             {
-                var def = comp.DefaultClientRectangle;
                 var page = comp.Page;
+                var def = page.Unit.ConvertFromHInches(comp.DefaultClientRectangle).AlignToGrid(page.GridSize, Designer.Report.Info.AlignToGrid);
                 comp.SetPaintRectangle(new RectangleD(rect.X, rect.Y,
-                    rect.Width > 0 ? rect.Width : page.Unit.ConvertFromHInches(def.Width),
-                    rect.Height > 0 ? rect.Height : page.Unit.ConvertFromHInches(def.Height)));
+                    rect.Width > 0 ? rect.Width : def.Width,
+                    rect.Height > 0 ? rect.Height : def.Height));
             }
 
             // The drawn component gets the next free name of its kind, as a dropped one does.

@@ -46,5 +46,30 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.IsType<StiPieSeries>(Assert.Single(chart.Series.Cast<StiSeries>()));
             Assert.Same(chart, chart.Series[0].Chart);
         }
+
+        [Fact]
+        public void TheSeriesPageShownLargerKeepsItsListBesideTheBoxesAndNamesTheAddedSeries()
+        {
+            var report = new StiReport();
+            var chart = new StiChart();
+            report.Pages[0].Components.Add(chart);
+
+            using (var form = new StiChartEditorForm(chart))
+            {
+                form.Show();
+                form.ClientSize = new System.Drawing.Size(form.ClientSize.Width + 200, form.ClientSize.Height + 100);
+                Field<Stimulsoft.Controls.StiWizard>(form, "Wizard").SelectedIndex = 2;
+
+                Call(form, "ButtonAddSeries_PopupOpen", null, EventArgs.Empty);
+                var item = Field<StiButtonX>(form, "tbAddSeries").SubItems.OfType<StiButtonItemX>().First(i => i.Name == nameof(StiClusteredColumnSeries));
+                Call(form, "OnSeriesAddClick", item, EventArgs.Empty);
+                Application.DoEvents();
+
+                // The series list stays left of the tab control with the argument and value boxes and their labels.
+                Assert.True(Field<Control>(form, "panelSeries").Right < Field<Control>(form, "stiTabControl1").Left);
+                // The list names the series as the add-series menu did.
+                Assert.Equal(item.Text, Field<Stimulsoft.Controls.StiListBox>(form, "lbSeries").Items[0].ToString());
+            }
+        }
     }
 }

@@ -1801,9 +1801,8 @@ namespace Stimulsoft.Report.Chart.Design
             // 
             // panelSeries
             // 
-            this.panelSeries.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.panelSeries.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left)));
             this.panelSeries.Controls.Add(this.lbSeries);
             this.panelSeries.Location = new System.Drawing.Point(5, 44);
             this.panelSeries.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);

@@ -493,7 +493,8 @@ namespace Stimulsoft.Report.Chart.Design
 
         #region StiSeriesTitle
         /// <summary>
-        /// A list box item that shows its series' Title. Because it reads the title on every call,
+        /// A list box item that shows its series' name: its Title, else its type's name, as the
+        /// add-series menu and the legend name it. Because it reads the name on every call,
         /// a renamed series appears after a repaint without replacing the item.
         /// </summary>
         public class StiSeriesTitle
@@ -507,7 +508,7 @@ namespace Stimulsoft.Report.Chart.Design
 
             public override string ToString()
             {
-                return series?.Title;
+                return series?.ToString();
             }
         }
         #endregion
@@ -1145,7 +1146,7 @@ namespace Stimulsoft.Report.Chart.Design
             if (series == null) return;
 
             series.Title = this.tbSeriesName.Text;
-            this.lbSeries.Invalidate();
+            this.lbSeries.Invalidate(true);
         }
 
         private void lbSeries_SelectedIndexChanged(object sender, EventArgs e)

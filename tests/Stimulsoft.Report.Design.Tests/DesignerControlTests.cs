@@ -277,7 +277,7 @@ namespace Stimulsoft.Report.Design.Tests
 
         /// <summary>
         /// A chart and a gauge picked by their type in the Insert tab are drawn as that type: the chart with the series
-        /// picked, the gauge of the type picked.
+        /// picked (a pie) in the area that series is drawn in, the gauge of the type picked.
         /// </summary>
         [Fact]
         public void AChartAndAGaugePickedByTheirTypeAreDrawnAsThatType()
@@ -287,7 +287,7 @@ namespace Stimulsoft.Report.Design.Tests
                 var designer = Show(form);
                 designer.RibbonControl.Items.OfType<RibbonTabItem>().Single(t => t.Name == "ribbonTabInsert").Select();
                 var view = designer.CurrentPageView.View;
-                foreach (var tag in new object[] { typeof(StiClusteredColumnSeries), StiGaugeType.Bullet })
+                foreach (var tag in new object[] { typeof(StiPieSeries), StiGaugeType.Bullet })
                 {
                     typeof(BaseItem).GetMethod("InternalMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(
                         Items(designer.RibbonControl).OfType<ButtonItem>().First(b => Equals(b.Tag, tag)), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
@@ -297,7 +297,8 @@ namespace Stimulsoft.Report.Design.Tests
                 }
 
                 var components = designer.Report.GetCurrentPage().GetComponents();
-                Assert.IsType<StiClusteredColumnSeries>(components.OfType<StiChart>().Single().Series.Cast<object>().Single());
+                Assert.IsType<StiPieSeries>(components.OfType<StiChart>().Single().Series.Cast<object>().Single());
+                Assert.IsType<StiPieArea>(components.OfType<StiChart>().Single().Area);
                 Assert.Equal(StiGaugeType.Bullet, components.OfType<StiGauge>().Single().Type);
             }
         }

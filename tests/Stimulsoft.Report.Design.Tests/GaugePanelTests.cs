@@ -142,5 +142,36 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(StiMapType.Group, map.MapType);
             Assert.Equal("10", Assert.Single(map.GetMapData()).Value);
         }
+
+        /// <summary>
+        /// The map's link data form with only Key and Value picked leaves the columns at "[No]" empty, so the map renders
+        /// the rows' keys with their values.
+        /// </summary>
+        [Fact]
+        public void TheLinkDataFormLeavesTheColumnsNotPickedEmptyAndTheMapRendersItsRows()
+        {
+            var states = new System.Data.DataTable("States");
+            states.Columns.Add("Code", typeof(string));
+            states.Columns.Add("Sales", typeof(double));
+            states.Rows.Add("CA", 21);
+            states.Rows.Add("TX", 18);
+            var report = new StiReport();
+            report.RegData("States", states);
+            report.Dictionary.Synchronize();
+            var map = new StiMap(new RectangleD(0, 0, 18, 12)) { Name = "Map1", DataFrom = StiMapSource.DataColumns };
+            report.Pages[0].Components.Add(map);
+
+            ModalDialog.Run<StiMapTabDataSourceForm, DialogResult>(() => new StiMapTabDataSourceForm(null, map).ShowDialog(), form =>
+            {
+                DesignerDialogs.Field<Control>(form, "dropButtonColumnKey").Text = "States.Code";
+                DesignerDialogs.Field<Control>(form, "dropButtonColumnValue").Text = "States.Sales";
+                DesignerDialogs.Field<Button>(form, "btOk").PerformClick();
+            });
+
+            Assert.Equal("", map.NameDataColumn);
+            report.Render();
+            var rendered = report.RenderedPages[0].Components.OfType<StiMap>().Single();
+            Assert.Equal(new[] { "CA 21", "TX 18" }, rendered.GetMapData().Select(d => d.Key + " " + d.Value).ToArray());
+        }
     }
 }

@@ -222,9 +222,12 @@ namespace Stimulsoft.Report.Design.Tools
 				// The shape keeps the type picked for it (the Insert tab's shapes), as the WPF create tool does.
 				if (sourceComp is StiShape shape)
 					((StiShape)comp).ShapeType = shape.ShapeType;
-				// The chart keeps the series picked for it (a copy, so charts drawn from one pick share none), the gauge its type.
+				// The chart keeps the series picked for it and its area (copies, so charts drawn from one pick share none), the gauge its type.
 				if (sourceComp is StiChart chart && chart.Series.Count > 0)
+				{
 					((StiChart)comp).Series.Add((StiSeries)chart.Series[0].Clone());
+					((StiChart)comp).Area = (IStiArea)chart.Area.Clone();
+				}
 				if (sourceComp is StiGauge gauge && !StiGaugeV2InitHelper.AllowOldEditor)
 				{
 					((StiGauge)comp).Type = gauge.Type;

@@ -1766,10 +1766,11 @@ namespace Stimulsoft.Report.Design.Toolbars
                 hBChartButton.Checked = true;
 
                 var chart = new StiChart();
-                // The tag holds a series type; the new chart starts with one series of that type
-                // and the style's color for it.
+                // The tag holds a series type; the new chart starts with one series of that type,
+                // the area that series is drawn in and the style's color for it.
                 var series = (StiSeries)StiActivator.CreateObject((Type)hBChartButton.Tag);
                 StiChartDesigner.PredefinedSeriesType = StiChartDesigner.ConvertSeriesToChartSeriesType(series);
+                chart.Area = (IStiArea)StiActivator.CreateObject(series.GetDefaultAreaType());
                 chart.Series.Add(series);
                 series.Core.ApplyStyle(chart.Style, chart.Style.Core.GetColorBySeries(series, series.Core?.SeriesColors));
 

@@ -212,14 +212,15 @@ namespace Stimulsoft.Report.Map.Design
 		private void OnFormClosed(object sender, FormClosedEventArgs e)
 		{
 			// Cancel, Escape and the close box leave DialogResult other than OK, so the map stays
-			// unchanged.
+			// unchanged. A box left at the "none" text gives an empty column, as the constructor
+			// reads it back.
 			if (this.DialogResult == DialogResult.OK)
             {
-                this.map.KeyDataColumn = this.dropButtonColumnKey.Text;
-                this.map.NameDataColumn = this.dropButtonColumnName.Text;
-                this.map.ValueDataColumn = this.dropButtonColumnValue.Text;
-                this.map.GroupDataColumn = this.dropButtonColumnGroup.Text;
-                this.map.ColorDataColumn = this.dropButtonColumnColor.Text;
+                this.map.KeyDataColumn = this.dropButtonColumnKey.Text == No ? string.Empty : this.dropButtonColumnKey.Text;
+                this.map.NameDataColumn = this.dropButtonColumnName.Text == No ? string.Empty : this.dropButtonColumnName.Text;
+                this.map.ValueDataColumn = this.dropButtonColumnValue.Text == No ? string.Empty : this.dropButtonColumnValue.Text;
+                this.map.GroupDataColumn = this.dropButtonColumnGroup.Text == No ? string.Empty : this.dropButtonColumnGroup.Text;
+                this.map.ColorDataColumn = this.dropButtonColumnColor.Text == No ? string.Empty : this.dropButtonColumnColor.Text;
             }
 		}
 		#endregion

@@ -333,7 +333,8 @@ namespace Stimulsoft.Report.Design.Tests
 
         /// <summary>
         /// New data transformation: the editor opens beside the dictionary over a new transformation (the panel gave it
-        /// none, and the designer ended); a source's column added and OK make the transformation, listed in the tree.
+        /// none, and the designer ended); a source's column added and OK make the transformation, listed in the tree; it
+        /// has the source's rows, though the designer holds the sources' structure alone (as after a preview: they had none).
         /// </summary>
         [Fact]
         public void ANewDataTransformationComesFromThePanel()
@@ -341,6 +342,7 @@ namespace Stimulsoft.Report.Design.Tests
             var report = new StiReport();
             report.RegData(Shop());
             report.Dictionary.Synchronize();
+            report.Dictionary.Connect(false);
             Run(report, "itemDataTransformationNew", new Dictionary<string, Action<Form>>(), panel =>
             {
                 var form = Application.OpenForms.OfType<Stimulsoft.Report.Design.DataTransformation.StiDataTransformationEditorForm>().Single();
@@ -350,6 +352,8 @@ namespace Stimulsoft.Report.Design.Tests
                 var transformation = report.Dictionary.DataSources.OfType<StiDataTransformation>().Single();
                 Assert.Equal("Name", transformation.Columns[0].Name);
                 Assert.NotNull(Node(panel, transformation));
+                transformation.Connect(true);
+                Assert.Equal("Ann", transformation.DataTable.Rows[0]["Name"]);
             });
         }
 

@@ -54,7 +54,8 @@ namespace Stimulsoft.Report.Dictionary
 
         DataTable IStiAppDataSource.GetDataTable(bool allowConnectToData)
         {
-            if (DataTable == null && allowConnectToData)
+            // The designer connects its dictionary with the structure alone (Connect(false)): the rows are loaded here.
+            if ((DataTable == null || isStructureOnly) && allowConnectToData)
                 Connect(true, true);
 
             return GetDataTable();
@@ -253,6 +254,7 @@ namespace Stimulsoft.Report.Dictionary
         }
 
         private DataTable dataTable;
+        private bool isStructureOnly;
         /// <summary>
         /// Gets or sets the table which holds the rows of the connected data source.
         /// </summary>
@@ -266,6 +268,7 @@ namespace Stimulsoft.Report.Dictionary
             set
             {
                 dataTable = value;
+                isStructureOnly = false;
                 ResetRows();
             }
         }
@@ -703,6 +706,7 @@ namespace Stimulsoft.Report.Dictionary
             if (adapter == null || Dictionary == null) return;
 
             adapter.ConnectDataSourceToData(Dictionary, this, loadData);
+            isStructureOnly = !loadData;
             ResetRows();
         }
 

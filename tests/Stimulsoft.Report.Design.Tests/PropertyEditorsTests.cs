@@ -111,6 +111,59 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.IsType<Stimulsoft.Base.Drawing.Design.StiBorderEditor>(TypeDescriptor.GetProperties(text)["Border"].GetEditor(typeof(UITypeEditor)));
         }
 
+        /// <summary>
+        /// A text's style row lists the report's styles; the style clicked there colours the text at once.
+        /// </summary>
+        [Fact]
+        public void TheStyleRowOfATextListsTheReportsStylesAndAppliesTheOneClicked()
+        {
+            var report = new StiReport();
+            report.Styles.Add(new StiStyle("Style1") { TextBrush = new Stimulsoft.Base.Drawing.StiSolidBrush(Color.Red) });
+            var text = new StiText { Name = "Text1" };
+            report.Pages[0].Components.Add(text);
+
+            Assert.IsType<StiStyleEditor>(TypeDescriptor.GetProperties(text)["ComponentStyle"].GetEditor(typeof(UITypeEditor)));
+            TypeDescriptor.GetProperties(text)["ComponentStyle"].SetValue(text, Edit(text, "ComponentStyle", panel =>
+            {
+                var styles = panel.Controls.OfType<ListBox>().First();
+                Assert.Equal(new[] { "", "Style1" }, styles.Items.Cast<string>());
+                Click(1)(styles);
+            }));
+
+            Assert.Equal("Style1", text.ComponentStyle);
+            Assert.Equal(Color.Red, ((Stimulsoft.Base.Drawing.StiSolidBrush)text.TextBrush).Color);
+        }
+
+        /// <summary>
+        /// The Items row of a report dialog's combo box opens the string collection editor: each line typed there
+        /// (Enter ends a line with the platform's new line) is an item after OK.
+        /// </summary>
+        [Fact]
+        public void TheItemsRowOfADialogComboBoxTakesTheLinesTypedInTheStringEditor()
+        {
+            var report = new StiReport();
+            var form = new Stimulsoft.Report.Dialogs.StiForm(report) { Name = "Form1" };
+            report.Pages.Add(form);
+            var combo = new Stimulsoft.Report.Dialogs.StiComboBoxControl { Name = "ComboBoxControl1" };
+            form.Components.Add(combo);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var property = TypeDescriptor.GetProperties(combo)["Items"];
+                var editor = Assert.IsType<StiStringCollectionEditor>(property.GetEditor(typeof(UITypeEditor)));
+
+                ModalDialog.Run<StiStringCollectionForm, object>(() => editor.EditValue(new EditorContext(combo, property), null, combo.Items), dialog =>
+                {
+                    DesignerDialogs.Field<Control>(dialog, "textEntry").Text = "Alpha" + Environment.NewLine + "Beta" + Environment.NewLine;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+            }
+
+            Assert.Equal(new object[] { "Alpha", "Beta" }, combo.Items.ToArray());
+        }
+
         [Fact]
         public void ADropDownClosedWithoutAClickKeepsTheValue()
         {

@@ -1294,6 +1294,7 @@ namespace Stimulsoft.Report.Components
         [DefaultValue("")]
         [StiCategory("Appearance")]
         [StiWpfEditor(StiWpfEditorType.StyleEditor)]
+        [Editor("Stimulsoft.Report.Design.StiStyleEditor, Stimulsoft.Report.Design", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         public virtual string ComponentStyle
         {
             get
@@ -1303,6 +1304,10 @@ namespace Stimulsoft.Report.Components
             set
             {
                 componentStyle = value ?? string.Empty;
+                // A style named in the designer (the property grid, the style toolbar) gives its settings at once; a
+                // report being loaded keeps the settings it was saved with.
+                if (Report != null && !Report.IsSerializing)
+                    Report.Styles[componentStyle]?.SetStyleToComponent(this);
             }
         }
         #endregion

@@ -18,6 +18,7 @@ namespace Stimulsoft.Report.Dialogs
         /// Gets or sets the items of the list box.
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
+        [Editor("Stimulsoft.Report.Design.Components.StiStringCollectionEditor, Stimulsoft.Report.Design", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         public StiArrayList Items { get; set; } = new StiArrayList();
 
         [StiSerializable]

@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.Design.Components
             // 
             this.AcceptButton = this.btOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(12F, 25F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btCancel;
             this.ClientSize = new System.Drawing.Size(869, 573);
             this.Controls.Add(this.footerPanel);
@@ -232,12 +232,12 @@ namespace Stimulsoft.Report.Design.Components
 
         /// <summary>
         /// items is assigned only here, and EditValue reads it only after OK. Splitting on '\r' and
-        /// trimming '\n' handles "\r\n" endings. For "a\r\n \r\nb" the result is "a" and "b".
+        /// '\n' handles "\r\n" and "\n" endings. For "a\r\n \nb" the result is "a" and "b".
         /// Whitespace-only lines are dropped, but the kept lines keep their inner spaces.
         /// </summary>
         private void This_OkClick(object sender, EventArgs e)
         {
-            string[] strs = this.textEntry.Text.Split('\r');
+            string[] strs = this.textEntry.Text.Split('\r', '\n');
             this.items = new StiStringCollection();
             foreach (string str in strs)
             {

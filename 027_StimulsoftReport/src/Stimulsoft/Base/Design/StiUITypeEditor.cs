@@ -473,7 +473,14 @@ namespace Stimulsoft.Base.Design
             {
                 if (IsHandleCreated)
                 {
-                    ShowScrollBar(Handle, SB_VERT, false);
+                    try
+                    {
+                        ShowScrollBar(Handle, SB_VERT, false);
+                    }
+                    catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                    {
+                        // Without user32 (Mono) the list has no native bar to hide: WS_VSCROLL is cleared at creation.
+                    }
                 }
             }
 

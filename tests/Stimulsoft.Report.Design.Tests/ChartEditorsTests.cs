@@ -10,6 +10,7 @@ using Stimulsoft.Report.Chart;
 using Stimulsoft.Report.Chart.Design;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Components.Design;
+using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Maps;
 using Xunit;
 
@@ -172,6 +173,32 @@ namespace Stimulsoft.Report.Design.Tests
                 var editor = Assert.Single(window.OwnedForms.OfType<StiChartEditorFormV2>());
                 Assert.InRange(editor.Width, editor.MinimumSize.Width, editor.MinimumSize.Width * 2);
                 editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// In the simple chart editor a column picked in the Field box while Arguments is selected becomes the series' argument.
+        /// </summary>
+        [Fact]
+        public void TheSimpleChartEditorSetsTheArgumentPickedInItsFieldBox()
+        {
+            var report = new StiReport();
+            var source = new StiDataTableSource("root", "root");
+            source.Columns.Add(new StiDataColumn("Fruit", typeof(string)));
+            report.Dictionary.DataSources.Add(source);
+            var chart = new StiChart();
+            chart.Series.Add(new StiPieSeries());
+            report.Pages[0].Components.Add(chart);
+
+            using (var form = new StiChartEditorFormV2(chart))
+            {
+                Field<StiChartDataColumnListBox>(form, "listBoxArguments").SelectFirstItem();
+                var sourceItem = new Stimulsoft.Report.Design.Controls.StiButtonItemX { Tag = source };
+                var columnItem = new Stimulsoft.Report.Design.Controls.StiButtonItemX { Tag = source.Columns["Fruit"] };
+                sourceItem.SubItems.Add(columnItem);
+                form.GetType().GetMethod("MenuItemDataColumn_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { columnItem, EventArgs.Empty });
+
+                Assert.Equal("root.Fruit", chart.Series[0].ArgumentDataColumn);
             }
         }
 

@@ -150,7 +150,8 @@ namespace Stimulsoft.Report.Chart.Design
         private void ReadColumn(StiChartDataColumnListBox listBox, string column)
         {
             listBox.Items.Clear();
-            if (!string.IsNullOrWhiteSpace(column))
+            // A column the series has gets its item even while empty, as a value does: the Field box sets the selected item.
+            if (column != null)
                 listBox.AddItem(new StiDataColumnMeter(column));
         }
 

@@ -491,6 +491,28 @@ namespace Stimulsoft.Dashboard.Tests
             }
         }
 
+        /// <summary>
+        /// A text without measures whose block is an expression of the data ("{Sum(Sales.Amount)}") shows its value, under
+        /// the filter that a list box of its dashboard sets.
+        /// </summary>
+        [Fact]
+        public void TextElementWritesTheValuesOfItsExpressionsUnderTheDashboardFilters()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var text = new Stimulsoft.Dashboard.Components.Text.StiTextElement { Name = "Text1", Width = 160, Height = 40, Text = "Total {Sum(Sales.Amount)}" };
+            var listBox = new Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement { Name = "ListBox1", Width = 160, Height = 80 };
+            listBox.KeyMeter = new Stimulsoft.Dashboard.Components.ListBox.StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(text);
+            dashboard.Components.Add(listBox);
+
+            string Written() => StiDashboardExportTools.ExportToReport(text, new StiPdfDashboardExportSettings()).RenderedPages[0]
+                .GetComponentsList().OfType<Stimulsoft.Report.Components.StiText>().Single(t => t.Name == "Text1_Content").Text?.ToString();
+            Assert.Equal("Total 55", Written());
+
+            listBox.UserFilters = StiDataFilterCreator.CreateEqualBasedOnValue("South", "Sales.Region", listBox).ToList();
+            Assert.Equal("Total 30", Written());
+        }
+
         [Fact]
         public void DashboardIsSavedInMrtAndLoadsAgain()
         {

@@ -195,6 +195,59 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A click on the tree view box (its viewer control over the data) drops down its tree from the drop-down's top
+        /// (under Mono it lay above it, out of sight), and a click on a node's box there takes the node out of the pick:
+        /// the box filters by the other node.
+        /// </summary>
+        [Fact]
+        public void TreeViewBoxDropsDownItsNodesAndAClickOnABoxFilters()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Rows.Add("North");
+            sales.Rows.Add("South");
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", Width = 200, Height = 30 };
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            dashboard.Components.Add(element);
+
+            using (var form = new System.Windows.Forms.Form { Size = new Size(300, 400), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(50, 50) })
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                form.Controls.Add(control);
+                control.CreateChild();
+                control.Bounds = new Rectangle(0, 0, 200, 30);
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var box = (Viewer.Controls.TreeView.StiTreeViewBox)control.Child;
+                var south = (Viewer.Controls.TreeView.StiTreeNode)box.Nodes[1];
+                var treeTop = -1;
+                var popupSize = Size.Empty;
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                var ticks = 0;
+                timer.Tick += (s, e) =>
+                {
+                    ticks++;
+                    if (ticks == 2) Press(box.PointToScreen(new Point(box.Width / 2, box.Height / 2)), '\0', 1);
+                    if (ticks == 12) { treeTop = south.TreeView.Top; popupSize = south.TreeView.Parent.Size; }
+                    if (ticks == 12) Press(south.TreeView.PointToScreen(new Point(south.Bounds.Left - 12, south.Bounds.Top + south.Bounds.Height / 2)), '\0', 1);
+                    if (ticks > 30) form.Close();
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.Equal(0, treeTop);
+                Assert.Equal(south.TreeView.Size, popupSize);
+                Assert.Equal(StiCheckState.Unchecked, south.State);
+                Assert.Equal("North", Assert.Single(element.UserFilters).Value);
+            }
+        }
+
+        /// <summary>
         /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button.
         /// </summary>
         private static void Press(Point point, char key, uint button)

@@ -5,6 +5,7 @@ using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components.Text;
 using StiTextElement = Stimulsoft.Dashboard.Components.Text.StiTextElement;
 using Stimulsoft.Data.Engine;
+using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Dashboard.Styles;
@@ -13,7 +14,8 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
 {
     /// <summary>
     /// The text of a text element: its plain text with each block that names a measure ("{Total}", by the measure's
-    /// unique name) replaced by the measure's value in the element's data, drawn in the element's fore color, wrapped
+    /// unique name) replaced by the measure's value in the element's data (without measures, each block by its value;
+    /// an expression of the report evaluated by the report), drawn in the element's fore color, wrapped
     /// where its size mode wraps, right to left where it says so.
     /// </summary>
     public class StiTextAtom : StiElementAtom
@@ -28,6 +30,13 @@ namespace Stimulsoft.Dashboard.Drawing.Atoms
             var element = (StiTextElement)Element;
             var text = element.GetSimpleText() ?? string.Empty;
             var row = DataTable?.Rows.FirstOrDefault();
+
+            // An expression of the report is evaluated by the report; the blocks of a text without measures take the
+            // values of their own measures (StiTextElement.GetMeters), in their order.
+            if (element.IsReportParserExpression)
+                text = StiReportParser.Parse(text, element, false, null, true, false);
+            else if (element.Measures.Count == 0 && row != null)
+                text = StiExpressionHelper.ReplaceExpressionBlocksByValues(text, row.Select(v => v?.ToString() ?? string.Empty).ToList());
 
             foreach (var pair in StiTextMeasureMeter.GetUniqueNames(element.Measures))
             {

@@ -14,6 +14,7 @@ using Stimulsoft.Dashboard.Helpers;
 using Stimulsoft.Data.Helpers;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dashboard;
+using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Painters;
 
 namespace Stimulsoft.Dashboard.Components.Text
@@ -90,30 +91,37 @@ namespace Stimulsoft.Dashboard.Components.Text
         #endregion
 
         #region IStiElement
+        /// <summary>
+        /// The measures; a text without measures whose blocks are no expression of the report has a measure of each
+        /// block ("Total {Sum(Orders.Amount)}"), as the web content element has of the blocks of its address.
+        /// </summary>
         public override List<IStiMeter> GetMeters()
         {
+            if (Measures.Count == 0 && !IsReportParserExpression)
+                return StiExpressionHelper.FetchBlocksFromExpression(GetSimpleText()).Select(b => new StiTextMeasureMeter(b, b, b)).Cast<IStiMeter>().ToList();
+
             return Measures.Cast<IStiMeter>().ToList();
         }
 
         public override List<string> RetrieveUsedDataNames()
         {
-            return StiUsedDataHelper.GetMany(Measures);
+            return StiUsedDataHelper.GetMany(GetMeters());
         }
 
         /// <summary>
-        /// A text without measures queries no data.
+        /// A text without measures or blocks of data queries no data.
         /// </summary>
         [Browsable(false)]
-        public override bool IsQuerable => Measures.Count > 0;
+        public override bool IsQuerable => GetMeters().Count > 0;
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiText");
 
         /// <summary>
-        /// The text is an expression of the report (it has blocks in braces and no measures to put into them): the
-        /// viewer shows it without querying data.
+        /// The text is an expression of the report (it has no measures, and blocks that the report parser takes: a time
+        /// or "this" expression, a variable; every text where the options say so): the viewer shows it without querying data.
         /// </summary>
         [Browsable(false)]
-        public bool IsReportParserExpression => Measures.Count == 0 && Text != null && Regex.IsMatch(Text, @"\{[^{}]+\}");
+        public bool IsReportParserExpression => Measures.Count == 0 && Regex.IsMatch(Text ?? string.Empty, @"\{[^{}]+\}") && StiElementExpressionValidator.IsReportParserText(Text, Report);
         #endregion
 
         #region IStiTextElement

@@ -119,7 +119,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
 
         /// <summary>
         /// The node is selected on press, and presses outside any node are ignored. The base
-        /// OnMouseDown is never called, so MouseDown handlers do not run.
+        /// OnMouseDown raises MouseDown, on which Mono's tree view checks a node's box and expands it.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -128,6 +128,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
                 return;
 
             SelectedNode = node;
+            base.OnMouseDown(e);
         }
 
         protected override void OnHandleCreated(EventArgs e)
@@ -143,7 +144,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
         private void DrawText(Graphics g, TreeNode node, Rectangle rect, Color foreColor)
         {
             var textRect = GetTextRect(rect);
-            TextRenderer.DrawText(g, node.Text, Font, textRect, foreColor);
+            TextRenderer.DrawText(g, node.Text, Font, textRect, foreColor, TextFormatFlags.SingleLine | TextFormatFlags.NoClipping);
         }
 
         private void DrawCheck(Graphics g, TreeNode node, Rectangle rect, Color glyphColor)

@@ -132,6 +132,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
         {
             base.OnClick(e);
             treeView.Size = new Size(Math.Max(Width, 100), 300);
+            // The host does not size itself (AutoSize off): it takes the tree's size, else it keeps its first one.
+            dropDown.Items[0].Size = treeView.Size;
             dropDown.Show(this, 0, Height);
         }
         #endregion
@@ -162,7 +164,9 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             Height = 24;
 
-            treeView = new StiTreeView();
+            // The tree has its drop-down height before the host takes it: a host of another height would keep the
+            // tree centred on that height (under Mono, above the drop-down's top).
+            treeView = new StiTreeView { Height = 300 };
             treeView.AfterSelect += TreeView_AfterSelect;
             treeView.AfterCheck += TreeView_AfterCheck;
             treeView.DoubleClick += TreeView_DoubleClick;

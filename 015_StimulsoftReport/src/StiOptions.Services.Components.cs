@@ -38,8 +38,8 @@ namespace Stimulsoft.Report
                 new StiElectronicSignature(), new StiPdfDigitalSignature(), new StiPdfDigitalSignatureElement(), new StiMarkdown(), new StiCrossTab(), new StiWinControl(),
                 new StiInfographicsTable(),
 
-                new StiButtonControl(), new StiCheckBoxControl(), new StiComboBoxControl(), new StiDateTimePickerControl(),
-                new StiLabelControl(), new StiNumericUpDownControl(), new StiPictureBoxControl(), new StiTextBoxControl(),
+                new StiButtonControl(), new StiCheckBoxControl(), new StiCheckedListBoxControl(), new StiComboBoxControl(), new StiDateTimePickerControl(),
+                new StiLabelControl(), new StiListBoxControl(), new StiNumericUpDownControl(), new StiPictureBoxControl(), new StiTextBoxControl(),
 
                 new StiPage()
             };

@@ -249,6 +249,45 @@ namespace Stimulsoft.Report.Tests
         }
 
         /// <summary>
+        /// A form's list box shows its items in the window; the item the user picks there before OK is what a text
+        /// of the report reads from the list box.
+        /// </summary>
+        [Fact]
+        public void ReportFormsListBoxShowsItsItemsAndThePickedOneReachesTheText()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 5, 1), "Picked: {ListBoxControl1.SelectedItem}") { Name = "PickedText" });
+            var form = new StiForm(report) { Name = "Form1", Text = "Pick" };
+            var list = new StiListBoxControl(new RectangleD(0.2, 0.2, 3, 2)) { Name = "ListBoxControl1" };
+            list.Items.AddRange(new[] { "Alpha", "Beta", "Gamma" });
+            form.Components.Add(list);
+            form.Components.Add(new StiButtonControl(new RectangleD(0.2, 2.5, 2, 0.6)) { Name = "Ok", Text = "OK", DialogResult = System.Windows.Forms.DialogResult.OK });
+            report.Pages.Add(form);
+
+            object[] shownItems = null;
+            form.LoadForm += (sender, e) =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, a) =>
+                {
+                    var window = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Text == "Pick");
+                    if (window == null || !window.Visible) return;
+                    timer.Stop();
+                    var box = window.Controls.OfType<System.Windows.Forms.ListBox>().Single();
+                    shownItems = box.Items.Cast<object>().ToArray();
+                    box.SelectedIndex = 1;
+                    window.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+                };
+                timer.Start();
+            };
+
+            report.Render();
+
+            Assert.Equal(new object[] { "Alpha", "Beta", "Gamma" }, shownItems);
+            Assert.Equal("Picked: Beta", Rendered(report).OfType<StiText>().Single(t => t.Name == "PickedText").Text.Value);
+        }
+
+        /// <summary>
         /// The script of a form's LoadForm event (the event a double click on the form opens in the designer) runs when the
         /// compiled report makes the form's window: here it sets the variable and hides the form, which then is not shown.
         /// </summary>

@@ -279,6 +279,12 @@ namespace Stimulsoft.Report.Dialogs
                     combo.Text = comboBox.TextBinding.Length > 0 ? Convert.ToString(GetBindingValue(comboBox.TextBinding)) : comboBox.Text;
                     return combo;
 
+                case StiListBoxControl listBox:
+                    return FillList(new ListBox { SelectionMode = listBox.SelectionMode }, listBox.Items, listBox.ItemsBinding, listBox.SelectedItemBinding);
+
+                case StiCheckedListBoxControl checkedListBox:
+                    return FillList(new CheckedListBox { CheckOnClick = true }, checkedListBox.Items, checkedListBox.ItemsBinding, checkedListBox.SelectedItemBinding);
+
                 case StiDateTimePickerControl picker:
                     var date = picker.ValueBinding.Length > 0 ? GetBindingValue(picker.ValueBinding) : null;
                     return new DateTimePicker { Format = picker.Format, Value = date != null ? Convert.ToDateTime(date) : picker.Value };
@@ -297,6 +303,17 @@ namespace Stimulsoft.Report.Dialogs
                     return new PictureBox { Image = pictureBox.Image, SizeMode = PictureBoxSizeMode.Zoom };
             }
             return null;
+        }
+
+        /// <summary>
+        /// Fills a list with the items (those of the bound column where bound), the first selected, else the bound one.
+        /// </summary>
+        private ListBox FillList(ListBox list, StiArrayList items, string itemsBinding, string selectedItemBinding)
+        {
+            list.Items.AddRange(itemsBinding.Length > 0 ? GetBindingValues(itemsBinding) : items.ToArray());
+            if (list.Items.Count > 0) list.SelectedIndex = 0;
+            if (selectedItemBinding.Length > 0) list.SelectedItem = GetBindingValue(selectedItemBinding);
+            return list;
         }
 
         /// <summary>
@@ -319,6 +336,18 @@ namespace Stimulsoft.Report.Dialogs
                 case StiComboBoxControl comboBox:
                     comboBox.Text = control.Text;
                     SetBindingValue(comboBox.TextBinding, comboBox.Text);
+                    break;
+
+                case StiListBoxControl listBox:
+                    listBox.SelectedIndex = ((ListBox)control).SelectedIndex;
+                    listBox.SelectedItem = ((ListBox)control).SelectedItem;
+                    SetBindingValue(listBox.SelectedItemBinding, listBox.SelectedItem);
+                    break;
+
+                case StiCheckedListBoxControl checkedListBox:
+                    checkedListBox.SelectedIndex = ((ListBox)control).SelectedIndex;
+                    checkedListBox.SelectedItem = ((ListBox)control).SelectedItem;
+                    SetBindingValue(checkedListBox.SelectedItemBinding, checkedListBox.SelectedItem);
                     break;
 
                 case StiDateTimePickerControl picker:

@@ -226,6 +226,35 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The band form opened on Sort or Filters for a business object's band shows that object's page, not the
+        /// hidden data-source one: its SortBy lists the object's columns.
+        /// </summary>
+        [Fact]
+        public void TheBandFormOpenedOnSortOrFiltersShowsTheBusinessObjectsPage()
+        {
+            var report = new StiReport();
+            report.Dictionary.RegBusinessObject("Cat", "Items", "Items", new[] { new Item { Name = "a", Price = 5 } });
+            var items = report.Dictionary.BusinessObjects["Items"];
+            items.Columns.Add(new StiDataColumn("Price", typeof(decimal)));
+            var band = new Stimulsoft.Report.Components.StiDataBand { BusinessObjectGuid = items.Guid };
+            report.Pages[0].Components.Add(band);
+
+            foreach (var tab in new[] { Stimulsoft.Report.Components.Design.StiDataSelectionControl.StartTab.Sort, Stimulsoft.Report.Components.Design.StiDataSelectionControl.StartTab.Filters })
+                using (var form = new Stimulsoft.Report.Components.Design.StiBandForm(band, tab))
+                {
+                    form.Show();
+                    var page = DesignerDialogs.Field<StiTabControl>(DesignerDialogs.Field<Control>(form, "DataSelection"), "TabControl").SelectedTab;
+                    Assert.False(page.Invisible);
+                    if (page.Controls[0] is StiColumnsSort sort)
+                    {
+                        var box = ((StiSortZoneControl)DesignerDialogs.Field<Control>(sort, "zcSorts").Controls[0]).cbColumn;
+                        box.ShowDropDown();
+                        Assert.NotNull(Child(DesignerDialogs.Field<TreeView>(box, "treeView").Nodes[1], "Price"));
+                    }
+                }
+        }
+
+        /// <summary>
         /// A row added on the shown filter or sort page has its column box inside the row, where its drop-down button
         /// is reached (under Mono a row made one pixel wide kept its children's anchors from that width).
         /// </summary>

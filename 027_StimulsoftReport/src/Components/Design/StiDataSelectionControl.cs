@@ -1,4 +1,4 @@
-namespace Stimulsoft.Report.Components.Design;
+﻿namespace Stimulsoft.Report.Components.Design;
 
 using System;
 using System.ComponentModel;
@@ -149,7 +149,10 @@ public class StiDataSelectionControl : UserControl
         }
         set
         {
-            this.TabControl.SelectedIndex = (int)value;
+            // Sort and Filters open the business-object pages (two places on) while the
+            // data-source ones are hidden for a band's business object.
+            var index = (int)value;
+            this.TabControl.SelectedIndex = value >= StartTab.Sort && ((StiTabPage)this.TabControl.Controls[index]).Invisible ? index + 2 : index;
         }
     }
 

@@ -975,6 +975,39 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A band's height typed in the property grid, or dragged by its bottom handle, moves the band below it down.
+        /// </summary>
+        [Fact]
+        public void ABandsHeightChangedInTheGridOrByMouseMovesTheBandBelowIt()
+        {
+            var report = new StiReport();
+            var first = new StiDataBand { Name = "DataBand1", Height = 2 };
+            var second = new StiDataBand { Name = "DataBand2", Height = 1 };
+            report.Pages[0].Components.AddRange(new StiBand[] { first, second });
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                designer.SelectedObject = first;
+                designer.AddSelectedToPropertyGrid();
+                var grid = StiPropertiesPanelService.GetService(designer).PropertyGrid.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single();
+                var root = grid.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                var item = Items(root).First(i => i.PropertyDescriptor?.Name == "Height");
+                item.GetType().GetMethod("SetValue", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(object), typeof(string).MakeByRefType() }, null)
+                    .Invoke(item, new object[] { 2.1, null });
+                Assert.Equal(first.Bottom + second.HeaderSpace, second.Top, 6);
+
+                var view = designer.CurrentPageView.View;
+                var rect = StiViewControl.GetComponentRect(first);
+                Mouse(view, "OnMouseDown", MouseButtons.Left, rect.X + rect.Width / 2, rect.Bottom);
+                Mouse(view, "OnMouseMove", MouseButtons.Left, rect.X + rect.Width / 2, rect.Bottom + 40);
+                Mouse(view, "OnMouseUp", MouseButtons.Left, rect.X + rect.Width / 2, rect.Bottom + 40);
+                Assert.True(first.Height > 2.1);
+                Assert.Equal(first.Bottom + second.HeaderSpace, second.Top, 6);
+            }
+        }
+
+        /// <summary>
         /// A click on a band that holds a text selects the band alone (the grid shows it), and a drag moves the text with it.
         /// </summary>
         [Fact]

@@ -165,6 +165,8 @@ namespace Stimulsoft.Report.Design.Panels
                 Designer.UndoRedoSave(name);
 
             Designer.Report.IsModified = true;
+            // A size or place typed in the grid docks the page again, as a resize by mouse does.
+            Designer.Report.GetCurrentPage()?.DockToContainer();
             Designer.InvokeComponentsChanged();
             Designer.Refresh();
         }

@@ -424,6 +424,8 @@ namespace Stimulsoft.Report.Design.Tools
                 foreach (var comp in startRects.Keys.Where(c => c.DockStyle == StiDockStyle.None))
                     PlaceInContainer(comp);
             }
+            // A resized component docks the page again: the docked ones below a band that grew move down.
+            if (Action >= StiAction.SizeLeft && Action <= StiAction.SizeRightBottom) page?.DockToContainer();
 
             FinishAction();
         }

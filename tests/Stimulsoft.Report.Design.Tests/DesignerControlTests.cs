@@ -996,6 +996,7 @@ namespace Stimulsoft.Report.Design.Tests
                 item.GetType().GetMethod("SetValue", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(object), typeof(string).MakeByRefType() }, null)
                     .Invoke(item, new object[] { 2.1, null });
                 Assert.Equal(first.Bottom + second.HeaderSpace, second.Top, 6);
+                grid.SelectedGridItem = item;
 
                 var view = designer.CurrentPageView.View;
                 var rect = StiViewControl.GetComponentRect(first);
@@ -1004,6 +1005,8 @@ namespace Stimulsoft.Report.Design.Tests
                 Mouse(view, "OnMouseUp", MouseButtons.Left, rect.X + rect.Width / 2, rect.Bottom + 40);
                 Assert.True(first.Height > 2.1);
                 Assert.Equal(first.Bottom + second.HeaderSpace, second.Top, 6);
+                // The grid shows the new height at once (its text box of the selected Height too).
+                Assert.Equal(first.Height.ToString(), Controls(grid).OfType<TextBox>().First().Text);
             }
         }
 

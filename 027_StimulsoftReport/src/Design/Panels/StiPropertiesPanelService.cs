@@ -106,6 +106,8 @@ namespace Stimulsoft.Report.Design.Panels
                 PropertyGrid.SelectedObject = selected[0];
             else
                 PropertyGrid.SelectedObjects = selected;
+            // Mono's grid skips an object that it already shows: a component moved or resized shows its new values.
+            RefreshProperties();
         }
 
         /// <summary>
@@ -114,7 +116,7 @@ namespace Stimulsoft.Report.Design.Panels
         public void RefreshProperties()
         {
             if (IsRefreshingLocked) return;
-            PropertyGrid?.Refresh();
+            PropertyGrid?.Grid.RefreshValues();
         }
 
         public override void Localize()

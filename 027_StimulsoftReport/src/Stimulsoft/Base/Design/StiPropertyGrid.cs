@@ -115,6 +115,11 @@ namespace Stimulsoft.Base.Design
             PropertyTabs.AddTabType(typeof(StiServicesTab), PropertyTabScope.Document);
         }
 
+        /// <summary>
+        /// Draws the values of the shown objects again, the selected one's text box too.
+        /// </summary>
+        public void RefreshValues() => OnNotifyPropertyValueUIItemsChanged(this, EventArgs.Empty);
+
         private ToolStripButton GetTabButton(Type tabType)
         {
             var strip = ToolStrip;

@@ -233,7 +233,7 @@ namespace Stimulsoft.Dashboard.Tests
                     ticks++;
                     if (ticks == 2) Press(box.PointToScreen(new Point(box.Width / 2, box.Height / 2)), '\0', 1);
                     if (ticks == 12) { treeTop = south.TreeView.Top; popupSize = south.TreeView.Parent.Size; }
-                    if (ticks == 12) Press(south.TreeView.PointToScreen(new Point(south.Bounds.Left - 12, south.Bounds.Top + south.Bounds.Height / 2)), '\0', 1);
+                    if (ticks == 12) Press(south.TreeView.PointToScreen(new Point(south.Bounds.Left - 3, south.Bounds.Top + south.Bounds.Height / 2)), '\0', 1);
                     if (ticks > 30) form.Close();
                 };
                 timer.Start();

@@ -119,7 +119,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
 
         /// <summary>
         /// The node is selected on press, and presses outside any node are ignored. The base
-        /// OnMouseDown raises MouseDown, on which Mono's tree view checks a node's box and expands it.
+        /// OnMouseDown raises MouseDown, on which Mono's tree view hit-tests its own narrower check and
+        /// plus/minus areas, so a left press on the drawn check or arrow is handled here instead.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -128,7 +129,16 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
                 return;
 
             SelectedNode = node;
-            base.OnMouseDown(e);
+            // Mono passes OnDrawNode the node's bounds moved 3 right and 1 down.
+            var bounds = node.Bounds;
+            bounds.Offset(3, 1);
+            var checkRect = GetCheckedRect(bounds);
+            if (e.Button == MouseButtons.Left && checkRect.Contains(e.Location))
+                (node as StiTreeNode)?.Toggle();
+            else if (e.Button == MouseButtons.Left && new Rectangle(checkRect.X - checkRect.Width - StiScaleUI.I2, checkRect.Y, GetCheckSize(), GetCheckSize()).Contains(e.Location))
+                node.Toggle();
+            else
+                base.OnMouseDown(e);
         }
 
         protected override void OnHandleCreated(EventArgs e)

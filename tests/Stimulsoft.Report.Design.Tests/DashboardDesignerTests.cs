@@ -346,6 +346,28 @@ namespace Stimulsoft.Report.Design.Tests
         private static Stimulsoft.Dashboard.Design.Controls.StiMeterListBox List(Form editor, string name) =>
             (Stimulsoft.Dashboard.Design.Controls.StiMeterListBox)editor.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
 
+        /// <summary>
+        /// The ribbon's Preview tab closes an element's open editor, so it does not stay over the preview.
+        /// </summary>
+        [Fact]
+        public void ThePreviewTabClosesTheElementsEditor()
+        {
+            var (report, element) = DashboardWith(new StiTableElement(new RectangleD(0, 0, 300, 200)));
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiTableElementEditorForm>().Single();
+
+                designer.RibbonDesignerUserControl.RibbonTabPreview.Select();
+                Application.DoEvents();
+
+                Assert.True(editor.IsDisposed);
+                Assert.False(Inplace.StiInplaceDesigner.IsEditorActivated);
+            }
+        }
+
         private static (StiReport, T) DashboardWith<T>(T element) where T : StiComponent
         {
             var report = StiReport.CreateNewDashboard();

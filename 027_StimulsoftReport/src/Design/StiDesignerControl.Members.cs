@@ -402,6 +402,9 @@ namespace Stimulsoft.Report.Design
                 return;
             }
 
+            // The pop-up editors of the page's components do not stay over the preview.
+            Inplace.StiInplaceDesigner.Close(true);
+
             var ribbonHeight = RibbonDesignerUserControl.Height;
             preview.Dock = DockStyle.None;
             preview.Bounds = new Rectangle(Left, Top + ribbonHeight, Width, Height - ribbonHeight);

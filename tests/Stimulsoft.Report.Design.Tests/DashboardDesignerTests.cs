@@ -365,6 +365,21 @@ namespace Stimulsoft.Report.Design.Tests
 
                 Assert.True(editor.IsDisposed);
                 Assert.False(Inplace.StiInplaceDesigner.IsEditorActivated);
+
+                // The dashboard viewer's trial notice comes two seconds later: it is closed here, not in a later test.
+                var noticeClosed = false;
+                using (var closer = new Timer { Interval = 100 })
+                {
+                    closer.Tick += (s, e) => Application.OpenForms.OfType<Stimulsoft.Dashboard.Viewer.Trial.StiUsingTrialVersionForm>().ToList()
+                        .ForEach(n => { n.AcceptButton.PerformClick(); noticeClosed = true; });
+                    closer.Start();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (!noticeClosed && watch.Elapsed.TotalSeconds < 6)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                }
             }
         }
 

@@ -456,6 +456,26 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// A report title clicked in below a data band docks above it (by its kind); a header clicked in on the data band's
+        /// title strip docks above it and a footer clicked in below it stays below (by where they were drawn).
+        /// </summary>
+        [Fact]
+        public void BandsClickedInTakeTheirPlaceByKindAndPosition()
+        {
+            using (var form = new StiRibbonDesigner(new StiReport()))
+            {
+                var designer = Show(form);
+                var data = Draw<StiDataBand>(designer, 40, 120, 0, 0);
+                var title = Draw<StiReportTitleBand>(designer, 40, 400, 0, 0);
+                var header = Draw<StiHeaderBand>(designer, 40, StiConvert.YToScreen(designer, data.Top) - 4, 0, 0);
+                var footer = Draw<StiFooterBand>(designer, 40, 600, 0, 0);
+
+                Assert.Equal(new StiComponent[] { title, header, data, footer }, designer.Report.GetCurrentPage().Components.ToArray());
+                Assert.True(title.Bottom < header.Top && header.Bottom < data.Top && data.Bottom < footer.Top);
+            }
+        }
+
         [Fact]
         public void ThePropertyGridChangesThePropertyOfTheSelectedComponent()
         {

@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiChildBand");
 
-        public override int Priority => 30;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 30;
 

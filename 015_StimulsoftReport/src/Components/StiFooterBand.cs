@@ -73,7 +73,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiFooterBand");
 
-        public override int Priority => 45;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 45;
 

@@ -26,7 +26,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiGroupFooterBand");
 
-        public override int Priority => 40;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 40;
 

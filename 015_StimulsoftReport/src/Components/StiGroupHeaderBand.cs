@@ -197,7 +197,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiGroupHeaderBand");
 
-        public override int Priority => 20;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 20;
 

@@ -73,7 +73,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiHeaderBand");
 
-        public override int Priority => 10;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 10;
 

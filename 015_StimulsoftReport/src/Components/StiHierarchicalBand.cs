@@ -67,7 +67,7 @@ namespace Stimulsoft.Report.Components
 
         public override string LocalizedName => StiLocalization.Get("Components", "StiHierarchicalBand");
 
-        public override int Priority => 26;
+        public override int Priority => 25;
 
         public override int ToolboxPosition => 26;
 

@@ -463,8 +463,8 @@ namespace Stimulsoft.Report.Design.Tools
         /// <summary>
         /// The component drawn, moved, pasted or dropped goes into the container under its top-left corner
         /// where it may stand there (a text on a band is the band's, one on no band the page's; one that
-        /// stays in its container keeps its place among the others), then docks as its kind does (the
-        /// create tool left it undocked while it was drawn).
+        /// stays in its container keeps its place among the others, a band is ordered by its top and priority),
+        /// then docks as its kind does (the create tool left it undocked while it was drawn).
         /// </summary>
         internal static void PlaceInContainer(StiComponent comp)
         {
@@ -484,6 +484,9 @@ namespace Stimulsoft.Report.Design.Tools
             comp.SetPaintRectangle(rect);
 
             comp.Dockable = true;
+            // A band takes its place among the bands by where it was drawn, then by its kind (a title above the data).
+            if (comp.DockStyle == StiDockStyle.Top) container.Components.SortBandsByTopPosition();
+            if (comp.DockStyle == StiDockStyle.Top) container.Components.SortByPriority();
             page.DockToContainer();
         }
 

@@ -1,4 +1,4 @@
-﻿namespace Stimulsoft.Report.Components.Design;
+namespace Stimulsoft.Report.Components.Design;
 
 using System;
 using System.ComponentModel;

@@ -485,8 +485,11 @@ namespace Stimulsoft.Report.Design.Tools
 
             comp.Dockable = true;
             // A band takes its place among the bands by where it was drawn, then by its kind (a title above the data).
-            if (comp.DockStyle == StiDockStyle.Top) container.Components.SortBandsByTopPosition();
-            if (comp.DockStyle == StiDockStyle.Top) container.Components.SortByPriority();
+            if (comp.DockStyle == StiDockStyle.Top)
+            {
+                container.Components.SortBandsByTopPosition();
+                container.Components.SortByPriority();
+            }
             page.DockToContainer();
         }
 

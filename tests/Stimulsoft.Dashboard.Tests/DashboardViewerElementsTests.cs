@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.Image;
@@ -100,6 +101,37 @@ namespace Stimulsoft.Dashboard.Tests
             comboBox.SelectionMode = Report.Dashboard.StiItemSelectionMode.Multiple;
             using (var multiControl = comboBoxVisualizer.Render(comboBox))
                 Assert.IsType<Viewer.Elements.ComboBox.StiMultiComboBoxElementControl>(multiControl);
+        }
+
+        /// <summary>
+        /// A tree view box in its default selection mode starts in the viewer with every node ticked, and its default
+        /// filter keeps every row too (it filtered on its first value while all nodes showed ticked).
+        /// </summary>
+        [Fact]
+        public void TreeViewBoxStartsWithTheRowsItsTicksShow()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Rows.Add("East");
+            sales.Rows.Add("North");
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1" };
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            dashboard.Components.Add(element);
+
+            ((Report.Dashboard.IStiFilterElement)element).ApplyDefaultFilters();
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var box = (Viewer.Controls.TreeView.StiTreeViewBox)control.Child;
+                Assert.True(box.CheckBoxes);
+                Assert.All(box.Nodes.Cast<Viewer.Controls.TreeView.StiTreeNode>(), n => Assert.Equal(StiCheckState.Checked, n.State));
+                Assert.Empty(element.UserFilters);
+            }
         }
 
         /// <summary>

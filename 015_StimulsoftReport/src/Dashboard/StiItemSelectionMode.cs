@@ -8,8 +8,8 @@ namespace Stimulsoft.Report.Dashboard
         Single,
 
         Multiple,
-
-        Toggle,
+        /// <summary>The tree view's default name of Multiple: each item's box is toggled, many are checked at once.</summary>
+        Toggle = Multiple,
         /// <summary>The tree view's name of Multiple: many items are checked at once.</summary>
         MultiItem = Multiple,
         /// <summary>The list box's name of Multiple.</summary>

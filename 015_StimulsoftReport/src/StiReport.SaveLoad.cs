@@ -947,7 +947,9 @@ namespace Stimulsoft.Report
 
         /// <summary>
         /// Returns the class with the short name that derives from the base type, from the
-        /// loaded assemblies (pages and styles of other assemblies, such as dashboards, too).
+        /// loaded assemblies (pages and styles of other assemblies, such as dashboards, too). A class
+        /// of another assembly goes before the engine's own class of that name (the dashboards'
+        /// StiDashboard and StiTextElement before the engine's older ones).
         /// </summary>
         internal static Type FindJsonType(string ident, Type baseType)
         {
@@ -961,7 +963,9 @@ namespace Stimulsoft.Report
 
                 type = AppDomain.CurrentDomain.GetAssemblies()
                     .SelectMany(GetLoadableTypes)
-                    .FirstOrDefault(t => t.Name == ident && !t.IsAbstract && baseType.IsAssignableFrom(t));
+                    .Where(t => t.Name == ident && !t.IsAbstract && baseType.IsAssignableFrom(t))
+                    .OrderBy(t => t.Assembly == typeof(StiReport).Assembly)
+                    .FirstOrDefault();
 
                 if (type != null) jsonTypes[key] = type;
                 return type;

@@ -181,6 +181,29 @@ namespace Stimulsoft.Report.Design.Tests
         /// The table element's designer opens its editor with the element's columns; a measure switched to a dimension (as
         /// its expression menu does when a date function is picked for it) becomes a dimension column of the element.
         /// </summary>
+        /// <summary>
+        /// Undo after a second element is put on a dashboard takes that element away and restores the dashboard and its
+        /// first element as the dashboards' classes, so the page keeps its size in the designer.
+        /// </summary>
+        [Fact]
+        public void UndoOnADashboardTakesTheLastElementAwayAndKeepsTheDashboard()
+        {
+            using (var form = new StiRibbonDesigner(StiReport.CreateNewDashboard()))
+            {
+                var designer = Show(form);
+                var width = designer.CurrentPageView.View.Width;
+                designer.Report.GetCurrentPage().Components.Add(new Stimulsoft.Dashboard.Components.Text.StiTextElement { Width = 200, Height = 100 });
+                designer.UndoRedoSave("Text");
+                designer.Report.GetCurrentPage().Components.Add(new Stimulsoft.Dashboard.Components.Text.StiTextElement { Width = 200, Height = 100 });
+
+                StiActions.Clipboard.InvokeUndo(designer);
+
+                Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.GetCurrentPage());
+                Assert.IsType<Stimulsoft.Dashboard.Components.Text.StiTextElement>(designer.Report.GetCurrentPage().Components.Cast<StiComponent>().Single());
+                Assert.Equal(width, designer.CurrentPageView.View.Width);
+            }
+        }
+
         [Fact]
         public void TheTableDesignerOpensItsEditorWhichSwitchesAMeasureToADimension()
         {

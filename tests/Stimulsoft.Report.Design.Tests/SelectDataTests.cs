@@ -87,5 +87,35 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal("Shop.items", source.NameInSource);
             Assert.Equal(new[] { "id", "title" }, source.Columns.ToList().Select(c => c.Name));
         }
+
+        /// <summary>
+        /// The tables of a new XML connection (a schema and its data) with a relation between them: OK makes a data
+        /// source of each and the relation between the two.
+        /// </summary>
+        [Fact]
+        public void TheRelationOfTwoTickedTablesOfAnXmlFileBecomesTheDictionarysRelation()
+        {
+            var shop = new System.Data.DataSet("Shop");
+            shop.Tables.Add("Customers").Columns.Add("Id", typeof(int));
+            shop.Tables.Add("Orders").Columns.Add("CustomerId", typeof(int));
+            shop.Relations.Add("CustomerOrders", shop.Tables["Customers"].Columns["Id"], shop.Tables["Orders"].Columns["CustomerId"]);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SelectDataTests");
+            shop.WriteXmlSchema(path + ".xsd");
+            shop.WriteXml(path + ".xml");
+            var report = new StiReport();
+            var database = new StiXmlDatabase("Shop", path + ".xsd", path + ".xml");
+            report.Dictionary.Databases.Add(database);
+
+            using (var form = new StiSelectDataForm(report, database))
+            {
+                form.Show();
+                form.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "Ok").PerformClick();
+            }
+
+            var relation = report.Dictionary.Relations["CustomerOrders"];
+            Assert.Same(report.Dictionary.DataSources["Customers"], relation.ParentSource);
+            Assert.Same(report.Dictionary.DataSources["Orders"], relation.ChildSource);
+            Assert.Equal(new[] { "CustomerId" }, relation.ChildColumns);
+        }
     }
 }

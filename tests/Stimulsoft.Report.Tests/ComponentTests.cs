@@ -288,6 +288,42 @@ namespace Stimulsoft.Report.Tests
         }
 
         /// <summary>
+        /// The item picked in a form's combo box before OK is what a text of the report reads as its SelectedItem and
+        /// SelectedIndex, and the variable that its SelectedItemBinding names gets it.
+        /// </summary>
+        [Fact]
+        public void ReportFormsComboBoxHandsBackThePickedItemAndItsIndex()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "Color", "Color", typeof(string), "", false));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 5, 1), "{ComboBoxControl1.SelectedItem} {ComboBoxControl1.SelectedIndex} {Color}") { Name = "PickedText" });
+            var form = new StiForm(report) { Name = "Form1", Text = "Pick" };
+            var combo = new StiComboBoxControl(new RectangleD(0.2, 0.2, 3, 0.3)) { Name = "ComboBoxControl1", SelectedItemBinding = "Color" };
+            combo.Items.AddRange(new[] { "Red", "Green", "Blue" });
+            form.Components.Add(combo);
+            form.Components.Add(new StiButtonControl(new RectangleD(0.2, 2.5, 2, 0.6)) { Name = "Ok", Text = "OK", DialogResult = System.Windows.Forms.DialogResult.OK });
+            report.Pages.Add(form);
+
+            form.LoadForm += (sender, e) =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, a) =>
+                {
+                    var window = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Text == "Pick");
+                    if (window == null || !window.Visible) return;
+                    timer.Stop();
+                    window.Controls.OfType<System.Windows.Forms.ComboBox>().Single().SelectedIndex = 1;
+                    window.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+                };
+                timer.Start();
+            };
+
+            report.Render();
+
+            Assert.Equal("Green 1 Green", Rendered(report).OfType<StiText>().Single(t => t.Name == "PickedText").Text.Value);
+        }
+
+        /// <summary>
         /// The script of a form's LoadForm event (the event a double click on the form opens in the designer) runs when the
         /// compiled report makes the form's window: here it sets the variable and hides the form, which then is not shown.
         /// </summary>

@@ -36,12 +36,15 @@ namespace Stimulsoft.Report.Tests
                 Assert.NotNull(merged.Dictionary.DataSources["Goods"]);
                 Assert.NotNull(merged.Dictionary.DataSources["Own"]);
                 Assert.True(merged.Dictionary.Variables.Contains("Year"));
-                // A relation of the same name (a copy made from the old dictionary) is not added twice.
+                // A relation or connection of the same name (a copy made from the old dictionary) is not added twice.
                 oldReport.Dictionary.Relations.Add(new StiDataRelation("GoodsParts", oldReport.Dictionary.DataSources["Goods"], oldReport.Dictionary.DataSources["Goods"], new[] { "Id" }, new[] { "PartOf" }));
+                oldReport.Dictionary.Databases.Add(new StiXmlDatabase("Shop", "Shop.xsd", "Shop.xml"));
                 var copy = new StiReport();
                 copy.Dictionary.Relations.Add((StiDataRelation)oldReport.Dictionary.Relations[0].Clone());
+                copy.Dictionary.Databases.Add((PriviVel)oldReport.Dictionary.Databases[0].Clone());
                 Stimulsoft.Report.Helpers.StiDictionaryInitializer.Initialize(oldReport, copy);
                 Assert.Equal(1, copy.Dictionary.Relations.Count);
+                Assert.Equal(1, copy.Dictionary.Databases.Count);
 
                 StiOptions.Designer.NewReport.DictionaryBehavior = StiNewReportDictionaryBehavior.None;
                 var byOptions = new StiReport();

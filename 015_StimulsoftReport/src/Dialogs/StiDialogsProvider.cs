@@ -335,7 +335,10 @@ namespace Stimulsoft.Report.Dialogs
 
                 case StiComboBoxControl comboBox:
                     comboBox.Text = control.Text;
+                    comboBox.SelectedIndex = ((ComboBox)control).SelectedIndex;
+                    comboBox.SelectedItem = ((ComboBox)control).SelectedItem;
                     SetBindingValue(comboBox.TextBinding, comboBox.Text);
+                    SetBindingValue(comboBox.SelectedItemBinding, comboBox.SelectedItem);
                     break;
 
                 case StiListBoxControl listBox:

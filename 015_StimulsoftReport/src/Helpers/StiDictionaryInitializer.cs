@@ -22,7 +22,7 @@ namespace Stimulsoft.Report.Helpers
                 case StiNewReportDictionaryBehavior.MergeDictionary:
                     RegisterData(oldDictionary, dictionary);
                     foreach (PriviVel database in oldDictionary.Databases)
-                        if (!dictionary.Databases.Contains(database)) dictionary.Databases.Add(database);
+                        if (!dictionary.Databases.Contains(database.Name)) dictionary.Databases.Add(database);
                     foreach (StiDataSource dataSource in oldDictionary.DataSources)
                         if (!dictionary.DataSources.Contains(dataSource.Name)) dictionary.DataSources.Add(dataSource);
                     foreach (StiDataRelation relation in oldDictionary.Relations)

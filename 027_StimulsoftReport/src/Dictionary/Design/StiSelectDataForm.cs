@@ -25,6 +25,7 @@ namespace Stimulsoft.Report.Dictionary.Design
         private StiButtonPanel panelButtons;
         private StiLabel labelError;
         private readonly StiReport report;
+        private PriviVelInformation information = new PriviVelInformation();
         private bool lockCheck;
         public TreeView treeViewObjects;
         #endregion
@@ -33,7 +34,8 @@ namespace Stimulsoft.Report.Dictionary.Design
         public PriviVel SelectedDatabase { get; }
 
         /// <summary>
-        /// The objects checked when the form closed with OK (null before).
+        /// The objects checked when the form closed with OK (null before), with the relations read (those between two
+        /// checked tables become the dictionary's).
         /// </summary>
         public PriviVelInformation InformationSelected { get; private set; }
         #endregion
@@ -51,7 +53,6 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private void BuildObjects()
         {
-            PriviVelInformation information;
             var allowException = this.SelectedDatabase.AllowException;
             try
             {
@@ -164,6 +165,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 GetChecked(FindKind(StiLocalization.Get("QueryBuilder", "Tables"))),
                 GetChecked(FindKind(StiLocalization.Get("QueryBuilder", "Views"))),
                 GetChecked(FindKind(StiLocalization.Get("QueryBuilder", "Procedures"))));
+            this.InformationSelected.Relations.AddRange(this.information.Relations);
 
             this.SelectedDatabase.ApplyDatabaseInformation(this.InformationSelected, this.report);
             this.DialogResult = DialogResult.OK;

@@ -202,6 +202,38 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// Columns dragged from the dictionary onto the simple chart editor's Arguments and Values lists bind the series.
+        /// </summary>
+        [Fact]
+        public void TheSimpleChartEditorBindsTheSeriesToColumnsDroppedFromTheDictionary()
+        {
+            var report = new StiReport();
+            var source = new StiDataTableSource("root", "root");
+            source.Columns.Add(new StiDataColumn("Fruit", typeof(string)));
+            source.Columns.Add(new StiDataColumn("Amount", typeof(decimal)));
+            report.Dictionary.DataSources.Add(source);
+            var chart = new StiChart();
+            chart.Series.Add(new StiClusteredColumnSeries());
+            report.Pages[0].Components.Add(chart);
+
+            using (var window = new StiRibbonDesigner(report))
+            using (var form = new StiChartEditorFormV2(chart))
+            {
+                var designer = (StiDesignerControl)window.DesignerControl;
+                var drop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (var (list, column) in new[] { ("listBoxArguments", "Fruit"), ("listBoxValues", "Amount") })
+                {
+                    designer.PageView.DraggingComponent = new StiText { Text = "{root." + column + "}" };
+                    var data = new DataObject(typeof(Stimulsoft.Report.Dictionary.Design.StiDictionaryControl).FullName, designer);
+                    drop.Invoke(Field<StiChartDataColumnListBox>(form, list), new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                }
+
+                Assert.Equal("root.Fruit", chart.Series[0].ArgumentDataColumn);
+                Assert.Equal("root.Amount", Assert.Single(chart.Series.Cast<StiSeries>()).ValueDataColumn);
+            }
+        }
+
         [Fact]
         public void TheMapCategoriesFormOffersTheMapsThatShipAndGivesTheChosenOne()
         {

@@ -430,6 +430,29 @@ namespace Stimulsoft.Report.Chart.Design
         }
 
         /// <summary>
+        /// A column or variable dropped from the dictionary: on the values it binds the item under the mouse that has
+        /// no column yet, else it is a new series; on the other lists it is their column.
+        /// </summary>
+        private void ListBox_ElementsDragDrop(object sender, EventArgs e)
+        {
+            var cell = StiDragDropColumnHelper.GetDraggedDataColumnOrVariable(Designer);
+            if (cell == null) return;
+
+            var listBox = (StiChartDataColumnListBox)sender;
+            var meter = new StiDataColumnMeter(cell);
+            var item = listBox.SelectedChartItem;
+            if (listBox != listBoxValues)
+                ReadColumn(listBox, meter.DataColumn);
+            else if (item != null && string.IsNullOrWhiteSpace(item.Meter.DataColumn))
+                item.Meter.DataColumn = meter.DataColumn;
+            else
+                listBox.AddItem(meter);
+
+            Designer.PageView.ResetDragging();
+            ListBox_ElementsChanged(sender, null);
+        }
+
+        /// <summary>
         /// The icon of a pictorial series is chosen in the properties panel, where its Icon property has the font
         /// icon editor.
         /// </summary>
@@ -583,6 +606,7 @@ namespace Stimulsoft.Report.Chart.Design
                 listBox.Designer = Designer;
                 listBox.Editor = this;
                 listBox.ElementsChanged += ListBox_ElementsChanged;
+                listBox.ElementsDragDrop += ListBox_ElementsDragDrop;
             }
 
             // Each type button stands for the series type of its name; the types the engine has no series of

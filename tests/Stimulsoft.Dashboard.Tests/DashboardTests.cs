@@ -269,6 +269,31 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// Two values picked in a list box (a rule of its column each) leave the table the rows of both; a table over other
+        /// data keeps its rows, as the list box's rules name no column of its data.
+        /// </summary>
+        [Fact]
+        public void TwoPickedValuesFilterTheTableToBothAndATableOverOtherDataKeepsItsRows()
+        {
+            var report = SalesDashboard(out var dashboard, out var table);
+            var goals = new DataTable("Goals");
+            goals.Columns.Add("Region", typeof(string));
+            goals.Rows.Add("East");
+            report.RegData("Goals", goals);
+            report.Dictionary.Synchronize();
+            var other = new StiTableElement { Name = "Table2" };
+            other.Columns.Add(new StiDimensionColumn("Goals.Region", "Region"));
+            dashboard.Components.Add(other);
+            var listBox = new Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement { Name = "ListBox1" };
+            listBox.KeyMeter = new Stimulsoft.Dashboard.Components.ListBox.StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(listBox);
+
+            listBox.UserFilters = new[] { "North", "South" }.Select(v => StiDataFilterCreator.CreateEqualBasedOnValue(v, "Sales.Region", listBox)).ToList();
+            Assert.Equal(new object[] { "North", "South" }, StiElementDataCache.GetOrCreate(table).Rows.Select(r => r[0]));
+            Assert.Equal("East", Assert.Single(StiElementDataCache.GetOrCreate(other).Rows)[0]);
+        }
+
+        /// <summary>
         /// A combo box that sets no color of its own (Transparent) is exported in the text color of its style.
         /// </summary>
         [Fact]

@@ -135,6 +135,24 @@ namespace Stimulsoft.Data.Tests
         }
 
         [Fact]
+        public void RulesOfAColumnJoinByTheirOperationAndColumnsWithAnd()
+        {
+            var table = MakeTable("T", new[] { "T.S", "T.N" }, new[] { typeof(string), typeof(int) },
+                new object[] { "Smith", 1 }, new object[] { "smithers", 2 }, new object[] { "Jones", 3 }, new object[] { "Brown", 4 }, new object[] { "Jones", 5 });
+
+            // Of T.S: one of the Or rules (Contains, EqualTo) and every And rule (NotEquals); of T.N: less than 5.
+            var rules = new List<StiDataFilterRule>
+            {
+                new StiDataFilterRule("key", "T.S", StiDataFilterCondition.Contains, "smith"),
+                new StiDataFilterRule("key", "T.S", StiDataFilterCondition.EqualTo, "Jones"),
+                new StiDataFilterRule("key", "T.S", StiDataFilterCondition.NotEquals, "Smith"),
+                new StiDataFilterRule("key", "T.N", StiDataFilterCondition.LessThan, "5")
+            };
+
+            Assert.Equal(new[] { 2, 3 }, StiDataFilterRuleHelper.Filter(table, rules).Rows.Cast<DataRow>().Select(r => (int)r[1]));
+        }
+
+        [Fact]
         public void GroupsAreOrderedByValueWithEmptyKeysFirst()
         {
             var table = MakeTable("T", new[] { "T.N", "T.V" }, new[] { typeof(int), typeof(decimal) },

@@ -12,6 +12,7 @@ using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Data.Engine;
+using Stimulsoft.Data.Helpers;
 using Stimulsoft.Dashboard.Components.Design;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
@@ -106,11 +107,13 @@ namespace Stimulsoft.Dashboard.Components
         /// <summary>
         /// Returns the filters that the other elements of the dashboard set on the data of the element:
         /// the selections of its filter elements and the user filters of its cross-filtering elements.
-        /// The element's own filters do not filter it, nor the filters of elements of another group.
+        /// The element's own filters do not filter it, nor the filters of elements of another group, nor those on a
+        /// column of data that the element does not use (the data of a rule's path "Source.Column").
         /// </summary>
         public List<StiDataFilterRule> GetUserFilters(IStiElement element)
         {
             var group = element?.GetGroup();
+            var dataNames = element?.RetrieveUsedDataNames(null) ?? new List<string>();
 
             return GetElements(true)
                 .Where(e => e != element)
@@ -119,7 +122,7 @@ namespace Stimulsoft.Dashboard.Components
                 .OfType<IStiUserFilters>()
                 .Where(e => e.UserFilters != null)
                 .SelectMany(e => e.UserFilters)
-                .Where(f => f != null && !string.IsNullOrEmpty(f.Path))
+                .Where(f => f != null && !string.IsNullOrEmpty(f.Path) && dataNames.Contains(StiUsedDataHelper.GetDataName(f.Path)))
                 .ToList();
         }
 

@@ -52,31 +52,36 @@ namespace Stimulsoft.Data.Engine
         }
 
         /// <summary>
-        /// Returns a new table with the same columns and the rows that pass the enabled rules: all
-        /// of them in the And mode, at least one in the Or mode. A cell holding a number of any type
+        /// Returns a new table with the same columns and the rows that pass the enabled rules of the columns: all
+        /// columns in the And mode, at least one in the Or mode. The rules of one column join by GetFilterOperation:
+        /// all its And rules hold and one of its Or rules (two picked values pass the rows of both). A cell holding a number of any type
         /// is checked as a double; an empty or non-number cell passes no number rule (see GetCheck). A rule whose column is
         /// not in the table passes no row. Without enabled rules every row passes.
         /// </summary>
         public static DataTable Filter(DataTable table, List<StiDataFilterRule> rules, StiDataFilterMode mode = StiDataFilterMode.And)
         {
-            var checks = (rules ?? new List<StiDataFilterRule>())
+            var columns = (rules ?? new List<StiDataFilterRule>())
                 .Where(r => r.IsEnabled)
-                .Select(r => new
+                .GroupBy(r => r.Path)
+                .Select(g => g.Select(r => new
                 {
+                    IsOr = GetFilterOperation(r) == StiDataFilterOperation.Or,
                     Index = table.Columns.IndexOf(r.Path),
                     Index2 = r.Condition == StiDataFilterCondition.PairEqualTo ? table.Columns.IndexOf(r.Path2) : -1,
                     Check = GetCheck(r),
                     Check2 = r.Condition == StiDataFilterCondition.PairEqualTo ? GetCheck(new StiDataFilterRule(r.Path2, StiDataFilterCondition.EqualTo, r.Value2)) : null
-                })
+                }).ToList())
                 .ToList();
 
             var result = table.Clone();
 
             foreach (DataRow row in table.Rows)
             {
-                var passes = checks.Select(c => c.Index != -1 && c.Check(row[c.Index]) && (c.Check2 == null || c.Index2 != -1 && c.Check2(row[c.Index2])));
+                var passes = columns
+                    .Select(g => g.Select(c => new { c.IsOr, Holds = c.Index != -1 && c.Check(row[c.Index]) && (c.Check2 == null || c.Index2 != -1 && c.Check2(row[c.Index2])) }).ToList())
+                    .Select(g => g.All(c => c.IsOr || c.Holds) && (g.All(c => !c.IsOr) || g.Any(c => c.IsOr && c.Holds)));
 
-                if (checks.Count == 0 || (mode == StiDataFilterMode.And ? passes.All(p => p) : passes.Any(p => p)))
+                if (columns.Count == 0 || (mode == StiDataFilterMode.And ? passes.All(p => p) : passes.Any(p => p)))
                     result.ImportRow(row);
             }
 

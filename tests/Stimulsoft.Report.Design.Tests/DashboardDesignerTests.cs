@@ -178,10 +178,6 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
-        /// The table element's designer opens its editor with the element's columns; a measure switched to a dimension (as
-        /// its expression menu does when a date function is picked for it) becomes a dimension column of the element.
-        /// </summary>
-        /// <summary>
         /// Undo after a second element is put on a dashboard takes that element away and restores the dashboard and its
         /// first element as the dashboards' classes, so the page keeps its size in the designer.
         /// </summary>
@@ -204,6 +200,10 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The table element's designer opens its editor with the element's columns; a measure switched to a dimension (as
+        /// its expression menu does when a date function is picked for it) becomes a dimension column of the element.
+        /// </summary>
         [Fact]
         public void TheTableDesignerOpensItsEditorWhichSwitchesAMeasureToADimension()
         {

@@ -267,6 +267,22 @@ namespace Stimulsoft.Report.Tests
             }
         }
 
+        [Fact]
+        public void EachColumnSeriesIsFilledWithItsOwnBrush()
+        {
+            var chart = new StiChart(new RectangleD(1, 1, 15, 10)) { Name = "Chart1" };
+            chart.Series.Add(new StiClusteredColumnSeries { Values = new double?[] { 10, 30 }, Brush = new StiSolidBrush(Color.Blue) });
+            chart.Series.Add(new StiClusteredColumnSeries { Values = new double?[] { 20, 40 }, Brush = new StiSolidBrush(Color.Orange) });
+
+            using (var bmp = new Bitmap(400, 300))
+            {
+                var columns = DrawChart(chart, bmp).ChildGeoms.OfType<StiColumnSeriesElementGeom>().ToList();
+                Assert.Equal(4, columns.Count);
+                foreach (var column in columns)
+                    Assert.Equal(((StiSolidBrush)((StiClusteredColumnSeries)column.Series).Brush).Color, ((StiSolidBrush)column.SeriesBrush).Color);
+            }
+        }
+
         private static bool IsRed(Color color)
         {
             return color.R > 200 && color.G < 140 && color.B < 140;

@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.Chart
                         ? new RectangleF(Math.Min(a, b), start, Math.Abs(a - b), columnWidth)
                         : new RectangleF(start, Math.Min(a, b), columnWidth, Math.Abs(a - b));
 
-                    var brush = value < 0 && series.AllowApplyBrushNegative ? series.BrushNegative : GetElementBrush(index, series.Values.Length);
+                    var brush = value < 0 && series.AllowApplyBrushNegative ? series.BrushNegative : series.Core.GetElementBrush(index, series.Values.Length);
                     var elementBrush = series.ProcessSeriesBrushes(index, brush as StiBrush ?? new StiSolidBrush((Color)brush));
                     geom.ChildGeoms.Add(new StiColumnSeriesElementGeom(geom, value, index, series, columnRect, elementBrush));
                     RenderLabel(context, geom, series, index, value, columnRect);

@@ -703,7 +703,7 @@ namespace Stimulsoft.Report.Dictionary
             return dataSource;
         }
 
-        private void SynchronizeRelation(DataRelation relation)
+        internal void SynchronizeRelation(DataRelation relation)
         {
             var parentSource = FindTableSource(relation.ParentTable);
             var childSource = FindTableSource(relation.ChildTable);

@@ -173,11 +173,10 @@ namespace Stimulsoft.Report.Dictionary
 
         /// <summary>
         /// Adds a data source for each selected table (its name in source "DatabaseName.TableName"), with the selected
-        /// columns; a name taken in the dictionary gets a number. A selected relation between two of them is added too.
+        /// columns; a name taken in the dictionary gets a number. A relation read between two of its sources is added, as Synchronize adds it.
         /// </summary>
         public override void ApplyDatabaseInformation(PriviVelInformation information, StiReport report, PriviVelInformation informationAll = null)
         {
-            var sources = new Dictionary<string, StiDataSource>();
             foreach (var table in information.Tables)
             {
                 var name = table.TableName;
@@ -189,20 +188,10 @@ namespace Stimulsoft.Report.Dictionary
                     source.Columns.Add(new StiDataColumn(column.ColumnName, column.DataType));
 
                 report.Dictionary.DataSources.Add(source);
-                sources[table.TableName] = source;
             }
 
             foreach (var relation in information.Relations)
-            {
-                if (!sources.TryGetValue(relation.ParentTable.TableName, out var parentSource) || !sources.TryGetValue(relation.ChildTable.TableName, out var childSource)) continue;
-
-                report.Dictionary.Relations.Add(new StiDataRelation(relation.RelationName, relation.RelationName, relation.RelationName, parentSource, childSource,
-                    relation.ParentColumns.Select(c => c.ColumnName).ToArray(),
-                    relation.ChildColumns.Select(c => c.ColumnName).ToArray())
-                {
-                    Active = true
-                });
-            }
+                report.Dictionary.SynchronizeRelation(relation);
         }
         #endregion
 

@@ -227,6 +227,66 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// The date picker's box in AutoRange mode (the range of the dates of its data) shows both ends of its range, as in
+        /// Range mode: its text reaches twice as far as the one date of Single mode.
+        /// </summary>
+        [Fact]
+        public void DatePickerBoxInAutoRangeShowsTheRange()
+        {
+            int TextRight(Report.Dashboard.StiDateSelectionMode mode)
+            {
+                using (var picker = new Viewer.Controls.DatePicker.StiDateTimePicker(new Components.DatePicker.StiDatePickerElement()) { Size = new Size(400, 30), SelectionMode = mode })
+                using (var bitmap = new Bitmap(400, 30))
+                {
+                    picker.SelectionStart = new System.DateTime(2026, 1, 5);
+                    picker.SelectionEnd = new System.DateTime(2026, 8, 9);
+                    picker.DrawToBitmap(bitmap, new Rectangle(0, 0, 400, 30));
+                    return Enumerable.Range(0, 370).Last(x => Enumerable.Range(0, 30).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5f));
+                }
+            }
+
+            Assert.True(TextRight(Report.Dashboard.StiDateSelectionMode.AutoRange) > 2 * TextRight(Report.Dashboard.StiDateSelectionMode.Single));
+        }
+
+        /// <summary>
+        /// In Range mode the date picker's calendar stays open after the first pick, so a range over several months is
+        /// picked with the X server's mouse: a day, the calendar's next-month button, a day of that month.
+        /// </summary>
+        [Fact]
+        public void RangeOverTwoMonthsIsPickedInTheCalendar()
+        {
+            using (var form = new System.Windows.Forms.Form { Size = new Size(300, 300), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var picker = new Viewer.Controls.DatePicker.StiDateTimePicker(new Components.DatePicker.StiDatePickerElement()) { Dock = System.Windows.Forms.DockStyle.Top, SelectionMode = Report.Dashboard.StiDateSelectionMode.Range };
+                form.Controls.Add(picker);
+                picker.SelectionStart = picker.SelectionEnd = new System.DateTime(2026, 3, 1);
+                var changes = 0;
+                picker.DateChanged += (s, e) => changes++;
+                // The calendar takes the drop-down's font; the middle of its third row of days (the 18th of March, the 15th of April).
+                var calendar = new System.Windows.Forms.MonthCalendar { Font = new System.Windows.Forms.ToolStripDropDown().Font }.Size;
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                var ticks = 0;
+                timer.Tick += (s, e) =>
+                {
+                    ticks++;
+                    // The box's click handler opens the calendar (a mouse click first would meet the drop-down that an
+                    // earlier test's tree view box left as Mono's keyboard capture, disposed).
+                    if (ticks == 2) typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(picker, new object[] { System.EventArgs.Empty });
+                    if (ticks == 12 || ticks == 32) Press(picker.PointToScreen(new Point(calendar.Width / 2, picker.Height + calendar.Height * 11 / 20)), '\0', 1);
+                    if (ticks == 22) Press(picker.PointToScreen(new Point(calendar.Width - 18, picker.Height + 19)), '\0', 1);
+                    if (ticks > 42) form.Close();
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.Equal(1, changes);
+                Assert.Equal(new System.DateTime(2026, 3, 18), picker.SelectionStart);
+                Assert.Equal(new System.DateTime(2026, 4, 15), picker.SelectionEnd);
+            }
+        }
+
+        /// <summary>
         /// A click on the tree view box (its viewer control over the data) drops down its tree from the drop-down's top
         /// (under Mono it lay above it, out of sight), and a click on a node's box there takes the node out of the pick:
         /// the box filters by the other node.

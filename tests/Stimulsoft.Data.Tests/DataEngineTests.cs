@@ -103,6 +103,24 @@ namespace Stimulsoft.Data.Tests
             Assert.False(filter.Check(15));
         }
 
+        /// <summary>
+        /// A date picker's rules (their dates written MM/dd/yyyy) filter a date column: EqualTo keeps that day's row,
+        /// Between the rows of both ends and between.
+        /// </summary>
+        [Fact]
+        public void DatePickerRulesFilterADateColumn()
+        {
+            var table = MakeTable("T", new[] { "T.Day" }, new[] { typeof(DateTime) },
+                new object[] { new DateTime(2026, 2, 10) }, new object[] { new DateTime(2026, 3, 15) },
+                new object[] { new DateTime(2026, 5, 31) }, new object[] { new DateTime(2026, 6, 30) });
+
+            int[] Keep(StiDataFilterRule rule) => StiDataFilterRuleHelper.Filter(table, new List<StiDataFilterRule> { rule })
+                .Rows.Cast<DataRow>().Select(r => ((DateTime)r[0]).Month).ToArray();
+
+            Assert.Equal(new[] { 3 }, Keep(new StiDataFilterRule("T.Day", StiDataFilterCondition.EqualTo, "03/15/2026")));
+            Assert.Equal(new[] { 3, 5 }, Keep(new StiDataFilterRule("key", "T.Day", StiDataFilterCondition.Between, "03/01/2026", "05/31/2026")));
+        }
+
         [Fact]
         public void PairEqualToKeepsTheRowsOfAChartPoint()
         {

@@ -23,7 +23,8 @@ namespace Stimulsoft.Data.Engine
 
         /// <summary>
         /// Makes the filter that checks a rule's condition. The rule's values are read as numbers
-        /// in the invariant culture ("2.5"); a value that is no number matches nothing.
+        /// in the invariant culture ("2.5"), or as dates as the date picker writes them ("03/15/2026"),
+        /// checked against date cells; a value that is neither matches nothing.
         /// </summary>
         public static StiFilter GetFilter(StiDataFilterRule rule)
         {
@@ -55,7 +56,7 @@ namespace Stimulsoft.Data.Engine
         /// Returns a new table with the same columns and the rows that pass the enabled rules of the columns: all
         /// columns in the And mode, at least one in the Or mode. The rules of one column join by GetFilterOperation:
         /// all its And rules hold and one of its Or rules (two picked values pass the rows of both). A cell holding a number of any type
-        /// is checked as a double; an empty or non-number cell passes no number rule (see GetCheck). A rule whose column is
+        /// is checked as a double, a date as its OLE Automation date; an empty or other cell passes no number rule (see GetCheck). A rule whose column is
         /// not in the table passes no row. Without enabled rules every row passes.
         /// </summary>
         public static DataTable Filter(DataTable table, List<StiDataFilterRule> rules, StiDataFilterMode mode = StiDataFilterMode.And)
@@ -91,7 +92,7 @@ namespace Stimulsoft.Data.Engine
         /// <summary>
         /// The check of a cell for a rule. The number conditions go through GetFilter (LessThanOrEqualTo,
         /// NotBetween and NotEquals through its opposite); EqualTo and NotEquals with a value that is no
-        /// number compare the cell's text. The text conditions ignore case; a missing cell holds no text.
+        /// number or date compare the cell's text. The text conditions ignore case; a missing cell holds no text.
         /// </summary>
         private static Func<object, bool> GetCheck(StiDataFilterRule rule)
         {
@@ -206,11 +207,17 @@ namespace Stimulsoft.Data.Engine
 
         private static double ParseNumber(string value)
         {
+            if (DateTime.TryParseExact(value, "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
+                return date.ToOADate();
+
             return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : double.NaN;
         }
 
         private static object ToNumber(object value)
         {
+            if (value is DateTime date)
+                return date.ToOADate();
+
             if (value == null || value == DBNull.Value || !StiArrayComparer.IsNumber(value))
                 return value;
 

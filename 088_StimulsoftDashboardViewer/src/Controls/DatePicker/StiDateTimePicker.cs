@@ -12,7 +12,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.DatePicker
 {
     /// <summary>
     /// The box of a date picker element: the date (or the two ends of the range) it selects, with a drop-down button
-    /// that opens a month calendar; a pick in the calendar sets the selection and raises DateChanged.
+    /// that opens a month calendar; a pick in the calendar (in a range mode two picks, or a drag) sets the selection and
+    /// raises DateChanged.
     /// </summary>
     [ToolboxItem(false)]
     public class StiDateTimePicker : Control
@@ -46,7 +47,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.DatePicker
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public StiDateSelectionMode SelectionMode { get; set; }
 
-        private bool IsRange => SelectionMode == StiDateSelectionMode.Range || SelectionMode == StiDateSelectionMode.RangeContinuous;
+        private bool IsRange => SelectionMode == StiDateSelectionMode.Range || SelectionMode == StiDateSelectionMode.RangeContinuous || SelectionMode == StiDateSelectionMode.AutoRange;
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public DateTime SelectionStart
@@ -139,11 +140,22 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.DatePicker
 
             var dropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(new ToolStripControlHost(calendar) { Padding = Padding.Empty });
+            DateTime? first = null;
             calendar.DateSelected += (sender, args) =>
             {
+                // In a range mode a first pick of one day starts the range and the calendar stays open (its months
+                // can be turned) for the pick that ends it.
+                if (IsRange && first == null && args.Start == args.End)
+                {
+                    first = args.Start;
+                    return;
+                }
+
                 dropDown.Close();
-                selectionStart = args.Start.Date;
-                selectionEnd = (IsRange ? args.End : args.Start).Date;
+                var start = first ?? args.Start;
+                var end = IsRange ? args.End : args.Start;
+                selectionStart = (start < end ? start : end).Date;
+                selectionEnd = (start < end ? end : start).Date;
                 OnDateChanged();
             };
             dropDown.Closed += (sender, args) =>

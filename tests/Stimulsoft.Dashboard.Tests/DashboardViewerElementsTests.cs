@@ -104,6 +104,54 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A multi-pick combo box whose East and South are unticked in its drop-down reads the items ticked when closed,
+        /// joined by the list separator ("North, West"), not the last item clicked with its box.
+        /// </summary>
+        [Fact]
+        public void MultiComboBoxReadsItsTickedItemsWhenClosed()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            foreach (var region in new[] { "East", "North", "South", "West" })
+                sales.Rows.Add(region);
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.ComboBox.StiComboBoxElement { Name = "ComboBox1", SelectionMode = Report.Dashboard.StiItemSelectionMode.Multiple };
+            element.KeyMeter = new Components.ComboBox.StiKeyComboBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(element);
+
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var combo = (System.Windows.Forms.ComboBox)control.Child;
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                foreach (var index in new[] { 0, 2 })
+                {
+                    combo.SelectedIndex = index;
+                    typeof(System.Windows.Forms.ComboBox).GetMethod("OnSelectionChangeCommitted", flags).Invoke(combo, new object[] { System.EventArgs.Empty });
+                }
+
+                Bitmap Draw(System.Action<Graphics, Rectangle> draw)
+                {
+                    var bitmap = new Bitmap(150, 20);
+                    using (var g = Graphics.FromImage(bitmap))
+                        draw(g, new Rectangle(0, 0, 150, 20));
+                    return bitmap;
+                }
+                using (var closed = Draw((g, r) => typeof(System.Windows.Forms.ComboBox).GetMethod("OnDrawItem", flags).Invoke(combo, new object[] {
+                    new System.Windows.Forms.DrawItemEventArgs(g, combo.Font, r, combo.SelectedIndex, System.Windows.Forms.DrawItemState.ComboBoxEdit, combo.ForeColor, combo.BackColor) })))
+                using (var expected = Draw((g, r) => { g.Clear(combo.BackColor); System.Windows.Forms.TextRenderer.DrawText(g, "North, West", combo.Font, r, combo.ForeColor,
+                    System.Windows.Forms.TextFormatFlags.VerticalCenter | System.Windows.Forms.TextFormatFlags.SingleLine | System.Windows.Forms.TextFormatFlags.EndEllipsis); }))
+                    for (var x = 0; x < 150; x++)
+                        for (var y = 0; y < 20; y++)
+                            Assert.Equal(expected.GetPixel(x, y), closed.GetPixel(x, y));
+            }
+        }
+
+        /// <summary>
         /// A tree view box in its default selection mode starts in the viewer with every node ticked, and its default
         /// filter keeps every row too (it filtered on its first value while all nodes showed ticked).
         /// </summary>

@@ -443,6 +443,43 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Opens the element's editor through its designer, checks that its selection mode box shows the other mode and
+        /// picks the item at the index.
+        /// </summary>
+        private static void PickSelectionMode(StiComponent element, int pick)
+        {
+            var (report, _) = DashboardWith(element);
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Stimulsoft.Report.Components.Design.StiComponentDesigner.GetComponentDesigner(designer, element.GetType()).Design(element);
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiElementEditorForm>().Single();
+                var box = editor.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Stimulsoft.Controls.StiComboBox>().Single();
+                Assert.Equal(1 - pick, box.SelectedIndex);
+                box.SelectedIndex = pick;
+                editor.Close();
+            }
+        }
+
+        /// <summary>
+        /// The list box's and tree view box's editors set the selection mode picked in their box (One or Multi), which the
+        /// viewer's one-pick or multi-pick control follows.
+        /// </summary>
+        [Fact]
+        public void TheListBoxAndTreeViewBoxEditorsSetTheSelectionModePicked()
+        {
+            var listBox = new Stimulsoft.Dashboard.Components.ListBox.StiListBoxElement();
+            PickSelectionMode(listBox, 1);
+            Assert.Equal(StiItemSelectionMode.Multiple, listBox.SelectionMode);
+
+            var treeViewBox = new Stimulsoft.Dashboard.Components.TreeViewBox.StiTreeViewBoxElement();
+            PickSelectionMode(treeViewBox, 0);
+            Assert.Equal(StiItemSelectionMode.Single, treeViewBox.SelectionMode);
+        }
+
+        /// <summary>
         /// The date picker element's designer opens its editor; a date column dropped on its value list becomes the picker's value.
         /// </summary>
         [Fact]

@@ -72,6 +72,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ComboBox
             this.Child = new System.Windows.Forms.ComboBox
             {
                 DropDownStyle = ComboBoxStyle.DropDownList,
+                DrawMode = DrawMode.OwnerDrawFixed,
                 FormattingEnabled = true,
                 BackColor = this.GetColorCollection().BackColor,
                 ForeColor = this.GetColorCollection().ForeColor
@@ -83,6 +84,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ComboBox
             this.Controls.Add(this.Child);
 
             this.ComboBoxControl.Format += this.ComboBoxControl_Format;
+            this.ComboBoxControl.DrawItem += this.ComboBoxControl_DrawItem;
             this.ComboBoxControl.SelectionChangeCommitted += this.ComboBoxControl_SelectionChangeCommitted;
         }
 
@@ -93,6 +95,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ComboBox
             if (this.ComboBoxControl != null)
             {
                 this.ComboBoxControl.Format -= this.ComboBoxControl_Format;
+                this.ComboBoxControl.DrawItem -= this.ComboBoxControl_DrawItem;
                 this.ComboBoxControl.SelectionChangeCommitted -= this.ComboBoxControl_SelectionChangeCommitted;
             }
         }
@@ -178,6 +181,16 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ComboBox
                 e.Value = (item.Checked ? "\u2611 " : "\u2610 ") + item.Label;
         }
 
+        /// <summary>
+        /// The drop-down's items are drawn with their check marks; the closed box reads the checked items' labels.
+        /// </summary>
+        private void ComboBoxControl_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            var text = (e.State & DrawItemState.ComboBoxEdit) != 0 ? this.ComboBoxElement.SelectedLabel : this.ComboBoxControl.GetItemText(this.ComboBoxControl.Items[e.Index]);
+            TextRenderer.DrawText(e.Graphics, text, e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
+        }
+
         private void ComboBoxControl_SelectionChangeCommitted(object sender, EventArgs e)
         {
             if (!(this.ComboBoxControl.SelectedItem is StiComboBoxItem item))
@@ -187,9 +200,9 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.ComboBox
                 return;
 
             item.Checked = !item.Checked;
+            this.UpdateSelectionProps();
             this.ComboBoxControl.Items[this.ComboBoxControl.SelectedIndex] = item;
 
-            this.UpdateSelectionProps();
             this.StartRefreshingFilter();
         }
         #endregion

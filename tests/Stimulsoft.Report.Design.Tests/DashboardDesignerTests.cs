@@ -8,6 +8,7 @@ using Stimulsoft.Base;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Controls.Win.DotNetBar;
 using Stimulsoft.Dashboard.Components;
+using Stimulsoft.Dashboard.Components.PivotTable;
 using Stimulsoft.Dashboard.Components.Table;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
@@ -197,6 +198,31 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.IsType<Stimulsoft.Dashboard.Components.StiDashboard>(designer.Report.GetCurrentPage());
                 Assert.IsType<Stimulsoft.Dashboard.Components.Text.StiTextElement>(designer.Report.GetCurrentPage().Components.Cast<StiComponent>().Single());
                 Assert.Equal(width, designer.CurrentPageView.View.Width);
+            }
+        }
+
+        /// <summary>
+        /// Undo on a dashboard keeps a pivot table's rows, columns and summaries (the undo snapshot is the dashboard's JSON).
+        /// </summary>
+        [Fact]
+        public void UndoOnADashboardKeepsThePivotTablesRowsColumnsAndSummaries()
+        {
+            var (report, pivot) = DashboardWith(new StiPivotTableElement());
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region"));
+            pivot.Columns.Add(new StiPivotColumn("Sales.Date", "Date"));
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                designer.UndoRedoSave("Pivot");
+                designer.Report.GetCurrentPage().Components.Add(new Stimulsoft.Dashboard.Components.Text.StiTextElement());
+
+                StiActions.Clipboard.InvokeUndo(designer);
+
+                var restored = designer.Report.GetCurrentPage().Components.Cast<StiComponent>().OfType<StiPivotTableElement>().Single();
+                Assert.Equal("Sales.Region", restored.Rows.Single().Expression);
+                Assert.Equal("Sales.Date", restored.Columns.Single().Expression);
+                Assert.Equal("Sum(Sales.Amount)", restored.Summaries.Single().Expression);
             }
         }
 

@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Newtonsoft.Json.Linq;
+using Stimulsoft.Base;
 using Stimulsoft.Base.Meters;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Components.Design;
+using Stimulsoft.Dashboard.Components.Helpers;
 using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Components.PivotTable
@@ -57,7 +60,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         public StiPivotTableCells Cells { get; set; } = new StiPivotTableCells();
 
         /// <summary>
-        /// The conditions of the pivot table's cells (the shell keeps them while the report is open, not in its file).
+        /// The conditions of the pivot table's cells (kept in JSON, not in an XML file).
         /// </summary>
         [Browsable(false)]
         public List<IStiPivotTableElementCondition> PivotTableConditions { get; set; } = new List<IStiPivotTableElementCondition>();
@@ -110,6 +113,80 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
         /// </summary>
         [Browsable(false)]
         public bool IsPivotTableExporting { get; set; }
+        #endregion
+
+        #region Methods.Json
+        /// <summary>
+        /// The rows, columns and summaries, the cells, conditions, title and style of the pivot, as the table element writes its own.
+        /// </summary>
+        public override JObject SaveToJsonObject(StiJsonSaveMode mode)
+        {
+            var jObject = base.SaveToJsonObject(mode);
+
+            jObject.AddPropertyJObject(nameof(Rows), StiJsonReportObjectHelper.Serialize.JObjectCollection(Rows, mode));
+            jObject.AddPropertyJObject(nameof(Columns), StiJsonReportObjectHelper.Serialize.JObjectCollection(Columns, mode));
+            jObject.AddPropertyJObject(nameof(Summaries), StiJsonReportObjectHelper.Serialize.JObjectCollection(Summaries, mode));
+            jObject.AddPropertyJObject(nameof(Cells), Cells.SaveToJsonObject(mode));
+            jObject.AddPropertyJObject(nameof(PivotTableConditions), StiJsonReportObjectHelper.Serialize.JObjectCollection(PivotTableConditions, mode));
+            jObject.AddPropertyJObject(nameof(Title), Title.SaveToJsonObject(mode));
+            jObject.AddPropertyEnum(nameof(SummaryDirection), SummaryDirection, Stimulsoft.Report.CrossTab.Core.StiSummaryDirection.LeftToRight);
+            jObject.AddPropertyStringNullOrEmpty(nameof(TotalLabel), TotalLabel);
+            jObject.AddPropertyEnum(nameof(Style), Style, StiElementStyleIdent.Auto);
+            jObject.AddPropertyStringNullOrEmpty(nameof(CustomStyleName), CustomStyleName);
+
+            return jObject;
+        }
+
+        public override void LoadFromJsonObject(JObject jObject)
+        {
+            base.LoadFromJsonObject(jObject);
+
+            foreach (var property in jObject.Properties())
+            {
+                switch (property.Name)
+                {
+                    case nameof(Rows):
+                        Rows = ((JObject)property.Value).Properties().Select(p => StiMeterLoader.LoadFromJson((JObject)p.Value)).OfType<StiPivotRow>().ToList();
+                        break;
+
+                    case nameof(Columns):
+                        Columns = ((JObject)property.Value).Properties().Select(p => StiMeterLoader.LoadFromJson((JObject)p.Value)).OfType<StiPivotColumn>().ToList();
+                        break;
+
+                    case nameof(Summaries):
+                        Summaries = ((JObject)property.Value).Properties().Select(p => StiMeterLoader.LoadFromJson((JObject)p.Value)).OfType<StiPivotSummary>().ToList();
+                        break;
+
+                    case nameof(Cells):
+                        Cells.LoadFromJsonObject((JObject)property.Value);
+                        break;
+
+                    case nameof(PivotTableConditions):
+                        PivotTableConditions = ((JObject)property.Value).Properties().Select(p => StiPivotTableElementCondition.LoadFromJson((JObject)p.Value) as IStiPivotTableElementCondition).ToList();
+                        break;
+
+                    case nameof(Title):
+                        Title = StiTitle.CreateFromJsonObject((JObject)property.Value);
+                        break;
+
+                    case nameof(SummaryDirection):
+                        SummaryDirection = property.DeserializeEnum<Stimulsoft.Report.CrossTab.Core.StiSummaryDirection>();
+                        break;
+
+                    case nameof(TotalLabel):
+                        TotalLabel = property.DeserializeString();
+                        break;
+
+                    case nameof(Style):
+                        Style = property.DeserializeEnum<StiElementStyleIdent>();
+                        break;
+
+                    case nameof(CustomStyleName):
+                        CustomStyleName = property.DeserializeString();
+                        break;
+                }
+            }
+        }
         #endregion
 
         #region Methods

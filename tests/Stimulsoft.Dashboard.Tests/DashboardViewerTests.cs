@@ -289,6 +289,39 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// The grid of a table element of 320×240 over 8 rows, framed as the viewer frames it, settles its scroll bars: its
+        /// filled columns made the horizontal bar and the vertical one bring in each other without end.
+        /// </summary>
+        [Fact]
+        public void TheTableGridOfRowsThatJustFitSettlesItsScrollBars()
+        {
+            var report = SalesReport(out var dashboard, false);
+            for (var index = 0; index < 8; index++)
+                ((DataTable)report.DataStore["Sales"].Data).Rows.Add("Region" + index, 2024, index);
+            var table = Table(dashboard);
+            table.Columns.Add(new StiDimensionColumn("Sales.Year", "Year"));
+            table.Width = 320;
+            table.Height = 240;
+
+            using (var form = new Form { ClientSize = new System.Drawing.Size(320, 240) })
+            {
+                var control = (Viewer.Elements.Table.StiTableElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(table.GetType(), StiGuiMode.Gdi)).Render(table);
+                form.Controls.Add(new Viewer.Elements.StiHolderElementControl(table, control) { Size = form.ClientSize });
+                control.RefreshChild(StiElementDataCache.GetOrCreate(table));
+                var grid = control.TableViewControl;
+                var changes = 0;
+                // Hiding the grid ends an endless loop of the bars, so that the test fails instead of hanging.
+                foreach (Control bar in grid.Controls)
+                    bar.VisibleChanged += (s, e) => { if (++changes == 100) grid.Hide(); };
+                form.Show();
+                Wait(500);
+
+                Assert.Equal(8, grid.Rows.Count);
+                Assert.InRange(changes, 0, 4);
+            }
+        }
+
+        /// <summary>
         /// A click on an item of the list box in the viewer filters the other elements: the table and the pivot table
         /// show that region alone.
         /// </summary>

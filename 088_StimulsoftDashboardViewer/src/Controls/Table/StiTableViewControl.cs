@@ -5,7 +5,8 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table
 {
     /// <summary>
     /// The grid of a table element in the viewer: one column for each column of the element, one row for each row
-    /// of its data, read only.
+    /// of its data, read only. Its columns fill its width and its rows scroll vertically (a horizontal bar beside the
+    /// filled columns would come and go with the vertical one).
     /// </summary>
     [ToolboxItem(false)]
     public class StiTableViewControl : DataGridView
@@ -20,6 +21,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table
             this.BorderStyle = BorderStyle.None;
             this.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            this.ScrollBars = ScrollBars.Vertical;
         }
     }
 }

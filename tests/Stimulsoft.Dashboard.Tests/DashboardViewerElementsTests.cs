@@ -280,6 +280,67 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A chart whose click applies a filter (set in its interaction) filters the other elements of the viewer on the
+        /// column clicked with the X server's mouse: the table shows West's rows alone; a second click on that column
+        /// takes the filter away.
+        /// </summary>
+        [Fact]
+        public void ClickOnAChartColumnFiltersTheOtherElementsAndASecondClickUndoesIt()
+        {
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Columns.Add("Amount", typeof(decimal));
+            foreach (var row in new[] { "East 10", "East 20", "North 12", "North 18", "South 15", "South 25", "West 20", "West 30" })
+                sales.Rows.Add(row.Split(' ')[0], decimal.Parse(row.Split(' ')[1]));
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            report.Pages.Clear();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var chart = new Components.Chart.StiChartElement { Name = "Chart1", Width = 400, Height = 300 };
+            chart.Arguments.Add(new Components.Chart.StiArgumentChartMeter("Sales.Region", "Region"));
+            chart.Values.Add(new Components.Chart.StiValueChartMeter("Sum(Sales.Amount)", "Amount", Report.Dashboard.StiChartSeriesType.ClusteredColumn));
+            ((Interactions.StiDashboardInteraction)chart.DashboardInteraction).OnClick = Report.Dashboard.StiInteractionOnClick.ApplyFilter;
+            var table = new Components.Table.StiTableElement { Name = "Table1", Left = 410, Width = 300, Height = 300 };
+            table.Columns.Add(new Components.Table.StiDimensionColumn("Sales.Region", "Region"));
+            table.Columns.Add(new Components.Table.StiDimensionColumn("Sales.Amount", "Amount"));
+            dashboard.Components.Add(chart);
+            dashboard.Components.Add(table);
+
+            var rows = new System.Collections.Generic.List<int>();
+            using (var form = new System.Windows.Forms.Form { Size = new Size(800, 400), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(0, 0) })
+            using (var viewer = new Viewer.StiDashboardViewerControl(report) { Dock = System.Windows.Forms.DockStyle.Fill })
+            using (var closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.OfType<Viewer.Trial.StiUsingTrialVersionForm>().ToList().ForEach(n => n.AcceptButton.PerformClick());
+                closer.Start();
+                form.Controls.Add(viewer);
+                form.Show();
+                foreach (var click in new[] { false, true, true })
+                {
+                    // West's column is the last of the four, as high as most of the chart.
+                    var chartControl = All(form).OfType<Viewer.Elements.Chart.StiChartElementControl>().FirstOrDefault();
+                    if (click) Press(chartControl.PointToScreen(new Point(chartControl.Width - 40, chartControl.Height - 60)), '\0', 1);
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 2000)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    rows.Add(All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single().Rows.Count);
+                }
+            }
+
+            Assert.Equal(new[] { 8, 2, 8 }, rows);
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>
         /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button.
         /// </summary>
         private static void Press(Point point, char key, uint button)

@@ -689,6 +689,27 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The Home tab's Interaction button opens the interaction editor of the selected chart element, which shows the
+        /// chart's interaction.
+        /// </summary>
+        [Fact]
+        public void TheInteractionButtonOpensTheInteractionEditorOfTheSelectedElement()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Chart.StiChartElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                element.Select();
+                designer.RibbonDesignerUserControl.biInteraction.RaiseClick();
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiElementInteractionEditorForm>().Single();
+                Assert.Same(element.DashboardInteraction, editor.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single().SelectedObject);
+                editor.Close();
+            }
+        }
+
+        /// <summary>
         /// The indicator's conditions editor (its Conditions property) opens the conditions form, whose Add gives the
         /// indicator a condition.
         /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using Stimulsoft.Base.Context;
 using Stimulsoft.Base.Drawing;
@@ -22,6 +23,12 @@ namespace Stimulsoft.Report.Chart
         /// The colors the chart style gives this series' values when they are colored each (null: the style's own).
         /// </summary>
         public Color[] SeriesColors { get; set; }
+
+        /// <summary>
+        /// The keys (GetHashKey) of the elements of the series that a click in the viewer selected: the geoms of each new
+        /// render of the chart keep them selected.
+        /// </summary>
+        public HashSet<string> SelectedElements { get; } = new HashSet<string>();
         #endregion
 
         #region Methods

@@ -9,7 +9,7 @@ namespace Stimulsoft.Report.Chart
     /// the value, its index and what the viewer needs for interaction: selection, mouse-over,
     /// tooltip and hyperlink.
     /// </summary>
-    public abstract class StiSeriesElementGeom : StiCellGeom, IStiSeriesElement
+    public abstract class StiSeriesElementGeom : StiCellGeom, IStiSeriesElement, IStiGeomInteraction
     {
         #region Properties
         public StiAreaGeom AreaGeom { get; }
@@ -27,7 +27,23 @@ namespace Stimulsoft.Report.Chart
 
         public string ElementIndex { get; set; }
 
-        public bool IsSelected { get; set; }
+        /// <summary>
+        /// Kept by the core of the series, so the geoms of the next render of the chart are selected too.
+        /// </summary>
+        public bool IsSelected
+        {
+            get
+            {
+                return Series?.Core?.SelectedElements.Contains(GetHashKey()) == true;
+            }
+            set
+            {
+                if (value)
+                    Series?.Core?.SelectedElements.Add(GetHashKey());
+                else
+                    Series?.Core?.SelectedElements.Remove(GetHashKey());
+            }
+        }
 
         public bool IsMouseOver { get; set; }
 
@@ -87,6 +103,46 @@ namespace Stimulsoft.Report.Chart
         }
         #endregion
 
+        #region IStiGeomInteraction
+        /// <summary>
+        /// A click selects the element, or takes its selection away, where the viewer asks for it; it gives the viewer the
+        /// point clicked and its hyperlink. The geoms stay as they are (the viewer reads the selection from them).
+        /// </summary>
+        public virtual void InvokeClick(StiInteractionOptions options)
+        {
+            if (options.SelectOnClick)
+                IsSelected = !IsSelected;
+
+            options.InteractionHyperlink = this.Hyperlink;
+            options.SeriesInteractionData = this.Interaction;
+        }
+
+        public virtual void InvokeMouseEnter(StiInteractionOptions options)
+        {
+            IsMouseOver = true;
+            options.InteractionToolTip = this.GetToolTip();
+            options.InteractionHyperlink = this.Hyperlink;
+            options.SeriesInteractionData = this.Interaction;
+        }
+
+        public virtual void InvokeMouseLeave(StiInteractionOptions options)
+        {
+            IsMouseOver = false;
+        }
+
+        public virtual void InvokeMouseDown(StiInteractionOptions options)
+        {
+        }
+
+        public virtual void InvokeMouseUp(StiInteractionOptions options)
+        {
+        }
+
+        public virtual void InvokeDrag(StiInteractionOptions options)
+        {
+        }
+        #endregion
+
         public StiSeriesElementGeom(StiAreaGeom areaGeom, double value, int index, IStiSeries series, RectangleF clientRectangle, StiBrush seriesBrush)
             : base(clientRectangle)
         {
@@ -95,6 +151,11 @@ namespace Stimulsoft.Report.Chart
             this.Index = index;
             this.Series = series;
             this.SeriesBrush = seriesBrush;
+            this.Interaction = new StiSeriesInteractionData(areaGeom?.Area, series, index)
+            {
+                Argument = series?.Arguments != null && index < series.Arguments.Length ? series.Arguments[index] : null,
+                Value = value
+            };
         }
     }
 }

@@ -3,7 +3,7 @@ namespace Stimulsoft.Report.Dashboard
     /// <summary>
     /// The chart element of a dashboard.
     /// </summary>
-    public interface IStiChartElement : IStiElement, IStiDashboardElementStyle
+    public interface IStiChartElement : IStiElement, IStiDashboardElementStyle, IStiElementInteraction, Stimulsoft.Data.Engine.IStiUserFilters
     {
         /// <summary>
         /// Returns the conditions of the chart (a new list).

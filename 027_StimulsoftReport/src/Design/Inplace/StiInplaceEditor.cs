@@ -60,11 +60,21 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Opens the editor of the interactions of a dashboard element; it comes with the dashboard designer, which
-        /// this build does not hold, so the element keeps its interactions.
+        /// Opens the editor of the interactions of a dashboard element: the designer that the element names, found and run as
+        /// the property grid's interaction editor does, made for the designer control (where it finds the element again when
+        /// another editor is open).
         /// </summary>
         public static void OnInteractionEditorClick(StiComponent component)
         {
+            var designer = StiElementInteractionDesigner.GetDesigner(component.Report.Designer.DesignerControl, component.GetType());
+            if (designer == null || !StiRestrictionsHelper.IsAllowChange(component))
+                return;
+
+            component.Report.Designer.UndoRedoSave(component.LocalizedName, true);
+            designer.OnDoubleClick(component);
+
+            component.Report.IsModified = true;
+            component.Report.Designer.Refresh();
         }
         #endregion
     }

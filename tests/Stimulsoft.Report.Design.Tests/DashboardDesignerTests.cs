@@ -846,6 +846,25 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A column dragged from the dictionary and dropped on the dashboard gives its element, also when the X server is busy
+        /// at the drop (as under load): under Mono the drop then comes in after the drag's loop has ended.
+        /// </summary>
+        [Fact]
+        public void AColumnDroppedOnTheDashboardWhileTheServerIsBusyGivesItsElement()
+        {
+            using (var form = SalesDesigner())
+            {
+                var designer = Show(form);
+                var dictionary = Stimulsoft.Report.Design.Panels.StiDictionaryPanelService.GetService(designer).DictionaryControl;
+                // At the letting go what waits is drawn, then the server is held busy.
+                dictionary.QueryContinueDrag += (s, e) => { if (e.Action == DragAction.Drop) { Application.DoEvents(); DesignerDialogs.HoldServer(500); } };
+                DragFromDictionary(designer, designer.Report.Dictionary.DataSources["Sales"].Columns["Region"], designer.CurrentPageView.View, new System.Drawing.Point(100, 100));
+
+                Assert.Equal("{Sales.Region}", designer.Report.GetCurrentPage().GetComponents().OfType<Stimulsoft.Dashboard.Components.Text.StiTextElement>().Single().Text);
+            }
+        }
+
+        /// <summary>
         /// A column dragged from the dictionary and let go over the values of the chart's editor becomes the chart's value.
         /// (The drop is taken where the pointer stands in the designer's window and its data handed to the editor's list:
         /// Mono's drag here reaches no other window.)

@@ -78,9 +78,22 @@ namespace Stimulsoft.Report.Design.Tests
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XFlush(IntPtr display);
         [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [System.Runtime.InteropServices.DllImport("libX11.so.6")] private static extern int XGrabServer(IntPtr display);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
         [System.Runtime.InteropServices.DllImport("libXtst.so.6")] private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+
+        /// <summary>
+        /// Holds the X server busy for the milliseconds, as under load: what the program sends through it (as its drags'
+        /// drops) comes back that much later. Closing the display ends the grab, from a thread that the program may not hold up.
+        /// </summary>
+        public static void HoldServer(int milliseconds)
+        {
+            var display = XOpenDisplay(IntPtr.Zero);
+            XGrabServer(display);
+            XFlush(display);
+            new System.Threading.Thread(() => { System.Threading.Thread.Sleep(milliseconds); XCloseDisplay(display); }).Start();
+        }
 
         /// <summary>
         /// Drags with the X server's mouse from the point of the source to the point of the target, as a user does: the

@@ -76,6 +76,10 @@ namespace Stimulsoft.Report.Design
             {
                 // The dictionary drags itself: the drop targets of the element editors take its drags by its type.
                 control.DoDragDrop(control is Stimulsoft.Report.Dictionary.Design.StiDictionaryControl ? control : (object)component ?? text ?? string.Empty, DragDropEffects.Copy | DragDropEffects.Move);
+                // Under Mono the drop on a window of this program is an X message that can come in after DoDragDrop returns:
+                // a round trip to the X server (the pointer's position) brings it in, so its target takes it before the reset.
+                _ = Cursor.Position;
+                Application.DoEvents();
             }
             finally
             {

@@ -317,9 +317,7 @@ namespace Stimulsoft.Dashboard.Tests
                 timer.Tick += (s, e) =>
                 {
                     ticks++;
-                    // The box's click handler opens the calendar (a mouse click first would meet the drop-down that an
-                    // earlier test's tree view box left as Mono's keyboard capture, disposed).
-                    if (ticks == 2) typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(picker, new object[] { System.EventArgs.Empty });
+                    if (ticks == 2) Press(picker.PointToScreen(new Point(picker.Width / 2, picker.Height / 2)), '\0', 1);
                     if (ticks == 12 || ticks == 32) Press(picker.PointToScreen(new Point(calendar.Width / 2, picker.Height + calendar.Height * 11 / 20)), '\0', 1);
                     if (ticks == 22) Press(picker.PointToScreen(new Point(calendar.Width - 18, picker.Height + 19)), '\0', 1);
                     if (ticks > 42) form.Close();
@@ -384,6 +382,58 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.Equal(south.TreeView.Size, popupSize);
                 Assert.Equal(StiCheckState.Unchecked, south.State);
                 Assert.Equal("North", Assert.Single(element.UserFilters).Value);
+            }
+        }
+
+        /// <summary>
+        /// A node double clicked in the one-pick tree view box's drop-down is picked and closes the drop-down, and a key
+        /// typed next reaches the window (under Mono the closed drop-down kept the keyboard: keys were lost and, once it
+        /// was disposed, the next click threw).
+        /// </summary>
+        [Fact]
+        public void KeyReachesTheWindowAfterATreeViewBoxPick()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Rows.Add("North");
+            sales.Rows.Add("South");
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", Width = 200, Height = 30, SelectionMode = Report.Dashboard.StiItemSelectionMode.Single };
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            dashboard.Components.Add(element);
+
+            using (var form = new System.Windows.Forms.Form { Size = new Size(300, 400), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(50, 50) })
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                var text = new System.Windows.Forms.TextBox { Dock = System.Windows.Forms.DockStyle.Bottom };
+                form.Controls.Add(text);
+                form.Controls.Add(control);
+                control.CreateChild();
+                control.Bounds = new Rectangle(0, 0, 200, 30);
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var box = (Viewer.Controls.TreeView.StiTreeViewBox)control.Child;
+                var south = (Viewer.Controls.TreeView.StiTreeNode)box.Nodes[1];
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                var ticks = 0;
+                timer.Tick += (s, e) =>
+                {
+                    ticks++;
+                    if (ticks == 2) Press(box.PointToScreen(new Point(box.Width / 2, box.Height / 2)), '\0', 1);
+                    if (ticks == 12) for (var i = 0; i < 2; i++) Press(south.TreeView.PointToScreen(new Point(south.Bounds.Left + 5, south.Bounds.Top + south.Bounds.Height / 2)), '\0', 1);
+                    if (ticks == 22) text.Focus();
+                    if (ticks == 24) Press(text.PointToScreen(new Point(5, 5)), 'a', 0);
+                    if (text.Text.Length > 0 || ticks > 60) form.Close();
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.Equal("South", box.SelectedNode.Text);
+                Assert.Equal("a", text.Text);
             }
         }
 

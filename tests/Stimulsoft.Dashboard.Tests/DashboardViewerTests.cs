@@ -354,6 +354,37 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A filter element is filtered by its parent filter element alone, not by the picks of the others: after a click
+        /// on South in the list box, the table shows South and a second list box (with All, filtering nothing) still lists
+        /// every region (it listed the first list box's first pick, East, and kept it after the click).
+        /// </summary>
+        [Fact]
+        public void AListBoxPickLeavesAnotherListBoxAllItsItems()
+        {
+            var report = SalesReport(out var dashboard);
+            var first = ListBox(dashboard);
+            var second = new StiListBoxElement { Name = "ListBox2", Left = 0, Top = 210, Width = 150, Height = 200, ShowAllValue = true };
+            second.KeyMeter = new StiKeyListBoxMeter("Sales.Region", "Region");
+            dashboard.Components.Add(second);
+            Table(dashboard);
+
+            InViewer(report, form =>
+            {
+                var lists = All(form).OfType<Viewer.Controls.ListBox.StiListBox>().ToList();
+                var list = lists.Single(l => ((Viewer.Elements.StiElementControl)l.Parent).Element == first);
+                var place = list.GetItemRectangle(list.Items.Cast<StiListBoxItem>().ToList().FindIndex(i => i.Label == "South"));
+                foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, place.X + 5, place.Y + place.Height / 2, 0) });
+                Wait(1500);
+
+                var grid = All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single();
+                Assert.Equal(new object[] { "South" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                Assert.Equal(new[] { "East", "North", "South" }, lists.Single(l => l != list).Items.Cast<StiListBoxItem>().Skip(1).Select(i => i.Label).OrderBy(l => l));
+            });
+        }
+
+        /// <summary>
         /// A number given in the number box in the viewer filters the other elements: the table shows the regions of
         /// the amounts greater than it alone.
         /// </summary>

@@ -107,6 +107,8 @@ namespace Stimulsoft.Dashboard.Components
         /// <summary>
         /// Returns the filters that the other elements of the dashboard set on the data of the element:
         /// the selections of its filter elements and the user filters of its cross-filtering elements.
+        /// A filter element takes only those of its parent filter element (the viewer loads a filter's items once, and
+        /// again when its parent's pick changes).
         /// The element's own filters do not filter it, nor the filters of elements of another group, nor those on a
         /// column of data that the element does not use (the data of a rule's path "Source.Column").
         /// </summary>
@@ -117,6 +119,7 @@ namespace Stimulsoft.Dashboard.Components
 
             return GetElements(true)
                 .Where(e => e != element)
+                .Where(e => !(element is IStiFilterElement filter) || e.Key == filter.GetParentKey())
                 .Where(e => !(e is IStiCrossFiltering crossFiltering) || crossFiltering.CrossFiltering)
                 .Where(e => e.GetGroup() == group || e.GetGroup() == null)
                 .OfType<IStiUserFilters>()

@@ -173,6 +173,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
 
             dropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(new ToolStripControlHost(treeView) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false });
+            dropDown.Closed += (sender, e) => Stimulsoft.Controls.Win.DotNetBar.MenuPanel.ReleaseKeyboard(dropDown);
         }
 
         protected override void Dispose(bool disposing)
@@ -182,6 +183,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.TreeView
                 treeView.AfterSelect -= TreeView_AfterSelect;
                 treeView.AfterCheck -= TreeView_AfterCheck;
                 treeView.DoubleClick -= TreeView_DoubleClick;
+                Stimulsoft.Controls.Win.DotNetBar.MenuPanel.ReleaseKeyboard(dropDown);
                 dropDown.Dispose();
             }
             base.Dispose(disposing);

@@ -631,6 +631,41 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Ctrl+Z pressed in the dictionary's tree, where a drop from it leaves the keyboard, takes the dropped column back,
+        /// and Ctrl+Y there does it again.
+        /// </summary>
+        [Fact]
+        public void TheUndoKeysWorkInTheDictionaryAfterADrop()
+        {
+            var keys = new KeyProcessing();
+            Application.AddMessageFilter(keys);
+            try
+            {
+                var report = new StiReport();
+                var band = BandOverOrders(report);
+                using (var form = new StiRibbonDesigner(report))
+                {
+                    var designer = Show(form);
+                    Func<int> dropped = () => designer.Report.GetCurrentPage().GetComponents().OfType<StiText>().Count(t => t.Text.Value == "{orders.Amount}");
+                    var rect = StiViewControl.GetComponentRect(band);
+                    DashboardDesignerTests.DragFromDictionary(designer, report.Dictionary.DataSources["orders"].Columns["Amount"],
+                        designer.CurrentPageView.View, new System.Drawing.Point(rect.X + 40, rect.Y + 10));
+                    var tree = StiDictionaryPanelService.GetService(designer).DictionaryControl.tvData;
+                    Assert.Equal(1, dropped());
+
+                    DesignerDialogs.PressCtrl(tree, 'Z');
+                    Assert.Equal(0, dropped());
+                    DesignerDialogs.PressCtrl(tree, 'Y');
+                    Assert.Equal(1, dropped());
+                }
+            }
+            finally
+            {
+                Application.RemoveMessageFilter(keys);
+            }
+        }
+
+        /// <summary>
         /// A right click on the tab strip opens the page tabs' menu, whose Show Code Tab adds the code tab with the report's
         /// script.
         /// </summary>

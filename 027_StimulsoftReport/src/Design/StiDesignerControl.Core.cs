@@ -563,12 +563,14 @@ namespace Stimulsoft.Report.Design
         #region Methods.Keys
         /// <summary>
         /// Runs the keys pressed while the page's view has the keyboard, or the page view control that holds it
-        /// (which the designer focuses after undo, redo and its menus).
+        /// (which the designer focuses after undo, redo and its menus); undo and redo also while a tree of the panels
+        /// has it (the dictionary, where a drop from it leaves the keyboard, keeps only its own clipboard keys).
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             var pageView = CurrentPageView;
-            if (pageView != null && (pageView.Focused || pageView.View.Focused))
+            var undoKey = keyData == (Keys.Control | Keys.Z) || keyData == (Keys.Control | Keys.Y);
+            if (pageView != null && (pageView.Focused || pageView.View.Focused || undoKey && FromHandle(msg.HWnd) is TreeView))
             {
                 var e = new KeyEventArgs(keyData);
                 ProcessKey(e);

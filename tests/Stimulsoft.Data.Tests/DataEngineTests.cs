@@ -170,6 +170,25 @@ namespace Stimulsoft.Data.Tests
             Assert.Equal(new[] { 2, 3 }, StiDataFilterRuleHelper.Filter(table, rules).Rows.Cast<DataRow>().Select(r => (int)r[1]));
         }
 
+        /// <summary>
+        /// The picks of one element on a column pass the rows of each; another element's pick on the column narrows them.
+        /// </summary>
+        [Fact]
+        public void RulesOfAColumnFromTwoElementsJoinWithAnd()
+        {
+            var table = MakeTable("T", new[] { "T.R", "T.N" }, new[] { typeof(string), typeof(int) },
+                new object[] { "East", 1 }, new object[] { "North", 2 }, new object[] { "West", 3 });
+
+            var rules = new List<StiDataFilterRule>
+            {
+                new StiDataFilterRule("T.R", StiDataFilterCondition.EqualTo, "North") { ElementKey = "A" },
+                new StiDataFilterRule("T.R", StiDataFilterCondition.EqualTo, "West") { ElementKey = "A" },
+                new StiDataFilterRule("T.R", StiDataFilterCondition.EqualTo, "West") { ElementKey = "B" }
+            };
+
+            Assert.Equal(new[] { 3 }, StiDataFilterRuleHelper.Filter(table, rules).Rows.Cast<DataRow>().Select(r => (int)r[1]));
+        }
+
         [Fact]
         public void GroupsAreOrderedByValueWithEmptyKeysFirst()
         {

@@ -54,8 +54,9 @@ namespace Stimulsoft.Data.Engine
 
         /// <summary>
         /// Returns a new table with the same columns and the rows that pass the enabled rules of the columns: all
-        /// columns in the And mode, at least one in the Or mode. The rules of one column join by GetFilterOperation:
-        /// all its And rules hold and one of its Or rules (two picked values pass the rows of both). A cell holding a number of any type
+        /// columns in the And mode, at least one in the Or mode. The rules of one column set by one element (ElementKey) join
+        /// by GetFilterOperation: all its And rules hold and one of its Or rules (two picked values pass the rows of both);
+        /// those of two elements join as two columns do (each element's pick narrows the rows). A cell holding a number of any type
         /// is checked as a double, a date as its OLE Automation date; an empty or other cell passes no number rule (see GetCheck). A rule whose column is
         /// not in the table passes no row. Without enabled rules every row passes.
         /// </summary>
@@ -63,7 +64,7 @@ namespace Stimulsoft.Data.Engine
         {
             var columns = (rules ?? new List<StiDataFilterRule>())
                 .Where(r => r.IsEnabled)
-                .GroupBy(r => r.Path)
+                .GroupBy(r => new { r.Path, r.ElementKey })
                 .Select(g => g.Select(r => new
                 {
                     IsOr = GetFilterOperation(r) == StiDataFilterOperation.Or,

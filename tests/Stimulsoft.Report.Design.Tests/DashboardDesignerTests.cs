@@ -773,6 +773,30 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The interaction editor's OnClick drop-down lists each choice once (DrillDown is also named JumpToDrillDownPage).
+        /// </summary>
+        [Fact]
+        public void TheInteractionEditorListsEachOnClickChoiceOnce()
+        {
+            var (report, element) = DashboardWith(new Stimulsoft.Dashboard.Components.Chart.StiChartElement());
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                element.Select();
+                designer.RibbonDesignerUserControl.biInteraction.RaiseClick();
+                Application.DoEvents();
+
+                var editor = Application.OpenForms.OfType<Stimulsoft.Dashboard.Design.Editors.StiElementInteractionEditorForm>().Single();
+                var grid = editor.Controls.OfType<System.Windows.Forms.PropertyGrid>().Single();
+                var onClick = grid.SelectedGridItem.Parent.GridItems.Cast<GridItem>().Single(i => i.Label == "OnClick");
+                var values = onClick.PropertyDescriptor.Converter.GetStandardValues((System.ComponentModel.ITypeDescriptorContext)onClick);
+                editor.Close();
+
+                Assert.Equal("None, ShowDashboard, OpenHyperlink, ApplyFilter, DrillDown", string.Join(", ", values.Cast<object>()));
+            }
+        }
+
+        /// <summary>
         /// The indicator's conditions editor (its Conditions property) opens the conditions form, whose Add gives the
         /// indicator a condition.
         /// </summary>

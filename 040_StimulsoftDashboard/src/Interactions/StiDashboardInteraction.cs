@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
 using Stimulsoft.Dashboard.Interactions.Design;
 using Stimulsoft.Report.Dashboard;
@@ -146,6 +147,7 @@ namespace Stimulsoft.Dashboard.Interactions
         public virtual StiInteractionOnHover OnHover { get; set; }
 
         [StiSerializable]
+        [TypeConverter(typeof(StiEnumConverter))]
         public virtual StiInteractionOnClick OnClick { get; set; }
 
         [StiSerializable]

@@ -124,7 +124,8 @@ namespace Stimulsoft.Base.Localization
                 var browsable = (BrowsableAttribute)Attribute.GetCustomAttribute(field, typeof(BrowsableAttribute));
                 if (browsable != null && !browsable.Browsable) continue;
 
-                list.Add(Enum.Parse(type, name));
+                var value = Enum.Parse(type, name);
+                if (!list.Contains(value)) list.Add(value);
             }
             return new StandardValuesCollection(list);
         }

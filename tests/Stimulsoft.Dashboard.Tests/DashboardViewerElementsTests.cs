@@ -387,17 +387,18 @@ namespace Stimulsoft.Dashboard.Tests
 
         /// <summary>
         /// A chart whose click applies a filter (set in its interaction) filters the other elements of the viewer on the
-        /// column clicked with the X server's mouse: the table shows West's rows alone; a second click on that column
-        /// takes the filter away.
+        /// column clicked with the X server's mouse: the table and the pivot table show West's rows alone; a second click
+        /// on that column takes the filter away (the pivot table shows all regions again).
         /// </summary>
         [Fact]
         public void ClickOnAChartColumnFiltersTheOtherElementsAndASecondClickUndoesIt()
         {
             var sales = new System.Data.DataTable("Sales");
             sales.Columns.Add("Region");
+            sales.Columns.Add("Fruit");
             sales.Columns.Add("Amount", typeof(decimal));
-            foreach (var row in new[] { "East 10", "East 20", "North 12", "North 18", "South 15", "South 25", "West 20", "West 30" })
-                sales.Rows.Add(row.Split(' ')[0], decimal.Parse(row.Split(' ')[1]));
+            foreach (var row in new[] { "East Apple 10", "East Banana 20", "North Cherry 12", "North Pear 18", "South Kiwi 15", "South Lemon 25", "West Mango 20", "West Plum 30" })
+                sales.Rows.Add(row.Split(' ')[0], row.Split(' ')[1], decimal.Parse(row.Split(' ')[2]));
             var report = new StiReport();
             report.RegData("Sales", sales);
             report.Dictionary.Synchronize();
@@ -412,10 +413,15 @@ namespace Stimulsoft.Dashboard.Tests
             table.Columns.Add(new Components.Table.StiDimensionColumn("Sales.Region", "Region"));
             table.Columns.Add(new Components.Table.StiDimensionColumn("Sales.Amount", "Amount"));
             dashboard.Components.Add(chart);
+            var pivot = new Components.PivotTable.StiPivotTableElement { Name = "Pivot1", Top = 310, Width = 400, Height = 200 };
+            pivot.Rows.Add(new Components.PivotTable.StiPivotRow("Sales.Region", "Region"));
+            pivot.Columns.Add(new Components.PivotTable.StiPivotColumn("Sales.Fruit", "Fruit"));
+            pivot.Summaries.Add(new Components.PivotTable.StiPivotSummary("Sum(Sales.Amount)", "Amount"));
             dashboard.Components.Add(table);
+            dashboard.Components.Add(pivot);
 
-            var rows = new System.Collections.Generic.List<int>();
-            using (var form = new System.Windows.Forms.Form { Size = new Size(800, 400), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(0, 0) })
+            var rows = new System.Collections.Generic.List<string>();
+            using (var form = new System.Windows.Forms.Form { Size = new Size(800, 600), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(0, 0) })
             using (var viewer = new Viewer.StiDashboardViewerControl(report) { Dock = System.Windows.Forms.DockStyle.Fill })
             using (var closer = new System.Windows.Forms.Timer { Interval = 100 })
             {
@@ -434,11 +440,13 @@ namespace Stimulsoft.Dashboard.Tests
                         System.Windows.Forms.Application.DoEvents();
                         System.Threading.Thread.Sleep(20);
                     }
-                    rows.Add(All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single().Rows.Count);
+                    var regions = Report.Dashboard.StiPivotTableToCrossTabCache.Get(pivot).CrossTabInfo.Cross.Cells.SelectMany(c => c)
+                        .Select(c => c.Text).Where(t => new[] { "East", "North", "South", "West" }.Contains(t));
+                    rows.Add(All(form).OfType<Viewer.Controls.Table.StiTableViewControl>().Single().Rows.Count + " " + string.Join(",", regions));
                 }
             }
 
-            Assert.Equal(new[] { 8, 2, 8 }, rows);
+            Assert.Equal(new[] { "8 East,North,South,West", "2 West", "8 East,North,South,West" }, rows);
         }
 
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.Dashboard
     {
         #region Fields
         private static readonly Dictionary<string, StiDataTable> cache = new Dictionary<string, StiDataTable>();
+        private static readonly Dictionary<IStiElement, StiDataTable> pivotTables = new Dictionary<IStiElement, StiDataTable>();
         private static readonly object lockObject = new object();
         #endregion
 
@@ -57,15 +58,16 @@ namespace Stimulsoft.Report.Dashboard
 
             lock (lockObject)
             {
-                if (cache.TryGetValue(key, out var dataTable))
-                    return dataTable;
+                if (!cache.TryGetValue(key, out var dataTable))
+                    cache[key] = dataTable = Transform(element, option, StiDataAnalyzer.Analyze(element, option, filters, sorts));
 
-                dataTable = Transform(element, option, StiDataAnalyzer.Analyze(element, option, filters, sorts));
-                cache[key] = dataTable;
-
-                // The cross-tab of a pivot table is made from its data: new data (other filters) drops the old one.
-                if (element is IStiPivotTableElement)
+                // The cross-tab of a pivot table is made from its data: other data than the last handed (new, or kept
+                // from before a filter came, as when it goes) drops the old one.
+                if (element is IStiPivotTableElement && (!pivotTables.TryGetValue(element, out var pivotTable) || pivotTable != dataTable))
+                {
                     StiPivotTableToCrossTabCache.Remove(element);
+                    pivotTables[element] = dataTable;
+                }
 
                 return dataTable;
             }

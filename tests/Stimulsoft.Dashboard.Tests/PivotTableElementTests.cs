@@ -66,6 +66,43 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(written > 20, $"{written} text pixels");
             }
         }
+
+        /// <summary>
+        /// A pivot table with rows and a summary but no columns draws each row's sum and their total (the cross-tab's
+        /// one column stands for all the data).
+        /// </summary>
+        [Fact]
+        public void PivotTableWithRowsAndNoColumnsDrawsTheSumOfEachRow()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 10m);
+            sales.Rows.Add("North", 15m);
+            sales.Rows.Add("South", 30m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var pivot = new StiPivotTableElement { Name = "Pivot1", Width = 8, Height = 4 };
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region") { ShowTotal = true });
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            dashboard.Components.Add(pivot);
+
+            StiElementDataCache.CleanCache();
+            new StiPivotTableCreator().Create(pivot, StiElementDataCache.GetOrCreate(pivot));
+
+            // Cells[column][row]: the regions and the total down the first column, their sums beside them.
+            var cells = StiPivotTableToCrossTabCache.Get(pivot).CrossTabInfo.Cross.Cells;
+            var rows = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Range(0, cells[0].Length),
+                y => cells[0][y].Text + "=" + cells[cells.Length - 1][y].Text));
+            Assert.Contains("North=25", rows);
+            Assert.Contains("South=30", rows);
+            Assert.Contains(rows, r => r.EndsWith("=55"));
+        }
+
             /// <summary>
         /// The pivot table exported to PDF by the dashboard export writes its headers and sums (its tool renders the
         /// cross-tab that the pivot converts to).

@@ -222,6 +222,7 @@ namespace Stimulsoft.Report.CrossTab.Core
         /// </summary>
         public void Init(int colCount, int rowCount)
         {
+            Fields.Clear();
             Widths = new decimal[colCount];
             Heights = new decimal[rowCount];
             texts = new string[colCount, rowCount];
@@ -283,7 +284,11 @@ namespace Stimulsoft.Report.CrossTab.Core
                 var x = rowHeaderCols + index * (upToDown ? 1 : sumCount);
                 var width = upToDown ? 1 : sumCount;
                 var level = key.Values.Length - 1;
-                if (key.IsTotal)
+                if (colFields.Count == 0)
+                {
+                    if (SummaryCrossTitle != null) SetCell(x, 0, width, 1, SummaryCrossTitle, SummaryCrossTitle.CellText, StiCellType.ColHeader);
+                }
+                else if (key.IsTotal)
                 {
                     level = key.Values.Length;
                     var total = colFields[level].Total as StiCrossField ?? colFields[level];
@@ -317,8 +322,7 @@ namespace Stimulsoft.Report.CrossTab.Core
                 var height = upToDown ? sumCount : 1;
                 if (rowFields.Count == 0)
                 {
-                    var field = LeftCrossTitle ?? (StiCrossField)sumFields.FirstOrDefault();
-                    if (field != null) SetCell(0, y, 1, height, field, field.CellText, StiCellType.Header);
+                    if (SummaryCrossTitle != null) SetCell(0, y, 1, height, SummaryCrossTitle, SummaryCrossTitle.CellText, StiCellType.Header);
                 }
                 else if (key.IsTotal)
                 {

@@ -103,6 +103,39 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.Contains(rows, r => r.EndsWith("=55"));
         }
 
+        /// <summary>
+        /// A pivot table painted before it has fields (its cross-tab is made in a report of its own that shares the
+        /// report's data sources) leaves the sources to the report's data: the fields given it afterwards show their sums.
+        /// </summary>
+        [Fact]
+        public void APivotTablePaintedEmptyShowsTheSumsOfTheFieldsGivenItAfterwards()
+        {
+            var sales = new DataTable("Sales");
+            sales.Columns.Add("Region", typeof(string));
+            sales.Columns.Add("Amount", typeof(decimal));
+            sales.Rows.Add("North", 10m);
+            sales.Rows.Add("South", 30m);
+
+            var report = new StiReport();
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var pivot = new StiPivotTableElement { Name = "Pivot1", Width = 8, Height = 4 };
+            dashboard.Components.Add(pivot);
+
+            StiElementDataCache.CleanCache();
+            StiElementDataCache.GetOrCreatePivot(pivot, new StiPivotTableCreator());
+            pivot.Rows.Add(new StiPivotRow("Sales.Region", "Region"));
+            pivot.Summaries.Add(new StiPivotSummary("Sum(Sales.Amount)", "Amount"));
+            StiElementDataCache.GetOrCreatePivot(pivot, new StiPivotTableCreator());
+
+            var texts = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.SelectMany(
+                StiPivotTableToCrossTabCache.Get(pivot).CrossTabInfo.Cross.Cells, c => c), c => c.Text));
+            Assert.Contains("South", texts);
+            Assert.Contains("30", texts);
+        }
+
             /// <summary>
         /// The pivot table exported to PDF by the dashboard export writes its headers and sums (its tool renders the
         /// cross-tab that the pivot converts to).

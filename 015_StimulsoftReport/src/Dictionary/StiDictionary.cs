@@ -190,9 +190,7 @@ namespace Stimulsoft.Report.Dictionary
             }
             set
             {
-                dataSources = new StiDataSourcesCollection(this);
-                if (value != null)
-                    dataSources.AddRange(value);
+                dataSources = value;
             }
         }
 

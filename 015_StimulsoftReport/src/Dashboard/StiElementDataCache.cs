@@ -139,7 +139,10 @@ namespace Stimulsoft.Report.Dashboard
         public static void CleanCache()
         {
             lock (lockObject)
+            {
                 cache.Clear();
+                pivotTables.Clear();
+            }
         }
 
         private static List<StiDataFilterRule> GetFilters(IStiElement element, StiDataRequestOption option)

@@ -368,12 +368,12 @@ namespace Stimulsoft.Dashboard.Tests
                         .Paint(numberBox, new Stimulsoft.Report.Events.StiPaintEventArgs(g, Stimulsoft.Base.Drawing.RectangleD.Empty));
                 }
 
-                // The value is written in dark ink in the box.
+                // The value is written in dark ink in the box, left of its drop-down arrow (thin faces give fewer pixels).
                 var dark = 0;
-                for (var x = 0; x < bitmap.Width; x++)
+                for (var x = 0; x < bitmap.Width - 30; x++)
                     for (var y = 0; y < bitmap.Height; y++)
-                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.4f) dark++;
-                Assert.True(dark > 20, $"{dark} dark pixels");
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+                Assert.True(dark > 10, $"{dark} dark pixels");
             }
         }
 

@@ -350,11 +350,11 @@ namespace Stimulsoft.Report.Tests
                 Assert.Equal(2, pdf.NumberOfPages);
                 Assert.Equal("Name Amount Smith; \"J\" 10", string.Join(" ", pdf.GetPage(1).GetWords().Select(w => w.Text)));
                 Assert.Equal("Name Amount y 20", string.Join(" ", pdf.GetPage(2).GetWords().Select(w => w.Text)));
-                var letter = pdf.GetPage(1).Letters.First(l => l.Value == "S");
-                Assert.Contains("+", letter.FontName);
                 Assert.Equal(595, pdf.GetPage(1).Width, 0);
             }
-            Assert.Contains("/FontFile2", Encoding.ASCII.GetString(ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { Compressed = false })));
+            // A TrueType face is cut to the glyphs used (a subset tag before its name); a CFF face goes whole.
+            var raw = Encoding.ASCII.GetString(ExportBytes(report, StiExportFormat.Pdf, new StiPdfExportSettings { Compressed = false }));
+            Assert.Matches(raw.Contains("/FontFile3 ") ? "/Subtype /OpenType" : @"/FontName /[A-Z]{6}\+[^ ]+ .*/FontFile2 ", raw);
 
             // The standard fonts of PDF and the Windows Latin fonts referenced by name are read the same.
             foreach (var settings in new[] { new StiPdfExportSettings { StandardPdfFonts = true }, new StiPdfExportSettings { EmbeddedFonts = false } })

@@ -1,7 +1,10 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base;
+using Stimulsoft.Base.Localization;
+using Stimulsoft.Controls;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Dashboard;
@@ -131,6 +134,31 @@ namespace Stimulsoft.Dashboard.Design.Editors
         {
             var count = list.AllowMultipleElements && allowEmptyItem ? list.Items.Count + 1 : list.Items.Count;
             list.Height = Math.Max(1, count) * list.ItemHeight + StiScaleUI.I2;
+        }
+
+        /// <summary>
+        /// Adds below the editor's lists the box of the element's selection mode (One or Multi), which picks the viewer's
+        /// one-pick or multi-pick control; a pick is written to the element and redrawn at once.
+        /// </summary>
+        protected void AddSelectionModeBox(IStiItemElement element)
+        {
+            var one = Loc.Get("PropertyEnum", "StiItemSelectionModeOne");
+            var multi = Loc.Get("PropertyEnum", "StiItemSelectionModeMulti");
+
+            var panel = new Stimulsoft.Controls.StiPanel { Dock = DockStyle.Bottom, Height = 36 };
+            Controls.Add(panel);
+            panel.Controls.Add(new StiLabel { Text = Loc.Get("PropertyMain", "SelectionMode"), Location = new Point(0, 14), Size = new Size(118, 21), TextAlign = ContentAlignment.MiddleLeft });
+            var box = new StiComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(123, 12), Width = 197, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+            box.Items.Add(one);
+            box.Items.Add(multi);
+            panel.Controls.Add(box);
+
+            box.SelectedItem = element?.SelectionMode == StiItemSelectionMode.One ? one : multi;
+            box.SelectedIndexChanged += (sender, args) =>
+            {
+                element.SelectionMode = (box.SelectedItem as string) == one ? StiItemSelectionMode.One : StiItemSelectionMode.Multi;
+                RefreshElementView();
+            };
         }
         #endregion
 

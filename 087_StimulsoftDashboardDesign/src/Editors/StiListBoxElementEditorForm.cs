@@ -3,12 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using Stimulsoft.Base;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.ListBox;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Report.Chart.Design;
-using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
@@ -24,13 +22,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
 
         internal StiMeterListBox NamesListBox { get; }
 
-        internal StiComboBox ComboBoxSelectionMode { get; }
-
         private StiListBoxElement ListBoxElement => Element as StiListBoxElement;
-
-        private string LocSelectionModeOne => Loc.Get("PropertyEnum", "StiItemSelectionModeOne");
-
-        private string LocSelectionModeMulti => Loc.Get("PropertyEnum", "StiItemSelectionModeMulti");
         #endregion
 
         #region Methods
@@ -42,7 +34,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
 
             KeysListBox.AddItem(ListBoxElement.KeyMeter, StiMeterItemImage.Dimension);
             NamesListBox.AddItem(ListBoxElement.NameMeter, StiMeterItemImage.Dimension);
-            ComboBoxSelectionMode.SelectedItem = ListBoxElement.SelectionMode == StiItemSelectionMode.One ? LocSelectionModeOne : LocSelectionModeMulti;
         }
 
         public override void WritePropertiesToElement()
@@ -64,15 +55,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             Controls.Add(list);
             return list;
         }
-
-        private void ComboBoxSelectionMode_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            var isModeSingle = (ComboBoxSelectionMode.SelectedItem as string) == LocSelectionModeOne;
-
-            ListBoxElement.SelectionMode = isModeSingle ? StiItemSelectionMode.One : StiItemSelectionMode.Multi;
-
-            RefreshElementView();
-        }
         #endregion
 
         public StiListBoxElementEditorForm(StiElement element) : base(element)
@@ -83,16 +65,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             NamesListBox = AddList(cell => ListBoxElement?.AddNameMeter(cell));
             KeysListBox = AddList(cell => ListBoxElement?.AddKeyMeter(cell));
 
-            var panelUi = new StiPanel { Dock = DockStyle.Bottom, Height = 36 };
-            Controls.Add(panelUi);
-            panelUi.Controls.Add(new StiLabel { Text = Loc.Get("PropertyMain", "SelectionMode"), Location = new Point(0, 14), Size = new Size(118, 21), TextAlign = ContentAlignment.MiddleLeft });
-            ComboBoxSelectionMode = new StiComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(123, 12), Width = 197, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-            ComboBoxSelectionMode.Items.Add(LocSelectionModeOne);
-            ComboBoxSelectionMode.Items.Add(LocSelectionModeMulti);
-            panelUi.Controls.Add(ComboBoxSelectionMode);
+            AddSelectionModeBox(ListBoxElement);
 
             ReadPropertiesFromElement();
-            ComboBoxSelectionMode.SelectedIndexChanged += ComboBoxSelectionMode_SelectedIndexChanged;
         }
     }
 }

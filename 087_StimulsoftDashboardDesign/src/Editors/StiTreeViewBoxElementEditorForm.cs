@@ -1,15 +1,12 @@
-using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Stimulsoft.Base.Localization;
-using Stimulsoft.Controls;
 using Stimulsoft.Dashboard.Components;
 using Stimulsoft.Dashboard.Components.TreeView;
 using Stimulsoft.Dashboard.Components.TreeViewBox;
 using Stimulsoft.Dashboard.Design.Controls;
 using Stimulsoft.Report.Chart.Design;
-using Stimulsoft.Report.Dashboard;
 
 namespace Stimulsoft.Dashboard.Design.Editors
 {
@@ -23,13 +20,7 @@ namespace Stimulsoft.Dashboard.Design.Editors
         #region Properties
         internal StiMeterListBox KeysListBox { get; }
 
-        internal StiComboBox ComboBoxSelectionMode { get; }
-
         private StiTreeViewBoxElement TreeViewBoxElement => Element as StiTreeViewBoxElement;
-
-        private string LocSelectionModeOne => Loc.Get("PropertyEnum", "StiItemSelectionModeOne");
-
-        private string LocSelectionModeMulti => Loc.Get("PropertyEnum", "StiItemSelectionModeMulti");
         #endregion
 
         #region Methods
@@ -39,7 +30,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             if (TreeViewBoxElement == null) return;
 
             KeysListBox.AddItems(TreeViewBoxElement.KeyMeters, StiMeterItemImage.Dimension);
-            ComboBoxSelectionMode.SelectedItem = TreeViewBoxElement.SelectionMode == StiItemSelectionMode.One ? LocSelectionModeOne : LocSelectionModeMulti;
         }
 
         public override void WritePropertiesToElement()
@@ -47,15 +37,6 @@ namespace Stimulsoft.Dashboard.Design.Editors
             if (TreeViewBoxElement == null) return;
 
             TreeViewBoxElement.KeyMeters = KeysListBox.ToItems().Select(i => i.Meter).OfType<StiKeyTreeViewMeter>().ToList();
-        }
-
-        private void ComboBoxSelectionMode_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            var isModeOnly = (ComboBoxSelectionMode.SelectedItem as string) == LocSelectionModeOne;
-
-            TreeViewBoxElement.SelectionMode = isModeOnly ? StiItemSelectionMode.One : StiItemSelectionMode.Multi;
-
-            RefreshElementView();
         }
         #endregion
 
@@ -72,16 +53,9 @@ namespace Stimulsoft.Dashboard.Design.Editors
             };
             Controls.Add(KeysListBox);
 
-            var panelUi = new StiPanel { Dock = DockStyle.Bottom, Height = 36 };
-            Controls.Add(panelUi);
-            panelUi.Controls.Add(new StiLabel { Text = Loc.Get("PropertyMain", "SelectionMode"), Location = new Point(0, 14), Size = new Size(118, 21), TextAlign = ContentAlignment.MiddleLeft });
-            ComboBoxSelectionMode = new StiComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(123, 12), Width = 197, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-            ComboBoxSelectionMode.Items.Add(LocSelectionModeOne);
-            ComboBoxSelectionMode.Items.Add(LocSelectionModeMulti);
-            panelUi.Controls.Add(ComboBoxSelectionMode);
+            AddSelectionModeBox(TreeViewBoxElement);
 
             ReadPropertiesFromElement();
-            ComboBoxSelectionMode.SelectedIndexChanged += ComboBoxSelectionMode_SelectedIndexChanged;
         }
     }
 }

@@ -1833,6 +1833,7 @@ namespace Stimulsoft.Report
 
 					string newReportFile = this.GetFullReportFileName(item.ReportFile);
 					File.Move(oldReportFile, newReportFile);
+					SaveTree();
 					UpdateStatus();
                 }
 			}

@@ -21,7 +21,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// <summary>
         /// Получает или задает период обновления данных.
         /// </summary>
-        [DefaultValue(StiRefreshFrequency.Default)]
+        [DefaultValue(StiRefreshFrequency.FifteenMinutes)]
         public StiRefreshFrequency RefreshFrequency { get; set; }
 
         /// <summary>
@@ -48,8 +48,8 @@ namespace Stimulsoft.Server.Data.Objects
         #endregion
 
         /// <summary>
-        /// New queries are plain queries refreshed every fifteen minutes, even though the declared
-        /// defaults differ for the refresh.
+        /// New queries are plain queries refreshed every fifteen minutes, matching the declared
+        /// defaults.
         /// </summary>
         public StiDataQueryItem()
         {

@@ -65,9 +65,8 @@ namespace Stimulsoft.Server.Data.Objects
             {
                 dataSchema.Queries.ForEach(query =>
                 {
-                    // Parameters are built from the query's result columns, one per column with a
-                    // null value, so a query with three columns gets three parameters of the same
-                    // names and types.
+                    // Parameters are built from the query's own parameters, one per parameter with a
+                    // null value.
                     elements.Add(new StiDataQueryItem
                     {
                         Query = query.Query,
@@ -76,8 +75,8 @@ namespace Stimulsoft.Server.Data.Objects
                         Columns = query.Columns != null
                             ? query.Columns.Select(column => new StiDataColumn(column.Name, column.Name, column.Type)).ToList()
                             : null,
-                        Parameters = query.Columns != null
-                            ? query.Columns.Select(parameter => new StiDataParameter(parameter.Name, parameter.Type, null)).ToList()
+                        Parameters = query.Parameters != null
+                            ? query.Parameters.Select(parameter => new StiDataParameter(parameter.Name, parameter.Type, null)).ToList()
                             : null
                     });
                 });
@@ -97,8 +96,8 @@ namespace Stimulsoft.Server.Data.Objects
                         Columns = storedProcedure.Columns != null
                             ? storedProcedure.Columns.Select(column => new StiDataColumn(column.Name, column.Name, column.Type)).ToList()
                             : null,
-                        Parameters = storedProcedure.Columns != null
-                            ? storedProcedure.Columns.Select(parameter => new StiDataParameter(parameter.Name, parameter.Type, null)).ToList()
+                        Parameters = storedProcedure.Parameters != null
+                            ? storedProcedure.Parameters.Select(parameter => new StiDataParameter(parameter.Name, parameter.Type, null)).ToList()
                             : null
                     });
                 });

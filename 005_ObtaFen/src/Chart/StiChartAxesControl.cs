@@ -17,16 +17,26 @@ namespace ObtaFen.Chart
 			InitializeComponent();
 		}
 
+		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		System.Windows.Controls.Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
 		{
 			if (bmp == null) return null;
 			IntPtr hBitmap = bmp.GetHbitmap();
-			return new System.Windows.Controls.Image
+			try
 			{
-				Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
-					System.Windows.Int32Rect.Empty,
-					System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
-			};
+				return new System.Windows.Controls.Image
+				{
+					Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
+						System.Windows.Int32Rect.Empty,
+						System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
+				};
+			}
+			finally
+			{
+				DeleteObject(hBitmap);
+			}
 		}
 
 		internal void UpdateAxes()

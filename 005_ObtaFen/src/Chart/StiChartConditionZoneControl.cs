@@ -48,10 +48,8 @@ namespace ObtaFen.Chart
             this.comboBoxCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo"));
             this.comboBoxCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
 
-            // Reads the newly added item of whichever combo box raised the event. When the Item
-            // combo box raised it, this is an Item label, so the ordering conditions are added and
-            // the string-only conditions are not.
-            var item = e.AddedItems[0].ToString();
+            // Reads the selected data type, whichever combo box raised the event.
+            var item = this.comboBoxDataType.SelectedValue != null ? this.comboBoxDataType.SelectedValue.ToString() : null;
             // Ordering comparisons are offered only for types other than String and Boolean, such
             // as Numeric and DateTime.
             if (item != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString") && 

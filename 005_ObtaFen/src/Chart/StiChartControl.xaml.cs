@@ -247,7 +247,7 @@ namespace ObtaFen.Chart
 
         private void NodeConstantLines_DeleteClick(object sender, EventArgs e)
         {
-            StiTreeViewItem node = this.treeViewChartConstantLines.SelectedItem as StiTreeViewItem;
+            StiTreeViewItem node = (StiTreeViewItemWithDelete)sender;
             StiConstantLines line = (StiConstantLines)node.Tag;
             chartWindow.Chart.ConstantLines.Remove(line);
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 using System.Windows.Controls;
 
 using Stimulsoft.Base.Services;
@@ -33,18 +34,28 @@ namespace ObtaFen.Chart
             this.chartLabelsTypes = chartLabelsTypes;
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static System.Windows.Controls.Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
             if (bmp == null) return null;
 
             IntPtr hBitmap = bmp.GetHbitmap();
-            return new System.Windows.Controls.Image
+            try
             {
-                Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap, IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
-            };
+                return new System.Windows.Controls.Image
+                {
+                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                        hBitmap, IntPtr.Zero,
+                        System.Windows.Int32Rect.Empty,
+                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
+                };
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         internal async Task UpdateLabelsAsync()

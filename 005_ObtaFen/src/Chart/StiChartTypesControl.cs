@@ -3,6 +3,7 @@ namespace ObtaFen.Chart
     using System;
     using System.ComponentModel;
     using System.Drawing;
+    using System.Runtime.InteropServices;
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
@@ -86,12 +87,22 @@ namespace ObtaFen.Chart
             chart.Series.Add(series);
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static Image ConvertImageToWpfImage(Bitmap bmp)
         {
             var image = new Image();
             image.Stretch = Stretch.None;
             IntPtr hBitmap = bmp.GetHbitmap();
-            image.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                image.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
             return image;
         }
 
@@ -131,7 +142,7 @@ namespace ObtaFen.Chart
 
             while (index < count)
             {
-                if (this.isDisposed) return;
+                if (this.isDisposed) break;
 
                 var area = this.chartAreas[index];
                 this.tmpChartStyle.Area = (StiArea)area.Clone();
@@ -156,11 +167,11 @@ namespace ObtaFen.Chart
                     this.tmpChartStyle.DrawChart(graphics, pictureSize, false, false);
                     // Drawing can take long, so disposal is checked again before the GDI bitmap is
                     // converted.
-                    if (this.isDisposed) return;
+                    if (this.isDisposed) break;
                     image = ConvertImageToWpfImage(bmp);
                 }
 
-                if (this.isDisposed) return;
+                if (this.isDisposed) break;
 
                 image.Width = 120;
                 image.Height = 120;

@@ -12,6 +12,7 @@ using Stimulsoft.Report.Help;
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -127,10 +128,12 @@ namespace ObtaFen.Chart
         /// </summary>
         internal static BitmapSource ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
+            IntPtr hBitmap = IntPtr.Zero;
             try
             {
+                hBitmap = bmp.GetHbitmap();
                 return Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
+                    hBitmap,
                     IntPtr.Zero,
                     Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
@@ -139,7 +142,15 @@ namespace ObtaFen.Chart
             {
                 return null;
             }
+            finally
+            {
+                if (hBitmap != IntPtr.Zero)
+                    DeleteObject(hBitmap);
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         internal void UpdateSamplePosition(int row, int col, int rowSpan, int colSpan, Visibility showRightSeparator, Visibility showSample = Visibility.Visible)
         {
@@ -253,6 +264,8 @@ namespace ObtaFen.Chart
             series.Core.ApplyStyle(this.Chart.Style, this.Chart.Style.Core.GetColorBySeries(series, series.Core.SeriesColors));
 
             this.chartControl.Visibility = Visibility.Visible;
+            this.chartControl.CheckSamplePosition();
+            this.UpdateSample();
         }
 
         private async void TabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)

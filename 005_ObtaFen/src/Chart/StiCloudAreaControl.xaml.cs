@@ -91,13 +91,14 @@ namespace ObtaFen.Chart
             StiDesignerWpfImages.InitImage(this.pageInterlacingVert_IStiInterlacingVertImage, StiDesignerWpfImages.ChartWizard.InterlacingVertical(), false);
         }
         private Type lastAreaType = null;
+        private object lastArea = null;
         internal void BuildArea()
         {
-            // Rebuilding happens only when the area's runtime type changes, so switching to
-            // another area of the same type keeps the current tab selection and the old Tag
-            // objects. A new area instance of the same type would leave the tabs pointing at the
-            // previous area's axes and grid lines.
-            if (this.lastAreaType == this.chartWindow.Chart.Area.GetType()) return;
+            // Rebuilding happens only when the area instance changes, so calling this again for
+            // the same area keeps the current tab selection and its Tag objects. A new area
+            // instance, even of the same type, rebinds the tabs to its own axes and grid lines.
+            if (this.lastArea == (object)this.chartWindow.Chart.Area) return;
+            this.lastArea = this.chartWindow.Chart.Area;
             this.lastAreaType = this.chartWindow.Chart.Area.GetType();
 
             // Reset to the common tab before collapsing pages, so the selection never rests on a

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO.Packaging;
 using System.Resources;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -52,15 +53,26 @@ namespace ObtaFen.Chart
             this.InitializeComponent();
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private System.Windows.Controls.Image ConvertImageToWpfImage(Bitmap bmp)
         {
             if (bmp == null) return null;
 
             System.Windows.Controls.Image image = new System.Windows.Controls.Image();
 
-            // GetHbitmap creates a GDI handle that is never released here.
+            // GetHbitmap creates a GDI handle that is released once the WPF source is built.
             IntPtr HBitmap = bmp.GetHbitmap();
-            ImageSource WpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(HBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            ImageSource WpfBitmap;
+            try
+            {
+                WpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(HBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(HBitmap);
+            }
             image.Source = WpfBitmap;
 
             return image;

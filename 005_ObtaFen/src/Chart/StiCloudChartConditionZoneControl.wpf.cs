@@ -62,8 +62,8 @@ namespace ObtaFen.Chart
             this.cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo"));
             this.cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
 
-            // Branches on the item just added in whichever combo box raised the event.
-            string selectedValue = e.AddedItems[0].ToString();
+            // Branches on the selected data type, whichever combo box raised the event.
+            string selectedValue = Convert.ToString(this.cbDataType.SelectedValue);
             // Equal and NotEqual are always offered; every type except String and Boolean also
             // gets ordering comparisons.
             if (selectedValue != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString") && selectedValue != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeBoolean"))

@@ -65,8 +65,11 @@ namespace ObtaFen.Chart
             this.chartLabelsTypes = chartLabelsTypes;
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
-        /// Returns null for a null bitmap. The GDI handle from GetHbitmap is not released here.
+        /// Returns null for a null bitmap. The GDI handle from GetHbitmap is released here.
         /// </summary>
         private static Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
@@ -74,8 +77,15 @@ namespace ObtaFen.Chart
             var img = new Image();
 
             var handle = bmp.GetHbitmap();
-            img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(handle);
+            }
 
             return img;
 

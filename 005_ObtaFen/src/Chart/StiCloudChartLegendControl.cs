@@ -8,6 +8,7 @@ using Stimulsoft.Report.Chart;
 using System.Windows.Interop;
 using Stimulsoft.Report;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 
 namespace ObtaFen.Chart
 {
@@ -27,14 +28,24 @@ namespace ObtaFen.Chart
             this.InitializeComponent();
         }
 
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
             if (bmp == null) return null;
             var img = new Image();
 
             var handle = bmp.GetHbitmap();
-            img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(handle);
+            }
 
             return img;
 

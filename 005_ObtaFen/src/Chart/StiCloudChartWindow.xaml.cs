@@ -17,6 +17,7 @@ using System.Windows.Threading;
 using ObtaFen.PropertyGrid;
 using System.Linq;
 using Stimulsoft.Base.Services;
+using System.Runtime.InteropServices;
 
 namespace ObtaFen.Chart
 {
@@ -300,6 +301,9 @@ namespace ObtaFen.Chart
 
                 this.Chart.Select();
 
+                if (this.DesignerControl.Report != null)
+                    this.DesignerControl.Report.IsModified = true;
+
                 this.ResDialogResult = true;
             }
             else
@@ -358,10 +362,12 @@ namespace ObtaFen.Chart
         /// </summary>
         internal static BitmapSource ConvertImageToWpfImage(Bitmap bmp)
         {
+            IntPtr hBitmap = IntPtr.Zero;
             try
             {
+                hBitmap = bmp.GetHbitmap();
                 return Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
+                    hBitmap,
                     IntPtr.Zero,
                     Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
@@ -370,7 +376,15 @@ namespace ObtaFen.Chart
             {
                 return null;
             }
+            finally
+            {
+                if (hBitmap != IntPtr.Zero)
+                    DeleteObject(hBitmap);
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         internal void UpdateSamplePosition(
             int row, 

@@ -89,9 +89,12 @@ namespace ObtaFen.Chart
             this.treeView.BeginInit();
             this.treeView.Items.Clear();
 
-            // This return skips EndInit, so BeginInit is left unbalanced when there is no report.
+            // EndInit is called before this return, so BeginInit stays balanced when there is no report.
             if (this.report == null)
+            {
+                this.treeView.EndInit();
                 return;
+            }
 
             //none
             var itemNone = new StiTreeViewItem();

@@ -56,9 +56,9 @@ namespace ObtaFen.Chart
         {
             this.treeView.BeginInit();
             this.treeView.Items.Clear();
-            // With no report the tree stays empty; EndInit is skipped on this path, so BeginInit
-            // is left unbalanced.
-            if (this.Report == null) return;
+            // With no report the tree stays empty; EndInit still runs on this path, so BeginInit
+            // stays balanced.
+            if (this.Report == null) { this.treeView.EndInit(); return; }
 
             StiTreeViewItem noColumnItem = new StiTreeViewItem
             { Header = Dictionary.StiCloudDataBuilderEx.GetNodeContent(Dictionary.StiCloudDataBuilderEx.NoColumn, Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.Close().ToImage()) };

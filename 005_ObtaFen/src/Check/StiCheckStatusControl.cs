@@ -341,7 +341,7 @@ namespace ObtaFen.Check
         {
             StiSettings.Set("CheckSettings", "ShowErrors", ((StiMenuItem)sender).IsChecked);
             StiSettings.Save();
-            if (this.errorsList.Count != 0)
+            if (this.errorsList != null && this.errorsList.Count != 0)
             {
                 this.BuildVisibleList();
             }
@@ -351,7 +351,7 @@ namespace ObtaFen.Check
         {
             StiSettings.Set("CheckSettings", "ShowWarnings", ((StiMenuItem)sender).IsChecked);
             StiSettings.Save();
-            if (this.warningsList.Count != 0)
+            if (this.warningsList != null && this.warningsList.Count != 0)
             {
                 this.BuildVisibleList();
             }
@@ -361,7 +361,7 @@ namespace ObtaFen.Check
         {
             StiSettings.Set("CheckSettings", "ShowInformationMessages", ((StiMenuItem)sender).IsChecked);
             StiSettings.Save();
-            if (this.informationMessagesList.Count != 0)
+            if (this.informationMessagesList != null && this.informationMessagesList.Count != 0)
             {
                 this.BuildVisibleList();
             }
@@ -371,7 +371,7 @@ namespace ObtaFen.Check
         {
             StiSettings.Set("CheckSettings", "ReportRenderingMessages", ((StiMenuItem)sender).IsChecked);
             StiSettings.Save();
-            if (this.reportRenderingMessagesList.Count != 0)
+            if (this.reportRenderingMessagesList != null && this.reportRenderingMessagesList.Count != 0)
             {
                 this.BuildVisibleList();
             }

@@ -177,12 +177,17 @@ namespace ObtaFen.Components
         #endregion
 
         /// <summary>
-        /// Enter closes the window without calling SaveData, so WindowDialogResult stays false just
-        /// as with Cancel.
+        /// Enter acts as OK: the data is saved, WindowDialogResult is set, and the window closes.
+        /// Escape closes without saving, as Cancel does.
         /// </summary>
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
+            {
+                e.Handled = true;
+                This_OKClick(null, null);
+            }
+            else if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 this.Close();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows;
@@ -251,6 +252,10 @@ namespace ObtaFen.Components
             }
         }
 
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private static System.Windows.Controls.Image ConvertImageToWpfImage(Bitmap bmp)
         {
             var img = new System.Windows.Controls.Image
@@ -289,11 +294,19 @@ namespace ObtaFen.Components
                     if (this.tempBarCode.BarCodeType is StiCode11BarCodeType) this.tempBarCode.BarCodeType.Module = 12;
                     if (this.tempBarCode.BarCodeType is StiQRCodeBarCodeType) this.tempBarCode.BarCodeType.Module = 35;
                     this.tempBarCode.BarCodeType.Draw(graph, this.tempBarCode, sampleRect, (float)StiScale.Factor);
-                    this.imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        sampleImage.GetHbitmap(),
-                        IntPtr.Zero,
-                        Int32Rect.Empty,
-                        BitmapSizeOptions.FromEmptyOptions());
+                    var hBitmap = sampleImage.GetHbitmap();
+                    try
+                    {
+                        this.imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                            hBitmap,
+                            IntPtr.Zero,
+                            Int32Rect.Empty,
+                            BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
                     this.tempBarCode.BarCodeType.Height = oldHeight;
                     this.tempBarCode.BarCodeType.Module = oldModule;
                 }

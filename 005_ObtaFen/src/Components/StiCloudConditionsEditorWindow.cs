@@ -594,7 +594,7 @@ namespace ObtaFen.Components
 
             var item = new StiIconSetItem();
             item.Icon = (StiIcon)buttonIcon.Tag;
-            item.Operation = comboBoxOperation.SelectedIndex == 0 ? StiIconSetOperation.MoreThan : StiIconSetOperation.MoreThanOrEqual;
+            item.Operation = comboBoxOperation.SelectedIndex == 1 ? StiIconSetOperation.MoreThan : StiIconSetOperation.MoreThanOrEqual;
             item.ValueType = comboBoxType.SelectedIndex == 0 ? StiIconSetValueType.Percentage : StiIconSetValueType.Value;
             // Parsing uses the current culture. Text that fails to parse leaves the value the new
             // item already had.

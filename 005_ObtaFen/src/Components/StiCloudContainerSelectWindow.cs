@@ -98,8 +98,8 @@ namespace ObtaFen.Components
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                // Enter closes the window without applying the choice.
-                this.Close();
+                // Enter applies the current selection in the same way as OK.
+                this.buttonOKClick(null, null);
             }
         }
 

@@ -895,8 +895,8 @@ namespace ObtaFen.Components
                 this.pageBusinessObjectSort.Visibility = System.Windows.Visibility.Visible;
                 this.pageBusinessObjectFilters.Visibility = System.Windows.Visibility.Visible;
 
-                this.columnsDataSourceSort.UpdateDSBOInSortZoneControls(null, bObj);
-                this.filtersDataSourceControl.UpdateDSBOInSortZoneControls(null, bObj);
+                this.columnsBusinessObjectSort.UpdateDSBOInSortZoneControls(null, bObj);
+                this.filtersBusinessObjectControl.UpdateDSBOInSortZoneControls(null, bObj);
             }
             else
             {

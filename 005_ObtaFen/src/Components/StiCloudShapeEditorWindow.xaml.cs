@@ -218,6 +218,9 @@ namespace ObtaFen.Components
             this.buttonBorderStyle.Header = st;
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private void UpdateSample()
         {
             // The bitmap is sized in device pixels while the Image element stays at 180 units. For
@@ -248,7 +251,15 @@ namespace ObtaFen.Components
 
                 // The BitmapSource must be created inside the using block, before the bitmap is
                 // disposed.
-                imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(image.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                IntPtr hBitmap = image.GetHbitmap();
+                try
+                {
+                    imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
             }
         }
         #endregion

@@ -104,6 +104,7 @@ namespace ObtaFen.Components
 
             // A stored image that cannot be decoded leaves the preview empty, and the bytes on the
             // signature are kept.
+            this.inkCanvasDrawDrawingAreaImage.Source = null;
             if (signature.SignatureImageBytes != null)
             {
                 try
@@ -121,6 +122,7 @@ namespace ObtaFen.Components
 
             this.textBoxDrawText.Text = signature.Text.Text;
 
+            this.imageDrawIcon.Source = null;
             if (signature.Image.Image != null)
             {
                 try
@@ -159,8 +161,9 @@ namespace ObtaFen.Components
                     this.buttonSaveSignature.IsEnabled = true;
                     this.buttonLoadSignature.IsEnabled = true;
 
+                    var initials = signature.Type.Initials;
                     this.textBoxFullName.Text = signature.Type.FullName;
-                    this.textBoxInitials.Text = signature.Type.Initials;
+                    this.textBoxInitials.Text = initials;
                     this.labelPreviewFullName.FontFamily = this.labelPreviewInitials.FontFamily = StiWpfSignatureHelper.GetFont(signature.Type.Style);
 
                     // Changing the index raises TabControl_SelectionChanged, which writes the same
@@ -192,12 +195,13 @@ namespace ObtaFen.Components
 
                         else
                         {
-                            // Requires imageDrawIcon.Source to already hold the decoded image of
-                            // signature.Image.Image, as set in Build or ButtonInsertImage_Click.
+                            // Reads imageDrawIcon.Source, which holds the decoded image of
+                            // signature.Image.Image, as set in Build or ButtonInsertImage_Click;
+                            // an image that failed to decode gives a zero size.
                             // When the image is not stretched, the pixel size of that bitmap is
                             // its display size.
-                            var imageSource = (BitmapImage)this.imageDrawIcon.Source;
-                            var imageSize = new Size(imageSource.PixelWidth, imageSource.PixelHeight);
+                            var imageSource = this.imageDrawIcon.Source as BitmapImage;
+                            var imageSize = imageSource != null ? new Size(imageSource.PixelWidth, imageSource.PixelHeight) : new Size(0, 0);
 
                             if (signature.Image.Stretch == true && signature.Image.AspectRatio == true)
                             {

@@ -97,14 +97,14 @@ namespace ObtaFen.Components
 
         /// <summary>
         /// Replaces the whole collection with one condition per zone control, and non-zone children
-        /// are skipped. The loop runs from the last child to the first, so the bottom zone becomes
+        /// are skipped. The loop runs from the first child to the last, so the top zone becomes
         /// the first condition in the collection.
         /// </summary>
         public void FillConditions(StiStyleConditionsCollection conditions)
         {
             // Clearing first means an empty panel leaves the style with no conditions at all.
             conditions.Clear();
-            for (var index = this.zcConditions.Children.Count - 1; index >= 0; index--)
+            for (var index = 0; index < this.zcConditions.Children.Count; index++)
             {
                 if (this.zcConditions.Children[index] is StiCloudStyleConditionZoneControl)
                 {

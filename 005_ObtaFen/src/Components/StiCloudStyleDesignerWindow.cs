@@ -15,6 +15,7 @@ using Stimulsoft.Base.Drawing;
 using System.Collections.Generic;
 using System.Collections;
 using System.Resources;
+using System.Runtime.InteropServices;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
@@ -144,10 +145,20 @@ namespace ObtaFen.Components
             var imageControl = new Image();
             IntPtr hBitmap = bmp.GetHbitmap();
 
-            imageControl.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                imageControl.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
 
             return imageControl;
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Records one undo point, labelled with the dialog title, the first time a change is made.
@@ -499,8 +510,8 @@ namespace ObtaFen.Components
         }
 
         /// <summary>
-        /// Commits the dialog's styles to the report. The report's collection is cleared first, and
-        /// the undo point is recorded after the clear and before the edited styles are added. The
+        /// Commits the dialog's styles to the report. The undo point is recorded first, then the
+        /// report's collection is cleared and the edited styles are added. The
         /// style objects themselves, not copies, are added to the report.
         /// </summary>
         private void buttonOKClick(object sender, RoutedEventArgs e)
@@ -508,8 +519,8 @@ namespace ObtaFen.Components
             if (this.designerControl.Report != null) this.designerControl.Report.IsModified = true;
 
             StiStylesCollection dStyles = this.report.Styles;
-            dStyles.Clear();
             this.designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Styles"));
+            dStyles.Clear();
             foreach (StiBaseStyle style in this.styles)
             {
                 dStyles.Add(style);

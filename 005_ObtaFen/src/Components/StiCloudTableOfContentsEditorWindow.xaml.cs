@@ -191,8 +191,11 @@ namespace ObtaFen.Components
             }
 
             // Selecting the node refreshes the expression row, so it shows the seeded value and
-            // enables or disables to match the checkbox.
-            node.IsSelected = true;
+            // enables or disables to match the checkbox. An already selected node is refreshed directly.
+            if (node.IsSelected)
+                RefreshUI(node);
+            else
+                node.IsSelected = true;
         }
         #endregion
 

@@ -486,10 +486,8 @@ namespace ObtaFen.Components
 
         private void styleDesignerClosed(object sender, EventArgs e)
         {
-            // The conditions window is reopened first, then styles are reapplied to the report and
-            // the designer is refreshed.
-            this.conditionsWindow.ShowDialog();
-
+            // Styles are reapplied to the report and the designer is refreshed, then the
+            // conditions window is reopened.
             var control = (StiStyleDesignerWindow)sender;
 
             this.conditionsWindow.designerControl.Report.ApplyStyles();
@@ -500,6 +498,8 @@ namespace ObtaFen.Components
                 this.listBoxStyles.Items.Clear();
                 this.BuildStyles();
             }
+
+            this.conditionsWindow.ShowDialog();
         }
 
         private void Check()
@@ -523,16 +523,17 @@ namespace ObtaFen.Components
 
         private float GetFontSize()
         {
-            // An empty size box keeps the current font size. Unparsable text also leaves the
-            // current size, because the value is pre-set before TryParse. Both paths need
-            // selectedFont to be non-null.
+            // An empty size box keeps the current font size. Unparsable text, or a size that is
+            // not positive, also leaves the current size, because it is replaced only by a
+            // positive parsed value. Both paths need selectedFont to be non-null.
             if (string.IsNullOrEmpty(this.comboBoxFontSize.Text))
             {
                 return this.selectedFont.Size;
             }
 
             var currFontSize = selectedFont.Size;
-            float.TryParse(this.comboBoxFontSize.Text, out currFontSize);
+            float parsedFontSize;
+            if (float.TryParse(this.comboBoxFontSize.Text, out parsedFontSize) && parsedFontSize > 0) currFontSize = parsedFontSize;
             return currFontSize;
         }
 
@@ -602,7 +603,7 @@ namespace ObtaFen.Components
 
             if (this.SelectedStyle != null)
             {
-                foreach (StiStyle styleSite in StiOptions.Designer.Styles)
+                foreach (StiBaseStyle styleSite in StiOptions.Designer.Styles)
                 {
                     if (this.SelectedStyle == styleSite)
                     {
@@ -891,10 +892,10 @@ namespace ObtaFen.Components
                 if (e.AddedItems.Count <= 0) return;
 
                 // Items in the size list are boxed ints, so the unboxing cast matches. Text typed
-                // into the editable box goes through the KeyDown path instead. The new font drops
+                // into the editable box goes through the KeyDown path instead. The new font keeps
                 // the current style flags.
                 var size = (int)e.AddedItems[0];
-                this.SelectedFont = new System.Drawing.Font(this.SelectedFont.FontFamily, size);
+                this.SelectedFont = new System.Drawing.Font(this.SelectedFont.FontFamily, size, this.GetFontStyle());
 
                 this.UpdateSample();
             }
@@ -906,12 +907,12 @@ namespace ObtaFen.Components
 
         private void ComboBoxFontSize_KeyDown(object sender, KeyEventArgs e)
         {
-            // Only Enter commits a typed size. The font is rebuilt without style flags and the
+            // Only Enter commits a typed size. The font keeps the current style flags; the
             // sample is not refreshed here.
             if (e.Key != Key.Enter) return;
             e.Handled = true;
 
-            this.SelectedFont = new System.Drawing.Font(this.SelectedFont.FontFamily, this.GetFontSize());
+            this.SelectedFont = new System.Drawing.Font(this.SelectedFont.FontFamily, this.GetFontSize(), this.GetFontStyle());
         }
         #endregion
     }

@@ -335,11 +335,20 @@ namespace ObtaFen.Components
                 return null;
 
             // The bitmap copy is disposed when the method returns. The GDI handle from GetHbitmap
-            // is passed on, and the BitmapSource holds its own copy of the pixels.
+            // is deleted once the BitmapSource holds its own copy of the pixels.
             using (var bitmap = new Bitmap(image))
             {
-                var bmpSrc = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero,
-                    Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                var hBitmap = bitmap.GetHbitmap();
+                ImageSource bmpSrc;
+                try
+                {
+                    bmpSrc = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
+                        Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
 
                 var img = new System.Windows.Controls.Image
                 {
@@ -356,6 +365,9 @@ namespace ObtaFen.Components
                 return img;
             }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         private List<StiResource> GetResources()
         {
@@ -785,11 +797,13 @@ namespace ObtaFen.Components
             // bytes with PutImage, and null clears the image.
             if (this.isVariableGalleryActivated || this.isResourceGalleryActivated)
             {
+                this.page.Watermark.PutImage((byte[])null);
                 this.page.Watermark.ImageHyperlink = this.WatermarkImageHyperlink;
             }
             else
             {
                 this.page.Watermark.PutImage(this.WatermarkImage);
+                this.page.Watermark.ImageHyperlink = this.WatermarkImageHyperlink;
             }
 
             this.page.Watermark.Text = this.textBoxWatermarkText.Text;
@@ -1161,7 +1175,14 @@ namespace ObtaFen.Components
                     var restype = StiResourceTypeHelper.GetTypeFromExtension(ext);
 
                     if (restype == StiResourceType.Image)
+                    {
                         this.WatermarkImage = StiImageHelper.TryBytesFromFile(file);
+
+                        this.WatermarkImageHyperlink = null;
+                        this.Specification = null;
+                        this.isVariableGalleryActivated = false;
+                        this.isResourceGalleryActivated = false;
+                    }
                 }
             }
         }

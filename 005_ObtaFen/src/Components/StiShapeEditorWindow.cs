@@ -204,6 +204,7 @@ namespace ObtaFen.Components
                 // The toolbox item's shape is only a template. Its type is cloned so the edited
                 // shape does not share a type object with the toolbox.
                 this.shape.ShapeType = shape.ShapeType.Clone() as StiShapeTypeService;
+                designerControl.PropertiesPanelService.PropertyGridShell.SelectedObject = this.shape.ShapeType;
                 UpdateSample();
                 RefreshButtonType();
             }

@@ -160,7 +160,7 @@ namespace ObtaFen.Components
 
                 listBoxValues.Focus();
 
-                this.Designer.DictionaryPanelService.Activate();
+                this.Designer?.DictionaryPanelService.Activate();
             };
             timer.Start();
         }
@@ -377,7 +377,7 @@ namespace ObtaFen.Components
             WritePropertiesToElement();
             RefreshUiPanel();
 
-            if (sender != null)
+            if (sender != null && Designer != null)
             {
                 var chartDataColumnListBox = sender as StiChartDataColumnListBox;
                 var selectedItem = chartDataColumnListBox.SelectedChartItem;

@@ -51,12 +51,13 @@ namespace ObtaFen.ContextTools
             menuItem.Items.Clear();
 
             // Only components that pass the change restriction are named in the headers; if none
-            // pass, comps is empty and comps[0] throws.
+            // pass, no entries are added.
             StiComponentsCollection comps = new StiComponentsCollection();
             foreach (StiComponent comp in designer.SelectedComponentsOnPage)
             {
                 if (StiRestrictionsHelper.IsAllowChange(comp)) comps.Add(comp);
             }
+            if (comps.Count == 0) return;
             // Sorting by selection tick makes comps[0] the reference component whose name appears
             // in the headers.
             comps.SortBySelectionTick();

@@ -73,7 +73,7 @@ namespace ObtaFen.ContextTools
             // remaining rows. Example: with 2 header rows, deleting rows 0 through 1 lowers
             // HeaderRowsCount by 2.
             if (table.HeaderRowsCount > 0 && minIndex <= table.HeaderRowsCount - 1 && maxIndex <= table.HeaderRowsCount)
-                table.HeaderRowsCount -= maxIndex - minIndex + 1;
+                table.HeaderRowsCount -= (maxIndex < table.HeaderRowsCount ? maxIndex : table.HeaderRowsCount - 1) - minIndex + 1;
             else if (table.FooterRowsCount > 0 && minIndex >= table.RowCount - table.FooterRowsCount && maxIndex < table.RowCount)
                 table.FooterRowsCount -= maxIndex - minIndex + 1;
 

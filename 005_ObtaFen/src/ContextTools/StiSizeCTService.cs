@@ -53,8 +53,10 @@ namespace ObtaFen.ContextTools
             }
             // After sorting by selection tick, element 0 is the component the others are sized to,
             // and its name goes into the headers. If every selected component is blocked by
-            // restrictions the list is empty and indexing element 0 throws.
+            // restrictions the list is empty and no items are built.
             componentsList.SortBySelectionTick();
+            if (componentsList.Count == 0)
+                return;
 
             var buttonSize = new StiMenuItem
             {

@@ -412,12 +412,12 @@ namespace ObtaFen.ContextTools
             }
 
             // When the deleted range starts inside the header rows, the header count is reduced by
-            // the number of rows deleted. Example: with 2 header rows, deleting rows 0 to 1
+            // the number of header rows deleted. Example: with 2 header rows, deleting rows 0 to 1
             // removes 2. Otherwise, a range that starts inside the footer reduces the footer count
             // the same way.
             if ((table.HeaderRowsCount > 0) && (rowIndexEn <= (table.HeaderRowsCount - 1)) && (rowIndexSt <= table.HeaderRowsCount))
             {
-                table.HeaderRowsCount -= rowIndexSt - rowIndexEn + 1;
+                table.HeaderRowsCount -= System.Math.Min(rowIndexSt, table.HeaderRowsCount - 1) - rowIndexEn + 1;
             }
             else if ((table.FooterRowsCount > 0) && (rowIndexEn >= (table.RowCount - table.FooterRowsCount)) && (rowIndexSt < table.RowCount))
             {

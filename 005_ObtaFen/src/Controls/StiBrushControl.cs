@@ -132,6 +132,10 @@ namespace ObtaFen.Controls
 
                 StiHatchBrush stiBrHatch = (StiHatchBrush)this.brush;
                 Lock = true;
+                this.comboBoxHatchStyle.Items.Clear();
+                this.FillOnlyCurrentValue(this.comboBoxHatchStyle, stiBrHatch.Style);
+                this.comboBoxHatchStyle.DropDownOpened -= this.ComboBoxHatchStyleDropDownOpened;
+                this.comboBoxHatchStyle.DropDownOpened += this.ComboBoxHatchStyleDropDownOpened;
                 colotBtnHatchForeColor.SelectedColor = stiBrHatch.ForeColor.ToWpfColor();
                 colotBtnHatchBackColor.SelectedColor = stiBrHatch.BackColor.ToWpfColor();
                 Lock = false;
@@ -294,17 +298,16 @@ namespace ObtaFen.Controls
         }
 
         /// <summary>
-        /// Runs once: the handler removes itself, then replaces the single starting item with the
-        /// full enum list. Lock stops the selection changes during refilling from building a hatch
-        /// brush.
+        /// Runs once per loaded style: the handler removes itself, then replaces the single item
+        /// with the full enum list. Lock stops the selection changes during refilling from
+        /// building a hatch brush.
         /// </summary>
         private void ComboBoxHatchStyleDropDownOpened(object sender, EventArgs e)
         {
             this.comboBoxHatchStyle.DropDownOpened -= this.ComboBoxHatchStyleDropDownOpened;
             Lock = true;
-            // The preselected style is always BackwardDiagonal here, no matter which hatch item
-            // was selected before the list was filled.
-            this.FillValues(comboBoxHatchStyle, typeof(HatchStyle), HatchStyle.BackwardDiagonal);
+            // The style selected before the list was filled stays selected.
+            this.FillValues(comboBoxHatchStyle, typeof(HatchStyle), ((ComboBoxItem)comboBoxHatchStyle.SelectedItem).Tag);
             Lock = false;
         }
 

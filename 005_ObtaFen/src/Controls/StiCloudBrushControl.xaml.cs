@@ -105,6 +105,10 @@ namespace ObtaFen.Controls
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(hatchType.ForeColor.ToWpfColor());
                 this.colotBtnHatchBackColor.SelectedBrush = new SolidColorBrush(hatchType.BackColor.ToWpfColor());
+                this.cbHatchStyle.Items.Clear();
+                this.FillOnlyCurrentValue(this.cbHatchStyle, hatchType.Style);
+                this.cbHatchStyle.DropDownOpened -= CbHatchStyleDropDownOpened;
+                this.cbHatchStyle.DropDownOpened += CbHatchStyleDropDownOpened;
                 this.Lock = false;
                 this.createNewBrush = true;
                 return;
@@ -266,11 +270,11 @@ namespace ObtaFen.Controls
 
         private void CbHatchStyleDropDownOpened(object sender, EventArgs e)
         {
-            // Unsubscribes first so the full list is built only once. Lock keeps the Clear and
-            // reselection from calling SetHatchBrush.
+            // Unsubscribes first so the full list is built only once per loaded style, which stays
+            // selected. Lock keeps the Clear and reselection from calling SetHatchBrush.
             this.cbHatchStyle.DropDownOpened -= CbHatchStyleDropDownOpened;
             this.Lock = true;
-            this.FillValues(this.cbHatchStyle, typeof(HatchStyle), HatchStyle.BackwardDiagonal);
+            this.FillValues(this.cbHatchStyle, typeof(HatchStyle), ((ComboBoxItem)this.cbHatchStyle.SelectedItem).Tag);
             this.Lock = false;
         }
 

@@ -226,6 +226,7 @@ namespace ObtaFen.CrossTab
 		/// </summary>
 		private void BuildSources()
 		{
+			this.tvDataSources.SelectedItemChanged -= new System.Windows.RoutedPropertyChangedEventHandler<object>(this.tvDataSourcesSelectedItemChanged);
 			this.tvDataSources.Items.Clear();
 
 
@@ -646,8 +647,8 @@ namespace ObtaFen.CrossTab
 				this.pageBusinessObjectSort.Visibility = System.Windows.Visibility.Visible;
 				this.pageBusinessObjectFilters.Visibility = System.Windows.Visibility.Visible;
 
-                this.columnsDataSourceSort.UpdateDSBOInSortZoneControls(null, this.SelectedBusinessObject);
-                this.filtersDataSourceControl.UpdateDSBOInSortZoneControls(null, this.SelectedBusinessObject);
+                this.columnsBusinessObjectSort.UpdateDSBOInSortZoneControls(null, this.SelectedBusinessObject);
+                this.filtersBusinessObjectControl.UpdateDSBOInSortZoneControls(null, this.SelectedBusinessObject);
 				#endregion
 			}
             else
@@ -2394,7 +2395,7 @@ namespace ObtaFen.CrossTab
 		/// </summary>
 		private void tbRemoveRow_Click(object sender, System.Windows.RoutedEventArgs e)
 		{
-            if (this.tvRows.Items.Count > 0)
+            if (this.tvRows.Items.Count > 0 && this.tvRows.SelectedItem != null)
 			{
                 var rowItem = (StiTreeViewItem)this.tvRows.SelectedItem;
 				this.tvRows.Items.Remove(rowItem);
@@ -2570,6 +2571,7 @@ namespace ObtaFen.CrossTab
             this.crossTab.SummaryDirection = this.selectedCrossTab.SummaryDirection;
             this.crossTab.Components.Clear();
 			this.crossTab.CrossTabStyleIndex = this.selectedCrossTab.CrossTabStyleIndex;
+			this.crossTab.CrossTabStyle = this.selectedCrossTab.CrossTabStyle;
             this.crossTab.Components.AddRange(this.selectedCrossTab.Components);
 
 			this.ResDialogResult = true;

@@ -521,7 +521,7 @@ namespace ObtaFen.CrossTab
 
                     leftTitle.Text.Value = this.SelectedDataSource != null 
                         ? this.SelectedDataSource.Name 
-                        : string.Empty;
+                        : leftTitle.Text.Value;
 
                     leftTitle.TypeOfComponent = "LeftTitle";
                     selectedCrossTab.ApplyFieldStyle(leftTitle, true);
@@ -1291,6 +1291,7 @@ namespace ObtaFen.CrossTab
                 ConvertRowTotal(row, column);
             }
             tvRows.Items.Clear();
+            KillRightTitle();
 
             foreach (var row in items)
             {

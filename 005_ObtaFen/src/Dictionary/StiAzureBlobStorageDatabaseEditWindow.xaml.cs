@@ -289,6 +289,10 @@ namespace ObtaFen.Dictionary
                 this.textBoxCsvCustomDelimeter.Visibility == Visibility.Visible &&
                 this.SetContolErrorAndFocusIfEmpty(this.textBoxCsvCustomDelimeter, this.labelCsvDelimiter);
 
+            // A passing check hides the message, so show again the one left by the last failing check.
+            if (isError)
+                this.error.Visibility = Visibility.Visible;
+
             // The name checks run after the field checks, so a name problem sets the final message
             // and focus.
             if (this.textBoxName.Text.Trim().Length == 0)

@@ -219,6 +219,14 @@ namespace ObtaFen.Dictionary
         private void This_Closed(object sender, EventArgs e)
         {
             designerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = true;
+            if (!this.ResDialogResult)
+            {
+                businessObject.Columns.Clear();
+                foreach (StiDataColumn column in Columns)
+                {
+                    businessObject.Columns.Add(column);
+                }
+            }
             this.designerControl.Unlock(this.windowState);
         }
 

@@ -91,7 +91,7 @@ namespace ObtaFen.Dictionary
             if (e.Key == System.Windows.Input.Key.Enter)
             {
                 e.Handled = true;
-                Close();
+                ButtonOK_Click(sender, e);
             }
         }
 

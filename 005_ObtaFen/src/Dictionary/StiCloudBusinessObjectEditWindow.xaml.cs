@@ -23,7 +23,8 @@ namespace ObtaFen.Dictionary
         private StiBusinessObject businessObject;
         /// <summary>
         /// Holds clones of the incoming columns taken at construction. Every edit in this window
-        /// goes straight to businessObject.Columns, so this copy is never read back here.
+        /// goes straight to businessObject.Columns, and this copy is put back when the window
+        /// closes without OK.
         /// </summary>
         private StiDataColumnsCollection Columns;
         private bool newForm = false;
@@ -235,6 +236,13 @@ namespace ObtaFen.Dictionary
         private void This_Closed(object sender, EventArgs e)
         {
             designerControl.PropertiesPanelService.propertyGridShell.IsMainPropertyGrid = true;
+
+            if (!this.resDialogResult)
+            {
+                this.businessObject.Columns.Clear();
+                foreach (StiDataColumn column in this.Columns)
+                    this.businessObject.Columns.Add(column);
+            }
 
             designerControl.Unlock(this.windowState);
         }

@@ -425,7 +425,6 @@ namespace ObtaFen.Dictionary
                             return;
                         }
                     }
-                    else
                     {
                         var resource = new StiResource(resName, resName, type.Value, File.ReadAllBytes(this.textBoxPathData.Text));
                         this.report.Dictionary.Resources.Add(resource);

@@ -127,7 +127,8 @@ namespace ObtaFen.Dictionary
             // Set before DialogResult, because setting DialogResult closes the dialog and the
             // caller reads the flag afterwards.
             CopyModeActivated = true;
-            DialogResult = true;
+            ButtonOK_Click(sender, e);
+            if (DialogResult != true) CopyModeActivated = false;
         }
 
         private void TextBoxNameGotFocus(object sender, RoutedEventArgs e)

@@ -397,12 +397,13 @@ namespace ObtaFen.Dictionary
 
             // A null report falls back to the designer's current report.
             var _report = report ?? designer.Report;
-            _report.Dictionary.RenameDatabase(database, formDatabaseEdit.textBoxName.Text);
 
             if (formDatabaseEdit.ShowDialog() == true)
             {
-                // This editor sets Name directly after the dialog. It also writes the prompt and
-                // OData options but doesn't touch the recent connections.
+                // This editor renames through the dictionary and sets Name directly after the
+                // dialog. It also writes the prompt and OData options but doesn't touch the recent
+                // connections.
+                _report.Dictionary.RenameDatabase(database, formDatabaseEdit.textBoxName.Text);
                 database.Name = formDatabaseEdit.textBoxName.Text;
                 database.Alias = formDatabaseEdit.textBoxAlias.Text;
                 database.ConnectionString = formDatabaseEdit.textBoxConnectionString.Text;
@@ -1200,9 +1201,10 @@ namespace ObtaFen.Dictionary
                 database.PathData = formDatabaseEdit.textBoxPathData.Text;
                 // The selected index picks a row of StiDBaseHelper.CodePageCodes, and column 1 of
                 // that row is the code page that gets stored. So the combo's items must stay in
-                // the same order as the table's rows. With nothing selected the index is -1, which
-                // is outside the table.
-                database.CodePage = StiDBaseHelper.CodePageCodes[formDatabaseEdit.comboBoxCodePage.SelectedIndex, 1];
+                // the same order as the table's rows. With nothing selected the index is -1, and
+                // the stored code page is kept.
+                if (formDatabaseEdit.comboBoxCodePage.SelectedIndex >= 0)
+                    database.CodePage = StiDBaseHelper.CodePageCodes[formDatabaseEdit.comboBoxCodePage.SelectedIndex, 1];
 
                 var _report = report ?? designer.Report;
                 _report.Dictionary.RenameDatabase(database, formDatabaseEdit.textBoxName.Text);

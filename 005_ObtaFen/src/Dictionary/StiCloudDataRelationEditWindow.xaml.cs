@@ -497,12 +497,12 @@ namespace ObtaFen.Dictionary
 
         /// <summary>
         /// A routed LostFocus from the name box bubbles up to the window after
-        /// TextBoxName_LostFocus has run, and there the alias is overwritten with the name
-        /// unconditionally.
+        /// TextBoxName_LostFocus has run, and there the alias follows the name only while it
+        /// still equals the name from before editing.
         /// </summary>
         private void This_LostFocus(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (e.OriginalSource == textBoxName)
+            if (e.OriginalSource == textBoxName && oldValue == textBoxAlias.Text)
                 textBoxAlias.Text = textBoxName.Text;
         }
 

@@ -296,10 +296,9 @@ namespace ObtaFen.Dictionary
             // helper. They are sorted by name, because adapters have no ConnectionOrder.
             var adapters = StiOptions.Services.DataAdapters.Where(x => x.ServiceEnabled && x.IsObjectAdapter).ToList();
             adapters = Helpers.StiDesignerSpecificationHelper.CheckShowDatabases(adapters);
-            // When the beginner designer is active, the Objects category is not created. Adding to
-            // cacheCategories[Objects] would then throw KeyNotFoundException if any object
-            // adapters remain after filtering.
-            if (adapters.Count() > 0)
+            // When the beginner designer is active, the Objects category is not created, so the
+            // adapters are skipped then.
+            if (adapters.Count() > 0 && this.cacheCategories.ContainsKey(StiDbCategoryType.Objects))
             {
                 foreach (var adapter in adapters.OrderBy(x => x.ServiceName))
                 {
@@ -433,7 +432,7 @@ namespace ObtaFen.Dictionary
 
         /// <summary>
         /// Looks up the database service whose type name equals DataAdapterType. If no service
-        /// matches, database is null and reading ServiceName throws. Only index 1 is used by the
+        /// matches, database is null and index 0 holds empty brackets. Only index 1 is used by the
         /// caller.
         /// </summary>
         private string[] GetRecentConnectionText(Connection recent, string text)
@@ -442,7 +441,7 @@ namespace ObtaFen.Dictionary
 
             return new[]
             {
-                $"[{database.ServiceName}]",
+                $"[{database?.ServiceName}]",
                 text.Substring(text.IndexOf(".") + 1)
             };
         }

@@ -251,7 +251,7 @@ namespace ObtaFen.Dictionary
                 // IndexOf gives -1 when nothing is selected. With a single entry at index 0, both
                 // Up and Down stay off.
                 this.buttonUp.IsEnabled = this.treeViewItems.Items.IndexOf(this.treeViewItems.SelectedItem) > 0;
-                this.buttonDown.IsEnabled = this.treeViewItems.Items.IndexOf(this.treeViewItems.SelectedItem) < this.treeViewItems.Items.Count - 1;
+                this.buttonDown.IsEnabled = this.treeViewItems.SelectedItem != null && this.treeViewItems.Items.IndexOf(this.treeViewItems.SelectedItem) < this.treeViewItems.Items.Count - 1;
             }
         }
 
@@ -367,6 +367,9 @@ namespace ObtaFen.Dictionary
             else
                 item = new StiExpressionDialogInfoItem();
 
+            if (this.items == null)
+                this.items = new List<StiDialogInfoItem>();
+
             this.items.Add(item);
             var node = GetNode(item);
             this.treeViewItems.Items.Add(node);
@@ -461,7 +464,10 @@ namespace ObtaFen.Dictionary
                 {
                     // The fill replaces every existing entry instead of appending. When both
                     // lookups return null, the list and tree are left as they were.
-                    this.items.Clear();
+                    if (this.items == null)
+                        this.items = new List<StiDialogInfoItem>();
+                    else
+                        this.items.Clear();
                     int keysLength = keys != null ? keys.Length : 0;
                     int valuesLength = values != null ? values.Length : 0;
                     // Pads to the longer column: 3 keys and 5 values give 5 entries, and the last

@@ -123,7 +123,6 @@ namespace ObtaFen.Dictionary
             }
 
             this.gridItems.AddNewEmptyRowsUpTo(15);
-            this.gridItems.Columns.Clear();
         }
 
         private object GetImageFromKeyObject(StiDialogInfoItem item)

@@ -551,8 +551,8 @@ namespace ObtaFen.Dictionary
             }
         }
         /// <summary>
-        /// Creates a new resources node on every call. The node is added to the tree only when the
-        /// option to show an empty resources category is on.
+        /// Creates a new resources node on every call. The node is added to the tree when a visible
+        /// resource exists or the option to show an empty resources category is on.
         /// </summary>
         public void BuildResources(StiDictionary dictionary)
         {
@@ -576,7 +576,7 @@ namespace ObtaFen.Dictionary
             if (isEmpty)
                 resourcesNode.Items.Add(new StiEmptyTreeViewItem());
 
-            if (Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEmptyResourcesCategory) 
+            if (isEmpty || Stimulsoft.Report.StiOptions.Designer.Panels.Dictionary.ShowEmptyResourcesCategory) 
                 tvData.Items.Add(resourcesNode);
         }
         /// <summary>
@@ -1386,10 +1386,12 @@ namespace ObtaFen.Dictionary
                 UsedColumns = null;
             }
 
-            // The builder is made once, with the tables as they are on the first Build. Later
-            // calls reassign the fields but do not pass them to the existing builder.
-            if (dataBuilderEx == null)
-                dataBuilderEx = new StiCloudDataBuilderEx(Designer, UsedRelations, UsedDataSources, UsedColumns);
+            // The builder is made on each Build with the current tables, keeping the alias
+            // setting of the previous builder.
+            var oldBuilder = dataBuilderEx;
+            dataBuilderEx = new StiCloudDataBuilderEx(Designer, UsedRelations, UsedDataSources, UsedColumns);
+            if (oldBuilder != null)
+                dataBuilderEx.UseAliases = oldBuilder.UseAliases;
 
             // The expanded state is saved before clearing and restored after rebuilding, so the
             // branches the user had open reopen.

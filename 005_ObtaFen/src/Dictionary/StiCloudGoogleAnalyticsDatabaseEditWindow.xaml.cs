@@ -609,7 +609,7 @@ namespace ObtaFen.Dictionary
 
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter)
+            if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 this.Close();
@@ -683,13 +683,24 @@ namespace ObtaFen.Dictionary
             };
             if (openFileDialog.ShowDialog() == true)
             {
-                // The text box is filled before ConnectionString is read, so the account request
-                // uses the newly loaded key.
-                this.tbServiceAccountKey.Text = File.ReadAllText(openFileDialog.FileName);
+                List<KeyValuePair<string, string>> accounts;
+                try
+                {
+                    // The text box is filled before ConnectionString is read, so the account request
+                    // uses the newly loaded key.
+                    this.tbServiceAccountKey.Text = File.ReadAllText(openFileDialog.FileName);
 
-                this.RunProgress();
-                var accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
-                this.StopProgress();
+                    this.RunProgress();
+                    accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
+                }
+                catch
+                {
+                    return;
+                }
+                finally
+                {
+                    this.StopProgress();
+                }
 
                 this.FillAccounts(accounts);
             }
@@ -715,9 +726,20 @@ namespace ObtaFen.Dictionary
                 return;
             }
 
-            this.RunProgress();
-            var properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId);
-            this.StopProgress();
+            List<KeyValuePair<string, string>> properties;
+            try
+            {
+                this.RunProgress();
+                properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId);
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                this.StopProgress();
+            }
 
             this.FillPproperties(properties);
         }

@@ -78,7 +78,7 @@ namespace ObtaFen.Dictionary
         {
             // LostFocus bubbles up from every child, so only focus leaving the name box is handled
             // here.
-            if (e.OriginalSource == this.textBoxName)
+            if (e.OriginalSource == this.textBoxName && this.oldValue == this.textBoxAlias.Text)
             {
                 this.textBoxAlias.Text = this.textBoxName.Text;
             }

@@ -89,9 +89,9 @@ namespace ObtaFen.Dictionary
 
         private void This_Down(object sender, KeyEventArgs e)
         {
-            // Enter closes without DialogResult, so it acts as cancel and skips the required-name
+            // Escape closes without DialogResult, so it acts as cancel and skips the required-name
             // check on OK.
-            if (e.Key == Key.Enter)
+            if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 this.Close();

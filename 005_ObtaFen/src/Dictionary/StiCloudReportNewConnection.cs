@@ -124,7 +124,7 @@ namespace ObtaFen.Dictionary
                         if (needLoadConnector)
                         {
                             var nuGetWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetNuGetWindow(connector);
-                            nuGetWindow.ShowDialog(new WindowInteropHelper(ownerWindowTemp).Handle);
+                            nuGetWindow.ShowDialog(ownerWindowTemp != null ? new WindowInteropHelper(ownerWindowTemp).Handle : System.IntPtr.Zero);
 
                             if (nuGetWindow.IsDownloaded)
                             {
@@ -145,7 +145,7 @@ namespace ObtaFen.Dictionary
                         if (needLoadConnector)
                         {
                             var nuGetWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetNuGetWindow(connector);
-                            nuGetWindow.ShowDialog(new WindowInteropHelper(ownerWindowTemp).Handle);
+                            nuGetWindow.ShowDialog(ownerWindowTemp != null ? new WindowInteropHelper(ownerWindowTemp).Handle : System.IntPtr.Zero);
 
                             if (nuGetWindow.IsDownloaded)
                             {

@@ -40,6 +40,7 @@ namespace ObtaFen.Dictionary
 
         private bool isEditMode;
         private string baseName;
+        private string originalName;
 
         private StiReport report;
         private string oldValue;
@@ -581,9 +582,9 @@ namespace ObtaFen.Dictionary
                 return;
             }
 
-            // The duplicate check runs only when adding. In edit mode the resource's own name
-            // already exists in the report.
-            if (!this.isEditMode && StiNameCreation.IsResourceNameExists(this.report, this.textBoxName.Text))
+            // In edit mode the resource's own name already exists in the report, so the duplicate
+            // check runs only when the name differs from the one the window opened with.
+            if ((!this.isEditMode || this.textBoxName.Text != this.originalName) && StiNameCreation.IsResourceNameExists(this.report, this.textBoxName.Text))
             {
                 this.error1.Text = string.Format(StiLocalization.Get("Errors", "NameExists"), StiLocalization.Get("PropertyMain", "Name"));
                 this.error1.Visibility = Visibility.Visible;
@@ -758,6 +759,8 @@ namespace ObtaFen.Dictionary
 
         private void StiWindow_Loaded(object sender, RoutedEventArgs e)
         {
+            // The caller fills the name box before showing the window.
+            this.originalName = this.textBoxName.Text;
             RefreshInfo();
         }
 

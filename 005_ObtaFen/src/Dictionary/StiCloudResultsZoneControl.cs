@@ -120,7 +120,7 @@ namespace ObtaFen.Dictionary
             //get propName
             while (true)
             {
-                var item1 = item.Parent as StiTreeViewItem;
+                var item1 = item?.Parent as StiTreeViewItem;
 
                 // Stops at the child of the root item, so the top-level node's caption never
                 // enters the path. The loop also ends at a node whose parent is not a tree item.

@@ -75,9 +75,9 @@ namespace ObtaFen.Dictionary
                         var properties = type.GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.Public);
                         if (properties.Length > 0)
                         {
-                            var nameSpace = type.Namespace;
-                            // A type in the global namespace has a null Namespace. The Hashtable
-                            // indexer would then throw, and the catch would end the whole build.
+                            var nameSpace = type.Namespace ?? string.Empty;
+                            // A type in the global namespace has a null Namespace, so it is keyed
+                            // by an empty string instead, which the Hashtable indexer accepts.
                             var itemNameSpace = assemblies[nameSpace] as StiTreeViewItem;
                             if (itemNameSpace == null)
                             {

@@ -94,9 +94,13 @@ namespace ObtaFen.Dictionary
 
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
-            // Enter closes without DialogResult, so it acts as cancel and bypasses both name
-            // checks.
+            // Enter confirms through the OK handler so both name checks run; Escape cancels.
             if (e.Key == Key.Enter)
+            {
+                e.Handled = true;
+                this.ButtonOK_Click(this, new RoutedEventArgs());
+            }
+            else if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 this.Close();

@@ -180,7 +180,7 @@ namespace ObtaFen.Dictionary
             for (int i = 0; i < this.exps.Count; i++)
             {
                 string exp = (string)this.exps[i];
-                if ((exp != null) && exp.Length > 1 && exp[0] == '{')
+                if (this.sqlSource.AllowExpressions && (exp != null) && exp.Length > 1 && exp[0] == '{')
                 {
                     sourceString += ((TextBox)this.texts[index++]).Text;
                 }
@@ -378,6 +378,12 @@ namespace ObtaFen.Dictionary
 
                         Canvas.SetLeft(checkBox, 154);
                         Canvas.SetTop(checkBox, top);
+
+                        var boolValue = GetParameterValue(parameter, report);
+                        if (boolValue is bool flag)
+                            checkBox.IsChecked = flag;
+                        else if (bool.TryParse(Convert.ToString(boolValue), out var parsedFlag))
+                            checkBox.IsChecked = parsedFlag;
 
                         texts.Add(checkBox);
                         this.parameters[parameter] = checkBox;

@@ -1224,6 +1224,12 @@ namespace ObtaFen.Dictionary
             do
             {
                 node = node.Parent as StiTreeViewItem;
+                if (node == null) break;
+                if (node.Tag is StiBusinessObject)
+                {
+                    path = StiNameValidator.CorrectBusinessObjectName(((StiBusinessObject)node.Tag).GetCorrectFullName()) + "." + path;
+                    break;
+                }
                 if (node.Tag is StiDataColumn)
                 {
                     path = StiNameValidator.CorrectName(((StiDataColumn)node.Tag).Name) + "." + path;

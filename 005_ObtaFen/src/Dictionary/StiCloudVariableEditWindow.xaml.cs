@@ -453,11 +453,11 @@ namespace ObtaFen.Dictionary
         {
             get
             {
-                return this.checkBoxNotAssignedTo.IsChecked.GetValueOrDefault();
+                return this.checkBoxNotAssigned.IsChecked.GetValueOrDefault();
             }
             set
             {
-                this.checkBoxNotAssignedTo.IsChecked = value;
+                this.checkBoxNotAssigned.IsChecked = value;
             }
         }
 

@@ -188,12 +188,12 @@ namespace ObtaFen.Dictionary
 					tempTable.Columns.Add(tempColumn);
 				}
 
-                // The list runs from the nearest parent outward.
+                // The list runs from the outermost parent inward.
                 StiBusinessObject level = businessObject.ParentBusinessObject;
 				List<StiBusinessObject> levels = new List<StiBusinessObject>();
 				while (level != null)
 				{
-					levels.Add(level);
+					levels.Insert(0, level);
 					level = level.ParentBusinessObject;
 				}
                 this.FillLevel(0, levels, businessObject, tempTable);

@@ -154,7 +154,7 @@ namespace ObtaFen.Dictionary
                 // Parameters are only looked for when the source allows expressions. Otherwise the
                 // window gets an empty list.
                 var parameters = source.AllowExpressions ? Stimulsoft.Report.Components.StiExpression.GetLexem(source.SqlCommand) : new List<string>();
-                bool? result = null;
+                bool? result = true;
 
                 var windoExpressions = new StiCloudSqlExpressionsWindow(this.designerControl, source, parameters, source.Dictionary.Report);
                 if (windoExpressions.CheckResult)
@@ -167,8 +167,8 @@ namespace ObtaFen.Dictionary
                     source.SqlCommand = windoExpressions.Value;
                 }
 
-                // True only when the parameter window was shown and accepted. When CheckResult is
-                // false nothing is shown and the run does not start.
+                // False only when the parameter window was shown and not accepted. When CheckResult
+                // is false nothing is shown and the run starts.
                 return result.GetValueOrDefault();
             }
             catch

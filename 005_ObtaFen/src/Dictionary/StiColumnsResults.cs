@@ -70,7 +70,7 @@ namespace ObtaFen.Dictionary
         {
             var list = new List<string>();
 
-            for (int index = this.panelResults.listBoxControls.Items.Count - 1; index >= 0; index--)
+            for (int index = 0; index < this.panelResults.listBoxControls.Items.Count; index++)
             {
                 var item = this.panelResults.listBoxControls.Items[index] as StiListBoxItemWithDelete;
 

@@ -130,7 +130,7 @@ namespace ObtaFen.Dictionary
             dataSourceWithParam.Alias = this.textBoxAlias.Text;
             // The root item carries a null Tag, so choosing it leaves crossTab null and ctName
             // empty, which falls through to the unbound branch below.
-            StiCrossTab crossTab = (this.treeViewCrossTabSource.SelectedItem as StiTreeViewItem).Tag as StiCrossTab;
+            StiCrossTab crossTab = (this.treeViewCrossTabSource.SelectedItem as StiTreeViewItem)?.Tag as StiCrossTab;
             string ctName = string.Empty;
             if (crossTab != null)
                 ctName = crossTab.Name;

@@ -132,15 +132,15 @@ namespace ObtaFen.Dictionary
         }
 
         /// <summary>
-        /// Enter closes without validation and without setting ResDialogResult, so the caller sees
-        /// it as a cancel.
+        /// Enter acts like the OK button: it validates the fields and sets ResDialogResult before
+        /// closing.
         /// </summary>
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                Close();
+                ButtonOK_Click(this.buttonOK, new RoutedEventArgs());
             }
         }
 

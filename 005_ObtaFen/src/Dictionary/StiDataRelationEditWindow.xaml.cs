@@ -593,11 +593,12 @@ namespace ObtaFen.Dictionary
 
         /// <summary>
         /// This handler runs for LostFocus bubbling up from any child. When the event comes from
-        /// textBoxName, the alias is overwritten with the name.
+        /// textBoxName, the alias follows the name only if it still equaled the name from when
+        /// editing began.
         /// </summary>
         private void This_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (e.OriginalSource == this.textBoxName)
+            if (e.OriginalSource == this.textBoxName && this.oldValue == this.textBoxAlias.Text)
             {
                 this.textBoxAlias.Text = this.textBoxName.Text;
             }
@@ -615,11 +616,15 @@ namespace ObtaFen.Dictionary
         }
 
         /// <summary>
-        /// Closes without calling CheckErrors. It relies on the button being disabled while an
-        /// error is shown, and callers read CopyModeActivated to tell this apart from OK.
+        /// Runs the full set of checks like OK before closing. Callers read CopyModeActivated to
+        /// tell this apart from OK.
         /// </summary>
         private void ButtonSaveCopy_Click(object sender, RoutedEventArgs e)
         {
+            this.firstCheckInNewForm = false;
+
+            if (CheckErrors()) return;
+
             this.CopyModeActivated = true;
             DialogResult = true;
         }

@@ -633,7 +633,7 @@ namespace ObtaFen.Dictionary
             finally
             {
                 // This runs even if SaveParam threw before the copy was assigned.
-                newDataStoreSource.Disconnect();
+                newDataStoreSource?.Disconnect();
                 DataSource.Dictionary.Disconnect();
             }
 		}

@@ -94,7 +94,8 @@ namespace ObtaFen.Dictionary
                     {
                         runOnce = false;
                         // Runs off the UI thread so the token request does not block the dialog.
-                        Task.Run(() => this.HandleResponseAsync(this.webBrowser.Url));
+                        var responseUrl = this.webBrowser.Url;
+                        Task.Run(() => this.HandleResponseAsync(responseUrl));
                     }
                 }
             };
@@ -139,13 +140,11 @@ namespace ObtaFen.Dictionary
                 string error = queryParams["error"];
                 string state = queryParams["state"];
 
-                // An error in the redirect ends the whole application with exit code -1 instead of
-                // closing only the dialog.
+                // An error in the redirect closes the dialog with Cancel.
                 if (!string.IsNullOrEmpty(error))
                 {
                     Console.Error.WriteLine(error);
-                    Environment.ExitCode = -1;
-                    Application.Exit();
+                    this.DialogResult = DialogResult.Cancel;
                     return;
                 }
 

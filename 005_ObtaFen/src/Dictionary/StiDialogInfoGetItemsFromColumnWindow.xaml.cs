@@ -66,9 +66,8 @@ namespace ObtaFen.Dictionary
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                // Enter closes without setting DialogResult, so the caller never sees true from
-                // this path.
-                Close();
+                // Enter confirms the selection the same way as the OK button.
+                ButtonOK_Click(sender, null);
             }
         }
         #endregion

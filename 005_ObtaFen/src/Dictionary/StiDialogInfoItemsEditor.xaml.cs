@@ -59,7 +59,7 @@ public sealed partial class StiDialogInfoItemsEditor
 
     #region Properties
     private bool IsImageType =>
-        variableType == typeof(Image);
+        variableType == typeof(System.Drawing.Image);
 
     private bool IsRangeType =>
         StiTypeFinder.FindType(variableType, typeof(Stimulsoft.Report.Range));
@@ -294,7 +294,7 @@ public sealed partial class StiDialogInfoItemsEditor
             {
                 item.Checked = row.Checked;
                 // Image keys come from the image cell, not from the text Key.
-                item.KeyObject = row.KeyImage as Image;
+                item.KeyObject = row.KeyImage as System.Drawing.Image;
                 item.Label = row.Label;
             }
         }
@@ -426,7 +426,7 @@ public sealed partial class StiDialogInfoItemsEditor
             // A row becomes an item when any of key, key-to (range types only) or label has text.
             // For example, a row with only a label "Other" still yields an item whose key is empty
             // text or a default value.
-            var keyEmpty = IsImageType ? row.Key == null : string.IsNullOrWhiteSpace(row.Key);
+            var keyEmpty = IsImageType ? row.KeyImage == null : string.IsNullOrWhiteSpace(row.Key);
             // For non-range types, key-to counts as empty. Text left in the hidden Key To column
             // therefore never keeps a row alive.
             var keyToEmpty = !IsRangeType || string.IsNullOrWhiteSpace(row.KeyTo);

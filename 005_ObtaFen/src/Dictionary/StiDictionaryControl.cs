@@ -705,9 +705,9 @@ namespace ObtaFen.Dictionary
                 var node = new StiEmptyTreeViewItem();
                 resourcesNode.Items.Add(node);
             }
-            // When ShowEmptyResourcesCategory is off, the node is never added to the tree, even
-            // when resources exist.
-            if (StiOptions.Designer.Panels.Dictionary.ShowEmptyResourcesCategory)
+            // When ShowEmptyResourcesCategory is off, the node is added to the tree only when
+            // resources exist.
+            if (aliasesResourceExist || StiOptions.Designer.Panels.Dictionary.ShowEmptyResourcesCategory)
             {
                 treeViewData.Items.Add(resourcesNode);
             }

@@ -75,8 +75,12 @@ namespace ObtaFen.Dictionary
 			if (e.Key == Key.Enter)
 			{
 				e.Handled = true;
-				// Enter closes without validation and without setting DialogResult, so it acts
-				// like Cancel rather than OK.
+				// Enter runs the same validation and result as OK.
+				ButtonOK_Click(sender, new RoutedEventArgs());
+			}
+			else if (e.Key == Key.Escape)
+			{
+				e.Handled = true;
 				Close();
 			}
 		}

@@ -62,6 +62,11 @@ namespace ObtaFen.Dictionary
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
+                this.ButtonOK_Click(this.buttonOK, new RoutedEventArgs());
+            }
+            else if (e.Key == Key.Escape)
+            {
+                e.Handled = true;
                 this.Close();
             }
         }

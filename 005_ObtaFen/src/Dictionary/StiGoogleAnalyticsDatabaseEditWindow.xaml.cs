@@ -620,10 +620,21 @@ namespace ObtaFen.Dictionary
             {
                 // The file is stored as text. Base64EncodedAuthSecret encodes it when the
                 // connection string is built.
-                this.tbServiceAccountKey.Text = File.ReadAllText(openFileDialog.FileName);
-                this.RunProgress();
-                var accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
-                this.StopProgress();
+                List<KeyValuePair<string, string>> accounts;
+                try
+                {
+                    this.tbServiceAccountKey.Text = File.ReadAllText(openFileDialog.FileName);
+                    this.RunProgress();
+                    accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
+                }
+                catch
+                {
+                    return;
+                }
+                finally
+                {
+                    this.StopProgress();
+                }
                 this.FillAccounts(accounts);
             }
         }
@@ -643,9 +654,20 @@ namespace ObtaFen.Dictionary
             this.AccountId = (this.comboBoxAccount.SelectedItem as StiGAEntityInfo)?.Id;
             if (this.AccountId != null)
             {
-                this.RunProgress();
-                var properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId.ToString());
-                this.StopProgress();
+                List<KeyValuePair<string, string>> properties;
+                try
+                {
+                    this.RunProgress();
+                    properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId.ToString());
+                }
+                catch
+                {
+                    return;
+                }
+                finally
+                {
+                    this.StopProgress();
+                }
                 this.FillPproperties(properties);
             }
         }
@@ -656,9 +678,20 @@ namespace ObtaFen.Dictionary
             // Views need both ids, so a property change without an account does nothing.
             if (this.AccountId != null && this.PropertyId != null)
             {
-                this.RunProgress();
-                var views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId.ToString(), this.PropertyId.ToString());
-                this.StopProgress();
+                List<KeyValuePair<string, string>> views;
+                try
+                {
+                    this.RunProgress();
+                    views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId.ToString(), this.PropertyId.ToString());
+                }
+                catch
+                {
+                    return;
+                }
+                finally
+                {
+                    this.StopProgress();
+                }
                 this.FillViews(views);
             }
         }
@@ -832,7 +865,7 @@ namespace ObtaFen.Dictionary
             this.treeViewDimensions.Items.Clear();
             if (!string.IsNullOrEmpty(this.textSearchDimensions))
             {
-                if (this.metricsInfo != null)
+                if (this.dimensionsInfo != null)
                 {
                     foreach (var dimension in this.dimensionsInfo)
                     {
@@ -852,7 +885,7 @@ namespace ObtaFen.Dictionary
             }
             else
             {
-                if (this.metricsInfo != null)
+                if (this.dimensionsInfo != null)
                 {
                     var groupNodes = new List<StiTreeViewItemWithCheckBox>();
                     foreach (var dimension in this.dimensionsInfo)

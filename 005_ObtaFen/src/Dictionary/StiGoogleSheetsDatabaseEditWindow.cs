@@ -100,7 +100,7 @@ namespace ObtaFen.Dictionary
 
         private void This_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (e.OriginalSource == textBoxName)
+            if (e.OriginalSource == textBoxName && oldValue == textBoxAlias.Text)
                 textBoxAlias.Text = textBoxName.Text;
         }
     }

@@ -93,7 +93,7 @@ namespace ObtaFen.Dictionary
             var builder = new System.Text.StringBuilder();
             builder.Append(StiGroupZoneControl.GetTextTreeViewItem(item));
 
-            while (true)
+            while (item != null)
             {
                 var parentItem = item.Parent as StiTreeViewItem;
                 if (parentItem == null || !(parentItem.Parent is StiTreeViewItem)) break;

@@ -110,7 +110,8 @@ namespace ObtaFen.Dictionary
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                Close();
+                if (this.buttonOK.IsEnabled)
+                    buttonOKClick(sender, e);
             }
         }
 

@@ -148,7 +148,15 @@ namespace ObtaFen.Dictionary
                         }
                     }
                     if (!columnNew)
+                    {
+                        if (column.Type == typeof(DateTime) && StiOptions.Dictionary.UseNullableDateTime)
+                            column.Type = typeof(DateTime?);
+
+                        if (column.Type == typeof(TimeSpan) && StiOptions.Dictionary.UseNullableTimeSpan)
+                            column.Type = typeof(TimeSpan?);
+
                         this.businessObject.Columns.Add(column);
+                    }
                 }
 
             // Setting DialogResult also closes the window.

@@ -145,9 +145,9 @@ namespace ObtaFen.Dictionary
                     // other types get no node.
                     if (type.IsPublic && type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty).Length > 0)
                     {
-                        // A type in the global namespace has a null name; it is still used as the
-                        // key and the label.
-                        var tn = type.Namespace;
+                        // A type in the global namespace has a null name; an empty string stands in
+                        // for it as the key and the label.
+                        var tn = type.Namespace ?? string.Empty;
                         var node = hashtable[tn] as StiTreeViewItem;
                         if (node == null)
                         {

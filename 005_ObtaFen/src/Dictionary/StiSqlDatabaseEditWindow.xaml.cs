@@ -258,7 +258,7 @@ namespace ObtaFen.Dictionary
 
         private void ButtonInfoConnectionString_Click(object sender, RoutedEventArgs e)
         {
-            this.textBoxConnectionString.Text = this.buttonInfoConnectionString.ToolTip.ToString();
+            this.textBoxConnectionString.Text = this.database.CreateSqlConnector(null).GetSampleConnectionString();
             this.textBoxConnectionString.Focus();
         }
 

@@ -97,8 +97,10 @@ namespace ObtaFen.Dictionary
                 foreach (var r in relations.Where(r => r.ChildTable == table))
                 {
                     // Relation rows are added before columns, so they always sit at the top of the
-                    // list, and they start unchecked whatever isCheckedAll says.
-                    this.Items.Add(new StiSystemDataRelationItem(r));
+                    // list, and they start checked as isCheckedAll says.
+                    var relationItem = new StiSystemDataRelationItem(r);
+                    relationItem.IsChecked = isCheckedAll;
+                    this.Items.Add(relationItem);
                 }
             }
 

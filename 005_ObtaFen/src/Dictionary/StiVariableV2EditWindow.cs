@@ -1914,12 +1914,15 @@ namespace ObtaFen.Dictionary
                 this.comboBoxTypeMode.Items.Add(StiLocalization.Get("PropertyEnum", "StiTypeModeRange"));
             }
 
-            if (this.comboBoxTypeMode.SelectedIndex == 2 || this.comboBoxTypeMode.SelectedIndex == 3)
+            if (prevIndex == 2 || prevIndex == 3)
             {
-                if (VariableType == typeof(bool) || VariableType == typeof(ulong) ||
-                    VariableType == typeof(uint) || VariableType == typeof(ushort) ||
-                    VariableType == typeof(sbyte) || VariableType == typeof(Image) || VariableType == typeof(object))
-                    this.comboBoxTypeMode.SelectedIndex = 0;
+                // With the list cleared VariableType is the base type, so the check runs on the
+                // type that the saved mode gives it (bool has a list but no range).
+                var prevType = StiType.GetTypeFromTypeMode(VariableType, prevIndex == 2 ? StiTypeMode.List : StiTypeMode.Range);
+                if (prevType == typeof(bool) || prevType == typeof(ulong) ||
+                    prevType == typeof(uint) || prevType == typeof(ushort) ||
+                    prevType == typeof(sbyte) || prevType == typeof(Image) || prevType == typeof(object))
+                    prevIndex = 0;
 
                 CheckDefault();
             }

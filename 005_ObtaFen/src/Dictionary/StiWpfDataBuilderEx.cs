@@ -1347,6 +1347,12 @@ namespace ObtaFen.Dictionary
 			{
 				node = node.Parent as StiTreeViewItem;
 
+				if (node.Tag is StiBusinessObject)
+				{
+					path = StiNameValidator.CorrectBusinessObjectName(((StiBusinessObject)node.Tag).GetCorrectFullName()) + "." + path;
+					break;
+				}
+
 				if (node.Tag is StiDataColumn)
 				{
 					path = StiNameValidator.CorrectName(((StiDataColumn)node.Tag).Name) + "." + path;
@@ -1463,7 +1469,7 @@ namespace ObtaFen.Dictionary
 			bool isSelected = false;
 
 			if (columnText != null && columnText != NoColumn)
-				isSelected = StiTreeViewHelper.SelectNode(columnText, treeView.Items, designerControl.Report);
+				isSelected = StiTreeViewHelper.SelectNode(columnText, treeView.Items, report);
 
 			if (!isSelected)
 			{

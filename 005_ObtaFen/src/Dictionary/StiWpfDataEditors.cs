@@ -974,6 +974,7 @@ namespace ObtaFen.Dictionary
             if (database is StiODataDatabase)
             {
                 wpfForm.checkBoxODataV3.IsChecked = ((StiODataDatabase)database).Version == StiODataVersion.V3;
+                wpfForm.comboBoxNumberVersion.SelectedIndex = ((StiODataDatabase)database).Version == StiODataVersion.V3 ? 0 : 1;
             }
 
             if (wpfForm.ShowDialog() == true)
@@ -994,7 +995,7 @@ namespace ObtaFen.Dictionary
                 StiReport checkReport = report ?? designer.Report;
                 checkReport.Dictionary.RenameDatabase(database, wpfForm.textBoxName.Text);
 
-                if (database is StiODataDatabase)
+                if (database is StiODataDatabase && wpfForm.comboBoxNumberVersion.SelectedItem == null)
                 {
                     ((StiODataDatabase)database).Version = wpfForm.checkBoxODataV3.IsChecked == true ? StiODataVersion.V3 : StiODataVersion.V4;
                 }

@@ -150,7 +150,7 @@ namespace ObtaFen.Dictionary
 
                             // The NuGet window is a Windows Forms dialog, so the WPF owner is
                             // passed as a native handle.
-                            resWindow.ShowDialog(new WindowInteropHelper(owner).Handle);
+                            resWindow.ShowDialog(owner != null ? new WindowInteropHelper(owner).Handle : IntPtr.Zero);
 
                             if (resWindow.IsDownloaded)
                             {
@@ -174,7 +174,7 @@ namespace ObtaFen.Dictionary
                         {
                             var resWindow = StiAccountSettings.CurrentAccount.AccountCreater.GetNuGetWindow(connector);
 
-                            resWindow.ShowDialog(new WindowInteropHelper(owner).Handle);
+                            resWindow.ShowDialog(owner != null ? new WindowInteropHelper(owner).Handle : IntPtr.Zero);
 
                             if (resWindow.IsDownloaded)
                             {

@@ -152,9 +152,9 @@ namespace ObtaFen.Dictionary
         {
             if (e.Key == System.Windows.Input.Key.Enter)
             {
-                // Enter closes without setting DialogResult.
+                // Enter confirms the dialog the same way as the OK button.
                 e.Handled = true;
-                this.Close();
+                this.ButtonOK_Click(sender, new RoutedEventArgs());
             }
         }
 

@@ -341,6 +341,9 @@ namespace ObtaFen.Editors.Interaction
             if (this.collapsingControl != null)
                 this.collapsingControl.Save();
 
+            if (this.crossCollapsingControl != null)
+                this.crossCollapsingControl.Save();
+
             if (this.drilldownControl != null)
                 this.drilldownControl.Save();
 

@@ -466,7 +466,7 @@ namespace ObtaFen.Editors
             }
             #endregion
 
-            if (this.richText.DataUrl.Value.StartsWith("file://"))
+            else if (this.richText.DataUrl.Value.StartsWith("file://"))
             {
                 this.buttonEditFilePath.Text = this.richText.DataUrl.Value.Remove(0, 7);
                 this.tabControl.SelectedItem = tabItemFile;

@@ -330,11 +330,12 @@ namespace ObtaFen.Editors
             // numbering agree.
             this.group.SummaryType = (StiGroupSummaryType)this.comboBoxSummaryType.SelectedIndex;
 
-            // Tab 1 is the data column page. When it is active, only the tree selection is written
-            // and the expression and summary editors are ignored, so summary expression edits are
-            // saved only from the other tabs.
+            // Tab 1 is the data column page. When it is active, the condition is taken from the
+            // tree selection and the expression editor is ignored; the summary expression is
+            // saved from every tab.
             if (this.tabControl.SelectedIndex == 1)
             {
+                this.group.SummaryExpression.Value = this.SummaryEditorText;
                 string str = string.Empty;
 
                 if (this.treeViewDataColumn.SelectedItem != null)

@@ -291,6 +291,12 @@ namespace ObtaFen.Editors
             }
 
             var side = this.currentBorder.Side;
+            this.buttonNone.IsChecked = false;
+            this.buttonAll.IsChecked = false;
+            this.buttonLeft.IsChecked = false;
+            this.buttonTop.IsChecked = false;
+            this.buttonRight.IsChecked = false;
+            this.buttonBottom.IsChecked = false;
 
             // None and All are matched exactly; any other combination is decoded flag by flag
             // below.

@@ -94,9 +94,9 @@ namespace ObtaFen.Editors
 
             //check file existed
             this.fileHistoryList = CheckPathFiles(this.fileHistoryList);
-            // Hyperlink history goes through the same File.Exists filter as file history, so any
-            // entry that is not an existing local path is dropped when the window opens.
-            this.hyperlinkHistoryList = CheckPathFiles(this.hyperlinkHistoryList);
+            // Hyperlink history may hold web links, so only entries that are local files which no
+            // longer exist are dropped.
+            this.hyperlinkHistoryList = this.hyperlinkHistoryList.Where(h => !Uri.TryCreate(h, UriKind.Absolute, out var uri) || !uri.IsFile || File.Exists(uri.LocalPath)).ToList();
             #endregion
 
             // The default size matches the XAML size of 706 by 450. Window_Closing saves with 850
@@ -543,12 +543,13 @@ namespace ObtaFen.Editors
         }
 
         /// <summary>
-        /// TryDisconnect in the finally block runs before the dispatched lambda samples the
-        /// columns, so IsRtfColumn runs without the connection made here.
+        /// The connection made here is closed after the dispatched lambda samples the columns, or
+        /// right away if the lambda could not be scheduled.
         /// </summary>
         private void BuildDataColumnGallery()
         {
             List<StiDataColumn> columns = null;
+            var isScheduled = false;
             try
             {
                 columns = GetColumns();
@@ -564,30 +565,39 @@ namespace ObtaFen.Editors
 
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    int count = 0;
-                    foreach (var column in columns)
+                    try
                     {
-                        if (IsRtfColumn(column))
+                        int count = 0;
+                        foreach (var column in columns)
                         {
-                            var path = column.GetColumnPath();
-                            var button = CreateGalleryButton(path, GetImage("Rtf"), path);
-                            button.IsChecked = path == currentColumn;
-                            button.Click += this.DataColumnGallery_Click;
-                            button.MouseDoubleClick += this.ButonOk_Click;
-                            button.ToolTip = path;
+                            if (IsRtfColumn(column))
+                            {
+                                var path = column.GetColumnPath();
+                                var button = CreateGalleryButton(path, GetImage("Rtf"), path);
+                                button.IsChecked = path == currentColumn;
+                                button.Click += this.DataColumnGallery_Click;
+                                button.MouseDoubleClick += this.ButonOk_Click;
+                                button.ToolTip = path;
 
-                            this.wrapPanelDataColumnGallery.Children.Add(button);
+                                this.wrapPanelDataColumnGallery.Children.Add(button);
 
-                            count++;
+                                count++;
+                            }
                         }
-                    }
 
-                    this.groupBoxDataColumnGallery.Visibility = count > 0 ? Visibility.Visible : Visibility.Collapsed;
+                        this.groupBoxDataColumnGallery.Visibility = count > 0 ? Visibility.Visible : Visibility.Collapsed;
+                    }
+                    finally
+                    {
+                        if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
+                            report.Dictionary.TryDisconnect();
+                    }
                 }));
+                isScheduled = true;
             }
             finally
             {
-                if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
+                if (!isScheduled && StiOptions.Designer.Editors.AllowConnectToDataInGallery)
                     report.Dictionary.TryDisconnect();
             }
         }
@@ -684,7 +694,7 @@ namespace ObtaFen.Editors
         private bool IsRtfFile(string fileName)
         {
             var header = new byte[6];
-            using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open)))
+            using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
             {
                 reader.Read(header, 0, 6);
             }

@@ -498,46 +498,46 @@ namespace ObtaFen.Editors
             var columns = new List<StiDataColumn>();
             var currentColumn = string.Empty;
             
-            // The connect, the column list and the current column are all taken synchronously. The
-            // deferred callback below works only with the captured values.
-            try
-            {
-                columns = this.GetColumns();
+            // The column list and the current column are taken synchronously. The deferred
+            // callback below connects to data while it reads the column values.
+            columns = this.GetColumns();
 
-                var dataSources = columns.Select(c => c.DataSource).Distinct().ToList();
-                if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
-                {
-                    this.report.Dictionary.TryConnect(true, dataSources);
-                }
-
-                this.wrapPanelDataColumnGallery.Children.Clear();
-                currentColumn = this.GetCurrentDataColumn();
-            }
-            finally
-            {
-                if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
-                {
-                    this.report.Dictionary.TryDisconnect();
-                }
-            }
+            this.wrapPanelDataColumnGallery.Children.Clear();
+            currentColumn = this.GetCurrentDataColumn();
 
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 var count = 0;
-                foreach (var column in columns)
+                try
                 {
-                    if (this.IsRtfColumn(column))
+                    var dataSources = columns.Select(c => c.DataSource).Distinct().ToList();
+                    if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
                     {
-                        var columnPath = column.GetColumnPath();
+                        this.report.Dictionary.TryConnect(true, dataSources);
+                    }
 
-                        var button = this.CreateGalleryButton(columnPath, this.GetImage("Rtf"), columnPath);                        
-                        button.IsChecked = columnPath == currentColumn;
-                        button.Click += this.DataColumnGallery_Click;
-                        button.MouseDoubleClick += this.ButonOk_Click;
-                        button.ToolTip = columnPath;
+                    foreach (var column in columns)
+                    {
+                        if (this.IsRtfColumn(column))
+                        {
+                            var columnPath = column.GetColumnPath();
 
-                        this.wrapPanelDataColumnGallery.Children.Add(button);
-                        count++;
+                            var button = this.CreateGalleryButton(columnPath, this.GetImage("Rtf"), columnPath);                        
+                            button.IsChecked = columnPath == currentColumn;
+                            button.Click += this.DataColumnGallery_Click;
+                            button.MouseDoubleClick += this.ButonOk_Click;
+                            button.ToolTip = columnPath;
+
+                            this.wrapPanelDataColumnGallery.Children.Add(button);
+                            count++;
+                        }
+                    }
+                }
+                finally
+                {
+                    if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
+                    {
+                        this.report.Dictionary.TryDisconnect();
                     }
                 }
                 this.groupBoxDataColumnGallery.Visibility = count > 0 ? Visibility.Visible : Visibility.Collapsed;
@@ -1158,7 +1158,7 @@ namespace ObtaFen.Editors
             this.hyperlinkHistoryList = this.StringToList(StiSettings.GetStr(this.Name, "RtfHyperlinkHistory"));
             // File history entries whose files no longer exist are dropped on every open.
             this.fileHistoryList = this.CheckPathFiles(this.fileHistoryList);
-            this.hyperlinkHistoryList = this.CheckPathFiles(this.hyperlinkHistoryList);
+            this.hyperlinkHistoryList = this.hyperlinkHistoryList.Where(h => !Uri.TryCreate(h, UriKind.Absolute, out var uri) || !uri.IsFile || File.Exists(uri.LocalPath)).ToList();
 
             StiWindowHelper.LoadStateWindow(this, new Size(706, 450), true);
         }

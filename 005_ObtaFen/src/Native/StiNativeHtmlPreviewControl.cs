@@ -79,9 +79,11 @@ namespace ObtaFen.Native
             if (this.LockBuild)
                 return;
 
-            // LockBuild is cleared only after the try/finally completes, so an exception escaping
-            // this method leaves the lock set and blocks every later build.
+            // LockBuild is cleared in a finally block, so an exception escaping this method does
+            // not block later builds.
             this.LockBuild = true;
+            try
+            {
 
             designer.CheckHelper.BuildChecks(report);
             if (designer.CheckHelper.ErrorsCount > 0)
@@ -199,7 +201,11 @@ namespace ObtaFen.Native
                 }
             }
 
-            this.LockBuild = false;
+            }
+            finally
+            {
+                this.LockBuild = false;
+            }
         }
 
         private void Export(StiDesignerControl designer, StiHtmlExportSettings settings, string path, StiReport report)
@@ -231,10 +237,11 @@ namespace ObtaFen.Native
         }
         
         /// <summary>
-        /// Creates a new browser overlay on every call without disposing the one before it.
+        /// Creates a new browser overlay on every call after disposing the one before it.
         /// </summary>
         private void ShowHtml(string path)
         {
+            this.Dispose();
             this.wbo = new WebBrowserOverlayWF(this.webBrowserPlacementTarget);
             this.PreviewControl = this.wbo.WebBrowser;
 

@@ -449,7 +449,7 @@ namespace ObtaFen.Native
 							{
 								// CompiledReport may already be gone by now, so the handlers are
 								// only removed when it still exists.
-								if (this.designerControl.Report.CompiledReport != null)
+								if (this.designerControl.Report?.CompiledReport != null)
 								{
 									this.designerControl.Report.CompiledReport.BeginRender -= CompiledReport_BeginRender;
 									this.designerControl.Report.CompiledReport.EndRender -= CompiledReport_EndRender;
@@ -485,6 +485,9 @@ namespace ObtaFen.Native
 								else
 									copiedReport.RenderWithWpf(false);
 								
+								// it occurred when the user closes the report preview
+								if (this.designerControl.Report == null) return;
+
 								this.designerControl.Report.CompiledReport = null;
 
 								designerControl.CheckHelper?.BuildReportRenderingMessages(copiedReport);

@@ -428,7 +428,8 @@ using Stimulsoft.Report.Wpf.ControlsV2;
 
             // The selected index addresses the same AutoSaveIntervals list that filled the combo
             // box, so item order and list order must stay in step.
-            designer.Report.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
+            if (this.comboBoxAutoSaveTime.SelectedIndex >= 0)
+                designer.Report.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
             designer.Report.Info.EnableAutoSaveMode = this.checkBoxEnableAutoSave.IsChecked.GetValueOrDefault();
 
             // White is the fallback when no scheme index 0..3 is selected.

@@ -104,9 +104,10 @@ namespace ObtaFen.Native
         #region OnClosed
         protected override void OnClosed()
         {
-            // Also relies on designerControl existing, which requires that the window was
-            // activated at least once.
-            this.designerControl.SavePanelsSettings();
+            // Skipped when designerControl does not exist, which happens if the window was
+            // never activated.
+            if (this.designerControl != null)
+                this.designerControl.SavePanelsSettings();
         }
         #endregion
 

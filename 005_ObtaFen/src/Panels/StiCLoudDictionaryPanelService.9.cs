@@ -222,7 +222,7 @@ namespace ObtaFen.Panels
                             // The comparison has to run before WriteRelation overwrites
                             // NameInSource. Components bound to the old source name are renamed to
                             // the new one.
-                            if (relation.NameInSource != r.RelationNameInSource)
+                            if (!r.CopyModeActivated && relation.NameInSource != r.RelationNameInSource)
                             {
                                 //rename
                                 var components = this.Report.GetComponents();

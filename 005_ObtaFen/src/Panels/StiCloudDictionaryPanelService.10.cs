@@ -345,8 +345,13 @@ namespace ObtaFen.Panels
                     // A boxed nullable is either null or its underlying type, so the nullable
                     // checks here match the same values as the plain ones. A null value falls
                     // through to the not-assigned branch.
-                    if (defaultValue is DateTime || defaultValue is TimeSpan || defaultValue is DateTime? || defaultValue is TimeSpan? || defaultValue is DateTimeRange || defaultValue is TimeSpanRange)
+                    if (defaultValue is DateTime || defaultValue is TimeSpan || defaultValue is DateTime? || defaultValue is TimeSpan? || defaultValue is DateTimeRange || defaultValue is TimeSpanRange || (dateTimeOffset && defaultValue is DateTimeOffset))
                     {
+                        if (dateTimeOffset && defaultValue is DateTimeOffset)
+                        {
+                            editWindow.VariableDateTimeDefaultValue = ((DateTimeOffset)defaultValue).DateTime;
+                        }
+
                         if (timeSpan)
                         {
                             var timeSpanRange = defaultValue as TimeSpanRange;
@@ -734,7 +739,7 @@ namespace ObtaFen.Panels
                         variable.DialogInfo.SetDialogInfoItems(variableEditWindow.Items, type);
                     }
 
-                    if (type == typeof(DateTime) || type == typeof(DateTime?) || type == typeof(DateTimeRange) || type == typeof(DateTimeList))
+                    if (type == typeof(DateTime) || type == typeof(DateTime?) || type == typeof(DateTimeOffset) || type == typeof(DateTimeOffset?) || type == typeof(DateTimeRange) || type == typeof(DateTimeList))
                     {
                         variable.DialogInfo.DateTimeType = variableEditWindow.VariableDateTimeType;
                     }

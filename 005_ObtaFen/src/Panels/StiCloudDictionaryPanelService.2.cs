@@ -495,7 +495,7 @@ namespace ObtaFen.Panels
                     {
                         var nextNode = StiTreeViewHelper.GetNextVisibleItem(node);
                         if (nextNode == null)
-                            nextNode = ((TreeViewItem)node.Parent).Items[0] as StiTreeViewItem;
+                            nextNode = ((ItemsControl)rootControl.dictionaryControl.tvData).Items[0] as StiTreeViewItem;
 
                         if (StiTreeViewHelper.GetTextFromNode(node) == StiLocalization.Get("PropertyMain", "CategoryConnections"))
                         {

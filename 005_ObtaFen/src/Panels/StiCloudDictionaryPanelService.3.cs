@@ -119,7 +119,7 @@ namespace ObtaFen.Panels
 
 				var formTypeOfBusinessObject = new StiCloudSelectTypeOfBusinessObjectWindow(this.Report, parentBusinessObject) { Owner = this.Designer.Parameters.GetRootWindow() };
 				// The radio button is read whether or not the dialog was confirmed; dialogResult
-				// is checked only after both multi-item branches.
+				// guards both multi-item branches.
 				bool dialogResult = formTypeOfBusinessObject.ShowDialog() == true;
 
                 if (formTypeOfBusinessObject.radioButtonNewBusinessObject.IsChecked == true)
@@ -137,7 +137,7 @@ namespace ObtaFen.Panels
                     else if (bos != null && bos.Count == 0)
                         parentBusinessObjectData = null;
 
-                    else if (bos != null)
+                    else if (dialogResult && bos != null)
                     {
                         // With more than one selected item, each one becomes its own root business
                         // object. The method returns here without opening the edit window.

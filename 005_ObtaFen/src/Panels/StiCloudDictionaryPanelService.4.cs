@@ -132,7 +132,7 @@ namespace ObtaFen.Panels
             StiTreeViewItem dNode = this.dragNode;
             DragAnimationStop();
 
-            if (dragDropStart && this.dragNode != null)
+            if (dNode == null)
                 return;
 
             Point pScreen = e.GetPosition(this.rootControl.dictionaryControl.tvData);
@@ -331,6 +331,9 @@ namespace ObtaFen.Panels
 
                 Point p = e.GetPosition(toTreeItem);
                 bool isTop = p.Y < 12;
+
+                if (!(drop is StiDataColumn))
+                    return;
 
                 var parent = (StiTreeViewItem)toTreeItem.Parent;
 

@@ -75,8 +75,8 @@ namespace ObtaFen.Panels
                 if (!find) break;
             }
             form.textBoxNameInSource.Text = name;
-            form.textBoxName.Text = StiLocalization.Get("PropertyMain", "Name");
-            form.textBoxAlias.Text = StiLocalization.Get("PropertyMain", "Name");
+            form.textBoxName.Text = name;
+            form.textBoxAlias.Text = name;
 
             form.Title = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "RelationNew"));
             if (form.ShowDialog() == true)
@@ -245,7 +245,7 @@ namespace ObtaFen.Panels
                             }
                             if (typeIsTimeSpanRange)
                             {
-                                if (form.VariableNotAssignedTo || form.IsVariableDefaultValueIgnored)
+                                if (form.VariableNotAssigned || form.IsVariableDefaultValueIgnored)
                                     variable.ValueObject = null;
                                 else
                                     variable.ValueObject = form.VariableTimeSpanDefaultValue;
@@ -364,9 +364,9 @@ namespace ObtaFen.Panels
 
         internal void ProcessResourceNew()
         {
-            // Unlike ProcessCategoryNew, the undo point is saved only after the dialog is
-            // accepted. The pop in the else branch below can therefore remove an undo entry this
-            // call did not push.
+            // As in ProcessCategoryNew, the undo point is saved before the dialog opens. The pop
+            // in the else branch below removes it again when the dialog is cancelled.
+            this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew"));
             var form = new StiCloudResourceEditWindow(this.Designer, this.Designer.Report, false, StiResourceType.Image, null) { Title = StiHint.CreateHint(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew")), Owner = this.Designer.Parameters.GetRootWindow() };
             // The suggested resource name is made unique within the report before the dialog
             // opens.
@@ -374,7 +374,6 @@ namespace ObtaFen.Panels
 
             if (form.ShowDialog() == true)
             {
-                this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew"));
                 var name = form.textBoxName.Text;
                 var alias = form.textBoxAlias.Text;
                 var type = form.ResourceType;

@@ -154,7 +154,7 @@ namespace ObtaFen.Panels
                     // Held until the end of the handler. Designer.Refresh below raises
                     // RefreshDesigner, which rebuilds this list and sets SelectedIndex again.
                     this.lockComponent = true;
-                    if (this.cbComponents.SelectedIndex == 0)
+                    if (components[this.cbComponents.SelectedItem] is StiReport)
                     {
                         this.Report.ResetSelection();
                         this.Report.Select();
@@ -218,7 +218,7 @@ namespace ObtaFen.Panels
 
                         List<object> comps = new List<object>();
 
-                        this.components[reportItemContent] = this.Designer.Report;
+                        this.components[GetName(this.Designer.Report)] = this.Designer.Report;
                         comps.Add(this.Designer.Report);
 
                         StiComponent selectedComponent = null;

@@ -589,7 +589,7 @@ namespace ObtaFen.Panels
                     {
                         var selectedItem = node.GetNextVisibleItem();
                         if (selectedItem == null)
-                            selectedItem = ((StiTreeViewItem)node.Parent).Items[0] as StiTreeViewItem;
+                            selectedItem = rootControl.dictionaryControl.treeViewData.Items[0] as StiTreeViewItem;
 
                         if (node.GetTextFromNode() == StiLocalization.Get("PropertyMain", "CategoryConnections"))
                         {

@@ -319,7 +319,7 @@ namespace ObtaFen.Panels
                     // date-time type and the time mask, and string types use the same Mask field
                     // for their input mask.
                     if (type == typeof(DateTime) || type == typeof(DateTime?) || type == typeof(DateOnly) || type == typeof(DateOnly?) ||
-                        type == typeof(DateTimeRange) || type == typeof(DateTimeList))
+                        type == typeof(DateTimeRange) || type == typeof(DateTimeList) || type == typeof(DateTimeOffset) || type == typeof(DateTimeOffset?))
                     {
                         editForm.VariableDateTimeType = variable.DialogInfo.DateTimeType;
                     }
@@ -615,7 +615,8 @@ namespace ObtaFen.Panels
                     // DateTime types match both this check and the DateTimeType check above. Only
                     // string-like types take their mask from VariableMask instead.
                     if (type == typeof(TimeSpan) || type == typeof(TimeSpan?) || type == typeof(DateTime) || type == typeof(DateTime?) || 
-                        type == typeof(DateTimeList) || type == typeof(DateTimeRange) || type == typeof(TimeOnly) || type == typeof(TimeOnly?))
+                        type == typeof(DateTimeList) || type == typeof(DateTimeRange) || type == typeof(TimeOnly) || type == typeof(TimeOnly?) ||
+                        type == typeof(DateTimeOffset) || type == typeof(DateTimeOffset?))
                     {
                         variable.DialogInfo.Mask = editForm.VariableTimeFormat;
                     }

@@ -114,14 +114,14 @@ namespace ObtaFen.Panels
                         int index = 0;
                         int selectedIndex = -1;
                         // The report always comes first in allObjects. Without sorting it sits at
-                        // index 0, and the report case in the selection handler depends on that.
+                        // index 0 of the list.
                         var nameContent = this.GetNameContent(this.service.Designer.Report);
                         this.comboBoxComponents.Items.Clear();
                         if (this.service.Report.IsSelected) selectedIndex = index;
                         index++;
 
                         var allObjects = new List<object>();
-                        this.components[nameContent] = this.service.Designer.Report;
+                        this.components[this.GetName(this.service.Designer.Report)] = this.service.Designer.Report;
                         allObjects.Add(this.service.Designer.Report);
                         StiComponent selectedComponent = null;
                         foreach (StiComponent component in this.service.Designer.ComponentsOnReport)
@@ -249,7 +249,7 @@ namespace ObtaFen.Panels
                     // back into this handler through RefreshComponent, and that nested call must
                     // be ignored.
                     this.lockComponent = true;
-                    if (this.comboBoxComponents.SelectedIndex == 0)
+                    if (this.components[this.comboBoxComponents.SelectedItem] is StiReport)
                     {
                         service.Report.ResetSelection();
                         service.Report.Select();

@@ -35,7 +35,7 @@ public sealed class StiPropertiesPanelService : StiPanelService
     {
         base.Localize();
 
-        var objs = PropertyGridShell.SelectedObjects;
+        var objs = lastSelectObjects ?? PropertyGridShell.SelectedObjects;
 
         // Clearing first forces the shell to reload the same objects, so labels come back in the
         // new language; SetSelectedObjects alone would skip them as an identical reference.

@@ -17,8 +17,8 @@ namespace ObtaFen.Password
     {
         #region Properties
         /// <summary>
-        /// Text currently typed in the password box; may be empty if the window was closed by Enter
-        /// or Cancel.
+        /// Text currently typed in the password box; may be empty if the window was closed by
+        /// Cancel.
         /// </summary>
         public string Password
         {
@@ -51,12 +51,17 @@ namespace ObtaFen.Password
 
         #region Event handlers
         /// <summary>
-        /// Enter closes without setting DialogResult, so the caller sees the dialog as not
-        /// confirmed even if a password was typed.
+        /// Enter behaves like the OK button, so a typed password confirms the dialog.
+        /// Escape closes without a result, as Cancel does.
         /// </summary>
         private void ThisKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
+            {
+                e.Handled = true;
+                this.buttonOKClick(sender, e);
+            }
+            else if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 this.Close();

@@ -138,11 +138,20 @@ namespace ObtaFen.PropertyGrid
             }
             else if (this.brush is StiHatchBrush)
             {
-                this.btHatch.IsChecked = true;
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedColor = ((StiHatchBrush)this.brush).ForeColor.ToWpfColor();
                 this.colotBtnHatchBackColor.SelectedColor = ((StiHatchBrush)this.brush).BackColor.ToWpfColor();
+                this.comboBoxHatchStyle.Items.Clear();
+                ObtaFen.Helpers.StiEnumHelper.FillOnlyCurrentValue(
+                    this.comboBoxHatchStyle,
+                    ((StiHatchBrush)this.brush).Style,
+                    ObtaFen.Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
+                this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyle_DropDownOpened;
+                this.comboBoxHatchStyle.DropDownOpened += this.CbHatchStyle_DropDownOpened;
                 this.Lock = false;
+                // Checked after the style is loaded: the Checked handler refreshes the previews,
+                // and GetHatchBrush writes the selected style into the brush.
+                this.btHatch.IsChecked = true;
                 this.createNewBrush = true;
             }
             else if (this.brush is StiGlareBrush)
@@ -168,6 +177,8 @@ namespace ObtaFen.PropertyGrid
             }
             // Restored in every case, including a brush type none of the branches match.
             this.createNewBrush = true;
+            if (this.brush != null)
+                this.OnBrushChanged();
         }
 
         /// <summary>
@@ -305,17 +316,19 @@ namespace ObtaFen.PropertyGrid
 
         #region CbHatchStyle
         /// <summary>
-        /// The full hatch list is filled once: the handler unsubscribes itself. Lock keeps the
+        /// The full hatch list is filled on the first opening after the combo holds only the
+        /// current style: the handler unsubscribes itself. Lock keeps the
         /// refill from firing CbHatchStyleSelectionChanged and converting the brush.
         /// </summary>
         private void CbHatchStyle_DropDownOpened(object sender, EventArgs e)
         {
             this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyle_DropDownOpened;
+            HatchStyle currentStyle = (HatchStyle)((ComboBoxItem)this.comboBoxHatchStyle.SelectedItem).Tag;
             this.Lock = true;
             ObtaFen.Helpers.StiEnumHelper.FillValues(
                 this.comboBoxHatchStyle,
                 typeof(System.Drawing.Drawing2D.HatchStyle),
-                HatchStyle.BackwardDiagonal,
+                currentStyle,
                 ObtaFen.Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
             this.Lock = false;
         }

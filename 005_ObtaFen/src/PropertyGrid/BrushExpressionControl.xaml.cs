@@ -109,7 +109,7 @@ namespace ObtaFen.PropertyGrid
 
             // Only the current hatch style is loaded up front; the full enum list is filled on
             // first drop-down open to keep construction cheap.
-            Helpers.StiEnumHelper.FillOnlyCurrentValue(this.comboBoxHatchStyle, System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
+            Helpers.StiEnumHelper.FillOnlyCurrentValue(this.comboBoxHatchStyle, brush is StiHatchBrush hb ? hb.Style : System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
             this.comboBoxHatchStyle.DropDownOpened += this.CbHatchStyle_DropDownOpened;
 
             this.Lock = false;
@@ -342,7 +342,7 @@ namespace ObtaFen.PropertyGrid
         {
             this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyle_DropDownOpened;
             this.Lock = true;
-            Helpers.StiEnumHelper.FillValues(this.comboBoxHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
+            Helpers.StiEnumHelper.FillValues(this.comboBoxHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), (System.Drawing.Drawing2D.HatchStyle)((ComboBoxItem)this.comboBoxHatchStyle.SelectedItem).Tag, Helpers.StiEnumHelper.GetPropertyGridComboBoxItem);
             this.Lock = false;
         }
         #endregion
@@ -768,7 +768,7 @@ namespace ObtaFen.PropertyGrid
 
         /// <summary>
         /// DrawHatch is not read from the check box here; new glass brushes always start with it
-        /// set to true, and an existing one keeps its own value.
+        /// set to true, and an existing one gets it from CheckBoxGlassDrawHatchChange.
         /// </summary>
         private Stimulsoft.Base.Drawing.StiGlassBrush GetGlassBrush()
         {
@@ -826,6 +826,9 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
+                if (this.brush is Stimulsoft.Base.Drawing.StiGlassBrush glassBrush)
+                    glassBrush.DrawHatch = this.checkBoxGlassDrawHatch.IsChecked == true;
+
                 this.SetGlassBrush();
             }
         }

@@ -411,7 +411,7 @@ namespace ObtaFen.PropertyGrid
             if (string.IsNullOrEmpty(this.comboBoxFontSize.Text)) return;
 
             float size;
-            if (!float.TryParse(this.comboBoxFontSize.Text, out size))
+            if (!float.TryParse(this.comboBoxFontSize.Text, out size) || size <= 0)
             {
                 this.comboBoxFontSize.Text = this.font.Size.ToString();
                 return;

@@ -116,6 +116,10 @@ namespace ObtaFen.PropertyGrid
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(hatchBrush.ForeColor.ToWpfColor());
                 this.colotBtnHatchBackColor.SelectedBrush = new SolidColorBrush(hatchBrush.BackColor.ToWpfColor());
+                this.cbHatchStyle.Items.Clear();
+                StiEnumHelper.FillOnlyCurrentValue(this.cbHatchStyle, hatchBrush.Style, StiEnumHelper.GetPropertyGridComboBoxItem);
+                this.cbHatchStyle.DropDownOpened -= new EventHandler(CbHatchStyleDropDownOpened);
+                this.cbHatchStyle.DropDownOpened += new EventHandler(CbHatchStyleDropDownOpened);
                 this.Lock = false;
 
                 this.createNewBrush = true;
@@ -217,15 +221,16 @@ namespace ObtaFen.PropertyGrid
 
         /// <summary>
         /// Filling the full HatchStyle list is deferred to the first drop-down. The handler
-        /// unsubscribes itself so the list is filled only once. The Lock stops the selection
-        /// changes made while filling from rebuilding the brush.
+        /// unsubscribes itself so the list is filled only once per loaded style, which stays
+        /// selected. The Lock stops the selection changes made while filling from rebuilding the
+        /// brush.
         /// </summary>
         private void CbHatchStyleDropDownOpened(object sender, EventArgs e)
         {
             this.cbHatchStyle.DropDownOpened -= new EventHandler(CbHatchStyleDropDownOpened);
 
             this.Lock = true;
-            StiEnumHelper.FillValues(this.cbHatchStyle, typeof(HatchStyle), HatchStyle.BackwardDiagonal, StiEnumHelper.GetPropertyGridComboBoxItem);
+            StiEnumHelper.FillValues(this.cbHatchStyle, typeof(HatchStyle), (HatchStyle)((ComboBoxItem)this.cbHatchStyle.SelectedItem).Tag, StiEnumHelper.GetPropertyGridComboBoxItem);
             this.Lock = false;
         }
 

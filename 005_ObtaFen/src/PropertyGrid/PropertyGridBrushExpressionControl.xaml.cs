@@ -190,7 +190,8 @@ namespace ObtaFen.PropertyGrid
         /// <summary>
         /// Loads this.brush into the matching editors and checks its type button. The type checks
         /// run in a fixed order and the first match wins; a null or unknown brush checks nothing.
-        /// Hatch style is not loaded, so the combo box keeps its current entry.
+        /// Hatch style is loaded as the combo box's only entry; the full list follows on the next
+        /// drop-down.
         /// </summary>
         private void SetBrush()
         {            
@@ -244,6 +245,10 @@ namespace ObtaFen.PropertyGrid
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(brush3.ForeColor.ToWpfColor());                
                 this.colotBtnHatchBackColor.SelectedBrush = new SolidColorBrush(brush3.BackColor.ToWpfColor());                
+                this.cbHatchStyle.Items.Clear();
+                StiEnumHelper.FillOnlyCurrentValue(this.cbHatchStyle, brush3.Style, new DelegateGetComboBoxItem(StiEnumHelper.GetPropertyGridComboBoxItem));
+                this.cbHatchStyle.DropDownOpened -= new EventHandler(cbHatchStyle_DropDownOpened);
+                this.cbHatchStyle.DropDownOpened += new EventHandler(cbHatchStyle_DropDownOpened);
                 this.Lock = false;
 
                 this.createNewBrush = true;
@@ -304,14 +309,15 @@ namespace ObtaFen.PropertyGrid
         }
 
         /// <summary>
-        /// Fills the full style list only once; the handler removes itself so later openings keep
-        /// the list and selection. Locked so the refill does not rebuild the hatch brush.
+        /// Fills the full style list only once per loaded style, which stays selected; the handler
+        /// removes itself so later openings keep the list and selection. Locked so the refill does
+        /// not rebuild the hatch brush.
         /// </summary>
         private void cbHatchStyle_DropDownOpened(object sender, EventArgs e)
         {
             this.cbHatchStyle.DropDownOpened -= new EventHandler(cbHatchStyle_DropDownOpened);
             this.Lock = true;
-            StiEnumHelper.FillValues(this.cbHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, new DelegateGetComboBoxItem(StiEnumHelper.GetPropertyGridComboBoxItem));
+            StiEnumHelper.FillValues(this.cbHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), ((ComboBoxItem)this.cbHatchStyle.SelectedItem).Tag, new DelegateGetComboBoxItem(StiEnumHelper.GetPropertyGridComboBoxItem));
             this.Lock = false;
         }      
         

@@ -362,7 +362,7 @@ namespace ObtaFen.PropertyGrid
             float fontSize;
             // Parsing uses the current culture. On failure the text reverts to the current size
             // and no event is raised.
-            if (!float.TryParse(comboBoxFontSize.Text, out fontSize))
+            if (!float.TryParse(comboBoxFontSize.Text, out fontSize) || fontSize <= 0)
             {
                 comboBoxFontSize.Text = font.Size.ToString();
                 return;

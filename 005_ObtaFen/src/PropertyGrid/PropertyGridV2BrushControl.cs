@@ -109,6 +109,12 @@ namespace ObtaFen.PropertyGrid
             var hatchBrush = this.brush as StiHatchBrush;
             if (hatchBrush != null)
             {
+                this.Lock = true;
+                this.comboBoxHatchStyle.Items.Clear();
+                StiEnumHelper.FillOnlyCurrentValue(this.comboBoxHatchStyle, hatchBrush.Style, StiEnumHelper.GetPropertyGridComboBoxItem);
+                this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyleDropDownOpened;
+                this.comboBoxHatchStyle.DropDownOpened += this.CbHatchStyleDropDownOpened;
+                this.Lock = false;
                 this.btHatch.IsChecked = true;
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(hatchBrush.ForeColor.ToWpfColor());
@@ -282,10 +288,10 @@ namespace ObtaFen.PropertyGrid
         }
 
         /// <summary>
-        /// The combo box starts with only the default style in it. The full HatchStyle list is
+        /// The combo box starts with only the current style in it. The full HatchStyle list is
         /// loaded on the first drop-down, and the handler unsubscribes itself so the list is filled
-        /// only once. Lock keeps the selection changes caused by the fill from reaching
-        /// CbHatchStyleSelectionChanged.
+        /// only once per assigned brush. Lock keeps the selection changes caused by the fill from
+        /// reaching CbHatchStyleSelectionChanged.
         /// </summary>
         private void CbHatchStyleDropDownOpened(object sender, EventArgs e)
         {
@@ -295,7 +301,7 @@ namespace ObtaFen.PropertyGrid
             StiEnumHelper.FillValues(
                 this.comboBoxHatchStyle,
                 typeof(HatchStyle),
-                HatchStyle.BackwardDiagonal,
+                (HatchStyle)((ComboBoxItem)this.comboBoxHatchStyle.SelectedItem).Tag,
                 StiEnumHelper.GetPropertyGridComboBoxItem);
 
             this.Lock = false;
@@ -578,6 +584,10 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
+                var gradientBrush = this.brush as StiGradientBrush;
+                if (gradientBrush != null)
+                    gradientBrush.Angle = this.tbGradientAngle.Value;
+
                 this.SetGradientBrush();
             }
         }
@@ -592,7 +602,13 @@ namespace ObtaFen.PropertyGrid
             {
                 e.Handled = true;
                 if (!this.Lock)
+                {
+                    var gradientBrush = this.brush as StiGradientBrush;
+                    if (gradientBrush != null)
+                        gradientBrush.Angle = this.tbGradientAngle.Value;
+
                     this.SetGradientBrush();
+                }
             }
         }
 
@@ -662,6 +678,14 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
+                var glareBrush = this.brush as StiGlareBrush;
+                if (glareBrush != null)
+                {
+                    glareBrush.Angle = this.tbGlareAngle.Value;
+                    glareBrush.Focus = (float)this.tbGlareFocus.Value;
+                    glareBrush.Scale = (float)this.tbGlareScale.Value;
+                }
+
                 this.SetGlareBrush();
             }
         }
@@ -672,7 +696,17 @@ namespace ObtaFen.PropertyGrid
             {
                 e.Handled = true;
                 if (!this.Lock)
+                {
+                    var glareBrush = this.brush as StiGlareBrush;
+                    if (glareBrush != null)
+                    {
+                        glareBrush.Angle = this.tbGlareAngle.Value;
+                        glareBrush.Focus = (float)this.tbGlareFocus.Value;
+                        glareBrush.Scale = (float)this.tbGlareScale.Value;
+                    }
+
                     this.SetGlareBrush();
+                }
             }
         }
         #endregion
@@ -719,6 +753,10 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
+                var glassBrush = this.brush as StiGlassBrush;
+                if (glassBrush != null)
+                    glassBrush.Blend = (float)this.tbGlassBlend.Value;
+
                 this.SetGlassBrush();
             }
         }
@@ -729,7 +767,13 @@ namespace ObtaFen.PropertyGrid
             {
                 e.Handled = true;
                 if (!this.Lock)
+                {
+                    var glassBrush = this.brush as StiGlassBrush;
+                    if (glassBrush != null)
+                        glassBrush.Blend = (float)this.tbGlassBlend.Value;
+
                     this.SetGlassBrush();
+                }
             }
         }
 
@@ -737,6 +781,10 @@ namespace ObtaFen.PropertyGrid
         {
             if (!this.Lock)
             {
+                var glassBrush = this.brush as StiGlassBrush;
+                if (glassBrush != null)
+                    glassBrush.DrawHatch = this.checkBoxGlassDrawHatch.IsChecked == true;
+
                 this.SetGlassBrush();
             }
         }

@@ -165,6 +165,10 @@ namespace ObtaFen.PropertyGrid
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(brush.ForeColor.ToWpfColor());
                 this.colotBtnHatchBackColor.SelectedBrush = new SolidColorBrush(brush.BackColor.ToWpfColor());
+                this.comboBoxHatchStyle.Items.Clear();
+                StiEnumHelper.FillOnlyCurrentValue(this.comboBoxHatchStyle, brush.Style, StiEnumHelper.GetPropertyGridComboBoxItem);
+                this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyle_DropDownOpened;
+                this.comboBoxHatchStyle.DropDownOpened += this.CbHatchStyle_DropDownOpened;
                 this.Lock = false;
                 this.createNewBrush = true;
             }
@@ -288,12 +292,12 @@ namespace ObtaFen.PropertyGrid
 
         private void CbHatchStyle_DropDownOpened(object sender, EventArgs e)
         {
-            // The full list of hatch styles is filled only on the first drop-down. The handler
-            // unhooks itself so this happens once, and Lock keeps the refill from being taken as a
-            // user selection.
+            // The full list of hatch styles is filled only on the first drop-down, keeping the
+            // loaded style selected. The handler unhooks itself so this happens once per loaded
+            // style, and Lock keeps the refill from being taken as a user selection.
             this.comboBoxHatchStyle.DropDownOpened -= this.CbHatchStyle_DropDownOpened;
             this.Lock = true;
-            StiEnumHelper.FillValues(this.comboBoxHatchStyle, typeof(HatchStyle), HatchStyle.BackwardDiagonal, StiEnumHelper.GetPropertyGridComboBoxItem);
+            StiEnumHelper.FillValues(this.comboBoxHatchStyle, typeof(HatchStyle), (HatchStyle) ((ComboBoxItem) this.comboBoxHatchStyle.SelectedItem).Tag, StiEnumHelper.GetPropertyGridComboBoxItem);
             this.Lock = false;
         }
 
@@ -696,6 +700,9 @@ namespace ObtaFen.PropertyGrid
         private void CheckBoxGlassDrawHatchChange(object sender, RoutedEventArgs e)
         {
             if (this.Lock) return;
+            var gb = brush as StiGlassBrush;
+            if (gb != null)
+                gb.DrawHatch = this.checkBoxGlassDrawHatch.IsChecked == true;
             SetGlassBrush();
         }
 
@@ -807,8 +814,8 @@ namespace ObtaFen.PropertyGrid
             this.column4.Width = width;
             this.column5.Width = width;
 
-            // Until the drop-down opens, the combo box holds only BackwardDiagonal, so
-            // GetHatchBrush has a selected item from the start.
+            // Until a hatch brush is loaded or the drop-down opens, the combo box holds only
+            // BackwardDiagonal, so GetHatchBrush has a selected item from the start.
             StiEnumHelper.FillOnlyCurrentValue(this.comboBoxHatchStyle, HatchStyle.BackwardDiagonal, StiEnumHelper.GetPropertyGridComboBoxItem);
             this.comboBoxHatchStyle.DropDownOpened += this.CbHatchStyle_DropDownOpened;
 

@@ -285,9 +285,9 @@ namespace ObtaFen.PropertyGrid
                 return;
 
             float newSize;
-            // Parsing uses the current culture. Text that does not parse is replaced with the
-            // current size, and no event is raised.
-            if (!float.TryParse(this.comboBoxFontSize.Text, out newSize))
+            // Parsing uses the current culture. Text that does not parse, or a size that is not
+            // positive, is replaced with the current size, and no event is raised.
+            if (!float.TryParse(this.comboBoxFontSize.Text, out newSize) || newSize <= 0)
             {
                 this.comboBoxFontSize.Text = this.font.Size.ToString();
                 return;

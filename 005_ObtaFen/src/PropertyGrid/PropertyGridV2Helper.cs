@@ -505,6 +505,7 @@ namespace ObtaFen.PropertyGrid
                     bool add = true;
                     foreach (var property in category.Properties)
                     {
+                        add = true;
                         // Index 0 is the first object itself, so comparison starts at 1.
                         for (int index = 1; index < objList.Length; index++)
                         {
@@ -740,6 +741,7 @@ namespace ObtaFen.PropertyGrid
                     bool add = true;
                     foreach (var property in category.Properties)
                     {
+                        add = true;
                         for (int index = 1; index < objList.Length; index++)
                         {
                             var obj = objList[index];

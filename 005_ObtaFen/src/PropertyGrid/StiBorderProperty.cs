@@ -68,8 +68,8 @@ namespace ObtaFen.PropertyGrid
 
         #region Editor
         /// <summary>
-        /// Picks the value the editor starts from. If all selected borders are equal, it uses the
-        /// first one itself, not a copy. If any differs, it uses a new default StiBorder, so mixed
+        /// Picks the value the editor starts from. If all selected borders are equal, it uses a
+        /// copy of the first one. If any differs, it uses a new default StiBorder, so mixed
         /// selections show defaults.
         /// </summary>
         private void CheckValue()
@@ -86,7 +86,7 @@ namespace ObtaFen.PropertyGrid
 
             // Expects at least one selected object whose property holds a StiBorder. With none,
             // indexing the empty list throws.
-            this.defaultValue = objList[0];
+            this.defaultValue = (StiBorder)objList[0].Clone();
             if (objList.Count > 1)
             {
                 for (int index = 1; index < objList.Count; index++)
@@ -157,8 +157,8 @@ namespace ObtaFen.PropertyGrid
         }
 
         /// <summary>
-        /// Checks a button only when Side equals one of the six enum values exactly. A combination
-        /// such as Top|Left leaves every button unchecked.
+        /// Checks a button when Side equals one of the six enum values exactly, and checks each
+        /// side button whose flag is set in Side, so a combination such as Top|Left shows too.
         /// </summary>
         private void ApplyValue()
         {
@@ -188,6 +188,12 @@ namespace ObtaFen.PropertyGrid
                     this.btBorderTop.IsChecked = true;
                     break;
             }
+
+            this.btBorderTop.IsChecked = (this.defaultValue.Side & StiBorderSides.Top) == StiBorderSides.Top;
+            this.btBorderLeft.IsChecked = (this.defaultValue.Side & StiBorderSides.Left) == StiBorderSides.Left;
+            this.btBorderBottom.IsChecked = (this.defaultValue.Side & StiBorderSides.Bottom) == StiBorderSides.Bottom;
+            this.btBorderRight.IsChecked = (this.defaultValue.Side & StiBorderSides.Right) == StiBorderSides.Right;
+            this.ChecButtonkBorderAllState();
         }
 
         /// <summary>
@@ -270,8 +276,8 @@ namespace ObtaFen.PropertyGrid
             var toggle4 = (StiToggleButton4)sender;
 
             #region If Button Is Unchecked
-            // Unchecking a button does not rebuild Side from the remaining buttons. Side changes
-            // here only when all four sides end up off and it becomes None.
+            // Unchecking a button rebuilds Side from the remaining buttons. When all four sides
+            // end up off, it becomes None.
             if (toggle4.IsChecked == false)
             {
                 if (this.btBorderTop.IsChecked == false && this.btBorderLeft.IsChecked == false &&
@@ -288,10 +294,24 @@ namespace ObtaFen.PropertyGrid
                         this.SetNewValue(null);
                     }
                 }
+                else
+                {
+                    StiBorderSides sideValue = StiBorderSides.None;
+                    if (this.btBorderTop.IsChecked == true) sideValue |= StiBorderSides.Top;
+                    if (this.btBorderLeft.IsChecked == true) sideValue |= StiBorderSides.Left;
+                    if (this.btBorderBottom.IsChecked == true) sideValue |= StiBorderSides.Bottom;
+                    if (this.btBorderRight.IsChecked == true) sideValue |= StiBorderSides.Right;
+
+                    if (this.defaultValue.Side != sideValue)
+                    {
+                        this.defaultValue.Side = sideValue;
+                        this.SetNewValue(null);
+                    }
+                }
 
                 this.ChecButtonkBorderAllState();
-                // This return skips the SetNewValue at the end of the method, so no other change
-                // is written on uncheck.
+                // This return skips the SetNewValue at the end of the method, so only the write
+                // above happens on uncheck.
                 return;
             }
             #endregion

@@ -44,7 +44,8 @@ namespace ObtaFen.PropertyGrid
                 }
                 catch { }
             }
-            image.HorizontalAlignment = HorizontalAlignment.Left;
+            if (image != null)
+                image.HorizontalAlignment = HorizontalAlignment.Left;
 
             #region Design
             var buttonDesign = new StiButton { Margin = new Thickness(0, 4, 0, 4), Height = 28 };
@@ -53,7 +54,8 @@ namespace ObtaFen.PropertyGrid
             buttonDesign.Click += new RoutedEventHandler(OnEditorClick);
             #endregion
 
-            grid.Children.Add(image);
+            if (image != null)
+                grid.Children.Add(image);
             grid.Children.Add(buttonDesign);
 
             this.Content = grid;

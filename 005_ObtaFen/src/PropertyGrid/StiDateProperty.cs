@@ -36,7 +36,7 @@ namespace ObtaFen.PropertyGrid
                 }
             }
 
-            this.InvokeValueChanged(oldValue, value);
+            this.InvokeValueChanged(oldValue, this.defaultValue);
         }
 
         private void CheckValue()

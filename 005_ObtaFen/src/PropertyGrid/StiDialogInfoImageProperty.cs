@@ -25,6 +25,10 @@ namespace ObtaFen.PropertyGrid
         /// Caches the current image. It stays null unless exactly one object is selected.
         /// </summary>
         private System.Drawing.Image defaultValue = null;
+        /// <summary>
+        /// The temporary image component passed to the image editor.
+        /// </summary>
+        private StiImage editorImage = null;
         #endregion
 
         #region Methods
@@ -95,6 +99,7 @@ namespace ObtaFen.PropertyGrid
             // report to have at least one page.
             var image = new StiImage { Page = Shell.DesignerControl.Report.Pages[0] };
             image.PutImage(defaultValue);
+            editorImage = image;
 
             StiModalDialogLauncher.RunImageEditorWindow(Shell.designerControl,
                 image, null, EditorWindow_Closed, StiCloudImageEditorWindow.StartTab.None);
@@ -108,6 +113,7 @@ namespace ObtaFen.PropertyGrid
             // either way.
             if (window.ResDialogResult)
             {
+                defaultValue = editorImage.TakeImage();
                 textBox.Text = defaultValue == null ? "[" + StiLocalization.Get("Report", "NotAssigned") + "]" :
                     "[" + StiLocalization.Get("PropertyMain", "Image") + "]";
                 SetNewValue(null);

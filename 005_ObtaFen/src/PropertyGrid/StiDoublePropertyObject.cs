@@ -12,7 +12,7 @@ namespace ObtaFen.PropertyGrid
         {
             // A new editor instance is built on every call, so the stored flags are read at that
             // moment and the descriptor itself keeps no editor state.
-            return new StiDoubleProperty(progGrid, objs, this.propertyName, this.updatePage, this.updateOnlyComponents, this.updatePropertyGrid, this.startEvent, this.updateSelection, this.startEvent);
+            return new StiDoubleProperty(progGrid, objs, this.propertyName, this.updatePage, this.updateOnlyComponents, this.updatePropertyGrid, this.canBeNegative, this.updateSelection, this.startEvent);
         }
 
         #endregion

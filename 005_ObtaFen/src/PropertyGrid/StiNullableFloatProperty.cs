@@ -29,7 +29,7 @@ namespace ObtaFen.PropertyGrid
             var newValue = (float?)value;
             // Re-entering the value already shown does nothing, so no report update or change
             // event fires.
-            if (defaultValue == newValue) return;
+            if (Equals(defaultValue, newValue)) return;
             defaultValue = newValue;
 
             object oldValue = null;

@@ -269,7 +269,7 @@ namespace ObtaFen.PropertyGrid
                         return;
                 }
                 
-                EditCodeEvent(textBox.Text);
+                EditCodeEvent(script);
             }
         }
 

@@ -203,40 +203,41 @@ namespace ObtaFen.PropertyGrid
             #region Compare
             var newTable = new StiEventCollection();
             bool isError = false;
-            // Only the second selected object is compared with the first, so an event is kept when
-            // it occurs under the same category of objs[1]; objects from the third on never filter
-            // the list.
+            // Every other selected object is compared with the first, so an event is kept when it
+            // occurs under the same category of each of them.
             foreach (StiPropertyCategories categTable1 in tableEvents[0].Keys)
             {
                 var lst = new List<StiPropertyEventId>();
                 foreach (StiPropertyEventId objTable1 in tableEvents[0][categTable1])
                 {
-                    index = 1;
-                    // When the second object lacks this category, the loop stops and the whole
-                    // category is skipped, as if no event matched.
-                    if (!tableEvents[index].ContainsKey(categTable1))
+                    bool isEqual = true;
+                    for (index = 1; isEqual && index < tableEvents.Length; index++)
                     {
-                        isError = true;
-                        break;
-                    }
-                    #region Compare.InventCategory
-
-                    StiPropertyEventId[] t = tableEvents[index][categTable1];
-                    bool isEqual = false;
-                    int v = -1;
-                    while (++v < t.Length)
-                    {
-                        if (objTable1 == t[v])
+                        // When another object lacks this category, the loop stops and the whole
+                        // category is skipped, as if no event matched.
+                        if (!tableEvents[index].ContainsKey(categTable1))
                         {
-                            isEqual = true;
+                            isError = true;
                             break;
                         }
+                        #region Compare.InventCategory
+
+                        StiPropertyEventId[] t = tableEvents[index][categTable1];
+                        isEqual = false;
+                        int v = -1;
+                        while (++v < t.Length)
+                        {
+                            if (objTable1 == t[v])
+                            {
+                                isEqual = true;
+                                break;
+                            }
+                        }
+                        #endregion
                     }
+                    if (isError) break;
                     if (isEqual)
                         lst.Add(objTable1);
-
-                    index++;
-                    #endregion
                 }
                 // A category with no shared entries is dropped, and isError is reset so the next
                 // category starts clean.
@@ -387,43 +388,44 @@ namespace ObtaFen.PropertyGrid
             #region Compare
             var newTable = new StiPropertyCollection();
             bool isError = false;
-            // Only the second selected object is checked, so a property is kept when its ObjectId
-            // occurs under the same category of objs[1]; objects from the third on never filter
-            // the list.
+            // Every other selected object is checked, so a property is kept when its ObjectId
+            // occurs under the same category of each of them.
             foreach (StiPropertyCategories categ0 in tableProperties[0].Keys)
             {
                 var lst = new List<StiPropertyObject>();
                 foreach (StiPropertyObject prop0 in tableProperties[0][categ0])
                 {
-                    index = 1;
-                    // When the second object lacks this category, the loop stops and the whole
-                    // category is skipped.
-                    if (!tableProperties[index].ContainsKey(categ0))
+                    bool isEqual = true;
+                    for (index = 1; isEqual && index < tableProperties.Length; index++)
                     {
-                        isError = true;
-                        break;
-                    }
-                    #region Compare.InventCategory
-
-                    StiPropertyObject[] t = tableProperties[1][categ0];
-                    bool isEqual = false;
-                    int v = -1;
-
-                    while (++v < t.Length)
-                    {
-                        // Properties are matched by ObjectId rather than by instance, since each
-                        // component type caches its own StiPropertyObject arrays.
-                        if (prop0.ObjectId == t[v].ObjectId)
+                        // When another object lacks this category, the loop stops and the whole
+                        // category is skipped.
+                        if (!tableProperties[index].ContainsKey(categ0))
                         {
-                            isEqual = true;
+                            isError = true;
                             break;
                         }
+                        #region Compare.InventCategory
+
+                        StiPropertyObject[] t = tableProperties[index][categ0];
+                        isEqual = false;
+                        int v = -1;
+
+                        while (++v < t.Length)
+                        {
+                            // Properties are matched by ObjectId rather than by instance, since each
+                            // component type caches its own StiPropertyObject arrays.
+                            if (prop0.ObjectId == t[v].ObjectId)
+                            {
+                                isEqual = true;
+                                break;
+                            }
+                        }
+                        #endregion
                     }
+                    if (isError) break;
                     if (isEqual)
                         lst.Add(prop0);
-
-                    index++;
-                    #endregion
                 }
                 if (isError || lst.Count == 0)
                 {

@@ -255,6 +255,7 @@ namespace ObtaFen.PropertyGrid
 
         private void SearchTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
+            this.listBox.SelectionChanged -= this.ListBox_SelectionChanged;
             var search = this.searchTextBox.Text;
             // An empty search restores the full list, including the blank entry. A non-empty
             // search matches case-insensitively against the formatted text, so both display names
@@ -292,6 +293,7 @@ namespace ObtaFen.PropertyGrid
                 this.listBox.ItemsSource = cultures;
                 this.listBox.SelectedIndex = selectedIndex;
             }
+            this.listBox.SelectionChanged += this.ListBox_SelectionChanged;
         }
 
         private void ButtonExpression_Click(object sender, RoutedEventArgs e)

@@ -110,7 +110,7 @@ namespace ObtaFen.PropertyGrid
                 for (int index = 1; index < values.Count; index++)
                 {
                     string value = values[index];
-                    if (!defaultValue.Equals(value))
+                    if (!string.Equals(defaultValue, value))
                     {
                         defaultValue = string.Empty;
                         break;

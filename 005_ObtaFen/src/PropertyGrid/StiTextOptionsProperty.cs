@@ -102,8 +102,9 @@ namespace ObtaFen.PropertyGrid
         private void OnExpandedChanged(object sender, RoutedEventArgs e)
         {
             var expander = (Stimulsoft.Controls.Wpf.ControlsV3.PropertyGridV2Expander)sender;
-            // This adds the handler again on every call; the IsBuild check below is what keeps the
+            // This keeps the handler subscribed exactly once; the IsBuild check below is what keeps the
             // content from being built twice.
+            expander.ExpandedChanged -= new RoutedEventHandler(OnExpandedChanged);
             expander.ExpandedChanged += new RoutedEventHandler(OnExpandedChanged);
 
             // Content is built only on the first expansion; collapsing or expanding again reuses

@@ -99,14 +99,14 @@ namespace ObtaFen.PropertyGrid
 
             // Mixed values across the selection collapse to an empty string. Example: "x","x"
             // gives "x"; "x","y" gives "".
-            string defaultValue = values[0];
+            string defaultValue = values.Count > 0 ? values[0] : string.Empty;
             
             if (values.Count > 1)
             {
                 for (int index = 1; index < values.Count; index++)
                 {
                     string value = values[index];
-                    if (!defaultValue.Equals(value))
+                    if (!string.Equals(defaultValue, value))
                     {
                         defaultValue = string.Empty;
                         break;

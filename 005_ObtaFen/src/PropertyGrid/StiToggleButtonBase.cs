@@ -122,13 +122,16 @@ namespace ObtaFen.PropertyGrid
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            base.OnKeyDown(e);
             // Space toggles immediately and is marked handled so the base button does not also act
             // on it.
             if (e.Key == Key.Space)
             {
                 e.Handled = true;
                 this.IsChecked = !this.IsChecked;
+            }
+            else
+            {
+                base.OnKeyDown(e);
             }
         }
 

@@ -139,9 +139,9 @@ namespace ObtaFen.PropertyGrid.UI
             // value to every object.
             StiBorderSides value = (this.oldValue == null) ? StiBorderSides.None : oldValue.Value;
             StiToggleButton3 button = (StiToggleButton3)sender;
-            // Unchecking a button applies a value only when that leaves no side checked, and then
-            // the value is None. Unchecking one side while others stay checked only refreshes the
-            // button states and header; it does not write the smaller set of sides.
+            // Unchecking a button that leaves no side checked applies None. Unchecking one side
+            // while others stay checked writes the smaller set of sides taken from the checked
+            // buttons.
             if (button.IsChecked == false)
             {
                 if (buttonTop.IsChecked == false &&
@@ -157,6 +157,16 @@ namespace ObtaFen.PropertyGrid.UI
                         value = StiBorderSides.None;
                         ApplyNewValue(value);
                     }
+                }
+                else
+                {
+                    value = StiBorderSides.None;
+                    if (buttonLeft.IsChecked == true) value |= StiBorderSides.Left;
+                    if (buttonTop.IsChecked == true) value |= StiBorderSides.Top;
+                    if (buttonRight.IsChecked == true) value |= StiBorderSides.Right;
+                    if (buttonBottom.IsChecked == true) value |= StiBorderSides.Bottom;
+                    this.buttonNone.IsChecked = false;
+                    ApplyNewValue(value);
                 }
                 this.CheckButtonBorderAllState();
                 this.UpdateHeader();
@@ -261,8 +271,8 @@ namespace ObtaFen.PropertyGrid.UI
             this.objs = objs;
             this.oldValue = GetActualValue();
 
-            // Only an exact single value checks a button here. A combined value such as Left|Top
-            // checks no side button, although the header still lists those sides.
+            // Each side contained in the value checks its button here, so a combined value such as
+            // Left|Top checks both side buttons, matching the header.
             if (oldValue != null)
             {
                 switch (oldValue.Value)
@@ -281,9 +291,19 @@ namespace ObtaFen.PropertyGrid.UI
                         break;
                     case StiBorderSides.All:
                         this.buttonAll.IsChecked = true;
+                        this.buttonTop.IsChecked = true;
+                        this.buttonLeft.IsChecked = true;
+                        this.buttonBottom.IsChecked = true;
+                        this.buttonRight.IsChecked = true;
                         break;
                     case StiBorderSides.None:
                         this.buttonNone.IsChecked = true;
+                        break;
+                    default:
+                        this.buttonLeft.IsChecked = (oldValue.Value & StiBorderSides.Left) != 0;
+                        this.buttonTop.IsChecked = (oldValue.Value & StiBorderSides.Top) != 0;
+                        this.buttonRight.IsChecked = (oldValue.Value & StiBorderSides.Right) != 0;
+                        this.buttonBottom.IsChecked = (oldValue.Value & StiBorderSides.Bottom) != 0;
                         break;
                 }
             }

@@ -158,6 +158,9 @@ namespace ObtaFen.PropertyGrid.UI
 
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (listBox.SelectedItem == null)
+                return;
+
             this.dropDownButton.ClosePopup();
             // A pick from the list is a plain culture name, so the expression marker is hidden.
             iconExpression.Visibility = Visibility.Collapsed;
@@ -458,7 +461,8 @@ namespace ObtaFen.PropertyGrid.UI
 
             // The first item is the "None" entry only in the band lists; picking it clears the
             // property.
-            if (selectedItem != null && selectedItem == treeView.Items[0])
+            if (selectedItem != null && selectedItem == treeView.Items[0] &&
+                band != null && (!band.IsDataSourceEmpty || !band.IsBusinessObjectEmpty))
             {
                 this.button.Header = string.Empty;
                 ApplyNewValue(string.Empty);

@@ -170,6 +170,38 @@ namespace Reports.Browser.Tests
                 Assert.Equal("Store", Field<TreeView>(again, "tvReports").Nodes[0].Nodes[0].Text);
         }
 
+        /// <summary>
+        /// F5 on a report node in design mode renames the report's file after the node; Reports.xml keeps the new
+        /// file name, so a browser started again finds the report's file.
+        /// </summary>
+        [Fact]
+        public void F5RenameOfAReportFileIsKeptInReportsXml()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            var reports = Path.Combine(folder, "Reports");
+            if (Directory.Exists(reports)) Directory.Delete(reports, true);
+            Directory.CreateDirectory(reports);
+            File.WriteAllText(Path.Combine(reports, "Old.mrt"), "");
+            File.WriteAllText(Path.Combine(folder, "Reports.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?><StiSerializer version=\"1.0\" application=\"reports.Browser\">" +
+                "<Item name=\"Reports\" isRoot=\"True\"><Item name=\"Sales\" isReport=\"True\" reportFile=\"Old.mrt\" /></Item></StiSerializer>");
+
+            using (var browser = new StiBrowserForm())
+            {
+                browser.IsDesignTime = true;
+                var tree = Field<TreeView>(browser, "tvReports");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                typeof(StiBrowserForm).GetMethod("tvReports_KeyDown", Flags).Invoke(browser, new object[] { tree, new KeyEventArgs(Keys.F5) });
+            }
+
+            Assert.True(File.Exists(Path.Combine(reports, "Sales.mrt")));
+            using (var again = new StiBrowserForm())
+            {
+                var item = (StiReportItem)Field<TreeView>(again, "tvReports").Nodes[0].Nodes[0].Tag;
+                Assert.Equal("Sales.mrt", item.ReportFile);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control child in parent.Controls)

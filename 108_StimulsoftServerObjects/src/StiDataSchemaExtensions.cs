@@ -51,8 +51,8 @@ namespace Stimulsoft.Server.Objects
             if (dataSchema.Queries != null)
                 dataSchema.Queries.ForEach(query =>
                 {
-                    // Parameters are built from the query's columns, each with a null value, so
-                    // every column also appears as a parameter.
+                    // A schema holds no query parameters, and result columns are none, so the
+                    // item gets no parameters.
                     elements.Add(new StiDataQueryItem
                     {
                         Query = query.Query,
@@ -62,12 +62,7 @@ namespace Stimulsoft.Server.Objects
                             query.Columns.Select(column => new StiDataColumn(
                             column.Name,
                             column.Name,
-                            column.Type)).ToList() : null,
-                        Parameters = query.Columns != null ?
-                            query.Columns.Select(parameter => new StiDataParameter(
-                            parameter.Name,
-                            parameter.Type,
-                            null)).ToList() : null
+                            column.Type)).ToList() : null
                     });
                 });
 
@@ -83,12 +78,7 @@ namespace Stimulsoft.Server.Objects
                             storedProcedure.Columns.Select(column => new StiDataColumn(
                             column.Name,
                             column.Name,
-                            column.Type)).ToList() : null,
-                        Parameters = storedProcedure.Columns != null ?
-                            storedProcedure.Columns.Select(parameter => new StiDataParameter(
-                            parameter.Name,
-                            parameter.Type,
-                            null)).ToList() : null
+                            column.Type)).ToList() : null
                     });
                 });
 

@@ -42,7 +42,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// <summary>
         /// Gets or sets a refresh frequency.
         /// </summary>
-        [DefaultValue(StiRefreshFrequency.Default)]
+        [DefaultValue(StiRefreshFrequency.FifteenMinutes)]
         public StiRefreshFrequency RefreshFrequency { get; set; }
 
         /// <summary>
@@ -63,8 +63,8 @@ namespace Stimulsoft.Server.Data.Objects
         #endregion
 
         /// <summary>
-        /// New tables refresh every fifteen minutes unless set otherwise, even though the declared
-        /// default is Default.
+        /// New tables refresh every fifteen minutes unless set otherwise, matching the declared
+        /// default.
         /// </summary>
         public StiDataTableItem()
         {

@@ -45,7 +45,7 @@ namespace Stimulsoft.Server.Data.Objects
         /// <summary>
         /// Gets or sets a refresh frequency.
         /// </summary>
-        [DefaultValue(StiRefreshFrequency.Default)]
+        [DefaultValue(StiRefreshFrequency.FifteenMinutes)]
         public StiRefreshFrequency RefreshFrequency { get; set; }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace Stimulsoft.Server.Data.Objects
         #endregion
 
         /// <summary>
-        /// New cloud files refresh every fifteen minutes unless set otherwise, even though the
-        /// declared default is Default.
+        /// New cloud files refresh every fifteen minutes unless set otherwise, matching the
+        /// declared default.
         /// </summary>
         public StiCloudFileItem()
         {

@@ -401,6 +401,10 @@ namespace ObtaFen.Chart
                 int index = this.OriginalChart.Parent.Components.IndexOf(this.OriginalChart);
                 this.OriginalChart.Parent.Components[index] = this.Chart;
                 this.Chart.Select();
+
+                if (this.DesignerControl.Report != null)
+                    this.DesignerControl.Report.IsModified = true;
+
                 this.ResDialogResult = true;
             }
             else

@@ -379,7 +379,7 @@ namespace ObtaFen.Components
                 var img = new System.Windows.Controls.Image
                 {
                     Stretch = System.Windows.Media.Stretch.Uniform,
-                    Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bm.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions())
+                    Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bm)
                 };
                 // Images smaller than the 64 x 32 tile keep their natural size. Larger ones are
                 // scaled down by the Uniform stretch.
@@ -799,11 +799,13 @@ namespace ObtaFen.Components
             // image is saved as raw bytes, and null bytes when the image was removed.
             if (isVariableGalleryActivated || isResourceGalleryActivated)
             {
+                this.page.Watermark.PutImage((byte[])null);
                 this.page.Watermark.ImageHyperlink = WatermarkImageHyperlink;
             }
             else
             {
                 this.page.Watermark.PutImage(WatermarkImage);
+                this.page.Watermark.ImageHyperlink = WatermarkImageHyperlink;
             }
             this.page.Watermark.Text = this.textBoxWatermarkText.Text;
             this.page.Watermark.Angle = (float)this.intUpDownWatermarkAngle.Value;

@@ -560,11 +560,7 @@ namespace ObtaFen.Styles
 
             return new Image
             {
-                Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
-                    IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions())
+                Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
             };
         }
 
@@ -2135,9 +2131,9 @@ namespace ObtaFen.Styles
                 this.designerControl.Report.IsModified = true;
 
             var styles = this.report.Styles;
-            styles.Clear();
-
             this.designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Styles"));
+
+            styles.Clear();
                 
             // Named collections are written first and ungrouped styles last, matching the tree
             // layout, so the report's style order follows what the user saw.

@@ -601,7 +601,7 @@ namespace ObtaFen.Styles
         {
             if (bmp == null) return null;
 
-            var image = new Image { Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()) };
+            var image = new Image { Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp) };
             return image;
         }
 
@@ -2219,9 +2219,9 @@ namespace ObtaFen.Styles
             }
 
             StiStylesCollection styles = report.Styles;
-            styles.Clear();
-
             designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Styles"));
+
+            styles.Clear();
 
             foreach (KeyValuePair<string, List<StiBaseStyle>> entry in HashStyles)
             {

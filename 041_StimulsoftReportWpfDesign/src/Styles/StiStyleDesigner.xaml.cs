@@ -599,11 +599,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
 
             return new System.Windows.Controls.Image
             {
-                Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
-                    IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions())
+                Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
             };
         }
 
@@ -2229,11 +2225,11 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             if (this.designerControl.Report != null)
                 this.designerControl.Report.IsModified = true;
 
+            this.designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Styles"));
+
             // The target collection is refilled from scratch: first the styles of each group in
             // dictionary order, then the ungrouped ones.
             this.styles.Clear();
-
-            this.designerControl.UndoRedoSave(StiLocalization.Get("PropertyMain", "Styles"));
 
             foreach (var styleStr in this.HashStyles)
             {

@@ -321,7 +321,7 @@ namespace Stimulsoft.Report.WpfDesign
 				return null;
 
 			var bmp = new System.Drawing.Bitmap(image);
-			var brush = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			var brush = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 			var result = new System.Windows.Controls.Image()
 			{
 				Stretch = System.Windows.Media.Stretch.Uniform,
@@ -766,11 +766,13 @@ namespace Stimulsoft.Report.WpfDesign
 			// they are.
 			if (this.isVariableGalleryActivated || this.isResourceGalleryActivated)
             {
+				this.page.Watermark.PutImage((byte[])null);
 				this.page.Watermark.ImageHyperlink = this.WatermarkImageHyperlink;
             }
             else
             {
 				this.page.Watermark.PutImage(this.WatermarkImage);
+				this.page.Watermark.ImageHyperlink = this.WatermarkImageHyperlink;
 			}
 
 			this.page.Watermark.Text = this.textBoxWatermarkText.Text;

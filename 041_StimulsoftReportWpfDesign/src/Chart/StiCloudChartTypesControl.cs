@@ -63,7 +63,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
             var img = new Image()
             {
                 Stretch = Stretch.None,
-                Source = Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions())
+                Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
             };
             img.Loaded += StiFreezeHelper.FreezeImageLoaded;
 
@@ -113,9 +113,9 @@ namespace Stimulsoft.Report.WpfDesign.Chart
             {
 
                 // Drawing is slow and can outlast the control, so the loop stops as soon as
-                // Dispose has run; in that case the area and zoom are not restored.
+                // Dispose has run; the area and zoom are still restored after it.
                 if (isDisposed)
-                    return;
+                    break;
 
                 StiArea area = (StiArea)this.chartAreas[i];
                 tmpChartStyle.Area = (StiArea)area.Clone();
@@ -146,7 +146,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
                     tmpChartStyle.DrawChart(g, rect, false, false);
 
                     if (isDisposed)
-                        return;
+                        break;
 
                     chart = ConvertImageToWpfImage(bmp);
                     chart.Stretch = Stretch.None;
@@ -154,7 +154,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
                 }
 
                 if (isDisposed)
-                    return;
+                    break;
 
                 // The grid ignores hits so clicks and double-clicks reach the radio button
                 // underneath.

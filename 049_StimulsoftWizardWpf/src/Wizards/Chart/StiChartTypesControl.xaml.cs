@@ -79,11 +79,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Width = 170,
                 Height = 170,
                 Stretch = StiScaleUI.Id == SystemScaleID.x1 ? System.Windows.Media.Stretch.None : System.Windows.Media.Stretch.Uniform,
-                Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
-                    System.IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
+                Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
             };
 
             return image;
@@ -127,10 +123,10 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
             
             while (index < cnt)
             {
-                // A disposed control returns here at once, and zoom and area are then left
-                // unrestored.
+                // A disposed control leaves the loop at once; zoom and area are still restored
+                // after it.
                 if (this.isDisposed)
-                    return;
+                    break;
 
                 var area = (StiArea)this.chartAreas[index];
 
@@ -156,14 +152,14 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 this.tmpChartStyle.DrawChart(graph, r, false, false);
 
                 if (this.isDisposed)
-                    return;
+                    break;
 
                 var image = ConvertImageToWpfImage(bmp);
                 bmp.Dispose();
                 bmp = null;
 
                 if (this.isDisposed)
-                    return;
+                    break;
 
                 var grid = new System.Windows.Controls.Grid { IsHitTestVisible = false };
                 var row1 = new System.Windows.Controls.RowDefinition();

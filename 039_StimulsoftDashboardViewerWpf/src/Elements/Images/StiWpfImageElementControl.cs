@@ -111,12 +111,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Images
             #endregion
 
             #region convert
-            var hBitmap = this.bitmap.GetHbitmap();
-
-            var imageSource =
-                System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap, IntPtr.Zero, Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+            var imageSource = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(this.bitmap);
             #endregion
 
             return imageSource;

@@ -35,10 +35,9 @@ namespace Stimulsoft.Controls.Wpf.Helpers
                             bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(sourceColor.A, currentSystemColor.R, currentSystemColor.G, currentSystemColor.B));
                     }
 
-                // GDI handle passed to WPF. The result is cached in image16, so this runs once per
-                // theme colour.
-                var hBitmap = bitmap.GetHbitmap();
-                image16 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                // The helper deletes the GDI handle it passes to WPF. The result is cached in image16,
+                // so this runs once per theme colour.
+                image16 = StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
                 return image16;
             }
         }
@@ -59,8 +58,7 @@ namespace Stimulsoft.Controls.Wpf.Helpers
                             bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(sourceColor.A, currentSystemColor.R, currentSystemColor.G, currentSystemColor.B));
                     }
 
-                var hBitmap = bitmap.GetHbitmap();
-                image64 = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                image64 = StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
                 return image64;
             }
         }

@@ -146,12 +146,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                                 graph.DrawString(pfc.Families[0].Name, font, Brushes.DimGray, new Rectangle(0, 0, (int)this.panelFont.ActualWidth,
                                 (int)this.panelFont.ActualHeight - 8));
 
-                                // GetHbitmap creates a GDI bitmap handle that
-                                // CreateBitmapSourceFromHBitmap copies from; this code does not
-                                // release the handle afterwards.
-                                var handle = bmp.GetHbitmap();
-                                var bitmapSizeOptions = BitmapSizeOptions.FromEmptyOptions();
-                                imageFont.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty, bitmapSizeOptions);
+                                imageFont.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
                                 imageFont.InvalidateMeasure();
                                 imageFont.InvalidateVisual();

@@ -193,11 +193,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
                 // The shape is painted at zoom 1, so the border width in the preview is the raw
                 // Size value.
                 this.tempShape.ShapeType.Paint(g, this.tempShape, rect, 1);
-                this.imageSample.Source = Imaging.CreateBitmapSourceFromHBitmap(
-                    bitmap.GetHbitmap(),
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                this.imageSample.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
             }
         }
 

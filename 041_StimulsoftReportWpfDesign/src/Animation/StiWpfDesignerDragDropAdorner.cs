@@ -94,11 +94,7 @@ namespace Stimulsoft.Report.WpfDesign.Animation
         {
             using (var bmp = new System.Drawing.Bitmap(image))
             {
-                var bitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    bmp.GetHbitmap(),
-                    IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                var bitmap = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
                 return new Image
                 {
                     Stretch = Stretch.Uniform,

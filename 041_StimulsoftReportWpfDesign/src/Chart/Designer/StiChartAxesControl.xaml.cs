@@ -41,10 +41,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Designer
             if (bmp == null) return null;
 
             Image image = new Image();
-            IntPtr hBmp = bmp.GetHbitmap();
-            ImageSource img = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                hBmp, IntPtr.Zero, Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            ImageSource img = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             image.Source = img;
             return image;
         }

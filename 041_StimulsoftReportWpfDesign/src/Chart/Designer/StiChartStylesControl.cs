@@ -51,17 +51,11 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Designer
             if (bmp == null) return null;
 
             var img = new Image();
-            // GetHbitmap makes a new GDI bitmap handle on every call. The code here never releases
-            // it, and the Bitmap is never disposed either.
-            var hbitmap = bmp.GetHbitmap();
+            // The helper deletes the GDI bitmap handle it makes; the Bitmap is never disposed.
 
             // With Int32Rect.Empty the whole bitmap is copied, and the empty size options keep its
             // pixel size, 170x170.
-            img.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    hbitmap,
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+            img.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             return img;
         }
 

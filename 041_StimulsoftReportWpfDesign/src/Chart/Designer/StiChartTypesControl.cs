@@ -60,8 +60,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Designer
                 return null;
 
             var image = new System.Windows.Controls.Image();
-            var h = bmp.GetHbitmap();
-            image.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(h, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            image.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
             return image;
         }

@@ -26,9 +26,7 @@ public partial class StiCloudChartAxesControl : UserControl
             return null;
 
         var wpfImage = new WpfControls.Image();
-        var handle = bmp.GetHbitmap();
-        var bitmapSource = WpfInterop.Imaging.CreateBitmapSourceFromHBitmap(handle, System.IntPtr.Zero, WpfSystem.Int32Rect.Empty,
-            WpfMedia.Imaging.BitmapSizeOptions.FromEmptyOptions());
+        var bitmapSource = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
         wpfImage.Source = bitmapSource;
         wpfImage.Loaded += StiFreezeHelper.FreezeImageLoaded;
         return wpfImage;

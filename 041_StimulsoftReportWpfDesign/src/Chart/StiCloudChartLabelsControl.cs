@@ -47,9 +47,7 @@ public partial class StiCloudChartLabelsControl : WpfControls.UserControl
             return null;
 
         var wpfImage = new WpfControls.Image();
-        var hBitmap = bmp.GetHbitmap();
-        var bitmapSource = WpfInterop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, WpfSystem.Int32Rect.Empty,
-            WpfMedia.Imaging.BitmapSizeOptions.FromEmptyOptions());
+        var bitmapSource = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
         wpfImage.Source = bitmapSource;
         wpfImage.Loaded += StiFreezeHelper.FreezeImageLoaded;
 

@@ -26,9 +26,7 @@ public partial class StiCloudChartLegendControl : WpfControls.UserControl
             return null;
 
         var wpfImage = new WpfControls.Image();
-        var hbitmap = bmp.GetHbitmap();
-        var bitmapSource = WpfInterop.Imaging.CreateBitmapSourceFromHBitmap(hbitmap, System.IntPtr.Zero, WpfSystem.Int32Rect.Empty,
-            WpfMedia.Imaging.BitmapSizeOptions.FromEmptyOptions());
+        var bitmapSource = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
         wpfImage.Source = bitmapSource;
         wpfImage.Loaded += StiFreezeHelper.FreezeImageLoaded;
 

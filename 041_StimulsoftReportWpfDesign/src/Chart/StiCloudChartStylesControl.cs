@@ -66,9 +66,7 @@ public sealed partial class StiCloudChartStylesControl : WpfControls.UserControl
     private static WpfControls.Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
     {
         var wpfImage = new WpfControls.Image();
-        var hbitmap = bmp.GetHbitmap();
-        var bitmapSource = WpfInterop.Imaging.CreateBitmapSourceFromHBitmap(hbitmap, System.IntPtr.Zero, WpfSystem.Int32Rect.Empty,
-            WpfMedia.Imaging.BitmapSizeOptions.FromEmptyOptions());
+        var bitmapSource = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
         wpfImage.Source = bitmapSource;
         wpfImage.Loaded += StiFreezeHelper.FreezeImageLoaded;
 

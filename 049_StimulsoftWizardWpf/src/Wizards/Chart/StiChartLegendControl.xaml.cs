@@ -26,7 +26,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Width = 350,
                 Height = 350,
                 Stretch = StiScaleUI.Id != SystemScaleID.x1 ? System.Windows.Media.Stretch.Uniform : System.Windows.Media.Stretch.None,
-                Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), System.IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
+                Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
             };
             return image;
         }

@@ -58,8 +58,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
                 Stretch = StiScaleUI.Id == SystemScaleID.x1 ? Stretch.None : Stretch.Uniform
             };
 
-            var hBitmap = bmp.GetHbitmap();
-            image.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            image.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             return image;
         }
 

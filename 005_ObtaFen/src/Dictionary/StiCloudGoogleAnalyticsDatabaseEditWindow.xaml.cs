@@ -753,9 +753,20 @@ namespace ObtaFen.Dictionary
                 return;
             }
 
-            this.RunProgress();
-            var views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId, this.PropertyId);
-            this.StopProgress();
+            List<KeyValuePair<string, string>> views;
+            try
+            {
+                this.RunProgress();
+                views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId, this.PropertyId);
+            }
+            catch
+            {
+                return;
+            }
+            finally
+            {
+                this.StopProgress();
+            }
 
             this.FillViews(views);
         }

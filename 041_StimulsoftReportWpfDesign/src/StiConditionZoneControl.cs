@@ -396,8 +396,8 @@ namespace Stimulsoft.Report.WpfDesign
             }
             else
             {
-                float size = this.selectedFont.Size;
-                float.TryParse(this.cbFontSize.Text, out size);
+                float size;
+                if (!float.TryParse(this.cbFontSize.Text, out size) || size <= 0) size = this.selectedFont.Size;
                 return size;
             }
         }
@@ -622,8 +622,8 @@ namespace Stimulsoft.Report.WpfDesign
                 // The items are the ints from the list set in the constructor, so the cast holds
                 // for picked items.
                 var txt = (int)e.AddedItems[0];
-                // This Font constructor takes the family and size only, so the style is Regular.
-                this.SelectedFont = new Font(this.SelectedFont.FontFamily, txt);
+                // The new font keeps the current style flags.
+                this.SelectedFont = new Font(this.SelectedFont.FontFamily, txt, this.GetFontStyle());
                 UpdateSample();
             }
             catch (Exception ex)
@@ -638,7 +638,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (e.Key != Key.Enter) return;
             
             e.Handled = true;
-            this.SelectedFont = new Font(this.SelectedFont.FontFamily, this.GetFontSize());
+            this.SelectedFont = new Font(this.SelectedFont.FontFamily, this.GetFontSize(), this.GetFontStyle());
         }
         #endregion
         #region Constructors

@@ -119,11 +119,15 @@ namespace ObtaFen.Dictionary {
         }
 
         /// <summary>
-        /// Enter closes without validating and without setting ResDialogResult, so it acts like
-        /// Cancel.
+        /// Enter acts like the OK button: it validates the fields and sets ResDialogResult. Escape
+        /// closes without a result, as Cancel does.
         /// </summary>
         private void This_KeyDown(object sender, KeyEventArgs e) {
             if (e.Key == Key.Enter) {
+                e.Handled = true;
+                this.ButtonOK_Click(this.buttonOK, new RoutedEventArgs());
+            }
+            else if (e.Key == Key.Escape) {
                 e.Handled = true;
                 this.Close();
             }

@@ -61,10 +61,15 @@ namespace ObtaFen.Dictionary {
         }
 
         /// <summary>
-        /// Enter closes without validation and leaves DialogResult unset.
+        /// Enter acts like the OK button, with its validation and DialogResult. Escape closes
+        /// without a result, as Cancel does.
         /// </summary>
         private void ThisKeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
             if (e.Key == System.Windows.Input.Key.Enter) {
+                e.Handled = true;
+                this.ButtonOK_Click(this.buttonOK, new System.Windows.RoutedEventArgs());
+            }
+            else if (e.Key == System.Windows.Input.Key.Escape) {
                 e.Handled = true;
                 this.Close();
             }

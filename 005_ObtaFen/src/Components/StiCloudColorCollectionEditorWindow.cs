@@ -158,15 +158,14 @@ namespace ObtaFen.Components
         }
 
         /// <summary>
-        /// Enter closes the window without writing the colours back. Only the OK click applies the
-        /// changes.
+        /// Enter applies the colours in the same way as OK.
         /// </summary>
         private void ThisKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                this.Close();
+                this.buttonOKClick(null, null);
             }
         }
 

@@ -63,9 +63,14 @@ namespace ObtaFen.Ribbon.Ribbon22
 
         private void This_KeyDown(object sender, KeyEventArgs e)
         { 
-            // Enter closes without setting DialogResult, so it ends the dialog like Cancel and
-            // leaves the setting unchanged.
+            // Enter acts like OK, so the setting is written and DialogResult is set; Escape ends
+            // the dialog like Cancel and leaves the setting unchanged.
             if (e.Key == Key.Enter)
+            {
+                e.Handled = true;
+                ButtonOk_Click(sender, e);
+            }
+            else if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 Close();

@@ -85,7 +85,7 @@ namespace ObtaFen
             DesignerControl.PropertiesPanelService.PropertyGridShell.IsMainPropertyGrid = true;
             DesignerControl.Unlock(this.windowState);
 
-            // Any close without OK, including Cancel, Enter or the window's close box, swaps the
+            // Any close without OK, including Cancel, Escape or the window's close box, swaps the
             // snapshot taken in the constructor back into the parent at the gauge's index, so the
             // edits made in this dialog are discarded.
             if (!ResDialogResult)
@@ -122,9 +122,9 @@ namespace ObtaFen
 
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
-            // Enter closes without setting ResDialogResult, so it behaves like Cancel and the
+            // Escape closes without setting ResDialogResult, so it behaves like Cancel and the
             // snapshot is restored.
-            if (e.Key == Key.Enter)
+            if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 Close();

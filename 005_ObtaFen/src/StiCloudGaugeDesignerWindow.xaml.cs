@@ -28,7 +28,7 @@ namespace ObtaFen
         public bool ResDialogResult
         {
             // Setting a value also closes the window, so assigning true is how OK ends the dialog;
-            // Cancel and Enter close without it and leave the result false.
+            // Cancel and Escape close without it and leave the result false.
             get
             {
                 return resDialogResult;
@@ -89,7 +89,7 @@ namespace ObtaFen
 
         private void OnWndKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Enter)
+            if (e.Key == Key.Escape)
             {
                 e.Handled = true;
                 Close();

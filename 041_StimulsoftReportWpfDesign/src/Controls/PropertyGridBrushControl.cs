@@ -116,6 +116,10 @@ namespace Stimulsoft.Report.WpfDesign.Controls
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedBrush = new SolidColorBrush(((StiHatchBrush)this.brush).ForeColor.ToWpfColor());
                 this.colotBtnHatchBackColor.SelectedBrush = new SolidColorBrush(((StiHatchBrush)this.brush).BackColor.ToWpfColor());
+                this.cbHatchStyle.Items.Clear();
+                this.FillOnlyCurrentValue(this.cbHatchStyle, ((StiHatchBrush)this.brush).Style);
+                this.cbHatchStyle.DropDownOpened -= new EventHandler(this.CbHatchStyleDropDownOpened);
+                this.cbHatchStyle.DropDownOpened += new EventHandler(this.CbHatchStyleDropDownOpened);
                 this.Lock = false;
 
                 this.createNewBrush = true;
@@ -297,7 +301,8 @@ namespace Stimulsoft.Report.WpfDesign.Controls
         }
 
         /// <summary>
-        /// Fills the HatchStyle list when the drop down opens for the first time.
+        /// Fills the HatchStyle list when the drop down opens for the first time after a style is
+        /// loaded, keeping that style selected.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -307,7 +312,7 @@ namespace Stimulsoft.Report.WpfDesign.Controls
             // the refill from raising SelectionChanged into SetHatchBrush.
             this.cbHatchStyle.DropDownOpened -= new EventHandler(this.CbHatchStyleDropDownOpened);
             this.Lock = true;
-            this.FillValues(cbHatchStyle, typeof(HatchStyle), HatchStyle.BackwardDiagonal);
+            this.FillValues(cbHatchStyle, typeof(HatchStyle), ((StiComboBoxItem)this.cbHatchStyle.SelectedItem).Tag);
             this.Lock = false;
         }
 

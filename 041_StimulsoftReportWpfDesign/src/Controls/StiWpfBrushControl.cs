@@ -102,6 +102,10 @@ namespace Stimulsoft.Report.WpfDesign.Controls
                 this.Lock = true;
                 this.colotBtnHatchForeColor.SelectedColor = hatchKey.ForeColor.ToWpfColor();
                 this.colotBtnHatchBackColor.SelectedColor = hatchKey.BackColor.ToWpfColor();
+                this.cbHatchStyle.Items.Clear();
+                this.FillOnlyCurrentValue(this.cbHatchStyle, hatchKey.Style);
+                this.cbHatchStyle.DropDownOpened -= this.CbHatchStyleDropDownOpened;
+                this.cbHatchStyle.DropDownOpened += this.CbHatchStyleDropDownOpened;
                 this.Lock = false;
                 this.createNewBrush = true;
                 return;
@@ -174,8 +178,8 @@ namespace Stimulsoft.Report.WpfDesign.Controls
         }
 
         /// <summary>
-        /// Adds one item and selects index 0. This assumes the combo is empty, which holds only
-        /// before the first FillValues call.
+        /// Adds one item and selects index 0. This assumes the combo is empty, which holds before
+        /// the first FillValues call and after SetBrush clears it.
         /// </summary>
         private void FillOnlyCurrentValue(Stimulsoft.Controls.Wpf.ControlsV3.StiComboBox comboBox, object value)
         {
@@ -288,11 +292,11 @@ namespace Stimulsoft.Report.WpfDesign.Controls
 
         private void CbHatchStyleDropDownOpened(object sender, System.EventArgs e)
         {
-            // Unsubscribing first makes the full list load only once. Lock keeps the reselection
-            // in FillValues from rebuilding the hatch brush.
+            // Unsubscribing first makes the full list load only once per loaded style, which stays
+            // selected. Lock keeps the reselection in FillValues from rebuilding the hatch brush.
             this.cbHatchStyle.DropDownOpened -= this.CbHatchStyleDropDownOpened;
             this.Lock = true;
-            this.FillValues(this.cbHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal);
+            this.FillValues(this.cbHatchStyle, typeof(System.Drawing.Drawing2D.HatchStyle), ((System.Windows.Controls.ComboBoxItem)this.cbHatchStyle.SelectedItem).Tag);
             this.Lock = false;
         }
         #endregion

@@ -10,19 +10,14 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private readonly bool updatePage;
         private readonly bool updateOnlyComponents;
         private readonly bool updatePropertyGrid;
-        /// <summary>
-        /// Set by some constructors but never passed to the editor in GetProperty.
-        /// </summary>
         private readonly bool canBeNegative;
         private readonly bool startEvent;
         private readonly bool updateSelection;
 
         public override IStiProperty GetProperty(IStiPropertyGrid progGrid, object[] objs)
         {
-            // startEvent fills two argument slots here, and updateSelection is passed between
-            // them.
             return new StiDoubleProperty(progGrid, objs, propertyName, updatePage, updateOnlyComponents, updatePropertyGrid,
-                startEvent, updateSelection, startEvent);
+                canBeNegative, updateSelection, startEvent);
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace ObtaFen.PropertyGrid
                 e.Handled = true;
                 ApplyNewValue(textBox);
             }
-            else
+            else if (e.Key != Key.Tab && e.Key != Key.LeftShift && e.Key != Key.RightShift)
                 textBox.IsChanged = true;
         }
         #endregion

@@ -196,8 +196,8 @@ namespace ObtaFen.PropertyGrid
         {
             var textBox = (StiTextBox) sender;
 
-            // Focus loss applies the text only after a key other than Return has been typed since
-            // the last apply.
+            // Focus loss applies the text only after a key other than Return, Tab or Shift has
+            // been typed since the last apply.
             if (textBox.IsChanged == false)
                 return;
 
@@ -214,7 +214,7 @@ namespace ObtaFen.PropertyGrid
                 e.Handled = true;
                 this.ApplyNewValue(textBox);
             }
-            else
+            else if (e.Key != Key.Tab && e.Key != Key.LeftShift && e.Key != Key.RightShift)
                 textBox.IsChanged = true;
         }
         #endregion

@@ -194,7 +194,8 @@ namespace Stimulsoft.Report.WpfDesign
 
             // The combo items come from this same AutoSaveIntervals list in Localize, so a
             // selected index maps straight to its minutes.
-            this.designerControl.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
+            if (this.comboBoxAutoSaveTime.SelectedIndex >= 0)
+                this.designerControl.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
             this.designerControl.Info.EnableAutoSaveMode = this.checkBoxEnableAutoSave.IsChecked.GetValueOrDefault();
 
             var formats = StiReportSaveFormatHelper.GetAvailableDefaultFormats();

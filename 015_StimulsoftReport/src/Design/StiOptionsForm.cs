@@ -1109,8 +1109,9 @@ namespace Stimulsoft.Report.Design
             // The combo box has one item per entry of StiOptions.Designer.AutoSaveIntervals, in
             // the same order, so the selected index maps straight back to the interval value. When
             // the stored interval matched no entry, no item was selected in the constructor and
-            // SelectedIndex is still -1 here unless the user picked one.
-            designer.Report.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
+            // SelectedIndex is still -1 here unless the user picked one, and the interval is kept.
+            if (this.comboBoxAutoSaveTime.SelectedIndex >= 0)
+                designer.Report.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
 
             designer.Report.Info.EnableAutoSaveMode = this.checkBoxEnableAutoSave.Checked;
 

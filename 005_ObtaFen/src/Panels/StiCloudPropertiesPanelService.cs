@@ -290,7 +290,7 @@ namespace ObtaFen.Panels
             base.Localize();
             // Clearing the selection before setting it again defeats the same-reference check in
             // SetSelectedObjects. That forces the grid to rebuild with the new language captions.
-            var selectedObjects = this.propertyGridShell.SelectedObjects;
+            var selectedObjects = this.lastSelectObjects ?? this.propertyGridShell.SelectedObjects;
             this.propertyGridShell.SelectedObjects = null;
             this.SetSelectedObjects(selectedObjects);
             this.DockingItem.HeaderText = this.ServiceName;

@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.WpfDesign
                         cbComponents.Items.Clear();
 
                         var listComps = new List<object>();
-                        components[rep] = this.Designer.Report;
+                        components[GetName(this.Designer.Report)] = this.Designer.Report;
                         listComps.Add(this.Designer.Report);
 
                         StiComponent selectedComponents = null;
@@ -411,16 +411,16 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 if (!this.lockComponent && this.cbComponents.SelectedValue != null)
                 {
-                    // The lookup uses the selected text. The report's own key is a TextBlock, so
-                    // its entry is null here, and index 0 is handled apart from this lookup.
+                    // The lookup uses the selected text. The report's entry is no component, so
+                    // it gives null here and is handled apart below.
                     var comp = components[this.cbComponents.SelectedItem] as StiComponent;
                     this.PropertyGrid.SelectedObjects = new object[] { comp };
                     // Set before the selection calls so the Refresh below, which can lead back to
                     // RefreshComponent, does not re-enter this handler.
                     this.lockComponent = true;
-                    // Index 0 is taken to be the report, the item added first when the list is not
-                    // sorted.
-                    if (this.cbComponents.SelectedIndex == 0)
+                    // The report is found by its entry, so it is recognised at any position of a
+                    // sorted list.
+                    if (components[this.cbComponents.SelectedItem] is StiReport)
                     {
                         this.Report.ResetSelection();
                         this.Report.Select();

@@ -65,7 +65,7 @@ namespace Stimulsoft.Report.Design.Panels
                         // unnamed top-level object.
                         if (descriptions != null && descriptions.Count == 1)
                             businessObjectData = descriptions[0];
-                        else if (descriptions == null || descriptions.Count != 0)
+                        else if (result == DialogResult.OK && (descriptions == null || descriptions.Count != 0))
                         {
                             if (descriptions != null)
                             {

@@ -910,8 +910,8 @@ namespace ObtaFen.Components
                 this.pageDataSourceFilters.Visibility = Visibility.Collapsed;
                 this.pageBusinessObjectSort.Visibility = Visibility.Visible;
                 this.pageBusinessObjectFilters.Visibility = Visibility.Visible;
-                this.columnsDataSourceSort.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
-                this.filtersDataSourceControl.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
+                this.columnsBusinessObjectSort.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
+                this.filtersBusinessObjectControl.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
 			}
 			else
 			{

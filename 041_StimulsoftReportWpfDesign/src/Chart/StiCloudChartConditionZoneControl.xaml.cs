@@ -72,7 +72,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
             this.cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionEqualTo"));
             this.cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
 
-            var dataType = e.AddedItems[0].ToString();
+            var dataType = Convert.ToString(this.cbDataType.SelectedValue);
 
             if (dataType != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString") && dataType != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeBoolean"))
             {

@@ -63,8 +63,12 @@ namespace Stimulsoft.Report.WpfDesign.Chart
             treeView.BeginInit();
             treeView.Items.Clear();
 
-            // The early return happens after BeginInit, so EndInit is never called on that path.
-            if (this.report == null) return;
+            // EndInit is called before the early return, so BeginInit stays balanced on that path.
+            if (this.report == null)
+            {
+                treeView.EndInit();
+                return;
+            }
 
             var itemNoColumn = new StiTreeViewItem();
             itemNoColumn.Header = StiWpfDataBuilderEx.GetNodeContent(StiWpfDataBuilderEx.NoColumn, StiControlsWpfImages.Dictionary.Close());

@@ -30,20 +30,19 @@ namespace ObtaFen.Chart
 
         #region Methods
 
-        private Type lastAreaType;
+        private object lastArea;
         /// <summary>
-        /// Rebuilds the visible pages for the current chart area, but only when the area's runtime
-        /// type differs from the last one built. Swapping in a new area instance of the same type
-        /// skips the rebuild, so the Tag values keep pointing at the previous area's sub-objects.
+        /// Rebuilds the visible pages for the current chart area, but only when the area instance
+        /// differs from the last one built. A new area instance, even of the same type, is rebuilt,
+        /// so the Tag values point at its own sub-objects.
         /// </summary>
         internal void BuildArea()
         {
-            // Compares Type objects, not instances. A different area of the same class returns
-            // here without refreshing any Tag.
-            if (this.lastAreaType == chartWindow.Chart.Area.GetType())
+            // Compares instances, not Type objects. Only the same area returns here.
+            if (this.lastArea == (object)chartWindow.Chart.Area)
                 return;
 
-            this.lastAreaType = chartWindow.Chart.Area.GetType();
+            this.lastArea = chartWindow.Chart.Area;
 
             // Selects the common page first so the selected tab is never one that is about to be
             // collapsed below.

@@ -19,10 +19,10 @@ namespace Stimulsoft.Report.WpfDesign.Chart
         private StiPropertyGrid propertyGrid;
 
         /// <summary>
-        /// This holds the area type the pages were last built for; it starts null, so the first
+        /// This holds the area the pages were last built for; it starts null, so the first
         /// BuildArea always builds.
         /// </summary>
-        private Type lastAreaType;
+        private object lastArea;
         #endregion
 
         #region Constructors
@@ -110,12 +110,12 @@ namespace Stimulsoft.Report.WpfDesign.Chart
         
         internal void BuildArea()
         {
-            // The tab set depends only on the area's type, so a rebuild is skipped while the type
-            // is unchanged. This keeps the user's selected tab when the same kind of area is shown
-            // again.
-            if (this.lastAreaType == this.chartWindow.Chart.Area.GetType()) return;
+            // A rebuild is skipped while the area instance is unchanged. This keeps the user's
+            // selected tab when the same area is shown again; a new area, even of the same type,
+            // rebinds the pages to its own axes and grid lines.
+            if (this.lastArea == (object)this.chartWindow.Chart.Area) return;
 
-            this.lastAreaType = this.chartWindow.Chart.Area.GetType();
+            this.lastArea = this.chartWindow.Chart.Area;
             // The selection goes back to Common before pages are hidden, because the page selected
             // for the previous area type may not exist for the new one.
             this.tabControl.SelectedIndex = 0;

@@ -26,10 +26,10 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 		/// </summary>
 		private StiCloudChartForm chartWindow;
         /// <summary>
-        /// This holds the area type the tab pages were last built for. It starts as null, so the
+        /// This holds the area the tab pages were last built for. It starts as null, so the
         /// first BuildArea call always builds the pages.
         /// </summary>
-        private Type lastAreaType;
+        private object lastArea;
 
         public StiCloudAreaControl(StiCloudChartForm chartWindow)
         {
@@ -111,12 +111,11 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 
         internal void BuildArea()
         {
-            // The tab set depends only on the concrete area type, so a repeat call for the same
-            // type returns here and keeps the current tab and the Tag objects bound earlier. If a
-            // new area object of the same type replaces the old one, the pages still hold the old
-            // area's axes and grid lines.
-            if (this.lastAreaType == this.chartWindow.Chart.Area.GetType()) return;
-            this.lastAreaType = this.chartWindow.Chart.Area.GetType();
+            // A repeat call for the same area returns here and keeps the current tab and the Tag
+            // objects bound earlier. A new area object, even of the same type, rebinds the pages
+            // to its own axes and grid lines.
+            if (this.lastArea == (object)this.chartWindow.Chart.Area) return;
+            this.lastArea = this.chartWindow.Chart.Area;
 
             // The first page is selected before any other page is hidden, so the selection never
             // rests on a page that is about to disappear.

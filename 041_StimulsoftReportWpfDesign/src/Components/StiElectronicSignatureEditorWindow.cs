@@ -89,6 +89,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
 
         private void Build()
         {
+            this.inkCanvasDrawDrawingAreaImage.Source = null;
             if (this.signature.Draw.Image != null)
             {
                 try
@@ -104,6 +105,7 @@ namespace Stimulsoft.Report.WpfDesign.Components
             }
             this.textBoxDrawText.Text = this.signature.Text.Text;
 
+            this.imageDrawIcon.Source = null;
             if (this.signature.Image.Image != null)
             {
                 try
@@ -170,9 +172,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
                             // Reached only when Image.Image is not null, which relies on Build or
                             // ButtonInsertImage_Click having already decoded it into
                             // imageDrawIcon.Source; if that decode failed, Source is null and the
-                            // cast yields null.
-                            var bitmap = (BitmapImage)this.imageDrawIcon.Source;
-                            var sizeImage = new Size(bitmap.PixelWidth, bitmap.PixelHeight);
+                            // size is zero.
+                            var bitmap = this.imageDrawIcon.Source as BitmapImage;
+                            var sizeImage = bitmap != null ? new Size(bitmap.PixelWidth, bitmap.PixelHeight) : new Size(0, 0);
 
                             if (this.signature.Image.Stretch && this.signature.Image.AspectRatio)
                             {

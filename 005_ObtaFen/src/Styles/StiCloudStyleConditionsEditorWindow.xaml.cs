@@ -113,15 +113,14 @@ namespace ObtaFen.Styles
 
 		/// <summary>
 		/// Clears the passed collection and refills that same instance, so the caller sees the
-		/// result without it being returned. The loop runs from the last row to the first, so the
-		/// stored order is the reverse of the displayed order. For example, rows A, B, C are saved
-		/// as C, B, A.
+		/// result without it being returned. The loop runs from the first row to the last, so the
+		/// stored order is the displayed order. For example, rows A, B, C are saved as A, B, C.
 		/// </summary>
 		public void FillConditions(StiStyleConditionsCollection conditions)
 		{
 			conditions.Clear();
 
-			for (int index = panelConditions.Children.Count - 1; index >= 0; index--)
+			for (int index = 0; index < panelConditions.Children.Count; index++)
 			{
 				if (panelConditions.Children[index] is StiCloudStyleConditionZoneControl)
 				{

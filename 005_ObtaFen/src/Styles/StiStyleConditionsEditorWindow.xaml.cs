@@ -73,10 +73,10 @@ namespace ObtaFen.Styles
             // OK, so Cancel leaves the caller's collection as it was.
             conditions.Clear();
 
-            // Items are walked from last to first, so the conditions are added to the collection
-            // in the reverse of their order in the list box. With rows A, B, C on screen, the
-            // saved collection is C, B, A.
-            for (int index = this.listBoxConditions.Items.Count - 1; index >= 0; index--)
+            // Items are walked from first to last, so the conditions are added to the collection
+            // in their order in the list box. With rows A, B, C on screen, the saved collection
+            // is A, B, C.
+            for (int index = 0; index < this.listBoxConditions.Items.Count; index++)
             {
                 // Only rows of this type are read back. Any other kind of item in the list box is
                 // skipped and produces no condition.

@@ -178,13 +178,13 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Rebuilds the collection from the UI. It walks the children from last to first, so the
-        /// first row on screen is added to the collection last.
+        /// Rebuilds the collection from the UI. It walks the children from first to last, so the
+        /// first row on screen is added to the collection first.
         /// </summary>
         public void FillConditions(StiStyleConditionsCollection conditions)
         {
             conditions.Clear();
-            for (int i = this.zcConditions.Children.Count - 1; i >= 0; i--)
+            for (int i = 0; i < this.zcConditions.Children.Count; i++)
             {
                 if (this.zcConditions.Children[i] is StiStyleConditionZoneControl)
                 {

@@ -348,10 +348,11 @@ namespace Stimulsoft.Report.WpfDesign
                 foreach (Report.Components.StiComponent component in designer.SelectedComponentsOnPage)
                 {
                     // Components that restrictions forbid changing are left out of the list. If
-                    // every selected component is restricted, the list is empty and components[0]
-                    // below throws.
+                    // every selected component is restricted, the list is empty and no submenu is
+                    // made.
                     if (Report.Components.StiRestrictionsHelper.IsAllowChange(component)) components.Add(component);
                 }
+                if (components.Count == 0) return null;
                 // After sorting by selection tick, components[0] is the component whose name goes
                 // into the "make same as" headers.
                 components.SortBySelectionTick();

@@ -101,7 +101,8 @@ namespace Stimulsoft.Report.Design.ContextTools
             }
             // After sorting by selection tick, comps[0] is taken as the reference whose name
             // appears in the "make same" items. If restrictions excluded every selected component,
-            // comps[0] does not exist.
+            // no menu is added.
+            if (comps.Count == 0) return;
             comps.SortBySelectionTick();
 
             var btSize = new StiButtonItemX

@@ -112,14 +112,14 @@ namespace Stimulsoft.Report.Design.ContextTools
             }
 
             // If the deleted range lies in the header rows, the header count shrinks by the number
-            // of rows removed. For example, with 3 header rows, deleting rows 0–1 leaves 1 header
+            // of header rows removed. For example, with 3 header rows, deleting rows 0–1 leaves 1 header
             // row. This condition also accepts indexMax equal to HeaderRowsCount, one row past the
             // header.
             if (table.HeaderRowsCount > 0
                 && indexMin <= table.HeaderRowsCount - 1
                 && indexMax <= table.HeaderRowsCount)
             {
-                table.HeaderRowsCount -= indexMax - indexMin + 1;
+                table.HeaderRowsCount -= Math.Min(indexMax, table.HeaderRowsCount - 1) - indexMin + 1;
             }
             else if (table.FooterRowsCount > 0
                     && indexMin >= table.RowCount - table.FooterRowsCount

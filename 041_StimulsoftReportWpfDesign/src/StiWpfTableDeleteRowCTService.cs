@@ -91,7 +91,7 @@ namespace Stimulsoft.Report.WpfDesign
             // rows 0 to 1 lowers HeaderRowsCount by 2.
             if (table.HeaderRowsCount > 0 && fromPos <= (table.HeaderRowsCount - 1) && backPos <= table.HeaderRowsCount)
             {
-                table.HeaderRowsCount -= (backPos - fromPos + 1);
+                table.HeaderRowsCount -= (Math.Min(backPos, table.HeaderRowsCount - 1) - fromPos + 1);
             }
             else if (table.FooterRowsCount > 0 && fromPos >= table.RowCount - table.FooterRowsCount && backPos < table.RowCount)
             {

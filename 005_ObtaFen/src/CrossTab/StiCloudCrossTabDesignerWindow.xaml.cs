@@ -2343,6 +2343,7 @@ namespace ObtaFen.CrossTab
 			}
 
             this.tvRows.Items.Clear();
+            this.KillRightTitle();
 			#endregion
 
 			#region Rows

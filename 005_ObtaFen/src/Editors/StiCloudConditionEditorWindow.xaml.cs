@@ -417,6 +417,7 @@ namespace ObtaFen.Editors
             // braces, e.g. "Products.Name" becomes "{Products.Name}".
             if (this.tabControl.SelectedIndex == 1)
             {
+                this.group.SummaryExpression.Value = this.SummaryEditorText;
                 var expressionResult = string.Empty;
 
                 if (this.treeViewDataColumn.SelectedItem != null)

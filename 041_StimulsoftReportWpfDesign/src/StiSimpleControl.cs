@@ -307,6 +307,13 @@ namespace Stimulsoft.Report.WpfDesign
                     break;
             }
 
+            this.buttonNone.IsChecked = false;
+            this.buttonAll.IsChecked = false;
+            this.buttonLeft.IsChecked = false;
+            this.buttonTop.IsChecked = false;
+            this.buttonRight.IsChecked = false;
+            this.buttonBottom.IsChecked = false;
+
             // All and None are matched as exact values first. Any other combination is decoded bit
             // by bit into the four side buttons.
             switch (this.currentBorder.Side)

@@ -69,10 +69,10 @@ namespace Stimulsoft.Report.WpfDesign
             fileHistoryList = StringToList(StiSettings.GetStr(Name, "RtfFileHistory"));
             hyperlinkHistoryList = StringToList(StiSettings.GetStr(Name, "RtfHyperlinkHistory"));
 
-            // History entries whose file no longer exists on disk are dropped at load. This is
-            // applied to hyperlinks too, so URL entries that are not local file paths are dropped.
+            // History entries whose file no longer exists on disk are dropped at load. Hyperlinks
+            // may be web links, so only those that are local files which no longer exist are dropped.
             fileHistoryList = CheckPathFiles(fileHistoryList);
-            hyperlinkHistoryList = CheckPathFiles(hyperlinkHistoryList);
+            hyperlinkHistoryList = hyperlinkHistoryList.Where(h => !Uri.TryCreate(h, UriKind.Absolute, out var uri) || !uri.IsFile || File.Exists(uri.LocalPath)).ToList();
         }
 
         #region Properties
@@ -690,21 +690,21 @@ namespace Stimulsoft.Report.WpfDesign
         {
             var columns = GetColumns();
             var dataSources = columns.Select(c => c.DataSource).Distinct().ToList();
-            // The disconnect in finally runs before the deferred lambda that calls IsRtfColumn.
-            // This means column sampling happens after TryDisconnect.
-            try
+
+            this.wrapPanelDataColumnGallery.Children.Clear();
+            string currentColumn = GetCurrentDataColumn();
+
+            // Column tags here are path strings, not StiDataColumn objects.
+            // DataColumnGallery_Click relies on that. The connection is opened and closed inside
+            // the deferred work, so it stays open while IsRtfColumn samples the columns.
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
-                    report.Dictionary.TryConnect(true, dataSources);
-
-                this.wrapPanelDataColumnGallery.Children.Clear();
-                string currentColumn = GetCurrentDataColumn();
-
-                // Column tags here are path strings, not StiDataColumn objects.
-                // DataColumnGallery_Click relies on that.
-                Dispatcher.BeginInvoke(new Action(() =>
+                int columnCount = 0;
+                try
                 {
-                    int columnCount = 0;
+                    if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
+                        report.Dictionary.TryConnect(true, dataSources);
+
                     foreach (var column in columns)
                     {
                         if (IsRtfColumn(column))
@@ -719,15 +719,15 @@ namespace Stimulsoft.Report.WpfDesign
                             columnCount++;
                         }
                     }
+                }
+                finally
+                {
+                    if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
+                        report.Dictionary.TryDisconnect();
+                }
 
-                    this.groupBoxDataColumnGallery.Visibility = columnCount > 0 ? Visibility.Visible : Visibility.Collapsed;
-                }));
-            }
-            finally
-            {
-                if (StiOptions.Designer.Editors.AllowConnectToDataInGallery)
-                    report.Dictionary.TryDisconnect();
-            }
+                this.groupBoxDataColumnGallery.Visibility = columnCount > 0 ? Visibility.Visible : Visibility.Collapsed;
+            }));
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace Stimulsoft.Report.WpfDesign
             // Only the first 6 bytes are read for the RTF signature check. A shorter file leaves
             // trailing zeros in the buffer.
             var buffer = new byte[6];
-            using (var rdr = new BinaryReader(new FileStream(fileName, FileMode.Open)))
+            using (var rdr = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
                 rdr.Read(buffer, 0, 6);
 
             return StiRtfHelper.IsRtfBytes(buffer);

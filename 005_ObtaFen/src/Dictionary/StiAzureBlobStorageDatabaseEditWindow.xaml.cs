@@ -342,7 +342,10 @@ namespace ObtaFen.Dictionary
             // otherwise an error is shown and nothing is loaded.
             if (this.SetContolErrorAndFocusIfEmpty(this.textBoxAccountKey, this.labelAccountKey) |
                 this.SetContolErrorAndFocusIfEmpty(this.textBoxAccountName, this.labelAccountName))
+            {
+                this.error.Visibility = Visibility.Visible;
                 return;
+            }
 
             // The connection string is built from the current field values, so the list reflects
             // what is typed right now.
@@ -358,7 +361,10 @@ namespace ObtaFen.Dictionary
             if (this.SetContolErrorAndFocusIfEmpty(this.textBoxAccountKey, this.labelAccountKey) |
                 this.SetContolErrorAndFocusIfEmpty(this.textBoxAccountName, this.labelAccountName) |
                 this.SetContolErrorAndFocusIfEmpty(this.comboBoxContainerName, this.labelContainerName))
+            {
+                this.error.Visibility = Visibility.Visible;
                 return;
+            }
 
             var connector = StiAzureBlobStorageConnector.Get(this.ConnectionString);
             this.comboBoxBlobName.ItemsSource = connector.GetBlobNamesList();

@@ -372,9 +372,8 @@ namespace ObtaFen.Dictionary
                             if (resourceType == null) return;
 
                             var fileLength = new FileInfo(this.textBoxPathData.Text).Length;
-                            // Unlike the folder branch, answering "Yes" for an oversized file does
-                            // not embed it; the path stays as a file path and the dialog still
-                            // closes with success.
+                            // As in the folder branch, answering "Yes" for an oversized file embeds
+                            // it all the same.
                             if (fileLength > StiOptions.Engine.ReportResources.MaximumSize)
                             {
                                 var dialogResult = StiMessageBox.Show(this,
@@ -386,7 +385,6 @@ namespace ObtaFen.Dictionary
                                     return;
                                 }
                             }
-                            else
                             {
                                 var resource = new StiResource(name, name, resourceType.Value, File.ReadAllBytes(this.textBoxPathData.Text));
                                 this.report.Dictionary.Resources.Add(resource);

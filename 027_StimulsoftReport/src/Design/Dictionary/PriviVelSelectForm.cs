@@ -621,7 +621,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         private string[] GetRecentConnectionText(StiRecentConnections.Connection recent, string text)
         {
             var database = StiOptions.Services.Databases.FirstOrDefault(x => x.GetType().Name == recent.DataAdapterType);
-            return new[] { "[" + database.ServiceName + "]", text.Substring(text.IndexOf(".") + 1) };
+            return new[] { "[" + database?.ServiceName + "]", text.Substring(text.IndexOf(".") + 1) };
         }
 
         /// <summary>

@@ -36,6 +36,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
         #region Fields
         private bool isEditMode;
         private string baseName;
+        private string originalName;
         private StiReport report;
         private string oldValue;
         private string cachedContentText;
@@ -476,9 +477,10 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                 return;
             }
 
-            // The duplicate-name check runs only when adding; in edit mode the resource's current
-            // name already exists in the report and would always fail this check.
-            if (!isEditMode && StiNameCreation.IsResourceNameExists(report, this.textBoxName.Text))
+            // In edit mode the resource's current name already exists in the report, so the
+            // duplicate-name check runs only when the name differs from the one the window
+            // opened with.
+            if ((!isEditMode || this.textBoxName.Text != this.originalName) && StiNameCreation.IsResourceNameExists(report, this.textBoxName.Text))
             {
                 var errorString = string.Format(
                     StiLocalization.Get("Errors", "NameExists"),
@@ -652,6 +654,8 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
 
         private void StiWindow_Loaded(object sender, RoutedEventArgs e)
         {
+            // The caller fills the name box before showing the window.
+            this.originalName = this.textBoxName.Text;
             RefreshInfo();
         }
 

@@ -118,8 +118,8 @@ namespace Stimulsoft.Report.WpfDesign
                 this.treeViewProperties.Items.Clear();
 
                 // Maps each namespace to its node, so types from the same namespace share one
-                // top-level node. The global namespace key is null, and a Hashtable read with a
-                // null key throws, which lands in the catch block.
+                // top-level node. The global namespace has a null name, so it is keyed by an empty
+                // string, which the Hashtable accepts.
                 var itemsHeler = new System.Collections.Hashtable();
 
                 // GetTypes can throw if some types fail to load; the catch block then shows the
@@ -136,7 +136,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                         if (propertys.Length > 0)
                         {
-                            var _namespace = type.Namespace;
+                            var _namespace = type.Namespace ?? string.Empty;
                             var tnode = itemsHeler[_namespace] as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                             if (tnode == null)
                             {

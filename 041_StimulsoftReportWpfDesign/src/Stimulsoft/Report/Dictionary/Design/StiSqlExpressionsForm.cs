@@ -157,6 +157,8 @@ namespace Stimulsoft.Report.Dictionary.Design
 		            else if (type == typeof(bool))
 		            {
 		                CheckBox checkBox = new CheckBox { Left = 154, Top = top, Width = 100, Height = 16 };
+		                // The box starts from the stored value, else from an expression such as "true".
+		                checkBox.Checked = bool.TryParse(Convert.ToString(parameter.GetParameterValue() ?? parameter.Expression), out var flag) && flag;
 
 		                this.texts.Add(checkBox);
 		                this.parameters[parameter] = checkBox;
@@ -329,7 +331,7 @@ namespace Stimulsoft.Report.Dictionary.Design
             for (int index = 0; index < exps.Count; index++)
             {
                 string exp = exps[index];
-                if ((exp != null) && (exp.Length > 1) && (exp[0] == '{'))
+                if (sqlSource.AllowExpressions && (exp != null) && (exp.Length > 1) && (exp[0] == '{'))
                 {
                     // textBoxIndex advances only for braced parts, matching the order in which the
                     // constructor added their text boxes.

@@ -2022,7 +2022,7 @@ namespace ObtaFen.Dictionary
 
         /// <summary>
         /// Path for a property node. The walk prepends property, column and relation names and
-        /// stops at the data source, so the node must have a data source ancestor. Example:
+        /// stops at the data source or business object, or at the top of the tree. Example:
         /// property "City" of column "Address" under "Orders" gives "Orders.Address.City".
         /// </summary>
         public static string GetPropertyInfoPathFromNode(StiTreeViewItem node)
@@ -2032,6 +2032,13 @@ namespace ObtaFen.Dictionary
             while (true)
             {
                 node = node.Parent as StiTreeViewItem;
+                if (node == null) break;
+
+                if (node.Tag is StiBusinessObject)
+                {
+                    path = StiNameValidator.CorrectBusinessObjectName(((StiBusinessObject)node.Tag).GetCorrectFullName(), false) + "." + path;
+                    break;
+                }
 
                 if (node.Tag is StiDataColumn)
                 {

@@ -59,7 +59,7 @@ namespace ObtaFen.Dictionary
         }
 
         /// <summary>
-        /// Walks the rows from last to first, so the output is in reverse display order. Each row
+        /// Walks the rows from first to last, so the output is in display order. Each row
         /// adds three entries: column, function and name, with "no column" written as an empty
         /// string. Names are made unique against the caller's table, which is updated in place, so
         /// later calls and names already in the table see them.
@@ -68,7 +68,7 @@ namespace ObtaFen.Dictionary
         {
             var results = new List<string>();
 
-            for (int index = this.zcResults.spControls.Items.Count - 1; index >= 0; index--)
+            for (int index = 0; index < this.zcResults.spControls.Items.Count; index++)
             {
                 var control = this.zcResults.spControls.Items[index] as StiCloudResultsZoneControl;
                 var column = control.comboBoxColumn.Header.ToString();
@@ -98,8 +98,8 @@ namespace ObtaFen.Dictionary
 
         /// <summary>
         /// Reads triples of column, function and name. The length must be a multiple of three, or
-        /// the last read goes past the end. The rows are created in array order, and GetResults
-        /// wrote them in reverse, so a round trip reverses the rows.
+        /// the last read goes past the end. The rows are created in array order, the order in which
+        /// GetResults wrote them, so a round trip keeps the rows in place.
         /// </summary>
         public void SetResults(string[] totals)
         {

@@ -122,7 +122,7 @@ namespace ObtaFen.Dictionary
 
             // The root node has a null Tag, so choosing it gives an empty name and falls through
             // to the branch that clears the source.
-            var ct = ((StiTreeViewItem)this.tvCrossTabSource.SelectedItem).Tag as StiCrossTab;
+            var ct = (this.tvCrossTabSource.SelectedItem as StiTreeViewItem)?.Tag as StiCrossTab;
             var selCTName = ct != null ? ct.Name : string.Empty;
 
             if (this.tvCrossTabSource.SelectedItem != null &&

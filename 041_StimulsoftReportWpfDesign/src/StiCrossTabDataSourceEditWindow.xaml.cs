@@ -128,7 +128,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // The group node has a null Tag, which gives a null crossTab and an empty key; the
             // else branch then clears NameInSource and builds columns from null.
-            StiCrossTab crossTab = ((StiTreeViewItem)this.tvCrossTabSource.SelectedItem).Tag as StiCrossTab;
+            StiCrossTab crossTab = (this.tvCrossTabSource.SelectedItem as StiTreeViewItem)?.Tag as StiCrossTab;
             string key = string.Empty;
             if (crossTab != null) key = crossTab.Name;
 

@@ -504,11 +504,12 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Any focus loss that starts in the name box copies the name into the alias.
+        /// A focus loss that starts in the name box copies the name into the alias only if the
+        /// alias still equaled the name from when editing began.
         /// </summary>
         private void This_LostFocus(object sender, RoutedEventArgs e)
         {
-            if(e.OriginalSource == textBoxName)
+            if(e.OriginalSource == textBoxName && oldValue == textBoxAlias.Text)
             {
                 textBoxAlias.Text = textBoxName.Text;
             }
@@ -528,10 +529,14 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// No validation here. The button is disabled whenever an error is visible.
+        /// Runs the full set of checks like OK before closing.
         /// </summary>
         private void btSaveCopyClick(object sender, RoutedEventArgs e)
         {
+            this.firstCheckInNewForm = false;
+
+            if (this.CheckErrors()) return;
+
             this.CopyModeActivated = true;
 
             this.DialogResult = true;

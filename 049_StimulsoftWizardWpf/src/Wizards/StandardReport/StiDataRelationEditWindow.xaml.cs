@@ -563,8 +563,8 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
         private void This_LostFocus(object sender, RoutedEventArgs e)
         {
             // Fires for focus loss bubbling from any child. Only the name box is acted on, and
-            // then the alias is overwritten with the name.
-            if (e.OriginalSource == this.textBoxName)
+            // then the alias follows the name only if it still equaled the name on entry.
+            if (e.OriginalSource == this.textBoxName && this.oldValue == this.textBoxAlias.Text)
             {
                 this.textBoxAlias.Text = this.textBoxName.Text;
             }

@@ -76,9 +76,10 @@ namespace Stimulsoft.Report.Design.Dictionary.OAuth
                     {
                         runOnce = false;
 
+                        var responseUrl = webBrowser.Url;
                         System.Threading.Tasks.Task.Run(() =>
                         {
-                            return this.HandleResponseAsync(webBrowser.Url);
+                            return this.HandleResponseAsync(responseUrl);
                         });
                     }
                 }
@@ -122,13 +123,11 @@ namespace Stimulsoft.Report.Design.Dictionary.OAuth
                 string error = queryCollection["error"];
                 var state = queryCollection["state"];
 
-                // An error from the service ends the whole application with exit code -1, not just
-                // this dialog.
+                // An error from the service closes the dialog with Cancel.
                 if (!string.IsNullOrEmpty(error))
                 {
                     System.Console.Error.WriteLine(error);
-                    System.Environment.ExitCode = -1;
-                    System.Windows.Forms.Application.Exit();
+                    this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                     return;
                 }
 

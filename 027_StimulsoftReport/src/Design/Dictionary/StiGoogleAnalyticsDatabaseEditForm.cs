@@ -162,13 +162,23 @@ namespace Stimulsoft.Report.Design.Dictionary
 
 				if (dialog.ShowDialog() == DialogResult.OK)
 				{
-					this.tbServiceAccountKey.Lines = File.ReadAllLines(dialog.FileName);
+					List<KeyValuePair<string, string>> accounts;
+					try
+					{
+						this.tbServiceAccountKey.Lines = File.ReadAllLines(dialog.FileName);
 
-					RunProgress();
+						RunProgress();
 
-                    var accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
-                    
-					StopProgress();
+						accounts = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetAccountsAsync();
+					}
+					catch
+					{
+						return;
+					}
+					finally
+					{
+						StopProgress();
+					}
 
 					FillAccounts(accounts);
 				}
@@ -199,11 +209,21 @@ namespace Stimulsoft.Report.Design.Dictionary
 			this.AccountId = ((StiGAEntityInfo)this.comboBoxAccount.SelectedItem).Id;
 			if (this.AccountId == null) return;
 
-			RunProgress();
+			List<KeyValuePair<string, string>> properties;
+			try
+			{
+				RunProgress();
 
-			var properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId);
-
-			StopProgress();
+				properties = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetPropertiesAsync(this.AccountId);
+			}
+			catch
+			{
+				return;
+			}
+			finally
+			{
+				StopProgress();
+			}
 
 			FillPproperties(properties);
 		}
@@ -217,11 +237,21 @@ namespace Stimulsoft.Report.Design.Dictionary
 			this.PropertyId = ((StiGAEntityInfo)this.comboBoxProperty.SelectedItem).Id;
 			if (this.AccountId == null || this.PropertyId == null) return;
 
-			RunProgress();
+			List<KeyValuePair<string, string>> views;
+			try
+			{
+				RunProgress();
 
-			var views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId, this.PropertyId);
-
-			StopProgress();
+				views = await StiGoogleAnalyticsConnector.Get(this.ConnectionString).GetViewsAsync(this.AccountId, this.PropertyId);
+			}
+			catch
+			{
+				return;
+			}
+			finally
+			{
+				StopProgress();
+			}
 
 			FillViews(views);
 		}

@@ -91,10 +91,10 @@ namespace Stimulsoft.Report.WpfDesign {
 
         /// <summary>
         /// Fires for any bubbled LostFocus; the OriginalSource check limits the copy to the name
-        /// box, and this copy runs regardless of whether the alias was edited.
+        /// box, and the alias follows the name only if it still equaled the pre-edit name.
         /// </summary>
         private void This_LostFocus(object sender, RoutedEventArgs e) {
-            if (e.OriginalSource == this.textBoxName)
+            if (e.OriginalSource == this.textBoxName && this.oldValue == this.textBoxAlias.Text)
                 this.textBoxAlias.Text = this.textBoxName.Text;
         }
 

@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
             result.Append(GetTextTreeViewItem(item));
             while (true)
             {
-                var parent = item.Parent as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
+                var parent = item?.Parent as Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem;
                 // Stop at an item whose parent is not a tree item, so the top-level node never
                 // enters the path.
                 if (parent == null || !(parent.Parent is Stimulsoft.Controls.Wpf.ControlsV3.StiTreeViewItem)) break;

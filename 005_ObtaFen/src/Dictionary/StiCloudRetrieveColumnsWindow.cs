@@ -160,7 +160,14 @@ namespace ObtaFen.Dictionary
                     // Unmatched checked columns are added as the same instances that were shown in
                     // the tree.
                     if (!exists)
+                    {
+                        if (col.Type == typeof(System.DateTime) && Stimulsoft.Report.StiOptions.Dictionary.UseNullableDateTime)
+                            col.Type = typeof(System.DateTime?);
+                        else if (col.Type == typeof(System.TimeSpan) && Stimulsoft.Report.StiOptions.Dictionary.UseNullableTimeSpan)
+                            col.Type = typeof(System.TimeSpan?);
+
                         businessObject.Columns.Add(col); //add column
+                    }
                 }
             }
 

@@ -121,7 +121,14 @@ namespace Stimulsoft.Report.WpfDesign
                 // No existing column shares this NameInSource, so the retrieved column object
                 // itself is added.
                 if (!changed)
+                {
+                    if (col.Type == typeof(DateTime) && StiOptions.Dictionary.UseNullableDateTime)
+                        col.Type = typeof(DateTime?);
+                    else if (col.Type == typeof(TimeSpan) && StiOptions.Dictionary.UseNullableTimeSpan)
+                        col.Type = typeof(TimeSpan?);
+
                     this.businessObject.Columns.Add(col);
+                }
             }
 
             // Setting DialogResult closes the dialog and reports success to the caller.

@@ -248,7 +248,14 @@ namespace Stimulsoft.Report.Design.Dictionary
                     // Only checked columns with no match are added; unchecked nodes never remove
                     // or change existing columns.
                     if (!find)
+                    {
+                        if (column.Type == typeof(DateTime) && StiOptions.Dictionary.UseNullableDateTime)
+                            column.Type = typeof(DateTime?);
+                        else if (column.Type == typeof(TimeSpan) && StiOptions.Dictionary.UseNullableTimeSpan)
+                            column.Type = typeof(TimeSpan?);
+
                         businessObject.Columns.Add(column);
+                    }
                 }
             }
             // DialogResult is set only after all columns are applied, so the caller sees OK only

@@ -98,7 +98,7 @@ namespace Stimulsoft.Report.SLDesign
 
                     if (properties.Length > 0)
                     {
-                        string namespaceName = type.Namespace;
+                        string namespaceName = type.Namespace ?? string.Empty;
 
                         // Each namespace name maps to one tree node, so types from the same
                         // namespace share a parent instead of producing repeated namespace nodes.

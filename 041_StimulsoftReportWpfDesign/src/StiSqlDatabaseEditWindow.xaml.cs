@@ -180,7 +180,7 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void ButtonInfoConnectionStringClick(object sender, RoutedEventArgs e)
         {
-            this.tbConnectionString.Text = this.buttonInfoConnectionString.ToolTip.ToString();
+            this.tbConnectionString.Text = this.database.CreateSqlConnector(null).GetSampleConnectionString();
             this.tbConnectionString.Focus();
         }
     }

@@ -1184,21 +1184,23 @@ namespace ObtaFen.Dictionary {
                 this.comboBoxTypeMode.Items.Add(StiLocalization.Get("PropertyEnum", "StiTypeModeRange"));
             }
 
-            // This reads SelectedIndex right after Items.Clear(), when it is normally -1, so this
-            // block rarely runs. The index saved in idx is put back just below.
-            if (this.comboBoxTypeMode.SelectedIndex is 2 or 3) {
-                if (this.VariableType == typeof(bool) || this.VariableType == typeof(ulong) ||
-                    this.VariableType == typeof(uint) || this.VariableType == typeof(ushort) ||
-                    this.VariableType == typeof(sbyte) || this.VariableType == typeof(Image) || this.VariableType == typeof(object)) {
-                    this.comboBoxTypeMode.SelectedIndex = 0;
+            // With the list cleared VariableType is the base type, so the check runs on the type
+            // that the saved mode gives it (bool has a list but no range). The index saved in idx
+            // is put back just below.
+            if (idx is 2 or 3) {
+                var idxType = StiType.GetTypeFromTypeMode(this.VariableType, idx == 2 ? StiTypeMode.List : StiTypeMode.Range);
+                if (idxType == typeof(bool) || idxType == typeof(ulong) ||
+                    idxType == typeof(uint) || idxType == typeof(ushort) ||
+                    idxType == typeof(sbyte) || idxType == typeof(Image) || idxType == typeof(object)) {
+                    idx = 0;
                 }
 
                 this.CheckDefault();
             }
 
-            // Restores the mode the user had before the list was rebuilt. For
-            // sbyte/ushort/uint/ulong the list has three entries, so a saved 2 now selects Range.
-            // A saved 3 goes past the end of a shorter list.
+            // Restores the mode the user had before the list was rebuilt; a saved List or Range
+            // that the new type lacks went back to Value above. A saved 3 can still go past the end
+            // of a shorter list.
             if (idx >= 0 && this.comboBoxTypeMode.Items.Count > 0) {
                 this.comboBoxTypeMode.SelectedIndex = idx;
             }

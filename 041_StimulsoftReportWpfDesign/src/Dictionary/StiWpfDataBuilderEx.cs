@@ -249,7 +249,7 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
 
         /// <summary>
         /// Returns the expression of a property node of a business object's column: the property, the columns, properties
-        /// and relations above it, and its data source.
+        /// and relations above it, and its data source or business object.
         /// </summary>
         public static string GetPropertyInfoPathFromNode(StiTreeViewItem node)
         {
@@ -265,6 +265,8 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                     path = StiNameValidator.CorrectName(relation.Name) + "." + path;
                 else if (node.Tag is StiDataSource dataSource)
                     return StiNameValidator.CorrectName(dataSource.Name) + "." + path;
+                else if (node.Tag is StiBusinessObject businessObject)
+                    return StiNameValidator.CorrectBusinessObjectName(businessObject.GetCorrectFullName()) + "." + path;
             }
             return path;
         }

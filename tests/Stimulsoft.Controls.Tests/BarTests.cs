@@ -245,6 +245,50 @@ namespace Stimulsoft.Controls.Tests
         }
 
         /// <summary>
+        /// F5 typed with the X server's keyboard in a tree beside a user control whose bar has F5 (the reports browser's tree
+        /// beside its viewer) reaches the tree; with the focus in the user control, the bar's item runs.
+        /// </summary>
+        [Fact]
+        public void AShortcutOfABarInAUserControlRunsOnlyWhileTheFocusIsInIt()
+        {
+            using (var form = new Form { Size = new Size(400, 300), StartPosition = FormStartPosition.Manual, Location = new Point(50, 50) })
+            {
+                var tree = new TreeView { Dock = DockStyle.Left };
+                tree.Nodes.Add("Sales");
+                var viewer = new UserControl { Dock = DockStyle.Fill };
+                var bar = new Bar { Dock = DockStyle.Top };
+                var zoom = new ButtonItem("zoom", "Zoom");
+                zoom.Shortcuts.Add(eShortcut.F5);
+                bar.Items.Add(zoom);
+                var button = new Button { Top = 60 };
+                viewer.Controls.AddRange(new Control[] { button, bar });
+                form.Controls.AddRange(new Control[] { viewer, tree });
+                int treeKeys = 0, zooms = 0, zoomsFromTree = -1, ticks = 0;
+                tree.KeyDown += (s, e) => { if (e.KeyCode == Keys.F5) treeKeys++; };
+                zoom.Click += (s, e) => zooms++;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    switch (++ticks)
+                    {
+                        case 2: tree.Focus(); break;
+                        case 4: Press(form.PointToScreen(new Point(20, 100)), '\uFFC2', 0); break;
+                        case 10: zoomsFromTree = zooms; button.Focus(); break;
+                        case 12: Press(form.PointToScreen(new Point(20, 100)), '\uFFC2', 0); break;
+                        case 18: form.Close(); break;
+                    }
+                };
+                timer.Start();
+                form.ShowDialog();
+                timer.Dispose();
+
+                Assert.Equal(1, treeKeys);
+                Assert.Equal(0, zoomsFromTree);
+                Assert.Equal(1, zooms);
+            }
+        }
+
+        /// <summary>
         /// Moves the X server's pointer to a point of the screen, then presses and lets go of a key or a mouse button (if any).
         /// </summary>
         private static void Press(Point point, char key, uint button)

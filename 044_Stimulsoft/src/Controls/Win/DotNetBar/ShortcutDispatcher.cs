@@ -8,7 +8,8 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 	/// Runs the item whose shortcut is pressed anywhere in the window of its bar or ribbon, also where no
 	/// DotNetBarManager stands on that window: bars and ribbons register here while they have a handle.
 	/// The items nearest to the focused control are asked first (a viewer in the designer's preview takes
-	/// its own shortcuts); text editing keys stay with a focused text box.
+	/// its own shortcuts), a bar in a user control only while the focus is in it; text editing keys stay with a
+	/// focused text box.
 	/// </summary>
 	internal static class ShortcutDispatcher
 	{
@@ -61,7 +62,7 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 			foreach(var pair in s_Controls)
 			{
 				var control=pair.Key;
-				if(control.IsDisposed || control.FindForm()!=form || !IsShown(control)) continue;
+				if(control.IsDisposed || control.FindForm()!=form || !IsShown(control) || !HasFocus(control, focused, form)) continue;
 				candidates.Add(pair);
 			}
 
@@ -80,6 +81,19 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// A bar or ribbon inside a user control (a viewer beside the browser's tree) takes shortcuts while the focus
+		/// is in the outermost user control that holds it, or where no control of the window has the focus.
+		/// </summary>
+		private static bool HasFocus(Control control, Control focused, Form form)
+		{
+			if(focused==form) return true;
+			UserControl host=null;
+			for(var parent=control.Parent; parent!=null && parent!=form; parent=parent.Parent)
+				if(parent is UserControl) host=(UserControl)parent;
+			return host==null || host.ContainsFocus;
 		}
 
 		private static bool IsShown(Control control)

@@ -12,7 +12,6 @@ using Stimulsoft.Base.Drawing;
 using System.Windows.Media;
 using System.Drawing;
 using System.Windows.Interop;
-using System.Runtime.InteropServices;
 using ImageSource = System.Windows.Media.ImageSource;
 using Brushes = System.Windows.Media.Brushes;
 using ContextMenu = System.Windows.Controls.ContextMenu;
@@ -111,10 +110,6 @@ namespace ObtaFen.Animation
         private double topOffset;
         #endregion
 
-        [DllImport("gdi32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         /// <summary>
         /// With scaling, 200 px at a factor of 2 becomes 100 units wide.
         /// </summary>
@@ -122,16 +117,7 @@ namespace ObtaFen.Animation
         {
             using (var bitmap = new System.Drawing.Bitmap(image))
             {
-                var hBitmap = bitmap.GetHbitmap();
-                System.Windows.Media.Imaging.BitmapSource source;
-                try
-                {
-                    source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
+                System.Windows.Media.Imaging.BitmapSource source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
 
                 return new System.Windows.Controls.Image
                 {

@@ -17,26 +17,13 @@ namespace ObtaFen.Chart
 			InitializeComponent();
 		}
 
-		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
-		private static extern bool DeleteObject(IntPtr hObject);
-
 		System.Windows.Controls.Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
 		{
 			if (bmp == null) return null;
-			IntPtr hBitmap = bmp.GetHbitmap();
-			try
+			return new System.Windows.Controls.Image
 			{
-				return new System.Windows.Controls.Image
-				{
-					Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
-						System.Windows.Int32Rect.Empty,
-						System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
-				};
-			}
-			finally
-			{
-				DeleteObject(hBitmap);
-			}
+				Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
+			};
 		}
 
 		internal void UpdateAxes()

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Windows.Controls;
 
 using Stimulsoft.Report.Chart;
@@ -18,27 +17,13 @@ namespace ObtaFen.Chart
 		public StiChart ChartSettings { get; set; }
 
 		#region Methods
-		[DllImport("gdi32.dll")]
-		[return: MarshalAs(UnmanagedType.Bool)]
-		private static extern bool DeleteObject(IntPtr hObject);
-
 		private static System.Windows.Controls.Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
 		{
 			if (bmp == null) return null;
-			IntPtr hBitmap = bmp.GetHbitmap();
-			try
+			return new System.Windows.Controls.Image
 			{
-				return new System.Windows.Controls.Image
-				{
-					Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
-						System.Windows.Int32Rect.Empty,
-						System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions())
-				};
-			}
-			finally
-			{
-				DeleteObject(hBitmap);
-			}
+				Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
+			};
 		}
 
 		/// <summary>

@@ -4,7 +4,6 @@ namespace ObtaFen.Chart
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Runtime.InteropServices;
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
@@ -52,22 +51,10 @@ namespace ObtaFen.Chart
             this.tmpChartStyle = (StiChart)chartStyle.Clone();
         }
 
-        [DllImport("gdi32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private static Image ConvertImageToWpfImage(Bitmap bmp)
         {
             var image = new Image();
-            IntPtr hBitmap = bmp.GetHbitmap();
-            try
-            {
-                image.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(hBitmap);
-            }
+            image.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             return image;
         }
 

@@ -3,7 +3,6 @@ namespace ObtaFen.Chart
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Runtime.InteropServices;
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
@@ -87,22 +86,11 @@ namespace ObtaFen.Chart
             chart.Series.Add(series);
         }
 
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private static Image ConvertImageToWpfImage(Bitmap bmp)
         {
             var image = new Image();
             image.Stretch = Stretch.None;
-            IntPtr hBitmap = bmp.GetHbitmap();
-            try
-            {
-                image.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(hBitmap);
-            }
+            image.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             return image;
         }
 

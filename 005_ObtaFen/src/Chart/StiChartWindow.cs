@@ -12,7 +12,6 @@ using Stimulsoft.Report.Help;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -128,29 +127,15 @@ namespace ObtaFen.Chart
         /// </summary>
         internal static BitmapSource ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
-            IntPtr hBitmap = IntPtr.Zero;
             try
             {
-                hBitmap = bmp.GetHbitmap();
-                return Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap,
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                return Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             }
             catch
             {
                 return null;
             }
-            finally
-            {
-                if (hBitmap != IntPtr.Zero)
-                    DeleteObject(hBitmap);
-            }
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         internal void UpdateSamplePosition(int row, int col, int rowSpan, int colSpan, Visibility showRightSeparator, Visibility showSample = Visibility.Visible)
         {

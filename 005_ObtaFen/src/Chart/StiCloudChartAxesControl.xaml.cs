@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO.Packaging;
 using System.Resources;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -53,26 +52,13 @@ namespace ObtaFen.Chart
             this.InitializeComponent();
         }
 
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private System.Windows.Controls.Image ConvertImageToWpfImage(Bitmap bmp)
         {
             if (bmp == null) return null;
 
             System.Windows.Controls.Image image = new System.Windows.Controls.Image();
 
-            // GetHbitmap creates a GDI handle that is released once the WPF source is built.
-            IntPtr HBitmap = bmp.GetHbitmap();
-            ImageSource WpfBitmap;
-            try
-            {
-                WpfBitmap = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(HBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(HBitmap);
-            }
+            ImageSource WpfBitmap = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             image.Source = WpfBitmap;
 
             return image;

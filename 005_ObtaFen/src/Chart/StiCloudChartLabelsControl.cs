@@ -65,9 +65,6 @@ namespace ObtaFen.Chart
             this.chartLabelsTypes = chartLabelsTypes;
         }
 
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         /// <summary>
         /// Returns null for a null bitmap. The GDI handle from GetHbitmap is released here.
         /// </summary>
@@ -76,16 +73,7 @@ namespace ObtaFen.Chart
             if (bmp == null) return null;
             var img = new Image();
 
-            var handle = bmp.GetHbitmap();
-            try
-            {
-                img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(handle);
-            }
+            img.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
             return img;
 

@@ -8,7 +8,6 @@ using Stimulsoft.Report.Chart;
 using System.Windows.Interop;
 using Stimulsoft.Report;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 
 namespace ObtaFen.Chart
 {
@@ -28,24 +27,12 @@ namespace ObtaFen.Chart
             this.InitializeComponent();
         }
 
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private static Image ConvertImageToWpfImage(System.Drawing.Bitmap bmp)
         {
             if (bmp == null) return null;
             var img = new Image();
 
-            var handle = bmp.GetHbitmap();
-            try
-            {
-                img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(handle);
-            }
+            img.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
             return img;
 

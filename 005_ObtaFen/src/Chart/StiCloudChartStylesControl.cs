@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using Stimulsoft.Report.Chart;
 using System.Windows.Interop;
-using System.Runtime.InteropServices;
 using Stimulsoft.Report.Wpf.ControlsV2;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
@@ -63,9 +62,6 @@ namespace ObtaFen.Chart
             this.tmpChartStyle = chartStyle;
         }
 
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         /// <summary>
         /// Unlike the other panels this has no null check, and bmp is always non-null here.
         /// </summary>
@@ -73,16 +69,7 @@ namespace ObtaFen.Chart
         {
             var img = new Image();
 
-            var handle = bmp.GetHbitmap();
-            try
-            {
-                img.Source = Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(handle);
-            }
+            img.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
             return img;
 

@@ -17,7 +17,6 @@ using System.Windows.Threading;
 using ObtaFen.PropertyGrid;
 using System.Linq;
 using Stimulsoft.Base.Services;
-using System.Runtime.InteropServices;
 
 namespace ObtaFen.Chart
 {
@@ -362,29 +361,15 @@ namespace ObtaFen.Chart
         /// </summary>
         internal static BitmapSource ConvertImageToWpfImage(Bitmap bmp)
         {
-            IntPtr hBitmap = IntPtr.Zero;
             try
             {
-                hBitmap = bmp.GetHbitmap();
-                return Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap,
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
+                return Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
             }
             catch
             {
                 return null;
             }
-            finally
-            {
-                if (hBitmap != IntPtr.Zero)
-                    DeleteObject(hBitmap);
-            }
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         internal void UpdateSamplePosition(
             int row, 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows;
@@ -252,10 +251,6 @@ namespace ObtaFen.Components
             }
         }
 
-        [DllImport("gdi32.dll")]
-        [return: MarshalAs(UnmanagedType.Bool)]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private static System.Windows.Controls.Image ConvertImageToWpfImage(Bitmap bmp)
         {
             var img = new System.Windows.Controls.Image
@@ -294,19 +289,7 @@ namespace ObtaFen.Components
                     if (this.tempBarCode.BarCodeType is StiCode11BarCodeType) this.tempBarCode.BarCodeType.Module = 12;
                     if (this.tempBarCode.BarCodeType is StiQRCodeBarCodeType) this.tempBarCode.BarCodeType.Module = 35;
                     this.tempBarCode.BarCodeType.Draw(graph, this.tempBarCode, sampleRect, (float)StiScale.Factor);
-                    var hBitmap = sampleImage.GetHbitmap();
-                    try
-                    {
-                        this.imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            hBitmap,
-                            IntPtr.Zero,
-                            Int32Rect.Empty,
-                            BitmapSizeOptions.FromEmptyOptions());
-                    }
-                    finally
-                    {
-                        DeleteObject(hBitmap);
-                    }
+                    this.imageSample.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(sampleImage);
                     this.tempBarCode.BarCodeType.Height = oldHeight;
                     this.tempBarCode.BarCodeType.Module = oldModule;
                 }

@@ -218,9 +218,6 @@ namespace ObtaFen.Components
             this.buttonBorderStyle.Header = st;
         }
 
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
-
         private void UpdateSample()
         {
             // The bitmap is sized in device pixels while the Image element stays at 180 units. For
@@ -251,15 +248,7 @@ namespace ObtaFen.Components
 
                 // The BitmapSource must be created inside the using block, before the bitmap is
                 // disposed.
-                IntPtr hBitmap = image.GetHbitmap();
-                try
-                {
-                    imageSample.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
+                imageSample.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(image);
             }
         }
         #endregion

@@ -15,7 +15,6 @@ using Stimulsoft.Base.Drawing;
 using System.Collections.Generic;
 using System.Collections;
 using System.Resources;
-using System.Runtime.InteropServices;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
 using Stimulsoft.Report.Wpf;
@@ -143,22 +142,10 @@ namespace ObtaFen.Components
             if (bmp == null) return null;
 
             var imageControl = new Image();
-            IntPtr hBitmap = bmp.GetHbitmap();
-
-            try
-            {
-                imageControl.Source = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            }
-            finally
-            {
-                DeleteObject(hBitmap);
-            }
+            imageControl.Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp);
 
             return imageControl;
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Records one undo point, labelled with the dialog title, the first time a change is made.

@@ -338,17 +338,7 @@ namespace ObtaFen.Components
             // is deleted once the BitmapSource holds its own copy of the pixels.
             using (var bitmap = new Bitmap(image))
             {
-                var hBitmap = bitmap.GetHbitmap();
-                ImageSource bmpSrc;
-                try
-                {
-                    bmpSrc = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
-                        Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
+                ImageSource bmpSrc = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bitmap);
 
                 var img = new System.Windows.Controls.Image
                 {
@@ -365,9 +355,6 @@ namespace ObtaFen.Components
                 return img;
             }
         }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         private List<StiResource> GetResources()
         {

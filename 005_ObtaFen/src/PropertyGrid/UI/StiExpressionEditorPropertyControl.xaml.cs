@@ -97,7 +97,7 @@ namespace ObtaFen.PropertyGrid.UI
                 e.Handled = true;
                 if (this.textBox.IsChanged) ApplyNewValue(this.textBox.Text);
             }
-            else
+            else if (this.textBox.Text != (this.oldValue ?? string.Empty))
                 this.textBox.IsChanged = true;
         }
 

@@ -123,7 +123,8 @@ namespace ObtaFen.PropertyGrid.UI
                 }
                 else
                 {
-                    StiAppExpressionHelper.RemoveExpression(objs[0], property.Name);
+                    foreach (object obj in objs)
+                        StiAppExpressionHelper.RemoveExpression(obj, property.Name);
                     // Any item other than the formula and edit entries is assumed to be an
                     // EnumProp. This holds because the separator cannot be selected.
                     ApplyNewValue(((EnumProp)((StiComboBox)sender).SelectedItem).Value);

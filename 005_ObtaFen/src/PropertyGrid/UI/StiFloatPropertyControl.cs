@@ -100,9 +100,9 @@ namespace ObtaFen.PropertyGrid.UI
                         return;
 
                     case Stimulsoft.Base.Design.StiPermissibleNumberValues.PositiveValues:
-                        // Here "positive" means at least 1, so 0.5 is rejected. The negated
+                        // Here "positive" means greater than zero, so 0 is rejected. The negated
                         // comparison also rejects NaN, which TryParse can yield.
-                        if (!(val >= 1))
+                        if (!(val > 0))
                         {
                             PropertyGridV2Helper.ShowError(this.propertyState.Shell);
 

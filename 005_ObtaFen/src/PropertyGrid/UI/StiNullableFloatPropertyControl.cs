@@ -127,7 +127,7 @@ namespace ObtaFen.PropertyGrid.UI
                         break;
 
                     case StiPermissibleNumberValues.OnlyNegative:
-                        if (!(newValue >= 1))
+                        if (!(newValue < 0))
                         {
                             PropertyGridV2Helper.ShowError(this.propertyState.Shell);
                             this.textBox.Text = this.oldValue == null ? "" : this.oldValue.ToString();

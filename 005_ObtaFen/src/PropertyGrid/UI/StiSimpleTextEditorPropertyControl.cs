@@ -76,12 +76,13 @@ namespace ObtaFen.PropertyGrid.UI
                     if (report != null)
                     {
                         // The corrected name feeds only the script rename; the property itself
-                        // still receives the raw typed text.
+                        // still receives the raw typed text. The old name is corrected the same
+                        // way, so the rename finds the class name the script holds.
                         name = StiNameValidator.CorrectName(name, this.propertyState.Shell.Report, false);
 
                         var language = ((StiCodeGenerator)this.propertyState.Shell.Report.Language.GetProvider().CreateGenerator()).GetClassKeyword();
 
-                        var oldClassName = oldValue;
+                        var oldClassName = StiNameValidator.CorrectName(oldValue, this.propertyState.Shell.Report, false);
                         // An empty old or new class name is replaced by a placeholder, so the
                         // script replacement never searches for or inserts an empty identifier.
                         if (string.IsNullOrWhiteSpace(oldClassName)) oldClassName = "ReportEmptyName";

@@ -176,15 +176,16 @@ namespace ObtaFen.QuickButtons
             // nothing is changed and no undo point is recorded.
             IStiDesignerBase designer = ((StiComponent)this.dataSourceComponent).Report.Designer;
 
-            // Clearing an already empty data source is skipped so that no pointless undo entry is
-            // created.
-            if (designer == null || dataSourceComponent.DataSource == null)
+            // Clearing an already empty data source and business object is skipped so that no
+            // pointless undo entry is created.
+            if (designer == null || (dataSourceComponent.DataSource == null && businessObjectComponent.BusinessObject == null))
                 return;
 
             designer.UndoRedoSave(StiLocalization.Get("PropertyMain", "DataSource"), true);
 
             // Assigning by name is what unbinds the band; an empty name means not assigned.
             this.dataSourceComponent.DataSourceName = string.Empty;
+            this.businessObjectComponent.BusinessObjectGuid = null;
 
             // Refreshes the band's view after the binding changes; this runs after the undo save
             // and the property write.

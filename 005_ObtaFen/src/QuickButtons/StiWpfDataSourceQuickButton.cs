@@ -150,12 +150,13 @@ namespace ObtaFen.QuickButtons
         {
             e.Handled = true;
             var designer = ((StiComponent)this.dataSourceComponent).Report.Designer;
-            // Nothing to clear when no data source is set, so no undo step is added. A component
-            // outside a designer is also left alone.
-            if (designer == null || this.dataSourceComponent.DataSource == null) return;
+            // Nothing to clear when neither a data source nor a business object is set, so no undo
+            // step is added. A component outside a designer is also left alone.
+            if (designer == null || (this.dataSourceComponent.DataSource == null && this.businessObjectComponent.BusinessObject == null)) return;
 
             designer.UndoRedoSave(Loc.Get("PropertyMain", "DataSource"), true);
             this.dataSourceComponent.DataSourceName = string.Empty;
+            this.businessObjectComponent.BusinessObjectGuid = null;
             // Refreshes the component on the page so the change shows at once.
             StiVisualUpdater.SimpleUpdate(this.designerControl, component);
         }

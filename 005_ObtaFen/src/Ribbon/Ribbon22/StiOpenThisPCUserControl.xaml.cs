@@ -24,6 +24,7 @@ namespace ObtaFen.Ribbon.Ribbon22
         #region Fields       
         private StiRibbon22OpenUserControl rootControl;
         private StiRecentFileStructure fileStructure = new StiRecentFileStructure();
+        private int fillVersion;
         #endregion
 
         #region Methods
@@ -162,6 +163,7 @@ namespace ObtaFen.Ribbon.Ribbon22
         {
             var level = this.fileStructure.CurrentLevel;
 
+            var version = ++this.fillVersion;
             this.listBoxFileStructure.Items.Clear();
             // The up-level and new-folder buttons follow the same flag, so a folder can be created
             // only where moving up is allowed.
@@ -229,6 +231,7 @@ namespace ObtaFen.Ribbon.Ribbon22
                     {
                         index = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }
@@ -252,6 +255,7 @@ namespace ObtaFen.Ribbon.Ribbon22
                     {
                         index = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }

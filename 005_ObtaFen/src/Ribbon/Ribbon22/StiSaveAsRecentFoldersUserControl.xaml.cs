@@ -26,6 +26,7 @@ namespace ObtaFen.Ribbon.Ribbon22
         private StiRecentFolderGroup groupLastWeek;
         private StiRecentFolderGroup groupOlder;
         internal bool NeedToUpdate { get; set; } = true;
+        private int fillVersion;
 		#endregion
 
 		#region Constructors
@@ -82,6 +83,7 @@ namespace ObtaFen.Ribbon.Ribbon22
 			// Cleared first so a Loaded event arriving during the fill does not start a second
 			// fill.
 			this.NeedToUpdate = false;
+			int version = ++fillVersion;
 
 			// The groups are reset together with the list box, so that refilling never duplicates
 			// entries.
@@ -141,6 +143,7 @@ namespace ObtaFen.Ribbon.Ribbon22
 					{
 						i = 0;
 						await Task.Delay(1);
+						if (version != fillVersion) return;
 					}
 				}
 			}
@@ -160,6 +163,7 @@ namespace ObtaFen.Ribbon.Ribbon22
 					{
 						i = 0;
 						await Task.Delay(1);
+						if (version != fillVersion) return;
 					}
 				}
 			}
@@ -179,6 +183,7 @@ namespace ObtaFen.Ribbon.Ribbon22
 					{
 						i = 0;
 						await Task.Delay(1);
+						if (version != fillVersion) return;
 					}
 				}
 			}

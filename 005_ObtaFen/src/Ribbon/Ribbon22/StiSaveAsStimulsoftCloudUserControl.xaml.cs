@@ -611,7 +611,7 @@ namespace ObtaFen.Ribbon.Ribbon22
             var level = this.cloudFileStructure.CurrentLevel;
             var reportName = this.textBoxFileName.Text;
 
-            var fileReplace = level.Files.FirstOrDefault(x => x.Name == reportName);
+            var fileReplace = level.Files?.FirstOrDefault(x => x.Name == reportName);
 
             try
             {
@@ -682,8 +682,10 @@ namespace ObtaFen.Ribbon.Ribbon22
                     CloudMessageBox.Show(this.designerControl.Parameters.GetRootWindow(), quotaMaximumFileSizeExceededText, MessageBoxImage.Warning);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                CloudMessageBox.Show(this.designerControl.Parameters.GetRootWindow(), ex.Message, "", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
             finally
             {
                 this.buttonSave.IsEnabled = true;

@@ -632,7 +632,12 @@ namespace ObtaFen.Ribbon.Ribbon22
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                this.error.Text = ex.Message;
+                this.error.Visibility = Visibility.Visible;
+                return;
+            }
             finally
             {
                 this.IsEnabled = true;

@@ -53,13 +53,17 @@ namespace ObtaFen.Ribbon
                         // Sets the save lock for the length of the awaited save, so a second click
                         // on Save or Close cannot start another save at the same time.
                         designerControl.LockCloudSave = true;
-                        if (designerControl.Parameters.MethodSave != null)
-                            reverseButtons = await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
-
-                        // The lock is released only after the await completes normally. If
-                        // MethodSave throws, the lock stays set and later saves and closes are
-                        // skipped.
-                        designerControl.LockCloudSave = false;
+                        try
+                        {
+                            if (designerControl.Parameters.MethodSave != null)
+                                reverseButtons = await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
+                        }
+                        finally
+                        {
+                            // The lock is released once the await ends, whether or not MethodSave
+                            // throws.
+                            designerControl.LockCloudSave = false;
+                        }
                     }
                     else
                         designerControl.Report.IsModified = false;
@@ -114,9 +118,14 @@ namespace ObtaFen.Ribbon
             if (!designerControl.LockCloudSave && designerControl.Parameters.MethodSave != null)
             {
                 designerControl.LockCloudSave = true;
-                await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
-
-                designerControl.LockCloudSave = false;
+                try
+                {
+                    await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
+                }
+                finally
+                {
+                    designerControl.LockCloudSave = false;
+                }
             }
         }
 
@@ -144,10 +153,15 @@ namespace ObtaFen.Ribbon
                     {
                         var reverseButtons = true;
                         designerControl.LockCloudSave = true;
-                        if (designerControl.Parameters.MethodSave != null)
-                            reverseButtons = await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
-
-                        designerControl.LockCloudSave = false;
+                        try
+                        {
+                            if (designerControl.Parameters.MethodSave != null)
+                                reverseButtons = await designerControl.Parameters.MethodSave.Invoke(designerControl.Report);
+                        }
+                        finally
+                        {
+                            designerControl.LockCloudSave = false;
+                        }
 
                         // A failed save leaves the report modified and keeps the window open.
                         if (reverseButtons)

@@ -119,8 +119,10 @@ namespace ObtaFen.Ribbon
 						#endregion
 					}
 				}
-				catch
-				{ }
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message);
+				}
 			}
 		}
 

@@ -1076,9 +1076,9 @@ namespace ObtaFen.Ribbon
         private void biQuickInfoMenuItem_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             // Every item is cleared first, so exactly one mode item ends up checked. A mode
-            // outside the listed cases leaves all mode items unchecked. The cast assumes the menu
-            // contains only RibbonMenuItem2 entries.
-            foreach (RibbonMenuItem2 item in biQuickInfo.Items)
+            // outside the listed cases leaves all mode items unchecked. The mode items are the
+            // StiMenuItem children of the quick info submenu.
+            foreach (StiMenuItem item in biQuickInfoMenuItem.Items.OfType<StiMenuItem>())
             {
                 item.IsChecked = false;
             }

@@ -106,7 +106,7 @@ namespace ObtaFen.Services
 
 		    // The current state is saved onto the other stack before the popped snapshot is
 		    // returned, so the step can be reversed again.
-		    var curUR = StiCloudUndoRedo.CreateURFromObject(ur.Name, obj, report.CurrentPage);
+		    var curUR = StiCloudUndoRedo.CreateURFromObject(ur.Name, obj, report != null ? report.CurrentPage : ur.CurrentPage);
 			curUR.PageIndex = ur.PageIndex;
             this.RedoStack.Push(curUR);
 
@@ -121,7 +121,7 @@ namespace ObtaFen.Services
 		    if (report != null && ur.PageIndex != -1) 
 		        obj = report.Pages[ur.PageIndex];
 
-		    var curUR = StiCloudUndoRedo.CreateURFromObject(ur.Name, obj, report.CurrentPage);
+		    var curUR = StiCloudUndoRedo.CreateURFromObject(ur.Name, obj, report != null ? report.CurrentPage : ur.CurrentPage);
 			curUR.PageIndex = ur.PageIndex;
             this.UndoStack.Push(curUR);
 
@@ -143,7 +143,7 @@ namespace ObtaFen.Services
             // A page-only snapshot is dropped for a full one when any component on the page has a
             // master or clone container on another page, since restoring one page alone would
             // break those links.
-            if (onlyCurrentPage)
+            if (onlyCurrentPage && report != null)
             {
                 var pages = report.GetCurrentPage().GetComponents();
                 foreach (StiComponent comp in pages)
@@ -188,7 +188,7 @@ namespace ObtaFen.Services
             // An UndoLimit of zero turns off saving, and the pop helpers do nothing then.
             if (this.UndoLimit != 0)
             {
-                StiCloudUndoRedo ur = StiCloudUndoRedo.CreateURFromObject(name, obj, report.CurrentPage);
+                StiCloudUndoRedo ur = StiCloudUndoRedo.CreateURFromObject(name, obj, report != null ? report.CurrentPage : pageIndex);
                 ur.PageIndex = pageIndex;
                 this.UndoStack.Push(ur);
                 

@@ -210,6 +210,7 @@ namespace ObtaFen
                     if ((designer.Report != null) && (designer.Report != report))
                         StiDictionaryInitializer.Initialize(designer.Report, report);
 
+                    designer.Report = report;
                     designer.Report.ResetSelection();
                     designer.Report.Pages[0].Select();
                     designer.Report.Designer = designer;
@@ -286,7 +287,8 @@ namespace ObtaFen
                 int currentPage = designer.Report.CurrentPage;
                 StiPage selectedPage = report.Pages[currentPage];
                 StiPage page = new StiPage { Report = report };
-                page.Name = StiNameCreation.CreateName(report, StiNameCreation.GenerateName(report, selectedPage.LocalizedName, selectedPage.GetType()));
+                var pageName = StiNameCreation.CreateName(report, StiNameCreation.GenerateName(report, selectedPage.LocalizedName, selectedPage.GetType()));
+                page.Name = pageName;
 
                 // The copy is made by saving the page to memory and loading it into the new page,
                 // so the copy gets its own component objects.
@@ -296,6 +298,7 @@ namespace ObtaFen
                     memoryStream.Seek(0, SeekOrigin.Begin);
                     page.Load(memoryStream);
                 }
+                page.Name = pageName;
                 // NewGuid gives the copy its own identifier instead of sharing the source page's.
                 page.NewGuid();
                 currentPage++;
@@ -1351,8 +1354,7 @@ namespace ObtaFen
                     selectedIndex = list.Count - 1;
                 }
 
-                var wrappers2 = StiTypeWrapper.GetTypeWrappers();
-                foreach (StiTypeWrapper typeWrapper in wrappers2)
+                foreach (StiTypeWrapper typeWrapper in list)
                 {
                     form.comboBoxType.Items.Add(typeWrapper);
                 }
@@ -2428,7 +2430,7 @@ namespace ObtaFen
                                 map.ComponentStyle = string.Empty;
                             }
                             else
-                                map.ComponentStyle = style.Name;
+                                map.ComponentStyle = style == null ? string.Empty : style.Name;
                         }
                         else if (comp is StiGauge)
                         {

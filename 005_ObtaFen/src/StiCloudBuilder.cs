@@ -265,7 +265,7 @@ namespace ObtaFen
 
             this.lockPagesChecked = true;
 
-            if (report.Pages.Count != this.panelReportPages.Children.Count)
+            if (report.Pages.Count + 1 != this.panelReportPages.Children.Count)
             {
                 // One child is the code tab, hence the +1. With 4 pages and 3 children (2 page
                 // tabs and the code tab), count is 2 and two tabs are added. A negative count

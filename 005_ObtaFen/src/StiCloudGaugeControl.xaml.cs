@@ -398,8 +398,8 @@ namespace ObtaFen
 
         /// <summary>
         /// Lists the custom values of a custom tick mark or tick label as leaves under rootNode.
-        /// The same Image instance is passed for every leaf here. In WPF an element has only one
-        /// parent, so reusing it across several headers can move the icon to the last leaf.
+        /// Each leaf gets its own Image sharing the source of image, because in WPF an element
+        /// has only one parent.
         /// </summary>
         private void BuildTickCustom(IStiTickCustom tickCustom, StiTreeViewItem rootNode, Image image)
         {
@@ -408,7 +408,7 @@ namespace ObtaFen
                 var element = new StiTreeViewItem();
                 // For example, a value of 25 whose LocalizedName is "Value" shows as "Value:
                 // Value=25".
-                element.Header = CreateTreeViewItemContent($"{item.LocalizedName}: Value={item.Value}", image);
+                element.Header = CreateTreeViewItemContent($"{item.LocalizedName}: Value={item.Value}", new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch });
                 element.Tag = item;
                 rootNode.Items.Add(element);
 
@@ -426,7 +426,7 @@ namespace ObtaFen
             foreach (StiIndicatorRangeInfo item in bar.RangeList)
             {
                 var element = new StiTreeViewItem();
-                element.Header = CreateTreeViewItemContent($"IndicatorRangeInfo: Value={item.Value}", image);
+                element.Header = CreateTreeViewItemContent($"IndicatorRangeInfo: Value={item.Value}", new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch });
                 element.Tag = item;
                 rootNode.Items.Add(element);
 
@@ -444,7 +444,7 @@ namespace ObtaFen
             foreach (StiStateIndicatorFilter item in indicator.Filters)
             {
                 var element = new StiTreeViewItem();
-                element.Header = CreateTreeViewItemContent(item.ToString(), image);
+                element.Header = CreateTreeViewItemContent(item.ToString(), new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch });
                 element.Tag = item;
                 rootNode.Items.Add(element);
 

@@ -51,12 +51,12 @@ namespace ObtaFen
             double left = 0, top = 0;
             var page = designer.Report.GetCurrentPage();
             var selection = ((StiContainer)page).GetSelectedComponents();
-            // Left and top start from the first selected component so the minimums below are taken
+            // Left and top start from the largest value so the minimums below are taken
             // over real positions, not the page origin.
             if (selection.Count > 0)
             {
-                left = selection[0].Left;
-                top = selection[0].Top;
+                left = double.MaxValue;
+                top = double.MaxValue;
             }
             foreach (StiComponent comp in selection)
             {

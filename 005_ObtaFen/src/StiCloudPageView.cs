@@ -99,6 +99,11 @@ namespace ObtaFen
 
         public void Dispose()
         {
+            if (this.Designer != null)
+            {
+                this.Designer.ZoomChanged -= new System.EventHandler(OnZoomChanged);
+            }
+
             this.Designer = null;
             this.DraggingComponent = null;
             this.DraggingLabelComponent = null;

@@ -193,14 +193,13 @@ namespace ObtaFen
                                     break;
                                 case ".mrz":
                                     // Every registered packed service writes to the same file, so
-                                    // the last one wins when there are several. This branch passes
-                                    // FileNameWithExtension, while the other formats use
-                                    // FullFileName.
+                                    // the last one wins when there are several. Like the other
+                                    // formats, this branch passes FullFileName.
                                     foreach (var ssl in sl)
                                     {
                                         if (ssl is CydeRoedReportSLService)
                                         {
-                                            report.Save(ssl, saveYourFileDialog.FileNameWithExtension);
+                                            report.Save(ssl, saveYourFileDialog.FullFileName);
                                             if (report.Info.AutoSaveReportToReportClass) report.SaveReportSourceCode(Path.ChangeExtension(saveYourFileDialog.FullFileName, report.Language.GetProvider().FileExtension));
                                         }
                                     }
@@ -208,7 +207,7 @@ namespace ObtaFen
                                     StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
                                     break;
                                 case ".mrx":
-                                    report.SaveEncryptedReport(saveYourFileDialog.FileNameWithExtension, password);
+                                    report.SaveEncryptedReport(saveYourFileDialog.FullFileName, password);
                                     if (report.Info.AutoSaveReportToReportClass) report.SaveReportSourceCode(Path.ChangeExtension(saveYourFileDialog.FullFileName, report.Language.GetProvider().FileExtension));
 
                                     StiRecent.Current.AddLocalFile(saveYourFileDialog.FullFileName, save: false);
@@ -218,10 +217,10 @@ namespace ObtaFen
                             // or exporting source code leaves unsaved changes marked.
                             report.IsModified = false;
                         }
+                        // The item key is cleared on any confirmed save path that reaches here,
+                        // including compile and source-code outputs.
+                        designer.ReportItemKey = null;
                     }
-                    // The item key is cleared on any confirmed save path that reaches here,
-                    // including compile and source-code outputs.
-                    designer.ReportItemKey = null;
                     }
                     else
                     {

@@ -140,7 +140,7 @@ namespace ObtaFen
             
             if (UndoLimit != 0)
             {
-                StiCloudUndoRedo ur = StiCloudUndoRedo.CreateURFromObject(name, obj, report.CurrentPage);
+                StiCloudUndoRedo ur = StiCloudUndoRedo.CreateURFromObject(name, obj, report != null ? report.CurrentPage : pageIndex);
 
                 ur.PageIndex = pageIndex;
                 ur.IsForm = obj.GetType().ToString().EndsWith("StiForm", StringComparison.InvariantCulture);

@@ -72,7 +72,7 @@ namespace ObtaFen
 					string name = null;
 					// The theme name is taken from the first style's CollectionName; a file with
 					// no styles gives a button with a null label.
-					foreach (StiStyle style in stylesCollection)
+					foreach (StiBaseStyle style in stylesCollection)
 					{
 						name = style.CollectionName;
 						break;

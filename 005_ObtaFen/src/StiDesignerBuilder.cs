@@ -113,10 +113,11 @@ namespace ObtaFen
 
         internal void UpdatePagesName()
         {
-            // Iterates every child, the code tab included, and reads (int)Tag from each. The code
-            // tab has no Tag set, so this only works if a later renumbering has given it one.
+            // Iterates every page button and reads (int)Tag from each. The code tab is skipped,
+            // since its Tag is not a page index.
             foreach (RibbonPageButtonV2 btnPage in this.panelReportPages.Children)
             {
+                if (btnPage == this.codePage) continue;
                 var page = this.Designer.Report.Pages[(int)btnPage.Tag];
                 UpdatePageName(btnPage, page);
             }
@@ -335,9 +336,9 @@ namespace ObtaFen
             this.lockPagesChecked = true;
 
             // The +1 allows for the code tab. For example, 5 pages and 3 children (2 page buttons
-            // plus the code tab) give count 3. Note that when the numbers already match, 5 pages
-            // and 5 children, the code is skipped even though one button is missing.
-            if (report.Pages.Count != this.panelReportPages.Children.Count)
+            // plus the code tab) give count 3. The code is skipped only when there is one button
+            // per page plus the code tab.
+            if (report.Pages.Count != this.panelReportPages.Children.Count - 1)
             {
                 var count = report.Pages.Count - this.panelReportPages.Children.Count + 1;
                 if (count > 0)
@@ -635,7 +636,7 @@ namespace ObtaFen
             e.Effects = DragDropEffects.Move;
 
             var button = e.Source as RibbonPageButtonV2;
-            if (button != null && button.Tag is int && button != this.dragButton)
+            if (button != null && button.Tag is int && button != this.dragButton && button != this.codePage)
             {
                 var point = e.GetPosition(button);
                 // Dropping on the left half inserts before the target button, and the right half

@@ -43,6 +43,7 @@ namespace ObtaFen
         {
             // The handle is zero while the window has no native window yet.
             var root = this.GetRootWindow();
+            if (root == null) return 0;
             var windowHelper = new WindowInteropHelper(root);
 
             return windowHelper.Handle;

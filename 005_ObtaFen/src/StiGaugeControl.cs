@@ -162,7 +162,7 @@ namespace ObtaFen
 
         /// <summary>
         /// Builds a node header: an icon with a 3-unit right margin, then the text. The panel is
-        /// not hit-testable, so clicks on the header fall through to the tree item that owns it.
+        /// hit-testable, so a hit on the header can be mapped back to the tree item that owns it.
         /// </summary>
         private StackPanel CreateTreeViewItemContent(string text, Image image)
         {
@@ -170,7 +170,7 @@ namespace ObtaFen
             image.Margin = new Thickness(0, 0, 3, 0);
 
             var sp = new StackPanel();
-            sp.IsHitTestVisible = false;
+            sp.IsHitTestVisible = true;
             sp.Orientation = Orientation.Horizontal;
             sp.Children.Add(image);
             sp.Children.Add(textBlock);
@@ -484,8 +484,8 @@ namespace ObtaFen
         }
 
         /// <summary>
-        /// Lists the custom values of a tick mark or tick label. Every value node reuses the image
-        /// passed in by the caller. The header combines the localized name with the value, for
+        /// Lists the custom values of a tick mark or tick label. Every value node shows a copy of
+        /// the image passed in by the caller. The header combines the localized name with the value, for
         /// example "&lt;name&gt;: Value=25".
         /// </summary>
         private void BuildTickCustom(IStiTickCustom tickCustom, StiTreeViewItem rootNode, Image image)
@@ -494,7 +494,7 @@ namespace ObtaFen
             {
                 var elementNode = new StiTreeViewItem
                 {
-                    Header = CreateTreeViewItemContent($"{element.LocalizedName}: Value={element.Value}", image),
+                    Header = CreateTreeViewItemContent($"{element.LocalizedName}: Value={element.Value}", new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch }),
                     Tag = element
                 };
                 rootNode.Items.Add(elementNode);
@@ -516,7 +516,7 @@ namespace ObtaFen
             {
                 var elementNode = new StiTreeViewItem
                 {
-                    Header = CreateTreeViewItemContent($"IndicatorRangeInfo: Value={element.Value}", image),
+                    Header = CreateTreeViewItemContent($"IndicatorRangeInfo: Value={element.Value}", new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch }),
                     Tag = element
                 };
                 rootNode.Items.Add(elementNode);
@@ -537,7 +537,7 @@ namespace ObtaFen
             {
                 var elementNode = new StiTreeViewItem
                 {
-                    Header = CreateTreeViewItemContent($"{element.ToString()}", image),
+                    Header = CreateTreeViewItemContent($"{element.ToString()}", new Image { Source = image.Source, Width = image.Width, Height = image.Height, Stretch = image.Stretch }),
                     Tag = element
                 };
                 rootNode.Items.Add(elementNode);

@@ -280,6 +280,12 @@ namespace ObtaFen
 
         private void NumericMaximum_ValueChanged(object sender, RoutedEventArgs e)
         {
+            // Value changes made while the constructor fills the control are ignored.
+            if (this.lockInit)
+            {
+                return;
+            }
+
             var scale = this.gauge.Scales[0];
 
             // The maximum must stay above the current minimum. When it does not, the control is

@@ -49,7 +49,7 @@ namespace ObtaFen
 
         public void SaveSettings()
         {
-            if (!this.locked)
+            if (!this.locked && this.listBoxFormats.SelectedIndex >= 0)
             {
                 // The list box index maps straight into Formats because Build adds to both in the
                 // same order.

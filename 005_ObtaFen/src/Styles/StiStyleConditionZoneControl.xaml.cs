@@ -324,6 +324,9 @@ namespace ObtaFen.Styles
             // so those two flags are not added through this loop.
             this.buttonPlacementSetAll.Click += (sender, e) =>
                 {
+                    this.Placement = 0;
+                    this.buttonItemOddStyle.IsChecked = false;
+                    this.buttonItemEvenStyle.IsChecked = false;
                     foreach (StiTreeViewItem item in this.treeViewPlacement.Items)
                     {
                         var stackPanel = item.Header as StackPanel;
@@ -343,8 +346,6 @@ namespace ObtaFen.Styles
                                 break;
                         }
                     }
-                    this.buttonItemOddStyle.IsChecked = true;
-                    this.buttonItemEvenStyle.IsChecked = true;
                 };
             // Placement is cleared first, then every box is unticked. Unticking here does not
             // raise Click, so the handlers above do not run again.

@@ -57,6 +57,10 @@ namespace ObtaFen.Styles
 
         private static StiGauge globalLinearGauge;
 
+        private static StiGauge globalHorizontalLinearGauge;
+
+        private static StiGauge globalBulletGauge;
+
         private StiReport report;
 
         /// <summary>
@@ -200,24 +204,22 @@ namespace ObtaFen.Styles
                         }
                         return globalLinearGauge;
 
-                    // HorizontalLinear and Bullet share the linear gauge field with Linear. The
-                    // first of the three to be requested decides how that gauge is initialized,
-                    // and the others reuse it.
+                    // HorizontalLinear and Bullet each have their own cached gauge.
                     case StiGaugeType.HorizontalLinear:
-                        if (globalLinearGauge == null)
+                        if (globalHorizontalLinearGauge == null)
                         {
-                            globalLinearGauge = new StiGauge();
-                            StiGaugeV2InitHelper.Init(globalLinearGauge, StiGaugeType.Linear, AddGaugeRange, true);
+                            globalHorizontalLinearGauge = new StiGauge();
+                            StiGaugeV2InitHelper.Init(globalHorizontalLinearGauge, StiGaugeType.HorizontalLinear, AddGaugeRange, true);
                         }
-                        return globalLinearGauge;
+                        return globalHorizontalLinearGauge;
 
                     case StiGaugeType.Bullet:
-                        if (globalLinearGauge == null)
+                        if (globalBulletGauge == null)
                         {
-                            globalLinearGauge = new StiGauge();
-                            StiGaugeV2InitHelper.Init(globalLinearGauge, StiGaugeType.Bullet, AddGaugeRange, true);
+                            globalBulletGauge = new StiGauge();
+                            StiGaugeV2InitHelper.Init(globalBulletGauge, StiGaugeType.Bullet, AddGaugeRange, true);
                         }
-                        return globalLinearGauge;
+                        return globalBulletGauge;
                 }
             }
 

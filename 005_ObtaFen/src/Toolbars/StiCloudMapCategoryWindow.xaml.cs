@@ -475,7 +475,7 @@ namespace ObtaFen.Toolbars
             filter = filter.ToLowerInvariant();
             // Search always covers every map, ignoring the selected category, and matches
             // substrings of the IDs. The query is evaluated lazily inside ShowMaps.
-            IEnumerable<string> list = this.allItems.Where(x => x.Contains(filter));
+            IEnumerable<string> list = this.allItems.Where(x => x.ToLowerInvariant().Contains(filter));
             this.ShowMaps(list, false);
         }
 

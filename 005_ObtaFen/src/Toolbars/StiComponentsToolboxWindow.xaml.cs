@@ -320,7 +320,7 @@ namespace ObtaFen.Toolbars
                     else
                     {
                         imageCategory = StiControlsWpfImages.Toolbox.Component();
-                        categoryKey = "Components";
+                        categoryKey = categoryName;
                     }
 
                     treeViewCategory = new StiTreeViewItem

@@ -1252,8 +1252,8 @@ namespace ObtaFen.Tools
                                         // the drag continues from the place where it started.
                                         // copyCheck is then cleared so this happens only once per
                                         // drag.
-                                        var x = (rec1.Left - rec2.Left) / zoom;
-                                        var y = (rec1.Top - rec2.Top) / zoom;
+                                        var x = rec1.Left - rec2.Left;
+                                        var y = rec1.Top - rec2.Top;
 
                                         foreach (StiComponent comp in comps)
                                         {
@@ -1636,7 +1636,7 @@ namespace ObtaFen.Tools
 
                             if (this.Designer.Report.Info.AlignToGrid)
                             {
-                                if (offsetRectangleD.X != offsetRect.X || offsetRectangleD.Y != offsetRect.Y)
+                                if (offsetRectangleD.Width != offsetRect.Width || offsetRectangleD.Y != offsetRect.Y)
                                 {
                                     offsetRectangleD = offsetRect;
                                     Redraw(true, false);
@@ -1687,7 +1687,7 @@ namespace ObtaFen.Tools
 
                             if (this.Designer.Report.Info.AlignToGrid)
                             {
-                                if (offsetRectangleD.X != offsetRect.X || offsetRectangleD.Y != offsetRect.Y)
+                                if (offsetRectangleD.X != offsetRect.X || offsetRectangleD.Height != offsetRect.Height)
                                 {
                                     offsetRectangleD = offsetRect;
                                     Redraw(true, false);

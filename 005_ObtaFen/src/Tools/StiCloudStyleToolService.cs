@@ -59,8 +59,8 @@ namespace ObtaFen.Tools
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            // Activation always starts in SetStyle mode, whether or not a component is selected.
-            this.Action = StiStyleToolAction.SetStyle;
+            // Activation starts in GetStyle mode unless a selected component supplies the style.
+            this.Action = StiStyleToolAction.GetStyle;
 
             var selectedComponents = this.Designer.Report.GetCurrentPage().GetSelectedComponents();
             if (selectedComponents.Count > 0)

@@ -389,7 +389,7 @@ namespace ObtaFen.Tools
                         }
                     }
                     else
-                        page.Components.Remove(dataBand);
+                        container.Components.Remove(dataBand);
                 }
             }
             #endregion

@@ -108,7 +108,7 @@ namespace ObtaFen.Tools
             if (component is StiChart && ((StiChart)component).Series.Count > 0)
             {
                 var series = ((StiChart)component).Series[0];
-                ((StiChart)newComponent).Series.Add(series);
+                ((StiChart)newComponent).Series.Add((StiSeries)series.Clone());
             }
 
             if (component is StiMap)

@@ -72,10 +72,10 @@ namespace ObtaFen.Tools
         {
             base.OnActivated(e);
 
-            // Activation always starts in SetStyle. The style comes from the first selected
-            // component when one exists; otherwise the CurrentStyle already held by the designer
-            // is kept.
-            Action = StiStyleToolAction.SetStyle;
+            // Activation starts in GetStyle. The style comes from the first selected
+            // component when one exists and the tool moves to SetStyle; otherwise the next
+            // click picks the style up.
+            Action = StiStyleToolAction.GetStyle;
 
             StiComponentsCollection comps = Designer.Report.GetCurrentPage().GetSelectedComponents();
             if (comps.Count > 0)

@@ -39,6 +39,11 @@ namespace ObtaFen.Viewer
         /// value is saved only on OK.
         /// </summary>
         private StiPreviewSettings settings;
+
+        /// <summary>
+        /// True when the Help bit on the preview's report differs from its value at opening.
+        /// </summary>
+        private bool helpToggled;
         #endregion
 
         #region Loc
@@ -233,6 +238,9 @@ namespace ObtaFen.Viewer
             // Pairs with LoadStateWindow in the constructor, so the size and position the user
             // leaves persist to the next opening.
             StiWindowHelper.SaveStateWindow(this, System.Drawing.Size.Empty);
+
+            if (this.DialogResult != true && this.helpToggled)
+                this.report.PreviewSettings ^= (int)StiPreviewSettings.Help;
         }
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
@@ -492,6 +500,7 @@ namespace ObtaFen.Viewer
             // Unlike the other handlers, this one also toggles the bit on the preview's report
             // directly.
             this.viewerControl.Report.PreviewSettings ^= (int)StiPreviewSettings.Help;
+            this.helpToggled = !this.helpToggled;
             this.viewerControl.Viewer.ShowHelp = this.checkBoxHelp.IsChecked == true;
             this.settings ^= StiPreviewSettings.Help;
         }

@@ -110,7 +110,7 @@ namespace ObtaFen.Visuals
 
             if (stateGridChanged)
             {
-                pageContentVisual.StoredGridMode = designer.Info.GridMode;
+                pageContentVisual.StoredGridMode = page.Report.Info.GridMode;
                 pageContentVisual.StoredGridSizeCm = designer.Info.GridSizeCentimetres;
                 pageContentVisual.StoredGridSizeHi = designer.Info.GridSizeHundredthsOfInch;
                 pageContentVisual.StoredGridSizeIn = designer.Info.GridSizeInch;

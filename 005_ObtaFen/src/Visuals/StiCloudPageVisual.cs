@@ -110,6 +110,7 @@ namespace ObtaFen.Visuals
         {
             if (this.Designer != null &&
                 this.Designer.Report != null &&
+                this.PageIndex >= 0 &&
                 this.PageIndex < this.Designer.Report.Pages.Count)
             {
                 StiPage page = this.Designer.Report.Pages[this.PageIndex];

@@ -262,9 +262,9 @@ namespace ObtaFen.Wizards
                 var exist = false;
                 foreach (StiTreeViewItem selectedColumn in newNodes)
                 {
-                    // This compares Header references, not text, so a match depends on the header
+                    // This compares the header text, so a match does not depend on the header
                     // objects being the same instances.
-                    if (treeNode.Header == selectedColumn.Header)
+                    if (StiTreeViewHelper.GetTextFromNode(treeNode) == StiTreeViewHelper.GetTextFromNode(selectedColumn))
                     {
                         exist = true;
                         break;
@@ -286,7 +286,7 @@ namespace ObtaFen.Wizards
                 var exist = false;
                 foreach (StiTreeViewItem treeNode in tvColumnsOrder.Items)
                 {
-                    if (treeNode.Header == selectedColumn.Header)
+                    if (StiTreeViewHelper.GetTextFromNode(treeNode) == StiTreeViewHelper.GetTextFromNode(selectedColumn))
                     {
                         exist = true;
                         break;
@@ -527,7 +527,7 @@ namespace ObtaFen.Wizards
                 var dropItem = GetItemAtPoint(new Point(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y));
 
                 if (dropItem == null) return;
-                if (dropItem != dragElement && dragElement != null)
+                if (dropItem != dragElement && dragElement != null && !(dragElement.Parent is StiTreeViewItem))
                 {
                     var positionUp = orderAdorner != null && orderAdorner.PositionUp;
                     // Only top-level items are searched, so a drop item under a data source node

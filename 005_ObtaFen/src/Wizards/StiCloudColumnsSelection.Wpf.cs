@@ -360,9 +360,8 @@ namespace ObtaFen.Wizards
             foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
             {
                 var checkBox = GetCheckBox(node);
-                // Top-level nodes are assumed to have a checkbox header; GetCheckBox returning
-                // null would throw here.
-                checkBox.IsChecked = CalculateCheckBoxState(node.Items);
+                // Top-level nodes without a checkbox header are skipped.
+                if (checkBox != null) checkBox.IsChecked = CalculateCheckBoxState(node.Items);
             }
             this.Lock = false;
         }

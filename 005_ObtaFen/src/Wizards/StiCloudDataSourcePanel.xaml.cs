@@ -349,7 +349,7 @@ namespace ObtaFen.Wizards
                     {
                         Header = StiCloudDataBuilderEx.GetNodeContent(childBusinessObject.ToString(),
                         StiDesignerWpfImages.Dictionary16.BusinessObject().ToDesignerImage()),
-                        Tag = businessObject
+                        Tag = childBusinessObject
                     };
 
                     if (childBusinessObject.BusinessObjects != null && childBusinessObject.BusinessObjects.Count > 0)

@@ -693,6 +693,12 @@ namespace ObtaFen.Wizards
         /// </summary>
         private void FinishButtonClick(object sender, RoutedEventArgs e)
         {
+            double parsed;
+            if (!double.TryParse(this.textBoxWidth.Text, out parsed) || !double.TryParse(this.textBoxHeight.Text, out parsed) ||
+                !double.TryParse(this.textBoxLeft.Text, out parsed) || !double.TryParse(this.textBoxTop.Text, out parsed) ||
+                !double.TryParse(this.textBoxHorizontal.Text, out parsed) || !double.TryParse(this.textBoxVertical.Text, out parsed) ||
+                !double.TryParse(this.textBoxPageWidth.Text, out parsed) || !double.TryParse(this.textBoxPageHeight.Text, out parsed)) return;
+
             this.createdReport = new StiReport();
 
             if (this.SelectedUnit is StiCentimetersUnit) this.createdReport.ReportUnit = StiReportUnitType.Centimeters;
@@ -757,7 +763,7 @@ namespace ObtaFen.Wizards
             dataBand.ColumnGaps = double.Parse(this.textBoxHorizontal.Text);
             dataBand.Columns = this.numericNumberOfColumns.Value;
             dataBand.ColumnDirection =
-                this.comboBoxDirection.SelectedIndex == 0 ? StiColumnDirection.DownThenAcross : StiColumnDirection.AcrossThenDown;
+                this.comboBoxDirection.SelectedIndex == 0 ? StiColumnDirection.AcrossThenDown : StiColumnDirection.DownThenAcross;
 
             page.Components.Add(dataBand);
             #endregion

@@ -258,7 +258,7 @@ namespace ObtaFen.Wizards
                 bool finded = false;
                 foreach (StiTreeViewItem newNode in newNodes)
                 {
-                    if (oldNode.Header == newNode.Header)
+                    if (Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(oldNode) == Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(newNode))
                     {
                         finded = true;
                         break;
@@ -278,7 +278,7 @@ namespace ObtaFen.Wizards
                 bool finded = false;
                 foreach (StiTreeViewItem oldNode in treeViewColumnsOrder.Items)
                 {
-                    if (oldNode.Header == newNode.Header)
+                    if (Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(oldNode) == Stimulsoft.Report.Wpf.StiTreeViewHelper.GetTextFromNode(newNode))
                     {
                         finded = true;
                         break;
@@ -537,7 +537,7 @@ namespace ObtaFen.Wizards
                 #endregion
 
                 #region Move items
-                if (dropTreeViewItem != this.dragElement && this.dragElement != null)
+                if (dropTreeViewItem != this.dragElement && this.dragElement != null && !(this.dragElement.Parent is StiTreeViewItem))
                 {
                     #region Get args
                     // The arrow adorner exists only once the cursor has passed over an item, so

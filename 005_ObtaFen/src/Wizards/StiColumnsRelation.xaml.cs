@@ -65,11 +65,11 @@ namespace ObtaFen.Wizards
 
         private void BuildRelations()
         {
-            // DataSource must be non-null here, since the setter calls this for any new value,
-            // including null.
-            var relations = this.DataSource.GetParentRelations();
+            // The setter calls this for any new value, including null; a null DataSource offers no
+            // relations.
+            var relations = this.DataSource != null ? this.DataSource.GetParentRelations() : null;
             StiDataRelationsCollection addRelations = new StiDataRelationsCollection(null);
-            foreach (StiDataRelation relation in relations)
+            if (relations != null) foreach (StiDataRelation relation in relations)
             {
                 // Only relations whose parent is exactly MasterDataSource are offered; with a null
                 // master only relations with no parent source would match.

@@ -148,7 +148,8 @@ namespace ObtaFen.Wizards
                 var nodes = new System.Collections.Hashtable();
                 foreach (StiTreeViewItem item in this.treeViewColumns.Items)
                 {
-                    nodes[item.Tag] = item;
+                    if (item.Tag != null)
+                        nodes[item.Tag] = item;
                 }
 
                 this.treeViewColumns.Items.Clear();

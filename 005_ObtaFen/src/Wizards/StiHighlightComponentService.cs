@@ -182,9 +182,10 @@ namespace ObtaFen.Wizards {
                 }
             }
             this.isChanged = true;
-            // Closed is detached inside ClosePopup, so popupWindowClosed does not run on this path
-            // and isChanged stays true.
+            // Closed is detached inside ClosePopup, so popupWindowClosed is called directly here to
+            // run the refresh for the changed text.
             this.ClosePopup();
+            this.popupWindowClosed(this.popupWindow, EventArgs.Empty);
         }
 
         /// <summary>

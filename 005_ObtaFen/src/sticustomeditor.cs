@@ -104,7 +104,10 @@ namespace ObtaFen
 		private void ListBoxFormats_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
 			e.Handled = true;
-			this.textBoxFormatMask.Text = this.listBoxFormats.SelectedItem as string;
+			int selectedIndex = this.listBoxFormats.SelectedIndex;
+			this.textBoxFormatMask.Text = selectedIndex >= 0 && selectedIndex < this.Formats.Count
+				? this.Formats[selectedIndex]
+				: this.listBoxFormats.SelectedItem as string;
             InvokeUpdateSample();
 		}
 	}

@@ -114,7 +114,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                 {
                     var titleRect = new RectangleD(rect.X, rect.Y, rect.Width, titleHeightValue);
 
-                    using (var newFont = StiFontUtils.ChangeFontSize(font, (float)titleMinFontSize))
+                    var newFont = StiFontUtils.ChangeFontSize(font, (float)titleMinFontSize);
                     {
                         var measure = StiTitleMeasureHelper.MeasureTitle(graphics, titleRect, font, name);
                         // The title is narrowed to its measured height, while the height reserved

@@ -228,7 +228,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                 var middleText = new StiText(new RectangleD(rect.X, rect.Y + textMargin, rect.Width, fontHeight))
                 {
                     Name = numberBoxElement.Name + "_MiddleText",
-                    Text = (decimalValue != 0) ? FormatValue(numberBoxElement, decimalValue).ToString() : "20",
+                    Text = FormatValue(numberBoxElement, decimalValue).ToString(),
                     Font = font,
                     TextBrush = new StiSolidBrush(textColor),
                     Brush = new StiSolidBrush(Color.Transparent),

@@ -20,6 +20,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                 Name = element.Name + "_Content",
                 Brush = new StiSolidBrush(color)
             };
+            destination.Components.Add(container);
 
             // The watermark is attached to the destination only when at least one of image, text
             // or weave is enabled.
@@ -30,7 +31,7 @@ namespace Stimulsoft.Dashboard.Export.Tools
                     dashboardElement.DashboardWatermark.WeaveEnabled)
                 {
                     // The watermark is handed over through TagValue. The container built above is
-                    // never added to the destination here.
+                    // added to the destination before this point.
                     destination.TagValue = dashboardElement.DashboardWatermark;
                 }
             }

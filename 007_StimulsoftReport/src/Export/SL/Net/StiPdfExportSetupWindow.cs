@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Export.SL.Net
             get
             {
                 if (comboBoxImageCompressionMethod.SelectedIndex == 1)
-                    return StiPdfImageCompressionMethod.Jpeg;
+                    return StiPdfImageCompressionMethod.Flate;
 
                 return StiPdfImageCompressionMethod.Jpeg;
             }

@@ -124,7 +124,7 @@ namespace Stimulsoft.Report.Export.SL
             }
         }
         /// <summary>
-        /// Returns null for any format other than Csv, Dbf and Dif.
+        /// Returns null for any format other than Csv, Dbf, Dif and Sylk.
         /// </summary>
         public Encoding Encoding
         {
@@ -139,7 +139,7 @@ namespace Stimulsoft.Report.Export.SL
                 {
                     encoding = this.dbfExportSetupControl.Encoding;
                 }
-                else if (this.ExportFormat == StiExportFormat.Dif)
+                else if (this.ExportFormat == StiExportFormat.Dif || this.ExportFormat == StiExportFormat.Sylk)
                 {
                     encoding = this.sylkExportSetupControl.Encoding;
                 }

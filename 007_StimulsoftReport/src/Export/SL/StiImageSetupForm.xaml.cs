@@ -109,8 +109,8 @@ namespace Stimulsoft.Report.Export.SL
         }
 
         /// <summary>
-        /// Maps the position in comboBoxImageType to a format. Any index other than 1 or 2 gives
-        /// Png.
+        /// Maps the position in comboBoxImageType to a colour mode. Any index other than 1 gives
+        /// Color.
         /// </summary>
         public StiImageFormat ImageFormat
         {
@@ -118,13 +118,9 @@ namespace Stimulsoft.Report.Export.SL
             {
                 if (this.comboBoxImageType.SelectedIndex == 1)
                 {
-                    return StiImageFormat.Bmp;
+                    return StiImageFormat.Grayscale;
                 }
-                if (this.comboBoxImageType.SelectedIndex == 2)
-                {
-                    return StiImageFormat.Jpeg;
-                }
-                return StiImageFormat.Png;
+                return StiImageFormat.Color;
             }
         }
 

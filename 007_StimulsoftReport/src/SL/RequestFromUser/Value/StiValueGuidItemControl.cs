@@ -45,10 +45,11 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
                 var oldValue = _oldValue?.Key;
 
                 // With user values allowed, the typed text is parsed and the last list key is the
-                // fallback. Otherwise the result comes only from the list selection.
+                // fallback. Otherwise the result comes from the list selection, or from the
+                // text while nothing has been picked.
                 return variable.DialogInfo.AllowUserValues
                     ? StiGuidHelper.Parse(textBox.Text)
-                    : (Guid)_oldValue.Key;
+                    : (_oldValue != null ? (Guid)_oldValue.Key : StiGuidHelper.Parse(textBox.Text));
             }
         }
 

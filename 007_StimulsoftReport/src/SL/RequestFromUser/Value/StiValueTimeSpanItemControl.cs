@@ -93,6 +93,11 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
                 return;
             }
 
+            if (this.checkBoxNotAssigned.Visibility == Visibility.Visible)
+            {
+                this.checkBoxNotAssigned.IsChecked = false;
+            }
+
             // Key must hold a TimeSpan here; any other type fails the cast.
             this.timePicker.CurrentTime = (TimeSpan)value.Key;
             InvokeSelectedValue(e.NewValue);

@@ -38,7 +38,7 @@ namespace Stimulsoft.Report.SL
                 // a quarter of the point size less room to keep the slant inside the box; for 12
                 // pt that is 3 units.
                 if (textInfo.FontStyleItalic && textInfo.HorizontalAlignment == TextAlignment.Right)
-                    formText.MaxTextWidth -= textInfo.FontSizeInPoints / 4;                
+                    formText.MaxTextWidth = System.Math.Max(0.0, formText.MaxTextWidth - textInfo.FontSizeInPoints / 4);                
             }
 
             formText.Trimming = textInfo.TextTrimming;

@@ -151,7 +151,6 @@ namespace Stimulsoft.Report.Viewer
                     // Stored by the visual's PageIndex, while the queue key is OriginalPageIndex.
                     this.viewer.Report.RenderedPages[current_pageVisual.PageIndex] = loadingPage;
 
-                    this.lodingPages.Remove(this.indexLodingPage);
                     this.viewer.RenderPageContent(current_pageVisual);
 
                     if (this.IsVisibleContentPersent)
@@ -162,6 +161,7 @@ namespace Stimulsoft.Report.Viewer
 
                 // Cleared through the field rather than the property so that no request is sent
                 // before CheckLoadNextPage chooses the next page.
+                this.lodingPages.Remove(this.indexLodingPage);
                 this.indexLodingPage = -1;
                 current_pageVisual.IsPagesLoading = false;
                 current_pageVisual.IsPagesLoaded = true;
@@ -171,11 +171,17 @@ namespace Stimulsoft.Report.Viewer
             }
             else
             {
-                // On an error the page leaves the queue, but CheckLoadNextPage is not called and
-                // indexLodingPage keeps its value, so no further requests go out from this
-                // handler.
+                // On an error the page leaves the queue, indexLodingPage is cleared and the
+                // chain continues with the next queued page.
                 if ((this.indexLodingPage != -1) && (this.lodingPages != null))
+                {
+                    StiPageVisual failed_pageVisual;
+                    if (this.lodingPages.TryGetValue(this.indexLodingPage, out failed_pageVisual))
+                        failed_pageVisual.IsPagesLoading = false;
                     this.lodingPages.Remove(this.indexLodingPage);
+                }
+                this.indexLodingPage = -1;
+                this.CheckLoadNextPage();
             }
 
             this.countLoadedPages++;            
@@ -239,7 +245,7 @@ namespace Stimulsoft.Report.Viewer
         {
             this.isStop = false;
             // Restarting while nothing is queued raises LoadingComplete.
-            this.CheckLoadNextPage();
+            if (this.indexLodingPage == -1) this.CheckLoadNextPage();
         }
         #endregion Methods
 

@@ -150,15 +150,14 @@ namespace Stimulsoft.Report.Viewer
             PaperSize paperSize = (PaperSize)this.comboBoxSize.SelectedItem;
             double width = (double)paperSize.Width;
             double height = (double)paperSize.Height;
-            // The values are already in hundredths of an inch, so conversion is only needed for
-            // other units.
-            if (!(this._page.Unit is StiHundredthsOfInchUnit))
+            // The standard values are in hundredths of an inch, so conversion is only needed for
+            // other units; the Custom entry already holds page-unit values.
+            if (!(this._page.Unit is StiHundredthsOfInchUnit) && this.comboBoxSize.SelectedIndex != 0)
             {
                 width = System.Math.Round(this._page.Unit.ConvertFromHInches(width), 1);
                 height = System.Math.Round(this._page.Unit.ConvertFromHInches(height), 1);
             }
-            // Written with the invariant culture, while ButtonOkClick parses them with the current
-            // culture.
+            // Written with the invariant culture, which ButtonOkClick also uses to parse them.
             this.textBoxWidth.Text = width.ToString((IFormatProvider)CultureInfo.InvariantCulture);
             this.textBoxHeight.Text = height.ToString((IFormatProvider)CultureInfo.InvariantCulture);
         }
@@ -178,42 +177,42 @@ namespace Stimulsoft.Report.Viewer
 
             // Each field is checked in turn, and the first invalid one stops the method without
             // changing the page.
-            result = Double.TryParse(textBoxWidth.Text, out tempValue);
+            result = Double.TryParse(textBoxWidth.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Width", textBoxWidth, true))
             {
                 width = tempValue;
             }
             else return;
 
-            result = Double.TryParse(textBoxHeight.Text, out tempValue);
+            result = Double.TryParse(textBoxHeight.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Height", textBoxHeight, true))
             {
                 height = tempValue;
             }
             else return;
 
-            result = Double.TryParse(textBoxLeft.Text, out tempValue);
+            result = Double.TryParse(textBoxLeft.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Margins.Left", textBoxLeft, false))
             {
                 left = tempValue;
             }
             else return;
 
-            result = Double.TryParse(textBoxRight.Text, out tempValue);
+            result = Double.TryParse(textBoxRight.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Margins.Right", textBoxRight, false))
             {
                 right = tempValue;
             }
             else return;
 
-            result = Double.TryParse(textBoxTop.Text, out tempValue);
+            result = Double.TryParse(textBoxTop.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Margins.Top", textBoxTop, false))
             {
                 top = tempValue;
             }
             else return;
 
-            result = Double.TryParse(textBoxBottom.Text, out tempValue);
+            result = Double.TryParse(textBoxBottom.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out tempValue);
             if (CheckValue(result, tempValue, "Margins.Bottom", textBoxBottom, false))
             {
                 bottom = tempValue;

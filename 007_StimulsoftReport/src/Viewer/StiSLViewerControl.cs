@@ -611,7 +611,7 @@ namespace Stimulsoft.Report.Viewer
 			if (this.PageViewMode == StiPageViewMode.SinglePage)
 			{
 				if (this.CurrentReport != null)
-					if (this.CurrentReport.RenderedPages.Count > this.CurrentPrintPage)
+					if (this.CurrentReport.RenderedPages.Count > this.CurrentPrintPage && this.CurrentReport.RenderedPages.Count > 0)
 					{
 						// A current page of -1 is reset to 0 here, so this getter also changes
 						// CurrentPrintPage.

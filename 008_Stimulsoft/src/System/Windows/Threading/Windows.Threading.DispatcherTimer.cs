@@ -22,11 +22,11 @@ namespace System.Windows.Threading
         {
             if (timer == null)
             {
-                // A period of zero ticks would fire only once, so it is raised to one tick to keep
-                // the timer repeating; the first due time still uses the raw interval, so zero
-                // fires at once.
+                // A period under one millisecond would fire only once, so it is raised to one
+                // millisecond to keep the timer repeating; the first due time still uses the raw
+                // interval, so zero fires at once.
                 var period = this.interval;
-                if (period == 0) period = 1;
+                if (period >= 0 && period < TimeSpan.TicksPerMillisecond) period = TimeSpan.TicksPerMillisecond;
                 // Interval is held in 100-nanosecond ticks; 10,000,000 ticks gives a one-second
                 // due time and period.
                 timer = new System.Threading.Timer(timer_tick, null, new TimeSpan(this.interval), new TimeSpan(period));

@@ -151,7 +151,7 @@ namespace Stimulsoft.Report.Mvc.Controls
                     else if (options.ShowExportToImagePng) name = "Png";
                     else if (options.ShowExportToImageTiff) name = "Tiff";
                     else if (options.ShowExportToImageSvg) name = "Svg";
-                    else if (options.ShowExportToImagePng) name = "Png";
+                    else if (options.ShowExportToImageMetafile) name = "Emf";
                     else if (options.ShowExportToImageSvgz) name = "Svgz";
                     items.Add(new StiMenuItem(options, menuShortName + "Image" + name, this.MenuName, "MenuSaveBmp.gif",
                         Base.Localization.StiLocalization.Get("Export", "ExportTypeImageFile"), false));

@@ -258,8 +258,8 @@ namespace Stimulsoft.Report.Mvc
     </DataSource>
   </DataSources>
 </StiSerializer>";
-            string xmlDictionary = string.Format(table, connectionType, connectionString, connectionType.Replace("Database", "Source"), query);
-            System.IO.Stream stream = new System.IO.MemoryStream(System.Text.Encoding.Default.GetBytes(xmlDictionary));
+            string xmlDictionary = string.Format(table, System.Security.SecurityElement.Escape(connectionType), System.Security.SecurityElement.Escape(connectionString), System.Security.SecurityElement.Escape(connectionType.Replace("Database", "Source")), System.Security.SecurityElement.Escape(query));
+            System.IO.Stream stream = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(xmlDictionary));
 
             StiDictionary dictionary = new StiDictionary();
             dictionary.Load(stream);

@@ -80,6 +80,10 @@ namespace Stimulsoft.Report.Mvc
                     docs = googleDocs.GetDocsForSilverlight();
                     googleDocs.Logout();
                 }
+                else
+                {
+                    exception = "GoogleDocs login failed.";
+                }
             }
             catch (Exception ex)
             {
@@ -171,6 +175,10 @@ namespace Stimulsoft.Report.Mvc
                     entry = googleDocs.Create(oldEntry, title, true);
 
                     googleDocs.Logout();
+                }
+                else
+                {
+                    exception = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)

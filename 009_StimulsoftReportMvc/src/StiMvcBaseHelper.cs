@@ -4,14 +4,13 @@ namespace Stimulsoft.Report.Mvc
 {
     public static class StiMvcBaseHelper
     {
-        private static StiMvcHelper mvcHelper = new StiMvcHelper();
-
         public static StiMvcHelper Stimulsoft(this HtmlHelper htmlHelper)
         {
-            // A single shared helper instance is reused for every call; each call overwrites its
+            // A new helper instance is created for every call; each call sets its
             // htmlHelper before returning it.
-            mvcHelper.htmlHelper = htmlHelper;
-            return mvcHelper;
+            StiMvcHelper helper = new StiMvcHelper();
+            helper.htmlHelper = htmlHelper;
+            return helper;
         }
     }
 }

@@ -28,9 +28,9 @@ namespace Stimulsoft.Controls.DesktopIntegration.ThumbnailButtons
                     IntPtr graphicHDC = bmpGraphic.GetHdc(); 
                     UInt32 rasterOperationCopy = 0x40CC0020;
                     Size borderSize = WindowUtilities.GetNonClientArea(hwnd); 
-                    // The source starts at the client area's last row and uses a negative height,
-                    // so the rows are copied in reverse order.
-                    UnsafeNativeMethods.StretchBlt(graphicHDC, 0, 0, bmp.Width, bmp.Height, hDC, borderSize.Width, sourceSizeWithoutBorders.Height + borderSize.Height - 1 , sourceSizeWithoutBorders.Width, -sourceSizeWithoutBorders.Height, rasterOperationCopy); 
+                    // The source starts at the client area's first row and uses a positive height,
+                    // so the rows are copied in their original order.
+                    UnsafeNativeMethods.StretchBlt(graphicHDC, 0, 0, bmp.Width, bmp.Height, hDC, borderSize.Width, borderSize.Height, sourceSizeWithoutBorders.Width, sourceSizeWithoutBorders.Height, rasterOperationCopy); 
                     // The HDC must be released before any GDI+ drawing call, because Graphics
                     // methods throw while the HDC is held.
                     bmpGraphic.ReleaseHdc();

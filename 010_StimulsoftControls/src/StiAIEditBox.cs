@@ -90,9 +90,10 @@ namespace Stimulsoft.Controls
             var buttonRect = GetButtonRect();
             buttonRect.Width += StiScaleUI.I2;
 
-            // The button strip plus a 2-unit gap is removed from the right, so the inner text box
+            // When the button is shown, its strip plus a 2-unit gap is removed from the right, so the inner text box
             // never overlaps the button even though GetButtonRect ignores the border inset.
-            rect.Width -= buttonRect.Width;
+            if (ShowButton)
+                rect.Width -= buttonRect.Width;
 
             return rect;
         }

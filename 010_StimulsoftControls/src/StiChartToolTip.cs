@@ -246,15 +246,19 @@ namespace Stimulsoft.Controls
 		/// </summary>
 		bool isDead = false;
 
+		Control showingControl = null;
+		PointF showingPoint;
+
 		/// <summary>
 		/// The tooltip is shown after a 100 ms delay, so calls that come in quick succession
-		/// produce only the last show. Because the lambda is attached only on first creation, it
-		/// holds the control, text and point from that first call, and later calls reuse those
-		/// captured values.
+		/// produce only the last show. The lambda is attached only on first creation, so it
+		/// reads the control, text and point stored by the latest call.
 		/// </summary>
 		public void ShowToolTip(Control control, string text, PointF point)
 		{
 		    this.Text = text;
+		    this.showingControl = control;
+		    this.showingPoint = point;
 
 			if (this.timerShowing == null)
 			{
@@ -269,7 +273,7 @@ namespace Stimulsoft.Controls
 				        // needs the handle. Exceptions from Show are swallowed here.
 				        if (!this.isDead)
 				        {
-				            this.Show(text, control, Point.Ceiling(point));
+				            this.Show(this.Text, this.showingControl, Point.Ceiling(this.showingPoint));
 				        }
 				    }
 				    catch

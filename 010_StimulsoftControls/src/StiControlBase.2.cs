@@ -163,9 +163,8 @@ namespace Stimulsoft.Controls
             }
             set
             {
-                // The two setters are asymmetric: ForeColor stores only when OverrideColors is
-                // true, and BackColor only when it is false.
-                if (OverrideColors)
+                // Both setters store the value only when OverrideColors is false.
+                if (!OverrideColors)
                     base.ForeColor = value;
             }
         }

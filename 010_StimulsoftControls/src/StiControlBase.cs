@@ -152,7 +152,7 @@ namespace Stimulsoft.Controls
 			}
 			set
 			{
-				if (this.OverrideColors)
+				if (!this.OverrideColors)
 					base.ForeColor = value;
 			}
 		}

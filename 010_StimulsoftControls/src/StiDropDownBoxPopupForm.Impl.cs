@@ -168,7 +168,7 @@ namespace Stimulsoft.Controls
         {
             // -1 stands for "no hot row" and has no rectangle to invalidate.
             if (this.ListBoxItems == null || index == -1 ||
-                index > this.ListBoxItems.Items.Count)
+                index >= this.ListBoxItems.Items.Count)
             {
                 return;
             }

@@ -149,11 +149,11 @@ namespace Stimulsoft.Controls
                     // 300. Width = max(120, 150) = 150 and height = 300.
                     int width = Math.Max(Width, DropDownWidth > 0 ? DropDownWidth.I() : itemsSize.Width);
                     int height = itemsSize.Height > DropDownHeight.I() ? DropDownHeight.I() : itemsSize.Height;
-                    // A scroll bar width is added only when DropDownWidth is fixed and the items
-                    // do not fit. With DropDownWidth 200 and padding 2+2, 400 > 304, so width
-                    // becomes 200 plus the scroll bar width.
-                    if (itemsSize.Height > height + DropDownBoxPopupForm.Padding.Top + DropDownBoxPopupForm.Padding.Bottom && DropDownWidth > 0)
-                        width += SystemInformation.VerticalScrollBarWidth;
+                    // When the items do not fit, room is made for the scroll bar: a fixed DropDownWidth
+                    // gets the scroll bar width added (200 becomes 200 plus the bar), and a measured
+                    // width keeps the bar beside the widest item.
+                    if (itemsSize.Height > height + DropDownBoxPopupForm.Padding.Top + DropDownBoxPopupForm.Padding.Bottom || Items.Count > MaxDropDownItems)
+                        width = DropDownWidth > 0 ? width + SystemInformation.VerticalScrollBarWidth : Math.Max(width, itemsSize.Width + SystemInformation.VerticalScrollBarWidth);
 
                     // The popup opens one scaled pixel below the control's bottom edge,
                     // left-aligned, and its height includes the popup's own padding.

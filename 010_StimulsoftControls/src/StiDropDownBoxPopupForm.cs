@@ -328,9 +328,9 @@ namespace Stimulsoft.Controls
 
             var width = 0;
             maxDropDownItems = Math.Min(maxDropDownItems, this.ListBoxItems.Items.Count);
-            // Height covers every item. For example, 3 items of height 20 give 60, plus I2 on top
+            // Height covers at most maxDropDownItems items. For example, 3 items of height 20 give 60, plus I2 on top
             // and bottom (64 when I2 is 2).
-            var height = this.ListBoxItems.Items.Count * this.ListBoxItems.ItemHeight;
+            var height = maxDropDownItems * this.ListBoxItems.ItemHeight;
 
             // Null items are skipped when measuring the width.
             foreach (var item in this.ListBoxItems.Items.Cast<object>().Where(i => i != null))

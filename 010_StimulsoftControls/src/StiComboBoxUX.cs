@@ -133,6 +133,9 @@ namespace Stimulsoft.Controls
                         // Height is capped at the scaled DropDownHeight. The left and right
                         // padding is then added to the height passed to SetLocation.
                         int maxDropDownHeight = popupSize.Height > StiScaleUI.I(this.DropDownHeight) ? StiScaleUI.I(DropDownHeight) : popupSize.Height;
+                        // A list that scrolls keeps its scroll bar beside the items, not over them.
+                        if (popupSize.Height > maxDropDownHeight || this.Items.Count > this.MaxDropDownItems)
+                            maxDropDownWidth = Math.Max(maxDropDownWidth, (this.DropDownWidth > 0 ? this.DropDownWidth : popupSize.Width) + SystemInformation.VerticalScrollBarWidth);
                         // The popup opens one scaled pixel below the control's bottom edge.
                         this.DropDownBoxPopupForm.SetLocation(rect1.Left, rect1.Top + this.Height + StiScaleUI.I1, maxDropDownWidth, maxDropDownHeight + DropDownBoxPopupForm.Padding.Left + DropDownBoxPopupForm.Padding.Right);
                         this.DropDownBoxPopupForm.ShowPopupForm();

@@ -205,7 +205,7 @@ namespace Stimulsoft.Controls
         }
 
         /// <summary>
-        /// Width is the widest non-null item text and height is every item at ItemHeight, each plus
+        /// Width is the widest non-null item text and height is at most maxDropDownItems items at ItemHeight, each plus
         /// StiScaleUI.I4. For example, 5 items at ItemHeight 21 give 105 before the padding is
         /// added.
         /// </summary>
@@ -213,7 +213,7 @@ namespace Stimulsoft.Controls
         {
             int width = 0;
             maxDropDownItems = Math.Min(maxDropDownItems, this.ListBoxItems.Items.Count);
-            int height = ListBoxItems.Items.Count * ListBoxItems.ItemHeight;
+            int height = maxDropDownItems * ListBoxItems.ItemHeight;
 
             // Null items are skipped because their text cannot be measured.
             foreach (var item in ListBoxItems.Items.Cast<object>().Where(i => i != null))

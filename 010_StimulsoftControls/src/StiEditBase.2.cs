@@ -93,9 +93,8 @@ namespace Stimulsoft.Controls
         {
             // Focus given to the wrapper moves on to Input so typing reaches the text box.
             // Input_GotFocus then raises GotFocus for the wrapper.
-            Input.Focus();
-
-            base.OnGotFocus(e);
+            if (!Input.Focus())
+                base.OnGotFocus(e);
         }
 
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)

@@ -656,7 +656,7 @@ namespace Stimulsoft.Controls
             base.OnNullStateChanged(e);
             // In null state Input is hidden whatever GetTextBoxVisibility says. The next Enabled
             // or TextBoxVisible change recomputes it.
-            Input.Visible = !IsNullState;
+            Input.Visible = !IsNullState && this.GetTextBoxVisibility();
         }
 
 

@@ -112,6 +112,7 @@ namespace Stimulsoft.Controls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            base.OnMouseUp(e);
             if (((int) e.Button & 1048576) > 0 && this.ShowButton2)
             {
                 // Releasing the left button clears the pressed state of both buttons, wherever the

@@ -921,7 +921,7 @@ namespace Stimulsoft.Controls
 
                 if (this.InternalTextBox != null)
                 {
-                    this.InternalTextBox.Text = this.Value.ToString();
+                    this.UpdateEditText();
                 }
             }
             #endregion

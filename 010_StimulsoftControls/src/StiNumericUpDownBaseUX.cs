@@ -137,7 +137,7 @@ namespace Stimulsoft.Controls
             base.OnEnabledChanged(e);
             // A disabled control hides the inner box; the frame and buttons are still painted by
             // this control.
-            NumericBox.Visible = Enabled;
+            NumericBox.Visible = Enabled && !ReadOnly;
             Invalidate();
         }
 
@@ -356,9 +356,10 @@ namespace Stimulsoft.Controls
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            // The control takes focus first, so that OnGotFocus moves focus on to the inner box
-            // before the value changes.
-            Focus();
+            // The control takes focus first when it lacks it, so that OnGotFocus moves focus on
+            // to the inner box before the value changes.
+            if (!Focused)
+                Focus();
 
             isPressed = true;
 

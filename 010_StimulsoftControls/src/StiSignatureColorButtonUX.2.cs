@@ -337,10 +337,14 @@ namespace Stimulsoft.Controls
             var leftRect = new Rectangle(0, 0, this.Width - this.dropDownButtonWidth, this.Height);
             if (leftRect.Contains(point))
             {
-                // Sets the field rather than IsChecked, so CheckedChanged is raised on every click
+                // Sets the field rather than IsChecked, so CheckedChanged is raised on every toggle
                 // even though the setter's equality guard is bypassed.
-                this.isChecked = !this.isChecked;
-                this.InvokeSelectedCheckedChanged();
+                if (this.IsCheckelableActionButton)
+                {
+                    this.isChecked = !this.isChecked;
+                    this.InvokeSelectedCheckedChanged();
+                }
+                this.InvokeActionClick();
                 needInvalidate = true;
             }
 

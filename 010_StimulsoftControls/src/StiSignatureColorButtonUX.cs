@@ -341,10 +341,14 @@ namespace Stimulsoft.Controls
             if (clientRect.Contains(clientPoint))
             {
                 // Toggles the field directly rather than through IsChecked, so the repaint is
-                // requested once below, but CheckedChanged is still raised on every click in the
+                // requested once below, but CheckedChanged is still raised on every toggle in the
                 // left zone.
-                isChecked = !isChecked;
-                InvokeSelectedCheckedChanged();
+                if (IsCheckelableActionButton)
+                {
+                    isChecked = !isChecked;
+                    InvokeSelectedCheckedChanged();
+                }
+                InvokeActionClick();
                 needsRepaint = true;
             }
 

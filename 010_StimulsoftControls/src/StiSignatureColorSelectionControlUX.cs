@@ -200,7 +200,10 @@ namespace Stimulsoft.Controls
                 this.DrawFocusItem(g, this.moreColorsRectangle, this.moreColorsFocus);
 
                 Rectangle rectMoreColor = new Rectangle(rectStartX + this.marginStep, rectStartY + this.marginStep, this.sizeItemColor, this.sizeItemColor);
-                g.DrawImage(this.GetImageMoreColor(), rectMoreColor);
+                using (var imageMoreColor = this.GetImageMoreColor())
+                {
+                    g.DrawImage(imageMoreColor, rectMoreColor);
+                }
                 Rectangle rectMoreColorText = new Rectangle(rectMoreColor.Right + this.marginStep,
                     rectMoreColor.Y, this.moreColorsRectangle.Right - rectMoreColor.Right + this.marginStep, rectMoreColor.Height);
 
@@ -264,7 +267,11 @@ namespace Stimulsoft.Controls
                 imgName = "_x1_5";
 
             string resourceName = $"SystemImages.ColorPickerCustomColors{imgName}.png";
-            return new Bitmap(AssemblyExt.StiGetManifestResourceStream(typeof(StiSignatureColorSelectionControlUX).Assembly, "Stimulsoft.Controls." + resourceName));
+            using (var stream = AssemblyExt.StiGetManifestResourceStream(typeof(StiSignatureColorSelectionControlUX).Assembly, "Stimulsoft.Controls." + resourceName))
+            using (var image = new Bitmap(stream))
+            {
+                return new Bitmap(image);
+            }
         }
 
         private void DrawColorRect(Graphics g, Rectangle rect, string colorText, bool drawBorder = false)

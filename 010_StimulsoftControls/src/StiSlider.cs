@@ -608,7 +608,7 @@ namespace Stimulsoft.Controls
         {
             // Escape ends any drag. Because the pressed flags are cleared first, the later mouse
             // up raises no ValueChanged for this rollback.
-            if (keyData == Keys.Escape)
+            if (keyData == Keys.Escape && (IsPressed || IsPressed2))
             {
                 IsPressed = false;
                 IsPressed2 = false;
@@ -1094,6 +1094,8 @@ namespace Stimulsoft.Controls
         protected int GetValuePosition()
         {
             Rectangle trackRect = this.GetTrackBarRect();
+            if (Maximum == Minimum)
+                return trackRect.X;
             return (int)(
                 trackRect.X +
                 (Value - Minimum) / (Maximum - Minimum) *
@@ -1104,6 +1106,8 @@ namespace Stimulsoft.Controls
         protected int GetValue2Position()
         {
             Rectangle trackRect = this.GetTrackBarRect();
+            if (Maximum == Minimum)
+                return trackRect.X;
             return (int)(
                 trackRect.X +
                 (Value2 - Minimum) / (Maximum - Minimum) *

@@ -116,6 +116,7 @@ namespace Stimulsoft.Controls
                 if (titlePosition != value)
                 {
                     titlePosition = value;
+                    cachedMeasureSizes.Clear();
                     UpdateTitle();
                 }
             }
@@ -985,7 +986,7 @@ namespace Stimulsoft.Controls
                 Rectangle markerRect;
                 if (TitlePosition == StiTabControlTitlePosition.Right)
                 {
-                    markerRect = new Rectangle(12.I(), rect.Y + (rect.Height - StiScaleUI.I12) / 2, StiScaleUI.I12, StiScaleUI.I12);
+                    markerRect = new Rectangle(rect.X + 12.I(), rect.Y + (rect.Height - StiScaleUI.I12) / 2, StiScaleUI.I12, StiScaleUI.I12);
                 }
                 else
                 {
@@ -1212,6 +1213,8 @@ namespace Stimulsoft.Controls
                     }
                     else if (widthTitle < this.Width)
                     {
+                        visibilityRightScrollButton = false;
+                        visibilityLeftScrollButton = false;
                         startPosTitle = StiScaleUI.I8;
                         scrollButtonVisible = false;
                         VisiblePage();
@@ -1369,7 +1372,7 @@ namespace Stimulsoft.Controls
             Point p = this.PointToClient(new Point(e.X, e.Y));
             StiTabPage page = GetTabPageAtPoint(p);
 
-            if (page != null && !page.LockDrop)
+            if (page != null && !page.LockDrop && dragTabPage != null && this.Controls.Contains(dragTabPage))
             {
                 // The page moved is the one recorded at mouse-down, not read from e.Data. The
                 // event args carry the moved page, its new index and its old index.

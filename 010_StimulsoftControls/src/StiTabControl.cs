@@ -1153,6 +1153,8 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
             }
             else if (sumWidth < Width)
             {
+                visibilityRightScrollButton = false;
+                visibilityLeftScrollButton = false;
                 startPosTitle = StiScaleUI.I8;
                 scrollButtonVisible = false;
                 VisiblePage();

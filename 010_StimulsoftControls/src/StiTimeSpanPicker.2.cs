@@ -47,14 +47,16 @@ namespace Stimulsoft.Controls
             {
                 if (this.format != value)
                 {
+                    // The old text is read before the mask changes; with no text nothing is
+                    // converted.
+                    var hasText = this.Input.Text.Length > 0;
+                    var val = hasText ? this.Value : TimeSpan.Zero;
+
                     this.format = value;
                     this.UpdateFormatSettings();
 
-                    // The old text is read before the mask changes; with no text nothing is
-                    // converted.
-                    if (this.Input.Text.Length > 0)
+                    if (hasText)
                     {
-                        var val = this.Value;
                         this.SetValueWithCurrentFormat(val);
                     }
                 }

@@ -38,14 +38,16 @@ namespace Stimulsoft.Controls
             {
                 if (this.format != value)
                 {
+                    var hasText = Input.Text.Length > 0;
+                    var val = hasText ? this.Value : TimeSpan.Zero;
                     this.format = value;
                     this.UpdateFormatSettings();
+                    if (this.SimpleTextBox) Input.Mask = string.Empty;
 
-                    // Reads the value again under the new mask and format string, then writes it
+                    // Reads the value under the old mask and format string, then writes it
                     // back in the new layout. An empty box stays empty.
-                    if (Input.Text.Length > 0)
+                    if (hasText)
                     {
-                        var val = this.Value;
                         this.SetValueWithCurrentFormat(val);
                     }
                 }

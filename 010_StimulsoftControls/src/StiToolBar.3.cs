@@ -457,12 +457,12 @@ public class StiToolBar : StiPanel
 
     private void Control_EventExpanded(object sender, System.EventArgs e)
     {
-        this.morePopup.AutoClose = false;
+        if (this.morePopup != null) this.morePopup.AutoClose = false;
     }
 
     private void Control_EventCollapsed(object sender, System.EventArgs e)
     {
-        this.morePopup.AutoClose = true;
+        if (this.morePopup != null) this.morePopup.AutoClose = true;
     }
 
     protected override void OnPaint(PaintEventArgs p)

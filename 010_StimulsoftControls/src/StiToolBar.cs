@@ -586,12 +586,14 @@ namespace Stimulsoft.Controls
 
         private void Control_EventExpanded(object sender, EventArgs e)
         {
-            morePopup.AutoClose = false;
+            if (morePopup != null)
+                morePopup.AutoClose = false;
         }
 
         private void Control_EventCollapsed(object sender, EventArgs e)
         {
-            morePopup.AutoClose = true;
+            if (morePopup != null)
+                morePopup.AutoClose = true;
         }
         #endregion
 

@@ -37,9 +37,9 @@ namespace Stimulsoft.Controls
 
         public void DoDown()
         {
-            // Line steps may reach Maximum - LargeChange + 1.
-            if (Value + SmallChange > Maximum - LargeChange + 1)
-                SetValue(Maximum - LargeChange + 1);
+            // Line steps may reach Maximum - LargeChange.
+            if (Value + SmallChange > Maximum - LargeChange)
+                SetValue(Maximum - LargeChange);
             else
                 SetValue(Value + SmallChange);
         }

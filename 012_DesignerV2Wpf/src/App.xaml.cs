@@ -384,13 +384,18 @@ namespace DesignerV2.Wpf
             this.ShutdownMode = ShutdownMode.OnExplicitShutdown;
             var form = new StiLoadPasswordWindow { Topmost = true, FileName = arg };
             
-            if (form.ShowDialog() == true)
+            try
             {
-                report = new StiReport();
-                report.LoadEncryptedDocument(arg, form.Password);
+                if (form.ShowDialog() == true)
+                {
+                    report = new StiReport();
+                    report.LoadEncryptedDocument(arg, form.Password);
+                }
             }
-
-            this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            finally
+            {
+                this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
             // Viewer mode is set even when the password prompt is cancelled. The viewer then opens
             // whatever report was loaded earlier, or an empty one.
             this.isReportViewer = true;

@@ -150,6 +150,7 @@ namespace Stimulsoft.TaskScheduler.SaveLoad.Helpers
 			// The "Metafile" prefix tells ConvertStringToValue to use the metafile reader when the
 			// target type is Image.
 			if (value is Metafile) return $"Metafile{StiMetafileConverter.MetafileToString(value as Metafile)}";
+			if (value is Image) return $"Image{Convert.ToBase64String(StiImageConverter.ImageToBytes(value as Image))}";
 			// A fixed en-US culture keeps the decimal separator a dot on every machine, so 1.5 is
 			// always written as "1.5", never "1,5".
 			if (value is float) return ((float)value).ToString(CultureInfo.CreateSpecificCulture("en-US"));
@@ -175,7 +176,7 @@ namespace Stimulsoft.TaskScheduler.SaveLoad.Helpers
                 StiCultureHelper.SetEnCulture();
 				
 				//strings
-				if (value == "null") return "null";
+				if (value == "null") return type == typeof(string) ? value : null;
 				if (type == typeof(string)) return value;
 
 				// Empty or null text gives a default instead of a parse error: false, zero,
@@ -198,7 +199,7 @@ namespace Stimulsoft.TaskScheduler.SaveLoad.Helpers
 				if (type == typeof(DateTime)) return string.IsNullOrEmpty(value) ? DateTime.Today : new DateTime(long.Parse(value));
 				if (type == typeof(Guid)) return string.IsNullOrEmpty(value) ? Guid.Empty : Guid.Parse(value);
 
-				if (type == typeof(Image))
+				if (typeof(Image).IsAssignableFrom(type))
 				{
 					// Substring(8) and Substring(5) strip the "Metafile" and "Image" prefixes. A
 					// null value throws here and the catch returns null.

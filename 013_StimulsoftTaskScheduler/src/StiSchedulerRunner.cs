@@ -130,13 +130,13 @@ namespace Stimulsoft.TaskScheduler
             }
             catch (Exception e)
             {
+                this.failedCount++;
                 startLog.Message = e.Message;
                 startLog.StackTrace = e.StackTrace;
             }
             finally
             {
-                // No failures means Success, even when the caught exception above stopped the
-                // loop.
+                // No failures means Success. The caught exception above counts as a failure.
                 if (this.failedCount == 0)
                 {
                     this.runStatus = StiTaskSchedulerRunStatus.Success;
@@ -366,7 +366,7 @@ namespace Stimulsoft.TaskScheduler
                 // written back onto the action, so they last for the rest of the run.
                 if (action.ExportSettings == null)
                 {
-                    switch (action.ExportFormat)
+                    switch (this.GetActualExportFormat(action.ExportFormat, action.ResultType))
                     {
                         case StiExportFormat.HtmlTable:
                         case StiExportFormat.HtmlSpan:
@@ -663,6 +663,9 @@ namespace Stimulsoft.TaskScheduler
                 case StiExportFormat.Text:
                     return ".txt";
 
+                case StiExportFormat.HtmlTable:
+                case StiExportFormat.HtmlSpan:
+                case StiExportFormat.HtmlDiv:
                 case StiExportFormat.Html:
                 case StiExportFormat.Html5:
                     return ".zip";
@@ -752,7 +755,7 @@ namespace Stimulsoft.TaskScheduler
                     return ".pptx";
 
                 case StiFileType.Html5:
-                    return ".html";
+                    return ".zip";
 
                 case StiFileType.Text:
                     return ".txt";

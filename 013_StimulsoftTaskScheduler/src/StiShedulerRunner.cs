@@ -182,10 +182,15 @@ namespace Stimulsoft.TaskScheduler
                 resultPath += this.GetExportFormatExtension(action.ExportFormat, action.ResultType);
                 StiFileUtils.ProcessReadOnly(resultPath);
 
-                // When overwrite is off, FileMode.Create still truncates an existing file of the
-                // same name.
+                // When overwrite is off, an existing file of the same name is kept and the action
+                // fails.
                 if (action.OverwriteIfExists && File.Exists(resultPath))
                     File.Delete(resultPath);
+                else if (File.Exists(resultPath))
+                {
+                    this.log.Add(">Error - File already exists");
+                    return false;
+                }
 
                 using (var stream = new FileStream(resultPath, FileMode.Create, FileAccess.ReadWrite))
                 {

@@ -59,10 +59,10 @@ namespace Stimulsoft.TaskScheduler.UI.Actions
 
         internal void ApplyData(StiSendEmailActionItem action)
         {
-            // Split only on commas. A list saved as "a@x,\r\nb@x" gives "a@x" and "\r\nb@x", so
-            // every entry after the first keeps the line break and spaces written before it. A
-            // trailing comma adds an empty entry.
-            action.To = this.textBoxEmailList.Text.Split(',').ToList();
+            // Split on commas, then trim each entry. A list saved as "a@x,\r\nb@x" gives "a@x"
+            // and "b@x", without the line break and spaces written before it. Empty entries, such
+            // as one after a trailing comma, are dropped.
+            action.To = this.textBoxEmailList.Text.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
             action.Subject = this.textBoxSubject.Text;
             action.Body = this.textBoxBody.Text;
             action.Files = this.files;

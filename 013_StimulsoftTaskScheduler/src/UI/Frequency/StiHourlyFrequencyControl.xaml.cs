@@ -27,17 +27,16 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
 
 
         /// <summary>
-        /// Builds a daily trigger that repeats every hour across one day, so the task runs hourly
-        /// from the start time. The spin box sets how many days apart those runs happen, not the
-        /// hours between them.
+        /// Builds a daily trigger that repeats across one day, so the task runs at an hourly
+        /// interval from the start time. The spin box sets the hours between those runs.
         /// </summary>
         public StiTrigger GetTrigger()
         { 
             return new StiDailyTrigger(1) 
             {
                 StartBoundary = this.timePickerRunAtTime.CurrentlySelectedDate,
-                DaysInterval = (short)this.intUpDownRunEvery.Value,
-                Repetition = new StiRepetitionPattern(TimeSpan.FromHours(1), TimeSpan.FromDays(1), false)
+                DaysInterval = 1,
+                Repetition = new StiRepetitionPattern(TimeSpan.FromHours((short)this.intUpDownRunEvery.Value), TimeSpan.FromDays(1), false)
             };            
         }
 
@@ -47,7 +46,7 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
         }
 
         /// <summary>
-        /// Uses the same Interval field as the daily control, so the value means days here as well.
+        /// Uses the same Interval field as the daily control; here the value holds the hours between runs.
         /// </summary>
         public void ApplyData(StiTaskSchedulerItem taskSchedulerItem)
         {

@@ -43,7 +43,7 @@ namespace Stimulsoft.TaskScheduler.UI
             if (listBoxActions.Items.Count == 0)
             {
                 shedulerWindow.error.Text = "No action set!";
-                shedulerWindow.error.Visibility = Visibility.Collapsed;
+                shedulerWindow.error.Visibility = Visibility.Visible;
                 return false;
             }
             foreach (var actionItem in actionControls)

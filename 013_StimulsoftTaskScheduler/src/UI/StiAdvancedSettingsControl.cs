@@ -3,6 +3,7 @@ using Stimulsoft.TaskScheduler.Core;
 using Stimulsoft.TaskScheduler.Core.Trigger;
 using Stimulsoft.TaskScheduler.SaveLoad;
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -88,6 +89,17 @@ namespace Stimulsoft.TaskScheduler.UI
 
         #region Methods
         /// <summary>
+        /// Reads an amount box. The suggestions are written with a dot, so they are read with the
+        /// invariant culture; an amount typed with the current culture's separator, such as "0,5",
+        /// is read with the current culture.
+        /// </summary>
+        static bool TryParseAmount(string text, out double value)
+        {
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+                || double.TryParse(text, out value);
+        }
+
+        /// <summary>
         /// Converts the repeat amount and its unit to a span. Text that does not parse leaves the
         /// value at 0, so the result is a zero span, not an exception; for example, "0.25" with
         /// hours gives 15 minutes.
@@ -95,7 +107,7 @@ namespace Stimulsoft.TaskScheduler.UI
         TimeSpan GetRepetitionDuration()
         {
             double value;
-            double.TryParse(this.comboBoxRepeatTaskEvery1.Text, out value);
+            TryParseAmount(this.comboBoxRepeatTaskEvery1.Text, out value);
 
             if (this.comboBoxRepeatTaskEvery1.Text.ToLowerInvariant() == "indefinitely")
                 value = 0.0;
@@ -112,7 +124,7 @@ namespace Stimulsoft.TaskScheduler.UI
         TimeSpan GetRepetitionInternal()
         {
             double value;
-            double.TryParse(comboBoxInterval1.Text, out value);
+            TryParseAmount(comboBoxInterval1.Text, out value);
 
             if (this.comboBoxInterval1.Text.ToLowerInvariant() == "indefinitely")
                 value = 0.0;
@@ -129,7 +141,7 @@ namespace Stimulsoft.TaskScheduler.UI
         TimeSpan GetDelay()
         {
             double value;
-            double.TryParse(this.comboBoxRandomDelay1.Text, out value);
+            TryParseAmount(this.comboBoxRandomDelay1.Text, out value);
 
             if (this.comboBoxRandomDelay2.SelectedIndex == 0) return TimeSpan.FromMinutes(value);
             if (this.comboBoxRandomDelay2.SelectedIndex == 1) return TimeSpan.FromHours(value);
@@ -139,7 +151,7 @@ namespace Stimulsoft.TaskScheduler.UI
         TimeSpan GetExecutionTimeLimit()
         {
             double value;
-            double.TryParse(this.comboBoxExecutionTimeLimit1.Text, out value);
+            TryParseAmount(this.comboBoxExecutionTimeLimit1.Text, out value);
 
             if (this.comboBoxExecutionTimeLimit2.SelectedIndex == 0) return TimeSpan.FromMinutes(value);
             if (this.comboBoxExecutionTimeLimit2.SelectedIndex == 1) return TimeSpan.FromHours(value);
@@ -172,6 +184,22 @@ namespace Stimulsoft.TaskScheduler.UI
                     // Spans under one minute fall through to minutes and show as "0".
                     this.comboBoxRepeatTaskEvery2.SelectedIndex = 0;
                     this.comboBoxRepeatTaskEvery1.Text = schedulerItem.RepetitionPattern.Duration.Minutes.ToString();
+                }
+
+                if (schedulerItem.RepetitionPattern.Interval.Days > 0)
+                {
+                    this.comboBoxInterval2.SelectedIndex = 2;
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Days.ToString();
+                }
+                else if (schedulerItem.RepetitionPattern.Interval.Hours > 0)
+                {
+                    this.comboBoxInterval2.SelectedIndex = 1;
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Hours.ToString();
+                }
+                else
+                {
+                    this.comboBoxInterval2.SelectedIndex = 0;
+                    this.comboBoxInterval1.Text = schedulerItem.RepetitionPattern.Interval.Minutes.ToString();
                 }
             }            
             #endregion
@@ -243,14 +271,14 @@ namespace Stimulsoft.TaskScheduler.UI
         public bool Validate()
         {
             double val;
-            if (!double.TryParse(comboBoxRandomDelay1.Text, out val) || val < 0)
+            if (!TryParseAmount(comboBoxRandomDelay1.Text, out val) || val < 0)
             {
                 this.settingsControl.pageCommon.IsSelected = true;
                 this.comboBoxRandomDelay1.Focus();
                 return false;
             }
 
-            if (!double.TryParse(comboBoxRepeatTaskEvery1.Text, out val) || val < 0)
+            if (!TryParseAmount(comboBoxRepeatTaskEvery1.Text, out val) || val < 0)
             {
                 this.settingsControl.pageCommon.IsSelected = true;
                 this.comboBoxRepeatTaskEvery1.Focus();
@@ -262,7 +290,7 @@ namespace Stimulsoft.TaskScheduler.UI
             if (this.comboBoxInterval1.Text.ToLowerInvariant() == "indefinitely")
                 return true;
 
-            if (!double.TryParse(comboBoxInterval1.Text, out val) || val < 0)
+            if (!TryParseAmount(comboBoxInterval1.Text, out val) || val < 0)
             {
                 this.settingsControl.pageCommon.IsSelected = true;
                 this.comboBoxInterval1.Focus();

@@ -26,6 +26,8 @@ namespace Stimulsoft.TaskScheduler.UI
         private StiDailyFrequencyControl dailyFrequencyControl;
         private StiWeeklyFrequencyControl weeklyFrequencyControl;
         private StiMonthlyFrequencyControl monthlyFrequencyControl;
+
+        private bool suppressTypeFocus;
         #endregion
 
         #region Constructor
@@ -89,7 +91,8 @@ namespace Stimulsoft.TaskScheduler.UI
 
             if (comboBoxType.SelectedItem == null)
             {
-                comboBoxType.Focus();
+                if (!suppressTypeFocus)
+                    comboBoxType.Focus();
                 return false;
             }
 
@@ -125,13 +128,14 @@ namespace Stimulsoft.TaskScheduler.UI
 
         #region Handlers
         /// <summary>
-        /// The error line is cleared only when validation succeeds; a failure keeps or replaces the
-        /// message that is shown.
+        /// The error line is cleared on each change; a name failure shows its message again.
         /// </summary>
         private void TextBoxName_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (Validate())
-                this.shedulerWindow.error.Visibility = Visibility.Collapsed;
+            this.shedulerWindow.error.Visibility = Visibility.Collapsed;
+            suppressTypeFocus = true;
+            Validate();
+            suppressTypeFocus = false;
         }
 
         /// <summary>

@@ -443,9 +443,9 @@ namespace Stimulsoft.TaskScheduler.UI
             var taskName = this.TaskSchedulerItem.GetFinalName();
             StiTaskShedulerService.Instance.AddTask(taskName, this.TaskSchedulerItem.Description, trigger, assemblyDirectory, "-schedule " + this.TaskSchedulerItem.ID, null, null, StiTaskLogonType.InteractiveToken);
 
-            // The window closes without setting DialogResult, so ShowDialog on it returns false
-            // even after a successful save.
-            this.Close();
+            // Setting DialogResult closes the window, so ShowDialog on it returns true after a
+            // successful save.
+            this.DialogResult = true;
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)

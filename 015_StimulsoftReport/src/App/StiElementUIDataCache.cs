@@ -242,11 +242,11 @@ namespace Stimulsoft.Report.App
         }
 
         /// <summary>
-        /// This takes lockObject, not lockCacheObject, so it does not exclude Get or Add.
+        /// This takes lockCacheObject, so it excludes Get and Add.
         /// </summary>
         public static void CleanCache(string reportKey)
         {
-            lock (lockObject)
+            lock (lockCacheObject)
             {
                 if (reportKey == null)
                 {
@@ -260,7 +260,7 @@ namespace Stimulsoft.Report.App
 
         public static void Remove(string key)
         {
-            lock (lockObject)
+            lock (lockCacheObject)
             {
                 if (cache.ContainsKey(key))
                     cache.Remove(key);

@@ -261,8 +261,9 @@ namespace Stimulsoft.Report.Chart.Design
             this.twBoxArguments.Text = "";
             this.twBoxValues.Text = "";
             
-            foreach (StiSeries series in chart.Series)
+            foreach (StiSeries chartSeries in chart.Series)
             {
+                StiSeries series = chartSeries.Clone() as StiSeries;
                 this.tmpChartSettings.Series.Add(series);
                 // The existing series are restyled from the chart's current style as they are
                 // loaded.
@@ -2558,13 +2559,13 @@ namespace Stimulsoft.Report.Chart.Design
             {
                 this.tmpChartSettings.Series.RemoveAt(this.lbSeries.SelectedIndex);
                 int selectIndex = this.lbSeries.SelectedIndex;
+                this.lastSelectedSeries = -1;
                 // If the last item is being removed, the selection moves back by one.
                 // lastSelectedSeries is cleared so that the index change does not write the grid
                 // into a series that no longer exists.
                 if (selectIndex == this.lbSeries.Items.Count - 1)
                 {
                     selectIndex--;
-                    this.lastSelectedSeries = -1;
                 }
                 this.lbSeries.Items.RemoveAt(this.lbSeries.SelectedIndex);
 
@@ -3249,8 +3250,8 @@ namespace Stimulsoft.Report.Chart.Design
         {
             this.chart.Area = this.tmpChartSettings.Area;
             this.chart.Style = this.tmpChartSettings.Style;
-            // The constructor added the chart's own series instances to tmpChartSettings, so this
-            // collection can contain the same objects the chart held before.
+            // The constructor added copies of the chart's series to tmpChartSettings, so this
+            // collection replaces the objects the chart held before.
             this.chart.Series = this.tmpChartSettings.Series;
             this.chart.SeriesLabels = this.tmpChartSettings.SeriesLabels;
             this.chart.Legend = this.tmpChartSettings.Legend;

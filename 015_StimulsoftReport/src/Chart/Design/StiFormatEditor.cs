@@ -38,8 +38,8 @@ namespace Stimulsoft.Report.Chart.Design
 		}
 
 		/// <summary>
-		/// Returns the list's selected item, which is null if the drop-down closes with nothing
-		/// selected; the empty entry lets the user pick no format.
+		/// Returns the list's selected item, or the original value if the drop-down closes with
+		/// nothing selected; the empty entry lets the user pick no format.
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object Value)
 		{
@@ -72,6 +72,7 @@ namespace Stimulsoft.Report.Chart.Design
 			lb.Click += new EventHandler(OnDoubleClick);
 			// Blocks until the drop-down closes.
 			edSvc.DropDownControl(lb);		
+			if (lb.SelectedItem == null) return Value;
 			return lb.SelectedItem;
 		}
 

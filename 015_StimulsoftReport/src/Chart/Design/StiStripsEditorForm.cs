@@ -390,11 +390,12 @@ namespace Stimulsoft.Report.Chart.Design
 			this.UpdateState();
 		}
 		/// <summary>
-		/// SelectedNode is read without a null check, so this handler relies on a node being
-		/// selected.
+		/// Does nothing when no node is selected.
 		/// </summary>
 		private void tbRemove_Click(object sender, System.EventArgs e)
 		{
+			if (this.tvChart.SelectedNode == null)
+				return;
 			StiStrips strip = this.tvChart.SelectedNode.Tag as StiStrips;
 			this.chart.Strips.Remove(strip);
 

@@ -488,6 +488,10 @@ namespace Stimulsoft.Report.Chart
             // doesn't pick up the fixed designer values. Array.Clone is shallow, so the copy holds
             // the same target objects.
             series.Targets = this.targets.Clone() as object[];
+            series.Target = Target.Clone() as StiTargetExpression;
+            series.ListOfTargets = ListOfTargets.Clone() as StiListOfTargetsExpression;
+            series.GetTargetEvent = GetTargetEvent.Clone() as StiGetTargetEvent;
+            series.GetListOfTargetsEvent = GetListOfTargetsEvent.Clone() as StiGetListOfTargetsEvent;
 
             return series;
         }

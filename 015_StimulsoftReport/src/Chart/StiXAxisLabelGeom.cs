@@ -81,8 +81,6 @@ namespace Stimulsoft.Report.Chart
 				-angle,
 				this.Axis.Labels.Antialiasing,
 				(int)(this.Axis.Labels.Width * context.Options.Zoom));
-
-			context.DrawRectangle(new StiPenGeom(Color.Blue), rect);
 		}
 		#endregion
 

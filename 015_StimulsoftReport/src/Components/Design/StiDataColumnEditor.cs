@@ -106,7 +106,7 @@ namespace Stimulsoft.Report.Components.Design
 				if (nameOfNode == str)
 				{
 					// A leaf ends the search even when path segments remain.
-					if (node.Nodes.Count == 0)
+					if (node.Nodes.Count == 0 || index + 1 >= strs.Length)
 					{
 						view.SelectedNode = node;
 						return;
@@ -173,7 +173,7 @@ namespace Stimulsoft.Report.Components.Design
 
 				string curName = (string)Value;				 
 				// For example, "Orders.Customer.Name" gives the segments Orders, Customer, Name.
-				string[] strs = curName.Split('.');
+				string[] strs = (curName ?? string.Empty).Split('.');
 
 				SelectNode(strs, 0, treeView.Nodes, treeView);
                 // An unmatched path selects the "No" node.

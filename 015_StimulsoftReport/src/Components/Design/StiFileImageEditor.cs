@@ -24,9 +24,9 @@ namespace Stimulsoft.Report.Components.Design
 				using(System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog())
 				{
 					dlg.Filter = "All image files (*.bmp,*.jpg,*.jpeg,*.gif,*.tiff,*.png,*.ico,*.wmf,*.emf)" +
-						"|*.bmp;*.jpg;*.jpeg;*.gif;*.tiff,*.png;*.ico;*.wmf;*.emf" +
+						"|*.bmp;*.jpg;*.jpeg;*.gif;*.tiff;*.png;*.ico;*.wmf;*.emf" +
 						"|Bitmap files (*.bmp,*.jpg,*.jpeg,*.gif,*.tiff,*.png,*.ico)" +
-						"|*.bmp;*.jpg;*.jpeg;*.gif;*.tiff,*.png;*.ico" +
+						"|*.bmp;*.jpg;*.jpeg;*.gif;*.tiff;*.png;*.ico" +
 						"|Meta files (*.wmf,*.emf)" +
 						"|*.wmf;*.emf";
 

@@ -518,8 +518,8 @@ namespace Stimulsoft.Report.Components.Design
 			// The path is matched one dot-separated segment at a time. A data source node is
 			// compared by its text and a relation node by its NameInSource, both passed through
 			// CorrectName. A segment only counts as matched when it reaches a node with no
-			// children. If a node with children is the last segment, strs[index+1] goes past the
-			// end of the array.
+			// children. If a node with children is the last segment, the search stops there and
+			// nothing is selected.
 			string selectedLabel = strs[index];
 			foreach(TreeNode node in nodes)
 			{
@@ -542,7 +542,7 @@ namespace Stimulsoft.Report.Components.Design
 						// Only the first label match is searched further. If that branch holds no
 						// match, sibling nodes with the same label are not tried and nothing is
 						// selected.
-						SelectNode(strs, index+1, node.Nodes, view);
+						if (index + 1 < strs.Length) SelectNode(strs, index+1, node.Nodes, view);
 						break;
 					}
 				}

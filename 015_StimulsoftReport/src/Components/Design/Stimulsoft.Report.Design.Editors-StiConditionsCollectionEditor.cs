@@ -79,11 +79,12 @@ namespace Stimulsoft.Report.Components.Design
 					{
                         if (comps != null)
                         {
-                            // On OK every selected component is given the first component's
-                            // collection, so they all share one instance afterwards.
+                            // On OK every selected component is given a copy of the first component's
+                            // collection, so each keeps its own instance afterwards.
                             foreach (StiComponent resComp in comps)
                             {
-                                resComp.Conditions = ((IStiConditions)comp).Conditions;
+                                if (resComp == comp) continue;
+                                resComp.Conditions = (StiConditionsCollection)((IStiConditions)comp).Conditions.Clone();
                             }
                         }
                         return ((IStiConditions)comp).Conditions;

@@ -29,7 +29,8 @@ namespace Stimulsoft.Report.Components.ShapeTypes.Design
 			StiShapeTypeService serv = e.Value as StiShapeTypeService;
 			if (serv == null) return;
 
-			StiShape shape = e.Context.Instance as StiShape;
+			StiShape shape = e.Context != null ? e.Context.Instance as StiShape : null;
+			if (shape == null || shape.Size == 0) return;
 
 			// The scale is the inverse of the shape's Size, so the preview is drawn at unit scale;
 			// shape must not be null and its Size must not be zero.

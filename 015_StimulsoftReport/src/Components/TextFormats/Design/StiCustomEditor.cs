@@ -167,7 +167,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 		#region Events
 		private void lbFormats_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.ebFormatMask.Text = lbFormats.SelectedItem as string;
+			this.ebFormatMask.Text = (string)this.Formats[lbFormats.SelectedIndex];
 			// Formats holds bare masks, so it is used instead of the displayed text, which may be
 			// a formatted sample.
 			this.service.StringFormat = (string)this.Formats[lbFormats.SelectedIndex];

@@ -19,9 +19,8 @@ namespace Stimulsoft.Report.Dashboard.Helpers
         /// </summary>
         internal static byte[] Get(string hyperlink, IStiApp app)
         {
-            // This locks on the dictionary itself while the helpers below lock on lockObject, so
-            // the two locks do not exclude each other.
-            lock (cache)
+            // This locks on lockObject, the same object the helpers below lock on.
+            lock (lockObject)
             {
                 var imageKey = GetCacheKey(hyperlink, app);
                 var imageBytes = cache.ContainsKey(imageKey) ? GetFromCache(hyperlink, app) : null;
@@ -34,8 +33,8 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 
                     AddToCache(hyperlink, imageBytes, app);
 
-                    // On the first fetch a failure returns the empty array rather than null.
-                    return imageBytes;
+                    // On the first fetch a failure returns null, as on later calls.
+                    return imageBytes.Length == 0 ? null : imageBytes;
                 }
                 else
                 {
@@ -96,7 +95,7 @@ namespace Stimulsoft.Report.Dashboard.Helpers
 
         internal static void Clean(string appKey)
         {
-            lock (cache)
+            lock (lockObject)
             {
                 if (appKey == null)
                 {

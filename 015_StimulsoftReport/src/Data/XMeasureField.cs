@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.Data
                         int count = GetCount(items);
                         if (count != 0)
                         {
-                            obj2 = this.ConvertToDecimal(items.Where<object>(r => (r != DBNull.Value) && (r != null)).Cast<decimal>().Sum<decimal>(r => r) / ((decimal) count));
+                            obj2 = this.ConvertToDecimal(items.Where<object>(r => (r != DBNull.Value) && (r != null)).Sum<object>(r => this.ConvertToDecimal(r)) / ((decimal) count));
                         }
                         else
                         {
@@ -87,10 +87,10 @@ namespace Stimulsoft.Report.Data
                     return GetCount(items);
 
                 case XMeasureFunction.Max:
-                    return items.Where(r => (r != DBNull.Value) && (r != null)).Max(r => this.ConvertToDecimal(r));
+                    return items.Where(r => (r != DBNull.Value) && (r != null)).Max(r => (decimal?) this.ConvertToDecimal(r));
 
                 case XMeasureFunction.Min:
-                    return items.Where(r => (r != DBNull.Value) && (r != null)).Min(r => this.ConvertToDecimal(r));
+                    return items.Where(r => (r != DBNull.Value) && (r != null)).Min(r => (decimal?) this.ConvertToDecimal(r));
 
                 case XMeasureFunction.Sum:
                     return items.Where(r => (r != DBNull.Value) && (r != null)).Sum(r => this.ConvertToDecimal(r));

@@ -70,9 +70,10 @@ namespace Stimulsoft.Report.Data
                 {
                     var separator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
                     // Dots become commas, then commas become the culture separator: "1.5" reads as
-                    // "1,5" under a comma culture. Thousand separators get converted too.
-                    string strX = (x as string).Replace(".", ",").Replace(",", separator);
-                    string strY = (y as string).Replace(".", ",").Replace(",", separator);
+                    // "1,5" under a comma culture. When both kinds appear, the earlier kind is
+                    // taken as a thousands separator and dropped.
+                    string strX = NormalizeNumberString(x as string, separator);
+                    string strY = NormalizeNumberString(y as string, separator);
                     return Comparer<Single>.Default.Compare(Convert.ToSingle(strX), Convert.ToSingle(strY));
                 }
                 else
@@ -85,8 +86,8 @@ namespace Stimulsoft.Report.Data
                 if (x is string && y is string)
                 {
                     var separator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-                    string strX = (x as string).Replace(".", ",").Replace(",", separator);
-                    string strY = (y as string).Replace(".", ",").Replace(",", separator);
+                    string strX = NormalizeNumberString(x as string, separator);
+                    string strY = NormalizeNumberString(y as string, separator);
                     return Comparer<Double>.Default.Compare(Convert.ToDouble(strX), Convert.ToDouble(strY));
                 }
                 else
@@ -98,8 +99,8 @@ namespace Stimulsoft.Report.Data
                 if (x is string && y is string)
                 {
                     var separator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-                    string strX = (x as string).Replace(".", ",").Replace(",", separator);
-                    string strY = (y as string).Replace(".", ",").Replace(",", separator);
+                    string strX = NormalizeNumberString(x as string, separator);
+                    string strY = NormalizeNumberString(y as string, separator);
                     return Comparer<Decimal>.Default.Compare(Convert.ToDecimal(strX), Convert.ToDecimal(strY));
                 }
                 else
@@ -116,6 +117,15 @@ namespace Stimulsoft.Report.Data
                 return 0;
 
             return Comparer.Default.Compare(x, y);
+        }
+
+        private static string NormalizeNumberString(string s, string separator)
+        {
+            int lastDot = s.LastIndexOf('.');
+            int lastComma = s.LastIndexOf(',');
+            if (lastDot >= 0 && lastComma >= 0)
+                s = s.Replace(lastDot > lastComma ? "," : ".", "");
+            return s.Replace(".", ",").Replace(",", separator);
         }
 
         private static int DefaultCompare<T>(object a, object b)

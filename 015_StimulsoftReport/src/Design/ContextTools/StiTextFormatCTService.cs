@@ -123,13 +123,13 @@ namespace Stimulsoft.Report.Design.ContextTools
             this.designer = designer;
 
             // The menu item appears only when at least one selected component implements IStiText,
-            // the same check as GetInterfaceType.
+            // the same check as GetInterfaceType, and also IStiTextFormat.
             StiComponentsCollection comps = designer.GetSelected();
             this.component = null;
 
             foreach (StiComponent comp in comps)
             {
-                if (comp is IStiText)
+                if (comp is IStiText && comp is IStiTextFormat)
                 {
                     component = comp;
                     break;

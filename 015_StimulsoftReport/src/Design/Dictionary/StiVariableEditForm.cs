@@ -403,9 +403,10 @@ namespace Stimulsoft.Report.Design.Dictionary
 
         private void cbType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Throws if no item is selected or the selected item is not an StiType, because
-            // stiType is used without a null check.
+            // stiType is null if no item is selected or the selected item is not an StiType; the
+            // value editors are then left as they are.
             StiType stiType = this.cbType.SelectedItem as StiType;
+            if (stiType == null && !this.checkBoxFunction.Checked) return;
             // When Function is checked, the default value is entered as an expression and the type
             // only matters to the value editors.
             if (!this.checkBoxFunction.Checked)
@@ -453,6 +454,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     this.buttonEditExpression.Visible = false;
                     this.checkBoxNotAssigned.Visible = false;
                 }
+                this.dateTimePickerDefaultValue.Enabled = !(this.checkBoxNotAssigned.Visible && this.checkBoxNotAssigned.Checked);
             }
             else
             {

@@ -438,6 +438,7 @@ namespace Stimulsoft.Report.Design.Editors
 					}
 					// Only the first node whose name matches is followed; a failure below it does
 					// not try later siblings with the same name.
+					if (strs.Length - 1 == index) return false;
 					return SelectNode(strs, index + 1, node.Nodes, view);
 				}
 			}

@@ -328,9 +328,12 @@ namespace Stimulsoft.Report.Design.Editors
 		{
 			// Size and splitter position are stored whether the dialog ends with OK or Cancel.
 			Stimulsoft.Base.Design.StiFormsConfig.Save(this, "StiHighlightConditionEditorForm");
-			Stimulsoft.Base.Design.StiFormsConfig.SetSplitter("StiHighlightConditionEditorForm", "Spl", this.CodeEditor.DictionaryControl.Width);
+			if (this.CodeEditor.DictionaryControl != null)
+			{
+				Stimulsoft.Base.Design.StiFormsConfig.SetSplitter("StiHighlightConditionEditorForm", "Spl", this.CodeEditor.DictionaryControl.Width);
 
-			Stimulsoft.Report.Implementation.StiCodeEditor.NodesMemoryForEditor.SaveExpNodes(this.CodeEditor.DictionaryControl.tvData);
+				Stimulsoft.Report.Implementation.StiCodeEditor.NodesMemoryForEditor.SaveExpNodes(this.CodeEditor.DictionaryControl.tvData);
+			}
 		}
 
 		private void btFont_ButtonClick(object sender, System.EventArgs e)

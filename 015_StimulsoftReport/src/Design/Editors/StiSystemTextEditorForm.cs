@@ -506,7 +506,7 @@ namespace Stimulsoft.Report.Design.Editors
             treeViewDataColumn.Nodes.Add(root);
             
             StiDataBuilder db = new StiDataBuilder();
-            db.Build(treeViewDataColumn.Nodes, systemText.Report.Dictionary, true, false);
+            db.Build(treeViewDataColumn.Nodes, systemText.Report.Dictionary, true, false, false, true);
 
             bool isItemSelected = false;
             if (rem != null && rem.Length > 0)
@@ -527,8 +527,8 @@ namespace Stimulsoft.Report.Design.Editors
 
         /// <summary>
         /// Fills every tab, then opens the first tab that matches the text, checked in this order:
-        /// totals, system variable, data column, expression. Each match returns at once, so later
-        /// tabs are left unparsed.
+        /// totals, system variable, data column, expression. Each match returns at once; the
+        /// data-column tree is filled before any parsing, so it is always available.
         /// </summary>
         private void Build(StiReport report, StiText systemText)
         {
@@ -539,6 +539,7 @@ namespace Stimulsoft.Report.Design.Editors
             // The expression editor is filled for every text type so it holds the current text
             // whichever tab opens.
             codeEditorExpression.Text = StiExpressionPacker.PackExpression(text, report.Designer, true);
+            bool isDataColumn = this.BuildDataColumn(systemText);
 
             // Bands
             comboBoxDataBand.Items.Clear();
@@ -663,8 +664,8 @@ namespace Stimulsoft.Report.Design.Editors
                                         }
                                     }
 
-                                    // The first matching service ends the whole build, so the
-                                    // data-column tree is not filled in this case.
+                                    // The first matching service ends the whole build; the
+                                    // data-column tree has already been filled above.
                                     return;
                                 }
                             }
@@ -711,7 +712,7 @@ namespace Stimulsoft.Report.Design.Editors
             #endregion
 
             #region 数据列
-            if (this.BuildDataColumn(systemText))
+            if (isDataColumn)
             {
                 TabControl.SelectedIndex = TabIndexDataColumn;
                 return;
@@ -911,6 +912,7 @@ namespace Stimulsoft.Report.Design.Editors
                 {
                     systemText.Text = "{" + columnName + "}";
                 }
+                systemText.Type = StiSystemTextType.DataColumn;
             }
             else if (TabControl.SelectedIndex == TabIndexSystemVariables)
             {

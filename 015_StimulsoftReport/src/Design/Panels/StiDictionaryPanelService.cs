@@ -1329,7 +1329,8 @@ namespace Stimulsoft.Report.Design.Panels
                 return;
             }
 
-            if (fromNode.Parent == toNode.Parent && fromNode != toNode)
+            if (fromNode.Parent == toNode.Parent && fromNode != toNode &&
+                (!(fromNode.Tag is StiDataColumn) || toNode.Tag is StiDataColumn))
             {
                 // BeginUpdate and EndUpdate stop the tree from repainting between the node removal
                 // and the reinsertion.

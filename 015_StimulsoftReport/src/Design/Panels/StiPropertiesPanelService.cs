@@ -129,8 +129,8 @@ namespace Stimulsoft.Report.Design.Panels
 			{
 				if(!this.lockComponent)
 				{
-					// Index 0 is always the report itself. Other indexes are offset by one into
-					// ComponentsOnReport.
+					// Index 0 is always the report itself. Other indexes count the components in
+					// ComponentsOnReport that are not hidden from the report tree.
 					this.propertyGrid.SelectedObject = this.components[this.cbComponents.SelectedText];
 				    
 					// Selecting below raises the designer's selection events, so further combo box
@@ -147,13 +147,25 @@ namespace Stimulsoft.Report.Design.Panels
 					}
 					else
 					{
-						// Subtract one to skip the report entry at index 0. The bounds check keeps
-						// an out-of-date list from indexing past the end.
+						// Subtract one to skip the report entry at index 0, then skip components
+						// hidden from the report tree as the list does. The null check keeps an
+						// out-of-date list from selecting past the end.
 						int index = this.cbComponents.SelectedIndex - 1;
+						StiComponent selected = null;
+						foreach(StiComponent item in this.Designer.ComponentsOnReport)
+						{
+							if(item is IStiHideFromReportTree) continue;
+							if(index == 0)
+							{
+								selected = item;
+								break;
+							}
+							index--;
+						}
 						
-						if(index < this.Designer.ComponentsOnReport.Count)
+						if(selected != null)
 						{	
-							StiComponent comp = (StiComponent)this.Designer.ComponentsOnReport[index];
+							StiComponent comp = selected;
 							this.Report.ResetSelection();
 							comp.Select();
 
@@ -209,8 +221,8 @@ namespace Stimulsoft.Report.Design.Panels
 						
 						foreach(StiComponent comp in this.Designer.ComponentsOnReport)
 						{
-                            // Components hidden from the report tree are skipped, so the combo box
-                            // indexes match ComponentsOnReport only when no component is hidden.
+                            // Components hidden from the report tree are skipped; the selection
+                            // handler skips them the same way when it maps an index back.
                             if (!(comp is IStiHideFromReportTree))
                             {
                                 if (comp.IsSelected)

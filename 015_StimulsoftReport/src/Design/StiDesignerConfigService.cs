@@ -493,7 +493,8 @@ namespace Stimulsoft.Report.Design
                 }
                 catch
                 {
-                    this.Designer.Report.Info.Report = this.Designer.Report;
+                    if (this.Report != null)
+                        this.Designer.Report.Info.Report = this.Designer.Report;
                 }
             }
             else

@@ -41,6 +41,11 @@ namespace Stimulsoft.Report.Design
 			{				
 				string val = value as string;
 				StiComponent comp = context.Instance as StiComponent;
+				object[] instances = context.Instance as object[];
+				if (comp == null && instances != null && instances.Length > 0)
+					comp = instances[0] as StiComponent;
+				if (comp == null)
+					return val;
 				// The list is shown only when the report's globalization manager can list names.
 				// Otherwise the value comes back unchanged.
 				IStiGlobalizationManagerList glManager = comp.Report.GlobalizationManager as IStiGlobalizationManagerList;

@@ -546,6 +546,8 @@ namespace Stimulsoft.Report.Design
 
 				this.Build();
 				this.listBoxCultures.SelectedIndex = selectedIndex;
+				this.BuildWords();
+				this.toolButtonRemoveCulture.Enabled = this.listBoxCultures.SelectedIndex != -1;
 				this.locked = false;
 			}
 		}
@@ -554,13 +556,19 @@ namespace Stimulsoft.Report.Design
 		{
             // lastItem is set before the editor text, so a text-change notification raised here
             // writes to the newly selected item.
+            if (this.lastContainer == null || this.listBoxComponents.SelectedIndex == -1)
+            {
+                this.lastItem = null;
+                return;
+            }
             this.lastItem = this.lastContainer.Items[this.listBoxComponents.SelectedIndex];
             this.codeEditorExpression.Text = this.lastItem.Text;
 		}
 
 		private void codeEditorExpression_Leave(object sender, System.EventArgs e)
 		{
-			this.lastContainer.Items[this.listBoxComponents.SelectedIndex].Text = this.codeEditorExpression.Text;
+			if (this.lastContainer != null && this.listBoxComponents.SelectedIndex != -1)
+				this.lastContainer.Items[this.listBoxComponents.SelectedIndex].Text = this.codeEditorExpression.Text;
 		}
 		#endregion
 		#endregion

@@ -1137,7 +1137,16 @@ namespace Stimulsoft.Report.Design
                 StiService[] services = StiToolbarService.GetToolbarServices(Designer);
                 // The submenu is cleared and rebuilt on each refresh, so it follows toolbars that
                 // were added or removed.
+                MenuItem toolbarsMenu = (MenuItem)this.MenuItems["miViewToolbars"];
+                MenuItem[] oldItems = new MenuItem[toolbarsMenu.MenuItems.Count];
+                toolbarsMenu.MenuItems.CopyTo(oldItems, 0);
                 ClearMenuItems("miViewToolbars");
+                this.MenuItems.Remove("miOrderToolbars");
+                foreach (MenuItem oldItem in oldItems)
+                {
+                    CreatedMenuItems.Remove(oldItem);
+                    oldItem.Dispose();
+                }
                 foreach (StiService service in services)
                 {
                     StiToolbarService toolbarService = (StiToolbarService)service;
@@ -1391,8 +1400,8 @@ namespace Stimulsoft.Report.Design
             {
                 Designer.SaveDesignerParam();
                 // Refreshing is locked during the swap and released before the final Refresh at
-                // the end of the try block. If an exception is thrown first, the catch only shows
-                // a message and both locks stay set.
+                // the end of the try block. If an exception is thrown first, the catch releases
+                // both locks and shows a message.
                 Designer.LockTabControlRefresh = true;
                 Designer.LockRefreshDesigner = true;
                 // The old report is moved to page 0 before the swap, so the tab selection matches
@@ -1481,6 +1490,8 @@ namespace Stimulsoft.Report.Design
             }
             catch (System.Exception exception)
             {
+                Designer.LockRefreshDesigner = false;
+                Designer.LockTabControlRefresh = false;
                 System.Windows.Forms.MessageBox.Show(exception.Message);
             }
         }
@@ -2491,11 +2502,23 @@ namespace Stimulsoft.Report.Design
         {
             int index = GetMenuItemIndexFromObject(sender);
             StiService[] services = StiToolbarService.GetToolbarServices(Designer);
-            // The clicked item's position is used as an index into the toolbar services. This
-            // holds only if the Toolbars submenu lists them in service order with no gaps.
-            // RefreshToolbars skips the toolbox toolbar and toolbars with no ToolBar, which can
-            // shift the mapping.
-            StiToolBar toolbar = ((StiToolbarService)services[index]).ToolBar;
+            // The clicked item's position is matched against the toolbar services in service
+            // order, skipping the toolbox toolbar and toolbars with no ToolBar, as
+            // RefreshToolbars does when it builds the Toolbars submenu.
+            StiToolBar toolbar = null;
+            int position = 0;
+            foreach (StiService service in services)
+            {
+                StiToolbarService toolbarService = (StiToolbarService)service;
+                if (toolbarService.ToolBar == null || toolbarService is StiToolboxToolbarService) continue;
+                if (position == index)
+                {
+                    toolbar = toolbarService.ToolBar;
+                    break;
+                }
+                position++;
+            }
+            if (toolbar == null) return;
 
             toolbar.Visible = !toolbar.Visible;
             toolbar.PlaceOnControl();
@@ -3237,6 +3260,7 @@ namespace Stimulsoft.Report.Design
                 // localized names.
                 for (int index = viewMenu.MenuItems.Count - 1; (index > 0) && (viewMenu.MenuItems[index].Text != @"-"); index--)
                 {
+                    viewMenu.MenuItems[index].Click -= new EventHandler(this.miPanelSelect_Click);
                     viewMenu.MenuItems.RemoveAt(index);
                 }
 

@@ -1111,6 +1111,7 @@ namespace Stimulsoft.Report.Design
             // the stored interval matched no entry, no item was selected in the constructor and
             // SelectedIndex is still -1 here unless the user picked one, and the interval is kept.
             if (this.comboBoxAutoSaveTime.SelectedIndex >= 0)
+                if (this.comboBoxAutoSaveTime.SelectedIndex >= 0)
                 designer.Report.Info.AutoSaveInterval = StiOptions.Designer.AutoSaveIntervals[this.comboBoxAutoSaveTime.SelectedIndex];
 
             designer.Report.Info.EnableAutoSaveMode = this.checkBoxEnableAutoSave.Checked;

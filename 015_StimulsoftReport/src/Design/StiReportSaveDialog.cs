@@ -212,9 +212,13 @@ namespace Stimulsoft.Report.Design
 											}
 										}
 										break;
+
+									default:
+										result = false;
+										break;
 								}
-								if (designer != null && StiDesigner.CanDesignerChangeReportFileName)designer.AddRecentFile(designer.ReportFileName);
-								report.IsModified = false;
+								if (result && designer != null && StiDesigner.CanDesignerChangeReportFileName)designer.AddRecentFile(designer.ReportFileName);
+								if (result)report.IsModified = false;
 							}
 						}				
 					}

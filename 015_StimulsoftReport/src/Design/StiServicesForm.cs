@@ -552,7 +552,7 @@ namespace Stimulsoft.Report.Design
 
             StiTreeView.Nodes.Clear();
 
-			if (Services.Count != 0)
+			if (serviceContainer.Count != 0)
 			{
 				StiTreeView.Nodes.Add(categoryRoot);
                 StiTreeView.ImageList = imageList;
@@ -727,6 +727,7 @@ namespace Stimulsoft.Report.Design
 
 					if (tvServices.SelectedNode.Parent == null)
 					{
+						removeCategory = false;
 						tbRemove.Enabled = false;
 					}
 					else
@@ -852,11 +853,11 @@ namespace Stimulsoft.Report.Design
 				// target's former slot, and the tree and container move the same way.
 				int TreeNodeIndex = treeNode2.Parent.Nodes.IndexOf(treeNode2);
 				int serviceIndex1 = Services.IndexOf(treeNode2.Tag as StiService);
-				Services.Remove(treeNode1.Tag as StiService);
+				if (serviceIndex1 >= 0) Services.Remove(treeNode1.Tag as StiService);
 
 				treeNode2.Parent.Nodes.Remove(treeNode1);
 				treeNode2.Parent.Nodes.Insert(TreeNodeIndex, treeNode1);
-				Services.Insert(serviceIndex1, treeNode1.Tag as StiService);
+				if (serviceIndex1 >= 0) Services.Insert(serviceIndex1, treeNode1.Tag as StiService);
 
 				this.tvServices.SelectedNode = treeNode1;
 

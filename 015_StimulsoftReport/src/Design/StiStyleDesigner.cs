@@ -537,9 +537,9 @@ namespace Stimulsoft.Report.Design
                     // styles directly.
                     StiStylesSheet styleSheet = new StiStylesSheet(this.styles);
                     styleSheet.Load(dialog.FileName);
-                    // Build clears the selection; the grid keeps showing the old object until the
-                    // selection changes.
+                    // Build clears the selection; the grid and buttons are then refreshed to match.
                     this.Build();
+                    this.UpdateState();
                 }
             }
         }
@@ -589,11 +589,11 @@ namespace Stimulsoft.Report.Design
             Rectangle r = e.Bounds;
             
             r.Width -= 1;
-            // Items are drawn from the designer's current report rather than the collection passed
-            // in; the bound check skips indices that collection does not have.
-            if ((e.Index != -1) && (e.Index < this.designer.Report.Styles.Count))
+            // Items are drawn from the collection passed in; the bound check skips indices that
+            // collection does not have.
+            if ((e.Index != -1) && (e.Index < this.styles.Count))
             {
-                StiStyle style = this.designer.Report.Styles[e.Index];
+                StiStyle style = this.styles[e.Index];
                 StiStyleEditor.DrawStyle(gr, r, style, e.State, true);
             }            
         }

@@ -238,42 +238,42 @@ namespace Stimulsoft.Report.Design.Toolbars
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleFill"));
 			// SetDockStyle reads the new style from the buttons' pushed state, so this button must
 			// be pushed before it is called.
-			this.tbDockStyleFill.Pushed = true;
+			this.PushOnly(this.tbDockStyleFill);
             this.SetDockStyle();
 		}
 
 		private void tbDockStyleNone_Click(object sender, EventArgs e)
 		{
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleNone"));
-            this.tbDockStyleNone.Pushed = true;
+            this.PushOnly(this.tbDockStyleNone);
             this.SetDockStyle();
         }
 
 		private void tbDockStyleTop_Click(object sender, EventArgs e)
 		{
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleTop"));
-			this.tbDockStyleTop.Pushed = true;
+			this.PushOnly(this.tbDockStyleTop);
             this.SetDockStyle();
 		}
 
 		private void tbDockStyleLeft_Click(object sender, EventArgs e)
 		{
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleLeft"));
-			this.tbDockStyleLeft.Pushed = true;
+			this.PushOnly(this.tbDockStyleLeft);
             this.SetDockStyle();
 		}
 
 		private void tbDockStyleBottom_Click(object sender, EventArgs e)
 		{
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleBottom"));
-			this.tbDockStyleBottom.Pushed = true;
+			this.PushOnly(this.tbDockStyleBottom);
             this.SetDockStyle();
 		}
 
 		private void tbDockStyleRight_Click(object sender, EventArgs e)
 		{
 			this.Designer.UndoRedoSave(StiLocalization.Get("PropertyEnum", "DockStyleRight"));
-			this.tbDockStyleRight.Pushed = true;
+			this.PushOnly(this.tbDockStyleRight);
             this.SetDockStyle();
 		}
 
@@ -364,6 +364,16 @@ namespace Stimulsoft.Report.Design.Toolbars
 			return null;
 		}
 
+        private void PushOnly(StiToolButton button)
+        {
+            StiToolButton[] buttons = { this.tbDockStyleFill, this.tbDockStyleNone, this.tbDockStyleTop,
+                this.tbDockStyleLeft, this.tbDockStyleBottom, this.tbDockStyleRight };
+            foreach (StiToolButton b in buttons)
+            {
+                if (b != null) b.Pushed = b == button;
+            }
+        }
+
         /// <summary>
         /// Applies the style chosen by the pushed buttons to the current page, then notifies the
         /// designer. Nothing happens when there is no report.
@@ -375,9 +385,8 @@ namespace Stimulsoft.Report.Design.Toolbars
             
             DockStyle ds = DockStyle.None;
 
-            // The first pushed button in this order wins. A click pushes its own button without
-            // releasing the others, so after Top is clicked while Bottom is still pushed, Bottom
-            // is read and the style stays Bottom.
+            // The first pushed button in this order wins. A click pushes its own button and
+            // releases the others, so only the clicked button is read.
             if (this.tbDockStyleBottom != null && this.tbDockStyleBottom.Pushed)
                 ds = DockStyle.Bottom;
             else if (this.tbDockStyleTop != null && this.tbDockStyleTop.Pushed)

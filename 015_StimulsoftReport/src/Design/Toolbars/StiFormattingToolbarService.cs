@@ -631,7 +631,7 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void tbAlignLeft_Click(object sender, EventArgs e)
         {
             Designer.UndoRedoSave(StiLocalization.Get("Toolbars", "AlignLeft"));
-            if (tbAlignWidth.Enabled)
+            if (tbAlignWidth != null ? tbAlignWidth.Enabled : this.Report.GetCurrentPage().GetTextHorAlignment() != null)
             {
                 this.Report.GetCurrentPage().SetTextHorAlign(StiTextHorAlignment.Left);
             }
@@ -646,7 +646,7 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void tbAlignCenter_Click(object sender, EventArgs e)
         {
             Designer.UndoRedoSave(StiLocalization.Get("Toolbars", "AlignCenter"));
-            if (tbAlignWidth.Enabled)
+            if (tbAlignWidth != null ? tbAlignWidth.Enabled : this.Report.GetCurrentPage().GetTextHorAlignment() != null)
             {
                 this.Report.GetCurrentPage().SetTextHorAlign(StiTextHorAlignment.Center);
             }
@@ -661,7 +661,7 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void tbAlignRight_Click(object sender, EventArgs e)
         {
             Designer.UndoRedoSave(StiLocalization.Get("Toolbars", "AlignRight"));
-            if (tbAlignWidth.Enabled)
+            if (tbAlignWidth != null ? tbAlignWidth.Enabled : this.Report.GetCurrentPage().GetTextHorAlignment() != null)
             {
                 this.Report.GetCurrentPage().SetTextHorAlign(StiTextHorAlignment.Right);
             }
@@ -922,16 +922,17 @@ namespace Stimulsoft.Report.Design.Toolbars
         private void SetFont()
         {
             float size;
-            if (this.cbFontSize.Text != "" && !locked && float.TryParse(this.cbFontSize.Text, out size) && size > 0)
+            Font current = this.Report != null ? this.Report.GetCurrentPage().GetFont() as Font : null;
+            string sizeText = this.cbFontSize != null ? this.cbFontSize.Text : (current != null ? current.Size.ToString() : "");
+            if (sizeText != "" && !locked && float.TryParse(sizeText, out size) && size > 0 && (this.cbFont != null || current != null))
             {
-                this.Report.GetCurrentPage().GetFont();
                 FontStyle style = FontStyle.Regular;
-                if (this.tbBold.Pushed) style |= FontStyle.Bold;
-                if (this.tbItalic.Pushed) style |= FontStyle.Italic;
-                if (this.tbUnderline.Pushed) style |= FontStyle.Underline;
+                if (this.tbBold != null ? this.tbBold.Pushed : current != null && (current.Style & FontStyle.Bold) > 0) style |= FontStyle.Bold;
+                if (this.tbItalic != null ? this.tbItalic.Pushed : current != null && (current.Style & FontStyle.Italic) > 0) style |= FontStyle.Italic;
+                if (this.tbUnderline != null ? this.tbUnderline.Pushed : current != null && (current.Style & FontStyle.Underline) > 0) style |= FontStyle.Underline;
                 // Uses the name box text rather than a font object, so a name typed into the box
                 // is used as given.
-                Font font = new Font(this.cbFont.Text, size, style);
+                Font font = new Font(this.cbFont != null ? this.cbFont.Text : current.Name, size, style);
                 this.Report.GetCurrentPage().SetFont(font);
                 Designer.Refresh();
             }

@@ -1219,18 +1219,18 @@ namespace Stimulsoft.Report.Design.Toolbars
             {
                 this.Add(ref this.tbLock, this.ilLayout, 18, StiLocalization.Get("Toolbars", "Lock"),
                     new EventHandler(this.tbLock_Click));
-                // Setting Style to PushButton makes Lock a toggle whose Pushed state the click
+                // Setting Style to ToggleButton makes Lock a toggle whose Pushed state the click
                 // handler reads. It must follow Add, because the field is only assigned inside
                 // Add.
-                this.tbLock.Style = ToolBarButtonStyle.PushButton;
+                this.tbLock.Style = ToolBarButtonStyle.ToggleButton;
             }
             if (this.ShowLink)
             {
                 this.Add(ref this.tbLink, this.ilLayout, 19, StiLocalization.Get("Toolbars", "Link"),
                     new EventHandler(this.tbLink_Click));
-                // Setting Style to PushButton makes Link a toggle as well. This likewise depends
+                // Setting Style to ToggleButton makes Link a toggle as well. This likewise depends
                 // on the field being assigned by Add just above.
-                this.tbLink.Style = ToolBarButtonStyle.PushButton;
+                this.tbLink.Style = ToolBarButtonStyle.ToggleButton;
             }
             
             // The buttons collected by Add become real toolbar buttons here, and only then is the

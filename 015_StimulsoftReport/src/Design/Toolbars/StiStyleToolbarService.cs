@@ -91,6 +91,8 @@ namespace Stimulsoft.Report.Design.Toolbars
 						{
 							cbStyle.SelectedStyle = style;
 							locked = false;
+							if (tbStyleDesigner != null)tbStyleDesigner.Enabled = !(Report == null);
+							cbStyle.Enabled = !(Report == null);
 							return;
 						}
 					}

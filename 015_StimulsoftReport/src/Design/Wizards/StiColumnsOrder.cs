@@ -206,9 +206,10 @@ namespace Stimulsoft.Report.Design.Wizards
 						{
 							if (GetDataSourceName(node.Text) == ds)
 							{
+								TreeNode clone = (TreeNode)node.Clone();
 								if (dataSources.Count > 1)
-									node.Text = GetColumnName(node.Text);
-								groupNode.Nodes.Add((TreeNode)node.Clone());
+									clone.Text = GetColumnName(node.Text);
+								groupNode.Nodes.Add(clone);
 							}
 						}
 						// A new group is already filled, so the remove and add pass is skipped.
@@ -385,6 +386,7 @@ namespace Stimulsoft.Report.Design.Wizards
 		private void tvColumnsOrder_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			TreeNode node = e.Data.GetData(typeof(TreeNode)) as TreeNode;
+			if (node == null) return;
 
 			TreeNode targetNode = ((TreeView)tvColumnsOrder).SelectedNode;
 			TreeNodeCollection nodes = ((TreeView)tvColumnsOrder).Nodes;
@@ -418,7 +420,7 @@ namespace Stimulsoft.Report.Design.Wizards
 				TreeNode draggingNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
 				// Nodes under another parent are not valid targets, so columns never move between
 				// data source groups.
-				if (draggingNode.Parent != node.Parent) 
+				if (draggingNode == null || draggingNode.Parent != node.Parent) 
 				{
 					node = null;
 				}
@@ -433,6 +435,7 @@ namespace Stimulsoft.Report.Design.Wizards
 			{
 				TreeNodeCollection nodes = node.Parent != null ? node.Parent.Nodes : ((TreeView)tvColumnsOrder).Nodes;
 				int index = nodes.IndexOf(node);
+				if (index < 1) return;
 				nodes.Remove(node);
 				// CheckState enables this button only when a previous sibling exists, so index - 1
 				// is at least 0.
@@ -448,6 +451,7 @@ namespace Stimulsoft.Report.Design.Wizards
 			{
 				TreeNodeCollection nodes = node.Parent != null ? node.Parent.Nodes : ((TreeView)tvColumnsOrder).Nodes;
 				int index = nodes.IndexOf(node);
+				if (index < 0 || index >= nodes.Count - 1) return;
 				nodes.Remove(node);
 				nodes.Insert(index + 1, node);
 				((TreeView)tvColumnsOrder).SelectedNode = node;

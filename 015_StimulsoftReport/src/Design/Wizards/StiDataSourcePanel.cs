@@ -203,6 +203,7 @@ namespace Stimulsoft.Report.Design.Wizards
 		private void tvDataSources_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			TreeNode dragNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
+			if (dragNode == null)return;
 			// The target is the node DragOver left selected, not the node under the cursor at drop
 			// time.
 			TreeNode nodeOver = tvDataSources.SelectedNode;
@@ -238,7 +239,7 @@ namespace Stimulsoft.Report.Design.Wizards
 				// Drops are only allowed onto a ticked node in the same group as the dragged one;
 				// any other target clears the selection, and the drop then reads the selection as
 				// its target.
-				if (dragNode.Parent != nodeOver.Parent || !nodeOver.Checked)
+				if (dragNode == null || dragNode.Parent != nodeOver.Parent || !nodeOver.Checked)
 				{
 					nodeOver = null;
 				}

@@ -43,7 +43,7 @@ namespace Stimulsoft.Report.Dictionary.Adapters.OnlineService
             if (database == null) return columns;
 
             var connector = CreateConnector(database.ConnectionString);
-            // Columns are looked up by Name, while data is loaded by Alias.
+            // Columns are looked up by Name, as is the data when it is loaded.
             var dataColumns = connector.GetColumns(source.Name);
 
             dataColumns.ForEach(column => columns.Add(new StiDataColumn(column.Name, column.Type)));
@@ -80,7 +80,7 @@ namespace Stimulsoft.Report.Dictionary.Adapters.OnlineService
 
             var connector = (ZenmezaNocoDbConnector)CreateConnector(database.ConnectionString);
 
-            dataSource.DataTable = connector.GetDataTable(httpBase.Alias);
+            dataSource.DataTable = connector.GetDataTable(httpBase.Name);
         }
 
         public override StiNoSqlDataConnector CreateConnector(string connectionString = null)

@@ -148,7 +148,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 				// CodePageCodes is two-dimensional, and column 1 holds the code that is matched
 				// against the stored CodePage. Its row order has to match CodePageNames, because
 				// the row index becomes the combo index.
-				for (int index = 0; index < StiDBaseHelper.CodePageCodes.Length; index++)
+				for (int index = 0; index < StiDBaseHelper.CodePageCodes.GetLength(0); index++)
 				{
 					if (StiDBaseHelper.CodePageCodes[index, 1] == codePage)
 					{

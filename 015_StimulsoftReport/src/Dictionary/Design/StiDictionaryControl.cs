@@ -926,9 +926,8 @@ namespace Stimulsoft.Report.Dictionary.Design
                 if (function != null && this.CanDragDropFunction)
                 {
                     // For N arguments this leaves N-1 commas as empty slots, e.g. three arguments
-                    // give "Name(,,)"; zero arguments give new string(',', -1), which throws, so
-                    // only null ArgumentNames gets "Name()".
-                    indentString = string.Format("{0}({1})", function.FunctionName, function.ArgumentNames == null ? string.Empty : new string(',', function.ArgumentNames.Length - 1));
+                    // give "Name(,,)"; null or empty ArgumentNames give "Name()".
+                    indentString = string.Format("{0}({1})", function.FunctionName, function.ArgumentNames == null || function.ArgumentNames.Length == 0 ? string.Empty : new string(',', function.ArgumentNames.Length - 1));
                     alias = function.FunctionName;
                 }
 

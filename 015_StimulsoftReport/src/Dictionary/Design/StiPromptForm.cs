@@ -22,8 +22,8 @@ namespace Stimulsoft.Report.Dictionary.Design
         {
             this.Text = StiLocalization.Get("FormTitles", "PromptForm");
 
-            this.textBoxUserName.Text = StiLocalization.Get("Report", "LabelUserName");
-            this.textBoxPassword.Text = StiLocalization.Get("Report", "LabelPassword");
+            this.labelUserName.Text = StiLocalization.Get("Report", "LabelUserName");
+            this.labelPassword.Text = StiLocalization.Get("Report", "LabelPassword");
             
             this.btOk.Text = StiLocalization.Get("Buttons", "Ok");
             this.btCancel.Text = StiLocalization.Get("Buttons", "Cancel");

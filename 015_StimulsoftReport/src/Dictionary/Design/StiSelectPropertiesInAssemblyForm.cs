@@ -163,7 +163,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                     PropertyInfo[] properties = type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty);
                     if (properties.Length > 0)
                     {
-                        string nsName = type.Namespace;
+                        string nsName = type.Namespace == null ? string.Empty : type.Namespace;
                         TreeNode nsNode = namespaces[nsName] as TreeNode;
                         // The first type seen in a namespace creates its root node, and later
                         // types in that namespace reuse it through the table.

@@ -117,8 +117,10 @@ namespace Stimulsoft.Report.Dictionary
         #region ICloneable
         public object Clone()
         {
-            // Shallow copy sharing the same inner list, so both copies see every change.
-            return this.MemberwiseClone();
+            // Copy with its own inner list; the weights themselves are shared.
+            var collection = new StiChartWeightCollection(this.chart);
+            foreach (StiChartWeight measure in this) collection.Add(measure);
+            return collection;
         }
         #endregion
 

@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.WpfDesign
                                 name1 = Report.StiNameValidator.CorrectName(name1, report1, false);
 
                                 string classKeyword = ((Report.CodeDom.StiCodeGenerator)report1.Language.GetProvider().CreateGenerator()).GetClassKeyword();
-                                string oldReportName = report1.ReportName;
+                                string oldReportName = Report.StiNameValidator.CorrectName(report1.ReportName, report1, false);
                                 // A blank name on either side is replaced by a fixed placeholder
                                 // so the script replacement always has text to match and insert.
                                 if (string.IsNullOrWhiteSpace(oldReportName))

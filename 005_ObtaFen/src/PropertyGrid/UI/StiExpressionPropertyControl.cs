@@ -106,9 +106,10 @@ namespace ObtaFen.PropertyGrid.UI
                 if (this.textBox.IsChanged) ApplyNewValue(this.textBox.Text);
                 return;
             }
-            // Any other key also marks the text as edited, even if it changes nothing, so a later
-            // focus loss goes through ApplyNewValue, whose equality check then stops a no-op.
-            this.textBox.IsChanged = true;
+            // Any other key marks the text as edited only when it differs from the shown value,
+            // so leaving a mixed selection's empty box with Tab writes nothing.
+            if (this.textBox.Text != (this.oldValue ?? string.Empty))
+                this.textBox.IsChanged = true;
         }
 
         private void TextBox_LostFocus(object sender, RoutedEventArgs e)

@@ -244,7 +244,7 @@ namespace ObtaFen.PropertyGrid.UI
             }
             else
             {
-                if (!this.textBox.IsReadOnly)
+                if (!this.textBox.IsReadOnly && this.textBox.Text != (this.oldValue ?? string.Empty))
                     this.textBox.IsChanged = true;
             }
         }

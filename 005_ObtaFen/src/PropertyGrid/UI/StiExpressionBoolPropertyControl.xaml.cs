@@ -106,7 +106,7 @@ namespace ObtaFen.PropertyGrid.UI
                 }
                 else
                 {
-                    StiAppExpressionHelper.RemoveExpression(objs[0], property.Name);
+                    StiAppExpressionHelper.RemoveExpression(objs, property.Name);
 
                     // Index 0 is True and index 1 is False, so the order of the first two items
                     // must not change.

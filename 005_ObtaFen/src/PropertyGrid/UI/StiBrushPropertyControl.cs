@@ -115,9 +115,9 @@ namespace ObtaFen.PropertyGrid.UI
         {
             BrushExpressionControl control = (BrushExpressionControl)sender;
 
-            // Picking a fixed brush clears any expression on the first object, so the brush takes
-            // effect instead of the expression.
-            StiAppExpressionHelper.RemoveExpression(objs[0], property.Name);
+            // Picking a fixed brush clears any expression on every selected object, so the brush
+            // takes effect instead of the expression.
+            StiAppExpressionHelper.RemoveExpression(objs, property.Name);
             ApplyNewValue(control.Brush);
         }
 

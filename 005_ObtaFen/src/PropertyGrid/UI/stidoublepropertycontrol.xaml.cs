@@ -110,8 +110,8 @@ namespace ObtaFen.PropertyGrid.UI
 						break;
 					
 					case StiPermissibleNumberValues.PositiveValues:
-						// Same form: NaN and anything below 1, such as 0.5, are rejected.
-						if (!(newValue >= 1))
+						// Same form: NaN, zero and anything below it are rejected.
+						if (!(newValue > 0))
 						{
 							PropertyGridV2Helper.ShowError(this.propertyState.Shell);
 

@@ -109,8 +109,8 @@ namespace ObtaFen.PropertyGrid.UI
 						break;
 					
 					case StiPermissibleNumberValues.PositiveValues:
-						// Values below 1 are rejected, so 0.5 fails as well as 0.
-						if (newValue < 1)
+						// Zero and values below it are rejected; 0.5 is accepted.
+						if (newValue <= 0)
 						{
 							PropertyGridV2Helper.ShowError(this.propertyState.Shell);
 

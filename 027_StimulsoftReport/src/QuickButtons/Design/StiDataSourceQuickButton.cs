@@ -48,13 +48,14 @@ namespace Stimulsoft.Report.QuickButtons.Design
         {
             try
             {
-                // Clearing an already empty data source records no undo step.
-                if (dataSourceComponent.DataSource == null) return;
+                // Clearing an already empty data source and business object records no undo step.
+                if (dataSourceComponent.DataSource == null && businessObjectComponent.BusinessObject == null) return;
 
                 var designer = dataSourceComponent.Report.Designer;
                 designer?.UndoRedoSave(StiLocalization.Get("PropertyMain", "DataSource"));
 
                 dataSourceComponent.DataSourceName = string.Empty;
+                businessObjectComponent.BusinessObjectGuid = string.Empty;
 
                 designer?.Refresh();
             }

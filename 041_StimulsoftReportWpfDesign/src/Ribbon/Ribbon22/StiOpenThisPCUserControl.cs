@@ -30,6 +30,8 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
         private StiMenuItem2013OpenFilesUserControl rootControl;
 
+        private int fillVersion;
+
         #endregion
 
         #region Constructor
@@ -178,6 +180,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var currentLevel = fileStructure.CurrentLevel;
 
             // Fill files anf folders
+            var version = ++this.fillVersion;
             this.listBoxFileStructure.Items.Clear();
 
             // Up-level and New Folder share one rule: both are disabled at whatever level the
@@ -269,10 +272,11 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     {
                         index = 0;
                         // Yields to the dispatcher after every 10 items so a large folder fills
-                        // the list in batches without freezing the UI. The fill can still be
-                        // running when the user navigates or re-sorts; a new call clears the list,
-                        // but this loop keeps adding items from the earlier level after the await.
+                        // the list in batches without freezing the UI. When the user navigates or
+                        // re-sorts meanwhile, a new call clears the list and this earlier fill
+                        // stops after the await.
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }
@@ -300,6 +304,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                         // Same 10-item yield as for folders. Files are always added after all
                         // folders, so folders stay grouped first whatever the sort.
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }

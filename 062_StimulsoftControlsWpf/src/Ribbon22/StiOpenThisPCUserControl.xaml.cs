@@ -26,6 +26,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
         private StiRecentFileStructure fileStructure = new StiRecentFileStructure();
         private bool needToUpdate = true;
+        private int fillVersion;
         #endregion
 
         #region Methods
@@ -158,6 +159,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
             // The list is cleared and the path, sort arrows and buttons are set before any await,
             // so the header is already right while items are still being added.
+            var version = ++this.fillVersion;
             this.listBoxFileStructure.Items.Clear();
             // Up-level and new-folder share one condition: where no level up is allowed, no new
             // folder can be created either.
@@ -233,11 +235,12 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     // Every 10 items the loop yields with Task.Delay(1) so the dispatcher can
                     // render and handle input while a large folder fills; with 25 folders it
                     // pauses after the 10th and 20th. Because it yields, a second fill started by
-                    // another click can clear the list while this one is still adding items.
+                    // another click can clear the list meanwhile; this one then stops.
                     if (processItemIndex == 10)
                     {
                         processItemIndex = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }
@@ -262,6 +265,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     {
                         processItemIndex = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }

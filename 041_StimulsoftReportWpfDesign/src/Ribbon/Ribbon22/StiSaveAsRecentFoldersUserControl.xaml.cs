@@ -28,6 +28,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
 
         #region Properties
         internal bool NeedToUpdate { get; set; } = true;
+        private int fillVersion;
         #endregion
 
         #region Methods
@@ -101,6 +102,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         internal async Task FillFoldersAsync()
         {
             this.NeedToUpdate = false;
+            var version = ++this.fillVersion;
 
             this.listBoxFolders.Items.Clear();
 
@@ -156,12 +158,13 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     // Every tenth row added, across all three groups, the method awaits a 1 ms
                     // delay so the dispatcher can render and handle input between batches. For
                     // example, 25 folders yield twice, after rows 10 and 20. Because of these
-                    // awaits, a second call can start before the first finishes, and both would
-                    // then add rows to the same list.
+                    // awaits, a second call can start before the first finishes; the first then
+                    // stops after its await.
                     if ((++index) == 10)
                     {
                         index = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }
@@ -180,6 +183,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     {
                         index = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }
@@ -198,6 +202,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     {
                         index = 0;
                         await Task.Delay(1);
+                        if (version != this.fillVersion) return;
                     }
                 }
             }

@@ -26,6 +26,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
         private StiRecentFolderGroup groupLastWeek;
         private StiRecentFolderGroup groupOlder;
         internal bool NeedToUpdate { get; set; } = true;
+        private int fillVersion;
         #endregion
 
         public StiSaveAsRecentFoldersUserControl(StiRibbonSaveAsUserControl rootControl)
@@ -100,6 +101,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             // The flag is cleared first, so a Loaded event during the fill does not start a second
             // fill.
             this.NeedToUpdate = false;
+            var version = ++this.fillVersion;
             // Both the list box and the three groups are reset so that no rows or folders from an
             // earlier fill remain.
             this.listBoxFolders.Items.Clear();
@@ -124,6 +126,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                 {
                     k = 0;
                     await Task.Delay(1);
+                    if (version != this.fillVersion) return;
                 }
             }
         }

@@ -560,7 +560,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             var reportName = this.textBoxFileName.Text;
             // Matching is by exact, case-sensitive name within the current folder only; a match
             // turns the save into an overwrite that asks for confirmation first.
-            var fileReplace = level.Files.FirstOrDefault(x => x.Name == reportName);
+            var fileReplace = level.Files?.FirstOrDefault(x => x.Name == reportName);
 
             try
             {
@@ -641,8 +641,9 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                     StiMessageBox.Show(StiWindowHelper.FindWindow(this.designerControl), reportSize, MessageBoxImage.Warning);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                StiMessageBox.Show(StiWindowHelper.FindWindow(this.designerControl), ex.Message, "", MessageBoxButton.OK, MessageBoxImage.Error, null);
             }
             finally
             {

@@ -121,7 +121,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // The current state goes onto the redo stack under the same name and page index, so
             // Redo can reverse this step.
-            var newUR = StiWpfUndoRedo.CreateURFromObject(undoRedo.Name, obj, report.CurrentPage);
+            var newUR = StiWpfUndoRedo.CreateURFromObject(undoRedo.Name, obj, report != null ? report.CurrentPage : undoRedo.CurrentPage);
             newUR.PageIndex = undoRedo.PageIndex;
             // Forms are detected by the runtime type name ending in "StiForm".
             newUR.IsForm = obj.GetType().ToString().EndsWith("StiForm", StringComparison.InvariantCulture);
@@ -143,7 +143,7 @@ namespace Stimulsoft.Report.WpfDesign
                 obj = report.Pages[undoRedo.PageIndex];
             }
 
-            var newUR = StiWpfUndoRedo.CreateURFromObject(undoRedo.Name, obj, report.CurrentPage);
+            var newUR = StiWpfUndoRedo.CreateURFromObject(undoRedo.Name, obj, report != null ? report.CurrentPage : undoRedo.CurrentPage);
             newUR.PageIndex = undoRedo.PageIndex;
             newUR.IsForm = obj.GetType().ToString().EndsWith("StiForm", StringComparison.InvariantCulture);
 
@@ -165,7 +165,7 @@ namespace Stimulsoft.Report.WpfDesign
                 onlyCurrentPage = false;
 
             #region onlyCurrentPage
-            if (onlyCurrentPage)
+            if (onlyCurrentPage && report != null)
             {
                 var comps = ((StiContainer)report.GetCurrentPage()).GetComponents();
 
@@ -215,7 +215,7 @@ namespace Stimulsoft.Report.WpfDesign
             // An UndoLimit of 0 records nothing, but the redo history is still cleared below.
             if (UndoLimit != 0)
             {
-                var undoItem = StiWpfUndoRedo.CreateURFromObject(name, obj, report.CurrentPage);
+                var undoItem = StiWpfUndoRedo.CreateURFromObject(name, obj, report != null ? report.CurrentPage : pageIndex);
                 undoItem.PageIndex = pageIndex;
                 undoItem.IsForm = obj.GetType().ToString().EndsWith("StiForm", StringComparison.InvariantCulture);
 

@@ -727,6 +727,7 @@ namespace ObtaFen.Styles
             }
             else
             {
+                style.CollectionName = group;
                 this.HashStyles[group].Add(style);
             }
             
@@ -1493,7 +1494,14 @@ namespace ObtaFen.Styles
 
             parentNode.Items.Remove(node);
 
+            var oldName = style.Name;
             style.Name = newName;
+
+            var changeItem = this.hashChangeName.FirstOrDefault(x => x.NewName == oldName);
+            if (changeItem != null)
+                changeItem.NewName = newName;
+            else
+                this.hashChangeName.Add(new StiStyleDesignerChangeName(oldName, newName));
 
             #endregion
 

@@ -1566,7 +1566,14 @@ namespace ObtaFen.Styles
             var group = (ItemsControl)node.Parent;
             group.Items.Remove(node);
 
+            var oldName = style.Name;
             style.Name = newName;
+
+            var changeName = hashChangeName.FirstOrDefault(x => x.NewName == oldName);
+            if (changeName != null)
+                changeName.NewName = newName;
+            else
+                hashChangeName.Add(new StiStyleDesignerChangeName(oldName, newName));
 
             List<StiBaseStyle> filteredList = FilterStyles(HashStyles[style.CollectionName]);
             var index = filteredList.IndexOf(style);

@@ -787,6 +787,7 @@ namespace ObtaFen.Styles
             }
             else
             {
+                style.CollectionName = currGroup;
                 HashStyles[currGroup].Add(style);
             }
 

@@ -769,6 +769,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             }
             else
             {
+                style.CollectionName = @group;
                 HashStyles[@group].Add(style);
             }
 
@@ -1564,7 +1565,15 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             var colNode = (ItemsControl)node.Parent;
             colNode.Items.Remove(node);
 
+            var oldName = dragStyle.Name;
             dragStyle.Name = newName;
+
+            var data = this.hashChangeName.FirstOrDefault(x => x.NewName == oldName);
+            if (data != null)
+                data.NewName = newName;
+            else
+                this.hashChangeName.Add(new StiStyleDesignerChangeName(oldName, newName));
+
             var filteredList = this.FilterStyles(this.HashStyles[dragStyle.CollectionName]);
             var index = filteredList.IndexOf(dragStyle);
 

@@ -195,6 +195,7 @@ namespace Stimulsoft.Report.Design
             }
             else
             {
+                style.CollectionName = groupStyle;
                 HashStyles[groupStyle].Add(style);
             }
 

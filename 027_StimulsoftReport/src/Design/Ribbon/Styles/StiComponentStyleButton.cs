@@ -40,6 +40,8 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
 		private static StiGauge globalFullCircularGauge = null;
 		private static StiGauge globalHalfCircularGauge = null;
 		private static StiGauge globalLinearGauge = null;
+		private static StiGauge globalHorizontalLinearGauge = null;
+		private static StiGauge globalBulletGauge = null;
 		private static StiCrossTab globalCrossTab = null;
 		#endregion
 		
@@ -185,20 +187,20 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
                         return globalLinearGauge;
 
                     case StiGaugeType.HorizontalLinear:
-                        if (globalLinearGauge == null)
+                        if (globalHorizontalLinearGauge == null)
                         {
-                            globalLinearGauge = new StiGauge();
-                            StiGaugeV2InitHelper.Init(globalLinearGauge, StiGaugeType.HorizontalLinear, this.AddGaugeRange, true);
+                            globalHorizontalLinearGauge = new StiGauge();
+                            StiGaugeV2InitHelper.Init(globalHorizontalLinearGauge, StiGaugeType.HorizontalLinear, this.AddGaugeRange, true);
                         }
-                        return globalLinearGauge;
+                        return globalHorizontalLinearGauge;
 
                     case StiGaugeType.Bullet:
-                        if (globalLinearGauge == null)
+                        if (globalBulletGauge == null)
                         {
-                            globalLinearGauge = new StiGauge();
-                            StiGaugeV2InitHelper.Init(globalLinearGauge, StiGaugeType.Bullet, this.AddGaugeRange, true);
+                            globalBulletGauge = new StiGauge();
+                            StiGaugeV2InitHelper.Init(globalBulletGauge, StiGaugeType.Bullet, this.AddGaugeRange, true);
                         }
-                        return globalLinearGauge;
+                        return globalBulletGauge;
                 }
             }
 

@@ -393,8 +393,8 @@ namespace Stimulsoft.Report.WpfDesign.Toolbars
             }
 
             filter = filter.ToLowerInvariant();
-            // Plain substring match on the lowercased IDs.
-            IEnumerable<string> items = this.allItems.Where(x => x.Contains(filter));
+            // Plain substring match on the IDs, lowercased (custom map names keep their case).
+            IEnumerable<string> items = this.allItems.Where(x => x.ToLowerInvariant().Contains(filter));
             this.ShowMaps(items, false);
         }
 

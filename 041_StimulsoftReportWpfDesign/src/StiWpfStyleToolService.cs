@@ -68,9 +68,9 @@ namespace Stimulsoft.Report.WpfDesign
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            // The tool always starts in set-style mode; with a selection, the first selected
-            // component's style becomes the current style to apply.
-            Action = StiStyleToolAction.SetStyle;
+            // The tool starts in get-style mode; with a selection, the first selected component's
+            // style becomes the current style to apply and the tool moves to set-style mode.
+            Action = StiStyleToolAction.GetStyle;
 
             var selectedComponents = Designer.Report.GetCurrentPage().GetSelectedComponents();
             if (selectedComponents.Count > 0)

@@ -189,14 +189,13 @@ namespace Stimulsoft.Report.Design
         }
 
         /// <summary>
-        /// Applies the component's own style (its ComponentStyle) to it again, after the style
-        /// tool has set it.
+        /// Applies the current style (the one the style tool picked up) to the component.
         /// </summary>
         public void SetStyleToComponent(StiComponent component)
         {
-            if (string.IsNullOrEmpty(component?.ComponentStyle) || Report == null) return;
+            if (component == null) return;
 
-            Report.Styles[component.ComponentStyle]?.SetStyleToComponent(component);
+            CurrentStyle?.SetStyleToComponent(component);
         }
 
         /// <summary>

@@ -23,13 +23,13 @@ namespace Stimulsoft.Report.Design.Tools
         #endregion
 
         /// <summary>
-        /// Picks up the style of the first selected component, if there is one. After activation
-        /// the tool is always in SetStyle mode, with or without a selection.
+        /// Picks up the style of the first selected component, if there is one, and moves to
+        /// SetStyle mode; without a selection the tool starts in GetStyle mode.
         /// </summary>
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            this.Action = StiStyleToolAction.SetStyle;
+            this.Action = StiStyleToolAction.GetStyle;
             var components = CurrentPage.GetSelectedComponents();
             if (components.Count > 0)
             {

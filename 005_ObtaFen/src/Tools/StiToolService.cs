@@ -375,7 +375,7 @@ namespace ObtaFen.Tools
                         }
                     }
                     else
-                        page.Components.Remove(dataBand);
+                        newParent.Components.Remove(dataBand);
                 }
             }
             else

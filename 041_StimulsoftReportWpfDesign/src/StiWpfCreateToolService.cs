@@ -68,7 +68,7 @@ namespace Stimulsoft.Report.WpfDesign
                 if (chart != null && chart.Series.Count > 0)
                 {
                     // Only the first series of the template chart is carried over.
-                    IStiSeries newSeries = chart.Series[0];
+                    IStiSeries newSeries = (IStiSeries)chart.Series[0].Clone();
                     (componentForInsert as StiChart).Series.Add(newSeries);
                 }
 

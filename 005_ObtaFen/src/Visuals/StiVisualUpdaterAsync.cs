@@ -81,9 +81,7 @@ namespace ObtaFen.Visuals
 
             if (changeGridMode)
             {
-                // The stored mode is read from designer.Info, while the comparison above reads
-                // page.Report.Info.
-                pageContentVisual.StoredGridMode = designer.Info.GridMode;
+                pageContentVisual.StoredGridMode = page.Report.Info.GridMode;
                 pageContentVisual.StoredGridSizeCm = designer.Info.GridSizeCentimetres;
                 pageContentVisual.StoredGridSizeHi = designer.Info.GridSizeHundredthsOfInch;
                 pageContentVisual.StoredGridSizeIn = designer.Info.GridSizeInch;

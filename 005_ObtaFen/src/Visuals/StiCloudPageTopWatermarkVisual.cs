@@ -19,6 +19,7 @@ namespace ObtaFen.Visuals
             // The page index is checked against the page count so a removed page is not read.
             if (this.PageVisual.Designer != null &&
                 this.PageVisual.Designer.Report != null &&
+                this.PageVisual.PageIndex >= 0 &&
                 this.PageVisual.PageIndex < this.PageVisual.Designer.Report.Pages.Count)
             {
                 StiPage page = this.PageVisual.Designer.Report.Pages[this.PageVisual.PageIndex];

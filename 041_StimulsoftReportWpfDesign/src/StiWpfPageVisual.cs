@@ -514,7 +514,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         protected override void DrawBackground(DrawingContext dc, Rect rect)
         {
-            if (this.Designer != null && this.Designer.Report != null && this.PageIndex < this.Designer.Report.Pages.Count)
+            if (this.Designer != null && this.Designer.Report != null && this.PageIndex >= 0 && this.PageIndex < this.Designer.Report.Pages.Count)
             {
                 var page = this.Designer.Report.Pages[this.PageIndex];
 

@@ -29,7 +29,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         protected override void DrawBackground(DrawingContext dc, Rect rect)
         {            
-            if (PageVisual.Designer != null && PageVisual.Designer.Report != null && PageVisual.PageIndex < PageVisual.Designer.Report.Pages.Count)
+            if (PageVisual.Designer != null && PageVisual.Designer.Report != null && PageVisual.PageIndex >= 0 && PageVisual.PageIndex < PageVisual.Designer.Report.Pages.Count)
             {
                 var page = PageVisual.Designer.Report.Pages[PageVisual.PageIndex];
                 // Dialog forms get no watermark.

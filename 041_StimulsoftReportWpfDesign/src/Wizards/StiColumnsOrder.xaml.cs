@@ -259,10 +259,9 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 
                 foreach (StiTreeViewItem node in newNodes)
                 {
-                    // Headers are compared by reference. BuildNode creates new header content on
-                    // every call, so these comparisons may not match an item kept from an earlier
-                    // build.
-                    if (item.Header == node.Header)
+                    // Header texts are compared, since BuildNode creates new header content on
+                    // every call.
+                    if (StiTreeViewHelper.GetTextFromNode(item) == StiTreeViewHelper.GetTextFromNode(node))
                     {
                         inNewNodes = true;
                         break;
@@ -279,7 +278,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                 bool nodeExists = false;
                 foreach (StiTreeViewItem item in this.tvColumnsOrder.Items)
                 {
-                    if (item.Header != node.Header)
+                    if (StiTreeViewHelper.GetTextFromNode(item) != StiTreeViewHelper.GetTextFromNode(node))
                         continue;
                     nodeExists = true;
                     break;
@@ -517,7 +516,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                 var item = GetItemAtPoint(new Point(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y));
                 if (item == null) 
                     return;
-                if (item != dragElement && dragElement != null)
+                if (item != dragElement && dragElement != null && !(dragElement.Parent is StiTreeViewItem))
                 {
                     bool positionUp = orderAdorner != null && orderAdorner.PositionUp;
                     int newIndex = this.tvColumnsOrder.Items.IndexOf(item);

@@ -254,8 +254,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
         }
 
         /// <summary>
-        /// Headers are compared by reference, and every header is a new object built in BuildNode,
-        /// so after a rebuild the old nodes may not match the new ones.
+        /// Header texts are compared, since every header is a new object built in BuildNode.
         /// </summary>
         private void BuildOneDataSource(List<StiTreeViewItem> newNodes)
         {
@@ -267,7 +266,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 var findThisNode = false;
                 foreach (StiTreeViewItem item in newNodes)
                 {
-                    if (node.Header == item.Header)
+                    if (StiTreeViewHelper.GetTextFromNode(node) == StiTreeViewHelper.GetTextFromNode(item))
                     {
                         findThisNode = true;
                         break;
@@ -286,7 +285,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 var exists = false;
                 foreach (StiTreeViewItem i in this.treeViewColumnsOrder.Items)
                 {
-                    if (i.Header == item.Header)
+                    if (StiTreeViewHelper.GetTextFromNode(i) == StiTreeViewHelper.GetTextFromNode(item))
                     {
                         exists = true;
                         break;

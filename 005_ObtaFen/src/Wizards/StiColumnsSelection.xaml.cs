@@ -269,8 +269,9 @@ namespace ObtaFen.Wizards
             {
                 var checkBox = this.GetCheckBox(node);
                 // Root checkboxes are derived from their children; a root without a header panel
-                // throws here.
-                checkBox.IsChecked = this.CalculateCheckBoxState(node.Items);
+                // is skipped.
+                if (checkBox != null)
+                    checkBox.IsChecked = this.CalculateCheckBoxState(node.Items);
             }
 
             this.Lock = false;

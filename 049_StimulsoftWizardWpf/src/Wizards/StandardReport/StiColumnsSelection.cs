@@ -264,7 +264,9 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             {
                 // A source node with no children gets false, as CalculateCheckBoxState returns
                 // false on an empty list.
-                this.GetCheckBox(node).IsChecked = this.CalculateCheckBoxState(node.Items);
+                var checkBox = this.GetCheckBox(node);
+                if (checkBox != null)
+                    checkBox.IsChecked = this.CalculateCheckBoxState(node.Items);
             }
             this.Lock = false;
         }

@@ -299,7 +299,7 @@ namespace ObtaFen.Wizards
                     var childItem = new StiTreeViewItem
                     {
                         Header = StiCloudDataBuilderEx.GetNodeContent(childBusinessObject.ToString(), StiControlsWpfImages.ToImage(StiControlsWpfImages.Dictionary.BusinessObject())),
-                        Tag = businessObject
+                        Tag = childBusinessObject
                     };
 
                     if (childBusinessObject.BusinessObjects != null && childBusinessObject.BusinessObjects.Count > 0)

@@ -326,10 +326,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                 {
                     var node = new StiTreeViewItem();
                     node.Header = StiWpfDataBuilderEx.GetNodeContent(child.ToString(), Stimulsoft.Controls.Wpf.Images.StiControlsWpfImages.Dictionary.BusinessObject());
-                    // Without check boxes the Tag holds the parent object, not the child shown in
-                    // the header. SelectedBusinessObject therefore returns the parent for these
-                    // nodes.
-                    node.Tag = businessObject;
+                    node.Tag = child;
 
                     if (child.BusinessObjects != null && child.BusinessObjects.Count > 0)
                     {

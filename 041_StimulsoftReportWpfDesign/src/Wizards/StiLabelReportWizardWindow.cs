@@ -672,6 +672,12 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 
 		private void FinishButtonClick(object sender, RoutedEventArgs e)
 		{
+			double parsed;
+			if (!double.TryParse(this.textBoxWidth.Text, out parsed) || !double.TryParse(this.textBoxHeight.Text, out parsed) ||
+				!double.TryParse(this.textBoxLeft.Text, out parsed) || !double.TryParse(this.textBoxTop.Text, out parsed) ||
+				!double.TryParse(this.textBoxHorizontal.Text, out parsed) || !double.TryParse(this.textBoxVertical.Text, out parsed) ||
+				!double.TryParse(this.textBoxPageWidth.Text, out parsed) || !double.TryParse(this.textBoxPageHeight.Text, out parsed)) return;
+
 			this.CreatedReport = StiReport.GetReport();
 
 			// The report unit matches the selected unit, so the box values below can be used as

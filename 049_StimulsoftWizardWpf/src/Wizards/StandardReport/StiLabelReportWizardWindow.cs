@@ -741,6 +741,12 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
 
 		private void FinishButtonClick(object sender, RoutedEventArgs e)
 		{
+			double parsed;
+			if (!double.TryParse(this.textBoxWidth.Text, out parsed) || !double.TryParse(this.textBoxHeight.Text, out parsed) ||
+				!double.TryParse(this.textBoxLeft.Text, out parsed) || !double.TryParse(this.textBoxTop.Text, out parsed) ||
+				!double.TryParse(this.textBoxHorizontal.Text, out parsed) || !double.TryParse(this.textBoxVertical.Text, out parsed) ||
+				!double.TryParse(this.textBoxPageWidth.Text, out parsed) || !double.TryParse(this.textBoxPageHeight.Text, out parsed)) return;
+
 			this.createdReport = StiReport.CreateNewReport();
 
 			// The text boxes already hold values in the selected unit, so the report uses the same

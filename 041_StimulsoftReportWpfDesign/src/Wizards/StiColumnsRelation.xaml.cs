@@ -56,14 +56,14 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
         #region Methods
         /// <summary>
         /// Lists only the parent relations whose parent is the current master. With no match the
-        /// list holds just the "not assigned" entry. DataSource must not be null.
+        /// list holds just the "not assigned" entry, as it does for a null DataSource.
         /// </summary>
         private void BuildRelations()
         {
-            var relations = this.DataSource.GetParentRelations();
+            var relations = this.DataSource != null ? this.DataSource.GetParentRelations() : null;
             var relations2 = new StiDataRelationsCollection(null);
 
-            foreach (StiDataRelation relation in relations)
+            if (relations != null) foreach (StiDataRelation relation in relations)
             {
                 if (relation.ParentSource == this.MasterDataSource)
                     relations2.Add(relation);

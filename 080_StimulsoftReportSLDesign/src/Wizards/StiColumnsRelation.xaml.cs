@@ -68,11 +68,11 @@ namespace Stimulsoft.Report.SLDesign.Wizards
 
         private void BuildRelations()
         {
-            // DataSource must not be null here.
-            StiDataRelationsCollection relations = DataSource.GetParentRelations();
+            // A null DataSource offers no relations.
+            StiDataRelationsCollection relations = DataSource != null ? DataSource.GetParentRelations() : null;
 
             var rels = new StiDataRelationsCollection(null);
-            foreach (StiDataRelation relation in relations)
+            if (relations != null) foreach (StiDataRelation relation in relations)
             {
                 // Only relations whose parent is exactly the master table are kept; with no master
                 // set, none match.

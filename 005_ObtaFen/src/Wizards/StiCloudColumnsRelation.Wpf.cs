@@ -64,11 +64,11 @@ namespace ObtaFen.Wizards
 
         private void BuildRelations()
         {
-            // Requires DataSource to be non-null; a null value would throw here.
-            Stimulsoft.Report.Dictionary.StiDataRelationsCollection relations = this.DataSource.GetParentRelations();
+            // A null DataSource offers no relations.
+            Stimulsoft.Report.Dictionary.StiDataRelationsCollection relations = this.DataSource != null ? this.DataSource.GetParentRelations() : null;
             var parentRelations = new Stimulsoft.Report.Dictionary.StiDataRelationsCollection(null);
 
-            foreach (Stimulsoft.Report.Dictionary.StiDataRelation relation in relations)
+            if (relations != null) foreach (Stimulsoft.Report.Dictionary.StiDataRelation relation in relations)
             {
                 // Reference comparison: only relations whose parent is exactly this master
                 // instance are kept.

@@ -85,6 +85,40 @@ namespace Stimulsoft.Report.Design.Tests
             }, new Dictionary<string, Action<Form>>(), designer => { });
         }
 
+        /// <summary>
+        /// A style added while the list is sorted, with a collection selected, joins that collection: OK stores it in
+        /// the report under the collection's name.
+        /// </summary>
+        [Fact]
+        public void AStyleAddedToTheSelectedCollectionWhileSortedKeepsTheCollection()
+        {
+            var report = new StiReport();
+            report.Styles.Add(new StiStyle("Heading") { CollectionName = "Titles" });
+
+            Form styleDesigner = null;
+            Run(report, designer =>
+            {
+                StiActions.Style.InvokeStyleDesigner(designer);
+                styleDesigner = Application.OpenForms.OfType<StiStyleDesigner>().Single();
+                Invoke(styleDesigner, "MenuItemSortAsc_Click");
+                var tree = Field<TreeView>(styleDesigner, "treeViewStyles");
+                tree.SelectedNode = All(tree.Nodes).Single(n => n.Tag as string == "Titles");
+                Invoke(styleDesigner, "ButtonAddComponentStyle_Click");
+                // The sort order is kept in the settings when the window closes: it is put back.
+                Invoke(styleDesigner, "MenuItemSortNone_Click");
+            }, new Dictionary<string, Action<Form>>(), designer =>
+            {
+                Field<Button>(styleDesigner, "btOk").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Titles", "Titles" }, designer.Report.Styles.Cast<StiBaseStyle>().Select(s => s.CollectionName));
+            });
+        }
+
+        private static void Invoke(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
         private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
         {
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));

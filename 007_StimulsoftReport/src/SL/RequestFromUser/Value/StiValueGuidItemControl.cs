@@ -117,6 +117,9 @@ namespace Stimulsoft.Report.SL.RequestFromUser.Value
                 return;
             }
 
+            if (checkBoxNotAssigned.Visibility == Visibility.Visible)
+                checkBoxNotAssigned.IsChecked = false;
+
             textBox.Text = _oldValue.Value;
             // The selected key is passed as the sender so dependent controls can filter on it
             // through FilterValues.

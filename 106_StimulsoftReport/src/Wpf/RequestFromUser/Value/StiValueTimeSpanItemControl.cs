@@ -47,6 +47,9 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                if (checkBoxNotAssigned.Visibility == System.Windows.Visibility.Visible)
+                    checkBoxNotAssigned.IsChecked = false;
+
                 // List values for this control are expected to be TimeSpan; another non-null type
                 // fails the cast.
                 dateTimeInput1.SelectedTime = (TimeSpan)e.NewValue;

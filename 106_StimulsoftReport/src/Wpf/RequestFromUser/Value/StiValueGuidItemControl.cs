@@ -72,6 +72,9 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
             }
             else
             {
+                if (checkBoxNotAssigned.Visibility == Visibility.Visible)
+                    checkBoxNotAssigned.IsChecked = false;
+
                 // List values for this control are expected to be Guid instances; any other
                 // non-null type fails the cast.
                 textBox.Text = ((Guid)e.NewValue).ToString();

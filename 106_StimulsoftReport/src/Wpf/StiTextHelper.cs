@@ -159,14 +159,14 @@ namespace Stimulsoft.Report.Wpf
                     // Right-aligned italic text is narrowed by a quarter of the point size so the
                     // slanted last glyph stays inside. For example, 12pt trims 3.
                     if (textInfo.FontStyleItalic && textInfo.HorizontalAlignment == TextAlignment.Right)
-                        formText.MaxTextWidth -= textInfo.FontSizeInPoints / 4;
+                        formText.MaxTextWidth = System.Math.Max(0.0, formText.MaxTextWidth - textInfo.FontSizeInPoints / 4);
                 }
             }
             else if (!Double.IsInfinity(textInfo.Rect.Width))
             {
                 formText.MaxTextWidth = textInfo.Rect.Width;
                 if (textInfo.FontStyleItalic && textInfo.HorizontalAlignment == TextAlignment.Right)
-                    formText.MaxTextWidth -= textInfo.FontSizeInPoints / 4;
+                    formText.MaxTextWidth = System.Math.Max(0.0, formText.MaxTextWidth - textInfo.FontSizeInPoints / 4);
             }
 
             formText.Trimming = textInfo.TextTrimming;

@@ -215,7 +215,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
                 {
                     formattedText.MaxTextWidth = textInfo.Rect.Height;
                     if (textInfo.FontStyleItalic && textInfo.HorizontalAlignment == TextAlignment.Right)
-                        formattedText.MaxTextWidth -= textInfo.FontSizeInPoints / 4; //Italic Corrector. For right aligned text
+                        formattedText.MaxTextWidth = System.Math.Max(0.0, formattedText.MaxTextWidth - textInfo.FontSizeInPoints / 4); //Italic Corrector. For right aligned text
                 }
             }
             else
@@ -226,7 +226,7 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Helpers
                 {
                     formattedText.MaxTextWidth = textInfo.Rect.Width;
                     if (textInfo.FontStyleItalic && textInfo.HorizontalAlignment == TextAlignment.Right)
-                        formattedText.MaxTextWidth -= textInfo.FontSizeInPoints / 4; //Italic Corrector. For right aligned text
+                        formattedText.MaxTextWidth = System.Math.Max(0.0, formattedText.MaxTextWidth - textInfo.FontSizeInPoints / 4); //Italic Corrector. For right aligned text
                 }
             }
 

@@ -241,7 +241,7 @@ namespace Stimulsoft.Report.MvcMobile
 </StiSerializer>", System.Security.SecurityElement.Escape(connectionType), System.Security.SecurityElement.Escape(connectionString),
                 System.Security.SecurityElement.Escape(connectionType.Replace("Database", "Source")), System.Security.SecurityElement.Escape(query));
 
-            Stream stream = new MemoryStream(System.Text.Encoding.Default.GetBytes(dictionaryText));
+            Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(dictionaryText));
 
             StiDictionary dictionary = new StiDictionary();
             dictionary.Load(stream);

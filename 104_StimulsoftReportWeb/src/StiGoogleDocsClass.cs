@@ -60,6 +60,10 @@ namespace Stimulsoft.Report.Web
                     li = provider.GetDocsForSilverlight();
                     provider.Logout();
                 }
+                else
+                {
+                    error = "GoogleDocs login failed.";
+                }
             }
             catch (Exception ex)
             {
@@ -146,6 +150,10 @@ namespace Stimulsoft.Report.Web
                     }
                     obj = provider.Create(parent, title, true);
                     provider.Logout();
+                }
+                else
+                {
+                    error = "GoogleDocs login failed.";
                 }
             }
             catch (Exception ex)

@@ -342,6 +342,19 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         [Fact]
+        public void PanelExportDrawsThePanelInItsBackColor()
+        {
+            SalesDashboard(out var dashboard, out _);
+            var panel = new Stimulsoft.Dashboard.Components.Panel.StiPanelElement { Name = "Panel1", Width = 6, Height = 4, BackColor = Color.LightYellow };
+            dashboard.Components.Add(panel);
+
+            var report = StiDashboardExportTools.ExportToReport(panel, new StiPdfDashboardExportSettings());
+            var container = report.RenderedPages.Cast<Stimulsoft.Report.Components.StiPage>().SelectMany(p => p.GetComponentsList())
+                .OfType<Stimulsoft.Report.Components.StiContainer>().Single(c => c.Name == "Panel1_Content");
+            Assert.Equal(Color.LightYellow.ToArgb(), ((StiSolidBrush)container.Brush).Color.ToArgb());
+        }
+
+        [Fact]
         public void RegionMapExportsAsAMapInTheStyleOfTheElement()
         {
             SalesDashboard(out var dashboard, out _);

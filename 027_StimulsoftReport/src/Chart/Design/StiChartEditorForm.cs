@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.Chart.Design
             // edited chart.
             this.tmpChartStyle = chart.Clone() as StiChart;
             // Clone that collects the edited settings. Its series are cleared and refilled below
-            // with the original series objects, not copies.
+            // with copies of the original series.
             this.tmpChartSettings = chart.Clone() as StiChart;
             this.tmpChartSettings.Series.Clear();
             #endregion
@@ -279,10 +279,11 @@ namespace Stimulsoft.Report.Chart.Design
             // The point table is built from the settings clone's area before any series is added
             // to the list.
             FillDateTablePoints(tmpChartSettings.Area);
-            foreach (StiSeries serie in chart.Series)
+            foreach (StiSeries chartSerie in chart.Series)
             {
-                // The same series instance is shared by the original chart and the settings clone,
-                // so the ApplyStyle call below changes the original chart's series as well.
+                // The settings clone gets a copy of each series, so the original chart's series
+                // change only in Wizard_FinishClick.
+                var serie = chartSerie.Clone() as StiSeries;
                 tmpChartSettings.Series.Add(serie);
                 // Series without a core pass null colors to GetColorBySeries because of the
                 // null-conditional; ApplyStyle itself still uses Core unguarded.

@@ -145,7 +145,9 @@ namespace Stimulsoft.Report.Chart.Design
 
             edSvc.DropDownControl(listBox);
 
-            // Whatever is selected when the drop-down closes becomes the new property value.
+            // Whatever is selected when the drop-down closes becomes the new property value; with
+            // nothing selected the value is kept.
+            if (listBox.SelectedItem == null) return value;
             return listBox.SelectedItem;
         }
         #endregion

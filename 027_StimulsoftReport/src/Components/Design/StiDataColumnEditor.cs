@@ -150,9 +150,9 @@ namespace Stimulsoft.Report.Components.Design
                 text = StiNameValidator.CorrectName(text, false);
                 if (text == value)
                 {
-                    // A leaf is selected; a matched node with children is expanded, its children
-                    // built, and the search continues with the next segment.
-                    if (node.Nodes.Count == 0)
+                    // A leaf or the path's last segment is selected; a matched node with children
+                    // is expanded, its children built, and the search continues with the next segment.
+                    if (node.Nodes.Count == 0 || index + 1 >= strs.Length)
                         view.SelectedNode = node;
                     else
                     {
@@ -268,7 +268,7 @@ namespace Stimulsoft.Report.Components.Design
 
             // The stored value is a dot-separated path, e.g. "Customers.Name" gives ["Customers",
             // "Name"].
-            var strs = ((string)value).Split('.');
+            var strs = ((string)value ?? string.Empty).Split('.');
             SelectDataSourceNode(strs, 0, TreeView.Nodes, TreeView);
 
             if (TreeView.SelectedNode == null)

@@ -485,7 +485,7 @@ namespace Stimulsoft.Base.Drawing.Design
         /// <summary>
         /// Matches one path part per tree level. Relation nodes compare by NameInSource, and every
         /// text goes through CorrectName so it compares like a binding name. A node is selected
-        /// when it has no children or the path has a single part. Otherwise the node is expanded,
+        /// when it has no children or matches the path's last part. Otherwise the node is expanded,
         /// which loads its children, before descending. Only the first node whose name matches is
         /// tried.
         /// </summary>
@@ -501,7 +501,7 @@ namespace Stimulsoft.Base.Drawing.Design
                 if (text != str)
                     continue;
 
-                if (node.Nodes.Count == 0 || strs.Length == 1)
+                if (node.Nodes.Count == 0 || index + 1 >= strs.Length)
                 {
                     view.SelectedNode = node;
                     return;

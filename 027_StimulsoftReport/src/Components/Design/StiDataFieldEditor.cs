@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.Components.Design
             TreeNode variablesNode = BuildVariables(component);
 
             this.selectedValue = value;
-            string[] strs = ((string)value).Split('.');
+            string[] strs = ((string)value ?? string.Empty).Split('.');
 
             //select dataSources node
             if (dataSourcesNode != null)

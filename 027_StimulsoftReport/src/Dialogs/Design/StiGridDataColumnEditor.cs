@@ -59,7 +59,7 @@ namespace Stimulsoft.Report.Dialogs.Design
         /// Follows a dotted path one part per level, comparing against node texts passed through
         /// the name validator, and selects the first leaf it reaches. With "Orders.Price" it
         /// expands "Orders" and selects "Price". A path that ends on a node that still has children
-        /// selects nothing.
+        /// selects that node.
         /// </summary>
         private void SelectNode(string[] strs, int index, TreeNodeCollection nodes, TreeView view)
         {
@@ -71,7 +71,7 @@ namespace Stimulsoft.Report.Dialogs.Design
                 nodeName = StiNameValidator.CorrectName(nodeName, false);
                 if (nodeName == text)
                 {
-                    if (node.Nodes.Count == 0)
+                    if (node.Nodes.Count == 0 || index + 1 >= strs.Length)
                     {
                         view.SelectedNode = node;
                         return;
@@ -116,7 +116,7 @@ namespace Stimulsoft.Report.Dialogs.Design
                 this.treeView.Nodes.Add(column);
             }
 
-            string[] strs = ((string)value).Split(new char[] { '.' });
+            string[] strs = ((string)value ?? string.Empty).Split(new char[] { '.' });
             this.SelectNode(strs, 0, this.treeView.Nodes, this.treeView);
 
             // When the current value matches no node, the "No" node at index 0 is selected.

@@ -110,9 +110,9 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
 
         private void ListBoxFormats_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // For a starred entry the mask shows the starred sample text, while StringFormat gets
-            // the pattern from Formats.
-            this.textBoxFormatMask.Text = this.listBoxFormats.SelectedItem as string;
+            // For a starred entry the list shows the sample text, while the mask and StringFormat
+            // get the pattern from Formats.
+            this.textBoxFormatMask.Text = this.Formats[this.listBoxFormats.SelectedIndex];
             // Formats is indexed by the list position, so this relies on the two staying in step.
             this.service.StringFormat = this.Formats[this.listBoxFormats.SelectedIndex];
             this.InvokeUpdateSample();

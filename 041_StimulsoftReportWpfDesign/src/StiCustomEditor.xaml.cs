@@ -122,9 +122,9 @@ namespace Stimulsoft.Report.WpfDesign
 		#region Handlers
 		private void LbFormatsSelection(object sender, SelectionChangedEventArgs e)
 		{
-			// Copies the displayed item into the mask box, so a starred entry puts its formatted
-			// preview, not its mask, into the box.
-			this.ebFormatMask.Text = this.lbFormats.SelectedItem as string;
+			// Copies the item's mask into the box; a starred entry shows its formatted preview in
+			// the list only.
+			this.ebFormatMask.Text = this.lbFormats.SelectedIndex >= 0 ? this.Formats[this.lbFormats.SelectedIndex] : null;
 			InvokeUpdateSample();
 		}
 		#endregion

@@ -121,9 +121,10 @@ namespace Stimulsoft.Report.Dictionary
         #region ICloneable
         public object Clone()
         {
-            // Shallow copy: the clone shares the inner list with the original, so adding or
-            // removing through either affects both.
-            return this.MemberwiseClone();
+            // Copy with its own inner list; the dimensions themselves are shared.
+            var collection = new StiChartDimensionCollection(this.chart);
+            foreach (StiChartDimension dimension in this) collection.Add(dimension);
+            return collection;
         }
         #endregion
 

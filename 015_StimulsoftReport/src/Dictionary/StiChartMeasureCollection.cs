@@ -118,8 +118,10 @@ namespace Stimulsoft.Report.Dictionary
         #region ICloneable
         public object Clone()
         {
-            // The clone shares the inner list, so changes through either copy show in both.
-            return this.MemberwiseClone();
+            // Copy with its own inner list; the measures themselves are shared.
+            var collection = new StiChartMeasureCollection(this.chart);
+            foreach (StiChartMeasure measure in this) collection.Add(measure);
+            return collection;
         }
         #endregion
 

@@ -169,9 +169,10 @@ namespace Stimulsoft.Report.Dictionary
         /// <returns>Copy of the collection.</returns>
         public object Clone()
         {
-            // Shallow copy. The clone shares this collection's inner list, so changes to the items
-            // in one show in the other.
-            return this.MemberwiseClone();
+            // Copy with its own inner list; the items themselves are shared.
+            var collection = new StiDimensionCollection();
+            collection.InnerList.AddRange(this.InnerList);
+            return collection;
         }
     }
     #endregion

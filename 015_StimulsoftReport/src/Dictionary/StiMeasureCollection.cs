@@ -170,9 +170,10 @@ namespace Stimulsoft.Report.Dictionary
         /// <returns>Copy of the collection.</returns>
         public object Clone()
         {
-            // This is a shallow copy. The clone shares the same inner list, so adding or removing
-            // items in either one changes both.
-            return this.MemberwiseClone();
+            // Copy with its own inner list; the items themselves are shared.
+            var collection = new StiMeasureCollection();
+            collection.InnerList.AddRange(this.InnerList);
+            return collection;
         }
     }
     #endregion

@@ -48,6 +48,26 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheChartWizardCancelledLeavesTheChartsSeriesAsTheyWere()
+        {
+            var report = new StiReport();
+            var chart = new StiChart();
+            report.Pages[0].Components.Add(chart);
+            var series = new StiClusteredColumnSeries { Title = "Sales" };
+            chart.Series.Add(series);
+
+            using (var form = new StiChartEditorForm(chart))
+            {
+                // The series is renamed on the Serieses page, then the wizard is cancelled.
+                Field<Control>(form, "tbSeriesName").Text = "Renamed";
+                Call(form, "Wizard_CancelClick", null, EventArgs.Empty);
+            }
+
+            Assert.Same(series, Assert.Single(chart.Series.Cast<StiSeries>()));
+            Assert.Equal("Sales", series.Title);
+        }
+
+        [Fact]
         public void TheSeriesPageShownLargerKeepsItsListBesideTheBoxesAndNamesTheAddedSeries()
         {
             var report = new StiReport();

@@ -301,6 +301,25 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void DataEngineAveragesAWholeNumberColumnInEachGroup()
+        {
+            // The infographics' data engine groups the rows by the customer and averages the quantities, an int column.
+            var table = new DataTable();
+            table.Columns.Add("Customer", typeof(string));
+            table.Columns.Add("Quantity", typeof(int));
+            table.Rows.Add("Anna", 2);
+            table.Rows.Add("Anna", 4);
+            table.Rows.Add("Boris", 5);
+
+            var result = Stimulsoft.Report.Data.XAnalysis.RunAnalysis(table,
+                new System.Collections.Generic.List<Stimulsoft.Report.Data.XDimensionField> { new Stimulsoft.Report.Data.XDimensionField("Orders", "Customer", typeof(string), Stimulsoft.Report.Data.XDimensionFunction.None) },
+                new System.Collections.Generic.List<Stimulsoft.Report.Data.XMeasureField> { new Stimulsoft.Report.Data.XMeasureField("Orders", "Quantity", Stimulsoft.Report.Data.XMeasureFunction.Avg) },
+                null, Stimulsoft.Report.Data.XDataJoinType.Inner);
+
+            Assert.Equal(new[] { "Anna:3", "Boris:5" }, result.Rows.Cast<DataRow>().Select(r => $"{r[0]}:{r[1]}").ToArray());
+        }
+
+        [Fact]
         public void DataTransformationGroupsFiltersAndSortsItsSource()
         {
             // The data engine joins Orders, drops the rows the filter fails, groups by the customer and totals the

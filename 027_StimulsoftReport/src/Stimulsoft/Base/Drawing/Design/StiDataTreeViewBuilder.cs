@@ -520,9 +520,9 @@ namespace Stimulsoft.Base.Drawing.Design
 
                 if (text == sName)
                 {
-                    // Stops at a leaf or when the path has only one part, so a bare data source
-                    // name selects the data source node itself.
-                    if (node.Nodes.Count == 0 || strs.Length == 1)
+                    // Stops at a leaf or at the path's last part, so a bare data source name
+                    // selects the data source node itself.
+                    if (node.Nodes.Count == 0 || index + 1 >= strs.Length)
                     {
                         view.SelectedNode = node;
                         break;

@@ -43,8 +43,8 @@ public class StiTextFormatCTService : StiCTService
 					break;
 				}
 			}
-			// If no selected item implements IStiTextFormat, stiComponent stays null and the next
-			// line throws. The catch below then reports the error.
+			// CreateMenuItem offers the item only when a selected component implements
+			// IStiTextFormat, so stiComponent is found here.
 			using (StiTextFormatEditorForm stiTextFormatEditorForm = new StiTextFormatEditorForm((stiComponent as IStiTextFormat)!, base.Designer))
 			{
 				if (stiComponent.Report.Designer != null && stiComponent.Report.Designer.DesignerControl != null)
@@ -86,13 +86,13 @@ public class StiTextFormatCTService : StiCTService
 	public override void CreateMenuItem(StiDesignerControl designer)
 	{
 		base.Designer = designer;
-		// The item is added only when some selected component implements IStiText. The first such
-		// component is kept in Component.
+		// The item is added only when some selected component implements IStiText and
+		// IStiTextFormat. The first such component is kept in Component.
 		StiComponentsCollection selected = designer.GetSelected();
 		base.Component = null;
 		foreach (StiComponent item in selected)
 		{
-			if (item is IStiText)
+			if (item is IStiText && item is IStiTextFormat)
 			{
 				base.Component = item;
 				break;

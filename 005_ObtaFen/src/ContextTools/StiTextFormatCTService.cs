@@ -34,7 +34,8 @@ namespace ObtaFen.ContextTools
         }
 
         /// <summary>
-        /// Returns no button unless at least one selected component implements IStiText.
+        /// Returns no button unless at least one selected component implements IStiText and
+        /// IStiTextFormat.
         /// </summary>
         public override StiButton2 CreateTopMenuButton(StiDesignerControl designer)
         {
@@ -44,7 +45,7 @@ namespace ObtaFen.ContextTools
             StiComponent component = null;
             foreach (StiComponent itemComponent in components)
             {
-                if (itemComponent is IStiText)
+                if (itemComponent is IStiText && itemComponent is IStiTextFormat)
                 {
                     component = itemComponent;
                     break;

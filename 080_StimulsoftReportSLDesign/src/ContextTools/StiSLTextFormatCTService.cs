@@ -124,7 +124,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
 
         /// <summary>
         /// Returns null, so the button is hidden, unless at least one selected component is
-        /// IStiText. The first such component is remembered.
+        /// IStiText and IStiTextFormat. The first such component is remembered.
         /// </summary>
         public override Control CreateMenuItem(StiSLDesignerControl designerControl)
         {
@@ -133,7 +133,7 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
             this.component = null;
             foreach (StiComponent comp in list)
             {
-                if (comp is IStiText)
+                if (comp is IStiText && comp is IStiTextFormat)
                 {
                     this.component = comp;
                     break;

@@ -398,7 +398,8 @@ namespace Stimulsoft.Report.Design.Panels
                 return;
             }
 
-            if (fromNode.Parent == toNode.Parent && fromNode != toNode)
+            if (fromNode.Parent == toNode.Parent && fromNode != toNode &&
+                (!(fromNode.Tag is StiDataColumn) || toNode.Tag is StiDataColumn))
             {
                 this.DictionaryControl.tvData.BeginUpdate();
 

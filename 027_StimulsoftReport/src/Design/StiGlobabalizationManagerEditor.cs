@@ -43,6 +43,9 @@ namespace Stimulsoft.Report.Design
 
             string originalValue = value as string;
             var component = context.Instance as StiComponent;
+            if (component == null && context.Instance is object[] instances && instances.Length > 0)
+                component = instances[0] as StiComponent;
+            if (component == null) return originalValue;
             var gl = component.Report.GlobalizationManager as IStiGlobalizationManagerList;
             // Reports whose globalization manager lacks the name list keep their current value
             // unchanged.

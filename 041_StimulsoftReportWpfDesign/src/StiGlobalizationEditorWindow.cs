@@ -611,6 +611,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     this.BuildCultures();
                     this.listBoxCultures.SelectedIndex = index;
+                    this.BuildComponents();
                     this.locked = false;
                 }
                 this.Activate();

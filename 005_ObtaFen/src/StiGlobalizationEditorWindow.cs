@@ -387,6 +387,7 @@ namespace ObtaFen
 
 					this.BuildCultures();
 					this.listBoxCultures.SelectedIndex = index;
+					this.BuildComponents();
 
 					this.locked = false;
 				}

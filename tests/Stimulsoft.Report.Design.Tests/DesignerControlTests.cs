@@ -518,6 +518,44 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The text editor of a text that shows a system variable opens on its System Variables tab and fills the tree
+        /// of its Data Column tab as well (the data sources under the "No" entry), so that a column can be chosen there.
+        /// </summary>
+        [Fact]
+        public void TheTextEditorOfASystemVariableListsTheDataSources()
+        {
+            var report = ReportWithTitle();
+            var products = new Stimulsoft.Report.Dictionary.StiDataTableSource("Products", "Products");
+            products.Columns.Add(new Stimulsoft.Report.Dictionary.StiDataColumn("Name", typeof(string)));
+            report.Dictionary.DataSources.Add(products);
+            report.Pages[0].Components.OfType<StiText>().Single().Text = "{PageNumber}";
+
+            using (var form = new StiRibbonDesigner(report))
+            {
+                var designer = Show(form);
+                Title(designer).Select();
+                var onSystemVariables = false;
+                var sources = new List<string>();
+                ModalDialog.Run<Stimulsoft.Report.Design.Editors.StiSystemTextEditorForm, bool>(() =>
+                {
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(designer.CurrentPageView.View, new object[] { EventArgs.Empty });
+                    return true;
+                }, f =>
+                {
+                    IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+                    onSystemVariables = Field<Stimulsoft.Controls.StiTabulator>(f, "TabControl").SelectedTab == Field<Stimulsoft.Controls.StiTabulatorPage>(f, "pageSystemVariables");
+                    sources.AddRange(Nodes(Field<TreeView>(f, "treeViewDataColumn").Nodes)
+                        .Select(n => (n.Tag as Stimulsoft.Report.Dictionary.StiDataSource)?.Name).Where(n => n != null));
+                    f.DialogResult = DialogResult.Cancel;
+                });
+
+                Assert.True(onSystemVariables);
+                Assert.Equal(new[] { "Products" }, sources);
+                Assert.Equal("{PageNumber}", Title(designer).Text.Value);
+            }
+        }
+
+        /// <summary>
         /// Each key typed in the text editor stays, also while the completion list that a letter opens is shown.
         /// </summary>
         [Fact]

@@ -353,5 +353,48 @@ namespace Stimulsoft.Report.Design.Tests
 
             Assert.Equal("de-DE", Assert.Single(report.GlobalizationStrings.Cast<StiGlobalizationContainer>()).CultureName);
         }
+
+        /// <summary>
+        /// After the last of three cultures is removed in the globalization editor, the culture selected in its place
+        /// is the one whose strings the editor lists and changes.
+        /// </summary>
+        [Fact]
+        public void AfterACultureIsRemovedTheGlobalizationEditorEditsTheSelectedCulture()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new Stimulsoft.Base.Drawing.RectangleD(1, 1, 3, 0.5)) { Name = "Title", Text = "Sales" });
+            foreach (var name in new[] { "de-DE", "fr-FR", "it-IT" })
+            {
+                var container = new StiGlobalizationContainer(name);
+                container.FillItemsFromReport(report);
+                report.GlobalizationStrings.Add(container);
+            }
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                StiActions.Report.InvokeGlobalizationEditor((StiDesignerControl)window.DesignerControl);
+                var editor = Application.OpenForms.OfType<StiGlobalizationEditorForm>().Single();
+                try
+                {
+                    DesignerDialogs.Field<ListBox>(editor, "listBoxCultures").SelectedIndex = 2;
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(DesignerDialogs.Field<Control>(editor, "toolButtonRemoveCulture"), new object[] { EventArgs.Empty });
+                    Assert.Equal(1, DesignerDialogs.Field<ListBox>(editor, "listBoxCultures").SelectedIndex);
+
+                    var item = (StiGlobalizationItem)DesignerDialogs.Field<ListBox>(editor, "listBoxComponents").SelectedItem;
+                    DesignerDialogs.Field<StiCodeEditor>(editor, "codeEditorExpression").Text = "Ventes";
+
+                    Assert.Contains(report.GlobalizationStrings[1].Items.Cast<StiGlobalizationItem>(), i => ReferenceEquals(i, item));
+                    Assert.Equal("Ventes", item.Text);
+                    Assert.DoesNotContain(report.GlobalizationStrings[0].Items.Cast<StiGlobalizationItem>(), i => i.Text == "Ventes");
+                }
+                finally
+                {
+                    editor.Close();
+                }
+            }
+        }
     }
 }

@@ -113,7 +113,7 @@ namespace ObtaFen
             var textItem = new TextBlock { Text = text };
             image.Margin = new Thickness(0, 0, 3, 0);
 
-            var stackPanel = new StackPanel { IsHitTestVisible = false, Orientation = Orientation.Horizontal };
+            var stackPanel = new StackPanel { IsHitTestVisible = true, Orientation = Orientation.Horizontal };
 
             stackPanel.Children.Add(image);
             stackPanel.Children.Add(textItem);

@@ -50,12 +50,12 @@ namespace ObtaFen
 
             var selectedComponents = ((StiContainer)page).GetSelectedComponents();
 
-            // The minimums are seeded from the first component so they don't stay at 0 for
-            // positive coordinates; with no selection both stay 0.
+            // The minimums start from the largest value so they don't stay at 0 for positive
+            // coordinates; with no selection both stay 0.
             if (selectedComponents.Count > 0)
             {
-                maxLeft = selectedComponents[0].Left;
-                maxTop = selectedComponents[0].Top;
+                maxLeft = double.MaxValue;
+                maxTop = double.MaxValue;
             }
 
             foreach (StiComponent comp in selectedComponents)

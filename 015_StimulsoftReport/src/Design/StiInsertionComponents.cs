@@ -97,12 +97,12 @@ namespace Stimulsoft.Report.Design
                 StiComponentsCollection comps = designer.Report.GetCurrentPage().GetSelectedComponents();
 
                 #region Prepare components
-                // The first component seeds the minimum search. An empty selection leaves both
+                // The minimum search starts from the largest value. An empty selection leaves both
                 // deltas at zero and moves nothing.
                 if (comps.Count > 0)
                 {
-                    deltaX = comps[0].Left;
-                    deltaY = comps[0].Top;                    
+                    deltaX = double.MaxValue;
+                    deltaY = double.MaxValue;                    
                 }
                 foreach (StiComponent comp in comps)
                 {

@@ -111,13 +111,13 @@ namespace Stimulsoft.Report.Design
             double Left = 0;
             double Top = 0;
 
-            // The first selected component seeds the minimum, so the result is the real top-left
-            // corner and not the page origin.
+            // The minimum starts from the largest value, so the result is the real top-left
+            // corner of the snapped positions and not the page origin.
             var comps = ((StiContainer)designer.Report.GetCurrentPage()).GetSelectedComponents();
             if (comps.Count > 0)
             {
-                Left = comps[0].Left;
-                Top = comps[0].Top;
+                Left = double.MaxValue;
+                Top = double.MaxValue;
             }
                                               
             foreach (StiComponent comp in (StiComponentsCollection)comps)

@@ -66,13 +66,13 @@ namespace Stimulsoft.Report.WpfDesign
                 double top = 0;
 
                 var comps = designer.Report.GetCurrentPage().GetSelectedComponents();
-                // Starts from the first component, not from zero, so the minimum is the real
-                // top-left corner even when every coordinate is positive. With no selection
-                // nothing is moved.
+                // Starts from the largest value, not from zero, so the minimum is the real
+                // top-left corner of the snapped positions even when every coordinate is
+                // positive. With no selection nothing is moved.
                 if (comps.Count > 0)
                 {
-                    left = comps[0].Left;
-                    top = comps[0].Top;
+                    left = double.MaxValue;
+                    top = double.MaxValue;
                 }
 
                 foreach (StiComponent comp in comps)

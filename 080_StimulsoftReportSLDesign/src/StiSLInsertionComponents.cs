@@ -77,8 +77,8 @@ namespace Stimulsoft.Report.SLDesign
 
                 if (comps.Count > 0)
                 {
-                    minLeft = comps[0].Left;
-                    minTop = comps[0].Top;
+                    minLeft = double.MaxValue;
+                    minTop = double.MaxValue;
                 }
 
                 foreach (StiComponent comp in comps)

@@ -132,11 +132,14 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Only drops the designer reference; the ZoomChanged handler added in the constructor
-        /// stays attached.
+        /// Detaches the ZoomChanged handler added in the constructor and drops the designer
+        /// reference.
         /// </summary>
         public void Dispose()
         {
+            if (this.Designer != null)
+                this.Designer.ZoomChanged -= OnZoomChanged;
+
             this.Designer = null;
         }
 

@@ -87,11 +87,13 @@ namespace ObtaFen
         }
 
         /// <summary>
-        /// Drops the references, but the ZoomChanged subscription made in the constructor stays
-        /// attached.
+        /// Detaches the ZoomChanged subscription made in the constructor and drops the references.
         /// </summary>
         public void Dispose()
         {
+            if (Designer != null)
+                Designer.ZoomChanged -= OnZoomChanged;
+
             Designer = null;
             DraggingComponent = null;
             DraggingLabelComponent = null;

@@ -145,7 +145,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
                     string groupText = null;
                     // The caption is taken from the first style's CollectionName; the loop only
                     // reads that first item.
-                    foreach (StiStyle style in styles)
+                    foreach (StiBaseStyle style in styles)
                     {
                         groupText = style.CollectionName;
                         break;

@@ -87,7 +87,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                     // The caption comes from the first style's collection name; a file with no
                     // styles gives a button with a null caption.
                     string categoryName = null;
-                    foreach (StiStyle style in styles)
+                    foreach (StiBaseStyle style in styles)
                     {
                         categoryName = style.CollectionName;
                         break;

@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.WpfDesign
         {
             // While the constructor fills the list, selection changes must not overwrite the
             // service's current format.
-            if (!locked)
+            if (!locked && lbFormats.SelectedIndex >= 0)
             {
                 // Formats and the list items are filled in the same order, so the selected index
                 // maps directly to the stored format string.

@@ -334,21 +334,26 @@ namespace DesignerV2.Wpf
             this.ShutdownMode = ShutdownMode.OnExplicitShutdown;
             var form = new StiLoadPasswordWindow { Topmost = true, FileName = arg };
 
-            if (form.ShowDialog() == true)
+            try
             {
-                try
+                if (form.ShowDialog() == true)
                 {
-                    report = new StiReport();
-                    report.LoadEncryptedReport(arg, form.Password);
-                }
-                catch (StiDashboardNotSupportedException)
-                {
-                    StiDashboardNotSupportedWindow.Run();
-                    return false;
+                    try
+                    {
+                        report = new StiReport();
+                        report.LoadEncryptedReport(arg, form.Password);
+                    }
+                    catch (StiDashboardNotSupportedException)
+                    {
+                        StiDashboardNotSupportedWindow.Run();
+                        return false;
+                    }
                 }
             }
-            
-            this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            finally
+            {
+                this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
 
             return true;
         }

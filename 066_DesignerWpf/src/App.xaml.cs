@@ -454,20 +454,26 @@ namespace Designer.Wpf
             this.ShutdownMode = ShutdownMode.OnExplicitShutdown;
 
             var window = new StiLoadPasswordWindow { Topmost = true, FileName = arg };
-            if (window.ShowDialog() == true)
+            try
             {
-                try
+                if (window.ShowDialog() == true)
                 {
-                    report = new StiReport();
-                    report.LoadEncryptedReport(arg, window.Password);
-                }
-                catch (StiDashboardNotSupportedException)
-                {
-                    StiDashboardNotSupportedWindow.Run();
-                    return false;
+                    try
+                    {
+                        report = new StiReport();
+                        report.LoadEncryptedReport(arg, window.Password);
+                    }
+                    catch (StiDashboardNotSupportedException)
+                    {
+                        StiDashboardNotSupportedWindow.Run();
+                        return false;
+                    }
                 }
             }
-            this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            finally
+            {
+                this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
 
             return true;
         }
@@ -503,12 +509,18 @@ namespace Designer.Wpf
             // Cancelling the prompt leaves the report unchanged, but the viewer flag below is
             // still set. The viewer then shows the previously loaded report or an empty one.
             var window = new StiLoadPasswordWindow { Topmost = true, FileName = arg };
-            if (window.ShowDialog() == true)
+            try
             {
-                report = new StiReport();
-                report.LoadEncryptedDocument(arg, window.Password);
+                if (window.ShowDialog() == true)
+                {
+                    report = new StiReport();
+                    report.LoadEncryptedDocument(arg, window.Password);
+                }
             }
-            this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            finally
+            {
+                this.ShutdownMode = ShutdownMode.OnLastWindowClose;
+            }
 
             this.isReportViewer = true;
 

@@ -28,10 +28,10 @@ namespace Stimulsoft.Report.TaskScheduler.UI
         {
             if (this.listBoxActions.Items.Count == 0)
             {
-                // Blocks saving a job with no actions. The message is written here, and its
-                // visibility is set on the line below.
+                // Blocks saving a job with no actions. The message is written here and shown on
+                // the line below.
                 this.shedulerWindow.error.Text = "No action set!";
-                this.shedulerWindow.error.Visibility = Visibility.Collapsed;
+                this.shedulerWindow.error.Visibility = Visibility.Visible;
                 return false;
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -47,9 +48,11 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                 // unclamped.
                 if (comboBox1 == null) return value;
 
-                // Text that does not parse counts as zero, which the clamp below raises to one
-                // minute.
-                if (!double.TryParse(comboBox1.Text, out var doubleValue))
+                // The suggestions are written with a dot and read with the invariant culture; an
+                // amount typed with the current culture's separator is read with it. Text that
+                // does not parse counts as zero, which the clamp below raises to one minute.
+                if (!double.TryParse(comboBox1.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out var doubleValue) &&
+                    !double.TryParse(comboBox1.Text, out doubleValue))
                 {
                     doubleValue = 0;
                 }

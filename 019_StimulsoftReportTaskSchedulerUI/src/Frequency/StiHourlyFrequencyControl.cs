@@ -32,14 +32,13 @@ namespace Stimulsoft.Report.TaskScheduler.UI.Frequency
 
         public StiTrigger GetTrigger()
         {
-            // This is a daily trigger whose repetition fires every hour for one day from
-            // StartBoundary. The spinner therefore sets the spacing in days between those hourly
-            // days, not hours between runs.
+            // This is a daily trigger whose repetition fires across one day from StartBoundary.
+            // The spinner sets the hours between those runs.
             return new StiDailyTrigger(1)
             {
                 StartBoundary = timePickerRunAtTime.CurrentlySelectedDate,
-                DaysInterval = (short)intUpDownRunEvery.Value,
-                Repetition = new StiRepetitionPattern(TimeSpan.FromHours(1), TimeSpan.FromDays(1), false)
+                DaysInterval = 1,
+                Repetition = new StiRepetitionPattern(TimeSpan.FromHours((short)intUpDownRunEvery.Value), TimeSpan.FromDays(1), false)
             };
         }
 
@@ -49,7 +48,8 @@ namespace Stimulsoft.Report.TaskScheduler.UI.Frequency
         }
 
         /// <summary>
-        /// Stores the day interval only. The fixed one-hour repetition is not copied into the item.
+        /// Stores the hours between runs as the interval. The repetition itself is not copied into
+        /// the item.
         /// </summary>
         public void ApplyData(StiTaskSchedulerItem taskSchedulerItem)
         {

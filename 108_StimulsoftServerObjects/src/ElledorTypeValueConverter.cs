@@ -170,6 +170,9 @@ namespace Stimulsoft.Server.Objects
                 // 8 characters before decoding.
                 return $"Metafile{StiMetafileConverter.MetafileToString((Metafile)value)}";
             }
+            else if (value is System.Drawing.Image)
+                return $"Image{Convert.ToBase64String(StiImageConverter.ImageToBytes((System.Drawing.Image)value))}";
+
             else if (value is float)
                 return ((float)value).ToString(CultureInfo.CreateSpecificCulture("en-US"));
 
@@ -209,7 +212,7 @@ namespace Stimulsoft.Server.Objects
                 // restores the caller's culture.
                 StiCultureHelper.SetEnCulture();
 
-                if (value == "null") return "null";
+                if (value == "null") return type == typeof(string) ? value : null;
 
                 if (type == typeof(string)) return value;
                 // Null or empty text gives the type's default: false, zero, a space,
@@ -237,7 +240,7 @@ namespace Stimulsoft.Server.Objects
                 // day of the call.
                 if (type == typeof(DateTime)) return string.IsNullOrEmpty(value) ? DateTime.Today : new DateTime(long.Parse(value));
                 if (type == typeof(Guid)) return string.IsNullOrEmpty(value) ? Guid.Empty : Guid.Parse(value);
-                if (type == typeof(System.Drawing.Image))
+                if (typeof(System.Drawing.Image).IsAssignableFrom(type))
                 {
                     // The prefixes are matched case-sensitively. 8 and 5 are the lengths of
                     // "Metafile" and "Image".

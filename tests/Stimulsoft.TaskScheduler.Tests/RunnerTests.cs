@@ -49,6 +49,24 @@ namespace Stimulsoft.TaskScheduler.Tests
         }
 
         [Fact]
+        public void AnHtml5ResultIsWrittenAsAZipArchiveNamedZip()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new RectangleD(0, 0, 10, 1), "Hello from the scheduler") { Name = "Greeting" });
+            var reportPath = Path.Combine(Folder, "Greeting.mrt");
+            report.Save(reportPath);
+            var item = new StiTaskSchedulerItem { ID = Guid.NewGuid().ToString(), Name = "Greeting" };
+            item.Actions.Add(new StiRunReportActionItem { Path = reportPath, Folder = Path.Combine(Folder, "results"), ResultType = StiFileType.Html5 });
+            item.TrySave();
+
+            StiTaskSchedulerSettings.Run(item.ID);
+
+            var result = Assert.Single(Directory.GetFiles(Path.Combine(Folder, "results")));
+            Assert.Equal("Greeting.zip", Path.GetFileName(result));
+            Assert.Equal("PK", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(result), 0, 2));
+        }
+
+        [Fact]
         public void TheLogViewerReadsTheLogOfAFailedRunAndTheJobKeepsItsStatus()
         {
             var item = SaveJob(Path.Combine(Folder, "Missing.mrt"));

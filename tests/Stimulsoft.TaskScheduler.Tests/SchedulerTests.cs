@@ -147,6 +147,27 @@ namespace Stimulsoft.TaskScheduler.Tests
         }
 
         [Fact]
+        public void AnImageParameterIsReadBackAsTheImage()
+        {
+            var runReport = new StiRunReportActionItem();
+            using (var logo = new System.Drawing.Bitmap(3, 2))
+            {
+                logo.SetPixel(1, 1, System.Drawing.Color.Red);
+                runReport.Parameters.Add(new StiReportParameter("Logo", logo));
+                var item = new StiTaskSchedulerItem { ID = Guid.NewGuid().ToString(), Name = "Logo" };
+                item.Actions.Add(runReport);
+                item.TrySave();
+            }
+
+            var collection = new StiTaskSchedulerItemCollection();
+            collection.TryLoad();
+            var loadedRun = Assert.IsType<StiRunReportActionItem>(Assert.Single(Assert.Single(collection).Actions));
+            var image = Assert.IsType<System.Drawing.Bitmap>(Assert.Single(loadedRun.Parameters).Value);
+            Assert.Equal(new System.Drawing.Size(3, 2), image.Size);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), image.GetPixel(1, 1).ToArgb());
+        }
+
+        [Fact]
         public void MissingOrBrokenJobsGiveNullAndSayWhyInTheLog()
         {
             var good = new StiTaskSchedulerItem { ID = "good", Name = "Good" };

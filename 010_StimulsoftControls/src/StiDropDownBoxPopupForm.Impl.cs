@@ -259,7 +259,7 @@ namespace Stimulsoft.Controls
         }
 
         /// <summary>
-        /// Width is the widest item text plus 10 scaled pixels. Height is all rows plus 2 scaled
+        /// Width is the widest item text plus 10 scaled pixels. Height is at most maxDropDownItems rows plus 2 scaled
         /// pixels top and bottom, e.g. 5 rows of 20 px with I2 = 2 give 104. An empty list returns
         /// width 0 and one row height.
         /// </summary>
@@ -274,7 +274,7 @@ namespace Stimulsoft.Controls
 
             maxDropDownItems = Math.Min(maxDropDownItems, this.ListBoxItems.Items.Count);
 
-            int itemsHeight = this.ListBoxItems.Items.Count * this.ListBoxItems.ItemHeight;
+            int itemsHeight = maxDropDownItems * this.ListBoxItems.ItemHeight;
 
             // Null items are skipped, and text is measured with the list box font.
             foreach (var item in this.ListBoxItems.Items.Cast<object>().Where(i => i != null))

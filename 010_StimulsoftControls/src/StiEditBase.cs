@@ -149,9 +149,10 @@ namespace Stimulsoft.Controls
 
         protected override void OnGotFocus(EventArgs e)
         {
-            // Focus is passed on to Input so that typing goes straight to the text box.
-            this.Input.Focus();
-            base.OnGotFocus(e);
+            // Focus is passed on to Input so that typing goes straight to the text box;
+            // Input_GotFocus then raises GotFocus for this control.
+            if (!this.Input.Focus())
+                base.OnGotFocus(e);
         }
 
         /// <summary>

@@ -573,8 +573,8 @@ namespace Stimulsoft.Controls
         protected override void OnNullStateChanged(EventArgs e)
         {
             base.OnNullStateChanged(e);
-            // The null state hides Input regardless of Enabled or TextBoxVisible.
-            this.Input.Visible = !IsNullState;
+            // The null state hides Input; otherwise Enabled and TextBoxVisible decide.
+            this.Input.Visible = !IsNullState && GetTextBoxVisibility();
         }
 
         protected virtual void PaintContent(PaintEventArgs p)

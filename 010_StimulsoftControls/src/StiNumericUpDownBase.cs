@@ -249,7 +249,7 @@ namespace Stimulsoft.Controls
         {
             base.OnEnabledChanged(e);
 
-            this.Input.Visible = this.Enabled;
+            this.Input.Visible = this.Enabled && !this.ReadOnly;
             this.Invalidate();
         }
 
@@ -553,13 +553,14 @@ namespace Stimulsoft.Controls
         }
 
         /// <summary>
-        /// A mouse press focuses the control and steps the value once if it lands on a half of the
+        /// A mouse press focuses the control when it lacks focus and steps the value once if it lands on a half of the
         /// buttons area. The repaint then shows the pressed state.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            this.Focus();
+            if (!this.Focused)
+                this.Focus();
 
             this.isPressed = true;
             // Uses the live cursor position, because presses forwarded from the inner editor carry

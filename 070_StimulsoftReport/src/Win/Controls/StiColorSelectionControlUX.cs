@@ -379,7 +379,10 @@ namespace Stimulsoft.Report.Win.Controls
             this.DrawFocusItem(g, this.moreColorsRectangle, this.moreColorsFocus);
 
             var colorImgRect = new Rectangle(nextX + this.marginStep, nextY + this.marginStep, this.sizeItemColor, this.sizeItemColor);
-            g.DrawImage(this.GetImageMoreColor(), colorImgRect);
+            using (var imageMoreColor = this.GetImageMoreColor())
+            {
+                g.DrawImage(imageMoreColor, colorImgRect);
+            }
 
             textRect = new Rectangle(colorImgRect.Right + this.marginStep, colorImgRect.Y, this.moreColorsRectangle.Right - colorImgRect.Right + this.marginStep, colorImgRect.Height);
             this.DrawItemText(g, textRect, this.LocMoreColors);
@@ -510,8 +513,13 @@ namespace Stimulsoft.Report.Win.Controls
 
             var resName = "SystemImages.ColorPickerCustomColors" + factorStr + ".png";
 
-            // A new Bitmap is created on every paint and never disposed here.
-            return new Bitmap(typeof(DotNetBarManager).Assembly.StiGetManifestResourceStream("Stimulsoft.Controls.Win." + resName));
+            // A new Bitmap is created on every paint; the painter disposes it. The copy lets the
+            // resource stream be closed here.
+            using (var stream = typeof(DotNetBarManager).Assembly.StiGetManifestResourceStream("Stimulsoft.Controls.Win." + resName))
+            using (var image = new Bitmap(stream))
+            {
+                return new Bitmap(image);
+            }
         }
 
         private void DrawColorRect(Graphics g, Rectangle rect, string colorText)

@@ -374,7 +374,10 @@ namespace Stimulsoft.Report.Design.Controls
             moreColorsRectangle = new Rectangle(cw, ch, GetWidth(), StiScaleUI.XXI(20));
             DrawFocusItem(g, moreColorsRectangle, this.moreColorsFocus);
             Rectangle imageColorRect = new Rectangle(cw + this.marginStep, ch + this.marginStep, this.sizeItemColor, this.sizeItemColor);
-            g.DrawImage(GetImageMoreColor(), imageColorRect);
+            using (var imageMoreColor = GetImageMoreColor())
+            {
+                g.DrawImage(imageMoreColor, imageColorRect);
+            }
             Rectangle moreTextRect = new Rectangle(imageColorRect.Right + this.marginStep, imageColorRect.Y, moreColorsRectangle.Right - imageColorRect.Right + this.marginStep, imageColorRect.Height);
             DrawItemText(g, moreTextRect, LocMoreColors);
             ch += moreColorsRectangle.Height;
@@ -533,7 +536,11 @@ namespace Stimulsoft.Report.Design.Controls
 
             string pathImage = "SystemImages.ColorPickerCustomColors" + pathPrefix + ".png";
 
-            return new Bitmap(Stimulsoft.Base.AssemblyExt.StiGetManifestResourceStream(typeof(Stimulsoft.Controls.Win.DotNetBar.DotNetBarManager).Assembly, "Stimulsoft.Controls.Win." + pathImage));
+            using (var stream = Stimulsoft.Base.AssemblyExt.StiGetManifestResourceStream(typeof(Stimulsoft.Controls.Win.DotNetBar.DotNetBarManager).Assembly, "Stimulsoft.Controls.Win." + pathImage))
+            using (var image = new Bitmap(stream))
+            {
+                return new Bitmap(image);
+            }
         }
 
         private void DrawColorRect(Graphics g, Rectangle rect, string colorText, bool drawBorder)

@@ -97,6 +97,7 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
             if (titlePosition != value)
             {
                 titlePosition = value;
+                cachedMeasureSizes.Clear();
                 UpdateTitle();
             }
         }
@@ -933,7 +934,7 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
         if (TitlePosition == StiTabControlTitlePosition.Right)
         {
             rectMarker = new Rectangle(
-                StiScaleUI.I(12),
+                rect.X + StiScaleUI.I(12),
                 rect.Y + (rect.Height - StiScaleUI.I12) / 2,
                 StiScaleUI.I12,
                 StiScaleUI.I12);
@@ -1335,7 +1336,7 @@ public class StiTabControl : ContainerControl, IStiVisualThemeControl
         var dropPoint = PointToClient(new Point(e.X, e.Y));
         StiTabPage page = this.GetTabPageAtPoint(dropPoint);
 
-        if (page != null && !page.LockDrop && dragTabPage != null)
+        if (page != null && !page.LockDrop && dragTabPage != null && this.Controls.Contains(dragTabPage))
         {
             int removeIndex = Controls.IndexOf(dragTabPage);
             int insertIndex = Controls.IndexOf(page);

@@ -54,6 +54,8 @@ namespace Stimulsoft.Controls
 
                     this.format = value;
                     this.UpdateFormatSettings();
+                    if (this.SimpleTextBox)
+                        this.Input.Mask = "";
 
                     if (hasText)
                     {

@@ -107,6 +107,37 @@ namespace Stimulsoft.Controls.Tests
         }
     }
 
+    public class SignatureColorButtonTests
+    {
+        /// <summary>
+        /// The signature editor's Set Text and Insert Image buttons are not checkable: a press on their
+        /// left part raises ActionClick and leaves them unchecked.
+        /// </summary>
+        [Fact]
+        public void PressOnActionPartRaisesActionClick()
+        {
+            using (var form = new Form { ShowInTaskbar = false, Size = new Size(300, 200) })
+            {
+                var button = new StiSignatureColorButtonUX { IsCheckelableActionButton = false, Bounds = new Rectangle(10, 10, 80, 30) };
+                form.Controls.Add(button);
+                form.Show();
+                Application.DoEvents();
+
+                var clicks = 0;
+                button.ActionClick += (sender, e) => clicks++;
+
+                var point = new Point(10, 15);
+                Cursor.Position = button.PointToScreen(point);
+                UserInput.MouseDown(button, point);
+
+                Assert.Equal(1, clicks);
+                Assert.False(button.IsChecked);
+
+                form.Close();
+            }
+        }
+    }
+
     public class TabControlTests
     {
         [Fact]
@@ -147,6 +178,43 @@ namespace Stimulsoft.Controls.Tests
                 // Selecting the page already shown raises nothing.
                 tabControl.SelectedTab = data;
                 Assert.Single(changes);
+
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Titles that overflowed a narrow control fit once it is widened: the scroll buttons go, and a
+        /// click where the right one stood selects the title there instead of scrolling titles away.
+        /// </summary>
+        [Fact]
+        public void ClickWhereScrollButtonStoodSelectsTitleOnceTitlesFit()
+        {
+            using (var form = new Form { ShowInTaskbar = false, Size = new Size(500, 300) })
+            {
+                var tabControl = new StiTabControl { Bounds = new Rectangle(0, 0, 80, 200) };
+                var pages = new[] { new StiTabPage("General"), new StiTabPage("Data"), new StiTabPage("Bookmarks") };
+                tabControl.Controls.AddRange(pages);
+                form.Controls.Add(tabControl);
+
+                form.Show();
+                tabControl.Refresh();
+                Application.DoEvents();
+
+                tabControl.Width = 450;
+                tabControl.Refresh();
+                Application.DoEvents();
+
+                var title = tabControl.GetTitleRectangle();
+                var point = new Point(80 - 8, title.Top + title.Height / 2);
+                var page = tabControl.GetTabPageAtPoint(point);
+                Assert.NotNull(page);
+
+                UserInput.MouseDown(tabControl, point);
+                Application.DoEvents();
+
+                Assert.DoesNotContain(pages, p => p.Invisible);
+                Assert.Same(page, tabControl.SelectedTab);
 
                 form.Close();
             }
@@ -357,6 +425,20 @@ namespace Stimulsoft.Controls.Tests
             }
 
             Assert.Empty(errors);
+        }
+
+        /// <summary>
+        /// A slider whose range is empty (Minimum equal to Maximum) is painted: its handles stand at the
+        /// start of the track.
+        /// </summary>
+        [Fact]
+        public void SliderWithEmptyRangeIsPainted()
+        {
+            using (var slider = new StiSlider { Minimum = 5, Maximum = 5, Value = 5, Size = new Size(200, 30) })
+            using (var bitmap = new Bitmap(slider.Width, slider.Height))
+            {
+                slider.DrawToBitmap(bitmap, new Rectangle(0, 0, slider.Width, slider.Height));
+            }
         }
     }
 }

@@ -114,10 +114,11 @@ namespace Stimulsoft.Controls
         protected override void OnGotFocus(EventArgs e)
         {
             // Focus is passed straight on to the inner combo, so keyboard input always goes to the
-            // native control.
+            // native control; Input_GotFocus then raises GotFocus for the shell.
             this.Input.Focus();
 
-            base.OnGotFocus(e);            
+            if (!this.Input.Focused)
+                base.OnGotFocus(e);            
         }
 
         protected override void OnSizeChanged(EventArgs e)

@@ -575,9 +575,11 @@ namespace Stimulsoft.Controls
 
         protected override void OnGotFocus(EventArgs e)
         {
-            // Focus is passed to Input before the host raises its own GotFocus.
+            // Focus is passed to Input, whose GotFocus handler raises the host's GotFocus; the host
+            // raises it itself only when Input cannot take the focus.
             this.Input.Focus();
-            base.OnGotFocus(e);
+            if (!this.Input.Focused)
+                base.OnGotFocus(e);
         }
 
         protected override void OnSizeChanged(EventArgs e)

@@ -200,12 +200,14 @@ namespace Stimulsoft.Controls
 
         protected override void OnGotFocus(EventArgs e)
         {
-            // Focus moves to the inner box with the caret at the start and nothing selected,
-            // before the base handler repaints.
+            // Focus moves to the inner box with the caret at the start and nothing selected;
+            // TextBox_GotFocus then runs the base handler, which runs here only when the box
+            // cannot take the focus.
             TextBox.Focus();
             TextBox.Select(0, 0);
 
-            base.OnGotFocus(e);
+            if (!TextBox.Focused)
+                base.OnGotFocus(e);
         }
 
         protected override void OnSizeChanged(EventArgs e)

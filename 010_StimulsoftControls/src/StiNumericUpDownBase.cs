@@ -262,7 +262,9 @@ namespace Stimulsoft.Controls
             this.Input.Focus();
             this.Input.SelectAllText();
 
-            base.OnGotFocus(e);
+            // Input_GotFocus already raised GotFocus when Input took the focus.
+            if (!this.Input.Focused)
+                base.OnGotFocus(e);
         }
 
         protected override void OnSizeChanged(EventArgs e)

@@ -144,10 +144,12 @@ namespace Stimulsoft.Controls
         protected override void OnGotFocus(EventArgs e)
         {
             // Focus is handed on to the inner box with the caret at the start and nothing
-            // selected, before the base raises GotFocus.
+            // selected; NumericBox_GotFocus then raises GotFocus, which is raised here only when
+            // the box cannot take the focus.
             NumericBox.Focus();
             NumericBox.Select(0, 0);
-            base.OnGotFocus(e);
+            if (!NumericBox.Focused)
+                base.OnGotFocus(e);
         }
 
         protected override void OnSizeChanged(EventArgs e)

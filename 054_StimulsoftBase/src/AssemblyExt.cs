@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 
@@ -10,12 +12,20 @@ namespace Stimulsoft.Base
     {
         #region Methods
         /// <summary>
-        /// Returns the stream of the manifest resource of the assembly, or null when the assembly
-        /// has no resource of that name.
+        /// Returns the stream of the manifest resource of the assembly. A missing picture (".png") gives a blank
+        /// placeholder picture, as the pictures not in the tree are; another missing resource gives null.
         /// </summary>
         public static Stream StiGetManifestResourceStream(this Assembly assembly, string name)
         {
-            return assembly.GetManifestResourceStream(name);
+            var stream = assembly.GetManifestResourceStream(name);
+            if (stream != null || !name.EndsWith(".png")) return stream;
+
+            stream = new MemoryStream();
+            using (var image = new Bitmap(16, 16))
+                image.Save(stream, ImageFormat.Png);
+
+            stream.Position = 0;
+            return stream;
         }
         #endregion
     }

@@ -136,6 +136,20 @@ namespace Stimulsoft.Controls.Tests
                 form.Close();
             }
         }
+
+        /// <summary>
+        /// The colour popup of the signature editor's buttons paints its More Colors row, whose picture is not in
+        /// the tree (a blank placeholder stands in).
+        /// </summary>
+        [Fact]
+        public void ColorPopupPaintsItsMoreColorsRow()
+        {
+            using (var popup = new StiSignatureColorSelectionControlUX(Color.Red) { Size = new Size(200, 300) })
+            using (var bitmap = new Bitmap(popup.Width, popup.Height))
+            {
+                popup.DrawToBitmap(bitmap, new Rectangle(0, 0, popup.Width, popup.Height));
+            }
+        }
     }
 
     public class TabControlTests

@@ -59,20 +59,8 @@ namespace Stimulsoft.Report.Mvc
 		/// <param name="fileName">A file name of action result.</param>
 		/// <param name="showSaveFileDialog">Shows dialog to save file.</param>
 		/// <param name="enableBrowserCache">Enables browser cache.</param>
-		public StiMvcActionResult(Stream data, string contentType = "text/plain", string fileName = null, bool showSaveFileDialog = true, bool enableBrowserCache = false) : this(GetStreamBytes(data), contentType, fileName, showSaveFileDialog, enableBrowserCache)
+		public StiMvcActionResult(Stream data, string contentType = "text/plain", string fileName = null, bool showSaveFileDialog = true, bool enableBrowserCache = false) : this((data as MemoryStream)?.ToArray() ?? Stimulsoft.Base.StreamExt.ReadAllBytes(data), contentType, fileName, showSaveFileDialog, enableBrowserCache)
         {
-        }
-
-        private static byte[] GetStreamBytes(Stream data)
-        {
-            if (data is MemoryStream memoryStream)
-                return memoryStream.ToArray();
-
-            using (var stream = new MemoryStream())
-            {
-                data.CopyTo(stream);
-                return stream.ToArray();
-            }
         }
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using Stimulsoft.Base.Drawing;
 using System.IO;
 using System.Reflection;
 
@@ -13,7 +14,8 @@ namespace Stimulsoft.Base
         #region Methods
         /// <summary>
         /// Returns the stream of the manifest resource of the assembly. A missing picture (".png") gives a blank
-        /// placeholder picture, as the pictures not in the tree are; another missing resource gives null.
+        /// placeholder picture, as StiImageUtils.GetImage gives for an image not in the resources; another
+        /// missing resource gives null.
         /// </summary>
         public static Stream StiGetManifestResourceStream(this Assembly assembly, string name)
         {
@@ -21,7 +23,7 @@ namespace Stimulsoft.Base
             if (stream != null || !name.EndsWith(".png")) return stream;
 
             stream = new MemoryStream();
-            using (var image = new Bitmap(16, 16))
+            using (var image = new Bitmap(StiImageUtils.PlaceholderSize, StiImageUtils.PlaceholderSize))
                 image.Save(stream, ImageFormat.Png);
 
             stream.Position = 0;

@@ -75,20 +75,8 @@ namespace Stimulsoft.Report.Web
         }
 
         public DorlaRelActionResult(Stream data, string contentType, string fileName = null, bool showSaveFileDialog = false)
-            : this(GetStreamBytes(data), contentType, fileName, showSaveFileDialog)
+            : this((data as MemoryStream)?.ToArray() ?? Stimulsoft.Base.StreamExt.ReadAllBytes(data), contentType, fileName, showSaveFileDialog)
         {
-        }
-
-        private static byte[] GetStreamBytes(Stream data)
-        {
-            if (data is MemoryStream memoryStream)
-                return memoryStream.ToArray();
-
-            using (var stream = new MemoryStream())
-            {
-                data.CopyTo(stream);
-                return stream.ToArray();
-            }
         }
 
         public DorlaRelActionResult(byte[] data, string contentType, string fileName = null, bool showSaveFileDialog = false)

@@ -16,7 +16,7 @@ namespace Stimulsoft.Base.Drawing
         /// <summary>
         /// The size of the placeholder made for an image which is not in the resources.
         /// </summary>
-        private const int PlaceholderSize = 16;
+        internal const int PlaceholderSize = 16;
         #endregion
 
         #region Methods.GetImage

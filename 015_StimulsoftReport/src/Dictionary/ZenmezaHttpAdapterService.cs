@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.Dictionary
             if (database == null) return columns;
 
             var connector = CreateConnector(database.ConnectionString);
-            // Columns are looked up by the source's Name, while data is loaded by its Alias.
+            // Columns are looked up by the source's Name, as is the data when it is loaded.
             var dataColumns = connector.GetColumns(source.Name);
 
             dataColumns.ForEach(column => columns.Add(new StiDataColumn(column.Name, column.Type)));
@@ -81,7 +81,7 @@ namespace Stimulsoft.Report.Dictionary
 
             var connector = (ZenmezaHttpConnector)CreateConnector(database.ConnectionString);
 
-            dataSource.DataTable = connector.GetDataTable(httpBase.Alias);
+            dataSource.DataTable = connector.GetDataTable(httpBase.Name);
         }
 
         public override StiNoSqlDataConnector CreateConnector(string connectionString = null)

@@ -41,7 +41,7 @@ namespace Stimulsoft.Report.Dictionary
             this.Type = StiSqlSourceType.StoredProcedure;
         }
 
-        public ZenmezaHttpDataSource(string nameInSource, string name, string alias)
+        public ZenmezaHttpDataSource(string nameInSource, string name, string alias) : base(nameInSource, name, alias)
         {
             this.SqlCommand = null;
             this.Type = StiSqlSourceType.StoredProcedure;

@@ -39,7 +39,7 @@ namespace Stimulsoft.Report.Dictionary
             this.Type = StiSqlSourceType.StoredProcedure;
         }
 
-        public ZenmezaNocoDbDataSource(string nameInSource, string name, string alias)
+        public ZenmezaNocoDbDataSource(string nameInSource, string name, string alias) : base(nameInSource, name, alias)
         {
             this.SqlCommand = null;
             this.Type = StiSqlSourceType.StoredProcedure;

@@ -39,7 +39,7 @@ namespace Stimulsoft.Report.EditingCommands
         {
             var component = targetReport.GetComponentByName(this.ComponentName);
 
-            if (component == null)
+            if (component == null || component.Parent == null)
                 return false;
 
             // The target must be a container. Any other component type fails the check through the
@@ -48,6 +48,10 @@ namespace Stimulsoft.Report.EditingCommands
 
             if (parent == null)
                 return false;
+
+            for (StiComponent ancestor = parent; ancestor != null; ancestor = ancestor.Parent)
+                if (ancestor == component)
+                    return false;
 
             return true;
         }

@@ -115,7 +115,7 @@ namespace Stimulsoft.Report.Engine
                     // writes the text into the field.
                     string value = engine.Report.ToString(
                         data.TextBox,
-                        StiReport.ChangeType(data.Function.GetValue(), data.Function.GetType(), true),
+                        StiReport.ChangeType(data.Function.GetValue(), data.Function.GetResultType(), true),
                         true);
                     data.TextBox.SetText(value);
                 }

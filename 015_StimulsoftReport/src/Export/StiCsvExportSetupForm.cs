@@ -44,7 +44,7 @@ namespace Stimulsoft.Report.Export
 			this.gbExportSettings.Collapsed= StiSettings.GetBool(this.Name, "ExportSettings",this.gbExportSettings.Collapsed);		
 			this.tbSeparator.Text= StiSettings.GetStr (this.Name, "Separator",this.tbSeparator.Text);		
 			this.checkBoxSkipColumnHeaders.Checked = StiSettings.GetBool(this.Name, "SkipColumnHeaders",this.checkBoxSkipColumnHeaders.Checked);		
-			int encoding = StiSettings.GetInt(this.Name, "Encoding",0);		
+			int encoding = StiSettings.GetInt(this.Name, "Encoding",this.cbEncoding.SelectedIndex);		
 			// A negative index is not rejected here; only a stored index at or past the end of the
 			// list is skipped, leaving the system default encoding selected.
 			if(encoding < this.cbEncoding.Items.Count)

@@ -105,14 +105,15 @@ namespace Stimulsoft.Report.Export
                     // Switching to backup font
                     if (matchIndex != currentSystemFontIndex)
                     {
+                        var charStart = codePoint > 0xFFFF ? i - 1 : i;
                         segments.Add(new StiFontSegment()
                         {
                             FontName = currentSystemFontIndex == 0 ? originalName : StiFontManager.FontNames[currentSystemFontIndex],
                             Start = fallbackStart,
-                            Length = i - fallbackStart
+                            Length = charStart - fallbackStart
                         });
 
-                        fallbackStart = i;
+                        fallbackStart = charStart;
                         currentSystemFontIndex = matchIndex;
                     }
                 }

@@ -93,8 +93,8 @@ namespace Stimulsoft.Report.Export
             // Line height equals the box height so the single line sits vertically centered, as in
             // the vector painter.
             this.builder.Append("line-height:").Append(this.PxY(h)).Append(';');
-            // The family name is written unescaped inside single quotes.
-            this.builder.Append("font-family:'").Append(font.Family).Append("';");
+            // The family name is written inside single quotes, escaped for both CSS and HTML.
+            this.builder.Append("font-family:'").Append(Escape((font.Family ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))).Append("';");
             // Points are converted to pixels at 96/72, e.g. 12pt gives 16 before zoom; the X zoom
             // is used for the size.
             this.builder.Append("font-size:").Append(this.PxX(font.SizePt * 4 / 3)).Append(';');

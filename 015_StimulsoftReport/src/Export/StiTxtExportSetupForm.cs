@@ -78,10 +78,10 @@ namespace Stimulsoft.Report.Export
 			h = this.cbZoomY.Handle;
 			h.ToString();
 			this.cbZoomY.Text = StiSettings.GetStr(this.Name, "ZoomY", this.cbZoomY.Text);
-			// The encoding is stored as a list index. With no stored value, index 0 replaces the
-			// system-default selection made above. A stored -1 clears the selection, and an index
+			// The encoding is stored as a list index. With no stored value, the system-default
+			// selection made above is kept. A stored -1 clears the selection, and an index
 			// past the end keeps that default.
-			int enc = StiSettings.GetInt(this.Name, "Encoding", 0);
+			int enc = StiSettings.GetInt(this.Name, "Encoding", this.cbEncoding.SelectedIndex);
 			if (enc < this.cbEncoding.Items.Count) this.cbEncoding.SelectedIndex = enc;
         }
 

@@ -377,9 +377,9 @@ namespace Stimulsoft.Report.Painters
                 }
 
                 y += headerHeight;
-                // Unlike the painter, this compares against Height rather than Bottom, so a
-                // rectangle with a nonzero Top clips at a different point.
-                if (y > rect.Height) return;
+                // Like the painter, this compares against Bottom, so a rectangle with a nonzero
+                // Top clips at the same point.
+                if (y > rect.Bottom) return;
             }
         }
         

@@ -170,6 +170,7 @@ namespace Stimulsoft.Report.Render
             this.view.BackColor = System.Drawing.SystemColors.ControlDark;
             this.view.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.view.ContextMenu = this.cmPreview;
+            this.view.Dock = System.Windows.Forms.DockStyle.Fill;
             this.view.Location = new System.Drawing.Point(139, 176);
             this.view.Name = "view";
             this.view.Size = new System.Drawing.Size(261, 288);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Stimulsoft.Base.Localization;
 using Stimulsoft.Base.Serializing;
@@ -26,6 +27,7 @@ namespace Stimulsoft.Report.SaveLoad
         {
             report.IsSerializing = true;
             var serializing = new StiSerializing(new StiReportObjectStringConverter());
+            var removedPages = new List<KeyValuePair<int, StiPage>>();
             try
             {
                 // The index advances only when a page is kept, because RemoveAt shifts the next
@@ -34,8 +36,9 @@ namespace Stimulsoft.Report.SaveLoad
                 {
                     if (!(report.Pages[index] is StiDashboard))
                     {
-                        // Non-dashboard pages are removed from the live report itself, not from a
-                        // copy, so the caller's report loses them after saving.
+                        // Non-dashboard pages are removed from the live report for saving and
+                        // put back at their original positions afterwards.
+                        removedPages.Add(new KeyValuePair<int, StiPage>(index + removedPages.Count, report.Pages[index]));
                         report.Pages.RemoveAt(index);
                     }
                     else index++;
@@ -46,6 +49,9 @@ namespace Stimulsoft.Report.SaveLoad
             }
             finally
             {
+                foreach (var removedPage in removedPages)
+                    report.Pages.Insert(removedPage.Key, removedPage.Value);
+
                 report.IsSerializing = false;
                 serializing.Serializing -= this.OnSaving;
             }

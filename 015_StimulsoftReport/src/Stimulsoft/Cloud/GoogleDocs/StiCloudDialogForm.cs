@@ -430,7 +430,7 @@ namespace Stimulsoft.Cloud.GoogleDocs
 
                             MessageBox.Show(this, String.Format(message, entry.Title), "Error!", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);                            
                         }
-                        else
+                        else if (loadingResult)
                         {
                             // The chosen entry is returned together with its folder, so a later
                             // save can go back to the same place.

@@ -19,7 +19,9 @@ namespace Stimulsoft.Report.UndoRedo
 		public override Components.ShapeTypes.StiShapeTypeService ConvertFrom()
 		{
 			// Returns a new shape on each call, so undo and redo do not share one object.
-			return new Components.ShapeTypes.StiFlowchartPreparationShapeType();
+			Components.ShapeTypes.StiFlowchartPreparationShapeType shape = new Components.ShapeTypes.StiFlowchartPreparationShapeType();
+			shape.Direction = this.Direction;
+			return shape;
 		}
 		#endregion
 

@@ -298,7 +298,10 @@ namespace Stimulsoft.Report.UndoRedo
 
         public override Stimulsoft.Report.Components.ShapeTypes.StiShapeTypeService ConvertFrom()
         {
-            return new Stimulsoft.Report.Components.ShapeTypes.StiRoundedRectangleShapeType();
+            Stimulsoft.Report.Components.ShapeTypes.StiRoundedRectangleShapeType shape =
+                new Stimulsoft.Report.Components.ShapeTypes.StiRoundedRectangleShapeType();
+            shape.Round = this.Round;
+            return shape;
         }
 
         static StiRoundedRectangleShapeTypeInfo()

@@ -110,7 +110,7 @@ namespace Stimulsoft.Report.UndoRedo
         /// </summary>
         public override StiComponent ConvertFrom()
         {
-            StiHeaderBand component = new StiHeaderBand();
+            StiHeaderBand component = new StiCrossHeaderBand();
             // The saved settings are applied only after the band exists, so they override whatever
             // the constructor set.
             component.SetUndoRedoState(this);

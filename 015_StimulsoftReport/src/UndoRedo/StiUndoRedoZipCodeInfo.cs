@@ -64,7 +64,7 @@ namespace Stimulsoft.Report.UndoRedo
         /// </summary>
         public override StiComponent ConvertFrom()
         {
-            StiCheckBox component = new StiCheckBox();
+            StiZipCode component = new StiZipCode();
             // The saved fields, including SpaceRatio and Size, are applied after construction so
             // that they take precedence over the defaults.
             component.SetUndoRedoState(this);

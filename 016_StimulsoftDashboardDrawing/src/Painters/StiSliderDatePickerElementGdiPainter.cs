@@ -115,11 +115,9 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
             }
             else if (element.SelectionMode == StiDateSelectionMode.Range)
             {
-                StiDatePickerHelper.CalculateRangeFromInitial(element.InitialRangeSelection, out var startDate, out var endDate);
+                minimum = GetInitialMinimum(dataTable);
 
-                minimum = startDate;
-
-                maximum = endDate;
+                maximum = GetInitialMaximum(dataTable);
 
                 selectionStart = minimum;
 

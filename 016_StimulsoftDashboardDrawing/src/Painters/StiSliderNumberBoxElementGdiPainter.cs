@@ -192,7 +192,8 @@ namespace Stimulsoft.Dashboard.Drawing.Painters
         private decimal GetInitialToValue()
         {
             var currentValue = GetMaxValue();
-            decimal.TryParse(element.InitialToValue, out currentValue);
+            if (!decimal.TryParse(element.InitialToValue, out currentValue))
+                currentValue = maximum;
 
             return currentValue;
         }

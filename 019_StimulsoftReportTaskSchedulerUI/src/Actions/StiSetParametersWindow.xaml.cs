@@ -37,7 +37,16 @@ namespace Stimulsoft.Report.TaskScheduler.UI.Actions
             // Loaded can be raised more than once, so unsubscribing keeps the report from being
             // built twice.
             Loaded -= This_Loaded;
-            await this.parametersControl.BuildAsync(this.reportPath, this.reportParameters);
+            try
+            {
+                await this.parametersControl.BuildAsync(this.reportPath, this.reportParameters);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                Close();
+                return;
+            }
             // OK is disabled in XAML until now, so ReportParameters cannot be read before the
             // controls exist.
             this.buttonOK.IsEnabled = true;

@@ -292,10 +292,12 @@ namespace Stimulsoft.Report.TaskScheduler.UI.Frequency
                     RunOnLastDayOfMonth = dataRunAtDay.RunOnLastDayOfMonth,
                 };
 
-                // With no numbered day checked, DaysOfMonth keeps whatever the constructor set.
-                // Only "Last" can be on in that case, for example.
+                // With no numbered day checked, DaysOfMonth keeps whatever the constructor set,
+                // unless "Last" is on, in which case no numbered day is kept.
                 if (days.Length > 0)
                     trigger.DaysOfMonth = dataRunAtDay.Days.ToArray();
+                else if (dataRunAtDay.RunOnLastDayOfMonth)
+                    trigger.DaysOfMonth = new int[0];
 
                 if (monthsOfTheYear != StiMonthsOfTheYear.None)
                     trigger.MonthsOfYear = monthsOfTheYear;

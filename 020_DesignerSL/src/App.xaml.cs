@@ -20,7 +20,7 @@ namespace Designer.SL
         public App()
         {
             this.Startup += this.ApplicationStartup;
-            this.UnhandledException += this.ApplicationUnhandledException;
+            this.UnhandledException += ApplicationUnhandledException;
 
             this.InitializeComponent();
         }

@@ -805,6 +805,9 @@ namespace Designer.SL
                 tr.Read();
             }
 
+            // Steps past the Restrictions end tag.
+            tr.Read();
+
             this.designer.Restrictions = restrictions;
         }
         #endregion

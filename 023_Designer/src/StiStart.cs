@@ -587,9 +587,13 @@ namespace Designer
             if (cloudReport != null)
             {
                 StiAccountSettings.CurrentAccount?.CheckLicense();
-                // Blocks until the cloud report is loaded into the shared report, so Render and
-                // Show see it.
-                OpenRecentCloudFileAsync(cloudReport).Wait();
+                // Runs a message loop until the cloud report is loaded into the shared report, so
+                // Render and Show see it.
+                if (System.Threading.SynchronizationContext.Current == null)
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                var loadTask = OpenRecentCloudFileAsync(cloudReport);
+                loadTask.ContinueWith(t => Application.ExitThread(), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+                Application.Run();
             }
 
             if (isRUNKey)

@@ -238,15 +238,19 @@ namespace Navigator.Web
                             if (shareAction != "download")
                             {
                                 // Reports are redirected to the same path with "/s/" replaced by
-                                // "/ss/". From the "share" position, the query loses as many
-                                // characters as the index of the first '&'. For example,
-                                // "?shareKey=x&a=1" becomes "?a=1". The query is appended only
-                                // when both "share" and "&" are present.
+                                // "/ss/". From the "share" position, the query loses everything up
+                                // to and including the next '&', or up to its end when none follows.
+                                // For example, "?shareKey=x&a=1" becomes "?a=1". The query is
+                                // appended only when both "share" and "&" are present.
                                 var newAbsPath = this.Page.Request.Url.AbsolutePath.Replace("/s/", "/ss/");
                                 var query = this.Page.Request.Url.Query;
 
-                                if (query.IndexOf("share") >= 0 && query.IndexOf("&") >= 0)
-                                    newAbsPath += query.Remove(query.IndexOf("share"), query.IndexOf("&"));
+                                var shareIndex = query.IndexOf("share");
+                                if (shareIndex >= 0 && query.IndexOf("&") >= 0)
+                                {
+                                    var ampIndex = query.IndexOf("&", shareIndex);
+                                    newAbsPath += query.Remove(shareIndex, (ampIndex >= 0 ? ampIndex + 1 : query.Length) - shareIndex);
+                                }
 
                                 // Snapshots are always redirected. Templates are redirected only
                                 // when they contain no dashboards; dashboards stay on this page.

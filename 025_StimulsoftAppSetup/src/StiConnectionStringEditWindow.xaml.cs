@@ -138,8 +138,8 @@ namespace Stimulsoft.App.Setup
             InitializeComponent();
 
             this.databaseType = databaseType;
-            // The test panel is shown only for SqlCe.
-            this.panelTest.Visibility = databaseType == PriviVelType.SqlCe ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            // The test panel is shown only for MsSql, the type the SqlClient test can open.
+            this.panelTest.Visibility = databaseType == PriviVelType.MsSql ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
             // Scaling and localizing use controls created by InitializeComponent, so they must run
             // after it.

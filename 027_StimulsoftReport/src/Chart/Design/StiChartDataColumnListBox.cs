@@ -766,9 +766,11 @@ namespace Stimulsoft.Report.Chart.Design
 
         public void MoveItemDown()
         {
+            bool updating = false;
             try
             {
                 BeginUpdate();
+                updating = true;
 
                 if (Editor != null)
                     Editor.LockRefresh = true;
@@ -776,7 +778,7 @@ namespace Stimulsoft.Report.Chart.Design
                 int index = Items.IndexOf(SelectedChartItem);
 
                 // The bottom item stays where it is.
-                if (index < Items.Count - 1)
+                if (index != -1 && index < Items.Count - 1)
                 {
                     var item = SelectedChartItem;
 
@@ -790,12 +792,20 @@ namespace Stimulsoft.Report.Chart.Design
                     Editor.LockRefresh = false;
 
                 EndUpdate();
+                updating = false;
                 ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
 
                 Editor.RefreshElementView();
             }
             catch
             {
+                if (updating)
+                {
+                    if (Editor != null)
+                        Editor.LockRefresh = false;
+
+                    EndUpdate();
+                }
             }
         }
 

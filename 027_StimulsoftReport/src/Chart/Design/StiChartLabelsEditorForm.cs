@@ -189,13 +189,12 @@ namespace Stimulsoft.Report.Chart.Design
 
 		/// <summary>
 		/// The current labels are serialized before they are replaced, so shared settings carry
-		/// over to the new style type. Label conditions are cleared on every call, including hover
-		/// previews.
+		/// over to the new style type. Label conditions are cleared only when a new selection is
+		/// accepted with OK.
 		/// </summary>
 		private void ApplyLabels(StiSeriesLabels labels)
 		{
 			var jObject = Labels.SaveToJsonObject(StiJsonSaveMode.Report);
-			Chart.SeriesLabelsConditions.Clear();
 			labels.Chart = Chart;
 			labels.LoadFromJsonObject(jObject);
 
@@ -382,6 +381,8 @@ namespace Stimulsoft.Report.Chart.Design
             Designer.UndoRedoSave(Loc.GetMain("Labels"), true);
 
             Labels = SelectedLabels;
+			if (SelectedLabels != SavedLabels)
+				Chart.SeriesLabelsConditions.Clear();
 			this.Close();
 		}
 

@@ -38,8 +38,8 @@ namespace Stimulsoft.Report.Chart.Design
 
         #region Methods
         /// <summary>
-        /// Lists the chart's existing strip objects themselves, so property-grid edits change them
-        /// directly. A null collection leaves the list empty. The first entry is selected so the
+        /// Lists copies of the chart's strip objects, so property-grid edits reach the chart only
+        /// on OK. A null collection leaves the list empty. The first entry is selected so the
         /// grid shows it at once.
         /// </summary>
         private void Build()
@@ -50,7 +50,7 @@ namespace Stimulsoft.Report.Chart.Design
             int number = 1;
             foreach (StiStrips item in chart.Strips)
             {
-                listBoxItems.Items.Add(item);
+                listBoxItems.Items.Add((StiStrips)item.Clone());
                 number++;
             }
             if (listBoxItems.Items.Count > 0) listBoxItems.SelectedIndex = 0;

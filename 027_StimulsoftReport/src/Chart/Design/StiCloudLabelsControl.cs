@@ -253,7 +253,7 @@ namespace Stimulsoft.Report.Chart.Design
             if (oneColumn)
                 this.panelLabels.ScrollHeight = StiScaleUI.I(151) * this.listLabelsImages.Count;
             else
-                this.panelLabels.ScrollHeight = StiScaleUI.I(121) * (this.listLabelsImages.Count / 2);
+                this.panelLabels.ScrollHeight = StiScaleUI.I(121) * ((this.listLabelsImages.Count + 1) / 2);
 
             this.panelLabels.Invalidate();
         }

@@ -568,19 +568,21 @@ public sealed class StiConstantLineListBox : StiItemListBox
             this.BeginUpdate();
 
             var index = this.Items.IndexOf(this.SelectedConstantLine);
-            // When nothing is selected, IndexOf returns -1 and the move inserts at index 0.
-            if (index < this.Items.Count - 1)
+            // When nothing is selected, IndexOf returns -1 and nothing is moved.
+            if (index >= 0 && index < this.Items.Count - 1)
             {
                 var line = this.SelectedConstantLine;
                 this.Items.Remove(line);
                 this.Items.Insert(index + 1, line);
                 this.SelectedConstantLine = line;
             }
-
-            this.EndUpdate();
         }
         catch
         {
+        }
+        finally
+        {
+            this.EndUpdate();
         }
     }
 

@@ -897,16 +897,16 @@ namespace Stimulsoft.Report.Chart.Design
 
 		public void MoveItemDown()
 		{
+			var updating = false;
 			try
             {
 				this.BeginUpdate();
+				updating = true;
 				Editor.LockRefresh = true;
 				int index = this.Items.IndexOf(SelectedChartItem);
-				// When nothing is selected, IndexOf returns -1, which passes this check; the
-				// removal then does nothing and the insert at index 0 adds the null selection into
-				// the list. The empty catch swallows any exception from this path, leaving
-				// LockRefresh and BeginUpdate unreset.
-				if (index < this.Items.Count - 1)
+				// When nothing is selected, IndexOf returns -1 and nothing is moved. The catch
+				// resets LockRefresh and ends BeginUpdate if an exception occurs on this path.
+				if (index >= 0 && index < this.Items.Count - 1)
 				{
 					var item = SelectedChartItem;
 					this.Items.Remove(item);
@@ -916,6 +916,7 @@ namespace Stimulsoft.Report.Chart.Design
 				Editor.LockRefresh = false;
 
 				this.EndUpdate();
+				updating = false;
 
 				ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateEmptyArgs());
 
@@ -923,6 +924,11 @@ namespace Stimulsoft.Report.Chart.Design
 			}
 			catch
 			{
+				if (Editor != null)
+					Editor.LockRefresh = false;
+
+				if (updating)
+					this.EndUpdate();
 			}
 		}
 

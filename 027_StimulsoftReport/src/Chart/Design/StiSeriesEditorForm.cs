@@ -1126,6 +1126,7 @@ namespace Stimulsoft.Report.Chart.Design
         {
             // The removed series is taken from the selected node's tag, which Build sets to the
             // StiSeries itself.
+            if (this.tvChart.SelectedNode == null) return;
             StiSeries series = (StiSeries)this.tvChart.SelectedNode.Tag;
             this.chart.Series.Remove(series);
 

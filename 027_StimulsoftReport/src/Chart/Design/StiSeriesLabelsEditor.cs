@@ -98,7 +98,7 @@ namespace Stimulsoft.Report.Chart.Design
                             }
                         }
                     }
-                    return chart.SeriesLabels;
+                    return Value;
                 }
             }
             return Value;

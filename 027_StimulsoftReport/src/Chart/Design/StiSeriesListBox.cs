@@ -515,9 +515,9 @@ namespace Stimulsoft.Report.Chart.Design
             {
                 this.BeginUpdate();
                 var index = this.Items.IndexOf(SelectedSeries);
-                // With no selection the index is -1, which passes this check; Remove(null) and
-                // Insert(0) then go to the empty catch.
-                if (index < this.Items.Count - 1)
+                // With no selection IndexOf gives -1, so nothing moves; the last row is already at
+                // the bottom.
+                if (index >= 0 && index < this.Items.Count - 1)
                 {
                     var series = SelectedSeries;
                     this.Items.Remove(series);
@@ -527,13 +527,16 @@ namespace Stimulsoft.Report.Chart.Design
                     series.Chart.Series.Remove(series);
                     series.Chart.Series.Insert(index + 1, series);
                 }
-                this.EndUpdate();
-                
-                this.Editor?.UpdateChartOnDesign();
             }
             catch
             {
             }
+            finally
+            {
+                this.EndUpdate();
+            }
+
+            this.Editor?.UpdateChartOnDesign();
         }
 
         private void InvalidateCloseButton()

@@ -170,8 +170,8 @@ namespace Stimulsoft.Report.Chart.Design
             if (isHotTracking)
                 rect.Width -= StiListBoxPainter.CloseButtonWidth - StiScaleUI.I4;
 
-            this.OnPaintAxisTitle(g, strip, foreground, rect);
             this.OnPaintStrip(g, strip, stripBrush, rect);
+            this.OnPaintAxisTitle(g, strip, foreground, rect);
             this.OnPaintMinMax(strip, g, foreground, rect);
 
             if (isHotTracking)
@@ -430,8 +430,7 @@ namespace Stimulsoft.Report.Chart.Design
 
         public void MoveItemUp()
         {
-            // Any exception is swallowed, and EndUpdate is skipped when one is thrown after
-            // BeginUpdate.
+            // Any exception is swallowed, and EndUpdate always runs after BeginUpdate.
             try
             {
                 this.BeginUpdate();
@@ -443,10 +442,13 @@ namespace Stimulsoft.Report.Chart.Design
                     this.Items.Insert(index - 1, testTag);
                     this.SelectedStrip = testTag;
                 }
-                this.EndUpdate();
             }
             catch
             {
+            }
+            finally
+            {
+                this.EndUpdate();
             }
         }
 
@@ -465,10 +467,13 @@ namespace Stimulsoft.Report.Chart.Design
                     this.Items.Insert(index + 1, testTag);
                     this.SelectedStrip = testTag;
                 }
-                this.EndUpdate();
             }
             catch
             {
+            }
+            finally
+            {
+                this.EndUpdate();
             }
         }
 

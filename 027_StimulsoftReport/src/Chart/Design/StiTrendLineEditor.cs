@@ -38,7 +38,7 @@ namespace Stimulsoft.Report.Chart.Design
 
             if (series != null && trendLine != null)
             {
-                series.TrendLine = trendLine;
+                series.TrendLine = Activator.CreateInstance(trendLine.GetType()) as StiTrendLine;
             }
 
             // Any selection change closes the list, even when the item is not a trend line or no

@@ -130,7 +130,7 @@ namespace Stimulsoft.Report.Components.Design
             var ds = context.Instance as Array;
 
             if (ds == null)
-                return component;
+                return (component as IStiDataSource)?.DataSource;
 
             for (int i = 0; i < ds.Length; i++)
             {
@@ -140,9 +140,8 @@ namespace Stimulsoft.Report.Components.Design
             }
 
             (component as StiComponent)?.Report?.Designer?.Refresh();
-            // The value handed back to the grid is the edited component object, not the data
-            // source name.
-            return component;
+            // The value handed back to the grid is the data source of the edited object.
+            return (component as IStiDataSource)?.DataSource;
         }
 
         private static void SaveUndoRedoItem(StiComponent component, Form form)

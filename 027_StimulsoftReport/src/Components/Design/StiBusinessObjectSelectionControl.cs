@@ -137,12 +137,13 @@ namespace Stimulsoft.Report.Components.Design
             #region BusinessObject
             StiBusinessObject businessObject = this.GetSelectedBusinessObject();
             // The result is null when the page is hidden, and for any node not tagged with a
-            // business object, such as "not assigned" or the group node. Null clears the binding.
+            // business object, such as "not assigned" or the group node. Null clears the binding
+            // only when the page is shown.
             if (businessObject != null)
             {
                 this.BusinessObject.BusinessObjectGuid = businessObject.Guid;
             }
-            else
+            else if (!this.pageBusinessObject.Invisible)
             {
                 this.BusinessObject.BusinessObjectGuid = string.Empty;
             }

@@ -117,7 +117,7 @@ namespace Stimulsoft.Report.Components.Design
                 if (this.selected)
                     return listBox.SelectedItem as string;
                 else
-                    return ((StiCheckBox) context.Instance).Values;
+                    return ((StiCheckBox) component).Values;
             }
 		}
 		#endregion

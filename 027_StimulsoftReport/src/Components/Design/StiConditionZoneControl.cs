@@ -271,9 +271,9 @@ namespace Stimulsoft.Report.Components.Design
                     else fontSize = 8;
                 }
 
-                // When the font name is allowed, the family object of SelectedFont is used
+                // When the font name is allowed and SelectedFont is set, its family object is used
                 // directly. Otherwise the resolved name string is used.
-                if (this.buttonItemAllowFontName.Checked)
+                if (this.buttonItemAllowFontName.Checked && (SelectedFont != null))
                     this.lbAaBbCc.Font = new System.Drawing.Font(SelectedFont.FontFamily, (float)fontSize, fontStyle);
                 else this.lbAaBbCc.Font = new System.Drawing.Font(fontName, (float)fontSize, fontStyle);
 
@@ -352,25 +352,29 @@ namespace Stimulsoft.Report.Components.Design
         private void tbFontStyleBold_Click(object sender, System.EventArgs e)
         {
             this.UpdateSample();
-            SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
+            if (SelectedFont != null)
+                SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
         }
 
         private void tbFontStyleItalic_Click(object sender, System.EventArgs e)
         {
             this.UpdateSample();
-            SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
+            if (SelectedFont != null)
+                SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
         }
 
         private void tbFontStyleUnderline_Click(object sender, System.EventArgs e)
         {
             this.UpdateSample();
-            SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
+            if (SelectedFont != null)
+                SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
         }
 
         private void tbFontStyleStrikeout_Click(object sender, System.EventArgs e)
         {
             this.UpdateSample();
-            SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
+            if (SelectedFont != null)
+                SelectedFont = new System.Drawing.Font(SelectedFont, GetFontStyle());
         }
 
         private void tbBackColor_SelectedIndexChanged(object sender, System.EventArgs e)

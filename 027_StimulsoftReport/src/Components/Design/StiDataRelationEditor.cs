@@ -95,7 +95,8 @@ namespace Stimulsoft.Report.Components.Design
             using (var form = new StiBandForm(component, StiDataSelectionControl.StartTab.DataRelation))
             {
                 SaveUndoRedoItem(component, form);
-                form.ShowDialog();
+                if (form.ShowDialog() != DialogResult.OK)
+                    return component;
 
                 return ApplyResult(context, component);
             }

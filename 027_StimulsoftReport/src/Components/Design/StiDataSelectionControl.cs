@@ -367,6 +367,7 @@ public class StiDataSelectionControl : UserControl
             return;
         }
         this.pageRelationsFirstInit = false;
+        this.lastDataSourcePageRelations = dataSource;
 
         if (dataSource != null)
         {
@@ -581,6 +582,7 @@ public class StiDataSelectionControl : UserControl
         if (this.component is IStiDataRelation && !(this.component is StiEmptyBand))
         {
             this.selectedRelation = ((IStiDataRelation)this.component).DataRelation;
+            this.pageRelationsFirstInit = true;
             BuildDataRelations();
         }
         else
@@ -810,11 +812,11 @@ public class StiDataSelectionControl : UserControl
         if (businessObject != null)
         {
             this.pageDataSourceDataRelation.Invisible = true;
-            this.pageDataSourceMasterComponent.Invisible = false;
+            this.pageDataSourceMasterComponent.Invisible = !(this.component is IStiMasterComponent && StiOptions.Designer.DataBandEditor.MasterComponentVisible);
             this.pageDataSourceSort.Invisible = true;
             this.pageDataSourceFilters.Invisible = true;
-            this.pageBusinessObjectSort.Invisible = false;
-            this.pageBusinessObjectFilters.Invisible = false;
+            this.pageBusinessObjectSort.Invisible = !IsPageAllowed(this.component is IStiSort, StiOptions.Designer.DataBandEditor.SortVisible);
+            this.pageBusinessObjectFilters.Invisible = !IsPageAllowed(this.component is IStiFilter, StiOptions.Designer.DataBandEditor.FiltersVisible);
 
             this.filtersDataSourceControl.DataSource = null;
             this.filtersBusinessObjectControl.BusinessObject = businessObject;
@@ -824,10 +826,10 @@ public class StiDataSelectionControl : UserControl
         }
         else
         {
-            this.pageDataSourceDataRelation.Invisible = false;
-            this.pageDataSourceMasterComponent.Invisible = false;
-            this.pageDataSourceSort.Invisible = false;
-            this.pageDataSourceFilters.Invisible = false;
+            this.pageDataSourceDataRelation.Invisible = !IsPageAllowed(this.component is IStiDataRelation, StiOptions.Designer.DataBandEditor.DataRelationVisible);
+            this.pageDataSourceMasterComponent.Invisible = !(this.component is IStiMasterComponent && StiOptions.Designer.DataBandEditor.MasterComponentVisible);
+            this.pageDataSourceSort.Invisible = !IsPageAllowed(this.component is IStiSort, StiOptions.Designer.DataBandEditor.SortVisible);
+            this.pageDataSourceFilters.Invisible = !IsPageAllowed(this.component is IStiFilter, StiOptions.Designer.DataBandEditor.FiltersVisible);
             this.pageBusinessObjectSort.Invisible = true;
             this.pageBusinessObjectFilters.Invisible = true;
 
@@ -837,6 +839,11 @@ public class StiDataSelectionControl : UserControl
             this.filtersBusinessObjectControl.BusinessObject = null;
             this.filtersDataSourceControl.DataSource = source;
         }
+    }
+
+    private bool IsPageAllowed(bool hasInterface, bool optionVisible)
+    {
+        return hasInterface && !(this.component is StiEmptyBand) && optionVisible;
     }
 
     public event EventHandler Close;
@@ -979,6 +986,7 @@ public class StiDataSelectionControl : UserControl
         service.InvokeRelationNew();
 
         // Shows the new relation if it belongs to the selected source.
+        this.pageRelationsFirstInit = true;
         BuildDataRelations();
     }
 

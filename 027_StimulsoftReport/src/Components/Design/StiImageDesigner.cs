@@ -20,10 +20,8 @@ namespace Stimulsoft.Report.Components.Design
             using (var designForm = new StiImageEditorForm(image))
             {
                 component.Report.Designer.AddOwnedForm(designForm);
-                designForm.ShowDialog();
-
-                // Reports OK whatever way the dialog was closed.
-                return DialogResult.OK;
+                // Reports the way the dialog was closed.
+                return designForm.ShowDialog();
             }
         }
         #endregion

@@ -94,6 +94,16 @@ namespace Stimulsoft.Report.Components.Design
 
 		private bool SelectionMatchesNeedle(string needle)
 		{
+			if (checkBoxUseRegularExpressions.Checked)
+			{
+				try
+				{
+					Match rm = new Regex(needle, checkBoxMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase)
+						.Match(editor.Text, editor.SelectionStart);
+					return rm.Success && rm.Index == editor.SelectionStart && rm.Length == editor.SelectionLength;
+				}
+				catch { return false; }
+			}
 			if (editor.SelectionLength != needle.Length) return false;
 			StringComparison cmp = checkBoxMatchCase.Checked
 				? StringComparison.Ordinal
@@ -125,7 +135,7 @@ namespace Stimulsoft.Report.Components.Design
 			RichTextBoxFinds opts = CurrentFindOptions();
 			return reverse
 				? editor.Find(needle, 0, startFrom, opts)
-				: editor.Find(needle, startFrom, opts);
+				: editor.Find(needle, startFrom, opts & ~RichTextBoxFinds.Reverse);
 		}
 
 		private int FindLength(string needle, int index)
@@ -173,7 +183,7 @@ namespace Stimulsoft.Report.Components.Design
 					: lastFoundIndex + Math.Max(1, FindLength(needle, lastFoundIndex));
 			}
 
-			int index = FindIndex(needle, startFrom, reverse);
+			int index = startFrom > editor.TextLength ? -1 : FindIndex(needle, startFrom, reverse);
 			// Wraps around once: backward from the end of the text, forward from the start.
 			// Finding nothing after both passes shows the message.
 			if (index < 0)
@@ -240,6 +250,9 @@ namespace Stimulsoft.Report.Components.Design
 					count++;
 					// An empty match replaced by empty text would repeat in place forever.
 					if (len == 0 && replacement.Length == 0) break;
+					// An empty match moves the search one character on, so it is not found again.
+					if (len == 0) searchFrom++;
+					if (searchFrom > editor.TextLength) break;
 				}
 			}
 			finally

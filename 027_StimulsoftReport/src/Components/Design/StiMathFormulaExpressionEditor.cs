@@ -60,6 +60,9 @@ namespace Stimulsoft.Report.Components.Design
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             StiMathFormula formula = context.Instance as StiMathFormula;
+            if (formula == null)
+                return value;
+
             // The undo point is saved before editing, because the form changes the formula in
             // place.
             formula?.Report?.Designer?.UndoRedoSave(StiLocalization.Get("PropertyMain", "Expression"), true);

@@ -582,7 +582,8 @@ namespace Stimulsoft.Report.Components.Design
 
             this.listBoxValues.EndUpdate();
 
-            this.ReadPropertiesFromElement();
+            this.RefreshExpression();
+            this.RefreshUiPanel();
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

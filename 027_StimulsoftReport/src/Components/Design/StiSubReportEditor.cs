@@ -21,7 +21,7 @@ namespace Stimulsoft.Report.Components.Design
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             var subreport = context.Instance as StiSubReport;
-            if (subreport == null) return null;
+            if (subreport == null) return value;
 
             using (var form = new StiSubReportPageSelectForm(subreport, false))
             {

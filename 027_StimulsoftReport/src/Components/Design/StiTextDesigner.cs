@@ -28,10 +28,13 @@ namespace Stimulsoft.Report.Components.Design
 
                 var result = StiTextEditor.EditTextExpression(component.Report, ref expFiled, StiExpressionTip.Text, false, null, null);
 
-                text.Text.Value = expFiled;
-                // Clears the Excel value after the text is written back. This runs even when the
-                // editor returns false.
-                text.ExcelDataValue = null;
+                if (result)
+                {
+                    text.Text.Value = expFiled;
+                    // Clears the Excel value after the text is written back. This runs only when the
+                    // editor returns true.
+                    text.ExcelDataValue = null;
+                }
 
                 return result ? DialogResult.OK : DialogResult.Cancel;
             }

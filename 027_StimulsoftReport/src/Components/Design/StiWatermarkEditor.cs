@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Components.Design
                 }
 
                 if (formState.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                    return sti_page.Interaction;
+                    return sti_page.Watermark;
             }
 
             return value;        

@@ -74,7 +74,7 @@ namespace Stimulsoft.Report.Components.TextFormats.Design
                 {
                     foreach (StiComponent comp in contextArray)
                     {
-                        (comp as IStiTextFormat).TextFormat = (numberFormat.ValueFormat as StiService).Clone() as StiFormatService;
+                        (comp as IStiNumberFormat).ValueFormat = (numberFormat.ValueFormat as StiService).Clone() as StiFormatService;
                     }
                 }
                 return value;

@@ -138,10 +138,13 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 			else
 			{
 				System.DateTime now = System.DateTime.Now;
-				// If the text does not parse, TryParse sets now to DateTime.MinValue rather than
-				// keeping the current time, so an empty or malformed stored date shows as the
-				// minimum date. The en-US culture matches the format AddConditions writes.
-				System.DateTime.TryParse(value, new System.Globalization.CultureInfo("en-US", false), System.Globalization.DateTimeStyles.None, out now);
+				// If the text does not parse, TryParse sets now to DateTime.MinValue, so the
+				// current time is taken again and an empty or malformed stored date shows as
+				// the current date. The en-US culture matches the format AddConditions writes.
+				if (!System.DateTime.TryParse(value, new System.Globalization.CultureInfo("en-US", false), System.Globalization.DateTimeStyles.None, out now))
+				{
+					now = System.DateTime.Now;
+				}
 				sti.dtpValue.Value = now;
 			}
 			((System.Windows.Forms.Control)sti).Width = 1;

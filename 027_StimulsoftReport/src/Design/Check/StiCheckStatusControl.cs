@@ -316,7 +316,12 @@ namespace Stimulsoft.Report.Design.Check
             // Old controls are cleared and scroll is reset to the top before adding the new page,
             // so a new page never opens at the previous scroll offset.
             this.listBoxItems.SuspendLayout();
+            var oldControls = this.listBoxItems.Controls.Cast<Control>().ToList();
             this.listBoxItems.Controls.Clear();
+            foreach (Control oldControl in oldControls)
+            {
+                oldControl.Dispose();
+            }
             this.listBoxItems.VerticalScroll.Value = 0;
             this.listBoxItems.PerformLayout();
             foreach (Control control in controlsList)

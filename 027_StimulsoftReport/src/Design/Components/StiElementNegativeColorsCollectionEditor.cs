@@ -203,6 +203,8 @@ namespace Stimulsoft.Report.Design.Components
                         // dialog.
                         return form.Colors.Clone();
                     }
+
+                    return value;
                 }
             }
             else if (text == LocPredefined || text == LocCustom) {

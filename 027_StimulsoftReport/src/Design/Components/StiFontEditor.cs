@@ -58,7 +58,7 @@ namespace Stimulsoft.Report.Design.Components
 				return report;
 
 			var propertyGrid = context.GetType()?.GetProperty("OwnerGrid")?.GetValue(context) as StiPropertyGrid;
-            var control = propertyGrid.Parent;
+            var control = propertyGrid?.Parent;
 
             // The nearest style designer or designer control up the parent chain supplies the
             // report. If neither is found, null is returned.

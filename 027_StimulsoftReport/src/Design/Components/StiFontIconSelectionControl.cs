@@ -194,9 +194,8 @@ namespace Stimulsoft.Report.Design.Components
             {
                 var icon = listIcons[i];
 
-                // The enum name is lowercased before the test, but TextFilter is compared as
-                // given.
-                if (!string.IsNullOrEmpty(TextFilter) && !icon.ToString().ToLower().Contains(TextFilter))
+                // The enum name and TextFilter are both lowercased before the test.
+                if (!string.IsNullOrEmpty(TextFilter) && !icon.ToString().ToLower().Contains(TextFilter.ToLower()))
                     continue;
 
                 var iconRectangle = new Rectangle(x, y, iconWidth, iconHeight);
@@ -217,8 +216,8 @@ namespace Stimulsoft.Report.Design.Components
                 })
                 {
                     var iconMetadata = new StiFontIconMetadata(iconGroup, icon);
-                    // Entries are only added, never replaced, so a key keeps the rectangle from
-                    // the first paint that drew it. Hit testing uses these rectangles.
+                    // The table is rebuilt on every paint, so it holds only the rectangles from
+                    // the last paint. Hit testing uses these rectangles.
                     if (!this.iconsRectanglesHash.Contains(iconMetadata))
                         this.iconsRectanglesHash[iconMetadata] = iconRectangle;
 
@@ -415,6 +414,7 @@ namespace Stimulsoft.Report.Design.Components
             var x = StiScaleUI.I2;
             var y = StiScaleUI.I2;
 
+            this.iconsRectanglesHash.Clear();
             PaintGroupIcons(g, x, y);
         }
         #endregion

@@ -239,10 +239,12 @@ namespace Stimulsoft.Report.Design.Components
 			{
 				// A failure while reading or decoding the file is caught, and the dialog stays
 				// open.
-				ImageBuffer = File.ReadAllBytes(openDialog.FileName);
+				var buffer = File.ReadAllBytes(openDialog.FileName);
                 // Image.FromStream keeps its stream for the image's lifetime, so this MemoryStream
                 // is also left open.
-                if (ImageBuffer != null) image = Image.FromStream(new MemoryStream(ImageBuffer));
+                var newImage = Image.FromStream(new MemoryStream(buffer));
+                ImageBuffer = buffer;
+                image = newImage;
 
 				panelImageExample.Invalidate();
 			}

@@ -85,7 +85,8 @@ namespace Stimulsoft.Report.Design.Components
             }
 
             var report = context.Instance as StiReport;
-            report.Designer.Refresh();
+            if (report != null)
+                report.Designer.Refresh();
         }
     }
 

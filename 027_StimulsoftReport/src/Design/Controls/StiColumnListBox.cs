@@ -255,7 +255,7 @@ namespace Stimulsoft.Report.Design.Controls
 
             // Clears the flag on every other list box of this type on the same form, so only one
             // shows the current-selection colours.
-            var items = GetAll(this.FindForm(), typeof(StiColumnListBox))
+            var items = GetAll(this.FindForm() ?? (Control)this, typeof(StiColumnListBox))
                 .Where(c => c != this)
                 .Cast<StiColumnListBox>();
 

@@ -411,7 +411,7 @@ namespace Stimulsoft.Report.Design.Controls
 
                 int index = this.Items.IndexOf(this.SelectedColumn);
 
-                if (index < this.Items.Count - 1)
+                if (index >= 0 && index < this.Items.Count - 1)
                 {
                     var item = this.SelectedColumn;
 

@@ -390,9 +390,9 @@ namespace Stimulsoft.Report.Design.Controls
                 BeginUpdate();
 
                 var indx = this.Items.IndexOf(this.SelectedParameter);
-                // With no selection IndexOf returns -1, which passes this check; any exception
-                // from the move is swallowed by the catch.
-                if (indx < this.Items.Count - 1)
+                // Only a selected item that is not already last can move down; with no selection
+                // IndexOf returns -1 and nothing moves.
+                if (indx >= 0 && indx < this.Items.Count - 1)
                 {
                     var parameter = this.SelectedParameter;
                     Items.Remove(parameter);

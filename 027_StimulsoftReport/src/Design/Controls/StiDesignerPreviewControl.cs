@@ -224,6 +224,8 @@ namespace Stimulsoft.Report.Design.Controls
 
                         StiVariableHelper.ClearVariableLabels(this.Designer.Report);
 
+                        var compiledReport = this.Designer.Report.CompiledReport;
+
                         try
                         {
                             // Handlers are attached to the compiled report and always detached in
@@ -265,11 +267,11 @@ namespace Stimulsoft.Report.Design.Controls
                         }
                         finally
                         {
-                            if (this.Designer.Report.CompiledReport != null)
+                            if (compiledReport != null)
                             {
-                                this.Designer.Report.CompiledReport.BeginRender -= CompiledReport_BeginRender;
-                                this.Designer.Report.CompiledReport.EndRender -= this.CompiledReport_EndRender;
-                                this.Designer.Report.CompiledReport.Rendering -= this.Report_Rendering;
+                                compiledReport.BeginRender -= CompiledReport_BeginRender;
+                                compiledReport.EndRender -= this.CompiledReport_EndRender;
+                                compiledReport.Rendering -= this.Report_Rendering;
                             }
                         }
                     }
@@ -367,13 +369,13 @@ namespace Stimulsoft.Report.Design.Controls
                     this.ViewerControl.LockButtonOpen(true);
                     this.Designer.Report.Dictionary.Connect(false, null, true);
                     this.Designer.Report.CompiledReport = null;
-                    this.TextInfo = string.Empty;
-
-                    this.Designer.LockReportPreview = false;
-                    this.StateRender = false;
-                    this.ViewerControl.LockButtonOpen(false);
-                    this.ViewerControl.UpdateControlsState();
                 }
+                this.TextInfo = string.Empty;
+
+                this.Designer.LockReportPreview = false;
+                this.StateRender = false;
+                this.ViewerControl.LockButtonOpen(false);
+                this.ViewerControl.UpdateControlsState();
             }
         }
 

@@ -26,6 +26,7 @@ namespace Stimulsoft.Report.Design.Controls
 		internal Stimulsoft.Controls.Win.DotNetBar.ButtonX btStop;
 		private System.Windows.Forms.StatusBar sbPreview;
 		private System.Windows.Forms.StatusBarPanel sbpPageInfo;
+		private StiReport renderingReport = null;
 		#endregion
 
 		#region Components
@@ -259,6 +260,7 @@ namespace Stimulsoft.Report.Design.Controls
         private void btStop_Click(object sender, System.EventArgs e)
         {
             this.designer.Report.IsStopped = true;
+            if (this.renderingReport != null) this.renderingReport.IsStopped = true;
         }
 
         internal void btRefresh_Click(object sender, System.EventArgs e)
@@ -327,6 +329,7 @@ namespace Stimulsoft.Report.Design.Controls
                         report.RegData(this.designer.Report.DataStore);
 
                         report.Rendering += this.OnRendering;
+                        this.renderingReport = report;
                         StiOptions.Engine.GlobalEvents.InvokePreviewingReportInDesigner(this.designer);
 
                         report.Render(false);
@@ -357,6 +360,7 @@ namespace Stimulsoft.Report.Design.Controls
 
                 this.designer.Report.Dictionary.Connect(false);
                 this.designer.Report.CompiledReport = null;
+                this.renderingReport = null;
 				this.sbpPageInfo.Text = "";
 
                 // Unlocking here makes sure a failed render still leaves Refresh enabled.

@@ -40,6 +40,7 @@ namespace Stimulsoft.Report.Design.Controls
 		private System.ComponentModel.Container components = null;
         private System.Windows.Forms.Panel panel2;
         private StiDesignerControl designer;
+        private StiReport previewReport;
 		#endregion
 
 		/// <summary>
@@ -265,6 +266,8 @@ namespace Stimulsoft.Report.Design.Controls
         private void btStop_Click(object sender, EventArgs e)
         {
             designer.Report.IsStopped = true;
+            if (previewReport != null)
+                previewReport.IsStopped = true;
         }
 
         /// <summary>
@@ -338,6 +341,7 @@ namespace Stimulsoft.Report.Design.Controls
                         reportForPreview.Load(memory);
                         reportForPreview.RegData(designer.Report.DataStore);
                         reportForPreview.Rendering += new EventHandler(OnRendering);
+                        previewReport = reportForPreview;
 
                         StiOptions.Engine.GlobalEvents.InvokePreviewingReportInDesigner(designer);
 
@@ -379,6 +383,7 @@ namespace Stimulsoft.Report.Design.Controls
                 designer.Report.Dictionary.Connect(false);
                 designer.Report.CompiledReport = null;
                 this.sbpPageInfo.Text = "";
+                previewReport = null;
                 designer.LockReportPreview = false;
                 this.btStop.Enabled = false;
                 this.btRefresh.Enabled = true;

@@ -349,7 +349,7 @@ namespace Stimulsoft.Report.Design.Controls
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            base.OnMouseUp(e);
+            base.OnMouseMove(e);
 
             this.IsCloseButtonOver = this.Width - DefaultCloseButtonWidth < e.X && e.X < this.Width;
             this.RefreshHotTracking();
@@ -435,7 +435,7 @@ namespace Stimulsoft.Report.Design.Controls
         /// </summary>
         protected override void OnDragEnter(DragEventArgs e)
         {
-            base.OnDragOver(e);
+            base.OnDragEnter(e);
 
             var tvData = e.Data.GetData(typeof(StiDictionaryControl));
             if (tvData != null && StiDragDropColumnHelper.IsDataColumnOrTableElementDragged(this.Designer))

@@ -141,7 +141,7 @@ namespace Stimulsoft.Report.Design.Controls
             {
 				try
 				{
-					var val = (short)(((int)m.WParam) >> 16) / (double)StiScaleUI.Factor;
+					var val = (short)(m.WParam.ToInt64() >> 16) / (double)StiScaleUI.Factor;
                     var vcBar = HScrollBar;
 
                     // Each notch moves a tenth of SmallChange.

@@ -322,9 +322,8 @@ namespace Stimulsoft.Report.Design.Controls
             if (control != null)
             {
                 StiZoneControl zone = control as StiZoneControl;
-                // The cast result is used without a null check, so this assumes every child is a
-                // StiZoneControl.
-                zone.IsDragOver = true;
+                // A child that is not a StiZoneControl gets no drag highlight.
+                if (zone != null) zone.IsDragOver = true;
             }
 
             e.Effect = DragDropEffects.Move;

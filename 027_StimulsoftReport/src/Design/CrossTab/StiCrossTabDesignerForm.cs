@@ -564,7 +564,7 @@ namespace Stimulsoft.Report.Design.CrossTab
             {
                 StiCrossColumn col = node.Tag as StiCrossColumn;
                 col.Page = null;
-                col.Name = $"{this.editableCrossTab}_Column{++i}";
+                col.Name = $"{this.editableCrossTab.Name}_Column{++i}";
                 col.Page = this.editableCrossTab.Page;
                 if (this.editableCrossTab.Components.Contains(col)) this.editableCrossTab.Components.Remove(col);
                 this.editableCrossTab.Components.Add(col);
@@ -1751,6 +1751,7 @@ namespace Stimulsoft.Report.Design.CrossTab
             if (e.TreeView.SelectedNode == e.TreeView.Nodes[0])
             {
                 this.SelectedDataSource = null;
+                this.SelectedBusinessObject = null;
                 this.treeViewDataSource.Nodes.Clear();
                 RefreshStates();
             }

@@ -152,10 +152,10 @@ namespace Stimulsoft.Report.Design.Dashboard.Table
                         // The quoted slashes keep the separator literal whatever the current
                         // culture, so the text always reads like 03/07/2024. AddFilter parses this
                         // exact pattern, so change both together.
-                        value = element.datePickerValue.Value.ToString("MM'/'dd'/'yyyy");
+                        value = element.datePickerValue.Value.ToString("MM'/'dd'/'yyyy", CultureInfo.InvariantCulture);
                         if (condition == StiDataFilterCondition.Between || condition == StiDataFilterCondition.NotBetween)
                         {
-                            value2 = element.datePickerValue2.Value.ToString("MM'/'dd'/'yyyy");
+                            value2 = element.datePickerValue2.Value.ToString("MM'/'dd'/'yyyy", CultureInfo.InvariantCulture);
                         }
                     }
                     else

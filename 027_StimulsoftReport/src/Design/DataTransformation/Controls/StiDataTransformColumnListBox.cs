@@ -832,12 +832,17 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
             {
                 this.BeginUpdate();
 
-                var data = Clipboard.GetText();
-                var item = new StiDataTransformationColumn();
-                item.LoadFromJsonObject(JObject.Parse(data));
-                this.InsertItem(item);
-
-                this.EndUpdate();
+                try
+                {
+                    var data = Clipboard.GetText();
+                    var item = new StiDataTransformationColumn();
+                    item.LoadFromJsonObject(JObject.Parse(data));
+                    this.InsertItem(item);
+                }
+                finally
+                {
+                    this.EndUpdate();
+                }
                 this.ElementsChanged?.Invoke(this, EventArgs.Empty);
                 this.Editor.RefreshElementView();
             }
@@ -884,9 +889,8 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
 
                 int k = this.Items.IndexOf(this.SelectedDataColumnItem);
 
-                // The last row cannot move down; with nothing selected k is -1, which also passes
-                // this test.
-                if (k < (this.Items.Count - 1))
+                // The last row cannot move down, and nothing moves when no row is selected.
+                if (k >= 0 && k < (this.Items.Count - 1))
                 {
                     var item = this.SelectedDataColumnItem;
                     this.Items.Remove(item);

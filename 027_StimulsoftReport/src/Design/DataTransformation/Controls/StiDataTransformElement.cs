@@ -251,12 +251,12 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
 			var graphics = e.Graphics;
 
 			// Shrinks by one pixel so the right and bottom border lines of DrawRectangle fall
-			// inside the clip.
+			// inside the control.
 			Rectangle rect = new Rectangle(
-				e.ClipRectangle.X,
-				e.ClipRectangle.Y,
-				e.ClipRectangle.Width - 1,
-				e.ClipRectangle.Height - 1);
+				this.ClientRectangle.X,
+				this.ClientRectangle.Y,
+				this.ClientRectangle.Width - 1,
+				this.ClientRectangle.Height - 1);
 
 			// Keeps 24 pixels on the right for each visible button so the caption box does not
 			// overlap them.

@@ -40,6 +40,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
 
         protected override void OnAfterItemRemoved(BaseItem item)
         {
+            ((ButtonItem)item).CheckedChanged -= this.OnItemCheckedChanged;
             this.listBox.Items.Remove((object)item);
             base.OnAfterItemRemoved(item);
         }

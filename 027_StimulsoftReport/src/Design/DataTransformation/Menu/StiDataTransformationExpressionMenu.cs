@@ -230,7 +230,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Menu
                 BeginGroup = true,
                 Tag = this.Report.Dictionary.DataSources.ToList()
                           .Count(d => d != this.Transformation) == 1
-                        ? this.Report.Dictionary.DataSources.ToList().FirstOrDefault()
+                        ? this.Report.Dictionary.DataSources.ToList().FirstOrDefault(d => d != this.Transformation)
                         : null
             };
 

@@ -260,7 +260,7 @@ namespace Stimulsoft.Report.Design.DataTransformation.Menu
             if (itemFilterSelectAll.Checked) return result;
 
             if (itemFilterBlanks != null && itemFilterBlanks.Checked)
-                result.Add(new StiDataFilterRule(ColumnKey, StiDataFilterCondition.Equals, ""));
+                result.Add(new StiDataFilterRule(ColumnKey, StiDataFilterCondition.IsNullOrWhiteSpace, null));
             if (itemFilterNulls != null && itemFilterNulls.Checked)
                 result.Add(new StiDataFilterRule(ColumnKey, StiDataFilterCondition.IsNull, null));
             foreach (var item in itemFilterItems)
@@ -325,8 +325,8 @@ namespace Stimulsoft.Report.Design.DataTransformation.Menu
 
         /// <summary>
         /// Only the first value picks the path. When it is a DateTime, values are cut to their
-        /// date, so two times on one day give one item, and values the helper cannot turn into a
-        /// date are dropped. A column whose first value is null takes the plain path and keeps
+        /// date, so two times on one day give one item, and other values the helper cannot turn into
+        /// a date are dropped while nulls are kept as one item. A column whose first value is null takes the plain path and keeps
         /// times.
         /// </summary>
         private IEnumerable<object> Distinct(IEnumerable<object> items)
@@ -343,7 +343,8 @@ namespace Stimulsoft.Report.Design.DataTransformation.Menu
                     .GroupBy(x => x)
                     .Select(x => x.Key)
                     .Cast<object>()
-                    .Distinct();
+                    .Distinct()
+                    .Concat(items.Any(i => i == null || i == DBNull.Value) ? new object[] { DBNull.Value } : new object[0]);
             }
 
             return items.Distinct();

@@ -536,6 +536,7 @@ namespace Stimulsoft.Report.Design.DataTransformation
         /// </summary>
         private void ShowErrorMessage(string message)
         {
+            this.isErrorMessageShown = true;
             this.labelErrorMessage.Invoke(new Action(() =>
             {
                 this.labelErrorMessage.Text = message;
@@ -544,8 +545,11 @@ namespace Stimulsoft.Report.Design.DataTransformation
             }));
         }
 
+        private bool isErrorMessageShown;
+
         private void HideErrorMessage()
         {
+            this.isErrorMessageShown = false;
             this.labelErrorMessage.Invoke(new Action(() =>
             {
                 this.labelErrorMessage.Visible = false;
@@ -717,12 +721,6 @@ namespace Stimulsoft.Report.Design.DataTransformation
 
             isAnalysisRunning = false;
 
-            if (isAnalysisRunAgain)
-            {
-                isAnalysisRunAgain = false;
-                RefreshElementView();
-            }
-
             if (exception != null)
             {
                 StiExceptionProvider.Show(exception);
@@ -737,7 +735,8 @@ namespace Stimulsoft.Report.Design.DataTransformation
                 // bound.
                 this.dataGridSample.DataSource = null;
 
-                HideErrorMessage();
+                if (!this.isErrorMessageShown)
+                    HideErrorMessage();
                 this.dataGridSample.DataSource = this.DataTableSample;
 
                 RestoreDataGridSelection();
@@ -749,6 +748,12 @@ namespace Stimulsoft.Report.Design.DataTransformation
             this.progressPreview.IsRunning = false;
             this.progressPreview.Visible = false;
             this.dataGridSample.Visible = DataTableSample != null;
+
+            if (isAnalysisRunAgain)
+            {
+                isAnalysisRunAgain = false;
+                RefreshElementView();
+            }
         }
 
         /// <summary>

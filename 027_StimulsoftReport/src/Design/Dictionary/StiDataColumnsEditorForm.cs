@@ -55,11 +55,11 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (dataSource.Columns == null)
                 return;
 
-            // The list holds the data source's own column objects, so property-grid edits change
-            // them directly.
+            // The list holds copies of the data source's columns, so property-grid edits reach
+            // the data source only when OK is pressed.
             foreach (StiDataColumn column in this.dataSource.Columns)
             {
-                this.listBoxItems.Items.Add(column);
+                this.listBoxItems.Items.Add((StiDataColumn)column.Clone());
             }
 
             // Selecting the first column raises SelectedIndexChanged, which shows that column in

@@ -37,7 +37,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
             foreach (StiDataParameter parameter in this.dataSource.Parameters)
             {
-                this.listBoxItems.Items.Add(parameter);
+                this.listBoxItems.Items.Add((StiDataParameter)parameter.Clone());
             }
 
             if (this.listBoxItems.Items.Count > 0)

@@ -467,7 +467,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 					return 0.0;
 
 				double doubleValue;
-				if (double.TryParse(e.Value as string,
+				if (double.TryParse(CorrectDecimalValue(e.Value as string),
 					NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | 
 					NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | 
 					NumberStyles.AllowThousands | NumberStyles.AllowExponent, CultureInfo.CurrentCulture, out doubleValue))
@@ -511,7 +511,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 					return null;
 
 				decimal decimalValue;
-				if (decimal.TryParse(e.Value as string, NumberStyles.Number, CultureInfo.CurrentCulture, out decimalValue))
+				if (decimal.TryParse(CorrectDecimalValue(e.Value as string), NumberStyles.Number, CultureInfo.CurrentCulture, out decimalValue))
 					return decimalValue;
 
 				try
@@ -873,6 +873,13 @@ namespace Stimulsoft.Report.Design.Dictionary
 			{
 			}
 
+			if (this.dataTable == null)
+			{
+				this.dataTable = new DataTable();
+				foreach (StiDataColumn declared in this.dataSource.Columns)
+					this.dataTable.Columns.Add(declared.Name, Nullable.GetUnderlyingType(declared.Type) ?? declared.Type);
+			}
+
 			int arrayIndex = 0;
 			foreach (DataColumn dataColumn in this.dataTable.Columns)
 			{
@@ -889,6 +896,8 @@ namespace Stimulsoft.Report.Design.Dictionary
 				arrayIndex++;
 			}
 
+			// A table without rows gets five blank rows to type into, as an empty import does.
+			this.AddEmptyRows();
             this.gridData.RowCount = this.dataTable.Rows.Count;
             this.UpdateGridRowHeadersWidth();
         }
@@ -1457,7 +1466,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
 		private void GridData_MoveSelectedRowDown(object sender, EventArgs e)
 		{
-            var sortedRows = this.gridData.GetSelectedRows().OrderBy(x => x);
+            var sortedRows = this.gridData.GetSelectedRows().OrderByDescending(x => x);
 			var newRows = new List<int>();
 
 			foreach (var row in sortedRows)

@@ -23,6 +23,8 @@ namespace Stimulsoft.Report.Design.Dictionary
         /// </summary>
         private TreeNode SelectNode(TreeNode node, string[] strs, int index)
         {
+            if (index >= strs.Length) return node;
+
             TreeNode newNode = null;
             foreach (TreeNode subNode in node.Nodes)
             {
@@ -37,8 +39,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
             if (!newNode.IsExpanded) newNode.Expand();
 
-            // There is no check of index against strs.Length, so a leaf reached with parts left
-            // over reads past the array.
+            // The next call returns this node once every path part has been matched.
             return SelectNode(newNode, strs, ++index);
         }
 

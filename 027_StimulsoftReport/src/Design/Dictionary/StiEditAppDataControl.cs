@@ -432,7 +432,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         /// <summary>
         /// Returns the page numbers (50 rows each) that must be loaded for the view after a scroll,
         /// plus one page ahead in the scroll direction. Horizontal scrolling returns null. Any
-        /// scroll type other than the four small and large ones throws.
+        /// scroll type other than the four small and large ones returns only the visible pages.
         /// </summary>
         private HashSet<int> GetPagesToCheck(ScrollEventArgs e)
         {
@@ -521,7 +521,14 @@ namespace Stimulsoft.Report.Design.Dictionary
                     break;
 
                 default:
-                    throw new NotSupportedException(e.Type.ToString());
+                    for (var i = currentPage; i <= bottomPage; i++)
+                    {
+                        if (i >= 0 && i < (totalRows + recordsPerPage - 1) / recordsPerPage)
+                        {
+                            pageNumbers.Add(i);
+                        }
+                    }
+                    break;
             }
 
             return pageNumbers;
@@ -1266,6 +1273,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             
             gridColumn.Name = newColumn.ColumnName;
             gridColumn.HeaderText = newColumn.ColumnName;
+            gridColumn.Tag = newColumn;
 
             // The grid column class depends on the type (text box, check box or image), so a type
             // change replaces the column. Width and display position are kept.
@@ -1278,6 +1286,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                 textCol.SortMode = DataGridViewColumnSortMode.NotSortable;
                 textCol.Tag = newColumn;
                 textCol.Width = gridColumn.Width;
+                var displayIndex = gridColumn.DisplayIndex;
                 this.gridData.Columns.RemoveAt(index);
                 this.gridData.Columns.Insert(index, textCol);
 
@@ -1285,7 +1294,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                 // must be read from the old column's Tag.
                 this.gridData.CacheColumnDetails[currentColumn.DisplayIndex] = newColumn;
 
-                textCol.DisplayIndex = gridColumn.DisplayIndex;                
+                textCol.DisplayIndex = displayIndex;
             }
         }
 

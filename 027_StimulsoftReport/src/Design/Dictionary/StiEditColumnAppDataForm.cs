@@ -181,6 +181,9 @@ namespace Stimulsoft.Report.Design.Dictionary
             this.progress.IsRunning = false;
             this.progress.Visible = false;
 
+            if (this.columnName != null)
+                this.Column = result.Columns.FirstOrDefault(x => x.Name == this.columnName);
+
             Build();
         }
 
@@ -224,7 +227,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
                 if (resultColumn.Type == StiAppsColumnType.String)
                 {
-                    resultColumn.Size = this.checkBoxSizeMax.Checked ? int.MaxValue : (int)this.numericSize.Value;
+                    resultColumn.Size = this.checkBoxSizeMax.Checked ? int.MaxValue : (int)Math.Min(this.numericSize.Value, int.MaxValue);
                 }
 
                 this.progress.Visible = true;
@@ -265,7 +268,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     else
                     {
-                        this.Column.Size = (int)this.numericSize.Value;
+                        this.Column.Size = (int)Math.Min(this.numericSize.Value, int.MaxValue);
                     }
                 }
 
@@ -278,6 +281,7 @@ namespace Stimulsoft.Report.Design.Dictionary
 
                 if (error != null)
                 {
+                    this.Column = null;
                     this.buttonOk.Enabled = true;
                     StiMessageBox.Show(this, error, "Error");
                     return;
@@ -288,6 +292,9 @@ namespace Stimulsoft.Report.Design.Dictionary
                 // Kept before the rename so the update can still find the column under its
                 // previous name.
                 string oldColumnName = Column.Name;
+                var oldType = Column.Type;
+                var oldIsNull = Column.IsNull;
+                var oldSize = Column.Size;
 
                 Column.Name = textBoxName.Text;
                 Column.Type = (StiAppsColumnType)this.comboBoxType.SelectedItem;
@@ -301,7 +308,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     else
                     {
-                        Column.Size = (int)this.numericSize.Value;
+                        Column.Size = (int)Math.Min(this.numericSize.Value, int.MaxValue);
                     }
                 }
 
@@ -314,6 +321,10 @@ namespace Stimulsoft.Report.Design.Dictionary
 
                 if (error != null)
                 {
+                    Column.Name = oldColumnName;
+                    Column.Type = oldType;
+                    Column.IsNull = oldIsNull;
+                    Column.Size = oldSize;
                     this.buttonOk.Enabled = true;
                     StiMessageBox.Show(this, error, "Error");
                     return;

@@ -1116,7 +1116,7 @@ namespace Stimulsoft.Report.Design.Dictionary
         {
             var gridData = (StiAppsDataGrid)sender;
             var table = (DataTable)gridData.Tag;
-            var selectedRows = gridData.GetSelectedRows().OrderBy(x => x).ToArray();
+            var selectedRows = gridData.GetSelectedRows().OrderByDescending(x => x).ToArray();
             var newSelectedRows = new List<int>();
 
             foreach (int rowIndex in selectedRows)

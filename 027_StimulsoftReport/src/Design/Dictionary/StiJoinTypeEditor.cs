@@ -46,8 +46,8 @@ namespace Stimulsoft.Report.Design.Dictionary
             listBox.Items.Add(Loc.GetEnum("StiDataJoinTypeInner"));
             listBox.Items.Add(Loc.GetEnum("StiDataJoinTypeFull"));
             listBox.Items.Add(Loc.GetEnum("StiDataJoinTypeRight"));
-            // The incoming value is the enum, not a localized string, so this may select nothing.
-            listBox.SelectedItem = value;
+            // The incoming value is the enum, so its localized name is selected.
+            if (value is StiDataJoinType) listBox.SelectedItem = Loc.GetEnum("StiDataJoinType" + value);
             // Height fits three of the four items, so one needs scrolling.
             listBox.Height = listBox.ItemHeight * 3;
             listBox.DoubleClick += ListBox_DoubleClick;

@@ -170,7 +170,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             {
                 // Max is sent as int.MaxValue. Non-string types never set Size.
                 if (this.checkBoxSizeMax.Checked) Column.Size = int.MaxValue;
-                else Column.Size = (int)this.numericSize.Value;
+                else Column.Size = (int)Math.Min(this.numericSize.Value, int.MaxValue);
             }
 
             this.progress.Visible = true;

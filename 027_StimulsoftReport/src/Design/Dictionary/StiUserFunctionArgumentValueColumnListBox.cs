@@ -408,9 +408,8 @@ namespace Stimulsoft.Report.Design.Dictionary
                     }
                     else
                     {
-                        // When no row is selected, the list is replaced by the single dropped
-                        // argument.
-                        this.Items.Clear();
+                        // When no row is selected, the dropped argument is added at the end of
+                        // the list.
                         this.AddItem(clone);
                     }
 
@@ -601,11 +600,13 @@ namespace Stimulsoft.Report.Design.Dictionary
         {
             try
             {
+                if (this.SelectedUserFunctionArgumentValue == null)
+                    return;
+
                 this.BeginUpdate();
 
                 var index = this.Items.IndexOf(this.SelectedUserFunctionArgumentValue);
-                // A -1 index passes this test, so the move relies on the catch when nothing is
-                // selected.
+                // Nothing is moved when no row is selected; the method returns above.
                 if (index < this.Items.Count - 1)
                 {
                     var item = this.SelectedUserFunctionArgumentValue;

@@ -30,6 +30,9 @@ namespace Stimulsoft.Report.Design.Dictionary
 
         private TreeNode SelectNode(TreeNode node, string[] strs, int index)
         {
+            if (index >= strs.Length)
+                return node;
+
             TreeNode newNode = null;
             foreach (TreeNode subNode in node.Nodes)
             {

@@ -1023,7 +1023,7 @@ namespace Stimulsoft.Report.Design.Dictionary
                 item = new StiByteArrayRangeDialogInfoItem();
                 if (row != null)
                 {
-                    var itemByte = item as StiDoubleRangeDialogInfoItem;
+                    var itemByte = item as StiByteArrayRangeDialogInfoItem;
                     itemByte.Checked = ReadChecked(row);
                 }
             }

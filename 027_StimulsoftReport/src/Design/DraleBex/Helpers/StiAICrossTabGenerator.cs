@@ -232,6 +232,7 @@ namespace Stimulsoft.Report.Design.DraleBex.Helpers
                 this.rows.Add(row);
             }
 
+            this.KillRightTitle();
             this.UpdateCrossTab();
         }
         #endregion

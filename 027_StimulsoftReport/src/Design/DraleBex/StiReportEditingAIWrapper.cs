@@ -122,7 +122,7 @@ namespace Stimulsoft.Report.Design.DraleBex
                 var lstCommands = JsonConvert.DeserializeObject<List<StiReportEditingCommand>>(commandsJson);
                 // The flag passed to UndoRedoSave is true only when no command in the batch
                 // belongs to the ReportBase group.
-                var saveState = lstCommands.FirstOrDefault(x => x.Group == StiReportEditingCommandGroup.ReportBase) == null;
+                var saveState = lstCommands.FirstOrDefault(x => x != null && x.Group == StiReportEditingCommandGroup.ReportBase) == null;
                 designer.UndoRedoSave("Changes using DraleBex", saveState);
                 // The entry saved on the line above is captured here so it can be renamed after
                 // the commands have run.
@@ -2129,8 +2129,9 @@ namespace Stimulsoft.Report.Design.DraleBex
             if (command.AddNewPage)
             {                
                 string pageName = StiNameCreation.CreateName(designer.Report, $"{subReport}Page");
-                StiActions.MainMenu.InvokePageNew(designer, designer.Report.CurrentPrintPage + 1, pageName, false);
-                subReport.SubReportPageGuid = designer.Report.Pages[designer.Report.Pages.Count - 1].Guid;
+                int newPageIndex = designer.Report.CurrentPrintPage + 1;
+                StiActions.MainMenu.InvokePageNew(designer, newPageIndex, pageName, false);
+                subReport.SubReportPageGuid = designer.Report.Pages[newPageIndex].Guid;
             }
         }
         /// <summary>

@@ -62,7 +62,13 @@ namespace Stimulsoft.Report.Design.DraleBex
             if (this.report == null)
                 return "C#";
 
-            return this.report.ScriptLanguage.ToString();
+            switch (this.report.ScriptLanguage)
+            {
+                case StiReportLanguageType.CSharp: return "C#";
+                case StiReportLanguageType.VB: return "VB";
+                case StiReportLanguageType.JS: return "JS";
+                default: return this.report.ScriptLanguage.ToString();
+            }
         }
 
         public object GetReport()

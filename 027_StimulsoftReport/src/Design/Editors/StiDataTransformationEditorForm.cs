@@ -270,11 +270,11 @@ namespace Stimulsoft.Report.Design.Editors
                     var columns = draggedDataBand.DataSource.Columns.ToList()
                         .Select(this.CreateTransformationColumnFromDataColumn).ToArray();
 
-                    // The band's columns are appended to the transformation itself, and the list
-                    // is then reloaded from it, so they appear after the existing columns.
-                    this.Transformation.Columns.AddRange(columns);
+                    // The band's columns are appended to the list, so they appear after the
+                    // existing columns.
+                    foreach (var bandColumn in columns)
+                        this.listBoxColumns.Items.Add(bandColumn);
                     
-                    this.ReadPropertiesFromTransformation();
                     this.RefreshElementView();
                     this.Designer.PageView.ResetDragging();
 
@@ -367,6 +367,9 @@ namespace Stimulsoft.Report.Design.Editors
 
         private void ComboBoxType_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (this.LockRefresh)
+                return;
+
             if (this.TransformationColumn == null)
                 return;
 
@@ -442,12 +445,6 @@ namespace Stimulsoft.Report.Design.Editors
 
             this.isAnalysisRunning = false;
 
-            if (this.isAnalysisRunAgain)
-            {
-                this.isAnalysisRunAgain = false;
-                this.RefreshElementView();
-            }
-
             if (this.exception != null)
                 StiExceptionProvider.Show(this.exception, false);
             else
@@ -463,6 +460,12 @@ namespace Stimulsoft.Report.Design.Editors
             // If a run fails, previewDataTable still holds the last successful table, so the grid
             // stays visible when one exists.
             this.dataGridSample.Visible = this.previewDataTable != null;
+
+            if (this.isAnalysisRunAgain)
+            {
+                this.isAnalysisRunAgain = false;
+                this.RefreshElementView();
+            }
         }
 
         /// <summary>

@@ -226,7 +226,7 @@ namespace Stimulsoft.Report.Design.Editors
 				Text = this.LocField,
 				Visible = this.ColumnList.SelectedDataColumnItem != null,
 				BeginGroup = true,
-				Tag = (object)(this.Report.Dictionary.DataSources.ToList().Count<StiDataSource>((StiDataSource d) => d != this.Transformation) == 1 ? this.Report.Dictionary.DataSources.ToList().FirstOrDefault<StiDataSource>((StiDataSource d) => d != this.Transformation) : null)
+				Tag = (object)(this.Report != null && this.Report.Dictionary.DataSources.ToList().Count<StiDataSource>((StiDataSource d) => d != this.Transformation) == 1 ? this.Report.Dictionary.DataSources.ToList().FirstOrDefault<StiDataSource>((StiDataSource d) => d != this.Transformation) : null)
 			};
 			if (buttonItem.Tag is StiDataSource)
 			{

@@ -303,9 +303,10 @@ namespace Stimulsoft.Report.Design.Gauges.Editor
 
                 if (!styleSelected)
                 {
-                    // The first list entry equal to the style just applied becomes the selected
+                    // The first list entry equal to the gauge's current style becomes the selected
                     // cell; later equal entries are ignored.
-                    if (gaugeStyle != null && gaugeStyle.CompareGaugeStyle(style))
+                    var currentStyle = this.gauge.Style as StiGaugeStyleXF;
+                    if (currentStyle != null && currentStyle.CompareGaugeStyle(style))
                     {
                         this.stylesImagesSelectedIndex = pos;
                         styleSelected = true;
@@ -328,8 +329,10 @@ namespace Stimulsoft.Report.Design.Gauges.Editor
                 pos++;
             }
 
-            // yPos points at the next empty row, so with an odd count it still covers the last
-            // half-filled row.
+            // With an odd count yPos still points at the last half-filled row, so that row is
+            // added here.
+            if ((count % 2) == 1)
+                yPos += StiScale.I(107);
             panelStyles.ScrollHeight = yPos;
         }
 
@@ -423,12 +426,25 @@ namespace Stimulsoft.Report.Design.Gauges.Editor
         private void buttonAddGaugeStyle_Click(object sender, EventArgs e)
         {
             var designer = (StiDesignerControl)this.gauge.Report.Designer.DesignerControl;
+            designer?.UndoRedoSave(Loc.GetMain("Styles"));
 
-            StiActions.Style.InvokeStyleDesigner(designer);
+            // The style designer is shown as a dialog, as the map's styles control does, so the
+            // style list is refilled after it closes and new report styles are included.
+            using (var form = new StiStyleDesigner(this.gauge.Report))
+            {
+                designer?.AddOwnedForm(form);
+                if (form.ShowDialog() != DialogResult.OK)
+                    return;
+            }
 
-            // The style list is refilled so new report styles are included.
             this.FillDefaultStyles();
+            foreach (var info in this.listStylesImages)
+            {
+                info.Bitmap.Dispose();
+            }
+            this.listStylesImages.Clear();
             this.BuildStyles();
+            this.panelStyles.Invalidate();
         }
 
         #region Designer

@@ -236,7 +236,7 @@ namespace Stimulsoft.Report.Design.Inplace
             if (component == null)
                 return null;
 
-            var page = (this.Designer as StiDesignerControl)?.PageView?.GetCurrentPageView()?.Page;
+            var page = (this.Designer?.DesignerControl as StiDesignerControl)?.PageView?.GetCurrentPageView()?.Page;
 
             if (page == null)
                 return null;

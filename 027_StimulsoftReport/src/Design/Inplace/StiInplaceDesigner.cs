@@ -245,7 +245,7 @@ namespace Stimulsoft.Report.Design.Inplace
         private StiComponent FindComponent(StiComponent component)
         {
             if (component == null) return null;
-            var page = (Designer as StiDesignerControl)?.PageView?.GetCurrentPageView()?.Page;
+            var page = (Designer?.DesignerControl as StiDesignerControl)?.PageView?.GetCurrentPageView()?.Page;
             if (page == null)
                 return null;
             

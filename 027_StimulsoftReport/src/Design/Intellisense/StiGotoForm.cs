@@ -133,6 +133,7 @@ public sealed class StiGotoForm : StiForm
         // 
         // buttonOk
         // 
+        this.buttonOk.DialogResult = DialogResult.OK;
         this.buttonOk.Dock = DockStyle.Right;
         this.buttonOk.Location = new Point(150, 12);
         this.buttonOk.Name = "buttonOk";

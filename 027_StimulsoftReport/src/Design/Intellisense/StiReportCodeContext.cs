@@ -301,8 +301,8 @@ namespace Stimulsoft.Report.Design.Intellisense
             if (!cachedDataSourcesByName.TryGetValue(parts[startIndex], out var current) || current == null)
                 return false;
 
-            // A relation chain may come back to a source already passed. The walk stops with false
-            // rather than accepting a path that revisits a source.
+            // A relation chain may come back to a source already passed, as with a self-referencing
+            // relation. Such a path is accepted, because the loop is bounded by the name parts.
             var visited = new HashSet<StiDataSource> { current };
 
             for (var index = startIndex + 1; index < endIndex; index++)
@@ -324,10 +324,8 @@ namespace Stimulsoft.Report.Design.Intellisense
 
                 current = match.ParentSource;
 
-                // Add returns false when the source was already reached, which ends the walk at
-                // that point.
-                if (!visited.Add(current))
-                    return false;
+                // Add records each source reached. A source reached again does not end the walk.
+                visited.Add(current);
             }
 
             result = current;

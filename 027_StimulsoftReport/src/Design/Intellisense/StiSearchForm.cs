@@ -101,7 +101,10 @@ namespace Stimulsoft.Report.Design.Intellisense
                 comboBoxFind.Text = initialText;
 
             if (!Visible)
+            {
                 Show();
+                LayoutControls();
+            }
 
             Activate();
             // Every show or activation resets the scope to the entire text and clears any scope

@@ -1495,7 +1495,7 @@ namespace Stimulsoft.Report.Design.Intellisense
 			document.CaretLine = line;
 			// Keeps the character offset within the visual row, not the cell offset, and clamps it
 			// to the target row. Moving from offset 10 onto a 6-character row lands at its end.
-			document.CaretColumn = rowStart + Math.Min(visualCol, rowEndExclusive - rowStart);
+			document.CaretColumn = rowStart + Math.Min(visualCol, rowEndExclusive - rowStart - (subRow + 1 < starts.Count ? 1 : 0));
 		}
 
 		/// <summary>
@@ -2124,6 +2124,8 @@ namespace Stimulsoft.Report.Design.Intellisense
 				return;
 			}
 
+			selAnchorLine = match.Line;
+			selAnchorCol = match.Column;
 			selStartLine = match.Line;
 			selStartCol = match.Column;
 			selEndLine = match.Line;
@@ -4193,7 +4195,12 @@ namespace Stimulsoft.Report.Design.Intellisense
 		{
 			string text = document.GetLine(line);
 			if (string.IsNullOrEmpty(text) || col >= text.Length)
+			{
+				selAnchorLine = selStartLine = selEndLine = line;
+				selAnchorCol = selStartCol = selEndCol = col;
+				hasSelection = false;
 				return;
+			}
 
 			int start = col;
 			int end = col;

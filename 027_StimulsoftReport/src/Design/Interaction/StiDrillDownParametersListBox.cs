@@ -427,9 +427,8 @@ namespace Stimulsoft.Report.Design.Interaction
                 BeginUpdate();
 
                 var selectedIndex = Items.IndexOf(SelectedParameter);
-                // With no selection the index is -1, which passes this check; Remove(null) then
-                // does nothing, and the exception raised by Insert at 0 is swallowed by the catch.
-                if (selectedIndex < Items.Count - 1)
+                // With no selection the index is -1, so nothing moves.
+                if (selectedIndex >= 0 && selectedIndex < Items.Count - 1)
                 {
                     var parameter = SelectedParameter;
                     Items.Remove(parameter);

@@ -101,7 +101,7 @@ namespace Stimulsoft.Report.Design.NuGet
             var item = new itemTemplate
             {
                 Title = itemControl.labelTitle.Text,
-                Description = packages.FirstOrDefault(x => x.Description != null).Description,
+                Description = packages.FirstOrDefault(x => x.Description != null)?.Description,
                 Icon = itemControl.defaultIcon,
                 Control = itemControl
             };
@@ -109,7 +109,7 @@ namespace Stimulsoft.Report.Design.NuGet
             // Buttons stack 74 px apart, which matches their height, with a 4 px top margin. The
             // count is taken before the add, so the third button gets 4 + 2 * 74 = 152.
             int top = 4 + panelLeft.Controls.Count * 74;
-            var b = new StiNuGetButton { BoldText = itemControl.labelTitle.Text, Text = packages.FirstOrDefault(x => x.Description != null).Description, Icon = itemControl.defaultIcon, PackageControl = itemControl, Left = 4, Top = top };
+            var b = new StiNuGetButton { BoldText = itemControl.labelTitle.Text, Text = packages.FirstOrDefault(x => x.Description != null)?.Description, Icon = itemControl.defaultIcon, PackageControl = itemControl, Left = 4, Top = top };
             panelLeft.Controls.Add(b);
 
             // The first button starts pressed with its details shown.

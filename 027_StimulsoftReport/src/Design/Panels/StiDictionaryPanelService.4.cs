@@ -558,6 +558,8 @@ namespace Stimulsoft.Report.Design.Panels
         {
             try
             {
+                Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew"));
+
                 using (var form = new StiResourceEditForm(Designer.Report, false, StiResourceType.Unknown))
                 {
                     Designer?.AddOwnedForm(form);

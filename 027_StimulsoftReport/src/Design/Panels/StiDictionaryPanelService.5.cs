@@ -629,20 +629,22 @@ namespace Stimulsoft.Report.Design.Panels
             if (useTimer)
             {
                 if (this.showProgressTimer == null)
+                {
                     this.showProgressTimer = new Timer();
+                    this.showProgressTimer.Tick += delegate
+                    {
+                        this.showProgressTimer?.Stop();
+                        if (!isProgressActive) return;
+
+                        this.ShowProgressImmediately(this.showProgressTimer?.Tag as string);
+                    };
+                }
+                this.showProgressTimer.Tag = message;
 
                 // A repeated call restarts the 250 ms delay.
                 this.showProgressTimer.Stop();
                 this.showProgressTimer.Interval = 250;
                 this.showProgressTimer.Start();
-
-                this.showProgressTimer.Tick += delegate
-                {
-                    if (!isProgressActive) return;
-
-                    this.showProgressTimer?.Stop();
-                    this.ShowProgressImmediately(message);
-                };
             }
             else          
                 this.ShowProgressImmediately(message);
@@ -699,10 +701,14 @@ namespace Stimulsoft.Report.Design.Panels
         {
             if (isProgressActive)
             {
-                this.labelOperation.Invoke(new Action(() =>
-                {
-                    this.labelOperation.Text = message;
-                }));
+                if (this.showProgressTimer != null)
+                    this.showProgressTimer.Tag = message;
+
+                if (this.labelOperation != null)
+                    this.labelOperation.Invoke(new Action(() =>
+                    {
+                        this.labelOperation.Text = message;
+                    }));
             }
         }
         

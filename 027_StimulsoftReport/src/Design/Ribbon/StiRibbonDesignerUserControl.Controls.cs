@@ -49,6 +49,7 @@ namespace Stimulsoft.Report.Design.Ribbon
             };
 
             this.ribbonControl.RibbonStrip.SearchHint = Loc.Get("Editor", "Search");
+            this.ribbonControl.RibbonStrip.SearchClick -= this.BiSearch_Click;
             this.ribbonControl.RibbonStrip.SearchClick += this.BiSearch_Click;
         }
 

@@ -214,9 +214,9 @@ namespace Stimulsoft.Report.Design.Ribbon
                 int i = table.Components.IndexOf(compsForSelect[index]);
                 rows.Push(i / table.ColumnCount);
             }
+            if (rows.Count == 0) return;
             // Only the minimum and maximum are used, so the order in which the stack pops does not
-            // matter. If no cell of this table is selected, Pop on the empty stack throws
-            // InvalidOperationException.
+            // matter.
             int maxRow = rows.Pop();
             int minRow = maxRow;
             while (rows.Count > 0)
@@ -265,6 +265,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                 // example, with 4 columns, index 9 gives 9 - 2*4 = 1.
                 columns.Push(i - row * table.ColumnCount);
             }
+            if (columns.Count == 0) return;
             int maxColumn = columns.Pop();
             int minColumn = maxColumn;
             while (columns.Count > 0)
@@ -303,6 +304,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                 int row = i / table.ColumnCount;
                 columns.Push(i - row * table.ColumnCount);
             }
+            if (columns.Count == 0) return;
             // The new column goes to the right of the rightmost column that holds a selected cell.
             int maxColumn = columns.Pop();
             while (columns.Count > 0)
@@ -351,6 +353,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                     columns.Push(i - row * table.ColumnCount);
                 }
             }
+            if (columns.Count == 0) return;
             int minColumn = columns.Pop();
             while (columns.Count > 0)
             {
@@ -382,6 +385,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                 int i = table.Components.IndexOf(comp);
                 rows.Push(i / table.ColumnCount);
             }
+            if (rows.Count == 0) return;
             int maxRow = rows.Pop();
             while (rows.Count > 0)
             {
@@ -424,6 +428,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                     rows.Push(i / table.ColumnCount);
                 }
             }
+            if (rows.Count == 0) return;
             int minRow = rows.Pop();
             while (rows.Count > 0)
             {
@@ -453,6 +458,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                 int i = table.Components.IndexOf(compsForSelect[index]);
                 rows.Push(i / table.ColumnCount);
             }
+            if (rows.Count == 0) return;
             int maxRow = rows.Pop();
             int minRow = maxRow;
             while (rows.Count > 0)
@@ -486,6 +492,7 @@ namespace Stimulsoft.Report.Design.Ribbon
                 int row = i / table.ColumnCount;
                 columns.Push(i - row * table.ColumnCount);
             }
+            if (columns.Count == 0) return;
             int maxColumn = columns.Pop();
             int minColumn = maxColumn;
             while (columns.Count > 0)

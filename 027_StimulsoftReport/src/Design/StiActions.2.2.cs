@@ -64,8 +64,8 @@ namespace Stimulsoft.Report.Design
                     {
                         var currentPage = designer.Report.GetCurrentPage();
                         // Tab and designer refresh stay locked while pages are swapped, so that no
-                        // repaint sees a half-restored report. An exception before the unlock
-                        // leaves both locks set.
+                        // repaint sees a half-restored report. If an exception occurs, both locks
+                        // are released where it is caught.
                         designer.LockTabControlRefresh = true;
                         designer.LockRefreshDesigner = true;
                         int countPages = designer.Report.Pages.Count;
@@ -234,6 +234,8 @@ namespace Stimulsoft.Report.Design
                 }
                 catch (Exception e)
                 {
+                    designer.LockTabControlRefresh = false;
+                    designer.LockRefreshDesigner = false;
                     StiExceptionProvider.Show(e);
                 }
             }

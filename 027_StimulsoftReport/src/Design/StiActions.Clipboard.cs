@@ -235,6 +235,8 @@ namespace Stimulsoft.Report.Design
                 }
                 catch (Exception e)
                 {
+                    designer.LockTabControlRefresh = false;
+                    designer.LockRefreshDesigner = false;
                     StiExceptionProvider.Show(e);
                 }
             }

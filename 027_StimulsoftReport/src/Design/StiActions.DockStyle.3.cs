@@ -46,7 +46,7 @@ public static partial class StiActions
         /// <summary>
         /// The class contains information about the selected state of the Dock Style Actions.
         /// </summary>
-        public sealed class States
+        public sealed partial class States
         {
             /// <summary>
             /// DockStyleFill

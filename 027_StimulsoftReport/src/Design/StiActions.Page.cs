@@ -83,7 +83,7 @@ namespace Stimulsoft.Report.Design
 
                     // Dashboards have no Orientation setting. Their orientation is changed by
                     // swapping width and height.
-                    if (designer.IsDashboardSelected)
+                    if (designer.IsDashboardSelected && page.Width > page.Height)
                     {
                         var width = page.Width;
                         var height = page.Height;
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.Design
                         ((StiDesignerControl)designer.DesignerControl)?.Builder.BuildReport(true);
                         StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
-                    else
+                    else if (!designer.IsDashboardSelected)
                         page.Orientation = StiPageOrientation.Portrait;
 
                     designer.Builder.BuildReport(true);
@@ -110,7 +110,7 @@ namespace Stimulsoft.Report.Design
                     designer.UndoRedoSave(StiLocalization.Get("FormPageSetup", "PageOrientationLandscape"));
                     StiPage page = designer.Report.GetCurrentPage();
 
-                    if (designer.IsDashboardSelected)
+                    if (designer.IsDashboardSelected && page.Width < page.Height)
                     {
                         var width = page.Width;
                         var height = page.Height;
@@ -121,7 +121,7 @@ namespace Stimulsoft.Report.Design
                         // has been rebuilt at the new size.
                         StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
-                    else
+                    else if (!designer.IsDashboardSelected)
                         page.Orientation = StiPageOrientation.Landscape;
 
                     designer.Builder.BuildReport(true);

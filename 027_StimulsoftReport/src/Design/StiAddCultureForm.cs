@@ -54,10 +54,10 @@ namespace Stimulsoft.Report.Design
 
         #region Properties
         /// <summary>
-        /// Falls back to the typed text when nothing was picked from the list, so a culture name
-        /// entered by hand is still accepted.
+        /// The text in the box: a pick from the list writes its name there, so a culture name
+        /// typed by hand afterwards is taken as well.
         /// </summary>
-        internal string SelectedCultureName => selectedCulture == null ? textBoxCulture.Text : selectedCulture.Culture.Name;
+        internal string SelectedCultureName => textBoxCulture.Text;
 
         /// <summary>
         /// Null when no list item has been picked; unlike SelectedCultureName it never falls back

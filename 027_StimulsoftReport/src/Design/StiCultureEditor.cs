@@ -82,6 +82,7 @@ namespace Stimulsoft.Report.Design
                 return null;
 
             this.edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+            this.selectedCulture = null;
 
             var report = context.Instance as StiReport;
             var expression = value as string;
@@ -126,6 +127,7 @@ namespace Stimulsoft.Report.Design
                         expression = expression + "}";
 
                     report.Culture = expression;
+                    this.selectedCulture = null;
                     edSvc.CloseDropDown();
                 }
             };

@@ -745,9 +745,9 @@ namespace Stimulsoft.Report.Design
                     ThumbButton btnOpenReport = thumbButtonManager.CreateThumbButton(101, StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.IcoReportOpen.ico"), StiLocalization.Get("MainMenu", "menuFileReportOpen").Replace("&", "").Replace("...", ""));
                     // Menu captions are reused as tooltips; the accelerator marker and trailing
                     // ellipsis are stripped because they make no sense on a taskbar button.
-                    btnOpenReport.Clicked += (s, eArgs) => 
+                    btnOpenReport.Clicked += async (s, eArgs) => 
                     {
-                        StiActions.MainMenu.InvokePageOpen(this.designerControl);
+                        await StiActions.MainMenu.InvokeReportOpenAsync(this.designerControl);
                     };
 
                     ThumbButton btnSaveReport = thumbButtonManager.CreateThumbButton(102, StiIconUtils.GetIcon("Stimulsoft.Report.Design", "Stimulsoft.Report.Design.Resources.IcoReportSave.ico"), StiLocalization.Get("MainMenu", "menuFileReportSave").Replace("&", ""));

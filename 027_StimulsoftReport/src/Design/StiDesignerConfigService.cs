@@ -380,8 +380,6 @@ public sealed class StiDesignerConfigService : StiDesignerInitService
                 if (Report != null)
                 {
                     Designer.Report.Info.Report = Designer.Report;
-                    Designer.CurrentStyle = new StiStyle();
-                    Designer.CurrentDashboardStyleIdent = StiElementStyleIdent.Blue;
                 }
             }
             catch

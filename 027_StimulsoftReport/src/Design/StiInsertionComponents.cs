@@ -44,6 +44,11 @@ namespace Stimulsoft.Report.Design
         {
             var components = group.Components.ToList();
             components = StiComponentsByPageTypeFiltrator.Filter(page, components);
+            group.Components.Clear();
+            foreach (StiComponent supported in components)
+            {
+                group.Components.Add(supported);
+            }
 
             foreach (StiComponent component in components)
             {

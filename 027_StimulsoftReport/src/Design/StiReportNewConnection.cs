@@ -152,10 +152,10 @@ namespace Stimulsoft.Report.Design
                 // Skip Schema Wizard - Direct Edit
                 if (createDatabase is StiSqlDatabase sqlDb && skipSchemaWizard)
                 {
-                    // The SQL source editor opens directly, but invokedFromNewConnection is left
-                    // false, so a cancelled editor keeps the created source. The async variant
-                    // passes true.
-                    InvokeDataStoreSourceEdit(designer, report, sqlDb);
+                    // The SQL source editor opens directly with invokedFromNewConnection set to
+                    // true, so a cancelled editor removes the created source, as in the async
+                    // variant.
+                    InvokeDataStoreSourceEdit(designer, report, sqlDb, true);
                     return null;
                 }
 

@@ -155,9 +155,9 @@ namespace Stimulsoft.Report.Design
 
                             if (openDialog.ShowDialog() == DialogResult.OK && openDialog.FileName.Length > 0)
                             {
-                                // This step dereferences designer, so the picker branch needs a
-                                // non-null designer even though the guards above allow null.
-                                var appBtn = designer.GetRibbonApplicationButton();
+                                // The guards above allow a null designer, so this step checks
+                                // for it before reading the ribbon button.
+                                var appBtn = designer?.GetRibbonApplicationButton();
                                 // When the welcome screen is showing, it is disabled so it does
                                 // not stay over the opened report.
                                 if (appBtn?.Tag != null && appBtn.Tag is StiRibbonBackStageUserControl)
@@ -419,14 +419,14 @@ namespace Stimulsoft.Report.Design
 
                 report.SaveFormat = StiReportSaveFormatHelper.GetSaveFormatOfFreshlyLoadedReport(report, reportIsEncrypted);
 
-                if (!StiCompilationModeHelper.IsAllowToOpen(designer.FindForm(), report))
+                if (!StiCompilationModeHelper.IsAllowToOpen(designer?.FindForm(), report))
                 {
                     designer.Report = CreateNewReport();
                     StiDesignerFormLauncher.RunDesigner(fileName, string.Empty, designer.Handle);
                     return false;
                 }
 
-                if (IsNeedToOpenFormDesigner(report, fileName, designer.Handle))
+                if (IsNeedToOpenFormDesigner(report, fileName, designer?.Handle ?? IntPtr.Zero))
                 {
                     designer.Report = CreateNewReport();
                     StiDesignerFormLauncher.RunDesigner(fileName, string.Empty, designer.Handle);

@@ -54,7 +54,7 @@ namespace Stimulsoft.Report.Design
 
             try
             {
-                if (designer.Report == null) return isReportSaved;
+                if (report == null) return isReportSaved;
 
                 designer?.Refresh();
 
@@ -117,7 +117,7 @@ namespace Stimulsoft.Report.Design
 
                         // The preselected format depends on whether the designer already holds a
                         // report key.
-                        var initialFormatId = StiReportSaveFormatHelper.GetDefaultFormatId(designer.Info, report, !string.IsNullOrEmpty(designer.ReportKey));
+                        var initialFormatId = StiReportSaveFormatHelper.GetDefaultFormatId(designer?.Info ?? report.Info, report, !string.IsNullOrEmpty(designer?.ReportKey));
                         var initialFormatIndex = formats.FindIndex(format => format.Id == initialFormatId);
                         if (initialFormatIndex != -1)
                             saveFileDialog1.FilterIndex = initialFormatIndex + 1;
@@ -129,7 +129,7 @@ namespace Stimulsoft.Report.Design
                         var index = formats.FindIndex(format => format.Id == StiReportSaveFormatId.ReportAsReportChooser) + 1;
 
                         //Show SaveDialog.
-                        if (saveFileDialog1.ShowDialog(designer.FindForm()) == DialogResult.OK &&
+                        if (saveFileDialog1.ShowDialog(designer?.FindForm()) == DialogResult.OK &&
                             !string.IsNullOrEmpty(saveFileDialog1.FileName))
                         {
                             // The chosen extension is stored for later dialogs.
@@ -144,7 +144,7 @@ namespace Stimulsoft.Report.Design
                             // block still runs.
                             if (saveFileDialog1.FileName.Substring(saveFileDialog1.FileName.Length - 4, 4) == ".mrx")
                             {
-                                if (!string.IsNullOrEmpty(designer.ReportKey))
+                                if (!string.IsNullOrEmpty(designer?.ReportKey))
                                 {
                                     reportKey = designer.ReportKey;
                                 }
@@ -152,7 +152,7 @@ namespace Stimulsoft.Report.Design
                                 {
                                     using (StiSavePasswordForm form = new StiSavePasswordForm())
                                     {
-                                        if (form.ShowDialog(designer.FindForm()) == DialogResult.OK)
+                                        if (form.ShowDialog(designer?.FindForm()) == DialogResult.OK)
                                             reportKey = form.Password;
                                         else
                                             return false;
@@ -373,8 +373,11 @@ namespace Stimulsoft.Report.Design
                             }
 
                             // After a local save the report no longer refers to a cloud item.
-                            designer.ReportItemKey = null;
-                            designer.ReportGoogleDriveItemKey = null;
+                            if (designer != null)
+                            {
+                                designer.ReportItemKey = null;
+                                designer.ReportGoogleDriveItemKey = null;
+                            }
                         }
                     }
                 }

@@ -417,9 +417,9 @@ namespace Stimulsoft.Report.Design
                                 StiRecent.Current.LocalDefaultFolder = Path.GetDirectoryName(saveFileDialog.FileName);
 
                             var pass = string.Empty;
-                            // Compares the last four characters exactly, so the upper-case .MRX
-                            // does not ask for a password here.
-                            if (saveFileDialog.FileName.Substring(saveFileDialog.FileName.Length - 4, 4) == ".mrx")
+                            // Compares the last four characters without regard to case, matching
+                            // the lower-cased extension used below.
+                            if (string.Equals(saveFileDialog.FileName.Substring(saveFileDialog.FileName.Length - 4, 4), ".mrx", StringComparison.OrdinalIgnoreCase))
                             {
                                 // An existing key is reused silently. The user is only asked for a
                                 // password when none is set.

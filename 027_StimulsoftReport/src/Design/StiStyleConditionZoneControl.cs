@@ -513,7 +513,7 @@ namespace Stimulsoft.Report.Design
             // unchecks all top-level nodes and makes Placement exactly that single flag. Because
             // the handler is locked, clearing the band nodes does not rebuild Placement from the
             // tree.
-            if ((StiStyleComponentPlacement)e.Node.Tag == StiStyleComponentPlacement.EvenStyle)
+            if ((StiStyleComponentPlacement)e.Node.Tag == StiStyleComponentPlacement.EvenStyle && e.Node.Checked)
             {
                 this.lockCheckPlacement = true;
                 // Only top-level nodes are cleared here, so the sub-node that raised the event
@@ -524,7 +524,7 @@ namespace Stimulsoft.Report.Design
                 return;
             }
 
-            if ((StiStyleComponentPlacement)e.Node.Tag == StiStyleComponentPlacement.OddStyle)
+            if ((StiStyleComponentPlacement)e.Node.Tag == StiStyleComponentPlacement.OddStyle && e.Node.Checked)
             {
                 this.lockCheckPlacement = true;
                 foreach (TreeNode node in e.Node.TreeView.Nodes) node.Checked = false;

@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Design
                     {
                         // Each selected style gets its own clone so no two styles share one
                         // collection.
-                        foreach (Stimulsoft.Report.StiStyle style in baseStyles)
+                        foreach (Stimulsoft.Report.StiBaseStyle style in baseStyles)
                         {
                             ((Stimulsoft.Report.StiBaseStyle)style).Conditions = baseStyle.Conditions.Clone() as Stimulsoft.Report.StiStyleConditionsCollection;
                         }

@@ -414,7 +414,7 @@ namespace Stimulsoft.Report.Design
             if (value)
                 border.Side = border.Side | side;
             else
-                border.Side = border.Side ^ side;
+                border.Side = border.Side & ~side;
         }
 
         /// <summary>

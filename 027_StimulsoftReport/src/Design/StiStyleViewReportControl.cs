@@ -165,7 +165,7 @@ namespace Stimulsoft.Report.Design
         {
             // An empty or fully transparent BaseColor becomes white. The change is written back to
             // the property, so later paints and callers see white.
-            if (this.BaseColor.IsEmpty || this.BaseColor == Color.FromArgb(0,0,0,0))
+            if (this.BaseColor.IsEmpty || this.BaseColor.A == 0)
                 this.BaseColor = Color.White;
 
             // The whole client area is cleared first, because every section below only paints over

@@ -48,9 +48,9 @@ namespace Stimulsoft.Report.Design
             if (obj is StiPage && ((StiPage)obj).Report != null)
             {
                 rep = ((StiPage)obj).Report;
-                // The report's current page is recorded so that undo or redo can later pick the
+                // The page's own index in the report is recorded so that undo or redo can later pick the
                 // same page out of the report.
-                pageIndex = rep.CurrentPage;
+                pageIndex = rep.Pages.IndexOf((StiPage)obj);
                 ((StiPage)obj).Report = null;
             }
 

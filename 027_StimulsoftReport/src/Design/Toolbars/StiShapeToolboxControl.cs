@@ -154,7 +154,7 @@ namespace Stimulsoft.Report.Design.Toolbars
                 }
 
                 rootPanel.Controls.Add(flowPanel);
-                height += rootPanel.Height;
+                height += flowPanel.Height;
                 base.Controls.Add(rootPanel);
             }
             base.SetBounds(Location.X, Location.Y, Width, height);

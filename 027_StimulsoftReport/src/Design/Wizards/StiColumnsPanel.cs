@@ -102,10 +102,24 @@ namespace Stimulsoft.Report.Design.Wizards
 
 			foreach (TreeNode node in nodes)
 			{
+				StiDataColumn nodeColumn = node.Tag as StiDataColumn;
+				if (nodeColumn != null && !dataColumns.Contains(nodeColumn)) continue;
+				RemoveColumnNodes(node.Nodes, dataColumns);
 				// Keeps a selected node on image 0 of ilSort instead of the tree's default
 				// selected image.
 				node.SelectedImageIndex = 0;
 				tvView.Nodes.Add(node);
+			}
+		}
+
+		private void RemoveColumnNodes(TreeNodeCollection nodes, ArrayList dataColumns)
+		{
+			for (int index = nodes.Count - 1; index >= 0; index--)
+			{
+				TreeNode node = nodes[index];
+				StiDataColumn column = node.Tag as StiDataColumn;
+				if (column != null && !dataColumns.Contains(column)) nodes.RemoveAt(index);
+				else RemoveColumnNodes(node.Nodes, dataColumns);
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Design.Wizards
             Localize();
 
             StiDictionaryPanelService service = StiDictionaryPanelService.GetService();
-            if (service == null && report.Designer != null || !StiOptions.Designer.Wizards.ShowNewDataSourceButton)
+            if (service == null && report?.Designer != null || !StiOptions.Designer.Wizards.ShowNewDataSourceButton)
                 panelDataSource.Visible = false;
 
             // Nodes refer to images by key, so these keys must exist in this image list.
@@ -534,7 +534,7 @@ namespace Stimulsoft.Report.Design.Wizards
             if (sourceNode.Parent != null) col = sourceNode.Parent.Nodes;
 
             // Dropping a node on itself leaves the order untouched.
-            if (!ReferenceEquals(sourceNode, destinationNode))
+            if (!ReferenceEquals(sourceNode, destinationNode) && destinationNode != null && col.Contains(destinationNode))
             {
                 tvDataSources.BeginUpdate();
 
@@ -558,20 +558,23 @@ namespace Stimulsoft.Report.Design.Wizards
         }
 
         /// <summary>
-        /// SelectedNode doubles as the drop-target marker. It is kept only when the hovered node is
-        /// a ticked sibling of the dragged node, and cleared otherwise. The drop handler reads this
-        /// selection as its destination.
+        /// SelectedNode doubles as the drop-target marker. It is the hovered node when that is a
+        /// ticked sibling of the dragged node, and the dragged node itself otherwise. The drop
+        /// handler reads this selection as its destination, and a drop on the dragged node moves
+        /// nothing.
         /// </summary>
         private void TvDataSources_DragOver(object sender, DragEventArgs e)
         {
+            TreeNode sourceNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
             TreeNode node = this.tvDataSources.GetNodeAt(this.tvDataSources.PointToClient(Cursor.Position));
             if (node != null)
             {
-                TreeNode sourceNode = e.Data.GetData(typeof(TreeNode)) as TreeNode;
                 if (sourceNode == null || sourceNode.Parent != node.Parent || !node.Checked)
                     node = null;
             }
-            this.tvDataSources.SelectedNode = node;
+            // The tree is not left without a selection during the drag: Mono's tree view reads the
+            // selected node on the mouse moves and the button release that end the drag.
+            this.tvDataSources.SelectedNode = node ?? sourceNode;
         }
 
         /// <summary>

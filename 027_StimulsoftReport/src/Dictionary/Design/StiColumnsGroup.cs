@@ -99,11 +99,14 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// <summary>
         /// Follows the dotted path one segment per tree level, comparing each node's corrected
         /// name. It returns the deepest node that matched, or the start node when the first segment
-        /// matches nothing. The recursion stops at the first miss, so it never reads past the last
-        /// segment.
+        /// matches nothing. The recursion stops at the first miss or once every segment has matched,
+        /// so it never reads past the last segment.
         /// </summary>
         private TreeNode SelectNode(TreeNode node, string[] strs, int index)
         {
+            if (index >= strs.Length)
+                return node;
+
             TreeNode newNode = null;
             foreach (TreeNode nodex in node.Nodes)
             {

@@ -414,7 +414,7 @@ namespace Stimulsoft.Report.Export
                 var font = text.Font;
                 if (font != null)
                 {
-                    css.Append($"font-family:'{font.OriginalFontName ?? font.FontFamily.Name}';");
+                    css.Append($"font-family:'{(font.OriginalFontName ?? font.FontFamily.Name).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\22 ").Replace("<", "\\3C ")}';");
                     css.Append($"font-size:{Px(font.SizeInPoints * 100 / 72 * zoom)};");
                     if (font.Bold) css.Append("font-weight:bold;");
                     if (font.Italic) css.Append("font-style:italic;");

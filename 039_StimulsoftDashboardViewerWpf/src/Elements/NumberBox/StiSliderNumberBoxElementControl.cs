@@ -268,7 +268,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.NumberBox
         private decimal GetMaxValue()
         {
             var value = new decimal(100);
-            decimal.TryParse(NumberBoxElement.Max, out value);
+            if (decimal.TryParse(NumberBoxElement.Max, out var parsedValue))
+                value = parsedValue;
             return value;
         }
 
@@ -282,7 +283,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.NumberBox
         private decimal GetInitialToValue()
         {
             var value = GetMaxValue();
-            decimal.TryParse(NumberBoxElement.InitialToValue, out value);
+            if (decimal.TryParse(NumberBoxElement.InitialToValue, out var parsedValue))
+                value = parsedValue;
             return value;
         }
 

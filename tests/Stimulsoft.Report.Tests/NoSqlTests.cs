@@ -65,6 +65,38 @@ namespace Stimulsoft.Report.Tests
         }
 
         [Fact]
+        public void HttpDataSourceWithARenamedAliasStillReadsItsTable()
+        {
+            var port = GetFreePort();
+            using (var server = new HttpListener())
+            {
+                server.Prefixes.Add($"http://127.0.0.1:{port}/");
+                server.Start();
+                Task.Run(() =>
+                {
+                    while (server.IsListening)
+                    {
+                        var context = server.GetContext();
+                        var body = Encoding.UTF8.GetBytes("{\"orders\":[{\"id\":1},{\"id\":2}]}");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+
+                var report = new StiReport();
+                var database = new ZenmezaHttpDatabase("Shop", $"Url=http://127.0.0.1:{port}/orders.json");
+                report.Dictionary.Databases.Add(database);
+                database.ApplyDatabaseInformation(database.GetDatabaseInformation(report), report);
+
+                var source = (ZenmezaHttpDataSource)report.Dictionary.DataSources["orders"];
+                source.Alias = "Orders of the shop";
+                report.Dictionary.Connect();
+
+                Assert.Equal(2, source.Count);
+            }
+        }
+
+        [Fact]
         public void MongoDbConnectionToAClosedPortReportsAFailure()
         {
             var database = new StiMongoDbDatabase("Mongo", $"mongodb://127.0.0.1:{GetFreePort()}/shop?serverSelectionTimeoutMS=500&connectTimeoutMS=500");

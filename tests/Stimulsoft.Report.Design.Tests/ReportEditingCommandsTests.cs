@@ -79,6 +79,29 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         [Fact]
+        public void TheAssistantMovesNoPageIntoABandAndNoContainerIntoItsOwnContent()
+        {
+            var designer = new Designer();
+            var page = designer.Report.Pages[0];
+            var band = new StiDataBand(new RectangleD(0, 0, 19, 2)) { Name = "DataBand1" };
+            var panel = new StiPanel(new RectangleD(0, 0, 5, 1)) { Name = "Panel1" };
+            page.Components.Add(band);
+            band.Components.Add(panel);
+            var page2 = new StiPage(designer.Report) { Name = "Page2" };
+            designer.Report.Pages.Add(page2);
+            page2.Components.Add(new StiDataBand(new RectangleD(0, 0, 19, 2)) { Name = "DataBand2" });
+
+            CreateWrapper(designer).ApplyValue($@"[
+                {{ ""CommandName"": ""SetComponentParent"", ""ComponentName"": ""{page.Name}"", ""ParentName"": ""DataBand2"" }},
+                {{ ""CommandName"": ""SetComponentParent"", ""ComponentName"": ""DataBand1"", ""ParentName"": ""Panel1"" }}
+            ]");
+
+            Assert.Same(page, band.Parent);
+            Assert.Same(band, panel.Parent);
+            Assert.Empty(designer.UndoPoints);
+        }
+
+        [Fact]
         public void TheAssistantsBatchIsReadByCommandId()
         {
             var commands = JsonConvert.DeserializeObject<List<StiReportEditingCommand>>(@"[

@@ -33,9 +33,12 @@ namespace Stimulsoft.Dashboard.Components.NumberBox
             // Unparsable or empty bounds go through TryToDecimal and are then clamped, so they
             // never escape the min/max range.
             var fromValue = StiValueHelper.TryToDecimal(StiReportParser.Parse(element.InitialValue, element.Report));
-            var toValue = StiValueHelper.TryToDecimal(StiReportParser.Parse(element.InitialToValue, element.Report));
+            var initialToValue = StiValueHelper.TryToNullableDecimal(StiReportParser.Parse(element.InitialToValue, element.Report));
 
             var range = GetMinMaxRange(element);
+            // An empty or unparsable upper value takes the maximum, so the upper handle starts at
+            // the end of the range rather than at its minimum.
+            var toValue = initialToValue ?? range.To;
             // Max then Min: if the range is inverted (From above To), To wins because it is
             // applied last.
             fromValue = Math.Max(fromValue, range.From);

@@ -444,10 +444,12 @@ namespace Stimulsoft.TaskScheduler.UI.Frequency
                     RunOnLastDayOfMonth = dataDay.RunOnLastDayOfMonth
                 };
 
-                // With no day numbers checked, DaysOfMonth keeps whatever the constructor set.
-                // Only RunOnLastDayOfMonth then carries the choice.
+                // With no day numbers checked, DaysOfMonth keeps whatever the constructor set,
+                // unless RunOnLastDayOfMonth is on, which then alone carries the choice.
                 if (days.Length != 0)
                     mt.DaysOfMonth = dataDay.Days.ToArray();
+                else if (dataDay.RunOnLastDayOfMonth)
+                    mt.DaysOfMonth = new int[0];
 
                 // A months mask of zero means no month boxes are checked. The trigger then keeps
                 // AllMonths.

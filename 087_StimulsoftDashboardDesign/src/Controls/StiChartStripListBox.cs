@@ -153,8 +153,8 @@ namespace Stimulsoft.Dashboard.Design.Controls
             if (isHotTracking)
                 r.Width -= StiListBoxPainter.CloseButtonWidth - StiScaleUI.I4;
 
-            OnPaintAxisTitle(g, item, titleColor, r);
             OnPaintStrip(g, item, stripBrush, r);
+            OnPaintAxisTitle(g, item, titleColor, r);
             OnPaintMinMax(item, g, titleColor, r);
 
 			if (isHotTracking)
@@ -406,7 +406,7 @@ namespace Stimulsoft.Dashboard.Design.Controls
         {
             try
             {
-                // If an exception occurs, EndUpdate is skipped because it is inside the try block.
+                // EndUpdate runs in finally, also when an exception occurs.
                 BeginUpdate();
 
                 var index = Items.IndexOf(SelectedStrip);
@@ -417,10 +417,9 @@ namespace Stimulsoft.Dashboard.Design.Controls
                     Items.Insert(index - 1, item);
                     SelectedStrip = item;
                 }
-
-                EndUpdate();
             }
             catch { }
+            finally { EndUpdate(); }
         }
 
         public void MoveItemDown()
@@ -439,10 +438,9 @@ namespace Stimulsoft.Dashboard.Design.Controls
                     Items.Insert(index + 1, item);
                     SelectedStrip = item;
                 }
-
-                EndUpdate();
             }
             catch { }
+            finally { EndUpdate(); }
         }
 
         private void InvalidateCloseButton()

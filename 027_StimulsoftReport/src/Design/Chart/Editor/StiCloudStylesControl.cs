@@ -430,8 +430,8 @@ namespace Stimulsoft.Report.Design.Chart.Editor
 
             // The scroll height allows 121 per pair of entries, counting the show-more tile. For
             // example, 11 styles plus show-more give 12 entries, so 6 × 121. An odd count rounds
-            // down by integer division.
-            int controlStyles = StiScale.I(121) * (listStylesImages.Count / 2);
+            // up, so the last half-filled row is counted too.
+            int controlStyles = StiScale.I(121) * ((listStylesImages.Count + 1) / 2);
             this.panelStyles.ScrollHeight = controlStyles;
             this.panelStyles.Invalidate();
         }

@@ -149,8 +149,11 @@ namespace Stimulsoft.Report.Design.Chart.Editor
             if (dataType == StiLocalization.Get("PropertyEnum", "StiFilterDataTypeDateTime"))
             {
                 DateTime t;
-                DateTime.TryParse(value,
-                    new CultureInfo("en-US", false), DateTimeStyles.None, out t);
+                // An empty or malformed stored date shows as the current date: the MinValue that
+                // a failed TryParse gives lies below the date picker's minimum.
+                if (!DateTime.TryParse(value,
+                    new CultureInfo("en-US", false), DateTimeStyles.None, out t))
+                    t = DateTime.Now;
 
                 levelCtrl.dtpValue.Value = t;
             }

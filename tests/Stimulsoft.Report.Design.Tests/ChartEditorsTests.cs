@@ -118,6 +118,26 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Equal(45f, condition.MarkerAngle);
         }
 
+        /// <summary>
+        /// A date condition stored with no value opens in the chart form's conditions list at today's date.
+        /// </summary>
+        [Fact]
+        public void TheChartFormsConditionsOpenADateConditionWithNoValue()
+        {
+            var conditions = new StiChartConditionsCollection
+            {
+                new StiChartCondition(System.Drawing.Color.Green, StiFilterItem.Argument, StiFilterDataType.DateTime, StiFilterCondition.EqualTo, "", StiMarkerType.Circle, 0f)
+            };
+
+            using (var control = new Stimulsoft.Report.Design.Chart.Editor.StiCloudChartConditionsCollectionControl())
+            {
+                control.Init(conditions, new StiLineSeries());
+
+                var zone = (StiChartConditionZoneControl)Assert.Single(Field<Control>(control, "panelConditions").Controls.Cast<Control>());
+                Assert.Equal(DateTime.Today, zone.dtpValue.Value.Date);
+            }
+        }
+
         [Fact]
         public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
         {

@@ -138,6 +138,25 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// Remove in the series editor with no series selected leaves the chart's series.
+        /// </summary>
+        [Fact]
+        public void TheSeriesEditorsRemoveWithNoSeriesSelectedKeepsTheSeries()
+        {
+            var chart = new StiChart();
+            var series = new StiClusteredColumnSeries();
+            chart.Series.Add(series);
+
+            using (var form = new StiSeriesEditorForm(chart))
+            {
+                Field<TreeView>(form, "tvChart").SelectedNode = null;
+                Invoke(form, "tbRemove_Click");
+            }
+
+            Assert.Same(series, Assert.Single(chart.Series.Cast<StiSeries>()));
+        }
+
         [Fact]
         public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
         {

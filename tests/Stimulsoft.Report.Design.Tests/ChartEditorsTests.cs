@@ -157,6 +157,27 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.Same(series, Assert.Single(chart.Series.Cast<StiSeries>()));
         }
 
+        /// <summary>
+        /// The trend lines editor writes a series' lines back in the order they stood.
+        /// </summary>
+        [Fact]
+        public void TheTrendLinesEditorWritesTheLinesBackInTheirOrder()
+        {
+            var series = new StiClusteredColumnSeries();
+            series.TrendLines.Add(new StiTrendLineLinear());
+            series.TrendLines.Add(new StiTrendLineExponential());
+            series.TrendLines.Add(new StiTrendLineLogarithmic());
+
+            using (var control = new StiCloudChartTrendLinesCollectionControl())
+            {
+                control.Init(series.TrendLines, series);
+                control.AddTrendLines();
+            }
+
+            Assert.Equal(new[] { typeof(StiTrendLineLinear), typeof(StiTrendLineExponential), typeof(StiTrendLineLogarithmic) },
+                series.TrendLines.Cast<StiTrendLine>().Select(t => t.GetType()));
+        }
+
         [Fact]
         public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
         {

@@ -178,6 +178,29 @@ namespace Stimulsoft.Report.Design.Tests
                 series.TrendLines.Cast<StiTrendLine>().Select(t => t.GetType()));
         }
 
+        /// <summary>
+        /// Ctrl+Down in a list of the simple chart editor with no item selected leaves the editor refreshing.
+        /// </summary>
+        [Fact]
+        public void TheSimpleChartEditorsListMovedDownWithNoSelectionKeepsTheEditorRefreshing()
+        {
+            var report = new StiReport();
+            var chart = new StiChart();
+            chart.Series.Add(new StiClusteredColumnSeries { ValueDataColumn = "root.Amount" });
+            report.Pages[0].Components.Add(chart);
+
+            using (var form = new StiChartEditorFormV2(chart))
+            {
+                var list = Field<StiChartDataColumnListBox>(form, "listBoxValues");
+                Assert.NotEmpty(list.Items);
+                list.SelectedChartItem = null;
+
+                list.MoveItemDown();
+
+                Assert.False(form.LockRefresh);
+            }
+        }
+
         [Fact]
         public void TheLabelsConditionsOfThePropertyGridOpenTheirEditorBesideItAndOkKeepsTheConditionAdded()
         {

@@ -49,6 +49,8 @@ namespace Stimulsoft.Report.Chart.Design
             this.TabControl.Size = new System.Drawing.Size(600, 400);
             this.TabControl.TabIndex = 59;
             this.TabControl.TitleBackColor = System.Drawing.SystemColors.Control;
+            this.TabControl.TitleInLine = false;
+            this.TabControl.TitlePosition = Stimulsoft.Controls.StiTabTitlePosition.Right;
             this.TabControl.SelectedIndexChanged += TabControl_SelectedIndexChanged;
             // 
             // pageCommon
@@ -63,7 +65,6 @@ namespace Stimulsoft.Report.Chart.Design
             this.pageCommon.Size = new System.Drawing.Size(487, 400);
             this.pageCommon.TabIndex = 0;
             this.pageCommon.Text = "Common";
-            this.pageCommon.Visible = false;
             // 
             // panelContainer
             // 

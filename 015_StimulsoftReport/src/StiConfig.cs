@@ -10,9 +10,9 @@ namespace Stimulsoft.Report
     /// <summary>
     /// The configuration of the report programs: the services they offer (the viewer and dot-matrix
     /// viewer configurations, the export services, the chart styles, areas and series labels, the
-    /// data adapters, whose editors the dictionary opens, and the aggregate functions of the totals, which
-    /// the wizards and the text editor offer, of StiOptions.Services), the localization and
-    /// the kind of program.
+    /// data adapters, whose editors the dictionary opens, the aggregate functions of the totals, which
+    /// the wizards and the text editor offer, and the text formats, which the format form lists, of
+    /// StiOptions.Services), the localization and the kind of program.
     /// </summary>
     public static class StiConfig
     {
@@ -110,6 +110,7 @@ namespace Stimulsoft.Report
                 .Concat(StiOptions.Services.ChartSerieLabels)
                 .Concat(StiOptions.Services.DataAdapters)
                 .Concat(StiOptions.Services.AggregateFunctions)
+                .Concat(StiOptions.Services.Formats)
                 .ToArray();
         }
 

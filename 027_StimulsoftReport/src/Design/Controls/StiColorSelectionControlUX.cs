@@ -770,9 +770,10 @@ namespace Stimulsoft.Report.Design.Controls
             {
                 // With no expression yet, the editor is seeded with the current colour as a quoted
                 // hex string literal.
+                var seedExpression = this.expression;
                 if (string.IsNullOrWhiteSpace(this.expression))
                 {
-                    this.expression = $"\"{SelectedColor.ToHex()}\"";
+                    seedExpression = $"\"{SelectedColor.ToHex()}\"";
                 }
 
                 StiReport report;
@@ -793,7 +794,7 @@ namespace Stimulsoft.Report.Design.Controls
                         break;
                 }
 
-                var expressionsValue = this.expression;
+                var expressionsValue = seedExpression;
                 var isOk = StiTextEditor.EditExpression(report, ref expressionsValue, StiExpressionTip.Default, null, null);
                 // Only a confirmed edit is stored; the expressions are then processed so the new
                 // value takes effect on the instance.

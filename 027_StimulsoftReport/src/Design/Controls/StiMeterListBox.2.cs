@@ -481,9 +481,8 @@ public sealed class StiMeterListBox : ListBox
         if (Items.Count == 0)
             return;
 
-        // Form-wide search by exact type; FindForm returning null would fail here, so this runs
-        // only after the list has items and, in practice, a parent form.
-        var listAll = this.GetAll(this.FindForm(), typeof(StiMeterListBox)).Where(c => c != this).Cast<StiMeterListBox>();
+        // Form-wide search by exact type; a list not yet on a form searches only itself.
+        var listAll = this.GetAll(this.FindForm() ?? (Control)this, typeof(StiMeterListBox)).Where(c => c != this).Cast<StiMeterListBox>();
         listAll.ToList().ForEach(c => c.IsCurrentlySelected = false);
 
         this.IsCurrentlySelected = true;

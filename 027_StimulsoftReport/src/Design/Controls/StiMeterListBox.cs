@@ -487,15 +487,15 @@ namespace Stimulsoft.Report.Design.Controls
         private static int DefaultCloseButtonWidth = StiScaleUI.I(32);
 
         /// <summary>
-        /// An empty box never becomes the active one. The box must be on a form, because GetAll
-        /// reads the Controls of FindForm's result.
+        /// An empty box never becomes the active one. A box not yet on a form searches only
+        /// itself.
         /// </summary>
         private void ApplyCurrentlySelected()
         {
             if (this.Items.Count == 0)
                 return;
 
-            var controls = GetAll(this.FindForm(), typeof(StiMeterListBox)).Where(c => c != this);
+            var controls = GetAll(this.FindForm() ?? (Control)this, typeof(StiMeterListBox)).Where(c => c != this);
             controls.Cast<StiMeterListBox>().ToList().ForEach(c => c.IsCurrentlySelected = false);
 
             this.IsCurrentlySelected = true;

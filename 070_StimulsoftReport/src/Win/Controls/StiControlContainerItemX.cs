@@ -105,7 +105,7 @@ namespace Stimulsoft.Report.Win.Controls
             {
                 // Reaches nested controls at any depth, not just direct children. Null values are
                 // copied as they are.
-                FindControlsAll(this.Control)
+                FindControlsAll(this.Control).Concat(new[] { this.Control })
                     .Where(c => c is IStiControlTheme)
                     .Cast<IStiControlTheme>()
                     .ToList().ForEach(c =>

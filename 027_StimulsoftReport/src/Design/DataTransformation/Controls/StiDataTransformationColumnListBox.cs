@@ -837,11 +837,11 @@ namespace Stimulsoft.Report.Design.DataTransformation.Controls
         {
             try
             {
-                BeginUpdate();
-
                 var text = Clipboard.GetText();
                 var item = new StiDataTransformationColumn();
                 item.LoadFromJsonObject(Newtonsoft.Json.Linq.JObject.Parse(text));
+
+                BeginUpdate();
 
                 var itemIndex = this.Items.IndexOf(this.SelectedDataColumnItem);
                 if (itemIndex != -1)

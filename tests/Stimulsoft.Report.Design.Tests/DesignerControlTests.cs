@@ -738,6 +738,43 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The code editor's Go to Line dialog: a line typed and confirmed with OK closes it with OK and that line.
+        /// </summary>
+        [Fact]
+        public void GoToLineClosesWithOkAndTheTypedLine()
+        {
+            using (var form = new Stimulsoft.Report.Design.Intellisense.StiGotoForm(1, 4))
+            {
+                form.Show();
+                Field<Stimulsoft.Controls.StiTextBox>(form, "textBoxLine").Text = "3";
+                ((Button)form.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                form.Close();
+                Assert.Equal(3, form.SelectedLine);
+            }
+        }
+
+        /// <summary>
+        /// Completion in the code editor follows a self-referencing relation: Employees.Manager is an Employees row.
+        /// </summary>
+        [Fact]
+        public void CompletionFollowsASelfReferencingRelation()
+        {
+            var report = new StiReport();
+            var employees = new Stimulsoft.Report.Dictionary.StiDataTableSource("Employees", "Employees");
+            employees.Columns.Add(new Stimulsoft.Report.Dictionary.StiDataColumn("Id", typeof(int)));
+            employees.Columns.Add(new Stimulsoft.Report.Dictionary.StiDataColumn("ManagerId", typeof(int)));
+            employees.Columns.Add(new Stimulsoft.Report.Dictionary.StiDataColumn("Name", typeof(string)));
+            report.Dictionary.DataSources.Add(employees);
+            report.Dictionary.Relations.Add(new Stimulsoft.Report.Dictionary.StiDataRelation("Manager", employees, employees,
+                new[] { "Id" }, new[] { "ManagerId" }));
+
+            var context = new Stimulsoft.Report.Design.Intellisense.StiReportCodeContext(report);
+            Assert.Equal(typeof(string), context.GetColumnType("Employees.Manager.Name"));
+            Assert.NotNull(context.GetMembersOf("Employees.Manager"));
+        }
+
+        /// <summary>
         /// An event of a component, edited from the property grid, opens the event editor: the script typed in its code
         /// editor becomes the event's.
         /// </summary>

@@ -931,7 +931,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (text == Loc.Get("FormFormatEditor", "Custom"))
             {
                 this.datePickerStartValue.Visible = true;
-                this.StartDate = this.datePickerStartValue.Value.ToString("yyyy-MM-dd");
+                this.StartDate = this.datePickerStartValue.Value.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             }
             else if(text == Loc.Get("DatePickerRanges", "Today"))
             {
@@ -963,7 +963,7 @@ namespace Stimulsoft.Report.Design.Dictionary
             if (text == Loc.Get("FormFormatEditor", "Custom"))
             {
                 this.datePickerEndValue.Visible = true;
-                this.EndDate = this.datePickerEndValue.Value.ToString("yyyy-MM-dd");
+                this.EndDate = this.datePickerEndValue.Value.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (text == Loc.Get("DatePickerRanges", "Today"))
             {

@@ -388,13 +388,12 @@ namespace Stimulsoft.Report.Dictionary.Design
                     // dragged instance a second time.
                     var newItem = draggedItem.Clone() as StiUserFunctionArgumentValue;
 
-                    // With nothing selected there is no insertion point, so the list is reset to
-                    // hold only the dropped argument.
+                    // With nothing selected there is no insertion point, so the dropped argument
+                    // is added at the end of the list.
                     if (targetIndex != -1)
                         InsertItem(targetIndex, newItem);
                     else
                     {
-                        Items.Clear();
                         AddItem(newItem);
                     }
 
@@ -565,10 +564,10 @@ namespace Stimulsoft.Report.Dictionary.Design
         {
             try
             {
+                if (this.SelectedUserFunctionArgumentValue == null) return;
                 BeginUpdate();
                 int index = Items.IndexOf(this.SelectedUserFunctionArgumentValue);
-                // The last row does nothing. With no selection the index is -1, so Insert(0) puts
-                // the item at the top.
+                // The last row does nothing; with no selection the method returns above.
                 if (index < Items.Count - 1)
                 {
                     StiUserFunctionArgumentValue item = this.SelectedUserFunctionArgumentValue;

@@ -93,6 +93,9 @@ namespace Stimulsoft.Report.Dictionary.Design
 
         private TreeNode SelectNode(TreeNode node, string[] strs, int index)
         {
+            if (index >= strs.Length)
+                return node;
+
             TreeNode selNode = null;
             foreach (TreeNode childNode in node.Nodes)
             {

@@ -274,6 +274,8 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private TreeNode SelectNode(TreeNode node, string[] strs, int index)
         {
+            if (index >= strs.Length) return node;
+
             TreeNode findNode = null;
             foreach (TreeNode childNode in node.Nodes)
             {

@@ -273,6 +273,7 @@ namespace Stimulsoft.Report.Dictionary.Design
 		/// </summary>
 		private TreeNode SelectNode(TreeNode node, string[] strs, int index)
 		{
+			if (index >= strs.Length) return node;
 			TreeNode child = null;
 			foreach (TreeNode child1 in node.Nodes)
 			{

@@ -64,5 +64,25 @@ namespace Stimulsoft.Report.Design.Tests
                 .Select(g => string.Join("|", g.OrderBy(c => c.Left).Select(c => c.Text.Value))).ToList();
             Assert.Equal(new[] { "Region|A|B|Total", "East|10|20|30", "West|35|0|35", "Total|45|20|65" }, lines);
         }
+
+        /// <summary>
+        /// After rows and columns are swapped, the right title names the new columns.
+        /// </summary>
+        [Fact]
+        public void SwapRebuildsTheRightTitle()
+        {
+            var report = new StiReport();
+            var crossTab = new StiCrossTab(new RectangleD(0, 0, 400, 100)) { Name = "CrossTab1" };
+            report.Pages[0].Components.Add(crossTab);
+            var generator = new StiAICrossTabGenerator(crossTab);
+            generator.AddRow("Region", "{Sales.Region}");
+            generator.AddColumn("Product", "{Sales.Product}");
+            generator.AddSummary("Amount", "{Sales.Amount}");
+
+            generator.SwapRowsColumns();
+
+            var title = crossTab.Components.OfType<StiCrossTitle>().Single(t => t.TypeOfComponent == "RightTitle");
+            Assert.Equal("Region", title.Text.Value);
+        }
     }
 }

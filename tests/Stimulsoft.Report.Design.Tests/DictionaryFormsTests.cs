@@ -170,5 +170,22 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.Equal(Stimulsoft.Base.StiGisDataType.GeoJSON, form.DataType);
             }
         }
+
+        /// <summary>
+        /// A virtual source's group path that ends on a relation (a node with columns below it) selects that node.
+        /// </summary>
+        [Fact]
+        public void GroupPathEndingOnARelationSelectsIt()
+        {
+            var root = new TreeNode("Orders");
+            root.Nodes.Add("Customers").Nodes.Add("Name");
+
+            using (var group = new Stimulsoft.Report.Dictionary.Design.StiColumnsGroup())
+            {
+                var node = typeof(Stimulsoft.Report.Dictionary.Design.StiColumnsGroup).GetMethod("SelectNode", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(group, new object[] { root, new[] { "Customers" }, 0 });
+                Assert.Same(root.Nodes[0], node);
+            }
+        }
     }
 }

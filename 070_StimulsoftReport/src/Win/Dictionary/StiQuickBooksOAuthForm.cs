@@ -189,13 +189,11 @@ namespace Stimulsoft.Report.Win.Dictionary
                 this.Error = collection["error"];
                 var state = collection["state"];
 
-                // An error, or a missing code or realmId, ends the whole application with exit
-                // code -1 rather than just closing the dialog.
+                // An error, or a missing code or realmId, closes the dialog with Cancel.
                 if (!string.IsNullOrEmpty(this.Error) || string.IsNullOrEmpty(this.AuthorizationCode) || string.IsNullOrEmpty(this.RealmId))
                 {
                     Console.Error.WriteLine(this.Error);
-                    Environment.ExitCode = -1;
-                    Application.Exit();
+                    this.DialogResult = DialogResult.Cancel;
                     return;
                 }
 

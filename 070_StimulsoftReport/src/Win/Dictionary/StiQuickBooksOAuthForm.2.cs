@@ -185,13 +185,12 @@ namespace Stimulsoft.Report.Win.Dictionary
                 bool stateMatches = expectedState == null ||
                     (stateToken != null && string.Equals(Uri.UnescapeDataString(stateToken), Uri.UnescapeDataString(expectedState), StringComparison.Ordinal));
 
-                // Any error, a missing code or realm id, or a state mismatch ends the whole
-                // application with exit code -1 instead of closing only the dialog.
+                // Any error, a missing code or realm id, or a state mismatch closes the dialog
+                // with Cancel.
                 if (!string.IsNullOrEmpty(this.Error) || string.IsNullOrEmpty(this.AuthorizationCode) || string.IsNullOrEmpty(this.RealmId) || !stateMatches)
                 {
                     Console.Error.WriteLine(this.Error);
-                    Environment.ExitCode = -1;
-                    Application.Exit();
+                    this.DialogResult = DialogResult.Cancel;
                     return;
                 }
 

@@ -384,7 +384,7 @@ namespace ObtaFen.Dictionary
             {
                 this.datePickerStartValue.Visibility = Visibility.Visible;
                 // Stored in the same yyyy-MM-dd form that BuildStartDate parses back.
-                this.StartDate = this.datePickerStartValue.CurrentlySelectedDate.ToString("yyyy-MM-dd");
+                this.StartDate = this.datePickerStartValue.CurrentlySelectedDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 return;
             }
 
@@ -424,7 +424,7 @@ namespace ObtaFen.Dictionary
             if (text == Loc.Get("FormFormatEditor", "Custom"))
             {
                 this.datePickerEndValue.Visibility = Visibility.Visible;
-                this.EndDate = this.datePickerEndValue.CurrentlySelectedDate.ToString("yyyy-MM-dd");
+                this.EndDate = this.datePickerEndValue.CurrentlySelectedDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 return;
             }
 

@@ -440,7 +440,7 @@ namespace ObtaFen.Dictionary
                 this.datePickerStartValue.Visibility = Visibility.Visible;
                 // With no date picked, GetValueOrDefault yields DateTime.MinValue, which is
                 // formatted like any other date.
-                this.StartDate = this.datePickerStartValue.CurrentlySelectedDate.GetValueOrDefault().ToString("yyyy-MM-dd");
+                this.StartDate = this.datePickerStartValue.CurrentlySelectedDate.GetValueOrDefault().ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             else if (text == Loc.Get("DatePickerRanges", "Today"))
             {
@@ -475,7 +475,7 @@ namespace ObtaFen.Dictionary
             if (text == Loc.Get("FormFormatEditor", "Custom"))
             {
                 this.datePickerEndValue.Visibility = Visibility.Visible;
-                this.EndDate = this.datePickerEndValue.CurrentlySelectedDate.GetValueOrDefault().ToString("yyyy-MM-dd");
+                this.EndDate = this.datePickerEndValue.CurrentlySelectedDate.GetValueOrDefault().ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
             else if (text == Loc.Get("DatePickerRanges", "Today"))
             {

@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Dialogs.Design
             StiSettings.Load();
             StiFormSettings.Load(this, false);
             // -1 means no splitter width was saved, so the designer width of 400 is kept.
-            int splPos = StiSettings.GetInt("StiGridColumnsForm", "Spl");
+            int splPos = StiSettings.GetInt("StiGridColumnsForm", "Spl", -1);
             if (splPos != -1)
             {
                 this.pgColumns.Width = splPos;

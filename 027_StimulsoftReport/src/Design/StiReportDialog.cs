@@ -26,12 +26,11 @@ namespace Stimulsoft.Report.Design
 	{
         #region Methods
         /// <summary>
-        /// Designer is used before the null-conditional on UndoRedo, so a null designer throws on
-        /// the first line.
+        /// A null designer (a report opened without one) skips the designer's steps.
         /// </summary>
         protected void ApplyNewReportLoading(StiDesignerControl designer, StiReport report, string name)
         {
-            designer.SortDictionaryItems();
+            designer?.SortDictionaryItems();
             report.Pages.SortByPriority();            
             report.ApplyStyles();
 
@@ -47,14 +46,14 @@ namespace Stimulsoft.Report.Design
             // counts as unsaved.
             if (StiDesigner.CanDesignerChangeReportFileName)
             {
-                designer.ReportFileName = name;
+                if (designer != null) designer.ReportFileName = name;
             }
             else
             {
                 report.IsModified = true;
             }
 
-            designer.ReportNeverSaved = false;
+            if (designer != null) designer.ReportNeverSaved = false;
         }
 
         protected void RefreshDesigner(StiDesignerControl designer)
@@ -142,7 +141,7 @@ namespace Stimulsoft.Report.Design
             using (var loadForm = new StiLoadPasswordForm(name))
             {
                 loadForm.StartPosition = FormStartPosition.CenterScreen;
-                if (loadForm.ShowDialog(designer.FindForm()) == DialogResult.OK)
+                if (loadForm.ShowDialog(designer?.FindForm()) == DialogResult.OK)
                 {
                     key = loadForm.Password;
                     return true;
@@ -153,7 +152,7 @@ namespace Stimulsoft.Report.Design
 
         protected void ShowTaskbarProgress(StiDesignerControl designer)
         {
-            Windows7Taskbar.ShowTaskbarProgress(designer.FindForm(), Windows7Taskbar.ThumbnailProgressState.Indeterminate);
+            Windows7Taskbar.ShowTaskbarProgress(designer?.FindForm(), Windows7Taskbar.ThumbnailProgressState.Indeterminate);
         }
 
         protected void HideTaskbarProgress()

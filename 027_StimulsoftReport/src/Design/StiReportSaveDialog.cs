@@ -142,7 +142,7 @@ namespace Stimulsoft.Report.Design
                             // held by the designer is reused. Otherwise the user is asked, and
                             // cancelling returns false before any file is written; the finally
                             // block still runs.
-                            if (saveFileDialog1.FileName.Substring(saveFileDialog1.FileName.Length - 4, 4) == ".mrx")
+                            if (string.Equals(saveFileDialog1.FileName.Substring(saveFileDialog1.FileName.Length - 4, 4), ".mrx", StringComparison.OrdinalIgnoreCase))
                             {
                                 if (!string.IsNullOrEmpty(designer?.ReportKey))
                                 {

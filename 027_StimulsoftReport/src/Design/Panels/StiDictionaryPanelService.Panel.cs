@@ -276,7 +276,7 @@ namespace Stimulsoft.Report.Design.Panels
 
             if (result.SkipSchemaWizard && database is StiSqlDatabase sqlDatabase)
             {
-                StiReportNewConnection.InvokeDataStoreSourceEdit(this.Designer, this.Report, sqlDatabase);
+                StiReportNewConnection.InvokeDataStoreSourceEdit(this.Designer, this.Report, sqlDatabase, true);
             }
             else
             {

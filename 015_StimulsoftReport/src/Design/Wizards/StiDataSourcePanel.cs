@@ -210,7 +210,7 @@ namespace Stimulsoft.Report.Design.Wizards
 			TreeNodeCollection nodes = tvDataSources.Nodes;
 			if (dragNode.Parent != null)nodes = dragNode.Parent.Nodes;
 
-			if (dragNode != nodeOver)
+			if (dragNode != nodeOver && nodeOver != null && nodes.Contains(nodeOver))
 			{
 				tvDataSources.BeginUpdate();
 				// The target index is taken before removal, so dropping a node downward lands it

@@ -410,6 +410,50 @@ namespace Stimulsoft.Report.Design.Tests
             File.Delete(path);
         }
 
+        /// <summary>
+        /// Save As under an upper-case .MRX name asks for the password, as the lower-case name does, and encrypts with it.
+        /// </summary>
+        [Fact]
+        public void SaveAsUnderAnUpperCaseMrxNameAsksForThePassword()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsSaveAsUpper.MRX");
+            File.Delete(path);
+
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                EventHandler idle = (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f != form);
+                    if (dialog is StiSavePasswordForm)
+                    {
+                        Field<Control>(dialog, "textBoxPassword").Text = "secret";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }
+                    else if (dialog?.GetType().Name == "DialogForm")
+                    {
+                        var controls = Controls(dialog).ToList();
+                        controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                        controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    }
+                };
+                Application.Idle += idle;
+                try
+                {
+                    Assert.True(StiActions.MainMenu.InvokeReportSaveAs(designer));
+                }
+                finally
+                {
+                    Application.Idle -= idle;
+                }
+            }
+
+            var opened = new StiReport();
+            opened.LoadEncryptedReport(path, "secret");
+            Assert.Equal("Sales", opened.Pages[0].Components.OfType<StiText>().Single().Text.Value);
+            File.Delete(path);
+        }
+
         private static IEnumerable<Control> Controls(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 

@@ -454,6 +454,38 @@ namespace Stimulsoft.Report.Design.Tests
             File.Delete(path);
         }
 
+        /// <summary>
+        /// The open dialog's report-only Open (no designer) loads the template picked in its file dialog into the report.
+        /// </summary>
+        [Fact]
+        public void OpenWithoutADesignerLoadsThePickedTemplate()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "DesignerControlTestsOpenReport.mrt");
+            ReportWithTitle().Save(path);
+            var report = new StiReport();
+
+            EventHandler idle = (s, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (dialog == null) return;
+                var controls = Controls(dialog).ToList();
+                controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            };
+            Application.Idle += idle;
+            try
+            {
+                Assert.True(new StiReportOpenDialog().Open(report));
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                File.Delete(path);
+            }
+
+            Assert.Equal("Sales", report.Pages[0].Components.OfType<StiText>().Single().Text.Value);
+        }
+
         private static IEnumerable<Control> Controls(Control control) =>
             control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 

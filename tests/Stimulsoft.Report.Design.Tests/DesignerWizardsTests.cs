@@ -396,6 +396,37 @@ namespace Stimulsoft.Report.Design.Tests
             });
         }
 
+        /// <summary>
+        /// The master-detail wizard's list of ticked data sources: a source dropped where the drag-over left no target
+        /// (empty space) stays in the list, in its place.
+        /// </summary>
+        [Fact]
+        public void ADataSourceDroppedOnNoTargetStaysInTheList()
+        {
+            var report = ReportOverCustomers();
+            var orders = new DataTable("Orders");
+            orders.Columns.Add("Id", typeof(int));
+            report.RegData(orders);
+            report.Dictionary.Synchronize();
+
+            using (var panel = new StiDataSourcePanel())
+            {
+                panel.tvDataSources.CheckBoxes = true;
+                panel.Build(report.Dictionary.DataSources, report);
+                var sources = All(panel.tvDataSources.Nodes).Where(n => n.Tag is Stimulsoft.Report.Dictionary.StiDataSource).ToList();
+                foreach (var source in sources)
+                    source.Checked = true;
+                var list = sources[0].Parent.Nodes;
+                var before = list.Cast<TreeNode>().ToList();
+
+                panel.tvDataSources.SelectedNode = null;
+                panel.GetType().GetMethod("TvDataSources_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(panel, new object[] { panel.tvDataSources, new DragEventArgs(new DataObject(before[0]), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+
+                Assert.Equal(before, list.Cast<TreeNode>());
+            }
+        }
+
         private static IEnumerable<TreeNode> All(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
     }

@@ -238,6 +238,7 @@ namespace Stimulsoft.Report
         /// </summary>
         [StiSerializable(StiSerializationVisibility.List)]
         [Browsable(true)]
+        [Editor("Stimulsoft.Report.Design.StiStyleConditionsCollectionEditor, Stimulsoft.Report.Design", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         public override StiStyleConditionsCollection Conditions { get; set; } = new StiStyleConditionsCollection();
         #endregion
 

@@ -61,7 +61,7 @@ namespace Stimulsoft.Report.Design.Wizards
                 // everything else opens data selection.
                 if (result.SkipSchemaWizard && database is StiSqlDatabase)
                 {
-                    StiReportNewConnection.InvokeDataStoreSourceEdit(designer as StiDesignerControl, stiReport, (StiSqlDatabase)database, false);
+                    StiReportNewConnection.InvokeDataStoreSourceEdit(designer as StiDesignerControl, stiReport, (StiSqlDatabase)database, true);
                 }
                 else
                 {

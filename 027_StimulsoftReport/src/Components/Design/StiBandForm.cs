@@ -82,6 +82,7 @@ namespace Stimulsoft.Report.Components.Design
 		private void This_Click(object sender, EventArgs e)
 		{
 			this.DataSelection.SaveData();
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 

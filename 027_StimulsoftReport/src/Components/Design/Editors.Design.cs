@@ -116,7 +116,9 @@ namespace Stimulsoft.Report.Components.Design
             using (var form = new StiBandForm(component, StiDataSelectionControl.StartTab.DataSource))
             {
                 SaveUndoRedoItem(component, form);
-                form.ShowDialog();
+                if (form.ShowDialog() != DialogResult.OK)
+                    return (component as IStiDataSource)?.DataSource;
+
                 return ApplyResult(context, component);
             }
         }

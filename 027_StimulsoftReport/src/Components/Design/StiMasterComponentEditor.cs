@@ -33,7 +33,7 @@ namespace Stimulsoft.Report.Components.Design
             if (component is StiChartCommon)
                 return EditChartCommonMasterComponent(context);
             
-            return EditComponentMasterComponent(context);
+            return EditComponentMasterComponent(context, value);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Stimulsoft.Report.Components.Design
             }
         }
 
-        private static object EditComponentMasterComponent(ITypeDescriptorContext context)
+        private static object EditComponentMasterComponent(ITypeDescriptorContext context, object value)
         {
             object component = GetInstance(context);
             StiComponent comp = component as StiComponent;
@@ -75,7 +75,9 @@ namespace Stimulsoft.Report.Components.Design
             {
                 SaveUndoRedoItem(comp, form);
 
-                form.ShowDialog();
+                if (form.ShowDialog() != DialogResult.OK)
+                    return value;
+
                 return ApplyResult(context, comp);
             }
         }

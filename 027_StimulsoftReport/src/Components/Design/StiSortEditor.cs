@@ -61,7 +61,8 @@ namespace Stimulsoft.Report.Components.Design
                 {
                     component?.Report?.Designer?.UndoRedoSave(StiLocalization.Get("PropertyMain", "Sort"), true);
                     component?.Report?.Designer?.AddOwnedForm(form);
-                    form.ShowDialog();
+                    if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return value;
 
                     if (array != null)
                     {

@@ -94,7 +94,9 @@ namespace Stimulsoft.Report.Components.Design
                 SelectedImageKey = "Variables"
             };
 
-            foreach (StiVariable variable in dic.Variables)
+            // The loop runs over a copy, because GetCategoryVariable can add variables to the
+            // dictionary while this loop runs.
+            foreach (StiVariable variable in dic.Variables.ToList())
             {
                 ExpandedVariables(variablesNode, variable, dic);
             }

@@ -413,7 +413,7 @@ namespace Stimulsoft.Base.Drawing.Design
                 SelectedImageKey = "Variables"
             };
 
-            var variables = dict.Variables;
+            var variables = dict.Variables.ToList();
             foreach (StiVariable variable in variables)
             {
                 this.ExpandedVariables(node, variable);

@@ -438,7 +438,7 @@ namespace Stimulsoft.Base.Drawing.Design
                 SelectedImageKey = "Variables"
             };
 
-            foreach (StiVariable var in dict.Variables)
+            foreach (StiVariable var in dict.Variables.ToList())
                 this.ExpandedVariables(nodes, var);
 
             return nodes;

@@ -893,8 +893,8 @@ namespace ObtaFen.Components
 
 		/// <summary>
 		/// With a business object selected, the relation tab and the data source sort/filter tabs
-		/// are hidden and the business object tabs are shown. Otherwise the reverse happens. The
-		/// master component tab is always shown.
+		/// are hidden and the business object tabs are shown. Otherwise the reverse happens. A tab
+		/// that the component lacks or the designer options hide stays hidden.
 		/// </summary>
 		private void tvDataSourcesSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
 		{
@@ -905,26 +905,31 @@ namespace ObtaFen.Components
             if (selectedBusinessObject != null)
 			{
 				this.pageDataSourceDataRelation.Visibility = Visibility.Collapsed;
-                this.pageDataSourceMasterComponent.Visibility = Visibility.Visible;
+                this.pageDataSourceMasterComponent.Visibility = GetPageVisibility(this.component is IStiMasterComponent, StiOptions.Designer.DataBandEditor.MasterComponentVisible);
                 this.pageDataSourceSort.Visibility = Visibility.Collapsed;
                 this.pageDataSourceFilters.Visibility = Visibility.Collapsed;
-                this.pageBusinessObjectSort.Visibility = Visibility.Visible;
-                this.pageBusinessObjectFilters.Visibility = Visibility.Visible;
+                this.pageBusinessObjectSort.Visibility = GetPageVisibility(this.component is IStiSort && !(this.component is StiEmptyBand), StiOptions.Designer.DataBandEditor.SortVisible);
+                this.pageBusinessObjectFilters.Visibility = GetPageVisibility(this.component is IStiFilter && !(this.component is StiEmptyBand), StiOptions.Designer.DataBandEditor.FiltersVisible);
                 this.columnsBusinessObjectSort.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
                 this.filtersBusinessObjectControl.UpdateDSBOInSortZoneControls(null, selectedBusinessObject);
 			}
 			else
 			{
-				this.pageDataSourceDataRelation.Visibility = Visibility.Visible;
-                this.pageDataSourceMasterComponent.Visibility = Visibility.Visible;
-                this.pageDataSourceSort.Visibility = Visibility.Visible;
-                this.pageDataSourceFilters.Visibility = Visibility.Visible;
+				this.pageDataSourceDataRelation.Visibility = GetPageVisibility(this.component is IStiDataRelation && !(this.component is StiEmptyBand), StiOptions.Designer.DataBandEditor.DataRelationVisible);
+                this.pageDataSourceMasterComponent.Visibility = GetPageVisibility(this.component is IStiMasterComponent, StiOptions.Designer.DataBandEditor.MasterComponentVisible);
+                this.pageDataSourceSort.Visibility = GetPageVisibility(this.component is IStiSort && !(this.component is StiEmptyBand), StiOptions.Designer.DataBandEditor.SortVisible);
+                this.pageDataSourceFilters.Visibility = GetPageVisibility(this.component is IStiFilter && !(this.component is StiEmptyBand), StiOptions.Designer.DataBandEditor.FiltersVisible);
                 this.pageBusinessObjectSort.Visibility = Visibility.Collapsed;
                 this.pageBusinessObjectFilters.Visibility = Visibility.Collapsed;
                 this.columnsDataSourceSort.UpdateDSBOInSortZoneControls(selectedDataSource, null);
                 this.filtersDataSourceControl.UpdateDSBOInSortZoneControls(selectedDataSource, null);
 			}
 			#endregion
+        }
+
+        private static Visibility GetPageVisibility(bool allowed, bool optionVisible)
+        {
+            return allowed && optionVisible ? Visibility.Visible : Visibility.Collapsed;
         }
 
 

@@ -607,6 +607,7 @@ namespace Stimulsoft.Report.Components.Design
 					image.DataColumn = StiDataBuilder.GetColumnPathFromNode(treeViewDataColumn.SelectedNode, true);
 			}
 
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 

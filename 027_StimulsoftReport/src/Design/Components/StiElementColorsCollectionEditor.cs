@@ -204,6 +204,9 @@ namespace Stimulsoft.Report.Design.Components
                         return form.Colors.Clone();
                     }
                 }
+
+                // A cancelled or closed dialog keeps the current colours.
+                return value;
             }
             else if (text == LocPredefined || text == LocCustom) {
                 // Caption rows are not choices, so the value is left unchanged.

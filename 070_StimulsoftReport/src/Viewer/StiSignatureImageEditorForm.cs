@@ -226,11 +226,11 @@ namespace Stimulsoft.Report.Viewer
 				try
 				{
 					// Any read or decode failure is swallowed and the preview is not invalidated.
-					// If decoding throws after ReadAllBytes succeeded, imageBuffer already holds
-					// the new bytes while image still shows the previous picture.
-					imageBuffer = File.ReadAllBytes(dialog.FileName);
-					if(imageBuffer != null)
-						image = System.Drawing.Image.FromStream(new MemoryStream(imageBuffer));
+					// The buffer and the preview change together, only once the file decodes.
+					var buffer = File.ReadAllBytes(dialog.FileName);
+					var newImage = System.Drawing.Image.FromStream(new MemoryStream(buffer));
+					imageBuffer = buffer;
+					image = newImage;
 					
 					panelImageExample.Invalidate();
 

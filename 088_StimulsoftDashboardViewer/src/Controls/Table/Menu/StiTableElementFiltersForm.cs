@@ -71,11 +71,11 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Table.Menu
                         // The format has quoted slashes, so dates are always written
                         // month/day/year whatever the current culture. AddFilter parses the same
                         // fixed pattern with the invariant culture, and both must change together.
-                        value = filter.datePickerValue.Value.ToString("MM'/'dd'/'yyyy");
+                        value = filter.datePickerValue.Value.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
                         if (condition == StiDataFilterCondition.Between ||
                             condition == StiDataFilterCondition.NotBetween)
                         {
-                            value2 = filter.datePickerValue2.Value.ToString("MM'/'dd'/'yyyy");
+                            value2 = filter.datePickerValue2.Value.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                     else

@@ -396,5 +396,45 @@ namespace Stimulsoft.Report.Design.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// The relation row of several selected bands: the dialog edits the first band; OK gives its relation to
+        /// every selected band, Cancel leaves each band its own.
+        /// </summary>
+        [Fact]
+        public void TheRelationEditorOfSeveralBandsGivesTheRelationOnOkAndKeepsEachOnCancel()
+        {
+            var report = new StiReport();
+            var orders = new StiDataTableSource("Orders", "Orders");
+            orders.Columns.Add(new StiDataColumn("CustomerID", typeof(int)));
+            var customers = new StiDataTableSource("Customers", "Customers");
+            customers.Columns.Add(new StiDataColumn("ID", typeof(int)));
+            report.Dictionary.DataSources.Add(orders);
+            report.Dictionary.DataSources.Add(customers);
+            var relation = new StiDataRelation("CustomerOrders", "CustomerOrders", "CustomerOrders", customers, orders,
+                new[] { "ID" }, new[] { "CustomerID" });
+            report.Dictionary.Relations.Add(relation);
+            var first = new StiDataBand { Name = "DataBand1", DataSourceName = "Orders", DataRelationName = "CustomerOrders" };
+            var second = new StiDataBand { Name = "DataBand2", DataSourceName = "Orders" };
+            report.Pages[0].Components.Add(first);
+            report.Pages[0].Components.Add(second);
+
+            using (var window = new StiRibbonDesigner(report))
+            {
+                window.Show();
+                Application.DoEvents();
+                var property = TypeDescriptor.GetProperties(first)["DataRelation"];
+                var editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
+                Func<string, object> edit = button => ModalDialog.Run<StiBandForm, object>(
+                    () => editor.EditValue(new EditorContext(new object[] { first, second }, property), null, null),
+                    form => DesignerDialogs.Field<Button>(form, button).PerformClick());
+
+                edit("btCancel");
+                Assert.True(string.IsNullOrEmpty(second.DataRelationName));
+
+                edit("btOk");
+                Assert.Equal("CustomerOrders", second.DataRelationName);
+            }
+        }
     }
 }

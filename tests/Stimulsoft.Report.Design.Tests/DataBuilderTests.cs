@@ -277,5 +277,24 @@ namespace Stimulsoft.Report.Design.Tests
                 Assert.InRange(sortRow.cbColumn.Right, 1, sortRow.cbOrder.Left);
             }
         }
+
+        /// <summary>
+        /// The data binding panel's tree lists a variable and its category even when the dictionary holds no
+        /// category variable for it yet (the tree adds one while it lists the variables).
+        /// </summary>
+        [Fact]
+        public void TheBindingTreeListsAVariableOfACategoryWithoutCategoryVariable()
+        {
+            var report = new StiReport();
+            var tax = new StiVariable("Rates", "Tax", "Tax", typeof(decimal), "0.2", false);
+            report.Dictionary.Variables.Add(tax);
+            var text = new Stimulsoft.Report.Components.StiText { Name = "Text1" };
+            report.Pages[0].Components.Add(text);
+
+            var variables = new Stimulsoft.Base.Drawing.Design.StiDataTreeViewBuilder(null, text, "Text").BuildVariables();
+
+            Assert.True(((StiVariable)Child(variables, "Rates").Tag).IsCategory);
+            Assert.Contains(variables.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>().Prepend(n)), n => n.Tag == tax);
+        }
     }
 }

@@ -398,6 +398,24 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The colours row of a progress element: choosing Edit colors and then cancelling the colours dialog keeps the
+        /// element's colours.
+        /// </summary>
+        [Fact]
+        public void TheColorsRowOfAProgressKeepsItsColorsWhenTheColorsDialogIsCancelled()
+        {
+            var progress = new Stimulsoft.Dashboard.Components.Progress.StiProgressElement { SeriesColors = new[] { Color.Red, Color.Green } };
+
+            using (var owner = new Form())
+            {
+                owner.Show();
+                var value = ModalDialog.Run<StiColorsEditorForm, object>(() => Edit(progress, "SeriesColors", Click(3)), form => form.Close());
+
+                Assert.Equal(new[] { Color.Red, Color.Green }, (Color[])value);
+            }
+        }
+
+        /// <summary>
         /// The relation row of several selected bands: the dialog edits the first band; OK gives its relation to
         /// every selected band, Cancel leaves each band its own.
         /// </summary>

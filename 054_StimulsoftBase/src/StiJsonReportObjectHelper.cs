@@ -150,7 +150,8 @@ namespace Stimulsoft.Base
 
         public static JObject AddPropertyEnum(this JObject jObject, string name, Enum value)
         {
-            jObject.Add(name, Serializing.StiEnumNameHelper.GetName(value));
+            // A nullable enum without a value (as an icon set's unset icon) is not written.
+            if (value != null) jObject.Add(name, Serializing.StiEnumNameHelper.GetName(value));
             return jObject;
         }
 

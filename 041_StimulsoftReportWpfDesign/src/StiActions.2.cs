@@ -523,7 +523,7 @@ public sealed partial class StiActions
         if (designer.tabControlDesigner.SelectedIndex != designer.PageCodeIndex)
         {
           // Both locks stay set while pages are swapped so the tab control and the designer do not
-          // redraw a half-restored report; they are cleared only on the success path.
+          // redraw a half-restored report; they are cleared at the end or where an error is caught.
           designer.LockTabControlRefresh = true;
           designer.LockRefreshDesigner = true;
 
@@ -660,6 +660,8 @@ public sealed partial class StiActions
       #region Catch
       catch (Exception ex)
       {
+        designer.LockTabControlRefresh = false;
+        designer.LockRefreshDesigner = false;
         StiWpfExceptionProvider.Show(ex);
       }
       #endregion

@@ -133,9 +133,8 @@ namespace Stimulsoft.Report.Design
                     var page = designer.Report.GetCurrentPage();
 
                     // Dashboards have no Orientation property, so width and height are swapped
-                    // instead; the action swaps them even when the page already has that
-                    // orientation.
-                    if (designer.IsDashboardSelected)
+                    // instead, only when the page does not already have that orientation.
+                    if (designer.IsDashboardSelected && page.Width > page.Height)
                     {
                         var width = page.Width;
                         var height = page.Height;
@@ -146,7 +145,7 @@ namespace Stimulsoft.Report.Design
                         (designer.DesignerControl as StiDesignerControl)?.Builder.BuildReport(true);
                         Dashboard.Helper.StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
-                    else
+                    else if (!designer.IsDashboardSelected)
                     {
                         page.Orientation = StiPageOrientation.Portrait;
                     }
@@ -167,10 +166,10 @@ namespace Stimulsoft.Report.Design
 
                     var page = designer.Report.GetCurrentPage();
 
-                    if (designer.IsDashboardSelected)
+                    if (designer.IsDashboardSelected && page.Width < page.Height)
                     {
-                        // This is the same swap as for portrait; the two actions differ only for
-                        // pages that are not dashboards.
+                        // This is the same swap as for portrait, done only when the dashboard is
+                        // not already landscape.
                         var width = page.Width;
                         var height = page.Height;
                         page.Height = width;
@@ -178,7 +177,7 @@ namespace Stimulsoft.Report.Design
                         (designer.DesignerControl as StiDesignerControl)?.Builder.BuildReport(true);
                         Dashboard.Helper.StiDashboardSizeHelper.Place(page as IStiDashboard, width, height);
                     }
-                    else
+                    else if (!designer.IsDashboardSelected)
                     {
                         page.Orientation = StiPageOrientation.Landscape;
                     }

@@ -867,7 +867,7 @@ namespace Stimulsoft.Report.Design.Ribbon.Styles
                 {
                     InitImageSample(rect, StiItemType.DashboardControl);
                 }
-                else if (this.item.SelectedStyle is StiIndicatorElementStyle || this.item.IsDashboardPage && this.item.SelectedStyle is StiIndicatorStyle)
+                else if (this.item.SelectedStyle is StiIndicatorElementStyle || this.item.SelectedStyle is StiIndicatorStyle)
                 {
                     InitImageSample(rect, StiItemType.DashboardIndicator);
                 }

@@ -36,6 +36,23 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// A copied text pasted onto a dashboard is left out: a dashboard holds only its elements.
+        /// </summary>
+        [Fact]
+        public void AGroupPastedOnADashboardLeavesOutWhatADashboardCannotHold()
+        {
+            var report = new StiReport();
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 3, 1)) { Name = "Text1" });
+            report.Pages[0].Components[0].Select();
+            var group = StiGroup.GetGroupFromPage(report.Pages[0]);
+            var dashboard = StiReport.CreateNewDashboard().Pages[0];
+
+            StiInsertionComponents.InsertGroups(dashboard, group);
+
+            Assert.Empty(dashboard.Components.Cast<StiComponent>());
+        }
+
+        /// <summary>
         /// Text that no copy made is refused (the Silverlight designer then pastes it as a new text component).
         /// </summary>
         [Fact]

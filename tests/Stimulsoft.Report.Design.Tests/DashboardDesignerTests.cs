@@ -179,6 +179,29 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// The page's Portrait and Landscape on a dashboard that already stands that way leave its size as it is; the other
+        /// one turns it.
+        /// </summary>
+        [Fact]
+        public void PortraitOrLandscapeKeepsADashboardThatAlreadyStandsThatWay()
+        {
+            using (var form = new StiRibbonDesigner(StiReport.CreateNewDashboard()))
+            {
+                var designer = Show(form);
+                var dashboard = designer.Report.GetCurrentPage();
+                dashboard.Width = 800;
+                dashboard.Height = 600;
+
+                StiActions.Page.InvokeOrientationLandscape(designer);
+                Assert.Equal((800d, 600d), (dashboard.Width, dashboard.Height));
+
+                StiActions.Page.InvokeOrientationPortrait(designer);
+                StiActions.Page.InvokeOrientationPortrait(designer);
+                Assert.Equal((600d, 800d), (dashboard.Width, dashboard.Height));
+            }
+        }
+
+        /// <summary>
         /// Undo after a second element is put on a dashboard takes that element away and restores the dashboard and its
         /// first element as the dashboards' classes, so the page keeps its size in the designer.
         /// </summary>

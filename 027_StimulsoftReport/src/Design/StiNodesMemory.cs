@@ -21,7 +21,9 @@ namespace Stimulsoft.Report.Design
         public void SaveExpNodes(TreeView treeView)
         {
             expandedPaths.Clear();
-            selectedPath = treeView.SelectedNode?.FullPath;
+            // A node left selected after its parent was removed belongs to no tree (Mono keeps it
+            // as SelectedNode), and its FullPath throws; nothing is selected then.
+            selectedPath = treeView.SelectedNode?.TreeView == treeView ? treeView.SelectedNode.FullPath : null;
             SaveNodes(treeView.Nodes);
         }
 

@@ -121,6 +121,14 @@ namespace Stimulsoft.Report.Design
 
                     if (group != null)
                     {
+                        // Components the page type cannot hold (a report's text on a dashboard) are left out.
+                        var supported = StiComponentsByPageTypeFiltrator.Filter(page, group.Components.ToList());
+                        group.Components.Clear();
+                        foreach (StiComponent comp in supported)
+                        {
+                            group.Components.Add(comp);
+                        }
+
                         group.InsertIntoPage(page);
                     }
                     else

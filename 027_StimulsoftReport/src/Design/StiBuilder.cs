@@ -380,160 +380,165 @@ namespace Stimulsoft.Report.Design
 
             // These flags stop RefreshDesigner, RefreshPageNames and nested BuildReport calls from
             // acting on a half-built tab strip. All of them are cleared again at the end of this
-            // method.
+            // method, also when an error breaks the build off (the caller shows it).
             this.lockDesignerRefresh = true;
             this.lockPageNamesRefresh = true;
             this.lockBuildReport = true;
             this.Designer.LockTabControlRefresh = true;
             this.TabControl.SuspendLayout();
-
-            int tabIndex = 0;
-            int? selectedTabIndex = null;
-
-            #region Refresh
-            if (this.Report != null)
+            try
             {
-                // deleting extra tabs
-                if (!storeCodeTab)
-                {
-                    var codePage = this.GetCodeTabPage();
-                    if (codePage != null)
-                        this.TabControls.Remove(codePage);
-                }
+                int tabIndex = 0;
+                int? selectedTabIndex = null;
 
-                if (!storePreview)
+                #region Refresh
+                if (this.Report != null)
                 {
-                    var previewPage = this.GetPreviewTabPage();
-                    if (previewPage != null)
-                        this.TabControls.Remove(previewPage);
-                }
+                    // deleting extra tabs
+                    if (!storeCodeTab)
+                    {
+                        var codePage = this.GetCodeTabPage();
+                        if (codePage != null)
+                            this.TabControls.Remove(codePage);
+                    }
+
+                    if (!storePreview)
+                    {
+                        var previewPage = this.GetPreviewTabPage();
+                        if (previewPage != null)
+                            this.TabControls.Remove(previewPage);
+                    }
                 
-                // Extra page tabs are taken from index 0, which holds a page tab while the page
-                // tabs lead the strip. The loop stops once the counts match. The page tabs are
-                // retagged and refilled below, so it does not matter which one goes.
-                while (this.PageTabs.Count() > this.Report.Pages.Count)
-                {
-                    var page = this.GetPageViewControl(0);
-                    if (page != null)
+                    // Extra page tabs are taken from index 0, which holds a page tab while the page
+                    // tabs lead the strip. The loop stops once the counts match. The page tabs are
+                    // retagged and refilled below, so it does not matter which one goes.
+                    while (this.PageTabs.Count() > this.Report.Pages.Count)
                     {
-                        this.Designer.ContextMenuBar.SetContextMenuEx(page, null);
-                        page.DisposeRes();
-                    }
-
-                    var pageTab = this.TabControls[0];
-                    pageTab.DoubleClick -= this.Page_DoubleClick;
-                    this.TabControls.RemoveAt(0);
-                }
-
-                if (storeCodeTab)
-                {
-                    var storeSchemeTab = this.GetCodeTabPage();
-                    if (storeSchemeTab == null)
-                        this.AddCodeTab();
-                }
-
-                if (storePreview)
-                {
-                    var storePreviewTab = this.GetPreviewTabPage();
-                    if (storePreviewTab == null)
-                        this.AddPreviewTab();
-                }
-
-                // Each new page tab goes in right after the existing page tabs. This keeps it
-                // ahead of the code and preview tabs. For example, with 2 page tabs and a code
-                // tab, the third page tab is inserted at index 2.
-                while (this.PageTabs.Count() < this.Report.Pages.Count)
-                {
-                    var tabItem = new StiTabPage();
-                    tabItem.Tag = TabDesc.NewPage();
-                    tabItem.DoubleClick += Page_DoubleClick;
-
-                    this.TabControl.InsertTab(tabItem, this.PageTabs.Count());
-                }
-
-                if (this.Designer.IsRibbonGuiMode && StiOptions.Designer.Ribbon.ShowTabPreview && this.Designer.RibbonDesignerUserControl.RibbonTabPreview == null)
-                    this.AddDesignerPreviewControl();
-
-                foreach (StiPage page in this.Report.Pages)
-                {
-                    // TabControls[tabIndex] is the tab for the page at tabIndex because the page
-                    // tabs lead the strip. Retagging here makes each tab's Index equal its page's
-                    // position in Report.Pages.
-                    var tabPage = this.TabControls[tabIndex] as StiTabPage;
-                    tabPage.Image = StiPageImageHelper.GetPageImage(page, true);
-                    tabPage.Text = page.ToString(StiOptions.Dictionary.ShowOnlyAliasForPages && this.Designer.UseAliases);
-                    tabPage.Tag = TabDesc.NewPage(tabIndex);
-                    SetPageEnabledColor(tabPage, page);
-
-                    // The tab that holds the selected page, or the page of the selected component,
-                    // becomes the selected tab. With no selection, the first tab is used. Any
-                    // other kind of selected object leaves the current tab unchanged.
-                    if (this.Designer.SelectedObject is StiPage)
-                    {
-                        if ((StiPage)Designer.SelectedObject == page)
-                            selectedTabIndex = tabIndex;
-                    }
-                    else if (this.Designer.SelectedObject is StiComponent)
-                    {
-                        if (((StiComponent)Designer.SelectedObject).Page == page)
-                            selectedTabIndex = tabIndex;
-                    }
-                    else
-                    {
-                        if (this.Designer.SelectedObject == null)
-                            selectedTabIndex = 0;
-                    }
-
-                    StiPageViewControl pageViewControl = this.GetPageViewControl(tabIndex);
-                    if (pageViewControl == null)
-                    {
-                        // The control starts at the full working-area size so it has a usable size
-                        // before docking and layout run.
-                        pageViewControl = new StiPageViewControl(this.Designer)
+                        var page = this.GetPageViewControl(0);
+                        if (page != null)
                         {
-                            Dock = DockStyle.Fill,
-                            Width = SystemInformation.WorkingArea.Width,
-                            Height = SystemInformation.WorkingArea.Height
-                        };
+                            this.Designer.ContextMenuBar.SetContextMenuEx(page, null);
+                            page.DisposeRes();
+                        }
 
-                        if (StiOptions.Designer.AllowUseDragDrop)
-                            pageViewControl.AllowDrop = true;
-
-                        tabPage.Controls.Add(pageViewControl);
-                        this.Designer.ContextMenuBar.SetContextMenuEx(pageViewControl, this.Designer.cmDesigner);
+                        var pageTab = this.TabControls[0];
+                        pageTab.DoubleClick -= this.Page_DoubleClick;
+                        this.TabControls.RemoveAt(0);
                     }
 
-                    // The page height is checked before the rulers are built for this page.
-                    page.CheckLargeHeight(true);
-                    this.CheckRulers(tabPage, pageViewControl, page);
+                    if (storeCodeTab)
+                    {
+                        var storeSchemeTab = this.GetCodeTabPage();
+                        if (storeSchemeTab == null)
+                            this.AddCodeTab();
+                    }
 
-                    // The view's page index is the same as its tab's position.
-                    pageViewControl.PageIndex = tabIndex++;
+                    if (storePreview)
+                    {
+                        var storePreviewTab = this.GetPreviewTabPage();
+                        if (storePreviewTab == null)
+                            this.AddPreviewTab();
+                    }
+
+                    // Each new page tab goes in right after the existing page tabs. This keeps it
+                    // ahead of the code and preview tabs. For example, with 2 page tabs and a code
+                    // tab, the third page tab is inserted at index 2.
+                    while (this.PageTabs.Count() < this.Report.Pages.Count)
+                    {
+                        var tabItem = new StiTabPage();
+                        tabItem.Tag = TabDesc.NewPage();
+                        tabItem.DoubleClick += Page_DoubleClick;
+
+                        this.TabControl.InsertTab(tabItem, this.PageTabs.Count());
+                    }
+
+                    if (this.Designer.IsRibbonGuiMode && StiOptions.Designer.Ribbon.ShowTabPreview && this.Designer.RibbonDesignerUserControl.RibbonTabPreview == null)
+                        this.AddDesignerPreviewControl();
+
+                    foreach (StiPage page in this.Report.Pages)
+                    {
+                        // TabControls[tabIndex] is the tab for the page at tabIndex because the page
+                        // tabs lead the strip. Retagging here makes each tab's Index equal its page's
+                        // position in Report.Pages.
+                        var tabPage = this.TabControls[tabIndex] as StiTabPage;
+                        tabPage.Image = StiPageImageHelper.GetPageImage(page, true);
+                        tabPage.Text = page.ToString(StiOptions.Dictionary.ShowOnlyAliasForPages && this.Designer.UseAliases);
+                        tabPage.Tag = TabDesc.NewPage(tabIndex);
+                        SetPageEnabledColor(tabPage, page);
+
+                        // The tab that holds the selected page, or the page of the selected component,
+                        // becomes the selected tab. With no selection, the first tab is used. Any
+                        // other kind of selected object leaves the current tab unchanged.
+                        if (this.Designer.SelectedObject is StiPage)
+                        {
+                            if ((StiPage)Designer.SelectedObject == page)
+                                selectedTabIndex = tabIndex;
+                        }
+                        else if (this.Designer.SelectedObject is StiComponent)
+                        {
+                            if (((StiComponent)Designer.SelectedObject).Page == page)
+                                selectedTabIndex = tabIndex;
+                        }
+                        else
+                        {
+                            if (this.Designer.SelectedObject == null)
+                                selectedTabIndex = 0;
+                        }
+
+                        StiPageViewControl pageViewControl = this.GetPageViewControl(tabIndex);
+                        if (pageViewControl == null)
+                        {
+                            // The control starts at the full working-area size so it has a usable size
+                            // before docking and layout run.
+                            pageViewControl = new StiPageViewControl(this.Designer)
+                            {
+                                Dock = DockStyle.Fill,
+                                Width = SystemInformation.WorkingArea.Width,
+                                Height = SystemInformation.WorkingArea.Height
+                            };
+
+                            if (StiOptions.Designer.AllowUseDragDrop)
+                                pageViewControl.AllowDrop = true;
+
+                            tabPage.Controls.Add(pageViewControl);
+                            this.Designer.ContextMenuBar.SetContextMenuEx(pageViewControl, this.Designer.cmDesigner);
+                        }
+
+                        // The page height is checked before the rulers are built for this page.
+                        page.CheckLargeHeight(true);
+                        this.CheckRulers(tabPage, pageViewControl, page);
+
+                        // The view's page index is the same as its tab's position.
+                        pageViewControl.PageIndex = tabIndex++;
+                    }
                 }
+                #endregion
+
+                this.Designer.ApplyStyleTabControl();
+
+                // The selection is applied while layout is still suspended, before the designer and
+                // dictionary are rebuilt.
+                if (selectedObject && selectedTabIndex != null)
+                    this.TabControl.SelectedTabIndex = (int)selectedTabIndex;
+            
+                this.TabControl.ResumeLayout();
+
+                this.Designer.InvokeRebuildDesigner();
+                this.Designer.InvokeRefreshDictionary();
+                this.Designer.Refresh();
+                this.Designer.InvokeSelectedObjectsChanged();
+
+                this.Redraw();
+                this.Designer.PageView.GetCurrentPageView()?.View?.Focus();
             }
-            #endregion
+            finally
+            {
+                this.Designer.LockTabControlRefresh = false;
 
-            this.Designer.ApplyStyleTabControl();
-
-            // The selection is applied while layout is still suspended, before the designer and
-            // dictionary are rebuilt.
-            if (selectedObject && selectedTabIndex != null)
-                this.TabControl.SelectedTabIndex = (int)selectedTabIndex;
-            
-            this.TabControl.ResumeLayout();
-
-            this.Designer.InvokeRebuildDesigner();
-            this.Designer.InvokeRefreshDictionary();
-            this.Designer.Refresh();
-            this.Designer.InvokeSelectedObjectsChanged();
-
-            this.Redraw();
-            this.Designer.PageView.GetCurrentPageView()?.View?.Focus();
-            this.Designer.LockTabControlRefresh = false;
-            
-            this.lockBuildReport = false;
-            this.lockDesignerRefresh = false;
-            this.lockPageNamesRefresh = false;
+                this.lockBuildReport = false;
+                this.lockDesignerRefresh = false;
+                this.lockPageNamesRefresh = false;
+            }
 
             StiElementActionHelper.CheckStatus(null, Designer);
         }

@@ -155,10 +155,16 @@ namespace Stimulsoft.Report.Design.Panels
             {
                 if (this.controlDropFiles.Visible)
                 {
-                    await this.controlDropFiles.ProcessDragDropAsync(this, e);
-                    this.controlDropFiles.Visible = false;
-                    this.controlDropFiles.Reset();
-                    this.UpdateDictionaryEmptyState();
+                    try
+                    {
+                        await this.controlDropFiles.ProcessDragDropAsync(this, e);
+                    }
+                    finally
+                    {
+                        this.controlDropFiles.Visible = false;
+                        this.controlDropFiles.Reset();
+                        this.UpdateDictionaryEmptyState();
+                    }
                     return;
                 }
 

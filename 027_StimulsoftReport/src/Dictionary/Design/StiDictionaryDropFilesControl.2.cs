@@ -96,8 +96,10 @@ namespace Stimulsoft.Report.Dictionary.Design
         private async Task AddResourcesAsync(StiDictionaryPanelService service, DragEventArgs e)
         {
             // The progress display is hidden at the end even when no files or no supported files
-            // were dropped, but an exception from reading a file would skip HideProgress.
+            // were dropped, and also when reading a file throws.
             service.ShowProgress(Loc.Get("DesignerFx", "LoadingData"), true, null);
+            try
+            {
 
             // The WPF FileDrop format name is used with WinForms drag data; both hold the same
             // string array of paths.
@@ -111,6 +113,8 @@ namespace Stimulsoft.Report.Dictionary.Design
                 // Holds the last supported file added; null means nothing was added and the tree
                 // is left untouched.
                 StiResource resource = null;
+                try
+                {
                 foreach (var file in files)
                 {
                     var extension = Path.GetExtension(file).ToLowerInvariant();
@@ -127,7 +131,9 @@ namespace Stimulsoft.Report.Dictionary.Design
                     }
                 }
 
-
+                }
+                finally
+                {
                 if (resource != null)
                 {
                     service.BuildDictionary();
@@ -143,9 +149,13 @@ namespace Stimulsoft.Report.Dictionary.Design
 
                     service.DictionaryControl.SelectNodeByTag(resource);
                 }
+                }
             }
-
+            }
+            finally
+            {
             service.HideProgress();
+            }
         }
 
         public static string GetNewResourceName(string file, StiReport report)

@@ -84,6 +84,8 @@ namespace Stimulsoft.Report.Dictionary.Design
         private async Task AddResourcesAsync(StiDictionaryPanelService service, System.Windows.Forms.DragEventArgs e)
         {
             service.ShowProgress(Loc.Get("DesignerFx", "LoadingData"));
+            try
+            {
             var files = e.Data.GetData(DataFormats.FileDrop) as string[];
 
             if (files?.Length > 0)
@@ -94,6 +96,8 @@ namespace Stimulsoft.Report.Dictionary.Design
                 designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "ResourceNew"));
 
                 StiResource newResource = null;
+                try
+                {
                 foreach (var file in files)
                 {
                     var ext = Path.GetExtension(file).ToLowerInvariant();
@@ -111,6 +115,9 @@ namespace Stimulsoft.Report.Dictionary.Design
                     }
                 }
 
+                }
+                finally
+                {
                 if (newResource != null)
                 {
                     service.BuildDictionary();
@@ -124,9 +131,14 @@ namespace Stimulsoft.Report.Dictionary.Design
 
                     service.DictionaryControl.SelectNodeByTag(newResource);
                 }
+                }
             }
+            }
+            finally
+            {
             // Also runs when the drop held no files, closing the progress shown above.
             service.HideProgress();
+            }
         }
 
         public static string GetNewResourceName(string file, StiReport report)

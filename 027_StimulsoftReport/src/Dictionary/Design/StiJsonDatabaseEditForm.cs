@@ -168,6 +168,9 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private void ItemGalleryClick(object sender)
         {
+            if ((sender as StiImageButton)?.Checked != true)
+                return;
+
             listResources.Controls.Cast<Control>()
                 .Where(c => c is StiImageButton && c != sender)
                 .Cast<StiImageButton>()

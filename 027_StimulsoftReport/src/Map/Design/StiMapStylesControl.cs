@@ -188,9 +188,9 @@ namespace Stimulsoft.Report.Map.Design
 
 			foreach (StiStyleInfo style in this.styles)
 			{
-				// Hit testing uses the stored unscrolled X and Y, while Draw shifts tiles by the
-				// vertical scroll value, so these two must be kept in step if either changes.
-				var rect = new Rectangle(style.X, style.Y, style.Width, style.Height);
+				// Hit testing shifts the stored unscrolled Y by the vertical scroll value, as Draw
+				// does, so these two must be kept in step if either changes.
+				var rect = new Rectangle(style.X, style.Y - this.panelStyles.VScrollBar.Value, style.Width, style.Height);
 				if (rect.Contains(e.X, e.Y))
 				{
 					// Clicking the tile that is already selected does nothing, so the map is not
@@ -202,7 +202,10 @@ namespace Stimulsoft.Report.Map.Design
                         // Built-in styles are applied through MapStyle and report styles through
                         // ComponentStyle, the same split that Build uses to find the selection.
                         if (style.Style is StiMapStyleFX)
+                        {
+                            this.map.ComponentStyle = string.Empty;
                             this.map.MapStyle = ((StiMapStyleFX)style.Style).StyleId;
+                        }
                         else this.map.ComponentStyle = style.Style.Name;
 
 						// The edited map is repainted so the new style shows at once: the form

@@ -6,6 +6,7 @@ namespace OptionsHelper
 	using System.Windows.Forms;
 	using System.ComponentModel;
 	using System.Text;
+	using System.Globalization;
 	using System.Reflection;
 	using System.Reflection.Emit;
 	using System.Resources;
@@ -398,8 +399,8 @@ namespace OptionsHelper
                 {
                     var name = member.Name;
 
-                    FieldBuilder myField = typeBuilder.DefineField("_" + name, this.stringType, FieldAttributes.Private);
                     var memberType = member is PropertyInfo p ? p.PropertyType : ((FieldInfo)member).FieldType;
+                    FieldBuilder myField = typeBuilder.DefineField("_" + name, memberType, FieldAttributes.Private);
                     PropertyBuilder myProperty = typeBuilder.DefineProperty(name, PropertyAttributes.None, memberType, new[] { memberType });
 
                     MethodBuilder getMthdBldr = typeBuilder.DefineMethod("get_value", getSetAttr, memberType, Type.EmptyTypes);
@@ -652,20 +653,20 @@ namespace OptionsHelper
             #region for PropertyType Type Single
             else if (type == typeof(float))
             {
-                builder.AppendFormat("{0}{1}", (float)actualValue, VBCSharpHelper.GetFloat(isCSharp));
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}", (float)actualValue, VBCSharpHelper.GetFloat(isCSharp));
             }
             #endregion
             #region for PropertyType Type Double
             else if (type == typeof(double))
             {
-                builder.AppendFormat("{0}{1}", (double)actualValue, VBCSharpHelper.GetDouble(isCSharp));
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}", (double)actualValue, VBCSharpHelper.GetDouble(isCSharp));
             }
             #endregion
             #region for PropertyType Type Font
             else if (type == typeof(System.Drawing.Font))
             {
                 var font = (System.Drawing.Font)actualValue;
-                builder.AppendFormat("{0} Font(\"{1}\", {2}{3}, System.Drawing.FontStyle.{4}, System.Drawing.GraphicsUnit.{5}, {6}, {7})"
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0} Font(\"{1}\", {2}{3}, System.Drawing.FontStyle.{4}, System.Drawing.GraphicsUnit.{5}, {6}, {7})"
                     , VBCSharpHelper.GetNew(isCSharp), font.Name, font.Size, VBCSharpHelper.GetFloat(isCSharp), font.Style, font.Unit
                     , font.GdiCharSet, VBCSharpHelper.GetBool(isCSharp, font.GdiVerticalFont));    
             }
@@ -818,7 +819,7 @@ namespace OptionsHelper
 			{
                 this.changedCSharp = true;
                 this.changedVB = true;
-                if (e.ChangedItem.Parent != null && e.ChangedItem.Parent.GridItemType == GridItemType.Category)
+                if (e.ChangedItem.Parent != null && (e.ChangedItem.Parent.GridItemType == GridItemType.Category || e.ChangedItem.Parent.GridItemType == GridItemType.Root))
 					SetNewValue(e.ChangedItem.Label, e.ChangedItem.Value);
 				else
 					SetNewValue(e.ChangedItem.Parent.Label, e.ChangedItem.Parent.Value);
@@ -859,6 +860,8 @@ namespace OptionsHelper
                     {
                         StiOptions.Load(file);
                         this.Build();
+                        this.changedCSharp = true;
+                        this.changedVB = true;
                         file.Close();
 
                         string lastTypeTmp = this.lastType;

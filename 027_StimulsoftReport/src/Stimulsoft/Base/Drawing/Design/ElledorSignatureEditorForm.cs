@@ -81,6 +81,8 @@ namespace Stimulsoft.Base.Drawing.Design
                     return;
 				}
 
+				g.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
+
 				for (int index = 0; index < items.Count; index++)
 				{
 					var item = items[index];
@@ -253,9 +255,8 @@ namespace Stimulsoft.Base.Drawing.Design
 												break;
 										}
 
-										// The text rectangle starts at (0,0) and not at the item
-										// origin.
-										g.DrawString(item.TextText, item.TextFont, brush, new RectangleF(0, 0, itemInfo.ItemRect.Width, itemInfo.ItemRect.Height), format);
+										// The text rectangle starts at the item origin.
+										g.DrawString(item.TextText, item.TextFont, brush, new RectangleF(itemInfo.ItemRect.X, itemInfo.ItemRect.Y, itemInfo.ItemRect.Width, itemInfo.ItemRect.Height), format);
 									}
 								}
 
@@ -299,13 +300,14 @@ namespace Stimulsoft.Base.Drawing.Design
 				base.OnMouseMove(e);
 
 				bool invalidate = false;
+				var location = new Point(e.X - AutoScrollPosition.X, e.Y - AutoScrollPosition.Y);
 
 				// This loop indexes itemsInfo by item position. It assumes Fill has already built
 				// one ItemInfo per item.
 				for (int index = 0; index < items.Count; index++)
                 {
 					var itemInfo = itemsInfo[index];
-					bool cond = itemInfo.ItemRect.Contains(e.Location);
+					bool cond = itemInfo.ItemRect.Contains(location);
 					// A repaint is requested only when a hover state actually flips, so mouse
 					// movement inside the same item does not repaint.
 					if (itemInfo.IsMouseOver != cond)
@@ -314,7 +316,7 @@ namespace Stimulsoft.Base.Drawing.Design
 						invalidate = true;
                     }
 
-					cond = itemInfo.DeleteButtonRect.Contains(e.Location);
+					cond = itemInfo.DeleteButtonRect.Contains(location);
 					if (itemInfo.IsDeleteMouseOver != cond)
 					{
 						itemInfo.IsDeleteMouseOver = cond;
@@ -329,6 +331,7 @@ namespace Stimulsoft.Base.Drawing.Design
 			protected override void OnMouseClick(MouseEventArgs e)
 			{
 				base.OnMouseClick(e);
+				var location = new Point(e.X - AutoScrollPosition.X, e.Y - AutoScrollPosition.Y);
 
 				for (int index = 0; index < items.Count; index ++)
                 {
@@ -336,7 +339,7 @@ namespace Stimulsoft.Base.Drawing.Design
 
 					// The delete button lies inside the item rectangle, so it is tested first.
 					// Otherwise a click on it would load the item instead of deleting it.
-					if (itemInfo.DeleteButtonRect.Contains(e.Location))
+					if (itemInfo.DeleteButtonRect.Contains(location))
 					{
 						// The item is removed from the persisted cache first, then from both
 						// in-memory lists at the same index. items and itemsInfo must stay
@@ -356,7 +359,7 @@ namespace Stimulsoft.Base.Drawing.Design
 						return;
 					}
 
-					if (itemInfo.ItemRect.Contains(e.Location))
+					if (itemInfo.ItemRect.Contains(location))
 					{
 						// The popup is hidden before loading, so it does not stay open over the
 						// updated form.
@@ -681,11 +684,12 @@ namespace Stimulsoft.Base.Drawing.Design
 				{
 					// Stored bytes are decoded and resized to the unscaled paint size, so the
 					// mouse mapping stays one-to-one. If decoding fails, the exception is
-					// swallowed and signatureDrawImage keeps its previous value.
+					// swallowed and an empty bitmap of the unscaled paint size is used.
 					this.signatureDrawImage = new Bitmap(Image.FromStream(new MemoryStream(signature.SignatureImageBytes)), psignatureSize.Size.ToSize());
 				}
 				catch
 				{ 
+					this.signatureDrawImage = new Bitmap((int)psignatureSize.Size.Width, (int)psignatureSize.Size.Height);
 				}
 			}
 			else
@@ -821,6 +825,15 @@ namespace Stimulsoft.Base.Drawing.Design
 			// The cache item stores the panel size divided by the scale factor, so the saved size
 			// is in unscaled units. At a factor of 1.5, a 300x90 panel is stored as 200x60. The
 			// load popup multiplies it back with XXI when it sizes itself.
+			if (this.signatureDrawImage != null)
+			{
+				using (var stream = new MemoryStream())
+				{
+					this.signatureDrawImage.Save(stream, ImageFormat.Png);
+					signature.SignatureImageBytes = stream.ToArray();
+				}
+			}
+
 			var item = new ElledorSignatureCacheItem(this.signature, new Size((int)(panelDraw.Width / ElledorScale.Factor), (int)(panelDraw.Height / ElledorScale.Factor)));
 
 			ElledorSignatureCache.AddAndSave(item);
@@ -859,6 +872,7 @@ namespace Stimulsoft.Base.Drawing.Design
 				maxSignatureWidth += ElledorScale.XXI(20);
 
 				panel.Width = maxSignatureWidth;
+				panel.AutoScrollMinSize = new Size(0, panel.Height);
 				// The height is capped at 600 scaled pixels. Beyond that, AutoScroll lets the list
 				// scroll.
 				if (panel.Height > ElledorScale.XXI(600))
@@ -905,6 +919,7 @@ namespace Stimulsoft.Base.Drawing.Design
 			signature.SelectStyle.FullName = item.SelectStyleFullName;
 			signature.SelectStyle.Initials = item.SelectStyleInitials;
 			signature.SelectStyle.Style = item.SelectStyleStyle;
+			currentPreviewFont = new Font(ElledorSignatureFontsHelper.GetFont(signature.SelectStyle.Style), 16f);
 			signature.SelectStyle.CustomFont = item.SelectStyleCustomFont;
 
 			signature.SignatureImageBytes = item.SignatureImageBytes;
@@ -1021,8 +1036,8 @@ namespace Stimulsoft.Base.Drawing.Design
 				initials = ElledorLocalization.Get("Signature", "InitialsSimple");
 			}
 
-			// The preview font is rebuilt only when the style changes, in Build and
-			// ButtonStyle_Click.
+			// The preview font is rebuilt only when the style changes, in Build,
+			// ButtonStyle_Click and LoadSignatureFromCache.
 			float x = this.DisplayRectangle.X + ElledorScale.XXI(12);
 
 			if (!string.IsNullOrEmpty(fullName))

@@ -488,9 +488,8 @@ namespace Stimulsoft.Report.Viewer.Design
             {
                 BeginUpdate();
                 var index = Items.IndexOf(SelectedExportSettings);
-                // With no selection, index -1 passes this test and then Remove or Insert throws.
-                // The exception is swallowed, so EndUpdate is skipped.
-                if (index < Items.Count - 1)
+                // The last row cannot move down; index -1 (no selection) also fails this test.
+                if (index >= 0 && index < Items.Count - 1)
                 {
                     var settings = SelectedExportSettings;
                     Items.Remove(settings);

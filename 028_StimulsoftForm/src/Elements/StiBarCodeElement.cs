@@ -211,9 +211,9 @@ namespace Stimulsoft.Form.Elements
                     return new StiCode93BarCodeType();
                 case StiBarcodeType.Code93Ext:
                     return new StiCode93ExtBarCodeType();
-                // DataMatrix maps to the Maxicode type, the same as the Maxicode case.
+                // DataMatrix maps to the DataMatrix type.
                 case StiBarcodeType.DataMatrix:
-                    return new StiMaxicodeBarCodeType();
+                    return new StiDataMatrixBarCodeType();
                 case StiBarcodeType.DutchKIX:
                     return new StiDutchKIXBarCodeType();
                 case StiBarcodeType.EAN128a:

@@ -9,15 +9,13 @@ namespace Stimulsoft.Form.Elements
     public class StiButtonElement : StiElement
     {
         #region ISerializable override
-        /// <summary>
-        /// Width and Height are not saved or loaded, so they always return to the minimums after a
-        /// reload.
-        /// </summary>
         public override void SaveToSerializedObject(IStiSerializedObject objectToSaveInto)
         {
             base.SaveToSerializedObject(objectToSaveInto);
             objectToSaveInto.WriteStringIfNotDefault(nameof(Text), Text, (string)defaultValues[nameof(Text)]);
             objectToSaveInto.WriteStringIfNotDefault(nameof(Tooltip), Tooltip, (string)defaultValues[nameof(Tooltip)]);
+            objectToSaveInto.WriteDecimalIfNotDefault(nameof(Width), Width, (decimal)defaultValues[nameof(Width)]);
+            objectToSaveInto.WriteDecimalIfNotDefault(nameof(Height), Height, (decimal)defaultValues[nameof(Height)]);
             objectToSaveInto.WriteColorIfNotDefault(nameof(Background), Background, (Color)defaultValues[nameof(Background)]);
             objectToSaveInto.WriteEnumIfNotDefault(nameof(ButtonType), ButtonType, (StiButtonType)defaultValues[nameof(ButtonType)]);
             objectToSaveInto.WriteEnumIfNotDefault(nameof(ButtonSendType), ButtonSendType,
@@ -42,6 +40,14 @@ namespace Stimulsoft.Form.Elements
 
                     case nameof(Tooltip):
                         Tooltip = objectToLoadFrom.ReadAsString(propertyName);
+                        break;
+
+                    case nameof(Width):
+                        Width = objectToLoadFrom.ReadAsDecimal(propertyName);
+                        break;
+
+                    case nameof(Height):
+                        Height = objectToLoadFrom.ReadAsDecimal(propertyName);
                         break;
 
                     case nameof(Background):

@@ -27,9 +27,9 @@ namespace Stimulsoft.Form.Elements
             objectToSaveInto.WriteStringIfNotDefault("Tooltip", Tooltip, (string)defaultValues["Tooltip"]);
             objectToSaveInto.WriteBoolIfNotDefault("ReadOnly", ReadOnly, (bool)defaultValues["ReadOnly"]);
             objectToSaveInto.WriteEnumIfNotDefault("Type", Type, (StiDateTimeBoxType)defaultValues["Type"]);
-            // The default for DateValue is the time the type was first used, so a value equal to
-            // that moment is not written.
-            objectToSaveInto.WriteDateTimeNullableIfNotDefault("DateValue", DateValue, (DateTime?)defaultValues["DateValue"]);
+            // The default for DateValue is the time the type was first used, which differs between
+            // sessions, so a set date is always written.
+            objectToSaveInto.WriteDateTimeNullableIfNotDefault("DateValue", DateValue, DateValue.HasValue ? (DateTime?)null : (DateTime?)defaultValues["DateValue"]);
             objectToSaveInto.WriteBoolIfNotDefault("AllowNull", AllowNull, (bool)defaultValues["AllowNull"]);
             objectToSaveInto.WriteBoolIfNotDefault("DateTimeValueIsNotNull", DateTimeValueIsNotNull, (bool)defaultValues["DateTimeValueIsNotNull"]);
 

@@ -241,9 +241,17 @@ namespace Stimulsoft.Form.Elements
             {
                 // Columns are resized only when the row count changes, so renaming labels keeps
                 // the existing cell values. The stored ColumnCollection is resized here, before
-                // the new labels are stored.
+                // the new labels are stored. Shared default columns are replaced by fresh copies
+                // sized to the new labels instead of being resized.
                 if (value.Count != RowLabels.Count)
                 {
+                    if (ReferenceEquals(ColumnCollection, defaultValues[nameof(ColumnCollection)]))
+                    {
+                        SetPropertyTo(value, defaultValues);
+                        ColumnCollection = GetDefaultColumns();
+                        return;
+                    }
+
                     foreach (var column in ColumnCollection)
                     {
                         column.SetRowCount(value.Count);

@@ -63,7 +63,7 @@ namespace Stimulsoft.Form.Expressions
         public Expression VisitNumberColumnMax(StiNumberColumnMaxExpression numberColumnMaxalue)
         {
             System.Linq.Expressions.Expression<Func<StiTableColumn, decimal>> Get_Max_Cell_Value_From_Column =
-                column => Enumerable.Max(Enumerable.Cast<StiNumberBoxTableCell>(column.Cells), c => c.Number);
+                column => Enumerable.Max(Enumerable.DefaultIfEmpty(Enumerable.Select(Enumerable.Cast<StiNumberBoxTableCell>(column.Cells), c => c.Number)));
 
             var compiled_number_column_expression = Visit(numberColumnMaxalue.NumberColumn);
 

@@ -1223,7 +1223,7 @@ namespace Stimulsoft.Form.Items.Elements
                 case StiBarcodeType.Code39Ext: return new StiCode39ExtBarCodeType();
                 case StiBarcodeType.Code93: return new StiCode93BarCodeType();
                 case StiBarcodeType.Code93Ext: return new StiCode93ExtBarCodeType();
-                case StiBarcodeType.DataMatrix: return new StiMaxicodeBarCodeType();
+                case StiBarcodeType.DataMatrix: return new StiDataMatrixBarCodeType();
                 case StiBarcodeType.DutchKIX: return new StiDutchKIXBarCodeType();
                 case StiBarcodeType.EAN128a: return new StiEAN128aBarCodeType();
                 case StiBarcodeType.EAN128Auto: return new StiEAN128AutoBarCodeType();

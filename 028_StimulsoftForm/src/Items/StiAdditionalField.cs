@@ -23,6 +23,8 @@ namespace Stimulsoft.Form.Items
         
         public override void LoadFromSerializedObject(IStiSerializedObject objectToLoadFrom)
         {
+            base.LoadFromSerializedObject(objectToLoadFrom);
+
             // Unknown property names are skipped, and a key missing from the store keeps its
             // current value, which starts as empty.
             foreach (var propertyName in objectToLoadFrom.PropertyNames)

@@ -94,12 +94,11 @@ namespace Stimulsoft.Form.Layout
         }
 
         /// <summary>
-        /// Row and column are zero-based. Only the start cell is guaranteed to exist; a span past
-        /// the grid's edge adds no rows or columns.
+        /// Row and column are zero-based. The grid grows so that every spanned cell exists.
         /// </summary>
         public void Add(IStiLayoutItem newItem, int row, int column, int rowSpan = 1, int columnSpan = 1)
         {
-            EnsureGridSize(row + 1, column + 1);
+            EnsureGridSize(row + rowSpan, column + columnSpan);
 
             StiGridLayoutItem newGridItem = new StiGridLayoutItem(newItem, row, column, rowSpan, columnSpan);
 
@@ -158,12 +157,16 @@ namespace Stimulsoft.Form.Layout
         }
 
         /// <summary>
-        /// Widths and heights only ever grow here, because each new width is the larger of the old
-        /// value and the need. Repeated calls never shrink a column or row.
+        /// Widths and heights start from zero on each call, and each new width is the larger of
+        /// the current value and the need, so sizes from an earlier arrange do not carry over.
         /// </summary>
         private StiSizeD MeasureImpl()
         {
             gridItems.ForEach(item => item.Measure());
+
+            gridColumns.ForEach(c => c.Width = decimal.Zero);
+
+            gridRows.ForEach(r => r.Height = decimal.Zero);
 
             // Columns come in ascending order, so the earlier columns an item spans already have
             // their widths. The last column gets only what is still missing. Example: an item

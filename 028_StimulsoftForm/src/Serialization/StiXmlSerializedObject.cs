@@ -86,9 +86,9 @@ public sealed class StiXmlSerializedObject : StiSerializedObjectBase
             throw new XmlException($"Cannot read {parentDescription} from XML: {childName} cannot be read from {xElement}");
         }
 
-        // Parsing uses the current culture, so a value such as "1,5" may read differently
-        // depending on the machine that loads it.
-        if (!decimal.TryParse(childValue, out var childNumber))
+        // Parsing uses the invariant culture, matching how the value was written, so it reads
+        // the same whatever machine loads it.
+        if (!decimal.TryParse(childValue, NumberStyles.Number, CultureInfo.InvariantCulture, out var childNumber))
         {
             throw new XmlException($"Cannot read {parentDescription} from XML: {childName} cannot be parsed from {childValue}");
         }
@@ -163,7 +163,7 @@ public sealed class StiXmlSerializedObject : StiSerializedObjectBase
     {
         var valueString = Element(propertyName).Value;
 
-        if (float.TryParse(valueString, out var result))
+        if (float.TryParse(valueString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result))
         {
             return result;
         }
@@ -179,7 +179,7 @@ public sealed class StiXmlSerializedObject : StiSerializedObjectBase
     {
         var valueString = Element(propertyName).Value;
 
-        if (decimal.TryParse(valueString, out var result))
+        if (decimal.TryParse(valueString, NumberStyles.Number, CultureInfo.InvariantCulture, out var result))
         {
             return result;
         }
@@ -382,7 +382,7 @@ public sealed class StiXmlSerializedObject : StiSerializedObjectBase
             throw new XmlException($"Cannot read Font from XML: FontStyle cannot be read from {fontXElement}");
         }
 
-        if (!float.TryParse(fontSizeString, out var fontSize))
+        if (!float.TryParse(fontSizeString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var fontSize))
             throw new XmlException("Cannot read Font from XML: FontSize cannot be parsed from " + fontSizeString);
 
         if (!Enum.TryParse(fontStyleString, out SD.FontStyle fontStyle))

@@ -314,7 +314,7 @@ namespace Stimulsoft.Form.Submission
                 {
                     result1 = result2.Replace(".", "");
                 }
-                else if (thousandSeparator == StiThousandSeparator.NoneComma)
+                else if (thousandSeparator == StiThousandSeparator.Apostrophe)
                 {
                     result1 = result2.Replace("`", "");
                 }
@@ -409,7 +409,7 @@ namespace Stimulsoft.Form.Submission
                 {
                     result1 = result2.Replace(".", "");
                 }
-                else if (thousandSeparator == StiThousandSeparator.NoneComma)
+                else if (thousandSeparator == StiThousandSeparator.Apostrophe)
                 {
                     result1 = result2.Replace("`", "");
                 }
@@ -458,8 +458,8 @@ namespace Stimulsoft.Form.Submission
                 if (dataKey.StartsWith(tableName + ".Cell"))
                 {
                     string[] splitedKey = dataKey.Split('-');
-                    int rowIndex = int.Parse(splitedKey[2]);
-                    result = Math.Max(result, rowIndex + 1);
+                    if (int.TryParse(splitedKey[2], out int rowIndex))
+                        result = Math.Max(result, rowIndex + 1);
                 }
             }
             return result;

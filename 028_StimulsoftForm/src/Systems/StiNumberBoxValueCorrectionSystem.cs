@@ -65,7 +65,7 @@ internal class StiNumberBoxValueCorrectionSystem : IStiFormSystem
             for (var i = (int) maxDigit; i > 0; i--)
                 maxString += "9";
 
-            if (digitsInput)
+            if (digitsInput && maxString.Length > 0)
             {
                 var newMax = System.Convert.ToDecimal(maxString);
                 var newMin = System.Convert.ToDecimal($"-{maxString}");

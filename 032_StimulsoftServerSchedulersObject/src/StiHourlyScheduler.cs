@@ -28,7 +28,7 @@ namespace Stimulsoft.Server.Schedulers.Objects
         /// <summary>
         /// Gets or sets how many minutes after the hour to run the report.
         /// </summary>
-        [DefaultValue(0)]
+        [DefaultValue(1)]
         public int RunAtMinute
         {
             get
@@ -49,8 +49,7 @@ namespace Stimulsoft.Server.Schedulers.Objects
 
         #region Constructors
         /// <summary>
-        /// The constructor sets 1 while the attribute says 0. A serializer that omits default
-        /// values therefore drops 0, and loading then gives 1, not 0.
+        /// The constructor sets 1, matching the default value declared by the attribute.
         /// </summary>
         public StiHourlyScheduler()
         {

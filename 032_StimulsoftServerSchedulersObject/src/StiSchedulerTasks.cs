@@ -51,7 +51,7 @@ namespace Stimulsoft.Server.Schedulers.Objects
             /// <summary>
             /// Call by scheduler.
             /// </summary>
-            [DefaultValue(true)]
+            [DefaultValue(false)]
             public bool CallByScheduler { get; set; }
 
             /// <summary>
@@ -87,8 +87,7 @@ namespace Stimulsoft.Server.Schedulers.Objects
 
             /// <summary>
             /// AllowActionComplete and AllowRunScheduler are set to true, matching their
-            /// attributes. CallByScheduler is marked DefaultValue(true) but is not set here, so a
-            /// new task starts with false.
+            /// attributes. CallByScheduler is left false, as its attribute says.
             /// </summary>
             public Run()
             {

@@ -175,7 +175,13 @@ namespace Stimulsoft.Report.SLDesign.Notes
         Image GetImageUIElement()
         {
             // An explicitly assigned image wins over the cached dictionary icon.
-            if (ImageObject != null) return ImageObject;
+            if (ImageObject != null)
+            {
+                // A rebuilt row reuses the same image, so it is taken from any earlier header.
+                var oldPanel = ImageObject.Parent as Panel;
+                if (oldPanel != null) oldPanel.Children.Remove(ImageObject);
+                return ImageObject;
+            }
 
             return StiSLDictionaryImageCache.GetImage(Image);
         }

@@ -12,8 +12,7 @@ namespace Stimulsoft.Data.CosmosDB
     public class StiCosmosDbSqlApiProvider
     {
         /// <summary>
-        /// Shared by every instance and replaced by each call, so two providers used at once on
-        /// different threads can overwrite each other's client. Every method disposes it on exit.
+        /// Not used by the methods; each call creates, uses and disposes its own local client.
         /// </summary>
         private static DocumentClient client;
 
@@ -57,7 +56,7 @@ namespace Stimulsoft.Data.CosmosDB
         {
             try
             {
-                using (client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
+                using (var client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
                     client.OpenAsync().GetAwaiter().GetResult();
 
                 return true;
@@ -79,7 +78,7 @@ namespace Stimulsoft.Data.CosmosDB
         public async Task<List<Database>> GetDatabaseAsync()
         {
             var databases = new List<Database>();
-            using (client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
+            using (var client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
             {
                 var result = await client.ReadDatabaseFeedAsync();
                 foreach (var res in result)
@@ -102,7 +101,7 @@ namespace Stimulsoft.Data.CosmosDB
         public async Task<List<string>> GetTableNamesAsync()
         {
             var tableNames = new List<string>();
-            using (client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
+            using (var client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
             {
                 var result = await client.ReadDocumentCollectionFeedAsync(UriFactory.CreateDatabaseUri(Database));
                 foreach (var res in result)
@@ -134,7 +133,7 @@ namespace Stimulsoft.Data.CosmosDB
         public List<string> GetTableJsonQueryData(string tableName, string queryJson, int? index, int? count)
         {
             var table = new List<string>();
-            using (client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
+            using (var client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
             {
                 var databases = client.ReadDatabaseFeedAsync().GetAwaiter().GetResult();
                 // Single throws when no database, or more than one, matches the configured name;
@@ -173,7 +172,7 @@ namespace Stimulsoft.Data.CosmosDB
         public async Task<List<string>> GetTableJsonQueryDataAsync(string tableName, string queryJson, int? index, int? count)
         {
             var table = new List<string>();
-            using (client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
+            using (var client = new DocumentClient(new Uri(this.AccountEndpoint), this.AccountKey))
             {
                 var databases = await client.ReadDatabaseFeedAsync();
                 var database = databases.Single(d => d.Id == this.Database);

@@ -71,10 +71,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Chart
             foreach (var value in ChartElement.FetchAllValues())
             {
                 var label = StiLabelHelper.GetLabel(value);
-                // This returns instead of skipping, so the first value with a blank label also
-                // drops every value after it from the menu.
+                // A value with a blank label gets no item.
                 if (string.IsNullOrWhiteSpace(label))
-                    return;
+                    continue;
 
                 var menuSortByValue = new StiDbsMenuItem()
                 {

@@ -859,7 +859,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
             buttons.FilterMultiOptionButton.CheckedChanged += (sender, e) =>
             {
                 var checkBox = sender as Control;
-                var holder = checkBox.Parent;
+                var holder = checkBox.Tag;
 
                 InvertFilterMultiOption(element);
 
@@ -941,6 +941,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Helpers
         {
             var newValue = !GetFilterMultiOption(element);
             StiSettings.Set("DashboardViewer-FilterMultiOption", element.GetKey(), newValue);
+            StiSettings.Save();
         }
 
         private static Image GetFilterMultiOptionImage(IStiElement element)

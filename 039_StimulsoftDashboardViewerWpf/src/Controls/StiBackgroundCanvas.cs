@@ -46,6 +46,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls
                 // The watermark painters read the watermark without a null check, so this must not
                 // be null when watermarks are shown.
                 var watermark = this.Viewer.Dashboard?.DashboardWatermark;
+                if (watermark == null)
+                    return;
 
                 PaintWatermarkImage(dc, watermark, rect);
                 PaintWatermarkText(dc, watermark, rect);

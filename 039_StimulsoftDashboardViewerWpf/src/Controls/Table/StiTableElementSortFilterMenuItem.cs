@@ -59,9 +59,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                 if (string.IsNullOrWhiteSpace(Item.ToString()))
                     return Loc.Get("Dashboard", "Blanks");
 
-                // This check needs Type to be non-null, and unlike FilterString this getter does
-                // not test for a null Type.
-                if (Type.IsEnum && Enum.IsDefined(Type, Item))
+                // This check needs Type to be non-null, so a null Type skips the enum lookup.
+                if (Type != null && Type.IsEnum && Enum.IsDefined(Type, Item))
                     return Enum.GetName(Type, Item);
 
                 if (Item is DateTime)

@@ -56,8 +56,11 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
             this.labelAnd.Text = Stimulsoft.Base.Localization.Loc.Get("Report", "FilterAnd");
             this.checkBoxExpression.Content = Stimulsoft.Base.Localization.Loc.Get("PropertyEnum", "StiFilterDataTypeExpression");
 
-            this.comboBoxCondition.Items.Add(Stimulsoft.Base.Localization.Loc.Get("PropertyEnum", "StiFilterConditionEqualTo"));
-            this.comboBoxCondition.Items.Add(Stimulsoft.Base.Localization.Loc.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
+            if (this.columnType == null)
+            {
+                this.comboBoxCondition.Items.Add(Stimulsoft.Base.Localization.Loc.Get("PropertyEnum", "StiFilterConditionEqualTo"));
+                this.comboBoxCondition.Items.Add(Stimulsoft.Base.Localization.Loc.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
+            }
 
             if (this.columnType != null)
             {

@@ -202,7 +202,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
         }
 
         /// <summary>
-        /// Moving the first row up gives index -1, which Insert rejects.
+        /// The first row cannot move up, so the click leaves it in place.
         /// </summary>
         private void ButtonMoveUp_Click(object sender, RoutedEventArgs e)
         {
@@ -212,6 +212,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                 return;
 
             int index = listBoxFilters.Items.IndexOf(item);
+
+            if (index <= 0)
+                return;
 
             listBoxFilters.Items.RemoveAt(index);
 
@@ -223,7 +226,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
         }
 
         /// <summary>
-        /// Moving the last row down gives an index past the end, which Insert rejects.
+        /// The last row cannot move down, so the click leaves it in place.
         /// </summary>
         private void ButtonMoveDown_Click(object sender, RoutedEventArgs e)
         {
@@ -233,6 +236,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                 return;
 
             int index = listBoxFilters.Items.IndexOf(item);
+
+            if (index < 0 || index >= listBoxFilters.Items.Count - 1)
+                return;
 
             listBoxFilters.Items.RemoveAt(index);
 

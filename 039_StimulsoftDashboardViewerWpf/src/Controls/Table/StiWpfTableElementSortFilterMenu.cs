@@ -947,7 +947,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
             // only Select All is derived from them. With no rules, everything is ticked.
             if (Filters.Any(r => r.Key == ColumnKey || (r.Key == null && r.Path == ColumnPath)))
             {
-                itemFilterSelectAll.IsChecked = FilterItems.Where(i => i.MenuItem != null || i.MenuItem1 != null).All(i => i.IsCheckedMenuItem);
+                if (itemFilterSelectAll != null && FilterItems != null)
+                    itemFilterSelectAll.IsChecked = FilterItems.Where(i => i.MenuItem != null || i.MenuItem1 != null).All(i => i.IsCheckedMenuItem);
                 return;
             }
 

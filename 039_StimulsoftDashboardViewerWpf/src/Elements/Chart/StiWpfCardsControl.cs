@@ -102,6 +102,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
                     if (toolTip != null) {
                         toolTip.IsOpen = false;
                         this.toolTip = null;
+                        this.htmlTooltipText = null;
                     }
                 }
             }
@@ -152,6 +153,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
                 this.toolTip.IsOpen = false;
                 this.toolTip = null;
             }
+            this.htmlTooltipText = null;
 
             this.Cursor = System.Windows.Input.Cursors.Arrow;
 

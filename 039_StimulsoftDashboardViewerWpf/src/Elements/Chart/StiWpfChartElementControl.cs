@@ -831,16 +831,17 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Chart
                 if (!calledFromTimer)
                 {
                     if (chartInteractionRecallTimer == null)
+                    {
                         chartInteractionRecallTimer = new DispatcherTimer();
+                        chartInteractionRecallTimer.Tick += new EventHandler((object a, EventArgs b) => { ProcessChartInteractionMouseDown(chartInteractionPoint, chartInteractionLatestChart, chartInteractionRect, true); });
+                    }
                     else
                         StopRecallTimer();
 
                     chartInteractionRecallTimer.Interval = TimeSpan.FromMilliseconds((int)options.RecallTime.TotalMilliseconds);
                     // Stores the point, element and rect in fields so each tick replays the same
                     // mouse-down at the position where the button was first pressed, marking the
-                    // call as recalled. The handler is added only when the timer is first created
-                    // or restarted from a real press, not from a tick.
-                    chartInteractionRecallTimer.Tick += new EventHandler((object a, EventArgs b) => { ProcessChartInteractionMouseDown(chartInteractionPoint, chartInteractionLatestChart, chartInteractionRect, true); });
+                    // call as recalled. The handler is added only when the timer is first created.
                     chartInteractionLatestChart = chartElement;
                     chartInteractionPoint = pts;
                     chartInteractionRect = rect;

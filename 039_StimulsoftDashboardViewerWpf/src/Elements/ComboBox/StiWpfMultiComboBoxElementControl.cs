@@ -25,6 +25,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ComboBox
         private StiWpfMultiListBox listBoxItems;
         private StiWpfMultiComboBoxZoneControl zoneControl;
         private StackPanel stackPanel;
+        private readonly Dictionary<StiComboBoxItem, bool?> searchStates = new Dictionary<StiComboBoxItem, bool?>();
         #endregion
 
         #region Methods.Override
@@ -60,10 +61,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ComboBox
             }
             else
             {
-                // With no initial value every entry from index 1 on is checked; index 0 is
-                // skipped, so when an "All" entry is present it is left as it was, and without one
-                // the first value stays unchecked.
-                for (int i = 1; i < this.listBoxItems.Items.Count; i++)
+                // With no initial value every entry is checked, the "All" entry included.
+                for (int i = 0; i < this.listBoxItems.Items.Count; i++)
                 {
                     var item = this.listBoxItems.Items[i] as StiWpfMultiListBoxItem;
                     item.IsChecked = true;
@@ -83,6 +82,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ComboBox
             // selection do not filter the data.
             this.LockRefresh = true;
             this.OriginItems = [.. items];
+            this.searchStates.Clear();
 
             this.listBoxItems?.Items.Clear();
 
@@ -496,13 +496,25 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ComboBox
                     .Where(i => i.Label.ToLowerInvariant().Contains(searchText))
                 : this.OriginItems;
 
+            var allItem = this.ShowAllValue && this.listBoxItems.Items.Count > 0 ? this.listBoxItems.Items[0] as StiWpfMultiListBoxItem : null;
+            foreach (StiWpfMultiListBoxItem oldItem in this.listBoxItems.Items)
+            {
+                if (oldItem.Content is StiComboBoxItem oldContent)
+                    this.searchStates[oldContent] = oldItem.IsChecked;
+            }
+
             this.listBoxItems.Items.Clear();
+            if (allItem != null)
+                this.listBoxItems.Items.Add(new StiWpfMultiListBoxItem(allItem.Content as StiComboBoxItem) { ShowSeparator = Visibility.Visible, IsChecked = allItem.IsChecked });
+
             foreach (var item in filteredData)
             {
                 var listBoxItem = new StiWpfMultiListBoxItem(item);
-                // Rebuilt entries take their checked state from the item's own Checked flag, not
-                // from the previous list entries, and no "All" entry is re-added.
-                if (item != null && item.Checked)
+                // Rebuilt entries keep the checked state they had in earlier lists, falling back to
+                // the item's own Checked flag; the "All" entry is re-added first.
+                if (item != null && this.searchStates.TryGetValue(item, out var state))
+                    listBoxItem.IsChecked = state;
+                else if (item != null && item.Checked)
                     listBoxItem.IsChecked = true;
 
                 this.listBoxItems.Items.Add(listBoxItem);

@@ -243,6 +243,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.DatePicker
 
             if (variable.Type != typeof(DateTimeRange))
                 value = DatePickerControl.SelectionStart;
+            else
+                value = new DateTimeRange(DatePickerControl.SelectionStart, DatePickerControl.SelectionEnd);
 
             StiVariableHelper.SetVariableValue(DatePickerElement.Report, variable, value);
 

@@ -140,7 +140,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
         private string GetHyperlink()
         {
             // Blank expressions give null without computing the hover constants.
-            if (string.IsNullOrWhiteSpace(Interaction.Hyperlink)) return null;
+            if (string.IsNullOrWhiteSpace(Interaction?.Hyperlink)) return null;
 
             var constants = GetConstants();
             if (constants == null)
@@ -151,7 +151,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
 
         private string GetToolTip()
         {
-            if (string.IsNullOrWhiteSpace(Interaction.ToolTip)) return null;
+            if (string.IsNullOrWhiteSpace(Interaction?.ToolTip)) return null;
 
             var constants = GetConstants();
             if (constants == null)
@@ -259,6 +259,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Gauge
             base.OnMouseLeave(e);
             if (this.toolTipHtml != null) this.toolTipHtml.IsOpen = false;
             if (this.toolTipHyperlink != null) this.toolTipHyperlink.IsOpen = false;
+            this.lastHyperlink = null;
             // Clearing the hover point keeps the gauge from still showing a hovered state after
             // the pointer leaves.
             StiGaugeElementMouseOverHelper.ResetMouseOver(GaugeElement);

@@ -323,6 +323,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Indicator
                 toolTipHyperlink.IsOpen = false;
             }
 
+            this.lastToolTipStr = null;
+            this.lastHyperlink = null;
+
             // Clearing the hover point on leave means later constants are null, so stale values
             // are not used for a hyperlink or tooltip.
             StiIndicatorElementMouseOverHelper.ResetMouseOver(IndicatorElement);

@@ -179,6 +179,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ListBox
                 Visibility = Visibility.Collapsed
             };
             this.SearchBox.SetValue(Grid.RowProperty, 1);
+            this.SearchBox.TextChanged += this.SearchBox_TextChanged;
 
             if (this.Element is Stimulsoft.Report.Components.IStiFont font)
             {

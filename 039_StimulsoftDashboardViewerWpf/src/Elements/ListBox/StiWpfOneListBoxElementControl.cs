@@ -297,7 +297,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.ListBox
             }
             // Restores the choice made before the search, since clearing the items drops the
             // selection.
-            ListBoxControl.SelectedItem = lastSelectedItem;
+            ListBoxControl.SelectedItem = ListBoxControl.Items
+                .Cast<StiWpfOneListBoxItem>()
+                .FirstOrDefault(c => c.Content == lastSelectedItem);
             ListBoxControl.EndInit();
         }
         private void SearchBox_TextChanged(object sender, TextChangedEventArgs e)

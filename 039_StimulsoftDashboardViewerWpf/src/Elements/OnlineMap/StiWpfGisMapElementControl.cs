@@ -90,6 +90,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.OnlineMap
             // sees the same table.
             DataTable = dataTable;
             this.Atom.DataTable = dataTable;
+            this.mapData = null;
             IsShowNoResult = DataTable == null;
             if (IsShowNoResult)
                 return;

@@ -65,6 +65,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.OnlineMap
 
         private void ContainerControl_CoreWebView2InitializationCompleted(object? sender, CoreWebView2InitializationCompletedEventArgs e)
         {
+            if (!e.IsSuccess || this.ContainerControl.CoreWebView2 == null)
+                return;
+
             this.ContainerControl.CoreWebView2.NavigationCompleted += CoreWebView2_NavigationCompleted;
             // The flag is set before the first navigation, so any later refresh reloads the page
             // instead of being dropped.

@@ -79,7 +79,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.PivotTable
                 if (visibleRect.Width > cellBounds.Width)
                     panel.ScrollToHorizontalOffset(cellBounds.Right - visibleRect.Width + 10);
                 else
-                    panel.ScrollToHorizontalOffset(cellBounds.Left - visibleRect.Width);
+                    panel.ScrollToHorizontalOffset(cellBounds.Left);
             }
             else if (key == Key.Left && notScroll)
             {
@@ -98,7 +98,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.PivotTable
                 if (visibleRect.Height > cellBounds.Height)
                     panel.ScrollToVerticalOffset(cellBounds.Bottom - visibleRect.Height + 10);
                 else
-                    panel.ScrollToVerticalOffset(cellBounds.Top - visibleRect.Height);
+                    panel.ScrollToVerticalOffset(cellBounds.Top);
             }
             else if (key == Key.Up && notScroll)
             {

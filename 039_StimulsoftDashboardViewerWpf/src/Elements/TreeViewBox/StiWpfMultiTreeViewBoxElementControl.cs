@@ -302,10 +302,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
 
             if (this.ShowAllValue)
             {
-                // Unchecks only the "all" entry; the other items follow from the CheckedChanged
-                // handling that change raises.
+                // Unchecks every node and the "all" entry while the handler is held off, then
+                // makes one call so the zone, filter and selection are updated once.
                 var selectAllNode = this.TreeViewBoxControl.CurrentTreeView.Items[0] as StiWpfMultiTreeViewItem;
+                this.LockRefresh = true;
+                this.TreeViewBoxControl.GetAllNodes().ForEach(n => ((StiWpfMultiTreeViewItem)n).IsChecked = false);
                 selectAllNode.IsChecked = false;
+                this.LockRefresh = false;
+
+                this.CurrentTreeView_CheckedChanged(null, null);
             }
             else
             {
@@ -367,8 +372,10 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
                         this.TreeViewBoxControl.ZoneControl.Visibility = Visibility.Visible;
                         selectAllNode.IsChecked = true;
                         // This return and the one for all unchecked still clear LockRefresh in the
-                        // finally block, but they skip the filter refresh and selection update
-                        // after it.
+                        // finally block; the filter refresh and selection update are made before
+                        // them.
+                        this.StartRefreshingFilter();
+                        this.UpdateSelectionProps();
                         return;
                     }
                     else
@@ -379,6 +386,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.TreeViewBox
                             this.TreeViewBoxControl.ZoneControl.Content = null;
                             this.TreeViewBoxControl.ZoneControl.Visibility = Visibility.Collapsed;
                             selectAllNode.IsChecked = false;
+                            this.StartRefreshingFilter();
+                            this.UpdateSelectionProps();
                             return;
                         }
                         else

@@ -82,7 +82,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.WebContent
             browser?.Dispose();
         }
 
-        private void CreateBrowser()
+        private async void CreateBrowser()
         {
             // Without the runtime no browser is created, so the browser field stays null.
             if (!DorlaRelView2Installer.IsInstalled)
@@ -96,20 +96,27 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.WebContent
             this.Child = browser;
             this.Content = Child;
 
-            // Blocks the calling thread until the environment is created, using the configured
+            // Creates the environment without blocking the calling thread, using the configured
             // WebView2 user data folder.
-            var environment = CoreWebView2Environment.CreateAsync(null, StiOptions.Designer.WebView2.GetFolder(), null).Result;
+            try
+            {
+                var environment = await CoreWebView2Environment.CreateAsync(null, StiOptions.Designer.WebView2.GetFolder(), null);
 
-            browser.EnsureCoreWebView2Async(environment);
+                browser.EnsureCoreWebView2Async(environment);
+            }
+            catch (Exception exception)
+            {
+                ShowErrorMessage(exception.Message);
+            }
         }
 
         public void Navigate()
         {
             // Settings and navigation run only once the core browser has finished initializing;
             // navigating earlier would have no CoreWebView2 to act on.
-            browser.CoreWebView2InitializationCompleted += (sender, args) =>
+            Action<bool> load = isSuccess =>
             {
-                if (args.IsSuccess)
+                if (isSuccess)
                 {
                     browser.CoreWebView2.Settings.AreDevToolsEnabled = false;
                     browser.CoreWebView2.Settings.IsStatusBarEnabled = false; // sets the browser's status bar visibility state.
@@ -148,6 +155,27 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.WebContent
                     }
                 }
             };
+
+            if (browser.CoreWebView2 != null)
+            {
+                load(true);
+                return;
+            }
+
+            EventHandler<CoreWebView2InitializationCompletedEventArgs> handler = null;
+            handler = (sender, args) =>
+            {
+                browser.CoreWebView2InitializationCompleted -= handler;
+                try
+                {
+                    load(args.IsSuccess);
+                }
+                catch (Exception exception)
+                {
+                    ShowErrorMessage(exception.Message);
+                }
+            };
+            browser.CoreWebView2InitializationCompleted += handler;
         }
 
         /// <summary>

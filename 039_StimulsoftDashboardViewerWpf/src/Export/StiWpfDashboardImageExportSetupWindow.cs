@@ -190,7 +190,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Export
         {
             // The scale does not apply to vector SVG or SVGZ output.
             this.comboBoxScale.IsEnabled = 
-                this.comboBoxImageType.Text != "SVG" && this.comboBoxImageType.Text != "SVGZ";
+                this.comboBoxImageType.SelectedItem as string != "SVG" && this.comboBoxImageType.SelectedItem as string != "SVGZ";
         }       
     }
 }

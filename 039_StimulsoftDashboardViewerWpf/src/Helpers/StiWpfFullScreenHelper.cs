@@ -97,7 +97,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Helpers {
         }
 
         private void HideFullScreen() {
-            this.storedViewer.LockResize = true;
+            this.storedViewer.LockResize = false;
             this.storedViewer.Margin = this.storedMargin;
 
             // Detaches the viewer from the full-screen window first, so it has no parent when it

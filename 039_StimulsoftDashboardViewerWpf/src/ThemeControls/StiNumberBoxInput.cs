@@ -178,10 +178,12 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
                         ValueChanged?.Invoke(this, EventArgs.Empty);
                     }
+
+                    this.lastText = Text;
                 }
                 else
                 {
-                    // Text that is not a decimal reverts to the text held at focus time.
+                    // Text that is not a decimal reverts to the last accepted text.
                     Text = this.lastText;
                 }
             }

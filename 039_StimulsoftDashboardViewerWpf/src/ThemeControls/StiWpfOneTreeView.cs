@@ -46,7 +46,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                 if (item != null)
                     break;
 
-                original = VisualTreeHelper.GetParent(original) as FrameworkElement;
+                original = original != null ? VisualTreeHelper.GetParent(original) as FrameworkElement : null;
             }
             while (original != null);
 

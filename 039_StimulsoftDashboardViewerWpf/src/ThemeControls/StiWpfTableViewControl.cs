@@ -767,7 +767,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
                 return;
             }
             
-            this.allRows = new StiWpfRowTableView[this.allRows.Length];
+            this.panelRows.Height = this.NetTable.Rows.Count * RowHeight;
+            this.allRows = new StiWpfRowTableView[this.NetTable.Rows.Count];
 
             this.panelRows.Children.Clear();
             
@@ -1162,6 +1163,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.ThemeControls
 
                 Element.UserSorts = StiDataSortRuleHelper.SetSortDirection(Element.UserSorts, this.ColumnKeys, key, sortDir);
                 this.UpdateDisplayedTable();
+                this.UpdateViewSortColumns();
+                this.ClearAndUpdateViewRows();
             }
             else
             {

@@ -80,6 +80,26 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Visualizers
             }
         }
 
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            if (this.isGif && this.bitmap == null && this.image != null)
+            {
+                this.source = GetSource();
+                this.image.Source = this.source;
+                ImageAnimator.Animate(this.bitmap, this.OnFrameChanged);
+            }
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (this.bitmap != null)
+            {
+                ImageAnimator.StopAnimate(this.bitmap, this.OnFrameChanged);
+                this.bitmap.Dispose();
+                this.bitmap = null;
+            }
+        }
+
         private void OnFrameChanged(object sender, EventArgs e)
         {
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(FrameUpdatedCallback));
@@ -89,6 +109,7 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Visualizers
         {
             // Advances the bitmap to the current frame before it is copied; without it every copy
             // would show the same frame.
+            if (this.bitmap == null) return;
             ImageAnimator.UpdateFrames();
 
             if (this.source != null) this.source.Freeze();
@@ -117,6 +138,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Visualizers
         public StiWpfImageElementControl(StiWpfDashboardViewerControl viewer, IStiElement element)
             : base(viewer, element)
         {
+            this.Loaded += this.OnLoaded;
+            this.Unloaded += this.OnUnloaded;
         }
         #endregion
     }

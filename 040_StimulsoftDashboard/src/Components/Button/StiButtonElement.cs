@@ -77,6 +77,7 @@ namespace Stimulsoft.Dashboard.Components.Button
             // Assigning through the VisualStates setter also re-points the copied states' Parent
             // to the clone rather than to this element.
             clone.VisualStates = VisualStates.Clone() as StiButtonVisualStates;
+            clone.CheckedChangedEvent = this.CheckedChangedEvent;
             return clone;
         }
 
@@ -228,8 +229,9 @@ namespace Stimulsoft.Dashboard.Components.Button
                         break;
 
                     case nameof(CheckedChangedEvent):
-                        CheckedChangedEvent = new StiCheckedChangedEvent();
-                        CheckedChangedEvent.LoadFromJsonObject((JObject)property.Value);
+                        var checkedChangedEvent = new StiCheckedChangedEvent();
+                        checkedChangedEvent.LoadFromJsonObject((JObject)property.Value);
+                        CheckedChangedEvent = checkedChangedEvent;
                         break;
 
                     case nameof(InclusionMode):

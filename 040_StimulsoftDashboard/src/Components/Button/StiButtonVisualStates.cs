@@ -56,15 +56,15 @@ namespace Stimulsoft.Dashboard.Components.Button
             #region JObject
             var jObject = new JObject();
 
-            // The null checks guard the save call, but a default state still returns null and gets
+            // The null checks guard the save call, and a default state is skipped, so it is not
             // added as a JSON null.
-            if (this.Hover != null)
+            if (this.Hover != null && !this.Hover.IsDefault)
                 jObject.AddPropertyJObject(nameof(Hover), this.Hover.SaveToJsonObject(mode));
 
-            if (this.Pressed != null)
+            if (this.Pressed != null && !this.Pressed.IsDefault)
                 jObject.AddPropertyJObject(nameof(Pressed), this.Pressed.SaveToJsonObject(mode));
 
-            if (this.Checked != null)
+            if (this.Checked != null && !this.Checked.IsDefault)
                 jObject.AddPropertyJObject(nameof(Checked), this.Checked.SaveToJsonObject(mode));
             #endregion
 

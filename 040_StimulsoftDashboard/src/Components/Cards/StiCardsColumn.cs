@@ -324,13 +324,15 @@ namespace Stimulsoft.Dashboard.Components.Cards
         }
 
         /// <summary>
-        /// key and label are accepted but not stored by this constructor.
+        /// key and label are stored along with the other settings.
         /// </summary>
         public StiCardsColumn(string key, string expression, string label,
             StiHorAlignment horAlignment, StiVertAlignment vertAlignment, int height,
             StiFormatService textFormat, StiCardsColumnVisibility visibility, string visibilityExpression,
             Color foreColor, bool wrapLine)
         {
+            this.Key = key;
+            this.Label = label;
             this.Expression = expression;
             this.HorAlignment = horAlignment;
             this.VertAlignment = vertAlignment;
@@ -351,6 +353,8 @@ namespace Stimulsoft.Dashboard.Components.Cards
             StiFormatService textFormat, StiDataTopN topN, StiCardsColumnVisibility visibility,
             string visibilityExpression, Color foreColor, bool wrapLine)
         {
+            this.Key = key;
+            this.Label = label;
             this.Expression = expression;
             this.HorAlignment = horAlignment;
             this.VertAlignment = vertAlignment;

@@ -16,12 +16,11 @@ namespace Stimulsoft.Dashboard.Components.Cards
     public class StiIndicatorCardsColumn : StiMeasureCardsColumn, IStiIndicatorColumn
     {
         /// <summary>
-        /// Looks up the same "Dimension" localization key as StiDimensionCardsColumn, so both show
-        /// the same name.
+        /// Looks up the "Indicator" localization key, so the column shows as an indicator.
         /// </summary>
         [Browsable(false)]
         [JsonIgnore]
-        public override string LocalizedName => Loc.Get("Dashboard", "Dimension");
+        public override string LocalizedName => Loc.Get("Dashboard", "Indicator");
 
         /// <summary>
         /// Overridden only to hide WordWrap from the property grid.

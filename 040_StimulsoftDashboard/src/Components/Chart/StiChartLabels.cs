@@ -133,15 +133,6 @@ namespace Stimulsoft.Dashboard.Components.Chart
         {
             get 
             {
-                // Inside is kept for axis labels only on stacked charts. Reading Position on any
-                // other chart resets the stored AxisPosition to None, so this getter can change
-                // state.
-                if (!Element.IsStackedChart && this.AxisPosition == StiChartLabelsPosition.Inside)
-                {
-                    this.AxisPosition = StiChartLabelsPosition.None;
-                    return StiChartLabelsPosition.None;
-                }
-
                 // The getter and setter test chart kinds in the same order and stop at the first
                 // match. Both must keep that order, or a value written to one slot is read back
                 // from another.
@@ -179,6 +170,15 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
                 // Any kind not matched above uses the shared axis slot. The setter's final else
                 // writes to the same slot.
+                // Inside is kept for axis labels only on stacked charts. Reading Position on any
+                // other chart that uses this slot resets the stored AxisPosition to None, so this
+                // getter can change state.
+                if (!Element.IsStackedChart && this.AxisPosition == StiChartLabelsPosition.Inside)
+                {
+                    this.AxisPosition = StiChartLabelsPosition.None;
+                    return StiChartLabelsPosition.None;
+                }
+
                 return this.AxisPosition;
             }
             set 
@@ -526,7 +526,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
         public StiChartLabels(StiChartLabelsPosition position, StiChartLabelsStyle style, Font font, Color foreColor,
             string textBefore, string textAfter, bool autoRotate)
         {
-            this.Position = position;
+            this.AxisPosition = position;
             this.Style = style;
             this.Font = font;
             this.ForeColor = foreColor;

@@ -196,7 +196,7 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
         /// <summary>
         /// Resets the members that a view state carries back to empty or default. UserFilters,
-        /// UserSorts, ColumnShape, RoundValues and IndicatorValue are left untouched.
+        /// UserSorts and ColumnShape are left untouched.
         /// </summary>
         public static void ClearVisualState(StiChartElement chart)
         {
@@ -212,7 +212,9 @@ namespace Stimulsoft.Dashboard.Components.Chart
 
             chart.Series = null;
             chart.SortBy = null;
+            chart.IndicatorValue = null;
             chart.Icon = default;
+            chart.RoundValues = true;
         }
 
         /// <summary>

@@ -291,7 +291,7 @@ namespace Stimulsoft.Dashboard.Components.DatePicker
         {
             // The quoted slashes are literal, so the culture's date separator is never used. For
             // example, 5 March 2024 becomes "03/05/2024".
-            return dateTime.ToString("MM'/'dd'/'yyyy");
+            return dateTime.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         internal static IStiAppVariable GetVariableSpecifiedAsValue(IStiDatePickerElement element)

@@ -230,6 +230,7 @@ namespace Stimulsoft.Dashboard.Components.Gauge
       element.TransformFilters = this.TransformFilters.Select<StiDataFilterRule, StiDataFilterRule>((Func<StiDataFilterRule, StiDataFilterRule>) (c => c.Clone() as StiDataFilterRule)).ToList<StiDataFilterRule>();
       element.TransformSorts = this.TransformSorts.Select<StiDataSortRule, StiDataSortRule>((Func<StiDataSortRule, StiDataSortRule>) (c => c.Clone() as StiDataSortRule)).ToList<StiDataSortRule>();
       element.DataFilters = this.DataFilters.Select<StiDataFilterRule, StiDataFilterRule>((Func<StiDataFilterRule, StiDataFilterRule>) (c => c.Clone() as StiDataFilterRule)).ToList<StiDataFilterRule>();
+      element.Ranges = this.Ranges.Select<StiGaugeRange, StiGaugeRange>((Func<StiGaugeRange, StiGaugeRange>) (c => c.Clone() as StiGaugeRange)).ToList<StiGaugeRange>();
       element.ValueFormat = this.ValueFormat?.Clone() as StiFormatService;
       element.Title = ((StiTitle) this.Title)?.Clone() as StiTitle;
       element.DashboardInteraction = ((ICloneable) this.DashboardInteraction)?.Clone() as StiDashboardInteraction;

@@ -118,10 +118,9 @@ namespace Stimulsoft.Dashboard.Components.Indicator
             if (!(TextFormat is StiGeneralFormatService) && TextFormat != null)
                 jObject.AddPropertyJObject("TextFormat", TextFormat.SaveToJsonObject(mode));
 
-            // The general format is omitted here as well, but the default for TargetFormat is the
-            // percentage format. A TargetFormat set to the general format therefore does not
-            // round-trip: after loading it comes back as percentage.
-            if (!(TargetFormat is StiGeneralFormatService) && TargetFormat != null)
+            // The default for TargetFormat is the percentage format, so the general format is
+            // written here as well; otherwise it would come back as percentage after loading.
+            if (TargetFormat != null)
                 jObject.AddPropertyJObject("TargetFormat", TargetFormat.SaveToJsonObject(mode));
 
             if (Value != null)

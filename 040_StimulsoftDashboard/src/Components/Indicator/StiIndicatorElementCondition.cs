@@ -149,7 +149,7 @@ namespace Stimulsoft.Dashboard.Components.Indicator
 
         [DefaultValue("")]
         [Base.Serializing.StiSerializable]
-        public string Value { get; set; }
+        public string Value { get; set; } = "";
 
         [Base.Serializing.StiSerializable]
         [DefaultValue(Report.Helpers.StiFontIcons.RadioGlyph)]

@@ -42,8 +42,8 @@ namespace Stimulsoft.Dashboard.Components.PivotTable.Design
                     typeof(System.String)
                 };
 
-                // This list has more entries than argumentTypes lists types, so the values passed
-                // on go beyond the signature that was looked up.
+                // This list has more entries than argumentTypes lists types, so it is cut to the
+                // length of the signature that was looked up before the values are passed on.
                 var argumentValues = new object[]
                 {
                     obj.Key,
@@ -65,7 +65,10 @@ namespace Stimulsoft.Dashboard.Components.PivotTable.Design
                 // If no constructor matches, the base converter's result is used instead.
                 var ctor = typeof(StiPivotSummary).GetConstructor(argumentTypes);
                 if (ctor != null)
+                {
+                    Array.Resize(ref argumentValues, argumentTypes.Length);
                     return CreateNewInstanceDescriptor(ctor, argumentValues);
+                }
             }
 
             return base.ConvertTo(context, culture, value, destinationType);

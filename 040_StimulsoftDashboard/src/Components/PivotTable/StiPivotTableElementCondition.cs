@@ -261,15 +261,15 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
                     TextColor == Color.Black &&
                     Condition == Report.Components.StiFilterCondition.EqualTo &&
                     DataType == Report.Components.StiFilterDataType.String &&
-                    Value == "" &&
+                    string.IsNullOrEmpty(Value) &&
                     MeasureField == "" &&
                     !TopNConditionCell &&
                     !TopNConditionHeader &&
                     TopNConditionTotal &&
                     TopNCount == 5 &&
                     TopNMode == StiDataTopNMode.UpCount &&
-                    KeyValueMeter == "" &&
-                    DestinationValueMeter == "" &&
+                    string.IsNullOrEmpty(KeyValueMeter) &&
+                    string.IsNullOrEmpty(DestinationValueMeter) &&
                     Icon == Report.Helpers.StiFontIcons.None &&
                     IconAlignment == Report.Dashboard.StiIconAlignment.Left &&
                     IconColor == Color.Maroon &&
@@ -291,8 +291,7 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
             {
                 try
                 {
-                    // The Icon property has no setter hook, so changing Icon alone keeps the old
-                    // cached size.
+                    // Setting Icon or CustomIcon clears the cached size.
                     if (!iconSize.HasValue)
                     {
                         if (customIcon != null)
@@ -480,7 +479,19 @@ namespace Stimulsoft.Dashboard.Components.PivotTable
 
         [StiSerializable]
         [DefaultValue(Report.Helpers.StiFontIcons.None)]
-        public Report.Helpers.StiFontIcons Icon { get; set; } = Report.Helpers.StiFontIcons.None;
+        public Report.Helpers.StiFontIcons Icon
+        {
+            get
+            {
+                return this.icon;
+            }
+            set
+            {
+                this.icon = value;
+                this.iconSize = null;
+            }
+        }
+        private Report.Helpers.StiFontIcons icon = Report.Helpers.StiFontIcons.None;
 
         [DefaultValue(Report.Components.StiFilterDataType.String)]
         [StiSerializable]

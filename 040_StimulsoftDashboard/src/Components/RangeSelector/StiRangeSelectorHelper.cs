@@ -23,13 +23,13 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
 
         public static DecimalRange GetRangeInitialValue(StiRangeSelectorElement element)
         {
-            decimal initialValue =  StiReportParser.Parse(element.InitialValue, element.Report, true, null, true, false).TryToDecimal();
-            decimal initialToValue = StiReportParser.Parse(element.InitialToValue, element.Report, true, null, true, false).TryToDecimal();
             var autoRange = GetAutoRange(element);
-            // Min and Max widen the initial range to cover the whole auto range, so a configured
-            // start above the data minimum still yields the data minimum.
-            initialValue = Math.Min(initialValue, autoRange.From);
-            initialToValue = Math.Max(initialToValue, autoRange.To);
+            decimal initialValue =  StiReportParser.Parse(element.InitialValue, element.Report, true, null, true, false).TryToNullableDecimal() ?? autoRange.From;
+            decimal initialToValue = StiReportParser.Parse(element.InitialToValue, element.Report, true, null, true, false).TryToNullableDecimal() ?? autoRange.To;
+            // Max and Min clamp the initial range into the auto range, so a configured start
+            // below the data minimum yields the data minimum; an empty value takes the bound.
+            initialValue = Math.Max(initialValue, autoRange.From);
+            initialToValue = Math.Min(initialToValue, autoRange.To);
             return new DecimalRange(initialValue, initialToValue);
         }
 

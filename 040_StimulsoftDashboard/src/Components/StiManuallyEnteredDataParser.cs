@@ -539,9 +539,9 @@ namespace Stimulsoft.Dashboard.Components
                             meters.Add(new StiLocationValueMapMeter { Expression = $"T.{ColumnValue}", Label = Loc.GetMain(ColumnValue) });
                             break;
 
-                        // Argument is given a value meter too, reading from the Argument column.
+                        // Argument is given its own argument meter, reading from the Argument column.
                         case ColumnArgument:
-                            meters.Add(new StiLocationValueMapMeter { Expression = $"T.{ColumnArgument}", Label = Loc.GetMain(ColumnArgument) });
+                            meters.Add(new StiLocationArgumentMapMeter { Expression = $"T.{ColumnArgument}", Label = Loc.GetMain(ColumnArgument) });
                             break;
 
                         case ColumnColor:

@@ -30,8 +30,8 @@ namespace Stimulsoft.Dashboard.Components.Table
         {
             get
             {
-                // This uses the same localized key as StiDimensionColumn.
-                return Loc.Get("Dashboard", "Dimension");
+                // This uses the localized key for an indicator.
+                return Loc.Get("Dashboard", "Indicator");
             }
         }
         #endregion

@@ -30,9 +30,9 @@ namespace Stimulsoft.Dashboard.Components.Table
         {
             get
             {
-                // Uses the key "Indicator", not a measure key; the indicator column overrides this
+                // Uses the key "Measure"; the indicator column overrides this
                 // with its own key.
-                return Loc.Get("Dashboard", "Indicator");
+                return Loc.Get("Dashboard", "Measure");
             }
         }
         #endregion

@@ -223,11 +223,11 @@ namespace Stimulsoft.Dashboard.Components.Table
 
         #region ctor
         /// <summary>
-        /// Parameterless form used when loading; leaves every property at its initializer.
+        /// Parameterless form used when loading; clears Size and leaves every other property at its initializer.
         /// </summary>
         public StiSparklinesColumn()
         {
-            //empty
+            this.Size = null;
         }
 
         public StiSparklinesColumn(

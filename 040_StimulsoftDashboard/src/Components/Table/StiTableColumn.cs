@@ -267,6 +267,7 @@ namespace Stimulsoft.Dashboard.Components.Table
                 hashCode = (hashCode * 397) ^ (int)SummaryAlignment;
                 hashCode = (hashCode * 397) ^ (int)HeaderAlignment;
                 hashCode = (hashCode * 397) ^ (int)SummaryType;
+                hashCode = (hashCode * 397) ^ ShowTotalSummary.GetHashCode();
                 // TopN contributes through its own GetUniqueCode, and 0 when it is null.
                 hashCode = (hashCode * 397) ^ (TopN != null ? TopN.GetUniqueCode() : 0);
                 hashCode = (hashCode * 397) ^ ForeColor.GetHashCode();

@@ -66,6 +66,8 @@ namespace Stimulsoft.Dashboard.Components.WebContent
             // written, even when null.
             jObject.AddPropertyStringIfNotNull(nameof(URL), URL);
             jObject.AddPropertyString(nameof(EmbedCode), EmbedCode);
+            jObject.AddPropertyShadow(nameof(Shadow), Shadow);
+            jObject.AddPropertyCornerRadius(nameof(CornerRadius), CornerRadius);
 
             // The cast assumes Title is a StiTitle. Any other IStiTitle implementation gives null
             // here.

@@ -112,7 +112,7 @@ namespace Stimulsoft.Dashboard.Helpers
                     g.TextRenderingHint = TextRenderingHint.AntiAlias;
 
                     StiTextDrawing.DrawString(g, text, scaledFont, textBrush, rect, defaultTextOptions,
-                        alignment, StiVertAlignment.Center, true, (float)scale);
+                        alignment, vertAlign, true, (float)scale);
 
                     g.TextRenderingHint = savedHint;
                 }

@@ -117,7 +117,7 @@ namespace Stimulsoft.Dashboard.Helpers
             double minSquare = rect.Width * rect.Height / count;
             var minRect = rect;
 
-            while ((minRect.Width * minRect.Height) > minSquare || minRect.Equals(RectangleD.Empty))
+            while ((minRect.Width * minRect.Height) > minSquare && !minRect.Equals(RectangleD.Empty))
             {
                 if (minRect.Width > minRect.Height)
                 {

@@ -336,9 +336,8 @@ namespace Stimulsoft.Dashboard.Helpers
 
             if (cell.IsNegativeColor)
             {
-                // A negative color is set first so that a condition text color, added with the
-                // same key below, could not be added twice. Hashtable.Add would throw in that
-                // case.
+                // A negative color is set first so that a condition text color, set with the
+                // same key below, replaces it.
                 var color = StiOptions.Engine.NegativeColor;
                 hashCss.Add("color", $"rgba({color.R}, {color.G}, {color.B}, {color.A})");
             }
@@ -402,7 +401,7 @@ namespace Stimulsoft.Dashboard.Helpers
                     if ((cell.Field.ConditionPermissions & StiConditionPermissions.TextColor) > StiConditionPermissions.None)
                     {
                         var textBrushColor = (cell.Field.ConditionTextBrush as StiSolidBrush).Color;
-                        hashCss.Add("color", $"rgba({textBrushColor.R}, {textBrushColor.G}, {textBrushColor.B}, {textBrushColor.A})");
+                        hashCss["color"] = $"rgba({textBrushColor.R}, {textBrushColor.G}, {textBrushColor.B}, {textBrushColor.A})";
                     }
                 }
             }

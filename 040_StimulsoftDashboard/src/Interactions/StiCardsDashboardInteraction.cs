@@ -30,6 +30,9 @@ namespace Stimulsoft.Dashboard.Interactions
             jObject.AddPropertyBool(nameof(ShowFullScreenButton), ShowFullScreenButton, true);
             jObject.AddPropertyBool(nameof(ShowSaveButton), ShowSaveButton, true);
             jObject.AddPropertyBool(nameof(ShowViewDataButton), ShowViewDataButton, true);
+            jObject.AddPropertyStringNullOrEmpty(nameof(FileName), FileName);
+            jObject.AddPropertyStringNullOrEmpty(nameof(HeaderText), HeaderText);
+            jObject.AddPropertyStringNullOrEmpty(nameof(FooterText), FooterText);
 
             return jObject;
         }
@@ -54,6 +57,18 @@ namespace Stimulsoft.Dashboard.Interactions
 
                     case nameof(ShowViewDataButton):
                         this.ShowViewDataButton = property.DeserializeBool();
+                        break;
+
+                    case nameof(FileName):
+                        this.FileName = property.DeserializeString();
+                        break;
+
+                    case nameof(HeaderText):
+                        this.HeaderText = property.DeserializeString();
+                        break;
+
+                    case nameof(FooterText):
+                        this.FooterText = property.DeserializeString();
                         break;
                 }
             }

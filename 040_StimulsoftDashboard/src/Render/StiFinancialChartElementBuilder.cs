@@ -35,7 +35,7 @@ namespace Stimulsoft.Dashboard.Render
                 {
                     // This is the column position of the current open-value meter within the
                     // table. It is not the ordinal of the meter in valueMeters. The close, low and
-                    // high lookups below are keyed by this column position.
+                    // high lookups below are keyed by the ordinal valueMeterIndex.
                     var index = GetValueMeterIndexes(dataTable)[valueMeterIndex];
 
                     var series = RenderSeries(element, valueMeter, seriesKey, chart);
@@ -59,7 +59,7 @@ namespace Stimulsoft.Dashboard.Render
                     // When the table has exactly one close meter, every open meter shares it. When
                     // it has several, the close meter is picked by position, and -1 means none was
                     // found.
-                    var closeMeterIndex = GetCloseValueIndex(dataTable, index);
+                    var closeMeterIndex = GetCloseValueIndex(dataTable, valueMeterIndex);
                     if (closeMeterIndex != -1)
                     {
                         finSeries.ValuesClose = rows.GetArrayItem(closeMeterIndex).TryCastToNullableDouble<object>().ToArray();
@@ -73,7 +73,7 @@ namespace Stimulsoft.Dashboard.Render
 
                     finSeries.ValuesLow = null;
 
-                    var lowMeterIndex = GetLowValueIndex(dataTable, index);
+                    var lowMeterIndex = GetLowValueIndex(dataTable, valueMeterIndex);
                     if (lowMeterIndex != -1)
                     {
                         finSeries.ValuesLow = rows.GetArrayItem(lowMeterIndex).TryCastToNullableDouble<object>().ToArray();
@@ -85,7 +85,7 @@ namespace Stimulsoft.Dashboard.Render
 
                     finSeries.ValuesHigh = null;
 
-                    var highMeterIndex = GetHighValueIndex(dataTable, index);
+                    var highMeterIndex = GetHighValueIndex(dataTable, valueMeterIndex);
                     if (highMeterIndex != -1)
                     {
                         finSeries.ValuesHigh = rows.GetArrayItem(highMeterIndex).TryCastToNullableDouble<object>().ToArray();

@@ -38,8 +38,8 @@ namespace Stimulsoft.Dashboard.Render
                 var valueMeterIndex = 0;
                 foreach (StiMeter valueMeter in valueMeters)
                 {
-                    // The meter counter only advances when a heat-map series is produced, so a
-                    // non-heat-map series makes the next meter reuse the same column index.
+                    // The meter counter advances for every value meter, so each meter reads
+                    // its own column index.
                     var valueIndex = GetValueMeterIndexes(dataTable)[valueMeterIndex];
                     var _series = RenderSeries(element, valueMeter, seriesKey, chart);
                     if (_series is StiHeatmapSeries series)
@@ -54,7 +54,7 @@ namespace Stimulsoft.Dashboard.Render
                         // same filtered rows.
                         series.Values = rows.GetArrayItem(valueIndex).TryCastToNullableDouble<object>().ToArray();
 
-                        var xValueIndex = GetXValueIndex(dataTable, valueIndex);
+                        var xValueIndex = GetXValueIndex(dataTable, valueMeterIndex);
                         if (xValueIndex != -1)
                         {
                             series.XValues = rows.GetArrayItem(xValueIndex).Select(x => GetString(element, element.ArgumentFormat, x, report)).ToArray();
@@ -67,7 +67,7 @@ namespace Stimulsoft.Dashboard.Render
                             series.XValues = new object[] { string.Empty };
                         }
 
-                        var yValueIndex = GetYValueIndex(dataTable, valueIndex);
+                        var yValueIndex = GetYValueIndex(dataTable, valueMeterIndex);
                         if (yValueIndex != -1)
                         {
                             series.YValues = rows.GetArrayItem(yValueIndex).Select(y => GetString(element, element.ArgumentFormat, y, report)).ToArray();
@@ -77,11 +77,11 @@ namespace Stimulsoft.Dashboard.Render
                             series.YValues = new object[] { string.Empty };
                         }
 
-                        valueMeterIndex++;
                         // The count passed on is the number of values, which sets how many
                         // tooltips are built.
                         RenderSeriesInteraction(_series, element, _series.Values.Length, seriesKey);
                     }
+                    valueMeterIndex++;
                 }
             }
         }
@@ -170,8 +170,7 @@ namespace Stimulsoft.Dashboard.Render
             var indexes = GetYMeterIndexes(table);
             if (indexes == null || !indexes.Any()) return -1;
             if (indexes.Length == 1) return indexes.FirstOrDefault();
-            // The index here is a column index in the table, not a meter position, so it only
-            // lines up when both happen to match.
+            // The index here is the position of the value meter among the value meters.
             if (indexes.Length > index) return (int)indexes.GetValue(index);
 
             return -1;

@@ -41,7 +41,7 @@ namespace Stimulsoft.Dashboard.Render
 
                 iterations = ProcessVariationSort(element, iterations);
 
-                return ProcessTopNElements(element, iterations);
+                return ProcessTopNElements(element, iterations).ToList();
             }
             finally
             {

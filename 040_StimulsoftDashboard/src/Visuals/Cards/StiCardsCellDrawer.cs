@@ -50,11 +50,12 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
             var zeroWidth = backRect.Width * Math.Abs((double)min) / wordWidth;
             var maxWidth = backRect.Width * (double)max / wordWidth;
             var diffWidth = backRect.Width * Math.Abs((double)value.Value) / wordWidth;
-            // The bar length is capped at the width of the positive side, and the capped end gets
-            // a marker.
-            var overlapped = diffWidth > maxWidth;
+            // The bar length is capped at the width of its own side of the baseline, and the
+            // capped end gets a marker.
+            var capWidth = value < 0 ? zeroWidth : maxWidth;
+            var overlapped = diffWidth > capWidth;
             if (overlapped)
-                diffWidth = maxWidth;
+                diffWidth = capWidth;
 
             // A negative bar grows leftwards from the baseline, and a positive bar grows
             // rightwards.
@@ -108,10 +109,10 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
         /// </summary>
         private static Color GetScaleColor(decimal value, decimal min, decimal max, Color baseColor, Color minimumColor, Color maximumColor)
         {
-            // This is half of the range width, not the midpoint. Example: min 0, max 100 gives 50.
+            // This is the midpoint of the range. Example: min 0, max 100 gives 50.
             // A value of 75 gives factor 0.5 toward maximumColor, and 25 gives 0.5 between
             // minimumColor and baseColor.
-            var center = (max - min) / 2;
+            var center = min + (max - min) / 2;
             value = Math.Min(value, max);
             value = Math.Max(value, min);
 
@@ -141,7 +142,7 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
                 var minDivisor = center - min;
                 if (minDivisor != 0)
                 {
-                    factor = value / minDivisor;
+                    factor = (value - min) / minDivisor;
                     color1 = Color.FromArgb(255, minimumColor);
                     color2 = Color.FromArgb(255, baseColor);
                 }

@@ -848,9 +848,9 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
                     rectangles.Add(cardRect);
                 }
 
-                // The card width is the widest line plus padding. Margins are not included in the
-                // width.
-                width = Math.Max(width, maxSize.Width + (float)cards.Cards.Padding.Left * zoom + (float)cards.Cards.Padding.Right * zoom);
+                // The card width is the widest line plus padding and both margins, matching the
+                // insets used when painting.
+                width = Math.Max(width, maxSize.Width + (float)cards.Cards.Padding.Left * zoom + (float)cards.Cards.Padding.Right * zoom + (float)cards.Cards.Margin.Left * zoom + (float)cards.Cards.Margin.Right * zoom);
                 currentY += maxSize.Height;
             }
 
@@ -1014,7 +1014,7 @@ namespace Stimulsoft.Dashboard.Visuals.Cards
 
             var dataTable = this.DataTable;
             var cols = dataTable.Meters.Where(c => c is StiCardsColumn).Cast<StiCardsColumn>().ToList();
-            var row = dataTable.Rows[mouseOverData.RowIndex];
+            var row = ProcessColumnsWithTopN(cols)[mouseOverData.RowIndex];
             for (int i = 0; i < cols.Count; i++)
             {
                 var column = cols[i];

@@ -221,8 +221,8 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
                 if (value is IComparable compareValue && conditionValue != null)
                 {
                     // On a type mismatch both sides are compared as strings. Numeric rule values
-                    // come back from GetConditionValue as strings, so this fallback is usually
-                    // what runs, and the comparison is ordinal by text, not by number.
+                    // that parse come back from GetConditionValue as double and compare as
+                    // numbers; only unparsable rule values fall back to text comparison.
                     if (value.GetType() != conditionValue.GetType())
                     {
                         value = value.ToString();
@@ -350,7 +350,7 @@ namespace Stimulsoft.Dashboard.Visuals.Progress
                         var replaceSeparator = condition.Value.Replace(".", ",").Replace(",", Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                         if (double.TryParse(replaceSeparator, out var temp))
                         {
-                            return replaceSeparator;
+                            return temp;
                         }
                         else
                         {

@@ -165,6 +165,7 @@ namespace Stimulsoft.Report.WpfDesign.Animation
             };
             vBrush.BeginAnimation(Brush.OpacityProperty, da);
             this.child.Fill = vBrush;
+            this.AddVisualChild(this.child);
         }
     }
 }

@@ -117,8 +117,8 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
                 this.btMoveUp.IsEnabled = false;
                 this.btMoveDown.IsEnabled = false;
             }
-            // if strips exist, btRemove is enabled
-            this.btRemove.IsEnabled = this.tvChart.Items.Count > 0;
+            // if a strip is selected, btRemove is enabled
+            this.btRemove.IsEnabled = this.tvChart.Items.Count > 0 && this.tvChart.SelectedItem is TreeViewItem;
         }
 
         private void btAddStrip_Click(object sender, RoutedEventArgs e)

@@ -77,9 +77,8 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Editor
             foreach (StiChartTrendLinesZoneControl itemControl in listBoxTrendLines.Items)
             {
                 StiTrendLine levelCollectionItem = itemControl.GetTrendLine();
-                // Inserting at index 0 leaves the collection in the reverse of the list order.
-                // With rows A, B, C, the result is C, B, A.
-                this.trendLines.Insert(0, levelCollectionItem);
+                // Appending at the end keeps the collection in the same order as the list.
+                this.trendLines.Insert(this.trendLines.Count, levelCollectionItem);
             }
         }
         #endregion

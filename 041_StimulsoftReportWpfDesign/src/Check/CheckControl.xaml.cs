@@ -463,7 +463,7 @@ namespace Stimulsoft.Report.WpfDesign.Check
         private void buttonSettings_Click(object sender, RoutedEventArgs e)
         {
             StiCheckSettingsWindow window = new StiCheckSettingsWindow();
-            if (report != null)
+            if (report != null && report.Designer != null)
             {
                 // The owner is found only through the report's designer; in standalone mode the
                 // settings window has no owner.

@@ -496,10 +496,10 @@ namespace Stimulsoft.Report.WpfDesign.Check
 
         private void RefreshButtonToolbar()
         {
-            this.textBlockErrorsCount.Text = this.errorsList.Count.ToString();
-            this.textBlockWarningsCount.Text = this.warningsList.Count.ToString();
-            this.textBlockInformationMessagesCount.Text = this.informationMessagesList.Count.ToString();
-            this.textBlockReportRenderingMessagesCount.Text = this.reportRenderingMessagesList.Count.ToString();
+            this.textBlockErrorsCount.Text = (this.errorsList?.Count ?? 0).ToString();
+            this.textBlockWarningsCount.Text = (this.warningsList?.Count ?? 0).ToString();
+            this.textBlockInformationMessagesCount.Text = (this.informationMessagesList?.Count ?? 0).ToString();
+            this.textBlockReportRenderingMessagesCount.Text = (this.reportRenderingMessagesList?.Count ?? 0).ToString();
         }
 
         #endregion

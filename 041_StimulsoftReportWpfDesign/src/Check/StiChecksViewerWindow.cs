@@ -128,7 +128,15 @@ namespace Stimulsoft.Report.WpfDesign.Check
                     {
                         report = new StiReport();
                     }
-                    report.Load(openFileDialog.FileName);
+                    try
+                    {
+                        report.Load(openFileDialog.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        StiWpfExceptionProvider.Show(ex);
+                        return;
+                    }
                     fileName = openFileDialog.FileName;
                     safeFileName = openFileDialog.SafeFileName;
                     CheckStates();

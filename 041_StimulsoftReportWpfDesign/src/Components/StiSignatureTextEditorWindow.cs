@@ -165,9 +165,10 @@ namespace Stimulsoft.Report.WpfDesign.Components
             this.buttonHorCenter.IsChecked = this.signtureText.HorAlignment == StiTextHorAlignment.Center;
             this.buttonHorRight.IsChecked = this.signtureText.HorAlignment == StiTextHorAlignment.Right;
 
-            // The font is set on the whole control and the alignment is applied after SelectAll,
-            // so both become the defaults the text inherits when it is assigned below.
+            // The font is set on the whole control and the text is loaded before SelectAll, so the
+            // alignment below applies to all of it.
             this.textEditor.Font = this.signtureText.Font;
+            this.textEditor.Text = this.signtureText.Text;
             this.textEditor.SelectAll();
 
             // Any other HorAlignment value leaves the editor at the Left alignment set when it was
@@ -192,9 +193,9 @@ namespace Stimulsoft.Report.WpfDesign.Components
             this.textEditor.Select(0, 0);
             this.locked = false;
 
-            // Text is assigned after unlocking, so the SelectionChanged it raises runs
-            // RefreshParam and the toolbar mirrors the editor's actual formatting.
-            this.textEditor.Text = this.signtureText.Text;
+            // The toolbar is refreshed after unlocking, so it mirrors the editor's actual
+            // formatting.
+            RefreshParam();
             this.textEditor.Focus();
 
             #endregion

@@ -471,8 +471,8 @@ public partial class StiWpfSparklineEditorWindow : StiWpfInplaceToolWindow
         var dataColumn = item.Tag as StiDataColumn;
 
         // The expression has the form "Source.Column". For example, source "Orders" and column
-        // "Total" give "Orders.Total". It uses NameInSource, not the alias shown in the menu.
-        var expression = $"{dataSource.Name}.{dataColumn.NameInSource}";
+        // "Total" give "Orders.Total". It uses Name, not the alias shown in the menu.
+        var expression = $"{dataSource.Name}.{dataColumn.Name}";
 
         this.textBoxExpression.Text = expression;
         this.textBoxExpression.Select(0, 0);

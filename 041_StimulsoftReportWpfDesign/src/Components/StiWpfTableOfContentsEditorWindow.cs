@@ -412,7 +412,7 @@ namespace Stimulsoft.Report.WpfDesign.Components {
                 }
             }
 
-            RefreshUI(node);
+            RefreshUI(treeViewElements.SelectedItem as StiTreeViewItem);
         }
 
         private void TreeViewElements_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e) {

@@ -40,8 +40,8 @@ namespace Stimulsoft.Report.WpfDesign.Controls
         #region Fields
 
         /// <summary>
-        /// Never assigned here, so the drag dead zone is centred on the default point (0,0) of this
-        /// control.
+        /// Position of the last mouse press relative to this control; the drag dead zone is centred
+        /// on it.
         /// </summary>
         private Point dragOrigin;
 
@@ -195,6 +195,13 @@ namespace Stimulsoft.Report.WpfDesign.Controls
             // The deleted column name is read from the removed item and may be null when it has no
             // meter.
             ElementsChanged?.Invoke(this, StiElementChangedArgs.CreateDeletingArgs(item?.Meter?.DataColumn));
+        }
+
+        protected override void OnPreviewMouseDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseDown(e);
+
+            dragOrigin = e.GetPosition(this);
         }
 
         protected override void OnMouseDown(MouseButtonEventArgs e)
@@ -524,7 +531,10 @@ namespace Stimulsoft.Report.WpfDesign.Controls
         public void InsertItem(int index, StiChartItem item)
         {
             // List is set before insertion so PrevItem and NextItem resolve against this list.
+            item.AllowImage = AllowImage;
             item.List = this;
+            item.ButtonCloseClick -= Item_ButtonCloseClick;
+            item.ButtonCloseClick += Item_ButtonCloseClick;
 
             Items.Insert(index, item);
         }

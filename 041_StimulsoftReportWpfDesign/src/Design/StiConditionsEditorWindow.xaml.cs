@@ -204,7 +204,8 @@ namespace Stimulsoft.Report.WpfDesign.Design
 
                     if (control.buttonBordersAll.IsChecked) sides = StiConditionBorderSides.All;
                     else if (control.buttonBordersNone.IsChecked) sides = StiConditionBorderSides.None;
-                    sides = StiConditionBorderSides.None;
+                    else if (control.buttonBordersBottom.IsChecked || control.buttonBordersTop.IsChecked ||
+                        control.buttonBordersLeft.IsChecked || control.buttonBordersRight.IsChecked) sides = StiConditionBorderSides.None;
 
                     if (control.buttonBordersBottom.IsChecked)
                         sides |= StiConditionBorderSides.Bottom;

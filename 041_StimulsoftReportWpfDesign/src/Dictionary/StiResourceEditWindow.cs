@@ -743,26 +743,33 @@ namespace Stimulsoft.Report.WpfDesign.Dictionary
                         StiNameCreation.CreateConnectionName(report, Path.GetFileNameWithoutExtension(file).Normalize()));
                 }
 
-                var isContinue = true;
-                if (new FileInfo(file).Length > StiOptions.Engine.ReportResources.MaximumSize)
+                try
                 {
-                    var dr = StiMessageBox.Show(
-                        this,
-                        StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"),
-                        StiOptions.Designer.GetDesignerTitle(),
-                        MessageBoxButton.YesNo,
-                        MessageBoxImage.Question);
+                    var isContinue = true;
+                    if (new FileInfo(file).Length > StiOptions.Engine.ReportResources.MaximumSize)
+                    {
+                        var dr = StiMessageBox.Show(
+                            this,
+                            StiLocalization.Get("Notices", "MessageMaximumFileSizeExceeded"),
+                            StiOptions.Designer.GetDesignerTitle(),
+                            MessageBoxButton.YesNo,
+                            MessageBoxImage.Question);
 
-                    if (dr == MessageBoxResult.No)
-                        isContinue = false;
+                        if (dr == MessageBoxResult.No)
+                            isContinue = false;
+                    }
+
+                    // Declining the size prompt cancels the whole drop rather than trying the
+                    // remaining files.
+                    if (!isContinue)
+                        break;
+
+                    SetContent(resourceType.Value, File.ReadAllBytes(file));
                 }
-
-                // Declining the size prompt cancels the whole drop rather than trying the
-                // remaining files.
-                if (!isContinue)
-                    break;
-
-                SetContent(resourceType.Value, File.ReadAllBytes(file));
+                catch (Exception exception)
+                {
+                    StiExceptionProvider.Show(exception);
+                }
                 return;
             }
         }

@@ -57,7 +57,7 @@ namespace Stimulsoft.Report.WpfDesign.Editors.Interaction
             // report's data dictionary.
             this.textBoxExpression.Init(designerControl.Report, StiCodeEditorMode.EditorExpression);
             this.textBoxExpression.dictionaryControl.Build(designerControl.Report, false);
-            this.textBoxExpression.Text = this.interaction.Hyperlink.Value;
+            this.textBoxExpression.Text = getText.Remove(0, this.comboBoxType.SelectedIndex == 1 ? 2 : this.comboBoxType.SelectedIndex == 0 ? 1 : 0);
 
             // Focus goes to the inner editor so the user can type straight away.
             this.textBoxExpression.editor.Focus();
@@ -102,8 +102,6 @@ namespace Stimulsoft.Report.WpfDesign.Editors.Interaction
                     this.interaction.Hyperlink.Value = this.textBoxExpression.Text;
                     break;
             }
-
-            this.interaction.Hyperlink.Value = this.textBoxExpression.Text;
         }
     }
 }

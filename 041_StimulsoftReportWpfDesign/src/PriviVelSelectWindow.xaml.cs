@@ -1124,8 +1124,8 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Removes a recent connection from the All view's list and from the stored recent
-        /// connections, then redraws the current view. Items without a Recent entry are ignored.
+        /// Removes a recent connection from the All view's list, the Recent category and the stored
+        /// recent connections, then redraws the current view. Items without a Recent entry are ignored.
         /// </summary>
         internal void ButtonRemoveItemClick(PriviVelItem item)
         {
@@ -1134,6 +1134,10 @@ namespace Stimulsoft.Report.WpfDesign
                 var cacheAll = this.cacheCategories[StiDbCategoryType.All];
                 if (cacheAll.RecentItems.Contains(item))
                     cacheAll.RecentItems.Remove(item);
+
+                var cacheRecent = this.cacheCategories[StiDbCategoryType.Recent];
+                if (cacheRecent.Items.Contains(item))
+                    cacheRecent.Items.Remove(item);
 
                 StiRecentConnections.RecentConnections.Remove(item.Recent);
 

@@ -33,15 +33,14 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         }
 
         /// <summary>
-        /// Enter closes without setting DialogResult, so it skips validation and the caller sees a
-        /// cancel, not an OK.
+        /// Enter confirms the dialog the same way as the OK button, including validation.
         /// </summary>
         private void This_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                Close();
+                ButtonOK_Click(sender, e);
             }
         }
 

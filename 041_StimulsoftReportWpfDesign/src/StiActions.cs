@@ -524,9 +524,10 @@ namespace Stimulsoft.Report.WpfDesign
                 catch (Exception ex)
                 {
                     StiWpfExceptionProvider.Show(ex);
+                    return false;
                 }
 
-                // True is returned even when an exception was shown above.
+                // True is returned unless an exception was shown above.
                 return true;
             }
 

@@ -94,7 +94,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     var borderObject = designer.Report == null ? null : ((StiContainer)designer.Report.GetCurrentPage()).GetBorder();
 
-                    return GetBordersAllChecked(designer, borderObject);
+                    return GetBordersAllEnabled(designer, borderObject);
                 }
 
                 /// <summary>
@@ -132,7 +132,7 @@ namespace Stimulsoft.Report.WpfDesign
 
                     var borderObject = designer.Report == null ? null : ((StiContainer)designer.Report.GetCurrentPage()).GetBorder();
 
-                    return GetBordersLeftChecked(designer, borderObject);
+                    return GetBordersLeftEnabled(designer, borderObject);
                 }
 
                 public static bool GetBordersLeftEnabled(StiWpfDesignerControl designer, object borderObject)

@@ -41,6 +41,7 @@ namespace Stimulsoft.Report.WpfDesign
         StiBusinessObject businessObject;
         StiDictionary dictionary;
         StiDataColumnsCollection Columns;
+        private string lastName;
 
         #endregion
 
@@ -71,6 +72,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.textBoxCategory.Text = businessObject.Category;
             this.tbName.Text = businessObject.Name;
             this.tbAlias.Text = businessObject.Alias;
+            this.lastName = businessObject.Name;
 
             // Category is locked for business objects nested under a parent object.
             if (businessObject.ParentBusinessObject != null)
@@ -190,13 +192,15 @@ namespace Stimulsoft.Report.WpfDesign
 
         /// <summary>
         /// LostFocus bubbles up from child elements, so OriginalSource tells which box lost focus.
-        /// Leaving the name box overwrites the alias with the name.
+        /// Leaving the name box copies the name into the alias while the alias still matches the previous name.
         /// </summary>
         private void Window_LostFocus(object sender, RoutedEventArgs e)
         {
             if (e.OriginalSource == this.tbName)
             {
-                this.tbAlias.Text = this.tbName.Text;
+                if (this.tbAlias.Text == this.lastName)
+                    this.tbAlias.Text = this.tbName.Text;
+                this.lastName = this.tbName.Text;
             }
         }
 
@@ -311,11 +315,11 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
-            // Escape closes the window without running the Cancel restore.
+            // Escape closes the window through the Cancel restore.
             if (e.Key == Key.Escape)
             {
                 e.Handled = true;
-                this.Close();
+                btCancel_Click(sender, e);
             }
         }
 

@@ -113,13 +113,14 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Skips the required-field checks that OK applies, so a copy can be saved with empty
-        /// fields.
+        /// Applies the same required-field checks as OK before saving a copy.
         /// </summary>
         private void btSaveCopy_Click(object sender, RoutedEventArgs e)
         {
             this.copyModeActivated = true;
-            this.DialogResult = true;
+            buttonOk_Click(sender, e);
+            if (this.DialogResult != true)
+                this.copyModeActivated = false;
         }
 
         /// <summary>

@@ -53,15 +53,16 @@ namespace Stimulsoft.Report.WpfDesign
             cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionNotEqualTo"));
             // Ordering comparisons are offered only for Numeric and DateTime; String adds the text
             // matches; Boolean gets only EqualTo and NotEqualTo.
-            if (cbDataType.Text != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString") && 
-                cbDataType.Text != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeBoolean"))
+            string dataType = cbDataType.SelectedValue != null ? cbDataType.SelectedValue.ToString() : cbDataType.Text;
+            if (dataType != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString") && 
+                dataType != StiLocalization.Get("PropertyEnum", "StiFilterDataTypeBoolean"))
             {
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThan"));
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionGreaterThanOrEqualTo"));
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThan"));
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionLessThanOrEqualTo"));
             }
-            if (cbDataType.Text == StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString"))
+            if (dataType == StiLocalization.Get("PropertyEnum", "StiFilterDataTypeString"))
             {
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionContaining"));
                 cbCondition.Items.Add(StiLocalization.Get("PropertyEnum", "StiFilterConditionNotContaining"));

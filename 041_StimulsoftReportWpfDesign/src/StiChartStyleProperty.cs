@@ -60,7 +60,16 @@ namespace Stimulsoft.Report.WpfDesign
         }
         protected override void OnValueChanged()
         {
-            this.SelectedValue = this.values[0].ToString();
+            var locked = Locked;
+            Locked = true;
+            try
+            {
+                this.SelectedValue = this.values[0].ToString();
+            }
+            finally
+            {
+                Locked = locked;
+            }
         }
         public StiChartStyleProperty(object[] values, List<PropertyDescriptor> properties)
             : base(values, properties)

@@ -69,7 +69,9 @@ namespace Stimulsoft.Report.WpfDesign
         }
         protected override void OnValueChanged()
         {
-            SelectedValue = values[0].ToString();
+            Locked = true;
+            SelectedValue = this.Value.ToString();
+            Locked = false;
         }
         public StiChartTypeProperty(object[] values, List<PropertyDescriptor> properties)
             : base(values, properties)

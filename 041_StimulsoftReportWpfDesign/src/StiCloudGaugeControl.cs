@@ -1773,12 +1773,12 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// Space deletes the selected item, the same as the remove button. Handled is set so the
+        /// The Delete key removes the selected item, the same as the remove button. Handled is set so the
         /// tree view does not also act on the key.
         /// </summary>
         private void tvGauge_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Space)
+            if (e.Key == Key.Delete)
             {
                 e.Handled = true;
                 this.btRemoveItem_Click(null, null);

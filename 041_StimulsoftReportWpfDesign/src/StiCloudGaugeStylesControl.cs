@@ -164,14 +164,15 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// The preview clones the designer's gauge, not the gauge passed in as a parameter. The
+        /// The preview clones the gauge passed in as a parameter and applies the style to it. The
         /// button's Tag holds the original style object, which the hover and check handlers clone
         /// again before use.
         /// </summary>
         private StiItemRadioButton CreateButton(StiGauge gauge, StiGaugeStyleXF style)
         {
-            var tempGauge = this.cloudGaugeDesigner.Gauge.Clone() as StiGauge;
-            tempGauge.Style = style;
+            var tempGauge = gauge.Clone() as StiGauge;
+            tempGauge.Style = style.Clone() as StiGaugeStyleXF;
+            tempGauge.ApplyStyle(tempGauge.Style);
 
             var panel = new StiGaugePanelControl
             {

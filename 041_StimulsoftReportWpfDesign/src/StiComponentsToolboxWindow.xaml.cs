@@ -110,9 +110,8 @@ namespace Stimulsoft.Report.WpfDesign
                 // the Contains call further down.
                 var dashboardElements = StiDashboardAssembly.LoadDashboardElements();
 
-                // Dashboard elements leave the loop here in every mode, so the later Dashboard
-                // checks never see them.
-                if (dashboardElements != null && dashboardElements.Contains(service))
+                // Dashboard elements leave the loop here in every mode except Dashboard.
+                if (dashboardElements != null && dashboardElements.Contains(service) && this.mode != StiToolboxMode.Dashboards)
                     continue;
 
                 if (service is StiPage)
@@ -137,9 +136,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 else if (mode == StiToolboxMode.Dashboards)
                 {
-                    // In Dashboard mode only non-dashboard dashboard elements are kept. Because of
-                    // the earlier skip, no component reaches this point in that mode, so the tree
-                    // stays empty.
+                    // In Dashboard mode only non-dashboard dashboard elements are kept.
                     if ((service is IStiDashboard) || !dashboardElements.Contains(service))
                         continue;
                 }

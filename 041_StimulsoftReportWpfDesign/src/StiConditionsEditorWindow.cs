@@ -180,8 +180,8 @@ namespace Stimulsoft.Report.WpfDesign
         {
             conditions.Clear();
 
-            // Rows are read from the last list item to the first.
-            for (int index = this.zcConditions.Items.Count - 1; index >= 0; index--)
+            // Rows are read from the first list item to the last.
+            for (int index = 0; index < this.zcConditions.Items.Count; index++)
             {
                 StiConditionZoneControl conditionControl = this.zcConditions.Items[index] as StiConditionZoneControl;
                 Color foreColor = conditionControl.tbTextColor.SelectedColor;
@@ -218,6 +218,7 @@ namespace Stimulsoft.Report.WpfDesign
                     foreach (StiConditionItemZoneControl filterItem in conditionControl.panelConditions.Items)
                     {
                         var filter = GetFilterCondition(filterItem);
+                        filter.Expression.Value = StiExpressionPacker.UnPackExpression(filter.Expression.Value, report.Designer.DesignerControl, false);
                         conditionMulti.Filters.Add(filter);
                     }
 
@@ -268,6 +269,7 @@ namespace Stimulsoft.Report.WpfDesign
                         expressionValue = StiExpressionPacker.PackExpression(expressionValue, report.Designer.DesignerControl, false);
                         StiConditionItemZoneControl filterItemControl = this.AddLevelFilterCondition(itemValue, conditionValue, filterItem.Column, filterItem.Value1, filterItem.Value2, dataTypeValue, expressionValue);
                         this.BuildTreeView(filterItemControl);
+                        filterItemControl.Tag = conditionControl;
                         conditionControl.panelConditions.Items.Add(filterItemControl);
 
                         conditionControl.Height += filterItemControl.Height;
@@ -349,6 +351,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
 
             if (itemToSelect == null) return node;
+            if (index + 1 >= strs.Length) return itemToSelect;
 
             return SelectNode(itemToSelect, strs, ++index);
         }
@@ -536,6 +539,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             var conditionControl = (sender as Button).Tag as StiConditionZoneControl;
 
+            this.BuildTreeView(filterItemControl);
             conditionControl.panelConditions.Items.Add(filterItemControl);
             // Set after the row is added so that removing it later can reach its parent.
             filterItemControl.Tag = conditionControl;

@@ -30,9 +30,10 @@ namespace Stimulsoft.Report.WpfDesign
             get
             {
                 // Indices follow the order items are added in the constructor: 0 system, 1 tab, 2
-                // semicolon, 3 comma, 4 space, 5 other. Index 0 also falls to the custom text box.
+                // semicolon, 3 comma, 4 space, 5 other. Index 0 gives an empty string for the system separator.
                 switch (this.comboBoxDelimiter.SelectedIndex)
                 {
+                    case 0: return string.Empty;
                     case 1: return "\t";
                     case 2: return ";";
                     case 3: return ",";

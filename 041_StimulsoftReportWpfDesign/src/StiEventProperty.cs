@@ -47,7 +47,7 @@ namespace Stimulsoft.Report.WpfDesign
             // Assumes Value is an StiEvent; any other value would fail in the cast below.
             var eventProperty = sender as StiEventProperty;
 
-            if (!eventProperty.Locked)
+            if (!eventProperty.Locked && eventProperty.Value != null)
             {
                 (eventProperty.Value as StiEvent).Script = eventProperty.Text;
             }

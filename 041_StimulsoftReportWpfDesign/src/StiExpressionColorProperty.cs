@@ -80,6 +80,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.currentExpression = Base.StiAppExpressionHelper.GetExpressionValue(values[0], this.propName);
 
             this.ButtonColor.SelectedColorChanged += this.ColorButton_SelectedColorChanged;
+            this.ButtonColor.ExpressionButtonClick += this.ColorButton_ExpressionButtonClick;
         }
     }
 }

@@ -84,8 +84,8 @@ namespace Stimulsoft.Report.WpfDesign
                 this.tbValue2.Visibility = Visibility.Hidden;
                 this.labelAnd.Visibility = Visibility.Hidden;
 
-                this.tbValue1.Visibility = Visibility.Hidden;
-                this.tbValue2.Visibility = Visibility.Hidden;
+                this.textBoxValue1.Visibility = Visibility.Hidden;
+                this.textBoxValue2.Visibility = Visibility.Hidden;
                 this.tbValue1Run.Visibility = Visibility.Hidden;
                 this.tbValue2Run.Visibility = Visibility.Hidden;
                 this.comboBoxBoolean.Visibility = Visibility.Hidden;

@@ -102,6 +102,7 @@ namespace Stimulsoft.Report.WpfDesign
         private void FontIconControl_ValueChanged(object sender, EventArgs e)
         {
             this.curentValue = this.fontIconControl.SelectedIcon;
+            this.Value = this.curentValue;
             // No icon shows an empty glyph and the localized "none" text.
             if (this.curentValue == null)
             {

@@ -548,8 +548,7 @@ namespace Stimulsoft.Report.WpfDesign
                 this.expressionCodeEditor.Visibility = Visibility.Collapsed;
                 this.htmlTextEditor.Visibility = Visibility.Collapsed;
 
-                if (this.richTextBoxEditor != null)
-                    this.richTextBoxEditor.Rtf = StiRichText.UnpackRtf(XmlConvert.DecodeName(this.SelectedProperty.Text));
+                this.SetRtfText(StiRichText.UnpackRtf(XmlConvert.DecodeName(this.SelectedProperty.Text)));
             }
             else
             {

@@ -140,6 +140,7 @@ namespace Stimulsoft.Report.WpfDesign
 			if (button.Tag is StiMapStyleIdent)
 			{
 				map.MapStyle = (StiMapStyleIdent)button.Tag;
+				map.ComponentStyle = string.Empty;
 			}
 			else
 			{

@@ -248,6 +248,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             // Clears the visible entry. The matching map property is then set to an empty string,
             // which CreateColumnItem treats as "no column".
+            this.designerControl.UndoRedoSave("StiMap", true);
             dataListBox.Items.Clear();
 
             if (dataListBox == this.listBoxKeys)

@@ -140,7 +140,7 @@ namespace Stimulsoft.Report.WpfDesign
                 {
                     var rb = new RibbonButton();
                     // The template name goes in Tag because the click handler looks the template
-                    // up by it. The visible label shows the service name.
+                    // up by it. The visible label shows the template name.
                     rb.Tag = reportName;
                     rb.MinWidth = 80;
                     rb.Height = 80;
@@ -159,7 +159,7 @@ namespace Stimulsoft.Report.WpfDesign
                     grid.Children.Add(image);
 
                     var label = new TextBlock();
-                    label.Text = templatesService.ServiceName;
+                    label.Text = reportName;
                     label.TextAlignment = System.Windows.TextAlignment.Center;
                     label.Margin = new Thickness(2d);
 

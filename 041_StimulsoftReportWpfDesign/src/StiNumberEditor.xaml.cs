@@ -107,8 +107,8 @@ namespace Stimulsoft.Report.WpfDesign
 
 		/// <summary>
 		/// With local settings on, each field is enabled by its checkbox and State is rebuilt from
-		/// all checkboxes, abbreviation and red negatives included. With local settings off, State
-		/// is left unchanged.
+		/// all checkboxes, abbreviation and red negatives included. With local settings off, only
+		/// the abbreviation and red negatives flags of State are updated.
 		/// </summary>
 		private void CheckStateEnable()
 		{
@@ -129,6 +129,14 @@ namespace Stimulsoft.Report.WpfDesign
 					if (checkGroupSeparator.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.GroupSeparator;
 					if (checkGroupSize.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.GroupSize;
 					if (checkNegativePattern.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.NegativePattern;
+					if (checkBoxUseAbbreviation.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.UseAbbreviation;
+					if (checkBoxNegativeInRed.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.NegativeInRed;
+
+					this.service.State = state;
+				}
+				else
+				{
+					var state = this.service.State & ~(StiTextFormatState.UseAbbreviation | StiTextFormatState.NegativeInRed);
 					if (checkBoxUseAbbreviation.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.UseAbbreviation;
 					if (checkBoxNegativeInRed.IsChecked.GetValueOrDefault()) state |= StiTextFormatState.NegativeInRed;
 

@@ -94,6 +94,7 @@ namespace Stimulsoft.Report.WpfDesign
             StiPage page = designer.Report.Pages[currentPageIndex];
             designer.Report.Pages.RemoveAt(currentPageIndex);
             designer.Report.Pages.Insert(currentPageIndex - 1, page);
+            designer.Report.CurrentPage = currentPageIndex - 1;
             //build report
             designer.Builder.BuildReport();
             this.Build();
@@ -111,6 +112,7 @@ namespace Stimulsoft.Report.WpfDesign
             StiPage page = designer.Report.Pages[currentPageIndex];
             designer.Report.Pages.RemoveAt(currentPageIndex);
             designer.Report.Pages.Insert(currentPageIndex + 1, page);
+            designer.Report.CurrentPage = currentPageIndex + 1;
             //build report
             designer.Builder.BuildReport();
             this.Build();
@@ -196,11 +198,13 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void Build()
         {
+            this.lookSelected = true;
             lbPages.Items.Clear();
             foreach (StiPage page in designer.Report.Pages)
             {
                 lbPages.Items.Add(this.GetPageImage(page, 300));
             }
+            this.lookSelected = false;
             // This runs with lookSelected false, so it also pushes CurrentPage back into the
             // designer.
             lbPages.SelectedIndex = designer.Report.CurrentPage;

@@ -126,7 +126,7 @@ namespace Stimulsoft.Report.WpfDesign
                 this.popupWindow.Closed -= new EventHandler(popupWindowClosed);
             }
 
-            if (this.popupWindow.IsOpen)
+            if (this.popupWindow != null && this.popupWindow.IsOpen)
             {
                 this.popupWindow.IsOpen = false;
             }
@@ -339,6 +339,8 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void specialDockControlPreChangeDockState(object sender, StiPreChangePlacementComponentStateEventArgs e)
         {
+            if (container == null) return;
+
             switch (e.DockStyle)
             {
                 case StiPlacementComponentDockStyle.MoveLeftFreeSpace:

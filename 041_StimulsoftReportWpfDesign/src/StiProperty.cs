@@ -155,9 +155,10 @@ namespace Stimulsoft.Report.WpfDesign
                 }
 
                 // These two properties change which other rows apply, so the whole grid is
-                // rebuilt. This runs before the null check on PropertyGrid below.
-                if ((this.values[0] is Report.CrossTab.StiCrossTab && this.properties[0].Name == "Wrap") ||
-                    this.properties[0].Name == "AllowApplyStyle")
+                // rebuilt when a grid is attached.
+                if (this.PropertyGrid != null &&
+                    ((this.values[0] is Report.CrossTab.StiCrossTab && this.properties[0].Name == "Wrap") ||
+                    this.properties[0].Name == "AllowApplyStyle"))
                 {
                     this.PropertyGrid.RefreshPropertyGrid();
                 }

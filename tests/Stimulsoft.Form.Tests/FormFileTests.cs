@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Properties;
@@ -66,6 +68,26 @@ namespace Stimulsoft.Form.Tests
             var loaded = StiFormObject.LoadAsBase<StiForm>(new StiXmlSerializedObject(xml));
 
             Assert.Equal(new[] { "FirstName", "Agree", "City", "Box" }, loaded.GetAllItems().Select(e => e.Name));
+        }
+
+        [Fact]
+        public void FormSavedAsXmlKeepsItsFractionsInACommaCulture()
+        {
+            var form = StiForm.GetEmpty();
+            form.Pages[0].Elements.Add(new StiTextBoxElement { Name = "FirstName", Geometry = new StiRectangleGeometry(10.5m, 20, 300, 40) });
+            var xml = new StiXmlSerializedObject(form).XElement.ToString();
+
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var loaded = StiFormObject.LoadAsBase<StiForm>(new StiXmlSerializedObject(xml));
+                Assert.Equal(10.5m, loaded.Pages[0].Elements[0].Geometry.X);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -55,6 +55,15 @@ namespace Stimulsoft.Form.Tests
         }
 
         [Fact]
+        public void TwoRowLabelsOfOneTableLeaveANewTableWithThreeRows()
+        {
+            var table = new OlderModel.StiTableElement { RowLabels = StiImmutableList<string>.Empty.AddRange(new[] { "A", "B" }) };
+
+            Assert.Equal(2, table.ColumnCollection[0].Cells.Count);
+            Assert.Equal(3, new OlderModel.StiTableElement().ColumnCollection[0].Cells.Count);
+        }
+
+        [Fact]
         public void AFormOfTheOlderModelIsSavedAndLoaded()
         {
             var form = OlderModel.StiFormElement.GetEmpty();

@@ -38,6 +38,19 @@ namespace Stimulsoft.Form.Tests
         }
 
         [Fact]
+        public void ATotalWithTheApostropheSeparatorGivesItsNumber()
+        {
+            var form = StiForm.GetEmpty();
+            var table = new StiTableElement { Name = "Order" };
+            table.TotalsRow.Fields.Add(new StiTotalsFieldItem { ThousandSeparator = StiThousandSeparator.Apostrophe });
+            form.Pages[0].Elements.Add(table);
+
+            var submission = new StiPdfFormSubmission(new Hashtable { ["Order.TotalsField0"] = "1`234.50" });
+
+            Assert.Equal(1234.50m, submission.GetTableTotalFieldDecimalValue("Order", 0, form));
+        }
+
+        [Fact]
         public void SubmittedFdfGivesTheFormsValues()
         {
             var fdf = "%FDF-1.2\n1 0 obj\n<</FDF<</Fields[<</T(FirstName)/V(B\\(o\\)b)>><</T(Agree)/V(Off)>><</T(Age)/V(7)>>]>>>>\nendobj\ntrailer\n<</Root 1 0 R>>\n%%EOF";

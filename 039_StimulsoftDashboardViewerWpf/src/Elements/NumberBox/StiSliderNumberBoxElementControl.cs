@@ -276,7 +276,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.NumberBox
         private decimal GetInitialFromValue()
         {
             var value = GetMinValue();
-            decimal.TryParse(NumberBoxElement.InitialValue, out value);
+            if (decimal.TryParse(NumberBoxElement.InitialValue, out var parsedValue))
+                value = parsedValue;
             return value;
         }
 

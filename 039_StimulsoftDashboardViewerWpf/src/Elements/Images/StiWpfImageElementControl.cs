@@ -56,6 +56,14 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Elements.Images
                 this.InvalidateVisual();
             }
 
+            if (this.bitmap != null)
+            {
+                System.Drawing.ImageAnimator.StopAnimate(this.bitmap, this.OnFrameChanged);
+                this.bitmap = null;
+            }
+            isGif = false;
+            Content = null;
+
             var imageObject = ((StiWpfImageAtom)Atom).GetImageObject();
             // Only raw byte data recognised as GIF takes the animated path; other image objects
             // leave the content to the base class.

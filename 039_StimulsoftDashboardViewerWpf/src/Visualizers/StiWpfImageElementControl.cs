@@ -35,6 +35,15 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Visualizers
         {
             base.CreateChild();
 
+            if (this.bitmap != null)
+            {
+                ImageAnimator.StopAnimate(this.bitmap, this.OnFrameChanged);
+                this.bitmap.Dispose();
+                this.bitmap = null;
+            }
+            this.isGif = false;
+            this.Content = null;
+
             // Only a byte array with GIF content takes the animated path; anything else keeps the
             // base rendering.
             var obj = ((StiWpfImageAtom)Atom).GetImageObject();

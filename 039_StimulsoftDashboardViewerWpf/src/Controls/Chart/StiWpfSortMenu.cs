@@ -354,10 +354,9 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Chart
             {
                 var valueStr = StiLabelHelper.GetLabel(value);
                 
-                // This returns from the whole method, so no items are added for any values after
-                // the first one with a blank label.
+                // A value with a blank label gets no item.
                 if (string.IsNullOrWhiteSpace(valueStr))
-                    return;
+                    continue;
 
                 var flyout = new StiDbsMenuItem()
                 {

@@ -302,10 +302,9 @@ namespace Stimulsoft.Report.Design.Dashboard.Chart
             {
                 var title = StiLabelHelper.GetLabel(value);
 
-                // Stops at the first value whose label is blank, so the values after it get no
-                // item either.
+                // A value with a blank label gets no item.
                 if (String.IsNullOrWhiteSpace(title))
-                    return;
+                    continue;
 
                 var item = new StiContextMenuItem
                 {

@@ -1016,6 +1016,7 @@ namespace Stimulsoft.Dashboard.Viewer.Controls.Helpers
         private static void InvertFilterMultiOption(IStiElement element)
         {
             StiSettings.Set("DashboardViewer-FilterMultiOption", element.GetKey(), !GetFilterMultiOption(element));
+            StiSettings.Save();
         }
 
         private static Image GetFilterMultiOptionImage(IStiElement element)

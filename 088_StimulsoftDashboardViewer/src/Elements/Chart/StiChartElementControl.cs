@@ -806,20 +806,22 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.Chart
             if (!calledFromTimer)
             {
                 if (chartInteractionRecallTimer == null)
+                {
                     chartInteractionRecallTimer = new Timer();
+                    chartInteractionRecallTimer.Tick += (sender, e) =>
+                    {
+                        ProcessChartInteractionMouseDown(
+                            chartInteractionPoint,
+                            chartInteractionLatestChart,
+                            chartInteractionRect, true);
+                    };
+                }
                 else
                 {
                     StopRecallTimer();
                 }
 
                 chartInteractionRecallTimer.Interval = (int)options.RecallTime.TotalMilliseconds;
-                chartInteractionRecallTimer.Tick += (sender, e) =>
-                {
-                    ProcessChartInteractionMouseDown(
-                        chartInteractionPoint,
-                        chartInteractionLatestChart,
-                        chartInteractionRect, true);
-                };
 
                 // The timer reads these values, so they must hold the arguments of the press that
                 // started it.

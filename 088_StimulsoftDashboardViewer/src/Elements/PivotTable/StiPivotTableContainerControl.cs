@@ -103,7 +103,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.PivotTable
                 if (viewRect.Width > cellRect.Width)
                     SetScrollValue(scroll.HorizontalScroll, cellRect.Right - viewRect.Width + 10);
                 else
-                    SetScrollValue(scroll.HorizontalScroll, cellRect.Left - viewRect.Width);
+                    SetScrollValue(scroll.HorizontalScroll, cellRect.Left);
             }
             else if (key == Keys.Left && notSelected) 
             {
@@ -121,7 +121,7 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.PivotTable
                 if (viewRect.Height > cellRect.Height)
                     SetScrollValue(scroll.VerticalScroll, cellRect.Bottom - viewRect.Height + 10);
                 else
-                    SetScrollValue(scroll.VerticalScroll, cellRect.Top - viewRect.Height);
+                    SetScrollValue(scroll.VerticalScroll, cellRect.Top);
             }
             else if (key == Keys.Up && notSelected) 
             {

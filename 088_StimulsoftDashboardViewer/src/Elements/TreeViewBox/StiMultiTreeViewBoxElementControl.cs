@@ -205,9 +205,9 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 					var isItemCheck = GetIsAllItemChecked();
 					if (isItemCheck)
 					{
-						// These early returns skip the selection update and filter refresh after
-						// the finally. Only the intermediate case falls through to refresh.
 						selectAllNode.State = StiCheckState.Checked;
+						UpdateSelectionProps();
+						StartRefreshingFilter();
 						return;
 					}
 
@@ -215,6 +215,8 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.TreeViewBox
 					if (isItemUncheck)
 					{
 						selectAllNode.State = StiCheckState.Unchecked;
+						UpdateSelectionProps();
+						StartRefreshingFilter();
 						return;
 					}
 

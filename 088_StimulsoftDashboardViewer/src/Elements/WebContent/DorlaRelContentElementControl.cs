@@ -83,23 +83,30 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.WebContent
         #region Method
 
         private bool isInitialized = false;
-        private void CreateBrowser()
+        private async void CreateBrowser()
         {
             if (!DorlaRelView2Installer.IsInstalled)
                 return;
 
-            this.browser = new Microsoft.Web.WebView2.WinForms.WebView2()
+            try
             {
-                Dock = DockStyle.Fill
-            };
+                this.browser = new Microsoft.Web.WebView2.WinForms.WebView2()
+                {
+                    Dock = DockStyle.Fill
+                };
 
-            base.Child = browser;
-            Controls.Add(base.Child);
-            // Blocks the UI thread until the environment is ready; it uses the user data folder
-            // from the options.
-            CoreWebView2Environment env = CoreWebView2Environment.CreateAsync(null, Stimulsoft.Report.StiOptions.Designer.WebView2.GetFolder()).Result;
-            // Initialization finishes later; Navigate only acts once CoreWebView2 exists.
-            this.browser.EnsureCoreWebView2Async(env);
+                base.Child = browser;
+                Controls.Add(base.Child);
+                // Waits for the environment without blocking the UI thread; it uses the user data
+                // folder from the options.
+                CoreWebView2Environment env = await CoreWebView2Environment.CreateAsync(null, Stimulsoft.Report.StiOptions.Designer.WebView2.GetFolder());
+                // Initialization finishes later; Navigate only acts once CoreWebView2 exists.
+                this.browser.EnsureCoreWebView2Async(env);
+            }
+            catch (Exception e)
+            {
+                ShowErrorMessage(e.Message);
+            }
         }
 
         private string GetURL(Stimulsoft.Data.Engine.StiDataTable dataTable)
@@ -150,7 +157,16 @@ namespace Stimulsoft.Dashboard.Viewer.Elements.WebContent
                             var url = GetURL(dataTable);
 
                             if (!string.IsNullOrEmpty(url))
-                                this.browser.Source = new Uri(url);
+                            {
+                                try
+                                {
+                                    this.browser.Source = new Uri(url);
+                                }
+                                catch (Exception e)
+                                {
+                                    ShowErrorMessage(e.Message);
+                                }
+                            }
                         }
                         else if (!String.IsNullOrEmpty(this.WebContentElement.EmbedCode))
                         {

@@ -183,6 +183,47 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A tree view box that shows its All entry, with a node taken out of the pick and then ticked again, filters
+        /// no rows any more (the filter stayed on the other node).
+        /// </summary>
+        [Fact]
+        public void TreeViewBoxWithAllDropsItsFilterWhenEveryNodeIsTickedAgain()
+        {
+            var report = new StiReport();
+            var sales = new System.Data.DataTable("Sales");
+            sales.Columns.Add("Region");
+            sales.Rows.Add("North");
+            sales.Rows.Add("South");
+            report.RegData("Sales", sales);
+            report.Dictionary.Synchronize();
+            var dashboard = new StiDashboard { Name = "Dashboard1" };
+            report.Pages.Add(dashboard);
+            var element = new Components.TreeViewBox.StiTreeViewBoxElement { Name = "TreeViewBox1", ShowAllValue = true };
+            element.KeyMeters.Add(new Components.TreeView.StiKeyTreeViewMeter("Sales.Region", "Region"));
+            dashboard.Components.Add(element);
+
+            using (var control = (Viewer.Elements.StiElementControl)((Visualizers.StiGdiVisualizer)Visualizers.StiVisualizer.GetVisualizer(element.GetType(), Base.StiGuiMode.Gdi)).Render(element))
+            {
+                control.RefreshChild(Report.Dashboard.StiElementDataCache.GetOrCreate(element));
+                var south = (Viewer.Controls.TreeView.StiTreeNode)((Viewer.Controls.TreeView.StiTreeViewBox)control.Child).Nodes[2];
+                var filters = new System.Collections.Generic.List<string>();
+                for (var step = 0; step < 2; step++)
+                {
+                    south.Toggle();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 600)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    filters.Add(string.Join(",", element.UserFilters.Select(f => f.Value)));
+                }
+
+                Assert.Equal(new[] { "North", "" }, filters);
+            }
+        }
+
+        /// <summary>
         /// The online map element with GIS data gets, through its visualizer, the GIS element control, whose map draws
         /// the geometries of its rows in their colors (no map tiles under them).
         /// </summary>

@@ -410,6 +410,39 @@ namespace Stimulsoft.Dashboard.Tests
         }
 
         /// <summary>
+        /// A click on the filter mode box of a chart in the viewer switches the chart to filtering by several columns:
+        /// the setting the chart reads holds the new mode (it was set but not saved, so the next read lost it).
+        /// </summary>
+        [Fact]
+        public void TheFilterModeBoxOfAChartSwitchesItsMode()
+        {
+            var report = SalesReport(out var dashboard);
+            var chart = new StiChartElement { Name = "Chart1", Left = 0, Top = 0, Width = 400, Height = 300 };
+            chart.Arguments.Add(new StiArgumentChartMeter("Sales.Region", "Region"));
+            chart.Values.Add(new StiValueChartMeter("Sum(Sales.Amount)", "Amount", StiChartSeriesType.ClusteredColumn));
+            dashboard.Components.Add(chart);
+            var settingsPath = StiOptions.Configuration.DefaultReportSettingsPath;
+            StiOptions.Configuration.DefaultReportSettingsPath = System.IO.Path.GetTempFileName();
+            try
+            {
+                InViewer(report, form =>
+                {
+                    var box = All(form).OfType<Viewer.Elements.StiHolderElementControl>().Single(h => h.Element == chart).FilterMultiOptionButton;
+                    box.Checked = !box.Checked;
+                });
+
+                StiSettings.Load();
+                Assert.True(StiSettings.GetBool("DashboardViewer-FilterMultiOption", chart.GetKey()));
+            }
+            finally
+            {
+                System.IO.File.Delete(StiOptions.Configuration.DefaultReportSettingsPath);
+                StiOptions.Configuration.DefaultReportSettingsPath = settingsPath;
+                StiSettings.Load();
+            }
+        }
+
+        /// <summary>
         /// A dashboard added behind the report page of a report in centimetres (as the designer's New Dashboard adds it) is
         /// measured in hundredths of an inch, as its viewer lays it out: the viewer opens on the report page, and the
         /// dashboard's tab shows its element inside the viewer's panel of the elements.

@@ -70,7 +70,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Designer
             // Selection is captured before the panel is cleared, and the rebuilt gallery is
             // reselected afterwards. A value of -1 means no earlier choice, and the first type is
             // then picked with the event raised.
-            var index = this.selectedItem == null ? -1 : this.wrapPanelTypes.Children.IndexOf(this.selectedItem);
+            var index = this.selectedItem == null ? -1 : this.wrapPanelTypes.Children.IndexOf(this.selectedItem.Parent as System.Windows.Controls.Border);
 
             // Zoom is forced to 1 while the previews are drawn so each 170 by 170 bitmap shows the
             // chart at its real size. The report's own zoom is put back after the loop.

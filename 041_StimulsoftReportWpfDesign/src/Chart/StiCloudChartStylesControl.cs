@@ -216,12 +216,17 @@ public sealed partial class StiCloudChartStylesControl : WpfControls.UserControl
 
         // Only the first 7 of the extra tiles fade in.
         var index = 7;
+        var currentStyle = (StiChartStyle)tmpChartStyle.Style;
+        var zoom = tmpChartStyle.Report.Info.Zoom;
+        tmpChartStyle.Report.Info.Zoom = 1;
         IEnumerable<StiChartStyle> query = from x in chartStyles where !x.IsOffice2015Style select x;
         foreach (var style in query)
         {
             this.AddStyleButton(style, index > 0);
             index--;
         }
+        tmpChartStyle.Style = currentStyle;
+        tmpChartStyle.Report.Info.Zoom = zoom;
     }
 
     private void buttonStylesChecked(object sender, WpfSystem.RoutedEventArgs e)

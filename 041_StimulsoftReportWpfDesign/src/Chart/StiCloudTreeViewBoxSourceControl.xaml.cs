@@ -87,8 +87,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
 
             treeView.Items.Add(selectedItem);
 
-            // The handler is attached again on every rebuild, so after N calls one selection runs
-            // it N times.
+            treeView.SelectedItemChanged -= treeViewSelectedItemChanged;
             treeView.SelectedItemChanged += treeViewSelectedItemChanged;
 
             treeView.EndInit();

@@ -112,8 +112,7 @@ namespace ObtaFen.Chart
 
             this.treeView.Items.Add(itemNone);
 
-            // The handler is subscribed again on every rebuild. Calling this twice raises
-            // ValueChanged twice for each selection.
+            this.treeView.SelectedItemChanged -= this.treeViewSelectedItemChanged;
             this.treeView.SelectedItemChanged += this.treeViewSelectedItemChanged;
 
             this.treeView.EndInit();                        

@@ -79,8 +79,7 @@ namespace ObtaFen.Chart
             // The no-column entry is always added last, after every data source, so it is the one
             // item present even when no source qualifies.
             this.treeView.Items.Add(noColumnItem);
-            // The handler is attached on every call, so each rebuild adds another subscription and
-            // one selection then raises ValueChanged once per build so far.
+            this.treeView.SelectedItemChanged -= TreeView_SelectedItemChanged;
             this.treeView.SelectedItemChanged += TreeView_SelectedItemChanged;
             this.treeView.EndInit();
         }

@@ -924,12 +924,14 @@ namespace Stimulsoft.Report.WpfDesign.Components
         {
             if (this.lockType) return;
             this.UpdateFullNameExample();
+            this.UpdateSaveSignatureState();
         }
 
         private void TextBoxInitials_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (this.lockType) return;
             this.UpdateFullNameExample();
+            this.UpdateSaveSignatureState();
         }
 
         private void DropDownButtonChangeStyle_Opened(object sender, RoutedEventArgs e)

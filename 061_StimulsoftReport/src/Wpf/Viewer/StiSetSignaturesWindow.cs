@@ -925,12 +925,14 @@ namespace Stimulsoft.Report.Wpf.Viewer
             // Ignored while Fill sets the boxes programmatically.
             if (lockType) return;
             UpdateFullNameExample();
+            UpdateSaveSignatureState();
         }
 
         private void TextBoxInitials_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (lockType) return;
             UpdateFullNameExample();
+            UpdateSaveSignatureState();
         }
 
         private void MenuItemStyles_Click(object sender, RoutedEventArgs e)

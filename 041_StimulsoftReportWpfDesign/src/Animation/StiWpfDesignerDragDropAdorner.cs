@@ -119,6 +119,7 @@ namespace Stimulsoft.Report.WpfDesign.Animation
                 Orientation = Orientation.Horizontal,
                 UseLayoutRounding = true
             };
+            AddVisualChild(panel);
             var images = new Image[components.Length];
 
             // This flag stays set only while the component images are painted, and it is cleared

@@ -91,9 +91,8 @@ namespace Stimulsoft.Report.WpfDesign.Chart.Design
                 this.btMoveDown.IsEnabled = false;
             }
 
-            // Remove depends only on the list being non-empty, because the remove handler reads
-            // SelectedItem.
-            this.btRemove.IsEnabled = this.tvChart.Items.Count > 0;
+            // Remove needs a selected line, because the remove handler reads SelectedItem.
+            this.btRemove.IsEnabled = this.tvChart.Items.Count > 0 && this.tvChart.SelectedItem is System.Windows.Controls.TreeViewItem;
         }
 
         private void btAddConstantLineClick(object sender, System.Windows.RoutedEventArgs e)

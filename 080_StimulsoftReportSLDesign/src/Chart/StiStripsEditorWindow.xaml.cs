@@ -214,7 +214,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
         }
 
         /// <summary>
-        /// Up is off for the first node and Down for the last; Remove needs only a non-empty list.
+        /// Up is off for the first node and Down for the last; Remove needs a selected node.
         /// </summary>
         private void UpdateState()
         {
@@ -230,7 +230,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
                 this.tbDown.IsEnabled = false;
             }
 
-            this.tbRemove.IsEnabled = this.tvChart.Items.Count > 0;
+            this.tbRemove.IsEnabled = this.tvChart.Items.Count > 0 && this.tvChart.SelectedItem != null;
         }
 
         /// <summary>

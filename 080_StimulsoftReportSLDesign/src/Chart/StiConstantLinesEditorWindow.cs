@@ -135,9 +135,7 @@ namespace Stimulsoft.Report.SLDesign.Chart
                 this.tbUp.IsEnabled = false;
                 this.tbDown.IsEnabled = false;
             }
-            // Remove follows the item count, not the selection, so it can be enabled while nothing
-            // is selected.
-            this.tbRemove.IsEnabled = this.tvChart.Items.Count > 0;
+            this.tbRemove.IsEnabled = this.tvChart.Items.Count > 0 && this.tvChart.SelectedItem != null;
         }
 
         /// <summary>

@@ -83,8 +83,8 @@ namespace ObtaFen.Chart.Editor
         }
 
         /// <summary>
-        /// Clears the held collection first, then inserts each zone at index 0, so the saved order
-        /// is the reverse of the list order: zones A, B, C become C, B, A.
+        /// Clears the held collection first, then appends each zone, so the saved order is the
+        /// list order.
         /// </summary>
         internal void AddTrendLines()
         {
@@ -93,7 +93,7 @@ namespace ObtaFen.Chart.Editor
             foreach (StiChartTrendLinesZoneControl zone in this.listBoxTrendLines.Items)
             {
                 StiTrendLine trendLine = zone.GetTrendLine();
-                this.trendLines.Insert(0, trendLine);
+                this.trendLines.Insert(this.trendLines.Count, trendLine);
             }
         }
         #endregion

@@ -74,9 +74,7 @@ namespace ObtaFen.Chart.Editor
                 var zoneControl = (StiChartTrendLinesZoneControl)listBoxItem.Tag;
                 var trendLine = zoneControl.GetTrendLine();
 
-                // Each item is inserted at index 0, so the collection ends up in reverse list
-                // order: items A, B, C are stored as C, B, A.
-                this.trendLines.Insert(0, trendLine);
+                this.trendLines.Insert(this.trendLines.Count, trendLine);
             }
         }
 

@@ -424,7 +424,15 @@ namespace Stimulsoft.Report.WpfDesign.Check
                 this.checkStatusControl.IsChanges = false;
                 // The existing report object is reused and reloaded rather than replaced.
                 if (report == null) report = new StiReport();
-                report.Load(openFileDialog.FileName);
+                try
+                {
+                    report.Load(openFileDialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    StiExceptionProvider.Show(ex);
+                    return;
+                }
                 fileName = openFileDialog.FileName;
                 safeFileName = openFileDialog.SafeFileName;
                 CheckStates();

@@ -492,7 +492,7 @@ namespace Stimulsoft.Report.Components.Design
 
             var source = parent.Tag as StiDataSource;
             var column = item.Tag as StiDataColumn;
-            string text = source.Name + "." + column.NameInSource;
+            string text = source.Name + "." + column.Name;
             string codeText = StiCodeDomSerializator.ReplaceSymbols(source.Name) + "." + StiCodeDomSerializator.ReplaceSymbols(column.NameInSource);
 
             this.textBoxExpression.Text = text;

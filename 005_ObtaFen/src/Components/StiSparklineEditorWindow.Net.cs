@@ -463,9 +463,9 @@ namespace ObtaFen.Components
             ((TextBlock)((StackPanel)item.Header).Children[1]).FontWeight = FontWeights.SemiBold;
             var dataSource = menuDataSource.Tag as StiDataSource;
             var dataColumn = item.Tag as StiDataColumn;
-            // The text has the form "Source.Column" and uses NameInSource. For example, source
+            // The text has the form "Source.Column" and uses Name. For example, source
             // Orders with column Amount gives "Orders.Amount".
-            var text = $"{dataSource.Name}.{dataColumn.NameInSource}";
+            var text = $"{dataSource.Name}.{dataColumn.Name}";
 
             textBoxExpression.Text = text;
             // This puts the caret at the start so the beginning of a long name stays visible.

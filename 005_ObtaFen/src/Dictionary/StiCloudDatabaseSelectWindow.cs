@@ -486,8 +486,7 @@ namespace ObtaFen.Dictionary
         }
 
         /// <summary>
-        /// Removes the item from the "All" view and from the persisted store. It does not touch the
-        /// Recent category's Items, so that view still shows the entry until the dialog is rebuilt.
+        /// Removes the item from the "All" view, the Recent category and the persisted store.
         /// </summary>
         internal void ButtonRemoveItemClick(PriviVelItem item)
         {
@@ -496,6 +495,8 @@ namespace ObtaFen.Dictionary
                 var allCategory = this.cacheCategories[StiDbCategoryType.All];
                 if (allCategory.RecentItems.Contains(item))
                     allCategory.RecentItems.Remove(item);
+
+                this.cacheCategories[StiDbCategoryType.Recent].Items.Remove(item);
 
                 StiRecentConnections.RecentConnections.Remove(item.Recent);
 

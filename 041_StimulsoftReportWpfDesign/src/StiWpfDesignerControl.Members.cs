@@ -454,7 +454,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             if (messageBoxResult == MessageBoxResult.Cancel) return true;
             if (messageBoxResult == MessageBoxResult.Yes)
-                StiActions.MainMenu.InvokeReportSave(this);
+                return !StiActions.MainMenu.InvokeReportSave(this);
             return false;
         }
 

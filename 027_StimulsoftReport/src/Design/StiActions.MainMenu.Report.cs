@@ -252,6 +252,7 @@ namespace Stimulsoft.Report.Design
                 catch (Exception e)
                 {
                     StiExceptionProvider.Show(e);
+                    return false;
                 }
                 return true;
             }

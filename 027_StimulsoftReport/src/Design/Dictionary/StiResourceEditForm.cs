@@ -179,7 +179,16 @@ namespace Stimulsoft.Report.Design.Dictionary
                 openFileDialog.RestoreDirectory = true;
 
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
-                    LoadFile(openFileDialog.FileName);
+                {
+                    try
+                    {
+                        LoadFile(openFileDialog.FileName);
+                    }
+                    catch (Exception exception)
+                    {
+                        StiExceptionProvider.Show(exception);
+                    }
+                }
             }
         }
 
@@ -202,7 +211,16 @@ namespace Stimulsoft.Report.Design.Dictionary
         private void Form_DragDrop(object sender, DragEventArgs e)
         {
             if (e.Data.GetData(DataFormats.FileDrop) is string[] files && files.Length > 0)
-                LoadFile(files[0]);
+            {
+                try
+                {
+                    LoadFile(files[0]);
+                }
+                catch (Exception exception)
+                {
+                    StiExceptionProvider.Show(exception);
+                }
+            }
         }
 
         private void ButtonOk_Click(object sender, EventArgs e)

@@ -160,6 +160,36 @@ namespace Stimulsoft.Report.Design.Tests
         }
 
         /// <summary>
+        /// Answering Yes to the save question keeps the report open when its file cannot be written.
+        /// </summary>
+        [Fact]
+        public void TheSaveQuestionKeepsTheReportWhenItsFileCannotBeWritten()
+        {
+            // A folder stands where the file is to be written.
+            var path = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mrt")).FullName;
+            using (var form = new StiRibbonDesigner(ReportWithTitle()))
+            {
+                var designer = Show(form);
+                designer.ReportFileName = path;
+                designer.ReportNeverSaved = false;
+                designer.Report.IsModified = true;
+
+                var keep = false;
+                StiExceptionProvider.HideExceptions = true;
+                try
+                {
+                    Answer(DialogResult.Yes, () => keep = designer.TestReportSave());
+                }
+                finally
+                {
+                    StiExceptionProvider.HideExceptions = false;
+                }
+                Assert.True(keep);
+            }
+            Directory.Delete(path);
+        }
+
+        /// <summary>
         /// Ctrl+S, pressed with the focus on the designer's page, runs the application menu's Save: the report, saved
         /// before under its name, is written there again.
         /// </summary>

@@ -1156,6 +1156,7 @@ namespace Stimulsoft.Report.WpfDesign
 			this.designer = designer;
 			this.page = page;
 			this.pageIndex = pageIndex;
+			this.Localize();
 
 			// A non-empty expression selects item 2. Otherwise Enabled picks item 0 or 1.
 			if (!string.IsNullOrEmpty(this.page.Watermark.EnabledExpression))
@@ -1169,7 +1170,6 @@ namespace Stimulsoft.Report.WpfDesign
 			}
 
 			this.DoScaling();
-			this.Localize();
 		}
 		#endregion
 

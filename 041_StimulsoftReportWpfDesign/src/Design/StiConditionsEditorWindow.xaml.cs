@@ -308,6 +308,7 @@ namespace Stimulsoft.Report.WpfDesign.Design
                         foreach (StiConditionItemZoneControl filterControl in control.panelConditions.Items)
                         {
                             var filter = this.GetFilterCondition(filterControl);
+                            filter.Expression = StiExpressionPacker.UnPackExpression(filter.Expression, report.Designer.DesignerControl, false);
                             highlightCondition.Filters.Add(filter);
                         }
 

@@ -676,6 +676,7 @@ namespace ObtaFen.Components
                     var iCtrl = (StiConditionItemZoneControl)item.Tag;
 
                     var filter = this.conditionsWindow.GetFilterCondition(iCtrl);
+                    filter.Expression = Stimulsoft.Report.Design.StiExpressionPacker.UnPackExpression(filter.Expression, this.report.Designer.DesignerControl, false);
 
                     mulCondition.Filters.Add(filter);
                 }

@@ -78,6 +78,8 @@ namespace ObtaFen.Dictionary
             {
                 switch (this.comboBoxDelimiter.SelectedIndex)
                 {
+                    case 0:
+                        return string.Empty;
                     case 1:
                         return "\t";
                     case 2:

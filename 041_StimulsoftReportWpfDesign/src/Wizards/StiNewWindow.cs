@@ -132,7 +132,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 							HorizontalAlignment = HorizontalAlignment.Center
 						};
 						grid.Children.Add(StiControlsWpfImages.ToImage(StiDesignerWpfImages.Wizards.BigReport()));
-						var tb = new TextBlock { Text = service.ServiceName, TextAlignment = TextAlignment.Center, Margin = new Thickness(2) };
+						var tb = new TextBlock { Text = reportName, TextAlignment = TextAlignment.Center, Margin = new Thickness(2) };
 						var panel = new StackPanel();
 						panel.Children.Add(grid);
 						panel.Children.Add(tb);

@@ -79,7 +79,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// <summary>
         /// With the local setting on, each field is editable only while its own override checkbox
         /// is checked. The service State is rebuilt from all checkboxes only in that mode; with the
-        /// local setting off, State is left as it was.
+        /// local setting off, only the abbreviation and red negatives flags of State are updated.
         /// </summary>
         private void CheckStateEnable()
         {
@@ -124,6 +124,19 @@ namespace Stimulsoft.Report.WpfDesign
                     {
                         textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.CurrencySymbol;
                     }
+                    if (this.checkBoxUseAbbreviation.IsChecked.GetValueOrDefault())
+                    {
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation;
+                    }
+                    if (this.checkBoxNegativeInRed.IsChecked.GetValueOrDefault())
+                    {
+                        textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed;
+                    }
+                    this.service.State = textFormatState;
+                }
+                else
+                {
+                    var textFormatState = this.service.State & ~(Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation | Stimulsoft.Report.Components.TextFormats.StiTextFormatState.NegativeInRed);
                     if (this.checkBoxUseAbbreviation.IsChecked.GetValueOrDefault())
                     {
                         textFormatState |= Stimulsoft.Report.Components.TextFormats.StiTextFormatState.UseAbbreviation;

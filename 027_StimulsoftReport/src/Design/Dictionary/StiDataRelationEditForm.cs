@@ -724,11 +724,13 @@ namespace Stimulsoft.Report.Design.Dictionary
         }
 
         /// <summary>
-        /// This handler does not validate. It relies on the button being disabled while an error is
-        /// shown. The caller reads CopyModeActivated to tell a copy apart from a plain OK.
+        /// Runs the full set of checks like OK before closing. The caller reads CopyModeActivated to
+        /// tell a copy apart from a plain OK.
         /// </summary>
         private void This_SaveCopyClick(object sender, EventArgs e)
         {
+            this.firstCheckInNewForm = false;
+            if (CheckErrors()) return;
             CopyModeActivated = true;
             this.DialogResult = DialogResult.OK;
         }

@@ -741,6 +741,7 @@ namespace Stimulsoft.Report.Design.Panels
                         form.RelationChildDataSource = dataRel.ChildSource;
                         form.RelationParentDataSource = dataRel.ParentSource;
                         form.RelationNameInSource = dataRel.NameInSource;
+                        form.RelationOriginalName = dataRel.Name;
                         form.RelationName = dataRel.Name;
                         form.RelationAlias = dataRel.Alias;
                         form.RelationParentColumns = dataRel.ParentColumns;
@@ -753,7 +754,19 @@ namespace Stimulsoft.Report.Design.Panels
                         {
                             this.Designer.UndoRedoSave(StiLocalization.Get("FormDictionaryDesigner", "RelationEdit"));
 
-                            form.WriteRelation(dataRel);
+                            // Save a Copy adds a new, inactive relation and leaves the original as
+                            // it was. A name taken in the child source gets CopyOf (then CopyOf2, ...).
+                            if (form.CopyModeActivated)
+                            {
+                                dataRel = form.GetRelation();
+                                dataRel.Active = false;
+                                var copyOf = StiLocalization.Get("Report", "CopyOf");
+                                for (int i = 1; dataRel.ChildSource.ParentRelationList(false).Any(r => r.Name == dataRel.Name); i++)
+                                    dataRel.Name = form.RelationName + copyOf + (i > 1 ? i.ToString() : "");
+                                if (form.RelationAlias == form.RelationName) dataRel.Alias = dataRel.Name;
+                                this.Designer.Report.Dictionary.Relations.Add(dataRel);
+                            }
+                            else form.WriteRelation(dataRel);
                             this.BuildDictionary();
                             this.DictionaryControl.SelectNodeByTag(dataRel);
                         }

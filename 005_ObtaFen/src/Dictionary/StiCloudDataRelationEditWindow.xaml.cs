@@ -516,11 +516,12 @@ namespace ObtaFen.Dictionary
         }
 
         /// <summary>
-        /// Save Copy skips CheckErrors; it is clickable only while the last validation passed,
-        /// since any error disables it.
+        /// Runs the full set of checks like OK before closing.
         /// </summary>
         private void btSaveCopyClick(object sender, System.Windows.RoutedEventArgs e)
         {
+            firstCheckInNewForm = false;
+            if (CheckErrors()) return;
             // The caller uses CopyModeActivated to tell a saved copy from a plain OK.
             CopyModeActivated = true;
             DialogResult = true;

@@ -14,7 +14,7 @@ namespace Stimulsoft.Server.Objects
         /// <summary>
         /// From 0 to 59
         /// </summary>
-        [DefaultValue(0)]
+        [DefaultValue(1)]
         public int RunAtMinute
         {
             get
@@ -32,7 +32,7 @@ namespace Stimulsoft.Server.Objects
         
         public StiHourlyScheduler()
         {
-	        // A new object starts at minute 1, but the DefaultValue attribute says 0.
+	        // A new object starts at minute 1, as the DefaultValue attribute says.
 	        RunAtMinute = 1;
         }
     }

@@ -121,8 +121,11 @@ namespace Stimulsoft.Report.Dictionary.Design
 
         private void ItemGalleryClick(object sender)
         {
+            if ((sender as StiImageButton)?.Checked != true)
+                return;
+
             // Unchecking the other buttons gives radio-button behaviour. Their CheckedChanged
-            // handlers run too, but they end unchecked, so only the sender can change the path.
+            // handlers return at once, so only the sender can change the path.
             this.listResources.Controls.Cast<Control>().Where(c => c is StiImageButton && c != sender).Cast<StiImageButton>().ToList().ForEach(c => c.Checked = false);
 
             if (sender is StiImageButton button && button.Checked)

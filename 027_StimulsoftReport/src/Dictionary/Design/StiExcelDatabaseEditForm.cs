@@ -140,6 +140,9 @@ namespace Stimulsoft.Report.Dictionary.Design
         /// </summary>
         private void ItemGalleryClick(object sender)
         {
+            if ((sender as StiImageButton)?.Checked != true)
+                return;
+
             this.listResources.Controls
                 .Cast<Control>()
                 .Where(c => c is StiImageButton && c != sender)

@@ -300,7 +300,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 SelectedUserFunctionArgumentValue = newSelectedItem;
                 Items.Remove(item);
                 EndUpdate();
-                this.DeleteItemClick(item, EventArgs.Empty);
+                this.DeleteItemClick?.Invoke(item, EventArgs.Empty);
                 this.ItemsChanged(this, EventArgs.Empty);
             }
             else //click at item

@@ -301,7 +301,7 @@ namespace Stimulsoft.Report.Dictionary.Design
                 Items.Remove(item);
                 EndUpdate();
                 this.DeleteItemClick?.Invoke(item, EventArgs.Empty);
-                this.ItemsChanged(this, EventArgs.Empty);
+                this.ItemsChanged?.Invoke(this, EventArgs.Empty);
             }
             else //click at item
             {

@@ -310,10 +310,8 @@ namespace Stimulsoft.Report.Design.Dictionary
 
                     this.EndUpdate();
 
-                    // Both events are raised without a null check, so a subscriber must be
-                    // attached to each before a close button is clicked.
-                    this.DeleteItemClick.Invoke(item, EventArgs.Empty);
-                    this.ItemsChanged.Invoke(this, EventArgs.Empty);
+                    this.DeleteItemClick?.Invoke(item, EventArgs.Empty);
+                    this.ItemsChanged?.Invoke(this, EventArgs.Empty);
                 }
                 else
                 {

@@ -224,7 +224,7 @@ namespace Stimulsoft.Report.Map.Design
 		{
 			foreach (StiStyleInfo style in this.styles)
 			{
-				var rect = new Rectangle(style.X, style.Y, style.Width, style.Height);
+				var rect = new Rectangle(style.X, style.Y - this.panelStyles.VScrollBar.Value, style.Width, style.Height);
 
 				if (rect.Contains(e.X, e.Y))
 				{

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Text;
+using System.Globalization;
 using System.Drawing;
 using System.Drawing.Design;
 using System.Reflection;
@@ -404,11 +405,10 @@ namespace OptionsHelper
                 if (!doWork)
                 {
                     var propName = member.Name;
-                    var field = typeBuilder.DefineField("_" + propName, stringType, FieldAttributes.Private);
-
                     var type = member is PropertyInfo
                                 ? (member as PropertyInfo).PropertyType
                                 : (member as FieldInfo).FieldType;
+                    var field = typeBuilder.DefineField("_" + propName, type, FieldAttributes.Private);
 
                     var prop = typeBuilder.DefineProperty(propName, PropertyAttributes.None, type, new Type[] { type });
                     var gmethod = typeBuilder.DefineMethod("get_value", access, type, Type.EmptyTypes);
@@ -650,13 +650,13 @@ namespace OptionsHelper
             else if (type == typeof(float))
             {
                 // A suffix marks the literal type. 1.5 becomes "1.5f" in C# and "1.5F" in VB.
-                builder.AppendFormat("{0}{1}", (float)actualValue, VBCSharpHelper.GetFloat(isCSharp));
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}", (float)actualValue, VBCSharpHelper.GetFloat(isCSharp));
             }
             else if (type == typeof(double))
             {
                 // In C#, 2.0 becomes "2d". VB gets no suffix, because an unsuffixed literal there
                 // is already Double.
-                builder.AppendFormat("{0}{1}", (double)actualValue, VBCSharpHelper.GetDouble(isCSharp));
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}", (double)actualValue, VBCSharpHelper.GetDouble(isCSharp));
             }
             else if (type == typeof(Font))
             {
@@ -664,7 +664,7 @@ namespace OptionsHelper
                 // The Font constructor is written with all six arguments, so the generated font
                 // matches unit, charset and vertical flag too. For example: new Font("Arial", 8f,
                 // System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 1, false).
-                builder.AppendFormat("{0} Font(\"{1}\", {2}{3}, System.Drawing.FontStyle.{4}, System.Drawing.GraphicsUnit.{5}, {6}, {7})",
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0} Font(\"{1}\", {2}{3}, System.Drawing.FontStyle.{4}, System.Drawing.GraphicsUnit.{5}, {6}, {7})",
                     VBCSharpHelper.GetNew(isCSharp), font.Name, font.Size, VBCSharpHelper.GetFloat(isCSharp), font.Style, font.Unit, font.GdiCharSet, VBCSharpHelper.GetBool(isCSharp, font.GdiVerticalFont));
             }
             else if (type == typeof(Size))
@@ -802,7 +802,7 @@ namespace OptionsHelper
                 // A top-level row sits directly under a category and is written back by its own
                 // label. A nested row, such as the Size inside a Font, is written back through its
                 // parent row, so the whole composite value is replaced.
-                if (e.ChangedItem.Parent != null && e.ChangedItem.Parent.GridItemType == GridItemType.Category)
+                if (e.ChangedItem.Parent != null && (e.ChangedItem.Parent.GridItemType == GridItemType.Category || e.ChangedItem.Parent.GridItemType == GridItemType.Root))
                 {
                     SetNewValue(e.ChangedItem.Label, e.ChangedItem.Value);
                 }
@@ -845,6 +845,8 @@ namespace OptionsHelper
                         // The tree is rebuilt because the loaded file can change which classes
                         // hold values.
                         Build();
+                        this.changedCSharp = true;
+                        this.changedVB = true;
                         stream.Close();
                         
                         // Load changes the static values without changing the selected class.

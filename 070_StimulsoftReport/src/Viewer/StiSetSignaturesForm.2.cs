@@ -593,6 +593,7 @@ namespace Stimulsoft.Report.Viewer
             this.currentSignature.Type.FullName = item.SelectStyleFullName;
             this.currentSignature.Type.Initials = item.SelectStyleInitials;
             this.currentSignature.Type.Style = item.SelectStyleStyle;
+            this.currentPreviewFont = new Font(StiSignatureFontsHelper.GetFont(this.currentSignature.Type.Style), 16f);
             this.currentSignature.Type.CustomFont = item.SelectStyleCustomFont;
             this.currentSignature.Draw.Image = item.SignatureImageBytes;
 

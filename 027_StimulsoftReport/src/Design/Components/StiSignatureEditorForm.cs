@@ -319,12 +319,13 @@ namespace Stimulsoft.Report.Design.Components
                 try
                 {
                     // Bitmap(Image, Size) resamples the stored drawing to the current paint
-                    // rectangle, whatever size it was saved at. If decoding throws, the empty
-                    // catch leaves signatureDrawImage null, and Save then stores null bytes.
+                    // rectangle, whatever size it was saved at. If decoding throws, an empty
+                    // bitmap of that size is used.
                     this.signatureDrawImage = new Bitmap(Image.FromStream(new MemoryStream(this.signature.SignatureImageBytes)), paintRect.Size.ToSize());
                 }
                 catch
                 {
+                    this.signatureDrawImage = new Bitmap((int)paintRect.Size.Width, (int)paintRect.Size.Height);
                 }
             }
             else
@@ -561,6 +562,7 @@ namespace Stimulsoft.Report.Design.Components
             this.signature.Type.FullName = item.SelectStyleFullName;
             this.signature.Type.Initials = item.SelectStyleInitials;
             this.signature.Type.Style = item.SelectStyleStyle;
+            this.currentPreviewFont = new Font(StiSignatureFontsHelper.GetFont(this.signature.Type.Style), 16);
             this.signature.Type.CustomFont = item.SelectStyleCustomFont;
 
             this.signature.SignatureImageBytes = item.SignatureImageBytes;

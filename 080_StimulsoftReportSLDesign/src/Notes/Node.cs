@@ -195,7 +195,12 @@ namespace Stimulsoft.Report.SLDesign.Notes
         private Image GetImageUIElement()
         {
             if (this.ImageObject != null)
+            {
+                // A rebuilt row reuses the same image, so it is taken from any earlier header.
+                var oldPanel = this.ImageObject.Parent as Panel;
+                if (oldPanel != null) oldPanel.Children.Remove(this.ImageObject);
                 return this.ImageObject;
+            }
             return StiSLDictionaryImageCache.GetImage(this.Image);
         }
 

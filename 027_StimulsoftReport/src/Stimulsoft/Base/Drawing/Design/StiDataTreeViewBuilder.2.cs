@@ -1364,7 +1364,7 @@ namespace Stimulsoft.Base.Drawing.Design
         private void TreeView_DoubleClick(object sender, EventArgs e)
         {
             var view = sender as TreeView;
-            if (!IsSelectedNodeCompatible(view.SelectedNode))
+            if (view.SelectedNode == null || !IsSelectedNodeCompatible(view.SelectedNode))
                 return;
 
             string path = null;

@@ -1372,13 +1372,13 @@ namespace Stimulsoft.Base.Drawing.Design
         /// <summary>
         /// Commits the selected node. A column gives its full column path and a variable gives its
         /// name. A data source with combos gives "DS.Value;DS.Label", or only "DS.Value" when no
-        /// label is chosen. Any node that yields no path, such as the None node, removes the
-        /// binding instead.
+        /// label is chosen. A variable category commits nothing. Any other node that yields no
+        /// path, such as the None node, removes the binding instead.
         /// </summary>
         private void TreeView_DoubleClick(object sender, EventArgs e)
         {
             var treeview = sender as TreeView;
-            if (!IsSelectedNodeCompatible(treeview.SelectedNode))
+            if (treeview.SelectedNode == null || !IsSelectedNodeCompatible(treeview.SelectedNode))
                 return;
 
             string path = null;
@@ -1386,7 +1386,11 @@ namespace Stimulsoft.Base.Drawing.Design
                 path = StiDataBuilder.GetColumnPathFromNode(treeview.SelectedNode, true, false);
 
             if (treeview.SelectedNode.Tag is StiVariable var)
+            {
+                if (var.IsCategory)
+                    return;
                 path = var.Name;
+            }
 
             if (treeview.SelectedNode.Tag is StiDataSource dataSource && this.comboBoxValues != null && this.comboBoxLabels != null)
             {

@@ -1358,8 +1358,9 @@ namespace Stimulsoft.Base.Drawing.Design
 
         /// <summary>
         /// Builds the path from the selection: a column path, a variable name, or, for a data
-        /// source, "Src.Value;Src.Label", or just "Src.Value" when no label is chosen. Any node
-        /// that yields no path, including None, removes the binding instead.
+        /// source, "Src.Value;Src.Label", or just "Src.Value" when no label is chosen. A variable
+        /// category commits nothing. Any other node that yields no path, including None, removes
+        /// the binding instead.
         /// </summary>
         private void TreeView_DoubleClick(object sender, EventArgs e)
         {
@@ -1371,7 +1372,11 @@ namespace Stimulsoft.Base.Drawing.Design
             if (view.SelectedNode.Tag is StiDataColumn)
                 path = StiDataBuilder.GetColumnPathFromNode(view.SelectedNode, true, false);
             if (view.SelectedNode.Tag is StiVariable variable)
+            {
+                if (variable.IsCategory)
+                    return;
                 path = variable.Name;
+            }
             if (view.SelectedNode.Tag is StiDataSource dataSource
                 && this.comboBoxValues != null && this.comboBoxLabels != null)
             {

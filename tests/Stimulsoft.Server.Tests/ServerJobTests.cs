@@ -154,6 +154,18 @@ namespace Stimulsoft.Server.Tests
             Assert.Equal("%PDF", Encoding.ASCII.GetString(bytes, 0, 4));
             Assert.Equal("PK", Encoding.ASCII.GetString(excel.DownloadToArray(), 0, 2));
         }
+
+        [Fact]
+        public void AnHourlySchedulerSavedAtMinuteZeroComesBackAtMinuteZero()
+        {
+            var connection = server.Login(server.NewUser());
+            var scheduler = connection.Items.Root.NewScheduler("On the hour", StiSchedulerIdent.Hourly);
+            ((StiHourlyScheduler)scheduler.Scheduler).RunAtMinute = 0;
+            scheduler.Save();
+
+            var stored = connection.Items.Root.FetchChilds().OfType<StiSchedulerItem>().Single(i => i.Key == scheduler.Key);
+            Assert.Equal(0, ((StiHourlyScheduler)stored.Scheduler).RunAtMinute);
+        }
     }
 
     /// <summary>

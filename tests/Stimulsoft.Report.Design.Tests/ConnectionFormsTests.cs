@@ -96,6 +96,34 @@ namespace Stimulsoft.Report.Design.Tests
             }
         }
 
+        /// <summary>
+        /// The JSON connection form's gallery of the report's JSON resources: clicking another resource than the checked
+        /// one checks it alone and points the path at it.
+        /// </summary>
+        [Fact]
+        public void ClickingAnotherResourceInTheJsonFormsGalleryPicksIt()
+        {
+            var report = new StiReport();
+            report.Dictionary.Resources.Add(new StiResource("First", StiResourceType.Json, new byte[] { 91, 93 }));
+            report.Dictionary.Resources.Add(new StiResource("Second", StiResourceType.Json, new byte[] { 91, 93 }));
+
+            using (var form = new StiJsonDatabaseEditForm(report, null))
+            {
+                form.bePathData.Text = Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateResourceName("First");
+                form.Show();
+                var gallery = DesignerDialogs.Field<ScrollableControl>(form, "listResources");
+                for (var until = DateTime.Now.AddSeconds(10); gallery.Controls.Count < 2 && DateTime.Now < until;)
+                    Application.DoEvents();
+
+                var buttons = gallery.Controls.OfType<Stimulsoft.Controls.StiImageButton>().ToList();
+                var second = buttons.Single(b => ((StiResource)b.Tag).Name == "Second");
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(second, new object[] { EventArgs.Empty });
+
+                Assert.Equal(Stimulsoft.Report.Helpers.StiHyperlinkProcessor.CreateResourceName("Second"), form.bePathData.Text);
+                Assert.Equal(new[] { second }, buttons.Where(b => b.Checked));
+            }
+        }
+
         [Fact]
         public void ANewPostgreSqlConnectionOpensItsFormWhoseTestConnectsOrTellsTheServersError()
         {

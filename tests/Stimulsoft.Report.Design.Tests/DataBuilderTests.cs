@@ -296,5 +296,43 @@ namespace Stimulsoft.Report.Design.Tests
             Assert.True(((StiVariable)Child(variables, "Rates").Tag).IsCategory);
             Assert.Contains(variables.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>().Prepend(n)), n => n.Tag == tax);
         }
+
+        /// <summary>
+        /// The data binding panel with a search that finds nothing: its tree is empty, and OK leaves the binding as it is.
+        /// </summary>
+        [Fact]
+        public void OkOnABindingSearchThatFindsNothingDoesNothing()
+        {
+            var report = new StiReport();
+            for (var index = 0; index < 11; index++)
+                report.Dictionary.Variables.Add(new StiVariable("", "Value" + index, "Value" + index, typeof(string), "", false));
+            var text = new Stimulsoft.Report.Components.StiText { Name = "Text1" };
+            report.Pages[0].Components.Add(text);
+
+            using (var form = new Form())
+            {
+                var panel = new Stimulsoft.Base.Drawing.Design.StiDataTreeViewBuilder(null, text, "Text").CreateDataBindingPanel();
+                form.Controls.Add(panel);
+                form.Show();
+                var controls = Descendants(panel).ToList();
+                controls.OfType<Stimulsoft.Report.Design.Controls.StiSearchBox>().Single().Text = "zzzz";
+                Assert.Null(controls.OfType<TreeView>().Single().SelectedNode);
+
+                var ok = controls.OfType<Button>().Single(b => b.Text == "Ok");
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ok, new object[] { System.EventArgs.Empty });
+
+                Assert.False(Stimulsoft.Base.StiAppBindingHelper.IsBindingSpecified(text, "Text"));
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in Descendants(child))
+                    yield return grandChild;
+            }
+        }
     }
 }

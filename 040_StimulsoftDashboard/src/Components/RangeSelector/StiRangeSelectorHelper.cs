@@ -363,7 +363,7 @@ namespace Stimulsoft.Dashboard.Components.RangeSelector
         {
             // The quoted slashes stay literal, so dates always read month/day/year whatever the
             // culture's date separator.
-            return dateTime.ToString("MM'/'dd'/'yyyy");
+            return dateTime.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static bool IsArgumentDateTime(StiRangeSelectorElement element)

@@ -85,8 +85,8 @@ namespace Stimulsoft.Dashboard.Viewer.Wpf.Controls.Table
                     {
                         // Dates are stored as month/day/year with literal slashes, e.g.
                         // 03/07/2024, so reading parses the same shape.
-                        value = zone.datePickerValue.CurrentlySelectedDate.ToString("MM'/'dd'/'yyyy");
-                        value2 = zone.datePickerValue2.CurrentlySelectedDate.ToString("MM'/'dd'/'yyyy");
+                        value = zone.datePickerValue.CurrentlySelectedDate.ToString("MM'/'dd'/'yyyy", CultureInfo.InvariantCulture);
+                        value2 = zone.datePickerValue2.CurrentlySelectedDate.ToString("MM'/'dd'/'yyyy", CultureInfo.InvariantCulture);
                     }
                 }
 

@@ -620,7 +620,7 @@ namespace Stimulsoft.Dashboard.Helpers
                     // The quoted slashes keep "/" literal. Without the quotes the current
                     // culture's date separator would be used, for example "." under some cultures.
                     if (dataColumn.Type.IsDateType())
-                        value = DateTime.Now.ToString("MM'/'dd'/'yyyy");
+                        value = DateTime.Now.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     else if (dataColumn.Type.IsNumericType())
                         value = "0";
                 }
@@ -649,7 +649,7 @@ namespace Stimulsoft.Dashboard.Helpers
                 if (dataColumn?.GetDataType() != null)
                 {
                     if (dataColumn.GetDataType().IsDateType())
-                        value = DateTime.Now.ToString("MM'/'dd'/'yyyy");
+                        value = DateTime.Now.ToString("MM'/'dd'/'yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     else if (dataColumn.GetDataType().IsNumericType())
                         value = "0";
                 }

@@ -23,9 +23,7 @@ namespace Stimulsoft.Dashboard.Render
         #region Methods
         public IEnumerable<StiIndicatorIteration> Render(StiIndicatorElement element, StiDataTable dataTable)
         {
-            // The report culture is set while parsing and formatting and restored in finally. The
-            // result is a lazy query, so any work left undone when the method returns runs under
-            // the caller's culture.
+            // The report culture is set while parsing and formatting and restored in finally.
             var prevCulture = StiCultureHelper.Set(element?.Report);
             try
             {
@@ -47,7 +45,7 @@ namespace Stimulsoft.Dashboard.Render
                 iterations = ProcessVariationSort(element, iterations);
                 iterations = ProcessTopNElements(element, iterations);
 
-                return iterations;
+                return iterations.ToList();
             }
             finally
             {

@@ -41,6 +41,7 @@ namespace Stimulsoft.Dashboard.Render
                     var series = RenderSeries(element, valueMeter, seriesKey, chart);
                     if (series is not IStiFinancialSeries finSeries)
                     {
+                        valueMeterIndex++;
                         continue;
                     }
 
@@ -95,7 +96,7 @@ namespace Stimulsoft.Dashboard.Render
                         finSeries.ValuesHigh = Enumerable.Repeat<double?>(10, series.Arguments.Length).ToArray();
                     }
 
-                    var argumentsIndex = GetArgumentIndex(dataTable, index);
+                    var argumentsIndex = GetArgumentIndex(dataTable, valueMeterIndex);
                     if (argumentsIndex != -1)
                     {
                         // Arguments are replaced only when an argument column exists. Otherwise

@@ -404,5 +404,29 @@ namespace Stimulsoft.Dashboard.Tests
                 Assert.True(dark > 20, $"{dark} dark pixels");
             }
         }
+
+        [Fact]
+        public void RangeSelectorStartsAtItsInitialRangeInsideTheData()
+        {
+            SalesReport(out var dashboard);
+            var selector = new StiRangeSelectorElement
+            {
+                Name = "RangeSelector1",
+                Arguments = new StiArgumentRangeSelectorMeter("Sales.Amount", "Amount"),
+                InitialValue = "12",
+                InitialToValue = "20"
+            };
+            dashboard.Components.Add(selector);
+
+            var range = StiRangeSelectorHelper.GetRangeInitialValue(selector);
+            Assert.Equal(12m, range.From);
+            Assert.Equal(20m, range.To);
+
+            // Without an initial range the selection spans the data (10 to 30).
+            selector.InitialValue = selector.InitialToValue = "";
+            range = StiRangeSelectorHelper.GetRangeInitialValue(selector);
+            Assert.Equal(10m, range.From);
+            Assert.Equal(30m, range.To);
+        }
     }
 }

@@ -428,5 +428,29 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.Equal(10m, range.From);
             Assert.Equal(30m, range.To);
         }
+
+        [Fact]
+        public void IndicatorOfSeveralSeriesIsPaintedIntoAZeroSizedViewWithoutHanging()
+        {
+            SalesReport(out var dashboard);
+            var indicator = new StiIndicatorElement
+            {
+                Name = "Indicator1",
+                Value = new StiValueIndicatorMeter("Sum(Sales.Amount)", "Amount"),
+                Series = new StiSeriesIndicatorMeter("Sales.Region", "Region")
+            };
+            dashboard.Components.Add(indicator);
+            var data = StiElementDataCache.GetOrCreate(indicator);
+
+            // The viewer lays the atom out over its control, here one of no size yet.
+            var painted = System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var bitmap = new System.Drawing.Bitmap(1, 1))
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    Stimulsoft.Dashboard.Drawing.Atoms.StiElementAtom.PaintElement(g, new Stimulsoft.Base.Drawing.RectangleD(0, 0, 0, 0), indicator, data);
+            });
+            Assert.True(painted.Wait(20000), "the layout of the indicators does not end");
+        }
+
     }
 }

@@ -452,5 +452,21 @@ namespace Stimulsoft.Dashboard.Tests
             Assert.True(painted.Wait(20000), "the layout of the indicators does not end");
         }
 
+        [Fact]
+        public void IndicatorKeepsAGeneralTargetFormatInJson()
+        {
+            var report = SalesReport(out var dashboard);
+            dashboard.Components.Add(new StiIndicatorElement
+            {
+                Name = "Indicator1",
+                TargetFormat = new Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService()
+            });
+
+            var loaded = new StiReport();
+            loaded.LoadFromJson(report.SaveToJsonString());
+
+            var indicator = (StiIndicatorElement)loaded.GetComponentByName("Indicator1");
+            Assert.IsType<Stimulsoft.Report.Components.TextFormats.StiGeneralFormatService>(indicator.TargetFormat);
+        }
     }
 }

@@ -120,7 +120,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.Button = new StiButton3();
             this.Button.Click += (s, e) =>
             {
-                var code = this.Value.ToString();
+                var code = this.Value == null ? string.Empty : this.Value.ToString();
                 StiWpfTextEditor.EditText(report, ref code, StiCodeEditorMode.EditorText, null, true, null);
                 this.Value = code;
                 if (this.Text.Length == 0)

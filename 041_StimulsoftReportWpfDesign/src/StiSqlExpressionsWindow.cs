@@ -151,7 +151,7 @@ namespace Stimulsoft.Report.WpfDesign
             {
                 string it = this.exps[i];
 
-                if (it != null && it.Length > 1 && it[0] == '{')
+                if (it != null && it.Length > 1 && it[0] == '{' && this.sqlSource != null && this.sqlSource.AllowExpressions)
                 {
                     text += ((StiTextBox)this.texts[index++]).Text;
                 }
@@ -310,6 +310,8 @@ namespace Stimulsoft.Report.WpfDesign
                 foreach (StiDataParameter parameter in source.Parameters)
                 {
                     var currentType = source.ConvertDbTypeToType(parameter.Type);
+
+                    this.container.RowDefinitions.AddRow(1, GridUnitType.Auto);
 
                     var label = new StiLabel
                     {

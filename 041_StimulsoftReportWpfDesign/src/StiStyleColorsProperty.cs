@@ -44,9 +44,9 @@ namespace Stimulsoft.Report.WpfDesign
         {
             var colors = this.Value as System.Drawing.Color[];
 
-            // Square brackets mark an array with exactly one colour; any other count, or a null
+            // Square brackets mark an array with at least one colour; an empty array, or a null
             // value, gets round brackets.
-            if (colors != null && colors.Length == 1)
+            if (colors != null && colors.Length > 0)
             {
                 this.Text = "[" + StiLocalization.Get("PropertyMain", "StyleColors") + "]";
                 return;

@@ -173,6 +173,8 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void UpdateSelection()
         {
+            if (lbFormats.SelectedItem == null) return;
+
             var _formatService = ((ListBoxItem)lbFormats.SelectedItem).Tag as StiFormatService;
 
             if (!_formatService.IsFormatStringFromVariable)

@@ -317,7 +317,8 @@ namespace Stimulsoft.Report.WpfDesign
                 return;
 
             this.storedSqlCommand = this.sqlSource.SqlCommand;
-            this.sqlSource.SqlCommand = this.codeEditorSqlCommand.Text;
+            if (!(this.sqlSource is StiGraphQLSource))
+                this.sqlSource.SqlCommand = this.codeEditorSqlCommand.Text;
         }
 
         private void RestoreSqlCommand()
@@ -381,6 +382,7 @@ namespace Stimulsoft.Report.WpfDesign
                 }
                 catch (Exception e)
                 {
+                    this.RestoreSqlCommand();
                     this.ShowErrorMessage(e.Message);
                 }
             }
@@ -393,9 +395,9 @@ namespace Stimulsoft.Report.WpfDesign
 
         private void BuildCompleted()
         {
-            // The build can finish after the window has closed. Touching controls or restoring
-            // state past that point is skipped.
-            if (this.isFormClosing) return;
+            // The build can finish after the window has closed. The stored command is still
+            // restored, but touching controls past that point is skipped.
+            if (this.isFormClosing) { this.RestoreSqlCommand(); return; }
 
             try
             {

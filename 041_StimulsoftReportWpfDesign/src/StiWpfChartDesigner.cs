@@ -33,9 +33,10 @@ namespace Stimulsoft.Report.WpfDesign
             }
             // A null result from closing the window counts as a cancel.
             bool dialogResult = window.ShowDialog().GetValueOrDefault();
-            // Refreshes the designer whether the user accepted or cancelled; this line needs a
-            // designer present, although the owner step above allows for its absence.
-            StiWpfDesignerUpdate.Update((StiWpfDesignerControl)component.Report.Designer.DesignerControl, component);
+            // Refreshes the designer whether the user accepted or cancelled, when a designer is
+            // present, as the owner step above also allows for its absence.
+            if (component.Report.Designer != null)
+                StiWpfDesignerUpdate.Update((StiWpfDesignerControl)component.Report.Designer.DesignerControl, component);
 
             if (!dialogResult) return DialogResult.Cancel;
 

@@ -216,6 +216,7 @@ namespace Stimulsoft.Report.WpfDesign
                 // Relies on the StiGroupSummaryType values matching their declaration order,
                 // 0..n-1, because the combo items are added from Enum.GetNames in that order.
                 this.comboBoxSummaryType.SelectedIndex = (int)(this.group as StiGroupHeaderBand).SummaryType;
+                this.CodeEditorSummary = (this.group as StiGroupHeaderBand).SummaryExpression.Value;
             }
             // The assigned value is not used; the setter always loads the group's condition.
             this.CodeEditorText = this.group.Condition.Value;
@@ -287,6 +288,7 @@ namespace Stimulsoft.Report.WpfDesign
             if (this.group is StiGroupHeaderBand)
             {
                 (this.group as StiGroupHeaderBand).SummaryType = (StiGroupSummaryType)this.comboBoxSummaryType.SelectedIndex;
+                (this.group as StiGroupHeaderBand).SummaryExpression.Value = this.CodeEditorSummary;
             }
 
             // Only the tab that is open when OK is pressed decides the condition. Edits made on

@@ -311,7 +311,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// <returns></returns>
         public static string GetDefaultDockingPanelsConfigPath()
         {
-            var path = StiWpfDesigner.DefaultDesignerConfigPath;
+            var path = StiWpfDesigner.DefaultDockingPanelsConfigPath;
 
             if (string.IsNullOrEmpty(path))
             {

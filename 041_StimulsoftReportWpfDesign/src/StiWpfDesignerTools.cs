@@ -430,13 +430,12 @@ namespace Stimulsoft.Report.WpfDesign
                         if (Designer != null)
                             dataBandPlacementWizardWindow.Owner = StiWindowHelper.FindWindow(Designer.DesignerControl as StiWpfDesignerControl);                    
                         
-                        // On choosing the table placement the data band is removed from the page's
-                        // components and replaced by the wizard's table. A band dropped into a
-                        // nested container is not in that collection.
+                        // On choosing the table placement the data band is removed from its parent's
+                        // components and replaced by the wizard's table on the page.
                         if (dataBandPlacementWizardWindow.ShowDialog() == true &&
                             dataBandPlacementWizardWindow.PlacementCompanent == StiPlacementCompanentWizard.Table)
                         {
-                            container.Components.Remove(databand);
+                            databand.Parent.Components.Remove(databand);
 
                             var table = dataBandPlacementWizardWindow.Table;
                             container.Components.Add(table);

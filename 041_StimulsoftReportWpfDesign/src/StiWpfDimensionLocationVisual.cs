@@ -43,7 +43,11 @@ namespace Stimulsoft.Report.WpfDesign
             StiWpfDrawing.DrawLine(dc, Pens.Blue, rect.BottomLeft, rect.BottomRight);
             StiWpfDrawing.DrawLine(dc, Pens.Blue, rect.BottomRight, rect.TopRight);
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title))
+            {
+                dc.Pop();
+                return;
+            }
 
             FormattedText ft = new FormattedText(Title, System.Globalization.CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface("Arial"), 9, Brushes.Blue, StiScaleUI.Factor);
             // Right edge minus text width minus 2 leaves a 2-unit gap before the right border

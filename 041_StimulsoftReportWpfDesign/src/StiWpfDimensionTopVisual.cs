@@ -62,7 +62,7 @@ namespace Stimulsoft.Report.WpfDesign
                 drawText = false;
             }
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title)) drawText = false;
 
             if (drawText)
             {

@@ -1988,6 +1988,7 @@ namespace Stimulsoft.Report.WpfDesign
 
             try
             {
+                GetMenuItem("DefaultLanguage").Click -= OnSelectLanguageClick;
                 AddMenuItem("miFileSelectLanguage", "DefaultLanguage", StiLocalization.Get("FormOptions", "Default"),
                     OnSelectLanguageClick);
 
@@ -2020,6 +2021,7 @@ namespace Stimulsoft.Report.WpfDesign
                             // same name share one ID: GetMenuItem returns the same item, and it is
                             // added to the submenu twice.
                             string itemId = "Language" + name;
+                            GetMenuItem(itemId).Click -= OnSelectLanguageClick;
                             AddMenuItem("miFileSelectLanguage", itemId, name, OnSelectLanguageClick);
                             // Localization holds a bare file name (see SetLocalization), so it is
                             // compared with file.Name and not the full path.

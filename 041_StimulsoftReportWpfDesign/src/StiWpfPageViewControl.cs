@@ -33,8 +33,8 @@ namespace Stimulsoft.Report.WpfDesign
     {
         #region Fields
         /// <summary>
-        /// Owning designer; the constructor dereferences it, so the parameterless constructor,
-        /// which passes null, cannot complete.
+        /// Owning designer; null when the control is created through the parameterless
+        /// constructor.
         /// </summary>
         private StiWpfDesignerControl designer;
         private RectangleD selectedRectangle;
@@ -345,7 +345,7 @@ namespace Stimulsoft.Report.WpfDesign
         }
 
         /// <summary>
-        /// designer must not be null: its Info is read right away for the grid settings.
+        /// When designer is not null its Info is read right away for the grid settings.
         /// </summary>
         public StiWpfPageViewControl(StiWpfDesignerControl designer)
         {
@@ -357,14 +357,17 @@ namespace Stimulsoft.Report.WpfDesign
             this.horRollerLine.PageView = this;
             this.verRollerLine.PageView = this;
             this.pageContentVisual.PageView = this;
-            this.pageContentVisual.StoredShowGrid = designer.Info.ShowGrid;
-            this.pageContentVisual.GridOpacity = designer.Info.ShowGrid ? 1 : 0;
-            this.pageContentVisual.StoredGridMode = designer.Info.GridMode;
-            this.pageContentVisual.StoredGridSizeCm = designer.Info.GridSizeCentimetres;
-            this.pageContentVisual.StoredGridSizeHi = designer.Info.GridSizeHundredthsOfInch;
-            this.pageContentVisual.StoredGridSizeIn = designer.Info.GridSizeInch;
-            this.pageContentVisual.StoredGridSizeMm = designer.Info.GridSizeMillimeters;
-            this.pageContentVisual.StoredGridSizePx = designer.Info.GridSizePixels;
+            if (designer != null)
+            {
+                this.pageContentVisual.StoredShowGrid = designer.Info.ShowGrid;
+                this.pageContentVisual.GridOpacity = designer.Info.ShowGrid ? 1 : 0;
+                this.pageContentVisual.StoredGridMode = designer.Info.GridMode;
+                this.pageContentVisual.StoredGridSizeCm = designer.Info.GridSizeCentimetres;
+                this.pageContentVisual.StoredGridSizeHi = designer.Info.GridSizeHundredthsOfInch;
+                this.pageContentVisual.StoredGridSizeIn = designer.Info.GridSizeInch;
+                this.pageContentVisual.StoredGridSizeMm = designer.Info.GridSizeMillimeters;
+                this.pageContentVisual.StoredGridSizePx = designer.Info.GridSizePixels;
+            }
 
             this.dimensionLocation.PageView = this;
             this.dimensionLeft.PageView = this;
@@ -411,7 +414,8 @@ namespace Stimulsoft.Report.WpfDesign
 
             // Matched by the unsubscribe in Dispose; without Dispose the designer keeps this
             // control alive.
-            designer.ZoomChanged += this.OnZoomChanged;
+            if (designer != null)
+                designer.ZoomChanged += this.OnZoomChanged;
         }
     }
 }

@@ -67,8 +67,10 @@ namespace Stimulsoft.Report.WpfDesign
         {
             get
             {
-                // This getter always returns RTF, even when the value was set as plain text. It
-                // throws if called before the editor exists.
+                // This getter returns RTF once the editor exists, even when the value was set as
+                // plain text. Before that it returns the buffered value.
+                if (this.rtbCodeEditor == null)
+                    return this.textRtf ?? this.text;
                 return rtbCodeEditor.Rtf;
             }
             set
@@ -327,9 +329,9 @@ namespace Stimulsoft.Report.WpfDesign
         {
             if (!this.locked)
             {
-                // Bullets can only be switched on here. The button never clears them, and
-                // RefreshParam does not update its state.
-                this.rtbCodeEditor.SelectionBullet = true;
+                // The button switches bullets of the selection on or off, and RefreshParam does
+                // not update its state.
+                this.rtbCodeEditor.SelectionBullet = !this.rtbCodeEditor.SelectionBullet;
                 RefreshParam();
             }
         }

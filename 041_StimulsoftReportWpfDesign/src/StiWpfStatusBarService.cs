@@ -814,12 +814,20 @@ namespace Stimulsoft.Report.WpfDesign
 
         #region Methods.Dispose
         /// <summary>
-        /// Only the control references are dropped. The handlers subscribed in Init are not
-        /// detached here.
+        /// The control references are dropped and the account save handlers are detached. The
+        /// other handlers subscribed in Init are not detached here.
         /// </summary>
         public override void Dispose()
         {
             base.Dispose();
+
+            if (StiAccountSettings.CurrentAccount != null)
+            {
+                StiAccountSettings.CurrentAccount.GoogleDriveActions.SaveReportStart -= Actions_SaveReportStart;
+                StiAccountSettings.CurrentAccount.GoogleDriveActions.SaveReportCompleted -= Actions_SaveReportCompleted;
+                StiAccountSettings.CurrentAccount.Actions.SaveReportStart -= Actions_SaveReportStart;
+                StiAccountSettings.CurrentAccount.Actions.SaveReportCompleted -= Actions_SaveReportCompleted;
+            }
 
             this.sbpComponent = null;
             this.sbpLocation = null;

@@ -110,9 +110,8 @@ namespace Stimulsoft.Report.WpfDesign
         private void Refresh(object sender, EventArgs e)
         {
             if (!this.Designer.IsToolBarsPresent) return;
-            // When ShowStyles is off gridStyle stays null; the cast below then fails, so this
-            // branch assumes the grid exists.
-            if (this.ToolBar.Visibility == Visibility.Visible && (this.Report != null))
+            // When ShowStyles is off gridStyle stays null, so this branch is skipped.
+            if (this.ToolBar.Visibility == Visibility.Visible && (this.Report != null) && (this.gridStyle != null))
             {
                 ((Panel)this.gridStyle).Children.Clear();
 
@@ -294,9 +293,9 @@ namespace Stimulsoft.Report.WpfDesign
 
         public override void Dispose()
         {
+            if (this.Designer != null) this.Designer.RefreshDesigner -= new EventHandler(this.Refresh);
             base.Dispose();
-            // Only references are dropped; the RefreshDesigner subscription is left in place, and
-            // Refresh checks gridStyle for null before using it.
+            // The RefreshDesigner subscription is removed and references are dropped.
             this.tbStyleDesigner = null;
             this.gridStyle = null;
         }

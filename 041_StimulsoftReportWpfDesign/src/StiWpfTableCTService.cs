@@ -14,13 +14,13 @@ using System.Windows.Controls;
 namespace Stimulsoft.Report.WpfDesign
 {
     /// <summary>
-    /// Builds the "Table" submenu shown when every selected component on a dashboard page is a cell
+    /// Builds the "Table" submenu shown when every selected component on a report page is a cell
     /// of one table; each item service receives that table directly.
     /// </summary>
     public class StiWpfTableCTService : StiWpfCTService
     {
         #region Properties
-        public override StiPageType PageType => StiPageType.Dashboard;
+        public override StiPageType PageType => StiPageType.Page;
 
         public override string GroupCategory => "object";
 

@@ -216,9 +216,9 @@ namespace Stimulsoft.Report.WpfDesign
 					{
 						StiButton3 button = null;
 						this.Add(ref button, buttonInfo.ScaleImage, buttonInfo.Text, buttonInfo.EventHandler);
-						// Text replaces the image set by Add, so the button shows its text, not
-						// its icon.
-						button.Content = buttonInfo.Text;
+						// A non-empty text replaces the image set by Add, so the button shows its
+						// text, not its icon.
+						if (!string.IsNullOrEmpty(buttonInfo.Text)) button.Content = buttonInfo.Text;
 					}
 				}
 			}

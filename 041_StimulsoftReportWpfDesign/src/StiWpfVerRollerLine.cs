@@ -88,6 +88,7 @@ namespace Stimulsoft.Report.WpfDesign
             this.Content = verticalRuller;
 
             var selectedRect = this.GetRollerRect();
+            selectedRect.Y += this.PageView.ScrollViewer.VerticalOffset;
             this.selectedRectangle = new Rectangle
             {
                 VerticalAlignment = VerticalAlignment.Top,

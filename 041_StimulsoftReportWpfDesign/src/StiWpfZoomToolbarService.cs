@@ -100,7 +100,7 @@ namespace Stimulsoft.Report.WpfDesign
         /// </summary>
         private void OnRefreshDesigner(object sender, EventArgs e)
         {
-            if (Designer.Report == null) return;
+            if (Designer.Report == null || sliderZoom == null) return;
 
             this.lockZoom = true;
             // Report zoom is a factor and the slider is in percent, so a zoom of 1.25 shows as
@@ -154,7 +154,7 @@ namespace Stimulsoft.Report.WpfDesign
             ToolBar.SetValue(DockPanel.DockProperty, Dock.Right);
 
             // The label and slider exist only when ShowZoomSlider is on; otherwise sliderZoom
-            // stays null and OnRefreshDesigner would fail on it.
+            // stays null and OnRefreshDesigner skips it.
             if (ShowZoomSlider)
             {
                 this.labelZoom = new TextBlock

@@ -122,11 +122,11 @@ namespace Stimulsoft.Report.WpfDesign.Styles
         {
             conditions.Clear();
 
-            // The rows are read from last to first, so the collection ends up in reverse list
-            // order. For example, rows A, B, C are written as C, B, A. BuildConditions reads the
+            // The rows are read from first to last, so the collection keeps list order. For
+            // example, rows A, B, C are written as A, B, C. BuildConditions reads the
             // collection forward, so any change to either loop's direction changes the order the
             // style receives.
-            for (int index = listBoxConditions.Items.Count - 1; index >= 0; index--)
+            for (int index = 0; index < listBoxConditions.Items.Count; index++)
             {
                 // This is a hard cast, so every list item must be a StiListBoxItemWithDelete or it
                 // throws. Rows whose Tag is not a zone control are skipped rather than written.

@@ -240,6 +240,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
         {
             var ms = new System.IO.MemoryStream();
             netBitmap.ConvertAndSave(ms, System.Drawing.Imaging.ImageFormat.Png);
+            ms.Position = 0;
             var bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
             bitmapImage.BeginInit();
             bitmapImage.StreamSource = ms;

@@ -342,8 +342,8 @@ namespace Stimulsoft.Report.WpfDesign.Viewer
         {
             if (!locked)
             {
-                // Only the live viewer changes here; the settings flags are left as they are.
                 this.viewerControl.Viewer.ShowHorScrollBar = this.cbHorScrollBar.IsChecked.Value;
+                settings ^= StiPreviewSettings.HorScrollBar;
             }
         }
 

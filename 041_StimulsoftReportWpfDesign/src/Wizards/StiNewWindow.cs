@@ -40,10 +40,10 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 			groupWizardsLabel.Text = StiLocalization.Get("Wizards", "groupWizards").Replace("&", "").Replace("...", "");
 			groupTemplatesLabel.Text = StiLocalization.Get("Wizards", "groupTemplates").Replace("&", "").Replace("...", "");
 
-			designer.TextToTextBlock(biBlankReportLabel, StiLocalization.Get("Wizards", "BlankReport").Replace("&", "").Replace("...", ""));
-			designer.TextToTextBlock(biReportWizardLabel, StiLocalization.Get("Wizards", "UsingReportWizard").Replace("&", "").Replace("...", ""));
-			designer.TextToTextBlock(biTemplatesLabel, StiLocalization.Get("Wizards", "FromReportTemplate").Replace("&", "").Replace("...", ""));
-			designer.TextToTextBlock(biReportOpenLabel, StiLocalization.Get("Wizards", "OpenExistingReport").Replace("&", "").Replace("...", ""));
+			designer?.TextToTextBlock(biBlankReportLabel, StiLocalization.Get("Wizards", "BlankReport").Replace("&", "").Replace("...", ""));
+			designer?.TextToTextBlock(biReportWizardLabel, StiLocalization.Get("Wizards", "UsingReportWizard").Replace("&", "").Replace("...", ""));
+			designer?.TextToTextBlock(biTemplatesLabel, StiLocalization.Get("Wizards", "FromReportTemplate").Replace("&", "").Replace("...", ""));
+			designer?.TextToTextBlock(biReportOpenLabel, StiLocalization.Get("Wizards", "OpenExistingReport").Replace("&", "").Replace("...", ""));
 		}
 
 		private void BuildWizards()
@@ -398,8 +398,8 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 		#endregion
 
 		/// <summary>
-		/// This overload leaves designer null. The wizard handlers and Localize dereference
-		/// designer without a null check, so those paths need the designer overload.
+		/// This overload leaves designer null. The wizard handlers dereference designer
+		/// without a null check, so those paths need the designer overload.
 		/// </summary>
 		public StiNewWindow(StiReport masterReport) : this(null, masterReport) { }
 

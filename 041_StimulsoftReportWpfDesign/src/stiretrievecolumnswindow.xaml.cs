@@ -109,7 +109,7 @@ namespace Stimulsoft.Report.WpfDesign
                         {
                             column2.Type = typeof(DateTime?);
                         }
-                        else if (column2.Type == typeof(TimeSpan) || column2.Type == typeof(TimeSpan?) && StiOptions.Dictionary.UseNullableTimeSpan)
+                        else if ((column2.Type == typeof(TimeSpan) || column2.Type == typeof(TimeSpan?)) && StiOptions.Dictionary.UseNullableTimeSpan)
                         {
                             column2.Type = typeof(TimeSpan?);
                         }

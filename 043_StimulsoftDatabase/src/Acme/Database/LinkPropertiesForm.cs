@@ -190,7 +190,7 @@ namespace Stimulsoft.Database
 			{
 				this.LoadObjects(false);
 				this.panelExpression.Visible = true;
-				this.textExpression.Text = this.expr.SimpleSQL(IdentQuotation.IfNeed, ObjectPrefixSkippingEnum.SkipAll, null, null);
+				this.textExpression.Text = (this.expr != null) ? this.expr.SimpleSQL(IdentQuotation.IfNeed, ObjectPrefixSkippingEnum.SkipAll, null, null) : String.Empty;
 				sz = this.ClientSize;
 				// With designer sizes this is 73 + 48 + 50 = 171.
 				this.ClientSize = new Size(sz.Width, this.panelObjects.Height + this.panelExpression.Height + this.panelButtons.Height);
@@ -265,7 +265,7 @@ namespace Stimulsoft.Database
 			// editor.
 			if (this.DialogResult == DialogResult.OK)
 				if (this.panelExpression.Visible)
-					this.l.QueryBuilder.SyntaxProvider.ParseLogicalExpression(this.textExpression.Text, true);
+					this.newExpr = (SQLExpressionItem)this.l.QueryBuilder.SyntaxProvider.ParseLogicalExpression(this.textExpression.Text, true);
 		}
 
 		#endregion Methods

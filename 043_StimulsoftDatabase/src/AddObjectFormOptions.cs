@@ -298,8 +298,7 @@ namespace Stimulsoft.Database
 		}
 
 		/// <summary>
-		/// ImageIndexQueries and the Show* flags are not copied. BeginUpdate has no matching
-		/// EndUpdate here.
+		/// ImageIndexQueries and the Show* flags are not copied.
 		/// </summary>
 		public override void Assign(object Source)
 		{
@@ -316,6 +315,7 @@ namespace Stimulsoft.Database
 				MinimumSize = ((AddObjectFormOptions)Source).MinimumSize;
 				Width = ((AddObjectFormOptions)Source).Width;
 				Height = ((AddObjectFormOptions)Source).Height;
+				EndUpdate();
 			}
 		}
 	}	

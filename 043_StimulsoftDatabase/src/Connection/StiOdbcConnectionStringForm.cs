@@ -297,8 +297,8 @@ namespace Stimulsoft.Database.Connection
                     (short)inputStr.Length, outputBuilder, 1024, out outlength, 2);
 
                 // SQL_NO_DATA means the user cancelled, so only a real failure retries with the
-                // parent form as owner; a form without a parent throws here.
-                if (!SQL_SUCCEEDED(result) && result != SQL_NO_DATA)
+                // parent form as owner; a form without a parent skips the retry.
+                if (!SQL_SUCCEEDED(result) && result != SQL_NO_DATA && this.ParentForm != null)
                 {
                     // Try one more time with the parent window handle
                     result = SQLDriverConnect(ConnectionHandle, this.ParentForm.Handle, null, 0,

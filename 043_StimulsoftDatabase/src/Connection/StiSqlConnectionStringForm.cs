@@ -85,20 +85,22 @@ namespace Stimulsoft.Database.Connection
 
             // The database and file handlers do not check lockChange, so each Text assignment
             // below also writes into the builder.
+            var initialCatalog = connectionStringBuilder.InitialCatalog;
             if (connectionStringBuilder.AttachDBFilename != "")
             {
                 this.comboBoxDatabaseName.Text = "";
                 this.textBoxDatabaseFile.Text = connectionStringBuilder.AttachDBFilename;
-                this.textBoxLogicalName.Text = connectionStringBuilder.InitialCatalog;
+                this.textBoxLogicalName.Text = initialCatalog;
                 this.radioButtonAttachDatabaseFile.Checked = true;
             }
             else
             {
                 this.textBoxDatabaseFile.Text = "";
                 this.textBoxLogicalName.Text = "";
-                this.comboBoxDatabaseName.Text = connectionStringBuilder.InitialCatalog;
+                this.comboBoxDatabaseName.Text = initialCatalog;
                 this.radioButtonSelectOrEnterDatabaseName.Checked = true;
             }
+            connectionStringBuilder.InitialCatalog = initialCatalog;
         }
 
         private static List<string> GetSqlDataSourceNamesFromLocalNetwork()

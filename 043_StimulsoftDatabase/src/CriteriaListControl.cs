@@ -312,6 +312,9 @@ namespace Stimulsoft.Database
                 // FindStringExact returns -1 when the stored value is not in the freshly filled
                 // list, which leaves nothing selected.
                 comboBox.SelectedIndex = comboBox.FindStringExact((string)this[this.CurrentCell.ColumnIndex, this.CurrentCell.RowIndex].Value);
+                comboBox.TextChanged -= new EventHandler(comboBox_TextChanged);
+                comboBox.SelectedIndexChanged -= new EventHandler(comboBox_SelectedIndexChanged);
+                comboBox.KeyDown -= new KeyEventHandler(comboBox_KeyDown);
                 comboBox.TextChanged += new EventHandler(comboBox_TextChanged);
                 comboBox.SelectedIndexChanged += new EventHandler(comboBox_SelectedIndexChanged);
                 comboBox.KeyDown += new KeyEventHandler(comboBox_KeyDown);
@@ -365,6 +368,11 @@ namespace Stimulsoft.Database
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
         {
             CriteriaItem selectItem = GetSelectItemForRow(e.RowIndex);
+            if (selectItem == null)
+            {
+                base.OnCellValueNeeded(e);
+                return;
+            }
             switch (e.ColumnIndex)
             {
                 case 0:

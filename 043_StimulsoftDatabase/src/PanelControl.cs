@@ -49,34 +49,38 @@ namespace Stimulsoft.Database
 		}
 
 		/// <summary>
-		/// Border setters require a Parent; Parent is dereferenced without a check. The parent's
+		/// Border setters do not require a Parent; Parent is checked before use. The parent's
 		/// layout is rerun because a border change alters the client area.
 		/// </summary>
 		private void SetBottomBorder(bool Value)
 		{
 			fBottomBorder = Value;			
-			Parent.PerformLayout();
+			if (Parent != null)
+				Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetLeftBorder(bool Value)
 		{
 			fLeftBorder = Value;
-			Parent.PerformLayout();
+			if (Parent != null)
+				Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetRightBorder(bool Value)
 		{
 			fRightBorder = Value;
-			Parent.PerformLayout();
+			if (Parent != null)
+				Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetTopBorder(bool Value)
 		{
 			fTopBorder = Value;
-			Parent.PerformLayout();
+			if (Parent != null)
+				Parent.PerformLayout();
 			Invalidate();
 		}				
 

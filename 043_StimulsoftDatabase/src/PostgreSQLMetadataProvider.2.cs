@@ -86,16 +86,18 @@ namespace Stimulsoft.Database
                         cmd.Parameters.Add(param);
                     }
 
-                    // ShowDialog blocks until the user closes the form. Its result is not checked,
-                    // so the query still runs after the user cancels.
+                    // ShowDialog blocks until the user closes the form. When the user cancels,
+                    // the query is not run and an empty DataSet is returned.
                     using (QueryParametersForm paramsForm = new QueryParametersForm(queryBuilder.Parameters, cmd))
                     {
-                        paramsForm.ShowDialog();
+                        if (paramsForm.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                 }
-                // The adapter is built from the same SQL and connection as the command above.
+                // The adapter runs the command above, so the parameter values are used.
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    da.SelectCommand = cmd;
                     DataSet ds = new DataSet();
                     try
                     {

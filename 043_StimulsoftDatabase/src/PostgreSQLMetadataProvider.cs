@@ -105,6 +105,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    da.SelectCommand = command;
                     DataSet ds = new DataSet();
                     // A fill error is shown to the user instead of being thrown. The DataSet is
                     // still returned and may then have no "QueryResult" table.

@@ -800,14 +800,15 @@ namespace Stimulsoft.Database
 						eRTerm.Text = "";
 					}
 
-					// The file name is loaded only for OUTFILE. For DUMPFILE the box keeps its
-					// current text, and SaveProps writes that text back as the file name.
+					// The file name is loaded for OUTFILE here and for DUMPFILE below, and
+					// SaveProps writes that text back as the file name.
 					eFileName.Text = e.IntoFile.FileName.Token.Trim(new char[] {'\'', '\"'});
 				}
 				else
 				{
 					rbDumpFile.Checked = true;
 					rbOutFile_CheckedChanged(this, new EventArgs());
+					eFileName.Text = e.IntoFile.FileName.Token.Trim(new char[] {'\'', '\"'});
 				}
 			}
 

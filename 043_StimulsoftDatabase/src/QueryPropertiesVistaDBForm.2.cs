@@ -248,9 +248,10 @@ using Stimulsoft.Base.Localization;
 			this.cbTop.Checked = e.Top != null;
 			if (e.Top != null)
 			{
-				// This cast assumes the top part is a row count. Any other top part type throws
-				// InvalidCastException.
-				this.eTop.Text = ((SQLSubQueryTopRows)this.e.Top).Count.Token;
+				// Only a row count top part fills eTop. Any other top part type leaves the
+				// default text.
+				SQLSubQueryTopRows topRows = this.e.Top as SQLSubQueryTopRows;
+				if (topRows != null) this.eTop.Text = topRows.Count.Token;
 			}
 			// Called directly so that eTop's enabled state follows cbTop even when loading leaves
 			// Checked unchanged.

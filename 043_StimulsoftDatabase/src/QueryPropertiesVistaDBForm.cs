@@ -248,7 +248,7 @@ namespace Stimulsoft.Database
 			this.e = (MSSQLSubQuerySelectExpressionExtender)q.Extender;
 			this.cbTop.Checked = e.Top != null;
 			// Without a stored TOP, eTop keeps its designer text "0".
-			if (e.Top != null) this.eTop.Text = ((SQLSubQueryTopRows)e.Top).Count.Token;
+			if (e.Top is SQLSubQueryTopRows) this.eTop.Text = ((SQLSubQueryTopRows)e.Top).Count.Token;
 			
 			// Setting Checked to its current value raises no CheckedChanged, so eTop's enabled
 			// state is synced by hand.

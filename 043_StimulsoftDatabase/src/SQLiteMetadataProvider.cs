@@ -107,6 +107,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    da.SelectCommand = command;
                     DataSet ds = new DataSet();
                     // Fill errors are shown rather than thrown. The returned DataSet may then have
                     // no "QueryResult" table.

@@ -194,6 +194,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    da.SelectCommand = command;
                     DataSet ds = new DataSet();
                     try
                     {

@@ -92,6 +92,7 @@ namespace Stimulsoft.Database
                 }
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    da.SelectCommand = cmd;
                     DataSet ds = new DataSet();
                     try
                     {

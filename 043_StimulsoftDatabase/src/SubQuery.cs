@@ -344,9 +344,9 @@ namespace Stimulsoft.Database
 			// whose SQL changed will not get its layout back.
 			subQueryElement.SetAttribute("SQL", ResultSQL);	
 
-			// The loop runs up to Count, the number of top-level items, while it indexes the flat
-			// list of plain selects. The two match only when there is no nested group.
-			for (int i = 0; i < Count; i++)
+			// The loop runs over the flat list of plain selects, so selects inside nested groups
+			// are saved too.
+			for (int i = 0; i < fPlainUnionSubQueries.Count; i++)
 			{
 				// save union subquery layout
 				((UnionSubQuery)fPlainUnionSubQueries[i]).SaveLayout(ADocument, subQueryElement);
@@ -363,7 +363,7 @@ namespace Stimulsoft.Database
 			{
 				XmlElement usqCollectionElement = (XmlElement)Helpers.FindChildByName("UnionSubQueries", subQueryElement);
 
-				for (int i = 0; i < Count; i++)
+				for (int i = 0; i < fPlainUnionSubQueries.Count; i++)
 				{
 					if (subQueryElement.ChildNodes[i] != null)
 						((UnionSubQuery)fPlainUnionSubQueries[i]).LoadLayout((XmlElement)subQueryElement.ChildNodes[i]);

@@ -74,8 +74,8 @@ namespace Stimulsoft.Database
 		#region Methods
         /// <summary>
         /// Runs the designer's SQL and shows the result. Parameters are bound to a separate
-        /// command, but the adapter is built from its own command, so values typed into the dialog
-        /// do not reach the fill as shown here. Fill errors are shown to the user and not rethrown.
+        /// command, which the adapter uses as its select command, so values typed into the dialog
+        /// reach the fill. Fill errors are shown to the user and not rethrown.
         /// The DataSet is always returned, and it is empty on failure.
         /// </summary>
         public override DataSet ViewQuery(IDbConnection connection, QueryBuilder queryBuilder, DataGridView dataGridView)
@@ -106,6 +106,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter adapter = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    adapter.SelectCommand = command;
                     DataSet dataSet = new DataSet();
 
                     try

@@ -348,7 +348,7 @@ namespace Stimulsoft.Database
 		}
 
         /// <summary>
-        /// Mirrors LeftBracket: itself, the right bracket of a later sibling group, the left
+        /// Mirrors LeftBracket: itself, the right bracket of an earlier sibling group, the left
         /// bracket of the parent group, and any button.
         /// </summary>
         protected override void OnDragOver(DragEventArgs drgevent)
@@ -360,7 +360,7 @@ namespace Stimulsoft.Database
 				if((r == this)||
 					((r.fQuery.ParentQuery == fQuery.ParentQuery)&&
 					(fQuery.ParentQuery.Items.IndexOf(fQuery)
-					< fQuery.ParentQuery.Items.IndexOf(r.fQuery))))
+					> fQuery.ParentQuery.Items.IndexOf(r.fQuery))))
 					drgevent.Effect = DragDropEffects.Move;
 			}
 			else if(drgevent.Data.GetDataPresent(typeof(LeftBracket)))

@@ -168,7 +168,7 @@ internal class UnionOperator : PictureBox
         List<string> list = [];
         // Compared case-insensitively to check the item of the current operator.
         string unionOp = fQueryBase.astQueryBase.SimpleUnionOperator.ToUpper(CultureInfo.InvariantCulture);
-        fQueryBase.QueryBuilder.SyntaxProvider.GetUnionOperatorList(list);
+        fQueryBase.QueryBuilder.SyntaxProvider?.GetUnionOperatorList(list);
         fQueryBase.QueryBuilder.PopupMenuClear();
         for (int i = 0; i < list.Count; i++)
         {

@@ -73,7 +73,7 @@ namespace Stimulsoft.Database
 
 		#region Methods
         /// <summary>
-        /// Builds the query grid. Parameters go on a command that is separate from the adapter's.
+        /// Builds the query grid. Parameters go on a command that the adapter then selects with.
         /// Fill errors are shown and swallowed, and the DataSet is returned either way.
         /// </summary>
         public override DataSet ViewQuery(IDbConnection connection, QueryBuilder queryBuilder, DataGridView dataGridView)
@@ -100,6 +100,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter adapter = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    adapter.SelectCommand = command;
                     DataSet dataSet = new DataSet();
 
                     try
@@ -237,7 +238,7 @@ namespace Stimulsoft.Database
                 Constraint constraint;
 
                 string strQuery = "select owner, constraint_name, constraint_type, r_owner, r_constraint_name from all_constraints where (constraint_type in ('R','P','U'))";
-                // The reader is neither closed nor disposed before it is reassigned below.
+                // The reader is disposed before it is reassigned below.
                 IDataReader dataReader = ExecSQL(strQuery, false);
                 int indexOwner = dataReader.GetOrdinal("Owner");
                 int indexConstraintName = dataReader.GetOrdinal("constraint_name");
@@ -266,6 +267,7 @@ namespace Stimulsoft.Database
                 // Rows are ordered by position inside each constraint. Pairing columns by index
                 // later depends on this order.
                 strQuery = "select owner, constraint_name, table_name, column_name from all_cons_columns order by owner, constraint_name, table_name, position";
+                dataReader.Dispose();
                 dataReader = ExecSQL(strQuery, false);
 
                 indexOwner = dataReader.GetOrdinal("owner");
@@ -290,6 +292,7 @@ namespace Stimulsoft.Database
                         cc.ColName = new AstTokenIdentifier(ASyntaxProvider, dataReader.GetString(indexColName), true);
                     }
                 }
+                dataReader.Dispose();
 
                 for (int temp = 0; temp < constraints.Count; temp++)
                 {
@@ -305,8 +308,10 @@ namespace Stimulsoft.Database
                         {
                             // Looks up the parent by the first key column's table and owner.
                             // FindObjectByName may return null if that table was filtered out, and
-                            // the result is used at once.
+                            // the key is then skipped.
                             MetadataObject parent = AMetadataContainer.FindObjectByName(((ConstraintColumn)primaryKeyQuery.Columns[0]).TableName, ((ConstraintColumn)primaryKeyQuery.Columns[0]).Owner, (SQLQualifiedName)null);
+                            if (parent == null)
+                                continue;
                             MetadataRelation relation = parent.Relations.Add();
                             relation.ChildName = ((ConstraintColumn)primaryKeyConstraint.Columns[0]).TableName;
                             relation.ChildSchema = ((ConstraintColumn)primaryKeyConstraint.Columns[0]).Owner;

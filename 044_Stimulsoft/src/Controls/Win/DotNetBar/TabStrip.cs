@@ -279,16 +279,15 @@ namespace Stimulsoft.Controls.Win.DotNetBar
 					availBounds.X -=m_ScrollOffset;
 				}
 			}
-			// In right-to-left mode the system box is sized from the shifted available bounds, not
-			// from the laid-out tab bounds. Passing m_TabItemsBounds here would place the box
-			// differently from the left-to-right path.
+			// In right-to-left mode the system box is sized from the laid-out tab bounds, the same
+			// as the left-to-right path.
 			if(this.IsRightToLeft)
 			{
 				// Make space for navigatation box on left side if needed...
 				if(this.HasNavigationBox && this.m_TabSystemBox.Visible)
 					availBounds.X +=this.m_TabSystemBox.DefaultWidth;
 				m_TabItemsBounds=m.Layout(availBounds,tabItems,tc);
-				this.RecalcSizeTabSystemBox(dispRect,availBounds);
+				this.RecalcSizeTabSystemBox(dispRect,this.m_TabItemsBounds);
 			}
 			else
 			{

@@ -131,7 +131,7 @@ namespace Stimulsoft.Wizard.Wpf.Animation
                 RepeatBehavior = RepeatBehavior.Forever
             };
 
-            visualBrush.BeginAnimation(OpacityProperty, da);
+            visualBrush.BeginAnimation(Brush.OpacityProperty, da);
             this.child.Fill = visualBrush;
         }
         #endregion

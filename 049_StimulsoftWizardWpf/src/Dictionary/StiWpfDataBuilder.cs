@@ -193,7 +193,7 @@ namespace Stimulsoft.Wizard.Wpf.Dictionary
             var sources = path.Split('.')[0];
             foreach (StiDataSource dataSource in dictionary.DataSources)
             {
-                if (StiNameValidator.CorrectName(dataSource.Name, false) == sources)
+                if (StiNameValidator.CorrectName(dataSource.Name, false) == sources && path.Length > dataSource.Name.Length)
                     return GetColumnFromPath(path.Substring(dataSource.Name.Length + 1), dataSource);
             }
             return null;
@@ -222,7 +222,7 @@ namespace Stimulsoft.Wizard.Wpf.Dictionary
 
                 foreach (StiDataRelation relation in dataSource.GetParentRelations())
                 {
-                    if (StiNameValidator.CorrectName(relation.Name, false) == fullColumnPath)
+                    if (StiNameValidator.CorrectName(relation.Name, false) == fullColumnPath && ipath < arrayPath.Length - 1)
                         return GetColumnFromPath(path.Substring(relation.Name.Length + 1), relation.ParentSource);
                 }
 

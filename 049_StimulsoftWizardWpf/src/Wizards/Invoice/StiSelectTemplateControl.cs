@@ -227,6 +227,11 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Invoice
 
                 this.progress.IsActive = false;
                 this.lockReports.Remove(report);
+
+                if (this.currentReport != report)
+                {
+                    return;
+                }
             }
 
             // Next stays disabled until some template has been chosen and its preview is

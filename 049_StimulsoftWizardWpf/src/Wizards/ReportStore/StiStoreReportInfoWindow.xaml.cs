@@ -176,6 +176,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.ReportStore
                             // early return still runs the finally block.
                             this.ReportMetadata.Report.ReportImage.ConvertAndSave(imageStream, ImageFormat.Png);
                             imageStream.Flush();
+                            imageStream.Position = 0;
 
                             var bitmapImage = new BitmapImage();
                             bitmapImage.BeginInit();

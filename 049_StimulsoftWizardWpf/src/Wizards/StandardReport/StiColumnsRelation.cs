@@ -116,8 +116,8 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             }
 
             editWindow.textBoxNameInSource.Text = newNameInSource;
-            editWindow.textBoxName.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Name");
-            editWindow.textBoxAlias.Text = Stimulsoft.Base.Localization.StiLocalization.Get("PropertyMain", "Name");
+            editWindow.textBoxName.Text = newNameInSource;
+            editWindow.textBoxAlias.Text = newNameInSource;
             editWindow.Title = Stimulsoft.Base.StiHint.CreateHint(Stimulsoft.Base.Localization.StiLocalization.Get("FormDictionaryDesigner", "RelationNew"));
             
             if (editWindow.ShowDialog() == true)

@@ -113,7 +113,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 Hashtable cache = new Hashtable();
                 foreach (StiTreeViewItem node in this.treeViewColumns.Items)
                 {
-                    cache[node.Tag] = node;
+                    if (node.Tag != null) cache[node.Tag] = node;
                 }
                 this.treeViewColumns.Items.Clear();
                 if (this.checkedDataSources != null)

@@ -348,6 +348,8 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             StiSortZoneControl sortZoneControl = (sender as Button).Tag as StiSortZoneControl;
 
             var report = this.dataSource == null ? null : this.dataSource.Dictionary.Report;
+            if (report == null)
+                return;
 
             string expr = StiExpressionPacker.PackExpression(sortZoneControl.textBoxColumn.Text, report.Designer, false);
             StiTextEditorWindow window = new StiTextEditorWindow(report, expr, true, null, false);

@@ -112,7 +112,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
         /// </summary>
         public void Build()
         {
-            buttonNewDataSource.IsEnabled = this.Report != null;
+            buttonNewDataSource.IsEnabled = this.Report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
             treeViewDataSources.Items.Clear();
 
             if (this.Report.Dictionary.DataSources.Count > 0)
@@ -433,7 +433,10 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
 
                         this.Build();
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        Stimulsoft.Controls.Wpf.Exceptions.StiWpfExceptionProvider.Show(ex, null, false);
+                    }
                 }
             }
         }

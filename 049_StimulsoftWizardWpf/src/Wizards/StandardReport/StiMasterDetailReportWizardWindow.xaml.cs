@@ -304,7 +304,6 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             if (wpSort.Children.Count != 0 && wpSort.Children[0] is System.Windows.Controls.TabControl)
             {
                 tControl = wpSort.Children[0] as System.Windows.Controls.TabControl;
-                tControl.Items.Clear();
             }
             else
             {
@@ -325,6 +324,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             {
                 settingsTap[page.Header] = page;
             }
+            tControl.Items.Clear();
 
 
             #region Gathering checked data sources
@@ -501,10 +501,15 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                     if (index != 0)
                     {
                         TabItem dsTab = settingsTap[dataSource.Name] as TabItem;
+                        if (dsTab != null && dsTab.Tag != (object)parentDataSource)
+                        {
+                            dsTab = null;
+                        }
                         if (dsTab == null)
                         {
                             dsTab = new StiTabItem();
                             dsTab.Header = dataSource.Name;
+                            dsTab.Tag = parentDataSource;
                             StiColumnsRelation StiColumnsRelation = new StiColumnsRelation(this, this.report, dataSource, parentDataSource);
                             StiColumnsRelation.Margin = new Thickness(12, 0, 0, 0);
                             dsTab.Content = StiColumnsRelation;
@@ -556,14 +561,15 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
             #region Cache
 
             // The current totals pages are cached by source before the tabs are cleared, so
-            // settings survive the rebuild. Adding the same source twice would throw, because
-            // Dictionary.Add rejects duplicate keys.
+            // settings survive the rebuild. Each cached page is detached from its old tab and is
+            // given to one new tab only.
             if (this.tabControlTotals.Items.Count > 0)
             {
                 foreach (TabItem item in this.tabControlTotals.Items)
                 {
                     StiColumnsTotals StiColumnsTotals = (StiColumnsTotals)item.Content;
-                    this.cacheTotals.Add(StiColumnsTotals.DataSource, StiColumnsTotals);
+                    this.cacheTotals[StiColumnsTotals.DataSource] = StiColumnsTotals;
+                    item.Content = null;
 
                 }
             }
@@ -589,6 +595,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                         if (this.cacheTotals.ContainsKey(dataSource))
                         {
                             StiColumnsTotals = this.cacheTotals[dataSource];
+                            this.cacheTotals.Remove(dataSource);
                         }
                         else
                         {

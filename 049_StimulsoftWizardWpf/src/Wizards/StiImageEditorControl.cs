@@ -156,6 +156,8 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
                 {
                     if (StiResourceTypeHelper.IsImageType(System.IO.Path.GetExtension(path).ToLowerInvariant()))
                     {
+                        try
+                        {
                         if (new FileInfo(path).Length > StiOptions.Engine.ReportResources.MaximumSize)
                         {
                             ErrorProviderHelper.ShowError(this.panelImage, this, StiLocalization.Get("Notices", "QuotaMaximumFileSizeExceeded"));
@@ -174,6 +176,11 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
                             this.buttonRemove.IsEnabled = true;
                             this.textBlockDropFileHere.Visibility = Visibility.Collapsed;
                             this.InvokeDataChanged();
+                        }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            StiExceptionProvider.Show(ex);
                         }
                         break;
                     }

@@ -67,7 +67,10 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
 
             DirectoryInfo dir = new DirectoryInfo(this.DefaultReportsFolder);
             if (!dir.Exists)
+            {
+                DataContext = this;
                 return false;
+            }
 
             try
             {
@@ -179,11 +182,12 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
                     }
                     else
                     {
-                        var reportBytes = await StiAccountSettings.CurrentAccount?.AccountCreater?.GetReportCommandsService()?.DownloadAsync(storeReportKey);
+                        var downloadTask = StiAccountSettings.CurrentAccount?.AccountCreater?.GetReportCommandsService()?.DownloadAsync(storeReportKey);
+                        var reportBytes = downloadTask != null ? await downloadTask : null;
                         // A downloaded report is loaded only when bytes were returned. A null or
                         // empty key skips loading, so no report is created and ReportCreated is
                         // not raised.
-                        if (reportBytes.Length > 0)
+                        if (reportBytes != null && reportBytes.Length > 0)
                         {
                             report = new StiReport();
                             report.Load(reportBytes);

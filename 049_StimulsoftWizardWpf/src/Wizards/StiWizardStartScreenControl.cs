@@ -942,8 +942,8 @@ namespace Stimulsoft.Wizard.Wpf.Wizards
             // check.
             var wnd = StiAccountSettings.CurrentAccount.AccountCreater.GetCloudOpenWindow();
 
-            // The cloud dialog is owned by the most recently opened WinForms form.
-            IntPtr activeFormHandle = Enumerable.Cast<Form>(System.Windows.Forms.Application.OpenForms).LastOrDefault().Handle;
+            // The cloud dialog is owned by the most recently opened WinForms form, if one is open.
+            IntPtr activeFormHandle = Enumerable.Cast<Form>(System.Windows.Forms.Application.OpenForms).LastOrDefault()?.Handle ?? IntPtr.Zero;
             if (wnd.ShowDialog(activeFormHandle).GetValueOrDefault())
             {
                 var report = wnd.Report as StiReport;

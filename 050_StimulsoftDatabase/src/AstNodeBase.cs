@@ -112,7 +112,7 @@ namespace Stimulsoft.Database
             System.Reflection.Emit.ILGenerator gen = dm.GetILGenerator();
             gen.Emit(System.Reflection.Emit.OpCodes.Nop);
             gen.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
-            gen.Emit(System.Reflection.Emit.OpCodes.Newobj, type.GetConstructor(new Type[]{typeof(BaseSyntaxProvider)}));
+            gen.Emit(System.Reflection.Emit.OpCodes.Newobj, type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[]{typeof(BaseSyntaxProvider)}, null));
             gen.Emit(System.Reflection.Emit.OpCodes.Ret);
 
             NodeCtor = (AstNodeBaseDelegate)dm.CreateDelegate(typeof(AstNodeBaseDelegate));

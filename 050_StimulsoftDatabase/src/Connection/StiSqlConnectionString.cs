@@ -399,8 +399,8 @@ namespace Stimulsoft.Database.Connection
 
 		/// <summary>
 		/// There is no DefaultValue here, so the grid always treats this property as changed.
-		/// Changing it does not add or remove User ID or Password that were already handled. Those
-		/// two setters check this flag only at the moment they run.
+		/// Changing it adds or removes the User ID and Password that are already set, to match the
+		/// new value.
 		/// </summary>
 		[Browsable(true)]
 		[Category("Security")]
@@ -415,6 +415,10 @@ namespace Stimulsoft.Database.Connection
             {
                 this.connectionString.Add("Integrated Security", value);
                 this.integratedSecurity = value;
+                if (this.userID != "")
+                    this.UserID = this.userID;
+                if (this.password != "")
+                    this.Password = this.password;
             }
 		}
 
@@ -431,10 +435,9 @@ namespace Stimulsoft.Database.Connection
             }
             set
             {
-                // The check uses the current IntegratedSecurity value. Set IntegratedSecurity to
-                // false before assigning Password, or the password is kept in the field but left
-                // out of the string. Setting it true afterwards does not remove a password that
-                // was already added.
+                // The check uses the current IntegratedSecurity value. While IntegratedSecurity is
+                // true the password is kept in the field but left out of the string; changing
+                // IntegratedSecurity afterwards adds or removes it.
                 if(this.integratedSecurity)
                     this.connectionString.Remove("Password");
                 else 
@@ -495,8 +498,8 @@ namespace Stimulsoft.Database.Connection
             }
             set
             {
-                // This follows the same order rule as Password: IntegratedSecurity must be false
-                // before UserID is set, or the user ID is left out of the string.
+                // This follows the same rule as Password: while IntegratedSecurity is true the
+                // user ID is left out of the string.
                 if(this.integratedSecurity)
                     this.connectionString.Remove("User ID");
                 else

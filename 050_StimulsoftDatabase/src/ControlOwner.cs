@@ -331,6 +331,7 @@ namespace Stimulsoft.Database
         {
             if (ControlCount > 0)
             {
+                Helpers.IListSetSize(Controls, ControlCount);
                 for (int i = 0; i < ControlCount; i++)
                 {
                     Controls[i] = CreateControlInternal(i);                    

@@ -273,6 +273,7 @@ namespace Stimulsoft.Database
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
         {
             CriteriaItem s = GetSelectItemForRow(e.RowIndex);
+            if (s == null) return;
             switch (e.ColumnIndex)
             {
                 case col_Output:

@@ -918,7 +918,7 @@ internal partial class DB2Parser : BaseParser
         // SELECT, tested in querySpecification
         Get();
         // An identifier after SELECT means no DISTINCT or ALL, so SelectMode stays null. ALL and
-        // DISTINCT are consumed and recorded, and any other token throws.
+        // DISTINCT are consumed and recorded, and any other token also leaves SelectMode null.
         switch (GetWayNode().Data)
         {
             case (int)S.IDENTSYM:
@@ -933,7 +933,8 @@ internal partial class DB2Parser : BaseParser
                 subExpr.SelectMode = new SQLSubQuerySelectModeDistinct(sp);
                 break;
             default:
-                throw new Exception("Inadmissible value.");
+                subExpr.SelectMode = null;
+                break;
         }
 
         selectList(out subExpr.SelectItems);
@@ -1374,6 +1375,8 @@ internal partial class DB2Parser : BaseParser
                 joinK = null;
                 switch (GetWayNode().Data)
                 {
+                    case (int)S.LEFTSYM:
+                    case (int)S.RIGHTSYM:
                     case (int)S.FULLSYM:
                         switch (GetWayNode().Data)
                         {
@@ -1414,6 +1417,7 @@ internal partial class DB2Parser : BaseParser
                         }
                         break;
                     case (int)S.INNERSYM:
+                        Get();
                         joinK = new SQLJoinKindInner(sp);
                         break;
                     default:
@@ -1558,6 +1562,8 @@ internal partial class DB2Parser : BaseParser
                     expression(out exprItem);
                     func.Add(exprItem);
                 }
+                // )
+                Get();
                 break;
             default:
                 throw new Exception("Inadmissible value.");

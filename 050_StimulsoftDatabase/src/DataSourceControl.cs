@@ -408,7 +408,8 @@ namespace Stimulsoft.Database
                 tmp_dsfl = (DataSourceFieldList)(e.Data.GetData(typeof(DataSourceFieldList)));
             if (tmp_dsfl != null)
                 if (tmp_dsfl.DataSourceControl.DiagramPane == DataSourceControl.DiagramPane)
-                    if ((tmp_dsfl != this) && (tmp_dsfl.SelectedIndex > 0))
+                    if ((tmp_dsfl != this) && (tmp_dsfl.SelectedIndex >= 0) &&
+                        (((TextAndObject)tmp_dsfl.Items[tmp_dsfl.SelectedIndex]).obj != null))
                     {
                         i = IndexFromPoint(PointToClient(new Point(e.X, e.Y)));
                         if (i != -1)

@@ -279,12 +279,13 @@ namespace Stimulsoft.Database
 					{
 						link.FlipLink();
 					}
+					if (link.LeftType == LinkSideType.Outer) leftSide = LinkSideType.Outer;
+					if (link.RightType == LinkSideType.Outer) rightSide = LinkSideType.Outer;
 				}
 			}
 			if (found)
 			{
-				// Both sides start as Inner and are not changed in this method, so the inner join
-				// type is the one returned whenever links were found.
+				// The side types taken from the links decide the join type.
 				if (leftSide == LinkSideType.Inner)
 				{
 					result = ((rightSide != LinkSideType.Inner) ? typeof(SQLJoinKindRight) : typeof(SQLJoinKindInner));

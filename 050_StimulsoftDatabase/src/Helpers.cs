@@ -218,8 +218,7 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// The cast comes before the name check, so any child that is not an element, such as a
-        /// text or comment node, throws InvalidCastException here. The catch does not cover it. A
+        /// Any child that is not an element, such as a text or comment node, is skipped. A
         /// missing attribute reads as an empty string. A value that is not a string fails the cast,
         /// and the catch skips that child.
         /// </summary>
@@ -234,7 +233,7 @@ namespace Stimulsoft.Database
                 currChild!=null;
                 currChild=currChild.NextSibling)
             {
-                XmlElement currElement=(XmlElement)currChild;
+                XmlElement currElement=currChild as XmlElement;
                 if((currChild.Name==ANodeName)&&(null!=currElement))
                 {
                     try
@@ -320,9 +319,7 @@ namespace Stimulsoft.Database
         // returns true when text matches mask
         internal static bool MatchesMask(string mask, string text)
         {
-            StringBuilder builder = new StringBuilder(mask);
-            builder.Replace("*", "\\*");
-            builder.Replace(".", "\\.");
+            StringBuilder builder = new StringBuilder(Regex.Escape(mask));
             builder.Replace("%", ".*");
             builder.Replace("_", ".");
             Regex r = new Regex("^" + builder.ToString() + "$");
@@ -670,8 +667,8 @@ namespace Stimulsoft.Database
         }
 
         /// <summary>
-        /// Swaps AND for OR and OR for AND, and moves the items into the new collection. It does
-        /// not add NOT to the items themselves.
+        /// Swaps AND for OR and OR for AND, and moves the items into the new collection. Each
+        /// item is wrapped in NOT.
         /// </summary>
         private static SQLExpressionLogicalCollection MoveNotInLogicalCollection(SQLExpressionNot s, SQLExpressionLogicalCollection c)
         {
@@ -726,7 +723,7 @@ namespace Stimulsoft.Database
             {
                 result = RemoveNots(ei);
                 if (CanMoveNotsInItems(result, out ei))
-                    result = MoveNotInLogicalCollection((SQLExpressionNot)result, (SQLExpressionLogicalCollection)ei);
+                    result = MoveNotInLogicalCollection((SQLExpressionNot)RemoveExternalBrackets(result), (SQLExpressionLogicalCollection)ei);
                 if ((result != null) && (result is SQLExpressionLogicalCollection))
                 {
                         ProcessItems((SQLExpressionLogicalCollection)result);

@@ -111,12 +111,12 @@ namespace Stimulsoft.Database
 
 		protected override void Dispose(bool disposing)
 		{
-			// DatasourceGroup is dereferenced without a null check, so a link whose owner was not
-			// a DatasourceGroup throws here.
-			this.DatasourceGroup.UnregisterLink(this);
+			// A link whose owner was not a DatasourceGroup has no group, so the group calls are
+			// skipped for it.
+			if (this.DatasourceGroup != null) this.DatasourceGroup.UnregisterLink(this);
             // The reorder notification is skipped while the whole query builder is being torn
             // down.
-            if (!fQueryBuilder.IsDisposing) this.DatasourceGroup.NotifyReorderNeeded();
+            if ((this.DatasourceGroup != null) && !fQueryBuilder.IsDisposing) this.DatasourceGroup.NotifyReorderNeeded();
             base.Dispose(disposing);
 		}
 		#endregion CtorDtor
@@ -705,9 +705,9 @@ namespace Stimulsoft.Database
 			}
 
 			DataSourceBase ds2;
-            // An index of 0 falls through to the entry before the owner, the same as finding
-            // nothing. The owner must not be first, or the index becomes -1.
-            if (maxind > 0)
+            // Finding nothing falls through to the entry before the owner. The owner must not be
+            // first, or the index becomes -1.
+            if (maxind >= 0)
                 ds2 = this.DatasourceGroup[maxind];
             else if (this.DatasourceOwner != null)
                 ds2 = this.DatasourceGroup[this.DatasourceGroup.IndexOf(this.DatasourceOwner) - 1];

@@ -338,7 +338,7 @@ namespace Stimulsoft.Database
 
             if ((DialogResult == DialogResult.OK) && (panelExpression.Visible))
             {
-                this.l.QueryBuilder.SyntaxProvider.ParseLogicalExpression(textExpression.Text, true);
+                newExpr = this.l.QueryBuilder.SyntaxProvider.ParseLogicalExpression(textExpression.Text, true);
             }
         }
 

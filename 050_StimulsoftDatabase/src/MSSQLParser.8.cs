@@ -730,6 +730,7 @@ namespace Stimulsoft.Database
 					Get();
 					n = new AstNodeWithList(sp);
 					th = n;
+					n.AddKeyword(t.val, false, 2);
 					switch (GetWayNode().Data) {
 						case 0:
 							// A hint with arguments takes one or two arguments, each either an

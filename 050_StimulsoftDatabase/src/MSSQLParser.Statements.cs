@@ -1441,8 +1441,8 @@ namespace Stimulsoft.Database
                             default:
                                 throw new Exception("Inadmissible value.");
                         }
-                        // ei starts as null here, and neither branch of this case assigns it, so
-                        // the node built below is not returned through ei.
+                        // ei starts as null here and is set to the node built below once its
+                        // parameters have been read.
                         ei = null;
                         funcName = new SQLQualifiedName(sp);
                         funcName.Add(new AstTokenIdentifier(sp, t.val));
@@ -1479,6 +1479,7 @@ namespace Stimulsoft.Database
                             default:
                                 throw new Exception("Inadmissible value.");
                         }
+                        ei = expr;
                         Get(); //)
                         break;
                     }

@@ -431,7 +431,7 @@ namespace Stimulsoft.Database
 					}
 					for (int LOOP = 0; LOOP < iNode.ChildNodes.Count; LOOP++)
 					{
-						XmlElement OBJECTNODE = (XmlElement)iNode.ChildNodes[LOOP];
+						XmlElement OBJECTNODE = iNode.ChildNodes[LOOP] as XmlElement;
 						if (OBJECTNODE != null)
 						{
 							Type OBJECTCLASS;
@@ -1034,7 +1034,7 @@ namespace Stimulsoft.Database
 				// Splits on ';' but joins pieces back together while inside a quoted identifier,
 				// so a separator inside quotes stays part of the name. For example, with quotes [
 				// and ], "dbo;[a;b]" yields "dbo" and "[a;b]". Each piece is trimmed and added to
-				// the names already in the collection.
+				// the collection after its old names are cleared.
 				List<string> LST = new List<string>();
 				bool iWithinIdentifier = false;
 				string[] ARR = Value.Split(new char[1] { ';' });
@@ -1064,6 +1064,7 @@ namespace Stimulsoft.Database
 						}
 					}
 				}
+				this.fDefaultSchemaNames.Clear();
 				foreach (string STR in LST)
 				{
 					this.fDefaultSchemaNames.AddIdentifier(STR.Trim());

@@ -165,7 +165,7 @@ namespace Stimulsoft.Database
 								ReplaceWildCards(AStringWildCard, ACharWildCard, filterItem.ObjectMask) + @"""" + ")";
 					}
 					if ((schemaMask != "") && (objectMask != ""))
-						filter = "(" + schemaMask + ") and (" + objectMask + ")";
+						filter = "(" + schemaMask + ") or (" + objectMask + ")";
 					else if (schemaMask != "") 
 						filter = schemaMask;
 					else if (objectMask != "")

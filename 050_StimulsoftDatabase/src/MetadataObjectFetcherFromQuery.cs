@@ -156,6 +156,7 @@ namespace Stimulsoft.Database
 				AName.Token = TrimName(DataReader.GetString(NameField));
 				AName.CaseSensitive = SyntaxProvider.IsIdentifiersCaseSensitive();
 				if (SchemaField != -1 &&
+					!DataReader.IsDBNull(SchemaField) &&
 					DataReader.GetString(SchemaField) != "")
 				{
 					ASchema.Token = TrimName(DataReader.GetString(SchemaField));

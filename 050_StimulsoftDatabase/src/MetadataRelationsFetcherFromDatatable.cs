@@ -263,7 +263,7 @@ namespace Stimulsoft.Database
 				(OrdinalField != -1 &&  
 				CurrentOrdinal >= System.Convert.ToInt32(Datatable.Rows[fIndex][OrdinalField])) || 
 				(ForeignKeyIdField != -1 &&  
-				fCurrentForeignKeyId != fForeignKeyIdField);
+				fCurrentForeignKeyId != System.Convert.ToInt32(Datatable.Rows[fIndex][ForeignKeyIdField]));
 		}
 
 		/// <summary>
@@ -385,9 +385,9 @@ namespace Stimulsoft.Database
 			// This reset is repeated here because a relation can begin without BeginCalcFields
 			// being called first.
 			fCurrentOrdinal = int.MinValue;
-			if (fForeignKeyIdField != -1)
+			if (fForeignKeyIdField != -1 && Datatable != null)
 			{
-				fCurrentForeignKeyId = fForeignKeyIdField;
+				fCurrentForeignKeyId = System.Convert.ToInt32(Datatable.Rows[fIndex][fForeignKeyIdField]);
 			}
 		}
 		#endregion

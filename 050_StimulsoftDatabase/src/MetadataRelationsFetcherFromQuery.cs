@@ -103,7 +103,7 @@ namespace Stimulsoft.Database
 			// A reader is forward only, so the end of a relation is decided from the current row's
 			// ordinal alone. With no ordinal column, every row is its own relation.
 			return (DataReader == null) || 
-				(OrdinalField != -1 &&  
+				(OrdinalField == -1 ||  
 				CurrentOrdinal >= System.Convert.ToInt32(DataReader.GetValue(OrdinalField))); 
 		}
 
@@ -142,19 +142,18 @@ namespace Stimulsoft.Database
 		/// <param name="AName">A name of foreign object.</param>
 		protected override void CalcChildObjectName(SQLQualifiedName ADatabase, AstTokenIdentifier ASchema, AstTokenIdentifier AName)
 		{
-			// Unlike the primary side, these reads do not check for DBNull, and a null value makes
-			// GetString throw.
-			if (FkNameField != -1)
+			// DBNull values are skipped, so the matching name part keeps its incoming value.
+			if (FkNameField != -1 && DataReader[FkNameField] != System.DBNull.Value)
 			{
 				AName.Token = TrimName(DataReader.GetString(FkNameField));
 				AName.CaseSensitive = true;
 			}
-			if (FkSchemaField != -1)
+			if (FkSchemaField != -1 && DataReader[FkSchemaField] != System.DBNull.Value)
 			{
 				ASchema.Token = TrimName(DataReader.GetString(FkSchemaField));
 				ASchema.CaseSensitive = true;
 			}
-			if (FkDatabaseField != -1)
+			if (FkDatabaseField != -1 && DataReader[FkDatabaseField] != System.DBNull.Value)
 			{
 				AstTokenIdentifier database = new AstTokenIdentifier(
 					SyntaxProvider, DataReader.GetString(FkDatabaseField), SyntaxProvider.IsIdentifiersCaseSensitive()	);

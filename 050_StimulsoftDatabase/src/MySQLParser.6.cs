@@ -343,6 +343,7 @@ namespace Stimulsoft.Database
 									// one string literal is required, and each further one is
 									// preceded by a consumed separator and emitted with ",".
 									Get();
+									sts.AddSymbol("(", false, 2);
 									stringLiteral(out s);
 									sts.AddNode(s, false, 2);
 									while (GetWayNode().Data == 1)

@@ -64,12 +64,12 @@ namespace Stimulsoft.Database
             int SourceIndex, TargetIndex, TargetIncrement;
 
 
-            // When q is already a sibling, it is removed before the insert, so the target index
-            // already points after this query. A newly attached q was appended at the end, so it
-            // needs +1.
+            // When q is already a sibling before this query, its removal shifts this query up, so
+            // the target index already points after it. A sibling q after this query, or a newly
+            // attached q appended at the end, needs +1.
             if (ReferenceEquals(q.ParentQuery, ParentQuery))
             {
-                TargetIncrement = 0;
+                TargetIncrement = ParentQuery.Items.IndexOf(q) > ParentQuery.Items.IndexOf(this) ? 1 : 0;
             }
             else
             {

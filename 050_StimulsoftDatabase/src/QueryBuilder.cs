@@ -1035,9 +1035,9 @@ namespace Stimulsoft.Database
 				this.fActiveSubquery = Value;
 				if (this.fControlsCreated)
 				{
-					// Dereferences the new value before the null check below, so null cannot be
-					// assigned here once the controls have been created.
-					fTabs.SelectedTab = this.fActiveSubquery.QueryPage;
+					// The tab is switched only when the new value is not null.
+					if (this.fActiveSubquery != null)
+						fTabs.SelectedTab = this.fActiveSubquery.QueryPage;
 					if (this.ActiveSubQuery != null)
 						if (this.ActiveSubQuery.ActiveUnionSubquery != null)
 							this.ActiveSubQuery.UpdateActiveUnionSubQueryControls();

@@ -1100,6 +1100,7 @@ namespace Stimulsoft.Database
 						Expect(ends, 103);
 						expressionWayCalc(ends);
 						Opt20(ends);
+						Expect(ends, 239);
 						pp.AddFrom(ends);
 					}
 					ends.MoveFrom(pp);
@@ -4334,6 +4335,7 @@ namespace Stimulsoft.Database
                         expression(out param);
                         func.Add(param);
                     }
+                    Get();
                     break;
                 
                 default: throw new System.Exception("Inadmissible value.");
@@ -4865,7 +4867,7 @@ namespace Stimulsoft.Database
                 
                 case 9:
                     Get();
-                    ((SQLExpressionConstant)ei).AddKeyword("System_Owner", false, SQLTextStyle.RuleColor);
+                    ((SQLExpressionConstant)ei).AddKeyword("System_User", false, SQLTextStyle.RuleColor);
                     break;
 
                 default: throw new System.Exception("Inadmissible value.");

@@ -114,7 +114,7 @@ namespace Stimulsoft.Database
         }
         /// <summary>
         /// Moves the names of used objects and columns onto the matching result field. It advances
-        /// AFieldNumber only where AddSelectExpressionColumn adds a field: an alias, or a bare
+        /// AFieldNumber only where AddSelectExpressionColumn adds a field: an alias, or a resolved bare
         /// column in any number of brackets. For example, `a+1` with no alias adds no field and
         /// takes no slot.
         /// </summary>
@@ -133,7 +133,7 @@ namespace Stimulsoft.Database
                 // Brackets are peeled, so ((t.a)) counts as the column t.a.
                 while ((vExpression != null) && (vExpression as SQLExpressionBrackets) != null)
                     vExpression = ((SQLExpressionBrackets)vExpression).LExpression;
-                if ((vExpression != null) && (vExpression as SQLExpressionColumn) != null)
+                if ((vExpression != null) && (vExpression as SQLExpressionColumn) != null && ((SQLExpressionColumn)vExpression).Column != null)
                 {
                     vResultField = this.FieldList[AFieldNumber];
                     AFieldNumber++;

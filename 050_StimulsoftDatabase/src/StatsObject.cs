@@ -44,7 +44,7 @@ namespace Stimulsoft.Database
 		{
 			if (ASource is StatsObject) 
 			{
-				fMetadataObject.Assign(((StatsObject)ASource).MetadataObject);
+				fMetadataObject = ((StatsObject)ASource).MetadataObject;
 				fName.Assign(((StatsObject)ASource).Name);
 				SyntaxProvider = ((StatsObject)ASource).SyntaxProvider;
 			}

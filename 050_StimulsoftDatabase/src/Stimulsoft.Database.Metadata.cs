@@ -615,6 +615,9 @@ namespace Stimulsoft.Database
                 // type name, then an integer index into Helpers.TFieldTypeConversionHelper.
                 try
                 {
+                    int legacyIndex;
+                    if (Int32.TryParse(result, out legacyIndex))
+                        throw new System.ArgumentException(result);
                     fFieldType = (DbType)System.Enum.Parse(typeof(DbType), result);
                 }
                 catch (System.ArgumentException)

@@ -228,8 +228,8 @@ namespace Stimulsoft.Database
             try
             {
                 int index = ParentQuery.Items.IndexOf(this);
-                // Releases items from the end, last first; each is placed at index + move_offset,
-                // which lands just after the group once the earlier items leave it.
+                // Releases items from the end, last first; each is placed directly after the group,
+                // pushing the ones released before it to the right so their order is kept.
                 int move_offset = Items.Count - 1;
                 int i;
                 QueryBase item_ast;
@@ -238,7 +238,7 @@ namespace Stimulsoft.Database
                     item_ast = Items[move_offset];
                     item_ast.ParentQuery = ParentQuery;
                     i = ParentQuery.Items.IndexOf(item_ast);
-                    Helpers.IListMove(ParentQuery.Items, i, index + move_offset);
+                    Helpers.IListMove(ParentQuery.Items, i, index + 1);
                     move_offset--;
                 } while (item_ast != AFrom);
 

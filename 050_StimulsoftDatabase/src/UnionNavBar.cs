@@ -506,7 +506,7 @@ namespace Stimulsoft.Database
 				RightBracket rb = (RightBracket)drgevent.Data.GetData(typeof(RightBracket));
 				if ((rb == this) ||
 					((rb.fQuery.ParentQuery == fQuery.ParentQuery) &&
-						(fQuery.ParentQuery.Items.IndexOf(fQuery) < fQuery.ParentQuery.Items.IndexOf(rb.fQuery))))
+						(fQuery.ParentQuery.Items.IndexOf(fQuery) > fQuery.ParentQuery.Items.IndexOf(rb.fQuery))))
 					drgevent.Effect = DragDropEffects.Move;
 			}
 			else if (drgevent.Data.GetDataPresent(typeof(LeftBracket)))

@@ -873,7 +873,7 @@ namespace Stimulsoft.Database
             using (ProcParamsForm Form = new ProcParamsForm())
             {
                 if (Form.ShowDialog(AName.QualifiedName) == DialogResult.OK)
-                    return AddFromExpression(Form.ResultExpression, AAlias.IdToken);
+                    return AddFromExpression(Form.ResultExpression, AAlias != null ? AAlias.IdToken : "");
                 else
                     return null;
             }

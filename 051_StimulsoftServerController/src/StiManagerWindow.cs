@@ -78,6 +78,8 @@ namespace Stimulsoft.Server.Controller
 
         private void ButtonLocalConfig_Click(object sender, RoutedEventArgs e)
         {
+            StiControllerSettings.CurrentConfig = null;
+            StiControllerSettings.Save();
             StiServerConfigFromFileLoader.Reset();
             StiServerConfigFromFileLoader.LoadAndSaveIfRequired(null);
         }
@@ -86,6 +88,8 @@ namespace Stimulsoft.Server.Controller
         private void Item_Click(object sender, RoutedEventArgs e)
         {
             MenuItem menuItem = ((MenuItem)sender);
+            StiControllerSettings.CurrentConfig = menuItem.Header as string;
+            StiControllerSettings.Save();
             StiServerConfigFromFileLoader.Reset();
             StiServerConfigFromFileLoader.LoadAndSaveIfRequired(menuItem.Header + ".config");
         }

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace Stimulsoft.Form.Pdf.Export.Button
 {
     /// <summary>
-    /// JavaScript action with the script inline; JSCodeString is written between parentheses as is,
-    /// with no escaping.
+    /// JavaScript action with the script inline; JSCodeString is written between parentheses,
+    /// with backslashes and parentheses escaped.
     /// </summary>
     internal class StiPdfButtonJSCode : StiPdfObject
     {
@@ -16,7 +16,7 @@ namespace Stimulsoft.Form.Pdf.Export.Button
 
             StiPdfUtils.AddStartObject(this.ID, pageData);
             StiPdfUtils.AddTextLine("<<", pageData);
-            StiPdfUtils.AddTextLine("/JS (" + button.JSCodeString + ")", pageData);
+            StiPdfUtils.AddTextLine("/JS (" + (button.JSCodeString ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ")", pageData);
             StiPdfUtils.AddTextLine("/S /JavaScript", pageData);
             StiPdfUtils.AddTextLine(">>", pageData);
             StiPdfUtils.AddEndObject(pageData);

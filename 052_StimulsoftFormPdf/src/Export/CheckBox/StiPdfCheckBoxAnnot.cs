@@ -113,9 +113,11 @@ namespace Stimulsoft.Form.Pdf.Export.CheckBox
                 }
             }
             StiPdfUtils.AddTextLine(">>", bytes);
-            // The /Opt export value starts with the FE FF byte-order mark, followed by bytes
-            // decoded through UTF-8 and then "0".
-            StiPdfUtils.AddTextLine("/Opt [ (" + Encoding.UTF8.GetString(PDFDocEncodingBE) + "0) ]", bytes);
+            // The /Opt export value starts with the FE FF byte-order mark, followed by the raw
+            // bytes of the array and then "0".
+            bytes.AddRange(Encoding.ASCII.GetBytes("/Opt [ ("));
+            bytes.AddRange(PDFDocEncodingBE);
+            StiPdfUtils.AddTextLine("0) ]", bytes);
 
             StiPdfUtils.AddTextLine($"/P {this.CheckBox.Page.Media.ID} 0 R", bytes);
             // The rectangle is a square with its lower-left corner at X, Y and sides of length

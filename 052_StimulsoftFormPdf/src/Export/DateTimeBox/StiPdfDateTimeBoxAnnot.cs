@@ -111,10 +111,10 @@ namespace Stimulsoft.Form.Pdf.Export.DateTimeBox
 
             StiPdfUtils.AddTextLine("/FT /Tx", byteList);
 
-            // Multiline writes its own Ff line (bit 13); when other flags are also set a second Ff
-            // line follows with a separate value.
+            // Multiline sets bit 13; it is combined with the other flags into a single Ff
+            // value.
             if (DateTimeBox.ISMultiLine)
-                StiPdfUtils.AddTextLine("/Ff 4096", byteList);
+                intFieldFlags += 4096;
 
             if (DateTimeBox.ISReadOnly || page.Document.DocumentIsReadOnly)
                 intFieldFlags += 1;

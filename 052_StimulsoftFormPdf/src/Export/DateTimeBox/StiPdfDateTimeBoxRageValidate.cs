@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 using Stimulsoft.Form;
@@ -22,9 +23,9 @@ namespace Stimulsoft.Form.Pdf.Export.DateTimeBox
             StiPdfUtils.AddStartObject(this.ID, data);
             StiPdfUtils.AddTextLine("<<", data);
             
-            // MinValue and MaxValue are inserted with the current culture's formatting, so a
-            // culture using a comma decimal separator would change the script's argument list.
-            StiPdfUtils.AddTextLine($"/JS (AFRange_Validate\\(true, {dateTimeBox.MinValue}, true, {dateTimeBox.MaxValue}\\);)", data);
+            // MinValue and MaxValue are inserted with invariant culture formatting, so a
+            // culture using a comma decimal separator does not change the script's argument list.
+            StiPdfUtils.AddTextLine(FormattableString.Invariant($"/JS (AFRange_Validate\\(true, {dateTimeBox.MinValue}, true, {dateTimeBox.MaxValue}\\);)"), data);
 
             StiPdfUtils.AddTextLine("/S /JavaScript", data);
             StiPdfUtils.AddTextLine(">>", data);

@@ -163,10 +163,10 @@ namespace Stimulsoft.Form.Pdf.Export.Document
                 // CreatIds apply the same test, so a page with no drawings has no Link object and
                 // no number for it.
                 if (page.ObjectDrawings.Count > 0) bytes.AddRange(page.Link.Save());
-                // When there are document-level functions, the shared JS streams are written for
-                // every page, and isFirstJS is cleared. Clearing it keeps the field branches below
+                // When there are document-level functions, the shared JS streams are written once,
+                // with the first page, and isFirstJS is cleared. Clearing it keeps the field branches below
                 // from writing those streams again.
-                if (this.FunctionCollection.Count > 0)
+                if (this.FunctionCollection.Count > 0 && isFirstJS)
                 {
                     bytes.AddRange(this.JSStreamFirst.Save(page));
                     bytes.AddRange(this.JSStreamSecond.Save(page));
@@ -518,7 +518,7 @@ namespace Stimulsoft.Form.Pdf.Export.Document
                 PdfObjects.Add(page.Media);
                 PdfObjects.Add(page.Contents);
                 if (page.ObjectDrawings.Count > 0) PdfObjects.Add(page.Link);
-                if (this.FunctionCollection.Count > 0)
+                if (this.FunctionCollection.Count > 0 && isFirstJS)
                 {
                     PdfObjects.Add(this.JSStreamFirst);
                     PdfObjects.Add(this.JSStreamSecond);
@@ -823,11 +823,10 @@ namespace Stimulsoft.Form.Pdf.Export.Document
                 page.Media.ID = this.GlobalID++;
                 page.Contents.ID = this.GlobalID++;
                 if (page.ObjectDrawings.Count > 0) page.Link.ID = this.GlobalID++;
-                if (this.FunctionCollection.Count > 0)
+                if (this.FunctionCollection.Count > 0 && isFirstJS)
                 {
-                    // The shared JS objects are numbered again on every page here. Each one ends
-                    // up with the number given on the last page. This matches the repeated writes
-                    // in Save, which happen with whatever number is current at that time.
+                    // The shared JS objects are numbered once here, with the first page. This
+                    // matches the single write in Save.
                     this.JSStreamFirst.ID = this.GlobalID++;
                     this.JSStreamSecond.ID = this.GlobalID++;
                     this.JSStreamThird.ID = this.GlobalID++;

@@ -334,7 +334,7 @@ namespace Stimulsoft.Form.Pdf.Export.Expressions
                             cellName = tableName + $".Cell-{columnIndex}-{rowIndex}-Label";
                         }
                         var cellInfo = $"{{ tableName: \"{tableName}\", cellName: \"{cellName}\", " +
-                            $"rowIndex: {rowIndex}, columnIndex: {columnIndex}, rowLabel: \"{rowLabel}\", columnLabel: \"{columnLabel}\" }}";
+                            $"rowIndex: {rowIndex}, columnIndex: {columnIndex}, rowLabel: \"{EscapeJsString(rowLabel)}\", columnLabel: \"{EscapeJsString(columnLabel)}\" }}";
                         cellInfos.Add(cellInfo);
                     }
                 }
@@ -350,10 +350,15 @@ namespace Stimulsoft.Form.Pdf.Export.Expressions
             {
                 var totalsField = table.TotalsRow.Fields[i];
                 var fieldName = totalsField.GetFullName();
-                var singleTotalsInfo = $"{{ tableName: \"{tableName}\", fieldName: \"{fieldName}\", label: \"{totalsField.Header}\", index: {i} }}";
+                var singleTotalsInfo = $"{{ tableName: \"{tableName}\", fieldName: \"{fieldName}\", label: \"{EscapeJsString(totalsField.Header)}\", index: {i} }}";
                 totalsInfo.Add(singleTotalsInfo);
             }
             return totalsInfo;
+        }
+
+        private static string EscapeJsString(string value)
+        {
+            return value?.Replace(Backslash, Backslash + Backslash).Replace(DoubleQuote, Backslash + DoubleQuote);
         }
 
         private static string GetSingleSelectionInfo(StiSingleSelectionElement singleSelection)

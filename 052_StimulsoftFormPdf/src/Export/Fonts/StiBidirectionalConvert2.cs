@@ -559,7 +559,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                     case BidiClass.RLI:
                     case BidiClass.FSI:
                         byte newLevel;
-                        var isIsolate = (characterType is BidiClass.RLI or BidiClass.LRI);
+                        var isIsolate = (characterType is BidiClass.RLI or BidiClass.LRI or BidiClass.FSI);
                         // RLI, LRI etc. retain their initial value.X5a
                         if (isIsolate)
                         {
@@ -705,8 +705,8 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                             if (previousType == BidiClass.AL)
                             {
                                 sequence.types[i] = (byte)BidiClass.AN;
-                                break;
                             }
+                            break;
                         }
                     }
                 }
@@ -795,10 +795,10 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                             prev = previousType;
                             break;
                         }
-                        if (prev == BidiClass.L)
-                        {
-                            sequence.types[i] = (byte)BidiClass.L;
-                        }
+                    }
+                    if (prev == BidiClass.L)
+                    {
+                        sequence.types[i] = (byte)BidiClass.L;
                     }
                 }
             }
@@ -1036,7 +1036,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
         private static void GetMatchingPDI(byte[] types, out int[] outMatchingPDI, out int[] outMatchingIsolateInitiator)
         {
             var matchingPDI = new int[types.Length];
-            var matchingIsolateInitiator = new int[types.Length];
+            var matchingIsolateInitiator = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(-1, types.Length));
             for (int i = 0; i < types.Length; i++)
             {
                 BidiClass currentType = (BidiClass)types[i];
@@ -1073,7 +1073,10 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                 else
                 {
                     matchingPDI[i] = -1;
-                    matchingIsolateInitiator[i] = -1;
+                    if (currentType != BidiClass.PDI)
+                    {
+                        matchingIsolateInitiator[i] = -1;
+                    }
                 }
             }
             outMatchingPDI = matchingPDI;
@@ -1210,7 +1213,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
             byte seqLevel = levels[seqLevelIndex];
 
             int succLevelIndex = indexList[sequence.length - 1] + 1;
-            byte succLevel = succLevelIndex < typesList.Length && lastCaracterType != BidiClass.PDI ? levels[seqLevelIndex] : pLevel;
+            byte succLevel = succLevelIndex < typesList.Length && lastCaracterType != BidiClass.PDI ? levels[succLevelIndex] : pLevel;
             sequence.eos = GetTypeForLevel(System.Math.Max(seqLevel, succLevel));
         }
         private static void SetLevels(ref byte[] levels, byte newLevel)

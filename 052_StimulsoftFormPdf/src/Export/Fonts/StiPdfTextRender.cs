@@ -310,7 +310,7 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                 // Lines are split on '\n' only. Each entry of lineList is one output line once
                 // wrapping has finished.
                 var lineList = new List<string>();
-                lineList.AddRange(text.Split('\n'));
+                lineList.AddRange(sb.ToString().Split('\n'));
                 if (wordWrap)
                 {
                     // lineList.Count is re-read on every pass, so the remainder inserted after a
@@ -1246,6 +1246,9 @@ namespace Stimulsoft.Form.Pdf.Export.Fonts
                 if (showBackground && runInfo2.BackColor.A != 0)
                 {
                     // The fill spans from the descender line and is one line height tall.
+                    writer.WriteLine($"{StiPdfUtils.ConvertTransparancyAndColorToBinary(runInfo2.BackColor.R)} " +
+                                     $"{StiPdfUtils.ConvertTransparancyAndColorToBinary(runInfo2.BackColor.G)} " +
+                                     $"{StiPdfUtils.ConvertTransparancyAndColorToBinary(runInfo2.BackColor.B)} rg");
                     writer.WriteLine("{0} {1} {2} {3} re f", ConvertToString(posX2), ConvertToString(posY2 + tmDescender), ConvertToString(width2), ConvertToString(lineHeight));
                 }
                 #endregion

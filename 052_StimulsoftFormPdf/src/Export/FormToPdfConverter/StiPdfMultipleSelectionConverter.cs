@@ -26,12 +26,12 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             #region prepare form element
             List<string> outputItems = new List<string>();
             var items = multiCheckBox.Options;
-            // outputItems is still empty here, so this is always 0 and rest starts at 0; the row
-            // count then comes only from the increment below.
+            // outputItems is still empty here, so this starts at 0; the row count is computed
+            // from rest after the loop below.
             var outputItemCountInColumn = outputItems.Count / multiCheckBox.Columns;
             long[] outputItemColumnMaxWidth = new long[multiCheckBox.Columns];
 
-            int rest = outputItems.Count;
+            int rest = items.Count;
             int indextLayout = 0;
             int row = 0;
 
@@ -55,6 +55,8 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             {
                 rest++;
             }
+
+            outputItemCountInColumn = rest / multiCheckBox.Columns;
 
             if ((rest % multiCheckBox.Columns) != 0)
             {

@@ -101,7 +101,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
             if(numberBox.RangeFormat == StiNumberRangeFormat.Values)
             {
-                valueBox.IsMinMaxValues = true;
+                valueBox.IsMinMaxValues = numberBox.UseRange;
                 valueBox.MinValue = Convert.ToDecimal(numberBox.Minimum);
                 valueBox.MaxValue = Convert.ToDecimal(numberBox.Maximum);
             }

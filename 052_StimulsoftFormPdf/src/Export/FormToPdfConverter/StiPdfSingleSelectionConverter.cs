@@ -66,6 +66,7 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
 
             // Rounds the row count up. For example, 5 buttons in 2 columns give 5 / 2 = 2 full
             // rows, and the remainder 1 adds a third row.
+            countRows = countRadioButton / singleSelectionElement.Columns;
             if (countRadioButton % singleSelectionElement.Columns != 0) countRows++;
 
             var countRowOptions = new StiGridLayout(countRows, singleSelectionElement.Columns);

@@ -51,8 +51,8 @@ namespace Stimulsoft.Form.Pdf.Export.FormToPdfConverter
             var totalsGrid = new StiGridLayout(table.TotalsRow.Fields.Count, 3);
             totalsGrid.ColumnStretchOptions = StiGridStretchOptions.ProportionalStretching;
             totalsGrid.Margin = new StiPadding(0, 5, 0, 0);
-            mainGrid.Add(tableGrid, 1, 1, 1, 1);
-            mainGrid.Add(totalsGrid, 2, 1, 1, 1);
+            mainGrid.Add(tableGrid, 0, 0, 1, 1);
+            mainGrid.Add(totalsGrid, 1, 0, 1, 1);
 
             if (table.Visible == true)
             {

@@ -21,10 +21,11 @@ namespace Stimulsoft.Form.Pdf.Export.Image
 
             // Moves the origin to the centre of the box; a 100 by 40 box gives 50 20. The inner
             // form's matrix shifts back by half its own size, so both centres line up.
+            StiPdfUtils.AddTextLine("q", data);
+            StiPdfUtils.AddTextLine("q", data);
             StiPdfUtils.AddTextLine($"1 0 0 1 {Math.Round(image.Width / 2f, 4)} {Math.Round(image.Height / 2f, 4)} cm", data);
             StiPdfUtils.AddTextLine("/FRM Do", data);
-            // These two Q operators close the q pair opened at the start of the inner form's
-            // stream.
+            // These two Q operators close the q pair opened at the start of this stream.
             StiPdfUtils.AddTextLine("Q", data);
             StiPdfUtils.AddTextLine("Q", data);
 

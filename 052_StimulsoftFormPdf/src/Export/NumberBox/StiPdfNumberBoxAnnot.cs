@@ -93,7 +93,7 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
             AddTextLine("/FT /Tx", span);
 
             if (numberBox.ISMultiLine)
-                AddTextLine("/Ff 4096", span);
+                isTextArea += 4096;
 
             // Field flag bits: 1 ReadOnly, 2 Required, 33554432 (bit 26) RichText; e.g. read-only
             // and required gives 3.
@@ -110,8 +110,7 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
                 isTextArea += 33554432;
             }
 
-            // This /Ff is written after the multiline /Ff, so when both apply the dictionary holds
-            // two /Ff keys.
+            // A single /Ff carries all field flags, including multiline (4096).
             if (isTextArea > 0)
                 AddTextLine($"/Ff {isTextArea}", span);
 

@@ -51,9 +51,9 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
                 Math.Round(this.NumberBox.SizeX - 4, 4),
                 Math.Round(this.NumberBox.SizeY - 1, 4));
 
-            // The fill and border are drawn only if the border colour is not Transparent, so a
-            // background with no border is never painted here.
-            if (this.NumberBox.BorderColor.ToArgb() != Color.Transparent.ToArgb())
+            // The fill and border are drawn only if the background is visible or the border
+            // colour is not Transparent.
+            if (this.NumberBox.Background.A != 0 || this.NumberBox.BorderColor.ToArgb() != Color.Transparent.ToArgb())
             {
                 AddTextLine("q", spanStream);
 
@@ -95,9 +95,10 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
                 }
 
                 AddTextLine($"Q", spanStream);
-                // BMC is opened only inside this branch, yet EMC is always emitted.
-                AddTextLine($"/Tx BMC ", spanStream);
             }
+
+            // BMC is always opened, matching the EMC that is always emitted.
+            AddTextLine($"/Tx BMC ", spanStream);
 
 
             // Unknown alignments fall back to Left.

@@ -67,10 +67,11 @@ namespace Stimulsoft.Form.Pdf.Export.Path
 			foreach (StiPdfPathCommand pathCommand in this.Commands)
 				pathCommand.Save(data);
 
-			if (!this.FillColor.IsEmpty)
+			if (!this.FillColor.IsEmpty && this.Pen != null)
+				StiPdfUtils.AddTextLine($"B", data);
+			else if (!this.FillColor.IsEmpty)
 				StiPdfUtils.AddTextLine($"f", data);
-
-			if (this.Pen != null)
+			else if (this.Pen != null)
 				StiPdfUtils.AddTextLine($"S", data);
 
 			StiPdfUtils.AddTextLine($"Q", data);

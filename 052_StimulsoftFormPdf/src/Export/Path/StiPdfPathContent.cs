@@ -119,9 +119,9 @@ namespace Stimulsoft.Form.Pdf.Export.Path
                         StiPdfUtils.AddTextLine($"{pathContent.Points[i].X} {pathContent.Points[i].Y} l", data);
                     }
 
-                    // The path is painted with "S" in this branch too, between q and Q so the
+                    // The path is filled with "f" in this branch, between q and Q so the
                     // colour and state do not leak into later drawings.
-                    StiPdfUtils.AddTextLine("S", data);
+                    StiPdfUtils.AddTextLine("f", data);
                     StiPdfUtils.AddTextLine("Q", data);
             }
             #endregion

@@ -195,7 +195,7 @@ namespace Stimulsoft.Form.Pdf.Export
     if (formatString != """")
     {
      var newString = formatString.replace(""MM"", MM).replace(""dd"", dd).replace(""d"", d).replace(""HH"", HH).replace(""h"", h).replace(""yyyy"", yyyy).replace(""yy"", yy).replace(""tt"", tt);
-     var resultString =  newString.replace(""mmmm"", mmmm).replace(""mmm"", mmm).replace(""mm"", mm).replace(""m"", m);
+     var resultString =  newString.replace(""mmmm"", ""\u0001"").replace(""mmm"", mmm).replace(""mm"", mm).replace(""m"", m).replace(""\u0001"", mmmm);
      valueString = resultString;
     }
     

@@ -32,10 +32,10 @@ namespace Stimulsoft.Form.Pdf.Export
             totalsGrid.ColumnStretchOptions = Stimulsoft.Form.Layout.StiGridStretchOptions.ProportionalStretching;
             // The top margin of 5 separates the totals block from the table above it.
             totalsGrid.Margin = new StiPadding(0m, 5m, 0m, 0m);
-            // The result grid is addressed here from 1, while the inner grids below are addressed
-            // from 0, and every Add in this method follows that split.
-            resultGrid.Add(tableGrid, 1, 1, 1, 1);
-            resultGrid.Add(totalsGrid, 2, 1, 1, 1);
+            // The result grid is addressed from 0, like the inner grids below, and every Add in
+            // this method follows that rule.
+            resultGrid.Add(tableGrid, 0, 0, 1, 1);
+            resultGrid.Add(totalsGrid, 1, 0, 1, 1);
             // Everything below depends on visibility. A hidden table yields empty grids, and no
             // fields or scripts are created for it.
             if (table.Visible)
@@ -620,7 +620,7 @@ namespace Stimulsoft.Form.Pdf.Export
                                 }
                                 numbersText = formattedValue;
                                 var cellGrid = new Stimulsoft.Form.Layout.StiGridLayout(1, 3);
-                                cellGrid.Add(labelBox, 1, 2, 1, 1);
+                                cellGrid.Add(labelBox, 0, 1, 1, 1);
                                 // The prefix is checked first, so a suffix is used only when no
                                 // prefix is set.
                                 if (!string.IsNullOrEmpty(labelColumn.Prefix))

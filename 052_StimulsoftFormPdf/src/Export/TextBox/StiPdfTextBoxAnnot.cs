@@ -104,7 +104,7 @@ namespace Stimulsoft.Form.Pdf.Export.TextBox
             // here and a /RV value below.
             if (this.TextBox.IsUnderLine)
             {
-                StiPdfUtils.AddTextLine($"/DS (font: {this.TextBox.Font.FontFamily.Name},sans-serif {this.TextBox.Font.SizeInPoints}pt; text-align:{this.TextBox.TextAlignment.ToString().ToLower()}; color:#{this.TextBox.Foreground.A}{this.TextBox.Foreground.R}{this.TextBox.Foreground.G}{this.TextBox.Foreground.B} )", data);
+                StiPdfUtils.AddTextLine($"/DS (font: {this.TextBox.Font.FontFamily.Name},sans-serif {this.TextBox.Font.SizeInPoints}pt; text-align:{this.TextBox.TextAlignment.ToString().ToLower()}; color:#{this.TextBox.Foreground.R:X2}{this.TextBox.Foreground.G:X2}{this.TextBox.Foreground.B:X2} )", data);
             }
 
             // Annotation flag 4 is Print; 6 adds Hidden (2).
@@ -179,7 +179,7 @@ namespace Stimulsoft.Form.Pdf.Export.TextBox
 
             if (this.TextBox.IsUnderLine)
             {
-                StiPdfUtils.StringToByteEncoder("/RV (", $"<?xml version=\"1.0\"?><body xfa:APIVersion=\"Acroform: 2.7.0.0\" xfa:spec=\"2.1\" xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xfa=\"http://www.xfa.org/schema/xfa-data/1.0/\"><p dir=\"ltr\" style=\"margin-top:0pt;margin-bottom:0pt;text-valign:middle;font-family:{this.TextBox.Font.FontFamily.Name};font-size:{this.TextBox.Font.Size}pt;text-decoration:underline\">{this.TextBox.Text}</p></body>", data);
+                StiPdfUtils.StringToByteEncoder("/RV (", $"<?xml version=\"1.0\"?><body xfa:APIVersion=\"Acroform: 2.7.0.0\" xfa:spec=\"2.1\" xmlns=\"http://www.w3.org/1999/xhtml\" xmlns:xfa=\"http://www.xfa.org/schema/xfa-data/1.0/\"><p dir=\"ltr\" style=\"margin-top:0pt;margin-bottom:0pt;text-valign:middle;font-family:{this.TextBox.Font.FontFamily.Name};font-size:{this.TextBox.Font.Size}pt;text-decoration:underline\">{System.Security.SecurityElement.Escape(this.TextBox.Text)}</p></body>", data);
                 StiPdfUtils.AddEndLine(data);
             }
 

@@ -79,7 +79,7 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
             {
                 var result = "";
                 // A value ending in 'R' is a reference, so Date stays empty.
-                if ((element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
+                if (!string.IsNullOrEmpty(element.Properties["V"] as string) && (element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
                     result = (element.Properties["V"] as string).Split(')')[0];
 
                 if (result.Length > 7)
@@ -112,9 +112,9 @@ namespace Stimulsoft.Form.Pdf.Import.DateTimeBox
                 var xObjectV1 = StiPdfImportUtils.GetObjById(objects, idV1);
                 datebox.IsMinMaxValues = true;
                 // "V1" references a range script. Tokens 1 and 3 are taken as the minimum and
-                // maximum, and the last four characters of token 3 are removed. Only the maximum
-                // is parsed with the invariant culture.
-                datebox.MinValue = Decimal.Parse((xObjectV1.Properties["JS"] as string).Split(' ')[1]);
+                // maximum, and the last four characters of token 3 are removed. Both are
+                // parsed with the invariant culture.
+                datebox.MinValue = Decimal.Parse((xObjectV1.Properties["JS"] as string).Split(' ')[1], CultureInfo.InvariantCulture);
                 datebox.MaxValue = Decimal.Parse((xObjectV1.Properties["JS"] as string).Split(' ')[3].Remove((xObjectV1.Properties["JS"] as string).Split(' ')[3].Length - 4, 4), CultureInfo.InvariantCulture);
             }
 

@@ -68,16 +68,16 @@ namespace Stimulsoft.Form.Pdf.Import.DropDownBox
 
             if (!string.IsNullOrEmpty((element.Properties["Ff"] as string)))
             {
-                // Example: 393219 reaches the first branch, giving editable text and
-                // 393219-262144-131072 = 3, which is read-only and required. Only 1, 2 and 3 after
-                // the subtractions set any flag.
+                // Example: 393219 has the combo and edit bits, giving editable text, and its low
+                // bits are 3, which is read-only and required. Only the two lowest bits set these
+                // flags.
                 int flag = int.Parse((element.Properties["Ff"] as string));
-                if (flag >= 393216)
+                if ((flag & 393216) == 393216)
                 {
                     DropDownBox.IsTextEditable = true;
                     flag -= 262144;
                 }
-                flag -= 131072;
+                flag &= 3;
                 switch (flag)
                 {
                     case 1:

@@ -55,11 +55,13 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                 {
                     // A colour surface exactly as large as the page (exact decimal equality, no
                     // tolerance) becomes the page background colour and is not added as a panel;
-                    // the colour list must hold at least four entries here, since all four are
-                    // read without a count check.
+                    // the colour list may hold four entries (alpha first) or three.
                     if (element.Geometry.Height == document.Pages[index].Height && element.Geometry.Width == document.Pages[index].Width)
                     {
-                        result.Pages[index].BackgroundColor = StiPdfImportUtils.BuildColor(element.ARGBBackground[0], element.ARGBBackground[1], element.ARGBBackground[2], element.ARGBBackground[3]);
+                        if (element.ARGBBackground.Count == 4)
+                            result.Pages[index].BackgroundColor = StiPdfImportUtils.BuildColor(element.ARGBBackground[0], element.ARGBBackground[1], element.ARGBBackground[2], element.ARGBBackground[3]);
+                        else
+                            result.Pages[index].BackgroundColor = StiPdfImportUtils.BuildColor(element.ARGBBackground[0], element.ARGBBackground[1], element.ARGBBackground[2]);
                     }
                     else
                     {
@@ -170,9 +172,8 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                                 top = realElement.PointCollection[0].Y;
                             }
 
-                            // The X span is measured the same way, but the panel's left edge is
-                            // always taken from the first point, not from the smaller X; leftCalc
-                            // is set and never read.
+                            // The X span is measured the same way, and the panel's left edge is
+                            // taken from the smaller X; leftCalc is set and never read.
                             if (realElement.PointCollection[0].X > realElement.PointCollection[1].X)
                             {
                                 width = realElement.PointCollection[0].X - realElement.PointCollection[1].X;
@@ -190,7 +191,7 @@ namespace Stimulsoft.Form.Pdf.Import.Image
                             }
                             // Uses the first two entries of PointCollection only; the collection
                             // must hold at least two points.
-                            panel.Geometry = new StiRectangleGeometry(realElement.PointCollection[0].X * size,
+                            panel.Geometry = new StiRectangleGeometry(Math.Min(realElement.PointCollection[0].X, realElement.PointCollection[1].X) * size,
                                              (document.Pages[index].Height - top - height) * size,
                                              width * size, height * size)
                                               .WithMaxHeight(height * size)

@@ -28,13 +28,13 @@ namespace Stimulsoft.Form.Pdf.Import.ListBox
             {
                 int Ff = int.Parse(element.Properties["Ff"] as string);
 
-                if (Ff >= 0x200000)
+                if ((Ff & 0x200000) != 0)
                 {
                     listbox.IsMultipleSelection = true;
                     Ff = Ff - 0x200000;
                 }
 
-                switch (Ff)
+                switch (Ff & 3)
                 {
                     case 1://IsReadOnly
                         listbox.IsReadOnly = true;

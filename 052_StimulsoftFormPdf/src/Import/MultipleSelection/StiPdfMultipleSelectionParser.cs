@@ -25,7 +25,7 @@ namespace Stimulsoft.Form.Pdf.Import.MultipleSelection
                     kids.Add(int.Parse(kid.Remove(kid.Length - 2, 2)));
             }
 
-            selection.Geometry.X = 0;
+            selection.Geometry.X = decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[1].ToString(), CultureInfo.InvariantCulture);
             selection.Geometry.Y = decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[2].ToString(), CultureInfo.InvariantCulture);
             selection.Geometry.Width = decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[3].ToString(), CultureInfo.InvariantCulture) - selection.Geometry.X;
             selection.Geometry.Height = (decimal.Parse((StiPdfImportUtils.GetObjById(objects, kids[0]).Properties["Rect"] as string).Split(' ')[4].ToString(), CultureInfo.InvariantCulture) - selection.Geometry.Y) * kids.Count * 2;

@@ -100,12 +100,12 @@ namespace Stimulsoft.Form.Pdf.Import.SingleSelection
                 int properties = int.Parse(element.Properties["Ff"] as string);
                 // Removes the radio and no-toggle-to-off bits together, 49152 = 16384 + 32768, so
                 // that only the read-only bit (1) and the required bit (2) remain. Any other
-                // leftover value sets neither flag.
+                // higher bit is masked off before the switch.
                 if (properties >= 49152)
                 {
                     properties -= 49152;
                 }
-                switch (properties)
+                switch (properties & 3)
                 {
                     case 1:
                         ss.IsReadOnly = true;

@@ -63,10 +63,12 @@ namespace Stimulsoft.Form.Pdf.Import
                     // A surface that exactly matches the page size becomes the page background
                     // colour instead of a panel. The comparison is exact decimal equality, so a
                     // surface that is a fraction of a point smaller is kept as a panel. Four
-                    // colour components are read without checking the count.
+                    // colour components are read as alpha plus RGB, any other count as RGB.
                     if (color.Geometry.Height == document.Pages[i].Height && color.Geometry.Width == document.Pages[i].Width)
                     {
-                        form.Pages[i].BackgroundColor = StiPdfImportUtils.BuildColor(color.ARGBBackground[0], color.ARGBBackground[1], color.ARGBBackground[2], color.ARGBBackground[3]);
+                        form.Pages[i].BackgroundColor = color.ARGBBackground.Count == 4
+                            ? StiPdfImportUtils.BuildColor(color.ARGBBackground[0], color.ARGBBackground[1], color.ARGBBackground[2], color.ARGBBackground[3])
+                            : StiPdfImportUtils.BuildColor(color.ARGBBackground[0], color.ARGBBackground[1], color.ARGBBackground[2]);
 
                         // Skips panel creation, so a full-page surface never also appears as an
                         // element.
@@ -224,11 +226,11 @@ namespace Stimulsoft.Form.Pdf.Import
                                 y = line.PointCollection[1].X;
                             }
 
-                            // The left edge is always point 0's X, not the smaller X. Top is
+                            // The left edge is the smaller of the two X values. Top is
                             // (pageHeight - lowerY - height) * k. For example, points (100,200)
                             // and (100,260) on a 792 pt page give width 1, height 60, and top
                             // (792-200-60)*4/3 = 709.33.
-                            panel.Geometry = new StiRectangleGeometry(line.PointCollection[0].X * k, (document.Pages[i].Height - x - height) * k, width * k, height * k).WithMaxHeight(height * k).WithMaxWidth(width * k);
+                            panel.Geometry = new StiRectangleGeometry(Math.Min(line.PointCollection[0].X, line.PointCollection[1].X) * k, (document.Pages[i].Height - x - height) * k, width * k, height * k).WithMaxHeight(height * k).WithMaxWidth(width * k);
 
                             // Fill is applied only with four colour components. Otherwise the
                             // panel keeps its default background.

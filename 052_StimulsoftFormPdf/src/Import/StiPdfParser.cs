@@ -56,7 +56,7 @@ namespace Stimulsoft.Form.Pdf.Import
             var pageCounter = 0;
             var addtnlObjStreamMainCounter = 0;
             var text = Encoding.UTF8.GetString(pdfBytes);
-            var textArr = text.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            var textArr = text.Replace("\r\n", "\r").Replace("\r", "\n").Split('\n');
             importDoc.PdfBytes = pdfBytes;
             #endregion
 
@@ -1575,7 +1575,7 @@ namespace Stimulsoft.Form.Pdf.Import
                                             }
 
                                         }
-                                        if ((stringArr[c].Length > 2 && stringArr[c][0] == 'V' && stringArr[c][2] == '(') || istrueForTree)
+                                        else if ((stringArr[c].Length > 2 && stringArr[c][0] == 'V' && stringArr[c][2] == '(') || istrueForTree)
                                         {
                                             if (stringArr[c][stringArr[c].Length - 2] == ')' && !istrueForTree)
                                             {
@@ -2177,13 +2177,16 @@ namespace Stimulsoft.Form.Pdf.Import
 
                                         // Moves and line-tos are paired by the same index. The
                                         // loop stops at the first index missing either one.
+                                        string lastPathWidth = null;
                                         while (!string.IsNullOrEmpty(innerObj.Properties[$"pathConstructionM{counterPath}"] as string) && !string.IsNullOrEmpty(innerObj.Properties[$"pathConstructionL{counterPath}"] as string))
                                         {
                                             var pathM = (innerObj.Properties[$"pathConstructionM{counterPath}"] as string).Split(' ');
                                             var pathL = (innerObj.Properties[$"pathConstructionL{counterPath}"] as string).Split(' ');
                                             // Line width is taken from the "w" entry with the same
-                                            // index. The loop assumes one width per path segment.
-                                            var pathTransparency = (innerObj.Properties[$"textGraficsState{counterPath}"] as string).Split(' ');
+                                            // index, or the last one read when there are fewer widths than segments.
+                                            var pathWidth = innerObj.Properties[$"textGraficsState{counterPath}"] as string ?? lastPathWidth;
+                                            lastPathWidth = pathWidth;
+                                            var pathTransparency = pathWidth.Split(' ');
                                             // A segment whose start and end Y are equal is stored
                                             // as a horizontal path with thickness as its height.
                                             // All other segments keep both endpoints.

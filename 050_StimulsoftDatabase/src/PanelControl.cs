@@ -79,34 +79,37 @@ namespace Stimulsoft.Database
 		}
 
 		/// <summary>
-		/// Each border setter re-lays out the parent and repaints; with no Parent set, the setter
-		/// throws.
+		/// Each border setter re-lays out the parent, when there is one, and repaints.
 		/// </summary>
 		private void SetBottomBorder(bool Value)
 		{
 			fBottomBorder = Value;
-			base.Parent.PerformLayout();
+			if (base.Parent != null)
+				base.Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetLeftBorder(bool Value)
 		{
 			fLeftBorder = Value;
-			base.Parent.PerformLayout();
+			if (base.Parent != null)
+				base.Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetRightBorder(bool Value)
 		{
 			fRightBorder = Value;
-			base.Parent.PerformLayout();
+			if (base.Parent != null)
+				base.Parent.PerformLayout();
 			Invalidate();
 		}
 
 		private void SetTopBorder(bool Value)
 		{
 			fTopBorder = Value;
-			base.Parent.PerformLayout();
+			if (base.Parent != null)
+				base.Parent.PerformLayout();
 			Invalidate();
 		}
 

@@ -82,11 +82,12 @@ namespace Stimulsoft.Database
                         cmd.Parameters.Add(param);
                     }
 
-                    // This blocks until the dialog closes. The dialog result is ignored, so the
-                    // fill runs anyway.
+                    // This blocks until the dialog closes. When the user cancels, the query is not
+                    // run and an empty DataSet is returned.
                     using (QueryParametersForm paramsForm = new QueryParametersForm(queryBuilder.Parameters, cmd))
                     {
-                        paramsForm.ShowDialog();
+                        if (paramsForm.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                 }
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))

@@ -83,11 +83,12 @@ namespace Stimulsoft.Database
                         cmd.Parameters.Add(param);
                     }
 
-                    // ShowDialog blocks and its result is not checked, so the query still runs if
-                    // the user cancels.
+                    // ShowDialog blocks; when the user cancels, the query is not run and an empty
+                    // DataSet is returned.
                     using (QueryParametersForm paramsForm = new QueryParametersForm(queryBuilder.Parameters, cmd))
                     {
-                        paramsForm.ShowDialog();
+                        if (paramsForm.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                 }
                 using (DbDataAdapter da = connector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))

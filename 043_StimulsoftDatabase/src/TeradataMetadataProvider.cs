@@ -91,7 +91,8 @@ namespace Stimulsoft.Database
 
                     using (var parametersForm = new QueryParametersForm(queryBuilder.Parameters, dbCmd))
                     {
-                        parametersForm.ShowDialog();
+                        if (parametersForm.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                 }
 

@@ -94,7 +94,8 @@ namespace Stimulsoft.Database
 
                     using (QueryParametersForm form = new QueryParametersForm(queryBuilder.Parameters, command))
                     {
-                        form.ShowDialog();
+                        if (form.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                 }
 

@@ -43,7 +43,8 @@ namespace Stimulsoft.Database
                     }
                     using (var queryParamsForm = new QueryParametersForm(queryBuilder.Parameters, command))
                     {
-                        queryParamsForm.ShowDialog();
+                        if (queryParamsForm.ShowDialog() == DialogResult.Cancel)
+                            return new DataSet();
                     }
                     #endregion
                 }

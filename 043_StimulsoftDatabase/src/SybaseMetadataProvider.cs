@@ -98,6 +98,7 @@ namespace Stimulsoft.Database
 
                 using (DbDataAdapter dbDA = sqlConnector.CreateAdapter(queryBuilder.SQL, connection as DbConnection, CommandType.Text))
                 {
+                    dbDA.SelectCommand = dbCmd;
                     var ds = new DataSet();
 
                     try

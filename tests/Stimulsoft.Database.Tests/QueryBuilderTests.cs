@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Npgsql;
+using Stimulsoft.Base;
 using Stimulsoft.Controls.Win.DotNetBar.Controls;
 using Xunit;
 
@@ -170,6 +171,43 @@ namespace Stimulsoft.Database.Tests
 
                 var rows = ReadRows(connection, sql).Select(r => r[0] + ":" + Convert.ToDecimal(r[1])).OrderBy(r => r);
                 Assert.Equal(new[] { "Ann:5", "Ann:7", "Bob:9" }, rows);
+            }
+        }
+
+        /// <summary>
+        /// Viewing a query with a parameter: the value typed in the parameters dialog reaches the query.
+        /// </summary>
+        [Fact]
+        public void ViewingAQueryWithAParameterUsesTheValueTypedInTheDialog()
+        {
+            CreateTables();
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<QueryParametersForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Application.Idle -= idle;
+                form.Controls.OfType<DataGridView>().Single().Rows[0].Cells[1].Value = "Bob";
+                form.AcceptButton.PerformClick();
+            };
+            StiExceptionProvider.HideMessages = true;
+            try
+            {
+                using (var connection = new NpgsqlConnection(ConnectionString))
+                using (var queryBuilder = CreateQueryBuilder(connection))
+                {
+                    queryBuilder.SyncSQL = "select id from qb_customers where name = :p";
+                    Assert.Equal(1, queryBuilder.Parameters.Count);
+
+                    Application.Idle += idle;
+                    var dataSet = queryBuilder.MetadataProvider.ViewQuery(connection, queryBuilder, null);
+                    Assert.Equal(new[] { 2 }, dataSet.Tables["QueryResult"].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+                }
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                StiExceptionProvider.HideMessages = false;
             }
         }
 

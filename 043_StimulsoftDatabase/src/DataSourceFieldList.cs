@@ -80,8 +80,9 @@ namespace Stimulsoft.Database
             // Links are only offered between field lists on the same diagram pane.
             if ((srcField != null) && (srcField.DataSourceControl.DiagramPane == DataSourceControl.DiagramPane))
             {
-                // Index 0 is never a link source, and a list cannot link to itself.
-                if (srcField != (object)this && srcField.SelectedIndex > 0)
+                // A row whose obj is null is never a link source, and a list cannot link to itself.
+                if (srcField != (object)this && srcField.SelectedIndex >= 0 &&
+                    ((TextAndObject)srcField.Items[srcField.SelectedIndex]).obj != null)
                 {
                     pos = IndexFromPoint(PointToClient(new Point(e.X, e.Y)));
                     if (pos != -1)

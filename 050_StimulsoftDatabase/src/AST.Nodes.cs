@@ -317,7 +317,7 @@ namespace Stimulsoft.Database
 
         /// <summary>
         /// Only child elements named AItemsName are loaded. Everything already in the collection is
-        /// discarded first. A non-element child, such as text, makes the cast throw.
+        /// discarded first. A non-element child, such as text, is skipped.
         /// </summary>
         internal void LoadFromXMLNode(XmlElement iNode, string AItemsName)
         {
@@ -326,7 +326,7 @@ namespace Stimulsoft.Database
             AstTokenIdentifier newNode;
             for (int i = 0; i < iNode.ChildNodes.Count; i++)
             {
-                n = (XmlElement)iNode.ChildNodes[i];
+                n = iNode.ChildNodes[i] as XmlElement;
                 if (n != null)
                     if (n.Name == AItemsName)
                     {
@@ -445,7 +445,7 @@ namespace Stimulsoft.Database
             AstTokenIdentifier newNode;
             for (int i = 0; i < iNode.ChildNodes.Count; i++)
             {
-                n = (XmlElement)iNode.ChildNodes[i];
+                n = iNode.ChildNodes[i] as XmlElement;
                 if (n != null)
                     if (n.Name == AItemsName)
                     {

@@ -261,6 +261,22 @@ namespace Stimulsoft.Database.Tests
             }
         }
 
+        /// <summary>
+        /// A bracketed NOT over an AND read back from the SQL into the criteria grid goes onto each term (the OR of the
+        /// negated terms).
+        /// </summary>
+        [Fact]
+        public void ABracketedNegatedGroupReadBackFromTheSqlSelectsTheSameRows()
+        {
+            CreateTables();
+            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var queryBuilder = CreateQueryBuilder(connection))
+            {
+                queryBuilder.SyncSQL = "select o.id from qb_orders o where (not (o.amount > 6 and o.id > 10))";
+                Assert.Equal(new[] { 10 }, ReadRows(connection, queryBuilder.SQL).Select(r => Convert.ToInt32(r[0])).OrderBy(i => i));
+            }
+        }
+
         [Fact]
         public void SqlThatTheDialectCannotReadReportsWhereItStops()
         {

@@ -260,6 +260,7 @@ namespace Stimulsoft.Database
 			// 2, 1 end the first relation at the third row, since 2 >= 1. It reads Rows[fIndex],
 			// so NextRecord must already have moved to a valid row.
 			return (Datatable == null) || 
+				(OrdinalField == -1 && ForeignKeyIdField == -1) || 
 				(OrdinalField != -1 &&  
 				CurrentOrdinal >= System.Convert.ToInt32(Datatable.Rows[fIndex][OrdinalField])) || 
 				(ForeignKeyIdField != -1 &&  

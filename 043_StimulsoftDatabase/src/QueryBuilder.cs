@@ -1284,7 +1284,8 @@ namespace Stimulsoft.Database
 				// selection is updated in either case.
 				if( fControlsCreated )
 				{
-					fTabs.SelectedTab = (TabPage)fActiveSubquery.QueryPage;
+					if( fActiveSubquery != null )
+						fTabs.SelectedTab = (TabPage)fActiveSubquery.QueryPage;
 					if (ActiveSubQuery != null && ActiveSubQuery.ActiveUnionSubquery != null)
 					    ActiveSubQuery.UpdateActiveUnionSubQueryControls();
 				}

@@ -813,7 +813,8 @@ namespace Stimulsoft.Database
 				{
 					// Switches the tab only after the controls exist. The structure tree selection
 					// is synced in either case.
-					this.fTabs.SelectedTab = this.fActiveSubquery.QueryPage;
+					if (this.fActiveSubquery != null)
+						this.fTabs.SelectedTab = this.fActiveSubquery.QueryPage;
 					if (this.ActiveSubQuery != null && this.ActiveSubQuery.ActiveUnionSubquery != null)
 					{
 						this.ActiveSubQuery.UpdateActiveUnionSubQueryControls();

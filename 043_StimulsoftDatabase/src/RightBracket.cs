@@ -33,9 +33,9 @@ internal class RightBracket : Bracket
         {
             RightBracket q = (RightBracket)drgevent.Data.GetData(typeof(RightBracket));
 
-            // A right bracket is accepted from itself, or from a sibling group placed after this
+            // A right bracket is accepted from itself, or from a sibling group placed before this
             // group in the same parent.
-            if (q == this || (q.fQuery.ParentQuery == fQuery.ParentQuery && fQuery.ParentQuery.Items.IndexOf(fQuery) < fQuery.ParentQuery.Items.IndexOf(q.fQuery)))
+            if (q == this || (q.fQuery.ParentQuery == fQuery.ParentQuery && fQuery.ParentQuery.Items.IndexOf(fQuery) > fQuery.ParentQuery.Items.IndexOf(q.fQuery)))
             {
                 drgevent.Effect = DragDropEffects.Move;
             }

@@ -473,7 +473,7 @@ namespace Stimulsoft.Database
 					break;
 				case 9:
 					Get();
-					((SQLExpressionConstant)ei).AddKeyword("System_Owner", false, 2);
+					((SQLExpressionConstant)ei).AddKeyword("System_User", false, 2);
 					break;
 				case 10:
 					Get();

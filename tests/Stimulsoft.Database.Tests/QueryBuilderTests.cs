@@ -289,6 +289,15 @@ namespace Stimulsoft.Database.Tests
         }
 
         [Fact]
+        public void TheSubstringFormAndTheSystemUserAreReadBack()
+        {
+            var statement = new PostgreSQLSyntaxProvider().ParseSelect("select substring(name from 1 for 2), system_user from qb_customers");
+            var sql = statement.SimpleSQL(IdentQuotation.IfNeed, ObjectPrefixSkippingEnum.SkipNothing);
+            Assert.Contains("name FROM 1 FOR 2", sql);
+            Assert.Contains("System_User", sql);
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheServersError()
         {
             var builder = new NpgsqlConnectionStringBuilder(ConnectionString) { Password = "wrong-password" };

@@ -382,7 +382,7 @@ namespace ObtaFen.Tools
                         // confirmed choice keeps the band.
                         if (wizard.PlacementCompanent == StiPlacementCompanentWizard.Table)
                         {
-                            page.Components.Remove(dataBand);
+                            container.Components.Remove(dataBand);
                             StiTable table = wizard.Table;
                             page.Components.Add(table);
                             table.AutoSizeCells();

@@ -366,7 +366,7 @@ namespace ObtaFen.Tools
                     {
                         if (window.PlacementCompanent == StiPlacementCompanentWizard.Table)
                         {
-                            page.Components.Remove(dataBand);
+                            newParent.Components.Remove(dataBand);
 
                             var table = window.Table;
                             page.Components.Add(table);

@@ -759,7 +759,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
 
             if (string.IsNullOrEmpty(Title))
-                return;
+                drawText = false;
 
             if (drawText)
             {
@@ -778,8 +778,7 @@ namespace Stimulsoft.Report.WpfDesign
                 dc.Pop();
             }
 
-            // This pop matches the margin transform; the early return for an empty title leaves
-            // that transform pushed.
+            // This pop matches the margin transform.
             dc.Pop();
         }
         #endregion
@@ -845,7 +844,7 @@ namespace Stimulsoft.Report.WpfDesign
             }
 
             if (string.IsNullOrEmpty(Title))
-                return;
+                drawText = false;
 
             if (drawText)
             {
@@ -854,8 +853,7 @@ namespace Stimulsoft.Report.WpfDesign
                 dc.DrawText(fText, location);
             }
 
-            // This pop matches the margin transform; the early return for an empty title leaves
-            // that transform pushed.
+            // This pop matches the margin transform.
             dc.Pop();
         }
         #endregion

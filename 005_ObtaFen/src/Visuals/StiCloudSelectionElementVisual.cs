@@ -98,7 +98,7 @@ namespace ObtaFen.Visuals
                 drawingTitle = false;
             }
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title)) drawingTitle = false;
 
             if (drawingTitle)
             {
@@ -155,7 +155,7 @@ namespace ObtaFen.Visuals
                 drawingTitle = false;
             }
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title)) drawingTitle = false;
 
             if (drawingTitle)
             {
@@ -210,7 +210,7 @@ namespace ObtaFen.Visuals
                 drawingTitle = false;
             }
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title)) drawingTitle = false;
 
             if (drawingTitle)
             {
@@ -272,7 +272,7 @@ namespace ObtaFen.Visuals
                 drawingTitle = false;
             }
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title)) drawingTitle = false;
 
             if (drawingTitle)
             {
@@ -316,7 +316,11 @@ namespace ObtaFen.Visuals
             StiWpfDrawing.DrawLine(dc, pen, rect.BottomLeft, rect.BottomRight);
             StiWpfDrawing.DrawLine(dc, pen, rect.BottomRight, rect.TopRight);
 
-            if (string.IsNullOrEmpty(Title)) return;
+            if (string.IsNullOrEmpty(Title))
+            {
+                dc.Pop();
+                return;
+            }
 
             var formatted = new FormattedText(Title, System.Globalization.CultureInfo.InvariantCulture,
                 FlowDirection.LeftToRight,

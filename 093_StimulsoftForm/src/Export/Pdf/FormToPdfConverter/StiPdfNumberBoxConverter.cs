@@ -79,8 +79,8 @@ namespace Stimulsoft.Form.Export.Pdf.FormToPdfConverter
 					stiPdfNumberBox.IsPrefix = true;
 				}
 			}
-			// With DigitCount, Maximum is a digit limit, applied only when UseRange is set. With
-			// ValueRange, bounds always apply whatever UseRange holds.
+			// With DigitCount, Maximum is a digit limit, and with ValueRange the bounds apply; both
+			// only when UseRange is set.
 			if (numberBox.RangeFormat == StiNumberRangeFormat.DigitCount)
 			{
 				stiPdfNumberBox.ISMaxLength = numberBox.UseRange;
@@ -88,7 +88,7 @@ namespace Stimulsoft.Form.Export.Pdf.FormToPdfConverter
 			}
 			if (numberBox.RangeFormat == StiNumberRangeFormat.ValueRange)
 			{
-				stiPdfNumberBox.IsMinMaxValues = true;
+				stiPdfNumberBox.IsMinMaxValues = numberBox.UseRange;
 				stiPdfNumberBox.MinValue = Convert.ToDecimal(numberBox.Minimum);
 				stiPdfNumberBox.MaxValue = Convert.ToDecimal(numberBox.Maximum);
 			}

@@ -16,9 +16,9 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
             AddStartObject(ID, span);
             AddTextLine("<<", span);
 
-            // MinValue and MaxValue are interpolated using the current culture, which must use a
-            // dot decimal separator for the script to parse them.
-            AddTextLine($"/JS (AFRange_Validate\\(true, {numberBox.MinValue}, true, {numberBox.MaxValue}\\);)", span);
+            // MinValue and MaxValue are written with invariant formatting, so the script always
+            // gets a dot decimal separator.
+            AddTextLine(FormattableString.Invariant($"/JS (AFRange_Validate\\(true, {numberBox.MinValue}, true, {numberBox.MaxValue}\\);)"), span);
 
             AddTextLine("/S /JavaScript", span); //JavaScript	
             AddTextLine(">>", span);

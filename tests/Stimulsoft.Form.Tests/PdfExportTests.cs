@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
 using Stimulsoft.Form.Pdf.Export;
@@ -51,6 +53,35 @@ namespace Stimulsoft.Form.Tests
                 Assert.Equal("0", ((NameToken)parent.Data[NameToken.V]).Data);
                 Assert.Equal("0", ((NameToken)widget.AnnotationDictionary.Data[NameToken.As]).Data);
             }
+        }
+
+        [Fact]
+        public void ATwoPageFormWithALabelWritesEachObjectOnce()
+        {
+            var form = StiForm.GetEmpty();
+            var label = new StiLabelElement { Name = "Title", Geometry = new StiRectangleGeometry(40, 40, 300, 40) };
+            label.Text.Expression = "Order";
+            form.Pages[0].Elements.Add(label);
+            form.Pages.Add(new StiFormPage());
+            form.Pages[1].Elements.Add(new StiTextBoxElement { Name = "City", Text = "Riga", Geometry = new StiRectangleGeometry(40, 40, 300, 40) });
+
+            var pdf = new ElledorPdfExporter().ExportForm(form);
+
+            // The document's shared scripts are written once, not again with every page.
+            var text = Encoding.GetEncoding("ISO-8859-1").GetString(pdf);
+            var numbers = Regex.Matches(text, @"(?m)^(\d+) 0 obj").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(numbers.Count, numbers.Distinct().Count());
+        }
+
+        [Fact]
+        public void ANumberBoxWithItsRangeOffTakesAnyValue()
+        {
+            var form = StiForm.GetEmpty();
+            form.Pages[0].Elements.Add(new StiNumberBoxElement { Name = "Age", Value = 42, RangeFormat = StiNumberRangeFormat.Values, Geometry = new StiRectangleGeometry(40, 40, 300, 40) });
+
+            var pdf = new ElledorPdfExporter().ExportForm(form);
+
+            Assert.DoesNotContain("AFRange_Validate", Encoding.GetEncoding("ISO-8859-1").GetString(pdf));
         }
     }
 }

@@ -38,12 +38,12 @@ namespace Stimulsoft.Form.Export.Import_Pdf.DropDownBox
             if (element.Properties["Ff"] as string != null)
             {
                 var flag = int.Parse(element.Properties["Ff"] as string);
-                if (flag >= 393216)
+                if ((flag & 393216) == 393216)
                 {
                     itemDropbox.IsTextEditable = true;
                     flag -= 262144;
                 }
-                flag -= 131072;
+                flag &= 3;
                 if (flag == 1)
                 {
                     itemDropbox.IsReadOnly = true;

@@ -57,13 +57,14 @@ namespace Stimulsoft.Form.Export.Import_Pdf.ListBox
             if ((element.Properties["Ff"] as string) != null)
             {
                 ffIndex = int.Parse(element.Properties["Ff"] as string);
-                // A value at or above 2097152 marks multiple selection and is subtracted before
-                // the lower bits are checked.
-                if (ffIndex >= 2097152)
+                // The bit 2097152 marks multiple selection and is subtracted before the lower
+                // bits are checked.
+                if ((ffIndex & 2097152) != 0)
                 {
                     returnElement.IsMultipleSelection = true;
                     ffIndex -= 2097152;
                 }
+                ffIndex &= 3;
                 if (ffIndex == 1)
                 {
                     returnElement.IsReadOnly = true;

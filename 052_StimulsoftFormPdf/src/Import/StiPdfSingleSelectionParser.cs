@@ -113,7 +113,7 @@ namespace Stimulsoft.Form.Pdf.Import
                 // Unlike the single radio button parser, values below 49152 are used as they are,
                 // so 1 to 3 also map here.
                 if (ff >= 49152) ff = ff - 49152;//Убираем лишнюю цифру
-                switch (ff)
+                switch (ff & 3)
                 {
                     case 1:
                         singleSelection.IsReadOnly = true;

@@ -152,6 +152,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.SingleSelection
                 {
                     ffIndex -= 49152;
                 }
+                ffIndex &= 3;
                 if (ffIndex == 1)
                 {
                     returnElement.IsReadOnly = true;

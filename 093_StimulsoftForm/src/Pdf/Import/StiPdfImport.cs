@@ -62,7 +62,10 @@ namespace Stimulsoft.Form.Pdf.Import
                     // surface exists, the last one wins.
                     if (colorSurfaceElement.Geometry.Height == (decimal)document.Pages[pageNumber].Height && colorSurfaceElement.Geometry.Width == (decimal)document.Pages[pageNumber].Width)
                     {
-                        report.Pages[pageNumber].BackgroundColor = StiPdfImportUtils.BuildColor(colorSurfaceElement.ARGBBackground[0], colorSurfaceElement.ARGBBackground[1], colorSurfaceElement.ARGBBackground[2], colorSurfaceElement.ARGBBackground[3]);
+                        if (colorSurfaceElement.ARGBBackground.Count == 4)
+                            report.Pages[pageNumber].BackgroundColor = StiPdfImportUtils.BuildColor(colorSurfaceElement.ARGBBackground[0], colorSurfaceElement.ARGBBackground[1], colorSurfaceElement.ARGBBackground[2], colorSurfaceElement.ARGBBackground[3]);
+                        else
+                            report.Pages[pageNumber].BackgroundColor = StiPdfImportUtils.BuildColor(colorSurfaceElement.ARGBBackground[0], colorSurfaceElement.ARGBBackground[1], colorSurfaceElement.ARGBBackground[2]);
                     }
                     else
                     {
@@ -171,7 +174,7 @@ namespace Stimulsoft.Form.Pdf.Import
                                 // Width is always non-negative. Only the branch where X does not
                                 // decrease forces a zero width up to 1, so a vertical segment
                                 // still produces a visible panel. The geometry below uses the
-                                // first point's X, not currentXCoord.
+                                // smaller X, not currentXCoord.
                                 if (varNotGorizontalPathElement.PointCollection[0].X > varNotGorizontalPathElement.PointCollection[1].X)
                                 {
                                     width = varNotGorizontalPathElement.PointCollection[0].X - varNotGorizontalPathElement.PointCollection[1].X;
@@ -188,7 +191,7 @@ namespace Stimulsoft.Form.Pdf.Import
                                 }
                                 // Point coordinates are ints and are cast to decimal before the Y
                                 // flip and scaling.
-                                panelElement.Geometry = new StiRectangleGeometry((decimal)varNotGorizontalPathElement.PointCollection[0].X * sizeMultiplier, ((decimal)document.Pages[pageNumber].Height - (decimal)currentYCoord - (decimal)height) * sizeMultiplier, (decimal)width * sizeMultiplier, (decimal)height * sizeMultiplier).WithMaxHeight((decimal)height * sizeMultiplier).WithMaxWidth((decimal)width * sizeMultiplier);
+                                panelElement.Geometry = new StiRectangleGeometry((decimal)Math.Min(varNotGorizontalPathElement.PointCollection[0].X, varNotGorizontalPathElement.PointCollection[1].X) * sizeMultiplier, ((decimal)document.Pages[pageNumber].Height - (decimal)currentYCoord - (decimal)height) * sizeMultiplier, (decimal)width * sizeMultiplier, (decimal)height * sizeMultiplier).WithMaxHeight((decimal)height * sizeMultiplier).WithMaxWidth((decimal)width * sizeMultiplier);
 
                                 if (varNotGorizontalPathElement.ARGBBackground.Count == 4)
                                 {

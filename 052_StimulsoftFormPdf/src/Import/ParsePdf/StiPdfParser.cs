@@ -1447,7 +1447,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
 
                                     }
                                 }
-                                if (splittedLine[i].Length > 2 && splittedLine[i][0] == 'V' && splittedLine[i][2] == '(' || secondLine)
+                                else if (splittedLine[i].Length > 2 && splittedLine[i][0] == 'V' && splittedLine[i][2] == '(' || secondLine)
                                 {
                                     if (splittedLine[i][splittedLine[i].Length - 2] == ')' && !secondLine)
                                     {

@@ -1987,12 +1987,15 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                     }
                                     numberOfWatermarkElements++;
                                 }
+                                string lastLineWidth = null;
                                 while (!string.IsNullOrEmpty(obj.Properties[$"pathConstructionM{numberOfPathElements}"] as string) && !string.IsNullOrEmpty(obj.Properties[$"pathConstructionL{numberOfPathElements}"] as string))
                                 {
                                     string[] firstPointOfPath = (obj.Properties[$"pathConstructionM{numberOfPathElements}"] as string).Split(' ');
 
                                     string[] lastPointOfPath = (obj.Properties[$"pathConstructionL{numberOfPathElements}"] as string).Split(' ');
-                                    string[] transparency = (obj.Properties[$"textGraficsState{numberOfPathElements}"] as string).Split(' ');
+                                    var lineWidth = obj.Properties[$"textGraficsState{numberOfPathElements}"] as string ?? lastLineWidth;
+                                    lastLineWidth = lineWidth;
+                                    string[] transparency = lineWidth.Split(' ');
 
                                     if (decimal.Parse(firstPointOfPath[1].ToString(), System.Globalization.CultureInfo.InvariantCulture) == decimal.Parse(lastPointOfPath[1].ToString(), System.Globalization.CultureInfo.InvariantCulture))
                                     {

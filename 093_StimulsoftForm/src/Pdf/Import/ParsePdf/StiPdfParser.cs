@@ -58,7 +58,7 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
             int countOfXrefBytes = 0;
 
             string pdfBytesToString = Encoding.UTF8.GetString(pdfBytes);
-            string[] pdfStrings = pdfBytesToString.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] pdfStrings = pdfBytesToString.Replace("\r\n", "\r").Replace("\r", "\n").Split('\n');
             #endregion
 
             for (int j = 0; j < pdfBytes.Length; j++)

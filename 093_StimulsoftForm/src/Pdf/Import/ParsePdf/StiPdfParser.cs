@@ -1237,11 +1237,14 @@ namespace Stimulsoft.Form.Pdf.Import.ParsePdf
                                         }
                                         j++;
                                     }
+                                    string lastLineWidth = null;
                                     while (!string.IsNullOrEmpty(importObject.Properties[String.Format("pathConstructionM{0}", q)] as string) && !string.IsNullOrEmpty(importObject.Properties[String.Format("pathConstructionL{0}", q)] as string))
                                     {
                                         var first_path_construction = (importObject.Properties[String.Format("pathConstructionM{0}", q)] as string).Split(' ');
                                         var second_path_construction = (importObject.Properties[String.Format("pathConstructionL{0}", q)] as string).Split(' ');
-                                        var textGraficsState = (importObject.Properties[String.Format("textGraficsState{0}", q)] as string).Split(' ');
+                                        var lineWidth = importObject.Properties[String.Format("textGraficsState{0}", q)] as string ?? lastLineWidth;
+                                        lastLineWidth = lineWidth;
+                                        var textGraficsState = lineWidth.Split(' ');
 
                                         if (decimal.Parse(first_path_construction[1].ToString(), CultureInfo.InvariantCulture) == decimal.Parse(second_path_construction[1].ToString(), CultureInfo.InvariantCulture))
                                         {

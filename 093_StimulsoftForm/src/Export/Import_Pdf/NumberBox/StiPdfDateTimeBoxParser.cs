@@ -31,7 +31,7 @@ namespace Stimulsoft.Form.Export.Import_Pdf.NumberBox
             itemDate.Width = decimal.Parse(Rect[3].ToString(), CultureInfo.InvariantCulture) - itemDate.X;
             itemDate.Height = decimal.Parse(Rect[4].ToString(), CultureInfo.InvariantCulture) - itemDate.Y;
 
-            if ((element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
+            if (!string.IsNullOrEmpty(element.Properties["V"] as string) && (element.Properties["V"] as string)[(element.Properties["V"] as string).Length - 1].ToString() != "R")
             {
                 itemDate.Date = (element.Properties["V"] as string).Remove((element.Properties["V"] as string).Length - 1, 1).Remove(0, 1);
             }

@@ -2,7 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Stimulsoft.Form.Items;
 using Stimulsoft.Form.Items.Elements;
+using Stimulsoft.Form.Pdf.Export;
+using Stimulsoft.Form.Properties;
 using Stimulsoft.Form.Pdf.Import.Helper;
 using Stimulsoft.Form.Pdf.Import.Image;
 using Stimulsoft.Form.Pdf.Import.ParsePdf;
@@ -90,6 +93,25 @@ namespace Stimulsoft.Form.Tests
             // from its top: x 50 is 66.67, y 792 - 700 - 20 = 72 is 96.
             Assert.Equal(50 * 4 / 3m, textBoxes[0].Geometry.X, 4);
             Assert.Equal(72 * 4 / 3m, textBoxes[0].Geometry.Y, 4);
+        }
+
+        [Fact]
+        public void AnExportedFormWithAnEmptyDateBoxIsImportedBack()
+        {
+            var form = StiForm.GetEmpty();
+            form.Pages[0].Elements.Add(new StiDateTimeBoxElement
+            {
+                Name = "Birthday",
+                InitialState = StiDateTimeBoxValueChoise.Custom,
+                DateValue = null,
+                Geometry = new StiRectangleGeometry(40, 40, 300, 40)
+            });
+            var pdf = new ElledorPdfExporter().ExportForm(form);
+
+            var imported = StiPdfImport.StiImportFromPdf(StiPdfParser.Parse(pdf), false);
+
+            var dateBox = Assert.Single(imported.Pages[0].Elements.OfType<StiDateTimeBoxElement>());
+            Assert.Equal("Birthday", dateBox.Name);
         }
     }
 }

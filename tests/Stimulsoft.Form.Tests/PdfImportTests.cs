@@ -27,7 +27,7 @@ namespace Stimulsoft.Form.Tests
             return "(\u00FE\u00FF" + string.Concat(text.Select(c => "\0" + c)) + ")";
         }
 
-        private static byte[] CreatePdfForm(string firstName = null)
+        private static byte[] CreatePdfForm(string firstName = null, string pageContent = null)
         {
             var objects = new List<string>
             {
@@ -38,6 +38,11 @@ namespace Stimulsoft.Form.Tests
                 "<< /Type /Annot /Subtype /Widget /FT /Tx /T " + TextString("City") + " /V (Riga) /Rect [50 650 250 670] /P 3 0 R /F 4 /DA (/Helv 10 Tf 0 g) >>",
                 "[ 4 0 R 5 0 R ]",
             };
+            if (pageContent != null)
+            {
+                objects[2] = objects[2].Replace(" >>", " /Contents 7 0 R >>");
+                objects.Add($"<< /Length {pageContent.Length} >>\nstream\n{pageContent}\nendstream");
+            }
 
             var pdf = new StringBuilder("%PDF-1.7\n");
             var offsets = new List<int>();
@@ -46,7 +51,7 @@ namespace Stimulsoft.Form.Tests
                 offsets.Add(pdf.Length);
                 // One key a line, as PDF writers lay out dictionaries.
                 var dictionary = objects[index].Replace("<< /", "<<\n/").Replace(" /Type", "\n/Type").Replace(" >>", "\n>>");
-                foreach (var key in new[] { "Subtype", "FT", "T", "V", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots" })
+                foreach (var key in new[] { "Subtype", "FT", "T", "V", "AS", "Rect", "P", "F", "DA", "Pages", "AcroForm", "Kids", "Count", "Parent", "MediaBox", "Annots", "Contents" })
                     dictionary = dictionary.Replace(" /" + key + " ", "\n/" + key + " ");
                 pdf.Append($"{index + 1} 0 obj\n{dictionary}\nendobj\n");
             }
@@ -93,6 +98,22 @@ namespace Stimulsoft.Form.Tests
             // from its top: x 50 is 66.67, y 792 - 700 - 20 = 72 is 96.
             Assert.Equal(50 * 4 / 3m, textBoxes[0].Geometry.X, 4);
             Assert.Equal(72 * 4 / 3m, textBoxes[0].Geometry.Y, 4);
+        }
+
+        [Fact]
+        public void PageLinesThatShareOneLineWidthAreImported()
+        {
+            // One width for both segments, the second drawn from right to left.
+            var document = StiPdfParser.Parse(CreatePdfForm(pageContent: "2 w\n10 10 m\n100 10 l\nS\n100 50 m\n10 80 l\nS"));
+
+            var form = StiPdfImport.StiImportFromPdf(document, false);
+
+            var line = Assert.Single(form.Pages[0].Elements.OfType<StiLineElement>());
+            Assert.Equal(2 * 4 / 3m, line.Geometry.Height, 3);
+            // The sloped segment becomes a panel from its smaller X: 10 points are 13.33 pixels.
+            var panel = Assert.Single(form.Pages[0].Elements.OfType<StiPanelElement>());
+            Assert.Equal(10 * 4 / 3m, panel.Geometry.X, 3);
+            Assert.Equal(90 * 4 / 3m, panel.Geometry.Width, 3);
         }
 
         [Fact]

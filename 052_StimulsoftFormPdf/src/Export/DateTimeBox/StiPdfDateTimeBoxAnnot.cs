@@ -95,7 +95,7 @@ namespace Stimulsoft.Form.Pdf.Export.DateTimeBox
             {
                 // Rich-text default style is written only for underlined fields, which also get
                 // the RichText flag and an RV value below.
-                StiPdfUtils.AddTextLine($"/DS (font: {DateTimeBox.Font.FontFamily.Name},sans-serif {DateTimeBox.Font.SizeInPoints}pt; text-align:{DateTimeBox.DateHorizontalAlignment.ToString().ToLower()}; color:#{DateTimeBox.Foreground.A}{DateTimeBox.Foreground.R}{DateTimeBox.Foreground.G}{DateTimeBox.Foreground.B} )", byteList);
+                StiPdfUtils.AddTextLine($"/DS (font: {DateTimeBox.Font.FontFamily.Name},sans-serif {DateTimeBox.Font.SizeInPoints}pt; text-align:{DateTimeBox.DateHorizontalAlignment.ToString().ToLower()}; color:#{DateTimeBox.Foreground.R:X2}{DateTimeBox.Foreground.G:X2}{DateTimeBox.Foreground.B:X2} )", byteList);
             }
 
             // A positive DecimalValue becomes the default value; zero or negative writes no DV.

@@ -77,7 +77,7 @@ namespace Stimulsoft.Form.Pdf.Export.NumberBox
 
             if (numberBox.IsUnderLine)
             {
-                AddTextLine($"/DS (font: {numberBox.Font.FontFamily.Name},sans-serif {numberBox.Font.SizeInPoints}pt; text-align:{numberBox.TextAlignment.ToString().ToLower()}; color:#{numberBox.Foreground.A}{numberBox.Foreground.R}{numberBox.Foreground.G}{numberBox.Foreground.B} )", span);
+                AddTextLine($"/DS (font: {numberBox.Font.FontFamily.Name},sans-serif {numberBox.Font.SizeInPoints}pt; text-align:{numberBox.TextAlignment.ToString().ToLower()}; color:#{numberBox.Foreground.R:X2}{numberBox.Foreground.G:X2}{numberBox.Foreground.B:X2} )", span);
             }
 
             // Zero and negative values are not written as a default value.

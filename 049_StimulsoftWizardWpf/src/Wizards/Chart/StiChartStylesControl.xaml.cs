@@ -225,11 +225,16 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
 			// The extra tiles appear below the visible area, so only the first 7 of them are
 			// animated.
 			var countAnimated = 7;
+			var tmpStyle = (StiChartStyle)tmpChartStyle.Style;
+			var zoom = tmpChartStyle.Report.Info.Zoom;
+			tmpChartStyle.Report.Info.Zoom = 1;
 			foreach (var style in this.chartStyles.Where(x => !x.IsOffice2015Style))
 			{
 				AddStyleButton(style, countAnimated > 0);
 				countAnimated--;
 			}
+			tmpChartStyle.Style = tmpStyle;
+			tmpChartStyle.Report.Info.Zoom = zoom;
 		}
 
         /// <summary>

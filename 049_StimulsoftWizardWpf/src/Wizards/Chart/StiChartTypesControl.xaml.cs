@@ -196,7 +196,7 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.Chart
 
                 // The preselected tile raises SelectionChanged itself, because the Checked handler
                 // is attached only further down.
-                if (index == selectedIndex)
+                if (index == this.selectedIndex)
                 {
                     radioButtonArea.IsChecked = true;
 

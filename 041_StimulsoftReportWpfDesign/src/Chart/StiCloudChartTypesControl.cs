@@ -193,7 +193,7 @@ namespace Stimulsoft.Report.WpfDesign.Chart
 
                 // The tile matching the stored index is checked before its Checked handler is
                 // attached, so SelectionChanged is raised here directly and fires once.
-                if (i == selectedIndex)
+                if (i == this.selectedIndex)
                 {
                     button.IsChecked = true;
                     if (this.SelectionChanged != null)

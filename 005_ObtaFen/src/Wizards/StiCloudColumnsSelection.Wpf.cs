@@ -157,7 +157,7 @@ namespace ObtaFen.Wizards
                 var hash = new System.Collections.Hashtable();
                 foreach (Stimulsoft.Report.Wpf.ControlsV2.StiTreeViewItem node in this.tvColumns.Items)
                 {
-                    hash[node.Tag] = node;
+                    if (node.Tag != null) hash[node.Tag] = node;
                 }
 
                 this.tvColumns.Items.Clear();

@@ -142,11 +142,14 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 if (value != null)
                 {
                     List<string> values = new List<string>(value);
-                    foreach (StiRelationListBoxItem item in this.listBoxParentColumns.Items)
+                    foreach (string column in values)
                     {
-                        if (values.Contains((string)item.Content))
+                        foreach (StiRelationListBoxItem item in this.listBoxParentColumns.Items)
                         {
-                            item.IsSelected = true;
+                            if ((string)item.Content == column)
+                            {
+                                item.IsSelected = true;
+                            }
                         }
                     }
                 }
@@ -175,11 +178,14 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 if (value != null)
                 {
                     List<string> values = new List<string>(value);
-                    foreach (StiRelationListBoxItem item in this.listBoxChildColumns.Items)
+                    foreach (string column in values)
                     {
-                        if (values.Contains((string)item.Content))
+                        foreach (StiRelationListBoxItem item in this.listBoxChildColumns.Items)
                         {
-                            item.IsSelected = true;
+                            if ((string)item.Content == column)
+                            {
+                                item.IsSelected = true;
+                            }
                         }
                     }
                 }

@@ -93,7 +93,7 @@ namespace Stimulsoft.Report.WpfDesign
                 return listBoxParentColumns.SelectedItems.Cast<StiRelationListBoxItem>().Where(x => x.IsSelected).Select(x => (string)x.Content).ToArray();
             }
             // Clears every item first, so a null value leaves nothing selected. Items are selected
-            // in the list's own order, not in the order of the passed array.
+            // in the order of the passed array, which keeps the key pairs.
             set
             {
                 foreach (StiRelationListBoxItem item in listBoxParentColumns.Items)
@@ -105,9 +105,10 @@ namespace Stimulsoft.Report.WpfDesign
 
                 var list = new List<string>(value);
 
+                foreach (var column in list)
                 foreach (StiRelationListBoxItem item in listBoxParentColumns.Items)
                 {
-                    if (list.Contains((string)item.Content))
+                    if ((string)item.Content == column)
                     {
                         item.IsSelected = true;
                     }
@@ -136,9 +137,10 @@ namespace Stimulsoft.Report.WpfDesign
 
                 var list = new List<string>(value);
 
+                foreach (var column in list)
                 foreach (StiRelationListBoxItem item in listBoxChildColumns.Items)
                 {
-                    if (list.Contains((string)item.Content))
+                    if ((string)item.Content == column)
                     {
                         item.IsSelected = true;
                     }

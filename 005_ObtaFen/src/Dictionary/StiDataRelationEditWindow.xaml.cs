@@ -118,9 +118,10 @@ namespace ObtaFen.Dictionary
                 if (value == null) return;
 
                 List<string> list = new List<string>(value);
+                foreach (var column in list)
                 foreach (StiRelationListBoxItem item in this.listBoxParentColumns.Items)
                 {
-                    if (list.Contains((string)item.Content))
+                    if ((string)item.Content == column)
                         item.IsSelected = true;
                 }
             }
@@ -141,9 +142,10 @@ namespace ObtaFen.Dictionary
                 if (value == null) return;
 
                 List<string> list = new List<string>(value);
+                foreach (var column in list)
                 foreach (StiRelationListBoxItem item in this.listBoxChildColumns.Items)
                 {
-                    if (list.Contains((string)item.Content))
+                    if ((string)item.Content == column)
                         item.IsSelected = true;
                 }
             }

@@ -129,9 +129,10 @@ namespace ObtaFen.Dictionary
                 if (value != null)
                 {
                     var values = new List<string>(value);
+                    foreach (var column in values)
                     foreach (StiRelationListBoxItem item in listBoxParentColumns.Items)
                     {
-                        if (values.Contains(item.Content as string))
+                        if (item.Content as string == column)
                             item.IsSelected = true;
                     }
                 }
@@ -154,9 +155,10 @@ namespace ObtaFen.Dictionary
                 if (value != null)
                 {
                     var values = new List<string>(value);
+                    foreach (var column in values)
                     foreach (StiRelationListBoxItem item in listBoxChildColumns.Items)
                     {
-                        if (values.Contains(item.Content as string))
+                        if (item.Content as string == column)
                             item.IsSelected = true;
                     }
                 }

@@ -181,7 +181,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
             // Creating a data source needs a report, so the button is disabled when none is given.
             // The constructor may already have disabled it by option, and this line overrides that
             // choice.
-            this.tbNewDataSource.IsEnabled = report != null;
+            this.tbNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
             this.report = report;
 			// Only the data source overload clears the tree. The business object overload appends
 			// to whatever is already shown, so a data source build followed by a business object
@@ -272,7 +272,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 		/// </summary>
 		public void Build(Stimulsoft.Report.Dictionary.StiBusinessObjectsCollection businessObjects, StiReport report)
 		{
-            this.tbNewDataSource.IsEnabled = report != null;
+            this.tbNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
             this.report = report;
 			// Only top-level objects that have children contribute to the tree, and the top-level
 			// object itself gets no node. Each of its children becomes a root item.

@@ -189,7 +189,7 @@ namespace ObtaFen.Wizards
         /// </summary>
         public void Build(StiDataSourcesCollection dataSources, StiReport report, StiDataSource skipDataSource, string dataSourceName)
         {
-            this.buttonNewDataSource.IsEnabled = report != null;
+            this.buttonNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
             this.report = report;
 
             this.treeViewDataSources.Items.Clear();
@@ -291,7 +291,7 @@ namespace ObtaFen.Wizards
         /// </summary>
         public void Build(StiBusinessObjectsCollection businessObjects, StiReport report)
         {
-            this.buttonNewDataSource.IsEnabled = report != null;
+            this.buttonNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
             this.report = report;
 
             foreach (StiBusinessObject businessObject in businessObjects)

@@ -132,7 +132,7 @@ namespace ObtaFen.Wizards
         {
             // New Data Source needs a report, so the button is disabled when none is given. This
             // can override the disable set in the constructor from StiOptions.
-            buttonNewDataSource.IsEnabled = report != null;
+            buttonNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
 
             this.report = report;
             // Only this overload clears the tree. The business-object overload appends to whatever
@@ -243,7 +243,7 @@ namespace ObtaFen.Wizards
 
         public void Build(StiBusinessObjectsCollection businessObjects, StiReport report)
         {
-            buttonNewDataSource.IsEnabled = report != null;
+            buttonNewDataSource.IsEnabled = report != null && StiOptions.Designer.Panels.Dictionary.ShowDataSourceNewMenuItem;
 
             this.report = report;
 

@@ -593,6 +593,11 @@ namespace Stimulsoft.Wizard.Wpf.Wizards.StandardReport
                 double usefulWidth = r.Width - 10;
                 double usefulHeight = r.Height - 10;
 
+                if (lartgeSide == 0 || height == 0)
+                {
+                    return;
+                }
+
                 // The scale fits the page's longer side into the preview width, minus a 5-pixel
                 // border on each side. For example, a 310-wide preview and an 8.27 x 11.69 in page
                 // give 300 / 11.69 ≈ 25.66 px per inch, so the page is drawn about 212 x 300 and

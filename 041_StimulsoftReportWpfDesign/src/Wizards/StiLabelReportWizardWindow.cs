@@ -527,6 +527,7 @@ namespace Stimulsoft.Report.WpfDesign.Wizards
 				double pageHeight = this.ConvertToInch(value);
 
 				double max = Math.Max(minimumSize, pageHeight);
+				if (max == 0 || labelHeight == 0) return;
 
 				double prew_width = size.Width - 10;
 				double prew_height = size.Height - 10;

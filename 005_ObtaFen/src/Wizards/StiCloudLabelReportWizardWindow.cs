@@ -522,6 +522,7 @@ namespace ObtaFen.Wizards
                 // border on each side. For example, an 8.5 × 11 in page in a 310 px wide panel
                 // gives a scale of 300 / 11 ≈ 27.3 px per inch.
                 var maxSize = Math.Max(pageWidth, pageHeight);
+                if (maxSize == 0 || height == 0) return;
 
                 var renderWidth = renderRect.Width - 10;
                 var renderHeight = renderRect.Height - 10;

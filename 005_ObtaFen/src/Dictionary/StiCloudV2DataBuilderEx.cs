@@ -797,7 +797,7 @@ namespace ObtaFen.Dictionary
             string dataSourcePath = splitter[0];
             foreach (StiDataSource data in dictionary.DataSources)
             {
-                if (StiNameValidator.CorrectName(data.Name) == dataSourcePath)
+                if (StiNameValidator.CorrectName(data.Name) == dataSourcePath && path.Length > data.Name.Length)
                 {
                     string columnPath = path.Substring(data.Name.Length + 1);
                     return GetColumnFromPath(columnPath, data);
@@ -825,7 +825,7 @@ namespace ObtaFen.Dictionary
                 StiDataRelationsCollection parentRelations = dataSource.GetParentRelations();
                 foreach (StiDataRelation parentRelation in parentRelations)
                 {
-                    if (StiNameValidator.CorrectName(parentRelation.Name) == columnName)
+                    if (StiNameValidator.CorrectName(parentRelation.Name) == columnName && index < splitter.Length - 1)
                     {
                         string columnPath = path.Substring(parentRelation.Name.Length + 1);
                         return GetColumnFromPath(columnPath, parentRelation.ParentSource);

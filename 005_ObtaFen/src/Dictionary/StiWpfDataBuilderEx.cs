@@ -862,7 +862,7 @@ namespace ObtaFen.Dictionary
 
 			foreach (StiDataSource source in dictionary.DataSources)
 			{
-				if (StiNameValidator.CorrectName(source.Name) == checkName)
+				if (StiNameValidator.CorrectName(source.Name) == checkName && path.Length > source.Name.Length)
 				{
 					var subpath = path.Substring(source.Name.Length + 1);
 					return GetColumnFromPath(subpath, source);
@@ -897,7 +897,7 @@ namespace ObtaFen.Dictionary
 				StiDataRelationsCollection relations = dataSource.GetParentRelations();
 				foreach (StiDataRelation relation in relations)
 				{
-					if (StiNameValidator.CorrectName(relation.Name) == checkName)
+					if (StiNameValidator.CorrectName(relation.Name) == checkName && i < items.Length - 1)
 					{
 						string subPath = path.Substring(relation.Name.Length + 1);
 						column = GetColumnFromPath(subPath, relation.ParentSource);

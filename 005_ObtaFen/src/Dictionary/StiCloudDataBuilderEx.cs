@@ -1303,7 +1303,7 @@ namespace ObtaFen.Dictionary
 
             foreach (StiDataSource ds in dictionary.DataSources)
             {
-                if (StiNameValidator.CorrectName(ds.Name) == dsName)
+                if (StiNameValidator.CorrectName(ds.Name) == dsName && path.Length > ds.Name.Length)
                 {
                     // The rest starts after the data source's raw name and the dot that follows
                     // it.
@@ -1348,7 +1348,7 @@ namespace ObtaFen.Dictionary
 
                 foreach (StiDataRelation rel in rels)
                 {
-                    if (StiNameValidator.CorrectName(rel.Name) == colName)
+                    if (StiNameValidator.CorrectName(rel.Name) == colName && index < parts.Length - 1)
                     {
                         // Example: on a source with relation "Customer", the path "Customer.Name"
                         // continues as "Name" in the relation's parent source. The cut uses the

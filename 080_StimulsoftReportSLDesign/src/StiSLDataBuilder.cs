@@ -287,10 +287,10 @@ namespace Stimulsoft.Report.SLDesign
 
             foreach (StiDataSource data in dictionary.DataSources)
             {
-                if (StiNameValidator.CorrectName(data.Name) == dataName)
+                if (StiNameValidator.CorrectName(data.Name) == dataName && path.Length > data.Name.Length)
                 {
-                    // The path must go on past the data source name. A path made of the source
-                    // name alone makes Substring throw.
+                    // The path goes on past the data source name; a path made of the source
+                    // name alone finds no column.
                     string path1 = path.Substring(data.Name.Length + 1);
                     return GetColumnFromPath(path1, data);
                 }
@@ -325,10 +325,9 @@ namespace Stimulsoft.Report.SLDesign
 
                 foreach (StiDataRelation relation in relations)
                 {
-                    if (StiNameValidator.CorrectName(relation.Name) == columnName)
+                    if (StiNameValidator.CorrectName(relation.Name) == columnName && count < indexArray.Length - 1)
                     {
-                        // The relation must be followed by at least one more segment, or Substring
-                        // runs past the end of the path.
+                        // A relation counts only when at least one more segment follows it.
                         string path1 = path.Substring(relation.Name.Length + 1);
                         return GetColumnFromPath(path1, relation.ParentSource);
                     }

@@ -126,8 +126,7 @@ namespace ObtaFen.Toolbars
 			Image img = new Image()
 			{
 				Stretch = Stretch.None,
-				Source = Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
-					BitmapSizeOptions.FromEmptyOptions())
+				Source = Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetWpfBitmapImageFromImage(bmp)
 			};
 
 			return img;

@@ -36,10 +36,12 @@ namespace ObtaFen.Editors
 
         public string Text
         {
-            // Reads the live editor, so this needs This_Loaded to have run. A value stored before
-            // loading is not returned from here.
+            // Reads the live editor once This_Loaded has run; before that the stored value is
+            // returned.
             get
             {
+                if (textEditor == null)
+                    return textRtf ?? text;
                 return textEditor.Rtf;
             }
             set

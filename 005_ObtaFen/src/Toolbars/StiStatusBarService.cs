@@ -301,6 +301,14 @@ namespace ObtaFen.Toolbars
         public override void Dispose()
         {
             base.Dispose();
+            if (StiAccountSettings.CurrentAccount != null)
+            {
+                StiAccountSettings.CurrentAccount.GoogleDriveActions.SaveReportStart -= Actions_SaveReportStart;
+                StiAccountSettings.CurrentAccount.Actions.SaveReportStart -= Actions_SaveReportStart;
+
+                StiAccountSettings.CurrentAccount.GoogleDriveActions.SaveReportCompleted -= Actions_SaveReportCompleted;
+                StiAccountSettings.CurrentAccount.Actions.SaveReportCompleted -= Actions_SaveReportCompleted;
+            }
             this.labelLocation = null;
             this.buttonUnits = null;
         }

@@ -797,8 +797,7 @@ namespace Stimulsoft.Report.WpfDesign
                 foreach (var file in fileHistoryList)
                 {
                     var fileName = Path.GetFileName(file);
-                    // This opens each history file. An unreadable file throws inside the
-                    // dispatcher callback, and that stops adding the remaining buttons.
+                    // This opens each history file. An unreadable file is shown as a text file.
                     var type = IsRtfFile(file) ? "Rtf" : "Txt";
                     var button = this.CreateGalleryButton(fileName, GetImage(type), file);
                     // This compares the full path in the textbox with the bare file name, so it
@@ -818,8 +817,15 @@ namespace Stimulsoft.Report.WpfDesign
             // Only the first 6 bytes are read for the RTF signature check. A shorter file leaves
             // trailing zeros in the buffer.
             var buffer = new byte[6];
-            using (var rdr = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
-                rdr.Read(buffer, 0, 6);
+            try
+            {
+                using (var rdr = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    rdr.Read(buffer, 0, 6);
+            }
+            catch
+            {
+                return false;
+            }
 
             return StiRtfHelper.IsRtfBytes(buffer);
         }

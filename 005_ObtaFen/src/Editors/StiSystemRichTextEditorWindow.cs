@@ -687,16 +687,22 @@ namespace ObtaFen.Editors
         }
 
         /// <summary>
-        /// This reads only the first 6 bytes to detect an RTF header. The file is opened with
-        /// FileMode.Open, so a missing file throws, and that exception is not caught in
-        /// BuildFileHistory's loop.
+        /// This reads only the first 6 bytes to detect an RTF header. A file that cannot be
+        /// opened counts as not RTF.
         /// </summary>
         private bool IsRtfFile(string fileName)
         {
             var header = new byte[6];
-            using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
+            try
             {
-                reader.Read(header, 0, 6);
+                using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    reader.Read(header, 0, 6);
+                }
+            }
+            catch
+            {
+                return false;
             }
 
             return StiRtfHelper.IsRtfBytes(header);

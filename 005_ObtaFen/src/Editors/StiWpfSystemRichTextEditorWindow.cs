@@ -646,9 +646,16 @@ namespace ObtaFen.Editors
             // Only the first 6 bytes are checked. A shorter file leaves the remaining bytes zero,
             // and Read may fill fewer bytes than asked.
             var buffer = new byte[6];
-            using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
+            try
             {
-                reader.Read(buffer, 0, 6);
+                using (var reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    reader.Read(buffer, 0, 6);
+                }
+            }
+            catch
+            {
+                return false;
             }
 
             return StiRtfHelper.IsRtfBytes(buffer);            

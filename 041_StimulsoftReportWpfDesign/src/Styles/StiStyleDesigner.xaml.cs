@@ -2080,7 +2080,8 @@ namespace Stimulsoft.Report.WpfDesign.Styles
             this.Build();
 
             var item = this.FindGroupNode(key);
-            item.IsSelected = true;
+            if (item != null)
+                item.IsSelected = true;
         }
 
         /// <summary>
@@ -2533,6 +2534,11 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                             if (pair.Value.Contains(style))
                             {
                                 pair.Value.Remove(style);
+                                if (pair.Value.Count == 0 && pair.Key != string.Empty)
+                                {
+                                    this.HashStyles.Remove(pair.Key);
+                                    this.treeViewStyles.Items.Remove(cNode);
+                                }
                                 break;
                             }
                         }
@@ -2559,6 +2565,7 @@ namespace Stimulsoft.Report.WpfDesign.Styles
                             {
                                 if (pair.Key.ToLowerInvariant() == style.CollectionName.ToLowerInvariant())
                                 {
+                                    style.CollectionName = pair.Key;
                                     list = pair.Value;
                                     break;
                                 }
@@ -2582,6 +2589,18 @@ namespace Stimulsoft.Report.WpfDesign.Styles
 
                             var item = this.CreateNodeStyle(style);
                             var groupNode = this.FindGroupNode(style.CollectionName);
+                            if (groupNode == null)
+                            {
+                                var sortCategories = this.GetSortCategories();
+                                int groupIndex = 0;
+                                while (groupIndex < this.GetViewFolderItems() &&
+                                    sortCategories.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
+                                    groupIndex++;
+
+                                groupNode = this.CreateNodeGroup(style.CollectionName, filteredList);
+                                groupNode.IsExpanded = true;
+                                this.treeViewStyles.Items.Insert(groupIndex, groupNode);
+                            }
                             groupNode.Items.Insert(index, item);
                             item.IsSelected = true;
                             item.BringIntoView();

@@ -1981,7 +1981,8 @@ namespace ObtaFen.Styles
                 Build();
 
                 var collectionNode = FindGroupNode(group);
-                collectionNode.IsSelected = true;
+                if (collectionNode != null)
+                    collectionNode.IsSelected = true;
             }
 
         }
@@ -2412,6 +2413,11 @@ namespace ObtaFen.Styles
                         if (p.Value.Contains(style))
                         {
                             p.Value.Remove(style);
+                            if (p.Value.Count == 0 && p.Key != string.Empty)
+                            {
+                                this.HashStyles.Remove(p.Key);
+                                this.treeViewStyles.Items.Remove(parentNode);
+                            }
                             break;
                         }
                     }
@@ -2438,6 +2444,7 @@ namespace ObtaFen.Styles
                             // node are created when none matches.
                             if (p.Key.ToLowerInvariant() == style.CollectionName.ToLowerInvariant())
                             {
+                                style.CollectionName = p.Key;
                                 styleList = p.Value;
                                 break;
                             }
@@ -2461,6 +2468,18 @@ namespace ObtaFen.Styles
                         var node3 = CreateNodeStyle((StiBaseStyle)node.Tag);
 
                         var groupNode = FindGroupNode(style.CollectionName);
+                        if (groupNode == null)
+                        {
+                            var sortCategories = GetSortCategories();
+                            int groupIndex = 0;
+                            while (groupIndex < GetViewFolderItems() &&
+                                sortCategories.IndexOf((string)((StiTreeViewItem)this.treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
+                                groupIndex++;
+
+                            groupNode = CreateNodeGroup(style.CollectionName, list2);
+                            groupNode.IsExpanded = true;
+                            this.treeViewStyles.Items.Insert(groupIndex, groupNode);
+                        }
                         groupNode.Items.Insert(index, node3);
                         node3.IsSelected = true;
                         node3.BringIntoView();

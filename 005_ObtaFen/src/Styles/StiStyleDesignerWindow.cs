@@ -2062,7 +2062,8 @@ namespace ObtaFen.Styles
 
                 Build();
                 var group = FindGroupNode(colName);
-                group.IsSelected = true;
+                if (group != null)
+                    group.IsSelected = true;
             }
         }
 
@@ -2489,6 +2490,11 @@ namespace ObtaFen.Styles
                         if (entry.Value.Contains(style))
                         {
                             entry.Value.Remove(style);
+                            if (entry.Value.Count == 0 && entry.Key != string.Empty)
+                            {
+                                HashStyles.Remove(entry.Key);
+                                treeViewStyles.Items.Remove(container);
+                            }
                             break;
                         }
                     }
@@ -2516,6 +2522,7 @@ namespace ObtaFen.Styles
                         {
                             if (item.Key.ToLowerInvariant() == style.CollectionName.ToLowerInvariant())
                             {
+                                style.CollectionName = item.Key;
                                 entry = item.Value;
                                 break;
                             }
@@ -2537,6 +2544,18 @@ namespace ObtaFen.Styles
 
                         var newNode = CreateNodeStyle(style);
                         var groupNode = FindGroupNode(style.CollectionName);
+                        if (groupNode == null)
+                        {
+                            var sortCategories = GetSortCategories();
+                            int groupIndex = 0;
+                            while (groupIndex < GetViewFolderItems() &&
+                                sortCategories.IndexOf((string)((StiTreeViewItem)treeViewStyles.Items[groupIndex]).Tag) < sortCategories.IndexOf(style.CollectionName))
+                                groupIndex++;
+
+                            groupNode = CreateNodeGroup(style.CollectionName, filteredList);
+                            groupNode.IsExpanded = true;
+                            treeViewStyles.Items.Insert(groupIndex, groupNode);
+                        }
                         groupNode.Items.Insert(index, newNode);
 
                         newNode.IsSelected = true;

@@ -933,6 +933,11 @@ namespace Stimulsoft.Report.Design
                         if (pair.Value.Contains(baseStyle))
                         {
                             pair.Value.Remove(baseStyle);
+                            if (pair.Value.Count == 0 && pair.Key != string.Empty)
+                            {
+                                HashStyles.Remove(pair.Key);
+                                treeViewStyles.Nodes.Remove(oldNode);
+                            }
                             break;
                         }
                     }
@@ -960,10 +965,10 @@ namespace Stimulsoft.Report.Design
                         foreach (KeyValuePair<string, List<StiBaseStyle>> pair in HashStyles)
                         {
                             // Group names are matched ignoring case, so typing a different case
-                            // joins the existing group. The style keeps the case it was typed
-                            // with, and FindGroupNode then searches with that case.
+                            // joins the existing group and the style takes the group's name.
                             if (pair.Key.ToLowerInvariant() == baseStyle.CollectionName.ToLowerInvariant())
                             {
+                                baseStyle.CollectionName = pair.Key;
                                 list = pair.Value;
                                 break;
                             }
@@ -990,6 +995,18 @@ namespace Stimulsoft.Report.Design
 
                         var newnode = new TreeNode(baseStyle.Name) { Tag = baseStyle };
                         var folderNode = FindGroupNode(baseStyle.CollectionName);
+                        if (folderNode == null)
+                        {
+                            var sortCategories = GetSortCategories();
+                            int groupIndex = 0;
+                            while (groupIndex < treeViewStyles.Nodes.Count && treeViewStyles.Nodes[groupIndex].Tag is string &&
+                                sortCategories.IndexOf((string)treeViewStyles.Nodes[groupIndex].Tag) < sortCategories.IndexOf(baseStyle.CollectionName))
+                                groupIndex++;
+
+                            folderNode = new TreeNode(baseStyle.CollectionName) { Tag = baseStyle.CollectionName };
+                            treeViewStyles.Nodes.Insert(groupIndex, folderNode);
+                            folderNode.Expand();
+                        }
                         folderNode.Nodes.Insert(index, newnode);
                         treeViewStyles.SelectedNode = newnode;
                     }

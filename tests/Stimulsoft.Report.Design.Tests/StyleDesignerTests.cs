@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -112,6 +113,47 @@ namespace Stimulsoft.Report.Design.Tests
                 Application.DoEvents();
                 Assert.Equal(new[] { "Titles", "Titles" }, designer.Report.Styles.Cast<StiBaseStyle>().Select(s => s.CollectionName));
             });
+        }
+
+        /// <summary>
+        /// A style whose collection name is typed as an existing collection in another case joins that collection
+        /// under the collection's name, and can be removed afterwards.
+        /// </summary>
+        [Fact]
+        public void AStyleMovedToACollectionTypedInAnotherCaseTakesTheCollectionsName()
+        {
+            var report = new StiReport();
+            report.Styles.Add(new StiStyle("Heading") { CollectionName = "Titles" });
+            report.Styles.Add(new StiStyle("Body"));
+            Run(report, designer =>
+            {
+                using (var styleDesigner = new StiStyleDesigner(designer.Report))
+                {
+                    var tree = Field<TreeView>(styleDesigner, "treeViewStyles");
+                    tree.SelectedNode = All(tree.Nodes).Single(n => (n.Tag as StiBaseStyle)?.Name == "Body");
+                    var body = (StiBaseStyle)tree.SelectedNode.Tag;
+                    body.CollectionName = "titles";
+                    styleDesigner.GetType().GetMethod("PropertyGrid_PropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(styleDesigner, new object[] { null, new PropertyValueChangedEventArgs(new ChangedGridItem(TypeDescriptor.GetProperties(body)["CollectionName"]), string.Empty) });
+                    Assert.Equal("Titles", body.CollectionName);
+
+                    Invoke(styleDesigner, "ButtonRemove_Click");
+                    Assert.Equal(new[] { "Heading" }, styleDesigner.HashAllStyles.Select(s => s.Name));
+                }
+            }, new Dictionary<string, Action<Form>>(), designer => { });
+        }
+
+        private class ChangedGridItem : GridItem
+        {
+            private readonly PropertyDescriptor descriptor;
+            public ChangedGridItem(PropertyDescriptor descriptor) { this.descriptor = descriptor; }
+            public override GridItemCollection GridItems => GridItemCollection.Empty;
+            public override GridItemType GridItemType => GridItemType.Property;
+            public override string Label => descriptor.Name;
+            public override GridItem Parent => null;
+            public override PropertyDescriptor PropertyDescriptor => descriptor;
+            public override object Value => null;
+            public override bool Select() => false;
         }
 
         private static void Invoke(Form form, string handler)

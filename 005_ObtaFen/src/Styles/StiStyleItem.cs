@@ -322,6 +322,7 @@ namespace ObtaFen.Styles
         {
             var stream = new MemoryStream();
             netBitmap.ConvertAndSave(stream, ImageFormat.Png);
+            stream.Position = 0;
 
             var bitmap = new BitmapImage();
             bitmap.BeginInit();

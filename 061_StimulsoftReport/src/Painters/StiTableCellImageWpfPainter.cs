@@ -188,6 +188,7 @@ namespace Stimulsoft.Report.Painters
             {
                 var ms = new MemoryStream();
                 imageForPaint.ConvertAndSave(ms, ImageFormat.Png);
+                ms.Position = 0;
 
                 var ImSrc = new BitmapImage();
                 ImSrc.BeginInit();

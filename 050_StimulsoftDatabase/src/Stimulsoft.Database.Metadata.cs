@@ -827,9 +827,9 @@ namespace Stimulsoft.Database
                 if (xmlItemName != "")
                     for (int i = 0; i < iNode.ChildNodes.Count; i++)
                     {
-                        // The cast throws on child nodes that are not elements, such as comments
-                        // or text between elements.
-                        field = (XmlElement)iNode.ChildNodes[i];
+                        // Child nodes that are not elements, such as comments or text between
+                        // elements, are skipped.
+                        field = iNode.ChildNodes[i] as XmlElement;
                         if ((field != null) && (field.Name == xmlItemName))
                         {
                             MetadataCollectionItemBase fItem = this.Add();

@@ -10,6 +10,8 @@ public class SQLFunctionSubString : SQLFunction
 
     public override void BuildSQLDirect(SQLBuilder Builder, SQLBuilderSelectFormat Format)
     {
+        if (FunctionName == null)
+            Builder.WriteKeyword("SUBSTRING");
         BuildASTField(FunctionName, Builder, Format, false);
         Builder.WriteSymbol("(");
         if (Count > 0)

@@ -293,7 +293,7 @@ namespace Stimulsoft.Database.Tests
         {
             var statement = new PostgreSQLSyntaxProvider().ParseSelect("select substring(name from 1 for 2), system_user from qb_customers");
             var sql = statement.SimpleSQL(IdentQuotation.IfNeed, ObjectPrefixSkippingEnum.SkipNothing);
-            Assert.Contains("name FROM 1 FOR 2", sql);
+            Assert.Contains("SUBSTRING(name FROM 1 FOR 2", sql);
             Assert.Contains("System_User", sql);
         }
 

@@ -20,9 +20,9 @@ namespace Stimulsoft.Form.Pdf.Import
             StiPdfImportUtils.NameFinder(element, radioButton);
             StiPdfImportUtils.VisibilityFinder(element, radioButton);
 
-            // Only the appearance states "0" and "Off" are recognised; any other state leaves
+            // Any appearance state other than "Off" marks the button checked; a missing state leaves
             // IsChecked at its default.
-            if (element.Properties["AS"] as string == "0")
+            if (element.Properties["AS"] is string appearanceState && appearanceState != "Off")
             {
                 radioButton.IsChecked = true;
             }

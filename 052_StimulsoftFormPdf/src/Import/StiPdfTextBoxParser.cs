@@ -63,20 +63,20 @@ namespace Stimulsoft.Form.Pdf.Import
             {
                 int ff = int.Parse(element.Properties["Ff"] as string);
 
-                // Password and multi-line are read by subtracting fixed amounts from the largest
-                // down, so the remainder left over for the switch must be 1 to 3.
-                if (ff >= 4202496)
+                // Password and multi-line are read as single flag bits, and the switch looks only
+                // at the read-only and required bits.
+                if ((ff & 8192) != 0)
                 {
                     textBoxElement.IsPassword = true;
-                    ff = ff - 4202496;
+                    ff = ff & ~8192;
                 }
-                if (ff >= 4096)
+                if ((ff & 4096) != 0)
                 {
                     textBoxElement.IsMultiLine = true;
-                    ff = ff - 4096;
+                    ff = ff & ~4096;
                 }
 
-                switch (ff)
+                switch (ff & 3)
                 {
                     case 1:
                         textBoxElement.IsReadOnly = true;

@@ -48,9 +48,9 @@ namespace Stimulsoft.Form.Pdf.Import
                         {
                             if (pdfFont.Name == tempFontName)
                             {
-                                // The size is parsed with the current culture, unlike the other
-                                // numbers, which use the invariant culture.
-                                tempFont = new Font(pdfFont.PdfFont.FontFamily, float.Parse(textEditingOption.Split(' ')[1]), pdfFont.PdfFont.Style);
+                                // The size is parsed with the invariant culture, like the other
+                                // numbers.
+                                tempFont = new Font(pdfFont.PdfFont.FontFamily, float.Parse(textEditingOption.Split(' ')[1], CultureInfo.InvariantCulture), pdfFont.PdfFont.Style);
                                 tempPdfFont = pdfFont;
                             }
                         }
@@ -90,6 +90,7 @@ namespace Stimulsoft.Form.Pdf.Import
                         // Drops the three-character " rg" suffix and keeps the remaining tokens as
                         // colour components.
                         string[] textColorCollection = textEditingOption.Remove(textEditingOption.Length - 3, 3).Split(' ');
+                        text.ARGBForeground.Clear();
                         try
                         {
                             for (int i = 0; i < textColorCollection.Length; i++)
@@ -233,12 +234,13 @@ namespace Stimulsoft.Form.Pdf.Import
                         text.Text = StiPdfImportUtils.TextConverter(document, textParserHelperBuilder.ToString(), tempPdfFont);
 
                         // TJ does not move lastTextPositionX, unlike Tj.
-                        SizeF textSize = StiPdfImportUtils.MeasureSize(textParserHelperBuilder.ToString(), text.Font);
+                        SizeF textSize = StiPdfImportUtils.MeasureSize(text.Text, text.Font);
 
                         text.Geometry.Width = (decimal)textSize.Width + decimal.One;
                         text.Geometry.Height = (decimal)textSize.Height;
 
                         textCollection.Add(text);
+                        textWithoutPosition = true;
                     }
                 }
             }

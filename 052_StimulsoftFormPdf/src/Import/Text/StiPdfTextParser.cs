@@ -49,6 +49,8 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                             {
                                 textFont = new System.Drawing.Font(importFontS.PdfFont.FontFamily, float.Parse(textOption.Split(' ')[1], CultureInfo.InvariantCulture), importFontS.PdfFont.Style);
                                 importFont = importFontS;
+                                previusFontName = name;
+                                previusFontSize = textFont.Size;
                             }
                         }
                         textElement.Font = textFont;
@@ -79,6 +81,7 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                         // Drops the trailing " rg" and parses the remaining components. If one
                         // fails to parse, the components read before it stay in the list.
                         string[] colors = textOption.Remove(textOption.Length - 3, 3).Split(' ');
+                        textElement.ARGBForeground.Clear();
                         try
                         {
                             for (int i = 0; i < colors.Length; i++)
@@ -87,8 +90,8 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                         catch { }
                     }
                     // This runs for every option, so the previous colour fills in once the first
-                    // option of the run sets no rg. A later rg in the same run then appends to the
-                    // inherited values instead of replacing them.
+                    // option of the run sets no rg. A later rg in the same run then replaces the
+                    // inherited values.
                     if (textElement.ARGBForeground.Count == 0)
                     {
                         foreach (double color in previusTextColor)
@@ -114,9 +117,8 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                         {
                             textPositionX += textElement.TextPosition.X;
                             textPositionY += textElement.TextPosition.Y;
-                            // Only Td updates the last position. TD advances the running total but
-                            // leaves the last position unchanged, so a later Tj without its own
-                            // move starts from the last Td point.
+                            // Td and TD both update the last position, so a later Tj without its
+                            // own move starts from the last moved-to point.
                             lastTextPositionX = textPositionX;
                             lastTextPositionY = textPositionY;
                             textElement.TextPosition.X = textPositionX;
@@ -133,12 +135,16 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                         {
                             textPositionX = textElement.TextPosition.X;
                             textPositionY = textElement.TextPosition.Y;
+                            lastTextPositionX = textElement.TextPosition.X;
+                            lastTextPositionY = textElement.TextPosition.Y;
                             fistTextPosition = false;
                         }
                         else
                         {
                             textPositionX += textElement.TextPosition.X;
                             textPositionY += textElement.TextPosition.Y;
+                            lastTextPositionX = textPositionX;
+                            lastTextPositionY = textPositionY;
                             textElement.TextPosition.X = textPositionX;
                             textElement.TextPosition.Y = textPositionY;
                         }
@@ -206,13 +212,19 @@ namespace Stimulsoft.Form.Pdf.Import.Text
                             }
                         }
                         textElement.Text = StiPdfImportUtils.TextConverter(document, text.ToString(), importFont);
-                        // Measures the raw, unconverted string, unlike Tj, which measures the
-                        // converted text. A TJ run also leaves the last position and the "without
-                        // position" flag unchanged.
-                        size = StiPdfImportUtils.MeasureSize(text.ToString(), textElement.Font);
+                        if (textWithoutPosition)
+                        {
+                            textElement.TextPosition.X = lastTextPositionX;
+                            textElement.TextPosition.Y = lastTextPositionY;
+                        }
+                        // Measures the converted text, like Tj, and advances the last position
+                        // in the same way.
+                        size = StiPdfImportUtils.MeasureSize(textElement.Text, textElement.Font);
                         textElement.Geometry.Width = (decimal)size.Width + 1;
                         textElement.Geometry.Height = (decimal)size.Height;
+                        lastTextPositionX += (decimal)size.Width;
                         textCollection.Add(textElement);
+                        textWithoutPosition = true;
                     }
                 }
             }

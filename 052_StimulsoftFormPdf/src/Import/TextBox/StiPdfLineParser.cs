@@ -22,7 +22,7 @@ namespace Stimulsoft.Form.Pdf.Import.TextBox
 
             if (!string.IsNullOrEmpty(element.Properties["C"] as string))
             {
-                string optacity = element.Properties["CA"] as string;
+                string optacity = element.Properties["CA"] as string ?? "1";
                 string[] rgb = (element.Properties["C"] as string).Remove((element.Properties["C"] as string).Length - 3, 3).Remove(0, 2).Split(' ');
                 try
                 {

@@ -57,17 +57,17 @@ namespace Stimulsoft.Form.Pdf.Import.TextBox
             if (!string.IsNullOrEmpty(element.Properties["Ff"] as string))
             {
                 int comb = int.Parse(element.Properties["Ff"] as string);
-                if (comb >= 0x402000)
+                if ((comb & 0x2000) != 0)
                 {
                     textbox.IsPassword = true;
-                    comb = comb - 0x402000;
+                    comb = comb & ~0x2000;
                 }
-                if (comb >= 4096)
+                if ((comb & 0x1000) != 0)
                 {
                     textbox.IsMultiLine = true;
-                    comb = comb - 0x1000;
+                    comb = comb & ~0x1000;
                 }
-                switch (comb)
+                switch (comb & 3)
                 {
                     case 1://IsReadOnly
                         textbox.IsReadOnly = true;

@@ -154,7 +154,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 			var propertyIndex = element.Properties["Ff"] as string;
 			if (!string.IsNullOrEmpty(propertyIndex))
 			{
-				switch (int.Parse(propertyIndex))
+				switch (int.Parse(propertyIndex) & 3)
 				{
 					case 1:		//Read only
 						importElement.IsReadOnly = true;
@@ -347,7 +347,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 				{
 					using (var image24 = new Bitmap(stream))
 					{
-						var bd = image24.LockBits(new Rectangle(0, 0, image24.Width, image24.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+						var bd = image24.LockBits(new Rectangle(0, 0, image24.Width, image24.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 						var ptr = bd.Scan0;
 						var bytes = Math.Abs(bd.Stride) * image24.Height;
 						var rgbValues = new byte[bytes];
@@ -1144,7 +1144,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 				{
 					if (item.Name == name)
 					{
-						 newFont = new Font(item.PdfFont.FontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1]), item.PdfFont.Style);											
+						 newFont = new Font(item.PdfFont.FontFamily, float.Parse((element.Properties["DA"] as string).Split(' ')[1], CultureInfo.InvariantCulture), item.PdfFont.Style);											
 					}
 				}
 				importElement.Font = newFont;
@@ -1256,7 +1256,7 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
             var typeDef = $"{objectID} 0 obj";
             var typeDefBytes = Encoding.ASCII.GetBytes(typeDef);
 			var str = "";
-            var position = IndexOfSerchigBytes(pdfBytes, typeDefBytes);				//Finding object definition position
+            var position = IndexOfObjectDefinition(pdfBytes, typeDefBytes);				//Finding object definition position
             if (position != -1 &&  position < pdfBytes.Length)
             {
                 var fromTypeToEnd = new List<byte>();								//List with all information from definition to endobj
@@ -1294,6 +1294,31 @@ namespace Stimulsoft.Form.Pdf.Import.Utils
 			var strings = str.Split('\n');
 			return strings;
         }
+
+		private static int IndexOfObjectDefinition(byte[] pdfBytes, byte[] typeDefBytes)		//Finds object definition not preceded by a digit
+		{
+			for (int i = 0; i < pdfBytes.Length - typeDefBytes.Length; i++)
+			{
+				if (i > 0 && pdfBytes[i - 1] >= '0' && pdfBytes[i - 1] <= '9')
+				{
+					continue;
+				}
+				bool found = true;
+				for (int j = 0; j < typeDefBytes.Length; j++)
+				{
+					if (pdfBytes[i + j] != typeDefBytes[j])
+					{
+						found = false;
+						break;
+					}
+				}
+				if (found)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
 
 		#endregion
 

@@ -23,6 +23,7 @@ public class StiAppsRecordsCache
 
    private bool isLoading;
    private bool isInitializing;
+   private int cacheVersion;
    
    /// <summary>
    /// Page index to the records of that page. A page may hold fewer than 25 records, for example
@@ -321,6 +322,7 @@ public class StiAppsRecordsCache
    
    public void FullClear()
    {
+      cacheVersion++;
       recordPageCache.Clear();
       pagesToLoad.Clear();
       pageLoaded.Clear();
@@ -452,15 +454,12 @@ public class StiAppsRecordsCache
    }
    
    /// <summary>
-   /// Appends to the page after the last full or partial page, and only if that page is cached.
+   /// Appends to the page that holds the next row number, and only if that page is cached.
    /// </summary>
    public void AddEmptyRowToTheEnd(StiAppsRecord record)
    {
+      // Example: TotalCount 30 gives page 1, which holds rows 25 to 29.
       var pageIndex = (int)this.TotalCount / recordsPerPage;
-      // Uses the literal 25 rather than recordsPerPage. Example: TotalCount 30 gives page 1, and
-      // the remainder 5 moves it to page 2.
-      if (TotalCount % 25 > 0)
-         pageIndex++;
 
       if (recordPageCache.TryGetValue(pageIndex, out var page))
          page.Add(record);
@@ -589,13 +588,13 @@ public class StiAppsRecordsCache
 
    /// <summary>
    /// The cursor record can be null when the row's page is not cached yet. The event fires only
-   /// when the row number changes.
+   /// when the row number or its record changes.
    /// </summary>
    public void SetNewCursor(int rowNumber)
    {
       var record = GetRecordByGridRowNumber(rowNumber);
       
-      if (Position != rowNumber)
+      if (Position != rowNumber || Cursor != record)
       {
          Position = rowNumber;
          Cursor = record;
@@ -654,8 +653,9 @@ public class StiAppsRecordsCache
    /// </summary>
    private async Task FetchDataAsync(int newPageIndex)
    {
+      var version = cacheVersion;
       var records = await dataSource.GetRecordsAsync(cloudTableKey, newPageIndex * recordsPerPage, recordsPerPage, sortRoles.ToArray());
-      if (records != null)
+      if (records != null && version == cacheVersion)
       {
          if (recordPageCache.ContainsKey(newPageIndex))
             recordPageCache.Remove(newPageIndex);
@@ -695,12 +695,12 @@ public class StiAppsRecordsCache
    }
 
    /// <summary>
-   /// Looks the column up by the new column's name, not by columnName. typeChanged tells listeners
-   /// whether the column type changed.
+   /// Looks the column up by columnName first, then by the new column's name. typeChanged tells
+   /// listeners whether the column type changed.
    /// </summary>
    public void UpdateColumn(string columnName, StiAppsColumn column)
    {
-      var dgColumn = this.columns.FirstOrDefault(x => x.ColumnName == column.Name);
+      var dgColumn = this.columns.FirstOrDefault(x => x.ColumnName == columnName) ?? this.columns.FirstOrDefault(x => x.ColumnName == column.Name);
       if (dgColumn == null)
          return;
 

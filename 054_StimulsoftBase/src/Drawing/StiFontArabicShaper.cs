@@ -15,8 +15,8 @@ namespace Stimulsoft.Base.Drawing
         public enum StiArabicForm { Isolated, Final, Initial, Medial }
         /// <summary>
         /// Joining behaviours: R joins only to the char before it, L only to the char after, D to
-        /// both, U to neither, and T is skipped when looking for neighbours. C takes no part in the
-        /// join tests in ComputeForms.
+        /// both, U to neither, and T is skipped when looking for neighbours. C causes a join on
+        /// both sides in the join tests in ComputeForms.
         /// </summary>
         private enum StiArabicJoiningType { U, R, L, D, T, C }
         #endregion
@@ -577,13 +577,15 @@ namespace Stimulsoft.Base.Drawing
                             continue;
 
                         // A join from the previous char needs both sides to agree. The neighbour
-                        // must be able to join forward (L or D) and this char must accept a join
-                        // from before (R or D). Only L, D and R take part, so U and C neighbours
+                        // must be able to join forward (L, D or C) and this char must accept a join
+                        // from before (R, D or C). Only L, D, R and C take part, so U neighbours
                         // always stop the connection.
                         if ((joiningTypes[p] == StiArabicJoiningType.L ||
-                            joiningTypes[p] == StiArabicJoiningType.D) &&
+                            joiningTypes[p] == StiArabicJoiningType.D ||
+                            joiningTypes[p] == StiArabicJoiningType.C) &&
                             (joiningTypes[i] == StiArabicJoiningType.R ||
-                            joiningTypes[i] == StiArabicJoiningType.D))
+                            joiningTypes[i] == StiArabicJoiningType.D ||
+                            joiningTypes[i] == StiArabicJoiningType.C))
                             prevHasLead = true;
 
                         // Only the nearest non-transparent neighbour decides the join. Without
@@ -600,13 +602,15 @@ namespace Stimulsoft.Base.Drawing
                         if (joiningTypes[n] == StiArabicJoiningType.T)//T
                             continue;
 
-                        // The mirror rule: this char must join forward (L or D) and the next one
-                        // must accept that join (R or D). Because both directions test the same
+                        // The mirror rule: this char must join forward (L, D or C) and the next one
+                        // must accept that join (R, D or C). Because both directions test the same
                         // pair, neighbouring letters always agree on whether they connect.
                         if ((joiningTypes[i] == StiArabicJoiningType.L ||
-                            joiningTypes[i] == StiArabicJoiningType.D) &&
+                            joiningTypes[i] == StiArabicJoiningType.D ||
+                            joiningTypes[i] == StiArabicJoiningType.C) &&
                             (joiningTypes[n] == StiArabicJoiningType.R ||
-                            joiningTypes[n] == StiArabicJoiningType.D))
+                            joiningTypes[n] == StiArabicJoiningType.D ||
+                            joiningTypes[n] == StiArabicJoiningType.C))
                             nextHasLead = true;
 
                         // As with the backward scan, only the nearest non-transparent neighbour

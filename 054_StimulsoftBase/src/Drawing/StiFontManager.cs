@@ -57,13 +57,16 @@ namespace Stimulsoft.Base.Drawing
             var index = 0;
             if (!string.IsNullOrWhiteSpace(familyName))
             {
-                // FontNames is changed here without syncRoot, so the add is not guarded against
+                // FontNames is changed here under syncRoot, so the add is guarded against
                 // concurrent callers.
-                index = FontNames.IndexOf(familyName);
-                if (index < 0)
+                lock (syncRoot)
                 {
-                    FontNames.Add(familyName);
-                    index = FontNames.Count - 1;
+                    index = FontNames.IndexOf(familyName);
+                    if (index < 0)
+                    {
+                        FontNames.Add(familyName);
+                        index = FontNames.Count - 1;
+                    }
                 }
             }
 

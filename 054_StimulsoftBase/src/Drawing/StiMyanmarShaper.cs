@@ -313,6 +313,10 @@ internal static class StiMyanmarShaper
                         state = SyllableState.SubjoinedVirama;
                         i++;
                     }
+                    else if (cls == MyanmarCharClass.VowelPre)
+                    {
+                        i++;
+                    }
                     else if (cls == MyanmarCharClass.VowelPost)
                     {
                         state = SyllableState.Vowel;
@@ -442,8 +446,8 @@ internal static class StiMyanmarShaper
         // Step 3: Medials (ya=103B, ra=103C, wa=103D, ha=103E)
         while (i < syllable.Count && IsMedial(syllable[i].CodePoint))
         {
-            // Medial Ra is taken out of the medials and placed before the pre-base vowel and the
-            // base.
+            // Medial Ra is taken out of the medials and placed after the pre-base vowel and before
+            // the base.
             if (Classify(syllable[i].CodePoint) == MyanmarCharClass.MedialRa)
                 reph.Add(syllable[i]);
             else
@@ -474,20 +478,23 @@ internal static class StiMyanmarShaper
         // Step 6: Post-base vowels and tone marks
         while (i < syllable.Count)
         {
-            // What remains keeps its input order.
-            postHalant.Add(syllable[i]);
+            // What remains keeps its input order; a pre-base vowel still goes before the base.
+            if (Classify(syllable[i].CodePoint) == MyanmarCharClass.VowelPre)
+                preVowel.Add(syllable[i]);
+            else
+                postHalant.Add(syllable[i]);
             i++;
         }
 
         // Merge lower with post-base vowels to form lower part
         lower.AddRange(postHalant);
 
-        // Final order: kinzi + reph + preVowel + base + medials + lower (rest)
+        // Final order: preVowel + reph + base + kinzi + medials + lower (rest)
         var result = new List<StiFontReader.StiGlyphInfo>();
-        result.AddRange(kinzi);
-        result.AddRange(reph);
         result.AddRange(preVowel);
+        result.AddRange(reph);
         result.AddRange(base_);
+        result.AddRange(kinzi);
         result.AddRange(medials);
         result.AddRange(lower);
         return result;

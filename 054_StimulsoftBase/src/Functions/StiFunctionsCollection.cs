@@ -104,9 +104,9 @@ namespace Stimulsoft.Base.Functions
                 try
                 {
                     // Entries are kept only if the file exists and its directory equals the base
-                    // directory without a trailing backslash. The comparison is ordinal and
+                    // directory without a trailing separator. The comparison is ordinal and
                     // case-sensitive.
-                    string AppDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
+                    string AppDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', Path.DirectorySeparatorChar);
                     int index = 0;
                     // The index advances only on a kept item, since RemoveAt shifts the rest down.
                     while (index < Assemblies.Count)

@@ -413,6 +413,10 @@ namespace Stimulsoft.Base.Localization
                 // The data keys are copied into an array first so removing keys does not disturb
                 // the loop.
                 keys = dataManager.GetKeys(section);
+                if (keys == null)
+                {
+                    continue;
+                }
                 foreach (string key in keys)
                 {
                     if (templateManager.GetValue(section, key) == null)

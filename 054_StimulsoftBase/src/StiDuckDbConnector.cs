@@ -505,6 +505,7 @@ public class StiDuckDbConnector : StiSqlDataConnector
             // Time-zone-aware timestamps also map to DateTime, so any offset is not carried in the
             // type.
             case "TIMESTAMPTZ":
+            case "TIMESTAMP WITH TIME ZONE":
                 return typeof(DateTime);
 
             case "UUID":

@@ -124,9 +124,9 @@ namespace Stimulsoft.Base
                     var row = dataTable.NewRow();
                     rowIndex++;
 
-                    // A row with no stored value is dropped only while the table is still empty;
-                    // once the table has rows, such entries still add a row.
-                    bool removeRow = dataTable.Rows.Count == 0;
+                    // Only empty-array placeholders are dropped, matching the owner count above;
+                    // an entry with no stored value still adds a row.
+                    bool removeRow = item.IsEmpty;
                     foreach (var pair in item.Object)
                     {
                         // A value that does not fit the column type throws here. The catch skips
@@ -764,7 +764,7 @@ namespace Stimulsoft.Base
                         Address = address + ".#array#0",
                         Cast = tempCollectionName,
                         Object = new Dictionary<string, object>(),
-                        IsEmpty = isEmpty
+                        IsEmpty = true
                     });
                 }
             }

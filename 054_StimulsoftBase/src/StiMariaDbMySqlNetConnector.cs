@@ -34,7 +34,7 @@ namespace Stimulsoft.Base
                 return (int)StiDbType.MySqlConnector.DateTime;
 
             if (type == typeof(TimeSpan))
-                return (int)StiDbType.MySqlConnector.Timestamp;
+                return (int)StiDbType.MySqlConnector.Time;
 
             if (type == typeof(Int64))
                 return (int)StiDbType.MySqlConnector.Int64;

@@ -28,7 +28,7 @@ namespace Stimulsoft.Base
         public override int GetSqlType(Type type)
         {
             if (type == typeof(DateTime)) return (int)StiDbType.MySqlConnector.DateTime;
-            if (type == typeof(TimeSpan)) return (int)StiDbType.MySqlConnector.Timestamp;
+            if (type == typeof(TimeSpan)) return (int)StiDbType.MySqlConnector.Time;
             if (type == typeof(long)) return (int)StiDbType.MySqlConnector.Int64;
             if (type == typeof(int)) return (int)StiDbType.MySqlConnector.Int32;
             if (type == typeof(short)) return (int)StiDbType.MySqlConnector.Int16;

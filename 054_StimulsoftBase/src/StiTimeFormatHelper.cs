@@ -61,7 +61,7 @@ namespace Stimulsoft.Base
                     return DaysHoursMinutesSeconds;
 
                 case StiTimeFormat.DaysHoursMinutesSecondsMilliseconds:
-                    return "";
+                    return DaysHoursMinutesSecondsMilliseconds;
             }
 
             return "";

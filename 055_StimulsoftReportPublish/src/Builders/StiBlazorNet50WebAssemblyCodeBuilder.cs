@@ -140,8 +140,8 @@ namespace Stimulsoft.Report.Publish.Builders
 
         public override void AppendReportSaveToFile(int tabs)
         {
-            AppendCodeLine(tabs, "var path = Server.MapPath(\"{0}\");", GetReportPath());
-            AppendCodeLine(tabs, "report.Save(path);");
+            // The browser app has no server file system; the report JSON is produced but not written anywhere.
+            AppendCodeLine(tabs, "var json = report.SaveToJsonString();");
         }
 
         protected override void AppendRegXmlData(int tabs, StiReportConnection connection)

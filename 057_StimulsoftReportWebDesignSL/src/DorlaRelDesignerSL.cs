@@ -791,7 +791,7 @@ namespace Stimulsoft.Report.WebDesignSL
             if (!fileName.EndsWith(".xml")) fileName = fileName + ".xml";
             string fileNameWithPath = System.AppDomain.CurrentDomain.BaseDirectory + "\\Localization\\" + fileName;
             if (!File.Exists(fileNameWithPath)) return new byte[] { };
-            FileStream fs = new FileStream(fileNameWithPath, FileMode.Open);
+            FileStream fs = new FileStream(fileNameWithPath, FileMode.Open, FileAccess.Read, FileShare.Read);
             if (fs == null) return new byte[] { };
             byte[] buffer = new byte[fs.Length];
             fs.Read(buffer, 0, buffer.Length);

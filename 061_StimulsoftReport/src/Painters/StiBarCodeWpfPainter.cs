@@ -284,10 +284,11 @@ namespace Stimulsoft.Report.Painters
                                     if (barCode.IsPrinting && StiOptions.Print.BarcodeAsBitmap)
                                     {
                                         float zoom = 1f;
-                                        var saveImage = GetImage(barCode, ref zoom, StiExportFormat.ImagePng);
-
-                                        var wpfImage = saveImage.GetImageSource();
-                                        if (wpfImage != null) dc.DrawImage(wpfImage, paintRectDb.ToRect());
+                                        using (var saveImage = GetImage(barCode, ref zoom, StiExportFormat.ImagePng))
+                                        {
+                                            var wpfImage = saveImage.GetImageSource();
+                                            if (wpfImage != null) dc.DrawImage(wpfImage, paintRectDb.ToRect());
+                                        }
                                     }
                                     else barCode.BarCodeType.Draw(dc, barCode, paintRectDb.ToRectangleF(), 1f);
                                 }

@@ -60,10 +60,10 @@ namespace Stimulsoft.Report.Painters
                     float zoom = 1;
 
                     // A zoom of 1 asks the GDI painter for an unscaled bitmap. The image is then
-                    // stretched into the page rectangle.
+                    // stretched into the local component rectangle.
                     using (var image = this.GetImage(signature, ref zoom, StiExportFormat.None))
                     {
-                        dc.DrawImage(StiWpfControlsImageHelper.GetImageSource(image), rect);
+                        dc.DrawImage(StiWpfControlsImageHelper.GetImageSource(image), new Rect(0, 0, rect.Width, rect.Height));
                     }
                 }
                 else
@@ -281,12 +281,11 @@ namespace Stimulsoft.Report.Painters
 
                             if (signature.Image.Stretch && signature.Image.AspectRatio)
                             {
-                                // With stretch and aspect ratio both on, the image is forced into
-                                // a square whose side is the shorter side of the field. For
-                                // example, a 200x80 field gives an 80x80 image, whatever the
-                                // image's own proportions.
-                                var s = Math.Min(rect.Width, rect.Height);
-                                size = new Size(s, s);
+                                // With stretch and aspect ratio both on, the image is scaled by
+                                // the smaller ratio, so it fits the field and keeps its
+                                // proportions.
+                                var scale = Math.Min(rect.Width / imgSource.PixelWidth, rect.Height / imgSource.PixelHeight);
+                                size = new Size(imgSource.PixelWidth * scale, imgSource.PixelHeight * scale);
                             }
 
                             // Alignment values other than these three keep the top-left position

@@ -30,7 +30,7 @@ namespace Stimulsoft.Report.Painters
             // One call draws both fill and border. A null pen leaves out the border when the style
             // is none. The radii are half the width and half the height.
             g.DrawEllipse(brush, shape.Style != StiPenStyle.None ? pen : null, 
-                new System.Windows.Point(wpfRect.X + wpfRect.Width / 2.0, rect.Y + wpfRect.Height / 2.0), 
+                new System.Windows.Point(wpfRect.X + wpfRect.Width / 2.0, wpfRect.Y + wpfRect.Height / 2.0), 
                 wpfRect.Width / 2.0, wpfRect.Height / 2.0);
         }
 

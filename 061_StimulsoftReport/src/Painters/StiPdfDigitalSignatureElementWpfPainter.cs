@@ -53,7 +53,7 @@ namespace Stimulsoft.Report.Painters
                 float zm = 1;
                 using (System.Drawing.Image img = GetImage(signature, ref zm, StiExportFormat.None))
                 {
-                    dc.DrawImage(StiWpfControlsImageHelper.GetImageSource(img), rect);
+                    dc.DrawImage(StiWpfControlsImageHelper.GetImageSource(img), new Rect(0, 0, rect.Width, rect.Height));
                 }
             }
             else

@@ -139,6 +139,7 @@ namespace Stimulsoft.Report.Painters
 			// size. For example, width 100 at zoom 2 gives 200 px at 192 DPI.
 			var render = new RenderTargetBitmap((int)(widthBitmap * zoom), (int)(heightBitmap * zoom), 96 * zoom, 96 * zoom, PixelFormats.Pbgra32);
 			render.Render(control);
+			pdPdScroll.RemoveValueChanged(control.Document, SetZero);
 
 			var pngEncoder = new PngBitmapEncoder();
 			pngEncoder.Frames.Add(BitmapFrame.Create(render));

@@ -54,7 +54,7 @@ namespace Stimulsoft.Report.Painters
                 // The GDI image is disposed as soon as it has been turned into a WPF ImageSource.
                 using (System.Drawing.Image image = GetImage(signature, ref zoom, StiExportFormat.None))
                 {
-                    dc.DrawImage(StiWpfImageHelper.GetImageSource(image), rect2);
+                    dc.DrawImage(StiWpfImageHelper.GetImageSource(image), new Rect(0, 0, rect2.Width, rect2.Height));
                 }
             }
             else

@@ -163,13 +163,13 @@ namespace Stimulsoft.Report.Painters
                 throw new Exception(@"StiWpfPainter can work only with System.Windows.Media.DrawingContext context!");
             }
 
-            // When the border pass meets a disabled check box, it raises Painted and stops, even
-            // while designing. So the Enabled or IsDesigning test below only matters in the other
-            // pass.
+            // When the border pass meets a disabled check box outside the designer, it raises
+            // Painted and stops. While designing, the Enabled or IsDesigning test below lets it
+            // be drawn.
             if (e.DrawBorderFormatting)
             {
                 checkBox.InvokePainting(checkBox, e);
-                if (!checkBox.Enabled)
+                if (!checkBox.Enabled && !checkBox.IsDesigning)
                 {
                     e.Cancel = false;
                     checkBox.InvokePainted(checkBox, e);

@@ -371,9 +371,9 @@ namespace Stimulsoft.Report.Painters
                         #region Paint Image
                         if (e.DrawBorderFormatting)
                         {
-                            // The picture is drawn only at run time. In the designer the source
-                            // caption and icon are drawn instead.
-                            if (!component.IsDesigning) PaintImage(cellView, dc, rect);
+                            // The picture is drawn both at run time and in the designer. In the
+                            // designer the source caption is drawn only when there is no image.
+                            PaintImage(cellView, dc, rect);
                         }
                         #endregion
 

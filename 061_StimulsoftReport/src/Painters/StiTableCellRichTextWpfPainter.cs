@@ -111,10 +111,11 @@ namespace Stimulsoft.Report.Painters
 
                     #region Rectangle
                     var paintRect = cellRichText.GetPaintRectangle(true, false);
-                    // Everything below, including the background, the borders and the designer
-                    // icon, uses the rectangle reduced by the text margins.
-                    paintRect = cellRichText.ConvertTextMargins(paintRect, true);
+                    // The background, the borders and the designer icon use the whole cell;
+                    // only the text uses the rectangle reduced by the text margins.
+                    var textPaintRect = cellRichText.ConvertTextMargins(paintRect, true);
                     Rect rect = new Rect(paintRect.X, paintRect.Y, paintRect.Width, paintRect.Height);
+                    Rect textRect = new Rect(textPaintRect.X, textPaintRect.Y, textPaintRect.Width, textPaintRect.Height);
                     #endregion
 
                     if (rect.Width > 0 && rect.Height > 0)
@@ -145,7 +146,7 @@ namespace Stimulsoft.Report.Painters
                         #endregion
 
                         #region Paint Image
-                        if (e.DrawBorderFormatting)
+                        if (e.DrawBorderFormatting && textRect.Width > 0 && textRect.Height > 0)
                         {
                             // In the designer, a cell bound to a data column shows the column name
                             // in place of its RTF content.
@@ -160,10 +161,10 @@ namespace Stimulsoft.Report.Painters
                                     System.Windows.Media.Brushes.Black,
                                     StiScaleUI.Factor);
 
-                                formattedText.MaxTextWidth = rect.Width;
-                                formattedText.MaxTextHeight = rect.Height;
+                                formattedText.MaxTextWidth = textRect.Width;
+                                formattedText.MaxTextHeight = textRect.Height;
 
-                                dc.DrawText(formattedText, rect.Location);
+                                dc.DrawText(formattedText, textRect.Location);
                             }
                             else
                             {
@@ -174,7 +175,7 @@ namespace Stimulsoft.Report.Painters
 
                                 if (!component.IsPrinting)
                                 {
-                                    dc.PushClip(new RectangleGeometry(rect));
+                                    dc.PushClip(new RectangleGeometry(textRect));
 
                                     #region RichTextBox
                                     var richTextBox = new StiRichTextBox
@@ -186,8 +187,8 @@ namespace Stimulsoft.Report.Painters
                                     // A very large page width stops line wrapping. Text past the
                                     // cell edge is then cut by the clip or by the bitmap bounds.
                                     if (!cellRichText.WordWrap) richTextBox.Document.PageWidth = 1000000;
-                                    richTextBox.Width = rect.Width;
-                                    richTextBox.Height = rect.Height;
+                                    richTextBox.Width = textRect.Width;
+                                    richTextBox.Height = textRect.Height;
 
                                     StiRtfHelper.SetRtf(richTextBox, cellRichText.RtfText);
                                     #endregion
@@ -199,7 +200,7 @@ namespace Stimulsoft.Report.Painters
                                     visualBrush.Stretch = System.Windows.Media.Stretch.None;
                                     #endregion
 
-                                    StiWpfDrawing.DrawRectangle(dc, visualBrush, null, rect);
+                                    StiWpfDrawing.DrawRectangle(dc, visualBrush, null, textRect);
 
                                     dc.Pop();
                                 }
@@ -215,23 +216,23 @@ namespace Stimulsoft.Report.Painters
                                     if (!cellRichText.WordWrap) richTextBox.Document.PageWidth = 1000000;
 
                                     StiRtfHelper.SetRtf(richTextBox, cellRichText.RtfText);
-                                    richTextBox.Width = rect.Width;
-                                    richTextBox.Height = rect.Height;
+                                    richTextBox.Width = textRect.Width;
+                                    richTextBox.Height = textRect.Height;
 
                                     // The box is not part of any visual tree, so it is measured
                                     // and arranged by hand before rendering. Without this, the
                                     // bitmap would be empty.
-                                    richTextBox.Measure(new System.Windows.Size(rect.Width, rect.Height));
-                                    richTextBox.Arrange(new Rect(0, 0, rect.Width, rect.Height));
+                                    richTextBox.Measure(new System.Windows.Size(textRect.Width, textRect.Height));
+                                    richTextBox.Arrange(new Rect(0, 0, textRect.Width, textRect.Height));
                                     #endregion
 
                                     #region RenderTargetBitmap
                                     // The size is rounded up to whole units: 100.3 becomes 101,
                                     // and 100.6 rounds to 101 directly.
-                                    int width = (int)Math.Round(rect.Width, 0);
-                                    int height = (int)Math.Round(rect.Height, 0);
-                                    if (width < rect.Width) width++;
-                                    if (height < rect.Height) height++;
+                                    int width = (int)Math.Round(textRect.Width, 0);
+                                    int height = (int)Math.Round(textRect.Height, 0);
+                                    if (width < textRect.Width) width++;
+                                    if (height < textRect.Height) height++;
 
                                     // Rendering at 4 times 96 dpi keeps the same logical size with
                                     // 4 times the pixels. For example, 101 units becomes a
@@ -244,7 +245,7 @@ namespace Stimulsoft.Report.Painters
                                     renderTargetBitmap.Render(richTextBox);
                                     #endregion
 
-                                    dc.DrawImage(renderTargetBitmap, rect);
+                                    dc.DrawImage(renderTargetBitmap, textRect);
                                 }
                             }
                         }

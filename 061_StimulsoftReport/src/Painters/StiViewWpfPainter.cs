@@ -232,13 +232,6 @@ namespace Stimulsoft.Report.Painters
         {
             var drawing = view.ObjectToDraw as DrawingVisual;
 
-            var imageComp = view as StiImage;
-            if (imageComp != null && !imageComp.Margins.IsEmpty)
-            {
-                var innerRect = imageComp.ConvertImageMargins(new RectangleD(destRect.X, destRect.Y, destRect.Width, destRect.Height), true);
-                destRect = new Rect(innerRect.X, innerRect.Y, innerRect.Width, innerRect.Height);
-            }
-
             var rect = new Rect(destRect.X, destRect.Y, destRect.Width, destRect.Height);
             if (!view.Stretch)
             {

@@ -242,7 +242,7 @@ namespace Stimulsoft.Report.Print
 			    // dialog left 1 copy and the printer reports a maximum of 1.
 			    if (copies > 1 && valueCopies == 1 && valueMaximumCopies == 1)
 			    {
-				    propertyCopies.SetValue(printerSettings, Math.Max(copies, 1), null);
+				    propertyCopies.SetValue(printerSettings, (short)Math.Max(copies, 1), null);
 			    }
 
 			    // The job name falls back from the alias to the report name to a fixed title.
@@ -989,7 +989,7 @@ namespace Stimulsoft.Report.Print
 
 			foreach (StiPage nextPage in newList)
 			{
-				var currentPage = report.RenderedPages[currPage];
+				var currentPage = newList[currPage];
 
 				if (currentPage.Orientation != nextPage.Orientation || 
                     currentPage.PageWidth != nextPage.PageWidth || 
@@ -1346,9 +1346,12 @@ namespace Stimulsoft.Report.Print
 				var oldBrush = page.Brush;
 				page.Brush = new StiSolidBrush(System.Drawing.Color.Transparent);
 
+				var graphicsState = e.Graphics.Save();
 				e.Graphics.TranslateTransform((float)(margin.X + (float)page.Margins.Left * scale), (float)(margin.Y + (float)page.Margins.Top * scale));
 
 				page.Paint(e.Graphics);
+
+				e.Graphics.Restore(graphicsState);
 
 				page.Width /= scale1;
 				page.Height /= scale1;

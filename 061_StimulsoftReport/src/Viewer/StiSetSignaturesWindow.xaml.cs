@@ -379,7 +379,7 @@ namespace Stimulsoft.Report.Viewer
                     break;
             }
 
-            this.textBoxSignatureText.Text = currentSignature.Text.Text;
+            currentSignature.Text.Text = this.textBoxSignatureText.Text;
 
             switch (currentSignature.Text.HorAlignment)
             {
@@ -607,8 +607,9 @@ namespace Stimulsoft.Report.Viewer
             // The bitmap takes the signature's paint rectangle size truncated to whole pixels
             // (e.g. 150.7 x 40.2 becomes 150 x 40), the same size the panel was given in Fill.
             var renderTargetBitmap = new RenderTargetBitmap((int)size.Width, (int)size.Height, dpiX, dpiY, PixelFormats.Pbgra32);
-            // Only the InkCanvas is rendered, so the typed text and the attached image are not
-            // part of these bytes; they are stored separately on the signature.
+            // Only the earlier drawing and the InkCanvas are rendered, so the typed text and the
+            // attached image are not part of these bytes; they are stored separately on the signature.
+            renderTargetBitmap.Render(this.imageSignatureImage);
             renderTargetBitmap.Render(signatureDrawingArea);
 
             PngBitmapEncoder pngBitmapEncoder = new PngBitmapEncoder();

@@ -705,6 +705,11 @@ namespace Stimulsoft.Report.Viewer
         /// </summary>
         public void BuildBookmarks()
         {
+            if (BuildBookmarksTimer != null)
+            {
+                BuildBookmarksTimer.Stop();
+                BuildBookmarksTimer.Tick -= new EventHandler(BuildBookmarksTimerTick);
+            }
             BuildBookmarksTimer = new DispatcherTimer();
             BuildBookmarksTimer.Interval = TimeSpan.FromMilliseconds(100);
             BuildBookmarksTimer.Tick += new EventHandler(BuildBookmarksTimerTick);

@@ -42,7 +42,7 @@ namespace Stimulsoft.Report.Viewer
             // A gesture counts as a tap when both its movement and its scale change stay within
             // thresholds. For example, a total scale of 1.05 gives a scale delta of 0.05.
             double dist = e.TotalManipulation.Translation.Length;
-            double scaleDelta = Math.Abs(e.TotalManipulation.Scale.Length - 1);
+            double scaleDelta = Math.Max(Math.Abs(e.TotalManipulation.Scale.X - 1), Math.Abs(e.TotalManipulation.Scale.Y - 1));
 
             if (dist <= this.tapMoveThreshold && scaleDelta <= this.tapScaleThreshold)
             {
@@ -212,6 +212,9 @@ namespace Stimulsoft.Report.Viewer
                                     temp = checkBox.Values.Split(';');
                                 else if (checkBox.Values.IndexOf(',') != -1)
                                     temp = checkBox.Values.Split(',');
+
+                                if (temp == null)
+                                    break;
 
                                 // A null value or the second value (compared trimmed and
                                 // case-insensitively) switches to the first value. Any other value

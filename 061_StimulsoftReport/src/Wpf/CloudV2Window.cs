@@ -84,8 +84,8 @@ namespace Stimulsoft.Report.Wpf
                 {
                     // The low word of lParam is the screen X as a signed 16-bit value, and the
                     // cast keeps negative coordinates on monitors left of the primary one.
-                    // Subtracting Left gives X within the window; Y is not checked.
-                    int x = (short)(lParam.ToInt64() & 0xFFFF) - (int)this.Left;
+                    // Mapping from screen pixels gives X within the window; Y is not checked.
+                    int x = (int)this.PointFromScreen(new Point((short)(lParam.ToInt64() & 0xFFFF), (short)((lParam.ToInt64() >> 16) & 0xFFFF))).X;
                     for (int i = 0; i < tabControl.Items.Count; i++)
                     {
                         if (tabControl.Items[i] is CloudRibbonTabItemGroup group &&

@@ -158,6 +158,10 @@ namespace Stimulsoft.Report.Wpf.Controls
             {
                 value = (Report.Wpf.RequestFromUser.StiDialogInfoValue)((Stimulsoft.Controls.Wpf.ControlsV3.StiListBoxItem)this.listBox.SelectedItem).Tag;
             }
+            else if (this.listBox.SelectedItem is System.Windows.Controls.StackPanel)
+            {
+                value = (Report.Wpf.RequestFromUser.StiDialogInfoValue)((System.Windows.Controls.StackPanel)this.listBox.SelectedItem).Tag;
+            }
             else if (this.listBox.SelectedItem is StiDialogInfoValueTemp)
             {
                 var temp = (StiDialogInfoValueTemp)this.listBox.SelectedItem;

@@ -197,6 +197,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 return;
 
             isInit = true;
+            lastSelectedItem = null;
 
             headerPanel.Children.Clear();
             PART_Contents.Children.Clear();
@@ -234,7 +235,10 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             // Items[selectedIndex] is checked last, after all handlers are attached, so the first
             // body is shown through OnItemChecked.
             if (Items.Count > 0)
+            {
                 Items[selectedIndex].IsChecked = true;
+                OnItemChecked(Items[selectedIndex], null);
+            }
         }
 
         /// <summary>

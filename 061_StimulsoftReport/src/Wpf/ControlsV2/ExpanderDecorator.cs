@@ -78,6 +78,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                     {
                         // Once expanded, Height goes back to NaN (auto) so later content changes
                         // can resize it.
+                        this.BeginAnimation(FrameworkElement.HeightProperty, null);
                         this.Height = double.NaN;
                     };
                 }

@@ -217,7 +217,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
             // Passing null clears the selection and resets the last selected item, raising an
             // event if anything was selected.
-            if (this.lastSelecteditem != node)
+            if (this.lastSelecteditem != node || node != null)
             {
                 isInvoke = true;
                 if (node != null)
@@ -268,21 +268,20 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             {
                 parent.Items.Remove(node);
             }
+            var isInvoke = false;
+            if (node.Items.Count > 0)
+            {
+                CheckNode(node.Items, ref isInvoke);
+            }
             if (this.multiSelectedItems.Contains(node))
             {
-                if (node.Items.Count > 0)
-                {
-                    var isInvoke = false;
-                    CheckNode(node.Items, ref isInvoke);
-                }
-
                 node.IsMultiSelected = false;
                 this.multiSelectedItems.Remove(node);
 
                 return true;
             }
 
-            return false;
+            return isInvoke;
         }
 
         /// <summary>
@@ -1127,7 +1126,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
                 this.multiSelectedItems.Clear();
 
-                var node = (MultiTreeViewItem)this.Items[0];
+                var node = (MultiTreeViewItem)this.Items[this.Items.Count - 1];
                 node = FindLastNode(node);
                 node.IsMultiSelected = true;
                 this.lastSelecteditem = node;
@@ -1152,7 +1151,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                     this.multiSelectedItems.Clear();
                     if (this.Items.Count > 0)
                     {
-                        var node = FindLastNode((MultiTreeViewItem)this.Items[0]);
+                        var node = FindLastNode((MultiTreeViewItem)this.Items[this.Items.Count - 1]);
                         this.multiSelectedItems.Add(node);
                         node.IsMultiSelected = true;
                         this.lastSelecteditem = node;
@@ -1174,8 +1173,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// </summary>
         private MultiTreeViewItem FindLastNode(MultiTreeViewItem node)
         {
-            // Starts from the first root item, not the last, so with several roots this reaches
-            // the deepest last node under the first root.
+            // Starts from the last root item, so with several roots this reaches the bottom
+            // visible node of the tree.
             if (node.IsExpanded && node.Items.Count > 0)
             {
                 return FindLastNode((MultiTreeViewItem)node.Items[node.Items.Count - 1]);

@@ -204,7 +204,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                         {
                             case Ribbon22TabItemTop ribbonTabItem:
 
-                                this.headerPanel.Children.Add(ribbonTabItem);
+                                this.headerPanel.Children.Insert(e.NewStartingIndex + count, ribbonTabItem);
                                 // Removing the handler before adding it keeps one subscription if
                                 // the same tab is added again.
                                 ribbonTabItem.Checked -= ItemTab_Checked;
@@ -536,7 +536,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
             public void ChangeContent()
             {
-                if (isChanged)
+                if (isChanged || tabItem.Body == null)
                     return;
 
                 isChanged = true;

@@ -112,10 +112,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 // This attaches to the button itself, and each template application adds another
                 // handler.
                 PreviewKeyDown += Popup_PreviewKeyDown;
-                // Key forwarding is wired only if PopupKeyDown already has a subscriber when the
-                // template is applied.
-                if (PopupKeyDown != null)
-                    popup.KeyDown += Popup_KeyDown;
+                // Key forwarding is wired on every template application; keys are passed on to
+                // whoever subscribes to PopupKeyDown at the time they are pressed.
+                popup.KeyDown += Popup_KeyDown;
             }
         }
 
@@ -191,6 +190,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// </summary>
         private void Popup_KeyDown(object sender, KeyEventArgs e)
         {
+            if (PopupKeyDown == null) return;
             e.Handled = true;
             InvokePopupKeyDown(e);
         }

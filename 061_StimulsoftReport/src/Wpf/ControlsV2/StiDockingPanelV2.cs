@@ -212,7 +212,14 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 if (index != -1)
                 {
                     selectedIndex = index;
-                    (Items[index] as ToggleButton).IsChecked = true;
+                    if (this.IsPin)
+                    {
+                        (Items[index] as ToggleButton).IsChecked = true;
+                    }
+                    else
+                    {
+                        Items[index].LeftTabItem.IsChecked = true;
+                    }
                 }
                 else
                 {
@@ -293,8 +300,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             if (!IsPin)
             {
                 // Carries the current selection over to the left tab. This fails if selectedIndex
-                // is -1 or out of range.
-                Items[selectedIndex].LeftTabItem.IsChecked = true;
+                // is -1 or out of range, so the step is skipped then.
+                if (selectedIndex >= 0 && selectedIndex < Items.Count)
+                    Items[selectedIndex].LeftTabItem.IsChecked = true;
 
                 PART_Presenter.Content = null;
                 // Cleared so that re-pinning and checking the same item again passes the guard in
@@ -402,11 +410,19 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                     item.Checked += Item_Checked;
                 }
 
-                // Checking the selected tab fires Item_Checked, which fills the presenter. The
-                // captured content then overrides it.
+                // When pinned, checking the selected tab fires Item_Checked, which fills the
+                // presenter; when unpinned, only its left tab is checked. The captured content
+                // then overrides it.
                 if (Items.Count > 0)
                 {
-                    (Items[selectedIndex] as ToggleButton).IsChecked = true;
+                    if (IsPin)
+                    {
+                        (Items[selectedIndex] as ToggleButton).IsChecked = true;
+                    }
+                    else
+                    {
+                        Items[selectedIndex].LeftTabItem.IsChecked = true;
+                    }
                 }
 
                 CheckPanelsState();
@@ -520,8 +536,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                         {
                             item.SetDockingPanel(null);
                             item.Checked -= Item_Checked;
-                            // selectedIndex is not adjusted here. After a removal it may point
-                            // past the end or at another item.
+                            // selectedIndex is adjusted after the loop.
+                            if (lastSelectedItem == item) lastSelectedItem = null;
                             bottomHeaderPanel.Children.Remove(item);
                             if (leftHeaderPanel != null)
                             {
@@ -533,16 +549,19 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                             throw new Exception($"Type '{anewArray2[i].GetType()}' is not supported!");
                     }
 
+                    if (e.OldStartingIndex >= 0 && e.OldStartingIndex < selectedIndex) selectedIndex--;
+                    if (selectedIndex >= Items.Count) selectedIndex = Items.Count - 1;
+
                     SelectPossibleElement();
                     CheckPanelsState();
                     break;
             }
 
-            // The column is collapsed whenever Items is empty and reopened at the remembered width
-            // otherwise. This runs even for actions the switch does not handle.
+            // The column is collapsed whenever Items is empty or the panel is unpinned, and reopened
+            // at the remembered width otherwise. This runs even for actions the switch does not handle.
             if (column2 != null)
             {
-                column2.Width = Items.Count == 0 ? new GridLength(0) : new GridLength(lastColumnWidth);
+                column2.Width = Items.Count == 0 || !IsPin ? new GridLength(0) : new GridLength(lastColumnWidth);
             }
         }
 

@@ -65,8 +65,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         public double VertOffset
         {
-            get => (double)this.GetValue(VertOffsetProperty);
-            set => this.SetValue(VertOffsetProperty, value);
+            get => this.VerticalOffset;
+            set => base.ScrollToVerticalOffset(value);
         }
 
         #endregion

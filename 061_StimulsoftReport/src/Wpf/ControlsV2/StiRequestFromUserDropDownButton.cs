@@ -160,6 +160,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 var selectedItem = (StiDialogInfoValueTemp)listBox.SelectedItem;
                 keyValue = selectedItem.Value;
             }
+            else if (listBox.SelectedItem is StackPanel)
+                keyValue = ((StackPanel)listBox.SelectedItem).Tag;
             else
                 keyValue = listBox.SelectedItem;
 
@@ -179,7 +181,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
             if (string.IsNullOrEmpty(textBoxFilter.Text))
                 return true;
             else
-                return ((item as StiDialogInfoValueTemp).Value.GetString().IndexOf(textBoxFilter.Text, StringComparison.OrdinalIgnoreCase) >= 0);
+                return ((item as StiDialogInfoValueTemp).Text.IndexOf(textBoxFilter.Text, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         #endregion

@@ -381,18 +381,16 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 }
                 else if (mainEl is StiRibbonTabItemGroupV2 gr)
                 {
+                    index--;
                     for (int i = 0; i < gr.Items.Count; i++)
                     {
+                        index++;
                         var temp = gr.Items[i];
 
                         if (temp != null)
                         {
                             if (index == elIndex)
                                 return temp;
-                        }
-                        else
-                        {
-                            index++;
                         }
                     }
                 }
@@ -552,8 +550,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 this.lastSelectedItem.IsChecked = false;
 
             this.lastSelectedItem = item;
-            // IndexOf covers top-level entries only; a tab inside a group stores -1.
-            this.selectedIndex = this.Items.IndexOf(item);
+            // The stored index counts tabs across groups.
+            this.selectedIndex = this.GetIndexByItem(item);
 
             // Bubbles so ancestors can react to tab switches.
             this.RaiseEvent(new RoutedEventArgs(StiRibbonTabControlV2.SelectionChangedEvent));

@@ -227,6 +227,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                     {
                         newItem.SetParentTabControl(this.parentTabControl);
                         newItem.SelectedForeground = this.BorderBrush;
+                        if (this.guid != null)
+                            newItem.GroupName = this.guid;
                         // New items start unchecked, so adding an item never takes the selection
                         // away from the current one.
                         newItem.IsChecked = false;

@@ -145,7 +145,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         protected override void OnChecked(RoutedEventArgs e)
         {
-            base.OnUnchecked(e);
+            base.OnChecked(e);
 
             if (this.ParentTabControl != null && this.UseOverflowButton)
             {

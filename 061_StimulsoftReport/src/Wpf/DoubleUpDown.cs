@@ -20,7 +20,7 @@ namespace Stimulsoft.Report.Wpf
         public static readonly RoutedEvent ValueChangedEvent =
             EventManager.RegisterRoutedEvent("ValueChanged",
             RoutingStrategy.Bubble, 
-            typeof(RoutedEvent),
+            typeof(RoutedEventHandler),
             typeof(DoubleUpDown));
 
         [Category("Behavior")]
@@ -76,9 +76,13 @@ namespace Stimulsoft.Report.Wpf
                 {
                     // Clamping happens only on typed text; setting Value directly is not clamped,
                     // so a value outside the bounds can be set in code.
+                    double typed = result;
                     result = Math.Max(result, this.Minimum);
                     result = Math.Min(result, this.Maximum);
                     this.Value = result;
+                    // Text already within the bounds is kept as typed, so partial input such as a
+                    // trailing decimal separator is not rewritten.
+                    if (result == typed) return;
                 }
                 // This write re-enters OnTextChanged unlocked, parses back to the same number and
                 // stops there, since an unchanged Value fires no callback.

@@ -56,7 +56,7 @@ namespace Stimulsoft.Report.Wpf.Export
 
             if (!string.IsNullOrEmpty(e.Text))
             {
-                int.TryParse(e.Text, out _);
+                e.Handled = !int.TryParse(e.Text, out _);
                 return;
             }
         }

@@ -18,6 +18,10 @@ namespace Stimulsoft.Report.Wpf.Help {
         /// constructor and cleared on close.
         /// </summary>
         private static StiWpfHelpViewerWindow CurrentForm;
+
+        private static readonly object showLock = new object();
+
+        private static bool isStarting;
         #endregion
 
         #region Events
@@ -116,20 +120,31 @@ namespace Stimulsoft.Report.Wpf.Help {
         }
 
         public static void Show(string url) {
-            if (CurrentForm == null) {
-                // The window gets its own STA thread. ShowDialog supplies that thread's message
-                // loop, so later calls only update Url.
-                var thread = new Thread(RunHelp);
-                thread.TrySetApartmentState(ApartmentState.STA);
-                thread.Name = "StiHelp";
-                thread.Start();
+            lock (showLock) {
+                if (CurrentForm == null && !isStarting) {
+                    // The window gets its own STA thread. ShowDialog supplies that thread's message
+                    // loop, so later calls only update Url.
+                    isStarting = true;
+                    var thread = new Thread(RunHelp);
+                    thread.TrySetApartmentState(ApartmentState.STA);
+                    thread.Name = "StiHelp";
+                    thread.Start();
+                }
             }
 
             Url = url;
         }
 
         private static void RunHelp() {
-            var form = new StiWpfHelpViewerWindow();
+            StiWpfHelpViewerWindow form;
+            try {
+                form = new StiWpfHelpViewerWindow();
+            }
+            finally {
+                lock (showLock) {
+                    isStarting = false;
+                }
+            }
             form.ShowDialog();
         }
         #endregion

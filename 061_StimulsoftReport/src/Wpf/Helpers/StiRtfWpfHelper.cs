@@ -33,14 +33,30 @@ namespace Stimulsoft.Report.Wpf.Helpers
 
             if (zoom != 1)
             {
-                // The zoom may return new geom objects. Texts that are not the measured instances
-                // find no width and are drawn unscaled.
+                // The zoom may return new geom objects, so the measured widths are carried over to
+                // the zoomed texts by their position in the list.
+                var unzoomed = new List<StiRtfGeom>(geoms);
                 geoms = StiRtfHelper.Zoom(geoms, zoom);
+                textWidths = RemapTextWidths(unzoomed, geoms, textWidths);
                 rect = new RectangleF(rect.X * zoom, rect.Y * zoom, rect.Width * zoom, rect.Height * zoom);
             }
 
             var page = new StiRtfGeomPage { Geoms = geoms };
             Draw(page, rect, wordwrap, dc, textWidths);
+        }
+
+        private static Dictionary<StiRtfGeomText, float> RemapTextWidths(List<StiRtfGeom> source, List<StiRtfGeom> target, Dictionary<StiRtfGeomText, float> textWidths)
+        {
+            if (source.Count != target.Count) return textWidths;
+
+            var result = new Dictionary<StiRtfGeomText, float>();
+            for (var i = 0; i < source.Count; i++)
+            {
+                if (source[i] is StiRtfGeomText from && target[i] is StiRtfGeomText to && textWidths.TryGetValue(from, out var w))
+                    result[to] = w;
+            }
+
+            return result;
         }
 
         private static Dictionary<StiRtfGeomText, float> GetTextWidths(List<StiRtfGeom> geoms, float zoom)

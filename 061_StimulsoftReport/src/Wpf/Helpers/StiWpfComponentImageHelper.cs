@@ -177,6 +177,7 @@ namespace Stimulsoft.Report.Wpf.Helpers
 
             // The stream is closed right after EndInit, so the image has to be decoded by then.
             bitmap.BeginInit();
+            bitmap.CacheOption = BitmapCacheOption.OnLoad;
             bitmap.StreamSource = stream;
             bitmap.EndInit();
             stream.Close();

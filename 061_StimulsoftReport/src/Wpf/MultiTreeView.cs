@@ -105,7 +105,7 @@ namespace Stimulsoft.Report.Wpf
 			}
 
 			// A null node clears the selection.
-			if (lastSelecteditem != node)
+			if (lastSelecteditem != node || invokeEvent)
 			{
 				invokeEvent = true;
 				if (node != null)
@@ -935,7 +935,7 @@ namespace Stimulsoft.Report.Wpf
 		        return;
             }
 
-			if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
+			if ((Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) && multiSelectedItems.Count > 0)
 			{
 				selectedState = MultiTreeViewSelectedState.Up;
 				// Shift+Home adds every visible node from the top down to the current node.

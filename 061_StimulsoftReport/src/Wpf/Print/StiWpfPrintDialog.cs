@@ -389,6 +389,10 @@ namespace Stimulsoft.Report.Wpf.Print
 
 		private void ComboBoxPrinter_SelectionChanged(object sender, EventArgs e)
 		{
+			// Clearing the list while refilling it leaves no selection.
+			if (this.comboBoxPrinter.SelectedIndex < 0)
+				return;
+
 			// The last printer entry is always the "add printer" item appended by
 			// FillComboboxPrinter, not a real printer.
 			if (this.comboBoxPrinter.SelectedIndex == this.comboBoxPrinter.Items.Count - 1)
@@ -1147,9 +1151,9 @@ namespace Stimulsoft.Report.Wpf.Print
 				{
 					var pageOrientation = this.RenderedReport.RenderedPages[0].Orientation;
 					if (pageOrientation == Stimulsoft.Report.Components.StiPageOrientation.Portrait)
-						this.comboBoxOrientation.SelectedIndex = 1;
-					else
 						this.comboBoxOrientation.SelectedIndex = 0;
+					else
+						this.comboBoxOrientation.SelectedIndex = 1;
 				}
 				else
 				{

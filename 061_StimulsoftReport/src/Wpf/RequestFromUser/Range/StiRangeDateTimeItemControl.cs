@@ -122,8 +122,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
         }
 
         /// <summary>
-        /// Date mode casts the preset bounds straight to DateTime. Time mode converts them through
-        /// ConvertTimeSpanToDateTime, which gives DateTime.Now for anything that is not a TimeSpan.
+        /// Date mode casts the preset bounds straight to DateTime. Time mode uses a DateTime bound
+        /// as is and converts any other bound through ConvertTimeSpanToDateTime.
         /// </summary>
         private void DropDownButton_ItemChanged(object sender, StiRequestFromUserInfoValueEventArgs e)
         {
@@ -137,8 +137,8 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
                 }
                 else
                 {
-                    this.dateTimeFrom.CurrentlySelectedDate = this.ConvertTimeSpanToDateTime(range.From);
-                    this.dateTimeTo.CurrentlySelectedDate = this.ConvertTimeSpanToDateTime(range.To);
+                    this.dateTimeFrom.CurrentlySelectedDate = range.From is DateTime ? (DateTime)range.From : this.ConvertTimeSpanToDateTime(range.From);
+                    this.dateTimeTo.CurrentlySelectedDate = range.To is DateTime ? (DateTime)range.To : this.ConvertTimeSpanToDateTime(range.To);
                 }
             }
         }

@@ -161,9 +161,13 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser
                 var stiDialogInfoValueTemp = (StiDialogInfoValueTemp)(this.ListBox.SelectedItem);
                 value = stiDialogInfoValueTemp.Value;
             }
+            else if (this.ListBox.SelectedItem is StackPanel)
+            {
+                value = (this.ListBox.SelectedItem as StackPanel).Tag as StiDialogInfoValue;
+            }
             else
             {
-                value = (StiDialogInfoValue)this.ListBox.SelectedItem;
+                value = this.ListBox.SelectedItem as StiDialogInfoValue;
             }
 
             if (value != null)

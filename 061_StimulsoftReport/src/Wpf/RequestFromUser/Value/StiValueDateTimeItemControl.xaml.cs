@@ -203,6 +203,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
                 }
                 else
                 {
+                    isNotAssigned = false;
                     textBoxDate.Text = lastInfoValue.Value;
                     InvokeSelectedValue(lastInfoValue.Value);
                 }
@@ -520,12 +521,16 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
                             !(variable.Value == "null");
 
                     // A value entered earlier in this session overrides the variable's own value.
-                    // A stored null turns the picker to its null state.
+                    // A stored null turns the picker to its null state when the check box is
+                    // shown, and otherwise leaves the value unassigned.
                     if (variablesCurrentValues.ContainsKey(variable.Name))
                     {
                         if (variablesCurrentValues[variable.Name] == null)
                         {
-                            dateTimePicker.IsNullState = false;
+                            if (dateTimePicker.ShowNullState == Visibility.Visible)
+                                dateTimePicker.IsNullState = false;
+                            else
+                                isNotAssigned = true;
                         }
                         else
                         {

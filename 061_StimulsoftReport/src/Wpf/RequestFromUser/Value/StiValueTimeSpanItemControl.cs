@@ -291,7 +291,7 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Value
                         var label = GetLabelForKey(valuesList, dateTimeInput1.Value);
                         if (!AllowUserValues && label != null) dateTimeInput1.Text = StiVariableLabelsHelper.GetFirstLabel(label);
                     }
-                    else if (dateTimeInput1.ShowNullState == Visibility.Visible)
+                    else if (dateTimeInput1.ShowNullState == Visibility.Visible && variable.ValueObject == null)
                         dateTimeInput1.IsNullState = true;
 
                     // Values kept from an earlier request take precedence. A null entry forces the

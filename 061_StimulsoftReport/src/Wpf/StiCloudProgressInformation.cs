@@ -296,7 +296,7 @@ namespace Stimulsoft.Report.Wpf
                 {
                     isMarquee = value;
 
-                    if (this.control == null)
+                    if (!Allow)
                         return;
 
                     if (Dispatcher.CheckAccess())

@@ -293,9 +293,10 @@ namespace Stimulsoft.Report.Wpf
                 // Dictionary.Add throws if the same item object appears twice in the collection.
                 data.Add(di, null);
                 // A null key marks an unresolved item. The column index below advances only past
-                // resolved keys, so keys must be filled in the same order as the items.
+                // resolved keys, so keys must be filled in the same order as the result columns.
                 keys.Add(dimension == null ? null : di);
             }
+            var dimKeyCount = keys.Count;
             foreach (StiChartMeasure me in chart.Measures)
             {
                 XMeasureField measure = null;
@@ -343,7 +344,7 @@ namespace Stimulsoft.Report.Wpf
                         }
 
                         data.Add(weight, null);
-                        keys.Add(size == null ? null : weight);
+                        keys.Insert(dimKeyCount++, size == null ? null : weight);
                     }
                 }
             }
@@ -637,7 +638,7 @@ namespace Stimulsoft.Report.Wpf
             var array = new double?[values.Length];
             foreach (var item in values)
             {
-                array[index] = (double)Convert.ToDecimal(item);
+                array[index] = item == null || item is DBNull ? (double?)null : (double)Convert.ToDecimal(item);
                 index++;
             }
             return array;

@@ -249,6 +249,9 @@ namespace Stimulsoft.Report.Wpf
                 var parentItem = item.Parent as StiTreeViewItem;
                 var treeView = item.Parent as StiTreeView;
 
+                if (parentItem == null && treeView == null)
+                    return null;
+
                 if (parentItem != null)
                 {
                     int i = parentItem.Items.IndexOf(item);

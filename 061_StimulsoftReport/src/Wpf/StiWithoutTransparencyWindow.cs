@@ -129,16 +129,17 @@ namespace Stimulsoft.Report.Wpf
                 // The top 28 units count as the header.
                 if (windowBorder != null && posPt.Y < 28)
                 {
+                    // Reserves room for the caption buttons, assumed 138 units wide, plus the
+                    // right header content and its right margin. For example, content 200 wide
+                    // with a margin of 10 gives 348, so on a 1000-wide window points at X ≥
+                    // 652 stay clickable.
+                    double rightButtons = 138;
                     if (windowBorder.RightHeaderContent != null)
                     {
-                        // Reserves room for the caption buttons, assumed 138 units wide, plus the
-                        // right header content and its right margin. For example, content 200 wide
-                        // with a margin of 10 gives 348, so on a 1000-wide window points at X ≥
-                        // 652 stay clickable.
-                        double rightButtons = 138 + (int)windowBorder.RightHeaderContent.ActualWidth + windowBorder.RightHeaderContent.Margin.Right;
-                        if (posPt.X >= width - rightButtons)
-                            return IntPtr.Zero;
+                        rightButtons += (int)windowBorder.RightHeaderContent.ActualWidth + windowBorder.RightHeaderContent.Margin.Right;
                     }
+                    if (posPt.X >= width - rightButtons)
+                        return IntPtr.Zero;
 
                     // Excludes the rightmost 4 units, which matters when the resize edges are off
                     // while maximized.

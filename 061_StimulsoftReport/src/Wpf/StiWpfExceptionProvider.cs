@@ -18,7 +18,10 @@ namespace Stimulsoft.Report.Wpf
         /// </summary>
         public static bool Show(Exception exception, Window owner = null, bool rethrow = false)
         {
-            if (StiExceptionProvider.CustomExceptionProvider != null)
+            if (CustomExceptionProvider != null)
+                CustomExceptionProvider.Show(exception);
+
+            else if (StiExceptionProvider.CustomExceptionProvider != null)
                 StiExceptionProvider.CustomExceptionProvider.Show(exception);
 
             else if (!HideMessages)

@@ -50,6 +50,18 @@ namespace Stimulsoft.Report.Wpf
             LoadIcons();
         }
 
+        private void TextBoxFind_Loaded(object sender, RoutedEventArgs e)
+        {
+            LoadIcons();
+            StiThemesHelper.LoadedOffice2013Theme -= ThisLoadedOffice2013Theme;
+            StiThemesHelper.LoadedOffice2013Theme += ThisLoadedOffice2013Theme;
+        }
+
+        private void TextBoxFind_Unloaded(object sender, RoutedEventArgs e)
+        {
+            StiThemesHelper.LoadedOffice2013Theme -= ThisLoadedOffice2013Theme;
+        }
+
         private void RibbonButtonFind_Click(object sender, RoutedEventArgs e)
         {
             // Marked handled so the click does not bubble further up the tree once Find is raised.
@@ -94,6 +106,11 @@ namespace Stimulsoft.Report.Wpf
 
             this.GotFocus -= TextBoxFind_GotFocus;
             this.GotFocus += TextBoxFind_GotFocus;
+
+            this.Loaded -= TextBoxFind_Loaded;
+            this.Loaded += TextBoxFind_Loaded;
+            this.Unloaded -= TextBoxFind_Unloaded;
+            this.Unloaded += TextBoxFind_Unloaded;
         }
         #endregion
 

@@ -5,7 +5,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
     public static class MathUtil
     {
         /// <summary>
-        /// Increment stops at maxVal and decrement stops at 0. For example, "12" with max 12 stays
+        /// Increment stops at maxVal and decrement stops at minValue. For example, "12" with max 12 stays
         /// 12.
         /// </summary>
         public static int IncrementDecrementNumber(string num, int minValue, int maxVal, bool increment)
@@ -18,7 +18,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             }
             else
             {
-                newNum = Math.Max(newNum - 1, 0);
+                newNum = Math.Max(newNum - 1, minValue);
             }
             return newNum;
         }

@@ -187,8 +187,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// </summary>
         private static double GetActualHeight(Notification notification)
         {
-            // Measure takes the explicit Height into account, so the result depends on the Height
-            // set by earlier frames.
+            // Measure takes the explicit Height into account, so the Height set by earlier frames
+            // is cleared before measuring.
+            notification.Height = double.NaN;
             notification.Measure(new Size(notification.ActualWidth, double.PositiveInfinity));
             return notification.DesiredSize.Height;
         }

@@ -485,7 +485,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             /// </summary>
             public void ChangeContent()
             {
-                if (isChanged)
+                if (isChanged || tabItem.Body is null)
                     return;
                 isChanged = true;
 

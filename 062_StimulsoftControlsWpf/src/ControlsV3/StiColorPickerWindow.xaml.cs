@@ -208,6 +208,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         {
             // Stops HsvControl_SelectedColorChanged from acting while the hue is set from here.
             lockHsvChange = true;
+            lockRGBChange = true;
 
             var hue = ((SpectrumSlider)sender).Hue;
 
@@ -218,6 +219,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             this.UpdateRgbColors(newColor);
             this.UpdateExample();
 
+            lockRGBChange = false;
             lockHsvChange = false;
         }
 

@@ -56,7 +56,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
 
         /// <summary>
         /// Builds a detached row whose value-type columns hold their default, e.g. 0 for int and
-        /// false for bool, and reference-type columns hold null.
+        /// false for bool, and reference-type columns hold DBNull.
         /// </summary>
         public DataRow NewEmptyRow()
         {
@@ -66,9 +66,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             var row = table.NewRow();
             foreach (DataColumn col in table.Columns)
             {
-                // For reference types null is stored as-is; whether the table accepts it depends
+                // For reference types null is stored as DBNull; whether the table accepts it depends
                 // on each column's AllowDBNull and type rules.
-                row[col.ColumnName] = col.DataType.IsValueType ? Activator.CreateInstance(col.DataType) : null;
+                row[col.ColumnName] = col.DataType.IsValueType ? Activator.CreateInstance(col.DataType) : DBNull.Value;
             }
             return row;
         }

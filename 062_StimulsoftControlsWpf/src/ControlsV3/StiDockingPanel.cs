@@ -227,7 +227,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                     item.Checked += new RoutedEventHandler(this.Item_Checked);
                 }
 
-                if (this.Items.Count > 0)
+                if (this.Items.Count > 0 && this.selectedIndex != -1)
                 {
                     // selectedIndex starts at 0, so the first application checks the first item.
                     this.Items[this.selectedIndex].IsChecked = true;
@@ -416,8 +416,27 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                             }
                             throw new Exception($"Type '{objs[i].GetType()}' is not supported!");
                         }
+                        if (e.OldStartingIndex != -1 && this.selectedIndex > e.OldStartingIndex)
+                            this.selectedIndex -= count;
                         // Checks another visible item when none of the remaining ones is checked.
                         this.SelectPossibleElement();
+                        break;
+                    }
+                case NotifyCollectionChangedAction.Reset:
+                    {
+                        // Detaches every header that is still shown, since the old items are not reported.
+                        foreach (object child in this.bottomHeaderPanel.Children)
+                        {
+                            var item = child as StiDockingPanelItem;
+                            if (item != null)
+                            {
+                                item.SetDockingPanel(null);
+                                item.Checked -= new RoutedEventHandler(this.Item_Checked);
+                            }
+                        }
+                        this.bottomHeaderPanel.Children.Clear();
+                        this.selectedIndex = -1;
+                        this.lastSelectedItem = null;
                         break;
                     }
             }
@@ -425,6 +444,8 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
             // otherwise.
             if (this.column2 != null)
             {
+                if (this.Items.Count == 0)
+                    this.column2.MinWidth = 0;
                 this.column2.Width = this.Items.Count == 0 ? new GridLength(0) : new GridLength(this.lastColumnWidth);
             }
         }

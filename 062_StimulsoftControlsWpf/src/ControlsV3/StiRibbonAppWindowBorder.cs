@@ -334,6 +334,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// </summary>
         internal void SetOwnerWindow(System.Windows.Window window)
         {
+            if (this.ownerWindow != null)
+                DetachOwnerWindow(this.ownerWindow);
+
             this.ownerWindow = window;
             UpdatePanelsSize();
 
@@ -346,12 +349,25 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                 // reg events
                 var propertyValueHelper = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(System.Windows.Window.WindowStateProperty, typeof(System.Windows.Window));
                 // Listens through the property descriptor rather than the StateChanged event, and
-                // is never removed, so the window keeps this border alive; calling this again for
-                // the same window adds a second listener.
+                // is removed when the window closes or another owner is set.
                 if (propertyValueHelper != null)
                     propertyValueHelper.AddValueChanged(ownerWindow, This_StateChanged);
+                ownerWindow.Closed += OwnerWindow_Closed;
             }
             UpdateButtonsState();
+        }
+
+        private void DetachOwnerWindow(System.Windows.Window window)
+        {
+            var descriptor = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(System.Windows.Window.WindowStateProperty, typeof(System.Windows.Window));
+            if (descriptor != null)
+                descriptor.RemoveValueChanged(window, This_StateChanged);
+            window.Closed -= OwnerWindow_Closed;
+        }
+
+        private void OwnerWindow_Closed(object sender, System.EventArgs e)
+        {
+            DetachOwnerWindow((System.Windows.Window)sender);
         }
 
         private void This_StateChanged(object sender, System.EventArgs e)

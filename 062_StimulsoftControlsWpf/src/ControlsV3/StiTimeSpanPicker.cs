@@ -664,7 +664,8 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         /// </summary>
         private void Input_LostFocus(object sender, System.EventArgs e) 
         {
-            this.CheckText();
+            if (this.Text.Contains(":"))
+                this.CheckText();
             this.InvalidateVisual();
         }
 	}

@@ -101,9 +101,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                 // is left to the close button.
                 if (p.Y < 65)
                 {
-                    // Uses Width rather than ActualWidth; if Width is unset (NaN) the rectangle
-                    // contains no point and the whole strip becomes caption.
-                    Rect closeButtonRect = new Rect(this.Width - 46, 1, 45, 30);
+                    // Uses ActualWidth so the rectangle follows the rendered right edge in every
+                    // window state.
+                    Rect closeButtonRect = new Rect(width - 46, 1, 45, 30);
 
                     if (!closeButtonRect.Contains(p))
                     {

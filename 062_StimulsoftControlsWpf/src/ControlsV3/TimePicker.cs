@@ -609,17 +609,16 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         }
 
         /// <summary>
-        /// Fields hold at most two characters; with two, the typed digit replaces the one at the
-        /// caret side. Example: "07", caret 0, typed "3" gives "37"; otherwise it prepends or
+        /// With two or more characters, the typed digit replaces the one at the caret, or the last
+        /// one. Example: "07", caret 0, typed "3" gives "37"; otherwise it prepends or
         /// appends, so "5", caret 1, typed "2" gives "52".
         /// </summary>
         private static string AdjustText(TextBox textBox, string newText)
         {
-            if (textBox.Text.Length == 2)
+            if (textBox.Text.Length >= 2)
             {
-                return textBox.CaretIndex == 0
-                           ? newText + textBox.Text[1]
-                           : textBox.Text[0] + newText;
+                var index = Math.Min(textBox.CaretIndex, textBox.Text.Length - 1);
+                return textBox.Text.Remove(index, 1).Insert(index, newText);
             }
 
             return textBox.CaretIndex == 0

@@ -147,8 +147,8 @@ namespace Stimulsoft.Controls.Wpf
 			var task = new TaskCompletionSource<object>();
 			// The task completes only when Completed fires. A storyboard that is stopped or
 			// removed before it ends leaves the task pending. The handler is never removed, so
-			// calling this twice on one storyboard tries to complete the same task twice.
-			timeline.Completed += (object? d, EventArgs e) => task.SetResult(null);
+			// calling this twice on one storyboard tries to complete the same task twice, which is ignored.
+			timeline.Completed += (object? d, EventArgs e) => task.TrySetResult(null);
 			timeline.Begin();
 			return task.Task;
 		}
@@ -239,9 +239,9 @@ namespace Stimulsoft.Controls.Wpf
 			}
 			pathColl.Add(segment);
 
-			// The point is animated only when both X and Y differ. A move along only one axis
-			// leaves the segment at pointFrom.
-			if (pathFigure != null && pointFrom.X != point.X && pointFrom.Y != point.Y)
+			// The point is animated when X or Y differs. A move along only one axis is also
+			// animated.
+			if (pathFigure != null && (pointFrom.X != point.X || pointFrom.Y != point.Y))
 			{
 				var animationPoint = new PointAnimationUsingPath()
 				{

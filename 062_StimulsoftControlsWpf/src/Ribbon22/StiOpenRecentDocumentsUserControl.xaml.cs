@@ -134,7 +134,41 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                 if (args.Visible)
                 {
                     var item = CreateDocumentItem(file, args);
-                    this.listBoxDocuments.Items.Add(item);
+                    if (file.IsPinned)
+                    {
+                        this.groupPinned.Files.Add(file);
+                        this.groupPinned.Items.Add(item);
+                        if (!this.listBoxDocuments.Items.Contains(this.groupPinned.GroupItem))
+                        {
+                            this.listBoxDocuments.Items.Insert(0, this.groupPinned.GroupItem);
+                        }
+                        this.listBoxDocuments.Items.Insert(this.groupPinned.Items.Count, item);
+                    }
+                    else if (file.DateModified >= DateTime.Now.AddDays(-7))
+                    {
+                        this.groupLastWeek.Files.Add(file);
+                        this.groupLastWeek.Items.Add(item);
+                        int offset = this.groupPinned.Items.Count;
+                        if (offset > 0)
+                        {
+                            offset++;
+                        }
+                        if (!this.listBoxDocuments.Items.Contains(this.groupLastWeek.GroupItem))
+                        {
+                            this.listBoxDocuments.Items.Insert(offset, this.groupLastWeek.GroupItem);
+                        }
+                        this.listBoxDocuments.Items.Insert(offset + this.groupLastWeek.Items.Count, item);
+                    }
+                    else
+                    {
+                        this.groupOlder.Files.Add(file);
+                        this.groupOlder.Items.Add(item);
+                        if (!this.listBoxDocuments.Items.Contains(this.groupOlder.GroupItem))
+                        {
+                            this.listBoxDocuments.Items.Add(this.groupOlder.GroupItem);
+                        }
+                        this.listBoxDocuments.Items.Add(item);
+                    }
 
                     // Every tenth visible row the loop awaits a 1 ms delay so the UI thread can
                     // render and handle input while a long recent list is filled; hidden files do
@@ -486,10 +520,14 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             // one into slot i, so incrementing then would skip it.
             for (int i = 0; i < this.listBoxDocuments.Items.Count;)
             {
-                // The direct casts assume the list holds only document rows; a group header row
-                // here would throw.
-                var item = (Ribbon22RecentDocumentListBoxItem)this.listBoxDocuments.Items[i];
-                var file = (StiRecentFile)item.Tag;
+                // Rows that are not document rows, such as group headers, are skipped.
+                var item = this.listBoxDocuments.Items[i] as Ribbon22RecentDocumentListBoxItem;
+                var file = item?.Tag as StiRecentFile;
+                if (file == null)
+                {
+                    i++;
+                    continue;
+                }
 
                 // Cloud and Google Drive entries have no local path to check, so they are never
                 // pruned here, and local ones are pruned only when ShowOnlyExistingRecentFiles is

@@ -92,8 +92,8 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
         }
 
         /// <summary>
-        /// Rebuilds the list from the shared store. The group collections are emptied here, but the
-        /// rows are added straight to the list box without any group headers.
+        /// Rebuilds the list from the shared store. The group collections are refilled here, and the
+        /// rows are added to the list box under their group headers.
         /// </summary>
         internal async System.Threading.Tasks.Task FillFoldersAsync()
         {
@@ -117,8 +117,10 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             // while a long list fills.
             foreach (var folder in folders)
             {
-                var item = CreateFolderItem(folder);
-                listBoxFolders.Items.Add(item);
+                var group = folder.IsPinned ? groupPinned
+                    : folder.DateModified >= DateTime.Now.AddDays(-7) ? groupLastWeek : groupOlder;
+                group.Folders.Add(folder);
+                group.Items.Add(CreateFolderItem(folder));
 
                 index++;
                 if (index == 10)
@@ -126,6 +128,14 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     index = 0;
                     await System.Threading.Tasks.Task.Delay(1);
                 }
+            }
+
+            foreach (var group in new StiRecentFolderGroup[] { groupPinned, groupLastWeek, groupOlder })
+            {
+                if (group.Items.Count == 0) continue;
+                listBoxFolders.Items.Add(group.GroupItem);
+                foreach (var groupItem in group.Items)
+                    listBoxFolders.Items.Add(groupItem);
             }
         }
 
@@ -155,12 +165,13 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             else
             {
                 #region LastWeek
-                // The Last Week header is put at index 0. That is only right while no pinned
-                // header exists yet, because a pinned header would also expect index 0.
+                // The Last Week header is put just after the pinned block, if one is shown.
                 if (groupLastWeek.Folders.Count == 0)
                 {
                     //add group
-                    listBoxFolders.Items.Insert(0, groupLastWeek.GroupItem);
+                    int headerIndex = groupPinned.Folders.Count;
+                    if (headerIndex > 0) headerIndex++;
+                    listBoxFolders.Items.Insert(headerIndex, groupLastWeek.GroupItem);
                 }
 
                 groupLastWeek.Folders.Add(folder);

@@ -62,7 +62,6 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
             this.Loaded += This_Loaded;
             this.Unloaded += This_Unloaded;
-            StiRecentMenuHelper.AccountChanged += StiRecentMenuHelper_AccountChanged;
         }
 
         /// <summary>
@@ -227,18 +226,23 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
         #region Events
         /// <summary>
-        /// The theme subscription follows Loaded and Unloaded, so a page that is not shown holds no
-        /// static event reference to this control.
+        /// The theme and account subscriptions follow Loaded and Unloaded, so a page that is not shown
+        /// holds no static event reference to this control.
         /// </summary>
         private void This_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
             Base.Theme.StiUXTheme.ThemeChanged += this.StiUXTheme_ThemeChanged;
+            StiRecentMenuHelper.AccountChanged -= StiRecentMenuHelper_AccountChanged;
+            StiRecentMenuHelper.AccountChanged += StiRecentMenuHelper_AccountChanged;
             this.StiUXTheme_ThemeChanged(null, null);
+            // The account may have changed while the page was unloaded.
+            this.StiRecentMenuHelper_AccountChanged(null, null);
         }
 
         private void This_Unloaded(object sender, System.Windows.RoutedEventArgs e)
         {
             Base.Theme.StiUXTheme.ThemeChanged -= this.StiUXTheme_ThemeChanged;
+            StiRecentMenuHelper.AccountChanged -= StiRecentMenuHelper_AccountChanged;
         }
 
         private void StiUXTheme_ThemeChanged(object sender, System.EventArgs e)

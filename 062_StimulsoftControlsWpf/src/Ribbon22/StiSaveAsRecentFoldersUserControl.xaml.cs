@@ -112,14 +112,16 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             this.groupOlder.Folders.Clear();
             this.groupOlder.Items.Clear();
 
-            // The list is filled in batches of 10 with a short delay between them. The await
+            // The rows are built in batches of 10 with a short delay between them. The await
             // resumes on the dispatcher, so the UI can repaint and handle input while long lists
-            // load.
+            // load. Each group's rows are then listed under its header.
             int k = 0;
             foreach (StiRecentFolder folder in StiRecent.Current.RecentFolders)
             {
-                Ribbon22RecentDocumentListBoxItem item = this.CreateFolderItem(folder);
-                this.listBoxFolders.Items.Add(item);
+                StiRecentFolderGroup group = folder.IsPinned ? this.groupPinned
+                    : folder.DateModified >= DateTime.Now.AddDays(-7) ? this.groupLastWeek : this.groupOlder;
+                group.Folders.Add(folder);
+                group.Items.Add(this.CreateFolderItem(folder));
 
                 k++;
                 if (k == 10)
@@ -128,6 +130,14 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                     await Task.Delay(1);
                     if (version != this.fillVersion) return;
                 }
+            }
+
+            foreach (StiRecentFolderGroup group in new[] { this.groupPinned, this.groupLastWeek, this.groupOlder })
+            {
+                if (group.Items.Count == 0) continue;
+                this.listBoxFolders.Items.Add(group.GroupItem);
+                foreach (Ribbon22RecentDocumentListBoxItem item in group.Items)
+                    this.listBoxFolders.Items.Add(item);
             }
         }
 
@@ -149,7 +159,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             else
             {
                 if (this.groupLastWeek.Folders.Count == 0)
-                    this.listBoxFolders.Items.Insert(0, this.groupLastWeek.GroupItem);
+                    this.listBoxFolders.Items.Insert(this.groupPinned.Folders.Count > 0 ? this.groupPinned.Folders.Count + 1 : 0, this.groupLastWeek.GroupItem);
 
                 this.groupLastWeek.Folders.Add(folder);
                 Ribbon22RecentDocumentListBoxItem item = this.CreateFolderItem(folder);
@@ -364,10 +374,15 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
                 if (group.Folders.Contains(folder))
                 {
                     group.Folders.Remove(folder);
+                    group.Items.Remove(item);
+                    if (group.Items.Count == 0)
+                        this.listBoxFolders.Items.Remove(group.GroupItem);
                     break;
                 }
             }
+            this.listBoxFolders.Items.Remove(item);
             StiRecent.Current.RemoveFolder(folder);
+            StiRecent.Current.Save();
         }
 
         private void ClearUnpinnedFolders()

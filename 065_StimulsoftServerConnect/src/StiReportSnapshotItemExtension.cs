@@ -545,7 +545,7 @@ namespace Stimulsoft.Server.Connect
 
             return new StiShareSettings
             {
-                Level = command.ResultShareLevel ?? StiShareLevel.AllReports,
+                Level = command.ResultShareLevel ?? StiShareLevel.None,
                 Expiries = command.ResultShareExpires,
                 Url = command.ResultUrl,
             };

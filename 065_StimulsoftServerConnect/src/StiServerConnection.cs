@@ -78,8 +78,7 @@ namespace Stimulsoft.Server.Connect
             var timeout = this.WaitTaskTimeout;
             var statusCommand = new Status();
             
-            // When the time runs out the loop simply ends without throwing, so the caller cannot
-            // tell a finished task from a timed-out one.
+            // When the time runs out the loop ends and a timeout exception is thrown.
             while (timeout.TotalSeconds >= 0)
             {
                 var stopwatch = global::System.Diagnostics.Stopwatch.StartNew();
@@ -95,7 +94,7 @@ namespace Stimulsoft.Server.Connect
                     {
                         if (status.IsError) throw new StiServerException(statusCommand.ResultStatus.Notice, null);
 
-                        break;
+                        return;
                     }
                     else
                     {
@@ -120,6 +119,8 @@ namespace Stimulsoft.Server.Connect
                     timeout -= stopwatch.Elapsed;
                 }
             }
+
+            throw new StiServerException(new TimeoutException());
         }
         #endregion
 

@@ -558,8 +558,8 @@ namespace Stimulsoft.Server.Connect
 
         /// <summary>
         /// Local sign-out always happens. Any exception from the server Logout command is
-        /// swallowed, and the finally block clears the session key, the current role and the
-        /// current workspace.
+        /// swallowed, and the finally block clears the session key, the current user, the current
+        /// role and the current workspace.
         /// </summary>
         public void Logout()
         {
@@ -571,6 +571,7 @@ namespace Stimulsoft.Server.Connect
             finally
             {
                 this.connection.SessionKey = null;
+                this.connection.Accounts.Users.Current = null;
                 this.connection.Accounts.Roles.Current = null;
                 this.connection.Accounts.Workspaces.Current = null;
             }

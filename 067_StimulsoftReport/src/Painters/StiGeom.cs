@@ -997,7 +997,7 @@ namespace Stimulsoft.Report.Painters
         {
             get 
             {
-                return StiGeomType.PushSmothingModeToAntiAlias;
+                return StiGeomType.PushTextRenderingHintToAntiAlias;
             }
         }
         #endregion

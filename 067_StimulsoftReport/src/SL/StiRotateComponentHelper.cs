@@ -449,17 +449,17 @@ namespace Stimulsoft.Report.SL
                     compositeTransform.TranslateY = textBlock.ActualHeight;
                 }
 
-                // Tests the layout alignment of the text block, not HorAlignment. After line 471
-                // it is always Stretch, so TranslateX is always rect.Width here.
-                if ((textBlock.HorizontalAlignment == System.Windows.HorizontalAlignment.Left) || (textBlock.HorizontalAlignment == System.Windows.HorizontalAlignment.Stretch))
+                // Tests the HorAlignment of the text, since the layout alignment of the text
+                // block is always Stretch here.
+                if ((text.HorAlignment == StiTextHorAlignment.Left) || (text.HorAlignment == StiTextHorAlignment.Width))
                 {
                     compositeTransform.TranslateX = rect.Width;
                 }
-                else if (textBlock.HorizontalAlignment == System.Windows.HorizontalAlignment.Center)
+                else if (text.HorAlignment == StiTextHorAlignment.Center)
                 {
                     compositeTransform.TranslateX = rect.Width - (rect.Width - textBlock.ActualWidth) / 2;
                 }
-                else if (textBlock.HorizontalAlignment == System.Windows.HorizontalAlignment.Right)
+                else if (text.HorAlignment == StiTextHorAlignment.Right)
                 {
                     compositeTransform.TranslateX = textBlock.ActualWidth;
                 }

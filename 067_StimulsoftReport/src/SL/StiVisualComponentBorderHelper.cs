@@ -67,6 +67,7 @@ namespace Stimulsoft.Report.SL
                     border2.Height = num2 >= 0 ? num2 : 0;
                     // Canvas offsets place the inner frame 2 in from the outer one's top-left
                     // corner.
+                    border2.Margin = new Thickness(0);
                     border2.SetValue(Canvas.LeftProperty, 2.0);
                     border2.SetValue(Canvas.TopProperty, 2.0);
                 }

@@ -81,11 +81,11 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
 
             var foreBrush = new StiSolidBrush(foreColor);
 
-            // The font size is scaled by the same ratio as the box, and the text is then centered
-            // vertically inside the already positioned box.
+            // The font size is scaled by the same ratio as the box, and the text is then aligned
+            // vertically inside the already positioned box using the requested alignment.
             using (var resizedFont = StiFontUtils.ChangeFontSize(font, font.Size * (float)ratio))
             StiTextHelper.DrawText(dc, text, rect.ToRect(), resizedFont, foreBrush.ToWpfBrush(),
-                 new StringFormat(), horAlignment, StiVertAlignment.Center, 0);
+                 new StringFormat(), horAlignment, vertAlign, 0);
         }
 
         internal static void Draw(DrawingContext dc, RectangleD rect, string text, System.Drawing.Font font, StiBrush brush,
@@ -152,7 +152,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
 
             using (var resizedFont = StiFontUtils.ChangeFontSize(font, font.Size * (float)ratio))
                 StiTextHelper.DrawText(dc, text, rect.ToRect(), resizedFont, brush2.ToWpfBrush(),
-                     new StringFormat(), horAlignment, StiVertAlignment.Center, 0);
+                     new StringFormat(), horAlignment, vertAlign, 0);
         }
 
         /// <summary>

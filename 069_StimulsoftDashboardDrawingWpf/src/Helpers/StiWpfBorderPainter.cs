@@ -53,9 +53,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
 				}
 
 				pen.DashStyle = StiPenHelper.GetPenStyle(border.Style);
-				// Width is truncated to a whole number, so a size of 0.5 at zoom 1 gives a pen of
-				// 0 in this overload. The StiBorder overload keeps the fractional width.
-				pen.Thickness = (int)(border.Size * zoom);
+				// Width keeps its fractional part, as in the StiBorder overload.
+				pen.Thickness = border.Size * zoom;
 
 				// Thick single-style lines are drawn one unit wider and taller. The Double style
 				// keeps the original size because it draws its own one-unit lines.

@@ -158,9 +158,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Helpers
                 Pen pen = GetBorderPen(border, borderThickness, isDesignTime);
                 dc.DrawEllipse(null, pen, new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2), rect.Width / 2, rect.Height / 2);
 
-                // The inner ring is drawn only when not all sides are set, so a fully bordered
-                // double circle shows a single ring.
-                if (border.Style == StiPenStyle.Double && border.Side != StiBorderSides.All)
+                // A double style draws a second, inner ring inside the outer one.
+                if (border.Style == StiPenStyle.Double)
                 {
                     rect.Inflate(-StiScale.I2, -StiScale.I2);
                     dc.DrawEllipse(null, pen, new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2), rect.Width / 2, rect.Height / 2);

@@ -456,7 +456,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.Animation
                         if (val == 0)
                             return 0;
 
-                        var percent = (val.Value - minValue) / restValue;
+                        var percent = restValue == 0 ? 1 : (val.Value - minValue) / restValue;
 
                         return (float)(diameterMin + bubbleSize * percent);
                     }
@@ -939,7 +939,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.Animation
             }
 
             // This copies the previous step before the new per-region step is computed, so
-            // individualStep starts a render from that earlier value. For example, with 50 regions
+            // individualStep starts at that earlier value. For example, with 50 regions
             // the step is 0.01.
             this.individualStep = this.individualStepValue;
             this.individualStepValue = 0.5f / this.svgContainer.HashPaths.Count;
@@ -1321,6 +1321,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.Animation
             // Brushes are computed once per region in path order. This matters because the
             // rotating palette and individualStep advance with each call.
             Dictionary<StiMapSvg, StiMapDataColors> dataCache = new Dictionary<StiMapSvg, StiMapDataColors>();
+
+            this.individualStep = 0;
 
             foreach (StiMapSvg geoms in this.svgContainer.Paths)
             {

@@ -8,6 +8,7 @@ using Stimulsoft.Dashboard.Drawing.Wpf.Helpers;
 using Stimulsoft.Report.Dashboard;
 using Stimulsoft.Report.Dashboard.Helpers;
 using Stimulsoft.Report.Helpers;
+using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
@@ -119,22 +120,22 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
             {
                 case StiIconAlignment.Left:
                     iconRect = new Rect(rect.X, rect.Y, iconSize.Width, rect.Height);
-                    textRect = new Rect(iconRect.Right, rect.Y, (rect.Width - iconRect.Width), rect.Height);
+                    textRect = new Rect(iconRect.Right, rect.Y, Math.Max(0, rect.Width - iconRect.Width), rect.Height);
                     break;
 
                 case StiIconAlignment.Right:
                     iconRect = new Rect(rect.Right - iconSize.Width, rect.Y, iconSize.Width, rect.Height);
-                    textRect = new Rect(rect.X, rect.Y, rect.Width - iconRect.Width, rect.Height);
+                    textRect = new Rect(rect.X, rect.Y, Math.Max(0, rect.Width - iconRect.Width), rect.Height);
                     break;
 
                 case StiIconAlignment.Top:
                     iconRect = new Rect(rect.X, rect.Y, rect.Width, iconSize.Height);
-                    textRect = new Rect(rect.X, iconRect.Bottom, rect.Width, rect.Height - iconSize.Height);
+                    textRect = new Rect(rect.X, iconRect.Bottom, rect.Width, Math.Max(0, rect.Height - iconSize.Height));
                     break;
 
                 case StiIconAlignment.Bottom:
                     iconRect = new Rect(rect.X, rect.Bottom - iconSize.Height, rect.Width, iconSize.Height);
-                    textRect = new Rect(rect.X, rect.Y, rect.Width, rect.Height - iconSize.Height);
+                    textRect = new Rect(rect.X, rect.Y, rect.Width, Math.Max(0, rect.Height - iconSize.Height));
                     break;
 
                 case StiIconAlignment.OnlyIcon:

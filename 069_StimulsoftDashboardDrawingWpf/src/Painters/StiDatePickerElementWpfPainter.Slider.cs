@@ -216,7 +216,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
 
             using(var font2 = StiFontUtils.ChangeFontSize(font, font.Size * zoom))
                 StiTextHelper.DrawText(dc, GetValue2Text(), rect.ToRect(), font2, foreColor.ToWpfBrush(),
-                    StiTextHorAlignment.Left, StiVertAlignment.Center);
+                    StiTextHorAlignment.Right, StiVertAlignment.Center);
         }
         #endregion
 
@@ -242,7 +242,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
         {
             var textSize = CalculateValueTextSize();
             // Uses the same rectangle as the Range branch of GetValueTextRect, so the two labels
-            // share one area; both are drawn left-aligned.
+            // share one area; the second label is drawn right-aligned.
             double gap = (TrackSize + HandleBorderSize) * zoom * StiScale.Factor;
             return new RectangleD(rect.X + gap / 2, rect.Y + StiScale.I2, rect.Width - gap, textSize.Height + StiScale.I2);
         }
@@ -252,19 +252,18 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
             float zoom = (float)StiElementScale.Factor(element);
             var font = GetFont(element);
 
-            // Measure below is given the unscaled font, so the resized font only lives for this
-            // block and does not affect the measured size.
-            using (StiFontUtils.ChangeFontSize(font, font.Size * zoom))
+            // Measure below is given the resized font, which only lives for this block.
+            using (var font2 = StiFontUtils.ChangeFontSize(font, font.Size * zoom))
             {
                 // In Range mode only the line height matters, so a single letter is measured
                 // instead of the dates.
                 if (this.SelectionMode == StiDateSelectionMode.Range)
-                    return Measure("A", font);
+                    return Measure("A", font2);
 
                 // Single mode sizes the label for the wider of the minimum and maximum dates in
                 // their default string form, not the formatted text.
-                var size1 = Measure(GetMinimumValue().ToString(), font);
-                var size2 = Measure(GetMaximumValue().ToString(), font);
+                var size1 = Measure(GetMinimumValue().ToString(), font2);
+                var size2 = Measure(GetMaximumValue().ToString(), font2);
                 return size1.Width > size2.Width ? size1 : size2;
             }
         }

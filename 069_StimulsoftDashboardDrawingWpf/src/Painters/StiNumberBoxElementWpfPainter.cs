@@ -236,12 +236,11 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
                 rect.Width - 4 * scale,
                 rect.Height).ToRect();
 
-            // Only Right keeps right alignment; every other setting, including Left, is drawn
-            // centred.
+            // Left and Right keep their alignment; every other setting is drawn centred.
             var sfAlign = StiTextHorAlignment.Left;
             if (element.HorAlignment == StiHorAlignment.Right)
                 sfAlign = StiTextHorAlignment.Right;
-            else
+            else if (element.HorAlignment != StiHorAlignment.Left)
                 sfAlign = StiTextHorAlignment.Center;
 
             StiTextHelper.DrawText(

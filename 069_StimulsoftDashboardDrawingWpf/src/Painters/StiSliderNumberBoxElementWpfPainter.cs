@@ -214,11 +214,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
 
             using (var fnt = StiFontUtils.ChangeFontSize(font, font.Size * fZoom))
             {
-                StiTextHorAlignment alignment;
-                if (element.HorAlignment == StiHorAlignment.Right)
-                    alignment = StiTextHorAlignment.Center;
-                else
-                    alignment = StiTextHorAlignment.Left;
+                // The second label is right-aligned over the same strip as the first.
+                var alignment = StiTextHorAlignment.Right;
 
                 StiTextHelper.DrawText(dc, GetValue2Text(), valueRect.ToRect(), fnt, color.ToWpfBrush(), alignment, StiVertAlignment.Center);
             }

@@ -161,8 +161,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters
             dc.DrawText(
                 formattedText,
                 new System.Windows.Point(
-                    (textRect.Width - formattedText.Width) / 2d,
-                    (textRect.Height - formattedText.Height) / 2d)
+                    textRect.X + (textRect.Width - formattedText.Width) / 2d,
+                    textRect.Y + (textRect.Height - formattedText.Height) / 2d)
             );
 
             var glyphColor = this.GetGlyphColor(element as IStiControlElement);

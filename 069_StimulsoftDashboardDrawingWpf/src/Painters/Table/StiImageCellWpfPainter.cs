@@ -33,9 +33,10 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf.Painters.Table
                 if (image != null)
                 {
                     // The image is re-encoded as PNG so WPF can decode it. BitmapImage reads from
-                    // the current stream position; the stream is not rewound after ConvertAndSave.
+                    // the current stream position; the stream is rewound after ConvertAndSave.
                     System.IO.MemoryStream stream = new System.IO.MemoryStream();
                     image.ConvertAndSave(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    stream.Position = 0;
 
                     BitmapImage bitmap = new BitmapImage();
                     bitmap.BeginInit();

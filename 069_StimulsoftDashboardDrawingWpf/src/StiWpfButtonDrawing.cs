@@ -16,8 +16,8 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf
             // being measured.
             var text = StiReportParser.Parse(button.Text, button, false);
             var fontSize = (float)state.Font.Size;
-            // Width alignment turns ellipsis trimming off, and the check below then skips drawing.
-            // Such text is never painted here.
+            // Width alignment turns ellipsis trimming off, and the check below still draws it.
+            // Such text is painted here without trimming.
             var isTrimming = button.HorAlignment == StiTextHorAlignment.Width;
             var isAutoSize = isTrimming || button.WordWrap;
 
@@ -66,7 +66,7 @@ namespace Stimulsoft.Dashboard.Drawing.Wpf
 
             // Text is skipped when it is taller than the rect. The width test allows text up to
             // twice the rect width.
-            if (formattedText.Width / 2 <= rect.Width && formattedText.Height <= rect.Height && !isTrimming)
+            if (formattedText.Width / 2 <= rect.Width && formattedText.Height <= rect.Height)
             {
                 dc.DrawText(formattedText, new Point(x, y));
             }

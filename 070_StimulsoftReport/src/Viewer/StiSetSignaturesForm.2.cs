@@ -608,9 +608,9 @@ namespace Stimulsoft.Report.Viewer
             {
                 try
                 {
-                    // Here the drawing is sized to the field's paint rectangle, not to the fixed
-                    // canvas used by Build. A failed decode leaves the previous canvas in place.
-                    this.signatureDrawImage = new Bitmap(Image.FromStream(new MemoryStream(this.currentSignature.Draw.Image)), paintRect.Size.ToSize());
+                    // Here the drawing is sized to the same fixed canvas used by Build. A failed
+                    // decode leaves the previous canvas in place.
+                    this.signatureDrawImage = new Bitmap(Image.FromStream(new MemoryStream(this.currentSignature.Draw.Image)), new Size(740, 220));
                 }
                 catch
                 {
@@ -618,7 +618,7 @@ namespace Stimulsoft.Report.Viewer
             }
             else
             {
-                this.signatureDrawImage = new Bitmap((int)paintRect.Size.Width, (int)paintRect.Size.Height);
+                this.signatureDrawImage = new Bitmap(740, 220);
             }
 
             if (this.currentSignature.Image.Image != null)

@@ -533,11 +533,11 @@ namespace Stimulsoft.Report.Viewer
             {
                 try
                 {
-                    // Unlike Build, the drawing is scaled to the component's paint rectangle size.
+                    // As in Build, the drawing is scaled to the fixed 740x220 canvas.
                     // A decode failure is swallowed and leaves the previous canvas.
                     this.signatureDrawImage = new Bitmap(
                         Image.FromStream(new MemoryStream(this.currentSignature.Draw.Image)),
-                        paintRect.Size.ToSize());
+                        new Size(740, 220));
                 }
                 catch
                 {
@@ -545,7 +545,7 @@ namespace Stimulsoft.Report.Viewer
             }
             else
             {
-                this.signatureDrawImage = new Bitmap((int)paintRect.Size.Width, (int)paintRect.Size.Height);
+                this.signatureDrawImage = new Bitmap(740, 220);
             }
 
             if (this.currentSignature.Image.Image != null)

@@ -594,10 +594,9 @@ namespace Stimulsoft.Report.Viewer
                             var node = selectedTreeNode;
                             while (node.Parent != null)
                             {
-                                // The same bookmark.Text is added once per ancestor level. Every
-                                // step of the walk therefore looks for the selected node's own
-                                // text.
-                                tags.Add(bookmark.Text);
+                                // The bookmark text of each node is added, from the selected node
+                                // up to, but excluding, the root.
+                                tags.Add((node.Tag as StiBookmark)?.Text);
                                 node = node.Parent;
                             }
 

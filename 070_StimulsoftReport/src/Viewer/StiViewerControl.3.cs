@@ -175,8 +175,8 @@ namespace Stimulsoft.Report.Viewer
         #region Constructors
         public StiViewerControl(StiReport report, bool removeShortcuts)
         {
-            // Every step below runs inside one try with an empty catch, so a failure in any step
-            // quietly skips all the steps after it and the control is still created half set up.
+            // Every step below runs inside one try whose catch rethrows, so a failure in any step
+            // skips all the steps after it and is passed on to the caller.
             // Keep the steps that others rely on as early as they are now.
             try
             {
@@ -321,6 +321,7 @@ namespace Stimulsoft.Report.Viewer
             }
             catch
             {
+                throw;
             }
         }
         #endregion

@@ -318,7 +318,12 @@ public partial class StiViewerControl : UserControl,
                 DragOver += This_DragOver;
             }
         }
-        catch { }
+        catch
+        {
+            StiUXTheme.ViewerIconSetChanged -= Theme_ViewerIconSetChanged;
+            StiUXTheme.ThemeChanged -= StiUXTheme_ThemeChanged;
+            throw;
+        }
     }
     #endregion
 }

@@ -385,12 +385,11 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
             e.DrawBackground();
 
             var rect = new RectangleF(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height);
-            // A selected item is cast straight to StiDialogInfoValue, while unselected items are
-            // drawn only when they are values. Range items therefore draw no text when unselected.
+            // Values draw their string and ranges their label and bounds, whether selected or not.
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
                 e.Graphics.DrawString(
-                    ((StiDialogInfoValue)this.ListBox.Items[e.Index]).GetString(null, false),
+                    this.ListBox.Items[e.Index] is StiDialogInfoRange ? ((StiDialogInfoRange)this.ListBox.Items[e.Index]).ToString() : ((StiDialogInfoValue)this.ListBox.Items[e.Index]).GetString(null, false),
                     this.ListBox.Font,
                     System.Drawing.SystemBrushes.HighlightText,
                     rect,
@@ -401,10 +400,11 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
                 if (e.Index >= 0)
                 {
                     var item = this.ListBox.Items[e.Index] as StiDialogInfoValue;
-                    if (item != null)
+                    var range = this.ListBox.Items[e.Index] as StiDialogInfoRange;
+                    if (item != null || range != null)
                     {
                         e.Graphics.DrawString(
-                            item.GetString(null, false),
+                            item != null ? item.GetString(null, false) : range.ToString(),
                             this.ListBox.Font,
                             System.Drawing.SystemBrushes.ControlText,
                             rect,

@@ -160,7 +160,7 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
 
             // LockPopupInvoke stays set while the popup is built and shown. A press that arrives
             // while it is set, or while the button is already pushed, opens nothing: it clears the
-            // lock and keeps the button pushed.
+            // lock and releases the button.
             if (!this.LockPopupInvoke && !this.Pushed)
             {
                 this.LockPopupInvoke = true;
@@ -183,7 +183,7 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
             else
             {
                 this.LockPopupInvoke = false;
-                this.Pushed = true;
+                this.Pushed = false;
             }
         }
 
@@ -326,7 +326,9 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
             var rr = new System.Drawing.RectangleF(e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height);
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
-                e.Graphics.DrawString(((StiDialogInfoValue)this.ListBox.Items[e.Index]).GetString(null, false), this.ListBox.Font, SystemBrushes.HighlightText, rr);
+                var selectedData = this.ListBox.Items[e.Index] as StiDialogInfoValue;
+                if (selectedData != null)
+                    e.Graphics.DrawString(selectedData.GetString(null, false), this.ListBox.Font, SystemBrushes.HighlightText, rr);
             }
             else
             {

@@ -334,7 +334,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
                     // shown.
                     var value = string.IsNullOrEmpty(dialogInfoItem.Value) ? dialogInfoItem.KeyObject?.ToString() : dialogInfoItem.Value;
 
-                    checkBox.Visible = value.ToLowerInvariant().Contains(text.ToLowerInvariant());
+                    checkBox.Visible = (value ?? string.Empty).ToLowerInvariant().Contains(text.ToLowerInvariant());
                 }
             }
 
@@ -349,7 +349,10 @@ namespace Stimulsoft.Report.Win.Parameters.List
             var castedSender = (StiCheckBox)sender;
 
             if (!castedSender.Checked)
+            {
+                this.CheckStateButtonSelectAll();
                 return;
+            }
 
             if (!Variable.DialogInfo.AllowUserValues && maxSelectedItems > 0)
             {

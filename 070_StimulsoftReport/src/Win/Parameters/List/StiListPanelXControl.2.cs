@@ -147,8 +147,8 @@ namespace Stimulsoft.Report.Win.Parameters.List
                             {
                                 if (!exit)
                                 {
-                                    // The panel is emptied only once a first visible row is found,
-                                    // so when none is found the previous rows stay shown.
+                                    // The panel is emptied once a first visible row is found;
+                                    // when none is found it is emptied after the walk.
                                     this.mainPanel.Controls.Clear();
                                 }
                                 exit = true;
@@ -165,6 +165,10 @@ namespace Stimulsoft.Report.Win.Parameters.List
                             }
                         }
                     }
+                }
+                if (!exit)
+                {
+                    this.mainPanel.Controls.Clear();
                 }
                 this.mainPanel.ResumeLayout();
             }

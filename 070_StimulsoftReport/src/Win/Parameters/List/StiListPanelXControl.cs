@@ -99,6 +99,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             lock (this.lockObject)
             {
                 this.mainPanel.SuspendLayout();
+                this.mainPanel.Controls.Clear();
                 // This local sumHeight is the total height of matching items skipped above the
                 // scroll position.
                 int sumHeight = 0;
@@ -113,7 +114,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
                         // the comparison ignores case. Controls whose Tag is not a
                         // StiDialogInfoItem are never shown or counted.
                         string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
-                        if (findValue.ToLowerInvariant().Contains(this.FilterText.ToLowerInvariant()))
+                        if (findValue.ToLowerInvariant().Contains((this.FilterText ?? string.Empty).ToLowerInvariant()))
                         {
                             int stepNextItem = sumHeight + control.Height;
 
@@ -127,8 +128,8 @@ namespace Stimulsoft.Report.Win.Parameters.List
                             // 28-high items, value 30 starts at the second item.
                             if (showFirstItem || (this.scrollBar.Value >= sumHeight && this.scrollBar.Value < stepNextItem))
                             {
-                                // The panel is cleared only once a first item is found; if no item
-                                // covers the scroll value, the previous children remain.
+                                // The panel is emptied at the start of Build and again before the
+                                // first item is placed.
                                 if (!showFirstItem)
                                     this.mainPanel.Controls.Clear();
 
@@ -163,9 +164,10 @@ namespace Stimulsoft.Report.Win.Parameters.List
 
         public void ControlsRemove(Control control)
         {
-            // mainPanel is not touched here, so the control stays on screen until the next Build.
+            // mainPanel is rebuilt here, so the removed control no longer stays on screen.
             this.UIControls.Remove(control);
             this.MeasureSumHeight();
+            this.Build();
         }
 
         private void MeasureSumHeight()
@@ -177,7 +179,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
                 if (control.Tag is StiDialogInfoItem infoItem)
                 {
                     string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
-                    if (findValue.ToLowerInvariant().Contains(this.FilterText.ToLowerInvariant()))
+                    if (findValue.ToLowerInvariant().Contains((this.FilterText ?? string.Empty).ToLowerInvariant()))
                         this.sumHeight += control.Height;
                 }
             }
@@ -188,6 +190,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
         {
             this.UIControls.Clear();
             this.MeasureSumHeight();
+            this.Build();
         }
 
         protected override void Dispose(bool disposing)

@@ -125,6 +125,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
             // Any value set on this end counts as assigned, so a null end stops being null once a
             // value arrives.
             isNotAssignedFrom = false;
+            this.dateTimeFrom.IsNullState = false;
         }
 
         void SetCustomFormatTo(StiVariable variable)
@@ -135,6 +136,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 this.dateTimeTo.Format = DateTimePickerFormat.Time;
 
             isNotAssignedTo = false;
+            this.dateTimeTo.IsNullState = false;
         }
         #endregion
 
@@ -294,7 +296,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 // so the evaluated value is read from the report.
                 if (!string.IsNullOrEmpty(param) && param.Contains("<<|>>") && variable.InitBy == StiVariableInitBy.Expression)
                 {
-                    var val = report[variable.Name] as DateTimeRange;
+                    var val = report[variable.Name] as Stimulsoft.Report.Range;
                     if (val != null)
                     {
 
@@ -304,8 +306,8 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                         {
                             if (isDateTime)
                             {
-                                this.dateTimeFrom.Value = val.FromDate;
-                                this.dateTimeTo.Value = val.ToDate;
+                                this.dateTimeFrom.Value = ((DateTimeRange)val).FromDate;
+                                this.dateTimeTo.Value = ((DateTimeRange)val).ToDate;
                             }
                             else
                             {

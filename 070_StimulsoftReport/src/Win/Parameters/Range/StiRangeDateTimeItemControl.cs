@@ -139,6 +139,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 dateTimeFrom.Format = DateTimePickerFormat.Time;
 
             this.isNotAssignedFrom = false;
+            this.dateTimeFrom.IsNullState = false;
         }
 
         private void SetCustomFormatTo(StiVariable variable)
@@ -149,6 +150,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 dateTimeTo.Format = DateTimePickerFormat.Time;
 
             this.isNotAssignedTo = false;
+            this.dateTimeTo.IsNullState = false;
         }
         #endregion
 
@@ -325,7 +327,7 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                 if (!string.IsNullOrEmpty(unprocessedValue) && unprocessedValue.Contains("<<|>>") &&
                     variable.InitBy == StiVariableInitBy.Expression)
                 {
-                    var resultRange = report[variable.Name] as DateTimeRange;
+                    var resultRange = report[variable.Name] as Stimulsoft.Report.Range;
                     if (resultRange != null)
                     {
                         // A value the pickers reject is ignored, and both pickers keep what they
@@ -334,8 +336,8 @@ namespace Stimulsoft.Report.Win.Parameters.Range
                         {
                             if (this.isDateTime)
                             {
-                                this.dateTimeFrom.Value = resultRange.FromDate;
-                                this.dateTimeTo.Value = resultRange.ToDate;
+                                this.dateTimeFrom.Value = ((DateTimeRange)resultRange).FromDate;
+                                this.dateTimeTo.Value = ((DateTimeRange)resultRange).ToDate;
                             }
                             else
                             {
@@ -354,6 +356,9 @@ namespace Stimulsoft.Report.Win.Parameters.Range
             // The adjusted width is applied while the lock still holds, so the single layout pass
             // below uses the final width.
             this.Width = StiParameterHelper.NewRequestProcessing(variable, this.Width);
+
+            this.dateTimeFrom.ValueChanged += DateTimeFromPicker_ValueChanged;
+            this.dateTimeTo.ValueChanged += DateTimeToPicker_ValueChanged;
 
             this.locationsLock = false;
             this.CalculateLocations();

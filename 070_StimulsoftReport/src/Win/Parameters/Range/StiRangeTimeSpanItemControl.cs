@@ -133,9 +133,9 @@ namespace Stimulsoft.Report.Win.Parameters.Range
             else if (variable.ValueObject is string && ((string)variable.ValueObject).Contains("<<|>>") && variable.InitBy == StiVariableInitBy.Expression)
             {
                 // An expression holding the range separator is evaluated through the report
-                // indexer. The bounds are read only when the result is a DateTimeRange whose ends
+                // indexer. The bounds are read only when the result is a TimeSpanRange whose ends
                 // are TimeSpan values.
-                var dtRange = report[variable.Name] as DateTimeRange;
+                var dtRange = report[variable.Name] as TimeSpanRange;
                 if (dtRange != null)
                 {
                     var from = dtRange.FromObject;

@@ -106,7 +106,9 @@ namespace Stimulsoft.Report.Win.Parameters
             return comboBox.Items.Cast<object>()
                 .Where(i => i is StiDialogInfoValue)
                 .Cast<StiDialogInfoValue>()
-                .Max(i => System.Math.Max(1, StiVariableLabelsHelper.GetLabelsCount(i.GetString(null, false))));
+                .Select(i => System.Math.Max(1, StiVariableLabelsHelper.GetLabelsCount(i.GetString(null, false))))
+                .DefaultIfEmpty(1)
+                .Max();
         }
 
         // DrawItem

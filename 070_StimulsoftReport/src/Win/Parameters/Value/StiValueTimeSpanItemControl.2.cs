@@ -94,11 +94,11 @@ namespace Stimulsoft.Report.Win.Parameters.Value
             // match.
             var dialogInfoItems = this.Variable.DialogInfo.GetDialogInfoItems(this.Variable.Type, null, null);
 
-            var valuesAdded = new HashSet<DateTime>();
+            var valuesAdded = new HashSet<TimeSpan>();
             var dialogInfoValues = new List<StiDialogInfoValue>();
             var currentVariableValues = StiVariableBindingHelper.GetArray(selectedObject);
 
-            foreach (StiDateTimeDialogInfoItem item in dialogInfoItems)
+            foreach (StiTimeSpanDialogInfoItem item in dialogInfoItems)
             {
                 foreach (var bindingValue in (List<object>)item.ValueBinding)
                 {

@@ -64,11 +64,11 @@ namespace Stimulsoft.Report.Win.Parameters.Value
         public void FilterValues(object selectedObject)
         {
             var dialogInfoItems = Variable.DialogInfo.GetDialogInfoItems(Variable.Type, null, null);
-            var keys = new HashSet<DateTime>();
+            var keys = new HashSet<TimeSpan>();
             var filteredDialogInfoItems = new List<StiDialogInfoValue>();
             var bindingValues = StiVariableBindingHelper.GetArray(selectedObject);
 
-            foreach (StiDateTimeDialogInfoItem dialogInfoItem in dialogInfoItems)
+            foreach (StiTimeSpanDialogInfoItem dialogInfoItem in dialogInfoItems)
             {
                 foreach (var value in dialogInfoItem.ValueBinding)
                 {

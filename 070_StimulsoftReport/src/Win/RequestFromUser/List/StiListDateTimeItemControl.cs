@@ -76,7 +76,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.List
                 switch (btInfo.variable.DialogInfo.DateTimeType)
                 {
                     case StiDateTimeType.DateAndTime:
-                        dateTimePicker.CustomFormat = "MM.dd.yyyy; hh:mm:ss";
+                        dateTimePicker.CustomFormat = "MM.dd.yyyy; HH:mm:ss";
                         break;
 
                     case StiDateTimeType.Date:
@@ -84,7 +84,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.List
                         break;
 
                     case StiDateTimeType.Time:
-                        dateTimePicker.CustomFormat = "hh:mm:ss";
+                        dateTimePicker.CustomFormat = "HH:mm:ss";
                         break;
 
                     default:
@@ -92,7 +92,7 @@ namespace Stimulsoft.Report.Win.RequestFromUser.List
                 }
             }
             else
-                dateTimePicker.CustomFormat = "hh:mm:ss";
+                dateTimePicker.CustomFormat = "HH:mm:ss";
             
             Report.Events.StiNewRequestFromUserDialogCreatingEventArgs args = new Report.Events.StiNewRequestFromUserDialogCreatingEventArgs(btInfo.variable, this.dateTimePicker.Width);
             StiOptions.Engine.GlobalEvents.InvokeNewRequestFromUserDialogCreating(args);

@@ -168,9 +168,9 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 			this.variable = variable;
 			bool allowUserValues = variable.DialogInfo.AllowUserValues;
 			var text = variable.Value.ToString();
-			// The check box is still visible from the designer at this point; its final visibility
-			// is set further down.
-			if (variable.ValueObject == null && this.checkBoxNotAssigned.Visible)
+			// The check box is checked only when it will be shown; its final visibility is set
+			// further down by the same rule.
+			if (variable.ValueObject == null && allowUserValues && variable.Type == typeof(char?))
 			{
 				this.checkBoxNotAssigned.Checked = true;
 			}

@@ -103,13 +103,16 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 			{
 				this.comboBox.Items.Clear();
 
-				foreach (StiDoubleDialogInfoItem dialogInfoItem in dialogInfoItems)
+				foreach (StiDialogInfoItem dialogInfoItem in dialogInfoItems)
 				{
-					if (dialogInfoItem.ValueBinding.Equals(valueSelected) && !keys.Contains(dialogInfoItem.Key))
+					var decimalItem = dialogInfoItem as StiDecimalDialogInfoItem;
+					object itemKey = decimalItem != null ? (object)decimalItem.Key : ((StiDoubleDialogInfoItem)dialogInfoItem).Key;
+					double keyDouble = Convert.ToDouble(itemKey);
+					if (dialogInfoItem.ValueBinding.Equals(valueSelected) && !keys.Contains(keyDouble))
 					{
-						keys.Add(dialogInfoItem.Key);
+						keys.Add(keyDouble);
 						// Unlike the constructor, these items carry their binding value.
-						var valueItem = new StiDialogInfoValue(dialogInfoItem.Key, dialogInfoItem.Value, dialogInfoItem.ValueBinding);
+						var valueItem = new StiDialogInfoValue(itemKey, dialogInfoItem.Value, dialogInfoItem.ValueBinding);
 						this.comboBox.Items.Add(valueItem);
 					}
 				}
@@ -190,10 +193,6 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 			bool isDecimal = this.variableType == typeof(decimal) || this.variableType == typeof(decimal?);
 			bool allowUserValues = variable.DialogInfo.AllowUserValues;
 			var value = variable.Value;
-			if (variable.ValueObject == null && this.checkBoxNotAssigned.Visible)
-			{
-				this.checkBoxNotAssigned.Checked = true;
-			}
 
 			if (variable.InitBy == StiVariableInitBy.Expression)
 			{
@@ -317,6 +316,11 @@ namespace Stimulsoft.Report.Win.RequestFromUser.Value
 			// The null box is offered only for nullable types with free input allowed.
 			this.checkBoxNotAssigned.Visible = allowUserValues &&
 				(variable.Type == typeof(float?) || variable.Type == typeof(double?) || variable.Type == typeof(decimal?));
+
+			if (variable.ValueObject == null && this.checkBoxNotAssigned.Visible)
+			{
+				this.checkBoxNotAssigned.Checked = true;
+			}
 
 			#region RequestFromUser
 			if (this.checkBoxNotAssigned.Visible)

@@ -279,24 +279,28 @@ namespace Stimulsoft.Report.Win.Viewer
             var font = this.SelectedFont;
             if (font == null) return;
 
+            var family = string.IsNullOrEmpty(this.textBoxFont.Text)
+                ? font.FontFamily
+                : StiFontCollection.GetFontFamily(this.textBoxFont.Text, FontStyle.Regular, false);
+
             // Only styles the family supports are offered. Bold Italic is listed only when both
             // Bold and Italic are available.
-            if (font.FontFamily.IsStyleAvailable(FontStyle.Regular))
+            if (family.IsStyleAvailable(FontStyle.Regular))
             {
                 this.listBoxFontStyle.Items.Add(new StiFontStyleInfo(StiLocalization.Get("PropertyMain", "Regular"), FontStyle.Regular));
             }
 
-            if (font.FontFamily.IsStyleAvailable(FontStyle.Italic))
+            if (family.IsStyleAvailable(FontStyle.Italic))
             {
                 this.listBoxFontStyle.Items.Add(new StiFontStyleInfo(StiLocalization.Get("PropertyMain", "Italic"), FontStyle.Italic));
             }
 
-            if (font.FontFamily.IsStyleAvailable(FontStyle.Bold))
+            if (family.IsStyleAvailable(FontStyle.Bold))
             {
                 this.listBoxFontStyle.Items.Add(new StiFontStyleInfo(StiLocalization.Get("PropertyMain", "Bold"), FontStyle.Bold));
             }
 
-            if (font.FontFamily.IsStyleAvailable(FontStyle.Bold) && font.FontFamily.IsStyleAvailable(FontStyle.Italic))
+            if (family.IsStyleAvailable(FontStyle.Bold) && family.IsStyleAvailable(FontStyle.Italic))
             {
                 this.listBoxFontStyle.Items.Add(new StiFontStyleInfo(StiLocalization.Get("PropertyMain", "Bold") + " " + StiLocalization.Get("PropertyMain", "Italic"), FontStyle.Bold | FontStyle.Italic));
             }

@@ -50,8 +50,12 @@ namespace Stimulsoft.Report.Compare
                         postBo = bo;
                         break;
                     }
-                    postBo = GetBusinesObject(boSrc, bo.BusinessObjects);
-                    if (postBo != null) break;
+                    StiBusinessObject foundBo = GetBusinesObject(boSrc, bo.BusinessObjects);
+                    if (foundBo != null)
+                    {
+                        postBo = foundBo;
+                        break;
+                    }
 				}
 
 			    if (bo.Name != boSrc.Name) continue;
@@ -70,7 +74,7 @@ namespace Stimulsoft.Report.Compare
 		/// </summary>
 		private static StiBusinessObject GetBusinesObject(StiBusinessObject bo1, StiBusinessObjectsCollection collectionBO2)
 		{
-			StiBusinessObject boRes = new StiBusinessObject();
+			StiBusinessObject boRes = null;
 
 			foreach (StiBusinessObject bo2 in collectionBO2)
 			{

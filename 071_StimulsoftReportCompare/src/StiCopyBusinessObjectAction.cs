@@ -34,7 +34,7 @@ namespace Stimulsoft.Report.Compare
 		/// </summary>
 		static StiBusinessObject FindParentBO(StiBusinessObject bo1, StiBusinessObjectsCollection collectionBO2)
 		{
-			StiBusinessObject boRes = new StiBusinessObject();
+			StiBusinessObject boRes = null;
 
 			foreach (StiBusinessObject bo2 in collectionBO2)
 			{
@@ -69,7 +69,7 @@ namespace Stimulsoft.Report.Compare
 			
 			StiBusinessObject businessObject = bo.Clone() as StiBusinessObject;
 			
-			if (businessObject != null && parentBusinessObject != null)
+			if (businessObject != null && parentBusinessObject != null && postBo != null)
 				postBo.BusinessObjects.Add(businessObject); 
 
 			if (businessObject != null && parentBusinessObject == null)

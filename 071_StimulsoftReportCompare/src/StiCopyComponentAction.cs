@@ -155,6 +155,8 @@ namespace Stimulsoft.Report.Compare
 			{
 				StiPage page = component2 as StiPage;
                 page.Report = report2;
+				this.CorrectParentPageReport(page, page, report2);
+				this.CheckClonesAndDataBands(page, report1, report2);
 				report2.Pages.Add(page);			
 				return;
 			}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using PRIRONOR.Certificates;
 using PRIRONOR.CertificatePrintouts.MetaInfo;
 
@@ -47,7 +49,9 @@ namespace PRIRONOR.CertificatePrintouts
         public bool Equals(CertificatePrintoutInfo other)
         {
             return PrintoutVersion.Equals(other.PrintoutVersion)
-                && SupportedLanguages.Equals(other.SupportedLanguages)
+                && (SupportedLanguages == null
+                    ? other.SupportedLanguages == null
+                    : other.SupportedLanguages != null && SupportedLanguages.SequenceEqual(other.SupportedLanguages))
                 && CertificateType == other.CertificateType;
         }
 
@@ -68,8 +72,21 @@ namespace PRIRONOR.CertificatePrintouts
             // products wrap instead of throwing on overflow.
             unchecked
             {
-                var hashCode = (PrintoutVersion.GetHashCode() * 397) ^ (SupportedLanguages.GetHashCode());
+                var hashCode = (PrintoutVersion.GetHashCode() * 397) ^ GetLanguagesHashCode(SupportedLanguages);
                 hashCode = (hashCode * 397) ^ CertificateType.GetHashCode();
+                return hashCode;
+            }
+        }
+
+        private static int GetLanguagesHashCode(ReadOnlyCollection<CertificateLanguage> languages)
+        {
+            unchecked
+            {
+                var hashCode = 0;
+                foreach (var language in languages)
+                {
+                    hashCode = (hashCode * 397) ^ EqualityComparer<CertificateLanguage>.Default.GetHashCode(language);
+                }
                 return hashCode;
             }
         }

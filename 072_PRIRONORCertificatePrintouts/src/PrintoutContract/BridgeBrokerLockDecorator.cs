@@ -87,7 +87,7 @@ namespace PRIRONOR.CertificatePrintouts.PrintoutContract
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (_disposed)
+            if (_disposed || !disposing)
             {
                 return;
             }

@@ -50,7 +50,7 @@ namespace PRIRONOR.CertificatePrintouts.PrintoutContract.V4
             if (IsDisposed) throw new ObjectDisposedException(nameof(BridgeBroker), "Instance already disposed");
 
             // Generation runs synchronously, and its result is wrapped in a completed task.
-            return Task.FromResult(_bridgeKeeper.Generate(storageType, dataPath, certificate, language, pdfStream, additionalData, userIdentity, null));
+            return Task.FromResult(_bridgeKeeper.Generate(storageType, dataPath, certificate, language, pdfStream, additionalData, userIdentity, culture));
         }
 
         private void PrepareAdditionalData(IDictionary<string, object> additionalData, IContractPrintoutUserIdentity userIdentity)

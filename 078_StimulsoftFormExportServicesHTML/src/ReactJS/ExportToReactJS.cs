@@ -347,18 +347,18 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 // in its own block above.
                 if (numberBox.LabelAlignment == StiLabelAlignment.Left)
                 {
-                    renderController.Add(string.Format("<input type='number' id='{0}' name='{1}' value='{2}'></input>{3}" + "\r\n", label, label, Encode(numberBox.InitialValue), Encode(numberBox.Label)));
+                    renderController.Add(string.Format("<input type='number' id='{0}' name='{1}' defaultValue='{2}'></input>{3}" + "\r\n", label, label, Encode(numberBox.InitialValue), Encode(numberBox.Label)));
                 }
 
                 else if (numberBox.LabelAlignment == StiLabelAlignment.Top)
                 {
-                    renderController.Add(string.Format("{0}<input type='number' id='{1}' name='{2}' value='{3}'></input>" + "\r\n", Encode(numberBox.Label),label, label, Encode(numberBox.InitialValue)));
+                    renderController.Add(string.Format("{0}<input type='number' id='{1}' name='{2}' defaultValue='{3}'></input>" + "\r\n", Encode(numberBox.Label),label, label, Encode(numberBox.InitialValue)));
                 }
 
                 else
                 {
                     renderController.Add("<div>" + Encode(numberBox.Label) + "</div>" + "\r\n" +
-                        string.Format("<input type='number' id='{0}' name='{1}' value='{2}'></input>" + "\r\n", label, label, Encode(numberBox.InitialValue)));
+                        string.Format("<input type='number' id='{0}' name='{1}' defaultValue='{2}'></input>" + "\r\n", label, label, Encode(numberBox.InitialValue)));
                 }
 
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
@@ -468,17 +468,17 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                 // Label placement follows the same three cases as the number box.
                 if (textBox.LabelAlignment == StiLabelAlignment.Left)
                 {
-                    renderController.Add("<input type='text' id='" + label + "' name='" + label + "' value='" + Encode(textBox.InitialValue) + "'></input>" + Encode(textBox.Label) + "\r\n");
+                    renderController.Add("<input type='text' id='" + label + "' name='" + label + "' defaultValue='" + Encode(textBox.InitialValue) + "'></input>" + Encode(textBox.Label) + "\r\n");
                 }
                 else if (textBox.LabelAlignment == StiLabelAlignment.Top)
                 {
                     renderController.Add(Encode(textBox.Label) + "\r\n" +
-                    "<input type=\"text\" id=\"" + label + "\" name=\"" + label + "\" value=\"" + Encode(textBox.InitialValue) + "\"></input>" + "\r\n");
+                    "<input type=\"text\" id=\"" + label + "\" name=\"" + label + "\" defaultValue=\"" + Encode(textBox.InitialValue) + "\"></input>" + "\r\n");
                 }
                 else
                 {
                     renderController.Add("<div>" + Encode(textBox.Label) + "</div>" + "\r\n" +
-                    "<input type='text' id='" + label + "' name='" + label + "' value='" + Encode(textBox.InitialValue) + "'></input>" + "\r\n");
+                    "<input type='text' id='" + label + "' name='" + label + "' defaultValue='" + Encode(textBox.InitialValue) + "'></input>" + "\r\n");
                 }
 
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");

@@ -184,8 +184,8 @@ namespace Stimulsoft.Report.SLDesign.Chart
         {
             // The line is removed from the chart before the tree is touched. The tree node is then
             // removed separately, so both lists shrink by one and stay in the same order.
-            var constantLine = this.tvChart.SelectedItem.Tag as StiConstantLines;
-            this.chart.ConstantLines.Remove(constantLine);
+            var constantLine = this.tvChart.SelectedItem == null ? null : this.tvChart.SelectedItem.Tag as StiConstantLines;
+            if (constantLine != null) this.chart.ConstantLines.Remove(constantLine);
             if (this.tvChart.Items.Count > 0 && this.tvChart.SelectedItem != null)
             {
                 var selNode = this.tvChart.SelectedItem;

@@ -52,11 +52,14 @@ namespace Stimulsoft.Report.SLDesign.Chart
         }
 
         /// <summary>
-        /// Assumes a node is selected; with no selection SelectedItem is null and the Tag access
-        /// throws.
+        /// Removes the selected node's strip; with no selection SelectedItem is null and nothing
+        /// is removed.
         /// </summary>
         private void tbRemoveClick(object sender, RoutedEventArgs e)
         {
+            if (this.tvChart.SelectedItem == null)
+                return;
+
             StiStrips strip = this.tvChart.SelectedItem.Tag as StiStrips;
             this.chart.Strips.Remove(strip);
 

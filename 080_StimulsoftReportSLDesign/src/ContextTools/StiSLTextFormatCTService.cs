@@ -110,10 +110,21 @@ namespace Stimulsoft.Report.SLDesign.ContextTools
             if (!form.DialogResult)
                 return;
 
+            // The editor was seeded from the first selected IStiTextFormat component.
+            IStiTextFormat source = null;
             foreach (StiComponent comp in comps)
             {
                 if (comp is IStiTextFormat)
-                    (comp as IStiTextFormat).TextFormat = (this.component as IStiTextFormat).TextFormat.Clone() as StiFormatService;
+                {
+                    source = comp as IStiTextFormat;
+                    break;
+                }
+            }
+
+            foreach (StiComponent comp in comps)
+            {
+                if (comp is IStiTextFormat)
+                    (comp as IStiTextFormat).TextFormat = source.TextFormat.Clone() as StiFormatService;
             }
         }
 

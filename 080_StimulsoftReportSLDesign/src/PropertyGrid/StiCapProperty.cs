@@ -42,8 +42,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             expander.IsBuild = true;
 
             // The current value must be read before CreateEditor, since every sub-editor reads
-            // defaultValue. With several objects selected, defaultValue is never read, and the
-            // editor then has no value to show.
+            // defaultValue. With several objects selected, the first object's value is shown.
             GetDefaultValue();
             StackPanel panel = new StackPanel();
             CreateEditor(panel);
@@ -153,12 +152,12 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         }
 
         /// <summary>
-        /// Only a single selection has a value to read; with several objects selected the previous
-        /// defaultValue is kept.
+        /// The value is read from the first selected object; with several objects selected that
+        /// value is shown for all of them.
         /// </summary>
         private void GetDefaultValue()
         {
-            if (objs.Length != 1) return;
+            if (objs.Length == 0) return;
             Type type = objs[0].GetType();
             PropertyInfo pi = type.GetProperty(propertyName);
 

@@ -20,6 +20,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     /// </summary>
     public class StiCheckedProperty : StiProperty
     {
+        private PropertyGridTextBox valueTextBox;
+
         #region Methods
 
         private void btn_Click(object sender, RoutedEventArgs e)
@@ -40,21 +42,26 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             // The value is only applied when the window closed with a positive result. Cancelling
             // leaves the component as it was.
             if (textEditorWindow.DialogResult)
+            {
                 SetNewValue(textEditorWindow.TextValue);
+                this.valueTextBox.Text = GetValue();
+            }
         }
 
         protected override void SetNewValue(object value)        
         {
-            // Only the first selected object is written. This differs from the other expression
-            // editors, which loop over every object.
-            var objType = this.objs[0].GetType();
-            var objProperty = objType.GetProperty("Checked");
-            // The expression is read, changed and then written back through the setter. The
-            // write-back makes sure the component sees the new value even if the getter returned a
-            // copy.
-            var objPropertyValue = (StiCheckedExpression)objProperty.GetValue(this.objs[0], null);
-            objPropertyValue.Value = (string)value;
-            objProperty.SetValue(this.objs[0], objPropertyValue, null);
+            // Every selected object is written, as in the other expression editors.
+            foreach (var obj in this.objs)
+            {
+                var objType = obj.GetType();
+                var objProperty = objType.GetProperty("Checked");
+                // The expression is read, changed and then written back through the setter. The
+                // write-back makes sure the component sees the new value even if the getter returned
+                // a copy.
+                var objPropertyValue = (StiCheckedExpression)objProperty.GetValue(obj, null);
+                objPropertyValue.Value = (string)value;
+                objProperty.SetValue(obj, objPropertyValue, null);
+            }
         }
 
         private string GetValue()
@@ -76,8 +83,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         {
             var valueEditor = new PropertyGridTextBox()
             {
-                Margin = new Thickness(3, 0, 2, 0)
+                Margin = new Thickness(3, 0, 2, 0),
+                Text = GetValue()
             };
+            this.valueTextBox = valueEditor;
 
             valueEditor.SetValue(Grid.ColumnProperty, 1);
             // The box is read-only, so the "..." button is the only way to change the value.

@@ -86,7 +86,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             double newValue = (double)value;
             // Returns early when nothing changed, which avoids a report refresh when focus just
             // leaves the box.
-            if (this.defaultValue == newValue) return;
+            if (this.defaultValue == newValue && !double.IsNaN(CheckValue())) return;
             this.defaultValue = newValue;
             for (int index = 0; index < objs.Length; index++)
             {

@@ -17,6 +17,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         private float defaultValue = 0;      
         private bool canBeNegative = false;
         private bool isChanged = false;
+        private bool hasMixedValues = false;
         #endregion
         
         #region Handlers
@@ -79,7 +80,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             float newValue = (float)value;
 
             // Skips writing and refreshing when the value equals the last one applied.
-            if (this.defaultValue == newValue) return;
+            if (this.defaultValue == newValue && !this.hasMixedValues) return;
+            this.hasMixedValues = false;
             this.defaultValue = newValue;
 
             for (int index = 0; index < objs.Length; index++)
@@ -125,6 +127,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
             float value = CheckValue();
             // Equals is used because NaN never compares equal with ==.
             if (!value.Equals(Single.NaN)) this.defaultValue = value; 
+            else this.hasMixedValues = true;
 
             this.textBox = new PropertyGridTextBox()
             {

@@ -64,9 +64,9 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         protected override void SetNewValue(object value)
         {
             int i = (int)value;
-            // An unchanged value is not written; with mixed values defaultValue never matches the
-            // displayed 1, so committing that shown 1 does write.
-            if (defaultValue == i)
+            // With a single object an unchanged value is not written; with several objects their
+            // values may differ behind the shown 1, so every commit writes.
+            if (objs.Length == 1 && defaultValue == i)
             {
                 return;
             }
@@ -89,7 +89,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         #region Methods
         /// <summary>
         /// Returns the first object's value, or 1 when the selected objects differ; for example 5
-        /// and 8 give 1. The result is displayed only and is not stored in defaultValue.
+        /// and 8 give 1. Initialize stores the result in defaultValue.
         /// </summary>
         private int CheckValue()
         {
@@ -130,6 +130,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
             int result = CheckValue();
             textBox.Text = result.ToString();
+            defaultValue = result;
 
             textBox.KeyDown += new KeyEventHandler(textBox_KeyDown);
             #endregion            

@@ -58,8 +58,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
         protected override void SetNewValue(object value)
         {
             long result = (long)value;
-            // Equal values return early, so no write, refresh or change event happens.
-            if(defaultValue == result)return;
+            // With a single object, equal values return early, so no write, refresh or change event happens.
+            if(objs.Length == 1 && defaultValue == result)return;
 		    defaultValue = result;
 		    for (int index = 0; index < objs.Length; index++)
 		    {

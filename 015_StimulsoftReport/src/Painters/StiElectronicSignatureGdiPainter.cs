@@ -90,9 +90,9 @@ namespace Stimulsoft.Report.Painters
             }
             else
             {
-                DrawImage(g, signature.Image, rect, false);
+                DrawImage(g, signature.Image, rect);
                 DrawText(g, signature.Text, rect, zoom);
-                DrawImage(g, signature.Draw, rect, true);
+                DrawImage(g, signature.Draw, rect);
             }
 
             if (showIcon)
@@ -117,7 +117,7 @@ namespace Stimulsoft.Report.Painters
         /// Draws an image of the signature: stretched over the field, fitted keeping its aspect ratio, or at its own
         /// size, placed by its alignment.
         /// </summary>
-        private static void DrawImage(Graphics g, StiSignatureImage signatureImage, RectangleF rect, bool fit)
+        private static void DrawImage(Graphics g, StiSignatureImage signatureImage, RectangleF rect)
         {
             if (signatureImage?.Image == null) return;
 
@@ -133,8 +133,8 @@ namespace Stimulsoft.Report.Painters
                 var size = new SizeF(image.Width, image.Height);
                 if (signatureImage.Stretch)
                 {
-                    var scale = fit ? Math.Min(rect.Width / image.Width, rect.Height / image.Height) : 0;
-                    size = fit ? new SizeF(image.Width * scale, image.Height * scale) : new SizeF(Math.Min(rect.Width, rect.Height), Math.Min(rect.Width, rect.Height));
+                    var scale = Math.Min(rect.Width / image.Width, rect.Height / image.Height);
+                    size = new SizeF(image.Width * scale, image.Height * scale);
                 }
 
                 var x = signatureImage.HorAlignment == StiHorAlignment.Center ? rect.X + (rect.Width - size.Width) / 2 :

@@ -41,9 +41,8 @@ public class StiPdfDigitalSignatureWpfPainter : StiComponentWpfPainter
             var zoom = 1f;
             using (var image = GetImage(signature, ref zoom))
             {
-                // This draws at rect, which is in page coordinates, inside the translated context,
-                // so the image is offset by the rectangle's position a second time.
-                dc.DrawImage(Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image), rect);
+                // Drawn at the local origin, because the translate above already moved it.
+                dc.DrawImage(Stimulsoft.Controls.Wpf.Helpers.StiWpfControlsImageHelper.GetImageSource(image), new System.Windows.Rect(0, 0, rect.Width, rect.Height));
             }
         }
         else

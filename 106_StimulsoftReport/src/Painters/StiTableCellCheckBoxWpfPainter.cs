@@ -179,7 +179,7 @@ namespace Stimulsoft.Report.Painters
             // afterwards with Cancel reset to false.
             checkBox.InvokePainting(checkBox, e);
 
-            if (!checkBox.Enabled)
+            if (!checkBox.Enabled && !checkBox.IsDesigning)
             {
                 e.Cancel = false;
                 checkBox.InvokePainted(checkBox, e);

@@ -306,9 +306,9 @@ namespace Stimulsoft.Report.Painters
                             StiWpfDrawing.DrawRectangle(dc, new System.Windows.Media.SolidColorBrush(c), null, rect);
                         }
 
-                        // The real image is drawn only outside the designer; in the designer the
-                        // text and icon stand in for it.
-                        if (view.ImageToDraw != null && !component.IsDesigning)
+                        // The real image is drawn at run time and in the designer; in the designer
+                        // the text stands in for it only when there is no image.
+                        if (view.ImageToDraw != null)
                         {
                             PaintImage(view, dc, rect);
                         }

@@ -96,10 +96,11 @@ namespace Stimulsoft.Report.Painters
                 {
                     DrawingContext dc = e.Context as DrawingContext;
                     RectangleD paintRect = richText.GetPaintRectangle(true, false);
-                    // Text margins are removed from the rectangle first, so background and content
-                    // both sit inside them.
-                    paintRect = richText.ConvertTextMargins(paintRect, true);
+                    // The background, the borders and the designer icon use the whole cell;
+                    // only the text uses the rectangle reduced by the text margins.
+                    RectangleD textPaintRect = richText.ConvertTextMargins(paintRect, true);
                     Rect rect = new Rect(paintRect.X, paintRect.Y, paintRect.Width, paintRect.Height);
+                    Rect textRect = new Rect(textPaintRect.X, textPaintRect.Y, textPaintRect.Width, textPaintRect.Height);
 
                     if (rect.Width > 0 && rect.Height > 0)
 					{
@@ -124,7 +125,7 @@ namespace Stimulsoft.Report.Painters
 
                         // A cell bound to a data column only shows its column name in the
                         // designer; events, conditions and content are skipped.
-                        if (richText.DataColumn != null && richText.DataColumn.Length > 0 && richText.IsDesigning)
+                        if (textRect.Width > 0 && textRect.Height > 0 && richText.DataColumn != null && richText.DataColumn.Length > 0 && richText.IsDesigning)
                         {
                             FormattedText text = new FormattedText(
                                 "Rtf from {" + richText.DataColumn + "}",
@@ -135,11 +136,11 @@ namespace Stimulsoft.Report.Painters
                                 Brushes.Black
                             );
 
-                            text.MaxTextWidth = rect.Width;
-                            text.MaxTextHeight = rect.Height;
-                            dc.DrawText(text, rect.Location);
+                            text.MaxTextWidth = textRect.Width;
+                            text.MaxTextHeight = textRect.Height;
+                            dc.DrawText(text, textRect.Location);
                         }
-                        else
+                        else if (textRect.Width > 0 && textRect.Height > 0)
                         {
                             // Paint events
                             PaintEvents(richText, dc, rect);
@@ -148,7 +149,7 @@ namespace Stimulsoft.Report.Painters
 
                             if (!component.IsPrinting)
                             {
-                                dc.PushClip(new RectangleGeometry(rect));
+                                dc.PushClip(new RectangleGeometry(textRect));
 
                                 var rtb = new RichTextBox();
                                 rtb.Background = new SolidColorBrush(StiColorHelper.ColorToWpfColor(richText.BackColor));
@@ -159,15 +160,15 @@ namespace Stimulsoft.Report.Painters
                                 if (!richText.WordWrap)
                                     rtb.Document.PageWidth = 1000000;
 
-                                rtb.Width = rect.Width;
-                                rtb.Height = rect.Height;
+                                rtb.Width = textRect.Width;
+                                rtb.Height = textRect.Height;
                                 StiRtfHelper.SetRtf(rtb, richText.RtfText);
                                 // On screen the box is painted through a visual brush at its
                                 // natural size, clipped to the cell.
                                 var brush = new VisualBrush(rtb);
                                 brush.Stretch = Stretch.None;
 
-                                StiWpfDrawing.DrawRectangle(dc, brush, null, rect);
+                                StiWpfDrawing.DrawRectangle(dc, brush, null, textRect);
                                 dc.Pop();
                             }
                             else
@@ -182,20 +183,20 @@ namespace Stimulsoft.Report.Painters
                                     rtb.Document.PageWidth = 1000000;
 
                                 StiRtfHelper.SetRtf(rtb, richText.RtfText);
-                                rtb.Width = rect.Width;
-                                rtb.Height = rect.Height;
-                                rtb.Measure(new Size(rect.Width, rect.Height));
-                                rtb.Arrange(new Rect(0, 0, rect.Width, rect.Height));
+                                rtb.Width = textRect.Width;
+                                rtb.Height = textRect.Height;
+                                rtb.Measure(new Size(textRect.Width, textRect.Height));
+                                rtb.Arrange(new Rect(0, 0, textRect.Width, textRect.Height));
 
                                 // Pixel size is rounded up; 10.3 gives 11, so the bitmap never
                                 // cuts off the last row or column.
-                                int rectWidth = (int)Math.Round(rect.Width, 0);
-                                int rectHeight = (int)Math.Round(rect.Height, 0);
-                                if (rectWidth < rect.Width)
+                                int rectWidth = (int)Math.Round(textRect.Width, 0);
+                                int rectHeight = (int)Math.Round(textRect.Height, 0);
+                                if (rectWidth < textRect.Width)
                                 {
                                     rectWidth += 1;
                                 }
-                                if (rectHeight < rect.Height)
+                                if (rectHeight < textRect.Height)
                                 {
                                     rectHeight += 1;
                                 }
@@ -213,7 +214,7 @@ namespace Stimulsoft.Report.Painters
 
                                 rtbBmp.Render(rtb);
 
-                                dc.DrawImage(rtbBmp, rect);
+                                dc.DrawImage(rtbBmp, textRect);
                             }
                         }
 

@@ -627,7 +627,7 @@ namespace Stimulsoft.Report.Print
 
             foreach (Stimulsoft.Report.Components.StiPage page in renderedPages)
             {
-                Stimulsoft.Report.Components.StiPage currentPage = report.RenderedPages[currentPageIndex];
+                Stimulsoft.Report.Components.StiPage currentPage = renderedPages[currentPageIndex];
                 if (currentPage.Orientation != page.Orientation ||
                     currentPage.PageWidth != page.PageWidth ||
                     currentPage.PageHeight != page.PageHeight ||

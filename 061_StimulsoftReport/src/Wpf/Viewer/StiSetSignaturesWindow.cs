@@ -612,7 +612,8 @@ namespace Stimulsoft.Report.Wpf.Viewer
         }
 
         /// <summary>
-        /// Renders the ink canvas to PNG bytes.
+        /// Renders the earlier drawing and the ink canvas to PNG bytes, so each stroke adds to the
+        /// stored drawing.
         /// </summary>
         private byte[] GetImageBytesFromSignature()
         {
@@ -626,6 +627,7 @@ namespace Stimulsoft.Report.Wpf.Viewer
                 dpiX * 2,
                 dpiY * 2,
                 PixelFormats.Pbgra32);
+            image.Render(imageSignatureImage);
             image.Render(signatureDrawingArea);
 
             PngBitmapEncoder encoder = new PngBitmapEncoder();

@@ -1034,6 +1034,7 @@ namespace Stimulsoft.Report.Viewer
                                 if (checkBox.Values.IndexOf('/') != -1) values = checkBox.Values.Split('/');
                                 else if (checkBox.Values.IndexOf(';') != -1) values = checkBox.Values.Split(';');
                                 else if (checkBox.Values.IndexOf(',') != -1) values = checkBox.Values.Split(',');
+                                if (values == null) break;
                                 // Tapping a checkbox flips it: a null value or one equal to the
                                 // second listed value becomes the first, anything else becomes the
                                 // second. Values are split on '/', then ';', then ','; only the

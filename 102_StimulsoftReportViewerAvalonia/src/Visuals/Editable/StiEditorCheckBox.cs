@@ -40,6 +40,9 @@ internal sealed class StiEditorCheckBox : Rectangle
             values = this.checkBox.Values.Split(',');
         }
 
+        if (values == null)
+            return;
+
         // If the value is unset or equals the second value (ignoring case and surrounding spaces),
         // it switches to the first value. Otherwise it switches to the second.
         if (this.checkBox.CheckedValue == null || this.checkBox.CheckedValue.ToString().ToLower(CultureInfo.InvariantCulture).Trim() == values[1].ToLower(CultureInfo.InvariantCulture).Trim())

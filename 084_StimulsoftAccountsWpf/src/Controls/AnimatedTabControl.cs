@@ -226,6 +226,7 @@ namespace Stimulsoft.Accounts.Wpf.Controls
                 return;
 
             this.isInit = true;
+            this.lastSelectedItem = null;
 
             this.headerPanel.Children.Clear();
             this.PART_Contents.Children.Clear();
@@ -256,10 +257,13 @@ namespace Stimulsoft.Accounts.Wpf.Controls
                 item.Checked += this.itemChecked;
             }
             this.CheckIsHitTestVisibleHeaderPanel();
-            // On the first application lastSelectedItem is null, so this page appears without
-            // sliding.
+            // lastSelectedItem was cleared above, so this page appears without sliding; the direct
+            // call shows it when the tab was already checked and raises no Checked.
             if (this.Items.Count > 0)
+            {
                 this.Items[this.selectedIndex].IsChecked = true;
+                this.itemChecked(this.Items[this.selectedIndex], null);
+            }
         }
 
         /// <summary>

@@ -193,6 +193,7 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
                 return;
 
             this.isInit = true;
+            this.lastSelectedItem = null;
             this.headerPanel.Children.Clear();
             this.PART_Contents.Children.Clear();
 
@@ -229,10 +230,13 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
 
             CheckIsHitTestVisibleHeaderPanel();
 
-            // Checking the stored item shows its page without a slide, because lastSelectedItem is
-            // still null.
+            // Checking the stored item shows its page without a slide, because lastSelectedItem was
+            // cleared above; the direct call shows it when the tab was already checked.
             if (this.Items.Count > 0)
+            {
                 this.Items[this.selectedIndex].IsChecked = true;
+                itemChecked(this.Items[this.selectedIndex], null);
+            }
         }
 
         /// <summary>

@@ -221,6 +221,42 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                     }
 
                     break;
+                case NotifyCollectionChangedAction.Replace:
+
+                    var replacedSelected = e.OldItems.Contains(SelectedItem);
+
+                    foreach (MainTabItem item in e.OldItems)
+                    {
+                        headerPanel.Children.Remove(item);
+                        item.parentTabControl = null;
+                        item.Checked -= itemChecked;
+                    }
+
+                    foreach (MainTabItem item in e.NewItems)
+                    {
+                        item.parentTabControl = this;
+                        item.Checked -= itemChecked;
+                        item.Checked += itemChecked;
+                        headerPanel.Children.Insert(items.IndexOf(item), item);
+                    }
+
+                    if (replacedSelected)
+                    {
+                        var newItem = (MainTabItem)e.NewItems[0];
+                        newItem.IsChecked = true;
+                        itemChecked(newItem, null);
+                    }
+
+                    break;
+                case NotifyCollectionChangedAction.Move:
+
+                    foreach (MainTabItem item in e.NewItems)
+                    {
+                        headerPanel.Children.Remove(item);
+                        headerPanel.Children.Insert(items.IndexOf(item), item);
+                    }
+
+                    break;
 
             }
         }

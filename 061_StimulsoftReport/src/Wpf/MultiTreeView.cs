@@ -143,8 +143,8 @@ namespace Stimulsoft.Report.Wpf
 		}
 
 		/// <summary>
-		/// Raises no event. Selected descendants are cleared only when the node itself was
-		/// selected, and the result tells whether it was.
+		/// Raises no event. Selected descendants are removed from the selection too, and the result
+		/// tells whether the selection changed.
 		/// </summary>
 		public bool DeleteNodeIgnoreEvent(MultiTreeViewItem node)
 		{
@@ -152,13 +152,13 @@ namespace Stimulsoft.Report.Wpf
 			if (parNode != null)
 				parNode.Items.Remove(node);
 
-		    if (!multiSelectedItems.Contains(node)) return false;
-
+		    bool isFind = false;
 		    if (node.Items.Count > 0)
 		    {
-		        bool isFind = false;
 		        CheckNode(node.Items, ref isFind);
 		    }
+
+		    if (!multiSelectedItems.Contains(node)) return isFind;
 
 		    node.IsMultiSelected = false;
 		    multiSelectedItems.Remove(node);
@@ -966,7 +966,7 @@ namespace Stimulsoft.Report.Wpf
 		{
 		    if (Items.Count <= 0) return;
 
-		    // With nothing selected, End selects the last visible descendant of the first
+		    // With nothing selected, End selects the last visible descendant of the last
 		    // top-level node.
 		    if (multiSelectedItems.Count == 0)
 		    {
@@ -976,7 +976,7 @@ namespace Stimulsoft.Report.Wpf
 		        }
 		        multiSelectedItems.Clear();
 
-		        var node2 = (MultiTreeViewItem) Items[0];
+		        var node2 = (MultiTreeViewItem) Items[Items.Count - 1];
 		        node2 = FindLastNode(node2);
 		        node2.IsMultiSelected = true;
 		        lastSelecteditem = node2;
@@ -1005,7 +1005,7 @@ namespace Stimulsoft.Report.Wpf
 
 		            if (Items.Count > 0)
 		            {
-		                var node2 = FindLastNode((MultiTreeViewItem) Items[0]);
+		                var node2 = FindLastNode((MultiTreeViewItem) Items[Items.Count - 1]);
 		                multiSelectedItems.Add(node2);
 		                node2.IsMultiSelected = true;
                         lastSelecteditem = node2;

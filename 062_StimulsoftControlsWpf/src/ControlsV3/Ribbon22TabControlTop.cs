@@ -405,7 +405,7 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                             Control el = tabItems[numTabItems];
                             if (el is Ribbon22TabItemTop ribbonTabItem)
                             {
-                                headerPanel.Children.Add(ribbonTabItem);
+                                headerPanel.Children.Insert(e.NewStartingIndex + numTabItems, ribbonTabItem);
                                 ribbonTabItem.Checked -= ItemTab_Checked;
                                 ribbonTabItem.Checked += ItemTab_Checked;
 

@@ -105,10 +105,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                         leftLine.Visibility = Visibility.Collapsed;
                 }
 
-                // KeyDown is wired only if a PopupKeyDown subscriber already exists when the
-                // template is applied, so subscribers added later never receive keys.
-                if (PopupKeyDown != null)
-                    popup.KeyDown += Popup_KeyDown;
+                // Keys are passed on to whoever subscribes to PopupKeyDown at the time they are
+                // pressed.
+                popup.KeyDown += Popup_KeyDown;
             }
         }
         #endregion
@@ -133,6 +132,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         /// </summary>
         private void Popup_KeyDown(object sender, KeyEventArgs e)
         {
+            if (PopupKeyDown == null) return;
             e.Handled = true;
             InvokePopupKeyDown(e);
         }

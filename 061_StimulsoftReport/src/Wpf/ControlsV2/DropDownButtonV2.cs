@@ -137,10 +137,9 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 }
 
                 this.PreviewKeyDown += Popup_PreviewKeyDown;
-                // The pop-up's KeyDown is hooked only if PopupKeyDown already has a subscriber
-                // when the template is applied. Later subscribers are not reached unless the
-                // template is applied again.
-                if (this.PopupKeyDown != null) popup.KeyDown += Popup_KeyDown;
+                // Keys are passed on to whoever subscribes to PopupKeyDown at the time they are
+                // pressed.
+                popup.KeyDown += Popup_KeyDown;
             }
         }
 
@@ -188,6 +187,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
 
         void Popup_KeyDown(object sender, KeyEventArgs e)
         {
+            if (this.PopupKeyDown == null) return;
             // Marked handled so the key does not bubble past the pop-up.
             e.Handled = true;
             InvokePopupKeyDown(e);

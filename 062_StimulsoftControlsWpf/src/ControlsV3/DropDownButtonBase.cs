@@ -188,12 +188,9 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
                     }
                 }
 
-                // PopupKeyDown is checked only here, so a handler subscribed after the template is
-                // applied never receives popup key presses.
-                if (PopupKeyDown != null)
-                {
-                    popup.KeyDown += Popup_KeyDown;
-                }
+                // Keys are passed on to whoever subscribes to PopupKeyDown at the time they are
+                // pressed.
+                popup.KeyDown += Popup_KeyDown;
             }
         }
         

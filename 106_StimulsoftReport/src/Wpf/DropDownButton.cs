@@ -44,17 +44,16 @@ namespace Stimulsoft.Report.Wpf
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            // The popup key handler is attached only if PopupKeyDown already has a subscriber when
-            // the template is applied. The template must then contain a Popup named "Popup".
-            if (popupKeyDown != null)
-            {
-                popup = this.GetTemplateChild("Popup") as Popup;
+            // The popup key handler is attached to the template's Popup named "Popup"; keys are
+            // passed on to whoever subscribes to PopupKeyDown at the time they are pressed.
+            popup = this.GetTemplateChild("Popup") as Popup;
+            if (popup != null)
                 popup.KeyDown += new KeyEventHandler(popup_KeyDown);
-            }
         }
 
         private void popup_KeyDown(object sender, KeyEventArgs e)
         {
+            if (popupKeyDown == null) return;
             // Marked handled before forwarding, so routed handlers further along skip it unless
             // registered for handled events.
             e.Handled = true;

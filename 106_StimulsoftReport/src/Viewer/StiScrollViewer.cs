@@ -43,11 +43,11 @@ namespace Stimulsoft.Report.Viewer
         {
             get
             {
-                return (double)GetValue(VertOffsetProperty);
+                return (double)VerticalOffset;
             }
             set
             {
-                SetValue(VertOffsetProperty, value);
+                ScrollToVerticalOffset(value);
             }
         }
         #endregion

@@ -48,11 +48,11 @@ namespace Stimulsoft.Controls.Wpf.ControlsV3
         {
             get
             {
-                return (double)GetValue(VertOffsetProperty);
+                return VerticalOffset;
             }
             set
             {
-                SetValue(VertOffsetProperty, value);
+                this.ScrollToVerticalOffset(value);
             }
         }
         #endregion

@@ -184,9 +184,9 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser
             if (string.IsNullOrEmpty(this.textBoxFilter.Text))
                 return true;
 
-            // Matching uses GetString without the Variable, so it may differ from the text shown;
-            // the test is a case-insensitive substring, so "mar" matches "March".
-            var itemText = (item as StiDialogInfoValueTemp).Value.GetString(null, false);
+            // Matching uses the text shown; the test is a case-insensitive substring, so "mar"
+            // matches "March".
+            var itemText = (item as StiDialogInfoValueTemp).Text;
             return itemText.IndexOf(this.textBoxFilter.Text, StringComparison.OrdinalIgnoreCase) >= 0;
         }
 

@@ -175,10 +175,10 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters
             else
             {
                 var filter = this.textBoxFilter.Text;
-                // Matching is a case-insensitive substring test on each value's string, so typing
+                // Matching is a case-insensitive substring test on each value's shown text, so typing
                 // "ab" keeps both "Abc" and "cab". The result is a lazy query that is re-evaluated
                 // whenever the list box enumerates it.
-                var source = this.items.Where(x => x.Value.GetString().IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0);
+                var source = this.items.Where(x => x.Text.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0);
                 this.ListBox.ItemsSource = source;
             }
         }
@@ -202,11 +202,11 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters
             if (this.ListBox.SelectedItem == null)
                 return string.Empty;
 
-            // Text lists hold StiDialogInfoValueTemp wrappers. Any other selected item is cast
-            // straight to StiDialogInfoValue.
+            // Text lists hold StiDialogInfoValueTemp wrappers and image lists panels with the value
+            // in Tag. Any other selected item is cast straight to StiDialogInfoValue.
             StiDialogInfoValue value = (this.ListBox.SelectedItem as StiDialogInfoValueTemp)?.Value;
             if (value == null)
-                value = (StiDialogInfoValue)this.ListBox.SelectedItem;
+                value = this.ListBox.SelectedItem is StackPanel panel ? (StiDialogInfoValue)panel.Tag : (StiDialogInfoValue)this.ListBox.SelectedItem;
 
             if (value != null)
                 return value.Key;

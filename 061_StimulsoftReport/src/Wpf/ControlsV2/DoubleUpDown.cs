@@ -71,7 +71,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
         #endregion
 
-        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedEvent), typeof(DoubleUpDown));
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(DoubleUpDown));
 
         [Category("Behavior")]
         public event RoutedEventHandler ValueChanged

@@ -64,7 +64,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
         #endregion
 
-        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedEvent), typeof(IntUpDown));
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(IntUpDown));
 
         [Category("Behavior")]
         public event RoutedEventHandler ValueChanged

@@ -423,7 +423,7 @@ namespace Stimulsoft.Report.Wpf.Export
             if (!string.IsNullOrEmpty(e.Text))
             {
                 int symbol;
-                int.TryParse(e.Text, out symbol);
+                e.Handled = !int.TryParse(e.Text, out symbol);
             }
         }
 

@@ -549,8 +549,8 @@ namespace Stimulsoft.Report.Wpf
         /// <summary>
         /// Returns the item after this one in depth order without descending into children. When an
         /// item is the last among its siblings, the search climbs to the parent's next sibling.
-        /// This returns null at the end of the tree, and it assumes the item sits under a TreeView
-        /// in the logical tree.
+        /// This returns null at the end of the tree, and for an item that sits under no TreeView in
+        /// the logical tree.
         /// </summary>
         public static System.Windows.Controls.TreeViewItem GetNextVisibleItem(System.Windows.Controls.TreeViewItem item)
         {
@@ -561,6 +561,8 @@ namespace Stimulsoft.Report.Wpf
             {
                 parentTreeItem = item.Parent as System.Windows.Controls.TreeViewItem;
                 parentTree = item.Parent as System.Windows.Controls.TreeView;
+                if (parentTreeItem == null && parentTree == null)
+                    return null;
                 if (parentTreeItem != null)
                 {
                     // We are in a leaf node

@@ -24,8 +24,14 @@ namespace Stimulsoft.Accounts.Wpf.Exceptions
         /// </summary>
         public static bool Show(Exception exception, Window owner = null, bool rethrow = false)
         {
-            // A provider set on StiExceptionProvider takes precedence over every flag here, and it
-            // never rethrows.
+            // A provider set here, else one set on StiExceptionProvider, takes precedence over every
+            // flag here, and it never rethrows.
+            if (CustomExceptionProvider != null)
+            {
+                CustomExceptionProvider.Show(exception);
+                return false;
+            }
+
             if (StiExceptionProvider.CustomExceptionProvider != null)
             {
                 StiExceptionProvider.CustomExceptionProvider.Show(exception);

@@ -201,12 +201,12 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
             base.OnMouseDown(e);
 
             // A mouse-down while the popup is showing or just closed only resets the lock and
-            // keeps the button pushed, so the same click that dismissed the popup does not reopen
+            // releases the button, so the same click that dismissed the popup does not reopen
             // it at once.
             if (this.LockPopupInvoke || this.Pushed)
             {
                 this.LockPopupInvoke = false;
-                this.Pushed = true;
+                this.Pushed = false;
             }
             else if (!this.LockPopupInvoke && !this.Pushed)
             {

@@ -327,17 +327,19 @@ namespace Stimulsoft.Report.Win.Parameters.Controls
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
                 var selectedData = this.ListBox.Items[e.Index] as StiDialogInfoValue;
-                if (selectedData != null)
-                    e.Graphics.DrawString(selectedData.GetString(null, false), this.ListBox.Font, SystemBrushes.HighlightText, rr);
+                var selectedRange = this.ListBox.Items[e.Index] as StiDialogInfoRange;
+                if (selectedData != null || selectedRange != null)
+                    e.Graphics.DrawString(selectedData != null ? selectedData.GetString(null, false) : selectedRange.ToString(), this.ListBox.Font, SystemBrushes.HighlightText, rr);
             }
             else
             {
                 if (e.Index >= 0)
                 {
-                    // Items that are not StiDialogInfoValue get only their background here.
+                    // Values draw their string and ranges their label and bounds.
                     var data = this.ListBox.Items[e.Index] as StiDialogInfoValue;
-                    if (data != null)
-                        e.Graphics.DrawString(data.GetString(null, false), this.ListBox.Font, SystemBrushes.ControlText, rr);
+                    var range = this.ListBox.Items[e.Index] as StiDialogInfoRange;
+                    if (data != null || range != null)
+                        e.Graphics.DrawString(data != null ? data.GetString(null, false) : range.ToString(), this.ListBox.Font, SystemBrushes.ControlText, rr);
                 }
             }
         }

@@ -606,7 +606,7 @@ namespace Stimulsoft.Report.Viewer
                                 ArrayList texts = new ArrayList();
                                 while (selectedNode.Parent != null)
                                 {
-                                    texts.Add(selectedBookmark.Text);
+                                    texts.Add((selectedNode.Tag as StiBookmark)?.Text);
                                     selectedNode = selectedNode.Parent;
                                 }
 

@@ -325,6 +325,10 @@ namespace Stimulsoft.Report.Win.Parameters.Range
             this.dateTimeFrom.TextAlign = this.dateTimeTo.TextAlign = StiParameterHelper.GetHorizontalAlignment(report.ParameterAlignment);
 
             this.Width = StiParameterHelper.NewRequestProcessing(variable, this.Width);
+
+            this.dateTimeFrom.ValueChanged += new EventHandler(DateTimeFromPicker_ValueChanged);
+            this.dateTimeTo.ValueChanged += new EventHandler(DateTimeToPicker_ValueChanged);
+
             // Unlocked only after the final width is known, then laid out once.
             this.locationsLock = false;
             CalculateLocations();

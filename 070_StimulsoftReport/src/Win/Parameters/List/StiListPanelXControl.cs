@@ -113,7 +113,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
                         // The match text is Value, or KeyObject when Value is null or empty, and
                         // the comparison ignores case. Controls whose Tag is not a
                         // StiDialogInfoItem are never shown or counted.
-                        string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
+                        string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject?.ToString() ?? string.Empty : infoItem.Value;
                         if (findValue.ToLowerInvariant().Contains((this.FilterText ?? string.Empty).ToLowerInvariant()))
                         {
                             int stepNextItem = sumHeight + control.Height;
@@ -178,7 +178,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             {
                 if (control.Tag is StiDialogInfoItem infoItem)
                 {
-                    string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
+                    string findValue = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject?.ToString() ?? string.Empty : infoItem.Value;
                     if (findValue.ToLowerInvariant().Contains((this.FilterText ?? string.Empty).ToLowerInvariant()))
                         this.sumHeight += control.Height;
                 }

@@ -131,7 +131,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
                     {
                         // A row with an empty Value is matched and filtered by its key's text
                         // instead.
-                        var itemText = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
+                        var itemText = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject?.ToString() ?? string.Empty : infoItem.Value;
                         // Matching is case-insensitive and by substring; an empty filter matches
                         // every row.
                         if (itemText.ToLowerInvariant().Contains(this.FilterText.ToLowerInvariant()))
@@ -191,6 +191,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
         {
             this.UIControls.Remove(control);
             this.MeasureSumHeight();
+            this.Build();
         }
 
         /// <summary>
@@ -204,7 +205,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
             {
                 if (ctrl.Tag is StiDialogInfoItem infoItem)
                 {
-                    var itemText = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject.ToString() : infoItem.Value;
+                    var itemText = string.IsNullOrEmpty(infoItem.Value) ? infoItem.KeyObject?.ToString() ?? string.Empty : infoItem.Value;
                     if (itemText.ToLowerInvariant().Contains(this.FilterText.ToLowerInvariant()))
                     {
                         this.sumHeight += ctrl.Height;
@@ -218,6 +219,7 @@ namespace Stimulsoft.Report.Win.Parameters.List
         {
             this.UIControls.Clear();
             this.MeasureSumHeight();
+            this.Build();
         }
         #endregion
 

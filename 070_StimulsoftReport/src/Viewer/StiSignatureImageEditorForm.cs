@@ -168,13 +168,12 @@ namespace Stimulsoft.Report.Viewer
 					int y = r.Y;
 					Size imageSize = new Size(image.Width, image.Height);
 
-					// Stretch with aspect ratio draws a square whose side is the smaller client
-					// dimension, not the image's own proportions. For a 616x358 panel the image is
-					// drawn at 358x358.
+					// Stretch with aspect ratio scales the image to fit the client area while
+					// keeping the image's own proportions.
 					if (buttonStretch.Checked && buttonAspectRatio.Checked)
 					{					
-						int min = Math.Min(r.Width, r.Height);
-						imageSize = new Size(min, min);
+						double scale = Math.Min((double)r.Width / image.Width, (double)r.Height / image.Height);
+						imageSize = new Size((int)(image.Width * scale), (int)(image.Height * scale));
 					}
 
 					if (buttonHorLeft.Pushed)

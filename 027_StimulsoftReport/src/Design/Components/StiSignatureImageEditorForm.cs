@@ -206,11 +206,10 @@ namespace Stimulsoft.Report.Design.Components
 				#region Stretch & AspectRadio
 				if (buttonStretch.Checked && buttonAspectRatio.Checked)
 				{
-					// Stretch with aspect ratio draws a square whose side is the panel's shorter
-					// dimension. For a 1232x751 panel that is 751x751, and centered it starts at x
-					// = (1232 - 751) / 2 = 240.
-					int size = Math.Min(rect.Width, rect.Height);
-					newSize = new Size(size, size);
+					// Stretch with aspect ratio scales the image to fit the panel while keeping
+					// the image's own proportions.
+					double scale = Math.Min((double)rect.Width / image.Width, (double)rect.Height / image.Height);
+					newSize = new Size((int)(image.Width * scale), (int)(image.Height * scale));
 				}
 				#endregion
 

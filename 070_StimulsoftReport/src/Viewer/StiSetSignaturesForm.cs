@@ -793,11 +793,11 @@ namespace Stimulsoft.Report.Viewer
 
                     if (this.currentSignature.Image.Stretch && this.currentSignature.Image.AspectRatio)
                     {
-                        // Stretch with aspect ratio uses a square of the shorter side. A 370x110
-                        // panel gives 110x110 whatever the image proportions.
-                        var size = Math.Min(clientRectangle.Width, clientRectangle.Height);
+                        // Stretch with aspect ratio fits the image into the panel keeping its
+                        // own proportions.
+                        var scale = Math.Min((double)clientRectangle.Width / rect.Width, (double)clientRectangle.Height / rect.Height);
 
-                        rect = new Size(size, size);
+                        rect = new Size((int)(rect.Width * scale), (int)(rect.Height * scale));
                     }
 
                     switch (this.currentSignature.Image.HorAlignment)

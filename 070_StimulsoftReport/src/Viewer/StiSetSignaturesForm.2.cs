@@ -881,11 +881,10 @@ namespace Stimulsoft.Report.Viewer
 
                     if (this.currentSignature.Image.Stretch && this.currentSignature.Image.AspectRatio)
                     {
-                        // Stretch with aspect ratio uses a square of the shorter side, so a 370 by
-                        // 110 panel gives 110 by 110. Without stretch, the image keeps its own
-                        // size.
-                        var sideSize = Math.Min(r.Width, r.Height);
-                        size = new Size(sideSize, sideSize);
+                        // Stretch with aspect ratio fits the image into the panel keeping its own
+                        // proportions. Without stretch, the image keeps its own size.
+                        var scale = Math.Min((double)r.Width / size.Width, (double)r.Height / size.Height);
+                        size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
                     }
 
                     // An alignment not listed leaves the image at the top-left corner.

@@ -140,7 +140,11 @@ namespace Stimulsoft.Report.Win.Dictionary
 
         private void StiQuickBooksOAuthForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            this.browser.Stop();
+            if (this.browser.IsDisposed)
+                return;
+
+            if (this.browser.CoreWebView2 != null)
+                this.browser.Stop();
             this.browser.Visible = false;
             this.browser.Dispose();
         }

@@ -121,7 +121,15 @@ namespace Stimulsoft.Report.Win.Dictionary
         {
             // CoreWebView2 is null until initialization completes, so the handlers must be
             // attached after this await.
-            await InitializeBrowserAsync();
+            try
+            {
+                await InitializeBrowserAsync();
+            }
+            catch
+            {
+                this.DialogResult = DialogResult.Cancel;
+                return;
+            }
 
             browser.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
             browser.CoreWebView2.Settings.AreDevToolsEnabled = false;

@@ -159,7 +159,11 @@ namespace Stimulsoft.Report.Win.Dictionary
 
         private void StiQuickBooksOAuthForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            browser.Stop();
+            if (browser.IsDisposed)
+                return;
+
+            if (browser.CoreWebView2 != null)
+                browser.Stop();
             browser.Visible = false;
             browser.Dispose();
         }

@@ -109,7 +109,15 @@ namespace Stimulsoft.Report.Win.Dictionary
 
         private async void This_Load(object sender, EventArgs e)
         {
-            await this.InitializeBrowserAsync();
+            try
+            {
+                await this.InitializeBrowserAsync();
+            }
+            catch
+            {
+                this.DialogResult = DialogResult.Cancel;
+                return;
+            }
 
             this.browser.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;
             this.browser.CoreWebView2.Settings.AreDevToolsEnabled = false;

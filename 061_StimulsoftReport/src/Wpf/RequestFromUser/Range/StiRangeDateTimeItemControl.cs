@@ -299,16 +299,16 @@ namespace Stimulsoft.Report.Wpf.RequestFromUser.Range
             {
                 string valString = variable.ValueObject as string;
                 // An expression-initialised value is not parsed from its text. The report
-                // evaluates the variable, and only a DateTimeRange result is used.
+                // evaluates the variable, and its range result is used.
                 if (!string.IsNullOrEmpty(valString) && valString.Contains("<<|>>") && variable.InitBy == StiVariableInitBy.Expression)
                 {
-                    var range1 = report[variable.Name] as DateTimeRange;
+                    var range1 = report[variable.Name] as Stimulsoft.Report.Range;
                     if (range1 != null)
                     {
                         if (this.isDateTime)
                         {
-                            this.dateTimeFrom.CurrentlySelectedDate = range1.FromDate;
-                            this.dateTimeTo.CurrentlySelectedDate = range1.ToDate;
+                            this.dateTimeFrom.CurrentlySelectedDate = ((DateTimeRange)range1).FromDate;
+                            this.dateTimeTo.CurrentlySelectedDate = ((DateTimeRange)range1).ToDate;
                         }
                         else
                         {

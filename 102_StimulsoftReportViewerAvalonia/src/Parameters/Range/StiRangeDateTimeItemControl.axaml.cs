@@ -268,17 +268,17 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.Range
                 var str = variable.ValueObject as string;
                 // A string value holding this marker is only resolved when the variable is
                 // initialised by expression. The report evaluates it, and the result must be a
-                // DateTimeRange.
+                // range.
                 if (!string.IsNullOrEmpty(str) && str.Contains("<<|>>") && variable.InitBy == StiVariableInitBy.Expression)
                 {
-                    var rangeObj = report[variable.Name] as DateTimeRange;
+                    var rangeObj = report[variable.Name] as Stimulsoft.Report.Range;
 
                     if (rangeObj != null)
                     {
                         if (isDateTime)
                         {
-                            dateTimeFrom.SelectedDate = new DateTimeOffset(rangeObj.FromDate);
-                            dateTimeTo.SelectedDate = new DateTimeOffset(rangeObj.ToDate);
+                            dateTimeFrom.SelectedDate = new DateTimeOffset(((DateTimeRange)rangeObj).FromDate);
+                            dateTimeTo.SelectedDate = new DateTimeOffset(((DateTimeRange)rangeObj).ToDate);
                         }
                         else
                         {

@@ -592,9 +592,9 @@ namespace Stimulsoft.Report.Viewer.Avalonia.Parameters.List
                     : textBoxFind.Text;
                 for (var index = 0; index < list.Count; index++)
                 {
-                    // A null Value with a null KeyObject would throw here.
+                    // A null Value with a null KeyObject gives an empty text.
                     var text = string.IsNullOrEmpty(list[index].Value)
-                            ? list[index].KeyObject.ToString()
+                            ? list[index].KeyObject?.ToString() ?? string.Empty
                             : list[index].Value;
 
                     if (text.ToLowerInvariant().Contains(filter.ToLowerInvariant()))

@@ -108,6 +108,31 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserDateRangeWithAnOpenEndRendersWithTheDatePickedForIt()
+        {
+            var report = new StiReport();
+            var period = new StiVariable("", "Period", "Period", "", typeof(DateTimeRange), "", false, StiVariableInitBy.Value, true);
+            period.DialogInfo.DateTimeType = StiDateTimeType.Date;
+            period.ValueObject = new DateTimeRange(null, new System.DateTime(2020, 12, 31));
+            report.Dictionary.Variables.Add(period);
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "{Period.FromDate.Year}/{Period.FromDate.Month}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var input = viewer.Parameters.Controls.Single();
+                var from = (Stimulsoft.Controls.StiDateTimePicker)input.Controls.Find("dateTimeFrom", true).Single();
+                from.Value = new System.DateTime(2015, 3, 1);
+                Assert.False(from.IsNullState);
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("2015/3", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserDateIsShownAndRendersWithTheEnteredDay()
         {
             var report = new StiReport();

@@ -202,6 +202,27 @@ namespace Stimulsoft.Report.Win.Tests
         }
 
         [Fact]
+        public void RequestFromUserNumberGivenByAnExpressionRendersWithItsValue()
+        {
+            var report = new StiReport();
+            report.Dictionary.Variables.Add(new StiVariable("", "Rate", "Rate", "", typeof(double), "1.5", false, StiVariableInitBy.Expression, true));
+            report.Pages[0].Components.Add(new StiText(new RectangleD(1, 1, 10, 2), "at {Rate}") { Name = "Text1" });
+            report.Render(false);
+
+            using (var form = ViewerTests.ShowForm(report))
+            {
+                var viewer = form.ViewerControl;
+                var rate = ModalHelper.Find<TextBox>(viewer.Parameters.Controls.Single());
+                Assert.Equal("1.5", rate.Text);
+                rate.Text = "2.5";
+
+                viewer.Parameters.Submit();
+
+                Assert.Equal("at 2.5", RenderedText(viewer.Report));
+            }
+        }
+
+        [Fact]
         public void RequestFromUserStringRendersWithTheEnteredText()
         {
             var report = new StiReport();

@@ -365,7 +365,9 @@ namespace Stimulsoft.Accounts.Wpf.ControlsV2
         {
             // Calling Measure forces the visual tree to be rebuilt. This is
             // required in case we access the visuals before Measure or
-            // Arrange has been called.
+            // Arrange has been called. The Height set by earlier frames is cleared first, since
+            // Measure takes it into account.
+            notification.Height = double.NaN;
             notification.Measure(new Size(notification.ActualWidth, double.PositiveInfinity));
             return notification.DesiredSize.Height;
         }

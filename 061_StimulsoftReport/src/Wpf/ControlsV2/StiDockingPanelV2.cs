@@ -413,7 +413,7 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                 // When pinned, checking the selected tab fires Item_Checked, which fills the
                 // presenter; when unpinned, only its left tab is checked. The captured content
                 // then overrides it.
-                if (Items.Count > 0)
+                if (Items.Count > 0 && selectedIndex != -1)
                 {
                     if (IsPin)
                     {
@@ -457,8 +457,8 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
         }
 
         /// <summary>
-        /// Keeps the header panels in step with Items. Only Add and Remove are handled; Replace,
-        /// Move and Reset leave the panels as they are. Any non-item element throws.
+        /// Keeps the header panels in step with Items. Add, Remove and Reset are handled; Replace
+        /// and Move leave the panels as they are. Any non-item element throws.
         /// </summary>
         private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -555,12 +555,30 @@ namespace Stimulsoft.Report.Wpf.ControlsV2
                     SelectPossibleElement();
                     CheckPanelsState();
                     break;
+                case NotifyCollectionChangedAction.Reset:
+                    // The old items are not reported, so every header still shown is detached.
+                    foreach (var child in bottomHeaderPanel.Children)
+                    {
+                        if (child is StiDockingPanelItemV2 item)
+                        {
+                            item.SetDockingPanel(null);
+                            item.Checked -= Item_Checked;
+                        }
+                    }
+                    bottomHeaderPanel.Children.Clear();
+                    leftHeaderPanel?.Children.Clear();
+                    selectedIndex = -1;
+                    lastSelectedItem = null;
+                    CheckPanelsState();
+                    break;
             }
 
             // The column is collapsed whenever Items is empty or the panel is unpinned, and reopened
             // at the remembered width otherwise. This runs even for actions the switch does not handle.
             if (column2 != null)
             {
+                if (Items.Count == 0)
+                    column2.MinWidth = 0;
                 column2.Width = Items.Count == 0 || !IsPin ? new GridLength(0) : new GridLength(lastColumnWidth);
             }
         }

@@ -409,6 +409,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             }
 
             StiRecent.Current.RemoveFolder(folder);
+            StiRecent.Current.Save();
         }
 
         private void ClearUnpinnedFolders()

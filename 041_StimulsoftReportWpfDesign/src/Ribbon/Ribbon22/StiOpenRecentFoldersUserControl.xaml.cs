@@ -385,6 +385,7 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
             }
 
             StiRecent.Current.RemoveFolder(folder);
+            StiRecent.Current.Save();
         }
 
         /// <summary>

@@ -415,6 +415,7 @@ namespace ObtaFen.Ribbon.Ribbon22
 
             // The store entry is removed even if the folder was in none of the groups.
             StiRecent.Current.RemoveFolder(folder);
+            StiRecent.Current.Save();
         }
 
         private void ClearUnpinnedFolders()

@@ -413,8 +413,8 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
         }
 
         /// <summary>
-        /// Removes the folder only from the group lists and from the store. The visible row stays
-        /// until a RecentFoldersChanged event leads to a rebuild.
+        /// Removes the folder from its group, its row (and the group's header once the group is
+        /// empty) from the list, and the folder from the store, which is saved.
         /// </summary>
         private void RemoveFromList(Ribbon22RecentDocumentListBoxItem item)
         {
@@ -429,11 +429,16 @@ namespace Stimulsoft.Report.WpfDesign.Ribbon.Ribbon22
                 if (group.Folders.Contains(folder))
                 {
                     group.Folders.Remove(folder);
+                    group.Items.Remove(item);
+                    if (group.Items.Count == 0)
+                        this.listBoxFolders.Items.Remove(group.GroupItem);
                     break;
                 }
             }
 
+            this.listBoxFolders.Items.Remove(item);
             StiRecent.Current.RemoveFolder(folder);
+            StiRecent.Current.Save();
         }
 
         /// <summary>

@@ -409,10 +409,15 @@ namespace ObtaFen.Ribbon.Ribbon22
 				if (group.Folders.Contains(folder))
 				{
 					group.Folders.Remove(folder);
+					group.Items.Remove(item);
+					if (group.Items.Count == 0)
+						this.listBoxFolders.Items.Remove(group.GroupItem);
 					break;
 				}
 			}
+			this.listBoxFolders.Items.Remove(item);
 			StiRecent.Current.RemoveFolder(folder);
+			StiRecent.Current.Save();
 		}
 		
 		private void ClearUnpinnedFolders()

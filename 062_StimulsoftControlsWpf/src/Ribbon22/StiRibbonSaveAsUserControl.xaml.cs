@@ -76,7 +76,6 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
 
             this.Loaded += new RoutedEventHandler(This_Loaded);
             this.Unloaded += new RoutedEventHandler(This_Unloaded);
-            StiRecentMenuHelper.AccountChanged += StiRecentMenuHelper_AccountChanged;
         }
 
         /// <summary>
@@ -216,6 +215,9 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
             // the theme may have changed while the pane was unloaded.
             StiUXTheme.ThemeChanged += StiUXTheme_ThemeChanged;
             StiUXTheme_ThemeChanged(null, null);
+            // The account event follows the same rule: the account may have changed meanwhile.
+            StiRecentMenuHelper.AccountChanged += StiRecentMenuHelper_AccountChanged;
+            StiRecentMenuHelper_AccountChanged(null, null);
 
             // Loaded can fire again each time the pane is shown. The selection handler is attached
             // only once, so it is never subscribed twice.
@@ -232,6 +234,7 @@ namespace Stimulsoft.Controls.Wpf.Ribbon22
         private void This_Unloaded(object sender, RoutedEventArgs e)
         {
             StiUXTheme.ThemeChanged -= StiUXTheme_ThemeChanged;
+            StiRecentMenuHelper.AccountChanged -= StiRecentMenuHelper_AccountChanged;
         }
 
         private void StiUXTheme_ThemeChanged(object sender, EventArgs e)

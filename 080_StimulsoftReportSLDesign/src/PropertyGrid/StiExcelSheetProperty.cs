@@ -20,6 +20,8 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
     /// </summary>
     public class StiExcelSheetProperty : StiProperty
     {
+        private PropertyGridTextBox valueEditor;
+
         #region Methods
 
         private void btn_Click(object sender, RoutedEventArgs e)
@@ -58,6 +60,9 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
                 objPropertyValue.Value = val;
                 objProperty.SetValue(this.objs[index], objPropertyValue, null);
             }
+
+            if (valueEditor != null)
+                valueEditor.Text = CheckValue();
         }
 
         private string CheckValue()
@@ -77,9 +82,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 
         private void CreateEditor(Grid rootGrid)
         {
-            var valueEditor = new PropertyGridTextBox()
+            valueEditor = new PropertyGridTextBox()
             {
-                Margin = new Thickness(3, 0, 2, 0)
+                Margin = new Thickness(3, 0, 2, 0),
+                Text = CheckValue()
             };
 
             valueEditor.SetValue(Grid.ColumnProperty, 1);

@@ -25,6 +25,7 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 		/// </summary>
 		bool Lock;
 		bool isChanged;
+		bool hasMixedValues;
 		#endregion
 
 		#region EventHandlers
@@ -73,8 +74,9 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 		{
 			decimal val = (decimal)value;
 			// An equal value is skipped, so pressing Enter then losing focus writes only once.
-			if (this.defaultValue == val) return;
+			if (this.defaultValue == val && !this.hasMixedValues) return;
 
+			this.hasMixedValues = false;
 			this.defaultValue = val;
 			for (int index = 0; index < this.objs.Length; index++)
 			{
@@ -90,9 +92,10 @@ namespace Stimulsoft.Report.SLDesign.PropertyGrid
 		{
 			if (this.objs.Length > 1)
 			{
-				// With several objects selected, the box starts at 0. Committing 0 is then skipped
-				// as unchanged.
+				// With several objects selected, the box starts at 0, and the first commit writes
+				// even 0.
 				this.defaultValue = 0;
+				this.hasMixedValues = true;
 				return;
 			}
 

@@ -20,7 +20,7 @@ namespace ObtaFen.PropertyGrid
     {
         #region Fields
         private StiTextBox textBox;
-        private float defaultValue;
+        private float? defaultValue;
         private bool canBeNegative;
         private bool isChanged;
         #endregion
@@ -137,8 +137,8 @@ namespace ObtaFen.PropertyGrid
                 if (error)
                 {
                     // On a rejected value the text goes back to the last committed value, for
-                    // example "-2" with canBeNegative false shows "0" again when nothing was set
-                    // before.
+                    // example "-2" with canBeNegative false empties the box again when the selected
+                    // values differ and nothing was set before.
                     this.textBox.Text = this.defaultValue.ToString();
                     PropertyGridV2Helper.ShowError(this.Shell);
                 }

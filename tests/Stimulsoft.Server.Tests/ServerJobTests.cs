@@ -244,6 +244,17 @@ namespace Stimulsoft.Server.Tests
         }
 
         [Fact]
+        public void LogoutForgetsTheCurrentUser()
+        {
+            var connection = server.Login(server.NewUser());
+            Assert.NotNull(connection.Users.Current);
+
+            connection.Logout();
+
+            Assert.Null(connection.Users.Current);
+        }
+
+        [Fact]
         public void AnItemOfAnotherWorkspaceIsRefused()
         {
             var owner = server.Login(server.NewUser());

@@ -135,6 +135,16 @@ namespace Stimulsoft.Base.Tests
             Assert.Equal("Bob", orders.Rows[1]["name"]);
             Assert.Throws<Newtonsoft.Json.JsonReaderException>(() => StiJsonToDataSetConverterV3.GetDataSet("{\"a\":1} x"));
         }
+
+        [Fact]
+        public void EmptyFirstEntryKeepsNestedRowsOnTheirOwner()
+        {
+            var dataSet = StiJsonToDataSetConverterV3.GetDataSet("{\"list\":[{},{\"items\":[{\"x\":1}]}]}");
+
+            var list = dataSet.Tables["list"];
+            Assert.Equal(2, list.Rows.Count);
+            Assert.Single(list.Rows[1].GetChildRows(dataSet.Relations[0]));
+        }
     }
 
     public class BuildVersionTests

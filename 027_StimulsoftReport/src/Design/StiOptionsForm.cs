@@ -82,10 +82,10 @@ namespace Stimulsoft.Report.Design
                     {
                         var folderName = Path.GetDirectoryName(ofd.FileName);
                         // GetDirectoryName returns the folder without a trailing separator, so the
-                        // base directory is trimmed of its trailing backslash before comparing.
+                        // base directory is trimmed of its trailing separator before comparing.
                         // Assemblies outside the application folder are refused before anything is
                         // loaded.
-                        if (!folderName.Equals(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\')))
+                        if (!folderName.Equals(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', Path.DirectorySeparatorChar)))
                         {
                             var text = $"The assembly {Path.GetFileName(ofd.FileName)} must be located in the application folder to work correctly. " +
                                        "Copy the assembly and all its dependencies into this folder, then connect it.";

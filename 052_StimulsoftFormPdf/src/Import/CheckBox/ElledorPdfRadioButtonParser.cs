@@ -23,7 +23,7 @@ namespace Stimulsoft.Form.Pdf.Import.CheckBox
             StiPdfImportUtils.NameFinder(element, result);
             StiPdfImportUtils.VisibilityFinder(element, result);
 
-            if (element.Properties["AS"] as string == "0")
+            if (element.Properties["AS"] is string appearanceState && appearanceState != "Off")
             {
                 result.IsChecked = true;
             }

@@ -23,9 +23,9 @@ namespace Stimulsoft.Form.Pdf.Import.CheckBox
             StiPdfImportUtils.VisibilityFinder(element, result);
             StiPdfImportUtils.PropertyFinder(element, result);
 
-            // "0" is treated as the on state. Any other value besides "Off" leaves isChecked at
-            // its default.
-            if (element.Properties["AS"] as string == "0")
+            // Any appearance state other than "Off" is an on state; a missing state leaves
+            // isChecked at its default.
+            if (element.Properties["AS"] is string appearanceState && appearanceState != "Off")
             {
                 result.isChecked = true;
             }

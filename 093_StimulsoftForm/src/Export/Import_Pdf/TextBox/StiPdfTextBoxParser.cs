@@ -81,21 +81,18 @@ namespace Stimulsoft.Form.Export.Import_Pdf.TextBox
             if ((element.Properties["Ff"] as string) != null)
             {
                 ffIndex = int.Parse(element.Properties["Ff"] as string);
-                // The threshold checks run from the largest value down, so each subtraction leaves
-                // the smaller flags to test; a value that holds only some of the higher bits is
-                // not split into them.
-                if (ffIndex >= 4202496)
+                // Password and multi-line are read as single flag bits, and the tests below look
+                // only at the read-only and required bits.
+                if ((ffIndex & 8192) != 0)
                 {
                     returnElement.IsPassword = true;
-                    ffIndex -= 4202496;
                 }
-                if (ffIndex >= 4096)
+                if ((ffIndex & 4096) != 0)
                 {
                     returnElement.IsMultiLine = true;
-                    ffIndex -= 4096;
                 }
-                // After the subtractions, 1 is read-only, 2 is required and 3 is both; any other
-                // remainder sets neither.
+                ffIndex &= 3;
+                // 1 is read-only, 2 is required and 3 is both.
                 if (ffIndex == 1)
                 {
                     returnElement.IsReadOnly = true;

@@ -52,6 +52,8 @@ namespace Stimulsoft.Form.Pdf.Import
                                 // numbers.
                                 tempFont = new Font(pdfFont.PdfFont.FontFamily, float.Parse(textEditingOption.Split(' ')[1], CultureInfo.InvariantCulture), pdfFont.PdfFont.Style);
                                 tempPdfFont = pdfFont;
+                                previusFontName = tempFontName;
+                                previusFontSize = tempFont.Size;
                             }
                         }
 
@@ -145,8 +147,8 @@ namespace Stimulsoft.Form.Pdf.Import
                         textWithoutPosition = false;
                     }
 
-                    // TD moves the running sum like Td but does not update the last position that
-                    // a Tj without its own position falls back to.
+                    // TD moves the running sum like Td and updates the last position that a Tj
+                    // without its own position falls back to.
                     if (textEditingOption.Length > 1 && textEditingOption[textEditingOption.Length - 2] == 'T' && textEditingOption[textEditingOption.Length - 1] == 'D')
                     {
                         string[] textPositionCollection = textEditingOption.Split(' ');//get tx, ty position
@@ -158,6 +160,8 @@ namespace Stimulsoft.Form.Pdf.Import
                         {
                             textPositionX = text.TextPosition.X;
                             textPositionY = text.TextPosition.Y;
+                            lastTextPositionX = text.TextPosition.X;
+                            lastTextPositionY = text.TextPosition.Y;
 
                             fistTextPosition = false;
                         }
@@ -165,6 +169,8 @@ namespace Stimulsoft.Form.Pdf.Import
                         {
                             textPositionX += text.TextPosition.X;
                             textPositionY += text.TextPosition.Y;
+                            lastTextPositionX = textPositionX;
+                            lastTextPositionY = textPositionY;
 
                             text.TextPosition.X = textPositionX;
                             text.TextPosition.Y = textPositionY;
@@ -233,11 +239,19 @@ namespace Stimulsoft.Form.Pdf.Import
 
                         text.Text = StiPdfImportUtils.TextConverter(document, textParserHelperBuilder.ToString(), tempPdfFont);
 
-                        // TJ does not move lastTextPositionX, unlike Tj.
+                        // Like Tj, a run without its own position starts where the previous one
+                        // ended, and TJ moves lastTextPositionX by its width.
+                        if (textWithoutPosition)
+                        {
+                            text.TextPosition.X = lastTextPositionX;
+                            text.TextPosition.Y = lastTextPositionY;
+                        }
+
                         SizeF textSize = StiPdfImportUtils.MeasureSize(text.Text, text.Font);
 
                         text.Geometry.Width = (decimal)textSize.Width + decimal.One;
                         text.Geometry.Height = (decimal)textSize.Height;
+                        lastTextPositionX += (decimal)textSize.Width;
 
                         textCollection.Add(text);
                         textWithoutPosition = true;

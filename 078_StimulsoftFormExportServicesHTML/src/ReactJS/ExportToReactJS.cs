@@ -175,9 +175,9 @@ namespace Stimulsoft.Form.Export.Services.HTML.ReactJS
                     "return (" + "\r\n" +
                     "<div>" + "\r\n");
 
-                // The initial state is encoded and written into the input's value as it stands.
+                // The initial state is encoded and written into the input's defaultValue as it stands.
                 renderController.Add("<div><div>" + Encode(datePicker.Label) + "</div>" + "\r\n" +
-                    string.Format("<input type='date' id='{0}' value='{1}'></input></div>" + "\r\n", Encode(datePicker.Label), Encode(datePicker.InitialState)));
+                    string.Format("<input type='date' id='{0}' defaultValue='{1}'></input></div>" + "\r\n", Encode(datePicker.Label), Encode(datePicker.InitialState)));
 
                 renderController.Add("</div>" + "\r\n);" + "\r\n } \r\n }" + "\r\n");
                 renderController.Add("ReactDOM.render(" + "\r\n" +
